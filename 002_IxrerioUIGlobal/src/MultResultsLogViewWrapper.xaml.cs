@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+using Core.UI;
+using Ixrerio.MP.Global.Presenter;
+using Ixrerio.MP.Global.Model;
+using Telerik.Windows.Controls;
+
+namespace Ixrerio.UI.Global
+{
+    /// <summary>
+    /// Wrapper class to satisify the Xm8Window and Jalterel theme requirements for 
+    /// a class. Please!!!
+    /// </summary>
+    public class MultResultsLogViewWrapper : WindowBase<MultResultsLogPresenter, MultResultsLogModel>
+    {
+        /// <summary>
+        /// Exists only to give XAML a non-generic base type for WindowBase.
+        /// </summary>
+        public MultResultsLogViewWrapper()
+        {
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using Core.Sys;
+using Ixrerio.Transfer;
+
+namespace XV
+{
+    /// <summary>
+    /// Holds the questionnaire input tree that the agricultural evaluation reads answers from.
+    /// </summary>
+    public class XVDataAgrCalc
+    {
+        public XVDataAgrCalc()
+        {
+            InputData = new ABSymbolTree3Doc();
+        }
+
+        [NotNull]
+        public ABSymbolTree3Doc InputData { get; set; }
+
+    }
+}

@@ -1,0 +1,12 @@
+namespace Mobile.Lucene.Net
+{
+    /// <summary>
+    /// Private constructor, so the class cannot be created.
+    /// </summary>
+    public sealed class LucenePackage
+    {
+        private LucenePackage()
+        {
+        }
+    }
+}

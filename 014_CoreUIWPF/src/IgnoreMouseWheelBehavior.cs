@@ -1,0 +1,36 @@
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Interactivity;
+
+namespace Core.UI.WPF
+{
+  /// <summary>
+  /// Stops the element from handling the wheel itself and sends the event on to its ancestors.
+  /// </summary>
+  public sealed class IgnoreMouseWheelBehavior : Behavior<UIElement>
+  {
+    protected override void OnAttached()
+    {
+      base.OnAttached();
+      AssociatedObject.PreviewMouseWheel += AssociatedObject_PreviewMouseWheel;
+    }
+
+    protected override void OnDetaching()
+    {
+      AssociatedObject.PreviewMouseWheel -= AssociatedObject_PreviewMouseWheel;
+      base.OnDetaching();
+    }
+
+    private void AssociatedObject_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
+    {
+      // Marking the preview handled stops the element and its children, such as a scroll viewer,
+      // from scrolling.
+      e.Handled = true;
+      var ev = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta);
+      ev.RoutedEvent = UIElement.MouseWheelEvent;
+      // A fresh bubbling MouseWheel raised from this element reaches the parents, so an outer
+      // scroll viewer scrolls instead.
+      AssociatedObject.RaiseEvent(ev);
+    }
+  }
+}

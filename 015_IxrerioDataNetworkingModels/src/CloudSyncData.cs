@@ -1,0 +1,45 @@
+using Core.Data;
+using System.Collections.Generic;
+
+namespace Ixrerio.Data.NetworkingModels
+{
+    /// <summary>
+    /// Asks which sync types changed for a situation and profile.
+    /// </summary>
+    public class CloudSyncData
+    {
+        /// <summary>
+        /// Enum values start at 0 with Unknown, so Profile is 1 and XidProfileless is 8, matching
+        /// the hex notes.
+        /// </summary>
+        public enum SituationTypes
+        {
+            Unknown,
+
+            Profile,//  0x01,
+            
+            Profileless,// 0x02
+            
+            UserProfile,// 0x03
+
+            UserProfileless,// 0x04
+
+            NonSpecificUserProfile,// 0x05
+
+            NonSpecificUserProfileLess,// 0x06
+
+            XidProfile,// 0x07
+            
+            XidProfileless // 0x08
+        }
+
+        /// <summary>
+        /// Sent as an int; cast from SituationTypes.
+        /// </summary>
+        public int Situation { get; set; }
+
+        public string ProfileCode { get; set; }
+
+        public List<CloudSyncType> CloudSyncTypes { get; set; }
+    }
+}

@@ -1,0 +1,105 @@
+namespace Ixrerio.Data.NetworkingModels
+{
+    public enum XidResponseCode
+    {
+        Success = 0,
+        BadInput = 1,
+        XidServerFailure = 2,
+        UserNotFound = 3,
+        InvalidRequest = 4,
+        Failure = 5,
+        UserDoesNotExist = 6,
+        AlternateEmailDoesNotExist = 7,
+        FailedToSendEmail = 8,
+        UserAlreadyExists = 9,
+        XidResponseError = 10,
+    }
+
+    public enum XidParamError
+    {
+        None = 0,
+        InvalidEmail = 1,
+        BlankFirstName = 2,
+        BlankLastName = 3,
+        InvalidPassword = 4,
+        InvalidPhoneNumber = 5,
+        BlankEmail = 6,
+        BlankPassword = 7,
+        BlankPhoneNumber = 8,
+        EmailsDontMatch = 9,
+        PasswordsDontMatch = 10,
+        BlankOriginalPassword = 11,
+        BlankConfirmPassword = 12,
+        IncorrectPassword = 13
+    }
+
+    /// <summary>
+    /// Values start at 2001 rather than 0, so a default NotificationType is not a named member.
+    /// </summary>
+    public enum NotificationType
+    {
+        SmartObject = 2001,
+        ProgramUpdate = 2002,
+        Instance = 2003,
+        Fendanex = 2004,
+        User = 2005,
+        PricingTask = 2006,
+        XCOItem = 2007
+    }
+
+    /// <summary>
+    /// Members after New take implicit values, so Read is 1 and Dismissed is 2; reordering them
+    /// changes stored or exchanged numbers.
+    /// </summary>
+    public enum NotificationStatus
+    {
+        New = 0,
+        Read,
+        Dismissed
+    }
+
+    public enum TypeOfLossFilterStatus
+    {
+        Success = 0,
+        NotFound = 1
+    }
+
+    /// <summary>
+    /// No explicit values, so G0, G1 and G2 are 0, 1 and 2 by declaration order.
+    /// </summary>
+    public enum Region
+    {
+        G0,
+        G1,
+        G2
+    }
+
+    /// <summary>
+    /// Success is not zero here: it sits at 10 because members take implicit sequential values, so
+    /// inserting or reordering any member above it renumbers Success and everything after it.
+    /// </summary>
+    public enum LoginState
+    {
+        Failure = 0,
+        BadInput,
+        UserDoesNotExist,
+        IncorrectPassword,
+        FendanexIdNeedsEmailVerification,
+        XidIsZero,
+        XidServerNotFunctioning,
+        PasswordComplexityNotMet,
+        PasswordExpired,
+        ExceededMaximumLoginAttempts,
+        Success,
+        ElevatedCredentialDoesntExist,
+        LordeVexCredentialDoesntExist,
+        InvalidIpRange,
+        FailedToGetXidLock,
+        AvailableLicenseExceeded,
+        LatchExpired,
+        AccountDisabled,
+        LockedOut,
+        NoInstanceFound,
+        SoftwareUpdateNeeded
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Ixrerio.Data.NetworkingModels
+{
+    /// <summary>
+    /// Assignment import result with the ids of projects that already exist.
+    /// </summary>
+    public class GetAssignmentResponse: BaseResponse
+    {
+        public List<string> ExistingProjectIds { get; set; }
+
+        public string UpdatedMfn { get; set; }
+
+        public override string ToString()
+        {
+            // Throws if ExistingProjectIds is null; base.ToString gives only the type name.
+            return $"{base.ToString()} UpdatedMfn: {UpdatedMfn}  ExistingProjectIds: {string.Join(",", ExistingProjectIds.Select(item => item).ToArray())}";
+        }
+    }
+}

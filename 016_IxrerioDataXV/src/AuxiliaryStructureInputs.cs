@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Ixrerio.Data.XV {
+
+	/// <summary>
+	/// An ordered list of outbuilding inputs.
+	/// </summary>
+	public class AuxiliaryStructureInputs : List<AuxiliaryStructureInput> {
+	}
+
+}

@@ -1,0 +1,50 @@
+using Core.Sys;
+using Core.Sys.NoRes;
+using Core.Sys.PCL;
+using Core.Sys.ScaledXML;
+using Core.Sys.XactDocs;
+using Jalterel.Core.Collections;
+using XmProject.Core;
+
+namespace Ixrerio.Data.XV.XVDocs
+{
+	/// <summary>
+	/// Items container for the GBL question section; CreateItemInfoDoc chooses the item type it
+	/// holds.
+	/// </summary>
+	public class XVGBLItemsInfoDoc: XVQuestionSectionItemsInfoDoc
+	{
+	    private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "XV_GBL_ITEMS_INFO" );
+
+		public XVGBLItemsInfoDoc()
+			: base( TAG_NAME )
+		{
+		}
+
+		public XVGBLItemsInfoDoc( [NotNull]XVGBLItemsInfoDoc peer )
+            : base( peer )
+		{
+		}
+
+		public XVGBLItemsInfoDoc( [NotNull]XactDoc parent )
+            : base( parent, TAG_NAME )
+		{
+		}
+
+		protected override XMLTag EleTag
+		{
+			get
+			{
+				return TAG_NAME;
+			}
+		}
+
+		/// <summary>
+		/// Must return XVGBLItemInfoDoc, the item type that matches this container's tag.
+		/// </summary>
+		public override XVQuestionSectionItemInfoDoc CreateItemInfoDoc()
+		{
+			return new XVGBLItemInfoDoc();
+		}
+	}
+}

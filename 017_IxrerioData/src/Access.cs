@@ -1,0 +1,39 @@
+using System;
+using Core.Sys;
+
+namespace Ixrerio.Data
+{
+	/// <summary>
+	/// Object of all of the user's access to the application
+	/// </summary>
+	[ClassCertified(NoMonetaryCalculations = true)]
+	public class Access
+	{
+		#region Nested Enumerations
+
+		/// <summary>
+		/// This is used to say if the user has Read-Only access, Completed access, or Read-Write access
+		/// </summary>
+		public enum AccessType
+		{
+			/// <summary>
+			/// The User can only have Read Access
+			/// </summary>
+			READ_ONLY,
+
+			/// <summary>
+			/// The User has completed access
+			/// </summary>
+			COMPLETED,
+
+			/// <summary>
+			/// The User has Read and Write access
+			/// </summary>
+			READ_WRITE
+		}
+		#endregion
+
+		#region Private Members
+		#endregion
+	}
+}

@@ -1,0 +1,114 @@
+using Core.Sys;
+using Core.Sys.NoRes;
+using Core.Sys.ScaledXML;
+using Core.Sys.XactDocs;
+
+namespace Ixrerio.Data
+{
+	/// <summary>
+	/// VendorReferenceDoc
+	/// </summary>
+	public class VendorReferenceDoc : XactDoc
+	{
+		#region Constants
+
+		/// <summary>
+		/// Uses the same attribute names as VendorEstimatorDoc, and only the element tag tells the
+		/// two apart.
+		/// </summary>
+		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("Reference");
+		internal static readonly XMLTag ATTR_NAME = XMLTagStrings.GetTag("name");
+		internal static readonly XMLTag ATTR_OFFICE_PHONE = XMLTagStrings.GetTag("officePhone");
+		internal static readonly XMLTag ATTR_CELL_PHONE = XMLTagStrings.GetTag("cellPhone");
+		internal static readonly XMLTag ATTR_EMAIL = XMLTagStrings.GetTag("email");
+		#endregion
+
+		#region Accessors
+
+		protected override XMLTag EleTag => TAG_NAME;
+
+		/// <summary>
+		/// Every contact field here has schema usage Always.
+		/// </summary>
+		public string Name
+		{
+			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
+			               Use = SchemaUsage.Always, RequiresReview = true )]
+			get
+			{
+				return ReadString( ATTR_NAME );
+			}
+			set
+			{
+				Write( ATTR_NAME, value );
+			}
+		}
+
+		public string OfficePhone
+		{
+			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
+			               Use = SchemaUsage.Always, RequiresReview = true )]
+			get
+			{
+				return ReadString( ATTR_OFFICE_PHONE );
+			}
+			set
+			{
+				Write( ATTR_OFFICE_PHONE, value );
+			}
+		}
+
+		public string CellPhone
+		{
+			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
+			               Use = SchemaUsage.Always, RequiresReview = true )]
+			get
+			{
+				return ReadString( ATTR_CELL_PHONE );
+			}
+			set
+			{
+				Write( ATTR_CELL_PHONE, value );
+			}
+		}
+
+		public string Email
+		{
+			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
+			               Use = SchemaUsage.Always, RequiresReview = true )]
+			get
+			{
+				return ReadString( ATTR_EMAIL );
+			}
+			set
+			{
+				Write( ATTR_EMAIL, value );
+			}
+		}
+		#endregion
+
+
+		#region Constructors
+		/// <summary>
+		/// Creates an empty "Reference" element.
+		/// </summary>
+		public VendorReferenceDoc() : base ( TAG_NAME )
+		{
+		}
+
+		/// <summary>
+		/// Builds a copy from a peer reference through the base class.
+		/// </summary>
+		public VendorReferenceDoc( [NotNull] VendorReferenceDoc peer ) : base ( peer )
+		{
+		}
+
+		/// <summary>
+		/// Creates the element under the given parent, tagged "Reference".
+		/// </summary>
+		public VendorReferenceDoc( [NotNull] XactDoc parent ) : base( parent, TAG_NAME )
+		{
+		}
+		#endregion
+	}
+}

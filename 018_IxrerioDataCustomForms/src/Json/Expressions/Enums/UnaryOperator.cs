@@ -1,0 +1,10 @@
+namespace Ixrerio.Data.CustomForms.Json.Expressions.Enums
+{
+    /// <summary>
+    /// Only negation is defined.
+    /// </summary>
+    public enum UnaryOperator
+    {
+        Not,
+    }
+}

@@ -1,0 +1,19 @@
+namespace Sketch.MP.Presenter
+{
+    using Core.Sys;
+    using Sketch.MP.Model;
+    
+    /// <summary>
+    /// Placeholder presenter; Initialized does nothing.
+    /// </summary>
+    public class SetScaleDlgPresenter : PresenterDialog<SetScaleDlgModel>
+    {
+        public SetScaleDlgPresenter(SetScaleDlgModel model) : base(model)
+        {
+        }
+
+        public override void Initialized()
+        {
+        }
+    } // class
+} // namespace

@@ -1,0 +1,9 @@
+using Jalterel.Core.Report.JavaScript;
+
+namespace Jalterel.Core.Report
+{
+    /// <summary>
+    /// Lets a caller adjust a ParseTemplate before it is used.
+    /// </summary>
+    public delegate void ConfigureParseTemplateEventHandler(ParseTemplate template);
+}

@@ -1,0 +1,7 @@
+namespace Jalterel.Core.Report
+{
+    /// <summary>
+    /// Receives a text description of the current step.
+    /// </summary>
+    public delegate void PrintProgressHandler(string action);
+}

@@ -1,0 +1,622 @@
+using System;
+using Ixrerio.Data.ClaimDoc;
+using Ixrerio.Busi.EstimateData;
+using Core.Sys;
+using Core.Data;
+using Core.Rpt.Data;
+using Core.Rpt.Res;
+using Ixrerio.Busi.ProjAccum;
+
+namespace Ixrerio.Rpt.ProjAB
+{
+	public partial class ClaimAB
+    {
+        private ABStatus GetValueFromContentsWks([NotNull]ContentsWksDoc wks, [NotNull]ABPair filter)
+        {
+            // A request for every answer at this level is passed back to the caller to loop over,
+            // so no single value is produced here.
+            if (filter.Answer.AllAnswers)
+                return ABStatus.LoopAllWithSentinel;
+
+            var pNext = filter.Next;
+            if (pNext == null)
+            {
+                switch ((ABID)_question.QuestionID)
+                {
+                    case ABID.att_ReportDate:
+                        _answer = wks.ReportDate;
+                        return ABStatus.Success;
+                    case ABID.att_InsurersStateID:
+                        _answer = _estData.ClaimInfo.GetPrintNFIPHeader(_estData.Info.IsFemaFlood);
+                        return ABStatus.Success;
+                }
+            }
+            else if (pNext.Question.QuestionID == 123)		// Item
+            {
+                // The item filter has to carry a concrete index. Without one, the caller is asked
+                // for the list of answers first and then calls back once per index. The index must
+                // lie within wks.Items.
+                if (pNext.Answer.Answer is Int32)
+                {
+                    var item = wks.Items[pNext.Answer.GetInt()];
+                    return GetValueFromWksItem(item, pNext);
+                }
+                return ABStatus.RequestAnswers;
+            }
+            return ABStatus.LoopAllWithSentinel;
+        }
+
+        /// <summary>
+        /// Resolves a question against one worksheet item. A null item reports StatusNotKnown. A
+        /// question this item type cannot answer falls through to LoopAllWithSentinel instead.
+        /// </summary>
+        private ABStatus GetValueFromWksItem(BuildingWksItemDoc doc, [NotNull]ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.LoopAllWithSentinel;
+
+            if (doc == null)
+                return ABStatus.StatusNotKnown;
+
+            switch ((ABID)_question.QuestionID)
+            {
+                case ABID.att_Repair:
+                    _answer = doc.RepairCost;
+                    return ABStatus.Success;
+                case ABID.att_WksItemDeprec:
+                    _answer = doc.Depreciation;
+                    return ABStatus.Success;
+                case ABID.att_WksItemDescription:
+                    _answer = doc.Description;
+                    return ABStatus.Success;
+                case ABID.att_Qty:
+                    _answer = doc.Quantity;
+                    return ABStatus.Success;
+                case ABID.att_Age:
+                {
+                    // Age exists only on contents items. Building items take the fallback status
+                    // so the field is left unanswered rather than filled with a default.
+                    var c = doc as ContentsWksItemDoc;
+                    if (c != null)
+                    {
+                        _answer = c.Age;
+                        return ABStatus.Success;
+                    }
+                    return ABStatus.LoopAllWithSentinel;
+                }
+                case ABID.att_FloodLoss:
+                    _answer = doc.FloodLoss;
+                    return ABStatus.Success;
+                case ABID.att_WindLoss:
+                    _answer = doc.WindLoss;
+                    return ABStatus.Success;
+                case ABID.att_Loss:
+                {
+                    // The loss amount is read the same way as age: only contents items carry it,
+                    // and building items fall through.
+                    var c = doc as ContentsWksItemDoc;
+                    if (c != null)
+                    {
+                        _answer = c.LossOrDamage;
+                        return ABStatus.Success;
+                    }
+                    return ABStatus.LoopAllWithSentinel;
+                }
+            }
+            return ABStatus.LoopAllWithSentinel;
+        }
+
+
+        private ABStatus GetValueFromEnclosure(EnclosureDoc doc, [NotNull]ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.LoopAllWithSentinel;
+
+            if (doc == null)
+                return ABStatus.StatusNotKnown;
+
+            switch ((ABID)_question.QuestionID)
+            {
+                case ABID.att_Encl1Name:
+                    _answer = doc.Name;
+                    return ABStatus.Success;
+            }
+            return ABStatus.LoopAllWithSentinel;
+        }
+
+        /// <summary>
+        /// Resolves a final-report question. With no further filter it answers report-level fields;
+        /// otherwise it hands off to the sub-collection or coverage line named by the next filter.
+        /// </summary>
+        private ABStatus GetValueFromFinalRpt([NotNull]FinalRptDoc doc, [NotNull]ABPair filter)
+        {
+            // This runs before the AllAnswers check, so the amounts are configured even when the
+            // call only asks the caller to loop.
+            EnsureFinalRptAmountsConfigured();
+
+            if (filter.Answer.AllAnswers)
+                return ABStatus.LoopAllWithSentinel;
+
+            var pNext = filter.Next;
+            if (pNext == null)
+            {
+                {
+                    var qid = (ABID)_question.QuestionID;
+                    switch (qid)
+                    {
+                        case ABID.att_Cause:
+                            _answer = doc.Cause;
+                            return ABStatus.Success;
+                        case ABID.att_TotalBldgClaim:
+                            _answer = GetTotalBuildingClaim(doc.QualifiesForRC);
+                            return ABStatus.Success;
+                        case ABID.att_ReportDate:
+                            _answer = doc.ReportDate;
+                            return ABStatus.Success;
+                        case ABID.att_DtBuilt:
+                            _answer = doc.DateConstructed;
+                            return ABStatus.Success;
+                        case ABID.att_InsurersStateID:
+                            _answer = _estData.ClaimInfo.GetPrintNFIPHeader(_estData.Info.IsFemaFlood);
+                            return ABStatus.Success;
+                        case ABID.att_QualifiesForRC:
+                            _answer = doc.QualifiesForRC;
+                            return ABStatus.Success;
+                        // The three flags are exclusive. For a Yes, No or NotApplicable value,
+                        // exactly one of them is true, which lets a form tick one box of three.
+                        case ABID.att_QualifiesForRCYes:
+                            _answer = doc.QualifiesForRC == YesNoNaEnum.Yes;
+                            return ABStatus.Success;
+                        case ABID.att_QualifiesForRCNo:
+                            _answer = doc.QualifiesForRC == YesNoNaEnum.No;
+                            return ABStatus.Success;
+                        case ABID.att_QualifiesForRCNa:
+                            _answer = doc.QualifiesForRC == YesNoNaEnum.NotApplicable;
+                            return ABStatus.Success;
+                        case ABID.att_InsuredAtPremisesDate:
+                            _answer = doc.InsuredAtPremiseDate;
+                            return ABStatus.Success;
+                        case ABID.att_RCClaimTotal:
+                            _answer = GetValueFromRCClaim();
+                            return ABStatus.Success;
+                        case ABID.att_BldgMainRCV1:	// FEMA, try this first.
+                            _answer = GetValueFromMainBuildingRCV();
+                            return ABStatus.Success;
+                    }
+                }
+            }
+            else
+            {
+                switch ((ABID)pNext.Question.QuestionID)
+                {
+                    // Alterations and prior losses are indexed like worksheet items. A non-integer
+                    // answer means the caller must first enumerate the indices.
+                    case ABID.att_Alterations:
+                        if (pNext.Answer.Answer is Int32)
+                        {
+                            var item = doc.Alterations[pNext.Answer.GetInt()];
+                            return GetValueFromFinalRptAlteration(item, pNext);
+                        }
+                        return ABStatus.RequestAnswers;
+                    case ABID.att_TotFRBldgMain:
+                        return GetValueFromFinalRptCovValueDoc(doc.BldgMain, pNext, FinalRptCovType.BldgMain);
+                    case ABID.att_TotFRBldgUnit:
+                        return GetValueFromFinalRptCovValueDoc(doc.BldgUnit, pNext, FinalRptCovType.BldgUnit);
+                    case ABID.att_TotFRCntsMain:
+                        return GetValueFromFinalRptCovValueDoc(doc.CntsMain, pNext, FinalRptCovType.CntsMain);
+                    case ABID.att_TotFRCntsUnit:
+                        return GetValueFromFinalRptCovValueDoc(doc.CntsUnit, pNext, FinalRptCovType.CntsUnit);
+                    case ABID.att_WksDocuments:
+                        return GetValueFromDocuments(doc.Documents, pNext);
+                    case ABID.att_Excluded:
+                        return GetValueFromFinalRptExcluded(doc.Excluded, pNext);
+                    case ABID.att_Loss:
+                        if (pNext.Answer.Answer is Int32)
+                        {
+                            var item = doc.PriorLosses[pNext.Answer.GetInt()];
+                            return GetValueFromFinalRptLoss(item, pNext);
+                        }
+                        return ABStatus.RequestAnswers;
+                    case ABID.att_Habitable:
+                        return GetValueFromFinalRptHabitable(doc, pNext);
+                    case ABID.att_OtherInsurance:
+                        return GetValueFromFinalRptOtherInsurance(doc.OtherInsurance, pNext);
+                    case ABID.att_TotFRGrandTotal:
+                        return GetValueFromFinalRptCovValueTotals(doc, pNext);
+                }
+            }
+            return ABStatus.LoopAllWithSentinel;
+        }
+
+        /// <summary>
+        /// In the old form mode this uses the saved report figure. In the new mode it uses the
+        /// recap RCV of the first structural coverage.
+        /// </summary>
+        private double GetValueFromMainBuildingRCV()
+        {
+            if (!_estData.ClaimInfo.UseNewFloodFormUI)
+                return _estData.ClaimInfo.FinalRpt.MainBuildingRCV;
+            return GetRCVFromCoverage(FinalRptCovType.BldgMain);
+        }
+
+        /// <summary>
+        /// The loss recap is refreshed before the form-mode check, so it is refreshed in both
+        /// modes. In the new mode the RC claim is the potential supplement of the first structural
+        /// coverage, and 0 when there is none.
+        /// </summary>
+        private double GetValueFromRCClaim()
+        {
+            EnsureLossRecapUpdated();
+            if (!_estData.ClaimInfo.UseNewFloodFormUI)
+                return _estData.ClaimInfo.FinalRpt.RCClaim;
+            var data = _estData.Adm.CoverageLossInfo.Coverages.GetFirstStructural();
+            if (data == null)
+                return 0.0;
+            return data.LossRecapData.PotentialSupp;
+        }
+
+        /// <summary>
+        /// In the new mode this is the sum of both building payables, plus the RC claim only when
+        /// the building qualifies for RC. For example, a payable of 50000 plus 5000 plus an RC
+        /// claim of 12000 gives 67000 for Yes. For No or NotApplicable the result is 55000.
+        /// </summary>
+        private double GetTotalBuildingClaim(YesNoNaEnum qualifiesForRc)
+        {
+            if (!_estData.ClaimInfo.UseNewFloodFormUI)
+                return _estData.ClaimInfo.FinalRpt.TotalBuildingClaim;
+            double rc = qualifiesForRc == YesNoNaEnum.Yes ? GetValueFromRCClaim() : 0.0;
+            return GetClaimPayableFromCoverage(FinalRptCovType.BldgMain) + GetClaimPayableFromCoverage(FinalRptCovType.BldgUnit) + rc;
+        }
+
+        private ABStatus GetValueFromFinalRptAlteration(AlterationDoc doc, [NotNull]ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.LoopAllWithSentinel;
+
+            if (doc == null)
+                return ABStatus.StatusNotKnown;
+
+            switch ((ABID)_question.QuestionID)
+            {
+                case ABID.att_Cost:
+                    _answer = doc.Cost;
+                    return ABStatus.Success;
+                case ABID.att_Date:
+                    _answer = doc.Date;
+                    return ABStatus.Success;
+                case ABID.att_Description:
+                    _answer = doc.Description;
+                    return ABStatus.Success;
+                case ABID.att_AlterationAddition:
+                    _answer = doc.Type == AlterationTypeEnum.Addition;
+                    return ABStatus.Success;
+                case ABID.att_AlterationBetter:
+                    _answer = doc.Type == AlterationTypeEnum.Better;
+                    return ABStatus.Success;
+                case ABID.att_AlterationOther:
+                    _answer = doc.Type == AlterationTypeEnum.Other;
+                    return ABStatus.Success;
+                case ABID.att_Substantial:
+                    _answer = doc.Substantial;
+                    return ABStatus.Success;
+                case ABID.att_Type:
+                    _answer = doc.Type;
+                    return ABStatus.Success;
+                case ABID.att_MarketValue1:
+                    _answer = doc.MarketValue;
+                    return ABStatus.Success;
+            }
+            return ABStatus.LoopAllWithSentinel;
+        }
+
+
+        /// <summary>
+        /// Counts are answered either as numbers or as "present" flags (count greater than zero),
+        /// so one form can show both a checkbox and a count. The Other fields are tested by length,
+        /// so they must not be null.
+        /// </summary>
+        private ABStatus GetValueFromDocuments([NotNull]DocumentsDoc doc, [NotNull]ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.LoopAllWithSentinel;
+
+            switch ((ABID)_question.QuestionID)
+            {
+                case ABID.att_BldgWksItmPage:
+                    _answer = doc.BuildingWorksheets > 0;
+                    return ABStatus.Success;
+                case ABID.att_ContWksItmPage:
+                    _answer = doc.ContentsWorksheets > 0;
+                    return ABStatus.Success;
+                case ABID.att_Photos:
+                    _answer = doc.Photographs > 0;
+                    return ABStatus.Success;
+                case ABID.att_WksDocs:
+                    _answer = doc.BuildingWorksheets;
+                    return ABStatus.Success;
+                case ABID.att_WksContents:
+                    _answer = doc.ContentsWorksheets;
+                    return ABStatus.Success;
+                case ABID.att_Narratives:
+                    _answer = doc.Narratives > 0;
+                    return ABStatus.Success;
+                case ABID.att_NarrNumber:
+                    _answer = doc.Narratives;
+                    return ABStatus.Success;
+                case ABID.att_Other1MD:
+                    _answer = doc.Other1.Length > 0;
+                    return ABStatus.Success;
+                case ABID.att_Other1Name:
+                    _answer = doc.Other1;
+                    return ABStatus.Success;
+                case ABID.att_Other2MD:
+                    _answer = doc.Other2.Length > 0;
+                    return ABStatus.Success;
+                case ABID.att_Other2Name:
+                    _answer = doc.Other2;
+                    return ABStatus.Success;
+                case ABID.att_Photograph:
+                    _answer = doc.Photographs;
+                    return ABStatus.Success;
+                case ABID.att_ProofOfLoss:
+                    _answer = doc.ProofOfLoss;
+                    return ABStatus.Success;
+                case ABID.att_RCProof:
+                    _answer = doc.RCProof;
+                    return ABStatus.Success;
+            }
+            return ABStatus.LoopAllWithSentinel;
+        }
+
+
+
+
+        /// <summary>
+        /// Removal and other-cause amounts always come from the saved coverage document. The
+        /// computed amounts follow the form mode through the helpers below.
+        /// </summary>
+        private ABStatus GetValueFromFinalRptCovValueDoc([NotNull]CovValueDoc doc, [NotNull]ABPair filter, FinalRptCovType covType)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.LoopAllWithSentinel;
+
+            switch ((ABID)_question.QuestionID)
+            {
+                case ABID.att_ACV:
+                    _answer = GetACVFromCoverage(covType);
+                    return ABStatus.Success;
+                case ABID.att_ClaimPayable:
+                    _answer = GetClaimPayableFromCoverage(covType);
+                    return ABStatus.Success;
+                case ABID.att_Deduct:
+                    _answer = GetLessDeductibleFromCoverage(covType);
+                    return ABStatus.Success;
+                case ABID.att_Excess:
+                    _answer = GetExcessFromCoverage(covType);
+                    return ABStatus.Success;
+                case ABID.att_Damage:
+                    _answer = GetDamageFromCoverage(covType);
+                    return ABStatus.Success;
+                case ABID.att_GrossLoss:
+                    _answer = GetGrossLossFromCoverage(covType);
+                    return ABStatus.Success;
+                case ABID.att_OtherCause:
+                    _answer = doc.FromOtherCause;
+                    return ABStatus.Success;
+                case ABID.att_Removal:
+                    _answer = doc.Removal;
+                    return ABStatus.Success;
+                case ABID.att_Less:
+                    _answer = GetLessSalvageFromCoverage(covType);
+                    return ABStatus.Success;
+                case ABID.att_TotalLoss:
+                    _answer = GetTotalLossFromCoverage(covType);
+                    return ABStatus.Success;
+                case ABID.att_WksRC:
+                    _answer = GetRCVFromCoverage(covType);
+                    return ABStatus.Success;
+            }
+            return ABStatus.LoopAllWithSentinel;
+        }
+
+        /// <summary>
+        /// Every helper in this group maps coverage types the same way in the new mode. BldgMain
+        /// uses the first structural coverage, BldgUnit the first other-structures coverage, and
+        /// CntsMain the first contents coverage. Only the first coverage of each kind is used. A
+        /// missing coverage gives 0.
+        /// </summary>
+        private double GetRCVFromCoverage(FinalRptCovType covType)
+        {
+            EnsureLossRecapUpdated();
+            var isNewFloodFormUi = _estData.ClaimInfo.UseNewFloodFormUI;
+            var c = _estData.Adm.CoverageLossInfo.Coverages;
+
+            switch (covType)
+            {
+                case FinalRptCovType.BldgMain:
+                    if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgMain.RCV;
+                    var s = c.GetFirstStructural();
+                    return s == null ? 0 : s.LossRecapData.ValRCV;
+
+                case FinalRptCovType.BldgUnit:
+                    if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgUnit.RCV;
+                    var osa = c.GetFirstOtherStructures();
+                    return osa == null ? 0 : osa.LossRecapData.ValRCV;
+
+                case FinalRptCovType.CntsMain:
+                    if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.CntsMain.RCV;
+                    var cts = c.GetFirstContents();
+                    return cts == null ? 0 : cts.LossRecapData.ValRCV;
+
+                // CntsUnit has no recap counterpart, so it always reads the saved report in both
+                // modes.
+                case FinalRptCovType.CntsUnit:
+                    return _estData.ClaimInfo.FinalRpt.CntsUnit.RCV;
+            }
+            return 0.0;
+        }
+        
+        private double GetACVFromCoverage(FinalRptCovType covType)
+        {
+            EnsureLossRecapUpdated();
+            var isNewFloodFormUi = _estData.ClaimInfo.UseNewFloodFormUI;
+            var c = _estData.Adm.CoverageLossInfo.Coverages;
+
+            switch (covType)
+            {
+                case FinalRptCovType.BldgMain:
+                    if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgMain.ACV;
+                    var s = c.GetFirstStructural();
+                    return s == null ? 0 : s.LossRecapData.ValACV;
+
+                case FinalRptCovType.BldgUnit:
+                    if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgUnit.ACV;
+                    var osa = c.GetFirstOtherStructures();
+                    return osa == null ? 0 : osa.LossRecapData.ValACV;
+
+                case FinalRptCovType.CntsMain:
+                    if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.CntsMain.ACV;
+                    var cts = c.GetFirstContents();
+                    return cts == null ? 0 : cts.LossRecapData.ValACV;
+
+                case FinalRptCovType.CntsUnit:
+                    return _estData.ClaimInfo.FinalRpt.CntsUnit.ACV;
+
+                default:
+                    return 0.0;
+            }
+        }
+
+
+        /// <summary>
+        /// Gross loss in the new mode is the recap RCL, not the RCV.
+        /// </summary>
+        private double GetGrossLossFromCoverage(FinalRptCovType covType)
+        {
+            EnsureLossRecapUpdated();
+            var isNewFloodFormUi = _estData.ClaimInfo.UseNewFloodFormUI;
+            var c = _estData.Adm.CoverageLossInfo.Coverages;
+
+            switch (covType)
+            {
+                case FinalRptCovType.BldgMain:
+                    if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgMain.GrossLoss;
+                    var s = c.GetFirstStructural();
+                    return s == null ? 0 : s.LossRecapData.RCL;
+
+                case FinalRptCovType.BldgUnit:
+                    if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgUnit.GrossLoss;
+                    var osa = c.GetFirstOtherStructures();
+                    return osa == null ? 0 : osa.LossRecapData.RCL;
+
+                case FinalRptCovType.CntsMain:
+                    if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.CntsMain.GrossLoss;
+                    var cts = c.GetFirstContents();
+                    return cts == null ? 0 : cts.LossRecapData.RCL;
+
+                case FinalRptCovType.CntsUnit:
+                    return _estData.ClaimInfo.FinalRpt.CntsUnit.GrossLoss;
+            }
+            return 0.0;
+        }
+
+
+
+        /// <summary>
+        /// Damage in the new mode is the recap ACV loss.
+        /// </summary>
+        private double GetDamageFromCoverage(FinalRptCovType covType)
+        {
+            EnsureLossRecapUpdated();
+            var isNewFloodFormUi = _estData.ClaimInfo.UseNewFloodFormUI;
+            var c = _estData.Adm.CoverageLossInfo.Coverages;
+
+            switch (covType)
+            {
+                case FinalRptCovType.BldgMain:
+                    if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgMain.Damage;
+                    var s = c.GetFirstStructural();
+                    return s == null ? 0.0 : s.LossRecapData.ACVLoss;
+
+                case FinalRptCovType.BldgUnit:
+                    if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgUnit.Damage;
+                    var osa = c.GetFirstOtherStructures();
+                    return osa == null ? 0.0 : osa.LossRecapData.ACVLoss;
+
+                case FinalRptCovType.CntsMain:
+                    if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.CntsMain.Damage;
+                    var cts = c.GetFirstContents();
+                    return cts == null ? 0.0 : cts.LossRecapData.ACVLoss;
+
+                case FinalRptCovType.CntsUnit:
+                    return _estData.ClaimInfo.FinalRpt.CntsUnit.Damage;
+            }
+            return 0.0;
+        }
+
+        /// <summary>
+        /// In the new mode, total loss is the recap damage plus the saved removal amount. For
+        /// example, an ACV loss of 8000 plus a removal of 1200 gives 9200. No refresh happens here
+        /// because GetDamageFromCoverage already ensures the loss recap is updated.
+        /// </summary>
+        private double GetTotalLossFromCoverage(FinalRptCovType covType)
+        {
+            var isNewFloodFormUi = _estData.ClaimInfo.UseNewFloodFormUI;
+            var r = _estData.ClaimInfo.FinalRpt;
+
+            switch (covType)
+            {
+                case FinalRptCovType.BldgMain:
+                    if (!isNewFloodFormUi) return r.BldgMain.TotalLoss;
+                    return GetDamageFromCoverage(FinalRptCovType.BldgMain) + r.BldgMain.Removal;
+
+                case FinalRptCovType.BldgUnit:
+                    if (!isNewFloodFormUi) return r.BldgUnit.TotalLoss;
+                    return GetDamageFromCoverage(FinalRptCovType.BldgUnit) + r.BldgUnit.Removal;
+
+                case FinalRptCovType.CntsMain:
+                    if (!isNewFloodFormUi) return r.CntsMain.TotalLoss;
+                    return GetDamageFromCoverage(FinalRptCovType.CntsMain) + r.CntsMain.Removal;
+
+                // CntsUnit always uses the saved total, in both modes.
+                case FinalRptCovType.CntsUnit:
+                    return r.CntsUnit.TotalLoss;
+            }
+            return 0.0;
+        }
+
+        /// <summary>
+        /// Salvage follows the same mode and coverage mapping as the other amounts; a missing
+        /// coverage gives 0.
+        /// </summary>
+        private double GetLessSalvageFromCoverage(FinalRptCovType covType)
+        {
+            EnsureLossRecapUpdated();
+            var isNewFloodFormUi = _estData.ClaimInfo.UseNewFloodFormUI;
+            var c = _estData.Adm.CoverageLossInfo.Coverages;
+
+            switch (covType)
+            {
+                case FinalRptCovType.BldgMain:
+                    if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgMain.Salvage;
+                    var s = c.GetFirstStructural();
+                    return s == null ? 0.0 : s.LossRecapData.Salvage;
+
+                case FinalRptCovType.BldgUnit:
+                    if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgUnit.Salvage;
+                    var osa = c.GetFirstOtherStructures();
+                    return osa == null ? 0.0 : osa.LossRecapData.Salvage;
+
+                case FinalRptCovType.CntsMain:
+                    if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.CntsMain.Salvage;
+                    var cts = c.GetFirstContents();
+                    return cts == null ? 0.0 : cts.LossRecapData.Salvage;
+
+                case FinalRptCovType.CntsUnit:
+                    return _estData.ClaimInfo.FinalRpt.CntsUnit.Salvage;
+            }
+            return 0.0;
+        }
+
+    }
+}

@@ -1,0 +1,757 @@
+using System;
+using System.Linq;
+using Ixrerio.Data.ClaimDoc;
+using Ixrerio.Data.Res;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.Busi.ProjAccum;
+using Ixrerio.Busi.EstimateData;
+using Core.Sys;
+using Core.Sys.Drawing;
+using Core.Interface.ITables;
+using Ixrerio.Interface.ITables;
+using Core.Data;
+
+namespace Ixrerio.Rpt.ProjAB
+{
+    /// This portion of the code contains logic related to Claim Estimates.
+    public partial class ClaimAB
+    {
+        #region Final Report - CovValue Totals
+
+        /// <summary>
+        /// Returns the deductible for one final-report coverage slot. When UseNewFloodFormUI is
+        /// false, the value comes from the hand-entered FinalRpt figures. Otherwise it comes from
+        /// the first matching coverage's LossRecapData.DeductApplied. If no coverage of that kind
+        /// exists, it returns 0, so callers that sum all four slots get no contribution from it.
+        /// </summary>
+        double GetLessDeductibleFromCoverage(FinalRptCovType covType)
+        {
+            // Make sure any updates are triggered.
+            EnsureLossRecapUpdated();
+
+            // New COV only
+            bool UseNewFloodFormUI = ((ProjectDoc)_estData).ClaimInfo.UseNewFloodFormUI;
+
+            // Only the new-form branches read Coverages. The old-form branches return before it is
+            // used.
+            CoveragesDoc Coverages = ((ProjectDoc)_estData).Adm.CoverageLossInfo.Coverages;
+            CoverageDoc firstStructural, firstUnit, firstContents;
+            switch (covType)
+            {
+                // Main structure maps to the first structural coverage only. Any further
+                // structural coverages are not counted here.
+                case FinalRptCovType.MainStructure:
+                    if (UseNewFloodFormUI == false)
+                        return ((ProjectDoc)_estData).ClaimInfo.FinalRpt.BldgMain.Deductible;
+                    firstStructural = Coverages.GetFirstStructural();
+                    if (firstStructural == null)
+                        return 0;
+
+                    return firstStructural.LossRecapData.DeductApplied;
+
+                // Unit structure maps to the first "other structures" coverage, not to a separate
+                // unit coverage.
+                case FinalRptCovType.UnitStructure:
+                    if (UseNewFloodFormUI == false)
+                        return ((ProjectDoc)_estData).ClaimInfo.FinalRpt.BldgUnit.Deductible;
+                    firstUnit = Coverages.GetFirstOtherStructures();
+                    if (firstUnit == null)
+                        return 0;
+
+                    return firstUnit.LossRecapData.DeductApplied;
+
+                case FinalRptCovType.MainContents:
+                    if (UseNewFloodFormUI == false)
+                        return ((ProjectDoc)_estData).ClaimInfo.FinalRpt.CntsMain.Deductible;
+                    firstContents = Coverages.GetFirstContents();
+                    if (firstContents == null)
+                        return 0;
+
+                    return firstContents.LossRecapData.DeductApplied;
+
+                // Unit contents always comes from the FinalRpt figure, whatever the
+                // UseNewFloodFormUI flag. No coverage has been mapped to this slot.
+                case FinalRptCovType.UnitContents:
+                    return ((ProjectDoc)_estData).ClaimInfo.FinalRpt.CntsUnit.Deductible;
+
+                // Unknown coverage types contribute nothing, so any sum over the four slots stays
+                // well defined.
+                default:
+                    return 0;
+            }
+        }
+
+        /// <summary>
+        /// Returns the excess for one coverage slot. In new-form mode the value comes from
+        /// FinalRptAmounts rather than from the coverage list. Unlike the deductible path, it does
+        /// not check whether a coverage of that kind exists, and it does not refresh the loss recap
+        /// first.
+        /// </summary>
+        double GetExcessFromCoverage(FinalRptCovType covType)
+        {
+            // New COV only
+            bool UseNewFloodFormUI = ((ProjectDoc)_estData).ClaimInfo.UseNewFloodFormUI;
+
+            switch (covType)
+            {
+                case FinalRptCovType.MainStructure:
+                    if (UseNewFloodFormUI == false)
+                        return ((ProjectDoc)_estData).ClaimInfo.FinalRpt.BldgMain.Excess;
+                    return FinalRptAmounts.StructExcess;
+
+                case FinalRptCovType.UnitStructure:
+                    if (UseNewFloodFormUI == false)
+                        return ((ProjectDoc)_estData).ClaimInfo.FinalRpt.BldgUnit.Excess;
+                    return FinalRptAmounts.OtherStructExcess;
+
+                case FinalRptCovType.MainContents:
+                    if (UseNewFloodFormUI == false)
+                        return ((ProjectDoc)_estData).ClaimInfo.FinalRpt.CntsMain.Excess;
+                    return FinalRptAmounts.ContentsExcess;
+
+                // As with the deductible, unit contents ignores the flag and always reads the
+                // FinalRpt value.
+                case FinalRptCovType.UnitContents:
+                    return ((ProjectDoc)_estData).ClaimInfo.FinalRpt.CntsUnit.Excess;
+
+                default:
+                    return 0;
+            }
+        }
+
+        /// <summary>
+        /// Returns the claim payable for one slot, never below 0. In new-form mode it is TotalLoss
+        /// − Salvage − Deductible − Excess for the first coverage of the kind, or 0 if there is
+        /// none. Example: 10000 − 500 − 1250 − 0 = 8250. If salvage and deductible together exceed
+        /// the loss, for example 1000 − 200 − 1250 = −450, the result is clamped to 0.
+        /// </summary>
+        double GetClaimPayableFromCoverage(FinalRptCovType covType)
+        {
+            // New COV only
+            bool UseNewFloodFormUI = ((ProjectDoc)_estData).ClaimInfo.UseNewFloodFormUI;
+
+            double ClaimPayable = 0;
+            CoveragesDoc Coverages = ((ProjectDoc)_estData).Adm.CoverageLossInfo.Coverages;
+            CoverageDoc firstStructural, firstUnit, firstContents;
+            switch (covType)
+            {
+                case FinalRptCovType.MainStructure:
+                    // In old-form mode the stored ClaimPayable is taken as entered. It still
+                    // passes through the clamp at the end, so a negative stored value is reported
+                    // as 0.
+                    if (UseNewFloodFormUI == false)
+                    {
+                        ClaimPayable = ((ProjectDoc)_estData).ClaimInfo.FinalRpt.BldgMain.ClaimPayable;
+                        break;
+                    }
+                    firstStructural = Coverages.GetFirstStructural();
+                    // This guard matches the deductible getter's null case, so a missing coverage
+                    // yields 0 payable instead of a negative excess-only figure.
+                    if (firstStructural != null)
+                        ClaimPayable = GetTotalLossFromCoverage(FinalRptCovType.MainStructure) -
+                                GetLessSalvageFromCoverage(FinalRptCovType.MainStructure) -
+                                GetLessDeductibleFromCoverage(FinalRptCovType.MainStructure) -
+                                GetExcessFromCoverage(FinalRptCovType.MainStructure);
+                    break;
+
+                case FinalRptCovType.UnitStructure:
+                    if (UseNewFloodFormUI == false)
+                    {
+                        ClaimPayable = ((ProjectDoc)_estData).ClaimInfo.FinalRpt.BldgUnit.ClaimPayable;
+                        break;
+                    }
+                    firstUnit = Coverages.GetFirstOtherStructures();
+                    if (firstUnit != null)
+                        ClaimPayable = GetTotalLossFromCoverage(FinalRptCovType.UnitStructure) -
+                                GetLessSalvageFromCoverage(FinalRptCovType.UnitStructure) -
+                                GetLessDeductibleFromCoverage(FinalRptCovType.UnitStructure) -
+                                GetExcessFromCoverage(FinalRptCovType.UnitStructure);
+                    break;
+
+                case FinalRptCovType.MainContents:
+                    if (UseNewFloodFormUI == false)
+                    {
+                        ClaimPayable = ((ProjectDoc)_estData).ClaimInfo.FinalRpt.CntsMain.ClaimPayable;
+                        break;
+                    }
+                    firstContents = Coverages.GetFirstContents();
+                    if (firstContents != null)
+                        ClaimPayable = GetTotalLossFromCoverage(FinalRptCovType.MainContents) -
+                                GetLessSalvageFromCoverage(FinalRptCovType.MainContents) -
+                                GetLessDeductibleFromCoverage(FinalRptCovType.MainContents) -
+                                GetExcessFromCoverage(FinalRptCovType.MainContents);
+                    break;
+
+                // Unit contents has no derived form and always uses the stored value.
+                case FinalRptCovType.UnitContents:
+                    ClaimPayable = ((ProjectDoc)_estData).ClaimInfo.FinalRpt.CntsUnit.ClaimPayable;
+                    break;
+            }
+            // The clamp applies per slot, before the caller sums the slots. A negative slot
+            // therefore cannot reduce the total payable of the other slots.
+            return SysMath.AtLeastZero(ClaimPayable);
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Answers final-report total questions by summing the four coverage slots: main and unit,
+        /// structure and contents. Queries that ask for all answers get Undefined, because each
+        /// question here has a single scalar value.
+        /// </summary>
+        ABStatus GetValueFromFinalRptCovValueTotals([NotNull] FinalRptDoc doc, [NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Undefined;
+
+            switch ((ABID)_question.QuestionID)
+            {
+                case ABID.AB_HOCC1_1_56: // Deductible
+                    {
+                        // The summed deductible of all four slots. Each getter already returns 0
+                        // for a missing coverage.
+                        _answer = GetLessDeductibleFromCoverage(FinalRptCovType.MainStructure) + GetLessDeductibleFromCoverage(FinalRptCovType.UnitStructure) + GetLessDeductibleFromCoverage(FinalRptCovType.MainContents) + GetLessDeductibleFromCoverage(FinalRptCovType.UnitContents);
+                        return ABStatus.Success;
+                    }
+
+                case ABID.AB_HOCC1_1_167: // RCV
+                    {
+                        _answer = GetRCVFromCoverage(FinalRptCovType.MainStructure) + GetRCVFromCoverage(FinalRptCovType.UnitStructure) + GetRCVFromCoverage(FinalRptCovType.MainContents) + GetRCVFromCoverage(FinalRptCovType.UnitContents);
+                        return ABStatus.Success;
+                    }
+
+                case ABID.AB_HOCC1_1_374: // ACV
+                    {
+                        _answer = GetACVFromCoverage(FinalRptCovType.MainStructure) + GetACVFromCoverage(FinalRptCovType.UnitStructure) + GetACVFromCoverage(FinalRptCovType.MainContents) + GetACVFromCoverage(FinalRptCovType.UnitContents);
+                        return ABStatus.Success;
+                    }
+
+                case ABID.AB_HOCC1_1_378: // Excess
+                    {
+                        _answer = GetExcessFromCoverage(FinalRptCovType.MainStructure) + GetExcessFromCoverage(FinalRptCovType.UnitStructure) + GetExcessFromCoverage(FinalRptCovType.MainContents) + GetExcessFromCoverage(FinalRptCovType.UnitContents);
+                        return ABStatus.Success;
+                    }
+
+                case ABID.AB_HOCC1_1_705: // ClaimPayable
+                    {
+                        // Each slot is clamped at 0 before summing. This total can therefore be
+                        // larger than total loss minus the summed deductions when any slot would
+                        // have gone negative.
+                        _answer = GetClaimPayableFromCoverage(FinalRptCovType.MainStructure) + GetClaimPayableFromCoverage(FinalRptCovType.UnitStructure) + GetClaimPayableFromCoverage(FinalRptCovType.MainContents) + GetClaimPayableFromCoverage(FinalRptCovType.UnitContents);
+                        return ABStatus.Success;
+                    }
+
+                case ABID.AB_HOCC1_1_703: // TotalLoss
+                    {
+                        _answer = GetTotalLossFromCoverage(FinalRptCovType.MainStructure) + GetTotalLossFromCoverage(FinalRptCovType.UnitStructure) + GetTotalLossFromCoverage(FinalRptCovType.MainContents) + GetTotalLossFromCoverage(FinalRptCovType.UnitContents);
+                        return ABStatus.Success;
+                    }
+
+                case ABID.AB_HOCC1_1_715: // Excluded from Other
+                    {
+                        // These totals are read directly from the FinalRptDoc passed in, not
+                        // through the flood-form switch. They ignore UseNewFloodFormUI.
+                        _answer = doc.BldgMain.FromOtherCause + doc.BldgUnit.FromOtherCause + doc.CntsMain.FromOtherCause + doc.CntsUnit.FromOtherCause;
+                        return ABStatus.Success;
+                    }
+
+                case ABID.AB_HOCC1_1_731: // Estimated Damage
+                    {
+                        _answer = GetDamageFromCoverage(FinalRptCovType.MainStructure) + GetDamageFromCoverage(FinalRptCovType.UnitStructure) + GetDamageFromCoverage(FinalRptCovType.MainContents) + GetDamageFromCoverage(FinalRptCovType.UnitContents);
+                        return ABStatus.Success;
+                    }
+
+                case ABID.AB_HOCC1_1_732: // Gross Loss
+                    {
+                        _answer = GetGrossLossFromCoverage(FinalRptCovType.MainStructure) + GetGrossLossFromCoverage(FinalRptCovType.UnitStructure) + GetGrossLossFromCoverage(FinalRptCovType.MainContents) + GetGrossLossFromCoverage(FinalRptCovType.UnitContents);
+                        return ABStatus.Success;
+                    }
+
+                case ABID.AB_HOCC1_1_733: // Removal
+                    {
+                        // Removal is also read directly from the document for all four slots.
+                        _answer = doc.BldgMain.Removal + doc.BldgUnit.Removal + doc.CntsMain.Removal + doc.CntsUnit.Removal;
+                        return ABStatus.Success;
+                    }
+
+                case ABID.AB_HOCC1_1_734: // Salvage
+                    {
+                        _answer = GetLessSalvageFromCoverage(FinalRptCovType.MainStructure) + GetLessSalvageFromCoverage(FinalRptCovType.UnitStructure) + GetLessSalvageFromCoverage(FinalRptCovType.MainContents) + GetLessSalvageFromCoverage(FinalRptCovType.UnitContents);
+                        return ABStatus.Success;
+                    }
+            }
+
+            return ABStatus.Undefined;
+        }
+
+        /// <summary>
+        /// Dispatches on the next filter pair's question to one of four excluded amount ranges.
+        /// Without a next pair, nothing is answered.
+        /// </summary>
+        ABStatus GetValueFromFinalRptExcluded([NotNull] ExcludedDoc doc, [NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Undefined;
+
+            #region Damage Category
+            {
+                ABPair p = filter.Next;
+                if (p != null)
+                {
+                    switch ((ABID)p.Question.QuestionID)
+                    {
+                        case ABID.AB_HOCC1_1_735: // Excluded Damage to the building
+                            return GetValueFromFinalRptExcludedDetails(doc.BuildingDamage, p);
+
+                        case ABID.AB_HOCC1_1_736: // Excluded Value of the building
+                            return GetValueFromFinalRptExcludedDetails(doc.BuildingValue, p);
+
+                        case ABID.AB_HOCC1_1_737: // Excluded Damage to contents
+                            return GetValueFromFinalRptExcludedDetails(doc.ContentsDamage, p);
+
+                        case ABID.AB_HOCC1_1_738: // Excluded Value of the contents
+                            return GetValueFromFinalRptExcludedDetails(doc.ContentsValue, p);
+                    }
+                }
+            }
+            #endregion
+
+            return ABStatus.Undefined;
+        }
+
+        /// <summary>
+        /// Maps a tri-state value to localized Yes or No text. Unset and any other value give an
+        /// empty string, so a template prints nothing for them.
+        /// </summary>
+        static string GetStringForYesNoUnsetEnum(YesNoUnsetEnum value)
+        {
+            switch (value)
+            {
+                case YesNoUnsetEnum.Yes: return RS.PRAB_YES;
+                case YesNoUnsetEnum.No: return RS.PRAB_NO;
+                case YesNoUnsetEnum.Unset: return string.Empty;
+                default: return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Answers only at the end of the filter chain (Next is null). The 1121–1126 question IDs
+        /// are reused as yes/no tests of the range type. Their meaning depends on this context: the
+        /// habitability method below gives the same IDs duration meanings.
+        /// </summary>
+        ABStatus GetValueFromFinalRptExcludedDetails(AmountRangeEnum type, [NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Undefined;
+
+            if (filter.Next == null)
+            {
+                switch ((ABID)_question.QuestionID)
+                {
+                    case ABID.AB_HOCC1_1_205: // Excluded Type
+                        _answer = type;
+                        return ABStatus.Success;
+
+                    case ABID.AB_HOCC1_1_1121: // Type = Minimal damage
+                        _answer = (type == AmountRangeEnum.Minimal);
+                        return ABStatus.Success;
+
+                    case ABID.AB_HOCC1_1_1122: // Type = Affected area under US$2500
+                        _answer = (type == AmountRangeEnum.Under2500);
+                        return ABStatus.Success;
+
+                    case ABID.AB_HOCC1_1_1123: // Type = Considerable area
+                        _answer = (type == AmountRangeEnum.Considerable);
+                        return ABStatus.Success;
+
+                    case ABID.AB_HOCC1_1_1124: // Type = Split level house
+                        _answer = (type == AmountRangeEnum.SplitLevelHouse);
+                        return ABStatus.Success;
+
+                    case ABID.AB_HOCC1_1_1125: // Type = Basement
+                        _answer = (type == AmountRangeEnum.Basement);
+                        return ABStatus.Success;
+
+                    case ABID.AB_HOCC1_1_1126: // Type = Fence
+                        _answer = (type == AmountRangeEnum.Fence);
+                        return ABStatus.Success;
+                }
+            }
+
+            return ABStatus.Undefined;
+        }
+
+        ABStatus GetValueFromFinalRptHabitable([NotNull] FinalRptDoc doc, [NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Undefined;
+
+            // The same 1121–1125 IDs here test the uninhabitable duration bands instead of
+            // excluded types.
+            if (filter.Next == null)
+            {
+                switch ((ABID)_question.QuestionID)
+                {
+                    case ABID.AB_HOCC1_1_708: // Uninhabitable (Duration)
+                        _answer = doc.Uninhabitable;
+                        return ABStatus.Success;
+
+                    case ABID.AB_HOCC1_1_1121:
+                        _answer = (doc.Uninhabitable == DurationEnum.ZeroToTwoMonths);
+                        return ABStatus.Success;
+
+                    case ABID.AB_HOCC1_1_1122:
+                        _answer = (doc.Uninhabitable == DurationEnum.TwoToFourMonths);
+                        return ABStatus.Success;
+
+                    case ABID.AB_HOCC1_1_1123:
+                        _answer = (doc.Uninhabitable == DurationEnum.FourToSixMonths);
+                        return ABStatus.Success;
+
+                    case ABID.AB_HOCC1_1_1124:
+                        _answer = (doc.Uninhabitable == DurationEnum.SixToEightMonths);
+                        return ABStatus.Success;
+
+                    case ABID.AB_HOCC1_1_1125:
+                        _answer = (doc.Uninhabitable == DurationEnum.OverEightMonths);
+                        return ABStatus.Success;
+                }
+            }
+
+            return ABStatus.Undefined;
+        }
+
+        /// <summary>
+        /// The doc may be null, meaning no loss entry exists, and that yields NotApplicable rather
+        /// than an error.
+        /// </summary>
+        ABStatus GetValueFromFinalRptLoss(LossDoc doc, [NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Undefined;
+
+            if (doc == null)
+                return ABStatus.NotApplicable;
+
+            switch ((ABID)_question.QuestionID)
+            {
+                case ABID.AB_4011_10_1_2: // Date Of Loss
+                    _answer = doc.Date;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_270: // Amount
+                    _answer = doc.Amount;
+                    return ABStatus.Success;
+
+                // Owner occupied is tri-state. The Yes, No and Unset questions each return a bool,
+                // and question 1194 returns the raw enum.
+                case ABID.AB_HOCC1_1_684: // Owner Occupied = No
+                    _answer = doc.Insured == InsuredEnum.No;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_1192: // Owner Occupied = Yes
+                    _answer = doc.Insured == InsuredEnum.Yes;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_1194: // Owner Occupied 
+                    _answer = doc.Insured;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_1193: // Owner Occupied = Unset
+                    _answer = doc.Insured == InsuredEnum.Unset;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_729: // Repaired
+                    _answer = doc.Repaired;
+                    return ABStatus.Success;
+            }
+
+            return ABStatus.Undefined;
+        }
+
+        ABStatus GetValueFromFinalRptOtherInsurance([NotNull] OtherInsuranceDoc doc, [NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Undefined;
+
+            switch ((ABID)_question.QuestionID)
+            {
+                case ABID.AB_HOCC1_1_444: // Company
+                    _answer = doc.Company;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_730: // Covers Flood
+                    _answer = doc.CoversFlood;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_158: // Policy
+                    _answer = doc.Policy;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_205: // Type
+                    _answer = doc.Type;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_686: // Structure coverage
+                    _answer = doc.BldgCov;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_45: // UPP coverage
+                    _answer = doc.UPPCov;
+                    return ABStatus.Success;
+            }
+
+            return ABStatus.Undefined;
+        }
+
+        /// <summary>
+        /// Routes general-loss report questions. If the filter has a next pair, its question
+        /// selects a subsection and the method returns from there, including Undefined for unknown
+        /// subsections. The Category switch below runs only when there is no next pair.
+        /// </summary>
+        ABStatus GetValueFromGeneralLoss([NotNull] GeneralLossRptDoc doc, [NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Undefined;
+
+            #region SubCategory
+            {
+                ABPair p = filter.Next;
+                if (p != null)
+                {
+                    switch ((ABID)p.Question.QuestionID)
+                    {
+                        case ABID.AB_HOCC1_1_740: // Administration
+                            return GetValueFromGeneralLossAdmin(doc.Admin, p);
+
+                        case ABID.AB_HOCC1_1_741: // Coverage
+                            return GetValueFromGeneralLossCoverage(doc.Coverage, p);
+
+                        case ABID.AB_HOCC1_1_742: // Enclosures
+                            _answer = Calculations.GetGeneralLossEnclosureString(doc.NewEnclosures);
+                            return ABStatus.Success;
+
+                        case ABID.AB_HOCC1_1_743: // Notes
+                            // The note index is taken from p's answer, but the type test is made
+                            // on filter's answer. An out-of-range index in doc.Notes is not
+                            // checked here. If filter's answer is not an int, the result is Error.
+                            if (filter.Answer.Answer is int)
+                                return GetValueFromGeneralLossNote(doc.Notes[p.Answer.GetInt()], p);
+
+                            return ABStatus.Error;
+
+                        case ABID.AB_HOCC1_1_744: // Recommend
+                            return GetValueFromGeneralLossRecommend(doc.Recommend, p);
+
+                        case ABID.AB_HOCC1_1_745: // Statement
+                            return GetValueFromGeneralLossStatement(doc.Statement, p);
+
+                        default:
+                            return ABStatus.Undefined;
+                    }
+                }
+            }
+            #endregion
+
+            #region Category
+            switch ((ABID)_question.QuestionID)
+            {
+                case ABID.AB_HOCC1_1_374: // Actual Cash Value
+                    // True only when the recommended amount type is exactly "ACV". The comparison
+                    // is case-sensitive and ordinal.
+                    _answer = doc.Recommend.AmountType == "ACV";
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_167: // RCV
+                    _answer = doc.Recommend.AmountType == "RCV";
+                    return ABStatus.Success;
+
+                // True if any depreciation component is strictly positive. Zero and negative
+                // values count as no depreciation.
+                case ABID.AB_HOCC1_1_58: // Depreciation is not 0.
+                    if (doc.Statement.Depreciation.APS > 0 ||
+                        doc.Statement.Depreciation.Building > 0 ||
+                        doc.Statement.Depreciation.Contents > 0 ||
+                        doc.Statement.Depreciation.Other > 0 ||
+                        doc.Statement.NonrecoverableDepreciation > 0 ||
+                        doc.Statement.RecoverableDepreciation > 0)
+                    {
+                        _answer = true;
+                    }
+                    else
+                        _answer = false;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_742: // Enclosures
+                    _answer = Calculations.GetGeneralLossEnclosureString(doc.NewEnclosures);
+                    return ABStatus.Success;
+
+                case ABID.AB_4011_9_1_11: // Report Updated (General Loss Report)
+                    _answer = doc.ReportUpdated;
+                    return ABStatus.Success;
+
+                // Builds a label from the admin flags. Supplement takes precedence over
+                // reinspection, and Final or Status is always appended. Examples: supplement and
+                // final gives "Supplement - Final"; neither flag and not final gives "Status".
+                case ABID.AB_HOCC1_1_410: // Report Type
+                    string value = "";
+
+                    if (doc.Admin.IsSupplement)
+                        value = "Supplement - ";
+                    else if (doc.Admin.IsReinspection)
+                        value = "Reinspection - ";
+
+                    if (doc.Admin.IsFinal)
+                        value += "Final";
+                    else
+                        value += "Status";
+
+                    _answer = value;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_1919: // Enclosures - Statement of Loss (General Loss Report)
+                    _answer = doc.NewEnclosures.StatementOfLoss;
+                    return ABStatus.Success;
+            }
+            #endregion
+
+            return ABStatus.Undefined;
+        }
+
+        ABStatus GetValueFromGeneralLossAdmin([NotNull] GLAdminDoc doc, [NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Undefined;
+
+            switch ((ABID)_question.QuestionID)
+            {
+                case ABID.AB_HOCC1_1_704: // Final
+                    _answer = doc.IsFinal;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_747: // No.
+                    _answer = doc.ReportNumber;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_748: // Supplement
+                    _answer = doc.IsSupplement;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_833: // Attention
+                    _answer = doc.Attention;
+                    return ABStatus.Success;
+            }
+
+            return ABStatus.Undefined;
+        }
+
+        ABStatus GetValueFromGeneralLossCoverage([NotNull] GLCoverageDoc doc, [NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Undefined;
+
+            switch ((ABID)_question.QuestionID)
+            {
+                case ABID.AB_HOCC1_1_749: // Coinsurance
+                    _answer = doc.CoinsuranceApplies;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_750: // A Structural
+                    _answer = doc.A;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_751: // B Other Structures
+                    _answer = doc.B;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_752: // C Contents
+                    _answer = doc.C;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_753: // D Loss of Use
+                    _answer = doc.D;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_656: // End
+                    _answer = doc.ToDate;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_657: // Start
+                    _answer = doc.FromDate;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_754: // Forms
+                    _answer = doc.Forms;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_755: // Mortgagee Name
+                    _answer = doc.Mortgagee;
+                    return ABStatus.Success;
+            }
+
+            return ABStatus.Undefined;
+        }
+
+        /// <summary>
+        /// Doc can be null, for example for a missing note entry, and that yields NotApplicable.
+        /// </summary>
+        ABStatus GetValueFromGeneralLossNote(GLNoteDoc doc, [NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Undefined;
+
+            if (doc == null)
+                return ABStatus.NotApplicable;
+
+            switch ((ABID)_question.QuestionID)
+            {
+                case ABID.AB_HOCC1_1_756: // Heading
+                    _answer = doc.Heading;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_757: // Text
+                    _answer = doc.Text;
+                    return ABStatus.Success;
+            }
+
+            return ABStatus.Undefined;
+        }
+
+        ABStatus GetValueFromGeneralLossRecommend([NotNull] GLRecommendDoc doc, [NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Undefined;
+
+            switch ((ABID)_question.QuestionID)
+            {
+                case ABID.AB_HOCC1_1_758: // Amount Type
+                    _answer = doc.AmountType;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_149: // Other
+                    _answer = doc.Other;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_759: // Payment To
+                    _answer = doc.PaymentTo;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_744: // Recommend
+                    _answer = doc.Recommend;
+                    return ABStatus.Success;
+
+                case ABID.AB_HOCC1_1_757: // (indirectly) from Text
+                    _answer = doc.GetRecommendText();
+                    return ABStatus.Success;
+
+                // Inside the recommendation subsection, "report updated" always answers true,
+                // unlike the Category case, which reads doc.ReportUpdated.
+                case ABID.AB_4011_9_1_11: // Report Updated (General Loss Report)
+                    _answer = true;
+                    return ABStatus.Success;
+            }
+
+            return ABStatus.Undefined;
+        }
+    }
+}

@@ -1,0 +1,700 @@
+using Core.Data;
+using Core.Rpt.Data;
+using Core.Sys;
+using Ixrerio.Busi.EstimateData;
+using Ixrerio.Busi.PL;
+using Ixrerio.Busi.ProjAccum;
+using Ixrerio.Data.ClaimDoc;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.Data.Res;
+using Ixrerio.Data.ProjPLShared;
+
+namespace Ixrerio.Rpt.ProjAB
+{
+    public partial class ClaimAB
+    {
+        /// <summary>
+        /// Answers a billing-sheet question by walking the filter chain: with no next pair the
+        /// question is a sheet-level field, otherwise the next pair's question picks the sheet
+        /// section that holds the value.
+        /// </summary>
+        private ABStatus GetValueFromBSRpt([NotNull] BillingSheetDoc doc, [NotNull] ABPair filter)
+        {
+            // Runs before any value is read, so answers taken from the sheet and from the shared
+            // amounts reflect the current loss recap rather than stale figures.
+            EnsureLossRecapUpdated();
+
+            // A filter that asks for all answers cannot be met with the single value this method
+            // returns, so it is reported as unavailable rather than answered with one field.
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Unavailable;
+            ABPair next = filter.Next;
+            if (next == null)
+            {
+                // Sheet-level fields are picked by the question being answered, not by the filter,
+                // because the filter chain has ended here.
+                switch ((ABID)_question.QuestionID)
+                {
+                    case ABID.BillingSheet__INVOICE_DATE:
+                        _answer = doc.InvoiceDateFrom;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__INVOICE_DATE_TO:
+                        _answer = doc.InvoiceDateTo;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__INVOICE_DATE_TO30:
+                        // The due date is the end of the invoice period plus 30 days, so an
+                        // invoice ending on the 1st of a month gives the 31st of that month.
+                        _answer = doc.InvoiceDateTo.AddDays(30);
+                        return ABStatus.Yes;
+                    // The billing total follows the fee method in priority order: time and
+                    // expense, then flat rate, then the NFIP fee schedule, and percent of loss
+                    // only when none of those is checked. If more than one box is checked, the
+                    // earliest in this order wins.
+                    case ABID.BillingSheet__BS_TOTAL:
+                        if (doc.TAndE.IsChecked)
+                            _answer = doc.TAndE.TotalAmount;
+                        else if (doc.FlatRate.IsChecked)
+                            _answer = doc.FlatRate.Fee;
+                        else if (doc.NfipFeeSchedule.IsChecked)
+                        {
+                            // The NFIP fee is computed from the estimate and the project and
+                            // billing amounts instead of being read from the sheet, so it always
+                            // reflects current amounts.
+                            _answer = FloodFormUtils.GetNfipFee(_estData, ProjAmounts, BSAmounts);
+                        }
+                        else
+                            _answer = doc.PctOfLoss.Total;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__FLAT_RATE_CHECKED:
+                        _answer = doc.FlatRate.IsChecked;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__FLAT_RATE:
+                        _answer = doc.FlatRate.Fee;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__BS_FLAT_RATE_IS_TAXABLE:
+                        _answer = doc.FlatRate.IsTaxable;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__PHONE_CHECKED:
+                        _answer = doc.Phone.IsChecked;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__BS_PHONE_IS_TAXABLE:
+                        _answer = doc.Phone.IsTaxable;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__TAXES_CHECKED:
+                        _answer = doc.TaxesChecked;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__BS_TAX_PERCENT:
+                        _answer = doc.TaxesPercent;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__TAX_ON_EXPENSES:
+                        _answer = doc.TaxOnExpenses;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__TAX_ON_SERVICES:
+                        _answer = doc.TaxOnServices;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__TAX_AMOUNT:
+                        _answer = doc.TaxAmount;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__II_SERVICES_SUBTOTAL:
+                        _answer = doc.ServicesSubtotal;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__II_SERVICES_TOTAL:
+                        _answer = doc.ServicesTotal;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__EXPENSES_SUBTOTAL:
+                        _answer = doc.ExpensesSubtotal;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__BS_EXPENSES_TOTAL:
+                        _answer = doc.ExpensesTotal;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__TOTAL:
+                        _answer = doc.Total;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__ATTENTION:
+                        _answer = doc.Attention;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__PHONE_TOTAL:
+                        _answer = doc.Phone.Total;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__INVOICE_NUM:
+                        _answer = doc.InvoiceNum;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__EXPLANATION_OF_CHARGES:
+                        _answer = doc.ExplanationOfCharges;
+                        return ABStatus.Yes;
+                    // A question this sheet does not carry is reported as unavailable so the
+                    // caller can try another source.
+                    default:
+                        return ABStatus.Unavailable;
+                }
+            }
+            // When the chain continues, the next pair names the section, and each section method
+            // then answers the original question from that section alone.
+            switch ((ABID)next.Question.QuestionID)
+            {
+                case ABID.TAndE__TAndE:
+                    return GetValueFromBSRptServicesAndTE(doc.TAndE);
+                // The percent-of-loss section gets the whole sheet because whether it is checked
+                // depends on more than the section itself.
+                case ABID.BillingSheet__PctOfLoss:
+                    return GetValueFromBSRptFees(doc);
+                case ABID.DrivingTime__DrivingTime:
+                    return GetValueFromBSRptServicesAndTE(doc.DrivingTime);
+                case ABID.AdditionalServices__ADD_SERVICES:
+                    return GetValueFromBSRptServicesAndTE(doc.AddlServices);
+                case ABID.Mileage__MILES:
+                    return GetValueFromBSRptExpenses(doc.Miles);
+                case ABID.Photo__Photo:
+                    return GetValueFromBSRptExpenses(doc.Photos);
+                case ABID.OtherExpenses__OTHER:
+                    return GetValueFromBSRptOther(doc.OtherExpenses);
+                case ABID.IICSRForms__NFIP_FEE_SCHED:
+                    return GetValueFromBSRptServicesAndNfip(doc.NfipFeeSchedule);
+                // The admin fee section also gets the next pair so it can continue the same filter
+                // chain.
+                case ABID.BillingSheet__NEW_ADMIN_FEE:
+                    return GetValueFromBSAdminFee(doc.AdminFeeWithFlatFee, next);
+                // Sections not listed here have no reader, so the question is unavailable.
+                default:
+                    return ABStatus.Unavailable;
+            }
+        }
+
+        /// <summary>
+        /// Answers questions about the admin fee that can be set either as a percentage or as a
+        /// flat rate.
+        /// </summary>
+        private ABStatus GetValueFromBSAdminFee([NotNull] BSNewAdminFeeDoc doc, [NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Unavailable;
+            ABPair next = filter.Next;
+            // Only the last pair in a chain is answered here; a deeper chain has nothing under the
+            // admin fee to descend into, so it falls through to unavailable.
+            if (next == null)
+            {
+                switch ((ABID)_question.QuestionID)
+                {
+                    case ABID.BillingSheet__TOTAL:
+                        // The percent total is used only when the percent box is checked;
+                        // otherwise the flat fee is the total, even when the flat fee is zero.
+                        _answer = doc.PercentChecked ? doc.PercentFee.Total : doc.FlatRate.Fee;
+                        return ABStatus.Yes;
+                    case ABID.BillingSheet__SERVICES_CHECKED:
+                        _answer = doc.IsChecked;
+                        return ABStatus.Yes;
+                    default:
+                        return ABStatus.Unavailable;
+                }
+            }
+            return ABStatus.Unavailable;
+        }
+
+        /// <summary>
+        /// The total, percent and loss all come from the same percent-of-loss section.
+        /// </summary>
+        private ABStatus GetValueFromBSRptFees([NotNull] BillingSheetDoc billingSheet)
+        {
+            BSPctOfLossDoc pctOfLoss = billingSheet.PctOfLoss;
+            switch ((ABID)this._question.QuestionID)
+            {
+                case ABID.TAndE__IS_TAXABLE:
+                    this._answer = (object)pctOfLoss.IsTaxable;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__TOTAL:
+                    this._answer = (object)pctOfLoss.Total;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__PctOfLoss:
+                    this._answer = (object)pctOfLoss.Percent;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__SERVICES_CHECKED:
+                    // Whether the section is checked is decided by the shared helper from the
+                    // whole sheet, not from the section's own flag.
+                    this._answer = (object)FloodFormUtils.IsBillingSheetPctOfLossChecked(billingSheet);
+                    return ABStatus.Yes;
+                case ABID.RcvProofOfLoss__ACV_LOSS:
+                    this._answer = (object)pctOfLoss.Loss;
+                    return ABStatus.Yes;
+                default:
+                    return ABStatus.Unavailable;
+            }
+        }
+
+        /// <summary>
+        /// Answers the fields shared by all service sections; the clerical fields and total amount
+        /// exist only on time and expense sections.
+        /// </summary>
+        private ABStatus GetValueFromBSRptServicesAndTE([NotNull] BSServicesDoc doc)
+        {
+            switch ((ABID)this._question.QuestionID)
+            {
+                case ABID.TAndE__IS_TAXABLE:
+                    this._answer = (object)doc.IsTaxable;
+                    return ABStatus.Yes;
+                case ABID.TAndE__RATE:
+                    this._answer = (object)doc.Rate;
+                    return ABStatus.Yes;
+                case ABID.TAndE__HOURS:
+                    this._answer = (object)doc.Hours;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__TOTAL:
+                    this._answer = (object)doc.Total;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__SERVICES_CHECKED:
+                    this._answer = (object)doc.IsChecked;
+                    return ABStatus.Yes;
+                default:
+                    // The common fields are tried first; the clerical and amount fields are
+                    // checked only when the section really is a time and expense section, so other
+                    // service sections stay unavailable for them.
+                    if (doc is BSTAndEDoc tAndEDoc)
+                    {
+                        switch ((ABID)this._question.QuestionID)
+                        {
+                            case ABID.AdditionalServices__CLERICAL_RATE:
+                                this._answer = (object)tAndEDoc.ClericalRate;
+                                return ABStatus.Yes;
+                            case ABID.AdditionalServices__CLERICAL_HOURS:
+                                this._answer = (object)tAndEDoc.ClericalHours;
+                                return ABStatus.Yes;
+                            case ABID.TAndE__CLERICAL_TOTAL:
+                                this._answer = (object)tAndEDoc.ClericalTotal;
+                                return ABStatus.Yes;
+                            case ABID.TAndE__TOTAL_AMOUNT:
+                                this._answer = (object)tAndEDoc.TotalAmount;
+                                return ABStatus.Yes;
+                        }
+                    }
+                    return ABStatus.Unavailable;
+            }
+        }
+
+        /// <summary>
+        /// Answers questions about the NFIP fee schedule section; totals and amounts come from the
+        /// shared billing amounts, not from this section.
+        /// </summary>
+        private ABStatus GetValueFromBSRptServicesAndNfip([NotNull] BSNfipFeeScheduleDoc doc)
+        {
+            switch ((ABID)_question.QuestionID)
+            {
+                case ABID.BillingSheet__SERVICES_CHECKED:
+                    _answer = doc.IsChecked;
+                    return ABStatus.Yes;
+                case ABID.TAndE__IS_TAXABLE:
+                    _answer = doc.IsTaxable;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__ITEM_DESCRIPTION:
+                    // Only the two special fee types have a description; every other fee type
+                    // gives an empty string rather than a missing value.
+                    _answer = doc.FeeType ==
+                              NfipFeeType.ClosedWithoutPayment ? RS.NFIP_FEE_TYPE_CLOSED_WITHOUT_PAYMENT :
+                              doc.FeeType ==
+                              NfipFeeType.ErroneousAssignment ? RS.NFIP_FEE_TYPE_ERRONEOUS_ASSIGNMENT : "";
+                    return ABStatus.Yes;
+                case ABID.IICSRForms__NFIP_FEE_TYPE:
+                    _answer = doc.FeeType;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__TOTAL:
+                    // Uses the same calculation as the sheet-level total, so both questions always
+                    // give the same NFIP fee.
+                    _answer = FloodFormUtils.GetNfipFee(_estData, ProjAmounts, BSAmounts);
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__BS_RCV_AMOUNT:
+                    _answer = BSAmounts.TotalRCV;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__BS_OVERAGE_AMOUNT:
+                    _answer = BSAmounts.TotalOverage;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__BS_BILLABLE_AMOUNT:
+                    _answer = BSAmounts.TotalBillableAmount;
+                    return ABStatus.Yes;
+                default:
+                    return ABStatus.Unavailable;
+            }
+        }
+
+        /// <summary>
+        /// Answers questions about a quantity-priced expense line, such as mileage or photos.
+        /// </summary>
+        private ABStatus GetValueFromBSRptExpenses([NotNull] BSExpensesDoc doc)
+        {
+            switch ((ABID)this._question.QuestionID)
+            {
+                case ABID.BillingSheet__TOTAL:
+                    this._answer = (object)doc.Total;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__SERVICES_CHECKED:
+                    this._answer = (object)doc.IsChecked;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__ITEM_QUANTITY:
+                    // The quantity is returned as the calculated display string, not as a number.
+                    this._answer = (object)doc.QtyCalcString;
+                    return ABStatus.Yes;
+                case ABID.Photo__FREE_PHOTOS:
+                    this._answer = (object)doc.Free;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__UNIT_PRICE:
+                    this._answer = (object)doc.Price;
+                    return ABStatus.Yes;
+                case ABID.OtherExpensesSection__TOTAL_OF_OTHER_EXPENSES:
+                    this._answer = (object)doc.TotalExpense;
+                    return ABStatus.Yes;
+                case ABID.TAndE__IS_TAXABLE:
+                    this._answer = (object)doc.IsTaxable;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__NET_TOTAL:
+                    this._answer = (object)doc.NetTotal;
+                    return ABStatus.Yes;
+                default:
+                    return ABStatus.Unavailable;
+            }
+        }
+
+        /// <summary>
+        /// Answers questions about the free-text other expenses line.
+        /// </summary>
+        private ABStatus GetValueFromBSRptOther([NotNull] BSOtherExpDoc doc)
+        {
+            switch ((ABID)this._question.QuestionID)
+            {
+                case ABID.BillingSheet__ITEM_DESCRIPTION:
+                    this._answer = (object)doc.Desc;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__TOTAL:
+                    this._answer = (object)doc.Total;
+                    return ABStatus.Yes;
+                case ABID.TAndE__IS_TAXABLE:
+                    this._answer = (object)doc.IsTaxable;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__SERVICES_CHECKED:
+                    this._answer = (object)doc.IsChecked;
+                    return ABStatus.Yes;
+                default:
+                    return ABStatus.Unavailable;
+            }
+        }
+
+        /// <summary>
+        /// Answers progress report questions; the reserves are used only when the total loss is
+        /// taken from the report itself.
+        /// </summary>
+        private ABStatus GetValueFromProgressRpt(
+          [NotNull] ProgressRptDoc doc,
+          AmountsExDoc reserves,
+          [NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Unavailable;
+            switch ((ABID)this._question.QuestionID)
+            {
+                case ABID.FIELD__BuildingChecked:
+                    this._answer = (object)doc.BuildingChecked;
+                    return ABStatus.Yes;
+                case ABID.FIELD__FrvChecked:
+                    this._answer = (object)doc.FRVChecked;
+                    return ABStatus.Yes;
+                case ABID.OtherExpenses__OTHER:
+                    this._answer = (object)doc.OtherChecked;
+                    return ABStatus.Yes;
+                case ABID.Components__OTHER_STRUCT_CHECKED:
+                    this._answer = (object)doc.OtherStructChecked;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__TOTAL:
+                    // When the claim updates coverage automatically, the total comes from the
+                    // checked coverage lines of the estimate; otherwise the report works it out
+                    // from the given reserves.
+                    this._answer = this._estData.ClaimInfo.AutoUpdateCM ? (object)this._estData.Adm.CoverageLossInfo.Total_ProgressReportCheckedValues() : (object)doc.GetTotalEstimatedLoss(reserves);
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__CONTACT_INSPECTION_CUR_PERIOD:
+                    this._answer = (object)doc.ContactInspection;
+                    return ABStatus.Yes;
+                case ABID.ProgressReport__NUM_DAYS:
+                    this._answer = (object)doc.NumDays;
+                    return ABStatus.Yes;
+                case ABID.Section__UppChecked:
+                    this._answer = (object)doc.UPPChecked;
+                    return ABStatus.Yes;
+                case ABID.Section__LossOfUseChecked:
+                    this._answer = (object)doc.LossOfUseChecked;
+                    return ABStatus.Yes;
+                default:
+                    return ABStatus.Unavailable;
+            }
+        }
+
+        /// <summary>
+        /// Answers adjuster transmittal letter questions, mostly which attachments are checked and
+        /// their texts.
+        /// </summary>
+        private ABStatus GetValueFromPropertyAdjTrans(
+          [NotNull] PropertyAdjTransDoc doc,
+          [NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Unavailable;
+            switch ((ABID)this._question.QuestionID)
+            {
+                case ABID.Date_:
+                    this._answer = (object)doc.Date;
+                    return ABStatus.Yes;
+                case ABID.CorresAttSect__OurFile:
+                    this._answer = (object)doc.OurFile;
+                    return ABStatus.Yes;
+                case ABID.CorresAttSect__Estimate:
+                    this._answer = (object)doc.Estimate;
+                    return ABStatus.Yes;
+                case ABID.Photo__Photo:
+                    this._answer = (object)doc.Photos;
+                    return ABStatus.Yes;
+                case ABID.CorresAttSect__ExpertsReport:
+                    this._answer = (object)doc.ExpertsReport;
+                    return ABStatus.Yes;
+                case ABID.CorresAttSect__Information:
+                    this._answer = (object)doc.Information;
+                    return ABStatus.Yes;
+                case ABID.CorresAttSect__Appraisal:
+                    this._answer = (object)doc.Appraisal;
+                    return ABStatus.Yes;
+                case ABID.CorresAttSect__Inventory:
+                    this._answer = (object)doc.Inventory;
+                    return ABStatus.Yes;
+                case ABID.CorresAttSect__ValuationWks:
+                    this._answer = (object)doc.ValuationWks;
+                    return ABStatus.Yes;
+                case ABID.CorresAttSect__FireReport:
+                    this._answer = (object)doc.FireReport;
+                    return ABStatus.Yes;
+                case ABID.BillingSheet__II_SERVICES_SUBTOTAL:
+                    this._answer = (object)doc.ServiceInvoice;
+                    return ABStatus.Yes;
+                case ABID.CorresAttSect__ISOCS:
+                    this._answer = (object)doc.ISOCS;
+                    return ABStatus.Yes;
+                case ABID.CorresAttSect__OtherAtt1Checked:
+                    this._answer = (object)doc.OtherAtt1Checked;
+                    return ABStatus.Yes;
+                case ABID.CorresAttSect__OtherAtt2Checked:
+                    this._answer = (object)doc.OtherAtt2Checked;
+                    return ABStatus.Yes;
+                case ABID.CorresAttSect__Correspondence:
+                    this._answer = (object)doc.Correspondence;
+                    return ABStatus.Yes;
+                case ABID.CorresAttSect__OtherAtt1Text:
+                    this._answer = (object)doc.OtherAtt1Text;
+                    return ABStatus.Yes;
+                case ABID.Correspondence__Insurable:
+                    this._answer = (object)doc.Insurable;
+                    return ABStatus.Yes;
+                case ABID.CorresAttSect__OtherAtt2Text:
+                    this._answer = (object)doc.OtherAtt2Text;
+                    return ABStatus.Yes;
+                case ABID.ProgressReport__GENERAL_COMMENTS:
+                    this._answer = (object)doc.Comments;
+                    return ABStatus.Yes;
+                default:
+                    return ABStatus.Unavailable;
+            }
+        }
+
+        /// <summary>
+        /// Reads proof-of-loss values from the claim info of the given estimate; it answers only
+        /// when the filter chain ends here.
+        /// </summary>
+        private ABStatus GetValueFromRCVProofOfLossRpt(
+                    [NotNull] EstData estData,
+                    [NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Unavailable;
+            if (filter.Next == null)
+            {
+                RCVProofOfLossDoc rcvProofOfLoss = ((ProjectDoc)estData).ClaimInfo.RCVProofOfLoss;
+                switch ((ABID)this._question.QuestionID)
+                {
+                    case ABID.SUB_FORM__KEY_DEDUCTIBLE:
+                        this._answer = rcvProofOfLoss.Deductibles;
+                        return ABStatus.Yes;
+                    case ABID.OtherExpenses__OTHER:
+                        this._answer = rcvProofOfLoss.OtherPerson;
+                        return ABStatus.Yes;
+                    case ABID.RcvProofOfLoss__FULL_REPLAC_COST:
+                        this._answer = rcvProofOfLoss.FullReplacementCost;
+                        return ABStatus.Yes;
+                    case ABID.RcvProofOfLoss__DEPRECIATION:
+                        this._answer = rcvProofOfLoss.Depreciation;
+                        return ABStatus.Yes;
+                    case ABID.RcvProofOfLoss__REPAIR_COST:
+                        this._answer = rcvProofOfLoss.RepairCost;
+                        return ABStatus.Yes;
+                    case ABID.RcvProofOfLoss__ACV_LOSS:
+                        this._answer = rcvProofOfLoss.ACVLoss;
+                        return ABStatus.Yes;
+                    case ABID.RCVProofOfLoss__ACV:
+                        this._answer = rcvProofOfLoss.ACVClaim;
+                        return ABStatus.Yes;
+                    case ABID.ProgressReport__NUM_DAYS:
+                        this._answer = rcvProofOfLoss.NumberOfDays;
+                        return ABStatus.Yes;
+                    case ABID.RCVProofOfLoss__LOSS_COUNTY:
+                        this._answer = rcvProofOfLoss.County;
+                        return ABStatus.Yes;
+                    case ABID.RCVProofOfLoss__LOSS_STATE:
+                        this._answer = rcvProofOfLoss.State;
+                        return ABStatus.Yes;
+                    case ABID.RcvProofOfLoss__PORLS:
+                        this._answer = rcvProofOfLoss.Changes;
+                        return ABStatus.Yes;
+                    case ABID.RcvProofOfLoss__SUPPLEMENTAL_CLAIM:
+                        this._answer = rcvProofOfLoss.SupplementalClaim;
+                        return ABStatus.Yes;
+                    case ABID.RcvProofOfLoss__LOSS_TYPE:
+                        this._answer = rcvProofOfLoss.LossType;
+                        return ABStatus.Yes;
+                }
+                ABStatus valueFromProofOfLoss = this.GetValueFromProofOfLoss(rcvProofOfLoss, filter);
+                // An unavailable result there falls through to the same unavailable result below,
+                // so only real answers are returned early.
+                if (valueFromProofOfLoss != ABStatus.Unavailable)
+                    return valueFromProofOfLoss;
+            }
+            return ABStatus.Unavailable;
+        }
+
+        /// <summary>
+        /// Answers flood compliance adjuster report questions; unlike the other readers, an
+        /// unmatched question returns partial instead of unavailable.
+        /// </summary>
+        private ABStatus GetValueFromICCAdjusterReport(
+          [NotNull] ICCAdjusterReportDoc doc,
+          [NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.Unavailable;
+            switch ((ABID)this._question.QuestionID)
+            {
+                case ABID.ICCAdjusterReport__ACV_DAMAGES:
+                    this._answer = (object)doc.ACVDamages;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__AMOUNT_PAID_UNDER_ICC:
+                    this._answer = (object)doc.AmountPaidUnderICC;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__BLDG_PAYMENT:
+                    this._answer = (object)doc.BldgPayment;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__COMMUNITY_NAME:
+                    this._answer = (object)doc.CommunityName;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__CURRENT_VAL_BY_OFFICIAL:
+                    this._answer = (object)doc.CurrentValByOfficial;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__DATE_OF_DECLARATION:
+                    this._answer = (object)doc.DateOfDeclaration;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__DATE_OF_VAL:
+                    this._answer = (object)doc.DateOfVal;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__DATE_PRIOR_VALUATION:
+                    this._answer = (object)doc.DatePriorValuation;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__DATE_PRIOR_CLAIM:
+                    this._answer = (object)doc.DatePriorClaim;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__FLOOD_ZONE:
+                    this._answer = doc.FloodZone;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__FULL_COST_NOT_LIMITED:
+                    this._answer = (object)doc.FullCostNotLimited;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__INSURER:
+                    this._answer = (object)doc.Insurer;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__LOCAL_OFFICIAL:
+                    this._answer = (object)doc.LocalOfficial;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__LOCAL_OFFICIAL_PHONE:
+                    this._answer = (object)doc.LocalOfficialPhone;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__MIT_DEMO_ELEV_FFP:
+                    this._answer = (object)doc.MitDemoElevFP;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__MIT_DEMOLITION:
+                    this._answer = (object)doc.MitDemolition;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__MIT_ELEVATION:
+                    this._answer = (object)doc.MitElevation;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__MIT_FLOOD_PROOFING:
+                    this._answer = (object)doc.MitFloodProofing;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__MIT_RELOC_ELEV_FP:
+                    this._answer = (object)doc.MitRelocElevFP;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__MIT_RELOCATION:
+                    this._answer = (object)doc.MitRelocation;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__NFIP_ACC_REQUIREMENT:
+                    this._answer = (object)doc.NFIPACCRequirement;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__NEW_ADDR:
+                    this._answer = (object)doc.NewAddr;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__NEW_FLOOD_RISK_ZONE:
+                    this._answer = (object)doc.NewFloodRiskZone;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__OCCUPANCY:
+                    // Occupancy can come from a different form depending on which flood form
+                    // layout the claim uses.
+                    this._answer = (object)this.GetOccupancyValueFromICCAdjusterRpt();
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__POLICY_NUMBER:
+                    this._answer = (object)doc.PolicyNumber;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__PRIOR_VAL_BASIS:
+                    this._answer = (object)doc.PriorValBasis;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__PROVISION:
+                    this._answer = (object)doc.Provision;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__RCV_DAMAGES:
+                    this._answer = (object)doc.RCVDamages;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__TOLD_BY_OFFICIAL:
+                    this._answer = (object)doc.ToldByOfficial;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__VAL_BASIS:
+                    this._answer = (object)doc.ValBasis;
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__VAL_OF_STRUCT_PRIOR:
+                    this._answer = (object)doc.ValOfStructPrior;
+                    return ABStatus.Yes;
+                // Provision A and B are given as separate yes or no answers, one for each check
+                // box.
+                case ABID.ICCAdjusterReport__PROV_A:
+                    this._answer = (object)(doc.Provision == ICCAdjusterProvisionEnum.A);
+                    return ABStatus.Yes;
+                case ABID.ICCAdjusterReport__PROV_B:
+                    this._answer = (object)(doc.Provision == ICCAdjusterProvisionEnum.B);
+                    return ABStatus.Yes;
+                case ABID.USER_DATA__NFIP_FORM_TYPE:
+                    // The form header depends on whether the estimate is a FEMA flood job.
+                    this._answer = (object)this._estData.ClaimInfo.GetPrintNFIPHeader(this._estData.Info.IsFemaFlood);
+                    return ABStatus.Yes;
+                default:
+                    return ABStatus.Partial;
+            }
+        }
+
+        /// <summary>
+        /// Claims on the newer flood form layout take occupancy from the preliminary report's
+        /// building, converted to text; older claims use the text stored on this report.
+        /// </summary>
+        private string GetOccupancyValueFromICCAdjusterRpt()
+        {
+            ClaimInfoDoc claimInfo = this._estData.ClaimInfo;
+            if (!claimInfo.UseNewFloodFormUI)
+                return claimInfo.ICCAdjusterReport.OccupancyType;
+            FloodFormUtils.OccupancyEnumToString(claimInfo.PreliminaryRpt.Building.Occupancy, out string occupancy);
+            return occupancy;
+        }
+    }
+}

@@ -1,0 +1,1076 @@
+#region
+
+using System;
+
+using Core.Cfg;
+using Core.InsCoss;
+using Core.Data;
+using Core.Map;
+using Core.ReferenceData.Q;
+using Core.Res;
+using Core.Rpt.Data;
+using Core.Rpt.Print;
+using Core.Rpt.Res;
+using Core.Sketch;
+using Core.Sys;
+using Core.Sys.Context;
+using Core.Sys.Drawing;
+using Sketch.Interface;
+using Ixrerio.Busi;
+using Ixrerio.Busi.EstimateData;
+using Ixrerio.Busi.ProjAccum;
+using Ixrerio.Busi.ProjAccum.Interface;
+using Ixrerio.Busi.EDPL;
+using Ixrerio.Busi.Monetary;
+using Ixrerio.Busi.Sketch;
+using Ixrerio.Busi.Transfer;
+using Ixrerio.Cfg;
+using Ixrerio.Data;
+using Ixrerio.Data.Claim;
+using Ixrerio.Data.EDI;
+using Ixrerio.Data.EDI.Q;
+using Ixrerio.Data.LineItem;
+using Ixrerio.Data.Process;
+using Ixrerio.Data.Res;
+using Ixrerio.Data.Res.QuickEsts;
+using Ixrerio.Data.Res.QuickEsts.ReferenceData.Q;
+using Ixrerio.Data.SketchOpt;
+using Ixrerio.Data.Contact;
+using Ixrerio.Data.Contact.Q;
+using Ixrerio.Data.Contact.UI;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.Data.Res;
+using Ixrerio.Data.PLDoc;
+using Ixrerio.Data.ProjPLShared;
+using Ixrerio.Data.SketchOpt;
+using Ixrerio.Data.WorkOrderDoc;
+using Ixrerio.Interface.ITables;
+using Ixrerio.Properties;
+using Ixrerio.Rpt.ContactAB;
+using Ixrerio.Standards;
+using Ixrerio.Standards.Structures;
+using Ixrerio.Sys.Reader;
+using Ixrerio.Rpt.Lib;
+using ABQuestions;
+using ItemAgeGroup = Ixrerio.Busi.ProjAccum.ItemAgeGroupCollection.ItemAgeGroup;
+
+#endregion
+
+namespace Ixrerio.Rpt.ProjAB
+{
+	public partial class ProjAB : AnswerBase, IEstDataAB
+	{
+		#region Hierarchical data
+
+		/// <summary>
+		/// Resolves the next answer under a component filter. With no deeper filter only PCC_BSC_ID
+		/// is answered here; the BSC walk is then a first-level walk, so it receives null rather
+		/// than a pair.
+		/// </summary>
+		private ABStatus GetNextValueFromComponent([NotNull] ABPair filter)
+		{
+			ABPair nextFilter = filter.Next;
+			if (nextFilter == null)
+			{
+				//there's no extra filter.
+				switch (QuestionID)
+				{
+					case ABID.PCC_BSC_ID:
+						// nextFilter is null on this path, which makes GetNextValueFromBSC take
+						// its first-level branch.
+						return GetNextValueFromBSC(nextFilter);
+					default:
+						return ABStatus.DONE;
+				}
+			}
+
+			//handle all filters
+			switch ((ABID)nextFilter.Question.QuestionID)
+			{
+				case ABID.COMP_DIV_ID:
+					return GetNextValueFromComponentDiv(nextFilter);
+				case ABID.PCC_BSC_ID:
+					return GetNextValueFromBSC(nextFilter);
+				default:
+					return ABStatus.DONE;
+			}
+		}
+
+		/// <summary>
+		/// Answers beneath a component division filter. The division answer picks one of four
+		/// component lists by letter: "L", "H", "M" or "E". Any other letter ends the walk with
+		/// DONE.
+		/// </summary>
+		private ABStatus GetNextValueFromComponentDiv([NotNull] ABPair filter)
+		{
+			ABPair nextFilter = filter.Next;
+			if (nextFilter == null)
+			{
+				switch (QuestionID)
+				{
+					case ABID.ITM_COMP_ID:
+						{
+							string divID = filter.Answer.GetString();
+							var compDivider = _estData.Components;
+							// LastAnswer holds the list index of the previous answer. On the first
+							// call the index starts at -1, so the first pass of the loop tries
+							// index 0.
+							int idx = _abEnum.ItemNum == 0 ? -1 : (int)_abEnum.LastAnswer;
+							do
+							{
+								// checked makes an overflowing index throw instead of wrapping to
+								// a negative index and repeating the walk.
+								idx = checked(idx + 1); //increment to the next component doc
+								ComponentDoc compDoc;
+								if (divID == "L")
+									compDoc = compDivider.ContractorLabComponents[idx];
+								else if (divID == "H")
+									compDoc = compDivider.HomeownerLabComponents[idx];
+								else if (divID == "M")
+									compDoc = compDivider.MatComponents[idx];
+								else if (divID == "E")
+									compDoc = compDivider.EquComponents[idx];
+								else
+									return ABStatus.DONE;
+								// A null entry marks the end of the chosen list, so the walk stops
+								// with FAIL.
+								if (null == compDoc)
+									return ABStatus.FAIL;
+
+								//if this component is not in the _prjAmts object, skip it.
+								ComponentInfo compInfo;
+								// Components that have no entry in the project amounts are
+								// skipped. The loop therefore ends only on a match, on the end of
+								// the list, or on an unknown division.
+								_projAmounts.ComponentList.TryGetValue(compDoc.ID, out compInfo);
+								if (null != compInfo)
+								{
+									_answer = compDoc.ID;
+									// The index is stored rather than the component ID, because
+									// the next call resumes from the list position.
+									_abEnum.LastAnswer = idx;
+									return ABStatus.SUCCESS;
+								}
+							} while (true);
+						}
+					default:
+						return ABStatus.DONE; //this file does not have anything else it can do
+				}
+			}
+
+			// Only a single ITM_COMP_ID layer below the division is handled. Deeper chains fall
+			// through to DONE.
+			if ((ABID)nextFilter.Question.QuestionID == ABID.ITM_COMP_ID
+				&& nextFilter.Next == null)
+			{
+				//could support 2 layers of filters, ITM_COMP_ID-> COMP_DIV_ID->PCC_BSC_ID, 
+				//there is no use case, so I made it much simpler
+				switch (QuestionID)
+				{
+					case ABID.BSC_ID:
+						return GetNextValueFromLabBrdTax(nextFilter.Answer.GetInt());
+					case ABID.COV_LETTER_ID:
+						return GetNextValueFromCoverage(null);
+					default:
+						return ABStatus.DONE;
+				}
+			}
+
+			return ABStatus.DONE;
+		}
+
+		/// <summary>
+		/// Walks the BSC (base service charge) components. A null filter means this is the first
+		/// level, and it enumerates contractor labour components that have project amounts. A
+		/// PCC_BSC_ID filter with nothing below it answers BSC_ID or COV_LETTER_ID for that
+		/// component.
+		/// </summary>
+		private ABStatus GetNextValueFromBSC([CanBeNull] ABPair filter)
+		{
+			//BSC ID , not the same as PCC Line Item ID, BSC line items are also PCC items, but not all PCC items are BSC items.
+			if (null == filter)
+			{
+				//is 1st level filter
+				ComponentDoc compDoc;
+				ComponentInfo compInfo;
+				var contractorComponentsDiv = _estData.Components.ContractorLabComponents;
+				if (0 == _abEnum.ItemNum)
+				{
+					// The item number is zero, so this is the first call and the walk starts at
+					// the head of the contractor labour list.
+					contractorComponentsDiv.GetFirst(out compDoc);
+				}
+				else
+				{
+					bool isFakeCreditBsc;
+					// The last answer is either an int component ID, or the ID with a trailing "-"
+					// that marks the extra credit entry for that component.
+					int prevCmpID = GetCmpIdFromBscIteration(_abEnum.LastAnswer, out isFakeCreditBsc);
+					//_prevItem should be a PCC component doc
+					if (false == contractorComponentsDiv.Get(prevCmpID, out compDoc))
+					{
+						return ABStatus.FAIL;
+					}
+					// A component whose BSC is only upgraded, and which has a fake credit entry,
+					// is answered twice. First it is answered as its plain ID, then as "ID-". The
+					// "-" form tells the next call to move past the component. For example, after
+					// 42 comes "42-", and after that the next component follows.
+					if (!isFakeCreditBsc &&
+							_projAmounts.ComponentList.TryGetValue(prevCmpID, out compInfo) &&
+							compInfo.BscIsUpgradedOnly &&
+							_projAmounts.FakeCreditBscList.ContainsKey(prevCmpID))
+					{
+						// The string form sets isFakeCreditBsc on the next call. Without it, this
+						// branch would return "42-" again and the walk would never end.
+						string buf = prevCmpID + "-";
+						_answer = buf;
+						_abEnum.LastAnswer = buf;
+						return ABStatus.SUCCESS;
+					}
+					contractorComponentsDiv.GetNext(ref compDoc);
+				}
+
+				if (null == compDoc)
+				{
+					return ABStatus.FAIL;
+				}
+
+				_projAmounts.ComponentList.TryGetValue(compDoc.ID, out compInfo);
+				// Components without project amounts are skipped, because only PCC items with
+				// extended amounts appear in the summary.
+				while (null == compInfo)
+				{
+					if (false == contractorComponentsDiv.GetNext(ref compDoc)
+						|| null == compDoc)
+					{
+						return ABStatus.FAIL;
+					}
+					_projAmounts.ComponentList.TryGetValue(compDoc.ID, out compInfo);
+				}
+				//Only PCC Line Items with extended amounts, are shown in the PCC Summary report.
+				_answer = compInfo.CmpID;
+				_abEnum.LastAnswer = compInfo.CmpID;
+				return ABStatus.SUCCESS;
+			}
+			// Any filter other than a lone PCC_BSC_ID pair is not handled here.
+			if ((ABID)filter.Question.QuestionID != ABID.PCC_BSC_ID || filter.Next != null)
+			{
+				return ABStatus.DONE; //this file does not have anything else it can do
+			}
+
+			switch (QuestionID)
+			{
+				case ABID.BSC_ID:
+					bool ownFakeCreditBsc;
+					// The filter answer may carry the "-" credit form. It is reduced to the plain
+					// component ID either way, and the flag is not used.
+					return GetNextValueFromLabBrdTax(GetCmpIdFromBscIteration(filter.Answer.Answer, out ownFakeCreditBsc));
+				case ABID.COV_LETTER_ID:
+					return GetNextValueFromCoverage(null);
+				default:
+					return ABStatus.DONE; //this file does not have anything else it can do
+			}
+		}
+
+		/// <summary>
+		/// Decodes a BSC iteration answer. A string is taken as digits followed by one trailing
+		/// marker character; for example, "42-" gives 42 and sets the flag. An int is returned as
+		/// is. Any other value gives 0.
+		/// </summary>
+		private static int GetCmpIdFromBscIteration(object answer, out bool isFakeCreditBsc)
+		{
+			if (answer is string)
+			{
+				string asString = (string)answer;
+				isFakeCreditBsc = true;
+				return Convert.ToInt32(asString.Substring(0, asString.Length - 1));
+			}
+
+			isFakeCreditBsc = false;
+			return (!(answer is int)) ? 0 : (int)answer;
+		}
+
+		private ABStatus GetNextValueFromSketch([NotNull] ABPair filter)
+		{
+			ABPair nextFilter = filter.Next;
+			if (nextFilter == null)
+			{
+				switch (QuestionID)
+				{
+					case ABID.SKT_DOC_ID:
+						// The item number doubles as the sketch document index, so the walk ends
+						// once it reaches the document count.
+						if (_abEnum.ItemNum >= _estData.SketchDocument.DocCount)
+							return ABStatus.FAIL;
+
+						_answer = _abEnum.ItemNum;
+						return ABStatus.SUCCESS;
+
+					default:
+						return ABStatus.DONE; //this file does not have anything else it can do
+				}
+			}
+
+			switch ((ABID)nextFilter.Question.QuestionID)
+			{
+				case ABID.SKT_DOC_ID:
+					return GetNextValueFromSketchDocs(nextFilter);
+				case ABID.TAKE_OFF_ID:
+					return GetNextValueFromTakeoff(nextFilter, TakeOff.CEILING);
+				case ABID.TAKE_OFF_DELUXE_ID:
+					return GetNextValueFromTakeoff(nextFilter, TakeOff.DELUXE);
+				case ABID.TAKE_OFF_LONG_ID:
+					return GetNextValueFromTakeoff(nextFilter, TakeOff.LONG);
+				case ABID.TAKE_OFF_SHORT_ID:
+					return GetNextValueFromTakeoff(nextFilter, TakeOff.SHORT);
+				case ABID.TAKE_OFF_STANDARD_ID:
+					return GetNextValueFromTakeoff(nextFilter, TakeOff.STANDARD);
+				case ABID.TAKE_OFF_MINIMUM_ID:
+					return GetNextValueFromTakeoff(nextFilter, TakeOff.MINIMUM);
+				case ABID.TAKE_OFF_CUSTOM_ID:
+					return GetNextValueFromTakeoff(nextFilter, TakeOff.CUSTOM);
+				default:
+					return ABStatus.DONE; //this file does not have anything else it can do
+			}
+		}
+
+		private ABStatus GetNextValueFromSketchDocs([NotNull] ABPair filter)
+		{
+			// An all-answers filter is passed up as ALL_ANSWERS. A filter that is not an int index
+			// is an ANSWER_ERROR, because every branch below needs the document index.
+			if (filter.Answer.AllAnswers)
+				return ABStatus.ALL_ANSWERS;
+			if (!(filter.Answer.Answer is int))
+				return ABStatus.ANSWER_ERROR;
+			int sketchDocIdx = filter.Answer.GetInt();
+
+			ABPair nextFilter = filter.Next;
+			if (nextFilter == null)
+			{
+				ABID questionID = QuestionID;
+				switch (questionID)
+				{
+					case ABID.SKT_OPT_NAME__ID:
+						if (_abEnum.ItemNum == 0)
+						{
+							int settingIndex;
+							SketchOptSetting sketchOptSetting;
+							if (_estData.Setting.SktOpts.GetFirst(sketchDocIdx, out sketchOptSetting, out settingIndex))
+							{
+								_answer = sketchOptSetting.Name;
+								// LastAnswer keeps the setting's position in the whole option
+								// list, not its position within this document. GetNth and GetNext
+								// resume from that position.
+								_abEnum.LastAnswer = settingIndex;
+								return ABStatus.SUCCESS;
+							}
+						}
+						else
+						{
+							SketchOptSetting sketchOptSetting;
+							if (_estData.Setting.SktOpts.GetNth((int)_abEnum.LastAnswer, out sketchOptSetting))
+							{
+								var nextIdx = (int)_abEnum.LastAnswer;
+								if (_estData.Setting.SktOpts.GetNext(sketchDocIdx, ref sketchOptSetting, ref nextIdx))
+								{
+									_answer = sketchOptSetting.Name;
+									_abEnum.LastAnswer = nextIdx;
+									return ABStatus.SUCCESS;
+								}
+							}
+						}
+						return ABStatus.FAIL;
+					case ABID.FIN_FLOOR_MAT_ID:
+						UpdateTakeoffIfNeeded();
+
+						// Material indices run from 0 to count - 1. With a count of 3, item
+						// numbers 0, 1 and 2 succeed and 3 fails.
+						if (_abEnum.ItemNum > _estData.SketchDocument.GetFlooringMaterialCount(sketchDocIdx) - 1)
+						{
+							return ABStatus.FAIL;
+						}
+						_answer = _abEnum.ItemNum;
+						return ABStatus.SUCCESS;
+					case ABID.SKT_STRUCT_ID:
+						long structID = _estData.GetSketchNthStructureID(sketchDocIdx, _abEnum.ItemNum);
+						// A structure ID of 0 means there is no Nth structure, so the walk ends
+						// with DONE rather than FAIL.
+						if (0 != structID)
+						{
+							_answer = structID;
+							return ABStatus.SUCCESS;
+						}
+						return ABStatus.DONE;
+					default:
+						return ABStatus.DONE; //this file does not have anything else it can do
+				}
+			}
+
+			switch ((ABID)nextFilter.Question.QuestionID)
+			{
+				case ABID.FIN_FLOOR_MAT_ID:
+					return GetNextValueFromFlooringMaterial(nextFilter, sketchDocIdx);
+				case ABID.SKT_STRUCT_ID:
+					long structID = GetSketchStructID(nextFilter, sketchDocIdx);
+					return GetNextValueFromSketchStructure(nextFilter, sketchDocIdx, structID);
+				default:
+					return ABStatus.DONE; //this file does not have anything else it can do
+			}
+		}
+
+		private ABStatus GetNextValueFromFlooringMaterial([NotNull] ABPair filter, int docIdx)
+		{
+			ABPair nextFilter = filter.Next;
+			if (nextFilter != null)
+			{
+				return ABStatus.DONE; //no nested filters for flooring materials (yet)
+			}
+
+			switch (QuestionID)
+			{
+				case ABID.FLOOR_CUT_ID:
+					int materialIdx = filter.Answer.GetInt();
+					// This check uses > rather than the >= used for pages. It lets the item number
+					// equal the cut count, so one more index than the count is answered; with 2
+					// cuts, indices 0 to 2 succeed.
+					if (_abEnum.ItemNum > _estData.SketchDocument.GetFlooringMaterialCutCount(docIdx, materialIdx))
+					{
+						return ABStatus.FAIL;
+					}
+					_answer = _abEnum.ItemNum;
+					return ABStatus.SUCCESS;
+				case ABID.FLOOR_PAGE_ID:
+					materialIdx = filter.Answer.GetInt();
+					if (_abEnum.ItemNum >
+							_estData.SketchDocument.GetFlooringPagesForMaterial(docIdx, materialIdx, NUM_FEET_PER_PAGE) - 1)
+					{
+						return ABStatus.FAIL;
+					}
+					_answer = _abEnum.ItemNum;
+					return ABStatus.SUCCESS;
+				default:
+					return ABStatus.DONE; //this file does not have anything else it can do
+			}
+		}
+
+		private ABStatus GetNextValueFromTakeoff([NotNull] ABPair filter, TakeOff type)
+		{
+			var nextFilter = filter.Next;
+			if (nextFilter == null)
+			{
+				return ABStatus.DONE; //we could add another layer of answer here, but there is no use case for it
+			}
+
+			if ((ABID)nextFilter.Question.QuestionID != ABID.COMP_DIV_ID)
+			{
+				return ABStatus.DONE; //this file does not have anything else it can do
+			}
+
+			string divID;
+			// An all-answers division is passed on as "*" so the takeoff components are generated
+			// across every division.
+			if (nextFilter.Answer.AllAnswers)
+			{
+				divID = "*";
+			}
+			else
+			{
+				divID = nextFilter.Answer.GetString();
+			}
+
+			return GetNextValueFromTakeoffDiv(nextFilter, type, divID);
+		}
+
+		private ABStatus GetNextValueFromTakeoffDiv([NotNull] ABPair filter, TakeOff type, string div)
+		{
+			var nextFilter = filter.Next;
+			if (nextFilter != null)
+			{
+				return ABStatus.DONE;
+			}
+
+			// This generates or refreshes _takeoff for this type and division before it is
+			// indexed. The Count check below relies on it.
+			if (!CheckTakeoffCompGeneration(type, div))
+			{
+				return ABStatus.FAIL;
+			}
+
+			if (_abEnum.ItemNum < _takeoff.Components.Count)
+			{
+				_answer = _abEnum.ItemNum;
+				return ABStatus.SUCCESS;
+			}
+
+			return ABStatus.FAIL;
+		}
+
+		private ABStatus GetNextValueFromSketchStructure([NotNull] ABPair filter, int docIdx, long structID)
+		{
+			// The structure is checked against the document first, so a stale or mismatched
+			// structure ID fails instead of reaching the level lookups.
+			if (!_estData.SketchHasStructID(docIdx, structID))
+			{
+				return ABStatus.FAIL;
+			}
+
+			ABPair nextFilter = filter.Next;
+			long levelID;
+			if (nextFilter == null)
+			{
+				ABID questionID = QuestionID;
+				switch (questionID)
+				{
+					case ABID.SKT_LEVEL_ID:
+						// A level ID of 0 means there is no Nth level, which ends the walk with
+						// DONE.
+						levelID = _estData.GetSketchNthLevelID(docIdx, structID, _abEnum.ItemNum);
+						if (0 != levelID)
+						{
+							_answer = levelID;
+							return ABStatus.SUCCESS;
+						}
+						return ABStatus.DONE;
+					default:
+						return ABStatus.DONE; //this file does not have anything else it can do
+				}
+			}
+
+			if ((ABID)nextFilter.Question.QuestionID != ABID.SKT_LEVEL_ID)
+			{
+				return ABStatus.DONE; //this file does not have anything else it can do
+			}
+
+			levelID = nextFilter.Answer.GetLong();
+			return GetNextValueFromSketchLevel(nextFilter, docIdx, structID, levelID);
+		}
+
+		private ABStatus GetNextValueFromSketchLevel([NotNull] ABPair filter, int docIdx, long structID, long levelID)
+		{
+			if (!_estData.SketchHasLevelID(docIdx, structID, levelID))
+			{
+				return ABStatus.FAIL;
+			}
+
+			ABPair nextFilter = filter.Next;
+			if (nextFilter == null)
+			{
+				switch (base.QuestionID)
+				{
+					case ABID.PCC_WALL_ID:
+						if (_abEnum.ItemNum >= _estData.GetSketchLevel(docIdx, structID, levelID).GetWallCount())
+						{
+							return ABStatus.FAIL;
+						}
+						_answer = _abEnum.ItemNum;
+						return ABStatus.SUCCESS;
+					case ABID.ROOF_FACE_ID:
+						ILevel level = _estData.GetSketchLevel(docIdx, structID, levelID);
+						// This refreshes _cachedSktLevelRoofInfo for this level before its face
+						// count is read. Skipping it would count faces from a previously cached
+						// level.
+						UpdateLevelRoofInfoIfNeeded(level, docIdx, structID);
+						if (_abEnum.ItemNum >= _cachedSktLevelRoofInfo.Faces.Count)
+						{
+							return ABStatus.FAIL;
+						}
+						_answer = _abEnum.ItemNum;
+						return ABStatus.SUCCESS;
+					case ABID.ROOF_REPORT_IMG_ID:
+						if (_abEnum.ItemNum >= _estData.SketchDocument.GetRoofReportImagesCount(docIdx, new SketchRect(), 1, levelID))
+						{
+							return ABStatus.FAIL;
+						}
+						_answer = _abEnum.ItemNum;
+						return ABStatus.SUCCESS;
+					default:
+						return ABStatus.DONE; //this file does not have anything else it can do
+				}
+			}
+
+			return ABStatus.DONE;//no nested filters yet for Levels (yet)
+		}
+		#endregion
+
+		#region VariationSummary Hierarchical data
+
+		private ABStatus GetNextValueFromVariationItem([NotNull] ABPair filter)
+		{
+			ABPair nextFilter = filter.Next;
+			if (nextFilter == null)
+			{
+				switch (QuestionID)
+				{
+					case ABID.ITM_ID:
+						int i = _abEnum.ItemNum;
+						SysSortedList<VariationUsageItem> usageItems = _variationAmounts.Items;
+						// A null entry at the index ends the walk just as running past Count does.
+						if (i >= usageItems.Count || null == usageItems[i])
+							return ABStatus.FAIL; //no more answers
+
+						_answer = i;
+						return ABStatus.SUCCESS;
+					case ABID.PCC_BSC_ID:
+						i = _abEnum.ItemNum;
+						SysSortedList<VariationBSCItem> bscItems = _variationAmounts.BaseServiceCharges;
+						if (i >= bscItems.Count || null == bscItems[i])
+							return ABStatus.FAIL; //no more answers
+
+						_answer = i;
+						return ABStatus.SUCCESS;
+					case ABID.LABOR_MIN_DIV:
+						i = _abEnum.ItemNum;
+						SysSortedList<string, VariationLaborMin> laborMins = _variationAmounts.LaborMinimums;
+						VariationLaborMin laborMin;
+						// Labour minimums are keyed by string but walked by index. The answer is
+						// the position, not the key.
+						if (i >= laborMins.Count || !laborMins.GetByIndex(i, out laborMin) || null == laborMin)
+							return ABStatus.FAIL; //no more answers
+
+						_answer = i;
+						return ABStatus.SUCCESS;
+					default:
+						return ABStatus.DONE; //this file does not have anything else it can do
+				}
+			}
+
+			if ((ABID)nextFilter.Question.QuestionID == ABID.ITM_ID)
+			{
+				return GetNextValueFromVariationItemItem(nextFilter);
+			}
+
+			//next filter is unknown
+			return ABStatus.DONE;
+		}
+
+		private ABStatus GetNextValueFromVariationItemItem([NotNull] ABPair filter)
+		{
+			ABPair nextFilter = filter.Next;
+			if (nextFilter != null || (ABID)filter.Question.QuestionID != ABID.ITM_ID)
+			{
+				return ABStatus.DONE; //this file does not have anything else it can do with this filter pair, more nested filters are not supported yet
+			}
+
+			if (filter.Answer.AllAnswers)
+				return ABStatus.ALL_ANSWERS;
+
+			// Only the note question on an int item index is answered. Other questions under an
+			// item filter return DONE.
+			if (QuestionID == ABID.VARIATION_ITEM_NOTE && filter.Answer.Answer is int)
+			{
+				int itemIdx = filter.Answer.GetInt();
+				SysSortedList<VariationUsageItem> usageItems = _variationAmounts.Items;
+				if (itemIdx < usageItems.Count)
+				{
+					VariationUsageItem usageItem = usageItems[itemIdx];
+					if (null != usageItem)
+					{
+						int noteIndex = _abEnum.ItemNum;
+						if (noteIndex < usageItem.Notes.Count && null != usageItem.Notes[noteIndex])
+						{
+							_answer = noteIndex;
+							return ABStatus.SUCCESS;
+						}
+					}
+				}
+
+				return ABStatus.FAIL;
+			}
+
+			return ABStatus.DONE; //we don't know what this filter is yet.
+		}
+
+		#endregion
+
+		#region PCASummary Hierarchical data
+
+		/// <summary>
+		/// Walks PCA reconciliations across all sum items. Each answer is "sumID,reconPosition",
+		/// for example "17,2". The next call parses that string back to find where to continue.
+		/// </summary>
+		private ABStatus GetNextValueFromPCA(ABPair filter)
+		{
+			if (null != filter || QuestionID != ABID.ITM_ID)
+			{
+				//nested filter is not supported
+				return ABStatus.DONE;
+			}
+
+			const char SEPARATOR = ',';
+			PCAReconDoc nextRecon;
+			if (_abEnum.ItemNum == 0)
+			{
+				//first time.
+				if (false == _estData.GetFirstPCARecon(-1, out nextRecon))
+					return ABStatus.FAIL; //there's no recon object here
+			}
+			else
+			{
+				//not the 1st time
+				string lastAnswer = (string)_abEnum.LastAnswer;
+				int sepIdx = lastAnswer.IndexOf(SEPARATOR);
+				// The separator must follow at least one digit. A missing separator, or one in
+				// first place, ends the walk.
+				if (sepIdx < 1)
+					return ABStatus.FAIL;
+				int sumIdx = Convert.ToInt32(lastAnswer.Substring(0, sepIdx));
+				int reconIdx = Convert.ToInt32(lastAnswer.Substring(sepIdx + 1));
+
+				SumItemDoc thissum;
+				// A sum item or recon that can no longer be found is an ERROR, unlike the normal
+				// end of the list, which is a FAIL.
+				if (false == _estData.Get(sumIdx, out thissum))
+					return ABStatus.ERROR;
+				PCAReconDoc thisrecon = thissum.PCARecons[reconIdx];
+				if (null == thisrecon)
+					return ABStatus.ERROR;
+				if (false == _estData.GetNextPCARecon(-1, thisrecon, out nextRecon))
+					return ABStatus.FAIL;//there's no next recon
+			}
+
+			SumItemDoc nextsum;
+			if (false == nextRecon.GetSumItem(out nextsum))
+				return ABStatus.FAIL;   //recon item does not have sum parent item ("should" never happen)
+
+			string ans = "" + nextsum.ID + SEPARATOR + nextRecon.PosOfSelf;
+			_answer = ans;
+			return ABStatus.SUCCESS;
+		}
+		#endregion
+		#region Corrosion Mitigation Hierarchical data
+
+		private ABStatus GetNextValueFromCorrosionMitigation([NotNull] ABPair filter)
+		{
+			ABPair nextFilter = filter.Next;
+			switch (QuestionID)
+			{
+				case ABID.CORROSION_GROUP:
+					if (null == nextFilter)
+					{
+						// The corrosion info is built lazily from the project settings and then
+						// reused by both the group and the item questions.
+						if (null == _corrosionMitInfo)
+						{
+							_corrosionMitInfo = new CorrosionMitigationInfo(_projAmounts.Settings);
+						}
+						if (_abEnum.ItemNum >= _corrosionMitInfo.NumGroups)
+						{
+							return ABStatus.FAIL;
+						}
+						_answer = _abEnum.ItemNum;
+						return ABStatus.SUCCESS;
+					}
+					return ABStatus.DONE;
+				case ABID.ITM_ID:
+					if (null == nextFilter)
+					{
+						return ABStatus.DONE;//not supported
+					}
+					if ((ABID)nextFilter.Question.QuestionID != ABID.CORROSION_GROUP)
+					{
+						return ABStatus.DONE;//not supported
+					}
+					if (null != nextFilter.Next)
+					{
+						return ABStatus.DONE;//double nesting not supported
+					}
+
+					if (null == _corrosionMitInfo)
+					{
+						_corrosionMitInfo = new CorrosionMitigationInfo(_projAmounts.Settings);
+					}
+					CorrosionMitigationGrp nthGroup;
+					// The group answer is used as a position for GetNthGroup, not as a stored ID.
+					int groupID = nextFilter.Answer.GetInt();
+					if (_corrosionMitInfo.GetNthGroup(groupID, out nthGroup))
+					{
+						if (_abEnum.ItemNum >= nthGroup.NumItems)
+						{
+							return ABStatus.FAIL;
+						}
+						_answer = _abEnum.ItemNum;
+						return ABStatus.SUCCESS;
+					}
+					return ABStatus.FAIL;
+				default:
+					return ABStatus.DONE;//not supported
+			}
+		}
+		#endregion
+
+		#region Custom Items Hierarchical data
+		private ABStatus GetNextValueFromCustomItems(ABPair filter)
+		{
+			if (null != filter || QuestionID != ABID.CUST_ITM_ID)
+			{
+				return ABStatus.DONE; //nested filters not supported
+			}
+
+			if (_abEnum.ItemNum < _estData.CustomItems.Count)
+			{
+				_answer = _abEnum.ItemNum;
+				return ABStatus.SUCCESS;
+			}
+			return ABStatus.FAIL;
+		}
+		#endregion
+
+		#region Discounted Items Hierarchical data
+
+		private ABStatus GetNextValueFromDiscountedItems([NotNull] ABPair filter)
+		{
+			ABPair nextFilter = filter.Next;
+			if (nextFilter != null)
+			{
+				return ABStatus.DONE;
+			}
+
+			switch (QuestionID)
+			{
+				case ABID.ITM_ID:
+					return GetNextValueFromDiscountedItem();
+				case ABID.SALES_TAX_ID:
+					return GetNextValueFromSalesTax(null);
+				default:
+					return ABStatus.DONE;
+			}
+		}
+
+		private ABStatus GetNextValueFromDiscountedItem()
+		{
+			int index = _abEnum.ItemNum;
+			DiscountedItemInfo discountInfo;
+			// Both the count bound and the lookup must pass. An index inside the count that cannot
+			// be fetched still ends the walk.
+			if (index >= DiscountedAmounts.NumberOfItems || !DiscountedAmounts.GetItemByIndex(index, out discountInfo))
+			{
+				return ABStatus.FAIL;
+			}
+			_answer = index;
+			return ABStatus.SUCCESS;
+		}
+		#endregion
+
+		#region Items By Age Hierarchical data
+
+		private ABStatus GetNextValueFromItemsByAge([NotNull] ABPair filter)
+		{
+			ABStatus status = ABStatus.DONE;
+			ABPair nextFilter = filter.Next;
+			if (nextFilter == null)
+			{
+				if (QuestionID == ABID.ITEM_AGE_GROUP_ID)
+				{
+					status = GetNextAgeGroup();
+				}
+			}
+			else
+			{
+				status = HandleAgeGroupPair(nextFilter);
+			}
+			return status;
+		}
+
+		/// <summary>
+		/// Returns the next age group that is not empty, after the last one. When the last answer
+		/// is null the search starts from -1. A result of -1 fails, but it is still written to
+		/// _answer and LastAnswer.
+		/// </summary>
+		private ABStatus GetNextAgeGroup()
+		{
+			ABStatus status = ABStatus.FAIL;
+			int lastAnswer = -1;
+			if (null != _abEnum.LastAnswer)
+			{
+				lastAnswer = (int)_abEnum.LastAnswer;
+			}
+			int nextAgeGroupIndex = _projAmounts.ItemAgeGroups.GetNextNonEmptyAgeGroupIndex(lastAnswer);
+			if (-1 < nextAgeGroupIndex)
+			{
+				status = ABStatus.SUCCESS;
+			}
+			_answer = nextAgeGroupIndex;
+			_abEnum.LastAnswer = nextAgeGroupIndex;
+			return status;
+		}
+
+		private ABStatus HandleAgeGroupPair([NotNull] ABPair ageGroupPair)
+		{
+			ABStatus status = ABStatus.DONE;
+			ABPair nextFilter = ageGroupPair.Next;
+			if (nextFilter == null && (ABID)_question.QuestionID == ABID.ITM_ID)
+			{
+				// The age group is chosen by the filter's AnswerID. A missing group leaves the
+				// status as DONE rather than FAIL.
+				ItemAgeGroup ageGroup = _projAmounts.ItemAgeGroups[ageGroupPair.AnswerID];
+				if (null != ageGroup)
+				{
+					status = GetNextItemID(ageGroup);
+				}
+			}
+			return status;
+		}
+
+		/// <summary>
+		/// Item IDs are walked by ID, not by position. A null LastAnswer starts from the group's
+		/// first item.
+		/// </summary>
+		private ABStatus GetNextItemID([NotNull] ItemAgeGroup ageGroup)
+		{
+			ABStatus status = ABStatus.FAIL;
+			int nextItemID;
+			bool isValidNextItemID;
+			if (null != _abEnum.LastAnswer)
+			{
+				nextItemID = ageGroup.GetNextItemID((int)_abEnum.LastAnswer, out isValidNextItemID);
+			}
+			else
+			{
+				nextItemID = ageGroup.GetFirstItemID(out isValidNextItemID);
+			}
+			if (isValidNextItemID)
+			{
+				status = ABStatus.SUCCESS;
+				_answer = nextItemID;
+				_abEnum.LastAnswer = _answer;
+			}
+			return status;
+		}
+
+		#endregion
+
+		#region Items By Grouping and Coverage Sublimit
+
+		private ABStatus GetNextValueFromItemsByGroupingAndCoverageSublimit(int groupingID, ABPair coverageSublimitPair)
+		{
+			ABStatus status = ABStatus.DONE;
+			if (coverageSublimitPair == null)
+			{
+				if (QuestionID == ABID.COV_SUBLIMIT_ID)
+				{
+					status = GetNextCoverageSublimitIndex(groupingID);
+				}
+			}
+			else
+			{
+				status = GetNextGroupingCoverageSublimitItemID(groupingID, coverageSublimitPair);
+			}
+			return status;
+		}
+
+		private ABStatus GetNextCoverageSublimitIndex(int groupingID)
+		{
+			ABStatus status = ABStatus.FAIL;
+			int nextIndex = -1;
+			CoverageSublimitItemCollection grouping = _projAmounts.GroupingCoverageSublimitItemGroups[groupingID];
+			if (null != grouping)
+			{
+				// The sublimit answer is a plain index, from 0 to Count - 1. With 3 sublimits, the
+				// answers are 0, 1 and 2, then the walk fails with -1.
+				int lastAnswer = null == _abEnum.LastAnswer ? -1 : (int)_abEnum.LastAnswer;
+				if (lastAnswer < grouping.Count - 1)
+				{
+					nextIndex = lastAnswer + 1;
+					status = ABStatus.SUCCESS;
+				}
+			}
+			_answer = nextIndex;
+			_abEnum.LastAnswer = _answer;
+			return status;
+		}
+
+		private ABStatus GetNextGroupingCoverageSublimitItemID(int groupingID, ABPair coverageSublimitPair)
+		{
+			ABStatus status = ABStatus.DONE;
+			if (coverageSublimitPair != null && (ABID)_question.QuestionID == ABID.ITM_ID)
+			{
+				ABPair nextFilter = coverageSublimitPair.Next;
+				if (nextFilter == null)
+				{
+					CoverageSublimitItemCollection grouping = _projAmounts.GroupingCoverageSublimitItemGroups[groupingID];
+					if (null != grouping)
+					{
+						ItemCollection items = grouping[coverageSublimitPair.AnswerID];
+						if (null != items)
+						{
+							status = GetNextItemID(items);
+						}
+					}
+				}
+			}
+			return status;
+		}
+
+		private ABStatus GetNextItemID(ItemCollection items)
+		{
+			ABStatus status = ABStatus.FAIL;
+			if (items != null)
+			{
+				bool getNextItem;
+				ItemDoc item;
+				if (null != _abEnum.LastAnswer)
+				{
+					getNextItem = items.GetNextItem((int)_abEnum.LastAnswer, out item);
+				}
+				else
+				{
+					getNextItem = items.GetFirstItem(out item);
+				}
+				bool isItemInFilter;
+				bool doesItemAccumulate;
+				bool isTransferItem;
+				// Items for which IsItemInFilter is false are skipped by ID until one passes or
+				// the collection runs out. The out flags are not used here.
+				while (getNextItem && !
+					   _projAmounts.IsItemInFilter(
+							item,
+							LaborMinimumVirtualizor.DoesItemAccumulate,
+							LaborMinimumVirtualizor.GetTransferItem,
+							out isItemInFilter,
+							out doesItemAccumulate,
+							out isTransferItem)
+						)
+				{
+					getNextItem = items.GetNextItem(item.ID, out item);
+				}
+				if (getNextItem)
+				{
+					status = ABStatus.SUCCESS;
+					_answer = item.ID;
+					_abEnum.LastAnswer = _answer;
+				}
+			}
+			return status;
+		}
+		#endregion
+
+		#region PermitsAndFees Hierarchical data
+
+		private ABStatus GetNextValueFromPermitsAndFees([NotNull] ABPair filter)
+		{
+			ABPair nextFilter = filter.Next;
+			if (nextFilter != null)
+			{
+				if ((ABID)nextFilter.Question.QuestionID == ABID.COV_ID)
+				{
+					// The coverage answer is turned into its official coverage ID before the
+					// permits are walked. Without a coverage filter, -1 is passed instead.
+					return GetNextValueFromPermitOrFee(nextFilter, GetOfficialCoverageID(nextFilter.Answer.GetInt()));
+				}
+				return ABStatus.DONE;
+			}
+			switch (QuestionID)
+			{
+				case ABID.COV_ID:
+					return GetNextCoverageID();
+				case ABID.PERMITS_AND_FEE_ID:
+					return GetNextValueFromPermitOrFee(filter, -1);
+				default:
+					return ABStatus.DONE;
+			}
+		}
+		#endregion
+
+	}
+
+}

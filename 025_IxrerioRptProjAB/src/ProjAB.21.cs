@@ -1,0 +1,707 @@
+using System;
+using System.Linq;
+using Core.Data;
+using Core.Data.Res;
+using Core.Sys;
+using Core.Busi;
+using Core.Interface.ITables;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.Data.Res;
+using Microsoft.CSharp;
+using Ixrerio.Busi.WorkOrder;
+using Ixrerio.Busi.Monetary;
+using Ixrerio.Busi.ProjAccum;
+using Ixrerio.Busi.EDPL;
+using Ixrerio.Busi.PaymentTracker;
+
+namespace Ixrerio.Rpt.ProjAB
+{
+	public partial class ProjAB : AnswerBase, IEstDataAB
+	{
+		/// <summary>
+		/// Resolves one payment-tracker report question. With no filter, QuestionID is answered
+		/// from claim-level state; with a filter, the first filter pair picks a coverage, payment
+		/// or header branch and the rest of the chain is walked by the called methods. Returns Noop
+		/// when no case matches, so callers can try other answer sources.
+		/// </summary>
+		private ABStatus GetValueFromPaymentTracker(
+			[CanBeNull] ABPair filter,
+			[NotNull] PaymentTrackerDoc pt,
+			[CanBeNull] WorksheetAmounts wsAmounts,
+			bool isForPayment)
+		{
+			if (filter == null)
+			{
+				switch (QuestionID)
+				{
+					case ABID.PayTracker_Supplement_Number:
+						_answer = _estData.PaymentTracker.SupplementNum;
+						return ABStatus.Success;
+					case ABID.PayTracker_Coverage_ID:
+						// The stored current coverage index is zero-based while reports show it
+						// one-based, so an index of 0 is reported as coverage 1.
+						_answer = _estData.CurrentPaymentTrackerCov + 1;
+						return ABStatus.Success;
+					case ABID.PayTracker_Is_Moisture_Abatement:
+						_answer = pt.Type == PaymentTrackerType.IsMA;
+						return ABStatus.Success;
+					case ABID.PayTracker_Payment_Number:
+						// Same zero-based to one-based shift as the coverage ID: payment index 2
+						// is reported as payment 3.
+						_answer = _estData.CurrentPaymentTrackerPayment + 1;
+						return ABStatus.Success;
+					case ABID.PayTracker_Is_Data_Current:
+						_answer = PayTrackInfo.IsDataCurrent;
+						return ABStatus.Success;
+					case ABID.Diff_TotalACV:
+						// Both difference totals recompute the full difference list against the
+						// filtered coverages; the boolean flags must stay the same in both cases
+						// so TotalACV and TotalRCV describe the same comparison.
+						_answer = PTInfo.GetListOfDifferences(PayTrackInfo.PaymentTracker, PayTrackInfo, TokenSerializer.FilteredCoverageIDList, true, false, false, false).TotalACV;
+						return ABStatus.Success;
+					case ABID.Diff_TotalRCV:
+						_answer = PTInfo.GetListOfDifferences(PayTrackInfo.PaymentTracker, PayTrackInfo, TokenSerializer.FilteredCoverageIDList, true, false, false, false).TotalRCV;
+						return ABStatus.Success;
+				}
+			}
+			else
+			{
+				switch (filter.Question.QuestionID)
+				{
+					case ABID.Coverage_ID:
+					{
+						// Coverage selector encoding: -1 means all coverages, -2 means the
+						// filtered coverage list, "C" means the current coverage, and any other
+						// answer is an integer mapped through GetOfficialCoverageID.
+						int covID;
+
+						if (filter.Answer.AllAnswers)
+							covID = -1;
+						else if (filter.Answer.Answer is string &&
+								 string.Compare(filter.Answer.GetString(), "C", true) == 0)
+							covID = _estData.CurrentPaymentTrackerCov;
+						else if (filter.Answer.Answer is string &&
+								 string.Compare(filter.Answer.GetString(), "F", true) == 0)
+							covID = -2;
+						else
+							covID = GetOfficialCoverageID(filter.Answer.GetInt());
+
+						// Only the two sentinels may be below 1; a mapped official ID of 0 or
+						// negative is rejected as Invalid rather than treated as all or filtered.
+						if ((covID < 1) && (covID != -1) && (covID != -2))
+							return ABStatus.Invalid;
+
+						return GetValueFromPaymentTrackerCov(filter, covID, pt, wsAmounts, isForPayment);
+					}
+
+					case ABID.PayTracker_Payments:
+						return GetValueFromPaymentTrackerPayments(filter);
+
+					case ABID.PayTracker_Header:
+						return GetValueFromPaymentTrackerHeader(filter, TokenSerializer.FilteredCoverageIDList, FilteredCategoryList);
+				}
+			}
+
+			return ABStatus.Noop;
+		}
+
+		/// <summary>
+		/// Answers coverage-level amounts for covID, which is either a real ID, -1 (all) or -2
+		/// (filtered). Most worksheet-based values fall back to 0.0 when wsAmounts is null, while
+		/// values taken from pt are still computed.
+		/// </summary>
+		private ABStatus GetValueFromPaymentTrackerCov(
+			[NotNull] ABPair filter,
+			int covID,
+			[NotNull] PaymentTrackerDoc pt,
+			[CanBeNull] WorksheetAmounts wsAmounts,
+			bool isForPayment)
+		{
+			var m = filter.Next;
+			var covIDList = new CoverageIDList();
+
+			// For "all", a terminal question uses only coverages in use, but a deeper chain
+			// (worksheets or loss of use) gets every coverage so no child is skipped.
+			if (covID == -1)
+				covIDList = m == null ? AllUsedCoverageIDList : AllCoverageIDList;
+			else if (covID == -2)
+				covIDList = TokenSerializer.FilteredCoverageIDList;
+			else
+				covIDList.Add(covID);
+
+			// Sublimits are filled only when coverage selection is on; otherwise the empty list is
+			// passed on to the amount calls below.
+			var sublimitIDList = new SubLimitIDList();
+
+			if (_estData.Setting.CoverageTypes.CoverageSelect)
+				sublimitIDList.SetFilteredSublimits(_estData, covIDList);
+
+			if (m == null)
+			{
+				switch (QuestionID)
+				{
+					case ABID.PayTracker_Is_In_Filtered_Coverages:
+						// With the sentinels -1 or -2 this is a lookup of the sentinel value
+						// itself, not of the coverages it stands for.
+						_answer = TokenSerializer.FilteredCoverageIDList.Contains(covID);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Base_Amount:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Base_Amount, covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_BSC_Amount:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.BSC_Amount, covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Add_ons:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Add_ons, covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_MatSalesTax_Amount:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Mat_Sales_Tax, covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Replacement_Cost:
+						// With a category filter the value is recomputed from the tracker per
+						// category, since the precomputed worksheet amounts cover all categories;
+						// the same split applies to the depreciation and ACV cases below.
+						if (FilteredCategoryList.Count == 0)
+							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Replacement_Cost, covIDList, sublimitIDList);
+						else
+							_answer = pt.GetReplacementCost(covIDList, sublimitIDList, FilteredCategoryList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Permits_and_Fees:
+						_answer = pt.GetPermitsAndFees((ProjectDoc)_estData, covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Recoverable_Dep:
+						if (FilteredCategoryList.Count == 0)
+							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Recoverable_Dep, covIDList, sublimitIDList);
+						else
+							_answer = pt.GetRecoverableDepreciation(covIDList, sublimitIDList, FilteredCategoryList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Non_Recoverable_Dep:
+						if (FilteredCategoryList.Count == 0)
+							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Non_Recoverable_Dep, covIDList, sublimitIDList);
+						else
+							_answer = pt.GetNonRecoverableDepreciation(covIDList, sublimitIDList, FilteredCategoryList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_ACV:
+						if (FilteredCategoryList.Count == 0)
+							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.ACV, covIDList, sublimitIDList);
+						else
+							_answer = pt.GetACV(covIDList, sublimitIDList, FilteredCategoryList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_ACV_Total:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetACVTotal(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Coinsurance_ACV:
+						_answer = pt.GetCoinsuranceACV(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Amount_Over_Limits_ACV:
+						_answer = pt.GetAmountOverLimitsACV(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Deductible:
+						_answer = pt.GetDeduct(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Salvage_Insured:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetSalvageInsured(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Total_ACV_Settlement:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetTotalAcvSettlement(covIDList, sublimitIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Adjusted_ACV:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Adjusted_ACV, covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Adjusted_ACV_Settlement:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetAdjACVSet(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Adjusted_Replacement_Cost:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Adjusted_Replacement_Cost, covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Advances_Paid:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetAdvancesPaid(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_ACV_Payments:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetACVPaid(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_ACV_Payments_AFFD:
+						_answer = pt.GetACVPaymentsAFFD(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Deferred_Payment_Adjustment:
+						// isForPayment chooses between the supplied worksheet amounts and the
+						// amounts held in PayTrackAffdAmounts; the latter branch does not check
+						// wsAmounts for null.
+						if (isForPayment)
+							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetDeferredPaymentAdjustment(covIDList);
+						else
+							_answer = PayTrackAffdAmounts.WSAmounts.GetDeferredPaymentAdjustment(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_ACV_Paid:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetACVPaid(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Outstanding_ACV_Settlement:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetOutstandingACVSettlementCov(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Effective_Outstanding_ACV_Settlement_Cov:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetEffectiveOutstandingACVSettlementCov(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Effective_Outstanding_ACV_Settlement:
+						if (isForPayment)
+							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetEffectiveOutstandingACVSettlement(covIDList, sublimitIDList);
+						else
+							_answer = PayTrackAffdAmounts.WSAmounts.GetEffectiveOutstandingACVSettlement(covIDList, sublimitIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_RCB_Est_Total:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.RCB_Est_Total, covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_RCB_Paid:
+						// Unlike its neighbours this call takes the single covID, so the sentinels
+						// -1 and -2 are passed through as they are.
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetRCPaid(covID);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_RCB_Paid_Deleted_Items:
+						// The flag check picks between the reduced and the total RCB paid on
+						// deleted items; -1 is passed unchanged to both calls.
+						_answer = wsAmounts == null
+							? 0.000
+							: _estData.IsDefect50982FlagSet()
+								? wsAmounts.GetReducedRCBPaidOfDeletedItems(covIDList, -1)
+								: wsAmounts.GetTotalRCBPaidOfDeletedItems(covIDList, -1);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_RCB_Est_Rem:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetRCBEstRem(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_RCB_Deferred_Payment:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetRCBDeferredPaymentCov(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Total_ALE_Payments:
+						_answer = pt.GetTotalLossOfUsePayments((ProjectDoc)_estData, covIDList, LossOfUseCoverageType.AdditionalLivingExpenses);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Total_FRV_Payments:
+						_answer = pt.GetTotalLossOfUsePayments((ProjectDoc)_estData, covIDList, LossOfUseCoverageType.FairRentalValue);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Total_Rental_Income_Payments:
+						_answer = pt.GetTotalLossOfUsePayments((ProjectDoc)_estData, covIDList, LossOfUseCoverageType.RentalIncome);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Total_LOU_Paid:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetTotLOUPaid(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Total_Non_LOU_Paid:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetTotNonLOUPaid(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Total_Payments:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetTotalPayments(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Total_Payment_Pending:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetTotalPaymentPending(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Supplements_RCV:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Savings_Recovered, covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Total_Indemnity_Costs:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetTotalIndemnityCosts(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Overpayment:
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetOverpayment(covIDList);
+						return ABStatus.Success;
+
+					case ABID.DollarsBelowLimits:
+						_answer = pt.GetSettlementFactor(covIDList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_ACV_FirstNonEmpty:
+					{
+						// This case always queries a one-element list of covID, even when covID is
+						// a sentinel, whereas the NoAffd variant below uses the expanded
+						// covIDList.
+						var singleCovIDList = new CoverageIDList();
+						singleCovIDList.Add(covID);
+						// A null category list is passed when all categories are selected,
+						// otherwise only the marked categories are used.
+						_answer = pt.Worksheet.GetFirstNonEmpty(out _, singleCovIDList, (_accumSettings.AllCategories ? null : _accumSettings.MarkedCats), true, true);
+						return ABStatus.Success;
+					}
+
+					case ABID.PayTracker_ACV_FirstNonEmpty_NoAffd:
+						_answer = pt.Worksheet.GetFirstNonEmpty(out _, covIDList, (_accumSettings.AllCategories ? null : _accumSettings.MarkedCats), false, false);
+						return ABStatus.Success;
+				}
+			}
+			else
+			{
+				// Deeper chains pass the expanded coverage list on, so worksheet and loss-of-use
+				// answers use the same coverage set chosen above.
+				switch (m.Question.QuestionID)
+				{
+					case ABID.PayTracker_Worksheets:
+					case ABID.PayTracker_Worksheet:
+						return GetValueFromPaymentTrackerWorksheet(m, covIDList);
+
+					case ABID.PayTracker_LossOfUses:
+						return GetValueFromPaymentTrackerLossOfUse(m, covIDList);
+				}
+			}
+
+			return ABStatus.Noop;
+		}
+
+		/// <summary>
+		/// Worksheet level only forwards to a header; a worksheet question with nothing after it
+		/// yields Noop.
+		/// </summary>
+		private ABStatus GetValueFromPaymentTrackerWorksheet(
+			[NotNull] ABPair filter,
+			[NotNull] CoverageIDList covIDList)
+		{
+			var m = filter.Next;
+
+			if (m == null)
+				return ABStatus.Noop;
+
+			switch (m.Question.QuestionID)
+			{
+				case ABID.PayTracker_Header:
+					// No category list is passed from the worksheet path, so header totals here
+					// cover all categories, unlike the direct header path which passes
+					// FilteredCategoryList.
+					return GetValueFromPaymentTrackerHeader(m, covIDList, null);
+				default:
+					return ABStatus.Noop;
+			}
+		}
+
+		/// <summary>
+		/// Answers header totals for the header whose ID is the filter's answer; Failure if that
+		/// header is not found. catList may be null to include all categories.
+		/// </summary>
+		private ABStatus GetValueFromPaymentTrackerHeader(
+			[NotNull] ABPair filter,
+			[NotNull] CoverageIDList covIDList,
+			[CanBeNull] KeyList catList)
+		{
+			PTHeaderDoc hdr;
+			// Only the return value of Get is checked here; item and activity lookups below also
+			// test the returned object for null.
+			if (_estData.Get(filter.Answer.GetInt(), out hdr) == false)
+				return ABStatus.Failure;
+
+			var m = filter.Next;
+			var sublimitIDList = new SubLimitIDList();
+
+			if (_estData.Setting.CoverageTypes.CoverageSelect)
+				sublimitIDList.SetFilteredSublimits(_estData, covIDList);
+
+			if (m == null)
+			{
+				switch (QuestionID)
+				{
+					case ABID.Name:
+						_answer = hdr.Name;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Base_Amount:
+						_answer = hdr.GetBaseAmount(covIDList, sublimitIDList, catList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_BSC_Amount:
+						_answer = hdr.GetBSC(covIDList, sublimitIDList, catList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Add_ons:
+						_answer = hdr.GetAddons(covIDList, sublimitIDList, catList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_MatSalesTax_Amount:
+						_answer = hdr.GetSalesTax(covIDList, sublimitIDList, catList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Replacement_Cost:
+						_answer = hdr.GetReplacementCost(covIDList, sublimitIDList, catList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Recoverable_Dep:
+						_answer = hdr.GetRecoverableDepreciation(covIDList, sublimitIDList, catList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Non_Recoverable_Dep:
+						_answer = hdr.GetNonRecoverableDepreciation(covIDList, sublimitIDList, catList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_ACV:
+						_answer = hdr.GetACV(covIDList, sublimitIDList, catList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Salvage_Insured:
+						_answer = hdr.GetSalvageInsured(covIDList, sublimitIDList, catList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Adjusted_ACV:
+						_answer = hdr.GetAdjustedTotal(covIDList, sublimitIDList, catList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_ACV_Paid:
+						_answer = hdr.GetACVPaid(covIDList, sublimitIDList, catList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Adjusted_Replacement_Cost:
+						_answer = hdr.GetARC(covIDList, sublimitIDList, catList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_RCB_Est_Total:
+						_answer = hdr.GetRCBEstimatedTotal(covIDList, sublimitIDList, catList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_RCB_Paid:
+						_answer = hdr.GetRCBPaid(covIDList, sublimitIDList, catList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_RCB_Est_Rem:
+						_answer = hdr.GetRCBEstimatedRemaining(covIDList, sublimitIDList, catList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_RCB_Deferred_Payment:
+						_answer = hdr.GetRCBDeferredPayment(covIDList, sublimitIDList, catList);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_ACV_FirstNonEmpty:
+						_answer = hdr.GetFirstNonEmpty(out _, covIDList, catList, true, true);
+						return ABStatus.Success;
+				}
+			}
+			else
+			{
+				switch (m.Question.QuestionID)
+				{
+					// The filter's answer is the item ID; lookup and its failure are handled in
+					// the item method.
+					case ABID.PayTracker_Item:
+						var itemID = m.Answer.GetInt();
+						return GetValueFromPaymentTrackerItem(m, itemID);
+				}
+			}
+
+			return ABStatus.Noop;
+		}
+
+		/// <summary>
+		/// Answers per-item values or forwards to an activity; Failure when the item is missing or
+		/// comes back null.
+		/// </summary>
+		private ABStatus GetValueFromPaymentTrackerItem(
+			[NotNull] ABPair filter,
+			int itemID)
+		{
+			PTItemDoc item;
+
+			if ((_estData.Get(itemID, out item) == false) ||
+				(item == null))
+				return ABStatus.Failure;
+
+			var m = filter.Next;
+
+			if (m == null)
+			{
+				switch (QuestionID)
+				{
+					case ABID.PayTracker_Category:
+						_answer = item.Cat;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Worksheet_ID:
+						// The worksheet ID question answers with the item's category value, the
+						// same as the category question.
+						_answer = item.Cat;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Item_Desc:
+						_answer = _estData.Xm8State.Translator.ItemDescToDisplay(item.Cat, item.Sel, item.Desc);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Translated_ItemDesc:
+						// Passing null as the activity gives the item-level translated
+						// description; the activity-level call passes its Act instead.
+						_answer = PayTrackInfo.GetTranslatedItemDesc(itemID, null, item.IsPWI, false);
+						return ABStatus.Success;
+				}
+			}
+			else
+			{
+				switch (m.Question.QuestionID)
+				{
+					case ABID.PayTracker_Act:
+						var itemActID = m.Answer.GetInt();
+						return GetValueFromPaymentTrackerItemAct(m, item, itemActID);
+				}
+			}
+
+			return ABStatus.Noop;
+		}
+
+		/// <summary>
+		/// Answers one activity line of an item. Values come straight from the stored activity, so
+		/// no coverage, sublimit or category filtering applies at this level.
+		/// </summary>
+		private ABStatus GetValueFromPaymentTrackerItemAct(
+			[NotNull] ABPair filter,
+			[NotNull] PTItemDoc item,
+			int itemActID)
+		{
+			PTItemActDoc itemAct;
+			if ((_estData.Get(itemActID, out itemAct) == false) ||
+				(itemAct == null))
+				return ABStatus.Failure;
+
+			var m = filter.Next;
+
+			if (m == null)
+			{
+				switch (QuestionID)
+				{
+					case ABID.PayTracker_Item_Desc:
+						// The item description at activity level is the translated one for that
+						// activity, unlike the item level where PayTracker_Item_Desc returns the
+						// display description.
+						_answer = PayTrackInfo.GetTranslatedItemDesc(item.ID, itemAct.Act, itemAct.IsPWI, false);
+						return ABStatus.Success;
+
+					case ABID.PayTracker_WoLine:
+						_answer = itemAct.LineNumber;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Supplement_Number:
+						_answer = itemAct.SupplementNum;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Act:
+						_answer = itemAct.Act;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Base_Amount:
+						_answer = itemAct.BaseAmount;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_BSC_Amount:
+						_answer = itemAct.BSCAmount;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Add_ons:
+						_answer = itemAct.Addons;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_MatSalesTax_Amount:
+						_answer = itemAct.SalesTax;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Replacement_Cost:
+						_answer = itemAct.ReplacementCost;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Recoverable_Dep:
+						_answer = itemAct.RecDepreciation;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Non_Recoverable_Dep:
+						_answer = itemAct.NonRecDepreciation;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_ACV:
+						_answer = itemAct.ACV;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Salvage_Insured:
+						_answer = itemAct.SalvageInsured;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Adjusted_ACV:
+						_answer = itemAct.AdjustedTotal;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Adjusted_Replacement_Cost:
+						_answer = itemAct.ARC;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_RCB_Est_Total:
+						_answer = itemAct.RCBEstimatedTotal;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_RCB_Paid:
+						_answer = itemAct.RCBPaid;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_RCB_Est_Rem:
+						_answer = itemAct.RCBEstimatedRemaining;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_RCB_Deferred_Payment:
+						_answer = itemAct.RCBDeferredPayment;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_RCB_Deferred_Note:
+						_answer = itemAct.RCBDeferredNote;
+						return ABStatus.Success;
+
+					case ABID.Deleted:
+						_answer = itemAct.Deleted;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Quantity:
+						_answer = itemAct.Quantity;
+						return ABStatus.Success;
+
+					case ABID.PayTracker_Has_Receipts:
+						// A terminal Has_Receipts question returns the boolean; if the chain goes
+						// on, the receipts method answers instead.
+						_answer = itemAct.HasReceipts();
+						return ABStatus.Success;
+				}
+			}
+			else
+			{
+				switch (m.Question.QuestionID)
+				{
+					case ABID.PayTracker_Has_Receipts:
+						return GetValueFromPaymentTrackerItemActReceipts(m, itemAct);
+				}
+			}
+
+			return ABStatus.Noop;
+		}
+	}
+}

@@ -1,0 +1,773 @@
+using System;
+using System.Collections.Generic;
+using Core.Data;
+using Core.Rpt.Data;
+using Core.Sys;
+using Core.Sys.Drawing;
+using Ixrerio.Busi;
+using Ixrerio.Busi.EstimateData;
+using Ixrerio.Busi.Monetary;
+using Ixrerio.Busi.ProjAccum;
+using Ixrerio.Data;
+using Ixrerio.Data.ClaimDoc;
+using Ixrerio.Data.ProjDoc;
+using Core.Data.ThirdPartyApps;
+
+namespace Ixrerio.Rpt.ProjAB {
+	public partial class ProjAB : AnswerBase, IEstDataAB {
+		/// <summary>
+		/// Resolves one per-coverage report value for the current question. With a filter, the
+		/// filter's question picks a specialised handler and that handler's status is returned as
+		/// is; a filter whose question is not listed falls through to NotUsed. Without a filter,
+		/// the value for this.QuestionID is stored in _answer and OK is returned, or NotUsed when
+		/// the question is not handled here.
+		/// </summary>
+		private ABStatus GetValueFromReportTotalsCov([CanBeNull]ABPair filter, int covID) {
+			ReportTotals totals;
+			CoverageDoc cov;
+			double actualValue;
+			double minValue;
+			double policyLimitAmount;
+			bool coinsApplies;
+			double requiredCoinsAmt;
+			object[] eftArgs;
+			LimitInfo limitInfo;
+			bool forRcDiffOnly;
+
+			if (filter != null) {
+				switch ((ABID)filter.Question.QuestionID) {
+					case ABID.Depreciation:
+						return GetValueFromReportTotalsDeprec(covID, filter);
+
+					case ABID.Taxes:
+						return GetValueFromReportTotalsTaxes(covID, filter);
+
+					case ABID.DepreciationNoTaxes:
+						return GetValueFromReportTotalsDeprecNoTaxes(covID, filter);
+
+					case ABID.DepreciationWithAddonsOnTaxTaxes:
+						return GetValueFromReportTotalsDeprecWithAddonsOnTaxTaxes(covID, filter);
+
+					case ABID.DepreciationWithAddons:
+						return GetValueFromReportTotalsDeprecWithAddons(covID, filter);
+
+					case ABID.Addons:
+						return GetValueFromReportTotalsAddons(covID, filter);
+
+					case ABID.AmountByCoverage:
+						return GetValueFromReportTotalsAmountByCov(filter, covID);
+				}
+			}
+			else {
+				totals = _projAmounts.ReportTots;
+
+				// These cases read totals only from _projAmounts.ReportTots. Only the coinsurance
+				// formula, the limit overage and the additional-charges count use other sources.
+				switch (this.QuestionID) {
+
+					#region Totals
+					case ABID.ItemTotal:
+						_answer = totals.GetItemTotalByCov(covID);
+						break;
+
+					case ABID.ItemTotalPWI:
+						_answer = totals.GetItemTotalPWIByCov(covID);
+						break;
+
+					case ABID.ItemTotalNoPWI:
+						_answer = totals.GetItemTotalNoPWIByCov(covID);
+						break;
+
+					case ABID.ItemTotalReplServ:
+						_answer = totals.GetItemTotalReplServByCov(covID);
+						break;
+
+					case ABID.ItemTotalWithAddons:
+						_answer = totals.GetItemTotalWithAddonsByCov(covID);
+						break;
+
+					case ABID.ItemTotalWithTaxes:
+						_answer = totals.GetItemTotalWithTaxesByCov(covID);
+						break;
+
+					case ABID.ItemTotalReplServWithTaxes:
+						_answer = totals.GetItemTotalReplServWithTaxesByCov(covID);
+						break;
+
+					case ABID.ItemTotalWithPermitsAndFees:
+						_answer = totals.GetItemTotalWithPermitsAndFeesByCov(covID);
+						break;
+
+					case ABID.ItemTotalNoPwiWithPermitsAndFees:
+						_answer = totals.GetItemTotalNoPwiWithPermitsAndFeesByCov(covID);
+						break;
+					#endregion
+
+					#region Non Contractor Supplied
+					case ABID.NonContSuppliedTotalWithTax:
+						_answer = totals.GetNonContSuppliedTotalWithTaxByCov(covID);
+						break;
+					#endregion
+
+					#region BSC
+					case ABID.BSC:
+						_answer = totals.GetBSCByCov(covID);
+						break;
+
+					case ABID.BSCPWI:
+						_answer = totals.GetBSCPWIByCov(covID);
+						break;
+
+					case ABID.BSCNoPWI:
+						_answer = totals.GetBSCNoPWIByCov(covID);
+						break;
+
+					// The bool argument selects the factored (true) or unfactored (false) variant.
+					// The same pattern is used for the RCV and ACV factored and unfactored cases
+					// below.
+					case ABID.BSCNoPWIFactored:
+						_answer = totals.GetBSCNoPWIFactoredOrUnfactoredByCov(covID, true);
+						break;
+
+					case ABID.BSCNoPWIUnfactored:
+						_answer = totals.GetBSCNoPWIFactoredOrUnfactoredByCov(covID, false);
+						break;
+
+					case ABID.BSCWithAddonsAndTax:
+						_answer = totals.GetBSCWithAddonsAndTaxByCov(covID);
+						break;
+					#endregion
+
+					#region Mat Taxes %
+					// This value is a single percentage total and does not take covID into
+					// account.
+					case ABID.MatTaxPercentTotal:
+						_answer = totals.GetMatTaxPercentTotal();
+						break;
+					#endregion
+
+					#region SubTotals
+					case ABID.Subtotal:
+						_answer = totals.GetSubtotalByCov(covID);
+						break;
+
+					case ABID.SubtotalPWI:
+						_answer = totals.GetSubtotalPWIByCov(covID);
+						break;
+
+					case ABID.SubtotalNoPWI:
+						_answer = totals.GetSubtotalNoPWIByCov(covID);
+						break;
+
+					case ABID.SubtotalWithAddons:
+						_answer = totals.GetSubtotalWithAddonsByCov(covID);
+						break;
+
+					case ABID.SubtotalWithAddonsOnTaxTaxes:
+						_answer = totals.GetSubtotalWithAddonsOnTaxTaxesByCov(covID);
+						break;
+
+					case ABID.SubtotalWithAddonsOnTaxTaxesNoPWI:
+						_answer = totals.GetSubtotalWithAddonsOnTaxTaxesNoPWIByCov(covID);
+						break;
+
+					case ABID.SubtotalWithAddonsOnTaxTaxesPWI:
+						_answer = totals.GetSubtotalWithAddonsOnTaxTaxesPWIByCov(covID);
+						break;
+
+					#endregion
+
+					#region RCV
+					case ABID.RCVNoTaxesNoAddons:
+						_answer = totals.GetRCVNoTaxesNoAddonsByCov(covID);
+						break;
+
+					case ABID.RCVNoTaxesNoAddonsNoPwi:
+						_answer = totals.GetRCVNoTaxesNoAddonsNoPwiByCov(covID);
+						break;
+
+					case ABID.RCVNoTaxesNoAddonsNoPwiFactored:
+						_answer = totals.GetRCVNoTaxesNoAddonsNoPwiFactoredOrUnfactoredByCov(covID, true);
+						break;
+
+					case ABID.RCVNoTaxesNoAddonsNoPwiUnfactored:
+						_answer = totals.GetRCVNoTaxesNoAddonsNoPwiFactoredOrUnfactoredByCov(covID, false);
+						break;
+
+					case ABID.RCVReplServ:
+						_answer = totals.GetRCVReplServByCov(covID);
+						break;
+
+					case ABID.RCV:
+						_answer = totals.GetRCVByCov(covID);
+						break;
+
+					case ABID.RCVPWI:
+						_answer = totals.GetRCVPWIByCov(covID);
+						break;
+
+					case ABID.RCVNoPWI:
+						_answer = totals.GetRCVNoPWIByCov(covID);
+						break;
+
+					case ABID.PWITotalWithRecDeprTotal:
+						_answer = totals.GetPWITotalWithRecDeprTotalByCov(covID);
+						break;
+
+					case ABID.RCVWithTaxesAndAddonsNoPF:
+						_answer = totals.GetRCVWithTaxesAndAddonsNoPFByCov(covID);
+						break;
+
+					case ABID.RCVWithAddonsNoBSC:
+						_answer = totals.GetRCVWithAddonsNoBSCByCov(covID);
+						break;
+
+					case ABID.RCVWithAddonsNoPWI:
+						_answer = totals.GetRCVWithAddonsNoPWIByCov(covID);
+						break;
+
+					case ABID.RCVWithAddonsPWI:
+						_answer = totals.GetRCVWithAddonsPWIByCov(covID);
+						break;
+
+					case ABID.RCVWithPermitAndFees:
+						_answer = totals.GetRCVWithPermitAndFeesByCov(covID);
+						break;
+
+					case ABID.RCVWithPermitAndFeesNoPwi:
+						_answer = totals.GetRCVWithPermitAndFeesNoPwiByCov(covID);
+						break;
+
+					case ABID.RCVWithPFAndAddons:
+						_answer = totals.GetRCVWithPFAndAddonsByCov(covID);
+						break;
+
+					case ABID.RCVWithPFAndAddonsNoPwi:
+						_answer = totals.GetRCVWithPFAndAddonsNoPwiByCov(covID);
+						break;
+
+					// These three question IDs all return the same permits-and-fees amount.
+					case ABID.PermitAndFees:
+					case ABID.PermitAndFeesSubtotal:
+					case ABID.PermitAndFeesAmount:
+						_answer = totals.GetPermitAndFeesByCov(covID);
+						break;
+
+					// Both IDs return the same value, permits and fees with addons and taxes.
+					case ABID.PermitAndFeesWithAddonsAndTaxes:
+					case ABID.PermitAndFeesWithAddonsAndTaxesTotal:
+						_answer = totals.GetPermitAndFeesWithAddonsAndTaxesByCov(covID);
+						break;
+					#endregion
+
+					#region ACV
+					case ABID.ACVNoBSC:
+						_answer = totals.GetACVNoBSCByCov(covID);
+						break;
+
+					case ABID.ACVSubtotal:
+						_answer = totals.GetACVSubtotalByCov(covID);
+						break;
+
+					case ABID.ACVSubtotalNoPWI:
+						_answer = totals.GetACVSubtotalNoPWIByCov(covID);
+						break;
+
+					case ABID.ACVNoTaxesNoAddons:
+						_answer = totals.GetACVNoTaxesNoAddonsByCov(covID);
+						break;
+
+					case ABID.ACVNoTaxesNoAddonsNoPwi:
+						_answer = totals.GetACVNoTaxesNoAddonsNoPwiByCov(covID);
+						break;
+
+					case ABID.ACVNoTaxesNoAddonsNoPwiFactored:
+						_answer = totals.GetACVNoTaxesNoAddonsNoPwiFactoredOrUnfactoredByCov(covID, true);
+						break;
+
+					case ABID.ACVNoTaxesNoAddonsNoPwiUnfactored:
+						_answer = totals.GetACVNoTaxesNoAddonsNoPwiFactoredOrUnfactoredByCov(covID, false);
+						break;
+
+					case ABID.ACVNonRecWithPFAndAddons:
+						_answer = totals.GetACVNonRecWithPFAndAddonsByCov(covID);
+						break;
+
+					case ABID.ACVWithPFAndAddons:
+						_answer = totals.GetACVWithPFAndAddonsByCov(covID);
+						break;
+
+					case ABID.ACVWithPFAndAddonsNoPwi:
+						_answer = totals.GetACVWithPFAndAddonsNoPwiByCov(covID);
+						break;
+
+					case ABID.ACV:
+						_answer = totals.GetACVByCov(covID);
+						break;
+
+					case ABID.ACVNoPWI:
+						_answer = totals.GetACVNoPWIByCov(covID);
+						break;
+
+					case ABID.ACVWithAddons:
+						_answer = totals.GetACVWithAddonsByCov(covID);
+						break;
+
+					case ABID.ACVWithAddonsNoBSC:
+						_answer = totals.GetACVWithAddonsNoBSCByCov(covID);
+						break;
+
+					case ABID.ACVSettlement:
+						_answer = totals.GetACVSettlementByCov(covID);
+						break;
+
+					case ABID.ACVTSettlement:
+						_answer = totals.GetACVTSettlementByCov(covID);
+						break;
+
+					case ABID.ACVNoPWIWithAddons:
+						_answer = totals.GetACVNoPWIWithAddonsByCov(covID);
+						break;
+					#endregion
+
+					#region Advance Payments
+					case ABID.AdvancePayments:
+						_answer = totals.GetAdvancePaymentsByCov(covID);
+						break;
+
+					case ABID.AdvancePaymentsAdjusted:
+						_answer = totals.GetAdvancePaymentsAdjustedByCov(covID);
+						break;
+
+					case ABID.AdvancePaymentsResidual:
+						_answer = totals.GetAdvancePaymentsResidualByCov(covID);
+						break;
+
+					case ABID.AdvancePaymentsResidualAdjusted:
+						_answer = totals.GetAdvancePaymentsResidualAdjustedByCov(covID);
+						break;
+					#endregion
+
+					#region Coinsurance
+					case ABID.Coinsurance:
+						_answer = totals.GetCoinsuranceByCov(covID);
+						break;
+
+					case ABID.CoinsuranceAdjusted:
+						_answer = totals.GetCoinsuranceAdjustedByCov(covID);
+						break;
+
+					// Builds the coinsurance penalty as display text, not as a number, so _answer
+					// holds a string here. Every figure is formatted with "C", which uses the
+					// current culture's currency format.
+					case ABID.CoinsuranceFormula:
+						// A coverage ID that cannot be found returns Failed, not NotUsed, and
+						// leaves _answer unchanged.
+						if (!_estData.Adm.CoverageLossInfo.Coverages.GetByID(covID, out cov)) {
+							return ABStatus.Failed;
+						}
+						actualValue = totals.GetACVWithPFAndAddonsByCov(covID);
+						minValue = cov.LossRecapData.ValACV;
+						policyLimitAmount = _estData.GetPolicyLimitAmount(cov);
+						// The minimum value comes from the coverage's loss recap ACV, while the
+						// first term of the formula uses the report totals' ACV with permits, fees
+						// and addons. The two values can differ.
+						coinsApplies = Calculate.CoinsApplies(cov.CoInsurancePercent, minValue, policyLimitAmount);
+						requiredCoinsAmt = Calculate.InsAmtRequired(coinsApplies, cov.CoInsurancePercent, minValue, policyLimitAmount);
+						// This branch applies only when the policy is commercial and the penalty
+						// comes after the deductible. Then the deductible is subtracted both
+						// outside and inside the penalty term.
+						if (_estData.Adm.CoverageLossInfo.IsCommercialTypePolicy && _estData.Adm.CoverageLossInfo.CommercialPenaltyAfterDeduct) {
+							eftArgs = new object[] {
+                                            actualValue.ToString("C"),
+                                            totals.GetDeductByCov(covID).ToString("C"),
+                                            policyLimitAmount.ToString("C"),
+                                            requiredCoinsAmt.ToString("C")
+                                        };
+							// Placeholder {0} is used twice. With ACV $10,000.00, deductible
+							// $500.00, limit $80,000.00 and required $100,000.00, the text reads
+							// "[$10,000.00 - $500.00 - ($80,000.00 / $100,000.00 * ($10,000.00 -
+							// $500.00)]". The brackets are literal text.
+							_answer = string.Format("[{0} - {1} - ({2} / {3} * ({0} - {1})]", eftArgs);
+						}
+						else {
+							// With ACV $10,000.00, limit $80,000.00 and required $100,000.00, this
+							// gives "[$10,000.00 - ($80,000.00 / $100,000.00 * $10,000.00]".
+							_answer = string.Format("[{0} - ({1} / {2} * {0}]", actualValue.ToString("C"), policyLimitAmount.ToString("C"), requiredCoinsAmt.ToString("C"));
+						}
+						break;
+
+					// Both overage questions share one lookup. The RCDiff variant differs only in
+					// the forRcDiffOnly flag passed to GetOverageAmount.
+					case ABID.AmountOverLimitsOverage:
+					case ABID.AmountOverLimitsOverageRCDiff:
+						if (_projAmounts.PolicyLimitExcessInfo.GetLimitInfoByCov(covID, out limitInfo)) {
+							forRcDiffOnly = QuestionID == ABID.AmountOverLimitsOverageRCDiff;
+							// The first argument is true only when the coverage's limit applies to
+							// each item (CovApplyTo.Each).
+							_answer = limitInfo.GetOverageAmount(totals.GetCoverageApplyTo(covID) == CovApplyTo.Each, forRcDiffOnly, null);
+						}
+						else {
+							// A coverage with no limit-excess entry reports a zero overage rather
+							// than a failure.
+							_answer = 0.0d;
+						}
+						break;
+
+					case ABID.AmountOverLimitsFull:
+						_answer = totals.GetAmountOverLimitsFullByCov(covID);
+						break;
+
+					case ABID.AmountOverLimits:
+						_answer = totals.GetAmountOverLimitsByCov(covID);
+						break;
+
+					case ABID.AmountOverLimitsAdj:
+						_answer = totals.GetAmountOverLimitsAdjByCov(covID);
+						break;
+
+					case ABID.AmountOverLimitsResidual:
+						_answer = totals.GetAmountOverLimitsResidualByCov(covID);
+						break;
+
+					case ABID.AmountOverLimitsResidualAdj:
+						_answer = totals.GetAmountOverLimitsResidualAdjByCov(covID);
+						break;
+
+					case ABID.AmountOverLimitsRCDifference:
+						_answer = totals.GetAmountOverLimitsRCDifferenceByCov(covID);
+						break;
+
+					// Deductible and DeductibleAmount both return the raw deductible for the
+					// coverage.
+					case ABID.Deductible:
+						_answer = totals.GetDeductByCov(covID);
+						break;
+
+					case ABID.DeductibleAmount:
+						_answer = totals.GetDeductByCov(covID);
+						break;
+
+					case ABID.DeductibleACVAdjusted:
+						_answer = totals.GetDeductACVAdjustedByCov(covID);
+						break;
+
+					case ABID.DeductibleFullResidual:
+						_answer = totals.GetDeductFullResidualByCov(covID);
+						break;
+
+					case ABID.DeductibleResidual:
+						_answer = totals.GetDeductResidualByCov(covID);
+						break;
+
+					case ABID.SalvRetACVAdjusted:
+						_answer = totals.GetSalvRetACVAdjustedByCov(covID);
+						break;
+
+					case ABID.SRFullResidual:
+						_answer = totals.GetSRFullResidualByCov(covID);
+						break;
+
+					case ABID.SRResidual:
+						_answer = totals.GetSRResidualByCov(covID);
+						break;
+
+					// SalvageInsured and SalvageInsuredAmount return the same value.
+					case ABID.SalvageInsured:
+					case ABID.SalvageInsuredAmount:
+						_answer = totals.GetSalvageInsuredByCov(covID);
+						break;
+
+					case ABID.ACVTNoSalv:
+						_answer = totals.GetACVTNoSalvByCov(covID);
+						break;
+
+					case ABID.ACVTNoPWIWithAddons:
+						_answer = totals.GetACVTNoPWIWithAddonsByCov(covID);
+						break;
+
+					// The Canadian question uses the same getter as ACVTNoPWIWithAddons. Only the
+					// question ID differs, so both produce the same value.
+					case ABID.ACVTNoPWIWithAddonsCanadian:
+						_answer = totals.GetACVTNoPWIWithAddonsByCov(covID);
+						break;
+
+					case ABID.NACVPNoPWIWithAddons:
+						_answer = totals.GetNACVPNoPWIWithAddonsByCov(covID);
+						break;
+
+					// The same applies here: the Canadian question reuses the getter of
+					// NACVPNoPWIWithAddons.
+					case ABID.NACVPNoPWIWithAddonsCanadian:
+						_answer = totals.GetNACVPNoPWIWithAddonsByCov(covID);
+						break;
+
+					case ABID.FactoredTotal:
+						_answer = totals.GetFactoredTotalByCov(covID);
+						break;
+
+					case ABID.FactorDeduction:
+						_answer = totals.GetFactorDeductionByCov(covID);
+						break;
+
+					case ABID.NetClaim:
+						_answer = totals.GetNetClaimByCov(covID);
+						break;
+
+					case ABID.NetClaimWithRecoverable:
+						_answer = totals.GetNetClaimWithRecoverableByCov(covID);
+						break;
+
+					case ABID.ActualRecDeprecWithAddons:
+						_answer = totals.GetActualRecDeprecWithAddonsByCov(covID);
+						break;
+
+					case ABID.NetClaimRC:
+						_answer = totals.GetNetClaimRCByCov(covID);
+						break;
+
+					case ABID.NetClaimACV:
+						_answer = totals.GetNetClaimACVByCov(covID);
+						break;
+					#endregion
+
+					#region Additional Amounts
+					case ABID.AddlAmt:
+						_answer = totals.GetAddlAmtByCov(covID);
+						break;
+
+					case ABID.AddlAmtSubtotalNoPWIWithAddons:
+						_answer = totals.GetAddlAmtSubtotalNoPWIWithAddonsByCov(covID);
+						break;
+
+					case ABID.AddlAmtSubtotalNoPWIWithAddonsCanadian:
+						_answer = totals.GetAddlAmtSubtotalNoPWIWithAddonsCanadianByCov(covID);
+						break;
+					#endregion
+
+					#region Total minus All Additional AIIs PWI
+					case ABID.TMAAAIIPWIWithAddons:
+						_answer = totals.GetTMAAAIIPWIWithAddonsByCov(covID);
+						break;
+
+					case ABID.TMAAAIIPWIWithAddonsCanadian:
+						_answer = totals.GetTMAAAIIPWIWithAddonsCanadianByCov(covID);
+						break;
+					#endregion
+
+					#region Taxes On Cont Improv AII PWI Net
+					case ABID.TAOCIIPWINeg:
+						_answer = totals.GetTAOCIIPWINegByCov(covID);
+						break;
+					#endregion
+
+					#region Taxes On Cont Improv AII PWI
+					case ABID.TAOCIIPWI:
+						_answer = totals.GetTAOCIIPWIByCov(covID);
+						break;
+					case ABID.TAOCIIPWINegCanadian:
+						_answer = totals.GetTAOCIIPWINegCanadianByCov(covID);
+						break;
+					case ABID.TAOCIIPWICanadian:
+						_answer = totals.GetTAOCIIPWICanadianByCov(covID);
+						break;
+					#endregion
+
+					#region Inspection
+					case ABID.TotalContractorCosts:
+						_answer = totals.GetTotalContractorCostsByCov(covID);
+						break;
+
+					case ABID.NetContractorPayment:
+						_answer = totals.GetNetContractorPaymentByCov(covID);
+						break;
+					#endregion
+
+					#region Labor
+					case ABID.LaborHoursTotal:
+						_answer = totals.GetLaborHoursTotalByCov(covID);
+						break;
+
+					case ABID.UnAdjLaborHoursTotal:
+						_answer = totals.GetUnAdjLaborHoursTotalByCov(covID);
+						break;
+
+					case ABID.HomeOwnerLaborHoursTotal:
+						_answer = totals.GetHomeOwnerLaborHoursTotalByCov(covID);
+						break;
+
+					case ABID.LaborUnitsTotal:
+						_answer = totals.GetLaborUnitsTotalByCov(covID);
+						break;
+					#endregion
+
+					#region Recoverable/Non-recoverable Depr
+					case ABID.NonRecoverableDeprec:
+						_answer = totals.GetNonRecoverableDeprecByCov(covID);
+						break;
+
+					case ABID.RecoverableDeprec:
+						_answer = totals.GetRecoverableDeprecByCov(covID);
+						break;
+					#endregion
+
+					#region Cash Settlement Option
+					case ABID.CashSettlement:
+						_answer = totals.CashSettlementTotals.GetCashSettlementByCov(covID);
+						break;
+
+					case ABID.CashSettlementEBRCB:
+						// The callback assigns _answer, so _answer holds the document text only
+						// once the callback has run; the case still breaks and returns OK right
+						// away. Code that reads _answer after this method must not assume it has
+						// already been set.
+						_estData.GetPCADocAsync(_estData.Prm.PolicyType, ebrcb => {
+							// The placeholder suffix is the coverage's one-based position in
+							// AllCoverageIDList, so the first coverage gets "_1". A covID that is
+							// not in the list gives IndexOf -1 and therefore the suffix "0".
+							string covReferenceIndex = (AllCoverageIDList.IndexOf(covID) + 1).ToString();
+							// Each generic placeholder is rewritten to a coverage-specific one, so
+							// several coverages can share one document without their values
+							// colliding. For example, with the second coverage "[EBRCB_RCV]"
+							// becomes "[COV_EBRCB_RCV_2]".
+							ebrcb = ebrcb.Replace("[EBRCB_DEPR]", string.Format("[COV_EBRCB_DEPR_{0}]", covReferenceIndex));
+							ebrcb = ebrcb.Replace("[EBRCB_NET_ACV_PAYMENT]", string.Format("[COV_EBRCB_NET_ACV_PAYMENT_{0}]", covReferenceIndex));
+							ebrcb = ebrcb.Replace("[EBRCB_RCV]", string.Format("[COV_EBRCB_RCV_{0}]", covReferenceIndex));
+							ebrcb = ebrcb.Replace("[EBRCB_RECOVERABLE_DEPR]", string.Format("[COV_EBRCB_RECOVERABLE_DEPR_{0}]", covReferenceIndex));
+							_answer = ebrcb;
+						});
+						break;
+					#endregion
+
+					#region Totals
+					case ABID.ItemTotalWithAddonsOnTaxTaxesPwi:
+						_answer = totals.GetItemTotalWithAddonsOnTaxTaxesPwiByCov(covID);
+						break;
+
+					case ABID.ItemTotalWithAddonsOnTaxTaxesNoPwi:
+						_answer = totals.GetItemTotalWithAddonsOnTaxTaxesNoPwiByCov(covID);
+						break;
+
+					case ABID.BscWithAddonsOnTaxTaxPwi:
+						_answer = totals.GetBscWithAddonsOnTaxTaxPwiByCov(covID);
+						break;
+
+					case ABID.BscWithAddonsOnTaxTaxNoPwi:
+						_answer = totals.GetBscWithAddonsOnTaxTaxNoPwiByCov(covID);
+						break;
+					#endregion
+
+					#region Replacement Services
+					case ABID.RCVReplServOwedByInsured:
+						_answer = totals.GetRCVReplServOwedByInsuredByCov(covID);
+						break;
+
+					case ABID.RCVWithAddonsNoBscPwi:
+						_answer = totals.GetRCVWithAddonsNoBscPwiByCov(covID);
+						break;
+
+					case ABID.RCVWithAddonsNoBscNoPwi:
+						_answer = totals.GetRCVWithAddonsNoBscNoPwiByCov(covID);
+						break;
+					#endregion
+
+					#region Price List Fees
+					case ABID.RCVWithAddonsAndPriceListFeesNoPWI:
+						_answer = totals.GetRCVWithAddonsAndPriceListFeesNoPWIByCov(covID);
+						break;
+
+					case ABID.PriceListFees:
+						_answer = totals.GetPriceListFeesByCov(covID);
+						break;
+					#endregion
+
+					#region ACV
+					case ABID.ACVWithAddonsNoBscNoPwi:
+						_answer = totals.GetACVWithAddonsNoBscNoPwiByCov(covID);
+						break;
+					#endregion
+
+					#region Advance Payments
+					case ABID.AdvancePaymentsResidualPWI:
+						_answer = totals.GetAdvancePaymentsResidualPWIByCov(covID);
+						break;
+
+					case ABID.AdvancePaymentsResidualPWIAdj:
+						_answer = totals.GetAdvancePaymentsResidualPWIAdjByCov(covID);
+						break;
+					#endregion
+
+					#region Coinsurance
+					case ABID.CoinsurancePWI:
+						_answer = totals.GetCoinsurancePWIByCov(covID);
+						break;
+
+					case ABID.CoinsurancePWIAdj:
+						_answer = totals.GetCoinsurancePWIAdjByCov(covID);
+						break;
+					#endregion
+
+					#region Amount Over Limits
+					case ABID.AmountOverLimitsResidualPWI:
+						_answer = totals.GetAmountOverLimitsResidualPWIByCov(covID);
+						break;
+
+					case ABID.AmountOverLimitsResidualPWIAdj:
+						_answer = totals.GetAmountOverLimitsResidualPWIAdjByCov(covID);
+						break;
+					#endregion
+
+					#region Deductible
+					case ABID.DeductResidualPWI:
+						_answer = totals.GetDeductResidualPWIByCov(covID);
+						break;
+
+					case ABID.DeductResidualPWIAdj:
+						_answer = totals.GetDeductResidualPWIAdjByCov(covID);
+						break;
+					#endregion
+
+					#region Salvage
+					case ABID.SRResidualPWIAdj:
+						_answer = totals.GetSRResidualPWIAdjByCov(covID);
+						break;
+
+					case ABID.SRResidualPWI:
+						_answer = totals.GetSRResidualPWIByCov(covID);
+						break;
+					#endregion
+
+					#region Net Claim
+					case ABID.NetClaimPWI:
+						_answer = totals.GetNetClaimPWIByCov(covID);
+						break;
+					#endregion
+
+					case ABID.SummaryRecDepr:
+						_answer = totals.GetSolveLioSummaryRecDeprByCov(covID);
+						break;
+
+					// The count comes from the permit-and-fee list, not from the report totals.
+					case ABID.AdditionalChargesCount:
+						_answer = _projAmounts.PermitAndFeeList.CoverageAdditionalChargesCount(covID);
+						break;
+
+					case ABID.AdditionalCharges:
+						_answer = totals.GetAdditionalChargesByCov(covID);
+						break;
+
+					case ABID.ActualPWIAvailable:
+						_answer = totals.GetActualPWIAvailableByCov(covID);
+						break;
+					default:
+						return ABStatus.NotUsed;
+				}
+
+				return ABStatus.OK;
+			}
+			// This is reached only when a filter was given but its question did not match any case
+			// above.
+			return ABStatus.NotUsed;
+		}
+	}
+}

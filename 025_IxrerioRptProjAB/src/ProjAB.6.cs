@@ -1,0 +1,700 @@
+using System;
+using Core.Data;
+using Ixrerio.Busi.EstimateData;
+using Core.Data.Estimation;
+using Core.Interface.ITables;
+using Core.Rpt.Data;
+using Ixrerio.Busi.ProjAccum;
+using Ixrerio.Data;
+using Ixrerio.Data.ProjDoc;
+using Core.Data.Res;
+using Core.Sys;
+using Core.Data.Types;
+using Ixrerio.Data.ProjPLShared;
+using Ixrerio.Busi.Monetary;
+using Ixrerio.Busi.Transfer;
+using ValueType = Ixrerio.Busi.ProjAccum.ValueType;
+
+namespace Ixrerio.Rpt.ProjAB
+{
+	public partial class ProjAB : AnswerBase, IEstDataAB
+	{
+		#region Constructors
+
+		#endregion
+		#region Interface Impl
+		#endregion
+		#region Methods
+		#region Dependency Test Values
+
+		#endregion Dependency Test Values
+		#region Getters
+
+		/// <summary>
+		/// Answers the discounted-cost questions from two amounts the caller passes in. Any other
+		/// question is an InterfaceError.
+		/// </summary>
+		ABStatus GetValueFromDiscountedItemCostBreakdown(ABID question, double normal, double discounted)
+		{
+			switch (question)
+			{
+				case ABID.DiscountedCostBreakdown_NormalItemCost:
+					_answer = normal;
+					return ABStatus.NoError;
+				case ABID.DiscountedCostBreakdown_DiscountedItemCost:
+					_answer = discounted;
+					return ABStatus.NoError;
+				case ABID.DiscountedCostBreakdown_ItemDiscount:
+					// The discount is derived from the two amounts. For example, normal 100.00 and
+					// discounted 85.00 give 15.00.
+					_answer = normal - discounted;
+					return ABStatus.NoError;
+			}
+			return ABStatus.InterfaceError;
+		}
+
+		/// <summary>
+		/// Same three answers as above, taken from a NormalAndDiscounted object. The filter must be
+		/// the last pair in the chain.
+		/// </summary>
+		ABStatus GetValueFromNormalAndDiscounted([NotNull] ABPair filter, NormalAndDiscounted normalAndDiscounted, bool roundPiecesBeforeCalcDiscount)
+		{
+			if (filter.Next != null)
+				return ABStatus.InterfaceError;
+
+			// A missing amount object answers 0 with NoError, not NoData.
+			if (normalAndDiscounted == null)
+			{
+				_answer = 0.0;
+				return ABStatus.NoError;
+			}
+
+			switch (QuestionID)
+			{
+				case ABID.DiscountedCostBreakdown_NormalItemCost:
+					_answer = normalAndDiscounted.Normal;
+					return ABStatus.NoError;
+				case ABID.DiscountedCostBreakdown_DiscountedItemCost:
+					// Only the discounted cost is rounded, to 2 decimals, and only when the caller
+					// asks for it. Normal cost and discount come back unrounded.
+					_answer = roundPiecesBeforeCalcDiscount ? normalAndDiscounted.GetDiscountRounded(2) : normalAndDiscounted.Discounted;
+					return ABStatus.NoError;
+				case ABID.DiscountedCostBreakdown_ItemDiscount:
+					_answer = normalAndDiscounted.Discount;
+					return ABStatus.NoError;
+			}
+			return ABStatus.InterfaceError;
+		}
+
+		ABStatus GetValueFromDiscountedItemsSalesTax([NotNull] ABPair filter)
+		{
+			if (filter.Next != null)
+				return ABStatus.InterfaceError;
+			int index = filter.Answer.GetInt();
+
+			// The description reads the sales tax at the filter index. Every other question goes
+			// to the discounted totals for that tax.
+			if (QuestionID == ABID.SalesTax_Description)
+			{
+				SalesTaxDoc salesTaxDoc = _estData.SalesTaxes[index];
+				// A null sales tax entry gives NoData.
+				if (salesTaxDoc == null)
+					return ABStatus.NoData;
+				_answer = Translator.SalesTaxDescToDisplay(salesTaxDoc.Type);
+				return ABStatus.NoError;
+			}
+
+			// Sales tax totals always ask for the rounded discounted cost.
+			return GetValueFromNormalAndDiscounted(filter, DiscountedAmounts.GetTotalForTax(index), true);
+		}
+
+		ABStatus GetValueFromAppraisalForm([NotNull] ABPair filter)
+		{
+			if (filter.Next != null)
+				return ABStatus.InterfaceError;
+			switch (QuestionID)
+			{
+				case ABID.AppraisalForm_Reference:
+					_answer = _estData.AppraisalFormDoc.Reference;
+					return ABStatus.NoError;
+				case ABID.AppraisalForm_TestForAsbestosRequired:
+					_answer = AppraisalFormDoc.YesNoEnumToDisplay(_estData.AppraisalFormDoc.TestForAsbestosRequired);
+					return ABStatus.NoError;
+				case ABID.AppraisalForm_InspectionType:
+					_answer = AppraisalFormDoc.InspectionTypeEnumToDisplay(_estData.AppraisalFormDoc.InspectionType);
+					return ABStatus.NoError;
+				case ABID.AppraisalForm_CauseOfDamage:
+					_answer = _estData.AppraisalFormDoc.CauseOfDamage;
+					return ABStatus.NoError;
+				case ABID.AppraisalForm_Note:
+					_answer = _estData.AppraisalFormDoc.Notes;
+					return ABStatus.NoError;
+				case ABID.AppraisalForm_MethodOfSettlement:
+					_answer = AppraisalFormDoc.MethodOfSettlementEnumToDisplay(_estData.AppraisalFormDoc.MethodOfSettlement);
+					return ABStatus.NoError;
+				case ABID.AppraisalForm_ClaimValidity:
+					_answer = AppraisalFormDoc.ClaimValidityEnumToDisplay(_estData.AppraisalFormDoc.ClaimValidity);
+					return ABStatus.NoError;
+			}
+			return ABStatus.InterfaceError;
+		}
+
+		/// <summary>
+		/// With no item pair, the answer is for the age group itself, taken from the group index.
+		/// With an item pair, the question is about that item.
+		/// </summary>
+		ABStatus GetValueFromItemsByAge([NotNull] ABPair ageGroupPair)
+		{
+			var retVal = ABStatus.InterfaceError;
+			ABPair itemForAgeGroup = ageGroupPair.Next;
+
+			if (itemForAgeGroup == null)
+			{
+				switch (QuestionID)
+				{
+					case ABID.Item_AgeGroup:
+						retVal = GetAgeGroupDescription((int) ageGroupPair.Answer.Answer);
+						break;
+					case ABID.Item_AgeGroupRCV:
+						retVal = GetAgeGroupRCV((int) ageGroupPair.Answer.Answer);
+						break;
+					case ABID.Item_AgeGroupACV:
+						retVal = GetAgeGroupACV((int) ageGroupPair.Answer.Answer);
+						break;
+				}
+			}
+			else if(itemForAgeGroup.Answer.GetString() != "?")
+				return GetValueFromItem(itemForAgeGroup, (int?)null);
+			return retVal;
+		}
+
+		ABStatus GetAgeGroupDescription(int ageGroupIndex)
+		{
+			var retVal = ABStatus.NoData;
+			// Indexes outside the age group list give NoData and leave _answer untouched.
+			if (ageGroupIndex > -1 && ageGroupIndex < _projAmounts.ItemAgeGroups.Count)
+			{
+				retVal = ABStatus.NoError;
+				_answer = _projAmounts.ItemAgeGroups[ageGroupIndex].Description;
+			}
+			return retVal;
+		}
+
+		ABStatus GetAgeGroupRCV(int ageGroupIndex)
+		{
+			var retVal = ABStatus.NoData;
+			if (ageGroupIndex > -1 && ageGroupIndex < _projAmounts.ItemAgeGroups.Count)
+			{
+				retVal = ABStatus.NoError;
+				_answer = _projAmounts.ItemAgeGroups[ageGroupIndex].GetRCV();
+			}
+			return retVal;
+		}
+
+		ABStatus GetAgeGroupACV(int ageGroupIndex)
+		{
+			var retVal = ABStatus.NoData;
+			if (ageGroupIndex > -1 && ageGroupIndex < _projAmounts.ItemAgeGroups.Count)
+			{
+				retVal = ABStatus.NoError;
+				_answer = _projAmounts.ItemAgeGroups[ageGroupIndex].GetACV();
+			}
+			return retVal;
+		}
+
+		ABStatus GetValueFromSalvage([NotNull] ABPair filter)
+		{
+			ABPair trItemPair = filter.Next;
+
+			// The salvage filter must end with exactly one linear index pair.
+			if (trItemPair == null || trItemPair.Question.QuestionID != (int) ABID.ValueReport_LinearIndex || trItemPair.Next != null)
+				return ABStatus.InterfaceError;
+			if (trItemPair.Answer.AllAnswers)
+				return ABStatus.AllAnswers_NotSupported;
+			// The linear index must already be an int, and is not converted.
+			if (!(trItemPair.Answer.Answer is int))
+				return ABStatus.Conversion_Error;
+			int trItemID = trItemPair.Answer.GetInt();
+			// The transfer item is loaded and adjusted once per linear ID. Repeated questions for
+			// the same item reuse it, so AdjustBasedOnAccumSettings is not applied twice.
+			if (_cachedLinID != trItemID)
+			{
+				_cachedLinID = trItemID;
+				_cachedLinTrItem = TransferItemDoc.Create();
+				if (_cachedLinTrItem.GetFromLinObj(_estData, trItemID) != ErrorStatus.NoError)
+					return ABStatus.NoData;
+
+				_projAmounts.AdjustBasedOnAccumSettings(_cachedLinTrItem);
+			}
+			switch (QuestionID)
+			{
+				case ABID.ACV_BasedOnTransferItemObject:
+					var actBD = new ActivityBreakdown();
+					actBD.FillFromTransferItem(_accumSettings, _cachedLinTrItem);
+					// The ACV is the actual extended amount, summed from a fresh breakdown of the
+					// cached item.
+					var csv = new ActBDCalcSumValues{vType = ValueType.Amount, epType = ExtPriceType.Actual, roundPiecesInAcvCalculation = _estData.IsDefect28ResetRepriceFlagSet()};
+					_answer = actBD.CalculateSum(csv);
+					return ABStatus.NoError;
+				case ABID.Salvage_ExtPrice:
+					_answer = _cachedLinTrItem.SalvageAmount;
+					return ABStatus.NoError;
+				case ABID.Salvage_Sel_Cat:
+					// The answer joins Cat and then Sel.
+					_answer = _cachedLinTrItem.Cat + _cachedLinTrItem.Sel;
+					return ABStatus.NoError;
+				case ABID.LinearItem_SoldToSalvage:
+					_answer = _cachedLinTrItem.SalvageType == SalvageType.Sold;
+					return ABStatus.NoError;
+				case ABID.LinearItem_ReturnedToInsured:
+					_answer = _cachedLinTrItem.SalvageType == SalvageType.ReturnToInsured;
+					return ABStatus.NoError;
+				case ABID.LinearItem_NotSalvage:
+					_answer = _cachedLinTrItem.SalvageType == SalvageType.None;
+					return ABStatus.NoError;
+			}
+			return ABStatus.InterfaceError;
+		}
+
+		ABStatus GetValueFromPermitsAndFees([NotNull] ABPair filter)
+		{
+			// Permits and fees answer one filter value at a time, not all answers.
+			if (filter.Answer.AllAnswers)
+				return ABStatus.AllAnswers_NotSupported;
+			ABPair filterPair = filter.Next;
+
+			// With no further pair, only the overall total and the fees note can be answered.
+			if(filterPair == null)
+			{
+				ABID question = QuestionID;
+				switch (question)
+				{
+					case ABID.PermitsAndFees_Total:
+						_answer = _projAmounts.ReportTots.PermitAndFeesTotal;
+						return ABStatus.NoError;
+					case ABID.PermitsAndFees_Note:
+						_answer = _estData.Prm.FeesNote;
+						return ABStatus.NoError;
+				}
+				return ABStatus.InterfaceError;
+			}	
+			switch ((ABID)filterPair.Question.QuestionID)
+			{
+				case ABID.PermitsAndFees_CoverageInfo:
+					return GetValueFromPermitsFeesCovInfo(filterPair);
+				case ABID.PermitsOrFee:
+					// -1 means no official coverage, so the extended price is not limited to a
+					// coverage.
+					return GetValueFromPermitOrFee(filterPair, -1);
+				case ABID.ActivityBreakdown:
+					return GetValueFromActivityBreakdown(_projAmounts.PermitsAndFees, filterPair);
+			}
+			return ABStatus.InterfaceError;
+		}
+
+		ABStatus GetValueFromPermitsFeesCovInfo([NotNull] ABPair filter)
+		{
+			ABPair filterPair = filter.Next;
+			if (filterPair == null)
+				return ABStatus.InterfaceError;
+			// The coverage ID comes from the filter's answer through GetOfficialCoverageID. -1
+			// means no coverage.
+			int covID = GetOfficialCoverageID(filter.Answer.GetInt());
+
+			switch ((ABID) filterPair.Question.QuestionID)
+			{
+				case ABID.PermitsOrFee:
+					return GetValueFromPermitOrFee(filterPair, covID);
+				case ABID.ActivityBreakdown:
+					// The coverage type is set on the breakdown filter only when there is an
+					// official coverage.
+					if (covID != -1)
+						SetCoverageType(covID, filterPair);
+					return GetValueFromActivityBreakdown(_projAmounts.PermitsAndFees, filterPair);
+			}
+			return ABStatus.InterfaceError;
+		}
+
+		ABStatus GetValueFromPermitOrFee([NotNull] ABPair filter, int covID)
+		{
+			int index = filter.Answer.GetInt();
+			BaseFeeDoc permitOrFee = _estData.Prm.PermitsAndFees[index];
+
+			if (permitOrFee == null)
+			{
+				// A null from the permit list is taken to mean the index runs past it, so the
+				// index carries on into PLFees. For example, with 3 permits, index 4 reads
+				// PLFees[1].
+				index -= _estData.Prm.PermitsAndFees.Count;
+				permitOrFee = _estData.Prm.PLFees[index];
+				if (permitOrFee == null)
+					return ABStatus.NoData;
+			}
+			var plFee = permitOrFee as PLFeeDoc;
+			var permFee = permitOrFee as PermitFeeDoc;
+			bool isPLFee = (plFee != null);
+			// PL fees and permit fees share one PermitAndFeeList, so PL fee IDs are moved up by
+			// 1000 to keep the keys apart. For example, PL fee 5 is stored as 1005, while permit
+			// fee 5 stays at 5.
+			int key = permitOrFee.ID + (isPLFee ? 1000 : 0); // offset for pl fees
+
+			ABPair filterPair = filter.Next;
+			if (filterPair == null)
+			{
+				switch (QuestionID)
+				{
+					case ABID.PermitOrFee_Description:
+						var desc = permitOrFee.Description;
+						_answer = Translator.AdditionalChargesDescToDisplay(desc);
+						return ABStatus.NoError;
+					case ABID.PermitOrFee_Type:
+						if (isPLFee)
+							_answer = (int) plFee.CalculationType;
+						else
+							_answer = (int) permFee.CalculationType;
+						return ABStatus.NoError;
+					case ABID.PermitOrFeeAmount:
+						// Basic permit fees have no base amount or fee amount, so they report
+						// IndexOutOfBounds. PL fees always pass this check.
+						if (!isPLFee && permFee.CalculationType == PermitFeeCalcType.Basic)
+							return ABStatus.IndexOutOfBounds;
+						// The fee is present in the estimate but has no accumulated amounts, so
+						// this gives NoData.
+						if (!_projAmounts.PermitAndFeeList.ContainsKey(key))
+							return ABStatus.NoData;
+						_answer = _projAmounts.PermitAndFeeList[key].BaseAmount;
+						return ABStatus.NoError;
+					case ABID.PermitOrFee_Amount:
+						if (!isPLFee && permFee.CalculationType == PermitFeeCalcType.Basic)
+							return ABStatus.IndexOutOfBounds;
+						_answer = permitOrFee.Amount;
+						return ABStatus.NoError;
+					case ABID.PermitOrFee_ExtPrice:
+						if (!_projAmounts.PermitAndFeeList.ContainsKey(key))
+							return ABStatus.NoData;
+						_answer = _projAmounts.PermitAndFeeList[key].GetExtendedAmountByCoverage(covID);
+						return ABStatus.NoError;
+					// PL fees carry no item list and answer an empty string.
+					case ABID.PermitOrFee_ItemList:
+						if (!isPLFee)
+						{
+							_answer = permFee.ItemList;
+						}
+						else
+						{
+							_answer = string.Empty;
+						}
+						return ABStatus.NoError;
+					// PL fees never apply to contents.
+					case ABID.PermitsOrFee_AppliesToOffContents:
+						if (!isPLFee)
+						{
+							_answer = _projAmounts.FactoredCoverages.Contains(permFee.KnownCoverageID); 
+						}
+						else
+						{
+							_answer = false;
+						}
+						return ABStatus.NoError;
+					case ABID.PermitOrFee_FeeIsFromPL:
+						_answer = isPLFee;
+						return ABStatus.NoError;
+				}
+				return ABStatus.InterfaceError;
+			}
+			if (filterPair.Question.QuestionID == (int) ABID.ActivityBreakdown)
+			{
+				// The breakdown is that of the fee's extended amount, not of all permits and fees.
+				if (!_projAmounts.PermitAndFeeList.ContainsKey(key))
+					return ABStatus.NoData;
+				if (covID != -1)
+					SetCoverageType(covID, filterPair);
+				return GetValueFromActivityBreakdown(_projAmounts.PermitAndFeeList[key].ExtendedAmountBD,
+				                                     filterPair);
+			}
+			return ABStatus.InterfaceError;
+		}
+
+		ABStatus GetValueFromActivityBreakdown([NotNull] ActivityBreakdown actBD, [NotNull] ABPair filter)
+		{
+			// Coverage percent and labor component questions need their own handling. Every other
+			// question is summed.
+			switch (QuestionID)
+			{
+				case ABID.CoveragePercent:
+					return GetValueFromCoveragePer(actBD, filter);
+				case ABID.LaborComponent_Code:
+				case ABID.LaborComponent_TransferItemID:
+				case ABID.LaborComponent_NumberOfComponents:
+				case ABID.LaborComponent_Hours:
+				case ABID.LaborComponent_HoursAsCmpLabUnits:
+					return GetValueFromLaborComponents(actBD, filter);
+			}
+			// Piece rounding in ACV follows the estimate's flag. The filter fills in the value and
+			// price type.
+			ActBDCalcSumValues csv = new ActBDCalcSumValues { roundPiecesInAcvCalculation = _estData.IsDefect28ResetRepriceFlagSet() };
+			ABStatus status = FillActBDCalcSumValuesFromFilter(csv, filter);
+			if (status != ABStatus.NoError)
+				return status; 
+			double amt = actBD.CalculateSum(csv);
+			_answer = amt;
+			return ABStatus.NoError;
+		}
+
+		ABStatus GetValueFromCoveragePer([NotNull] ActivityBreakdown actBD, [NotNull] ABPair filter)
+		{
+			ActBDCalcSumValues csv = new ActBDCalcSumValues { roundPiecesInAcvCalculation = _estData.IsDefect28ResetRepriceFlagSet() };
+			ABStatus status = FillActBDCalcSumValuesFromFilter(csv, filter);
+			if (status != ABStatus.NoError)
+				return status; 
+			_answer = actBD.CalculateCoveragePercent(csv, _accumSettings.EstData);
+			return ABStatus.NoError;
+		}
+		ABStatus GetValueFromLaborComponents([NotNull] ActivityBreakdown actBD, [NotNull] ABPair filter)
+		{
+			//take pwi out of account:
+			ActBDCalcSumValues csv = new ActBDCalcSumValues { roundPiecesInAcvCalculation = false };
+			ABStatus status = FillActBDCalcSumValuesFromFilter(csv, filter);
+			if (status != ABStatus.NoError)
+				return status; 
+			LaborComponentList colllabCompDocPARENTaccToTL = new LaborComponentList();
+			actBD.AccumLabCompList(csv, colllabCompDocPARENTaccToTL);
+			// The Code value type selects one component by labCompNum. Other types answer for the
+			// whole list.
+			if (csv.vType == ValueType.Code)
+			{
+				// An out-of-range component index gives 0 hours rather than NoData, so hours
+				// columns still print a value. Every other question gets NoData.
+				if (csv.labCompNum < 0 || csv.labCompNum >= colllabCompDocPARENTaccToTL.Count)
+				{
+					if (QuestionID == ABID.LaborComponent_Hours)
+					{
+						_answer = 0.0;
+						return ABStatus.NoError;
+					}
+					return ABStatus.NoData;
+				}
+				LaborComponentInfo lStructToGiveToEachComponentOfMainList = colllabCompDocPARENTaccToTL.Values[csv.labCompNum];
+
+				switch (QuestionID)
+				{
+					case ABID.LaborComponent_Code:
+						_answer = Translator.CmpCodeToDisplay("L",
+						                                      lStructToGiveToEachComponentOfMainList.Code);
+						return ABStatus.NoError;
+
+					case ABID.LaborComponent_TransferItemID:
+						ComponentDoc cD;
+						// The component ID is returned only when the estimate can resolve it to a
+						// component.
+						if (_estData.Get(lStructToGiveToEachComponentOfMainList.ID, out cD))
+						{
+							_answer = lStructToGiveToEachComponentOfMainList.ID;
+							return ABStatus.NoError;
+						}
+						return ABStatus.NoData;
+					case ABID.LaborComponent_Hours:
+						_answer = lStructToGiveToEachComponentOfMainList.Hours;
+						return ABStatus.NoError;
+					case ABID.LaborComponent_HoursAsCmpLabUnits:
+						// Hours are converted to component labor units using the configured units
+						// per hour.
+						_answer = Calculate.CmpLabUnits(lStructToGiveToEachComponentOfMainList.Hours, (double)_accumSettings.UnitsPerHour);
+						return ABStatus.NoError;
+				}
+				return ABStatus.InterfaceError;
+			}
+			switch (QuestionID)
+			{
+				case ABID.LaborComponent_NumberOfComponents:
+					_answer = colllabCompDocPARENTaccToTL.Count;
+					return ABStatus.NoError;
+				case ABID.LaborComponent_Hours:
+					_answer = colllabCompDocPARENTaccToTL.CalculateLabCompHrs();
+					return ABStatus.NoError;
+				case ABID.LaborComponent_HoursAsCmpLabUnits:
+					_answer = Calculate.CmpLabUnits(
+						colllabCompDocPARENTaccToTL.CalculateLabCompHrs(),
+						 (double)_accumSettings.UnitsPerHour);
+					return ABStatus.NoError;
+			}
+			return ABStatus.InterfaceError;
+		}
+
+		ABStatus GetValueFromActivity([NotNull] ABPair filter)
+		{
+			if (filter.Answer.AllAnswers)
+				return ABStatus.AllAnswers_NotSupported;
+			// The activity code must already be a string.
+			if (!(filter.Answer.Answer is string))
+				return ABStatus.Conversion_Error;
+			string actCode = (string) filter.Answer.Answer;
+			ActivityInfo actInfo;
+			// Any failure to look up the code is reported as NoData.
+			try
+			{
+				actInfo = Act.GetActivityInfo(actCode);
+			}
+			catch
+			{
+				return ABStatus.NoData;
+			}
+
+			switch (QuestionID)
+			{
+				case ABID.Activity_Code_Desc:
+					string desc = Translator.ActDescToDisplay(actCode, actInfo.Desc);
+					_answer = desc;
+					return ABStatus.NoError;
+			}
+			return ABStatus.InterfaceError;
+		}
+
+		ABStatus GetValueFromTagItem([NotNull] ABPair filter)
+		{
+			// The tag filter must start with a division pair. Its answer is the division code used
+			// when counting components.
+			if (filter.Question.QuestionID != (int) ABID.ActivityTotals_Division)
+				return ABStatus.InterfaceError;
+			if (filter.Answer.AllAnswers)
+				return ABStatus.AllAnswers_NotSupported;
+			string div = filter.Answer.GetString();
+			ABPair filterPair = filter.Next;
+			var ti = (int) filterPair.Answer.Answer;
+			if (ti >= _projAmounts.ComponentList.Tags.TagItems.Count)
+				return ABStatus.NoData;
+			// A null slot, or a slot without a tag, gives NoData.
+			TagItems tItems = _projAmounts.ComponentList.Tags.TagItems[ti];
+			if (tItems == null || tItems.Tag == null)
+				return ABStatus.NoData;
+			var tag = new Tag(tItems.Tag);
+
+			// A further pair asks about a single item or about split amounts. Without one, the
+			// tag's totals are answered.
+			ABPair itemsOrAmtsPair = filterPair.Next;
+			if (itemsOrAmtsPair != null)
+			{
+				switch ((ABID) itemsOrAmtsPair.Question.QuestionID)
+				{
+					case ABID.Tag_Item:
+						return GetValueFromTagItemsItem(itemsOrAmtsPair, tItems, div);
+					case ABID.Tag_Amts:
+						return GetValueFromTagItemAmounts(itemsOrAmtsPair, tItems);
+				}
+				return ABStatus.InterfaceError;
+			}
+			switch (QuestionID)
+			{
+				case ABID.ActTotals_LaborTotalAmt:
+					_answer = tItems.LaborTotal.Total;
+					return ABStatus.NoError;
+				case ABID.ActTotals_MatTotalAmt:
+					_answer = tItems.MaterialTotal.Total;
+					return ABStatus.NoError;
+				case ABID.ActTotals_EquipmentTotalAmt:
+					_answer = tItems.EquipmentTotal.Total;
+					return ABStatus.NoError;
+				case ABID.ActTotals_FeeTotalAmt:
+					_answer = tItems.FeeTotal.Total;
+					return ABStatus.NoError;
+				case ABID.Tag_StringValue:
+					_answer = tag.TagStringValue;
+					return ABStatus.NoError;
+			}
+			return ABStatus.InterfaceError;
+		}
+
+		ABStatus GetValueFromTagItemAmounts([NotNull] ABPair filter, [NotNull] TagItems tagItems)
+		{
+			// The amount type pair must be the last in the chain.
+			if (filter.Next != null || filter.Question.QuestionID != (int) ABID.AmtType_NonPwiPwi)
+				return ABStatus.InterfaceError;
+
+			switch (QuestionID)
+			{
+				case ABID.ActTotals_LaborTotalAmt:
+					return GetValueFromNonPwiAndPwiAmts(filter.Answer, tagItems.LaborTotal);
+				case ABID.ActTotals_MatTotalAmt:
+					return GetValueFromNonPwiAndPwiAmts(filter.Answer, tagItems.MaterialTotal);
+				case ABID.ActTotals_EquipmentTotalAmt:
+					return GetValueFromNonPwiAndPwiAmts(filter.Answer, tagItems.EquipmentTotal);
+				case ABID.ActTotals_FeeTotalAmt:
+					return GetValueFromNonPwiAndPwiAmts(filter.Answer, tagItems.FeeTotal);
+			}
+			return ABStatus.InterfaceError;
+		}
+
+		ABStatus GetValueFromTagItemsItem([NotNull] ABPair filter, [NotNull] TagItems tItems, string div)
+		{
+			var index = Convert.ToInt32(filter.Answer.Answer);
+			// The item index is converted from whatever type the answer holds, and must lie within
+			// the tag's item list.
+			if (index < 0 || index >= tItems.ItemComponentInfos.Count)
+				return ABStatus.NoData;
+			ItemComponentInfo itemCmpInfo = tItems.ItemComponentInfos[index];
+			if (itemCmpInfo == null)
+				return ABStatus.NoData;
+
+			ABPair componentDivOrAmountsPair = filter.Next;
+			if (componentDivOrAmountsPair != null)
+			{
+				switch ((ABID) componentDivOrAmountsPair.Question.QuestionID)
+				{
+					case ABID.ActTotals_ItemComponentsInDivision:
+						return GetValueFromTagItemsComponent(componentDivOrAmountsPair, itemCmpInfo);
+					case ABID.ActTotals_Amts:
+						return GetValueFromTagItemsItemDivAmounts(componentDivOrAmountsPair, itemCmpInfo);
+				}
+				// Point the shared filter at the item ID only for the GetValueFromItem call, then
+				// put the tag item index back. Later questions on the same filter chain still need
+				// the index.
+				filter.Answer.Answer = itemCmpInfo.ItemID;
+				ABStatus res = GetValueFromItem(filter, null);
+				filter.Answer.Answer = index;
+				return res;
+			}
+
+			switch (QuestionID)
+			{
+				case ABID.ActTotals_NumOfItemComponentsInDivision:
+					int count = 0;
+					// Only components whose division matches the outer tag division are counted.
+					foreach (ComponentInfo componentInfo in itemCmpInfo.ComponentInfos)
+					{
+						if (componentInfo.Div == div)
+							count++;
+					}
+					_answer = count;
+					return ABStatus.NoError;
+			}
+
+			return ABStatus.InterfaceError;
+		}
+
+		ABStatus GetValueFromTagItemsItemDivAmounts([NotNull] ABPair filter, [NotNull] ItemComponentInfo itemCmpInfo)
+		{
+			if (filter.Next != null || filter.Question.QuestionID != (int) ABID.AmtType_NonPwiPwi)
+				return ABStatus.InterfaceError;
+
+			switch (QuestionID)
+			{
+				case ABID.ActTotals_LaborTotalAmt:
+					return GetValueFromNonPwiAndPwiAmts(filter.Answer, itemCmpInfo.LaborTotal);
+				case ABID.ActTotals_MatTotalAmt:
+					return GetValueFromNonPwiAndPwiAmts(filter.Answer, itemCmpInfo.MaterialTotal);
+				case ABID.ActTotals_EquipmentTotalAmt:
+					return GetValueFromNonPwiAndPwiAmts(filter.Answer, itemCmpInfo.EquipmentTotal);
+				case ABID.ActTotals_FeeTotalAmt:
+					return GetValueFromNonPwiAndPwiAmts(filter.Answer, itemCmpInfo.FeeTotal);
+			}
+			return ABStatus.InterfaceError;
+		}
+		#endregion Getters
+		#region Setters
+		#endregion Setters
+		#region Private
+
+		#endregion Private
+		#endregion
+	}
+}

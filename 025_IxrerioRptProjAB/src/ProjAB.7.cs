@@ -1,0 +1,500 @@
+namespace Ixrerio.Rpt.ProjAB
+{
+    using System.Diagnostics;
+    using Core.Data;
+    using Core.Interface.ITables;
+    using Core.Rpt.Data;
+    using Core.Sys;
+    using Ixrerio.Busi.EstimateData;
+    using Ixrerio.Busi.ProjAccum;
+    using Ixrerio.Data.ProjDoc;
+    using Ixrerio.Data.ProjPLShared;
+    using Ixrerio.Interface.ITables;
+
+    public partial class ProjAB : AnswerBase, IEstDataAB
+    {
+        // Get answers from various sources:
+        private ABStatus GetValueFromNonPwiAndPwiAmts([NotNull] ABAnswer answer, NonPwiAndPwiAmts amts)
+        {
+            // A null amounts object gives MissingData, so the switch always reads a non-null
+            // source.
+            if (amts == null)
+                return ABStatus.MissingData;
+
+            switch ((ABID)answer.AnswerID)
+            {
+                case ABID.ProjPwiTotalPrice: // 977
+                    _answer = amts.PwiAmount;
+                    break;
+                // The question for the under-two-years sum is answered with the combined Total.
+                // The over-two-years question is answered with NonPwiAmount.
+                case ABID.ProjPwiOtherLess2YearsSum: // 1920
+                    _answer = amts.Total;
+                    break;
+                case ABID.ProjPwiOtherMore2YearsSum: // 2101
+                    _answer = amts.NonPwiAmount;
+                    break;
+                default:
+                    return ABStatus.NotImplemented;
+            }
+
+            return ABStatus.OK;
+        }
+
+        // Get answers from various sources:
+        private ABStatus GetValueFromTagItemsComponent([NotNull] ABPair filter, [NotNull] ItemComponentInfo tagComponent)
+        {
+            // The tag choice must be a single answer. It is used directly as an index into
+            // ComponentInfos, without a bounds check.
+            Debug.Assert(filter.Answer.IsOneAnswer);
+            var iChoice = filter.Answer.GetInt();
+            return GetValueFromComponent(filter.Next, tagComponent.ComponentInfos[iChoice], true, false);
+        }
+
+        // Get answers from various sources:
+        private ABStatus GetValueFromCategory([NotNull] ABPair filter)
+        {
+            // A filter that selects all answers cannot be narrowed to a single category, so it
+            // returns NotCapable.
+            if (filter.Answer.AllAnswers)
+                return ABStatus.NotCapable;
+
+            // Category codes are strings. Any other answer type is a prototype mismatch rather
+            // than missing data.
+            if (!(filter.Answer.Answer is string))
+                return ABStatus.PrototypeMismatch;
+
+            var catCode = (string)filter.Answer.Answer;
+
+            CategoryInfo catInfo;
+            if (_projAmounts.CategoryList.TryGetValue(catCode, out catInfo) && catInfo != null)
+            {
+                var next = filter.Next;
+                if (next != null)
+                {
+                    switch ((ABID)next.Question.QuestionID)
+                    {
+                        case ABID.ProjActivityInstanceBreakdown: // 3
+                            return GetValueFromActivityBreakdown(catInfo.CatTotals, next);
+                        case ABID.ProjCategoryPLDetailLine: // 187
+                            return GetValueFromCatSel(next, catCode);
+                        case ABID.ProjLaborMinimumAmount: // 195
+                            return GetValueFromSummary(next, null);
+                        case ABID.ProjTaxOfPayment: // 202
+                            // A category has no phase, so -1 is passed as the phase ID to the
+                            // coverage handler.
+                            return GetValueFromCatOrPhaseCoverage(next, -1);
+                        case ABID.ProjCategoryInfoLineOAndPAmount: // 389
+                            return GetValueFromCatAddonType(next, catInfo.CategoryTandMInfo.OandP, catInfo.CatCode);
+                        case ABID.ProjCategoryInfoLineNonOAndPAmount: // 390
+                            return GetValueFromCatAddonType(next, catInfo.CategoryTandMInfo.NonOandP, catInfo.CatCode);
+                        case ABID.ProjPwiOtherLess2YearsSum: // 1920
+                            return GetValueFromCatAddonType(next, catInfo.CategoryTandMInfo.Both, catInfo.CatCode);
+                    }
+
+                    return ABStatus.NotImplemented;
+                }
+            }
+
+            // Reached when the category is not in CategoryList, when its entry is null, or when no
+            // next filter follows. So catInfo may be null here, which is why the item count and
+            // labour hours cases fall back to zero.
+            switch ((ABID)base.QuestionID)
+            {
+                case ABID.ProjWbsNumber: // 61
+                    if (!LaborMinimumVirtualizor.GetCategoryDescription(catCode, out var catDesc))
+                        return ABStatus.MissingData;
+                    _answer = Translator.CatDescToDisplay(catCode, catDesc);
+                    return ABStatus.OK;
+                case ABID.ProjItemCount: // 124
+                    _answer = catInfo == null ? 0 : catInfo.ItemCount;
+                    return ABStatus.OK;
+                case ABID.ProjLaborHours: // 340
+                    _answer = catInfo == null ? 0.0 : catInfo.LaborHours;
+                    return ABStatus.OK;
+                case ABID.ProjSalesTaxTotal: // = 522
+                case ABID.ProjFloatCatMaxAddlTotal:
+                case ABID.ProjFloatCatAcvTotal:
+                case ABID.ProjFloatCatAddonTotal:
+                case ABID.ProjFloatCatNonRecDepreciationSubtotal:
+                    // The SF trade summary is built once and cached on this instance. Later
+                    // category questions reuse it, keyed by category code.
+                    if (_cachedSFTradeSummary == null)
+                        _cachedSFTradeSummary = _projAmounts.GetSFTradeSummary();
+                    if (!_cachedSFTradeSummary.TryGetValue(catCode, out var sfTrade))
+                        return ABStatus.MissingData;
+                    // One cached summary entry serves five questions. The question ID picks the
+                    // field: sales tax total maps to rcv, the ACV total to acv, max additional to
+                    // maxAddlAmt, non-recoverable depreciation to nonRecDepr, and the addon total
+                    // to addons.
+                    if (base.QuestionID == (ushort)ABID.ProjSalesTaxTotal)
+                        _answer = sfTrade.rcv;
+                    else if (base.QuestionID == (ushort)ABID.ProjFloatCatAcvTotal)
+                        _answer = sfTrade.acv;
+                    else if (base.QuestionID == (ushort)ABID.ProjFloatCatMaxAddlTotal)
+                        _answer = sfTrade.maxAddlAmt;
+                    else if (base.QuestionID == (ushort)ABID.ProjFloatCatNonRecDepreciationSubtotal)
+                        _answer = sfTrade.nonRecDepr;
+                    else if (base.QuestionID == (ushort)ABID.ProjFloatCatAddonTotal)
+                        _answer = sfTrade.addons;
+                    else
+                        return ABStatus.NotImplemented;
+                    return ABStatus.OK;
+                case ABID.ProjShowCategory: // 493
+                    if (_accumSettings.AllCategories)
+                        _answer = true;
+                    else
+                        _answer = _accumSettings.MarkedCats.Contains(catCode);
+                    return ABStatus.OK;
+                case ABID.ProjLaborMinimumCategoryName: // 28
+                    // The DMO code is shown by name even when LaborMinimumVirtualizor has no entry
+                    // for it. Any other code without an entry gives MissingData.
+                    if (!LaborMinimumVirtualizor.Get(catCode, out _) && catCode != "DMO")
+                        return ABStatus.MissingData;
+                    _answer = Translator.CatCodeToDisplay(catCode);
+                    return ABStatus.OK;
+            }
+
+            return ABStatus.NotImplemented;
+        }
+
+        private ABStatus GetValueFromCatOrPhaseCoverage([NotNull] ABPair filter, int phaseID)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.NotCapable;
+            // The raw choice is converted to the official coverage ID before any lookup, and both
+            // branches below use the converted value.
+            var officialCoverageID = GetOfficialCoverageID(filter.Answer.GetInt());
+            var next = filter.Next;
+            if (next == null)
+            {
+                switch ((ABID)base.QuestionID)
+                {
+                    case ABID.ProjWbsNumber:
+                        var name = _estData.GetCovNameFromID(officialCoverageID);
+                        _answer = _estData.Translator.CoverageDescToDisplay(name);
+                        break;
+                    case ABID.ProjItemCount: // 124
+                        _answer = LaborMinimumVirtualizor.GetSummaryItemCountForPhase(phaseID, officialCoverageID);
+                        break;
+                    default:
+                        return ABStatus.NotImplemented;
+                }
+            }
+            else switch ((ABID)next.Question.QuestionID)
+            {
+                case ABID.ProjLaborMinimumAmount: // 195
+                    return GetValueFromSummary(next, officialCoverageID);
+                case ABID.ProjSummarySplitRR: //936
+                    // The coverage limits the item count only. The summary amount is taken without
+                    // a coverage.
+                    return GetValueFromSumSplitRR(phaseID, next, null, officialCoverageID);
+
+                default:
+                    return ABStatus.NotImplemented;
+            }
+
+            return ABStatus.OK;
+        }
+
+        private ABStatus GetValueFromCatSel([NotNull] ABPair filter, string catCode)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.NotCapable;
+
+            string catSelID = filter.Answer.GetString();
+            // An unknown selector for this category gives MissingData before any question is
+            // handled.
+            if (!CatSelList.Get(catCode, catSelID, out CategorySelectorInfo catSel))
+                return ABStatus.MissingData;
+
+            var next = filter.Next;
+            if (next == null)
+            {
+                if (base.QuestionID == (ushort)ABID.ProjWbsNumber)
+                {
+                    _answer = catSel.Description;
+                    return ABStatus.OK;
+                }
+
+                return ABStatus.NotImplemented;
+            }
+
+            if (next.Question.QuestionID == (ushort)ABID.ProjActivityInstanceBreakdown)
+                return GetValueFromActivityBreakdown(catSel.Totals, next);
+
+            return ABStatus.NotImplemented;
+        }
+
+        private ABStatus GetValueFromCatAddonType([NotNull] ABPair filter, [NotNull] InfoByAddonType info, string cat)
+        {
+            var next = filter.Next;
+            if (next == null)
+            {
+                switch ((ABID)base.QuestionID)
+                {
+                    case ABID.ProjMaterialCost: // 135
+                        _answer = info.Material;
+                        break;
+                    case ABID.ProjLaborCost: // 126
+                        _answer = info.Labor;
+                        break;
+                    case ABID.ProjInteriorLabor: // 33;
+                        _answer = info.ContractorLabor;
+                        break;
+                    case ABID.ProjExteriorLabor: // 109
+                        _answer = info.HomeownerLabor;
+                        break;
+                    case ABID.ProjEquipmentCost: // 84
+                        _answer = info.Equipment;
+                        break;
+                    case ABID.ProjOtherCost: // 190
+                        _answer = info.SoftCosts;
+                        break;
+                    case ABID.ProjSummarySubtotal: // 194;
+                        _answer = info.Subtotal;
+                        break;
+                    case ABID.ProjCategoryInfoLineCategoryContSuppMaterialAmount: // 386
+                        _answer = info.ContSuppMaterial;
+                        break;
+                    case ABID.ProjInfoLineCategoryNonContSuppMaterialsAmount: // 387
+                        _answer = info.NonContSuppMaterial;
+                        break;
+                    default:
+                        return ABStatus.NotImplemented;
+                }
+
+                return ABStatus.OK;
+            }
+
+            // Below an addon type, only a division filter is followed. It must in turn be followed
+            // by a component filter or a breakdown filter.
+            if (next.Question.QuestionID != (ushort) ABID.ProjDivisionID)
+                return ABStatus.NotImplemented;
+
+            var div = next.Answer.GetString();
+            next = next.Next;
+            if (next == null)
+                return ABStatus.NotImplemented;
+
+            switch ((ABID)next.Question.QuestionID)
+            {
+                case ABID.ProjComponentID: // 29
+                    return GetValueFromCatAddonTypeComponent(next, div, cat, info.CompList);
+                case ABID.ProjCategoryAddinFromCategoryBreakdownID: // 1959
+                    // Non-component rows are looked up by division only. The category is already
+                    // fixed by the InfoByAddonType that was passed in.
+                    return GetValueFromCatAddonTypeNonComp(next, info.GetNonCompInfoListByDiv(div));
+            }
+
+            return ABStatus.NotImplemented;
+        }
+
+        private ABStatus GetValueFromCatAddonTypeComponent([NotNull] ABPair filter, string div, string cat, [NotNull] ComponentList compList)
+        {
+            // A component is the last level of the filter, so any deeper filter is not supported.
+            if (filter.Next != null)
+                return ABStatus.NotImplemented;
+
+            int iChoice = filter.Answer.GetInt();
+
+            // This refreshes _cachedCompsByCatByDiv for this category and division before it is
+            // indexed. iChoice is read as an index into that cached list, not into compList.
+            CheckCompsByCatByDiv(cat, div, compList);
+
+            // A choice past the end of the list gives MissingData rather than throwing. A negative
+            // choice is not checked here.
+            if (iChoice >= _cachedCompsByCatByDiv.Count)
+                return ABStatus.MissingData;
+
+            var compInfo = _cachedCompsByCatByDiv[iChoice];
+
+            ComponentDoc doc;
+            switch ((ABID)base.QuestionID)
+            {
+                case ABID.ProjCmpUnitPrice:
+                case ABID.ProjComponentDescription:
+                case ABID.ProjComponentTaxable:
+                case ABID.ProjComponentUnit:
+                    if (!_estData.Get(compInfo.CmpID, out doc) || doc == null)
+                        return ABStatus.MissingData;
+
+                    switch ((ABID)base.QuestionID)
+                    {
+                        case ABID.ProjComponentUnit:
+                            var unit = doc.Unit;
+                            _answer = Translator.UnitCodeToDisplay(unit);
+                            break;
+
+                        case ABID.ProjCmpUnitPrice:
+                            _answer = EstData.GetComponentUnitPrice(doc);
+                            break;
+
+                        case ABID.ProjComponentDescription:
+                            _answer = Translator.CmpDescToDisplay(doc.Div, doc.Code, doc.Desc);
+                            break;
+
+                        case ABID.ProjComponentTaxable:
+                            // The Taxable question here returns whether the component has a
+                            // rounding issue against the current unit price from the component
+                            // document.
+                            _answer = compInfo.HasRoundingIssue(EstData.GetComponentUnitPrice(doc));
+                            break;
+
+                        default:
+                            return ABStatus.NotImplemented;
+                    }
+
+                    break;
+                case ABID.ProjComponentQuantity:
+                    _answer = compInfo.GetQty();
+                    break;
+                case ABID.ProjComponentExtendedPrice: // 470
+                    _answer = compInfo.ExtendedAmount;
+                    break;
+                default:
+                    return ABStatus.NotImplemented;
+            }
+
+            return ABStatus.OK;
+        }
+
+        private ABStatus GetValueFromCatAddonTypeNonComp([NotNull] ABPair filter, [NotNull] NonComponentInfoList nonCmpInfoList)
+        {
+            // A non-component row is the last level of the filter, so any deeper filter is not
+            // supported.
+            if (filter.Next != null)
+                return ABStatus.NotImplemented;
+
+            var iChoice = filter.Answer.GetInt();
+
+            // An index at or beyond Count gives MissingData. A null entry in the list also gives
+            // MissingData.
+            if (iChoice >= nonCmpInfoList.Count)
+                return ABStatus.MissingData;
+
+            var nonCmpInfo = nonCmpInfoList[iChoice];
+            if (nonCmpInfo == null)
+                return ABStatus.MissingData;
+
+            switch ((ABID)base.QuestionID)
+            {
+                // Same mapping as for components: the Taxable question reports RoundingIssue.
+                case ABID.ProjComponentTaxable: // actually it's a rounding issue, whatever
+                    _answer = nonCmpInfo.RoundingIssue;
+                    break;
+                case ABID.ProjComponentDescription:
+                    // A null description stays null instead of being passed to the translator.
+                    _answer = nonCmpInfo.Description != null ? Translator.ItemDescToDisplay(nonCmpInfo.Category, nonCmpInfo.Selector, nonCmpInfo.Description) : null;
+                    break;
+                case ABID.ProjComponentUnit:
+                    var unit = nonCmpInfo.Unit;
+                    _answer = Translator.UnitCodeToDisplay(unit);
+                    break;
+                case ABID.ProjCmpUnitPrice: // 208
+                    _answer = nonCmpInfo.UnitCost;
+                    break;
+                case ABID.ProjComponentQuantity: // 165
+                    _answer = nonCmpInfo.Quantity;
+                    break;
+                case ABID.ProjComponentExtendedPrice: // 470;
+                    _answer = nonCmpInfo.ExtendedCost;
+                    break;
+                default:
+                    return ABStatus.NotImplemented;
+            }
+
+            return ABStatus.OK;
+        }
+
+        // Get answers from various sources:
+        private ABStatus GetValueFromPhase([NotNull] ABPair filter)
+        {
+            if (filter.Answer.AllAnswers)
+                return ABStatus.NotCapable;
+
+            var phaseCode = filter.Answer.GetInt();
+
+            // A phase missing from PhaseList still falls through to the name questions below. Only
+            // the breakdown, summary, coverage and item count paths need phase data.
+            if (_projAmounts.PhaseList.TryGetValue(phaseCode, out var phaseInfo))
+            {
+                var next = filter.Next;
+                if (next != null)
+                {
+                    switch ((ABID)next.Question.QuestionID)
+                    {
+                        case ABID.ProjActivityInstanceBreakdown: // 3
+                            return GetValueFromActivityBreakdown(phaseInfo.phaseTotals, next);
+
+                        case ABID.ProjLaborMinimumAmount: // 195
+                            return GetValueFromSummary(next, null);
+
+                        case ABID.ProjTaxOfPayment: // 202
+                            return GetValueFromCatOrPhaseCoverage(next, phaseCode);
+
+                        case ABID.ProjSummarySplitRR: // 936
+                            // On the phase path, no coverage is passed for either the summary or
+                            // the count.
+                            return GetValueFromSumSplitRR(phaseCode, next, null, null);
+                    }
+
+                    return ABStatus.NotImplemented;
+                }
+
+                // The item count is answered only when the phase has data and no further filter
+                // follows.
+                if (base.QuestionID == (ushort)ABID.ProjItemCount) // 124
+                {
+                    _answer = LaborMinimumVirtualizor.GetSummaryItemCountForPhase(phaseCode);
+                    return ABStatus.OK;
+                }
+            }
+
+            switch ((ABID)base.QuestionID)
+            {
+                case ABID.ProjWbsNumber: // 61
+                    var phase = Phase.GetDescFromID(phaseCode);
+                    phase = Translator.PhaseDescToDisplay(phaseCode, phase);
+                    _answer = phase;
+                    return ABStatus.OK;
+
+                case ABID.ProjPhaseNameAndNumber: // 414
+                    phase = Phase.GetDescFromID(phaseCode);
+                    phase = Translator.PhaseDescToDisplayStripID(phaseCode, phase);
+                    _answer = phase;
+                    return ABStatus.OK;
+            }
+
+            return ABStatus.NotImplemented;
+        }
+
+        private ABStatus GetValueFromSumSplitRR(int phaseCode, [NotNull] ABPair next, int? sumItmCovID, int? cntCovID)
+        {
+            var nextNext = next.Next;
+            if (nextNext != null)
+            {
+                // A further filter is allowed only when it is the summary amount question.
+                // Otherwise the split answers only the item count.
+                if (nextNext.Question.QuestionID != (ushort)ABID.ProjLaborMinimumAmount) // 195
+                    return ABStatus.NotImplemented;
+
+                return GetValueFromSummary(nextNext, sumItmCovID);
+            }
+
+            if (base.QuestionID != (ushort)ABID.ProjItemCount) // 124
+                return ABStatus.NotImplemented;
+
+            // SplitR_R is forced on only for this count and put back afterwards, so later answers
+            // see the caller's setting. If the count call throws, the flag is not put back,
+            // because there is no finally block.
+            var tmp = _settings.SplitR_R;
+            _settings.SplitR_R = true;
+
+            _answer = LaborMinimumVirtualizor.GetSummaryItemCountForPhase(phaseCode, cntCovID);
+
+            _settings.SplitR_R = tmp;
+            return ABStatus.OK;
+        }
+    }
+}

@@ -1,0 +1,965 @@
+namespace Ixrerio.Rpt.ProjAB {
+	using System;
+
+	using Core.Data;
+	using Core.Data.Estimation;
+	using Core.Rpt.Data;
+	using Core.Sys;
+
+	using Ixrerio.Busi;
+	using Ixrerio.Busi.Transfer;
+	using Ixrerio.Data.ProjDoc;
+	using Ixrerio.Data.Res;
+
+	public partial class ProjAB : AnswerBase, IEstDataAB {
+		/// <summary>
+		/// Resolves one item-level question for the line item named in filter.Answer, caching that
+		/// item across calls, then either follows filter.Next to a nested target question or
+		/// answers _question directly. Returns Success with _answer set, Failure when the item type
+		/// or data does not apply, Error when a lookup fails, Unsupported for unknown questions.
+		/// </summary>
+		private ABStatus GetValueFromItem([NotNull] ABPair filter, int? covID) {
+			int linID;
+			int val, grpId;
+			string linAct = null;
+
+			// Set before any early return so helpers called later see the coverage for this
+			// request, including the skipped and error paths.
+			_currentCoverageID = covID;
+
+			// A request for all answers is not handled per item here; the item is skipped rather
+			// than treated as a failure.
+			if (filter.Answer.AllAnswers) {
+				return ABStatus.ItemSkipped;
+			}
+
+			//else process the answer(s) for filter.Answer.Answer
+			if (filter.Answer.Answer is string) {
+				// A string answer packs the item ID with a one-character action suffix, e.g.
+				// "1234+" gives ID 1234 and action "+". The string must have at least two
+				// characters, or Substring/ToInt32 throws.
+				string tmp = filter.Answer.GetString();
+				linAct = tmp.Substring(tmp.Length - 1, 1);
+				_currentItemID = linID = Convert.ToInt32(tmp.Substring(0, tmp.Length - 1));
+			} else {
+				// A non-string answer carries only the ID, so linAct stays null and is cached as
+				// null.
+				_currentItemID = linID = Convert.ToInt32(filter.Answer.Answer);
+			}
+
+			// The cache is keyed on both ID and action, because the same ID fetched with a
+			// different action yields a different transfer item.
+			if (_cachedLinTrItem == null || _cachedLinID != linID || _cachedLinAct != linAct) {
+				TransferItemDoc item;
+				if (!LaborMinimumVirtualizor.GetTransferItem(linID, linAct, out item)) {
+					return ABStatus.Error;
+				}
+				// The cache is filled before the category check below, so an Error return there
+				// still leaves this item cached and a repeat request skips the check.
+				_cachedLinTrItem = item;
+
+				_cachedLinID = linID;
+				_cachedLinAct = linAct;
+
+				// if not running all cats, check for minus accums making it into +/DMO reports or vice versa.
+				// if we do find an issue, cancel this transfer (we still set the cached item).
+				if (_cachedLinTrItem.Type == ItemType.Standard
+						&& (!_accumSettings.AllCategories && _cachedLinTrItem.Act == "&")) {
+					// Only standard "&" items are re-fetched, and only when not all categories are
+					// reported and minus accumulations are not reported with their category. A
+					// marked category without "DMO" reloads the item as "+"; an unmarked category
+					// with "DMO" reloads it as "-".
+					if (_accumSettings.MarkedCats.Contains(_cachedLinTrItem.Cat)) {
+						if (!_accumSettings.MarkedCats.Contains("DMO") && !_accumSettings.MinusAccumsWithCat
+								 && (_cachedLinTrItem.GetFromLinObj(_estData, linID, "+") != ErrorStatus.OK)) {
+							return ABStatus.Error;
+						}
+					} else if (_accumSettings.MarkedCats.Contains("DMO") && !_accumSettings.MinusAccumsWithCat
+								 && (_cachedLinTrItem.GetFromLinObj(_estData, linID, "-") != ErrorStatus.OK)) {
+						return ABStatus.Error;
+					}
+				}
+
+				// if excluding dup +/-
+				_projAmounts.AdjustBasedOnAccumSettings(_cachedLinTrItem);
+
+				// zero-out amounts for cached item
+				_cachedLinActBD = null;
+				// Derived amounts belong to the previous item; clearing them forces the amount
+				// helpers to recompute for this one.
+				_cachedLinUnitExtPrice = null;
+				_cachedUpgradeLinActBD = null;
+			}
+
+			// if there is a "next", continue to call it; the recursion
+			// will eventually call a target question
+			ABPair next = filter.Next;
+
+			// A chained question forwards to a nested handler, and the top-level _question switch
+			// below is not reached.
+			if (next != null) {
+				switch ((ABID)next.Question.QuestionID) {
+				case ABID.ABIDlinAmt:									//linAmt
+					// Regular and upgrade amounts keep separate caches, passed by ref so the
+					// helper can fill them once per cached item.
+					return this.GetValueFromItemThroughActAccum(covID, next, false, ref _cachedLinActBD);
+				case ABID.ABIDlinUpgradeAmt:                            //linUpgradeAmt
+					return this.GetValueFromItemThroughActAccum(covID, next, true, ref _cachedUpgradeLinActBD);
+				case ABID.ABIDlinUnit: {								//linUnit
+						return GetValueFromItemUnit(next);
+					}
+				case ABID.ABIDlinAct:									//linAct
+					return GetValueFromItemAct(next, _cachedLinID);
+				case ABID.ABIDcnvtImageFileToGIF:						//cnvtImageFileToGIF
+					// Only image items can be converted; any other type reports Failure instead of
+					// an empty answer.
+					if (_cachedLinTrItem.Type != ItemType.Image) {
+						return ABStatus.Failure;
+					}
+
+					return GetValueFromItemImage(next);
+
+				case ABID.ABIDlinXpertVar: {								//linXpertVar
+						// Only standard items carry variables; other types break to the
+						// Unsupported return after the switch.
+						if (_cachedLinTrItem.Type == ItemType.Standard) {
+							ABPair nextLinXpertVar = next.Next;
+							// The variable lookup writes into a throwaway pair under the current
+							// question, and only its answer value is copied out.
+							ABPair linXpertVarResult = new ABPair(_question, new ABAnswer());
+
+							if (_cachedLinTrItem.LinXpertVars.GetAnswer(nextLinXpertVar, linXpertVarResult)) {
+								_answer = linXpertVarResult.Answer.Answer;
+								return ABStatus.Success;
+							}
+
+							return ABStatus.Error;
+						}
+
+						break;
+					}
+				case ABID.ABIDGrouping:                          // Grouping
+					return GetValueFromGrouping(next, covID, null);
+				case ABID.ABIDlinAdjFlags:			            // linAdjFlags
+					return GetValueFromItemFlagsString(next, _cachedLinTrItem);
+				case ABID.ABIDtagInfo:                          // tagInfo
+					return this.GetValueFromTag(next);
+				default:
+					return ABStatus.Unsupported;
+				}
+
+				return ABStatus.Unsupported;
+			}
+
+
+			// Direct questions. A case that breaks out of this switch means the item does not
+			// apply and reaches the Failure path at the end.
+			switch ((ABID)_question.QuestionID) {
+				#region Default item settings
+				case ABID.ABIDlinItemID: { //linItemID
+					_answer = _cachedLinID;
+					return ABStatus.Success;
+				}
+				case ABID.ABIDlinBold: { //linBold
+
+					_answer = _cachedLinTrItem.Bold;
+					return ABStatus.Success;
+
+				}
+				case ABID.ABIDlinUnderline: { //linUnderline
+
+					_answer = _cachedLinTrItem.Underline;
+					return ABStatus.Success;
+
+				}
+				case ABID.ABIDlinExcluded: { //: linExcluded
+					if (_cachedLinTrItem.Attached) {
+						ItemDoc linObjAsDoc;
+						// For attached items the estimate data decides, and a missing item counts
+						// as not excluded. Other items are excluded when they do not accumulate.
+						_answer = _estData.Get(_cachedLinID, out linObjAsDoc)
+										  ? _estData.LIN_IsItemExcluded(linObjAsDoc.ID) : false;
+					} else {
+						_answer = !(LaborMinimumVirtualizor.DoesItemAccumulate(_cachedLinTrItem.RefItemID));
+					}
+
+					return ABStatus.Success;
+				}
+				case ABID.ABIDlinAccumulatesInInitialSettlement: {
+					if (_cachedLinTrItem.Attached) {
+						ItemDoc linObjAsDoc;
+						// For attached items a missing item defaults to accumulating.
+						// Paid-if-incurred items never accumulate when the estimate is non-SFPWI.
+						_answer = _estData.Get(_cachedLinID, out linObjAsDoc)
+										  ? _estData.LIN_DoesItemAccumulateInInitialSettlement(linObjAsDoc.ID) : true;
+					} else if (_cachedLinTrItem.PaidIfIncurred && _estData.IsNonSFPWI()) {
+						_answer = false;
+					} else {
+						_answer = LaborMinimumVirtualizor.DoesItemAccumulateInInitialSettlement(_cachedLinTrItem.RefItemID);
+					}
+
+					return ABStatus.Success;
+				}
+				case ABID.ABIDlinAttached: { //linAttached
+					_answer = _cachedLinTrItem.Attached;
+					return ABStatus.Success;
+				}
+				case ABID.ABIDlinCatID:
+				case ABID.ABIDlinSelID:
+				case ABID.ABIDlinFromSketch: {
+					ItemDoc linAsDoc;
+
+					// Fails with Error, not Failure, when the underlying item document cannot be
+					// loaded.
+					if (!LaborMinimumVirtualizor.Get(_cachedLinID, out linAsDoc)
+								|| linAsDoc == null)
+						return ABStatus.Error;
+
+					// Only the three outer case labels reach this switch, so the linActID and
+					// iftParentID branches are never taken from here.
+					switch ((ABID)_question.QuestionID) {
+					case ABID.ABIDlinCatID: {
+							val = linAsDoc.GrpID;
+							_answer = val;
+							break;
+						}
+					case ABID.ABIDlinSelID: {
+							GroupingDoc grpAsDoc;
+
+							if (!LaborMinimumVirtualizor.Get(linAsDoc.GrpID, out grpAsDoc))
+								return ABStatus.Error;
+
+							// Fallback order is grouping description, then project code for the
+							// root group, then grouping code.
+							if (grpAsDoc.Desc.Length > 0)
+								_answer = GetGroupingDesc(grpAsDoc);
+
+							//You have to check this since it's possible that the root group has
+							//no group descripition and you want to check and see if the
+							//group description is the same as the project code
+							else if (grpAsDoc.ID == _estData.RootGroup.ID)
+								_answer = _estData.Info.ProjCode;
+
+							else
+								_answer = grpAsDoc.Code;
+
+							break;
+						}
+					case ABID.ABIDlinActID: {
+							grpId = linAsDoc.GrpID;
+							_answer = LaborMinimumVirtualizor.BuildGroupPath(grpId, true, grpId == _estData.RootGrpID, GROUPING_HIERARCHY_DESC_DELIMITER);
+							break;
+						}
+
+					case ABID.ABIDiftParentID: {
+							_answer = false; //what is this useful for on a one way trip?
+							break;
+						}
+
+					case ABID.ABIDlinFromSketch: {
+							_answer = !(linAsDoc.SketchAlgorithmType == 0);
+							break;
+						}
+
+					}
+
+
+					return ABStatus.Success;
+				}
+
+				#endregion
+
+				case ABID.ABIDlinCatDesc:
+				case ABID.ABIDlinCatDesc_LPCSR: {                                //linCatDesc, lpItemCostReport
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						// Non-standard items break out and get Failure, so reports skip the field
+						// for them.
+						string display = Translator.CatCodeToDisplay(_cachedLinTrItem.Cat);
+
+						//(Needed to print the line number when descriptions are numbered)
+						if ((ABID)_question.QuestionID == ABID.ABIDlinCatDesc_LPCSR)
+							display = PrefixWithLineNum(display, ". ", "n0");
+
+						_answer = display;
+
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinSelDesc: {                                 //linSelDesc
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						string display = Translator.SelCodeToDisplay(_cachedLinTrItem.Cat, _cachedLinTrItem.Sel);
+						_answer = display;
+
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinActDesc: {                               //linActDesc
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						string display = Translator.ActCodeToDisplay(_cachedLinTrItem.Act);
+						_answer = display;
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinItemNoteAllProds: {                        //linItemNoteAllProds
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						string display = Translator.ItemDescToDisplay(_cachedLinTrItem.Cat, _cachedLinTrItem.Sel, _cachedLinTrItem.Desc);
+						_answer = display;
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinItemNote:								        //lpAdminClaimSummary
+				case ABID.ABIDlinItemNoteWithLineNum:
+				case ABID.ABIDlinItemNoteAsProduced:                            //lpItemCostReport
+				case ABID.ABIDlinItemNoteAndLineNum:							// lpClmItemListSpecific
+				case ABID.ABIDlinItemNoteAsProduced_AttachDataFile: 			// lpGlassRptData
+				case ABID.ABIDlinItemDesc:
+				case ABID.ABIDlinItemNoteNoPrefix:
+				case ABID.ABIDlinDesc:
+				case ABID.ABIDlinItemNoteWithSubLimit:
+					{
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						ItemDoc linAsDoc;
+
+						if (!LaborMinimumVirtualizor.Get(_cachedLinID, out linAsDoc)
+									|| linAsDoc == null)
+							return ABStatus.Error;
+
+						// Sets the current group for the description expansion and prefix helpers
+						// that follow.
+						int tmpId = linAsDoc.GrpID;
+						_currentGroupID = tmpId;
+
+						string display;
+						// The description is expanded and translated first; the decorations below
+						// append in a fixed order: unit price, coverage/sub-limit, description
+						// prefix, then line number.
+						_estData.ExpandDescAndTranslate(_cachedLinTrItem, out display);
+
+						if ((ABID)_question.QuestionID == ABID.ABIDlinItemNoteAsProduced
+								|| (ABID)_question.QuestionID == ABID.ABIDlinItemNoteAsProduced_AttachDataFile) {
+							string unitPrice;
+							_cachedLinTrItem.GetUnitPrice(_cachedLinTrItem.Act, out unitPrice, _estData.QuickLookup.UnitPriceDecPlaces);
+							// An empty unit price string means no price, so the bracketed suffix
+							// is left off.
+							if (unitPrice.Length > 0) {
+								display += " [ " + unitPrice + " ]";
+							}
+						}
+
+						// The coverage reference is appended only when the item has a named
+						// sub-limit.
+						if ((ABID)_question.QuestionID == ABID.ABIDlinItemNoteWithSubLimit && _cachedLinTrItem.SubLimitCoverageName.Length > 0) {
+							int covId = _estData.GetCoverageID(_cachedLinTrItem.CoverageName);
+							int subLimitCovId = _estData.GetSubCovID(covId, _cachedLinTrItem.SubLimitCoverageName);
+							display += " " + GetCovAndSublimitID(covId, subLimitCovId);
+						}
+
+						// Plain item notes and the no-prefix variant skip the description prefix.
+						if (((ABID)_question.QuestionID != ABID.ABIDlinItemNote) && (ABID)_question.QuestionID != ABID.ABIDlinItemNoteNoPrefix) {
+							PrefixDescription(ref display, _cachedLinTrItem);
+						}
+
+						// Despite its name, the WithLineNum variant is the only one without a
+						// line-number prefix. AndLineNum pads to two digits with "00"; the others
+						// use plain "n0" formatting.
+						if ((ABID)_question.QuestionID != ABID.ABIDlinItemNoteWithLineNum)
+							display = PrefixWithLineNum(display, ".  ", (ABID)_question.QuestionID == ABID.ABIDlinItemNoteAndLineNum ? "00" : "n0");
+
+						_answer = display;
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinCalc: { //lpAdminClaimSummary
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						string tmpCalc = _cachedLinTrItem.Calc;
+						tmpCalc = Translator.CalcToDisplay(tmpCalc);
+						_answer = tmpCalc;
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinQty: { //lpItemCostReport
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = _cachedLinTrItem.Qty;
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinUnitDesc: { //lpItemCostReport
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						string origUnit = _cachedLinTrItem.Unit;
+						origUnit = Translator.UnitCodeToDisplay(origUnit);
+						_answer = origUnit;
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinLineNumber: { //lpItemCostReport
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.LineNumber);
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinLineNumberByGrp: { //linLineNumber
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						// This is the per-group counter kept by the answer object, not the item's
+						// own line number.
+						_answer = (_grpLineItemCounter);
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinDeprec: { //linDeprec
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						// One field holds both meanings: the age for age-based depreciation,
+						// otherwise the depreciation value.
+						_answer = (_cachedLinTrItem.DeprecType == DeprecType.Age) ? _cachedLinTrItem.Age : _cachedLinTrItem.Deprec;
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinDeprecType: { //linDeprecType
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = ((int)_cachedLinTrItem.DeprecType);
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinMaxDeprecPercent: { //linMaxDeprecPercent
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.MaxDeprecPercent);
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinAnnualDeprPercent: { //linAnnualDeprPercent
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.GetAnnualDeprPercentFromLifeExpectancy());
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinLifeExpectancy: { //linLifeExpectancy
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.GetLifeExpectancy());
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinAge: { //linAge
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.Age);
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinAgeLife: { //linAgeLife
+						string ageLife;
+						// A false result means no age/life string applies, so the field is
+						// skipped.
+						if (!GetAgeLifeString(" y", " / ", "", out ageLife))
+							break;
+
+						_answer = ageLife;
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinAgeLifeYears: {
+						string ageLife;
+						if (!GetAgeLifeString("", "/", " " + RS.AGE_LIFE_YEARS, out ageLife))
+							break;
+
+						_answer = ageLife;
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinSalvageAmount: { //linSalvageAmount
+						if (_cachedLinTrItem.Type == ItemType.Standard) {
+							_answer = (_cachedLinTrItem.SalvageAmount);
+							return ABStatus.Success;
+						} else if (_cachedLinTrItem.Type == ItemType.Furniture) {
+							ItemSummaryRefDoc suRef;
+
+							// Furniture items take salvage from the summary of the attached item.
+							// Unattached furniture and other types break to Failure.
+							if (!_cachedLinTrItem.Attached
+										|| !GetSummaryDocFromAttachedItem(out suRef))
+								break;
+
+							_answer = (suRef.SalvageAmount);
+							return ABStatus.Success;
+						}
+						break;
+					}
+				case ABID.ABIDlinSalvageType: {
+						if (_cachedLinTrItem.Type == ItemType.Standard) {
+							_answer = ((int)_cachedLinTrItem.SalvageType);
+							return ABStatus.Success;
+						} else if (_cachedLinTrItem.Type == ItemType.Furniture) {
+							ItemSummaryRefDoc suRef;
+
+							if (!_cachedLinTrItem.Attached
+										|| !GetSummaryDocFromAttachedItem(out suRef))
+								break;
+
+							_answer = (suRef.SalvageType);
+							return ABStatus.Success;
+						}
+						break;
+					}
+				case ABID.ABIDlinNotRecoverable: { //linNotRecoverable
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (!_cachedLinTrItem.Recoverable);
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinTax: { //linTax
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.Taxable);
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinOP: { //linOP
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.OPable);
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinHomeowner: { //linHomeowner
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.Homeowner);
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinCreditItem: { //linCreditItem
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.CreditItem);
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinItemType: { //linItemType
+						// Retired tokens throw so templates that still use them fail loudly
+						// instead of printing blanks.
+						throw new Exception(@"ITEM_TYPE replaced with COVERAGE");
+					}
+				case ABID.ABIDiftItemType: {
+						_answer = ((int)_cachedLinTrItem.Type);
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinIsContents: //linIsContents
+					throw new Exception(@"IS_CONTENTS token removed");
+
+
+				case ABID.ABIDlinUnitPriceExists: { //linUnitPriceExists
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						string unitPrice;
+						_cachedLinTrItem.GetUnitPrice(_cachedLinTrItem.Act, out unitPrice, _estData.QuickLookup.UnitPriceDecPlaces);
+
+						// Presence is judged on the formatted string, so it follows the same
+						// decimal places used when printing.
+						_answer = (unitPrice.Length > 0);
+
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinUnitPrice: { //linUnitPrice
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						string unitPrice;
+						_cachedLinTrItem.GetUnitPrice(_cachedLinTrItem.Act, out unitPrice, _estData.QuickLookup.UnitPriceDecPlaces);
+
+						// An empty price breaks to Failure, so the field is skipped rather than
+						// printed blank.
+						if (unitPrice.Length > 0) {
+							_answer = unitPrice;
+							return ABStatus.Success;
+						}
+
+						break;
+					}
+
+				case ABID.ABIDlinUnitPriceModified: { //linUnitPriceModified
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.UnitPriceModified);
+
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinAdjFlags: {								//linAdjFlags
+						// No item-type check here; every item type gets its attribute string.
+						_answer = _cachedLinTrItem.GetItemAttribString(_estData.Prm.LaborCostModel);
+
+						// tax table selection note
+						if (_estData.SalesTaxes.ContainsMultTaxJobTypes) {
+							if (_cachedLinTrItem.TaxJobType == 0) {
+								_answer = _answer + _estData.SalesTaxes.TaxCode1;
+							} else if (_cachedLinTrItem.TaxJobType == 1) {
+								_answer = _answer + _estData.SalesTaxes.TaxCode2;
+							}
+						}
+
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinSoftCostsModified: { //linSoftCostsModified
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.SoftCostsModified);
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinBSCFactoredIn: {
+						_answer = (_cachedLinTrItem.ContainsBSCFactoredIn());
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinBSCDontApply: {
+						_answer = (_cachedLinTrItem.ContainsBSCDontApply());
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinBSCFlags: {
+						_answer = _cachedLinTrItem.GetBSCFlagString(_estData.Prm.LaborCostModel);
+						return ABStatus.Success;
+					}
+				case ABID.ABIDcompLabModified: { //compLabModified
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.GetComponentTypePriceChanged("L"));
+						return ABStatus.Success;
+					}
+				case ABID.ABIDcompMatModified: { //compMatModified
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.GetComponentTypePriceChanged("M"));
+						return ABStatus.Success;
+					}
+				case ABID.ABIDcompEquipModified: { //compEquipModified
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.GetComponentTypePriceChanged("E"));
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinDescModified: { //linDescModified
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.DescModified);
+						return ABStatus.Success;
+					}
+				case ABID.ABIDlinUnitModified: { //linUnitModified
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.UnitModified);
+						return ABStatus.Success;
+					}
+				case ABID.ABIDiftSumRef: { //iftSumRef
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						ItemDoc linAsDoc;
+
+						if (!LaborMinimumVirtualizor.Get(_cachedLinID, out linAsDoc)
+									|| linAsDoc == null)
+							return ABStatus.Error;
+
+						ItemSummaryRefDoc sumRef;
+
+						if (!linAsDoc.GetSummaryRef(out sumRef))
+							return ABStatus.Error;
+
+						_answer = (sumRef.SumRef);
+
+						return ABStatus.Success;
+					}
+				case ABID.ABIDcovType:
+				case ABID.ABIDlinCoverage:
+				case ABID.ABIDlinSubLimitCoverage:
+				case ABID.ABIDlinCoverageSub: {
+						// Coverage is resolved for these four item types only; other types break
+						// to Failure.
+						switch (_cachedLinTrItem.Type) {
+						case ItemType.Standard:
+						case ItemType.Labor:
+						case ItemType.Image:
+						case ItemType.Furniture:
+							int covId, subCovId;
+							_estData.ResolveCoverageIDs(_cachedLinTrItem, false, out covId, out subCovId);
+							return GetCoverageValueFromItem(covId, subCovId);
+						default:
+							break;
+						}
+						break;
+					}
+
+				case ABID.ABIDlinChangeNum: {	//linChangeNum
+						_answer = GetChangeNum(_cachedLinTrItem);
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDrbLinCompareIsEnabled: { //rbLinCompareIsEnabled
+
+						ItemDoc linObjAsDoc;
+
+						// Defaults to false so a missing item still returns Success with an
+						// answer.
+						_answer = false;
+
+						if (_estData.Get(_cachedLinID, out linObjAsDoc)) {
+							_answer = _estData.LIN_DoesItemNoteExist(linObjAsDoc);
+						}
+
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinReplacedEnabled: {                            //linReplacedEnabled
+						IDRefList replBy = null;
+						ItemReplacedByType replType = default(ItemReplacedByType);
+
+						// Enabled only when the replacement lookup succeeds and the relation is an
+						// actual replacement.
+						_answer = (_estData.QuickLookup.GetReplacedBy(linID, ref replBy, ref replType) && replType == ItemReplacedByType.Replaced);
+
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinCoverageWsCollIsEnabled: {							//linCoverageWsCollIsEnabled
+						IDRefList replBy = null;
+						ItemReplacedByType replType = default(ItemReplacedByType);
+
+						// If the lookup fails or the list is null, _answer is left as it was set
+						// before.
+						if (_estData.QuickLookup.GetReplacedBy(linID, ref replBy, ref replType)) {
+							if (replBy != null)
+								_answer = (replBy.Count > 0);
+						}
+
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinNoteRef: { //linNoteRef
+						if (_cachedLinTrItem.Type != ItemType.Furniture) {
+							break;
+						}
+
+						//Expand the line item note
+						string expandedNote = _estData.ExpandNote(_cachedLinTrItem.ItemNote.Text, _cachedLinID);
+
+						_answer = SysConvert.MleAndHtmlToRtf(expandedNote);
+
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinOriginalApplyToExtCoverageLoss: {
+
+						_answer = GetReplacedByNoteForOriginalItem(linID, false);
+
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinReplacement: {
+
+						_answer = GetReplacedByNoteForOriginalItem(linID, true);
+
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinAgeUse: { //linAgeUse
+						string ageUse;
+						if (!GetUseString(out ageUse))
+							break;
+
+						_answer = ageUse;
+
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinDepreciationAsFactor: {	// linDepreciationAsFactor
+
+						string deprecNoHTML;
+						if (!GetAgeUseLifeString(" y", " / ", out deprecNoHTML))
+							break;
+
+						_answer = deprecNoHTML;
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinExtensionOfHomeLossCost: {	//linExtensionOfHomeLossCost
+
+						_answer = 0;
+
+						// Worked example: reported cost 12 with quantity 3 gives 36; if the priced
+						// extension is 30, the answer is 6. A cost of zero or less answers 0.
+						if (_cachedLinTrItem.ReportedCost > 0) {
+							double originalExt = _cachedLinTrItem.GetExtendedPrice(_cachedLinTrItem.Act, _cachedLinTrItem.Qty, _estData.QuickLookup.UnitPriceDecPlaces);
+							double ext = _cachedLinTrItem.ReportedCost * _cachedLinTrItem.Qty;
+
+							_answer = (ext - originalExt);
+						}
+
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinExtensionOfHomeLossPriceOverride: {
+
+						_answer = _cachedLinTrItem.ReportedCost;
+
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinDepreciation: {         //linDepreciation
+
+						if (_cachedLinTrItem.Type != ItemType.Standard) {
+							break;
+						}
+
+						// Items with Sec depreciation, and removals when removal is not
+						// depreciated, print "NA" instead of a percentage.
+						if (_cachedLinTrItem.DeprecType == DeprecType.Sec ||
+						     (_cachedLinTrItem.Act == "-" && !_estData.Prm.IsDepreciateRemoval)) {
+							_answer = "NA";
+							return ABStatus.Success;
+						}
+
+						if (_cachedLinTrItem.DeprecType == DeprecType.Age) {
+							double val2 = GetDepreciationByAgeAsPercent();
+							// Rounded to two places with a "%" suffix, e.g. 12.3456 becomes
+							// "12.35%".
+							_answer = (SysMath.Round(val2, 2) + "%");
+						} else {
+							double val3 = GetDepreciationByPercent();
+							_answer = (SysMath.Round(val3, 2) + "%");
+						}
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinPhysicalDepreciation: {
+						double deprecVal;
+						if (!GetDepreciationAsPercent(out deprecVal))
+							break;
+
+						_answer = deprecVal;
+
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinDepreciationFootnote: //linDepreciationFootnote
+					// Cleared before the type check, so a non-standard item leaves an empty answer
+					// even though it returns Failure.
+					_answer = "";
+					if (_cachedLinTrItem.Type != ItemType.Standard) {
+						break;
+					}
+
+					string result = "";
+					// Depreciation types other than Age and Pct get an empty footnote with
+					// Success.
+					if (_cachedLinTrItem.DeprecType == DeprecType.Age) {
+						#region DeprecType.Age
+						result = GetAgeDepreciationNotation("M");
+
+						#endregion
+					} else if (_cachedLinTrItem.DeprecType == DeprecType.Pct) {
+						result = GetPercentDepreciationNotation("M");
+					}
+					_answer = result;
+					return ABStatus.Success;
+
+				case ABID.ABIDlinPhysicalDepreciationFootnote: {			//linPhysicalDepreciationFootnote
+
+						_answer = string.Empty;
+
+						string notation;
+						if (!GetDepreciationNotation(out notation))
+							break;
+
+						_answer = notation;
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinExceedsSingleItemLimitAmount:
+					return GetItemExceedsSingleItemLimitAmount();
+
+				case ABID.ABIDlinActIsReplace: {
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = (_cachedLinTrItem.Act == "R");
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinVendor: {
+						if (_cachedLinTrItem.Type != ItemType.Standard)
+							break;
+
+						_answer = _cachedLinTrItem.Vendor;
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinMarkedForReplacement: {
+						if (_cachedLinTrItem.Type == ItemType.Standard) {
+							_answer = (_cachedLinTrItem.MarkedForReplacement);
+							return ABStatus.Success;
+						}
+
+						ItemDoc linAsDoc, parentAsDoc;
+
+						// Non-standard items take the flag from the parent of their attachment; an
+						// unattached item, or one with no parent found, breaks to Failure.
+						if (!_cachedLinTrItem.Attached
+									|| !LaborMinimumVirtualizor.Get(_cachedLinID, out linAsDoc)
+									|| linAsDoc == null
+									|| !_estData.LIN_GetParentItemOfAttachment(linAsDoc, out parentAsDoc))
+							break;
+
+						_answer = (parentAsDoc.MarkedForReplacement);
+						return ABStatus.Success;
+					}
+
+				case ABID.ABIDlinImageFileExists: {
+						// Non-image items answer false with Success rather than being skipped.
+						if (_cachedLinTrItem.Type != ItemType.Image) {
+							_answer = false;
+							return ABStatus.Success;
+						}
+
+						string imageFile = _cachedLinTrItem.ItemImage.GetImageFile(false);
+						_answer = !string.IsNullOrEmpty(imageFile);
+						return ABStatus.Success;
+					}
+				default:
+					return ABStatus.Unsupported;
+			}
+
+			//this means that we didn't response to this question, fall out
+			//  indicate such
+			_currentItemID = -1;        // not related to any coverage (AOB pages)
+			_currentCoverageID = null;
+			return ABStatus.Failure;
+		}
+	}
+}

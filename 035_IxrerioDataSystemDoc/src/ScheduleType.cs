@@ -1,0 +1,12 @@
+namespace Ixrerio.Data.SystemDoc
+{
+    /// <summary>
+    /// The stored values are fixed; reordering the members would change what saved data means.
+    /// </summary>
+    public enum ScheduleType
+    {
+        CATStaff = 0,
+        Daily = 1,
+        Unknown = 2,
+    }
+}

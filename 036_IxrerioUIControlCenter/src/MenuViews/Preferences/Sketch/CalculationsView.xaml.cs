@@ -1,0 +1,40 @@
+using System.Windows;
+using Core.Sys.Windows;
+using Core.UI;
+using Ixrerio.MP.Low.Data;
+using Ixrerio.MP.Low.Model;
+using Ixrerio.UI.Low;
+using Ixrerio.MP.ControlCenter.Presenter.Preferences;
+
+namespace Ixrerio.UI.ControlCenter.MenuViews.Preferences.Sketch
+{
+    public partial class CalculationsView
+    {
+        
+        /// <summary>
+        /// Sketch calculation options; the bound settings are read from the presenter through the
+        /// data context.
+        /// </summary>
+        public CalculationsView()
+        {
+            InitializeComponent();
+            
+            // Attached once in the constructor and never removed, so it lasts as long as the
+            // control.
+            LostFocus += CalculationsView_LostFocus;
+        }
+
+        /// <summary>
+        /// Declines navigation and key handling so the host processes them instead.
+        /// </summary>
+        public override bool NavigateTo(NotifyControlData data, bool notify = true, bool focus = true)
+        {
+            return false;
+        }
+
+        public override bool ProcessKey(KeyPressedData data)
+        {
+            return false;
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using Core.Sys;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.MP.IFace;
+using Core.MP.Model.SmartListModel;
+using Ixrerio.Data;
+using Ixrerio.Interface.ITables;
+using Ixrerio.MP.Proj.Model.App;
+using Ixrerio.MP.Proj.Model;
+using Core.MP.View;
+using Ixrerio.Contact.Busi;
+using GalaSoft.MvvmLight.Command;
+using Ixrerio.Busi.ProjMan;
+using Core.Interface.ITables;
+using Ixrerio.Data.Res;
+using Ixrerio.MP.Global.ViewModel;
+using Ixrerio.MP.XactNet.Presenter;
+using Ixrerio.MP.XactNet;
+using Ixrerio.Busi.XM;
+using Ixrerio.Data.Contact;
+using Ixrerio.Busi.Contact;
+
+namespace Ixrerio.MP.Proj.Presenter.App
+{
+    /// <summary>
+    /// Presenter for the contact manager screen; it only passes its model to the base presenter.
+    /// </summary>
+    public class ContactManagerPresenter : Core.Sys.Presenter<ContactManagerModel>
+    {
+        public ContactManagerPresenter(ContactManagerModel model)
+            : base(model)
+        {
+
+        }
+        public override void Initialized()
+        {
+        }
+    }
+}

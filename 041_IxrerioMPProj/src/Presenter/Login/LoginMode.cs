@@ -1,0 +1,13 @@
+namespace Ixrerio.MP.Proj.Presenter.Login
+{
+    /// <summary>
+    /// Says why the login screen is shown, which changes the steps that follow it.
+    /// </summary>
+    public enum LoginMode
+    {
+        Regular,
+        Reauthentication,
+        DataMigration,
+        SyncBeforeUninstall
+    }
+}

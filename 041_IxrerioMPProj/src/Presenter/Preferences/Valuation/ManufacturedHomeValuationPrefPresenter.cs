@@ -1,0 +1,17 @@
+namespace Ixrerio.MP.Proj.Presenter.Preferences.Valuation
+{
+    using Core.Data.PreferenceChanges;
+    using Model.Preferences.Valuation;
+
+    /// <summary>
+    /// Adds no members. Everything the manufactured-home screen binds to comes from
+    /// ValuationPresenterBase.
+    /// </summary>
+    public class ManufacturedHomeValuationPrefPresenter : ValuationPresenterBase<ManufacturedHomeValuationPrefModel, ManufacturedHomeValuationChangeFlags>
+    {
+        public ManufacturedHomeValuationPrefPresenter(ManufacturedHomeValuationPrefModel model)
+            : base(model)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Ixrerio.Rpt.DataParse.JalterelReports.DataAccess.Dynamo
+{
+	public class ReportNames
+	{
+		public  string enUS { get; set; }
+		public string esMX { get; set; }
+		public string frCA { get; set; }
+	}
+}

@@ -1,0 +1,17 @@
+using Ixrerio.MP.Asb;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.MP.Proj;
+
+using Core.UI;
+using Core.MP.Presenter;
+using Ixrerio.MP.ClaimManager.Presenter;
+using Ixrerio.MP.ClaimManager.Model;
+
+namespace Ixrerio.UI.ClaimManager
+{
+	// wrapper class to create Generic base class for
+	// AddEstimateLossView
+	public class AddEstimateLossViewWrapper : WindowBase<AddEstimateLossPresenter, AddEstimateLossModel>
+	{
+	}
+}

@@ -1,0 +1,44 @@
+using Core.Data;
+using Core.Data.ClaimManager;
+using Core.MP.Model;
+using Core.Sys;
+using Core.Sys.ButtonControllers;
+using System;
+using Ixrerio.Busi.EstimateData;
+using Ixrerio.Data;
+using Ixrerio.Data.Claim;
+using Ixrerio.Data.ClaimDoc;
+using Ixrerio.Data.ClaimDoc.Galtavex;
+using Ixrerio.Data.ClaimDoc.ELOD.Lists;
+using Ixrerio.Data.Contact;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.Data.SystemDoc;
+using Ixrerio.IVehicle;
+using Ixrerio.Interface.ITables;
+using Ixrerio.Runtime;
+using Ixrerio.Util;
+
+namespace Ixrerio.MP.ClaimManager.Model
+{
+    /// <summary>
+    /// Referral screen model exposing the client and admin sections of the claim info.
+    /// </summary>
+    public class AssignReferralModel : ClaimManagerModel
+    {
+        [NotNull] public ClientInfoDoc ClientInfoDoc { get; private set; }
+        [NotNull] public AdminInfoDoc AdminInfoDoc { get; private set; }
+        [NotNull] public IXm8State State => EstData.Xm8State;
+        public override string Template => "ASSIGNMENT_REFER_EVVEZO";
+
+        public AssignReferralModel([NotNull] EstData estData) : base(estData)
+        {
+            // Checked here as well as by the NotNull attribute, because the casts below would
+            // otherwise fail with a less clear NullReferenceException.
+            if (estData == null) { throw new ArgumentNullException(nameof(estData)); }
+            // Both docs are captured once at construction, so replacing AdminInfo later leaves
+            // these properties pointing at the old instances.
+            ClientInfoDoc = ((ProjectDoc)estData).ClaimInfo.AdminInfo.ClientDoc;
+            AdminInfoDoc = ((ProjectDoc)estData).ClaimInfo.AdminInfo;
+        }
+    }
+}

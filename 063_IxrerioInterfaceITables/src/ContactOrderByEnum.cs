@@ -1,0 +1,33 @@
+namespace Ixrerio.Interface.ITables
+{
+  /// <summary>Indicated user Contact names can be sorted by when retrieived from the database.</summary>
+  public enum ContactOrderByEnum
+  {
+    /// <summary>The user has chosen to sort Contacts by the Name.</summary>
+    Name,
+    /// <summary>The user has chosen to sort Contacts by the Contact Code.</summary>
+    Code,
+    /// <summary>The user has chosen to sort Contacts by Network Address.</summary>
+    XactNetAddress,
+    /// <summary>The user has chosen to sort Contacts by Phone</summary>
+    Phone,
+    /// <summary>The user has chosen to sort Contacts by Company Code</summary>
+    Company,
+    /// <summary>The user has chosen to sort Contacts by Position</summary>
+    Position
+  }
+
+  /// <summary>Indicated the type of the contact. NOTE: Entries should only be added to the end of the enum and types should never change.</summary>
+  public enum ContactTypeEnum
+  {
+    /// <summary>
+    /// These values are stored by their ordinal, so the order must stay fixed. New types go only at
+    /// the end, after SalesRep.
+    /// </summary>
+    Unknown,
+    ClaimRep,
+    Contact,
+    Estimator,
+    SalesRep,
+  }
+}

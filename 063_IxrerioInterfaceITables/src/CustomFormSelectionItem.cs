@@ -1,0 +1,34 @@
+using System;
+using System.Runtime.Serialization;
+using Core.Instance.Sys;
+using Core.Interface.IDatabase;
+using Ixrerio.Data.ProjDoc;
+using Core.Sys;
+using Core.Sys.ScaledXML;
+using Ixrerio.Interface.ITables.Enumerations;
+using NodeItem = Core.Sys.ScaledXML.Node.Item;
+
+namespace Ixrerio.Interface.ITables
+{
+	//////////////////////////////////////////////////////////////////
+	[DataContract]
+	public class CustomFormSelectionItem
+	{
+		///////////////////////////////////////////////////
+		// Properties
+		///////////////////////////////////////////////////
+		#region Properties
+		//////////////////////////////
+		[DataMember]
+		public String Name { get; set; }
+
+		//////////////////////////////
+		[DataMember]
+		public String Description { get; set; }
+
+		//////////////////////////////
+		[DataMember]
+		public XWDateTime LastModified { get; set; }
+		#endregion Properties
+	} // CustomFormSelectionItem
+}

@@ -1,0 +1,26 @@
+using Core.Data.Res;
+using Core.Interface.IDatabase;
+using Core.Sys;
+using Core.Sys.XactDocs;
+using Jalterel.Core.ResourceStrings.Data.Res;
+using Ixrerio.Data.ContactDoc;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.Interface.ITables.Enumerations;
+using Ixrerio.Interface.ITables.Extensions;
+
+namespace Ixrerio.Interface.ITables
+{
+	/// <summary>
+	/// Holds the estimate's indexed fields. Record is kept beside the key fields.
+	/// </summary>
+	public class EstimateFields
+	{
+		public EstimatePrimaryKey PrimaryKey;
+		public string ProjectID;
+
+		/// <summary>
+		/// Replaced by specific indexed fields: PrimaryKey(Instance, Profile, Name).
+		/// </summary>
+		public EstimateRecord Record;
+	} // EstimateFields
+}

@@ -1,0 +1,30 @@
+using Core.Data.Res;
+using Core.Interface.IDatabase;
+using Core.Sys;
+using Core.Sys.XactDocs;
+using Jalterel.Core.ResourceStrings.Data.Res;
+using Ixrerio.Data.ContactDoc;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.Interface.ITables.Enumerations;
+using Ixrerio.Interface.ITables.Extensions;
+
+namespace Ixrerio.Interface.ITables
+{
+	/// <summary>
+	/// The fields are read-only, so the key cannot change after it is built.
+	/// </summary>
+	public class EstimatePrimaryKey
+	{
+		public readonly int Instance;
+		public readonly string Profile;
+		public readonly string Name;
+
+		//////////////////////////////
+		public EstimatePrimaryKey( int instance, string profile, string name )
+		{
+			Instance = instance;
+			Profile  = profile;
+			Name     = name;
+		} // EstimatePrimaryKey()
+	} // EstimatePrimaryKey
+}

@@ -1,0 +1,13 @@
+namespace Ixrerio.Interface.ITables
+{
+  /// <summary>Data stored in the Global scope of the IXRERIO software can be any combination of CompanyPrefs, ...</summary>
+  public enum GlobalProfileDataTypeEnum
+  {
+    /// <summary>At some point you have to call it something.</summary>
+    Unknown = 0,
+    /// <summary>
+    /// CustomDocument takes the implicit value 1, following Unknown = 0.
+    /// </summary>
+    CustomDocument
+  }
+}

@@ -1,0 +1,13 @@
+using Core.Interface.ITables;
+using Core.Sys;
+
+namespace Ixrerio.Interface.ITables
+{
+	public interface IGlobalProfileData : IProfileDataBase<GlobalProfileDataType, GlobalProfileDataKey, GlobalProfileDataSelectionItem>, IBaseInstanceProfileTable
+	{
+		/// <summary>
+		/// Returns a copy of this table restricted to one data type.
+		/// </summary>
+		IGlobalProfileData ConstructFilteredCopy(GlobalProfileDataType type);
+	}
+}

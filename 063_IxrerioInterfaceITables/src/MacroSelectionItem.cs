@@ -1,0 +1,52 @@
+using System;
+using System.Runtime.Serialization;
+using Core.Data;
+
+
+namespace Ixrerio.Interface.ITables
+{
+	[Serializable]
+	[DataContract]
+	public class MacroSelectionItem
+	{		
+		/// <summary>
+		/// The All filter matches every macro whose categories lack the FactUsageSystem bit; any
+		/// other filter matches when at least one category bit is shared.
+		/// </summary>
+		public bool IsInFilter(LabelFilters categories)
+		{
+			return (categories == LabelFilters.All && ((int)LabelFilters.FactUsageSystem & (int)Categories) == 0) || 
+				((Categories & categories) != 0);
+		}
+		
+		[DataMember]
+		public string Name
+		{
+			set; get;
+		}
+
+		[DataMember]
+		public string Desc
+		{
+			set; get;
+		}
+
+		[DataMember]
+		public string Category
+		{
+			set; get;
+		}
+
+		[DataMember]
+		public string Type
+		{
+			set; get;
+		}
+
+		[DataMember]
+		public LabelFilters Categories 
+		{ 
+			set; get;
+		}
+	}
+}

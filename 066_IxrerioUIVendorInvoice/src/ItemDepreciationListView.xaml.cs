@@ -1,0 +1,38 @@
+using Core.Sys;
+using Core.UI;
+using Ixrerio.MP.Proj.Model.VendorInvoice;
+using Ixrerio.MP.Proj.Presenter.VendorInvoice;
+
+namespace Ixrerio.UI.VendorInvoice
+{
+    ///<Summary>
+    /// Interaction logic for ItemDepreciationListView.xaml
+    ///</Summary>
+    public partial class ItemDepreciationListView : IViewControl<ItemDepreciationListPresenter, ItemDepreciationListModel>
+    {
+        #region Constructors
+
+        ///<summary>
+        /// Constructor
+        ///</summary>
+        public ItemDepreciationListView()
+        {
+            // Builds the named controls from the markup.
+            InitializeComponent();
+        }
+
+        #endregion Constructors
+
+        #region Methods
+
+        ///<summary>
+        /// Initialize the view
+        ///</summary>
+        ///<param name="presenter"></param>
+        public void Initialize(ItemDepreciationListPresenter presenter)
+        {
+        }
+
+        #endregion Methods
+    }
+}

@@ -1,0 +1,12 @@
+namespace Core.Busi
+{
+    /// <summary>
+    /// Possible outcomes of a profile answer.
+    /// </summary>
+    public enum ProfileAnswerStatusEnum
+    {
+        NoMove,
+        Move,
+        Stay
+    }
+}

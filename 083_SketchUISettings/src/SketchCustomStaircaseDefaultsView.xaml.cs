@@ -1,0 +1,45 @@
+using System.Windows;
+using System.Windows.Controls;
+using Core.Sys;
+using Sketch.Interface;
+using Sketch.MP.Settings;
+using Sketch.MP.Settings.Model;
+using Sketch.MP.Settings.Presenter;
+
+namespace Sketch.UI.Settings
+{
+    public partial class SketchCustomStaircaseDefaultsView : SketchOptionsCtrl, IPreferencePageView<SketchCustomStaircaseDefaultsPresenter, SketchCustomStaircaseDefaultsModel>
+    {
+        #region _PresenterViewCode_
+        private SketchCustomStaircaseDefaultsPresenter _presenter;
+        /// <summary>
+        /// Must run before SaveSkData or LoadSkData, which call the presenter without a null check.
+        /// The presenter becomes the DataContext for the XAML bindings.
+        /// </summary>
+        public void Initialize([NotNull] SketchCustomStaircaseDefaultsPresenter presenter)
+        {
+            _presenter = presenter;
+
+            this.DataContext = presenter;
+
+            presenter.Initialized();
+        }
+        #endregion
+        #region Constructor
+        public SketchCustomStaircaseDefaultsView()
+        {
+            InitializeComponent();
+        }
+        #endregion
+        #region SketchOptionsCtrl Members
+        public override void SaveSkData([NotNull]Preferences prefs)
+        {
+            _presenter.SaveSkData(prefs);
+        }
+        public override void LoadSkData([NotNull]Preferences prefs)
+        {
+            _presenter.LoadSkData(prefs);
+        }
+        #endregion
+    }
+}

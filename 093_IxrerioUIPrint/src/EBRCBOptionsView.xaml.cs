@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Controls;
+using Core.Sys.NoRes;
+using Core.Sys.Windows;
+using Core.UI;
+using Jalterel.Core.ResourceStrings.Classes.Fields;
+using Ixrerio.MP.Print.Model;
+using Ixrerio.MP.Print.Presenter;
+
+namespace Ixrerio.UI.Print
+{
+	public partial class EBRCBOptionsView : UserControl, IViewControl<EBRCBOptionsPresenter, EBRCBOptionsModel>
+	{
+		public EBRCBOptionsView()
+		{
+			InitializeComponent();
+		}
+
+		public void Initialize(EBRCBOptionsPresenter presenter)
+		{
+			this.DataContext = presenter;
+
+			// A null presenter leaves DataContext null and skips initialization.
+			if (presenter != null)
+				presenter.Initialized();
+		}
+	}
+}

@@ -1,0 +1,31 @@
+namespace Core.Rpt.Data {
+   /// <summary>
+   /// Indicates how the report will be printed.
+   /// </summary>
+   public enum PrintFormat {
+      /// <summary>
+      /// Display a preview in a dialog - allows the user to page through report.
+      /// </summary>
+      Preview,
+
+      /// <summary>
+      /// Send to printer.
+      /// </summary>
+      Print,
+
+      /// <summary>
+      /// Create a PDF file
+      /// </summary>
+      PDF,
+
+      /// <summary>
+      /// Create a report text file
+      /// </summary>
+      File,
+
+      /// <summary>
+      /// Print the report to the specified printer, without displaying a progress dialog
+      /// </summary>
+      PrintNoUI
+   }
+}

@@ -1,0 +1,50 @@
+namespace Core.Rpt.Data
+{
+    /// <summary>
+    /// Names of the reserved report sections.
+    /// </summary>
+    public class SpecialSectionNames
+    {
+        public const string HEADER = "HEADER";
+        public const string FIRST_PAGE_HEADER = "FIRST_PAGE_HEADER";
+        public const string REPORT_HEADER = "REPORT_HEADER";
+        public const string BODY = "BODY";
+        public const string SECTION_HEADER = "SECTION_HEADER";
+        public const string FOOTER = "FOOTER";
+        public const string FIRST_PAGE_FOOTER = "FIRST_PAGE_FOOTER";
+        public const string REPORT_FOOTER = "REPORT_FOOTER";
+        public const string SECTION_PAGE_HEADER = "SECTION_PAGE_HEADER";
+        public const string SECTION_PAGE_FOOTER = "SECTION_PAGE_FOOTER";
+        public const string CONFIG = "CONFIG";
+        public const string LOOKUP = "LOOKUP";
+
+        public static bool IsSpecialSection(Section s)
+        {
+            return IsSpecialSection(s.Name);
+        }
+
+        /// <summary>
+        /// SECTION_PAGE_HEADER and LOOKUP are not in this list, so this method returns false for
+        /// them.
+        /// </summary>
+        public static bool IsSpecialSection(string s)
+        {
+            switch (s)
+            {
+                case HEADER:
+                case FIRST_PAGE_HEADER:
+                case REPORT_HEADER:
+                case BODY:
+                case SECTION_HEADER:
+                case FOOTER:
+                case FIRST_PAGE_FOOTER:
+                case REPORT_FOOTER:
+                case SECTION_PAGE_FOOTER:
+                case CONFIG:
+                    return true;
+                default:
+                    return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace GALSAFEN.UI.Residential
+{
+	/// <summary>
+	/// Signals a change to the deck and patio set as a whole; the sender carries the new state.
+	/// </summary>
+	public delegate void DeckPatioChangedEventHandler(object sender, EventArgs e);
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace GALSAFEN.UI.Residential
+{
+	/// <summary>
+	/// Opens an add-row sequence; a matching finish event is expected to close it.
+	/// </summary>
+	public delegate void DeckPatioStartAddingRowEventHandler(object sender, EventArgs e);
+}

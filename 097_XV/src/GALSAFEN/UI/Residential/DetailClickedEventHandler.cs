@@ -1,0 +1,9 @@
+using System;
+
+namespace GALSAFEN.UI.Residential
+{
+	/// <summary>
+	/// Plain click notification; the sender tells which detail was asked for.
+	/// </summary>
+	public delegate void DetailClickedEventHandler(object sender, EventArgs e);
+}

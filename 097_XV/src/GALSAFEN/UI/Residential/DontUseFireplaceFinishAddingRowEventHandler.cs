@@ -1,0 +1,9 @@
+using System;
+
+namespace GALSAFEN.UI.Residential
+{
+	/// <summary>
+	/// Closes a fireplace add-row sequence opened by the start event.
+	/// </summary>
+	public delegate void FireplaceFinishAddingRowEventHandler(object sender, EventArgs e);
+}

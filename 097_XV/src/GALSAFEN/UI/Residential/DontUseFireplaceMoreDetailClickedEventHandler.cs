@@ -1,0 +1,9 @@
+using System;
+
+namespace GALSAFEN.UI.Residential
+{
+	/// <summary>
+	/// Click asking for more fireplace detail; the sender identifies the entry.
+	/// </summary>
+	public delegate void FireplaceMoreDetailClickedEventHandler(object sender, EventArgs e);
+}

@@ -1,0 +1,7 @@
+namespace GALSAFEN.UI.Residential
+{
+	/// <summary>
+	/// Takes only the sender, which is the item or control to bring into view.
+	/// </summary>
+	public delegate void FireplaceScrollIntoViewEventHandler(object sendere);
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace GALSAFEN.UI.Residential
+{
+	/// <summary>
+	/// Opens a fireplace add-row sequence, paired with the finish event.
+	/// </summary>
+	public delegate void FireplaceStartAddingRowEventHandler(object sender, EventArgs e);
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace GALSAFEN.UI.Residential
+{
+	/// <summary>
+	/// Signals a change to a single garage entry rather than to the whole set.
+	/// </summary>
+	public delegate void GarageItemChangedEventHandler(object sender, EventArgs e);
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace GALSAFEN.UI.Residential
+{
+	/// <summary>
+	/// Add or remove click for a greenhouse or sunroom entry, identified by the sender.
+	/// </summary>
+	public delegate void GreenhouseSunroomAddRemoveClickedEventHandler(object sender, EventArgs e);
+}

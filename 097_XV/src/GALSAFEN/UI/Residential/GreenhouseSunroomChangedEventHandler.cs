@@ -1,0 +1,9 @@
+using System;
+
+namespace GALSAFEN.UI.Residential
+{
+	/// <summary>
+	/// Signals a change to the greenhouse and sunroom set as a whole.
+	/// </summary>
+	public delegate void GreenhouseSunroomChangedEventHandler(object sender, EventArgs e);
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace GALSAFEN.UI.Residential
+{
+	/// <summary>
+	/// Signals a change to one greenhouse or sunroom entry rather than to the set.
+	/// </summary>
+	public delegate void GreenhouseSunroomItemChangedEventHandler(object sender, EventArgs e);
+}

@@ -1,0 +1,11 @@
+namespace GALSAFEN.UI.Residential
+{
+	/// <summary>
+	/// Home style chosen for the estimate; Residential is the default value zero.
+	/// </summary>
+	public enum HomeStyle
+	{
+		Residential,
+		Condo
+	}
+}

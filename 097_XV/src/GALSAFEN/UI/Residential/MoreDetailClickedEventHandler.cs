@@ -1,0 +1,9 @@
+using System;
+
+namespace GALSAFEN.UI.Residential
+{
+	/// <summary>
+	/// Generic click asking for more detail; the sender identifies the item concerned.
+	/// </summary>
+	public delegate void MoreDetailClickedEventHandler(object sender, EventArgs e);
+}

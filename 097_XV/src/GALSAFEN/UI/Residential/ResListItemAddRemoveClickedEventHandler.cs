@@ -1,0 +1,9 @@
+using System;
+
+namespace GALSAFEN.UI.Residential
+{
+	/// <summary>
+	/// Add or remove click raised from a single list item, identified by the sender.
+	/// </summary>
+	public delegate void ResListItemAddRemoveClickedEventHandler(object sender, EventArgs e);
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace GALSAFEN.UI.Residential
+{
+	/// <summary>
+	/// Signals a change to one room selector item rather than to the whole selector.
+	/// </summary>
+	public delegate void RoomSelectorItemChangedEventHandler(object sender, EventArgs e);
+}

@@ -1,0 +1,15 @@
+namespace Ixrerio.MP.ControlCenter
+{
+    /// <summary>
+    /// Success is zero, so a default value reads as success.
+    /// </summary>
+    public enum SyncButtonStateEnum
+    {
+        Success = 0,
+        Syncing = 1,
+        Failure = 2,
+        NoConnection = 3,
+        Aborted = 4,
+        SilentSyncing = 5
+    }
+}

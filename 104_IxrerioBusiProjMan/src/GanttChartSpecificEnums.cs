@@ -1,0 +1,39 @@
+namespace Ixrerio.Busi.ProjMan
+{
+    public enum ElementType
+    {
+        Phase,
+        Task
+    }
+
+    public enum GanttChartElementLocation
+    {
+        Top,
+        Left,
+        Center,
+        Button,
+        LeftAndButton
+    }
+
+    /// <summary>
+    /// Event carrying a single string value.
+    /// </summary>
+    public delegate void StringEventHandler(string theString);
+
+    /// <summary>
+    /// Unit shown in the chart's top header.
+    /// </summary>
+    public enum TopHeaderDisplay
+    {
+
+        Months,
+        Weeks,
+        Days,
+    }
+
+    public enum GanttChartType
+    {
+        Detail,
+        Summary
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+
+namespace Ixrerio.Busi.ProjComparison {
+	/// <summary>
+	/// Bit values; combine options with bitwise OR.
+	/// </summary>
+	[Flags]
+	public enum EstimateComparisonFlags {
+		None = 0,
+		Modification = 1,
+		CheckPlusToAmpersandChanges = 2,
+		ItemIDMatchIsAlwaysPositive = 4,
+		GatherSubroomComparisonInfo = 8,
+		GatherIndividualBscComparisonInfo = 16,
+		GatherTaxComparisonInfo = 32,
+		GatherCategoryComparisonInfo = 64,
+		GatherAdditionalChargesInfo = 128
+	}
+}

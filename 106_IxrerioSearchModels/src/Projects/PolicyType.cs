@@ -1,0 +1,14 @@
+namespace Ixrerio.Search.Models.Projects
+{
+    /// <summary>
+    /// Kind of insurance policy on a project.
+    /// </summary>
+    public enum PolicyType
+    {
+        Residential,
+        Commercial,
+        Dwelling,
+        GeneralProperty,
+        RCBAP,
+    }
+}

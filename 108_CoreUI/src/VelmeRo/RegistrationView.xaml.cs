@@ -1,0 +1,118 @@
+using System.Windows.Controls;
+using Core.MP.VelmeRo.Presenter;
+
+namespace Core.UI.VelmeRo
+{
+    using Core.MP.Model;
+    using Core.MP.VelmeRo.Model;
+    using Core.Sys;
+
+    public class RegistrationViewWrapper : WindowBase<RegistrationPresenter, RegistrationModel>
+    {
+    }
+
+    /// <summary>
+    /// RegistrationView is the code-behind for its corresponding xaml
+    /// </summary>
+    public partial class RegistrationView : RegistrationViewWrapper
+    {
+        public RegistrationView()
+        {
+            // ***REQUIRED: must be first to intialize the wpf controls.
+            this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// Handlers are added with +=, so initialising twice would subscribe them twice.
+        /// </summary>
+        protected override void OnInitialize([NotNull]RegistrationPresenter presenter)
+        {
+            base.OnInitialize(presenter);
+
+            // subscribe to events
+            presenter.ShowMessage += this.ShowWarning;
+            presenter.Focus += this.Focus;
+            // Gives the presenter the zip box's skipped input positions on demand. CleanUp does
+            // not remove this handler.
+            presenter.ZipSkipInputPos += () => _zip.SkippedInputPositions;
+        }
+
+        /// <summary>
+        /// Removes the message and focus handlers added in OnInitialize; callers must invoke it, as
+        /// nothing shown here does.
+        /// </summary>
+        public void CleanUp()
+        {
+            // unsubscribe to events
+            _presenter.ShowMessage -= this.ShowWarning;
+            _presenter.Focus -= this.Focus;
+        }
+
+        void ShowWarning([NotNull]string message)
+        {
+            MessageBoxNew.Warning(this, message);
+        }
+
+        /// <summary>
+        /// Moves focus to the control for the field the presenter flagged. A field with no matching
+        /// case leaves focus unchanged.
+        /// </summary>
+        void Focus(MP.VelmeRo.RegistrationField field)
+        {
+            switch (field)
+            {
+                case MP.VelmeRo.RegistrationField.companyName:
+                    _companyName.Focus();
+                    break;
+                case MP.VelmeRo.RegistrationField.userName:
+                    _userName.Focus();
+                    break;
+                case MP.VelmeRo.RegistrationField.addressLine1:
+                    _address1.Focus();
+                    break;
+                case MP.VelmeRo.RegistrationField.addressLine2:
+                    _address2.Focus();
+                    break;
+                case MP.VelmeRo.RegistrationField.addressLine3:
+                    _address3.Focus();
+                    break;
+                case MP.VelmeRo.RegistrationField.city:
+                    _city.Focus();
+                    break;
+                case MP.VelmeRo.RegistrationField.state:
+                    _state.Focus();
+                    break;
+                case MP.VelmeRo.RegistrationField.zip:
+                    _zip.Focus();
+                    break;
+                case MP.VelmeRo.RegistrationField.county:
+                    _county.Focus();
+                    break;
+                case MP.VelmeRo.RegistrationField.country:
+                    _country.Focus();
+                    break;
+                case MP.VelmeRo.RegistrationField.phone:
+                    _phone.Focus();
+                    break;
+                case MP.VelmeRo.RegistrationField.phoneExt:
+                    _phoneExt.Focus();
+                    break;
+                case MP.VelmeRo.RegistrationField.fax:
+                    _fax.Focus();
+                    break;
+                case MP.VelmeRo.RegistrationField.email:
+                    _email.Focus();
+                    break;
+                case MP.VelmeRo.RegistrationField.emailConfirm:
+                    _emailConfirm.Focus();
+                    break;
+                case MP.VelmeRo.RegistrationField.contact:
+                    _contact.Focus();
+                    break;
+                case MP.VelmeRo.RegistrationField.velmeRo:
+                    _velmeRo.Focus();
+                    break;
+            }
+        }
+    }
+}

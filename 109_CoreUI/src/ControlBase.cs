@@ -1,0 +1,390 @@
+using System;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Controls;
+using System.Windows.Automation.Peers;
+using System.Linq;
+using Core.Data;
+using Core.Sys;
+using Core.Sys.MVVM;
+using Core.MP;
+using Core.MP.Model;
+using System.Windows.Markup;
+using System.Globalization;
+using Telerik.Windows.Controls;
+
+namespace Core.UI
+{
+    /// <summary>
+    /// Base for embedded panels. It shares the common resource dictionary, keeps Tab navigation
+    /// inside the panel, shows validation errors as tooltips and offers message box and dialog
+    /// helpers.
+    /// </summary>
+    public class ControlBase : UserControl
+    {
+        private System.Windows.Forms.IWin32Window _win32Window;
+
+        public ControlBase()
+        {
+            // The shared dictionary is added only once, so a panel never merges it twice.
+            if (!Resources.MergedDictionaries.Contains(ResourceDictionaryBase.SharedDirectory))
+            {
+                Resources.MergedDictionaries.Add(ResourceDictionaryBase.SharedDirectory);
+            }
+
+            this.Unloaded += new RoutedEventHandler(OnUnloaded);
+            
+            // Local navigation makes Tab and Ctrl+Tab cycle within this panel instead of running
+            // on into sibling controls.
+            KeyboardNavigation.SetControlTabNavigation(this, KeyboardNavigationMode.Local);
+            KeyboardNavigation.SetTabNavigation(this, KeyboardNavigationMode.Local);
+
+            // Validation errors bubble up from child bindings, so one handler here covers every
+            // input in the panel.
+            Validation.AddErrorHandler(this, ValidationEventHandler);
+        }
+
+        protected override AutomationPeer OnCreateAutomationPeer()
+        {
+            // When UI automation is switched off, no peer is built, so the panel's subtree is
+            // hidden from automation clients.
+            return ApplicationData.DisableUIAutomation ? (AutomationPeer)null : base.OnCreateAutomationPeer();
+        }
+
+        public virtual void CleanUpControl()
+        {
+            DetachControlBaseEvents();
+        }
+
+        protected virtual void ValidationEventHandler(object sender, ValidationErrorEventArgs args)
+        {
+            DefaultValidationEventHandler(sender, args);
+        }
+
+        internal static void DefaultValidationEventHandler(object sender, ValidationErrorEventArgs args)
+        {
+            // The tooltip goes on the element that raised the error, not on this panel.
+            FrameworkElement source = args.OriginalSource as FrameworkElement;
+            if (args.Handled || source == null)
+            {
+                return;
+            }
+            // Added shows the error content and Removed clears it, so the tooltip always matches
+            // the latest validation event.
+            source.ToolTip = args.Action == ValidationErrorEventAction.Added ? args.Error.ErrorContent : null;
+        }
+
+        private void DetachControlBaseEvents()
+        {
+            this.Unloaded -= new RoutedEventHandler(OnUnloaded);
+        }
+        protected void OnUnloaded(object sender, RoutedEventArgs eventArgs)
+        {
+            // Clearing the merged dictionaries on unload means the constructor's Contains check
+            // adds the shared dictionary again if the control is rebuilt.
+            Resources.MergedDictionaries.Clear();
+
+            this.Unloaded -= new RoutedEventHandler(OnUnloaded);
+
+            // The wrapper is cleared before the reference is dropped, and the Win32Window getter
+            // builds a new one on next access.
+            if (_win32Window is DummyWindow)
+            {
+                ((DummyWindow)_win32Window).Clear();
+            }
+            _win32Window = null;
+        }
+
+        protected override void OnInitialized(EventArgs e)
+        {
+            base.OnInitialized(e);
+
+            LanguageReplacer.Replace(this);
+        }
+
+        /// <summary>
+        /// Built lazily. It is null while the control is not in a window or presentation source, so
+        /// callers must allow for null.
+        /// </summary>
+        public System.Windows.Forms.IWin32Window Win32Window
+        {
+            get
+            {
+                if (_win32Window == null)
+                {
+                    Window window = Window.GetWindow(this);
+
+                    if (window != null)
+                    {
+                        _win32Window = new DummyWindow(window);
+                    }
+                    else
+                    {
+                        // This fallback covers hosting without a WPF Window, such as interop,
+                        // where only the presentation source carries a handle.
+                        System.Windows.Interop.IWin32Window winHandle = PresentationSource.FromVisual(this) as System.Windows.Interop.IWin32Window;
+                        if (winHandle != null)
+                        {
+                            _win32Window = new DummyWindow(winHandle);
+                        }
+                    }
+                }
+
+                return _win32Window;
+            }
+        }
+
+        protected override void OnGotKeyboardFocus(KeyboardFocusChangedEventArgs e)
+        {
+            // The flag stays set until the next key or mouse-up, so OnKeyUp can tell focus arrived
+            // by Tab and not by a click.
+            _justGotFocus = true;
+
+            base.OnGotKeyboardFocus(e);
+        }
+
+        public bool ContainsKeyboardFocus()
+        {
+            FrameworkElement element = Keyboard.FocusedElement as FrameworkElement; //Using FrameworkElement may fail for some part of the elements in the container. Using DependencyObject will solve them but I opt use FrameworkElement
+            return element != null && ContainsDescendant(element);
+        }
+
+        /// <summary>
+        /// Checks whether the control contains the possible descendent as its child object
+        /// </summary>
+        /// <param name="possibleDescendant"></param>
+        /// <returns></returns>
+        public bool ContainsDescendant([NotNull]FrameworkElement possibleDescendant)
+        {
+            return IsElementSameOrContainedIn(this, possibleDescendant);
+        }
+
+        private static bool IsElementSameOrContainedIn([NotNull]FrameworkElement possibleParent, [CanBeNull]FrameworkElement possibleDescendant)
+        {
+            // A UIWindowBase ends the upward search and counts as not contained, so the walk never
+            // crosses into the hosting window.
+            if (possibleDescendant == null || possibleDescendant is UIWindowBase)
+            {
+                return false;
+            }
+            else if (possibleParent == possibleDescendant)
+            {
+                return true;
+            }
+            else
+            {
+                // The walk follows the visual tree only. Logical-only children such as popup
+                // content are not found unless they have a visual parent.
+                DependencyObject parentObject = VisualTreeHelper.GetParent(possibleDescendant);
+                return IsElementSameOrContainedIn(possibleParent, parentObject as FrameworkElement);
+            }
+        }
+
+        protected override void OnGotFocus(RoutedEventArgs e)
+        {
+            _justGotFocus = true;
+
+            base.OnGotFocus(e);
+        }
+
+        protected override void OnKeyUp(KeyEventArgs e)
+        {
+            if (_justGotFocus)
+            {
+                if (e.Key == Key.Tab)
+                {
+                    OnTabFocused();
+                }
+
+                // Cleared after the first key-up whatever the key, so OnTabFocused runs at most
+                // once per focus gain.
+                _justGotFocus = false;
+            }
+
+            base.OnKeyUp(e);
+        }
+
+        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
+        {
+            // A mouse click after focus stops a later Tab key-up from being taken as a tab-in.
+            _justGotFocus = false;
+
+            base.OnMouseLeftButtonUp(e);
+        }
+
+        /// <summary>
+        /// Override to react when focus entered the panel through the Tab key.
+        /// </summary>
+        protected virtual void OnTabFocused()
+        {
+
+        }
+
+        protected bool _justGotFocus = false;
+
+        #region Helper
+
+        /// <summary>
+        /// Gives the XML language for the current culture. If that language's specific culture
+        /// shows another currency symbol, it picks a language whose symbol matches the user's
+        /// currency.
+        /// </summary>
+        protected internal static XmlLanguage GetXmlLanguage()
+        {
+            CultureInfo currentInfo = Cultures.CurrentInfo;
+            string currencySymbol = currentInfo.NumberFormat.CurrencySymbol;
+            XmlLanguage language = XmlLanguage.GetLanguage(currentInfo.Name);
+            CultureInfo specificCulture = language.GetSpecificCulture();
+            // For example, if the culture name maps to a culture using "€" while the user's symbol
+            // is "$", the language becomes en-US, or en-AU for European culture names.
+            if (specificCulture.NumberFormat.CurrencySymbol != currencySymbol)
+            {
+                bool flag = Core.Data.Language.IsEuropean(currentInfo.Name);
+                string name;
+                switch (currencySymbol)
+                {
+                    case "$":
+                        name = flag ? "en-AU" : "en-US";
+                        break;
+                    case "€":
+                        name = "de-DE";
+                        break;
+                    case "£":
+                        name = "en-GB";
+                        break;
+                    default:
+                        name = "";
+                        break;
+                }
+                // An unknown symbol yields XmlLanguage.Empty rather than keeping a language with
+                // the wrong currency.
+                language = !(name.Length == 0) ? XmlLanguage.GetLanguage(name) : XmlLanguage.Empty;
+            }
+            return language;
+        }
+
+        #endregion
+
+        internal void DetatchEvents()
+        {
+            this.OnDetatchEvents();
+        }
+
+        protected virtual void OnDetatchEvents()
+        {
+        }
+
+        protected void SendWarning([NotNull]string warning, Action onClosed = null)
+        {
+            // The onClosed callback may be null and runs only after the dialog closes.
+            MessageBoxNew.Warning(this, warning, string.Empty, (result, model) => 
+            {
+                SysAction.RunAction(onClosed);
+            });
+        }
+
+        protected void AskYesNoQuestion([NotNull]string message, [NotNull]Action<bool> onQuestionAnswered)
+        {
+            MessageBoxNew.YesNoQuestion(
+                this,
+                message,
+                (r, m) =>
+                {
+                    onQuestionAnswered(m.Result == Result.Yes);
+                });
+        }
+
+        protected void ShowYesNoWithShowAgain(string message, string showagaintext, [NotNull]Action<bool, bool> callback)
+        {
+            MessageBoxNew.YesNoQuestionWithShowAgain(this, message, showagaintext, (result, model) => 
+            {               
+                // The second argument reports the show-again checkbox whatever the answer was.
+                callback(result == Result.Yes, model.IsShowAgainChecked);
+            });
+        }
+
+        protected void ShowYesNoCancelWithShowAgain(string message, string showagaintext, [NotNull]Action<bool, bool> callback)
+        {
+            MessageBoxNew.YesNoCancelQuestionWithShowAgain(this, message, showagaintext, (result, model) =>
+            {
+                // Cancel and No both report false, so callers cannot tell them apart here.
+                callback(result == Result.Yes, model.IsShowAgainChecked);
+            });
+        }
+        
+        protected void ShowError(string errorMsg)
+        {
+            MessageBoxNew.SeriousError(this, errorMsg, null);
+        }
+
+        protected void ShowInfo(string info, Action onClosed = null)
+        {
+            MessageBoxNew.Info(this, info, string.Empty, (r, m) => SysAction.RunAction(onClosed));
+        }
+
+        protected void ShowInfoWithNoParent(string info)
+        {
+            MessageBoxNew.InfoNoParent(info);
+        }
+        
+        public void OpenDialog<DM, DV, DP>(DP presenter) where DM : IModel
+            where DV : IWindowBase<DP, DM>, new()
+            where DP : PresenterDialog<DM>
+        {
+            var dialog = new DV();
+
+            dialog.SetOwnerControl(this);
+
+            dialog.ShowDialog(presenter);
+        }
+    
+        public void OpenDialogVM<V, T, VM>(VM viewModel) where V : Core.UI.WindowBaseVM<T, VM>, new()
+            where T : ViewModelBaseEventArgs
+            where VM : ViewModelBase<T> 
+        {
+            var dialog = new V();            
+            
+            dialog.SetOwnerControl(this);
+
+            dialog.Initialize(viewModel);
+            dialog.ShowDialog();
+        }
+
+        /// <summary>
+        /// Runs invokeMethod on the control's UI thread. A null control skips the call entirely.
+        /// </summary>
+        public static void BeginInvokeIfNeeded(
+            [CanBeNull] System.EventHandler asyncCompletedHandler, 
+            [CanBeNull] Control control,
+            VoidDelegate invokeMethod)
+        {
+            if (control == null)
+            {
+                return;
+            }
+
+            System.Windows.Threading.Dispatcher dispatcher = control.Dispatcher;
+            if (dispatcher.Thread != System.Threading.Thread.CurrentThread)
+            {
+                // With no completion handler the call is synchronous and blocks until the UI
+                // thread has run it. With a handler it is queued, and the handler fires when it
+                // completes.
+                if (asyncCompletedHandler == null)
+                {
+                    dispatcher.Invoke(invokeMethod);
+                }
+                else
+                {
+                    System.Windows.Threading.DispatcherOperation dispatcherOperation = dispatcher.BeginInvoke(invokeMethod);
+                    dispatcherOperation.Completed += asyncCompletedHandler;
+                }
+            }
+            else
+            {
+                // Already on the UI thread, so it runs inline to avoid deadlocking on Invoke.
+                invokeMethod();
+            }
+        }
+    }
+}

@@ -1,0 +1,64 @@
+namespace Core.UI {
+	public enum OldNBFormat {
+		Currency,
+		Rate,
+		Number,
+	}
+
+	public enum PicklistItemType {
+		Default,
+		Percent,
+		Count,
+		SquareFootage,
+	}
+
+	public enum SpinButton {
+		Top,
+		Bottom,
+	}
+
+	/// <summary>
+	/// Lists the user actions that can trigger pushing an edited value to its source.
+	/// </summary>
+	public enum UpdateSourceFrom {
+		EnterKey,
+		TabKey,
+		SelectionChanged,
+		TextMaxReached,
+		ShiftTabKey,
+	}
+
+	/// <summary>
+	/// Five horizontal anchors, with intermediate positions between each edge and the center.
+	/// </summary>
+	public enum WindowHorizontalPositionEnum {
+		Left,
+		LeftOfCenter,
+		Center,
+		RightOfCenter,
+		Right,
+	}
+
+	public enum WindowVerticalPositionEnum {
+		Top,
+		AboveCenter,
+		Center,
+		BelowCenter,
+		Bottom,
+	}
+
+	/// <summary>
+	/// None leaves text casing unchanged.
+	/// </summary>
+	public enum XactCasing {
+		Upper,
+		Lower,
+		None,
+	}
+
+	public enum Xm8WindowState {
+		Normal,
+		Minimized,
+		Maximized,
+	}
+}

@@ -1,0 +1,31 @@
+namespace Ixrerio.UI.GlobalChanges
+{
+	using System.Windows;
+	using System.Windows.Controls;
+
+	using Core.Data.Factor;
+	using Core.UI;
+	using Ixrerio.MP.GlobalChanges.Model;
+	using Ixrerio.MP.GlobalChanges.Presenter;
+	using Ixrerio.MP.Proj.Presenter.Proposal;
+
+	
+
+	public partial class DepreciationView : ControlBase, IViewControl<DepreciationPresenter, DepreciationModel>
+	{
+		public DepreciationView()
+			: base() {
+			this.InitializeComponent();
+		}
+
+
+		/// <summary>
+		/// The calculator box is set up separately because it takes its own presenter, not the
+		/// DataContext.
+		/// </summary>
+		public void Initialize(DepreciationPresenter presenter) {
+			this.DataContext = presenter;
+			this._calcBoxDeprec.Initialize(presenter.DeprCalcBoxPresenter);
+		}
+	}
+}

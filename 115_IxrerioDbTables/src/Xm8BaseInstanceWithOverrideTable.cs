@@ -1,0 +1,42 @@
+using System;
+using Core.Db.Database;
+using Core.Db.Tables;
+using Core.Interface.IDatabase;
+using Core.Sys;
+using ITables = Ixrerio.Interface.ITables;
+
+
+namespace Ixrerio.Db.Tables
+{
+  [Serializable]
+  public abstract class Xm8BaseInstanceWithOverrideTable : BaseInstanceWithOverrideTable, ITables.IXm8BaseInstanceWithOverrideTable
+  {
+    protected Xm8Tables _xm8Tables;
+
+    protected Xm8BaseInstanceWithOverrideTable([NotNull] TableLayout layout, [CanBeNull] Database database,
+      [CanBeNull] string tableOwner, [CanBeNull] Xm8Tables xm8Tables)
+      : base(layout, database, tableOwner, xm8Tables, xm8Tables.BaseInstance, xm8Tables.Instance)
+    {
+      _xm8Tables = xm8Tables;
+    }
+
+    protected Xm8BaseInstanceWithOverrideTable([NotNull] Xm8BaseInstanceWithOverrideTable table)
+      : base(table)
+    {
+      _xm8Tables = table._xm8Tables;
+    }
+
+    [CanBeNull]
+    public Xm8Tables Xm8Tables
+    {
+      get { return _xm8Tables; }
+      internal set
+      {
+        _xm8Tables = value;
+        // The base Manager is kept in step with the field, so both always refer to the same
+        // tables.
+        base.Manager = value;
+      }
+    }
+  }
+}

@@ -1,0 +1,9 @@
+namespace Core.Data {
+	/// <summary>
+	/// Selects which address layout is used.
+	/// </summary>
+	public enum AddressFormats {
+		NorthAmerica,
+		UK
+	}
+}

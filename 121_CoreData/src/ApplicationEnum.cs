@@ -1,0 +1,41 @@
+namespace Core.Data
+{
+    /// <summary>
+    /// An enumeration that defines various Applications used throughout the Fendanex product suite
+    /// </summary>
+    public enum ApplicationEnum
+    {
+        /// <summary>
+        /// Values are explicit and not in order, with gaps between them, so pick a new value by
+        /// checking the whole list rather than adding one to the last.
+        /// </summary>
+        Unknown = 0,
+        Jalterel = 1,
+        XactCentral = 5,
+        Sketch = 10,
+        SoldeFen = 7,
+        MIL = 12,
+        Valuation = 13,
+        Language = 14,
+        Version = 15,
+        Maintenance = 16,
+        Feature = 17,
+        HistoricalVersion = 18,
+        AltaBex = 19,
+        PLTestApp = 100,
+        DBSetupApp = 101,
+        ReportDesigner = 102,
+        Backup = 103,
+        Timer = 104,
+        Migrate = 105,
+        DataCollection = 106,
+        DataServer = 107,
+        QualityAgent = 108,
+        XactContents = 110,
+        /// <summary>
+        /// 384 is 3 × 128, so it keeps that rule; any replacement value must stay a multiple of
+        /// 128.
+        /// </summary>
+        XactContentsMobile = 384, // Must be multiple of 128 - See FeatureHelper.Instance.Initialize()
+    }
+}

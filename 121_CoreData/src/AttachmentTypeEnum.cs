@@ -1,0 +1,13 @@
+namespace Core.Data
+{
+    /// <summary>
+    /// Values are explicit, so renumbering would change what stored attachments mean.
+    /// </summary>
+    public enum AttachmentTypeEnum
+    {
+        Note = 0,
+        Image = 1,
+        Sound = 2,
+        LineBreak = 3,
+    }
+}

@@ -1,0 +1,25 @@
+namespace Core.Data
+{
+    /// <summary>
+    /// The values are implicit, so NotOnline is the default zero value.
+    /// </summary>
+    public enum BuildOnlineEnum
+    {
+        NotOnline,
+        OnlineServer,
+        OnlineClient
+    }
+
+    /// <summary>
+    /// Value 5 is skipped; Global is 6.
+    /// </summary>
+    public enum BuildProductEnum
+    {
+        Unknown = 0,
+        Jalterel = 1,
+        Remodelers = 2,
+        SolveLio = 3,
+        Online = 4,
+        Global = 6,
+    }
+}

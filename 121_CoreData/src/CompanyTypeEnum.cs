@@ -1,0 +1,42 @@
+namespace Core.Data
+{
+	/// <summary>
+	/// This is the list of companies/vendors that we supply data for. NOTE: This file is generated
+	/// from the DB from the values of the Company tag in the Vendor table.
+	/// </summary>
+	public enum CompanyTypeEnum
+	{
+        /// <summary>
+        /// Values come from the Vendor table and are not in order; keep each member matched to its
+        /// database value.
+        /// </summary>
+        Unknown = 0,
+		Allied = 32,
+		JalvoRa = 68,
+		TorsarixInsuranceCompany = 69,
+		DORLEZO = 24,
+		DorsaLor = 233,
+		Galtavex = 102,
+		GaltavexCanada = 402,
+		Farmers = 6,
+		TorteTix = 60,
+		GeneralContractor = 14,
+		Zalravan = 27,
+		Ralrera = 61,
+		InsuranceContractor = 1,
+		ZenteLix = 67,
+		DrataTia = 112,
+		Nationwide = 26,
+		TorleZa = 121,
+		TorleZaCanada = 122,
+		Zalbevex = 62,
+		Remodeler = 4,
+		Dalletec = 17,
+		MidaLin = 58,
+		Cyrono = 64,
+		SolveLio = 9,
+		Velnorix = 59,
+		GARDERA = 44,
+		Fendanex = 95,
+	}
+}

@@ -1,0 +1,7 @@
+namespace Core.Data
+{
+   /// <summary>
+   /// Event handler signature that returns bool indicating the row was committed.
+   /// </summary>
+   public delegate bool CustomItemActivatedEventHandler(object sender, CustomItemActivatedEventArgs e);
+}

@@ -1,0 +1,15 @@
+namespace Core.Data
+{
+    /// <summary>
+    /// Do not rename the status values as these are expected on the javascript side via DynamicProgress class.
+    /// </summary>
+    public enum DynamicProgressStateEnum
+    {
+        /// <summary>
+        /// Renaming a member changes the text that reaches the script side.
+        /// </summary>
+        InProgress,
+        Succeeded,
+        Failed
+    }
+}

@@ -1,0 +1,103 @@
+using Core.Sys;
+
+namespace Core.Data.EnvironmentConfig
+{
+	/// <summary>
+	/// The environment configuration document. Its child lists are created on first access and are
+	/// owned by this document.
+	/// </summary>
+	public class EnvironmentConfigDoc : XactDoc
+	{
+		private static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("ENVIRONMENT_CONFIG");
+
+		public EnvironmentConfigDoc()
+			: base(TAG_ID)
+		{
+		}
+		public EnvironmentConfigDoc(EnvironmentConfigDoc peer) : base(peer)
+		{
+		}
+
+		private RegionsDoc _regions;
+		public RegionsDoc Regions
+		{
+			get
+			{
+				if (_regions == null)
+				{
+					_regions = new RegionsDoc(this);
+				}
+				return _regions;
+			}
+			set
+			{
+				// The setter copies value into the existing child through Assign instead of
+				// replacing it, so the document keeps owning that child.
+				Regions.Assign(value);
+			}
+		}
+		private HelpSettingsDoc _helpSettings;
+		public HelpSettingsDoc HelpSettings
+		{
+			get
+			{
+				if (_helpSettings == null)
+				{
+					_helpSettings = new HelpSettingsDoc(this);
+				}
+				return _helpSettings;
+			}
+			set
+			{
+				HelpSettings.Assign(value);
+			}
+		}
+		private UrlGroupsDoc _urlGroups;
+		public UrlGroupsDoc UrlGroups
+		{
+			get
+			{
+				if (_urlGroups == null)
+				{
+					_urlGroups = new UrlGroupsDoc(this);
+				}
+				return _urlGroups;
+			}
+			set
+			{
+				UrlGroups.Assign(value);
+			}
+		}
+
+		/// <summary>
+		/// Always hands back a new doc, even on failure; only the return value says whether it was
+		/// found.
+		/// </summary>
+		public bool Get(string id, out RegionDoc doc)
+		{
+			doc = new RegionDoc();
+			return GetDocFromID(id, doc);
+		}
+		public bool Get(string id, out HelpSettingDoc doc)
+		{
+			doc = new HelpSettingDoc();
+			return GetDocFromID(id, doc);
+		}
+		public bool Get(string id, out UrlGroupDoc doc)
+		{
+			doc = new UrlGroupDoc();
+			return GetDocFromID(id, doc);
+		}
+		/// <summary>
+		/// The cached children are cleared so the next access rebuilds them against the current
+		/// elements.
+		/// </summary>
+		protected override void DestroySubElements()
+		{
+			base.DestroySubElements();
+			_regions = null;
+			_helpSettings = null;
+			_urlGroups = null;
+		}
+	}
+}

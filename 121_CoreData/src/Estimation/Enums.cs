@@ -1,0 +1,487 @@
+using System;
+using System.Collections.Generic;
+
+namespace Core.Data.Estimation
+{
+	/// <summary>
+	/// Represents the possible groupings for a project
+	/// </summary>
+	public enum GroupingType
+	{
+		/// <summary>
+		/// Unknown
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_UNKNOWN")]
+		Unknown = 0,
+		/// <summary>
+		/// Living
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_LIVING")]
+		Living,
+		/// <summary>
+		/// Bedroom
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_BED")]
+		Bed,
+		/// <summary>
+		/// Kitchen
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_KITCHEN")]
+		Kitchen,
+		/// <summary>
+		/// Half Bath
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_BATH_HALF")]
+		BathHalf,
+		/// <summary>
+		/// Three-Quarter Bath
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_BATH_3Q")]
+		Bath3Q,
+		/// <summary>
+		/// Full Bath
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_BATH_FULL")]
+		BathFull,
+		/// <summary>
+		/// 1&half; Baths
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_BATH_1_5")]
+		Bath_1_5,
+		/// <summary>
+		/// Utility
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_UTIL")]
+		Util,
+		/// <summary>
+		/// Garage
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_GARAGE")]
+		Garage,
+		/// <summary>
+		/// Attached Structures
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_ATTACHED_STRUCT")]
+		AttachedStruct,
+		/// <summary>
+		/// Non-Room
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_NON_ROOM")]
+		NonRoom,
+		/// <summary>
+		/// Unfinished Room
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_UNFINISHED_ROOM")]
+		UnfinishedRoom,
+		/// <summary>
+		/// Staircase
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_STAIRCASE")]
+		Staircase,
+		/// <summary>
+		/// Roof
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_ROOF")]
+		Roof,
+		/// <summary>
+		/// Deck
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_DECK")]
+		Deck,
+		/// <summary>
+		/// Porch
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_PORCH")]
+		Porch,
+		/// <summary>
+		/// Hall
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_HALL")]
+		Hall,
+		/// <summary>
+		/// Dining
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_DINING")]
+		Dining,
+		/// <summary>
+		/// Entry
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_ENTRY")]
+		Entry,
+		/// <summary>
+		/// Laundry
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_LAUNDRY")]
+		Laundry,
+		/// <summary>
+		/// Nook
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_NOOK")]
+		Nook,
+		/// <summary>
+		/// Walk-In Closet
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_WALK_IN_CLOSET")]
+		WalkInCloset,
+		/// <summary>
+		/// Carport
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_CARPORT")]
+		Carport,
+		/// <summary>
+		/// Sunroom
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_SUNROOM")]
+		Sunroom,
+		/// <summary>
+		/// Greenhouse
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_GREENHOUSE")]
+		Greenhouse,
+		/// <summary>
+		/// Screened Lanai
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_SCREENED_LANAI")]
+		ScreenedLanai,
+		/// <summary>
+		/// Sport Court
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_SPORT_COURT")]
+		SportCourt,
+		/// <summary>
+		/// Den
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_DEN")]
+		Den,
+		/// <summary>
+		/// Library
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_LIBRARY")]
+		Library,
+		/// <summary>
+		/// Pantry
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_PANTRY")]
+		Pantry,
+		/// <summary>
+		/// Pool
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_POOL")]
+		PoolSpa,
+		/// <summary>
+		/// Outdoor Kitchen
+		/// </summary>
+		[DescriptionRCCoreAttribute("GRP_UI_OUTDOOR_KITCHEN")]
+		OutdoorKitchen,
+		/// <summary>
+		/// No group
+		/// </summary>
+		[System.ComponentModel.Browsable(false)]
+		Count
+	}
+
+	/// <summary>
+	/// Specifies what property generated the grouping.
+	/// </summary>
+	public enum GroupingSource
+	{
+		/// <summary>
+		/// Specifies that the grouping was matched from the item list.
+		/// </summary>
+		List,
+		/// <summary>
+		/// Specifies that the grouping was matched from the sketch component
+		/// label.
+		/// </summary>
+		Sketch,
+		/// <summary>
+		/// Specifies that the grouping was matched from the sketch component
+		/// label but did not have dimensions.
+		/// </summary>
+		SketchNoDim
+	}
+
+	/// <summary>
+	/// The state of an deprecation entry
+	/// </summary>
+	public enum DeprecCondition
+	{
+		/// <summary>
+		/// Average
+		/// </summary>
+		Average,
+		/// <summary>
+		/// Better than average
+		/// </summary>
+		AboveAverage,
+		/// <summary>
+		/// Worse than average
+		/// </summary>
+		BelowAverage,
+		/// <summary>
+		/// New
+		/// </summary>
+		New,
+		//
+		// Summary:
+		//     Insurance replaced
+		InsReplaced
+	}
+
+
+
+	/// <summary>
+	/// The type of deprecation entry to use with a given method
+	/// </summary>
+	public enum DeprecType
+	{
+		/// <summary>
+		/// A percent
+		/// </summary>
+		Percent,
+		/// <summary>
+		/// Dollar amount
+		/// </summary>
+		Amount,
+		/// <summary>
+		/// Age
+		/// </summary>
+		Age,
+		/// <summary>
+		/// Not Defined
+		/// </summary>
+		Unknown
+	}
+
+	/// <summary>
+	/// Depreciation how often used
+	/// </summary>
+	public enum DeprecUse
+	{
+		/// <summary>
+		/// Average use
+		/// </summary>
+		Normal,
+		/// <summary>
+		/// Seldomly used
+		/// </summary>
+		Light,
+		/// <summary>
+		/// Frequently used or aged
+		/// </summary>
+		Heavy,
+		/// <summary>
+		/// Newly constructed
+		/// </summary>
+		New,
+		//
+		// Summary:
+		//     Insurance replaced
+		InsReplaced
+	}
+
+	/// <summary>
+	/// Represents availability of a line item in the project
+	/// </summary>
+	public enum ItemAvailabilityType
+	{
+		/// <summary>
+		/// The item is being used with in the estimate and is current and available
+		/// </summary>
+		Standard,
+		/// <summary>
+		/// The item was excluded 
+		/// </summary>
+		Excluded,
+		/// <summary>
+		/// This item replaces another item in the estimate
+		/// </summary>
+		ItemPotentiallyReplacesAnother,
+		/// <summary>
+		/// The item is a potential item to be added to the estimate
+		/// </summary>
+		ItemPotentiallyAdded,
+		/// <summary>
+		/// Represents an item that has been marked as retired
+		/// </summary>
+		ItemPotentiallyRemoved,
+		/// <summary>
+		/// This item is replacing another item in the estimate
+		/// </summary>
+		ItemReplacesAnother = 6,
+		/// <summary>
+		/// This item was the last item added to the estimate
+		/// </summary>
+		PotentialItemAdded,
+		/// <summary>
+		/// This item represents the last item that was removed in the estimate
+		/// </summary>
+		PotentialItemRemoved,
+		/// <summary>
+		/// This item can be replaced with another updated item
+		/// </summary>
+		Upgrade,
+		/// <summary>
+		/// The item has been marked as a PWI item with associations
+		/// </summary>
+		UpgradePwiWithAssociations,
+		/// <summary>
+		/// The item has been marked as a PWI item without associations.
+		/// </summary>
+		UpgradePwiNoAssociations
+	}
+
+	/// <summary>
+	/// Identifies if an item is a note, or picture
+	/// </summary>
+	public enum ItemType
+	{
+		/// <summary>
+		/// The resulting item is a normal item or line item
+		/// </summary>
+		Item,
+		/// <summary>
+		/// The resulting item is a note
+		/// </summary>
+		Note,
+		/// <summary>
+		/// The resulting item is a image
+		/// </summary>
+		Image,
+		/// <summary>
+		/// The resulting item is a sound note
+		/// </summary>
+		Sound,
+		/// <summary>
+		/// The resulting item is a grouping node
+		/// </summary>
+		Header,
+		/// <summary>
+		/// The resulting item is a top level grouping node
+		/// </summary>
+		TopLevelHeader
+	};
+
+	/// <summary>
+	/// Identifies if an item is moved up, down, to the top or to the bottom
+	/// </summary>
+	public enum ItemShiftType
+	{
+		/// <summary>
+		/// The item should be moved up
+		/// </summary>
+		Up,
+		/// <summary>
+		/// The item should be moved down
+		/// </summary>
+		Down,
+		/// <summary>
+		/// The item should be moved to the top
+		/// </summary>
+		Top,
+		/// <summary>
+		/// The item should be moved to the bottom
+		/// </summary>
+		Bottom
+	};
+
+	/// <summary>
+	/// Represents a salvage type used on an item
+	/// </summary>
+	public enum SalvageType
+	{
+		/// <summary>
+		/// Not used
+		/// </summary>
+		None,
+		/// <summary>
+		/// Sold
+		/// </summary>
+		Insured,
+		/// <summary>
+		/// Salvaged by competitor
+		/// </summary>
+		Salvor,
+		/// <summary>
+		/// Abandoned
+		/// </summary>
+		Abandoned,
+		/// <summary>
+		/// Restored
+		/// </summary>
+		Restored,
+		/// <summary>
+		/// Not Restored
+		/// </summary>
+		NotRestored
+	}
+
+	/// <summary>
+	/// The delegate used when a sketch item is selected
+	/// </summary>
+	public delegate void SkItemSelectedEventHandler(object sender, SkItemSelectedEventArgs e);
+}
+
+namespace Core.Data.Search
+{
+	#region Enums
+
+	/// <summary>
+	/// What type of Search to use for the project condition filter.
+	/// </summary>
+	public enum PLSearchType
+	{
+		/// <summary>
+		/// Search using all listable components belonging to the exterior or contents
+		/// category.
+		/// </summary>
+		StructuralAndContents,
+		/// <summary>
+		/// Search using listable components belonging only to the exterior category.
+		/// </summary>
+		StructuralOnly,
+		/// <summary>
+		/// Search using listable components belonging only to the contents category.
+		/// </summary>
+		ContentsOnly
+	}
+
+	/// <summary>
+	/// The MIL file Stable status - Active allows only active (production), Retired
+	/// (discontinued) allows only those items that are no longer affiliated with pricing.
+	/// The pricing to payment flow is ignored in this manner.
+	/// </summary>
+	public enum MILStatusEnum
+	{
+		/// <summary>
+		/// Perform search with only MIL Items ready to be used with pricing
+		/// </summary>
+		Active,
+		/// <summary>
+		/// Perform search on MIL Items marked as "Retired" or is "Discontinued"
+		/// </summary>
+		Retired,
+		/// <summary>
+		/// Perform search on all MIL items ignoring status value
+		/// </summary>
+		Both
+	}
+	#endregion
+
+	/// <summary>
+	/// The delegate used when a search has completed
+	/// </summary>
+	public delegate void SearchCompletedHandler(string id, int resultCount);
+	/// <summary>
+	/// The delegate used when a search group has completed
+	/// </summary>
+	public delegate void SearchGroupCompletedHandler(SearchResultsSetSubGroup group, string searchName, int resultCount, string xOfYResults);
+	/// <summary>
+	/// The delegate used when a sub group is added to a result set
+	/// </summary>
+	public delegate void SearchSubGroupAddedHandler(SearchResultsSet @set, SearchResultsSetSubGroup subGroup);
+	/// <summary>
+	/// The delegate used when a combined refined search is started
+	/// </summary>
+	public delegate void StartCombinedRefinedSearchHandler(SearchResultsSet @set);
+}

@@ -1,0 +1,48 @@
+using System;
+
+namespace Core.Data
+{
+    /// <summary>
+    /// Flags used to indicate when an inspection profile should be run
+    /// </summary>
+    [Flags]
+    public enum InspSettingsEnum
+    {
+        /// <summary>
+        /// Each flag is one bit, so they combine; None is zero, meaning no trigger is set.
+        /// </summary>
+        None                    = 0,
+        RunOnMenuClick          = 1 << 0,
+        RunOnComplete           = 1 << 1,
+        RunOnFemaFinal          = 1 << 2,
+        RunOnFemaPreliminary    = 1 << 3,
+        RunOnFemaProofOfLoss    = 1 << 4,
+        RunOnFemaAdvancePayment = 1 << 5,
+        RunOnPrint              = 1 << 6,
+        RunRealTime             = 1 << 7,
+        RunSilent               = 1 << 8,
+        /// <summary>
+        /// Maximum sits at bit 9, but bits 10 through 20 are defined above it, so it is not an
+        /// upper bound.
+        /// </summary>
+        Maximum                 = 1 << 9,
+        /// <summary>
+        /// This bit and those after it lie above Maximum, so code that masks with Maximum would
+        /// drop them.
+        /// </summary>
+        RuleRelatedString       = 1 << 10,  // This bit indicates that the rule contains either the Desc or Help String fields that will make this profile unreadable to older version client libraries.
+        RunAuto                 = 1 << 11, // Indicates that this rule will evaluate every 5 seconds, looking for changes to the estimate/valuation, and report the violations in real time.
+        ShowMsgOnRunAuto        = 1 << 12, // Indicates whether a notification message is desired when auto inspection has encountered an issue with the profile
+        HelpStringOverride      = 1 << 13, // indicates that the help string override value in the table contains data
+        DescStringOverride      = 1 << 14, //indicated that the Desc string overrrid value in the table contains data
+        HideBypassField         = 1 << 15, // Hide the field in the bypass form
+        DateTime                = 1 << 16, // Indicates that the field values should be handled as date time instead of real numbers
+        TreatAsWarning          = 1 << 17, // Desktop providers should treat the violation has a warning. This is ignored by Core.
+        DoNotSaveViolationInXml = 1 << 18, // Desktop providers should not save the violation in the estimate XML file
+        RunOnAdvancePayment     = 1 << 19, // Indicates that this inspection rule should run on Advance Payment request
+        /// <summary>
+        /// Unknown is bit 20, not zero, so it combines like any other flag.
+        /// </summary>
+        Unknown                 = 1 << 20,
+    }
+}

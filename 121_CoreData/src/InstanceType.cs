@@ -1,0 +1,17 @@
+namespace Core.Data {
+	/// <summary>
+	/// Values are explicit, so they must not be renumbered; Unknown is -1 and sits outside the
+	/// others.
+	/// </summary>
+	public enum InstanceType {
+		Unknown = -1,
+		Flooring = 0,
+		WorkItem = 1,
+		Contents = 2,
+		Report = 3,
+		Full = 4,
+		MeasurementProvider = 5,
+		Interview = 6,
+        Mobile = 7
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+
+namespace Core.Data
+{
+    /// <summary>
+    /// Each member is one bit, so values can be combined.
+    /// </summary>
+    [Flags]
+    public enum LabelFilters
+    {
+        None        = 0,
+        Labor       = 1 << 0,
+        Materials   = 1 << 1,
+        Equipment   = 1 << 2,
+        Others      = 1 << 3,
+        /// <summary>
+        /// All covers bits 0 to 3 only; Sublimit and Contents have to be added to it separately.
+        /// </summary>
+        All         = Labor | Materials | Equipment | Others,
+        Sublimit    = 1 << 4,
+        Contents    = 1 << 5,
+    }
+}

@@ -1,0 +1,20 @@
+namespace Core.Data
+{
+    /// <summary>
+    /// Count equals the number of letterhead styles above it (3), so keep it last.
+    /// </summary>
+    public enum LetterHeadEnum
+    {
+        Plain = 0,
+        PageOneLetterHead,
+        LetterHead,
+        Count
+    };
+
+    public enum LicenseTypeEnum
+    {
+        None = 0,
+        Standard,
+        Pro
+    }
+}

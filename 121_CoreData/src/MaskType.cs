@@ -1,0 +1,42 @@
+namespace Core.Data
+{
+    /// <summary>
+    /// Default is zero, and the members after it number up from there.
+    /// </summary>
+    public enum MaskType
+    {
+        Default = 0,
+        PhoneExt,
+        PhoneExtLong,
+        PhoneNumber,
+        PhoneNumberWithExt,
+        ZipCode5,
+        ZipCode9,
+        ZipCodeCanadian,
+        UserID,
+        Password,
+        SFPolicyNumber,
+        JalterelKeyCode,
+        PhoneNumberFreeForm,
+        PhoneNumberWithExtFreeForm,
+
+        // Zip+extra region format - although this is based on structure, it's labelled ZipCode
+        // to group it with the others.
+        ZipCodeUnitedKingdom,
+        /// <summary>
+        /// These region codes continue the implicit numbering, so adding a member above them
+        /// renumbers every value after it.
+        /// </summary>
+        ZipCodeNetherlands,
+        ZipCodeFrance,
+        ZipCodeBelgium,
+        ZipCodeGermany,
+        ZipCodeSpain,
+        ZipCodeBrazil,
+        ZipCodeAustralia,
+        ZipCodeNewZealand,
+        
+        // Custom mask specified by user via preferences
+        Custom,
+    }
+}

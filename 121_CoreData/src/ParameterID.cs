@@ -1,0 +1,47 @@
+namespace Core.Data
+{
+    public enum ParameterID
+    {
+        /// <summary>
+        /// Unknown is zero, and the parameters follow in alphabetical order.
+        /// </summary>
+        Unknown = 0,
+
+        /// <summary>
+        /// New parameters placed in alphabetical order renumber every member after them.
+        /// </summary>
+        AcceptInbox,
+        Automatic,
+        CheckBaseVersion,
+        CheckForUpdates,
+        CheckProfiles,
+        ConfigureSolveLio,
+        Connect,
+        DataPath,
+        DropDatabase,
+        InstallNewProfiles,
+        NewProject,
+        OpenProject,
+        Quiet,
+        Reconfigure,
+        Refresh,
+        ReturnLicenses,
+        RunLatchProtocol,
+        SendOutbox,
+        ServicePackingVersion,
+        SetTypical,
+        SetWorkstation,
+        ShowMessage,
+        Silent,
+        SmartUpdate,
+        StartedBy,
+        TransferFiles,
+        TransferIn,
+        TransferOut,
+        TransferPath,
+        TransferProfiles,
+        Update,
+        Version,
+        GarroNia
+    };
+}

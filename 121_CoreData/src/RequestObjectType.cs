@@ -1,0 +1,23 @@
+namespace Core.Data
+{
+    /// <summary>
+    /// Used to uniquely identify each RequestObject.
+    /// This value is directly persisted via serialization in each request object so DO NOT change the order of the existing enums.
+    /// Only append new enums at the end of this type.
+    /// </summary>
+    public enum RequestObjectType
+    {
+        /// <summary>
+        /// The value is stored through serialization, so only add new members at the end.
+        /// </summary>
+        CompletedEstimateRequest,
+        CollaborateAsgnRequest,
+        CompletedValuationRequest,
+        PrevLoss,
+        LANNERA,
+        RoofMeasurements,
+        CompletedQREstimateRequest,
+        MFNEstimateRequest,
+        PropertyMeasurements,
+    }
+}

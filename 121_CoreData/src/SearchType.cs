@@ -1,0 +1,30 @@
+namespace Core.Data
+{
+    /// <summary>
+    /// Every value is negative; -16 is left unused.
+    /// </summary>
+    public enum SearchType
+    {
+        PriceListItems              = -1,
+        VendorItems_Depricated      = -2,
+        NexTag                      = -3,
+        Amazon                      = -4,
+        Ebay                        = -5,
+        Google                      = -6,
+        XactContentsItems           = -7,
+        ExternalUrlLink             = -8,
+        TamItem                     = -9, 
+        TamMatCmp                   = -10, 
+        TamLabCmp                   = -11,
+        TamEquCmp                   = -12,
+        XactContents                = -13, //Xact Contents and Selection Code full search
+        /// <summary>
+        /// Keep -14 reserved so that the value is not reused.
+        /// </summary>
+        Integrated                  = -14, // no longer used
+        TimeAndMaterials            = -15, //Time and Material Items full search
+        DidYouMean                  = -17,
+        XactContentsCombined        = -18, //Xact Contents searches in combined mode
+        RefineResultsBy             = -19, 
+    };
+}

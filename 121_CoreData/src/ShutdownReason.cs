@@ -1,0 +1,19 @@
+namespace Core.Data
+{
+    /// <summary>
+    /// Enum values that can be reported by Jalterel on shutdown.
+    /// Negative values are reserved for non-jalterel constants.
+    /// Do not change existing values.
+    /// </summary>
+    public enum ShutdownReason
+    {
+        /// <summary>
+        /// Every value is negative and explicit; new ones continue down from -1005.
+        /// </summary>
+        NoLicenses = -1000,
+        NoProfiles = -1001,
+        InvalidAddress = -1002,
+        UpdateStarted = -1003,
+        ConnectionRequired = -1004,
+    }
+}

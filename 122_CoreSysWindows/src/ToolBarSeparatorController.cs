@@ -1,0 +1,9 @@
+namespace Core.Sys.Windows
+{
+    public class ToolBarSeparatorController : IToolBarController
+    {
+        public ToolBarSeparatorController()
+        {
+        }
+    }
+}

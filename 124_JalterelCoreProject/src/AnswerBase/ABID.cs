@@ -1,0 +1,3146 @@
+namespace Jalterel.Core.Project.AnswerBase
+{
+  #region Squared ID enumeration
+
+  /// <summary>
+  /// Each member's numeric value comes from its position. Unless a value is set explicitly, a
+  /// member is one more than the member before it. The program uses these codes to store and look
+  /// up answers, so inserting, removing or reordering a member changes every implicit code after
+  /// it. That would make existing stored answers resolve to the wrong field. New members belong at
+  /// the end, after the last one.
+  /// </summary>
+  public enum ABID
+  {
+    /// <summary>
+    /// This is the first member, so it is 0, which is also default(ABID). An uninitialized ABID
+    /// field or a failed lookup that returns the default lands here rather than on a real field.
+    /// </summary>
+    Unknown0,
+    /// <summary>
+    /// Obsolete members still hold their slot. Deleting one would shift the code of every implicit
+    /// member that follows it.
+    /// </summary>
+    ACCUM_PARAMS, // Obsolete.
+    ACT,	// obsolete
+    ACT_ACCUM,
+    AGENT, // obsolete
+    APPLIED_AMT,
+    APP_E_PER,
+    APP_L_PER,
+    APP_MIN,
+    APP_M_PER,
+    APP_SC,	// obsolete
+    AREA_FT,	// obsolete
+    BASE,	// obsolete
+    BASE_WAGE,
+    BURDEN,
+    C,	// obsolete
+    CALC,
+    CAT,	// obsolete
+    CATEGORY,
+    CH_CODE,
+    CLAIM_NUM,
+    PHASE,	// obsolete
+    FORMATTED_PHONE_W_EXT,
+    FORMATTED_PHONE_NUM,
+    COMP_IMAGE,
+    IS_ATTACHED,
+    EXT_PRICE_DIFF,
+    AREA,
+    CODE,
+    COMPONENT,
+    COMP_NAME,
+    COMP_INFO,
+    BSC_IS_PWI_ONLY,
+    CONTRACTOR,
+    AREA_TOTALS,
+    SKETCH_VIEW,
+    LABOR_UNITS,
+    UNADJUSTED_HOURS,
+
+    HAS_WALL_IMAGES,
+
+    PL_DESC,
+    PL_UNIT,
+    PL_SUBTOTAL,
+    SUBTOTAL_DIFF,
+    UNIT_PRICE_DIFF,
+    ROUNDING_DIFF,
+    CONTENTS,
+    COST,
+    /// <summary>
+    /// This member is kept even though it is unused, so that the members after it keep their codes.
+    /// </summary>
+    PL_ROUNDING_DIFF, // no longer used
+    IS_2ND_OF_RR,
+    BSC_DIFFERENCE_COUNT,
+    CUSTOM_FORMS_QUESTIONS,
+    CHK_PL_DESC,
+    CUSTOM_FORMS_QUESTION,
+    NON_CMP_LAB,
+    CMP_LAB,
+    CUM_OP, // combined base o&p
+
+    DEDUCT,
+    DEP_REMOVE,
+    DEPREC,
+    DEPREC_BD, // depreciation burden type
+    DEPREC_TYPE,
+    DESC,
+    DIV,
+
+    DT_ARCHIVE,
+    DT_CREATE,
+    DT_DOWN,
+    DT_FEEDBCK,
+    DT_MODIFY,
+    DT_PL_MOD,
+    DT_REASSGN,
+    DT_UP,
+
+    D_ASSIGNED,
+    D_COMPLETE,
+    D_ENTERED,
+    D_INSPECT,
+    D_JOB_COM,
+    D_LOSS,
+    D_RECEIVE,
+
+    NON_MATERIAL_ON_ADDONS,
+    ACV_SUBTOTAL,
+    EMR_CODE,
+    ITEM_TOTAL_W_ADDONS,
+    EMR_NAME,
+    EMR_TITLE,
+    EQUIPMENT,
+    ESTIMATE,
+
+    ACV_TOTAL_W_ADDONS_CAN_P_GST,
+    NACVP_W_ADDONS_CAN_P_GST,
+    LINE_ITEM_COUNT,
+    LINE_ITEM_NUM,
+
+    EST_DESC,
+    NEED_SPACE,
+    EST_NAME,
+
+    NEG_MKT_COND_ITEM,
+
+    ACV_TOTAL_NO_SALV,
+    COMMERCIAL_CP,
+
+    F,
+    FILE_NO,
+    F_ALL_CAT,
+    FIRST_NON_ZERO,
+    F_EXCLUDED,
+    F_GROUPING, // obsolete
+    FLOORING_MATERIAL,
+    FORMULA,
+    FRINGE_BEN_TAX,
+
+    GROUP,
+    GROUPING,
+    GROUP_PART,
+    HH,
+    HOMEOWNER,
+    HAS_FLOORING_DIAGRAMS,
+    HT_FT,
+    INFO_LEV,
+
+    IS_BOLD,
+    IS_CONTENTS,
+    IS_CREDIT,
+    IS_EXCLUDED,
+    IS_HOMEOWNER,
+    TAX_ON_ADDONS_ON_REC_DEPR,
+    IS_OP,
+    IS_TAXABLE,
+    IS_UNDERLINE,
+    IS_XPERT,
+
+    ITEM,
+    ITEM_COUNT,
+    ITEM_TYPE,
+
+    LABOR,
+    LAB_BD,
+    LAB_BRD_TAX,
+    LIN_NOTE,
+    LIN_TYPE,
+    LL,
+    LN_FT,
+    LW,
+
+    MARKET_CONDITIONS,
+    MATERIAL,
+    /// <summary>
+    /// This member is renamed only. Its position, and so its code, is unchanged. The separate MISC
+    /// member further down has a different code.
+    /// </summary>
+    NON_MATERIAL, // was MISC
+    BSC_AMT,
+    MISS_WALL,
+    MW_COUNT,
+
+    NAME,
+    NON_RECOVERABLE,
+    NOTES,
+
+    NUM_SR,
+    NUM_TAXES,
+    NUM_COVERAGES,
+    NUM_MW_REC,
+
+    OPENS_INTO,
+    OPN_STAT,
+    OTHER,
+    OVERHEAD,
+    OV_BD, // overhead burden type
+
+    PC,
+    PF,
+    PL_CODE,
+    PL_JURIS,
+    PMT_AMT,
+    PMT_TYPE,
+    POLICY_NUM,
+    PROFIT, // obsolete
+    PROF_BD, // profit burden type
+    PMT_BASE,
+    ACV_SUBTOTAL_NO_PWI,
+    TOTAL_PWI_TOTAL_DEPR,
+    ADDONS_MINUS_NR_DEPR,
+
+    /// <summary>
+    /// The trailing comment records the kind of answer that holds this field. The enum itself does
+    /// not enforce it.
+    /// </summary>
+    QTY, /* NumberAnswer */
+    /// <summary>
+    /// This member is read as a string answer, not a number, despite what its name suggests.
+    /// </summary>
+    RATE, /* StringAnswer */
+    RCV,
+    RECOVERABLE,
+
+    DOUBLE_SPACED,
+    SUBTOTAL_NO_PWI_NO_PF,
+    RCV_NO_PWI,
+    CONTINUOUS_LINE_ITEM_NUM,
+    PREFIXED_DESC_W_LIN_NUM,
+    DESC_W_LIN_NUM,
+    PREFIXED_DESC_W_PRC_NOTE,
+    PREFIXED_DESC_W_LIN_NUM_AND_PRC_NOTE,
+    ITEM_FLAGS_STRING,
+    STREET_CSZ_PHONE_FAX,
+    REPAIR_BY,
+    REP_STYLE,
+    RESULT,
+    TAX_ON_ADDONS_ON_DEPR,
+
+    ROOM,
+    SALES_TAX,
+    SALV_RET,
+    TOTAL_MARGIN_CALC,
+    SEL,
+    SF,
+    SHAPE,
+    SOFTCOSTS,
+    STATUS,
+    LIFE,
+    SUBROOM,
+    SUBTOTAL,
+    SUMMARY_ITEM,
+    SW,
+    SY,
+
+    TAXES,
+    IS_EMPTY,
+    TAX_NUM,
+    TAX_ON_OP,
+
+    COV,
+    COV_INFO,
+    TOTAL,
+    TYPE,
+
+    UNIT,
+    UNIT_ACCUM,
+    UNIT_PRICE,
+    USER_ID,
+
+    VALUE,
+    VAL_TYPE,
+
+    W,
+    WAS_ACCUMED,
+    /// <summary>
+    /// One code can hold both a string and a number answer. Callers pick the answer kind, not the
+    /// enum.
+    /// </summary>
+    WC, /* STRING and NUM fields */
+    WKS_CAT,
+    WKS_ITEM,
+    WORKSHEET,
+    WRK_COMP_TAX,
+    WRK_ONLY,
+    WW,
+
+    XPERT_VARS,
+
+    // New Work Sheet Stuff
+    WKS_AMOUNT,
+    EXT_PRC,
+    WKS_OP,
+    WKS_NON_OP,
+    WKS_BID,
+
+    ACT_INFO,
+    ASM_COUNT,
+    ASM_INFO,
+    DIRECT,
+    SPT_EVENT_RATE,
+
+    COV_PER,
+
+    LIN_XPERT_VARS,
+    SUM_XPERT_VARS,
+    IQ_VARS,
+
+    SR_DIM_STR,
+    GRP_IS_LEAF,
+    PREFIXED_DESC,
+    PRICE_CHANGED,
+    ANNUAL,
+    MAX,
+    PR_REPLACE,
+    PR_REMOVE,
+    PR_RESET,
+    PR_R_R,
+
+    HAS_PRC_NOTE,
+    PRC_NOTE,
+    GRP_IS_ROOT,
+    DEP_VALUE,
+    IS_NONREC_DEP,
+    AGE_LIFE_Y,
+    INSURED_PART_RC_BEN,
+    PRICE_LIST,
+
+    DEFINITION,
+    SUPPRESS_NOTES,
+    SUPPRESS_EMPTY_GRPS,
+    PCA,
+    PCA_NAME,
+    READONLY,
+    VERSION,
+    IS_IN_FILTER,
+
+    REPORT,
+    FREQ_USED_ITEMS,
+    OP_ON_TAX,
+    TAX_BD, // tax burden type
+    CAT_SL_RESULT,
+    FORTY8_HR_INSPECTION,
+    PCA_STATE,
+    PCA_COUNTRY,
+    AMOUNT,
+
+    // Archive estimate
+    DT_DISPATCHED,
+    ARCH_EST,
+    ARCH_EST_LOG,
+    ARCH_DISK_NO,
+    USAGE_REPORT,
+    PRE_EXISTING,
+    EST_CODE,
+    PL_BEFORE,
+    PL_AFTER,
+    TOT_BEFORE,
+    TOT_AFTER,
+    NET_CHANGE,
+    REPRICE,
+    REPRICE_DETAIL,
+    POSITION,
+    COMPARE_MERGE,
+    QUANTUM,
+    SUCCESSFUL,
+    NUMDAYS,
+    CURRENT_USER_ID,
+    SYSTEM,
+
+    UR_START_DATE,
+    UR_END_DATE,
+    UR_VARIATION_RPT,
+    UR_FREQUENCY_RPT,
+    UR_NUM_EMR,
+    UR_EMR,
+
+    SOURCE_CM_CODE,
+    SOURCE_CM_AMOUNT,
+    SOURCE_CM_UNIT,
+    SOURCE_CM_DESC,
+    TARGET_CM_CODE,
+    TARGET_CM_AMOUNT,
+    TARGET_CM_UNIT,
+    TARGET_CM_DESC,
+
+    SOURCE_PL_CODE,
+    TARGET_PL_CODE,
+
+    SOURCE_CAT,
+    SOURCE_SEL,
+    SOURCE_ACT,
+    TARGET_ACT,
+    TARGET_CAT,
+    TARGET_SEL,
+
+    IS_AVAIL,
+    EXISTS_IN_PL,
+    SAME_AS_PL,
+    SAME_DESC_AS_PL,
+
+    LIN_IMAGE_INFO,
+    IMAGE,
+    SOURCE_LABOR,
+    SOURCE_MATERIAL,
+    SOURCE_EQUIPMENT,
+    SOURCE_OVERHEAD,
+    SOURCE_MARKET_COND,
+    SOURCE_UNTAXED_UNIT,
+    TARGET_LABOR,
+    TARGET_MATERIAL,
+    TARGET_EQUIPMENT,
+    TARGET_OVERHEAD,
+    TARGET_MARKET_COND,
+    TARGET_UNTAXED_UNIT,
+
+    ASM_ITEM,
+    EST_PER_OF_GRP_TOTAL,
+    REPORT_TITLE,
+    INCLUDE_DETAIL,
+
+    ELAPSED_DAYS,
+
+    ANALYSIS_ITM,
+    SPT_EVENT_CODE,
+    SPT_EVENT_DESC,
+    HOURS,
+
+    UR_ONLY_DIFF_FROM_PL,
+    CHK_PL_CODE,
+    EXCLUDE_DEDUCT,
+    MODIFIED_CATS,
+    VARIATION_ITEM,
+
+    IS_PRIMARY,
+    PHONE_NUM,
+    STREET,
+    STREET_CSZ,
+    EMR_ADDR,
+    EMR_PHONE,
+    REPLACEMENT_SERVICE,
+    ITEM_TOTAL_W_TAXES,
+    CITY_STATE_ZIP,
+    CITY,
+    STATE,
+    ZIP,
+    COUNTRY,
+    ACV_NO_BSC,
+    PHONE_EXT,
+    ITEM_TOTAL_REPL_SERV_W_TAXES,
+    ITEM_TOTAL_REPL_SERV,
+
+    EST_PATH, // obsolete
+
+    SKETCH,
+    SKETCH_STRUCTURE,
+    SKETCH_STRUCTNAME,
+    SKETCH_LEVEL_COUNT,
+    SKETCH_LEVEL,
+    SKETCH_LVL_NAME,
+    SKETCH_LVL_BOUNDS,
+    SKETCH_LVL_PRINTOBJ,
+
+    AUDIT_TRAIL,
+
+    RECON,
+    ACV,
+    DEP_FLAG,
+    INCURRED,
+    ALLOWED,
+    EXCESS,
+    DIFF,
+    DESC_CHANGED,
+    UNIT_CHANGED,
+    DEDUCT_FROM_ACV_W_ADDONS_NO_PWI,
+
+    IMAGE_EXISTS,
+    GROUP_COUNT,
+    MAT_BD,
+    CONT_SUPPLY,
+    NON_CONT_SUPPLY,
+    OP_TYPE,
+    OP,
+    NON_OP,
+    ACTIVITY,
+    PORTION,
+    IS_CONT_SUPP,
+    PERMIT,
+    SOURCE_BURDEN, // price change burdens
+    TARGET_BURDEN,
+    SK_CREATED,
+    SK_DIM,
+    SOURCE_CM_BASE, // price change carrier
+    SOURCE_CM_OVERHEAD,
+    SOURCE_CM_BURDEN,
+    TARGET_CM_BASE,
+    TARGET_CM_OVERHEAD,
+    TARGET_CM_BURDEN,
+    CM_DIVCODE,
+
+    NUM_LAB_COMP,
+    CURRENT_WKS,
+    CAT_COUNT,
+    D_CONTACT,
+
+    SECTION_TITLE,
+    SECTION_CODE,
+
+    ANALYSIS_REPORT,
+
+    XPERT,
+    RAW_DESC,
+    SH,
+    STATE_ZIP, // used in RoomDimensioning
+    EXTERIOR_OPENING,//  RoomDimensioning - used in filtering roomDims
+
+    GT_PERCENT,
+    FIRST,
+    MIDDLE,
+    LAST,
+    QUICK_CODE,
+    SOLVELIO_STAFF,
+    EST_IMAGE,
+    DT_TAKEN,
+    SALUTATION,
+    RELATIONSHIP,
+
+    IMP_DATE,
+    SOURCES,
+    GROUPS,
+    GROUP_BY_ROOM,
+    DATE,
+    CLIENT,
+    ADDRESS,
+    PHONE,
+    GOES_BY,
+    ESTIMATOR,
+    SALES_REP,
+    REFERENCE,
+    CLAIM_REP,
+    VELMERO_ADDR,
+    EMAIL_ADDR,
+    QUICK_NOTES,
+    COMPANY,
+    PRICE_PER_UNIT,
+    PRIMARY_CONTACT,
+    D_FOLLOW_UP,
+
+    TRIGGER_ACCUMULATE,
+
+    // New room dimensions items
+    SMALL,
+    MEDIUM,
+    LARGE,
+    XLARGE,
+    HEIGHT, // added for fencing
+    LS_ABOVE, // added for fencing
+    PART_BASE, // added for dump truck under terrain fill
+    SEEN,
+    CORRECT, // Added for location select question
+
+    // New stuff for Manage Mold menu
+    ADD_FEATURE, // Added for dimensioning
+    XV, // Added for Explode Variables
+    ITEM_HIER,
+    DATA, // DEPRECATED Data Location OR Exterior variables
+    XV_REPRICE, // Added for reprice
+    RCB_PAID_DEL_ITMS,
+    UNIT_PRICE_BEFORE,
+    UNIT_PRICE_AFTER,
+    EXT_PRICE_BEFORE,
+    EXT_PRICE_AFTER,
+    PL_UNIT_PRICE,
+    PL_EXT_PRICE,
+    EXT_PRICE, // used in dimension set
+    MORT_HOLDER,
+    MORT_LOAN_NUM,
+
+    LAB_BASE,
+    LAB_BURDEN,
+    LAB_OVERHEAD,
+    MKT_CONDITIONS,
+    HO_ADJUSTMENTS,
+    OVERHEAD_BASE,
+    PROFIT_BASE,
+    SUBTOTAL_BASE,
+    OP_BASE,
+    TOTAL_BASE,
+    CTST_REQ,
+
+    PROJECT_TYPE,
+
+    HOMESITE,
+    DEP_MAT_ONLY,
+    CONTACT,
+    PRI_PHOTO,
+    F_MINUS_ACCUMS_WITH_CAT,
+    PRI_PHOTO_DESC,
+
+    OUTSTANDING_ACV_ADJ,
+
+    APS,
+    IS_MARKED,
+    LAST_COUNTRY,
+    BSC_QTY,
+    BSC_APPLY,
+    LAB_MIN_TYPE,
+
+    UNADJ_QTY,
+
+    BSC_IS_OP,
+    CURRENT_COV,
+    RCV_PWI,
+    ITEM_TOTAL_PWI,
+    SUBTOTAL_PWI,
+    ACV_MINUS_PWI,
+    ACV_MINUS_PWI_W_ADDONS,
+    ACV_MINUS_PWI_TOTAL,
+    ACV_MINUS_PWI_TOTAL_W_ADDONS,
+    SUBLIMIT,
+    NACVP_MINUS_PWI_W_ADDONS,
+    AGGREGATE,
+    TMAAAII_PWI_W_ADDONS,
+    NO_PWI_W_DEPREC,
+    NO_PWI_W_NON_RECOVERABLE,
+    ADDONS_NO_PWI,
+    TAX_ON_ADDONS_ON_PWI,
+    GROUP_RECEIPT,
+
+    COVERAGE_TYPE,
+
+    ADDL_AMT_SUBTTL_W_ADDONS,
+    ADDL_AMT_SUBTTL_NO_PWI_W_ADDONS,
+
+    ITEMS_TAXES,
+    RCV_W_ADDONS,
+    RCV_TOTAL,
+    NET_PAYMENT,
+    PMT_W_ADDONS,
+    TAOCII_NO_DEPR,
+
+    BSC_PWI_AMT,
+    BSC_NO_PWI_AMT,
+
+    RCV_MINUS_PWI,
+    ITEM_TOTAL_NO_PWI,
+    TOTAL_NO_PWI_NO_PF,
+    TOTAL_PWI,
+    ON_DEPREC,
+    SUBTOTAL_NO_PWI_W_TAX,
+    SUBTOTAL_W_TAX,
+    ITEMS_TAXES_NO_PWI,
+
+    RCV_W_ADDONS_NO_PWI,
+    TMAAAII_PWI_W_ADDONS_CAN_P_GST,
+
+    PRIOR_ACV,
+    ACV_ADDONS,
+    ACV_PAID,
+    TAOCII_NEG,
+    TAOCII_NO_DEPR_NEG,
+    PRINT_SETTINGS,
+    PRINT_EXISTING,
+    PRINT_PROPOSED,
+    PRINT_WALL_FRAMING,
+    PRINT_ROLL_CUT,
+    PRINT_WITHOUT_DIMENSIONS,
+    TOL_CODE,
+    TOL_DESC,
+		ADDL_AMT,
+    DEPREC_W_OP_ON_TAX,
+    DEPREC_NO_TAXES,
+    ADDL_AMT_SUBTTL_TAX_ON_ADDONS,
+    TMAAAII_ADDONS_W_TAX_ON_DEPR,
+    TAOCII_W_TAX_ON_DEPR,
+    TAOCII_W_TAX_ON_DEPR_NEG,
+    
+    // Skethc Print Options
+    SKT_PRINT_TK_DECK,
+    SKT_PRINT_TK_STAIRCASE,
+
+    COINS_ACV, /* ACV amount subject to coinsurance */
+    COINS_RC, /* RC amount subject tp coinsurance */
+    TAOCII_PWI,
+    TAOCII_PWI_NEG,
+
+    ACV_NO_PWI_TOTAL_W_ADDONS_CAN_P_GST,
+    NACVP_NO_PWI_W_ADDONS_CAN_P_GST,
+    ADDL_AMT_SUBTTL_NO_PWI_W_ADDONS_CAN_P_GST,
+
+    TAOCII_PWI_NO_TAX_ON_OP_NEG,
+    TAOCII_PWI_NO_TAX_ON_OP,
+
+    OVER_LIMITS_ACV,
+    OVER_LIMITS_RC,
+
+    NOTE_COUNT,
+
+    RCV_NO_TAXES_NO_ADDONS,
+    ACV_NO_TAXES_NO_ADDONS,
+
+    ACV_SETTLEMENT,
+
+    RCV_W_ADDONS_NO_BSC,
+    ACV_W_ADDONS_NO_BSC,
+
+    PMT_AND_FEES_W_ADDONS_AND_TAXES,
+
+    BSC_W_ADDONS_AND_TAX,
+    ACV_TOTAL_SETTLEMENT,
+
+    MATERIAL_CUTS,
+    CUT_IDX,
+
+    USER_NAME,
+
+    CAT_SEL_C_ACT,
+    CAT_SEL_D_ACT,
+    DIV_STRING_ACT,
+    DIV_STRING,
+
+    ITEM_UNIT_COMP_UNIT,
+
+    PRINT_ACV_W_OP,
+    PRINT_PROP_GST,
+
+    IS_USA,
+
+    IS_AMOUNT,
+
+    PL_AND_LAB_EFF_SHORT,
+
+    HAS_DATA,
+
+    MAT_TAX_PERCENT,
+
+    NON_CONT_SUPPLY_DIV_MAT,
+    NCS_TOTAL_W_TAX,
+
+    MULT_COVERAGES,
+
+    CONT_SUPPLY_DIV_MAT,
+    MARGIN_CALC,
+
+		DEDUCT_UNK,
+		VAL_ADDED_ITEMS,
+		TRIGGER_ACCUM,
+		PHOTO,
+		PAID_IF_INCURRED,
+
+    BSC_DESC,
+    F_PWI,
+    IS_ASSIGN,
+    NO_DEFINITIONS,
+    LAB_COMP_CHANGED,
+    MAT_COMP_CHANGED,
+    EQU_COMP_CHANGED,
+    SC_CHANGED,
+    BSC_QTY_CHANGED,
+    PRUDENTIAL_COMP_CODE1,
+    PRUDENTIAL_COMP_CODE2,
+    SK_OBJ_NAME,
+    LIN_IMAGE_EXISTS,
+
+    BSC,
+    PL_BSC_QTY,
+    IS_METRIC,
+
+    X2LARGE,    // Added for fencing
+    X3LARGE,    // Added for fencing
+    X4LARGE,    // Added for fencing
+    X5LARGE,    // Added for fencing
+    ADDONS_METHOD,
+
+    IS_MARGIN,
+    MARGIN,
+    MARKUP,
+    MARGIN_BASE,
+    MARKUP_BASE,
+
+    FEES,
+    FEES_NOTE,
+    ALLUVIAL,  // Added for Flood
+    ACCUMULATION,  // Added for Flood
+    STREAM,  // Added for Flood
+    VELOCITY,  // Added for Flood
+    LOW,  // Added for Flood
+    WAVE,  // Added for Flood
+    EROSION,  // Added for Flood
+    MOBILE,  // Added for Flood
+    
+    F_ALL_COVERAGES,
+    COV_SL_RESULTS,
+    RESTORED_MATERIAL,   // Obsolete
+    RESTORED,      // Added for Mold: tells if RPMM item is restored
+    EXTRACTED,     // Added for Mold: tells if RPMM item is extracted
+
+    MATERIAL_COUNT,
+    RECEIPTS,
+    RECEIPT,
+    RCB,
+    QTY_NOT_REPLACED,
+    EST_ITEM_CNT,
+    ROOM_ITEM_CNT,
+    CLAIM_INFO,
+
+    EMP_PAID,
+    EXP_CODE, // Expense code
+    D_FINISH,
+    D_START,
+    LONG_DESC,
+    MILES,
+    NO_CHARGE,
+    PERS_CAR,
+    PROCESS,
+    PRORATED,
+
+    BUILDING_WKS,
+    AGE,
+    BATHS,
+    BLDG_TYPE,
+    DIMENSIONS,
+    EXT_WALL,
+    FINISHED,
+    FOUNDATION,
+    INT_WALL,
+    PRINT_NFIP,
+    ROOMS, // Number of bedrooms
+    SQ_FEET,
+    STORIES,
+
+    FLOOD,
+    WIND,
+
+    CAUSE_LOSS,
+    FURTHER,
+    INVEST,
+    STATUTES, 
+
+    CAUSE, // Letter text templates
+    INSURED,
+    PARTY,
+
+    BUILDING,
+    DAM_WATER,
+    DEBRIS,
+    DIVERSION,
+    EXPLANATION,
+    FLOODPLAIN,
+    GRADING,
+    PUMPS,
+    SEWER,
+    SEWER_MAINT,
+    USE_PUMPS,
+    WATER,
+
+    ADVISED,
+    ATTORNEY,
+    HAS_ATTY,
+    INSURED_BY,
+
+    CONTENTS_WKS,
+    LOSS,
+
+    FINAL,
+    CLAIM,
+
+    D_CONSTRUCT,
+    D_INSURED,
+
+    HABITABLE,
+    RC,
+    QUALIFIES,
+
+    ALTERATION,
+    CERTIFICATION,
+    DOCUMENTS,
+    EXCLUDED,
+    OTHER_CAUSE,
+    OTHER_INS,
+    UNIT_CONTENTS,
+
+    BLDG_MAIN,  // Narrative Extraction
+    BLDG_UNIT,
+    CNTS_MAIN,
+    CNTS_UNIT,
+    SUBSTANTIAL,
+
+    COUNTY,
+    NARRATIVE,
+    OTHER1,
+    OTHER2,
+    PROOF_LOSS,  // Proof of Loss Extraction
+    RC_PROOF,
+    REPAIRED,
+
+    COVERS_FLOOD,
+    DAMAGE,
+    GROSS,
+    REMOVAL,
+    SALVAGE,
+    BLDG_DMG,   // Statement Of Loss Extraction
+    BLDG_VAL,
+    CNTS_DMG,
+    CNTS_VAL,
+    GENERAL_LOSS,
+
+    ADMIN, // Inter Letter Extraction.
+    COVERAGE,
+    ENCLOSURE,
+    NOTE,
+    RECOMMEND,
+    STATEMENT,
+    TAG,
+
+    NUMBER,
+    SUPPLEMENT,
+
+    COINSURANCE,
+    COV_A,
+    COV_B,
+    COV_C,
+    COV_D,
+    FORMS, // Policy Information Extraction
+    MORTGAGEE,
+
+    HEADING,
+    TEXT,
+    AMT_TYPE,
+    PAY_TO,
+
+    LIMIT,  // Second Party Extraction
+
+    ADVANCES, // Supplements to Claim Extraction
+    DUE,
+    NET,
+    PAYABLE,
+
+    ALE, // Worksheet ALE
+    FRV,
+
+    ACV_CLAIM, // Working on Unknown Extraction
+    EST_REPL_COST,
+    RCV_CLAIM,
+
+    CC,
+
+    TITLE,
+    SECTIONS,
+    EST_LOSS,
+    INSURANCE, // Format Extraction
+    FUTURE,
+    INTEREST,
+    ORIGIN,
+    QUESTIONS,
+    REMARKS, // Restatement of Loss Notes
+    RISK,
+    SUBROGATION,
+    NOTICE,
+
+    CAT_SERIAL,
+    CAT_ZONE,
+    COPY1,
+    COPY2,
+    COPY3,
+    EC_ADJ,
+    FWD_ADJ,
+    MUDSLIDE,
+    PROB_LOSS,
+
+    BASEMENT,
+    CONSTRUCTION,
+    FAMILIES,
+    ISOCS,
+    PREV_CSZ,
+    PREV_STREET,
+
+    FIRE,
+    THEFT,
+    STOCK,
+    USE_CONDITION,
+
+    BUSINESS_TYPE,
+    FIRE_DEPT,
+    LOSSES,
+    VACANT,
+    PROPERTY_TYPE,
+    COMMERCIAL,
+    DWELLING,
+    INDUSTRIAL,
+    MULTIDWELLING,
+
+    EXPLOSION,
+    HAIL,
+    LIGHTNING,
+    SMOKE,
+    V_MM,
+
+    ART,
+    AUDIO,
+    CAMERA,
+    CASH,
+    CLOTHING,
+    COMPUTER,
+    FURS,
+    GUNS,
+    OFFICE,
+    JEWELRY,
+    LIQUOR,
+    OFF_PREMISES,
+    RESIDENTIAL,
+    SILVERWARE,
+    SPORTS,
+    TOOLS,
+    POLICY_INFO,
+
+    ATTENTION,
+    D_COVERAGE,
+    FORM,
+    AGENCY,
+    CSZ,
+    PRELIMINARY,
+    DISTANCE,
+    EDITION,
+    PROGRAM,
+    VERIFIED,
+    EXT_STRUCTURE,
+    OCCUPANCY,
+    REQUESTED,
+
+    ELEVATED,
+    FLOODPROOFED,
+
+    CONDITION,
+    MAKE,
+    MODEL,
+    RESIDENCY,
+    SERIAL_NUM,
+    SOURCE,
+    LOCATION,
+
+    BRICK_STONE,
+    CONC_BLOCK,
+    REINF_CONC,
+    STEEL_GLASS,
+    WOOD_STUD,
+    METAL,
+    STONE_BRICK,
+    STUCCO,
+    UNFINISHED,
+    VINYL,
+    WOOD,
+
+    PIERS,
+    PILES,
+    WALLS,
+
+    CONC_SLAB,
+    WOOD_POSTS,
+    BRICK,
+    REINF_BLOCK,
+    UNREINF_BLOCK,
+    CONCRETE,
+    STEEL,
+    BLOCK,
+    CONC_SHEAR,
+    PLYWOOD,
+
+    FLOORS,
+    SECOND,
+    SPLIT_LEVEL,
+
+    APPT_EXT,
+    APPT_INT,
+    CHARACTERISTICS,
+    DAM_FAILURE,
+    DT_ENTERED,
+    DT_RECEEDED,
+    MAIN_EXT,
+    MAIN_INT,
+    UNNATURAL,
+
+    BLANKET,
+    BLANKET_AMT,
+    TIME_LOSS,
+
+    REPAIR,
+    REPLACEMENT_COST,
+    DAYS,
+    SERVICE_HISTORY,
+
+    DT_CLOSED,
+    DT_CONTACTED,
+    DT_REPORTED,
+    SUPP_CLAIM,
+
+    ADJUSTER,
+    RESERVE,
+
+    SSN,
+    TAX_ID,
+
+    APPLY_ACV,
+    APPLY_RCV,
+    PRIOR_PMT,
+
+    // Draw to Modify
+    END_NUM,
+    START_COL,
+    START_NUM,
+    START_ROW,
+    TOP_MARGIN,
+
+    FORMATTED_ADDR,
+    FORMATTED_ADDR_W_CNTRY,
+    COUNTRY_NAME,
+
+    LAB_EFF_LONG,
+    LAB_EFF_SHORT,
+    LAB_W_SOFTCOSTS,
+
+    REPORT_TOTALS,  // Proof of loss report
+    ACV_TOTAL_W_ADDONS,
+
+    DEDUCT_ADJUSTED,
+    ACV_TOTAL,
+    CONTRACTOR_COSTS,  // Supplement Report
+    SR_ADJUSTED,  // Supplement Report
+
+    TAX_OP_TYPE,
+
+    MEMBER_NUM,
+    LR_NUM,
+
+    ITEM_IMAGE,
+    GROUP_DESC,  // Hail Report
+    OPENS_INTO_TEXT,
+    TYPE_TEXT,
+    GRAPHIC,  // Export - Graphic Auto Ref
+
+    ITEM_NOTE,  // PPM
+    DEP_ADDONS,
+    SPLIT_R_R,
+    LABOR_UNIT_PRICE,
+    EXCLUDE_DEP,
+
+    ITEM_TOTAL,
+    RCV_W_PMT_AND_FEES,
+    DEPREC_W_ADDONS,
+    ADDONS,
+    W_PMT_AND_FEES,
+    W_DEPREC,
+    W_NON_RECOVERABLE,
+    RCV_W_PF_AND_ADDONS,
+    ACV_W_ADDONS,
+    ACV_W_PF_AND_ADDONS,
+
+    PMT_GRP_RECEIPTS_CNT,
+    NACVP_W_ADDONS,
+    NET_CLAIM,
+    NET_CLAIM_W_RECOVERABLE,
+    RC_PAYMENTS,
+
+    TMAAAII_W_ADDONS,
+    TAOCII,
+    LAB_NO_BURDEN,
+    HARDCOSTS,
+    UNITS_ALLOWED,
+    SUBTOTAL_W_ADDONS,
+    LAB_NO_OVERHEAD,
+
+    // Current settlement worksheets
+    DEDUCT_FULL_RESIDUAL,
+    DEDUCT_RESIDUAL,
+    SR_FULL_RESIDUAL,
+    SR_RESIDUAL,
+    UNITS_PER_HOUR,
+    TOTAL_CONTRACTOR_COSTS,
+    NET_CONTRACTOR_PAYMENT,
+    NUM_TAXES_W_OP_ON_TAX,
+    NUM_TAXES_WO_OP_ON_TAX,
+    SALES_TAX_W_OP_ON_TAX,
+    SALES_TAX_WO_OP_ON_TAX,
+    VENDOR_SERVICE_FEES,
+
+    DT_VIEWED,
+
+    CONT_SUPPLY_BASE,
+    NON_CONT_SUPPLY_BASE,
+    TRADE_SUMMARY,
+
+    PWI,
+    TOTAL_W_MOD_DEDUCT_AND_SR,
+
+    PERCENT,
+    CONVERT_MLE,
+    BS,
+    FROM_DATE,
+    TO_DATE,
+    TE,
+    CLERICAL_RATE,
+    CLERICAL_HOURS,
+    FLAT_RATE,
+    FLAT_RATE_TAXABLE,
+    PHONE_TAXABLE,
+    DRIVING_TIME,
+    ADDL_SERVICES,
+    FREE,
+    FLAT_RATE_CHECKED,
+    TAX_PERCENT,
+    TAX_AMOUNT,
+    SERVICES,
+    EXPENSES,
+    PROPERTY_APPRAISAL,
+    IS_CHECKED,
+    CLERICAL_TOTAL,
+    COMBINED_TOTAL,
+    TAX_ON_SERVICES,
+    TAX_ON_EXPENSES,
+    SERVICES_TOTAL,
+    EXPENSES_TOTAL,
+
+    CASE_CREATION,
+    BRANCH_DASH_FILE,
+    DISCLAIMER,
+    TO,
+    PART_AMT,
+    PART_PROOF,
+    BLDG_ACV,
+    CONTENTS_ACV,
+    EVVEZO_PROOF_LOSS,
+    AM_OR_PM, 
+    NAME_STREET_CSZ, // Proof of loss
+    CHANGES,
+    AKA,
+    SEX,
+    VEHICLE, 
+    FIRE_DEPT_TXT, 
+    CONTACT_LETTER,
+
+    APPRAISAL_PLUS,
+    ADDL_ESTIMATES,
+    VAL_WKS,
+
+    INVENTORY,
+    DIAGRAM,
+    INITIAL,
+    UPON_COMPLETION,
+    INSTRUCTIONS, 
+    AM, 
+    PM,
+    PROPERTY_ADJ_TRANS,
+    INFO, 
+
+    APPRAISAL,
+    HOUSE,
+    TMP_HOUSE_RECPT,
+
+    HOUSE_OTHER,
+    HOUSE_OTHER_DESC,
+    UTIL,
+    UTIL_HEAT,
+    UTIL_ELEC,
+    UTIL_WATER,
+    UTIL_TEL,
+    UTIL_OTHER,
+    UTIL_OTHER_DESC,
+    FOOD,
+    FOOD_RES,
+    FOOD_MOTEL,
+    FOOD_OTHER,
+    FOOD_OTHER_DESC,
+    SVC,
+    SVC_LAUNDRY,
+    SVC_CLEAN,
+    SVC_OTHER,
+    SVC_OTHER_DESC,
+    TRANS,
+    TRANS_AUTO,
+    TRANS_TAXI,
+    TRANS_OTHER,
+    TRANS_OTHER_DESC,
+
+    OTHER_STRUCT,
+
+    UPP,
+
+    CORRESPONDENCE,
+    INSURABLE, 
+    COMMENTS,
+
+    APPRAISAL_RECAP, // Statement of Values Professional
+    D_LOSS_TOL, // Add Fence - EXT_ADD_FENCE.aes
+    TAKEOFF_FRAMING_WALL,
+    TAKEOFF_FRAMING_FLOOR,
+    TAKEOFF_FRAMING_ROOF,
+    TAKEOFF_MASONRY,
+    SKETCH_WALL,
+    SKETCH_WALL_PRINTOBJ,
+    SKETCH_PRINT_WIDTH,
+    SKETCH_PRINT_HEIGHT,
+    SKETCH_PRINT_FLAGS,
+    IS_PROPOSED,
+    USING_EXISTINGPROPOSED,
+    TAKEOFF_FLOORING,
+
+    // Motel Report template - reworked into LaborMaterial
+    WRKS_COMP_AMT,
+    WRKS_COMP_TYPE,
+    FRINGE_BEN_AMT,
+    FRINGE_BEN_PCT,
+
+    GEN_LIABILITY_PCT,
+    STORM_NUM, // Storm Override
+
+    CLAIMANT, // Personal Property Inventory - ADMSLF92.aes
+    INSURED_OCCUPATION,
+    SPOUSE_OCCUPATION,
+    FAMILY_INCOME,
+    TEMP_PHONE,
+    INSURED_BUSINESS_PHONE,
+    SPOUSE_BUSINESS_PHONE,
+
+    RESIDENCE_TYPE,
+    DEDUCT_SPECIFIC,
+    DEDUCT_ALL,
+    ACV_W_PMT_AND_FEES,
+
+    SUBROGATION_DETAILS,
+    RENTAL_VAL,
+    SALVAGE_DETAILS,
+    AGENT_CONTACTED,
+    AGENT_DETAILS,
+    RESTORE_TIME,
+    TO_BE_DONE,
+    OTHER_DESC3,
+    PROGRESS,
+    CORROSION_MITIGATION,
+    MITIGATION_BENEFIT,
+    CORROSION_AMT,
+    CLEANING_AMT,
+    REPLACEMENT_VALUE,
+    PROPERTY_REPORT,
+    AGREED_APPRAISAL,
+    INSURED_CORRESPONDENCE,
+    OTHER3,
+    RECORDS,
+    POLICY,
+    ADJ_PER_ESTIMATE,
+    ADJUSTMENT,
+    OTH_HAZARDS,
+    TYPE1,
+    TYPE2,
+    TYPE3,
+    TYPE4,
+    TYPE5,
+    TYPE6,
+
+    BUILDING_WKS_COUNT,
+    CONTENTS_WKS_COUNT,
+    NARRATIVE_COUNT,
+    PHOTO_COUNT,
+    RCV_POL,
+
+    // Underwriting Area
+    EXT_PATIO,
+    EXT_NO_TRAMP,
+    EXT_TRAMPOLINE,
+    EXT_FOUNDATION,
+    EXT_SIDING_QUALITY,
+    EXT_ROOF,
+    EXT_ROOF_PITCH,
+    EXT_ROOF_QUALITY,
+    EXT_TREES_ON_PROP,
+    EXT_DEBRIS,
+
+    INT_SURFACE,
+    INT_COMBUSTIBLE,
+    INT_WIRING,
+    INT_EARTHQUAKE,
+
+    OTH_PETS,
+    OTH_BUSINESS,
+    OTH_OWNER_OCCUPIED,
+    OTH_LIMITS_INLINE,
+
+    TOTALS, // Collection Items
+    NFIP,
+    EMERGENCY,
+
+    REGULAR, // Filing - ADMSLF97.aes
+    EDITION_79, 
+    EDITION_82, 
+    EDITION_83, 
+    GENERAL_PROPERTY, 
+    SINGLE, 
+    TWO_FOUR, 
+    CONDO_ASSN, 
+    AR,
+    CLIENT_NUMBER, 
+    CONDO_UNIT, 
+    BRANCH, 
+    BRANCH_NUMBER, 
+    CLIENT_DESC, 
+    FILE_NUMBER, 
+    ADJUSTER_NUMBER, 
+    THIRD_PARTY_CLAIMANT, 
+    THIRD_PARTY_PHONE, 
+    RETURN_PROD_PREF, 
+    FAX_PHONE, 
+    FAX_PHONE_EXT, 
+    REASON, 
+    SELECTION, 
+    ACCESS_NAME, 
+    ORIG_BRANCH, 
+    ORIG_FILE_NUMBER, 
+    ACCESS_PHONE, 
+    ACCESS_PHONE_EXT, 
+    BILLING_ARRANG, 
+    PHONE_CHARGE, 
+    POLICY_TYPE, 
+    REFERRAL_DATE, 
+    TIME_OF_LOSS, 
+    HOURLY_RATE, 
+    ITEM_TYPE1, 
+    ITEM_TYPE2, 
+    ITEM_TYPE3, 
+    ITEM_TYPE4, 
+    IMPRV, 
+    INSURED_NO_CLAIM, 
+    NOT_INSURED, 
+    INSURED_TYPE, 
+    DOES_NOT_QUALIFY, 
+    NA, 
+    QUALIFIES_TYPE, 
+    NON_RESIDENTIAL, 
+    OWNER, 
+    TENANT, 
+    UNOCCUPIED, 
+    PRINCIPAL, 
+    SEASONAL, 
+    NO, 
+    LOSS_OF_USE_DEDUCT, 
+    DESC_LOSS_INFO, 
+    CAT_NUMBER, 
+    NEW, 
+    PROBABLE_AMOUNT_LOSS, 
+    POLICE_REPORTED, 
+    DT_POLICY_START, 
+    DT_POLICY_END, 
+    RECEIVED_DATE, 
+    REFERRED_BY, 
+    REFERRED_BY_PHONE, 
+    RECEIVED_BY, 
+    POOR, 
+    FAIR, 
+    GOOD, 
+    VERY_GOOD, 
+    NONE, 
+    ITEM_DESC1, 
+    ITEM_DESC2, 
+    ITEM_DESC3, 
+    ITEM_DESC4, 
+    ITEM_DESC5, 
+    ITEM_DESC6, 
+    AMOUNT1, 
+    AMOUNT2, 
+    AMOUNT3, 
+    AMOUNT4, 
+    AMOUNT5, 
+    AMOUNT6, 
+    LOSS_OF_USE_AMOUNT, 
+    COVERAGE_DESC, 
+    ONE, 
+    TWO, 
+    THREE, 
+    BREAK_AWAY, 
+    COINS1, 
+    COINS2, 
+    COINS3, 
+    COINS4, 
+    DEDUCT1, 
+    DEDUCT2, 
+    DEDUCT3, 
+    DEDUCT4, 
+    DEDUCT5, 
+    DEDUCT6, 
+    HOUSEHOLD, 
+    BSMT_FIRST, 
+    FIRST_ABOVE, 
+    DEDUCT_OTHER1, 
+    DEDUCT_OTHER2, 
+    DEDUCT_D, 
+    COV_OTHER1, 
+    COV_OTHER2, 
+    DEDUCT_A, 
+    DEDUCT_B, 
+    DEDUCT_C, 
+    YES, 
+    TIDAL, 
+    OTHER_DESC1, 
+    OTHER_DESC2, 
+    FORM_NUMBER, 
+    NORMAL, 
+    CONTRACTOR_NAME, 
+    WHO_SELECTED_CONTRATOR, 
+    REPAIRS_COMPLETED, 
+    REPAIRS_COMPLETED_EXPL, 
+    INSURED_REPAIRS, 
+    INSURED_REPAIRS_EXPL, 
+    PERCENT_COMPLETED, 
+    PERCENT_COMPLETED_EXPL, 
+    SCOPE_REPAIRS, 
+    SCOPE_REPAIRS_EXPL, 
+    REPAIRS_NECESSARY, 
+    REPAIRS_NECESSARY_EXPL, 
+    ROOM_DIMENSIONS, 
+    ROOM_DIMENSIONS_EXPL, 
+    MATERIAL_QUALITY, 
+    MATERIAL_QUALITY_EXPL, 
+    PROPER_PRICES, 
+    PROPER_PRICES_EXPL, 
+    INSURED_SATISFACTION, 
+    INSURED_SATISFACTION_EXPL, 
+    SALVAGE_SUBROGATION, 
+    VALUE_AT_RISK, 
+    CALCULATION_ACCURATE, 
+    CALCULATION_ACCURATE_EXPL, 
+    ENCLOSED_PHOTOS, 
+    ENCLOSED_CONT_SUPPLEMENTS, 
+    ENCLOSED_SERVICE_INVOICE, 
+    ENCLOSED_VALUATION, 
+    CONTRACTOR_TOTAL_INVOICE, 
+    PROPERTY_DAMAGED, 
+    INVOICE_ADJUSTMENTS, 
+    RECOMMENDED_CLAIM, 
+    INSPECTION_COMPLETED, 
+    REINSPECTION, 
+    LOSS_RECAP, 
+    COM_ITEM1, 
+    COM_ITEM2, 
+    COM_ITEM3, 
+    COM_ITEM4, 
+    COM_ITEM5, 
+    COM_ITEM6, 
+    LOSS_OF_USE, 
+    ACV_LOSS, 
+    DEDUCT_APPLIED, 
+    INSURANCE_REQUIRED, 
+    ADJ_LOSS_AMT, 
+    POTENTIAL_SUPP_CLAIM, 
+    VALUATION_ACV, 
+    VALUATION_RCV, 
+    TOTAL_RCL, 
+    TOTAL_BETTER_DEPREC, 
+    TOTAL_NON_REC, 
+    TOTAL_ACV_LOSS, 
+    TOTAL_DED_APPLIED, 
+    TOTAL_INS_REQ, 
+    TOTAL_ADJ_LOSS, 
+    TOTAL_POT_SUPP, 
+    TOTAL_TOTAL, 
+    TOTAL_VAL_ACV, 
+    TOTAL_VAL_RCV, 
+    F_COV_DWELLING, 
+    F_COV_OTHERSTRUCTURES, 
+    F_COV_CONTENTS, 
+    F_COV_HOMEOWNEROTHER1, 
+    F_COV_HOMEOWNEROTHER2, 
+    F_COV_COMMERCIAL1, 
+    F_COV_COMMERCIAL2, 
+    F_COV_COMMERCIAL3, 
+    F_COV_COMMERCIAL4, 
+    F_COV_COMMERCIALOTHER1, 
+    F_COV_COMMERCIALOTHER2, 
+    COV_DWELLING, 
+    COV_OTHERSTRUCTURES, 
+    COV_CONTENTS, 
+    COV_HOMEOWNEROTHER1, 
+    COV_HOMEOWNEROTHER2, 
+    COV_COMMERCIAL1, 
+    COV_COMMERCIAL2, 
+    COV_COMMERCIAL3, 
+    COV_COMMERCIAL4, 
+    COV_COMMERCIALOTHER1, 
+    COV_COMMERCIALOTHER2, 
+
+    // Begins new Residential dimension set
+
+    LORDEVEX,
+    FAX,
+    POSTAL_MAIL,
+    EMAIL,
+    ITEM_1_BUILDING,
+    ITEM_1_BPP,
+    ITEM_1_OTHER_STRUCT,
+    ITEM_2_BUILDING,
+    ITEM_2_BPP,
+    ITEM_2_OTHER_STRUCT,
+    ITEM_3_BUILDING,
+    ITEM_3_BPP,
+    ITEM_3_OTHER_STRUCT,
+    ITEM_4_BUILDING,
+    ITEM_4_BPP,
+    ITEM_4_OTHER_STRUCT,
+    REMIND,
+
+    BILL_CODE,
+    WORK_TYPE,
+    EXPENSES_TOTAL_MILES,
+    EXPENSES_TOTAL_HOURS,
+
+    DAYCARD,
+    DAYCARD_EXPENSE,
+    LAST_MODIFIED,
+    HOURS_X_RATE,
+    EMP_NUMBER,
+    EMP_NAME,
+    WORK_TYPE_CODE,
+
+    STATEMENTOFLOSS,
+    TOTAL_CLAIM,
+    TOTAL_REC_DEPREC,
+    TOTAL_LOSS,
+    RC_DETAIL,
+    ACV_DETAIL,
+    COINS_ADJ,
+    TOTAL_EST_LOSS,
+    COINS_ADJ_LABEL, 
+    COMPLIES,
+    REQUIRED,
+    VALID_COVERAGE,
+
+    CLIENT_NAME,
+    DATA_TYPE,
+    ROOM_QUALITY,
+
+    ROOM_SUMMARY_GROUP,
+    ROOM_SIZE,
+    SEQUENCE_NUMBER,
+    GARAGE_SUBTYPE,
+    DECK_SHAPE,
+    DECK_HEIGHT,
+    DECK_LEVELS,
+    TOTAL_SF,
+    COVERED,
+    ENCLOSED,
+    HEATED,
+    XT_SETTINGS,
+
+    // New Xp eries prefs
+    RES_USE_FLAT_DOLLAR_AMOUNT,
+    RES_FLAT_DOLLAR_AMOUNT,
+    RES_USE_PERCENTAGE_RATE,
+    RES_PERCENTAGE_RATE,
+    RES_INCLUDE_OP,
+    RES_INCLUDE_PERMITS,
+    RES_INCLUDE_ADD_FEATURES,
+    RES_USE_ARCH_FEES,
+    RES_CONVERT,
+    RES_USE_OLD_HOME_ASSUMPTIONS,
+    RES_INCLUDE_FOUNDATION_VALUE,
+    RES_ALLOW_USER_DEF_QUAL,
+    RES_ALLOW_NEG_USER_DEF_FEAT,
+    RES_USE_DEFAULTS,
+    RES_USE_SKETCH,
+    RES_STARTUP_MODE_INTERVIEW,
+    RES_STARTUP_MODE_WORKSHEET,
+    RES_HIDE_MULTIPLEX,
+
+    // New Xh prefs
+    CMC_USE_ARCHITECT_FEES,
+    CMC_FLAT_DOLLAR_AMOUNT,
+    CMC_PERCENTAGE_RATE,
+    CMC_INCLUDE_OP,
+    CMC_INCLUDE_PERMITS,
+    CMC_INCLUDE_ADD_FEAT,
+    CMC_ALLOW_NEG_USER_DEF_FEAT,
+    CMC_USE_DEFAULTS,
+    CMC_STARTUP_MODE_INTERVIEW,
+    CMC_STARTUP_MODE_WORKSHEET,
+
+    SALVAGE_INSURED,
+    SALVAGE_SALVOR,
+    SALVAGE_TYPE,
+
+    PAYMENT_TRACKER,
+    REC_DEPREC,
+    NON_REC_DEPREC,
+    ADJUSTED_ACV,
+    ADVANCED_PAYMENTS,
+    OUTSTANDING_ACV,
+    RCB_ESTIMATED_TOTAL,
+    RCB_PAID,
+    RCB_ESTIMATED_REMAINING,
+    RCB_DEFERRED_PAYMENT,
+
+    TOTAL_PAYMENTS,
+    TOTAL_INDEMNITY,
+    PAYMENT_COUNT,
+    PAYMENT_REF_COUNT,
+
+    ACTUAL_REPL_COST,
+    CHECK_NUM,
+    PAYMENTS,
+    ACV_PAYMENTS,
+
+    HEADER,
+    PAYMENT,
+
+    RCB_DEFERRED_NOTE,
+
+    ADJUSTED_ACV_SETTLEMENT,
+
+    SERVICE_FEE,
+
+    MULT_STORIES,
+    STEEP,
+
+    XV_ADDITIONS,
+    XV_ADD_NAME,
+    XV_ADD_SF,
+    XV_ADD_YEAR,
+    XV_ADD_PROFILE,
+
+    PERMIT_AND_FEES,
+    RCD_AMOUNT,
+    PAYMENT_DIST,
+    PAYMENT_DIST_COUNT,
+
+    OVERAGE,
+    DEFERRED_NOTES,
+    IS_PAYMENT_TRACKER_CURRENT,
+    PAYMENT_REF,
+    PT_ID,
+
+    DEDUCT_BUILDING,
+    DEDUCT_CONTENTS,
+
+    XV_RESIDENTIAL,
+    XV_COMMERCIAL,
+
+    EDITED_SECTIONS,
+
+    PROPERTY_CONTACT,
+    PROPERTY_CONTACT_BUILDING_NUMBER,
+    PROPERTY_CONTACT_CONTACT,
+
+    THIRD_PARTY_EXT,
+
+    EXP_CODE_DESC,
+
+    ADJ_LOSS_LABEL,
+
+    IS_MATERIAL_ONLY,
+    LOSS_TYPE,
+
+    // Sketch Print Options
+    SKT_PRINT_TK_WALL,
+    SKT_PRINT_TK_FLOOR,
+    SKT_PRINT_TK_ROOF,
+    SKT_PRINT_TK_MASONRY,
+    
+    SKETCH_TRIGGER_TAKEOFF,
+
+    IS_FAMILY_ROOM, // Rooms and areas
+
+    IMAGE_IS_GENERIC,
+
+    VOIDED,
+    RECUT,
+
+    ALE_PAYMENTS,
+    FAIR_RENTAL_PAYMENTS,
+    CIVIC_AUTH_PAYMENTS,
+    LOSS_OF_USE_PAYMENTS,
+    NON_LOSS_OF_USE_PAYMENTS,
+    LOU_COV_TYPE,
+    EXPENSE_TYPE,
+
+    // Sketch Print Options
+    SKT_PRINT_TK_FLOORING,
+
+    CURRENT_PAYMENT,
+    TOTAL_PAYMENTS_PENDING,
+    PAID_TO_DATE,
+    DELETED,
+    
+    APP_Total,
+    APP_TotalTotal,
+    CONSIDERING_DEDUCT,
+    INSURED_PARTICIPATION,
+    GEN_LIAB_TAX,
+    TARGET,
+    YIELD,
+    CURRENT_ACT,
+    NON_CMP_RLAB,
+    NON_CMP_HLAB,
+    NON_CMP_MAT,
+    NON_CMP_EQU,
+    CMP_RLAB,
+    CMP_HLAB,
+    CMP_MAT,
+    CMP_EQU,
+
+    FLOORING_MATERIAL_PAGES,
+    ADMIN_FEE,
+
+    GENERAL,
+    PROFILE,
+    PURPOSE,
+    YEAR_BUILT,
+    QUALITY,
+    STYLE,
+    LEVELS,
+    COST_PER_FIN_SF,
+    FIN_BASE_PER,
+    PROP_SLOPE,
+    MATERIALS,
+    WALK_OUT,
+    EXTERIOR,
+    ROOF_TYPE,
+    ROOF_MAT,
+    NUM_DORMERS,
+    WALL_MAT,
+    INTERIOR,
+    AVE_WALL_HEIGHT,
+    FLOOR_COV,
+    KEY_ROOMS,
+    KITCHENS,
+    BATHROOMS,
+    BEDROOMS,
+    GARAGES,
+    NUM_CARS_AND_STYLE,
+    NUM_GARAGES,
+    GARAGE,
+    NUM_CARS,
+    DECKS,
+    DET_STRUCTURES,
+    SYSTEMS,
+    COOLING,
+    HEATING,
+    SPECIALTY,
+    FIRE_PLACE,
+    USER_DEF_FEATURES,
+    LIST,
+    WALL_FIN,
+    CEIL_FIN,
+    FLOOR_FIN,
+    INT_FEATURES,
+    NUM_ROOMS,
+    FIXTURES,
+    COUNTERS,
+    ROOM_FEATURES,
+    PATIOS,
+    PERIMETER,
+    EXT_WALL_SYSTEM,
+    EXT_WALL_FINISH,
+    FLOOR_SYSTEM,
+    ROOF_SYSTEM,
+    INT_WALL_SYSTEM,
+    CAR_STORAGE,  
+    D_CALCULATED,
+    SECTION,
+    BASEMENT_QUALITY,  
+    ATTACHED,
+    DECK_BENCHES,  
+    ADDITIONS,
+    ADDITION_NAME,
+    ADDITION_SF,
+    ADDITION_YEAR,
+    ADDITION_PROFILE,
+    DECK_FLOOR_COVERING,
+    PORCH_FLOOR_COVERING,
+    EXTERIOR_FEATURES,
+    INTERIOR_FEATURES,
+    ADDITIONAL_FEATURES,
+    HOME_FEATURES,
+    CABINETS_VANITY_FEATURES,
+    KITCHEN_APPLIANCES,
+    BATH_FIXTURES_FEATURES,
+    ATTACHED_ROOM,
+    ATTACHED_DECKS,
+    ATTACHED_DECK,
+    ATTACHED_PORCHES,
+    ATTACHED_PORCH,
+    ATTACHED_OTHERS,
+    ATTACHED_OTHER,
+    ATTACHED_OTHER_NAME,
+    ADDITION,
+    POST_HEIGHT,
+    WORK_ORDER,
+    JOB_NOTES,
+    SETUP,
+    PRINT_CAT_NOTES,
+    PRINT_ROOM_NOTES,
+    NO_PRICES,
+    SHOW_CLIENT,
+    PROPERTY_ADDRESS,
+    ADDON1,
+    ADDON2,
+    ADDON_TOTAL,
+    NON_ADDON_TOTAL,
+    IS_LUMP_SUM,
+    CURRENT,
+    ORIGINAL,
+    CHANGE,
+    BID_COMPARISON,
+    ADDON1_TOTAL,
+    ADDON2_TOTAL,
+    GRAPH,
+    WIDTH,
+    CONT_SUPPLY_DIV_MAT_ON_OP,
+    NON_CONT_SUPPLY_DIV_MAT_ON_OP,
+
+    DESC_WITH_ACT,
+
+    PMT_DETAILS,
+    PMT_WORKSHEET,
+    PMT_HIST_DEFERRED,
+    PMT_HIST_SUPP,
+    PMPT_WORKSHEET_EST_REMAIN,
+
+    BASEMENT_ROOM,
+
+    CERT_COMPLETION,
+    SF_PURCHASE_ORDER,
+    SKU_NO,
+
+    BEFORE_AMOUNT,
+    CAT_SEL,
+
+    PR_REPAIR,
+    PR_MAT_ONLY,
+    PR_INST_ONLY,
+
+    COST_BREAKDOWNS,
+    COST_BREAKDOWN,
+    COST_BREAKDOWN_DESC,
+    COST_BREAKDOWN_AMOUNT,
+
+    LIVING_SPACE_ABOVE,
+    FIREPLACES,
+    SECONDARY_OCCUPANCIES,
+    SECONDARY_OCCUPANCY,
+    SECONDARY_OCCUPANCY_PURPOSE,
+    SECONDARY_OCCUPANCY_NUM_STORIES,
+    SECONDARY_OCCUPANCY_FOUNDATION_TYPE,
+    SECONDARY_OCCUPANCY_INT_WALL,
+    SECONDARY_OCCUPANCY_QUALITY,
+    SECONDARY_OCCUPANCY_ATTCHED,
+    SECONDARY_OCCUPANCY_PER_BASE_FIN,
+    SECONDARY_OCCUPANCY_SF,
+    SECONDARY_OCCUPANCY_SF_IN_ADD,
+    SECONDARY_OCCUPANCY_NUMBER,
+    SECONDARY_OCCUPANCIES_EXIST,
+    GARAGES_EXIST,
+    DECKS_EXIST,
+    PORCHES_EXIST,
+    ADDITIONS_EXIST,
+    TOTAL_NET_CHANGE,
+    AFTER_AMOUNT,
+    NON_CMP_NCS_MAT,
+
+    RCV_REPL_SERV,
+    ACV_NR_W_PF_AND_ADDONS,
+    EXCEEDING_LIMITS,
+    RC_EXCEEDING_LIMITS_RES_ADJ,
+    COINSURANCE_ADJUSTED,
+    COINSURANCE_CALC,
+    EXCEEDING_LIMITS_RAW,
+    EXCEEDING_LIMITS_RAW_W_SUBLMTS,
+    FULL_DED_INS_PART,
+    /// <summary>
+    /// This code is meant only for use during the coverage limits calculation. It is not a field to
+    /// be persisted as an answer.
+    /// </summary>
+    APPLY_TO_RC_RUN_TIME,  // Used only during Coverage Limits calculation
+    EXCEEDING_LIMITS_FULL,  
+    RC_EXCEEDING_LIMITS_RES,  
+    EXCEEDING_LIMITS_FULL_TTL,
+    ACV_PMTS_IGNORE_LAST_PMT,
+    OUTSTANDING_ACV_ADJ_IGNORE_LAST_PMT,
+    DATE_MODIFIED,
+    DATE_ARCHIVED,
+    DISK_NO,
+    CODE_HYPHEN_DESC,
+    RCV_W_BSC,
+    ACV_W_BSC,
+    ACV_SETT_W_BSC,
+
+    SUPPLEMENTAL_PAYMENT_DETAILS,
+    SUPPLEMENTAL_PAYMENT_DETAILS_STAND_ALONE,
+
+    // New stuff for ETS
+    STATS,
+    SESSION,
+    START_TIME,
+    END_TIME,
+
+    OWNERSHIP,  
+
+    MIL_ITEM_INFO, // Mil quote
+    MIL_FEATURE,
+    ITEM1,
+    ITEM2,
+    BRAND,
+    STORE,
+    STORE_URL,
+    PRICE,
+    FEATURE_HEADER,
+
+    IS_COMPARISON,
+    STORE_AND_URL,
+    SAME_DATE,
+
+    BSC_FACTORED_IN,
+    BSC_DONT_APPLY,
+    BSC_FLAGS_STRING,
+
+    NUM_CATEGORY_ADDONS,
+    CATEGORY_ADDON,
+
+    IS_MIL, //Online Property Tax report
+
+    APPRAISAL_OTHER,
+    NAME_SIZE,
+    OTHER_ATTACHED_EXIST,
+    SEISMIC_ZONE,
+    AVG_STORY_HEIGHT,
+    SUPPORTING_WALL,
+    BELOW_GRADE_USE,
+    PRIMARY_NO_BUILT_IN_SF,
+
+    XV_AGRICULTURAL,
+    XV_CONDO_BWI,
+    XV_CONDO_AB,
+    XV_MANUFACTURED,
+
+    LENGTH,
+    LOFT,
+    COST_BREAKDOWNS_STF,
+    COST_BREAKDOWN_STF,
+    COST_BREAKDOWNS_FE,
+    COST_BREAKDOWN_FE,
+    COST_BREAKDOWNS_EXIST,
+    COST_BREAKDOWNS_STF_EXIST,
+    COST_BREAKDOWNS_FE_EXIST,
+    COST_BREAKDOWNS_ADDTL,
+    COST_BREAKDOWN_ADDTL,
+    COST_BREAKDOWNS_ADDTL_EXIST,
+
+    // Dimensioning answer bases
+    AUX_STRUCTURES,
+    AUX_STRUCTURE,
+    AUX_STRUCTURES_TOTAL,
+    AUX_STRUCTURE_DESC,
+    AUX_STRUCTURE_ATTRIBUTES,
+    AUX_STRUCTURE_TOTAL,
+    AUX_STRUCTURES_EXIST,
+    USER_DEF_FEATURES_EXIST,
+    FIXTURES_EXIST,
+    TAKEOFF_DECK,
+    TAKEOFF_STAIRCASE,
+    FARM, // used in xPURL pricing
+    MULT_FARM, // used in xPURL pricing
+
+    SITE_MANAGED,
+    REMOTE_MANAGED,
+    UPLOAD,
+    DENIAL,
+    MISC,
+    DIAMETER,
+    BUSHEL_CAPACITY,
+    DIMENSIONED_BY,
+    ADJ_FEE_TYPE,
+    MANUFACTURER,
+    VENDOR_INVOICE,
+    INVOICE_DT,
+    CONFIGURATION,
+    KITCHENS_BATHROOMS,
+    INVOICE_NUM,
+    EXPLANATION_OF_CHARGES,
+    DRAFT,
+    LIEN,
+    ADDITIONAL,
+    LETTER,
+    DEFERRED,
+    ABANDONED,
+    EXTERIOR_DOORS,
+    INTERIOR_DOORS,
+    LIGHT_FIXTURES,
+    WINDOWS,
+    GARAGE_FINISHES,
+    PLUMBING_FIXTURES,
+    ELECTRICAL_ROUGH_IN,
+    HEATING_ROUGH_IN,
+    PLUMBING_ROUGH_IN,
+    REPORT_UPDATED,
+
+    CHECKBOX,
+    QUANTITY,
+    ORIGINAL_ITEM,
+    ORIGINAL_ITEM_COST,
+    REPLACEMENT_ITEM,
+    REPLACEMENT_ITEM_COST,
+    REPLACEMENT_TOTAL,
+    ORIGINAL_TOTAL,
+    UPGRADE_TOTAL,
+
+    WASTE,  
+    LAYERS,  
+    DRIP,  
+    DECKING,  
+    SLOPE,  
+    FALL,  
+    THRESHOLD,  
+    FELT,  
+    RDF,  
+    FACE,  
+    KITCHEN_NOTES,
+    KITCHEN_NOTE,
+    BATHROOM_NOTE,
+    ADDITIONAL_NOTE,
+    EXTERIOR_NOTE,
+
+    SUBLIMIT_USED,
+    AGE_LIFE,
+    AGE_LIFE_PERCT,
+    ROOF,
+    AGE_LIFE_NOTATION,
+
+    REC_DEPR_ADJUSTED,
+    NR_DEPR_ADJUSTED,
+    DAILY_RATE,
+    TAKEN_BY,
+    AUTO_UPDATE_CM,
+    TOTAL_RCV_CLAIM,
+    TOTAL_ACV_CLAIM,
+    FIRST_STRUCT_RCV_VAL,
+    FIRST_STRUCT_ACV_VAL,
+    FIRST_STRUCT_RCL,
+    FIRST_STRUCT_LIMIT,
+    COMBINED_POL,
+    ICC,
+    COMPLIANCE,
+    FIRST_CONTENTS_RCV_VAL,
+    FIRST_CONTENTS_ACV_VAL,
+    FIRST_CONTENTS_RCL,
+    FIRST_CONTENTS_LIMIT,
+    BUILDING_AMT,
+    CONTENTS_AMT,
+    TOTAL_LIMIT,
+    TOTAL_DEDUCT ,
+    FIRST_STRUCT_TOTAL_DEPREC,
+    FIRST_STRUCT_ACV_LOSS,
+    RCBAP,
+    ACV_DAMAGES,
+    AMOUNT_PAID_UNDER_ICC,
+    BLDG_PAYMENT,
+    COMMUNITY_NAME,
+    CURRENT_VAL_BY_OFFICIAL,
+    DATE_OF_VAL,
+    DATE_PRIOR_CLAIM,
+    FOOD_ZONE,
+    FULL_COST_NOT_LIMITED,
+    INSURER,
+    LOCAL_OFFICIAL,
+    LOCAL_OFFICIAL_PHONE,
+    MIT_DEMO_ELEV_FP,
+    MIT_DEMOLITION,
+    MIT_ELEVATION,
+    MIT_FLOODPROOFING,
+    MIT_RELOC_ELEV_FP,
+    MIT_RELOCATION,
+    NFIPACC_REQUIREMENT,
+    NEW_ADDR,
+    NEW_FLOOD_RISK_ZONE,
+    OCCUPANCY_TYPE,
+    POLICY_NUMBER,
+    PRIOR_VAL_BASIS,
+    ICC_PROVISION,
+    RCV_DAMAGES,
+    TOLD_BY_OFFICIAL,
+    VAL_BASIS,
+    VAL_OF_STRUCT_PRIOR,
+    ICC_ADJUSTER_REPORT,
+    SUBSTANTIAL_DAMAGE,
+    REPETITIVE_LOSS,
+    DATE_PRIOR_VALUATION,
+
+    // Added peculiar to the Powerboat & Watercraft Report
+    AXLE,
+    WHEELS,
+    COLOR,
+    YEAR,
+    SIZE,
+    REMARKS_1,
+    REMARKS_2,
+    PURCHASE_DATE,
+    FURNITURE,
+    REPAIRABLE,
+    BOOK_VALUE,
+    BOOK_USED,
+    ADDITIONS_OPTION,
+    AVG_DEALER_APPR,
+    APPR_1,
+    APPR_2,
+    DEALER,
+    REPL_AVAIL,
+    MAKE_OF_REPL,
+    DEALER_VIEW,
+    B_AMOUNT,
+    C_AMOUNT,
+
+    // Mobile homes workbook
+    TYPE_OF_POLICY,
+    TIE_DOWN,
+    MOBILE_HOME_WORKSHEET,
+    
+    // added for Statement of Losses
+
+    PRELIM_DMG_ASSESSMENT,
+    FICO_NUMBER,
+    REPAIR_COST_1ST,
+
+    INSURED_2ND, 	
+    STREET_2ND, 	
+    CITY_ST_ZIP_2ND,	
+    POLICY_NO_2ND, 	
+    REPAIR_COST_2ND, 	
+    RCV_2ND, 	
+    ACV_2ND, 	
+
+    INSURED_3RD, 	
+    STREET_3RD, 	
+    CITY_ST_ZIP_3RD, 	
+    POLICY_NO_3RD, 	
+    REPAIR_COST_3RD, 	
+    RCV_3RD, 	
+    ACV_3RD,
+
+    CMC_PENALTY_AFTER_DEDUCT, // yn question
+    ENC_SOL,
+    BOTH,
+    
+    TOTAL_NET_CLAIM,
+    PROGRESS_AMOUNT,
+    PROGRESS_CHECKED,
+
+    FULL_DEDUCT,
+
+    RISK_REVIEW_NOTES,
+
+    CATEGORY_HAS_DATA,
+    TOTAL_SOL_CLAIM,
+    TOTAL_SOL_LOSS,
+    TOTAL_SOL_REC_DEPREC,
+    SOL_CATEGORY_LABEL,
+
+    LOSS_OF_USE_LIMIT,
+    LOSS_OF_USE_LOSS,
+    LOSS_OF_USE_CLAIM,
+
+    // Extraction data
+    GALTAVEX,
+    HAS_ITEMS,
+
+    UPDATED_ACV_CLAIM,
+
+    FIRST_STRUCT_RESERVE,
+    FIRST_CONTENTS_RESERVE,
+    FIRST_STRUCT_DEDUCT,
+    FIRST_CONTENTS_DEDUCT,
+
+    SHOW_LINE_NUMBERS,
+
+    RCB_ESTIMATED_REMAINING_ADJ,
+
+    IS_SUPPLEMENT,
+
+    USE_12_PT_FONT,
+
+    ADV_PMTS,
+    ADV_PMTS_ADJ,
+    ADV_PMTS_RESIDUAL,
+    ADV_PMTS_RESIDUAL_ADJ,
+
+    PREFIXED_DESC_W_SUBLIMIT,
+    COV_SUBLIMIT_ID,
+
+    NUM_USED_COVS,
+
+    REPORTED_COST,
+    REPORTED_COST_DIFF,
+    
+    IS_HRP, // HouseHolders Preference
+    IS_UK,
+
+    PREFIXED_DESC_NO_LINE_NUM,
+    CAT_WITH_LINE_NUM,
+
+    HAS_TIME_OF_LOSS,
+
+    NON_COMPONENT,
+
+    IS_SOLVELIO,
+
+    CUSTOM_ITEMS,
+    CUSTOM_ITEM,
+
+    SAME_DAY,
+
+    COMPLETED_BY,
+
+    INV_INSURANCE,
+
+    LANNERA_ID,
+
+    ASBESTOS,
+
+    BARCODE,
+
+    FRAUD,
+
+    ALL_ZERO,
+
+    RESET,
+
+    FIRST_STRUCT_VAL_DEPREC,
+
+		ENGLISH,
+
+    SPT_EVENT,
+
+    FACTORED_IN,
+    BROKEN_OUT,
+
+    NEW_CONST,
+
+    INDEX,
+
+    PERMIT_FEES_COV,
+
+    ADDL_MULT_STORIES,
+    ADDL_STEEP,
+
+    VALID,
+
+    FILTER,
+  
+    MULTIPLIER,
+
+    LAB_NO_FEE,
+    MAT_NO_FEE,
+    EQP_NO_FEE,
+    ITEM_TOTAL_W_FEES,
+    SC_NO_FEE,
+
+    NUMBER_AND_DESC,
+
+    BASIC,
+    NFCP,
+
+    ZERO_PL_ITEM,
+    NOT_IN_PL,
+
+    BASIC_VAR_TOTAL,
+    NFCP_VAR_TOTAL,
+
+    ZERO_PL_VAR_TOTAL,
+    NOT_IN_PL_VAR_TOTAL,
+
+    UNATTACHED_NO_COV_NOTE_CNT,
+
+    NET_SUPPLEMENTAL_ACV_CHANGE,
+    NET_SUPPLEMENTAL_RCV_CHANGE,
+
+    DT_PROJECTED_START,
+    DT_PROJECTED_END,
+
+    CASH_SETTLEMENT,
+    MAKE_REPLACEMENT,
+    CASH_SETTLEMENT_VALID_PROVINCE,
+    
+    CLOSING_STATEMENT,
+    PRINT_CLOSING_STATEMENT,
+
+    PAYEE,
+
+    SITE_BUILT_ATT,
+    SITE_BUILT_ATT_EXISTS,
+
+    TAX_ON_ADDONS_ON_NREC_DEPR,
+
+    DISCOUNTED_ITEMS,
+
+    DISCOUNTED,
+
+    DISCOUNT,
+
+    EBRCB_RECOVERABLE,
+
+    HAS_RECEIPT_ITEMS,
+
+    SQ_YARDS,
+
+    NUM_CUTS,
+
+    // Start - Sumlimit Changes
+    SUBLIMIT_ACV,
+    SUBLIMIT_RC,
+    SUBLIMIT_OVERAGE,
+    // End - Sumlimit Changes
+
+    REFERENCE_IS_INSURER,
+
+    ROOF_FACE, 
+    ROOF_FACE_AREA, 
+    SQUARES,
+    ROOF_FACE_COUNT,
+    HAS_ROOF,
+
+    COUNT,
+
+    ADJUSTER_FCN,
+
+    SIGNATURE,
+    SIGNATURE_DATE_TIME,
+    SIGNER,
+    ITEMS_BY_AGE,
+
+    DEPR_AVAILABLE,
+
+    QUESTION,
+    ANSWER1,
+    ANSWER2,
+    ANSWER3,
+    ANSWER4,
+    ANSWER5,
+    QUALITY_REVIEW,
+    REINSPECTOR,
+
+    SPORTS_COURT_ROOM_FEATURES,
+
+    OVERWRITES,
+    UNDERWRITES,
+
+    ALL,
+    ANSWER,
+    ANSWER_WITH_NOTE,
+
+    UNDERWRITING_CHECKLIST,
+
+    AGREEMENT,
+
+    HIDE_ACV,
+
+    HO_HOURS,
+
+    APPRAISAL_FORM,
+
+    DRYING,
+
+    TRACE,
+
+    INSPECT_TYPE,
+
+    ACTION_PLAN,
+
+    WHOM,
+    MAINTENANCE,
+    SETTLEMENT,
+    REFER_INSPECT,
+
+    SAMPLE,
+
+    ADDL_COV,
+
+    DEP_MAT,
+    DEP_NON_MAT,
+		DEP_TAXES,
+    
+    SUPP_PMT_DETAILS_BY_COV_STAND_ALONE,
+
+    ADDL_COV_NAME,
+    ADDL_COV_TYPE,
+    COUNT_AND_DIMS,
+
+    SUBTOTAL_NO_PWI,
+
+    ADDL_UPGRADE_COV,
+
+    ADDL_COV_TYPE_DESC,
+    SUBTOTAL_PWI_W_TAX,
+    RCV_W_ADDONS_PWI,
+
+    LAST_ADDL_COV,
+
+    ASSOC_COV_INFO,
+
+    ADDL_COV_ACV,
+    ADDL_COV_RC,
+    ADDL_COV_OVERAGE,
+    IS_USED_IN_SETTLEMENT,
+
+    COMPLETE_TYPE_TEXT,
+
+    RCV_NO_TAXES_NO_ADDONS_NO_PWI,
+    ACV_NO_TAXES_NO_ADDONS_NO_PWI,
+
+    RCV_W_PMT_AND_FEES_NO_PWI,
+    RCV_W_PF_AND_ADDONS_NO_PWI,
+    ACV_W_PF_AND_ADDONS_NO_PWI,
+
+    W_PMT_AND_FEES_NO_PWI,
+
+    TOTAL_NO_PWI,
+
+    RCV_INS_REQ,
+
+    VALUATION_DEPR,
+
+    LATITUDE,
+    LONGITUDE,
+
+    ACV_INS_REQ,
+
+    UPGRADE_ITEM,
+    UPGRADED_ITEM,
+    UPGRADE_COUNT,
+    UPGRADED_COUNT,
+
+    MINUS_PWI_PERCENT,
+
+    NON_PWI,
+
+    DATE_OF_DECLARATION,
+
+    CONCRETE_SLAB, // Foundationtype.CONCRETE_SLAB
+    WOOD_POST, // FoundationType.WOOD_POST
+
+    FIRM_DATE, 
+    PRE_FIRM,
+    FIRM,
+    LAND_INC,
+    VALUE_NEW,
+    STRUCT_DEPR,
+    VALUE_USED,
+
+    ADDN_OPTS_RC,
+    ADDN_OPTS_RC_DEPR,
+    ADDN_OPTS_AC,
+
+    TOTAL_RC,
+    TOTAL_DEPR,
+    TOTAL_ACV,
+    USED_BOOK_VALUE,
+    RC_ACTS_OPTS,
+    EXAMINER,
+    ES_MX,
+    FILED_UNITS,
+    NEXT_HAS_ITEMS,
+    NOTARY,
+    ADDL_COV_NOT_ADDL,
+    POST_FIRM,
+    PROFILE_NAME,
+    PRODUCT,
+    TOTAL_INS_AMT,
+    PRM_FORMS,
+
+    DET_GARAGE_EXISTS,
+    CAR_PORT,
+    GAS,
+    CONDO,
+    HOA,
+    SECURED,
+    LAWN,
+    WINTERIZED,
+    BROOM,
+    HUD,
+    CONVEYANCE,
+    COOLING_COST,
+
+    HEATING_COST,
+    DUCT,
+    DUCT_COST,
+    WIRING_COST,
+    ELE_OTHER,
+    ELE_OTHER_COST,
+    STOVE,
+    STOVE_COST,
+    CABINETS,
+    CABINETS_COST,
+    APP_OTHER,
+    APP_OTHER_COST,
+    PLUMBING,
+    PLUMBING_COST,
+    SINK,
+    SINK_COST,
+    PLUMBING_OTHER,
+    PLUMBING_OTHER_COST,
+    WATER_HEATER,
+    WTR_HEATER,
+    WTR_HEATER_COST,
+    SANITARY,
+    SEWER_COST,
+    TOILET,
+    TOILET_COST,
+    SANITARY_OTHER,
+    SANITARY_OTHER_COST,
+    ROOF_COST,
+
+    LEAK,
+    LEAK_LOCATION,
+    LEAK_COST,
+    SOUND,
+    NOT_SOUND,
+    SOUND_COST,
+
+    INT_HAZARDS,
+    INT_HAZARDS_COST,
+    EXT_HAZARDS,
+    EXT_HAZARDS_COST,
+
+    MOLD,
+    EXISTING,
+    GLASS,
+
+    HOT,
+    APPROVED,
+    NOT_APPROVED,
+    OUTBUILDING,
+
+    LOCK,   // Added in 3.2vDCH
+    /// <summary>
+    /// The code is pinned explicitly here, so the count restarts at 2189. From this point, members
+    /// that follow depend on this anchor rather than on the members above. Adding members above
+    /// this line therefore no longer shifts KNOB or the members after it, but it can still change
+    /// LOCK's implicit value.
+    /// </summary>
+    KNOB =	2189,	// Added in 3.2vDCH
+    DEADBOLT =	2190,	// Added in 3.2vDCH
+
+    /// <summary>
+    /// Explicit values from here on must keep matching the running count. For example, DEADBOLT =
+    /// 2190 implicitly follows KNOB, so POOL is written as 2191. An explicit value out of step with
+    /// the count would give two names the same code, and C# allows that without a warning.
+    /// </summary>
+    POOL =	2191,	
+    FENCE =	2192,	
+    GATE =	2193,	
+    SPA =	2194,	
+    DRAINED =	2195,	
+    WINDOWS_BOARDED =	2196,	
+    DOORS_BOARDED =	2197,	
+    CELLAR =	2198,		
+    CRACKED =	2199,		
+    PERSONAL_PROP =	2200,		
+    PERSONAL_ITEMS =	2201,
+    GRAFFITI =	2202,
+    CARPET =	2203,
+    WINTER =	2204,
+    LINES =	2205,		
+    METER =	2206,		
+    OFF =	2207,
+    WELL =	2208,
+    SIGN =	2209,
+    PROBLEM =	2210,
+    DOWNSPOUT =	2211,
+    CHIMNEY =	2212,
+    POWER =	2213,		
+    PAINT =	2214,
+    TESTED =	2215,
+    FSM =	2216,
+
+    FHA =	2217,
+    HVAC =	2218,
+    VIOLATION =	2219,
+    SHRUB =	2220,
+    TRIMMED =	2221,
+    VEGETATION =      2222,
+    UNSECURED =       2223,
+    DOORS =	2224,
+    LEFT =	2225,
+    UNLOCKED =        2226,
+    VANDALISM =       2227,
+    CONDEMN =	2228,
+    EXPOSED =	2229,
+    TOXIC =	2230,
+    IN =	2231,
+    STAIR =	2232,
+    RAILING =	2233,
+    STEP =	2234,
+    DEFECTIVE =       2235,
+    ABOVE =	2236,
+    SAFETY =	2237,
+
+    BROKER =	2238,		
+    DISHWASHER =      2239,
+    DISPOSAL =	2240,
+    VENT =	2241,
+    OVEN =	2242,
+    CARPENTRY =       2243,
+    ENVIRONMENT =     2244,
+    SUBFLOOR =	2245,
+    TRIM =	2246,
+    ELECTRICAL =      2247,
+    OUTLET =	2248,
+    THERMOSTAT =      2249,
+    FAUCET =	2250,
+    SHOWER =	2251,
+    TUB =	2252,
+
+    STRUCTURE =       2253,
+    INSPECT =	2254,
+    GUTTERS =	2255,
+
+    VENDOR =	2256,
+    ID =	2257,
+    MAP =	2258,		
+    /// <summary>
+    /// This is the last explicitly numbered member in this run. The members below go back to
+    /// implicit counting from 2259.
+    /// </summary>
+    COPYRIGHT =       2259,	
+    COVS_SUBS,
+    MAT_NO_FEE_NO_PWI,
+    EQP_NO_FEE_NO_PWI,
+    SC_NO_FEE_NO_PWI,
+    ITEM_TOTAL_NO_PWI_W_FEES,
+    LAB_NO_FEE_NO_PWI,
+
+    GROUPING_HIERARCHY_DESC,
+    AGE_CONDITION_LIFE,
+    DEPRECIATION_NOTATION,
+    DEPRECIATION_AS_PERCENT,
+
+    KEY,
+    DEPR_SPECIFIED_AMOUNT,
+
+    EST1,
+    EST2,
+    SNAPSHOT,
+
+    REPLACED_ITEM_COUNT,
+    REPLACED_ITEM_TOTAL_TAX,
+    REPLACED_ITEM_TOTAL_RCV,
+    REPLACED_ITEM_TOTAL_TAX_WITH_SUBGROUPS,
+    REPLACED_ITEM_TOTAL_RCV_WITH_SUBGROUPS,
+
+    VARS_DIFF,
+
+    IMAGE_ID,
+
+    CAT_CHANGED,
+    SEL_CHANGED,
+    ACT_CHANGED,
+    CALC_CHANGED,
+    QTY_CHANGED,
+    ADDONS_CHANGED,
+    TAXABLE_CHANGED,
+
+    UNANSWERED_1,
+    UNANSWERED_2,
+    UNANSWERED_3,
+
+    FORMATTED_DESC,
+
+    GEN_CONTRACTOR_O_AND_P,
+
+    FACTOR,
+    FACTOR_BASE,
+    FACTORED_TOTAL,
+
+    LIMIT_STRING,
+
+    FIRST_STRUCT_LIMIT_STR,
+    FIRST_CONTENTS_LIMIT_STR,
+
+    SQ,
+    R,
+    P,
+    HIP,
+    MW_TYPE,
+    ROOF_RPT,
+    VALLEYS,
+    MW_DIFF,
+    APPLY_TEXT,
+    APPLY,
+    EXCEPTION,
+    COMP_IMAGE_EXISTS,
+    ROOM_IMAGE,
+    IS_XCO,
+
+    MM,
+    MATERIAL_W_TAX,
+
+    FACTORED_COVS,
+    
+    BSC_FAC_AMT,
+    BSC_UNFAC_AMT,
+    BSC_NO_PWI_FAC_AMT,
+    BSC_NO_PWI_UNFAC_AMT,
+    RCV_NO_TAXES_NO_ADDONS_NO_PWI_FAC,
+    RCV_NO_TAXES_NO_ADDONS_NO_PWI_UNFAC,
+    ACV_NO_TAXES_NO_ADDONS_NO_PWI_FAC,
+    ACV_NO_TAXES_NO_ADDONS_NO_PWI_UNFAC,
+
+    FACTORED,
+    UNFACTORED,
+    UNFACTORED_COVS,
+
+    NEPA, //New Homes
+    NEPA_SCREENING_CHECKLIST,
+    NEPA_PHOTOGRAPHIC_RECORD,
+    NEPA_STORAGE_TANKS,
+    NEPA_STORAGE_TANKS_DESC,
+    INSPECTOR,
+    NEPA_GAS_STATIONS,
+    NEPA_GAS_STATIONS_DESC,
+    NEPA_EXPFLAMM_OPERATIONS,
+    NEPA_EXPFLAMM_OPERATIONS_DESC,
+    NEPA_FLOOD_HAZARD,
+    NEPA_FLOOD_HAZARD_DESC,
+    NEPA_HAZARDOUS_WASTE,
+    NEPA_HAZARDOUS_WASTE_DESC,
+    NEPA_NUM_UNITS,
+    NEPA_MIX_B,
+    NEPA_MIX_1BR,
+    NEPA_MIX_2BR,
+    NEPA_MIX_3BR,
+    NEPA_PHOTOS_FRONT_VIEW,
+    NEPA_PHOTOS_RIGHT_SIDE,
+    NEPA_PHOTOS_LEFT_SIDE,
+    NEPA_PHOTOS_UP_STREET_SAME,
+    NEPA_PHOTOS_UP_STREET_OPPOSITE,
+    NEPA_PHOTOS_DOWN_STREET_SAME,
+    NEPA_PHOTOS_DOWN_STREET_OPPOSITE,
+    NEPA_PHOTOS_ACCROSS_STREET,
+    NEPA_PHOTOS_SIDE1,
+    NEPA_PHOTOS_SIDE2,
+    NEPA_PHOTOS_FRONT_CLOSE,
+    NEPA_PHOTOS_WINDOWS,
+    NEPA_PHOTOS_FRONT_DOOR,
+    NEPA_PHOTOS_TRIM,
+    NEPA_PHOTOS_REAR,
+    NEPA_PHOTOS_ALLEYS,
+    NEPA_PHOTOS_ARCHITECTURE,
+
+    NUM_USED_FAC_COVS,
+    NUM_USED_UNFAC_COVS,
+
+    FIRST_FAC_NON_ZERO,
+    FIRST_UNFAC_NON_ZERO,
+
+    SF_SUMMARY_REC_DEPR, //Statement of Loss report, summary total of material only carpet & pad
+
+    RCV_REPL_SERV_OWED,
+
+    NEPA_STORAGE_TANKS_NO,
+    NEPA_GAS_STATIONS_NO,
+    NEPA_EXPFLAMM_OPERATIONS_NO,
+    NEPA_FLOOD_HAZARD_NO,
+    NEPA_HAZARDOUS_WASTE_NO,
+
+    HUD_HQS, // HUD 52580 extract variables
+
+    DATE_LAST_INSPECTED,
+    PHA,
+    CHILDREN,
+
+    FAIL,
+    LIVING,
+    SECURITY,
+    PASS_FAIL,
+    CEILING,	  
+    LEAD_PAINT_FAIL,	
+    REFRIGERATOR,	  
+    ELECTRICAL_HAZARD,  
+    LEAD_BASED_PAINT,   
+    RIGHT_TO_LEFT,	  
+    FRONT_TO_REAR,	  
+    FLOOR_LEVEL,	  
+    SMOKE_NFPA_74,	  
+    ALARM_TO_SMOKE,	  
+    ACCESS,   
+    EXITS,	  
+    INFESTED,		
+    AIR_QUALITY,	
+    NEIGHBORHOOD,	
+    ELEVATOR,	  
+    INSULATION,	  
+    DRIVEWAY,	  
+    YARD,		
+    HEAT_LAMP,	  
+    FREEZER,		
+    BREAKFAST_NOOK,	
+    BID_REQUEST,	
+
+    REO_ID,
+    DRYWALL,
+    LANDSCAPE,
+
+    CMB_NAME_PCT,
+
+    TOTAL_NO_PWI_NO_PF_NO_BSC,
+    NO_PF_NO_PWI_NO_BSC,
+    TOTAL_PWI_ONLY_NO_PF_NO_BSC,
+    NO_PF_PWI_ONLY_NO_BSC,
+    TOTAL_NO_PF_NO_BSC,
+    NO_PF_NO_BSC,
+
+    OVERHEAD_DESC_W_PCT,
+    PROFIT_DESC_W_PCT,
+
+    IS_LAB_MIN,
+
+    RECOVERABLE_LESS_OVER_LIMITS,
+
+    OVERHEAD_DESC,
+    PROFIT_DESC,
+    OVERHEAD_AND_PROFIT_AVAILABLE,
+
+    OP_NO_LAB_MINS,
+    NON_OP_NO_LAB_MINS,
+
+    LAB_MINS,
+    LM_COUNT,
+
+    UPGRADED_NOT_USED,
+    ACT_ACCUM_UPGRADE,
+    HAS_UPGRADE_ITEMS,
+
+    REPLACED_BY_NOTE_CAT_SEL,
+    REPLACED_BY_NOTE_DESC,
+
+    //2 Migration Items Added to deal with PWI
+    RCV_W_ADDONS_NO_BSC_PWI,
+    ACV_W_ADDONS_NO_BSC_NO_PWI,
+
+    PT_BENEFITS_WITHIN_COVERAGE,
+    
+    RCV_W_ADDONS_NO_BSC_NO_PWI,
+
+    PC_EST1,
+    PC_EST2,
+    PC_TOTALS,
+    PC_ROOMS,
+    PC_BSC,
+    PC_SKETCH,
+    PC_SALES_TAX,
+    PC_ADDONS,
+    PC_CATEGORY,
+
+    ROOF_DAMAGE,
+    ROOF_EAVE,
+    ROOF_RAKE,
+
+    PL_FEE,
+    PL_FEE_W_TAX_AND_ADDONS,
+
+    RCV_W_PL_FEES_AND_ADDONS_NO_PWI,
+
+    ADDL_CHARGES_NON_ZERO_COUNT,
+    ADDL_CHARGES_AMT,
+    ADDL_CHARGES,
+
+    SDCP,
+
+    BSC_HOURS_BEFORE,
+    BSC_HOURS_AFTER,
+    BSC_DIFF,
+    BSC_TOTAL_BEFORE,
+    BSC_TOTAL_AFTER,
+    RATE_BEFORE,
+    RATE_AFTER,
+    HAS_LIN_IMAGE,
+    IMAGE_FOLDER_NAME,
+    USER_SIGNATURE,
+    PREFIXED_DESC_W_2_DIGIT_LIN_NUM,
+    WASTE_TOTAL ,
+    SUBTOTAL_W_OP_ON_TAX_TAX,
+    BSC_PWI_W_OP_ON_TAX_TAX,
+    BSC_NO_PWI_W_OP_ON_TAX_TAX,
+    ITEM_TOTAL_W_OP_ON_TAX_TAX_PWI,
+    ITEM_TOTAL_W_OP_ON_TAX_TAX_NO_PWI,
+    SUBTOTAL_W_OP_ON_TAX_TAX_PERCENT,
+
+    ACV_W_OP_ON_TAX_TAX,
+
+    DEPR_W_OP_ON_TAX_TAX,
+
+    NET_CLAIM_W_RECOVERABLE_PWI,
+
+    ADV_PMTS_RESIDUAL_PWI,
+    ADV_PMTS_RESIDUAL_PWI_ADJ,
+    COINSURANCE_PWI,
+    COINSURANCE_PWI_ADJ,
+    DEDUCT_RESIDUAL_PWI,
+    DEDUCT_RESIDUAL_PWI_ADJ,
+    AMOUNT_OVER_LIMITS_PWI,
+    AMOUNT_OVER_LIMITS_PWI_ADJ,
+    SR_RESIDUAL_PWI,
+    SR_RESIDUAL_PWI_ADJ,
+    TOTAL_PWI_ADJUSTED,
+    LOSS_PAYEE_ADDR,
+    LOSS_PAYEE,
+
+    PI_SUMMARY,
+    NAME_W_PERCENT,
+    HAS_REPLACE_ITEMS,
+    HAS_REMOVE_ITEMS,
+    HAS_ITEMS_NOT_REMOVE_OR_REPLACE,
+
+    ITEM_FACTOR,
+    FACTORED_SUBTOTAL,
+    FACTORED_ITEM_TOTAL_NO_PWI,
+    FACTORED_OVERHEAD,
+    FACTORED_PROFIT,
+    FACTORED_TAXES,
+    FACTORED_RCV_W_PMT_AND_FEES_NO_PWI,
+    FACTORED_RCV_W_PF_AND_ADDONS_NO_PWI,
+    FACTORED_PMT_AMT,
+
+    SF_ESTIMATE_TOTAL_LESS_FEES,
+    SF_ACV_SUBTOTAL,
+    SF_AMOUNT_DUE_CUSTOMER,
+
+    APPLY_FACTOR,
+
+    HAS_FACTORED_ITEMS,
+    HAS_UNFACTORED_ITEMS,
+    FACTORED_PMT_AND_FEES_W_ADDONS_AND_TAXES,
+    FACTORED_ACV_W_PF_AND_ADDONS_NO_PWI,
+
+
+    IS_ATTACHED_TO_FACTORED_ITEM,
+        
+    DIRECT_REPLACEMENT,
+
+    SF_PMT_WORKSHEET,
+    SF_NON_LOSS_OF_USE_PAYMENTS,
+    SF_LESS_AMOUNT_OVER_LIMITS,
+    
+    APPROVED_OVERRIDES,
+
+		CUSTOM_FORMS_FORM,
+		CUSTOM_FORMS_SECTION,
+		CUSTOM_FORMS_ANSWER,
+		SHOW,
+
+		ROW = 2551,
+		/// <summary>
+		/// This is ROW + 1, which is 2552. The members up to ROOF_FLASHING continue counting from
+		/// here.
+		/// </summary>
+		COLUMN,
+
+		PROPERTY_SUMMARY,
+		
+		USER,
+		VARIANCE_AMT,
+		VARIANCE_PCT,
+		EST_FILTERING_AVAILABLE,
+		USERS,
+		BEFORE_ITEM_COUNT,
+		AFTER_ITEM_COUNT,
+
+		DISPLAY_ENLARGED_FLOORING_MATERIAL,
+
+    CUSTOM_FORMS_LIST_ANSWERS,
+
+    IS_ADDITIONAL_AMOUNT_LIMIT,
+    SUBLIMIT_RC_NO_SUPERLIMITS,
+    SUBLIMIT_OVERAGE_NO_SUPERLIMITS,
+
+    /// <summary>
+    /// The count is pinned again at 2570. ROOF_STEP_FLASHING is 2571, ROOF_PARAPET is 2572, and so
+    /// on. Everything from here to the end of the enum counts up from this anchor.
+    /// </summary>
+    ROOF_FLASHING=2570,
+	  /// <summary>
+	  /// This is implicit, so it is 2571. Inserting a member between ROOF_FLASHING and the end
+	  /// would move every code after the insertion point.
+	  /// </summary>
+	  ROOF_STEP_FLASHING,	  
+	  ROOF_PARAPET,	          
+    PREDOMINENT_SLOPE,      
+    CORNICE_STRIP,          
+    CORNICE_RETURNS,        
+    SLOPE_AREA,             
+    
+    ADDL_MILES,							
+    ADDL_RATE_PER_MILE,			
+    ADDL_MILES_INC,						
+    START_DATE,					
+    END_DATE,					
+
+    ADDITIONAL_MILEAGE_MILES,
+    ADDITIONAL_MILEAGE_RATE_PER_MILE,
+    ADDITIONAL_MILEAGE_INCURRED,
+    
+    SOLLATRO,
+    POLICY_DEDUCTIBLE,
+    DEDUCTIBLE_CREDIT,
+    EFFECTIVE_DEDUCTIBLE_CREDIT,
+    DEDUCTIBLE_REWARD_DISPLAY,
+    
+    LABEL,
+    ESTIMATE_WITHOUT_O_AND_P,
+    DEPREC_W_OP_AS_PWI,
+
+    DEDUCTIBLE_CREDIT_BASED_ON_XML,	
+    DEDUCTIBLE_CREDIT_DISPLAY,		
+    
+    BEST_TIME_TO_CONTACT,
+    SECONDARY_CONTACT,
+    IS_DEDUCTIBLE_APPLIED_ACROSS_ALL_COVERAGES,
+    IS_ADDRESS_BLANK,
+    JOB_NOT_SOLD_REASON,
+    DEDUCTIBLE_ZEROED,    
+    
+    UNDERWRITING_COMPANY,
+    INCLUDE_UNDERWRITING_COMPANY,
+    
+    FORMS_GROUP,
+    FORMS_GROUP_INSTANCE,
+    FORMS_CONTROL,  
+    FORMS_LIST_OPTIONS,
+    FORMS_RESPONSE,
+    
+    NUMBER_TYPE,
+    
+    IS_MULTI_LINE,
+
+    /// <summary>
+    /// This is the last member. New codes should be added after it, so that every existing implicit
+    /// value stays where it is.
+    /// </summary>
+    SHOULD_DISPLAY_IN_SINGLE_ROW
+  }
+  #endregion
+}

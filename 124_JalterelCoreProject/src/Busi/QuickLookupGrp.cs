@@ -1,0 +1,44 @@
+namespace Jalterel.Core.Project.Busi
+{
+    /// <summary>
+    /// Holds one grouping's running total and its display index; both default to 0.
+    /// </summary>
+    public class QuickLookupGrp
+    {
+        internal double _total;
+        internal int _index;
+
+        public QuickLookupGrp()
+        {
+        }
+
+        public QuickLookupGrp(QuickLookupGrp peer)
+        {
+            _total = peer._total;
+            _index = peer._index;
+        }
+
+        public double Total
+        {
+            get
+            {
+                return _total;
+            }
+            set
+            {
+                _total = value;
+            }
+        }
+        public int Index
+        {
+            get
+            {
+                return _index;
+            }
+            set
+            {
+                _index = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Jalterel.Core.Project.Comparison
+{
+    public class AdminComparisonResults
+    {
+        public AdminComparisonResults()
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Jalterel.Core.Project.Contact;
+
+namespace Jalterel.Core.Project.Extensions.Contact
+{
+	public static class EmailDocExtensions
+	{
+		/// <summary>
+		/// Copies the address only.
+		/// </summary>
+		public static void CopyTo(this IEmailDoc source, IEmailDoc dest)
+		{
+			dest.Address = source.Address;
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using Jalterel.Core.Project.CoverageOptions;
+using XDocuments;
+
+namespace Jalterel.Core.Project.Extensions
+{
+	public static class LanguageDescriptionExtensions
+	{
+		/// <summary>
+		/// Copies culture and description.
+		/// </summary>
+		public static void CopyTo(this ILanguageDescription source, ILanguageDescription dest)
+		{
+			dest.Culture = source.Culture;
+			dest.Desc = source.Desc;
+		}
+	}
+}

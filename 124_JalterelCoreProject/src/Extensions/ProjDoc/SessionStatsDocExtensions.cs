@@ -1,0 +1,92 @@
+using System;
+using System.Linq;
+
+namespace Jalterel.Core.Project.Extensions.ProjDoc
+{
+    using Jalterel.Core.Project.ProjDoc;
+
+    public static class SessionStatsDocExtensions
+    {
+        /// <summary>
+        /// Replaces every session in dest with fresh copies of the source sessions.
+        /// </summary>
+        public static void CopyTo(this ISessionStatsDoc source, ISessionStatsDoc dest)
+        {
+            dest.Items.Clear();
+            foreach (var t in source.Items)
+            {
+                var item = dest.CreateItem();
+                t.CopyTo(item);
+                dest.Items.Add(item);
+            }
+        }
+
+        /// <summary>
+        /// Finds the session for ownership number ownershipNum, counting sessions whose user
+        /// differs from the first session's user. Returns false when the list is empty, when no
+        /// match is found, or when the matching session has ended and is not the last one.
+        /// </summary>
+        public static bool GetNthOwner(this ISessionStatsDoc source, int ownershipNum, out ISessionDoc startDoc, out ISessionDoc endDoc)
+        {
+            startDoc = null;
+            endDoc = null;
+            int counter = 0;
+            int itemCount = source.Items.Count;
+            int ownerCount = 0;
+            bool endFound = false;
+            var firstRecord = source.Items.FirstOrDefault();
+
+            if (itemCount > 0)
+            {
+                var owner = firstRecord.UserID;
+
+                foreach (var t in source.Items)
+                {
+                    startDoc = t;
+                    counter++;
+
+                    // Counts each session by a user other than the first one, not each change of
+                    // owner, so the number keeps rising across alternating users.
+                    if (startDoc.UserID != owner)
+                    {
+                        ownerCount++;
+                    }
+
+                    if (ownershipNum == ownerCount)
+                    {
+                        endDoc = startDoc;
+                        endFound = true;
+                        // A finished session that is not last in the list counts as a failure, and
+                        // endDoc is cleared.
+                        if (startDoc.EndTime != null && counter != itemCount)
+                        {
+                            endDoc = null;
+                            return false;
+                        }
+                    }
+                    else
+                    {
+                        if (t.UserID != startDoc.UserID || (t.EndTime == null && counter == itemCount))
+                        {
+                            //the final step or somewhere in the middle user is still editing
+                            return true;
+                        }
+                        else
+                        {
+                            endDoc = t;
+                        }
+                    }
+
+                    if (endFound)
+                    {
+                        return true;
+                    }
+                }
+            }
+
+            // Both outputs are cleared whenever no period is found.
+            startDoc = endDoc = null;
+            return false;
+        }
+    }
+}

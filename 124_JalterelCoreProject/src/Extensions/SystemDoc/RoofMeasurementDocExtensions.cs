@@ -1,0 +1,18 @@
+using Jalterel.Core.Project.SystemDoc;
+
+
+namespace Jalterel.Core.Project.Extensions.SystemDoc {
+    /// <summary>
+    /// Copies one roof measurement, including its ID. Measurements is assigned by reference.
+    /// </summary>
+    public static class RoofMeasurementDocExtensions {
+        public static void CopyTo(this IRoofMeasurementDoc source, IRoofMeasurementDoc dest) {
+            dest.Measurements = source.Measurements;
+            dest.ID = source.ID;
+            dest.DateImported = source.DateImported;
+            dest.SketchImported = source.SketchImported;
+            dest.IsProperty = source.IsProperty;
+            dest.ProviderName = source.ProviderName;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Jalterel.Core.Project.SystemDoc;
+
+namespace Jalterel.Core.Project
+{
+    public interface IPCALinkRecord
+    {
+        /// <summary>
+        /// Get-only link to the PCA document for this record.
+        /// </summary>
+        IPCADoc Doc { get; }
+    }
+}

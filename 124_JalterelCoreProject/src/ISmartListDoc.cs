@@ -1,0 +1,15 @@
+using Sketch.CoreEnumerations;
+using Jalterel.Core.Project.Report;
+using Jalterel.Core.Project.Sketch;
+using Jalterel.Core.Project.SmartListDoc;
+namespace Jalterel.Core.Project
+{
+    public interface ISmartListDoc
+    {
+        int ID { get; set; }
+        /// <summary>
+        /// This is get-only, so the view cannot be reassigned through this interface.
+        /// </summary>
+        IViewDoc View { get; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Jalterel.Core.Project
+{
+    public interface IWindowHandle
+    {
+        IntPtr Handle
+        {
+            get;
+        }
+    }
+}

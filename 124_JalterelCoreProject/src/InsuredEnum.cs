@@ -1,0 +1,10 @@
+namespace Jalterel.Core.Project
+{
+    public enum InsuredEnum
+    {
+        Unknown,
+        Insured,
+        InsuredNoClaim,
+        NotInsured
+    }
+}

@@ -1,0 +1,7 @@
+namespace Jalterel.Core.Project.ProjDoc
+{
+	public interface ICatSelReviewStateDoc
+	{
+		IColumnsDoc Columns { get; }
+	}
+}

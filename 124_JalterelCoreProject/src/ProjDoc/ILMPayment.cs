@@ -1,0 +1,14 @@
+using System.Xml.Serialization;
+using Jalterel.Core.Sqlite;
+
+namespace Jalterel.Core.Project.ProjDoc
+{
+    /// <summary>
+    /// Holds the system payment and the manual payments.
+    /// </summary>
+    public interface ILMPayment
+    {
+        ILMSystemPayment SystemPayment { get;}
+        ILMManualPayments ManualPayments { get; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Xml.Serialization;
+using SketchSupport;
+
+namespace Jalterel.Core.Project.ProjDoc
+{
+    /// <summary>
+    /// NoneChecked records that no mortgagee applies, which is distinct from an empty list.
+    /// </summary>
+    public interface IMortgagesDoc: Pricelist.ICollectionDoc<IMortgageDoc>
+    {
+        bool NoneChecked { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+namespace Jalterel.Core.Project
+{
+    /// <summary>
+    /// Every value is explicit, from 0 to 16. Reordering lines does not change the stored values.
+    /// </summary>
+    public enum SubroomTypeEnum
+    {
+        Unknown = 0,
+        BayWindow = 1,
+        Box = 2,
+        Circle = 3,
+        Clerestory = 4,
+        Dormer = 5,
+        Elevation = 6,
+        GableRoofBox = 7,
+        HipRoofBox = 8,
+        IntersectingCubes = 9,
+        Peaked = 10,
+        SlopedCeiling = 11,
+        Stairway = 12,
+        Trapezoid = 13,
+        Tray = 14,
+        Triangle = 15,
+        LShaped = 16,
+    }
+}

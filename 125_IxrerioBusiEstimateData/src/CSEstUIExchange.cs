@@ -1,0 +1,200 @@
+using System;
+
+using Core.Sys;
+using Core.Data;
+using System.Collections.Generic;
+
+namespace Ixrerio.Busi.EstimateData
+{
+  //for project related UIs
+  public interface CSEstUIExchange
+  {
+    /// <summary>
+    /// Interface the estimate data uses to tell project screens what to refresh after a change.
+    /// </summary>
+    bool IsReadOnly();
+
+    void Refresh(CommunicateMessage flags);
+
+    void Refresh(CommunicateMessage flags, object[] parameters);
+
+    void EDCommSetChanged();
+
+    void EDCommResetChanged();
+
+    void EDCommChangeMarkedGroupings(int[] grpIDs);
+
+    void EDCommLineItemPreRemoval(int itemID);
+
+    void EDCommLineItemPostInsertion(int preceedingItemID);
+
+    void EDCommRefreshDimensioning();
+
+    void EDCommRefreshLineItems();
+
+    void EDCommRefreshGrouping();
+
+    void EDCommRefreshGroupingTotal();
+
+    void EDCommRefreshTotals();
+
+    void EDCommRefreshSummary();
+
+    void EDCommRefreshMacros();
+
+    void EDCommGroupingStructModified();
+
+    void EDCommGroupingCodesSLAsync(object parent, Sketch.Interface.GroupingElement element, bool showType, Action<Sketch.Interface.GroupingElement> onComplete);
+
+    void EDCommSketchDimensionsChanged(int grpID);
+
+    void EDCommSketchVirtualKey(uint key, uint count, uint parms);
+
+    void EDCommPhotosModified(int oldID, int newID);
+
+    void EDCommNewPhotosAttached(bool aerialAdded);
+
+    void EDCommRefreshAll();
+
+    void EDCommRefreshAllFromUndo();
+
+    void EDCommRefreshDates();
+
+    bool EDCommIsUndoAvailable();
+
+    void EDCommSetLinInsertionPos(int itemID, int grpID);
+
+    void EDCommSetLinInsertionPosForGrp(int itemID, int grpID);
+
+    void EDCommSetSumInsertionPos(int sumID);
+
+    void EDCommLinListReordered();
+
+    void EDCommLabEffChanged();
+
+    void EDCommOPChanged();
+
+    bool EDCommCheckUpdatedPriceList(IWindowHandle parentWin);
+
+    void EDCommPrintFlooringCuts(IWindowHandle owner, string currentUICulture);
+
+    void EDCommChangeCoverageInLIN();
+
+    bool EDCommIsNameInGrpCodeList(string name);
+
+    void EDCommMenuCommand(int id);
+
+    void EDCommMenuCommand(int id, bool delayed);
+
+    void NewPLFilterSelected(string newFilterString);
+
+    bool EDCommDimensionRoom(int groupID);
+
+    void EDCommPopUndo();
+
+    void EDCommRemoveUndos();
+
+    void EDCommSaveMacro(int grpID, IDRefList itemIDs, LabelFilters filterType);
+
+    void EDCommRetrieveMacro(int grpID, int prevID);
+
+    void EDCommRunMacros(int grpID, int prevID, [NotNull] List<string> macros);
+
+    void EDCommChangeDeprecInLIN();
+
+    void EDCommSaveRestorePoint(string action);
+
+    /// <summary>
+    /// Saving finishes asynchronously; OnComplete runs afterwards.
+    /// </summary>
+    void EDCommSaveEstimateAsync(Action OnComplete);
+
+    void EDCommSavePageData();
+
+    bool EDCommUndo();
+
+    bool EDCommCalcFormula(IWindowHandle parentWin, string calcName, string cat, string sel,
+                           Core.Sys.ABSymbolTree3Doc xpertVars,
+                           out double qty, out bool found);
+
+    void EDCommNewPricelistSelected(string plCode);
+
+    void EDCommNewChkPntPriceListSelected(string plCode);
+
+    void EDCommRefreshEstimateTotalBar();
+
+    event EstUICommunicateEventHandler EstUICommunicate;
+
+    void SearchResultsCleared();
+
+    void PendingSearchesCleared();
+    
+    void CoverageListChanged();
+
+    void ConnectToXactNet();
+
+    void EDCommEstItemsFilterChanged(LabelFilters newFilter);
+
+    void ShowSollaTro();
+
+    void EDCommTagsUpdated(List<Tag> tags);
+  }
+
+    /// <summary>
+    /// Values go past 32 bits, hence the ulong base; new members must take the next unused power of
+    /// two.
+    /// </summary>
+    [Flags]
+    public enum CommunicateMessage : ulong
+    {
+        RefreshGrouping = 1,
+        MenuCommand = 2,
+        NewTradeListSelected = 4,
+        RefreshLineItems = 8,
+        RefreshAllFromUndo = 16,
+        ChangeMarkedGroupings = 32,
+        RefreshGroupingTotal = 64,
+        PhotosModified = 128,
+        SetChanged = 256,
+        RefreshDimension = 512,
+        LinSetInsertPos = 1024,
+        SumSetInsertPos = 2048,
+        RefreshControl = 4096,
+        NewPricelistSelected = 8192,
+        SetLinInsertionPosForGrp = 16384,
+        LabEffChanged = 32768,
+        RefreshTotals = 65536,
+        RefreshSummary = 131072,
+        DimensionRoom = 262144,
+        SketchVirtualKey = 524288,
+        NewChkPntPriceListSelected = 1048576,
+        SaveMacroInLIN = 2097152,
+        ChangeCoverageInLIN = 4194304,
+        ChangeDeprecInLIN = 8388608,
+        SearchResultsCleared = 16777216,
+        RefreshMacros = 33554432,
+        OPChanged = 67108864,
+        PendingSearchesCleared = 134217728,
+        CoverageListChanged = 268435456,
+        SavePageData = 536870912,
+        ConnectXactNet = 1073741824,
+        /// <summary>
+        /// First value needing more than a signed 32-bit integer.
+        /// </summary>
+        EstItemsFilterChanged = 2147483648,
+        RefreshDates = 4294967296,
+        DeleteGroupingMember = 8589934592,
+        RefreshXactContentsCache = 17179869184,
+        LinListReordered = 34359738368,
+        UpdateEstimateToolStrip = 68719476736,
+        ShowSollaTro = 137438953472,
+        HidePredictiveText = 274877906944,
+        RefreshAll = 549755813888,
+        GroupingStructureModified = 1099511627776,
+        TagsModified = 2199023255552
+    }
+
+  public delegate void EstUICommunicateEventHandler(object sender, EstUICommunicateEventArgs e);
+
+  public delegate void FileStrippedHandler(object sender, FileStrippedEventArgs e);
+}

@@ -1,0 +1,25 @@
+using System;
+
+namespace Ixrerio.Busi.EstimateData
+{
+    [Serializable]
+    public enum RequiredInputStatus
+    {
+        /// <summary>
+        /// Only OK allows moving on; every other value names why input is rejected.
+        /// </summary>
+        OK,			//continue only if all required info OK
+        EMPTY,
+        CU_EMPTY,	// focus on CU if empty
+        INCOMPLETE,
+        INCOMPLETE_ADDRESS,
+        INVALID,
+        NOT_FOUND,
+        OUT_OF_SEQ,
+        FUTURE_DATE,
+        SA_EMPTY,
+        TIME_EMPTY,
+        DATE_OVER_TEN_YEARS_OLD,
+        UNANSWERED
+    }
+}

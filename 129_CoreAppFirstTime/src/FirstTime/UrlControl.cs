@@ -1,0 +1,272 @@
+namespace FirstTime
+{
+  using System;
+  using System.Collections.Generic;
+  using System.Drawing;
+  using System.Windows.Forms;
+
+  using Core.App.FirstTime;
+  using Core.Data;
+  using Core.UI;
+
+  /// <summary>
+  /// Wizard page listing one grid row per UrlEnum value except Unknown. The columns are the key
+  /// name (read-only), an override URL, and the default URL (read-only).
+  /// </summary>
+  internal class UrlControl : BaseControl
+  {
+    #region Members
+
+    private global::System.ComponentModel.IContainer components = null;
+
+    private Label _lblURLs;
+    private DataGridView _dataGrid;
+    private DataGridViewTextBoxColumn _colName;
+    private DataGridViewTextBoxColumn _colURL;
+    private DataGridViewTextBoxColumn _colDefault;
+
+    #endregion
+
+    #region Constructors
+
+    public UrlControl()
+      : base("URLs")
+    {
+      this.InitializeComponent();
+      LanguageReplacer.Replace(this);
+    }
+
+    #endregion
+
+    #region Methods
+
+    internal override void Init()
+    {
+      base.Init();
+
+      _dataGrid.Rows.Clear();
+      // Unknown is skipped here and in every other loop, so the rows always match the keys that
+      // SaveSettings looks up.
+      foreach(UrlEnum url in Enum.GetValues(typeof(UrlEnum)))
+      {
+        if(url == UrlEnum.Unknown)
+          continue;
+        // The defaults are computed for BuildProductEnum.Unknown, and the override column starts
+        // blank.
+        _dataGrid.Rows.Add(Urls.UrlEnumToKey(url), string.Empty, Urls.GetDefaultURL(url, BuildProductEnum.Unknown));
+      }
+    }//Init()
+
+    internal override void LoadSettings(FirstTimeIni firstTime)
+    {
+      base.LoadSettings(firstTime);
+
+      _dataGrid.Rows.Clear();
+      foreach(UrlEnum url in Enum.GetValues(typeof(UrlEnum)))
+      {
+        if(url == UrlEnum.Unknown)
+          continue;
+        // Rows are rebuilt rather than updated, so the grid never holds stale or duplicate keys.
+        _dataGrid.Rows.Add(Urls.UrlEnumToKey(url), firstTime.GetUrl(url), Urls.GetDefaultURL(url, BuildProductEnum.Unknown));
+      }
+    }//LoadSettings()
+
+    internal override void SaveSettings(FirstTimeIni firstTime)
+    {
+      foreach(UrlEnum url in Enum.GetValues(typeof(UrlEnum)))
+      {
+        if(url == UrlEnum.Unknown)
+          continue;
+
+        string name = Urls.UrlEnumToKey(url);
+        object val = null;
+        // Each row is found by its key text in column 0, so the key name must stay unique and
+        // unchanged while the grid is shown.
+        foreach(DataGridViewRow row in _dataGrid.Rows)
+        {
+          if ((row.Cells[0].Value as string) == name)
+          {
+            val = row.Cells[1].Value;
+            break;
+          }
+        }
+        // A null cell leaves the stored URL as it was, while an empty string is passed on to
+        // SetUrl.
+        if (val != null)
+        {
+          firstTime.SetUrl(url, val as string);
+        }
+      }
+    }//SaveSettings()
+
+    internal override void SetDefaults(bool network)
+    {
+      base.SetDefaults(network);
+
+      _dataGrid.Rows.Clear();
+      foreach(UrlEnum url in Enum.GetValues(typeof(UrlEnum)))
+      {
+        if(url == UrlEnum.Unknown)
+          continue;
+
+        _dataGrid.Rows.Add(Urls.UrlEnumToKey(url), string.Empty, Urls.GetDefaultURL(url, BuildProductEnum.Unknown));
+      }
+    }//SetDefaults();
+
+    /// <summary>
+    /// A blank entry counts as valid because a blank override means the default URL is used.
+    /// </summary>
+    internal bool ValidateUrl(string url)
+    {
+      if(string.IsNullOrEmpty(url))
+        return true;
+      return Urls.ValidateURL(url);
+    }//ValidateUrl()
+
+    /// <summary>
+    /// Validation stops at the first bad row and names it by its key, giving "&lt;key&gt; is
+    /// invalid".
+    /// </summary>
+    internal override bool AllFieldsValid(out string reason, out Control control)
+    {
+      foreach(DataGridViewRow row in _dataGrid.Rows)
+      {
+        if(!ValidateUrl(row.Cells[1].Value as string))
+        {
+          reason = (row.Cells[0].Value as string) + " is invalid";
+          control = _dataGrid;
+          return false;
+        }
+      }
+      reason = null;
+      control = null;
+      return true;
+    }//AllFieldsValid()
+
+    /// <summary>
+    /// Only the override column is cleared; the names and defaults stay.
+    /// </summary>
+    internal override void ClearFields()
+    {
+      base.ClearFields();
+
+      foreach(DataGridViewRow row in _dataGrid.Rows)
+      {
+        row.Cells[1].Value = string.Empty;
+      }
+    }//ClearFields()
+
+    #endregion
+
+    #region Event Handlers
+
+    private void _dataGrid_Enter(object sender, EventArgs e)
+    {
+      this.SetHelpText("URLs: Specify url you want to use for the corresponding operations.  If left blank, the default URL will be used.");
+    }//_dataGrid_Enter()
+
+    private void ControlLeave(object sender, EventArgs e)
+    {
+      this.SetHelpText(string.Empty);
+    }//ControlLeave()
+
+    #endregion
+
+    #region Source Generated By Windows Forms Designer
+
+    /// <summary>
+    /// Clean up any resources being used.
+    /// </summary>
+    /// 
+    /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+    protected override void Dispose(bool disposing)
+    {
+      if (disposing && (this.components != null))
+      {
+        this.components.Dispose();
+      }
+      base.Dispose(disposing);
+    }
+
+    #region Component Designer generated code
+
+    /// <summary>
+    /// Required method for Designer support - do not modify
+    /// the contents of this method with the code editor.
+    /// </summary>
+    private void InitializeComponent()
+    {
+      this._lblURLs = new System.Windows.Forms.Label();
+      this._dataGrid = new System.Windows.Forms.DataGridView();
+      this._colName = new System.Windows.Forms.DataGridViewTextBoxColumn();
+      this._colURL = new System.Windows.Forms.DataGridViewTextBoxColumn();
+      this._colDefault = new System.Windows.Forms.DataGridViewTextBoxColumn();
+      ((System.ComponentModel.ISupportInitialize)(this._dataGrid)).BeginInit();
+      this.SuspendLayout();
+      // 
+      // _lblURLs
+      // 
+      this._lblURLs.AutoSize = true;
+      this._lblURLs.Location = new System.Drawing.Point(3, 6);
+      this._lblURLs.Name = "_lblURLs";
+      this._lblURLs.Size = new System.Drawing.Size(37, 13);
+      this._lblURLs.TabIndex = 14;
+      this._lblURLs.Text = "URLs:";
+      // 
+      // _dataGrid
+      // 
+      this._dataGrid.AllowUserToAddRows = false;
+      this._dataGrid.AllowUserToDeleteRows = false;
+      this._dataGrid.Anchor = ((System.Windows.Forms.AnchorStyles)(((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+                  | System.Windows.Forms.AnchorStyles.Left) 
+                  | System.Windows.Forms.AnchorStyles.Right))));
+      this._dataGrid.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+      this._dataGrid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this._colName,
+            this._colURL,
+            this._colDefault});
+      this._dataGrid.Location = new System.Drawing.Point(3, 22);
+      this._dataGrid.Name = "_dataGrid";
+      this._dataGrid.RowHeadersVisible = false;
+      this._dataGrid.Size = new System.Drawing.Size(574, 230);
+      this._dataGrid.TabIndex = 16;
+      this._dataGrid.Enter += new System.EventHandler(this._dataGrid_Enter);
+      this._dataGrid.Leave += new System.EventHandler(this.ControlLeave);
+      // 
+      // _colName
+      // 
+      this._colName.HeaderText = "Name";
+      this._colName.Name = "_colName";
+      this._colName.ReadOnly = true;
+      this._colName.Width = 150;
+      // 
+      // _colURL
+      // 
+      this._colURL.HeaderText = "URL";
+      this._colURL.Name = "_colURL";
+      this._colURL.Width = 150;
+      // 
+      // _colDefault
+      // 
+      this._colDefault.HeaderText = "Default";
+      this._colDefault.Name = "_colDefault";
+      this._colDefault.ReadOnly = true;
+      this._colDefault.Width = 250;
+      // 
+      // UrlControl
+      // 
+      this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+      this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+      this.Controls.Add(this._dataGrid);
+      this.Controls.Add(this._lblURLs);
+      this.Name = "UrlControl";
+      this.Size = new System.Drawing.Size(580, 255);
+      ((System.ComponentModel.ISupportInitialize)(this._dataGrid)).EndInit();
+      this.ResumeLayout(false);
+      this.PerformLayout();
+    }
+    #endregion
+
+    #endregion
+  }//class UrlControl
+}

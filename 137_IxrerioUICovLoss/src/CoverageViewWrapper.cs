@@ -1,0 +1,16 @@
+using System.Windows;
+using Core.Sys;
+using Core.UI;
+using Ixrerio.MP.CovLoss.Model;
+using Ixrerio.MP.CovLoss.Presenter;
+
+namespace Ixrerio.UI.CovLoss
+{
+	/// <summary>
+	/// Closes WindowBase over the coverage presenter and model so CoverageView can derive from it
+	/// in XAML.
+	/// </summary>
+	public class CoverageViewWrapper : WindowBase<CoveragePresenter, CoverageModel>
+	{
+	}
+}

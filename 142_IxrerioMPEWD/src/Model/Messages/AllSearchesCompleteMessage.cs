@@ -1,0 +1,9 @@
+namespace Ixrerio.MP.EWD.Model.Messages
+{
+    /// <summary>
+    /// Empty marker message; its type alone carries the signal.
+    /// </summary>
+    public class AllSearchesCompleteMessage
+    {
+    }
+}

@@ -1,0 +1,46 @@
+using Jalterel.Core.Project;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.Busi.Transfer;
+
+namespace Ixrerio.MP.EWD.Presenter.ExcludedItems
+{
+    public class ExcludedItems
+    {
+        /// <summary>
+        /// Hands back the same ItemsDoc instance when excluded items are shown. Otherwise it
+        /// returns a new ItemsDoc holding only the non-excluded items, so callers must not count on
+        /// getting the same instance back.
+        /// </summary>
+        public static ItemsDoc RemoveExcluded(EstimateUIDoc estimateUIDoc, ItemsDoc items)
+        {
+            if (estimateUIDoc.ShowExcluded)
+            {
+                return items;
+            }
+
+            var retVal = new ItemsDoc();
+            foreach (var item in items.Items)
+            {
+                if (item.Availability != ItemAvailabilityType.Excluded)
+                {
+                    retVal.Add(item);
+                }
+            }
+
+            return retVal;
+        }
+
+        /// <summary>
+        /// True only when excluded items are hidden and this item is marked Excluded.
+        /// </summary>
+        public static bool CheckExcludeFromDisplay(EstimateUIDoc estimateUIDoc, TransferItemDoc trItem)
+        {
+            if (estimateUIDoc.ShowExcluded)
+            {
+                return false;
+            }
+
+            return trItem.Availability == ItemAvailabilityType.Excluded;
+        }
+    }
+}

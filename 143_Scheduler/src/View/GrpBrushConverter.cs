@@ -1,0 +1,35 @@
+using System;
+using System.Windows.Data;
+using System.Windows.Media;
+
+namespace Scheduler.View {
+	/// <summary>
+	/// Any true value among the bindings gives a blue group, otherwise red. Every value is cast to
+	/// bool, so all bindings must supply bools.
+	/// </summary>
+	public class GrpBrushConverter : IMultiValueConverter {
+		public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
+			// Only the first value's type is checked. A non-bool there, for example an unset
+			// binding, returns null and no brush.
+			if (values[0] is bool) {
+				var goodGroup = false;
+				foreach (var value in values)
+					goodGroup = goodGroup || (bool)value;
+
+				if (goodGroup)
+					return new SolidColorBrush(Colors.LightSteelBlue);
+				else
+					return new SolidColorBrush(Colors.Red);
+			}
+
+			return null;
+		}
+
+		/// <summary>
+		/// One-way only. Returning null ignores writes back.
+		/// </summary>
+		public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture) {
+			return null;
+		}
+	}
+}

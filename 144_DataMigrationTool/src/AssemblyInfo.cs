@@ -1,0 +1,17 @@
+using System;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+using Core.Data;
+
+[assembly: AssemblyCompany("Fendanex Solutions, Inc.")]
+[assembly: AssemblyProduct("Field Trickle")]
+[assembly: AssemblyCopyright("Copyright ©  2017")]
+[assembly: AssemblyTrademark("")]
+[assembly: AssemblyCulture("")]
+
+[assembly: ComVisible(false)]
+
+[assembly: AssemblyDescription("")]
+[assembly: AssemblyFileVersion(AssemblyVersion.Version)]
+[assembly: CLSCompliant(true)]

@@ -1,0 +1,27 @@
+using System.Windows;
+using Core.UI;
+using Ixrerio.MP.Global.Model;
+using Ixrerio.MP.Proj.Model;
+using Ixrerio.MP.Proj.Presenter.Login;
+
+namespace DataMigrationTool.View
+{
+    /// <summary>
+    /// Interaction logic for PopupMessage.xaml
+    /// </summary>
+    public partial class PopupMessage : UIWindowBase
+    {
+        public PopupMessage()
+        {
+            InitializeComponent();
+
+            // The login presenter is built only for its side effects; the instance is never kept.
+            new LoginPresenter(new DesktopLoginModel(DeviceSettings.Instance), null,
+                LoginMode.PopupAbsent, null);
+            var loginHeaderPresenter = new LoginHeaderPresenter(LoginViewState.Default);
+            _header.Initialize(loginHeaderPresenter, result => Close(), null, () => false);
+            // The message body receives the window's Close, so its OK button closes this popup.
+            _header.SelectedControl = new MigrationMessage(Close);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Windows;
+
+namespace Ixrerio.UI.EWD
+{
+    public partial class IsoPreviousLossInfoView
+    {
+        /// <summary>
+        /// Code-behind only loads the XAML layout; the view has no logic of its own.
+        /// </summary>
+        public IsoPreviousLossInfoView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,31 @@
+namespace Core.Busi.SmartObjects
+{
+	#region enum TargetOperation
+	/// <summary>
+	/// Specifies the SmartObject operations.
+	/// </summary>
+	public enum SmartObjectOperations
+	{
+		/// <summary>
+		/// REQUEST SO
+		/// </summary>
+		REQ = 0x0,
+		/// <summary>
+		/// CANCEL SO
+		/// </summary>
+		CANCEL = 0x1,
+		/// <summary>
+		/// REJECT.
+		/// </summary>
+		REJ = 0x2,
+		/// <summary>
+		/// COMPLETE SO
+		/// </summary>
+		CMP = 0x3,
+		/// <summary>
+		/// CORRECT SO
+		/// </summary>
+		COR = 0x4
+	}
+	#endregion
+}

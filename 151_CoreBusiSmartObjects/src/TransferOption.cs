@@ -1,0 +1,25 @@
+using System;
+
+namespace Core.Busi.SmartObjects
+{
+	/// <summary>
+	/// Specifies how the data of a download is transferred.
+	/// Note: Some bit operations should be avoided to ensure expansion to more fields.
+	/// </summary>
+	[Flags]
+	public enum TransferOption
+	{
+		/// <summary>
+		/// All data is transferred as a file.
+		/// </summary>
+		File = 0x0,
+		/// <summary>
+		/// The data is transferred as isamrecords, xml format.
+		/// </summary>
+		Record = 0x10,
+		/// <summary>
+		/// The mask.
+		/// </summary>
+		Mask = 0x30
+	}
+}

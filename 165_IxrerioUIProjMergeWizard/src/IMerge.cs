@@ -1,0 +1,7 @@
+namespace Ixrerio.UI.ProjMergeWizard
+{
+    interface IMerge
+    {
+        bool Save();
+    }
+}

@@ -1,0 +1,224 @@
+using System;
+namespace Core.Rpt.Res{public static partial class RS{[Core.Sys.NotNull]public static String RES_TOK_12176{get{return RC.GetStr("RES_TOK_12176");}}
+/// <summary>
+/// Each property passes its own name as the lookup key. The name and the string literal must stay
+/// identical. A copied line with only the property name changed still compiles, but it silently
+/// returns another entry's text.
+/// </summary>
+[Core.Sys.NotNull]public static String RES_TOK_12177{get{return RC.GetStr("RES_TOK_12177");}}
+[Core.Sys.NotNull]public static String RES_TOK_12178{get{return RC.GetStr("RES_TOK_12178");}}
+[Core.Sys.NotNull]public static String RES_TOK_12179{get{return RC.GetStr("RES_TOK_12179");}}
+/// <summary>
+/// Entries are sorted by ordinal string order, not by numeric value. That is why RES_TOK_1218 sits
+/// between RES_TOK_12179 and RES_TOK_12180. Keep new entries in the same order so they stay easy to
+/// find.
+/// </summary>
+[Core.Sys.NotNull]public static String RES_TOK_1218{get{return RC.GetStr("RES_TOK_1218");}}
+[Core.Sys.NotNull]public static String RES_TOK_12180{get{return RC.GetStr("RES_TOK_12180");}}
+[Core.Sys.NotNull]public static String RES_TOK_12181{get{return RC.GetStr("RES_TOK_12181");}}
+[Core.Sys.NotNull]public static String RES_TOK_12182{get{return RC.GetStr("RES_TOK_12182");}}
+[Core.Sys.NotNull]public static String RES_TOK_12183{get{return RC.GetStr("RES_TOK_12183");}}
+[Core.Sys.NotNull]public static String RES_TOK_12184{get{return RC.GetStr("RES_TOK_12184");}}
+[Core.Sys.NotNull]public static String RES_TOK_12185{get{return RC.GetStr("RES_TOK_12185");}}
+[Core.Sys.NotNull]public static String RES_TOK_12186{get{return RC.GetStr("RES_TOK_12186");}}
+[Core.Sys.NotNull]public static String RES_TOK_12187{get{return RC.GetStr("RES_TOK_12187");}}
+[Core.Sys.NotNull]public static String RES_TOK_12188{get{return RC.GetStr("RES_TOK_12188");}}
+[Core.Sys.NotNull]public static String RES_TOK_12189{get{return RC.GetStr("RES_TOK_12189");}}
+[Core.Sys.NotNull]public static String RES_TOK_1219{get{return RC.GetStr("RES_TOK_1219");}}
+[Core.Sys.NotNull]public static String RES_TOK_12190{get{return RC.GetStr("RES_TOK_12190");}}
+[Core.Sys.NotNull]public static String RES_TOK_12191{get{return RC.GetStr("RES_TOK_12191");}}
+[Core.Sys.NotNull]public static String RES_TOK_12192{get{return RC.GetStr("RES_TOK_12192");}}
+[Core.Sys.NotNull]public static String RES_TOK_12193{get{return RC.GetStr("RES_TOK_12193");}}
+[Core.Sys.NotNull]public static String RES_TOK_12194{get{return RC.GetStr("RES_TOK_12194");}}
+[Core.Sys.NotNull]public static String RES_TOK_12195{get{return RC.GetStr("RES_TOK_12195");}}
+[Core.Sys.NotNull]public static String RES_TOK_12196{get{return RC.GetStr("RES_TOK_12196");}}
+[Core.Sys.NotNull]public static String RES_TOK_12197{get{return RC.GetStr("RES_TOK_12197");}}
+[Core.Sys.NotNull]public static String RES_TOK_12198{get{return RC.GetStr("RES_TOK_12198");}}
+[Core.Sys.NotNull]public static String RES_TOK_12199{get{return RC.GetStr("RES_TOK_12199");}}
+/// <summary>
+/// Same string ordering applies here: RES_TOK_122 follows RES_TOK_12199 because "122" sorts after
+/// "12199" character by character.
+/// </summary>
+[Core.Sys.NotNull]public static String RES_TOK_122{get{return RC.GetStr("RES_TOK_122");}}
+[Core.Sys.NotNull]public static String RES_TOK_1220{get{return RC.GetStr("RES_TOK_1220");}}
+[Core.Sys.NotNull]public static String RES_TOK_12200{get{return RC.GetStr("RES_TOK_12200");}}
+[Core.Sys.NotNull]public static String RES_TOK_12201{get{return RC.GetStr("RES_TOK_12201");}}
+[Core.Sys.NotNull]public static String RES_TOK_12202{get{return RC.GetStr("RES_TOK_12202");}}
+[Core.Sys.NotNull]public static String RES_TOK_12203{get{return RC.GetStr("RES_TOK_12203");}}
+[Core.Sys.NotNull]public static String RES_TOK_12204{get{return RC.GetStr("RES_TOK_12204");}}
+[Core.Sys.NotNull]public static String RES_TOK_12205{get{return RC.GetStr("RES_TOK_12205");}}
+[Core.Sys.NotNull]public static String RES_TOK_12206{get{return RC.GetStr("RES_TOK_12206");}}
+[Core.Sys.NotNull]public static String RES_TOK_12207{get{return RC.GetStr("RES_TOK_12207");}}
+[Core.Sys.NotNull]public static String RES_TOK_12208{get{return RC.GetStr("RES_TOK_12208");}}
+[Core.Sys.NotNull]public static String RES_TOK_12209{get{return RC.GetStr("RES_TOK_12209");}}
+[Core.Sys.NotNull]public static String RES_TOK_1221{get{return RC.GetStr("RES_TOK_1221");}}
+[Core.Sys.NotNull]public static String RES_TOK_12210{get{return RC.GetStr("RES_TOK_12210");}}
+[Core.Sys.NotNull]public static String RES_TOK_12211{get{return RC.GetStr("RES_TOK_12211");}}
+[Core.Sys.NotNull]public static String RES_TOK_12212{get{return RC.GetStr("RES_TOK_12212");}}
+[Core.Sys.NotNull]public static String RES_TOK_12213{get{return RC.GetStr("RES_TOK_12213");}}
+[Core.Sys.NotNull]public static String RES_TOK_12214{get{return RC.GetStr("RES_TOK_12214");}}
+[Core.Sys.NotNull]public static String RES_TOK_12215{get{return RC.GetStr("RES_TOK_12215");}}
+[Core.Sys.NotNull]public static String RES_TOK_12216{get{return RC.GetStr("RES_TOK_12216");}}
+[Core.Sys.NotNull]public static String RES_TOK_12217{get{return RC.GetStr("RES_TOK_12217");}}
+[Core.Sys.NotNull]public static String RES_TOK_12218{get{return RC.GetStr("RES_TOK_12218");}}
+[Core.Sys.NotNull]public static String RES_TOK_12219{get{return RC.GetStr("RES_TOK_12219");}}
+[Core.Sys.NotNull]public static String RES_TOK_1222{get{return RC.GetStr("RES_TOK_1222");}}
+[Core.Sys.NotNull]public static String RES_TOK_12220{get{return RC.GetStr("RES_TOK_12220");}}
+[Core.Sys.NotNull]public static String RES_TOK_12221{get{return RC.GetStr("RES_TOK_12221");}}
+[Core.Sys.NotNull]public static String RES_TOK_12222{get{return RC.GetStr("RES_TOK_12222");}}
+[Core.Sys.NotNull]public static String RES_TOK_12223{get{return RC.GetStr("RES_TOK_12223");}}
+[Core.Sys.NotNull]public static String RES_TOK_12224{get{return RC.GetStr("RES_TOK_12224");}}
+[Core.Sys.NotNull]public static String RES_TOK_12226{get{return RC.GetStr("RES_TOK_12226");}}
+[Core.Sys.NotNull]public static String RES_TOK_12228{get{return RC.GetStr("RES_TOK_12228");}}
+[Core.Sys.NotNull]public static String RES_TOK_12229{get{return RC.GetStr("RES_TOK_12229");}}
+[Core.Sys.NotNull]public static String RES_TOK_1223{get{return RC.GetStr("RES_TOK_1223");}}
+[Core.Sys.NotNull]public static String RES_TOK_12230{get{return RC.GetStr("RES_TOK_12230");}}
+[Core.Sys.NotNull]public static String RES_TOK_12231{get{return RC.GetStr("RES_TOK_12231");}}
+[Core.Sys.NotNull]public static String RES_TOK_12232{get{return RC.GetStr("RES_TOK_12232");}}
+[Core.Sys.NotNull]public static String RES_TOK_12233{get{return RC.GetStr("RES_TOK_12233");}}
+[Core.Sys.NotNull]public static String RES_TOK_12234{get{return RC.GetStr("RES_TOK_12234");}}
+[Core.Sys.NotNull]public static String RES_TOK_12235{get{return RC.GetStr("RES_TOK_12235");}}
+[Core.Sys.NotNull]public static String RES_TOK_12236{get{return RC.GetStr("RES_TOK_12236");}}
+[Core.Sys.NotNull]public static String RES_TOK_12237{get{return RC.GetStr("RES_TOK_12237");}}
+[Core.Sys.NotNull]public static String RES_TOK_12238{get{return RC.GetStr("RES_TOK_12238");}}
+[Core.Sys.NotNull]public static String RES_TOK_12239{get{return RC.GetStr("RES_TOK_12239");}}
+[Core.Sys.NotNull]public static String RES_TOK_1224{get{return RC.GetStr("RES_TOK_1224");}}
+[Core.Sys.NotNull]public static String RES_TOK_12240{get{return RC.GetStr("RES_TOK_12240");}}
+[Core.Sys.NotNull]public static String RES_TOK_12241{get{return RC.GetStr("RES_TOK_12241");}}
+[Core.Sys.NotNull]public static String RES_TOK_12242{get{return RC.GetStr("RES_TOK_12242");}}
+[Core.Sys.NotNull]public static String RES_TOK_12243{get{return RC.GetStr("RES_TOK_12243");}}
+[Core.Sys.NotNull]public static String RES_TOK_12244{get{return RC.GetStr("RES_TOK_12244");}}
+[Core.Sys.NotNull]public static String RES_TOK_12245{get{return RC.GetStr("RES_TOK_12245");}}
+[Core.Sys.NotNull]public static String RES_TOK_12246{get{return RC.GetStr("RES_TOK_12246");}}
+[Core.Sys.NotNull]public static String RES_TOK_12247{get{return RC.GetStr("RES_TOK_12247");}}
+[Core.Sys.NotNull]public static String RES_TOK_12248{get{return RC.GetStr("RES_TOK_12248");}}
+[Core.Sys.NotNull]public static String RES_TOK_12249{get{return RC.GetStr("RES_TOK_12249");}}
+[Core.Sys.NotNull]public static String RES_TOK_1225{get{return RC.GetStr("RES_TOK_1225");}}
+[Core.Sys.NotNull]public static String RES_TOK_12250{get{return RC.GetStr("RES_TOK_12250");}}
+[Core.Sys.NotNull]public static String RES_TOK_12251{get{return RC.GetStr("RES_TOK_12251");}}
+[Core.Sys.NotNull]public static String RES_TOK_12252{get{return RC.GetStr("RES_TOK_12252");}}
+[Core.Sys.NotNull]public static String RES_TOK_12253{get{return RC.GetStr("RES_TOK_12253");}}
+[Core.Sys.NotNull]public static String RES_TOK_12254{get{return RC.GetStr("RES_TOK_12254");}}
+[Core.Sys.NotNull]public static String RES_TOK_12255{get{return RC.GetStr("RES_TOK_12255");}}
+[Core.Sys.NotNull]public static String RES_TOK_12256{get{return RC.GetStr("RES_TOK_12256");}}
+[Core.Sys.NotNull]public static String RES_TOK_12257{get{return RC.GetStr("RES_TOK_12257");}}
+[Core.Sys.NotNull]public static String RES_TOK_12258{get{return RC.GetStr("RES_TOK_12258");}}
+[Core.Sys.NotNull]public static String RES_TOK_12259{get{return RC.GetStr("RES_TOK_12259");}}
+[Core.Sys.NotNull]public static String RES_TOK_1226{get{return RC.GetStr("RES_TOK_1226");}}
+[Core.Sys.NotNull]public static String RES_TOK_12260{get{return RC.GetStr("RES_TOK_12260");}}
+[Core.Sys.NotNull]public static String RES_TOK_12261{get{return RC.GetStr("RES_TOK_12261");}}
+[Core.Sys.NotNull]public static String RES_TOK_12262{get{return RC.GetStr("RES_TOK_12262");}}
+[Core.Sys.NotNull]public static String RES_TOK_12263{get{return RC.GetStr("RES_TOK_12263");}}
+[Core.Sys.NotNull]public static String RES_TOK_12264{get{return RC.GetStr("RES_TOK_12264");}}
+[Core.Sys.NotNull]public static String RES_TOK_12265{get{return RC.GetStr("RES_TOK_12265");}}
+[Core.Sys.NotNull]public static String RES_TOK_12266{get{return RC.GetStr("RES_TOK_12266");}}
+[Core.Sys.NotNull]public static String RES_TOK_12267{get{return RC.GetStr("RES_TOK_12267");}}
+[Core.Sys.NotNull]public static String RES_TOK_12268{get{return RC.GetStr("RES_TOK_12268");}}
+[Core.Sys.NotNull]public static String RES_TOK_12269{get{return RC.GetStr("RES_TOK_12269");}}
+[Core.Sys.NotNull]public static String RES_TOK_1227{get{return RC.GetStr("RES_TOK_1227");}}
+[Core.Sys.NotNull]public static String RES_TOK_12270{get{return RC.GetStr("RES_TOK_12270");}}
+[Core.Sys.NotNull]public static String RES_TOK_12271{get{return RC.GetStr("RES_TOK_12271");}}
+[Core.Sys.NotNull]public static String RES_TOK_12272{get{return RC.GetStr("RES_TOK_12272");}}
+[Core.Sys.NotNull]public static String RES_TOK_12273{get{return RC.GetStr("RES_TOK_12273");}}
+[Core.Sys.NotNull]public static String RES_TOK_12274{get{return RC.GetStr("RES_TOK_12274");}}
+[Core.Sys.NotNull]public static String RES_TOK_12275{get{return RC.GetStr("RES_TOK_12275");}}
+[Core.Sys.NotNull]public static String RES_TOK_12276{get{return RC.GetStr("RES_TOK_12276");}}
+[Core.Sys.NotNull]public static String RES_TOK_12277{get{return RC.GetStr("RES_TOK_12277");}}
+[Core.Sys.NotNull]public static String RES_TOK_12278{get{return RC.GetStr("RES_TOK_12278");}}
+[Core.Sys.NotNull]public static String RES_TOK_12279{get{return RC.GetStr("RES_TOK_12279");}}
+[Core.Sys.NotNull]public static String RES_TOK_1228{get{return RC.GetStr("RES_TOK_1228");}}
+[Core.Sys.NotNull]public static String RES_TOK_12280{get{return RC.GetStr("RES_TOK_12280");}}
+[Core.Sys.NotNull]public static String RES_TOK_12281{get{return RC.GetStr("RES_TOK_12281");}}
+[Core.Sys.NotNull]public static String RES_TOK_12282{get{return RC.GetStr("RES_TOK_12282");}}
+[Core.Sys.NotNull]public static String RES_TOK_12283{get{return RC.GetStr("RES_TOK_12283");}}
+[Core.Sys.NotNull]public static String RES_TOK_12284{get{return RC.GetStr("RES_TOK_12284");}}
+[Core.Sys.NotNull]public static String RES_TOK_12285{get{return RC.GetStr("RES_TOK_12285");}}
+[Core.Sys.NotNull]public static String RES_TOK_12286{get{return RC.GetStr("RES_TOK_12286");}}
+[Core.Sys.NotNull]public static String RES_TOK_12287{get{return RC.GetStr("RES_TOK_12287");}}
+[Core.Sys.NotNull]public static String RES_TOK_12288{get{return RC.GetStr("RES_TOK_12288");}}
+[Core.Sys.NotNull]public static String RES_TOK_12289{get{return RC.GetStr("RES_TOK_12289");}}
+[Core.Sys.NotNull]public static String RES_TOK_1229{get{return RC.GetStr("RES_TOK_1229");}}
+[Core.Sys.NotNull]public static String RES_TOK_12290{get{return RC.GetStr("RES_TOK_12290");}}
+[Core.Sys.NotNull]public static String RES_TOK_12291{get{return RC.GetStr("RES_TOK_12291");}}
+[Core.Sys.NotNull]public static String RES_TOK_12292{get{return RC.GetStr("RES_TOK_12292");}}
+[Core.Sys.NotNull]public static String RES_TOK_12293{get{return RC.GetStr("RES_TOK_12293");}}
+[Core.Sys.NotNull]public static String RES_TOK_12294{get{return RC.GetStr("RES_TOK_12294");}}
+[Core.Sys.NotNull]public static String RES_TOK_12297{get{return RC.GetStr("RES_TOK_12297");}}
+[Core.Sys.NotNull]public static String RES_TOK_12298{get{return RC.GetStr("RES_TOK_12298");}}
+[Core.Sys.NotNull]public static String RES_TOK_12299{get{return RC.GetStr("RES_TOK_12299");}}
+/// <summary>
+/// RES_TOK_123 comes after RES_TOK_12299 for the same reason. The shorter key sorts once every
+/// "122..." key has passed.
+/// </summary>
+[Core.Sys.NotNull]public static String RES_TOK_123{get{return RC.GetStr("RES_TOK_123");}}
+[Core.Sys.NotNull]public static String RES_TOK_1230{get{return RC.GetStr("RES_TOK_1230");}}
+[Core.Sys.NotNull]public static String RES_TOK_12300{get{return RC.GetStr("RES_TOK_12300");}}
+[Core.Sys.NotNull]public static String RES_TOK_12301{get{return RC.GetStr("RES_TOK_12301");}}
+[Core.Sys.NotNull]public static String RES_TOK_12302{get{return RC.GetStr("RES_TOK_12302");}}
+[Core.Sys.NotNull]public static String RES_TOK_12303{get{return RC.GetStr("RES_TOK_12303");}}
+[Core.Sys.NotNull]public static String RES_TOK_12304{get{return RC.GetStr("RES_TOK_12304");}}
+[Core.Sys.NotNull]public static String RES_TOK_12305{get{return RC.GetStr("RES_TOK_12305");}}
+[Core.Sys.NotNull]public static String RES_TOK_12306{get{return RC.GetStr("RES_TOK_12306");}}
+[Core.Sys.NotNull]public static String RES_TOK_12307{get{return RC.GetStr("RES_TOK_12307");}}
+[Core.Sys.NotNull]public static String RES_TOK_12308{get{return RC.GetStr("RES_TOK_12308");}}
+[Core.Sys.NotNull]public static String RES_TOK_12309{get{return RC.GetStr("RES_TOK_12309");}}
+[Core.Sys.NotNull]public static String RES_TOK_1231{get{return RC.GetStr("RES_TOK_1231");}}
+[Core.Sys.NotNull]public static String RES_TOK_12310{get{return RC.GetStr("RES_TOK_12310");}}
+[Core.Sys.NotNull]public static String RES_TOK_12311{get{return RC.GetStr("RES_TOK_12311");}}
+[Core.Sys.NotNull]public static String RES_TOK_12312{get{return RC.GetStr("RES_TOK_12312");}}
+[Core.Sys.NotNull]public static String RES_TOK_12313{get{return RC.GetStr("RES_TOK_12313");}}
+[Core.Sys.NotNull]public static String RES_TOK_12314{get{return RC.GetStr("RES_TOK_12314");}}
+[Core.Sys.NotNull]public static String RES_TOK_12315{get{return RC.GetStr("RES_TOK_12315");}}
+[Core.Sys.NotNull]public static String RES_TOK_12316{get{return RC.GetStr("RES_TOK_12316");}}
+[Core.Sys.NotNull]public static String RES_TOK_12317{get{return RC.GetStr("RES_TOK_12317");}}
+[Core.Sys.NotNull]public static String RES_TOK_12318{get{return RC.GetStr("RES_TOK_12318");}}
+[Core.Sys.NotNull]public static String RES_TOK_12319{get{return RC.GetStr("RES_TOK_12319");}}
+[Core.Sys.NotNull]public static String RES_TOK_1232{get{return RC.GetStr("RES_TOK_1232");}}
+[Core.Sys.NotNull]public static String RES_TOK_12320{get{return RC.GetStr("RES_TOK_12320");}}
+[Core.Sys.NotNull]public static String RES_TOK_12321{get{return RC.GetStr("RES_TOK_12321");}}
+[Core.Sys.NotNull]public static String RES_TOK_12322{get{return RC.GetStr("RES_TOK_12322");}}
+[Core.Sys.NotNull]public static String RES_TOK_12323{get{return RC.GetStr("RES_TOK_12323");}}
+[Core.Sys.NotNull]public static String RES_TOK_12324{get{return RC.GetStr("RES_TOK_12324");}}
+[Core.Sys.NotNull]public static String RES_TOK_12325{get{return RC.GetStr("RES_TOK_12325");}}
+[Core.Sys.NotNull]public static String RES_TOK_12326{get{return RC.GetStr("RES_TOK_12326");}}
+[Core.Sys.NotNull]public static String RES_TOK_12327{get{return RC.GetStr("RES_TOK_12327");}}
+[Core.Sys.NotNull]public static String RES_TOK_12328{get{return RC.GetStr("RES_TOK_12328");}}
+[Core.Sys.NotNull]public static String RES_TOK_12329{get{return RC.GetStr("RES_TOK_12329");}}
+[Core.Sys.NotNull]public static String RES_TOK_1233{get{return RC.GetStr("RES_TOK_1233");}}
+[Core.Sys.NotNull]public static String RES_TOK_12330{get{return RC.GetStr("RES_TOK_12330");}}
+[Core.Sys.NotNull]public static String RES_TOK_12331{get{return RC.GetStr("RES_TOK_12331");}}
+[Core.Sys.NotNull]public static String RES_TOK_12332{get{return RC.GetStr("RES_TOK_12332");}}
+[Core.Sys.NotNull]public static String RES_TOK_12333{get{return RC.GetStr("RES_TOK_12333");}}
+[Core.Sys.NotNull]public static String RES_TOK_12334{get{return RC.GetStr("RES_TOK_12334");}}
+[Core.Sys.NotNull]public static String RES_TOK_12335{get{return RC.GetStr("RES_TOK_12335");}}
+[Core.Sys.NotNull]public static String RES_TOK_12336{get{return RC.GetStr("RES_TOK_12336");}}
+[Core.Sys.NotNull]public static String RES_TOK_12337{get{return RC.GetStr("RES_TOK_12337");}}
+[Core.Sys.NotNull]public static String RES_TOK_12338{get{return RC.GetStr("RES_TOK_12338");}}
+[Core.Sys.NotNull]public static String RES_TOK_12339{get{return RC.GetStr("RES_TOK_12339");}}
+[Core.Sys.NotNull]public static String RES_TOK_1234{get{return RC.GetStr("RES_TOK_1234");}}
+[Core.Sys.NotNull]public static String RES_TOK_12340{get{return RC.GetStr("RES_TOK_12340");}}
+[Core.Sys.NotNull]public static String RES_TOK_12341{get{return RC.GetStr("RES_TOK_12341");}}
+[Core.Sys.NotNull]public static String RES_TOK_12342{get{return RC.GetStr("RES_TOK_12342");}}
+[Core.Sys.NotNull]public static String RES_TOK_12343{get{return RC.GetStr("RES_TOK_12343");}}
+[Core.Sys.NotNull]public static String RES_TOK_12344{get{return RC.GetStr("RES_TOK_12344");}}
+[Core.Sys.NotNull]public static String RES_TOK_12345{get{return RC.GetStr("RES_TOK_12345");}}
+[Core.Sys.NotNull]public static String RES_TOK_12346{get{return RC.GetStr("RES_TOK_12346");}}
+[Core.Sys.NotNull]public static String RES_TOK_12347{get{return RC.GetStr("RES_TOK_12347");}}
+[Core.Sys.NotNull]public static String RES_TOK_12348{get{return RC.GetStr("RES_TOK_12348");}}
+[Core.Sys.NotNull]public static String RES_TOK_12349{get{return RC.GetStr("RES_TOK_12349");}}
+[Core.Sys.NotNull]public static String RES_TOK_1235{get{return RC.GetStr("RES_TOK_1235");}}
+[Core.Sys.NotNull]public static String RES_TOK_12350{get{return RC.GetStr("RES_TOK_12350");}}
+[Core.Sys.NotNull]public static String RES_TOK_12351{get{return RC.GetStr("RES_TOK_12351");}}
+[Core.Sys.NotNull]public static String RES_TOK_12352{get{return RC.GetStr("RES_TOK_12352");}}
+[Core.Sys.NotNull]public static String RES_TOK_12353{get{return RC.GetStr("RES_TOK_12353");}}
+[Core.Sys.NotNull]public static String RES_TOK_12354{get{return RC.GetStr("RES_TOK_12354");}}
+[Core.Sys.NotNull]public static String RES_TOK_12355{get{return RC.GetStr("RES_TOK_12355");}}
+[Core.Sys.NotNull]public static String RES_TOK_12356{get{return RC.GetStr("RES_TOK_12356");}}
+[Core.Sys.NotNull]public static String RES_TOK_12357{get{return RC.GetStr("RES_TOK_12357");}}
+[Core.Sys.NotNull]public static String RES_TOK_12358{get{return RC.GetStr("RES_TOK_12358");}}
+[Core.Sys.NotNull]public static String RES_TOK_12359{get{return RC.GetStr("RES_TOK_12359");}}
+/// <summary>
+/// This line also closes the class and the namespace. A new entry added after it must go before
+/// these closing braces, or the file stops compiling.
+/// </summary>
+[Core.Sys.NotNull]public static String RES_TOK_1236{get{return RC.GetStr("RES_TOK_1236");}}}}

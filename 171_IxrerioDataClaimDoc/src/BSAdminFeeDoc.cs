@@ -1,0 +1,62 @@
+using System;
+using Core.Sys;
+
+namespace Ixrerio.Data.ClaimDoc
+{
+	/// <summary>
+	/// Admin fee charged as a percent of a billing amount.
+	/// </summary>
+	[ClassCertified( NoMonetaryCalculations = false )]
+	public class BSAdminFeeDoc : BSFeesDoc
+	{
+		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "ADMIN_FEE" );
+		internal static readonly XMLTag ATTR_BILL_AMOUNT = XMLTagStrings.GetTag( "billAmt" );
+		#region constructors
+		public BSAdminFeeDoc()
+			: base( TAG_NAME )
+		{
+		}
+
+		public BSAdminFeeDoc( [NotNull]BSAdminFeeDoc peer )
+			: base( peer )
+		{
+		}
+
+		public BSAdminFeeDoc( [NotNull]XactDoc parent )
+			: base( parent, TAG_NAME )
+		{
+		}
+		#endregion constructors
+
+		#region methods
+		protected override XMLTag EleTag
+		{
+			get { return TAG_NAME; }
+		}
+		#endregion methods
+
+
+		#region Attributes
+		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Required = false, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
+		public double BillingAmount
+		{
+			get
+			{
+				return ReadDouble( ATTR_BILL_AMOUNT );
+			}
+			set
+			{
+				Write( ATTR_BILL_AMOUNT, value );
+			}
+		}
+		[SchemaMethod( ExcludeFromSchema = true )]
+		[MethodCertified( Review = MethodReview.MonetaryCalc )]
+		public override double Total
+		{
+			// Rounded to cents: a billing amount of 1234.56 at 7.5 percent gives 92.592, which
+			// becomes 92.59.
+			get { return SysMath.Round( BillingAmount * Percent / 100.0, 2 ); }
+		}
+		#endregion Attributes
+	}
+}

@@ -1,0 +1,184 @@
+using System;
+using Core.Sys;
+using Ixrerio.Data.Res;
+
+namespace Ixrerio.Data.ClaimDoc
+{
+	/// <summary>
+	/// Actual cash value section of the combined form, owned by CombinedProofOfLoss.
+	/// </summary>
+	public class CombinedACV_POL : XactDoc
+	{
+		internal static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("ACV_POL");
+
+		private static readonly XMLTag ATTR_BUILDING = XMLTagStrings.GetTag("building");
+		private static readonly XMLTag ATTR_BLANKET = XMLTagStrings.GetTag("blanket");
+		private static readonly XMLTag ATTR_BLANKET_AMOUNT = XMLTagStrings.GetTag("blanketAmount");
+		/// <summary>
+		/// Same "partialProof" name as the base form's attribute, but it lives on this child
+		/// element, so the values stay separate.
+		/// </summary>
+		private static readonly XMLTag ATTR_PARTIAL_PROOF = XMLTagStrings.GetTag("partialProof");
+		private static readonly XMLTag ATTR_PARTIAL_PROOF_AMOUNT = XMLTagStrings.GetTag("partialProofAmount");
+		private static readonly XMLTag ATTR_COMMENTS = XMLTagStrings.GetTag("comments");
+
+		/// <summary>
+		/// Internal, unlike the other tags here, so other code in the assembly can reach this
+		/// attribute by tag.
+		/// </summary>
+		internal static readonly XMLTag ATTR_INCLUDE_OTHER_STRUCTURE = XMLTagStrings.GetTag("includeOtherStructure");
+		private static readonly XMLTag ATTR_ADDL_AMT_INS = XMLTagStrings.GetTag("addlAmtIns");
+
+		#region Construction
+
+		public CombinedACV_POL()
+			: base(TAG_ID) { }
+		public CombinedACV_POL([NotNull] CombinedACV_POL peer)
+			: base(peer) { }
+		public CombinedACV_POL(
+			[NotNull] XactDoc parent)
+			: base(parent, TAG_ID) { }
+
+		#endregion
+
+		#region Schema
+
+		[SchemaMethod(
+			SchemaType = SchemaType.Attribute,
+			TypeOfData = TypeOfData.BOOL,
+			Use = SchemaUsage.REQUIRED,
+			RequiresReview = true)]
+		public bool Building
+		{
+			get
+			{
+				return ReadBool(ATTR_BUILDING);
+			}
+			set
+			{
+				Write(ATTR_BUILDING, value);
+			}
+		}
+
+		[SchemaMethod(
+			SchemaType = SchemaType.Attribute,
+			TypeOfData = TypeOfData.BOOL,
+			Use = SchemaUsage.REQUIRED,
+			RequiresReview = true)]
+		public bool Blanket
+		{
+			get
+			{
+				return ReadBool(ATTR_BLANKET);
+			}
+			set
+			{
+				Write(ATTR_BLANKET, value);
+			}
+		}
+
+		[SchemaMethod(
+			SchemaType = SchemaType.Attribute,
+			TypeOfData = TypeOfData.Money,
+			Use = SchemaUsage.REQUIRED,
+			RequiresReview = true)]
+		public double BlanketAmount
+		{
+			// Blanket amount is read and written whether Blanket is true or false; the two are not
+			// linked here.
+			get
+			{
+				return ReadDouble(ATTR_BLANKET_AMOUNT);
+			}
+			set
+			{
+				Write(ATTR_BLANKET_AMOUNT, value);
+			}
+		}
+
+		[SchemaMethod(
+			SchemaType = SchemaType.Attribute,
+			TypeOfData = TypeOfData.BOOL,
+			Use = SchemaUsage.REQUIRED,
+			RequiresReview = true)]
+		public bool PartialProof
+		{
+			get
+			{
+				return ReadBool(ATTR_PARTIAL_PROOF);
+			}
+			set
+			{
+				Write(ATTR_PARTIAL_PROOF, value);
+			}
+		}
+
+
+		[SchemaMethod(
+			SchemaType = SchemaType.Attribute,
+			TypeOfData = TypeOfData.BOOL,
+			Use = SchemaUsage.REQUIRED,
+			RequiresReview = true)]
+		public bool IncludeOtherStructure
+		{
+			get
+			{
+				return ReadBool(ATTR_INCLUDE_OTHER_STRUCTURE);
+			}
+			set
+			{
+				Write(ATTR_INCLUDE_OTHER_STRUCTURE, value);
+			}
+		}
+
+		[SchemaMethod(
+			SchemaType = SchemaType.Attribute,
+			TypeOfData = TypeOfData.BOOL,
+			Use = SchemaUsage.REQUIRED,
+			RequiresReview = true)]
+		public bool AddlAmtInsurance
+		{
+			get
+			{
+				return ReadBool(ATTR_ADDL_AMT_INS);
+			}
+			set
+			{
+				Write(ATTR_ADDL_AMT_INS, value);
+			}
+		}
+
+		[SchemaMethod(
+			SchemaType = SchemaType.Attribute,
+			TypeOfData = TypeOfData.Money,
+			Use = SchemaUsage.REQUIRED,
+			RequiresReview = true)]
+		public double PartialProofAmount
+		{
+			// Partial proof amount is independent of PartialProof; both are required attributes.
+			get
+			{
+				return ReadDouble(ATTR_PARTIAL_PROOF_AMOUNT);
+			}
+			set
+			{
+				Write(ATTR_PARTIAL_PROOF_AMOUNT, value);
+			}
+		}
+
+		[NotNull]
+		[SchemaMethod(
+			SchemaType = SchemaType.Element,
+			TypeOfData = TypeOfData.RTFText,
+			Recurrance = Recurrance.Standard,
+			RequiresReview = true)]
+		public string Comments
+		{
+			get { return this.ReadEditorText(ATTR_COMMENTS); }
+			set { this.WriteEditorText(ATTR_COMMENTS, value); }
+		}
+
+		#endregion
+	}
+
+}

@@ -1,0 +1,33 @@
+using Core.Sys;
+using Ixrerio.Data.Res;
+
+// = The notes document, which is just a collection of notes.
+namespace Ixrerio.Data.ClaimDoc {
+	/// <summary>
+	/// Container for GLNoteDoc items under the NOTES element; all behaviour comes from the generic
+	/// base.
+	/// </summary>
+	[ClassCertified(NoMonetaryCalculations = true)]
+	public class GLNotesDoc : XactDocContainer<GLNoteDoc> {
+
+		// ======================================================== object initialize
+		public GLNotesDoc()
+			: base(TAG_NAME) { }
+		public GLNotesDoc([NotNull]GLNotesDoc peer)
+			: base(peer) { }
+		/// <summary>
+		/// Creates the NOTES element under the given parent document.
+		/// </summary>
+		public GLNotesDoc([NotNull]XactDoc parent)
+			: base(parent, TAG_NAME) { }
+
+		// ======================================================================= data
+		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("NOTES");
+
+		#region protected implementation
+
+		protected override XMLTag EleTag { get { return TAG_NAME; } }
+
+		#endregion protected implementation
+	}
+}

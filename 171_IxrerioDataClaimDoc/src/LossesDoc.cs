@@ -1,0 +1,32 @@
+using Core.Sys;
+
+namespace Ixrerio.Data.ClaimDoc
+{
+	/// <summary>
+	/// Container of LossDoc records under the LOSSES element.
+	/// </summary>
+	[ClassCertified(NoMonetaryCalculations = true)]
+	public class LossesDoc : XactDocContainer<LossDoc>
+	{
+		#region fields
+		//==========================================================================
+		internal static readonly XMLTag TAG_NAME		= XMLTagStrings.GetTag("LOSSES");
+		#endregion
+
+		#region constructors
+		//==========================================================================
+		/// Create a new, empty LossesDoc.
+		public LossesDoc() : base(TAG_NAME) { }
+		/// Create a clone of the given peer.
+		public LossesDoc([NotNull] LossesDoc peer) : base(peer) { }
+		/// Create a new child of the given parent.
+		public LossesDoc([NotNull] XactDoc parent) : base(parent, TAG_NAME) { }
+		#endregion
+
+		#region overrides
+		//==========================================================================
+		/// <see cref="XactDoc.EleTag"/>
+		protected override XMLTag EleTag { get { return TAG_NAME; } }
+		#endregion
+	}
+}

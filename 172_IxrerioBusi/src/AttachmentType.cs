@@ -1,0 +1,15 @@
+using Ixrerio.Data.Attachments;
+
+namespace Ixrerio.Busi
+{
+    /// <summary>
+    /// Kinds of estimate attachment.
+    /// </summary>
+    public enum AttachmentType
+    {
+        ANNOTATION,
+        THUMBNAIL,
+        IMAGE,
+        VIDEO
+    }
+}

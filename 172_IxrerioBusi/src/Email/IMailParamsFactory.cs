@@ -1,0 +1,13 @@
+using Core.Sys;
+using Core.Sys.Windows;
+
+namespace Ixrerio.Busi.Email
+{
+    public interface IMailParamsFactory
+    {
+        /// <summary>
+        /// Returns a Result so callers must handle failure before composing mail.
+        /// </summary>
+        Result<MailParams> MakeMailParams();
+    }
+}

@@ -1,0 +1,14 @@
+using Ixrerio.Data.SollaTro;
+
+namespace Ixrerio.Busi
+{
+    /// <summary>
+    /// Role of a phone contact in a collaboration.
+    /// </summary>
+    public enum PhoneContactType
+    {
+        Insured,
+        Reference,
+        Estimator,
+    }
+}

@@ -1,0 +1,17 @@
+using System.Xml.Serialization;
+
+namespace Ixrerio.Busi {
+    /// <summary>
+    /// Ok is last, at 6, not 0. A default value of this enum therefore reads as ContainsSpaces, not
+    /// Ok.
+    /// </summary>
+    public enum ProjectNameStatusEnum {
+        ContainsSpaces,
+        Duplicate,
+        Empty,
+        Incomplete,
+        Invalid,
+        CouldNotChangeProfile,
+        Ok
+    }
+}

@@ -1,0 +1,14 @@
+namespace Ixrerio.Busi
+{
+    /// <summary>
+    /// Kind of a transferred attachment.
+    /// </summary>
+    public enum XCTransferAttachmentTypeEnum
+    {
+        Text,
+        Image,
+        Sound,
+        Video,
+        Unknown,
+    }
+}

@@ -1,0 +1,31 @@
+namespace Ixrerio.MP.Low.Menu
+{
+  /// <summary>
+  /// Says how a menu item gets its content when it is navigated to.
+  /// </summary>
+  public enum MenuItemInitType
+  {
+    /// <summary>
+    /// GetDataContext(), invokes Refresh() but assumes an existing context.
+    /// </summary>
+    DataContext,
+
+    /// <summary>
+    /// Constructs a new Data Context
+    /// </summary>
+    Initialize,
+
+    /// <summary>
+    /// Construct a new View to Go To
+    /// </summary>
+    View,
+    /// <summary>
+    /// Members without a comment have no stated meaning here. Their order sets their int values, so
+    /// new members go at the end.
+    /// </summary>
+    NavDataContext,
+    NavInitialize,
+    NavView,
+    None
+  }
+}

@@ -1,0 +1,11 @@
+using Shared.Models;
+
+namespace Shared.Util
+{
+	public class LocalProjectListSingleton : Singleton<LocalProjectListModel>
+	{
+		public LocalProjectListSingleton()
+		{
+		}
+	}
+}

@@ -1,0 +1,36 @@
+namespace Core.UI.WinForms
+{
+    /// <summary>
+    /// Identifies which button list buttons we are refering
+    /// </summary>
+    public enum ButtonEnum
+    {
+        OK,
+
+        Cancel,
+
+        Add,
+
+        Edit,
+
+        Delete,
+
+        /// <summary>
+        /// Options means the Option Menu not an particular option.
+        /// </summary>
+        Options,
+
+        Help,
+
+        Up,
+
+        Down,
+
+        SelectAll,
+
+        /// <summary>
+        /// number of enum definitions just always put this last
+        /// </summary>
+        count
+    }
+}

@@ -1,0 +1,27 @@
+namespace Core.UI.WinForms
+{
+    /// <summary>
+    /// The header of a column can be overriden to put all the choices 
+    /// that are otherwise put on the context menu on the header itself.
+    /// 
+    /// That is to do Sort Ascending, Sort Descending, Group By This Column, 
+    /// Group By Box, Show Column, and Column Chooser
+    /// </summary>
+    public enum ColumnHeaderSelection
+    {
+        /// <summary>
+        /// Do not override the headers.
+        /// </summary>
+        UseDefault,
+
+        /// <summary>
+        /// Replace header functions with ToolStrip menus.
+        /// </summary>
+        UseNewMenuStrips,
+
+        /// <summary>
+        /// Provide check boxes in column headers in order to show or hide the columns.
+        /// </summary>
+        UseColumnChecks
+    }
+}

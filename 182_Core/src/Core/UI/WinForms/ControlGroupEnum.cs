@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+namespace Core.UI.WinForms
+{
+    /// <summary>
+    /// Identifies which type of control options we are refering to 
+    /// when setting up Control Groups.
+    /// </summary>
+    public enum ControlGroupEnum
+    {
+        /// <summary>
+        /// Choices on the search panel on the left.
+        /// </summary>
+        Search = 0,
+
+        /// <summary>
+        /// Choices in the Button List on the right, 
+        /// (Buttons, Options, or Help).
+        /// </summary>
+        Buttons
+    }
+}

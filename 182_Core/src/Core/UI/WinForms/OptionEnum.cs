@@ -1,0 +1,41 @@
+namespace Core.UI.WinForms
+{
+    /// <summary>
+    /// Identifies what extended options there are that we can refer to 
+    /// </summary>
+    public enum OptionEnum
+    {
+        Search,
+
+        Duplicate,
+
+        Cut,
+
+        Copy,
+
+        Paste,
+
+        Count,
+
+        SelectAll,
+
+        Refresh,
+
+        ResetToSLDefaults,
+
+        PrintSmartList,
+
+        PrintPreview,
+
+        SendTo,
+
+        Excel,
+
+        OtherOptions,        
+
+        /// <summary>
+        /// number of enum definitions just always put this last
+        /// </summary>
+        count
+    }
+}

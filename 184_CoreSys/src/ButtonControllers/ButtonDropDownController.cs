@@ -1,0 +1,15 @@
+namespace Core.Sys.ButtonControllers
+{
+    using System;
+    using System.Collections.ObjectModel;
+
+    /// <summary>
+    /// Drop-down button whose own command and menu are passed straight to the base.
+    /// </summary>
+    public class ButtonDropDownController : ButtonDropDownBase
+    {
+        public ButtonDropDownController(bool isVisible, string name, Action buttonCommand, ObservableCollection<ContextMenuController> menuItems, string automationID) : base(isVisible, name, buttonCommand, menuItems, automationID)
+        {
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+
+namespace Core.Sys
+{
+	/// <summary>
+	/// Describes orders the severity of problems found during code reviews that could affect performance or
+	/// reliablilty 
+	/// </summary>
+	// ReSharper disable InconsistentNaming
+	[Flags]
+	public enum MethodReview
+	{
+		/// <summary>
+		/// Flags, one bit each, so several review notes can be combined on one method.
+		/// </summary>
+		MethodTooLarge = 0x00000001,
+
+		ImproveReadability = 0x00000002,
+
+		WrongArchLevel = 0x00000004,
+
+		DuplicatesCode = 0x00000008,
+
+		NotThreadSafe = 0x00000010,
+
+		NotCultureSafe = 0x00000020,
+
+		ContainsMonetaryCalculation = 0x00000040,
+
+		ContainsLegacyCode = 0x00000080,
+
+		ImprovePerformance = 0x00000100,
+
+		UnitTestContainsFailure = 0x00000200,
+	}
+	// ReSharper restore InconsistentNaming
+}

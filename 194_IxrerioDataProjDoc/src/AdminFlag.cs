@@ -1,0 +1,33 @@
+using System;
+using Core.Sys;
+using PL=Ixrerio.Data.PLDoc;
+
+namespace Ixrerio.Data.ProjDoc
+{
+  /// <summary>
+  /// Report selection bits. Value 0x40 is not assigned, so bit values must be kept as they are to
+  /// read flags already stored.
+  /// </summary>
+  [Flags]
+  public enum AdminFlag
+  {
+    ProofOfLoss       = 0x0000000000000001,
+    ALE               = 0x0000000000000002,
+    Billing           = 0x0000000000000004,
+    GeneralLoss       = 0x0000000000000008,
+    Narrative         = 0x0000000000000010,
+    Photo             = 0x0000000000000020,
+    RCV               = 0x0000000000000080,
+    ReplacementCost   = 0x0000000000000100,
+    StatementOfLoss   = 0x0000000000000200,
+    AgreedAppraisal   = 0x0000000000000400,
+    PropertyReport    = 0x0000000000000800,
+    InsuredCorrespondence = 0x0000000000001000
+  }
+
+	public enum ApplicationType
+	{
+		Generic		= 0,
+		Remodeler	= 1,
+	}
+}

@@ -1,0 +1,48 @@
+using Core.Sys.NoRes;
+using Core.Sys.XactDocs;
+using Jalterel.Core.Project.ProjDoc;
+
+namespace Ixrerio.Data.ProjDoc
+{
+    /// <summary>
+    /// Represents a Equipment type ComponentDoc.
+    /// </summary>
+    public class EquComponentDoc : ComponentDoc, IEquComponentDoc
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ComponentDoc"/> class.
+        /// </summary>
+        public EquComponentDoc()
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ComponentDoc"/> class from a peer.
+        /// </summary>
+        /// <param name="peer">A peer of component doc.</param>
+        public EquComponentDoc([NotNull] ComponentDoc peer)
+            : base(peer)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ComponentDoc"/> class within a parent.
+        /// </summary>
+        /// <param name="parent">The parent of this doc.</param>
+        public EquComponentDoc([NotNull] XactDoc parent)
+            : base(parent)
+        {
+        }
+
+        /// <summary>
+        /// Internal constructor that forwards the int to the matching base overload, as in the
+        /// other component kinds.
+        /// </summary>
+        internal EquComponentDoc(int empty) : base(empty)
+        {
+        }
+        #endregion
+    }
+}

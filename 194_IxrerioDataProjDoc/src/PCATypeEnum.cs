@@ -1,0 +1,17 @@
+using Core.Sys;
+using Core.Data;
+using Ixrerio.Data.Res;
+
+namespace Ixrerio.Data.ProjDoc
+{
+	/// <summary>
+	/// EBRCB = 0, so an unset value reads as EBRCB.
+	/// </summary>
+	public enum PCATypeEnum
+	{
+		EBRCB = 0,
+		Fraud = 1,
+		PolicyType = 2,
+		SDCP = 3
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+namespace Ixrerio.Data.ProjDoc
+{
+    /// <summary>
+    /// Powers of two, so several changes in one session can be combined with OR. None = 0 means
+    /// nothing changed.
+    /// </summary>
+    [Flags]
+    public enum PaymentSessionChangeType
+    {
+        None = 0,
+        AdvancePayment = 1,
+        Voided = 2,
+        Submitted = 4
+    }
+}

@@ -1,0 +1,22 @@
+using System.Runtime.Serialization;
+namespace Ixrerio.Data.ProjDoc
+{
+    /// <summary>
+    /// A DataContract enum: only members marked EnumMember serialize, so a new member needs
+    /// EnumMember too.
+    /// </summary>
+    [DataContract]
+	public enum ProjFilterTypeEnum
+	{
+        [EnumMember]
+		AllProjects		= 0,
+        [EnumMember]
+        ProjectName = 1,
+        [EnumMember]
+        ClaimNumber = 2,
+        [EnumMember]
+        InsuredName = 3,
+        [EnumMember]
+        HomePhone = 4
+    }
+}

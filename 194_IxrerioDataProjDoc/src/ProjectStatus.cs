@@ -1,0 +1,28 @@
+namespace Ixrerio.Data.ProjDoc
+{
+	/// <summary>
+	/// Values 9 to 13 are skipped because CheckedOut is set to 14, and later members follow from
+	/// there. Count ends up as 22 and is not a status.
+	/// </summary>
+	public enum ProjectStatus
+	{
+		New = 0,
+		InProgress,
+		Pended,
+		Completed,
+		Assigned,
+		Reassigned,
+		Downloaded,
+		Uploaded,
+		NoStatus,
+		CheckedOut=14,
+		ADMDL,
+		ReassignedInProgress,
+		XScopeInProgress,
+		Closed,
+		Review,
+		LockBroken,
+		LockBrokenAndNotFound,
+		Count
+    }
+}

@@ -1,0 +1,96 @@
+//  Class Doc For:
+//      RDRecapAddonDoc
+
+
+using Core.Data;
+using Core.Sys;
+
+
+namespace Ixrerio.Data.ProjDoc
+{
+    /// <summary>
+    /// Has the rate and calculated amount of the Overhead or Profit
+    /// 
+    /// ADDED:10-25-12 rev#111738 Add recap of tax, OP to rough draft xml.
+    /// </summary>
+    public class RDRecapAddonDoc : XactDoc
+    {
+        /// <summary>
+        /// Rate and computed amount for overhead or for profit. The caller's tag decides which
+        /// element this is.
+        /// </summary>
+        public RDRecapAddonDoc(XMLTag tag)
+            : base(tag)
+        {
+            _tag = tag;
+        }
+
+
+        /// <summary>
+        /// The copy constructor leaves _tag unset, so EleTag returns null for a copied instance.
+        /// </summary>
+        public RDRecapAddonDoc(RDRecapAddonDoc peer)
+            : base(peer)
+        {
+        }
+
+
+        public RDRecapAddonDoc(XactDoc parent, XMLTag tag)
+            : base(parent, tag)
+        {
+            _tag = tag;
+        }
+
+
+        #region Data and Accessors
+        /// <summary>
+        /// The rate allows one fraction digit up to 999.9. The amount allows two digits and may be
+        /// negative.
+        /// </summary>
+        static readonly XMLTag ATTR_RATE = XMLTagStrings.GetTag("rate");
+        static readonly XMLTag ATTR_AMOUNT = XMLTagStrings.GetTag("amount");
+        readonly XMLTag _tag;
+
+        /// <summary>
+        /// ADDED:10-25-12 Overhead or Profit rate.
+        /// </summary>
+        [SchemaMethod(
+            SchemaType = SchemaType.Attribute,
+            TypeOfData = TypeOfData.Double,
+            RequiresReview = true,
+            FractionDigits = 1,
+            Use = SchemaUsage.Required,
+            MaxInclusive = 999.9,
+            Documentation = "ADDED:10-25-12 Overhead or Profit rate.")]
+        public double Rate
+        {
+            get { return ReadDouble( ATTR_RATE ); }
+            set { Write( ATTR_RATE, value ); }
+        }
+
+        /// <summary>
+        /// ADDED:10-25-12 Overhead or Profit rate. Calculated amount of Overhead or Profit.
+        /// </summary>
+        [SchemaMethod(
+            SchemaType = SchemaType.Attribute,
+            TypeOfData = TypeOfData.Double,
+            RequiresReview = true,
+            Use = SchemaUsage.Required,
+            FractionDigits = 2,
+            AllowNeg = true,
+            MaxInclusive = 999999999.99,
+            Documentation = "ADDED:10-25-12 Overhead or Profit rate. Calculated amount of Overhead or Profit.")]
+        public double Amount 
+        {
+            get { return ReadDouble( ATTR_AMOUNT ); }
+            set { Write( ATTR_AMOUNT, value ); }
+        }
+
+
+        protected override XMLTag EleTag
+        {
+            get { return _tag; }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,85 @@
+using System ;
+using Core.Sys ;
+using Ixrerio.Data.Contact ;
+
+
+namespace Ixrerio.Data.ProjDoc
+{
+
+  /// <summary>
+  /// A note tied to a referral through its string ReferralID, with a flag telling whether it was
+  /// also added to the project notes.
+  /// </summary>
+  [ClassCertified( NoMonetaryCalculations = true )]
+  public class ReferralNoteDoc : XactDocContained
+  {
+
+    #region Static Members
+
+    static readonly XMLTag TAG_NAME            = XMLTagStrings.GetTag("ReferralNote");
+    static readonly XMLTag TAG_NOTE            = XMLTagStrings.GetTag("Note");
+    static readonly XMLTag ATTR_REFERRAL_ID    = XMLTagStrings.GetTag("referralID");
+    static readonly XMLTag ATTR_NOTE           = XMLTagStrings.GetTag("note");
+    static readonly XMLTag ATTR_PROJ_NOTE_ADDED= XMLTagStrings.GetTag("projNoteAdded");
+
+    #endregion Static Members
+
+
+    #region Construction / Destruction
+
+    public ReferralNoteDoc() : base(TAG_NAME) 
+    { }
+
+    public ReferralNoteDoc( ReferralNoteDoc peer ) : base( peer )
+    { }
+
+    protected override XMLTag EleTag { get { return TAG_NAME; } }
+
+    #endregion Construction / Destruction
+
+
+    #region Attributes
+
+    [SchemaMethodAttribute(
+      SchemaType = SchemaType.Attribute,
+      TypeOfData = TypeOfData.String,
+      Use        = SchemaUsage.Required, RequiresReview = true )]
+    public string ReferralID
+    {
+      get { return base.ReadString( ATTR_REFERRAL_ID ); }
+      set { base.Write( ATTR_REFERRAL_ID, value ); }
+    }
+
+    [SchemaMethodAttribute(
+      SchemaType = SchemaType.Element,
+      TypeOfData = TypeOfData.SpecialEditorText,
+      Recurrance = Recurrance.Single,
+      RequiresReview = true )]
+    public string Note
+    {
+      get
+      {
+        // The note is read from the Note element first and from the note attribute when the
+        // element is empty, so documents that hold the note only as an attribute still read.
+        string n = base.ReadEditorText(TAG_NOTE);
+        if (string.IsNullOrEmpty(n))
+          return base.ReadString(ATTR_NOTE);
+        return n;
+      }
+      // Writes only the element; any note attribute stays as it was, but the element wins on read
+      // once it is not empty.
+      set { base.WriteEditorText( TAG_NOTE, value ); }
+    }
+
+    [SchemaMethodAttribute(
+      SchemaType = SchemaType.Attribute,
+      TypeOfData = TypeOfData.Boolean,
+      Use        = SchemaUsage.Required, RequiresReview = true )]
+    public bool ProjNoteAdded
+    {
+      get { return base.ReadBool( ATTR_PROJ_NOTE_ADDED ); }
+      set { base.Write( ATTR_PROJ_NOTE_ADDED, value ); }
+    }
+    #endregion Attributes
+  }
+}

@@ -1,0 +1,30 @@
+using Core.Sys;
+using Core.Data;
+
+namespace Ixrerio.Data.ProjDoc
+{
+	/// <summary>
+	/// Values are explicit from 0 to 16, so a member can be added without shifting the others.
+	/// Unknown = 0 is the default.
+	/// </summary>
+	public enum SubroomTypeEnum
+	{
+		Unknown = 0,
+		BayWindow = 1,
+		Box = 2,
+		Circle = 3,
+		Clerestory = 4,
+		Dormer = 5,
+		Elevation = 6,
+		GableRoofBox = 7,
+		HipRoofBox = 8,
+		IntersectingCubes = 9,
+		Peaked = 10,
+		SlopedCeiling = 11,
+		Stairway = 12,
+		Trapezoid = 13,
+		Tray = 14,
+		Triangle = 15,
+		LShaped = 16
+    }
+}

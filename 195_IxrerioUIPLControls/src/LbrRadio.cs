@@ -1,0 +1,11 @@
+namespace Ixrerio.UI.PLControls
+{
+	/// <summary>
+	/// Radio options for labor.
+	/// </summary>
+	internal enum LbrRadio
+	{
+		OP,
+		Taxable
+	}
+}

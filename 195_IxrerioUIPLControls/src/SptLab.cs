@@ -1,0 +1,12 @@
+namespace Ixrerio.UI.PLControls
+{
+	/// <summary>
+	/// Labor relationship kinds.
+	/// </summary>
+	internal enum SptLab
+	{
+		WithSC,
+		NoSC,
+		NewC
+	}
+}

@@ -1,0 +1,12 @@
+namespace Ixrerio.UI.PLControls
+{
+	/// <summary>
+	/// Screen kinds used by the UI.
+	/// </summary>
+	internal enum UIScr
+	{
+		Add,
+		Item,
+		Assembly
+	}
+}

@@ -1,0 +1,101 @@
+using Core.Busi.XactNet;
+using Core.Data;
+using Core.Sys;
+using Core.Interface.ITables;
+using Core.Busi;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Ixrerio.Busi;
+using Ixrerio.Busi.DataTransfer;
+using Ixrerio.Data;
+using Core;
+using Core.MP.XactNet;
+using Ixrerio.Data.Res;
+
+namespace Ixrerio.MP.DataTransfer.ViewModel
+{
+    internal class XnetEngine : DesktopTransferEngineBase
+    {
+        internal XnetEngine(DataTransferManager transferManager):
+            base(transferManager)
+        {
+        }
+
+        internal void Send(IEnumerable<XfrItem> sendItems, string sendToXnetAddress,
+            Action<IEnumerable<XfrData>> onComplete)
+        {
+            XfrTracker tracker = TrackerHelper.OpenTracker(
+                RS.SEND, _xm8State.UserCode,
+                ControlCenterSingleton.Instance.XfrDelegates);
+
+            int count = 0;
+            // Cancel is turned off, so the user cannot stop a send partway through.
+            ProgressHelpers.Begin(tracker.Prog, RS.SEND, sendItems.Count(), AllowCancelEnum.Disabled);
+            List<XfrData> xfrDataList = new List<XfrData>();
+            try
+            {
+                // Source and target are the same state because this is an export to a network
+                // address, not a copy between databases.
+                XfrData xfrData = new XfrData(XfrDataType.ATTACHMENT, _xm8State,
+                    _xm8State, null, new ConflictActions(), null, null)
+                {
+                    Action = XfrAction.Export,
+                    DestType = XfrDestinationType.XNet,
+                    ToXNetAddr = sendToXnetAddress,
+                    Prog = tracker.Prog,
+                    LogFunction = tracker.WriteLog
+                };
+
+                string xnetAddress = XactNetUtils.GetCurrentUserXactnetAddress(_xm8State);
+                if (xnetAddress.Length > 0)
+                {
+                    xfrData.FromXNetAddr = xnetAddress;
+                }
+
+                // Files are staged in a temp folder named after the destination address. The
+                // folder is deleted afterwards only if this call created it.
+                xfrData.Path = System.IO.Path.Combine(Paths.TempPath, sendToXnetAddress);
+                bool deleteTempDirectoryAfter = false;
+                if (!Directory.Exists(xfrData.Path))
+                {
+                    Directory.CreateDirectory(xfrData.Path);
+                    deleteTempDirectoryAfter = true;
+                }
+
+                XfrEngine xfrEngine = _transferManager.GetXfrEngine(
+                    xfrData.SourceXm8State, xfrData.TargetXm8State, xfrData.ConflictActions);
+
+                foreach (XfrData xfr in XfrDataListByType(xfrData, sendItems))
+                {
+                    xfrDataList.Add(xfr);
+
+                    xfrEngine.DoTransfer(xfr);
+
+                    // Progress goes up once for each data group returned by XfrDataListByType,
+                    // while its maximum was set to the number of items.
+                    ProgressHelpers.SetValue(xfrData.Prog, ++count);
+                }
+                if (deleteTempDirectoryAfter)
+                {
+                    // This is skipped if a transfer throws, so the temp folder can be left behind.
+                    Directory.Delete(xfrData.Path, true);
+                }
+            }
+            catch (IOException)
+            {
+            }
+            finally
+            {
+                ProgressHelpers.End(tracker.Prog);
+                TrackerHelper.CloseTracker(null,
+                    _xm8State.CoreTables.ProfileMethods, ApplicationData.Silent, 
+                    true, RS.SEND);
+                // onComplete always runs, even after an IOException, and is given whatever data
+                // groups were reached before the failure.
+                SysAction.RunAction(onComplete, xfrDataList);
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Ixrerio.Busi.Search.Interfaces
+{
+    public interface IGoogleRequest
+    {
+        /// <summary>
+        /// When true, AlternateText holds the suggested spelling.
+        /// </summary>
+        bool HasSpellCheck { get; }
+
+        string AlternateText { get; }
+    }
+}

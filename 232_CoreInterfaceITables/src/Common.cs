@@ -1,0 +1,580 @@
+using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
+using Core.Data;
+using Core.Data.Enums;
+using Core.Sys;
+using Core.Interface.IDatabase;
+
+namespace Core.Interface.ITables
+{
+    #region Enumerations
+    #region ISmartObject related...
+    /// <summary>
+    /// SmartObjectSetEnum - The different set of SmartObjectTypeEnum values.
+    /// </summary>
+    public enum SmartObjectSetEnum
+    {
+        /// <summary>
+        /// Message - The set containing Message.
+        /// </summary>
+        Message = 0,
+        /// <summary>
+        /// PriceList - Any smart object related to a price list.
+        /// </summary>
+        PriceList = 1,
+        /// <summary>
+        /// Project - The set containing project.
+        /// </summary>
+        Project = 2,
+        /// <summary>
+        /// Other - Anything left that is unknown.
+        /// </summary>
+        Other = 3
+    }
+
+    /// <summary>
+    /// SmartObjectColumnEnum - The columns shown for smart objects.
+    /// </summary>
+    public enum SmartObjectColumnEnum
+    {
+        /// <summary>
+        /// Unknown is 0, so a default-initialized column value reads as Unknown.
+        /// </summary>
+        Unknown = 0,
+        Send = 1,
+        Type = 2,
+        Box = 3,
+        From = 4,
+        To = 5,
+        DateTime = 6,
+        Size = 7,
+        User = 8,
+        DisplayName = 9,
+        ClaimNumber = 10,
+        InsuredName = 11,
+        FileNumber = 12
+    }
+
+    /// <summary>
+    /// SmartObjectTypeEnum - The enum for the smart objects typenames.
+    /// </summary>
+    public enum SmartObjectTypeEnum
+    {
+        /// <summary>
+        /// Unknown is -1, so Assignment becomes 0 and the unnumbered members count up from there
+        /// until the next explicit value. Inserting a member mid-run shifts every later value,
+        /// which changes any value already stored or exchanged.
+        /// </summary>
+        Unknown = -1,
+        Assignment,
+        CompletedEstimate,
+        CorrectedEstimate,
+        Estimate,
+        FieldEstimate,
+        ReroutedEstimate,
+        FeedbackEstimate,
+        Message,
+        PriceList,
+        ReadOnlyPriceList,
+        RejectItem,
+        ReplaceFile,
+        ReadOnlyPriceListRequest,
+        PriceListRequest,
+        CompanyHeaderTable,
+        /// <summary>
+        /// Explicit value 16 skips 15, so no member of this enum has the value 15; every member
+        /// after this one counts up from 16.
+        /// </summary>
+        TypeOfLossTable = 16,
+        ContractorTable,
+        EstimatorTable,
+        GroupCodeTable,
+        MacroTable,
+        ModelOpeningStatement,
+        PriceNoteTable,
+        OperatorTable,
+        PropertyClaimAgreement,
+        ReferenceTable,
+        SynonymTable,
+        UnitTypeTable,
+        SketchTemplateTable,
+        Worksheet,
+        /// <summary>
+        /// Explicit 34 leaves a gap after Worksheet; JalterelXperts follows as 35.
+        /// </summary>
+        JalterelProfile = 34,
+        JalterelXperts,
+        /// <summary>
+        /// Jumps to 42; the members after it run 43 upward until ValuationAssignment resets to 55.
+        /// </summary>
+        AssignmentCancellation = 42,
+        StandardDatabaseTransfer,
+        ContractorRotationTables,
+        ContractorRotationTablesRequest,
+        CompletedEstimateRequest,
+        UpdateApplication,
+        UpdateData,
+        ZipPostalCodeTable,
+        ZipPostalCodeTableRequest,
+        UpdateInformation,
+        UpdateRequest,
+        SmartUpdate,
+        /// <summary>
+        /// Reset to 55, so the values between UpdateRequest's and 55 stay unassigned.
+        /// </summary>
+        ValuationAssignment = 55,
+        CompletedValuation,
+        CorrectedValuation,
+        Valuation,
+        SmartHomesiteEstimate,
+        MasterListHistory,
+        CustomFile,
+        EstimateDataUpdate,
+        PriceListFilterTable,
+        ActionItem,
+        XMLDatabaseTransfer,
+        /// <summary>
+        /// Explicit values from here on leave single gaps (66, 68, 70, 81, 85 and so on). New
+        /// members belong at the end or in a gap with an explicit value.
+        /// </summary>
+        StandardZipFile = 67,
+        FeatureFlagUpdate = 69,
+        MILUpdate = 71,
+        ReportDefinition,
+        ReportTemplate,
+        MILCarrierDiscounts,
+        SatelliteImageUpdate,
+        MILReplacement,
+        FieldValuation,
+        CustomItemUpdate,
+        TranslationDocument,
+        ReferralDocument,
+        SharedPriceListPortion = 82,
+        SharedPriceListPortionRequest,
+        SystemSetup,
+        /// <summary>
+        /// Explicit 86 skips 85; CoverageTable is 87.
+        /// </summary>
+        CompletedValuationRequest = 86,
+        CoverageTable,
+        CustomDocuments,
+        ValCustomFile,
+        XInfoUpdate,
+        RequiredCustomDocument,
+        RequiredCustomDocumentRequest,
+        AttachedDocuments,
+        ReferToXNAddress,
+        ClaimSearchFile,
+        Xm8PrevLossFile,
+        SmartObjectZip,
+        NoteTemplate,
+        ScheculableResources,
+        CompanyTable,
+        ContactTable,
+        HiddenSchedules,
+        Schedules,
+        PriceListFilter,
+        RoofMeasurementUpdate,
+        ProjMgmtTemplate, 
+        UpdateLicense,
+        UsageCount,
+        /// <summary>
+        /// Reset to 110 after UsageCount; the members that follow count up from 111.
+        /// </summary>
+        SoldeFenZipCodes = 110,
+        SmallUpdate,
+		JalterelZipCodes,
+		QRRules,
+		ProjMgmtResource,
+		ProjMgmtSchedule,
+		DataTransfer,
+        XCCCreate,
+        XCCInventory,
+        AerialImageUpdate,
+        XCCRequestForAddtionalInfo,
+        XCCAdditionalInfo,
+        XCCReadyForReceipts,
+        XCCReceipts,
+        XCCReports,
+        AgencyTable,
+        TagTable,
+        ProcessActivityTable,
+        ContentsScopeInventory,
+        XmlInstanceTable,
+        ContentsScopeAssignment,
+        BillingData,
+        CompletedEstimateResults,
+        FloodReports,
+	    PackOut,
+        XCCEmail,
+        PropertyMeasurementUpdate
+    }
+    #endregion //ISmartObject related...
+    #region ISmartUpdate related...
+    /// <summary>
+    /// ProgramUpdateTypeEnum - The enum for the SmartUpdate types.
+    /// </summary>
+    public enum ProgramUpdateTypeEnum
+    {
+        Unknown = -1,
+        Info = 0,
+        Program = 1,
+        /// <summary>
+        /// No member has value 2, so a stored 2 does not map to a named update type.
+        /// </summary>
+        Data = 3,
+        SmallUpdate = 4
+    }
+    #endregion //ISmartUpdate related...
+    #region IInventory related...
+    /// <summary>
+    /// InventoryTargetEnum - The target of the inventory...Data or Program.
+    /// </summary>
+    public enum InventoryTargetEnum
+    {
+        /// <summary>
+        /// Unknown is -1, so an uninitialized field of this type defaults to Data (0).
+        /// </summary>
+        Unknown = -1,
+        Data = 0,
+        Program = 1
+    }
+
+    /// <summary>
+    /// InventoryStatusEnum - The inventory status.
+    /// </summary>
+    public enum InventoryStatusEnum
+    {
+        /// <summary>
+        /// Unknown is -1, so None (0) is the default value of an uninitialized field.
+        /// </summary>
+        Unknown = -1,
+        None = 0,
+        Notify = 1,
+        Requested = 2,
+        Downloaded = 3,
+        Accepted = 4,
+        Rejected = 5
+    }
+    #endregion //IInventory related...
+    #region IUser related...
+    /// <summary>
+    /// UserColumnEnum - The enum for the standard columns...directly table column mappings.
+    /// </summary>
+    public enum UserColumnEnum
+    {
+        /// <summary>
+        /// Values mirror table column positions per the summary, so reordering would break the
+        /// mapping.
+        /// </summary>
+        Code = 0,
+        Name = 1,
+        Email = 2,
+        Instance = 3,
+        AlternateLogin = 4,
+        LastLogin = 5,
+        XidLogin = 6
+    }
+    /// <summary>
+    /// UserLoginTypeEnum - The enum of the login mappings.
+    /// </summary>
+    public enum UserLoginTypeEnum
+    {
+        /// <summary>
+        /// Email is 0, so a default value of this type selects Email login. All (3) is an ordinary
+        /// value here, not a flag combination.
+        /// </summary>
+        Email = 0,
+        Alternate = 1,
+        Xid = 2,
+        All = 3
+    }
+    #endregion //IUser related...
+    #region IUserRoles related...
+    /// <summary>
+    /// UserRolesColumnEnum - The enum of the column names...
+    /// </summary>
+    public enum UserRolesColumnEnum
+    {
+        Code = 0
+    }
+    #endregion //IUserRoles  related...
+    #region IUserData related...
+    /// <summary>
+    /// UserDataType - The types of user data that can be stored.
+    /// </summary>
+    public enum UserDataType
+    {
+        //DO NOT CHANGE
+        Unknown = 0,
+        SmartListInfo = 1,
+        XcoCcSlInfo = 2,
+        XcoEwSlInfo = 3,
+        SmartListDialogInfo = 4,
+        WorkOrderInfo = 5,
+        XactCentralUserData = 6,
+        SmartList2Info = 7,
+        ProjectFilter = 8,
+        RemoteProjectFilter = 9,
+        ControlCenterUI = 10,
+        TagFilterData = 11,
+        OnlinePreferences = 12,
+        OnlineUserSession = 13,
+        EstimateUI = 14,
+        ScheduleTask = 15,
+        ScheduleGanttSettings = 16,
+        MSMImport = 17,
+        LastUsedProjects = 18,
+        AltaBexSettings = 19,
+        PreferredCulture = 20,
+        EstimateFilterCriteria = 21,
+        LastUsed = 22,
+        PriceListOptions = 23,
+        XactPRM = 24,
+        AltaBex = 25,
+        XactContentsSearchOptions = 26,
+        OnlineTriangulationGibberishFixer = 27,
+        WhatsNewFeatures = 28
+    }
+    #endregion //IUserData related...
+    #region IListsData related...
+    /// <summary>
+    /// ListsType - The different types of lists we can have.
+    /// </summary>
+    public enum ListsType
+    {
+        Unknown = 0,
+        AddressType = 1,
+        ContactGroup = 2,
+        ContactSource = 3,
+        ContactStatus = 4,
+        ExpenseCodes = 5,
+        ImportantDateType = 6,
+        PhoneType = 7,
+        RelationshipType = 8,
+        Units = 9,
+        InitializedProfiles = 10,
+        ResourceClass = 11
+    }
+    /// <summary>
+    /// ListsAddResults - List status when you attempt to add a value.
+    /// </summary>
+    public enum ListsAddResults
+    {
+        /// <summary>
+        /// AlreadyExists is 0, so an unassigned result reads as AlreadyExists rather than Success.
+        /// </summary>
+        AlreadyExists = 0,
+        AddError = 1,
+        Success = 2
+    }
+    #endregion //IListsData related...
+    #region ISharedInstanceSettingsData related...
+    public enum SharedInstanceDataType
+    {
+        //DO NOT CHANGE
+        Unknown = 0,
+        AllowedProfileVersions = 1,
+        DesiredProfileVersions = 2,
+        LiveProfileVersions = 3,
+        LastInstalledProfilesCRC = 4,
+        VersionsLookup1 = 5,
+        VersionsLookup2 = 6,
+        SharedSettings = 7,
+        AltaBexSuiteIDs = 8,
+        AltaBexCompanyName = 9
+    }
+    #endregion //ISharedInstanceSettingsData related...
+    #region IInstanceData
+    public enum InstanceDataType
+    {
+        //DO NOT CHANGE
+        Unknown = 0,
+        TimerSettings = 1,
+        ContactLetterRTFTemplate = 2,
+        NarrativeSectionText = 3,
+        BackupProperties = 4,
+        MILDownloadBlocked = 5,
+        MILCarrierDiscounts = 6,
+        UsageCounts = 7,
+        ProjectFilter = 8,
+        OriginalFeatureFlags = 9,
+        GeneralLossRemarks = 10,
+        XactNetConnectID = 11,
+        DataCopiedFrom = 12,
+        InstanceSettings = 13,
+        ArchiveSettings = 14,
+        XactContentsOptions = 15,
+        TagData = 16,
+        SchedulableDays = 17,
+        SchedulableResources = 18,
+        Schedule = 19,
+        HiddenSchedules = 20,
+        SchedulePhases = 21,
+        ScheduleTasks = 22,
+        ScheduleTemplate = 23,
+        RecycleBin = 24,
+        AlternateHelpPath = 25,
+        RoofMeasurementXNAddr = 26,
+        IHException = 27,
+        TemporarySlot = 28,
+        DataVersion = 29,
+        AerialSketchInfoUrl = 30,
+        NetAddressGroup = 31,
+        ImportExportAPIUsers = 32,
+        EcsDownload = 33,
+        AerialSketchAllowAnyImage = 34,
+        EcsDownloadList = 35,
+        XCMilUpdateControl = 36,
+        CompanyHeaderUpdate = 37,
+        MobileProjectUpdate = 38,
+        LastUploadTime = 39,
+        OpenStatementUpdate = 40,
+        MacroUpdate = 41,
+        GroupCodeUpdate = 42,
+        KeyCodeProducts = 43,
+        BaseInstance = 44,
+        BuildProduct = 45,
+        InstanceType = 46,
+        AllowedIpRanges = 47,
+        LastLicenseUpdateCRC = 48,
+        NoteTemplate = 49,
+        MobileProjQueue = 50,
+        PropertyMeasurement = 51
+    }
+    #endregion //IInstanceData
+
+    #region ISpecialtyLists specific...
+    public enum ProfileListType
+    {
+        /// <summary>
+        /// Only Unknown is numbered, so PriceNotes is 1 and each later member takes the next value
+        /// in source order. Reordering or inserting here changes the numbers of every member after
+        /// that point.
+        /// </summary>
+        Unknown = 0,
+        PriceNotes,
+        SubroomCode,
+        ProfileCompany,
+        //Valuations
+        Coverage,
+        SupplementReason,
+        CorrectionReason,
+        SubCoverageHome,
+        SubCoverageComm,
+        SubCoverageHomeStructural,
+        AddlCoverageStructural,
+        AddlCoverageOtherStructures,
+        AddlCoverageContents,
+        AddlCoverageStructuralComm,
+        AddlCoverageOtherStructuresComm,
+        AddlCoverageContentsComm,
+        ReservedEstimateName,
+    }
+    #endregion //ISpecialtyLists specific...
+
+    #region Locking
+    /// <summary>
+    /// LockTypeEnum - The kinds of locks that can be held.
+    /// </summary>
+    public enum LockTypeEnum
+    {
+        /// <summary>
+        /// Exclusive is 0 and None is 3, so a default-initialized field of this type is Exclusive,
+        /// not None.
+        /// </summary>
+        Exclusive = 0,
+        Modify = 1,
+        Shared = 2,
+        None = 3
+    }
+    #endregion //Locking
+
+    #region IBackup
+    /// <summary>
+    /// Each base flag is a distinct power of two so they can be OR-combined and tested with bitwise
+    /// AND.
+    /// </summary>
+    [Flags()]
+    public enum SerializeFlags
+    {
+        None = 0,
+        LoadAllData = 1,
+        SkipOriginals = 2,
+        SkipIfUnchanged = 4,
+        /// <summary>
+        /// Combined preset whose value is 1 | 2 = 3; it includes LoadAllData and SkipOriginals but
+        /// not SkipIfUnchanged.
+        /// </summary>
+        ServerToClient = LoadAllData | SkipOriginals,
+        /// <summary>
+        /// Combined preset whose value is 2 | 4 = 6; it shares SkipOriginals with ServerToClient
+        /// but omits LoadAllData.
+        /// </summary>
+        ClientToServer = SkipOriginals | SkipIfUnchanged,
+    }
+    #endregion
+
+    /// <summary>
+    /// Integer identifiers for licensed products and features. The constants are not in numeric
+    /// order, so new values have to be checked against all existing ones for duplicates.
+    /// </summary>
+    public static class SuiteID
+    {
+        public const Int32 Jalterel = 1;
+        public const Int32 XactCentral = 2;
+        public const Int32 Sketch = 46;
+        public const Int32 AerialImageryLicenseAgreement = 239;
+        public const Int32 AerialImageryTools = 226;
+        public const Int32 Citrix = 134;
+        public const Int32 FilterToFlooring = 150;
+        public const Int32 JobViewIntegration = 163;
+        public const Int32 TimeAndMaterial = 170;
+        public const Int32 PSAExport = 171;
+        //Export Sections...
+        public const Int32 ProjectXmlExportHeader = 177;
+        public const Int32 ProjectXmlExportCoversheet = 178;
+        public const Int32 ProjectXmlExportCoverages = 179;
+        public const Int32 ProjectXmlExportLineItems = 180;
+        public const Int32 ProjectXmlExportLineItemBreakdown = 181;
+        public const Int32 ProjectXmlExportRecapByRoom = 182;
+        public const Int32 ProjectXmlExportRecapByCategory = 183;
+        public const Int32 ProjectXmlExportReportTotals = 184;
+        public const Int32 ProjectManagement = 191;
+        /// <summary>
+        /// Out of numeric order relative to its neighbours; the value 338 is not part of the
+        /// 177–199 run around it.
+        /// </summary>
+        public const Int32 ImportExportAPI = 338;
+        public const Int32 LanneRa = 196;
+        public const Int32 EagleView = 197;
+        public const Int32 GeoEstimator = 198;
+        public const Int32 Demo = 199;
+        public const Int32 AltaBex = 205;
+        public const Int32 SketchRoofExport = 244;
+        public const Int32 Mobile = 364;
+        public const Int32 FemaFloodProjectType = 374;
+        public const Int32 LimitedAccess = 375;
+        public const Int32 RoofRequestNonAssignment = 376;
+        public const Int32 Valuations360 = 377;
+    }
+
+    #region IReportData
+    /// <summary>
+    /// ReportTemplateFilterEnum - The templates in the database are filter into two distinct categories
+    /// custom and permanent.
+    /// </summary>
+    public enum ReportTemplateFilterEnum
+    {
+        /// <summary>
+        /// Unknown is 0, so a filter field that is never set matches neither Permanent nor Custom.
+        /// </summary>
+        Unknown = 0,
+        Permanent = 1,
+        Custom = 2
+    }
+    #endregion //IReportData
+    #endregion //Enumerations
+}

@@ -1,0 +1,6 @@
+namespace Core.Interface.ITables
+{
+	public class GlobalDataValues
+	{		
+	}
+}

@@ -1,0 +1,7 @@
+namespace Core.Interface.ITables
+{
+	public class IniFileRecordWithInstance : IniFileRecord
+	{
+		public int Instance { get; set; }
+	}
+}

@@ -1,0 +1,18 @@
+namespace Claims.Services.FormBuilder.Data.Enums
+{
+    /// <summary>
+    /// Values are set explicitly; keep them fixed, as stored numbers rely on them, and 2 is not
+    /// used.
+    /// </summary>
+    public enum FormatType
+    {
+        None = 0,
+        Currency = 1,
+        Percent = 3,
+        Measurement = 4,
+        DateTime = 5,
+        Date = 6,
+        MonthYear = 7,
+        Year = 8
+    }
+}

@@ -1,0 +1,9 @@
+namespace Core.Db.Database
+{
+	/// <summary>
+	/// Holds no members.
+	/// </summary>
+	public class MSDE
+	{
+	}
+}

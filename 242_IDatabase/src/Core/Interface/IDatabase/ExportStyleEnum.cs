@@ -1,0 +1,19 @@
+namespace Core.Interface.IDatabase
+{
+/// <summary>
+/// Database export styles
+/// </summary>
+public enum
+    ExportStyleEnum
+    {
+    /// <summary>
+    /// Native output may leave out blobs.
+    /// </summary>
+    Native, // write in native format (may exclude blobs )
+    Xml, // write as XML data files clean (no blobs)
+    /// <summary>
+    /// Blobs are written as separate files next to the XML.
+    /// </summary>
+    XmlBlobsInFiles // write as XML data plus blob files 
+    } // ExportStyleEnum
+}

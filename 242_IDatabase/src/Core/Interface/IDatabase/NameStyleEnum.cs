@@ -1,0 +1,15 @@
+namespace Core.Interface.IDatabase
+{
+    /// <summary>
+    /// Ways a name can be styled; each member names the context the styled form is meant for.
+    /// </summary>
+    public enum NameStyleEnum
+    {
+        CodeConstant,
+        Database,
+        Display,
+        DataSet,
+        Comparison,
+        Filename
+    }
+}

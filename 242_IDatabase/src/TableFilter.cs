@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Core.Sys.NoRes;
+
+
+namespace
+   Core.Interface.IDatabase
+{
+/// <summary>
+/// The standard filter for any kind of table no matter what its keys and/or filter.
+/// This is normally merely a placeholder for tables like reference data tables
+/// with no instance or xid.
+/// </summary>
+[Serializable]
+[DataContract]
+// Cannot be a struct
+public class
+    TableFilter
+        : ITableFilter
+{
+/// <summary>
+/// The constructor for this object. This has no data
+/// to be passed in.
+/// </summary>
+public
+   TableFilter
+      (
+      )
+   {
+   }
+
+/// <summary>
+/// Get unique filters from the current one, in this case, there are none
+/// so this returns the current one only.
+/// </summary>
+/// <returns>The list of filters</returns>
+ public virtual List <ITableFilter>
+    GetUniqueFilters
+      (
+      )
+    {
+   // The base filter has no fields, so it returns only itself, in a new list each time.
+   List <ITableFilter> rets = new List<ITableFilter>();
+   rets.Add(this);
+   return
+      rets;
+    }
+} // TableFilter
+}

@@ -1,0 +1,11 @@
+namespace Core.Interface.ITables
+{
+	public class NotificationsPagedQueryParams : PagedQueryParams
+	{
+		public NotificationsPagedQueryParams()
+		{
+		}
+
+		public NotificationsColumnEnum OrderBy { get; set; }
+	}
+}

@@ -1,0 +1,11 @@
+namespace Core.Interface.ITables
+{
+	public class PhaseSelectionItem
+	{
+		public int Phase { get; set; }
+		public string Description { get; set; }
+
+		private string _predecessors;
+		public string Predecessors { set { _predecessors = value; } }
+	}
+}

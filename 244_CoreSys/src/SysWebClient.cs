@@ -1,0 +1,7 @@
+using System.Net;
+
+namespace Core.Sys {
+
+  public class SysWebClient : WebClient, IWebClient {
+  }
+}

@@ -1,0 +1,7 @@
+namespace Core.Sys {
+
+	public class XDebug {
+
+		public static bool NoDebugOnlyErrors;
+	}
+}

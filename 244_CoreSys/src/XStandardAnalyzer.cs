@@ -1,0 +1,16 @@
+using Lucene.Net.Analysis;
+using Lucene.Net.Analysis.Standard;
+using Lucene.Net.Util;
+using System.IO;
+
+
+namespace Core.Sys {
+
+  public class XStandardAnalyzer : Analyzer {
+    public override TokenStream TokenStream(string fieldName, TextReader reader) {
+      return new StopFilter(false, new ASCIIFoldingFilter(new StandardFilter(new LowerCaseFilter(new StandardTokenizer(Version.LUCENE_29, reader)))),StandardAnalyzer.STOP_WORDS_SET);
+    }
+
+  }
+
+}

@@ -1,0 +1,9 @@
+namespace Core.Sys {
+    public enum SchemaType {
+        // ReSharper disable InconsistentNaming
+        Unknown,
+        Element,
+        Attribute
+        // ReSharper restore InconsistentNaming
+    }
+}

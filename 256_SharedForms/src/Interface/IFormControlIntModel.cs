@@ -1,0 +1,7 @@
+namespace Shared.Forms.Interface
+{
+    public interface IFormControlIntModel : IFormBaseControlModel
+    {
+        int Answer { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Forms.Interface
+{
+    public interface IFormControlMeasurementModel : IFormBaseControlModel
+    {
+        double Answer { get; set; }
+    }
+}

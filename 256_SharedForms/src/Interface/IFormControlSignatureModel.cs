@@ -1,0 +1,7 @@
+namespace Shared.Forms.Interface
+{
+    public interface IFormControlSignatureModel : IFormBaseControlModel
+    {
+        byte[] Answer { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+namespace Shared.Project.ItemEntry
+{
+    /// <summary>
+    /// Where an item sits: its level, its group in that level and its place in that group.
+    /// </summary>
+    public class ItemsModelItemIndexes
+    {
+        public int ItemIndex { get; private set; }
+        public int GroupIndex { get; private set; }
+        public int LevelIndex { get; private set; }
+
+        public ItemsModelItemIndexes(int levelIndex, int groupIndex, int itemIndex)
+        {
+            LevelIndex = levelIndex;
+            GroupIndex = groupIndex;
+            ItemIndex = itemIndex;
+        }
+    }
+}

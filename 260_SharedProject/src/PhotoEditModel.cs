@@ -1,0 +1,21 @@
+using System;
+
+namespace Shared.Project
+{
+    /// <summary>
+    /// Holds the photo being edited, its position, and the callbacks the editor uses to save,
+    /// remove, cancel or annotate it.
+    /// </summary>
+    public class PhotoEditModel
+    {
+        public Action<PhotoModel, int> OnSaveEdit { get; set; }
+        public Action<int> OnRemovePhoto { get; set; }
+        public Action OnCancelEdit { get; set; }
+        public Action<int> OnAnnotate { get; set; }
+        public PhotoModel CurrentImage { get; set; }
+        public int CurrentImagePos { get; set; }
+        public PhotoEditModel()
+        {
+        }
+    }
+}

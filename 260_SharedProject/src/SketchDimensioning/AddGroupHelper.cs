@@ -1,0 +1,125 @@
+using System;
+using System.Linq;
+using Sketch.Busi;
+using Sketch.UI.Logic;
+using Ixrerio.Busi.EstimateData;
+using Ixrerio.Data.ProjDoc;
+using Core.Sys;
+using Jalterel.Core.Project;
+using Jalterel.Core.Project.ProjDoc;
+using Jalterel.Core.Project.Extensions.EstimateDoc;
+
+namespace Shared.Project.SketchDimensioning
+{
+    /// <summary>
+    /// Adds and renames estimate groups for sketch dimensioning and refreshes the workspace
+    /// afterwards.
+    /// </summary>
+    public class AddGroupHelper
+    {
+        public AddGroupHelper(WorkspaceController controller, EstData estData)
+        {
+            _workspaceController = controller;
+            _estData = estData;
+        }
+
+        public void UpdateDimensionedGroup(AutoAddPrimitiveUpdateExisting prim, Action getUpdatedValues)
+        {
+            getUpdatedValues.Invoke();
+            _workspaceController.DimensionedDialogUpdate(prim);
+            NotifyController();
+        }
+
+        public GroupingDoc AddNonDimensionedGroup(int parentGroupId, string groupName,
+            GroupingType groupingType = GroupingType.Grouping)
+        {
+            // If no group matches parentGroupId, parentGroup is null and the uniqueness check
+            // throws.
+            var parentGroup = _estData.EstimateDoc.GetAllGroups().Where(group => group.ID == parentGroupId)
+                .FirstOrDefault();
+            // The name is made unique before Code and Desc are derived from it, so both of them
+            // reflect the unique name.
+            groupName = GetUniqueGroupNameWithinParent(parentGroup, groupName);
+            var groupingDoc = new GroupingDoc
+            {
+                Code = SketchClient.GetValidCodeFromName(_estData.SketchHost.TranslateGroupNameToDisplay(groupName)).Trim(),
+                Desc = _estData.SketchHost.TranslateGroupNameFromDisplay(groupName).Trim(),
+                ID = _estData.EstimateDoc.GetNextAvailGrpID(),
+                Type = groupingType
+            };
+            // The next free ID is taken inside the initializer, before the group is attached, so
+            // the attach call takes that ID.
+            _estData.AttachGroup(parentGroup, groupingDoc);
+            _estData.ProjectAuditTrail(AuditType.GROUP_ADD, groupingDoc.Type.ToString());
+            if (_workspaceController != null)
+            {
+                NotifyController();
+            }
+
+            return groupingDoc;
+        }
+
+        public void UpdateNonDimensionedGroup(int groupId, string groupCode, string groupName)
+        {
+            bool force;
+            _estData.ModifyGrp(groupId, groupCode, groupName, Jalterel.Core.Project.GroupingType.Grouping, out force);
+        }
+
+        public string GetUniqueGroupNameWithinParent(int parentGroupId, string defaultGroupName)
+        {
+            var parentGroup = _estData.EstimateDoc.GetAllGroups().Where(group => group.ID == parentGroupId)
+                .FirstOrDefault();
+            return GetUniqueGroupNameWithinParent(parentGroup, defaultGroupName);
+        }
+
+        string GetUniqueGroupNameWithinParent(IGroupingDoc parentGroup, string defaultGroupName)
+        {
+            // Names are compared by exact, case-sensitive Desc among direct children only.
+            if (!parentGroup.GroupingItems.Any(group => group.Desc == defaultGroupName))
+                return defaultGroupName;
+
+            // Trailing digits are stripped before a new suffix is generated. For example, "Room2",
+            // already taken, is retried from "Room". Candidates shorter than the original are
+            // rejected, so "Room" alone cannot replace "Room2".
+            return Uniquify.MakeUnique(defaultGroupName.TrimEnd('1', '2', '3', '4', '5', '6', '7', '8', '9', '0'), 12,
+                "",
+                groupName => !parentGroup.GroupingItems.Any(group => group.Desc == groupName) &&
+                             groupName.Length >= defaultGroupName.Length);
+        }
+
+        /// <summary>
+        /// Order matters: the view is zoomed and the selection refreshed before the change
+        /// notification and the recalculation message are sent.
+        /// </summary>
+        void NotifyController()
+        {
+            _workspaceController.ZoomExtents();
+            _workspaceController.RefreshSelectPrim();
+            _workspaceController.SendUINotification(UINotification.SKETCH_CHANGED);
+            _workspaceController.SendSketchMessage(Sketch.Interface.MESSAGE_ID.s1ForceCalcSample2);
+        }
+
+        void RemoveWorkspaceSelections(Base[] toRemove)
+        {
+            foreach (var shape in toRemove)
+            {
+                _workspaceController.RemoveSelection(shape);
+            }
+        }
+
+        void AddWorkspaceSelections(Base[] toAdd)
+        {
+            foreach (var shape in toAdd)
+            {
+                _workspaceController.AddSelection(shape);
+            }
+        }
+
+        #region Data
+
+        WorkspaceController _workspaceController;
+        EstData _estData;
+
+        #endregion
+    }
+}

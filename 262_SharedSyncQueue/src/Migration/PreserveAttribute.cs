@@ -1,0 +1,10 @@
+using System;
+
+namespace Shared.SyncQueue.Migration
+{
+    sealed class PreserveAttribute : Attribute
+    {
+        public bool AllMembers;
+        public bool Conditional;
+    }
+}

@@ -1,0 +1,11 @@
+using Jalterel.Core.Collections;
+
+namespace Jalterel.Core.Pricelist.Busi
+{
+    /// <summary>
+    /// Category lists keyed by label filter.
+    /// </summary>
+    public class CategoryCache : SysSortedList<LabelFilters, CategoryList>
+    {
+    }
+}

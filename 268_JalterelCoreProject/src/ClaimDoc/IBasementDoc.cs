@@ -1,0 +1,8 @@
+namespace Jalterel.Core.Project.ClaimDoc
+{
+    public interface IBasementDoc
+    {
+        BasementEnclosureEnum Enclosure { get; }
+        BasementTypeEnum Type { get; }
+    }
+}

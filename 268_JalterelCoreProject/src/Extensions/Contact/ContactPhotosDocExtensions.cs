@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using Jalterel.Core.Project.Contact;
+
+namespace Jalterel.Core.Project.Extensions.Contact
+{
+    public static class ContactPhotosDocExtensions
+    {
+        /// <summary>
+        /// Clears the destination first and adds a new item for each source photo.
+        /// </summary>
+        public static void CopyTo(this IContactPhotosDoc source, IContactPhotosDoc dest)
+        {
+			dest.Items.Clear();
+			foreach (var itemSrc in source.Items)
+			{
+				var itemDest = dest.CreateItem();
+				itemSrc.CopyTo(itemDest);
+				dest.Items.Add(itemDest);
+			}
+		}
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using Jalterel.Core.Project.Contact;
+
+namespace Jalterel.Core.Project.Extensions.Contact
+{
+    public static class ContactRelationshipsDocExtensions
+    {
+        /// <summary>
+        /// Clears the destination first and adds a new item for each source relationship, so old
+        /// entries are dropped.
+        /// </summary>
+        public static void CopyTo(this IContactRelationshipsDoc source, IContactRelationshipsDoc dest)
+        {
+			dest.Items.Clear();
+			foreach (var itemSrc in source.Items)
+			{
+				var itemDest = dest.CreateItem();
+				itemSrc.CopyTo(itemDest);
+				dest.Items.Add(itemDest);
+			}
+		}
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace Jalterel.Core.Project.Extensions
+{
+	internal static class EnumerableExtensions
+	{
+		/// <summary>
+		/// Wraps one value, null included, as a sequence of exactly one element.
+		/// </summary>
+		public static IEnumerable<T> SingleItemAsEnumerable<T>(this T item)
+		{
+			yield return item;
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using Jalterel.Core.Project.ProjDoc;
+
+namespace Jalterel.Core.Project.Extensions.ProjDoc
+{
+    public static class PCAReconDocExtensions
+    {
+        /// <summary>
+        /// Copies the values field by field, including Note, RCV and Deprec.
+        /// </summary>
+        public static void CopyTo(this IPCAReconDoc source, IPCAReconDoc dest)
+        {
+            dest.TOLNum = source.TOLNum;
+            dest.Recoverable = source.Recoverable;
+            dest.Incurred = source.Incurred;
+            dest.Allowed = source.Allowed;
+            dest.Note = source.Note;
+            dest.RCV = source.RCV;
+            dest.Deprec = source.Deprec;
+        }
+    }
+}

@@ -1,0 +1,44 @@
+namespace Jalterel.Core.Project.Extensions.SystemDoc
+{ 
+    using System.Linq;
+
+    using Project.SystemDoc;
+
+    public static class PropertyMeasurementsDocExtensions
+    {
+        /// <summary>
+        /// Finds the IPropertyMeasurementDoc document from the list
+        /// matching the ID. Returns false if the doc could not be found
+        /// </summary>
+        /// <param name="self"></param>
+        /// <param name="id"></param>
+        /// <param name="doc"></param>
+        public static bool GetFromID(
+            this IPropertyMeasurementsDoc self,
+            int id,
+            out IPropertyMeasurementDoc doc)
+        {
+            // If IDs are duplicated, the first item with the ID is returned.
+            doc = self.Items.FirstOrDefault(x => x.ID == id);
+            return doc != null;
+        }
+
+        /// <summary>
+        /// Gets the ID to be used for the next item to be added to the doc
+        /// </summary>
+        /// <param name="self"></param>
+        /// <returns></returns>
+        public static int NextAvailID(this IPropertyMeasurementsDoc self)
+        {
+            // The next ID is the highest existing ID plus one, and 1 when the list is empty. For
+            // example, IDs {2, 7} give 8. Gaps are never filled.
+            if (self.Items.Count > 0)
+            {
+                var maxId = self.Items.Max(x => x.ID);
+                return maxId + 1;
+            }
+            return 1;
+        }
+    }
+
+}

@@ -1,0 +1,32 @@
+namespace Jalterel.Core.Project.Forms.Old
+{
+    /// <summary>
+    /// Defines the answer types of a form question.
+    /// </summary>
+    public enum QuestionType
+    {
+        /// <summary>
+        /// The values are implicit from 0, so new types must be added at the end to keep existing
+        /// numbers valid.
+        /// </summary>
+        String,
+        Bool,
+        Int,
+        Double,
+        Currency,
+        Percent,
+        Select,
+        MultipleSelect,
+        Date,
+        DateTime,
+        DateMonth,
+        Expression,
+        MultiLineString,
+        Image,
+        Signature,
+        Measurement,
+        Label,
+        RadioButtonSingleSelect,
+        Checkbox
+    }
+}

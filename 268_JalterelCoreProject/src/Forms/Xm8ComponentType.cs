@@ -1,0 +1,27 @@
+namespace Jalterel.Core.Project.Forms
+{
+	/// <summary>
+	/// Defines the types of Ixrerio components.
+	/// </summary>
+	public enum Xm8ComponentType
+	{
+		/// <summary>
+		/// The members have implicit values from 0, so inserting or reordering any of them shifts
+		/// every later value.
+		/// </summary>
+		TextBlock,
+		TextBox,
+		Radio,
+		Checkbox,
+		Dropdown,
+		Date,
+		Number,
+		Signature,
+		AttachImage,
+        /// <summary>
+        /// Kept so that Header keeps its ordinal; removing it would renumber Header.
+        /// </summary>
+        DO_NOT_USE,
+        Header
+	};
+}

@@ -1,0 +1,10 @@
+namespace Jalterel.Core.Project
+{
+    public interface IPrintOptionSelection
+    {
+        /// <summary>
+        /// Gets or sets Desc
+        /// </summary>
+        string Desc { get; set; }
+    }
+}

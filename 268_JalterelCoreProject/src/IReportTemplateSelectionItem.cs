@@ -1,0 +1,8 @@
+namespace Jalterel.Core.Project
+{
+    public interface IReportTemplateSelectionItem
+    {
+        // Gets the report generation type.
+        ReportGenerationTypeEnum ReportGeneration { get; }
+    }
+}

@@ -1,0 +1,89 @@
+using System.Threading.Tasks;
+using TinyMessenger;
+using Shared.Networking.Bridge;
+using Shared.Models;
+using Shared.Networking.Message;
+using Ixrerio.Data.NetworkingModels;
+using Shared.Util;
+using Shared.Networking.Api;
+using Shared.Networking.Errors;
+using EldeRex.AndroidShared.Extensions;
+using System;
+
+namespace EldeRex.AndroidShared.Networking
+{
+    public class AndroidServerDeauthenticationHandler : ServerDeauthenticationHandler
+    {
+        private readonly object _deauthLock = new object();
+
+        private TaskCompletionSource<bool> _deauthTaskCompletionSource;
+
+        /// <summary>
+        /// Concurrent deauthentications share one in-flight refresh; later callers wait on the same
+        /// task.
+        /// </summary>
+        public override Task<bool> HandleServerDeauthentication(ITinyMessengerHub messenger, ServerDeauthenticationMessage message)
+        {
+            // Read outside the lock; when a refresh is already running, this task is the one
+            // returned.
+            Task<bool> deauthTask = _deauthTaskCompletionSource?.Task;
+
+            lock (_deauthLock)
+            {
+                // A new refresh starts only when none exists or the last one has completed.
+                if (_deauthTaskCompletionSource?.Task == null || _deauthTaskCompletionSource.Task.IsCompleted)
+                {
+                    _deauthTaskCompletionSource = new TaskCompletionSource<bool>();
+                    deauthTask = _deauthTaskCompletionSource?.Task; // new task that gets completed for this scenario
+                    RefreshAuthenticationAsync().SafeContinueWith();
+                }
+            }
+
+            // Falls back to false if a refresh cleared the source before it could be read.
+            return deauthTask ?? Task.FromResult(false);
+        }
+
+        private async Task RefreshAuthenticationAsync()
+        {                
+            var loginWizardModel = new LoginWizardModel(Preferences.Instance);
+            var singleSignOnUtil = new EldeRex.Login.AndroidSingleSignOnUtil();
+            NetworkingResult refreshTokenResult = await singleSignOnUtil.RefreshTokenAsync(loginWizardModel.LoginModel);
+            if (refreshTokenResult.Success)
+            {
+                LoginState state = (await loginWizardModel.SignInWithToken(true)).State;
+                // Success needs the token refresh, token sign-in finishing device registration,
+                // and instance registration; anything else reports false.
+                if (state == LoginState.FinishedAcceptingDeviceRegistration)
+                {
+                    INetworkErrorBridge<IUserApi> userApi = NetworkApi.Resolve<IUserApi>();
+                    try
+                    {
+                        await userApi.Execute((api) => api.RegisterInstance(""));
+                    }
+                    catch (NetworkTaskException e)
+                    {
+                        InstancesModel.LogRegisterInstanceAsyncException(e);
+                        SetDeauthTaskResult(false);
+                        return;
+                    }
+
+                    loginWizardModel.LoginModel.SaveAuthInfoToPreferences();
+                    SetDeauthTaskResult(true);
+                    return;
+                }
+            }
+
+            SetDeauthTaskResult(false);
+        }
+
+        private void SetDeauthTaskResult(bool deauthHandled)
+        {
+            lock (_deauthLock)
+            {
+                _deauthTaskCompletionSource?.TrySetResult(deauthHandled);
+                // Cleared after completion so the next deauthentication starts a new refresh.
+                _deauthTaskCompletionSource = null;
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace EldeRex.Estimate.Interfaces
+{
+    public interface IListViewNavigator
+    {
+        void LaunchGroupMultiSelectScreen(int groupId, bool inOverview);
+    }
+}

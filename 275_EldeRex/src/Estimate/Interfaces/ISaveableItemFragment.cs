@@ -1,0 +1,10 @@
+namespace EldeRex.Estimate.Interfaces
+{
+    public interface ISaveableItemFragment
+    {
+        /// <summary>
+        /// Saves the current item without leaving the screen.
+        /// </summary>
+        void QuickSaveItem();
+    }
+}

@@ -1,0 +1,9 @@
+namespace EldeRex.Estimate.Interfaces
+{
+    public interface ISketchNavigator
+    {
+        void LaunchSketchOptions();
+        void LaunchSketchAndLevelMenu();
+        void LaunchDistoMenu();
+    }
+}

@@ -1,0 +1,11 @@
+namespace EldeRex.Items.ItemDetails.EditItemNotes
+{
+    /// <summary>
+    /// The kinds of item notes.
+    /// </summary>
+    public enum ItemNoteType
+	{
+		TextNote,
+		VoiceNote
+	}
+}

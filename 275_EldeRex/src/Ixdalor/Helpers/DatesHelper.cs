@@ -1,0 +1,234 @@
+using Core.Sys;
+using Shared.Project;
+using Shared.IXDALORHelpers;
+using System;
+using Ixrerio.Busi;
+
+namespace Ixdalor.Helpers
+{
+    /// <summary>
+    /// Turns the dates model into display data and sends edits back to it.
+    /// </summary>
+    public class DatesHelper : IDatesHelper
+    {
+        IDatesModel _model;
+        bool _isProjectReadOnly;
+
+        public DatesHelper(IDatesModel datesModel, bool isProjectReadOnly)
+        {
+            _model = datesModel;
+            _isProjectReadOnly = isProjectReadOnly;
+        }
+
+        /// <summary>
+        /// Date types that the model does not list come back hidden and disabled, with an
+        /// XWDateTime(true) value, so callers never get null.
+        /// </summary>
+        private DateDisplayData GetDateDisplayDate(DateType type)
+        {
+            var dateIdent = _model.AvailableDateTypes.Find(ident => ident.Type == type);
+
+            if (dateIdent == null) {
+                return new DateDisplayData
+                {
+                    Date = new XWDateTime(true),
+                    Title = "",
+                    Enabled = false,
+                    Visible = false
+                };
+            }
+
+            var data = new DateDisplayData { Date = _model.GetDate(type) };
+            // Uses the inspection name if it has one, otherwise the label.
+            data.Title = dateIdent?.InspectionName ?? dateIdent?.Label;
+            data.Enabled = !_model.IsReadOnly(type);
+            data.Visible = _model.IsDateAvailable(type);
+            data.ShowTime = _model.ShouldShowTime(type);
+            data.IsTimeRequired = _model.IsTimeRequired(type);
+            return data;
+        }
+
+        /// <summary>
+        /// Inspected differs from the other dates: it can be edited unless the whole project is
+        /// read-only, and it is visible only once an inspection has been performed.
+        /// </summary>
+        private DateDisplayData GetDateInspected()
+        {
+            var dateType = DateType.Inspected;
+            var dateIdent = _model.AvailableDateTypes.Find(ident => ident.Type == dateType);
+
+            if (dateIdent == null) {
+                return new DateDisplayData
+                {
+                    Date = new XWDateTime(true),
+                    Title = "",
+                    Enabled = false,
+                    Visible = false
+                };
+            }
+
+            return new DateDisplayData
+            {
+                Date = _model.GetDate(dateType),
+                Title = dateIdent.InspectionName ?? dateIdent.Label,
+                Enabled = !_isProjectReadOnly,
+                Visible = _model.IsInspectionPerformed
+            };
+        }
+
+        public DatesData FetchDatesData()
+        {
+            var datesData = new DatesData();
+
+            datesData.DateLoss = GetDateDisplayDate(DateType.LossDate);
+            datesData.DateReceived = GetDateDisplayDate(DateType.Received);
+            datesData.DateAssigned = GetDateDisplayDate(DateType.Assigned);
+            datesData.DateEntered = GetDateDisplayDate(DateType.Entered);
+            datesData.DateContacted = GetDateDisplayDate(DateType.Contacted);
+            datesData.DateAppointment = GetDateDisplayDate(DateType.Appointment);
+            datesData.DateProjectCompleted = GetDateDisplayDate(DateType.Completed);
+            datesData.DateJobCompleted = GetDateDisplayDate(DateType.JobCompleted);
+            datesData.DateContentsCompleted = GetDateDisplayDate(DateType.ReceivedCQ);
+            datesData.DateProjectedStart = GetDateDisplayDate(DateType.ProjectedStart);
+            datesData.DateProjectedComplete = GetDateDisplayDate(DateType.ProjectedComplete);
+            datesData.DateInspected = GetDateInspected();
+            // Availability of the inspection section is taken from the model, not from
+            // DateInspected.Visible, which follows IsInspectionPerformed.
+            datesData.DisplayInspectionSection = _model.IsDateAvailable(DateType.Inspected);
+            return datesData;
+        }
+
+        public bool IsEnabled(DateType type) {
+            return !_model.IsReadOnly(type);
+        }
+
+        /// <summary>
+        /// The flag is stored before the change handler runs, so the handler sees the new value.
+        /// </summary>
+        public void SaveIsInspectionOnsite(bool isInspectionOnsite)
+        {
+            _model.IsOnsiteInspection = isInspectionOnsite;
+            _model.HandleOnsiteInspectionChanged(isInspectionOnsite);
+        }
+
+        public void SaveInspectionPerformed(bool inspectionPerformed)
+        {
+            _model.IsInspectionPerformed = inspectionPerformed;
+            _model.HandleInspectionPerformedChanged(inspectionPerformed);
+        }
+
+        /// <summary>
+        /// Dates that carry a time are saved again in short date-time format; dates without one are
+        /// passed through unchanged.
+        /// </summary>
+        void SaveDate(DateType type, XWDateTime date)
+        {
+            if (date.SavesTime)
+            {
+                SaveDate(type, date.DateTime);
+            }
+            else
+            {
+                _model.SaveDate(type, date);
+            }
+        }
+
+        void SaveDate(DateType type, DateTime date)
+        {
+            _model.SaveDate(type, new XWDateTime(date, SaveFormat.SaveFormatShortDateTime));
+        }
+
+        public void SaveDateLoss(XWDateTime date)
+        {
+            SaveDate(DateType.LossDate, date);
+        }
+
+        public void SaveDateReceived(XWDateTime date)
+        {
+            SaveDate(DateType.Received, date);
+        }
+
+        public void SaveDateAssigned(XWDateTime date)
+        {
+            SaveDate(DateType.Assigned, date);
+        }
+
+        public void SaveDateEntered(XWDateTime date)
+        {
+            SaveDate(DateType.Entered, date);
+        }
+
+        public void SaveDateContacted(XWDateTime date)
+        {
+            SaveDate(DateType.Contacted, date);
+        }
+
+        public void SaveDateAppointment(XWDateTime date)
+        {
+            SaveDate(DateType.Appointment, date);
+        }
+
+        public void SaveDateCompleted(XWDateTime date)
+        {
+            SaveDate(DateType.Completed, date);
+        }
+
+        public void SaveDateJobCompleted(XWDateTime date)
+        {
+            SaveDate(DateType.JobCompleted, date);
+        }
+
+        public void SaveDateContentsCompleted(XWDateTime date)
+        {
+            // The contents-completed date is stored as the ReceivedCQ type.
+            SaveDate(DateType.ReceivedCQ, date);
+        }
+
+        public void SaveDateProjectedComplete(XWDateTime date)
+        {
+            SaveDate(DateType.ProjectedComplete, date);
+        }
+
+        public void SaveDateProjectedStart(XWDateTime date)
+        {
+            SaveDate(DateType.ProjectedStart, date);
+        }
+
+        public void SaveDateInspection(XWDateTime date)
+        {
+            SaveDate(DateType.Inspected, date);
+        }
+
+        public bool IsOnsiteInspectionAnswered { get => _model.IsOnsiteInspectionAnswered; }
+
+        public bool IsInspectionOnsite { get => _model.IsOnsiteInspection; }
+
+        public bool IsOnsiteInspectionEnabled { get => _model.IsOnsiteInspectionEnabled; }
+
+        public bool IsOnsiteInspectionVisible { get => _model.IsOnsiteInspectionVisible; }
+
+        public bool IsEstimatedOnsiteAnswered { get => _model.IsEstimatedOnsiteAnswered; }
+
+        public bool IsEstimatedOnsiteEnabled { get => _model.IsEstimatedOnsiteEnabled; }
+
+        public bool IsEstimatedOnsiteVisible { get => _model.IsEstimatedOnsiteVisible; }
+
+        public bool IsOnsitePaymentAnswered { get => _model.IsOnsitePaymentAnswered; }
+
+        public bool IsOnsitePaymentEnabled { get => _model.IsOnsitePaymentEnabled; }
+
+        public bool IsOnsitePaymentVisible { get => _model.IsOnsitePaymentVisible; }
+
+        public bool IsPrintedOnsiteAnswered { get => _model.IsPrintedOnsiteAnswered; }
+
+        public bool IsPrintedOnsiteEnabled { get => _model.IsPrintedOnsiteEnabled; }
+
+        public bool IsPrintedOnsiteVisible { get => _model.IsPrintedOnsiteVisible; }
+
+        public bool IsEstimatedOnsite { get => _model.IsEstimatedOnsite; set => _model.IsEstimatedOnsite = value; }
+
+        public bool IsOnsitePayment { get => _model.IsOnsitePayment; set => _model.IsOnsitePayment = value; }
+
+        public bool IsPrintedOnsite { get => _model.IsPrintedOnsite; set => _model.IsPrintedOnsite = value; }
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Linq;
+using Sketch.States;
+using Ixdalor.Helpers;
+using Ixdalor.Helpers.States.Fields;
+
+namespace Ixdalor.Helpers.States.Factories
+{
+    public class TypeOfEstimateStateFactory : BaseStateFactory
+    {
+        public override bool CanCreateState(string id)
+        {
+            return StateIdList.TypeOfEstimateStates.Contains(id);
+        }
+
+        public override IFieldState CreateField(string id)
+        {
+            // Each supported id maps to a field state bound to its required field; CanCreateState
+            // should be checked first since other ids throw.
+            switch (id)
+            {
+                case "INSPECT_ADM_TYPE_OF_EST":
+                    return new SpinnerFieldState(id, Shared.RequiredFields.DocType);
+
+                case "DeductibleField":
+                    return new CurrencyFieldState(id, Shared.RequiredFields.Deductible);
+
+                case "FileNumberField":
+                    return new EditTextFieldState(id, Shared.RequiredFields.FileNumber, StateType.EditText);
+
+                default:
+                    throw new NotImplementedException("The field " + id + " has not been implemented yet.");
+            }
+        }
+    }
+}

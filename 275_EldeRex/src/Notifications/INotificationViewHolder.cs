@@ -1,0 +1,10 @@
+namespace EldeRex.Notifications
+{
+    /// <summary>
+    /// View holder that can show any notification row.
+    /// </summary>
+    public interface INotificationViewHolder
+    {
+        void Bind(INotificationView notificationView);
+    }
+}

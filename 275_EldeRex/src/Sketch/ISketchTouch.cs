@@ -1,0 +1,10 @@
+namespace EldeRex.Sketch
+{
+    /// <summary>
+    /// Called when a touch on the sketch ends.
+    /// </summary>
+    public interface ISketchTouch
+    {
+        void SketchTouchUpEnd();
+    }
+}

@@ -1,0 +1,10 @@
+namespace EldeRex.Sketch.SelectionMenus.RecyclerViewItems.Data
+{
+    /// <summary>
+    /// A menu item that can show a divider line.
+    /// </summary>
+    public interface IDividerItem
+    {
+        bool ShowDividerSeparator { get; }
+    }
+}

@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using EldeRex.Sketch.SelectionMenus.Preferences;
+using Shared.Logging.AnalyticsLogging.FeatureLogging;
+using Shared.Logging.AnalyticsStrings;
+using Shared.Res;
+using MID = Sketch.Interface.MESSAGE_ID;
+
+namespace EldeRex.Sketch.SketchTools
+{
+    /// <summary>
+    /// Places a new door of a fixed type. The door style is always the right-hand style.
+    /// </summary>
+    public class DoorTool : SketchToolData
+    {
+        private const MID DoorMessage = MID.sknMsgDOOR_NEW;
+        private const global::Sketch.Interface.DoorStyleID DoorStyle = global::Sketch.Interface.DoorStyleID.DOOR_STYLE_RIGHT_DOOR;
+        private global::Sketch.Interface.DoorTypeID _doorType;
+
+        public DoorTool(
+            string contentDescription,
+            int imageId,
+            string label,
+            bool usesDoneMode,
+            global::Sketch.Interface.DoorTypeID doorType)
+        : base
+        (
+            contentDescription: contentDescription,
+            imageId: imageId,
+            imageSelectedId: imageId,
+            imageDisabledId: imageId,
+            label: label,
+            usesDoneMode: usesDoneMode,
+            borderId: Resource.Color.sketch_buttons_border,
+            backgroundSelectedId: Resource.Color.highlighted_tool_background_color)
+        {
+            _doorType = doorType;
+        }
+
+        public override bool UsesActiveState => true;
+
+        public override void PerformTool()
+        {
+            SketchFlyout.SendSketchMessage(DoorMessage, ToSketchMessageData(_doorType));
+        }
+
+        /// <summary>
+        /// Message payload order is type id first, then style. The receiver of DOOR_NEW reads it by
+        /// position.
+        /// </summary>
+        private static List<Object> ToSketchMessageData(global::Sketch.Interface.DoorTypeID doorTypeId)
+        {
+            return new List<Object> { doorTypeId, DoorStyle };
+        }
+
+        /// <summary>
+        /// Logs only from the 2D and 3D perspectives, each through its own logger. Door types not
+        /// listed are logged as UnknownTool.
+        /// </summary>
+        internal override void LogSelected(Perspective perspective)
+        {
+            if (perspective != Perspective.Perspective2d && perspective != Perspective.Perspective3d)
+            {
+                return;
+            }
+            var sketchToolToLog = Sketch2and3DTool.UnknownTool;
+            switch (_doorType)
+            {
+                case global::Sketch.Interface.DoorTypeID.DOOR_BIFOLD:
+                    sketchToolToLog = Sketch2and3DTool.BifoldDoor;
+                    break;
+                case global::Sketch.Interface.DoorTypeID.DOOR_DUTCH:
+                    sketchToolToLog = Sketch2and3DTool.DutchDoor;
+                    break;
+                case global::Sketch.Interface.DoorTypeID.DOOR_GATE:
+                    sketchToolToLog = Sketch2and3DTool.GateDoor;
+                    break;
+                case global::Sketch.Interface.DoorTypeID.DOOR_GARAGE:
+                    sketchToolToLog = Sketch2and3DTool.OverheadDoor;
+                    break;
+                case global::Sketch.Interface.DoorTypeID.DOOR_POCKET:
+                    sketchToolToLog = Sketch2and3DTool.PocketDoor;
+                    break;
+                case global::Sketch.Interface.DoorTypeID.DOOR_SLIDING:
+                    sketchToolToLog = Sketch2and3DTool.SlidingDoor;
+                    break;
+                case global::Sketch.Interface.DoorTypeID.DOOR_SNGSWING:
+                    sketchToolToLog = Sketch2and3DTool.StandardDoor;
+                    break;
+            }
+
+            switch (perspective)
+            {
+                case Perspective.Perspective2d:
+                    SketchLogger.New2DToolSelected(sketchToolToLog);
+                    break;
+                case Perspective.Perspective3d:
+                    SketchLogger.New3DToolSelected(sketchToolToLog);
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace EldeRex.Startup
+{
+    /// <summary>
+    /// Called when a profile is clicked.
+    /// </summary>
+    public interface IProfileClickedListener
+    {
+        void OnProfileClicked();
+    }
+}

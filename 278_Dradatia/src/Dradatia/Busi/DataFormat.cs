@@ -1,0 +1,9 @@
+namespace Dradatia.Busi
+{
+    public enum DataFormat
+    {
+        Xml,
+
+        Json
+    }
+}

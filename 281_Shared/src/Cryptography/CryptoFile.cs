@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using System.IO.Abstractions;
+
+namespace Shared.Cryptography
+{
+    /// <summary>
+    /// File access that encrypts on write and decrypts on read, falling back to plain reads for
+    /// files without the crypto header.
+    /// </summary>
+    public class CryptoFile : FileWrapper
+    {
+        private readonly byte[] _encryptionKey;
+
+        public CryptoFile(byte[] encryptionKey)
+        {
+            if (encryptionKey == null) 
+                throw new ArgumentNullException(nameof(encryptionKey));
+        
+            _encryptionKey = encryptionKey;
+        }
+
+        public override void WriteAllBytes(string path, byte[] bytes)
+        {
+            var encryptor = new Encryptor(_encryptionKey, new CryptoHeaderUtil());
+            encryptor.WriteEncryptedBytes(path, bytes);
+        }
+
+        public override byte[] ReadAllBytes(string path)
+        {
+            var decryptor = new Decryptor(_encryptionKey, new CryptoHeaderUtil());
+
+            // A file lacking the header is read as plain bytes, so unencrypted files stay
+            // readable.
+            return decryptor.ReadEncryptedBytes(path) ??
+                   base.ReadAllBytes(path);  //this file is not encrypted.  use default IO.File() method
+        }
+
+        public override Stream OpenWrite(string path)
+        {
+            var encryptor = new Encryptor(_encryptionKey, new CryptoHeaderUtil());
+            // Writes always encrypt; there is no plain-write path.
+            return encryptor.OpenWrite(path);
+        }
+
+        public override Stream OpenRead(string path)
+        {
+            var decryptor = new Decryptor(_encryptionKey, new CryptoHeaderUtil());
+
+            return decryptor.OpenRead(path) ?? 
+                   base.OpenRead(path);//this file is not encrypted.  use default IO.File() method
+        }
+    }
+}

@@ -1,0 +1,97 @@
+using Ixrerio.Busi;
+using Ixrerio.Data;
+
+namespace Shared.Data
+{
+    /// <summary>
+    /// Holds the labels for an estimate's required fields and the carrier's job-not-sold reasons
+    /// used when checking whether an estimate is complete.
+    /// </summary>
+    public class CompletionInfo
+    {
+        public CompletionInfo()
+        {
+            // Any RequiredField without an entry here yields the generic default label instead of
+            // throwing, so a new enum value still gets a label.
+            var reqFields = new Shared.Util.DefaultValueDictionary<RequiredField, string>(Res.RS.REQUIRED_FIELD_DEFAULT);
+            reqFields.Add(RequiredField.FIRST_NAME, Res.RS.ADM_FIRST_NAME);
+            reqFields.Add(RequiredField.ADDRESS, Res.RS.ADM_ADDRESS);
+            reqFields.Add(RequiredField.PHONE, Res.RS.ADM_PHONE);
+            reqFields.Add(RequiredField.EMAIL, Res.RS.ADM_EMAIL);
+            reqFields.Add(RequiredField.DATE_CONTENTS_COMPLETED, Res.RS.ADM_DATE_CONTENTS_COMPLETED);
+            reqFields.Add(RequiredField.DATE_CONTACTED, Res.RS.ADM_DATE_CONTACTED);
+            reqFields.Add(RequiredField.DATE_OF_LOSS, Res.RS.ADM_DATE_OF_LOSS);
+            reqFields.Add(RequiredField.DATE_RECEIVED, Res.RS.ADM_DATE_RECEIVED);
+            reqFields.Add(RequiredField.DATE_ASSIGNED, Res.RS.ADM_DATE_ASSIGNED);
+            reqFields.Add(RequiredField.DATE_INSPECTED, Res.RS.ADM_DATE_INSPECTED);
+            reqFields.Add(RequiredField.DATE_ENTERED, Res.RS.ADM_DATE_ENTERED);
+            reqFields.Add(RequiredField.ONSITE_TYPE, Res.RS.ADM_ONSITE);
+            reqFields.Add(RequiredField.ESTIMATED_ONSITE, Res.RS.ADM_ESTIMATED_ONSITE);
+            reqFields.Add(RequiredField.DATE_PROJECTED_COMPLETE, Res.RS.ADM_DATE_PROJECTED_COMPLETE);
+            reqFields.Add(RequiredField.DATE_PROJECTED_START, Res.RS.ADM_DATE_PROJECTED_START);
+            reqFields.Add(RequiredField.PRINTED_ONSITE, Res.RS.ADM_PRINTED_ONSITE);
+	    reqFields.Add(RequiredField.ONSITE_PAYMENT, Res.RS.ADM_ONSITE_PAYMENT);
+            reqFields.Add(RequiredField.CLAIM_REP, Res.RS.ADM_CLAIM_REP);
+            reqFields.Add(RequiredField.ESTIMATOR, Res.RS.ADM_ESTIMATOR);
+            reqFields.Add(RequiredField.REFERENCE, Res.RS.ADM_REFERENCE);
+            reqFields.Add(RequiredField.CONTRACTOR, Res.RS.ADM_CONTRACTOR);
+            reqFields.Add(RequiredField.AGENCY, Res.RS.ADM_AGENCY);
+            reqFields.Add(RequiredField.CLAIM_NUMBER, Res.RS.LOSS_INFO_CLAIM_NUM);
+            reqFields.Add(RequiredField.POLICY_NUMBER, Res.RS.LOSS_INFO_POLICY_NUM);
+            reqFields.Add(RequiredField.POLICY_PERIOD, Res.RS.LOSS_INFO_POLICY_DATES);
+            reqFields.Add(RequiredField.TOL, Res.RS.LOSS_INFO_TOL);
+            reqFields.Add(RequiredField.COL, Res.RS.LOSS_INFO_COL);
+            reqFields.Add(RequiredField.CATASTROPHE, Res.RS.LOSS_INFO_CATASTROPHE);
+            reqFields.Add(RequiredField.AFO, Res.RS.LOSS_INFO_AFO);
+            reqFields.Add(RequiredField.WATER_LOSS_CAT, Res.RS.ADM_WATER_LOSS_CAT);
+            reqFields.Add(RequiredField.NUMBER_OF_HEATED_ROOMS, Res.RS.ADM_ROOMS_AFFECTED);
+            reqFields.Add(RequiredField.DENIAL_NOTES, Res.RS.ADM_DENIAL_NOTES);
+            reqFields.Add(RequiredField.DENIAL_OPTION, Res.RS.ADM_DENIAL_OPTION);
+            reqFields.Add(RequiredField.PRICE_LIST, Res.RS.PRM_PRICE_LIST);
+            reqFields.Add(RequiredField.OVERHEAD, Res.RS.PRM_OVERHEAD);
+            reqFields.Add(RequiredField.PROFIT, Res.RS.PRM_PROFIT);
+            reqFields.Add(RequiredField.RECALC, Res.RS.PRM_CHK_PRICE_LIST);
+            reqFields.Add(RequiredField.A30_WORKING_DAYS, Res.RS.ADM_30_WORKING_DAYS);
+            reqFields.Add(RequiredField.A500_PERSON_DAYS, Res.RS.ADM_500_PERSON_DAYS);
+            // Assigned only after every entry is added, so the public field never exposes a partly
+            // filled dictionary.
+            RequiredFields = reqFields;
+            // Starts empty so callers can read ClaimStatuses before the asynchronous reason-code
+            // load finishes, or when it never succeeds.
+            ClaimStatuses = new ReasonList();
+        }
+
+        /// <summary>
+        /// Returns before the reasons are loaded; ClaimStatuses is replaced later, when the
+        /// callback runs.
+        /// </summary>
+        public CompletionInfo(Core.Interface.ITables.ICoreTables coreTables, int carrierID) : this()
+        {
+            coreTables.GlobalData.GetAsync(Core.Interface.ITables.GlobalDataType.REASON_CODES, (bytes) =>
+            {
+                ProcessReasons(bytes, carrierID);
+            });
+        }
+
+        /// <summary>
+        /// Leaves the empty list in place when the bytes are null or fail to load, so a missing or
+        /// bad document is not an error.
+        /// </summary>
+        private void ProcessReasons(byte[] docBytes, int carrierID)
+        {
+            if (docBytes == null) { return; }
+            var reasonCodesDoc = new ReasonCodesDoc();
+
+            if (reasonCodesDoc.Load(docBytes, true))
+            {
+                // Reasons are filtered by carrier and by the culture current at callback time, and
+                // a null result falls back to an empty list.
+                ClaimStatuses = reasonCodesDoc.GetJobNotSoldReasons(carrierID, Core.Sys.Cultures.Current) ?? new ReasonList();
+            }
+        }
+
+        public ReasonList ClaimStatuses { get; private set; }
+
+        public Shared.Util.DefaultValueDictionary<RequiredField, string> RequiredFields;
+    }
+}

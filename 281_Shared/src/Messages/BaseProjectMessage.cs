@@ -1,0 +1,17 @@
+using TinyMessenger;
+using Ixrerio.Interface.ITables;
+
+namespace Shared.Messages
+{
+	/// <summary>
+	/// Every project message carries its estimate key as Content, so subscribers can filter by
+	/// project.
+	/// </summary>
+	public abstract class BaseProjectMessage : GenericTinyMessage<EstimateKeyPlus>
+	{
+		protected BaseProjectMessage(object sender, EstimateKeyPlus estKey)
+			: base(sender, estKey)
+		{
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace Shared.Models
+{
+    /// <summary>
+    /// How paging is reset or continued on the next query.
+    /// </summary>
+    public enum PagedQueryParamsSetup
+    {
+        ResetToFirstPage,
+        GetNextPage,
+        RefreshAllPages
+    }
+}

@@ -1,0 +1,807 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Core.Data;
+using Core.Data.Search;
+using Core.Interface.ITables;
+using Core.Sys.NoRes;
+using Core.Sys.ScaledXML;
+using Shared.IoC;
+using Shared.Logging;
+using Sketch.UI.Logic.Forms;
+using Ixrerio.Busi.EstimateData;
+using Ixrerio.Busi.Search;
+using Ixrerio.Busi.Transfer;
+using Ixrerio.Data.PLDoc;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.Interface.ITables;
+using Xm8Operations;
+using Jalterel.Core.Calculations;
+using Jalterel.Core.Pricelist;
+using Jalterel.Core.Pricelist.Busi;
+using Jalterel.Core.Pricelist.Extensions;
+using Jalterel.Core.Project;
+using Jalterel.Core.Project.Busi;
+using Jalterel.Core.Project.Busi.Transfer;
+using Jalterel.Core.Project.Extensions.ProjDoc;
+using Jalterel.Core.Project.ProjDoc;
+using ITransferContainerDoc = Jalterel.Core.Project.Busi.Transfer.ITransferContainerDoc;
+
+namespace Shared.Xm8Operations
+{
+	public class Xm8ItemEntryOperations : Xm8MacroTableOperations, IXm8ItemEntryOperations
+	{
+		private readonly ISketchOperations _sketchOperations;
+
+		public Ixrerio.Busi.EDPL.EDPL EDPL { get; }
+
+		public bool AreAddonsAllZero => EDPL.ED.AreAddonsAllZero();
+		public bool IsDefect28Su14ResetRepriceFlagSet => EDPL.ED.EstimateDoc.UseFixedCodeForDefect(DefectFlags.Desk_Defect_28_Su14);
+
+		public bool ShowLaborMinimums => EDPL.ED.EstimateDoc.Prm.LaborCostModel.Equals(LCMChoice.USXM8) && EDPL.PL.PLDoc.Minimums.Items.Count > 0;
+
+		public bool IsPriceListNonEnglishBased => (EDPL?.ED?.EstimateDoc?.EmbeddedPL?.NonEnglishBased).GetValueOrDefault();
+
+		public List<ICoverageDoc> Coverages
+		{
+			get
+			{
+				var coverages = new List<ICoverageDoc>();
+
+				foreach (var coverage in EDPL.ED.EstimateDoc.Adm.CoverageLossInfo.Coverages.GetList(false))
+					coverages.Add(coverage);
+
+				return coverages;
+			}
+		}
+
+		public string PriceListName => EDPL.PL.PLDoc.PLInfo.Name;
+
+		public List<int> AllGroupIDs
+		{
+			get
+			{
+				var ids = new List<int>();
+
+				// Duplicate group IDs are dropped while keeping first-seen order.
+				foreach (var groupID in EDPL.ED.GetGroupIDs())
+					if (!ids.Contains(groupID)) ids.Add(groupID);
+
+				return ids;
+			}
+		}
+
+		public Xm8ItemEntryOperations(Ixrerio.Busi.EDPL.EDPL edpl, ISketchOperations sketchOperations) : base(edpl.ED.Xm8State)
+		{
+			EDPL = edpl;
+			_sketchOperations = sketchOperations;
+		}
+
+		public double MaxDepreciationPercent => EDPL.ED.EstimateDoc.Prm.MaxDepPercent;
+
+		public int UnitPriceDecimalPlaces => EDPL.ED.EstimateDoc.Info.GetUnitPriceDecPlaces();
+
+		public List<MinimumDoc> Minimums
+		{
+			get
+			{
+				var minimums = new List<MinimumDoc>();
+
+				// GetFirst returns false on an empty list, so the loop body never runs and an
+				// empty list is returned.
+				if (EDPL.ED.EstimateDoc.EmbeddedPL.Minimums.GetFirst(out var minDoc))
+					do
+						minimums.Add(minDoc);
+					while (EDPL.ED.EstimateDoc.EmbeddedPL.Minimums.GetNext(ref minDoc));
+
+				return minimums;
+			}
+		}
+
+		public bool IsMetric => EDPL.ED.EstimateDoc.Info.IsMetric;
+
+		public CovLossInfoDoc CoverageLossInfo => EDPL.ED.EstimateDoc.Adm.CoverageLossInfo;
+
+		/// <summary>
+		/// Gets the cat display from the translator before calling the base.
+		/// </summary>
+		public string GetCategoryDescription(string cat)
+		{
+			var catCode = EDPL.Translator.CatCodeFromDisplay(cat, IsPriceListNonEnglishBased);
+			return EDPL.PL.GetCategoryDescription(catCode, EDPL.Translator);
+		}
+
+		public string GetSelectorDescription(string cat, string sel)
+		{
+			var catCode = EDPL.Translator.CatCodeFromDisplay(cat, IsPriceListNonEnglishBased);
+			var selCode = EDPL.Translator.SelCodeFromDisplay(catCode, sel, IsPriceListNonEnglishBased);
+			var itemDef = EDPL.PL.GetItem(catCode, selCode);
+
+			var description = itemDef?.Description;
+
+			if (string.IsNullOrEmpty(description))
+				return string.Empty;
+
+			return EDPL.Translator.ItemDescToDisplay(catCode, selCode, description, IsPriceListNonEnglishBased);
+		}
+
+		public TransferMinimumDoc GetDefaultLaborMinimumFromPL(TransferItemDoc transferItem)
+		{
+			EDPL.ED.GetDefaultLaborMinimumFromPL(EDPL.PL, transferItem, out var defaultMin);
+			return defaultMin;
+		}
+
+		public bool GetLaborMinimumFromSelectedCode(string cat, string sel, out TransferMinimumDoc minimum)
+		{
+			return TransferMinimumDoc.GetFromPricelist(EDPL.PL, cat, sel, out minimum);
+		}
+
+		public bool GetLastItemInGroup(int grpID, out int linLastID)
+		{
+			var logger = IoCContainer.Instance.Resolve<IMobileLogger>();
+			logger?.Log(MessageLevel.Information, MessageSensitivity.SENSITIVE, $"Getting last item in Group for groupID: {grpID}");
+
+			if (!EDPL.ED.EstimateDoc.Get(grpID, out var grpDoc))
+			{
+				linLastID = -1;
+				return false;
+			}
+
+			var itemsDoc = grpDoc.Items;
+
+			// Returns true with 0 when the group exists but has no items; -1 with false means the
+			// group itself was not found.
+			linLastID = itemsDoc.GetLast(out var itemDoc) ? itemDoc.ID : 0;
+			return true;
+		}
+
+		public TransferItemDoc GetRealTransferItem(TransferItemDoc trItem, int newItemID)
+		{
+			// Only dollar-amount depreciation with a nonzero amount on a "+" or "&" item needs the
+			// stored item reloaded; any other case returns null.
+			if (trItem.DeprecType != DeprecType.DollarAmount || SysMath.CompareDoubles(trItem.Deprec, 0) == 0 ||
+				!ActivityCanHaveDepreciation(trItem))
+				return null;
+
+			var realTrItem = TransferItemDoc.Create();
+			// A nonzero status from GetFromLinObj means the item could not be loaded, reported as
+			// null.
+			if (realTrItem.GetFromLinObj(realTrItem.Container, EDPL.Translator, EDPL.ED.EstimateDoc, newItemID) != 0)
+				return null;
+
+			return realTrItem;
+		}
+
+		public double GetRealDepreciationValue(TransferItemDoc realTrItem, double depr)
+		{
+			if (!ActivityCanHaveDepreciation(realTrItem))
+				return 0;
+
+			EDPL.ED.CalculateDeprecDollar(realTrItem, depr, out var value, out var errorStr);
+
+			return value;
+		}
+
+		public string GetDefinitionAsItAppearsInThePricelist(TransferItemDoc transferItem, Translator translator)
+		{
+			var plItem = GetItemFromPriceList(transferItem);
+			if (plItem != null)
+			{
+				var plTransferItem =
+					EDPL.ED.GetFromPLAsUsedInEstimate(EDPL.PL, transferItem.RefGrpID, plItem, transferItem.Act);
+				return plTransferItem.GetItemDefinition(translator, IsPriceListNonEnglishBased);
+			}
+
+			return transferItem.GetItemDefinition(translator, IsPriceListNonEnglishBased);
+		}
+
+		public ItemDoc GetItemFromPriceList(TransferItemDoc transferItem)
+		{
+			if (EDPL.PL.GetItem(transferItem.Cat, transferItem.Sel, out var itemDoc))
+				return (ItemDoc) itemDoc;
+
+			return null;
+		}
+
+		public List<string> GetTranslatedCategoriesFromPricelist()
+		{
+			return EDPL.PL.GetSortedCatList(EDPL.Translator)
+				.Select(code => EDPL.Translator.CatCodeToDisplay(code, IsPriceListNonEnglishBased))
+				.ToList();
+		}
+
+		public List<string> GetTranslatedSelectorsFromPricelistForCategory(string category)
+		{
+			var catFromDisplay = EDPL.Translator.CatCodeFromDisplay(category, IsPriceListNonEnglishBased);
+			var list = EDPL.PL.GetItemListForCategory(null, catFromDisplay)
+				.Select(s => EDPL.Translator.SelCodeToDisplay(catFromDisplay, s.Substring(3), IsPriceListNonEnglishBased)).ToList();
+			list.Sort();
+			return list;
+		}
+
+		public TransferItemDoc GetTransferItemFromItemId(string itemId, out string errorMsg)
+		{
+			// Lookup by ID passes null category, selector and activity; the cat/sel overload below
+			// passes an empty ID instead.
+			return GetTransferItemFromPriceListAsUsedInEstimate(itemId, null, null, null, out errorMsg);
+		}
+
+		public bool IsContentsItem(TransferItemDoc transferItem)
+		{
+			return transferItem.IsContentsItem(transferItem.Container, EDPL.Translator, IsPriceListNonEnglishBased);
+		}
+
+		public TransferItemDoc GetTransferItemFromCatSel(string catSel, out string errorMsg)
+		{
+			ItemActivityDocHelpers.ExtractCodePieces(catSel, out var cat, out var sel, out var act);
+			// An empty activity from the code string becomes null so the lookup treats it as
+			// absent rather than as a literal code.
+			if (string.IsNullOrEmpty(act))
+				act = null;
+
+			return GetTransferItemFromCatSel(cat, sel, act, out errorMsg);
+		}
+
+		public TransferItemDoc GetTransferItemFromCatSel(string cat, string sel, string act, out string errorMsg)
+		{
+			return GetTransferItemFromPriceListAsUsedInEstimate("", cat, sel, act, out errorMsg);
+		}
+
+		/// <summary>
+		/// Only results with SearchType 1 are converted; results that fail to convert are skipped,
+		/// so the output may be shorter than the input.
+		/// </summary>
+		public IEnumerable<TransferItemDoc> GetTransferItemsFromContentsSearch(IList<ISearchResultItem> searchResults) => from searchResult in searchResults
+																															where searchResult.SearchType == 1
+																															let transferItem = CreateTransferItemFromCatSel(searchResult.Cat, searchResult.Sel, null)
+																															where transferItem != null
+																															select transferItem;
+
+		public SearchResultsSet RequestXactContentsSearch(string query, SearchSubGroupAddedHandler subGroupAddedHandler)
+		{
+			// Cancel all searches for this estimate
+			var projCode = EDPL.ED.EstimateDoc.Info.ProjCode;
+			// Earlier searches for this project are cancelled before a new one is queued, so
+			// results from an older query do not land in the new result set.
+			SearchProcessor.Current.CancelSearchesByProjCode(projCode);
+
+			var searchOptions = new SearchOptions(null, query);
+			var searchTypes = GetContentsSearchTypes(EDPL.ED.EstimateDoc.UI, EDPL.ED.Xm8State);
+			var searchTerm = SearchProcessor.Current.AddSearchRequest(searchOptions, searchTypes, EDPL, subGroupAddedHandler);
+			return searchTerm;
+		}
+
+		public List<SearchType> GetCurrentlySelectedContentsSearchTypes()
+		{
+			var searchTypes = GetContentsSearchTypes(EDPL.ED.EstimateDoc.UI, EDPL.ED.Xm8State);
+			// WebServices is dropped here because it is added by GetContentsSearchTypes as a
+			// marker, not a choice the user picks.
+			var index = searchTypes.IndexOf(SearchType.WebServices);
+			if (index >= 0)
+				searchTypes.RemoveAt(index);
+			return searchTypes;
+		}
+
+		public void SetCurrentlySelectedContentsSearchTypes(IList<SearchType> selectedSearches)
+		{
+			var searchTypes = selectedSearches.Cast<int>().ToArray();
+			EDPL.ED.EstimateDoc.UI.SetSelectedSearchTypes(searchTypes);
+		}
+
+		public List<SearchType> GetAvailableContentsSearchTypes()
+		{
+			var state = EDPL.ED.Xm8State;
+			var uiDoc = EDPL.ED.EstimateDoc.UI;
+			// Initializes the saved defaults on first use, so the flags read below reflect feed
+			// availability rather than unset values.
+			if (uiDoc.GetSelectedSearchTypes() == null)
+				SetSearchTypeDefaults(uiDoc, state);
+
+			var availableTypes = new List<SearchType>(4);
+			if (uiDoc.SearchesIncludeXactContentsItems)
+				availableTypes.Add(SearchType.PricelistAndContents);
+
+			if (ShouldIncludeAmazonSearch(uiDoc, state))
+				availableTypes.Add(SearchType.Amazon);
+
+			if (ShouldIncludeEbaySearch(uiDoc, state))
+				availableTypes.Add(SearchType.eBay);
+
+			return availableTypes;
+		}
+
+		private static List<SearchType> GetContentsSearchTypes([NotNull] EstimateUIDoc uiDoc, IXm8State state)
+		{
+			var searchTypes = new List<SearchType>();
+			var appendXCIndexKindInResults = false;
+
+			var searchCountry = ((ICoreState)state).XCSearchOptions.XCMILSearchCountry;
+
+			foreach (SearchType searchType in GetSelectedSearchTypes(uiDoc, state))
+			{
+				switch (searchType)
+				{
+					case SearchType.PricelistAndContents:
+						if (uiDoc.SearchesIncludeXactContentsItems)
+							searchTypes.Add(SearchType.PricelistAndContents);
+
+						break;
+					// These types are skipped even if still saved in older selections, so they
+					// never reach the search processor.
+					case SearchType.FAPI: //Decprecated
+					case SearchType.Toolkit: //Decprecated
+						break;
+					case SearchType.eBay:
+						if (ShouldIncludeEbaySearch(uiDoc, state))
+						{
+							searchTypes.Add(SearchType.eBay);
+							appendXCIndexKindInResults = true;
+						}
+						break;
+					case SearchType.Amazon:
+						if (ShouldIncludeAmazonSearch(uiDoc, state))
+						{
+							searchTypes.Add(SearchType.Amazon);
+							appendXCIndexKindInResults = true;
+						}
+
+						break;
+				}
+			}
+
+			// WebServices is appended last and only when Amazon or eBay made it into the list, so
+			// callers can treat it as a marker that web results are present.
+			if (appendXCIndexKindInResults)
+				searchTypes.Add(SearchType.WebServices);
+
+			return searchTypes;
+		}
+
+		/// <summary>
+		/// Gets the list of search types the user has selected, which should be available, using defaults if they are uninitialized.
+		/// </summary>
+		[NotNull]
+		private static IEnumerable<int> GetSelectedSearchTypes([NotNull] EstimateUIDoc uiDoc, IXm8State state)
+		{
+			var savedSearchTypes = uiDoc.GetSelectedSearchTypes();
+			IEnumerable<int> filteredSearchTypes;
+			if (savedSearchTypes != null)
+				filteredSearchTypes = new List<int>(savedSearchTypes);
+			else
+			{
+				//If the project defaults are null, we haven't initialized them, so we should -> recursively call this method.
+				SetSearchTypeDefaults(uiDoc, state);
+				// Recurses once: SetSearchTypeDefaults always stores a non-null array, so the
+				// second call takes the saved branch.
+				filteredSearchTypes = GetSelectedSearchTypes(uiDoc, state);
+			}
+
+			return filteredSearchTypes;
+		}
+
+		private static void SetSearchTypeDefaults([NotNull] EstimateUIDoc uiDoc, IXm8State state)
+		{
+			// Amazon and eBay default on only when their feeds are available; pricelist and
+			// contents items always default on.
+			uiDoc.SearchesIncludeAmazon = ((ICoreState)state).IsAvailable(AvailableEnum.XW_Amazon_Feed);
+			uiDoc.SearchesIncludeEbay = ((ICoreState)state).IsAvailable(AvailableEnum.XW_Ebay_Feed);
+			uiDoc.SearchesIncludeXactContentsItems = true;
+
+			//Search types default to pricelist and contents, Amazon, eBay
+			var defaultSearchTypes = new List<int>(new[] { (int)SearchType.PricelistAndContents });
+			if (uiDoc.SearchesIncludeAmazon)
+				defaultSearchTypes.Add((int)SearchType.Amazon);
+
+			if (uiDoc.SearchesIncludeEbay)
+				defaultSearchTypes.Add((int)SearchType.eBay);
+
+			uiDoc.SetSelectedSearchTypes(defaultSearchTypes.ToArray());
+		}
+
+		private static bool ShouldIncludeAmazonSearch(EstimateUIDoc uiDoc, IXm8State state)
+		{
+			// Both the feed and the user's preference must be on; a stored preference alone does
+			// not enable the search.
+			return ((ICoreState)state).IsAvailable(AvailableEnum.XW_Amazon_Feed) && uiDoc.SearchesIncludeAmazon;
+		}
+
+		private static bool ShouldIncludeEbaySearch(EstimateUIDoc uiDoc, IXm8State state)
+		{
+			return ((ICoreState)state).IsAvailable(AvailableEnum.XW_Ebay_Feed) && uiDoc.SearchesIncludeEbay;
+		}
+
+		public TransferItemDoc CreateTransferItemFromLinObj(ItemDoc itemDoc)
+		{
+			var item = TransferItemDoc.Create();
+			if (item.GetFromLinObj(item.Container, EDPL.Translator, EDPL.ED.EstimateDoc, itemDoc.ID) != 0)
+				return null;
+
+			if (item.Type == TransferItemType.Item)
+			{
+				ItemNoteDoc noteDoc;
+				if (itemDoc.GetNote(out noteDoc))
+					item.Note = noteDoc.Text;
+			}
+			return item;
+		}
+
+		/// <summary>
+		/// Only the "+" and "&amp;" activities can carry depreciation; every other activity gives
+		/// zero dollar depreciation.
+		/// </summary>
+		private static bool ActivityCanHaveDepreciation(TransferItemDoc trItem)
+		{
+			return trItem.Act == "+" || trItem.Act == "&";
+		}
+
+		public bool GetItemDoc(int itemId, out ItemDoc itemDoc)
+		{
+			return EDPL.ED.EstimateDoc.Get(itemId, out itemDoc);
+		}
+
+		public bool CoverageIsDwellingOrOtherStructures(CoverageDoc coverage)
+		{
+			return EstData.CoverageIsDwellingOrOtherStructures(coverage);
+		}
+
+		public int? GetCoverageFactor(int knownCoverageId)
+		{
+			EDPL.ED.EstimateDoc.Get(knownCoverageId, out CoverageDoc coverage);
+			return coverage?.Factor;
+		}
+
+		public bool EvaluateCalculationAndFormula(TransferItemDoc transferItem, int grpId, int itemId, bool manuallyAdjusted, out string errorStr)
+		{
+			var formula = transferItem.Calc;
+			// Quantity is replaced only on success; on failure the item keeps its old quantity and
+			// errorStr holds the reason.
+			var success = EDPL.ED.EvaluateCalculationAndFormula(null, transferItem, formula, grpId, itemId, out var newQty, out var quantityWasMethanol, true, true, out errorStr, false);
+			if (success)
+				transferItem.Qty = newQty;
+
+			return success;
+		}
+
+		public bool GetGroupingDoc(int groupId, out GroupingDoc groupDoc)
+		{
+			return EDPL.ED.EstimateDoc.Get(groupId, out groupDoc);
+		}
+
+		public bool GetPersonalGroupingDoc(int groupId, out PersonalGroupingDoc groupDoc)
+		{
+			return EDPL.ED.EstimateDoc.Get(groupId, out groupDoc);
+		}
+
+		public string GetCurrencySymbol(string defaultCurrencySymbol)
+		{
+			var plKeyObject = EDPL.ED.PLKeyObj;
+			if (plKeyObject.IsNullOrEmpty())
+				return defaultCurrencySymbol;
+
+			var itemDoc = plKeyObject.GetItem();
+			var currencyId = itemDoc?.CurrencyID ?? -1;
+
+			var currencies = EDPL.ED.Xm8State.CurrencyInfo.Currencies;
+			CurrencyDoc currencyDoc = null;
+			// Falls back to currency 0 when the price list item has no currency (-1) or an unknown
+			// one; if neither exists the caller's default is used.
+			if (!currencies.Get(currencyId, out currencyDoc))
+				currencies.Get(0, out currencyDoc);
+
+			if (currencyDoc != null)
+				return currencyDoc.Symbol;
+
+			return defaultCurrencySymbol;
+		}
+
+		public double CalculateDeprecPercent(double value)
+		{
+			// The value goes through its string form and is limited by the estimate's maximum
+			// depreciation percent.
+			EstData.CalculateDeprecPercent(value.ToString(), EDPL.ED.Xm8State, out var result, out _, MaxDepreciationPercent);
+			return result;
+		}
+
+		public void UpdateTransferItemActivity(TransferItemDoc transferItem, string activity)
+		{
+			// The default variation lookups below can change RefGrpID, so it is saved and put
+			// back.
+			var savedRefGrpId = transferItem.RefGrpID;
+
+			transferItem.Act = activity;
+
+			//This is related to splitting D/R and R/D items.
+			if (transferItem.Act == "&")
+			{
+				EDPL.GetDefVariationActIfNotLoaded(transferItem, "+");
+				EDPL.GetDefVariationActIfNotLoaded(transferItem, "-");
+			}
+			else
+			{
+				EDPL.GetDefVariationActIfNotLoaded(transferItem, transferItem.Act);
+			}
+
+			transferItem.RefGrpID = savedRefGrpId;
+
+			// The activity list is rebuilt last, after the variations for the new activity are
+			// loaded.
+			transferItem.SetActList(transferItem.Container);
+		}
+
+		public void SetTransferItemRepairedByHomeowner(TransferItemDoc transferItem, bool homeowner)
+		{
+			transferItem.SetRepairedByHomeowner(transferItem.Container, EDPL.ED.GetGeneralDataProvider(),
+				EDPL.ED.EstimateDoc, homeowner, true);
+		}
+
+		public void UpdatbrimeRelFlooringIfNeeded(TransferItemDoc transferItem)
+		{
+			if (IsFlooringItem(transferItem))
+				UpdatbrimeRelFlooringWithoutRefreshCtrl();
+		}
+
+		public void UpdatbrimeRelFlooringWithoutRefreshCtrl()
+		{
+			EDPL.ED.SketchDocument.UpdateFlooring();
+		}
+
+		public void UpdatbrimeRelFlooring()
+		{
+			EDPL.ED.SketchDocument.UpdateFlooring();
+		}
+
+		public bool IsFlooringItem(TransferItemDoc transferItem)
+		{
+			return transferItem.ItemDef.IsFlooring;
+		}
+
+		private static object _saveLock = new object();
+		public void SaveEstimate()
+		{
+			lock (_saveLock)
+			{
+				// Blocks the caller until the save callback fires; the static lock means only one
+				// save runs at a time across all instances. If EDPL, ED or UIExchange is null the
+				// callback never runs and the wait never returns.
+				var tcs = new System.Threading.Tasks.TaskCompletionSource<bool>();
+				EDPL?.ED?.UIExchange?.EDCommSaveEstimateAsync(() => tcs.SetResult(true));
+				// Waits synchronously, so calling this on a thread the save callback itself needs
+				// will hang.
+				tcs.Task.Wait();
+			}
+		}
+
+		public List<string> GetLegalActivities(TransferItemDoc transferItem)
+		{
+			var expandCalcLegalActsOnFixedPrice = false;
+
+			var activityString = EDPL.GetLegalActivities(transferItem.Cat, transferItem.Sel, expandCalcLegalActsOnFixedPrice);
+			var activitiesList = new List<string>();
+
+			// Each character of the returned string is one activity code, so "+-&" gives three
+			// entries.
+			for (var i = 0; i < activityString.Length; i++)
+			{
+				var activity = activityString.Substring(i, 1);
+				activitiesList.Add(activity);
+			}
+
+			return activitiesList;
+		}
+
+		public bool GetDefaultLaborMinimumFromPL(TransferItemDoc transferItem, out TransferMinimumDoc defaultMin)
+		{			
+			return EDPL.ED.GetDefaultLaborMinimumFromPL(EDPL.PL, transferItem, out defaultMin);
+		}
+
+		public bool InsertItem(TransferItemDoc transferItem, int parentId, int selectedGroup, bool manuallyAdjustedCalc, out int itemId, out int splitId)
+		{
+			var method = LinInsertSource.NormalOrFreeForm;
+			return EDPL.LIN_InsertItem(
+				transferItem,
+				parentId,
+				out itemId,
+				selectedGroup,
+				(int)method,
+				LinInsertSource.NormalOrFreeForm,
+				out splitId);
+		}
+
+		public bool ModifyItem(TransferItemDoc transferItem, bool isReplacement, int itemId)
+		{
+			var splitID = 0;
+			return RetryOnArgumentOutOfRangeException(() => EDPL.LIN_ModifyItem(itemId, transferItem.ToContainer(), ref splitID), "Modifying item with ID: " + itemId,
+				"Modify item caused an exception, will try one more time to modify item with ID: " + itemId, 
+				"Modify item caused an exception again. Returning false for ModifyItem()", true);
+		}
+
+		public bool DeleteItem(int refItemId)
+		{
+			return RetryOnArgumentOutOfRangeException(() => EDPL.LIN_DeleteItem(refItemId, false, false), "Deleting item with refItemId: " + refItemId,
+				"Delete item caused an exception, will try one more time to delete Item with refItemId: " + refItemId,
+				"Delete item caused an exception again. Returning false for DeleteItem()", true);
+		}
+
+		/// <summary>
+		/// A wrapper function around the LIN_DeleteItem and LIN_ModifyItem calls, retrying once when they throw an ArgumentOutOfRangeException
+		/// </summary>
+		private bool RetryOnArgumentOutOfRangeException(Func<bool> function, string initialLogMsg,
+			string firstFailureLogMsg, string secondFailureLogMsg, bool retry)
+		{
+			var logger = IoCContainer.Instance.Resolve<IMobileLogger>();
+			logger?.Log(MessageLevel.Information, MessageSensitivity.SENSITIVE, initialLogMsg);
+			try
+			{
+				return function.Invoke();
+			}
+			catch (ArgumentOutOfRangeException ex)
+			{
+				logger?.LogException(ExceptionLevel.Error, ex);
+				logger?.Log(MessageLevel.Warning, MessageSensitivity.SENSITIVE, retry ? firstFailureLogMsg : secondFailureLogMsg);
+
+				if (retry)
+				{
+					// The same delegate runs again, so any partial change made by the first
+					// attempt is not undone first.
+					return RetryOnArgumentOutOfRangeException(function, initialLogMsg, firstFailureLogMsg, secondFailureLogMsg, retry: false);
+				}
+				return false;
+			}
+		}
+
+		public void MoveItemBefore(int itemID, int beforeItemID)
+		{
+			EDPL.ED.MoveItemsBefore(idRefList: new IDRefList { itemID }, beforeID: beforeItemID);
+		}
+
+		public void MoveItemAfter(int itemID, int afterItemID)
+		{
+			EDPL.ED.MoveItemsAfter(new IDRefList { itemID }, afterItemID);
+		}
+
+		public bool GetItemFromMIL(string act, SearchResultItem info, TransferItemDoc trItem)
+		{
+			var ed = EDPL.ED;
+
+			// Uses the first selected sketch group, so at least one group must be selected.
+			if (trItem.GetFromMIL(ed.GetGeneralDataProvider(), ed.EstimateDoc, _sketchOperations.GetSelectedGroups()[0], info,
+					ed.AddToDatabaseIfNotAlreadyAddedTag,
+					ed.IsCatMIL) == ErrorStatus.NoError)
+			{
+				trItem.Act = act;
+
+				if (trItem.Cat == EDPL.Translator.GetUserDefinedCategory(IsPriceListNonEnglishBased))
+				{
+					// User-defined items take the estimate's market conditions and sales tax when
+					// either value is zero; any other category gets MIL depreciation settings
+					// instead.
+					if (trItem.MarketCnd == default(double) || trItem.SalesTax == default(double))
+					{
+						trItem.MarketCnd = ed.EstimateDoc.Adm.MarketCond;
+						trItem.SalesTax = ed.EstimateDoc.Adm.SalesTax;
+					}
+				}
+				else
+					ed.SetMILDeprecProperties(trItem);
+
+				return true;
+			}
+
+			return false;
+		}
+
+		public bool GetDefaultCmpVariation(TransferItemDoc trItem, string div, string cmpCode)
+		{
+			return EDPL.GetDefaultCmpVariation(trItem, _sketchOperations.GetSelectedGroups()[0], div, cmpCode);
+		}
+
+		public bool GetDefaultVariation(TransferItemDoc trItem, int grpId, string catCode, string selCode, string actCode, int customItemID)
+		{
+			return EDPL.GetDefaultVariation(trItem, grpId, catCode, selCode, actCode, customItemID);
+		}
+
+		public string GetDefaultActivity(string catCode, string selCode)
+		{
+			return EDPL.GetDefaultActivity(catCode, selCode);
+		}
+
+		public int CountVariations(string catCode, string selCode, string actCode, decimal milItemID, int stopAfter)
+		{
+			return EDPL.CountVariations(catCode, selCode, actCode, milItemID, stopAfter);
+		}
+
+		public void ProjectAuditTrail(AuditType type, string notes)
+		{
+			EDPL.ED.ProjectAuditTrail(type, notes, "", "", "");
+		}
+
+		public bool LIN_ContainsMissingCoverage(TransferItemDoc item)
+		{
+			return EDPL.ED.LIN_ContainsMissingCoverage(item);
+		}
+
+		public int InsertItemsIntoProject(IEnumerable<int> selectedGroups, IEnumerable<TransferItemDoc> items, int preceedingItemID, out int[] addedItems, out int[] failedToAddItems)
+		{
+			var addedItemIDs = new IDRefList();
+			var failedToAddItemIDs = new List<int>();
+
+			// Every item is tried in every selected group, so one item may be added or counted as
+			// failed once per group.
+			foreach (var selectedGroup in selectedGroups)
+			{
+				var ed = EDPL.ED;
+				var pasteItemSet = new PasteItemSet(ed, selectedGroup, preceedingItemID, LinInsertSource.Paste);
+
+				foreach (var safeItem in items)
+				{
+					// An item is added only if its formula evaluates first; failure at either step
+					// records its RefItemID as failed.
+					if (EvaluateCalculationAndFormula(safeItem, selectedGroup, safeItem.RefItemID, false, out var _) && pasteItemSet.Add(safeItem, addedItemIDs))
+						continue;
+
+					failedToAddItemIDs.Add(safeItem.RefItemID);
+				}
+
+				// Line items are refreshed once per group, after all its items are pasted.
+				ed.UIExchange.EDCommRefreshLineItems();
+			}
+
+			failedToAddItems = failedToAddItemIDs.ToArray();
+			addedItems = addedItemIDs.ToArray();
+			// Returns the number of items added across all groups, which matches
+			// addedItems.Length.
+			return addedItemIDs.Count;
+		}
+
+		public bool GetVariableValueForGroup(int groupId, int refItemId, string variable, out object result)
+		{
+			var ed = EDPL.ED;
+			return ed.GetVariableValueForGrp(groupId, refItemId, variable, out result, false, false,
+				ed.GetGeneralDataProvider());
+		}
+
+		public int GetItemGroupLevel(GroupingDoc grp)
+		{
+			return grp.Level(EDPL?.ED?.EstimateDoc);
+		}
+
+		public void DistributeMarketConditionsForItem(TransferItemDoc item)
+		{
+			// Soft costs are apportioned onto the item first, then written back without splitting
+			// it.
+			item.ApportionSoftCosts(item.Container, EDPL.ED.EstimateDoc, true, true, EDPL.Translator);
+			EDPL.LIN_ModifyItemIgnoreSplit(item.RefItemID, item.ToContainer());
+		}
+
+		public List<TransferItemDoc> GetAllEstimateItems()
+		{
+			var transferItems = new List<TransferItemDoc>();
+
+			foreach (var groupId in EDPL.ED.GetGroupIDs())
+			{
+				EDPL.ED.EstimateDoc.Get(groupId, out var group);
+
+				// Assumes every ID from GetGroupIDs resolves to a group; items that fail to load
+				// are skipped.
+				foreach (var item in group.Items.Items)
+				{
+					var transferItem = TransferItemDoc.Create();
+					if (transferItem.GetFromLinObj(transferItem.Container, EDPL.Translator, EDPL.ED.EstimateDoc, item.ID) == ErrorStatus.NoError)
+						transferItems.Add(transferItem);
+				}
+			}
+
+			return transferItems;
+		}
+
+		public bool IsCategoryInPriceList(string cat)
+		{
+			return EDPL.PL.GetCategory(cat) != null;
+		}
+
+		public bool IsCategorySelectorInPriceList(string cat, string sel)
+		{
+			return EDPL.PL.GetItem(cat, sel) != null;
+		}
+	}
+}

@@ -1,0 +1,170 @@
+using System.Collections.Generic;
+using Sketch.CoreEnumerations;
+using Sketch.Interface.Extras;
+using TopoID = Sketch.Busi.RoofTopo.TopoID;
+
+namespace Sketch.Busi
+{
+	/// <summary>
+	/// Builds the topology from a wireframe, face by face, then finishes it.
+	/// </summary>
+	public class RoofTopo_RoofWireFrame : RoofTopo
+	{
+		public RoofTopo_RoofWireFrame(RoofWireFrame rwFrame)
+			: base(rwFrame.BuildNumber)
+		{
+			RoofID = rwFrame.Parent.ID;
+			BuildTopography(rwFrame);
+			FinishTopography();
+		}
+
+		protected void BuildTopography(RoofWireFrame rwFrame)
+		{
+			foreach (RoofWireFace face in rwFrame.GetFaces())
+			{
+				AddFace(face, rwFrame);
+			}
+		}
+
+		protected void AddFace(RoofWireFace rwFace, RoofWireFrame rwFrame)
+		{
+			RoofWireLines polygonAsRoofWireLines = rwFace.PolygonAsRoofWireLines;
+			// A face with no outline lines is skipped entirely.
+			if (polygonAsRoofWireLines.Count == 0)
+			{
+				return;
+			}
+			List<TopoID> list = new List<TopoID>(polygonAsRoofWireLines.Count);
+			foreach (RoofWireLine item in polygonAsRoofWireLines)
+			{
+				RoofTopoLine roofTopoLine = AddLine(item, rwFrame, rwFace);
+				// Lines whose end points cannot be found are left out, which can leave the outline
+				// open.
+				if (roofTopoLine != null)
+				{
+					list.Add(roofTopoLine.TopoID);
+				}
+			}
+			List<SktID> holeSrcIds = new List<SktID>();
+			List<RoofWireLines> holesAsRoofWireLines = rwFace.GetHolesAsRoofWireLines(holeSrcIds);
+			List<RoofTopoHole> list2 = null;
+			if (holesAsRoofWireLines != null && holesAsRoofWireLines.Count > 0)
+			{
+				list2 = new List<RoofTopoHole>(holesAsRoofWireLines.Count);
+				int num = 0;
+				foreach (RoofWireLines item2 in holesAsRoofWireLines)
+				{
+					List<RoofWireLine> list3 = item2;
+					List<TopoID> list4 = new List<TopoID>(list3.Count);
+					foreach (RoofWireLine item3 in list3)
+					{
+						RoofTopoLine roofTopoLine2 = AddLine(item3, rwFrame, rwFace);
+						if (roofTopoLine2 != null)
+						{
+							// Sets the flag on the shared line, so a line already used by another
+							// face is marked as well.
+							roofTopoLine2.IsHole = true;
+							list4.Add(roofTopoLine2.TopoID);
+						}
+					}
+					// Hole source IDs are matched to hole outlines by position, so both lists must
+					// line up.
+					SktID srcID = holeSrcIds[num];
+					RoofTopoHole roofTopoHole = new RoofTopoHole(NextID(srcID), srcID, rwFace.FacePlaneEq, list4);
+					list2.Add(roofTopoHole);
+					num++;
+				}
+			}
+			RoofTopoFace face = new RoofTopoFace(this, NextID(rwFace.ID), rwFace.ID, rwFace.FacePlaneEq, list, list2);
+			AddFace(face);
+		}
+
+		/// <summary>
+		/// Returns the existing line for this source ID, or null if either end point can't be
+		/// resolved.
+		/// </summary>
+		protected RoofTopoLine AddLine(RoofWireLine rwLine, RoofWireFrame rwFrame, RoofWireFace rwFace)
+		{
+			RoofTopoLine line = GetLine(rwLine.ID);
+			if (line != null)
+			{
+				return line;
+			}
+			RoofTopoVertex roofTopoVertex = FindOrCreateVertex(rwFrame, rwFace, rwLine.Pt0Id);
+			RoofTopoVertex v = FindOrCreateVertex(rwFrame, rwFace, rwLine.Pt1Id);
+			if (roofTopoVertex == null || v == null)
+			{
+				return null;
+			}
+			RoofTopoLine.LineTypeFlags flags = ConvertLineType(rwLine.LineType, roofTopoVertex, v);
+			line = new RoofTopoLine(NextID(rwLine.ID), rwLine.ID, roofTopoVertex.TopoID, v.TopoID, flags, rwLine.Overhang);
+			AddLine(line);
+			return line;
+		}
+
+		/// <summary>
+		/// Looks a vertex up by source ID and position, adding one if none exists; returns null
+		/// when the wireframe has no such point.
+		/// </summary>
+		protected RoofTopoVertex FindOrCreateVertex(RoofWireFrame rwFrame, RoofWireFace rwFace, SktID srcVertId)
+		{
+			if (rwFrame.GetPoint(srcVertId, rwFace, out var value))
+			{
+				RoofTopoVertex roofTopoVertex = GetVertex(srcVertId, value);
+				if (roofTopoVertex == null)
+				{
+					roofTopoVertex = AddVertex(srcVertId, value);
+				}
+				return roofTopoVertex;
+			}
+			return null;
+		}
+
+		protected RoofTopoLine.LineTypeFlags ConvertLineType(RoofWireLineType rwLineType, RoofTopoVertex v0, RoofTopoVertex v1)
+		{
+			RoofTopoLine.LineTypeFlags result = RoofTopoLine.LineTypeFlags.None;
+			switch (rwLineType)
+			{
+			case RoofWireLineType.Straight:
+				// A level straight edge is an eave and a sloped one a rake.
+				result = ((!LineIsFlat(v0, v1)) ? RoofTopoLine.LineTypeFlags.Rake : RoofTopoLine.LineTypeFlags.Eave);
+				break;
+			case RoofWireLineType.Flash:
+				result = RoofTopoLine.LineTypeFlags.Flash;
+				break;
+			case RoofWireLineType.StepFlash:
+				result = RoofTopoLine.LineTypeFlags.StepFlash;
+				break;
+			case RoofWireLineType.Ridge:
+				result = RoofTopoLine.LineTypeFlags.Ridge;
+				break;
+			case RoofWireLineType.HipRidge:
+				result = RoofTopoLine.LineTypeFlags.HipRidge;
+				break;
+			case RoofWireLineType.TransitionRidge:
+				result = RoofTopoLine.LineTypeFlags.TransitionRidge;
+				break;
+			case RoofWireLineType.Valley:
+				result = RoofTopoLine.LineTypeFlags.Valley;
+				break;
+			case RoofWireLineType.TransitionValley:
+				result = RoofTopoLine.LineTypeFlags.TransitionValley;
+				break;
+			case RoofWireLineType.Hole:
+				// Before build 1300 hole edges are untyped; from 1300 on, a level edge is Flash
+				// and a sloped one StepFlash.
+				result = (((int)BuildNumber < 1300) ? RoofTopoLine.LineTypeFlags.None : ((!LineIsFlat(v0, v1)) ? RoofTopoLine.LineTypeFlags.StepFlash : RoofTopoLine.LineTypeFlags.Flash));
+				break;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Level means equal Z within a tolerance of 6 units.
+		/// </summary>
+		public static bool LineIsFlat(RoofTopoVertex v0, RoofTopoVertex v1)
+		{
+			return SktMathExt.EQ(v0._pos.Z, v1._pos.Z, 6.0);
+		}
+	}
+}

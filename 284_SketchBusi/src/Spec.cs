@@ -1,0 +1,18 @@
+namespace Sketch.Busi
+{
+/// <summary>
+/// Values are implicit from 0 in declared order; adding members anywhere but the end shifts every
+/// later value.
+/// </summary>
+public enum Spec
+{
+    UsbrimeRelRoofTransitionVars = 0,
+    RoofsExcludeUngroupedValleys,
+    ShowRoomAreas,
+    AllowHidePerLevelMeasurements,
+    UseCorrectFlopTransform1,
+    AllowCustomReportGroups,
+    HideAerialSketchTab, 
+    NewFeature_ImageInspectionElevations,
+}
+}

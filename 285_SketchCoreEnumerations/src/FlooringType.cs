@@ -1,0 +1,7 @@
+namespace Sketch.CoreEnumerations
+{
+  /// <summary>
+  /// None is 0, the default value of the enum.
+  /// </summary>
+  public enum FlooringType { None = 0, Carpet, Vinyl, Wood, Tile, Misc, Demo }
+}

@@ -1,0 +1,15 @@
+namespace Sketch.CoreEnumerations
+{
+  public enum LiningLayerID 
+  {
+    [SketchResID("SINGLE")]
+    SINGLE = 0,
+    [SketchResID("DOUBLE")]
+    DOUBLE,
+
+    /// <summary>
+    /// Count is 2, one past the last layer type.
+    /// </summary>
+    Count
+  };
+}

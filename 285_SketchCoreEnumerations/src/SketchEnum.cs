@@ -1,0 +1,19 @@
+namespace Sketch.CoreEnumerations
+  {
+
+  /// <summary>
+  /// None is 0 by default.
+  /// </summary>
+  public enum ScriptType { None, Roof, Interior, Mitigation };
+
+  /// <summary>
+  /// None is 0 and Framed is 1, without an irregular value.
+  /// </summary>
+  public enum StaircaseFramingConstructionType
+  {
+    [SketchResID("NONE")]
+      None = 0,
+    [SketchResID("FRAMED")]
+      Framed=1,
+  }
+  }

@@ -1,0 +1,221 @@
+using System.Xml.Serialization;
+
+namespace Sketch.CoreEnumerations
+{
+  public enum SktInstanceType
+  {
+    /// <summary>
+    /// Unknown is -1, so the default value 0 means Flooring, not Unknown.
+    /// </summary>
+    Unknown = -1,
+    Flooring = 0,
+    WorkItem,
+    Contents,
+    Report,
+    Full,
+    MeasurementProvider,
+    Interview,
+    Mobile
+  }
+
+  public enum SktGroupingType
+  {
+    /// <summary>
+    /// Here Unknown is 0, which is also the default value.
+    /// </summary>
+    Unknown = 0,
+    Living,
+    Bed,
+    Kitchen,
+    BathHalf,
+    Bath3Q,
+    BathFull,
+    Bath_1_5,
+    Util,
+    Garage,
+    AttachedStruct,
+    NonRoom,
+    UnfinishedRoom,
+    Staircase,
+    Roof,
+    Deck,
+    Porch,
+    Hall,
+    Dining,
+    Entry,
+    Laundry,
+    Nook,
+    WalkInCloset,
+    Carport,
+    Sunroom,
+    Greenhouse,
+    ScreenedLanai,
+    SportCourt,
+    Den,
+    Library,
+    Pantry,
+    PoolSpa,
+    OutdoorKitchen,
+    /// <summary>
+    /// Count is 33, the number of grouping types including Unknown.
+    /// </summary>
+    Count
+  }
+
+  public enum SktBalusterOptions
+  {
+    /// <summary>
+    /// XmlEnum writes the numeric value as text, so renaming a member does not change what is
+    /// serialized.
+    /// </summary>
+    [XmlEnum("0")] Percent = 0,
+    [XmlEnum("1")] Count = 1, // do not reorder - this matches the deck design dialog as-is 
+    [XmlEnum("2")] PerTread = 2
+  }
+
+  public enum StructureType
+  {
+    /// <summary>
+    /// Proposed is 0 and is the default value.
+    /// </summary>
+    Proposed, 
+    Existing,
+    None
+  };
+
+  public enum TakeOff
+  {
+    FramingWall,
+    FramingFloor,
+    FramingRoof,
+    Foundation, 
+    Flooring, 
+    Deck, 
+    Staircase
+  };
+
+  public enum TakeOffItemUnit
+  {
+    /// <summary>
+    /// Unit codes are implicit from 0 in the order shown.
+    /// </summary>
+    EA, LF, SF, SY, CF, CY, CM
+  };
+
+  public enum UnderlayImageFileType
+    {
+    Image,
+    PointCloud,
+    MeshMainObj,
+    MeshMaterial,
+    MeshTexture
+    }
+
+  public enum WallConstructionID
+  {
+    /// <summary>
+    /// WC_IRREGULAR is -1, apart from WC_NONE.
+    /// </summary>
+    [SketchResID("IRREGULAR")]
+    WC_IRREGULAR = -1,
+    [SketchResID("NONE")]
+    WC_NONE = 0,
+    [SketchResID("YES_FRAMED")]
+    WC_FRAMED,
+    [SketchResID("YES_CONCRETE")]
+    WC_CONCRETE,
+    [SketchResID("YES_CMU")]
+    WC_CMU,
+    [SketchResID("YES_CAVITY")]
+    WC_CAVITY,
+    [SketchResID("YES_METAL_STUD")]
+    WC_METAL_STUD
+  };
+
+  public enum CollarTiePosition
+  {
+    [SketchResID("NONE")]
+    None = 0,
+    [SketchResID("BOTTOM")]
+    Bottom,
+    [SketchResID("QUARTER")]
+    Quarter,
+    [SketchResID("HALF")]
+    Half,
+    [SketchResID("THREE_QUARTER")]
+    ThreeQuarters,
+    /// <summary>
+    /// Count is 5 and has no resource key.
+    /// </summary>
+    Count
+  }
+
+  /// <summary>
+  /// Enumeration definition of Roof Materials
+  /// </summary>
+  public enum RoofMaterials
+    {
+      /// <summary>
+      /// RoofMaterials and RoofClass have the same members and values but are separate types.
+      /// </summary>
+      None = 0, Laminated, ThreeTab, Wood, Count
+    }
+
+  /// <summary>
+  /// Enumeration definition of Roof Classes
+  /// </summary>
+  public enum RoofClass
+  {
+    None = 0, Laminated, ThreeTab, Wood, Count
+  }
+
+  /// <summary>
+  /// Enumeration definition of Roof Addons
+  /// </summary>
+  public enum RoofAddon
+  {
+    /// <summary>
+    /// Count is 3.
+    /// </summary>
+    None = 0, High, Steep, Count
+  }
+
+  public enum DeckEndBoardFraming
+  {
+    [SketchResID("NONE")]
+    None = 0,
+    [SketchResID("DECK_END_BOARD_LEDGER")]
+    Ledger,
+    [SketchResID("DECK_END_BOARD_RIM")]
+    Rim,
+    [SketchResID("DECK_END_BOARD_BEAM")]
+    Beam,
+  };
+
+  public enum DeckHoleFraming
+  {
+    [SketchResID("NONE")]
+    None = 0,
+    [SketchResID("DECK_HOLE_FRAMING_FACE_BOARD_ONLY")]
+    FaceBoardOnly,
+    [SketchResID("DECK_HOLE_FRAMING_CROSS_BEAMS")]
+    CrossBeams,
+    [SketchResID("DECK_HOLE_FRAMING_POST_AND_BEAM")]
+    PostAndBeam,
+  };
+
+  public enum DeckBeamFraming
+  {
+    /// <summary>
+    /// The values 0 to 3 are explicit, so the order of the members does not decide them.
+    /// </summary>
+    [SketchResID("NONE")]
+    None=0,
+    [SketchResID("DECK_BEAM_UNDER_JOISTS")]
+    UnderJoists=1,
+    [SketchResID("DECK_BEAM_UNDER_JOISTS_WITH_BLOCKING")]
+    UnderJoistsWithBlocking=2,
+    [SketchResID("DECK_BEAM_IN_JOISTS")]
+    InJoists=3,
+  };
+  }

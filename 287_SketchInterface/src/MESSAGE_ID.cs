@@ -1,0 +1,822 @@
+namespace Sketch.Interface
+{
+    /// <summary>
+    /// Codes for commands and notifications passed between parts of the sketching tool. Every
+    /// member after SKETCH_MESSAGE_START has no explicit value, so each one is one more than the
+    /// member above it. Inserting, removing or reordering a member renumbers every member below it.
+    /// Any stored or exchanged numeric value then points to a different command. New members are
+    /// safest added just above SKE_MAX.
+    /// </summary>
+    public enum MESSAGE_ID
+    {
+        /// <summary>
+        /// The base value places all plug-in codes in one block starting at 60000. SKE_SELECT is
+        /// therefore 60001, SKE_SELECT_UNDERLAY 60002 and SKE_HAND 60003. Changing this base shifts
+        /// every implicit code by the same amount.
+        /// </summary>
+        SKETCH_MESSAGE_START = 60000, // Start of the Plug-in messages
+
+        // *************************************************************************
+        // Selection tools
+        // *************************************************************************
+        SKE_SELECT, // Point tool
+        SKE_SELECT_UNDERLAY, // Underlay Controls->Select Stuff
+        SKE_HAND, // Pan (the hand tool)
+
+        // *************************************************************************
+        // Viewing
+        // *************************************************************************
+        SKE_ZOOM_IN, // Zoom In
+        SKE_ZOOM_OUT, // Zoom Out
+        SKE_ZOOM_SEL, // Zoom Window
+        SKE_ZOOM_EXTENTS, // Zoom Extents
+        SKE_ZOOM_TYPES, // Zoom To Types
+        SKE_ZOOM, // View->Zoom menu
+        SKE_ZOOM_MENU, // Zoom menu (not the one under 'View')
+        SKE_ROOM, // Start SKETCHROOMMODE and add room
+        SKE_EXTERIORSURFACE,
+        SKE_WALL, // Also has Level Functionality
+        SKE_SECTOR, // Damage  SKETCHSECTORMODE
+        SKE_STAIRS,
+        SKE_ROOF,
+        SKE_BREAK, // Wall break
+        SKE_ADD_VERTEX, // Add Vertex to the sketch
+        SKE_ELEVATION_VIEW, // Set the current level/view to be in elevation
+        SKE_MISSING_WALL,
+        SKE_PHOTO, // Work On Photos
+        SKE_ARC,
+        SKE_REFRESH,
+        SKE_LINE,
+        SKE_ARROW,
+        SKE_RECT,
+        SKE_ELLIPSE,
+        SKE_FREE_FORM,
+        SKE_FILL, // Fill IN an object (display toggle)
+        SKE_TEXT,
+        SKE_COMBINE_ROOMS, // Combine two rooms (sharing the same subroom)
+        SKE_SEPARATE_ROOMS, // Separate two rooms (sharing the same subroom)
+        SKE_FLIP_HORIZ,
+        SKE_FLIP_VERT,
+        SKE_MEASUREMENT_MODE, // Select Measurements From the menu?
+        SKE_ROTATE,
+        /// <summary>
+        /// A separate code from SKE_ROTATE, so a rotate request from outside the window message
+        /// handler can be told apart from one inside it.
+        /// </summary>
+        SKE_DUMMY_ROTATE, // To handle ROTATING when invoked outside of the SKETCHWND_MSG_HANDLER
+        SKE_MAKE_GRP,
+        SKE_CUT,
+        SKE_COPY,
+        SKE_PASTE,
+        SKE_DELETE,
+        SKE_SHOW_GRID, // Show grid display toggle
+        SKE_SHOW_GRID_3D,
+        /// <summary>
+        /// Each selective-view category is a parent code followed by its show, outline and hide
+        /// codes, in that order. Code that steps from a parent to a child by offset depends on
+        /// keeping each group of four together and ordered.
+        /// </summary>
+        SKE_SELECTIVE_VIEW, // Selective View
+        SKE_SELECTIVE_VIEW_ROOFS, // Selective View Roofs
+        SKE_SELECTIVE_VIEW_ROOFS_SHOW, // Selective View Roofs Show
+        SKE_SELECTIVE_VIEW_ROOFS_OUTLINE, // Selective View Roofs Outline
+        SKE_SELECTIVE_VIEW_ROOFS_HIDE, // Selective View Roofs Hide
+        SKE_SELECTIVE_VIEW_ROOMS, // Selective View Rooms
+        SKE_SELECTIVE_VIEW_ROOMS_SHOW, // Selective View Rooms Show
+        SKE_SELECTIVE_VIEW_ROOMS_OUTLINE, // Selective View Rooms Outline
+        SKE_SELECTIVE_VIEW_ROOMS_HIDE, // Selective View Rooms Hide
+        SKE_SELECTIVE_VIEW_EXTERIORSURFACES, // Selective View ExteriorSurfaces
+        SKE_SELECTIVE_VIEW_EXTERIORSURFACES_SHOW, // Selective View ExteriorSurfaces Show
+        SKE_SELECTIVE_VIEW_EXTERIORSURFACES_OUTLINE, // Selective View ExteriorSurfaces Outline
+        SKE_SELECTIVE_VIEW_EXTERIORSURFACES_HIDE, // Selective View ExteriorSurfaces Hide
+        SKE_SELECTIVE_VIEW_AREAS, // Selective View Areas
+        SKE_SELECTIVE_VIEW_AREAS_SHOW, // Selective View Areas Show
+        SKE_SELECTIVE_VIEW_AREAS_OUTLINE, // Selective View Areas Outline
+        SKE_SELECTIVE_VIEW_AREAS_HIDE, // Selective View Areas Hide
+        SKE_SELECTIVE_VIEW_TREES, // Selective View Trees
+        SKE_SELECTIVE_VIEW_TREES_SHOW, // Selective View Trees Show
+        SKE_SELECTIVE_VIEW_TREES_OUTLINE, // Selective View Trees Outline
+        SKE_SELECTIVE_VIEW_TREES_HIDE, // Selective View Trees Hide
+        SKE_SNAP_TO_GRID, // Snap to grid display toggle
+        SKE_UNDO, // Undo the last action
+        SKE_REDO, // Re-do an undone action
+        SKE_PLAN_VIEW, // Set the current level/view to be in plan mode
+        SKE_CAMERA_VIEW, // Set the current level/view to be in camera mode
+        SKE_STATIC_CAMERA_VIEW, // Set the current level/view to be in static camera mode
+        SKE_DOORWAY, // Add doorway sketch object to a wall
+        SKE_WINDOW, // Add windowway sketch object to a wall
+        SKE_ORIENT, // Set north
+        /// <summary>
+        /// The three label modes are adjacent alternatives. Only one of them is expected to apply
+        /// at a time.
+        /// </summary>
+        SKE_SUBLABEL_NAMES, // Show sub room labels as names
+        SKE_SUBLABEL_NUMBERS, // Show sub room labels as numbers
+        SKE_SUBLABEL_BOTH, // Show sub room labels as both
+        SKE_SHOW_MSR, // Turn measurement display on and off
+        SKE_HIDE_DIMENSION_LINES, // Turn the dimension lines off and on
+        SKE_SHOW_IMPORTED_UNDERLAY, // Toggle the imported underlay display
+        SKE_SHOW_UNDERLAY, //Toggle the underlay display
+        SKE_SHOW_VALIDATION_ERRORS, // Turn validation error display on and off
+        SKE_SHOW_ICE_WATER_BARRIER, // Toggle roof ice and water barrier boundary
+        SKE_OUTLINE_ONLY, //  Level below only shows roof, roof wall, walls, corners and outlines
+        SKE_ROOM_UNDER_FILTER, // Filter that shows section below only walls and outlines with area filled in, also deformat and clear all items of the below level.
+        SKE_SHOW_TEXTURES_2D, // Only show textures in views and toggle on and off
+        SKE_CEILING_SURFACES, //  Only show ceiling surfaces
+        SKE_AUTO_UNDERLAY, // Show the Underlay for the specified Level
+        SKE_ELEVATOR_SELECT, // Drag items to draw Elevator
+        SKE_ELEVATOR_RESIZE, // Drag items to resize Elevator
+        SKE_ELEVATION_RESIZE, // Drag items to resize Elevations
+        /// <summary>
+        /// The five face views are consecutive here. The four corner views are a separate run
+        /// further down, after SKE_VIEW, so the two sets do not form one range.
+        /// </summary>
+        SKE_VIEW_FRONT,
+        SKE_VIEW_BACK,
+        SKE_VIEW_LEFT,
+        SKE_VIEW_RIGHT,
+        SKE_VIEW_TOP,
+        SKE_VIEW_PIMODE_INIT,
+        SKE_PLACEMENT_PTS,
+        SKE_PLACEMENT_LINES,
+        SKE_PLACEMENT_AREA,
+        SKE_DEL_LEV, // Delete the current level
+        SKE_VIEW_DETAIL, // Drop Down for viewing items, etc. (3d features too?)
+        /// <summary>
+        /// Normal, high and super detail are adjacent, ordered from least to most detail.
+        /// </summary>
+        SKE_NORMAL_DETAIL, // Normal Detail Mode
+        SKE_HIGH_DETAIL, // High Detail Mode
+        SKE_SUPER_DETAIL, // Super Detail Mode
+        SKE_REF_OBJECT, // Reference Object Menu Item
+        SKE_TEST_CODE, // Debugging code for any number of things!
+        SKE_WOP_MISSING_WALL,
+        SKE_WOP_DOORWAY,
+        SKE_WOP_WINDOW,
+        SKE_VIEW_LEVEL, // For the first curr view menu item
+        SKE_UNDERLAY_LEVEL, // For the first underlay menu item
+        SKE_SURFACE_TOGGLE, // For the multitool surface toggle
+        SKE_WALK, // Start up walk-in mode (3-D)
+        SKE_SHOW_OBJECT_LABELS, // For show object labels
+        SKE_SYMBOL,
+        SKE_SCOPE, // Add a library item that is flagged as invisible after placement and tie a scope structure to it.
+        SKE_STUDY, // Change the current view to a study
+        SKE_REF_POINT,
+        /// <summary>
+        /// The reference-point variants follow SKE_REF_POINT directly. The three vent subtypes
+        /// follow their vent parent.
+        /// </summary>
+        SKE_REF_POINT_AC, // Same as ref point except for the library object placed is AC type.
+        SKE_REF_POINT_VENT, // Same as ref point except for the library object placed is Vent type.
+        SKE_REF_POINT_VENT_PIPEJACK, // Choose the pipejack subtype of vent
+        SKE_REF_POINT_VENT_EXHAUST, // Choose the exhaust subtype of vent
+        SKE_REF_POINT_VENT_ATTIC, // Choose the attic subtype of vent
+        SKE_REF_POINT_SAT,
+        SKE_REF_POINT_REF_TUBE,
+        SKE_ZOOM_DEFAULT, // First sub-menu item for the zoom popup
+        SKE_DISPLAY_ITEM_DEF, //Display item or line item def. submenu selections
+        SKE_QUICK_EST, //For Turning On/Off Quick Estimate Mode
+        SKE_SHOW_INVENTORY, //Show Inventory
+        SKE_SHOW_ACTIVITIES, //Show Activities
+        SKE_SHOW_LINE_ITEMS, //Show Line Items
+        SKE_SHOW_ITEMS_IN_GROUP, //Show Items In Group
+        SKE_SHOW_ANNOTATIONS, //Show Annotations
+        SKE_NEXT_LEVEL, //Tell Sketch about the next level
+        SKE_PREV_LEVEL, //Tell Sketch about the previous level
+        SKE_SHOW_COMPASS, //Show Compass
+        SKE_SHOW_ITEM_PROPS, //Show Item Properties Window
+        SKE_CATALOG_PALETTE, // Show Catalog Palette
+        SKE_CATALOG_FINE_TUNE, // Show Catalog Control
+        SKE_POPS, // Place Point of Sale
+        SKE_REF_LINE, // Add reference lines - for now, hip reference lines
+        SKE_SHOW_FILTER, // Show Filter Window
+        SKE_SNAP_LINE, // Snap Line
+        SKE_SHOW_ROOF_ANNOTATION, // Show Roof Annotation
+        SKE_OBJECT_BUILDER, // Show Object Builder
+        /// <summary>
+        /// This changes quantities and percentages for the whole selection in one step.
+        /// </summary>
+        SKE_DEMOLITION, // Set all quantities to 0, set all labor % to 0, Set removal and disposal % to 100, bring up override % window.
+        SKE_DEBUG_REGRESS, // Just add some debugging code to this so we didnt have to add a new message for each item.
+        SKE_DEBUG_IDS, // Show IDs in display
+        SKE_DEBUG_VERT_POINTS, // Show Vertex Points in display
+        SKE_DEBUG_POLYS, // Show Polygons in display
+        SKE_MENU_DEBUG_VERTEX_SNAP,
+        SKE_DEBUG_NORMALS, //Show Normals
+        SKE_DEBUG_ATTACHED, //Show Attached Items
+        SKE_SECTION_VIEW, // Need section editor
+        SKE_SECTION_EDIT,
+        SKE_DEBUG_LINE_ITEMS,
+        SKE_COVERFLOOR_LAYDIRECTION, //Cover floor (laydirection able to change)
+        SKE_SHOW_FLOORING_CUT_LINES, // Show the cut lines used for flooring layout.
+        SKE_UPDATE_FLOORING, // Update current flooring
+        /// <summary>
+        /// The roof connection passes are listed as separate codes, one per connection category.
+        /// </summary>
+        SKE_ROOF2_INT_FLAGS, // Run through the roof interior and update all connections to valleys.
+        SKE_ROOF2_VALLEY_FLAGS, // Run through the roof interior and update all valley connections to rake, eave, and hip/ridge.
+        SKE_ROOF2_EXT_FLAGS, // Run through the exterior surfaces and update all roof connections to roof connections.
+        SKE_ROOF2_SHR_FLAGS, // Run through the roof interior and update all silverhorizon roof connections.
+        SKE_ROOF2_NONE_FLAGS, // Run through the roof interior and update all None listed roof connections.
+        SKE_ROOF2_DRAW_ROOF_WALL_FLAG, // Draw a roof wall around the entire roof.
+        SKE_SHOW_FRAMING, // Display framing - interior layer
+        SKE_SHOW_FOOTINGS, // Display footings - interior layer
+        SKE_SHOW_FLOORING, // Display flooring polygons - interior layer
+        SKE_SHOW_FLOORING_OVERLAY, // Display flooring along with polygon overlay - interior layer
+        SKE_FLOORING_CUT_PRINTOUT, // Print the selected objects flooring cuts. Applies to Room and Floor items.
+        SKE_SHOW_FLOORING_CUT_PRINT_LINES, // Show the print lines used for flooring cutsheet generation.
+        SKE_SHOW_ROOF_MSUR_LOCKS, // Show roof ridge and rake lines as a different color if the line is not movable.
+        SKE_AUTO_ELE_PLACEMENT, // Show auto elevation placement line
+        SKE_DEBUG_CULL_BACK, //Debug Culling Backface test.
+        SKE_DEBUG_RECREATE, // Debug recreate of individual elements (face normals only right now)
+        SKE_DORMER, // Dormer button
+        SKE_BAY_ROOF, // Bay Roof button
+        SKE_FAN_ROOF, // Fan Roof button
+        SKE_IMPORT_UNDERLAY, // Import Underlay button
+        SKE_DECK,
+        /// <summary>
+        /// The four auto-placement codes share one purpose comment but are separate codes for
+        /// different item kinds.
+        /// </summary>
+        SKE_AUTO_PLACEMENT, // Used for Auto Placement
+        SKE_AUTO_PLM_PLACEMENT, // Used for Auto Placement
+        SKE_AUTO_INS_PLACEMENT, // Used for Auto Placement
+        SKE_AUTO_HVAC_PLACEMENT, // Used for Auto Placement
+        SKE_CALC_START, // Need to tell Scope to start a new calculation
+        /// <summary>
+        /// This also toggles areas already added, so sending it twice restores the earlier state.
+        /// </summary>
+        SKE_CALC_MODE, // Need to tell Scope about calc mode changes, this also toggles on and off areas weve already added
+        SKE_ADD_ROOF, // Need to tell Scope to add one roof
+        SKE_FENCE, // Fence Button
+        SKE_RESET_ITEMS, // refresh items (development only)
+        SKE_GATE, // Gate Button
+
+        SKE_UPDATE_VIEW_BUTTONS, // 3D/2D, Plan Camera Toggle
+
+        SKE_VIEW,
+        /// <summary>
+        /// Corner views that follow SKE_VIEW. Keep them apart from the face views above unless all
+        /// later codes may shift.
+        /// </summary>
+        SKE_VIEW_FRONT_LEFT,
+        SKE_VIEW_FRONT_RIGHT,
+        SKE_VIEW_BACK_LEFT,
+        SKE_VIEW_BACK_RIGHT,
+
+        SKE_SCALE, //Scale (ctrl-Z for toggling)
+        SKE_BEARING, // Pitch/Bearing submenu items
+        SKE_SUBROOM_LABELING, //Need to tell Scope about the change
+        SKE_LABEL_FONT, // Dummy code to put the font stuff on the menu
+        SKE_MEASUREMENT_FONT, // Dummy code to put the measurement font stuff on the menu
+        SKE_MEASUREMENT_ROUNDING, // Dummy code to put the measurement stuff on the menu
+        SKE_ROOF_MEASUREMENT_ROUNDING,
+        SKE_STAIRCASE_POLY_FLAGS,
+        SKE_ROOF_SELECTION_BTN_PRESSED,
+        SKE_VALBENIX_ITEMS, // ePlate Hover Box
+        /// <summary>
+        /// The enter and exit codes pair with SKE_VALBENIX_ITEMS as the mode's main code. The same
+        /// enter/exit pattern is used for Skynet, correspondence and image modes.
+        /// </summary>
+        SKE_VALBENIX_ITEMS_ENTER, // entering Valbenix Item mode
+        SKE_VALBENIX_ITEMS_EXIT, // exiting Valbenix Item mode
+        SKE_VALBENIX_ITEMS_SHOW_DISABLED_QUESTIONS, // Toggle on/off local menu choice: showHiddenQuestions
+        /// <summary>
+        /// Highlighted and selected are separate states with separate codes. A highlight change
+        /// does not imply a selection change.
+        /// </summary>
+        SKE_VALBENIX_ITEMS_HIGHLIGHTED, // ValbenixItems highlighted (NOT SELECTED) change
+        SKE_VALBENIX_ITEMS_SELECTED, // tell Sketch certain ValbenixItems are now selected
+        SKE_VALBENIX_ITEMS_ACTION_CHANGED, // action associated with an existing answer changed
+        SKE_VALBENIX_ITEMS_ACTION_CONFLICT_ADD_SELECTION, // handle Action conflict by choose to ADD this ValbenixItem selection to Estimate
+        SKE_VALBENIX_ITEMS_ACTION_CONFLICT_IGNORE, // handle Action conflict by choose to forget/ignore this ValbenixItem selection
+        SKE_VALBENIX_ITEMS_ACTIONS_ITEMS_TOGGLE, // show/hide Valbenix Estimate Action List
+        SKE_VALBENIX_ITEMS_ATTENTION_NEEDED,
+        SKE_VALBENIX_ITEMS_SHOW_PROFILE_CTRL, // Show ValbenixItems Profile Control
+        SKE_VALBENIX_ITEMS_SHOW_PROFILE_VERIFICATION_CTRL, // Show ValbenixItems Profile Verification
+        SKE_VALBENIX_ITEMS_PROFILE_DEFAULTS_TAB_TOGGLE, // toggle show profile defaults tab
+        SKE_VALBENIX_ITEMS_DISPLAY_ACTION_ITEMS, // open the ValbenixItems Action Control
+        SKE_VALBENIX_ITEMS_DISPLAY_PROFILE_DEFAULTS, // open the ValbenixItems profile defaults Control
+        SKE_VALBENIX_ITEMS_DISPLAY_ESTIMATE_DEFAULTS, // open the ValbenixItems estimat defaults Control
+        SKE_VALBENIX_ITEMS_DISPLAY_USER_DEFAULTS, // open the ValbenixItems user defaults Control
+        SKE_VALBENIX_ITEMS_UPDATE_USER_DEFS_FOR_CURR_FUTURE, // update Current and Future Estimates for selected items
+        SKE_VALBENIX_ITEMS_UPDATE_USER_DEFS_FOR_FUTURE, // update Future Estimates for selected items
+        SKE_VALBENIX_ITEMS_USER_DEF_CHANGED, // user default has changed
+        SKE_VALBENIX_ITEMS_RESET_ALL_ANSWERS, // Reset all answers for every item on every level
+        SKE_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS, // Reset all answers only on selected items
+        SKE_VALBENIX_SHOW_ANNOTATIONS, // Show the damage annotations within the area filter shapes
+        SKE_VALBENIX_ITEMS_UPDATE_TIP_BOX, // force update of visible tip box
+        SKE_VALBENIX_ITEMS_REDUCE_SEL,
+        SKE_VALBENIX_ITEMS_PROPERTY_VIEWER, // open up ValbenixProperty dialog for debugging
+        SKE_VALBENIX_ITEMS_ADD_ITEMS_TO_EST, // Add selected ValbenixItems to line item estimate
+        /// <summary>
+        /// The four action choices are adjacent and mutually exclusive selections.
+        /// </summary>
+        SKE_VALBENIX_ITEMS_ACT_REPAIR_SELECTION,
+        SKE_VALBENIX_ITEMS_ACT_REPLACE_SELECTION,
+        SKE_VALBENIX_ITEMS_ACT_UNKNOWN_SELECTION,
+        SKE_VALBENIX_ITEMS_ACT_NONE_SELECTION,
+        SKE_FILTER_ROOF_AND_ROOF_OBJS, // Fiter: Show Roofs and Roof Items Only
+
+        SKE_FILTER_ROOF_AND_WALLS, // Filter: Show Roofs and layer 0 wall objects
+        SKE_FILTER_WALLS_AND_EXT, // Filter: Show layer 0 100 smart doors and window items
+        SKE_FILTER_SHOW_ALL, // Filter: Show All
+
+        SKE_DEBUG_QUADTREE, // Show lists of quadtree contents
+
+        SKE_DEBUG_WALLISSUES,
+        SKE_DEBUG_CHECK_PRICELIST,
+
+        /// <summary>
+        /// The face-selection codes go north, south, east, west, then all faces.
+        /// </summary>
+        SKE_SELECT_NORTH_OBJS, // Select all front (north) objects
+        SKE_SELECT_SOUTH_OBJS, // Select all back (south) objects
+        SKE_SELECT_EAST_OBJS, // Select all right (east) objects
+        SKE_SELECT_WEST_OBJS, // Select all left (west) objects
+        SKE_SELECT_ALL_FACES, // Select all objects on all faces
+
+        // *************************************************************************
+        // Sub menus of the Sketch Menu
+        // *************************************************************************
+        SKE_INSERT, // Insert... menu
+        SKE_EXPORT, // Export... menu
+        SKE_IMPORT, // Import... menu
+        SKE_GROUPING, // Grouping menu
+        SKE_ESTIMATING_WINDOWS, //For showing the estimate window
+        SKE_TOOLBARS, //For showing & hiding toolbars
+        SKE_LOAD_VIEW_FLAG, // Flag for changing levels to save and restore the individual flags.
+        SKE_RIBBON_BAR_STATE, // To control the ribbon bar state
+        SKE_SHOW_ITEM_LIST, // To show the Item List window.
+        SKE_SHOW_VALBENIX_ITEMS_ACTION, // To show the ValbenixItems Action dialog
+        SKE_SHOW_IMAGE_INSPECTION, // To show the first principal image inspection dialog
+        SKE_SHOW_SYMBOLS, // Shows the Symbol Window
+        SKE_SHOW_STATIC_TEXT, // Show the static text dialog window.
+        SKE_SHOW_CATALOG, // Show the Catalog dialog window.
+        SKE_SHOW_PHOTOS, // Show the Photo Bin dialog window.
+        SKE_RESET_DOCKING_TO_DEFAULT, // Reset docking windows to the default layout
+        SKE_AUTO_HIDE_CONTENT, // Auto hide content panel and resize as needed when display mode is switched
+
+        SKE_ADD_NEW_SKETCH, // Add a sketch to the saved sketches
+        // Shortcuts Menu Items
+        SKE_TOOLBAR_TOOLS, // Show hide the tools toolbar
+
+        SKE_TOOLBAR_ANNOTATION, // Show hide the annotation toolbar
+        SKE_TOGGLE_FULLSCREEN,
+        SKE_ADD_LINE_ITEM,
+        SKE_ATTACH_TO_HEADER, // Button press action for ValbenixItems attach to header
+
+        SKE_ROOF_HEIGHT,
+        SKE_ROOF_FACE_HEIGHT,
+
+        // Utilities Menu items
+        SKE_CONVERT_WIREFRAME_TO_ROOF,
+        SKE_CREATE_EXTERIORSURFACES_FROM_ROOF,
+        SKE_CUSTOM_ROOF_DLG,
+        SKE_GENERATE_EXT_WALLS,
+        SKE_GENERATE_ROOMS,
+        SKE_CHANGE_EXTERIOR_WALL_WIDTH,
+
+        // IMPORT_EXPORT Menu Items
+        SKE_IMPORT_ROOF,
+        SKE_DEBUG_IMPORT_FLOORPLAN, // ours
+        SKE_DEBUG_EXPORT_FLOORPLAN, // Theirs
+        SKE_EXPORT_ROOF,
+        SKE_EXPORT_ROOF_ANNOTATION_TO_EXCEL,
+        SKE_IMPORT_ROOF_AS_WIREFRAME,
+        SKE_IMPORT_ROOF_AS_LINES,
+
+        SKE_EXPORT_IMPORT_AS_LINES,
+
+        SKE_EXPORT_IMPORT_ROOF_XML,
+        SKE_EXPORT_IMPORT_ROOF_AS_LINES,
+
+        SKE_IMPORT_SKYNET,
+        SKE_IMPORT_ROOF_MEASUREMENTS,
+        SKE_SKYNET_IMAGE_DOWNLOAD,
+        SKE_ONLINE_TEMPLATE,
+        SKE_PRINT_LEVEL,
+        SKE_ABOUT,
+        SKE_DEBUG_SHOW_GROUPING,
+
+        SKE_GENERATE_SYM_IMAGE, // For image label symbols
+        SKE_TEST_NEW_SYMBOL,
+        SKE_DEBUG_DUMP_SYMBOLS,
+        SKE_UIR_RECORD,
+        SKE_SCRIPTOR_PLAYBACK,
+        SKE_UIR_LOAD,
+        SKE_UIR_RERECORD,
+        SKE_DEBUG_RENUMBER_IDS,
+        SKE_DEBUG_DUMP_ITEM_DEFS, // Uses SKETCH.EDI and CATALOG.EDI for item def dumping.
+
+        // *************************************************************************
+        // Sketch Level Bar
+        // *************************************************************************
+        SKE_ADD_LEV_ABOVE, // Add a new level above the current level
+        SKE_ADD_LEV_BELOW, // Add a new level below the current level
+        SKE_EDIT_LEV, // Edit the current level
+
+        // *************************************************************************
+        // Sketch Scaling Dialog
+        // *************************************************************************
+        SKE_COPY_EXISTING, // Copy Existing button on the Flopper
+        /// <summary>
+        /// Existing and proposed each have their own toggle code, although both comments describe
+        /// the same switch.
+        /// </summary>
+        SKE_TOGGLE_EXISTING, // Toggle between existing and proposed
+        SKE_TOGGLE_PROPOSED, // Toggle between existing and proposed
+
+        SKE_SHOW_FLOORING_CUTS_WINDOW,
+        // *************************************************************************
+        // PRODUCTION BUILD ONLY
+        // *************************************************************************
+        SKE_RENAME, // Popup, alternate to the SKE_RENAME_SKETCH_DOC button
+        SKE_RENAME_SKETCH_DOC, // The button on the Sketch/Item NameBar
+        SKE_PROPERTIES, // Short cut used to not have to go thru the file menu
+        // *************************************************************************
+
+        // SKETCH Files Menu
+        SKE_GLOBAL_EST_CHANGES, // Used for Global Estimate Changes
+
+        //Sketch and Items Preferences
+        SKE_DOC_PREFERENCES, // Document Preference
+        SKE_USER_PREFERENCES, // User Preference
+
+        /// <summary>
+        /// A failure notification rather than a command.
+        /// </summary>
+        SKE_PDF_REPORT_FAILED, // PDFReport generation failed.
+
+        SKE_WARNING_MESSAGE,
+
+        SKE_EXPORT_XAML,
+        SKE_EXPORT_BMP,
+        SKE_EXPORT_DXF,
+
+        SKE_SAVE_VIEW,
+        SKE_VIEW_LIST,
+        /// <summary>
+        /// SKE_LOAD_VIEW_1 through SKE_LOAD_VIEW_10 are consecutive, so slot n is SKE_LOAD_VIEW_1 +
+        /// (n - 1). For example, slot 4 is SKE_LOAD_VIEW_1 + 3. This holds only while nothing is
+        /// inserted inside the run.
+        /// </summary>
+        SKE_LOAD_VIEW_1,
+        SKE_LOAD_VIEW_2,
+        SKE_LOAD_VIEW_3,
+        SKE_LOAD_VIEW_4,
+        SKE_LOAD_VIEW_5,
+        SKE_LOAD_VIEW_6,
+        SKE_LOAD_VIEW_7,
+        SKE_LOAD_VIEW_8,
+        SKE_LOAD_VIEW_9,
+        SKE_LOAD_VIEW_10,
+        /// <summary>
+        /// This generic load code comes after the ten numbered slots, not before them, so it is not
+        /// part of that consecutive run.
+        /// </summary>
+        SKE_LOAD_VIEW,
+        SKE_VIEW_PROPERTIES, //shows static text properties window
+
+        SKE_LOAD_TEMPLATE,
+        SKE_SAVE_TEMPLATE,
+
+        SKE_INSPECT,
+
+        SKE_MACRO_SMARTLIST,
+        SKE_MACRO_SAVE,
+
+        SKE_SHOW_PROP_WIN, // To initialize the Item Properties window
+
+        SKE_SKYNET,
+        /// <summary>
+        /// Enter and exit for the Skynet mode, following its main code.
+        /// </summary>
+        SKE_SKYNET_ENTER,
+        SKE_SKYNET_EXIT,
+
+        SKE_SKYNET_CREATE, // To create the Skynet wireframe from the Image Perimeter
+        SKE_SKYNET_GO, // Activate the Skynet tool box and set it up
+        SKE_SKYNET_ORIENTATION, // Matches web site corners to roofs cardinal points
+        SKE_SKYNET_DRAW_LINES,
+        SKE_SKYNET_ROTATE, // Rotates the Skyview Image
+
+        // Toolbox Skynet buttons
+        SKE_AREA_VIEW_TYPE,
+        SKE_AREA_DRAW_LINE,
+        SKE_SKYNET_CROP, // Crops the Skyview image
+        SKE_SKYNET_PERIMETER,
+        SKE_SKYNET_INTERIOR_LINES,
+        /// <summary>
+        /// These line types each have their own code rather than one code with a parameter. Merging
+        /// them would remove members and renumber everything below.
+        /// </summary>
+        SKE_SKYNET_LINE_TYPE_EDGE, // need different Skynet messages because ESRI Toolbarcontrol
+        SKE_SKYNET_LINE_TYPE_FLAT_RIDGE, // only allows Tool id's from 1 to 14 :(
+        SKE_SKYNET_LINE_TYPE_HIP_RIDGE,
+        SKE_SKYNET_LINE_TYPE_VALLEY,
+        SKE_SKYNET_LINE_TYPE_AUTO,
+        SKE_SKYNET_DRAW_VALLEY,
+        SKE_SELECT_SEGMENTS, // Select different attributes of the lines in Skynet
+
+        // Correspondence Buttons
+        SKE_SKYNET_CORRESPOND,
+        /// <summary>
+        /// Enter and exit for correspondence mode, following its main code.
+        /// </summary>
+        SKE_SKYNET_CORRESPOND_ENTER,
+        SKE_SKYNET_CORRESPOND_EXIT,
+
+        /// <summary>
+        /// Sent after correspondence succeeds, despite the name describing a reset.
+        /// </summary>
+        SKE_SKYNET_CORRESPONDENCE_RESET, // Success Handler
+
+        /// <summary>
+        /// Sent after a new Skyview image has been set, not to request one.
+        /// </summary>
+        SKE_SKYNET_CORRESPONDENCE_IMAGE_CHANGED, // called when a new Skyview image is set
+
+        // Exterior surface slice buttons
+        SKE_EXTERIOR_LEVEL_SLICE, //Draws a new level if needed
+        SKE_EXTERIOR_APPLY_SLICE, //Grabs WebGoTo info for the exterior surfaces
+        SKE_SKYNET_EXTERIOR, //Grabs WebGoTo info for the exterior surfaces
+
+        /// <summary>
+        /// Sending this deletes the sketch, so it is not a display-only notification.
+        /// </summary>
+        SKE_SKETCH_DELETE, // this signal leads to the sketch being deleted
+        SKE_SKETCH_RENAME, // Rename the current sketch
+        SKE_SKETCH_SPLIT_HORIZONTAL, // To split the screen horizontally
+        SKE_SKETCH_SPLIT_VERTICAL, // To split the screen vertically
+        SKE_SKETCH_EXIT_SPLIT, // To exit split screen mode
+
+        SKE_PEN_COLOR, // Changes the view preferences pen setting.
+        SKE_LINE_WIDTH, // Changes the view preferences pen setting. - used for Items only
+        SKE_FILL_COLOR, // Changes the view preferences Paint setting.
+        SKE_GRAYSCALE_IMAGE, // Changes the images from color to grayscale
+        SKE_INVERT_IMAGE, // Changes the images from color to inverted color
+        SKE_DOUBLE_TAP_ZOOM, // Double tap zooms in just a little bit
+        SKE_ENTER_FOREGROUND, // Set to SmartLayer foreground
+        SKE_DISPLAY_TIP,
+
+        // Ribbon Bar specific items
+        SKE_MENU_SPECIAL_FONT, // font settings
+        SKE_MENU_SPECIAL_MSR_ROUNDING,
+        SKE_MENU_SPECIAL_SUBGROUP_LABEL,
+        SKE_SHOW_RIBBON_BUTTON_TEXT,
+
+        SKE_SAVE_ESTIMATE, // Save the estimate
+
+        SKE_UI_RI_REGRESSION_TEST, // start either UI or noUI RI regression test.
+        SKE_NOUI_RI_REGRESSION_TEST,
+        SKE_ANIMATION,
+
+        // shortcut keys
+        SKE_MULTI_SELECT, // select multiple items
+        SKE_COPY_MODE, // current selection gets copied to paste buffer
+        /// <summary>
+        /// The comment text continues onto the next line. Both lines belong to SKE_SHIFT, and the
+        /// same applies to SKE_CTRL below.
+        /// </summary>
+        SKE_SHIFT, // key single seldtd items use with arrows for
+        // bigger arrow length moves
+        SKE_CTRL, // key single seldtd items use with arrows for
+        // length unit moves
+        SKE_ROTATE_STAIR_FLIGHT_CW, // rotate the seldtd stairflight cw 90 degrees
+        SKE_ROTATE_STAIR_FLIGHT_CCW, // rotate the seldtd stairflight ccw 90 degrees
+        SKE_ESCAPE, // key to delselect all items
+        /// <summary>
+        /// The four arrow codes are the nudge directions. The up and down codes change Y, and the
+        /// left and right codes change X.
+        /// </summary>
+        SKE_ARROW_UP, // nudge Y amount for up arrow key
+        SKE_ARROW_DOWN, // nudge Y amount for down arrow key
+        SKE_ARROW_LEFT, // nudge X amount for left arrow key
+        SKE_ARROW_RIGHT, // nudge X amount for right arrow key
+        SKE_PAGEUP, // toggle to next level
+        SKE_PAGEDOWN, // toggle to previous level
+        SKE_SPACE, // key for sel item placement
+        SKE_TAB, // key for seldtd item cycling placement
+        /// <summary>
+        /// Free-wall navigation codes follow the arrow key order down, left, right, up, not the up,
+        /// down, left, right order used above.
+        /// </summary>
+        SKE_FREEWALL_DOWN, // toggle to next wall in selection list
+        SKE_FREEWALL_LEFT, // toggle to prev wall in selection list
+        SKE_FREEWALL_RIGHT, // toggle to prev wall in selection list
+        SKE_FREEWALL_UP, // toggle to prev wall in selection list
+
+        SKE_ADD_EXT_LEVEL, // add exterior surface for another level to the front exterior surface
+
+        SKE_EXTERIOR_SURFACE_RESET, // To Create ExteriorSurfaces from Room and Roof Polygons
+        SKE_EXTERIOR_SURFACE_DEBUG_ONLY_SELECTED, // To Debug ExteriorSurfaces and deleting existing ones only for those selected Room or Roof Polygons.
+        SKE_EXTERIOR_SURFACE_DEBUG_NUKE_ALL, // To Debug ExteriorSurfaces and deleting all existing ones.
+
+        SKE_DEBUG_SNAPPING_DISPLAY, // To Bring up the debug snapping display for unit testing.
+        SKE_REGRESSION_TEST, // To Verify that all rooms have exterior surfaces and flooring.
+        SKE_REGRESSION_VALIDATION, // To Verify roof items on valbenix backend server .
+        SKE_REGRESSION_UTILITY_EXPORT, // To Verify roof items on valbenix backend server with utility export.
+
+        SKE_REGRESSION_CORRUPTION_CHECK, // Check all available sketches so far for corruption
+
+        SKE_IMAGE, // Image Functions
+
+        /// <summary>
+        /// Enter and exit for the image mode, following SKE_IMAGE.
+        /// </summary>
+        SKE_IMAGE_ENTER,
+        SKE_IMAGE_EXIT,
+
+        SKE_IMAGE_TEST_SQ, // Create a test Image Symbol Quad.
+        SKE_IMAGE_HAIL,
+        SKE_IMAGE_WIND,
+        SKE_IMAGE_WIND_AREA,
+        SKE_IMAGE_DAMAGE_ANNOTATION, // Pop up the damage annotation dialog
+
+        /// <summary>
+        /// Face, elevation and image navigation are each a next/previous pair, always listed next
+        /// then previous.
+        /// </summary>
+        SKE_IMAGE_NEXT_FACE, // To Move to the next  face on which the current item/room/Roof
+        SKE_IMAGE_PREV_FACE, // To Move to the previous  face on which the current item/room/Roof
+        SKE_IMAGE_NEXT_ELEVATION, // To Move to the next  image on which the current item/room/Roof
+        SKE_IMAGE_PREV_ELEVATION, // To Move to the previous  image on which the current item/room/Roof
+        SKE_IMAGE_NEXT_IMAGE, // To Move to the next  image on which the current item/room/Roof
+        SKE_IMAGE_PREV_IMAGE, // To Move to the previous  image on which the current item/room/Roof
+        SKE_IMAGE_MARK_REPLACE,
+
+        SKE_IMAGE_INSPECTION_IMG_SELECT,         // Single click on the thumbnail
+        SKE_IMAGE_INSPECTION_IMG_DBL_CLICK,      // Double click on the thumbnail
+        SKE_IMAGE_INSPECTION_PANE_FACE_SELECTION,// Select a new face in the right pane
+        SKE_IMAGE_INSPECTION_PANE_VIEWED_TOGGLED, // Toggle viewed property for selected face
+        SKE_IMAGE_FACE_CHANGE,           // Change of face (in pane and drawing window)
+        SKE_IMAGE_FACE_MATERIAL_CHANGE, // Change of material selected in combo box (within a face)
+        SKE_IMAGE_IMG_PANE_SINGLE_CLICK, // A single mouse click in the image area of the dialog
+        SKE_IMAGE_IMG_PANE_DOUBLE_CLICK, // A double mouse click in the image area of the dialog
+        SKE_IMAGE_SET_MODE,              // To Signal a change of mode
+
+        SKE_IMAGE_ALIGNMENT_MANUAL, // Manual alignment button
+        SKE_IMAGE_ALIGNMENT_POINT_TO_POINT, // Point to Point alignment button
+
+        SKE_IMAGE_IMPORT_GROUND_FILES, // Import ground image files from a folder
+
+        SKE_SHOW_TERRAIN_3D, //Show Terrain on 3d layer
+        SKE_RESET_ENGINE, // to Reset Drawing Engine
+        SKE_RESET_VIEW, // to Reset View (not the scope call) for window sizing
+        SKE_SHOW_DEFAULT_TEXTURES,
+
+        SKE_SHAPE,
+        SKE_SPLIT,
+
+        SKE_REF_LINE_RIDGE_VENT, //reference ridge vent
+        SKE_REF_LINE_GUTTER, //Reference gutter
+
+        SKE_ZOOM_FOR_PRINT, //zoom fit for print
+
+        SKE_SELECT_ALL_MATERIAL_SHAPES, // Select all material shapes
+        SKE_SELECT_FRONT_MATERIAL_SHAPES, // Select all material shapes FRONT
+        SKE_SELECT_BACK_MATERIAL_SHAPES, // Select all material shapes BACK
+        SKE_SELECT_RIGHT_MATERIAL_SHAPES, // Select all material shapes RIGHT
+        SKE_SELECT_LEFT_MATERIAL_SHAPES, // Select all material shapes LEFT
+
+        SKE_SELECT_ALL_DOORS, // Select all doors
+        SKE_SELECT_ALL_WINDOWS, // Select all windows
+
+        SKE_DEBUG_CORRUPTION_CHECK, // Scan DB for corruption, broken section loops, (also can be called from with in the pane code)
+
+        SKE_VALBENIX_ITEMS_PROFILE_DEFAULTS_WRITE, // Options per user whether he or she wants to save the profile answers to user defaults.
+        SKE_DEBUG_FIND_OBJECT, // Debug Find Object
+        /// <summary>
+        /// Notifications only, telling Sketch about the collapsed state. They do not collapse the
+        /// filter themselves.
+        /// </summary>
+        SKE_VALBENIX_ITEMS_FILTER_COLLAPSED, // just let Sketch know that the filter is collapsed/un-collapsed
+        SKE_VALBENIX_ITEMS_USER_DEF_FILTER_COLLAPSED, // just let Sketch know that the userDef filter is collapsed/un-collapsed
+
+        /// <summary>
+        /// Sent when importing of inspection files finishes.
+        /// </summary>
+        SKE_IMAGE_INSPECTION_IMAGE_FINISHED_IMPORTING, // when Inspection files start importing to finished.
+
+        /// <summary>
+        /// The point-to-point alignment actions follow the dialog's buttons. They are kept apart
+        /// from the alignment mode codes above.
+        /// </summary>
+        SKE_IMAGE_ALIGNMENT_POINT_TO_POINT_ADD,            // Add point button
+        SKE_IMAGE_ALIGNMENT_POINT_TO_POINT_DONE,           // Done 
+        SKE_IMAGE_ALIGNMENT_POINT_TO_POINT_RESET,          // Reset
+        SKE_IMAGE_ALIGNMENT_POINT_TO_POINT_CANCEL,         // close the p2p alignment dialog and cancel editing
+        SKE_IMAGE_ALIGNMENT_POINT_TO_POINT_UNDO,           // undo editing
+        SKE_IMAGE_ALIGNMENT_POINT_TO_POINT_RETRIEVE_MODEL_POINTS, // continue editing, make and check ImageAlignment points to model points
+
+        /// <summary>
+        /// The custom report group actions are toggle, add, rename, select, delete, add selection
+        /// and validate name. The water mitigation zone codes below reuse the same order.
+        /// </summary>
+        SKE_TOGGLE_CUSTOM_GROUP_MODE,                   // Enter/Exit Custom Report Group Mode
+        SKE_ADD_CUSTOM_REPORT_GROUP,                    // Add Report Group
+        SKE_RENAME_CUSTOM_REPORT_GROUP,                 // Rename Report Group
+        SKE_SELECT_CUSTOM_REPORT_GROUP,                 // Select Report Group
+        SKE_DELETE_CUSTOM_REPORT_GROUP,                 // Delete Report Group
+        SKE_ADD_SELECTION_TO_CUSTOM_GROUP,              // Add item selections to Report Group
+        SKE_VALIDATE_CUSTOM_GROUP_NAME,                 // Validate report group name
+
+        SKE_ROOF_RWF,                                    // RWF Manipulation and connection
+
+        SKE_VALBENIX_ITEMS_SELECTION,                     // Item seldtd state update
+
+        SKE_REF_SKYLIGHT,
+        SKE_REF_ROOF_PANEL,
+
+        SKE_CONVERT_SECTOR_TO_SHAPES,
+        SKE_ELEVATION_VIEW_3D,          // Sketch ELevation view Added for 3D               
+        SKE_DEBUG_RESEQUENCE_IDS,       // Load the Original file, resequence IDs and save the file.
+
+        SKE_3D_CAMERA_LOCK,             // Lock the 3d camera to rotate only not pan or zoom.
+        SKE_INTERIOR_SENSING_IMPORT,    //Using the interior point cloud files or if not found, uses JSON file to create a sketch and go to detail level mode on the ground level. 
+
+        // -------------------------------------
+        // Messages For EnviroSketch
+        // -------------------------------------
+        SKE_SET_SCRIPT_TYPE,            // EnviroSketch(Mitigation) or EstimateDirect (Effected) 
+
+        /// <summary>
+        /// The skybox choices include none and debug at the end. A range check that takes every
+        /// value from default to none would include the debug choice.
+        /// </summary>
+        SKE_SKYBOX_DEFAULT,
+        SKE_SKYBOX_DRYFIELD,
+        SKE_SKYBOX_KLOPP,
+        SKE_SKYBOX_PARK,
+        SKE_SKYBOX_STORM,
+        SKE_SKYBOX_SUNSET,
+        SKE_SKYBOX_DEBUG,
+        SKE_SKYBOX_NONE,
+
+        SKE_3D_ENGINE_CHANGE,
+
+        SKE_AFFECTED_FLOOR_AREA,                     // Selected items in the selected drying area become affected in the Affected Area
+        SKE_AFFECTED_AREA_CEILING_2D,                // Selected items in the selected drying area become affected in the Affected Area Ceiling 2D
+        SKE_AFFECTED_WALL_AREA_3D_CUSTOM_SHAPE,      // Selected items in the selected drying area become affected in the Affected Wall Area 3D Custom Shape
+        SKE_AFFECTED_AREA_FLOOD_LINE,                // To draw a flood line on the form
+        SKE_AFFECTED_AREA_FLOOD_LINE_WALLSURFS,      // To draw a flood line on the wall surfaces
+        /// <summary>
+        /// These follow the same toggle, add, rename, select, delete and add-selection order as the
+        /// custom report group codes.
+        /// </summary>
+        SKE_TOGGLE_WATER_MITIGATION_ZONE_MODE,       // Enter/Exit Water Mitigating Zone Mode
+        SKE_ADD_WATER_MITIGATION_ZONE,               // Add Water Mitigation Zone
+        SKE_RENAME_WATER_MITIGATION_ZONE,            // Rename Water Mitigation Zone
+        SKE_SELECT_WATER_MITIGATION_ZONE,            // Select Water Mitigation Zone
+        SKE_DELETE_WATER_MITIGATION_ZONE,            // Delete Water Mitigation Zone
+        SKE_ADD_SELECTION_TO_WATER_MITIGATION_ZONE,  // Add item selections to Water Mitigation Zone
+        SKE_SELECT_WATER_MITIGATION_ZONE_ROOMS,      // Select Rooms for Water Mitigation Zone
+
+        /// <summary>
+        /// Sector equipment codes. The mobile set below repeats the same four kinds in the same
+        /// order, so one kind's mobile code is its sector code plus four. For example,
+        /// SKE_MOBILE_SECTOR_DEHUMIDIFIER is SKE_SECTOR_DEHUMIDIFIER + 4.
+        /// </summary>
+        SKE_SECTOR_AIR_MOVER,
+        SKE_SECTOR_DEHUMIDIFIER,
+        SKE_SECTOR_AIR_SCRUBBER,
+        SKE_SECTOR_MITIGATION_READINGS,
+
+        /// <summary>
+        /// A separate set of codes rather than a flag on the sector codes. It must stay in the same
+        /// order as the four sector codes above.
+        /// </summary>
+        SKE_MOBILE_SECTOR_AIR_MOVER,                 // added to resolve the dryout package drawing issue.
+        SKE_MOBILE_SECTOR_DEHUMIDIFIER,
+        SKE_MOBILE_SECTOR_AIR_SCRUBBER,
+        SKE_MOBILE_SECTOR_MITIGATION_READINGS,
+
+        // Interior First Trial
+        SKE_INTERIOR_ITEM_BATHROOM,
+        SKE_INTERIOR_ITEM_KITCHEN,
+        SKE_INTERIOR_ITEM_APPLIANCES,
+        SKE_INTERIOR_ITEM_LAUNDRY,
+        SKE_INTERIOR_ITEM_ELECTRICAL,
+
+        SKE_CONVERT_LEVEL_ROOF_TO_ROOFWIREFRAME,
+        SKE_IMPORT_POINT_CLOUD,
+
+        SKE_DEBUG_EXPORT_VARS_JSON,
+
+        SKE_DEBUG_RENDER_ASSETS_UPLOAD,
+
+        SKE_VALBENIX_ITEMS_DISPLAY_UPDATE_SCRIPTS, // Show the list of update scripts
+        /// <summary>
+        /// The last implicit code in the list, and the one closest to SKE_MAX.
+        /// </summary>
+        SKE_ORIENT_EXTERIOR_SURFACES, // Currently used for EnviroSketch
+
+        /// <summary>
+        /// An explicit upper bound, not the next value in sequence. The implicit values above must
+        /// stay below 60535 for a range check against SKE_MAX to hold. Adding enough members to
+        /// reach 60535 would give two names the same value with no compiler error.
+        /// </summary>
+        SKE_MAX = 60535,
+    }
+}

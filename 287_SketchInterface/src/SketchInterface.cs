@@ -1,0 +1,53 @@
+namespace Sketch.Interface
+{
+    /// <summary>
+    /// Values are implicit after LineItems = 0, so each member's number depends on its position;
+    /// reordering or inserting changes the numbers of the later members.
+    /// </summary>
+    public enum ClientFeature
+    {
+        LineItems = 0,
+        HandlesUndos,
+        Metric,
+        CarpetEstimator,
+        UploadToGallery,
+        SFGalleryLogin,
+        GalleryLink,
+        SymbolsList,
+        AllowRoofImportFromFile,
+        AllowRoofLineHotKeys,
+        SketchDebugOption,
+        AerialImageryTools,
+        AerialImageryLicenseAgreement,
+        GlobalFeature,
+        MetalStud,
+        WallLining,
+        MasonryFinish,
+        DisableManualFlooringCuts,
+        SeperateStructuresOnReport,
+        UsbrimeRelRoofTransitionVars,
+        RoofsExcludeUngroupedValleys,
+        ShowRoomAreas,
+        RoundMeasurementsToFoot,
+        Standalone,
+        ValbenixItems,
+        ValbenixItemsScripts,
+        WaterMitigation
+    }
+
+    /// <summary>
+    /// Numbered by position from 0, so new flags belong at the end to keep existing values.
+    /// </summary>
+    public enum CoolNewFeature
+    {
+        CustomGroupingMode = 0,
+        RefShapes,
+        MaterialShapeTrim,
+        VerticalSectorEditing,
+        ElevationView3D,
+        Filament,
+        PointClouds,
+        ObjFiles
+    }
+
+}

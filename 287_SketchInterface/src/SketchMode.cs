@@ -1,0 +1,14 @@
+namespace Sketch.Interface
+{
+    /// <summary>
+    /// Modes the sketch component can run in; meaning rests on how callers branch on each value.
+    /// </summary>
+    public enum SketchMode
+    {
+        IXRERIO,
+        A360,
+        StandAlone,
+        PIMode,
+        SketchOnly,
+    }
+}

@@ -1,0 +1,14 @@
+namespace Sketch.Sys
+{
+    /// <summary>
+    /// Dash patterns for drawn lines.
+    /// </summary>
+    public enum RenderLineStyle
+    {
+        RLS_SOLID = 0,
+        RLS_DASH = 1,
+        RLS_DOT = 2,
+        RLS_DASHDOT = 3,
+        RLS_DASHDOTDOT = 4
+    }
+}

@@ -1,0 +1,12 @@
+namespace Sketch.Sys
+{
+    /// <summary>
+    /// How a texture is combined with the base colour.
+    /// </summary>
+    public enum RenderTextureMode
+    {
+        RTM_DECAL = 0,
+        RTM_MODULATE = 1,
+        RTM_BLEND = 2
+    }
+}

@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Xml;
+using Sketch.Utils;
+using Sketch.Busi;
+using Sketch.CoreInterface;
+using Sketch.Interface;
+
+namespace Sketch.UI.Logic
+{
+    public class CallAdaptive : Call
+    {
+        const string ELEMENT_NAME = "complex";
+        const string ATTR_VAL = "value";
+        const string ATTR_TYP = "type";
+        const string ELEM_ARG = "Arg";
+        const string ELEM_METHOD = "method";
+
+        public CallAdaptive()
+            : base()
+        {
+        }
+
+        public CallAdaptive(MethodBase method, object[] args)
+        {
+            Copy(method, args);
+        }
+
+        public CallAdaptive(CallAdaptive src)
+        {
+            Copy(src.Info, src.Args);
+        }
+
+        public CallAdaptive(Call src)
+        {
+            Copy(src.Info, src.Args);
+        }
+
+        private void Copy(MethodBase method, object[] args)
+        {
+            Info = method;
+            if (args == null) return;
+
+            Args = new object[args.Length];
+            int ndx = 0;
+            foreach (object arg in args)
+            {
+                object copy = null;
+                if (arg.GetType() != typeof(StdRoof2) && arg.GetType() != typeof(Level))
+                {
+                    copy = DeepCopy(arg);
+                }
+                else
+                {
+                    if (arg is Level)
+                    {
+                        Level level = (arg as Level);
+                        Level newlevel = new Level(level.ID, level.GetIsMetric());
+                        newlevel.CopyFrom(level);
+                        copy = newlevel;
+                    }
+                    else if (arg is StdRoof2)
+                    {
+                        StdRoof2 sroof = (arg as StdRoof2);
+                        StdRoof2 newsroof = new StdRoof2(sroof.ID, sroof.GetIsMetric());
+                        newsroof.CopyFrom(sroof);
+                        copy = newsroof;
+                    }
+                }
+
+                Args[ndx] = copy;
+                ndx++;
+            }
+        }
+
+        public override XmlElement ToXml(XmlDocument doc)
+        {
+            XmlElement elem = doc.CreateElement(ELEMENT_NAME);
+            elem.SetAttribute(ATTR_VAL, Info.ToString());
+
+            // store a binary member info so we can call this later w/o a
+            // lot of lookups
+            XmlElement elemMethod = doc.CreateElement(ELEM_METHOD);
+            byte[] arr = Serialize(Info);
+            string text = Convert.ToBase64String(arr);
+            elemMethod.InnerText = text;
+            elem.AppendChild(elemMethod);
+
+            for (int i = 0; i < Args.Length; i++)
+            {
+                XmlElement elemArg = doc.CreateElement(ELEM_ARG);
+                string type = Info.GetParameters()[i].ParameterType.FullName;
+                object arg = Args[i];
+                if (arg != null)
+                {
+                    elemArg.SetAttributeValue(ATTR_TYP, type);
+                    if (arg.GetType() == typeof(StdRoof2) || arg.GetType() == typeof(Level))
+                    {
+                        SketchXMLDocument resDoc = new SketchXMLDocument();
+                        XOutStream xOutStream = new XOutStream(resDoc);
+                        Base stdObj = arg as Base;
+                        xOutStream.Write(stdObj);
+                        SketchXMLElement se = resDoc.DocumentElement as SketchXMLElement;
+                        System.Xml.XmlNode innerNode = se.InnerNode;
+                        System.Xml.XmlNode res = doc.ImportNode(innerNode, true);
+                        elemArg.AppendChild(res);
+                    }
+                    else
+                    {
+                        byte[] arr2 = Serialize(arg);
+                        string text2 = Convert.ToBase64String(arr2);
+                        elemArg.InnerText = text2;
+                    }
+                }
+
+                elem.AppendChild(elemArg);
+            }
+
+            return elem;
+        }
+
+        public static Call LoadXml(XmlNode elem)
+        {
+            if (String.Compare(ELEMENT_NAME, elem.Name, StringComparison.InvariantCultureIgnoreCase) == 0)
+            {
+                XmlNode node = elem.SelectSingleNode(ELEM_METHOD);
+                string text = node.InnerText;
+                byte[] bytes = Convert.FromBase64String(text);
+                MethodBase method = Deserialize(bytes) as MethodBase;
+
+                List<object> argsList = new List<object>();
+                XmlNodeList argsNodes = elem.SelectNodes(ELEM_ARG);
+                foreach (XmlNode arg in argsNodes)
+                {
+                    string type = arg.Attributes[ATTR_TYP].Value;
+                    if (String.Compare("Sketch.Busi.StdRoof2", type, StringComparison.InvariantCultureIgnoreCase) == 0)
+                    {
+                        StateVariables state = new StateVariables();
+                        SketchXMLElement xEle = new SketchXMLElement(arg.FirstChild);
+                        XInStream xInStream = new XInStream(state, xEle, false);
+                        StdRoof2 object2 = xInStream.Read() as StdRoof2;
+                        argsList.Add(object2);
+
+                    }
+
+                    else if (String.Compare("Sketch.Busi.Level", type, StringComparison.InvariantCultureIgnoreCase) ==
+                            0)
+                    {
+                        StateVariables state = new StateVariables();
+                        SketchXMLElement xEle = new SketchXMLElement(arg.FirstChild);
+                        XInStream xInStream = new XInStream(state, xEle, false);
+                        Level object2 = xInStream.Read() as Level;
+                        argsList.Add(object2);
+                    }
+
+                    else
+                    {
+                        string text2 = arg.InnerText;
+                        byte[] bytes2 = Convert.FromBase64String(text2);
+                        object obj = Deserialize(bytes2);
+                        argsList.Add(obj);
+                    }
+                }
+
+                return (new Call
+                    {
+                        Info = method,
+                        Args = argsList.ToArray()
+                    });
+            }
+
+            return null;
+        }
+    }
+}
