@@ -33,11 +33,11 @@ namespace IdentityModel.WPF
         /// </summary>
         public Task<AuthorizeResponse> AuthorizeAsync()
         {
-            var authorizeUrl = new AuthorizeRequest(_authorizationOptions.AuthorizationEndpoint)
+            var authorizeUrl = new RequestUrl(_authorizationOptions.AuthorizationEndpoint)
                 .CreateAuthorizeUrl(_authorizationOptions.ClientId, _authorizationOptions.ResponseType, _authorizationOptions.Scope,
                     _authorizationOptions.CallbackUri, _authorizationOptions.State, _authorizationOptions.Nonce, _authorizationOptions.LoginHint,
                     _authorizationOptions.AcrValues, _authorizationOptions.Prompt, _authorizationOptions.ResponseMode, _authorizationOptions.CodeChallenge, 
-                    _authorizationOptions.CodeChallengeMethod, _authorizationOptions.Extra);
+                    _authorizationOptions.CodeChallengeMethod, extra: _authorizationOptions.Extra);
 
             var loginView = new LoginView(new Uri(authorizeUrl), new Uri(_authorizationOptions.CallbackUri))
             {

@@ -6,6 +6,11 @@ namespace Jalterel.Core.ResourceStrings
 {
     public class BaseResourceClass
     {
+        protected static bool TryGetStr(ResourceBase rb, string resourceName, out string resourceString)
+        {
+            return rb.TryGetStringResource(resourceName, out resourceString);
+        }
+
         protected static string GetStr(ResourceBase rb, string resourceName)
         {
             var s = rb.GetStringResource(resourceName);

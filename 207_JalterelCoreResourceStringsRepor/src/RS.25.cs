@@ -8,7 +8,7 @@ namespace Jalterel.Core.ResourceStrings.Report
     /// same property many times, for example inside a loop over report lines, pays for one lookup
     /// per read and can keep the text in a local instead.
     /// </summary>
-    public static class RS
+    public static partial class RS
     {
         /// <summary>
         /// nameof is resolved at compile time to the bare identifier, so the key sent here is

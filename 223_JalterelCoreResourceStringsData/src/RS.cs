@@ -1760,7 +1760,13 @@ namespace Jalterel.Core.ResourceStrings.Data
 
     public static string SIXTH_TO_NINTH_YEAR => RC.GetStr("SIXTH_TO_NINTH_YEAR");
 
+    public static string SKETCH_DOOR => RC.GetStr("SKETCH_DOOR");
+
     public static string SKETCH_SUBROOM_NUM_AND_DESC(object arg0, object arg1) => RC.GetStr("SKETCH_SUBROOM_NUM_AND_DESC", arg0, arg1);
+
+    public static string SKETCH_WINDOW => RC.GetStr("SKETCH_WINDOW");
+
+    public static string SKT_WOP_STANDARD => RC.GetStr("SKT_WOP_STANDARD");
 
     public static string SL3_LAST_KNOWN_PRICE => RC.GetStr("SL3_LAST_KNOWN_PRICE");
 

@@ -30,7 +30,7 @@ namespace CustomActionPrereq
 				get
 				{
 					// Get the full name of the current executible
-					string assemblyName = typeof(Program).Assembly.CodeBase.Replace("file:///", string.Empty).Replace("file://", "//").Replace('/', '\\');
+					string assemblyName = new Uri(typeof(Program).Assembly.CodeBase).LocalPath;
 
 					// Get the path
 					return new FileInfo(assemblyName).DirectoryName;
@@ -401,7 +401,7 @@ namespace CustomActionPrereq
 			private static bool CopyFile(string sourceFile, string sourcePath, string targetPath, out string reason)
 			{
 				// Get the target file
-				string targetFile = Path.Combine(targetPath, sourceFile.Substring(sourcePath.Length).Trim(new char[]{'\\'})); 
+				string targetFile = Path.Combine(targetPath, sourceFile.Substring(sourcePath.Length).Trim(new char[]{'\\', Path.DirectorySeparatorChar})); 
 
 				try
 				{

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Reflection;
 using System.Resources;
 
@@ -260,6 +261,31 @@ namespace Jalterel.Core.ResourceStrings
       resourceString = ReplaceEscapeCharacters(resourceString);
 
       return true;
+    }
+
+    /// <summary>
+    /// Reads the embedded resource "&lt;baseName&gt;.&lt;resourceName&gt;" (an image, for example) into bytes.
+    /// </summary>
+    public byte[] GetImageResource(string resourceName)
+    {
+      using (var stream = GetResourceStream(resourceName))
+      using (var bytes = new MemoryStream())
+      {
+        stream.CopyTo(bytes);
+        return bytes.ToArray();
+      }
+    }
+
+    /// <summary>
+    /// Opens the embedded resource "&lt;baseName&gt;.&lt;resourceName&gt;" of the resource assembly.
+    /// </summary>
+    public Stream GetResourceStream(string resourceName)
+    {
+      var manifestName = BaseName + "." + resourceName;
+      var stream = _assembly.GetManifestResourceStream(manifestName);
+      if (stream == null)
+        throw new Exception("Unexpected null resource: " + manifestName);
+      return stream;
     }
   }
 }

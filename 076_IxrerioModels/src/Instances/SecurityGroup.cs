@@ -20,7 +20,7 @@ namespace Ixrerio.Models.Instances {
     /// <summary>
     /// Gets or sets the list of rights assigned to the security group.
     /// </summary>
-    public IEnumerable<InstanceRight> Rights { get; set; }
+    public IEnumerable<UserRight> Rights { get; set; }
 
     /// <summary>
     /// Gets or sets the instance identifier.

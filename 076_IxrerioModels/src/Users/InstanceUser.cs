@@ -45,7 +45,7 @@ namespace Ixrerio.Models.Users
         /// <summary>
         /// Gets or sets the license assigned to the user.
         /// </summary>
-        public License License
+        public Licenses.License License
         {
             get;
             set;

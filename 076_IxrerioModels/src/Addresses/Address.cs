@@ -1,0 +1,9 @@
+namespace Ixrerio.Models.Addresses
+{
+    /// <summary>
+    /// Base of a contact's typed address; nothing here reads its fields.
+    /// </summary>
+    public class Address
+    {
+    }
+}

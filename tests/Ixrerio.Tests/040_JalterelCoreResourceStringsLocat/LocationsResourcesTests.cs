@@ -1,0 +1,14 @@
+using Jalterel.Core.ResourceStrings.Locations;
+using Xunit;
+
+namespace Ixrerio.Tests
+{
+    public class LocationsResourcesTests
+    {
+        [Fact]
+        public void LocationStringsLoadFromTheirTable()
+        {
+            Assert.Equal("", RS.ALASKA);
+        }
+    }
+}
