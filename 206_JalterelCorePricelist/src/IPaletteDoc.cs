@@ -1,5 +1,8 @@
 namespace Jalterel.Core.Pricelist
 {
+	// Another version of ItemTypeEnum (the palette item classes) stays out; ItemTypeEnum.cs is the
+	// copy built, the one whose members the callers use.
+#if false
 	/// <summary>
 	/// Type of a palette entry. Members are referred to by name and position, so append new members
 	/// at the end.
@@ -68,6 +71,7 @@ namespace Jalterel.Core.Pricelist
 		CLASS_APM,
 		CLASS_APP
 	};
+#endif
 
 	/// <summary>
 	/// Palette view of the price list, organised by ZENLELIX codes.

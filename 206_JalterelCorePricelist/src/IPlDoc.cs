@@ -1,6 +1,5 @@
 using System;
 
-using Jalterel.Core.Pricelist.Local;
 
 
 

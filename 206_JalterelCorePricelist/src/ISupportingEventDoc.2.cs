@@ -3,7 +3,7 @@ namespace Jalterel.Core.Pricelist
     /// <summary>
     /// Interface to the Core C# 'SupportingEvent' object.
     /// </summary>
-    public interface ISupportingEventDoc
+    public partial interface ISupportingEventDoc
     {
         /// <summary>
         /// IdString and Div have no setter, so they follow from other members of the event rather

@@ -3,7 +3,7 @@ namespace Jalterel.Core.Pricelist
     /// <summary>
     /// Supporting event that identifies cost lines by acronym and prefix.
     /// </summary>
-    public interface ISupportingEventDoc
+    public partial interface ISupportingEventDoc
     {
         int IntId { get; set; }
         string Acronym { get; set; }

@@ -247,7 +247,7 @@ namespace Jalterel.Core.Pricelist
                     // except DRYLF<. This was handled by at least three different methods.
                     catsel = cat + sel;
                     // The trailing star in the pattern lets any suffix after DRYLF match.
-                    return DRY_LF_ITEMS.Any(w => catsel.WildcardMatch(w));
+                    return DRY_LF_ITEMS.Any(w => XStrings.WildcardMatch(catsel, w));
                 }
                 case ItemTag.DRY_PATCHJ:
                 {
@@ -286,7 +286,7 @@ namespace Jalterel.Core.Pricelist
                     if (catsel.EndsWith("RS"))
                         return false;
 
-                    return FLOORING_WASTE_ITEMS.Any(w => catsel.WildcardMatch(w));
+                    return FLOORING_WASTE_ITEMS.Any(w => XStrings.WildcardMatch(catsel, w));
                 }
                 case ItemTag.FLR_WD_WASTE:
                 {
@@ -296,7 +296,7 @@ namespace Jalterel.Core.Pricelist
                     if (catsel.EndsWith("RS"))
                         return false;
 
-                    return FLOORING_WOOD_WASTE_ITEMS.Any(w => catsel.WildcardMatch(w));
+                    return FLOORING_WOOD_WASTE_ITEMS.Any(w => XStrings.WildcardMatch(catsel, w));
                 }
                 case ItemTag.LANNERA:
                 {

@@ -21,7 +21,7 @@ namespace Jalterel.Core.Pricelist.Busi
             // percent, for example 12.6 becomes "13%" in an en-US culture. Amount gives culture
             // currency text. Any other type gives age in years plus the condition enum name, which
             // is not localized.
-            if(deprecType == DeprecType.Percentage || deprecType == DeprecType.CustomSchedule)
+            if(deprecType == DeprecType.Percent || deprecType == DeprecType.CustomSchedule)
             {
                 // Uses the current culture's percent symbol, but the number is formatted with
                 // string.Format's own default culture handling.

@@ -18,7 +18,7 @@ namespace Jalterel.Core.Pricelist.Busi
         /// </summary>
         public static string GetYesNoDisplay(bool condition)
         {
-            return condition ? RS.YES : RS.NO;
+            return condition ? GeneralStrings.YES : GeneralStrings.NO;
         }
 	}
 }

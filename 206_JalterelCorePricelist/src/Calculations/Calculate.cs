@@ -1141,13 +1141,13 @@ namespace Jalterel.Core.Pricelist.Calculations
         #region XV Permit Calcs
 
         /// <summary>
-        /// An Amount type uses the value as dollars. Otherwise the value is a percent of the base,
+        /// A Flat type uses the value as dollars. Otherwise the value is a percent of the base,
         /// so 2 on 5000 gives 100. Either way the result is rounded to cents.
         /// </summary>
         public static double XVPermit(PermitFeeCalcType permitFeeCalcType, double amountOrPercent, double baseAmount)
         {
             double amt;
-            if (permitFeeCalcType == PermitFeeCalcType.Amount)
+            if (permitFeeCalcType == PermitFeeCalcType.Flat)
             {
                 amt = amountOrPercent;
             }

@@ -6,7 +6,7 @@ namespace Jalterel.Core.Pricelist.Extensions
 	{
 		/// <summary>
 		/// True when testDoc is the stricter one. With equal TaxableOnlyIf settings the larger
-		/// Amount is stricter. NoTax against TaxableOnlyIf also counts.
+		/// Amount is stricter. NotTaxable against TaxableOnlyIf also counts.
 		/// </summary>
 		public static bool IsExceptionMoreRestrictive( this IExceptionDoc doc, IExceptionDoc testDoc )
 		{
@@ -15,7 +15,7 @@ namespace Jalterel.Core.Pricelist.Extensions
 				if( testDoc.Taxable == TaxableType.TaxableOnlyIf )
 					return testDoc.Amount > doc.Amount;
 			}
-			else if( doc.Taxable == TaxableType.NoTax )
+			else if( doc.Taxable == TaxableType.NotTaxable )
 			{
 				if( testDoc.Taxable == TaxableType.TaxableOnlyIf )
 					return true;

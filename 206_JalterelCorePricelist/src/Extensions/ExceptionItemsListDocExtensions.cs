@@ -26,7 +26,7 @@ namespace Jalterel.Core.Pricelist.Extensions
 			IExceptionItemsDoc exceptionItemsList;
 			do
 			{
-				Calculations.XStrings.IncrementCode( ref newName, 40 );
+				Jalterel.Core.Calculations.XStrings.IncrementCode( ref newName, 40 );
 			}
 			while( doc.Get( newName, out exceptionItemsList ) );
 

@@ -42,9 +42,9 @@ namespace Jalterel.Core.Pricelist.Extensions
 				{
 					if (itemEx.Category == cat)
 					{
-						// AllICat applies the exception to every selector in the category without
+						// All applies the exception to every selector in the category without
 						// checking the list.
-						if (itemEx.SelectorsToTax != SelectorsToTaxType.AllICat)
+						if (itemEx.SelectorsToTax != SelectorsToTaxType.All)
 						{
 							if (itemEx.SelectorsList.Length > 0)
 							{

@@ -3,7 +3,7 @@ using Jalterel.Core.Calculations;
 
 namespace Jalterel.Core.Pricelist.Extensions
 {
-	public class Item
+	public static class Item
 	{
 		/// <summary>
 		/// A value of -1 marks a miscellaneous entry that is not in a price list group, store or
@@ -45,7 +45,7 @@ namespace Jalterel.Core.Pricelist.Extensions
 		/// Same split as the three-part form but without the activity; a missing piece is "", not
 		/// null.
 		/// </summary>
-		public static void ExtractCodePieces(string itemCode, out string cat, out string sel)
+		public static void ExtractCodePieces(this string itemCode, out string cat, out string sel)
         {
             cat = string.Empty;
             sel = string.Empty;

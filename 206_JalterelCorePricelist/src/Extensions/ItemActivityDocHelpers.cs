@@ -8,7 +8,7 @@ namespace Jalterel.Core.Pricelist.Extensions
         /// each with trailing spaces trimmed. A piece whose start is past the end stays null, while
         /// a start exactly at the end gives "". "DRY1/2" gives "DRY", "1/2", null.
         /// </summary>
-        public static void ExtractCodePieces(string itemActCode, out string cat, out string sel, out string act)
+        public static void ExtractCodePieces(this string itemActCode, out string cat, out string sel, out string act)
         {
             cat = null;
             sel = null;

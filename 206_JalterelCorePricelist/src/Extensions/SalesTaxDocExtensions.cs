@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Jalterel.Core.Calculations;
-using Jalterel.Core.Pricelist.Interfaces.DAL;
 
 namespace Jalterel.Core.Pricelist.Extensions
 {

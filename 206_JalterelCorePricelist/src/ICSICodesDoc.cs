@@ -1,0 +1,9 @@
+namespace Jalterel.Core.Pricelist
+{
+    /// <summary>
+    /// The palette's ZENLELIX codes.
+    /// </summary>
+    public interface ICSICodesDoc : ICollectionDoc<ICSICodeDoc>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Jalterel.Core.Pricelist
+{
+    /// <summary>
+    /// A material supporting event.
+    /// </summary>
+    public interface IMaterialSupportingEventDoc : ISupportingEventDoc
+    {
+    }
+}

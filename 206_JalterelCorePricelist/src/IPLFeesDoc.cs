@@ -1,0 +1,9 @@
+namespace Jalterel.Core.Pricelist
+{
+    /// <summary>
+    /// The price list's fees.
+    /// </summary>
+    public interface IPLFeesDoc : ICollectionDoc<IPLFeeDoc>
+    {
+    }
+}
