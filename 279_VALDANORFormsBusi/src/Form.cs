@@ -388,8 +388,8 @@ namespace VALDANOR.Forms.Busi
 
             _isCalculating = true;
 
-            // Only the named node is evaluated, with no traversal of its dependents, and any
-            // update it causes is only cached.
+            // The named node is evaluated and its dependents traversed after it; any update it
+            // causes is only cached.
             _formExpressionGraph.CalculateSingleNode(this, id);
 
             _isCalculating = false;

@@ -66,7 +66,7 @@ namespace VALDANOR.Forms.Busi
             {
                 // Errors are collected from every field, whether shown or not. The parent group
                 // filters them out when the group itself is hidden.
-                return Validation.AggregateValidationErrors(Fields?.Select(field => field.ValidationErrors));
+                return Validation.AggregateValidationErrors(Fields?.Select(formField => formField.ValidationErrors));
             }
         }
 

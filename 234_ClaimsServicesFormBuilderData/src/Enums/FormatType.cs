@@ -13,6 +13,8 @@ namespace Claims.Services.FormBuilder.Data.Enums
         DateTime = 5,
         Date = 6,
         MonthYear = 7,
-        Year = 8
+        Year = 8,
+        DateTimeWithSlash = 9,
+        UtcDateTime = 10
     }
 }

@@ -237,7 +237,7 @@ namespace VALDANOR.Forms.Busi.Fields
 
         /// <summary>
         /// Only images and videos have their own response type; sound, documents and the rest are
-        /// saved as Other.
+        /// saved as Document.
         /// </summary>
         public static VALDANOR.Forms.Responses.Data.AttachmentType GetResponseAttachmentType(string extension)
         {
@@ -251,7 +251,7 @@ namespace VALDANOR.Forms.Busi.Fields
                     return VALDANOR.Forms.Responses.Data.AttachmentType.Video;
 
                 default:
-                    return VALDANOR.Forms.Responses.Data.AttachmentType.Other;
+                    return VALDANOR.Forms.Responses.Data.AttachmentType.Document;
             }
         }
 

@@ -1,0 +1,4 @@
+namespace VALDANOR.Forms.Busi.Events
+{
+    public delegate void FormChangeNotification(Form sender, FormChangeEvent @event);
+}

@@ -1,0 +1,4 @@
+namespace VALDANOR.Forms.Busi.FormActions
+{
+    public delegate void FormActionNotification(APIFormAction action);
+}
