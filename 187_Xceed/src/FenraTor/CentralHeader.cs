@@ -9,7 +9,7 @@ namespace FenraTor
   /// In-memory form of one central directory record. The reader expects the signature to be
   /// consumed already, while WriteToStream writes it.
   /// </summary>
-  internal sealed class CentralHeader
+  internal sealed partial class CentralHeader
   {
     public CentralHeader()
     {
@@ -48,6 +48,10 @@ namespace FenraTor
 
     public bool Encrypted
     {
+      get
+      {
+        return ( m_generalBitFlags & ZipGeneralBitFlags.Encrypted ) != 0;
+      }
       set
       {
         if( value )
@@ -59,6 +63,10 @@ namespace FenraTor
 
     public bool HasDescriptorHeader
     {
+      get
+      {
+        return ( m_generalBitFlags & ZipGeneralBitFlags.DescriptorHeader ) != 0;
+      }
       set
       {
         if (value)

@@ -3,6 +3,7 @@ namespace FenraTor
   using System;
   using Xceed.Utils.Exceptions;
   using Xceed.FileSystem;
+  using Utils = Xceed.Utils;
 
   /// <summary>
   /// Describes a request for another disk or segment. A handler may replace ZipFile, SplitSize and

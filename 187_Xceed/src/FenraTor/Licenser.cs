@@ -56,7 +56,7 @@ namespace FenraTor
 
       foreach( ZipLicense licence in LicenseList )
       {
-        if( licence.Product == LicensedProduct.FenraTorNET )
+        if( licence.Product == LicenseProduct.FenraTorNET )
           return;
       }
 
@@ -74,7 +74,7 @@ namespace FenraTor
 
       foreach( ZipLicense licence in LicenseList )
       {
-        if( licence.Product == LicensedProduct.FenraTorNET && licence.VersionMajor >= 2 )
+        if( licence.Product == LicenseProduct.FenraTorNET && licence.VersionMajor >= 2 )
           return;
       }
 
@@ -88,7 +88,7 @@ namespace FenraTor
 
       foreach( ZipLicense licence in LicenseList )
       {
-        if( licence.Product == LicensedProduct.FenraTorNET && licence.VersionMajor >= 2 )
+        if( licence.Product == LicenseProduct.FenraTorNET && licence.VersionMajor >= 2 )
           return;
       }
 
@@ -102,7 +102,7 @@ namespace FenraTor
 
       foreach( ZipLicense licence in LicenseList )
       {
-        if( licence.Product == LicensedProduct.FenraTorNET && licence.VersionMajor >= 2 )
+        if( licence.Product == LicenseProduct.FenraTorNET && licence.VersionMajor >= 2 )
           return;
       }
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Xceed.FileSystem;
 using FenraTor;
+using Compression = Xceed.Compression;
 
 namespace FenraTor
 {

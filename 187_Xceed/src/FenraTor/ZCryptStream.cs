@@ -2,6 +2,7 @@ namespace FenraTor
 {
   using System;
   using System.IO;
+  using Utils = Xceed.Utils;
 
   /// <summary>
   /// Stream wrapper that runs bytes through ZCrypt: Read decrypts what the inner stream returns,

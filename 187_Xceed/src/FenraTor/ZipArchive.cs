@@ -4,6 +4,7 @@ namespace FenraTor
   using Xceed.Utils.Exceptions;
   using Xceed.Utils.Strings;
   using Xceed.FileSystem;
+  using Compression = Xceed.Compression;
 
   public partial class ZipArchive : ZippedFolder, IBatchUpdateable
   {

@@ -76,7 +76,7 @@ namespace FenraTor
           // the base message.
           try
           {
-            return message + Xceed.Utils.Environment.EnvironmentHelper.NewLine + "Zip file: " + this.ZipFile.FullName;
+            return message + Xceed.Utils.Environment.XceedEnvironment.NewLine + "Zip file: " + this.ZipFile.FullName;
           }
           catch
           {

@@ -222,7 +222,7 @@ namespace FenraTor
 
 				if( value < 0 )
 				{
-					Xceed.Utils.Exceptions.ae.ThrowArgumentOutOfRangeException( "SplitSize", value, "The split size cannot be less than zero." );
+					Xceed.Utils.Exceptions.ExceptionThrower.ThrowArgumentOutOfRangeException( "SplitSize", value, "The split size cannot be less than zero." );
 				}
 
 				m_splitSize = value;

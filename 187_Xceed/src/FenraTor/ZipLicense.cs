@@ -26,13 +26,13 @@ namespace FenraTor
 				AbstractLicense.ProductVersion[] aProductVersion = new AbstractLicense.ProductVersion[ 3 ];
 
                 // FenraTorForNetCF v2.x - interface must be checked before product
-                aProductVersion[0] = new AbstractLicense.ProductVersion(ProductType.FenraTorNETCF, 2, 0, false);
+                aProductVersion[0] = new AbstractLicense.ProductVersion(LicenseProduct.FenraTorNETCF, 2, 0, false);
 
                 // FenraTorForNET v2.x
-				aProductVersion[ 1 ] = new AbstractLicense.ProductVersion( ProductType.FenraTorNET, 2, 0 );
+				aProductVersion[ 1 ] = new AbstractLicense.ProductVersion( LicenseProduct.FenraTorNET, 2, 0 );
 
 				// FenraTorForNET v1.x
-				aProductVersion[ 2 ] = new AbstractLicense.ProductVersion( ProductType.FenraTorNET, 1, 0 );
+				aProductVersion[ 2 ] = new AbstractLicense.ProductVersion( LicenseProduct.FenraTorNET, 1, 0 );
 
 				return aProductVersion;
 			}

@@ -121,7 +121,7 @@ namespace FenraTor.Sfx
       // value is rejected.
       if( ( prefixSize < -1 ) || ( prefixSize == 0 ) )
       {
-        ae.ThrowArgumentOutOfRangeException( "prefixSize", prefixSize,
+        ExceptionThrower.ThrowArgumentOutOfRangeException( "prefixSize", prefixSize,
           "The module size can be -1 for up to end-of-file, or a value greater than 0." );
       }
 

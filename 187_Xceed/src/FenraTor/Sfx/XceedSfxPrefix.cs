@@ -5,8 +5,6 @@ using System.Drawing;
 
 using Xceed.Compression;
 using Xceed.FileSystem;
-using Xceed.Storages;
-using Xceed.MultiDisk;
 using FenraTor;
 using Xceed.Utils.Streams;
 
@@ -860,19 +858,19 @@ public class XceedSfxPrefix : SfxPrefix
       this.OnChanged();
     }
 
-    private static void ReadConfigSignature(BinaryReader reader)
+    private void ReadConfigSignature(BinaryReader reader)
     {
       for( int i = 0; i < ConfigSignature.Length; ++i )
         if( reader.ReadByte() != ConfigSignature[i] )
           throw new InvalidSfxModuleException( InvalidSfxConfigMessage );
     }
 
-    private static void WriteConfigSignature(BinaryWriter writer)
+    private void WriteConfigSignature(BinaryWriter writer)
     {
       writer.Write(ConfigSignature, 0, ConfigSignature.Length);
     }
 
-    private static string ReadEncodedString(BinaryReader reader, int maxLength, ref ushort key)
+    private string ReadEncodedString(BinaryReader reader, int maxLength, ref ushort key)
     {
       ushort length = reader.ReadUInt16();
       // The stored length is undone with an 11-bit rotate because the writer rotated by 5;
@@ -906,7 +904,7 @@ public class XceedSfxPrefix : SfxPrefix
       return ASCIIEncoding.Default.GetString(buffer, 0, length);
     }
 
-    private static void WriteEncodedString(BinaryWriter writer, string value, ref ushort key)
+    private void WriteEncodedString(BinaryWriter writer, string value, ref ushort key)
     {
       // The length is the character count, but the data loop indexes the encoded bytes; these
       // agree only while the default code page maps each character to one byte.
@@ -929,7 +927,7 @@ public class XceedSfxPrefix : SfxPrefix
       }
     }
 
-    private static ushort ReadEncodedWord(BinaryReader reader, ref ushort key)
+    private ushort ReadEncodedWord(BinaryReader reader, ref ushort key)
     {
       ushort word;
 
@@ -942,19 +940,19 @@ public class XceedSfxPrefix : SfxPrefix
       return word;
     }
 
-    private static void WriteEncodedWord(BinaryWriter writer, ushort value, ref ushort key)
+    private void WriteEncodedWord(BinaryWriter writer, ushort value, ref ushort key)
     {
       writer.Write(EncodeAndShift(value, 5, key));
       key = ShiftAndEncode(key, 3, 0);
     }
 
-    private static bool ReadEncodedBoolean(BinaryReader reader, ref ushort key)
+    private bool ReadEncodedBoolean(BinaryReader reader, ref ushort key)
     {
       ushort word = ReadEncodedWord(reader, ref key);
       return ( word != 0 );
     }
 
-    private static void WriteEncodedBoolean(BinaryWriter writer, bool value, ref ushort key)
+    private void WriteEncodedBoolean(BinaryWriter writer, bool value, ref ushort key)
     {
       WriteEncodedWord(writer, ( ushort )( value ? 1 : 0 ), ref key);
     }

@@ -469,7 +469,7 @@ namespace Xceed.FileSystem
 			}
 			else
 			{
-				if( Xceed.Utils.Exceptions.CommonExceptionHelpers.IsPublicException( except ) )
+				if( Xceed.Utils.Exceptions.ExceptionFilter.IsPublicException( except ) )
 				{
 					return except;
 				}

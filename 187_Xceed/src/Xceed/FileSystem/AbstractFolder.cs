@@ -808,7 +808,7 @@ namespace Xceed.FileSystem
 			}
 
       // Public exceptions are returned as they are.
-      if ( Exceptions.IsPublicException( except ) )
+      if ( ExceptionFilter.IsPublicException( except ) )
         return except;
 
       // All other exceptions are encapsulated.

@@ -32,7 +32,7 @@ namespace Xceed.FileSystem
       m_filters = GetFiltersFromParams(filters);
 
       if (m_filters.Length < 2)
-        Xceed.Utils.Exceptions.ExceptionThrower2.ThrowArgumentOutOfRangeException("filters", m_filters.Length, "An AndFilter requires at least two filters.");
+        Xceed.Utils.Exceptions.ThrowException.ThrowArgumentOutOfRangeException("filters", m_filters.Length, "An AndFilter requires at least two filters.");
     }
   }
 }

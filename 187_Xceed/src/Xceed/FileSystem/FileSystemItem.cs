@@ -1343,7 +1343,7 @@ namespace Xceed.FileSystem
 			{
 				// Exceptions that the helpers class as public pass through unchanged; any other
 				// exception is wrapped so the caller still learns which item failed.
-				if( CommonExceptionHelpers.IsPublicException( except ) )
+				if( ExceptionFilter.IsPublicException( except ) )
 				{
 					return except;
 				}

@@ -21,12 +21,12 @@ namespace Xceed.FileSystem
       {
         return new ProductVersion[] 
         { 
-          new ProductVersion( Product.XceedFtpNETCF, 1, 0, false ),
-          new ProductVersion( Product.XceedFtpNET, 1, 0 ),
+          new ProductVersion( LicenseProduct.XceedFtpNETCF, 1, 0, false ),
+          new ProductVersion( LicenseProduct.XceedFtpNET, 1, 0 ),
 
-          new ProductVersion( Product.FenraTorNETCF, 2, 0, false ),
-          new ProductVersion( Product.FenraTorNET, 2, 0 ),
-          new ProductVersion( Product.FenraTorNET, 1, 0 )
+          new ProductVersion( LicenseProduct.FenraTorNETCF, 2, 0, false ),
+          new ProductVersion( LicenseProduct.FenraTorNET, 2, 0 ),
+          new ProductVersion( LicenseProduct.FenraTorNET, 1, 0 )
         };
       }
     }

@@ -418,7 +418,7 @@ namespace Xceed.FileSystem
 
       if( except is System.NotSupportedException )
         return new FileSystemNotSupportedException( this, except );
-      else if (except.IsPublicException())
+      else if (ExceptionFilter.IsPublicException(except))
         return except;
       else
         return new FileSystemInternalException( this, except );

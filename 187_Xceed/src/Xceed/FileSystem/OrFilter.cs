@@ -35,7 +35,7 @@ namespace Xceed.FileSystem
       m_filters = GetFiltersFromParams(filters);
 
       if (m_filters.Length < 2)
-        Xceed.Utils.Exceptions.ExceptionThrower2.ThrowArgumentOutOfRangeException("filters", m_filters.Length, "An OrFilter requires at least two filters.");
+        Xceed.Utils.Exceptions.ThrowException.ThrowArgumentOutOfRangeException("filters", m_filters.Length, "An OrFilter requires at least two filters.");
     }
   }
 }

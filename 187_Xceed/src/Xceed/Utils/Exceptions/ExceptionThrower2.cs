@@ -7,9 +7,9 @@ namespace Xceed.Utils.Exceptions
   /// Every method here always throws. The compiler cannot tell, so code after a call still needs
   /// its own return paths.
   /// </summary>
-  internal class ExceptionThrower2
+  internal class ThrowException
   {
-    private ExceptionThrower2()
+    private ThrowException()
     {
     }
 

@@ -5,7 +5,7 @@ using System.Security;
 
 namespace Xceed.Utils.Exceptions
 {
-	internal class PublicExceptionFilter
+	internal class ExceptionFilter
 	{
 		/// <summary>
 		/// The checks with 'is' include derived types, so ArgumentNullException and

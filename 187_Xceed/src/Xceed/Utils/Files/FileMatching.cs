@@ -31,10 +31,10 @@ namespace Xceed.Utils.Files
 
       // Positions may be -1 but never past the end; MatchName starts each one at its last index.
       if( posFileName >= fileName.Length )
-        Exceptions.ExceptionThrower2.ThrowArgumentOutOfRangeException( "posFileName", posFileName, "The position in the file name exceeds the file name's length." );
+        Exceptions.ThrowException.ThrowArgumentOutOfRangeException( "posFileName", posFileName, "The position in the file name exceeds the file name's length." );
 
       if( posWildcards >= wildcards.Length )
-        Exceptions.ExceptionThrower2.ThrowArgumentOutOfRangeException( "posWildcards", posWildcards, "The position in the wildcard exceeds the wildcard's length." );
+        Exceptions.ThrowException.ThrowArgumentOutOfRangeException( "posWildcards", posWildcards, "The position in the wildcard exceeds the wildcard's length." );
 
       // The pattern is used up. It matches if the name is also used up, or if a pending '*' can
       // absorb the leading characters that remain.

@@ -23,7 +23,7 @@ namespace Xceed.Utils.Licensing
 		/// <summary>
 		/// The message is the code's member name, or its number if no member matches.
 		/// </summary>
-		public LicenseKeyException( LicenseErrorCode2 errorCode )
+		public LicenseKeyException( LicenseErrorCode errorCode )
 			: base( errorCode.ToString() )
 		{
 		}
