@@ -1,4 +1,3 @@
-using Sketch.CoreUtil;
 using System.Windows.Forms;
 
 namespace Sketch.Data.Res

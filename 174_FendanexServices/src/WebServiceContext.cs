@@ -35,7 +35,7 @@ namespace Fendanex.Services
             _webClient.Dispose();
         }
 
-        public WebServiceResponse SendRequest(WebServiceRequest request)
+        public T SendRequest<T>(WebServiceRequest request) where T : WebServiceResponse
         {
             // The request is serialized with the application number from the configuration and
             // posted as one string.
@@ -52,7 +52,7 @@ namespace Fendanex.Services
 	            var reader = XmlReader.Create(strm, settings ) ;
 	            var xDocument = XDocument.Load( reader );
 
-                return request.GetResponse(xDocument);
+                return (T) request.GetResponse(xDocument);
 			}
         }
     }

@@ -69,14 +69,14 @@ namespace Sketch.Data.Res {
 		/// true and mergable false.
 		/// </summary>
 		public PropertyAttribute(PROP_GROUP_ID cat)
-			: this(string.Empty, PROP_TYPE.PROP_TYPE_STR, cat, PropSubGroupID.PSG_MISC, typeof(string), false, true, false, null) {
+			: this(string.Empty, PROP_TYPE.TEXT, cat, PropSubGroupID.None, typeof(string), false, true, false, null) {
 		}
 		/// <summary>
-		/// The shorter forms all default to the misc subgroup, not read-only, mergable, no required
+		/// The shorter forms all default to no subgroup (None), not read-only, mergable, no required
 		/// items and no persist name.
 		/// </summary>
 		public PropertyAttribute(string name, PROP_TYPE propType, PROP_GROUP_ID cat, Type type)
-			: this(name, propType, cat, PropSubGroupID.PSG_MISC, type, false, false, true, null) {
+			: this(name, propType, cat, PropSubGroupID.None, type, false, false, true, null) {
 		}
 
 		public PropertyAttribute(
@@ -85,7 +85,7 @@ namespace Sketch.Data.Res {
 			, PROP_GROUP_ID cat
 			, Type type
 			, string persistName)
-			: this(name, propType, cat, PropSubGroupID.PSG_MISC, type, false, false, true, persistName) {
+			: this(name, propType, cat, PropSubGroupID.None, type, false, false, true, persistName) {
 		}
 
 		public PropertyAttribute(
@@ -95,7 +95,7 @@ namespace Sketch.Data.Res {
 			, PROP_GROUP_ID cat
 			, Type type
 			, string persistName)
-			: this(name, nameParams, propType, cat, PropSubGroupID.PSG_MISC, type, false, false, true, persistName) {
+			: this(name, nameParams, propType, cat, PropSubGroupID.None, type, false, false, true, persistName) {
 		}
 
 		public PropertyAttribute(
@@ -125,7 +125,7 @@ namespace Sketch.Data.Res {
 			, PROP_GROUP_ID cat
 			, Type type
 			, bool requiresItems)
-			: this(name, propType, cat, PropSubGroupID.PSG_MISC, type, requiresItems, false, true, null) {
+			: this(name, propType, cat, PropSubGroupID.None, type, requiresItems, false, true, null) {
 		}
 
 		public PropertyAttribute(
@@ -135,7 +135,7 @@ namespace Sketch.Data.Res {
 			, Type type
 			, bool requiresItems
 			, bool readOnly)
-			: this(name, propType, cat, PropSubGroupID.PSG_MISC, type, requiresItems, readOnly, true, null) {
+			: this(name, propType, cat, PropSubGroupID.None, type, requiresItems, readOnly, true, null) {
 		}
 
 		public PropertyAttribute(
@@ -146,7 +146,7 @@ namespace Sketch.Data.Res {
 			, bool requiresItems
 			, bool readOnly
 			, bool mergable)
-			: this(name, propType, cat, PropSubGroupID.PSG_MISC, type, requiresItems, readOnly, mergable, null) {
+			: this(name, propType, cat, PropSubGroupID.None, type, requiresItems, readOnly, mergable, null) {
 		}
 
 		/// <summary>

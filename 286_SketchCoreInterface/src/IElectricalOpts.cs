@@ -1,7 +1,6 @@
 namespace Sketch.CoreInterface
 {
 	using Sketch.CoreEnumerations;
-	using ConstrOptXml = Sketch.CoreEnumerations.ConstructionOptionsXml;
 
 	/// <summary>
 	/// Electrical take-off options: fans, fixtures, switches, 220 V circuits and outlets.

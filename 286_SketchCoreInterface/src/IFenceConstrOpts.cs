@@ -1,7 +1,6 @@
 namespace Sketch.CoreInterface
 {
 	using Sketch.CoreEnumerations;
-	using ConstrOptXml = Sketch.CoreEnumerations.ConstructionOptionsXml;
 
 	/// <summary>
 	/// Construction choices for fences.

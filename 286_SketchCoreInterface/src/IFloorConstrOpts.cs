@@ -1,7 +1,6 @@
 namespace Sketch.CoreInterface
 {
 	using Sketch.CoreEnumerations;
-	using ConstrOptXml = Sketch.CoreEnumerations.ConstructionOptionsXml;
 
 	/// <summary>
 	/// Floor construction choices; the property groups used depend on FloorConst being framed, slab

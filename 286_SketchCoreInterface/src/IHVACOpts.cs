@@ -1,7 +1,6 @@
 namespace Sketch.CoreInterface
 {
 	using Sketch.CoreEnumerations;
-	using ConstrOptXml = Sketch.CoreEnumerations.ConstructionOptionsXml;
 
 	/// <summary>
 	/// Heating and cooling options; each Do flag turns on the item in the string of the same name.

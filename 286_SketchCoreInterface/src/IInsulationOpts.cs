@@ -1,7 +1,6 @@
 namespace Sketch.CoreInterface
 {
 	using Sketch.CoreEnumerations;
-	using ConstrOptXml = Sketch.CoreEnumerations.ConstructionOptionsXml;
 
 	/// <summary>
 	/// Insulation options; each Do flag turns on the matching material string.

@@ -21,7 +21,7 @@ namespace Sketch.CoreInterface
 
         public string persistName = "";                     //The name that is saved in the Sketch file.
         public string uiName = "";                          //The name that will be shown in the UI
-        public SKT_ATTRIB_TYPE type = SKT_ATTRIB_TYPE.STRING;            //How we process this data in the software
+        public SKT_ATTRIB_TYPE type = SKT_ATTRIB_TYPE.ATTRIB_BOOLEAN;            //How we process this data in the software
         public bool isFeature = false;
         /// <summary>
         /// A value of -1 means no default option is chosen.

@@ -99,7 +99,7 @@ namespace Sketch.CoreInterface
 		public static bool IsValidRoofClass(string val, out RoofClass roofClassEnum)
 		{
 			// The out value is reset first, so it reads NONE whenever this returns false.
-			roofClassEnum = RoofClass.NONE;
+			roofClassEnum = RoofClass.None;
 
 			if (int.TryParse(val, out int roofClassVal))
 			{
@@ -119,7 +119,7 @@ namespace Sketch.CoreInterface
 		public static bool IsValidRoofAddon(string val, out RoofAddon roofAddonEnum)
 		{
 			// The out value is reset first, so it reads NONE on any false return.
-			roofAddonEnum = RoofAddon.NONE;
+			roofAddonEnum = RoofAddon.None;
 
 			if (int.TryParse(val, out int roofAddonVal))
 			{

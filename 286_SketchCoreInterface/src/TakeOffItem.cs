@@ -20,7 +20,7 @@ namespace Sketch.CoreInterface
         }
 
         private double _qty = 0;
-        private TakeOffItemUnit _units = TakeOffItemUnit.Squares;
+        private TakeOffItemUnit _units = TakeOffItemUnit.SF;
         private bool _isLabor = false;
         private Dictionary<string, string> _ext= new Dictionary<string, string>();
         private string _linIDs = "";
@@ -97,19 +97,19 @@ namespace Sketch.CoreInterface
 
                 switch (Unit)
                 {
-                    case TakeOffItemUnit.LinearFoot:
+                    case TakeOffItemUnit.LF:
                         {
                             return "LM"; // LinearMeters
                         }
-                    // Squares and square feet both show as M2, so in metric the label does not
+                    // Square feet and square yards both show as M2, so in metric the label does not
                     // tell them apart.
-                    case TakeOffItemUnit.Squares:
-                    case TakeOffItemUnit.SqFoot:
+                    case TakeOffItemUnit.SF:
+                    case TakeOffItemUnit.SY:
                         {
                             return "M2"; // Squared Meters
                         }
-                    case TakeOffItemUnit.CuFoot:
-                    case TakeOffItemUnit.CuYards:
+                    case TakeOffItemUnit.CF:
+                    case TakeOffItemUnit.CY:
                         {
                             return "M3"; // Cubed Meters
                         }

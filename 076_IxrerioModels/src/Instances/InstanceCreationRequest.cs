@@ -6,7 +6,7 @@ namespace Ixrerio.Models.Instances
 {
     public class InstanceMetadata
     {
-        public string Id { get; set; }
+        public int Id { get; set; }
         public string Name { get; set; }
     }
 
@@ -48,6 +48,7 @@ namespace Ixrerio.Models.Instances
         public InstanceSettings Settings { get; set; }
         public long CreatedByXid { get; set; }
         public string XactNetAddress { get; set; }
+        public string KeyCode { get; set; }
         public bool IsPayPerEstimate { get; set; }
         public DateTime Created { get; set; }
         public DateTime Updated { get; set; }

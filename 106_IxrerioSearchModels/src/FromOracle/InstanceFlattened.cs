@@ -33,12 +33,12 @@ namespace Ixrerio.Search.Models.FromOracle
                    {
                        Id = Id,
                        Name = Name,
-                       XactnetAddress = XactnetAddress,
+                       XactNetAddress = XactnetAddress,
                        AccountNumber = AccountNumber,
                        KeyCode = KeyCode,
                        IsPayPerEstimate = IsPayPerEstimate == 'Y',
                        IsLocked = IsLocked == 'Y',
-                       CreatedBy = CreatedByXid,
+                       CreatedByXid = CreatedByXid,
                        Created = Created
                    };
         }

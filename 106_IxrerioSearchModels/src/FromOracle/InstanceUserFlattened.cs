@@ -37,14 +37,11 @@ namespace Ixrerio.Search.Models.FromOracle
             string[] names = (FullName ?? "").Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
             return new InstanceUser
                    {
-                       Xid = new XidUserMetadata
-                             {
-                                 Xid = Xid,
-                                 Username = Email,
-                                 FirstName = names.Length > 0 ? names[0] : null,
-                                 LastName = names.Length > 1 ? names[1] : null,
-                                 PhoneNumber = PhoneNumber
-                             },
+                       Xid = Xid,
+                       Username = Email,
+                       FirstName = names.Length > 0 ? names[0] : null,
+                       LastName = names.Length > 1 ? names[1] : null,
+                       PhoneNumber = PhoneNumber,
                        Instance = new InstanceMetadata
                                   {
                                       Id = InstanceId,

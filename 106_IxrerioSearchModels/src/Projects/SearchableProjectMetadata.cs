@@ -87,7 +87,7 @@ namespace Ixrerio.Search.Models.Projects
                                Pt = "Informações Xact",
                                Es = "Información de Xact",
                            };
-                case ProjectType.PriceTask:
+                case ProjectType.PricingTask:
                     return new TranslationSet
                            {
                                Nl = "Taak prijsbepaling",
@@ -107,7 +107,7 @@ namespace Ixrerio.Search.Models.Projects
                                Pt = "Avaliação 360",
                                Es = "Valoración 360",
                            };
-                case ProjectType.FemaFloodEstimate:
+                case ProjectType.FemaFlood:
                     return new TranslationSet
                            {
                                Nl = "FEMA Overstroming",
@@ -141,7 +141,7 @@ namespace Ixrerio.Search.Models.Projects
             {
                 case ProjectStatus.New: return new TranslationSet { Nl = "Nieuw", En = "New", Fr = "Nouveau", De = "Neu", Pt = "Novo", Es = "Nuevo" };
                 case ProjectStatus.InProgress: return new TranslationSet { Nl = "Bezig", En = "In Progress", Fr = "En cours", De = "In Bearbeitung", Pt = "Em andamento", Es = "En curso" };
-                case ProjectStatus.Pending: return new TranslationSet { Nl = "In behandeling", En = "Pended", Fr = "À venir", De = "Ausstehend", Pt = "Pendente", Es = "Pendiente" };
+                case ProjectStatus.Pended: return new TranslationSet { Nl = "In behandeling", En = "Pended", Fr = "À venir", De = "Ausstehend", Pt = "Pendente", Es = "Pendiente" };
                 case ProjectStatus.Completed: return new TranslationSet { Nl = "Voltooid", En = "Completed", Fr = "Terminé", De = "Abgeschlossen", Pt = "Concluído", Es = "Finalizado" };
                 case ProjectStatus.Assigned: return new TranslationSet { Nl = "Toegewezen", En = "Assigned", Fr = "Attribué", De = "Zugeordnet", Pt = "Atribuído", Es = "Asignado" };
                 case ProjectStatus.Reassigned: return new TranslationSet { Nl = "Opnieuw toegewezen", En = "Reassigned", Fr = "Réaffecté", De = "Neu zugeordnet", Pt = "Reatribuído", Es = "Reasignado" };
@@ -151,13 +151,13 @@ namespace Ixrerio.Search.Models.Projects
                 case ProjectStatus.Uploaded: return new TranslationSet { Nl = "Geüpload", En = "Uploaded", Fr = "Téléchargé", De = "Hochgeladen", Pt = "Carregado", Es = "Cargado" };
                 case ProjectStatus.NoStatus: return new TranslationSet { Nl = "Geen status", En = "No Status", Fr = "Pas de statut", De = "Kein Status", Pt = "Sem status", Es = "Sin estado" };
                 case ProjectStatus.CheckedOut: return new TranslationSet { Nl = "Uitgecheckt", En = "Checked Out", Fr = "Vérifier", De = "Geprüft", Pt = "Check out", Es = "Desprotegido" };
-                case ProjectStatus.Admdl: return new TranslationSet { Nl = "Admdl", En = "ADMDL", Fr = "Admdl", De = "Admdl", Pt = "Admdl", Es = "Admdl" };
+                case ProjectStatus.ADMDL: return new TranslationSet { Nl = "Admdl", En = "ADMDL", Fr = "Admdl", De = "Admdl", Pt = "Admdl", Es = "Admdl" };
                 case ProjectStatus.ReassignedInProgress: return new TranslationSet { Nl = "Bezig met opnieuw toewijzen", En = "Reassigned in Progress", Fr = "Réaffectation en cours", De = "Neuzuordnung läuft", Pt = "Reatribuído em andamento", Es = "Reasignación en curso" };
-                case ProjectStatus.ScopeInProgress: return new TranslationSet { Nl = "XScope bezig", En = "XScope in Progress", Fr = "XScope en cours", De = "XScope läuft", Pt = "XScope em andamento", Es = "XScope en curso" };
+                case ProjectStatus.XScopeInProgess: return new TranslationSet { Nl = "XScope bezig", En = "XScope in Progress", Fr = "XScope en cours", De = "XScope läuft", Pt = "XScope em andamento", Es = "XScope en curso" };
                 case ProjectStatus.Closed: return new TranslationSet { Nl = "Gesloten", En = "Closed", Fr = "Fermé", De = "Geschlossen", Pt = "Encerrada", Es = "Cerrado" };
                 case ProjectStatus.Review: return new TranslationSet { Nl = "Revisie", En = "Review", Fr = "Vérification", De = "Prüfung", Pt = "Revisão", Es = "Analizar" };
-                case ProjectStatus.OwnershipChanged: return new TranslationSet { Nl = "Eigendom gewijzigd", En = "Ownership Changed", Fr = "Propriété modifiée", De = "Besitz geändert", Pt = "Propriedade alterada", Es = "Propiedad cambiada" };
-                case ProjectStatus.OwnershipChangedNotFound: return new TranslationSet { Nl = "Eigendom gewijzigd - Niet gevonden", En = "Ownership Changed - Not Found", Fr = "Propriété modifiée - Non trouvé", De = "Besitz geändert - Nicht gefunden", Pt = "Propriedade alterada - não encontrada", Es = "Propiedad cambiada - No encontrada" };
+                case ProjectStatus.LockBroken: return new TranslationSet { Nl = "Eigendom gewijzigd", En = "Ownership Changed", Fr = "Propriété modifiée", De = "Besitz geändert", Pt = "Propriedade alterada", Es = "Propiedad cambiada" };
+                case ProjectStatus.LockBrokenAndNotFound: return new TranslationSet { Nl = "Eigendom gewijzigd - Niet gevonden", En = "Ownership Changed - Not Found", Fr = "Propriété modifiée - Non trouvé", De = "Besitz geändert - Nicht gefunden", Pt = "Propriedade alterada - não encontrada", Es = "Propiedad cambiada - No encontrada" };
                 // Count has a case of its own, so it shows as a name rather than as Unknown.
                 case ProjectStatus.Count: return new TranslationSet { Nl = "Aantal", En = "Count", Fr = "Nombre", De = "Anzahl", Pt = "Contagem", Es = "Recuento" };
                 default: return new TranslationSet { Nl = "Onbekend", En = "Unknown", Fr = "Inconnu", De = "Unbekannt", Pt = "Desconhecido", Es = "Desconocido" };

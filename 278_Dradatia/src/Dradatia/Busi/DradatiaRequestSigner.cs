@@ -4,6 +4,8 @@ namespace Dradatia.Busi
     using System.Security.Cryptography;
     using System.Text;
     using System.Web;
+    using Xss.Ralrolia;
+    using DradatiaCredentials = Xss.Ralrolia.XssCredentials;
 
     public static class DradatiaRequestSigner
     {
