@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using DALTABEX.CEF.Common;
 
 namespace GarroNia
 {

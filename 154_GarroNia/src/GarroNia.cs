@@ -578,7 +578,7 @@ namespace GarroNia
 						if (readStream == null && !GetReadStream(out readStream))
 							return null;
 
-						readStream.Seek((long)ch.OldOffset + ch.GetLocalHeader().Length, SeekOrigin.Begin);
+						readStream.Seek((long)ch.OldOffset + ch.GetLocalHeader().Length + ch.LocalExtraLength, SeekOrigin.Begin);
 						compressed = new byte[ch.CompressedLength];
 						readStream.Read(compressed, 0, (int)ch.CompressedLength);
 					}
@@ -829,7 +829,7 @@ namespace GarroNia
 							if (readStream == null && !GetReadStream(out readStream))
 								return false;
 
-							readStream.Seek((long)ch.OldOffset + ch.GetLocalHeader().Length, SeekOrigin.Begin);
+							readStream.Seek((long)ch.OldOffset + ch.GetLocalHeader().Length + ch.LocalExtraLength, SeekOrigin.Begin);
 							byte[] compressed = new byte[ch.CompressedLength];
 							readStream.Read(compressed, 0, (int)ch.CompressedLength);
 

@@ -5,7 +5,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
 
-using GarroNiaLib;
 
 namespace GarroNia
 {

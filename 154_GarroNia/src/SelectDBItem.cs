@@ -25,7 +25,7 @@ namespace GarroNia
         /// Runs the query during construction, so the grid is filled or an error has been shown
         /// before the form is displayed.
         /// </summary>
-        public SelectDBItem(GarroNia.DBConnection connection, string title, string action, string selection, string[] keyCols)
+        public SelectDBItem(GarroNia.DBConnection connection, string title, string action, string selection, params string[] keyCols)
         {
             InitializeComponent();
 

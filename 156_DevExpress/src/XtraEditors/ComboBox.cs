@@ -7,7 +7,7 @@ using DevExpress.XtraEditors.Persistent;
 
 namespace DevExpress.XtraEditors {
 	[ToolboxItem(true)]
-	public class ComboBox : DevExpress.XtraEditors.Controls.PopupBase {
+	public class ComboBox : DevExpress.XtraEditors.PopupBase {
 		public ComboBox() : this(null) {}
 
 		public ComboBox(PersistentComboBox p) : base(p) { }

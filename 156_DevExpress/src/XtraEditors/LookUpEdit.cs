@@ -318,7 +318,7 @@ namespace DevExpress.XtraEditors {
 			// when a text box editor exists.
 			if(IsPopupOpen) {
 				if(textBoxEditor != null) {
-					SendKeyToPopup(PopupBase.SendKeyCoreMode.KeyPress, null, new KeyPressEventArgs(keyChar));
+					SendKeyToPopup(2, null, new KeyPressEventArgs(keyChar));
 				}
 			} else {
 				LookUpAutoSearchCriterion cr = GetSearchCriterion(Control.ModifierKeys, tableInfo.ValueIndex, LookUpBoxText, keyChar);

@@ -9,7 +9,7 @@ using System.Drawing;
 
 namespace DevExpress.XtraEditors {
 	[ToolboxItem(true)]
-	public class PictureEdit : DevExpress.XtraEditors.Controls.BaseEdit, DevExpress.XtraEditors.Controls.IPersisters, IPictureMenu {
+	public class PictureEdit : DevExpress.XtraEditors.BaseEdit, DevExpress.XtraEditors.Controls.IPersisters, IPictureMenu {
 		public PictureEdit() : this(null) {}
 
 		public PictureEdit(PersistentPictureEdit p) : base(p) { }
@@ -23,7 +23,7 @@ namespace DevExpress.XtraEditors {
 			if(!lockImage)
 				if(EditValue is Bitmap || EditValue is Image)
 					image = EditValue as Image;
-				else image = ImageConverter.FromByteArray(ImageConverter.ToByteArray(EditValue));
+				else image = DevExpress.XtraEditors.Controls.ImageConverter.FromByteArray(DevExpress.XtraEditors.Controls.ImageConverter.ToByteArray(EditValue));
 			base.OnValueChanged ();
 		}
 		private bool lockImage = false;
@@ -79,7 +79,7 @@ namespace DevExpress.XtraEditors {
 				// rebuilt from bytes.
 				lockImage = true;
 				// The edit value holds the image as bytes in the configured image format.
-				this.EditValueCore = ImageConverter.ToByteArray(image, Properties.ImageFormat);
+				this.EditValueCore = DevExpress.XtraEditors.Controls.ImageConverter.ToByteArray(image, Properties.ImageFormat);
 				Properties.MessageCenter.RaiseChanged(this, "Image");
 				lockImage = false;
 			}

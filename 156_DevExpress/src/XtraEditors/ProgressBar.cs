@@ -9,7 +9,7 @@ namespace DevExpress.XtraEditors {
 	[
 	ToolboxItem(true),
 	]
-	public class ProgressBar : DevExpress.XtraEditors.Controls.BaseEdit {
+	public class ProgressBar : DevExpress.XtraEditors.BaseEdit {
 		protected override void SetupViewInfo() {
 			base.SetupViewInfo ();
 			(viewInfo as ProgressBarViewInfo).Position = Position;

@@ -7,7 +7,7 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors {
 	[ToolboxItem(true)]
-	public class SkMeasureEdit : DevExpress.XtraEditors.Controls.PopupBase {
+	public class SkMeasureEdit : DevExpress.XtraEditors.PopupBase {
 		/// <summary>
 		/// Each default instance gets its own measure data.
 		/// </summary>

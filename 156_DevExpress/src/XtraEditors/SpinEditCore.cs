@@ -9,7 +9,7 @@ using DevExpress.XtraEditors.Persistent;
 
 namespace DevExpress.XtraEditors {
 	[ToolboxItem(false)]
-	public class SpinEditCore : DevExpress.XtraEditors.Controls.ButtonEdit {
+	public class SpinEditCore : DevExpress.XtraEditors.ButtonEdit {
 		public SpinEditCore() : this(null) {}
 		public SpinEditCore(PersistentSpinEditCore p) : base(p) { }		
 		private int oldActiveSpinButton = -1;

@@ -453,8 +453,8 @@ namespace DevExpress.XtraEditors.Controls {
 			editor.EditValueCore = editValue;
 		}
 		bool IsNumber(CalcDecorator.ButtonType bt) {
-			return ((((bt >= CalcDecorator.ButtonType.One) && (bt <= CalcDecorator.ButtonType.Nine)) || 
-				((bt >= CalcDecorator.ButtonType.Cancel) && !(bt > CalcDecorator.ButtonType.Zero))));
+			return bt == CalcDecorator.ButtonType.Null || bt == CalcDecorator.ButtonType.One || bt == CalcDecorator.ButtonType.Two || bt == CalcDecorator.ButtonType.Three || bt == CalcDecorator.ButtonType.Four ||
+				bt == CalcDecorator.ButtonType.Five || bt == CalcDecorator.ButtonType.Six || bt == CalcDecorator.ButtonType.Seven || bt == CalcDecorator.ButtonType.Eight || bt == CalcDecorator.ButtonType.Nine;
 		}
 	}
 }

@@ -421,7 +421,7 @@ namespace DevExpress.XtraEditors.Controls {
 			// The selection is pushed to the editor only when the key was handled, the list has
 			// items and the index actually changed.
 			if(control.Items.Count > 0 && e.Handled && idx != control.SelectedIndex) {
-				(editor as ComboBox).SelectedIndex = idx;
+				(editor as DevExpress.XtraEditors.ComboBox).SelectedIndex = idx;
                 if(control != null) control.SetSelected(idx, true);
 			}
 		}
@@ -436,8 +436,8 @@ namespace DevExpress.XtraEditors.Controls {
 				&& control.TopIndex <= scrollbar.Maximum) scrollbar.Value = control.TopIndex;
 		}
 		protected override void StoreResult() {
-			if(control != null && editor is ComboBox)
-				(editor as ComboBox).SelectedIndex = control.SelectedIndex;
+			if(control != null && editor is DevExpress.XtraEditors.ComboBox)
+				(editor as DevExpress.XtraEditors.ComboBox).SelectedIndex = control.SelectedIndex;
 		}
 		protected virtual void listBoxCloseUp(object sender, CloseUpEventArgs e) {
 			RaiseCloseUp(e.AcceptValue);
@@ -446,7 +446,7 @@ namespace DevExpress.XtraEditors.Controls {
 			RefreshParentsTitle();
 		}
 		protected virtual void SetControlEditor() {
-			control.Editor = editor as ComboBox;
+			control.Editor = editor as DevExpress.XtraEditors.ComboBox;
 		}
 		protected override void InitializeComponent() {
 			base.InitializeComponent();

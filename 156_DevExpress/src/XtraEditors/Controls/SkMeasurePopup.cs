@@ -32,9 +32,9 @@ namespace DevExpress.XtraEditors.Controls
 		private System.Windows.Forms.TextBox _inc;
 		private System.Windows.Forms.TextBox _dec;
 
-		private DevExpress.XtraEditors.Controls.SkMeasureData _data;
+		private DevExpress.XtraEditors.SkMeasureData _data;
 
-		public SkMeasurePopup(PopupBase be, DevExpress.XtraEditors.Controls.SkMeasureData data) : base(be) {
+		public SkMeasurePopup(PopupBase be, DevExpress.XtraEditors.SkMeasureData data) : base(be) {
 			_data = data;
 			SetData();
 		}

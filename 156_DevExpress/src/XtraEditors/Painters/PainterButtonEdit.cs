@@ -42,11 +42,11 @@ namespace DevExpress.XtraEditors.Painters {
 				// Normal buttons are drawn first and pressed or hot buttons last, so their frames
 				// end up on top of neighbouring buttons.
 				for (int n = 0; n < bvi.Buttons.Length; n++) {
-					if (bvi.Buttons[n] != null && bvi.Buttons[n].State == ObjectState.Normal)
+					if (bvi.Buttons[n] != null && bvi.Buttons[n].State == ButtonStates.None)
 						PaintButton(g, bvi, n);
 				}
 				for (int n = 0; n < bvi.Buttons.Length; n++) {
-					if (bvi.Buttons[n] != null && bvi.Buttons[n].State != ObjectState.Normal)
+					if (bvi.Buttons[n] != null && bvi.Buttons[n].State != ButtonStates.None)
 						PaintButton(g, bvi, n);
 				}
 			}

@@ -18,7 +18,6 @@ using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraEditors.ButtonPanel;
 using DevExpress.XtraEditors.Popup.Design;
 using DevExpress.XtraEditors.Mask.Serialize;
-using DevExpress.XtraEditors.Buttons;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraEditors.Designer;
 using DevExpress.XtraEditors.Persistent.Adapters;

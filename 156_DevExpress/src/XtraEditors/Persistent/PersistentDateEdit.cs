@@ -20,7 +20,6 @@ using DevExpress.XtraEditors.Calendar;
 using DevExpress.XtraEditors.ButtonPanel;
 using DevExpress.XtraEditors.Popup.Design;
 using DevExpress.XtraEditors.Mask.Serialize;
-using DevExpress.XtraEditors.Buttons;
 using System.Resources;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraEditors.Designer;

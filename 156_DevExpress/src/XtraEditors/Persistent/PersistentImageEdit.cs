@@ -20,7 +20,6 @@ using DevExpress.XtraEditors.ButtonPanel;
 using DevExpress.XtraEditors.Popup.Design;
 using DevExpress.XtraEditors.Mask.Serialize;
 using System.Drawing.Imaging;
-using DevExpress.XtraEditors.Buttons;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraEditors.Persistent.Adapters;
 using DevExpress.Utils.Serializing;

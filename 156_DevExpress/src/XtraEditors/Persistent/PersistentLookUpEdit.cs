@@ -22,7 +22,6 @@ using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraEditors.ButtonPanel;
 using DevExpress.XtraEditors.Popup.Design;
 using DevExpress.XtraEditors.Mask.Serialize;
-using DevExpress.XtraEditors.Buttons;
 using DevExpress.Utils.Svg;
 using System.Reflection;
 using DevExpress.XtraEditors.Internal;

@@ -242,7 +242,7 @@ namespace DevExpress.XtraEditors.ViewInfo {
 		/// </summary>
 		protected virtual void CalcCore(MouseButtons buttons, Point mousePosition, Rectangle bounds, bool calcBrushes) {
 			if(isNeedUpdate) Update();
-			useXPPaint = Persistent.RaiseQueryXPThemeSupport() != XPThemeSupportMode.Disallow && NativeControlPaint.IsPossibleNativePaint();
+			useXPPaint = Persistent.RaiseQueryXPThemeSupport() != XPThemeSupport.Never && NativeControlPaint.IsPossibleNativePaint();
 			calculated = true;
 			ClearUpdateRegion();
 			isNeedUpdate = true;

@@ -41,9 +41,9 @@ namespace DevExpress.XtraEditors.ViewInfo {
 				if (firstSpinButton != -1) {
 				  // A manually pressed button index is taken relative to the first spin button.
 				  if(this.ManualPressedButton >= 0) return this.ManualPressedButton - firstSpinButton;
-					if (Buttons[firstSpinButton].State != ObjectState.Normal)
+					if (Buttons[firstSpinButton].State != ButtonStates.None)
 						return 0;
-					else if (Buttons[firstSpinButton+1].State != ObjectState.Normal)
+					else if (Buttons[firstSpinButton+1].State != ButtonStates.None)
 						return 1;
 				}
 				return -1;

@@ -168,7 +168,7 @@ namespace DevExpress.XtraGrid.Views.Grid{
 			GridDrawing.DrawButton(ba, out r);
 			r = ci.CaptionRect;
 			if(ci.Type == GridColumnInfoType.DataColumn) {
-				Brush textBrush = ba.XP ? WXPaint.Painter.ButtonText : null;
+				Brush textBrush = ba.XP ? DevExpress.Utils.WXPaint.Painter.ButtonText : null;
 				if(textBrush == null) textBrush = ba.Style.ForeBrush;
 				ba.Style.DrawString(g, ci.Column.NoCaption ? "" : ci.Column.Caption, r, textBrush);
 				foreach(BaseObjectInfo objInfo in ci.ColumnObjects) {
@@ -235,7 +235,7 @@ namespace DevExpress.XtraGrid.Views.Grid{
 		internal virtual void DrawFooterCells(GridViewInfo viewInfo, ViewStyle vs, GridRowFooterInfo fi, bool isRowFooter) {
 			Graphics g = viewInfo.Graphics;
 			for(int n = 0; n < fi.Cells.Count; n++) {
-				FooterCellInfo ci = fi.Cells[n];
+				FooterCellInfo ci = (FooterCellInfo)fi.Cells[n];
 				if(ci.Visible) {
 					Rectangle r = ci.CellRect;
 					RowCellCustomDrawEventArgs ea = new RowCellCustomDrawEventArgs(viewInfo.Graphics,

@@ -86,7 +86,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     DevExpress.XtraGrid.Views.Base.BaseView parentView = null;
                     string relName = string.Empty;
                     detailView = CreateLevelDefault(rowHandle, relationIndex,
-                        out parentView, out relName);
+                        ref parentView, ref relName);
                     // The detail view stays locked until the level defaults are applied. It is
                     // released in the finally block.
                     detailView.BeginUpdate();
@@ -968,7 +968,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 DevExpress.Utils.ViewStyle rowStyle = GetWidestRowStyle();
                 SizeF textSize = GetStyleByViewName("HeaderPanel").CalcTextSize(g, column.Caption, 0);
-                res = Convert.ToInt32(textSize.Width) + (CanShowFilterButton(column) ? 17: 0) + ((column.SortOrder != DevExpress.Data.ColumnSortOrder.None) ? 17 : 0) + 8;
+                res = Convert.ToInt32(textSize.Width) + (CanShowFilterButton(column) ? 17: 0) + ((column.SortOrder != DevExpress.XtraGrid.ColumnSortOrder.None) ? 17 : 0) + 8;
                 if(IsViewOption(ViewOptionsFlags.ShowFooter) && column.SummaryItem.SummaryType != SummaryItemType.None)
                 {
                     textSize = GetStyleByViewName("FooterPanel").CalcTextSize(g, column.SummaryText, 0);

@@ -497,7 +497,7 @@ namespace DevExpress.XtraGrid.Views.Grid {
 		/// only partly visible. For example, a 100 px area with 30 px rows loads 4 rows. With
 		/// calcOnly, rows are only counted and visibleRows is left untouched.
 		/// </summary>
-		int LoadVisibleRows(Graphics g, GridViewInfo viewInfo, int topRowIndex, bool calcOnly, ref int resultRowsHeight) {
+		int LoadVisibleRows(Graphics g, GridViewInfo viewInfo, int topRowIndex, bool calcOnly, out int resultRowsHeight) {
 			int maxHeight = viewInfo.ViewRects.Rows.Height; 
 			int resultRows = 0;
 			resultRowsHeight = 0;

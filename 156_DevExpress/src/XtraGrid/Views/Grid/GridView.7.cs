@@ -186,7 +186,7 @@ namespace DevExpress.XtraGrid.Views.Grid {
 				// Off so the list box takes whatever height the form gives it, instead of snapping
 				// to a whole number of items.
 				this.ListBox.IntegralHeight = false;
-				this.ListBox.BorderStyle = BorderStyle.None;
+				this.ListBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
 				this.ListBox.Bounds = Rectangle.Empty;
 				this.ListBox.Font = this.Font;
 				// Fixed choices at indexes 0 to 3. Each inner item carries the same number as its

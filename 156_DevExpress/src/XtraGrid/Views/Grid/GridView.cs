@@ -220,8 +220,8 @@ namespace DevExpress.XtraGrid.Views.Grid {
 			DataManager.TotalSummary = TotalSummary;
 			DataManager.GroupSummary.SummaryChanged += new EventHandler(SummaryChanged);
 			DataManager.TotalSummary.SummaryChanged += new EventHandler(SummaryChanged);
-			this.DataManager.CustomSummary += new DevExpress.Data.CustomSummaryEventHandler(this.OnDataManager_CustomSummaryEvent);
-			this.DataManager.CustomSummaryExists += new DevExpress.Data.CustomSummaryExistEventHandler(this.OnDataManager_CustomSummaryExistEvent);
+			this.DataManager.CustomSummary += new DevExpress.XtraGrid.CustomSummaryEventHandler(this.OnDataManager_CustomSummaryEvent);
+			this.DataManager.CustomSummaryExists += new DevExpress.XtraGrid.CustomSummaryExistEventHandler(this.OnDataManager_CustomSummaryExistEvent);
 			DataManager.SelectionChanged += new SelectionChangedEventHandler(OnDataManager_SelectionChanged);
 		}
 
@@ -521,14 +521,14 @@ namespace DevExpress.XtraGrid.Views.Grid {
 			}
 		}
 
-		protected virtual void OnDataManager_CustomSummaryEvent(object sender, DevExpress.Data.CustomSummaryEventArgs e) {
+		protected virtual void OnDataManager_CustomSummaryEvent(object sender, DevExpress.XtraGrid.CustomSummaryEventArgs e) {
             // Forwards the data manager's request to the view's CustomSummaryCalculate
             // subscribers. The original sender is passed on unchanged, not the view.
             CustomSummaryEventHandler handler = (CustomSummaryEventHandler)this.Events[global::DevExpress.XtraGrid.Views.Grid.GridView.customSummaryCalculate];
 			if(handler != null) handler(sender, e);
 		}
 
-		protected virtual void OnDataManager_CustomSummaryExistEvent(object sender, DevExpress.Data.CustomSummaryExistEventArgs e) {
+		protected virtual void OnDataManager_CustomSummaryExistEvent(object sender, DevExpress.XtraGrid.CustomSummaryExistEventArgs e) {
             CustomSummaryExistEventHandler handler = (CustomSummaryExistEventHandler)this.Events[global::DevExpress.XtraGrid.Views.Grid.GridView.customSummaryExists];
 			if(handler != null) handler(sender, e);
 		}
