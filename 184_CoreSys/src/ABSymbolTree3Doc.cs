@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-using Core.Data;
-using Core.Data.EstimateAppraisal;
-using Core.Data.Security;
 using Core.Sys;
-using Core.Sys.Data;
-using Core.Sys.SchemaAttributes;
 
 namespace Core.Sys
 {
@@ -392,7 +387,7 @@ namespace Core.Sys
 
         public bool GetAnswer([NotNull]ABPair pair)
         {
-            return GetAnswer(null, pair);
+            return GetAnswer((ABPair)null, pair);
         }
 
         //
@@ -493,7 +488,7 @@ namespace Core.Sys
         // with no filter
         public bool SaveAnswer([NotNull]ABPair pair)
         {
-            return SaveAnswer(null, pair);
+            return SaveAnswer((ABPair)null, pair);
         }
 
         public bool DeleteAnswer(ABPair startPair, [NotNull]ABQuestion question)
@@ -519,7 +514,7 @@ namespace Core.Sys
         // with no filter
         public bool DeleteAnswer([NotNull]ABQuestion question)
         {
-            return DeleteAnswer(null, question);
+            return DeleteAnswer((ABPair)null, question);
         }
 
         private static bool FindIndexed(int itemNum, [NotNull]XpertVarDoc doc, [NotNull]ABQuestion quest, [NotNull]XactDoc lastFoundDoc)

@@ -153,19 +153,19 @@ namespace Core.Sys
 			[NotNull]
 			public Element CopyElement([NotNull] Element ele, bool deep)
 			{
-				// IDs are carried over only when copying within the same document.
-				return new Element(ele, deep, document: this, withID: ele._doc == this, excludedTags: null);
+				// IDs are carried over only when copying into another document.
+				return new Element(ele, deep, doc: this, wipeID: ele._doc == this, excludedTags: null);
 			}
 			[NotNull]
 			public Element CopyElement([NotNull] Element ele, bool deep, List<XMLTag> excludedTags)
 			{
-				return new Element(ele, deep, document: this, withID: ele._doc == this, excludedTags: excludedTags);
+				return new Element(ele, deep, doc: this, wipeID: ele._doc == this, excludedTags: excludedTags);
 			}
 
 			[NotNull]
 			public Element CopyElementWithID([NotNull] Element ele, bool deep)
 			{
-				return new Element(ele, deep, document: this, withID: false, excludedTags: null);
+				return new Element(ele, deep, doc: this, wipeID: false, excludedTags: null);
 			}
 
 			/// <summary>
@@ -825,7 +825,7 @@ namespace Core.Sys
 				return SelectSingleNode(this.HeadElement, eleName, attribs, remainder);
 			}
 
-			[return: CanBeNull]
+			[CanBeNull]
 			private static Element SelectSingleNode([NotNull]Element ele, string eleName, SysSortedList<string, string> attribs, string remainder)
 			{
 				if (ele.Name != eleName)

@@ -773,7 +773,7 @@ namespace Core.Sys
       op[n++] = new Operator("TAN", TokenType.Func, Assoc.LeftToRight, Tan, 11, false, n);
       op[n++] = new Operator("MAX", TokenType.Func, Assoc.LeftToRight, Max, 11, false, n);
       op[n++] = new Operator("MIN", TokenType.Func, Assoc.LeftToRight, Min, 11, false, n);
-      // The true flag marks operators that are skipped while EvaluatorFlags.NoString is set. LEN,
+      // The true flag marks operators that are skipped while EvaluatorFlags.NumericOnly is set. LEN,
       // AND, NOT, OR, IF and the plain comparisons are not recognised in that mode, so such a word
       // falls through to variable lookup.
       op[n++] = new Operator("LEN", TokenType.Func, Assoc.LeftToRight, Len, 11, true, n);
@@ -1291,9 +1291,9 @@ namespace Core.Sys
         return true;
       }
 
-      // Despite its name, sawString is true when strings are forbidden by the NoString flag, not
+      // Despite its name, sawString is true when strings are forbidden by the NumericOnly flag, not
       // when a string has been seen.
-      bool sawString = (_handler.Flags & EvaluatorFlags.NoString) != 0;
+      bool sawString = (_handler.Flags & EvaluatorFlags.NumericOnly) != 0;
 
       if (expression[curPos] == '"')
       {
@@ -1640,7 +1640,7 @@ namespace Core.Sys
       // form.
       if (prevType == TokenType.Variable || prevType == TokenType.Result || prevType == TokenType.Right)
       {
-        if ((handler.Flags & (EvaluatorFlags.NoImplicitMultiply | EvaluatorFlags.VariablesMustBeNextToParen)) != 0)
+        if ((handler.Flags & (EvaluatorFlags.NoImpliedMultiply | EvaluatorFlags.StrictImpliedMultiply)) != 0)
           throw new EvaluatorErrorException(EvaluatorError.ImpliedMultiplyNotAllowed);
         evtPrec = _operator[(int)ImpliedMultiply]._precedence;
         Assoc evtAssoc = _operator[(int)ImpliedMultiply]._assoc;
@@ -1666,13 +1666,13 @@ namespace Core.Sys
 
     private static void ProcessTokenResultVariable(EvalHandler handler, Stack evalStack, Token evalTok, TokenType prevType, ref int evtPrec, ref int curPrecedence, string culture)
     {
-      // Two operands in a row imply multiplication, so "2 x" gives 2*x. VariablesMustBeNextToParen
+      // Two operands in a row imply multiplication, so "2 x" gives 2*x. StrictImpliedMultiply
       // forbids this only when the previous token was a variable.
       if (prevType == TokenType.Variable || prevType == TokenType.Result || prevType == TokenType.Right)
       {
-        if ((handler.Flags & EvaluatorFlags.NoImplicitMultiply) != 0)
+        if ((handler.Flags & EvaluatorFlags.NoImpliedMultiply) != 0)
           throw new EvaluatorErrorException(EvaluatorError.ImpliedMultiplyNotAllowed);
-        if ((handler.Flags & EvaluatorFlags.VariablesMustBeNextToParen) != 0 && prevType == TokenType.Variable)
+        if ((handler.Flags & EvaluatorFlags.StrictImpliedMultiply) != 0 && prevType == TokenType.Variable)
           throw new EvaluatorErrorException(EvaluatorError.ImpliedMultiplyNotAllowed);
         evtPrec = _operator[(int)ImpliedMultiply]._precedence;
         Assoc evtAssoc = _operator[(int)ImpliedMultiply]._assoc;
@@ -1682,9 +1682,9 @@ namespace Core.Sys
         StackIncreaseLevel(evalStack);
         curPrecedence = evtPrec;
       }
-      // With NoString set, any non-double operand is rejected, including TRUE and FALSE from
+      // With NumericOnly set, any non-double operand is rejected, including TRUE and FALSE from
       // constants and string values from variables.
-      if ((handler.Flags & EvaluatorFlags.NoString) != 0 && !(evalTok.Result.data is double))
+      if ((handler.Flags & EvaluatorFlags.NumericOnly) != 0 && !(evalTok.Result.data is double))
         throw new EvaluatorErrorException(EvaluatorError.IllegalType, culture != null ? RC.GetStr( "EVAL_USE_OF_STRING_TYPE", culture ) : SysRS.EVAL_USE_OF_STRING_TYPE);
       evalStack._results[evalStack._level] = new Result(evalTok.Result);
     }

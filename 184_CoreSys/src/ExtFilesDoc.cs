@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 
-using Fendanex.Tracing;
-using Fendanex.JalterelData;
-using Fendanex.Logging;
 
 namespace Core.Sys
 {

@@ -232,7 +232,7 @@ namespace Core.Sys
 			}
 			foreach (var sectionValue in _section.SectionValues.Values)
 			{
-				if (!ini.SetValue(SECTION_SETUP, sectionValue.Key, sectionValue.Text, bypassReadOnly: false, out reason))
+				if (!ini.SetValue(SECTION_SETUP, sectionValue.Key, sectionValue.Text, flush: false, out reason))
 				{
 					return false;
 				}

@@ -8,7 +8,6 @@ using System.Windows;
 using System.Web;
 using System.Xml.Linq;
 using System.Threading;
-using Trail.Interface;
 
 namespace Core.Sys
 {
@@ -243,6 +242,14 @@ namespace Core.Sys
                 WriteLog(string.Format("CreateWebClient() is using {0}", DumpProxy(webClient.Proxy)));
             }
             return webClient;
+        }
+
+        /// <summary>
+        /// The web client for XidClient's SolveLio login calls, set up as CreateWebClient sets one up.
+        /// </summary>
+        [NotNull] public static WebClient CreateSFLoginWebclient()
+        {
+            return (WebClient)CreateWebClient();
         }
 
         public bool Get([NotNull] string url, out string response)
@@ -873,6 +880,7 @@ namespace Core.Sys
         public string Password;
         public string Domain;
         public bool Cancel;
+        public Uri Uri;
     }
 
     public class HttpResponseCompleteEventArgs : EventArgs

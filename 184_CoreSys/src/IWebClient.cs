@@ -17,5 +17,7 @@ namespace Core.Sys
         IWebProxy Proxy { get; set; }
 
         byte[] UploadData(string address, string method, byte[] data);
+
+        string UploadString(System.Uri address, string data);
     }
 }

@@ -50,7 +50,7 @@ namespace Core.Sys
             {
                 double maxVer = 0;
 
-                string[] subKeyNames = Registry.GetSubKeyNames(RegistryRootEnum.HKEY_LOCAL_MACHINE, @"Software\Microsoft\Office");
+                string[] subKeyNames = Registry.GetSubKeyNames(RegistryRootEnum.LocalMachine, @"Software\Microsoft\Office");
                 foreach (string s in subKeyNames)
                 {
                     double version;
@@ -315,7 +315,7 @@ namespace Core.Sys
             if (_version.Length != 0)
                 return _version;
 
-            _version = Registry.GetValue(RegistryRootEnum.HKEY_CLASSES_ROOT, "Outlook.Application\\CurVer", "");
+            _version = Registry.GetValue(RegistryRootEnum.ClassesRoot, "Outlook.Application\\CurVer", "");
             if (_version != null)
             {
                 int pos = _version.LastIndexOf('.');
@@ -340,7 +340,7 @@ namespace Core.Sys
 
             _format = FORMAT_HTM;
 
-            object editorPreference = Registry.GetObject(RegistryRootEnum.HKEY_LOCAL_MACHINE, outlookOptionsMailSubKey, EditorPreference);
+            object editorPreference = Registry.GetObject(RegistryRootEnum.LocalMachine, outlookOptionsMailSubKey, EditorPreference);
             if (editorPreference != null)
             {
                 int iEditorPreference = (int)editorPreference;
@@ -448,7 +448,7 @@ namespace Core.Sys
                 if (signatureName != null)
                 {
                     string journalRoot = $@"Software\Microsoft\Office\{version}\Outlook\Journal";
-                    string fullPath = Registry.GetValue(RegistryRootEnum.HKEY_LOCAL_MACHINE, journalRoot, ItemLogFile);
+                    string fullPath = Registry.GetValue(RegistryRootEnum.LocalMachine, journalRoot, ItemLogFile);
 
                     if (fullPath != null)
                     {

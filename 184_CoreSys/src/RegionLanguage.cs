@@ -121,23 +121,23 @@ namespace Core.Sys
 		{
 			switch (format)
 			{
-				case RegionLangFormat.DutchBelgium: return CountryType.Belgium;
-				case RegionLangFormat.DutchNetherlands: return CountryType.Netherlands;
-				case RegionLangFormat.EnglishIreland: return CountryType.Ireland;
-				case RegionLangFormat.EnglishUK: return CountryType.UnitedKindom;
-				case RegionLangFormat.EnglishAustralia: return CountryType.Australia;
-				case RegionLangFormat.EnglishNewZealand: return CountryType.NewZealand;
-				case RegionLangFormat.FrenchBelgium: return CountryType.Belgium;
-				case RegionLangFormat.FrenchFrance: return CountryType.France;
-				case RegionLangFormat.GermanGermany: return CountryType.Germany;
-				case RegionLangFormat.SpanishSpain: return CountryType.Spain;
-				case RegionLangFormat.PortugueseBrazil: return CountryType.Brazil;
-				case RegionLangFormat.EnglishUS: return CountryType.UnitedStates;
-				case RegionLangFormat.EnglishCanada: return CountryType.Canada;
-				case RegionLangFormat.FrenchCanada: return CountryType.Canada;
+				case RegionLangFormat.DutchBelgium: return CountryType.BELGIUM;
+				case RegionLangFormat.DutchNetherlands: return CountryType.NETHERLANDS;
+				case RegionLangFormat.EnglishIreland: return CountryType.IRELAND;
+				case RegionLangFormat.EnglishUK: return CountryType.UK;
+				case RegionLangFormat.EnglishAustralia: return CountryType.AUSTRALIA;
+				case RegionLangFormat.EnglishNewZealand: return CountryType.NEW_ZEALAND;
+				case RegionLangFormat.FrenchBelgium: return CountryType.BELGIUM;
+				case RegionLangFormat.FrenchFrance: return CountryType.FRANCE;
+				case RegionLangFormat.GermanGermany: return CountryType.GERMANY;
+				case RegionLangFormat.SpanishSpain: return CountryType.SPAIN;
+				case RegionLangFormat.PortugueseBrazil: return CountryType.BRAZIL;
+				case RegionLangFormat.EnglishUS: return CountryType.USA;
+				case RegionLangFormat.EnglishCanada: return CountryType.CANADA;
+				case RegionLangFormat.FrenchCanada: return CountryType.CANADA;
 				// Spanish Mexico maps to UnitedStates here, not to a country of its own.
-				case RegionLangFormat.SpanishMexico: return CountryType.UnitedStates;
-				default: return isGlobal ? CountryType.UnitedKindom : CountryType.UnitedStates;
+				case RegionLangFormat.SpanishMexico: return CountryType.USA;
+				default: return isGlobal ? CountryType.UK : CountryType.USA;
 			}
 		}
 	}

@@ -24,7 +24,7 @@ namespace Core.Sys
 		/// Built on first use by Reg, so this field is only null between resets.
 		/// </summary>
 		[NotNull] private static IRegistry _registry = null;
-		[CanBeNull] private static RegistryRootEnum _globalBaseRegistryHive = RegistryRootEnum.None;
+		[CanBeNull] private static RegistryRootEnum _globalBaseRegistryHive = RegistryRootEnum.Install;
 
 		private static Boolean _useFileBasedRegistry = false;
 
@@ -111,7 +111,7 @@ namespace Core.Sys
 		/// </summary>
 		private static void Reset()
 		{
-			_globalBaseRegistryHive = RegistryRootEnum.None;
+			_globalBaseRegistryHive = RegistryRootEnum.Install;
 			_registry = null;
 		}
 
@@ -163,8 +163,8 @@ namespace Core.Sys
 		[CanBeNull]
 		private static IRegistryKey EnumToKey(RegistryRootEnum root, String path)
 		{
-			// None means the hive is resolved per path through GetInstallHive.
-			if (root == RegistryRootEnum.None)
+			// Install means the hive is resolved per path through GetInstallHive.
+			if (root == RegistryRootEnum.Install)
 				return EnumToKey(GetInstallHive(path), path);
 			return Reg.EnumToKey(root);
 		}
@@ -346,7 +346,7 @@ namespace Core.Sys
 		private static RegistryRootEnum GetGlobalBaseRegistryHive()
 		{
 			// The hive is resolved lazily from the base key once and cached until Reset.
-			if (_globalBaseRegistryHive == RegistryRootEnum.None)
+			if (_globalBaseRegistryHive == RegistryRootEnum.Install)
 			{
 				_globalBaseRegistryHive = GetInstallHive(GlobalBaseRegistryKey);
 			}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Fendanex.Extensions;
 
 namespace Core.Sys
 {

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Security.Cryptography;
 using System.Xml;
-using Jalterel.Core.System;
 
 namespace Core.Sys
 {

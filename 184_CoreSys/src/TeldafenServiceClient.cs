@@ -7,7 +7,6 @@ namespace Core.Sys
 
     using JetBrains.Annotations;
 
-    using Fendanex.Core.Web;
 
     public class TeldafenServiceClient
     {

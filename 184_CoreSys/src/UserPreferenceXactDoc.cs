@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using X = Jalterel.Core.Data;
-using Jalterel.Core.Diagnostics;
+using X = Core.Sys;
 
 namespace Core.Sys {
     /// <summary>

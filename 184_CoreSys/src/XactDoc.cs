@@ -2,15 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization;
-using Core.Data;
 using Core.Sys.ScaledXML;
-using Core.Win32.XDS;
 using Core.Win32;
-using Core.Win32.License;
-using Core.Win32.XACTDIR;
-using Core.Win32.XACTCOM;
-using Core.Win32.XACTREF;
-using Core.Win32.WTI;
 using Core.Trail;
 using System.Linq;
 

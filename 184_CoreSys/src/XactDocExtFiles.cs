@@ -1,4 +1,3 @@
-using Fendanex.Utilities;
 using Core.Trail;
 
 namespace Core.Sys

@@ -318,6 +318,7 @@ namespace Core.Sys {
                 using (MemoryStream inFile = new MemoryStream(compressed)) {
                     using (MemoryStream outFile = new MemoryStream()) {
                         _provider.Decompress(inFile, outFile, length);
+                        outFile.Seek(0, SeekOrigin.Begin);
                         byte[] uncompressed = new byte[length];
                         outFile.Read(uncompressed, 0, length);
                         return uncompressed;

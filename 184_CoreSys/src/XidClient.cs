@@ -628,7 +628,7 @@ namespace Core.Sys
             }
             else
             {
-                client = HttpUtils.CreateWebClient();
+                client = (WebClient)HttpUtils.CreateWebClient();
             }
 
             client.Headers.Add(HttpRequestHeader.ContentType, "text/xml");

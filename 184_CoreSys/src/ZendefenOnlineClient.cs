@@ -15,7 +15,7 @@ namespace Core.Sys
         // Constructors
 
         public ZendefenOnlineClient(string url, string culture, bool fromLocalServer = false, bool isSolveLioCall = false) 
-            : base(url, culture, fromLocalServer, isSolveLioCall)
+            : base(url, culture, fromLocalServer)
         {
             // A null url becomes an empty string, which the Uri constructor rejects. Constructing
             // with a null or empty url therefore throws.
@@ -80,7 +80,7 @@ namespace Core.Sys
             var xmlRequest = GenerateXmlForRequest(request);
             // Must run before the upload so the HTTPS call is made under the trust setup it
             // applies.
-            TeldafenServiceClient.InitiateSSLTrust();
+            XidClient.InitiateSSLTrust();
             var client = CreateWebClient();
             string xmlResponse = null;
 

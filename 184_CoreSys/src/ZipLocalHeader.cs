@@ -196,7 +196,7 @@ namespace Core.Sys
                 _crc = SysConvert.ArrayTo4ByteUInt(_headerData, 14);
                 _compressedLength = SysConvert.ArrayTo4ByteUInt(_headerData, 18);
                 _uncompressedLength = SysConvert.ArrayTo4ByteUInt(_headerData, 22);
-                ushort fileNameLength = SysConvert.ArrayTo2ByteUInt(_headerData, 26);
+                uint fileNameLength = SysConvert.ArrayTo2ByteUInt(_headerData, 26);
                 var storedFileNameData = new byte[fileNameLength];
                 // The name starts at offset 30 plus the current _localExtraLen, which is still the
                 // previous value here; the extra length read from offset 28 is assigned only after

@@ -12,6 +12,8 @@ namespace Core.Sys {
         SQLite,
         Oracle,
         PostgreSQL,
+        OnlineEst,
+        OnlineXact,
         Unknown
     }
 }

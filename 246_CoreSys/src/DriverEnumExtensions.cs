@@ -21,7 +21,7 @@ namespace Core.Sys
 		/// </summary>
 		public static bool IsCaseSensitive(this DriverEnum driver)
 		{
-			return driver == DriverEnum.PostGreSQL
+			return driver == DriverEnum.PostgreSQL
 				|| driver == DriverEnum.OnlineEst
 				|| driver == DriverEnum.OnlineXact;
 		}

@@ -4,8 +4,6 @@ using System.Windows;
 using System.Globalization;
 using System.Text;
 using System.IO;
-using Jalterel.Core.System;
-using Jalterel.Core.Data;
 
 
 namespace Core.Sys.ScaledXML

@@ -12,7 +12,7 @@ namespace Core.Sys.XactDocHelpers
             XactDoc xactDoc = new XactDoc();
 
             // A failed load gives Fail; on success the DOM is turned into text and parsed again.
-            if (!xactDoc.Load(zippedXactDoc, zipped: true))
+            if (!xactDoc.Load(zippedXactDoc, compressed: true))
             {
                 return Result<XDocument>.Fail();
             }
