@@ -1,7 +1,6 @@
 namespace Shared.Res
 {
     using System.Resources;
-    using Core.Sys;
     using Core.Sys.NoRes;
     using Jalterel.Core.ResourceStrings;
 

@@ -1,7 +1,6 @@
 namespace Shared.Res
 {
 	using Core.Sys.NoRes;
-	using Jalterel.Core.Res;
 
 	public static partial class RS
 	{

@@ -1,4 +1,3 @@
-using Core.Sys;
 using Core.Sys.NoRes;
 using Jalterel.Core.ResourceStrings;
 

@@ -57,7 +57,7 @@ namespace Shared.Res
 		/// <value>An Online Instance is required. Please connect to the internet and try again.\n\nIf you continue to have trouble please contact your company administrator.\n\n\n\nError: {0}</value>
 		/// </summary>
 		[NotNull]
-		public static string ONLINE_INSTANCE_REQUIRED_CONTACT([NotNull] object arg0) { return RC.GetStr("ONLINE INSTANCE REQUIRED_CONTACT", arg0); }
+		public static string ONLINE_INSTANCE_REQUIRED_CONTACT([NotNull] object arg0) { return RC.GetStr("ONLINE_INSTANCE_REQUIRED_CONTACT", arg0); }
 
 		/// <summary>
 		/// Format: ...training center title...

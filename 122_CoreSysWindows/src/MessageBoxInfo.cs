@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows;
-using Core.Sys.Windows.Utility;
 
 namespace Core.Sys.Windows
 {

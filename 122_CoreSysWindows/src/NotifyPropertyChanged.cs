@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Threading;
 using Core.Sys.NoRes;
-using Core.Sys.Windows.Utility;
 
 namespace Core.Sys.Windows
 {

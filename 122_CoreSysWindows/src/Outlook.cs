@@ -56,7 +56,7 @@ namespace Core.Sys.Windows
 							{
 								using (var mapiMsg = new MAPIMessage())
 								{
-									status = mapiMsg.Create(mapi, MAPIMessage.Importance.IMPORTANCE_NORMAL);
+									status = mapiMsg.Create(mapi, MAPIMessage.Importance.NormalImportance);
 									if (status)
 									{
 										mapiMsg.SetSender("", name.ToString());
@@ -65,14 +65,14 @@ namespace Core.Sys.Windows
 										{
 											if (string.IsNullOrEmpty(addr) == false)
 											{
-												mapiMsg.AddRecipient(addr, MAPIMessage.RecipientType.RECIPTYPE_TO);
+												mapiMsg.AddRecipient(addr, MAPIMessage.RecipientType.TO_RECIPIENT);
 											}
 										}
 										foreach (var addr in _ccRecpts)
 										{
 											if (string.IsNullOrEmpty(addr) == false)
 											{
-												mapiMsg.AddRecipient(addr, MAPIMessage.RecipientType.RECIPTYPE_CC);
+												mapiMsg.AddRecipient(addr, MAPIMessage.RecipientType.CC_RECIPIENT);
 											}
 										}
 										foreach (var fname in _attachs)
@@ -228,7 +228,7 @@ namespace Core.Sys.Windows
 			// CurVer holds a ProgID such as "Outlook.Application.14". Everything after the last
 			// dot is kept and ".0" is appended, giving "14.0". This is the form the Office
 			// registry paths below expect.
-			_version = Registry.GetValue(RegistryRootEnum.RootClasses, "Outlook.Application\\CurVer", "");
+			_version = Registry.GetValue(RegistryRootEnum.ClassesRoot, "Outlook.Application\\CurVer", "");
 			if (_version != null)
 			{
 				var foundPos = _version.LastIndexOf('.');

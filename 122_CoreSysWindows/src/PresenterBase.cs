@@ -87,6 +87,11 @@ namespace Core.Sys.Windows {
 
 		public virtual void Refresh() {}
 
+		/// <summary>
+		/// IPresenter implementation.
+		/// </summary>
+		public virtual void Initialized() {}
+
 		public event PropertyChangedEventHandler PropertyChanged;
 
 		/// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Core.Sys.XactDocs;
 using Core.Sys.NoRes;
 
 namespace Core.Sys.Windows

@@ -72,9 +72,9 @@ namespace Core.Sys.Windows
             {
                 if (null != _rawData)
                 {
-                    _count = _rawData.ArrayTo2ByteUInt(10);
-                    _chLength = _rawData.ArrayTo4ByteUInt(12);
-                    _dataLength = _rawData.ArrayTo4ByteUInt(16);
+                    _count = SysConvert.ArrayTo2ByteUInt(_rawData, 10);
+                    _chLength = SysConvert.ArrayTo4ByteUInt(_rawData, 12);
+                    _dataLength = SysConvert.ArrayTo4ByteUInt(_rawData, 16);
                 }
             }
 
@@ -88,10 +88,10 @@ namespace Core.Sys.Windows
                     _rawData[1] = 0x4b;
                     _rawData[2] = 0x05;
                     _rawData[3] = 0x06;
-                    _rawData.Write2ByteUIntToArray(8, _count);
-                    _rawData.Write2ByteUIntToArray(10, _count);
-                    _rawData.Write4ByteUIntToArray(12, _chLength);
-                    _rawData.Write4ByteUIntToArray(16, _dataLength);
+                    SysConvert.Write2ByteUIntToArray(_rawData, 8, _count);
+                    SysConvert.Write2ByteUIntToArray(_rawData, 10, _count);
+                    SysConvert.Write4ByteUIntToArray(_rawData, 12, _chLength);
+                    SysConvert.Write4ByteUIntToArray(_rawData, 16, _dataLength);
                 }
 
                 return _rawData;

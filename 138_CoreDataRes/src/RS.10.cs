@@ -11,7 +11,7 @@ namespace Core.Data.Res {
   /// key literal points the member at a different catalog entry. Members that take arguments hand
   /// them to RC.GetStr along with the key, and the text fills them in where the summary shows [#].
   /// </summary>
-  public static class RS {
+  public static partial class RS {
     /// <summary>
     /// Eskimo/Glass Contents
     /// </summary>

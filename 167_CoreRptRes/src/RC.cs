@@ -6,7 +6,7 @@ namespace Core.Rpt.Res {
     public class RC : BaseResourceClass {
         private static ResourceBase _rb = new ResourceBase("Core.Rpt.Res", typeof(RC).Assembly);
 
-		public static string GetStr(string resourceName) { return GetStr(_rb, resourceName); }
+		public static string GetStr(string key) { return GetStr(_rb, key); }
 		public static string GetCultureStr(string resourceName, string overrideCultureCode) { 
 			// A null or empty culture code falls back to the plain lookup instead of passing an
 			// empty override on.

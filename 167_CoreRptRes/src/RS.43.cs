@@ -5,7 +5,7 @@ namespace Core.Rpt.Res
     /// <summary>
     /// Class provides access to RES_XXX string-tokens from resources.
     /// </summary>
-    public static class RS
+    public static partial class RS
     {
         /// <summary>
         /// Every entry below follows one pattern, and the property name is the only thing tying it

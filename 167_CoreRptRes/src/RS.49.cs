@@ -1,5 +1,4 @@
 using Core.Sys;
-using Core.Sys.Res;
 
 namespace Core.Rpt.Res
 {

@@ -6,7 +6,7 @@ namespace Core.Rpt.Res
 	/// <summary>
 	/// String resources
 	/// </summary>
-    public static class RS
+    public static partial class RS
     {
         [NotNull]
         public static string RES_TOK_17410

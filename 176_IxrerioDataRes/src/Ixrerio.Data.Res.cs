@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 
 namespace Ixrerio.Data.Res                            {
-    public static class    RS                           {
+    public static partial class    RS                           {
         [Core.Sys.NotNull]
         public static string SELECT_TARGET_PROFILE_FOR_TYPE([Core.Sys.NotNull] object arg0) {
             return RC.GetStr("SELECT_TARGET_PROFILE_FOR_TYPE", arg0); }

@@ -1,7 +1,7 @@
 using Core.Sys;
 
 namespace Ixrerio.Data.Res {
-	public static class RS { 
+	public static partial class RS { 
 		[NotNull]
 		public static  string EWD2_VAL_TOO_SMALL_TOO_LARGE { get { return RC.GetStr( "EWD2_VAL_TOO_SMALL_TOO_LARGE" ); } }
 		[NotNull]

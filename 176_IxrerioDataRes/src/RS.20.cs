@@ -10,7 +10,7 @@ namespace Ixrerio.Data.Res
 	/// resource manager. The resource key is the same as the member name. Methods with parameters follow the
 	/// <see cref="string.Format(string, object[])"/> syntax.
 	/// </remarks>
-	public static class RS
+	public static partial class RS
 	{
 		/// <summary>
 		/// Every member here calls RC.GetStr on each access and keeps no copy, so two reads can

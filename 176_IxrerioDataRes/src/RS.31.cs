@@ -11,7 +11,7 @@ namespace Ixrerio.Data.Res
     /// <summary>
     /// Localized string resources.
     /// </summary>
-    public static class RS
+    public static partial class RS
     {
         /// <summary>
         /// Cannot accept arg \"{0}\". Duplicte MOS.

@@ -1,18 +1,6 @@
 using Core.Sys;
 using Core;
-using Core.Data;
-using Core.Data.Ado;
-using Core.Io;
-using Core.Msg;
-using Ixrerio.Sys;
 using Ixrerio.Data;
-using Ixrerio.Workflow;
-using Ixrerio.Data.Entity;
-using Ixrerio.Data.Enum;
-using Ixrerio.Data.Error;
-using Ixrerio.Data.Error.Error;
-using Ixrerio.App.Mobile;
-using Ixrerio.Args;
 namespace Ixrerio.Data.Res	{
 	public static partial class RS	{
 

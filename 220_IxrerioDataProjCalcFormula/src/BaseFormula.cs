@@ -138,7 +138,7 @@ namespace Ixrerio.Data.ProjCalcFormula
         /// Example: 0 ft 6 in gives 0.5 ft; inches over 12 are not carried, so (0, 12) is simply
         /// 1.0 ft.
         /// </summary>
-        public static double ConvertToFeet(int feet, int inches)
+        public static double ConvertToFeet(int feet, int inches = 0)
         {
             return feet + ((double)inches / (double)12);
         }

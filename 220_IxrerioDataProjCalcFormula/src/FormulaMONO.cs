@@ -159,22 +159,22 @@ namespace Ixrerio.Data.ProjCalcFormula
 			if (v != null)
 			{
 				Alias = (string) GetVar (TAG_ALIAS);
-				_slabLength = GetMeasurementVar (TAG_SLAB_LENGTH);
+				_slabLength = (double)GetMeasurementVar (TAG_SLAB_LENGTH);
                 // These are plain casts, so a stored value that isn't a string fails at this
                 // point. A missing one comes back as null, and saving writes it as an empty
                 // string.
                 _slabLengthCalc = (string) GetVar(TAG_SLAB_LENGTH_CALC);
-                _slabWidth =  GetMeasurementVar	(TAG_SLAB_WIDTH);
+                _slabWidth =  (double)GetMeasurementVar	(TAG_SLAB_WIDTH);
                 _slabWidthCalc = (string)GetVar(TAG_SLAB_WIDTH_CALC);
-                _slabThick = GetMeasurementVar (TAG_SLAB_THICK);
-				_perLength = GetMeasurementVar (TAG_PER_LENGTH);
+                _slabThick = (double)GetMeasurementVar (TAG_SLAB_THICK);
+				_perLength = (double)GetMeasurementVar (TAG_PER_LENGTH);
                 _perLengthCalc = (string)GetVar(TAG_PER_LENGTH_CALC);
-                _perWidth = GetMeasurementVar(TAG_PER_WIDTH);
-                _perDepth = GetMeasurementVar(TAG_PER_DEEP);
-                _intLength = GetMeasurementVar(TAG_INT_LENGTH);
+                _perWidth = (double)GetMeasurementVar(TAG_PER_WIDTH);
+                _perDepth = (double)GetMeasurementVar(TAG_PER_DEEP);
+                _intLength = (double)GetMeasurementVar(TAG_INT_LENGTH);
                 _intLengthCalc = (string)GetVar(TAG_INT_LENGTH_CALC);
-                _intWidth = GetMeasurementVar(TAG_INT_WIDTH);
-                _intDepth = GetMeasurementVar(TAG_INT_DEEP);
+                _intWidth = (double)GetMeasurementVar(TAG_INT_WIDTH);
+                _intDepth = (double)GetMeasurementVar(TAG_INT_DEEP);
 			}
 			else
 			{

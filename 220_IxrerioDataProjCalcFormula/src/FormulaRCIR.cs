@@ -55,7 +55,7 @@ namespace Ixrerio.Data.ProjCalcFormula
 			if (v != null)
 			{
 				Alias = (string) GetVar (TAG_ALIAS);
-				_diameter = GetMeasurementVar (TAG_DIAMETER);
+				_diameter = (double)GetMeasurementVar (TAG_DIAMETER);
 				// An unboxing cast, so the stored value must be a boxed double. A boxed int or a
 				// null throws here.
 				_waste = (double) GetVar (TAG_WASTE);

@@ -61,8 +61,8 @@ namespace Ixrerio.Data.ProjCalcFormula
 			if (v != null)
 			{
 				Alias = (string) GetVar (TAG_ALIAS);
-				_diameter = GetMeasurementVar (TAG_DIAMETER);
-				_length = GetMeasurementVar (TAG_LENGTH);
+				_diameter = (double)GetMeasurementVar (TAG_DIAMETER);
+				_length = (double)GetMeasurementVar (TAG_LENGTH);
 				// Unboxing casts: the stored waste and bundle values must be boxed doubles, or
 				// this line throws.
 				_waste = (double) GetVar (TAG_WASTE);

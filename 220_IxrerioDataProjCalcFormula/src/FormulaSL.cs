@@ -68,13 +68,13 @@ namespace Ixrerio.Data.ProjCalcFormula
 			if (v != null)
 			{
 				Alias = (string) GetVar (TAG_ALIAS);
-				_length = GetMeasurementVar (TAG_LENGTH);
+				_length = (double)GetMeasurementVar (TAG_LENGTH);
 				// Plain casts, so a missing Calc entry loads as null. Saving then writes it back
 				// as an empty string.
 				_lengthCalc = (string) GetVar (TAG_LENGTH_CALC);
-                _width = GetMeasurementVar (TAG_WIDTH);
+                _width = (double)GetMeasurementVar (TAG_WIDTH);
 				_widthCalc = (string) GetVar (TAG_WIDTH_CALC);
-				_thick = GetMeasurementVar (TAG_THICK);
+				_thick = (double)GetMeasurementVar (TAG_THICK);
 			}
 			else
 			{

@@ -142,19 +142,19 @@ namespace Ixrerio.Data.ProjCalcFormula
 			if (v != null)
 			{
 				Alias = (string) GetVar (TAG_ALIAS);
-				_wallLength = GetMeasurementVar (TAG_WALL_LENGTH);
+				_wallLength = (double)GetMeasurementVar (TAG_WALL_LENGTH);
 				_wallLengthCalc = (string) GetVar (TAG_WALL_LENGTH_CALC);
 				// Unboxing casts: counts must be stored as boxed doubles and UseHeaders as a boxed
 				// bool, or the load throws.
 				_cornerCount = (double) GetVar (TAG_CORNER_COUNT);
-				_studWidth = GetMeasurementVar (TAG_STUD_WIDTH);
-				_studLength = GetMeasurementVar (TAG_STUD_LENGTH);
-				_studCenter = GetMeasurementVar (TAG_STUD_CENTER);
+				_studWidth = (double)GetMeasurementVar (TAG_STUD_WIDTH);
+				_studLength = (double)GetMeasurementVar (TAG_STUD_LENGTH);
+				_studCenter = (double)GetMeasurementVar (TAG_STUD_CENTER);
 				_topPlateCount = (double) GetVar (TAG_TOP_PLATE_COUNT);
-				_headerLength = GetMeasurementVar (TAG_HEADER_LENGTH);
+				_headerLength = (double)GetMeasurementVar (TAG_HEADER_LENGTH);
 				_headerCount = (double) GetVar (TAG_HEADER_COUNT);
-				_headerThick = GetMeasurementVar (TAG_HEADER_THICK);
-				_headerWidth = GetMeasurementVar (TAG_HEADER_WIDTH);
+				_headerThick = (double)GetMeasurementVar (TAG_HEADER_THICK);
+				_headerWidth = (double)GetMeasurementVar (TAG_HEADER_WIDTH);
 				_useHeaders = (bool) GetVar (TAG_USE_HEADERS);
 			}
 			else

@@ -75,12 +75,12 @@ namespace Core.Sys.Windows.ButtonControllers
                 else if (subMenu == null || subMenu.Count == 0)
                 {
                     //setup their events here
-                    var command = menuItem.MenuCommand as MenuRelayCommand;
+                    var command = menuItem.MenuCommand as Core.Sys.MenuRelayCommand;
                     if (command != null) command.Executed += delegate { DropDownVisible = false; };
                     else
                     {
                         //MenuRelayCommand<object>
-                        var command2 = menuItem.MenuCommand as MenuRelayCommand<object>;
+                        var command2 = menuItem.MenuCommand as Core.Sys.MenuRelayCommand<object>;
                         if (command2 != null) command2.Executed += delegate { DropDownVisible = false; };
                     }
                     if (subMenu != null) subMenu.CollectionChanged += MenuItemsCollectionChanged;

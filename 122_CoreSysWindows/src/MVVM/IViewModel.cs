@@ -1,6 +1,5 @@
 using System;
 using Core.Sys.Windows.Interface;
-using Core.Sys.Windows.Lang;
 
 namespace Core.Sys.Windows.MVVM
 {

@@ -1,0 +1,18 @@
+namespace Core.Data.Res
+{
+  /// <summary>
+  /// The members of RS that Core.Data and Core.Interface.ITables read and that only the other copy of
+  /// this class declares (237_CoreDataRes/src/RS.cs, kept out of the build). Same keys and forms as there.
+  /// </summary>
+  public static partial class RS
+  {
+    [Core.Sys.NotNull] public static string DATA_MODIFIED_OUTSIDE_APPLICATION { get { return RC.GetStr("DATA_MODIFIED_OUTSIDE_APPLICATION"); } }
+    [Core.Sys.NotNull] public static string PRIV_MODIFY_SHARED_DATA { get { return RC.GetStr("PRIV_MODIFY_SHARED_DATA"); } }
+    [Core.Sys.NotNull] public static string SHARED { get { return RC.GetStr("SHARED"); } }
+    [Core.Sys.NotNull] public static string TMPLT_TYPE_FORMS { get { return RC.GetStr("TMPLT_TYPE_FORMS"); } }
+    [Core.Sys.NotNull] public static string TMPLT_TYPE_NON_FEMA_FLOOD_NON_XCO { get { return RC.GetStr("TMPLT_TYPE_NON_FEMA_FLOOD_NON_XCO"); } }
+    [Core.Sys.NotNull] public static string TMPLT_TYPE_NON_FEMA_FLOOD_ONLY_XCO { get { return RC.GetStr("TMPLT_TYPE_NON_FEMA_FLOOD_ONLY_XCO"); } }
+    [Core.Sys.NotNull] public static string TMPLT_TYPE_WM { get { return RC.GetStr("TMPLT_TYPE_WM"); } }
+    [Core.Sys.NotNull] public static string TMPLT_TYPE_WM_SD { get { return RC.GetStr("TMPLT_TYPE_WM_SD"); } }
+  }
+}
