@@ -13,6 +13,12 @@ namespace Core.Sys
 	{
 		private static CultureInfo _startUpCulture;
 		public static bool IsEnglishUS { get { return SysLang.IsEnglishUS(Current); } }
+		private static Jalterel.Core.Pricelist.Busi.ICurrentCultureInfo _info;
+
+		public static Jalterel.Core.Pricelist.Busi.ICurrentCultureInfo CurrentCultureInfo
+		{
+			get { return _info ?? (_info = new Xm8CurrentCultureInfo()); }
+		}
 
 		/// <summary>
 		/// access to culture name

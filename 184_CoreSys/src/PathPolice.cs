@@ -7,7 +7,7 @@ namespace Core.Sys
     /// Checks user-supplied file and path text and throws SecurityException instead of returning a
     /// flag.
     /// </summary>
-    public static class PathPolice
+    public static partial class PathPolice
     {
         /// <summary>
         /// A file input must also contain no drive colon and no directory separator, so it names a

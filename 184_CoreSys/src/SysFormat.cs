@@ -95,6 +95,16 @@ namespace Core.Sys
 			return string.Format("{0:D4}{1:D2}{2:D2}{3:D2}{4:D2}{5:D2}", dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
 		}
 
+		/// <summary>
+		/// If the qualifier is empty, simply return the given text.  If the qualifier is not empty, return the
+		/// text appended with the qualifier in parentheses.
+		/// </summary>
+		public static string TextWithOptionalQualifier(string text, string optionalQualifier)
+		{
+			return string.Format("{0}{1}", text,
+				string.IsNullOrEmpty(optionalQualifier) ? "" : string.Format(" ({0})", optionalQualifier));
+		}
+
         /// <summary>
         /// Each cut-off is about 1024^n times the next-higher rounding boundary, e.g. 10235 ≈
         /// 9.995*1024, so rounded values never show "10.00 KB" and instead move to the next format.

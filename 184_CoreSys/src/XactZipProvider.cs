@@ -18,7 +18,7 @@ namespace Core.Sys
     /// <summary>
     /// Applies and reverts a compression step on a byte array.
     /// </summary>
-    internal interface IDoubleZipProvider
+    public interface IDoubleZipProvider
     {
         /// <summary>
         /// Undo should reverse Do.

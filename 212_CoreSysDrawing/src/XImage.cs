@@ -10,7 +10,6 @@ using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using Core.Sys;
 using FluxJpeg.Core.Encoder;
-using Core.Sys.Collections;
 
 namespace Core.Sys.Drawing
 {
@@ -487,7 +486,7 @@ namespace Core.Sys.Drawing
 					int second = Convert.ToInt32(result.Substring(17, 2));
 					//Convert the string into datetime then convert it to XWDateTime
 					date = new DateTime(year, month, day, hour, minute, second);
-					return new XWDateTime(date, SaveFormat.MonthDayYearHourMinuteSecond);
+					return new XWDateTime(date, SaveFormat.DateTime);
 				}
 				else
 				{

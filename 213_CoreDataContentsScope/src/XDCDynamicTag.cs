@@ -12,9 +12,9 @@ namespace Core.Data.ContentsScope
 
 		public XDCDynamicTag(XMLTag tag): base(tag) { TAG_NAME = tag; }
 		/// <summary>
-		/// A null peer leaves the tag null.
+		/// A null peer leaves the tag unset (default).
 		/// </summary>
-		public XDCDynamicTag([NotNull] XDCDynamicTag<T> peer): base(peer) { TAG_NAME = peer != null ? peer.TAG_NAME : null; }
+		public XDCDynamicTag([NotNull] XDCDynamicTag<T> peer): base(peer) { TAG_NAME = peer != null ? peer.TAG_NAME : default(XMLTag); }
 		public XDCDynamicTag([NotNull] XactDoc parent, XMLTag tag): base(parent, tag) { TAG_NAME = tag; }
 		/// <summary>
 		/// Each instance reports its constructor-supplied tag.

@@ -1,6 +1,6 @@
 namespace Core.Sys
 {
-    public static class PathPolice
+    public static partial class PathPolice
     {
         /// <summary>
         /// Stricter than IsSafePath: also rejects any separator or colon, so the input must be a

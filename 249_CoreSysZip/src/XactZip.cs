@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Core.Sys.NoRes;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
 using Jalterel.Core.ResourceStrings.General;
 using ZipEntry = ICSharpCode.SharpZipLib.Zip.ZipEntry;
@@ -314,6 +314,7 @@ namespace Core.Sys.Zip
                     using (MemoryStream ms = new MemoryStream())
                     {
                         _provider.Decompress(compressedStream, ms, length);
+                        ms.Seek(0, SeekOrigin.Begin);
                         byte[] result = new byte[length];
                         ms.Read(result, 0, length);
                         return result;
@@ -730,7 +731,7 @@ namespace Core.Sys.Zip
             return target == root || target.StartsWith(root + Path.DirectorySeparatorChar, StringComparison.Ordinal);
         }
 
-        [MethodCertified(Review = MethodReview.Reviewed)]
+        [MethodCertified(Review = MethodReview.ContainsLegacyCode)]
         public static bool IsTimeAfter([NotNull] string name, [NotNull] XWDateTime startTime)
         {
             string modName = name;

@@ -3,7 +3,7 @@ namespace Core.Sys.Extensions
     using System.Collections.Generic;
     using System.Linq;
 
-    public static class IEnumerableExtensions
+    public static partial class IEnumerableExtensions
     {
         /// <summary>
         /// A null collection counts as empty.

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 namespace Core.Sys.Extensions {
 
-  public static class IEnumerableExtensions {
+  public static partial class IEnumerableExtensions {
 
     /// <summary>
     /// Every item in IEnumerable gets the body invocation and is awaited
