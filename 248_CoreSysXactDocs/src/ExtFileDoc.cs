@@ -1,6 +1,5 @@
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Jalterel.Core.Project;
 
 namespace Core.Sys.XactDocs
 {
@@ -128,6 +127,12 @@ namespace Core.Sys.XactDocs
                 Write(DOC_TAG_EXT_FILE_DO_NOT_DATA_TRANSFER, value);
             }
 
+        }
+
+        internal bool SkipCollection
+        {
+            get { return ReadBool(DOC_TAG_EXT_FILE_SKIP_COLLECTION); }
+            set { Write(DOC_TAG_EXT_FILE_SKIP_COLLECTION, value); }
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace Core.Sys.XactDocs
         public ExtFilesDoc(ExtFilesDoc peer) : base(peer)
         {
         }
-        protected override Core.Sys.ScaledXML.XMLTag EleTag => DOC_TAG_EXT_FILES;
+        protected override XMLTag EleTag => DOC_TAG_EXT_FILES;
 
 
         /// <summary>

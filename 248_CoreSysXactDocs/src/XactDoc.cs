@@ -1,4 +1,3 @@
-using Jalterel.Core.Project;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,7 +8,6 @@ using System.Runtime.Serialization;
 using Core.Sys;
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.Zip;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Pricelist;
 using Core.Sys.XactDocs;
@@ -370,7 +368,7 @@ namespace Core.Sys.XactDocs
 
     void AssignRef([NotNull] XactDoc xactDoc, [NotNull] Element ele)
     {
-      if (ele.Doc != _doc) throw new Exception("Document for element different from document attempting to attach to");
+      if (ele._doc != _doc) throw new Exception("Document for element different from document attempting to attach to");
       xactDoc.CleanupCache();
       xactDoc._docConstructedHere = false;
       xactDoc._doc = _doc;
@@ -1629,7 +1627,10 @@ namespace Core.Sys.XactDocs
 
     public void MoveBefore([NotNull] XactDoc peer)
     {
-      _ele.MoveBefore(peer._ele);
+      if (_ele.Parent == null || _ele == peer._ele) return;
+      if (_ele._doc != peer._ele._doc) throw new Exception("peer cannot be from another document");
+      _ele.Parent.DetachChild(_ele);
+      peer._ele.Parent.InsertChild(peer._ele, _ele);
     }// Move_Before
 
     public void MoveAfter([NotNull] XactDoc peer)
@@ -1767,7 +1768,7 @@ namespace Core.Sys.XactDocs
 
     protected int? ReadNullableInt(XMLTag tag)
     {
-      return _ele.GetNullableIntAttribute(tag);
+      return _ele.GetIntAttribute(tag, out int val) ? val : (int?)null;
     }// ReadInt
 
     protected void Write(XMLTag tag, int val)
@@ -2004,12 +2005,12 @@ namespace Core.Sys.XactDocs
     protected CountryType ReadCountry(XMLTag tag)
     {
       var countryCode2 = ReadString(tag);
-      return Jalterel.Core.Project.Busi.CountryCode.GetFromCode2(countryCode2);
+      return CountryCode.GetFromCode2(countryCode2);
     }
 
     protected void Write(XMLTag tag, CountryType country)
     {
-      var countryCode2 = Jalterel.Core.Project.Busi.CountryCode.GetCode2(country);
+      var countryCode2 = CountryCode.GetCode2(country);
       Write(tag, countryCode2);
     }
 
@@ -2154,19 +2155,19 @@ namespace Core.Sys.XactDocs
 
     protected void SetXssGraphic(XMLTag tag, string xssFileName)
     {
-      SetXssFile(tag, xssFileName, "JPG", ExtFileType.Photo);
+      SetXssFile(tag, xssFileName, "JPG", ExtFileType.Image);
     }// SetXssGraphic
 
     protected string GetXssGraphic(XMLTag tag, CreateAttachmentOptions createAttachmentOptions, Func<string> getNextId = null)
     {
       createAttachmentOptions.Extension = "JPG";
-      return GetXssFile(tag, createAttachmentOptions, ExtFileType.Photo, getNextId);
+      return GetXssFile(tag, createAttachmentOptions, ExtFileType.Image, getNextId);
     }// GetXssGraphic
 
     protected string GetXssGraphicPNG(XMLTag tag, CreateAttachmentOptions createAttachmentOptions, Func<string> getNextId = null)
     {
       createAttachmentOptions.Extension = "PNG";
-      return GetXssFile(tag, createAttachmentOptions, ExtFileType.Photo, getNextId);
+      return GetXssFile(tag, createAttachmentOptions, ExtFileType.Image, getNextId);
     }// GetXssGraphicPNG
 
     protected void SetXssFile(XMLTag tag, string xssFileName, string extension, ExtFileType fileType, Func<string> getNextId = null)
@@ -2312,7 +2313,7 @@ namespace Core.Sys.XactDocs
       // the older format. It is converted to RTF and rewritten as CDATA on read.
       if (data != null && data.Length >= 9 && data[0] == 233 && data[1] == 235)  //MLE whether or not should contain string, but just in case empty mle does 
       {
-        string val = child.GetOldStyleValue();
+        string val = child.GetOldStyleValue().InCaseOfFailure(() => "");
         val = RtfConvert.MleAndHtmlToRtf(val);
         WriteEditorText(tag, val);
       }
@@ -4061,7 +4062,7 @@ namespace Core.Sys.XactDocs
 
         public static ExtFileReferenceProxy CreateImageProxy(XactDoc doc, XMLTag tag, Func<string> getNextId = null, CreateAttachmentOptions createOptions = null)
         {
-            return new ExtFileReferenceProxy(doc, tag, "JPG", ExtFileType.Photo, getNextId, createOptions);
+            return new ExtFileReferenceProxy(doc, tag, "JPG", ExtFileType.Image, getNextId, createOptions);
         }
 
         public string XssFileName
@@ -4084,6 +4085,18 @@ namespace Core.Sys.XactDocs
             // Setting false on a missing reference does nothing. Setting true creates the
             // reference.
             set { if (value || ExternalReferenceCreated()) ExternalReference.Archived = value; }
+        }
+
+        public bool DoNotDataTransfer
+        {
+            get { return ExternalReferenceCreated() && ExternalReference.DoNotDataTransfer; }
+            set { if (value || ExternalReferenceCreated()) ExternalReference.DoNotDataTransfer = value; }
+        }
+
+        public bool SkipCollection
+        {
+            get { return ExternalReferenceCreated() && ExternalReference.SkipCollection; }
+            set { if (value || ExternalReferenceCreated()) ExternalReference.SkipCollection = value; }
         }
 
         public string LegacyID

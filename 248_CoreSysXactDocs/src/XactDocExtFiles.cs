@@ -1,4 +1,3 @@
-using Core.Sys.Zip;
 using Core.Sys.NoRes;
 using System.Collections.Generic;
 

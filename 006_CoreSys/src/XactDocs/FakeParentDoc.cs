@@ -16,7 +16,7 @@ namespace Core.Sys.XactDocs
 
         public FakeParentDoc() : base(TAG_NAME) { }
 
-        protected override ScaledXML.XMLTag EleTag => TAG_NAME;
+        protected override XMLTag EleTag => TAG_NAME;
 
         /// <summary>
         /// Made on first access and kept, so every call shares the same wrapper on this doc.
@@ -63,7 +63,7 @@ namespace Core.Sys.XactDocs
         public PluralDocWithKey(PluralDocWithKey peer) : base(peer) { }
         public PluralDocWithKey(XactDoc parent) : base(parent, TAG_NAME) { }
 
-        protected override ScaledXML.XMLTag EleTag => TAG_NAME;
+        protected override XMLTag EleTag => TAG_NAME;
     }
 
     public class SingleDocWithKey : XactDocContained
@@ -76,7 +76,7 @@ namespace Core.Sys.XactDocs
         public SingleDocWithKey(SingleDocWithKey peer) : base(peer) { }
         public SingleDocWithKey(XactDoc parent) : base(parent, TAG_NAME) { }
 
-        protected override ScaledXML.XMLTag EleTag => TAG_NAME;
+        protected override XMLTag EleTag => TAG_NAME;
 
         /// <summary>
         /// Code is the key, so the container orders and replaces entries by code with an ordinal

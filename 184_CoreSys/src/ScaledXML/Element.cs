@@ -3842,14 +3842,14 @@ namespace Core.Sys.ScaledXML
 
 
         /*---------------------------------------------*/
-        public void SortElementsByAttributeValue([NotNull] string attribName, bool numeric, bool ascending)
+        public void SortElementsByAttributeValue([NotNull] string attribName, bool numeric, bool ascending, bool recursive = true)
         {
             XMLTag tag = XMLTagStrings.GetTag(attribName);
-            SortElementsByAttributeValue(tag, numeric, ascending);
+            SortElementsByAttributeValue(tag, numeric, ascending, recursive);
         }
 
         /*---------------------------------------------*/
-        private void SortElementsByAttributeValue([NotNull] XMLTag tag, bool numeric, bool ascending)
+        private void SortElementsByAttributeValue([NotNull] XMLTag tag, bool numeric, bool ascending, bool recursive = true)
         {
             for (Element thisElement = FirstChild; thisElement != null; thisElement = thisElement.NextSib)
             {
@@ -3864,7 +3864,8 @@ namespace Core.Sys.ScaledXML
                         compElement = temp;
                     }
                 }
-                thisElement.SortElementsByAttributeValue(tag, numeric, ascending);
+                if (recursive)
+                    thisElement.SortElementsByAttributeValue(tag, numeric, ascending);
             }
         }
 
