@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Core.Sys.NoRes;
-using Core.Sys.PCL;
 
 namespace Core.Sys.ScaledXML
 {

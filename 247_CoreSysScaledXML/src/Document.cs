@@ -4,7 +4,9 @@ using System.Threading;
 using System.Collections.Generic;
 using System.IO;
 using Core.Sys.NoRes;
+#if false
 using Core.Sys.Zip;
+#endif
 
 namespace Core.Sys.ScaledXML
 {
@@ -22,6 +24,9 @@ namespace Core.Sys.ScaledXML
 		}
 	} // class DocumentExtensions
 
+	// Core.Sys's Document (184_CoreSys/src/Document.cs) is the one that builds; this version of it
+	// stays out, and Core.Sys.ScaledXML builds DocumentExtensions of this file.
+#if false
 	// --------------------------------------------------
 	/// <summary>  The Document class.  The root of a ScaledXml parser document.</summary>
 	[Serializable()]
@@ -1134,4 +1139,5 @@ namespace Core.Sys.ScaledXML
 			return Encoding.UTF8.GetString(tagBytes, start, len);
 		}
 	} // class Document
+#endif
 }  // namespace
