@@ -2,7 +2,7 @@ using Jalterel.Core.Project.SystemDoc;
 
 namespace Jalterel.Core.Project
 {
-    public interface IPCALinkRecord
+    public interface IPCALinkRecord : IPCASelectionItem
     {
         /// <summary>
         /// Get-only link to the PCA document for this record.

@@ -4,10 +4,10 @@ using System.Collections.Generic;
 using Jalterel.Core.Project.ChecklistDoc;
 using Jalterel.Core.Project.ClaimDoc;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Project.ProjDoc.Estimate;
 using Jalterel.Core.Project.ProjDoc.PackageForXn;
 using Jalterel.Core.Project.SystemDoc;
 using Jalterel.Core.Project.SollaTro;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 using Sketch.CoreEnumerations;
 
 namespace Jalterel.Core.Project

@@ -1,7 +1,6 @@
 using Sketch.CoreEnumerations;
 using Jalterel.Core.Project.Report;
 using Jalterel.Core.Project.Sketch;
-using Jalterel.Core.Project.SmartListDoc;
 namespace Jalterel.Core.Project
 {
     public interface ISmartListDoc

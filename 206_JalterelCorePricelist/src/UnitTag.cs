@@ -3,7 +3,8 @@ namespace Jalterel.Core.Pricelist
     public enum UnitTag
     {
         /// <summary>
-        /// The first three members name unit classes, and the rest name specific units.
+        /// The first three members name unit classes, the next five name specific units, and the
+        /// last two mark units for special handling.
         /// </summary>
         UNIT_AREA,
         UNIT_DA,
@@ -12,6 +13,8 @@ namespace Jalterel.Core.Pricelist
         SF,         // SquareFeet
         M2,         // SquareMeters
         EA,         // Each
-        SQ          // Square
+        SQ,         // Square
+        ApplyPOLsingleItemLimitsToQty,  // each unit of a quantity takes the single item limit
+        IncrementQuantityIfDivisionUsed // a converted quantity is adjusted
     }
 }

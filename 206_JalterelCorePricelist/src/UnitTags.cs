@@ -17,7 +17,9 @@ namespace Jalterel.Core.Pricelist
   { UnitTag.SF, "SF" },
   { UnitTag.M2, "M2" },
   { UnitTag.EA, "EA" },
-  { UnitTag.SQ, "SQ" }
+  { UnitTag.SQ, "SQ" },
+  { UnitTag.ApplyPOLsingleItemLimitsToQty, "ApplyPOLsingleItemLimitsToQty" },
+  { UnitTag.IncrementQuantityIfDivisionUsed, "IncrementQuantityIfDivisionUsed" }
 };
 		/// <summary>
 		/// Unit codes used as a fallback when a category has no tags at all.

@@ -5,6 +5,12 @@ namespace Jalterel.Core.ResourceStrings.Report
     /// </summary>
     public static partial class RS
     {
+        public static string RES_TOK_18608(object arg0, object arg1) { return RC.GetStr("RES_TOK_18608", new object[] { arg0, arg1 }); }
+
+        public static string RES_TOK_18609(object arg0) { return RC.GetStr("RES_TOK_18609", new object[] { arg0 }); }
+
+        public static string RES_TOK_18615(object arg0) { return RC.GetStr("RES_TOK_18615", new object[] { arg0 }); }
+
         /// <summary>
         /// Each property forwards the string literal to RC.GetStr, and that literal, not the
         /// property name, is the lookup key. The two are kept identical by hand: a typo or a

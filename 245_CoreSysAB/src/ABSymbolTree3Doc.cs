@@ -7,6 +7,7 @@ using IIXV_ValueDoc = Jalterel.Core.Project.ABSymbolTree3Doc.IIXV_ValueDoc;
 
 namespace Core.Sys.AB
 {
+	using XactDoc = Core.Sys.XactDocs.XactDoc;
 	/// <summary>
 	/// Root of the expert variable tree. Plain and iterated variables sit side by side as children,
 	/// and the check-tag lists pick out each kind by its element tag.

@@ -29,5 +29,14 @@ namespace Jalterel.Core.Project
             // The display text comes from the enum's generated string.
             return account.GetString();
         }
+
+        /// <summary>
+        /// The enum's generated string. No generated string table ships with the project, so the
+        /// member's own name is the text.
+        /// </summary>
+        public static string GetString(this ILinkAccounts account)
+        {
+            return account.ToString();
+        }
     }
 }

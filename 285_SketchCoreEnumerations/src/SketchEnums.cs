@@ -99,7 +99,7 @@ namespace Sketch.CoreEnumerations
     /// <summary>
     /// Unit codes are implicit from 0 in the order shown.
     /// </summary>
-    EA, LF, SF, SY, CF, CY, CM
+    EA, LF, SF, SY, CF, CY, CM, Sheets
   };
 
   public enum UnderlayImageFileType

@@ -168,6 +168,12 @@ namespace Sketch.CoreInterface
 		void GetFlooringPagePrintPDF(int docIndex, SketchRect rect, int materialIdx, int page, int feetPerPage, object directContent, object directContentUnder);
 
 		/// <summary>
+		/// Draws the whole plan of one flooring material into a PDF, unpaged; GetFlooringPagePrintPDF
+		/// draws it page by page.
+		/// </summary>
+		void GetFlooringMatFtgPlanPrintPDF(int docIndex, SketchRect rect, int materialIdx, object directContent, object directContentUnder);
+
+		/// <summary>
 		/// The answer is written into _answer by reference.
 		/// </summary>
 		void GetFlooringMaterialCutLetter(int docIndex, int matIdx, int cutIdx, ref string _answer);

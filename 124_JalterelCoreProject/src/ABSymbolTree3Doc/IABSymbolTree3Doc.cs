@@ -1,4 +1,3 @@
-using Jalterel.Core.Project.XpertVarDoc;
 using System.Collections.Generic;
 
 namespace Jalterel.Core.Project.ABSymbolTree3Doc

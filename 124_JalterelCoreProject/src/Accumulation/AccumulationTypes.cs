@@ -51,7 +51,7 @@ namespace Jalterel.Core.Project.Accumulation
                         var containerWithItem = newtransferContainerWithItem();
 
                         if (containerWithItem.Item.GetFromLinObj(containerWithItem.Container, this._estData.GetGeneralDataProvider().GetTranslator(),
-													this._projectDoc, lineRef, "+", ItemFlags.LinFill) == DataAccessResult.Success) {
+													this._projectDoc, lineRef, "+", ItemFlags.LinFill) == ErrorStatus.Success) {
 							AddComponents(skTakeoffItem, containerWithItem, div);
 						}
 					}

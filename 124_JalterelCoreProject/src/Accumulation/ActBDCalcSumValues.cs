@@ -4,13 +4,9 @@ using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Calculations;
-using Jalterel.Core.Project.CalcProc.Support;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
 using System.Collections.Generic;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Project.ProjData;
-using Jalterel.Core.Project.CalcProc;
-using Jalterel.Core.Project.Busi.Transfer.TaxSummary;
 
 namespace Jalterel.Core.Project.Accumulation
 {

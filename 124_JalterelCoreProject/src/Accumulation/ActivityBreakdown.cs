@@ -5,7 +5,6 @@ using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Busi.Transfer;
-using Jalterel.Core.Project.CalcProc.Support;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
 using Jalterel.Core.Project.ProjDoc;
 

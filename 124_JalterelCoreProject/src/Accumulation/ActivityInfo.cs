@@ -1,6 +1,5 @@
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Project.Busi.Transfer;
-using Jalterel.Core.Project.CalcProc.Support;
 using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.Pricelist;
 

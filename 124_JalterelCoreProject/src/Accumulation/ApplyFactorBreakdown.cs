@@ -1,10 +1,8 @@
 using System;
 
 using Jalterel.Core.Project.Busi;
-using Jalterel.Core.Project.Busi.Pricelist;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.ResourceStrings;
-using Jalterel.Core.ResourceStrings.Util.Execs;
 
 namespace Jalterel.Core.Project.Accumulation
 {

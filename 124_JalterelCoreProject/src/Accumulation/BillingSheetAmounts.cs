@@ -73,7 +73,7 @@ namespace Jalterel.Core.Project.Accumulation
 
 
 			BuildingProtection.Overage = GetOverage_NoDepreciation(BuildingProtection.CovDoc);
-			if (BuildingProtection.Overage.DoubleGT(0))
+			if (SysMath.DoubleGT(BuildingProtection.Overage, 0))
 			{
 				//If there is an overage in the Building Protection Section (B) then we are out of all funds so they can get almost nothing back
 				BuildingProtection.AvailableLimit = BuildingProtection.BillableAmount;
@@ -90,7 +90,7 @@ namespace Jalterel.Core.Project.Accumulation
 			// subtracts the other's billable amount.
 			BuildingRemoval.Overage = GetOverage_NoDepreciation(BuildingRemoval.CovDoc);
 			PersonalPropertyRemoval.Overage = GetOverage_NoDepreciation(PersonalPropertyRemoval.CovDoc);
-			if (BuildingRemoval.Overage.DoubleGT(0))
+			if (SysMath.DoubleGT(BuildingRemoval.Overage, 0))
 			{
 				//If there is an overage in the Building Removal section (C) then we are out of all funds so they can get almost nothing back
 				BuildingRemoval.AvailableLimit = BuildingRemoval.BillableAmount;
@@ -101,7 +101,7 @@ namespace Jalterel.Core.Project.Accumulation
 				BuildingRemoval.AvailableLimit = Math.Min(BuildingRemoval.PolicyLimit - PersonalPropertyRemoval.BillableAmount, Structural.PolicyLimit);
 			}
 
-			if (PersonalPropertyRemoval.Overage.DoubleGT(0))
+			if (SysMath.DoubleGT(PersonalPropertyRemoval.Overage, 0))
 			{
 				//If there is an overage in the Personal Property Section({ E} ) then we are out of all funds so they can get almost nothing back
 				PersonalPropertyRemoval.AvailableLimit = PersonalPropertyRemoval.BillableAmount;
@@ -183,7 +183,7 @@ namespace Jalterel.Core.Project.Accumulation
 			if (ProjAmounts.PolicyLimitExcessInfo.GetLimitInfoByCov(cov.ID, out limitInfo) && limitInfo != null)
 			{
 				bool includePartialRepl = (ProjAmounts.ReportTots.GetCoverageApplyTo(cov.ID) == CovApplyTo.RCV);
-				overage = limitInfo.GetOverageAmount(includePartialRepl, true);
+				overage = limitInfo.GetOverageAmount(includePartialRepl, true, null);
 			}
 
 			return overage;

@@ -4,8 +4,6 @@ using System.Linq;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.Busi.Transfer;
-using Jalterel.Core.Project.Busi.XA.Report.SectionA;
-using Jalterel.Core.Project.Busi.Pricelist;
 
 namespace Jalterel.Core.Project.Accumulation
 {

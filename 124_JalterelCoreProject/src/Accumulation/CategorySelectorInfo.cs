@@ -1,6 +1,5 @@
 using System.Linq;
 
-using Jalterel.Core.ResourceStrings.Util.Execs;
 
 namespace Jalterel.Core.Project.Accumulation
 {

@@ -1,6 +1,5 @@
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project.Busi;
-using Jalterel.Core.Project.Busi.Pricelist;
 using Jalterel.Core.Project.ProjDoc;
 
 namespace Jalterel.Core.Project.Accumulation

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
-using Jalterel.Core.ComponentLib;
-using Jalterel.Core.CoreInterface.Collections;
-using Jalterel.Core.DataObjects;
 using Jalterel.Core.Pricelist.Calculations;
 
 namespace Jalterel.Core.Project.Accumulation
@@ -511,7 +508,7 @@ namespace Jalterel.Core.Project.Accumulation
 			//DE13643: if there are leftover pennies in BSC amt were distributing then add then to the first coverage. 
 			if (settings.EstData.Estimate.UseFixedCodeForDefect(DefectFlags.Defect27_2ResetReprice))
 			{
-				covBscAmts.ProportionallyAdjustTotal(_bscAmt);
+				covBscAmts.ProportionallyAdjustTotal(_bscAmt, 2);
 			}
 			else
 			{
@@ -608,7 +605,7 @@ namespace Jalterel.Core.Project.Accumulation
 			// This compares the summed extended amount, rounded to cents, with unit price rounded
 			// to 3 places times quantity rounded to 2. Any difference is reported as a rounding
 			// issue.
-			double extAmtFromRoundedUPAndRoundedQty = Calculate.ExtendedCost(SysMath.Round(unitPrice, 3), SysMath.Round(GetQty(includeNonPwi, includePwi, includeUpgradedAmtsNotUsedForSettlement), 2));
+			double extAmtFromRoundedUPAndRoundedQty = Calculate.ExtendedCost(SysMath.Round(unitPrice, 3), SysMath.Round(GetQty(includeNonPwi, includePwi, includeUpgradedAmtsNotUsedForSettlement), 2), 2);
 
 			return SysMath.CompareDoubles(SysMath.Round(GetExtendedAmount(-1, includeNonPwi, includePwi, includeUpgradedAmtsNotUsedForSettlement), 2), extAmtFromRoundedUPAndRoundedQty) != 0;
 		}

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
+using Jalterel.Core.Calculations;
+using Jalterel.Core.Pricelist.Calculations;
+using Jalterel.Core.Pricelist.Extensions;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Project.Extensions.ProjDoc;
@@ -166,6 +169,127 @@ namespace Jalterel.Core.Project.Accumulation
             return false;
         }
 
+        /// <summary>
+        /// Builds one row for item. Every other accumulating item of the group with the same
+        /// code is folded in as identical, and the items of the mapped cleaning and replacement
+        /// codes add to its cleaning and replacement costs.
+        /// </summary>
+        private void ProcessItem(IGroupingDoc grp, IItemDoc item, Settings settings, CorrosionMitigationGrp cmGrp, bool minusOnly, bool noMinus)
+        {
+            var estData = settings.EstData;
+
+            // Items that cannot be read, or are not line items, give no row.
+            if (!GetTransferItem(estData, item, grp, minusOnly, noMinus, out var trItem))
+            {
+                return;
+            }
+
+            // Without a mapping there are no cleaning or replacement codes to match.
+            if (!CorrosionMitigationMapping.GetMappingItem(estData.GetCorrosionMitigationMapping, trItem.Cat, trItem.Sel, out MappingItem mItem))
+            {
+                return;
+            }
+
+            var clnItmInfo = mItem._clnItm;
+            var replItmInfo = mItem._replItm;
+
+            var cmItem = new CorrosionMitigationItm(trItem.Cat, trItem.Sel, trItem.Desc);
+            int unitPriceDecPlaces = estData.GetUnitPriceDecPlaces();
+            cmItem.CorrosionExtendedAmt = trItem.GetExtendedPrice("+", trItem.Qty, unitPriceDecPlaces);
+            cmItem.ReplacementExtendedValue = GetReplacementValue(estData, replItmInfo._cat, replItmInfo._sel, trItem, trItem.Qty);
+
+            var sumItems = estData.Estimate.EmbeddedPL.SumItems;
+            foreach (var aux in grp.Items.Items)
+            {
+                // The item itself is already counted in CorrosionExtendedAmt.
+                if (aux.ID == item.ID)
+                {
+                    continue;
+                }
+
+                if (!ProjAmounts.IsItemInFilter(aux, grp, settings,
+                                                settings.EstData.LIN_DoesItemAccumulate,
+                                                settings.EstData.GetTransferItem,
+                                                out var auxMinusOnly, out var auxNoMinus, out _))
+                {
+                    continue;
+                }
+
+                if (!aux.GetSummaryRef(out IItemSummaryRefDoc sumRef))
+                {
+                    continue;
+                }
+
+                var sumItem = sumItems.GetFromID(sumRef.SumRef);
+                if (sumItem == null)
+                {
+                    continue;
+                }
+
+                string cat = sumItem.Cat;
+                string sel = sumItem.Sel;
+                var found = FoundType.NotFound;
+                // A corrosion mitigation item is never matched as cleaning or replacement, as this
+                // branch takes it first.
+                if (CorrosionMitigationMapping.IsCorrosionMitigationItem(estData.GetCorrosionMitigationMapping, cat, sel) && !cmGrp.Exists(cat, sel))
+                {
+                    if (cat == trItem.Cat && sel == trItem.Sel)
+                    {
+                        found = FoundType.IdenticalCM;
+                    }
+                }
+                else if (cat == clnItmInfo._cat && sel == clnItmInfo._sel)
+                {
+                    found = FoundType.Cleaning;
+                }
+                else if (cat == replItmInfo._cat && sel == replItmInfo._sel)
+                {
+                    found = FoundType.Replacement;
+                }
+
+                if (found == FoundType.NotFound || !GetTransferItem(estData, aux, grp, auxMinusOnly, auxNoMinus, out var trItemAux))
+                {
+                    continue;
+                }
+
+                if (found == FoundType.IdenticalCM)
+                {
+                    double qty = trItemAux.Qty;
+                    cmItem.AddIdenticalCorrosionItem(trItemAux.GetExtendedPrice("+", qty, unitPriceDecPlaces),
+                                                     GetReplacementValue(estData, trItemAux.Cat, trItemAux.Sel, trItemAux, qty));
+                }
+                else if (found == FoundType.Cleaning)
+                {
+                    cmItem.CleaningExtendedAmt += trItemAux.GetExtendedPrice("+", trItemAux.Qty, unitPriceDecPlaces);
+                }
+                else
+                {
+                    // Replacement items are priced with the remove and replace activity.
+                    cmItem.ReplacementExtendedAmt += trItemAux.GetExtendedPrice("&", trItemAux.Qty, unitPriceDecPlaces);
+                }
+            }
+
+            cmGrp.Add(cmItem);
+        }
+
+        /// <summary>
+        /// The value of replacing qty of the item at its remove and replace prices. For a flooring
+        /// waste replacement code the replace quantity is 115% of qty, each part rounded to cents:
+        /// qty 10 with removal at 2.00 and replacement at 3.00 gives 20.00 + 34.50 = 54.50.
+        /// </summary>
+        private static double GetReplacementValue(EstDataBase estData, string replCat, string replSel, ITransferItemDoc trItem, double qty)
+        {
+            var embeddedPL = estData.Estimate.EmbeddedPL;
+            if (Pricelist.ItemTags.HasTag(replCat, replSel, tag => embeddedPL.ItemTags.GetItems(tag), embeddedPL.NonEnglishBased, Pricelist.ItemTag.FLR_WASTE))
+            {
+                double removeVal = Calculate.ExtendedCost(trItem.CorrosionMititgationRemoveRC, qty, 2);
+                double replaceVal = Calculate.ExtendedCost(trItem.CorrosionMititgationReplaceRC, SysMath.Round(SysMath.Round(qty, 2) * 1.15, 2), null);
+                return SysMath.Round(removeVal + SysMath.Round(replaceVal, 2), 2);
+            }
+
+            return Calculate.ExtendedCost(trItem.CorrosionMititgationRemoveRC + trItem.CorrosionMititgationReplaceRC, qty, 2);
+        }
+
         private enum FoundType : int
         {
             NotFound,
@@ -198,14 +322,14 @@ namespace Jalterel.Core.Project.Accumulation
                 status = trItem.GetFromLinObj(trContainer.Container, estData.GetGeneralDataProvider().GetTranslator(), estData.Estimate, item, group, null, ItemFlags.LinFill);
             }
 
-            if (status != ErrorStatus.ok)
+            if (status != ErrorStatus.Success)
             {
                 return false;
             }
 
             // A fill that succeeds but yields a non-actual transfer item still counts as not
             // found.
-            if (trItem.Type != TransferItemType.eTransferActual)
+            if (trItem.Type != TransferItemType.Item)
             {
                 return false;
             }

@@ -61,7 +61,7 @@ namespace Jalterel.Core.Project.Accumulation
                 {
                     if (cov.IsRemovalProtection)
                     {
-                        if (cov.Type == CovBaseType.Building)
+                        if (cov.Type == CovBaseType.Structural)
                         {
                             _estData.Estimate.ClaimInfo.FinalRpt.BldgMain.Removal +=
                                 cov.LossRecapData.GetRounded_ACVLoss() - cov.LossRecapData.GetRounded_OverLimits();

@@ -10,11 +10,9 @@ using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Busi;
-using Jalterel.Core.Pricelist.Busi.AddressStuff;
 using Jalterel.Core.Pricelist.Calculations;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.ClaimDoc;
-using Jalterel.Core.Project.ClaimDoc.NFIP;
 using Jalterel.Core.Project.Extensions;
 using Jalterel.Core.Project.Extensions.ClaimDoc;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
@@ -207,7 +205,7 @@ namespace Jalterel.Core.Project.Accumulation
 			var flatRate = billingSheet.FlatRate;
 			var nfipSchedule = billingSheet.NfipFeeSchedule;
 			var pctOfLoss = billingSheet.PctOfLoss;
-			var lossAmt = estData.Estimate.Adm.CoverageLossInfo.GetLossRecapRCLTotal();
+			var lossAmt = estData.Estimate.Adm.CoverageLossInfo.GetLossRecapRCLTotal(null);
 			// estData.Changed is set only when a stored value really differs, so recalculating an
 			// unchanged estimate does not mark it modified.
 			if (!SysMath.DoubleEQ(lossAmt, pctOfLoss.Loss))
@@ -1654,7 +1652,7 @@ namespace Jalterel.Core.Project.Accumulation
 				var sketchLevels = structure.GetLevels();
 				// The lambda captures a per-iteration copy rather than the loop variable.
 				var structureIndexCopy = i;
-				sketchLevelIDInfo.AddRange(sketchLevels.Select(level => new KeyValuePair<int, long>(structureIndexCopy, level.ID)));
+				sketchLevelIDInfo.AddRange(sketchLevels.Select(level => new KeyValuePair<int, long>(structureIndexCopy, (long)level.ID)));
 			}
 			return sketchLevelIDInfo;
 		}
@@ -1925,10 +1923,10 @@ namespace Jalterel.Core.Project.Accumulation
 			var addOtherStruct = calculatingFullAmtIns ? otherStructures && addlAmountIns : otherStructures;
 			var covTypes = new List<CovBaseType>()
 			{
-				CovBaseType.STRUC,
+				CovBaseType.Structural,
 			};
-			if (addOtherStruct) covTypes.Add(CovBaseType.STRUC_OTH);
-			if (contents) covTypes.Add(CovBaseType.CONTENTS);
+			if (addOtherStruct) covTypes.Add(CovBaseType.OtherStructures);
+			if (contents) covTypes.Add(CovBaseType.Contents);
 
 			return covTypes.ToArray();
 		}
@@ -1940,9 +1938,9 @@ namespace Jalterel.Core.Project.Accumulation
 		private static IEnumerable<ICoverageDoc> RC_GetFemaCoverages(ICovLossInfoDoc lossInfo, CovBaseType[] covTypes, bool includeRemovalProtection)
 		{
 			var femaCoverages = new List<ICoverageDoc>();
-			var hasStruc = covTypes.Contains(CovBaseType.STRUC);
-			var hasStrucOth = covTypes.Contains(CovBaseType.STRUC_OTH);
-			var hasContents = covTypes.Contains(CovBaseType.CONTENTS);
+			var hasStruc = covTypes.Contains(CovBaseType.Structural);
+			var hasStrucOth = covTypes.Contains(CovBaseType.OtherStructures);
+			var hasContents = covTypes.Contains(CovBaseType.Contents);
 			var coverages = lossInfo.Coverages;
 
 			if (hasStruc)
@@ -1971,8 +1969,8 @@ namespace Jalterel.Core.Project.Accumulation
 				if (!cov.IsRemovalProtection)
 					continue;
 
-				if (cov.Type == CovBaseType.STRUC && hasStruc
-				    || cov.Type == CovBaseType.CONTENTS && hasContents)
+				if (cov.Type == CovBaseType.Structural && hasStruc
+				    || cov.Type == CovBaseType.Contents && hasContents)
 				{
 					femaCoverages.Add(cov);
 				}

@@ -26,7 +26,7 @@ namespace Jalterel.Core.Project.Accumulation
     {
       ActBDCalcSumValues vals = new ActBDCalcSumValues();
       vals.vType = ValueType.RCV;
-      vals.epType = Jalterel.Core.ExtPriceType.Total;
+      vals.epType = ExtPriceType.Total;
       return _actBd.CalculateSum(vals);
     }
 
@@ -34,7 +34,7 @@ namespace Jalterel.Core.Project.Accumulation
     {
       ActBDCalcSumValues vals = new ActBDCalcSumValues();
       vals.vType = ValueType.RCV;
-      vals.epType = Jalterel.Core.ExtPriceType.TaxTotal;
+      vals.epType = ExtPriceType.TaxTotal;
       return _actBd.CalculateSum(vals);
     }
 

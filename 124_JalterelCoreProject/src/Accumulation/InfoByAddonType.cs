@@ -30,13 +30,13 @@ namespace Jalterel.Core.Project.Accumulation
       ActBDCalcSumValues calcValues = new ActBDCalcSumValues();
       calcValues.act = actCode;
       calcValues.vType = ValueType.RCV;
-      calcValues.epType = Jalterel.Core.ExtPriceType.MatContSupply;
+      calcValues.epType = ExtPriceType.MatContSupply;
       ContSuppMaterial += totals.CalculateSum(calcValues);
 
-      calcValues.epType = Jalterel.Core.ExtPriceType.MatNonContSupply;
+      calcValues.epType = ExtPriceType.MatNonContSupply;
       NonContSuppMaterial += totals.CalculateSum(calcValues);
 
-      calcValues.epType = Jalterel.Core.ExtPriceType.Labor;
+      calcValues.epType = ExtPriceType.Labor;
       double laborAmt = totals.CalculateSum(calcValues);
       // Labor goes to homeowner or contractor by the item's flag, never both; Labor sums the two.
       if (trItemDoc.Homeowner)
@@ -48,10 +48,10 @@ namespace Jalterel.Core.Project.Accumulation
         ContractorLabor += laborAmt;
       }
 
-      calcValues.epType = Jalterel.Core.ExtPriceType.Equipment;
+      calcValues.epType = ExtPriceType.Equipment;
       Equipment += totals.CalculateSum(calcValues);
 
-      calcValues.epType = Jalterel.Core.ExtPriceType.SoftCosts;
+      calcValues.epType = ExtPriceType.SoftCosts;
       SoftCosts += totals.CalculateSum(calcValues);
 
       CompList.Add(settings, trContainer, actCode);

@@ -159,16 +159,16 @@ namespace Jalterel.Core.Project.Accumulation
       public double GetRCV()
       {
         ActBDCalcSumValues vals = new ActBDCalcSumValues();
-        vals.vType = Jalterel.Core.ValueType.RCV;
-        vals.epType = Jalterel.Core.ExtPriceType.Total;
+        vals.vType = ValueType.RCV;
+        vals.epType = ExtPriceType.Total;
         return _groupActBD.CalculateSum(vals);  
       }
 
       public double GetACV()
       {
         ActBDCalcSumValues vals = new ActBDCalcSumValues();
-        vals.vType = Jalterel.Core.ValueType.ACV;
-        vals.epType = Jalterel.Core.ExtPriceType.Total;
+        vals.vType = ValueType.ACV;
+        vals.epType = ExtPriceType.Total;
         return _groupActBD.CalculateSum(vals); 
       }
 
@@ -219,8 +219,8 @@ namespace Jalterel.Core.Project.Accumulation
             return;
           }
 
-          if (!(lineItem.Type == Jalterel.Core.ItemDocType.Image || lineItem.Type == Jalterel.Core.ItemDocType.Note ||
-                lineItem.Type == Jalterel.Core.ItemDocType.Sound))
+          if (!(lineItem.Type == ItemDocType.Image || lineItem.Type == ItemDocType.Note ||
+                lineItem.Type == ItemDocType.Sound))
           {
             break;
           }

@@ -28,6 +28,35 @@ namespace Jalterel.Core.Project.Accumulation
 			_limitInfo = new SingleAndAggLimitInfo(singleItemLimit, aggregateLimit);
 		}
 
+		/// <summary>
+		/// A null peer yields zero limits with no sublimit lists; otherwise every entry is
+		/// deep-copied so later additions never touch the peer.
+		/// </summary>
+		public LimitInfo(LimitInfo peer)
+		{
+			if (peer == null)
+				_limitInfo = new SingleAndAggLimitInfo(0, 0);
+			else
+			{
+				_limitInfo = new SingleAndAggLimitInfo(peer._limitInfo);
+				_sublimits = CopyList(peer._sublimits);
+				_additionalAmountLimits = CopyList(peer._additionalAmountLimits);
+			}
+		}
+
+		private static SysSortedList<int, SingleAndAggLimitInfo> CopyList(SysSortedList<int, SingleAndAggLimitInfo> peer)
+		{
+			if (peer == null)
+				return null;
+
+			var copy = new SysSortedList<int, SingleAndAggLimitInfo>(peer.Count);
+			foreach (var kvp in peer)
+			{
+				copy.Add(new System.Collections.Generic.KeyValuePair<int, SingleAndAggLimitInfo>(kvp.Key, new SingleAndAggLimitInfo(kvp.Value)));
+			}
+			return copy;
+		}
+
 		public double AddItem(double acvAmt, double recDepr,  out double rcContribution,  bool isPWI)	
 		{
 			return _limitInfo.AddItem(acvAmt, recDepr, out rcContribution, isPWI);
@@ -44,12 +73,12 @@ namespace Jalterel.Core.Project.Accumulation
 			double acvAmt = 0;
 			SingleAndAggLimitInfo sublimit;
 			double total = amt + recDepr;
-			if (!total.IsZero() && qty.IsNotZero() && Sublimits.TryGetValue(sublimitID, out sublimit))
+			if (!SysMath.IsZero(total) && !SysMath.IsZero(qty) && Sublimits.TryGetValue(sublimitID, out sublimit))
 			{
 				// With a quantity other than 1, a unit tagged for per-item limits, and a non-zero
 				// single limit, each unit is limited on its own, e.g. qty 3 is run as three
 				// separate items.
-				if (qty.CompareDoubles(1) != 0 && estData.Estimate.UnitHasTag(unit, UnitTag.ApplyPOLsingleItemLimitsToQty) && sublimit.SingleLimit.IsNotZero())
+				if (SysMath.CompareDoubles(qty, 1) != 0 && estData.Estimate.UnitHasTag(unit, UnitTag.ApplyPOLsingleItemLimitsToQty) && !SysMath.IsZero(sublimit.SingleLimit))
 				{
 					double[] amounts = GetEachAmounts(amt, qty);
 					double[] recDeprAmounts = GetEachAmounts(recDepr, qty);
@@ -71,9 +100,9 @@ namespace Jalterel.Core.Project.Accumulation
 					rcContribution = _limitInfo.AddItemRcAmounts(rcContribution, isPWI);
 				}
 			}
-			else if (!total.IsZero() && qty.IsNotZero() && AdditionalAmountLimits.TryGetValue(sublimitID, out sublimit))
+			else if (!SysMath.IsZero(total) && !SysMath.IsZero(qty) && AdditionalAmountLimits.TryGetValue(sublimitID, out sublimit))
 			{
-				if (qty.CompareDoubles(1) != 0 && estData.Estimate.UnitHasTag(unit, UnitTag.ApplyPOLsingleItemLimitsToQty) && sublimit.SingleLimit.IsNotZero())
+				if (SysMath.CompareDoubles(qty, 1) != 0 && estData.Estimate.UnitHasTag(unit, UnitTag.ApplyPOLsingleItemLimitsToQty) && !SysMath.IsZero(sublimit.SingleLimit))
 				{
 					double[] amounts = GetEachAmounts(amt, qty);
 					double[] recDeprAmounts = GetEachAmounts(recDepr, qty);
@@ -104,7 +133,7 @@ namespace Jalterel.Core.Project.Accumulation
 			rcContribution = 0;
 			double localRC;
 			double acvLimitAmt = 0;
-			if (qty.CompareDoubles(1) != 0 && estData.Estimate.UnitHasTag(unit, UnitTag.ApplyPOLsingleItemLimitsToQty) && _limitInfo.SingleLimit.IsNotZero())
+			if (SysMath.CompareDoubles(qty, 1) != 0 && estData.Estimate.UnitHasTag(unit, UnitTag.ApplyPOLsingleItemLimitsToQty) && !SysMath.IsZero(_limitInfo.SingleLimit))
 			{
 				double[] amounts = GetEachAmounts(acvAmt, qty);
 				double[] recDeprAmounts = GetEachAmounts(recDepr, qty);
@@ -133,7 +162,7 @@ namespace Jalterel.Core.Project.Accumulation
 			var amounts = new double[num];
 			for (int i = 0; i < num; i++)
 			{
-				if (i == 0 && partialCost.IsNotZero())
+				if (i == 0 && !SysMath.IsZero(partialCost))
 				{
 					amounts[i] = partialCost;
 				}

@@ -104,15 +104,15 @@ namespace Jalterel.Core.Project.Accumulation
 
       foreach (var cmp in cmps.Items)
       {
-        if (ComponentTags.HasTag(cmp.Code, cmp.Tags, projAmts.EstData.Estimate.EmbeddedPL.NonEnglishBased, ComponentTag.Plumbing))
+        if (ComponentTags.HasTag(cmp.Code, cmp.Tags, projAmts.EstData.Estimate.EmbeddedPL.NonEnglishBased, ComponentTag.LCMP_PLM))
         {
           plmCmpID = cmp.ID;
         }
-        if (ComponentTags.HasTag(cmp.Code, cmp.Tags, projAmts.EstData.Estimate.EmbeddedPL.NonEnglishBased, ComponentTag.ElecECO))
+        if (ComponentTags.HasTag(cmp.Code, cmp.Tags, projAmts.EstData.Estimate.EmbeddedPL.NonEnglishBased, ComponentTag.LCMP_ELE))
         {
           eleCmpID = cmp.ID;
         }
-        if (ComponentTags.HasTag(cmp.Code, cmp.Tags, projAmts.EstData.Estimate.EmbeddedPL.NonEnglishBased, ComponentTag.HVC))
+        if (ComponentTags.HasTag(cmp.Code, cmp.Tags, projAmts.EstData.Estimate.EmbeddedPL.NonEnglishBased, ComponentTag.LCMP_HVC))
         {
           hvcCmpID = cmp.ID;
         }

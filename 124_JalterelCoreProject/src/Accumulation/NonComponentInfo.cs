@@ -69,11 +69,11 @@ namespace Jalterel.Core.Project.Accumulation
 		{
 			get
 			{
-				double unitCostRounded = UnitCost.Round(3);
-				double qtyRounded = Quantity.Round(2);
+				double unitCostRounded = SysMath.Round(UnitCost, 3);
+				double qtyRounded = SysMath.Round(Quantity, 2);
 				double extendedCostFromRounded = Calculate.ExtendedCost(unitCostRounded, qtyRounded, 2);
-				double extCostRounded = ExtendedCost.Round(2);
-				return extCostRounded.CompareDoubles(extendedCostFromRounded) != 0;
+				double extCostRounded = SysMath.Round(ExtendedCost, 2);
+				return SysMath.CompareDoubles(extCostRounded, extendedCostFromRounded) != 0;
 			}
 		}
 
@@ -133,7 +133,7 @@ namespace Jalterel.Core.Project.Accumulation
 		/// </summary>
 		public static bool IsSummable(NonComponentInfo info)
 		{
-			return info != null && info.Description == _findDesc && info.Unit == _findUnit && info.UnitCost.CompareDoubles(_findUnitCost) == 0;
+			return info != null && info.Description == _findDesc && info.Unit == _findUnit && SysMath.CompareDoubles(info.UnitCost, _findUnitCost) == 0;
 		}
 	}
 }

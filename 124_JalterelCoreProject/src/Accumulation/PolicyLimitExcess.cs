@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Sketch.CoreInterface;
-using Jalterel.Core.Cat.Data.CatData;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project.Busi;
@@ -9,7 +8,6 @@ using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.ResourceStrings.Locations.CoverageLossInfo;
 
 namespace Jalterel.Core.Project.Accumulation
 {
@@ -144,7 +142,7 @@ namespace Jalterel.Core.Project.Accumulation
             {
                 ActivityInfo infoIO = actBD.Values[0];
                 var dist = new ItemDistributed(mappedCovID, subCovID, _estData);
-                ItemDistributedAmounts.FillItemDistributed(dist, infoIO);
+                ItemDistributedAmounts.FillItemDistributed(dist, infoIO, false);
                 // Items on the "2T" profile, other than price list fees, are treated as PWI: their
                 // whole RCV goes in as recoverable and ACV is zero.
                 dist._isPWI = _projectDoc.Info.ProfileCode == "2T" && !isPriceListFee;
@@ -206,7 +204,7 @@ namespace Jalterel.Core.Project.Accumulation
             double ret = 0.0;
             foreach (LimitInfo limit in _limits.Values)
             {
-                ret += limit.GetACVOverageAmount();
+                ret += limit.GetACVOverageAmount(true, null);
             }
 
             return ret;
@@ -217,7 +215,7 @@ namespace Jalterel.Core.Project.Accumulation
             double ret = 0.0;
             foreach (LimitInfo limit in _limits.Values)
             {
-                ret += limit.GetRCOverageAmount();
+                ret += limit.GetRCOverageAmount(true, null);
             }
 
             return ret;
@@ -233,7 +231,7 @@ namespace Jalterel.Core.Project.Accumulation
                 // Each coverage picks ACV or RCV overage from the report totals on its own, so one
                 // total can mix both bases.
                 bool applyToRCV = rptTotals.GetCoverageApplyTo(covID) == CovApplyTo.RCV;
-                ret += _limits.Values[i].GetOverageAmount(applyToRCV, includeSublimits);
+                ret += _limits.Values[i].GetOverageAmount(applyToRCV, includeSublimits, null);
             }
 
             return ret;

@@ -3,18 +3,17 @@ namespace Jalterel.Core.Project.Accumulation
    using Jalterel.Core.Calculations;
    using Jalterel.Core.Collections;
    using Jalterel.Core.Pricelist;
+   using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
+   using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
    using Jalterel.Core.Pricelist.Calculations;
-   using Jalterel.Core.Project.ActivityList;
    using Jalterel.Core.Project.Busi;
    using Jalterel.Core.Project.Busi.Transfer;
    using Jalterel.Core.Project.ClaimDoc;
-   using Jalterel.Core.Project.EstimateDoc;
    using Jalterel.Core.Project.Extensions.ClaimDoc;
    using Jalterel.Core.Project.Extensions.EstimateDoc;
    using Jalterel.Core.Project.Extensions.ProjDoc;
    using Jalterel.Core.Project.ProjDoc;
    using Jalterel.Core.Project.ProjDoc.ReportTotals;
-   using Jalterel.Core.Project.ProjDoc.ReportTotals.Content;
    using Jalterel.Core.ResourceStrings.Data;
    using System;
    using System.Collections.Generic;
@@ -590,8 +589,8 @@ namespace Jalterel.Core.Project.Accumulation
             foreach (var coverage in this.Settings.EstData.Estimate.Adm.CoverageLossInfo.Coverages.Items)
             {
                // Additional coverages are looked up by their own type and everything else as
-               // Normal, matching how the print filter keys them.
-               var addType = coverage.IsAdditionalCoverage() ? coverage.AdditionalCoverageType : AdditionalCovType.Normal;
+               // None, matching how the print filter keys them.
+               var addType = coverage.IsAdditionalCoverage() ? coverage.AdditionalCoverageType : AdditionalCovType.None;
                if (!this._settings.Coverages.Find(coverage, addType, out ICoveragePrintFilter printFilter))
                {
                   unusedCoverageIDs.Add(coverage.ID);
@@ -861,7 +860,7 @@ namespace Jalterel.Core.Project.Accumulation
             RoomInfo roomInfo = new RoomInfo();
 
             // if this group does not have any subgroups of its own, then we need to check this equation
-            if (grp.GroupingItems.Count == 0 && !_settings.Ignore.HasFlag(ProjAmountsIgnore.IgnoreGroupRoot))
+            if (grp.GroupingItems.Count == 0 && !_settings.Ignore.HasFlag(ProjAmountsIgnore.IgnoreDimVars))
             {
                roomInfo.DimVars.FillFromGrp(_settings, grp, GeneralDataProvider);
             }
@@ -1283,7 +1282,7 @@ namespace Jalterel.Core.Project.Accumulation
          }
 
          // Non-regular items add only to the item count and carry no amounts.
-         if (trItem.Type != ItemType.Regular)
+         if (trItem.Type != TransferItemType.Item)
          {
             roomInfo.IncreaseItemCount(trItem.KnownCoverageID);
             return;
@@ -1424,14 +1423,14 @@ namespace Jalterel.Core.Project.Accumulation
 
          if (this._settings.ExcludeDepreciation)
          {
-            trItem.DeprecType = DeprecType.None;
+            trItem.DeprecType = DeprecType.Unknown;
             trItem.Deprec = 0;
          }
          else if (trItem.Recoverable)
          {
             if (this._settings.ExcludeRecDeprec)
             {
-               trItem.DeprecType = DeprecType.None;
+               trItem.DeprecType = DeprecType.Unknown;
                trItem.Deprec = 0;
             }
 
@@ -1480,7 +1479,7 @@ namespace Jalterel.Core.Project.Accumulation
          ActivityBreakdown itemActBD = new ActivityBreakdown();
          itemActBD.FillFromTransferItem(_settings, trContainer);
 
-         if (trItem.Availability.IsUpgradeItem() && trItem.Replaces.Count > 0)
+         if (ItemDocExtensions.IsUpgradeItem(trItem.Availability) && trItem.Replaces.Count > 0)
          {
             GetUpgradeItemActivityBD(trItem, ref itemActBD);
          }
@@ -1504,7 +1503,7 @@ namespace Jalterel.Core.Project.Accumulation
                && EstData.GetReplacedBy(origItem.ID, out replacedBys, out replacedByType)
                && replacedBys != null
                && replacedBys.Count > 1
-               && replacedByType.IsUpgradedItem())
+               && ItemDocExtensions.IsUpgradedItem(replacedByType))
             {
                GetUpgradeItemActivityBdForMultUpgrade(origItem, group, replacedBys, upGrdTrItem, ref upGrdItemActBD);
                return;
@@ -1683,7 +1682,7 @@ namespace Jalterel.Core.Project.Accumulation
             // for now use the condition and use the amounts from the original item so that this
             // calculation remains similar to pre 5.00 versions
             var origItem_trItem = origTrItem.Item;
-            origItem_trItem.DeprecType = DeprecType.None;
+            origItem_trItem.DeprecType = DeprecType.Unknown;
             origItem_trItem.Deprec = 0d;
             origItem_trItem.KnownCoverageID = upgradeTrItem.KnownCoverageID;
             origItem_trItem.KnownSubLimitCoverageID = upgradeTrItem.KnownSubLimitCoverageID;
@@ -1750,7 +1749,7 @@ namespace Jalterel.Core.Project.Accumulation
       {
          var estData = _settings.EstData;
          if ((estData.Estimate.Prm.LaborCostModel != LCMChoice.BSC)
-            || (estData.Estimate.Prm.LaborEfficienciesTypeValue == LaborEfficienciesType.Repair))
+            || (estData.Estimate.Prm.LaborEfficienciesTypeValue == LaborEfficienciesType.NewConstruction))
          {
             return;
          }
@@ -1945,7 +1944,7 @@ namespace Jalterel.Core.Project.Accumulation
             && EstData.Estimate.Get(cmpInfo.CmpID, out cmp) // only apply to components that actually
                                                             // have a bsc applies flag on them, and
                                                             // does not have a filter on the upgrade
-            && cmp.LaborEfficiency == LaborEfficienciesType.Replace && cmp.BscApplies
+            && cmp.LaborEfficiency == LaborEfficienciesType.RSRWithBreakout && cmp.BscApplies
             && cmpInfo.ApplyBsc && cmpInfo.AtLeastOneItemNonCredit && cmpInfo.GetQty(true, true, true) > 0)
          {
             return true;
@@ -2210,7 +2209,7 @@ namespace Jalterel.Core.Project.Accumulation
          {
             switch (fee.CalculationType)
             {
-               case PermitFeeCalcType.LaborHourBased:
+               case PermitFeeCalcType.LaborHours:
                   this.CalculatePermitOrFeeBasedOnLaborHrs(fee, info);
                   break;
 
@@ -2218,11 +2217,11 @@ namespace Jalterel.Core.Project.Accumulation
                   this.CalculatePermitOrFeeBasedOnPercentOfItems(fee, info);
                   break;
 
-               case PermitFeeCalcType.PersonDays:
+               case PermitFeeCalcType.PerPersonDay:
                   this.CalculatePermitOrFeeBasedOnPersonDays(fee, info);
                   break;
 
-               case PermitFeeCalcType.PercentOfACoverage:
+               case PermitFeeCalcType.PercentOfCoverage:
                   this.CalculatePermitOrFeeBasedOnPercentOfCov(fee, info);
                   break;
 
@@ -2547,15 +2546,15 @@ namespace Jalterel.Core.Project.Accumulation
          {
             switch (fee.CalculationType)
             {
-               case PLFeeCalcType.Percentage:
-               case PLFeeCalcType.LaborPercentage: // no need to treat labor differently in the accumulations, will be handled the same
+               case PLFeeCalcType.PercentOfItems:
+               case PLFeeCalcType.PercentOfCmps: // no need to treat labor differently in the accumulations, will be handled the same
                   this.CalculatePLFeeBasedOnPercent(fee, info);
                   break;
 
-               case PLFeeCalcType.FlatAmount:
-               case PLFeeCalcType.LaborFlatAmount:
-               case PLFeeCalcType.AreaOrQty:
-               case PLFeeCalcType.AreaFlatAmount:
+               case PLFeeCalcType.QtyOfItems:
+               case PLFeeCalcType.QtyOfCmps:
+               case PLFeeCalcType.QtyOfItemsFactor:
+               case PLFeeCalcType.QtyOfCmpsFactor:
                   this.CalculatePLFeeBasedOnQty(fee, info);
                   break;
 
@@ -2599,7 +2598,7 @@ namespace Jalterel.Core.Project.Accumulation
 
          for (int i = 0; i < numCovs; ++i)
          {
-            if (fee.CalculationType == PLFeeCalcType.AreaOrQty || fee.CalculationType == PLFeeCalcType.AreaFlatAmount)
+            if (fee.CalculationType == PLFeeCalcType.QtyOfItemsFactor || fee.CalculationType == PLFeeCalcType.QtyOfCmpsFactor)
             {
                double factoredQty = Calculate.CalculateFactoredQty(info.GetQtyByCoverage(coverageIDs[i]), fee.QtyFactor);
                if (fee.QtyRounding.HasValue)
@@ -3125,8 +3124,8 @@ namespace Jalterel.Core.Project.Accumulation
             // clean up for next round
             ITransferContainerWithItem trMsg = EstData.CreateNewTransferContainerWithItem();
             ITransferItemDoc trItem = trMsg.Item;
-            TransferError terr = trItem.GetFromLinObj(trMsg.Container, this.EstData.GetGeneralDataProvider().GetTranslator(), this.EstData.Estimate, itemID, null, ItemFlags.LinFill);
-            if (terr == TransferError.None)
+            ErrorStatus terr = trItem.GetFromLinObj(trMsg.Container, this.EstData.GetGeneralDataProvider().GetTranslator(), this.EstData.Estimate, itemID, null, ItemFlags.LinFill);
+            if (terr == ErrorStatus.Success)
             {
                origLocations.Add(trItem.LineNumber);
                actBDMsg.FillFromTransferItem(this.Settings, trMsg);
@@ -3194,8 +3193,8 @@ namespace Jalterel.Core.Project.Accumulation
 
             // the original amounts are not relevant for this message, and this should only get the
             // orig linenumber be the actual upgrade linenumber
-            TransferError terr = trItem.GetFromLinObj(trMsg.Container, this.EstData.GetGeneralDataProvider().GetTranslator(), this.EstData.Estimate, upItemID, null, ItemFlags.LinFill);
-            if (terr == TransferError.None)
+            ErrorStatus terr = trItem.GetFromLinObj(trMsg.Container, this.EstData.GetGeneralDataProvider().GetTranslator(), this.EstData.Estimate, upItemID, null, ItemFlags.LinFill);
+            if (terr == ErrorStatus.Success)
             {
                IReadOnlySet<int> upgradeLocations = new ReadOnlySet<int>(new[] { upItemID });
                var origLocations = trItem.Replaces;

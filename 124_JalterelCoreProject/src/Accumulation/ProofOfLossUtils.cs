@@ -33,7 +33,7 @@ namespace Jalterel.Core.Project.Accumulation
 
 		public static double BuildingInsuranceAmtOld(EstDataBase estData)
 		{
-			return estData.GetSummedPolicyLimit(CovBaseType.Dwelling);
+			return estData.GetSummedPolicyLimit(CovBaseType.Structural);
 		}
 
 		public static double ContentsInsuranceAmount(EstDataBase estData)
@@ -45,12 +45,12 @@ namespace Jalterel.Core.Project.Accumulation
 
 		public static double ContentsInsuranceAmtBetter(EstDataBase estData)
 		{
-			return FloodFormUtils.RC_GetTotalInsuranceAmt(estData, new[] { CovBaseType.PersProp });
+			return FloodFormUtils.RC_GetTotalInsuranceAmt(estData, new[] { CovBaseType.Contents });
 		}
 
 		public static double ContentsInsuranceAmtOld(EstDataBase estData)
 		{
-			return estData.GetSummedPolicyLimit(CovBaseType.PersProp);
+			return estData.GetSummedPolicyLimit(CovBaseType.Contents);
 		}
 		private static CovBaseType[] BuildingCoveragesToInclude(this IReplacementCostRptDoc doc)
 		{
@@ -87,7 +87,7 @@ namespace Jalterel.Core.Project.Accumulation
 
 		public static double ContentsReplacementCostValueBetter(EstDataBase estData)
 		{
-			var coveragetoInclude = new[] { CovBaseType.PersProp };
+			var coveragetoInclude = new[] { CovBaseType.Contents };
 			return FloodFormUtils.RC_GetFullReplacementCostAmt(estData.Estimate.Adm.CoverageLossInfo, coveragetoInclude, estData.Estimate.Info.ProjType);
 		}
 
@@ -105,7 +105,7 @@ namespace Jalterel.Core.Project.Accumulation
 
 		public static double ContentsRepairCost(EstDataBase estData)
 		{
-			var coveragetoInclude = new[] { CovBaseType.PersProp };
+			var coveragetoInclude = new[] { CovBaseType.Contents };
 			return FloodFormUtils.RC_GetFullRepairAmt(estData.Estimate.Adm.CoverageLossInfo, coveragetoInclude, estData.Estimate.Info.ProjType);
 		}
 
@@ -137,7 +137,7 @@ namespace Jalterel.Core.Project.Accumulation
 
 		public static double ContentsDeductibleApplied(EstDataBase estData)
 		{
-			var coveragetoInclude = new[] { CovBaseType.PersProp };
+			var coveragetoInclude = new[] { CovBaseType.Contents };
 			return FloodFormUtils.RC_GetDeductiblesAndExcessAmt(estData.Estimate.Adm.CoverageLossInfo, coveragetoInclude, estData.Estimate.Info.ProjType);
 		}
 

@@ -32,7 +32,7 @@ namespace Jalterel.Core.Project.Accumulation
 
 				if (!TryGetValue(questionGroupID, out questionGroup))
 				{
-					Debug.WriteLine("Question '" + quest.Name + "' refers to non existant group ID " + questionGroupID);
+					Debug.WriteLine("Question '" + quest.Description + "' refers to non existant group ID " + questionGroupID);
 
 					unknownGroup.Add(quest);
 					continue;

@@ -22,7 +22,7 @@ namespace Jalterel.Core.Project.Accumulation
 		public QRAccumAmounts(double amount)
 		{
 			// Zero is stored as Overwrite.
-			if (amount.CompareDoubles(0.0d) >= 0)
+			if (SysMath.CompareDoubles(amount, 0.0d) >= 0)
 			{
 				Overwrite = amount;
 			}

@@ -114,11 +114,11 @@ namespace Jalterel.Core.Project.Accumulation
 				estData.GetGeneralDataProvider()
 					.GetTranslator()
 					.ItemDescToDisplay(catCode, selCode, itemDesc, estData.Estimate.EmbeddedPL.NonEnglishBased),
-				calc, 0.0, Pricelist.DeprecCondition.Unknown, null, out expandedDesc);
+				calc, 0.0, Pricelist.DeprecCondition.Average, null, out expandedDesc);
 
 			var actDesc = estData.GetGeneralDataProvider()
 								.GetTranslator()
-								.ActDescToDisplay(actCode, ActivityInfo.GetActivityDescription(actCode));
+								.ActDescToDisplay(actCode, Pricelist.Busi.ActivityInfo.GetActivityDescription(actCode));
 
 			return string.Format("{0}. {1} {2}", lineNum, actDesc, expandedDesc);
 		}
@@ -157,7 +157,7 @@ namespace Jalterel.Core.Project.Accumulation
 					var itemNote = comment.ItemNoteDoc;
 					if (itemNote != null && itemNote.QualityReviewNote)
 					{
-						notes.Add(Calculations.RtfConvert.MleAndHtmlToRtf(estdata.ExpandNote(itemNote.Text, comment.ID)));
+						notes.Add(RtfConvert.MleAndHtmlToRtf(estdata.ExpandNote(itemNote.Text, comment.ID)));
 					}
 				}
 			}

@@ -1,8 +1,7 @@
 using System;
 using System.Linq;
 using Jalterel.Core.Collections;
-using Jalterel.Core.Project.DataProviders;
-using Jalterel.Core.Project.Accumulation.ActivityChangeBreakdown;
+using ActivityChangeBreakdown = Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.ResourceStrings.Report;
 using Jalterel.Core.Calculations;
 
@@ -10,45 +9,8 @@ namespace Jalterel.Core.Project.Accumulation
 {
     public partial class ReportTotals
     {
-        private readonly ProjAmounts _projAmts;
-        private readonly SysSortedList<int, Jalterel.Core.Pricelist.CovBaseType> _covs;
-        private int _numAddonCat;
 
         #region 1. TOTAL ADD-ONS
-        internal BreakdownByIdDoubleVal _addons1Base;
-        internal BreakdownByIdDoubleVal _addons1Amount;
-        internal BreakdownByTwoIDs _addons1AmountTotalByCovAndCat;
-        internal BreakdownByIdDoubleVal _addons1BSCBase;
-        internal BreakdownByIdDoubleVal _addons1BSCAmount;
-        internal BreakdownByIdDoubleVal _addons1NoPWIAmount;
-        internal BreakdownByIdDoubleVal _addons1NoPwiWithPlFeesAmount;
-        internal BreakdownByIdDoubleVal _addons1WithPermitAndFeesBase;
-        internal BreakdownByIdDoubleVal _addons1WithPermitAndFeesAmount;
-        internal BreakdownByIdDoubleVal _addons1WithPermitAndFeesNoPwiBase;
-        internal BreakdownByIdDoubleVal _addons1WithPermitAndFeesNoPwiAmount;
-        internal BreakdownByIdDoubleVal _factoredAddons1WithPermitAndFeesNoPwiAmount;
-        internal BreakdownByIdDoubleVal _addons1NoPwiNoPfNoBscAmount;
-        internal BreakdownByIdDoubleVal _addons1PwiOnlyNoPfNoBscAmount;
-        internal BreakdownByIdDoubleVal _addons1NoPfNoBscAmount;
-        internal BreakdownByIdDoubleVal _addons1WithDeprecBase;
-        internal BreakdownByIdDoubleVal _addons1WithDeprecAmount;
-        internal BreakdownByIdDoubleVal _addons1NoPWIWithDeprecBase;
-        internal BreakdownByIdDoubleVal _addons1NoPWIWithDeprecAmount;
-        internal BreakdownByIdDoubleVal _addons1RecoverableBase;
-        internal BreakdownByIdDoubleVal _addons1RecoverableAmount;
-        internal BreakdownByIdDoubleVal _addons1NonRecoverableBase;
-        internal BreakdownByIdDoubleVal _addons1NonRecoverableAmount;
-        internal BreakdownByIdDoubleVal _addons1WithNonRecoverableDeprecBase;
-        internal BreakdownByIdDoubleVal _addons1WithNonRecoverableDeprecAmount;
-        internal BreakdownByIdDoubleVal _addons1NoPWIWithNonRecoverableDeprecBase;
-        internal BreakdownByIdDoubleVal _addons1NoPWIWithNonRecoverableDeprecAmount;
-        internal BreakdownByIdDoubleVal _addons1OnDeprecBase;
-        internal BreakdownByIdDoubleVal _addons1OnDeprecAmount;
-        internal BreakdownByIdDoubleVal _addons1PermitAndFeesBase;
-        internal BreakdownByIdDoubleVal _addons1PermitAndFeesAmount;
-        internal BreakdownByIdDoubleVal _addons1PlFeesAmount;
-        internal BreakdownByIdDoubleVal _addons1PWIBase;
-        internal BreakdownByIdDoubleVal _addons1PWIAmount;
 
         private void CalculateAddons1(ActivityChangeBreakdown.ActivityBreakdown totals, ProjAmounts projAmounts)
         {

@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project.Accumulation;
-using Jalterel.Core.Project.BreakdownTotals;
-using Jalterel.Core.Project.Busi.Constituents;
 using Jalterel.Core.Project.Busi.Transfer;
 using SE = Sketch.CoreEnumerations;
 using Jalterel.Core.Pricelist.Calculations;

@@ -23,15 +23,15 @@ namespace Jalterel.Core.Project.Accumulation
                 // The one value object is reused, so each sum covers only this coverage.
                 vals.CoveragesAndSublimits.ClearThenAdd(covID);
                 vals.vType = ValueType.SalvageInsured;
-                _salvageInsured.Set(covID, totals.CalculateSum(vals).Round(2));
+                _salvageInsured.Set(covID, SysMath.Round(totals.CalculateSum(vals), 2));
                 // The computed sum is set first and then replaced by the fixed retention, which
                 // goes wholly to the one chosen coverage.
-                if (projDoc.Prm.SalvageOption == SalvageRetentionCalculationMethod.Fixed && covID == projDoc.Prm.SalvageCoverageID)
+                if (projDoc.Prm.SalvageOption == SalvageOptionEnum.LumpSum && covID == projDoc.Prm.SalvageCoverageID)
                 {
                     _salvageInsured.Set(covID, salvageRetention);
                 }
                 vals.vType = ValueType.SalvageSalvor;
-                _salvageSalvor.Set(covID, totals.CalculateSum(vals).Round(2));
+                _salvageSalvor.Set(covID, SysMath.Round(totals.CalculateSum(vals), 2));
                 // When advance payments are excluded, _advancePmts is not written.
                 if (projDoc.Prm.IncludeAdvancePayments)
                 {
@@ -59,33 +59,33 @@ namespace Jalterel.Core.Project.Accumulation
                     // Reads the coinsurance, deductible, over-limit and _srAdj totals, so it must
                     // run after the methods that fill them. The RC base below does not subtract
                     // coinsurance.
-                    var acvTrans = (transValue - _coinsACVAdj.GetAmountByID(covID) - _deductAdjACV.GetAmountByID(covID) - _amtOverLimitsACVAdj.GetAmountByID(covID) - _srAdjACV.GetAmountByID(covID)).AtLeastZero().Round(2);
+                    var acvTrans = SysMath.Round(SysMath.AtLeastZero(transValue - _coinsACVAdj.GetAmountByID(covID) - _deductAdjACV.GetAmountByID(covID) - _amtOverLimitsACVAdj.GetAmountByID(covID) - _srAdjACV.GetAmountByID(covID)), 2);
                     _advancePmtsAdjACV.Set(covID, GetAdjustedAmount(amt, acvTrans, out transGtZero));
-                    var rcTrans = (transValue - _deductAdjRC.GetAmountByID(covID) - _amtOverLimitsRCAdj.GetAmountByID(covID) - _srAdjRC.GetAmountByID(covID)).AtLeastZero().Round(2);
+                    var rcTrans = SysMath.Round(SysMath.AtLeastZero(transValue - _deductAdjRC.GetAmountByID(covID) - _amtOverLimitsRCAdj.GetAmountByID(covID) - _srAdjRC.GetAmountByID(covID)), 2);
                     // Only the out value from this RC call reaches _advancePmtsResidual; the one
                     // from the ACV call above is overwritten.
                     _advancePmtsAdjRC.Set(covID, GetAdjustedAmount(amt, rcTrans, out transGtZero));
                     _advancePmtsResidual.Set(covID, transGtZero);
-                    var rcpwiTrans = (_rtManualAdj.GetRecDeprecWithAddons(covID)
+                    var rcpwiTrans = SysMath.AtLeastZero(SysMath.Round(_rtManualAdj.GetRecDeprecWithAddons(covID)
                                       - _coinsRCAdj.GetAmountByID(covID)
                                       - _deductResidual.GetAmountByID(covID)
                                       - _amtOverLimitsResAdj.GetAmountByID(covID)
-                                      - _srResidual.GetAmountByID(covID)).Round(2).AtLeastZero();
+                                      - _srResidual.GetAmountByID(covID), 2));
                     // The residual is the lesser of the two. For example, 300 against 200 of
                     // recoverable depreciation left gives 200.
-                    var apResidualAdj = transGtZero.CompareDoubles(rcpwiTrans) > 0 ? rcpwiTrans : transGtZero;
+                    var apResidualAdj = SysMath.CompareDoubles(transGtZero, rcpwiTrans) > 0 ? rcpwiTrans : transGtZero;
                     _advancePmtsResidualAdj.Set(covID, apResidualAdj);
                     // The part of the advance the ACV figure could not absorb. For example, an
                     // advance of 1000 with 700 adjusted gives 300.
-                    var acvpwiTrans = (amt - _advancePmtsAdjACV.GetAmountByID(covID)).Round(2).AtLeastZero();
+                    var acvpwiTrans = SysMath.AtLeastZero(SysMath.Round(amt - _advancePmtsAdjACV.GetAmountByID(covID), 2));
                     _advancePmtsResidualACVPWI.Set(covID, acvpwiTrans);
-                    var acvpwiAdjTrans = (_rcvWithAddonsPWI.GetAmountByID(covID) - _coinsACVAdjPWI.GetAmountByID(covID) - _deductResidualACVPWIAdj.GetAmountByID(covID) - _amtOverLimitsResACVPWIAdj.GetAmountByID(covID) - _srResidualACVPWIAdj.GetAmountByID(covID)).Round(2).AtLeastZero();
-                    _advancePmtsResidualACVPWIAdj.Set(covID, acvpwiTrans.CompareDoubles(acvpwiAdjTrans) > 0 ? acvpwiAdjTrans : acvpwiTrans);
+                    var acvpwiAdjTrans = SysMath.AtLeastZero(SysMath.Round(_rcvWithAddonsPWI.GetAmountByID(covID) - _coinsACVAdjPWI.GetAmountByID(covID) - _deductResidualACVPWIAdj.GetAmountByID(covID) - _amtOverLimitsResACVPWIAdj.GetAmountByID(covID) - _srResidualACVPWIAdj.GetAmountByID(covID), 2));
+                    _advancePmtsResidualACVPWIAdj.Set(covID, SysMath.CompareDoubles(acvpwiTrans, acvpwiAdjTrans) > 0 ? acvpwiAdjTrans : acvpwiTrans);
                     // Whatever the residual cap cut off moves to the RC PWI bucket.
-                    var rcpwiTransAmount = (transGtZero - apResidualAdj).Round(2).AtLeastZero();
+                    var rcpwiTransAmount = SysMath.AtLeastZero(SysMath.Round((transGtZero - apResidualAdj), 2));
                     _advancePmtsResidualRCPWI.Set(covID, rcpwiTransAmount);
-                    var rcpwiAdjTrans = (_rcvWithAddonsPWI.GetAmountByID(covID) - _coinsRCAdjPWI.GetAmountByID(covID) - _deductResidualRCPWIAdj.GetAmountByID(covID) - _amtOverLimitsResRCPWIAdj.GetAmountByID(covID) - _srResidualRCPWIAdj.GetAmountByID(covID)).Round(2).AtLeastZero();
-                    _advancePmtsResidualRCPWIAdj.Set(covID, rcpwiTransAmount.CompareDoubles(rcpwiAdjTrans) > 0 ? rcpwiAdjTrans : rcpwiTransAmount);
+                    var rcpwiAdjTrans = SysMath.AtLeastZero(SysMath.Round(_rcvWithAddonsPWI.GetAmountByID(covID) - _coinsRCAdjPWI.GetAmountByID(covID) - _deductResidualRCPWIAdj.GetAmountByID(covID) - _amtOverLimitsResRCPWIAdj.GetAmountByID(covID) - _srResidualRCPWIAdj.GetAmountByID(covID), 2));
+                    _advancePmtsResidualRCPWIAdj.Set(covID, SysMath.CompareDoubles(rcpwiTransAmount, rcpwiAdjTrans) > 0 ? rcpwiAdjTrans : rcpwiTransAmount);
                 }
             }
             
@@ -135,36 +135,36 @@ namespace Jalterel.Core.Project.Accumulation
                     var applyTo = covs.GetApplyTo(covDoc);
                     // Applies to RC skips the ACV penalty, and applies to ACV skips the RC one.
                     // Any other value computes both. A skipped side is stored as 0.
-                    var calcCoinsValuesACV = applyTo != CovApplyTo.RC;
+                    var calcCoinsValuesACV = applyTo != CovApplyTo.RCV;
                     var calcCoinsValuesRC = applyTo != CovApplyTo.ACV;
                     if (calcCoinsValuesACV)
                     {
-                        coinsAmtACV = Calculate.CoinsPenalty(acv,
+                        coinsAmtACV = SysMath.Round(Calculate.CoinsPenalty(acv,
                             penAfterDeduct,
                             deductAdj,
                             covDoc.CoInsurancePercent,
                             limitAmt,
-                            covDoc.LossRecapData.GetRounded_ValACV()).Round(2);
+                            covDoc.LossRecapData.GetRounded_ValACV()), 2);
                     }
                     if (calcCoinsValuesRC)
                     {
-                        coinsAmtRC = Calculate.CoinsPenalty(_acvNRWithPFAndAddonsNoPwi.GetAmountByID(covID),
+                        coinsAmtRC = SysMath.Round(Calculate.CoinsPenalty(_acvNRWithPFAndAddonsNoPwi.GetAmountByID(covID),
                             penAfterDeduct,
                             deductAdj,
                             covDoc.CoInsurancePercent,
                             limitAmt,
-                            covDoc.LossRecapData.GetRounded_ValRCV()).Round(2);
+                            covDoc.LossRecapData.GetRounded_ValRCV()), 2);
                     }
                     _coinsACV.Set(covID, coinsAmtACV);
                     _coinsRC.Set(covID, coinsAmtRC);
                     var trans = _useNew28Calc ? acv : acv - _rcvReplServ.GetAmountByID(covID);
                     // The ACV penalty is capped at the ACV base. For example, a penalty of 500 on
                     // a base of 300 gives 300.
-                    var coinsTrans = (coinsAmtACV.CompareDoubles(trans) > 0 ? trans : coinsAmtACV).Round(2);
+                    var coinsTrans = SysMath.Round((SysMath.CompareDoubles(coinsAmtACV, trans) > 0 ? trans : coinsAmtACV), 2);
                     _coinsACVAdj.Set(covID, coinsTrans);
                     // The RC penalty is capped at the recoverable depreciation, including add-ons.
                     var transrc = _rtManualAdj.GetRecDeprecWithAddons(covID);
-                    var coinsTransrc = coinsAmtRC.CompareDoubles(transrc) > 0 ? transrc : coinsAmtRC;
+                    var coinsTransrc = SysMath.CompareDoubles(coinsAmtRC, transrc) > 0 ? transrc : coinsAmtRC;
                     _coinsRCAdj.Set(covID, coinsTransrc);
                     var rcv_pwi = _rcvWithAddonsPWI.GetAmountByID(covID);
                     // When coinsurance does not apply to ACV, _coinsACVPWI and _coinsACVAdjPWI are
@@ -173,33 +173,33 @@ namespace Jalterel.Core.Project.Accumulation
                     {
                         // The extra penalty from adding PWI is the penalty on the base with PWI
                         // minus the penalty without it, floored at zero.
-                        double coinsAmtAcv_Pwi = (Calculate.CoinsPenalty(acv + _rcvWithAddonsPWI.GetAmountByID(covID),
+                        double coinsAmtAcv_Pwi = SysMath.AtLeastZero(SysMath.Round((SysMath.Round(Calculate.CoinsPenalty(acv + _rcvWithAddonsPWI.GetAmountByID(covID),
                             penAfterDeduct,
                             deductAdj,
                             covDoc.CoInsurancePercent,
                             limitAmt,
-                            covDoc.LossRecapData.GetRounded_ValACV()).Round(2) - coinsAmtACV).Round(2).AtLeastZero();
+                            covDoc.LossRecapData.GetRounded_ValACV()), 2) - coinsAmtACV), 2));
                         // The PWI share is the penalty the capped ACV figure could not take plus
                         // that extra. For example, a penalty of 500 capped at 300 with an extra of
                         // 50 gives 200 + 50 = 250.
-                        double coinsAmtAcv = ((coinsAmtACV - coinsTrans).Round(2).AtLeastZero() + coinsAmtAcv_Pwi).Round(2);
+                        double coinsAmtAcv = SysMath.Round((SysMath.AtLeastZero(SysMath.Round((coinsAmtACV - coinsTrans), 2)) + coinsAmtAcv_Pwi), 2);
                         _coinsACVPWI.Set(covID, coinsAmtAcv);
                         // adjustment
-                        _coinsACVAdjPWI.Set(covID, coinsAmtAcv.CompareDoubles(rcv_pwi) > 0 ? rcv_pwi : coinsAmtAcv);
+                        _coinsACVAdjPWI.Set(covID, SysMath.CompareDoubles(coinsAmtAcv, rcv_pwi) > 0 ? rcv_pwi : coinsAmtAcv);
                     }
 
                     if (calcCoinsValuesRC)
                     {
-                        double coinsAmtRm_Pwi = (Calculate.CoinsPenalty(_acvNRWithPFAndAddonsNoPwi.GetAmountByID(covID) + _rcvWithAddonsPWI.GetAmountByID(covID),
+                        double coinsAmtRm_Pwi = SysMath.AtLeastZero(SysMath.Round((SysMath.Round(Calculate.CoinsPenalty(_acvNRWithPFAndAddonsNoPwi.GetAmountByID(covID) + _rcvWithAddonsPWI.GetAmountByID(covID),
                             penAfterDeduct,
                             deductAdj,
                             covDoc.CoInsurancePercent,
                             limitAmt,
-                            covDoc.LossRecapData.GetRounded_ValRCV()).Round(2) - coinsAmtRC).Round(2).AtLeastZero();
-                        double coinsAmtRm = ((coinsAmtRC - coinsTransrc).Round(2).AtLeastZero() + coinsAmtRm_Pwi).Round(2);
+                            covDoc.LossRecapData.GetRounded_ValRCV()), 2) - coinsAmtRC), 2));
+                        double coinsAmtRm = SysMath.Round((SysMath.AtLeastZero(SysMath.Round(coinsAmtRC - coinsTransrc, 2)) + coinsAmtRm_Pwi), 2);
                         _coinsRCPWI.Set(covID, coinsAmtRm);
                         // adjustment
-                        _coinsRCAdjPWI.Set(covID, coinsAmtRm.CompareDoubles(rcv_pwi) > 0 ? rcv_pwi : coinsAmtRm);
+                        _coinsRCAdjPWI.Set(covID, SysMath.CompareDoubles(coinsAmtRm, rcv_pwi) > 0 ? rcv_pwi : coinsAmtRm);
                     }
                 }
             }
@@ -218,15 +218,15 @@ namespace Jalterel.Core.Project.Accumulation
                     var acv = limInfo.GetACVOverageAmount(true, true);
                     // The non-PWI overage, less coinsurance and deductible and floored at zero,
                     // plus the PWI overage. For example, (1000 - 200 - 500) + 100 = 400.
-                    _amtOverLimitsACV.Set(covID, ((acv - _coinsACV.GetAmountByID(covID) - _rtManualAdj.GetDeductAdjusted(covID)).Round(2).AtLeastZero() + acvPwi).Round(2));
+                    _amtOverLimitsACV.Set(covID, SysMath.Round((SysMath.AtLeastZero(SysMath.Round(acv - _coinsACV.GetAmountByID(covID) - _rtManualAdj.GetDeductAdjusted(covID), 2)) + acvPwi), 2));
                     var rcPwi = limInfo.GetRCOverageAmount(true, false);
                     var rc = limInfo.GetRCOverageAmount(true, true);
-                    _amtOverLimitsFullRC.Set(covID, ((rc - _coinsRC.GetAmountByID(covID) - _rtManualAdj.GetDeductAdjusted(covID)).Round(2).AtLeastZero() + rcPwi).Round(2));
-                    var amtOverFullRC = (rc - _coinsRC.GetAmountByID(covID) - acv - _coinsACV.GetAmountByID(covID) - _amtOverLimitsFullRC.GetAmountByID(covID)).Round(2);
+                    _amtOverLimitsFullRC.Set(covID, SysMath.Round((SysMath.AtLeastZero(SysMath.Round(rc - _coinsRC.GetAmountByID(covID) - _rtManualAdj.GetDeductAdjusted(covID), 2)) + rcPwi), 2));
+                    var amtOverFullRC = SysMath.Round(rc - _coinsRC.GetAmountByID(covID) - acv - _coinsACV.GetAmountByID(covID) - _amtOverLimitsFullRC.GetAmountByID(covID), 2);
                     // The absorbed deductible never exceeds the deductible itself and is never
                     // negative.
                     _deductAbsorbed.Set(covID,
-                        System.Math.Min(amtOverFullRC, _deduct.GetAmountByID(covID)).AtLeastZero());
+                        SysMath.AtLeastZero(System.Math.Min(amtOverFullRC, _deduct.GetAmountByID(covID))));
 
                     // Manual overages are only recomputed when this flag is set. Otherwise the
                     // values already held are used.
@@ -236,46 +236,46 @@ namespace Jalterel.Core.Project.Accumulation
                         _rtManualAdj.SetAmtOverLimitsRC(covID, CalculateManualOverage(_acvNRWithPFAndAddonsNoPwi.GetAmountByID(covID), limInfo.LimitAmount, _deductAdjRC.GetAmountByID(covID), _coinsRC.GetAmountByID(covID)));
                     }
 
-                    _amtOverLimitsRC.Set(covID, (_rtManualAdj.GetAmtOverLimitsACV(covID) + _coinsACV.GetAmountByID(covID)).Round(2));
+                    _amtOverLimitsRC.Set(covID, SysMath.Round(_rtManualAdj.GetAmtOverLimitsACV(covID) + _coinsACV.GetAmountByID(covID), 2));
 
                     var trans = _useNew28Calc ? _factoredTotal.GetAmountByID(covID) : _factoredTotal.GetAmountByID(covID) - _rcvReplServ.GetAmountByID(covID);
-                    var transTest = (trans - _coinsACVAdj.GetAmountByID(covID) - _deductAdjACV.GetAmountByID(covID)).AtLeastZero();
+                    var transTest = SysMath.AtLeastZero(trans - _coinsACVAdj.GetAmountByID(covID) - _deductAdjACV.GetAmountByID(covID));
                     var amtOverLimitsTrans = _rtManualAdj.GetAmtOverLimitsACV(covID);
                     // The ACV overage is capped at what remains after coinsurance and the
                     // deductible.
-                    _amtOverLimitsACVAdj.Set(covID, amtOverLimitsTrans.CompareDoubles(transTest) > 0 ? transTest : amtOverLimitsTrans);
+                    _amtOverLimitsACVAdj.Set(covID, SysMath.CompareDoubles(amtOverLimitsTrans, transTest) > 0 ? transTest : amtOverLimitsTrans);
 
                     // The RC cap subtracts only the deductible.
-                    transTest = (trans - _deductAdjRC.GetAmountByID(covID)).AtLeastZero();
+                    transTest = SysMath.AtLeastZero(trans - _deductAdjRC.GetAmountByID(covID));
                     var amtOverLimitsRCTrans = _amtOverLimitsRC.GetAmountByID(covID);
-                    _amtOverLimitsRCAdj.Set(covID, amtOverLimitsRCTrans.CompareDoubles(transTest) > 0 ? transTest : amtOverLimitsRCTrans);
+                    _amtOverLimitsRCAdj.Set(covID, SysMath.CompareDoubles(amtOverLimitsRCTrans, transTest) > 0 ? transTest : amtOverLimitsRCTrans);
 
-                    var amtOverLimitsResidualTrans = (_rtManualAdj.GetAmtOverLimitsRC(covID) - _amtOverLimitsRCAdj.GetAmountByID(covID)).Round(2).AtLeastZero();
+                    var amtOverLimitsResidualTrans = SysMath.AtLeastZero(SysMath.Round(_rtManualAdj.GetAmtOverLimitsRC(covID) - _amtOverLimitsRCAdj.GetAmountByID(covID), 2));
                     _amtOverLimitsRes.Set(covID, amtOverLimitsResidualTrans);
                     var uResidualLimit = amtOverLimitsResidualTrans;
                     // The residual overage is capped at the recoverable depreciation left after
                     // coinsurance and the residual deductible.
-                    var residualTest = ((_rtManualAdj.GetRecDeprecWithAddons(covID) - _coinsRCAdj.GetAmountByID(covID)).Round(2) - _deductResidual.GetAmountByID(covID)).AtLeastZero();
-                    if (uResidualLimit.CompareDoubles(residualTest) > 0)
+                    var residualTest = SysMath.AtLeastZero((SysMath.Round(_rtManualAdj.GetRecDeprecWithAddons(covID) - _coinsRCAdj.GetAmountByID(covID), 2) - _deductResidual.GetAmountByID(covID)));
+                    if (SysMath.CompareDoubles(uResidualLimit, residualTest) > 0)
                         uResidualLimit = residualTest;
-                    _amtOverLimitsResAdj.Set(covID, uResidualLimit.AtLeastZero());
+                    _amtOverLimitsResAdj.Set(covID, SysMath.AtLeastZero(uResidualLimit));
 
-                    var portionOfRCOverage = ((_amtOverLimitsACV.GetAmountByID(covID) - _amtOverLimitsACVAdj.GetAmountByID(covID)).AtLeastZero() + limInfo.PWIPortionOfRCOverage).Round(2);
-                    _amtOverLimitsResACVPWI.Set(covID, (portionOfRCOverage).Round(2));
-                    var amtOverLimitsAcv = (_rcvWithAddonsPWI.GetAmountByID(covID) - _coinsACVAdjPWI.GetAmountByID(covID) - _deductResidualACVPWIAdj.GetAmountByID(covID)).Round(2).AtLeastZero();
-                    _amtOverLimitsResACVPWIAdj.Set(covID, portionOfRCOverage.CompareDoubles(amtOverLimitsAcv) > 0 ? amtOverLimitsAcv : portionOfRCOverage);
+                    var portionOfRCOverage = SysMath.Round((SysMath.AtLeastZero(_amtOverLimitsACV.GetAmountByID(covID) - _amtOverLimitsACVAdj.GetAmountByID(covID)) + limInfo.PWIPortionOfRCOverage), 2);
+                    _amtOverLimitsResACVPWI.Set(covID, SysMath.Round((portionOfRCOverage), 2));
+                    var amtOverLimitsAcv = SysMath.AtLeastZero(SysMath.Round(_rcvWithAddonsPWI.GetAmountByID(covID) - _coinsACVAdjPWI.GetAmountByID(covID) - _deductResidualACVPWIAdj.GetAmountByID(covID), 2));
+                    _amtOverLimitsResACVPWIAdj.Set(covID, SysMath.CompareDoubles(portionOfRCOverage, amtOverLimitsAcv) > 0 ? amtOverLimitsAcv : portionOfRCOverage);
 
                     // The part of the residual above that cap goes to RC PWI.
-                    var resRCPWI = (amtOverLimitsResidualTrans - uResidualLimit).AtLeastZero().Round(2);
+                    var resRCPWI = SysMath.Round(SysMath.AtLeastZero((amtOverLimitsResidualTrans - uResidualLimit)), 2);
                     _amtOverLimitsResRCPWI.Set(covID, resRCPWI);
-                    var amtOverLimitsRc = (_rcvWithAddonsPWI.GetAmountByID(covID) - _coinsRCAdjPWI.GetAmountByID(covID)).Round(2) - _deductResidualRCPWIAdj.GetAmountByID(covID);
-                    var resRCPWIAdj = amtOverLimitsRc.AtLeastZero();
-                    _amtOverLimitsResRCPWIAdj.Set(covID, resRCPWI.CompareDoubles(resRCPWIAdj) > 0 ? resRCPWIAdj : resRCPWI);
+                    var amtOverLimitsRc = SysMath.Round(_rcvWithAddonsPWI.GetAmountByID(covID) - _coinsRCAdjPWI.GetAmountByID(covID), 2) - _deductResidualRCPWIAdj.GetAmountByID(covID);
+                    var resRCPWIAdj = SysMath.AtLeastZero(amtOverLimitsRc);
+                    _amtOverLimitsResRCPWIAdj.Set(covID, SysMath.CompareDoubles(resRCPWI, resRCPWIAdj) > 0 ? resRCPWIAdj : resRCPWI);
 
                     // Only a positive excess of the manual RC overage over the computed one is
                     // kept.
-                    var amtOverLimitsTelltaleRC = _rtManualAdj.GetAmtOverLimitsRC(covID).Round(2) - _amtOverLimitsRC.GetAmountByID(covID);
-                    _amtOverLimitsRCDiff.Set(covID, amtOverLimitsTelltaleRC.Round(2).AtLeastZero());
+                    var amtOverLimitsTelltaleRC = SysMath.Round(_rtManualAdj.GetAmtOverLimitsRC(covID), 2) - _amtOverLimitsRC.GetAmountByID(covID);
+                    _amtOverLimitsRCDiff.Set(covID, SysMath.AtLeastZero(SysMath.Round(amtOverLimitsTelltaleRC, 2)));
                 }
             }
         }
@@ -288,9 +288,9 @@ namespace Jalterel.Core.Project.Accumulation
         private static double CalculateManualOverage(double lossAmt, double limit, double coinsurance, double deductible)
         {
             double value = 0;
-            if (lossAmt.CompareDoubles(limit) > 0)
+            if (SysMath.CompareDoubles(lossAmt, limit) > 0)
                 value = lossAmt - limit - coinsurance - deductible;
-            if (value.CompareDoubles(0) < 0)
+            if (SysMath.CompareDoubles(value, 0) < 0)
                 value = 0;
             return value;
         }

@@ -4,10 +4,8 @@ using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Extensions;
 using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc;
-using Jalterel.Core.Report;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Calculations;
-using Jalterel.Core.Report.Globals;
 
 namespace Jalterel.Core.Project.Accumulation
 {

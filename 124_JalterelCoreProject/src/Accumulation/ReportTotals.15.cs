@@ -163,11 +163,11 @@ namespace Jalterel.Core.Project.Accumulation {
                 int taxNum = tupleSTItemTxNum.Item2;
 
                 // All and homeowner rows take every tax entry, including null ones. An OP row
-                // takes only taxes whose TaxOP is OP, and a NonOP row takes only non-null taxes
-                // whose TaxOP is not OP.
+                // takes only taxes whose TaxOP is OPOnTax, and a NonOP row takes only non-null
+                // taxes whose TaxOP is not OPOnTax.
                 if (opType == OPBreakdown.Type.All || rbType == RepairedByBreakdown.Type.Homeowner ||
-                    (opType == OPBreakdown.Type.OP && salesTaxDoc?.TaxOP == TaxOPType.OP) ||
-                    (opType == OPBreakdown.Type.NonOP && salesTaxDoc != null && salesTaxDoc.TaxOP != TaxOPType.OP)) {
+                    (opType == OPBreakdown.Type.OP && salesTaxDoc?.TaxOP == TaxOPType.OPOnTax) ||
+                    (opType == OPBreakdown.Type.NonOP && salesTaxDoc != null && salesTaxDoc.TaxOP != TaxOPType.OPOnTax)) {
                     cValues.taxNum = taxNum;
                     var trRowWithCov = FillTradeSummaryRowWithCovInfo(subTotals, cValues, false);
                     tradeSumByOP._taxes.Add(taxNum, trRowWithCov);

@@ -6,23 +6,10 @@ using System.Text;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project.Forms;
-using Jalterel.Core.Project.Forms.SealedForms.FormTypes.CoreFormTypes;
-using Jalterel.Core.Project.Forms.SealedForms.FormTypes.CoreFormTypes.UserOverrides;
-using Jalterel.Core.Project.HandlerInterfaces;
-using Jalterel.Core.Project.ItemInfo;
-using Jalterel.Core.Project.ItemInfo.Reserved;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.ResourceStrings;
-using Jalterel.Core.Project.Forms.EstimateTotalsOverrides;
-using Jalterel.Core.Project.Forms.SketchTotalsControl;
-using Jalterel.Core.Project.PartnerExportUtils.Codes;
-using Jalterel.Core.Project.Tools;
-using Jalterel.Core.Project.ToolsInterface;
 using Jalterel.Core.ResourceStrings.Data;
-using Jalterel.Core.ResourceStrings.Document;
-using Jalterel.Core.ResourceStrings.Reserved;
 using Jalterel.Core.ResourceStrings.Report;
-using Jalterel.Core.ResourceStrings.UserActions;
 
 namespace Jalterel.Core.Project.Accumulation
 {

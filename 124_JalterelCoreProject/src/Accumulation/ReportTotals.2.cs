@@ -7,8 +7,6 @@ namespace Jalterel.Core.Project.Accumulation
 {
     public partial class ReportTotals
     {
-        private readonly ProjAmounts _projAmts;
-
         public ReportTotals(ProjAmounts projAmts, ActivityBreakdown totals)
         {
             _projAmts = projAmts;

@@ -360,11 +360,11 @@ namespace Jalterel.Core.Project.Accumulation
                 TaxOPType taxOPType = doc.TaxOP;
 
                 // Letters are matched anywhere in the filter string, so "AT" selects both the
-                // add-type and the tied-to-tax-type taxes. Taxes with any other TaxOP value are
+                // O&P-on-tax and the tax-on-O&P taxes. Taxes with any other TaxOP value are
                 // never summed, whatever the filter says.
-                if ((taxOPType == TaxOPType.AddTypeTax && filter.IndexOf('A') > -1) ||
-                    (taxOPType == TaxOPType.TiedToTaxTypeTax && filter.IndexOf('T') > -1) ||
-                    (taxOPType == TaxOPType.NoTaxingTax && filter.IndexOf('N') > -1))
+                if ((taxOPType == TaxOPType.OPOnTax && filter.IndexOf('A') > -1) ||
+                    (taxOPType == TaxOPType.TaxOnOP && filter.IndexOf('T') > -1) ||
+                    (taxOPType == TaxOPType.Neither && filter.IndexOf('N') > -1))
                 {
                     // A covID of -1 means all coverages: the tax's total across coverages is taken
                     // instead of one coverage's amount.

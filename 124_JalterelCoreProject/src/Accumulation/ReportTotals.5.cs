@@ -4,15 +4,10 @@ namespace Jalterel.Core.Project.Accumulation
 	using System.Collections.Generic;
 	using System.Diagnostics.CodeAnalysis;
 	using System.Linq;
-	using Enums;
-	using LineItemDoc;
     using ProjDoc;
-	using Enumerations;
 	using Jalterel.Core.Calculations;
 	using Jalterel.Core.Collections;
 	using ResourceStrings.Data;
-	using ResourceStrings.Project;
-	using TaxDoc;
 	
 	public	partial class ReportTotals
 	{

@@ -1,8 +1,6 @@
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Project.SortDetails.Utilities;
-using Jalterel.Core.Project.Sys;
 using Jalterel.Core.Calculations;
 
 namespace Jalterel.Core.Project.Accumulation

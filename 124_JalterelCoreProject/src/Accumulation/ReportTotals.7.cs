@@ -4,7 +4,6 @@ using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project.ProjDoc;
 using Sketch.CoreEnumerations;
-using Jalterel.Core.Project.UnitLists;
 
 namespace Jalterel.Core.Project.Accumulation
 {

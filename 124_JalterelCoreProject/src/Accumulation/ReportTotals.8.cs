@@ -2,11 +2,9 @@ using System;
 using System.Linq;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
-using Jalterel.Core.DefectHandling;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Calculations;
 using Jalterel.Core.Pricelist.Extensions;
-using Jalterel.Core.Pricelist.Locals;
 
 namespace Jalterel.Core.Project.Accumulation
 {

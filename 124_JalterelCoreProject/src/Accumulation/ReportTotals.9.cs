@@ -1,15 +1,13 @@
+using Jalterel.Core.Calculations;
+
 namespace Jalterel.Core.Project.Accumulation
 {
     using System.Linq;
     using Calculations;
     using Collections;
     using Pricelist;
-    using ProjDoc.Estimate;
     using ProjDoc;
-    using ReportContentsDoc;
     using ResourceStrings.Data;
-    using ResourceStrings.Data.UnitTypes;
-    using SketchComponents;
 
     /// <summary>
     /// Provides methods for getting total amounts in a report.
@@ -109,18 +107,18 @@ namespace Jalterel.Core.Project.Accumulation
                     // Only the next sum is limited to the ReplServ type. It is set back to Both
                     // straight after, so the addon totals below count both types.
                     bdSumValues.replServType = ReplServicesBreakdown.Type.ReplServ;
-                    rcvReplServ = SysMath.Round(this.GetTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers), 2);
+                    rcvReplServ = SysMath.Round(GetTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers), 2);
                     bdSumValues.replServType = ReplServicesBreakdown.Type.Both;
                 }
 
                 ((Collections.BreakdownByID<double>)this._rcvReplServ).Set(cvId, rcvReplServ);
 
-                ((Collections.BreakdownByID<double>)this._rcvWithAddonsNoBSC).Set(cvId, this.GetTotalWithConstituentsRounded(bdSumValues, subtotals, this.TaxNumbers));
+                ((Collections.BreakdownByID<double>)this._rcvWithAddonsNoBSC).Set(cvId, GetTotalWithConstituentsRounded(bdSumValues, subtotals, this.TaxNumbers));
 
                 // Only the next sum is limited to paid-if-incurred items. It is set back to All so
                 // the later totals count every item.
                 bdSumValues.piiType = PaidIfIncurredBreakdown.Type.Yes;
-                ((Collections.BreakdownByID<double>)this._rcvWithAddonsNoBscPwi).Set(cvId, this.GetTotalWithConstituentsRounded(bdSumValues, subtotals, this.TaxNumbers));
+                ((Collections.BreakdownByID<double>)this._rcvWithAddonsNoBscPwi).Set(cvId, GetTotalWithConstituentsRounded(bdSumValues, subtotals, this.TaxNumbers));
                 bdSumValues.piiType = PaidIfIncurredBreakdown.Type.All;
 
                 ((Collections.BreakdownByID<double>)this._rcvWithAddonsNoPWI).Set(
@@ -147,7 +145,7 @@ namespace Jalterel.Core.Project.Accumulation
 
                 // This local first feeds _rcvWithPFAndAddons, which includes addons and all taxes.
                 // The same local is then reused as the base of _rcvWithPermitAndFees, which adds
-                // only the P-type taxes in the tax loop below. Moving that loop above the Set
+                // only the OPOnTax taxes in the tax loop below. Moving that loop above the Set
                 // would count those taxes twice.
                 double rcvWithPFAndAddons =
                         SysMath.Round(((Collections.BreakdownByID<double>)this._subtotal).GetAmountByID(cvId), 2) +
@@ -212,7 +210,7 @@ namespace Jalterel.Core.Project.Accumulation
                 {
                     ISalesTaxDoc tax = taxPart.Tax;
                     int taxNum = taxPart.Index;
-                    if (tax != null && tax.TaxOP == TaxOPType.P)
+                    if (tax != null && tax.TaxOP == TaxOPType.OPOnTax)
                     {
                         // When this flag is set, each tax is rounded to cents before it is added.
                         // For example, 10.004 + 10.004 gives 20.00. When the flag is not set, the
@@ -240,10 +238,10 @@ namespace Jalterel.Core.Project.Accumulation
                 // Homeowner and contractor totals differ only in rbType. It is set back to All so
                 // the next coverage starts from the full set.
                 bdSumValues.rbType = RepairedByBreakdown.Type.Homeowner;
-                ((Collections.BreakdownByID<double>)this._homeownerTotal).Set(cvId, this.GetTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers));
+                ((Collections.BreakdownByID<double>)this._homeownerTotal).Set(cvId, GetTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers));
 
                 bdSumValues.rbType = RepairedByBreakdown.Type.Contractor;
-                ((Collections.BreakdownByID<double>)this._contractorTotal).Set(cvId, this.GetTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers));
+                ((Collections.BreakdownByID<double>)this._contractorTotal).Set(cvId, GetTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers));
 
                 bdSumValues.rbType = RepairedByBreakdown.Type.All;
             }
@@ -291,7 +289,7 @@ namespace Jalterel.Core.Project.Accumulation
                         // rcvWithPmtsAndFees is fully replaced below.
                         if (!defectPermitRoundingErrorFlag)
                         {
-                            rcvWithPmtsAndFees += this.GetTotalWithConstituentsRounded(bdSumValues, pof.ExtendedAmountBD, this.TaxNumbers);
+                            rcvWithPmtsAndFees += GetTotalWithConstituentsRounded(bdSumValues, pof.ExtendedAmountBD, this.TaxNumbers);
                         }
 
                         // Price-list fees are rounded to cents one by one and then rounded again
@@ -330,7 +328,7 @@ namespace Jalterel.Core.Project.Accumulation
                 ((Collections.BreakdownByID<double>)_plFees).Set(cvId, SysMath.Round(plFees, 2));
                 // Set back so the price-list fee sum is not filtered to the TaxTotal part.
                 bdSumValues.epType = ExtPriceType.None;
-                ((Collections.BreakdownByID<double>)_plFeesWithTaxAndAddons).Set(cvId, SysMath.Round(this.GetTotalWithConstituentsRounded(bdSumValues, projAmounts.PriceListFees, TaxNumbers), 2));
+                ((Collections.BreakdownByID<double>)_plFeesWithTaxAndAddons).Set(cvId, SysMath.Round(GetTotalWithConstituentsRounded(bdSumValues, projAmounts.PriceListFees, TaxNumbers), 2));
             }
         }
 
@@ -381,7 +379,7 @@ namespace Jalterel.Core.Project.Accumulation
                 // calculation path differs.
                 if (_useNew28Calc)
                 {
-                    recoverableDeprec = this.GetTaxTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers, 2);
+                    recoverableDeprec = GetTaxTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers, 2);
                 }
                 else
                 {
@@ -398,7 +396,7 @@ namespace Jalterel.Core.Project.Accumulation
                 bdSumValues.vType = ValueType.NonRecoverableDeprec;
                 // This must use the same path as the recoverable sum, so both depreciation halves
                 // are calculated the same way.
-                double nonRecoverableDeprec = this._useNew28Calc ? this.GetTaxTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers, 2) : SysMath.Round(totals.CalculateSum(bdSumValues), 2);
+                double nonRecoverableDeprec = this._useNew28Calc ? GetTaxTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers, 2) : SysMath.Round(totals.CalculateSum(bdSumValues), 2);
 
                 ((Collections.BreakdownByID<double>)this._nonRecoverableDeprec).Set(cvId, SysMath.Round(((Collections.BreakdownByID<double>)this._nonRecDeprecNoTaxes).GetAmountByID(cvId) + nonRecoverableDeprec, 2));
 
@@ -407,7 +405,7 @@ namespace Jalterel.Core.Project.Accumulation
 
                 // Addons on Taxes
                 double recoveredDeprecNoAddons = 0.0;
-                // Like recoveredDeprecNoAddons, these add up only the P-type taxes.
+                // Like recoveredDeprecNoAddons, these add up only the OPOnTax taxes.
                 double nonRecDeprecNoAddons = 0.0;
                 double taxDeprecNoAddons = 0.0;
 
@@ -415,12 +413,12 @@ namespace Jalterel.Core.Project.Accumulation
                 // are set again.
                 bdSumValues.epType = ExtPriceType.Taxes;
                 bdSumValues.eptType = ExtPriceTaxType.Total;
-                // taxNum counts every tax, P-type or not, so it always matches the tax's position.
+                // taxNum counts every tax, OPOnTax or not, so it always matches the tax's position.
                 // This loop has no null check, so every item must be non-null.
                 int taxNum = 0;
                 foreach (var tax in ((ICollectionDoc<ISalesTaxDoc>)taxes).Items)
                 {
-                    if (tax.TaxOP == TaxOPType.P)
+                    if (tax.TaxOP == TaxOPType.OPOnTax)
                     {
                         bdSumValues.taxNum = taxNum;
 
@@ -456,13 +454,13 @@ namespace Jalterel.Core.Project.Accumulation
                 // RecoverableDepreciation Addons
                 bdSumValues.vType = ValueType.RecoverableDeprec;
                 // This sum includes addons, which the first loop leaves out.
-                double daRecVal = this.GetTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers);
+                double daRecVal = GetTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers);
 
                 ((Collections.BreakdownByID<double>)this._recoverableDeprecWithAddons).Set(cvId, daRecVal);
 
                 // NonRecoverableDepreciation Addons
                 bdSumValues.vType = ValueType.NonRecoverableDeprec;
-                daRecVal = this.GetTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers);
+                daRecVal = GetTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers);
 
                 ((Collections.BreakdownByID<double>)this._nonRecoverableDeprecWithAddons).Set(cvId, daRecVal);
 
@@ -471,7 +469,7 @@ namespace Jalterel.Core.Project.Accumulation
                 // "-" limits this sum to the removal activity. It is cleared below so the factored
                 // sums count every activity.
                 bdSumValues.act = "-";
-                daRecVal = this.GetTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers);
+                daRecVal = GetTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers);
 
                 ((Collections.BreakdownByID<double>)this._removalDeprecWithAddons).Set(cvId, daRecVal);
                 bdSumValues.act = null;
@@ -484,13 +482,13 @@ namespace Jalterel.Core.Project.Accumulation
                 // From here epType stays FactoredSubtotal until the next pass reuses it. The vType
                 // values switch to the factored depreciation types.
                 bdSumValues.vType = ValueType.FactoredRecoverableDeprec;
-                daRecVal = this.GetTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers);
+                daRecVal = GetTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers);
 
                 ((Collections.BreakdownByID<double>)this._factoredRecoverableDeprecWithAddons).Set(cvId, daRecVal);
 
                 // Factored NonRecoverableDepreciation Addons
                 bdSumValues.vType = ValueType.FactoredNonRecoverableDeprec;
-                daRecVal = this.GetTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers);
+                daRecVal = GetTotalWithConstituentsRounded(bdSumValues, totals, this.TaxNumbers);
 
                 ((Collections.BreakdownByID<double>)this._factoredNonRecoverableDeprecWithAddons).Set(cvId, daRecVal);
 

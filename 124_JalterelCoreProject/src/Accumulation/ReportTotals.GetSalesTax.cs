@@ -1,10 +1,6 @@
 using Jalterel.Core.Collections;
-using Jalterel.Core.Interfaces.Project;
 using Jalterel.Core.Pricelist;
-using Jalterel.Core.Pricelist.Assignability;
 using Jalterel.Core.Pricelist.Extensions;
-using Jalterel.Core.ResourceStrings.Data.Business.Project.EstimateReport;
-using Jalterel.Core.Utilities;
 
 namespace Jalterel.Core.Project.Accumulation
 {

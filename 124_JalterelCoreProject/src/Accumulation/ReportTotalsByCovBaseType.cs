@@ -187,7 +187,7 @@ namespace Jalterel.Core.Project.Accumulation
 				if (!allCoverages)
 				{
 					// Check if it is filtered out because of one print filter or the other
-					AdditionalCovType addCovType = (coverageDoc.IsAdditionalCoverage()) ? coverageDoc.AdditionalCoverageType : AdditionalCovType.Default;
+					AdditionalCovType addCovType = (coverageDoc.IsAdditionalCoverage()) ? coverageDoc.AdditionalCoverageType : AdditionalCovType.None;
 					ICoveragePrintFilter cpFilter;
 					if (!filters.Find(coverageDoc, addCovType, out cpFilter))
 						continue;	// It's not in the filters; skip it

@@ -4,12 +4,12 @@ using System.Linq;
 
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Pricelist;
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
 using Jalterel.Core.Pricelist.Extensions;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Project.Extensions;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc;
-using Jalterel.Core.Project.Extensions.TransferDoc;
 using Jalterel.Core.Project.ProjDoc;
 
 namespace Jalterel.Core.Project.Accumulation
@@ -274,7 +274,7 @@ namespace Jalterel.Core.Project.Accumulation
                 _cachedIDsWithItemLists = new Dictionary<int, string>();
                 foreach (IPermitFeeDoc item in fees.Items)
                 {
-                    if (item.CalculationType == PermitFeeCalcType.Percent)
+                    if (item.CalculationType == PermitFeeCalcType.PercentOfItems)
                     {
                         _cachedIDsWithItemLists.Add(item.ID, item.ItemList.Trim());
                     }
@@ -291,7 +291,7 @@ namespace Jalterel.Core.Project.Accumulation
                 string itemList = kvp.Value;
                 // An empty item list means the fee applies to every item; otherwise the category,
                 // selection and activity must match the list.
-                if ((itemList.Length == 0) || itemList.IsTaxInList(cat, sel, act, _catForRemove))
+                if ((itemList.Length == 0) || ExceptionsDocExtensions.IsTaxInList(itemList, cat, sel, act, _catForRemove))
                 {
                     PermitOrFeeInfo info;
                     if (!this.TryGetValue(kvp.Key, out info))
@@ -320,12 +320,12 @@ namespace Jalterel.Core.Project.Accumulation
             foreach (IPLFeeDoc fee in fees.Items)
             {
                 // The inner loop runs once per item activity, so an item with two activities
-                // carrying the same tag adds its quantity twice for a Sum or Highest fee, and adds
-                // its base once per matching activity for an Average fee.
+                // carrying the same tag adds its quantity twice for a quantity fee, and adds its
+                // base once per matching activity for a percent fee.
                 foreach (ITransferItemActivityDoc trItemAct in trItem.ItemActivities.Items)
                 {
-                    if (   (fee.CalculationType == PLFeeCalcType.Average) || (fee.CalculationType == PLFeeCalcType.Highest)
-                        || (fee.CalculationType == PLFeeCalcType.Sum))
+                    if (   (fee.CalculationType == PLFeeCalcType.PercentOfItems) || (fee.CalculationType == PLFeeCalcType.QtyOfItems)
+                        || (fee.CalculationType == PLFeeCalcType.QtyOfItemsFactor))
                     {
                         if (trItemAct.HasTag(fee.TagName))
                         {
@@ -339,9 +339,9 @@ namespace Jalterel.Core.Project.Accumulation
                                 this.Add(fee.ID + 1000, info);
                             }
 
-                            // Average fees accumulate the activity's subtotal as a base; Highest
-                            // and Sum fees accumulate the item quantity instead.
-                            if (fee.CalculationType == PLFeeCalcType.Average)
+                            // Percent fees accumulate the activity's subtotal as a base; quantity
+                            // fees accumulate the item quantity instead.
+                            if (fee.CalculationType == PLFeeCalcType.PercentOfItems)
                             {
                                 info.AddItemActToBaseAmount(itemActBD, trItemAct.Act, accumCovID);
                             }
@@ -366,11 +366,11 @@ namespace Jalterel.Core.Project.Accumulation
 
             foreach (IPLFeeDoc fee in fees.Items)
             {
-                // Only the "OrPriceListItem" fee types are fed from components here; the plain
-                // Average, Highest and Sum types come from transfer items.
-                if (   (fee.CalculationType == PLFeeCalcType.AverageOrPriceListItem)
-                    || (fee.CalculationType == PLFeeCalcType.HighestOrPriceListItem)
-                    || (fee.CalculationType == PLFeeCalcType.SumOrPriceListItem))
+                // Only the component (Cmps) fee types are fed from components here; the item
+                // (Items) types come from transfer items.
+                if (   (fee.CalculationType == PLFeeCalcType.PercentOfCmps)
+                    || (fee.CalculationType == PLFeeCalcType.QtyOfCmps)
+                    || (fee.CalculationType == PLFeeCalcType.QtyOfCmpsFactor))
                 {
                     if (cmpDoc.HasPLFeeTag(fee.TagName))
                     {
@@ -381,7 +381,7 @@ namespace Jalterel.Core.Project.Accumulation
                             this.Add(fee.ID + 1000, info);
                         }
 
-                        if (fee.CalculationType == PLFeeCalcType.AverageOrPriceListItem)
+                        if (fee.CalculationType == PLFeeCalcType.PercentOfCmps)
                         {
                             // The extended amount and quantity read for the coverage are the ones
                             // used as the fee base or quantity, so a component with no value under

@@ -5,6 +5,9 @@ using System.Threading.Tasks;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
+using IItemsDoc = Jalterel.Core.Project.ProjDoc.IItemsDoc;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
+using IComponentDoc = Jalterel.Core.Pricelist.IComponentDoc;
 using Jalterel.Core.Pricelist.Busi;
 using Jalterel.Core.Pricelist.Calculations;
 using Jalterel.Core.Project.Busi;
@@ -459,6 +462,78 @@ namespace Jalterel.Core.Project.Accumulation
 			}
 		}
 
+		/// <summary>
+		/// Adds one usage item (one activity of a sum) to the usage items, merging it with an equal
+		/// one already there, then adds the activity's base service charges unless they are
+		/// skipped. Returns true when the item matches the price list in price, unit, division
+		/// prices and description; the caller passes that on for the second half of a remove and
+		/// replace.
+		/// </summary>
+		private async Task<bool> AddToUsageContainer(bool plItemFound, int sumID, ITransferContainerWithItem trContainer,
+			ITransferContainerWithItem plTrContainer, string act, bool xpertItem, bool is2ndPartOfRR)
+		{
+			ITransferItemDoc trItem = trContainer.Item;
+			ITransferItemDoc plTrItem = plTrContainer.Item;
+			int decPlaces = _estData.GetUnitPriceDecPlaces();
+
+			GetExtPriceInfo(trItem, act, sumID, out int count, out double qty, out double extPrice, out double upgradedItemExtPrice);
+			double unitPrice = trItem.GetUnitPrice(act, decPlaces);
+
+			// The price-list side stays at zero when the item is not in the price list.
+			double plUnitPrice = 0.0;
+			double plExtPrice = 0.0;
+			double plUpgradedItemExtPrice = 0.0;
+			if (plItemFound)
+			{
+				plUnitPrice = plTrItem.GetUnitPrice(act, decPlaces);
+				GetExtPriceInfo(plTrItem, act, sumID, out int plCount, out double plQty, out plExtPrice, out plUpgradedItemExtPrice);
+			}
+
+			VariationUsageItem item = new VariationUsageItem {
+				CategoryCode = trItem.Cat,
+				SelectorCode = trItem.Sel,
+				ActivityCode = act,
+				Description = trItem.Desc,
+				Unit = trItem.Unit,
+				UnitPrice = unitPrice,
+				ExtendedPrice = extPrice,
+				UpgradedItemExtendedPrice = upgradedItemExtPrice,
+				PriceListUnitPrice = plUnitPrice,
+				PriceListExtendedPrice = plExtPrice,
+				PriceListUpgradedItemExtendedPrice = plUpgradedItemExtPrice,
+				Count = count,
+				Quantity = qty,
+				IsMIL = trItem.IsFromMIL(),
+				XpertCreated = xpertItem,
+				Is2ndPartOfRemoveAndReplace = is2ndPartOfRR,
+				ExistsInPriceList = plItemFound
+			};
+
+			ITransferItemActivityDoc itemAct = trItem.ItemActivities.GetByActivity(item.ActivityCode);
+
+			PopulateUsageItem(item, itemAct, trContainer, plTrContainer, sumID);
+
+			AddItem(item);
+
+			// Base service charges are skipped when BSCs do not apply to the estimate or under
+			// new construction labor efficiencies, and for priced-note, no-BSC and credit items,
+			// a missing activity or a zero quantity.
+			bool skipBsc = _skipBscs
+				|| _estData.Estimate.Prm.LaborEfficienciesTypeValue == LaborEfficienciesType.NewConstruction
+				|| trItem.PriceNote.Length > 0
+				|| trItem.DontApplyBSC
+				|| trItem.CreditItem
+				|| itemAct == null
+				|| SysMath.CompareDoubles(qty, 0.0) == 0;
+
+			if (!skipBsc)
+			{
+				await AddBSCs(itemAct, trContainer.Container);
+			}
+
+			return item.SameAsPriceList && item.SameDescriptionAsPriceList;
+		}
+
 		private void GetExtPriceInfo(ITransferItemDoc trItem, string act, int sumID, out int count, out double qty, out double extPrice, out double upgradedItemExtPrice)
 		{
 			_estData.GetExtendedSummaryInfo(sumID, act, null, false, false, out count, out qty, out extPrice, trItem);
@@ -587,8 +662,8 @@ namespace Jalterel.Core.Project.Accumulation
 				{
 					ITransferLaborComponentDoc laborComponent = (ITransferLaborComponentDoc)trComponent;
 					// Only labor-division components with BSC applied and efficiency based on
-					// market conditions are treated as base service charges.
-					if (laborComponent.BSCApplies && laborComponent.LaborEfficiency == LaborEfficienciesType.BasedOnMarketConditions)
+					// regional statistical rates with breakout are treated as base service charges.
+					if (laborComponent.BSCApplies && laborComponent.LaborEfficiency == LaborEfficienciesType.RSRWithBreakout)
 					{
 						// is this BSC unique?
 						VariationBSCItem usageBSC = new VariationBSCItem();
@@ -614,7 +689,7 @@ namespace Jalterel.Core.Project.Accumulation
 								IComponentDoc plCmp = await _priceList.GetComponent("L", trComponent.Code);
 								if (plCmp != null)
 								{
-									ITransferComponentDoc plTrComponent = await container.CreateFromPL(plCmp, _priceList);
+									ITransferComponentDoc plTrComponent = await TransferComponentDocExtensions.CreateFromPL(container, plCmp, _priceList);
 									if (plCmp != null)
 									{
 										ITransferLaborComponentDoc plLabCmp = (ITransferLaborComponentDoc)plTrComponent;

@@ -171,6 +171,30 @@ namespace Jalterel.Core.Project.Accumulation {
             this._acvSingleItemOverage = 0;
             this._rcSingleItemOverage = 0;
         }
+
+        /// <summary>
+        /// Copies every running total and flag of peer, so the copy goes on from where peer stands.
+        /// </summary>
+        public SingleAndAggLimitInfo(SingleAndAggLimitInfo peer) {
+            this._single = peer._single;
+            this.AggregateLimit = peer.AggregateLimit;
+            this.OriginalAggregateLimit = peer.OriginalAggregateLimit;
+            this._acvAtAggLimit = peer._acvAtAggLimit;
+            this._rcAtAggLimit = peer._rcAtAggLimit;
+            this._acvTotalSoFar = peer._acvTotalSoFar;
+            this._rcTotalSoFar = peer._rcTotalSoFar;
+            this._acvOverage = peer._acvOverage;
+            this._rcOverage = peer._rcOverage;
+            this._pwiPortionOfRCOverage = peer._pwiPortionOfRCOverage;
+            this._acvSingleItemOverage = peer._acvSingleItemOverage;
+            this._rcSingleItemOverage = peer._rcSingleItemOverage;
+            this._itemCount = peer._itemCount;
+
+            this.ACV = peer.ACV;
+            this.RCV = peer.RCV;
+            this.RecoverableDepr = peer.RecoverableDepr;
+            this.AbsorbDeductible = peer.AbsorbDeductible;
+        }
         #endregion
 
         #region accumulate single and aggregate limit item overages and used limits
@@ -507,7 +531,7 @@ namespace Jalterel.Core.Project.Accumulation {
             //---NEG-1713 codepass
             if(combinedCovId > 0 && combinedCovId == this.CombinedCoverageID) {
                 double origItemsAmount = acv ? limitInfo.GetACVAmount(true) : limitInfo.GetRCAmount(true);
-                double overage = limitInfo.GetOverageAmount(!acv, true);
+                double overage = limitInfo.GetOverageAmount(!acv, true, null);
                 // The combined limit is the original limit less the items' amount, plus the
                 // overage from the other side (RC when this is ACV), never below zero. It is then
                 // kept between this side's total and the current limit.

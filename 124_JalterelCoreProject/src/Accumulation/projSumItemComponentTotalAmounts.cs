@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Pricelist = Jalterel.Core.Pricelist;
 using Jalterel.Core.Collections;
-using Jalterel.Core.Provider;
 using Jalterel.Core.Project.Busi;
 
 namespace Jalterel.Core.Project.Accumulation {

@@ -3136,11 +3136,49 @@ namespace Jalterel.Core.Project.AnswerBase
     
     IS_MULTI_LINE,
 
+    SHOULD_DISPLAY_IN_SINGLE_ROW,
+
+    ACCEPT_YN,
+    ASM,
+    AUDIT,
+    BAR_WO_IDX,
+    CMP_BSC,
+    CONSULTANCY_FEE,
+    CONTRACTOR_ADDRESS,
+    COVERAGE_ID,
+    CUSTOM_FORMS_ANSWERS_QOM,
+    CUSTOM_FORMS_QUESTIONS_QUESTION,
+    CUSTOM_FORMS_QUESTION_GROUP,
+    CUSTOM_FORMS_SECTIONS_QUESTION_GROUPS,
+    FORMS_INPUT_CONTROL,
+    FORMS_OPTION,
+    GEN_ChildOf_WO,
+    GEN_HEIGHT,
+    GEN_WIDTH,
+    IN_ADDRESS,
+    LABOR_BURDEN,
+    PIC_HEIGHT,
+    POLICYHOLDER_ADDRESS,
+    PRIME_CONTRACTOR_FEE,
+    PT_ITEM,
+    PWI_NON_PWI,
+    QUEST_GRP,
+    QUEST_ITEM,
+    ROW_ID,
+    SUMMARY_ONLY,
+    SUM_META_INFO,
+    TAX_EXCEPTION,
+    UNIT_TOTAL,
+    UW_CHECKLIST_HEADING_ID,
+    UW_CHECKLIST_OUTER_HEADING_ID,
+    VARIATION_LAB_MIN_EST_PRICELIST,
+    VINV_ID,
+    VITAL_STS_PAIR,
     /// <summary>
     /// This is the last member. New codes should be added after it, so that every existing implicit
     /// value stays where it is.
     /// </summary>
-    SHOULD_DISPLAY_IN_SINGLE_ROW
+    XACTNET_ADDR
   }
   #endregion
 }

@@ -5,7 +5,6 @@ using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.Project.SystemDoc;
-using Jalterel.Core.Project.UserRecordDoc;
 
 namespace Jalterel.Core.Project.AnswerBase
 {

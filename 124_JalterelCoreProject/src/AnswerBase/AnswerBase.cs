@@ -21,7 +21,7 @@ namespace Jalterel.Core.Project.AnswerBase
 
         /// <summary>
         /// Override this to true to accept a null filter; otherwise a null filter returns
-        /// InvalidTopLevelExpansion without calling the subclass.
+        /// IncompleteFilter without calling the subclass.
         /// </summary>
         protected virtual bool AllowNullFilter => false;
         protected abstract ABStatus GetValue(ABPair filter);
@@ -34,7 +34,7 @@ namespace Jalterel.Core.Project.AnswerBase
             _question = question;
             ABStatus abRetVal = (filter != null || AllowNullFilter)
                 ? GetValue(filter)
-                : ABStatus.InvalidTopLevelExpansion;
+                : ABStatus.IncompleteFilter;
 
             if (abRetVal != ABStatus.OK)
             {
@@ -60,7 +60,7 @@ namespace Jalterel.Core.Project.AnswerBase
             _abEnum = abEnum;
             ABStatus abRetVal = (filter != null || AllowNullFilter)
                 ? GetNextValue(filter)
-                : ABStatus.InvalidTopLevelExpansion;
+                : ABStatus.IncompleteFilter;
 
             if (abRetVal != ABStatus.OK)
             {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Jalterel.Common.Extensions;
 
 // ReSharper disable InconsistentNaming
 // ReSharper disable IdentifierTypo
@@ -8,17 +7,9 @@ using Jalterel.Common.Extensions;
 /* Interfaces used in this file */
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Project.Misc;
-using Jalterel.Core.Data;
 using Jalterel.Core.Pricelist;
-using Jalterel.Core.ProjSettings;
-using Jalterel.Conversions;
-using Jalterel.Conversions.Length;
 
 using Jalterel;
-using Jalterel.Core.SketchFacade;
-using ResourceStringsRS = Jalterel.Core.ResourceStrings.RS;
-using ResourceStringsReportRS = Jalterel.Core.ResourceStrings.RS;
 
 namespace Jalterel.Core.Project.AnswerBase
 {

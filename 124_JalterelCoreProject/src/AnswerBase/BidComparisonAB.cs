@@ -1,5 +1,7 @@
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Busi;
+using CategoryInfo = Jalterel.Core.Project.Accumulation.CategoryInfo;
+using ActivityInfo = Jalterel.Core.Pricelist.Busi.ActivityInfo;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.Accumulation.WorkOrder;
 using Jalterel.Core.Project.Busi;
@@ -7,6 +9,7 @@ using Jalterel.Core.Project.Contact;
 using Jalterel.Core.Project.Extensions.Contact;
 using Jalterel.Core.ResourceStrings.Data;
 using System.IO;
+using Jalterel.Core.Calculations;
 
 namespace Jalterel.Core.Project.AnswerBase {
 	public class BidComparisonAB : AnswerBase, IEstDataAB {
@@ -326,7 +329,7 @@ namespace Jalterel.Core.Project.AnswerBase {
 					// extended price for the same item. Example: bid 150, estimate 120 gives 125.
 					// When the estimate has no amounts or its extended price compares equal to
 					// zero, the answer is 0 rather than a division by zero.
-					this._answer = Calculations.SysMath.CompareDoubles(denominator, 0.0) == 0 ? 0d : itemAmts.ExtPrice / denominator * 100.0;
+					this._answer = SysMath.CompareDoubles(denominator, 0.0) == 0 ? 0d : itemAmts.ExtPrice / denominator * 100.0;
 					return ABStatus.OK;
 				}
 				case ABID.IS_LUMP_SUM: {
@@ -502,10 +505,10 @@ namespace Jalterel.Core.Project.AnswerBase {
 			double value = _estProjAB.ProjAmounts.Totals.CalculateSum(sumvalues);
 			int workorderCount = this._bidAccum.WorkOrderCount;
 			IBarGraph barGraph = EstData.CreateBarGraph(workorderCount + 1, null, null);
-			barGraph.SetBar(0, RS.ESTIMATE, Calculations.SysMath.Round(value, 2));
+			barGraph.SetBar(0, RS.ESTIMATE, SysMath.Round(value, 2));
 			for (int i = 0; i < workorderCount; i++) {
 				WorkOrderAccum val = _bidAccum.GetWorkOrderAccum(i);
-				barGraph.SetBar(i + 1, _bidAccum.GetWorkOrderData(i).WorkOrderDoc.WorkOrderInfo.Name, Calculations.SysMath.Round(val.Total, 2));
+				barGraph.SetBar(i + 1, _bidAccum.GetWorkOrderData(i).WorkOrderDoc.WorkOrderInfo.Name, SysMath.Round(val.Total, 2));
 			}
 			using (MemoryStream stm = barGraph.GetImage(picHeight, woIndex, true)) {
 				base._answer = stm.ToArray();

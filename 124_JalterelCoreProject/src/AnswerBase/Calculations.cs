@@ -21,7 +21,7 @@ namespace Jalterel.Core.Project.AnswerBase
             //get ACV Line Item Total
             acv = projDoc.Adm.CoverageLossInfo.GetLossRecapACVValuationTotal();
             //get valueRequirement - CO-INSURANCE PERCENT
-            ICoverageDoc covDoc = projDoc.Adm.CoverageLossInfo.Coverages.GetList().FirstOrDefault();
+            ICoverageDoc covDoc = projDoc.Adm.CoverageLossInfo.Coverages.GetList(false).FirstOrDefault();
             // With no coverage the percentage is 0, so any requirement computed from it is 0.
             valueRequirement = covDoc != null ? covDoc.CoInsurancePercent : 0;
         }
@@ -33,7 +33,7 @@ namespace Jalterel.Core.Project.AnswerBase
             // apply the percentage to the wrong total.
             GetAdjustersReportValues(projDoc, out acv, out rcv, out valueRequirement);
 
-            ICoverageDoc covDoc = projDoc.Adm.CoverageLossInfo.Coverages.GetList().FirstOrDefault();
+            ICoverageDoc covDoc = projDoc.Adm.CoverageLossInfo.Coverages.GetList(false).FirstOrDefault();
             if (covDoc != null)
             {
                 CovApplyTo covApplyTo = projDoc.Adm.CoverageLossInfo.Coverages.GetApplyTo(covDoc);

@@ -5,7 +5,6 @@ using Jalterel.Core.Project.AnswerBase.ClaimManagerAB;
 using Jalterel.Core.Project.AnswerBase.ClaimManagerAB.PreliminaryAB;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.ClaimDoc;
-using Jalterel.Core.Project.Procs;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.ABSymbolTree3Doc;
 using Jalterel.Core.Project.CustomForms;
@@ -15,13 +14,11 @@ using Jalterel.Core.ResourceStrings.Data;
 using Jalterel.Core.Project.Calculations;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Project.AnswerBase.ClaimManagerAB.ProofOfLossAB;
-using Jalterel.Core.Project.CustomForms.CustomForms;
+using Jalterel.Core.Project.AnswerBase.ClaimManagerAB.NoticeOfLossAB;
 using Jalterel.Core.Project.Extensions.ClaimDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc;
-using Jalterel.Core.Project.Extensions.ProcsRef;
 using Jalterel.Core.Project.Extensions.Contact;
 using Jalterel.Core.Project.AnswerBase.ContactAB;
-using Contact = Jalterel.Core.Project.Busi.Contact;
 
 namespace Jalterel.Core.Project.AnswerBase
 {
@@ -1033,7 +1030,7 @@ namespace Jalterel.Core.Project.AnswerBase
             var child = filter.Next;
             if (child != null)
             {
-                if (child.Question.QuestionID == (int)ABID.ARR_RETURN_PROD_PREF)
+                if (child.Question.QuestionID == (int)ABID.RETURN_PROD_PREF)
                 {
                     return GetValueFromARREturnProdPref(doc.ReturnProductPreference, child);
                 }
@@ -2575,11 +2572,11 @@ namespace Jalterel.Core.Project.AnswerBase
                         return ABStatus.OK;
 
                     case ABID.TOTAL_RCL:
-                        _answer = _estData.Estimate.Adm.CoverageLossInfo.GetLossRecapRCLTotal();
+                        _answer = _estData.Estimate.Adm.CoverageLossInfo.GetLossRecapRCLTotal(null);
                         return ABStatus.OK;
 
                     case ABID.TOTAL_BETTER_DEPREC:
-                        _answer = _estData.Estimate.Adm.CoverageLossInfo.GetLossRecapBettermentTotal();
+                        _answer = _estData.Estimate.Adm.CoverageLossInfo.GetLossRecapBettermentTotal(null);
                         return ABStatus.OK;
 
                     case ABID.RC_EXCEEDING_LIMITS_RES:
@@ -2587,7 +2584,7 @@ namespace Jalterel.Core.Project.AnswerBase
                         return ABStatus.OK;
 
                     case ABID.TOTAL_ACV_LOSS:
-                        _answer = _estData.Estimate.Adm.CoverageLossInfo.GetLossRecapACVLossTotal();
+                        _answer = _estData.Estimate.Adm.CoverageLossInfo.GetLossRecapACVLossTotal(null);
                         return ABStatus.OK;
 
                     case ABID.REPORT_UPDATED:
@@ -4620,11 +4617,11 @@ namespace Jalterel.Core.Project.AnswerBase
                 case ABID.BUILDING:
                     // The building limit is the summed structure limits plus the summed
                     // other-structure limits.
-                    _answer = eData.GetSummedPolicyLimit(CovBaseType.Structure) +
-                              eData.GetSummedPolicyLimit(CovBaseType.OtherStruct);
+                    _answer = eData.GetSummedPolicyLimit(CovBaseType.Structural) +
+                              eData.GetSummedPolicyLimit(CovBaseType.OtherStructures);
                     return ABStatus.OK;
                 case ABID.CONTENTS:
-                    _answer = eData.GetSummedPolicyLimit(CovBaseType.Personal_Property);
+                    _answer = eData.GetSummedPolicyLimit(CovBaseType.Contents);
                     return ABStatus.OK;
                 case ABID.COV_OTHER1:
                     _answer = eData.Estimate.Adm.CoverageLossInfo.Coverages.LossOfUseCovLimit;

@@ -1,6 +1,5 @@
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.ResourceStrings.Data;
-using Jalterel.Core.Util;
 
 namespace Jalterel.Core.Project.AnswerBase
 {

@@ -15,8 +15,7 @@ using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.Project.Report;
 using Jalterel.Core.ResourceStrings;
 using Jalterel.Core.ResourceStrings.Data;
-using Jalterel.Core.ResourceStrings.Data.Report;
-using Jalterel.Core.ResourceStrings.Locations.Report;
+using Data = Jalterel.Core.ResourceStrings.Data;
 
 namespace Jalterel.Core.Project.AnswerBase
 {
@@ -29,7 +28,7 @@ namespace Jalterel.Core.Project.AnswerBase
 		readonly ICovLossInfoDoc _coverageLossInfo;
 		readonly ICoveragesDoc _coverages;
 		readonly ProjAmounts _projAmounts;
-		readonly Settings _accumSettings;
+		readonly Accumulation.Settings _accumSettings;
 		readonly ICurrentCultureInfo _currentCultureInfo;
 		ISignatureDoc _signatureDoc;
 		readonly bool _isUK, _isMetric, _useMarginMarkup;
@@ -63,7 +62,7 @@ namespace Jalterel.Core.Project.AnswerBase
 			// Feature availability and product are read once here, so answers that depend on them
 			// do not change if they change later.
 			_useMarginMarkup = _estData.GetGeneralDataProvider().IsAvailable(AvailableEnum.MarginAndMarkup);
-			_isUK = _estData.GetGeneralDataProvider().GetInstanceProduct() == BuildProductEnum.ENG;
+			_isUK = _estData.GetGeneralDataProvider().GetInstanceProduct() == BuildProductEnum.Global;
 			_isMetric = _estData.Estimate.Info.IsMetric;
 			// TokenSerializer supplies AllCoverageIDList, so it must be set before any coverage
 			// list is read.
@@ -800,7 +799,7 @@ namespace Jalterel.Core.Project.AnswerBase
 			get { return _isUK; }
 		}
 
-		public Settings AccumSettings
+		public Accumulation.Settings AccumSettings
 		{
 			get { return _accumSettings; }
 		}
@@ -1004,7 +1003,7 @@ namespace Jalterel.Core.Project.AnswerBase
 				{
 					_filteredOrderedCovIDs = new CoverageIDList();
 					var coverages = _estData.Estimate.Adm.CoverageLossInfo.Coverages;
-					foreach (var cov in coverages.GetList())
+					foreach (var cov in coverages.GetList(false))
 					{
 						if (CoverageIsInFilter(cov))
 						{
@@ -1108,7 +1107,7 @@ namespace Jalterel.Core.Project.AnswerBase
 
 		public bool IsXCO
 		{
-			get { return _estData.GetGeneralDataProvider().IsAvailable(AvailableEnum.IsXCO); }
+			get { return _estData.GetGeneralDataProvider().IsAvailable(AvailableEnum.IsXactContentsInstance); }
 		}
 
 		public bool Coverage
@@ -1294,17 +1293,17 @@ namespace Jalterel.Core.Project.AnswerBase
 
 		public double TotalACVLoss
 		{
-			get { return _coverageLossInfo.GetLossRecapACVLossTotal(); }
+			get { return _coverageLossInfo.GetLossRecapACVLossTotal(null); }
 		}
 
 		public double TotalDeductibleApplied
 		{
-			get { return _coverageLossInfo.GetLossRecapDeductibleTotal(); }
+			get { return _coverageLossInfo.GetLossRecapDeductibleTotal(null); }
 		}
 
 		public double TotalRCL
 		{
-			get { return _coverageLossInfo.GetLossRecapRCLTotal(); }
+			get { return _coverageLossInfo.GetLossRecapRCLTotal(null); }
 		}
 		
 		public double TotalRecoverableDepreciation
@@ -1329,12 +1328,12 @@ namespace Jalterel.Core.Project.AnswerBase
 
 		public double TotalPotSupp
 		{
-			get { return _coverageLossInfo.GetLossRecapPotentialSupplementClaimTotal(); }
+			get { return _coverageLossInfo.GetLossRecapPotentialSupplementClaimTotal(null); }
 		}
 
 		public double TotalBetterDepreciation
 		{
-			get { return _coverageLossInfo.GetLossRecapBettermentTotal(); }
+			get { return _coverageLossInfo.GetLossRecapBettermentTotal(null); }
 		}
 
 		public double TotalValACV
@@ -1414,7 +1413,7 @@ namespace Jalterel.Core.Project.AnswerBase
 
 		public double TotalDeduct
 		{
-			get { return _coverages.GetDeductibles().DeductibleSum(); }
+			get { return Calculate.DeductibleSum(_coverages.GetDeductibles()); }
 		}
 
 		public double FirstStructuralTotalDepreciation
@@ -1508,7 +1507,7 @@ namespace Jalterel.Core.Project.AnswerBase
 			get
 			{
 				return _estData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ClosingStatement)
-					? _prm.ClosingStatement.MleAndHtmlToRtf()
+					? RtfConvert.MleAndHtmlToRtf(_prm.ClosingStatement)
 					: "";
 			}
 		}
@@ -1661,7 +1660,7 @@ namespace Jalterel.Core.Project.AnswerBase
 		
 		public string OpeningStatement
 		{
-			get { return _prm.OpeningStatement.MleAndHtmlToRtf(); }
+			get { return RtfConvert.MleAndHtmlToRtf(_prm.OpeningStatement); }
 		}
 		
 		public string CompanyHeaderCode
@@ -1777,7 +1776,7 @@ namespace Jalterel.Core.Project.AnswerBase
 		{
 			get
 			{
-				var covDoc = _estData.Estimate.Adm.CoverageLossInfo.Coverages.GetList().FirstOrDefault();
+				var covDoc = _estData.Estimate.Adm.CoverageLossInfo.Coverages.GetList(false).FirstOrDefault();
 				var polDeduct = covDoc != null ? covDoc.PolicyDeductible : 0;
 				return
 					DeductibleDiplomat.GetDeductibleCreditExplanation(
@@ -1941,7 +1940,7 @@ namespace Jalterel.Core.Project.AnswerBase
 					_allUsedCovIDList = new CoverageIDList();
 					var covIDs = AllCoverageIDList;
 					foreach (var covID in covIDs)
-						if (_estData.CoverageInUseByItems(covID)) _allUsedCovIDList.Add(covID);
+						if (_estData.CoverageInUseByItems(covID, true, true, true, true)) _allUsedCovIDList.Add(covID);
 				}
 				return _allUsedCovIDList;
 			}
@@ -2102,7 +2101,7 @@ namespace Jalterel.Core.Project.AnswerBase
 		}
 
 		/// <summary>
-		/// Every tax whose TaxOP is anything other than OverheadAndProfit counts here, so this
+		/// Every tax whose TaxOP is anything other than OPOnTax counts here, so this
 		/// count and NumTaxesWithOPOnTax always add up to the total number of taxes.
 		/// </summary>
 		public int NumTaxesWithoutOPOnTax
@@ -2113,7 +2112,7 @@ namespace Jalterel.Core.Project.AnswerBase
 
 				foreach (ISalesTaxDoc salesTaxDoc in _estData.Estimate.Prm.SalesTaxes.Items)
 				{
-					if (salesTaxDoc.TaxOP != TaxOPType.OverheadAndProfit)
+					if (salesTaxDoc.TaxOP != TaxOPType.OPOnTax)
 						rc++;
 				}
 
@@ -2129,7 +2128,7 @@ namespace Jalterel.Core.Project.AnswerBase
 
 				foreach (ISalesTaxDoc salesTaxDoc in _estData.Estimate.Prm.SalesTaxes.Items)
 				{
-					if (salesTaxDoc.TaxOP == TaxOPType.OverheadAndProfit)
+					if (salesTaxDoc.TaxOP == TaxOPType.OPOnTax)
 						rc++;
 				}
 

@@ -1,8 +1,6 @@
-using AddressParser;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using System;
-using Jalterel.Core.Pricelist.Data;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Pricelist.Calculations;
 using ResxDimImages = Jalterel.Core.ResourceStrings.Data.ResxFiles.DimImages;
@@ -475,7 +473,7 @@ namespace Jalterel.Core.Project.AnswerBase
                 return ABStatus.NotHandled;
             // Only a division sub-filter is handled. An "all answers" choice becomes the wildcard
             // "*".
-            if (next.Question.QuestionID == (int)ABID.DIVISION)
+            if (next.Question.QuestionID == (int)ABID.DIV)
             {
                 if (next.Answer.AllAnswers)
                 {

@@ -1,17 +1,17 @@
 using System;
 using System.Linq;
 using Jalterel.Core.Pricelist;
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.ABSymbolTree3Doc;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Project.Filter;
-using Jalterel.Core.Project.Util;
 
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project.Extensions.ABSymbolTree3Doc;
+using Jalterel.Core.Calculations;
 
 namespace Jalterel.Core.Project.AnswerBase
 {
@@ -560,7 +560,7 @@ namespace Jalterel.Core.Project.AnswerBase
                         // When no allowed amount is set, the recoverable part is capped by the
                         // lesser of RCV and incurred. The comparison goes through CompareDoubles
                         // instead of a plain < operator.
-                        if (Calculations.SysMath.CompareDoubles(rcv, incurred) < 0)
+                        if (SysMath.CompareDoubles(rcv, incurred) < 0)
                             excessAmount = rcv - acv;
                         else
                             excessAmount = incurred - acv;
@@ -569,7 +569,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     {
                         // When an allowed amount is set, it takes the place of RCV as the cap, so
                         // the excess is the lesser of allowed and incurred, minus ACV.
-                        if (Calculations.SysMath.CompareDoubles(allowed, incurred) < 0)
+                        if (SysMath.CompareDoubles(allowed, incurred) < 0)
                             excessAmount = allowed - acv;
                         else
                             excessAmount = incurred - acv;
@@ -579,7 +579,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     // taken out. It is 0 when nothing was incurred and is clamped so it is never
                     // negative.
                     double excessToInsured = incurred == 0 ? 0 : incurred - excessAmount - acv;
-                    excessToInsured = Calculations.SysMath.AtLeastZero(excessToInsured);
+                    excessToInsured = SysMath.AtLeastZero(excessToInsured);
                     // EXCESS and DIFF share one calculation. DIFF returns the excess amount and
                     // EXCESS returns the amount left to the insured.
                     _answer = QuestionID == ABID.DIFF ? excessAmount : excessToInsured;
@@ -850,7 +850,7 @@ namespace Jalterel.Core.Project.AnswerBase
                 // Only taxes whose O&P-on-tax setting matches the flag are counted. The answer is
                 // the tax's position in the full list, not in the filtered sequence. Example: with
                 // taxes [noOP, OP, OP] and withOPOnTax true, ItemNum 1 answers 2.
-                if ((salesTax.TaxOP == Jalterel.Core.Pricelist.TaxOPType.OPApplyOnTax) == withOPOnTax)
+                if ((salesTax.TaxOP == Jalterel.Core.Pricelist.TaxOPType.OPOnTax) == withOPOnTax)
                 {
                     if (validTaxCount == _abEnum.ItemNum)
                     {

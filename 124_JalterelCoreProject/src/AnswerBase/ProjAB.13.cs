@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalterel.Core.Pricelist;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 using Jalterel.Core.Pricelist.Busi;
+using ActivityInfo = Jalterel.Core.Pricelist.Busi.ActivityInfo;
+using CategoryInfo = Jalterel.Core.Project.Accumulation.CategoryInfo;
 using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.Busi;
@@ -471,12 +474,12 @@ namespace Jalterel.Core.Project.AnswerBase
                     transCont2.Item.GetFromLinObj(transCont2.Container, _estData.GetGeneralDataProvider().GetTranslator(), (IProjectDoc) _estData.Estimate,
                                                                                item, group, null, ItemFlags.LinFill);
 
-                    // A division filter of "F" selects only items whose category has the PartsFee
+                    // A division filter of "F" selects only items whose category has the FEE
                     // tag. Any other division value, including "*", selects only items whose
                     // category lacks it. Parts-fee items therefore never appear under a non-"F"
                     // filter.
-                    if (EstData.Estimate.CategoryHasTag(transCont2.Item.Cat, CategoryTag.PartsFee) && divFilter == "F" ||
-                        !EstData.Estimate.CategoryHasTag(transCont2.Item.Cat, CategoryTag.PartsFee) && divFilter != "F")
+                    if (EstData.Estimate.CategoryHasTag(transCont2.Item.Cat, CategoryTag.FEE) && divFilter == "F" ||
+                        !EstData.Estimate.CategoryHasTag(transCont2.Item.Cat, CategoryTag.FEE) && divFilter != "F")
                     {
                         _abEnum.LastAnswer = i;
                         _answer = i;
@@ -944,7 +947,7 @@ namespace Jalterel.Core.Project.AnswerBase
                                 var transCont = _estData.CreateNewTransferContainerWithItem();
 
                                 if ( transCont.Item.GetFromSum(transCont.Container, _estData.GetGeneralDataProvider().GetTranslator(), (IProjectDoc) _estData.Estimate,
-                                                               sumItem.ID, "-", ItemFlags.SumFill) == ReturnStatus.Success ) {
+                                                               sumItem.ID, "-", ItemFlags.SumFill) == ErrorStatus.Success ) {
                                     bool noDivItem;
                                     bool dmo;
                                     bool passesDollarFilter;

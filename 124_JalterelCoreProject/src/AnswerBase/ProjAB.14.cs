@@ -1,4 +1,3 @@
-using AddressParser;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,24 +6,14 @@ using Jalterel.Core.Project.ABSymbolTree3Doc;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.AnswerBase;
 using Jalterel.Core.Project.Busi;
-using Jalterel.Core.Project.Busi.Item;
-using Jalterel.Core.Project.Busi.LinInfo;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Project.Calculations;
 using Jalterel.Core.Project.Extensions;
 using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.ResourceStrings.Data;
 using Jalterel.Core.ResourceStrings.Report;
-using ReplacementFlag = Jalterel.Core.Project.Accumulation.IReplacementFlag;
-using AccumulatedReplacementItems = System.Collections.Generic.HashSet<Jalterel.Core.Project.Accumulation.IReplacementFlag>;
-using Jalterel.Core.Collections.Extensions;
-using Jalterel.Core.Project.Busi.Transfer.Spreadsheet;
 using Jalterel.Core.Project.Extensions.ABSymbolTree3Doc;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
-using Jalterel.Core.Project.ABSymbolTree3Doc.Parts;
-using Jalterel.Core.Project.Master;
-using Jalterel.Core.Project.ProjDoc.Extensions;
-using Jalterel.Core.Project.MasterDoc.Extensions;
 
 namespace Jalterel.Core.Project.AnswerBase
 {
@@ -853,8 +842,8 @@ namespace Jalterel.Core.Project.AnswerBase
                 _cachedUpgradeLinActBD = null;
             }
 
-            // Question ID 233 reads expert variables, and only primary reference items carry them.
-            if (f2.Question.QuestionID == 233 && _cachedLinTrItem.Type == ItemDocType.PrimaryRef)
+            // Question ID 233 reads expert variables, and only activity items carry them.
+            if (f2.Question.QuestionID == 233 && _cachedLinTrItem.Type == TransferItemType.Item)
             {
                 IABSymbolTree3Doc vars;
                 if (_abEnum.ItemNum == 0)

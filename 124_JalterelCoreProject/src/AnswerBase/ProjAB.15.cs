@@ -11,7 +11,7 @@ using SKTCORE = Sketch.CoreInterface;
 
 namespace Jalterel.Core.Project.AnswerBase
 {
-    public partial class ProjAB : CORE.AnswerBase.AnswerBase, CORE.ABSymbolTree3Doc.IEstDataAB
+    public partial class ProjAB : CORE.AnswerBase.AnswerBase, CORE.AnswerBase.IEstDataAB
     {
         private ABStatus GetNextValueFromSummaryItem(CORE.ABSymbolTree3Doc.ABPair filter, string catCode, int? covID)
         {
@@ -494,13 +494,13 @@ namespace Jalterel.Core.Project.AnswerBase
                 case ABID.TAKEOFF_FLOORING:
                     return GetNextValueFromTakeoff(subFilter, SKETCH_CALC.TakeOff.Flooring);
                 case ABID.TAKEOFF_FRAMING_FLOOR:
-                    return GetNextValueFromTakeoff(subFilter, SKETCH_CALC.TakeOff.Floor);
+                    return GetNextValueFromTakeoff(subFilter, SKETCH_CALC.TakeOff.FramingFloor);
                 case ABID.TAKEOFF_FRAMING_ROOF:
-                    return GetNextValueFromTakeoff(subFilter, SKETCH_CALC.TakeOff.Roof);
+                    return GetNextValueFromTakeoff(subFilter, SKETCH_CALC.TakeOff.FramingRoof);
                 case ABID.TAKEOFF_FRAMING_WALL:
-                    return GetNextValueFromTakeoff(subFilter, SKETCH_CALC.TakeOff.Wall);
+                    return GetNextValueFromTakeoff(subFilter, SKETCH_CALC.TakeOff.FramingWall);
                 case ABID.TAKEOFF_MASONRY:
-                    return GetNextValueFromTakeoff(subFilter, SKETCH_CALC.TakeOff.Masonry);
+                    return GetNextValueFromTakeoff(subFilter, SKETCH_CALC.TakeOff.Foundation);
                 case ABID.TAKEOFF_DECK:
                     return GetNextValueFromTakeoff(subFilter, SKETCH_CALC.TakeOff.Deck);
                 case ABID.TAKEOFF_STAIRCASE:
@@ -783,7 +783,7 @@ namespace Jalterel.Core.Project.AnswerBase
             if (subFilter == null)
                 return ABStatus.NotHandled;
 
-            if ((ABID)subFilter.Question.QuestionID != ABID.DIVISION)
+            if ((ABID)subFilter.Question.QuestionID != ABID.DIV)
                 return ABStatus.NotHandled;
 
             // A wildcard division is passed on as "*" so the takeoff components cover all
@@ -897,7 +897,7 @@ namespace Jalterel.Core.Project.AnswerBase
                         // The level ID is passed as the sketch ID to count the roof report images
                         // for this level only.
                         var size = _estData.Estimate.SketchDocument.GetRoofReportImagesCount(docIdx, new SKTCORE.SketchRect(), 1,
-                            (SKETCH_CALC.SktID) levelID);
+                            (SKETCH_CALC.SktID) levelID, null);
                         if (_abEnum.ItemNum < size)
                         {
                             _answer = _abEnum.ItemNum;

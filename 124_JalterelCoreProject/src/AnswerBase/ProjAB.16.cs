@@ -7,6 +7,7 @@ using Sketch.CoreInterface;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.CustomForms;
 using Jalterel.Core.Project.CustomForms.Json;
@@ -208,7 +209,7 @@ namespace Jalterel.Core.Project.AnswerBase
 			IEnumerator<System.Tuple<IPCAReconDoc, IPCAReconsDoc, ISumItemDoc>> en;
 			if (_abEnum.ItemNum == 0)
 			{
-				en = _estData.Estimate.GetPCAReconDocs().GetEnumerator();
+				en = _estData.Estimate.GetPCAReconDocs(-1).GetEnumerator();
 			}
 			else
 			{
@@ -598,7 +599,7 @@ namespace Jalterel.Core.Project.AnswerBase
 
 			if (nextId != null)
 			{
-				switch(nextId.Question.GetQuestionId())
+				switch((ABID)nextId.Question.QuestionID)
 				{
 					case ABID.COVERAGE_ID:
 						return GetNextValueFromPermitOrFee(nextId, GetOfficialCoverageID(nextId.Answer.GetInt()));

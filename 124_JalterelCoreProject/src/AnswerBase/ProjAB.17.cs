@@ -148,8 +148,8 @@ namespace Jalterel.Core.Project.AnswerBase
                         if (double.TryParse(value, out double dValue))
                         {
                             answer = unitConvert.MakeString(dValue, (_estData.Estimate.Info.IsMetric
-                                ? ConvertFormat.MetricWithCommas
-                                : ConvertFormat.ImperialWithCommas));
+                                ? ConvertFormat.Meters
+                                : ConvertFormat.FtInch));
                         }
                         break;
                 }
@@ -191,10 +191,9 @@ namespace Jalterel.Core.Project.AnswerBase
             var answer = formAnswer.Answer;
             switch (question.Type)
             {
-                case QuestionType.Numeric:
+                case QuestionType.Double:
                 case QuestionType.Measurement:
-                case QuestionType.IntegerStepper:
-                case QuestionType.DecimalStepper:
+                case QuestionType.Int:
                     if (double.TryParse(answer, out double doubleAnswer))
                     {
                         return doubleAnswer;
@@ -345,7 +344,7 @@ namespace Jalterel.Core.Project.AnswerBase
                         _answer = templateControl.IsMultiLine ?? false;
                         return ABStatus.OK;
                     case ABID.SHOULD_DISPLAY_IN_SINGLE_ROW:
-                        _answer = templateControl.DisplaySelectionControlInSingleRow();
+                        _answer = JsonCustomFormUtils.DisplaySelectionControlInSingleRow(templateControl);
                         return ABStatus.OK;
                     case ABID.SIGNATURE:
                         // A signature is only handled when both the template and the response say
@@ -455,8 +454,8 @@ namespace Jalterel.Core.Project.AnswerBase
 
             var unitConvert = new UnitConvert(_estData.GetGeneralDataProvider().UseMetric());
             return unitConvert.MakeString(doubleAnswer.Value, (_estData.Estimate.Info.IsMetric
-                ? ConvertFormat.MetricWithCommas
-                : ConvertFormat.ImperialWithCommas));
+                ? ConvertFormat.Meters
+                : ConvertFormat.FtInch));
         }
 
         private string GetMultiSelectionResponse(List<IResponseOption> selectedOptions)

@@ -6,12 +6,9 @@ using Jalterel.Core.Project.ABSymbolTree3Doc;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Busi.Transfer;
-using Jalterel.Core.Project.EstimateDoc;
 using Jalterel.Core.Project.Extensions.ABSymbolTree3Doc;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
-using Jalterel.Core.Project.PriceListDoc;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Project.XpathBuilder;
 
 namespace Jalterel.Core.Project.AnswerBase
 {
@@ -291,7 +288,7 @@ namespace Jalterel.Core.Project.AnswerBase
                             }
                             case ABID.SK_CREATED:
                             {
-                                _answer = (targetGrp.Source != GroupingSource.Estimating);
+                                _answer = (targetGrp.Source != GroupingSource.List);
                                 break;
                             }
                             case ABID.SK_DIM:

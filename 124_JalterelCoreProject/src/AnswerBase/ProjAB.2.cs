@@ -922,7 +922,7 @@ namespace Jalterel.Core.Project.AnswerBase
 							bucket += policyLimitInfo.GetRCAmount(false);
 							break;
 						case ABID.ADDL_COV_OVERAGE:
-							bucket += policyLimitInfo.GetOverageAmount(_projAmounts.ReportTots.GetCoverageApplyTo(cov.ID) == CovApplyTo.RCV, false);
+							bucket += policyLimitInfo.GetOverageAmount(_projAmounts.ReportTots.GetCoverageApplyTo(cov.ID) == CovApplyTo.RCV, false, null);
 							break;
 						default:
 							return ABStatus.NotFound;

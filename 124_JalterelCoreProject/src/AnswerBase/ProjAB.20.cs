@@ -623,16 +623,15 @@ namespace Jalterel.Core.Project.AnswerBase
                         _answer = _estData.CurrentPaymentTrackerPayment + 1;
                         return ABStatus.OK;
                     case ABID.NET_SUPPLEMENTAL_ACV_CHANGE:
-                        // Only amounts are compared, with no small-material hiding, approval or
-                        // invoice filtering. The result is limited to the coverages in the token
-                        // serializer's filter, and the ACV total of those differences is the net
-                        // change.
+                        // ACV payments are included and no notes are listed. The result is
+                        // limited to the coverages in the token serializer's filter, and the ACV
+                        // total of those differences is the net change.
                         _answer = PTInfo.GetListOfDifferences(PayTrackInfo.PaymentTracker, PayTrackInfo,
-                            TokenSerializer.FilteredCoverageIDList, onlyAmounts: true, hideSmallMaterial: false, NewToApprove:false, InvoiceMakeUp:false).TotalACV;
+                            TokenSerializer.FilteredCoverageIDList, true, false, false, false).TotalACV;
                         return ABStatus.OK;
                     case ABID.NET_SUPPLEMENTAL_RCV_CHANGE:
                         _answer = PTInfo.GetListOfDifferences(PayTrackInfo.PaymentTracker, PayTrackInfo,
-                            TokenSerializer.FilteredCoverageIDList, onlyAmounts: true, hideSmallMaterial: false, NewToApprove: false, InvoiceMakeUp: false).TotalRCV;
+                            TokenSerializer.FilteredCoverageIDList, true, false, false, false).TotalRCV;
                         return ABStatus.OK;
                 }
                 return ABStatus.NotHandled;

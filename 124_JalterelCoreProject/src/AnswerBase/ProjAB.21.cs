@@ -1,13 +1,13 @@
 using System;
 using System.Linq;
 using Jalterel.Core.Project.Busi;
+using Jalterel.Core.Calculations;
 
 namespace Jalterel.Core.Project.AnswerBase
 {
     #region IMPORTS
 
     using Accumulation;
-    using Calculations;
     using Extensions.ProjDoc;
     using ProjDoc;
 
@@ -731,7 +731,7 @@ namespace Jalterel.Core.Project.AnswerBase
                 // dividing by zero and answers 0 when nothing was extracted. For example, 30
                 // restored out of 120 extracted gives 25.
                 case ABID.PERCENT:
-                    _answer = reportTots.RestoredMaterialExtracted.IsZero()
+                    _answer = SysMath.IsZero(reportTots.RestoredMaterialExtracted)
                                   ? 0
                                   : reportTots.RestoredMaterialRestored/
                                     reportTots.RestoredMaterialExtracted*100;
@@ -778,7 +778,7 @@ namespace Jalterel.Core.Project.AnswerBase
 
                 // Coverages with zero RCV are ignored, so a coverage can be active yet not count
                 // as carrying costs.
-                if (rt.GetRCVByCov(coverageId).IsZero())
+                if (SysMath.IsZero(rt.GetRCVByCov(coverageId)))
                 {
                     continue;
                 }

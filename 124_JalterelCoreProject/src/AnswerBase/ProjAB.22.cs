@@ -408,7 +408,7 @@ namespace Jalterel.Core.Project.AnswerBase
                             // as the excludeSublimits argument.
                             bool excludeSublimits = (QuestionID == ABID.EXCEEDING_LIMITS_RAW_W_SUBLMTS);
                             _answer = limitInfo.GetOverageAmount(reportTotals.GetCoverageApplyTo(covID) == CovApplyTo.RCV,
-                                                                excludeSublimits);
+                                                                excludeSublimits, null);
                         }
                         else
                         {

@@ -1,21 +1,13 @@
 using Jalterel.Core.Collections;
-using Jalterel.Core.Collections.Extensions;
-using Jalterel.Core.Project.AuditJobs;
 using Jalterel.Core.Project.Busi;
-using Jalterel.Core.Project.Project.Items;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Project.ProjDoc.ABxSymbolTreeDoc;
 using System;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Busi;
-using Jalterel.Core.Calculations.CoverageLogic;
-using Jalterel.Core.Project.Services;
-using Jalterel.Core.Project.Info;
 using Sketch.CoreInterface;
 using Sketch.CoreEnumerations;
-using Jalterel.Core.Project.Busi.OandP;
 
 namespace Jalterel.Core.Project.AnswerBase
 {

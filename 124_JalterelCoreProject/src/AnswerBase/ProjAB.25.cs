@@ -1,15 +1,12 @@
 #region Using Directives
 
 using System; 
-using Jalterel.Core.Project.File;
-using Jalterel.Core.Project.Query;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project.Accumulation;
 using Sketch.CoreEnumerations;
-using Jalterel.Core.Project.Busi.Calc;
 
 #endregion // Using Directives
 

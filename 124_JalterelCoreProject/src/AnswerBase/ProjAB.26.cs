@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.Busi;
-using Jalterel.Core.Project.IO;
 using Jalterel.Core.Project.Sketch;
-using Jalterel.Core.Project.Utility;
 using Jalterel.Core.ResourceStrings;
 using Jalterel.Core.ResourceStrings.Data;
 using Jalterel.Core.Pricelist;
@@ -38,7 +36,7 @@ namespace Jalterel.Core.Project.AnswerBase
 
             if (next != null)
             {
-                if (next.Question.QuestionID == (int)ABID.COVERAGE_INFO)
+                if (next.Question.QuestionID == (int)ABID.COV_INFO)
                     return GetValueFromReportTotalsTradeSummaryCovInfo(next, catInfo);
 
                 return ABStatus.NotHandled;
@@ -113,7 +111,7 @@ namespace Jalterel.Core.Project.AnswerBase
 
             if (next != null)
             {
-                if (next.Question.QuestionID == (int)ABID.COVERAGE_INFO)
+                if (next.Question.QuestionID == (int)ABID.COV_INFO)
                     return GetValueFromReportTotalsTradeSummaryCovInfo(next, taxInfo);
 
                 return ABStatus.NotHandled;
@@ -739,13 +737,13 @@ namespace Jalterel.Core.Project.AnswerBase
                 return ABStatus.NotHandled;
             
             // A wildcard TYPE answer means the total of both recoverable and non-recoverable
-            // parts, for example TotalACV after ACV or TotalDeprec after DEPREC alone.
+            // parts, for example ACV after ACV or Deprec after DEPREC alone.
             if (next.Answer.AllAnswers)
-                cValues.vType = bCheckAddOns ? Accumulation.ValueType.TotalACV : Accumulation.ValueType.TotalDeprec;
+                cValues.vType = bCheckAddOns ? Accumulation.ValueType.ACV : Accumulation.ValueType.Deprec;
             else if (next.Answer.AnswerID == (int)ABID.RECOVERABLE)
-                cValues.vType = bCheckAddOns ? Accumulation.ValueType.RecACV : Accumulation.ValueType.RecDeprec;
+                cValues.vType = bCheckAddOns ? Accumulation.ValueType.ACVOnlySubtractRecoverable : Accumulation.ValueType.RecoverableDeprec;
             else if (next.Answer.AnswerID == (int) ABID.NON_RECOVERABLE)
-                cValues.vType = bCheckAddOns ? Accumulation.ValueType.NonRecACV : Accumulation.ValueType.NonRecDeprec;
+                cValues.vType = bCheckAddOns ? Accumulation.ValueType.ACVOnlySubtractNonRecoverable : Accumulation.ValueType.NonRecoverableDeprec;
             else
                 return ABStatus.NotHandled;
             

@@ -5,11 +5,11 @@ using System.Text;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 using Jalterel.Core.Pricelist.Busi;
+using ActivityInfo = Jalterel.Core.Pricelist.Busi.ActivityInfo;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.Busi;
-using Jalterel.Core.Project.Busi.ActBusi;
-using Jalterel.Core.Project.Busi.ActBusi.GrossTax;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
@@ -23,58 +23,15 @@ namespace Jalterel.Core.Project.AnswerBase {
     /// <summary>
     /// An ABBase class where all the question/answer related to printing exports(within the same session) are given answers.
     /// </summary>
-    public class ProjAB : AnswerBase, IEstDataAB {
+    public partial class ProjAB : AnswerBase, IEstDataAB {
 
         #region Private Members
 
-        private readonly EstDataBase _estData;
-        private readonly Settings _settings;
-        private readonly ProjAmounts _projAmounts;
-        private readonly int _firstMainCovID;
-
-
-        // Cached objects
-        private PTPaymentGrpReceipts _cachedPTPmtGrpRcpts;
-        private PTPaymentAdjustments _cachedPTPmtAdj;
-        private PTPaymentAdjustments _cachedPTPmtAdjAllCovs;
-        private Dictionary<int, int> _sessionIDtoChangeNum;
-        private IVendorInvoiceDoc _cachedVInvDoc;
-        private int _cachedCoverageID;
-        private ITransferItemDoc _cachedLinTrItem { get; set; }
-
-        // Temporary variables
-        private int _currentCoverage;
-
-        private string _lineNumberSuffix;  // UK do not have 'a' '.' appended after the line number
 
         #endregion Private Members
 
         #region Properties
 
-        private Settings AccumSettings {
-            get { return _projAmounts.Settings; }
-        }
-
-        /// <summary>
-        /// ProjAmounts Object
-        /// </summary>
-        public ProjAmounts ProjAmounts {
-            get { return _projAmounts; }
-        }
-
-        public Jalterel.Core.Pricelist.ITranslator Translator { get; private set; }
-
-        public PTInfo PayTrackInfo { get; private set; }
-
-        /// <summary>
-        /// List of coverages that accumulate and are ordered by CoveragePrintOrder
-        ///   .All Contents, Additional Coverage, and coverage specific filter is applied.
-        /// </summary>
-        public CoverageIDList FilteredOrderedCoverages { get; private set; }
-
-        public List<int> AddonsOnTaxTypeTaxNums { get; private set; }
-
-        public LaborMinimumVirtualizor LaborMinimumVirtualizor { get; private set; }
         #endregion Properties
 
         #region Marked for cleanup
@@ -230,7 +187,7 @@ namespace Jalterel.Core.Project.AnswerBase {
                 }
 
             }
-            else if ((ABID)nextPair.Question.QuestionID == ABID.TAX_NUMBER)
+            else if ((ABID)nextPair.Question.QuestionID == ABID.TAX_NUM)
             {
                 // "All answers" is stored as -1, which asks for every tax number together.
                 if (nextPair.Answer.AllAnswers == true)
@@ -559,7 +516,7 @@ namespace Jalterel.Core.Project.AnswerBase {
 
             // The set starts with an accept-yes pair that serves as the handler. The category pair
             // and coverage pair are then added after it.
-            ABPair pair = new ABPair((int)ABID.ACCEPT_YN, (int)YesNo.Yes);
+            ABPair pair = new ABPair((int)ABID.ACCEPT_YN, (int)YesNoEnum.YES);
             ret.AddPairToHead(pair);
             ret.HandlerPair = pair;
             ret.ResetWorkingHandler();
@@ -600,7 +557,7 @@ namespace Jalterel.Core.Project.AnswerBase {
             ABPairSet pairs = GetCoverageFilter(coverage);
             
             // Summary-only set to no is added so the RCV answer is taken from line items.
-            ABPair pair = new ABPair((int)ABID.SUMMARY_ONLY, (int)YesNo.No);
+            ABPair pair = new ABPair((int)ABID.SUMMARY_ONLY, (int)YesNoEnum.NO);
             pairs.AddPairToTail(pair);
 
             object answer;
@@ -852,7 +809,7 @@ namespace Jalterel.Core.Project.AnswerBase {
             // Age and life strings are built only for estimate transfer items. For any other type
             // the result is empty and the return is false.
             bool retVal =
-                (_cachedLinTrItem.Type == TransferItemType.Estimate &&
+                (_cachedLinTrItem.Type == TransferItemType.Item &&
                 GetAgeString(yrDesignation, out ageString) && 
                 GetLifeString(yrDesignation, postAppend, out lifeString));
 
@@ -873,7 +830,7 @@ namespace Jalterel.Core.Project.AnswerBase {
             bool retVal = false;
 
             ageString = String.Empty;
-            if (_cachedLinTrItem.Type == TransferItemType.Estimate)
+            if (_cachedLinTrItem.Type == TransferItemType.Item)
             {
                 ageString = string.Format("{0}{1}", _cachedLinTrItem.Age, yearDesignation);
                 retVal = true;
@@ -887,7 +844,7 @@ namespace Jalterel.Core.Project.AnswerBase {
             bool retVal = false;
 
             lifeString = String.Empty;
-            if (_cachedLinTrItem.Type == TransferItemType.Estimate)
+            if (_cachedLinTrItem.Type == TransferItemType.Item)
             {
                 double lifeExpectancy = _cachedLinTrItem.LifeExpectancy;                
                 // A life expectancy of zero or less prints as not applicable, with no year
@@ -903,18 +860,18 @@ namespace Jalterel.Core.Project.AnswerBase {
         {
             bool retVal = false;
             conditionString = String.Empty;
-            if (_cachedLinTrItem.Type == TransferItemType.Estimate)
+            if (_cachedLinTrItem.Type == TransferItemType.Item)
             {
                 retVal = true;
                 switch (_cachedLinTrItem.DeprecCondition)
                 {
-                    case DeprecCondition.Below_Average:
+                    case DeprecCondition.BelowAverage:
                         conditionString = RS.DEPREC_CONDITION_BELOW_AVERAGE_RPT;
                         break;
-                    case DeprecCondition.Insurance_Replaced:
+                    case DeprecCondition.InsReplaced:
                         conditionString = RS.DEPREC_CONDITION_INS_REPLACED_ABBR;
                         break;
-                    case DeprecCondition.Above_Average:
+                    case DeprecCondition.AboveAverage:
                         conditionString = RS.DEPREC_CONDITION_ABOVE_AVERAGE_RPT;
                         break;
                     case DeprecCondition.New:

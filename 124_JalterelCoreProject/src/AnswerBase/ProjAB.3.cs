@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Pricelist;
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
+using IBurdenTaxDoc = Jalterel.Core.Project.ProjDoc.IBurdenTaxDoc;
 using Jalterel.Core.Pricelist.Busi;
 using Jalterel.Core.Pricelist.Calculations;
 using Jalterel.Core.Pricelist.Extensions;
@@ -80,7 +82,7 @@ namespace Jalterel.Core.Project.AnswerBase
                 case ABID.EXCEEDING_LIMITS_RAW:
                     // Unlike RCV above, the overage is requested with true; here, too, a missing
                     // limit entry reports 0.
-                    _answer = _projAmounts.PolicyLimitExcessInfo.GetLimitInfoByCov(cDoc.ID, out LimitInfo excLimitInfo) ? excLimitInfo.GetOverageAmount(true) : 0;
+                    _answer = _projAmounts.PolicyLimitExcessInfo.GetLimitInfoByCov(cDoc.ID, out LimitInfo excLimitInfo) ? excLimitInfo.GetOverageAmount(true, false, null) : 0;
                     break;
                 default:
                     return ABStatus.NotHandled;
@@ -618,19 +620,19 @@ namespace Jalterel.Core.Project.AnswerBase
                         _answer = salesTax.Rate;
                         break;
                     case ABID.TAX_ON_OP:
-                        _answer = salesTax.TaxOP == TaxOPType.TaxOP;
+                        _answer = salesTax.TaxOP == TaxOPType.TaxOnOP;
                         break;
                     case ABID.OP_ON_TAX:
-                        _answer = salesTax.TaxOP == TaxOPType.OPTax;
+                        _answer = salesTax.TaxOP == TaxOPType.OPOnTax;
                         break;
                     case ABID.TYPE:
-                        if (salesTax.TaxOP == TaxOPType.TaxOP)
+                        if (salesTax.TaxOP == TaxOPType.TaxOnOP)
                         {
                             // The label changes with UseMarginMarkup, while the TaxOP setting
                             // itself does not change.
                             _answer = UseMarginMarkup ? RS.PLD_TAX_MM : RS.PLD_TAX_OP;
                         }
-                        else if (salesTax.TaxOP == TaxOPType.OPTax)
+                        else if (salesTax.TaxOP == TaxOPType.OPOnTax)
                         {
                             _answer = UseMarginMarkup ? RS.PLD_MM_ON_TAX : RS.PLD_OP_TAX;
                         }
@@ -640,13 +642,13 @@ namespace Jalterel.Core.Project.AnswerBase
                         }
                         break;
                     case ABID.TAX_OP_TYPE:
-                        if (salesTax.TaxOP == TaxOPType.TaxOP)
+                        if (salesTax.TaxOP == TaxOPType.TaxOnOP)
                         {
                             // The numbers are 1 for tax on O&P, 2 for O&P on tax and 0 for
                             // neither.
                             _answer = 1;
                         }
-                        else if (salesTax.TaxOP == TaxOPType.OPTax)
+                        else if (salesTax.TaxOP == TaxOPType.OPOnTax)
                         {
                             _answer = 2;
                         }
@@ -734,7 +736,7 @@ namespace Jalterel.Core.Project.AnswerBase
         {
             // The amount is formatted as currency in the current culture. The second argument says
             // whether only the excess or the full amount is taxable.
-            return RS.TAXABLE_ONLY_IF_GREATER_THAN(exception.Amount.ToString("C"), exception.PortionTaxable == PortionTaxableType.ExcessOnly ? RS.ST_EXCESS : RS.ST_FULL);
+            return RS.TAXABLE_ONLY_IF_GREATER_THAN(exception.Amount.ToString("C"), exception.PortionTaxable == PortionTaxableType.OnlyAmountInExcess ? RS.ST_EXCESS : RS.ST_FULL);
         }
 
         private ABStatus GetValueFromEstImage(ABSymbolTree3Doc.ABPair filter)

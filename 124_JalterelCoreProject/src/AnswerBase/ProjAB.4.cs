@@ -164,7 +164,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     // The description is stored as RTF with tokens. Tokens are expanded first,
                     // then the RTF is reduced to plain text. The sketch auto-note, or an empty
                     // string, is appended after it.
-                    _answer = RtfParser.PlainTextFromRtf(TokenSerializer.ConvertRtfwTokensToString(image.Desc)) + GetAutoNoteForImage(image);
+                    _answer = RtfParser.PlainTextFromRtf(TokenSerializer.ConvertRtfwTokensToString(image.Desc, null)) + GetAutoNoteForImage(image);
                     status = ABStatus.OK;
                     break;
 
@@ -1034,7 +1034,7 @@ namespace Jalterel.Core.Project.AnswerBase
                 // the group.
                 if (nextPair.Answer.GetString() != "?")
                 {
-                    return GetValueFromItem(nextPair);
+                    return GetValueFromItem(nextPair, null);
                 }
             }
             else

@@ -3,33 +3,18 @@ using System.Linq;
 using System.Text;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project.Accumulation;
-using Jalterel.Core.Project.Accumulation.SummaryFormCalculation;
-using Jalterel.Core.Project.Appendix;
-using Jalterel.Core.Project.Appendix.Attributes;
 using Jalterel.Core.Project.Busi;
-using Jalterel.Core.Project.Busi.Supplements;
-using Jalterel.Core.Project.Busi.Tags;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Project.TransferItem;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
-using Jalterel.Core.ResourceStrings.Project.Location.Category;
-using Jalterel.Core.ResourceStrings.Project.Location.Coverages;
-using Jalterel.Core.ResourceStrings.Project.Location.Questions;
-using Jalterel.Core.ResourceStrings.Project.Location.Selector;
-using Jalterel.Core.ResourceStrings.Project.Location.Summary;
 using Jalterel.Core.Pricelist;
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
 using Jalterel.Core.Pricelist.Busi;
+using CategoryInfo = Jalterel.Core.Project.Accumulation.CategoryInfo;
+using ActivityInfo = Jalterel.Core.Pricelist.Busi.ActivityInfo;
 using Jalterel.Core.Pricelist.Calculations;
-using Jalterel.Core.Project.Accumulation.Cache.Spec;
 using Jalterel.Core.Project.ABSymbolTree3Doc;
-using Jalterel.Core.Project.Busi.Legacy;
-using Jalterel.Core.Project.SAB;
-using Jalterel.Core.ResourceStrings.Project.Location.AdditionalText;
-using Jalterel.Core.ResourceStrings.Project.Location.Phase;
-using Jalterel.Core.ResourceStrings.Project.Location.PriceList;
-using Jalterel.Core.ResourceStrings.Project.Location.Report.Data.Answers;
 using Jalterel.Core.Calculations;
 namespace Jalterel.Core.Project.AnswerBase
 {
@@ -61,7 +46,7 @@ namespace Jalterel.Core.Project.AnswerBase
 				// item, so repeated questions about the same item reuse one load. The ID is cached
 				// before the load, so after a failed load, later calls with that ID skip the
 				// reload and answer from whatever the item holds.
-				if (this._cachedLinTrItem.GetFromLinObj(this._cachedLinTrContainer, this._estData.GetGeneralDataProvider().GetTranslator(), this._estData.Estimate, linID, null, ItemFlags.LinFill) != TransferOperationResult.Success)
+				if (this._cachedLinTrItem.GetFromLinObj(this._cachedLinTrContainer, this._estData.GetGeneralDataProvider().GetTranslator(), this._estData.Estimate, linID, null, ItemFlags.LinFill) != ErrorStatus.Success)
 				{
 					return ABStatus.NotFound;
 				}
@@ -78,13 +63,13 @@ namespace Jalterel.Core.Project.AnswerBase
 				base._answer = this.Translator.CatCodeFromDisplay(this._cachedLinTrItem.Cat, this.EstData.Estimate.EmbeddedPL.NonEnglishBased) + this.Translator.SelCodeToDisplay(this._cachedLinTrItem.Cat, this._cachedLinTrItem.Sel, this.EstData.Estimate.EmbeddedPL.NonEnglishBased);
 				return ABStatus.OK;
 			case ABID.SALVAGE_INSURED:
-				base._answer = (this._cachedLinTrItem.SalvageType == Jalterel.Core.Project.ProjDoc.SalvageType.Insured);
+				base._answer = (this._cachedLinTrItem.SalvageType == Jalterel.Core.Project.SalvageType.Insured);
 				return ABStatus.OK;
 			case ABID.SALVAGE_SALVOR:
-				base._answer = (this._cachedLinTrItem.SalvageType == Jalterel.Core.Project.ProjDoc.SalvageType.Salvor);
+				base._answer = (this._cachedLinTrItem.SalvageType == Jalterel.Core.Project.SalvageType.Salvor);
 				return ABStatus.OK;
 			case ABID.ABANDONED:
-				base._answer = (this._cachedLinTrItem.SalvageType == Jalterel.Core.Project.ProjDoc.SalvageType.Abandoned);
+				base._answer = (this._cachedLinTrItem.SalvageType == Jalterel.Core.Project.SalvageType.Abandoned);
 				return ABStatus.OK;
 			case ABID.ACV:
 			{
@@ -133,7 +118,7 @@ namespace Jalterel.Core.Project.AnswerBase
 					base._answer = this._estData.Estimate.Prm.FeesNote;
 					return ABStatus.OK;
 				case ABID.ADJUSTMENT:
-					base._answer = this._estData.Estimate.GetEstimateAdjustmentFee();
+					base._answer = EstimateDocExtensions.GetEstimateAdjustmentFee(this._estData.Estimate);
 					return ABStatus.OK;
 				default:
 					return ABStatus.NotHandled;
@@ -161,7 +146,7 @@ namespace Jalterel.Core.Project.AnswerBase
 			}
 			// An ID of -1 means no specific coverage. In that case the coverage type is left unset
 			// on the activity filter, so the sum is not limited to one coverage.
-			int officialCoverageID = base.GetOfficialCoverageID(filter.Answer.GetInt());
+			int officialCoverageID = GetOfficialCoverageID(filter.Answer.GetInt());
 			ABID qid = (ABID)next.Question.QuestionID;
 			if (qid == ABID.PERMIT)
 			{
@@ -173,7 +158,7 @@ namespace Jalterel.Core.Project.AnswerBase
 			}
 			if (officialCoverageID != -1)
 			{
-				base.SetCoverageType(officialCoverageID, next);
+				SetCoverageType(officialCoverageID, next);
 			}
 			return this.GetValueFromActivityBreakdown(this._projAmounts.PermitsAndFees, next);
 		}
@@ -186,7 +171,7 @@ namespace Jalterel.Core.Project.AnswerBase
 		{
 			int feeID = filter.Answer.GetInt();
 			IBaseFeeDoc baseFeeDoc;
-			if (!base.GetPermitOrPlFee(feeID, out baseFeeDoc))
+			if (!GetPermitOrPlFee(feeID, out baseFeeDoc))
 			{
 				return ABStatus.NotFound;
 			}
@@ -220,16 +205,16 @@ namespace Jalterel.Core.Project.AnswerBase
 					}
 					return ABStatus.OK;
 				case ABID.MULTIPLIER:
-					// Only permits of the WretchedList calculation type refuse a multiplier or
+					// Only permits of the Flat calculation type refuse a multiplier or
 					// base. Price-list fees and all other permit types return their stored amount.
-					if (!isPlFee && permitFeeDoc.CalculationType == PermitFeeCalcType.WretchedList)
+					if (!isPlFee && permitFeeDoc.CalculationType == PermitFeeCalcType.Flat)
 					{
 						return ABStatus.InvalidAnswer;
 					}
 					base._answer = baseFeeDoc.Amount;
 					return ABStatus.OK;
 				case ABID.PMT_BASE:
-					if (!isPlFee && permitFeeDoc.CalculationType == PermitFeeCalcType.WretchedList)
+					if (!isPlFee && permitFeeDoc.CalculationType == PermitFeeCalcType.Flat)
 					{
 						return ABStatus.InvalidAnswer;
 					}
@@ -334,7 +319,7 @@ namespace Jalterel.Core.Project.AnswerBase
 				}
 				if (covID != -1)
 				{
-					base.SetCoverageType(covID, next);
+					SetCoverageType(covID, next);
 				}
 				return this.GetValueFromActivityBreakdown(this._projAmounts.PermitAndFeeList[feeKey].ExtendedAmountBD, next);
 			}
@@ -361,7 +346,7 @@ namespace Jalterel.Core.Project.AnswerBase
 				};
 				// The filter fills in the value type, coverage and other selectors. Any status
 				// other than OK is passed back unchanged, and nothing is summed.
-				ABStatus status = base.FillActBDCalcSumValuesFromFilter(actBDCalcSumValues, filter);
+				ABStatus status = FillActBDCalcSumValuesFromFilter(actBDCalcSumValues, filter);
 				if (status != ABStatus.OK)
 				{
 					return status;
@@ -379,7 +364,7 @@ namespace Jalterel.Core.Project.AnswerBase
 			{
 				roundPiecesInAcvCalculation = this._estData.Estimate.UseFixedCodeForDefect(DefectFlags.Defect28ResetReprice)
 			};
-			ABStatus status = base.FillActBDCalcSumValuesFromFilter(actBDCalcSumValues, filter);
+			ABStatus status = FillActBDCalcSumValuesFromFilter(actBDCalcSumValues, filter);
 			if (status != ABStatus.OK)
 			{
 				return status;
@@ -396,7 +381,7 @@ namespace Jalterel.Core.Project.AnswerBase
 			{
 				roundPiecesInAcvCalculation = false
 			};
-			ABStatus status = base.FillActBDCalcSumValuesFromFilter(avs, filter);
+			ABStatus status = FillActBDCalcSumValuesFromFilter(avs, filter);
 			if (status != ABStatus.OK)
 			{
 				return status;
@@ -832,7 +817,7 @@ namespace Jalterel.Core.Project.AnswerBase
 			}
 			// phaseID -1 stands for a category rather than a phase. The item count is then taken
 			// across all phases for the given coverage.
-			int officialCoverageID = base.GetOfficialCoverageID(filter.Answer.GetInt());
+			int officialCoverageID = GetOfficialCoverageID(filter.Answer.GetInt());
 			ABPair next = filter.Next;
 			if (next == null)
 			{

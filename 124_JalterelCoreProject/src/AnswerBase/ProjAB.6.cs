@@ -2,17 +2,12 @@ using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.ABSymbolTree3Doc;
-using Jalterel.Core.Project.Extensions.CalcLib;
 using Jalterel.Core.Pricelist;
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
 using System;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.ResourceStrings.Data;
-using Jalterel.Core.Units;
-using Address = Jalterel.Core.Locations.Address;
-using Jalterel.Core.Common.Units;
 using Jalterel.Core.Project.Extensions;
-using Jalterel.Core.Project.Common.Biz;
-using SubRate = Jalterel.Core.Project.ABSymbolTree3Doc.SubRate;
 
 namespace Jalterel.Core.Project.AnswerBase
 {
@@ -175,7 +170,7 @@ namespace Jalterel.Core.Project.AnswerBase
                             return GetValueFromActivityBreakdown(pinfo.phaseTotals, next);
 
                         case ABID.SUMMARY_ITEM:
-                            return GetValueFromSummary(next);
+                            return GetValueFromSummary(next, null);
 
                         case ABID.COV:
                             return GetValueFromCatOrPhaseCoverage(next, id);
@@ -189,7 +184,7 @@ namespace Jalterel.Core.Project.AnswerBase
 
                 else if (QuestionID == ABID.ITEM_COUNT)
                 {
-                    _answer = LaborMinimumVirtualizor.GetSummaryItemCountForPhase(id);
+                    _answer = LaborMinimumVirtualizor.GetSummaryItemCountForPhase(id, null);
                     return ABStatus.OK;
                 }
             }

@@ -7,7 +7,7 @@ using NodaTime;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
-using Jalterel.Core.Pricelist.AnswerBase;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.ABSymbolTree3Doc;
 using Jalterel.Core.Project.Busi;
@@ -89,7 +89,7 @@ namespace Jalterel.Core.Project.AnswerBase
                 {
                     var ci = _estData.CreateNewTransferContainerWithItem();
                     if (ci.Item.GetFromLinObj(ci.Container, _estData.GetGeneralDataProvider().GetTranslator(), (IProjectDoc)_estData.Estimate, linID,
-                        null, ItemFlags.LinFill) == Status.NoError)
+                        null, ItemFlags.LinFill) == ErrorStatus.Success)
                     {
                         string catCode = ci.Item.Cat;
                         string selCode = ci.Item.Sel;
@@ -201,7 +201,7 @@ namespace Jalterel.Core.Project.AnswerBase
 
             // Only normal items have depreciation. For any other type this returns false and the
             // percent stays 0.
-            if (_cachedLinTrItem.Type == TransferItemType.Normal)
+            if (_cachedLinTrItem.Type == TransferItemType.Item)
             {
                 success = true;
                 switch (_cachedLinTrItem.DeprecType)
@@ -262,7 +262,7 @@ namespace Jalterel.Core.Project.AnswerBase
             var success = false;
             depreciationNotation = String.Empty;
 
-            if (_cachedLinTrItem.Type == TransferItemType.Normal)
+            if (_cachedLinTrItem.Type == TransferItemType.Item)
             {
                 success = true;
                 switch (_cachedLinTrItem.DeprecType)
@@ -841,7 +841,6 @@ namespace Jalterel.Core.Project.AnswerBase
                         _answer = dateTimeStr;
                         break;
                     case TagTypeEnum.Number:
-                    case TagTypeEnum.Percentage:
                         var num = tag.GetValueNumber();
                         _answer = num.ToString();
                         break;

@@ -6,13 +6,11 @@ namespace Jalterel.Core.Project.AnswerBase
     using Jalterel.Core.Project.Accumulation;
     using Jalterel.Core.Pricelist.Calculations;
     using Jalterel.Core.Collections;
-    using Jalterel.Core.Document;
     using Jalterel.Core.Pricelist;
     using Jalterel.Core.Pricelist.Extensions;
     using Jalterel.Core.Project;
     using Jalterel.Core.Project.Busi;
     using Jalterel.Core.Project.Busi.Transfer;
-    using Jalterel.Core.Project.Book;
 
 
     public partial class ProjAB : AnswerBase, IEstDataAB
@@ -37,7 +35,7 @@ namespace Jalterel.Core.Project.AnswerBase
             // The result stays an empty string, still with status OK, when no container is given
             // or the item is not a line item.
             var str = "";
-            if (trItemContainer != null && trItemContainer.Item.Type == TransferItemType.LineItem)
+            if (trItemContainer != null && trItemContainer.Item.Type == TransferItemType.Item)
             {
                 var tritem = trItemContainer.Item;
                 var answer = filter.Answer.GetString();
@@ -106,11 +104,11 @@ namespace Jalterel.Core.Project.AnswerBase
                             // tax job types. An item of any other job type adds nothing.
                             if (_estData.Estimate.Prm.SalesTaxes.ContainsMultTaxJobTypes())
                             {
-                                if (tritem.TaxJobType == TransferItemDoc.TaxJobTypeChoice.TaxJobA)
+                                if (tritem.TaxJobType == 0)
                                 {
                                     str += _estData.Estimate.Prm.SalesTaxes.TaxCode1;
                                 }
-                                else if (tritem.TaxJobType == TransferItemDoc.TaxJobTypeChoice.TaxJobB)
+                                else if (tritem.TaxJobType == 1)
                                 {
                                     str += _estData.Estimate.Prm.SalesTaxes.TaxCode2;
                                 }
@@ -195,7 +193,7 @@ namespace Jalterel.Core.Project.AnswerBase
                             // skips this block.
                             if (AccumSettings.MinusAccumsWithCat == false &&
                                 _cachedSumTrItem.GetFromSum(_cachedSumTrContainer, _estData.GetGeneralDataProvider().GetTranslator(), _estData.Estimate, sumID, "+", ItemFlags.Item | ItemFlags.CatData | ItemFlags.UnitPrice | ItemFlags.Attributes | ItemFlags.DivPrices | ItemFlags.LaborBurden | ItemFlags.Assemblies | ItemFlags.Components) !=
-                                GetItemBySumEnum.Success)
+                                ErrorStatus.Success)
                             {
                                 return ABStatus.NotFound;
                             }
@@ -207,7 +205,7 @@ namespace Jalterel.Core.Project.AnswerBase
                         {
                             if (AccumSettings.MinusAccumsWithCat == false &&
                                 _cachedSumTrItem.GetFromSum(_cachedSumTrContainer, _estData.GetGeneralDataProvider().GetTranslator(), _estData.Estimate, sumID, "-", ItemFlags.Item | ItemFlags.CatData | ItemFlags.UnitPrice | ItemFlags.Attributes | ItemFlags.DivPrices | ItemFlags.LaborBurden | ItemFlags.Assemblies | ItemFlags.Components) !=
-                                GetItemBySumEnum.Success)
+                                ErrorStatus.Success)
                             {
                                 return ABStatus.NotFound;
                             }
@@ -442,11 +440,11 @@ namespace Jalterel.Core.Project.AnswerBase
                     // following the same rule as the 'J' flag.
                     if (_estData.Estimate.Prm.SalesTaxes.ContainsMultTaxJobTypes())
                     {
-                        if (_cachedSumTrItem.TaxJobType == TransferItemDoc.TaxJobTypeChoice.TaxJobA)
+                        if (_cachedSumTrItem.TaxJobType == 0)
                         {
                             _answer += _estData.Estimate.Prm.SalesTaxes.TaxCode1;
                         }
-                        else if (_cachedSumTrItem.TaxJobType == TransferItemDoc.TaxJobTypeChoice.TaxJobB)
+                        else if (_cachedSumTrItem.TaxJobType == 1)
                         {
                             _answer += _estData.Estimate.Prm.SalesTaxes.TaxCode2;
                         }
@@ -472,22 +470,22 @@ namespace Jalterel.Core.Project.AnswerBase
                     }
 
                 case ABID.RCV_TOTAL:
-                    _answer = _projAmounts.ItemDistributedAmounts.GetSumTotalRCV(_cachedSumID, _cachedSumTrItem.Act);
+                    _answer = _projAmounts.ItemDistributedAmounts.GetSumInfo(_cachedSumID, _cachedSumTrItem.Act)?.RCV ?? 0.0;
                     return ABStatus.OK;
                 case ABID.ACV_TOTAL:
-                    _answer = _projAmounts.ItemDistributedAmounts.GetSumTotalACV(_cachedSumID, _cachedSumTrItem.Act);
+                    _answer = _projAmounts.ItemDistributedAmounts.GetSumInfo(_cachedSumID, _cachedSumTrItem.Act)?.ACV ?? 0.0;
                     return ABStatus.OK;
 
                 case ABID.ADDL_AMT:
-                    _answer = _projAmounts.ItemDistributedAmounts.GetSumTotalMaxAddlAmt(_cachedSumID, _cachedSumTrItem.Act);
+                    _answer = _projAmounts.ItemDistributedAmounts.GetSumInfo(_cachedSumID, _cachedSumTrItem.Act)?.MaxAddlAmt ?? 0.0;
                     return ABStatus.OK;
 
                 case ABID.NON_REC_DEPREC:
-                    _answer = _projAmounts.ItemDistributedAmounts.GetSumTotalNonRecDepr(_cachedSumID, _cachedSumTrItem.Act);
+                    _answer = _projAmounts.ItemDistributedAmounts.GetSumInfo(_cachedSumID, _cachedSumTrItem.Act)?.NonRecDepreciation ?? 0.0;
                     return ABStatus.OK;
 
                 case ABID.ADDONS:
-                    _answer = _projAmounts.ItemDistributedAmounts.GetSumTotalAddons(_cachedSumID, _cachedSumTrItem.Act);
+                    _answer = _projAmounts.ItemDistributedAmounts.GetSumInfo(_cachedSumID, _cachedSumTrItem.Act)?.Addons ?? 0.0;
                     return ABStatus.OK;
                 default:
                     return ABStatus.InvalidAnswer;

@@ -9,15 +9,13 @@ using Jalterel.Core.Project.Extensions.EstimateDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.Pricelist;
-using Jalterel.Core.Pricelist.Adjustment;
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
 using Jalterel.Core.Pricelist.Calculations;
-using Jalterel.Core.Pricelist.Profiles;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using NodaTime;
 using NodaTime.TimeZones;
 using Jalterel.Core.Project.ABSymbolTree3Doc;
-using Jalterel.Core.Pricelist.PLDoc;
 
 namespace Jalterel.Core.Project.AnswerBase
 {
@@ -101,11 +99,11 @@ namespace Jalterel.Core.Project.AnswerBase
                                     return ABStatus.OK;
                                 case ABID.BSC_APPLY:
                                     // BSC_APPLY is true only when the estimate uses the BSC labour
-                                    // cost model with placeholder labour efficiencies and the
+                                    // cost model with breakout labour efficiencies and the
                                     // component itself has BscApplies set; any one of the three
                                     // being false yields false.
                                     _answer = _estData.Estimate.Prm.LaborCostModel == LCMChoice.BSC &&
-                                        _estData.Estimate.Prm.LaborEfficienciesTypeValue == LaborEfficienciesType.Placeholders &&
+                                        _estData.Estimate.Prm.LaborEfficienciesTypeValue == LaborEfficienciesType.RSRWithBreakout &&
                                         cmp.BscApplies;
                                     return ABStatus.OK;
                                 case ABID.BSC_QTY:
@@ -155,10 +153,10 @@ namespace Jalterel.Core.Project.AnswerBase
 							switch (QuestionID)
 							{
 								case ABID.QTY:
-									_answer = cmpInfo.GetQty();
+									_answer = cmpInfo.GetQty(true, true, false);
 									return ABStatus.OK;
 								case ABID.UNADJ_QTY:
-									_answer = cmpInfo.GetUnadjustedQty();
+									_answer = cmpInfo.GetUnadjustedQty(true, true, false);
 									return ABStatus.OK;
 								case ABID.EXT_PRICE_DIFF:
                                     IComponentDoc cmp;
@@ -167,7 +165,7 @@ namespace Jalterel.Core.Project.AnswerBase
                                         // The rounding check needs the unit price from the
                                         // component document, so a component missing from the
                                         // estimate gives NotFound even though it was accumulated.
-                                        _answer = cmpInfo.HasRoundingIssue(cmp.GetComponentUnitPrice());
+                                        _answer = cmpInfo.HasRoundingIssue(cmp.GetComponentUnitPrice(), true, true, false);
                                         return ABStatus.OK;
                                     }
                                     return ABStatus.NotFound;
@@ -218,11 +216,11 @@ namespace Jalterel.Core.Project.AnswerBase
 			if (_estData.Estimate.Get(cmpID, out cmpDoc))
 			{
 				_answer = 0d;
-				if (_estData.Estimate.UnitHasTag(cmpDoc.Unit, UnitTag.Hr))
+				if (_estData.Estimate.UnitHasTag(cmpDoc.Unit, UnitTag.UNIT_HR))
 				{
 					// The includeNonPwi and includePwi flags choose which parts of the unadjusted
 					// quantity feed the labour-unit calculation.
-					_answer = Calculate.CmpLabUnits(cmpInfo.GetUnadjustedQty(includeNonPwi, includePwi), AccumSettings.UnitsPerHour);
+					_answer = Calculate.CmpLabUnits(cmpInfo.GetUnadjustedQty(includeNonPwi, includePwi, false), AccumSettings.UnitsPerHour);
 					return ABStatus.OK;
 				}
 			}
@@ -248,10 +246,10 @@ namespace Jalterel.Core.Project.AnswerBase
 									_answer = covID;
 									return ABStatus.OK;
 								case ABID.QTY:
-									_answer = cmpInfo.GetQty(covID);
+									_answer = cmpInfo.GetQty(covID, true, true, false);
 									return ABStatus.OK;
 								case ABID.UNADJ_QTY:
-									_answer = cmpInfo.GetUnadjustedQty(covID);
+									_answer = cmpInfo.GetUnadjustedQty(covID, true, true, false);
 									return ABStatus.OK;
 								case ABID.BSC_AMT:
 									_answer = cmpInfo.GetBscAmt(covID, _projAmounts.Settings);
@@ -286,7 +284,7 @@ namespace Jalterel.Core.Project.AnswerBase
 						{
 							// The coverage type is narrowed only for a specific coverage; an
 							// all-coverages filter leaves it as it is.
-							if (covID != AccumBase.AllCoverages)
+							if (covID != -1)
 							{
 								SetCoverageType(covID, child);
 							}
@@ -317,7 +315,7 @@ namespace Jalterel.Core.Project.AnswerBase
 			{
 				// The all-coverages id and the first coverage have nothing before them to check,
 				// so they answer true at once when the factored filter matches.
-				if (covID == AccumBase.AllCoverages || covID == _firstCovID)
+				if (covID == -1 || covID == _firstCovID)
 				{
 					if (!getFactored.HasValue || FactoredCoverages.ContainsKey(covID) == getFactored.Value)
 					{
@@ -364,9 +362,9 @@ namespace Jalterel.Core.Project.AnswerBase
 						// The PWI tag passes nonPwi as false, and the nonPwi and !nonPwi pairs
 						// below then select only the PWI portion; NON_PWI selects only the non-PWI
 						// portion.
-						return GetValueFromComponentAmount(cmpInfo, AccumBase.AllCoverages, false, isFakeCreditBsc);
+						return GetValueFromComponentAmount(cmpInfo, -1, false, isFakeCreditBsc);
 					case ABID.NON_PWI:
-						return GetValueFromComponentAmount(cmpInfo, AccumBase.AllCoverages, true, isFakeCreditBsc);
+						return GetValueFromComponentAmount(cmpInfo, -1, true, isFakeCreditBsc);
 				}
 			}
 			return ABStatus.NotHandled;
@@ -378,14 +376,14 @@ namespace Jalterel.Core.Project.AnswerBase
 			switch (QuestionID)
 			{
 				case ABID.QTY:
-                    _answer = cmpInfo.GetQty(covID, nonPwi, !nonPwi);
+                    _answer = cmpInfo.GetQty(covID, nonPwi, !nonPwi, false);
 					return ABStatus.OK;
 				case ABID.UNADJ_QTY:
-                    _answer = cmpInfo.GetUnadjustedQty(covID, nonPwi, !nonPwi);
+                    _answer = cmpInfo.GetUnadjustedQty(covID, nonPwi, !nonPwi, false);
 					return ABStatus.OK;
 				case ABID.AMOUNT:
 					{
-                        double amt = cmpInfo.GetExtendedAmount(covID, nonPwi, !nonPwi);
+                        double amt = cmpInfo.GetExtendedAmount(covID, nonPwi, !nonPwi, false);
 						_answer = isFakeCreditBsc ? Calculate.CreditAmount(amt) : amt;
 						return ABStatus.OK;
 					}
@@ -395,7 +393,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     // a non-null document here.
                     if (_estData.Estimate.Get(cmpInfo.CmpID, out cmp) && cmp != null)
 					{
-                        _answer = cmpInfo.HasRoundingIssue(cmp.GetComponentUnitPrice(), nonPwi, !nonPwi);
+                        _answer = cmpInfo.HasRoundingIssue(cmp.GetComponentUnitPrice(), nonPwi, !nonPwi, false);
 						return ABStatus.OK;
 					}
 					return ABStatus.NotFound;
@@ -613,7 +611,7 @@ namespace Jalterel.Core.Project.AnswerBase
 							case ABID.PERCENT:
 								// A before-amount of zero or less answers "N/A", which also avoids
 								// dividing by zero.
-								if (_cachedAuditDoc.GetBeforeAmt(auditEntriesDoc).CompareDoubles(0) <= 0)
+								if (SysMath.CompareDoubles(_cachedAuditDoc.GetBeforeAmt(auditEntriesDoc), 0) <= 0)
 								{
 									_answer = "N/A";
 								}
@@ -659,12 +657,12 @@ namespace Jalterel.Core.Project.AnswerBase
 						TakeOffItemCollection wallArea = new TakeOffItemCollection();
 						// The answer is whatever GetTakeOff returns; the filled collection is not
 						// used.
-						_answer = _estData.Estimate.SketchDocument.GetTakeOff(TakeOff.Wall, ref wallArea);
+						_answer = _estData.Estimate.SketchDocument.GetTakeOff(TakeOff.FramingWall, ref wallArea);
 						break;
 					case ABID.SKT_PRINT_TK_FLOOR:
 						UpdateTakeoffIfNeeded();
 						TakeOffItemCollection floorArea = new TakeOffItemCollection();
-						_answer = _estData.Estimate.SketchDocument.GetTakeOff(TakeOff.Floor, ref floorArea);
+						_answer = _estData.Estimate.SketchDocument.GetTakeOff(TakeOff.FramingFloor, ref floorArea);
 						break;
 					case ABID.SKT_PRINT_TK_FLOORING:
 						UpdateTakeoffIfNeeded();
@@ -674,12 +672,12 @@ namespace Jalterel.Core.Project.AnswerBase
 					case ABID.SKT_PRINT_TK_ROOF:
 						UpdateTakeoffIfNeeded();
 						TakeOffItemCollection roofArea = new TakeOffItemCollection();
-						_answer = _estData.Estimate.SketchDocument.GetTakeOff(TakeOff.Roof, ref roofArea);
+						_answer = _estData.Estimate.SketchDocument.GetTakeOff(TakeOff.FramingRoof, ref roofArea);
 						break;
 					case ABID.SKT_PRINT_TK_MASONRY:
 						UpdateTakeoffIfNeeded();
 						TakeOffItemCollection masonryArea = new TakeOffItemCollection();
-						_answer = _estData.Estimate.SketchDocument.GetTakeOff(TakeOff.Masonry, ref masonryArea);
+						_answer = _estData.Estimate.SketchDocument.GetTakeOff(TakeOff.Foundation, ref masonryArea);
 						break;
 					case ABID.SKT_PRINT_TK_DECK:
 						UpdateTakeoffIfNeeded();
@@ -689,7 +687,7 @@ namespace Jalterel.Core.Project.AnswerBase
 					case ABID.SKT_PRINT_TK_STAIRCASE:
 						UpdateTakeoffIfNeeded();
 						TakeOffItemCollection staircaseArea = new TakeOffItemCollection();
-						_answer = _estData.Estimate.SketchDocument.GetTakeOff(TakeOff.StairCase, ref staircaseArea);
+						_answer = _estData.Estimate.SketchDocument.GetTakeOff(TakeOff.Staircase, ref staircaseArea);
 						break;
 					default:
 						return ABStatus.NotHandled;
@@ -713,19 +711,19 @@ namespace Jalterel.Core.Project.AnswerBase
 					case ABID.PI_SUMMARY:
 						return GetValueFromPISummary(child);
 					case ABID.TAKEOFF_FRAMING_WALL:
-						return GetValueFromSketchTakeOff(child, TakeOff.Wall);
+						return GetValueFromSketchTakeOff(child, TakeOff.FramingWall);
 					case ABID.TAKEOFF_FRAMING_FLOOR:
-						return GetValueFromSketchTakeOff(child, TakeOff.Floor);
+						return GetValueFromSketchTakeOff(child, TakeOff.FramingFloor);
 					case ABID.TAKEOFF_FLOORING:
 						return GetValueFromSketchTakeOff(child, TakeOff.Flooring);
 					case ABID.TAKEOFF_FRAMING_ROOF:
-						return GetValueFromSketchTakeOff(child, TakeOff.Roof);
+						return GetValueFromSketchTakeOff(child, TakeOff.FramingRoof);
 					case ABID.TAKEOFF_MASONRY:
-						return GetValueFromSketchTakeOff(child, TakeOff.Masonry);
+						return GetValueFromSketchTakeOff(child, TakeOff.Foundation);
 					case ABID.TAKEOFF_DECK:
 						return GetValueFromSketchTakeOff(child, TakeOff.Deck);
 					case ABID.TAKEOFF_STAIRCASE:
-						return GetValueFromSketchTakeOff(child, TakeOff.StairCase);
+						return GetValueFromSketchTakeOff(child, TakeOff.Staircase);
 					case ABID.ROOF_RPT:
 						return GetValueFromSketchDocRoofRpt(child);
 				}

@@ -48,14 +48,14 @@ namespace Jalterel.Core.Project.AnswerBase
                         if (expType.HasValue == true)
                         {
                             //Return back the type of expense loss of use it is
-                            this._answer = expType.Value.GetLossOfUseExpenseTypeName();
+                            this._answer = PaymentTrackerDocExtensions.GetLossOfUseExpenseTypeName(expType.Value);
                             return ABStatus.OK;
                         }
                         else if (covType.HasValue == true)
                         {
                             //Return back the type of coverage loss of use it is.
                             //BUILDING SPECIFIC, CONTENT SPECIFIC, ADDL LIVING SPECIFIC
-                            this._answer = covType.Value.GetLossOfUseCoverageTypeName();
+                            this._answer = PaymentTrackerDocExtensions.GetLossOfUseCoverageTypeName(covType.Value);
                             return ABStatus.OK;
                         }
                         return ABStatus.NotHandled;
@@ -143,7 +143,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     case ABID.NAME:
                         //Return back the type of coverage loss of use it is.
                         //BUILDING SPECIFIC, CONTENT SPECIFIC, ADDL LIVING SPECIFIC
-                        this._answer = covType.GetLossOfUseCoverageTypeName();
+                        this._answer = PaymentTrackerDocExtensions.GetLossOfUseCoverageTypeName(covType);
                         return ABStatus.OK;
                     case ABID.AMOUNT:
                         //Return back the amount of the specific coverage loss of use.
@@ -172,7 +172,7 @@ namespace Jalterel.Core.Project.AnswerBase
             {
                 case ABID.NAME:
                     //Return back the type of expense loss of use it is
-                    this._answer = expType.GetLossOfUseExpenseTypeName();
+                    this._answer = PaymentTrackerDocExtensions.GetLossOfUseExpenseTypeName(expType);
                     return ABStatus.OK;
                 case ABID.AMOUNT:
                     // This info object is built without a payment, unlike the per-payment lookup,

@@ -1,30 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Jalterel.Core.Busi.Algorithms.DataStructures;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
-using Jalterel.Core.LossOfUse.Enum;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project.ABSymbolTree3Doc;
 using Jalterel.Core.Project.Busi;
-using Jalterel.Core.Project.Error;
-using Jalterel.Core.Project.ErrorCheckingProjDoc;
-using Jalterel.Core.Project.ErrorCheckingProjDoc.AttributeResults;
-using Jalterel.Core.Project.ErrorCheckingProjDoc.Enum;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc;
-using Jalterel.Core.Project.Payables;
 using Jalterel.Core.Project.PaymentTracker;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Project.Serializers;
-using Jalterel.Core.Project.Serializers.XML;
-using Jalterel.Core.Project.Xml;
-using Jalterel.Core.ResourceStrings.Data.Namespaces;
-using Jalterel.Core.ResourceStrings.Data.SystemMessage.English;
 using Jalterel.Core.ResourceStrings.Report;
-using Jalterel.OSW.AddressUtility;
-using Jalterel.OSW.AddressUtility.TownStateZip;
 
 namespace Jalterel.Core.Project.AnswerBase
 {
@@ -208,9 +194,9 @@ namespace Jalterel.Core.Project.AnswerBase
 					case ABID.IS_SUPPLEMENT:
 						{
 							var flags = PTInfo.GetPaymentFlags(PayTrackInfo, payment.PTPaymentDists.GetCoverageIDList(), payment, out _);
-							// A payment that clears a deferred ACV payment is also reported as a
+							// A payment flagged to print a supplement is also reported as a
 							// supplement.
-							_answer = (flags & PTPayTypeFlags.Supplement) > 0 || (flags & PTPayTypeFlags.ACVPaymentClearingDeferred) > 0;
+							_answer = (flags & PTPayTypeFlags.Supplement) > 0 || (flags & PTPayTypeFlags.PrintSupp) > 0;
 						}
 						return ABStatus.OK;
 					case ABID.VOIDED:
@@ -251,7 +237,7 @@ namespace Jalterel.Core.Project.AnswerBase
 					case ABID.PRIOR_ACV:
 						//This uses PaymentTrackerSnapShot, so check to see if any RC from any prior payments are now removed from PTInfoPayTrackerSnapshot.  This question
 						//would be used for prior PR and MP payments.
-						if (payment.GetAmount().CompareDoubles(payment.RCDeferredAmount) != 0)
+						if (SysMath.CompareDoubles(payment.GetAmount(), payment.RCDeferredAmount) != 0)
 						{
 							var covs = payment.PTPaymentDists.GetCoverageIDList();
 							var diffs = PTInfo.GetPriorUnpaidACV(payment.PaymentTrackerSnapShot, PayTrackInfo, covs);
@@ -269,7 +255,7 @@ namespace Jalterel.Core.Project.AnswerBase
 					case ABID.ADDITIONS:
 						//This uses PaymentTrackerSnapShot, so check to see if any RC from any prior payments are now removed from PTInfoPayTrackerSnapshot.  This question
 						//would be used for prior PR and MP payments.
-						if (payment.GetAmount().CompareDoubles(payment.RCDeferredAmount) != 0)
+						if (SysMath.CompareDoubles(payment.GetAmount(), payment.RCDeferredAmount) != 0)
 						{
 							var covs = payment.PTPaymentDists.GetCoverageIDList();
 							var diffs = PTInfo.GetListOfDifferences(payment.PaymentTrackerSnapShot,
@@ -371,7 +357,7 @@ namespace Jalterel.Core.Project.AnswerBase
 		{
 			// A payment made entirely of RC deferred amount carries no ACV, so no ACV adjustments
 			// apply and the out value is null.
-			if (payment.GetAmount().CompareDoubles(payment.RCDeferredAmount) == 0)
+			if (SysMath.CompareDoubles(payment.GetAmount(), payment.RCDeferredAmount) == 0)
 			{
 				adj = null;
 				return false;
@@ -402,7 +388,7 @@ namespace Jalterel.Core.Project.AnswerBase
 						var diffs = PTInfo.GetListOfDifferences(payment.PaymentTrackerSnapShot, PayTrackInfo, tmpCovs, false, false, false, false);
 						// Only a positive ACV difference between the snapshot and the current
 						// tracker means ACV was removed for this coverage.
-						if (diffs.TotalACV.CompareDoubles(0) > 0)
+						if (SysMath.CompareDoubles(diffs.TotalACV, 0) > 0)
 						{
 							var tmpDeductInfo = payment.PaymentTrackerSnapShot.Deducts.GetByIDCreateIfNecessary(cov);
 							//This deductible represents the following supplement's values. Adding them to the ACV unpaid payments.
@@ -445,7 +431,7 @@ namespace Jalterel.Core.Project.AnswerBase
 						{
 							// Only coverages with a positive ACV amount on this supplement count
 							// as paid by it.
-							if (payDist.GetACVAmount().CompareDoubles(0) > 0)
+							if (SysMath.CompareDoubles(payDist.GetACVAmount(), 0) > 0)
 							{
 								suppCovs.Add(cov);
 							}
@@ -475,7 +461,7 @@ namespace Jalterel.Core.Project.AnswerBase
 								// and don't already exist in the covers paid by supplement list.
 								IPTPaymentDistDoc payDist;
 								bool areCoveragePaid = allPayment.PTPaymentDists.GetByCov(cov, out payDist);
-								if (areCoveragePaid && (payDist.GetACVAmount().CompareDoubles(0) > 0))
+								if (areCoveragePaid && (SysMath.CompareDoubles(payDist.GetACVAmount(), 0) > 0))
 								{
 									if (!coversPaid.Contains(cov))
 										coversPaid.Add(cov);

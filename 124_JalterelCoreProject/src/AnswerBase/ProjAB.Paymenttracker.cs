@@ -522,7 +522,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     case ABID.PREFIXED_DESC:
                         // The prefixed description depends on whether the item is PWI. The
                         // action-level DESC uses the action's own PWI flag instead.
-                        _answer = PayTrackInfo.GetTranslatedItemDesc(item, isForPayment: item.IsPWI());
+                        _answer = PayTrackInfo.GetTranslatedItemDesc(item, null, item.IsPWI(), false);
                         return ABStatus.OK;
 
                     default:
@@ -557,7 +557,7 @@ namespace Jalterel.Core.Project.AnswerBase
                 switch (QuestionID)
                 {
                     case ABID.DESC:
-                        _answer = PayTrackInfo.GetTranslatedItemDesc(item, act.Act, isForPayment: act.IsPWI);
+                        _answer = PayTrackInfo.GetTranslatedItemDesc(item, act.Act, act.IsPWI, false);
                         return ABStatus.OK;
 
                     case ABID.LINE_ITEM_NUM:

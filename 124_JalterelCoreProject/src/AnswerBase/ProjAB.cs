@@ -567,7 +567,7 @@ namespace Jalterel.Core.Project.AnswerBase
 			_variationAmounts = new VariationAmounts(_estData, _estData.GetGeneralDataProvider());
 			// True only when both the product is Core and the build is the online server; either
 			// check failing leaves this false.
-			_isOnlineServer = _estData.GetGeneralDataProvider().GetBuildTypeProduct() == BuildProductEnum.Core && _estData.GetGeneralDataProvider().GetBuildType() == BuildOnlineEnum.OnlineServer;
+			_isOnlineServer = _estData.GetGeneralDataProvider().GetBuildTypeProduct() == BuildProductEnum.Jalterel && _estData.GetGeneralDataProvider().GetBuildType() == BuildOnlineEnum.OnlineServer;
 
 			string profileCode = _estData.Estimate.Info.ProfileCode;
 			// The profile code is read once at construction, so a later change to the estimate's
@@ -1153,11 +1153,11 @@ namespace Jalterel.Core.Project.AnswerBase
 				switch ((ABID) filter.AnswerID)
 				{
 				case ABID.ITEM:
-					return GetValueFromItem(nextFilter);
+					return GetValueFromItem(nextFilter, null);
 				case ABID.ITEM_NOTE:
 					return GetValueFromItemNote(nextFilter);
 				case ABID.GROUPING:
-					return GetValueFromGrouping(nextFilter);
+					return GetValueFromGrouping(nextFilter, null);
 				case ABID.ACTIVITY:
 					return GetValueFromActivity(nextFilter);
 				case ABID.CATEGORY:
@@ -1165,7 +1165,7 @@ namespace Jalterel.Core.Project.AnswerBase
 				case ABID.PHASE:
 					return GetValueFromPhase(nextFilter);
 				case ABID.SUMMARY_ITEM:
-					return GetValueFromSummary(nextFilter);
+					return GetValueFromSummary(nextFilter, null);
 				case ABID.COMPONENT:
 					return GetValueFromComponent(nextFilter);
 				case ABID.STATS:

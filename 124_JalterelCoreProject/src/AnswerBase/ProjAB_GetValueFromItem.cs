@@ -3,6 +3,7 @@ using RS = Jalterel.Core.ResourceStrings.Data.RS;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 using Jalterel.Core.Pricelist.Extensions;
 using Jalterel.Core.ResourceStrings;
 using Jalterel.Core.Project.Busi.Transfer;
@@ -76,7 +77,7 @@ namespace Jalterel.Core.Project.AnswerBase
                 // reloaded as "-" or "+" depending on whether its category is marked and whether
                 // the remove category is marked, so the answers follow the chosen accumulation
                 // settings.
-                if (_cachedLinTrItem.Type == TransferItemType.Act)
+                if (_cachedLinTrItem.Type == TransferItemType.Item)
                 {
                     // Reloads only happen when the "&" activity meets partial category selection;
                     // with all categories it keeps its combined form.
@@ -90,7 +91,7 @@ namespace Jalterel.Core.Project.AnswerBase
                                 // The item's category is not marked, but removal is: reload it as
                                 // its "-" part only.
                                 if (_cachedLinTrItem.GetFromLinObj (_cachedLinTrContainer, EstData.GetGeneralDataProvider().GetTranslator(), EstData.Estimate, lineID, "-", ItemFlags.LinFill) !=
-                                    ItemReturnValues.OK)
+                                    ErrorStatus.Success)
                                 {
                                     // If the reload fails, the cache still holds this line ID and
                                     // activity, so the next call with the same key skips the
@@ -107,7 +108,7 @@ namespace Jalterel.Core.Project.AnswerBase
                                 !AccumSettings.MinusAccumsWithCat)
                             {
                                 if (_cachedLinTrItem.GetFromLinObj (_cachedLinTrContainer, EstData.GetGeneralDataProvider().GetTranslator(), EstData.Estimate, lineID, "+", ItemFlags.LinFill) !=
-                                    ItemReturnValues.OK)
+                                    ErrorStatus.Success)
                                 {
                                     return ABStatus.NotFound;
                                 }
@@ -163,7 +164,7 @@ namespace Jalterel.Core.Project.AnswerBase
                         {
                             // Expert variables exist only on activity items; any other type falls
                             // through to NotHandled.
-                            if (_cachedLinTrItem.Type == TransferItemType.Act)
+                            if (_cachedLinTrItem.Type == TransferItemType.Item)
                             {
                                 ABPair f1 = nextFilter.Next;
                                 // A scratch pair reuses the current question; its answer is filled
@@ -403,7 +404,7 @@ namespace Jalterel.Core.Project.AnswerBase
                                 break;
                             case ABID.SK_CREATED:
                             {
-                                _answer = item.SketchAlgorithmType != SAlgType.NULL;
+                                _answer = item.SketchAlgorithmType != 0;
                             }
                             break;
                         }
@@ -412,7 +413,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     case ABID.CAT:
                     case ABID.CAT_WITH_LINE_NUM:
                 {
-                    if (_cachedLinTrItem.Type == TransferItemType.Act)
+                    if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             string cat = Translator.CatCodeToDisplay (_cachedLinTrItem.Cat, EstData.Estimate.EmbeddedPL.NonEnglishBased);
                             if (QuestionID == ABID.CAT_WITH_LINE_NUM)
@@ -428,7 +429,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.SEL:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             string sel = Translator.SelCodeToDisplay (_cachedLinTrItem.Cat, _cachedLinTrItem.Sel, EstData.Estimate.EmbeddedPL.NonEnglishBased);
                             _answer = sel;
@@ -438,7 +439,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.ACT:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             string act = Translator.ActCodeToDisplay (_cachedLinTrItem.Act);
                             _answer = act;
@@ -448,7 +449,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.RESET:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.Act == "R";
                             return ABStatus.OK;
@@ -457,7 +458,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.RAW_DESC:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             string desc = Translator.ItemDescToDisplay(
                                 _cachedLinTrItem.Cat,
@@ -471,7 +472,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.VENDOR:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.Vendor;
                             return ABStatus.OK;
@@ -488,7 +489,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     case ABID.PREFIXED_DESC_NO_LINE_NUM:
                     case ABID.PREFIXED_DESC_W_2_DIGIT_LIN_NUM:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             if (!LaborMinimumVirtualizor.Get (_cachedLinID,
                                 out IItemDoc item,
@@ -540,7 +541,7 @@ namespace Jalterel.Core.Project.AnswerBase
                         break;
                     case ABID.CALC:
                         {
-                            if (_cachedLinTrItem.Type == TransferItemType.Act)
+                            if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             string calc = _cachedLinTrItem.Calc;
                             calc = Translator.CalcToDisplay (calc);
@@ -558,7 +559,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     return ABStatus.OK;
                     case ABID.QTY:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.Qty;
                             return ABStatus.OK;
@@ -567,7 +568,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.UNIT:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             string unit = _cachedLinTrItem.Unit;
                             unit = Translator.UnitCodeToDisplay (unit, EstData.Estimate.EmbeddedPL.NonEnglishBased);
@@ -578,7 +579,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.CONTINUOUS_LINE_ITEM_NUM:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.LineNumber;
                             return ABStatus.OK;
@@ -587,7 +588,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.LINE_ITEM_NUM:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _grpLineItemCounter;
                             return ABStatus.OK;
@@ -596,18 +597,18 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.DEP_VALUE:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             // Age-life depreciation reports age in years; other types report the
                             // stored depreciation value.
-                            _answer = _cachedLinTrItem.DeprecType == DeprecType.AgeLife ? _cachedLinTrItem.Age : _cachedLinTrItem.Deprec;
+                            _answer = _cachedLinTrItem.DeprecType == DeprecType.Age ? _cachedLinTrItem.Age : _cachedLinTrItem.Deprec;
                             return ABStatus.OK;
                         }
                     }
                     break;
                     case ABID.DEP_FLAG:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = (int)_cachedLinTrItem.DeprecType;
                             return ABStatus.OK;
@@ -616,7 +617,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.MAX:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.MaxDeprecPercent;
                             return ABStatus.OK;
@@ -625,7 +626,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.ANNUAL:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                                 _answer = _cachedLinTrItem.GetAnnualDeprPercentFromLifeExpectancy();
                                 return ABStatus.OK;
@@ -634,7 +635,7 @@ namespace Jalterel.Core.Project.AnswerBase
                         break;
                     case ABID.LIFE:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.LifeExpectancy;
                             return ABStatus.OK;
@@ -643,7 +644,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.MAKE_REPLACEMENT:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.MarkedForReplacement;
                             return ABStatus.OK;
@@ -671,7 +672,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.AGE:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.Age;
                             return ABStatus.OK;
@@ -726,15 +727,15 @@ namespace Jalterel.Core.Project.AnswerBase
                     return ABStatus.OK;
                     case ABID.AGE_LIFE_PERCT:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             // Removal items show "NA" unless the estimate depreciates removals.
-                            if (_cachedLinTrItem.DeprecType == DeprecType.None ||
+                            if (_cachedLinTrItem.DeprecType == DeprecType.Unknown ||
                                 (_cachedLinTrItem.Act == "-" && !EstData.Estimate.Prm.IsDepreciateRemoval))
                             {
                                 _answer = "NA";
                             }
-                            else if (_cachedLinTrItem.DeprecType == DeprecType.AgeLife)
+                            else if (_cachedLinTrItem.DeprecType == DeprecType.Age)
                             {
                                 double deprec = GetDepreciationByAgeAsPercent();
                                 // Rounded to two places and suffixed, e.g. 12.345 becomes
@@ -764,14 +765,14 @@ namespace Jalterel.Core.Project.AnswerBase
                         // Only age-life and manual depreciation produce a notation; other types
                         // give an empty string.
                         _answer = "";
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             string notation = "";
-                            if (_cachedLinTrItem.DeprecType == DeprecType.AgeLife)
+                            if (_cachedLinTrItem.DeprecType == DeprecType.Age)
                             {
                                 notation = GetAgeDepreciationNotation ("M");
                             }
-                            else if (_cachedLinTrItem.DeprecType == DeprecType.Manual)
+                            else if (_cachedLinTrItem.DeprecType == DeprecType.Percent)
                             {
                                 notation = GetPercentDepreciationNotation ("M");
                             }
@@ -792,7 +793,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.SALVAGE_TYPE:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = (int)_cachedLinTrItem.SalvageType;
                             return ABStatus.OK;
@@ -809,7 +810,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.SALVAGE:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.SalvageAmount;
                             return ABStatus.OK;
@@ -826,7 +827,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.IS_NONREC_DEP:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = !_cachedLinTrItem.Recoverable;
                             return ABStatus.OK;
@@ -835,7 +836,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.IS_TAXABLE:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.Taxable;
                             return ABStatus.OK;
@@ -844,7 +845,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.IS_OP:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.IsOPable();
                             return ABStatus.OK;
@@ -853,7 +854,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.IS_HOMEOWNER:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.Homeowner;
                             return ABStatus.OK;
@@ -862,7 +863,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.IS_CREDIT:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.CreditItem;
                             return ABStatus.OK;
@@ -882,10 +883,9 @@ namespace Jalterel.Core.Project.AnswerBase
                     {
                         switch (_cachedLinTrItem.Type)
                         {
-                            case TransferItemType.Act:
+                            case TransferItemType.Item:
                             case TransferItemType.Image:
                             case TransferItemType.Note:
-                            case TransferItemType.Summary:
                             {
                                 // Coverage questions resolve the add and adjust coverage IDs for
                                 // any of these item types.
@@ -943,7 +943,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     return ABStatus.OK;
                     case ABID.HAS_PRC_NOTE:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _cachedLinTrItem.GetUnitPrice(_cachedLinTrItem.Act, out string prcNote , EstData.GetUnitPriceDecPlaces());
                             _answer = prcNote.Length > 0;
@@ -953,7 +953,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.PRC_NOTE:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _cachedLinTrItem.GetUnitPrice(_cachedLinTrItem.Act, out string prcNote , EstData.GetUnitPriceDecPlaces());
                             if (prcNote.Length > 0)
@@ -966,7 +966,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.PRICE_CHANGED:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.UnitPriceModified;
                             return ABStatus.OK;
@@ -993,7 +993,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     return ABStatus.OK;
                     case ABID.SC_CHANGED:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.SoftCostsModified;
                             return ABStatus.OK;
@@ -1002,7 +1002,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.LAB_COMP_CHANGED:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.GetComponentTypePriceChanged(_cachedLinTrContainer, "L");
                             return ABStatus.OK;
@@ -1011,7 +1011,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.MAT_COMP_CHANGED:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.GetComponentTypePriceChanged(_cachedLinTrContainer, "M");
                             return ABStatus.OK;
@@ -1020,7 +1020,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.EQU_COMP_CHANGED:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.GetComponentTypePriceChanged(_cachedLinTrContainer, "E");
                             return ABStatus.OK;
@@ -1029,7 +1029,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.DESC_CHANGED:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.DescModified;
                             return ABStatus.OK;
@@ -1038,7 +1038,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.UNIT_CHANGED:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             _answer = _cachedLinTrItem.UnitModified;
                             return ABStatus.OK;
@@ -1047,7 +1047,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     break;
                     case ABID.SUMMARY_ITEM:
                     {
-                        if (_cachedLinTrItem.Type == TransferItemType.Act)
+                        if (_cachedLinTrItem.Type == TransferItemType.Item)
                         {
                             if (!LaborMinimumVirtualizor.Get (_cachedLinID,
                                 out IItemDoc itemDoc) || itemDoc == null)

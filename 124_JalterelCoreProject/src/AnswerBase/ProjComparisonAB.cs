@@ -11,6 +11,8 @@ using Jalterel.Core.Project.Comparison;
 using Jalterel.Core.Project.CustomForms;
 using Jalterel.Core.ResourceStrings.Data;
 using Jalterel.Core.ResourceStrings.Report;
+using RC = Jalterel.Core.ResourceStrings.Report.RC;
+using RS = Jalterel.Core.ResourceStrings.Data.RS;
 
 namespace Jalterel.Core.Project.AnswerBase
 {
@@ -1952,20 +1954,20 @@ namespace Jalterel.Core.Project.AnswerBase
 
             switch (exceptionDoc.Taxable)
             {
-                case TaxableType.Never:
+                case TaxableType.NotTaxable:
                     _answer = exceptionResult.TaxableDiffers
                                   ? String.Format("{0} {1}}}", @"{\rtf1\ansi\ansicpg1252\uc1 \deff0\deflang1033\deflangfe1033" + "\n",
                                                   BoldIt(RS.NOT_TAXABLE))
                                   : RS.NOT_TAXABLE;
                     return ABStatus.OK;
-                case TaxableType.Always:
+                case TaxableType.Taxable:
                     _answer = exceptionResult.TaxableDiffers
                                   ? String.Format("{0} {1}}}", @"{\rtf1\ansi\ansicpg1252\uc1 \deff0\deflang1033\deflangfe1033" + "\n",
                                                   BoldIt(RS.PLD_TAXABLE))
                                   : RS.PLD_TAXABLE;
                     return ABStatus.OK;
 
-                case TaxableType.OnlyIf:
+                case TaxableType.TaxableOnlyIf:
                     // When the taxable type itself changed, the whole OnlyIf text is bold.
                     // Otherwise only the threshold amount or the portion type that changed is
                     // bolded.
@@ -1982,8 +1984,8 @@ namespace Jalterel.Core.Project.AnswerBase
                     if (exceptionResult.TaxableThresholdAmountDiffers)
                         portionAmt = BoldIt(portionAmt);
 
-                    // Any portion type other than ExcessOfAmount reads as the full amount.
-                    string portionType = exceptionDoc.PortionTaxable == PortionTaxableType.ExcessOfAmount ? RS.ST_EXCESS : RS.ST_FULL;
+                    // Any portion type other than OnlyAmountInExcess reads as the full amount.
+                    string portionType = exceptionDoc.PortionTaxable == PortionTaxableType.OnlyAmountInExcess ? RS.ST_EXCESS : RS.ST_FULL;
                     if (exceptionResult.TaxablePortionDiffers)
                         portionType = BoldIt(portionType);
 

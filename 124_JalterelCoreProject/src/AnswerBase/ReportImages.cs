@@ -3,10 +3,10 @@
 using System;
 using System.Collections.Generic;
 using Jalterel.Core.Pricelist;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc;
-using Jalterel.Core.Project.Locations.Common;
 using Jalterel.Core.Project.ProjDoc;
 
 #endregion // Using Statements

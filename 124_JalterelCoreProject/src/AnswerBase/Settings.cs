@@ -4,7 +4,6 @@ using System;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.ClaimDoc;
-using Jalterel.Core.Project.EstimateDoc;
 using Jalterel.Core.Project.Extensions.ClaimDoc;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
 using Jalterel.Core.Project.ProjDoc;
@@ -36,7 +35,7 @@ namespace Jalterel.Core.Project.AnswerBase
         {
         }
 
-        public Settings(AnswerBase.Settings peer)
+        public Settings(Settings peer)
         {
             Assign(peer);
         }
@@ -45,7 +44,7 @@ namespace Jalterel.Core.Project.AnswerBase
         /// Copies every field except CurrentVendorInvoiceID, which keeps its own value. Copying
         /// from itself does nothing; a null peer throws.
         /// </summary>
-        public void Assign ( AnswerBase.Settings peer)
+        public void Assign ( Settings peer)
         {
             if (this != peer)
             {

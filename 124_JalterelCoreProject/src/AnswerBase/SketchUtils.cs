@@ -7,7 +7,6 @@ using Jalterel.Core.Calculations;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.ClaimDoc;
-using Jalterel.Core.Project.EstimateDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
 
@@ -19,6 +18,13 @@ namespace Jalterel.Core.Project.AnswerBase
     {
         private const int BUILDING_WKS_IMAGE_TYPE = 368;
         private const int SUBROOM_IMAGE_TYPE = 668;
+
+        /// <summary>
+        /// Unset slots of a SketchCallbackParams: no print size and no item, structure, level or roof group.
+        /// </summary>
+        public const int NO_WIDTH = -1;
+        public const int NO_HEIGHT = -1;
+        public const int NONE = -1;
 
         /// <summary>
         /// Finds the sketch level for the building worksheet. It fails when the level lists differ

@@ -5,10 +5,13 @@ using Jalterel.Core.Project.Accumulation.WorkOrder;
 using Jalterel.Core.Project.WorkOrder;
 using Jalterel.Core.Project.ABSymbolTree3Doc;
 using Jalterel.Core.Project.Busi;
+using ItemInfo = Jalterel.Core.Project.Accumulation.WorkOrder.ItemInfo;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Pricelist.Busi;
+using CategoryInfo = Jalterel.Core.Project.Accumulation.CategoryInfo;
+using ActivityInfo = Jalterel.Core.Pricelist.Busi.ActivityInfo;
 using System.IO;
 using Jalterel.Core.Project.Accumulation;
 
@@ -470,7 +473,7 @@ namespace Jalterel.Core.Project.AnswerBase
         }
       }
 
-      BarChartDoc matChart = _connectedEstData.CreateBarGraph(2,
+      IBarGraph matChart = _connectedEstData.CreateBarGraph(2,
         new string[] { ResourceStrings.Data.RS.ESTIMATE, _woCore.WorkOrderDoc.WorkOrderInfo.Name },
         new double[] { estTotal, info.Total });
 
@@ -572,32 +575,32 @@ namespace Jalterel.Core.Project.AnswerBase
         case ABID.CAT:
           // For non-normal items most fields leave the answer unchanged and still return OK; only
           // the note and line number questions reject the wrong item type.
-          if (item.ItemType == TransferItemType.Normal)
+          if (item.ItemType == TransferItemType.Item)
             _answer = _translator.CatCodeToDisplay(item.Cat, EstData.Estimate.EmbeddedPL.NonEnglishBased); 
           break;
 
         case ABID.SEL:
-          if (item.ItemType == TransferItemType.Normal)
+          if (item.ItemType == TransferItemType.Item)
             _answer = _translator.SelCodeToDisplay(item.RealCat, item.Sel, EstData.Estimate.EmbeddedPL.NonEnglishBased); 
           break;
 
         case ABID.ACT:
-          if (item.ItemType == TransferItemType.Normal)
+          if (item.ItemType == TransferItemType.Item)
             _answer = _translator.ActCodeToDisplay(item.Act); 
           break;
 
         case ABID.DESC:
-          if (item.ItemType == TransferItemType.Normal)
+          if (item.ItemType == TransferItemType.Item)
             _answer = _translator.ItemDescToDisplay(item.RealCat, item.Sel, item.Desc, EstData.Estimate.EmbeddedPL.NonEnglishBased); 
           break;
 
         case ABID.DESC_WITH_ACT:
-          if (item.ItemType == TransferItemType.Normal)
+          if (item.ItemType == TransferItemType.Item)
             _answer = string.Format("{0}  {1}", _translator.ActDescToDisplay(item.Act, ActivityInfo.GetActivityDescription(item.Act)), _translator.ItemDescToDisplay(item.RealCat, item.Sel, item.Desc, EstData.Estimate.EmbeddedPL.NonEnglishBased)); 
           break;
 
         case ABID.CALC:
-          if (item.ItemType == TransferItemType.Normal)
+          if (item.ItemType == TransferItemType.Item)
           {
             string calc = item.Calc;
             _answer = _translator.CalcToDisplay(calc);
@@ -605,17 +608,17 @@ namespace Jalterel.Core.Project.AnswerBase
           break;
 
         case ABID.QTY:
-          if (item.ItemType == TransferItemType.Normal)
+          if (item.ItemType == TransferItemType.Item)
             _answer = item.Qty; 
           break;
 
         case ABID.HOURS:
-          if (item.ItemType == TransferItemType.Normal)
+          if (item.ItemType == TransferItemType.Item)
             _answer = item.Hours; 
           break;
 
         case ABID.UNIT:
-          if (item.ItemType == TransferItemType.Normal)
+          if (item.ItemType == TransferItemType.Item)
           {
             string unitCode = item.Unit;
             _answer = _translator.UnitCodeToDisplay(unitCode, EstData.Estimate.EmbeddedPL.NonEnglishBased);
@@ -623,12 +626,12 @@ namespace Jalterel.Core.Project.AnswerBase
           break;
 
         case ABID.UNIT_PRICE:
-          if (item.ItemType == TransferItemType.Normal)
+          if (item.ItemType == TransferItemType.Item)
             _answer = (_settings.NoPrices) ? 0.0 : item.UnitPrice; 
           break;
 
         case ABID.EXT_PRICE:
-          if (item.ItemType == TransferItemType.Normal)
+          if (item.ItemType == TransferItemType.Item)
             _answer = (_settings.NoPrices) ? 0.0 : item.ExtPrice; 
           break;
 
@@ -638,12 +641,12 @@ namespace Jalterel.Core.Project.AnswerBase
           break;
 
         case ABID.HAS_PRC_NOTE:
-          if (item.ItemType == TransferItemType.Normal)
+          if (item.ItemType == TransferItemType.Item)
             _answer = !string.IsNullOrEmpty(item.PriceNote); 
           break;
 
         case ABID.PRC_NOTE:
-          if (item.ItemType == TransferItemType.Normal)
+          if (item.ItemType == TransferItemType.Item)
             _answer = item.PriceNote; 
           break;
 
@@ -661,7 +664,7 @@ namespace Jalterel.Core.Project.AnswerBase
           return ABStatus.InvalidAnswer;
 
         case ABID.LINE_ITEM_NUM:
-          if (item.ItemType == TransferItemType.Normal)
+          if (item.ItemType == TransferItemType.Item)
           {
             // Returns the counter as advanced by the grouping enumeration, so this answer is only
             // meaningful while items of a group are being walked in order from item zero.
@@ -1072,8 +1075,8 @@ namespace Jalterel.Core.Project.AnswerBase
               //Question ID would be LINE_ITEM_NUM
               ItemInfo item = (ItemInfo)grp.GetItem(linI);
               // Only normal items advance the visible line number, so notes and other item types
-              // do not consume a number. For items Normal, Note, Normal the numbers read 1, 1, 2.
-              if (item != null && item.ItemType == TransferItemType.Normal)
+              // do not consume a number. For items Item, Note, Item the numbers read 1, 1, 2.
+              if (item != null && item.ItemType == TransferItemType.Item)
                 _grpLineItemCounter++;
 
               return ABStatus.OK;

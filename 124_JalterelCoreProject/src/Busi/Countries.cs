@@ -50,7 +50,7 @@ namespace Jalterel.Core.Project.Busi
             //Extract the Countries and their State lists
             countryToStateMap = new Dictionary<CountryType, List<StateInfo>>();
             // The global build reads a different product list than the standard build.
-            Countries countriesStatesList = State.GetCountries(isGlobalBuild ? Pricelist.Busi.CountryProductType.Global : Pricelist.Busi.CountryProductType.Standard);
+            Countries countriesStatesList = State.GetCountries(isGlobalBuild ? Pricelist.Busi.CountryProductType.Global : Pricelist.Busi.CountryProductType.USACAN);
 
             //Extract the countries
             Dictionary<CountryType, string> countryNames = new Dictionary<CountryType, string>();

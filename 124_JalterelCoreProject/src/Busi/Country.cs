@@ -152,9 +152,9 @@ namespace Jalterel.Core.Project.Busi
         {
             switch (type)
             {
-                case CountryFilterTypeEnum.USOnly:
+                case CountryFilterTypeEnum.US:
                     return CountryCode.GetCode(CountryType.USA);
-                case CountryFilterTypeEnum.CanadaOnly:
+                case CountryFilterTypeEnum.Canada:
                     return CountryCode.GetCode(CountryType.Canada);
                 default:
                     // Filters other than US-only and Canada-only give an empty string rather than

@@ -4,8 +4,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
-using Jalterel.Core.ErrorAudit.EstimateData;
 using Jalterel.Core.Pricelist;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
 using Jalterel.Core.Pricelist.Busi;
 using Jalterel.Core.Project.Extensions;
 using Jalterel.Core.Project.Extensions.ProjDoc;
@@ -415,7 +416,7 @@ namespace Jalterel.Core.Project.Busi
 				if (Estimate.Get(grpID, out IGroupingDoc grpDoc))
 				{
 					// Now we have the group doc.  get the items it contains
-					ICollectionIterable<IItemDoc> items = grpDoc.Items.Items;
+					IList<IItemDoc> items = grpDoc.Items.Items;
 					foreach (IItemDoc item in items)
 					{
 						item.GetSummaryRef(out IItemSummaryRefDoc isr);
@@ -451,7 +452,7 @@ namespace Jalterel.Core.Project.Busi
 			if (null != grpDoc)
 			{
 				// Now we have the group doc.  get the items it contains
-				ICollectionIterable<IItemDoc> items = grpDoc.Items.Items;
+				IList<IItemDoc> items = grpDoc.Items.Items;
 				foreach (IItemDoc item in items)
 				{
 					item.GetSummaryRef(out IItemSummaryRefDoc isr);
@@ -500,7 +501,7 @@ namespace Jalterel.Core.Project.Busi
 
 			// Despite its name, removeCat is true when the category is still referenced, and then
 			// nothing is removed.
-			bool removeCat = Estimate.GetSumItems(catCode).Any();
+			bool removeCat = Estimate.GetSumItems(catCode, null, null, null, SumType.All).Any();
 
 			// If NO summary items use the cat, check to see if a labor minimum uses it.
 			if (removeCat == false)
@@ -557,7 +558,7 @@ namespace Jalterel.Core.Project.Busi
 			bool cmp_autoApply_bsc = cmpTableEntry.BscAppliesUserAnswer && cmpTableEntry.BscApplies;
 
 			// If bsc is checked, flag this component as not being an ideal one to apply it to
-			bool restoreIdealBscJudgement = cmpTableEntry.BscApplies && cmpTableEntry.LaborEfficiency == LaborEfficienciesType.Normal;
+			bool restoreIdealBscJudgement = cmpTableEntry.BscApplies && cmpTableEntry.LaborEfficiency == LaborEfficienciesType.RSRWithBreakout;
 			string cmp_pwf_cd = cmpTableEntry.Code;
 
 			//  We can remove the component
@@ -619,12 +620,12 @@ namespace Jalterel.Core.Project.Busi
 			// This code was modified so we can export an empty cmp name for ewd2.
 
 			// If we want it to  only be the ones that apply, check the labor efficiency
-			if (onlyIfApplied && (Estimate.Prm.LaborEfficienciesTypeValue == LaborEfficienciesType.RemoveTwoShifts))
+			if (onlyIfApplied && (Estimate.Prm.LaborEfficienciesTypeValue == LaborEfficienciesType.NewConstruction))
 				return lstComponents;
 
 			foreach (IContractorLabComponentDoc contractorLabor in Estimate.EmbeddedPL.Components.ContractorLabComponents.Items)
 			{
-				if (!onlyIfApplied || (contractorLabor.BscApplies && contractorLabor.LaborEfficiency == LaborEfficienciesType.Normal))
+				if (!onlyIfApplied || (contractorLabor.BscApplies && contractorLabor.LaborEfficiency == LaborEfficienciesType.RSRWithBreakout))
 				{
 					var cmpID = contractorLabor.ID;
 
@@ -654,18 +655,18 @@ namespace Jalterel.Core.Project.Busi
 
 		public BscApplyType GetBscApplyType(IComponentDoc laborCmp)
 		{
-			// Non-contractor labor, and the RemoveTwoShifts efficiency, make BSC not applicable,
+			// Non-contractor labor, and the NewConstruction efficiency, make BSC not applicable,
 			// whatever the component's flags.
 			if (!laborCmp.IsContractorLabor() ||
-				Estimate.Prm.LaborEfficienciesTypeValue == LaborEfficienciesType.RemoveTwoShifts)
+				Estimate.Prm.LaborEfficienciesTypeValue == LaborEfficienciesType.NewConstruction)
 				return BscApplyType.NotApplicable;
 
 			if (!laborCmp.BscApplies)
 				return BscApplyType.DoNotApply;
 
-			// An applied component at NoReduction efficiency has BSC factored into unit costs. Any
+			// An applied component at RSRWithFactor efficiency has BSC factored into unit costs. Any
 			// other efficiency means Yes.
-			return laborCmp.LaborEfficiency == LaborEfficienciesType.NoReduction ? BscApplyType.FactorIntoUnitCosts : BscApplyType.Yes;
+			return laborCmp.LaborEfficiency == LaborEfficienciesType.RSRWithFactor ? BscApplyType.FactorIntoUnitCosts : BscApplyType.Yes;
 		}
 
 		public double GetBaseComponentQty(ITransferContainerWithItem trContainer, int cmpID, string act)
@@ -936,7 +937,7 @@ namespace Jalterel.Core.Project.Busi
 				case BscApplyType.DoNotApply:
 					return RS.EWD2_DONT_APPLY;
 				case BscApplyType.Yes:
-					return Jalterel.Core.ResourceStrings.General.RS.YES;
+					return RS.EWD2_YES;
 			}
 			// Any apply type not handled above yields an empty string.
 			return string.Empty;

@@ -24,8 +24,6 @@ namespace Jalterel.Core.Project.Busi
 
     public abstract partial class EstDataBase
     {
-        public abstract string GetCovDisplayName(ICoverageDoc cov);
-
         /// <remarks>
         /// This method uses ITransferItemADocs to do all its magic.  But since it calculates the Yield
         /// based on the passed itemQty, when it is used to tell the user how much material was used (by any
@@ -50,7 +48,7 @@ namespace Jalterel.Core.Project.Busi
             itemAct.CopyTo(tia);
 
             // Calculates dollars. These need to be accurate for future Labor Burden calculations.
-            tia.RepriceFromComponents(container);
+            tia.RepriceFromComponents(container, null);
 
             // don't RepriceFromBurden - it assumes the Labor Burden (if there is one) has already been
             // calculated and applied, so it gives answers that are wrong (like negative labor).

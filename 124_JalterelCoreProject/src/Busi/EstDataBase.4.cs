@@ -4,27 +4,18 @@ using System.Linq;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project.Busi.Transfer;
 using System.Collections.Generic;
-using Jalterel.Core.Calculations.UUID;
-using Jalterel.Core.DateTimes;
-using Jalterel.Core.DbSys;
 using Jalterel.Core.Project.Busi;
-using Jalterel.Core.Project.Extensions.Busi.Comp;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Project.ProjDoc.Extensions;
-using Jalterel.Core.Project.ProjDoc.Extensions.Adm;
 using Jalterel.Core.Project.Extensions.ProjDoc;
-using Jalterel.Core.Project.Extensions.ProjDoc.SupportingEvents;
 using Jalterel.Core.Project.Extensions.ProjDoc.SuppEvent;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
 using Jalterel.Core.Project.ProjDoc.SuppEvent;
-using Jalterel.Core.Project.ProjDoc.SuppEvent.LabEvtsForEst;
 using Jalterel.Core.ResourceStrings.Data;
 using Jalterel.Core.Calculations;
-using Jalterel.Core.Project.Extensions.Busi.Transfer;
-using Jalterel.Core.Project.Busi.Transfer.Extensions;
 using Jalterel.Core.Pricelist;
-using Jalterel.Core.Project.Busi.Operators.SupportingEvent;
-using Jalterel.Core.DbSys.Const;
+using IItemsDoc = Jalterel.Core.Project.ProjDoc.IItemsDoc;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
 
 namespace Jalterel.Core.Project.Busi
 {
@@ -40,9 +31,9 @@ namespace Jalterel.Core.Project.Busi
         {
             IItemsDoc items = grp.Items;
 
-            ItemFlags flags = ItemFlags.UseSelActs | ItemFlags.KeepAccReplacingCodes;
+            ItemFlags flags = ItemFlags.LinFill;
             if (usedOutsideEstimate)
-                flags |= ItemFlags.UseExistingCompFlags;
+                flags |= ItemFlags.UsedOutsideEstimate;
 
             foreach (IItemDoc item in items.Items)
             {
@@ -119,12 +110,12 @@ namespace Jalterel.Core.Project.Busi
         }
 
         /// <summary>
-        /// Any grouping whose source is not Manual counts as a sketch grouping. The search goes
+        /// Any grouping whose source is not List counts as a sketch grouping. The search goes
         /// depth-first through the nested groupings.
         /// </summary>
         public bool IsOrContainsSketchGrouping(IGroupingDoc grp)
         {
-            if (grp.Source != GroupingSourceType.Manual)
+            if (grp.Source != GroupingSource.List)
                 return true;
 
             foreach (IGroupingDoc grp2 in grp.GroupingItems)

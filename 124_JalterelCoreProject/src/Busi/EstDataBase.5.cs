@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 using Jalterel.Core.Pricelist.Busi;
 using Jalterel.Core.Pricelist.Extensions;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
+using ItemDocExtensions = Jalterel.Core.Project.Extensions.ProjDoc.ItemDocExtensions;
 using Jalterel.Core.ResourceStrings.Data;
 using Jalterel.Core.Calculations;
 
@@ -17,10 +19,6 @@ namespace Jalterel.Core.Project.Busi
 	public abstract partial class EstDataBase
 	{
 		#region Protected Declarations
-
-		public abstract bool LIN_ModifyItemNoPLCheck(int itemID, ITransferContainerWithItem newTrContainer, bool fromSketch, bool recalcQty, bool isReplacement, bool ZeroQtyOK, out int splitID, bool retainPricingState = false, bool updateUI = true);
-
-		public abstract bool LIN_InsertItem(int grpID, int preceedingItemID, int newItemID, ITransferContainerWithItem itrItem, int createdByID, LinInsertSource insertSource, bool recalcQty, bool ZeroQtyOK, bool oldItemReplacedNone, out int splitID, bool calcChanged, bool forceAppend = false, bool updateUI = true);
 
 		/// <summary>
 		/// Sets the attached dead note to follow its references Availability
@@ -64,12 +62,12 @@ namespace Jalterel.Core.Project.Busi
                     ISumItemDoc itemRef;
                     AdditionalCovType addlCovType;
                     // If the summary line or its coverage cannot be resolved, the note text falls
-                    // back to the VC coverage type, so an upgrade item always gets an upgrade
+                    // back to the Upgrade coverage type, so an upgrade item always gets an upgrade
                     // note.
                     if (!Estimate.Get(Estimate.GetSumIDFromLinID(item.ID), out itemRef) ||
                         !Estimate.GetAdditionalCovType(itemRef.CoverageID, out addlCovType))
                     {
-                        addlCovType = AdditionalCovType.VC;
+                        addlCovType = AdditionalCovType.Upgrade;
                     }
 
                     note = GetNoteTextForUpgradeItem(item.Availability, addlCovType, item.Replaces);
@@ -116,7 +114,7 @@ namespace Jalterel.Core.Project.Busi
             {
                 // An item counts as upgrade-related if it is an upgrade, replaces anything, or is
                 // itself replaced by another item.
-                if (trItem.Availability.IsUpgradeItem() || trItem.Replaces.Count > 0 || IsItemReplacedByAnother(trItem.RefItemID))
+                if (ItemDocExtensions.IsUpgradeItem(trItem.Availability) || trItem.Replaces.Count > 0 || IsItemReplacedByAnother(trItem.RefItemID))
                 {
                     return true;
                 }
@@ -146,7 +144,7 @@ namespace Jalterel.Core.Project.Busi
                 IItemDoc item;
                 if (Estimate.Get(id, out item))
                 {
-                    if (item.Availability.IsUpgradeItem())
+                    if (ItemDocExtensions.IsUpgradeItem(item.Availability))
                     {
                         return true;
                     }
@@ -321,10 +319,10 @@ namespace Jalterel.Core.Project.Busi
 	            var trContainer = CreateNewTransferContainerWithItem();
 
 	            trContainer.Item.GetFromLinObj(trContainer.Container, GetGeneralDataProvider().GetTranslator(), Estimate, id);
-                // Depreciation counts when a percentage is set, or when an age is set on a
-                // removal-and-replacement depreciation type.
+                // Depreciation counts when a percentage is set, or when an age is set on an
+                // age depreciation type.
                 if (SysMath.CompareDoubles(trContainer.Item.Deprec, 0d) > 0 ||
-                    (SysMath.CompareDoubles(trContainer.Item.Age, 0d) > 0 && trContainer.Item.DeprecType == DeprecType.RemovalAndReplacement))
+                    (SysMath.CompareDoubles(trContainer.Item.Age, 0d) > 0 && trContainer.Item.DeprecType == DeprecType.Age))
                 {
                     return true;
                 }
@@ -382,7 +380,7 @@ namespace Jalterel.Core.Project.Busi
         public bool LIN_ShouldReduceUpgradeActivity(ITransferItemDoc trItem, ICollection<int> replacesIDs)
         {
             // The "&" activity must be on the upgrade item and on at least one replaced item.
-            return trItem.Act == "&" && trItem.Availability.IsUpgradeItem() && LIN_ContainsRemoveAndReplaceActivity(replacesIDs);
+            return trItem.Act == "&" && ItemDocExtensions.IsUpgradeItem(trItem.Availability) && LIN_ContainsRemoveAndReplaceActivity(replacesIDs);
         }
 
         /// <summary>
@@ -633,7 +631,7 @@ namespace Jalterel.Core.Project.Busi
 	    {
 	        var act = trItem.Act;
 	        // The checks run cheapest first; any one disabling condition is enough.
-	        if (trItem.Sel.Length == 0 || trItem.CreditItem || !act.IsLegal() || !act.CanDepreciate())
+	        if (trItem.Sel.Length == 0 || trItem.CreditItem || !Activity.IsLegal(act) || !Activity.CanDepreciate(act))
 	        {
 	            return true;
 	        }
@@ -646,7 +644,7 @@ namespace Jalterel.Core.Project.Busi
 	        }
 
 	        //the item itself is an "replacement/addition"
-	        if (trItem.Availability.IsUpgradeItem())
+	        if (ItemDocExtensions.IsUpgradeItem(trItem.Availability))
 	        {
 	            return true;
 	        }
@@ -743,7 +741,7 @@ namespace Jalterel.Core.Project.Busi
                 return true;
             }
 
-            return filter.IsTaxInList(cat, sel, act, catForRemove); 
+            return ExceptionsDocExtensions.IsTaxInList(filter, cat, sel, act, catForRemove); 
         }
 
 	    /// <summary>

@@ -6,6 +6,8 @@ using System.Resources;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
+using IItemsDoc = Jalterel.Core.Project.ProjDoc.IItemsDoc;
 using Jalterel.Core.Pricelist.Calculations;
 using Jalterel.Core.Pricelist.Extensions;
 using Jalterel.Core.Project.Busi.Transfer;
@@ -49,7 +51,7 @@ namespace Jalterel.Core.Project.Busi
             if (GetGeneralDataProvider().IsAvailable(AvailableEnum.LineItemReplacement))
             {
                 // Check to see if this is a base > 0. If so, make replacement visible
-                if (CovBaseType.ActualCash == trItem.CoverageBaseType || trItem.CanBeReplaced)
+                if (CovBaseType.Contents == trItem.CoverageBaseType || trItem.CanBeReplaced)
                 {
                     // If the item is a credit we do not want to see replacement value
                     // for this item type.
@@ -73,7 +75,7 @@ namespace Jalterel.Core.Project.Busi
 					if (foundCount > 0)
 						result.Append(", ");
 
-                    result.Append(trContainer.Item.Cat.BuildCode(trContainer.Item.Sel));
+                    result.Append(Item.BuildCode(trContainer.Item.Cat, trContainer.Item.Sel));
                     result.AppendFormat(" ({0})", trContainer.Item.Desc);
                     foundCount++;
                 }
@@ -94,15 +96,15 @@ namespace Jalterel.Core.Project.Busi
                 case ItemAvailabilityType.Upgrade:
                     switch (addlCovType)
                     {
-                        case AdditionalCovType.Debris:
+                        case AdditionalCovType.CodeUpgrade:
 							result = replaces.Any() ? GetNoteTextForReplacementUpgradeItem(replaces, RS.CODE_UPGRADE_NOTE_W_ASSOCIATIONS) : RS.CODE_UPGRADE_NOTE_NO_ASSOCIATIONS;
                             break;
 
-                        case AdditionalCovType.Green:
+                        case AdditionalCovType.GreenUpgrade:
 							result = replaces.Any() ? GetNoteTextForReplacementUpgradeItem(replaces, RS.GREEN_UPGRADE_NOTE_W_ASSOCIATIONS) : RS.GREEN_UPGRADE_NOTE_NO_ASSOCIATIONS;
                             break;
 
-                        case AdditionalCovType.General:
+                        case AdditionalCovType.Upgrade:
 							result = replaces.Any() ? GetNoteTextForReplacementUpgradeItem(replaces, RS.UPGRADE_NOTE_W_ASSOCIATIONS) : RS.UPGRADE_NOTE_NO_ASSOCIATIONS;
                             break;
                     }
@@ -111,15 +113,15 @@ namespace Jalterel.Core.Project.Busi
                 case ItemAvailabilityType.UpgradePwiNoAssociations:
                     switch (addlCovType)
                     {
-                        case AdditionalCovType.Debris:
+                        case AdditionalCovType.CodeUpgrade:
 							result = RS.CODE_UPGRADE_NOTE_PWI_NO_ASSOCIATIONS;
                             break;
 
-                        case AdditionalCovType.Green:
+                        case AdditionalCovType.GreenUpgrade:
 							result = RS.GREEN_UPGRADE_NOTE_PWI_NO_ASSOCIATIONS;
                             break;
 
-                        case AdditionalCovType.General:
+                        case AdditionalCovType.Upgrade:
 							result = RS.UPGRADE_NOTE_PWI_NO_ASSOCIATIONS;
                             break;
                     }
@@ -128,15 +130,15 @@ namespace Jalterel.Core.Project.Busi
                 case ItemAvailabilityType.UpgradePwiWithAssociations:
                     switch (addlCovType)
                     {
-                        case AdditionalCovType.Debris:
+                        case AdditionalCovType.CodeUpgrade:
 							result = replaces.Any() ? GetNoteTextForReplacementUpgradeItem(replaces, RS.CODE_UPGRADE_NOTE_PWI_W_ASSOCIATIONS) : RS.CODE_UPGRADE_NOTE_PWI_NO_ASSOCIATIONS;
                             break;
 
-                        case AdditionalCovType.Green:
+                        case AdditionalCovType.GreenUpgrade:
 							result = replaces.Any() ? GetNoteTextForReplacementUpgradeItem(replaces, RS.GREEN_UPGRADE_NOTE_PWI_W_ASSOCIATIONS) : RS.GREEN_UPGRADE_NOTE_PWI_NO_ASSOCIATIONS;
                             break;
 
-                        case AdditionalCovType.General:
+                        case AdditionalCovType.Upgrade:
 							result = replaces.Any() ? GetNoteTextForReplacementUpgradeItem(replaces, RS.UPGRADE_NOTE_PWI_W_ASSOCIATIONS) : RS.UPGRADE_NOTE_PWI_NO_ASSOCIATIONS;
                             break;
                     }
@@ -295,7 +297,7 @@ namespace Jalterel.Core.Project.Busi
                         // Downgrade a line that was a replacement item.
                         // ChangeAvailability does not check for the presence of other scenarios. So it needs to
                         // be changed back to standard first otherwise it will change back to the first scenario and not standard.
-                        LIN_ChangeAvailability(replaceLinID, ItemAvailabilityType.Standard, scenario);
+                        LIN_ChangeAvailability(replaceLinID, ItemAvailabilityType.Standard, scenario, null);
                         IItemDoc linItem;
                         IGroupingDoc linGroup;
                         if (Estimate.Get(replaceLinID, out linItem, out linGroup))
@@ -321,7 +323,7 @@ namespace Jalterel.Core.Project.Busi
                         // Downgrade a line that was a replacement item.
                         // ChangeAvailability does not check for the presence of other scenarios. So it needs to
                         // be changed back to standard first otherwise it will change back to the first scenario and not standard.
-                        LIN_ChangeAvailability(replaceLinID, ItemAvailabilityType.Standard, scenario);
+                        LIN_ChangeAvailability(replaceLinID, ItemAvailabilityType.Standard, scenario, null);
                         IItemDoc linItem;
                         IGroupingDoc linGroup;
                         if (Estimate.Get(replaceLinID, out linItem, out linGroup))
@@ -348,7 +350,7 @@ namespace Jalterel.Core.Project.Busi
                         // Downgrade a line that was a replacement item.
                         // ChangeAvailability does not check for the presence of other scenarios. So it needs to
                         // be changed back to standard first otherwise it will change back to the first scenario and not standard.
-                        LIN_ChangeAvailability(replaceLinID, ItemAvailabilityType.Standard, scenario);
+                        LIN_ChangeAvailability(replaceLinID, ItemAvailabilityType.Standard, scenario, null);
                         IItemDoc linItem;
                         IGroupingDoc linGroup;
                         if (Estimate.Get(replaceLinID, out linItem, out linGroup))
@@ -367,7 +369,7 @@ namespace Jalterel.Core.Project.Busi
                         bool replaceOrigAccum;
                         replacesOrigAccum.TryGetValue(replaceLinID, out replaceOrigAccum);
 
-                        LIN_ChangeAvailability(replaceLinID, ItemAvailabilityType.Standard, scenario);
+                        LIN_ChangeAvailability(replaceLinID, ItemAvailabilityType.Standard, scenario, null);
                         IItemDoc linItem;
                         IGroupingDoc linGroup;
                         if (Estimate.Get(replaceLinID, out linItem, out linGroup))

@@ -4,8 +4,6 @@ using System.Linq;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist.Calculations;
-using Jalterel.Core.Pricelist.Data;
-using Jalterel.Core.Pricelist.Data.PlFilter;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Busi.Transfer;
@@ -16,6 +14,8 @@ using Jalterel.Core.Project.ProjDoc;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Jalterel.Core.Pricelist;
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 
 namespace Jalterel.Core.Project.Busi
 {
@@ -154,7 +154,7 @@ namespace Jalterel.Core.Project.Busi
                     var container = CreateNewTransferContainerWithItem();
                     // Only items that load as OK are returned, so the result can be shorter than
                     // the total number of items.
-                    if (container.Item.GetFromLinObj(container.Container, GetGeneralDataProvider().GetTranslator(), Estimate, item.ID, null, ItemFlags.LinFill) == ProjReturnEnum.OK)
+                    if (container.Item.GetFromLinObj(container.Container, GetGeneralDataProvider().GetTranslator(), Estimate, item.ID, null, ItemFlags.LinFill) == ErrorStatus.Success)
                     {
                         result.Add(container.Item);
                     }
@@ -552,8 +552,8 @@ namespace Jalterel.Core.Project.Busi
             if (!Estimate.Get(isr.SumRef, out ISumItemDoc sumItem))
                 return 0.0; // This should never happen.
 
-            // Only life-expectancy depreciation has a value; anything else returns 0.
-            if (isr.DepreciationType != DeprecType.LifeExpectancy)
+            // Only age depreciation has a value; anything else returns 0.
+            if (isr.DepreciationType != DeprecType.Age)
                 return  0.0; // This should never happen.
 
             if (sumItem.SumActivities.GetSumActivityByActivity(act) == null)
@@ -787,7 +787,7 @@ namespace Jalterel.Core.Project.Busi
                 ITransferContainerWithItem container = CreateNewTransferContainerWithItem();
                 var item = container.Item;
                 // A line that cannot be loaded is skipped silently and adds nothing to the total.
-                if (item.GetFromLinObj(container.Container, GetGeneralDataProvider().GetTranslator(), Estimate, linObj.LinID, null, ItemFlags.LinFill) != ProjReturnEnum.OK)
+                if (item.GetFromLinObj(container.Container, GetGeneralDataProvider().GetTranslator(), Estimate, linObj.LinID, null, ItemFlags.LinFill) != ErrorStatus.Success)
                     continue;
                 var ppd = new ProjExtendedPriceData();
                 string result;

@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using AddressParser;
 using NodaTime;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
-using Jalterel.Core.Contact;
 using Jalterel.Core.Pricelist;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
 using Jalterel.Core.Pricelist.Busi;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Project.Extensions;
@@ -19,7 +19,6 @@ using Jalterel.Core.Project.Extensions.EstimateDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.ResourceStrings.Data;
-using Jalterel.Core.ResourceStrings.Locations.Extensions;
 
 namespace Jalterel.Core.Project.Busi
 {
@@ -113,7 +112,7 @@ namespace Jalterel.Core.Project.Busi
                 {
                     IItemDoc item;
                     Estimate.Get(linLink.LinID, out item);
-                    if (checkForUpgrade && item.Availability.IsUpgradeItem())
+                    if (checkForUpgrade && ItemDocExtensions.IsUpgradeItem(item.Availability))
                     {
                         return true;
                     }
@@ -404,7 +403,7 @@ namespace Jalterel.Core.Project.Busi
                             tagValue = t.GetValueDateTime();
                             break;
                         case TagTypeEnum.Number:
-                        case TagTypeEnum.Money:
+                        case TagTypeEnum.Currency:
                             tagValue = t.GetValueNumber();
                             break;
                         default:
@@ -472,13 +471,13 @@ namespace Jalterel.Core.Project.Busi
             // Zero is not a valid group ID here, so it is denied without a lookup.
             if (grpID == 0)
             {
-                return Status.Denied;
+                return Status.ErrorUnknown;
             }
 
             IGroupingDoc grpDoc;
             if (!Estimate.Get(grpID, out grpDoc))
             {
-                return Status.Denied;
+                return Status.ErrorUnknown;
             }
 
             return ExtractElement(grpDoc, ref grpElt);
@@ -496,7 +495,7 @@ namespace Jalterel.Core.Project.Busi
             element.IncludeSubTree = false;
             element.IsFiltered = grp.FilterExcluded;
 
-            return Status.Succeeded;
+            return Status.OK;
         }
 
         #endregion Class functions.
@@ -1083,7 +1082,7 @@ namespace Jalterel.Core.Project.Busi
 
             try
             {
-                double result = Evaluator.Calculate(expr, _handler);
+                double result = (double)Evaluator.Calculate(expr, _handler);
 
                 // Results above 9,999,999.99 are rejected, so quantities stay under ten million.
                 if (result > 9999999.99)

@@ -4,6 +4,8 @@ using System.Linq;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
+using IItemsDoc = Jalterel.Core.Project.ProjDoc.IItemsDoc;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 using Jalterel.Core.Pricelist.Busi;
 using Jalterel.Core.Pricelist.Calculations;
 using Jalterel.Core.Project.ABSymbolTree3Doc;
@@ -222,12 +224,12 @@ namespace Jalterel.Core.Project.Busi
         }
 
         /// <summary>
-        /// Only the Average labor cost model tracks per-item labor toward minimums; any other model
+        /// Only the LaborMinimums labor cost model tracks per-item labor toward minimums; any other model
         /// leaves the labor minimum data empty.
         /// </summary>
         private void GenerateQuickLookupLaborMinimum(IItemDoc itemDoc, IGroupingDoc group)
         {
-            if (Estimate.Prm.LaborCostModel != LaborBurdenMethod.Average)
+            if (Estimate.Prm.LaborCostModel != LCMChoice.LaborMinimums)
             {
                 return;
             }
@@ -262,12 +264,12 @@ namespace Jalterel.Core.Project.Busi
         }
 
         /// <summary>
-        /// Adds each minimum's own amount and apply flag, under the same Average-model rule as the
+        /// Adds each minimum's own amount and apply flag, under the same LaborMinimums-model rule as the
         /// per-item pass.
         /// </summary>
         private void GenerateQuickLookupLaborMinimums()
         {
-            if (Estimate.Prm.LaborCostModel != LaborBurdenMethod.Average)
+            if (Estimate.Prm.LaborCostModel != LCMChoice.LaborMinimums)
             {
                 return;
             }
@@ -666,7 +668,7 @@ namespace Jalterel.Core.Project.Busi
 
         public List<ICoverageDoc> GetCodeUpgradeAdditionalCoverages()
         {
-            return Estimate.Adm.CoverageLossInfo.Coverages.GetList(true).Where(cov => cov.IsAdditionalCoverage() && cov.AdditionalCoverageType == AdditionalCovType.CodeUpgrades).ToList();
+            return Estimate.Adm.CoverageLossInfo.Coverages.GetList(true).Where(cov => cov.IsAdditionalCoverage() && cov.AdditionalCoverageType == AdditionalCovType.CodeUpgrade).ToList();
         }
         #endregion
 
@@ -784,7 +786,7 @@ namespace Jalterel.Core.Project.Busi
         public bool IsPWIVisible(ITransferItemDoc trItem)
         {
             bool pwiVisible = ((GetGeneralDataProvider().IsAvailable(AvailableEnum.PaidIfIncurred)) ||
-                             trItem.Availability.IsUpgradeItem());
+                             ItemDocExtensions.IsUpgradeItem(trItem.Availability));
             if (pwiVisible)
             {
                 if (!trItem.CreditItem)

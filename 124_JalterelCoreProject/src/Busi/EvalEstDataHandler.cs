@@ -18,8 +18,7 @@ namespace Jalterel.Core.Project.Busi
 		}
 
 		public EvalEstDataHandler(EvalEstData evalEstData, bool allowMissingSupplied, bool treatMissingVarAsOK)
-			: base(EvaluatorFlags.AllowVariables | EvaluatorFlags.AllowFunctions
-				| (evalEstData._estData.Estimate.Info.IsMetric ? EvaluatorFlags.Metric : EvaluatorFlags.None))
+			: base(evalEstData._estData.Estimate.Info.IsMetric ? EvaluatorFlags.NoFeetInches : EvaluatorFlags.NoFlags)
 		{
 			_evalEstData = evalEstData;
 			_allowMissingSupplied = allowMissingSupplied;

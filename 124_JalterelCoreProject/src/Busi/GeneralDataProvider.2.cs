@@ -5,10 +5,8 @@ using Jalterel.Core.Project.ChecklistDoc;
 using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.Project.Rules;
 using Jalterel.Core.Project.SystemDoc;
-using Jalterel.Core.Project.UserRecordDoc;
 using Jalterel.Core.Project.ProjectDefaultsDoc;
 using Jalterel.Core.Project.CoverageOptions;
-using Jalterel.Core.Project.Configuration;
 
 namespace Jalterel.Core.Project.Busi
 {

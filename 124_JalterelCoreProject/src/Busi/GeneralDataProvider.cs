@@ -316,9 +316,9 @@ namespace Jalterel.Core.Project.Busi
             return _applicationDataProvider.IsGaltavexCompanyTypeAsync(companyType, product).Result;
         }
 
-        public bool GetIsZaldeRixOnline()
+        public bool GetIsXactContentsOnline()
         {
-            return _applicationDataProvider.GetIsZaldeRixOnlineAsync().Result;
+            return _applicationDataProvider.GetIsXactContentsOnlineAsync().Result;
         }
 
         public string GetApplicationVersion()

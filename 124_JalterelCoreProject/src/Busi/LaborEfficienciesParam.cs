@@ -55,12 +55,12 @@ namespace Jalterel.Core.Project.Busi
         }
 
         /// <summary>
-        /// Maps New to New and every other standard type to RSR, so the conversion cannot be
+        /// Maps NewConstruction to New and every other standard type to RSR, so the conversion cannot be
         /// reversed for other types.
         /// </summary>
         public static LaborEfficienciesParamType ConvertStdToParam(LaborEfficienciesType type)
         {
-            if (type == LaborEfficienciesType.New)
+            if (type == LaborEfficienciesType.NewConstruction)
             {
                 return LaborEfficienciesParamType.New;
             }
@@ -72,10 +72,10 @@ namespace Jalterel.Core.Project.Busi
         {
             if (type == LaborEfficienciesParamType.New)
             {
-                return LaborEfficienciesType.New;
+                return LaborEfficienciesType.NewConstruction;
             }
 
-            return LaborEfficienciesType.RSR;
+            return LaborEfficienciesType.RSRWithFactor;
         }
     }
 }

@@ -67,10 +67,10 @@ namespace Jalterel.Core.Project.Busi
 
         private void CreateVirtualItemsFromLaborMins()
         {
-            // Labor minimums are virtualized only under the Separate labor cost model and when the
+            // Labor minimums are virtualized only under the LaborMinimums labor cost model and when the
             // minimums are not filtered out. In every other case the class passes calls straight
             // through to EstData.
-            if (EstData.Estimate.Prm.LaborCostModel != LaborCostModel.Separate || EstData.AreLaborMinimumsFilterExcluded())
+            if (EstData.Estimate.Prm.LaborCostModel != LCMChoice.LaborMinimums || EstData.AreLaborMinimumsFilterExcluded())
             {
                 HasLaborMinimums = false;
                 return;

@@ -287,7 +287,7 @@ namespace Jalterel.Core.Project.Busi
         ITransferItemActivityDoc itemAct = trContainer.Item.ItemActivities.GetByActivity( act );
         if( itemAct != null )
         {
-          double materialExtCost = Calculate.ExtendedCost( itemAct.GetMaterialTotal(), qty );
+          double materialExtCost = Calculate.ExtendedCost( itemAct.GetMaterialTotal(), qty, null );
           // Material cost is turned into a credit amount so it matches the credit-signed extended
           // price before subtraction.
           if( trContainer.Item.CreditItem )
@@ -339,7 +339,7 @@ namespace Jalterel.Core.Project.Busi
       {
         double qty = trContainer.Item.Qty;
         double extPrice = trContainer.Item.GetExtendedPrice( actToUse, qty, epc.NumUnitPriceDecPlaces );
-        double materialExtCost = Calculate.ExtendedCost( itemAct.GetMaterialTotal(), qty );
+        double materialExtCost = Calculate.ExtendedCost( itemAct.GetMaterialTotal(), qty, null );
         if( epc.IsDepreciateMaterial )
         {
           mat = materialExtCost;
@@ -470,22 +470,22 @@ namespace Jalterel.Core.Project.Busi
       DeprecType tiDepType = trContainer.Item.DeprecType;
       switch( tiDepType )
       {
-        case DeprecType.PercDepreciated:
-        case DeprecType.IncurredPercRepl:
+        case DeprecType.Percent:
+        case DeprecType.CustomSchedule:
           double maxRate = Math.Min( 1.0, epc.MaxDepRate );
           // Deprec holds a whole-number percent, capped by MaxDepRate and never above 100%.
           // Example: Deprec 25 with MaxDepRate 0.2 uses 0.2, so a base of 200 gives 40.
           double percRate = Math.Min( trContainer.Item.Deprec * 0.01, maxRate );
           tiTotDeprec = totDepBase * percRate;
           break;
-        case DeprecType.AmountDepreciated:
+        case DeprecType.Amount:
           tiTotDeprec = GetAmountDepreciation( epc, trContainer, act, totDepBase );
           if( trContainer.Item.CreditItem )
           {
             tiTotDeprec = Calculate.CreditAmount( tiTotDeprec );
           }
           break;
-        case DeprecType.AgePercDep:
+        case DeprecType.Age:
           maxRate = Math.Min( trContainer.Item.MaxDeprecPercent * 0.01, epc.MaxDepRate );
           tiTotDeprec = totDepBase * Calculate.DepreciationByAgeRate( trContainer.Item.Age,
           trContainer.Item.LifeExpectancy, trContainer.Item.DeprecCondition,
@@ -598,11 +598,11 @@ namespace Jalterel.Core.Project.Busi
       {
         switch( tiDepType )
         {
-          case DeprecType.PercDepreciated:
-          case DeprecType.IncurredPercRepl:
-          case DeprecType.AgePercDep:
+          case DeprecType.Percent:
+          case DeprecType.CustomSchedule:
+          case DeprecType.Age:
             double prorate;
-            if( epc._estData.Estimate.UnitHasTag( trContainer.Item.Unit, UnitTag.Prorate ) || trContainer.Item.Unit == "RL" )
+            if( epc._estData.Estimate.UnitHasTag( trContainer.Item.Unit, UnitTag.UNIT_HR ) || trContainer.Item.Unit == "RL" )
             {
               prorate = totDepBeforeAddons / trContainer.Item.Qty;
             }
@@ -697,7 +697,7 @@ namespace Jalterel.Core.Project.Busi
       Reset();
 
       //  don't allow
-      if( tiLine.Type != LineTypeEnum.XaSketch )
+      if( tiLine.Type != TransferItemType.Item )
       {
         return true;
       }

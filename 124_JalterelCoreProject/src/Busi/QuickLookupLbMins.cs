@@ -151,7 +151,7 @@ namespace Jalterel.Core.Project.Busi
         public void RecalculateLaborMinimumAdjustedAmount(QuickLookupLbMin qlLbMin)
         {
             IMinimumDoc labMinDoc;
-            if (_estData.Estimate.Get<IMinimumDoc>(qlLbMin.RefID, out labMinDoc))
+            if (_estData.Estimate.Get(qlLbMin.RefID, out labMinDoc))
             {
                 // The previous amount is computed from the cached Apply flag before it is
                 // overwritten by the document's flag, so the delta reflects the old state.

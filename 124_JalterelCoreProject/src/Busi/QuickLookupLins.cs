@@ -65,7 +65,7 @@ namespace Jalterel.Core.Project.Busi
         {
             IReadOnlySet<int> replacedBy;
             ItemReplacedByType avalType;
-            return GetReplacedBy(linID, out replacedBy, out avalType) && avalType.IsUpgradedItem();
+            return GetReplacedBy(linID, out replacedBy, out avalType) && ItemDocExtensions.IsUpgradedItem(avalType);
         }
 
         public bool IsItemReplacedByAnother(int linID)

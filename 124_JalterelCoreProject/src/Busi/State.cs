@@ -548,10 +548,10 @@ namespace Jalterel.Core.Project.Busi
                 {
                     switch ( countryProduct )
                     {
-                        case CountryProductType.USA_CAN:
+                        case CountryProductType.USACAN:
                             countries = CreateUSACANList( );
                             break;
-                        case CountryProductType.International:
+                        case CountryProductType.Global:
                             countries = CreateInternationalList( );
                             break;
                     }
@@ -833,7 +833,7 @@ namespace Jalterel.Core.Project.Busi
             {
                 case CountryType.USA:
                 case CountryType.Canada:
-                    return CountryProductType.USA_CAN;
+                    return CountryProductType.USACAN;
 
                 case CountryType.UnitedKingdom:
                 case CountryType.Ireland:
@@ -844,11 +844,11 @@ namespace Jalterel.Core.Project.Busi
                 case CountryType.Brazil:
                 case CountryType.Australia:
                 case CountryType.NewZealand:
-                    return CountryProductType.International;
+                    return CountryProductType.Global;
 
                 default:
                     // Unknown and any unlisted country fall back to the USA/Canada group.
-                    return CountryProductType.USA_CAN;
+                    return CountryProductType.USACAN;
             }
 
         }
@@ -872,7 +872,7 @@ namespace Jalterel.Core.Project.Busi
                 return true;
 
             // Special treatment for International countries.
-            if ( CountryProductType.International == GetCountryProductTypeFromCountry( country ) )
+            if ( CountryProductType.Global == GetCountryProductTypeFromCountry( country ) )
                 return true;
 
             // Try to locate the state in our country items lists

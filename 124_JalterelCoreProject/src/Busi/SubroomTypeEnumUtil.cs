@@ -32,7 +32,7 @@ namespace Jalterel.Core.Project.Busi
 		{
 			// SubroomTypeEnum.Unknown is handed to the list as its default, so any shape left out
 			// of this table maps through that value.
-			return new EnumDbUIList<SubroomTypeEnum>(SubroomTypeEnum.Unknown,
+			return new EnumDbUIList<SubroomTypeEnum>(SubroomTypeEnum.Unknown, new[] {
 				new EnumDbUI<SubroomTypeEnum>(SubroomTypeEnum.BayWindow, "Bay Window", RS.DIM_BAY),
 				new EnumDbUI<SubroomTypeEnum>(SubroomTypeEnum.Box, "Box", RS.DIM_BOX),
 				new EnumDbUI<SubroomTypeEnum>(SubroomTypeEnum.Circle, "Circle", RS.DIM_CIRCLE),
@@ -48,7 +48,7 @@ namespace Jalterel.Core.Project.Busi
 				new EnumDbUI<SubroomTypeEnum>(SubroomTypeEnum.Trapezoid, "Trapezoid", RS.DIM_TRAP),
 				new EnumDbUI<SubroomTypeEnum>(SubroomTypeEnum.Tray, "Tray", Jalterel.Core.ResourceStrings.Data.RS.DIM_TRAY),
 				new EnumDbUI<SubroomTypeEnum>(SubroomTypeEnum.Triangle, "Triangle", RS.DIM_TRI),
-				new EnumDbUI<SubroomTypeEnum>(SubroomTypeEnum.LShaped, "L-Shaped", RS.DIM_L_SHAPED));
+				new EnumDbUI<SubroomTypeEnum>(SubroomTypeEnum.LShaped, "L-Shaped", RS.DIM_L_SHAPED) });
 		}
 	}
 }

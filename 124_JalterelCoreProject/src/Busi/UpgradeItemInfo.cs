@@ -58,7 +58,7 @@ namespace Jalterel.Core.Project.Busi
 
 			var isUpgradeItem = _trItem.Item.Availability == ItemAvailabilityType.Upgrade
 				|| _trItem.Item.Availability == ItemAvailabilityType.UpgradePwiWithAssociations
-				|| replacedByType.IsUpgradedItem();
+				|| ItemDocExtensions.IsUpgradedItem(replacedByType);
 
 			if (!isUpgradeItem)
 				return true;

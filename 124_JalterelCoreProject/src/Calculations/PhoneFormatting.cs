@@ -17,7 +17,7 @@ namespace Jalterel.Core.Project.Calculations
         /// </summary>
         public static string GetPhoneUnformatted(PhoneFormats format, string phone)
         {
-            if (format == PhoneFormats.USCan)
+            if (format == PhoneFormats.NorthAmerica)
             {
                 string retValue = _phoneSpecialChars.Replace(phone, string.Empty);
                 return retValue ?? string.Empty;
@@ -38,7 +38,7 @@ namespace Jalterel.Core.Project.Calculations
         {
             string tmpPhone = GetPhoneUnformatted(format, phone);
 
-            if (format == PhoneFormats.USCan && tmpPhone.Length > 0)
+            if (format == PhoneFormats.NorthAmerica && tmpPhone.Length > 0)
             {
                 if (tmpPhone.Length < 10)
                 {
@@ -67,7 +67,7 @@ namespace Jalterel.Core.Project.Calculations
 
         public static bool ValidatePhone(PhoneFormats format, string phone)
         {
-            if (format == PhoneFormats.USCan)
+            if (format == PhoneFormats.NorthAmerica)
             {
                 return ValidateUSCanPhone(phone);
             }
@@ -115,7 +115,7 @@ namespace Jalterel.Core.Project.Calculations
             bool useDashForAreaCodeSeparator)
         {
             string areaCodeFormat = useDashForAreaCodeSeparator ? AREA_CODE_FORMAT_DASH : AREA_CODE_FORMAT_PARENS;
-            if (format == PhoneFormats.USCan)
+            if (format == PhoneFormats.NorthAmerica)
             {
                 // All non-digits are dropped, so partial input is reformatted as typed. Example:
                 // 55512 gives "(555) 12-".

@@ -126,7 +126,7 @@ namespace Jalterel.Core.Project.Calculations
 			string str = ZipCodeFormatting.Unformatted(code);
 			if (str.Length == 0)
 				return str;
-			else if (format != AddressFormats.Global)
+			else if (format != AddressFormats.UK)
 			{
 				// Outside the global format, a code starting with a digit is treated as a US zip
 				// code and anything else as a Canadian postal code.

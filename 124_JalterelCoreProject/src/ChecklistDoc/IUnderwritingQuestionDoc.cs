@@ -1,5 +1,4 @@
 using System;
-using Jalterel.Core.Pricelist.Resources;
 
 namespace Jalterel.Core.Project.ChecklistDoc
 {

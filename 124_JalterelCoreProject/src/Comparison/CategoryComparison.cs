@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project.Busi;
+using Jalterel.Core.Calculations;
 
 namespace Jalterel.Core.Project.Comparison
 {
@@ -238,7 +239,7 @@ namespace Jalterel.Core.Project.Comparison
         /// For example, totals of 100.10 and 150.255 give a net change of 50.16 after rounding to 2
         /// places.
         /// </summary>
-        public double NetChange { get { return Calculations.SysMath.Round(TotalExcludingIdenticalItems2 - TotalExcludingIdenticalItems1, 2); } }
+        public double NetChange { get { return SysMath.Round(TotalExcludingIdenticalItems2 - TotalExcludingIdenticalItems1, 2); } }
 
         public bool HasDifferences()
         {
@@ -280,7 +281,7 @@ namespace Jalterel.Core.Project.Comparison
                 ret += result.TotalExcludingIdenticalItems1;
             }
             // The sum is rounded once at the end, not per category.
-            return Calculations.SysMath.Round(ret, 2);
+            return SysMath.Round(ret, 2);
         }
 
         public double GetTotalForEst2()
@@ -290,7 +291,7 @@ namespace Jalterel.Core.Project.Comparison
             {
                 ret += result.TotalExcludingIdenticalItems2;
             }
-            return Calculations.SysMath.Round(ret, 2);
+            return SysMath.Round(ret, 2);
         }
 
         public double GetNetChange()

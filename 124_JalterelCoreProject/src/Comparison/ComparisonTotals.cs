@@ -2,7 +2,7 @@ using Jalterel.Core.Collections;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
-using Jalterel.Core.Project.Sorting;
+using Jalterel.Core.Calculations;
 
 namespace Jalterel.Core.Project.Comparison
 {
@@ -78,13 +78,13 @@ namespace Jalterel.Core.Project.Comparison
 
                     calcInfo.epType = ExtPriceType.Subtotal;
                     // Each value is rounded to 2 places before Add.
-                    baseAmt.Add(estimateIndex, Calculations.SysMath.Round(actInfo.CalculateSum(calcInfo), 2));
+                    baseAmt.Add(estimateIndex, SysMath.Round(actInfo.CalculateSum(calcInfo), 2));
 
                     calcInfo.epType = ExtPriceType.Overhead;
-                    addons1Amt.Add(estimateIndex, Calculations.SysMath.Round(actInfo.CalculateSum(calcInfo), 2));
+                    addons1Amt.Add(estimateIndex, SysMath.Round(actInfo.CalculateSum(calcInfo), 2));
 
                     calcInfo.epType = ExtPriceType.Profit;
-                    addons2Amt.Add(estimateIndex, Calculations.SysMath.Round(actInfo.CalculateSum(calcInfo), 2));
+                    addons2Amt.Add(estimateIndex, SysMath.Round(actInfo.CalculateSum(calcInfo), 2));
 
                     var numTaxes = estData.Estimate.Prm.SalesTaxes.Items.Count;
                     calcInfo.epType = ExtPriceType.Taxes;
@@ -93,7 +93,7 @@ namespace Jalterel.Core.Project.Comparison
                     for (var i = 0; i < numTaxes; i++)
                     {
                         calcInfo.taxNum = i;
-                        taxAmt.Add(estimateIndex, Calculations.SysMath.Round(actInfo.CalculateSum(calcInfo), 2));
+                        taxAmt.Add(estimateIndex, SysMath.Round(actInfo.CalculateSum(calcInfo), 2));
                     }
                 }
             }

@@ -1,4 +1,5 @@
 using System;
+using Jalterel.Core.Calculations;
 
 namespace Jalterel.Core.Project.Comparison
 {
@@ -37,7 +38,7 @@ namespace Jalterel.Core.Project.Comparison
             double weight;
             // A confidence of zero picks failWeight, and any nonzero confidence picks
             // successWeight.
-            if (Calculations.SysMath.CompareDoubles(confidence, 0) == 0)
+            if (SysMath.CompareDoubles(confidence, 0) == 0)
                 weight = failWeight;
             else
                 weight = successWeight;
@@ -76,7 +77,7 @@ namespace Jalterel.Core.Project.Comparison
             {
                 // When nothing has been added, the result is full confidence (1) rather than a
                 // division by zero.
-                if (Calculations.SysMath.CompareDoubles(_possiblePoints, 0) == 0)
+                if (SysMath.CompareDoubles(_possiblePoints, 0) == 0)
                     return 1;
                 return _accumulatedPoints/_possiblePoints;
             }

@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalterel.Core.Calculations;
-using Jalterel.Core.Community;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Writable.Interface;
 
 namespace Jalterel.Core.Project.Comparison
 {
@@ -148,7 +146,7 @@ namespace Jalterel.Core.Project.Comparison
 
             ItemComparison.RegenerateItemAmounts(estResults, projAmts1.LaborMinimumVirtualizor, projAmts2.LaborMinimumVirtualizor);
 
-            PerformRemainingComparisons(estResults, projAmts1, projAmts2, flags, SysMath.IsFlagOn((uint)flags, (uint)EstimateComparisonFlags.CompareModification));
+            PerformRemainingComparisons(estResults, projAmts1, projAmts2, flags, SysMath.IsFlagOn((uint)flags, (uint)EstimateComparisonFlags.Modification));
         }
 
 #region Coverages

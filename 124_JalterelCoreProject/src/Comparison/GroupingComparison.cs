@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Project.Busi.Qr;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc;
-using Jalterel.Core.Project.Helpers;
-using Jalterel.Core.Project.SubrServices;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 

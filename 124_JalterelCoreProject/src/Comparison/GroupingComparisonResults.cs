@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Jalterel.Core.Project.Busi.Qr;
 using Jalterel.Core.Project.ProjDoc;
 
 namespace Jalterel.Core.Project.Comparison

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Sketch.CoreEnumerations.Interface;
 using Sketch.CoreInterface;
 using Jalterel.Core.Calculations;
-using Jalterel.Core.Localization;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Calculations;
 using Jalterel.Core.Project.Busi;
@@ -116,9 +114,9 @@ namespace Jalterel.Core.Project.Comparison
         {
             _partialCatMatches = new PartialCatMatch[2];
             // Table order matters, because CompareCatCodes returns the first entry with a positive
-            // confidence. A pair tagged as both Door and WindowCoverings scores 0.75.
-            _partialCatMatches[0] = new PartialCatMatch { Cat = CategoryTag.Door, Confidence = FACT_SEL_CODE_LAST_CHAR_MISSING };
-            _partialCatMatches[1] = new PartialCatMatch { Cat = CategoryTag.WindowCoverings, Confidence = .5 };
+            // confidence. A pair tagged as both APP_APM and WALL_WINDOW scores 0.75.
+            _partialCatMatches[0] = new PartialCatMatch { Cat = CategoryTag.APP_APM, Confidence = FACT_SEL_CODE_LAST_CHAR_MISSING };
+            _partialCatMatches[1] = new PartialCatMatch { Cat = CategoryTag.WALL_WINDOW, Confidence = .5 };
         }
 
 
@@ -495,7 +493,7 @@ namespace Jalterel.Core.Project.Comparison
                 itemResult.CalcDifferent           = trItem1.Calc != trItem2.Calc;
                 itemResult.QtyDifferent            = SysMath.CompareDoubles(trItem1.Qty, trItem2.Qty) != 0;
                 itemResult.UnitCodeDifferent       = trItem1.Unit != trItem2.Unit;
-                itemResult.UnitPriceDifferent      = SysMath.CompareDoubles(trItem1.GetUnitPrice(trItem1.Act), trItem2.GetUnitPrice(act2)) != 0;
+                itemResult.UnitPriceDifferent      = SysMath.CompareDoubles(trItem1.GetUnitPrice(trItem1.Act, 2), trItem2.GetUnitPrice(act2, 2)) != 0;
                 itemResult.ApplyAddonsDifferent    = trItem1.IsOPable() != trItem2.IsOPable();
                 itemResult.TaxableDifferent        = trItem1.Taxable != trItem2.Taxable;
 
@@ -674,7 +672,7 @@ namespace Jalterel.Core.Project.Comparison
             double value2 = tmpRecDeprec.BasePrice;
             baseAmts.SetRecDeprec(covIdx, value2);
 
-            baseAmts.SetAcv(covIdx, Calculate.Acv(value1, value2));
+            baseAmts.SetAcv(covIdx, Calculate.Acv(value1, value2, null));
 
 
             value1 = tmpItem.GetTax();
@@ -683,7 +681,7 @@ namespace Jalterel.Core.Project.Comparison
             value2 = tmpRecDeprec.GetTax();
             taxAmts.SetRecDeprec(covIdx, value2);
 
-            taxAmts.SetAcv(covIdx, Calculate.Acv(value1, value2));
+            taxAmts.SetAcv(covIdx, Calculate.Acv(value1, value2, null));
 
 
             value1 = tmpItem.GetAddons1Total();
@@ -692,7 +690,7 @@ namespace Jalterel.Core.Project.Comparison
             value2 = tmpRecDeprec.GetAddons1Total();
             addons1Amts.SetRecDeprec(covIdx, value2);
 
-            addons1Amts.SetAcv(covIdx, Calculate.Acv(value1, value2));
+            addons1Amts.SetAcv(covIdx, Calculate.Acv(value1, value2, null));
 
 
             value1 = tmpItem.GetAddons2Total();
@@ -701,7 +699,7 @@ namespace Jalterel.Core.Project.Comparison
             value2 = tmpRecDeprec.GetAddons2Total();
             addons2Amts.SetRecDeprec(covIdx, value2);
 
-            addons2Amts.SetAcv(covIdx, Calculate.Acv(value1, value2));
+            addons2Amts.SetAcv(covIdx, Calculate.Acv(value1, value2, null));
         }
 
 
@@ -816,7 +814,7 @@ namespace Jalterel.Core.Project.Comparison
             // estimate 1's quantity, the whole change is due to the calculation. Otherwise the
             // change is split: the calculation's share is the ACV change at the evaluated
             // quantity, and the rest goes to measurements.
-            if (ecd2.EstData.EvaluateCalculationAndFormula(null, trItem2, trItem1.Calc, trItem2.RefGrpID, trItem2.RefItemID, out val, out calcNotHalted, true, false, out note))
+            if (ecd2.EstData.EvaluateCalculationAndFormula(null, trItem2, trItem1.Calc, trItem2.RefGrpID, trItem2.RefItemID, out val, out calcNotHalted, true, false, out note, true))
             {
                 if (SysMath.CompareDoubles(trItem1.Qty, val) != 0)
                 {
@@ -912,8 +910,8 @@ namespace Jalterel.Core.Project.Comparison
 
 
             // Age, maximum percent, life expectancy and condition are compared only for the
-            // replacement-percent type.
-            if (trItem1.DeprecType == DeprecType.ReplacementPercent)
+            // age type.
+            if (trItem1.DeprecType == DeprecType.Age)
             {
                 if (SysMath.CompareDoubles(trItem1.Age, trItem2.Age) != 0) return false;
                 if (SysMath.CompareDoubles(trItem1.MaxDeprecPercent, trItem2.MaxDeprecPercent) != 0) return false;

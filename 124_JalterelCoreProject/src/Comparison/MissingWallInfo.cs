@@ -78,7 +78,7 @@ namespace Jalterel.Core.Project.Comparison
                     return false;
                 }
 
-                type = mw.Type;
+                type = (WOPTypeID)mw.Type;
                 return true;
             }
 

@@ -71,10 +71,10 @@ namespace Jalterel.Core.Project.Comparison
                 var confidenceLevel = CompareSalesTaxes(taxes1, taxIdx1, taxes2, taxIdx2, modification);
                 // Candidates scoring zero are never recorded, so a tax with no shared factor stays
                 // unmatched.
-                if (confidenceLevel.CompareDoubles(0) <= 0)
+                if (SysMath.CompareDoubles(confidenceLevel, 0) <= 0)
                     continue;
 
-                if (confidenceLevel.CompareDoubles(1) == 0)
+                if (SysMath.CompareDoubles(confidenceLevel, 1) == 0)
                 {
                     // A score of 1 is decisive, so weaker candidates found earlier are dropped and
                     // the scan stops; this tax then has only the exact match to choose from.
@@ -98,7 +98,7 @@ namespace Jalterel.Core.Project.Comparison
             // An exact, case-sensitive name match returns 1 at once and skips every other factor,
             // so two taxes with the same name always pair however much their rate, base or result
             // differ.
-            if (nameConfidenceLevel.CompareDoubles(1) == 0)
+            if (SysMath.CompareDoubles(nameConfidenceLevel, 1) == 0)
                 return nameConfidenceLevel;
             var confidenceFactor = new ConfidenceFactor();
             confidenceFactor.AddWeightedValue(nameConfidenceLevel, WEIGHT_NAME);
@@ -145,7 +145,7 @@ namespace Jalterel.Core.Project.Comparison
 
         private static double CompareRates(ISalesTaxDoc tax1, ISalesTaxDoc tax2)
         {
-            if (tax1.Rate.CompareDoubles(tax2.Rate) != 0)
+            if (SysMath.CompareDoubles(tax1.Rate, tax2.Rate) != 0)
                 return 0;
             return 1;
         }
@@ -181,7 +181,7 @@ namespace Jalterel.Core.Project.Comparison
                 // Only a perfect match takes the second tax out of the shared pool; a partial
                 // match stays available so a later first-estimate tax can claim it with a higher
                 // score.
-                if (bestMatchConfidenceLevel2.CompareDoubles(1) == 0)
+                if (SysMath.CompareDoubles(bestMatchConfidenceLevel2, 1) == 0)
                     taxIndexes2.Remove(bestMatchTaxIdx2);
 
                 //is what I have in sufficient confidence?
@@ -191,7 +191,7 @@ namespace Jalterel.Core.Project.Comparison
                     // Another first-estimate tax already holds this second tax with an equal or
                     // higher score, so it keeps it (ties favour the earlier one); the loop moves
                     // on to this tax's next best candidate.
-                    if (currentBestMatchLevel2.CompareDoubles(bestMatchConfidenceLevel2) >= 0)
+                    if (SysMath.CompareDoubles(currentBestMatchLevel2, bestMatchConfidenceLevel2) >= 0)
                     {
                         matches2.Remove(bestMatchTaxIdx2);
                         continue;
@@ -306,10 +306,10 @@ namespace Jalterel.Core.Project.Comparison
         // Names are compared ignoring case here, so a case-only rename, although it scored .75
         // during matching, is not reported as a name difference.
         result.NameDiffers = !string.Equals(tax1.Type, tax2.Type, StringComparison.CurrentCultureIgnoreCase);
-        result.RateDiffers = CompareRates(tax1, tax2).CompareDoubles(1) != 0;
-        result.BaseDiffers = CompareBases(tax1, tax2).CompareDoubles(1) != 0;
-        result.AddonsTypeDiffers = CompareAddonsType(tax1, tax2).CompareDoubles(1) != 0;
-        result.ResultDiffers = CompareResults(tax1, tax2).CompareDoubles(1) != 0;
+        result.RateDiffers = SysMath.CompareDoubles(CompareRates(tax1, tax2), 1) != 0;
+        result.BaseDiffers = SysMath.CompareDoubles(CompareBases(tax1, tax2), 1) != 0;
+        result.AddonsTypeDiffers = SysMath.CompareDoubles(CompareAddonsType(tax1, tax2), 1) != 0;
+        result.ResultDiffers = SysMath.CompareDoubles(CompareResults(tax1, tax2), 1) != 0;
         }
     }
 

@@ -4,10 +4,8 @@ namespace Jalterel.Core.Project.Comparison
     using System.Linq;
     using Busi;
     using Busi.Transfer;
-    using Pricelist.Loader;
     using ProjDoc;
-    using Sketch.CoreInterface;
-    using Sketch.CoreInterface.Dimensions;
+    using global::Sketch.CoreInterface;
 
     /// <summary>
     /// Reads subroom data for one group, either from the sketch or from the dimension items. Index

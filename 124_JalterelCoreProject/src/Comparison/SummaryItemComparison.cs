@@ -61,11 +61,11 @@ namespace Jalterel.Core.Project.Comparison
 				GetSumIDsByActivity(ref sumIDs, virtualizor); //get sum ids for all of the dmo's, remove, and remove/replace in the RMV category
 
 			var si = (ISumItemDoc)null; //si = summary item
-			if (virtualizor.GetFirstSum(cat: cat, searchType: SumType.All, sumItem: out si) && si != null)
+			if (virtualizor.GetFirstSum(cat, null, null, null, SumType.All, out si) && si != null)
 				do
 				{
 					// Fully settlement items never get a key of their own.
-					if (virtualizor.IsSummaryItemCompletelySettlementType(si.ID))
+					if (virtualizor.IsSummaryItemCompletelySettlementType(si.ID, false))
 						continue; //settlement items are taken into account in the evaluation of their related activities - Remove and Replace (R+#), Remove (R-#), Demo and Remove (D&#), Demo Only (D-#)
 					string act = si.Act;
 					// An "&" item is split into "-" and "+" keys. When removal is merged with DMO,
@@ -90,7 +90,7 @@ namespace Jalterel.Core.Project.Comparison
 						else AddToSumIDList(ref sumIDs, ItemComparison.BuildKey(si.ID, act));
 					else
 						AddToSumIDList(ref sumIDs, ItemComparison.BuildKey(si.ID, act));
-				} while (virtualizor.GetNextSum(cat: cat, searchType: SumType.All, prev: si, sumItem: out si) && si != null);
+				} while (virtualizor.GetNextSum(cat, null, null, null, SumType.All, si, out si) && si != null);
 
 			return sumIDs;
 		}
@@ -110,13 +110,13 @@ namespace Jalterel.Core.Project.Comparison
 		private static void GetSumIDsForDMO(ref List<string> sumIDs, string act, LaborMinimumVirtualizor virtualizor)
 		{
 			var si = (ISumItemDoc)null;
-			if (virtualizor.GetFirstSum(act: act, searchType: SumType.All, sumItem: out si) && si != null)
+			if (virtualizor.GetFirstSum(null, null, act, null, SumType.All, out si) && si != null)
 				do
 				{
-					if (virtualizor.IsSummaryItemCompletelySettlementType(si.ID))
+					if (virtualizor.IsSummaryItemCompletelySettlementType(si.ID, false))
 						continue;
 					AddToSumIDList(ref sumIDs, ItemComparison.BuildKey(si.ID, "-"));
-				} while (virtualizor.GetNextSum(act: act, searchType: SumType.All, prev: si, sumItem: out si) && si != null);
+				} while (virtualizor.GetNextSum(null, null, act, null, SumType.All, si, out si) && si != null);
 		}
 
 		/// <summary>

@@ -148,7 +148,7 @@ namespace Jalterel.Core.Project.Comparison
                 return nameConf;
             }
 
-            // Example without modification: case-only name match with same non-First_Dollars
+            // Example without modification: case-only name match with same non-TaxableOnlyIf
             // taxable gives 0.75 from name at weight 60 plus 1.0 at weight 20, combined by
             // ConfidenceFactor.
             var confidence = new ConfidenceFactor();
@@ -193,9 +193,9 @@ namespace Jalterel.Core.Project.Comparison
             {
                 cf.AddWeightedValue(1.0, WEIGHT_TAXABLE);
                 
-                // Threshold and portion are only weighed for First_Dollars, the only type where
+                // Threshold and portion are only weighed for TaxableOnlyIf, the only type where
                 // they take part in the score.
-                if (exception1.Taxable == TaxableType.First_Dollars)
+                if (exception1.Taxable == TaxableType.TaxableOnlyIf)
                 {
                     cf.AddWeightedValue(CompareTaxableThreshold(exception1.Amount, exception2.Amount), WEIGHT_TAXABLE_THRESHOLD);
                     cf.AddWeightedValue(ComparePortionTaxable(exception1.PortionTaxable, exception2.PortionTaxable), WEIGHT_TAXABLE_PORTION);
@@ -353,10 +353,10 @@ namespace Jalterel.Core.Project.Comparison
             result.NameDiffers = SysMath.CompareDoubles(CompareNames(exception1.ExceptionName, exception2.ExceptionName), 1.0) != 0;
             result.TaxableDiffers = exception1.Taxable != exception2.Taxable;
 
-            // Threshold and portion flags stay false unless both are First_Dollars, matching how
+            // Threshold and portion flags stay false unless both are TaxableOnlyIf, matching how
             // they were scored.
             if (result.TaxableDiffers == false &&
-                exception1.Taxable == TaxableType.First_Dollars)
+                exception1.Taxable == TaxableType.TaxableOnlyIf)
             {
                 result.TaxableThresholdAmountDiffers = SysMath.CompareDoubles(CompareTaxableThreshold(exception1.Amount, exception2.Amount), 1.0) != 0;
                 result.TaxablePortionDiffers = SysMath.CompareDoubles(ComparePortionTaxable(exception1.PortionTaxable, exception2.PortionTaxable), 1.0) != 0;

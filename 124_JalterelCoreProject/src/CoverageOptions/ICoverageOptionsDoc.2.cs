@@ -4,7 +4,7 @@ namespace Jalterel.Core.Project.CoverageOptions
 	/// Root of the coverage options data: the code tree, the default code sets and the description
 	/// tables for each level.
 	/// </summary>
-	public interface ICoverageOptionsDoc
+	public partial interface ICoverageOptionsDoc
     {
         IDefaultSetOfCommentCodesDoc DefaultSetOfCommentCodesDoc { get; set; }
         IDefaultSetOfReasonCodesDoc DefaultSetOfReasonCodesDoc { get; set; }

@@ -2,7 +2,7 @@ using Jalterel.Core.Pricelist;
 
 namespace Jalterel.Core.Project.CoverageOptions
 {  
-    public interface ICoverageOptionsDoc
+    public partial interface ICoverageOptionsDoc
     {
         /// <summary>
         /// Default, minimum and maximum are independent doubles. Any ordering among them is up to

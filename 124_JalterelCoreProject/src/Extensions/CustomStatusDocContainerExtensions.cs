@@ -1,5 +1,4 @@
 using System.Linq;
-using XDocuments;
 
 namespace Jalterel.Core.Project.Extensions
 {

@@ -1,4 +1,3 @@
-using XDocuments;
 
 namespace Jalterel.Core.Project.Extensions
 {

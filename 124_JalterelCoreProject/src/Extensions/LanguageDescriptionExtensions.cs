@@ -1,5 +1,4 @@
 using Jalterel.Core.Project.CoverageOptions;
-using XDocuments;
 
 namespace Jalterel.Core.Project.Extensions
 {

@@ -1,4 +1,3 @@
-using Jalterel.Core.Project.ProjDoc.Pricebook;
 
 namespace Jalterel.Core.Project.Extensions
 {

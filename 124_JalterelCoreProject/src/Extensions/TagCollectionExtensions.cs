@@ -18,13 +18,13 @@ namespace Jalterel.Core.Project.Extensions
                 // tag's, so the stored type is kept.
                 switch (collectionTag.Type)
                 {
-                    case TagTypeEnum.DateOnly:
+                    case TagTypeEnum.Date:
                     case TagTypeEnum.DateTime:
                         collectionTag.SetValue(t.GetValueDateTime());
                         break;
 
                     case TagTypeEnum.Currency:
-                    case TagTypeEnum.Int:
+                    case TagTypeEnum.Number:
                         collectionTag.SetValue(t.GetValueNumber());
                         break;
 
@@ -49,7 +49,7 @@ namespace Jalterel.Core.Project.Extensions
             if (collection.GetTagByName("Date", out matchingTag))
             {
                 // A tag named Date of any other type counts as absent.
-                if (matchingTag.Type == TagTypeEnum.DateOnly || matchingTag.Type == TagTypeEnum.DateTime)
+                if (matchingTag.Type == TagTypeEnum.Date || matchingTag.Type == TagTypeEnum.DateTime)
                 {
                     dateTagValue = matchingTag.GetValueDateTime();
                     // A date tag holding MinValue is treated as unset and returns false.

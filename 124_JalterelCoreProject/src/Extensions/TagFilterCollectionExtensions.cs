@@ -19,11 +19,11 @@ namespace Jalterel.Core.Project.Extensions
                 {
                     if (doc.FilterAnd)
                     {
-                        returnValue = returnValue + " " + RS.TAG_FILTER_AND_TEXT + " ";
+                        returnValue = returnValue + " " + GeneralStrings.TAG_FILTER_AND_TEXT + " ";
                     }
                     else
                     {
-                        returnValue = returnValue + " " + RS.TAG_FILTER_OR_TEXT + " ";
+                        returnValue = returnValue + " " + GeneralStrings.TAG_FILTER_OR_TEXT + " ";
                     }
                 }
 

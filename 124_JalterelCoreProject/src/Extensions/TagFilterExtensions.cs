@@ -40,9 +40,9 @@ namespace Jalterel.Core.Project.Extensions
             switch (self.TargetType)
             {
                 case TagTypeEnum.DateTime:
-                case TagTypeEnum.DateOnly:
+                case TagTypeEnum.Date:
                 case TagTypeEnum.Currency:
-                case TagTypeEnum.Int:
+                case TagTypeEnum.Number:
                     throw new InvalidTagFilterFormatException(InvalidCriteriaValue);
             }
 
@@ -50,7 +50,7 @@ namespace Jalterel.Core.Project.Extensions
         }
 
         /// <summary>
-        /// Only Currency targets accept a double here; Int targets use the int overload.
+        /// Only Currency targets accept a double here; Number targets use the int overload.
         /// </summary>
         public static void SetCriteriaOne(this TagFilter self, double criteria)
         {
@@ -64,7 +64,7 @@ namespace Jalterel.Core.Project.Extensions
 
         public static void SetCriteriaOne(this TagFilter self, int criteria)
         {
-            if (self.TargetType != TagTypeEnum.Int)
+            if (self.TargetType != TagTypeEnum.Number)
             {
                 throw new InvalidTagFilterFormatException(InvalidCriteriaValue);
             }
@@ -78,7 +78,7 @@ namespace Jalterel.Core.Project.Extensions
         /// </summary>
         public static void SetCriteriaOne(this TagFilter self, DateTime criteria)
         {
-            if (self.TargetType != TagTypeEnum.DateOnly && self.TargetType != TagTypeEnum.DateTime)
+            if (self.TargetType != TagTypeEnum.Date && self.TargetType != TagTypeEnum.DateTime)
             {
                 throw new InvalidTagFilterFormatException(InvalidCriteriaValue);
             }
@@ -88,7 +88,7 @@ namespace Jalterel.Core.Project.Extensions
 
         public static void SetCriteriaTwo(this TagFilter self, DateTime criteria)
         {
-            if (self.TargetType != TagTypeEnum.DateTime && self.TargetType != TagTypeEnum.DateOnly)
+            if (self.TargetType != TagTypeEnum.DateTime && self.TargetType != TagTypeEnum.Date)
             {
                 throw new InvalidTagFilterFormatException(InvalidCriteriaValue);
             }
@@ -101,9 +101,9 @@ namespace Jalterel.Core.Project.Extensions
             switch (self.TargetType)
             {
                 case TagTypeEnum.DateTime:
-                case TagTypeEnum.DateOnly:
+                case TagTypeEnum.Date:
                 case TagTypeEnum.Currency:
-                case TagTypeEnum.Int:
+                case TagTypeEnum.Number:
                     throw new InvalidTagFilterFormatException(InvalidCriteriaValue);
             }
 
@@ -111,11 +111,11 @@ namespace Jalterel.Core.Project.Extensions
         }
 
         /// <summary>
-        /// Unlike the first criterion, both Currency and Int targets accept a double here.
+        /// Unlike the first criterion, both Currency and Number targets accept a double here.
         /// </summary>
         public static void SetCriteriaTwo(this TagFilter self, double criteria)
         {
-            if (self.TargetType != TagTypeEnum.Currency && self.TargetType != TagTypeEnum.Int)
+            if (self.TargetType != TagTypeEnum.Currency && self.TargetType != TagTypeEnum.Number)
             {
                 throw new InvalidTagFilterFormatException(InvalidCriteriaValue);
             }
@@ -125,7 +125,7 @@ namespace Jalterel.Core.Project.Extensions
 
         public static void SetCriteriaTwo(this TagFilter self, int criteria)
         {
-            if (self.TargetType != TagTypeEnum.Int)
+            if (self.TargetType != TagTypeEnum.Number)
             {
                 throw new InvalidTagFilterFormatException(InvalidCriteriaValue);
             }
@@ -188,24 +188,24 @@ namespace Jalterel.Core.Project.Extensions
             bool result = false;
             switch (self.TargetType)
             {
-                case TagTypeEnum.Bool:
-                case TagTypeEnum.Enum:
-                case TagTypeEnum.SelectOne:
+                case TagTypeEnum.Contact:
+                case TagTypeEnum.Resource:
+                case TagTypeEnum.PickList:
                 case TagTypeEnum.Text:
                     result = self.IsValueValidForFilter((string)value);
                     break;
 
                 case TagTypeEnum.Currency:
-                case TagTypeEnum.Int:
+                case TagTypeEnum.Number:
                     result = self.IsValueValidForFilter((double)value);
                     break;
 
-                case TagTypeEnum.DateOnly:
+                case TagTypeEnum.Date:
                 case TagTypeEnum.DateTime:
-                    // For DateOnly targets the time part is dropped before comparing, so a value
+                    // For Date targets the time part is dropped before comparing, so a value
                     // of 3:00 PM on a given day equals a criterion set to that day.
                     var timeValue = (DateTime)value;
-                    if (self.TargetType == TagTypeEnum.DateOnly)
+                    if (self.TargetType == TagTypeEnum.Date)
                     {
                         timeValue = timeValue.Date;
                     }
@@ -234,7 +234,7 @@ namespace Jalterel.Core.Project.Extensions
             string returnValue;
             switch (self.TargetType)
             {
-                case TagTypeEnum.DateOnly:
+                case TagTypeEnum.Date:
                 case TagTypeEnum.DateTime:
                     // Dates are shown without time, for example "3/7/2021", even for DateTime
                     // targets.
@@ -252,7 +252,7 @@ namespace Jalterel.Core.Project.Extensions
             {
                 switch (self.TargetType)
                 {
-                    case TagTypeEnum.DateOnly:
+                    case TagTypeEnum.Date:
                     case TagTypeEnum.DateTime:
                         criteriaTwo = self.GetCriteriaTwoDateTime().Date.ToString(TagFilterExtensions.FormatDateString);
                         break;
@@ -267,44 +267,44 @@ namespace Jalterel.Core.Project.Extensions
             {
                 case ComparisonEnum.BeginsWith:
                     returnValue = self.Negate
-                        ? RS.TAG_FILTER_BEGINS_WITH_NEGATIVE(name, criteriaOne)
-                        : RS.TAG_FILTER_BEGINS_WITH(name, criteriaOne);
+                        ? GeneralStrings.TAG_FILTER_BEGINS_WITH_NEGATIVE(name, criteriaOne)
+                        : GeneralStrings.TAG_FILTER_BEGINS_WITH(name, criteriaOne);
                     break;
 
                 case ComparisonEnum.EndsWith:
                     returnValue = self.Negate
-                        ? RS.TAG_FILTER_ENDS_WITH_NEGATIVE(name, criteriaOne)
-                        : RS.TAG_FILTER_ENDS_WITH(name, criteriaOne);
+                        ? GeneralStrings.TAG_FILTER_ENDS_WITH_NEGATIVE(name, criteriaOne)
+                        : GeneralStrings.TAG_FILTER_ENDS_WITH(name, criteriaOne);
                     break;
 
                 case ComparisonEnum.Contains:
                     returnValue = self.Negate
-                        ? RS.TAG_FILTER_CONTAIN_NEGATIVE(name, criteriaOne)
-                        : RS.TAG_FILTER_CONTAIN(name, criteriaOne);
+                        ? GeneralStrings.TAG_FILTER_CONTAIN_NEGATIVE(name, criteriaOne)
+                        : GeneralStrings.TAG_FILTER_CONTAIN(name, criteriaOne);
                     break;
 
                 case ComparisonEnum.Between:
                     returnValue = self.Negate
-                        ? RS.TAG_FILTER_BETWEEN_NEGATIVE(name, criteriaOne, criteriaTwo)
-                        : RS.TAG_FILTER_BETWEEN(name, criteriaOne, criteriaTwo);
+                        ? GeneralStrings.TAG_FILTER_BETWEEN_NEGATIVE(name, criteriaOne, criteriaTwo)
+                        : GeneralStrings.TAG_FILTER_BETWEEN(name, criteriaOne, criteriaTwo);
                     break;
 
-                case ComparisonEnum.Equal:
+                case ComparisonEnum.Equals:
                     returnValue = self.Negate
-                        ? RS.TAG_FILTER_EQUALS_NEGATIVE(name, criteriaOne)
-                        : RS.TAG_FILTER_EQUALS(name, criteriaOne);
+                        ? GeneralStrings.TAG_FILTER_EQUALS_NEGATIVE(name, criteriaOne)
+                        : GeneralStrings.TAG_FILTER_EQUALS(name, criteriaOne);
                     break;
 
                 case ComparisonEnum.GreaterThan:
                     returnValue = self.Negate
-                        ? RS.TAG_FILTER_GREATER_THAN_NEGATIVE(name, criteriaOne)
-                        : RS.TAG_FILTER_GREATER_THAN(name, criteriaOne);
+                        ? GeneralStrings.TAG_FILTER_GREATER_THAN_NEGATIVE(name, criteriaOne)
+                        : GeneralStrings.TAG_FILTER_GREATER_THAN(name, criteriaOne);
                     break;
 
                 case ComparisonEnum.LessThan:
                     returnValue = self.Negate
-                        ? RS.TAG_FILTER_LESS_THAN_NEGATIVE(name, criteriaOne)
-                        : RS.TAG_FILTER_LESS_THAN(name, criteriaOne);
+                        ? GeneralStrings.TAG_FILTER_LESS_THAN_NEGATIVE(name, criteriaOne)
+                        : GeneralStrings.TAG_FILTER_LESS_THAN(name, criteriaOne);
                     break;
 
                 // Comparisons with no text form give an empty description.
@@ -341,12 +341,12 @@ namespace Jalterel.Core.Project.Extensions
         }
 
         /// <summary>
-        /// DateOnly stores "yyyy-MM-dd", while DateTime adds "T" and a 24-hour time, for example
+        /// Date stores "yyyy-MM-dd", while DateTime adds "T" and a 24-hour time, for example
         /// "2021-03-07T14:05:00".
         /// </summary>
         private static string SetCriteriaDateTime(this TagFilter self, DateTime criteria)
         {
-            return self.TargetType == TagTypeEnum.DateOnly
+            return self.TargetType == TagTypeEnum.Date
                 ? criteria.ToString("yyyy-MM-dd")
                 : criteria.ToString("yyyy-MM-dd") + "T" + criteria.ToString("HH:mm:ss");
         }
@@ -385,7 +385,7 @@ namespace Jalterel.Core.Project.Extensions
         }
 
         /// <summary>
-        /// Between includes both ends. Equal on a DateTime target compares down to the second.
+        /// Between includes both ends. Equals on a DateTime target compares down to the second.
         /// </summary>
         private static bool IsValueValidForFilter(this TagFilter self, DateTime dateTime)
         {
@@ -393,7 +393,7 @@ namespace Jalterel.Core.Project.Extensions
             var criteriaOne = self.GetCriteriaOneDateTime();
             switch (self.FilterType)
             {
-                case ComparisonEnum.Equal:
+                case ComparisonEnum.Equals:
                     returnValue = dateTime.CompareTo(criteriaOne) == 0;
                     break;
 
@@ -421,21 +421,21 @@ namespace Jalterel.Core.Project.Extensions
             bool returnValue;
             switch (self.FilterType)
             {
-                case ComparisonEnum.Equal:
-                    returnValue = numberValue.CompareDoubles(self.GetCriteriaOneNumber()) == 0;
+                case ComparisonEnum.Equals:
+                    returnValue = SysMath.CompareDoubles(numberValue, self.GetCriteriaOneNumber()) == 0;
                     break;
 
                 case ComparisonEnum.GreaterThan:
-                    returnValue = numberValue.CompareDoubles(self.GetCriteriaOneNumber()) >= 0;
+                    returnValue = SysMath.CompareDoubles(numberValue, self.GetCriteriaOneNumber()) >= 0;
                     break;
 
                 case ComparisonEnum.LessThan:
-                    returnValue = numberValue.CompareDoubles(self.GetCriteriaOneNumber()) <= 0;
+                    returnValue = SysMath.CompareDoubles(numberValue, self.GetCriteriaOneNumber()) <= 0;
                     break;
 
                 case ComparisonEnum.Between:
-                    returnValue = numberValue.CompareDoubles(self.GetCriteriaOneNumber()) >= 0;
-                    returnValue = returnValue && (numberValue.CompareDoubles(self.GetCriteriaTwoNumber()) <= 0);
+                    returnValue = SysMath.CompareDoubles(numberValue, self.GetCriteriaOneNumber()) >= 0;
+                    returnValue = returnValue && (SysMath.CompareDoubles(numberValue, self.GetCriteriaTwoNumber()) <= 0);
                     break;
 
                 default:
@@ -462,7 +462,7 @@ namespace Jalterel.Core.Project.Extensions
                     returnValue = textValue.EndsWith(self.GetCriteriaOneString(), StringComparison.CurrentCultureIgnoreCase);
                     break;
 
-                case ComparisonEnum.Equal:
+                case ComparisonEnum.Equals:
                     returnValue = string.Compare(textValue, self.GetCriteriaOneString(), StringComparison.CurrentCultureIgnoreCase) == 0;
                     break;
 

@@ -19,8 +19,8 @@ namespace Jalterel.Core.Project.Extensions
             Tag matchingTag;
             if (tags.GetTagByName("Date", out matchingTag))
             {
-                // Only DateOnly or DateTime tags count; a MinValue value counts as unset.
-                if (matchingTag.Type == TagTypeEnum.DateOnly || matchingTag.Type == TagTypeEnum.DateTime)
+                // Only Date or DateTime tags count; a MinValue value counts as unset.
+                if (matchingTag.Type == TagTypeEnum.Date || matchingTag.Type == TagTypeEnum.DateTime)
                 {
                     dateTagValue = matchingTag.GetValueDateTime();
                     if (dateTagValue != DateTime.MinValue)

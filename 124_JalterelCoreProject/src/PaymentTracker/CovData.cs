@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalterel.Core.Collections;
-using Jalterel.Core.Pricelist.Data;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.Calculations;
@@ -54,19 +53,19 @@ namespace Jalterel.Core.Project.PaymentTracker
             }
         }
 
-        public double EstAmt { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.BaseAmount, _covID); } }
-        public double ReplaceCost { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.ReplacementCost, _covID); } }
-        public double Depreciation { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.Depreciation, _covID); } }
+        public double EstAmt { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.BaseAmount, _covID, -1); } }
+        public double ReplaceCost { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.ReplacementCost, _covID, -1); } }
+        public double Depreciation { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.Depreciation, _covID, -1); } }
         public double PermFee { get { return WSAmounts.GetPermitsAndFees(_covID); } }
-        public double RecDepreciation { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.RecoverableDepreciation, _covID); } }
-        public double NonRecDepreciation { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.NonRecoverableDepreciation, _covID); } }
-        public double BSC { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.BSC, _covID); } }
-        public double OnP { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.Addons, _covID); } }
-        public double SalesTax { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.SalesTax, _covID); } }
+        public double RecDepreciation { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.RecoverableDepreciation, _covID, -1); } }
+        public double NonRecDepreciation { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.NonRecoverableDepreciation, _covID, -1); } }
+        public double BSC { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.BSC, _covID, -1); } }
+        public double OnP { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.Addons, _covID, -1); } }
+        public double SalesTax { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.SalesTax, _covID, -1); } }
         public double SalRetIns { get { return WSAmounts.GetSalvageInsured(_covID); } }
         public double Deductible { get { return _deductDoc.Deduct; } }
-        public double ACV { get { return WSAmounts.GetACVTotal(_covID); } }
-        public double AdjACVSet { get { return WSAmounts.GetAdjACVSet(_covID); } }
+        public double ACV { get { return WSAmounts.GetACVTotal(_covID, -1); } }
+        public double AdjACVSet { get { return WSAmounts.GetAdjACVSet(_covID, -1); } }
         /// <summary>
         /// Reads 0 when the coverage list has no entry for this coverage ID.
         /// </summary>
@@ -78,7 +77,7 @@ namespace Jalterel.Core.Project.PaymentTracker
                 return info != null ? info.OutstandingACV : 0.0;
             }
         }
-        public double EstTotRCBen { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.RCBEstimatedTotal, _covID); } }
+        public double EstTotRCBen { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.RCBEstimatedTotal, _covID, -1); } }
         public double EstRemRCPay { get { return WSAmounts.GetRCBEstRem(_covID); } }
         public double ReplacedAmountOverLimits { get { return WSAmounts.PTBenefitsWithinCoverage ? WSAmounts.PTBenefitsWithinCoverageItems.GetTotalReplacedAmountOverLimits(_covID) : 0.0; } }
         /// <summary>
@@ -108,7 +107,7 @@ namespace Jalterel.Core.Project.PaymentTracker
             {
                 return WSAmounts.PTBenefitsWithinCoverage
                     ? WSAmounts.PTBenefitsWithinCoverageItems.GetTotalGroupedPendingPayment(_covID) - WSAmounts.GetRCPaid(_covID)
-                    : WSAmounts.GetWorksheetDataPiece(PTDataPiece.RCBPendGrouped, _covID);
+                    : WSAmounts.GetWorksheetDataPiece(PTDataPiece.RCBPendGrouped, _covID, -1);
             }
         }
         public double RCBenPendUngrouped
@@ -117,10 +116,10 @@ namespace Jalterel.Core.Project.PaymentTracker
             {
                 return WSAmounts.PTBenefitsWithinCoverage
                     ? WSAmounts.PTBenefitsWithinCoverageItems.GetTotalUnGroupedPendingPayment(_covID) - WSAmounts.GetRCPaid(_covID)
-                    : WSAmounts.GetWorksheetDataPiece(PTDataPiece.RCBPendUnGrouped, _covID);
+                    : WSAmounts.GetWorksheetDataPiece(PTDataPiece.RCBPendUnGrouped, _covID, -1);
             }
         }
-        public double Salvage { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.SalvageTotal, _covID); } }
+        public double Salvage { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.SalvageTotal, _covID, -1); } }
         public double Overpaid { get { return WSAmounts.GetOverpayment(_covID); } }
         /// <summary>
         /// With the defect flag set, this adds the reduced RCB paid on deleted items, including the
@@ -132,12 +131,12 @@ namespace Jalterel.Core.Project.PaymentTracker
             get
             {
                 return _d50982
-                    ? WSAmounts.GetReducedRCBPaidOfDeletedItemsIncludingLastPayment(_covID) + WSAmounts.GetTotalRCOverpayment(_covID)
-                    : WSAmounts.GetTotalRCBPaidOfDeletedItems(_covID);
+                    ? WSAmounts.GetReducedRCBPaidOfDeletedItemsIncludingLastPayment(_covID, -1) + WSAmounts.GetTotalRCOverpayment(_covID, -1)
+                    : WSAmounts.GetTotalRCBPaidOfDeletedItems(_covID, -1);
             }
         }
         public double TotPend { get { return WSAmounts.GetTotalPaymentPending(new[] { _covID }); } }
-        public double SFEstimateTotal { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.SFEstimateTotal, _covID); } }
+        public double SFEstimateTotal { get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.SFEstimateTotal, _covID, -1); } }
 
         /// <summary>
         /// Single-coverage only

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalterel.Core.Collections;
+using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
 
@@ -91,7 +92,7 @@ namespace Jalterel.Core.Project.PaymentTracker
             // first so its rows can be counted.
             if (!force && covData.WSData.Count == 0)
                 return;
-            if (cov.Type == CoverageTypeEnum.CovTypeStructural && firstStructuralCovWithItems < 0)
+            if (cov.Type == CovBaseType.Structural && firstStructuralCovWithItems < 0)
             {
                 firstStructuralCovWithItems = cov.ID;
             }

@@ -1,8 +1,6 @@
 using System;
-using Jalterel.Core.CCP;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Project.Extensions.CCP;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.ResourceStrings;
 using Jalterel.Core.Calculations;
@@ -69,7 +67,7 @@ namespace Jalterel.Core.Project.PaymentTracker
 						arcBaseValues[k++] += item.GetACV();
 					}
 				}
-				SysMath.ProportionallyAdjustTotal(arcBaseValues, arcBaseMaxValues, netAmount);
+				SysMath.ProportionallyAdjustTotal(arcBaseValues, arcBaseMaxValues, netAmount, 2, false);
 			}
 			else if (SysMath.CompareDoubles(netAmount, replacementCostTotal) <= 0)
 			{
@@ -96,8 +94,8 @@ namespace Jalterel.Core.Project.PaymentTracker
 				// Non-recoverable depreciation has no caps, so this split always sums to
 				// remainingNetAmount. It has to run before the recoverable split, which gets what
 				// is left.
-				SysMath.ProportionallyAdjustTotal(nonRecDepArray, null, remainingNetAmount);
-				SysMath.ProportionallyAdjustTotal(arcBaseValues, arcBaseMaxValues, netAmount - acvTotal - remainingNetAmount);
+				SysMath.ProportionallyAdjustTotal(nonRecDepArray, null, remainingNetAmount, 2, false);
+				SysMath.ProportionallyAdjustTotal(arcBaseValues, arcBaseMaxValues, netAmount - acvTotal - remainingNetAmount, 2, false);
 				k = 0;
 				for (int i = 0; i < numSelectedItemActs; i++)
 				{
@@ -142,7 +140,7 @@ namespace Jalterel.Core.Project.PaymentTracker
 				{
 					// The spread is done before the fixed items are written in, so their zero
 					// slots take no share of netAmount - nonRecTotal.
-					SysMath.ProportionallyAdjustTotal(arcBaseValues, arcBaseMaxValues, netAmount - nonRecTotal);
+					SysMath.ProportionallyAdjustTotal(arcBaseValues, arcBaseMaxValues, netAmount - nonRecTotal, 2, false);
 				}
 
 				k = 0;
@@ -163,7 +161,7 @@ namespace Jalterel.Core.Project.PaymentTracker
 				// null caps and the whole net amount is spread over them.
 				if (!hasReceipts)
 				{
-					SysMath.ProportionallyAdjustTotal(arcBaseValues, arcBaseMaxValues, netAmount);
+					SysMath.ProportionallyAdjustTotal(arcBaseValues, arcBaseMaxValues, netAmount, 2, false);
 				}
 			}
 			{

@@ -220,12 +220,12 @@ namespace Jalterel.Core.Project.PaymentTracker
                 double deferredOverride = ptAct.RCBDeferredPaymentOverwrittenAmount;
                 double calculatedDeferred = ptAct.GetEffectiveARC() - ptAct.GetACV() - ptAct.RCBPaid;
                 bool wasGreaterThanCalculated = false;
-                if (deferredOverride.CompareDoubles(calculatedDeferred) > 0)
+                if (SysMath.CompareDoubles(deferredOverride, calculatedDeferred) > 0)
                 {
                     deferredOverride = calculatedDeferred;
                     wasGreaterThanCalculated = true;
                 }
-                if (deferredOverride.CompareDoubles(0.0) > 0)
+                if (SysMath.CompareDoubles(deferredOverride, 0.0) > 0)
                 {
                     ptAct.OverrideDeferredAmount(deferredOverride, ptAct.RCBDeferredNote, ptAct.RCBDeferredOverrideReason, ptAct.RCBDeferredOverrideReasonOther);
                 }
@@ -261,7 +261,7 @@ namespace Jalterel.Core.Project.PaymentTracker
             ResetBSC(oldAct, newAct, out valueChanged);
             // Tax on ARC is carried over from the old action unless sales taxes changed and ARC
             // was never locked or paid against. Once ARC is locked or paid, its tax is kept fixed.
-            if (!_salesTaxesChanged || oldAct.ARCLocked || oldAct.ARCAtLastPayment.CompareDoubles(0.0) != 0)
+            if (!_salesTaxesChanged || oldAct.ARCLocked || SysMath.CompareDoubles(oldAct.ARCAtLastPayment, 0.0) != 0)
             {
                 newAct.ARCTax = oldAct.ARCTax;
             }
@@ -274,7 +274,7 @@ namespace Jalterel.Core.Project.PaymentTracker
             double nonRecDepreciationDiff = newAct.NonRecDepreciation - oldAct.NonRecDepreciation;
             if (!_globalChange &&
                 Math.Abs(adjustedTotalDiff) < Threshold &&
-                oldAct.BaseAmount.CompareDoubles(newAct.BaseAmount) == 0 &&
+                SysMath.CompareDoubles(oldAct.BaseAmount, newAct.BaseAmount) == 0 &&
                 Math.Abs(bscDiff) < Threshold && Math.Abs(addonsDiff) < Threshold &&
                 Math.Abs(salesTaxDiff) < Threshold && Math.Abs(recDepreciationDiff) < Threshold &&
                 Math.Abs(nonRecDepreciationDiff) < Threshold &&
@@ -326,11 +326,11 @@ namespace Jalterel.Core.Project.PaymentTracker
                 // positive after absorbing it. For example, addons of 5.00 with a floating amount
                 // of -0.03 become 4.97, while addons of 0.02 with the same amount are skipped and
                 // the difference keeps floating.
-                if (newAct.GetAddons().CompareDoubles(0.0) > 0 && (newAct.GetAddons() + _floatingAddonsDiff).CompareDoubles(0.0) > 0)
+                if (SysMath.CompareDoubles(newAct.GetAddons(), 0.0) > 0 && SysMath.CompareDoubles(newAct.GetAddons() + _floatingAddonsDiff, 0.0) > 0)
                 {
-                    int acvSign = newAct.GetACV().CompareDoubles(0.0);
+                    int acvSign = SysMath.CompareDoubles(newAct.GetACV(), 0.0);
                     bool valueSame = false;
-                    if (_floatingAddonsDiff.CompareDoubles(0.0) != 0)
+                    if (SysMath.CompareDoubles(_floatingAddonsDiff, 0.0) != 0)
                     {
                         double oldBaseAddons = newAct.BaseAddons;
                         newAct.BaseAddons += _floatingAddonsDiff;
@@ -338,7 +338,7 @@ namespace Jalterel.Core.Project.PaymentTracker
                         // partly undone. The new ACV becomes the amount still floating, and that
                         // much is taken back out of the component, so ACV is driven back toward
                         // zero and the remainder moves on to a later action.
-                        if (SameSign(acvSign, newAct.GetACV().CompareDoubles(0.0)))
+                        if (SameSign(acvSign, SysMath.CompareDoubles(newAct.GetACV(), 0.0)))
                         {
                             _floatingAddonsDiff = 0.0;
                             valueSame = true;
@@ -347,10 +347,10 @@ namespace Jalterel.Core.Project.PaymentTracker
                         {
                             _floatingAddonsDiff = newAct.GetACV();
                             newAct.BaseAddons -= newAct.GetACV();
-                            valueSame = oldBaseAddons.CompareDoubles(newAct.BaseAddons) != 0;
+                            valueSame = SysMath.CompareDoubles(oldBaseAddons, newAct.BaseAddons) != 0;
                         }
                     }
-                    else if (addonsDiff.CompareDoubles(0.0) != 0)
+                    else if (SysMath.CompareDoubles(addonsDiff, 0.0) != 0)
                     {
                         // No difference was floating, but this component itself changed, so it
                         // still counts as a real value change.
@@ -366,15 +366,15 @@ namespace Jalterel.Core.Project.PaymentTracker
                         _lastSameAddons = newAct;
                     }
                 }
-                if (newAct.GetSalesTax().CompareDoubles(0.0) > 0 && (newAct.GetSalesTax() + _floatingSalesTaxDiff).CompareDoubles(0.0) > 0)
+                if (SysMath.CompareDoubles(newAct.GetSalesTax(), 0.0) > 0 && SysMath.CompareDoubles(newAct.GetSalesTax() + _floatingSalesTaxDiff, 0.0) > 0)
                 {
-                    int acvSign = newAct.GetACV().CompareDoubles(0.0);
+                    int acvSign = SysMath.CompareDoubles(newAct.GetACV(), 0.0);
                     bool valueSame = false;
-                    if (_floatingSalesTaxDiff.CompareDoubles(0.0) != 0)
+                    if (SysMath.CompareDoubles(_floatingSalesTaxDiff, 0.0) != 0)
                     {
                         double oldBaseSalesTax = newAct.BaseSalesTax;
                         newAct.BaseSalesTax += _floatingSalesTaxDiff;
-                        if (SameSign(acvSign, newAct.GetACV().CompareDoubles(0.0)))
+                        if (SameSign(acvSign, SysMath.CompareDoubles(newAct.GetACV(), 0.0)))
                         {
                             _floatingSalesTaxDiff = 0.0;
                             valueSame = true;
@@ -383,10 +383,10 @@ namespace Jalterel.Core.Project.PaymentTracker
                         {
                             _floatingSalesTaxDiff = newAct.GetACV();
                             newAct.BaseSalesTax -= newAct.GetACV();
-                            valueSame = oldBaseSalesTax.CompareDoubles(newAct.BaseSalesTax) != 0;
+                            valueSame = SysMath.CompareDoubles(oldBaseSalesTax, newAct.BaseSalesTax) != 0;
                         }
                     }
-                    else if (salesTaxDiff.CompareDoubles(0.0) != 0)
+                    else if (SysMath.CompareDoubles(salesTaxDiff, 0.0) != 0)
                     {
                         valueSame = true;
                     }
@@ -402,15 +402,15 @@ namespace Jalterel.Core.Project.PaymentTracker
                 }
                 // Depreciation on PWI actions is never adjusted here, because it is overwritten
                 // with replacement cost at the end.
-                if (newAct.RecDepreciation.CompareDoubles(0.0) > 0 && !newAct.IsPWI && (newAct.RecDepreciation + _floatingRecDeprecDiff).CompareDoubles(0.0) > 0)
+                if (SysMath.CompareDoubles(newAct.RecDepreciation, 0.0) > 0 && !newAct.IsPWI && SysMath.CompareDoubles(newAct.RecDepreciation + _floatingRecDeprecDiff, 0.0) > 0)
                 {
-                    int acvSign = newAct.GetACV().CompareDoubles(0.0);
+                    int acvSign = SysMath.CompareDoubles(newAct.GetACV(), 0.0);
                     bool valueSame = false;
-                    if (_floatingRecDeprecDiff.CompareDoubles(0.0) != 0)
+                    if (SysMath.CompareDoubles(_floatingRecDeprecDiff, 0.0) != 0)
                     {
                         double oldRecDepreciation = newAct.RecDepreciation;
                         newAct.RecDepreciation += _floatingRecDeprecDiff;
-                        if (SameSign(acvSign, newAct.GetACV().CompareDoubles(0.0)))
+                        if (SameSign(acvSign, SysMath.CompareDoubles(newAct.GetACV(), 0.0)))
                         {
                             _floatingRecDeprecDiff = 0.0;
                             valueSame = true;
@@ -419,10 +419,10 @@ namespace Jalterel.Core.Project.PaymentTracker
                         {
                             _floatingRecDeprecDiff = newAct.GetACV();
                             newAct.RecDepreciation -= newAct.GetACV();
-                            valueSame = oldRecDepreciation.CompareDoubles(newAct.RecDepreciation) != 0;
+                            valueSame = SysMath.CompareDoubles(oldRecDepreciation, newAct.RecDepreciation) != 0;
                         }
                     }
-                    else if (recDepreciationDiff.CompareDoubles(0.0) != 0)
+                    else if (SysMath.CompareDoubles(recDepreciationDiff, 0.0) != 0)
                     {
                         valueSame = true;
                     }
@@ -436,15 +436,15 @@ namespace Jalterel.Core.Project.PaymentTracker
                         _lastSameRecDeprec = newAct;
                     }
                 }
-                if (newAct.NonRecDepreciation.CompareDoubles(0.0) > 0 && !newAct.IsPWI && (newAct.NonRecDepreciation + _floatingNonRecDeprecDiff).CompareDoubles(0.0) > 0)
+                if (SysMath.CompareDoubles(newAct.NonRecDepreciation, 0.0) > 0 && !newAct.IsPWI && SysMath.CompareDoubles(newAct.NonRecDepreciation + _floatingNonRecDeprecDiff, 0.0) > 0)
                 {
-                    int acvSign = newAct.GetACV().CompareDoubles(0.0);
+                    int acvSign = SysMath.CompareDoubles(newAct.GetACV(), 0.0);
                     bool valueSame = false;
-                    if (_floatingNonRecDeprecDiff.CompareDoubles(0.0) != 0)
+                    if (SysMath.CompareDoubles(_floatingNonRecDeprecDiff, 0.0) != 0)
                     {
                         double oldNonRecDepreciation = newAct.NonRecDepreciation;
                         newAct.NonRecDepreciation += _floatingNonRecDeprecDiff;
-                        if (SameSign(acvSign, newAct.GetACV().CompareDoubles(0.0)))
+                        if (SameSign(acvSign, SysMath.CompareDoubles(newAct.GetACV(), 0.0)))
                         {
                             _floatingNonRecDeprecDiff = 0.0;
                             valueSame = true;
@@ -453,10 +453,10 @@ namespace Jalterel.Core.Project.PaymentTracker
                         {
                             _floatingNonRecDeprecDiff = newAct.GetACV();
                             newAct.NonRecDepreciation -= newAct.GetACV();
-                            valueSame = oldNonRecDepreciation.CompareDoubles(newAct.NonRecDepreciation) != 0;
+                            valueSame = SysMath.CompareDoubles(oldNonRecDepreciation, newAct.NonRecDepreciation) != 0;
                         }
                     }
-                    else if (nonRecDepreciationDiff.CompareDoubles(0.0) != 0)
+                    else if (SysMath.CompareDoubles(nonRecDepreciationDiff, 0.0) != 0)
                     {
                         valueSame = true;
                     }
@@ -497,7 +497,7 @@ namespace Jalterel.Core.Project.PaymentTracker
             valueChanged = false;
             if (!oldAct.ACVPaid)
             {
-                if (!newAct.ARC.HasValue && newAct.RCBPaid.CompareDoubles(0.0) == 0 && newAct.ARCAtLastPayment.CompareDoubles(0.0) == 0)
+                if (!newAct.ARC.HasValue && SysMath.CompareDoubles(newAct.RCBPaid, 0.0) == 0 && SysMath.CompareDoubles(newAct.ARCAtLastPayment, 0.0) == 0)
                 {
                     return;
                 }
@@ -509,7 +509,7 @@ namespace Jalterel.Core.Project.PaymentTracker
             double baseDiffs = oldAct.BSCAmount - newAct.BSCAmount;
             double addonDiffs = oldAct.AddonsOnBSC - newAct.AddonsOnBSC;
             double salesTaxDiffs = oldAct.SalesTaxOnBSC - newAct.SalesTaxOnBSC;
-            if (baseDiffs.CompareDoubles(0.0) == 0)
+            if (SysMath.CompareDoubles(baseDiffs, 0.0) == 0)
             {
                 return;
             }
@@ -524,12 +524,12 @@ namespace Jalterel.Core.Project.PaymentTracker
             valueChanged = true;
             // Addon and tax BSC differences are tracked only when the new action has a nonzero
             // amount for that part.
-            if (newAct.AddonsOnBSC.CompareDoubles(0.0) != 0)
+            if (SysMath.CompareDoubles(newAct.AddonsOnBSC, 0.0) != 0)
             {
                 diffs.Addons += addonDiffs;
                 newAct.AddonsOnBSC = oldAct.AddonsOnBSC;
             }
-            if (newAct.SalesTaxOnBSC.CompareDoubles(0.0) != 0)
+            if (SysMath.CompareDoubles(newAct.SalesTaxOnBSC, 0.0) != 0)
             {
                 diffs.SalesTax += salesTaxDiffs;
                 newAct.SalesTaxOnBSC = oldAct.SalesTaxOnBSC;
@@ -720,7 +720,7 @@ namespace Jalterel.Core.Project.PaymentTracker
             {
                 double newAdjustedTotal = matches[i].AdjustedTotal();
                 double diff = Math.Abs(oldAdjustedTotal - newAdjustedTotal);
-                if (diff.CompareDoubles(closestDiff) < 0)
+                if (SysMath.CompareDoubles(diff, closestDiff) < 0)
                 {
                     closestDiff = diff;
                     closestIndex = i;

@@ -4,17 +4,14 @@ using System.Linq;
 using Sketch.CoreInterface;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
-using Jalterel.Core.Controllers;
 using Jalterel.Core.Pricelist;
+using IItemsDoc = Jalterel.Core.Project.ProjDoc.IItemsDoc;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.Busi;
-using Jalterel.Core.Project.Controls;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.Project.ProjectDefaultsDoc;
-using Jalterel.Core.Project.ProjectFunctions;
-using Jalterel.Core.Project.ResourceStrings;
-using Jalterel.Core.Project.Simulator;
 
 
 namespace Jalterel.Core.Project.PaymentTracker
@@ -340,7 +337,7 @@ namespace Jalterel.Core.Project.PaymentTracker
 				int covID = cov.ID;
 				switch (type)
 				{
-					case CovBaseType.Structure:
+					case CovBaseType.Structural:
 						if (!roomIDs.Contains(covID) && !catIDs.Contains(covID))
 						{
 							newCovs.Add(covID, structurePlacement ? PaymentTrackerType.ByRoom : PaymentTrackerType.ByCategory);
@@ -408,7 +405,7 @@ namespace Jalterel.Core.Project.PaymentTracker
 					int covID = cov.ID;
 					switch (type)
 					{
-						case CovBaseType.Structure:
+						case CovBaseType.Structural:
 							if (!newCovs.ContainsKey(covID))
 							{
 								newCovs.Add(covID,
@@ -662,7 +659,7 @@ namespace Jalterel.Core.Project.PaymentTracker
 		{
 			IGroupingDoc group = _estData.Estimate.RootGroup;
 			GenerateDataByRoom(group, coverageIDs);
-			_ws.ReplaceCodeUpgradeIDs(CodeUpgradeItemsMatching);
+			PaymentTrackerDocExtensions.ReplaceCodeUpgradeIDs(_ws, CodeUpgradeItemsMatching);
 			SetModifiedReplacementCostForMostExpensiveUpgradeItems();
 		}
 

@@ -81,7 +81,7 @@ namespace Jalterel.Core.Project.PaymentTracker
       ItemReplacedByType replacedByType;
       _estData.GetReplacedBy(item.ID, out replacedBy, out replacedByType);
 
-      if (item.Availability.IsUpgradeItem() || replacedByType.IsUpgradedItem())
+      if (Extensions.ProjDoc.ItemDocExtensions.IsUpgradeItem(item.Availability) || Extensions.ProjDoc.ItemDocExtensions.IsUpgradedItem(replacedByType))
       {
         ptItem.Availability = item.Availability;
         ptItem.ReplacedByType = replacedByType;
@@ -297,7 +297,7 @@ namespace Jalterel.Core.Project.PaymentTracker
           var replacedBy = rmItm.ReplacedBy;
           if (replacedBy.Count > 0)
           {
-            if (rmItm.Availability.IsUpgradeItem() || rmItm.ReplacedByType.IsUpgradedItem())
+            if (Extensions.ProjDoc.ItemDocExtensions.IsUpgradeItem(rmItm.Availability) || Extensions.ProjDoc.ItemDocExtensions.IsUpgradedItem(rmItm.ReplacedByType))
             {
               var itmID = replacedBy.FirstOrDefault();
 
@@ -369,8 +369,8 @@ namespace Jalterel.Core.Project.PaymentTracker
 
     private void FillLumpSalvage()
     {
-      // Lump salvage is only carried under the DED_RET option; otherwise it is 0.
-      PaymentTracker.LumpSalvage = (_estData.Estimate.Prm.SalvageOption == SalvageOption.DED_RET) ? _estData.Estimate.Prm.SalvageRetention : 0.0;
+      // Lump salvage is only carried under the LumpSum option; otherwise it is 0.
+      PaymentTracker.LumpSalvage = (_estData.Estimate.Prm.SalvageOption == SalvageOptionEnum.LumpSum) ? _estData.Estimate.Prm.SalvageRetention : 0.0;
     }
 
     private void FillDeducts()
@@ -411,8 +411,8 @@ namespace Jalterel.Core.Project.PaymentTracker
         LimitInfo limInfo;
         if (ProjAmts.PolicyLimitExcessInfo.GetLimitInfoByCov(covID, out limInfo))
         {
-          var overageACV = limInfo.GetOverageAmount(false);
-          var overageRC = limInfo.GetOverageAmount(true);
+          var overageACV = limInfo.GetOverageAmount(false, true, null);
+          var overageRC = limInfo.GetOverageAmount(true, true, null);
           deduct.ACVOverage = overageACV;
           deduct.RCOverage = overageRC;
 

@@ -24,9 +24,9 @@ namespace Jalterel.Core.Project.PaymentTracker
         /// <returns></returns>
         public bool CanPaymentBeVoided(IPTPaymentDoc payment)
         {
-            // Whole-estimate and loss-of-use payments can always be voided; any other payment only
+            // Advance and loss-of-use payments can always be voided; any other payment only
             // if it was made on the current supplement.
-            if (payment.PaymentType == PTPaymentType.Total || payment.PaymentType == PTPaymentType.LossOfUse)
+            if (payment.PaymentType == PTPaymentType.Advanced || payment.PaymentType == PTPaymentType.LossOfUse)
                 return true;
 
             return payment.SupplementNum == PaymentTracker.SupplementNum;
@@ -149,7 +149,7 @@ namespace Jalterel.Core.Project.PaymentTracker
             bool valueChanged = false;
             ResetPTBenefitsWithinCoverage();
 
-            GenerateDataIfNecessary(generateIfEmpty: true, valueChanged: out valueChanged);
+            GenerateDataIfNecessary(forceGeneration: true, changed: out valueChanged);
         }
 
         /// <summary>
@@ -328,7 +328,7 @@ namespace Jalterel.Core.Project.PaymentTracker
         {
             // Copied with ToList so payments can be removed from the live list during the loop.
             foreach (IPTPaymentDoc payment in PaymentTracker.Payments.Items.ToList())
-                if (payment.PaymentType == PTPaymentType.ACV_RCDeferred || payment.PaymentType == PTPaymentType.Total)
+                if (payment.PaymentType == PTPaymentType.ACV_RCDeferred || payment.PaymentType == PTPaymentType.Advanced)
                     PaymentTracker.Payments.Items.Remove(payment);
         }
 
@@ -654,7 +654,7 @@ namespace Jalterel.Core.Project.PaymentTracker
                 _covsWithTaxColumn = new CoverageIDList();
 
                 foreach (var cov in EstData.Estimate.Adm.CoverageLossInfo.Coverages.GetList(true))
-                    if (cov.Type == CovBaseType.Tax)
+                    if (cov.Type == CovBaseType.Contents)
                         _covsWithTaxColumn.Add(cov.ID);
             }
 
@@ -749,7 +749,7 @@ namespace Jalterel.Core.Project.PaymentTracker
 
                     foreach (var pr in payment.PTPaymentRefs.Items)
                     {
-                        if (pr.ARCAdjustedBelowACV && _estData.Estimate.Get(pr.refID, out var act))
+                        if (pr.ARCAdjustedBelowACV && _estData.Estimate.Get(pr.refID, out IPTItemActDoc act))
                             if (act.GroupReceiptID < 0)
                             {
                                 pmtHasBrandingToARC = true;
@@ -796,7 +796,7 @@ namespace Jalterel.Core.Project.PaymentTracker
                     // 66674 - Remove items not in the current receipt to group
                     foreach (int actID in itemActs.ToArray())
                     {
-                        if (_estData.Estimate.Get(actID, out var itemAct) &&
+                        if (_estData.Estimate.Get(actID, out IPTItemActDoc itemAct) &&
                             itemAct.GroupReceiptID >= 0 &&
                             itemAct.GroupReceiptID != receiptID)
                         {

@@ -290,7 +290,7 @@ namespace Jalterel.Core.Project.PaymentTracker
                     {
                         if (actDoc.IsOverrideDeferredOptionAvailableForGT())
                         {
-                            actDoc.OverrideDeferredAmount(0);
+                            actDoc.OverrideDeferredAmount(0, null, null, null);
                         }
                     }
                 }
@@ -371,7 +371,7 @@ namespace Jalterel.Core.Project.PaymentTracker
                     {
                         if (actDoc.IsOverrideDeferredOptionAvailableForGT())
                         {
-                            actDoc.OverrideDeferredAmount(0);
+                            actDoc.OverrideDeferredAmount(0, null, null, null);
                         }
                     }
                 }

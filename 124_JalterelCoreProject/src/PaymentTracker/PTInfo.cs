@@ -3,33 +3,20 @@ using System.Collections.Generic;
 using System.Linq;
 using NodaTime;
 using Sketch.CoreEnumerations;
-using Sketch.CoreInterface.Diagram.Delegates;
-using Sketch.CoreInterface.Diagram.Environment;
-using Sketch.CoreInterface.Diagram.Interfaces;
-using Sketch.CoreInterface.Diagram.Interfaces.Custom;
-using Sketch.CoreInterface.Diagram.Interfaces.Diagrams;
-using Sketch.CoreInterface.FixedStrings;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
-using Jalterel.Core.Collections.Busi;
-using Jalterel.Core.DataRepository.Abstractions;
-using Jalterel.Core.Estimate;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
-using Jalterel.Core.Project.Extensions.Identifiers;
 using Jalterel.Core.Project.Extensions.ProjDoc;
-using Jalterel.Core.Project.Interfaces;
 using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Busi;
-using Jalterel.Core.ProjectInterfaces.Interfaces;
+using ActivityInfo = Jalterel.Core.Pricelist.Busi.ActivityInfo;
 using Jalterel.Core.ResourceStrings.Data;
-using Jalterel.Core.ResourceStrings.DiagramEnvironment;
 using Jalterel.Core.ResourceStrings.Locations;
 using Jalterel.Core.ResourceStrings.Report;
-using Jalterel.Core.Services;
-using IResource = Jalterel.Core.ResourceStrings.Data.IResource;
+using RS = Jalterel.Core.ResourceStrings.Data.RS;
 
 namespace Jalterel.Core.Project.PaymentTracker
 {
@@ -274,11 +261,11 @@ namespace Jalterel.Core.Project.PaymentTracker
       var prefix = true;
       if (item.RefLabMinID == 0)
       {
-        // Activity-log grouping stores the summary ID directly in RefID; other types map the line
+        // By-category grouping stores the summary ID directly in RefID; by-room grouping maps the line
         // ID to it.
         var sumID = (PaymentTracker.GroupByCoverage
             ? PaymentTracker.GetGroupingTypeFromCoverageID(item.CoverageID)
-            : PaymentTracker.Type) == PTType.ActivityLog
+            : PaymentTracker.Type) == PaymentTrackerType.ByCategory
             ? item.RefID
             : EstData.Estimate.GetSumIDFromLinID(item.RefID);
         ISumItemDoc sumItemDoc;
@@ -483,7 +470,7 @@ namespace Jalterel.Core.Project.PaymentTracker
             }
           }
         }
-        SysMath.ProportionallyAdjustTotal(newValues, maxValues, netAmount, 2);
+        SysMath.ProportionallyAdjustTotal(newValues, maxValues, netAmount, 2, false);
       }
       else if (SysMath.CompareDoubles(netAmount, totalReplacementCost) <= 0)
       {
@@ -506,10 +493,10 @@ namespace Jalterel.Core.Project.PaymentTracker
             }
           }
         }
-        SysMath.ProportionallyAdjustTotal(recVals, null, nonRecAmount, 2);
+        SysMath.ProportionallyAdjustTotal(recVals, null, nonRecAmount, 2, false);
         // The recoverable share is what is left after ACV and the non-recoverable part. Example:
         // net 150, ACV 100, non-recoverable 20 leaves 30 to spread.
-        SysMath.ProportionallyAdjustTotal(newValues, maxValues, netAmount - totalACV - nonRecAmount, 2);
+        SysMath.ProportionallyAdjustTotal(newValues, maxValues, netAmount - totalACV - nonRecAmount, 2, false);
         j = 0;
         for (var i = 0; i < count; i++)
         {
@@ -558,7 +545,7 @@ namespace Jalterel.Core.Project.PaymentTracker
         {
           // The remainder is spread before the zero-depreciation slots are filled, so they do not
           // take part in the proportional split.
-          SysMath.ProportionallyAdjustTotal(newValues, maxValues, netAmount - substractValue, 2);
+          SysMath.ProportionallyAdjustTotal(newValues, maxValues, netAmount - substractValue, 2, false);
         }
         j = 0;
         for (var i = 0; i < count; i++)
@@ -577,7 +564,7 @@ namespace Jalterel.Core.Project.PaymentTracker
         // When every unlocked activity had no recoverable depreciation, the whole net amount is
         // spread over their replacement costs instead.
         if (!replacementCostAdjusted)
-          SysMath.ProportionallyAdjustTotal(newValues, maxValues, netAmount, 2);
+          SysMath.ProportionallyAdjustTotal(newValues, maxValues, netAmount, 2, false);
       }
       var k = 0;
       for (var i = 0; i < count; i++)
@@ -649,7 +636,7 @@ namespace Jalterel.Core.Project.PaymentTracker
           // forced to zero and kept as an override.
           if (fromRemove && SysMath.CompareDoubles(itemAct.GetRCBDeferredPayment(PaymentTracker), 0) != 0)
           {
-            itemAct.OverrideDeferredAmount(0);
+            itemAct.OverrideDeferredAmount(0, null, null, null);
             arcOverridden = true;
           }
         }
@@ -668,7 +655,7 @@ namespace Jalterel.Core.Project.PaymentTracker
           totalRCB -= itemAct.RCBPaid;
           if (hasOverAmount)
           {
-            itemAct.OverrideDeferredAmount(totalRCB);
+            itemAct.OverrideDeferredAmount(totalRCB, null, null, null);
             arcOverridden = true;
           }
         }

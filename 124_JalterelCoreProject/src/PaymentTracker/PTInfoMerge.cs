@@ -2,24 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalterel.Core.Pricelist;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 using Jalterel.Core.Pricelist.Extensions;
 using Jalterel.Core.Project.Busi;
-using Jalterel.Core.Project.Common;
 using Jalterel.Core.Project.Extensions.ProjDoc;
-using Jalterel.Core.Project.EstWS.Busi;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Resources;
-using Jalterel.Core.Util;
-using Jalterel.Core.Common;
-using Jalterel.Core.Common.Busi;
-using Jalterel.Core.Project.Extensions.EstWS;
-using Jalterel.Core.Project.Extensions.PL;
-using Jalterel.Core.Project.PL.Busi;
-using Jalterel.Core.Project.PL;
-using Jalterel.Core.Project.OTIOLib;
-using Jalterel.Core.Common.XCEstimateReport.OutputDocs.ClaimsMgmt;
 using Jalterel.Core;
-using Jalterel.Core.Odb;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 
@@ -123,7 +111,7 @@ namespace Jalterel.Core.Project.PaymentTracker
 
                     // The overrides are applied only in this last pass, so a failure or an early
                     // exit in the earlier passes leaves the items unchanged.
-                    itemAct.OverrideDeferredAmount(overrides[overrideI++]);
+                    itemAct.OverrideDeferredAmount(overrides[overrideI++], null, null, null);
                 }
             }
         }
@@ -496,10 +484,10 @@ namespace Jalterel.Core.Project.PaymentTracker
             }
 
             var receiptImageIDs = GetReceiptImageIDsInUse(PaymentTracker);
-            // Copies only the receipt images still used by a receipt in this tracker, and never
-            // completion certificates. ToList takes a snapshot before any images are added.
+            // Copies only the receipt images still used by a receipt in this tracker. ToList takes
+            // a snapshot before any images are added.
             foreach (IProjImageDoc projImageDoc in (from image in oldPT.ReceiptImages.Items
-                                                   where !image.ImageFilename.IsCompletionCert() && receiptImageIDs.Contains(image.ImageID)
+                                                   where receiptImageIDs.Contains(image.ID)
                                                    select image).ToList())
             {
                 var mergedImgDoc = this.PaymentTracker.ReceiptImages.CreateItem();

@@ -42,7 +42,7 @@ namespace Jalterel.Core.Project.PaymentTracker
             // two paths can give different totals for the same estimate.
             if (!ptInfo.EstData.Estimate.UseFixedCodeForDefect(DefectFlags.Defect27_5ResetReprice))
             {
-                if (ptInfo.EstData.Estimate.IsPermitCoverage(covIDList))
+                if (PaymentTrackerDocExtensions.IsPermitCoverage(ptInfo.EstData.Estimate, covIDList))
                 {
                     ptDiffs._oldPermitAndFees = pt.PermitsAndFeesAtLastSupplement;
                     ptDiffs._newPermitAndFees = pt.PermitsAndFees;

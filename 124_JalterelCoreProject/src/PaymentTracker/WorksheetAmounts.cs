@@ -135,7 +135,7 @@ namespace Jalterel.Core.Project.PaymentTracker
 				{
 					// Advances are kept at coverage level only. They never reach the sub-coverage
 					// breakdowns or the per-supplement RC totals.
-					case PTPaymentType.Advance:
+					case PTPaymentType.Advanced:
 						foreach (IPTPaymentDistDoc pmtDist in pmt.PTPaymentDists.Items)
 						{
 							this._advancesPaid.Add(pmtDist.CoverageID, pmtDist.Amount);
@@ -336,7 +336,7 @@ namespace Jalterel.Core.Project.PaymentTracker
 			int salCovID = this._estData.Estimate.Prm.SalvageCoverageID;
 			// The retention counts only under the coverage lump-sum option; under any other option
 			// it is 0.
-			double salvageRetention = this._estData.Estimate.Prm.SalvageOption == SalvageOptionEnum.CoverageLumpSum ? this._estData.Estimate.Prm.SalvageRetention : 0;
+			double salvageRetention = this._estData.Estimate.Prm.SalvageOption == SalvageOptionEnum.LumpSum ? this._estData.Estimate.Prm.SalvageRetention : 0;
 
 			// Cleared here, since PTBenefitsWithinCoverage is created once in the constructor and
 			// not rebuilt by ResetAllValues.

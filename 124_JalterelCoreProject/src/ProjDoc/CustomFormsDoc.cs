@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using Jalterel.Core.Pricelist;
-using SketchSupport;
 using Jalterel.Core.Collections;
 
 namespace Jalterel.Core.Project.ProjDoc

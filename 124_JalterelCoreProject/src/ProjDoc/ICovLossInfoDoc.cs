@@ -20,7 +20,7 @@ namespace Jalterel.Core.Project.ProjDoc
         DateTime PolicyStart { get; set; }
         DateTime PolicyEnd { get; set; }
         DateTime DateInitCoverage { get; set; }
-        IFormsDoc Forms { get; }
+        ICovFormsDoc Forms { get; }
         string Mortgagee { get; set; } // just a text aligned with the block Mortgagees
         string ScopeType { get; set; } // Given to us as a concat string of labels
 

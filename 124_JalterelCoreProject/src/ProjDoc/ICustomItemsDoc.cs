@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using Jalterel.Core.Pricelist;
-using SketchSupport;
 
 namespace Jalterel.Core.Project.ProjDoc
 {

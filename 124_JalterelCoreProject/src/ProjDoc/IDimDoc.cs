@@ -1,7 +1,5 @@
-using Sketch.Enumerations;
 using System.Xml.Serialization;
 using Jalterel.Core.Pricelist;
-using SketchSupport;
 using Jalterel.Core.Project.ABSymbolTree3Doc;
 
 namespace Jalterel.Core.Project.ProjDoc

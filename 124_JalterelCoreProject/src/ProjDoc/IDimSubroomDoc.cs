@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using Jalterel.Core.Project.ABSymbolTree3Doc;
-using Sketch.Enumerations;
 
 namespace Jalterel.Core.Project.ProjDoc
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Jalterel.Core.Project.ABSymbolTree3Doc;
-using SketchSupport;
 
 namespace Jalterel.Core.Project.ProjDoc
 {

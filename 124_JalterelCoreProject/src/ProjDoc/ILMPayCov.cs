@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using Jalterel.Core.Sqlite;
 
 namespace Jalterel.Core.Project.ProjDoc
 {

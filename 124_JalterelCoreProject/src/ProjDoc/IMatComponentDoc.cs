@@ -1,5 +1,4 @@
 using Jalterel.Core.Pricelist;
-using SketchSupport;
 
 namespace Jalterel.Core.Project.ProjDoc
 {

@@ -3,7 +3,6 @@ namespace Jalterel.Core.Project.ProjDoc
     using System.Xml.Serialization;
 
     using Jalterel.Core.Project.ClaimDoc;
-    using Jalterel.Core.Sqlite;
 
     /// <summary>
     /// A minimum charge for a category and selector, with its coverage and tax, depreciation and

@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using SketchSupport;
 
 namespace Jalterel.Core.Project.ProjDoc
 {

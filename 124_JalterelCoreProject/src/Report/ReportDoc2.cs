@@ -5,10 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
-using Jalterel.Core.Project.DataModel;
-using Jalterel.Core.Models;
 using Jalterel.Core.Pricelist;
-using Jalterel.Core.Calculations.DataModels;
 
 namespace Jalterel.Core.Project.Report
 {

@@ -4,7 +4,6 @@ using System.Linq;
 
 using Jalterel.Core.Pricelist.Calculations;
 using Jalterel.Core.Calculations;
-using Jalterel.Core.Locations;
 using Jalterel.Core.Collections;
 
 namespace Jalterel.Core.Project.Accumulation
@@ -152,11 +151,12 @@ namespace Jalterel.Core.Project.Accumulation
         }
 
         /// <summary>
-        /// Sets the extended amount to the specified value.
+        /// Gets the extended amount, or sets it to the specified value.
         /// </summary>
         /// <value></value>
         public double ExtendedAmount
         {
+            get { return _extAmount.GetTotal(); }
             // Setting this rescales the per-coverage amounts to a new total. It does not add a
             // value.
             set { _extAmount.AdjustTotal(value); }
@@ -247,7 +247,7 @@ namespace Jalterel.Core.Project.Accumulation
                 // We have a new adjust-to value for the PWI.  All other
                 // adjust-to values will be shifted proportionally to
                 // maintain balance.
-                pwiAmts.ProportionallyAdjustTotal(pwiAmts.GetTotal() + pwiAdjustToValue);
+                pwiAmts.ProportionallyAdjustTotal(pwiAmts.GetTotal() + pwiAdjustToValue, null);
             }
         }
         #endregion Methods

@@ -122,7 +122,7 @@ namespace Jalterel.Core.Project.Accumulation
 
             // When comp quantities are ignored all factors stay at 1.0 and AdjustComponentQty is
             // never called, so raw yield-based quantities are used.
-            var ignoreCompQuanties = ((settings.Ignore & Settings.Flags.CompQuantities) > 0);
+            var ignoreCompQuanties = ((settings.Ignore & ProjAmountsIgnore.IgnoreComponentQuantities) > 0);
 
             var oldVerLabFactor = 1.0;
             var labFactor = 1.0;
@@ -172,7 +172,7 @@ namespace Jalterel.Core.Project.Accumulation
 
             // Repricing changes the activity in place, and RestoreAmounts at the end must undo it.
             // An exception before then leaves the activity repriced.
-            itemAct.RepriceFromComponents(transferContainerDoc);
+            itemAct.RepriceFromComponents(transferContainerDoc, null);
             itemAct.RecomputeLabBurForProjItemActUnrounded(transferContainerDoc, estData);
 
             var unadjustedMatCS = itemAct.MatCS;
@@ -359,7 +359,7 @@ namespace Jalterel.Core.Project.Accumulation
                 }
                 _tags.AddOrUpdate(itemTag.ToString(),
                                   trItem.RefItemID,
-                                  settings.EstData.Estimate.CategoryHasTag(trItem.Cat, CategoryTag.EstimatedQtyForIIC),
+                                  settings.EstData.Estimate.CategoryHasTag(trItem.Cat, CategoryTag.FEE),
                                   newCmpInfo,
                                   activityDate);
             }
@@ -369,7 +369,7 @@ namespace Jalterel.Core.Project.Accumulation
             pseudoTag.SetValue(string.Empty);
             _tags.AddOrUpdate(pseudoTag.ToString(),
                               trItem.RefItemID,
-                              settings.EstData.Estimate.CategoryHasTag(trItem.Cat, CategoryTag.EstimatedQtyForIIC),
+                              settings.EstData.Estimate.CategoryHasTag(trItem.Cat, CategoryTag.FEE),
                               newCmpInfo,
                               activityDate);
         }
@@ -584,8 +584,8 @@ namespace Jalterel.Core.Project.Accumulation
                 if (cmpInfo.Div != div)
                     continue;
 
-                nPAmt.Add(cmpInfo.GetExtendedAmount(-1, true, false));
-                pAmt.Add(cmpInfo.GetExtendedAmount(-1, false, true));
+                nPAmt.Add(cmpInfo.GetExtendedAmount(-1, true, false, false));
+                pAmt.Add(cmpInfo.GetExtendedAmount(-1, false, true, false));
             }
 
             nonPwiAmts = nPAmt.ToArray();
@@ -624,23 +624,23 @@ namespace Jalterel.Core.Project.Accumulation
 
                 if (cmpInfo.Div == "L")
                 {
-                    RetailLaborTotal.NonPwiAmount += cmpInfo.GetExtendedAmount(-1, true, false);
-                    RetailLaborTotal.PwiAmount += cmpInfo.GetExtendedAmount(-1, false, true);
+                    RetailLaborTotal.NonPwiAmount += cmpInfo.GetExtendedAmount(-1, true, false, false);
+                    RetailLaborTotal.PwiAmount += cmpInfo.GetExtendedAmount(-1, false, true, false);
                 }
                 else if (cmpInfo.Div == "H")
                 {
-                    HomeownerLaborTotal.NonPwiAmount += cmpInfo.GetExtendedAmount(-1, true, false);
-                    HomeownerLaborTotal.PwiAmount += cmpInfo.GetExtendedAmount(-1, false, true);
+                    HomeownerLaborTotal.NonPwiAmount += cmpInfo.GetExtendedAmount(-1, true, false, false);
+                    HomeownerLaborTotal.PwiAmount += cmpInfo.GetExtendedAmount(-1, false, true, false);
                 }
                 else if (cmpInfo.Div == "M")
                 {
-                    MaterialTotal.NonPwiAmount += cmpInfo.GetExtendedAmount(-1, true, false);
-                    MaterialTotal.PwiAmount += cmpInfo.GetExtendedAmount(-1, false, true);
+                    MaterialTotal.NonPwiAmount += cmpInfo.GetExtendedAmount(-1, true, false, false);
+                    MaterialTotal.PwiAmount += cmpInfo.GetExtendedAmount(-1, false, true, false);
                 }
                 else
                 {
-                    EquipmentTotal.NonPwiAmount += cmpInfo.GetExtendedAmount(-1, true, false);
-                    EquipmentTotal.PwiAmount += cmpInfo.GetExtendedAmount(-1, false, true);
+                    EquipmentTotal.NonPwiAmount += cmpInfo.GetExtendedAmount(-1, true, false, false);
+                    EquipmentTotal.PwiAmount += cmpInfo.GetExtendedAmount(-1, false, true, false);
                 }
             }
             // Tag totals are rebuilt together with the list totals, so both reflect the latest
@@ -664,6 +664,11 @@ namespace Jalterel.Core.Project.Accumulation
             }
             return laborHours;
         }
+
+        /// <summary>
+        /// Gets the total labor hours, contractor and homeowner.
+        /// </summary>
+        public double LaborHours => GetLaborHours(-1, true);
 
         /// <summary>
         /// Gets the total contractor labor hours (both paid if incurred and no).
@@ -697,6 +702,43 @@ namespace Jalterel.Core.Project.Accumulation
         /// Get the total amount for equipment in the current section
         /// </summary>
         public NonPwiAndPwiAmts EquipmentTotal { get; private set; }
+        /// <summary>
+        /// Totals accumulated for each tag.
+        /// </summary>
+        public TagItemComponentList Tags => _tags;
+
+        /// <summary>
+        /// Asking for "C" or "N" returns material components split by the contractor-supplied flag.
+        /// Any other code matches Div exactly.
+        /// </summary>
+        public List<ComponentInfo> GatherByDivision(string div)
+        {
+            var cmpInfos = new List<ComponentInfo>();
+            var compCount = Count;
+
+            for (var i = 0; i < compCount; i++)
+            {
+                var cmpInfo = Values[i];
+                if (cmpInfo.Div == div)
+                {
+                    cmpInfos.Add(cmpInfo);
+                }
+                else if (cmpInfo.Div == "M")
+                {
+                    if (div == "C" && cmpInfo.ContractorSupplied)
+                    {
+                        cmpInfos.Add(cmpInfo);
+                    }
+                    else if (div == "N" && !cmpInfo.ContractorSupplied)
+                    {
+                        cmpInfos.Add(cmpInfo);
+                    }
+                }
+            }
+
+            return cmpInfos;
+        }
+
         private TagItemComponentList _tags = new TagItemComponentList();
     }
 }

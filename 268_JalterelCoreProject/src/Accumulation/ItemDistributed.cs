@@ -108,6 +108,7 @@ namespace Jalterel.Core.Project.Accumulation
         public string Unit { get { return _unit; } }
         public double Base { get { return _base; } }
         public double BSCAmount { get { return _bscAmountByCmpID.GetTotal(); } }
+        public string BSCCode { get { return _bscCode; } }
         public double Tax { get { return _tax; } }
         public double Addons { get { return _addons; } }
         public double TaxOnBSC { get { return _taxOnBSCByCmpID.GetTotal(); } }
@@ -115,6 +116,8 @@ namespace Jalterel.Core.Project.Accumulation
         public double RecDepreciation { get { return _recDep; } }
         public double NonRecDepreciation { get { return _nonRecDep; } }
         public bool isPWI { get { return _isPWI; } }
+        public double SalvagedInsured { get { return _salvageInsured; } }
+        public double SalvagedTotal { get { return _salvageTotal; } }
         public double Qty { get { return _qty; } }
         public double FactorDeduction { get; internal set; }
         /// <summary>
@@ -137,6 +140,12 @@ namespace Jalterel.Core.Project.Accumulation
                 return acv;
             }
         }
+
+        /// <summary>
+        /// The maximum additional amount: what RCV holds beyond ACV and non-recoverable
+        /// depreciation, i.e. the recoverable depreciation, plus the PWI amounts for a PWI item.
+        /// </summary>
+        public double MaxAddlAmt { get { return RCV - ACV - NonRecDepreciation; } }
 
         public EstDataBase EstData { get { return _estData; } }
     }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
@@ -566,8 +567,9 @@ namespace Jalterel.Core.Project.Accumulation
             double bscTax = 0;
 
             ActBDCalcSumValues sInfo = new ActBDCalcSumValues();
-            // The value type used for overhead and profit depends on this defect flag.
-            sInfo.vType = m_estData.Estimate.UseFixedCodeForDefect(DefectFlags.Defect47539) ? ValueType.RCV : ValueType.OWP;
+            // The value type used for overhead and profit depends on this defect flag: without the
+            // fix it is None, which reads no value, so the BSC addons and taxes stay 0.
+            sInfo.vType = m_estData.Estimate.UseFixedCodeForDefect(DefectFlags.Defect47539) ? ValueType.RCV : ValueType.None;
             sInfo.epType = ExtPriceType.Overhead;
             double bscAddons = SysMath.Round(bscActInfo.CalculateSum(sInfo), 2);
             sInfo.epType = ExtPriceType.Profit;

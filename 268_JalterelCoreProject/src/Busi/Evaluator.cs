@@ -1533,7 +1533,7 @@ namespace Jalterel.Core.Project.Busi
                 cult = "en-US";
               }
             }
-            varNameRepl = (string) SysLang.ReplaceDataSetLanguage(SysLang.CoreUIDataPiece.PricelistData, cult, varName);
+            varNameRepl = (string) SysLang.ReplaceDataSetLanguage(SysLang.CoreUIDataPiece.CalcToDisplay, cult, varName);
           }
           throw new EvaluatorErrorException(EvaluatorError.UndefinedVar, varNameRepl);
         }
@@ -1565,7 +1565,7 @@ namespace Jalterel.Core.Project.Busi
         return true;
       }
       bool nonNumericOnly;
-      nonNumericOnly = (this._handler.Flags & EvaluatorFlags.FormulaEditor) > 0;
+      nonNumericOnly = (this._handler.Flags & EvaluatorFlags.NumericOnly) > 0;
       if (expression[curPos] == '"')
       {
         if (nonNumericOnly)
@@ -1592,7 +1592,7 @@ namespace Jalterel.Core.Project.Busi
         {
           Operator opr = ops[i];
           int symLen = opr._symbol.Length;
-          // In formula-editor mode, operators marked nonNumericOnly are skipped, so comparisons,
+          // In numeric-only mode, operators marked nonNumericOnly are skipped, so comparisons,
           // AND, OR, NOT, IF, LEN, ?> and ?< are not recognised there.
           if (((curPos + symLen) <= len) && (!(opr._nonNumericOnly && nonNumericOnly)))
           {
@@ -1912,12 +1912,12 @@ namespace Jalterel.Core.Project.Busi
           break;
         case TokenType.Left:
           // An operand or ")" directly before "(" inserts an implied multiply, so "2(3+1)" is 8.
-          // RestrictFunctionUsage or DontImpliedMultiply turns this into an error.
+          // StrictImpliedMultiply or NoImpliedMultiply turns this into an error.
           if (((prevType == TokenType.Variable) || (prevType == TokenType.Result)
             || (prevType == TokenType.Right)))
           {
-            if ((handler.Flags & (EvaluatorFlags.RestrictFunctionUsage | 
-              EvaluatorFlags.DontImpliedMultiply)) > 0)
+            if ((handler.Flags & (EvaluatorFlags.StrictImpliedMultiply | 
+              EvaluatorFlags.NoImpliedMultiply)) > 0)
             {
               throw new EvaluatorErrorException(EvaluatorError.ImpliedMultiplyNotAllowed);
             }
@@ -1944,16 +1944,16 @@ namespace Jalterel.Core.Project.Busi
           break;
         case TokenType.Result:
         case TokenType.Variable:
-          // Two adjacent operands, as in "2 x", multiply. RestrictFunctionUsage still allows a
+          // Two adjacent operands, as in "2 x", multiply. StrictImpliedMultiply still allows a
           // number or ")" followed by a variable, but not a variable followed by another operand.
           if (((prevType == TokenType.Variable) || (prevType == TokenType.Result)
             || (prevType == TokenType.Right)))
           {
-            if ((handler.Flags & EvaluatorFlags.DontImpliedMultiply) > 0)
+            if ((handler.Flags & EvaluatorFlags.NoImpliedMultiply) > 0)
             {
               throw new EvaluatorErrorException(EvaluatorError.ImpliedMultiplyNotAllowed);
             }
-            if (((handler.Flags & EvaluatorFlags.RestrictFunctionUsage) > 0) && 
+            if (((handler.Flags & EvaluatorFlags.StrictImpliedMultiply) > 0) && 
               (prevType == TokenType.Variable))
             {
               throw new EvaluatorErrorException(EvaluatorError.ImpliedMultiplyNotAllowed);
@@ -1969,9 +1969,9 @@ namespace Jalterel.Core.Project.Busi
             StackIncreaseLevel(evalStack);
             curPrecedence = curOpPrecedence;
           }
-          // In formula-editor mode every value, including TRUE, FALSE and variables, must be
+          // In numeric-only mode every value, including TRUE, FALSE and variables, must be
           // numeric.
-          if (((handler.Flags & EvaluatorFlags.FormulaEditor) > 0) && 
+          if (((handler.Flags & EvaluatorFlags.NumericOnly) > 0) && 
             (!(evalTok.Result.data is double)))
           {
             throw new EvaluatorErrorException(EvaluatorError.IllegalType,

@@ -1,7 +1,6 @@
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
-using Jalterel.Core.Project.Interfaces;
 using System;
 
 namespace Jalterel.Core.Project.Calculations
@@ -19,25 +18,25 @@ namespace Jalterel.Core.Project.Calculations
         {
             switch (value)
             {
-                case "HR": return (UnitType.Time, 3600L);
-                case "DA": return (UnitType.Time, 86400L);
-                case "WK": return (UnitType.Time, 604800L);
-                case "MO": return (UnitType.Time, 18144000L);
-                case "SF": return (UnitType.Area, 2322576L);
-                case "SY": return (UnitType.Area, 20903184L);
-                case "SQ": return (UnitType.Area, 232257600L);
-                case "CF": return (UnitType.Volume, 3539605824L);
-                case "CY": return (UnitType.Volume, 95569357248L);
-                case "LF": return (UnitType.Linear, 1524L);
-                case "LY": return (UnitType.Linear, 4572L);
-                case "EA": return (UnitType.Each, 1L);
-                case "M2": return (UnitType.Area, 25000000L);
-                case "M3": return (UnitType.Volume, 125000000000L);
-                case "MM": return (UnitType.Linear, 5L);
-                case "CM": return (UnitType.Linear, 50L);
-                case "LM": return (UnitType.Linear, 5000L);
+                case "HR": return (UnitType.TimeUnits, 3600L);
+                case "DA": return (UnitType.TimeUnits, 86400L);
+                case "WK": return (UnitType.TimeUnits, 604800L);
+                case "MO": return (UnitType.TimeUnits, 18144000L);
+                case "SF": return (UnitType.AreaUnits, 2322576L);
+                case "SY": return (UnitType.AreaUnits, 20903184L);
+                case "SQ": return (UnitType.AreaUnits, 232257600L);
+                case "CF": return (UnitType.VolumeUnits, 3539605824L);
+                case "CY": return (UnitType.VolumeUnits, 95569357248L);
+                case "LF": return (UnitType.DistanceUnits, 1524L);
+                case "LY": return (UnitType.DistanceUnits, 4572L);
+                case "EA": return (UnitType.NonConvertibleUnits, 1L);
+                case "M2": return (UnitType.AreaUnits, 25000000L);
+                case "M3": return (UnitType.VolumeUnits, 125000000000L);
+                case "MM": return (UnitType.DistanceUnits, 5L);
+                case "CM": return (UnitType.DistanceUnits, 50L);
+                case "LM": return (UnitType.DistanceUnits, 5000L);
                 default:
-                    return (UnitType.Each, 0);
+                    return (UnitType.NonConvertibleUnits, 0);
             }
         }
 
@@ -62,8 +61,8 @@ namespace Jalterel.Core.Project.Calculations
                 return true;
             }
 
-            var fromIsEach = fromUnitInfo.unitType == UnitType.Each;
-            var toIsEach = toUnitInfo.unitType == UnitType.Each;
+            var fromIsEach = fromUnitInfo.unitType == UnitType.NonConvertibleUnits;
+            var toIsEach = toUnitInfo.unitType == UnitType.NonConvertibleUnits;
 
             // Problem of convert "EA" to something or vice versa
             if (toUnitInfo.unitType != fromUnitInfo.unitType)

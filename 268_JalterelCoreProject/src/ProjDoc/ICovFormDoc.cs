@@ -10,10 +10,10 @@ namespace Jalterel.Core.Project.ProjDoc
         /// <summary>
         /// Retrieve the string representation of the policy form number.
         /// </summary>
-        string Name { get; }
+        string Name { get; set; }
         /// <summary>
         /// Retrieve the string representation of the policy form edition.
         /// </summary>
-        string EditionDate { get; }
+        string EditionDate { get; set; }
     }
 }

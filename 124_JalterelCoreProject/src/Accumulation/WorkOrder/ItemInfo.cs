@@ -45,7 +45,7 @@ namespace Jalterel.Core.Project.Accumulation.WorkOrder
 			return RS.WO_BUSI_WOA_ITEM_INFO_TOSTRING(
 				Sel.PadRight(11),
 				Act.PadRight(4),
-				string.Format("{0} - {1}", ActivityInfo.GetActivityDescription(Act), Desc).PadRight(73),
+				string.Format("{0} - {1}", Pricelist.Busi.ActivityInfo.GetActivityDescription(Act), Desc).PadRight(73),
 				Calc.PadRight(5),
 				Qty.ToString().PadRight(13),
 				Unit.PadRight(5),

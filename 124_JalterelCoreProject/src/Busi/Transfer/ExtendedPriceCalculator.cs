@@ -128,7 +128,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             // A first pricing run with the original taxes; if it fails, that error is reported and
             // the taxes are left untouched.
             if (!extPrice1.GetFromTransferItem (this, transfer, true, null, true, true, false, true,
-                                                LaborEfficienciesType.Yes, "AAA", out errorStr))
+                                                LaborEfficienciesType.RSRWithFactor, "AAA", out errorStr))
             {
                 return false;
             }
@@ -141,10 +141,10 @@ namespace Jalterel.Core.Project.Busi.Transfer
             foreach (var st in taxesCopy.Items)
             {
                 ++ct;
-                // Only the copies are changed, to a fixed labor and material job setup, so the
+                // Only the copies are changed, to a fixed all-items, both-groups setup, so the
                 // user's tax settings stay as they were.
-                st.ItemsToTax = ItemsToTaxType.Labor;
-                st.TaxJob = TaxJobType.MaterialReplaceAndLabor;
+                st.ItemsToTax = ItemsToTaxType.All;
+                st.TaxJob = TaxJobType.Both;
                 string res = st.Result;
 
                 if (!ValidData.IsValidateSalesTaxesResultVarName (res))
@@ -171,7 +171,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             // The results of these two runs are not checked here; the comparison below decides the
             // outcome.
             extPrice1.GetFromTransferItem (this, transfer, true, null, true, true, false, true,
-                                           LaborEfficienciesType.Yes, "AAA", out errorStr);
+                                           LaborEfficienciesType.RSRWithFactor, "AAA", out errorStr);
 
             itemAct.MatCS = 2.0;
             itemAct.LabBase = 2.0;
@@ -181,7 +181,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             var extPrice2 = new ExtendedPriceData();
 
             extPrice2.GetFromTransferItem (this, transfer, true, null, true, true, false, true,
-                                           LaborEfficienciesType.Yes, "AAA", out errorStr);
+                                           LaborEfficienciesType.RSRWithFactor, "AAA", out errorStr);
 
             // verify sales taxes scale in proportion to the item price
             int numtaxes = taxesCopy.Items.Count;

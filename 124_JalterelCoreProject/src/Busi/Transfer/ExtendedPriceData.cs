@@ -439,7 +439,7 @@ namespace Jalterel.Core.Project.Busi.Transfer {
             }
             _empty = false;
 
-            if(trItem.Type != TransferItemType.Act) {
+            if(trItem.Type != TransferItemType.Item) {
                 // Allow errors, but ignore calculations and return 0.
                 return true;
             }
@@ -526,20 +526,20 @@ namespace Jalterel.Core.Project.Busi.Transfer {
                 FactoredBasePrice = Calc.CoverageFactoredTotal(BasePrice, coverageFactor);
             }
 
-            _divPrices[(int) DivPrices.LabBase] = Calc.ExtendedCost(itemAct.LabBase, qty);
+            _divPrices[(int) DivPrices.LabBase] = Calc.ExtendedCost(itemAct.LabBase, qty, null);
             // Homeowner items take only the homeowner adjustment, and non-homeowner items take
             // markup, burden and market conditions. The other fields stay at zero.
             if(!trItem.Homeowner) {
-                _divPrices[(int) DivPrices.LabMarkup] = Calc.ExtendedCost(itemAct.LabMarkup, qty);
-                _divPrices[(int) DivPrices.LabBurden] = Calc.ExtendedCost(itemAct.LabBurden, qty);
-                _divPrices[(int) DivPrices.Mkt] = Calc.ExtendedCost(itemAct.MarketConditions, qty);
+                _divPrices[(int) DivPrices.LabMarkup] = Calc.ExtendedCost(itemAct.LabMarkup, qty, null);
+                _divPrices[(int) DivPrices.LabBurden] = Calc.ExtendedCost(itemAct.LabBurden, qty, null);
+                _divPrices[(int) DivPrices.Mkt] = Calc.ExtendedCost(itemAct.MarketConditions, qty, null);
             } else {
-                _divPrices[(int) DivPrices.HomeAdj] = Calc.ExtendedCost(itemAct.HomeownerAdjustment, qty);
+                _divPrices[(int) DivPrices.HomeAdj] = Calc.ExtendedCost(itemAct.HomeownerAdjustment, qty, null);
             }
 
-            _divPrices[(int) DivPrices.Equ] = Calc.ExtendedCost(itemAct.Equipment, qty);
-            _divPrices[(int) DivPrices.MatCS] = Calc.ExtendedCost(itemAct.MatCS, qty);
-            _divPrices[(int) DivPrices.MatNCS] = Calc.ExtendedCost(itemAct.MatNCS, qty);
+            _divPrices[(int) DivPrices.Equ] = Calc.ExtendedCost(itemAct.Equipment, qty, null);
+            _divPrices[(int) DivPrices.MatCS] = Calc.ExtendedCost(itemAct.MatCS, qty, null);
+            _divPrices[(int) DivPrices.MatNCS] = Calc.ExtendedCost(itemAct.MatNCS, qty, null);
             // Credit items negate every division so that they sum to the negative base price.
             if(trItem.CreditItem) {
                 for(int i = 0; i < (int) DivPrices.NumAmts; i++) {
@@ -691,7 +691,7 @@ namespace Jalterel.Core.Project.Busi.Transfer {
                     newTax._factoredTaxAmtBeforeAddons = newTax._taxAmtBeforeAddons * factor;
                     // Tax on add-ons applies only to after-add-on taxes, and only when add-ons
                     // were actually computed for this item.
-                    if((salesTax.TaxOP == TaxOPType.AfterAddOn) && trItem.IsOPable() && includeAddons) {
+                    if((salesTax.TaxOP == TaxOPType.TaxOnOP) && trItem.IsOPable() && includeAddons) {
                         switch(epc._addons.Method) {
                             case AddonsMethod.OP:
                                 newTax._taxBaseOnAddons = Calc.ItemTaxBaseOnOP(taxBaseBeforeAddons_4,
@@ -749,10 +749,10 @@ namespace Jalterel.Core.Project.Busi.Transfer {
                     if(salesTax.Result.Length > 0) {
                         evaluator.AddResult(salesTax.Result, taxOnlyBeforeAddons_2);
                     }
-                    // With AddOnSingle, add-ons are also charged on this tax amount itself. The
+                    // With OPOnTax, add-ons are also charged on this tax amount itself. The
                     // extra add-on is added to the item's add-on totals and recorded on the tax,
                     // so the tax line knows how much add-on it caused.
-                    if(retAddons != null && salesTax.TaxOP == TaxOPType.AddOnSingle) {
+                    if(retAddons != null && salesTax.TaxOP == TaxOPType.OPOnTax) {
                         switch(epc._addons.Method) {
                             case AddonsMethod.OP: {
                                     double addonOneBaseOnThisTax =
@@ -845,7 +845,7 @@ namespace Jalterel.Core.Project.Busi.Transfer {
                     return stBase;
                 }
 
-                if(stBase.Substring(posCatStart + 1, posCatEnd - posCatStart - 1).IsTaxInList(trItem.Cat, trItem.Sel, act,
+                if(ExceptionsDocExtensions.IsTaxInList(stBase.Substring(posCatStart + 1, posCatEnd - posCatStart - 1), trItem.Cat, trItem.Sel, act,
                         "DMO")
                 ) {
                     // The first 7 characters pick the division. Anything that is not MAT, LAB or
@@ -893,13 +893,13 @@ namespace Jalterel.Core.Project.Busi.Transfer {
             // A job-type-specific tax skips items that are not flagged for that job type. Taxes of
             // any other job type fall through.
             switch(salesTax.TaxJob) {
-                case TaxJobType.Commercial:
-                    if(trItem.TaxJobType != TransferItemTaxJobType.ForCommercialJobs) {
+                case TaxJobType.Tax1:
+                    if(trItem.TaxJobType != 0) {
                         return false;
                     }
                     break;
-                case TaxJobType.Residential:
-                    if(trItem.TaxJobType != TransferItemTaxJobType.ForResidentialJobs) {
+                case TaxJobType.Tax2:
+                    if(trItem.TaxJobType != 1) {
                         return false;
                     }
                     break;
@@ -916,7 +916,7 @@ namespace Jalterel.Core.Project.Busi.Transfer {
                 }
             }
 
-            if(salesTax.ItemsToTax == ItemsToTaxType.AllItems) {
+            if(salesTax.ItemsToTax == ItemsToTaxType.All) {
                 return true;
             }
 
@@ -942,9 +942,9 @@ namespace Jalterel.Core.Project.Busi.Transfer {
                 return true;
             }
 
-            bool result = itemsStt.IsTaxInList(trItem.Cat, trItem.Sel, act, catForRemove);
+            bool result = ExceptionsDocExtensions.IsTaxInList(itemsStt, trItem.Cat, trItem.Sel, act, catForRemove);
             // With the inverse list setting, items in the list are the ones excluded.
-            if(salesTax.ItemsToTax == ItemsToTaxType.ItemsInTheList) {
+            if(salesTax.ItemsToTax == ItemsToTaxType.InList) {
                 return result;
             } else {
                 return !result;

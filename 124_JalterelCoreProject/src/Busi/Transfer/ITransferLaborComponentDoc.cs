@@ -1,4 +1,5 @@
 using Jalterel.Core.Pricelist;
+using IBurdenTaxesDoc = Jalterel.Core.Project.ProjDoc.IBurdenTaxesDoc;
 using Jalterel.Core.Project.ProjDoc;
 
 namespace Jalterel.Core.Project.Busi.Transfer

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Jalterel.Core.Busi;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Busi;
 

@@ -29,7 +29,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
         /// Compares fields but ignores CatId, so the same category with different ids counts as
         /// equal. Two nulls are equal, and one null is not.
         /// </summary>
-        public static bool AreEqual(ITransferCategoryDoc doc, ITransferCategoryDoc peer)
+        public static bool AreEqual(this ITransferCategoryDoc doc, ITransferCategoryDoc peer)
         {
             if (doc != null && peer != null)
             {

@@ -136,7 +136,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             // Burden-crew info (BSCDesc, BSCQty) is compared only when the caller asks for a
             // default component match, and yields its own result so callers can tell it apart from
             // a full mismatch.
-            if ((flags & ItemFlags.DefCmpMatch) > 0)
+            if ((flags & ItemFlags.ComponentBSCInfo) > 0)
             {
                 if (doc.BSCDesc != peer.BSCDesc || SysMath.CompareDoubles(doc.BSCQty, peer.BSCQty) != 0)
                 {
@@ -276,7 +276,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
 
         public static bool HasPLFeeTag(this ITransferComponentDoc doc, string tag)
         {
-            return doc.PLFeeTags.StringListContainsString(tag);
+            return XStrings.StringListContainsString(doc.PLFeeTags, tag);
         }
 
         /// <summary>
@@ -342,7 +342,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
         /// <summary>
         /// Burden is computed on the base price alone, without markup.
         /// </summary>
-        public static async Task<double> ComputeLabBur(ITransferLaborComponentDoc cmp, IPriceListBaseAsync pl)
+        public static async Task<double> ComputeLabBur(this ITransferLaborComponentDoc cmp, IPriceListBaseAsync pl)
         {
             double burdenless = cmp.BaseUnitPrice;
             double val = burdenless;

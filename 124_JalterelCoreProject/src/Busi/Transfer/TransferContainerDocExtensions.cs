@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Jalterel.Core.Pricelist;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 using Jalterel.Core.Project.ProjDoc;
 
 namespace Jalterel.Core.Project.Busi.Transfer
@@ -23,7 +24,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
 
         /// <summary>
         /// A category already present by code is left as is and counts as success. With
-        /// UpdateNonExist the code must exist in the project's price list, else CatNotFound;
+        /// CatData the code must exist in the project's price list, else CatNotFound;
         /// without it, a category holding only the code is added, with a description when one is
         /// found.
         /// </summary>
@@ -33,7 +34,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             {
                 return ErrorStatus.Success;
             }
-            if ((flags & ItemFlags.UpdateNonExist) > 0)
+            if ((flags & ItemFlags.CatData) > 0)
             {
                 ICategoryDoc cat = projDoc.EmbeddedPL.Categories.Items.FirstOrDefault(c => c.Code == catCode);
                 if (cat == null)

@@ -4,7 +4,6 @@ using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.Project.Extensions;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Pricelist.Busi;
-using Jalterel.Core.Project.Ext;
 using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
 
 namespace Jalterel.Core.Project.Busi.Transfer

@@ -4,9 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Busi;
-using Jalterel.Core.Project.Busi.Ext;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Project.Rpt.Ext;
 using IComponentDoc = Jalterel.Core.Pricelist.IComponentDoc;
 
 namespace Jalterel.Core.Project.Busi.Transfer
@@ -35,16 +33,16 @@ namespace Jalterel.Core.Project.Busi.Transfer
       if (actCode == null)
       {
         // Differing counts or an unmatched activity return the caller's flags with
-        // MatchIgnoreOPWithActivities cleared, not MatchOK.
+        // LaborBurden cleared, not MatchOK.
         if (doc.Items.Count != peer.Items.Count)
-          return flags & ~ItemFlags.MatchIgnoreOPWithActivities;
+          return flags & ~ItemFlags.LaborBurden;
         foreach(var act in doc.Items)
         {
           // Peers are paired by Act code, so order in the two lists does not matter; with
           // duplicate codes only the first peer is used.
           var actPeer = peer.GetByActivity(act.Act);
           if (actPeer == null)
-            return flags & ~ItemFlags.MatchIgnoreOPWithActivities;
+            return flags & ~ItemFlags.LaborBurden;
           var sts = act.Match(container, actPeer, peerContainer, flags, homeowner);
           if (sts != ItemFlags.MatchOK)
             return sts;
@@ -64,7 +62,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
         var act = doc.GetByActivity(actCode);
         var actPeer = peer.GetByActivity(actCode);
         if (act == null || actPeer == null)
-          return flags & ~ItemFlags.MatchIgnoreOPWithActivities;
+          return flags & ~ItemFlags.LaborBurden;
         var sts = act.Match(container, actPeer, peerContainer, flags, homeowner);
         if (sts != ItemFlags.MatchOK)
           return sts;

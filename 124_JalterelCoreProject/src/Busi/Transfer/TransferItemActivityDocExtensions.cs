@@ -9,7 +9,6 @@ using Jalterel.Core.Pricelist.Calculations;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Project.Spell;
 
 namespace Jalterel.Core.Project.Busi.Transfer
 {
@@ -104,7 +103,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             {
                 if (container.Components.GetByID(asm.CmpID) is ITransferLaborComponentDoc cmp)
                 {
-                    if (cmp.BSCApplies && (cmp.LaborEfficiency == LaborEfficienciesType.Included))
+                    if (cmp.BSCApplies && (cmp.LaborEfficiency == LaborEfficienciesType.RSRWithFactor))
                         return true;
                 }
             }
@@ -117,7 +116,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             {
                 if (container.Components.GetByID(asm.CmpID) is ITransferLaborComponentDoc cmp)
                 {
-                    if (!cmp.BSCApplies && cmp.LaborEfficiency != LaborEfficienciesType.No)
+                    if (!cmp.BSCApplies && cmp.LaborEfficiency != LaborEfficienciesType.NewConstruction)
                         return true;
                 }
             }
@@ -143,13 +142,13 @@ namespace Jalterel.Core.Project.Busi.Transfer
         {
             // Returns the first kind of difference found, checked in order: main prices, then
             // definitions, then assemblies.
-            if ((flags & ItemFlags.Main) > 0 && doc.Act != peer.Act)
+            if ((flags & ItemFlags.UnitPrice) > 0 && doc.Act != peer.Act)
                 return ItemFlags.DivPrices;
 
-            if ((flags & ItemFlags.Main) > 0 && doc.Factor != peer.Factor)
+            if ((flags & ItemFlags.UnitPrice) > 0 && doc.Factor != peer.Factor)
                 return ItemFlags.DivPrices;
 
-            if ((flags & ItemFlags.Main) > 0)
+            if ((flags & ItemFlags.UnitPrice) > 0)
             {
                 if (SysMath.CompareDoubles(doc.LabBase, peer.LabBase) != 0 ||
                     SysMath.CompareDoubles(doc.MatCS, peer.MatCS) != 0 ||
@@ -210,7 +209,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                 if (str1 != str2)
                     return ItemFlags.Definitions;
             }
-            if ((flags & (ItemFlags.Assemblies | ItemFlags.Headers)) > 0)
+            if ((flags & (ItemFlags.Assemblies | ItemFlags.Components)) > 0)
             {
                 // Two activities with no assemblies match without asking the assembly comparison.
                 if (doc.ItemAssemblies.Items.Any() == false && peer.ItemAssemblies.Items.Any() == false)
@@ -527,13 +526,13 @@ namespace Jalterel.Core.Project.Busi.Transfer
             var csRatio = doc.MatCS / costs;
             var ncsRatio = doc.MatNCS / costs;
             var newMats = new double[2];
-            // Calculate.Product is called here without a places argument, unlike the 2-place calls
+            // Calculate.Product is called here with no places (null), unlike the 2-place calls
             // elsewhere. The proportional adjustment below makes the two parts sum to amt.
-            newMats[0] = Calculate.Product(amt, csRatio);
-            newMats[1] = Calculate.Product(amt, ncsRatio);
+            newMats[0] = Calculate.Product(amt, csRatio, null);
+            newMats[1] = Calculate.Product(amt, ncsRatio, null);
 
             // adjust material rounding errors, ensure that MatCS+MatNCS==amt
-            SysMath.ProportionallyAdjustTotal(newMats, amt);
+            SysMath.ProportionallyAdjustTotal(newMats, amt, 2, false);
 
             doc.MatCS += newMats[0];
             doc.MatNCS += newMats[1];
@@ -791,10 +790,10 @@ namespace Jalterel.Core.Project.Busi.Transfer
             }
             var newDivAmts = new[]
             {
-                Calculate.Product(amt, rateMat), Calculate.Product(amt, rateLab), Calculate.Product(amt, rateEqu),
+                Calculate.Product(amt, rateMat, null), Calculate.Product(amt, rateLab, null), Calculate.Product(amt, rateEqu, null),
             };
 
-            SysMath.ProportionallyAdjustTotal(newDivAmts, amt);
+            SysMath.ProportionallyAdjustTotal(newDivAmts, amt, 2, false);
             var newMat = newDivAmts[0];
             var newLab = newDivAmts[1];
             var newEqu = newDivAmts[2];
@@ -1008,7 +1007,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             {
                 // With no contractor labor component, burden is the base labor times the project's
                 // accumulated burden rate, or zero if that rate is not set.
-                newBur = Calculate.Product(doc.LabBase, projDoc.Prm.BurdenTaxesAccum ?? 0);
+                newBur = Calculate.Product(doc.LabBase, projDoc.Prm.BurdenTaxesAccum ?? 0, null);
             }
             // The unrounded variant keeps full precision so sums of burden at estimate level don't
             // depend on where rounding happens.
@@ -1190,7 +1189,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             doc.PhaseID = item.PhaseID;
 
             //prices and act flags, master flag = main
-            if ((flags & (ItemFlags.Main | ItemFlags.DivPrices)) > 0)
+            if ((flags & (ItemFlags.UnitPrice | ItemFlags.DivPrices)) > 0)
             {
                 // values from instance for price modified only
                 var prices = actInst.Prices;
@@ -1216,7 +1215,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             doc.Tags = item.Tags;
 
             var assemSts = ErrorStatus.Success;
-            if ((flags & (ItemFlags.Assemblies | ItemFlags.Headers)) > 0)
+            if ((flags & (ItemFlags.Assemblies | ItemFlags.Components)) > 0)
             {
                 assemSts = await doc.ItemAssemblies.GetFromPL(container, pl, actInst, laborEffType);
                 // Division amounts loaded from the price list above are replaced by amounts
@@ -1253,7 +1252,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             {
                 // if no components, use the lab burden field, just increment burden
                 // if labor found from assembly things that burden is computed from pl
-                newBur = Calculate.Product(doc.LabBase, await pl.GetBurdenTaxAccum()); //0 without burden tax accum
+                newBur = Calculate.Product(doc.LabBase, await pl.GetBurdenTaxAccum(), null); //0 without burden tax accum
             }
             doc.LabBurden = SysMath.Round(newBur, 2);
         }
@@ -1263,7 +1262,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
         {
             doc.Act = sumAct.Act;
             doc.PhaseID = sumAct.PhaseID;
-            if ((flags & (ItemFlags.Main | ItemFlags.DivPrices)) > 0)
+            if ((flags & (ItemFlags.UnitPrice | ItemFlags.DivPrices)) > 0)
             {
                 doc.LabBase = sumAct.LabBase;
                 doc.LabMarkup = sumAct.LabMarkup;
@@ -1280,7 +1279,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             doc.Tags = sumAct.Tags;
             // Burden is zeroed when the LaborBurden flag is absent, even when prices are copied.
             doc.LabBurden = (flags & ItemFlags.LaborBurden) > 0 ? sumAct.LabBurden : 0;
-            if ((flags & (ItemFlags.Assemblies | ItemFlags.Headers)) > 0)
+            if ((flags & (ItemFlags.Assemblies | ItemFlags.Components)) > 0)
             {
                 return doc.ItemAssemblies.GetFromSumAsm(container, projDoc, sumAct, flags);
             }
@@ -1337,7 +1336,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
         public static bool HasTag(this ITransferItemActivityDoc self, string tag)
         {
             // An empty tag string never matches, whatever the tag.
-            return self.Tags.Length > 0 && self.Tags.StringListContainsString(tag);
+            return self.Tags.Length > 0 && XStrings.StringListContainsString(self.Tags, tag);
         }
 
         /// <summary>

@@ -119,7 +119,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                             if (cmp.Taxable)
                             {
                                 var unitCost = Calculate.AsmPricePerUnit(
-                                    cmp.BaseUnitPrice, itemAsm.DirectYield, sptRate, true);
+                                    cmp.BaseUnitPrice, itemAsm.DirectYield, sptRate, true, false);
 
                                 matTaxBase += unitCost;
 
@@ -153,7 +153,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
 
                                 // Burden is rounded to cents before being spread over the yield,
                                 // the same way ComputePricePerUnit does it.
-                                var burden = Calculations.SysMath.Round(cmpLab.ComputeLabBur(), 2);
+                                var burden = SysMath.Round(cmpLab.ComputeLabBur(), 2);
 
                                 taxBase += Calculate.AsmPricePerUnit(burden, itemAsm.DirectYield, sptRate, true, true);
                             }
@@ -168,7 +168,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                             if (cmp.Taxable)
                             {
                                 taxBase += Calculate.AsmPricePerUnit(
-                                    cmp.BaseUnitPrice, itemAsm.DirectYield, sptRate, true);
+                                    cmp.BaseUnitPrice, itemAsm.DirectYield, sptRate, true, false);
                             }
                             else
                                 cmpAllTaxed = false;
@@ -183,8 +183,8 @@ namespace Jalterel.Core.Project.Busi.Transfer
             {
                 // The tiny offset pushes totals that sit just under a half cent because of float
                 // error to round up. For example, 2.344999999 becomes 2.35 rather than 2.34.
-                matTaxBase = Calculations.SysMath.Round(matTaxBase + .0000001d, 2);
-                matTaxBaseNotCS = Calculations.SysMath.Round(matTaxBaseNotCS + .0000001d, 2);
+                matTaxBase = SysMath.Round(matTaxBase + .0000001d, 2);
+                matTaxBaseNotCS = SysMath.Round(matTaxBaseNotCS + .0000001d, 2);
 
                 switch (taxType)
                 {
@@ -200,7 +200,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                         taxBase = matTaxBaseNotCS;
                         break;
                     default:
-                        taxBase = Calculations.SysMath.Round(taxBase, 2);
+                        taxBase = SysMath.Round(taxBase, 2);
                         break;
                 }
             }

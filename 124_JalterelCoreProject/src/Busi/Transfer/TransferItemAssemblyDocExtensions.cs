@@ -34,8 +34,8 @@ namespace Jalterel.Core.Project.Busi.Transfer
         public static ItemFlags Match(this ITransferItemAssemblyDoc doc, ITransferContainerDoc container,
             ITransferItemAssemblyDoc peer, ITransferContainerDoc peerContainer, ItemFlags flags)
         {
-            // In strict mode the yields must be equal under SysMath.CompareDoubles.
-            if ((flags & ItemFlags.Strict) > 0
+            // With the Assemblies flag the yields must be equal under SysMath.CompareDoubles.
+            if ((flags & ItemFlags.Assemblies) > 0
                 && SysMath.CompareDoubles(doc.DirectYield, peer.DirectYield) != 0)
             {
                 return ItemFlags.Assemblies;
@@ -53,20 +53,20 @@ namespace Jalterel.Core.Project.Busi.Transfer
 
             if (cmp != null)
             {
-                // A type difference on its own is reported as a component mismatch unless strict
-                // mode is on.
+                // A type difference on its own is reported as a component mismatch unless the
+                // Assemblies flag is set.
                 if (!cmp.IsSameType(cmpPeer))
                 {
-                    if ((flags & ItemFlags.Strict) > 0)
+                    if ((flags & ItemFlags.Assemblies) > 0)
                         return ItemFlags.Assemblies;
 
                     return ItemFlags.Components;
                 }
-                else if ((flags & ItemFlags.Strict) > 0 && cmp.Code != cmpPeer.Code)
+                else if ((flags & ItemFlags.Assemblies) > 0 && cmp.Code != cmpPeer.Code)
                         return ItemFlags.Assemblies;
             }
 
-            if ((flags & ItemFlags.Strict) > 0)
+            if ((flags & ItemFlags.Assemblies) > 0)
             {
                 var spt = container.SupportingEvents.GetByID(doc.SptID);
                 var sptPeer = peerContainer.SupportingEvents.GetByID(peer.SptID);
@@ -112,7 +112,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             }
 
             // cmp can be null here when both sides have no component.
-            if ((flags & ItemFlags.MatchCmp) > 0)
+            if ((flags & ItemFlags.Components) > 0)
             {
                 bool exatcMatch;
                 return cmp.Match(cmpPeer, flags, out exatcMatch);
@@ -149,7 +149,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             }
             else
             {
-                prcPerUnit = Calculate.AsmPricePerUnit(unitPrc, doc.DirectYield, suppEvent);
+                prcPerUnit = Calculate.AsmPricePerUnit(unitPrc, doc.DirectYield, suppEvent, true, false);
             }
 
             return prcPerUnit;
@@ -183,7 +183,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             }
             else
             {
-                prcPerUnit = Calculate.AsmPricePerUnit(unitPrc, doc.DirectYield, suppEvent);
+                prcPerUnit = Calculate.AsmPricePerUnit(unitPrc, doc.DirectYield, suppEvent, true, false);
             }
 
             return prcPerUnit;

@@ -6,9 +6,11 @@ using Sketch.CoreInterface;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
+using IItemsDoc = Jalterel.Core.Project.ProjDoc.IItemsDoc;
 using Jalterel.Core.Pricelist.Busi;
 using Jalterel.Core.Pricelist.Calculations;
 using Jalterel.Core.Pricelist.Extensions;
+using ItemDocExtensions = Jalterel.Core.Project.Extensions.ProjDoc.ItemDocExtensions;
 using Jalterel.Core.Project.Extensions;
 using Jalterel.Core.Project.Extensions.ABSymbolTree3Doc;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
@@ -330,7 +332,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             bool isTaxable = doc.Taxable;
 
             double unitData = 0;
-            string actForTaxableExcessAmt = Calculations.Activity.TaxableActivityWhenExcessTaxed(doc.Act);
+            string actForTaxableExcessAmt = Activity.TaxableActivityWhenExcessTaxed(doc.Act);
             // The amount test is used only for activities that have an excess-taxed form.
             if (includeAmt && (actForTaxableExcessAmt != null))
             {
@@ -461,7 +463,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                 {
                     if (doc.PaidIfIncurred)
                     {
-                        doc.Availability = replacesItems ? ItemAvailabilityType.IncurredReplacement : ItemAvailabilityType.IncurredUpgrade;
+                        doc.Availability = replacesItems ? ItemAvailabilityType.UpgradePwiWithAssociations : ItemAvailabilityType.UpgradePwiNoAssociations;
                     }
                     else
                     {
@@ -863,7 +865,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                 }
                 // LinXpert variables are compared only for CalcXpert calculations; for other
                 // calculations they are ignored.
-                if (doc.Calc.IsCalcXpert() && !doc.LinXpertVars.Equals(peer.LinXpertVars))
+                if (Item.IsCalcXpert(doc.Calc) && !doc.LinXpertVars.Equals(peer.LinXpertVars))
                 {
                     return ItemFlags.Calculation;
                 }
@@ -878,7 +880,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             {
                 if (doc.DeprecType != peer.DeprecType
                     || SysMath.CompareDoubles(doc.Age, peer.Age) != 0
-                    || ((doc.DeprecType != DeprecType.LifeExpectancy) && SysMath.CompareDoubles(doc.Deprec, peer.Deprec) != 0)
+                    || ((doc.DeprecType != DeprecType.Age) && SysMath.CompareDoubles(doc.Deprec, peer.Deprec) != 0)
                     || doc.CustomScheduleCode != peer.CustomScheduleCode
                     || doc.DeprecCondition != peer.DeprecCondition
                     || doc.Recoverable != peer.Recoverable
@@ -1102,7 +1104,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                         (vendorID != decimal.MinusOne) &&
                         (ItemID != decimal.MinusOne))
                     {
-                        ISumItemDoc sumItem = projDoc.GetSumItems(vendorID, ItemID, groupID).FirstOrDefault();
+                        ISumItemDoc sumItem = projDoc.GetSumItems(vendorID, ItemID, groupID, null).FirstOrDefault();
                         if (sumItem != null)
                         {
                             retSumID = sumItem.ID;
@@ -1122,7 +1124,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             // Candidate summary items are found by description, category, selector and activity,
             // and must also have the same unit. The first one whose full comparison returns
             // MatchOK wins.
-            foreach (ISumItemDoc sumItem in projDoc.GetSumItems(desc, cat, sel, act, sumType: SumType.All))
+            foreach (ISumItemDoc sumItem in projDoc.GetSumItems(desc, cat, sel, act, null, SumType.All))
             {
                 if (sumItem.Unit == doc.Unit)
                 {
@@ -1334,18 +1336,18 @@ namespace Jalterel.Core.Project.Busi.Transfer
             doc.Vendor = itemInfo.Vendor;
             doc.CanBeReplaced = itemInfo.IsReplacement;
             doc.IsFromWeb = false;
-            // Items in the structural group get O&P, ignore coverage and are never homeowner
+            // Items in the structural group get O&P, structural coverage and are never homeowner
             // items; all other groups are contents-style items.
             if (itemInfo.GroupID == MIL_GROUP_STRUCTURAL) // structural
             {
                 doc.RawOPable = true;
-                doc.CoverageBaseType = CovBaseType.IgnoreCoverage;
+                doc.CoverageBaseType = CovBaseType.Structural;
                 doc.Homeowner = false;
             }
             else
             {
                 doc.RawOPable = false;
-                doc.CoverageBaseType = CovBaseType.Standard;
+                doc.CoverageBaseType = CovBaseType.Contents;
                 doc.Homeowner = generalDataProvider.IsAvailable(AvailableEnum.HomeownerItem);
             }
             // As of 9.5, DepreciationCap is given as a decimal 0-1. Need to multiply by 100.
@@ -1360,7 +1362,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
 
             doc.Recoverable = proj.Prm.DefaultRecoverable;
             doc.DeprecType = proj.Prm.DefaultDepreciateByValue;
-            doc.DeprecCondition = DeprecCondition.Markup;
+            doc.DeprecCondition = DeprecCondition.Average;
 
             doc.TaxJobType = proj.Prm.DefaultJobTaxType;
             // The default coverage is set first, and any coverage that is known only by name or
@@ -1432,7 +1434,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             doc.Taxable = true;
             doc.RawOPable = false;
             doc.Homeowner = generalDataProvider.IsAvailable(AvailableEnum.HomeownerItem);
-            doc.CoverageBaseType = CovBaseType.Standard;
+            doc.CoverageBaseType = CovBaseType.Contents;
             // The -1 IDs mark the item as a user-defined MISC entry, which other checks here treat
             // as not from the catalog.
             doc.SearchResultItem.GroupID = decimal.MinusOne;
@@ -1578,7 +1580,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
 
             String catCode = null;
             String selCode = null;
-            cmp.Code.ExtractCodePieces(ref catCode, ref selCode);
+            cmp.Code.ExtractCodePieces(out catCode, out selCode);
 
             String matDiv = cmp.Div;
             String matDefCatCode = DivType.GetDefCatForCmpItems(matDiv);
@@ -1617,7 +1619,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             doc.Deprec = 0;
             doc.Age = 0;
             doc.DeprecType = DeprecType.Age;
-            doc.DeprecCondition = DeprecCondition.Markup;
+            doc.DeprecCondition = DeprecCondition.Average;
 
             doc.Recoverable = true;
             doc.PaidIfIncurred = false;
@@ -1694,7 +1696,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                         matCatData.Code = cat;
                         matCatData.Desc = "MATERIAL"; // This is not translatable. PL data must be English only.
                         matCatData.MatDist = 100;
-                        matCatData.MiscCovType = CovBaseType.IgnoreCoverage;
+                        matCatData.MiscCovType = CovBaseType.Structural;
                         matCatData.OPable = true;
                         matCatData.OPableIsDefault = true;
                         matCatData.Taxable = true;
@@ -1710,7 +1712,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                         labCatData.Code = cat;
                         labCatData.Desc = "LABOR"; // This is not translatable. PL data must be English only.
                         labCatData.LabDist = 100;
-                        labCatData.MiscCovType = CovBaseType.IgnoreCoverage;
+                        labCatData.MiscCovType = CovBaseType.Structural;
                         labCatData.OPable = true;
                         labCatData.OPableIsDefault = true;
                         labCatData.Taxable = true;
@@ -1726,7 +1728,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                         equCatData.Code = cat;
                         equCatData.Desc = "EQUIPMENT"; // This is not translatable. PL data must be English only.
                         equCatData.EquDist = 100;
-                        equCatData.MiscCovType = CovBaseType.IgnoreCoverage;
+                        equCatData.MiscCovType = CovBaseType.Structural;
                         equCatData.OPable = true;
                         equCatData.OPableIsDefault = true;
                         equCatData.Taxable = true;
@@ -2056,7 +2058,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                 doc.Deprec = 0;
                 doc.Age = 0;
                 doc.DeprecType = DeprecType.Age;
-                doc.DeprecCondition = DeprecCondition.Markup;
+                doc.DeprecCondition = DeprecCondition.Average;
                 doc.Recoverable = true;
                 doc.PaidIfIncurred = false;
                 doc.SalvageType = SalvageType.None;
@@ -2106,7 +2108,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             if (item is IHeaderDoc && (flags & ItemFlags.UsedOutsideEstimate) == 0)
             {
                 IHeaderDoc headerDoc = (IHeaderDoc)item;
-                IItemsDoc subItems = headerDoc.Items;
+                Jalterel.Core.Pricelist.IItemsDoc subItems = headerDoc.Items;
                 doc.Items.Items.Clear();
                 foreach (Jalterel.Core.Pricelist.IItemDoc plSubItem in subItems.Items)
                 {
@@ -2330,7 +2332,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                     Tag discontinuedTag = new Tag
                     {
                         Name = "Discontinued Item",
-                        Type = TagTypeEnum.KeyWord
+                        Type = TagTypeEnum.Text
                     };
                     discontinuedTag.SetValue("Replaced with Discontinued Item");
                     itemTags.Add(discontinuedTag);
@@ -2392,9 +2394,9 @@ namespace Jalterel.Core.Project.Busi.Transfer
                             cmpDoc.LaborEfficiency = projLabCmpDoc.LaborEfficiency;
                             cmpDoc.BSCApplies = projLabCmpDoc.BscApplies;
                         }
-                        else if (proj.Prm.LaborEfficienciesTypeValue == LaborEfficienciesType.Flat)
+                        else if (proj.Prm.LaborEfficienciesTypeValue == LaborEfficienciesType.NewConstruction)
                         {
-                            cmpDoc.LaborEfficiency = LaborEfficienciesType.Flat;
+                            cmpDoc.LaborEfficiency = LaborEfficienciesType.NewConstruction;
                         }
                         else
                         {
@@ -2412,13 +2414,13 @@ namespace Jalterel.Core.Project.Busi.Transfer
                                     case BSCComponentChoice.Yes:
                                         {
                                             cmpDoc.BSCApplies = true;
-                                            cmpDoc.LaborEfficiency = LaborEfficienciesType.Normal;
+                                            cmpDoc.LaborEfficiency = LaborEfficienciesType.RSRWithBreakout;
                                             break;
                                         }
                                     case BSCComponentChoice.FactorIn:
                                         {
                                             cmpDoc.BSCApplies = true;
-                                            cmpDoc.LaborEfficiency = LaborEfficienciesType.Regular;
+                                            cmpDoc.LaborEfficiency = LaborEfficienciesType.RSRWithFactor;
                                             break;
                                         }
                                 }
@@ -2451,8 +2453,8 @@ namespace Jalterel.Core.Project.Busi.Transfer
             int coverageID;
             int subCoverageID;
             IGroupingDoc grpDoc;
-            // A group's coverage wins. Otherwise, contents, MIL, standard-coverage MISC and
-            // user-defined items are forced to Standard, and a non-Standard known coverage is
+            // A group's coverage wins. Otherwise, contents, MIL, contents-coverage MISC and
+            // user-defined items are forced to Contents, and a non-Contents known coverage is
             // cleared.
             if ((grpID > 0)
                 && proj.Get(grpID, out grpDoc)
@@ -2465,15 +2467,15 @@ namespace Jalterel.Core.Project.Busi.Transfer
             {
                 var catData = doc.GetOrCreateCatDoc(container, null, generalDataProvider.GetTranslator(), proj.EmbeddedPL.NonEnglishBased).Result;
                 if (doc.Cat == generalDataProvider.GetTranslator().GetUserDefinedCategory(proj.EmbeddedPL.NonEnglishBased)
-                    || ((catData != null) && ((catData.IsContents || catData.FromMIL || catData.MiscCovType == CovBaseType.Standard)))
+                    || ((catData != null) && ((catData.IsContents || catData.FromMIL || catData.MiscCovType == CovBaseType.Contents)))
                     || ((doc.Sel == generalDataProvider.GetTranslator().GetMiscSelector(proj.EmbeddedPL.NonEnglishBased)) && isCatMIL(doc.Cat)))
                 {
-                    if (proj.Adm.CoverageLossInfo.Coverages.GetCoverageTypeFromID(doc.KnownCoverageID) != CovBaseType.Standard)
+                    if (proj.Adm.CoverageLossInfo.Coverages.GetCoverageTypeFromID(doc.KnownCoverageID) != CovBaseType.Contents)
                     {
                         doc.KnownCoverageID = 0;
                         doc.KnownSubLimitCoverageID = 0;
                     }
-                    doc.CoverageBaseType = CovBaseType.Standard;
+                    doc.CoverageBaseType = CovBaseType.Contents;
                 }
             }
         }
@@ -2583,7 +2585,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
 
             doc.Recoverable = prmDoc.DefaultRecoverable;
             doc.DeprecType = prmDoc.DefaultDepreciateByValue;
-            doc.DeprecCondition = DeprecCondition.Markup;
+            doc.DeprecCondition = DeprecCondition.Average;
 
             doc.TouchupMaxDeprecPercent(generalDataProvider.GetTranslator(), proj.EmbeddedPL.NonEnglishBased, proj);
 
@@ -2671,13 +2673,13 @@ namespace Jalterel.Core.Project.Busi.Transfer
             if (min != null)
             {
                 // The minimum is told the same resolved coverage as the item.
-                min.SetAsUsedInEstimateInfo(proj, realCoverageID, realSubLimitCoverageID, (flags & ItemFlags.NoAccountingInfoUpdate) > 0);
+                min.SetAsUsedInEstimateInfo(proj, realCoverageID, realSubLimitCoverageID, (flags & ItemFlags.UsedOutsideEstimate) > 0);
             }
 
             if (proj.UseFixedCodeForDefect(DefectFlags.Defect46199))
             {
                 doc.AdditionalZeroDecimalTest = proj.UseFixedCodeForDefect(DefectFlags.Defect47366);
-                doc.CorrectAnnualDeprec(doc.AdditionalZeroDecimalTest);
+                doc.CorrectAnnualDeprec(proj.UseFixedCodeForDefect(DefectFlags.Defect47366));
             }
 
             // Soft costs are apportioned last because they depend on the repriced activities.
@@ -2691,7 +2693,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
 
         public static double CorrectAnnualDeprec(this ITransferItemDoc doc, bool additionalZeroDecimalTest, double annualDeprecTimes)
         {
-            var correctedResult = annualDeprecTimes.GetCorrectedLifeExpectancy(additionalZeroDecimalTest);
+            var correctedResult = Item.GetCorrectedLifeExpectancy(annualDeprecTimes, additionalZeroDecimalTest);
             // A result of 0 means no correction, so the current life expectancy is kept.
             if (SysMath.CompareDoubles(correctedResult, 0) != 0)
             {
@@ -3039,10 +3041,10 @@ namespace Jalterel.Core.Project.Busi.Transfer
             }
 
             var isContents = false;
-            // Items from any source other than NotSet or the price list are contents items.
+            // Items from any source other than Undefined or the price list are contents items.
             switch (doc.Source)
             {
-                case SourceEnum.NotSet:
+                case SourceEnum.Undefined:
                 case SourceEnum.GeneralQuoteItems:
                     {
                         if (doc.GetOrCreateCatDoc(container, null, translator, nonEnglishBase) != null)
@@ -3448,7 +3450,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             bool isTaxable = doc.Taxable;
             if (usingTaxableDefaults)
             {
-                isTaxable = salesTaxDoc.GetTaxableDefault(doc.Cat, doc.Sel, act, doc.Taxable, catForRemove, ref taxOnlyInExcessOfAmt, ref isOnlyExcessTaxable);
+                isTaxable = salesTaxDoc.GetTaxableDefault(doc.Cat, doc.Sel, act, doc.Taxable, catForRemove, out taxOnlyInExcessOfAmt, out isOnlyExcessTaxable);
                 if (includeAmt)
                 {
                     // Example: with tax only above 100 and a unit cost of -80, the amount 80 does
@@ -3807,7 +3809,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                 IMinimumDoc minimum;
                 if (projDoc.Get(sumItem.LaborMinimumID, out minimum))
                 {
-                    doc.MinimumID = container.Minimums.Add(container, projDoc, sumItem.LaborMinimumID, (flags & ItemFlags.NoAccountingInfoUpdate) > 0);
+                    doc.MinimumID = container.Minimums.Add(container, projDoc, sumItem.LaborMinimumID, (flags & ItemFlags.UsedOutsideEstimate) > 0);
                 }
             }
             else if ((flags & ItemFlags.Attributes) > 0)
@@ -4107,7 +4109,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             }
             else
             {
-                source.CoverageBaseType = CovBaseType.IgnoreCoverage;
+                source.CoverageBaseType = CovBaseType.Structural;
             }
             source.Act = "+";
         }
@@ -4257,7 +4259,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             {
                 case SourceEnum.VendorItems:
                 case SourceEnum.OnlineXactContents:
-                case SourceEnum.NotSet:
+                case SourceEnum.Undefined:
                     {
                         return self.FillMILItemFromSearchResultItem(container, generalDataProvider, proj, grpID, itemInfo, null, onAddTag,
                             isCatMIL);
@@ -4312,7 +4314,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             self.Cat = cat;
             self.Sel = sel;
             self.Homeowner = generalDataProvider.IsAvailable(AvailableEnum.HomeownerItem);
-            self.CoverageBaseType = CovBaseType.Standard;
+            self.CoverageBaseType = CovBaseType.Contents;
             self.Act = "+";
             self.Unit = proj.GetDefaultUnit();
             self.Calc = "1";

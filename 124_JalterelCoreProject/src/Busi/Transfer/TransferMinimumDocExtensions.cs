@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using AddressParser;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Busi;
@@ -21,7 +20,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
     /// and IDs, phase, modified flags and line data are left out, so records from different sources
     /// can still match.
     /// </summary>
-    public static bool Matches(ITransferMinimumDoc min1, ITransferMinimumDoc min2)
+    public static bool Matches(this ITransferMinimumDoc min1, ITransferMinimumDoc min2)
     {
       if (min1 == null || min2 == null)
         return min1 == null && min2 == null;
@@ -30,14 +29,14 @@ namespace Jalterel.Core.Project.Busi.Transfer
         min1.Category == min2.Category &&
         min1.Selector == min2.Selector &&
         min1.Description == min2.Description &&
-        min1.Amount.CompareDoubles(min2.Amount) == 0 &&
+        SysMath.CompareDoubles(min1.Amount, min2.Amount) == 0 &&
         min1.Taxable == min2.Taxable &&
         min1.TaxJobType == min2.TaxJobType &&
         min1.OPable == min2.OPable &&
-        min1.DepreciationPercent.CompareDoubles(min2.DepreciationPercent) == 0 &&
+        SysMath.CompareDoubles(min1.DepreciationPercent, min2.DepreciationPercent) == 0 &&
         min1.Recoverable == min2.Recoverable &&
         min1.CoverageInfoMatches(min2) &&
-        min1.LockedAmount.AreEqual(min2.LockedAmount);
+        SysMath.AreEqual(min1.LockedAmount, min2.LockedAmount);
     }
 
     /// <summary>
@@ -205,7 +204,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
     /// </summary>
     public static async Task<ITransferMinimumDoc> GetFromPricelist(ITransferContainerDoc container, IPriceListBaseAsync pl, string cat, string sel)
     {
-      var plMin = await pl.GetLaborMinGroupByKey(cat.BuildCode(sel));
+      var plMin = await pl.GetLaborMinGroupByKey(Item.BuildCode(cat, sel));
       if (plMin == null)
         return null;
 

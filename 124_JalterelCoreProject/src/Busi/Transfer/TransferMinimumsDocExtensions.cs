@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using AddressParser;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;

@@ -1,4 +1,3 @@
-using AddressParser;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Pricelist;
@@ -23,9 +22,9 @@ namespace Jalterel.Core.Project.Busi.Transfer
         if (laborComponentDoc != null)
           switch (laborComponentDoc.LaborEfficiency)
           {
-            case LaborEfficienciesType.RSRFactor:
+            case LaborEfficienciesType.RSRWithFactor:
               return doc.RSRFactorRate;
-            case LaborEfficienciesType.RSRBreakout:
+            case LaborEfficienciesType.RSRWithBreakout:
               return doc.RSRBreakoutRate;
             case LaborEfficienciesType.NewConstruction:
               return doc.NewConstructionRate;
@@ -43,9 +42,9 @@ namespace Jalterel.Core.Project.Busi.Transfer
       if (doc is ITransferLaborSupportingEventDoc && component is ITransferLaborComponentDoc)
         switch ((component as ITransferLaborComponentDoc).LaborEfficiency)
         {
-          case LaborEfficienciesType.RSRFactor:
+          case LaborEfficienciesType.RSRWithFactor:
             return doc.RSRFactorDesc;
-          case LaborEfficienciesType.RSRBreakout:
+          case LaborEfficienciesType.RSRWithBreakout:
             return doc.RSRBreakoutDesc;
           case LaborEfficienciesType.NewConstruction:
             return doc.NewConstructionDesc;
@@ -65,9 +64,9 @@ namespace Jalterel.Core.Project.Busi.Transfer
       if (doc is ITransferLaborSupportingEventDoc)
         switch (type)
         {
-          case LaborEfficienciesType.RSRFactor:
+          case LaborEfficienciesType.RSRWithFactor:
             return doc.RSRFactorDesc;
-          case LaborEfficienciesType.RSRBreakout:
+          case LaborEfficienciesType.RSRWithBreakout:
             return doc.RSRBreakoutDesc;
           case LaborEfficienciesType.NewConstruction:
             return doc.NewConstructionDesc;

@@ -138,7 +138,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
 
             // The factory lets GetFromPL build the item inside the labour collection's own item
             // type.
-            var docClone = labor.GetFromPL(() => doc.LaborSupportingEvents.CreateItem());
+            var docClone = TransferSupportingEventBaseDocExtensions.GetFromPL(labor, () => doc.LaborSupportingEvents.CreateItem());
             return AddUnlessMatchExistsIgnoringID(doc.LaborSupportingEvents, docClone, container);
         }
 
@@ -151,7 +151,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             if (material == null)
                 return 0;
 
-            var docClone = material.GetFromPL(() => doc.MaterialSupportingEvents.CreateItem());
+            var docClone = TransferSupportingEventBaseDocExtensions.GetFromPL(material, () => doc.MaterialSupportingEvents.CreateItem());
             return AddUnlessMatchExistsIgnoringID(doc.MaterialSupportingEvents, docClone, container);
         }
 
@@ -164,7 +164,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             if (eqpt == null)
                 return 0;
 
-            var docClone = eqpt.GetFromPL(() => doc.EquipmentSupportingEvents.CreateItem());
+            var docClone = TransferSupportingEventBaseDocExtensions.GetFromPL(eqpt, () => doc.EquipmentSupportingEvents.CreateItem());
             return AddUnlessMatchExistsIgnoringID(doc.EquipmentSupportingEvents, docClone, container);
         }
     }

@@ -5,7 +5,6 @@ namespace Jalterel.Core.Project.Busi.Transfer
 	using System.Threading.Tasks;
 	using Jalterel.Core.Project.Extensions.ProjDoc;
 	using Jalterel.Core.Pricelist;
-	using Jalterel.Core.Collections.Busi;
 	using Jalterel.Core.Pricelist.Busi;
 
 	public static class TransferLaborComponentsDocExtensions

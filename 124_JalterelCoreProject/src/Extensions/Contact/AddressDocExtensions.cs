@@ -483,10 +483,10 @@ namespace Jalterel.Core.Project.Extensions.Contact
             else
             {
                 result = AddressDocExtensions.AppendWithSeparator(result, city, separator);
-                // The US format shows the state, and other formats show the county instead. The
+                // The NorthAmerica format shows the state, and other formats show the county instead. The
                 // postal code is unformatted, reformatted and then joined with a space. For
                 // example, "Provo, UT 84601".
-                result = AddressDocExtensions.AppendWithSeparator(result, format == AddressFormats.US ? state : county, separator);
+                result = AddressDocExtensions.AppendWithSeparator(result, format == AddressFormats.NorthAmerica ? state : county, separator);
                 result = AddressDocExtensions.AppendWithSeparator(result, ZipCodeFormatting.FormatPostal(format, ZipCodeFormatting.Unformatted(formattedPostal)), " ");
             }
 

@@ -1,5 +1,4 @@
 using System;
-using Jalterel.Core.Project.Extensions.ProjectDoc.ProjDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
 

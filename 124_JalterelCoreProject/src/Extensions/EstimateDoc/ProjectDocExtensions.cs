@@ -4,6 +4,7 @@ using System.Linq;
 
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 using Jalterel.Core.Pricelist.Extensions;
 using Jalterel.Core.Project.Extensions.ChecklistDoc;
 using Jalterel.Core.Project.Extensions.ClaimDoc;
@@ -131,7 +132,7 @@ namespace Jalterel.Core.Project.Extensions.EstimateDoc
 
         public static bool IsRoofing(this IProjectDoc self, string cat)
         {
-            return self.CategoryHasTag(cat, CategoryTag.IsRoofing);
+            return self.CategoryHasTag(cat, CategoryTag.RFG);
         }
 
         /// <summary>
@@ -143,7 +144,7 @@ namespace Jalterel.Core.Project.Extensions.EstimateDoc
             list.Clear();
             var coverages = self.Adm.CoverageLossInfo.Coverages;
 
-            foreach (var cov in coverages.GetList())
+            foreach (var cov in coverages.GetList(false))
             {
                 var covID = cov.ID;
                 list.Add(covID);
@@ -171,7 +172,7 @@ namespace Jalterel.Core.Project.Extensions.EstimateDoc
                 covNames.Add(cpf.CovName);
             }
 
-            foreach (var cov in self.Adm.CoverageLossInfo.Coverages.GetList())
+            foreach (var cov in self.Adm.CoverageLossInfo.Coverages.GetList(false))
             {
                 bool coverageMatches = false;
                 if (covIDs.Contains(cov.ID) && covNames.Contains(cov.Name))
@@ -201,7 +202,7 @@ namespace Jalterel.Core.Project.Extensions.EstimateDoc
         public static bool GetAdditionalCovType(this IProjectDoc self, int covID, out AdditionalCovType addlCovType)
         {
             addlCovType = AdditionalCovType.None;
-            self.Get(covID, out var cov);
+            self.Get(covID, out ICoverageDoc cov);
             if (cov != null && cov.IsAdditionalCoverage())
             {
                 addlCovType = cov.AdditionalCoverageType;
@@ -212,7 +213,7 @@ namespace Jalterel.Core.Project.Extensions.EstimateDoc
 
         public static double GetPolicyLimitAmount(this IProjectDoc doc, int covID)
         {
-            if (!doc.Get(covID, out var cov))
+            if (!doc.Get(covID, out ICoverageDoc cov))
                 return 0;
 
             return doc.GetPolicyLimitAmount(cov);
@@ -232,7 +233,7 @@ namespace Jalterel.Core.Project.Extensions.EstimateDoc
             if (cov.PolicyLimitPercentOfRefID < 1)
                 return cov.PolicyLimit;
 
-            if (!doc.Get(cov.PolicyLimitPercentOfRefID, out var refCov))
+            if (!doc.Get(cov.PolicyLimitPercentOfRefID, out ICoverageDoc refCov))
                 return 0;
 
             return SysMath.Round(doc.GetPolicyLimitAmount(refCov) * cov.PolicyLimit * .01, 2);
@@ -727,12 +728,12 @@ namespace Jalterel.Core.Project.Extensions.EstimateDoc
 
             if (coverageID == 0)
             {
-                coverageID = self.Adm.CoverageLossInfo.Coverages.GetFirstID(baseType);
+                coverageID = self.Adm.CoverageLossInfo.Coverages.GetFirstID(baseType, false);
             }
 
             if (coverageID == 0)
             {
-                coverageID = self.Adm.CoverageLossInfo.Coverages.GetFirstID();
+                coverageID = self.Adm.CoverageLossInfo.Coverages.GetFirstID(null, false);
             }
 
             // handle sublimits
@@ -970,7 +971,7 @@ namespace Jalterel.Core.Project.Extensions.EstimateDoc
             var sortedList = new SysSortedList<int, CovBaseType>();
             var coverages = self.Adm.CoverageLossInfo.Coverages;
 
-            foreach (var cov in coverages.GetList())
+            foreach (var cov in coverages.GetList(false))
             {
                 var covID = cov.ID;
                 sortedList[covID] = cov.Type;
@@ -985,18 +986,18 @@ namespace Jalterel.Core.Project.Extensions.EstimateDoc
         }
 
         /// <summary>
-        /// Prefers the first coverage with base type None, then the first coverage of any kind.
+        /// Prefers the first coverage with base type Structural, then the first coverage of any kind.
         /// With no coverages it returns 1, not 0.
         /// </summary>
         public static int OLD_GetCoverageForPermitsOrFees(this IProjectDoc self)
         {
-            var covDoc = self.Adm.CoverageLossInfo.Coverages.GetList().FirstOrDefault(x => x.Type == CovBaseType.None);
+            var covDoc = self.Adm.CoverageLossInfo.Coverages.GetList(false).FirstOrDefault(x => x.Type == CovBaseType.Structural);
             if (covDoc != null)
             {
                 return covDoc.ID;
             }
 
-            covDoc = self.Adm.CoverageLossInfo.Coverages.GetList().FirstOrDefault();
+            covDoc = self.Adm.CoverageLossInfo.Coverages.GetList(false).FirstOrDefault();
             return covDoc?.ID ?? 1;
         }
 
@@ -1084,7 +1085,7 @@ namespace Jalterel.Core.Project.Extensions.EstimateDoc
                 list.AddRange(addlCovForPrimary);
             }
 
-            foreach (var potentialInheritor in self.Adm.CoverageLossInfo.Coverages.GetList())
+            foreach (var potentialInheritor in self.Adm.CoverageLossInfo.Coverages.GetList(false))
             {
                 // Other coverages that point at the same owner share its limit. The calling
                 // coverage is left out.

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Jalterel.Core.Pricelist;
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
 using Jalterel.Core.Project.ProjDoc;
 
 namespace Jalterel.Core.Project.Extensions.ProjDoc

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Pricelist;
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
 using Jalterel.Core.Pricelist.Calculations;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalterel.Core.Pricelist;
+using IComponentsDoc = Jalterel.Core.Project.ProjDoc.IComponentsDoc;
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
 using Jalterel.Core.Project.ProjDoc;
 
 namespace Jalterel.Core.Project.Extensions.ProjDoc

@@ -1,8 +1,6 @@
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project.ClaimDoc;
 using Jalterel.Core.Project.Extensions.ClaimDoc;
-using Jalterel.Core.Project.Extensions.EstDoc;
-using Jalterel.Core.Project.EstDoc.LineItems;
 using Jalterel.Core.Project.ProjDoc;
 using System;
 using System.Collections.Generic;

@@ -45,9 +45,9 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         /// </summary>
         public static bool IsAdditionalCoverage(this ICoverageDoc doc)
         {
-            // A positive AssociatedCoverageID alone is not enough; the Primary type is excluded
+            // A positive AssociatedCoverageID alone is not enough; the None type is excluded
             // even when it is linked to another coverage.
-            return doc.AssociatedCoverageID > 0 && doc.AdditionalCoverageType != AdditionalCovType.Primary;
+            return doc.AssociatedCoverageID > 0 && doc.AdditionalCoverageType != AdditionalCovType.None;
         }
 
         /// <summary>
@@ -58,9 +58,9 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
 
             if (doc.IsAdditionalCoverage())
             {
-                return doc.AdditionalCoverageType == AdditionalCovType.UpMaterial
-                    || doc.AdditionalCoverageType == AdditionalCovType.UpSize
-                    || doc.AdditionalCoverageType == AdditionalCovType.UpStyle;
+                return doc.AdditionalCoverageType == AdditionalCovType.CodeUpgrade
+                    || doc.AdditionalCoverageType == AdditionalCovType.GreenUpgrade
+                    || doc.AdditionalCoverageType == AdditionalCovType.Upgrade;
             }
             return false;
         }

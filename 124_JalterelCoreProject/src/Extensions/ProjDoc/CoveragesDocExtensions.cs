@@ -17,36 +17,36 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         {
             // Returns the first building in list order, which can be a removal-protection entry if
             // that one comes first.
-            return doc.Items.FirstOrDefault(cDoc => cDoc.Type == CovBaseType.Building);
+            return doc.Items.FirstOrDefault(cDoc => cDoc.Type == CovBaseType.Structural);
         }
 
         public static ICoverageDoc GetBuildingRemoval(this ICoveragesDoc doc)
         {
             // Removal and protection entries are both building coverages with IsRemovalProtection
             // set. A nonzero combined reference marks removal and zero marks protection.
-            return doc.Items.FirstOrDefault(cDoc => cDoc.Type == CovBaseType.Building && cDoc.IsRemovalProtection &&
+            return doc.Items.FirstOrDefault(cDoc => cDoc.Type == CovBaseType.Structural && cDoc.IsRemovalProtection &&
                                                     cDoc.CombinedCoverageRefID != 0);
         }
 
         public static ICoverageDoc GetBuildingProtection(this ICoveragesDoc doc)
         {
-            return doc.Items.FirstOrDefault(cDoc => cDoc.Type == CovBaseType.Building && cDoc.IsRemovalProtection &&
+            return doc.Items.FirstOrDefault(cDoc => cDoc.Type == CovBaseType.Structural && cDoc.IsRemovalProtection &&
                                                     cDoc.CombinedCoverageRefID == 0);
         }
 
         public static ICoverageDoc GetFirstOtherStructures(this ICoveragesDoc doc)
         {
-            return doc.Items.FirstOrDefault(cDoc => cDoc.Type == CovBaseType.OtherStructure);
+            return doc.Items.FirstOrDefault(cDoc => cDoc.Type == CovBaseType.OtherStructures);
         }
 
         public static ICoverageDoc GetFirstContents(this ICoveragesDoc doc)
         {
-            return doc.Items.FirstOrDefault(cDoc => cDoc.Type == CovBaseType.PersonalProperty);
+            return doc.Items.FirstOrDefault(cDoc => cDoc.Type == CovBaseType.Contents);
         }
 
         public static ICoverageDoc GetPersonalPropertyRemoval(this ICoveragesDoc doc)
         {
-            return doc.Items.FirstOrDefault(cDoc => cDoc.Type == CovBaseType.PersonalProperty &&
+            return doc.Items.FirstOrDefault(cDoc => cDoc.Type == CovBaseType.Contents &&
                                                     cDoc.IsRemovalProtection &&
                                                     cDoc.CombinedCoverageRefID != 0);
         }
@@ -87,7 +87,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             if (doc.Items != null && doc.Items.Count == 1)
             {
                 var supp = doc.Items.FirstOrDefault();
-                if (supp != null && supp.Type == CovBaseType.SuppCoverage)
+                if (supp != null && supp.Type == CovBaseType.PlaceHolder)
                 {
                     doc.Remove(supp);
                 }
@@ -325,8 +325,8 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                 return currentCov.Type;
             }
 
-            // An unknown ID gives Building, which looks the same as a real building coverage.
-            return CovBaseType.Building; // if we ever get here it's an error case
+            // An unknown ID gives Structural, which looks the same as a real building coverage.
+            return CovBaseType.Structural; // if we ever get here it's an error case
         }
 
         public static bool GetFirstCoverageWithPercentOfId(this ICoveragesDoc self, int percentOfId, out ICoverageDoc coverageWithPercentOfId)
@@ -381,7 +381,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         {
             // Removal-protection building entries are primary coverages too, so they count toward
             // this total.
-            int buildingSiblings = self.GetList(false).Count(x => x.Type == CovBaseType.Building);
+            int buildingSiblings = self.GetList(false).Count(x => x.Type == CovBaseType.Structural);
 
             return buildingSiblings > 1;
         }
@@ -473,7 +473,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                 var items = self.GetList(false);
                 // Adds all building removal-protection entries. If the first building is itself
                 // one of them, its RCL is counted twice.
-                result += items.Where(item => item.Type == CovBaseType.Building && item.IsRemovalProtection)
+                result += items.Where(item => item.Type == CovBaseType.Structural && item.IsRemovalProtection)
                                 .Sum(item => item.LossRecapData.GetRounded_RCL());
             }
 
@@ -678,7 +678,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             if (includeRemovalProtection)
             {
                 var items = self.GetList(false);
-                result += items.Where(item => item.Type == CovBaseType.PersonalProperty && item.IsRemovalProtection)
+                result += items.Where(item => item.Type == CovBaseType.Contents && item.IsRemovalProtection)
                                 .Sum(item => item.LossRecapData.GetRounded_RCL());
             }
 
@@ -740,7 +740,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             if (includeRemovalProtection)
             {
                 var items = self.GetList(false);
-                result += items.Where(item => item.Type == CovBaseType.PersonalProperty && item.IsRemovalProtection)
+                result += items.Where(item => item.Type == CovBaseType.Contents && item.IsRemovalProtection)
                                 .Sum(item => item.LossRecapData.GetRounded_BettermentDepr());
             }
 
@@ -789,7 +789,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             if (includeRemovalProtection)
             {
                 var items = self.GetList(false);
-                result += items.Where(item => item.Type == CovBaseType.PersonalProperty && item.IsRemovalProtection)
+                result += items.Where(item => item.Type == CovBaseType.Contents && item.IsRemovalProtection)
                                 .Sum(item => item.LossRecapData.GetRounded_ACVClaim());
             }
 
@@ -1080,7 +1080,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                 // whose deductible differs from the new value, not necessarily the first coverage
                 // in the list. If every deductible already matches, nothing changes and the outs
                 // are zero and empty.
-                if (coverageDoc.Deductible.CompareDoubles(newDeductible) != 0)
+                if (SysMath.CompareDoubles(coverageDoc.Deductible, newDeductible) != 0)
                 {
                     previousDeductible = coverageDoc.Deductible;
 
@@ -1229,9 +1229,9 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                 // A change to any one of the three values counts as a save, so an edit to only the
                 // policy deductible or the credit is still written even when the net deductible
                 // stays the same.
-                if (firstCoverage.Deductible.CompareDoubles(newDeductible) != 0 ||
-                    firstCoverage.PolicyDeductible.CompareDoubles(policyDeductible) != 0 ||
-                    firstCoverage.DeductibleCredit.CompareDoubles(deductibleCredit) != 0)
+                if (SysMath.CompareDoubles(firstCoverage.Deductible, newDeductible) != 0 ||
+                    SysMath.CompareDoubles(firstCoverage.PolicyDeductible, policyDeductible) != 0 ||
+                    SysMath.CompareDoubles(firstCoverage.DeductibleCredit, deductibleCredit) != 0)
                 {
                     previousDeductible = firstCoverage.Deductible;
 
@@ -1329,7 +1329,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
 
                 foreach (var item in items)
                 {
-                    if (item.Type == CovBaseType.Building && item.IsRemovalProtection)
+                    if (item.Type == CovBaseType.Structural && item.IsRemovalProtection)
                     {
                         result += item.LossRecapData.GetRounded_BettermentDepr();
                     }
@@ -1354,7 +1354,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
 
                 foreach (var item in items)
                 {
-                    if (item.Type == CovBaseType.Building && item.IsRemovalProtection)
+                    if (item.Type == CovBaseType.Structural && item.IsRemovalProtection)
                     {
                         result += item.LossRecapData.GetRounded_ACVClaim();
                     }

@@ -68,7 +68,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc {
     /// Formatting of the city, state and postal code is left to the contact formatting helper.
     /// </summary>
     public static string GetCityStateZip(this ICustomItemsDoc doc) {
-      return doc.City.FormatCityStatePostal(doc.State, doc.Zip);
+      return AddressDocExtensions.FormatCityStatePostal(doc.City, doc.State, doc.Zip, "", AddressFormats.NorthAmerica, CountryType.Unknown);
     }
   }
 }

@@ -53,7 +53,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             dest.SearchesIncludeAmazon = source.SearchesIncludeAmazon;
             dest.SearchesIncludeEbay = source.SearchesIncludeEbay;
             dest.SearchesIncludeGoogle = source.SearchesIncludeGoogle;
-            dest.SearchesIncludeXactContentsItems = source.SearchesIncludeXactContentsItems;
+            dest.SearchesIncludeZaldeRixItems = source.SearchesIncludeZaldeRixItems;
             dest.SpellCheckSearches = source.SpellCheckSearches;
             dest.SketchSpeech = source.SketchSpeech;
             dest.SketchToolbarState = source.SketchToolbarState;

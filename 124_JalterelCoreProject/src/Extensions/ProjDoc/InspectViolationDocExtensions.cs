@@ -12,7 +12,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         public static void CopyTo(this IInspectViolationDoc source, IInspectViolationDoc dest)
         {
             dest.RuleName = source.RuleName;
-            dest.XactNetRuleId = source.XactNetRuleId; 
+            dest.VelmeRoRuleId = source.VelmeRoRuleId; 
             dest.UniqueViolationId = source.UniqueViolationId; 
             dest.RuleDesc = source.RuleDesc;
             dest.RuleText = source.RuleText;

@@ -13,7 +13,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             dest.CoverageID = source.CoverageID;
             dest.Desc = source.Desc;
             dest.DateTaken = source.DateTaken;
-            source.SoundReference.CopyTo(dest.SoundReference, dontOverrideContents: true);
+            source.SoundReference.CopyTo(dest.SoundReference, true);
         }
     }
 }

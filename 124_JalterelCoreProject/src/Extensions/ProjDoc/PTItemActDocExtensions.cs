@@ -743,14 +743,14 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         {
             var roundQuantity = SysMath.Round(doc.Quantity, 0);
 
-            // A fractional quantity is not whole, and neither is any quantity whose unit is tagged
-            // Decimal.
+            // A fractional quantity is not whole, and neither is any quantity whose unit is not
+            // tagged EA.
             if (SysMath.CompareDoubles(doc.Quantity, roundQuantity) != 0)
             {
                 return false;
             }
 
-            if (projDoc.UnitHasTag(item.Unit, UnitTag.Decimal))
+            if (!projDoc.UnitHasTag(item.Unit, UnitTag.EA))
             {
                 return false;
             }

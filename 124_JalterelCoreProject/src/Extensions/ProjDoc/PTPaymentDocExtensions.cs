@@ -56,7 +56,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         }
 
         /// <summary>
-        /// Normal payments total their distributions and loss-of-use payments total their entries;
+        /// Advanced payments total their distributions and loss-of-use payments total their entries;
         /// every other type uses RCDeferredAmount plus ACVAmount. Each result is rounded to 2
         /// places.
         /// </summary>
@@ -64,7 +64,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         {
             switch (self.PaymentType)
             {
-                case PTPaymentType.Normal:
+                case PTPaymentType.Advanced:
                     return SysMath.Round(self.PTPaymentDists.Items.Sum(paymentDist => paymentDist.Amount), 2);
                 case PTPaymentType.LossOfUse:
                     return SysMath.Round(self.LossOfUseList.Items.Sum(lossOfUse => lossOfUse.Amount), 2);

@@ -101,7 +101,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
 
             foreach (var payment in doc.Items)
             {
-                if (!payment.Voided && payment.PaymentType == PTPaymentType.Advance)
+                if (!payment.Voided && payment.PaymentType == PTPaymentType.Advanced)
                 {
                     var dist = payment.PTPaymentDists.Items.FirstOrDefault(p => p.CoverageID == covID);
                     if (dist != null)
@@ -417,7 +417,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
 
             foreach (var payment in doc.Items)
             {
-                if (!payment.Voided && payment.PaymentType == PTPaymentType.Advance)
+                if (!payment.Voided && payment.PaymentType == PTPaymentType.Advanced)
                 {
                     result += PTPaymentsDocExtensions.GetAmountFromPaymentDists(covIDList, payment);
                 }
@@ -432,7 +432,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
 
             foreach (var payment in doc.Items)
             {
-                if (!payment.Voided && payment.PaymentType == PTPaymentType.Advance && payment.SupplementNum == supplementNum)
+                if (!payment.Voided && payment.PaymentType == PTPaymentType.Advanced && payment.SupplementNum == supplementNum)
                 {
                     result += PTPaymentsDocExtensions.GetAmountFromPaymentDists(covIDList, payment);
                 }
@@ -539,14 +539,14 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         }
 
         /// <summary>
-        /// The Loss Of Use coverage is the first Building coverage, or else the first coverage of
+        /// The Loss Of Use coverage is the first Structural coverage, or else the first coverage of
         /// any type. With no coverages it returns false, so the Loss Of Use totals return 0.
         /// </summary>
         private static bool IsLossOfUseCoverage(IProjectDoc projDoc, CoverageIDList covIDList)
         {
             // The OutGoing payments should be applied only to Loss Of Use Coverages
             var coverages = projDoc.Adm.CoverageLossInfo.Coverages.GetList(false);
-            var lou = coverages.FirstOrDefault(x => x.Type == CovBaseType.BuildingCoverage);
+            var lou = coverages.FirstOrDefault(x => x.Type == CovBaseType.Structural);
             if (lou == null)
             {
                 // Legacy Code => When Base Coverage is 'NONE' add on the first Coverage.

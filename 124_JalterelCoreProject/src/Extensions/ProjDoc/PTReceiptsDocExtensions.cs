@@ -15,6 +15,33 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
 
         #endregion
 
+        #region Get Totals
+
+        public static double GetTotalReceiptsTotal(this IPTReceiptsDoc source)
+        {
+            return source.Items.Sum(recDoc => recDoc.ReceiptTotal);
+        }
+
+        /// <summary>
+        /// The tax rate the receipts share; false when a receipt's rate differs from the first one's.
+        /// No receipts give true with a rate of zero.
+        /// </summary>
+        public static bool GetTotalReceiptsTaxPct(this IPTReceiptsDoc source, out double taxRate)
+        {
+            taxRate = 0;
+            var first = source.Items.FirstOrDefault();
+            if (first == null)
+            {
+                return true;
+            }
+
+            taxRate = first.SalesTaxRate;
+            double rate = taxRate;
+            return source.Items.All(recDoc => recDoc.SalesTaxRate == rate);
+        }
+
+        #endregion
+
         #region Tax
 
         /// <summary>

@@ -183,7 +183,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                             // Adds only the ACV beyond the additional sub-limit's own aggregate.
                             // With an ACV of 1200 and an aggregate of 1000, 200 is taken from the
                             // main coverage.
-                            totalACV += (ACVTotal - subLimitDoc.AggregateAmount).AtLeastZero();
+                            totalACV += SysMath.AtLeastZero(ACVTotal - subLimitDoc.AggregateAmount);
                             addlCovList.Add(subLimitDoc);
                         }
                         else
@@ -225,7 +225,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                     // Only the part of an additional-amount sub-limit's reduced RC above its
                     // aggregate amount rolls into the main total. With a reduced RC of 1500 and an
                     // aggregate of 1000, 500 is added; at or below 1000, nothing is added.
-                    totalAmount += (retCost - subLimitDoc.AggregateAmount).AtLeastZero();
+                    totalAmount += SysMath.AtLeastZero(retCost - subLimitDoc.AggregateAmount);
                 }
             }
 
@@ -311,7 +311,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                     double nonRetainedRcPaymentTotal = doc.Payments.GetAdvancedPaymentsTotalSub(projDoc, covID, subCovID);
 
                     double retainedRcPaymentTotal = doc.Payments.GetRCPaymentsTotal(projDoc, 
-                        covID, subCovID);
+                        covID, subCovID, null);
                     // Payments that are already settled. The outstanding ACV is added on top,
                     // clamped at zero so that an overpayment does not lower the total.
                     double nonOutstandingPayments = directReplacementTotal +
@@ -386,7 +386,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                 }
             }
             doc.GetRecDepreciationCount--;
-            return Math.Max(amt.Round(2), 0);
+            return Math.Max(SysMath.Round(amt, 2), 0);
         }
 
         // non fixed code version
@@ -438,7 +438,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                 }
             }
             doc.GetRecDepreciationCount--;
-            return Math.Max(amt.Round(2), 0);
+            return Math.Max(SysMath.Round(amt, 2), 0);
         }
 
         /// <summary>
@@ -496,7 +496,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                 }
             }
             doc.GetRecDepreciationCount--;
-            return Math.Max(amt.Round(2), 0);
+            return Math.Max(SysMath.Round(amt, 2), 0);
         }
 
         /// <summary>
@@ -524,18 +524,18 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                     ? SysMath.Round(policyLimit * cov.Factor * .01, 2)
                     : policyLimit;
                 double totalAcvForRc = doc.GetACVTotal(projDoc, cov.ID, 0);
-                double amtForAddlLimit = (addlCov.AggregateAmount - doc.GetACVTotal(projDoc, cov.ID,
-                                             addlCov.ID)).AtLeastZero();
+                double amtForAddlLimit = SysMath.AtLeastZero(addlCov.AggregateAmount - doc.GetACVTotal(projDoc, cov.ID,
+                                             addlCov.ID));
                 // Example: 100000 - 70000 - 5000 - 10000 = 15000, plus 1000 left in the aggregate,
                 // gives a cap of 16000.
-                double limitForCoverage = (withUpgrades - totalAcvForRc - additionalLimitAcvAppliedToMainCoverage - subLimitAcv).AtLeastZero() + amtForAddlLimit;
+                double limitForCoverage = SysMath.AtLeastZero(withUpgrades - totalAcvForRc - additionalLimitAcvAppliedToMainCoverage - subLimitAcv) + amtForAddlLimit;
                 if (amt > limitForCoverage)
                 {
                     amt = limitForCoverage;
                 }
             }
             doc.GetRecDepreciationCount--;
-            return Math.Max(amt.Round(2), 0);
+            return Math.Max(SysMath.Round(amt, 2), 0);
         }
 
         #region Adjusted Values
@@ -555,8 +555,8 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             }
             // -1 means every supplement.
             double totalRcbPaidRemaining = doc.GetReducedRCBPaidOfDeletedItems(covIDList, -1);
-            double amt = (totalAdjAcv - doc.GetDirectReplacement(covIDList) - doc.GetAdvancedPayments(covIDList) - doc.GetACVPayments(covIDList) -
-                          totalRcbPaidRemaining).Round(2);
+            double amt = SysMath.Round(totalAdjAcv - doc.GetDirectReplacement(covIDList) - doc.GetAdvancedPayments(covIDList) - doc.GetACVPayments(covIDList) -
+                          totalRcbPaidRemaining, 2);
             if (SysMath.IsNegative(amt))
             {
                 return -amt;
@@ -569,9 +569,9 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             double adjAcv = Math.Max(0, doc.GetAdjustedACVSettlement(projDoc, covID, subCovID));
             double totalRcbPaidOfDeletedItems = projDoc.UseFixedCodeForDefect(DefectFlags.Defect50982) ?
                 doc.GetReducedRCBPaidOfDeletedItems(projDoc, covID, subCovID) : doc.GetTotalRCBPaidOfDeletedItems(covID, subCovID);
-            double amt = (adjAcv - doc.GetDirectReplacement(covID, subCovID) -
+            double amt = SysMath.Round(adjAcv - doc.GetDirectReplacement(covID, subCovID) -
                           doc.Payments.GetAdvancedPaymentsTotalSub(projDoc, covID, subCovID) -
-                          doc.Payments.GetACVPaymentsTotal(projDoc, covID, subCovID) - totalRcbPaidOfDeletedItems).Round(2);
+                          doc.Payments.GetACVPaymentsTotal(projDoc, covID, subCovID) - totalRcbPaidOfDeletedItems, 2);
             if (SysMath.IsNegative(amt))
             {
                 return -amt;
@@ -604,7 +604,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                     }
                 }
             }
-            return amt.Round(2);
+            return SysMath.Round(amt, 2);
         }
 
         public static double GetTotalRCBPaidOfDeletedItems(this IPaymentTrackerDoc doc, int covID, int subCovID)
@@ -626,7 +626,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                     }
                 }
             }
-            return amt.Round(2);
+            return SysMath.Round(amt, 2);
         }
 
         public static double GetOutstandingACVSettlement(this IPaymentTrackerDoc doc,
@@ -665,7 +665,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                 {
                     return adjusted - dedMax;
                 }
-                return (-dedMax).Round(2);
+                return SysMath.Round(-dedMax, 2);
             }
             if (projDoc.UseFixedCodeForDefect(DefectFlags.Defect50982))
             {
@@ -678,7 +678,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                     {
                         // With a filter list, only listed [covID, subID] pairs are summed; with no
                         // list, every sub-limit is summed.
-                        if (subIDList != null && subIDList.Count > 0 && subIDList.ListContains(new[] { coverageDoc.ID, subLimitDoc.ID }))
+                        if (subIDList != null && subIDList.Count > 0 && ListHelper.ListContains(subIDList, new[] { coverageDoc.ID, subLimitDoc.ID }))
                         {
                             totalOutstanding += doc.GetOutstandingACVSettlement(projDoc, covID, subLimitDoc.ID, affd,
                                                                                 doc.SupplementNum, ref dedApplied, ref defAdjust);
@@ -692,7 +692,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                 }
                 // The main coverage (sub ID 0) is summed last, because dedApplied, which the
                 // sub-limit calls have built up, decides its deductible share.
-                if (subIDList == null || subIDList.Count == 0 || subIDList.ListContains(new[] { coverageDoc.ID, 0 }))
+                if (subIDList == null || subIDList.Count == 0 || ListHelper.ListContains(subIDList, new[] { coverageDoc.ID, 0 }))
                 {
                     totalOutstanding += doc.GetOutstandingACVSettlement(projDoc, covID, 0, affd, doc.SupplementNum,
                                                                         ref dedApplied, ref defAdjust);
@@ -703,7 +703,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                     double withUpgrades = coverageDoc.Factor > 0
                         ? SysMath.Round(limitAmt * coverageDoc.Factor * .01, 2)
                         : limitAmt;
-                    double rcPayments = doc.Payments.GetRCPaymentsTotal(covIDList);
+                    double rcPayments = doc.Payments.GetRCPaymentsTotal(covIDList, null);
                     double nonOutstandingPayment = doc.GetDirectReplacement(covIDList) +
                                                    doc.Payments.GetAdvancedPaymentsTotal(covIDList) + rcPayments +
                                                    (affd
@@ -719,11 +719,11 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                         totalOutstanding = withUpgrades - nonOutstandingPayment;
                     }
                 }
-                return totalOutstanding.Round(2);
+                return SysMath.Round(totalOutstanding, 2);
             }
-            return (doc.GetAdjustedACVSettlement(projDoc, covID) - doc.GetDirectReplacement(covIDList) -
+            return SysMath.Round(doc.GetAdjustedACVSettlement(projDoc, covID) - doc.GetDirectReplacement(covIDList) -
                 doc.GetAdvancedPayments(covIDList) - (affd ? doc.GetACVPaymentsAFFD(covIDList) : doc.GetACVPayments(covIDList))
-                - doc.GetTotalRCBPaidOfDeletedItems(covIDList, -1) - dedMax).Round(2);
+                - doc.GetTotalRCBPaidOfDeletedItems(covIDList, -1) - dedMax, 2);
         }
 
         public static double GetOutstandingACVSettlement(this IPaymentTrackerDoc doc,
@@ -740,12 +740,12 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                 {
                     return adjusted - dedMax;
                 }
-                return (-dedMax).Round(2);
+                return SysMath.Round(-dedMax, 2);
             }
-            return (doc.GetAdjustedACVSettlement(projDoc, covID, subCovID) - doc.GetDirectReplacement(covID, subCovID) -
+            return SysMath.Round(doc.GetAdjustedACVSettlement(projDoc, covID, subCovID) - doc.GetDirectReplacement(covID, subCovID) -
                 doc.Payments.GetAdvancedPaymentsTotalSub(projDoc, covID, subCovID) -
                 doc.Payments.GetACVPaymentsTotal(projDoc, covID, subCovID) -
-                doc.GetTotalRCBPaidOfDeletedItems(covID, subCovID) - dedMax).Round(2);
+                doc.GetTotalRCBPaidOfDeletedItems(covID, subCovID) - dedMax, 2);
         }
 
         public static double GetOutstandingACVSettlement(this IPaymentTrackerDoc doc,
@@ -807,7 +807,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                                                                                                 ref dedAbsorbed,
                                                                                                 ref acvAdj);
                                     double deductAdded = dedAbsorbed - prevDedAbs;
-                                    double rcPayments = doc.Payments.GetRCPaymentsTotal(projDoc, covID, subLimitDoc.ID);
+                                    double rcPayments = doc.Payments.GetRCPaymentsTotal(projDoc, covID, subLimitDoc.ID, null);
 
                                     double totalAdvRcPayments =
                                         nonOutstandingPayment +
@@ -860,9 +860,9 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                                                             supNum)
                      : doc.Payments.GetACVPaymentsTotal(projDoc, covID, subCovID));
             double retRemain2 =
-                (doc.GetAdjustedACVSettlement(projDoc, covID, subCovID) - nonOutstandingPayment2 -
+                SysMath.Round(doc.GetAdjustedACVSettlement(projDoc, covID, subCovID) - nonOutstandingPayment2 -
                 doc.GetReducedRCBPaidOfDeletedItems(projDoc, covID, subCovID) - dedMax +
-                Math.Min(retRemain + dedMax2, subCovID == 0 ? dedApplied : dedTotal - dedApplied)).Round(2);
+                Math.Min(retRemain + dedMax2, subCovID == 0 ? dedApplied : dedTotal - dedApplied), 2);
             if (subCovID != 0)
             {
 
@@ -908,7 +908,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                             SysMath.CompareDoubles(subLimitDoc.AggregateAmount, 0) > 0)
                         {
                             double totalRcPayments = doc.Payments.GetRCPaymentsTotal(projDoc, covID,
-                                subLimitDoc.ID);
+                                subLimitDoc.ID, null);
                             double totalPostLimitItems = nonOutstandingPayment2 + totalRcPayments;
                             // The cap keeps payments plus outstanding within the aggregate. RC
                             // payments, up to the size of the excess, go into defAdjust.
@@ -934,7 +934,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             {
                 amt += doc.Deducts.GetDeduct(covID);
             }
-            return amt.Round(2);
+            return SysMath.Round(amt, 2);
         }
 
         public static double GetACVTotal(this IPaymentTrackerDoc doc, IProjectDoc projDoc,
@@ -958,8 +958,8 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             IProjectDoc projDoc, int covID)
         {
             CoverageIDList covIDList = new CoverageIDList { covID };
-            return (doc.GetACVTotal(projDoc, covIDList) - doc.Deducts.GetDeduct(covID) -
-                    doc.GetSalvageInsured(projDoc, covIDList) - doc.GetSettlementFactor(covIDList)).Round(2);
+            return SysMath.Round(doc.GetACVTotal(projDoc, covIDList) - doc.Deducts.GetDeduct(covID) -
+                    doc.GetSalvageInsured(projDoc, covIDList) - doc.GetSettlementFactor(covIDList), 2);
         }
 
         public static double GetAdjustedACVSettlement(this IPaymentTrackerDoc doc,
@@ -969,12 +969,12 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             {
                 // The newer path takes the deductible and settlement factor only at the main
                 // coverage (sub 0). The older path never takes the deductible here.
-                return (doc.GetACVTotal(projDoc, covID, subCovID) - (subCovID == 0 ?
+                return SysMath.Round(doc.GetACVTotal(projDoc, covID, subCovID) - (subCovID == 0 ?
                     doc.Deducts.GetDeduct(covID) + doc.GetSettlementFactor(covID) : 0)
-                    - doc.GetSalvageInsured(projDoc, covID, subCovID)).Round(2);
+                    - doc.GetSalvageInsured(projDoc, covID, subCovID), 2);
             }
-            return (doc.GetACVTotal(projDoc, covID, subCovID) - doc.GetSalvageInsured(projDoc, covID, subCovID)
-                    - (subCovID == 0 ? doc.GetSettlementFactor(covID) : 0)).Round(2);
+            return SysMath.Round(doc.GetACVTotal(projDoc, covID, subCovID) - doc.GetSalvageInsured(projDoc, covID, subCovID)
+                    - (subCovID == 0 ? doc.GetSettlementFactor(covID) : 0), 2);
         }
 
         public static double GetDirectReplacement(this IPaymentTrackerDoc doc,
@@ -1038,7 +1038,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             {
                 totalRCBPaid = Math.Max(totalRCBPaid - totalRcbPaidOfDeletedItem_NoRetainage, 0);
             }
-            return totalRCBPaid.Round(2);
+            return SysMath.Round(totalRCBPaid, 2);
         }
 
         public static double GetReducedRCBPaidOfDeletedItems(this IPaymentTrackerDoc doc,
@@ -1069,16 +1069,15 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             {
                 totalRCBPaid = Math.Max(totalRCBPaid - totalRcbPaidOfDeletedItem_NoRetainage, 0);
             }
-            return totalRCBPaid.Round(2);
+            return SysMath.Round(totalRCBPaid, 2);
         }
 
         public static double GetTotalACVOfCreditItems(this IPaymentTrackerDoc doc,
             CoverageIDList covIDList, bool curSupOnly)
         {
-            return covIDList.Aggregate<int, double>(0,
+            return SysMath.Round(covIDList.Aggregate<int, double>(0,
                                                     (current, covID) =>
-                                                    current + doc.GetTotalACVOfCreditItems(covID, -1, curSupOnly)).
-                Round(2);
+                                                    current + doc.GetTotalACVOfCreditItems(covID, -1, curSupOnly)), 2);
         }
 
         public static double GetTotalACVOfCreditItems(this IPaymentTrackerDoc doc,
@@ -1118,17 +1117,17 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                     }
                 }
             }
-            return amt.Round(2);
+            return SysMath.Round(amt, 2);
         }
 
         /// <summary>
-        /// Permits belong to the first Building coverage, or to the first coverage when there is no
-        /// Building coverage. With no coverages at all it returns false.
+        /// Permits belong to the first Structural coverage, or to the first coverage when there is no
+        /// Structural coverage. With no coverages at all it returns false.
         /// </summary>
         public static bool IsPermitCoverage(IProjectDoc proj, CoverageIDList covIDList)
         {
             List<ICoverageDoc> covs = proj.Adm.CoverageLossInfo.Coverages.GetList(false);
-            ICoverageDoc covDoc = covs.FirstOrDefault(x => x.Type == CovBaseType.Building);
+            ICoverageDoc covDoc = covs.FirstOrDefault(x => x.Type == CovBaseType.Structural);
             if (covDoc == null)
             {
                 covDoc = covs.FirstOrDefault();
@@ -1155,9 +1154,9 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         public static double GetSummedACVOfItemsPaid(this IPaymentTrackerDoc doc, CoverageIDList covIDList)
         {
             double totalPaid = 0;
-            foreach (IPTHeaderDoc headerDoc in doc.Worksheet.GetNonEmpty(covIDList))
+            foreach (IPTHeaderDoc headerDoc in doc.Worksheet.GetNonEmpty(covIDList, null, false, true))
             {
-                totalPaid += headerDoc.GetACVPaid(covIDList);
+                totalPaid += headerDoc.GetACVPaid(covIDList, null);
             }
             return totalPaid;
         }
@@ -1170,7 +1169,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             IProjectDoc projDoc, int covID)
         {
             IPTDeductDoc ded = doc.Deducts.GetByIDCreateIfNecessary(covID);
-            return (doc.GetAdjustedACVSettlement(projDoc, covID) - ded.CoInsACV - ded.ExcessACV).Round(2).AtLeastZero();
+            return SysMath.AtLeastZero(SysMath.Round(doc.GetAdjustedACVSettlement(projDoc, covID) - ded.CoInsACV - ded.ExcessACV, 2));
         }
 
         public static double GetTotalACVSettlement(this IPaymentTrackerDoc doc,
@@ -1184,20 +1183,20 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                     // Each matching [covID, subID] adds its settlement less the coverage-level
                     // coinsurance and excess, and the running total is floored at zero after each
                     // step. Coinsurance and excess are taken once for every listed sub-coverage.
-                    if (covID == subCovInfo[0] && subIDList.ListContains(new[] { covID, subCovInfo[1] }))
+                    if (covID == subCovInfo[0] && ListHelper.ListContains(subIDList, new[] { covID, subCovInfo[1] }))
                     {
                         IPTDeductDoc ded = doc.Deducts.GetByIDCreateIfNecessary(covID);
-                        ret += (doc.GetAdjustedACVSettlement(projDoc, covID, subCovInfo[1]) - ded.CoInsACV -
-                                ded.ExcessACV).Round(2);
-                        ret = ret.AtLeastZero();
+                        ret += SysMath.Round(doc.GetAdjustedACVSettlement(projDoc, covID, subCovInfo[1]) - ded.CoInsACV -
+                                ded.ExcessACV, 2);
+                        ret = SysMath.AtLeastZero(ret);
                     }
                 }
             }
             else
             {
                 IPTDeductDoc ded = doc.Deducts.GetByIDCreateIfNecessary(covID);
-                ret = (doc.GetAdjustedACVSettlement(projDoc, covID) - ded.CoInsACV - ded.ExcessACV).Round(2);
-                ret = ret.AtLeastZero();
+                ret = SysMath.Round(doc.GetAdjustedACVSettlement(projDoc, covID) - ded.CoInsACV - ded.ExcessACV, 2);
+                ret = SysMath.AtLeastZero(ret);
             }
             return ret;
         }
@@ -1210,7 +1209,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             {
                 amt += doc.GetTotalACVSettlement(projDoc, covID);
             }
-            return amt.Round(2);
+            return SysMath.Round(amt, 2);
         }
 
         public static double GetTotalACVSettlement(this IPaymentTrackerDoc doc,
@@ -1221,7 +1220,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             {
                 amt += doc.GetTotalACVSettlement(projDoc, covID, subIDList);
             }
-            return amt.Round(2);
+            return SysMath.Round(amt, 2);
         }
 
         public static double GetRCITV(this IPaymentTrackerDoc doc, IProjectDoc projDoc,
@@ -1404,7 +1403,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                     }
                 }
                 // The cap keeps the sub-limits from absorbing more than the deductible itself.
-                totalDedAbsorbed = Math.Min(totalDedAbsorbed, ded.Deduct).Round(2);
+                totalDedAbsorbed = SysMath.Round(Math.Min(totalDedAbsorbed, ded.Deduct), 2);
             }
             return totalDedAbsorbed;
         }
@@ -1483,7 +1482,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             {
                 amt += doc.GetCoinsuranceACV(id);
             }
-            return amt.Round(2);
+            return SysMath.Round(amt, 2);
         }
 
         public static double GetAmountOverLimitsACV(this IPaymentTrackerDoc doc, int covID)
@@ -1498,7 +1497,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             {
                 amt += doc.GetAmountOverLimitsACV(id);
             }
-            return amt.Round(2);
+            return SysMath.Round(amt, 2);
         }
 
         public static double GetAdditionalChargesAmtAtLastSupplement(this IPaymentTrackerDoc doc, int covID)
@@ -1513,7 +1512,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             {
                 amt += doc.GetAdditionalChargesAmtAtLastSupplement(id);
             }
-            return amt.Round(2);
+            return SysMath.Round(amt, 2);
         }
 
         public static void SetAdditionalChargesAmtAtLastSupplement(this IPaymentTrackerDoc doc, int covID, double val)
@@ -1538,7 +1537,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             {
                 amt += doc.GetDeductAtLastSupplement(id);
             }
-            return amt.Round(2);
+            return SysMath.Round(amt, 2);
         }
 
         public static void SetDeductAtLastSupplement(this IPaymentTrackerDoc doc, int covID, double val)
@@ -1564,7 +1563,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             {
                 amt += doc.GetSettlementFactorAtLastSupplement(id);
             }
-            return amt.Round(2);
+            return SysMath.Round(amt, 2);
         }
 
         public static double GetSalvageInsured(this IPaymentTrackerDoc doc, IProjectDoc proj,
@@ -1621,7 +1620,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             {
                 total += doc.GetACVPayments(covIDList, i);
             }
-            return total.Round(2);
+            return SysMath.Round(total, 2);
         }
 
         public static double GetAdditionalChargesAmt(this IPaymentTrackerDoc doc, int covID)
@@ -1636,7 +1635,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             {
                 amt += doc.GetAdditionalChargesAmt(id);
             }
-            return amt.Round(2);
+            return SysMath.Round(amt, 2);
         }
 
         public static double GetSettlementFactor(this IPaymentTrackerDoc doc, int covID)
@@ -1651,7 +1650,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             {
                 amt += doc.GetSettlementFactor(id);
             }
-            return amt.Round(2);
+            return SysMath.Round(amt, 2);
         }
 
         #endregion
@@ -2007,21 +2006,21 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         public static bool ContainsNonZeroBSC(IProjectDoc projDoc,
             IPaymentTrackerDoc paymentTracker, IList<int> itemActIDList)
         {
-            return paymentTracker.Worksheet.CheckForNonZeroPiece(projDoc, PTDataPiece.BSC,
+            return PTWorksheetDocExtensions.CheckForNonZeroPiece(projDoc, PTDataPiece.BSC,
                                                                  paymentTracker, itemActIDList);
         }
 
         public static bool ContainsNonZeroAddons(IProjectDoc projDoc,
             IPaymentTrackerDoc paymentTracker, IList<int> itemActIDList)
         {
-            return paymentTracker.Worksheet.CheckForNonZeroPiece(projDoc, PTDataPiece.Addons,
+            return PTWorksheetDocExtensions.CheckForNonZeroPiece(projDoc, PTDataPiece.Addons,
                                                                  paymentTracker, itemActIDList);
         }
 
         public static bool ContainsNonZeroSalesTax(IProjectDoc projDoc,
             IPaymentTrackerDoc paymentTracker, IList<int> itemActIDList)
         {
-            return paymentTracker.Worksheet.CheckForNonZeroPiece(projDoc, PTDataPiece.SalesTax,
+            return PTWorksheetDocExtensions.CheckForNonZeroPiece(projDoc, PTDataPiece.SalesTax,
                                                                  paymentTracker, itemActIDList);
         }
 
@@ -2036,7 +2035,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         public static bool ContainsNonZeroNonRecoverableDeprec(IProjectDoc projDoc,
             IPaymentTrackerDoc paymentTracker, IList<int> itemActIDList)
         {
-            return paymentTracker.Worksheet.CheckForNonZeroPiece(
+            return PTWorksheetDocExtensions.CheckForNonZeroPiece(
                 projDoc, PTDataPiece.NonRecoverableDepreciation, paymentTracker,
                 itemActIDList);
         }
@@ -2044,7 +2043,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         public static bool ContainsNonZeroRecoverableDeprec(IProjectDoc projDoc,
             IPaymentTrackerDoc paymentTracker, IList<int> itemActIDList)
         {
-            return paymentTracker.Worksheet.CheckForNonZeroPiece(
+            return PTWorksheetDocExtensions.CheckForNonZeroPiece(
                 projDoc, PTDataPiece.RecoverableDepreciation, paymentTracker,
                 itemActIDList);
         }
@@ -2052,7 +2051,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         public static bool ContainsNonZeroDeprec(IProjectDoc projDoc,
             IPaymentTrackerDoc paymentTracker, IList<int> itemActIDList)
         {
-            return paymentTracker.Worksheet.CheckForNonZeroPiece(
+            return PTWorksheetDocExtensions.CheckForNonZeroPiece(
                 projDoc, PTDataPiece.Depreciation, paymentTracker, itemActIDList);
         }
 
@@ -2065,7 +2064,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         public static bool ContainsNonZeroSalvageInsured(IProjectDoc projDoc,
             IPaymentTrackerDoc paymentTracker, IList<int> itemActIDList)
         {
-            return paymentTracker.Worksheet.CheckForNonZeroPiece(
+            return PTWorksheetDocExtensions.CheckForNonZeroPiece(
                 projDoc, PTDataPiece.SalvageInsured, paymentTracker, itemActIDList);
         }
 

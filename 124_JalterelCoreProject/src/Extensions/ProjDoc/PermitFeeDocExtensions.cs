@@ -25,13 +25,13 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         }
 
         /// <summary>
-        /// True only for by-coverage and additional-insured fees; other calculation types carry no
+        /// True only for percent-of-coverage and percent-of-items fees; other calculation types carry no
         /// coverage ID.
         /// </summary>
         public static bool IsCalculationTypeATypeThatHasACoverageID(this IPermitFeeDoc self)
         {
-            return self.CalculationType == PermitFeeCalcType.PermitFeeByCoverage ||
-                self.CalculationType == PermitFeeCalcType.AdditionalInsured;
+            return self.CalculationType == PermitFeeCalcType.PercentOfCoverage ||
+                self.CalculationType == PermitFeeCalcType.PercentOfItems;
         }
     }
 }

@@ -12,18 +12,18 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
     public static class SumItemDocExtensions
     {
         /// <summary>
-        /// A null code or an absent coverage ID matches any value. SumType.Both accepts all items,
+        /// A null code or an absent coverage ID matches any value. SumType.All accepts all items,
         /// Components accepts only items with FromComponent set, and any other value accepts only
         /// items without it.
         /// </summary>
-        public static bool MeetsFilterCriteria(this ISumItemDoc sumItemDoc, string catCode, string selCode, string actCode, int? coverageID, Core.SumType sumType, out bool endIteration)
+        public static bool MeetsFilterCriteria(this ISumItemDoc sumItemDoc, string catCode, string selCode, string actCode, int? coverageID, Project.SumType sumType, out bool endIteration)
         {
             endIteration = false;
             if (((catCode == null) || (sumItemDoc.Cat == catCode)) &&
                 ((selCode == null) || (sumItemDoc.Sel == selCode)) &&
                 ((actCode == null) || (sumItemDoc.Act == actCode)) &&
                 (!(coverageID.HasValue) || (sumItemDoc.CoverageID == coverageID)) &&
-                ((sumType == Core.SumType.Both) || ((sumType == Core.SumType.Components) == sumItemDoc.FromComponent)))
+                ((sumType == Project.SumType.All) || ((sumType == Project.SumType.Components) == sumItemDoc.FromComponent)))
             {
                 return true;
             }
@@ -179,8 +179,8 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
 
             // The retired-info text is compared only when both are RetiredItem. Otherwise only
             // DrillDownItemID is compared.
-            if ((self.MILRetiredInfo.DrillDownType == Core.DrillDownEnum.RetiredItem) &&
-                (peer.MILRetiredInfo.DrillDownType == Core.DrillDownEnum.RetiredItem))
+            if ((self.MILRetiredInfo.DrillDownType == Project.DrillDownEnum.RetiredItem) &&
+                (peer.MILRetiredInfo.DrillDownType == Project.DrillDownEnum.RetiredItem))
             {
                 result = string.CompareOrdinal(self.MILRetiredInfo.ToString(), peer.MILRetiredInfo.ToString());
                 if (result != 0)
@@ -409,7 +409,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         /// <summary>
         /// Same rules as the overload above, plus an exact Desc match when desc is not null.
         /// </summary>
-        public static bool MeetsFilterCriteria(this ISumItemDoc self, string desc, string catCode, string selCode, string actCode, int? coverageID, Core.SumType sumType, out bool endIteration)
+        public static bool MeetsFilterCriteria(this ISumItemDoc self, string desc, string catCode, string selCode, string actCode, int? coverageID, Project.SumType sumType, out bool endIteration)
         {
             endIteration = false;
             if (((catCode == null) || (self.Cat == catCode)) &&
@@ -417,7 +417,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                 ((selCode == null) || (self.Sel == selCode)) &&
                 ((actCode == null) || (self.Act == actCode)) &&
                 (!(coverageID.HasValue) || (self.CoverageID == coverageID)) &&
-                ((sumType == Core.SumType.Both) || ((sumType == Core.SumType.Components) == self.FromComponent)))
+                ((sumType == Project.SumType.All) || ((sumType == Project.SumType.Components) == self.FromComponent)))
             {
                 return true;
             }

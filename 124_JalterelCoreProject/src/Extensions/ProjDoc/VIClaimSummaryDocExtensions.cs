@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Jalterel.Core.Collections;
-using Jalterel.Core.Log;
 using Jalterel.Core.Project;
 using Jalterel.Core.ResourceStrings;
 using Jalterel.Core.Project.Extensions.SystemDoc;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Jalterel.Core.Calculations;
-using Jalterel.Core.Log;
 using Jalterel.Core.Project;
 using Jalterel.Core.ResourceStrings;
 using Jalterel.Core.Project.ProjDoc;
@@ -21,9 +20,9 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         /// </summary>
         private static Dictionary<int, double> _depreciationFactors = new Dictionary<int, double>
         {
-            { (int)DeprAdjBasisEnum.Labor, 1.0 },
-            { (int)DeprAdjBasisEnum.LaborMaterial, 1.4 },
-            { (int)DeprAdjBasisEnum.Material, 0.6 }
+            { (int)DeprAdjBasisEnum.Average, 1.0 },
+            { (int)DeprAdjBasisEnum.Below, 1.4 },
+            { (int)DeprAdjBasisEnum.Above, 0.6 }
         };
 
         public static void CopyTo(this IVIDeprItemDoc source, IVIDeprItemDoc dest)

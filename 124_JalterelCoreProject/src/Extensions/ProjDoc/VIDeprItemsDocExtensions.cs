@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Jalterel.Core.Collections;
-using Jalterel.Core.Log;
 using Jalterel.Core.Project;
 using Jalterel.Core.ResourceStrings;
 using Jalterel.Core.Project.ProjDoc;

@@ -1,5 +1,4 @@
 using Jalterel.Core.Collections;
-using Jalterel.Core.Log;
 using Jalterel.Core.Project;
 using Jalterel.Core.ResourceStrings;
 using Jalterel.Core.Project.ProjDoc;

@@ -1,4 +1,3 @@
-using Jalterel.Core.Log;
 using Jalterel.Core.Project;
 using Jalterel.Core.ResourceStrings;
 using Jalterel.Core.Project.ProjDoc;

@@ -1,7 +1,8 @@
-using Jalterel.Core.Project.SollaTro;
-
 namespace Jalterel.Core.Project.Extensions.SollaTro
 {
+    // Inside the namespace, so the SollaTro documents win over Jalterel.Core.Project's.
+    using Jalterel.Core.Project.SollaTro;
+
     public static class CompanyHeaderDocExtensions
     {
         /// <summary>

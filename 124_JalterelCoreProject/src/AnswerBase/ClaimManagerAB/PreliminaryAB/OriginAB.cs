@@ -1,4 +1,3 @@
-using Oasis.OasisID;
 using System;
 
 using Jalterel.Core.Project.Busi;

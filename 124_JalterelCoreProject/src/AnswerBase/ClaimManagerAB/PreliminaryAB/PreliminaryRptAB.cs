@@ -1,11 +1,9 @@
-using Oasis.OasisID;
 using System;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.ClaimDoc;
 using Jalterel.Core.Project.ABSymbolTree3Doc;
 using Jalterel.Core.Project.CustomForms;
-using Jalterel.Core.Project.CustomFormsInterface;
 
 namespace Jalterel.Core.Project.AnswerBase.ClaimManagerAB.PreliminaryAB
 {

@@ -336,7 +336,7 @@ namespace Jalterel.Core.Project.AnswerBase.ClaimManagerAB.ProofOfLossAB {
 		public double ContentsBetterDepreciation {
 			get {
 				// Contents only, regardless of the report's coverage selection.
-				return FloodFormUtils.RC_GetDepreciationAmt(_estData.Estimate.Adm.CoverageLossInfo, new CovBaseType[] { CovBaseType.CONTENT }, _estData.Estimate.Info.ProjType);
+				return FloodFormUtils.RC_GetDepreciationAmt(_estData.Estimate.Adm.CoverageLossInfo, new CovBaseType[] { CovBaseType.Contents }, _estData.Estimate.Info.ProjType);
 			}
 		}
 
@@ -375,14 +375,14 @@ namespace Jalterel.Core.Project.AnswerBase.ClaimManagerAB.ProofOfLossAB {
 				// Other structures count toward the building ACV claim only when the report
 				// includes them.
 				return FloodFormUtils.RC_GetACVClaimAmt(_estData.Estimate.Adm.CoverageLossInfo,
-					(_replacementCostRptDoc.IncludeOtherStructures) ? new CovBaseType[] { CovBaseType.STRUCTURE, CovBaseType.OTHER } : new CovBaseType[] { CovBaseType.STRUCTURE },
+					(_replacementCostRptDoc.IncludeOtherStructures) ? new CovBaseType[] { CovBaseType.Structural, CovBaseType.OtherStructures } : new CovBaseType[] { CovBaseType.Structural },
 				_estData.Estimate.Info.ProjType);
 			}
 		}
 
 		public double ContentsACVClaim {
 			get {
-				return FloodFormUtils.RC_GetACVClaimAmt(_estData.Estimate.Adm.CoverageLossInfo, new CovBaseType[] { CovBaseType.CONTENT }, _estData.Estimate.Info.ProjType);
+				return FloodFormUtils.RC_GetACVClaimAmt(_estData.Estimate.Adm.CoverageLossInfo, new CovBaseType[] { CovBaseType.Contents }, _estData.Estimate.Info.ProjType);
 			}
 		}
 

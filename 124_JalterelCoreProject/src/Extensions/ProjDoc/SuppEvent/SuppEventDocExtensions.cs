@@ -176,9 +176,9 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc.SuppEvent
 
             switch (type)
             {
-                case LaborEfficienciesType.Base:
+                case LaborEfficienciesType.RSRWithFactor:
                     return doc.Rate;
-                case LaborEfficienciesType.RSRBreakout:
+                case LaborEfficienciesType.RSRWithBreakout:
                     return doc.RSRBreakoutRate;
                 case LaborEfficienciesType.NewConstruction:
                     return doc.NewConstructionRate;
@@ -205,10 +205,10 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc.SuppEvent
                 // An unknown mode leaves every rate unchanged.
                 switch (type)
                 {
-                    case LaborEfficienciesType.Base:
+                    case LaborEfficienciesType.RSRWithFactor:
                         doc.Rate = rate;
                         break;
-                    case LaborEfficienciesType.RSRBreakout:
+                    case LaborEfficienciesType.RSRWithBreakout:
                         doc.RSRBreakoutRate = rate;
                         break;
                     case LaborEfficienciesType.NewConstruction:
@@ -232,10 +232,10 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc.SuppEvent
                 // An unknown mode leaves every description unchanged.
                 switch (type)
                 {
-                    case LaborEfficienciesType.Base:
+                    case LaborEfficienciesType.RSRWithFactor:
                         doc.Desc = desc;
                         break;
-                    case LaborEfficienciesType.RSRBreakout:
+                    case LaborEfficienciesType.RSRWithBreakout:
                         doc.RSRBreakoutDesc = desc;
                         break;
                     case LaborEfficienciesType.NewConstruction:
@@ -257,9 +257,9 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc.SuppEvent
 
             switch (type)
             {
-                case LaborEfficienciesType.Base:
+                case LaborEfficienciesType.RSRWithFactor:
                     return doc.Desc;
-                case LaborEfficienciesType.RSRBreakout:
+                case LaborEfficienciesType.RSRWithBreakout:
                     return doc.RSRBreakoutDesc;
                 case LaborEfficienciesType.NewConstruction:
                     return doc.NewConstructionDesc;

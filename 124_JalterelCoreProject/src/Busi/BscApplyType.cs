@@ -1,0 +1,10 @@
+namespace Jalterel.Core.Project.Busi
+{
+    public enum BscApplyType
+    {
+        NotApplicable,
+        DoNotApply,
+        FactorIntoUnitCosts,
+        Yes
+    }
+}

@@ -1,0 +1,11 @@
+using Jalterel.Core.Pricelist;
+
+namespace Jalterel.Core.Project.Busi.Transfer
+{
+    /// <summary>
+    /// The material components of a transfer container.
+    /// </summary>
+    public interface ITransferMaterialComponentsDoc : ICollectionDoc<ITransferMaterialComponentDoc>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Jalterel.Core.Pricelist;
+
+namespace Jalterel.Core.Project
+{
+    /// <summary>
+    /// The aerial images of the project.
+    /// </summary>
+    public interface IAerialImagesDoc : ICollectionDoc<IAerialImageDoc>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Jalterel.Core.Pricelist;
+
+namespace Jalterel.Core.Project.ProjectDefaultsDoc
+{
+    /// <summary>
+    /// The statement list of the document.
+    /// </summary>
+    public interface IStatementsDoc : ICollectionDoc<IStatementDoc>
+    {
+    }
+}

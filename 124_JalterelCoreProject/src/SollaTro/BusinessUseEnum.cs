@@ -1,0 +1,9 @@
+namespace Jalterel.Core.Project.SollaTro
+{
+    public enum BusinessUseEnum
+    {
+        NotSpecified,
+        NotUsedForBusiness,
+        UsedForBusiness
+    }
+}

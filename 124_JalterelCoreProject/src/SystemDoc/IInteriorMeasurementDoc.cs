@@ -1,0 +1,9 @@
+namespace Jalterel.Core.Project.SystemDoc
+{
+    /// <summary>
+    /// An imported interior measurement.
+    /// </summary>
+    public interface IInteriorMeasurementDoc : IMeasurementDoc
+    {
+    }
+}

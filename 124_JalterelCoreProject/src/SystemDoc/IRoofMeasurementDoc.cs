@@ -1,0 +1,9 @@
+namespace Jalterel.Core.Project.SystemDoc
+{
+    /// <summary>
+    /// An imported roof measurement.
+    /// </summary>
+    public interface IRoofMeasurementDoc : IMeasurementDoc
+    {
+    }
+}

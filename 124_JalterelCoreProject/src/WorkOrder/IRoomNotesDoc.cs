@@ -1,0 +1,11 @@
+using Jalterel.Core.Pricelist;
+
+namespace Jalterel.Core.Project.WorkOrder
+{
+    /// <summary>
+    /// The room note list of the document.
+    /// </summary>
+    public interface IRoomNotesDoc : ICollectionDoc<IRoomNoteDoc>
+    {
+    }
+}
