@@ -702,9 +702,14 @@ namespace Jalterel.Core.Project {
 			ContractorRepIsRequired,
 			ShowBrokerAgent,
 			BrokerAgentIsRequired,
-			ShowTaxId
+			ShowTaxId,
 
 			#endregion
+
+			// Features that Jalterel.Core.Report asks about; added after the last member so that no value moves.
+			AvailPhExtInDocInps,
+			MultipleContractors,
+			PmtTrakkerPrintDeferredOverridesUnapprovedItems
 
 		}
 
