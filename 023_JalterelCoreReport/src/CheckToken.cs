@@ -18,7 +18,7 @@ namespace Jalterel.Core.Report
         #endregion
 
         #region Member Variables
-        private CheckType _markType = CheckType.Check;
+        private CheckType _markType = CheckType.Checkmark;
         private bool _checkIt;
         private Color _checkColor = Color.Black;
         private bool _reverseValue = false;
@@ -46,7 +46,7 @@ namespace Jalterel.Core.Report
             UserCreated = userCreated;
             if (userCreated)
             {
-                _markType = CheckType.CheckBox;
+                _markType = CheckType.None;
                 CurrentValue = "true";
             }
         }

@@ -10,7 +10,7 @@ namespace Jalterel.Core.Report
     public class CheckTokenPO : TokenPO
     {
         #region Member Variables
-        private CheckType _markType = CheckType.Check;
+        private CheckType _markType = CheckType.Checkmark;
         private int _checkColorIdx;
         private bool _userCreated = false;
         #endregion

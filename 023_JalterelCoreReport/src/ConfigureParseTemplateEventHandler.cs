@@ -1,4 +1,3 @@
-using Jalterel.Core.Report.JavaScript;
 
 namespace Jalterel.Core.Report
 {

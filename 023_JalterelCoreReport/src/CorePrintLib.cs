@@ -12,11 +12,9 @@ using Jalterel.Core.Project.AnswerBase;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.CustomForms;
 using Jalterel.Core.Project.Extensions;
-using Jalterel.Core.Project.Filters;
-using Jalterel.Core.Project.Files;
 using Jalterel.Core.Project.ProjDoc;
+using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.Report;
-using Jalterel.Core.Report.Answer_Base;
 using Jalterel.Core.Report.Print;
 using Jalterel.Core.Report.PDFMapping;
 using Jalterel.Core.ResourceStrings.Data;
@@ -136,7 +134,7 @@ namespace Jalterel.Core.Report
                 // File format writes to disk. PrintFile is then read back and zipped, so the
                 // result depends on the file still existing at that point.
                 printLibOptions.Format = PrintFormat.File;
-                printLibOptions.LetterHead = LetterHeadEnum.UseLatestSetting;
+                printLibOptions.LetterHead = LetterHeadEnum.LetterHead;
                 printLibOptions.Provider = estData.GetGeneralDataProvider();
                 printLibOptions.Culture = printLibOptions.Provider.GetCultureCode();
                 printLibOptions.ProfileCode = printLibOptions.Provider.GetProfileCode();
@@ -249,7 +247,7 @@ namespace Jalterel.Core.Report
             // gives a null template and false.
             switch ((ReportGenerationTypeEnum)reportType)
             {
-                case ReportGenerationTypeEnum.Normal:
+                case ReportGenerationTypeEnum.SectionTokenDataPath:
                 {
                     ParseTemplate pResultTemplate = null;
                     bool bResult = RunDataEngine(currentCultureInfo, estData,
@@ -262,7 +260,7 @@ namespace Jalterel.Core.Report
                     // Success needs both a true result and a non-null template.
                     return (bResult && resultTemplate != null);
                 }
-                case ReportGenerationTypeEnum.PDFMapReportDoc:
+                case ReportGenerationTypeEnum.PDFMapping:
                 {
                     PDFMappingTemplate pResultTemplate = null;
                     bool bResult = RunDataEngine(currentCultureInfo, formsDataFactory, estData, reportTemplateDocRec, progInit, progStep, progClose, noUI, currentUICulture, out pResultTemplate);
@@ -374,14 +372,14 @@ namespace Jalterel.Core.Report
                 TemplateTypeEnum templateType = reportTemplateDocRec.Type;
                 // Only PMExport templates include quality review notes; every other type switches
                 // them off, whatever the template had before.
-                resultTemplate.IncludeQualityReviewNotes = templateType == TemplateTypeEnum.PMExport;
+                resultTemplate.IncludeQualityReviewNotes = templateType == TemplateTypeEnum.QualityReview;
 
                 // A null accumulate means the template type decides. Standard templates accumulate
                 // and also override useDefaultAbSettings to false; all other types do not
                 // accumulate and keep the caller's useDefaultAbSettings.
                 if (accumulate == null)
                 {
-                    bool isStdFW = (templateType == TemplateTypeEnum.Standard);
+                    bool isStdFW = (templateType == TemplateTypeEnum.Estimate);
                     accumulate = isStdFW;
                     if (isStdFW == true)
                     {
@@ -453,7 +451,7 @@ namespace Jalterel.Core.Report
 
             switch ((ReportGenerationTypeEnum)reportType)
             {
-                case ReportGenerationTypeEnum.Normal:
+                case ReportGenerationTypeEnum.SectionTokenDataPath:
                 {
                     ParseTemplate pResultTemplate = null;
                     bool bResult = RunDataEngine(currentCultureInfo, estData, progInit, progStep, progClose, noUI, accumulate, record, orientation,
@@ -462,7 +460,7 @@ namespace Jalterel.Core.Report
                     resultTemplate = pResultTemplate;
                     return (bResult && resultTemplate != null);
                 }
-                case ReportGenerationTypeEnum.PDFMapReportDoc:
+                case ReportGenerationTypeEnum.PDFMapping:
                 {
                     PDFMappingTemplate pResultTemplate = null;
                     bool bResult = RunDataEngine(currentCultureInfo, formsDataFactory, estData, record, progInit, progStep, progClose, noUI, currentUICulture, out pResultTemplate);
@@ -501,7 +499,7 @@ namespace Jalterel.Core.Report
 
                 switch ((ReportGenerationTypeEnum)reportType)
                 {
-                    case ReportGenerationTypeEnum.Normal:
+                    case ReportGenerationTypeEnum.SectionTokenDataPath:
                         {
                             ParseTemplate pResultTemplate;
                             // This path uses default answer-base settings, no progress callbacks
@@ -516,7 +514,7 @@ namespace Jalterel.Core.Report
                             }
                             break;
                         }
-                    case ReportGenerationTypeEnum.PDFMapReportDoc:
+                    case ReportGenerationTypeEnum.PDFMapping:
                         {
                             PDFMappingTemplate pResultTemplate;
                             bool bResult = RunDataEngine(currentCultureInfo, formsDataFactory, estData, reportTemplateDocRec, noUI, null, out pResultTemplate);
@@ -553,7 +551,7 @@ namespace Jalterel.Core.Report
                 // false.
                 PDFMapReportDoc reportDoc = (PDFMapReportDoc)reportTemplateDocRec.Doc;
 
-                if (reportTemplateDocRec.ReportGeneration == ReportGenerationTypeEnum.PDFMapReportDoc &&
+                if (reportTemplateDocRec.ReportGeneration == ReportGenerationTypeEnum.PDFMapping &&
                     reportDoc != null)
                 {
                     // Progress handlers are set only when they are not null, so null arguments
@@ -596,10 +594,10 @@ namespace Jalterel.Core.Report
             // any other type returns false rather than throwing.
             switch (options.Type)
             {
-                case ReportGenerationTypeEnum.Normal:
+                case ReportGenerationTypeEnum.SectionTokenDataPath:
                     PrintLibOptions printLibOptions = options as PrintLibOptions;
                     return (printLibOptions == null)? false : RunPrintEngine(currentCultureInfo, printLibOptions, printFile);
-                case ReportGenerationTypeEnum.PDFMapReportDoc:
+                case ReportGenerationTypeEnum.PDFMapping:
                     PrintLibOptionsPDFMappingTemplate printLibPdfTempOptions = options as PrintLibOptionsPDFMappingTemplate;
                     return (printLibPdfTempOptions == null)? false : RunPrintEngine(currentCultureInfo, printLibPdfTempOptions, printFile);
             }
@@ -611,10 +609,10 @@ namespace Jalterel.Core.Report
         {
             switch (options.Type)
             {
-                case ReportGenerationTypeEnum.Normal:
+                case ReportGenerationTypeEnum.SectionTokenDataPath:
                     PrintLibOptions printLibOptions = options as PrintLibOptions;
                     return (printLibOptions == null) ? false : CreateSingleReportFile(currentCultureInfo, printLibOptions, null, null, pageSize);
-                case ReportGenerationTypeEnum.PDFMapReportDoc:
+                case ReportGenerationTypeEnum.PDFMapping:
                     PrintLibOptionsPDFMappingTemplate printLibOptionsPDFMapTemplate = options as PrintLibOptionsPDFMappingTemplate;
                     return (printLibOptionsPDFMapTemplate == null)? false : CreateSingleReportFile(currentCultureInfo, printLibOptionsPDFMapTemplate);
             }
@@ -678,7 +676,7 @@ namespace Jalterel.Core.Report
 
                 // PLType is set if any template's main document is a PL match report. It then
                 // clears TopList before a preview in RenderReports.
-                if (resultTemplate.ResultDocExt != null && resultTemplate.ResultDocExt.DefinitionDocType == DefinitionTypeEnum.PLMatchReportTemplate)
+                if (resultTemplate.ResultDocExt != null && resultTemplate.ResultDocExt.DefinitionDocType == DefinitionTypeEnum.PriceList)
                 {
                     options.PLType = true;
                 }
@@ -770,8 +768,8 @@ namespace Jalterel.Core.Report
                         }
                     }
                     break;
-                case PrintFormat.PrintDirect:
-                case PrintFormat.PrintPDFWithProofing:
+                case PrintFormat.Print:
+                case PrintFormat.PrintNoUI:
                     if (Render(currentCultureInfo, options, longAngledWaterMark, shortAngledWaterMark, pageSize))
                     {
                         // Without a PrinterHandler, a successful render still returns false for
@@ -847,7 +845,7 @@ namespace Jalterel.Core.Report
 
             // Success needs both a non-empty file name and a Success status; either alone returns
             // false.
-            if (options.PrintFile.Length > 0 && status == PrintStatus.Success)
+            if (options.PrintFile.Length > 0 && status == PrintStatus.Ok)
             {
                 return true;
             }
@@ -897,7 +895,7 @@ namespace Jalterel.Core.Report
 
             options.ProgressCloseHandler?.Invoke("");
 
-            if (options.PrintFile.Length > 0 && status == PrintStatus.Success)
+            if (options.PrintFile.Length > 0 && status == PrintStatus.Ok)
             {
                 return true;
             }
@@ -930,8 +928,8 @@ namespace Jalterel.Core.Report
                         }
                     }
                     break;
-                case PrintFormat.PrintDirect:
-                case PrintFormat.PrintPDFWithProofing:
+                case PrintFormat.Print:
+                case PrintFormat.PrintNoUI:
                     if (Render(currentCultureInfo, options))
                     {
                         if (options.PrinterHandler != null)
@@ -994,7 +992,7 @@ namespace Jalterel.Core.Report
             // With UseAttachedLetterHead only the first document gets the letterhead option; every
             // other option is applied to all documents. A later document keeps whatever default
             // the cleaner gave it.
-            if (options.LetterHead != LetterHeadEnum.UseAttachedLetterHead || isFirstDoc)
+            if (options.LetterHead != LetterHeadEnum.PageOneLetterHead || isFirstDoc)
             {
                 rpt.LetterHeadOption = options.LetterHead;
             }

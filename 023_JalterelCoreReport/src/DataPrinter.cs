@@ -92,13 +92,13 @@ namespace Jalterel.Core.Report
             if (_resultTemplates == null || _resultTemplates.Count == 0)
                 return false;
 
-            return PrintEngine(_estData.GetGeneralDataProvider().GetTranslator().Culture, Project.LetterHeadEnum.No, false, pageSize);
+            return PrintEngine(_estData.GetGeneralDataProvider().GetTranslator().Culture, Project.LetterHeadEnum.Plain, false, pageSize);
         }
 
         public bool RunPrintEngine(bool accumulate, IEstDataAB ab, string currentUICulture, Project.CustomForms.IFormsDataFactory formsDataFactory, PageSize pageSize)
         {
             return
-                RunPrintEngineMultiples(accumulate, ab, new List<Project.IReportTemplateDocRec>(), Project.LetterHeadEnum.No, currentUICulture, false, formsDataFactory, pageSize);
+                RunPrintEngineMultiples(accumulate, ab, new List<Project.IReportTemplateDocRec>(), Project.LetterHeadEnum.Plain, currentUICulture, false, formsDataFactory, pageSize);
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace Jalterel.Core.Report
         /// </summary>
         private bool RenderComplete(PrintStatus status, string printFile)
         {
-            if (status == PrintStatus.OK)
+            if (status == PrintStatus.Ok)
             {
                 // File.Move throws if _printFileName already exists.
                 System.IO.File.Move(printFile, _printFileName);
@@ -224,10 +224,10 @@ namespace Jalterel.Core.Report
             report.IsSketch = isSketch;
             // With FirstPage, only the first document keeps the letterhead. The later ones leave
             // LetterHeadOption unset rather than set to No.
-            if (letterHead == Project.LetterHeadEnum.FirstPage && !isFirstDoc)
+            if (letterHead == Project.LetterHeadEnum.PageOneLetterHead && !isFirstDoc)
             {
-                // Don't need LetterHeadEnum.No - defaults to that - and official Unittest
-                // expects the letterhead to be null if here (not LetterHeadEnum.No)
+                // Don't need LetterHeadEnum.Plain - defaults to that - and official Unittest
+                // expects the letterhead to be null if here (not LetterHeadEnum.Plain)
             }
             else
             {
@@ -309,10 +309,10 @@ namespace Jalterel.Core.Report
                         // TAKEOFFS page is added once.
                         if (
                              (
-                             sketchDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.DeckFrame, ref pcd) && sktoptsSetting.PrintDeckFramingTakeoff
+                             sketchDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.Deck, ref pcd) && sktoptsSetting.PrintDeckFramingTakeoff
                              )
                           || (
-                             sketchDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.FloorFrame, ref pcd) && sktoptsSetting.PrintFloorFramingTakeoff
+                             sketchDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.FramingFloor, ref pcd) && sktoptsSetting.PrintFloorFramingTakeoff
                              ) ||
                               (
                               sketchDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.Flooring, ref pcd) && sktoptsSetting.PrintFlooringTakeoff
@@ -321,13 +321,13 @@ namespace Jalterel.Core.Report
                                sketchDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.Foundation, ref pcd) && sktoptsSetting.PrintFtgsFoundationTakeoff
                                ) ||
                                 (
-                                sketchDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.RoofFrame, ref pcd) && sktoptsSetting.PrintRoofFramingTakeoff
+                                sketchDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.FramingRoof, ref pcd) && sktoptsSetting.PrintRoofFramingTakeoff
                                 ) ||
                                  (
-                                 sketchDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.StairFrame, ref pcd) && sktoptsSetting.PrintStaircaseFramingTakeoff
+                                 sketchDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.Staircase, ref pcd) && sktoptsSetting.PrintStaircaseFramingTakeoff
                                  ) ||
                                   (
-                                  sketchDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.WallFrame, ref pcd) && sktoptsSetting.PrintWallFramingTakeoff
+                                  sketchDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.FramingWall, ref pcd) && sktoptsSetting.PrintWallFramingTakeoff
                                   )
                               )
                         {

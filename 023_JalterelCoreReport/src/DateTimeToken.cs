@@ -10,7 +10,7 @@ namespace Jalterel.Core.Report
     /// </summary>
     public class DateTimeToken : TextToken
     {
-        private string _dateFormat = DateFormat.MM_slash_dd_slash_yyyy.ToString();
+        private string _dateFormat = DateFormat.MM_DD_YYYY_SLASH_SEPERATED.ToString();
         private TimeFormat _timeFormat;
         private bool _timeFirst;
         private bool _printIfEmpty;

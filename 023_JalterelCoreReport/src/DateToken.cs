@@ -8,7 +8,7 @@ namespace Jalterel.Core.Report
     /// </summary>
     public class DateToken : TextToken
     {
-        private string _dateFormat = DateFormat.MM_slash_dd_slash_yyyy.ToString();
+        private string _dateFormat = DateFormat.MM_DD_YYYY_SLASH_SEPERATED.ToString();
 
         public DateToken(OrientationData orientationData)
             : base(orientationData)

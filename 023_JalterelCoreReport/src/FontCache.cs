@@ -178,30 +178,30 @@ namespace Jalterel.Core.Report
                 case COURIER_NEW:
                 case "Courier":
                     result = new iTextSharp.text.Font(iTextSharp.text.Font.COURIER, pt, GetITextFontStyle(font),
-                                                      new iTextSharp.text.Color(c.R, c.G, c.B));
+                                                      new iTextSharp.text.BaseColor(c.R, c.G, c.B));
                     break;
                 case "Arial":
                 case "Helvetica":
                 case MICROSOFT_SANS_SERIF:
                     result = new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, pt, GetITextFontStyle(font),
-                                                      new iTextSharp.text.Color(c.R, c.G, c.B));
+                                                      new iTextSharp.text.BaseColor(c.R, c.G, c.B));
                     break;
                 case TIMES_NEW_ROMAN:
                     result = new iTextSharp.text.Font(iTextSharp.text.Font.TIMES_ROMAN, pt, GetITextFontStyle(font),
-                                                      new iTextSharp.text.Color(c.R, c.G, c.B));
+                                                      new iTextSharp.text.BaseColor(c.R, c.G, c.B));
                     break;
                 case "Symbol":
                     result = new iTextSharp.text.Font(iTextSharp.text.Font.SYMBOL, pt, GetITextFontStyle(font),
-                                                      new iTextSharp.text.Color(c.R, c.G, c.B));
+                                                      new iTextSharp.text.BaseColor(c.R, c.G, c.B));
                     break;
                 case "ZapfDingBats":
                 case "ZapfDingbats":
                     result = new iTextSharp.text.Font(iTextSharp.text.Font.ZAPFDINGBATS, pt, GetITextFontStyle(font),
-                                                      new iTextSharp.text.Color(c.R, c.G, c.B));
+                                                      new iTextSharp.text.BaseColor(c.R, c.G, c.B));
                     break;
                 default:
                     result = iTextSharp.text.FontFactory.GetFont(fontName, BaseFont.CP1252, true, pt, GetITextFontStyle(font),
-                                                 new iTextSharp.text.Color(c.R, c.G, c.B));
+                                                 new iTextSharp.text.BaseColor(c.R, c.G, c.B));
                     break;
             }
             _iTextCache.Add(key, result);

@@ -1,7 +1,6 @@
 using Jalterel.Core.Pricelist.Busi;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Busi;
-using Jalterel.Core.Project.CloseClaim;
 using Jalterel.Core.Project.CustomForms;
 using Jalterel.Core.Project.Report;
 using Jalterel.Core.Report.PDFMapping;
@@ -150,13 +149,13 @@ namespace Jalterel.Core.Report
             ReportGenerationTypeEnum genType = record.ReportGeneration;
             switch (genType)
             {
-                case ReportGenerationTypeEnum.Parser:
+                case ReportGenerationTypeEnum.SectionTokenDataPath:
                     // The record's Doc is cast without a check, so a Parser record must hold a
                     // ReportDoc2, or the cast throws InvalidCastException.
                     ReportDocExt doc = new ReportDocExt(currentCultureInfo, (ReportDoc2)record.Doc);
                     result = new ParseTemplate(currentCultureInfo, estData, doc, currentUICulture, formsDataFactory, pageSize) { Accumulate = accumulate, UseABAsIs = useABAsIs, NoUI = noUI };
                     break;
-                case ReportGenerationTypeEnum.MapPDF:
+                case ReportGenerationTypeEnum.PDFMapping:
                     // Accumulate and UseABAsIs are applied only to ParseTemplate; the PDF mapping
                     // template gets only NoUI.
                     result = new PDFMappingTemplate(currentCultureInfo, formsDataFactory, (PDFMapReportDoc)record.Doc, estData, currentUICulture) { NoUI = noUI };
@@ -199,11 +198,11 @@ namespace Jalterel.Core.Report
             ReportGenerationTypeEnum genType = record.ReportGeneration;
             switch (genType)
             {
-                case ReportGenerationTypeEnum.Parser:
+                case ReportGenerationTypeEnum.SectionTokenDataPath:
                     ReportDocExt doc = new ReportDocExt(currentCultureInfo, (ReportDoc2)record.Doc);
                     result = new ParseTemplate(currentCultureInfo, estData, doc, useCurrentCulture, currentUICulture, formsDataFactory, createXVAB, pageSize, printingFromPaymentTracker) { Accumulate = accumulate, UseABAsIs = useABAsIs, NoUI = noUI };
                     break;
-                case ReportGenerationTypeEnum.MapPDF:
+                case ReportGenerationTypeEnum.PDFMapping:
                     // The PDF mapping path ignores useCurrentCulture, createXVAB, pageSize and
                     // printingFromPaymentTracker.
                     result = new PDFMappingTemplate(currentCultureInfo, formsDataFactory, (PDFMapReportDoc)record.Doc, estData, currentUICulture) { NoUI = noUI };
@@ -238,11 +237,11 @@ namespace Jalterel.Core.Report
             ReportGenerationTypeEnum genType = record.ReportGeneration;
             switch (genType)
             {
-                case ReportGenerationTypeEnum.Parser:
+                case ReportGenerationTypeEnum.SectionTokenDataPath:
                     ReportDocExt doc = new ReportDocExt(currentCultureInfo, (ReportDoc2)record.Doc);
                     result = new ParseTemplate(currentCultureInfo, estData, doc, ab, currentUICulture, formsDataFactory, pageSize) { Accumulate = accumulate, UseABAsIs = useABAsIs, NoUI = noUI };
                     break;
-                case ReportGenerationTypeEnum.MapPDF:
+                case ReportGenerationTypeEnum.PDFMapping:
                     // The answer set is passed only to ParseTemplate; the PDF mapping template
                     // works from estData alone.
                     result = new PDFMappingTemplate(currentCultureInfo, formsDataFactory, (PDFMapReportDoc)record.Doc, estData, currentUICulture) { NoUI = noUI };
@@ -282,13 +281,13 @@ namespace Jalterel.Core.Report
             ReportGenerationTypeEnum genType = record.ReportGeneration;
             switch (genType)
             {
-                case ReportGenerationTypeEnum.Parser:
+                case ReportGenerationTypeEnum.SectionTokenDataPath:
                     ReportDocExt doc = new ReportDocExt(currentCultureInfo, (ReportDoc2)record.Doc);
                     result = new ParseTemplate(currentCultureInfo, ab, generalDataProvider, doc, cultureName, currentUICulture, formsDataFactory,
                         pageSize)
                              { Accumulate = accumulate, UseABAsIs = useABAsIs, NoUI = noUI };
                     break;
-                case ReportGenerationTypeEnum.MapPDF:
+                case ReportGenerationTypeEnum.PDFMapping:
                     // The PDF mapping template needs estimate data, so it is taken from the answer
                     // set according to its type.
                     EstDataBase estData = null;

@@ -25,13 +25,13 @@ namespace Jalterel.Core.Report
         public LabelToken(OrientationData orientationData)
             : base(orientationData)
         {
-            Type = TokenType.LABEL_TOKEN;
+            Type = TokenType.Label;
         }
 
         public LabelToken(bool userCreated, OrientationData orientationData)
             : base(orientationData)
         {
-            Type = TokenType.LABEL_TOKEN;
+            Type = TokenType.Label;
             UserCreated = userCreated;
         }
 

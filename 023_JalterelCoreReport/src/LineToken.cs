@@ -19,7 +19,7 @@ namespace Jalterel.Core.Report
         public LineToken(OrientationData orientationData)
             : base(orientationData)
         {
-            Type = TokenType.LINE_TOKEN;
+            Type = TokenType.Line;
             // Default size 5 by 0.05 with a 0.0125 stroke, which keeps the stroke below the token
             // height.
             Height = 0.05f;
@@ -56,7 +56,7 @@ namespace Jalterel.Core.Report
         {
             // Fill applies only to horizontal lines; the stored flag survives a change of
             // direction and comes back if set to horizontal again.
-            get { return _direction == LineDirection.HORIZONTAL && _fillSection; }
+            get { return _direction == LineDirection.Horizontal && _fillSection; }
             set { _fillSection = value; }
         }
 

@@ -51,13 +51,13 @@ namespace Jalterel.Core.Report
             // Only this constructor turns PrintIfZero on; the userCreated constructor leaves it
             // off.
             PrintIfZero = true;
-            Type = TokenType.DATA_TOKEN;
+            Type = TokenType.Numeric;
         }
 
         public NumericToken(bool userCreated, OrientationData orientationData)
             : base(orientationData)
         {
-            Type = TokenType.DATA_TOKEN;
+            Type = TokenType.Numeric;
             UserCreated = userCreated;
             // Tokens made by the user are also customizable.
             if (userCreated)

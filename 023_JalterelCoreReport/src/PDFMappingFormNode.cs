@@ -78,14 +78,14 @@ namespace Jalterel.Core.Report
                 {
                     _fieldValues = new Dictionary<string, string>();
 
-                    foreach (var field in Fields)
+                    foreach (var @field in Fields)
                     {
                         // On duplicate field names the first occurrence wins and later ones are
                         // skipped. A field without a name attribute gives a null key, which
                         // Dictionary rejects.
-                        if (!_fieldValues.ContainsKey(field.Name))
+                        if (!_fieldValues.ContainsKey(@field.Name))
                         {
-                            _fieldValues.Add(field.Name, field.MappingValue);
+                            _fieldValues.Add(@field.Name, @field.MappingValue);
                         }
                     }
                 }

@@ -104,11 +104,11 @@ namespace Jalterel.Core.Report
                 // All text-like kinds share one print object. The token is passed through an "as"
                 // cast, so a kind that is not a TextToken arrives as null.
                 case TokenType.Text:
-                case TokenType.Criteria:
-                case TokenType.Path:
-                case TokenType.Row:
-                case TokenType.Custom:
-                case TokenType.RTF:
+                case TokenType.Numeric:
+                case TokenType.Date:
+                case TokenType.Time:
+                case TokenType.DateTime:
+                case TokenType.Label:
                     return new TextTokenPO(tt, colorTable, fontTable);
 
                 case TokenType.Check:

@@ -222,15 +222,15 @@ namespace Jalterel.Core.Report
 
             if (_docType == DefinitionTypeEnum.None)
             {
-                if (_estData.Estimate.Info.ProjType == ProjectType.Fendanex)
+                if (_estData.Estimate.Info.ProjType == ProjectType.Valuation)
                 {
                     AB = createXVAB(_estData);
-                    _docType = DefinitionTypeEnum.DiffWorksheet;
+                    _docType = DefinitionTypeEnum.Valuation;
                 }
                 else
                 {
                     AB = new ProjAB(_currentCultureInfo, _estData, 0, _formsDataFactory);
-                    _docType = DefinitionTypeEnum.Detailed;
+                    _docType = DefinitionTypeEnum.Estimate;
                 }
                 _fromDocExt = new ReportDocExt(rptDocExt);
             }
@@ -238,7 +238,7 @@ namespace Jalterel.Core.Report
             {
                 switch (_docType)
                 {
-                    case DefinitionTypeEnum.Detailed:
+                    case DefinitionTypeEnum.Estimate:
                         AB = new ProjAB(_currentCultureInfo, _estData, 0, _formsDataFactory);
                         _fromDocExt = new ReportDocExt(rptDocExt);
                         break;
@@ -250,7 +250,7 @@ namespace Jalterel.Core.Report
                         AB = new ProjAB(_currentCultureInfo, _estData, 0, _formsDataFactory);
                         _fromSketchDocExt = new ReportDocExt(rptDocExt);
                         break;
-                    case DefinitionTypeEnum.DiffWorksheet:
+                    case DefinitionTypeEnum.Valuation:
                         AB = createXVAB(_estData);
                         _fromDocExt = new ReportDocExt(rptDocExt);
                         break;
@@ -280,14 +280,14 @@ namespace Jalterel.Core.Report
 
             if (_docType == DefinitionTypeEnum.None)
             {
-                _docType = _estData.Estimate.Info.ProjType == ProjectType.Fendanex ? DefinitionTypeEnum.DiffWorksheet : DefinitionTypeEnum.Detailed;
+                _docType = _estData.Estimate.Info.ProjType == ProjectType.Valuation ? DefinitionTypeEnum.Valuation : DefinitionTypeEnum.Estimate;
                 _fromDocExt = new ReportDocExt(rptDocExt);
             }
             else
             {
                 switch (_docType)
                 {
-                    case DefinitionTypeEnum.Detailed:
+                    case DefinitionTypeEnum.Estimate:
                         _fromDocExt = new ReportDocExt(rptDocExt);
                         break;
                     case DefinitionTypeEnum.Image:
@@ -296,7 +296,7 @@ namespace Jalterel.Core.Report
                     case DefinitionTypeEnum.Sketch:
                         _fromSketchDocExt = new ReportDocExt(rptDocExt);
                         break;
-                    case DefinitionTypeEnum.DiffWorksheet:
+                    case DefinitionTypeEnum.Valuation:
                         _fromDocExt = new ReportDocExt(rptDocExt);
                         break;
                 }
@@ -492,7 +492,7 @@ namespace Jalterel.Core.Report
             {
                 if (_currentDateTime == null)
                 {
-                    var timeZone = _estData != null ? _estData.GetCorrectDateTimeZone() : NodaTimeHelper.GetLocalTimezone();
+                    var timeZone = _estData != null ? NodaTimeHelper.GetCorrectDateTimeZone(_estData) : NodaTimeHelper.GetLocalTimezone();
                     _currentDateTime = Instant.FromDateTimeUtc(DateTime.UtcNow).InZone(timeZone).ToDateTimeUnspecified()
                                               .DateTimeToDbFormat(false, true, true);
                 }
@@ -557,7 +557,7 @@ namespace Jalterel.Core.Report
                 {
                     var isClone = false;
 
-                    EstDataBase cloneEstData = _estData.GetTempEstData(ref isClone);
+                    EstDataBase cloneEstData = Project.Report.ReportUtils.GetTempEstData(_estData, ref isClone);
 
                     cloneEstData.Estimate.Prm.Overhead = 0;
                     cloneEstData.Estimate.Prm.Profit = 0;
@@ -632,21 +632,21 @@ namespace Jalterel.Core.Report
 
             if (_fromDocExt != null)
             {
-                _currentRunType = RunTypeEnum.Primary;
+                _currentRunType = RunTypeEnum.Main;
                 SetUpProgress();
                 RunIt(accumulate, useABAsIs);
             }
 
             if (_fromImagesDocExt != null)
             {
-                _currentRunType = RunTypeEnum.Images;
+                _currentRunType = RunTypeEnum.Image;
                 SetUpProgress();
                 RunIt(accumulate, useABAsIs);
             }
 
             if (_fromTakeoffDocExt != null)
             {
-                _currentRunType = RunTypeEnum.TakeOff;
+                _currentRunType = RunTypeEnum.Takeoff;
                 SetUpProgress();
                 RunIt(accumulate, useABAsIs);
             }
@@ -677,19 +677,19 @@ namespace Jalterel.Core.Report
         /// </summary>
         private void SetUpProgress()
         {
-            if (_currentRunType == RunTypeEnum.Primary)
+            if (_currentRunType == RunTypeEnum.Main)
             {
                 var doc = _fromDocExt;
                 FilterByRestrictedSections(doc);
             }
-            else if (_currentRunType == RunTypeEnum.Images)
+            else if (_currentRunType == RunTypeEnum.Image)
             {
                 if (_imageSelected)
                 {
                     _isInImage = true;
                 }
             }
-            else if (_currentRunType == RunTypeEnum.TakeOff)
+            else if (_currentRunType == RunTypeEnum.Takeoff)
             {
                 if (_takeOffSelected)
                 {
@@ -754,7 +754,7 @@ namespace Jalterel.Core.Report
         /// </summary>
         public void RunIt(bool accumulate, bool useABAsIs)
         {
-            if (_currentRunType == RunTypeEnum.Primary)
+            if (_currentRunType == RunTypeEnum.Main)
             {
                 var rptDoc = _fromDocExt.Doc;
                 if (_orientation.Orientation == PaperOrientation.Landscape)
@@ -769,27 +769,27 @@ namespace Jalterel.Core.Report
 
             CopyHeaderFooter();
 
-            if (_currentRunType == RunTypeEnum.Primary && !useABAsIs)
+            if (_currentRunType == RunTypeEnum.Main && !useABAsIs)
             {
                 SetUpProjAB(AB as ProjAB, accumulate);
             }
 
             //don't even bother if all of the sections will get filtered out.
-            if (_currentRunType == RunTypeEnum.Primary && AB is ProjAB && _restrictedSelections != null && _restrictedSelections.Count == 0)
+            if (_currentRunType == RunTypeEnum.Main && AB is ProjAB && _restrictedSelections != null && _restrictedSelections.Count == 0)
             {
                 return;
             }
 
             _toDocExt = new ReportDocExt(_currentCultureInfo, ReportDoc2.FromXmlString(TEMPLATE_HEADER));
 
-            if (_currentRunType == RunTypeEnum.Images)
+            if (_currentRunType == RunTypeEnum.Image)
             {
                 _fromDocExt = new ReportDocExt(_fromImagesDocExt);
 
                 _orientation.Orientation = _fromDocExt.GetOrientation();
                 AddHeaderFooter(true);
             }
-            else if (_currentRunType == RunTypeEnum.TakeOff)
+            else if (_currentRunType == RunTypeEnum.Takeoff)
             {
                 _fromDocExt = new ReportDocExt(_fromTakeoffDocExt);
 
@@ -823,9 +823,9 @@ namespace Jalterel.Core.Report
             ProcessNode(doc, 0, abEnum);
             WriteLookupInfo();
 
-            if (_currentRunType == RunTypeEnum.Primary)
+            if (_currentRunType == RunTypeEnum.Main)
             {
-                if (_docType == DefinitionTypeEnum.ExternalDoc)
+                if (_docType == DefinitionTypeEnum.MergedEstimateClaimManager)
                 {
                     ResultDocExt = _toDocExt;
 
@@ -836,11 +836,11 @@ namespace Jalterel.Core.Report
 
                 }
             }
-            else if (_currentRunType == RunTypeEnum.Images)
+            else if (_currentRunType == RunTypeEnum.Image)
             {
                 ResultImageDocExt = new ReportDocExt(_toDocExt);
             }
-            else if (_currentRunType == RunTypeEnum.TakeOff)
+            else if (_currentRunType == RunTypeEnum.Takeoff)
             {
                 ResultTakeoffDocExt = new ReportDocExt(_toDocExt);
             }
@@ -1087,7 +1087,7 @@ namespace Jalterel.Core.Report
         /// </summary>
         private void CopyHeaderFooter()
         {
-            if (_currentRunType == RunTypeEnum.Primary && _docType != DefinitionTypeEnum.ExternalDoc)
+            if (_currentRunType == RunTypeEnum.Main && _docType != DefinitionTypeEnum.MergedEstimateClaimManager)
             {
                 _fromHeaderFooter = new ReportDocExt(_currentCultureInfo, ReportDoc2.FromXmlString(TEMPLATE_HEADER));
                 var fromDoc = _fromDocExt.Doc;
@@ -1122,7 +1122,7 @@ namespace Jalterel.Core.Report
         /// </summary>
         private void AddHeaderFooter(bool includeHeader)
         {
-            if (_currentRunType != RunTypeEnum.Primary && _docType != DefinitionTypeEnum.ExternalDoc)
+            if (_currentRunType != RunTypeEnum.Main && _docType != DefinitionTypeEnum.MergedEstimateClaimManager)
             {
                 if (_fromHeaderFooter == null)
                 {
@@ -1136,7 +1136,7 @@ namespace Jalterel.Core.Report
 
                 ReportDoc2TokenBase srcNode;
 
-                if (_currentRunType == RunTypeEnum.Images || _currentRunType == RunTypeEnum.Sketch)
+                if (_currentRunType == RunTypeEnum.Image || _currentRunType == RunTypeEnum.Sketch)
                 {
                     paperWidth = _fromDocExt.GetOrientation() == PaperOrientation.Portrait ? _pageSize.Width : _pageSize.Height;
                     float margins = doc.LeftMargin;
@@ -2361,7 +2361,7 @@ namespace Jalterel.Core.Report
                             while (true)
                             {
                                 ABStatus result = AB.GetNextValue(questionPairSet.Head, questionIndex2,
-                                    iterativeSecAbEnum, ref retVal);
+                                    iterativeSecAbEnum, out retVal);
 
                                 // Any status other than OK ends the loop. The current pass still
                                 // runs once more so the closing section is emitted and flagged as
@@ -2756,7 +2756,7 @@ namespace Jalterel.Core.Report
                                         {
                                             imageBuf = (byte[])ablo.Data;
                                             compressed = ablo.Type ==
-                                                         ABLargeObjectType.CompressedDrawingBuffer;
+                                                         ABLargeObjectType.ImageToCompress;
                                         }
                                         else if (ab is byte[])
                                         {
@@ -3175,7 +3175,7 @@ namespace Jalterel.Core.Report
         {
             var toc = secNode.Description;
 
-            if (_docType == DefinitionTypeEnum.Detailed && !String.IsNullOrEmpty(toc))
+            if (_docType == DefinitionTypeEnum.Estimate && !String.IsNullOrEmpty(toc))
             {
                 if (_estData != null && _estData.Estimate.Setting.PrintOpts.IncludeTOC)
                 {

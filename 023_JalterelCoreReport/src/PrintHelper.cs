@@ -144,37 +144,37 @@ namespace Jalterel.Core.Report {
 		public static String GetDateString(DateTime date, DateFormat format, string cultureName) {
 			String ret;
 			switch (format) {
-				case DateFormat.ddLong:
+				case DateFormat.DD:
 					// The "dd" custom pattern gives the two-digit day of the month, for example
 					// 05. The ShortDatePattern set here does not affect it.
 					DateTimeFormatInfo shortDateFormat = new DateTimeFormatInfo { ShortDatePattern = "d" };
 					ret = date.ToString("dd", shortDateFormat);
 					break;
-				case DateFormat.ddmmmyy:
+				case DateFormat.DD_MM_YY_SLASH_SEPERATED:
 					// These fixed patterns use the thread's current culture for the separator and
 					// month names, not cultureName.
 					ret = date.ToString("dd/MM/yy");
 					break;
-				case DateFormat.ddmmmyyyy:
+				case DateFormat.DD_MM_YYYY_SLASH_SEPERATED:
 					ret = date.ToString("dd/MM/yyyy");
 					break;
-				case DateFormat.mmddyy:
+				case DateFormat.MM_DD_YY_SLASH_SEPERATED:
 					ret = date.ToString("MM/dd/yy");
 					break;
-				case DateFormat.mmddyyyy:
+				case DateFormat.MM_DD_YYYY_SLASH_SEPERATED:
 					ret = date.ToString("MM/dd/yyyy");
 					break;
-				case DateFormat.mmmyyyy:
+				case DateFormat.TEXT_MONTH_COMMA_YYYY:
 					ret = date.ToString("MMMM, yyyy");
 					// ToTitleCase is applied with cultureName so that month names print
 					// capitalized, for example "January, 2024".
 					ret = new CultureInfo(cultureName, false).TextInfo.ToTitleCase(ret);
 					break;
-				case DateFormat.mmddyyyyLongSpace:
+				case DateFormat.TEXT_MONTH_DD_YYYY:
 					ret = date.ToString("MMMM dd, yyyy");
 					ret = new CultureInfo(cultureName, false).TextInfo.ToTitleCase(ret);
 					break;
-				case DateFormat.Long:
+				case DateFormat.LongDateFormat:
 					ret = date.ToString(GetDateTimeFormatInfo(cultureName).LongDatePattern);
 					break;
 				default:
@@ -192,23 +192,23 @@ namespace Jalterel.Core.Report {
 		private static String GetTimeString(DateTime time, TimeFormat format, string cultureName) {
 			string ret;
 			switch (format) {
-				case TimeFormat.hhmm:
+				case TimeFormat.HH_MM_24HR:
 					ret = time.ToString("HH:mm");
 					break;
-				case TimeFormat.hmmap:
+				case TimeFormat.HH_MM_AMPM:
 					ret = time.ToString("h:mm");
 					// AM and PM are appended in English whatever the culture. "h" gives a 12-hour
 					// value, so 13:05 prints as "1:05 PM".
 					if (time.Hour >= 12) { ret += " PM"; } else { ret += " AM"; }
 					break;
-				case TimeFormat.hhmmss:
+				case TimeFormat.HH_MM_SS_24HR:
 					ret = time.ToString("HH:mm:ss");
 					break;
-				case TimeFormat.hmmssap:
+				case TimeFormat.HH_MM_SS_AMPM:
 					ret = time.ToString("h:mm:ss");
 					if (time.Hour >= 12) { ret += " PM"; } else { ret += " AM"; }
 					break;
-				case TimeFormat.Long:
+				case TimeFormat.LongTimeFormat:
 					ret = time.ToString(GetDateTimeFormatInfo(cultureName).LongTimePattern);
 					break;
 				default:
@@ -466,13 +466,13 @@ namespace Jalterel.Core.Report {
 						tok.CurrentValue = tok.CurrentValue.TrimStart();
 					}
 					tok.Height = fheight;
-					tok.WrappingStyle = WrapStyle.NoWrap;
+					tok.WrappingStyle = WrapStyle.NoWrapping;
 					tok.Left = left;
 					tok.Top = top;
 					tok.DrawBorder = false;
 					// Squeeze drops lines that start below the box bottom. A line that starts
 					// inside the box but runs past it is still kept.
-					if (t.WrappingStyle == WrapStyle.Squeeze && top + fheight > t.Top + t.Height) {
+					if (t.WrappingStyle == WrapStyle.Chop && top + fheight > t.Top + t.Height) {
 						if (top < t.Top + t.Height) {
 							diffs.Add(tok);
 						}
@@ -553,12 +553,12 @@ namespace Jalterel.Core.Report {
 							tok.CurrentValue = tok.CurrentValue.TrimStart();
 						}
 						tok.Height = GetFontHeight(f, format);
-						tok.WrappingStyle = WrapStyle.NoWrap;
+						tok.WrappingStyle = WrapStyle.NoWrapping;
 						tok.Left = left;
 						tok.Top = top;
 						tok.DrawBorder = false;
 						lineCount++;
-						if (t.WrappingStyle == WrapStyle.Squeeze && top + fheight > t.Top + t.Height) {
+						if (t.WrappingStyle == WrapStyle.Chop && top + fheight > t.Top + t.Height) {
 							if (top < t.Top + t.Height) {
 								// A copy is added here, while the non-squeeze branch adds tok
 								// itself.
@@ -618,7 +618,7 @@ namespace Jalterel.Core.Report {
 			}
 			float w = t.Width;
 			float numWidth = GraphicsHelp.MeasureDisplayStringWidth(LocalGraphics, t.CurrentValue, t.Font);
-			if (t.WrappingStyle == WrapStyle.Squeeze) {
+			if (t.WrappingStyle == WrapStyle.Chop) {
 				if (numWidth > w) {
 					// remove special characters first, then remove commas
 					if (!string.IsNullOrWhiteSpace(t.RegularNumberFormat.CurrencySymbol)) {
@@ -714,7 +714,7 @@ namespace Jalterel.Core.Report {
 						// Make a token to this one.
 						TextToken wordTok = (TextToken)temp.Copy();
 						wordTok.CurrentValue = "";
-						wordTok.WrappingStyle = WrapStyle.NoWrap;
+						wordTok.WrappingStyle = WrapStyle.NoWrapping;
 						wordTok.Font = f;
 						wordTok.Width = 0;
 						wordTok.Left = left;
@@ -751,7 +751,7 @@ namespace Jalterel.Core.Report {
 							// This one is too big...
 							if (wordTok.Left + wordTok.Width + wsize > temp.Width + temp.Left) {
 								// reached the end of the wrap area so stop
-								if (tok.WrappingStyle == WrapStyle.Squeeze && top + fheight > tok.Top + tok.Height) {
+								if (tok.WrappingStyle == WrapStyle.Chop && top + fheight > tok.Top + tok.Height) {
 									if (wordTok.Top + wordTok.Height < tok.Top + tok.Height) {
 										diffs.Add(wordTok);
 									}

@@ -27,7 +27,7 @@ namespace Jalterel.Core.Report {
 
 		void Init() {
 			Margins = new InchMargins(0, 0, 0, 0);
-			LetterHead = LetterHeadEnum.Off;
+			LetterHead = LetterHeadEnum.Plain;
 		}
 
 		public PrintLibOptions(IEnumerable<ParseTemplate> resultTemplates, IGeneralDataProvider provider, string currentUICulture) : base(resultTemplates, provider, currentUICulture) { Init(); }
@@ -36,6 +36,6 @@ namespace Jalterel.Core.Report {
 
 		public List<TopSectionInfo> TopList { get { return _topList; } }
 
-		public override ReportGenerationTypeEnum Type { get { return ReportGenerationTypeEnum.Doc; } }
+		public override ReportGenerationTypeEnum Type { get { return ReportGenerationTypeEnum.SectionTokenDataPath; } }
 	}
 }

@@ -14,6 +14,6 @@ namespace Jalterel.Core.Report {
 		public PrintLibOptionsPDFMappingTemplate(IGeneralDataProvider provider, string currentUICulture) : base(provider, currentUICulture) { }
 		public PrintLibOptionsPDFMappingTemplate(IEnumerable<PDFMappingTemplate> resultTemplates, IGeneralDataProvider provider, string currentUICulture) : base(resultTemplates, provider, currentUICulture) { }
 
-		public override ReportGenerationTypeEnum Type { get { return ReportGenerationTypeEnum.PDF; } }
+		public override ReportGenerationTypeEnum Type { get { return ReportGenerationTypeEnum.PDFMapping; } }
 	}
 }

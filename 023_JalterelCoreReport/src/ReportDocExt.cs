@@ -375,9 +375,9 @@ namespace Jalterel.Core.Report
 		{
 			switch (alignText)
 			{
-				case ALIGN_CENTER: return TextAlign.CENTER;
-				case ALIGN_RIGHT: return TextAlign.RIGHT;
-				default: return TextAlign.LEFT;
+				case ALIGN_CENTER: return TextAlign.Center;
+				case ALIGN_RIGHT: return TextAlign.Right;
+				default: return TextAlign.Left;
 			}
 		}
 
@@ -398,12 +398,12 @@ namespace Jalterel.Core.Report
 		{
 			switch (mode)
 			{
-				case SIZE_MODE_AUTOSIZE: return EnumSizeMode.AUTO_SIZE;
-				case SIZE_MODE_CENTERIMAGE: return EnumSizeMode.CENTER_IMAGE;
-				case SIZE_MODE_NORMAL: return EnumSizeMode.NORMAL;
-				case SIZE_MODE_STRETCHIMAGE: return EnumSizeMode.STRETCH_IMAGE;
+				case SIZE_MODE_AUTOSIZE: return EnumSizeMode.AutoSize;
+				case SIZE_MODE_CENTERIMAGE: return EnumSizeMode.CenterImage;
+				case SIZE_MODE_NORMAL: return EnumSizeMode.Normal;
+				case SIZE_MODE_STRETCHIMAGE: return EnumSizeMode.StretchImage;
 			}
-			return EnumSizeMode.STRETCH_IMAGE;// Stretch image is default 延伸图像是默认的
+			return EnumSizeMode.StretchImage;// Stretch image is default 延伸图像是默认的
 		}
 
 		internal const string IMAGE_ALIGN_TOP = "Top";
@@ -411,10 +411,10 @@ namespace Jalterel.Core.Report
 
 		public static EnumImageAlign GetImageAlign(string mode)
 		{
-			if (mode == IMAGE_ALIGN_TOP) return EnumImageAlign.TOP;
+			if (mode == IMAGE_ALIGN_TOP) return EnumImageAlign.Top;
 
 			// Anything but "Top", including "Normal", loads as centered.
-			return EnumImageAlign.CENTER; // NORMAL first set to CENTER, to fix some old template file error
+			return EnumImageAlign.Normal; // NORMAL first set to CENTER, to fix some old template file error
 		}
 
 		private const string DATE_FORMAT_SHORT = "ShortDateFormat";
@@ -535,22 +535,22 @@ namespace Jalterel.Core.Report
 		/// <returns></returns>
 		public static TokenType TokenStringToType(string typeStr)
 		{
-			TokenType ret = TokenType.TEXT;
+			TokenType ret = TokenType.Text;
 
 			switch (typeStr)
 			{
-				case "CONTROL": ret = TokenType.CONTROL; break;
-				case "TEXT": ret = TokenType.TEXT; break;
-				case "NUMERIC": ret = TokenType.NUMERIC; break;
-				case "DATE": ret = TokenType.DATE; break;
-				case "TIME": ret = TokenType.TIME; break;
-				case "DATETIME": ret = TokenType.DATE_TIME; break;
-				case "CHECK": ret = TokenType.CHECK; break;
-				case "LINE": ret = TokenType.LINE; break;
-				case "LABEL": ret = TokenType.LABEL; break;
-				case "GRAPHIC": ret = TokenType.GRAPHIC; break;
-				case "WATERMARK": ret = TokenType.WATERMARK; break;
-				case "SKETCH": ret = TokenType.SKETCH; break;
+				case "CONTROL": ret = TokenType.Control; break;
+				case "TEXT": ret = TokenType.Text; break;
+				case "NUMERIC": ret = TokenType.Numeric; break;
+				case "DATE": ret = TokenType.Date; break;
+				case "TIME": ret = TokenType.Time; break;
+				case "DATETIME": ret = TokenType.DateTime; break;
+				case "CHECK": ret = TokenType.Check; break;
+				case "LINE": ret = TokenType.Line; break;
+				case "LABEL": ret = TokenType.Label; break;
+				case "GRAPHIC": ret = TokenType.Graphic; break;
+				case "WATERMARK": ret = TokenType.Watermark; break;
+				case "SKETCH": ret = TokenType.Sketch; break;
 			}
 
 			return ret;
@@ -567,18 +567,18 @@ namespace Jalterel.Core.Report
 			string typeStr = "";
 			switch (type)
 			{
-				case TokenType.CONTROL: typeStr = "CONTROL"; break;
-				case TokenType.TEXT: typeStr = "TEXT"; break;
-				case TokenType.NUMERIC: typeStr = "NUMERIC"; break;
-				case TokenType.DATE: typeStr = "DATE"; break;
-				case TokenType.TIME: typeStr = "TIME"; break;
-				case TokenType.DATE_TIME: typeStr = "DATETIME"; break;
-				case TokenType.CHECK: typeStr = "CHECK"; break;
-				case TokenType.LINE: typeStr = "LINE"; break;
-				case TokenType.LABEL: typeStr = "LABEL"; break;
-				case TokenType.GRAPHIC: typeStr = "GRAPHIC"; break;
-				case TokenType.WATERMARK: typeStr = "WATERMARK"; break;
-				case TokenType.SKETCH: typeStr = "SKETCH"; break;
+				case TokenType.Control: typeStr = "CONTROL"; break;
+				case TokenType.Text: typeStr = "TEXT"; break;
+				case TokenType.Numeric: typeStr = "NUMERIC"; break;
+				case TokenType.Date: typeStr = "DATE"; break;
+				case TokenType.Time: typeStr = "TIME"; break;
+				case TokenType.DateTime: typeStr = "DATETIME"; break;
+				case TokenType.Check: typeStr = "CHECK"; break;
+				case TokenType.Line: typeStr = "LINE"; break;
+				case TokenType.Label: typeStr = "LABEL"; break;
+				case TokenType.Graphic: typeStr = "GRAPHIC"; break;
+				case TokenType.Watermark: typeStr = "WATERMARK"; break;
+				case TokenType.Sketch: typeStr = "SKETCH"; break;
 			}
 			return typeStr;
 		}
@@ -818,7 +818,7 @@ namespace Jalterel.Core.Report
 		{
 			// Only international builds are refitted. Every other build keeps the stored Letter
 			// widths unchanged.
-			if (buildType != BuildProductEnum.International)
+			if (buildType != BuildProductEnum.Global)
 			{
 				return;
 			}
@@ -828,9 +828,9 @@ namespace Jalterel.Core.Report
 
 			// The page widths are in inches: A4 is 8.27 by 11.69 and Letter is 8.5 by 11. The side
 			// margins are taken off both, so later checks compare against printable width.
-			float maxA4Width = orientation == PaperOrientation.LANDSCAPE ? 11.69f : 8.27f;
+			float maxA4Width = orientation == PaperOrientation.Landscape ? 11.69f : 8.27f;
 			maxA4Width -= rightMargin + leftMargin;
-			float maxLtrWidth = orientation == PaperOrientation.LANDSCAPE ? 11f : 8.5f;
+			float maxLtrWidth = orientation == PaperOrientation.Landscape ? 11f : 8.5f;
 			maxLtrWidth -= rightMargin + leftMargin;
 
 			foreach (ReportDoc2TokenBase tb in Doc.Children)
@@ -910,7 +910,7 @@ namespace Jalterel.Core.Report
 				{
 					if (ele.IsSection())
 					{
-						if (orientation == PaperOrientation.PORTRAIT)
+						if (orientation == PaperOrientation.Portrait)
 						{
 							value = Section.DEFAULT_PORTRAIT_WIDTH;
 						}
@@ -941,7 +941,7 @@ namespace Jalterel.Core.Report
 		{
 			if (!string.IsNullOrEmpty(strValue))
 			{
-				bool portrait = orientation == PaperOrientation.PORTRAIT;
+				bool portrait = orientation == PaperOrientation.Portrait;
 				int separator = strValue.IndexOf('|');
 				if (separator != -1)
 				{
@@ -969,7 +969,7 @@ namespace Jalterel.Core.Report
 			// The value is written with a fixed English number format, so the decimal separator
 			// does not follow the user's culture and the reader can parse it again.
 			string valueStr = value.ToString(NumberFormats.EngNumFmtNoSep);
-			bool portrait = orientation == PaperOrientation.PORTRAIT;
+			bool portrait = orientation == PaperOrientation.Portrait;
 
 			if (!string.IsNullOrEmpty(origValue))
 			{
@@ -1047,12 +1047,12 @@ namespace Jalterel.Core.Report
 		public PaperOrientation GetOrientation()
 		{
 			ReportDoc2 doc = Doc;
-			PaperOrientation orientation = PaperOrientation.PORTRAIT;
+			PaperOrientation orientation = PaperOrientation.Portrait;
 			// Anything but the exact string "Landscape", including a missing document, counts as
 			// portrait.
 			if (doc != null && doc.Orientation == "Landscape")
 			{
-				orientation = PaperOrientation.LANDSCAPE;
+				orientation = PaperOrientation.Landscape;
 			}
 			return orientation;
 		}
@@ -1063,7 +1063,7 @@ namespace Jalterel.Core.Report
 		/// <returns></returns>
 		public LetterHeadEnum GetLetterHead()
 		{
-			LetterHeadEnum letterHead = LetterHeadEnum.NoLetterHead;
+			LetterHeadEnum letterHead = LetterHeadEnum.Plain;
 			ReportDoc2 doc = Doc;
 			if (doc != null)
 			{
@@ -1074,7 +1074,7 @@ namespace Jalterel.Core.Report
 					switch (value)
 					{
 						case "PageOne":
-							letterHead = LetterHeadEnum.PageOne;
+							letterHead = LetterHeadEnum.PageOneLetterHead;
 							break;
 						case "LetterHead":
 							letterHead = LetterHeadEnum.LetterHead;
@@ -1153,14 +1153,14 @@ namespace Jalterel.Core.Report
 			{
 				// Sections marked for one definition type are hidden when the document is of the
 				// other type, so each type sees only its own sections.
-				if (this.DefinitionDocType == DefinitionTypeEnum.LORDEVEX_DEFINITION_REPORT)
+				if (this.DefinitionDocType == DefinitionTypeEnum.Valuation)
 				{
 					if (section_node.IsXVSectionOnly)
 					{
 						return true;
 					}
 				}
-				else if (this.DefinitionDocType == DefinitionTypeEnum.ESTIMATING_DEFINITION_REPORT)
+				else if (this.DefinitionDocType == DefinitionTypeEnum.Estimate)
 				{
 					if (section_node.IsEstSectionOnly)
 					{
@@ -4037,51 +4037,51 @@ namespace Jalterel.Core.Report
 
 			switch (type)
 			{
-				case TokenType.CONTROL:
+				case TokenType.Control:
 					newToken = "CONTROL";
 					newName = "ControlToken";
 					break;
-				case TokenType.TEXT:
+				case TokenType.Text:
 					newToken = "TEXT";
 					newName = "TextToken";
 					break;
-				case TokenType.NUMERIC:
+				case TokenType.Numeric:
 					newToken = "NUMERIC";
 					newName = "NumericToken";
 					break;
-				case TokenType.DATE:
+				case TokenType.Date:
 					newToken = "DATE";
 					newName = "DateToken";
 					break;
-				case TokenType.TIME:
+				case TokenType.Time:
 					newToken = "TIME";
 					newName = "TimeToken";
 					break;
-				case TokenType.DATE_TIME:
+				case TokenType.DateTime:
 					newToken = "DATETIME";
 					newName = "DateTimeToken";
 					break;
-				case TokenType.CHECK:
+				case TokenType.Check:
 					newToken = "CHECK";
 					newName = "CheckToken";
 					break;
-				case TokenType.LINE:
+				case TokenType.Line:
 					newToken = "LINE";
 					newName = "LineToken";
 					break;
-				case TokenType.LABEL:
+				case TokenType.Label:
 					newToken = "LABEL";
 					newName = "LabelToken";
 					break;
-				case TokenType.GRAPHIC:
+				case TokenType.Graphic:
 					newToken = "GRAPHIC";
 					newName = "GraphicToken";
 					break;
-				case TokenType.WATERMARK:
+				case TokenType.Watermark:
 					newToken = "WATERMARK";
 					newName = "WatermarkToken";
 					break;
-				case TokenType.SKETCH:
+				case TokenType.Sketch:
 					newToken = "SKETCH";
 					newName = "SketchToken";
 					break;
@@ -4123,7 +4123,7 @@ namespace Jalterel.Core.Report
 
 			node.Name = key;
 
-			if (type == TokenType.LABEL)
+			if (type == TokenType.Label)
 			{
 				node.Text = attribKey;
 			}
@@ -4136,7 +4136,7 @@ namespace Jalterel.Core.Report
 
 			// New labels, checks and lines are marked Default, so SkipNode can hide them when
 			// skipNonDefault is set.
-			if (type == TokenType.LABEL || type == TokenType.CHECK || type == TokenType.LINE)
+			if (type == TokenType.Label || type == TokenType.Check || type == TokenType.Line)
 			{
 				node.Default = true;
 			}
@@ -4605,7 +4605,7 @@ namespace Jalterel.Core.Report
 		{
 			_currentCultureInfo = currentCultureInfo;
 			this.Doc = doc;
-			this.DefinitionDocType = DefinitionTypeEnum.REPORTS_DEFINITION_REPORT;
+			this.DefinitionDocType = DefinitionTypeEnum.None;
 		}
 
 		/// <summary>
@@ -4688,10 +4688,10 @@ namespace Jalterel.Core.Report
 			string letterHead;
 			switch (letterHeadOption)
 			{
-				case LetterHeadEnum.NoLetterHead:
+				case LetterHeadEnum.Plain:
 					letterHead = "";
 					break;
-				case LetterHeadEnum.PageOne:
+				case LetterHeadEnum.PageOneLetterHead:
 					letterHead = "PageOne";
 					break;
 				case LetterHeadEnum.LetterHead:
@@ -4703,7 +4703,7 @@ namespace Jalterel.Core.Report
 			}
 
 			string orientation;
-			if (paperOrientation == PaperOrientation.LANDSCAPE)
+			if (paperOrientation == PaperOrientation.Landscape)
 			{
 				orientation = "Landscape";
 			}

@@ -78,7 +78,7 @@ namespace Jalterel.Core.Report
                 case "2T":
                     // For profile 2T, NFIP companies get the claim-rep template and every other
                     // company type gets the PSP one.
-                    return ((provider.GetCompanyType() != CompanyTypeEnum.NFIP) ? "FINAL_DRAFT_PSP" : "CLAIM_REP_FINAL_DRAFT_2T");
+                    return ((!provider.IsAvailable(AvailableEnum.NFIP)) ? "FINAL_DRAFT_PSP" : "CLAIM_REP_FINAL_DRAFT_2T");
                 case "8P":
                     reportDesc = "Customer Total Amount Net Report";
                     return "CUSTOMER_TOTAL_AMOUNT_8P";
@@ -106,7 +106,7 @@ namespace Jalterel.Core.Report
                 default:
                     // The XA3 build replaces the generic template and title. Every other build
                     // keeps the default description.
-                    if (provider.GetBuildTypeProduct() == BuildProductEnum.XA3)
+                    if (provider.GetBuildTypeProduct() == BuildProductEnum.Remodelers)
                     {
                         reportDesc = "Final Draft Report";
                         return "FINAL_DRAFT_70";
@@ -136,7 +136,7 @@ namespace Jalterel.Core.Report
                 case "2T":
                     // The choice for 2T turns on the build product (XA6), unlike the final draft,
                     // which checks the company type.
-                    return ((provider.GetBuildTypeProduct() != BuildProductEnum.XA6) ? "ROUGH_DRAFT_PSP" : "ROUGH_DRAFT_2T");
+                    return ((provider.GetBuildTypeProduct() != BuildProductEnum.Online) ? "ROUGH_DRAFT_PSP" : "ROUGH_DRAFT_2T");
                 case "72":
                     return "ROUGH_DRAFT_72";
                 case "75":
@@ -160,7 +160,7 @@ namespace Jalterel.Core.Report
                 default:
                     // The XA3 build uses ROUGH_DRAFT_70 and every other build uses
                     // ROUGH_DRAFT_CAR. The description stays "Rough Draft Report" either way.
-                    if (provider.GetBuildTypeProduct() != BuildProductEnum.XA3)
+                    if (provider.GetBuildTypeProduct() != BuildProductEnum.Remodelers)
                     {
                         return "ROUGH_DRAFT_CAR";
                     }
@@ -196,7 +196,7 @@ namespace Jalterel.Core.Report
 
             // This feature also needs the estimate's ShowOPAsPwiOnReports setting. If the setting
             // is false, the feature counts as unavailable and the direction is inverted.
-            if (feature == AvailableEnum.OverheadAndProfitAsPriceWhenInUse)
+            if (feature == AvailableEnum.ShowOPAsPWIAmountInSummaryReport)
             {
                 if (estData.Estimate.Prm.ShowOPAsPwiOnReports)
                     return showIfAvailable;

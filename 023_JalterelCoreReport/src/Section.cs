@@ -245,7 +245,7 @@ namespace Jalterel.Core.Report
 
                 string pWidth = _pWidth.ToString(NumberFormats.EngNumFmtNoSep);
 
-                if (OrientationData.OrientationToLoad == OrientationToLoad.Both)
+                if (OrientationData.OrientationToLoad == OrientationToLoad.All)
                 {
                     if (_lWidth == 0.0f)
                         widthString = pWidth;
@@ -268,7 +268,7 @@ namespace Jalterel.Core.Report
             {
                 // This mirrors the getter. In Both mode, text after the '|' sets the landscape
                 // width. Without a '|', the single value goes to whichever orientation is current.
-                if (OrientationData.OrientationToLoad == OrientationToLoad.Both)
+                if (OrientationData.OrientationToLoad == OrientationToLoad.All)
                 {
                     int pos = value.IndexOf(Convert.ToChar('|'));
 
@@ -843,7 +843,7 @@ namespace Jalterel.Core.Report
                     // Text bound to "@#" is never wrapped.
                     if (tt.DataPath == "@#")
                     {
-                        tt.WrappingStyle = WrapStyle.None;
+                        tt.WrappingStyle = WrapStyle.NoWrapping;
                     }
 
                     switch (tt.Type)
@@ -875,7 +875,7 @@ namespace Jalterel.Core.Report
                     }
 
                     if (tt.WrappingStyle == Jalterel.Core.Project.Report.WrapStyle.Wrap ||
-                        tt.WrappingStyle == Jalterel.Core.Project.Report.WrapStyle.Truncate)
+                        tt.WrappingStyle == Jalterel.Core.Project.Report.WrapStyle.Chop)
                     {
                         // Each piece in the list is a positioned line of text. Their combined
                         // extent decides how much taller the item becomes.
@@ -885,7 +885,7 @@ namespace Jalterel.Core.Report
 
                         // Truncate keeps only the pieces that end inside the item's original box.
                         // Anything that would overflow is dropped.
-                        if (tt.WrappingStyle == WrapStyle.Truncate && wraps.Count > 1)
+                        if (tt.WrappingStyle == WrapStyle.Chop && wraps.Count > 1)
                         {
                             List<int> toRemoveIds = new List<int>();
                             for (int wId = wraps.Count, w = 0; w < wId; w++)
@@ -1003,7 +1003,7 @@ namespace Jalterel.Core.Report
                                 TextToken wtk0 = (TextToken)wraps[0];
                                 wtk0.Width = tt.Width;
                                 wtk0.Height = oldH;
-                                wtk0.WrappingStyle = WrapStyle.None;
+                                wtk0.WrappingStyle = WrapStyle.NoWrapping;
                             }
                             if (tt.BackGroundColor != System.Drawing.Color.Transparent)
                             {
@@ -1741,7 +1741,7 @@ namespace Jalterel.Core.Report
         /// <summary>
         /// A zero-length PDF does not count as embedded.
         /// </summary>
-        public bool HasEmbeddedPdf(bool searchChildren)
+        public bool HasEmbeddedPdf(bool searchChildren = false)
         {
             bool retVal = false;
 

@@ -681,7 +681,7 @@ namespace Jalterel.Core.Report
                     {
                         switch (ct.TypeOfControl)
                         {
-                            case ControlType.StartCondition:
+                            case ControlType.Begin:
                                 // Only the first start is kept. Further starts before an end are
                                 // ignored.
                                 if (stickyStartIdx == -1)
@@ -689,7 +689,7 @@ namespace Jalterel.Core.Report
                                     stickyStartIdx = i;
                                 }
                                 break;
-                            case ControlType.EndCondition:
+                            case ControlType.End:
                                 // An end with no open, earlier start clears both markers, dropping
                                 // any open start.
                                 if (stickyEndIdx == -1 && stickyStartIdx > -1 && stickyStartIdx < i)
@@ -813,20 +813,20 @@ namespace Jalterel.Core.Report
         {
             List<RepError> returnedList = new List<RepError>();
 
-            if (toTest.Contains(RepErrorEnum.BadSectionHeader))
+            if (toTest.Contains(RepErrorEnum.SectionHeader))
             {
                 if (s.SectionHeader != null)
                 {
                     // The header is checked recursively only when it is reported as too large.
                     if (s.SectionHeader.Height > 4)
                     {
-                        returnedList.Add(new RepError(RepErrorEnum.BadSectionHeader, "Section header too large - " + s.Name));
+                        returnedList.Add(new RepError(RepErrorEnum.SectionHeader, "Section header too large - " + s.Name));
                         returnedList.AddRange(s.SectionHeader.CheckBadItems(toTest));
                     }
                 }
             }
 
-            if (toTest.Contains(RepErrorEnum.EmptySection))
+            if (toTest.Contains(RepErrorEnum.NoChildren))
             {
                 // the section must have a child to render something
                 // or be marked as a custom section or specia section
@@ -834,7 +834,7 @@ namespace Jalterel.Core.Report
                 {
                     // Special sections, custom sections and sections with an embedded PDF may have
                     // no children.
-                    returnedList.Add(new RepError(RepErrorEnum.EmptySection, "Section has no children - " + s.Name));
+                    returnedList.Add(new RepError(RepErrorEnum.NoChildren, "Section has no children - " + s.Name));
                 }
             }
 
@@ -859,12 +859,12 @@ namespace Jalterel.Core.Report
                         {
                             string actualName = childTkn.Name;
 
-                            if (toTest.Contains(RepErrorEnum.DuplicateTokenNames))
+                            if (toTest.Contains(RepErrorEnum.DuplicateName))
                             {
                                 // check the tokens we pervously added to see if this token is already there
                                 if (tokenNames.Contains(actualName))
                                 {
-                                    returnedList.Add(new RepError(RepErrorEnum.DuplicateTokenNames, "Section has duplicate token name - " + actualName + " - " + s.Name));
+                                    returnedList.Add(new RepError(RepErrorEnum.DuplicateName, "Section has duplicate token name - " + actualName + " - " + s.Name));
                                 }
                                 else
                                 {
@@ -872,54 +872,54 @@ namespace Jalterel.Core.Report
                                     tokenNames.Add(actualName);
                                 }
                             }
-                            if (toTest.Contains(RepErrorEnum.TokenHasNoHeight))
+                            if (toTest.Contains(RepErrorEnum.TokenNoHeight))
                             {
                                 // Sizes below 0.0001 count as missing.
                                 if (SysMath.CompareDoubles(childTkn.Height, 0.0001) < 0)
                                 {
-                                    returnedList.Add(new RepError(RepErrorEnum.TokenHasNoHeight, "Token has no height - " + actualName));
+                                    returnedList.Add(new RepError(RepErrorEnum.TokenNoHeight, "Token has no height - " + actualName));
                                 }
                             }
-                            if (toTest.Contains(RepErrorEnum.TokenHasNoWidth))
+                            if (toTest.Contains(RepErrorEnum.TokenNoWidth))
                             {
                                 if (SysMath.CompareDoubles(childTkn.Width, 0.0001) < 0)
                                 {
-                                    returnedList.Add(new RepError(RepErrorEnum.TokenHasNoWidth, "Token has no width - " + actualName));
+                                    returnedList.Add(new RepError(RepErrorEnum.TokenNoWidth, "Token has no width - " + actualName));
                                 }
                             }
-                            if (toTest.Contains(RepErrorEnum.TokenHasNegativeLeft))
+                            if (toTest.Contains(RepErrorEnum.TokenNegLeft))
                             {
                                 if (SysMath.CompareDoubles(childTkn.Left, 0) < 0)
                                 {
-                                    returnedList.Add(new RepError(RepErrorEnum.TokenHasNegativeLeft, "Token has negative left - " + actualName));
+                                    returnedList.Add(new RepError(RepErrorEnum.TokenNegLeft, "Token has negative left - " + actualName));
                                 }
                             }
-                            if (toTest.Contains(RepErrorEnum.TokenHasNegativeTop))
+                            if (toTest.Contains(RepErrorEnum.TokenNegTop))
                             {
                                 if (SysMath.CompareDoubles(childTkn.Top, 0) < 0)
                                 {
-                                    returnedList.Add(new RepError(RepErrorEnum.TokenHasNegativeTop, "Token has negative top - " + actualName));
+                                    returnedList.Add(new RepError(RepErrorEnum.TokenNegTop, "Token has negative top - " + actualName));
                                 }
                             }
 
-                            if (toTest.Contains(RepErrorEnum.TokenOffTheBottom))
+                            if (toTest.Contains(RepErrorEnum.TokenOffBottom))
                             {
                                 // Example: a token with Top 2.5 and height 1.0 in a section 3.0
                                 // high is reported.
                                 if (SysMath.CompareDoubles((childTkn.Top + childTkn.Height), s.Height) > 0)
                                 {
-                                    returnedList.Add(new RepError(RepErrorEnum.TokenOffTheBottom, string.Format("Token is off the section via bottom edge [{0} + {1} > {2}]-{3} ", childTkn.Top, childTkn.Height, s.Height, actualName)));
+                                    returnedList.Add(new RepError(RepErrorEnum.TokenOffBottom, string.Format("Token is off the section via bottom edge [{0} + {1} > {2}]-{3} ", childTkn.Top, childTkn.Height, s.Height, actualName)));
                                 }
                             }
-                            if (toTest.Contains(RepErrorEnum.TokenOffTheRight))
+                            if (toTest.Contains(RepErrorEnum.TokenOffRight))
                             {
                                 if (SysMath.CompareDoubles((childTkn.Left + childTkn.Width), s.Width) > 0)
                                 {
-                                    returnedList.Add(new RepError(RepErrorEnum.TokenOffTheRight, string.Format("Token is off the section via right edge [{0} + {1} > {2}]-{3} ", childTkn.Left, childTkn.Width, s.Width, actualName)));
+                                    returnedList.Add(new RepError(RepErrorEnum.TokenOffRight, string.Format("Token is off the section via right edge [{0} + {1} > {2}]-{3} ", childTkn.Left, childTkn.Width, s.Width, actualName)));
                                 }
                             }
 
-                            if (toTest.Contains(RepErrorEnum.StringNotFound))
+                            if (toTest.Contains(RepErrorEnum.ResStringNotFound))
                             {
                                 // test the token's default text
                                 LabelToken labelTkn = childTkn as LabelToken;
@@ -936,7 +936,7 @@ namespace Jalterel.Core.Report
                                     }
                                     catch (Exception ex)
                                     {
-                                        returnedList.Add(new RepError(RepErrorEnum.StringNotFound, "String not found - " + labelTkn.Text + "\n\n" + ex.Message));
+                                        returnedList.Add(new RepError(RepErrorEnum.ResStringNotFound, "String not found - " + labelTkn.Text + "\n\n" + ex.Message));
                                     }
                                 }
                             }

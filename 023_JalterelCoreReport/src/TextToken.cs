@@ -65,7 +65,7 @@ namespace Jalterel.Core.Report
 			base(orientationData)
 		{
 			Alignment		= TextAlign.Center;
-			WrappingStyle	= WrapStyle.Wordwrap;
+			WrappingStyle	= WrapStyle.Wrap;
 			Type			= TokenType.Text;
 			DoNotWrapOn		= string.Empty;
 		}
@@ -134,7 +134,7 @@ namespace Jalterel.Core.Report
 			{
 				// Two flag bits pack the enum value: WRAP_STYLE1 is bit 1 and WRAP_STYLE2 is bit
 				// 0, so value 3 sets both and value 2 sets only WRAP_STYLE1.
-				return (WrapStyle)(((this.TestFlag(WRAP_STYLE1) ? 1 : 0) << 1) + (this.TestFlag(WRAP_STYLE2) ? WrapStyle.Clip : 0));
+				return (WrapStyle)(((this.TestFlag(WRAP_STYLE1) ? 1 : 0) << 1) + (this.TestFlag(WRAP_STYLE2) ? WrapStyle.Chop : 0));
 			}
 			set
 			{
@@ -290,12 +290,12 @@ namespace Jalterel.Core.Report
 
 		/// <summary>
 		/// Sum of the heights of the wrapped pieces the print helper splits this token into for
-		/// PrintFormat.PrintAll.
+		/// PrintFormat.Print.
 		/// </summary>
 		public float CalculateHeight()
 		{
 			float height = 0;
-			List<TextToken> wrappedTokens = PrintHelper.GetWrapInfo(this, PrintFormat.PrintAll, null);
+			List<TokenBase> wrappedTokens = PrintHelper.GetWrapInfo(this, PrintFormat.Print, null);
 			foreach (TextToken wrapToken in wrappedTokens)
 				height += wrapToken.Height;
 			return height;

@@ -101,7 +101,7 @@ namespace Jalterel.Core.Report
 		{
 			get
 			{
-				return (WrapStyle)(((this.TestFlag(WRAP_STYLE1) ? 1 : 0) << 1) + (this.TestFlag(WRAP_STYLE2) ? WrapStyle.Clip : 0));
+				return (WrapStyle)(((this.TestFlag(WRAP_STYLE1) ? 1 : 0) << 1) + (this.TestFlag(WRAP_STYLE2) ? WrapStyle.Chop : 0));
 			}
 			set
 			{

@@ -441,7 +441,7 @@ namespace Jalterel.Core.Report
 			set
 			{
 				// Deal with backwards-compatibility with old project files.
-				if (base.OrientationData.OrientationToLoad == OrientationToLoad.LoadBoth)
+				if (base.OrientationData.OrientationToLoad == OrientationToLoad.All)
 				{
 					int idx = value.IndexOf('|');
 					if (idx != -1)

@@ -239,7 +239,7 @@ namespace Jalterel.Core.Report
 			set
 			{
 				// Deal with backwards-compatibility with old project files.
-				if (this.OrientationData.OrientationToLoad == OrientationToLoad.LoadBoth)
+				if (this.OrientationData.OrientationToLoad == OrientationToLoad.All)
 				{
 					int idx = value.IndexOf('|');
 					if (idx != -1)
@@ -323,7 +323,7 @@ namespace Jalterel.Core.Report
 			set
 			{
 				// Deal with backwards-compatibility with old project files.
-				if (this.OrientationData.OrientationToLoad == OrientationToLoad.LoadBoth)
+				if (this.OrientationData.OrientationToLoad == OrientationToLoad.All)
 				{
 					int idx = value.IndexOf('|');
 					if (idx != -1)

@@ -13,7 +13,7 @@ namespace Jalterel.Core.Report {
     public class TokenHandler : EvalHandler {
         private readonly List<EvalToken> _tokList;
         private readonly EvaluatorFlags _flags;
-        public TokenHandler(List<EvalToken> tokList, EvaluatorFlags flags) : base(default(EvaluatorFlags)) {
+        public TokenHandler(List<EvalToken> tokList, EvaluatorFlags flags = EvaluatorFlags.NoFlags) : base(default(EvaluatorFlags)) {
             _tokList = tokList;
             _flags = flags;
         }
@@ -35,13 +35,13 @@ namespace Jalterel.Core.Report {
                 var token = _tokList[i];
                 if (var == token.Name) {
                     // If at token lib or eval tokens, and needs eval.
-                    if ((_flags & EvaluatorFlags.NO_EVAL) > 0) {
+                    if ((_flags & EvaluatorFlags.TestSyntaxOnly) > 0) {
                         GetSyntaxResult(token.Type, out retValue);
                         return true;
                     }
                     // We are either at a library, or a eval'd report here,
                     // so must be value.
-                    if (token.Type == TokenType.NumberValue) {
+                    if (token.Type == TokenType.Numeric) {
                         // Empty or unparsable text becomes 0.0 rather than an error.
                         if (token.TokResult.Length == 0) {
                             retValue = 0.0;
@@ -53,7 +53,7 @@ namespace Jalterel.Core.Report {
                                 retValue = 0.0;
                             }
                         }
-                    } else if (token.Type == TokenType.BoolValue) {
+                    } else if (token.Type == TokenType.Check) {
                         if (token.TokResult.Length == 0) {
                             retValue = false;
                         } else {
@@ -72,7 +72,7 @@ namespace Jalterel.Core.Report {
         }
 
         private static void GetSyntaxResult(TokenType type, out object retValue) {
-            if (type == TokenType.NumberValue) {
+            if (type == TokenType.Numeric) {
                 retValue = 0.0;
             } else {
                 retValue = "";

@@ -1,6 +1,5 @@
 using System;
 using Jalterel.Core.CalcDefinitions;
-using Jalterel.Core.Project.ValuesSet;
 
 namespace Jalterel.Rules.EvaluationObjects.Conversions
 {

@@ -17,6 +17,8 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
     using Jalterel.Core.Project.ProjDoc;
     using Jalterel.Rules.EvaluationObjects.Enums;
     using static Jalterel.Core.Project.Busi.Evaluator;
+    using Calculate = Jalterel.Core.Pricelist.Calculations.Calculate;
+    using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 
     public class ProjectToEvaluationObjectsConverter : IProjectToEvaluationObjectsConverter
     {
@@ -76,12 +78,12 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
         public InspectableFields ConvertProjectToInspectableFields(IEstimateDoc project, List<InspectableItem> items, bool isZaldeRixInstance)
         {
             InspectableFields inspectableFields = new InspectableFields();
-            inspectableFields.IsZaldeRixInstance = isZaldeRixInstance;
+            inspectableFields.IsXactContentsInstance = isZaldeRixInstance;
             inspectableFields.HasZeroDeductibleCoverages = HasZeroDeductibleCoverages(project);
             inspectableFields.MinimumChargesCount = items.Where(i => i.IsMinimumItem).Count();
             inspectableFields.LaborTradesCount = project.EmbeddedPL.Components.ContractorLabComponents.Items.Count();
             inspectableFields.MaxModifiableUnitPrice = 500.0;
-            inspectableFields.IgnoreOverheadAndProfit = project.Prm.LastNoOPAction == NoOPAction.AssignItems;
+            inspectableFields.IgnoreOverheadAndProfit = project.Prm.LastNoOPAction == NoOPAction.Ignore;
             // Near-zero overhead and profit values are normalised to exactly 0.0 so the rules
             // engine doesn't see floating-point noise.
             inspectableFields.Overhead = Jalterel.Core.Calculations.SysMath.IsZero(project.Prm.Overhead) ? 0.0 : project.Prm.Overhead;
@@ -204,7 +206,7 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
         {
             InspectableGroup inspectableGroup = new InspectableGroup()
             {
-                IsZaldeRixInstance = isZaldeRixInstance,
+                IsXactContentsInstance = isZaldeRixInstance,
                 FloorArea = group.Dim.DimVarsSum.FloorSquareFootage ?? 0.0,
                 FloorPerimeter = group.Dim.DimVarsSum.PerimeterOfFloor ?? 0.0,
                 CeilingPerimeter = group.Dim.DimVarsSum.PerimeterOfCeiling ?? 0.0,
@@ -278,16 +280,16 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
                         )),
                     AreOverheadAndProfitApplicable = sumItemDoc.OPable,
 
-                    IsMinimumItem = Jalterel.Core.Pricelist.ItemTags.HasTag(sumItemDoc.Cat, sumItemDoc.Sel, tag => GetItemsFromTagsDictionary(itemTags, tag), project.EmbeddedPL.NonEnglishBased, Jalterel.Core.Pricelist.ItemTag.Labor_Minimum),
+                    IsMinimumItem = Jalterel.Core.Pricelist.ItemTags.HasTag(sumItemDoc.Cat, sumItemDoc.Sel, tag => GetItemsFromTagsDictionary(itemTags, tag), project.EmbeddedPL.NonEnglishBased, Jalterel.Core.Pricelist.ItemTag.MN),
                     UnitPrice = GetUnitPriceForItem(project, sumItemDoc),
                     RoofWastePercent = GetTotalRoofWasteFromItem(itemDoc),
 
                     // Note: This means 'Roofing Felt', not any felt from a roof calculation
-                    IsRoofingFelt = Jalterel.Core.Pricelist.ItemTags.HasTag(sumItemDoc.Cat, sumItemDoc.Sel, tag => GetItemsFromTagsDictionary(itemTags, tag), project.EmbeddedPL.NonEnglishBased, Jalterel.Core.Pricelist.ItemTag.Roof_Felt),
+                    IsRoofingFelt = Jalterel.Core.Pricelist.ItemTags.HasTag(sumItemDoc.Cat, sumItemDoc.Sel, tag => GetItemsFromTagsDictionary(itemTags, tag), project.EmbeddedPL.NonEnglishBased, Jalterel.Core.Pricelist.ItemTag.FELT),
                     HasAutoCalculatedWaste = IsSketchRoofItemAutoWaste(itemDoc.ItemOptions),
                     ShouldHaveWaste = itemDoc.ItemOptions.Contains("Waste"),
-                    IsEmergencyServiceCallDuringBusinessHoursItem = Jalterel.Core.Pricelist.ItemTags.HasTag(sumItemDoc.Cat, sumItemDoc.Sel, tag => GetItemsFromTagsDictionary(itemTags, tag), project.EmbeddedPL.NonEnglishBased, Jalterel.Core.Pricelist.ItemTag.Emergency_Service_Call_During_Business_Hours),
-                    HasContentsItemLargeQuantityException = Jalterel.Core.Pricelist.ItemTags.HasTag(sumItemDoc.Cat, sumItemDoc.Sel, tag => GetItemsFromTagsDictionary(itemTags, tag), project.EmbeddedPL.NonEnglishBased, Jalterel.Core.Pricelist.ItemTag.Has_Large_Quantity_Exception),
+                    IsEmergencyServiceCallDuringBusinessHoursItem = Jalterel.Core.Pricelist.ItemTags.HasTag(sumItemDoc.Cat, sumItemDoc.Sel, tag => GetItemsFromTagsDictionary(itemTags, tag), project.EmbeddedPL.NonEnglishBased, Jalterel.Core.Pricelist.ItemTag.WTR_ESRVD),
+                    HasContentsItemLargeQuantityException = Jalterel.Core.Pricelist.ItemTags.HasTag(sumItemDoc.Cat, sumItemDoc.Sel, tag => GetItemsFromTagsDictionary(itemTags, tag), project.EmbeddedPL.NonEnglishBased, Jalterel.Core.Pricelist.ItemTag.CONT_LG_QTY_EXCP),
                     IsContentsItem = IsContentsItem(project, usrCategory, sumItemDoc, hasPurchasedZaldeRix),
                 };
 
@@ -354,7 +356,7 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
         /// </summary>
         private bool ShouldItemAccumulate(IItemDoc item, IEstimateDoc project, Dictionary<int, IItemDoc> replacingItemsByReplacedItemId)
         {
-            if (item.Type != ItemDocType.ProjItem)
+            if (item.Type != ItemDocType.SummaryRef)
             {
                 return false;
             }
@@ -376,7 +378,7 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
                 return false;
             }
 
-            if (!string.IsNullOrEmpty(item.TaskProjectGUID) && project.Info.ProjType != ProjectType.Supplement)
+            if (!string.IsNullOrEmpty(item.TaskProjectGUID) && project.Info.ProjType != ProjectType.PricingTask)
             {
                 return false;
             }
@@ -391,10 +393,10 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
 
         private bool ItemAvailabilityTypeAccumulates(ItemAvailabilityType availability)
         {
-            return availability != ItemAvailabilityType.ApprovalPending
-                    && availability != ItemAvailabilityType.ApprovedVariance
-                    && availability != ItemAvailabilityType.OptionPrice
-                    && availability != ItemAvailabilityType.Disapproved;
+            return availability != ItemAvailabilityType.ItemPotentiallyAdded
+                    && availability != ItemAvailabilityType.ItemPotentiallyReplacesAnother
+                    && availability != ItemAvailabilityType.ItemPotentiallyRemoved
+                    && availability != ItemAvailabilityType.Excluded;
         }
 
         private bool IsItemPermanentlyReplacedByAnother(int itemId, Dictionary<int, IItemDoc> replacingItemsByReplacedItemId)
@@ -406,35 +408,35 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
 
             // An item counts as permanently replaced only when its replacer isn't a change order
             // or approved variance.
-            return GetReciprocalReplaceType(replacingItemsByReplacedItemId[itemId].Availability) == ItemReplacedByType.Comp;
+            return GetReciprocalReplaceType(replacingItemsByReplacedItemId[itemId].Availability) == ItemReplacedByType.ItemReplacedByAnother;
         }
 
         private static ItemReplacedByType GetReciprocalReplaceType(ItemAvailabilityType availability)
         {
             switch (availability)
             {
-                case ItemAvailabilityType.Changeorder1:
-                    return ItemReplacedByType.Changeorder2;
-                case ItemAvailabilityType.Changeorder2:
-                    return ItemReplacedByType.Changeorder1;
-                case ItemAvailabilityType.ApprovedVariance:
-                    return ItemReplacedByType.NamedReplacement;
+                case ItemAvailabilityType.Upgrade:
+                    return ItemReplacedByType.UpgradedDoNotUseForSettlement;
+                case ItemAvailabilityType.UpgradePwiWithAssociations:
+                    return ItemReplacedByType.UpgradedUseForSettlement;
+                case ItemAvailabilityType.ItemPotentiallyReplacesAnother:
+                    return ItemReplacedByType.ItemPotentiallyReplacedByAnother;
                 default:
-                    return ItemReplacedByType.Comp;
+                    return ItemReplacedByType.ItemReplacedByAnother;
             }
         }
 
         private bool ShouldAccumulateUpgradedItem(IItemDoc item, Dictionary<int, IItemDoc> replacingItemsByReplacedItemId)
         {
             // Upgrade items and second change order items do not accumulate
-            if (item.Availability == ItemAvailabilityType.Upgrade || item.Availability == ItemAvailabilityType.Changeorder2)
+            if (item.Availability == ItemAvailabilityType.Upgrade || item.Availability == ItemAvailabilityType.UpgradePwiWithAssociations)
             {
                 return false;
             }
 
             // Do not accumulate an item that a first change order item replaces
             if (replacingItemsByReplacedItemId.TryGetValue(item.ID, out IItemDoc itemThatReplacesShouldAccumulateItem)
-                && itemThatReplacesShouldAccumulateItem.Availability == ItemAvailabilityType.Changeorder1)
+                && itemThatReplacesShouldAccumulateItem.Availability == ItemAvailabilityType.Upgrade)
             {
                 return false;
             }
@@ -535,7 +537,7 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
             }
 
             bool isContentsItem = false;
-            if (sumItemDoc.Source == SourceEnum.Embedded || sumItemDoc.Source == SourceEnum.CP)
+            if (sumItemDoc.Source == SourceEnum.Undefined)
             {
                 if (estimateDoc.EmbeddedPL.Categories.Get(sumItemDoc.Cat, out Jalterel.Core.Project.ICategoryDoc category))
                 {
@@ -743,7 +745,7 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
         {
             baseCalc = "";
             waste = 1.0;
-            EvalHandlerAllVarsLegalHandler allVarsHandler = new EvalHandlerAllVarsLegalHandler(EvaluatorFlags.EvaluatorOpt_None);
+            EvalHandlerAllVarsLegalHandler allVarsHandler = new EvalHandlerAllVarsLegalHandler(EvaluatorFlags.NoFlags);
 
             Token[] tokens = Evaluator.Parse(calc, allVarsHandler).ToArray();
             int tokenCount = tokens.Length;
@@ -756,7 +758,7 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
             if (tokenCount == 1)
             {
                 // A lone rvalue token is a bare variable reference with no waste factor.
-                if (firstToken.Type != TokenType.RvalStart) //"(var)"
+                if (firstToken.Type != TokenType.Variable) //"(var)"
                 {
                     return false;
                 }
@@ -765,7 +767,7 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
                 return true;
             }
 
-            if (firstToken.Type == TokenType.NumberConstant)
+            if (firstToken.Type == TokenType.Result)
             {
                 if (firstToken.Result.Data is double == false)
                 {
@@ -778,7 +780,7 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
                 }
 
                 Token modToken = tokens[1];
-                if (modToken.Type != TokenType.Modifier)
+                if (modToken.Type != TokenType.Binary)
                 {
                     return false;
                 }
@@ -793,11 +795,11 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
                     Token origTermToken = tokens[2];
                     // A number times a number is treated as a plain quantity, not a base with
                     // waste.
-                    if (origTermToken.Type == TokenType.NumberConstant)
+                    if (origTermToken.Type == TokenType.Result)
                     {
                         return false;
                     }
-                    else if (origTermToken.Type == TokenType.RvalStart)
+                    else if (origTermToken.Type == TokenType.Variable)
                     {
                         if (tokenCount > 3)
                         {
@@ -808,7 +810,7 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
                         baseCalc = calc.Substring(origTermToken.StartPosition).Trim();
                         return true;
                     }
-                    else if (origTermToken.Type == TokenType.ParenthStart)
+                    else if (origTermToken.Type == TokenType.Left)
                     {
                         // Parenthesis matching starts after the opening paren at index 2, and the
                         // closing paren must be the last token so that nothing trails the grouped
@@ -829,17 +831,17 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
 
                 return false;
             }
-            else if (firstToken.Type == TokenType.RvalStart)
+            else if (firstToken.Type == TokenType.Variable)
             {
                 // Need at least 3 tokens for this to be valid
                 Token modToken = tokens[1];
-                if (modToken.Type != TokenType.Modifier || modToken.Reference != "*" || tokenCount == 2)
+                if (modToken.Type != TokenType.Binary || modToken.Reference != "*" || tokenCount == 2)
                 {
                     return false;
                 }
 
                 Token wasteDecimalToken = tokens[2];
-                if (wasteDecimalToken.Type != TokenType.NumberConstant || wasteDecimalToken.Result.Data is double == false)
+                if (wasteDecimalToken.Type != TokenType.Result || wasteDecimalToken.Result.Data is double == false)
                 {
                     return false;
                 }
@@ -858,7 +860,7 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
                 baseCalc = calc.Substring(0, modToken.StartPosition).Trim();
                 return true;
             }
-            else if (firstToken.Type == TokenType.ParenthStart)
+            else if (firstToken.Type == TokenType.Left)
             {
                 if (!FindMatchingRightParen(tokens, 1, out int endTokenIndex))
                 {
@@ -872,12 +874,12 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
                 Token modToken = tokens[endTokenIndex + 1];
                 Token wasteDecimalToken = tokens[endTokenIndex + 2];
 
-                if (modToken.Type != TokenType.Modifier || modToken.Reference != "*")
+                if (modToken.Type != TokenType.Binary || modToken.Reference != "*")
                 {
                     return false;
                 }
 
-                if (wasteDecimalToken.Type != TokenType.NumberConstant || wasteDecimalToken.Result.Data is double == false)
+                if (wasteDecimalToken.Type != TokenType.Result || wasteDecimalToken.Result.Data is double == false)
                 {
                     return false;
                 }
@@ -908,11 +910,11 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
             {
                 switch (tokens[curPos].Type)
                 {
-                    case TokenType.ParenthStart:
+                    case TokenType.Left:
                         ++parenNesting;
                         break;
 
-                    case TokenType.ParenthEnd:
+                    case TokenType.Right:
                         --parenNesting;
                         if (parenNesting == 0)
                         {

@@ -1,4 +1,3 @@
-using Jalterel.Core.Project.Answer;
 
 namespace Jalterel.Core.Report.HyperForms
 {

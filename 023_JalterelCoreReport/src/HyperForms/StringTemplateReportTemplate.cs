@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using Antlr4.StringTemplate;
 
-using Jalterel.Core.Project.Answer;
 
 namespace Jalterel.Core.Report.HyperForms
 {

@@ -34,7 +34,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             // The objects-updated flag is ignored. Only the return value of
             // GenerateDataIfNecessary is passed on.
             bool obUpdated = false;
-            return ptInfo.GenerateDataIfNecessary(updateForSpecData: true, objectsUpdated: ref obUpdated);
+            return ptInfo.GenerateDataIfNecessary(true, out obUpdated);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Jalterel.Core.Report.PaymentTracker
         /// Working copy of the base section with its children cleared; every generated group, the
         /// column header and the totals are added here.
         /// </summary>
-        private Jalterel.Core.Project.Report.Section _sec = null;
+        private Jalterel.Core.Report.Section _sec = null;
         private Row _row = null;
         /// <summary>
         /// Top and width are captured from the base section before it is copied, and GetSection
@@ -73,7 +73,7 @@ namespace Jalterel.Core.Report.PaymentTracker
         /// <summary>
         /// Shows deleted items by default.
         /// </summary>
-        public PTDeferredPaymentWkst(PTReportWorksheetData doc, Jalterel.Core.Project.Report.Section baseSection, bool ptBenefitsWithinCoverage)
+        public PTDeferredPaymentWkst(PTReportWorksheetData doc, Jalterel.Core.Report.Section baseSection, bool ptBenefitsWithinCoverage)
             : this(doc, baseSection, true, ptBenefitsWithinCoverage)
             {
 
@@ -81,7 +81,7 @@ namespace Jalterel.Core.Report.PaymentTracker
         /// <summary>
         /// Uses a two-line description header and the default description width.
         /// </summary>
-        public PTDeferredPaymentWkst(PTReportWorksheetData doc, Jalterel.Core.Project.Report.Section baseSection, bool showDeleted, bool ptBenefitsWithinCoverage)
+        public PTDeferredPaymentWkst(PTReportWorksheetData doc, Jalterel.Core.Report.Section baseSection, bool showDeleted, bool ptBenefitsWithinCoverage)
             : this(doc, baseSection, showDeleted, true, false, ptBenefitsWithinCoverage)
             {
 
@@ -91,7 +91,7 @@ namespace Jalterel.Core.Report.PaymentTracker
         /// The order matters: DESC and DescWidth must be final before RecalulateWidths builds the
         /// columns from them.
         /// </summary>
-        public PTDeferredPaymentWkst(PTReportWorksheetData doc, Jalterel.Core.Project.Report.Section baseSection, bool showDeleted, bool twoLineDescription, bool longerDesc, bool ptBenefitsWithinCoverage)
+        public PTDeferredPaymentWkst(PTReportWorksheetData doc, Jalterel.Core.Report.Section baseSection, bool showDeleted, bool twoLineDescription, bool longerDesc, bool ptBenefitsWithinCoverage)
             {
             _ptBenefitsWithinCoverage = ptBenefitsWithinCoverage;
             if (twoLineDescription)
@@ -104,7 +104,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             _width = baseSection.Width;
             // Works on a copy so the caller's base section is not changed; only its layout
             // properties are kept and its children are removed.
-            _sec = baseSection.Copy() as Jalterel.Core.Project.Report.Section;
+            _sec = baseSection.Copy() as Jalterel.Core.Report.Section;
             _sec.CustomSection = false;
             _sec.Children.Clear();
             RecalulateWidths();
@@ -145,7 +145,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             for (int i = 0; i < _doc.HeaderCount; i++)
                 {
                 PTReportWorksheetHeaderData header = _doc[i];
-                Jalterel.Core.Project.Report.Section headerSection = new Jalterel.Core.Project.Report.Section(_sec.OrientationData);
+                Jalterel.Core.Report.Section headerSection = new Jalterel.Core.Report.Section(_sec.OrientationData);
                 bool itemAdded = false;
                 // Group names come from the header description, so two headers with the same
                 // description give sections with the same name.
@@ -158,7 +158,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
                 //Control [DESCRIPTION]
                 ControlToken control = new ControlToken(headerSection.OrientationData);
-                control.TypeOfControl = ControlType.Group;
+                control.TypeOfControl = ControlType.Begin;
                 control.Top = 0;
                 control.Left = 0;
                 control.Height = 0;
@@ -211,7 +211,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                     if (_showDeleted || !item.Deleted)
                         {
                         itemAdded = true;
-                        Jalterel.Core.Project.Report.Section itemSection = new Jalterel.Core.Project.Report.Section(headerSection.OrientationData);
+                        Jalterel.Core.Report.Section itemSection = new Jalterel.Core.Report.Section(headerSection.OrientationData);
                         itemSection.Height = .16f;
                         itemSection.Name = "itemSection_" + header.Description;
                         itemSection.IsIterative = true;
@@ -358,7 +358,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                         headerSection.Add(itemSection);
                         if (j == 0)
                             {
-                            control.TypeOfControl = Jalterel.Core.Project.Report.ControlType.GroupHeader;
+                            control.TypeOfControl = Jalterel.Core.Project.Report.ControlType.Begin;
                             headerSection.Add(control.Copy());
                             printGroupControl = true;
                             }
@@ -370,7 +370,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                 if (header.SubtotalAmounts != null && _showSubtotals)
                     {
                     // Subtotal rows go below everything already in the group.
-                    float height = Jalterel.Core.Project.Report.Section.TotalHeight(headerSection.Children);
+                    float height = Jalterel.Core.Report.Section.TotalHeight(headerSection.Children);
                     lvert = new LineToken(headerSection.OrientationData);
                     lvert.LineHeight = .006f;
                     lvert.Direction = LineDirection.Vertical;
@@ -433,17 +433,17 @@ namespace Jalterel.Core.Report.PaymentTracker
                     }
 
 
-                headerSection.Height = Jalterel.Core.Project.Report.Section.TotalHeight(headerSection.Children);
+                headerSection.Height = Jalterel.Core.Report.Section.TotalHeight(headerSection.Children);
                 // If no item was shown, the GroupHeader control goes at the bottom of the group.
                 if (!printGroupControl)
                     {
-                    control.TypeOfControl = Jalterel.Core.Project.Report.ControlType.GroupHeader;
+                    control.TypeOfControl = Jalterel.Core.Project.Report.ControlType.Begin;
                     control.Top = headerSection.Height;
                     headerSection.Add(control.Copy());
                     }
                 // A group with no visible items is not added at all, which drops its subtotal too.
                 if (itemAdded)
-                    _sec.Add((Jalterel.Core.Project.Report.TokenBase)headerSection);
+                    _sec.Add((Jalterel.Core.Report.TokenBase)headerSection);
                 }
 
             // The column header is built after the groups but only if the section does not already
@@ -492,13 +492,13 @@ namespace Jalterel.Core.Report.PaymentTracker
             maxHeight = maxHeight + .1f;
             if (maxHeight < HEADER_HEIGHT)
                 maxHeight = HEADER_HEIGHT;
-            Jalterel.Core.Project.Report.Section sHeader = new Jalterel.Core.Project.Report.Section(_sec.OrientationData);
+            Jalterel.Core.Report.Section sHeader = new Jalterel.Core.Report.Section(_sec.OrientationData);
             sHeader.Name = "SECTION_HEADER";
             sHeader.Width = _width;
             TextToken lblTk = new TextToken(_sec.OrientationData);
             lblTk.Font = FontCache.GetFont("Times New Roman", _fontSize, System.Drawing.FontStyle.Bold);
             lblTk.Alignment = TextAlign.Center;
-            lblTk.WrappingStyle = WrapStyle.Word;
+            lblTk.WrappingStyle = WrapStyle.Wrap;
             Column c1 = _row.GetColumn(DESC);
             // These columns only exist when benefits are not within coverage; otherwise they are
             // null and AddColumnHeader is not called for them.
@@ -537,7 +537,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                 AddColumnHeader(c4, lblTk, 0, maxHeight, sHeader, lvert);
                 }
 
-            sHeader.Height = Jalterel.Core.Project.Report.Section.TotalHeight(sHeader.Children);
+            sHeader.Height = Jalterel.Core.Report.Section.TotalHeight(sHeader.Children);
             sHeader.KeepTogether = true;
 
             // The bottom rule goes at the bottom of the header after its height is known, and is
@@ -555,7 +555,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                 {
                 sHeader.SizeToContents = true;
                 }
-            _sec.SectionHeader = sHeader.Copy() as Jalterel.Core.Project.Report.Section;
+            _sec.SectionHeader = sHeader.Copy() as Jalterel.Core.Report.Section;
             _sec.PrintSecHeaderFirstTime = true;
             }
 
@@ -563,7 +563,7 @@ namespace Jalterel.Core.Report.PaymentTracker
         /// The label is aligned to the bottom of the header; subtractFromWidth narrows the label
         /// inside its column.
         /// </summary>
-        private void AddColumnHeader(Column col, TextToken lblTk, float subtractFromWidth, float headerHeight, Jalterel.Core.Project.Report.Section sHeader, LineToken vert)
+        private void AddColumnHeader(Column col, TextToken lblTk, float subtractFromWidth, float headerHeight, Jalterel.Core.Report.Section sHeader, LineToken vert)
             {
             if (col.PrintColumn)
                 {
@@ -585,8 +585,8 @@ namespace Jalterel.Core.Report.PaymentTracker
         /// </summary>
         private void AddTotals(string desc, double arc, double paid, double currPay, bool printTopLine, bool printBottomLine)
             {
-            float height = Jalterel.Core.Project.Report.Section.TotalHeight(_sec.Children);
-            Jalterel.Core.Project.Report.Section totalSection = new Jalterel.Core.Project.Report.Section(_sec.OrientationData);
+            float height = Jalterel.Core.Report.Section.TotalHeight(_sec.Children);
+            Jalterel.Core.Report.Section totalSection = new Jalterel.Core.Report.Section(_sec.OrientationData);
             totalSection.Name = "TOTALS";
             totalSection.Width = _width;
             totalSection.Top = height;
@@ -679,12 +679,12 @@ namespace Jalterel.Core.Report.PaymentTracker
                 }
 
             // The bottom rule is placed under the content drawn so far.
-            l.Top = Jalterel.Core.Project.Report.Section.TotalHeight(totalSection.Children);
+            l.Top = Jalterel.Core.Report.Section.TotalHeight(totalSection.Children);
 
             if (printBottomLine && _showLines)
                 totalSection.Add(l.Copy());
 
-            totalSection.Height = Jalterel.Core.Project.Report.Section.TotalHeight(totalSection.Children);
+            totalSection.Height = Jalterel.Core.Report.Section.TotalHeight(totalSection.Children);
             _sec.Add(totalSection);
             }
 
@@ -692,25 +692,25 @@ namespace Jalterel.Core.Report.PaymentTracker
         /// Generates the content on each call and wraps it in a logical section placed at the
         /// original top.
         /// </summary>
-        public Jalterel.Core.Project.Report.Section GetSection()
+        public Jalterel.Core.Report.Section GetSection()
             {
             GenerateSection();
-            Jalterel.Core.Project.Report.Section sec = new Jalterel.Core.Project.Report.Section(_sec.OrientationData);
+            Jalterel.Core.Report.Section sec = new Jalterel.Core.Report.Section(_sec.OrientationData);
             sec.Top = _top;
             sec.Width = _width;
             sec.IsLogicalSection = true;
             sec.SizeToContents = true;
             sec.Name = "WORKSHEET";
-            _sec.Height = Jalterel.Core.Project.Report.Section.TotalHeight(_sec.Children);
+            _sec.Height = Jalterel.Core.Report.Section.TotalHeight(_sec.Children);
             // The content now sits inside the wrapper, so its top is relative to the wrapper.
             _sec.Top = 0;
             _sec.SizeToContents = true;
             sec.Add(_sec);
-            sec.Height = Jalterel.Core.Project.Report.Section.TotalHeight(sec.Children);
+            sec.Height = Jalterel.Core.Report.Section.TotalHeight(sec.Children);
             return sec;
             }
 
-        public Jalterel.Core.Project.Report.Section GetSimpleTotal(string desc, double amount)
+        public Jalterel.Core.Report.Section GetSimpleTotal(string desc, double amount)
             {
             // Uses the current row, so column changes must be made before this call.
             return PTPrintWorksheetReport.GetSimpleTotal(desc, amount, _width, _showLines, _fontSize, _row, _row.GetColumn(DESC).Left, DESC, true, _sec.OrientationData);

@@ -9,13 +9,13 @@ namespace Jalterel.Core.Report.PaymentTracker
     internal class PTPrintHistDeferredPayments
         {
 
-        internal static Jalterel.Core.Project.Report.Section GetSection(Jalterel.Core.Pricelist.Busi.ICurrentCultureInfo currentCultureInfo, PTReportPaymentData doc, Jalterel.Core.Project.Report.Section baseSection, bool isBraveBex, bool receiptARCIncludesAllACV, bool ptBenefitsWithinCoverage)
+        internal static Jalterel.Core.Report.Section GetSection(Jalterel.Core.Pricelist.Busi.ICurrentCultureInfo currentCultureInfo, PTReportPaymentData doc, Jalterel.Core.Report.Section baseSection, bool isBraveBex, bool receiptARCIncludesAllACV, bool ptBenefitsWithinCoverage)
             {
             // Uses the default description width and shows lines and line numbers.
             return GetSection(currentCultureInfo, doc, baseSection, false, isBraveBex, receiptARCIncludesAllACV, false, false, ptBenefitsWithinCoverage);
             }
 
-        internal static Jalterel.Core.Project.Report.Section GetSection(Jalterel.Core.Pricelist.Busi.ICurrentCultureInfo currentCultureInfo, PTReportPaymentData doc, Jalterel.Core.Project.Report.Section baseSection, bool longDesc, bool isBraveBex, bool receiptARCIncludesAllACV, bool hideLines, bool hideLineNumbers, bool ptBenefitsWithinCoverage)
+        internal static Jalterel.Core.Report.Section GetSection(Jalterel.Core.Pricelist.Busi.ICurrentCultureInfo currentCultureInfo, PTReportPaymentData doc, Jalterel.Core.Report.Section baseSection, bool longDesc, bool isBraveBex, bool receiptARCIncludesAllACV, bool hideLines, bool hideLineNumbers, bool ptBenefitsWithinCoverage)
             {
             PTPrintWorksheetReport wkst = new PTPrintWorksheetReport(doc.Worksheet, baseSection, isBraveBex, receiptARCIncludesAllACV, ptBenefitsWithinCoverage);
             if (longDesc)
@@ -26,9 +26,9 @@ namespace Jalterel.Core.Report.PaymentTracker
                 }
             wkst.ShowLines = !hideLines;
             wkst.ShowLineNumbers = !hideLineNumbers;
-            Jalterel.Core.Project.Report.Section wkstSection = wkst.GetSection(null);
-            Jalterel.Core.Project.Report.Section paymentInfo = GetPaymentInfo(currentCultureInfo, doc, baseSection);
-            Jalterel.Core.Project.Report.Section newSec = new Jalterel.Core.Project.Report.Section(baseSection.OrientationData);
+            Jalterel.Core.Report.Section wkstSection = wkst.GetSection(null);
+            Jalterel.Core.Report.Section paymentInfo = GetPaymentInfo(currentCultureInfo, doc, baseSection);
+            Jalterel.Core.Report.Section newSec = new Jalterel.Core.Report.Section(baseSection.OrientationData);
             newSec.Name = "LOGICAL_SEC_PMT_INFO_WORKSHEET";
             newSec.SizeToContents = true;
             newSec.Width = wkstSection.Width;
@@ -40,7 +40,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             // The comments are placed from the height as it is before recalculation; it is
             // recomputed afterwards from all children.
             newSec.Add(PTReport.GetCommentsSection(doc.Note, 0, newSec.Height + newSec.Top, newSec.Width, newSec.OrientationData));
-            newSec.Height = Jalterel.Core.Project.Report.Section.TotalHeight(newSec.Children);
+            newSec.Height = Jalterel.Core.Report.Section.TotalHeight(newSec.Children);
             return newSec;
             }
 
@@ -48,20 +48,20 @@ namespace Jalterel.Core.Report.PaymentTracker
         /// Lays out one row: payment type on the left, date and amount at fixed fractions of the
         /// width, and check number aligned to the right edge.
         /// </summary>
-        internal static Jalterel.Core.Project.Report.Section GetPaymentInfo(Jalterel.Core.Pricelist.Busi.ICurrentCultureInfo currentCultureInfo, PTReportPaymentData doc, Jalterel.Core.Project.Report.Section baseSection)
+        internal static Jalterel.Core.Report.Section GetPaymentInfo(Jalterel.Core.Pricelist.Busi.ICurrentCultureInfo currentCultureInfo, PTReportPaymentData doc, Jalterel.Core.Report.Section baseSection)
             {
             // One tenth of the section width; for example with width 10, the date label starts at
             // 3.1434 and the amount label at 5.3698.
             float x = baseSection.Width / 10.0f;
-            Jalterel.Core.Project.Report.Section sec = new Jalterel.Core.Project.Report.Section(baseSection.OrientationData);
+            Jalterel.Core.Report.Section sec = new Jalterel.Core.Report.Section(baseSection.OrientationData);
             sec.Name = "PAYMENT_INFO";
             sec.Top = 0;
             sec.Width = baseSection.Width;
             sec.Height = 0.0659f + 0.0710f;
 
-            Jalterel.Core.Project.Report.TextToken tb = new Jalterel.Core.Project.Report.TextToken(baseSection.OrientationData);
+            Jalterel.Core.Report.TextToken tb = new Jalterel.Core.Report.TextToken(baseSection.OrientationData);
 
-            tb.Font = Jalterel.Core.FontCache.GetFont("Times New Roman", 8, System.Drawing.FontStyle.Bold);
+            tb.Font = Jalterel.Core.Report.FontCache.GetFont("Times New Roman", 8, System.Drawing.FontStyle.Bold);
             tb.Left = 0;
             tb.Top = 0;
             tb.Height = 0.0659f + 0.0710f;
@@ -74,14 +74,14 @@ namespace Jalterel.Core.Report.PaymentTracker
             tb.Width = .6f;
             sec.Add(tb.Copy());
 
-            Jalterel.Core.Project.Report.DateToken dtDatePaid = new Jalterel.Core.Project.Report.DateToken(baseSection.OrientationData);
+            Jalterel.Core.Report.DateToken dtDatePaid = new Jalterel.Core.Report.DateToken(baseSection.OrientationData);
             dtDatePaid.Top = tb.Top;
             dtDatePaid.Left = tb.Left + tb.Width;
             dtDatePaid.Width = 1;
             dtDatePaid.Font = tb.Font;
             dtDatePaid.Height = tb.Height;
             dtDatePaid.CurrentValue = doc.DatePaid.ToString();
-            dtDatePaid.SetPrintDateFormat(currentCultureInfo.CurrentCulture.Name, Jalterel.Core.Project.Report.DateFormat.SHORT_DATE);
+            dtDatePaid.SetPrintDateFormat(currentCultureInfo.CurrentCulture.Name, Jalterel.Core.Project.Report.DateFormat.ShortDateFormat);
             sec.Add(dtDatePaid);
 
 
@@ -90,7 +90,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             tb.Width = .9514f;
             sec.Add(tb.Copy());
 
-            Jalterel.Core.Project.Report.NumericToken n = new Jalterel.Core.Project.Report.NumericToken(baseSection.OrientationData);
+            Jalterel.Core.Report.NumericToken n = new Jalterel.Core.Report.NumericToken(baseSection.OrientationData);
             n.Top = tb.Top;
             n.Left = tb.Left + tb.Width;
             n.Width = 1.3f;

@@ -3,7 +3,6 @@
 using System.Drawing;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Project.Report;
-using Jalterel.Core.Report.QuickFormReport.Components;
 using Jalterel.Core.ResourceStrings.Data;
 
 #endregion
@@ -58,7 +57,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             // With a label at Left 0.25 and Width 1.85, the label ends at 2.1, where the number
             // column starts. The trailing dots fill the space up to the amount, and Truncate cuts
             // them off at the label's edge.
-            _labelTk.WrappingStyle = WrapStyle.Truncate;
+            _labelTk.WrappingStyle = WrapStyle.Chop;
             _labelTk.PostSymbol = dotdotdot;
             _labelTk.Name = "LABEL";
             _labelTk.Height = 0.1369f;
@@ -663,7 +662,7 @@ namespace Jalterel.Core.Report.PaymentTracker
              // truncation and size. Top and Left are not restored, because each column sets them
              // again before its first row.
              _labelTk.PostSymbol = dotdotdot;
-             _labelTk.WrappingStyle = WrapStyle.Truncate;
+             _labelTk.WrappingStyle = WrapStyle.Chop;
              _labelTk.Height = 0.1369f;
              _labelTk.Width = 1.85f;
          }

@@ -109,7 +109,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             this._titleTk.Width = 1.7102f;
 
             this._labelTk.Font = FontCache.GetFont("Times New Roman", 8);
-            this._labelTk.WrappingStyle = WrapStyle.Both;
+            this._labelTk.WrappingStyle = WrapStyle.Wrap;
             this._labelTk.Name = "LABEL";
             this._labelTk.Height = 0.1369f;
             this._labelTk.Width = 1.85f;
@@ -184,7 +184,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             {
                 // The primary lookup can succeed and still give null or an empty number, so those
                 // cases are treated like a failed lookup.
-                if (!contactMethodsDoc.GetPrimaryPhone(ref primaryPhone) || primaryPhone == null || primaryPhone.IsPhoneEmpty())
+                if (!contactMethodsDoc.GetPrimaryPhone(out primaryPhone) || primaryPhone == null || primaryPhone.IsPhoneEmpty())
                 {
                     primaryPhone = null;
 
@@ -408,7 +408,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                 if (this._ptInfo.EstData.Estimate.Get(currentCovKey, out coverageDoc))
                 {
                     double limitTotal = this._ptInfo.EstData.Estimate.GetPolicyLimitAmount(coverageDoc);
-                    if (!limitTotal.IsZeroOrNegative())
+                    if (!SysMath.IsZeroOrNegative(limitTotal))
                     {
                         this._numTk.Width = LIMIT_COLUMN_WIDTH;
                         this._numTk.CurrentValue =
@@ -423,7 +423,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                 this._numTk.Width = RCV_COLUMN_WIDTH;
                 this._numTk.Left +=
                 LIMIT_COLUMN_WIDTH + COVERAGES_COLUMN_MARGIN;
-                this._numTk.CurrentValue = wsAmounts.GetWorksheetDataPiece(PTDataPiece.RCV, coverageIDList)
+                this._numTk.CurrentValue = wsAmounts.GetWorksheetDataPiece(PTDataPiece.ReplacementCost, coverageIDList)
                     .ToString(System.Globalization.CultureInfo.InvariantCulture);
                 this._sec.Add(this._numTk.Copy());
                 #endregion
@@ -436,7 +436,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                 // Taxes are added into the depreciation figure. The totals row does the same, so
                 // the two agree.
                 this._numTk.CurrentValue = (wsAmounts.GetWorksheetDataPiece(PTDataPiece.Depreciation, coverageIDList) +
-                                            wsAmounts.GetWorksheetDataPiece(PTDataPiece.Taxes, coverageIDList))
+                                            wsAmounts.GetWorksheetDataPiece(PTDataPiece.SalesTax, coverageIDList))
                     .ToString(System.Globalization.CultureInfo.InvariantCulture);
                 this._sec.Add(this._numTk.Copy());
 
@@ -594,13 +594,13 @@ namespace Jalterel.Core.Report.PaymentTracker
             // 2.175 is the RCV column's left: 0.125 + 1.00 + 0.15 + 0.75 + 0.15. The Limit column
             // stays blank in the totals row.
             this._numTk.Left = 2.175f;
-            this._numTk.CurrentValue = ws.GetWorksheetDataPiece(PTDataPiece.RCV, covIDList).ToString(System.Globalization.CultureInfo.InvariantCulture);
+            this._numTk.CurrentValue = ws.GetWorksheetDataPiece(PTDataPiece.ReplacementCost, covIDList).ToString(System.Globalization.CultureInfo.InvariantCulture);
             this._sec.Add(this._numTk.Copy());
 
             //Depreciation Column
             this._numTk.Width = DEPRECIATION_COLUMN_WIDTH;
             this._numTk.Left += RCV_COLUMN_WIDTH + COVERAGES_COLUMN_MARGIN;
-            this._numTk.CurrentValue = (ws.GetWorksheetDataPiece(PTDataPiece.Depreciation, covIDList) + ws.GetWorksheetDataPiece(PTDataPiece.Taxes, covIDList)).ToString(System.Globalization.CultureInfo.InvariantCulture);
+            this._numTk.CurrentValue = (ws.GetWorksheetDataPiece(PTDataPiece.Depreciation, covIDList) + ws.GetWorksheetDataPiece(PTDataPiece.SalesTax, covIDList)).ToString(System.Globalization.CultureInfo.InvariantCulture);
             this._sec.Add(this._numTk.Copy());
 
             //ACV Column

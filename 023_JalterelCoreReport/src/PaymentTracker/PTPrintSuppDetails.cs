@@ -72,7 +72,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
 			LineToken vLine = (LineToken) hLine.Copy();
 			vLine.Name		= "VERT_LINE";
-			vLine.Direction	= LineDirection.VERTICAL;
+			vLine.Direction	= LineDirection.Vertical;
 			vLine.Width		= LINE_WIDTH;
 			vLine.FillSection = true;
 			workingSec.Add((LineToken)vLine.Copy());
@@ -90,7 +90,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 			headToken.Font = FontCache.GetFont("Times New Roman", 8f, FontStyle.Bold);
 			headToken.Width		= BEFORE_LEFT;
 			headToken.Top		= headToken.Top + .05f;
-			headToken.Alignment = TextAlign.LEFT;
+			headToken.Alignment = TextAlign.Left;
 
 			// Create column headings
 			headToken.CurrentValue = RS.PTD_DESC;
@@ -120,7 +120,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 			headToken.Top	= currentRow;
 			headToken.Left = .50f;
 			headToken.Width = BEFORE_LEFT - .50f;
-			headToken.Alignment = TextAlign.RIGHT;
+			headToken.Alignment = TextAlign.Right;
 			headToken.CurrentValue = RS.PTD_ADD;
 
 			NumericToken numToken = new NumericToken(orientation);
@@ -134,7 +134,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 			numToken.Width = AFTER_LEFT - BEFORE_LEFT - SPACING;
 			numToken.Left = BEFORE_LEFT;
 			numToken.Height = .1725f;
-			numToken.Alignment = TextAlign.CENTER;
+			numToken.Alignment = TextAlign.Center;
 			numToken.UseCommas = true;
 
 			NumericToken boldNumToken	= (NumericToken) numToken.Copy();
@@ -157,7 +157,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 			currentRow = currentRow + SPACING + tmpTok.Height;
 
 			// Initialize for the PR loop
-			PTDiffType diffType = PTDiffType.ADD;
+			PTDiffType diffType = PTDiffType.Added;
 			bool firstTotalRow = false;
 			bool addHeader = false;
 			
@@ -235,11 +235,11 @@ namespace Jalterel.Core.Report.PaymentTracker
 					
 					numToken.Left = CHANGE_LEFT;
 					numToken.Top = currentRow;
-					if (diffType == PTDiffType.ADD)
+					if (diffType == PTDiffType.Added)
 					{
 						numToken.CurrentValue = diffs.TotalItemsAddedACV.ToString(NumberFormatInfo.InvariantInfo);
 					}
-					else if (diffType == PTDiffType.DELETE)
+					else if (diffType == PTDiffType.Removed)
 					{
 						// Removed items reduce the payment, so their total is shown negated. For
 						// example, 200.00 removed prints as -200.00.
@@ -258,12 +258,12 @@ namespace Jalterel.Core.Report.PaymentTracker
 				if (currentSec == 0)
 				{
 					headToken.CurrentValue = RS.PTD_DEL;
-					diffType = PTDiffType.DELETE;
+					diffType = PTDiffType.Removed;
 				}
 				else if (currentSec == 1)
 				{
 					headToken.CurrentValue = RS.PTD_CHG;
-					diffType = PTDiffType.CHANGE;
+					diffType = PTDiffType.Modified;
 				}
 			}
 			
@@ -295,11 +295,11 @@ namespace Jalterel.Core.Report.PaymentTracker
 
 			// Generate Line Items deleted from the Payment
 			AddLittleSection(tmpTok, workingSec, itemToken, numToken, boldNumToken, hLine, ref currentRow, 
-				PTDiffType.DEFERRED_PAY_DEL, RS.PTD_DEF_PAY_DEL, diffs, -diffs.DeletedRCBPaid);
+				PTDiffType.DeletedRCBpaid, RS.PTD_DEF_PAY_DEL, diffs, -diffs.DeletedRCBPaid);
 
 			// Generate Line Items - Direct Replacements
 			AddLittleSection(tmpTok, workingSec, itemToken, numToken, boldNumToken, hLine, ref currentRow,
-			PTDiffType.DIRECT_REPLACEMENT, RS.PTD_DIRECT_REPLACEMENT, diffs, diffs.TotalDirectReplacementACV);
+			PTDiffType.DirectReplacement, RS.PTD_DIRECT_REPLACEMENT, diffs, diffs.TotalDirectReplacementACV);
 
 			// OTHER CHANGES Heading
 			tmpTok.Font = FontCache.GetFont("Times New Roman", 10f, FontStyle.Bold);

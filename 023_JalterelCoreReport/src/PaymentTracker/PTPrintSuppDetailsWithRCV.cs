@@ -491,9 +491,9 @@ namespace Jalterel.Core.Report.PaymentTracker
                 // result.
                 double checkDouble = 0.00d;
 
-                if (isUnpaid || diffs.HasDeferredItems() || diffs.HasPermitOrFeeDifference(ref checkDouble) ||
-                    diffs.HasDeductibleDifference(ref checkDouble) || diffs.HasSalvageDifference(ref checkDouble) ||
-                    diffs.HasSettlementFactorDifference(ref checkDouble) || diffs.HasAdvancePayments(ref checkDouble) || diffs.HasACVPayments(ref checkDouble))
+                if (isUnpaid || diffs.HasDeferredItems() || diffs.HasPermitOrFeeDifference(out checkDouble) ||
+                    diffs.HasDeductibleDifference(out checkDouble) || diffs.HasSalvageDifference(out checkDouble) ||
+                    diffs.HasSettlementFactorDifference(out checkDouble) || diffs.HasAdvancePayments(out checkDouble) || diffs.HasACVPayments(out checkDouble))
                 {
                     #region total changes
 
@@ -535,7 +535,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             for (int i = 0; i < totalItems; i++)
             {
                 PTDiffItemInfo tempInfo = diffs[i];
-                if (tempInfo.Type == PTDiffType.Deferred)
+                if (tempInfo.Type == PTDiffType.DeletedRCBpaid)
                 {
                     if (headerWroteOut)
                     {
@@ -600,7 +600,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             bool addedOtherChanges = false;
 
             // print out perm/fee
-            if (diffs.HasPermitOrFeeDifference(ref tempDouble))
+            if (diffs.HasPermitOrFeeDifference(out tempDouble))
             {
                 addedOtherChanges = true;
                 // The old and new amounts are repeated into both the RCV and ACV slots, because
@@ -618,7 +618,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             otherTotals += tempDouble; // must do this before HasSettlementFactorDifference runs again because of the by-ref tempDouble update issue
 
             // print out settlement factor
-            if (diffs.HasSettlementFactorDifference(ref tempDouble))
+            if (diffs.HasSettlementFactorDifference(out tempDouble))
             {
                 addedOtherChanges = true;
 
@@ -638,7 +638,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             otherTotals -= tempDouble;
 
             // print out deductible factor
-            if (diffs.HasDeductibleDifference(ref tempDouble))
+            if (diffs.HasDeductibleDifference(out tempDouble))
             {
                 addedOtherChanges = true;
 
@@ -652,7 +652,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             otherTotals -= tempDouble; // must do this before HasSettlementFactorDifference runs again because of the by-ref tempDouble update issue
 
             // print out salvage
-            if (diffs.HasSalvageDifference(ref tempDouble))
+            if (diffs.HasSalvageDifference(out tempDouble))
             {
                 addedOtherChanges = true;
 
@@ -666,7 +666,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             otherTotals -= tempDouble; // must do this before HasSettlementFactorDifference runs again because of the by-ref tempDouble update issue
 
             // print out Advance Payment
-            if (diffs.HasAdvancePayments(ref tempDouble))
+            if (diffs.HasAdvancePayments(out tempDouble))
             {
                 addedOtherChanges = true;
 
@@ -682,7 +682,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             otherTotals -= tempDouble;
 
             // print out ACV Payment
-            if (diffs.HasACVPayments(ref tempDouble))
+            if (diffs.HasACVPayments(out tempDouble))
             {
                 addedOtherChanges = true;
 
@@ -1047,7 +1047,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
                     // A zero quantity change shows a centred "-" instead of a number. The method
                     // returns here because nothing else follows for this row.
-                    if (qtyDiff.IsZero())
+                    if (SysMath.IsZero(qtyDiff))
                     {
                         itemToken.Left = CHANGE_QTY_LEFT;
                         itemToken.Width = qtyDiffWidth;
@@ -1070,7 +1070,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
                     // Only positive changes get an explicit "+". Negatives already carry their own
                     // sign.
-                    if (qtyDiff.CompareDoubles(0.0d) > 0)
+                    if (SysMath.CompareDoubles(qtyDiff, 0.0d) > 0)
                     {
                         numberToken.PreSymbol = "+";
                     }

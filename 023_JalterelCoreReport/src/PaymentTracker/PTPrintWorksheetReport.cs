@@ -325,7 +325,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
                     var controlToken = new ControlToken(_sec.OrientationData)
                     {
-                        TypeOfControl = ControlType.EndOption,
+                        TypeOfControl = ControlType.End,
                         Top = 0,
                         Left = 0,
                         Height = 0
@@ -401,7 +401,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                         // closes.
                         if (!endedBlock)
                         {
-                            controlToken.TypeOfControl = ControlType.NoBreak;
+                            controlToken.TypeOfControl = ControlType.End;
                             controlToken.Top = groupSection.Height;
                             groupSection.Add(controlToken.Copy());
                         }
@@ -526,7 +526,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                             Font = FontCache.GetFont("Times New Roman", _fontSize * 7.0f / 8.0f),// smaller font per look of Exp reports
                             UseCodes = true,
                             CurrentValue = GetSublimitHeaderText(coverage, sublimit, false),
-                            Alignment = TextAlign.MidRight,
+                            Alignment = TextAlign.Right,
                             Left = _row.GetColumn(DESC).Left - 0.2375f,
                             Width = groupSection.Width - textToken.Left
                         };
@@ -706,7 +706,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             if (_row.GetColumn(SUPPLEMENT).PrintColumn && item.SupplementNum > -1)
             {
                 textToken.CurrentValue = item.SupplementNum.ToString();
-                textToken.Alignment = TextAlign.MidLeft;
+                textToken.Alignment = TextAlign.Left;
                 textToken.Left = _row.GetColumn(SUPPLEMENT).Left;
                 textToken.Width = _row.GetColumn(SUPPLEMENT).Width;
                 rowSec.Add(textToken.Copy());
@@ -747,7 +747,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
                             // The bold line number is built as RTF, so UseCodes is set. This also
                             // keeps the plain-text shortening below from running on it.
-                            textToken.CurrentValue = RtfParser.PlainTextToRtfWithFirstPartBolded(item.LineNumber, itemDescription);
+                            textToken.CurrentValue = global::Core.Sys.SysConvert.PlainTextToRtfWithFirstPartBolded(item.LineNumber, itemDescription);
                             textToken.UseCodes = true;
                         }
                         else
@@ -767,7 +767,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                     textToken.CurrentValue = "";
                 }
 
-                textToken.Alignment = TextAlign.MidRight;
+                textToken.Alignment = TextAlign.Right;
                 if (item.IsNote)
                 {
                     // Note text may or may not be RTF, so the codes flag follows its content.
@@ -911,7 +911,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                     var postSymbolPriceNote = IsACVAmountPartOfCurrentPayment(item, currentPaymentItems) ? "*" : "";
                     textToken.Alignment = TextAlign.Center;
                     AddTextColumn(_row.GetColumn(ACV), textToken, "ACV", item.PriceNote, "", postSymbolPriceNote, rowSec);
-                    textToken.Alignment = TextAlign.MidRight;
+                    textToken.Alignment = TextAlign.Right;
                 }
 
                 var adjTotalCol = _row.GetColumn(ADJ_TOTAL);
@@ -982,7 +982,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             // row. Only the first row of a group adds it.
             if (itemIndex == 0 && !endedBlock)
             {
-                controlToken.TypeOfControl = ControlType.NoBreak;
+                controlToken.TypeOfControl = ControlType.End;
                 parentSection.Add(controlToken.Copy());
                 endedBlock = true;
             }
@@ -1031,7 +1031,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                 // into the columns to its right.
                 if (_doubleWidthSubtotal)
                     textToken.Width = 2.0f * textToken.Width;
-                textToken.Alignment = TextAlign.MidRight;
+                textToken.Alignment = TextAlign.Right;
                 groupSection.Add(textToken.Copy());
 
                 lineToken.Left = _row.GetColumn(DESC).Left + _row.GetColumn(DESC).Width;
@@ -1202,7 +1202,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             switch (condition)
             {
                 case DeprecCondition.BelowAverage: return RS.DEPREC_CONDITION_BELOW_AVERAGE_RPT;
-                case DeprecCondition.InsuredReplaced: return RS.DEPREC_CONDITION_INS_REPLACED_ABBR;
+                case DeprecCondition.InsReplaced: return RS.DEPREC_CONDITION_INS_REPLACED_ABBR;
                 case DeprecCondition.AboveAverage: return RS.DEPREC_CONDITION_ABOVE_AVERAGE_RPT;
                 case DeprecCondition.New: return RS.DEPREC_CONDITION_NEW;
                 // Any condition not listed, including unset, prints as average.
@@ -1242,8 +1242,8 @@ namespace Jalterel.Core.Report.PaymentTracker
             {
                 Font = FontCache.GetFont("Times New Roman", _fontSize,
                     FontStyle.Bold),
-                Alignment = TextAlign.MidLeft,
-                WrappingStyle = WrapStyle.NonWrappingByChars
+                Alignment = TextAlign.Left,
+                WrappingStyle = WrapStyle.NoWrapping
             };
 
             Column paid = !_ptBenefitsWithinCoverage ? _row.GetColumn(PAID) : null;
@@ -1503,7 +1503,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
         internal static float CalculateWidth(TextToken t)
         {
-            return (float)SysMath.Round(PrintHelper.GetStringWidthByFormat(t.CurrentValue, t.Font, PrintFormat.UI),
+            return (float)SysMath.Round(PrintHelper.GetStringWidthByFormat(t.CurrentValue, t.Font, PrintFormat.Preview),
                 4);
         }
 
@@ -1572,7 +1572,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                 colTotalLabel.Width = _sec.Width;
             }
 
-            colTotalLabel.Alignment = TextAlign.MidRight;
+            colTotalLabel.Alignment = TextAlign.Right;
             total.Add(colTotalLabel.Copy());
 
             vert.Left = _row.GetColumn(DESC).Left + _row.GetColumn(DESC).Width;
@@ -1688,7 +1688,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                     Left = 0f,
                     Top = 0f,
                     CurrentValue = ReportStrings.RES_TOK_5692,
-                    Alignment = TextAlign.MidLeft
+                    Alignment = TextAlign.Left
                 };
                 worksheetSection.Add(dropConstraintTitle);
             }
@@ -1733,7 +1733,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                     Left = 0f,
                     Top = 0f,
                     CurrentValue = ReportStrings.RES_TOK_22107,
-                    Alignment = TextAlign.MidLeft
+                    Alignment = TextAlign.Left
                 };
                 worksheetSection.Add(dropConstraintTitle);
 

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Drawing;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Report;
-using Jalterel.Core.Project.Estimate;
 using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.Project.CustomForms;
 using Jalterel.Core.Project.PaymentTracker;
@@ -16,13 +15,13 @@ using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc;
-using Jalterel.Core.Project.Busi.CustomForms;
 using Jalterel.Core.ResourceStrings.Data;
 using Jalterel.Core.Report;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Busi;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 
 namespace Jalterel.Core.Report.PaymentTracker
 {
@@ -75,7 +74,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             rptGen._showRCB = showRCB;
             WorksheetParams wkParam = new WorksheetParams();
             wkParam._categoryList = catList;
-            wkParam._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesACV);
+            wkParam._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesAllACV);
             wkParam._usePrintFilters = usePrintFilters;
             wkParam._bypassPrintSettings = true;
             rptGen.WorksheetLoop(wkParam);
@@ -108,7 +107,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             wkParam._printInternalNotes = printInternalNotes;
             wkParam._printDescAsNote = printDescAsNote;
             wkParam._categoryList = catList;
-            wkParam._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesACV);
+            wkParam._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesAllACV);
             wkParam._usePrintFilters = usePrintFilters;
             wkParam._bypassPrintSettings = true;
             rptGen.WorksheetLoop(wkParam);
@@ -143,7 +142,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             wkParam._printInternalNotes = printInternalNotes;
             wkParam._printDescAsNote = printDescAsNote;
             wkParam._addSpaceAfterEachAct = addSpace;
-            wkParam._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesACV);
+            wkParam._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesAllACV);
             wkParam._usePrintFilters = usePrintFilters;
             wkParam._bypassPrintSettings = true;
             rptGen.WorksheetLoop(wkParam);
@@ -167,7 +166,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             wkParam._printInternalNotes = printInternalNotes;
             wkParam._printDescAsNote = false;
             wkParam._categoryList = catList;
-            wkParam._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesACV);
+            wkParam._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesAllACV);
             wkParam._usePrintFilters = false;
             wkParam._bypassPrintSettings = true;
             wkParam._showQtyRemaining = true;
@@ -218,13 +217,13 @@ namespace Jalterel.Core.Report.PaymentTracker
 
                 string desc;
                 PTPayTypeFlags flags = PTInfo.GetPaymentFlags(ptInfo, covIDList, payment, out desc);
-                if ((flags & PTPayTypeFlags.Mixed) > 0)
+                if ((flags & PTPayTypeFlags.PrintSupp) > 0)
                     wkParam._includeACVOnly = true;
 
                 if ((flags & PTPayTypeFlags.Deferred) > 0)
                     wkParam._deferredPayment = true;
 
-                wkParam._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesACV);
+                wkParam._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesAllACV);
                 wkParam._printNotes = ptInfo.EstData.Estimate.Setting.PrintOpts.PTIncludeLINotes;
                 wkParam._printInternalNotes = ptInfo.EstData.Estimate.Setting.PrintOpts.PTIncludeInternalNotes;
                 wkParam._printSystemNotes = ptInfo.EstData.Estimate.Setting.PrintOpts.PTIncludeSystemNotes;
@@ -338,7 +337,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
             foreach (IPTPaymentDoc payment in pt.Payments.Items)
             {
-                bool acvPayment = payment.PaymentType == PTPaymentType.ACV;
+                bool acvPayment = payment.PaymentType == PTPaymentType.ACV_RCDeferred;
 
                 if (acvPayment && !payment.Voided && SysMath.CompareDoubles(payment.RCDeferredAmount, 0) != 0)
                 {
@@ -350,7 +349,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                         rptGen._paymentColumns = true;
                         rptGen._supplementNum = -1;
                         WorksheetParams wkParam = new WorksheetParams();
-                        wkParam._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesACV);
+                        wkParam._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesAllACV);
                         wkParam._printNotes = ptInfo.EstData.Estimate.Setting.PrintOpts.PTIncludeLINotes;
                         wkParam._printSystemNotes = ptInfo.EstData.Estimate.Setting.PrintOpts.PTIncludeSystemNotes;
                         wkParam._printInternalNotes = ptInfo.EstData.Estimate.Setting.PrintOpts.PTIncludeInternalNotes;
@@ -397,7 +396,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
             foreach (IPTPaymentDoc payment in pt.Payments.Items)
             {
-                if (payment.PaymentType == PTPaymentType.ACV && !payment.Voided && SysMath.CompareDoubles(payment.ACVAmount, 0) != 0 && payment.SupplementNum > 0)
+                if (payment.PaymentType == PTPaymentType.ACV_RCDeferred && !payment.Voided && SysMath.CompareDoubles(payment.ACVAmount, 0) != 0 && payment.SupplementNum > 0)
                 {
                     PTReportPaymentData paymentData = new PTReportPaymentData();
 
@@ -415,7 +414,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                         wkParam._printSystemNotes = ptInfo.EstData.Estimate.Setting.PrintOpts.PTIncludeSystemNotes;
                         wkParam._bypassPrintSettings = true;
                         wkParam._suppOnly = true;
-                        wkParam._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesACV);
+                        wkParam._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesAllACV);
                         rptGen.WorksheetLoop(wkParam);
 
                         data.ShowLines = rptGen._showLines;
@@ -465,7 +464,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                 wkParam._categoryList = ptInfo.EstData.Estimate.Setting.PrintCategories.SelectedCategories;
             }
 
-            wkParam._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesACV);
+            wkParam._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesAllACV);
             rptGen.WorksheetLoop(wkParam);
 
             data.ShowLines = rptGen._showLines;
@@ -495,7 +494,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             // afterwards.
             if (workParams._bypassPrintSettings)
             {
-                if(_ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.DisableEstimateNotesOnWorksheets))
+                if(_ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ExcludeLineItemNotesInPaymentTrackerReport))
                 {
                     workParams._printNotes = false;
                     workParams._printSystemNotes = false;
@@ -516,7 +515,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             int prevGrpID = 0;
             // With GroupByCoverage on, this is recomputed for each header from its first item's
             // coverage, so notes are shown per coverage type.
-            bool printUnattachedNotes = workParams._printNotes && _pt.Type == PaymentTrackerType.Worksheet;
+            bool printUnattachedNotes = workParams._printNotes && _pt.Type == PaymentTrackerType.ByRoom;
             bool printAllGroups = true;
 
             foreach (IPTHeaderDoc header in wksheet.Items)
@@ -528,7 +527,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                 if (firstItem != null)
                 {
                     if (_pt.GroupByCoverage)
-                        printUnattachedNotes = workParams._printNotes && _pt.GetGroupingTypeFromCoverageID(firstItem.CoverageID) == PaymentTrackerType.Worksheet;
+                        printUnattachedNotes = workParams._printNotes && _pt.GetGroupingTypeFromCoverageID(firstItem.CoverageID) == PaymentTrackerType.ByRoom;
 
                     int groupID = _groupID;
                     
@@ -593,14 +592,14 @@ namespace Jalterel.Core.Report.PaymentTracker
                     else if (printAllGroups)
                     {
                         IGroupingDoc g = null;
-                        if (_ptInfo.EstData.Estimate.Get(_groupID, ref g) && g != null)
+                        if (_ptInfo.EstData.Estimate.Get(_groupID, out g) && g != null)
                             AddHeaderWithUnattachedNotes(workParams, g);
                     }
                 }
                 else if (printUnattachedNotes && _groupID != 0 && groupIDs.Count > 0)
                 {
                     IGroupingDoc g = null;
-                    if (_ptInfo.EstData.Estimate.Get(_groupID, ref g) && g != null)
+                    if (_ptInfo.EstData.Estimate.Get(_groupID, out g) && g != null)
                         AddHeaderWithUnattachedNotes(workParams, g);
                 }
             }
@@ -624,7 +623,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
             if (workParams._bypassPrintSettings)
             {
-                if(_ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.DisableEstimateNotesOnWorksheets))
+                if(_ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ExcludeLineItemNotesInPaymentTrackerReport))
                 {
                     workParams._printNotes = false;
                     workParams._printSystemNotes = false;
@@ -643,7 +642,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
             List<int> groupIDs = _ptInfo.EstData.GetGroupIDs(null);
 
-            bool printUnattachedNotes = workParams._printNotes && _pt.Type == PaymentTrackerType.Worksheet;
+            bool printUnattachedNotes = workParams._printNotes && _pt.Type == PaymentTrackerType.ByRoom;
 
             Dictionary<string, Dictionary<int, List<PTPaymentReportForDisplayByCoverageItem>>> groupingToCoverageDictionary = GetGroupingToCoverageDictionary(wksheet, workParams, recIDs, groupIDs, printUnattachedNotes);
             
@@ -666,7 +665,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             else if(printUnattachedNotes && groupIDs.Count > 0)
             {
                 IGroupingDoc g = null;
-                if (_ptInfo.EstData.Estimate.Get(_groupID, ref g) && g != null)
+                if (_ptInfo.EstData.Estimate.Get(_groupID, out g) && g != null)
                     AddHeaderWithUnattachedNotes(workParams, g);
             }
         }
@@ -744,7 +743,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                     if (firstItem != null)
                     {
                         if (_pt.GroupByCoverage)
-                            printUnattachedNotes = workParams._printNotes && _pt.GetGroupingTypeFromCoverageID(firstItem.CoverageID) == PaymentTrackerType.Worksheet;
+                            printUnattachedNotes = workParams._printNotes && _pt.GetGroupingTypeFromCoverageID(firstItem.CoverageID) == PaymentTrackerType.ByRoom;
 
                         int groupID = _groupID;
 
@@ -794,7 +793,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                     else if (printAllGroups)
                     {
                         IGroupingDoc g = null;
-                        if (_ptInfo.EstData.Estimate.Get(_groupID, ref g) && g != null)
+                        if (_ptInfo.EstData.Estimate.Get(_groupID, out g) && g != null)
                             AddUnattachedNotesForDisplayByCoverage(workParams, g.ID, g.Desc, groupingToCoverageDictionary);
                     }
                 }
@@ -823,7 +822,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                     int id = groupIDs[prevIdx];
                     IGroupingDoc gDoc = null;
 
-                    if (_ptInfo.EstData.Estimate.Get(id, ref gDoc) && gDoc.OnlyContainsUnattachedNotes())
+                    if (_ptInfo.EstData.Estimate.Get(id, out gDoc) && gDoc.OnlyContainsUnattachedNotes())
                         AddHeaderWithUnattachedNotes(workParams, gDoc);
                 }
             }
@@ -844,7 +843,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                     int id = groupIDs[prevIdx];
                     IGroupingDoc gDoc = null;
 
-                    if (_ptInfo.EstData.Estimate.Get(id, ref gDoc) && gDoc.OnlyContainsUnattachedNotes())
+                    if (_ptInfo.EstData.Estimate.Get(id, out gDoc) && gDoc.OnlyContainsUnattachedNotes())
                         AddUnattachedNotesForDisplayByCoverage(workParams, gDoc.ID, gDoc.Desc, groupingToCoverageDictionary);
                 }
             }
@@ -873,7 +872,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             {
                 if (workParams._printNotes)
                 {
-                    if ((!_pt.GroupByCoverage && _pt.Type == PaymentTrackerType.Worksheet) || (_pt.GroupByCoverage && _pt.GetGroupingTypeFromCoverageID(item.CoverageID) == PaymentTrackerType.Worksheet))
+                    if ((!_pt.GroupByCoverage && _pt.Type == PaymentTrackerType.ByRoom) || (_pt.GroupByCoverage && _pt.GetGroupingTypeFromCoverageID(item.CoverageID) == PaymentTrackerType.ByRoom))
                         AddUnattachedNotesFollowingItem(headerData, workParams, item.RefID);
                 }
 
@@ -892,10 +891,10 @@ namespace Jalterel.Core.Report.PaymentTracker
                 GetCoverages(worksheet, item);
                 IItemDoc estItem;
                 ITransferContainerWithItem estItemContainer;
-                if (lmVirt.Get(item, out estItem) && estItem != null && lmVirt.GetTransferItem(estItem, ItemFlags.Active, out estItemContainer))
+                if (lmVirt.Get(item, out estItem) && estItem != null && lmVirt.GetTransferItem(estItem, ItemFlags.LinFill, out estItemContainer))
                 {
                     ITransferItemDoc estItemDoc = estItemContainer.Item;
-                    estItemDoc.GetUnitPrice(act.Act, ref priceNote, estData.GetUnitPriceDecPlaces());
+                    estItemDoc.GetUnitPrice(act.Act, out priceNote, estData.GetUnitPriceDecPlaces());
 
                     if (workParams._usePrintFilters)
                     {
@@ -907,7 +906,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                         {
                             if (workParams._printNotes)
                             {
-                                if ((!_pt.GroupByCoverage && _pt.Type == PaymentTrackerType.Worksheet) || (_pt.GroupByCoverage && _pt.GetGroupingTypeFromCoverageID(item.CoverageID) == PaymentTrackerType.Worksheet))
+                                if ((!_pt.GroupByCoverage && _pt.Type == PaymentTrackerType.ByRoom) || (_pt.GroupByCoverage && _pt.GetGroupingTypeFromCoverageID(item.CoverageID) == PaymentTrackerType.ByRoom))
                                 {
                                     if (!lmItem)
                                         AddUnattachedNotesFollowingItem(headerData, workParams, item.RefID);
@@ -972,7 +971,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             {
                 if (workParams._printNotes)
                 {
-                    if ((!_pt.GroupByCoverage && _pt.Type == PaymentTrackerType.Worksheet) || (_pt.GroupByCoverage && _pt.GetGroupingTypeFromCoverageID(item.CoverageID) == PaymentTrackerType.Worksheet))
+                    if ((!_pt.GroupByCoverage && _pt.Type == PaymentTrackerType.ByRoom) || (_pt.GroupByCoverage && _pt.GetGroupingTypeFromCoverageID(item.CoverageID) == PaymentTrackerType.ByRoom))
                         AddUnattachedNotesFollowingItemForDisplayByCoverage(workParams, item.RefID, groupName, groupingToCoverageDictionary);
                 }
 
@@ -990,11 +989,11 @@ namespace Jalterel.Core.Report.PaymentTracker
                 string priceNote = string.Empty;
                 IItemDoc estItem;
                 ITransferContainerWithItem estItemContainer;
-                if (lmVirt.Get(item, out estItem) && estItem != null && lmVirt.GetTransferItem(estItem, ItemFlags.Active, out estItemContainer))
+                if (lmVirt.Get(item, out estItem) && estItem != null && lmVirt.GetTransferItem(estItem, ItemFlags.LinFill, out estItemContainer))
                 {
                     ITransferItemDoc estItemDoc = estItemContainer.Item;
                     GetCoverages(worksheet, item);
-                    estItemDoc.GetUnitPrice(act.Act, ref priceNote, estData.GetUnitPriceDecPlaces());
+                    estItemDoc.GetUnitPrice(act.Act, out priceNote, estData.GetUnitPriceDecPlaces());
 
                     if (workParams._usePrintFilters)
                     {
@@ -1004,7 +1003,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                         {
                             if (workParams._printNotes)
                             {
-                                if ((!_pt.GroupByCoverage && _pt.Type == PaymentTrackerType.Worksheet) || (_pt.GroupByCoverage && _pt.GetGroupingTypeFromCoverageID(item.CoverageID) == PaymentTrackerType.Worksheet))
+                                if ((!_pt.GroupByCoverage && _pt.Type == PaymentTrackerType.ByRoom) || (_pt.GroupByCoverage && _pt.GetGroupingTypeFromCoverageID(item.CoverageID) == PaymentTrackerType.ByRoom))
                                 {
                                     if(!lmItem)
                                         AddUnattachedNotesFollowingItemForDisplayByCoverage(workParams, item.RefID, groupName, groupingToCoverageDictionary);
@@ -1307,7 +1306,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             PTReportWorksheetLineAmounts lAmounts = new PTReportWorksheetLineAmounts();
             // Reloads the act by ID from the estimate, which replaces the passed-in act before any
             // amounts are read.
-            _ptInfo.EstData.Estimate.Get(itemAct.ID, ref itemAct, ref procItemDoc);
+            _ptInfo.EstData.Estimate.Get(itemAct.ID, out itemAct, out procItemDoc);
 
             lAmounts._estimateAmount = itemAct.BaseAmount;
             lAmounts._BSC = itemAct.BSCAmount;
@@ -1359,7 +1358,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                     {
                         lAmounts._age = sumRef.Age;
                     }
-                    else if (sumRef.DepreciationType == DeprecType.Depreciation)
+                    else if (sumRef.DepreciationType == DeprecType.Percent)
                     {
                         lAmounts._deprPct = sumRef.Depreciation;
                     }
@@ -1456,7 +1455,7 @@ namespace Jalterel.Core.Report.PaymentTracker
         private bool IsInFilter(IPTItemActDoc itemAct, bool includeACVOnly, bool suppItems)
         {
             IPTItemDoc procItemDoc = null;
-            _ptInfo.EstData.Estimate.Get(itemAct.ID, ref itemAct, ref procItemDoc);
+            _ptInfo.EstData.Estimate.Get(itemAct.ID, out itemAct, out procItemDoc);
 
             if (_supplementNum > 0)
             {
@@ -1565,7 +1564,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                     {
                         covList.Add(coverage.ID);
                     }
-                    else if (estData.Estimate.Adm.CoverageLossInfo.Coverages.GetCoverageContainingSublimit(filter.CovName, ref coverage))
+                    else if (estData.Estimate.Adm.CoverageLossInfo.Coverages.GetCoverageContainingSublimit(filter.CovName, out coverage))
                     {
                         covList.Add(coverage.ID);
                     }
@@ -1643,7 +1642,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             IPTPaymentsDoc payments = ptInfo.PaymentTracker.Payments;
             IPTPaymentDoc newPayment = payments.CreateItem();
             newPayment.SupplementNum = ptInfo.PaymentTracker.SupplementNum;
-            newPayment.PaymentType = PTPaymentType.ACV;
+            newPayment.PaymentType = PTPaymentType.ACV_RCDeferred;
             newPayment.Date = date;
             newPayment.CheckNumber = checkNum;
             newPayment.UserID = ptInfo.EstData.Estimate.Info.User;
@@ -1873,12 +1872,12 @@ namespace Jalterel.Core.Report.PaymentTracker
 
             string auditInfo = string.Format("{0} {1}", desc, newPayment.GetAmount().ToString("C"));
 
-            ptInfo.EstData.ProjectAuditTrail(AuditType.PTPaymentProcessed, auditInfo);
+            ptInfo.EstData.ProjectAuditTrail(AuditType.SubmitPayment, auditInfo);
 
             IPTItemActDoc itemActDoc = null;
             foreach (int itemActID in fixARCAtLastPayment)
             {
-                if (ptInfo.EstData.Estimate.Get(itemActID, ref itemActDoc))
+                if (ptInfo.EstData.Estimate.Get(itemActID, out itemActDoc))
                 {
                     // A missing ARC is stored as 0, so a later comparison against ARC ?? 0 counts
                     // it as unchanged.
@@ -1924,7 +1923,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                     ICoverageDoc covDoc;
                     if ((covDoc = estData.Estimate.Adm.CoverageLossInfo.Coverages.GetByID(covID)) != null)
                     {
-                        AdditionalCovType addType = covDoc.IsAdditionalCoverage() ? covDoc.AdditionalCoverageType : AdditionalCovType.NONE;
+                        AdditionalCovType addType = covDoc.IsAdditionalCoverage() ? covDoc.AdditionalCoverageType : AdditionalCovType.None;
                         ICoveragePrintFilter filter = covTypeSetting.CoveragePrintFilters.CreateItem();
                         filter.CovName = covDoc.Name;
                         filter.CovType = covDoc.Type;
@@ -1995,7 +1994,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             {
                 // Group receipts use a negative PaidOnCheck to mean unpaid, unlike item receipts,
                 // which use 0.
-                if (ptInfo.EstData.Estimate.Get(recID, ref groupDoc) && groupDoc.PaidOnCheck < 0)
+                if (ptInfo.EstData.Estimate.Get(recID, out groupDoc) && groupDoc.PaidOnCheck < 0)
                     groupDoc.PaidOnCheck = checkPos;
             }
         }
@@ -2074,7 +2073,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             }
             else
             {
-                if (isBraveBex && ((flags & PTPayTypeFlags.Deferred) > 0 || (flags & PTPayTypeFlags.Mixed) > 0))
+                if (isBraveBex && ((flags & PTPayTypeFlags.Deferred) > 0 || (flags & PTPayTypeFlags.PrintSupp) > 0))
                 {
                     rptId = "PT_DEFERRED_PMT";
                     orient = PaperOrientation.Portrait;
@@ -2124,7 +2123,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
             // The audit entry is written before the payment is added, because the amount comes
             // only from the distributions.
-            ptInfo.EstData.ProjectAuditTrail(AuditType.AdvancedPTPaymentProcessed, newPayment.GetAmount().ToString("C"));
+            ptInfo.EstData.ProjectAuditTrail(AuditType.AdvancePaymentMade, newPayment.GetAmount().ToString("C"));
 
             payments.Items.Add(newPayment);
             GetPaymentReportAsync(currentCultureInfo, ptInfo, newPayment, advCovList, currentUICulture,
@@ -2178,7 +2177,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             string auditInfo = String.Format("{0} {1}",
                                              newPayment.PaymentType,
                                              newPayment.GetAmount().ToString("C"));
-            ptInfo.EstData.ProjectAuditTrail(AuditType.PTPaymentProcessed, auditInfo);
+            ptInfo.EstData.ProjectAuditTrail(AuditType.SubmitPayment, auditInfo);
 
             payments.Items.Add(newPayment);
             // Passing null coverages skips the step that sets the current coverage in
@@ -2418,9 +2417,9 @@ namespace Jalterel.Core.Report.PaymentTracker
 
             // Profile "72" ACV payments that are deferred or mixed get the per-receipt deferred
             // layout instead of the summary plus details.
-            if (ptInfo.EstData.Estimate.Info.ProfileCode == "72" && payment.PaymentType == PTPaymentType.ACV)
+            if (ptInfo.EstData.Estimate.Info.ProfileCode == "72" && payment.PaymentType == PTPaymentType.ACV_RCDeferred)
             {
-                if ((flags & PTPayTypeFlags.Deferred) > 0 || (flags & PTPayTypeFlags.Mixed) > 0)
+                if ((flags & PTPayTypeFlags.Deferred) > 0 || (flags & PTPayTypeFlags.PrintSupp) > 0)
                 {
                     return PrintPTReportDeferredPaymentDetails(
                             ptInfo,
@@ -2463,7 +2462,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                 section.Add(rptSec.Copy());
                 top += rptSec.Height + 0.66f;
 
-                PTPrintOverrideDeferredAmounts ptd = new PTPrintOverrideDeferredAmounts(data.PaymentList[0], baseSection, ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.PmtTrakkerPrintDeferredOverridesUnapprovedItems), false, (ptInfo.EstData.GetGeneralDataProvider().GetIsZaldeRixOnline() && ptInfo.EstData.GetGeneralDataProvider().GetCompanyType() == CompanyTypeEnum.ZalraTro));
+                PTPrintOverrideDeferredAmounts ptd = new PTPrintOverrideDeferredAmounts(data.PaymentList[0], baseSection, ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.PmtTrakkerPrintDeferredOverridesUnapprovedItems), false, (ptInfo.EstData.GetGeneralDataProvider().GetIsXactContentsOnline() && ptInfo.EstData.GetGeneralDataProvider().GetCompanyType() == CompanyTypeEnum.Zalravan));
                 rptSec = ptd.GetSection();
                 rptSec.Top = top;
                 rptSec.PageBreakBefore = true;
@@ -2509,7 +2508,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
             if (dataList.Count > 0)
             {
-                PTPrintOverrideDeferredAmounts ptd = new PTPrintOverrideDeferredAmounts(dataList._list, baseSection, ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.PmtTrakkerPrintDeferredOverridesUnapprovedItems), true, (ptInfo.EstData.GetGeneralDataProvider().GetIsZaldeRixOnline() && ptInfo.EstData.GetGeneralDataProvider().GetCompanyType() == CompanyTypeEnum.ZalraTro));
+                PTPrintOverrideDeferredAmounts ptd = new PTPrintOverrideDeferredAmounts(dataList._list, baseSection, ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.PmtTrakkerPrintDeferredOverridesUnapprovedItems), true, (ptInfo.EstData.GetGeneralDataProvider().GetIsXactContentsOnline() && ptInfo.EstData.GetGeneralDataProvider().GetCompanyType() == CompanyTypeEnum.Zalravan));
                 rptSec = ptd.GetSection();
                 rptSec.PageBreakBefore = true;
                 rptSec.Top = rptSec.Height;
@@ -2595,7 +2594,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
                 // counter tracks the payment index for WSAmounts, so it must advance on every
                 // path, including skips.
-                if (pmt.Voided || pmt.PaymentType != PTPaymentType.ACV || (flags & PTPayTypeFlags.Deferred) == 0)
+                if (pmt.Voided || pmt.PaymentType != PTPaymentType.ACV_RCDeferred || (flags & PTPayTypeFlags.Deferred) == 0)
                 {
                     ++counter;
                     continue;
@@ -2694,7 +2693,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             foreach (IPTPaymentDoc payment in ptInfo.PaymentTracker.Payments.Items)
             {
                 CoverageIDList covs = new CoverageIDList();
-                if (!payment.Voided && payment.PaymentType == PTPaymentType.ACV && SysMath.CompareDoubles(payment.ACVAmount, 0) != 0 && payment.SupplementNum > 0)
+                if (!payment.Voided && payment.PaymentType == PTPaymentType.ACV_RCDeferred && SysMath.CompareDoubles(payment.ACVAmount, 0) != 0 && payment.SupplementNum > 0)
                 {
                     suppSec.Add(PrintPTSuppDetails(ptInfo, baseSection, payment));
                     foreach (IPTPaymentDistDoc dist in payment.PTPaymentDists.Items)
@@ -2821,7 +2820,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             {
                 string desc;
                 PTPayTypeFlags flags = PTInfo.GetPaymentFlags(ptInfo, covIDList, payment, out desc);
-                bool includeChanges = (flags & PTPayTypeFlags.Mixed) > 0 || (flags & PTPayTypeFlags.Supplement) > 0;
+                bool includeChanges = (flags & PTPayTypeFlags.PrintSupp) > 0 || (flags & PTPayTypeFlags.Supplement) > 0;
 
                 if(SysMath.CompareDoubles(payment.GetAmount(), payment.RCDeferredAmount) != 0)
                 { 
@@ -2865,7 +2864,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                     title.CurrentValue = RS.PTD_SUP_DET_NUM(payment.SupplementNum.ToString());
                     changesResult.Add(title);
 
-                    PTDiffs diffs = PTInfo.GetListOfDifferences(payment.PaymentTrackerSnapShot, ptInfo, covIDList, detailOnly: false, includeLINotes: ptInfo.EstData.Estimate.Setting.PrintOpts.PTIncludeLINotes, includeSystemNotes:ptInfo.EstData.Estimate.Setting.PrintOpts.PTIncludeSystemNotes, includeInternalNotes: ptInfo.EstData.Estimate.Setting.PrintOpts.PTIncludeInternalNotes);
+                    PTDiffs diffs = PTInfo.GetListOfDifferences(payment.PaymentTrackerSnapShot, ptInfo, covIDList, includeAcvPayments: false, printNotes: ptInfo.EstData.Estimate.Setting.PrintOpts.PTIncludeLINotes, printSystemNotes:ptInfo.EstData.Estimate.Setting.PrintOpts.PTIncludeSystemNotes, printInternalNotes: ptInfo.EstData.Estimate.Setting.PrintOpts.PTIncludeInternalNotes);
 
                     Section supSec = (new PTPrintSuppDetailsWithRCV() { AlignHeaderTokensRight = true }).GenerateSection(diffs, payment.SupplementNum, baseSection.Left, baseSection.Width, false, isTorsarix, section.OrientationData);
                     supSec.Top = title.Height + 0.25f;
@@ -2979,7 +2978,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             worksheetInfo._printSystemNotes = printSystemNotes;
             worksheetInfo._printInternalNotes = printInternalNotes;
             worksheetInfo._printDescAsNote = true;
-            worksheetInfo._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesACV);
+            worksheetInfo._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesAllACV);
             worksheetInfo._usePrintFilters = true;
             PTReportData data = CurrentWorksheetReport(ptInfo, covIDList, groupID, true, worksheetInfo);
             ProcessWorksheetHeader(ptInfo, printLineNumbers, rptSec, data, section);
@@ -3142,12 +3141,12 @@ namespace Jalterel.Core.Report.PaymentTracker
             Section supSec;
             if (isLibMut)
             {
-                PTDiffs diffs = PTInfo.GetListOfDifferences(ptInfo.PaymentTracker, ptInfo, covIDList, detailOnly: true, includeLINotes: true, includeSystemNotes: true, includeInternalNotes: true);
+                PTDiffs diffs = PTInfo.GetListOfDifferences(ptInfo.PaymentTracker, ptInfo, covIDList, includeAcvPayments: true, printNotes: true, printSystemNotes: true, printInternalNotes: true);
                 supSec = (new PTPrintSuppDetailsWithRCV() { AlignHeaderTokensRight = true, ChangeACVChangesToChanges = true, RemoveACVPmtFromNetChangeLabel = true }).GenerateSection(diffs, 0, baseSection.Left, baseSection.Width, /*suppOnly*/ false, isTorsarix, section.OrientationData);
             }
             else
             {
-                PTDiffs diffs = PTInfo.GetListOfDifferences(ptInfo.PaymentTracker, ptInfo, covIDList, detailOnly: true, includeLINotes: false, includeSystemNotes: false, includeInternalNotes: false);
+                PTDiffs diffs = PTInfo.GetListOfDifferences(ptInfo.PaymentTracker, ptInfo, covIDList, includeAcvPayments: true, printNotes: false, printSystemNotes: false, printInternalNotes: false);
                 supSec = PTPrintSuppDetails.GenerateSection(diffs, 0, baseSection.Left, baseSection.Width, /*suppOnly*/false, isTorsarix, section.OrientationData);
             }
             supSec.Top = header.Height + 0.25f;
@@ -3202,7 +3201,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             // GetListOfDifferences takes a list, so a one-coverage list limits the differences to
             // this coverage.
             covIDList.Add(cov.ID); // hacked this in here so just one coverage is passed here
-            PTDiffs diffs = PTInfo.GetListOfDifferences(ptInfo.PaymentTracker, ptInfo, covIDList, detailOnly: true, includeLINotes: true, includeSystemNotes: true, includeInternalNotes: true);
+            PTDiffs diffs = PTInfo.GetListOfDifferences(ptInfo.PaymentTracker, ptInfo, covIDList, includeAcvPayments: true, printNotes: true, printSystemNotes: true, printInternalNotes: true);
 
             if (diffs.ContainsDifferences())
             {
@@ -3246,7 +3245,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             IPTPaymentDoc lastPayment = printingFromPaymentTracker ? 
                 ptInfo.PaymentTracker.Payments.Items[currentPaymentNumber] :
                 ptInfo.PaymentTracker.Payments.Items.LastOrDefault(pmt => !pmt.Voided);
-            IPTPaymentDoc firstPayment = ptInfo.PaymentTracker.Payments.Items.FirstOrDefault(pmt => pmt.PaymentType == PTPaymentType.ACV);
+            IPTPaymentDoc firstPayment = ptInfo.PaymentTracker.Payments.Items.FirstOrDefault(pmt => pmt.PaymentType == PTPaymentType.ACV_RCDeferred);
             // With no eligible payment, or when the latest is the first ACV payment, an empty
             // section is returned.
             bool isSullPayment = lastPayment == null || lastPayment.Equals(firstPayment);
@@ -3308,7 +3307,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             worksheetInfo._printInternalNotes = printOpts.PTIncludeInternalNotes;
             worksheetInfo._printDescAsNote = false;
             worksheetInfo._categoryList = catList;
-            worksheetInfo._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesACV);
+            worksheetInfo._receiptARCIncludesAllACV = ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.ReceiptARCIncludesAllACV);
             worksheetInfo._usePrintFilters = false;
             worksheetInfo._bypassPrintSettings = true;
             worksheetInfo._showQtyRemaining = true;

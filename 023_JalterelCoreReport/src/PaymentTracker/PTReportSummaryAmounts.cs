@@ -227,14 +227,14 @@ namespace Jalterel.Core.Report.PaymentTracker
             }
 
 			_supplementNum = pt.SupplementNum;
-			_estimateAmount = wsAmounts.GetWorksheetDataPiece(PTDataPiece.Estimate, covIDList);
+			_estimateAmount = wsAmounts.GetWorksheetDataPiece(PTDataPiece.BaseAmount, covIDList);
 			_BSC = wsAmounts.GetWorksheetDataPiece(PTDataPiece.BSC, covIDList);
 			_addons = wsAmounts.GetWorksheetDataPiece(PTDataPiece.Addons, covIDList);
-			_taxes = wsAmounts.GetWorksheetDataPiece(PTDataPiece.Taxes, covIDList);
-			_replacementCost = wsAmounts.GetWorksheetDataPiece(PTDataPiece.RC, covIDList);
+			_taxes = wsAmounts.GetWorksheetDataPiece(PTDataPiece.SalesTax, covIDList);
+			_replacementCost = wsAmounts.GetWorksheetDataPiece(PTDataPiece.ReplacementCost, covIDList);
 			_permitsAndFees = pt.GetPermitsAndFees(ptInfo.EstData.Estimate, covIDList);
-			_recDeprec = wsAmounts.GetWorksheetDataPiece(PTDataPiece.RecDep, covIDList);
-			_nonRecDeprec = wsAmounts.GetWorksheetDataPiece(PTDataPiece.NonRecDep, covIDList);
+			_recDeprec = wsAmounts.GetWorksheetDataPiece(PTDataPiece.RecoverableDepreciation, covIDList);
+			_nonRecDeprec = wsAmounts.GetWorksheetDataPiece(PTDataPiece.NonRecoverableDepreciation, covIDList);
 			_ACV = wsAmounts.GetACVTotal(covIDList);
 			_acvITV = pt.GetACVITV(ptInfo.EstData.Estimate, covIDList);
 			_deductible = pt.GetDeduct(covIDList);
@@ -250,7 +250,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 			_ACVPaymentsMade = SysMath.Round((wsAmounts.GetACVPaid(covIDList) - paymentAmount), 2);
 			// The defect flag picks the RCB overpayment formula: reduced RCB of deleted items plus
 			// total RC overpayment, or else total RCB paid on deleted items.
-			_rcbOverpayment = ptInfo.EstData.Estimate.UseFixedCodeForDefect(DefectFlags.ReducedRCBPaid)
+			_rcbOverpayment = ptInfo.EstData.Estimate.UseFixedCodeForDefect(DefectFlags.EBRCBTotalDefect)
 				? wsAmounts.GetReducedRCBPaidOfDeletedItems(covIDList, _supplementNum) + wsAmounts.GetTotalRCOverpayment(covIDList)
 				: wsAmounts.GetTotalRCBPaidOfDeletedItems(covIDList, _supplementNum);
 			// Must run after _supplementNum and the other worksheet fields are set, as part of the
@@ -263,18 +263,18 @@ namespace Jalterel.Core.Report.PaymentTracker
 			var covForACV = ptInfo.EstData.Estimate.Adm.CoverageLossInfo.Coverages.GetList(false).FirstOrDefault();
 			var deductible = covForACV != null ? covForACV.PolicyDeductible : 0;
 			_deductibleCreditExplanation = Jalterel.Core.Project.AnswerBase.DeductibleDiplomat.GetDeductibleCreditExplanation(ptInfo.EstData.GetGeneralDataProvider(), _deductibleCredit, deductible, true);
-			_isDRAAvailable = covForACV != null && covForACV.ShowAvailableDeductibleCreditInUI && ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.UI_005_A_043_Deductible_Credit_Eligibility);
+			_isDRAAvailable = covForACV != null && covForACV.ShowAvailableDeductibleCreditInUI && ptInfo.EstData.GetGeneralDataProvider().IsAvailable(AvailableEnum.DeductibleCredit);
 
-			_estimatedTotalRCBenefits = wsAmounts.GetWorksheetDataPiece(PTDataPiece.EstimateRCB, covIDList);
+			_estimatedTotalRCBenefits = wsAmounts.GetWorksheetDataPiece(PTDataPiece.RCBEstimatedTotal, covIDList);
 			_rcITV = pt.GetRCITV(ptInfo.EstData.Estimate, covIDList);
 			_rcOverLimits = pt.GetRCOverLimits(ptInfo.EstData.Estimate, covIDList);
 			_deferredPaymentsMade = wsAmounts.GetRCPaid(covIDList);
 			_deferredPaymentsPending = GetRcBenefitsPending(wsAmounts, covIDList);
 			_estimatedRemainingRCBenefits = wsAmounts.GetRCBEstRem(covIDList);
-			_diffs = PTInfo.GetListOfDifferences(pt, ptInfo, covIDList, false, false);
+			_diffs = PTInfo.GetListOfDifferences(pt, ptInfo, covIDList, false, false, false, false);
 			// Fills _additions and _deletions in place; _diffs must be set on the line above
 			// first.
-			_diffs.GetACVAdditionsAndDeletions(ref _additions, ref _deletions);
+			_diffs.GetACVAdditionsAndDeletions(out _additions, out _deletions, true);
 			_totalPaymentsPending = wsAmounts.GetTotalPaymentPending(covIDList);
 			_lossOfUsePayments = wsAmounts.GetTotLOUPaid(covIDList);
 			_nonLossOfUsePayments = wsAmounts.GetTotNonLOUPaid(covIDList);

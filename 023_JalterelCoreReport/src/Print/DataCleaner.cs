@@ -137,7 +137,7 @@ namespace Jalterel.Core.Report.Print
 
                     switch (token.Type)
                     {
-                        case TokenType.Boolean:
+                        case TokenType.Check:
                             ((CheckToken)token).PopulateFromLookup((CheckToken)lookupToken);
                             break;
                         case TokenType.Date:

@@ -50,7 +50,7 @@ namespace Jalterel.Core.Report.Print
                 // Empty text leaves the field's existing font size untouched.
                 return;
             }
-            PdfDictionary item = acro.GetFieldItem(key).values[0] as PdfDictionary;
+            PdfDictionary item = acro.GetFieldItem(key).GetValue(0);
             PdfWriter pdfWriter = acro.GetPdfWriter();
             float[] pos = acro.GetFieldPositions(key);
             Rectangle dimension = acro.GetRectangle(key);
@@ -96,10 +96,10 @@ namespace Jalterel.Core.Report.Print
 
         public static PdfWriter GetPdfWriter(this AcroFields acro)
         {
-            // Reads AcroFields' non-public "writer" field by reflection; this throws if that field
+            // Reads AcroFields' non-public "Writer" field by reflection; this throws if that field
             // is absent.
             return typeof(AcroFields).GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
-                .FirstOrDefault(field => field.Name == "writer" && field.FieldType == typeof(PdfWriter))
+                .FirstOrDefault(field => field.Name == "Writer" && field.FieldType == typeof(PdfWriter))
                 .GetValue(acro) as PdfWriter;
         }
 
@@ -132,7 +132,7 @@ namespace Jalterel.Core.Report.Print
             var form = stamper.AcroFields;
             // Keys are copied up front because removing or replacing fields changes the collection
             // during the loop.
-            var fieldKeys = new object[form.Fields.Keys.Count];
+            var fieldKeys = new string[form.Fields.Keys.Count];
             form.Fields.Keys.CopyTo(fieldKeys, 0);
             foreach (string fieldKey in fieldKeys)
             {

@@ -8,7 +8,7 @@ namespace Jalterel.Core.Report.Print
     using System.Drawing.Imaging;
     using System.IO;
     using System.Linq;
-    using Common;
+    using Section = Jalterel.Core.Report.Section;
     using iTextSharp.text;
     using iTextSharp.text.pdf;
     using Pricelist.Busi;
@@ -87,7 +87,7 @@ namespace Jalterel.Core.Report.Print
         public PDFRender(ICurrentCultureInfo currentCultureInfo, IGeneralDataProvider provider, float pageWidth,
                          float pageHeight, List<TopSectionInfo> topSection)
         {
-            _reportDemoWatermarkAvailable = provider.IsAvailable(AvailableEnum.ReportDemoWatermark);
+            _reportDemoWatermarkAvailable = provider.IsAvailable(Project.AvailableEnum.ReportDemoWatermark);
             _tempFile = provider.GetTempFilename("", ".pdf");
             _paperSize = new SizeF(pageWidth, pageHeight);
             _currentCultureInfo = currentCultureInfo;
@@ -135,7 +135,7 @@ namespace Jalterel.Core.Report.Print
                 {
                     if (imageFile != null)
                     {
-                        IOHelper.SafeDeleteFile(imageFile);
+                        global::Core.Sys.SysFile.SafeDeleteFile(imageFile);
                     }
                 }
             }
@@ -299,7 +299,7 @@ namespace Jalterel.Core.Report.Print
 
                 if (_tempFile != null)
                 {
-                    IOHelper.SafeDeleteFile(_tempFile);
+                    global::Core.Sys.SysFile.SafeDeleteFile(_tempFile);
                 }
                 return true;
             }
@@ -341,7 +341,6 @@ namespace Jalterel.Core.Report.Print
 
         public bool Render(string cultureName, string profileCode)
         {
-            Document.Compress = true;
 
             _pages.Clear();
 
@@ -757,7 +756,7 @@ namespace Jalterel.Core.Report.Print
                     _imagesToRemove.Add(imagePath);
                 }
 
-                t.SizeMode = EnumSizeMode.Proportional;
+                t.SizeMode = EnumSizeMode.StretchImage;
                 t.DrawBorder = true;
 
                 // A ScalePercentage of -1 fits the watermark proportionally into the area inside
@@ -965,9 +964,9 @@ namespace Jalterel.Core.Report.Print
 
                 switch (graphicToken.SizeMode)
                 {
-                    case EnumSizeMode.Clip:
-                    case EnumSizeMode.Cropped:
-                    case EnumSizeMode.TransparentClip:
+                    case EnumSizeMode.AutoSize:
+                    case EnumSizeMode.CenterImage:
+                    case EnumSizeMode.Normal:
                         DrawImage(tImage, graphicToken, picFile, w, h, ref finalWidth, ref finalHeight);
                         tImage.Dispose();
                         break;
@@ -1019,14 +1018,14 @@ namespace Jalterel.Core.Report.Print
 
                 // Add caption
 
-                if (graphicToken.SizeMode != EnumSizeMode.Proportional)
+                if (graphicToken.SizeMode != EnumSizeMode.StretchImage)
                 {
                     var layerTop = graphicToken.Top;
                     var layerLeft = graphicToken.Left;
 
                     layerTop = layerTop + Converter.PixelsToInch(finalHeight);
 
-                    if (graphicToken.SizeMode == EnumSizeMode.Cropped)
+                    if (graphicToken.SizeMode == EnumSizeMode.CenterImage)
                     {
                         var maxSpaceWidth = (w - finalWidth)/2;
                         layerLeft = layerLeft + Converter.PixelsToInch(maxSpaceWidth);
@@ -1310,7 +1309,7 @@ namespace Jalterel.Core.Report.Print
                 if (imgWidth > w)
                 {
                     float remainder = imgWidth - w;
-                    if (t.SizeMode != EnumSizeMode.TransparentClip)
+                    if (t.SizeMode != EnumSizeMode.Normal)
                     {
                         xDifference = remainder/2.0f;
                     }
@@ -1321,7 +1320,7 @@ namespace Jalterel.Core.Report.Print
                 if (imgHeight > h)
                 {
                     float remainder = imgHeight - h;
-                    if (t.SizeMode != EnumSizeMode.TransparentClip)
+                    if (t.SizeMode != EnumSizeMode.Normal)
                     {
                         yDifference = remainder/2.0f;
                     }
@@ -1532,7 +1531,7 @@ namespace Jalterel.Core.Report.Print
             // For Clip graphics, the box is resized to the image's natural size before the border
             // is drawn. This changes the token, so DrawToken later crops against that size. A file
             // that cannot be read leaves the size as it was.
-            if (bmpImg != null && bmpImg.SizeMode == EnumSizeMode.Clip)
+            if (bmpImg != null && bmpImg.SizeMode == EnumSizeMode.AutoSize)
             {
                 if (bmpImg.ImageBytes == null)
                 {
@@ -1680,7 +1679,7 @@ namespace Jalterel.Core.Report.Print
             // the only field that reflects what was actually drawn.
             t.Copy(_prevText);
 
-            if (t.WrappingStyle == WrapStyle.NoWrap || t.RotationAngle != 0)
+            if (t.WrappingStyle == WrapStyle.NoWrapping || t.RotationAngle != 0)
             {
                 ChopText(t, pxWidth, ptLeft, ptTop, ptWidth, f);
                 return;
@@ -1773,9 +1772,9 @@ namespace Jalterel.Core.Report.Print
             return Element.ALIGN_LEFT;
         }
 
-        private static iTextSharp.text.Color GetPDFColor(Color c)
+        private static iTextSharp.text.BaseColor GetPDFColor(Color c)
         {
-            return new iTextSharp.text.Color(c.R, c.G, c.B);
+            return new iTextSharp.text.BaseColor(c.R, c.G, c.B);
         }
 
         private Color GetColorFromTable(int colorIdx)
@@ -1783,7 +1782,7 @@ namespace Jalterel.Core.Report.Print
             return _pt.Pages.ColorTable[colorIdx];
         }
 
-        private iTextSharp.text.Color GetPDFColor(int colorIdx)
+        private iTextSharp.text.BaseColor GetPDFColor(int colorIdx)
         {
             return GetPDFColor(GetColorFromTable(colorIdx));
         }
@@ -1855,7 +1854,7 @@ namespace Jalterel.Core.Report.Print
                 cb.LineTo(ptLeft + ptWidth, ptTop - ptHeight);
                 cb.ClosePathStroke();
             }
-            else if (t.MarkType == CheckType.CHECK)
+            else if (t.MarkType == CheckType.Checkmark)
             {
                 // Begin left-middle, end bottom-middle
                 cb.MoveTo(ptLeft, ptTop - ptVCenter);

@@ -211,7 +211,7 @@ namespace Jalterel.Core.Report.Print
             // Page 1 still counts as the first page while it is being filled, that is while no new
             // page has been requested.
             bool isFirstPage = (_currentPageNumber == 0 || (_currentPageNumber == 1 && !_newPage));
-            bool hasLetterHead = (isFirstPage && _report.LetterHeadOption == LetterHeadEnum.HideOnly) || (_report.LetterHeadOption == LetterHeadEnum.ShowLetterHeadOnly);
+            bool hasLetterHead = (isFirstPage && _report.LetterHeadOption == LetterHeadEnum.PageOneLetterHead) || (_report.LetterHeadOption == LetterHeadEnum.LetterHead);
 
             if (_newPage)
             {
@@ -228,12 +228,12 @@ namespace Jalterel.Core.Report.Print
 
                     if (isFirstPage && _firstPageHeader != null && _firstPageHeader.HasChildren)
                     {
-                        if (!suppressHeader || _report.LetterHeadOption != LetterHeadEnum.NoLetterHeadOnly)
+                        if (!suppressHeader || _report.LetterHeadOption != LetterHeadEnum.Plain)
                             _reservedSpaceTop += _firstPageHeader.Height;
                     }
                     else if (_reportHeader != null)
                     {
-                        if (!suppressHeader || _report.LetterHeadOption == LetterHeadEnum.ShowLetterHeadOnly)
+                        if (!suppressHeader || _report.LetterHeadOption == LetterHeadEnum.LetterHead)
                             _reservedSpaceTop += _reportHeader.Height;
                     }
                     else if (hasLetterHead)
@@ -282,7 +282,7 @@ namespace Jalterel.Core.Report.Print
                         if(!string.IsNullOrEmpty(ShortAngledWaterMark))
                             GenerateAngledWatermark(ShortAngledWaterMark, "SHORT");
                     }
-                    if (_report.Orientation == PaperOrientation.LANDSCAPE)
+                    if (_report.Orientation == PaperOrientation.Landscape)
                     {
                         _currentPage.IsLandscape = true;
                     }
@@ -614,7 +614,7 @@ namespace Jalterel.Core.Report.Print
         private bool SuppressSectionHeader(Section sec)
         {
             return sec.Name == "SECTION_HEADER" && sec.SuppressWLetterhead &&
-                (_report.LetterHeadOption == LetterHeadEnum.ShowLetterHeadOnly || (_report.LetterHeadOption == LetterHeadEnum.HideOnly && _currentPageNumber == 1));
+                (_report.LetterHeadOption == LetterHeadEnum.LetterHead || (_report.LetterHeadOption == LetterHeadEnum.PageOneLetterHead && _currentPageNumber == 1));
         }
 
         /// <summary>
@@ -804,7 +804,7 @@ namespace Jalterel.Core.Report.Print
             {
                 if (!suppressHeader)
                 {
-                    if (_currentPageNumber == 1 && _firstPageHeader != null && _firstPageHeader.HasChildren && _report.LetterHeadOption == LetterHeadEnum.NoLetterHeadOnly)
+                    if (_currentPageNumber == 1 && _firstPageHeader != null && _firstPageHeader.HasChildren && _report.LetterHeadOption == LetterHeadEnum.Plain)
                     {
                         _firstPageHeader.Top = _report.TopMargin;
                         AddHeaderOrFooterChildren(_firstPageHeader, true, false);
@@ -812,8 +812,8 @@ namespace Jalterel.Core.Report.Print
                     }
                     // Report header on later pages with no letterhead or hide-on-first, or on page
                     // 1 when letterheads are never shown.
-                    if (_reportHeader != null && (_currentPageNumber > 1 && (_report.LetterHeadOption == LetterHeadEnum.NoLetterHeadOnly || _report.LetterHeadOption == LetterHeadEnum.HideOnly)
-                        || (_currentPageNumber == 1 && _report.LetterHeadOption == LetterHeadEnum.NoLetterHeadOnly)))
+                    if (_reportHeader != null && (_currentPageNumber > 1 && (_report.LetterHeadOption == LetterHeadEnum.Plain || _report.LetterHeadOption == LetterHeadEnum.PageOneLetterHead)
+                        || (_currentPageNumber == 1 && _report.LetterHeadOption == LetterHeadEnum.Plain)))
                     {
                         _reportHeader.Top = _report.TopMargin;
                         AddHeaderOrFooterChildren(_reportHeader, true, false);
@@ -824,8 +824,8 @@ namespace Jalterel.Core.Report.Print
                 {
                     if (_sectionPgHeader != null)
                     {
-                        if (_report.LetterHeadOption == LetterHeadEnum.NoLetterHeadOnly
-                            || (_report.LetterHeadOption == LetterHeadEnum.HideOnly && _currentPageNumber != 1))
+                        if (_report.LetterHeadOption == LetterHeadEnum.Plain
+                            || (_report.LetterHeadOption == LetterHeadEnum.PageOneLetterHead && _currentPageNumber != 1))
                         {
                             _sectionPgHeader.Top = _report.TopMargin;
                             AddHeaderOrFooterChildren(_sectionPgHeader, true, true);
@@ -969,8 +969,8 @@ namespace Jalterel.Core.Report.Print
         private float AddSectionHeaderTokens(Section sec, float top, bool add)
         {
             float totalHeight = 0f;
-            bool isLetterHead = (_report.LetterHeadOption == LetterHeadEnum.ShowLetterHeadOnly) ||
-                (_report.LetterHeadOption == LetterHeadEnum.HideOnly && _currentPageNumber == 1);
+            bool isLetterHead = (_report.LetterHeadOption == LetterHeadEnum.LetterHead) ||
+                (_report.LetterHeadOption == LetterHeadEnum.PageOneLetterHead && _currentPageNumber == 1);
 
             if (sec != null && !(sec.SuppressWLetterhead && isLetterHead))
             {
@@ -1099,7 +1099,7 @@ namespace Jalterel.Core.Report.Print
 
             // Width and height are swapped as needed so the longer side matches the orientation
             // whatever order they were passed in.
-            if (_report.Orientation == PaperOrientation.LANDSCAPE)
+            if (_report.Orientation == PaperOrientation.Landscape)
             {
                 _pageWidth = (_originalPageWidth > _originalPageHeihgt) ? _originalPageWidth : _originalPageHeihgt;
                 _pageHeight = (_originalPageWidth > _originalPageHeihgt) ? _originalPageHeihgt : _originalPageWidth;
@@ -1293,7 +1293,7 @@ namespace Jalterel.Core.Report.Print
             for (int i = 0; i < max; i++)
                 wl.CurrentValue += _demoString;
 
-            wl.Alignment = TextAlign.LEFT_TOP;
+            wl.Alignment = TextAlign.Left;
             wl.Font = _demoFont;
             wl.Left = _report.LeftMargin;
 
@@ -1316,11 +1316,11 @@ namespace Jalterel.Core.Report.Print
                 // Alignment rotates bottom, top, middle over rows, with every third row
                 // bottom-aligned first.
                 if (n % 3 == 0)
-                    wl.Alignment = TextAlign.LEFT_BOTTOM;
+                    wl.Alignment = TextAlign.Left;
                 else if (n % 2 == 0)
-                    wl.Alignment = TextAlign.LEFT_TOP;
+                    wl.Alignment = TextAlign.Left;
                 else
-                    wl.Alignment = TextAlign.LEFT_MIDDLE;
+                    wl.Alignment = TextAlign.Left;
 
                 wl.Top = clse;
                 _currentPage.AddToken((LabelToken)wl.Copy(), "", _pages.ColorTable, _pages.FontTable, _cultureName);

@@ -37,9 +37,9 @@ namespace Jalterel.Core.Report.Print {
             printFile = "";
             var profileCode = provider.GetProfileCode();
             switch (format) {
-                case PrintFormat.pdf:
-                case PrintFormat.pdffromview:
-                case PrintFormat.pdffromviewvector:
+                case PrintFormat.PDF:
+                case PrintFormat.Preview:
+                case PrintFormat.File:
                     using (var renderer = new PDFRender(currentCultureInfo, provider, pageSize.Width, pageSize.Height, topList)) {
                         renderer.LongAngledWaterMark = longAngledWaterMark;
                         renderer.ShortAngledWaterMark = shortAngledWaterMark;
@@ -55,7 +55,7 @@ namespace Jalterel.Core.Report.Print {
                         // Only pdffromview sets the export flag; pdf and pdffromviewvector both
                         // render with it false. The renderer is disposed when the using block
                         // exits, after Render has saved the file.
-                        return Render(renderer, provider, ".pdf", reports, culture, progressCloseHandler, sketchImageHandler1, sketchImageHandler2, format == PrintFormat.pdffromview, out printFile, profileCode);
+                        return Render(renderer, provider, ".pdf", reports, culture, progressCloseHandler, sketchImageHandler1, sketchImageHandler2, format == PrintFormat.Preview, out printFile, profileCode);
                     }
                 default:
                     return PrintStatus.UnhandledFormat;
@@ -137,16 +137,16 @@ namespace Jalterel.Core.Report.Print {
                 // Only ApplicationException is caught here; a cancel maps to CanceledByUser, other
                 // application errors to Error, and any other exception type propagates to the
                 // caller.
-                return e is PrintProgressCanceledException ? PrintStatus.CanceledByUser : PrintStatus.Error;
+                return e is PrintProgressCanceledException ? PrintStatus.Canceled : PrintStatus.Error;
             }
             return PrintStatus.Ok;
         }
-        public static PrintStatus RenderReports(IEnumerable<Jalterel.Core.Report.PDFMapping.PDFMappingXml> reports, Jalterel.Core.Project.Busi.IGeneralDataProvider provider, string fileExt, PrintFormat format, out string printFile) {
+        public static PrintStatus RenderReports(IEnumerable<Jalterel.Core.Report.PDFMappingXml> reports, Jalterel.Core.Project.Busi.IGeneralDataProvider provider, string fileExt, PrintFormat format, out string printFile) {
             printFile = "";
             switch (format) {
-                case PrintFormat.pdf:
-                case PrintFormat.pdffromview:
-                case PrintFormat.pdffromviewvector:
+                case PrintFormat.PDF:
+                case PrintFormat.Preview:
+                case PrintFormat.File:
                     printFile = provider.GetTempFilename("", fileExt);
                     if (!Render(reports, printFile, provider, fileExt))
                     {
@@ -162,7 +162,7 @@ namespace Jalterel.Core.Report.Print {
         /// Fills each mapped form into its own temp PDF next to printFile, concatenates them into
         /// printFile, then deletes the temp files. Any exception yields false.
         /// </summary>
-        public static bool Render(IEnumerable<Jalterel.Core.Report.PDFMapping.PDFMappingXml> templates, string printFile, Jalterel.Core.Project.Busi.IGeneralDataProvider provider, string fileExt) {
+        public static bool Render(IEnumerable<Jalterel.Core.Report.PDFMappingXml> templates, string printFile, Jalterel.Core.Project.Busi.IGeneralDataProvider provider, string fileExt) {
             try {
                 var fileNames = new List<string>();
                 string directory = System.IO.Path.GetDirectoryName(printFile);
@@ -330,25 +330,25 @@ namespace Jalterel.Core.Report.Print {
 				if (contPage.NumTokens == 0) {
 					//gen. contPage header stuff
 
-					TextToken contTitle = CreateTextToken(0.55F, 0.25F, 0.6162F, _pageWidth - CAT_OR_PAGE_WIDTH, RS.REP_PRINT_TOC, WrapStyle.None, TableOfContents.HEADER_FONT, TextAlign.Center, orientation);
+					TextToken contTitle = CreateTextToken(0.55F, 0.25F, 0.6162F, _pageWidth - CAT_OR_PAGE_WIDTH, RS.REP_PRINT_TOC, WrapStyle.NoWrapping, TableOfContents.HEADER_FONT, TextAlign.Center, orientation);
 
-					LineToken blackBar = CreateLineToken(LineDirection.HorizontalTop, 0.005f, 0.005f, 7.73f, DESC_1_LEFT, 1.08f, orientation);
+					LineToken blackBar = CreateLineToken(LineDirection.Horizontal, 0.005f, 0.005f, 7.73f, DESC_1_LEFT, 1.08f, orientation);
 
 					contPage.AddToken(contTitle, "", _pages.ColorTable, _pages.FontTable, cultureName);
 					contPage.AddToken(blackBar, "", _pages.ColorTable, _pages.FontTable, cultureName);
 
 					//now footer stuff
-					contTitle = CreateTextToken(_footerTop + 0.135F, FOOTER_PN_LEFT, 0, 4.0830F, "", WrapStyle.None, CONTENTS_FONT, TextAlign.Right, orientation);
+					contTitle = CreateTextToken(_footerTop + 0.135F, FOOTER_PN_LEFT, 0, 4.0830F, "", WrapStyle.NoWrapping, CONTENTS_FONT, TextAlign.Right, orientation);
 					// The footer uses the price list of the first entry on the page; with none,
 					// only the date is shown.
 					if (prlist.Length > 0) {
-						contTitle.CurrentValue = prlist + " - " + PrintHelper.GetDateString(DateTime.Now, DateFormat.MonthDayYearTime, cultureName);
+						contTitle.CurrentValue = prlist + " - " + PrintHelper.GetDateString(DateTime.Now, DateFormat.LongDateFormat, cultureName);
 					} else {
-						contTitle.CurrentValue = PrintHelper.GetDateString(DateTime.Now, DateFormat.MonthDayYear, cultureName);
+						contTitle.CurrentValue = PrintHelper.GetDateString(DateTime.Now, DateFormat.TEXT_MONTH_DD_YYYY, cultureName);
 					}
 					contPage.AddToken(contTitle, "", _pages.ColorTable, _pages.FontTable, cultureName);
 
-					contTitle = CreateTextToken(_footerTop + 0.135F, FOOTER_PN_LEFT, 0, 0.51F, "", WrapStyle.None, CONTENTS_FONT_BOLD, TextAlign.Right, orientation);
+					contTitle = CreateTextToken(_footerTop + 0.135F, FOOTER_PN_LEFT, 0, 0.51F, "", WrapStyle.NoWrapping, CONTENTS_FONT_BOLD, TextAlign.Right, orientation);
 					// The page number is written as a run of "i" characters, one per page: the
 					// first page gets "i", the third "iii".
 					for (int j = _pages.Count + 1; j > 0; j--) {
@@ -387,7 +387,7 @@ namespace Jalterel.Core.Report.Print {
 
 					// The divider between columns is drawn only when column two starts, so a page
 					// with one column has none.
-					LineToken vertBar = CreateLineToken(LineDirection.VerticalLeft, 0.005f, _pageHeight - top, 0.005f, LINE_LEFT, 1.175f, orientation);
+					LineToken vertBar = CreateLineToken(LineDirection.Vertical, 0.005f, _pageHeight - top, 0.005f, LINE_LEFT, 1.175f, orientation);
 
 					contPage.AddToken(vertBar, "", _pages.ColorTable, _pages.FontTable, cultureName);
 				}
@@ -413,7 +413,7 @@ namespace Jalterel.Core.Report.Print {
         }
 
         private static TextToken CreateContentEntryToken(float top, float left, float width, string value, TextAlign align, OrientationData orientation) {
-            return CreateTextToken(top, left, TOK_HEIGHT, width, value, WrapStyle.None, CONTENTS_FONT, align, orientation);
+            return CreateTextToken(top, left, TOK_HEIGHT, width, value, WrapStyle.NoWrapping, CONTENTS_FONT, align, orientation);
         }
 
         private static TextToken CreateTextToken(float top, float left, float height, float width, string value, WrapStyle wrap, Font font, TextAlign align, OrientationData orientation) {
@@ -493,9 +493,9 @@ namespace Jalterel.Core.Report.Print {
                 l.Add(new TableContentsEntryStruct(s.ContentsEntry, 0));
             }
 
-            foreach (Project.AnswerBase.TokenBase kid in s.Children) {
-                if (kid is Project.AnswerBase.Section) {
-                    l.AddRange(GetAllTableOfContents(kid as Project.AnswerBase.Section));
+            foreach (TokenBase kid in s.Children) {
+                if (kid is Section) {
+                    l.AddRange(GetAllTableOfContents(kid as Section));
                 }
             }
             return l;

@@ -88,8 +88,8 @@ namespace Jalterel.Core.Report.Ixrerio.Rpt.DataParse {
         public PrintProgressHandler ProgressCloseHandler { get; set; }
         public Print.SentToPrinterHandler SentToPrinterHandler { get; set; }
         public Print.SignatureHandler SignatureHandler { get; set; }
-        public AnswerBase.SketchImageHandler SketchImageHandler1 { get; set; }
-        public AnswerBase.SketchImageHandler SketchImageHandler2 { get; set; }
+        public Project.AnswerBase.SketchImageHandler SketchImageHandler1 { get; set; }
+        public Project.AnswerBase.SketchImageHandler SketchImageHandler2 { get; set; }
         public object PrintSettings { get; set; }
         public List<T> ResultTemplates {
             get { return _resultTemplates; }
