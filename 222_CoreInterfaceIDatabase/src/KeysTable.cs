@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 
 namespace Core.Interface.IDatabase
@@ -12,9 +13,9 @@ namespace Core.Interface.IDatabase
 
 		public KeysTable(DataTable table) : base(table.TableName)
 		{
-			foreach (DataColumn col in table.Columns) Columns.Add(col);
-			PrimaryKey = table.PrimaryKey;
-			foreach (DataRow row in table.Rows) Rows.Add(row);
+			foreach (DataColumn col in table.Columns) Columns.Add(col.ColumnName, col.DataType);
+			PrimaryKey = Array.ConvertAll(table.PrimaryKey, col => Columns[col.ColumnName]);
+			foreach (DataRow row in table.Rows) ImportRow(row);
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Core.Sys;
-using Core.Sys.NoRes;
 
 
 namespace

@@ -3,8 +3,8 @@ using System.Data;
 using System.Collections.Generic;
 using System.Linq;
 using Core.Sys;
-using Core.Sys.NoRes;
 using Core.Sys.XactDocs;
+using XactDoc = Core.Sys.XactDocs.XactDoc;
 
 
 namespace
@@ -354,7 +354,7 @@ public static string
           return xdt;
        // Any other value goes through Convert.ToDateTime and is then wrapped in the reading
        // format.
-       return new XWDateTime(Convert.ToDateTime(obj), SaveFormat.XactTimeForReading);
+       return new XWDateTime(Convert.ToDateTime(obj), SaveFormat.DateTime);
         }
 
 /// <summary>

@@ -134,11 +134,9 @@ public override bool
    // rejected here.
    string[] comp = text.Split(new char[] {'|'});
    if (comp.Length != 2) return false;
-   if (!base.FromString(comp[0])) return false;
    long xid;
-   // Instance is already set before the xid is parsed, so a bad xid leaves the key partly changed,
-   // even though the summary says it is not modified.
    if (!long.TryParse(comp[1], out xid)) return false;
+   if (!base.FromString(comp[0])) return false;
    Xid = xid;
    return true;
    }
