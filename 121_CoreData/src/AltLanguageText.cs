@@ -14,14 +14,14 @@ namespace Core.Data
 
     public string LangCode
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(LANG_CODE); }
       set { Write(LANG_CODE, value); }
     }
 
     public string Text
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(TEXT); }
       set { Write(TEXT, value); }
     }

@@ -27,7 +27,7 @@ namespace Core.Data {
         /// double.
         /// </summary>
         public double AngleOfRotation {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadDouble(TAG_ANGLE_OF_ROTATION);
             }
@@ -41,7 +41,7 @@ namespace Core.Data {
         /// kept so the marks can be placed again on a resized photo.
         /// </summary>
         public double LayerWidth {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadDouble(TAG_LAYER_WIDTH);
             }
@@ -51,7 +51,7 @@ namespace Core.Data {
         }
 
         public double LayerHeight {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadDouble(TAG_LAYER_HEIGHT);
             }

@@ -36,7 +36,7 @@ namespace Core.Data {
         /// annotation.
         /// </summary>
         public int DrawType {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadInt(TAG_DRAW_TYPE);
             }
@@ -50,7 +50,7 @@ namespace Core.Data {
         /// to (EndX, EndY).
         /// </summary>
         public double StartX {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadDouble(TAG_START_X);
             }
@@ -60,7 +60,7 @@ namespace Core.Data {
         }
 
         public double StartY {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadDouble(TAG_START_Y);
             }
@@ -70,7 +70,7 @@ namespace Core.Data {
         }
 
         public double EndX {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadDouble(TAG_END_X);
             }
@@ -80,7 +80,7 @@ namespace Core.Data {
         }
 
         public double EndY {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadDouble(TAG_END_Y);
             }
@@ -90,7 +90,7 @@ namespace Core.Data {
         }
 
         public double Opacity {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadDouble(TAG_OPACITY);
             }
@@ -103,7 +103,7 @@ namespace Core.Data {
         /// Colors are held as packed unsigned integers and written back exactly as given.
         /// </summary>
         public uint FillColor {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.UInt, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_unsignedInt, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadUInt(TAG_FILL_COLOR);
             }
@@ -117,7 +117,7 @@ namespace Core.Data {
         /// use HasFontColor to tell the two cases apart.
         /// </summary>
         public uint? FontColor {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.UInt, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_unsignedInt, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadUInt(TAG_FONT_COLOR);
             }
@@ -133,7 +133,7 @@ namespace Core.Data {
         /// annotations may have none.
         /// </summary>
         public bool HasFontColor {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 uint color;
                 return ReadUInt(TAG_FONT_COLOR, out color);
@@ -141,7 +141,7 @@ namespace Core.Data {
         }
 
         public uint StrokeColor {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.UInt, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_unsignedInt, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadUInt(TAG_STROKE_COLOR);
             }
@@ -151,7 +151,7 @@ namespace Core.Data {
         }
 
         public double StrokeThickness {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadDouble(TAG_STROKE_THICKNESS);
             }
@@ -161,7 +161,7 @@ namespace Core.Data {
         }
 
         public int FontSize {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadInt(TAG_FONT_SIZE);
             }
@@ -171,7 +171,7 @@ namespace Core.Data {
         }
 
 		public string FontName {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get {
 				return ReadString(TAG_FONT_NAME);
 			}
@@ -183,7 +183,7 @@ namespace Core.Data {
 		public string Text {
             // Holds the words shown by a text annotation; FontName, FontSize and FontColor style
             // it.
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "ADDED:2-1-13 jdoe 106856! -- Fix text annotations in the image viewer.")]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true, Documentation = "ADDED:2-1-13 jdoe 106856! -- Fix text annotations in the image viewer.")]
 			get {
 				return ReadString(TAG_TEXT);
 			}

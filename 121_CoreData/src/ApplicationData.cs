@@ -371,8 +371,8 @@ namespace Core.Data
                 goodCRC      = (crc == 0xDA6EC170);
                 if (goodCRC)
                 {
-                    bool result = ThirdPartyDLLFunctions.GetHardwareIDString(ref _hardwareID,
-                        ref reason);
+                    bool result = ThirdPartyDLLFunctions.GetHardwareIDString(out _hardwareID,
+                        out reason);
                     // The reference call may have written into the cache field even when it
                     // failed, so the field is cleared to keep a later call from returning it.
                     if (!result)
@@ -536,6 +536,30 @@ namespace Core.Data
             {
                 return RS.SUPPORT_PHONE_NUMBER;
             }
+        }
+
+        /// <summary>
+        /// Whether the configuration check runs at startup; kept in the registry, on until the user
+        /// turns it off.
+        /// </summary>
+        public static bool CheckConfig
+        {
+            get { return Registry.GetRegistryValue(String.Empty, "CheckConfig") != "0"; }
+            set { Registry.SetRegistryValue(String.Empty, "CheckConfig", value ? "1" : "0"); }
+        }
+
+        /// <summary>
+        /// The configuration check's counter of startups since it last passed (-1 after a failure,
+        /// 0 when never checked); kept in the registry.
+        /// </summary>
+        public static int ConfigVerified
+        {
+            get
+            {
+                int value;
+                return int.TryParse(Registry.GetRegistryValue(String.Empty, "ConfigVerified"), out value) ? value : 0;
+            }
+            set { Registry.SetRegistryValue(String.Empty, "ConfigVerified", value.ToString()); }
         }
 
         public static bool Silent
@@ -708,7 +732,7 @@ namespace Core.Data
 
             // Only offline builds log the command line, and the two password tokens are replaced
             // first so they do not appear in the log.
-            if (BuildOnlineEnum.Offline == BuildType.Online)
+            if (BuildOnlineEnum.NotOnline == BuildType.Online)
             {
                 string commandLine = Environment.CommandLine;
                 commandLine = commandLine.Replace(
@@ -762,7 +786,7 @@ namespace Core.Data
         {
             // The instance type is checked before the product, so XactContents or online instances
             // override the Remodelers name.
-            if (instanceType == InstanceType.Xactcontents)
+            if (instanceType == InstanceType.Contents)
                 return APP_NAME_XACTCONTENTS;
             if (instanceType == InstanceType.JalterelOnline)
                 return "Jalterel Online";
@@ -929,7 +953,7 @@ namespace Core.Data
         {
             if (BuildOnlineEnum.OnlineClient == BuildType.Online)
             {
-                if (InstanceType.Xactcontents == BuildType.InstanceType)
+                if (InstanceType.Contents == BuildType.InstanceType)
                     return RS.XACTCONTENTS;
                 else
                     return RS.JALTEREL;

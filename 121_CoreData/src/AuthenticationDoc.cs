@@ -1,7 +1,5 @@
 using Core.Sys;
-using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 namespace Core.Data
 {
 	/// <summary>
@@ -39,35 +37,35 @@ namespace Core.Data
 		
 		public string AuthCookieDomain
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(TAG_AUTH_COOKIE_DOMAIN); }
 			set { Write(TAG_AUTH_COOKIE_DOMAIN, value); }
 		}
 
 		public string AuthCookieName
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(TAG_AUTH_COOKIE_NAME); }
 			set { Write(TAG_AUTH_COOKIE_NAME, value); }
 		}
 
 		public string AuthCookieValue
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(TAG_AUTH_COOKIE_VALUE); }
 			set { Write(TAG_AUTH_COOKIE_VALUE, value); }
 		}
 
 		public string AuthCookieToken
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(TAG_AUTH_COOKIE_TOKEN); }
 			set { Write(TAG_AUTH_COOKIE_TOKEN, value); }
 		}
 
 		public string XidTicket
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required)]
 			get { return ReadString(TAG_XID_TICKET); }
 			set { Write(TAG_XID_TICKET, value); }
 		}
@@ -78,7 +76,7 @@ namespace Core.Data
 		/// </summary>
 		public long XidTicketTicks
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.LONG, Use = SchemaUsage.REQUIRED)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_long, Use = SchemaUsage.required)]
 			get { return ReadLong(TAG_XID_TICKET_TICKS); }
 			set { Write(TAG_XID_TICKET_TICKS, value); }
 		}

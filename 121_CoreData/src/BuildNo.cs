@@ -1,5 +1,4 @@
 using Core.Data.Res;
-using Jalterel.Core.Sys;
 
 namespace Core.Data
 {

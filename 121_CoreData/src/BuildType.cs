@@ -17,7 +17,7 @@ namespace Core.Data
         public const string JALTEREL_SOLVELIO = "SolveLio";
         public const string JALTEREL_ONLINE = "Online";
         private static BuildOnlineEnum _online = BuildOnlineEnum.NotOnline;
-        private static InstanceType _instanceType = InstanceType.StandardInstance;
+        private static InstanceType _instanceType = InstanceType.Full;
 
         /// <summary>
         /// R&R Keyset MODULEID

@@ -11,7 +11,7 @@ namespace Core.Data
         /// Constructor
         /// </summary>
         public CalcSyntaxCheckHandler()
-            : base(EvaluatorFlags.IgnoreErrors) {
+            : base(EvaluatorFlags.TestSyntaxOnly) {
         }
 
         /// <summary>

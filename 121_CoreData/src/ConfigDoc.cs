@@ -87,7 +87,7 @@ namespace Core.Data
 				}
 
 				XWDateTime nextConnectionDate = this.LastConnection.AddDays(this.ConnectInterval);
-				XWDateTime todaysDate = new XWDateTime(true, SaveFormat.UTC);
+				XWDateTime todaysDate = new XWDateTime(true, SaveFormat.TimeZone);
 
 				return nextConnectionDate < todaysDate;
 			}

@@ -83,10 +83,9 @@ namespace Core.Data
         /// <summary>  
         /// Fidelity code user description.  
         /// </summary>  
-        [SchemaMethod(SchemaType = SchemaType.String, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview=true)]
         public string Desc
         {
-            get { return ReadString(ATTR_DESC); }
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview=true)] get { return ReadString(ATTR_DESC); }
             set { Write(ATTR_DESC, value); }
         }
 
@@ -94,10 +93,9 @@ namespace Core.Data
         /// Fidelity code value (NO for fidelity codes that don't
         /// apply).  
         /// </summary>  
-        [SchemaMethod(SchemaType = SchemaType.String, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
         public string Val
         {
-            get { return ReadString(ATTR_VAL); }
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)] get { return ReadString(ATTR_VAL); }
             set { Write(ATTR_VAL, value); }
         }
 

@@ -11,29 +11,29 @@ namespace Core.Data
         {
             switch (country)
             {
-                case CountryType.US:
+                case CountryType.USA:
                     return RS.COUNTRY_USA;
-                case CountryType.Canada:
+                case CountryType.CANADA:
                     return RS.COUNTRY_CANADA;
-                case CountryType.Ireland:
+                case CountryType.IRELAND:
                     return RS.COUNTRY_IRELAND;
                 case CountryType.UK:
                     return RS.COUNTRY_UK;
-                case CountryType.France:
+                case CountryType.FRANCE:
                     return RS.COUNTRY_FRANCE;
-                case CountryType.Nederland:
+                case CountryType.NETHERLANDS:
                     return RS.COUNTRY_NEDERLAND;
-                case CountryType.Belgium:
+                case CountryType.BELGIUM:
                     return RS.COUNTRY_BELGIUM;
-                case CountryType.Australia:
+                case CountryType.AUSTRALIA:
                     return RS.COUNTRY_AUSTRALIA;
-                case CountryType.Brazil:
+                case CountryType.BRAZIL:
                     return RS.COUNTRY_BRAZIL;
-                case CountryType.Germany:
+                case CountryType.GERMANY:
                     return RS.COUNTRY_GERMANY;
-                case CountryType.NewZealand:
+                case CountryType.NEW_ZEALAND:
                     return RS.COUNTRY_NEWZEALAND;
-                case CountryType.Spain:
+                case CountryType.SPAIN:
                     return RS.COUNTRY_SPAIN;
                 default:
                     return RS.COUNTRY_UNKNOWN;
@@ -59,7 +59,7 @@ namespace Core.Data
             // matched.
             if (string.IsNullOrEmpty(somethingRepresentingACountry))
             {
-                return CountryType.None;
+                return CountryType.UNKNOWN;
             }
 
             CountryType found;
@@ -72,7 +72,7 @@ namespace Core.Data
             // enums need to be parsed before codes
             // in a case where some countries have the same code (UK/Ireland)
             found = Core.Sys.CountryCode.GetFromCode(somethingRepresentingACountry);
-            if (found == CountryType.None)
+            if (found == CountryType.UNKNOWN)
             {
                 found = GetFromName(somethingRepresentingACountry);
             }
@@ -85,15 +85,15 @@ namespace Core.Data
             // resource strings, so the matches depend on the UI language.
             if (string.Compare(name, RS.COUNTRY_USA, System.StringComparison.CurrentCultureIgnoreCase)==0)
             {
-                return CountryType.US;
+                return CountryType.USA;
             }
             if (string.Compare(name, RS.COUNTRY_CANADA, System.StringComparison.CurrentCultureIgnoreCase)==0)
             {
-                return CountryType.Canada;
+                return CountryType.CANADA;
             }
             if (string.Compare(name, RS.COUNTRY_IRELAND, System.StringComparison.CurrentCultureIgnoreCase)==0)
             {
-                return CountryType.Ireland;
+                return CountryType.IRELAND;
             }
             if (string.Compare(name, RS.COUNTRY_UK, System.StringComparison.CurrentCultureIgnoreCase) == 0)
             {
@@ -101,37 +101,37 @@ namespace Core.Data
             }
             if (string.Compare(name, RS.COUNTRY_NEDERLAND, System.StringComparison.CurrentCultureIgnoreCase)==0)
             {
-                return CountryType.Nederland;
+                return CountryType.NETHERLANDS;
             }
             if (string.Compare(name, RS.COUNTRY_NEWZEALAND, System.StringComparison.CurrentCultureIgnoreCase)==0)
             {
-                return CountryType.NewZealand;
+                return CountryType.NEW_ZEALAND;
             }
             if (string.Compare(name, RS.COUNTRY_FRANCE, System.StringComparison.CurrentCultureIgnoreCase)==0)
             {
-                return CountryType.France;
+                return CountryType.FRANCE;
             }
             if (string.Compare(name, RS.COUNTRY_GERMANY, System.StringComparison.CurrentCultureIgnoreCase)==0)
             {
-                return CountryType.Germany;
+                return CountryType.GERMANY;
             }
             if (string.Compare(name, RS.COUNTRY_SPAIN, System.StringComparison.CurrentCultureIgnoreCase)==0)
             {
-                return CountryType.Spain;
+                return CountryType.SPAIN;
             }
             if (string.Compare(name, RS.COUNTRY_BELGIUM, System.StringComparison.CurrentCultureIgnoreCase)==0)
             {
-                return CountryType.Belgium;
+                return CountryType.BELGIUM;
             }
             if (string.Compare(name, RS.COUNTRY_BRAZIL, System.StringComparison.CurrentCultureIgnoreCase)==0)
             {
-                return CountryType.Brazil;
+                return CountryType.BRAZIL;
             }
             if (string.Compare(name, RS.COUNTRY_AUSTRALIA, System.StringComparison.CurrentCultureIgnoreCase)==0)
             {
-                return CountryType.Australia;
+                return CountryType.AUSTRALIA;
             }
-            return CountryType.None;
+            return CountryType.UNKNOWN;
         }
 
         public static bool CountryUsesCountiesNotStates(CountryType country)
@@ -139,7 +139,7 @@ namespace Core.Data
             switch (country)
             {
                 case CountryType.UK:
-                case CountryType.Ireland:
+                case CountryType.IRELAND:
                     return true;
             }
             return false;
@@ -150,9 +150,9 @@ namespace Core.Data
             switch (type)
             {                                    
                 case CountryFilterTypeEnum.US:
-                    return Core.Sys.CountryCode.GetCode(CountryType.US);
+                    return Core.Sys.CountryCode.GetCode(CountryType.USA);
                 case CountryFilterTypeEnum.Canada:
-                    return Core.Sys.CountryCode.GetCode(CountryType.Canada);
+                    return Core.Sys.CountryCode.GetCode(CountryType.CANADA);
             }
             // Filters other than US and Canada give an empty string.
             return string.Empty;

@@ -46,9 +46,9 @@ namespace Core.Data
 		{
 			// The attribute sits on the getter and describes the optional string label attribute
 			// for schema use.
-			[SchemaMethod(SchemaType      = SchemaType.CraftsmanOnly,
-                          TypeOfData      = TypeOfData.String,
-                          Use             = SchemaUsage.Optional,
+			[SchemaMethod(SchemaType      = SchemaType.Attribute,
+                          TypeOfData      = TypeOfData.type_string,
+                          Use             = SchemaUsage.optional,
                           RequiresReview  = true)]
 			get { return ReadString(ATTR_LABEL); }
 			set { Write(ATTR_LABEL, value); }
@@ -60,9 +60,9 @@ namespace Core.Data
         /// <value>The byte array encoding the color</value>
         public byte[] StatusColorBytes
         {
-            [SchemaMethod(SchemaType      = SchemaType.CraftsmanOnly,
-                          TypeOfData      = TypeOfData.ByteArray,
-                          Use             = SchemaUsage.Optional,
+            [SchemaMethod(SchemaType      = SchemaType.Attribute,
+                          TypeOfData      = TypeOfData.type_byteArray,
+                          Use             = SchemaUsage.optional,
                           RequiresReview  = true)]
             get { return ReadByteArrayFromHex(ATTR_COLOR); }
             // The bytes are stored as hex text in the color attribute.

@@ -41,7 +41,7 @@ namespace Core.Data
             if (GetFilename(out filename))
             {
                 string value = null;
-                if (IniFile.GetValue(filename, SECTION_SYSTEM_SETTINGS, key, ref value, ref dummyElement))
+                if (IniFile.GetValue(filename, SECTION_SYSTEM_SETTINGS, key, ref value, out dummyElement))
                 {
                     if (!String.IsNullOrEmpty(value))
                         return value;
@@ -68,7 +68,7 @@ namespace Core.Data
                 var value = string.Empty;
                 var iniFile = new IniFile(filename);
                 int intValueGotten;
-                if (iniFile.GetValue(section, key, ref value, ref dummyElement) &&
+                if (iniFile.GetValue(section, key, ref value, out dummyElement) &&
                     int.TryParse(value, out intValueGotten))
                 {
                     return intValueGotten;
@@ -88,7 +88,7 @@ namespace Core.Data
             if (GetFilename(out filename))
             {
                 string value = null;
-                if (IniFile.GetValue(filename, section, key, ref value, ref dummyElement))
+                if (IniFile.GetValue(filename, section, key, ref value, out dummyElement))
                 {
                     return value;
                 }

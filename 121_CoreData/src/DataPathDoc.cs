@@ -13,28 +13,28 @@ namespace Core.Data
 
         public string Type
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.String, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_FIELD_TYPE); }
             set { Write(ATTR_FIELD_TYPE, value); }
         }
 
         public string Path
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.String, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_PATH); }
             set { Write(ATTR_PATH, value); }
         }
 
         public string Label
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.String, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_LABEL); }
             set { Write(ATTR_LABEL, value); }
         }
 
         public string Desc
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.String, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_DESC); }
             set { Write(ATTR_DESC, value); }
         }
@@ -43,7 +43,7 @@ namespace Core.Data
         {
             // This property reads and writes the same desc attribute as Desc, so setting one
             // changes the other.
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.String, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_DESC); }
             set { Write(ATTR_DESC, value); }
         }

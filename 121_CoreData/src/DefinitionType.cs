@@ -1,5 +1,5 @@
 using System;
-using Res = Core.Data.Res.RS;
+using RS = Core.Data.Res.RS;
 
 namespace Core.Data
 {
@@ -14,23 +14,23 @@ namespace Core.Data
             switch (defType)
             {
                 case DefinitionTypeEnum.None:
-                    return Res.DEF_TYPE_DESC_NONE;
+                    return RS.DEF_TYPE_DESC_NONE;
                 case DefinitionTypeEnum.Estimate:
-                    return Res.DEF_TYPE_DESC_ESTIMATE;
+                    return RS.DEF_TYPE_DESC_ESTIMATE;
                 case DefinitionTypeEnum.Valuation:
-                    return Res.DEF_TYPE_DESC_VALUATION;
+                    return RS.DEF_TYPE_DESC_VALUATION;
                 case DefinitionTypeEnum.PriceList:
-                    return Res.DEF_TYPE_DESC_PL;
+                    return RS.DEF_TYPE_DESC_PL;
                 case DefinitionTypeEnum.Sketch:
-                    return Res.DEF_TYPE_DESC_SKETCH;
+                    return RS.DEF_TYPE_DESC_SKETCH;
                 case DefinitionTypeEnum.WorkOrder:
-                    return Res.DEF_TYPE_DESC_WO;
+                    return RS.DEF_TYPE_DESC_WO;
                 case DefinitionTypeEnum.Image:
-                    return Res.DEF_TYPE_DESC_IMAGE;
+                    return RS.DEF_TYPE_DESC_IMAGE;
                 case DefinitionTypeEnum.BidComparison:
-                    return Res.DEF_TYPE_DESC_BID_COMP;
+                    return RS.DEF_TYPE_DESC_BID_COMP;
                 case DefinitionTypeEnum.MergedEstimateClaimManager:
-                    return Res.DEF_TYPE_DESC_EST_CM;
+                    return RS.DEF_TYPE_DESC_EST_CM;
                 default:
                     return "";
             }
@@ -41,21 +41,21 @@ namespace Core.Data
         /// </summary>
         public static DefinitionTypeEnum DescToEnum(String defTypeDesc)
         {
-            if (defTypeDesc == Res.DEF_TYPE_DESC_ESTIMATE)
+            if (defTypeDesc == RS.DEF_TYPE_DESC_ESTIMATE)
                 return DefinitionTypeEnum.Estimate;
-            if (defTypeDesc == Res.DEF_TYPE_DESC_VALUATION)
+            if (defTypeDesc == RS.DEF_TYPE_DESC_VALUATION)
                 return DefinitionTypeEnum.Valuation;
-            if (defTypeDesc == Res.DEF_TYPE_DESC_PL)
+            if (defTypeDesc == RS.DEF_TYPE_DESC_PL)
                 return DefinitionTypeEnum.PriceList;
-            if (defTypeDesc == Res.DEF_TYPE_DESC_SKETCH)
+            if (defTypeDesc == RS.DEF_TYPE_DESC_SKETCH)
                 return DefinitionTypeEnum.Sketch;
-            if (defTypeDesc == Res.DEF_TYPE_DESC_WO)
+            if (defTypeDesc == RS.DEF_TYPE_DESC_WO)
                 return DefinitionTypeEnum.WorkOrder;
-            if (defTypeDesc == Res.DEF_TYPE_DESC_IMAGE)
+            if (defTypeDesc == RS.DEF_TYPE_DESC_IMAGE)
                 return DefinitionTypeEnum.Image;
-            if (defTypeDesc == Res.DEF_TYPE_DESC_BID_COMP)
+            if (defTypeDesc == RS.DEF_TYPE_DESC_BID_COMP)
                 return DefinitionTypeEnum.BidComparison;
-            if (defTypeDesc == Res.DEF_TYPE_DESC_EST_CM)
+            if (defTypeDesc == RS.DEF_TYPE_DESC_EST_CM)
                 return DefinitionTypeEnum.MergedEstimateClaimManager;
             // The None description also lands here, since it has no explicit test.
             return DefinitionTypeEnum.None;
@@ -73,15 +73,15 @@ namespace Core.Data
             {
                 // Return the comprehensive list of types
                 Object[] defTypeDescs = new Object[] {
-					Res.DEF_TYPE_DESC_NONE,
-					Res.DEF_TYPE_DESC_ESTIMATE,
-					Res.DEF_TYPE_DESC_VALUATION,
-					Res.DEF_TYPE_DESC_PL,
-					Res.DEF_TYPE_DESC_SKETCH,
-					Res.DEF_TYPE_DESC_WO,
-					Res.DEF_TYPE_DESC_IMAGE,
-					Res.DEF_TYPE_DESC_BID_COMP,
-                    Res.DEF_TYPE_DESC_EST_CM
+					RS.DEF_TYPE_DESC_NONE,
+					RS.DEF_TYPE_DESC_ESTIMATE,
+					RS.DEF_TYPE_DESC_VALUATION,
+					RS.DEF_TYPE_DESC_PL,
+					RS.DEF_TYPE_DESC_SKETCH,
+					RS.DEF_TYPE_DESC_WO,
+					RS.DEF_TYPE_DESC_IMAGE,
+					RS.DEF_TYPE_DESC_BID_COMP,
+                    RS.DEF_TYPE_DESC_EST_CM
 				};
                 return defTypeDescs;
             }
@@ -89,12 +89,12 @@ namespace Core.Data
             {
                 // Return only printable types
                 Object[] defTypeDescs = new Object[] {
-					Res.DEF_TYPE_DESC_NONE,
-					Res.DEF_TYPE_DESC_ESTIMATE,
-					Res.DEF_TYPE_DESC_VALUATION,
-					Res.DEF_TYPE_DESC_PL,
-					Res.DEF_TYPE_DESC_SKETCH,
-					Res.DEF_TYPE_DESC_WO
+					RS.DEF_TYPE_DESC_NONE,
+					RS.DEF_TYPE_DESC_ESTIMATE,
+					RS.DEF_TYPE_DESC_VALUATION,
+					RS.DEF_TYPE_DESC_PL,
+					RS.DEF_TYPE_DESC_SKETCH,
+					RS.DEF_TYPE_DESC_WO
 				};
                 return defTypeDescs;
             }

@@ -1,7 +1,5 @@
 using Core.Sys;
-using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 
 namespace Core.Data
 {
@@ -73,14 +71,14 @@ namespace Core.Data
 
 		public bool HasCreatedInstance
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadBool(TAG_HAS_CREATED_INSTANCE); }
 			set { Write(TAG_HAS_CREATED_INSTANCE, value); }
 		}
 
 		public bool HasPerformedInitialSync
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadBool(TAG_HAS_PERFORMED_INITIAL_SYNC); }
 			set { Write(TAG_HAS_PERFORMED_INITIAL_SYNC, value); }
 		}
@@ -91,56 +89,56 @@ namespace Core.Data
 
 		public bool CloudProjectSortOrderIsAscending
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadBool(TAG_CLOUD_PROJECT_LIST_SORT_ORDER_IS_ASCENDING); }
 			set { Write(TAG_CLOUD_PROJECT_LIST_SORT_ORDER_IS_ASCENDING, value); }
 		}
 
 		public bool LocalProjectListSortOrderIsAscending
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadBool(TAG_LOCAL_PROJECT_LIST_SORT_ORDER_IS_ASCENDING); }
 			set { Write(TAG_LOCAL_PROJECT_LIST_SORT_ORDER_IS_ASCENDING, value); }
 		}
 
 		public int CloudProjectListOrderBy
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.INT, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadInt(TAG_CLOUD_PROJECT_LIST_ORDER_BY); }
 			set { Write(TAG_CLOUD_PROJECT_LIST_ORDER_BY, value); }
 		}
 
 		public int LocalProjectListOrderBy
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.INT, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadInt(TAG_LOCAL_PROJECT_LIST_ORDER_BY); }
 			set { Write(TAG_LOCAL_PROJECT_LIST_ORDER_BY, value); }
 		}
 
 		public int CloudProjectListDisplayProjectBy
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.INT, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadInt(TAG_CLOUD_PROJECT_LIST_DISPLAY_PROJECT_BY); }
 			set { Write(TAG_CLOUD_PROJECT_LIST_DISPLAY_PROJECT_BY, value); }
 		}
 
 		public int LocalProjectListDisplayProjectBy
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.INT, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadInt(TAG_LOCAL_PROJECT_LIST_DISPLAY_PROJECT_BY); }
 			set { Write(TAG_LOCAL_PROJECT_LIST_DISPLAY_PROJECT_BY, value); }
 		}
 
 		public bool CloudProjectListGroupingIsOn
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadBool(TAG_CLOUD_PROJECT_LIST_GROUPING_IS_ON); }
 			set { Write(TAG_CLOUD_PROJECT_LIST_GROUPING_IS_ON, value); }
 		}
 
 		public bool LocalProjectListGroupingIsOn
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadBool(TAG_LOCAL_PROJECT_LIST_GROUPING_IS_ON); }
 			set { Write(TAG_LOCAL_PROJECT_LIST_GROUPING_IS_ON, value); }
 		}
@@ -151,14 +149,14 @@ namespace Core.Data
 
 		public string FendanexID
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(TAG_FENDANEX_ID); }
 			set { Write(TAG_FENDANEX_ID, value); }
 		}
 
 		public string NotificationLevel
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(TAG_NOTIFICATION_LEVEL); }
 			set { Write(TAG_NOTIFICATION_LEVEL, value); }
 		}
@@ -167,56 +165,56 @@ namespace Core.Data
 
 		public string ConvertedVersion
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(TAG_CONVERTED_VERSION); }
 			set { Write(TAG_CONVERTED_VERSION, value); }
 		}
 
 		public string ReportsCulture
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(TAG_REPORTS_CULTURE); }
 			set { Write(TAG_REPORTS_CULTURE, value); }
 		}
 
 		public string CurrencySymbol
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(TAG_CURRENCY_SYMBOL); }
 			set { Write(TAG_CURRENCY_SYMBOL, value); }
 		}
 
 		public string Culture
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(TAG_CULTURE); }
 			set { Write(TAG_CULTURE, value); }
 		}
 
 		public bool RequestPriceListByName
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadBool(TAG_REQUEST_PL_BY_NAME); }
 			set { Write(TAG_REQUEST_PL_BY_NAME, value); }
 		}
 
 		public XWDateTime LastLicenseCheck
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.DATETIME, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDateTime(TAG_LAST_LICENSE_CHECK); }
 			set { Write(TAG_LAST_LICENSE_CHECK, value); }
 		}
 
 		public XWDateTime LastConnected
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.DATETIME, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDateTime(TAG_LAST_CONNECTED); }
 			set { Write(TAG_LAST_CONNECTED, value); }
 		}
 
 		public XWDateTime LastSmartObjectTime
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.DATETIME, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDateTime(TAG_LAST_SMART_OBJECT); }
 			set { Write(TAG_LAST_SMART_OBJECT, value); }
 		}
@@ -232,49 +230,49 @@ namespace Core.Data
 
 		public bool UserLoggedOut
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadBool(TAG_USER_LOGGED_OUT); }
 			set { Write(TAG_USER_LOGGED_OUT, value); }
 		}
 
 		public bool IsLoggedIn
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadBool(TAG_IS_LOGGED_IN); }
 			set { Write(TAG_IS_LOGGED_IN, value); }
 		}
 
 		public bool LoginRequired
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadBool(TAG_LOGIN_REQUIRED); }
 			set { Write(TAG_LOGIN_REQUIRED, value); }
 		}
 
 		public bool DemoTableCleared
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadBool(TAG_DEMO_TABLE_CLEARED); }
 			set { Write(TAG_DEMO_TABLE_CLEARED, value); }
 		}
 
 		public bool HasCarrierProfile
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadBool(TAG_HAS_CARRIER_PROFILE); }
 			set { Write(TAG_HAS_CARRIER_PROFILE, value); }
 		}
 
 		public string CreateUrl
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(TAG_CREATE_URL); }
 			set { Write(TAG_CREATE_URL, value); }
 		}
 
 		public string ResetUrl
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(TAG_RESET_URL); }
 			set { Write(TAG_RESET_URL, value); }
 		}
@@ -285,7 +283,7 @@ namespace Core.Data
 		/// </summary>
 		public int RegionOverride
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.INT, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return (ReadInt(TAG_REGION_OVERRIDE, out int regVal) ? regVal : -1); }
 			set { Write(TAG_REGION_OVERRIDE, value);}
 		}
@@ -297,35 +295,35 @@ namespace Core.Data
 		/// </summary>
 		public int EnvironmentOverride
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.INT, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return (ReadInt(TAG_ENVIRONMENT_OVERRIDE, out int envOverride) ? envOverride : -1); }
 			set { WriteEmptyIsSig(TAG_ENVIRONMENT_OVERRIDE, value); }
 		}
 		
 		public string EnvironmentConfigXmlOverride
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(TAG_ENVIRONMENT_CONFIG_XML_OVERRIDE); }
 			set { Write(TAG_ENVIRONMENT_CONFIG_XML_OVERRIDE, value); }
 		}
 
 		public string StoredUrl
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(TAG_STORED_URL); }
 			set { Write(TAG_STORED_URL, value); }
 		}
 
 		public string StoredSSOUrl
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(TAG_STORED_SSO_URL); }
 			set { Write(TAG_STORED_SSO_URL, value); }
 		}
 		
 		public string InstallId
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true, Documentation = "The installation ID used by services to identify a desktop installation of Jalterel")]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true, Documentation = "The installation ID used by services to identify a desktop installation of Jalterel")]
 			get => ReadString(TAG_INSTALL_ID);
 			set => Write(TAG_INSTALL_ID, value);
 		}

@@ -225,7 +225,7 @@ namespace Core.Data
             else
             {
                 String subroomString = var.Substring(index);
-                if (!subroomString.StringToInt(out subroomNum))
+                if (!SysConvert.StringToInt(subroomString, out subroomNum))
                 {
                     // A suffix that does not parse as an integer is folded back into the base,
                     // e.g. "F1X" gives base "F1X" and subroom -1.

@@ -9,19 +9,19 @@ namespace Core.Data
 		/// <summary>
 		/// Item types other than labor, material and equipment give an empty code.
 		/// </summary>
-		public static string GetDivTypeCode(ItemTypeEnum type)
+		public static string GetDivTypeCode(DivTypeEnum type)
 		{
 			switch (type)
 			{
-				case ItemTypeEnum.Labor:	return "L";
-				case ItemTypeEnum.Material:	return "M";
-				case ItemTypeEnum.Equipment:return "E";
+				case DivTypeEnum.Labor:	return "L";
+				case DivTypeEnum.Material:	return "M";
+				case DivTypeEnum.Equipment:return "E";
 				default:					return string.Empty;
 			}
 		}
 
 		/// <summary>
-		/// When the code is empty or unknown and cat equals feeCatCode, the result is Fee. In every
+		/// When the code is empty or unknown and cat equals feeCatCode, the result is Others. In every
 		/// other such case all four filters are combined.
 		/// </summary>
 		public static LabelFilters GetFilterFromDivTypeCode(string div, string cat, string feeCatCode)
@@ -34,12 +34,12 @@ namespace Core.Data
 				default:
 					if (cat == feeCatCode)
 					{
-						return LabelFilters.Fee;
+						return LabelFilters.Others;
 					}
 					break;
 			}
 
-			return LabelFilters.Labor | LabelFilters.Materials | LabelFilters.Equipment | LabelFilters.Fee;
+			return LabelFilters.Labor | LabelFilters.Materials | LabelFilters.Equipment | LabelFilters.Others;
 		}
 	}
 }

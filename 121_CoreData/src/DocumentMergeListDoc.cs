@@ -36,14 +36,14 @@ namespace Core.Data
         #region API
         public string Report
         {
-            [SchemaMethod(SchemaType = SchemaType.Editable, TypeOfData = TypeOfData.String, Use = SchemaUsage.OutputStyleSheetOnly, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_MERGE_REPORT); }
             set { Write(ATTR_MERGE_REPORT, value); }
         }
 
         public string List
         {
-            [SchemaMethod(SchemaType = SchemaType.Editable, TypeOfData = TypeOfData.String, Use = SchemaUsage.OutputStyleSheetOnly, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_MERGE_LIST); }
             set { Write(ATTR_MERGE_LIST, value); }
         }

@@ -112,7 +112,7 @@ namespace Core.Data
             {
                 // Overwrites any previous file, starting a fresh session line with the current
                 // sortable time stamp.
-                File.WriteAllText(Filename, FormatLine(SESSION, DateTime.Now.DateTimeSortable()) + "\r\n");
+                File.WriteAllText(Filename, FormatLine(SESSION, SysFormat.DateTimeSortable(DateTime.Now)) + "\r\n");
             }
             catch
             {
@@ -218,7 +218,7 @@ namespace Core.Data
         {
             String status = Res.RS.DYNAMIC_PROGRESS_STATUS;
             String desc = succeeded ? Res.RS.DYNAMIC_PROGRESS_STATUS_SUCCEEDED : Res.RS.DYNAMIC_PROGRESS_STATUS_FAILED;
-            return status.ColonConCat(desc);
+            return SysString.ColonConCat(status, desc);
         }
 
         private static String StateToText(DynamicProgressStateEnum state)

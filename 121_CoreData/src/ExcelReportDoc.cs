@@ -96,9 +96,9 @@ namespace Core.Data {
 		/// Maps the column format onto the cell format; unknown types fall back to General.
 		/// </summary>
 		private CellFormatType ExcelFormatToCellFormat(ExcelFormatType type) {
-			if (type == ExcelFormatType.Numeric)
+			if (type == ExcelFormatType.Number)
 				return CellFormatType.Number;
-			else if (type == ExcelFormatType.Percent)
+			else if (type == ExcelFormatType.Percentage)
 				return CellFormatType.Percentage;
 			else if (type == ExcelFormatType.Currency)
 				return CellFormatType.Currency;

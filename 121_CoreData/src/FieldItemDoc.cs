@@ -15,14 +15,14 @@ namespace Core.Data
 
         public string Value
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.String, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_VALUE); }
             set { Write(ATTR_VALUE, value); }
         }
 
         public bool Default
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional)]
             get { return ReadBool(ATTR_DEFAULT); }
             // The code does not stop more than one item in a list from being marked as default.
             set { Write(ATTR_DEFAULT, value); }

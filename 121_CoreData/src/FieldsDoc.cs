@@ -38,42 +38,42 @@ namespace Core.Data
 
         public string Type
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.String, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_FIELD_TYPE); }
             set { Write(ATTR_FIELD_TYPE, value); }
         }
 
         public bool IsRequired
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.REQUIRED)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required)]
             get { return ReadBool(ATTR_IS_REQUIRED); }
             set { Write(ATTR_IS_REQUIRED, value); }
         }
 
         public bool IsIncludeAddress
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.REQUIRED)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required)]
             get { return ReadBool(ATTR_INCLUDE_ADDRESS); }
             set { Write(ATTR_INCLUDE_ADDRESS, value); }
         }
 
         public string Path
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.String, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_PATH); }
             set { Write(ATTR_PATH, value); }
         }
 
         public string Label
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.String, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_LABEL); }
             set { Write(ATTR_LABEL, value); }
         }
 
         public string Desc
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.String, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_DESC); }
             set { Write(ATTR_DESC, value); }
         }
@@ -83,7 +83,7 @@ namespace Core.Data
         /// </summary>
         public string Default
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.String, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_STRING_DEFAULT); }
             set { Write(ATTR_STRING_DEFAULT, value); }
         }

@@ -4,7 +4,7 @@ using System.IO;
 
 using Core.Sys;
 
-using ApplicationData;
+using static Core.Data.ApplicationData;
 
 namespace Core.Data
 	{
@@ -513,7 +513,7 @@ namespace Core.Data
 			foreach (UrlEnum url in Enum.GetValues(typeof(UrlEnum)))
 				{
 				// Invalid marks no stored URL, so it has no key in the file to read.
-				if (url != UrlEnum.Invalid)
+				if (url != UrlEnum.Unknown)
 					{
 					LoadOneUrl(iniFile, url);
 					}

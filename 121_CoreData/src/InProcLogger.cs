@@ -265,7 +265,7 @@ namespace Core.Data
 		/// Deletes matching logs older than maxAge, recursing into subfolders and removing any left
 		/// empty; per-file failures are ignored.
 		/// </summary>
-		private static void RemoveOldLogs([NotNull] string path, [NotNull] string baseFilename, TimeSpan maxAge)
+		internal static void RemoveOldLogs([NotNull] string path, [NotNull] string baseFilename, TimeSpan maxAge)
 		{
 			bool externalCleanup = InProcLogger.ExternalCleanup;
 			if (!externalCleanup)

@@ -1,6 +1,5 @@
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -19,42 +18,42 @@ namespace Core.Data
         
         public int InstanceID
         {
-            [SchemaMethod(SchemaType = SchemaType.Output, TypeOfData = TypeOfData.Number, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadIDAttribute(InstancePrefix); }
             set { WriteIDAttribute(InstancePrefix, value); }
         }
 
         public string InstanceName
         {
-            [SchemaMethod(SchemaType = SchemaType.Output, TypeOfData = TypeOfData.Number, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "The name of this instance")]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true, Documentation = "The name of this instance")]
             get { return ReadString(TAG_INSTANCE_NAME); }
             set { Write(TAG_INSTANCE_NAME, value); }
         }
 
         public bool GlobalDataSynced
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Output, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return this.ReadBool(TAG_IS_GLOBAL_DATA_SYNCED); }
             set { this.Write(TAG_IS_GLOBAL_DATA_SYNCED, value); }
         }
 
         public bool LastSyncFailed
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Output, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return this.ReadBool(TAG_LAST_SYNC_FAILED); }
             set { this.Write(TAG_LAST_SYNC_FAILED, value); }
         }
 
         public bool ProfileDataSynced
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Output, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return this.ReadBool(TAG_IS_PROFILE_DATA_SYNCED); }
             set { this.Write(TAG_IS_PROFILE_DATA_SYNCED, value); }
         }
 
         private string ProfilesSynced
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Output, TypeOfData = TypeOfData.Number, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return this.ReadString(TAG_PROFILES_SYNCED); }
             set { this.Write(TAG_PROFILES_SYNCED, value); }
         }

@@ -12,6 +12,7 @@ namespace Core.Data {
 		Full = 4,
 		MeasurementProvider = 5,
 		Interview = 6,
-        Mobile = 7
+        Mobile = 7,
+        JalterelOnline = 8
 	}
 }

@@ -159,14 +159,14 @@ namespace Core.Data
 				case FloorWasteType.REGULAR:
 					for (var i = 0; i < FLOORING_WASTE_ITEMS.Length; i++)
 					{
-						if (catSel.WildcardMatch(FLOORING_WASTE_ITEMS[i]))
+						if (SysString.WildcardMatch(catSel, FLOORING_WASTE_ITEMS[i]))
 							return true;
 					}
 					break;
 				case FloorWasteType.WOOD:
 					for (var i = 0; i < FLOORING_WOOD_WASTE_ITEMS.Length; i++)
 					{
-						if (catSel.WildcardMatch(FLOORING_WOOD_WASTE_ITEMS[i]))
+						if (SysString.WildcardMatch(catSel, FLOORING_WOOD_WASTE_ITEMS[i]))
 							return true;
 					}
 					break;
@@ -244,7 +244,7 @@ namespace Core.Data
 		/// <summary>
 		/// Please EFC#6026: Correct precision problem on IC>LE calc.
 		/// </summary>
-		[MethodCertified(Review = MethodReview.Inofficial)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public static double GetCorrectedLifeExpectancy(double annualDeprePercent, bool additionalZeroDecimalTest)
 		{
 			var depreciationTemp = 0.0;
@@ -636,7 +636,7 @@ namespace Core.Data
 		/// </summary>
 		/// <param name="color">a "byte" as it was hacked into Vector4</param>
 		/// <returns>a color from the color enum</returns>
-		[MethodCertified(Review = MethodReview.Inofficial)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public static ColorEnum StringToColorEnum(string color)
 		{
 			if ( color != null )

@@ -57,22 +57,22 @@ namespace Core.Data {
 		/// insuredName element under this one.
 		/// </summary>
 		public string InsuredName {
-			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.String, Recurrance = Sys.Recurrance.Required, RequiresReview = true)]
+			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.type_string, Recurrance = Sys.Recurrance.One, RequiresReview = true)]
 			get { if (_jewelryInsuredName == null) _jewelryInsuredName = new JewelryInsuredNameDoc(this); return _jewelryInsuredName.ElementValue; }
 			set{ if (_jewelryInsuredName == null) _jewelryInsuredName = new JewelryInsuredNameDoc(this); _jewelryInsuredName.ElementValue = value; }
 		}
 		public string ClaimNumber {
-			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.String, Recurrance = Sys.Recurrance.Required, RequiresReview = true)]
+			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.type_string, Recurrance = Sys.Recurrance.One, RequiresReview = true)]
 			get { if (_jewelryClaimNumber == null) _jewelryClaimNumber = new JewelryClaimNumberDoc(this); return _jewelryClaimNumber.ElementValue; }
 			set{ if (_jewelryClaimNumber == null) _jewelryClaimNumber = new JewelryClaimNumberDoc(this); _jewelryClaimNumber.ElementValue = value; }
 		}
 		public string TypeOfLoss {
-			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.String, Recurrance = Sys.Recurrance.Required, RequiresReview = true)]
+			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.type_string, Recurrance = Sys.Recurrance.One, RequiresReview = true)]
 			get { if (_jewelryTypeOfLoss == null) _jewelryTypeOfLoss = new JewelryTypeOfLossDoc(this); return _jewelryTypeOfLoss.ElementValue; }
 			set{ if (_jewelryTypeOfLoss == null) _jewelryTypeOfLoss = new JewelryTypeOfLossDoc(this); _jewelryTypeOfLoss.ElementValue = value; }
 		}
 		public string ProfileName {
-			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.String, Recurrance = Sys.Recurrance.Required, RequiresReview = true)]
+			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.type_string, Recurrance = Sys.Recurrance.One, RequiresReview = true)]
 			get { if (_jewelryProfileName == null) _jewelryProfileName = new JewelryProfileNameDoc(this); return _jewelryProfileName.ElementValue; }
 			set{ if (_jewelryProfileName == null) _jewelryProfileName = new JewelryProfileNameDoc(this); _jewelryProfileName.ElementValue = value; }
 		}
@@ -81,22 +81,22 @@ namespace Core.Data {
 		/// this parent.
 		/// </summary>
 		public string CarrierID {
-			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.String, Recurrance = Sys.Recurrance.Required, RequiresReview = true)]
+			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.type_string, Recurrance = Sys.Recurrance.One, RequiresReview = true)]
 			get { if (_jewelryCarrierID == null) _jewelryCarrierID = new JewelryCarrierIDDoc(this); return _jewelryCarrierID.ElementValue; }
 			set{ if (_jewelryCarrierID == null) _jewelryCarrierID = new JewelryCarrierIDDoc(this); _jewelryCarrierID.ElementValue = value; }
 		}
 		public string XNAddress {
-			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.String, Recurrance = Sys.Recurrance.Required, RequiresReview = true)]
+			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.type_string, Recurrance = Sys.Recurrance.One, RequiresReview = true)]
 			get { if (_jewelryXNAddress == null) _jewelryXNAddress = new JewelryXNAddressDoc(this); return _jewelryXNAddress.ElementValue; }
 			set{ if (_jewelryXNAddress == null) _jewelryXNAddress = new JewelryXNAddressDoc(this); _jewelryXNAddress.ElementValue = value; }
 		}
 		public string TransactionID {
-			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.String, Recurrance = Sys.Recurrance.Required, RequiresReview = true)]
+			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.type_string, Recurrance = Sys.Recurrance.One, RequiresReview = true)]
 			get { if (_jewelryTransactionID == null) _jewelryTransactionID = new JewelryTransactionIDDoc(this); return _jewelryTransactionID.ElementValue; }
 			set{ if (_jewelryTransactionID == null) _jewelryTransactionID = new JewelryTransactionIDDoc(this); _jewelryTransactionID.ElementValue = value; }
 		}
 		public string ClaimRepName {
-			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.String, Recurrance = Sys.Recurrance.Required, RequiresReview = true)]
+			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.type_string, Recurrance = Sys.Recurrance.One, RequiresReview = true)]
 			get { if (_jewelryClaimRepName == null) _jewelryClaimRepName = new JewelryClaimRepNameDoc(this); return _jewelryClaimRepName.ElementValue; }
 			set{ if (_jewelryClaimRepName == null) _jewelryClaimRepName = new JewelryClaimRepNameDoc(this); _jewelryClaimRepName.ElementValue = value; }
 		}
@@ -105,7 +105,7 @@ namespace Core.Data {
 		/// DestroySubElements and in both accessors.
 		/// </summary>
 		public string CompanyName {
-			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.String, Recurrance = Sys.Recurrance.Required, RequiresReview = true)]
+			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.type_string, Recurrance = Sys.Recurrance.One, RequiresReview = true)]
 			get { if (_jewerlyCompanyName == null) _jewerlyCompanyName = new JewelryCompanyNameDoc(this); return _jewerlyCompanyName.ElementValue; }
 			set{ if (_jewerlyCompanyName == null) _jewerlyCompanyName = new JewelryCompanyNameDoc(this); _jewerlyCompanyName.ElementValue = value; }
 		}
@@ -114,7 +114,7 @@ namespace Core.Data {
 		/// needs review.
 		/// </summary>
 		public string ContactEmailAddress {
-			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.String, Recurrance = Sys.Recurrance.Required, RequiresReview = true)]
+			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, TypeOfData = Sys.TypeOfData.type_string, Recurrance = Sys.Recurrance.One, RequiresReview = true)]
 			get { if (_jewelryContactEmailAddressDoc == null) _jewelryContactEmailAddressDoc = new JewelryContactEmailAddressDoc(this); return _jewelryContactEmailAddressDoc.ElementValue; }
 			set{ if (_jewelryContactEmailAddressDoc == null) _jewelryContactEmailAddressDoc = new JewelryContactEmailAddressDoc(this); _jewelryContactEmailAddressDoc.ElementValue = value; }
 		}

@@ -52,7 +52,7 @@ namespace Core.Data
         {
             get {
                 String str = ReadString(ATTR_ALLOWED_COMPANY_TYPES);
-                return String.IsNullOrEmpty(str) ? new int[0] : SysConvert.StringToIntArray(str, ',');
+                return String.IsNullOrEmpty(str) ? new int[0] : SysConvert.StringToIntArray(str, new[] { ',' });
             }
             // WriteEmptyIsSig keeps an empty value as written, so an empty array is stored rather
             // than dropped.

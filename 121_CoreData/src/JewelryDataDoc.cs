@@ -5,7 +5,7 @@ using Core.Sys;
 
 namespace Core.Data
 {
-	[ClassCertifiedAttribute
+	[ClassCertified
 	(
 		NoMonetaryCalculations = true
 	)]
@@ -109,7 +109,7 @@ namespace Core.Data
 		}
 	}
 
-	[ClassCertifiedAttribute
+	[ClassCertified
 	(
 		NoMonetaryCalculations = true
 	)]

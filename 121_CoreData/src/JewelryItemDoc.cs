@@ -42,7 +42,7 @@ namespace Core.Data {
 		/// Stored as an attribute, not a child element, and read back through ReadInt.
 		/// </summary>
 		public int ID {
-			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Attribute, TypeOfData = Sys.TypeOfData.Int, Use = Sys.SchemaUsage.Required, RequiresReview = true)]
+			[Sys.SchemaMethod(SchemaType = Sys.SchemaType.Attribute, TypeOfData = Sys.TypeOfData.type_integer, Use = Sys.SchemaUsage.required, RequiresReview = true)]
 			get { return ReadInt(ATTR_ID); }
 			set { Write(ATTR_ID, value); }
 		}
@@ -52,11 +52,11 @@ namespace Core.Data {
 		/// The setter copies the given setting into the existing child through Assign instead of
 		/// replacing the reference, so the child stays attached under this item.
 		/// </summary>
-		public JewelryItemSettingDoc Setting { [Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, Recurrance = Sys.Recurrance.Required, RequiresReview = true)] get { if (_jewelryItemSetting == null) _jewelryItemSetting = new JewelryItemSettingDoc(this); return _jewelryItemSetting; } set { if (_jewelryItemSetting == null) _jewelryItemSetting = new JewelryItemSettingDoc(this); _jewelryItemSetting.Assign(value); } }
+		public JewelryItemSettingDoc Setting { [Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, Recurrance = Sys.Recurrance.One, RequiresReview = true)] get { if (_jewelryItemSetting == null) _jewelryItemSetting = new JewelryItemSettingDoc(this); return _jewelryItemSetting; } set { if (_jewelryItemSetting == null) _jewelryItemSetting = new JewelryItemSettingDoc(this); _jewelryItemSetting.Assign(value); } }
 		/// <summary>
 		/// Same copy-in rule as Setting: assigning stones copies their content into this item's own
 		/// stones element.
 		/// </summary>
-		public JewelryStoneItemsDoc StoneItems { [Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, Recurrance = Sys.Recurrance.Required, RequiresReview = true)] get { if (_jewelryStoneItems == null) _jewelryStoneItems = new JewelryStoneItemsDoc(this); return _jewelryStoneItems; } set { if (_jewelryStoneItems == null) _jewelryStoneItems = new JewelryStoneItemsDoc(this); _jewelryStoneItems.Assign(value); } }
+		public JewelryStoneItemsDoc StoneItems { [Sys.SchemaMethod(SchemaType = Sys.SchemaType.Element, Recurrance = Sys.Recurrance.One, RequiresReview = true)] get { if (_jewelryStoneItems == null) _jewelryStoneItems = new JewelryStoneItemsDoc(this); return _jewelryStoneItems; } set { if (_jewelryStoneItems == null) _jewelryStoneItems = new JewelryStoneItemsDoc(this); _jewelryStoneItems.Assign(value); } }
 	}
 }

@@ -4,7 +4,7 @@ using Core.Sys;
 
 namespace Core.Data
 {
-	[ClassCertifiedAttribute
+	[ClassCertified
 	(
 		NoMonetaryCalculations = true
 	)]

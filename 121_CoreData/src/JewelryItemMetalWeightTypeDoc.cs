@@ -2,7 +2,7 @@ using Core.Sys;
 
 namespace Core.Data
 {
-	[ClassCertifiedAttribute
+	[ClassCertified
 	(
 		NoMonetaryCalculations = true
 	)]

@@ -119,7 +119,7 @@ namespace Core.Data
 		/// </summary>
 		public	string Type
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemType == null )
@@ -137,7 +137,7 @@ namespace Core.Data
 		}
 		public	string Description
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemDescription == null )
@@ -185,7 +185,7 @@ namespace Core.Data
 		/// </summary>
 		public bool CustomSetting
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Boolean, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_xbool, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemCustomSetting == null )
@@ -207,7 +207,7 @@ namespace Core.Data
 		/// </summary>
 		public	decimal PurchasePrice
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Currency, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemPurchasePrice == null )
@@ -229,7 +229,7 @@ namespace Core.Data
 		/// </summary>
 		public	XWDateTime PurchaseDate
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.DateTime, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_XWDateTime, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemPurchaseDate == null )
@@ -269,7 +269,7 @@ namespace Core.Data
 		
 		public bool PurchasedInUK
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Boolean, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_xbool, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemPurchasedInUK == null )
@@ -287,7 +287,7 @@ namespace Core.Data
 		}
 		public	string MetalType
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemMetalType == null )
@@ -311,7 +311,7 @@ namespace Core.Data
 		[CanBeNull]
 		public string ProngHeadMetalType
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemProngHeadMetalType == null )
@@ -329,7 +329,7 @@ namespace Core.Data
 		}
 		public	string MetalWeight
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemMetalWeight == null )
@@ -352,7 +352,7 @@ namespace Core.Data
 		/// </summary>
 		public	decimal ExactMetalWeight
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Currency, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemExactMetalWeight == null )
@@ -370,7 +370,7 @@ namespace Core.Data
 		}
 		public	string MetalWeightType
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemMetalWeightType == null )
@@ -388,7 +388,7 @@ namespace Core.Data
 		}
 		public	string Shape
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemShape == null )
@@ -406,7 +406,7 @@ namespace Core.Data
 		}
 		public	string Fitting
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemFitting == null )
@@ -424,7 +424,7 @@ namespace Core.Data
 		}
 		public	string Gender
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemGender == null )
@@ -442,7 +442,7 @@ namespace Core.Data
 		}
 		public	string MetalStyle
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemMetalStyle == null )
@@ -461,7 +461,7 @@ namespace Core.Data
 
 		public	string StoneSetting
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemStoneSetting == null )
@@ -482,7 +482,7 @@ namespace Core.Data
 		/// </summary>
 		public	int Length
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.ULONG, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_long, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemLength == null )
@@ -505,7 +505,7 @@ namespace Core.Data
 		/// </summary>
 		public	decimal Price
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Currency, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemPrice == null )
@@ -523,7 +523,7 @@ namespace Core.Data
 		}
 		public	XWDateTime DatePriced
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.DateTime, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_XWDateTime, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemDatePriced == null )
@@ -541,7 +541,7 @@ namespace Core.Data
 		}
 		public	string Note
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemNote == null )
@@ -559,7 +559,7 @@ namespace Core.Data
 		}
 		public	string Errors
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( _jewelryItemErrors == null )

@@ -63,7 +63,7 @@ namespace Core.Data
 		/// </summary>
 		public JewelryItemsDoc Items
 		{
-			[SchemaMethod(SchemaType = SchemaType.ELEMENT, Recurrance = Recurrance.REQUIRED_UNIQUE, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				if (_jewelryItems == null)
@@ -88,7 +88,7 @@ namespace Core.Data
 		/// </summary>
 		public JewelryAdminInfoDoc AdminInfo
 		{
-			[SchemaMethod(SchemaType = SchemaType.ELEMENT, Recurrance = Recurrance.REQUIRED_UNIQUE, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				if (_jewelryAdminInfo == null)
@@ -133,7 +133,7 @@ namespace Core.Data
 			message = "";
 			if (Items.Count == 0)
 			{
-				message = Res.RS.JEWELRY_REFERRAL_INVALID_ITEM_COUNT;
+				message = Ixrerio.Data.Res.RS.JEWELRY_REFERRAL_INVALID_ITEM_COUNT;
 			}
 		}
 
@@ -164,14 +164,14 @@ namespace Core.Data
 					// Whitespace-only descriptions are rejected as well as empty ones.
 					if (string.IsNullOrEmpty(description) || string.IsNullOrEmpty(description.Trim()))
 					{
-						sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_DESCRIPTION(index));
+						sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_DESCRIPTION(index));
 					}
 
 					//check Type
 					var type = setting.Type;
 					if (string.IsNullOrEmpty(type))
 					{
-						sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_JEWELRY_TYPE(index));
+						sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_JEWELRY_TYPE(index));
 					}
 
 					//check Setting Metal Type
@@ -180,7 +180,7 @@ namespace Core.Data
 					// comparison is ordinal and case-sensitive.
 					if (string.IsNullOrEmpty(metalType) && !string.Equals(type,"StonesOnly"))
 					{
-						sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_SETTING_METAL_TYPE(index));
+						sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_SETTING_METAL_TYPE(index));
 					}
 
 					//get the required questions for this jewelry type
@@ -202,7 +202,7 @@ namespace Core.Data
 										// so 0.1 itself fails and 0.11 passes.
 										if (exactMetalWeight <= (decimal)0.1)
 										{
-											sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_EXACT_WEIGHT(index));
+											sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_EXACT_WEIGHT(index));
 										}
 										break;
 									}
@@ -214,7 +214,7 @@ namespace Core.Data
 										// string or an exact weight above 0.1.
 										if (string.IsNullOrEmpty(metalWeight) && exactMetalWeight <= (decimal)0.1)
 										{
-											sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_METAL_WEIGHT_OR_EXACT_WEIGHT(index));
+											sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_METAL_WEIGHT_OR_EXACT_WEIGHT(index));
 										}
 										break;
 									}
@@ -223,7 +223,7 @@ namespace Core.Data
 										var length = setting.Length;
 										if (length <= 0)
 										{
-											sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_LENGTH(index));
+											sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_LENGTH(index));
 										}
 										break;
 									}
@@ -233,7 +233,7 @@ namespace Core.Data
 										var exactMetalWeight = setting.ExactMetalWeight;
 										if (string.IsNullOrEmpty(gender) && (exactMetalWeight <= (decimal)0.1))
 										{
-											sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_GENDER_OR_EXACT_WEIGHT(index));
+											sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_GENDER_OR_EXACT_WEIGHT(index));
 										}
 										break;
 									}
@@ -243,7 +243,7 @@ namespace Core.Data
 										var exactMetalWeight = setting.ExactMetalWeight;
 										if (string.IsNullOrEmpty(metalStyle) && exactMetalWeight <= (decimal)0.1)
 										{
-											sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_METAL_STYLE_OR_EXACT_WEIGHT(index));
+											sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_METAL_STYLE_OR_EXACT_WEIGHT(index));
 										}
 										break;
 									}
@@ -252,7 +252,7 @@ namespace Core.Data
 										var shape = setting.Shape;
 										if (string.IsNullOrEmpty(shape))
 										{
-											sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_SHAPE(index));
+											sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_SHAPE(index));
 										}
 										break;
 									}
@@ -261,7 +261,7 @@ namespace Core.Data
 										var fitting = setting.Fitting;
 										if (string.IsNullOrEmpty(fitting))
 										{
-											sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_FITTING(index));
+											sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_FITTING(index));
 										}
 										break;
 									}
@@ -270,7 +270,7 @@ namespace Core.Data
 										var stoneSetting = setting.StoneSetting;
 										if (string.IsNullOrEmpty(stoneSetting))
 										{
-											sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_STONE_SETTING(index));
+											sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_STONE_SETTING(index));
 										}
 
 										//check for at least one stone
@@ -279,7 +279,7 @@ namespace Core.Data
 										// add a second message for the same item.
 										if (totalStones == 0)
 										{
-											sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_AT_LEAST_ONE_STONE(index));
+											sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_AT_LEAST_ONE_STONE(index));
 										}
 
 										break;
@@ -313,10 +313,10 @@ namespace Core.Data
 					do
 					{
 						sIndex++;
-						var name = Res.RS.MAIN_STONE_S;
+						var name = Ixrerio.Data.Res.RS.MAIN_STONE_S;
 						if (sIndex > 0)
 						{
-							name = Res.RS.OTHER_STONE_S(sIndex);
+							name = Ixrerio.Data.Res.RS.OTHER_STONE_S(sIndex);
 						}
 
 						var stoneType = sDoc.StoneType;
@@ -324,7 +324,7 @@ namespace Core.Data
 						// diamond versus other stone rules depend on it.
 						if (string.IsNullOrEmpty(stoneType))
 						{
-							sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_STONE_TYPE(index, name));
+							sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_STONE_TYPE(index, name));
 						}
 						else
 						{
@@ -333,19 +333,19 @@ namespace Core.Data
 							//check number
 							if (sDoc.Number <= 0)
 							{
-								sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_NUMBER_OF_STONES(index, name));
+								sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_NUMBER_OF_STONES(index, name));
 							}
 
 							//check cut
 							if (sDoc.Cut == null)
 							{
-								sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_CUT(index, name));
+								sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_CUT(index, name));
 							}
 
 							//check total carat weight
 							if (sDoc.CaratWeight <= (decimal)0.1)
 							{
-								sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_TOTAL_CARAT_WEIGHT(index, name));
+								sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_TOTAL_CARAT_WEIGHT(index, name));
 							}
 
 							//check diamond info
@@ -355,20 +355,20 @@ namespace Core.Data
 								//check color
 								if (sDoc.Color == null)
 								{
-									sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_COLOR(index, name));
+									sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_COLOR(index, name));
 								}
 
 								//check clarity
 								if (sDoc.Clarity == null)
 								{
-									sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_CLARITY(index, name));
+									sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_CLARITY(index, name));
 								}
 							}
 							else
 							{
 								if (sDoc.Quality == null)
 								{
-									sb.Append(Res.RS.JEWELRY_ITEM_MUST_HAVE_QUALITY(index, name));
+									sb.Append(Ixrerio.Data.Res.RS.JEWELRY_ITEM_MUST_HAVE_QUALITY(index, name));
 								}
 							}
 						}
@@ -393,7 +393,7 @@ namespace Core.Data
 		/// </summary>
 		public string GUID
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_GUID);
@@ -416,7 +416,7 @@ namespace Core.Data
 		/// </summary>
 		public string WebServiceAddress
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_WEB_SERVICE_ADDRESS);

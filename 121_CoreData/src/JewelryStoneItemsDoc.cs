@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using SchemaType = Core.Sys.SchemaType;
 
 using Core.Sys;
 
@@ -9,7 +10,7 @@ namespace Core.Data
 	/// Container for the stones element; its children are stone entries, and the schema treats it
 	/// as the container for JewelryStoneItemDoc.
 	/// </summary>
-	[ClassCertifiedAttribute
+	[ClassCertified
 	(
 		NoMonetaryCalculations = true
 	)]
@@ -104,7 +105,7 @@ namespace Core.Data
 	/// One stone entry: a required numeric id attribute plus optional child elements for type,
 	/// number, carat weight, cut, color, clarity and quality.
 	/// </summary>
-	[ClassCertifiedAttribute
+	[ClassCertified
 	(
 		NoMonetaryCalculations = true
 	)]
@@ -173,7 +174,7 @@ namespace Core.Data
         /// </summary>
         public int ID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.NumberType, Use = SchemaUsage.Required)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required)]
             get
             {
                 return this.ReadInt(ATTR_ID);
@@ -186,7 +187,7 @@ namespace Core.Data
 
         public string StoneType
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, TypeOfData = TypeOfData.StringType, Recurrance = Recurrance.ZERO_OR_ONE)]
+            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne)]
             get
             {
                 // Getter and setter share the same lazy creation, so either may come first.
@@ -209,7 +210,7 @@ namespace Core.Data
 
         public int Number
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, TypeOfData = TypeOfData.NumberType, Recurrance = Recurrance.ZERO_OR_ONE)]
+            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, TypeOfData = TypeOfData.type_integer, Recurrance = Recurrance.ZeroToOne)]
             get
             {
                 // Missing or unparsable text reads as 0 through JewelryStoneNumberDoc.
@@ -234,7 +235,7 @@ namespace Core.Data
         {
             // Marked as currency type in the schema for its decimal form only; no money is
             // involved.
-            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, TypeOfData = TypeOfData.CurrencyType, Recurrance = Recurrance.ZERO_OR_ONE)]
+            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, TypeOfData = TypeOfData.type_double, Recurrance = Recurrance.ZeroToOne)]
             get
             {
                 // Missing or unparsable text reads as 0 through JewelryStoneCaratWeightDoc, using
@@ -258,7 +259,7 @@ namespace Core.Data
 
         public string Cut
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, TypeOfData = TypeOfData.StringType, Recurrance = Recurrance.ZERO_OR_ONE)]
+            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne)]
             get
             {
                 if (_stoneCut == null)
@@ -280,7 +281,7 @@ namespace Core.Data
 
         public string Color
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, TypeOfData = TypeOfData.StringType, Recurrance = Recurrance.ZERO_OR_ONE)]
+            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne)]
             get
             {
                 if (_stoneColor == null)
@@ -302,7 +303,7 @@ namespace Core.Data
 
         public string Clarity
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, TypeOfData = TypeOfData.StringType, Recurrance = Recurrance.ZERO_OR_ONE)]
+            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne)]
             get
             {
                 if (_stoneClarity == null)
@@ -324,7 +325,7 @@ namespace Core.Data
 
         public string Quality
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, TypeOfData = TypeOfData.StringType, Recurrance = Recurrance.ZERO_OR_ONE)]
+            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne)]
             get
             {
                 if (_stoneQuality == null)

@@ -146,6 +146,15 @@ namespace Core.Data
 		}
 
 		/// <summary>
+		/// Removes the pair only where the key holds that value.
+		/// </summary>
+		public bool Remove(KeyValuePair<TKey, TValue> item)
+		{
+			TValue value;
+			return TryGetValue(item.Key, out value) && EqualityComparer<TValue>.Default.Equals(value, item.Value) && Remove(item.Key);
+		}
+
+		/// <summary>
 		/// like .Get, but returns a bool and out parameter for whether the item is found
 		/// </summary>
 

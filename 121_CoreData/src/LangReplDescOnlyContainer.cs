@@ -1,5 +1,4 @@
 using Core.Sys;
-using Core.Sys.StandardTools;
 
 namespace Core.Data
 {

@@ -17,7 +17,7 @@ public static class LastModifiedDateExtensions
     {
 			// The stored ticks are read as a DateTime with an unspecified kind, and
 			// convertToLocalTime is not applied.
-			return new XWDateTime(new DateTime(sync.LastModifiedTicks), SaveFormat.MobileSyncFmt);
+			return new XWDateTime(new DateTime(sync.LastModifiedTicks), SaveFormat.DateTime);
     }
 
     /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Core.Sys;
-using Core.Sys.IO;
-using Core.Sys.StandardTools;
 
 namespace Core.Data
 {

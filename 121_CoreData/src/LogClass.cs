@@ -77,7 +77,7 @@ namespace Core.Data
             _path = Paths.LogPath;
             if (!Directory.Exists(_path))
                 ThrowCouldNotOpenLogFileInDir(_path, logName);
-            InProcLogger.RemoveOldLogs(_path, logName);
+            InProcLogger.RemoveOldLogs(_path, logName, new TimeSpan(7, 0, 0, 0));
             _filename = InProcLogger.GetLogFileName(_path, logName);
             // ReadWrite sharing lets other processes read the log while it is still open.
             _stream = new FileStream(_filename, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);

@@ -39,10 +39,10 @@ namespace Core.Data
         /// </summary>
         public FeatureInfos FeatureResults { [NotNull] get => _featureResults ?? (_featureResults = new FeatureInfos(this)); [CanBeNull] set => FeatureResults.Assign(value); }
 
-        public bool MatchByBrandFamily { [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.OPTIONAL, RequiresReview = true), NotNull] get => ReadBool(MATCH_BRAND_FAMILY); [CanBeNull] set => Write(MATCH_BRAND_FAMILY, value); }
-        public int MatchByBrandFamilyCount { [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.INT, Use = SchemaUsage.OPTIONAL, RequiresReview = true), NotNull] get => ReadInt(MATCH_BRAND_FAMILY_COUNT); [CanBeNull] set => Write(MATCH_BRAND_FAMILY_COUNT, value); }
-        public bool MatchByBrand { [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.OPTIONAL, RequiresReview = true), NotNull] get => ReadBool(MATCH_BRAND); [CanBeNull] set => Write(MATCH_BRAND, value); }
-        public int MatchByBrandCount { [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.INT, Use = SchemaUsage.OPTIONAL, RequiresReview = true), NotNull] get => ReadInt(MATCH_BRAND_COUNT); [CanBeNull] set => Write(MATCH_BRAND_COUNT, value); }
+        public bool MatchByBrandFamily { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true), NotNull] get => ReadBool(MATCH_BRAND_FAMILY); [CanBeNull] set => Write(MATCH_BRAND_FAMILY, value); }
+        public int MatchByBrandFamilyCount { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true), NotNull] get => ReadInt(MATCH_BRAND_FAMILY_COUNT); [CanBeNull] set => Write(MATCH_BRAND_FAMILY_COUNT, value); }
+        public bool MatchByBrand { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true), NotNull] get => ReadBool(MATCH_BRAND); [CanBeNull] set => Write(MATCH_BRAND, value); }
+        public int MatchByBrandCount { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true), NotNull] get => ReadInt(MATCH_BRAND_COUNT); [CanBeNull] set => Write(MATCH_BRAND_COUNT, value); }
 
         /// <summary>
         /// Checks the field directly instead of the SearchResults property, so asking does not
@@ -152,8 +152,8 @@ namespace Core.Data
         /// </summary>
         [NotNull] public FeatureValues Values { get => _values ?? (_values = new FeatureValues(this)); set => Values.Assign(value); }
 
-        public string Description { [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true), NotNull] get => ReadString(ATTR_DESCRIPTION); [CanBeNull] set => Write(ATTR_DESCRIPTION, value); }
-        public bool TopFeature { [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.INT, Use = SchemaUsage.OPTIONAL, RequiresReview = true)] get => ReadBool(ATTR_TOP_FEATURE); set => Write(ATTR_TOP_FEATURE, value); }
+        public string Description { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true), NotNull] get => ReadString(ATTR_DESCRIPTION); [CanBeNull] set => Write(ATTR_DESCRIPTION, value); }
+        public bool TopFeature { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)] get => ReadBool(ATTR_TOP_FEATURE); set => Write(ATTR_TOP_FEATURE, value); }
 
         /// <summary>
         /// Clears the cached Values wrapper after the base has destroyed its sub elements; the next
@@ -261,9 +261,9 @@ namespace Core.Data
         public FeatureValue() : base(TAG_ID) { }
         public FeatureValue([NotNull]FeatureValue peer) : base(peer) { }
 
-        public string Value { [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true), NotNull] get => ReadString(ATTR_VALUE); [CanBeNull] set => Write(ATTR_VALUE, value); }
-        public int Score { [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.INT, Use = SchemaUsage.OPTIONAL, RequiresReview = true)] get => ReadInt(ATTR_SCORE); set => Write(ATTR_SCORE, value); }
-        public int FeatureCount { [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.INT, Use = SchemaUsage.OPTIONAL, RequiresReview = true)] get => ReadInt(ATTR_COUNT); set => Write(ATTR_COUNT, value); }
+        public string Value { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true), NotNull] get => ReadString(ATTR_VALUE); [CanBeNull] set => Write(ATTR_VALUE, value); }
+        public int Score { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)] get => ReadInt(ATTR_SCORE); set => Write(ATTR_SCORE, value); }
+        public int FeatureCount { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)] get => ReadInt(ATTR_COUNT); set => Write(ATTR_COUNT, value); }
 
         // ELEMENT Name                    | Type           | Description
         // -------------------------------|-----------------|------------
@@ -341,7 +341,7 @@ namespace Core.Data
         /// </summary>
         public int TotalCount
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.INT, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get => ReadInt(TOTAL_COUNT);
             set => Write(TOTAL_COUNT, value);
         }

@@ -24,7 +24,7 @@ namespace Core.Data
         //this into xactnet.js
         public static void GetXactContentsSearchTimeoutAsync([NotNull] Action<int> onComplete)
         {
-            onComplete(ApplicationData.GetXactContentsSearchTimeout());
+            onComplete(DataIni.GetXactContentsSearchTimeout());
         }
 
         /// <summary> called directly by client-side code. The URL is looked up on the first call and cached afterwards.

@@ -49,7 +49,7 @@ namespace Core.Data
     /// </summary>
     public static XWDateTime GetLastModifiedDate(this IMobileSyncDoc sync, bool convertToLocalTime = false)
     {
-      return new XWDateTime(new DateTime(sync.LastModifiedTicks), SaveFormat.NotSet);
+      return new XWDateTime(new DateTime(sync.LastModifiedTicks), SaveFormat.DateTime);
     }
 
     /// <summary>

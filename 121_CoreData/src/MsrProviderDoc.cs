@@ -131,8 +131,8 @@ namespace Core.Data
         public string ProviderName
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Text,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadString(ATTR_NAME); }
             set { Write(ATTR_NAME, value); }
@@ -142,8 +142,8 @@ namespace Core.Data
         public string ProviderCode
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Text,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadString(ATTR_CODE); }
             set { Write(ATTR_CODE, value); }
@@ -153,8 +153,8 @@ namespace Core.Data
         public bool AllowNonAssignment
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Bool,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadBool(ATTR_ALLOW_NON_ASSIGNMENT); }
             set { Write(ATTR_ALLOW_NON_ASSIGNMENT, value); }
@@ -164,8 +164,8 @@ namespace Core.Data
         public bool AllowRoofReqLocChange
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Bool,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadBool(ATTR_ALLOW_ROOF_REQUEST_LOCATION_CHANGE); }
             set { Write(ATTR_ALLOW_ROOF_REQUEST_LOCATION_CHANGE, value); }
@@ -175,8 +175,8 @@ namespace Core.Data
         public bool AllowAvailCheck
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Bool,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadBool(ATTR_ALLOW_AVAIL_CHECK); }
             set { Write(ATTR_ALLOW_AVAIL_CHECK, value); }
@@ -186,8 +186,8 @@ namespace Core.Data
         public int ProviderID
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Int,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_integer,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadInt(ATTR_PROVIDER_ID); }
             set { Write(ATTR_PROVIDER_ID, value); }
@@ -197,8 +197,8 @@ namespace Core.Data
         public bool AllowRoofReqImagery
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Bool,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadBool(ATTR_ALLOW_ROOF_REQUEST_IMAGERY); }
             set { Write(ATTR_ALLOW_ROOF_REQUEST_IMAGERY, value); }
@@ -208,8 +208,8 @@ namespace Core.Data
         public IDRefList RequiredSuiteIDs
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.SuiteIDs,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadIDRefList(ATTR_SUITE_IDS); }
             set { Write(ATTR_SUITE_IDS, value); }
@@ -219,8 +219,8 @@ namespace Core.Data
         public string[] RequiredFeatureFlags
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.FeatureFlags,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_enumeration,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get
             {
@@ -237,8 +237,8 @@ namespace Core.Data
         public IDRefList CompanyTypes
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.CompanyTypes,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_enumeration,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadIDRefList(ATTR_COMPANY_TYPES); }
             set { Write(ATTR_COMPANY_TYPES, value); }
@@ -248,8 +248,8 @@ namespace Core.Data
         public bool CompanyTypesAreExclusions
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Bool,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadBool(ATTR_COMPANY_TYPES_ARE_EXCLUSIONS); }
             set { Write(ATTR_COMPANY_TYPES_ARE_EXCLUSIONS, value); }
@@ -261,8 +261,8 @@ namespace Core.Data
             // Profiles reuse the pipe-separated FeatureFlags schema type because they are stored
             // in the same joined form.
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.FeatureFlags,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_enumeration,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get
             {
@@ -276,8 +276,8 @@ namespace Core.Data
         public bool ProfilesAreExclusions
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Bool,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadBool(ATTR_PROFILES_ARE_EXCLUSIONS); }
             set { Write(ATTR_PROFILES_ARE_EXCLUSIONS, value); }
@@ -287,8 +287,8 @@ namespace Core.Data
         public int Order
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Int,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_integer,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadInt(ATTR_ORDER); }
             set { Write(ATTR_ORDER, value); }
@@ -298,8 +298,8 @@ namespace Core.Data
         public bool IsPrimary
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Bool,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadBool(ATTR_PRIMARY); }
             set { Write(ATTR_PRIMARY, value); }
@@ -309,8 +309,8 @@ namespace Core.Data
         public int Crc
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Int,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_integer,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadInt(ATTR_CRC); }
             set { Write(ATTR_CRC, value); }
@@ -320,8 +320,8 @@ namespace Core.Data
         public string PricingURL
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Text,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadString(ATTR_PRICING_URL); }
             set { Write(ATTR_PRICING_URL, value); }
@@ -331,8 +331,8 @@ namespace Core.Data
         public string PricingURL2
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                 TypeOfData = TypeOfData.Text,
-                 Use = SchemaUsage.Required,
+                 TypeOfData = TypeOfData.type_string,
+                 Use = SchemaUsage.required,
                  RequiresReview = true)]
             get { return ReadString(ATTR_PRICING_URL2); }
             set { Write(ATTR_PRICING_URL2, value); }
@@ -342,8 +342,8 @@ namespace Core.Data
         public string PricingText
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Text,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadString(ATTR_PRICING_TEXT); }
             set { Write(ATTR_PRICING_TEXT, value); }

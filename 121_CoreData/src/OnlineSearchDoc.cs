@@ -111,7 +111,7 @@ namespace Core.Data
 		[NotNull]
 		public OnlineSearchLangsDoc Langs
 		{
-			[SchemaMethod(SchemaType = SchemaType.FreeText, Recurrance = Recurrance.OneOrMore, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneToMany, RequiresReview = true)]
 			get
 			{
 				if (_langs == null)

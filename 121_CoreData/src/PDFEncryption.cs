@@ -202,15 +202,11 @@ namespace Core.Data
         stamper = new PdfStamper(reader, new FileStream(decryptedFileName, FileMode.Create));
         if (decompress)
         {
-          // Document.Compress is a static iTextSharp setting that applies to the whole process. It
-          // is turned back on in finally.
-          iTextSharp.text.Document.Compress = false;
           int max = reader.NumberOfPages + 1;
           for (int i = 1; i < max; i++)
           {
-            // Setting the content back makes it be written again under the current compression
-            // setting.
-            reader.SetPageContent(i, reader.GetPageContent(i));
+            // Setting the content back writes it again without compression.
+            reader.SetPageContent(i, reader.GetPageContent(i), PdfStream.NO_COMPRESSION);
           }
           return true;
         }
@@ -225,8 +221,6 @@ namespace Core.Data
       {
         if (stamper != null)
           stamper.Close();
-        if (decompress)
-          iTextSharp.text.Document.Compress = true;
       }
     }
 

@@ -585,7 +585,7 @@ namespace Core.Data
         /// </summary>
         public bool Get(CountryType country, out PLCatalogCountryDoc doc)
         {
-            if (country == CountryType.None)
+            if (country == CountryType.UNKNOWN)
             {
                 doc = null;
                 return false;

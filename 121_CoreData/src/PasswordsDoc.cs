@@ -5,6 +5,7 @@ using Core.Sys;
 
 namespace Core.Data
 {
+    using BCrypt = BCrypt.Net.BCrypt;
     public class OldPasswordDoc : XactDocContained
     {
         private static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("OLD_PASSWORD");
@@ -276,7 +277,7 @@ namespace Core.Data
             if (passwordHash.Length == 0)
                 return (password.Length == 0);
 
-            return BCrypt.CheckPassword(password, passwordHash);
+            return BCrypt.Verify(password, passwordHash);
         }
 
         public bool CheckPassword([NotNull] string password)
@@ -351,7 +352,7 @@ namespace Core.Data
 
         internal static byte[] EncryptPassword(string password)
         {
-            if (!BuildType.Online)
+            if (BuildType.Online == BuildOnlineEnum.NotOnline)
                 return Encryptor.Encrypt(password);
             else
                 return OnlineEncrypt(password);
@@ -359,7 +360,7 @@ namespace Core.Data
 
         internal static string DecryptPassword(byte[] bytes)
         {
-            if (!BuildType.Online)
+            if (BuildType.Online == BuildOnlineEnum.NotOnline)
                 return Encryptor.Decrypt(bytes);
             else
             {

@@ -147,10 +147,10 @@ namespace Core.Data
         return string.Empty;
 
       StringBuilder sb = new StringBuilder();
-      PRTokeniser tokenizer = new PRTokeniser(new RandomAccessFileOrArray(bytes));
+      PrTokeniser tokenizer = new PrTokeniser(new RandomAccessFileOrArray(bytes));
       while (tokenizer.NextToken())
       {
-        if (tokenizer.TokenType == PRTokeniser.TK_STRING)
+        if (tokenizer.TokenType == PrTokeniser.TK_STRING)
         {
           string s = tokenizer.StringValue;
           bool skip = false;

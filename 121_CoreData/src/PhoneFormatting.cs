@@ -20,7 +20,7 @@ namespace Core.Data
 		[NotNull]
 		public static string GetPhoneUnformatted(PhoneFormats format, [NotNull] string phone)
 		{
-			if(format == PhoneFormats.USCan)
+			if(format == PhoneFormats.NorthAmerica)
 			{
 				// Only dashes, parentheses, dots and spaces are removed; other characters such as
 				// letters or "+" stay in the string.
@@ -45,7 +45,7 @@ namespace Core.Data
 			// Seven digits are left-padded with spaces to ten, giving three blank area-code
 			// positions. Eight or nine digits are right-padded with spaces. More than ten digits
 			// are cut to the first ten.
-			if(format == PhoneFormats.USCan && digits.Length > 0)
+			if(format == PhoneFormats.NorthAmerica && digits.Length > 0)
 			{
 				// pad if less than 10 (either 7 or 8)
 				if(digits.Length < 10)
@@ -70,7 +70,7 @@ namespace Core.Data
 
 		public static string GetPhoneFormatted([NotNull] string value, PhoneFormats format)
 		{
-			if(format == PhoneFormats.USCan)
+			if(format == PhoneFormats.NorthAmerica)
 			{
 				// The length is measured after trimming, but the substrings come from the
 				// untrimmed value. Lengths other than 0, 7 and 10 are returned unchanged.
@@ -90,7 +90,7 @@ namespace Core.Data
 
 		public static bool ValidatePhone(PhoneFormats format, [NotNull] string phone)
 		{
-			if (format == PhoneFormats.USCan)
+			if (format == PhoneFormats.NorthAmerica)
 				return ValidateUSCanPhone(phone);
 			else
 				return ValidatePhoneFreeForm(phone); //always true.
@@ -126,7 +126,7 @@ namespace Core.Data
 		public static string FormatPhone([NotNull] string number, [NotNull] string ext, string extIntroString, bool leavePhoneEmptyIfEmpty, PhoneFormats format, bool useDashForAreaCodeSeparator)
 		{
 			string areaCodeFormat = useDashForAreaCodeSeparator ? AREA_CODE_FORMAT_DASH : AREA_CODE_FORMAT_PARENS;
-			if (format == PhoneFormats.USCan)
+			if (format == PhoneFormats.NorthAmerica)
 			{
 				// Every non-digit is stripped here, unlike GetPhoneUnformatted, which removes only
 				// separator characters.

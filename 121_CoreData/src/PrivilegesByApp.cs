@@ -13,7 +13,7 @@ namespace Core.Data
     /// </summary>
     public static List<PrivilegeGrouping<PrivilegeEnum>> GetXm8Privileges(bool includeActvityReport, bool includeDepreciation, bool includeEBRCB)
     {
-      var isOnline = BuildType.Online;
+      var isOnline = BuildType.Online != BuildOnlineEnum.NotOnline;
       // The SolveLio flag is passed down to IsIncluded, which does not consult it, so it currently
       // changes nothing in the result.
       return GetXm8Privileges(includeActvityReport, includeDepreciation, includeEBRCB, includeNonOnline: !isOnline, includeOnline: isOnline, includeSolveLio: BuildType.Product == BuildProductEnum.SolveLio);

@@ -710,7 +710,7 @@ namespace Core.Data
           Filename = file.Name;
           // The file's own write time is stored, so WriteToPath can restore it on the written
           // copy.
-          LastModified = new XWDateTime(file.LastWriteTime, SaveFormat.DB22_Format);
+          LastModified = new XWDateTime(file.LastWriteTime, SaveFormat.DateTime);
           return true;
         }
       }

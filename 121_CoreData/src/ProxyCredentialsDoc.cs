@@ -1,7 +1,5 @@
 using Core.Sys;
-using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 using System;
 
 namespace Core.Data

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Core.Sys;
-using Jalterel.Core.Sys;
 
 namespace Core.Data
 {	// unique user roles only - this is referenced by the role doc if we use it and is omitted otherwise

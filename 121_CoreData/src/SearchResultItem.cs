@@ -108,10 +108,10 @@ namespace Core.Data
         {
             switch (countryType)
             {
-                case CountryType.Australia:
+                case CountryType.AUSTRALIA:
                     return 7184;
 
-                case CountryType.UnitedKingdom:
+                case CountryType.UK:
                     return 10551;
 
                 default:
@@ -161,67 +161,67 @@ namespace Core.Data
 
         public decimal ItemID
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.ID, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDecimal(ATTR_ITEM_ID); }
             set { Write(ATTR_ITEM_ID, value); }
         }
         public bool IsPLItem
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_IS_PL); }
             set { Write(ATTR_IS_PL, value); }
         }
         public bool IsMILItemInfo
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_IS_MIL_ITEM); }
             set { Write(ATTR_IS_MIL_ITEM, value); }
         }
         public DrillDownEnum DrillDownType
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (DrillDownEnum)ReadInt(ATTR_DRILL_DOWN_TYPE); }
             set { Write(ATTR_DRILL_DOWN_TYPE, (int)value); }
         }
         public decimal DrillDownItemID
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDecimal(ATTR_DILL_DOWN_ITEM_ID); }
             set { Write(ATTR_DILL_DOWN_ITEM_ID, value); }
         }
         public decimal VendorID
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDecimal(ATTR_VENDOR_ID); }
             set { Write(ATTR_VENDOR_ID, value); }
         }
         public decimal GroupID
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDecimal(ATTR_GROUP_ID); }
             set { Write(ATTR_GROUP_ID, value); }
         }
         public string DepartmentName
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_DEPT); }
             set { Write(ATTR_DEPT, value); }
         }
         public decimal DepreciationCap
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDecimal(ATTR_DEPR_CAP); }
             set { Write(ATTR_DEPR_CAP, value); }
         }
         public decimal DepreciationFactor
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDecimal(ATTR_DEPR_FACTOR); }
             set { Write(ATTR_DEPR_FACTOR, value); }
         }
         public decimal LifeExpectancy
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get 
             {
                 // When no life expectancy is stored, it is derived as the rounded reciprocal of
@@ -240,19 +240,19 @@ namespace Core.Data
         }
         public string Type
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_TYPE); }
             set { Write(ATTR_TYPE, value); }
         }
         public string Manufacturer
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_MANUFACTURER); }
             set { Write(ATTR_MANUFACTURER, value); }
         }
         public string Vendor
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { GetVendorAndStockAttribute(ReadString(ATTR_VENDOR)); return _vendorName; }
             // The stored attribute is parsed first so the unchanged half (the stock flag here, the
             // name in IsInStock) keeps its current value when the attribute is rewritten. Dropping
@@ -302,128 +302,128 @@ namespace Core.Data
         private string _vendorName;
         public string Description
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_DESC); }
             set { Write(ATTR_DESC, value); }
         }
         public string Sku
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_SKU); }
             set { Write(ATTR_SKU, value); }
         }
         public string Model
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_MODEL); }
             set { Write(ATTR_MODEL, value); }
         }
         public bool IsLowestPrice
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_IS_LOW_PRICE); }
             set { Write(ATTR_IS_LOW_PRICE, value); }
         }
         public bool IsMedianPrice
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_IS_MEDIAN_PRICE); }
             set { Write(ATTR_IS_MEDIAN_PRICE, value); }
         }
         public double Price
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_PRICE); }
             set { Write(ATTR_PRICE, value); }
         }
         public double PriceHigh
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_PRICE_HIGH); }
             set { Write(ATTR_PRICE_HIGH, value); }
         }
         public XWDateTime PriceDate
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDateTime(ATTR_PRICE_DATE); }
             set { Write(ATTR_PRICE_DATE, value); }
         }
 
         public double ShippingRate
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_SHIPPING_RATE); }
             set { Write(ATTR_SHIPPING_RATE, value); }
         }
         public bool HasShippingRate
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_HAS_SHIPPING_RATE); }
             set { Write(ATTR_HAS_SHIPPING_RATE, value); }
         }
         public bool IncludeShippingInPrice
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_INCLUDE_SHIPPING_RATE_IN_PRICE); }
             set { Write(ATTR_INCLUDE_SHIPPING_RATE_IN_PRICE, value); }
         }
         public string Category
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_CATEGORY); }
             set { Write(ATTR_CATEGORY, value); }
         }
         public string Selector
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_SELECTOR); }
             set { Write(ATTR_SELECTOR, value); }
         }
         public bool IsReplacement
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_IS_REPLACEMENT); }
             set { Write(ATTR_IS_REPLACEMENT, value); }
         }
         public string ComponentCode
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_COMPONENT_CODE); }
             set { Write(ATTR_COMPONENT_CODE, value); }
         }
         public string URL
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_URL); }
             set { Write(ATTR_URL, value); }
         }
         public string City
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_CITY); }
             set { Write(ATTR_CITY, value); }
         }
         public string ReplacementModel
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_REP_MODEL); }
             set { Write(ATTR_REP_MODEL, value); }
         }
         public string ReplacementManufacturer
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_REP_MAN); }
             set { Write(ATTR_REP_MAN, value); }
         }
         public string ReplacementDescription
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_REP_DESC); }
             set { Write(ATTR_REP_DESC, value); }
         }
         public SourceEnum Source
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (SearchResultItem.SourceEnum)ReadInt(ATTR_SOURCE); }
             set { Write(ATTR_SOURCE, (int)value); }
         }
@@ -437,7 +437,7 @@ namespace Core.Data
         /// </summary>
         public ItemAttrs Attributes
         {
-            [SchemaMethod(SchemaType = SchemaType.ContainedDocObj, Recurrance = Recurrance.Unary, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get 
             {
                 if (_attrsDoc == null)
@@ -461,13 +461,13 @@ namespace Core.Data
         }
         public string ImageURL
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_IMAGE_URL); }
             set { Write(ATTR_IMAGE_URL, value); }
         }
         public string ImageThumbnailURL
         {
-            [SchemaMethod(SchemaType = SchemaType.SingleValue, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_IMAGE_THUMB_URL); }
             set { Write(ATTR_IMAGE_THUMB_URL, value); }
         }

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Security;
 using Core.Sys;
-using Fendanex.Logging;
 using Collections=System.Collections.Specialized;
 
 namespace Core.Data

@@ -62,7 +62,7 @@ namespace Core.Data
         {
             // These attributes mark each getter for schema generation; Required and RequiresReview
             // apply to the schema, not to reads at run time.
-            [SchemaMethod(SchemaType = SchemaType.IsChildAttribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return (ReadInt(ColumnDoc.ATTR_COL_NUM));
@@ -77,7 +77,7 @@ namespace Core.Data
 
         public string ColName
         {
-            [SchemaMethod(SchemaType = SchemaType.IsChildAttribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(ColumnDoc.ATTR_COL_NAME);
@@ -90,7 +90,7 @@ namespace Core.Data
 
         public int VisibleIndex
         {
-            [SchemaMethod(SchemaType = SchemaType.IsChildAttribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 // ViewDoc.Validate treats two columns with the same VisibleIndex as invalid.
@@ -104,7 +104,7 @@ namespace Core.Data
 
         public int SortIndex
         {
-            [SchemaMethod(SchemaType = SchemaType.IsChildAttribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return (ReadInt(ColumnDoc.ATTR_SORT_INDEX));
@@ -117,7 +117,7 @@ namespace Core.Data
 
         public int SortOrder
         {
-            [SchemaMethod(SchemaType = SchemaType.IsChildAttribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return (ReadInt(ColumnDoc.ATTR_SORT_ORDER));
@@ -130,7 +130,7 @@ namespace Core.Data
 
         public bool IsAutoWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.IsChildAttribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadBool(ColumnDoc.ATTR_IS_AUTO_WIDTH);
@@ -146,7 +146,7 @@ namespace Core.Data
         /// </summary>
         public int Width
         {
-            [SchemaMethod(SchemaType = SchemaType.IsChildAttribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return (ReadInt(ColumnDoc.ATTR_WIDTH));
@@ -159,7 +159,7 @@ namespace Core.Data
 
         public bool Hidden
         {
-            [SchemaMethod(SchemaType = SchemaType.IsChildAttribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadBool(ColumnDoc.ATTR_HIDDEN);
@@ -172,7 +172,7 @@ namespace Core.Data
 
         public bool NoneStandard
         {
-            [SchemaMethod(SchemaType = SchemaType.IsChildAttribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadBool(ColumnDoc.ATTR_NONE_STANDARD);
@@ -185,7 +185,7 @@ namespace Core.Data
 
         public string FieldName
         {
-            [SchemaMethod(SchemaType = SchemaType.IsChildAttribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(ColumnDoc.ATTR_FIELD_NAME);
@@ -198,7 +198,7 @@ namespace Core.Data
 
         public string DisplayName
         {
-            [SchemaMethod(SchemaType = SchemaType.IsChildAttribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(ColumnDoc.ATTR_DISPLAY_NAME);
@@ -348,7 +348,7 @@ namespace Core.Data
 
         public SortDirectionEnum SortDirection
         {
-            [SchemaMethod(SchemaType = SchemaType.IsChildAttribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 // The stored int is cast back without a range check, so a value outside 0 to 2
@@ -363,7 +363,7 @@ namespace Core.Data
 
         public int SortColumn
         {
-            [SchemaMethod(SchemaType = SchemaType.IsChildAttribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return (ReadInt(ColumnsDoc.ATTR_SORT_COLUMN));
@@ -449,7 +449,7 @@ namespace Core.Data
         }
         public ColumnsDoc Columns
         {
-            [SchemaMethod(SchemaType = SchemaType.HasChildEle, Recurrance = Recurrance.OneOrMore, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneToMany, RequiresReview = true)]
             get
             {
                 // Created on first access and cached, so the column container stays bound to this
@@ -469,7 +469,7 @@ namespace Core.Data
         }
         public bool IsContentsView
         {
-            [SchemaMethod(SchemaType = SchemaType.IsChildAttribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return (ReadBool(ATTR_IS_CONTENTS_VIEW));
@@ -536,7 +536,7 @@ namespace Core.Data
 
         public int ID
         {
-            [SchemaMethod(SchemaType = SchemaType.IsChildAttribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadIDAttribute(SmartListDoc.IDPrefix);
@@ -563,7 +563,7 @@ namespace Core.Data
 
         public ViewDoc View
         {
-            [SchemaMethod(SchemaType = SchemaType.HasChildEle, Recurrance = Recurrance.OneOrMore, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneToMany, RequiresReview = true)]
             get
             {
                 // Lazily creates and caches the view child; DestroySubElements clears the cache so

@@ -4,7 +4,6 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using Core.Data.Res;
 using Core.Sys;
-using Fendanex.Logging;
 
 namespace Core.Data
 {

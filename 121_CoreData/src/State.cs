@@ -105,7 +105,7 @@ namespace Core.Data
         [NotNull]
         private static CountryInfo CreateCanadaList()
         {
-            CountryInfo info = new CountryInfo(CountryType.Canada);
+            CountryInfo info = new CountryInfo(CountryType.CANADA);
             info.Add("AB", "ALBERTA");
             info.Add("BC", "BRITISH_COLUMBIA");
             info.Add("MB", "MANITOBA");
@@ -249,7 +249,7 @@ namespace Core.Data
         [NotNull]
         private static CountryInfo CreateIrelandList()
         {
-            CountryInfo info = new CountryInfo(CountryType.Ireland);
+            CountryInfo info = new CountryInfo(CountryType.IRELAND);
 
             // EIRE (Republic of Ireland)
             info.Add("CAR", "CARLOW");
@@ -288,7 +288,7 @@ namespace Core.Data
         [NotNull]
         private static CountryInfo CreateNetherlandsList()
         {
-            CountryInfo info = new CountryInfo(CountryType.Netherlands);
+            CountryInfo info = new CountryInfo(CountryType.NETHERLANDS);
             info.Add(CANADA_NEWFL_AND_LAB_CODE, "NETHERLANDS");
             return info;
         }
@@ -299,7 +299,7 @@ namespace Core.Data
         [NotNull]
         private static CountryInfo CreateFranceList()
         {
-            CountryInfo info = new CountryInfo(CountryType.France);
+            CountryInfo info = new CountryInfo(CountryType.FRANCE);
             info.Add("FR", "FRANCE");
             return info;
         }
@@ -310,7 +310,7 @@ namespace Core.Data
         [NotNull]
         private static CountryInfo CreateBelgiumList()
         {
-            CountryInfo info = new CountryInfo(CountryType.Belgium);
+            CountryInfo info = new CountryInfo(CountryType.BELGIUM);
             info.Add("BE", "BELGIUM");
             return info;
         }
@@ -321,7 +321,7 @@ namespace Core.Data
         [NotNull]
         private static CountryInfo CreateAustraliaList()
         {
-            CountryInfo info = new CountryInfo(CountryType.Australia);
+            CountryInfo info = new CountryInfo(CountryType.AUSTRALIA);
             info.Add("ACT", "AUSTRALIAN_CAPITAL_TERRITORY");
             info.Add("NSW", "AUS_NEW_SOUTH_WALES");
             info.Add(CANADA_NW_TERRITORIES_CODE, "AUS_NORTHERN_TERRITORY");
@@ -339,7 +339,7 @@ namespace Core.Data
         [NotNull]
         private static CountryInfo CreateBrazilList()
         {
-            CountryInfo info = new CountryInfo(CountryType.Brazil);
+            CountryInfo info = new CountryInfo(CountryType.BRAZIL);
             info.Add("AC", "BRAZIL_ACRE");
             info.Add("AL", "BRAZIL_ALAGOAS");
             info.Add("AP", "BRAZIL_AMAPA");
@@ -395,19 +395,19 @@ namespace Core.Data
                         case CountryType.USA:
                             info = CreateUSAList();
                             break;
-                        case CountryType.Canada:
+                        case CountryType.CANADA:
                             info = CreateCanadaList();
                             break;
-                        case CountryType.Australia:
+                        case CountryType.AUSTRALIA:
                             info = CreateAustraliaList();
                             break;
-                        case CountryType.Belgium:
+                        case CountryType.BELGIUM:
                             info = CreateBelgiumList();
                             break;
-                        case CountryType.Brazil:
+                        case CountryType.BRAZIL:
                             info = CreateBrazilList();
                             break;
-                        case CountryType.France:
+                        case CountryType.FRANCE:
                             info = CreateFranceList();
                             break;
                         // Hong Kong, Pakistan and South Africa get an empty list. Lookups,
@@ -415,10 +415,10 @@ namespace Core.Data
                         case CountryType.HongKong:
                             info = new CountryInfo(CountryType.HongKong);
                             break;
-                        case CountryType.Ireland:
+                        case CountryType.IRELAND:
                             info = CreateIrelandList();
                             break;
-                        case CountryType.Netherlands:
+                        case CountryType.NETHERLANDS:
                             info = CreateNetherlandsList();
                             break;
                         case CountryType.Pakistan:
@@ -450,8 +450,8 @@ namespace Core.Data
             CountryInfo countryInfo = State.GetCountryInfo(CountryType.USA);
             countries.Add(CountryType.USA, countryInfo);
 
-            countryInfo = State.GetCountryInfo(CountryType.Canada);
-            countries.Add(CountryType.Canada, countryInfo);
+            countryInfo = State.GetCountryInfo(CountryType.CANADA);
+            countries.Add(CountryType.CANADA, countryInfo);
             return countries;
         }
 
@@ -468,20 +468,20 @@ namespace Core.Data
             CountryInfo countryInfo = State.GetCountryInfo(CountryType.UK);
             countries.Add(CountryType.UK, countryInfo);
 
-            countryInfo = State.GetCountryInfo(CountryType.Ireland);
-            countries.Add(CountryType.Ireland, countryInfo);
+            countryInfo = State.GetCountryInfo(CountryType.IRELAND);
+            countries.Add(CountryType.IRELAND, countryInfo);
 
-            countryInfo = State.GetCountryInfo(CountryType.Netherlands);
-            countries.Add(CountryType.Netherlands, countryInfo);
+            countryInfo = State.GetCountryInfo(CountryType.NETHERLANDS);
+            countries.Add(CountryType.NETHERLANDS, countryInfo);
 
-            countryInfo = State.GetCountryInfo(CountryType.France);
-            countries.Add(CountryType.France, countryInfo);
+            countryInfo = State.GetCountryInfo(CountryType.FRANCE);
+            countries.Add(CountryType.FRANCE, countryInfo);
 
-            countryInfo = State.GetCountryInfo(CountryType.Belgium);
-            countries.Add(CountryType.Belgium, countryInfo);
+            countryInfo = State.GetCountryInfo(CountryType.BELGIUM);
+            countries.Add(CountryType.BELGIUM, countryInfo);
 
-            countryInfo = State.GetCountryInfo(CountryType.Australia);
-            countries.Add(CountryType.Australia, countryInfo);
+            countryInfo = State.GetCountryInfo(CountryType.AUSTRALIA);
+            countries.Add(CountryType.AUSTRALIA, countryInfo);
 
             countryInfo = State.GetCountryInfo(CountryType.HongKong);
             countries.Add(CountryType.HongKong, countryInfo);
@@ -492,8 +492,8 @@ namespace Core.Data
             countryInfo = State.GetCountryInfo(CountryType.SouthAfrica);
             countries.Add(CountryType.SouthAfrica, countryInfo);
 
-            countryInfo = State.GetCountryInfo(CountryType.Brazil);
-            countries.Add(CountryType.Brazil, countryInfo);
+            countryInfo = State.GetCountryInfo(CountryType.BRAZIL);
+            countries.Add(CountryType.BRAZIL, countryInfo);
 
             return countries;
         }
@@ -537,7 +537,7 @@ namespace Core.Data
         internal static StateInfo GuessState(CountryProductType product, string abbreviation, out CountryType ct)
         {
             Countries ctries = GetCountries(product);
-            ct = CountryType.Unknown;
+            ct = CountryType.UNKNOWN;
             if (ctries != null)
             {
                 return ctries.GuessState(abbreviation, out ct);
@@ -734,7 +734,7 @@ namespace Core.Data
             StateInfo stateInfo = GuessState(product, abbreviation, out ct);
             // Both checks are needed: GuessState can yield EmptyState with Unknown, or null with
             // Unknown, and neither case names a country.
-            if ((stateInfo != null) && (ct != CountryType.Unknown))
+            if ((stateInfo != null) && (ct != CountryType.UNKNOWN))
             {
                 return ct;
             }
@@ -749,7 +749,7 @@ namespace Core.Data
             {
                 return CountryType.UK;
             }
-            return CountryType.Unknown;
+            return CountryType.UNKNOWN;
         }
 
         /// <summary>
@@ -771,16 +771,16 @@ namespace Core.Data
             switch (country)
             {
                 case CountryType.USA:
-                case CountryType.Canada:
+                case CountryType.CANADA:
                     return CountryProductType.USACAN;
                 case CountryType.UK:
-                case CountryType.Ireland:
-                case CountryType.Netherlands:
-                case CountryType.France:
+                case CountryType.IRELAND:
+                case CountryType.NETHERLANDS:
+                case CountryType.FRANCE:
                 case CountryType.HongKong:
                 case CountryType.Pakistan:
-                case CountryType.Brazil:
-                case CountryType.Australia:
+                case CountryType.BRAZIL:
+                case CountryType.AUSTRALIA:
                 case CountryType.SouthAfrica:
                     return CountryProductType.Global;
             }
@@ -793,7 +793,7 @@ namespace Core.Data
             // country belongs to the Global product, whatever the state is. Only USA, Canada and
             // other non-Global countries are checked against the list. For example, ("XX", UK)
             // gives true and ("XX", USA) gives false.
-            return (string.IsNullOrEmpty(state) || (country == CountryType.Unknown) || (CountryProductType.Global == GetCountryProductTypeFromCountry(country)) || GetCountryInfo(country).ContainsKey(state));
+            return (string.IsNullOrEmpty(state) || (country == CountryType.UNKNOWN) || (CountryProductType.Global == GetCountryProductTypeFromCountry(country)) || GetCountryInfo(country).ContainsKey(state));
         }
 
         /// <summary>
@@ -846,7 +846,7 @@ namespace Core.Data
                 }
             }
             // No match gives null rather than EmptyState, so callers must check for null.
-            ct = CountryType.Unknown;
+            ct = CountryType.UNKNOWN;
             return null;
         }
 

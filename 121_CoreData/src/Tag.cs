@@ -717,7 +717,7 @@ namespace Core.Data
                     // A Date tag gets date-only save format on read, just as it does on write in
                     // SetValue, so both sides agree.
                     if (Type == TagTypeEnum.Date)
-                        dt = dt.WithSaveFormat(SaveFormat.DateOnly);
+                        dt = dt.WithSaveFormat(SaveFormat.Date);
                     
                     return dt;
                 default:
@@ -762,7 +762,7 @@ namespace Core.Data
                         // InvalidTagFormatException and not as the underlying cast error.
                         XWDateTime dt = (XWDateTime)sourceValue;
                         if (Type == TagTypeEnum.Date)
-                            dt = dt.WithSaveFormat(SaveFormat.DateOnly);
+                            dt = dt.WithSaveFormat(SaveFormat.Date);
 
                         TagStringValue = XWDateTime.ToDb(dt);
                     }
@@ -1002,7 +1002,7 @@ namespace Core.Data
                 if (_templateTypeList == null)
                 {
                     _templateTypeList = new EnumDbUIList<TemplateTypeEnum>(
-                                            TemplateTypeEnum.Unknown,
+                                            TemplateTypeEnum.Unknown, new[] {
                                             new EnumDbUI<TemplateTypeEnum>(TemplateTypeEnum.AerialSketch, "1RAS", Res.RS.TMPLT_TYPE_AERIAL_SKETCH),
                                             new EnumDbUI<TemplateTypeEnum>(TemplateTypeEnum.Administrative, "1FA0", Res.RS.TMPLT_TYPE_ADMIN),
                                             new EnumDbUI<TemplateTypeEnum>(TemplateTypeEnum.AdministrativeSubDoc, "1FA0S", Res.RS.TMPLT_TYPE_ADMIN_SD),
@@ -1054,7 +1054,7 @@ namespace Core.Data
                                             new EnumDbUI<TemplateTypeEnum>(TemplateTypeEnum.WorkorderBc, "1RWBC0", Res.RS.TMPLT_TYPE_WO_BC),
                                             new EnumDbUI<TemplateTypeEnum>(TemplateTypeEnum.WorkorderBcSubDoc, "1RWBC0S", Res.RS.TMPLT_TYPE_WO_BC_SD),
                                             new EnumDbUI<TemplateTypeEnum>(TemplateTypeEnum.WorkorderBlank, "1RW0B", Res.RS.TMPLT_TYPE_WO_BLANK)
-                                            );
+                                            });
                 }
 
                 return _templateTypeList;

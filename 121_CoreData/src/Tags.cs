@@ -840,7 +840,7 @@ namespace Core.Data
                         // Date targets drop the time part before saving, so a filter matches on
                         // the day alone.
                         if (_targetType == TagTypeEnum.Date)
-                            dt = dt.WithSaveFormat(SaveFormat.DATE_ONLY);
+                            dt = dt.WithSaveFormat(SaveFormat.Date);
 
                         return XWDateTime.ToDb(dt);
 
@@ -885,7 +885,7 @@ namespace Core.Data
                     }
 
                     if (_targetType == TagTypeEnum.Date)
-                        parsedDate = parsedDate.WithSaveFormat(SaveFormat.DATE_ONLY);
+                        parsedDate = parsedDate.WithSaveFormat(SaveFormat.Date);
 
                     return parsedDate;
                 default:
@@ -919,7 +919,7 @@ namespace Core.Data
                     XWDateTime dt = (XWDateTime)value;
 
                     if (_targetType == TagTypeEnum.Date)
-                        dt = dt.WithSaveFormat(SaveFormat.DATE_ONLY);
+                        dt = dt.WithSaveFormat(SaveFormat.Date);
 
                     valid = IsValueValidForFilter(dt);
                     break;

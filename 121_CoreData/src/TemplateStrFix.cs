@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using Collections=System.Collections.Specialized;
 using Core.Sys;
-using Fendanex.Logging;
 
 namespace Core.Data
 {

@@ -261,7 +261,7 @@ namespace Core.Data
                 settingEle.SetAttributeValue(TimerSettingDoc.ATTR_TYPE, XNET);
                 settingsRootEle.AppendChild(settingEle);
 
-                Element operationsEle = settingsRootEle.FindChildElement(TimerOperationsDoc.TAG_OPERATIONS);
+                Element operationsEle = settingsRootEle.GetFirstChildByTag(TimerOperationsDoc.TAG_OPERATIONS);
                 if (operationsEle != null)
                 {
                     Element newOperationsEle = tmpDOM.CreateElement(TimerOperationsDoc.TAG_OPERATIONS);
@@ -269,7 +269,7 @@ namespace Core.Data
 
                     // Only elements with the expected tags are copied; any other children of the
                     // old lists are dropped.
-                    Element operationEle = operationsEle.FindChildElement(TimerOperationDoc.TAG_OPERATION);
+                    Element operationEle = operationsEle.GetFirstChildByTag(TimerOperationDoc.TAG_OPERATION);
                     while (operationEle != null)
                     {
                         Element newOperationEle = tmpDOM.CreateElement(TimerOperationDoc.TAG_OPERATION);
@@ -282,13 +282,13 @@ namespace Core.Data
                     settingEle.AppendChild(newOperationsEle);
                 }
 
-                Element daysEle = settingsRootEle.FindChildElement(TimerDaysDoc.TAG_DAYS);
+                Element daysEle = settingsRootEle.GetFirstChildByTag(TimerDaysDoc.TAG_DAYS);
                 if (daysEle != null)
                 {
                     Element newDaysEle = tmpDOM.CreateElement(TimerDaysDoc.TAG_DAYS);
                     newDaysEle.CloneAttributesFrom(daysEle);
 
-                    Element dayEle = daysEle.FindChildElement(TimerDayDoc.TAG_DAY);
+                    Element dayEle = daysEle.GetFirstChildByTag(TimerDayDoc.TAG_DAY);
                     while (dayEle != null)
                     {
                         Element newDayEle = tmpDOM.CreateElement(TimerDayDoc.TAG_DAY);
@@ -301,13 +301,13 @@ namespace Core.Data
                     settingEle.AppendChild(newDaysEle);
                 }
 
-                Element startTimesEle = settingsRootEle.FindChildElement(TimerStartTimesDoc.TAG_START_TIMES);
+                Element startTimesEle = settingsRootEle.GetFirstChildByTag(TimerStartTimesDoc.TAG_START_TIMES);
                 if (startTimesEle != null)
                 {
                     Element newStartTimesEle = tmpDOM.CreateElement(TimerStartTimesDoc.TAG_START_TIMES);
                     newStartTimesEle.CloneAttributesFrom(startTimesEle);
 
-                    Element startTimeEle = startTimesEle.FindChildElement(TimerStartTimeDoc.TAG_START_TIME);
+                    Element startTimeEle = startTimesEle.GetFirstChildByTag(TimerStartTimeDoc.TAG_START_TIME);
                     while (startTimeEle != null)
                     {
                         Element newStartTimeEle = tmpDOM.CreateElement(TimerStartTimeDoc.TAG_START_TIME);

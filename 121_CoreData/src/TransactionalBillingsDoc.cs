@@ -68,7 +68,7 @@ namespace Core.Data
 		/// </summary>
 		public long CreatedByXid
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute,TypeOfData = TypeOfData.WebId,Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute,TypeOfData = TypeOfData.type_string,Use = SchemaUsage.required)]
 			get { return ReadLong(ATTR_CREATED_BY_XID); }
 			set { Write(ATTR_CREATED_BY_XID, value); }
 		}
@@ -78,7 +78,7 @@ namespace Core.Data
 		/// </summary>
 		public string Keycode
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute,TypeOfData = TypeOfData.String,MaxLength = 20,Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute,TypeOfData = TypeOfData.type_string,MaxLength = 20,Use = SchemaUsage.required)]
 			get { return ReadString(ATTR_KEYCODE); }
 			set { Write(ATTR_KEYCODE, value); }
 		}
@@ -89,7 +89,7 @@ namespace Core.Data
 		/// </summary>
 		public XWDateTime TransactionDate
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.required)]
 			get { return ReadDate(ATTR_TRANSACTION_DATE); }
 			private set
 			{
@@ -107,14 +107,14 @@ namespace Core.Data
 		/// </summary>
 		public TransactionType TransactionType
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute,TypeOfData = TypeOfData.ClassMapEnum,Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute,TypeOfData = TypeOfData.type_enumeration,Use = SchemaUsage.required)]
 			get { return (TransactionType)ReadInt(ATTR_TRANSACTION_TYPE); }
 			set { Write(ATTR_TRANSACTION_TYPE, (int)value); }
 		}
 
 		public string XactNetAddress
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute,TypeOfData = TypeOfData.String,MaxLength = 31,Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute,TypeOfData = TypeOfData.type_string,MaxLength = 31,Use = SchemaUsage.required)]
 			get { return ReadString(ATTR_XACTNET_ADDRESS); }
 			set { Write(ATTR_XACTNET_ADDRESS, value); }
 		}
@@ -154,7 +154,7 @@ namespace Core.Data
 			TransactionType = type;
 			Keycode = keycode;
 			// Stamps the creation time, which the setter then stores as UTC.
-			TransactionDate = new XWDateTime(saveFormat : SaveFormat.XwXml);
+			TransactionDate = new XWDateTime(true, saveFormat : SaveFormat.DateTime);
 			CreatedByXid = createdByXid;
 		}
 	}

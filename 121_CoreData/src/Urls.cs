@@ -189,7 +189,7 @@ namespace Core.Data
 			IniFile ini = new IniFile(path);
 			// Load must succeed before GetValue is tried; url is left untouched on failure, which
 			// keeps the caller's empty string.
-			if (ini.Load(out msg) && ini.GetValue("System Settings", iniItem, ref url, ref msg)) return true;
+			if (ini.Load(out msg) && ini.GetValue("System Settings", iniItem, ref url, out msg)) return true;
 			return false;
 		}
 		/// <summary>

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Core.Sys;
-using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 
 namespace Core.Data
 {
@@ -23,9 +21,9 @@ namespace Core.Data
         /// </summary>
         public long Xid
         {
-            [SchemaMethod(SchemaType = SchemaType.User,
-                TypeOfData = TypeOfData.BigInt,
-                Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Element,
+                TypeOfData = TypeOfData.type_long,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return this.ReadLong(TAG_XID); }
             set { this.Write(TAG_XID, value); }
@@ -37,9 +35,9 @@ namespace Core.Data
         
         public string UserXid
         {
-            [SchemaMethod(SchemaType = SchemaType.User,
-                TypeOfData = TypeOfData.Text,
-                Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return this.ReadIDAttributeString(UserXidPrefix); }
             set { this.WriteIDAttribute(UserXidPrefix, value); }
@@ -47,9 +45,9 @@ namespace Core.Data
         
         public string FederatedEmail
         {
-            [SchemaMethod(SchemaType = SchemaType.User,
-                TypeOfData = TypeOfData.Text,
-                Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Element,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return this.ReadString(TAG_FEDERATED_EMAIL); }
             set { this.Write(TAG_FEDERATED_EMAIL, value); }
@@ -62,9 +60,9 @@ namespace Core.Data
         /// </summary>
         private string UserCodes
         {
-            [SchemaMethod(SchemaType = SchemaType.User,
-                TypeOfData = TypeOfData.Text,
-                Use = SchemaUsage.Optional,
+            [SchemaMethod(SchemaType = SchemaType.Element,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.optional,
                 RequiresReview = true)]
             get { return this.ReadString(TAG_USER_CODES); }
             set { this.Write(TAG_USER_CODES, value); }
@@ -73,9 +71,9 @@ namespace Core.Data
 
         public IDRefList InstancesSynced
         {
-            [SchemaMethod(SchemaType = SchemaType.User,
-                TypeOfData = TypeOfData.Text,
-                Use = SchemaUsage.Optional,
+            [SchemaMethod(SchemaType = SchemaType.Element,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.optional,
                 Documentation = "A comma delimited list of instances which the user has been synced with",
                 RequiresReview = true)]
             get { return this.ReadIDRefList(TAG_INSTANCES_SYNCED); }
@@ -85,9 +83,9 @@ namespace Core.Data
             
         public IDRefList OfflineInstances
         {
-            [SchemaMethod(SchemaType = SchemaType.User,
-                TypeOfData = TypeOfData.Text,
-                Use = SchemaUsage.Optional,
+            [SchemaMethod(SchemaType = SchemaType.Element,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.optional,
                 Documentation = "A comma delimited list of offline instances, which doesn't include instances the user has lost access to",
                 RequiresReview = true)]
             get { return this.ReadIDRefList(TAG_OFFLINE_INSTANCES); }
@@ -97,9 +95,9 @@ namespace Core.Data
 
         public int LastInstance
         {
-            [SchemaMethod(SchemaType = SchemaType.User,
-                TypeOfData = TypeOfData.Int,
-                Use = SchemaUsage.Optional,
+            [SchemaMethod(SchemaType = SchemaType.Element,
+                TypeOfData = TypeOfData.type_integer,
+                Use = SchemaUsage.optional,
                 RequiresReview = true)]
             get { return this.ReadInt(TAG_LAST_INSTANCE); }
             set { this.Write(TAG_LAST_INSTANCE, value); }
@@ -121,9 +119,9 @@ namespace Core.Data
 
         public int LastInstanceWithUserRecSynced
         {
-            [SchemaMethod(SchemaType = SchemaType.User,
-                TypeOfData = TypeOfData.Int,
-                Use = SchemaUsage.Optional,
+            [SchemaMethod(SchemaType = SchemaType.Element,
+                TypeOfData = TypeOfData.type_integer,
+                Use = SchemaUsage.optional,
                 RequiresReview = true)]
             get { return this.ReadInt(TAG_LAST_INSTANCE_WITH_USER_REC_SYNCED); }
             set { this.Write(TAG_LAST_INSTANCE_WITH_USER_REC_SYNCED, value); }
@@ -208,7 +206,7 @@ namespace Core.Data
                 var oldInstances = this.OfflineInstances;
                 // Order is kept. For example, cached [3,5,7] with available [5,7,9] gives [5,7]
                 // and returns true.
-                foreach (var cachedInstance in oldInstances)
+                foreach (int cachedInstance in oldInstances)
                 {
                     if (!availableInstances.Contains(cachedInstance))
                     {

@@ -268,7 +268,7 @@ namespace Core.Data
 		{
 			// One timestamp feeds both fields, so on a first login FirstLogin and LastLogin are
 			// equal.
-			XWDateTime now = new XWDateTime(true, SaveFormat.OracleTimestamp);
+			XWDateTime now = new XWDateTime(true, SaveFormat.DateTime);
 			LastLogin = now;
 			// FirstLogin is written only once, when it is still empty.
 			if (FirstLogin.IsEmpty) {
@@ -753,7 +753,7 @@ namespace Core.Data
 			if (clean) {
 				Roles.Use = false;
 				Roles.RemoveAll();
-				foreach (var appDoc in Applications) {
+				foreach (UserApplicationDoc appDoc in Applications) {
 					appDoc.Roles.Use = false;
 					appDoc.Roles.RemoveAll();
 				}

@@ -106,12 +106,12 @@ namespace Core.Data
             get
             {
                 // Falls back first to the general default country and then to the resource
-                // default, so this getter never returns CountryType.None unless that resource code
+                // default, so this getter never returns CountryType.UNKNOWN unless that resource code
                 // maps to None.
                 var country = ReadCountry(ATTR_PLCOUNTRY);
-                if (country == CountryType.None)
+                if (country == CountryType.UNKNOWN)
                     country = ReadCountry(ATTR_COUNTRY);
-                if (country == CountryType.None)
+                if (country == CountryType.UNKNOWN)
                     country = CountryCode.GetFromCode(RS.DEFAULT_PL_COUNTRY);
                 return country;
             }

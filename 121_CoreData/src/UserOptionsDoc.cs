@@ -1,7 +1,5 @@
 using Core.Sys;
-using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 
 namespace Core.Data
 {

@@ -50,14 +50,14 @@ namespace Core.Data
         public string UserCode
         {
             // Schema caps the user code at 8 characters.
-            [SchemaMethod(SchemaType = SchemaType.Entity, TypeOfData = TypeOfData.String, MaxLength = 8, Use = SchemaUsage.Default)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, MaxLength = 8, Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_USERCODE); }
             set { Write(ATTR_USERCODE, value); }
         }
 
         public int UserCountAfterTransaction
         {
-            [SchemaMethod(SchemaType = SchemaType.Entity, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Default)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional)]
             get { return ReadInt(ATTR_USER_COUNT); }
             set { Write(ATTR_USER_COUNT, value); }
         }
@@ -65,7 +65,7 @@ namespace Core.Data
         public long UserXid
         {
             // Declared as Long in the schema but read with ReadInt.
-            [SchemaMethod(SchemaType = SchemaType.Entity, TypeOfData = TypeOfData.Long, Use = SchemaUsage.Default)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_long, Use = SchemaUsage.optional)]
             get { return ReadInt(ATTR_XID); }
             set { this.Write(ATTR_XID, value); }
         }
@@ -73,7 +73,7 @@ namespace Core.Data
         public string UserXidLogin
         {
             // Schema caps the login at 80 characters.
-            [SchemaMethod(SchemaType = SchemaType.Entity, TypeOfData = TypeOfData.String, MaxLength = 80, Use = SchemaUsage.Default)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, MaxLength = 80, Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_XID_LOGIN); }
             set { Write(ATTR_XID_LOGIN, value); }
         }

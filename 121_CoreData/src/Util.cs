@@ -100,7 +100,7 @@ namespace Core.Data
 			{
 				// Parsing follows the current culture. The result is kept in short-date form.
 				DateTime dt = Convert.ToDateTime(value);
-				return new XWDateTime(dt, SaveFormat.ShortDate);
+				return new XWDateTime(dt, SaveFormat.Date);
 			}
 			catch (Exception)
 			{

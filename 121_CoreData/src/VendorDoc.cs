@@ -32,7 +32,7 @@ namespace Core.Data
         
         public string Name
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.String, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_VEND_NAME); }
             set { Write(ATTR_VEND_NAME, value); }
         }
@@ -46,7 +46,7 @@ namespace Core.Data
         {
             // The ID is stored with the VND prefix, for example "VND15", and exposed as the
             // integer 15.
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.String, Use = SchemaUsage.REQUIRED, Pattern = ID_PREFIX + "[0-9]+")]  // E.g. "VND15"
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, Pattern = ID_PREFIX + "[0-9]+")]  // E.g. "VND15"
             get { return ReadIDAttribute(IDPrefix); }
             set { WriteIDAttribute(IDPrefix, value); }
         }

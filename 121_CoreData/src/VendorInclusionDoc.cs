@@ -23,7 +23,7 @@ namespace Core.Data
 
         public int[] Included
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Json, TypeOfData = TypeOfData.String, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get
             {
                 // An empty or missing attribute yields an empty array rather than null.

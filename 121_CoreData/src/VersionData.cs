@@ -315,7 +315,7 @@ namespace Core.Data
 			{
                 // Historical installs are allowed only on IsMVI builds that are not the SolveLio
                 // product and that run with Online turned off.
-                if (!BuildNo.IsMVI || BuildType.Product == BuildProductEnum.SolveLio || BuildType.Online != OnlineState.Off)
+                if (!BuildNo.IsMVI || BuildType.Product == BuildProductEnum.SolveLio || BuildType.Online != BuildOnlineEnum.NotOnline)
                 {
                     return false;
                 }
@@ -343,9 +343,9 @@ namespace Core.Data
 					else
 					{
 						// add local machine (does not depend in x64 vs x32 machine)
-						AddInstallVersions(RegistryRootEnum.HKEY_LOCAL_MACHINE);
+						AddInstallVersions(RegistryRootEnum.LocalMachine);
 						// add Current user (independent of user profiles)
-						AddInstallVersions(RegistryRootEnum.HKEY_CURRENT_USER);
+						AddInstallVersions(RegistryRootEnum.CurrentUser);
 					}
 				}
 				return _installedVersions;

@@ -34,7 +34,7 @@ namespace Core.Data
     {
     // A new document has no children, so no country is selected yet; the version attributes start
     // at 2.0.
-    Country        = CountryType.None;
+    Country        = CountryType.UNKNOWN;
     MILMajorVersion = 2;
     MILMinorVersion = 0;
     } //ctor
@@ -45,7 +45,7 @@ namespace Core.Data
     {
       // The current country follows the first child, which Add keeps sorted by country code, so
       // after loading it is the lowest code present.
-      Country = (Count > 0) ? this[0].Country : CountryType.None;
+      Country = (Count > 0) ? this[0].Country : CountryType.UNKNOWN;
     }
 
     //---------------------------------------------------------------------------
@@ -108,7 +108,7 @@ namespace Core.Data
       base.Remove(itemDoc);
       // Removing the selected country falls back to the first remaining child, or None when the
       // list is empty.
-      Country = (Count > 0) ? this[0].Country : CountryType.None;
+      Country = (Count > 0) ? this[0].Country : CountryType.UNKNOWN;
     }
 
     //---------------------------------------------------------------------------
@@ -207,11 +207,11 @@ namespace Core.Data
     {
       // With no country chosen, the default depends on the build: Global builds use the United
       // Kingdom, others the United States.
-      if (Country == CountryType.None)
+      if (Country == CountryType.UNKNOWN)
       {
         Country = (BuildType.Product == BuildProductEnum.Global)
-                    ? CountryType.UnitedKingdom
-                    : CountryType.UnitedStates;
+                    ? CountryType.UK
+                    : CountryType.USA;
       }
       // Passing add = true means this never returns null for a real country; a missing entry is
       // created and inserted in sorted order.
@@ -224,7 +224,7 @@ namespace Core.Data
     {
       XCMILUpdateDepartmentsDoc retval = null;
       // None never matches and is never added, so the result is null for it.
-      if (country != CountryType.None)
+      if (country != CountryType.UNKNOWN)
       {
         if (Count > 0)
         {

@@ -17,7 +17,7 @@ namespace Core.Data
         /// </summary>
         public XCMILUIDepartmentsDoc() 
             : base(TAG_ID)
-        { Country = CountryType.Unknown; }
+        { Country = CountryType.UNKNOWN; }
 
         /// <summary>
         /// peer constructor
@@ -31,7 +31,7 @@ namespace Core.Data
         /// </summary>
         public XCMILUIDepartmentsDoc([NotNull]XactDoc parent)
             : base(parent, TAG_ID) 
-        { Country = Count > 0 ? this[0].Country : CountryType.Unknown; }
+        { Country = Count > 0 ? this[0].Country : CountryType.UNKNOWN; }
 
         private readonly static XMLTag TAG_ID = XMLTagStrings.GetTag("XCMIL_LOCAL_UI_DEPARTMENTS");
 
@@ -98,7 +98,7 @@ namespace Core.Data
             base.Remove(departmentDoc);
             // After a removal the current country falls back to the first set, or Unknown when
             // none are left, so it never names a removed country.
-            Country = Count > 0 ? this[0].Country : CountryType.Unknown;
+            Country = Count > 0 ? this[0].Country : CountryType.UNKNOWN;
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace Core.Data
             XCMILDepartmentsDoc countryDepartments = null;
             // Unknown never matches, even if a child carries it; null comes back for Unknown, an
             // empty set or no match.
-            if (country != CountryType.Unknown && Count > 0)
+            if (country != CountryType.UNKNOWN && Count > 0)
             {
                 foreach (XCMILDepartmentsDoc departmentsDoc in this)
                 {

@@ -48,7 +48,7 @@ namespace Core.Data
             // built before a real instance is set.
             InstanceID = "00000000000000";
             Department = "";
-            Country = CountryType.None;
+            Country = CountryType.UNKNOWN;
             // The fixed version here takes the place of any version passed in from outside;
             // callers can still overwrite it through the Version setter.
             Version = XCMIL_VERSION;
@@ -710,7 +710,7 @@ namespace Core.Data
                 // Any segment that happens to match a code counts, so an earlier folder named like
                 // a code would be chosen instead.
                 var country = CountryCode.GetFromCode(part);
-                if (country != CountryType.None)
+                if (country != CountryType.UNKNOWN)
                 {
                     return index;
                 }
@@ -723,7 +723,7 @@ namespace Core.Data
         {
             var instanceID = Path.GetFileName(instancePath);
             DateTime dt;
-            return instanceID.InstanceIDToDateTime(out dt);
+            return SysConvert.InstanceIDToDateTime(instanceID, out dt);
         }
 
         public static bool GetInstanceFromPath(string path, out string instanceID, out DateTime instanceDt)
@@ -732,7 +732,7 @@ namespace Core.Data
             var pathParts = path.Split(new[] { '\\', '/' });
             foreach (var part in pathParts)
             {
-                if (part.InstanceIDToDateTime(out instanceDt))
+                if (SysConvert.InstanceIDToDateTime(part, out instanceDt))
                 {
                     instanceID = part;
                     return true;

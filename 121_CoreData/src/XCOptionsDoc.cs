@@ -66,9 +66,9 @@ namespace Core.Data
                 string oldCountry = ReadString(OLD_ATTR_DATABASE_COUNTRY);
                 if (!string.IsNullOrEmpty(oldCountry))
                 {
-                    // The old value is parsed with GetFromCodeX, while DownloadCountries is read
+                    // The old value is parsed with GetFromCode, while DownloadCountries is read
                     // back with GetFromCode2.
-                    DownloadCountries = new[] { CountryCode.GetFromCodeX(oldCountry) };
+                    DownloadCountries = new[] { CountryCode.GetFromCode(oldCountry) };
                     // The old attribute is cleared so that a later conversion cannot read it
                     // again.
                     Write(OLD_ATTR_DATABASE_COUNTRY, string.Empty);
@@ -111,7 +111,7 @@ namespace Core.Data
                 var countries = ReadString(ATTR_DOWNLOAD_COUNTRIES);
                 if (string.IsNullOrEmpty(countries))
                 {
-                    var country = BuildType.Product == BuildProductEnum.Global ? CountryType.International : CountryType.US;
+                    var country = BuildType.Product == BuildProductEnum.Global ? CountryType.International : CountryType.USA;
                     return new[] { country };
                 }
 

@@ -22,7 +22,7 @@ namespace Core.Data
             }
             else
             {
-                XCMILSearchCountry = CountryType.US;
+                XCMILSearchCountry = CountryType.USA;
             }
         }
 
@@ -84,7 +84,7 @@ namespace Core.Data
             {
                 XCMILDepartmentsDoc departmentsDoc = null;
 
-                if (XCMILSearchCountry != CountryType.Invalid && OnlineSearchDepartments.Count > 0)
+                if (XCMILSearchCountry != CountryType.UNKNOWN && OnlineSearchDepartments.Count > 0)
                 {
                     foreach (XCMILDepartmentsDoc doc in OnlineSearchDepartments)
                     {

@@ -32,7 +32,7 @@ namespace Core.Data
 			bool found = LookForZipCodeRecord(country, z, out pRecord);
 			if (!found)
 			{
-				if (country == CountryType.COUNTRY_US || country == CountryType.COUNTRY_US_ZIP4)
+				if (country == CountryType.USA || country == CountryType.US_ZIP4)
 				{
 					// A US code with more than 5 digits that is not found falls back to its first
 					// 5 digits.
@@ -86,36 +86,36 @@ namespace Core.Data
 
 		private static string PadByCountry(CountryType country, string zip)
 		{
-			if (country == CountryType.COUNTRY_US)
+			if (country == CountryType.USA)
 			{
 				return PadToLength(zip, 9, "0");
 			}
-			else if (country == CountryType.COUNTRY_CANADA)
+			else if (country == CountryType.CANADA)
 			{
 				return PadFromPattern(zip, "A0A0A0");
 			}
-			else if (country == CountryType.COUNTRY_UK)
+			else if (country == CountryType.UK)
 			{
 				// UK postcode is of a variable length number (4-7)
 				return PadFromPattern(zip, "0000AA");
 			}
-			else if (country == CountryType.COUNTRY_GERMANY
-				|| country == CountryType.COUNTRY_DENMARK
-				|| country == CountryType.COUNTRY_FRANCE)
+			else if (country == CountryType.GERMANY
+				|| country == CountryType.DENMARK
+				|| country == CountryType.FRANCE)
 			{
 				return PadToLength(zip, 5, "0");
 			}
-			else if (country == CountryType.COUNTRY_SWITZERLAND
-				|| country == CountryType.COUNTRY_AUSTRIA
-				|| country == CountryType.COUNTRY_FINLAND)
+			else if (country == CountryType.SWITZERLAND
+				|| country == CountryType.AUSTRIA
+				|| country == CountryType.FINLAND)
 			{
 				return PadToLength(zip, 4, "0");
 			}
-			else if (country == CountryType.COUNTRY_US_ZIP4)
+			else if (country == CountryType.US_ZIP4)
 			{
 				return PadToLength(zip, 8, "0");
 			}
-			else if (country == CountryType.COUNTRY_AUSTRALIA)
+			else if (country == CountryType.AUSTRALIA)
 			{
 				// Australian codes get a space inserted so the prefix lines up with the keys:
 				// "ABC1234" becomes "ABC 1234", with the split point depending on length.
@@ -201,12 +201,12 @@ namespace Core.Data
 			int maxComp;
 			bool padded = false;
 
-			if (country == CountryType.COUNTRY_US || country == CountryType.COUNTRY_US_ZIP4)
+			if (country == CountryType.USA || country == CountryType.US_ZIP4)
 			{
 				int intZip;
 				if (int.TryParse(zip, out intZip))
 				{
-					int maxLength = (country == CountryType.COUNTRY_US_ZIP4 ? 8 : 9);
+					int maxLength = (country == CountryType.US_ZIP4 ? 8 : 9);
 					zip = PadToLength(zip, maxLength, "0");
 					min = PadToLength(min, maxLength, "0");
 					max = GetPaddedEndZip(max, nextRecord != null ? nextRecord.StartZip : null, maxLength);
@@ -215,17 +215,17 @@ namespace Core.Data
 			}
 			if (!padded)
 			{
-				if (country == CountryType.COUNTRY_CANADA)
+				if (country == CountryType.CANADA)
 				{
 					min = PadFromPattern(min, "A0A0A0");
 					max = PadFromPattern(max, "Z9Z9Z9");
 				}
-				else if (country == CountryType.COUNTRY_UK)
+				else if (country == CountryType.UK)
 				{
 					min = PadFromPattern(min, "0000AA");
 					max = PadFromPattern(max, "9999ZZ");
 				}
-				else if (country == CountryType.COUNTRY_AUSTRALIA)
+				else if (country == CountryType.AUSTRALIA)
 				{
 					int minPos = min.IndexOf(' ');
 					if (minPos > 1)
@@ -238,16 +238,16 @@ namespace Core.Data
 						max = PadFromPattern(max, max.Substring(0, maxPos) + " 9ZZ");
 					}
 				}
-				else if (country == CountryType.COUNTRY_GERMANY
-					|| country == CountryType.COUNTRY_DENMARK
-					|| country == CountryType.COUNTRY_FRANCE)
+				else if (country == CountryType.GERMANY
+					|| country == CountryType.DENMARK
+					|| country == CountryType.FRANCE)
 				{
 					min = PadToLength(min, 5, "0");
 					max = PadToLength(max, 5, "9");
 				}
-				else if (country == CountryType.COUNTRY_SWITZERLAND
-					|| country == CountryType.COUNTRY_AUSTRIA
-					|| country == CountryType.COUNTRY_FINLAND)
+				else if (country == CountryType.SWITZERLAND
+					|| country == CountryType.AUSTRIA
+					|| country == CountryType.FINLAND)
 				{
 					min = PadToLength(min, 4, "0");
 					max = PadToLength(max, 4, "9");

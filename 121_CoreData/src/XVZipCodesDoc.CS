@@ -1,7 +1,6 @@
 namespace Core.Data
 {
   using System.Windows.Forms;
-  using Core.DbAccess;
   using Core.Sys;
 
   public class XVZipCodesDoc : LastModifiedDoc

@@ -36,7 +36,7 @@ namespace Core.Data
 		public byte[] XmlDoc
 		{
 			get { return ReadByteArray(ATTR_XML_DOC); }
-			set { Write(ATTR_XML_DOC, value); }
+			set { WriteXmlFile(ATTR_XML_DOC, value); }
 		}
 		#endregion Public Properties
 	}

@@ -17,7 +17,7 @@ namespace Core.Data
 
             prefix += "XactNet" ;
 
-            return new InProcLogger(prefix) { AllowFormatting = false };
+            return new InProcLogger(prefix, null, null, new System.TimeSpan(7, 0, 0, 0)) { AllowFormatting = false };
         } 
 
         public static void Clear()

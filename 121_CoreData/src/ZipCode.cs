@@ -13,7 +13,7 @@ namespace Core.Data
     {
       nextZip = null;
 
-      if (country == CountryType.UnitedStates)
+      if (country == CountryType.USA)
       {
         int zipInt;
         if (!SysConvert.StringToInt (zip, out zipInt))
@@ -29,7 +29,7 @@ namespace Core.Data
         nextZip = zipInt.ToString ("D5");
         return true;
       }
-      else if (country == CountryType.Canada)
+      else if (country == CountryType.CANADA)
       {
         // Canadian zips must be a particular length.
         if (zip.Length != 7)
@@ -65,7 +65,7 @@ namespace Core.Data
     {
       prevZip = null;
 
-      if (country == CountryType.UnitedStates)
+      if (country == CountryType.USA)
       {
         int zipInt;
         if (!SysConvert.StringToInt (zip, out zipInt))
@@ -80,7 +80,7 @@ namespace Core.Data
         prevZip = zipInt.ToString ("D5");
         return true;
       }
-      else if (country == CountryType.Canada)
+      else if (country == CountryType.CANADA)
       {
         // Canadian zips must be a particular length.
         if (zip.Length != 7)

@@ -51,28 +51,28 @@ namespace Core.Data
 
 			switch (country)
 			{
-				case CountryType.Austria:
+				case CountryType.AUSTRIA:
 					return Regex.IsMatch(code, FOUR_DIGIT_PATTERN);
 
-				case CountryType.Belgium:
+				case CountryType.BELGIUM:
 					return Regex.IsMatch(code, BELGIUM_PATTERN);
 
-				case CountryType.Brazil:
+				case CountryType.BRAZIL:
 					return Regex.IsMatch(code, BRAZIL_PATTERN);
 
-				case CountryType.France:
+				case CountryType.FRANCE:
 					return Regex.IsMatch(code, FRANCE_PATTERN);
 
-				case CountryType.Germany:
+				case CountryType.GERMANY:
 					return Regex.IsMatch(code, GERMANY_PATTERN);
 
-				case CountryType.Spain:
+				case CountryType.SPAIN:
 					return Regex.IsMatch(code, SPAIN_PATTERN);
 
-				case CountryType.Netherlands:
+				case CountryType.NETHERLANDS:
 					return Regex.IsMatch(code, NETHERLANDS_PATTERN);
 
-				case CountryType.Switzerland:
+				case CountryType.SWITZERLAND:
 					return Regex.IsMatch(code, FOUR_DIGIT_PATTERN);
 
 				// Any non-empty text passes for this country.
@@ -80,16 +80,16 @@ namespace Core.Data
 					// Pretty much anything goes
 					return true;
 
-				case CountryType.UnitedKingdom:
+				case CountryType.UK:
 					return Regex.IsMatch(code, UK_PATTERN);
 
-				case CountryType.UnitedStates:
+				case CountryType.USA:
 					return Regex.IsMatch(code, USA_PATTERN);
 
-				case CountryType.Canada:
+				case CountryType.CANADA:
 					return Regex.IsMatch(code, CANADA_PATTERN);
 
-				case CountryType.NotSpecified:
+				case CountryType.UNKNOWN:
 				// An unlisted or unspecified country rejects every non-empty code.
 				default:
 					return false;
@@ -126,7 +126,7 @@ namespace Core.Data
 			// Every non-US address format uses the pattern-driven global formatter. In the US
 			// format, a leading digit selects ZIP formatting and anything else selects Canadian
 			// formatting.
-			if (format != AddressFormats.US)
+			if (format != AddressFormats.NorthAmerica)
 			{
 				return FormatGlobalPostalCode(postal);
 			}

@@ -1,6 +1,5 @@
 using System.Security.Cryptography;
 using Core.Sys;
-using QA;
 using System;
 
 namespace Core.Data 
@@ -119,7 +118,7 @@ namespace Core.Data
         }
 
         protected XCMILBaseContainer(XMLTag tag) : base(tag) {
-            Country = CountryType.US;
+            Country = CountryType.USA;
             InstanceID = String.Empty;
             LastVerifyDate = Epoch;
         }

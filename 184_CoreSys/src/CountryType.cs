@@ -19,6 +19,18 @@ namespace Core.Sys
         SPAIN = 9,
         BRAZIL = 10,
         AUSTRALIA = 11,
-        NEW_ZEALAND = 12
+        NEW_ZEALAND = 12,
+        // Added after the shared list, so no number above moves.
+        DENMARK = 13,
+        SWITZERLAND = 14,
+        AUSTRIA = 15,
+        FINLAND = 16,
+        /// <summary>US codes kept as 8 digits (padded to 8 rather than 9).</summary>
+        US_ZIP4 = 17,
+        HongKong = 18,
+        Pakistan = 19,
+        SouthAfrica = 20,
+        Bahamas = 21,
+        International = 22
     }
 }

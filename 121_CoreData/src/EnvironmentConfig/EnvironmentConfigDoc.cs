@@ -99,5 +99,13 @@ namespace Core.Data.EnvironmentConfig
 			_helpSettings = null;
 			_urlGroups = null;
 		}
+		/// <summary>
+		/// Turns the encrypted bytes of an environment config (or a value in it) back into text.
+		/// The key and algorithm are not in the tree, so this cannot decrypt anything.
+		/// </summary>
+		public static string Decrypt(byte[] bytes)
+		{
+			throw new System.NotSupportedException("the decryption key is not in the tree");
+		}
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 
 namespace Core.Data.EnvironmentConfig
 {

@@ -1,7 +1,6 @@
 namespace Core.Data.Estimation
 {
   using System;
-  using Core.DbAccess;
   using Core.Sys;
   using RS = Core.Data.Res.RS;
   

@@ -177,7 +177,7 @@ namespace Core.Data.Search
 			// The write order must match Deserialize: search string, nullable category, begin
 			// price, end price.
 			writer.Write(SearchString);
-			writer.Write(SearchCategory, stringCanBeNull: true);
+			writer.Write(SearchCategory, canBeNull: true);
 			writer.Write(BeginPriceRange);
 			writer.Write(EndPriceRange);
 		}
@@ -185,7 +185,7 @@ namespace Core.Data.Search
 		public override void Deserialize([NotNull] BinaryReader reader)
 		{
 			SearchString = reader.ReadString();
-			SearchCategory = reader.ReadString(stringCanBeNull: true);
+			SearchCategory = reader.ReadString(canBeNull: true);
 			BeginPriceRange = reader.ReadDecimal();
 			EndPriceRange = reader.ReadDecimal();
 		}

@@ -105,9 +105,9 @@ namespace Core.Data.Search
                 // An unknown or missing code falls back to UnitedStates, so the key from GetKey
                 // can name a country the attribute never stored.
                 var res = CountryCode.GetFromCode2(ReadString(ATTR_COUNTRY));
-                if (res != CountryType.None)
+                if (res != CountryType.UNKNOWN)
                     return res;
-                return CountryType.UnitedStates;
+                return CountryType.USA;
             }
             set
             {

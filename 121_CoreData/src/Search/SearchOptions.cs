@@ -33,7 +33,7 @@ namespace Core.Data.Search
         /// something sensible happens. If we did an auto-generated prop
         /// then countrytype would be stored in an additional backing field.
         /// </summary>
-        private CountryType _countryType = CountryType.UnitedStates;
+        private CountryType _countryType = CountryType.USA;
 
         /// <summary>
         /// Backing field for SearchString.

@@ -77,7 +77,7 @@ namespace Core.Data.SmartListRows
             }
         }
 
-        public override object GetColumnValue(string columnName)
+        public override object GetColVal(string columnName)
         {
             switch (columnName)
             {

@@ -45,19 +45,19 @@ namespace Core.Data.Translation
                     return "GRP_UI_BATH_3Q";
                 case GroupingType.BathFull:
                     return "GRP_UI_BATH_FULL";
-                case GroupingType.Bath15:
+                case GroupingType.Bath_1_5:
                     return "GRP_UI_BATH_1_5";
-                case GroupingType.Utility:
+                case GroupingType.Util:
                     return "GRP_UI_UTIL";
                 case GroupingType.Garage:
                     return "GRP_UI_GARAGE";
-                case GroupingType.AttachedStructure:
+                case GroupingType.AttachedStruct:
                     return "GRP_UI_ATTACHED_STRUCT";
                 case GroupingType.NonRoom:
                     return "GRP_UI_NON_ROOM";
                 case GroupingType.UnfinishedRoom:
                     return "GRP_UI_UNFINISHED_ROOM";
-                case GroupingType.StairCase:
+                case GroupingType.Staircase:
                     return "GRP_UI_STAIRCASE";
                 case GroupingType.Roof:
                     return "GRP_UI_ROOF";
@@ -65,7 +65,7 @@ namespace Core.Data.Translation
                     return "GRP_UI_DECK";
                 case GroupingType.Porch:
                     return "GRP_UI_PORCH";
-                case GroupingType.Hallway:
+                case GroupingType.Hall:
                     return "GRP_UI_HALL";
                 case GroupingType.Dining:
                     return "GRP_UI_DINING";
@@ -76,11 +76,11 @@ namespace Core.Data.Translation
                 case GroupingType.Nook:
                     return "GRP_UI_NOOK";
                 // The enum member name is used exactly as declared.
-                case GroupingType.WalkInClosest:
+                case GroupingType.WalkInCloset:
                     return "GRP_UI_WALK_IN_CLOSET";
                 case GroupingType.Carport:
                     return "GRP_UI_CARPORT";
-                case GroupingType.SunRoom:
+                case GroupingType.Sunroom:
                     return "GRP_UI_SUNROOM";
                 case GroupingType.Greenhouse:
                     return "GRP_UI_GREENHOUSE";
@@ -94,7 +94,7 @@ namespace Core.Data.Translation
                     return "GRP_UI_LIBRARY";
                 case GroupingType.Pantry:
                     return "GRP_UI_PANTRY";
-                case GroupingType.Pool:
+                case GroupingType.PoolSpa:
                     return "GRP_UI_POOL";
                 case GroupingType.OutdoorKitchen:
                     return "GRP_UI_OUTDOOR_KITCHEN";

@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using Core.Data.XactNet;
 
 namespace Core.Data.VelmeRo
 {

@@ -1,4 +1,5 @@
 using System;
+using Core.Data.VelmeRo;
 using System.IO;
 using System.Net.Sockets;
 using Core.Sys;

@@ -1,4 +1,5 @@
 using System;
+using Core.Data.VelmeRo;
 
 namespace Core.Data.XactNet
 {

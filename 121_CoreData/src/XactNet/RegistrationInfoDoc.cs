@@ -121,21 +121,21 @@ namespace Core.Data.XactNet
         }
 
         //Gets the fax.
-        public string GetFax(Sys.PhoneFormats phoneFormat)
+        public string GetFax(PhoneFormats phoneFormat)
         {
-            return Sys.PhoneFormatting.GetPhoneUnformattedPadIfNeeded(ReadString(ATTR_FAX), phoneFormat);
+            return PhoneFormatting.GetPhoneUnformattedPadIfNeeded(ReadString(ATTR_FAX), phoneFormat);
         }
 
         //Sets the fax.
-        public void SetFax(string fax, Sys.PhoneFormats phoneFormat)
+        public void SetFax(string fax, PhoneFormats phoneFormat)
         {
-            Write(ATTR_FAX, Sys.PhoneFormatting.GetPhoneFormatted(fax, phoneFormat));
+            Write(ATTR_FAX, PhoneFormatting.GetPhoneFormatted(fax, phoneFormat));
         }
 
         //Gets the phone.
-        public string GetPhone(Sys.PhoneFormats phoneFormat)
+        public string GetPhone(PhoneFormats phoneFormat)
         {
-            return Sys.PhoneFormatting.GetPhoneUnformattedPadIfNeeded(ReadString(ATTR_PHONE), phoneFormat);
+            return PhoneFormatting.GetPhoneUnformattedPadIfNeeded(ReadString(ATTR_PHONE), phoneFormat);
         }
         //Gets the Phone extension
         public string PhoneExt
@@ -145,23 +145,23 @@ namespace Core.Data.XactNet
         }
 
         //Sets the phone.
-        public void SetPhone(string phone, Sys.PhoneFormats phoneFormat)
+        public void SetPhone(string phone, PhoneFormats phoneFormat)
         {
-            Write(ATTR_PHONE, Sys.PhoneFormatting.GetPhoneFormatted(phone, phoneFormat));
+            Write(ATTR_PHONE, PhoneFormatting.GetPhoneFormatted(phone, phoneFormat));
         }
 
         //Gets the postal.
-        public string GetPostal(Sys.AddressFormats addressFormat)
+        public string GetPostal(AddressFormats addressFormat)
         {
-            return (addressFormat == Sys.AddressFormats.OriginalFormat)
-                ? Sys.ZipCodeFormatting.Unformatted(ReadString(ATTR_POSTAL))
-                : Sys.ZipCodeFormatting.FormatGlobalPostalCode(ReadString(ATTR_POSTAL));
+            return (addressFormat == AddressFormats.NorthAmerica)
+                ? ZipCodeFormatting.Unformatted(ReadString(ATTR_POSTAL))
+                : ZipCodeFormatting.FormatGlobalPostalCode(ReadString(ATTR_POSTAL));
         }
 
         //Sets the postal.
-        public void SetPostal(string postal, Sys.AddressFormats addressFormat)
+        public void SetPostal(string postal, AddressFormats addressFormat)
         {
-            Write(ATTR_POSTAL, Sys.ZipCodeFormatting.FormatPostal(addressFormat, postal));
+            Write(ATTR_POSTAL, ZipCodeFormatting.FormatPostal(addressFormat, postal));
         }
 
         public string State
