@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
-using Core.Data;
 using Ixrerio.Db.Inspection.Interfaces;
 
 namespace Ixrerio.Db.Inspection

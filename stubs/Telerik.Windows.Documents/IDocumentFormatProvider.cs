@@ -1,0 +1,14 @@
+// Stand-in for Telerik's IDocumentFormatProvider, for this project: a format provider reads bytes
+// into a RadDocument and writes a RadDocument back to bytes (Core.UI.Converters.FormatProviderConverter
+// chains one provider's Import into another's Export).
+using Telerik.Windows.Documents.Model;
+
+namespace Telerik.Windows.Documents.FormatProviders
+{
+    public interface IDocumentFormatProvider
+    {
+        RadDocument Import(byte[] input);
+
+        byte[] Export(RadDocument document);
+    }
+}
