@@ -97,7 +97,7 @@ namespace Ixrerio.Data.SystemDoc
                         {
                             return true;
                         }
-                    } while (BaseAdjustmentFees.GetNext(out baseFeeDoc));
+                    } while (BaseAdjustmentFees.GetNext(ref baseFeeDoc));
                 }
 
                 return false;

@@ -36,7 +36,7 @@ namespace Ixrerio.Data.SystemDoc
         public double AngleOfRotation
         {
             // Required attribute in the schema; width and height below are marked the same way.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required, TypeOfData = TypeOfData.Double, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required, TypeOfData = TypeOfData.type_double, RequiresReview = true)]
             get { return ReadDouble(TAG_ANGLE_OF_ROTATION); }
             set { Write(TAG_ANGLE_OF_ROTATION, value); }
         }
@@ -46,7 +46,7 @@ namespace Ixrerio.Data.SystemDoc
         /// </summary>
         public double LayerWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required, TypeOfData = TypeOfData.Double, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required, TypeOfData = TypeOfData.type_double, RequiresReview = true)]
             get { return ReadDouble(TAG_LAYER_WIDTH); }
             set { Write(TAG_LAYER_WIDTH, value); }
         }
@@ -56,7 +56,7 @@ namespace Ixrerio.Data.SystemDoc
         /// </summary>
         public double LayerHeight
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required, TypeOfData = TypeOfData.Double, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required, TypeOfData = TypeOfData.type_double, RequiresReview = true)]
             get { return ReadDouble(TAG_LAYER_HEIGHT); }
             // Start and end points of each annotation are stored as plain doubles; nothing here
             // relates them to LayerWidth and LayerHeight.

@@ -25,7 +25,7 @@ namespace Ixrerio.Data.SystemDoc
         {
             // Stored as a raw int; nothing here limits it to known draw types, so callers must
             // handle values they do not know.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required, TypeOfData = TypeOfData.Int, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required, TypeOfData = TypeOfData.type_integer, RequiresReview = true)]
             get { return ReadInt(TAG_DRAW_TYPE); }
             set { Write(TAG_DRAW_TYPE, value); }
         }
@@ -37,7 +37,7 @@ namespace Ixrerio.Data.SystemDoc
         {
             // The start and end coordinates are stored as given, with no ordering or range check,
             // so EndX may be less than StartX.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required, TypeOfData = TypeOfData.Double, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required, TypeOfData = TypeOfData.type_double, RequiresReview = true)]
             get { return ReadDouble(TAG_START_X); }
             set { Write(TAG_START_X, value); }
         }
@@ -47,7 +47,7 @@ namespace Ixrerio.Data.SystemDoc
         /// </summary>
         public double StartY
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required, TypeOfData = TypeOfData.Double, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required, TypeOfData = TypeOfData.type_double, RequiresReview = true)]
             get { return ReadDouble(TAG_START_Y); }
             set { Write(TAG_START_Y, value); }
         }
@@ -57,7 +57,7 @@ namespace Ixrerio.Data.SystemDoc
         /// </summary>
         public double EndX
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required, TypeOfData = TypeOfData.Double, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required, TypeOfData = TypeOfData.type_double, RequiresReview = true)]
             get { return ReadDouble(TAG_END_X); }
             set { Write(TAG_END_X, value); }
         }
@@ -67,7 +67,7 @@ namespace Ixrerio.Data.SystemDoc
         /// </summary>
         public double EndY
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required, TypeOfData = TypeOfData.Double, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required, TypeOfData = TypeOfData.type_double, RequiresReview = true)]
             get { return ReadDouble(TAG_END_Y); }
             set { Write(TAG_END_Y, value); }
         }
@@ -78,7 +78,7 @@ namespace Ixrerio.Data.SystemDoc
         public uint FillColor
         {
             // Packed ARGB in one uint; the colour channels are not split out here.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required, TypeOfData = TypeOfData.UInt, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required, TypeOfData = TypeOfData.type_unsignedInt, RequiresReview = true)]
             get { return ReadUInt(TAG_FILL_COLOR); }
             set { Write(TAG_FILL_COLOR, value); }
         }
@@ -88,7 +88,7 @@ namespace Ixrerio.Data.SystemDoc
         /// </summary>
         public uint StrokeColor
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required, TypeOfData = TypeOfData.UInt, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required, TypeOfData = TypeOfData.type_unsignedInt, RequiresReview = true)]
             get { return ReadUInt(TAG_STROKE_COLOR); }
             set { Write(TAG_STROKE_COLOR, value); }
         }
@@ -99,7 +99,7 @@ namespace Ixrerio.Data.SystemDoc
         public double StrokeThickness
         {
             // Stored without a range check; zero or negative values are kept as written.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required, TypeOfData = TypeOfData.Double, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required, TypeOfData = TypeOfData.type_double, RequiresReview = true)]
             get { return ReadDouble(TAG_STROKE_THICKNESS); }
             set { Write(TAG_STROKE_THICKNESS, value); }
         }
@@ -111,7 +111,7 @@ namespace Ixrerio.Data.SystemDoc
         {
             // Point size as an int; only meaningful for text annotations, but it is still written
             // for every type.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required, TypeOfData = TypeOfData.Int, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required, TypeOfData = TypeOfData.type_integer, RequiresReview = true)]
             get { return ReadInt(TAG_FONT_SIZE); }
             set { Write(TAG_FONT_SIZE, value); }
         }
@@ -121,7 +121,7 @@ namespace Ixrerio.Data.SystemDoc
         /// </summary>
         public string FontName
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required, TypeOfData = TypeOfData.String, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required, TypeOfData = TypeOfData.type_string, RequiresReview = true)]
             get { return ReadString(TAG_FONT_NAME); }
             set { Write(TAG_FONT_NAME, value); }
         }
@@ -133,7 +133,7 @@ namespace Ixrerio.Data.SystemDoc
         {
             // Marked required even for annotations that draw no text, as with FontSize and
             // FontName.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required, TypeOfData = TypeOfData.String, Documentation = @"ADDED:2-1-13 devuser 106856! -- Fix text annotations in the image viewer.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required, TypeOfData = TypeOfData.type_string, Documentation = @"ADDED:2-1-13 devuser 106856! -- Fix text annotations in the image viewer.", RequiresReview = true)]
             get { return ReadString(TAG_TEXT); }
             set { Write(TAG_TEXT, value); }
         }

@@ -250,7 +250,7 @@ namespace Ixrerio.Data.SystemDoc
             byte[] buffer = zip.ReadFile(objName);
             if (buffer != null)
             {
-              doc.Load(buffer);
+              doc.Load(buffer, null);
             }
           }
         }
@@ -298,7 +298,7 @@ namespace Ixrerio.Data.SystemDoc
     private static bool SaveDoc(XactDoc doc, XactZip zip)
     {
       byte[] buffer;
-      if (!doc.Save(out buffer))
+      if (!doc.Save(out buffer, false))
         return false;
 
       zip.AddFile(doc.DocTagName, buffer);

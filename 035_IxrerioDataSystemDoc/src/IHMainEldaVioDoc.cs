@@ -275,7 +275,7 @@ namespace Ixrerio.Data.SystemDoc
             byte[] buffer = zip.ReadFile(objName);
             if (buffer != null)
             {
-              doc.Load(buffer);              
+              doc.Load(buffer, null);              
             }
           }
         }
@@ -302,7 +302,7 @@ namespace Ixrerio.Data.SystemDoc
           byte[] buffer = zip.ReadFile(TRANSLATION_OBJECT_NAME);
           if (buffer != null)
           {
-            doc.Load(buffer);            
+            doc.Load(buffer, null);            
           }
         }
       }
@@ -348,7 +348,7 @@ namespace Ixrerio.Data.SystemDoc
     private static bool SaveXTDoc(IHBaseDoc xtDoc, string fileName, string objName)
     {
       byte[] buffer;
-      if (!xtDoc.Save(out buffer))
+      if (!xtDoc.Save(out buffer, false))
         return false;
 
       // Each branch gets its own single-entry zip, named from the target file name rather than the
@@ -362,7 +362,7 @@ namespace Ixrerio.Data.SystemDoc
     private static bool SaveXTTranslationDoc(IHDataBlockTranslationItemsDoc doc, string fileName)
     {
       byte[] buffer;
-      if (!doc.Save(out buffer))
+      if (!doc.Save(out buffer, false))
         return false;
 
       XactZip zip = new XactZip();

@@ -68,7 +68,7 @@ namespace Ixrerio.Data.SystemDoc
 		//<type>		
 		public string Type
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.Varchar, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.required, RequiresReview=true )]
 			get
 			{
 				return ReadString( ATTR_TYPE );
@@ -81,7 +81,7 @@ namespace Ixrerio.Data.SystemDoc
 		//<desc>
 		public string Desc
 		{
-			[SchemaMethod( SchemaType=SchemaType.Editor, TypeOfData=TypeOfData.Text, Recurrance=Recurrance.Multiple, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Recurrance=Recurrance.ZeroToMany, RequiresReview=true )]
 			get
 			{
 				return ReadEditorText( ATTR_DESC );
@@ -94,7 +94,7 @@ namespace Ixrerio.Data.SystemDoc
 		//<dateTaken>
 		public XWDateTime DateTaken
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.DateTime, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_XWDateTime, Use=SchemaUsage.required, RequiresReview=true )]
 			get
 			{
 				return ReadDateTime( ATTR_DATE_TAKEN );
@@ -107,7 +107,7 @@ namespace Ixrerio.Data.SystemDoc
 		//<AnnotationColllection>
 		public AnnotationCollectionDoc AnnotationCollection
 		{
-			[SchemaMethod( SchemaType=SchemaType.Editor, Recurrance=Recurrance.Multiple, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToMany, RequiresReview=true )]
 			get
 			{
 				// Created on first read and reused afterwards, so every caller shares one wrapper
@@ -124,7 +124,7 @@ namespace Ixrerio.Data.SystemDoc
 		//<image>
 		public virtual byte[] Image
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.Varchar, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.required, RequiresReview=true )]
 			get
 			{
 				// Returns null when no image has been stored.
@@ -214,7 +214,7 @@ namespace Ixrerio.Data.SystemDoc
 		/// </summary>
 		public string ExtImageName
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.Varchar, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.required, RequiresReview=true )]
 			get
 			{
 				return ReadString( ATTR_IMAGE);
@@ -229,7 +229,7 @@ namespace Ixrerio.Data.SystemDoc
 		/// </summary>
 		public string ExtThumbnailImageName
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.Varchar, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.required, RequiresReview=true )]
 			get
 			{
 				return ReadString( ATTR_ICON_IMAGE );
@@ -244,7 +244,7 @@ namespace Ixrerio.Data.SystemDoc
 		/// </summary>
 		public string ExtAnnotationImageName
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.Varchar, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.required, RequiresReview=true )]
 			get
 			{
 				return ReadString( ATTR_ANNOTATION_IMAGE );
@@ -256,7 +256,7 @@ namespace Ixrerio.Data.SystemDoc
 		}
 		public string TakenBy
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.Varchar, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.required, RequiresReview=true )]
 			get
 			{
 				return ReadString( ATTR_TAKEN_BY  );
@@ -268,7 +268,7 @@ namespace Ixrerio.Data.SystemDoc
 		}
 		public bool ExcludeFromReports
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.Boolean, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.required, RequiresReview=true )]
 			get
 			{
 				return ReadBool( ATTR_EXCLUDE_FROM_REPORTS );
@@ -280,7 +280,7 @@ namespace Ixrerio.Data.SystemDoc
 		}
 		public double Xscale
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview=true )]
 			get
 			{
 				return ReadDouble( ATTR_X_SCALE  );
@@ -292,7 +292,7 @@ namespace Ixrerio.Data.SystemDoc
 		}
 		public double Yscale
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview=true )]
 			get
 			{
 				return ReadDouble( ATTR_Y_SCALE );
@@ -304,7 +304,7 @@ namespace Ixrerio.Data.SystemDoc
 		}
 		public double Heading
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview=true )]
 			get
 			{
 				return ReadDouble( ATTR_HEADING );
@@ -316,7 +316,7 @@ namespace Ixrerio.Data.SystemDoc
 		}
 		public double Latitude
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview=true )]
 			get
 			{
 				return ReadDouble( ATTR_LATITUDE );
@@ -328,7 +328,7 @@ namespace Ixrerio.Data.SystemDoc
 		}
 		public double Longitude
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview=true )]
 			get
 			{
 				return ReadDouble( ATTR_LONGITUDE );
@@ -340,7 +340,7 @@ namespace Ixrerio.Data.SystemDoc
 		}
 		public int GroupID
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.Integer, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.required, RequiresReview=true )]
 			get
 			{
 				return ReadInt( ATTR_GROUP_ID );
@@ -352,7 +352,7 @@ namespace Ixrerio.Data.SystemDoc
 		}
 		public int MeasurementID
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.Integer, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.required, RequiresReview=true )]
 			get
 			{
 				return ReadInt( ATTR_MEASUREMENT_ID );

@@ -43,7 +43,7 @@ namespace Ixrerio.Data.SystemDoc {
         /// class.
         /// </summary>
         public override byte[] Measurements {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadByteArray(ATTR_INTERIOR);
             }

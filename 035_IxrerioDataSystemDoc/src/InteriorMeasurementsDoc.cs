@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using Core.Sys.ScaledXML;
 using Core.Sys.XactDocs;
+using XMLTag = Core.Sys.XMLTag;
+using XMLTagStrings = Core.Sys.XMLTagStrings;
 using Jalterel.Core.Project.Sketch;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project.SystemDoc;
@@ -34,7 +36,7 @@ namespace Ixrerio.Data.SystemDoc {
         {
         }
 
-        protected override Core.Sys.ScaledXML.XMLTag EleTag
+        protected override Core.Sys.XMLTag EleTag
         {
             get {
                 return TAG_NAME;

@@ -1,5 +1,7 @@
 using Core.Sys.ScaledXML;
 using Core.Sys.XactDocs;
+using XMLTag = Core.Sys.XMLTag;
+using XMLTagStrings = Core.Sys.XMLTagStrings;
 
 namespace Ixrerio.Data.SystemDoc
 {

@@ -10,7 +10,7 @@ namespace Ixrerio.Data.SystemDoc
     /// <summary>
     /// Container of LanguageDoc entries, written as the LANGUAGES element.
     /// </summary>
-    public class LanguagesDoc : XactDocContainer<LanguageDoc>
+    public class LanguagesDoc : Core.Sys.XactDocs.XactDocContainer<LanguageDoc>
     {
         static private readonly XMLTag  TAG_NAME            = XMLTagStrings.GetTag("LANGUAGES");
 

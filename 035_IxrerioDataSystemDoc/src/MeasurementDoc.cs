@@ -50,7 +50,7 @@ namespace Ixrerio.Data.SystemDoc {
                 return DateImported.DateTime;
             }
             set {
-                DateImported = new XWDateTime(value);
+                DateImported = new XWDateTime(value, SaveFormat.DateTime);
             }
         }
 
@@ -80,7 +80,7 @@ namespace Ixrerio.Data.SystemDoc {
         }
 
         protected string IDString {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Pattern = "ROOF[0-9]+", Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Pattern = "ROOF[0-9]+", Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadString(ATTR_ID);
             }
@@ -127,7 +127,7 @@ namespace Ixrerio.Data.SystemDoc {
         }
 
         public string ProviderName {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadString(ATTR_PROVIDER_NAME);
             }
@@ -137,7 +137,7 @@ namespace Ixrerio.Data.SystemDoc {
         }
 
         public XWDateTime DateImported {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadDateTime(ATTR_DATE_IMPORTED);
             }
@@ -147,7 +147,7 @@ namespace Ixrerio.Data.SystemDoc {
         }
 
         public bool SketchImported {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadBool(ATTR_SKETCH_IMPORTED);
             }
@@ -160,7 +160,7 @@ namespace Ixrerio.Data.SystemDoc {
         /// Kept as a string attribute; no numeric form is parsed here.
         /// </summary>
         public string MultiBldInx {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadString(ATTR_MULTI_BLD_INX);
             }

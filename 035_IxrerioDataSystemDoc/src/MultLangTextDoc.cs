@@ -1,4 +1,5 @@
 using Core.Sys;
+using Jalterel.Core.Project.SystemDoc;
 
 namespace Ixrerio.Data.SystemDoc
 {
@@ -6,7 +7,7 @@ namespace Ixrerio.Data.SystemDoc
     /// Holds one LangTextDoc child per culture under a LANGUAGES element; children keep insertion
     /// order, which Insert can control.
     /// </summary>
-    public class MultLangTextDoc : XactDoc
+    public class MultLangTextDoc : XactDoc, IMultLangTextDoc
     {                    
         public void Assign(MultLangTextDoc peer)
         {

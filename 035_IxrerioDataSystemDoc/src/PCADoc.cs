@@ -53,7 +53,7 @@ namespace Ixrerio.Data.SystemDoc
 		//<name>
 		public string Name
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.Varchar, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.required, RequiresReview=true )]
 			get { return ReadString( ATTR_NAME ); }
 			set { Write( ATTR_NAME, value ); }
 		}
@@ -61,7 +61,7 @@ namespace Ixrerio.Data.SystemDoc
 		//<AGREEMENT>
 		public string Agreement
 		{
-			[SchemaMethod( SchemaType=SchemaType.Editor, TypeOfData=TypeOfData.Text, Recurrance=Recurrance.Multiple, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Recurrance=Recurrance.ZeroToMany, RequiresReview=true )]
 			get	{ return ReadEditorText( ATTR_AGREEMENT ); }
 			// Stored through the editor text writer, so it may hold multiple entries or formatted
 			// text rather than a plain attribute.
@@ -71,14 +71,14 @@ namespace Ixrerio.Data.SystemDoc
 		//<state>
 		public string State
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.Varchar, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.required, RequiresReview=true )]
 			get	{ return ReadString( ATTR_STATE ); }
 			set	{ Write( ATTR_STATE, value ); }
 		}		
 		//<country>
 		public CountryType Country
 		{
-			[SchemaMethod( SchemaType=SchemaType.Input, TypeOfData=TypeOfData.SortAnsi, Use=SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_enumeration, Use=SchemaUsage.required, RequiresReview=true )]
 			get	{ return ReadCountry( ATTR_COUNTRY ); }
 			set	{ Write( ATTR_COUNTRY, value ); }
 		}		

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using Core.Sys.ScaledXML;
 using Core.Sys.XactDocs;
+using XMLTag = Core.Sys.XMLTag;
+using XMLTagStrings = Core.Sys.XMLTagStrings;
 
 using Jalterel.Core.Project.Sketch;
 using Jalterel.Core.Pricelist;

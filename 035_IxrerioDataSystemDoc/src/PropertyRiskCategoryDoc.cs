@@ -45,9 +45,9 @@ namespace Ixrerio.Data.SystemDoc
         [NotNull]
         public string Name
         {
-            [SchemaMethod(SchemaType = SchemaType.Req,
-                TypeOfData = TypeOfData.String,
-                Use = SchemaUsage.CF,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get => ReadString(ATTR_NAME);
             set => Write(ATTR_NAME, value);
@@ -59,9 +59,9 @@ namespace Ixrerio.Data.SystemDoc
         /// </summary>
         public bool ShowOther
         {
-            [SchemaMethod(SchemaType = SchemaType.Req,
-                TypeOfData = TypeOfData.Bool,
-                Use = SchemaUsage.CF,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get => ReadBool(ATTR_SHOW_OTHER);
             set => Write(ATTR_SHOW_OTHER, value);              
@@ -70,9 +70,9 @@ namespace Ixrerio.Data.SystemDoc
         [NotNull]
         public string OtherText
         {
-            [SchemaMethod(SchemaType = SchemaType.Req,
-                TypeOfData = TypeOfData.String,
-                Use = SchemaUsage.CF,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get => ReadString(ATTR_OTHER_TEXT);
             set => Write(ATTR_OTHER_TEXT, value);
@@ -83,9 +83,9 @@ namespace Ixrerio.Data.SystemDoc
         /// </summary>
         public bool OtherChecked
         {
-            [SchemaMethod(SchemaType = SchemaType.Req,
-                TypeOfData = TypeOfData.Bool,
-                Use = SchemaUsage.CF,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get => ReadBool(ATTR_OTHER_CHECKED);
             set => Write(ATTR_OTHER_CHECKED, value);

@@ -34,9 +34,9 @@ namespace Ixrerio.Data.SystemDoc
         [NotNull]
         public string Name
         {
-            [SchemaMethod(SchemaType = SchemaType.Req,
-                TypeOfData = TypeOfData.String,
-                Use = SchemaUsage.CF,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get => ReadString(ATTR_NAME);
             set => Write(ATTR_NAME, value);
@@ -48,9 +48,9 @@ namespace Ixrerio.Data.SystemDoc
         /// </summary>
         public bool IsPresent
         {
-            [SchemaMethod(SchemaType = SchemaType.Req,
-                TypeOfData = TypeOfData.Bool,
-                Use = SchemaUsage.CF,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get => ReadBool(ATTR_IS_PRESENT);
             set => Write(ATTR_IS_PRESENT, value);

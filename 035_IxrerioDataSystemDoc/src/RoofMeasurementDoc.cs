@@ -3,11 +3,12 @@ namespace Ixrerio.Data.SystemDoc
 	using System;
 	using Core.Sys;
 	using Res;
+	using Jalterel.Core.Project.SystemDoc;
 
 	/// <summary>
 	/// Represents all measurements associated with one roof
 	/// </summary>
-	public class RoofMeasurementDoc : XactDocContained
+	public class RoofMeasurementDoc : XactDocContained, IRoofMeasurementDoc
 	{
 		/// <summary>
 		/// Every stored id is this prefix followed by the number, which keeps it in line with the
@@ -67,9 +68,9 @@ namespace Ixrerio.Data.SystemDoc
 		{
 			[SchemaMethod ( 
 				 SchemaType			= SchemaType.Attribute
-				,TypeOfData			= TypeOfData.String
+				,TypeOfData			= TypeOfData.type_string
 				,Pattern			= "ROOF[0-9]+"
-				,Use				= SchemaUsage.Required
+				,Use				= SchemaUsage.required
 				,RequiresReview		= true 
 				)]
 			get
@@ -138,8 +139,8 @@ namespace Ixrerio.Data.SystemDoc
 		{
 			[SchemaMethod ( 
 				 SchemaType				= SchemaType.Attribute
-				,TypeOfData				= TypeOfData.String
-				,Use					= SchemaUsage.Required
+				,TypeOfData				= TypeOfData.type_string
+				,Use					= SchemaUsage.required
 				,RequiresReview			= true 
 				)]
 			get
@@ -175,8 +176,8 @@ namespace Ixrerio.Data.SystemDoc
 		{
 			[SchemaMethod ( 
 				 SchemaType				= SchemaType.Attribute
-				,TypeOfData				= TypeOfData.String
-				,Use					= SchemaUsage.Required
+				,TypeOfData				= TypeOfData.type_string
+				,Use					= SchemaUsage.required
 				,RequiresReview			= true 
 				)]
 			private get
@@ -209,6 +210,16 @@ namespace Ixrerio.Data.SystemDoc
 
 		#endregion
 
+		#region IMeasurementDoc Members
+
+		byte[] IMeasurementDoc.Measurements { get { return RoofMeasurements; } set { RoofMeasurements = value; } }
+
+		string IMeasurementDoc.ProviderName { get { return ProviderName; } set { ProviderName = value; } }
+
+		DateTime IMeasurementDoc.DateImported { get { return DateImported.DateTime; } set { DateImported = new XWDateTime ( value, SaveFormat.DateTime ); } }
+
+		#endregion
+
 		#region ==================================== DateImported ===================================
 
 		/// <summary>
@@ -219,8 +230,8 @@ namespace Ixrerio.Data.SystemDoc
 		{
 			[SchemaMethod ( 
 				 SchemaType		= SchemaType.Attribute
-				,TypeOfData		= TypeOfData.DateTime
-				,Use			= SchemaUsage.Required
+				,TypeOfData		= TypeOfData.type_XWDateTime
+				,Use			= SchemaUsage.required
 				,RequiresReview	= true 
 				)]
 			get
@@ -243,8 +254,8 @@ namespace Ixrerio.Data.SystemDoc
 		{
 			[SchemaMethod ( 
 				 SchemaType		= SchemaType.Attribute
-				,TypeOfData		= TypeOfData.Bool
-				,Use			= SchemaUsage.Required
+				,TypeOfData		= TypeOfData.type_xbool
+				,Use			= SchemaUsage.required
 				,RequiresReview	= true 
 				)]
 			get
@@ -267,8 +278,8 @@ namespace Ixrerio.Data.SystemDoc
 		{
 			[SchemaMethod ( 
 				 SchemaType		= SchemaType.Attribute
-				,TypeOfData		= TypeOfData.Bool
-				,Use			= SchemaUsage.Required
+				,TypeOfData		= TypeOfData.type_xbool
+				,Use			= SchemaUsage.required
 				,RequiresReview	= true 
 				)]
 			get

@@ -82,7 +82,7 @@ namespace Ixrerio.Data.SystemDoc
 						return true;
 					}
 				}
-				while ( base.GetNext ( out doc ) );
+				while ( base.GetNext ( ref doc ) );
 			}
 			// When nothing matches, doc is left holding whatever the last GetFirst or GetNext call
 			// wrote to it.

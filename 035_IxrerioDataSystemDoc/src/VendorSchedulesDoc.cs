@@ -43,7 +43,7 @@ namespace Ixrerio.Data.SystemDoc
                     {
                         return scheduleDoc;
                     }
-                } while (GetNext(out scheduleDoc));
+                } while (GetNext(ref scheduleDoc));
             }
 
             return null;

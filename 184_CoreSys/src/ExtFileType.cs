@@ -8,6 +8,7 @@ namespace Core.Sys
     public enum ExtFileType
     {
         Unknown = 0,
-        Image = 1
+        Image = 1,
+        Audio = 2
     }
 }

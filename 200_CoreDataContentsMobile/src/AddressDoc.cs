@@ -85,7 +85,7 @@ namespace Core.Data.ContentsMobile
         }
 
         /// <summary>
-        /// For countries that use the UK layout, UkFormat is always returned and the stored format
+        /// For countries that use the UK layout, UK is always returned and the stored format
         /// attribute is ignored. Otherwise the stored int is cast, so a number with no
         /// AddressFormats member comes back unchanged.
         /// </summary>
@@ -93,7 +93,7 @@ namespace Core.Data.ContentsMobile
         {
             get
             {
-                return CountryCode.IsUkFormat(Country) ? AddressFormats.UkFormat : (AddressFormats)ReadInt(ATTR_FORMAT);
+                return CountryCode.IsUkFormat(Country) ? AddressFormats.UK : (AddressFormats)ReadInt(ATTR_FORMAT);
             }
             set { Write(ATTR_FORMAT, (int) value); }
         }

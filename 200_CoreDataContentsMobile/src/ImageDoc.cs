@@ -1,4 +1,3 @@
-using Core.Data.Interfaces;
 using Core.Sys;
 
 namespace Core.Data.ContentsMobile

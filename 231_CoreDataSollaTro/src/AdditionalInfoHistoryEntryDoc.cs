@@ -31,7 +31,7 @@ namespace Core.Data.SollaTro
 
         public string GeneralNote
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.DataEditorFormattedText, Recurrance = Recurrance.Single, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 return ReadEditorText(ATTR_GENERAL_NOTE);

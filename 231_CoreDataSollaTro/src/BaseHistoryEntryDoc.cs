@@ -38,12 +38,12 @@ namespace Core.Data.SollaTro
 
         private void InitCreatedDateTime()
         {
-            Write(ATTR_CREATED_DATETIME, new XWDateTime(DateTime.UtcNow, SaveFormat.Utc));
+            Write(ATTR_CREATED_DATETIME, new XWDateTime(DateTime.UtcNow, SaveFormat.TimeZone));
         }
 
         public string Guid
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_GUID);
@@ -56,7 +56,7 @@ namespace Core.Data.SollaTro
 
         public XWDateTime CreatedDateTime
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDateTime(ATTR_CREATED_DATETIME);
@@ -69,7 +69,7 @@ namespace Core.Data.SollaTro
         /// </summary>
         public DateTimeOffset AcceptedAgreementDate
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 var dt = ReadDateTime(ATTR_ACCEPTED_AGREEMENT_DATE).DateTime;
@@ -79,7 +79,7 @@ namespace Core.Data.SollaTro
 
         public RoomsDoc Rooms
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Single, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 // The wrapper is made on first use and cached until DestroySubElements clears it.
@@ -95,7 +95,7 @@ namespace Core.Data.SollaTro
 
         public bool Imported
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_IMPORTED);
@@ -108,7 +108,7 @@ namespace Core.Data.SollaTro
 
         public XWDateTime CompletedDateTime
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDateTime(ATTR_COMPLETED);
@@ -121,7 +121,7 @@ namespace Core.Data.SollaTro
 
         public XWDateTime ReceivedDateTime
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDateTime(ATTR_RECEIVED);
@@ -134,7 +134,7 @@ namespace Core.Data.SollaTro
 
         public bool HasItemFieldMap
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 // True when either the wrapper has been created here or the element already exists
@@ -146,7 +146,7 @@ namespace Core.Data.SollaTro
         [NotNull]
         public ItemFieldMapDoc ItemFieldMap
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Single, Documentation = "ADDED:11-27-12 jqm 114736 d92136.")]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, Documentation = "ADDED:11-27-12 jqm 114736 d92136.")]
             get
             {
                 // Reading this creates the wrapper, so check HasItemFieldMap first when only
@@ -178,7 +178,7 @@ namespace Core.Data.SollaTro
             // Only the first acceptance is recorded; later calls leave an existing date unchanged.
             if (AcceptedAgreementDate == DateTimeOffset.MinValue)
             {
-                Write(ATTR_ACCEPTED_AGREEMENT_DATE, new XWDateTime(DateTime.UtcNow, SaveFormat.Utc));
+                Write(ATTR_ACCEPTED_AGREEMENT_DATE, new XWDateTime(DateTime.UtcNow, SaveFormat.TimeZone));
             }
         }
     }

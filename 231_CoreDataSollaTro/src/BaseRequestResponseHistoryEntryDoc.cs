@@ -26,7 +26,7 @@ namespace Core.Data.SollaTro
         /// </summary>
         public bool Request
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_REQUEST);
@@ -42,7 +42,7 @@ namespace Core.Data.SollaTro
         /// </summary>
         public string RequestGuid
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(REQUEST_GUID);

@@ -51,7 +51,7 @@ namespace Core.Data.SollaTro
 
         public string Name
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadEditorText(ATTR_NAME);
@@ -66,7 +66,7 @@ namespace Core.Data.SollaTro
 
         public string Position
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadEditorText(ATTR_POSITION);
@@ -79,7 +79,7 @@ namespace Core.Data.SollaTro
 
         public string Company
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadEditorText(ATTR_COMPANY);
@@ -92,7 +92,7 @@ namespace Core.Data.SollaTro
 
         public string Street1
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadEditorText(ATTR_STREET_1);
@@ -105,7 +105,7 @@ namespace Core.Data.SollaTro
 
         public string Street2
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadEditorText(ATTR_STREET_2);
@@ -118,7 +118,7 @@ namespace Core.Data.SollaTro
 
         public string City
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadEditorText(ATTR_CITY);
@@ -131,7 +131,7 @@ namespace Core.Data.SollaTro
 
         public string State
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadEditorText(ATTR_STATE);
@@ -144,7 +144,7 @@ namespace Core.Data.SollaTro
 
         public string PostalCode
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadEditorText(ATTR_POSTAL_CODE);
@@ -157,7 +157,7 @@ namespace Core.Data.SollaTro
 
         public string Country
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadEditorText(ATTR_COUNTRY);
@@ -170,7 +170,7 @@ namespace Core.Data.SollaTro
 
         public string Phone
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadEditorText(ATTR_PHONE);
@@ -183,7 +183,7 @@ namespace Core.Data.SollaTro
 
         public string Email
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadEditorText(ATTR_EMAIL);
@@ -200,7 +200,7 @@ namespace Core.Data.SollaTro
         /// </summary>
         public string Lcid
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_LCID);

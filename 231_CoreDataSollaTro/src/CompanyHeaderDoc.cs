@@ -56,7 +56,7 @@ namespace Core.Data.SollaTro
         /// </summary>
         public byte[] LogoBytes
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadByteArray(ATTR_LOGO);
@@ -67,7 +67,7 @@ namespace Core.Data.SollaTro
         public int LogoWidth
         {
             // Reads -1 after the logo was cleared by SetLogo.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "ADDED:1/22/12 jqm d97944 - Collab preview not showing company logo")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true, Documentation = "ADDED:1/22/12 jqm d97944 - Collab preview not showing company logo")]
             get
             {
                 return ReadInt(ATTR_LOGO_WIDTH);
@@ -77,7 +77,7 @@ namespace Core.Data.SollaTro
         // ADDED:1/22/12 d97944 - Collab preview not showing company logo
         public int LogoHeight
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "ADDED:1/22/12 jqm d97944 - Collab preview not showing company logo")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true, Documentation = "ADDED:1/22/12 jqm d97944 - Collab preview not showing company logo")]
             get
             {
                 return ReadInt(ATTR_LOGO_HEIGHT);
@@ -89,7 +89,7 @@ namespace Core.Data.SollaTro
         /// </summary>
         public string LogoExtension
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_LOGO_EXT);
@@ -98,7 +98,7 @@ namespace Core.Data.SollaTro
 
         public string LogoTitle
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 // Empty after the logo was cleared or when no title was given.
@@ -109,7 +109,7 @@ namespace Core.Data.SollaTro
         [NotNull]
         public string Name
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadEditorText(ATTR_NAME);
@@ -124,7 +124,7 @@ namespace Core.Data.SollaTro
         [NotNull]
         public string Info
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadEditorText(ATTR_INFO);

@@ -57,7 +57,7 @@ namespace Core.Data.SollaTro
 		{
 			// Reads through ReadInt, so an absent attribute cannot be told apart from a stored
 			// value here. Check HasLastItemNumber before trusting the result.
-			[SchemaMethod( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadInt( ATTR_NEXT_ITEM_NUMBER );

@@ -39,7 +39,7 @@ namespace Core.Data.SollaTro
 		public DocumentsDoc Documents
 		{
 			[SchemaMethod( SchemaType = SchemaType.Element,
-							Recurrance = Recurrance.Optional,
+							Recurrance = Recurrance.ZeroToOne,
 							RequiresReview = true)]
 			get
 			{

@@ -75,7 +75,7 @@ namespace Core.Data.SollaTro
 		public ImagesDoc Images
 		{
 			[SchemaMethod( SchemaType = SchemaType.Element,
-							Recurrance = Recurrance.Optional,
+							Recurrance = Recurrance.ZeroToOne,
 							RequiresReview = true)]
 			get
 			{
@@ -111,7 +111,7 @@ namespace Core.Data.SollaTro
 		public ItemReceiptInfosDoc ReceiptInfos
 		{
 			[SchemaMethod( SchemaType = SchemaType.Element,
-							Recurrance = Recurrance.Optional,
+							Recurrance = Recurrance.ZeroToOne,
 							RequiresReview = true)]
 			get
 			{
@@ -132,7 +132,7 @@ namespace Core.Data.SollaTro
 			// Int fields read through ReadInt. A missing attribute is indistinguishable from a
 			// stored value, which is why the Has* properties exist for the fields that need that
 			// distinction.
-			[SchemaMethod( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadInt( ATTR_ID );
@@ -148,7 +148,7 @@ namespace Core.Data.SollaTro
 
 		public int LineNumber 
 		{
-			[SchemaMethod( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadInt( ATTR_LINE_NUMBER );
@@ -163,7 +163,7 @@ namespace Core.Data.SollaTro
 
 		public string Brand 
 		{
-			[SchemaMethod ( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod ( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_BRAND );
@@ -178,7 +178,7 @@ namespace Core.Data.SollaTro
 
 		public string ModelNumber 
 		{
-			[SchemaMethod ( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod ( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(  ATTR_MODEL_NUMBER );
@@ -193,7 +193,7 @@ namespace Core.Data.SollaTro
 
 		public string Description 
 		{
-			[SchemaMethod ( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod ( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_DESCRIPTION );
@@ -208,7 +208,7 @@ namespace Core.Data.SollaTro
 
 		public int QuantityLost 
 		{
-			[SchemaMethod ( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod ( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadInt(  ATTR_QUANTITY_LOST );
@@ -223,7 +223,7 @@ namespace Core.Data.SollaTro
 
 		public int AgeYears 
 		{
-			[SchemaMethod ( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod ( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadInt(  ATTR_AGE_YEARS );
@@ -238,7 +238,7 @@ namespace Core.Data.SollaTro
 
 		public int AgeMonths
 		{
-			[SchemaMethod ( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod ( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadInt(  ATTR_AGE_MONTHS );
@@ -253,7 +253,7 @@ namespace Core.Data.SollaTro
 
 		public double CostToReplace
 		{
-			[SchemaMethod ( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod ( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadDouble(  ATTR_COST_TO_REPLACE );
@@ -268,7 +268,7 @@ namespace Core.Data.SollaTro
 
 		public string AdjusterNote
 		{
-			[SchemaMethod ( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod ( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				// Uses the editor-text read/write pair, unlike the plain strings on this item.
@@ -286,7 +286,7 @@ namespace Core.Data.SollaTro
 
 		public string VendorUrl
 		{
-			[SchemaMethod( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_VENDOR_URL );
@@ -302,7 +302,7 @@ namespace Core.Data.SollaTro
 
 		public string ReplacementSource
 		{
-			[SchemaMethod( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_REPLACEMENT_SOURCE );
@@ -317,7 +317,7 @@ namespace Core.Data.SollaTro
 
 		public double OriginalCost
 		{
-			[SchemaMethod ( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod ( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadDouble(  ATTR_ORIGINAL_COST );
@@ -332,7 +332,7 @@ namespace Core.Data.SollaTro
 
 		public double ValueAtTimeOfLoss
 		{
-			[SchemaMethod ( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod ( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadDouble(  ATTR_VALUE_AT_TIME_OF_LOSS );
@@ -347,7 +347,7 @@ namespace Core.Data.SollaTro
 
 		public string PurchasedFrom
 		{
-			[SchemaMethod ( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod ( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(  ATTR_PURCHASED_FROM );
@@ -362,7 +362,7 @@ namespace Core.Data.SollaTro
 
 		public MethodEnum PurchaseMethod
 		{
-			[SchemaMethod ( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod ( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				// Stored as the enum's integer value. Reordering or renumbering MethodEnum changes
@@ -379,7 +379,7 @@ namespace Core.Data.SollaTro
 
 		public DeprecUse Use
 		{
-			[SchemaMethod ( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod ( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				// Same integer encoding as PurchaseMethod, so DeprecUse values must keep their
@@ -396,7 +396,7 @@ namespace Core.Data.SollaTro
 
 		public BusinessUseEnum BusinessUse
 		{
-			[SchemaMethod ( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod ( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				// Same integer encoding, so BusinessUseEnum values must keep their numbers.
@@ -412,7 +412,7 @@ namespace Core.Data.SollaTro
 
 		public string CatCode
 		{
-			[SchemaMethod ( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod ( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(  ATTR_CAT_CODE );
@@ -427,7 +427,7 @@ namespace Core.Data.SollaTro
 
 		public string SelCode
 		{
-			[SchemaMethod ( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod ( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(  ATTR_SEL_CODE );
@@ -442,7 +442,7 @@ namespace Core.Data.SollaTro
 
 		public bool IsChanged
 		{
-			[SchemaMethod( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadBool( ATTR_IS_CHANGED );
@@ -457,7 +457,7 @@ namespace Core.Data.SollaTro
 
 		public bool IsAdding
 		{
-			[SchemaMethod( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadBool( ATTR_IS_ADDING );
@@ -473,7 +473,7 @@ namespace Core.Data.SollaTro
 
 		public string Note
 		{
-			[SchemaMethod( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_NOTE );
@@ -488,7 +488,7 @@ namespace Core.Data.SollaTro
 
 		public double Depreciation
 		{
-			[SchemaMethod( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_DEPR );

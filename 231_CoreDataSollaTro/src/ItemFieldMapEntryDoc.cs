@@ -43,7 +43,7 @@ namespace Core.Data.SollaTro
 
 		public string FieldName 
 		{
-			[SchemaMethod( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
                 // Editor-text read, paired with the setter below.
@@ -63,7 +63,7 @@ namespace Core.Data.SollaTro
 		public LocalizedStringDoc MappedValue
 		{
 			[SchemaMethod( SchemaType = SchemaType.Element,
-							Recurrance = Recurrance.Optional,
+							Recurrance = Recurrance.ZeroToOne,
 							RequiresReview = true)]
 			get
 			{

@@ -39,7 +39,7 @@ namespace Core.Data.SollaTro
 
 		public string ReceiptGuid 
 		{
-			[SchemaMethod( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_RECEIPT_GUID );
@@ -56,7 +56,7 @@ namespace Core.Data.SollaTro
 		{
 			// Read through ReadInt. This class has no Has* check, so an absent attribute cannot be
 			// told apart from a stored value.
-			[SchemaMethod( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadInt(  ATTR_QUANTITY_REPLACED );
@@ -73,7 +73,7 @@ namespace Core.Data.SollaTro
 		{
 			// The price is stored as a double attribute; the class is marked as doing no monetary
 			// arithmetic.
-			[SchemaMethod( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadDouble(  ATTR_PURCHASE_PRICE );
@@ -88,7 +88,7 @@ namespace Core.Data.SollaTro
 
 		public string Note
 		{
-			[SchemaMethod( SchemaType = SchemaType.XMLAttr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(  ATTR_NOTE );

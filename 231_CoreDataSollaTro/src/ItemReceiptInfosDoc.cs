@@ -35,7 +35,7 @@ namespace Core.Data.SollaTro
 
         public double PreviousPuchasePrice
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true )]
             get
             {
                 // An absent attribute reads as 0, so a document that never stored a previous price
@@ -55,7 +55,7 @@ namespace Core.Data.SollaTro
 
         public int PreviousQuantityReplaced
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true )]
             get
             {
                 // An absent attribute reads as 0, so an unset previous quantity reports zero

@@ -43,7 +43,7 @@ namespace Core.Data.SollaTro
 
         public string LCID
         {
-            [SchemaMethod( Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, SchemaType = SchemaType.Attribute, RequiresReview = true )]
+            [SchemaMethod( Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, SchemaType = SchemaType.Attribute, RequiresReview = true )]
             get
             {
                 return ReadString( ATTR_LANG );
@@ -56,7 +56,7 @@ namespace Core.Data.SollaTro
 
         public string Value
         {
-            [SchemaMethod( Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, SchemaType = SchemaType.Attribute, RequiresReview = true )]
+            [SchemaMethod( Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, SchemaType = SchemaType.Attribute, RequiresReview = true )]
             get
             {
                 // Read through the editor-text path, the counterpart of WriteEditorText in the

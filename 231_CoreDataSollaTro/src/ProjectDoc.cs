@@ -67,7 +67,7 @@ namespace Core.Data.SollaTro
         // Read only doc version
         public int DocVersion
         {
-            [SchemaMethod( Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, SchemaType = SchemaType.Attribute, RequiresReview = true )]
+            [SchemaMethod( Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, SchemaType = SchemaType.Attribute, RequiresReview = true )]
             get
             {
                 // An element with no version attribute reads as 0 here, which
@@ -79,7 +79,7 @@ namespace Core.Data.SollaTro
         [NotNull]
         public ProjectInfoDoc ProjectInfo
         {
-            [SchemaMethod( SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.Once )]
+            [SchemaMethod( SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.One )]
             get
             {
                 if( _infoDoc == null ) {
@@ -106,7 +106,7 @@ namespace Core.Data.SollaTro
         [NotNull]
         public InventoryHistoryDoc InventoryHistory
         {
-            [SchemaMethod( SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.Once )]
+            [SchemaMethod( SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.One )]
             get
             {
                 if( _inventoryHistory == null ) {
@@ -123,7 +123,7 @@ namespace Core.Data.SollaTro
         [NotNull]
         public AdditionalInfoHistoryDoc AdditionalInfoHistory
         {
-            [SchemaMethod( SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.Once )]
+            [SchemaMethod( SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.One )]
             get
             {
                 if( _additionalInfoHistory == null ) {
@@ -140,7 +140,7 @@ namespace Core.Data.SollaTro
         [NotNull]
         public ReportsHistoryDoc ReportsHistory
         {
-            [SchemaMethod( SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.Once )]
+            [SchemaMethod( SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.One )]
             get
             {
                 if( _reportsHistory == null ) {
@@ -157,7 +157,7 @@ namespace Core.Data.SollaTro
         [NotNull]
         public ReceiptsHistoryDoc ReceiptsHistory
         {
-            [SchemaMethod( SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.Once )]
+            [SchemaMethod( SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.One )]
             get
             {
                 if( _receiptsHistory == null ) {
@@ -220,7 +220,7 @@ namespace Core.Data.SollaTro
 
         public string LastReceiptSmartObjectName
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true )]
             get
             {
                 return ReadString( ATTR_LAST_RECEIPT_SMART_OBJ_NAME );
@@ -233,7 +233,7 @@ namespace Core.Data.SollaTro
 
         public string LastReportSmartObjectName
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true )]
             get
             {
                 return ReadString( ATTR_LAST_REPORT_SMART_OBJ_NAME );
@@ -246,7 +246,7 @@ namespace Core.Data.SollaTro
 
         public bool WasManuallySent
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Bool, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true )]
             get
             {
                 return ReadBool( ATTR_WAS_MANUALLY_SENT );

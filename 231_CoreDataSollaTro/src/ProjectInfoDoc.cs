@@ -111,9 +111,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public string NewAssignmentID {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use=SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use=SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -128,9 +128,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public string OriginalAssignmentID {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				Documentation="ADDED:11-27-12 jqd 114736 d92136"
 			)]
 			get {
@@ -145,9 +145,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public string CarrierAssignId {
 			[SchemaMethod(
-				SchemaType = SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType = SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -163,9 +163,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public string Xm8Version {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -180,9 +180,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public XWDateTime CreationDate {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.Date,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_date,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -197,9 +197,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public string Profile {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -214,9 +214,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public string ClaimNum {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -231,9 +231,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public string PolicyNum {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -248,9 +248,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public string InsuredName {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -265,9 +265,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public string InsuredEmail {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -282,9 +282,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public string InsuredStreet {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -299,9 +299,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public string InsuredCity {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -316,9 +316,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public string InsuredState {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -333,9 +333,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public string InsuredZip {
 			[SchemaMethod(
-				SchemaType = SchemaType.Assert,
-				TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required,
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required,
 				RequiresReview = true
 			)]
 			get {
@@ -350,9 +350,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public string InsuredPhone {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -367,9 +367,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public XWDateTime DateOfLoss {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.Date,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_date,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -384,9 +384,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public string TypeOfLoss {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -404,9 +404,9 @@ namespace Core.Data.SollaTro {
 		[CanBeNull]
 		private string OldClaimRepName {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use=SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use=SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -420,9 +420,9 @@ namespace Core.Data.SollaTro {
 		[CanBeNull]
 		private string OldClaimRepPhone {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use=SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use=SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -436,9 +436,9 @@ namespace Core.Data.SollaTro {
 		[CanBeNull]
 		private string OldClaimRepEmail {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use=SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use=SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -453,9 +453,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public string EmailContent {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use=SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use=SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -472,9 +472,9 @@ namespace Core.Data.SollaTro {
 		/// </summary>
 		public bool CCAdjuster {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.Bool,
-				Use=SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_xbool,
+				Use=SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -495,7 +495,7 @@ namespace Core.Data.SollaTro {
 		[NotNull]
 		public CompanyHeaderDoc CompanyHeaderDoc {
 			[SchemaMethod(
-				SchemaType=SchemaType.Child,
+				SchemaType=SchemaType.Element,
 				Recurrance=Recurrance.One,
 				RequiresReview=true
 			)]
@@ -522,7 +522,7 @@ namespace Core.Data.SollaTro {
 		[NotNull]
 		public ClaimRepDoc ClaimRepDoc {
 			[SchemaMethod(
-				SchemaType=SchemaType.Child,
+				SchemaType=SchemaType.Element,
 				Recurrance=Recurrance.One,
 				RequiresReview=true
 			)]
@@ -544,7 +544,7 @@ namespace Core.Data.SollaTro {
 		[NotNull]
 		public ProjectDoc ProjectDoc {
 			[SchemaMethod(
-				SchemaType=SchemaType.Child,
+				SchemaType=SchemaType.Element,
 				Recurrance=Recurrance.One,
 				RequiresReview=true
 			)]

@@ -4,12 +4,12 @@ namespace Core.Data.SollaTro {
 	[ClassCertified(NoMonetaryCalculations = true)]
 	public class ReceiptDoc : BaseDocumentDoc {
 		public ReceiptDoc() : base(TAG_NAME) {
-			// The receipt file type is fixed to JPG for every new receipt.
-			_fileType = ExtFileType.JPG;
+			// The receipt file type is fixed to Image for every new receipt.
+			_fileType = ExtFileType.Image;
 		}
 		public ReceiptDoc(ReceiptDoc peer) : base(peer) {
-			// The copy constructor also resets the file type to JPG, whatever the peer held.
-			_fileType = ExtFileType.JPG;
+			// The copy constructor also resets the file type to Image, whatever the peer held.
+			_fileType = ExtFileType.Image;
 		}
 		#region Names
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("RECEIPT");
@@ -18,9 +18,9 @@ namespace Core.Data.SollaTro {
 		#region Properties
 		public XWDateTime DatePurchased {
 			[SchemaMethod(
-				SchemaType = SchemaType.Field, 
-				TypeOfData = TypeOfData.DateAndTime, 
-				Use = SchemaUsage.Optional, 
+				SchemaType = SchemaType.Attribute, 
+				TypeOfData = TypeOfData.type_XWDateTime, 
+				Use = SchemaUsage.optional, 
 				RequiresReview = true
 				)]
 			get { return ReadDateTime(ATTR_DATE_PURCHASED); }

@@ -18,7 +18,7 @@ namespace Core.Data.SollaTro{
 
 		public ReceiptsDoc Receipts {
 			[SchemaMethod(
-				SchemaType=SchemaType.Child,
+				SchemaType=SchemaType.Element,
 				Recurrance=Recurrance.One,
 				RequiresReview=true
 			)]

@@ -17,9 +17,9 @@ namespace Core.Data.SollaTro{
 
 		public byte[] Data {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -85,9 +85,9 @@ namespace Core.Data.SollaTro{
 
 		public string ReportCode {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -99,9 +99,9 @@ namespace Core.Data.SollaTro{
 		}
 		public string ReportFileName {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -113,9 +113,9 @@ namespace Core.Data.SollaTro{
 		}
 		public string ReportDescription {
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.String,
-				Use= SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {

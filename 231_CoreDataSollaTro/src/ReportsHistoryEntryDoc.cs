@@ -17,7 +17,7 @@ namespace Core.Data.SollaTro{
 
 		public ReportsDoc Reports {
 			[SchemaMethod(
-				SchemaType=SchemaType.Child,
+				SchemaType=SchemaType.Element,
 				Recurrance=Recurrance.One,
 				RequiresReview=true
 			)]
@@ -43,9 +43,9 @@ namespace Core.Data.SollaTro{
 
 		public bool Visited{
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.Bool,
-				Use=SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_xbool,
+				Use=SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {

@@ -19,9 +19,9 @@ namespace Core.Data.SollaTro {
 		protected override XMLTag EleTag { get { return TAG_NAME; } }
 		public int ID {
 			[SchemaMethod(
-				SchemaType = SchemaType.Field, 
-				TypeOfData = TypeOfData.Number, 
-				Use = SchemaUsage.Optional, 
+				SchemaType = SchemaType.Attribute, 
+				TypeOfData = TypeOfData.type_integer, 
+				Use = SchemaUsage.optional, 
 				RequiresReview = true
 				)]
 			get { return ReadInt(ATTR_ID); }
@@ -29,9 +29,9 @@ namespace Core.Data.SollaTro {
 		}
 		public string Name {
 			[SchemaMethod(
-				SchemaType = SchemaType.Field, 
-				TypeOfData = TypeOfData.Text, 
-				Use = SchemaUsage.Optional, 
+				SchemaType = SchemaType.Attribute, 
+				TypeOfData = TypeOfData.type_string, 
+				Use = SchemaUsage.optional, 
 				RequiresReview = true
 				)]
 			get { return ReadString(ATTR_NAME); }
@@ -39,8 +39,8 @@ namespace Core.Data.SollaTro {
 		}
 		public ItemsDoc Items {
 			[SchemaMethod(
-				SchemaType = SchemaType.Children, 
-				Recurrance = Recurrance.Once, 
+				SchemaType = SchemaType.Element, 
+				Recurrance = Recurrance.One, 
 				RequiresReview = true
 				)]
 			get { return _items ?? (_items = new ItemsDoc(this)); }
@@ -50,8 +50,8 @@ namespace Core.Data.SollaTro {
 		}
 		public RoomSettingsDoc Settings {
 			[SchemaMethod(
-				SchemaType = SchemaType.Children, 
-				Recurrance = Recurrance.Once, 
+				SchemaType = SchemaType.Element, 
+				Recurrance = Recurrance.One, 
 				RequiresReview = true
 				)]
 			get { return _settings ?? (_settings = new RoomSettingsDoc(this)); }
@@ -59,8 +59,8 @@ namespace Core.Data.SollaTro {
 		}
 		public ImagesDoc Images {
 			[SchemaMethod(
-				SchemaType = SchemaType.Children, 
-				Recurrance = Recurrance.Once, 
+				SchemaType = SchemaType.Element, 
+				Recurrance = Recurrance.One, 
 				RequiresReview = true
 				)]
 			get { return _images ?? (_images = new ImagesDoc(this)); }

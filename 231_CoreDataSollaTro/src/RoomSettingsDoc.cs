@@ -30,9 +30,9 @@ namespace Core.Data.SollaTro{
 		/// </summary>
 		public bool InventoryTemplateVisible{
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.Bool,
-				Use=SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_xbool,
+				Use=SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {
@@ -47,9 +47,9 @@ namespace Core.Data.SollaTro{
 		/// </summary>
 		public bool HasOpened{
 			[SchemaMethod(
-				SchemaType=SchemaType.Assert,
-				TypeOfData=TypeOfData.Bool,
-				Use=SchemaUsage.Required,
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_xbool,
+				Use=SchemaUsage.required,
 				RequiresReview=true
 			)]
 			get {

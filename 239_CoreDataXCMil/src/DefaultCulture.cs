@@ -40,10 +40,10 @@ namespace Core.Data.XCMil
 
         public static CountryType GetCountryFromCulture(string cultureName)
         {
-            // Accepts only the "xx-YY" shape; anything else maps to CountryType.None.
+            // Accepts only the "xx-YY" shape; anything else maps to CountryType.Unknown.
             if (cultureName == null || cultureName.Length != 5 || cultureName[2] != '-')
             {
-                return CountryType.None;
+                return CountryType.Unknown;
             }
 
             return CountryCode.GetFromCode(cultureName.Substring(3, 2));

@@ -8,7 +8,6 @@ namespace Core.Data.XCMil
     using System.Text;
     using System.Xml;
 
-    using Core.Sys.PCL;
 
     [DataContract(Namespace = "")]
     [DefaultMember("Item")]

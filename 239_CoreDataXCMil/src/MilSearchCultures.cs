@@ -13,7 +13,7 @@ namespace Core.Data.XCMil
 
         public MilSearchCultures()
         {
-            this.Country = CountryType.None;
+            this.Country = CountryType.Unknown;
             this.Cultures = new List<MilCulture>();
         }
 

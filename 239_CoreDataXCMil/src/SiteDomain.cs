@@ -17,7 +17,7 @@ namespace Core.Data.XCMil
         public SiteDomain()
         {
             this.SiteName = String.Empty;
-            this.CountryType = CountryType.None;
+            this.CountryType = CountryType.Unknown;
             this.Domain = String.Empty;
             this.SiteId = String.Empty;
             this.OptionalParameter = String.Empty;

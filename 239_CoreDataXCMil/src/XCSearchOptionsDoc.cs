@@ -6,6 +6,9 @@ namespace Core.Data.XCMil
 
     using Core.Sys.NoRes;
     using Core.Sys.ScaledXML;
+    using XMLTag = Core.Sys.XMLTag;
+    using XMLTagStrings = Core.Sys.XMLTagStrings;
+    using CountryType = Core.Sys.CountryType;
     using Core.Sys.XactDocs;
     using Jalterel.Core.Pricelist;
     using Jalterel.Core.Pricelist.Busi;
@@ -30,15 +33,15 @@ namespace Core.Data.XCMil
         public XCSearchOptionsDoc()
             : base(TAG_ID)
         {
-            // The default country depends on the build product: Belgium for NEU builds, the US
+            // The default country depends on the build product: Belgium for Global builds, the US
             // otherwise.
-            if (BuildType.Product == BuildProductEnum.BUILD_PRODUCT_NEU)
+            if (BuildType.Product == Core.Data.BuildProductEnum.Global)
             {
-                this.XCMILSearchCountry = CountryType.Belgium;
+                this.XCMILSearchCountry = CountryType.BELGIUM;
             }
             else
             {
-                this.XCMILSearchCountry = CountryType.US;
+                this.XCMILSearchCountry = CountryType.USA;
             }
         }
 

@@ -1,4 +1,4 @@
-using SpeechInterface;
+using static Speech.SpeechInterface;
 
 namespace Speech
 {

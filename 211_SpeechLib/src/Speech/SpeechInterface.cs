@@ -230,7 +230,7 @@ namespace Speech
                     string sErrorMessage = "Unable to load grammar file\n";
                     sErrorMessage += "Error code: " + e.ErrorCode + "\n";
                     sErrorMessage += "Additional Information: " + e.Message;
-                    Log.WriteLog(LogLevel.CRITICAL, sErrorMessage);
+                    Log.WriteLog(LogLevel.Error, sErrorMessage);
                     // Reports failure only for a load error; any other exception type propagates
                     // to the caller.
                     return false;
@@ -258,7 +258,7 @@ namespace Speech
                 string sErrorMessage = "Unable to commit grammar\n";
                 sErrorMessage += "Error code: " + e.ErrorCode + "\n";
                 sErrorMessage += "Additional Information: " + e.Message;
-                Log.WriteLog(LogLevel.CRITICAL, sErrorMessage);
+                Log.WriteLog(LogLevel.Error, sErrorMessage);
             }
 
             // Can kind of be misleading. This is what turns recognition on
@@ -279,7 +279,7 @@ namespace Speech
                 string sErrorMessage = "Unable to set rule state\n";
                 sErrorMessage += "Error code: " +e.ErrorCode + "\n";
                 sErrorMessage += "Additional Information: " +  e.Message;
-                Log.WriteLog(LogLevel.CRITICAL, sErrorMessage);
+                Log.WriteLog(LogLevel.Error, sErrorMessage);
                 // Marks recognition as unusable after a failed rule change, so callers checking
                 // RecognitionCreated can tell the grammar is in an unknown state.
                 _recoCreated = false;
@@ -330,7 +330,7 @@ namespace Speech
                 string sErrorMessage = "Unable to set rule\n";
                 sErrorMessage += "Error code: " + e.ErrorCode + "\n";
                 sErrorMessage += "Additional Information: " + e.Message;
-                Log.WriteLog(LogLevel.CRITICAL, sErrorMessage);
+                Log.WriteLog(LogLevel.Error, sErrorMessage);
                 _recoCreated = false;
             }
 	    }
