@@ -72,6 +72,8 @@ namespace Core.Data
     private static bool _ShowDebugMenuInVal        = false;
     private static bool _AllowLMTDebug             = false;
     private static bool _ShowLinIDs                = false;
+    private static bool _DisableAnalytics          = false;
+    private static bool _SendAnalyticsImmediately  = false;
     private static bool _ShowSketchDebugMenu       = false;
     private static bool _ShowPLInlineDeprec        = false;
     private static bool _ShowUserTimeStamp         = false;
@@ -186,6 +188,8 @@ namespace Core.Data
        _ShowDebugMenuInVal       = false;
        _AllowLMTDebug            = false;
        _ShowLinIDs               = false;
+       _DisableAnalytics         = IS_DEBUG;
+       _SendAnalyticsImmediately = false;
        _ShowPLInlineDeprec       = false;
        _ShowSketchDebugMenu      = false;
        _ShowSQL                  = 0.0;
@@ -266,6 +270,9 @@ namespace Core.Data
     public static bool  DownloadAllPriceLists      { get { return _DownloadAllPriceLists; } }
     public static bool TestingSnapShot             { get { return _TestingSnapShot; } }
     public static bool ShowLinIDs                  { get { return _ShowLinIDs; } }
+    public static bool DisableAnalytics            { get { return _DisableAnalytics; } }
+    public static bool SendAnalyticsImmediately    { get { return _SendAnalyticsImmediately; } }
+    public static bool IsDebug                     { get { return IS_DEBUG; } }
     public static bool ShowPLInlineDeprec          { get { return _ShowPLInlineDeprec; } }
 
     public static bool AllowRoofImport             { get { return _AllowRoofImport; } }
@@ -361,6 +368,8 @@ namespace Core.Data
       GetRegValue(ref _ProjIntegrityTests,          "ProjIntegrityTests");
       GetRegValue(ref _RoofImportIgnorePrimitives,  "RoofImportIgnorePrimitives");
       GetRegValue(ref _ShowLinIDs,                  "ShowLinIDs");
+      GetRegValue(ref _DisableAnalytics,            "DisableAnalytics");
+      GetRegValue(ref _SendAnalyticsImmediately,    "SendAnalyticsImmediately");
       GetRegValue(ref _ShowPLInlineDeprec,          "ShowPLInlineDeprec");
       GetRegValue(ref _ShowSQL,                     "ShowSQL");
       GetRegValue(ref _ShowUserTimeStamp,           "ShowUserTimeStamp");

@@ -56,9 +56,9 @@ namespace Core.Analytics.Windows
 
             // The environment is read uncached from disk, so every call to Log pays for this
             // lookup.
-            var i = ApplicationEnvironment.GetUncachedApplicationEnvironmentFromFirstTimeIniPath(Paths.SoftwareCorePath);
+            var i = ApplicationEnvironment.GetUncachedApplicationEnvironment();
             // Only Production and Amazon setups send data, and the debug switch overrides both.
-            return !DebugMode.DisableAnalytics && (i == Jalterel.Core.Project.ApplicationEnvironmentEnum.Production || i == Jalterel.Core.Project.ApplicationEnvironmentEnum.Amazon);
+            return !DebugMode.DisableAnalytics && (i == ApplicationEnvironmentEnum.Prod || i == ApplicationEnvironmentEnum.Beta);
         }
         #endregion
 
@@ -122,11 +122,11 @@ namespace Core.Analytics.Windows
             {
                 return $"{ApplicationName} - Test";
             }
-            var data = ApplicationEnvironment.GetUncachedApplicationEnvironmentFromFirstTimeIniPath(Paths.SoftwareCorePath);
+            var data = ApplicationEnvironment.GetUncachedApplicationEnvironment();
             return data switch
             {
-                Jalterel.Core.Project.ApplicationEnvironmentEnum.Production => $"{ApplicationName}",
-                Jalterel.Core.Project.ApplicationEnvironmentEnum.Amazon => $"{ApplicationName} - Beta",
+                ApplicationEnvironmentEnum.Prod => $"{ApplicationName}",
+                ApplicationEnvironmentEnum.Beta => $"{ApplicationName} - Beta",
                 _ => "",
             };
         }
