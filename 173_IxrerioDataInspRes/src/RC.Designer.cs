@@ -4,15 +4,15 @@ namespace Ixrerio.Data.InspRes {
     public class RC : BaseResourceClass {
 
         private static readonly ResourceBase _rb = new Core.Sys.ResourceBase("Ixrerio.Data.InspRes", typeof(Ixrerio.Data.InspRes.RC).Assembly);
-        [NotNull]
+        [return: NotNull]
         public static new string GetStr([NotNull] string resourceName) {
             return BaseResourceClass.GetStr(_rb, resourceName);
         }
-        [NotNull]
+        [return: NotNull]
         public static new string GetCultureStr(string resourceName, [NotNull] string culture) {
             return BaseResourceClass.GetCultureStr(_rb, resourceName, culture);
         }
-        [NotNull]
+        [return: NotNull]
         public static string GetStr([NotNull] string resourceName, params object[] args) {
             return BaseResourceClass.GetStr(_rb, resourceName, args);
         }

@@ -825,7 +825,7 @@ namespace Core.Sys
 				return SelectSingleNode(this.HeadElement, eleName, attribs, remainder);
 			}
 
-			[CanBeNull]
+			[return: CanBeNull]
 			private static Element SelectSingleNode([NotNull]Element ele, string eleName, SysSortedList<string, string> attribs, string remainder)
 			{
 				if (ele.Name != eleName)

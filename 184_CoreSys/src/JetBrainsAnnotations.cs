@@ -16,7 +16,7 @@ namespace Core.Sys
     /// </code>
     /// </usage>
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Property | AttributeTargets.Field
-        | AttributeTargets.Parameter | AttributeTargets.Delegate, AllowMultiple = false, Inherited = true)]
+        | AttributeTargets.Parameter | AttributeTargets.Delegate | AttributeTargets.ReturnValue, AllowMultiple = false, Inherited = true)]
     public sealed class NotNullAttribute : Attribute
     {
         /// <summary>
@@ -35,7 +35,7 @@ namespace Core.Sys
     /// </code>
     /// </usage>
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Property | AttributeTargets.Field |
-      AttributeTargets.Parameter | AttributeTargets.Delegate, AllowMultiple = false, Inherited = true)]
+      AttributeTargets.Parameter | AttributeTargets.Delegate | AttributeTargets.ReturnValue, AllowMultiple = false, Inherited = true)]
     public sealed class CanBeNullAttribute : Attribute
     {
         public CanBeNullAttribute() { }
