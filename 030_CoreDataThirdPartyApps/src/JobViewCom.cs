@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using Res = Core.Data.Res.RS;
+using Core.Data.Res;
 using System.Reflection;
 using System.Diagnostics;
 using Core.Sys;
@@ -37,7 +37,7 @@ namespace Core.Data.ThirdPartyApps
 					int retValInt = 0;
 					// If the output cannot be parsed, retValInt stays 0 and that value is cast to
 					// the enum.
-					SysConvert.StringToInt( retVal, ref retValInt );
+					SysConvert.StringToInt( retVal, out retValInt );
 					return (JobViewRetValEnum)retValInt;
 				}
 			}
@@ -110,7 +110,7 @@ namespace Core.Data.ThirdPartyApps
 			// treated as invalid data.
 			if ( xmlStr == null || items.BuildFromList( xmlStr ) == false )
 			{
-				_error = Res.JOB_VIEW_ERROR_INVALID_DATA;
+				_error = RS.JOB_VIEW_ERROR_INVALID_DATA;
 				return null;
 			}
 
@@ -179,7 +179,7 @@ namespace Core.Data.ThirdPartyApps
 				return true;
 			}
 			else
-				_error = Res.JOB_VIEW_TIMED_OUT;
+				_error = RS.JOB_VIEW_TIMED_OUT;
 
 			return false;
 		}

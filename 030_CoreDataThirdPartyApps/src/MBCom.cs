@@ -305,7 +305,7 @@ namespace Core.Data.ThirdPartyApps
 			int hRet = -1;
 
 			byte[] bytes = new byte[] {};
-			mbReqDoc.Write( ref bytes, false, true );
+			mbReqDoc.Write( out bytes, false, true );
 			 
 			UTF8Encoding encoding = new UTF8Encoding();
 			string strEncodedString = encoding.GetString( bytes );

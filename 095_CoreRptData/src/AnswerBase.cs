@@ -1,6 +1,7 @@
 using System;
 using Core.Data;
 using Core.Sys;
+using ABID = Jalterel.Core.Project.AnswerBase.ABID;
 
 namespace Core.Rpt.Data
 {

@@ -1,4 +1,6 @@
+using System.Drawing;
 using System.Text.RegularExpressions;
+using Core.Sys;
 
 namespace Core.Rpt.Data
 {
@@ -11,6 +13,21 @@ namespace Core.Rpt.Data
 
             // Null check first, since Regex.IsMatch throws on null input.
             return !string.IsNullOrEmpty(theString) && Regex.IsMatch(theString, regexp, RegexOptions.IgnoreCase);
+        }
+
+        public static string GetTagName(this XMLTag tag)
+        {
+            return XMLTagStrings.GetTagName(tag);
+        }
+
+        public static Color HexToColor(this string hexValue)
+        {
+            return Converter.HexToColor(hexValue);
+        }
+
+        public static string ColorToHex(this Color actColor, bool includePound)
+        {
+            return Converter.ColorToHex(actColor, includePound);
         }
 
     }

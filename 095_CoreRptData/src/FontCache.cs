@@ -1,4 +1,6 @@
 using Core.Sys;
+using Jalterel.Core.Calculations;
+using SysPaths = Jalterel.Core.Report.SysPaths;
 using System;
 using System.Drawing;
 using System.Drawing.Text;
@@ -210,32 +212,32 @@ namespace Core.Rpt.Data
                 case  COURIER_NEW:
                 case "Courier":
                     ret = new iTextSharp.text.Font(iTextSharp.text.Font.COURIER, size,
-                        GetITextFontStyle(font), new iTextSharp.text.Color(c.R, c.G, c.B));
+                        GetITextFontStyle(font), new iTextSharp.text.BaseColor(c.R, c.G, c.B));
                     break;
                 case "Arial":
                 case "Helvetica":
                 case  MICROSOFT_SANS_SERIF:
                     ret = new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, size,
-                        GetITextFontStyle(font), new iTextSharp.text.Color(c.R, c.G, c.B));
+                        GetITextFontStyle(font), new iTextSharp.text.BaseColor(c.R, c.G, c.B));
                     break;
                 case  TIMES_NEW_ROMAN:
                     ret = new iTextSharp.text.Font(iTextSharp.text.Font.TIMES_ROMAN, size,
-                        GetITextFontStyle(font), new iTextSharp.text.Color(c.R, c.G, c.B));
+                        GetITextFontStyle(font), new iTextSharp.text.BaseColor(c.R, c.G, c.B));
                     break;
                 case "Symbol":
                     ret = new iTextSharp.text.Font(iTextSharp.text.Font.SYMBOL, size,
-                        GetITextFontStyle(font), new iTextSharp.text.Color(c.R, c.G, c.B));
+                        GetITextFontStyle(font), new iTextSharp.text.BaseColor(c.R, c.G, c.B));
                     break;
                 case "ZapfDingbats":
                 case "ZapfDingBats":
                     ret = new iTextSharp.text.Font(iTextSharp.text.Font.ZAPFDINGBATS, size,
-                        GetITextFontStyle(font), new iTextSharp.text.Color(c.R, c.G, c.B));
+                        GetITextFontStyle(font), new iTextSharp.text.BaseColor(c.R, c.G, c.B));
                     break;
                 default:
                     // Embedding is requested; a font name that is not registered falls back to
                     // whatever FontFactory returns.
                     ret = iTextSharp.text.FontFactory.GetFont(name, iTextSharp.text.pdf.BaseFont.CP1252, 
-                        true, size, GetITextFontStyle(font), new iTextSharp.text.Color(c.R, c.G, c.B));
+                        true, size, GetITextFontStyle(font), new iTextSharp.text.BaseColor(c.R, c.G, c.B));
                     break;
             }
             _iTextCache.Add(fontString, ret);

@@ -10,6 +10,9 @@ using System.Text.RegularExpressions;
 using Core.Data;
 using Core.Data.Res;
 using Core.Sys;
+using RtfConvert = Jalterel.Core.Calculations.RtfConvert;
+using RtfParser = Jalterel.Core.Calculations.RtfParser;
+using TextStyle = Jalterel.Core.Calculations.TextStyle;
 
 #region Using
 
@@ -583,6 +586,167 @@ namespace Core.Rpt.Data
 		}
 
 		#region Test string for formatting...
+
+		public static TokenBaseList GetCodedTokenWrapInfo(TextToken tok, PrintFormat format) {
+			TextToken temp = (TextToken)tok.Copy();
+			TokenBaseList diffs = new TokenBaseList(1);
+
+			string curVal = temp.CurrentValue;
+			// Checks are "> 0", so a marker at position 0 is not stripped. Text before the meta
+			// block is kept and put in front of whatever follows endMeta.
+			int i = curVal.IndexOf(endDocType);
+			if (i > 0) {
+				curVal = curVal.Substring(i + endDocType.Length, curVal.Length - (i + endDocType.Length));
+			}
+
+			string meta = "";
+			i = curVal.IndexOf(startMeta);
+			if (i > 0) {
+				meta = curVal.Substring(0, i);
+				curVal = curVal.Substring(i, curVal.Length - i);
+			}
+
+			i = curVal.IndexOf(endMeta);
+			if (i > 0) {
+				curVal = curVal.Substring(i + endMeta.Length, curVal.Length - (i + endMeta.Length));
+			}
+
+			curVal = meta + curVal;
+
+			temp.CurrentValue = curVal;
+
+			temp.CurrentValue = temp.CurrentValue.Replace("\t", "     ");
+
+			// Load up the default styles.
+			using (StringFormat fo = StringFormat.GenericTypographic) {
+				fo.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
+				fo.Trimming = StringTrimming.None;
+				fo.Alignment = StringAlignment.Near;
+				// Get the substyles.
+				List<TextStyle> result;
+				string parseString = RtfConvert.MleAndHtmlToRtf(temp.CurrentValue);
+				try {
+					// If the RTF cannot be parsed, the converted RTF text is printed as a single
+					// plain run.
+					result = RtfParser.ParseRtf(parseString, new TextStyle()); // parse the RTF...
+				} catch (Exception) {
+					TextStyle ts = new TextStyle();
+					result = new List<TextStyle>();
+					ts.Text = parseString;
+					result.Add(ts);
+				}
+				float left = temp.Left;
+				float top = temp.Top;
+				// Print the RTF out.
+				foreach (TextStyle r in result) {
+					FontStyle fs = FontStyle.Regular;
+					if (r.Bold) fs |= FontStyle.Bold;
+					if (r.Underline) fs |= FontStyle.Underline;
+					if (r.Italic) fs |= FontStyle.Italic;
+					if (temp.Font.Strikeout) fs |= FontStyle.Strikeout;
+					Font f = (fs == temp.Font.Style) ? temp.Font : FontCache.GetFont(temp.Font.Name, temp.Font.SizeInPoints, fs);
+					float fheight = GetFontHeight(f, format);
+					if (r.Text == "\n") {
+						// Line break/carriage return.
+						top = top + fheight;
+						left = temp.Left;
+					} else {
+						// Split our text into words.
+						string[] words = _wordRegEx.Split(r.Text);
+						// Make a token to this one.
+						TextToken wordTok = (TextToken)temp.Copy();
+						wordTok.CurrentValue = "";
+						wordTok.WrappingStyle = WrapStyle.NoWrapping;
+						wordTok.Font = f;
+						wordTok.Width = 0;
+						wordTok.Left = left;
+						wordTok.Top = top;
+						wordTok.DrawBorder = false;
+						wordTok.Height = fheight;
+						// Go over the words.
+						for (int j = 0; j < words.Length; j++) {
+							// Empty word...
+							if (words[j].Length == 0) {
+								// Break.
+								if (j == words.Length - 1) continue;
+								// Space.
+								words[j] = " ";
+							}
+							// And we should print with the space...
+							if ((!words[j].EndsWith(" ")) && j != words.Length - 1) {
+								words[j] += " ";
+							}
+							// All UPPERCASE don't matter. All lowercase converted to UPPERCASE when forceUpperCase is set.
+							if (temp.ForceUpperCase) {
+								words[j] = words[j].ToUpper();
+							}
+							words[j] = words[j].Replace("\t", "    ");
+
+							float wsize;
+							try {
+								wsize = GetStringWidthByFormat(LocalGraphics2, words[j], f, format);
+							} catch {
+								// If measuring fails, the width is estimated as the width of one
+								// space times the length of the word.
+								wsize = LocalGraphics2.MeasureString(" ", f, 10000, fo).Width * words[j].Length;
+							}
+							// This one is too big...
+							if (wordTok.Left + wordTok.Width + wsize > temp.Width + temp.Left) {
+								// reached the end of the wrap area so stop
+								if (tok.WrappingStyle == WrapStyle.Chop && top + fheight > tok.Top + tok.Height) {
+									if (wordTok.Top + wordTok.Height < tok.Top + tok.Height) {
+										diffs.Add(wordTok);
+									}
+									return diffs;
+								}
+								// else...
+								string extra = "";
+								// A word wider than the box is cut from its end. The removed tail
+								// is carried in extra, and j-- processes it again as the next
+								// word. For example, a word 3 box-widths wide removes 2/3 of its
+								// characters in the first pass.
+								while (wsize > temp.Width) {
+									int interval = 1;
+									int maxWidths = (int) (wsize / temp.Width);
+									if (maxWidths > 1) {
+										interval = words[j].Length / maxWidths * (maxWidths - 1);
+									}
+									extra = words[j].Substring(words[j].Length - interval, interval) + extra;
+									words[j] = words[j].Substring(0, words[j].Length - interval);
+									wsize = GetStringWidthByFormat(LocalGraphics2, words[j], f, format);
+								}
+								// Word would be too large.
+								// Make a new line...
+								diffs.Add(wordTok);
+								wordTok = (TextToken)wordTok.Copy();
+								wordTok.CurrentValue = words[j];
+								wordTok.Width = wsize;
+								wordTok.Height = fheight;
+								top += fheight;
+								// Return to the start.
+								left = temp.Left;
+								wordTok.Left = left;
+								wordTok.Top = top;
+								// Remember our dump.
+								if (extra.Length > 0) {
+									words[j] = extra;
+									j--;
+								}
+							} else {
+								// Token would fit fine in the given bounds.
+								wordTok.CurrentValue += words[j];
+								wordTok.Width = wordTok.Width + wsize;
+							}
+							// Move ahead the word size...
+							left += wsize;
+						}
+						diffs.Add(wordTok);
+						LocalGraphics2.ResetClip();
+					}
+				}
+			}
+			return diffs;
+		}
 
 		/// <summary>
 		/// Tests the given string for formatting info, such as new Lines and if it should be truncated

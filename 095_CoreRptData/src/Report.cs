@@ -1,5 +1,4 @@
 using Core.Data;
-using Core.Data.Res;
 using Core.Rpt.Res;
 using Core.Sys;
 using System;

@@ -147,7 +147,6 @@ namespace Core.Rpt.Data
                     desc = "NONE";
                     break;
 
-                case Core.Data.DefinitionTypeEnum.Proc:
                 case Core.Data.DefinitionTypeEnum.Estimate:
                     name = "ESTIMATE";
                     desc = "Estimate Definition";
@@ -168,17 +167,17 @@ namespace Core.Rpt.Data
                     desc = "Image Definition";
                     break;
 
-                case Core.Data.DefinitionTypeEnum.WO:
+                case Core.Data.DefinitionTypeEnum.WorkOrder:
                     name = "WORKORDER";
                     desc = "Work Order Definition";
                     break;
 
-                case Core.Data.DefinitionTypeEnum.WOBidComparison:
+                case Core.Data.DefinitionTypeEnum.BidComparison:
                     name = "BIDCOMPARISON";
                     desc = "Work Order Bid Comparison Definition";
                     break;
 
-                case Core.Data.DefinitionTypeEnum.Merged:
+                case Core.Data.DefinitionTypeEnum.MergedEstimateClaimManager:
                     name = "MERGED ESTIMATE/CLAIMMANAGER";
                     desc = "Merged Estimate/ClaimManager Definition";
                     break;
@@ -526,7 +525,7 @@ namespace Core.Rpt.Data
         /// Anything unrecognized, including null, stretches the image, because "default" shares the
         /// StretchImage case and not the Normal case.
         /// </summary>
-        public static Core.Data.EnumSizeMode GetSizeMode(string mode)
+        public static EnumSizeMode GetSizeMode(string mode)
         {
             switch (mode)
             {
@@ -571,19 +570,19 @@ namespace Core.Rpt.Data
                 case DATE_FORMAT_LONG:
                     return DateFormat.LongDateFormat;
                 case DATE_FORMAT_MM_DD_YYYY_SLASH_SEPARATED:
-                    return Core.Data.DateFormat.MM_DD_YYYY_SLASH_SEPERATED;
+                    return DateFormat.MM_DD_YYYY_SLASH_SEPERATED;
                 case DATE_FORMAT_MM_DD_YY_SLASH_SEPARATED:
-                    return Core.Data.DateFormat.MM_DD_YY_SLASH_SEPERATED;
+                    return DateFormat.MM_DD_YY_SLASH_SEPERATED;
                 case DATE_FORMAT_DD_MM_YY_SLASH_SEPARATED:
-                    return Core.Data.DateFormat.MM_DD_YY_SLASH_SEPERATED;
+                    return DateFormat.MM_DD_YY_SLASH_SEPERATED;
                 case DATE_FORMAT_DD_MM_YYYY_SLASH_SEPARATED:
-                    return Core.Data.DateFormat.DD_MM_YYYY_SLASH_SEPERATED;
+                    return DateFormat.DD_MM_YYYY_SLASH_SEPERATED;
                 case DATE_FORMAT_DD:
-                    return Core.Data.DateFormat.DD;
+                    return DateFormat.DD;
                 case DATE_FORMAT_TEXT_MONTH_COMMA_YYYY:
-                    return Core.Data.DateFormat.TEXT_MONTH_COMMA_YYYY;
+                    return DateFormat.TEXT_MONTH_COMMA_YYYY;
                 case DATE_FORMAT_TEXT_MONTH_DD_YYYY:
-                    return Core.Data.DateFormat.TEXT_MONTH_DD_YYYY;
+                    return DateFormat.TEXT_MONTH_DD_YYYY;
             }
         }
 
@@ -598,13 +597,13 @@ namespace Core.Rpt.Data
                 case TIME_FORMAT_SHORT:
                     return TimeFormat.ShortTimeFormat;
                 case TIME_FORMAT_HH_MM_24HR:
-                    return Core.Data.TimeFormat.HH_MM_24HR;
+                    return TimeFormat.HH_MM_24HR;
                 case TIME_FORMAT_HH_MM_AMPM:
-                    return Core.Data.TimeFormat.HH_MM_AMPM;
+                    return TimeFormat.HH_MM_AMPM;
                 case TIME_FORMAT_HH_MM_SS_24HR:
-                    return Core.Data.TimeFormat.HH_MM_SS_24HR;
+                    return TimeFormat.HH_MM_SS_24HR;
                 case TIME_FORMAT_HH_MM_SS_AMPM:
-                    return Core.Data.TimeFormat.HH_MM_SS_AMPM;
+                    return TimeFormat.HH_MM_SS_AMPM;
                 case TIME_FORMAT_LONG:
                     return TimeFormat.LongTimeFormat;
             }
@@ -1127,7 +1126,7 @@ namespace Core.Rpt.Data
                     return false;
                 }
                 value = 0;
-                return SysConvert.StringToFloat(attrStr, ref value);
+                return SysConvert.StringToFloat(attrStr, out value);
             }
             value = 0;
             return false;
@@ -1229,7 +1228,7 @@ namespace Core.Rpt.Data
         /// </summary>
         public LetterHeadEnum GetLetterHead()
         {
-            LetterHeadEnum letterHead = LetterHeadEnum.EntireFaceSheet;
+            LetterHeadEnum letterHead = LetterHeadEnum.Plain;
             Element headEle = Doc.HeadElement;
             string attrStr;
             if (headEle != null && headEle.GetStringAttribute(ReportDoc.ATTR_LETTERHEAD, out attrStr))
@@ -1237,7 +1236,7 @@ namespace Core.Rpt.Data
                 switch (attrStr)
                 {
                     case "PageOne":
-                        letterHead = LetterHeadEnum.PageOne;
+                        letterHead = LetterHeadEnum.PageOneLetterHead;
                         break;
 
                     case "LetterHead":
@@ -1320,7 +1319,7 @@ namespace Core.Rpt.Data
                     }
                 }
             }
-            else if (DefinitionDocType == Core.Data.DefinitionTypeEnum.Proc)
+            else if (DefinitionDocType == Core.Data.DefinitionTypeEnum.Estimate)
             {
                 if (node.GetBoolAttribute(ReportDoc.ATTR_IS_ESTIMATE_ONLY, out b))
                 {
@@ -1446,7 +1445,7 @@ namespace Core.Rpt.Data
             int i, intVal;
             // Reading stops at the first attribute that has no value, so attributes after it are
             // not loaded.
-            for (i = 0; node.GetAttribute(i, ref tag, ref value) && value != null; ++i)
+            for (i = 0; node.GetAttribute(i, out tag, out value) && value != null; ++i)
             {
                 if (tag == ReportDoc.ATTR_DESC)
                 {
@@ -1472,7 +1471,7 @@ namespace Core.Rpt.Data
                 else if (tag == ReportDoc.ATTR_HEIGHT)
                 {
                     float floatVal = 0;
-                    SysConvert.StringToFloat(value, ref floatVal);
+                    SysConvert.StringToFloat(value, out floatVal);
                     sec.Height = floatVal;
                 }
                 else if (tag == ReportDoc.ATTR_WIDTH)
@@ -1699,7 +1698,7 @@ namespace Core.Rpt.Data
             XMLTag tag = default(XMLTag);
             string value = null;
             int i, intVal;
-            for (i = 0; node.GetAttribute(i, ref tag, ref value); ++i)
+            for (i = 0; node.GetAttribute(i, out tag, out value); ++i)
             {
                 if (tag == ReportDoc.ATTR_CURRENT_VALUE)
                 {
@@ -1729,7 +1728,7 @@ namespace Core.Rpt.Data
                 else if (tag == ReportDoc.ATTR_HEIGHT)
                 {
                     float floatVal = 0;
-                    SysConvert.StringToFloat(value, ref floatVal);
+                    SysConvert.StringToFloat(value, out floatVal);
                     if (tok.Height != floatVal)
                     {
                         tok.Height = floatVal;
@@ -1826,7 +1825,7 @@ namespace Core.Rpt.Data
                 else if (tag == ReportDoc.ATTR_BORDER_WIDTH)
                 {
                     float floatVal = 0;
-                    SysConvert.StringToFloat(value, ref floatVal);
+                    SysConvert.StringToFloat(value, out floatVal);
                     if (tok.BorderWidth != floatVal)
                     {
                         tok.BorderWidth = floatVal;
@@ -4270,9 +4269,9 @@ namespace Core.Rpt.Data
         /// The section header is written before the other children, so it comes first when read
         /// back.
         /// </summary>
-        private void LoadSectionChildNodes(Element node, Core.Data.Section sec)
+        private void LoadSectionChildNodes(Element node, Section sec)
         {
-            Core.Data.TokenBaseList tokList = sec.Children;
+            TokenBaseList tokList = sec.Children;
             Element child;
             if (sec.SectionHeader != null)
             {
@@ -4617,11 +4616,11 @@ namespace Core.Rpt.Data
             var letterHeadStr = " LetterHead=\"";
             switch (letterHeadOption)
             {
-                case LetterHeadEnum.EntireFaceSheet:
+                case LetterHeadEnum.Plain:
                     letterHeadStr = "";
                     break;
 
-                case LetterHeadEnum.PageOne:
+                case LetterHeadEnum.PageOneLetterHead:
                     letterHeadStr += "PageOne\" ";
                     break;
 

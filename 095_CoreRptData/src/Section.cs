@@ -174,7 +174,7 @@ namespace Core.Rpt.Data {
 				string pval = _pWidth.ToString(NumberFormats.EngNumFmtNoSep);
 				if (OrientationData.orientationDataLoad == OrientationDataLoad.All) {
 					ret = (_lWidth == 0) ? pval : pval + '|' + _lWidth.ToString(NumberFormats.EngNumFmtNoSep);
-				} else if (OrientationData.orientationDataLoad == OrientationDataLoad.PortraitOnly) {
+				} else if (OrientationData.orientationDataLoad == OrientationDataLoad.Portrait) {
 					ret = pval;
 				} else {	// landscape only.
 					ret = _lWidth.ToString(NumberFormats.EngNumFmtNoSep);
@@ -185,17 +185,17 @@ namespace Core.Rpt.Data {
 				if (OrientationData.orientationDataLoad == OrientationDataLoad.All) {
 					int barPos = value.IndexOf('|');
 					if (barPos != -1) {
-						SysConvert.StringToFloat(value.Substring(0, barPos), ref _pWidth);
-						SysConvert.StringToFloat(value.Substring(barPos + 1), ref _lWidth);
-					} else if (OrientationData.orientationType == DemoType.Portrait) {
-						SysConvert.StringToFloat(value, ref _pWidth);
+						SysConvert.StringToFloat(value.Substring(0, barPos), out _pWidth);
+						SysConvert.StringToFloat(value.Substring(barPos + 1), out _lWidth);
+					} else if (OrientationData.orientationType == PaperOrientation.Portrait) {
+						SysConvert.StringToFloat(value, out _pWidth);
 					} else {	// landscape
-						SysConvert.StringToFloat(value, ref _lWidth);
+						SysConvert.StringToFloat(value, out _lWidth);
 					}
 				} else if (OrientationData.orientationDataLoad == OrientationDataLoad.Landscape) {
-					SysConvert.StringToFloat(value, ref _lWidth);
+					SysConvert.StringToFloat(value, out _lWidth);
 				} else {	// PortraitOnly
-					SysConvert.StringToFloat(value, ref _pWidth);
+					SysConvert.StringToFloat(value, out _pWidth);
 				}
 			}
 		}

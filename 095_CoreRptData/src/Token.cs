@@ -289,14 +289,14 @@ namespace Core.Rpt.Data
 					int i = value.IndexOf('|');
 					if(i != -1)
 					{
-						SysConvert.StringToFloat(value.Substring(0, i), ref _pWidth);
-						SysConvert.StringToFloat(value.Substring(i + 1), ref _lWidth);
+						SysConvert.StringToFloat(value.Substring(0, i), out _pWidth);
+						SysConvert.StringToFloat(value.Substring(i + 1), out _lWidth);
 					}
 				}
 				else if(OrientationData.orientationDataLoad == OrientationDataLoad.Landscape)
-					SysConvert.StringToFloat(value, ref _lWidth);
+					SysConvert.StringToFloat(value, out _lWidth);
 				else
-					SysConvert.StringToFloat(value, ref _pWidth);
+					SysConvert.StringToFloat(value, out _pWidth);
 			}
 		}
 

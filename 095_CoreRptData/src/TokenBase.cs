@@ -144,7 +144,7 @@ namespace Core.Rpt.Data
 			{
 				// The getter and setter follow the global OrientationData.orientationType, so the
 				// same token reports different values once the orientation changes.
-				return (OrientationData.orientationType == Report.Orientation.Portrait) ? _pTop : _lTop;
+				return (OrientationData.orientationType == PaperOrientation.Portrait) ? _pTop : _lTop;
 			}
 			set
 			{
@@ -152,7 +152,7 @@ namespace Core.Rpt.Data
 				// IsValidPosition rejects.
 				if(this is Section && value < 0)
 					value = 0;
-				if(OrientationData.orientationType == Report.Orientation.Portrait)
+				if(OrientationData.orientationType == PaperOrientation.Portrait)
 					_pTop = value;
 				else
 					_lTop = value;
@@ -206,21 +206,21 @@ namespace Core.Rpt.Data
 					int i = value.IndexOf('|');
 					if(i != -1)
 					{
-						SysConvert.StringToFloat(value.Substring(0, i), ref _pTop);
+						SysConvert.StringToFloat(value.Substring(0, i), out _pTop);
 						// StringToFloat writes through ref, so a value it cannot parse may leave
 						// the previous field value in place.
-						SysConvert.StringToFloat(value.Substring(i + 1), ref _lTop);
+						SysConvert.StringToFloat(value.Substring(i + 1), out _lTop);
 					}
 					else
 					{
-						SysConvert.StringToFloat(value, ref _pTop);
+						SysConvert.StringToFloat(value, out _pTop);
 						_lTop = _pTop;
 					}
 				}
 				else if(OrientationData.orientationDataLoad == OrientationDataLoad.Landscape)
-					SysConvert.StringToFloat(value, ref _lTop);
+					SysConvert.StringToFloat(value, out _lTop);
 				else
-					SysConvert.StringToFloat(value, ref _pTop);
+					SysConvert.StringToFloat(value, out _pTop);
 			}
 		}
 
@@ -232,11 +232,11 @@ namespace Core.Rpt.Data
 		{
 			get
 			{
-				return (OrientationData.orientationType == Report.Orientation.Portrait) ? _pLeft : _lLeft;
+				return (OrientationData.orientationType == PaperOrientation.Portrait) ? _pLeft : _lLeft;
 			}
 			set
 			{
-				if(OrientationData.orientationType == Report.Orientation.Portrait)
+				if(OrientationData.orientationType == PaperOrientation.Portrait)
 					_pLeft = value;
 				else
 					_lLeft = value;
@@ -287,19 +287,19 @@ namespace Core.Rpt.Data
 					int i = value.IndexOf('|');
 					if(i != -1)
 					{
-						SysConvert.StringToFloat(value.Substring(0, i), ref _pLeft);
-						SysConvert.StringToFloat(value.Substring(i + 1), ref _lLeft);
+						SysConvert.StringToFloat(value.Substring(0, i), out _pLeft);
+						SysConvert.StringToFloat(value.Substring(i + 1), out _lLeft);
 					}
 					else
 					{
-						SysConvert.StringToFloat(value, ref _pLeft);
+						SysConvert.StringToFloat(value, out _pLeft);
 						_lLeft = _pLeft;
 					}
 				}
 				else if(OrientationData.orientationDataLoad == OrientationDataLoad.Landscape)
-					SysConvert.StringToFloat(value, ref _lLeft);
+					SysConvert.StringToFloat(value, out _lLeft);
 				else
-					SysConvert.StringToFloat(value, ref _pLeft);
+					SysConvert.StringToFloat(value, out _pLeft);
 			}
 		}
 
@@ -308,11 +308,11 @@ namespace Core.Rpt.Data
 		{
 			get
 			{
-				return (OrientationData.orientationType == Report.Orientation.Portrait) ? _pWidth : _lWidth;
+				return (OrientationData.orientationType == PaperOrientation.Portrait) ? _pWidth : _lWidth;
 			}
 			set
 			{
-				if(OrientationData.orientationType == Report.Orientation.Portrait)
+				if(OrientationData.orientationType == PaperOrientation.Portrait)
 					_pWidth = value;
 				else
 					_lWidth = value;
@@ -397,7 +397,7 @@ namespace Core.Rpt.Data
 		/// </remarks>
 		public void AlignOrientAttributes()
 		{
-			if(OrientationData.orientationType == Report.Orientation.Portrait)
+			if(OrientationData.orientationType == PaperOrientation.Portrait)
 			{
 				_lTop = _pTop;
 				_lLeft = _pLeft;

@@ -69,7 +69,7 @@ namespace Ixrerio.Data.Contact
 
 		public string Type
 		{
-			[SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_TYPE); }
 			set { Write(ATTR_TYPE, value); }
 		}
@@ -77,14 +77,14 @@ namespace Ixrerio.Data.Contact
 		[NotNull]
 		public string SameAsType
 		{
-			[SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_SAME_AS_TYPE); }
 			set { Write(ATTR_SAME_AS_TYPE, value); }
 		}
 
 		public AddressFormats Format
 		{
-			[SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.CODED_OPTION, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				// Cuba, the United Kingdom and the Czech Republic always report CanadaFormat,
@@ -92,7 +92,7 @@ namespace Ixrerio.Data.Contact
 				switch (Country)
 				{
 					case CountryType.CUBA:
-					case CountryType.UNITED_KINGDOM:
+					case CountryType.UK:
 					case CountryType.CZECH_REPUBLIC:
 						return AddressFormats.CanadaFormat;
 					default:
@@ -104,44 +104,44 @@ namespace Ixrerio.Data.Contact
 
 		public string Street
 		{
-			[SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_STREET); }
 			set { Write(ATTR_STREET, value); }
 		}
 
 		public string Street2
 		{
-			[SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_FIRST_STREET); }
 			set { Write(ATTR_FIRST_STREET, value); }
 		}
 
 		public string Street3
 		{
-			[SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_THIRD_STREET); }
 			set { Write(ATTR_THIRD_STREET, value); }
 		}
 
 		public string City
 		{
-			[SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_CITY); }
 			set { Write(ATTR_CITY, value); }
 		}
 
 		public string County
 		{
-			[SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_COUNTY); }
 			set { Write(ATTR_COUNTY, value); }
 		}
 
-		[MethodCertified(Review = MethodReview.DecimalRounding)]
+		[MethodCertified(Review = MethodReview.ContainsLegacyCode)]
 		[NotNull]
 		public string State
 		{
-			[SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				// "NF" and "PQ" are read back as "NL" and "QC". Only the getter maps them, so the
@@ -166,7 +166,7 @@ namespace Ixrerio.Data.Contact
 
         public virtual string Postal
         {
-            [SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
 				return ReadString(ATTR_POSTAL);
@@ -232,14 +232,14 @@ namespace Ixrerio.Data.Contact
 
 		public CountryType Country
 		{
-			[SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.CODED_OPTION, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadCountry(ATTR_COUNTRY); }
 			set { Write(ATTR_COUNTRY, value); }
 		}
 
 		public bool Primary
 		{
-			[SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_PRIMARY); }
 			set
 			{
@@ -275,21 +275,21 @@ namespace Ixrerio.Data.Contact
 
 		public string Latitude
 		{
-			[SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_LATITUDE); }
 			set { Write(ATTR_LATITUDE, value); }
 		}
 
 		public string Longitude
 		{
-			[SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_LONGITUDE); }
 			set { Write(ATTR_LONGITUDE, value); }
 		}
 
 		public bool CoordinateChanged
 		{
-			[SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_COORDINATE_CHANGED); }
 			set { Write(ATTR_COORDINATE_CHANGED, value); }
 		}
@@ -431,7 +431,7 @@ namespace Ixrerio.Data.Contact
 				itemFound = true;
 			}
 
-			if (includeCountry && Country != CountryType.NONE)
+			if (includeCountry && Country != CountryType.UNKNOWN)
 			{
 				if (itemFound)
 				{
@@ -610,7 +610,7 @@ namespace Ixrerio.Data.Contact
 		{
 			bool isValidPCode = true;
 
-			if (countryType == CountryType.UNITED_STATES)
+			if (countryType == CountryType.USA)
 			{
 				int indexOfDash = postalCode.IndexOf('-');
 				if (indexOfDash > -1)
@@ -667,7 +667,7 @@ namespace Ixrerio.Data.Contact
 
 		public static string FormatCityStatePostalNorthAmerica(string city, string state, string formattedPostal)
         {
-            return FormatCityStatePostal(city, state, formattedPostal, "", AddressFormats.USFormat, CountryType.NONE);
+            return FormatCityStatePostal(city, state, formattedPostal, "", AddressFormats.NorthAmerica, CountryType.UNKNOWN);
         }
 
         // New function for handling Czech Repulic postal codes vs. North American
@@ -690,7 +690,7 @@ namespace Ixrerio.Data.Contact
             else
             {
                 cityStatePostal = AppendWithSeparator(cityStatePostal, city, delimiter);
-                cityStatePostal = AppendWithSeparator(cityStatePostal, (format == AddressFormats.USFormat ? state : county), delimiter);
+                cityStatePostal = AppendWithSeparator(cityStatePostal, (format == AddressFormats.NorthAmerica ? state : county), delimiter);
                 // The postal is stripped and formatted again with the given format, so the
                 // caller's own formatting is not kept.
                 cityStatePostal = AppendWithSeparator(cityStatePostal, ZipCodeFormatting.FormatPostal(format, ZipCodeFormatting.Unformatted(formattedPostal)), " ");

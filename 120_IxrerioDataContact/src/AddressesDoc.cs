@@ -107,7 +107,7 @@ namespace Ixrerio.Data.Contact
                         return true;
                     }
 
-				} while(GetNext(out doc));
+				} while(GetNext(ref doc));
 			}
 
 			// With no primary flag found, the Property address is promoted, or else the first.
@@ -169,7 +169,7 @@ namespace Ixrerio.Data.Contact
 				// Goes through Add, so the per-type replacement and primary ordering apply again
 				// to the copy.
 				addressesDoc.Add(addressDoc.Copy());
-				GetNext(out addressDoc);
+				GetNext(ref addressDoc);
 			}
 
 			return addressesDoc;
@@ -210,7 +210,7 @@ namespace Ixrerio.Data.Contact
                 do
                 {
                     copy.Add(addressDoc);
-                } while (GetNext(out addressDoc));
+                } while (GetNext(ref addressDoc));
 
                 //Now loop the copy list 
                 foreach (AddressDoc doc in copy)

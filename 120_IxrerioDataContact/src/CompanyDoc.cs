@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using Ixrerio.Data.Res;
 using Core.Sys;
 namespace Ixrerio.Data.Contact
@@ -320,7 +321,7 @@ namespace Ixrerio.Data.Contact
         {
 			// An optional attribute, so the getter returns whatever ReadString gives for an
 			// attribute that is absent.
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_XACTNET_ADDR); }
 			set { Write(ATTR_XACTNET_ADDR, value); }
         }
@@ -330,7 +331,7 @@ namespace Ixrerio.Data.Contact
         /// </summary>
         public string Status
         {
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_STATUS); }
 			set { Write(ATTR_STATUS, value); }
         }
@@ -340,7 +341,7 @@ namespace Ixrerio.Data.Contact
         /// </summary>
         public string PrimaryContact
         {
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_PRIMARY_CONTACT); }
 			set { Write(ATTR_PRIMARY_CONTACT, value); }
         }
@@ -350,7 +351,7 @@ namespace Ixrerio.Data.Contact
         /// </summary>
         public string PrimaryContactPosition
         {
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_PRIMARY_CONTACT_POSITION); }
 			set { Write(ATTR_PRIMARY_CONTACT_POSITION, value); }
         }
@@ -360,7 +361,7 @@ namespace Ixrerio.Data.Contact
         /// </summary>
         public string Photo
         {
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_LAST_PHOTO); }
 			set { Write(ATTR_LAST_PHOTO, value); }
         }

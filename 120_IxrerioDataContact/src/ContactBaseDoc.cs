@@ -57,14 +57,14 @@ namespace Ixrerio.Data.Contact
 		}
 		public string Name
 		{
-			[SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_NAME); }
 			set { Write(ATTR_NAME, value); }
 		}
 
 		public string QuickCode
 		{
-			[SchemaMethod(SchemaType = SchemaType.METHOD, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_QCODE); }
 			set { Write(ATTR_QCODE, value); }
 		}
@@ -72,7 +72,7 @@ namespace Ixrerio.Data.Contact
 		[NotNull]
 		public AddressesDoc Addresses
 		{
-			[SchemaMethod(SchemaType = SchemaType.COLLECTION, Recurrance = Recurrance.Single, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				// The wrapper is created on first use and bound to this contact, so the getter
@@ -95,7 +95,7 @@ namespace Ixrerio.Data.Contact
 
 		public ContactMethodsDoc ContactMethods
 		{
-			[SchemaMethod(SchemaType = SchemaType.COLLECTION, Recurrance = Recurrance.Single, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				if (_methodsDoc == null)
@@ -115,7 +115,7 @@ namespace Ixrerio.Data.Contact
 
 		public ContactNotesDoc Notes
 		{
-			[SchemaMethod(SchemaType = SchemaType.COLLECTION, Recurrance = Recurrance.Single, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				if (_notesDoc == null)
@@ -134,7 +134,7 @@ namespace Ixrerio.Data.Contact
 
 		public ContactGroupsDoc Groups
 		{
-			[SchemaMethod(SchemaType = SchemaType.COLLECTION, Recurrance = Recurrance.Single, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				if (_groupsDoc == null)
@@ -153,7 +153,7 @@ namespace Ixrerio.Data.Contact
 
 		public ContactPhotosDoc Photos
 		{
-			[SchemaMethod(SchemaType = SchemaType.COLLECTION, Recurrance = Recurrance.Single, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				if (_photosDoc == null)

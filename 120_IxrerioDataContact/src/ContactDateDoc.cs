@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using Core.Data;
 using Core.Sys;
 using Ixrerio.Data.Res;
@@ -38,14 +37,14 @@ namespace Ixrerio.Data.Contact
 
         public string Type
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.text, Use = SchemaUsage.optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 		    get {return this.ReadString(ATTR_TYPE);}
             set { this.Write(ATTR_TYPE, value); }
         }
 
         public XWDateTime Date
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date, Use = SchemaUsage.optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
 		    get {return this.ReadDate(ATTR_DATE);}
             set { this.Write(ATTR_DATE, value); }
         }

@@ -1,6 +1,5 @@
 	using System;
 	using System.Collections.Generic;
-	using System.Data;
 	using Core.Data;
 	using Core.Sys;
 	using Ixrerio.Data.Res;
@@ -56,14 +55,14 @@ namespace Ixrerio.Data.Contact
 
         public string Name
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.text, Use = SchemaUsage.optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 		    get {return this.ReadString(ATTR_NAME);}
             set { this.Write(ATTR_NAME, value); }
         }
 
         public byte[] Image
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.text, Use = SchemaUsage.optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 		    get 
 			{
 				return this.ReadByteArray(ATTR_IMAGE, null);
@@ -73,7 +72,7 @@ namespace Ixrerio.Data.Contact
 
         public bool Primary
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 		    get {return this.ReadBool(ATTR_PRIMARY);}
             set { this.Write(ATTR_PRIMARY, value); }
         }
@@ -143,7 +142,7 @@ namespace Ixrerio.Data.Contact
 			ContactPhotosDoc newDoc = new ContactPhotosDoc();
 
 			ContactPhotoDoc photoDoc = new ContactPhotoDoc();
-			for(base.GetFirst(ref photoDoc); photoDoc != null; base.GetNext(ref photoDoc))
+			for(base.GetFirst(out photoDoc); photoDoc != null; base.GetNext(ref photoDoc))
 			{
 				newDoc.Add(photoDoc.Copy());
 			}

@@ -364,7 +364,7 @@ namespace Ixrerio.Data.Contact
 		/// </summary>
         public string Dear
         {
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_DEAR); }
 			set { Write(ATTR_DEAR, value); }
         }
@@ -374,7 +374,7 @@ namespace Ixrerio.Data.Contact
 		/// </summary>
         public string XactNetAddress
         {
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_XACTNET_ADDR); }
 			set { Write(ATTR_XACTNET_ADDR, value); }
         }
@@ -384,7 +384,7 @@ namespace Ixrerio.Data.Contact
         /// </summary>
         public string Status
         {
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_STATUS); }
 			set { Write(ATTR_STATUS, value); }
         }
@@ -394,7 +394,7 @@ namespace Ixrerio.Data.Contact
 		/// </summary>
         public string Position
         {
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_POSITION); }
 			set { Write(ATTR_POSITION, value); }
         }
@@ -404,7 +404,7 @@ namespace Ixrerio.Data.Contact
         /// </summary>
         public string GoldmineID
         {
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_GOLDMINE_ID); }
 			set { Write(ATTR_GOLDMINE_ID, value); }
         }
@@ -414,7 +414,7 @@ namespace Ixrerio.Data.Contact
         /// </summary>
         public string QuickbooksID
         {
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_QUICKBOOKS_ID); }
 			set { Write(ATTR_QUICKBOOKS_ID, value); }
         }
@@ -424,7 +424,7 @@ namespace Ixrerio.Data.Contact
         /// </summary>
         public string MasterBuilderID
         {
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_MASTERBUILDER_ID); }
 			set { Write(ATTR_MASTERBUILDER_ID, value); }
         }
@@ -434,7 +434,7 @@ namespace Ixrerio.Data.Contact
         /// </summary>
         public string JobViewID
         {
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_JOBVIEW_ID); }
 			set { Write(ATTR_JOBVIEW_ID, value); }
         }
@@ -445,7 +445,7 @@ namespace Ixrerio.Data.Contact
         /// </summary>
         public string ActID
         {
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_ACT_ID); }
 			set { Write(ATTR_ACT_ID, value); }
         }
@@ -456,7 +456,7 @@ namespace Ixrerio.Data.Contact
 		public string CarrierID
 		{
 			// Stored as plain text, with no check of its format.
-			[SchemaMethod(SchemaType = SchemaType.XmlAttribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, Documentation="ADDED:7-13-12 rfo pt8009 Added ability to store ECS claimants in Estimates.")]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, Documentation="ADDED:7-13-12 rfo pt8009 Added ability to store ECS claimants in Estimates.")]
 			get { return ReadString(ATTR_CARRIER_ID); }
 			set { Write(ATTR_CARRIER_ID, value); }
 		}
@@ -465,7 +465,7 @@ namespace Ixrerio.Data.Contact
 		/// </summary>
 		public string CarrierContactType
 		{
-			[SchemaMethod(SchemaType = SchemaType.XmlAttribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, Documentation="ADDED:7-26-12 jsmith pt8009")]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, Documentation="ADDED:7-26-12 jsmith pt8009")]
 			get { return ReadString(ATTR_CARRIER_CONTACT_TYPE); }
 			set { Write(ATTR_CARRIER_CONTACT_TYPE, value); }
 		}
@@ -476,7 +476,7 @@ namespace Ixrerio.Data.Contact
 		/// </summary>
 		public string Photo
 		{
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_LAST_PHOTO); }
 			set { Write(ATTR_LAST_PHOTO, value); }
 		}
@@ -486,7 +486,7 @@ namespace Ixrerio.Data.Contact
 		/// </summary>
 		public CompanyDoc Company
 		{
-			[SchemaMethod(SchemaType=SchemaType.XmlElement, Recurrance=Recurrance.ZeroOrMore, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToMany, RequiresReview=true)]
 			get 
 			{
 				// Created on first access as a child of this contact, so simply reading Company
@@ -509,7 +509,7 @@ namespace Ixrerio.Data.Contact
 		/// </summary>
 		public ContactRelationshipsDoc Relationships
 		{
-			[SchemaMethod(SchemaType=SchemaType.XmlElement, Recurrance=Recurrance.ZeroOrMore, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToMany, RequiresReview=true)]
 			get 
 			{
 				if (_relationshipsDoc == null)
@@ -530,7 +530,7 @@ namespace Ixrerio.Data.Contact
 		/// </summary>
 		public ContactDatesDoc Dates
 		{
-			[SchemaMethod(SchemaType=SchemaType.XmlElement, Recurrance=Recurrance.ZeroOrMore, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToMany, RequiresReview=true)]
 			get
 			{
 				if (_datesDoc == null)
@@ -549,7 +549,7 @@ namespace Ixrerio.Data.Contact
 		/// </summary>
 		public ContactSourcesDoc Sources
 		{
-			[SchemaMethod(SchemaType=SchemaType.XmlElement, Recurrance=Recurrance.ZeroOrMore, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToMany, RequiresReview=true)]
 			get
 			{
 				if (_sourcesDoc == null)
@@ -812,7 +812,7 @@ namespace Ixrerio.Data.Contact
         /// </summary>
         public string AdjusterNumber
         {
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_ADJUSTER_NUM); }
 			set { Write(ATTR_ADJUSTER_NUM, value); }
         }
@@ -822,7 +822,7 @@ namespace Ixrerio.Data.Contact
         /// </summary>
         public string AdjusterFCN
         {
-			[SchemaMethod(SchemaType=SchemaType.XmlAttribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_ADJUSTER_FCN); }
 			set { Write(ATTR_ADJUSTER_FCN, value); }
         }

@@ -42,7 +42,7 @@ namespace Ixrerio.Data.Contact
 
         public string Group
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.text, Use = SchemaUsage.optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 		    get {return this.ReadString(ATTR_GROUP);}
             set { this.Write(ATTR_GROUP, value); }
         }
@@ -83,7 +83,7 @@ namespace Ixrerio.Data.Contact
             StringBuilder strBuild = new StringBuilder();
             ContactGroupDoc groupDoc = new ContactGroupDoc();
 
-            if(this.GetFirst(ref groupDoc))
+            if(this.GetFirst(out groupDoc))
             {
 			    do
 			    {
@@ -124,7 +124,7 @@ namespace Ixrerio.Data.Contact
 			ContactGroupsDoc newDoc = new ContactGroupsDoc();
 
 			ContactGroupDoc groupDoc = new ContactGroupDoc();
-			this.GetFirst(ref groupDoc);
+			this.GetFirst(out groupDoc);
 			while(groupDoc != null)
 			{
 				newDoc.Add(groupDoc.Copy());

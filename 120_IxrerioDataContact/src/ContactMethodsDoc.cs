@@ -1,6 +1,5 @@
 		using System;
 		using System.Collections.Generic;
-		using System.Data;
 		using Ixrerio.Data.Res;
 		using Core.Data;
 		using Core.Sys;
@@ -186,7 +185,7 @@ namespace Ixrerio.Data.Contact
 				// is stored.
 				if(BuildType.Product == BuildProductEnum.Pocket)
 				{
-					xDoc.Format = PhoneFormats.Plain;
+					xDoc.Format = PhoneFormats.FreeForm;
 				}
 
 				doc = xDoc;
@@ -206,7 +205,7 @@ namespace Ixrerio.Data.Contact
 
 				if(BuildType.Product == BuildProductEnum.Pocket)
 				{
-					xDoc.Format = PhoneFormats.Plain;
+					xDoc.Format = PhoneFormats.FreeForm;
 				}
 
 				doc = xDoc;
@@ -226,7 +225,7 @@ namespace Ixrerio.Data.Contact
 
 				if(BuildType.Product == BuildProductEnum.Pocket)
 				{
-					xDoc.Format = PhoneFormats.Plain;
+					xDoc.Format = PhoneFormats.FreeForm;
 				}
 
 				nextDoc = xDoc;
@@ -273,7 +272,7 @@ namespace Ixrerio.Data.Contact
 
 		public EmailDoc Email
 		{
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OnceOrMore, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneToMany, RequiresReview = true)]
 			get { return (_emailDoc ?? (_emailDoc = new EmailDoc(this))); }
 			set { this.Email.Assign(value); }
 		}

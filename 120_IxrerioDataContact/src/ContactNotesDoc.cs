@@ -1,6 +1,5 @@
 namespace Ixrerio.Data.Contact
 {
-	using System.Data;
 	using Ixrerio.Data.Res;
 	using Core.Data;
 	using Core.Sys;
@@ -49,7 +48,7 @@ namespace Ixrerio.Data.Contact
         /// </summary>
         public string Notes
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.htmltext, Recurrance = Recurrance.OnceOrMore, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.OneToMany, RequiresReview = true)]
 		    get {return this.ReadEditorText(ATTR_NOTES);}
             set { this.WriteEditorText(ATTR_NOTES, value); }
         }

@@ -57,8 +57,8 @@ namespace Ixrerio.Data.Contact
 		{
 			// Changing the type changes the key, so two relationships may end up sharing a key if
 			// set after being added.
-			[SchemaMethod(SchemaType = SchemaType.APPLICATION, TypeOfData = TypeOfData.STRING, 
-				     Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, 
+				     Use = SchemaUsage.required, RequiresReview = true)]
 			get {return ReadString(ATTR_TYPE);}
 			set {Write(ATTR_TYPE, value);}
 		}
@@ -68,8 +68,8 @@ namespace Ixrerio.Data.Contact
 		/// </summary>
 		public string Name
 		{
-			[SchemaMethod(SchemaType = SchemaType.APPLICATION, TypeOfData = TypeOfData.STRING,
-				     Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				     Use = SchemaUsage.required, RequiresReview = true)]
 			get {return ReadString(ATTR_NAME);}
 			set {Write(ATTR_NAME, value);}
 		}

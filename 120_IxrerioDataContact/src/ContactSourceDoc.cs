@@ -54,8 +54,8 @@ namespace Ixrerio.Data.Contact
 		{
 			// Stored as written; the text should hold no comma, because ContactSourcesDoc joins
 			// and splits the list on commas.
-			[SchemaMethod(SchemaType = SchemaType.APPLICATION, TypeOfData = TypeOfData.STRING, 
-					 Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, 
+					 Use = SchemaUsage.required, RequiresReview = true)]
 			get {return ReadString(ATTR_SOURCE);}
 			set {Write(ATTR_SOURCE, value);}
 		}

@@ -47,7 +47,7 @@ namespace Ixrerio.Data.Contact
 			// "Web,Phone".
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
 			ContactSourceDoc source = new ContactSourceDoc();
-			if (GetFirst(ref source))
+			if (GetFirst(out source))
 			{
 				do
 				{

@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using Core.Data;
 using Core.Sys;
 using Ixrerio.Data.Res;
@@ -52,7 +51,7 @@ namespace Ixrerio.Data.Contact
 
         public string Address
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.text, Use = SchemaUsage.optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 		    get {return (this.ReadString(ATTR_ADDRESS));}
             set { this.Write(ATTR_ADDRESS, value); }
         }

@@ -1,7 +1,6 @@
 namespace Ixrerio.Data.Contact
 {
 	using System;
-	using System.Data;
 	using Ixrerio.Data.Res;
 	using Core.Data;
 	using Core.Sys;
@@ -14,7 +13,7 @@ namespace Ixrerio.Data.Contact
 		{
 			if(BuildType.Product == BuildProductEnum.Pocket)
 			{
-				this.Format = PhoneFormats.Plain;
+				this.Format = PhoneFormats.FreeForm;
 			}
 		}
 
@@ -76,7 +75,7 @@ namespace Ixrerio.Data.Contact
 			phoneDoc.SameAsType = this.SameAsType;
 			if(BuildType.Product == BuildProductEnum.Pocket)
 			{
-				phoneDoc.Format = PhoneFormats.Plain;
+				phoneDoc.Format = PhoneFormats.FreeForm;
 			}
 
 			return phoneDoc;
@@ -119,7 +118,7 @@ namespace Ixrerio.Data.Contact
         [NotNull]
         public string Type
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.text, Use = SchemaUsage.optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return this.ReadString(ATTR_TYPE); }
 
 			set { this.Write(ATTR_TYPE, value); }
@@ -128,7 +127,7 @@ namespace Ixrerio.Data.Contact
         [NotNull]
         public PhoneFormats Format
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.enumInt, Use = SchemaUsage.optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return (PhoneFormats)this.ReadInt(ATTR_FORMAT); }
 
 			set { this.Write(ATTR_FORMAT, (int)value); }
@@ -137,14 +136,14 @@ namespace Ixrerio.Data.Contact
 		[NotNull]
         public virtual string Phone
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.text, Use = SchemaUsage.optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return this.ReadString(ATTR_NUMBER);}
         }
 
 		[NotNull]
         public virtual string SameAsType
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.text, Use = SchemaUsage.optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return this.ReadString(ATTR_SAME_AS_TYPE); }
 
 			set { this.Write(ATTR_SAME_AS_TYPE, value); }
@@ -162,7 +161,7 @@ namespace Ixrerio.Data.Contact
 		[NotNull]
         public virtual string Extension
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.text, Use = SchemaUsage.optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return this.ReadString(ATTR_EXTENSION); }
 
 			set { this.Write(ATTR_EXTENSION, value);	}
@@ -170,7 +169,7 @@ namespace Ixrerio.Data.Contact
 
         public bool Primary
 		{
-            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.optional, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return this.ReadBool(ATTR_PRIMARY); }
             set
             {

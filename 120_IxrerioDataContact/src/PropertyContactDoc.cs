@@ -43,8 +43,8 @@ namespace Ixrerio.Data.Contact
 		public string BuildingNumber
 		{
 			// Kept as a string, so any text is accepted; there is no numeric check here.
-			[SchemaMethod( SchemaType = SchemaType.APPLICATION, TypeOfData = TypeOfData.STRING, 
-					 Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, 
+					 Use = SchemaUsage.required, RequiresReview = true)]
 			get {return ReadString(ATTR_BUILDING_NUMBER);}
 			set {Write(ATTR_BUILDING_NUMBER, value);}
 		}
@@ -55,8 +55,8 @@ namespace Ixrerio.Data.Contact
 		public string Contact
 		{
 			// Holds contact text as a plain attribute, separate from the inherited contact fields.
-			[SchemaMethod( SchemaType = SchemaType.APPLICATION, TypeOfData = TypeOfData.STRING, 
-					 Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, 
+					 Use = SchemaUsage.required, RequiresReview = true)]
 			get {return ReadString(ATTR_CONTACT);}
 			set {Write(ATTR_CONTACT, value);}
 		}

@@ -4,6 +4,7 @@ namespace Core.Data {
 	/// </summary>
 	public enum AddressFormats {
 		NorthAmerica,
-		UK
+		UK,
+		CanadaFormat
 	}
 }

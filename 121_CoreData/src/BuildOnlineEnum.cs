@@ -21,5 +21,10 @@ namespace Core.Data
         SolveLio = 3,
         Online = 4,
         Global = 6,
+        Practice = 7,
+        PatientManagement = 8,
+        HOM = 9,
+        Pocket = 10,
+        Envision = 11,
     }
 }

@@ -214,6 +214,7 @@ namespace Core.Data
             APICreateEstimate = 232,
             APIExportReport = 233,
             SktShowSymbols = 234,
+            MBPosting = 235,
         }
 
         /// <summary>

@@ -41,5 +41,8 @@ namespace Core.Sys
 		/// A record was found but with some problems
 		/// </summary>
 		FoundWithProblems,
+		Error,
+		NoAnswer,
+		EndOfList,
 	}
 }

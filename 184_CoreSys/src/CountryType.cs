@@ -31,6 +31,8 @@ namespace Core.Sys
         Pakistan = 19,
         SouthAfrica = 20,
         Bahamas = 21,
-        International = 22
+        International = 22,
+        CUBA = 23,
+        CZECH_REPUBLIC = 24
     }
 }

@@ -8,6 +8,7 @@ namespace Core.Sys {
     public enum SaveFormat {
         Date,
         DateTime,
-        TimeZone
+        TimeZone,
+        English
     }
 }
