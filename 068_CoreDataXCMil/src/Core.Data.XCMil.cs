@@ -291,15 +291,15 @@ namespace Core.Data.XCMil
 		public XCSearchOptionsDoc()
 			: base(TAG_ID)
 		{
-			// New documents default the search country to the United Kingdom for TenVue builds and
+			// New documents default the search country to the United Kingdom for Global builds and
 			// to the United States for all others.
-			if (BuildType.Product == BuildProductEnum.TenVue)
+			if (BuildType.Product == BuildProductEnum.Global)
 			{
-				this.XCMILSearchCountry = CountryType.UNITED_KINGDOM;
+				this.XCMILSearchCountry = CountryType.UK;
 			}
 			else
 			{
-				this.XCMILSearchCountry = CountryType.UNITED_STATES;
+				this.XCMILSearchCountry = CountryType.USA;
 			}
 		}
 
@@ -418,7 +418,7 @@ namespace Core.Data.XCMil
 
 				// With no country set, or no department documents, the search is skipped and a new
 				// empty document is returned.
-				if (this.XCMILSearchCountry != CountryType.NONE && this.OnlineSearchDepartments.Count > 0)
+				if (this.XCMILSearchCountry != CountryType.UNKNOWN && this.OnlineSearchDepartments.Count > 0)
 				{
 					foreach(XCMILDepartmentsDoc doc in this.OnlineSearchDepartments)
 					{

@@ -237,7 +237,7 @@ namespace Core.Data.XCMil
                     string notUsed = default(string);
                     // Entities are named by the given name, or by the machine ID. The Windows
                     // machine name is used when the machine ID lookup fails.
-                    if (!XAS.AppServices.ApplicationData.GetMachineID(ref _entityName, ref notUsed))
+                    if (!ApplicationData.GetMachineID(out _entityName, out notUsed))
                     {
                         //just incase XAS isn't available or gave an empty machineID
                         _entityName = Environment.MachineName;

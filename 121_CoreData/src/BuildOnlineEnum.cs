@@ -26,5 +26,10 @@ namespace Core.Data
         HOM = 9,
         Pocket = 10,
         Envision = 11,
+        None = 12,
+        EasyJalterel = 13,
+        Standalone = 14,
+        RealManage = 15,
+        AdEx = 16,
     }
 }

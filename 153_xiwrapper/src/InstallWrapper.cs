@@ -1489,7 +1489,7 @@ namespace xiwrapper
                 e.Cancel = true;
                 var result = MessageBox.Show(string.Format(XiWrapper.Res.RC.GetStr("STEP_IS_CURRENTLY_PROCESSING"), step.Version.Version.GetDisplayText(_busi.VersionLookupList)),
                     Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                _cancelState = result == DialogResult.Yes ? CancelStateEnum.Pending : CancelStateEnum.None;
+                _cancelState = result == DialogResult.Yes ? CancelStateEnum.Pending : CancelStateEnum.Allow;
             }
         }
 

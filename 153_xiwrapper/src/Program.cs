@@ -155,7 +155,7 @@ namespace xiwrapper
 
 			AddToLanguageDictionaries(LANGUAGE_ENGLISH_US, "en-US");
 			AddToLanguageDictionaries("1031", "de-DE");
-			if (Product == BuildProductEnum.JalterelGlobal)
+			if (Product == BuildProductEnum.Global)
 				AddToLanguageDictionaries("1034", "es-ES");
 			else
 				AddToLanguageDictionaries("1034", "es-MX");
@@ -228,11 +228,11 @@ namespace xiwrapper
 				case 300:
 					return BuildProductEnum.EasyJalterel;
 				case 100:
-					return BuildProductEnum.XactRemodel;
+					return BuildProductEnum.Remodelers;
 				case 600:
 					return BuildProductEnum.Standalone;
 				case 800:
-					return BuildProductEnum.JalterelGlobal;
+					return BuildProductEnum.Global;
 				default:
 					return baseMinor == 0 ? BuildProductEnum.Jalterel : BuildProductEnum.None;
 			}
@@ -243,11 +243,11 @@ namespace xiwrapper
 			switch (product) {
 				case BuildProductEnum.EasyJalterel:
 					return 300;
-				case BuildProductEnum.XactRemodel:
+				case BuildProductEnum.Remodelers:
 					return 100;
 				case BuildProductEnum.Standalone:
 					return 600;
-				case BuildProductEnum.JalterelGlobal:
+				case BuildProductEnum.Global:
 					return 800;
 				default:
 					return 0;
@@ -258,15 +258,15 @@ namespace xiwrapper
 		{ get { return GetBaseMinor(Product); } }
 
 		internal static string ProductFolder
-		{ get { return Product == BuildProductEnum.XactRemodel ? "Remodeler" : "Jalterel"; } }
+		{ get { return Product == BuildProductEnum.Remodelers ? "Remodeler" : "Jalterel"; } }
 
 		//We need two folders for Jalterel Global because they are 
 		//versioned differently than all other versions of Jalterel.
 		internal static string TempProductFolder
-		{ get { return Product == BuildProductEnum.JalterelGlobal ? "JalterelGlobal" : ProductFolder; } }
+		{ get { return Product == BuildProductEnum.Global ? "JalterelGlobal" : ProductFolder; } }
 
 		internal static string ProductDisplayName
-		{ get { return Product == BuildProductEnum.XactRemodel ? "XactRemodel" : "Jalterel"; } }
+		{ get { return Product == BuildProductEnum.Remodelers ? "XactRemodel" : "Jalterel"; } }
 
 		/// <summary>
 		/// Only plain Jalterel may offer historical versions.

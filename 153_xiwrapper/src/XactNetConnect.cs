@@ -273,7 +273,7 @@ namespace xiwrapper
 				return product == Profile.InstallingProduct;
 			// For ids with no license mapping, 87 and 103 are accepted only when installing
 			// XactRemodel.
-			return ((id != 87) && (id != 103)) || (Profile.InstallingProduct == BuildProductEnum.XactRemodel);
+			return ((id != 87) && (id != 103)) || (Profile.InstallingProduct == BuildProductEnum.Remodelers);
 		}
 
 		/// <summary>
@@ -289,7 +289,7 @@ namespace xiwrapper
 			}
 			else if (code.EndsWith("RM", StringComparison.CurrentCultureIgnoreCase)) {
 				version = code.Substring(0, code.Length - 2);
-				vp = BuildProductEnum.XactRemodel;
+				vp = BuildProductEnum.Remodelers;
 			}
 			else {
 				version = code;

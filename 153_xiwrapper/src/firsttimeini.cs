@@ -700,7 +700,7 @@ namespace xiwrapper
 
       switch (applicationRegion)
       {
-        case Core.Data.ApplicationRegionEnum.UK:
+        case Core.Data.ApplicationRegionEnum.Europe:
           ips.AddRange(new String[] { XNURL_UK1 });
           ports.AddRange(new String[] { XNPORT });
           break;

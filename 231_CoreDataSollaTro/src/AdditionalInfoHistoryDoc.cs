@@ -5,7 +5,7 @@ namespace Core.Data.SollaTro
     /// <summary>
     /// Container of additional info history entries kept under the ADDITIONAL_INFO_HISTORY tag.
     /// </summary>
-    public class AdditionalInfoHistoryDoc : XactDocContainer<AdditionalInfoHistoryEntryDoc>
+    public partial class AdditionalInfoHistoryDoc : XactDocContainer<AdditionalInfoHistoryEntryDoc>
     {
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ADDITIONAL_INFO_HISTORY");
 

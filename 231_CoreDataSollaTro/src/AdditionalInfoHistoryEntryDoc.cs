@@ -6,7 +6,7 @@ namespace Core.Data.SollaTro
     /// History entry carrying a formatted general note under the ADDITIONAL_INFO_ENTRY tag.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class AdditionalInfoHistoryEntryDoc : BaseRequestResponseHistoryEntryDoc
+    public partial class AdditionalInfoHistoryEntryDoc : BaseRequestResponseHistoryEntryDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ADDITIONAL_INFO_ENTRY");
         private static readonly XMLTag ATTR_GENERAL_NOTE = XMLTagStrings.GetTag("GEN_NOTE");

@@ -8,7 +8,7 @@ namespace Core.Data.SollaTro
     /// rooms and item field map child elements.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public abstract class BaseHistoryEntryDoc : XactDocContained
+    public abstract partial class BaseHistoryEntryDoc : XactDocContained
     {
         private static readonly XMLTag ATTR_GUID = XMLTagStrings.GetTag("guid");
         private static readonly XMLTag ATTR_CREATED_DATETIME = XMLTagStrings.GetTag("created");

@@ -7,7 +7,7 @@ namespace Core.Data.SollaTro
     /// request guid.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class BaseRequestResponseHistoryEntryDoc : BaseHistoryEntryDoc
+    public partial class BaseRequestResponseHistoryEntryDoc : BaseHistoryEntryDoc
     {
         private static readonly XMLTag ATTR_REQUEST = XMLTagStrings.GetTag("request");
         private static readonly XMLTag REQUEST_GUID = XMLTagStrings.GetTag("requestGuid");

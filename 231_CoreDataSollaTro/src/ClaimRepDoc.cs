@@ -6,7 +6,7 @@ namespace Core.Data.SollaTro
     /// Contact details of the claim representative, stored as attributes of COLLAB_CLAIM_REP.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ClaimRepDoc : XactDoc
+    public partial class ClaimRepDoc : XactDoc
     {
         public static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("COLLAB_CLAIM_REP");
 

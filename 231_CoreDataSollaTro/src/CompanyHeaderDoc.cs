@@ -7,7 +7,7 @@ namespace Core.Data.SollaTro
     /// Company name, info text and logo shown in the shared claim header.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class CompanyHeaderDoc : XactDoc
+    public partial class CompanyHeaderDoc : XactDoc
     {
         /// <summary>
         /// Element name under which the header is stored.

@@ -6,7 +6,7 @@ namespace Core.Data.SollaTro
     /// Attached document stored under the DOC tag.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class DocumentDoc : BaseDocumentDoc
+    public partial class DocumentDoc : BaseDocumentDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("DOC");
 

@@ -5,7 +5,7 @@ namespace Core.Data.SollaTro
     /// <summary>
     /// Container of attached documents under the DOCUMENTS tag.
     /// </summary>
-    public class DocumentsDoc : XactDocContainer<DocumentDoc>
+    public partial class DocumentsDoc : XactDocContainer<DocumentDoc>
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("DOCUMENTS");
         private XMLTag _tag = TAG_NAME;

@@ -5,7 +5,7 @@ namespace Core.Data.SollaTro
     /// <summary>
     /// Attached photo under the IMAGE tag, with its name, photographer and date taken.
     /// </summary>
-    public class ImageDoc : BaseDocumentDoc
+    public partial class ImageDoc : BaseDocumentDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("IMAGE");
         private static readonly XMLTag IMAGE_NAME = XMLTagStrings.GetTag("name");

@@ -8,7 +8,7 @@ namespace Core.Data.SollaTro
 	/// Container of ImageDoc children under the IMAGES element. It carries no attributes of its
 	/// own, so all state lives in the contained entries.
 	/// </summary>
-	public class ImagesDoc : XactDocContainer<ImageDoc>
+	public partial class ImagesDoc : XactDocContainer<ImageDoc>
 	{
 
 		//====================================================================================

@@ -7,7 +7,7 @@ namespace Core.Data.SollaTro
 	/// Ordered list of InventoryHistoryEntryDoc under INVENTORY_HISTORY, plus an optional running
 	/// item counter.
 	/// </summary>
-	public class InventoryHistoryDoc : XactDocContainer<InventoryHistoryEntryDoc>
+	public partial class InventoryHistoryDoc : XactDocContainer<InventoryHistoryEntryDoc>
 	{
 
 		//====================================================================================

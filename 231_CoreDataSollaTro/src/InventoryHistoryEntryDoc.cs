@@ -7,7 +7,7 @@ namespace Core.Data.SollaTro
 	/// fields come from BaseHistoryEntryDoc.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class InventoryHistoryEntryDoc : BaseHistoryEntryDoc
+	public partial class InventoryHistoryEntryDoc : BaseHistoryEntryDoc
 	{
 
 		//====================================================================================

@@ -11,7 +11,7 @@ namespace Core.Data.SollaTro
 	/// renaming one breaks existing files.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class ItemDoc : XactDocContained
+	public partial class ItemDoc : XactDocContained
 	{
 
 		//====================================================================================

@@ -9,7 +9,7 @@ namespace Core.Data.SollaTro
 	/// Maps an item field name to a localized display string. Each entry is one
 	/// ItemFieldMapEntryDoc; the constants below are the field-name keys callers use.
 	/// </summary>
-	public class ItemFieldMapDoc : XactDocContainer<ItemFieldMapEntryDoc>
+	public partial class ItemFieldMapDoc : XactDocContainer<ItemFieldMapEntryDoc>
 	{
 		public const string LINE_NUMBER_FIELD_NAME = "Line Number";
 		public const string BRAND_MANUFACTURER_FIELD_NAME = "Brand Manufacturer";

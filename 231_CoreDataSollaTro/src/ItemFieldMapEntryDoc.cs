@@ -8,7 +8,7 @@ namespace Core.Data.SollaTro
 	/// One field-name to localized-value pair: the name is an attribute and the value is a child
 	/// element.
 	/// </summary>
-	public class ItemFieldMapEntryDoc : XactDocContained
+	public partial class ItemFieldMapEntryDoc : XactDocContained
     {
 		public static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "ITEM_FIELD_MAP_ENTRY" );
 		private static readonly XMLTag ATTR_FIELD_NAME = XMLTagStrings.GetTag( "fieldName" );

@@ -8,7 +8,7 @@ namespace Core.Data.SollaTro
 	/// a note. All of them are optional attributes.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class ItemReceiptInfoDoc : XactDocContained
+	public partial class ItemReceiptInfoDoc : XactDocContained
 	{
 
 		//====================================================================================

@@ -7,7 +7,7 @@ namespace Core.Data.SollaTro
     /// Container of ItemReceiptInfoDoc children that also carries the previous quantity and
     /// purchase price as attributes of its own element.
     /// </summary>
-    public class ItemReceiptInfosDoc : XactDocContainer<ItemReceiptInfoDoc>
+    public partial class ItemReceiptInfosDoc : XactDocContainer<ItemReceiptInfoDoc>
     {
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "ITEM_RECEIPT_INFOS" );
         private static readonly XMLTag ATTR_PREVIOUS_QUANTITY_REPLACED = XMLTagStrings.GetTag( "prevQtyReplaced" );

@@ -7,7 +7,7 @@ namespace Core.Data.SollaTro
 	/// <summary>
 	/// Ordered container of ItemDoc under ITEMS, with no attributes of its own.
 	/// </summary>
-	public class ItemsDoc : XactDocContainer<ItemDoc>
+	public partial class ItemsDoc : XactDocContainer<ItemDoc>
 	{
 		static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ITEMS");
 

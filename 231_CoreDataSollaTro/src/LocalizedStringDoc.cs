@@ -3,7 +3,7 @@ using Core.Sys;
 
 namespace Core.Data.SollaTro
 {
-    public class StringTranslationDoc : XactDocContained
+    public partial class StringTranslationDoc : XactDocContained
     {
         /// <summary>
         /// A different tag from the plain form, so both kinds of translation element can be told
@@ -80,7 +80,7 @@ namespace Core.Data.SollaTro
     /// <summary>
     /// Container of StringTranslationDoc children under the localizedCDataString tag.
     /// </summary>
-    public class LocalizedStringDoc : XactDocContainer<StringTranslationDoc>
+    public partial class LocalizedStringDoc : XactDocContainer<StringTranslationDoc>
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "localizedCDataString" );
 

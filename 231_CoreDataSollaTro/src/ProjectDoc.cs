@@ -9,7 +9,7 @@ namespace Core.Data.SollaTro
     /// </summary>
     [SchemaElement( RecursiveDefinition = true )]
     [ClassCertified( NoMonetaryCalculations = true )]
-    public class ProjectDoc : XactDoc
+    public partial class ProjectDoc : XactDoc
     {
         public static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "COLLAB_PROJECT" );
         private static readonly XMLTag ATTR_LAST_REPORT_SMART_OBJ_NAME = XMLTagStrings.GetTag( "lastReportSOName" );

@@ -8,7 +8,7 @@ namespace Core.Data.SollaTro {
 	/// Also contains room information
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ProjectInfoDoc : XactDoc {
+	public partial class ProjectInfoDoc : XactDoc {
 		#region Constructors
 		/// <summary>
 		/// A newly created document is stamped as version 4 so that UpdateToCurrentVersion treats
@@ -70,6 +70,7 @@ namespace Core.Data.SollaTro {
 		private static readonly XMLTag ATTR_INSURED_CITY = XMLTagStrings.GetTag("insuredCity");
 		private static readonly XMLTag ATTR_INSURED_STATE = XMLTagStrings.GetTag("insuredState");
 		private static readonly XMLTag ATTR_INSURED_ZIP = XMLTagStrings.GetTag("insuredZip");
+		private static readonly XMLTag ATTR_INSURED_COUNTRY = XMLTagStrings.GetTag("insuredCountry");
 		private static readonly XMLTag ATTR_INSURED_PHONE = XMLTagStrings.GetTag("insuredPhone");
 		private static readonly XMLTag ATTR_DATE_OF_LOSS = XMLTagStrings.GetTag("dateOfLoss");
 		private static readonly XMLTag ATTR_TYPE_OF_LOSS = XMLTagStrings.GetTag("typeOLoss");
@@ -343,6 +344,23 @@ namespace Core.Data.SollaTro {
 			}
 			set {
 				Write(ATTR_INSURED_ZIP,value);
+			}
+		}
+		/// <summary>
+		/// Country of insured
+		/// </summary>
+		public string InsuredCountry {
+			[SchemaMethod(
+				SchemaType=SchemaType.Attribute,
+				TypeOfData=TypeOfData.type_string,
+				Use= SchemaUsage.required,
+				RequiresReview=true
+			)]
+			get {
+				return ReadString(ATTR_INSURED_COUNTRY);
+			}
+			set {
+				Write(ATTR_INSURED_COUNTRY,value);
 			}
 		}
 		/// <summary>

@@ -2,7 +2,7 @@ using Core.Sys;
 
 namespace Core.Data.SollaTro {
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ReceiptDoc : BaseDocumentDoc {
+	public partial class ReceiptDoc : BaseDocumentDoc {
 		public ReceiptDoc() : base(TAG_NAME) {
 			// The receipt file type is fixed to Image for every new receipt.
 			_fileType = ExtFileType.Image;
@@ -40,7 +40,7 @@ namespace Core.Data.SollaTro {
 		}
 		#endregion
 	}
-	public class ReceiptsDoc : XactDocContainer<ReceiptDoc> {
+	public partial class ReceiptsDoc : XactDocContainer<ReceiptDoc> {
 		public ReceiptsDoc() : base(TAG_NAME) { }
 		public ReceiptsDoc(XactDoc parent) : base(parent, TAG_NAME) { }
 		public ReceiptsDoc(ReceiptsDoc peer) : base(peer) { }

@@ -5,7 +5,7 @@ namespace Core.Data.SollaTro{
 	/// One history entry that holds a single receipts child.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class ReceiptsHistoryEntryDoc:BaseRequestResponseHistoryEntryDoc {
+	public partial class ReceiptsHistoryEntryDoc:BaseRequestResponseHistoryEntryDoc {
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("RECEIPTS_ENTRY");
 
 		private ReceiptsDoc _receipts;
@@ -54,7 +54,7 @@ namespace Core.Data.SollaTro{
 	}
 	
 	
-	public class ReceiptsHistoryDoc:XactDocContainer<ReceiptsHistoryEntryDoc> {
+	public partial class ReceiptsHistoryDoc:XactDocContainer<ReceiptsHistoryEntryDoc> {
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("RECEIPTS_HISTORY");
 		public ReceiptsHistoryDoc():base(TAG_NAME) {
 		}

@@ -6,7 +6,7 @@ namespace Core.Data.SollaTro{
 	/// ReportFileInfoDoc entries.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class ReportsDoc:XactDocContainer<ReportFileInfoDoc>{
+	public partial class ReportsDoc:XactDocContainer<ReportFileInfoDoc>{
 		private XactZip _zip;
 
 		public ReportsDoc():base(TAG_NAME) {
@@ -75,7 +75,7 @@ namespace Core.Data.SollaTro{
 	/// Describes one report inside ReportsDoc by its code, file name and description.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class ReportFileInfoDoc:XactDocContained {
+	public partial class ReportFileInfoDoc:XactDocContained {
 
 		public ReportFileInfoDoc():base(TAG_NAME) {
 		}

@@ -4,7 +4,7 @@ namespace Core.Data.SollaTro{
 	/// <summary>
 	/// A reports history entry. Visited records whether the user has viewed these reports.
 	/// </summary>
-	public class ReportsHistoryEntryDoc:BaseHistoryEntryDoc{
+	public partial class ReportsHistoryEntryDoc:BaseHistoryEntryDoc{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("REPORTS_ENTRY");
 	  	private static readonly XMLTag VISITED = XMLTagStrings.GetTag("VISITED");
 		private ReportsDoc _reports;
@@ -69,7 +69,7 @@ namespace Core.Data.SollaTro{
 	}
 	
 	
-	public class ReportsHistoryDoc:XactDocContainer<ReportsHistoryEntryDoc> {
+	public partial class ReportsHistoryDoc:XactDocContainer<ReportsHistoryEntryDoc> {
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("REPORTS_HISTORY");
 		public ReportsHistoryDoc():base(TAG_NAME) {
 		}

@@ -2,7 +2,7 @@ using Core.Sys;
 
 namespace Core.Data.SollaTro {
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class RoomDoc : XactDocContained {
+	public partial class RoomDoc : XactDocContained {
 		#region Names
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ROOM");
 		private static readonly XMLTag ATTR_NAME = XMLTagStrings.GetTag("name");
@@ -89,7 +89,7 @@ namespace Core.Data.SollaTro {
 			_settings = null;
 		}
 	}
-	public class RoomsDoc : XactDocContainer<RoomDoc> {
+	public partial class RoomsDoc : XactDocContainer<RoomDoc> {
 		#region Names
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ROOMS");
 		#endregion

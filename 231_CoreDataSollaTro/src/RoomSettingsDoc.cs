@@ -6,7 +6,7 @@ namespace Core.Data.SollaTro{
 	/// the user opened the inventory template viewer and should it be open
 	/// right away next time they open a room.
 	/// </summary>
-	public class RoomSettingsDoc : XactDoc {
+	public partial class RoomSettingsDoc : XactDoc {
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ROOM_SETTINGS");
 		private static readonly XMLTag ATTR_INV_TEMPLATE_VIS = XMLTagStrings.GetTag("invTemplateVis");
 		private static readonly XMLTag ATTR_HAS_OPENED = XMLTagStrings.GetTag("hasOpened");

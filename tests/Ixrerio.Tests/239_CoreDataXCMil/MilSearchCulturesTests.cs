@@ -1,5 +1,5 @@
 using Core.Data.XCMil;
-using Jalterel.Core.Project;
+using Core.Sys;
 using Xunit;
 
 namespace Ixrerio.Tests
@@ -11,7 +11,7 @@ namespace Ixrerio.Tests
         {
             var search = new MilSearchCultures("BE;nl-BE.True.False,fr-FR.True");
 
-            Assert.Equal(CountryType.Belgium, search.Country);
+            Assert.Equal(CountryType.BELGIUM, search.Country);
             var culture = Assert.Single(search.Cultures);
             Assert.Equal("nl-BE", culture.CultureName);
             Assert.True(culture.DoSearch);
@@ -23,7 +23,7 @@ namespace Ixrerio.Tests
         {
             var search = new MilSearchCultures("XX;en-US");
 
-            Assert.Equal(CountryType.Unknown, search.Country);
+            Assert.Equal(CountryType.UNKNOWN, search.Country);
             Assert.Empty(search.Cultures);
         }
     }
