@@ -1,11 +1,13 @@
+using System.Collections.Generic;
 using Core.Sys;
+using Jalterel.Core.Pricelist;
 
 namespace Core.Data {
 
 	/// <summary>
 	/// this class is used to hold descriptive annotation data about the photo of the room sketch
 	/// </summary>
-	public class AnnotationCollectionDoc : XactDocContainer<AnnotationDoc>{
+	public class AnnotationCollectionDoc : XactDocContainer<AnnotationDoc>, IAnnotationCollectionDoc{
 		/// <summary>
 		/// The element name is spelled with three "l"s and is stored that way in saved documents,
 		/// so changing it would stop existing annotation collections from loading.
@@ -21,6 +23,23 @@ namespace Core.Data {
 		public AnnotationCollectionDoc([NotNull] XactDocContainer<AnnotationDoc> peer) : base(peer){
 		}
 		public AnnotationCollectionDoc([NotNull] XactDoc parent, XMLTag tag) : base(parent, tag){}
+
+		private XactDocList<IAnnotationDoc, AnnotationDoc> _annotations;
+
+		/// <summary>
+		/// The list wrapper is created lazily and reset by DestroySubElements.
+		/// </summary>
+		public IList<IAnnotationDoc> Items {
+			get { return _annotations ?? (_annotations = new XactDocList<IAnnotationDoc, AnnotationDoc>(this)); }
+		}
+
+		public IAnnotationDoc CreateItem() {
+			return new AnnotationDoc();
+		}
+
+		protected override void DestroySubElements() {
+			_annotations = null;
+		}
 		
         /// <summary>
         /// Degrees or radians are not fixed here; the value is written and read back unchanged as a

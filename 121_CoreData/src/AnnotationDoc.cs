@@ -1,11 +1,12 @@
 using Core.Sys;
+using Jalterel.Core.Pricelist;
 
 namespace Core.Data {
 
 	/// <summary>
 	/// this class is used to hold descriptive annotation data about the photo of the room sketch
 	/// </summary>
-	public class AnnotationDoc : XactDocContained{
+	public class AnnotationDoc : XactDocContained, IAnnotationDoc{
 		/// <summary>
 		/// Each annotation is one XML element holding a single drawn mark; all of its fields are
 		/// child elements read and written through the base document.

@@ -32,6 +32,7 @@ namespace Core.Data
         DataServer = 107,
         QualityAgent = 108,
         XactContents = 110,
+        DataMigrationTool = 111,
         /// <summary>
         /// 384 is 3 × 128, so it keeps that rule; any replacement value must stay a multiple of
         /// 128.

@@ -82,6 +82,19 @@ namespace Core.Data
       return ApplicationEnvironmentEnum.Prod;
     }
 
+    /// <summary>
+    /// As GetUncachedApplicationEnvironment, but reads FirstTime.ini from the given folder (a null
+    /// or empty path uses the software core path).
+    /// </summary>
+    public static ApplicationEnvironmentEnum GetUncachedApplicationEnvironmentFromFirstTimeIniPath(string path)
+    {
+      var firstTimeIni = new FirstTimeIni();
+      string error;
+      if (firstTimeIni.Load(string.IsNullOrEmpty(path) ? Paths.SoftwareCorePath : path, out error) && !String.IsNullOrEmpty(firstTimeIni.ApplicationEnvironment))
+        return StringToApplicationEnvironment(firstTimeIni.ApplicationEnvironment);
+      return ApplicationEnvironmentEnum.Prod;
+    }
+
     public static void OverrideApplicationEnvironment(ApplicationEnvironmentEnum applicationEnvironment)
     {
       _applicationEnvironmentOverride = applicationEnvironment;

@@ -9,5 +9,6 @@ namespace Core.Data
         Image = 1,
         Sound = 2,
         LineBreak = 3,
+        Video = 4,
     }
 }

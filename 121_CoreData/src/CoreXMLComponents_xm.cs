@@ -1,6 +1,7 @@
 using System;
 
 using Core.Sys;
+using Jalterel.Core.Project;
 
 namespace Core.Data
 {
@@ -14,7 +15,7 @@ namespace Core.Data
     /// The purpose of the ItemAttr class is to contain fidelity
     /// attributes and their values in pairs.
     /// </summary>  
-    public class ItemAttr : XactDocContained
+    public class ItemAttr : XactDocContained, IItemAttr
     {
         /// <summary>
         /// Separator between Desc and Val in the string form; ToString writes it and FromString

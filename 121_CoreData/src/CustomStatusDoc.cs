@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Core.Sys;
+using Jalterel.Core.Project;
 
 namespace Core.Data
 {
@@ -9,7 +10,7 @@ namespace Core.Data
     /// contains attributes encoding a custom status, used for coloring claim
     /// files in Home View.
 	/// </summary>
-	public class CustomStatusDoc : XactDocContained
+	public class CustomStatusDoc : XactDocContained, ICustomStatusDoc
 	{
 		internal static readonly XMLTag TAG_NAME =
             XMLTagStrings.GetTag("CustomStatus");

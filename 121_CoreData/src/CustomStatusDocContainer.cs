@@ -1,11 +1,13 @@
+using System.Collections.Generic;
 using Core.Sys;
+using Jalterel.Core.Project;
 
 namespace Core.Data
 {
 	/// <summary>
 	/// A container class for holding the list of CustomStatusDoc in the CustomizationDoc class.
 	/// </summary>
-	public class CustomStatusDocContainer : XactDocContainer<CustomStatusDoc>
+	public class CustomStatusDocContainer : XactDocContainer<CustomStatusDoc>, ICustomStatusDocContainer
 	{
 		/// <summary>
 		/// This tag names the container element that holds the CustomStatus child nodes.
@@ -43,5 +45,28 @@ namespace Core.Data
             // stays consistent.
             get { return TAG_NAME; }
 		}
+
+        private XactDocList<ICustomStatusDoc, CustomStatusDoc> _customStatusDocContainer;
+
+        /// <summary>
+        /// The list wrapper is created lazily and reset by DestroySubElements.
+        /// </summary>
+        public IList<ICustomStatusDoc> Items
+        {
+            get { return _customStatusDocContainer ?? (_customStatusDocContainer = new XactDocList<ICustomStatusDoc, CustomStatusDoc>(this)); }
+        }
+
+        /// <summary>
+        /// Returns an unattached status; add it through Items to place it in this container.
+        /// </summary>
+        public ICustomStatusDoc CreateItem()
+        {
+            return new CustomStatusDoc();
+        }
+
+        protected override void DestroySubElements()
+        {
+            _customStatusDocContainer = null;
+        }
 	}
 }

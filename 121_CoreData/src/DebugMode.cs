@@ -26,6 +26,11 @@ namespace Core.Data
     /// Each initializer here must match the value ResetToDefaults assigns, because Initialize
     /// always resets before reading the registry.
     /// </summary>
+    /// <summary>
+    /// True only after Initialize found a matching CRC and read the critical flags.
+    /// </summary>
+    public static bool IsInitialized;
+    private static int? _FormCompatibilityVersionOverride;
     private static bool _AllowSQLite               = false;
     private static bool _AllowDB2                  = false;
     private static bool _AllowOracle               = false;
@@ -135,6 +140,8 @@ namespace Core.Data
 
     private static void ResetToDefaults()
     {
+      IsInitialized = false;
+      _FormCompatibilityVersionOverride = null;
       _AllowSQLite               = false;
        _AllowDB2                 = false;
        _AllowOracle              = false;
@@ -323,6 +330,7 @@ namespace Core.Data
           throw new Exception("Debugging CRC has expired.");
 
         TestCriticalFlags();
+        IsInitialized = true;
       }
       catch
       {
@@ -400,8 +408,25 @@ namespace Core.Data
     /// <summary>
     /// Reached only after the check code matched today's date.
     /// </summary>
+    public static int? FormCompatibilityVersionOverride { get { return _FormCompatibilityVersionOverride; } }
+
+    /// <summary>
+    /// Read from the registry on every access rather than cached during Initialize, so changes
+    /// take effect without re-initializing.
+    /// </summary>
+    public static bool IsForcedOffline
+    {
+      get
+      {
+        var value = false;
+        GetRegValue(ref value, "IsForcedOffline");
+        return value;
+      }
+    }
+
     private static void TestCriticalFlags()
     {
+      GetRegValue(ref _FormCompatibilityVersionOverride, "FormCompatibilityVersionOverride");
       GetRegValue(ref _AllowSQLite,                   "AllowSQLite");
       GetRegValue(ref _AllowDB2,                      "AllowDB2");
       GetRegValue(ref _AllowOracle,                   "AllowOracle");
@@ -489,6 +514,15 @@ namespace Core.Data
 
       string s = Core.Sys.Registry.GetRegistryValue(DEBUG_MODE_PATH, key);
       if (s != null && SysConvert.StringToInt(s, out v))
+        value = v;
+    }
+
+    private static void GetRegValue(ref int? value, string key)
+    {
+      int v;
+
+      string s = Core.Sys.Registry.GetRegistryValue(DEBUG_MODE_PATH, key);
+      if (!string.IsNullOrEmpty(s) && int.TryParse(s, out v))
         value = v;
     }
 

@@ -21,6 +21,16 @@ namespace Core.Data
             _inspectionSettingsDoc = doc;
         }
 
+        /// <summary>
+        /// includeFemaRules is not part of the cache key, so a change in that argument alone does
+        /// not reload the cache.
+        /// </summary>
+        public override bool IsCacheLoaded(BuildProductEnum buildProduct, CompanyTypeEnum companyType,
+            string profileCode, bool includeFemaRules)
+        {
+            return (_buildProduct == buildProduct && _companyType == companyType && _profileCode == profileCode);
+        }
+
         public override void LoadCache(
             BuildProductEnum buildProduct,
             CompanyTypeEnum companyType,

@@ -1,5 +1,6 @@
 using System;
 using Core.Sys;
+using Jalterel.Core.Project;
 
 
 namespace Core.Data
@@ -8,7 +9,7 @@ namespace Core.Data
     /// Summary description for DocumentMergeListDoc.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class DocumentMergeListDoc : XactDocContained
+    public class DocumentMergeListDoc : XactDocContained, IDocumentMergeListDoc
     {
         private new static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("DOCMERGELIST");
         private static readonly XMLTag ATTR_MERGE_REPORT = XMLTagStrings.GetTag("rpt");

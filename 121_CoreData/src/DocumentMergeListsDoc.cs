@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Core.Sys;
+using Jalterel.Core.Project;
 
 namespace Core.Data
 {
@@ -6,7 +8,7 @@ namespace Core.Data
     /// Summary description for DocumentMergeListsDoc.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class DocumentMergeListsDoc : XactDocContainer<DocumentMergeListDoc>
+    public class DocumentMergeListsDoc : XactDocContainer<DocumentMergeListDoc>, IDocumentMergeListsDoc
     {
         private static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("DOCMERGELISTS");
 
@@ -21,6 +23,23 @@ namespace Core.Data
 
         #region Implementation
         protected override XMLTag EleTag { get { return TAG_ID; } }
+
+        private XactDocList<IDocumentMergeListDoc, DocumentMergeListDoc> _documentMergeListsDoc;
+
+        /// <summary>
+        /// The list wrapper is created lazily and reset by DestroySubElements.
+        /// </summary>
+        public IList<IDocumentMergeListDoc> Items
+        {
+            get { return _documentMergeListsDoc ?? (_documentMergeListsDoc = new XactDocList<IDocumentMergeListDoc, DocumentMergeListDoc>(this)); }
+        }
+
+        /// <summary>
+        /// Returns a detached item; it joins this container once added through Items.
+        /// </summary>
+        public IDocumentMergeListDoc CreateItem() { return new DocumentMergeListDoc(); }
+
+        protected override void DestroySubElements() { _documentMergeListsDoc = null; }
         #endregion Implementation
 
         #region API

@@ -125,7 +125,25 @@ namespace Core.Data
 		/// <summary>
 		/// Represents the direct supplier about page url.
 		/// </summary>
-		DirectSupplierAbout
+		DirectSupplierAbout,
+		NoInstance,
+		StartTour,
+		ManageInstanceUsers,
+		JalterelDesktopMarketing,
+		ManageInstanceUsersXactContents,
+		Pricing,
+		API_XCO,
+		XNDirectApi,
+		DesktopReleaseNotes,
+		SignalRHub,
+		SignalRHub_XCO,
+		PrivacyNotice,
+		SingleSignOn,
+		FormBuilderApi,
+		FormsApi,
+		XactContentsSite,
+		AVScannerApi,
+		OtherGenDownload
 	}
 
 	/// <summary>

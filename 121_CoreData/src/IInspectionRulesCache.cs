@@ -14,6 +14,7 @@ namespace Core.Data
 		bool RunRealTimeEnabled { get; }
 
 		void LoadCache(BuildProductEnum buildProduct, CompanyTypeEnum companyType, string profileId, bool includeFemaRules);
+		bool IsCacheLoaded(BuildProductEnum buildProduct, CompanyTypeEnum companyType, string profileId, bool includeFemaRules);
 
 		bool GetBoolValue(string ruleName, InspSettingsEnum settingType);
 		XWDateTime GetDateTimeValue(string ruleName, InspSettingsEnum settingType);

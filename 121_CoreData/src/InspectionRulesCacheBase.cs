@@ -17,6 +17,14 @@ namespace Core.Data
             string profileId,
             bool includeFemaRules);
 
+        /// <summary>
+        /// A cache that does not keep what it was loaded for reports false, so callers load it.
+        /// </summary>
+        public virtual bool IsCacheLoaded(BuildProductEnum buildProduct, CompanyTypeEnum companyType, string profileId, bool includeFemaRules)
+        {
+            return false;
+        }
+
         public virtual Dictionary<string, InspectionRuleCache> InspRulesCache { get; protected set; }
 
         public bool RunRealTimeEnabled { get; protected set; }

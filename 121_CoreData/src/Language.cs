@@ -335,6 +335,63 @@ namespace Core.Data
 			return cultures.ContainsKey(culture.ToUpper());
 		}
 
+		private static readonly string[] NorthAmericaLanguages = new string[] { "en-US", "en-CA", "fr-CA", "es-MX" };
+		private static readonly string[] EuropeLanguages = new string[] { "nl-BE", "nl-NL", "en-IE", "en-GB", "fr-BE", "fr-FR", "de-DE", "es-ES", "pt-BR" };
+		private static readonly string[] AustraliaLanguages = new string[] { "en-AU", "en-NZ" };
+
+		/// <summary>
+		/// The region whose cultures include the two-letter country code (case-sensitive, exact);
+		/// North America is checked first. Returns Unknown if no region has it.
+		/// </summary>
+		public static ApplicationRegionEnum GetAppRegionFromCultureCountry(string countryCode)
+		{
+			if (RegionContainsCountryCode(NorthAmericaLanguages, countryCode))
+				return ApplicationRegionEnum.NorthAmerica;
+			if (RegionContainsCountryCode(EuropeLanguages, countryCode))
+				return ApplicationRegionEnum.Europe;
+			if (RegionContainsCountryCode(AustraliaLanguages, countryCode))
+				return ApplicationRegionEnum.Australia;
+			return ApplicationRegionEnum.Unknown;
+		}
+
+		private static bool RegionContainsCountryCode(string[] regionCultures, string countryCode)
+		{
+			return System.Linq.Enumerable.Any(regionCultures, culture => culture.Substring(culture.Length - 2) == countryCode);
+		}
+
+		/// <summary>
+		/// The cultures that have their own resource set in Core.Data.Res (en-US always, since all
+		/// the strings are in en-US), sorted by native name.
+		/// </summary>
+		public static IEnumerable<System.Globalization.CultureInfo> GetAllResourceCultures()
+		{
+			var resourceManager = new System.Resources.ResourceManager("Core.Data.Res.strings", typeof(RC).Assembly);
+			var enUS = new System.Globalization.CultureInfo("en-US");
+			// A culture that only falls back to the en-US set is screened out by the comparison.
+			var enUSResourceSet = resourceManager.GetResourceSet(enUS, true, false);
+
+			var cultureInfos = new List<System.Globalization.CultureInfo>();
+			foreach (var cult in System.Globalization.CultureInfo.GetCultures(System.Globalization.CultureTypes.AllCultures))
+			{
+				try
+				{
+					if (cult.Equals(System.Globalization.CultureInfo.InvariantCulture))
+						continue; //do not use "==", won't work
+					var rs = resourceManager.GetResourceSet(cult, true, false);
+					if (rs != null && !rs.Equals(enUSResourceSet))
+						cultureInfos.Add(cult);
+				}
+				catch (Exception)
+				{
+					// A culture whose lookup throws is left out and does not stop the scan.
+				}
+			}
+
+			if (cultureInfos.TrueForAll(cult => !cult.Name.Contains("en-US")))
+				cultureInfos.Add(enUS);
+			return System.Linq.Enumerable.OrderBy(cultureInfos, x => x.NativeName);
+		}
+
 		/// <summary>
 		/// Returns the default English culture for this product.
 		/// Our policy is to default to English when Help is not available for the default culture.

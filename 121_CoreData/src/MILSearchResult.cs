@@ -280,11 +280,31 @@ namespace Core.Data
     }
 
     [Serializable]
-    public class SearchResultItems : XactDocContainer<SearchResultItem>, System.Runtime.Serialization.ISerializable
+    public class SearchResultItems : XactDocContainer<SearchResultItem>, System.Runtime.Serialization.ISerializable, Jalterel.Core.Project.ISearchResultItems
     {
         public SearchResultItems() : base(TAG_ID) { }
         public SearchResultItems(SearchResultItems peer) : base(peer) { }
         public SearchResultItems(XactDoc parent) : base(parent, TAG_ID) { }
+
+        private XactDocList<Jalterel.Core.Project.ISearchResultItem, SearchResultItem> _searchResultItems;
+
+        /// <summary>
+        /// The list wrapper is created lazily and reset by DestroySubElements.
+        /// </summary>
+        public IList<Jalterel.Core.Project.ISearchResultItem> Items
+        {
+            get { return _searchResultItems ?? (_searchResultItems = new XactDocList<Jalterel.Core.Project.ISearchResultItem, SearchResultItem>(this)); }
+        }
+
+        public Jalterel.Core.Project.ISearchResultItem CreateItem()
+        {
+            return new SearchResultItem();
+        }
+
+        protected override void DestroySubElements()
+        {
+            _searchResultItems = null;
+        }
 
         /// <summary>
         /// Explicit interface implementation that only forwards to the base class data.

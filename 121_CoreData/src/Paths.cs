@@ -470,6 +470,14 @@ namespace Core.Data {
             return dataPath;
         }
 
+        /// <summary>
+        /// Ordinal, case-insensitive prefix test; a null or empty argument never matches.
+        /// </summary>
+        public static bool NonCaseStartsWith(string fullText, string beginningText) {
+            return !String.IsNullOrEmpty(fullText)
+                && !String.IsNullOrEmpty(beginningText)
+                && fullText.StartsWith(beginningText, StringComparison.OrdinalIgnoreCase);
+        }
 
         /// <summary>
         /// A data folder counts as valid only if it exists and contains ft.ini. Any exception, for

@@ -1,6 +1,8 @@
 using System;
 using System.Xml.Serialization;
 using Core.Sys;
+using System.Collections.Generic;
+using Jalterel.Core.Project;
 using System.Runtime.Serialization;
 
 namespace Core.Data
@@ -8,7 +10,7 @@ namespace Core.Data
 	/// <summary>
 	/// List of postal-code ranges, each mapped to a time zone for one country.
 	/// </summary>
-	public class PostalTimeZonesDoc : XactDocContainer<PostalTimeZoneDoc>
+	public class PostalTimeZonesDoc : XactDocContainer<PostalTimeZoneDoc>, IPostalTimeZonesDoc
 	{
 		public PostalTimeZonesDoc()
 			: base( TAG_ID )
@@ -28,6 +30,19 @@ namespace Core.Data
 		override protected XMLTag EleTag { get { return TAG_ID; } }
 
 		public void Assign( [NotNull] PostalTimeZonesDoc peer ) { base.Assign( peer ); }
+
+		/// <summary>
+		/// A new list wrapper over this container on every access.
+		/// </summary>
+		public IList<IPostalTimeZoneDoc> Items
+		{
+			get { return new XactDocList<IPostalTimeZoneDoc, PostalTimeZoneDoc>( this ); }
+		}
+
+		/// <summary>
+		/// The new item is not added to this container; the caller adds it through Items.
+		/// </summary>
+		public IPostalTimeZoneDoc CreateItem() { return new PostalTimeZoneDoc(); }
 
 		/// <summary>
 		/// Returns the first entry for the country that either matches startZip exactly with an
@@ -63,7 +78,7 @@ namespace Core.Data
 
 
 	[Serializable]
-	public class PostalTimeZoneDoc : XactDocContained
+	public class PostalTimeZoneDoc : XactDocContained, IPostalTimeZoneDoc
 	{
 		public PostalTimeZoneDoc()
 			: base( TAG_ID )
@@ -106,6 +121,18 @@ namespace Core.Data
 			set { Write( ATTR_IANA_ID, value ); }
 		}
 
+		public string GMTOffset
+		{
+			get { return ReadString( ATTR_GMT_OFFSET ); }
+			set { Write( ATTR_GMT_OFFSET, value ); }
+		}
+
+		public bool DST
+		{
+			get { return ReadBool( ATTR_DST ); }
+			set { Write( ATTR_DST, value ); }
+		}
+
 		public void Assign( [NotNull] PostalTimeZoneDoc peer ) { base.Assign( peer ); }
 
 		static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("TIMEZONE");
@@ -113,5 +140,7 @@ namespace Core.Data
 		static readonly XMLTag ATTR_START_ZIP = XMLTagStrings.GetTag("startZip");
 		static readonly XMLTag ATTR_END_ZIP = XMLTagStrings.GetTag("endZip");
 		static readonly XMLTag ATTR_IANA_ID = XMLTagStrings.GetTag("ianaId");
+		static readonly XMLTag ATTR_GMT_OFFSET = XMLTagStrings.GetTag("gmtOffset");
+		static readonly XMLTag ATTR_DST = XMLTagStrings.GetTag("dst");
 	}
 }

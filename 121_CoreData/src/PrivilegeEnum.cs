@@ -64,6 +64,10 @@ namespace Core.Data
         XferPublish = 52,
         XferRecv = 53,
         XferRequPL = 54,
-        XferSend = 55
+        XferSend = 55,
+        // Named by later callers (Core.Interface.ITables, Core.Db.Tables); 001_CoreData numbers its
+        // list by position, so these take the next free values here.
+        ModifySharedData = 56,
+        ViewEstimatesAll = 57
     };
 }

@@ -22,6 +22,8 @@ namespace Core.Data
         private static readonly XMLTag ATTR_DATE_DELETED = XMLTagStrings.GetTag("DateDeleted");
         private static readonly XMLTag ATTR_DELETED_BY = XMLTagStrings.GetTag("DeletedBy");
         private static readonly XMLTag ATTR_RECYCLED_ESTIMATE_PATH = XMLTagStrings.GetTag("RecycleEstimatePath");
+        private static readonly XMLTag ATTR_PROJ_ID = XMLTagStrings.GetTag("ProjectID");
+        private static readonly XMLTag ATTR_TOTAL_LINE_ITEMS = XMLTagStrings.GetTag("TotalLineItems");
 
         public RecycledEstimateMetaDataDoc() : base(TAG_ID) { }
 
@@ -108,5 +110,8 @@ namespace Core.Data
             get { return ReadString(ATTR_RECYCLED_ESTIMATE_PATH); }
             set { Write(ATTR_RECYCLED_ESTIMATE_PATH, value); }
         }
+
+        public string ProjectID { set { Write(ATTR_PROJ_ID, value); } }
+        public int TotalLineItems { set { Write(ATTR_TOTAL_LINE_ITEMS, value); } }
     }
 }

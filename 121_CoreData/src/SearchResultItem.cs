@@ -5,13 +5,16 @@ using System.Security.Permissions;
 using Core.Sys;
 
 using System.Text;
+using ISearchResultItem_ = Jalterel.Core.Project.ISearchResultItem;
+using DrillDownEnum_ = Jalterel.Core.Project.DrillDownEnum;
+using SourceEnum_ = Jalterel.Core.Project.SourceEnum;
 
 namespace Core.Data
 {
     #region SearchResultItem XactDoc Class
     [Serializable()]
     [ClassCertified(NoMonetaryCalculations=true)]
-    public class SearchResultItem : XactDocContained, ISerializable
+    public class SearchResultItem : XactDocContained, ISerializable, ISearchResultItem_
     {
         public const string MIL_IN_PROGRESS_FILE_NAME = "MIL_IN_PROGRESS.TXT";
 
@@ -104,6 +107,36 @@ namespace Core.Data
         /// Returns the group id for the given country. Australia and the United Kingdom have their
         /// own values, and every other country shares the default.
         /// </summary>
+        DrillDownEnum_ ISearchResultItem_.DrillDownType
+        {
+            get { return (DrillDownEnum_)DrillDownType; }
+            set { DrillDownType = (DrillDownEnum)value; }
+        }
+
+        /// <summary>
+        /// Presents the stored XWDateTime as a plain DateTime. The setter always saves with
+        /// SaveFormat.DateTime, which keeps the time part and not just the date.
+        /// </summary>
+        DateTime ISearchResultItem_.PriceDate
+        {
+            get { return PriceDate.DateTime; }
+            set { PriceDate = new XWDateTime(value, SaveFormat.DateTime); }
+        }
+
+        /// <summary>
+        /// The interface's enum holds the same values in the same order (and BrowserTool after them).
+        /// </summary>
+        SourceEnum_ ISearchResultItem_.Source
+        {
+            get { return (SourceEnum_)Source; }
+            set { Source = (SourceEnum)value; }
+        }
+
+        Jalterel.Core.Project.IItemAttrs ISearchResultItem_.Attributes
+        {
+            get { return Attributes; }
+        }
+
         public static decimal GetContentsGroupId(CountryType countryType)
         {
             switch (countryType)
@@ -574,7 +607,7 @@ namespace Core.Data
 
     #region SearchResultAttrs XactDocContainer Class
     [SchemaElement(AsContainerInSchemaFor = "Core.Data.ItemAttr")]
-    public class ItemAttrs : XactDocContainer<ItemAttr>
+    public class ItemAttrs : XactDocContainer<ItemAttr>, Jalterel.Core.Project.IItemAttrs
     {
         private static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("ITEM_ATTRS");
         #region Constructors
@@ -586,6 +619,24 @@ namespace Core.Data
         public void Assign(ItemAttrs peer)
         {
             base.Assign(peer);
+        }
+
+        private XactDocList<Jalterel.Core.Project.IItemAttr, ItemAttr> _itemAttrs;
+
+        public System.Collections.Generic.IList<Jalterel.Core.Project.IItemAttr> Items
+        {
+            // The list wrapper is created on first access and reset by DestroySubElements.
+            get { return _itemAttrs ?? (_itemAttrs = new XactDocList<Jalterel.Core.Project.IItemAttr, ItemAttr>(this)); }
+        }
+
+        public Jalterel.Core.Project.IItemAttr CreateItem()
+        {
+            return new ItemAttr();
+        }
+
+        protected override void DestroySubElements()
+        {
+            _itemAttrs = null;
         }
         protected override XMLTag EleTag
         {

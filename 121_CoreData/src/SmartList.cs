@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
 
+using System.Collections.Generic;
 using Core.Sys;
+using Jalterel.Core.Project;
 
 namespace Core.Data
 {
@@ -10,7 +12,7 @@ namespace Core.Data
     /// One column of a smart list view: number, name, display position, sort position and order,
     /// width, and visibility flags.
     /// </summary>
-    public class ColumnDoc : XactDocContained
+    public class ColumnDoc : XactDocContained, IColumnDoc
     {
         #region MEMBER VARIABLES
         //==============================================================
@@ -217,7 +219,7 @@ namespace Core.Data
     /// Column container that also exposes GetFirst and GetNext through VelroFenDocGetFirst so callers
     /// can walk the columns in document order.
     /// </summary>
-    public class ColumnsDoc : XactDocContainer<ColumnDoc>, VelroFenDocGetFirst<ColumnDoc>
+    public class ColumnsDoc : XactDocContainer<ColumnDoc>, VelroFenDocGetFirst<ColumnDoc>, IColumnsDoc
     {
         #region MEMBER VARIABLES
         //==============================================================
@@ -249,6 +251,35 @@ namespace Core.Data
         public void Assign(ColumnsDoc peer)
         {
             base.Assign(peer);
+        }
+
+        private XactDocList<IColumnDoc, ColumnDoc> _columnsDoc;
+
+        /// <summary>
+        /// The list wrapper is created lazily and reset by DestroySubElements.
+        /// </summary>
+        public IList<IColumnDoc> Items
+        {
+            get { return _columnsDoc ?? (_columnsDoc = new XactDocList<IColumnDoc, ColumnDoc>(this)); }
+        }
+
+        public IColumnDoc CreateItem()
+        {
+            return new ColumnDoc();
+        }
+
+        protected override void DestroySubElements()
+        {
+            _columnsDoc = null;
+        }
+
+        /// <summary>
+        /// The interface's enum has the same values as SortDirectionEnum here (0, 1, 2).
+        /// </summary>
+        Jalterel.Core.Project.SortDirectionEnum IColumnsDoc.SortDirection
+        {
+            get { return (Jalterel.Core.Project.SortDirectionEnum)SortDirection; }
+            set { SortDirection = (SortDirectionEnum)value; }
         }
 
         /// <summary>
@@ -382,7 +413,7 @@ namespace Core.Data
     /// <summary>
     /// A smart list view: the column set and whether it is a contents view.
     /// </summary>
-    public class ViewDoc : XactDoc
+    public class ViewDoc : XactDoc, IViewDoc
     {
         #region MEMBER VARIABLES
         //==============================================================
@@ -467,6 +498,7 @@ namespace Core.Data
                 Columns.Assign(value);
             }
         }
+        IColumnsDoc IViewDoc.Columns { get { return Columns; } }
         public bool IsContentsView
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
@@ -488,7 +520,7 @@ namespace Core.Data
     /// One saved smart list, identified by an int ID stored with the "SL3" prefix, holding a single
     /// view.
     /// </summary>
-    public class SmartListDoc : XactDoc
+    public class SmartListDoc : XactDoc, ISmartListDoc
     {
         #region MEMBER VARIABLES
         //==============================================================
@@ -561,6 +593,7 @@ namespace Core.Data
             get { return SmartListDoc.TAG_ID; }
         }
 
+        IViewDoc ISmartListDoc.View { get { return View; } }
         public ViewDoc View
         {
             [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneToMany, RequiresReview = true)]
@@ -588,7 +621,7 @@ namespace Core.Data
     /// <summary>
     /// Container of SmartListDoc entries, looked up by their int ID with the "SL3" prefix.
     /// </summary>
-    public class SmartListsDoc : XactDoc
+    public class SmartListsDoc : XactDoc, ISmartListsDoc
     {
         #region MEMBER VARIABLES
         //==============================================================
@@ -618,6 +651,26 @@ namespace Core.Data
         public void Assign(SmartListsDoc peer)
         {
             base.Assign(peer);
+        }
+
+        private XactDocList<ISmartListDoc, SmartListDoc> _smartListsDoc;
+
+        /// <summary>
+        /// The list wrapper is created lazily and reset by DestroySubElements.
+        /// </summary>
+        public IList<ISmartListDoc> Items
+        {
+            get { return _smartListsDoc ?? (_smartListsDoc = new XactDocList<ISmartListDoc, SmartListDoc>(this)); }
+        }
+
+        public ISmartListDoc CreateItem()
+        {
+            return new SmartListDoc();
+        }
+
+        protected override void DestroySubElements()
+        {
+            _smartListsDoc = null;
         }
 
         /// <summary>

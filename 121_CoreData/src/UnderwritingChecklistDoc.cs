@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using Core.Sys;
+using Jalterel.Core.Project.ChecklistDoc;
 
 namespace Core.Data
 {
@@ -18,7 +21,7 @@ namespace Core.Data
 
     #region UnderwritingQuestionDoc class
 
-    public class UnderwritingQuestionDoc : XactDocContained
+    public class UnderwritingQuestionDoc : XactDocContained, IUnderwritingQuestionDoc
     {
         private static readonly XMLTag TAG_NAME         = XMLTagStrings.GetTag("QUESTION");
         private static readonly XMLTag TAG_DESC         = XMLTagStrings.GetTag("DESC");
@@ -67,13 +70,23 @@ namespace Core.Data
 
     #region UnderwritingQuestionsDoc class
 
-    public class UnderwritingQuestionsDoc : XactDocContainer<UnderwritingQuestionDoc>
+    public class UnderwritingQuestionsDoc : XactDocContainer<UnderwritingQuestionDoc>, IUnderwritingQuestionsDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("QUESTIONS");
+        private XactDocList<IUnderwritingQuestionDoc, UnderwritingQuestionDoc> _underwritingQuestionsDoc;
 
         public UnderwritingQuestionsDoc() : base(TAG_NAME) { }
         public UnderwritingQuestionsDoc([NotNull] UnderwritingQuestionsDoc peer) : base(peer) { }
         public UnderwritingQuestionsDoc([NotNull] XactDoc parent) : base(parent, TAG_NAME) { }
+        /// <summary>
+        /// The list is built lazily and dropped in DestroySubElements.
+        /// </summary>
+        public IList<IUnderwritingQuestionDoc> Items { get { return _underwritingQuestionsDoc ?? (_underwritingQuestionsDoc = new XactDocList<IUnderwritingQuestionDoc, UnderwritingQuestionDoc>(this)); } }
+        /// <summary>
+        /// Returns a new detached question; the caller attaches it through Items.
+        /// </summary>
+        public IUnderwritingQuestionDoc CreateItem() { return new UnderwritingQuestionDoc(); }
+        protected override void DestroySubElements() { _underwritingQuestionsDoc = null; }
     }
     #endregion
 
@@ -82,7 +95,7 @@ namespace Core.Data
     /// <summary>
     /// Wraps the HEADING element
     /// </summary>
-    public class UnderwritingHeadingDoc : XactDocContained
+    public class UnderwritingHeadingDoc : XactDocContained, IUnderwritingHeadingDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("HEADING");
         private static readonly XMLTag ATTR_ID  = XMLTagStrings.GetTag("id");
@@ -101,6 +114,7 @@ namespace Core.Data
         private UnderwritingDescription HeadingDescription { get { if (_desc == null) { _desc = new UnderwritingDescription(this, TAG_DESC); } return _desc; } }
         public string Description { get { return HeadingDescription.Text ?? string.Empty; } }
         public UnderwritingQuestionsDoc Questions { get { if (_questions == null) { _questions = new UnderwritingQuestionsDoc(this); } return _questions; } }
+        IUnderwritingQuestionsDoc IUnderwritingHeadingDoc.Questions { get { return Questions; } }
         /// <summary>
         /// Cached child wrappers are cleared so they are not reused after the underlying elements
         /// change.
@@ -112,13 +126,23 @@ namespace Core.Data
 
     #region UnderwritingHeadingsDoc class
 
-    public class UnderwritingHeadingsDoc : XactDocContainer<UnderwritingHeadingDoc>
+    public class UnderwritingHeadingsDoc : XactDocContainer<UnderwritingHeadingDoc>, IUnderwritingHeadingsDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("HEADINGS");
+        private XactDocList<IUnderwritingHeadingDoc, UnderwritingHeadingDoc> _underwritingHeadingsDoc;
 
         public UnderwritingHeadingsDoc() : base(TAG_NAME) { }
         public UnderwritingHeadingsDoc([NotNull] UnderwritingHeadingsDoc peer) : base(peer) { }
         public UnderwritingHeadingsDoc([NotNull] XactDoc parent) : base(parent, TAG_NAME) { }
+        /// <summary>
+        /// The list is built lazily and dropped in DestroySubElements.
+        /// </summary>
+        public IList<IUnderwritingHeadingDoc> Items { get { return _underwritingHeadingsDoc ?? (_underwritingHeadingsDoc = new XactDocList<IUnderwritingHeadingDoc, UnderwritingHeadingDoc>(this)); } }
+        /// <summary>
+        /// Returns a new detached heading; the caller attaches it through Items.
+        /// </summary>
+        public IUnderwritingHeadingDoc CreateItem() { return new UnderwritingHeadingDoc(); }
+        protected override void DestroySubElements() { _underwritingHeadingsDoc = null; }
 
 		/// <summary>
 		/// Finds the sum of the questions for all the child headings.
@@ -149,7 +173,7 @@ namespace Core.Data
     /// <summary>
     /// Wraps the OUTER_HEADING element
     /// </summary>
-    public class UnderwritingOuterHeadingDoc : XactDocContained
+    public class UnderwritingOuterHeadingDoc : XactDocContained, IUnderwritingOuterHeadingDoc
     {
         private static readonly XMLTag TAG_NAME  = XMLTagStrings.GetTag("OUTER_HEADING");
         private static readonly XMLTag ATTR_ID   = XMLTagStrings.GetTag("id");
@@ -162,10 +186,13 @@ namespace Core.Data
         public UnderwritingOuterHeadingDoc([NotNull] UnderwritingOuterHeadingDoc peer) : base(peer) { }
 
         public string ID { get { return ReadString(ATTR_ID); } }
+        string IUnderwritingOuterHeadingDoc.ID { get { return ID; } set { Write(ATTR_ID, value); } }
         private UnderwritingDescription OuterHeadingDescription { get { if (_desc == null) { _desc = new UnderwritingDescription(this, TAG_DESC); } return _desc; } }
         public string Description { get { return OuterHeadingDescription.Text ?? string.Empty; } }
+        string IUnderwritingOuterHeadingDoc.Description { get { return Description; } set { OuterHeadingDescription.Text = value; } }
 
         public UnderwritingHeadingsDoc Headings { get { if (_headings == null) { _headings = new UnderwritingHeadingsDoc(this); } return _headings; } }
+        IUnderwritingHeadingsDoc IUnderwritingOuterHeadingDoc.Headings { get { return Headings; } }
         protected override void DestroySubElements() { _desc = null; _headings = null; }
         public override string GetKey() { return ID; }
     }
@@ -173,7 +200,7 @@ namespace Core.Data
 
     #region UnderwritingChecklistDoc class
 
-    public class UnderwritingChecklistDoc : XactDocContainer<UnderwritingOuterHeadingDoc>
+    public class UnderwritingChecklistDoc : XactDocContainer<UnderwritingOuterHeadingDoc>, IUnderwritingChecklistDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("UNDERWRITING_CHECKLIST");
         private static readonly XMLTag ATTR_COMMENTS_TITLE  = XMLTagStrings.GetTag("commentsTitle");
@@ -184,7 +211,18 @@ namespace Core.Data
         public UnderwritingChecklistDoc([NotNull] UnderwritingChecklistDoc peer) : base(peer) { }
         public UnderwritingChecklistDoc([NotNull] XactDoc parent) : base(parent, TAG_NAME) { }
         public XWDateTime LastModified { get { return ReadDateTime(ATTR_LAST_MODIFIED); } set { Write(ATTR_LAST_MODIFIED,value); } }
+        DateTime IUnderwritingChecklistDoc.LastModified { get { return LastModified.DateTime; } set { LastModified = new XWDateTime(value, LastModified.SaveFormat); } }
         public string CommentsTitle { get { return ReadString(ATTR_COMMENTS_TITLE); } set { Write(ATTR_COMMENTS_TITLE,value); } }
+        private XactDocList<IUnderwritingOuterHeadingDoc, UnderwritingOuterHeadingDoc> _underwritingChecklistDoc;
+        /// <summary>
+        /// The list is built lazily and dropped in DestroySubElements.
+        /// </summary>
+        public IList<IUnderwritingOuterHeadingDoc> Items { get { return _underwritingChecklistDoc ?? (_underwritingChecklistDoc = new XactDocList<IUnderwritingOuterHeadingDoc, UnderwritingOuterHeadingDoc>(this)); } }
+        /// <summary>
+        /// The new item is detached; it has no parent until it is added to Items.
+        /// </summary>
+        public IUnderwritingOuterHeadingDoc CreateItem() { return new UnderwritingOuterHeadingDoc(); }
+        protected override void DestroySubElements() { _underwritingChecklistDoc = null; }
         
         public bool ContainsNonEmptyOuterHeadingTitle()
         {

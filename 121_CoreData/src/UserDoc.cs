@@ -47,6 +47,7 @@ namespace Core.Data
 		private static readonly XMLTag ATTR_DESKTOP_LICENSE = XMLTagStrings.GetTag("desktopLicense");
 		private static readonly XMLTag ATTR_MOBILE_LICENSE = XMLTagStrings.GetTag("mobileLicense");
 		private static readonly XMLTag ATTR_ONLINE_LICENSE = XMLTagStrings.GetTag("onlineLicense");
+		private static readonly XMLTag ATTR_CONTENTS_LICENSE = XMLTagStrings.GetTag("contentsLicense");
 		private static readonly XMLTag ATTR_IS_FENDANEX_USER = XMLTagStrings.GetTag("isFendanexUser");
 		private static readonly XMLTag ATTR_IS_ACTIVE = XMLTagStrings.GetTag("isActive");
 
@@ -391,6 +392,12 @@ namespace Core.Data
 				WriteEmptyIsSig(ATTR_ONLINE_LICENSE, value);
 				CheckLicenses();
 			}
+		}
+
+		public bool ContentsLicense
+		{
+			get { return GetLicenseValue(ATTR_CONTENTS_LICENSE); }
+			set { WriteEmptyIsSig(ATTR_CONTENTS_LICENSE, value); }
 		}
 
 		public bool IsFendanexUser

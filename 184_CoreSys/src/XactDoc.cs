@@ -5482,6 +5482,145 @@ namespace Core.Sys
         #endregion Serialisation
         #endregion Internal Use Members
         #endregion Doc And Child Retrieval
+        /// <summary>
+        /// The children of an XactDoc seen as a list of TInterface (what collection documents
+        /// return from Items). Each child is read through a new TImplementation wrapper; Add and
+        /// Insert copy the item into the document, as AppendChild does.
+        /// </summary>
+        [Serializable()]
+        protected class XactDocList<TInterface, TImplementation> : IList<TInterface>
+            where TImplementation : XactDoc, TInterface, new()
+        {
+            private readonly XactDoc _xactdoc;
+
+            public XactDocList(XactDoc xactdoc)
+            {
+                _xactdoc = xactdoc;
+            }
+
+            public IEnumerator<TInterface> GetEnumerator()
+            {
+                TImplementation doc = new TImplementation();
+                if (!_xactdoc.GetFirstChild(doc))
+                    yield break;
+                while (true)
+                {
+                    yield return doc;
+                    TImplementation next = new TImplementation();
+                    if (!_xactdoc.GetNextChild(doc, next))
+                        yield break;
+                    doc = next;
+                }
+            }
+
+            System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+            {
+                return GetEnumerator();
+            }
+
+            public void Add(TInterface item)
+            {
+                _xactdoc.AppendChild(EnsureXactDoc(item));
+            }
+
+            public void Clear()
+            {
+                _xactdoc.RemoveAllChildren();
+            }
+
+            public bool Contains(TInterface item)
+            {
+                return IndexOf(item) >= 0;
+            }
+
+            public void CopyTo(TInterface[] array, int arrayIndex)
+            {
+                foreach (TInterface child in this)
+                    array[arrayIndex++] = child;
+            }
+
+            public bool Remove(TInterface item)
+            {
+                try
+                {
+                    _xactdoc.RemoveChild(EnsureXactDoc(item));
+                }
+                catch
+                {
+                    // A RemoveChild that throws is read as the item not being present.
+                    return false;
+                }
+                return true;
+            }
+
+            public int Count
+            {
+                get { return _xactdoc.GetChildCount(); }
+            }
+
+            public bool IsReadOnly
+            {
+                get { return false; }
+            }
+
+            public int IndexOf(TInterface item)
+            {
+                if (item == null) return -1;
+                TImplementation tempXactDoc = EnsureXactDoc(item);
+                int i = 0;
+                foreach (TInterface child in this)
+                {
+                    if (((TImplementation)child).Element == tempXactDoc.Element) return i;
+                    i++;
+                }
+                return -1;
+            }
+
+            public void Insert(int index, TInterface item)
+            {
+                // An index equal to Count appends. Anything larger throws before the document changes.
+                int count = Count;
+                if (index > count) throw new ArgumentOutOfRangeException("index");
+                if (index == count) { _xactdoc.AppendChild(EnsureXactDoc(item)); return; }
+                TImplementation doc = new TImplementation();
+                _xactdoc.GetNthChild(index, doc);
+                _xactdoc.AddChildBefore(doc, EnsureXactDoc(item));
+            }
+
+            public void RemoveAt(int index)
+            {
+                if (index >= Count) throw new ArgumentOutOfRangeException("index");
+                TImplementation doc = new TImplementation();
+                _xactdoc.GetNthChild(index, doc);
+                _xactdoc.RemoveChild(doc);
+            }
+
+            public TInterface this[int index]
+            {
+                get
+                {
+                    TImplementation doc = new TImplementation();
+                    if (!_xactdoc.GetNthChild(index, doc))
+                        throw new ArgumentOutOfRangeException("index");
+                    return doc;
+                }
+                set
+                {
+                    TImplementation doc = new TImplementation();
+                    if (!_xactdoc.GetNthChild(index, doc))
+                        throw new ArgumentOutOfRangeException("index");
+                    doc.Assign(EnsureXactDoc(value));
+                }
+            }
+
+            protected virtual TImplementation EnsureXactDoc(TInterface item)
+            {
+                if (!(item is TImplementation))
+                    throw new ArgumentException("Item must be an XactDoc");
+                return (TImplementation)item;
+            }
+        }
+
         #endregion Methods
     }
 }

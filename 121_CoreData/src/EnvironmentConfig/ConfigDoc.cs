@@ -19,6 +19,7 @@ namespace Core.Data.EnvironmentConfig
 		private static readonly XMLTag ATTR_API_URL = XMLTagStrings.GetTag("apiUrl");
 		private static readonly XMLTag ATTR_HELP_SETTINGS = XMLTagStrings.GetTag("helpSettings");
 		private static readonly XMLTag ATTR_URL_GROUPS = XMLTagStrings.GetTag("urlGroups");
+		private static readonly XMLTag ATTR_API_URL_XCO = XMLTagStrings.GetTag("apiUrlXco");
 
 		/// <summary>
 		/// Public, unlike the other attributes, so code outside this class can refer to the same
@@ -77,6 +78,14 @@ namespace Core.Data.EnvironmentConfig
 			// well-formed address.
 			get { return ReadString(ATTR_API_URL); }
 			set { Write(ATTR_API_URL, value); }
+		}
+
+		/// <summary>
+		/// The API address for XactContents, read from the apiUrlXco attribute.
+		/// </summary>
+		public string ApiUrlXco
+		{
+			get { return ReadString(ATTR_API_URL_XCO); }
 		}
 
 		/// <summary>

@@ -274,6 +274,7 @@ namespace Core.Data.Search
             SearchString = other.SearchString;
             ShowOnlyActive = other.ShowOnlyActive;
             PLSearchType = other.PLSearchType;
+            NonEnglishBasedPL = other.NonEnglishBasedPL;
             PreferredCulture = other.PreferredCulture;
             AlternateCultures = other.AlternateCultures;
         }
@@ -348,6 +349,9 @@ namespace Core.Data.Search
 
         [NotNull, DataMember]
         public PLSearchType PLSearchType { get; set; }
+
+        [DataMember]
+        public bool NonEnglishBasedPL { get; set; }
 
         #region Query string methods
 
