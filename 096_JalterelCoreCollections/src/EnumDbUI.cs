@@ -28,7 +28,7 @@ namespace Jalterel.Core.Collections
     {
         public readonly T UnknownValue;
 
-        public EnumDbUIList(T unknownValue, EnumDbUI<T>[] values)
+        public EnumDbUIList(T unknownValue, params EnumDbUI<T>[] values)
         {
             UnknownValue = unknownValue;
             foreach (var val in values)

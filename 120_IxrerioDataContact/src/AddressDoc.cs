@@ -11,8 +11,11 @@ using Ixrerio.Data.Res;
 namespace Ixrerio.Data.Contact
 {
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class AddressDoc : UserPreferenceXactDocContained
+	public class AddressDoc : UserPreferenceXactDocContained, Jalterel.Core.Project.Contact.IAddressDoc
 	{
+		Jalterel.Core.Project.AddressFormats Jalterel.Core.Project.Contact.IAddressDoc.Format { get { return (Jalterel.Core.Project.AddressFormats)Format; } set { Format = (AddressFormats)value; } }
+		Jalterel.Core.Project.CountryType Jalterel.Core.Project.Contact.IAddressDoc.Country { get { return (Jalterel.Core.Project.CountryType)Country; } set { Country = (CountryType)value; } }
+
 		#region Definitions
 
 		public const string	BillingType			= "Billing";
@@ -43,6 +46,9 @@ namespace Ixrerio.Data.Contact
 		internal static readonly XMLTag ATTR_LONGITUDE					= XMLTagStrings.GetTag("lon");
 		internal static readonly XMLTag ATTR_PRIMARY					= XMLTagStrings.GetTag("primary");
 		internal static readonly XMLTag ATTR_COORDINATE_CHANGED			= XMLTagStrings.GetTag("coordinateChanged");
+		internal static readonly XMLTag ATTR_MSR_REQUESTED_LAT			= XMLTagStrings.GetTag("msrRequestedLat");
+		internal static readonly XMLTag ATTR_MSR_REQUESTED_LON			= XMLTagStrings.GetTag("msrRequestedLon");
+		internal static readonly XMLTag ATTR_HAS_MSR_REQUESTED_COORDS	= XMLTagStrings.GetTag("hasMsrRequestedCoords");
 
 		#endregion
 
@@ -292,6 +298,29 @@ namespace Ixrerio.Data.Contact
 			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_COORDINATE_CHANGED); }
 			set { Write(ATTR_COORDINATE_CHANGED, value); }
+		}
+
+		// Coordinates the property measurement report was requested for; a double pair, unlike
+		// Latitude and Longitude.
+		public double MsrRequestedLat
+		{
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
+			get { return ReadDouble(ATTR_MSR_REQUESTED_LAT); }
+			set { Write(ATTR_MSR_REQUESTED_LAT, value); }
+		}
+
+		public double MsrRequestedLon
+		{
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
+			get { return ReadDouble(ATTR_MSR_REQUESTED_LON); }
+			set { Write(ATTR_MSR_REQUESTED_LON, value); }
+		}
+
+		public bool HasMsrRequestedCoords
+		{
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
+			get { return ReadBool(ATTR_HAS_MSR_REQUESTED_COORDS); }
+			set { Write(ATTR_HAS_MSR_REQUESTED_COORDS, value); }
 		}
 		#endregion
 

@@ -9,8 +9,11 @@ using Core.Sys;
 namespace Ixrerio.Data.Contact
 {
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class AddressesDoc : XactDocContainer<AddressDoc>
+	public class AddressesDoc : XactDocContainer<AddressDoc>, Jalterel.Core.Project.Contact.IAddressesDoc
 	{
+		System.Collections.Generic.IList<Jalterel.Core.Project.Contact.IAddressDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.Contact.IAddressDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.Contact.IAddressDoc, AddressDoc>(this); } }
+		Jalterel.Core.Project.Contact.IAddressDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.Contact.IAddressDoc>.CreateItem() { return new AddressDoc(); }
+
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ADDRESSES");
 
 		public AddressesDoc() : base(TAG_NAME)

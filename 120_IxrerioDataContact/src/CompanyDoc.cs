@@ -25,8 +25,14 @@ namespace Ixrerio.Data.Contact
     /// <seealso cref="AddressDoc"/>
     /// <seealso cref="DateDoc"/>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class CompanyDoc : ContactBaseDoc
+    public class CompanyDoc : ContactBaseDoc, Jalterel.Core.Project.Contact.ICompanyDoc
     {
+        Jalterel.Core.Project.Contact.IAddressesDoc Jalterel.Core.Project.Contact.IContactBaseDoc.Addresses { get { return Addresses; } }
+        Jalterel.Core.Project.Contact.IContactMethodsDoc Jalterel.Core.Project.Contact.IContactBaseDoc.ContactMethods { get { return ContactMethods; } }
+        Jalterel.Core.Project.Contact.IContactNotesDoc Jalterel.Core.Project.Contact.IContactBaseDoc.Notes { get { return Notes; } }
+        Jalterel.Core.Project.Contact.IContactGroupsDoc Jalterel.Core.Project.Contact.IContactBaseDoc.Groups { get { return Groups; } }
+        Jalterel.Core.Project.Contact.IContactPhotosDoc Jalterel.Core.Project.Contact.IContactBaseDoc.Photos { get { return Photos; } }
+
         #region Protected members (defined in terms of base class)
         /// <summary>
         /// Element name for a company; derived classes may pass a different tag through the tagName
@@ -84,6 +90,7 @@ namespace Ixrerio.Data.Contact
         internal static readonly XMLTag ATTR_PRIMARY_CONTACT = XMLTagStrings.GetTag("primaryContact"); 
         internal static readonly XMLTag ATTR_PRIMARY_CONTACT_POSITION = XMLTagStrings.GetTag("primaryContactPos");
         internal static readonly XMLTag ATTR_LAST_PHOTO = XMLTagStrings.GetTag("lastPhoto");
+        internal static readonly XMLTag ATTR_TAX_ID = XMLTagStrings.GetTag("taxID");
         internal static readonly XMLTag ATTR_CRDATE = XMLTagStrings.GetTag("crDate");
         internal static readonly XMLTag ATTR_CRUSER = XMLTagStrings.GetTag("crUser");
         internal static readonly XMLTag ATTR_LMDATE = XMLTagStrings.GetTag("lmDate");
@@ -365,6 +372,13 @@ namespace Ixrerio.Data.Contact
 			get { return ReadString(ATTR_LAST_PHOTO); }
 			set { Write(ATTR_LAST_PHOTO, value); }
         }
+
+        public string TaxId
+        {
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
+			get { return ReadString(ATTR_TAX_ID); }
+			set { Write(ATTR_TAX_ID, value); }
+        }
         #endregion
     }
 
@@ -508,7 +522,7 @@ namespace Ixrerio.Data.Contact
     /// This class represents an Estimation Agency "Type" doc. The Estimation Agency represents a general company that estimators belong to.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations=true)]
-    public class EstAgencyDoc : CompanyTypeDoc<EstAgencyDoc>
+    public class EstAgencyDoc : CompanyTypeDoc<EstAgencyDoc>, Jalterel.Core.Project.Contact.IEstAgencyDoc
     {
         #region constructors / deconstructors
         /// <summary>

@@ -14,6 +14,7 @@ namespace Ixrerio.Data.Contact
 
 		internal static readonly XMLTag ATTR_NAME				= XMLTagStrings.GetTag("name");
 		internal static readonly XMLTag ATTR_QCODE				= XMLTagStrings.GetTag("qcode");
+		internal static readonly XMLTag ATTR_REFERENCE			= XMLTagStrings.GetTag("reference");
 
 		#endregion
 
@@ -67,6 +68,13 @@ namespace Ixrerio.Data.Contact
 			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_QCODE); }
 			set { Write(ATTR_QCODE, value); }
+		}
+
+		public string Reference
+		{
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
+			get { return ReadString(ATTR_REFERENCE); }
+			set { Write(ATTR_REFERENCE, value); }
 		}
 
 		[NotNull]

@@ -7,8 +7,10 @@ using Ixrerio.Data.Res;
 namespace Ixrerio.Data.Contact
 {
 	[ClassCertified(NoMonetaryCalculations = true)]
-    public class ContactDateDoc : XactDocContained
+    public class ContactDateDoc : XactDocContained, Jalterel.Core.Project.Contact.IContactDateDoc
     {
+        System.DateTime Jalterel.Core.Project.Contact.IContactDateDoc.Date { get { return Date.DateTime; } set { Date = new XWDateTime(value, SaveFormat.Date); } }
+
         public ContactDateDoc()
 			: base(TAG_NAME)
 		{
@@ -55,8 +57,11 @@ namespace Ixrerio.Data.Contact
     }
 	
 	[ClassCertified(NoMonetaryCalculations = true)]
-    public class ContactDatesDoc : XactDocContainer<ContactDateDoc>
+    public class ContactDatesDoc : XactDocContainer<ContactDateDoc>, Jalterel.Core.Project.Contact.IContactDatesDoc
     {
+        System.Collections.Generic.IList<Jalterel.Core.Project.Contact.IContactDateDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.Contact.IContactDateDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.Contact.IContactDateDoc, ContactDateDoc>(this); } }
+        Jalterel.Core.Project.Contact.IContactDateDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.Contact.IContactDateDoc>.CreateItem() { return new ContactDateDoc(); }
+
         public ContactDatesDoc()
 			: base(TAG_NAME)
 		{

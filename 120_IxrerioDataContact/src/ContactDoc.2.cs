@@ -7,7 +7,7 @@
 namespace Ixrerio.Data.Contact
 {
 	[ClassCertified(NoMonetaryCalculations = true)]
-    public class ContactPhotoDoc : XactDocContained
+    public class ContactPhotoDoc : XactDocContained, Jalterel.Core.Project.Contact.IContactPhotoDoc
     {
         public ContactPhotoDoc()
 			: base(TAG_NAME)
@@ -91,8 +91,11 @@ namespace Ixrerio.Data.Contact
     }
 	
 	[ClassCertified(NoMonetaryCalculations = true)]
-    public class ContactPhotosDoc : XactDocContainer<ContactPhotoDoc>
+    public class ContactPhotosDoc : XactDocContainer<ContactPhotoDoc>, Jalterel.Core.Project.Contact.IContactPhotosDoc
     {
+        System.Collections.Generic.IList<Jalterel.Core.Project.Contact.IContactPhotoDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.Contact.IContactPhotoDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.Contact.IContactPhotoDoc, ContactPhotoDoc>(this); } }
+        Jalterel.Core.Project.Contact.IContactPhotoDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.Contact.IContactPhotoDoc>.CreateItem() { return new ContactPhotoDoc(); }
+
         public ContactPhotosDoc()
 			: base(TAG_NAME)
 		{

@@ -24,8 +24,18 @@ namespace Ixrerio.Data.Contact
     /// <seealso cref="AddressDoc"/>
     /// <seealso cref="DateDoc"/>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ContactDoc : ContactBaseDoc
+    public class ContactDoc : ContactBaseDoc, Jalterel.Core.Project.Contact.IContactDoc
     {
+        Jalterel.Core.Project.Contact.IAddressesDoc Jalterel.Core.Project.Contact.IContactBaseDoc.Addresses { get { return Addresses; } }
+        Jalterel.Core.Project.Contact.IContactMethodsDoc Jalterel.Core.Project.Contact.IContactBaseDoc.ContactMethods { get { return ContactMethods; } }
+        Jalterel.Core.Project.Contact.IContactNotesDoc Jalterel.Core.Project.Contact.IContactBaseDoc.Notes { get { return Notes; } }
+        Jalterel.Core.Project.Contact.IContactGroupsDoc Jalterel.Core.Project.Contact.IContactBaseDoc.Groups { get { return Groups; } }
+        Jalterel.Core.Project.Contact.IContactPhotosDoc Jalterel.Core.Project.Contact.IContactBaseDoc.Photos { get { return Photos; } }
+        Jalterel.Core.Project.Contact.ICompanyDoc Jalterel.Core.Project.Contact.IContactDoc.Company { get { return Company; } }
+        Jalterel.Core.Project.Contact.IContactRelationshipsDoc Jalterel.Core.Project.Contact.IContactDoc.Relationships { get { return Relationships; } }
+        Jalterel.Core.Project.Contact.IContactDatesDoc Jalterel.Core.Project.Contact.IContactDoc.Dates { get { return Dates; } }
+        Jalterel.Core.Project.Contact.IContactSourcesDoc Jalterel.Core.Project.Contact.IContactDoc.Sources { get { return Sources; } }
+
         #region Constants
         /// <summary>
         /// Same prefix as CompanyDoc, so contact ids and company ids follow one format, e.g. "CNT3"
@@ -95,6 +105,8 @@ namespace Ixrerio.Data.Contact
         /// Xml string for the insurance carrier contact type attr value.  PVCS 8009
         /// </summary>
         internal static readonly XMLTag ATTR_CARRIER_CONTACT_TYPE = XMLTagStrings.GetTag("carrierContactType");
+        internal static readonly XMLTag ATTR_PROPERTY_INSIGHT_AVAILABLE = XMLTagStrings.GetTag("isPropertyInSightAvailable");
+        internal static readonly XMLTag ATTR_ROOF_INSIGHT_AVAILABLE = XMLTagStrings.GetTag("isRoofInSightAvailable");
 
         #endregion
 
@@ -470,6 +482,22 @@ namespace Ixrerio.Data.Contact
 			set { Write(ATTR_CARRIER_CONTACT_TYPE, value); }
 		}
 
+		// Whether Property InSight / Roof InSight measurements can be ordered for this contact,
+		// as the number the service reports.
+		public int IsPropertyInSightAvailable
+		{
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
+			get { return ReadInt(ATTR_PROPERTY_INSIGHT_AVAILABLE); }
+			set { Write(ATTR_PROPERTY_INSIGHT_AVAILABLE, value); }
+		}
+
+		public int IsRoofInSightAvailable
+		{
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
+			get { return ReadInt(ATTR_ROOF_INSIGHT_AVAILABLE); }
+			set { Write(ATTR_ROOF_INSIGHT_AVAILABLE, value); }
+		}
+
 
 		/// <summary>
 		/// The most recent photo used.
@@ -769,7 +797,7 @@ namespace Ixrerio.Data.Contact
 	/// This class represents an ClaimRep "Type" doc
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class ClaimRepDoc : EstimatorDoc
+	public class ClaimRepDoc : EstimatorDoc, Jalterel.Core.Project.Contact.IClaimRepDoc
 	{
 		#region constructors / deconstructors
 		/// <summary>
@@ -805,6 +833,7 @@ namespace Ixrerio.Data.Contact
 
         internal static readonly XMLTag ATTR_ADJUSTER_NUM = XMLTagStrings.GetTag("adjNo");
         internal static readonly XMLTag ATTR_ADJUSTER_FCN = XMLTagStrings.GetTag("adjFCN");
+        internal static readonly XMLTag ATTR_ADJUSTER_TAX_ID = XMLTagStrings.GetTag("adjTaxID");
 
         #region Sub children
         /// <summary>
@@ -825,6 +854,13 @@ namespace Ixrerio.Data.Contact
 			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_ADJUSTER_FCN); }
 			set { Write(ATTR_ADJUSTER_FCN, value); }
+        }
+
+        public string AdjusterTaxID
+        {
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
+			get { return ReadString(ATTR_ADJUSTER_TAX_ID); }
+			set { Write(ATTR_ADJUSTER_TAX_ID, value); }
         }
         #endregion
 	}

@@ -4,7 +4,7 @@ namespace Ixrerio.Data.Contact
 	using Core.Sys;
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ContactGroupDoc: XactDocContained
+	public class ContactGroupDoc: XactDocContained, Jalterel.Core.Project.Contact.IContactGroupDoc
 	{
 		public ContactGroupDoc()
 			: base(TAG_NAME)
@@ -53,8 +53,11 @@ namespace Ixrerio.Data.Contact
 
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ContactGroupsDoc: XactDocContainer<ContactGroupDoc>
+	public class ContactGroupsDoc: XactDocContainer<ContactGroupDoc>, Jalterel.Core.Project.Contact.IContactGroupsDoc
 	{
+		System.Collections.Generic.IList<Jalterel.Core.Project.Contact.IContactGroupDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.Contact.IContactGroupDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.Contact.IContactGroupDoc, ContactGroupDoc>(this); } }
+		Jalterel.Core.Project.Contact.IContactGroupDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.Contact.IContactGroupDoc>.CreateItem() { return new ContactGroupDoc(); }
+
 		public ContactGroupsDoc()
 			: base(TAG_NAME)
 		{

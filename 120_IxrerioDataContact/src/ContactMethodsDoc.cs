@@ -8,8 +8,13 @@ namespace Ixrerio.Data.Contact
 {
 	[SchemaElementAttribute(AsContainerInSchemaFor = "Ixrerio.Data.Contact.PhoneDoc")]
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ContactMethodsDoc : XactDoc
+	public class ContactMethodsDoc : XactDoc, Jalterel.Core.Project.Contact.IContactMethodsDoc
 	{
+		System.Collections.Generic.IList<Jalterel.Core.Project.Contact.IPhoneDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.Contact.IPhoneDoc>.Items { get { return new PhoneList(this); } }
+		Jalterel.Core.Project.Contact.IPhoneDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.Contact.IPhoneDoc>.CreateItem() { return new PhoneDoc(); }
+		Jalterel.Core.Project.Contact.IEmailDoc Jalterel.Core.Project.Contact.IContactMethodsDoc.Email { get { return Email; } }
+		Jalterel.Core.Project.Contact.IEmailDoc Jalterel.Core.Project.Contact.IContactMethodsDoc.AltEmail { get { return AltEmail; } }
+
 		public ContactMethodsDoc()
 			: base(TAG_NAME)
 		{
@@ -60,6 +65,7 @@ namespace Ixrerio.Data.Contact
 		protected override void DestroySubElements()
 		{
 			this._emailDoc = null;
+			this._altEmailDoc = null;
 		}
 
 		// Phones
@@ -277,6 +283,16 @@ namespace Ixrerio.Data.Contact
 			set { this.Email.Assign(value); }
 		}
 
+		/// <summary>
+		/// The second email address, kept in its own ALTEMAIL element beside EMAIL.
+		/// </summary>
+		[NotNull]
+		public EmailDoc AltEmail
+		{
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
+			get { return (_altEmailDoc ?? (_altEmailDoc = new EmailDoc(this, TAG_ALT_EMAIL))); }
+		}
+
 		// End Email
 
     	public ContactMethodsDoc Copy()
@@ -327,6 +343,76 @@ namespace Ixrerio.Data.Contact
         }
 
 		EmailDoc _emailDoc;
+		EmailDoc _altEmailDoc;
+		internal static readonly XMLTag TAG_ALT_EMAIL = XMLTagStrings.GetTag("ALTEMAIL");
+
+		/// <summary>
+		/// The PHONE children as the list ICollectionDoc&lt;IPhoneDoc&gt;.Items hands out; the EMAIL
+		/// elements beside them are not part of it. Items added or inserted must be PhoneDocs.
+		/// </summary>
+		private sealed class PhoneList : IList<Jalterel.Core.Project.Contact.IPhoneDoc>
+		{
+			private readonly ContactMethodsDoc _doc;
+
+			public PhoneList(ContactMethodsDoc doc) { _doc = doc; }
+
+			public IEnumerator<Jalterel.Core.Project.Contact.IPhoneDoc> GetEnumerator()
+			{
+				PhoneDoc phone;
+				if (!_doc.GetFirstPhone(out phone)) yield break;
+				do yield return phone; while (_doc.GetNextPhone(phone, out phone));
+			}
+
+			System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
+
+			public int Count { get { return _doc.PhoneCount; } }
+
+			public bool IsReadOnly { get { return false; } }
+
+			public Jalterel.Core.Project.Contact.IPhoneDoc this[int index]
+			{
+				get { PhoneDoc phone; if (!_doc.GetPhone(index, out phone)) throw new ArgumentOutOfRangeException("index"); return phone; }
+				set { ((PhoneDoc)this[index]).Assign((PhoneDoc)value); }
+			}
+
+			public int IndexOf(Jalterel.Core.Project.Contact.IPhoneDoc item)
+			{
+				int i = 0;
+				foreach (PhoneDoc phone in this)
+				{
+					if (item is PhoneDoc && phone.Element == ((PhoneDoc)item).Element) return i;
+					i++;
+				}
+				return -1;
+			}
+
+			public bool Contains(Jalterel.Core.Project.Contact.IPhoneDoc item) { return IndexOf(item) >= 0; }
+
+			public void Add(Jalterel.Core.Project.Contact.IPhoneDoc item) { _doc.AppendChild((PhoneDoc)item); }
+
+			public void Insert(int index, Jalterel.Core.Project.Contact.IPhoneDoc item)
+			{
+				if (index == Count) Add(item);
+				else _doc.AddChildBefore((PhoneDoc)this[index], (PhoneDoc)item);
+			}
+
+			public bool Remove(Jalterel.Core.Project.Contact.IPhoneDoc item)
+			{
+				int index = IndexOf(item);
+				if (index < 0) return false;
+				RemoveAt(index);
+				return true;
+			}
+
+			public void RemoveAt(int index) { _doc.RemoveChild((PhoneDoc)this[index]); }
+
+			public void Clear() { while (Count > 0) RemoveAt(0); }
+
+			public void CopyTo(Jalterel.Core.Project.Contact.IPhoneDoc[] array, int arrayIndex)
+			{
+				foreach (Jalterel.Core.Project.Contact.IPhoneDoc phone in this) array[arrayIndex++] = phone;
+			}
+		}
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("CONTACTMETHODS");
 	}
 }

@@ -5,7 +5,7 @@ namespace Ixrerio.Data.Contact
 	using Core.Sys;
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ContactNotesDoc : XactDoc
+	public class ContactNotesDoc : XactDoc, Jalterel.Core.Project.Contact.IContactNotesDoc
 	{
         public ContactNotesDoc()
 			: base(TAG_NAME)

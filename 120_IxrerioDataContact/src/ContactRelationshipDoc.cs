@@ -10,7 +10,7 @@ namespace Ixrerio.Data.Contact
 	///  Represents a Relationship Block.  Represented in the XML as CRELATIONSHIP
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ContactRelationshipDoc : XactDocContained
+	public class ContactRelationshipDoc : XactDocContained, Jalterel.Core.Project.Contact.IContactRelationshipDoc
 	{               
 		/// <summary>
 		/// Base constructor for this class

@@ -11,8 +11,11 @@ namespace Ixrerio.Data.Contact
 	///  Represented in the XML as CRELATIONSHIPS
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ContactRelationshipsDoc : XactDocContainer<ContactRelationshipDoc>
+	public class ContactRelationshipsDoc : XactDocContainer<ContactRelationshipDoc>, Jalterel.Core.Project.Contact.IContactRelationshipsDoc
 	{               
+		System.Collections.Generic.IList<Jalterel.Core.Project.Contact.IContactRelationshipDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.Contact.IContactRelationshipDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.Contact.IContactRelationshipDoc, ContactRelationshipDoc>(this); } }
+		Jalterel.Core.Project.Contact.IContactRelationshipDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.Contact.IContactRelationshipDoc>.CreateItem() { return new ContactRelationshipDoc(); }
+
 		/// <summary>
 		/// Base constructor for this class
 		/// </summary>

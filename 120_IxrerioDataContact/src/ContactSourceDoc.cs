@@ -9,7 +9,7 @@ namespace Ixrerio.Data.Contact
 	///  Represents a single contact Source to XML.  Represented in the XML as CSOURCE
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ContactSourceDoc : XactDocContained
+	public class ContactSourceDoc : XactDocContained, Jalterel.Core.Project.Contact.IContactSourceDoc
 	{               
 		/// <summary>
 		/// Base constructor for this class

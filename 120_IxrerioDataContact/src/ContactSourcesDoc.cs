@@ -10,8 +10,11 @@ namespace Ixrerio.Data.Contact
 	///  Represents a collection of Contact Sources.  Represented in the XML as CSOURCES
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ContactSourcesDoc : XactDocContainer<ContactSourceDoc>
+	public class ContactSourcesDoc : XactDocContainer<ContactSourceDoc>, Jalterel.Core.Project.Contact.IContactSourcesDoc
 	{               
+		System.Collections.Generic.IList<Jalterel.Core.Project.Contact.IContactSourceDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.Contact.IContactSourceDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.Contact.IContactSourceDoc, ContactSourceDoc>(this); } }
+		Jalterel.Core.Project.Contact.IContactSourceDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.Contact.IContactSourceDoc>.CreateItem() { return new ContactSourceDoc(); }
+
 		/// <summary>
 		/// Base constructor for this class
 		/// </summary>

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.Contact
 	/// 	children:  
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ContractorDoc : CompanyTypeDoc<ContractorDoc>
+	public class ContractorDoc : CompanyTypeDoc<ContractorDoc>, Jalterel.Core.Project.Contact.IContractorDoc
 	{  
 		/// <summary>
 		/// Type name and fixed id are passed to the base on every new contractor; the id "6" must

@@ -6,7 +6,7 @@ using Ixrerio.Data.Res;
 namespace Ixrerio.Data.Contact
 {
 	[ClassCertified(NoMonetaryCalculations = true)]
-    public class EmailDoc : XactDoc
+    public class EmailDoc : XactDoc, Jalterel.Core.Project.Contact.IEmailDoc
     {
         public EmailDoc()
 			: base(TAG_NAME)
@@ -22,6 +22,17 @@ namespace Ixrerio.Data.Contact
 			: base(parent, TAG_NAME)
 		{
 		}
+
+		/// <summary>
+		/// An email element under another tag (ContactMethodsDoc's ALTEMAIL).
+		/// </summary>
+		internal EmailDoc([NotNull] XactDoc parent, XMLTag tag)
+			: base(parent, tag)
+		{
+			_tag = tag;
+		}
+
+		private readonly XMLTag _tag = TAG_NAME;
 	
 		public void Assign([NotNull] EmailDoc peer)
 		{
@@ -46,7 +57,7 @@ namespace Ixrerio.Data.Contact
 		protected override XMLTag EleTag
 		{
             [SchemaMethodAttribute(ExcludeFromSchema = true)]
-			get { return TAG_NAME; }
+			get { return _tag; }
 		}
 
         public string Address

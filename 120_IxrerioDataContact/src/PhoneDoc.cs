@@ -6,8 +6,11 @@ namespace Ixrerio.Data.Contact
 	using Core.Sys;
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class PhoneDoc : XactDoc
+	public class PhoneDoc : XactDoc, Jalterel.Core.Project.Contact.IPhoneDoc
 	{		
+		Jalterel.Core.Project.PhoneFormats Jalterel.Core.Project.Contact.IPhoneDoc.Format { get { return (Jalterel.Core.Project.PhoneFormats)Format; } set { Format = (PhoneFormats)value; } }
+		string Jalterel.Core.Project.Contact.IPhoneDoc.Phone { get { return Phone; } set { SetPhone(value); } }
+
 		public PhoneDoc()
 			: base(TAG_NAME)
 		{
@@ -187,6 +190,13 @@ namespace Ixrerio.Data.Contact
             }
         }
 
+        public bool Alternate
+        {
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
+            get { return this.ReadBool(ATTR_ALTERNATE); }
+            set { this.Write(ATTR_ALTERNATE, value); }
+        }
+
 		/// <summary>
 		/// Instance field, so every PhoneDoc builds its own copy of this list. MobileType is not
 		/// listed.
@@ -224,5 +234,6 @@ namespace Ixrerio.Data.Contact
 		internal static readonly XMLTag	ATTR_NUMBER = XMLTagStrings.GetTag("number");
 		internal static readonly XMLTag	ATTR_EXTENSION = XMLTagStrings.GetTag("extension");
 		internal static readonly XMLTag ATTR_PRIMARY = XMLTagStrings.GetTag("primary");
+		internal static readonly XMLTag ATTR_ALTERNATE = XMLTagStrings.GetTag("alternate");
 	}
 }

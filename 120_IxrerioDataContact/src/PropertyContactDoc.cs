@@ -8,7 +8,7 @@ namespace Ixrerio.Data.Contact
 	/// 	children:  
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class PropertyContactDoc : ContactTypeDoc
+	public class PropertyContactDoc : ContactTypeDoc, Jalterel.Core.Project.Contact.IPropertyContactDoc
 	{  
 		/// <summary>
 		/// Type name and fixed id sent to the base; "7" must not collide with other contact type

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.Contact
 	/// 	children:  
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ReferenceDoc : CompanyTypeDoc<ReferenceDoc>
+	public class ReferenceDoc : CompanyTypeDoc<ReferenceDoc>, Jalterel.Core.Project.Contact.IReferenceDoc
 	{  
 		/// <summary>
 		/// Type name and fixed id given to the base; "5" must stay distinct from other contact type

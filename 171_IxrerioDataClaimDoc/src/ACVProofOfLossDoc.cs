@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// ACV document.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=false)]
-	public class ACVProofOfLossDoc : ProofOfLossDoc
+	public class ACVProofOfLossDoc : ProofOfLossDoc, Jalterel.Core.Project.ClaimDoc.IAcvProofOfLossDoc
 	{
 		/// <summary>
 		/// Blanket flag and blanketAmt are separate attributes; the flag decides which amounts
@@ -48,13 +48,13 @@ namespace Ixrerio.Data.ClaimDoc
 
 		#region SCHEMA REFLECTION
 
-		public double BuildingAmount { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.CURRENCY, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadDouble( ATTR_BLDG_AMT); } set { Write( ATTR_BLDG_AMT, value); } }
+		public double BuildingAmount { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadDouble( ATTR_BLDG_AMT); } set { Write( ATTR_BLDG_AMT, value); } }
 
-		public bool Blanket { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.BOOL, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadBool( ATTR_BLKT); } set { Write( ATTR_BLKT, value); } }
+		public bool Blanket { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadBool( ATTR_BLKT); } set { Write( ATTR_BLKT, value); } }
 
-		public double BlanketAmount { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.CURRENCY, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadDouble( ATTR_BLKT_AMT); } set { Write( ATTR_BLKT_AMT, value); } }
+		public double BlanketAmount { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadDouble( ATTR_BLKT_AMT); } set { Write( ATTR_BLKT_AMT, value); } }
 
-		public double ContentsAmount { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.CURRENCY, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadDouble( ATTR_CNTS_AMT); } set { Write( ATTR_CNTS_AMT, value); } }
+		public double ContentsAmount { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadDouble( ATTR_CNTS_AMT); } set { Write( ATTR_CNTS_AMT, value); } }
 
 		#endregion SCHEMA REFLECTION
 
@@ -63,7 +63,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// Example: Blanket false, Building 80000, Contents 20000 gives 100000; Blanket true with
 		/// BlanketAmount 90000 gives 90000.
 		/// </summary>
-		[MethodCertified(Review=MethodReview._3_NoFundamentalMonetaryCalc)]
+		[MethodCertified]
 		public double CoverageAmt { [SchemaMethod(ExcludeFromSchema=true)] get { return Blanket ? BlanketAmount : BuildingAmount + ContentsAmount; } }
 
 		protected override XMLTag EleTag { get { return _tag; } }

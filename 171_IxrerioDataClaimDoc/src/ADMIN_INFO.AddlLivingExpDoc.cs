@@ -7,12 +7,22 @@ namespace Ixrerio.Data.ClaimDoc
 /// Provides a chunk of data that relates to a Service report of type:  Addl Living Expenses.
 /// </summary>
 [ClassCertified(NoMonetaryCalculations = false)]
-public class AddlLivingExpDoc : XactDoc
+public class AddlLivingExpDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IAddlLivingExpDoc
 {
+	Jalterel.Core.Project.ClaimDoc.IALCircumstancesDoc Jalterel.Core.Project.ClaimDoc.IAddlLivingExpDoc.Circumstances { get { return Circumstances; } }
+	Jalterel.Core.Project.ClaimDoc.IALFamilyInfoDoc Jalterel.Core.Project.ClaimDoc.IAddlLivingExpDoc.FamilyInfo { get { return FamilyInfo; } }
+	Jalterel.Core.Project.ClaimDoc.IALFoodDoc Jalterel.Core.Project.ClaimDoc.IAddlLivingExpDoc.Food { get { return Food; } }
+	Jalterel.Core.Project.ClaimDoc.IALHousingDoc Jalterel.Core.Project.ClaimDoc.IAddlLivingExpDoc.Housing { get { return Housing; } }
+	Jalterel.Core.Project.ClaimDoc.IALServicesDoc Jalterel.Core.Project.ClaimDoc.IAddlLivingExpDoc.Services { get { return Services; } }
+	Jalterel.Core.Project.ClaimDoc.IALTransportDoc Jalterel.Core.Project.ClaimDoc.IAddlLivingExpDoc.Transportation { get { return Transportation; } }
+	Jalterel.Core.Project.ClaimDoc.IALUtilitiesDoc Jalterel.Core.Project.ClaimDoc.IAddlLivingExpDoc.Utilities { get { return Utilities; } }
+
 	/// <summary>
 	/// This is the element tag shared by the parameterless and parent constructors and by EleTag.
 	/// </summary>
 	internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ADDL_LIVING_EXPENSES");
+	internal static readonly XMLTag ATTR_START_DATE = XMLTagStrings.GetTag("startDate");
+	internal static readonly XMLTag ATTR_END_DATE = XMLTagStrings.GetTag("endDate");
 
     /// <summary>
     /// Initializes a new instance of <see cref="T:AddlLivingExpDoc" /> class.
@@ -41,6 +51,26 @@ public class AddlLivingExpDoc : XactDoc
     }
     
     /// <summary>
+    /// First and last day of the additional living expense period.
+    /// </summary>
+    public XWDateTime StartDate
+    {
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
+        get { return ReadDate(ATTR_START_DATE); }
+        set { WriteDate(ATTR_START_DATE, value); }
+    }
+
+    public XWDateTime EndDate
+    {
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
+        get { return ReadDate(ATTR_END_DATE); }
+        set { WriteDate(ATTR_END_DATE, value); }
+    }
+
+    System.DateTime Jalterel.Core.Project.ClaimDoc.IAddlLivingExpDoc.StartDate { get { return StartDate.DateTime; } set { StartDate = new XWDateTime(value, SaveFormat.Date); } }
+    System.DateTime Jalterel.Core.Project.ClaimDoc.IAddlLivingExpDoc.EndDate { get { return EndDate.DateTime; } set { EndDate = new XWDateTime(value, SaveFormat.Date); } }
+
+    /// <summary>
     /// Drops the cached section wrappers so that the next property access rebuilds each one against
     /// the current element. Any new cached wrapper field must be cleared here too, or it will keep
     /// pointing at stale data.
@@ -68,7 +98,7 @@ public class AddlLivingExpDoc : XactDoc
     /// </summary>
     public ALCircumstancesDoc Circumstances
     {
-        [SchemaMethod(SchemaType = SchemaType.XML, Recurrance = Recurrance.Standard, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
         get
         {
             if (_circumstancesDoc == null)
@@ -91,7 +121,7 @@ public class AddlLivingExpDoc : XactDoc
     /// </summary>
     public ALFamilyInfoDoc FamilyInfo
     {
-        [SchemaMethod(SchemaType = SchemaType.XML, Recurrance = Recurrance.Standard, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
         get
         {
             if (_familyInfoDoc == null)
@@ -112,7 +142,7 @@ public class AddlLivingExpDoc : XactDoc
     /// </summary>
     public ALFoodDoc Food
     {
-        [SchemaMethod(SchemaType = SchemaType.XML, Recurrance = Recurrance.Standard, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
         get
         {
             if (_foodDoc == null)
@@ -133,7 +163,7 @@ public class AddlLivingExpDoc : XactDoc
     /// </summary>
     public ALHousingDoc Housing
     {
-        [SchemaMethod(SchemaType = SchemaType.XML, Recurrance = Recurrance.Standard, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
         get
         {
             if (_housingDoc == null)
@@ -148,7 +178,7 @@ public class AddlLivingExpDoc : XactDoc
     /// <summary>
     /// Gets IncurredTotal.
     /// </summary>
-	[MethodCertified(Review = MethodReview.MathCalculations)]
+	[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
     public double IncurredTotal
     {
         [SchemaMethod(ExcludeFromSchema = true)]
@@ -200,7 +230,7 @@ public class AddlLivingExpDoc : XactDoc
     /// <summary>
     /// Gets NormalTotal.
     /// </summary>
-	[MethodCertified(Review = MethodReview.MathCalculations)]
+	[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
     public double NormalTotal
     {
         [SchemaMethod(ExcludeFromSchema = true)]
@@ -238,7 +268,7 @@ public class AddlLivingExpDoc : XactDoc
     /// </summary>
     public ALServicesDoc Services
     {
-        [SchemaMethod(SchemaType = SchemaType.XML, Recurrance = Recurrance.Standard, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
         get
         {
             if (_servicesDoc == null)
@@ -259,7 +289,7 @@ public class AddlLivingExpDoc : XactDoc
     /// </summary>
     public ALTransportDoc Transportation
     {
-        [SchemaMethod(SchemaType = SchemaType.XML, Recurrance = Recurrance.Standard, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
         get
         {
             if (_transportDoc == null)
@@ -280,7 +310,7 @@ public class AddlLivingExpDoc : XactDoc
     /// </summary>
     public ALUtilitiesDoc Utilities
     {
-        [SchemaMethod(SchemaType = SchemaType.XML, Recurrance = Recurrance.Standard, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
         get
         {
             if (_utilitiesDoc == null)

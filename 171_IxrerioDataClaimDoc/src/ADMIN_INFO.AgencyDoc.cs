@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ClaimDoc
 /// Class represents a chunk of xml data for the AGENCY tag.
 /// </summary>
 [ClassCertified(NoMonetaryCalculations = true)]
-public class AgencyDoc : XactDoc
+public class AgencyDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IAgencyDoc
 {
     /// <summary>
     /// Initializes a new instance of the <see cref="AgencyDoc" /> class.
@@ -44,7 +44,7 @@ public class AgencyDoc : XactDoc
     {
         // The attribute holds the city, state and zip as a single string, stored under the csz
         // attribute.
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_CSZ); }
         set { Write(ATTR_CSZ, value); }
     }
@@ -54,7 +54,7 @@ public class AgencyDoc : XactDoc
     /// </summary>
     public string Name
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_NAME); }
         set { Write(ATTR_NAME, value); }
     }
@@ -64,7 +64,7 @@ public class AgencyDoc : XactDoc
     /// </summary>
     public string Street
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_STREET); }
         set { Write(ATTR_STREET, value); }
     }

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ClaimDoc
 /// Class represents a chunk of xml data for the "insurance client" tag.
 /// </summary>
 [ClassCertified(NoMonetaryCalculations = true)]
-public class ClientInfoDoc : CompanyDoc
+public class ClientInfoDoc : CompanyDoc, Jalterel.Core.Project.ClaimDoc.IClientInfoDoc
 {
     /// <summary>
     /// Initializes a new instance of the <see cref="ClientInfoDoc" /> class.
@@ -42,7 +42,7 @@ public class ClientInfoDoc : CompanyDoc
     /// </summary>
     public string ClientDesc
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_INSURANCE_CLIENT_DESC); }
         set { Write(ATTR_INSURANCE_CLIENT_DESC, value); }
     }

@@ -7,8 +7,13 @@ namespace Ixrerio.Data.ClaimDoc
 /// Class represents a chunk of xml data for the ADMIN_INFO tag.
 /// </summary>
 [ClassCertified(NoMonetaryCalculations = true)]
-public class AdminInfoDoc : XactDoc
+public class AdminInfoDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IAdminInfoDoc
 {
+	Jalterel.Core.Project.ClaimDoc.IAgencyDoc Jalterel.Core.Project.ClaimDoc.IAdminInfoDoc.AgencyDoc { get { return AgencyDoc; } }
+	Jalterel.Core.Project.ClaimDoc.IClientInfoDoc Jalterel.Core.Project.ClaimDoc.IAdminInfoDoc.ClientDoc { get { return ClientDoc; } }
+	System.DateTime Jalterel.Core.Project.ClaimDoc.IAdminInfoDoc.ReferralDate { get { return ReferralDate.DateTime; } set { ReferralDate = new XWDateTime(value, SaveFormat.Date); } }
+	System.DateTime Jalterel.Core.Project.ClaimDoc.IAdminInfoDoc.TimeOfLoss { get { return TimeOfLoss.DateTime; } set { TimeOfLoss = new XWDateTime(value, SaveFormat.DateTime); } }
+
     /// <summary>
     /// Initializes a new instance of the <see cref="AdminInfoDoc" /> class.
     /// <see cref="F:ADMIN_INFO" />
@@ -60,7 +65,7 @@ public class AdminInfoDoc : XactDoc
 	[NotNull]
     public AgencyDoc AgencyDoc
     {
-        [SchemaMethod(SchemaType = SchemaType.XML, Recurrance = Recurrance.Standard, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
         get
         {
             if (_agencyDoc == null)
@@ -89,7 +94,7 @@ public class AdminInfoDoc : XactDoc
 	[NotNull]
     public ClientInfoDoc ClientDoc
     {
-        [SchemaMethod(SchemaType = SchemaType.XML, Recurrance = Recurrance.Standard, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
         get
         {
             if (_clientDoc == null)
@@ -108,7 +113,7 @@ public class AdminInfoDoc : XactDoc
     /// </summary>
     public string Coverage
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_COVERAGE); }
         set { Write(ATTR_COVERAGE, value); }
     }
@@ -118,7 +123,7 @@ public class AdminInfoDoc : XactDoc
     /// </summary>
     public string Branch
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_BRANCH); }
         set { Write(ATTR_BRANCH, value); }
     }
@@ -128,7 +133,7 @@ public class AdminInfoDoc : XactDoc
     /// </summary>
     public string AdjusterNumber
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_ADJUSTER_NUMBER); }
         set { Write(ATTR_ADJUSTER_NUMBER, value); }
     }
@@ -138,7 +143,7 @@ public class AdminInfoDoc : XactDoc
     /// </summary>
     public string ThirdPartyClaimant
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_THIRD_PARTY_CLAIMANT); }
         set { Write(ATTR_THIRD_PARTY_CLAIMANT, value); }
     }
@@ -149,7 +154,7 @@ public class AdminInfoDoc : XactDoc
     [NotNull]
     public string ThirdPartyPhone
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_THIRD_PARTY_PHONE); }
         set { Write(ATTR_THIRD_PARTY_PHONE, value); }
     }
@@ -160,7 +165,7 @@ public class AdminInfoDoc : XactDoc
     [NotNull]
     public string ThirdPartyExt
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_THIRD_PARTY_EXT); }
         set { Write(ATTR_THIRD_PARTY_EXT, value); }
     }
@@ -171,7 +176,7 @@ public class AdminInfoDoc : XactDoc
     [NotNull]
     public string Name
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_NAME); }
         set { Write(ATTR_NAME, value); }
     }
@@ -182,7 +187,7 @@ public class AdminInfoDoc : XactDoc
     [NotNull]
     public string Reason
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_REASON); }
         set { Write(ATTR_REASON, value); }
     }
@@ -193,7 +198,7 @@ public class AdminInfoDoc : XactDoc
     [NotNull]
     public string Origin
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_ORIGIN); }
         set { Write(ATTR_ORIGIN, value); }
     }
@@ -204,7 +209,7 @@ public class AdminInfoDoc : XactDoc
     [NotNull]
     public string Type
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_TYPE); }
         set { Write(ATTR_TYPE, value); }
     }
@@ -215,7 +220,7 @@ public class AdminInfoDoc : XactDoc
     [NotNull]
     public string OrigBranch
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_ORIG_BRANCH); }
         set { Write(ATTR_ORIG_BRANCH, value); }
     }
@@ -226,7 +231,7 @@ public class AdminInfoDoc : XactDoc
     [NotNull]
     public string OrigFileNumber
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_ORIG_FILE_NUMBER); }
         set { Write(ATTR_ORIG_FILE_NUMBER, value); }
     }
@@ -237,7 +242,7 @@ public class AdminInfoDoc : XactDoc
     [NotNull]
     public string AccessName
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_ACCESS_NAME); }
         set { Write(ATTR_ACCESS_NAME, value); }
     }
@@ -248,7 +253,7 @@ public class AdminInfoDoc : XactDoc
     [NotNull]
     public string AccessPhone
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_ACCESS_PHONE); }
         set { Write(ATTR_ACCESS_PHONE, value); }
     }
@@ -259,7 +264,7 @@ public class AdminInfoDoc : XactDoc
     [NotNull]
     public string AccessPhoneExt
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_ACCESS_PHONE_EXT); }
         set { Write(ATTR_ACCESS_PHONE_EXT, value); }
     }
@@ -270,7 +275,7 @@ public class AdminInfoDoc : XactDoc
     [NotNull]
     public string BillingArrang
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadString(ATTR_BILLING_ARRANG); }
         set { Write(ATTR_BILLING_ARRANG, value); }
     }
@@ -281,7 +286,7 @@ public class AdminInfoDoc : XactDoc
     public bool TelephoneCharge
     {
         // The value is stored as a true/false attribute and is read back with ReadBool.
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.True_False, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadBool(ATTR_TELEPHONE_CHARGE); }
         set { Write(ATTR_TELEPHONE_CHARGE, value); }
     }
@@ -291,7 +296,7 @@ public class AdminInfoDoc : XactDoc
     /// </summary>
     public bool CaseCreationHour
     {
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.True_False, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadBool(ATTR_CASE_CREATION_HOUR); }
         set { Write(ATTR_CASE_CREATION_HOUR, value); }
     }
@@ -304,7 +309,7 @@ public class AdminInfoDoc : XactDoc
     {
         // The referral value goes through the date reader and writer, while TimeOfLoss goes
         // through the time pair. Mixing them up would store the value in a different format.
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadDate(ATTR_REFERRAL_DATE); }
         set { WriteDate(ATTR_REFERRAL_DATE, value); }
     }
@@ -317,7 +322,7 @@ public class AdminInfoDoc : XactDoc
     {
         // The schema marks this attribute as a Date, but the value is read and written as a time
         // with ReadTime and WriteTime, matching how TimeOfLoss is stored.
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadTime(ATTR_TIME_OF_LOSS); }
         set { WriteTime(ATTR_TIME_OF_LOSS, value); }
     }
@@ -328,7 +333,7 @@ public class AdminInfoDoc : XactDoc
     public double HourlyRate
     {
         // The schema marks this as Money, but it is stored and returned as a double.
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Required, RequiresReview = true)]
+        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
         get { return ReadDouble(ATTR_HOURLY_RATE); }
         set { Write(ATTR_HOURLY_RATE, value); }
     }

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using Jalterel.Core.Project.ClaimDoc;
-using XMLTag = Core.Sys.ScaledXML.XMLTag;
-using XMLTagStrings = Core.Sys.ScaledXML.XMLTagStrings;
+using XMLTag = Core.Sys.XMLTag;
+using XMLTagStrings = Core.Sys.XMLTagStrings;
 using SM = Core.Sys.SchemaMethodAttribute;
 using SchemaType = Core.Sys.SchemaType;
 using TOD = Core.Sys.TypeOfData;

@@ -10,7 +10,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// attribute on the CIRCUMSTANCES element, and no money arithmetic happens here.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ALCircumstancesDoc : XactDoc
+    public class ALCircumstancesDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IALCircumstancesDoc
     {
         public ALCircumstancesDoc()
             : base(TAG_NAME)
@@ -56,7 +56,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public Double ACV
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_ACV);
@@ -69,7 +69,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double Contents
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_CONTENTS);
@@ -85,7 +85,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public Boolean ContAgreed
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadBool(ATTR_CONT_AGREED);
@@ -98,7 +98,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double EstimatedLoss
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_ESTIMATED_LOSS);
@@ -111,7 +111,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double InsCarried
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_INS_CARRIED);
@@ -124,7 +124,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Boolean InsuredAgreed
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadBool(ATTR_INSURED_AGREED);
@@ -141,7 +141,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public String ResidenceTypeAsString
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 // Reads pass through FinalRptDoc.Convert24iTo25 before they are returned, while
@@ -161,7 +161,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public ResidenceTypeEnum ResidenceType
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Optional, ExcludeFromSchema = true, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, ExcludeFromSchema = true, RequiresReview = true)]
             get
             {
                 // Maps the stored text through ResidenceTypeList; text that matches no entry
@@ -181,7 +181,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public Int32 NumOccupants
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadInt(ATTR_NUM_OCCUPANTS);
@@ -194,7 +194,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Int32 NumRooms
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadInt(ATTR_NUM_ROOMS);
@@ -207,7 +207,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double RCV
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_RCV);
@@ -220,7 +220,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double RentalValue
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_RENTAL_VALUE);
@@ -236,7 +236,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public String TimeToRestore
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadString(ATTR_TIME_TO_RESTORE);

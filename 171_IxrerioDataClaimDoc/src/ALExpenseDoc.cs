@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
     [SchemaElement]
-    public abstract class ALExpenseDoc : XactDoc
+    public abstract class ALExpenseDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IALExpenseDoc
     {
         protected ALExpenseDoc(XMLTag tag)
             : base(tag)
@@ -36,7 +36,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public Double Incurred
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_INCURRED);
@@ -49,7 +49,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double Normal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_NORMAL);
@@ -63,9 +63,20 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>
         /// Label for the OtherIncurred/OtherNormal pair.
         /// </summary>
+        /// <summary>
+        /// Extra other lines beyond the single OtherDesc entry, in the ADDL_OTHERS child.
+        /// </summary>
+        public ALAdditionalOtherDoc AdditionalOther
+        {
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
+            get { return new ALAdditionalOtherDoc(this); }
+        }
+
+        Jalterel.Core.Project.ClaimDoc.IALAdditionalOtherDoc Jalterel.Core.Project.ClaimDoc.IALExpenseDoc.AdditionalOther { get { return AdditionalOther; } }
+
         public String OtherDesc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadString(ATTR_OTHER_DESC);
@@ -78,7 +89,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double OtherIncurred
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_OTHER_INC);
@@ -91,7 +102,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double OtherNormal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_OTHER_NORM);

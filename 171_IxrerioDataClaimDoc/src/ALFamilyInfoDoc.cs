@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// the Active Listening redaction mask of the family information.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ALFamilyInfoDoc : XactDoc
+	public class ALFamilyInfoDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IALFamilyInfoDoc
 	{
 		/// <summary>
 		/// Element holding the insured's and spouse's contact, occupation and temporary address
@@ -60,7 +60,7 @@ namespace Ixrerio.Data.ClaimDoc
 		public double FamilyIncome {
 			// Optional element; a missing value reads back as whatever ReadDouble returns for
 			// absence.
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.Decimal, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadDouble(ALFamilyInfoDoc.ATTR_FAMILY_INCOME);
 			}
@@ -71,7 +71,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public string InsuredBusPhone {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadString(ALFamilyInfoDoc.ATTR_INS_BUS_PHONE);
 			}
@@ -82,7 +82,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public string InsuredBusPhoneExt {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadString(ALFamilyInfoDoc.ATTR_INS_BUS_PHONE_EXT);
 			}
@@ -93,7 +93,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public string InsuredOccupation {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadString(ALFamilyInfoDoc.ATTR_INS_OCCUPATION);
 			}
@@ -104,7 +104,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public string SpouseBusPhone {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadString(ALFamilyInfoDoc.ATTR_SPOUSE_BUS_PHONE);
 			}
@@ -115,7 +115,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public string SpouseBusPhoneExt {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadString(ALFamilyInfoDoc.ATTR_SPOUSE_BUS_PHONE_EXT);
 			}
@@ -126,7 +126,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public string SpouseOccupation {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadString(ALFamilyInfoDoc.ATTR_SPOUSE_OCCUPATION);
 			}
@@ -137,7 +137,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public string TempAddr1 {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadString(ALFamilyInfoDoc.ATTR_TEMP_ADDR1);
 			}
@@ -148,7 +148,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public string TempAddr2 {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadString(ALFamilyInfoDoc.ATTR_TEMP_ADDR2);
 			}
@@ -159,7 +159,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public string TempPhone {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadString(ALFamilyInfoDoc.ATTR_TEMP_PHONE);
 			}
@@ -170,7 +170,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public string TempPhoneExt {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadString(ALFamilyInfoDoc.ATTR_TEMP_PHONE_EXT);
 			}

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// </summary>
     [SchemaElement]
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ALFoodDoc : ALExpenseDoc
+    public class ALFoodDoc : ALExpenseDoc, Jalterel.Core.Project.ClaimDoc.IALFoodDoc
     {
         public ALFoodDoc()
             : base(TAG_NAME)
@@ -31,7 +31,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public Double CostIncurred
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_COST_INC);
@@ -44,7 +44,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double CostNormal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_COST_NORM);
@@ -61,7 +61,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public Double MotelIncurred
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_MOTEL_INC);
@@ -74,7 +74,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double MotelNormal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_MOTEL_NORM);

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// </summary>
     [SchemaElement]
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ALHousingDoc : ALExpenseDoc
+    public class ALHousingDoc : ALExpenseDoc, Jalterel.Core.Project.ClaimDoc.IALHousingDoc
     {
         public ALHousingDoc()
             : base(TAG_NAME)
@@ -31,7 +31,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public Double TempIncurred
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_TEMP_INC);
@@ -44,7 +44,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double TempNormal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_TEMP_NORM);

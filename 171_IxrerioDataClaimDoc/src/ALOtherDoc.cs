@@ -1,8 +1,8 @@
 using Core.Sys.XactDocs;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project.ClaimDoc;
-using XMLTag = Core.Sys.ScaledXML.XMLTag;
-using XMLTagStrings = Core.Sys.ScaledXML.XMLTagStrings;
+using XMLTag = Core.Sys.XMLTag;
+using XMLTagStrings = Core.Sys.XMLTagStrings;
 using SM = Core.Sys.SchemaMethodAttribute;
 using SchemaType = Core.Sys.SchemaType;
 using SchemaUsage = Core.Sys.SchemaUsage;
@@ -29,7 +29,7 @@ namespace Ixrerio.Data.ClaimDoc
     public ALOtherDoc(ALOtherDoc peer) : base(peer) {}
 
     public string OtherDesc {
-      [SM(SchemaType = SchemaType.DATA, TypeOfData = TOD.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+      [SM(SchemaType = SchemaType.Attribute, TypeOfData = TOD.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_OTHER_DESC); }
       set { Write(ATTR_OTHER_DESC, value); }
     }
@@ -38,7 +38,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// Amount incurred for this item, read from and written to the otherInc attribute.
     /// </summary>
     public double OtherIncurred {
-      [SM(SchemaType = SchemaType.DATA, TypeOfData = TOD.DOUBLE, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+      [SM(SchemaType = SchemaType.Attribute, TypeOfData = TOD.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_OTHER_INC); }
       set { Write(ATTR_OTHER_INC, value); }
     }
@@ -48,7 +48,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// be compared.
     /// </summary>
     public double OtherNormal {
-      [SM(SchemaType = SchemaType.DATA, TypeOfData = TOD.DOUBLE, Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+      [SM(SchemaType = SchemaType.Attribute, TypeOfData = TOD.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_OTHER_NORM); }
       set { Write(ATTR_OTHER_NORM, value); }
     }

@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
     [SchemaElement]
-    public class ALServicesDoc : ALExpenseDoc
+    public class ALServicesDoc : ALExpenseDoc, Jalterel.Core.Project.ClaimDoc.IALServicesDoc
     {
         public ALServicesDoc()
             : base(TAG_NAME)
@@ -31,7 +31,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public Double LaundryIncurred
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_LAUNDRY_INC);
@@ -44,7 +44,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double LaundryNormal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_LAUNDRY_NORM);
@@ -61,7 +61,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public Double DryCleanIncurred
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_DRY_CLN_INC);
@@ -74,7 +74,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double DryCleanNormal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_DRY_CLN_NORM);

@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
     [SchemaElement]
-    public class ALTransportDoc : ALExpenseDoc
+    public class ALTransportDoc : ALExpenseDoc, Jalterel.Core.Project.ClaimDoc.IALTransportDoc
     {
         public ALTransportDoc()
             : base(TAG_NAME)
@@ -32,7 +32,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public Double AutoIncurred
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_AUTO_INC);
@@ -45,7 +45,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double AutoNormal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_AUTO_NORM);
@@ -59,9 +59,31 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>
         /// Taxi amounts stay separate from auto amounts, and no total is kept on this element.
         /// </summary>
+        public Int32 AdditionalMileageMiles
+        {
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
+            get { return this.ReadInt(ATTR_ADDL_MILEAGE_MILES); }
+            set { this.Write(ATTR_ADDL_MILEAGE_MILES, value); }
+        }
+
+        public Double AdditionalMileageRatePerMile
+        {
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
+            get { return this.ReadDouble(ATTR_ADDL_MILEAGE_RATE); }
+            set { this.Write(ATTR_ADDL_MILEAGE_RATE, value); }
+        }
+
+        // Kept apart from miles times rate, as entered.
+        public Double AdditionalMileageIncurred
+        {
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
+            get { return this.ReadDouble(ATTR_ADDL_MILEAGE_INC); }
+            set { this.Write(ATTR_ADDL_MILEAGE_INC, value); }
+        }
+
         public Double TaxiIncurred
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_TAXI_INC);
@@ -74,7 +96,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double TaxiNormal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_TAXI_NORM);
@@ -101,5 +123,8 @@ namespace Ixrerio.Data.ClaimDoc
         internal static readonly XMLTag ATTR_AUTO_NORM = XMLTagStrings.GetTag("autoNorm");
         internal static readonly XMLTag ATTR_TAXI_INC = XMLTagStrings.GetTag("taxiInc");
         internal static readonly XMLTag ATTR_TAXI_NORM = XMLTagStrings.GetTag("taxiNorm");
+        internal static readonly XMLTag ATTR_ADDL_MILEAGE_MILES = XMLTagStrings.GetTag("addlMileageMiles");
+        internal static readonly XMLTag ATTR_ADDL_MILEAGE_RATE = XMLTagStrings.GetTag("addlMileageRate");
+        internal static readonly XMLTag ATTR_ADDL_MILEAGE_INC = XMLTagStrings.GetTag("addlMileageInc");
     }
 }

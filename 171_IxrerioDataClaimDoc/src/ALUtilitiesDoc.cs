@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// </summary>
     [SchemaElement]
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ALUtilitiesDoc : ALExpenseDoc
+    public class ALUtilitiesDoc : ALExpenseDoc, Jalterel.Core.Project.ClaimDoc.IALUtilitiesDoc
     {
         public ALUtilitiesDoc()
             : base(TAG_NAME)
@@ -32,7 +32,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public Double HeatIncurred
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_HEAT_INC);
@@ -45,7 +45,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double HeatNormal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_HEAT_NORM);
@@ -62,7 +62,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public Double GasIncurred
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_GAS_INC);
@@ -75,7 +75,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double GasNormal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_GAS_NORM);
@@ -88,7 +88,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double PhoneIncurred
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_PHONE_INC);
@@ -101,7 +101,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double PhoneNormal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_PHONE_NORM);
@@ -114,7 +114,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double WaterIncurred
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_WATER_INC);
@@ -127,7 +127,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public Double WaterNormal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return this.ReadDouble(ATTR_WATER_NORM);

@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ClaimDoc {
 	/// Billing arrangement flags for an assignment referral; each is a separate boolean attribute.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class ARBillingArrangementDoc : XactDoc
+	public class ARBillingArrangementDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IARBillingArrangementDoc
 	{
 		#region private constants
 
@@ -60,8 +60,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Boolean,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_xbool,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadBool( ATTR_CLIENT_SPECIFIC ); }
 			set { Write( ATTR_CLIENT_SPECIFIC, value ); }
@@ -71,8 +71,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Boolean,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_xbool,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadBool( ATTR_T_AND_E ); }
 			set { Write( ATTR_T_AND_E, value ); }
@@ -82,8 +82,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Boolean,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_xbool,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadBool( ATTR_FEE_SCHEDULED ); }
 			set { Write( ATTR_FEE_SCHEDULED, value ); }
@@ -93,8 +93,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Boolean,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_xbool,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadBool( ATTR_LIMITED_ASSIGNMENT ); }
 			set { Write( ATTR_LIMITED_ASSIGNMENT, value ); }

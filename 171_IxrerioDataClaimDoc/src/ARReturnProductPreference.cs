@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ClaimDoc {
 	/// flags, one for each delivery channel.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class ARReturnProductPreference : XactDoc
+	public class ARReturnProductPreference : XactDoc, Jalterel.Core.Project.ClaimDoc.IARReturnProductPreference
 	{
 		#region private constants
 
@@ -60,8 +60,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Varchar,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_string,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadString( ATTR_EMAIL_ADDRESS ); }
 			set { Write( ATTR_EMAIL_ADDRESS, value ); }
@@ -72,8 +72,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Varchar,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_string,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadString( ATTR_FAX_PHONE ); }
 			set { Write( ATTR_FAX_PHONE, value ); }
@@ -84,8 +84,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Varchar,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_string,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadString( ATTR_FAX_PHONE_EXT ); }
 			set { Write( ATTR_FAX_PHONE_EXT, value ); }
@@ -100,8 +100,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Boolean,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_xbool,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadBool( ATTR_LORDEVEX ); }
 			set { Write( ATTR_LORDEVEX, value ); }
@@ -112,8 +112,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Boolean,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_xbool,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadBool( ATTR_EMAIL ); }
 			set { Write( ATTR_EMAIL, value ); }
@@ -124,8 +124,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Boolean,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_xbool,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadBool( ATTR_POSTAL_MAIL ); }
 			set { Write( ATTR_POSTAL_MAIL, value ); }
@@ -136,8 +136,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Boolean,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_xbool,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadBool( ATTR_FAX ); }
 			set { Write( ATTR_FAX, value ); }

@@ -8,8 +8,13 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Define the activities tag/element within an XML ClaimPak XactDoc.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = false)]
-	public class ActivitiesDoc : XactDocContainer<ActivityDoc>
+	public class ActivitiesDoc : XactDocContainer<ActivityDoc>, Jalterel.Core.Project.ClaimDoc.IActivitiesDoc
 	{
+		System.Collections.Generic.IList<Jalterel.Core.Project.ClaimDoc.IActivityDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.IActivityDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.ClaimDoc.IActivityDoc, ActivityDoc>(this); } }
+		Jalterel.Core.Project.ClaimDoc.IActivityDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.IActivityDoc>.CreateItem() { return new ActivityDoc(); }
+
+		System.DateTime Jalterel.Core.Project.ClaimDoc.IActivitiesDoc.LastUpdated { get { return LastUpdated.DateTime; } set { LastUpdated = new XWDateTime(value, SaveFormat.DateTime); } }
+
 		#region fields
 		/// <summary/>                                                            
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ACTIVITIES");
@@ -43,7 +48,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary>   </summary>                                                 
 		public XWDateTime LastUpdated {
 			// Set automatically by Add, Remove and any ActivityDoc.LastUpdated change.
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.Date, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadDateTime(ActivitiesDoc.ATTR_UPDATED);
 			}
@@ -129,10 +134,10 @@ namespace Ixrerio.Data.ClaimDoc
 
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
-		[MethodCertified(Review = MethodReview.ProRate)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		private double GetTotalExpenseAmount() {
 			ActivityDoc activityDoc = null;
-			base.GetFirst(ref activityDoc);
+			base.GetFirst(out activityDoc);
 
 			double result = 0;
 			while (activityDoc != null) {
@@ -147,7 +152,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary>   </summary>                                                            
 		private double GetTotalExpenseHours() {
 			ActivityDoc activityDoc = null;
-			base.GetFirst(ref activityDoc);
+			base.GetFirst(out activityDoc);
 
 			double result = 0;
 			while (activityDoc != null) {
@@ -160,7 +165,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary>   </summary>                                                            
 		private double GetTotalExpenseMiles() {
 			ActivityDoc activityDoc = null;
-			base.GetFirst(ref activityDoc);
+			base.GetFirst(out activityDoc);
 
 			double result = 0;
 			while (activityDoc != null) {

@@ -8,8 +8,13 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Defines the Activity XML document that lives inside a ContextualXactDoc (usually
 	///	a ClaimPakXact) 
 	/// </summary>
-	public class ActivityDoc : XactDocContained
+	public class ActivityDoc : XactDocContained, Jalterel.Core.Project.ClaimDoc.IActivityDoc
 	{
+		System.DateTime Jalterel.Core.Project.ClaimDoc.IActivityDoc.Completed { get { return Completed.DateTime; } set { Completed = new XWDateTime(value, SaveFormat.DateTime); } }
+		System.DateTime Jalterel.Core.Project.ClaimDoc.IActivityDoc.Due { get { return Due.DateTime; } set { Due = new XWDateTime(value, SaveFormat.DateTime); } }
+		Jalterel.Core.Project.ClaimDoc.IExpensesDoc Jalterel.Core.Project.ClaimDoc.IActivityDoc.Expenses { get { return Expenses; } }
+		System.DateTime Jalterel.Core.Project.ClaimDoc.IActivityDoc.LastUpdated { get { return LastUpdated.DateTime; } set { LastUpdated = new XWDateTime(value, SaveFormat.DateTime); } }
+
 		#region members
 		/// <summary/>                                                            
 		internal static readonly XMLTag TAG_NAME   = XMLTagStrings.GetTag("ACTIVITY");
@@ -66,7 +71,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		/// <summary>   </summary>                                                            
 		public string Activity {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadString(ActivityDoc.ATTR_ACT);
 			}
@@ -77,7 +82,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public string Description {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadString(ActivityDoc.ATTR_DESC);
 			}
@@ -90,7 +95,7 @@ namespace Ixrerio.Data.ClaimDoc
 		public ExpensesDoc Expenses {
 			// Built lazily over this activity's XML so every read returns the same wrapper until
 			// sub-elements are destroyed.
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.ComplexElement, Recurrance = Core.Sys.Recurrance.Unbounded, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, Recurrance = Core.Sys.Recurrance.ZeroToMany, RequiresReview = true)]
 			get {
 				if (_expensesDoc == null) {
 					_expensesDoc = new ExpensesDoc(this);
@@ -129,7 +134,7 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 		/// <summary>   </summary>                                                            
 		public XWDateTime Completed {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.Date, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				// Completed is the "finish" value, which drives ordering in ActivitiesDoc and
 				// whether expenses count in totals.
@@ -151,7 +156,7 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 		/// <summary>   </summary>                                                            
 		public XWDateTime LastUpdated {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.Date, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadDateTime(ActivityDoc.ATTR_UPDATED);
 			}
@@ -169,7 +174,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary>   </summary>                                                            
 		public string LongDescription
 		{
-			[SchemaMethod(SchemaType = SchemaType.ComplexElement, TypeOfData = TypeOfData.HTML, Recurrance = Recurrance.Unbounded, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
 			get
 			{
 				return base.ReadEditorText(ActivityDoc.ATTR_LONGDESC);
@@ -182,7 +187,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public string Process {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadString(ActivityDoc.ATTR_PROC);
 			}
@@ -192,7 +197,7 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 		/// <summary>   </summary>                                                            
 		public XWDateTime Due {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.Date, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				// Due is stored under the "start" name.
 				return base.ReadDateTime(ActivityDoc.ATTR_START);
@@ -204,7 +209,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary/>
 		public bool ActionItem
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return base.ReadBool(ActivityDoc.ATTR_ACTION_ITEM);
@@ -217,7 +222,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary/>
 		public string UpdatedByXnAddress
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return base.ReadString(ActivityDoc.ATTR_UPDATED_BY_XN_ADDR);

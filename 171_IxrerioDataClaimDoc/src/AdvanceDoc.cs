@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ClaimDoc
 
   /// <summary>The Advance heading module.</summary>
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class AdvanceDoc : XactDoc
+  public class AdvanceDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IAdvanceDoc
   {
     /// <summary>
     /// Element name for the advance module; EleTag returns it.
@@ -47,7 +47,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the building amount of the advance.</summary>
     public double Building
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_BLDG); }
       set { Write(ATTR_BLDG, value); }
     }
@@ -55,7 +55,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the contents amount of the advance.</summary>
     public double Contents
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_CNTS); }
       set { Write(ATTR_CNTS, value); }
     }
@@ -63,7 +63,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets a value indicating whether the advance was requested.</summary>
     public bool Requested
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_REQ); }
       set { Write(ATTR_REQ, value); }
     }

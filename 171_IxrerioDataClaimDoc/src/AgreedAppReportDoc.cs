@@ -6,8 +6,10 @@ namespace Ixrerio.Data.ClaimDoc
 {
     /// <summary>Agreed appraisal report document.</summary> 
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class AgreedAppReportDoc : XactDoc
+    public class AgreedAppReportDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IAgreedAppReportDoc
     {
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IAgreedAppReportDoc.NextReportDue { get { return NextReportDue.DateTime; } set { NextReportDue = new XWDateTime(value, SaveFormat.Date); } }
+
         /// <summary>
         /// The tag names below are the XML element and attribute names, so renaming any of them
         /// changes what existing documents read and write.
@@ -54,7 +56,7 @@ namespace Ixrerio.Data.ClaimDoc
         {
             // Every property here is optional in the schema, so a getter must cope with an
             // attribute that is absent and return the base class default.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_ENC_EST); }
             set { base.Write(ATTR_ENC_EST, value);    }
         }
@@ -62,7 +64,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Enclose photo.</summary>
         public bool EnclosedPhoto
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_ENC_PHOTO); }
             set { base.Write(ATTR_ENC_PHOTO, value);    }
         }
@@ -70,7 +72,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Enclose other1.</summary>
         public bool EnclosedOther1
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_ENC_OTHER1); }
             set { base.Write(ATTR_ENC_OTHER1, value);    }
         }
@@ -78,7 +80,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Enclose other2.</summary>
         public bool EnclosedOther2
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_ENC_OTHER2); }
             set { base.Write(ATTR_ENC_OTHER2, value);    }
         }
@@ -86,7 +88,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Enclose other3.</summary>
         public bool EnclosedOther3
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_ENC_OTHER3); }
             set { base.Write(ATTR_ENC_OTHER3, value);    }
         }
@@ -94,7 +96,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Enclose other description1.</summary>
         public string EnclosedOther1Desc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadString(ATTR_ENC_OTHER1_DESC); }
             set { base.Write(ATTR_ENC_OTHER1_DESC, value);      }
         }
@@ -102,7 +104,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Enclose other description2.</summary>
         public string EnclosedOther2Desc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadString(ATTR_ENC_OTHER2_DESC); }
             set { base.Write(ATTR_ENC_OTHER2_DESC, value);      }
         }
@@ -110,7 +112,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Enclose other description3.</summary>
         public string EnclosedOther3Desc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadString(ATTR_ENC_OTHER3_DESC); }
             set { base.Write(ATTR_ENC_OTHER3_DESC, value);      }
         }
@@ -118,7 +120,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Cause of loss.</summary>
         public string CauseOfLoss
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadString(ATTR_CAUSE_LOSS); }
             set { base.Write(ATTR_CAUSE_LOSS, value);      }
         }
@@ -126,7 +128,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Appraisal note.</summary>
         public string AppraisalNote
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadString(ATTR_APP_NOTE); }
             set { base.Write(ATTR_APP_NOTE, value);      }
         }
@@ -134,7 +136,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>To be done.</summary>
         public string ToBeDone
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadString(ATTR_TO_BE_DONE); }
             set { base.Write(ATTR_TO_BE_DONE, value);      }
         }
@@ -144,7 +146,7 @@ namespace Ixrerio.Data.ClaimDoc
         {
             // Unlike the flags and strings above, this is stored as a child element through the
             // editor-text helpers, not as an attribute.
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return base.ReadEditorText(ATTR_ADD_COMMENTS); }
             set { base.WriteEditorText(ATTR_ADD_COMMENTS, value);      }
         }
@@ -152,7 +154,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Appraisal worksheet additional flag.</summary>
         public bool AppraisalPerWkshtAttached
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_APP_PER_WORKSHEET); }
             set { base.Write(ATTR_APP_PER_WORKSHEET, value);    }
         }
@@ -162,7 +164,7 @@ namespace Ixrerio.Data.ClaimDoc
         {
             // The date is read and written as an XWDateTime attribute, so the value format is
             // whatever the base class date helpers produce.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadDate(ATTR_DATE_REP_DUE); }
             set { base.Write(ATTR_DATE_REP_DUE, value);    }
         }
@@ -170,7 +172,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Report number.</summary>
         public string ReportNumber
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadString(ATTR_REPORT_NUM); }
             set { base.Write(ATTR_REPORT_NUM, value);      }
         }
@@ -178,7 +180,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Number of photos attached to report.</summary>
         public string NoPhotos
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadString(ATTR_NUM_PHOTOS); }
             set { base.Write(ATTR_NUM_PHOTOS, value);      }
         }
@@ -186,7 +188,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Appraisal worksheet.</summary>
         public bool AppraisalOther
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_APP_OTHER); }
             set { base.Write(ATTR_APP_OTHER, value);    }
         }

@@ -9,8 +9,11 @@ namespace Ixrerio.Data.ClaimDoc
 	/// attribute on the ALTERATION element.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class AlterationDoc : XactDocContained
+	public class AlterationDoc : XactDocContained, Jalterel.Core.Project.ClaimDoc.IAlterationDoc
 	{
+		System.DateTime Jalterel.Core.Project.ClaimDoc.IAlterationDoc.Date { get { return Date.DateTime; } set { Date = new XWDateTime(value, SaveFormat.Date); } }
+		Jalterel.Core.Project.ClaimDoc.AlterationTypeEnum Jalterel.Core.Project.ClaimDoc.IAlterationDoc.Type { get { return (Jalterel.Core.Project.ClaimDoc.AlterationTypeEnum)Type; } set { Type = (AlterationTypeEnum)value; } }
+
 		#region fields
 		//==========================================================================
 		internal static readonly XMLTag TAG_NAME		= XMLTagStrings.GetTag("ALTERATION");
@@ -65,7 +68,7 @@ namespace Ixrerio.Data.ClaimDoc
 		{
 			// Stored as a plain double with no rounding, which fits the class being certified as
 			// doing no monetary calculations.
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Real, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true)]
 			get { return ReadDouble(ATTR_COST); }
 			set { Write(ATTR_COST, value); }
 		}
@@ -74,7 +77,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public XWDateTime Date
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Date, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_date, RequiresReview = true)]
 			get { return ReadDate(ATTR_DATE); }
 			set { WriteDate(ATTR_DATE, value); }
 		}
@@ -83,21 +86,21 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public String Description
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)]
 			get { return ReadString(ATTR_DESC); }
 			set { Write(ATTR_DESC, value); }
 		}
 
 		public double MarketValue
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Real, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true)]
 			get { return ReadDouble(ATTR_VALUE); }
 			set { Write(ATTR_VALUE, value); }
 		}
 
 		public Boolean Substantial
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Boolean, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true)]
 			get { return ReadBool(ATTR_SUBST); }
 			set { Write(ATTR_SUBST, value); }
 		}
@@ -107,7 +110,7 @@ namespace Ixrerio.Data.ClaimDoc
 			// Reads the stored short code and maps it back through AlterationTypeList; the setter
 			// stores the code rather than the enum name, so both directions must use the same
 			// list.
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Enum, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_enumeration, RequiresReview = true)]
 			get { return (AlterationTypeEnum)AlterationTypeList.GetEnumValue(ReadString(ATTR_TYPE)); }
 			set { Write(ATTR_TYPE, AlterationTypeList.GetDbValue(value)); }
 		}

@@ -6,8 +6,11 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Container of AlterationDoc records under the ALTERATIONS element.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class AlterationsDoc : XactDocContainer<AlterationDoc>
+	public class AlterationsDoc : XactDocContainer<AlterationDoc>, Jalterel.Core.Project.ClaimDoc.IAlterationsDoc
 	{
+		System.Collections.Generic.IList<Jalterel.Core.Project.ClaimDoc.IAlterationDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.IAlterationDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.ClaimDoc.IAlterationDoc, AlterationDoc>(this); } }
+		Jalterel.Core.Project.ClaimDoc.IAlterationDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.IAlterationDoc>.CreateItem() { return new AlterationDoc(); }
+
 		#region fields
 		static internal readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ALTERATIONS");
 		#endregion

@@ -4,7 +4,7 @@ namespace Ixrerio.Data.ClaimDoc
 {
     /// <summary>Amounts Document.</summary> 
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class AmountsDoc : XactDoc
+    public class AmountsDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IAmountsDoc
     {
         /// <summary>
         /// Each instance holds one set of these amounts under a tag chosen by the caller, so
@@ -53,7 +53,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>APS</summary>
         public double APS 
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadDouble(ATTR_APS); }
             set { base.Write(ATTR_APS, value);      }
         }
@@ -61,7 +61,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Building</summary>
         public double Building 
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadDouble(ATTR_BLDG); }
             set { base.Write(ATTR_BLDG, value);      }
         }
@@ -69,7 +69,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Contents.</summary>
         public double Contents 
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadDouble(ATTR_CNTS); }
             set { base.Write(ATTR_CNTS, value);      }
         }
@@ -77,7 +77,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Other</summary>
         public double Other
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadDouble(ATTR_OTHER); }
             set { base.Write(ATTR_OTHER, value);      }
         }
@@ -85,7 +85,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Comm1.</summary>
         public double Comm1
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadDouble(ATTR_COMM1); }
             set { base.Write(ATTR_COMM1, value);      }
         }
@@ -93,7 +93,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Comm2.</summary>
         public double Comm2
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadDouble(ATTR_COMM2); }
             set { base.Write(ATTR_COMM2, value);      }
         }
@@ -101,7 +101,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Comm3.</summary>
         public double Comm3
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadDouble(ATTR_COMM3); }
             set { base.Write(ATTR_COMM3, value);      }
         }
@@ -109,7 +109,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Comm4.</summary>
         public double Comm4
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadDouble(ATTR_COMM4); }
             set { base.Write(ATTR_COMM4, value);      }
         }
@@ -117,7 +117,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Comm Other</summary>
         public double CommOther 
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadDouble(ATTR_COMMOTHER); }
             set { base.Write(ATTR_COMMOTHER, value);      }
         }
@@ -125,7 +125,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Total</summary>
         public double Total 
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadDouble(ATTR_TOTAL); }
             set { base.Write(ATTR_TOTAL, value);      }
         }
@@ -136,7 +136,7 @@ namespace Ixrerio.Data.ClaimDoc
 
     /// <summary>Extended amounts document.</summary> 
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class AmountsExDoc : AmountsDoc
+    public class AmountsExDoc : AmountsDoc, Jalterel.Core.Project.ClaimDoc.IAmountsExDoc
     {
         internal static readonly XMLTag ATTR_ALE            = XMLTagStrings.GetTag("ale");
         internal static readonly XMLTag ATTR_FRV            = XMLTagStrings.GetTag("frv");
@@ -173,7 +173,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>ALE</summary>
         public double ALE 
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadDouble(ATTR_ALE); }
             set { base.Write(ATTR_ALE, value);      }
         }
@@ -181,7 +181,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>FRV.</summary>
         public double FRV 
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadDouble(ATTR_FRV); }
             set { base.Write(ATTR_FRV, value);      }
         }

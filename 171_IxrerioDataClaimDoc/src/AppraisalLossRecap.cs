@@ -6,8 +6,11 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Statements Of Loss / Cause Of Loss Report Document</summary>
 	[SchemaElement]
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class AppraisalLossRecap : XactDoc
+    public class AppraisalLossRecap : XactDoc, Jalterel.Core.Project.ClaimDoc.IAppraisalLossRecap
     {
+        double? Jalterel.Core.Project.ClaimDoc.IAppraisalLossRecap.ConsideringDeduct { get { double v; return GetConsideringDeductible(out v) ? v : (double?)null; } set { if (value.HasValue) ConsideringDeduct = value.Value; else SetEmptyConsideringDeductible(); } }
+        double? Jalterel.Core.Project.ClaimDoc.IAppraisalLossRecap.InsuredParticipation { get { double v; return GetInsuredParticipation(out v) ? v : (double?)null; } set { if (value.HasValue) InsuredParticipation = value.Value; else SetEmptyInsuredParticipation(); } }
+
         internal static readonly XMLTag TAG_NAME            = XMLTagStrings.GetTag("LOSS_RECAP");
         internal static readonly XMLTag ATTR_ADJ_EST        = XMLTagStrings.GetTag("adjEstimate");
         internal static readonly XMLTag ATTR_PHOTOS         = XMLTagStrings.GetTag("photos");
@@ -51,7 +54,7 @@ namespace Ixrerio.Data.ClaimDoc
             // The two amounts that follow are written with WriteEmptyIsSig, so an empty value is
             // treated as significant rather than dropped as a default; use the Get/SetEmpty
             // methods below to tell "no value" from zero.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadDouble(ATTR_CONSIDERING_DED); }
             set { base.WriteEmptyIsSig(ATTR_CONSIDERING_DED, value);      }
         }
@@ -59,7 +62,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Insured participation.</summary>
         public double InsuredParticipation 
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadDouble(ATTR_INSURED_PART); }
             set { base.WriteEmptyIsSig(ATTR_INSURED_PART, value);      }
         }
@@ -67,7 +70,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Adjuster Estimate.</summary>
         public bool AdjustersEstimate
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_ADJ_EST); }
             set { base.Write(ATTR_ADJ_EST, value);    }
         }
@@ -75,7 +78,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Photos</summary>
         public bool Photos
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_PHOTOS); }
             set { base.Write(ATTR_PHOTOS, value);    }
         }
@@ -83,7 +86,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Loss of use worksheet.</summary>
         public bool LossOfUseWksheet
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_LOSS_USE); }
             set { base.Write(ATTR_LOSS_USE, value);    }
         }
@@ -91,7 +94,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Additional estimates supporting appraisal.</summary>
         public bool AdditionalEstimates
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_ADDL_EST); }
             set { base.Write(ATTR_ADDL_EST, value);    }
         }
@@ -99,7 +102,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Valuation worksheet.</summary>
         public bool ValuationWksheet
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_VAL_WKST); }
             set { base.Write(ATTR_VAL_WKST, value);    }
         }
@@ -108,7 +111,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <remarks>Incl. services/supplies by technician or other vendor</remarks>
         public bool ServiceInvoice
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_SERV_INV); }
             set { base.Write(ATTR_SERV_INV, value);    }
         }
@@ -116,7 +119,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Personal property inventory.</summary>
         public bool Inventory
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_INVENTORY); }
             set { base.Write(ATTR_INVENTORY, value);    }
         }
@@ -124,7 +127,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Physical inventory.</summary>
         public bool ISOCS
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_ISOCS); }
             set { base.Write(ATTR_ISOCS, value);    }
         }
@@ -132,7 +135,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Diagram</summary>
         public bool Diagram
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_DIAGRAM); }
             set { base.Write(ATTR_DIAGRAM, value);    }
         }
@@ -141,7 +144,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string Other
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadString(ATTR_OTHER); }
             set { base.Write(ATTR_OTHER, value);      }
         }
@@ -158,7 +161,7 @@ namespace Ixrerio.Data.ClaimDoc
                 var tmpStr = InitialString;
 
                 double value = 0;
-                if (SysConvert.StringToDouble(tmpStr, ref value)) return value;
+                if (SysConvert.StringToDouble(tmpStr, out value)) return value;
                 if (Double.TryParse(tmpStr, System.Globalization.NumberStyles.Currency, SysLang.CULTURE_INFO_ENGLISH_US, out value)) return value;
 
                 // Text that neither parser accepts, including an empty attribute, reads as 0, so 0
@@ -174,7 +177,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string InitialString
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadString(ATTR_INITIAL) ; }
             set { base.Write(ATTR_INITIAL, value);   }
         }
@@ -192,7 +195,7 @@ namespace Ixrerio.Data.ClaimDoc
                 var tmpStr = UponCompletionString;
 
                 double value = 0;
-                if (SysConvert.StringToDouble(tmpStr, ref value)) return value;
+                if (SysConvert.StringToDouble(tmpStr, out value)) return value;
                 if (Double.TryParse(tmpStr, System.Globalization.NumberStyles.Currency, SysLang.CULTURE_INFO_ENGLISH_US, out value)) return value;
 
                 return 0;
@@ -205,7 +208,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string UponCompletionString
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadString(ATTR_UPON_COMP) ; }
             set { base.Write(ATTR_UPON_COMP, value);   }
         }
@@ -214,7 +217,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string To
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadString(ATTR_TO); }
             set { base.Write(ATTR_TO, value);      }
         }
@@ -225,7 +228,7 @@ namespace Ixrerio.Data.ClaimDoc
         {
             // The narrative is stored as a child element of memo type, not as an attribute,
             // through the editor-text helpers.
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Memo, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return base.ReadEditorText(ELE_NARRATIVE); }
             set { base.WriteEditorText(ELE_NARRATIVE, value);      }
         }
@@ -233,7 +236,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// <summary>Statement of loss attached.</summary>
         public bool SOL
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return base.ReadBool(ATTR_SOL); }
             set { base.Write(ATTR_SOL, value);      }
         }
@@ -261,7 +264,7 @@ namespace Ixrerio.Data.ClaimDoc
             retVal = 0;
             // The boolean comes straight from the base ReadDouble overload; together with retVal
             // it lets callers tell a missing amount apart from a stored zero.
-            return base.ReadDouble(ATTR_CONSIDERING_DED, ref retVal);
+            return base.ReadDouble(ATTR_CONSIDERING_DED, out retVal);
         }
 
         /// <summary>Permits schema definition to contain empty representation for Considering Deductible Amount</summary>
@@ -284,7 +287,7 @@ namespace Ixrerio.Data.ClaimDoc
             // Same pattern as the deductible: 0 is the default and the base call's result says
             // whether a value is present.
             retVal = 0;
-            return base.ReadDouble(ATTR_INSURED_PART, ref retVal);
+            return base.ReadDouble(ATTR_INSURED_PART, out retVal);
         }
 
         /// <summary>Permits schema definition to contain empty representation for Insured Participation Amount.</summary>

@@ -6,8 +6,10 @@ namespace Ixrerio.Data.ClaimDoc {
 	/// <summary>
 	/// <para><b>Real Appraisal with Narrative</b></para>
 	/// </summary>
-	public class AppraisalPlusDoc : XactDoc
+	public class AppraisalPlusDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IAppraisalPlusDoc
 	{
+		Jalterel.Core.Project.ClaimDoc.IAppraisalLossRecap Jalterel.Core.Project.ClaimDoc.IAppraisalPlusDoc.LossRecap { get { return LossRecap; } }
+
 		#region private constants
 
 		/// <summary>
@@ -65,8 +67,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 				 SchemaType = SchemaType.Attribute,
-				 TypeOfData = TypeOfData.Boolean,
-				 Use = SchemaUsage.Required,
+				 TypeOfData = TypeOfData.type_xbool,
+				 Use = SchemaUsage.required,
 				 RequiresReview = true )]
 			get { return ReadBool( ATTR_OK_TO_PRINT ); }
 			set { Write( ATTR_OK_TO_PRINT, value ); }
@@ -76,8 +78,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 				SchemaType = SchemaType.Attribute,
-				TypeOfData = TypeOfData.Dbl,
-				Use = SchemaUsage.Required,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.required,
 				RequiresReview = true)]
 			get { return ReadDouble( ATTR_DED ); }
 			set { Write( ATTR_DED, value ); }
@@ -88,7 +90,7 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Element,
-			Recurrance = Recurrance.AtMostOnce,
+			Recurrance = Recurrance.ZeroToOne,
 			RequiresReview = true)]
 			get
 			{
@@ -108,8 +110,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 				SchemaType = SchemaType.Attribute,
-				TypeOfData = TypeOfData.Varchar,
-				Use = SchemaUsage.Required,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required,
 				RequiresReview = true)]
 			get { return ReadString( ATTR_CONSTRUCTION ); }
 			set { Write( ATTR_CONSTRUCTION, value ); }
@@ -120,8 +122,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 				SchemaType = SchemaType.Attribute,
-				TypeOfData = TypeOfData.Varchar,
-				Use = SchemaUsage.Required,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required,
 				RequiresReview = true)]
 			get { return ReadString( ATTR_OCCUPANCY ); }
 			set { Write( ATTR_OCCUPANCY, value ); }
@@ -136,8 +138,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Element,
-			TypeOfData = TypeOfData.Html,
-			Recurrance = Recurrance.AtMostOnce,
+			TypeOfData = TypeOfData.type_string,
+			Recurrance = Recurrance.ZeroToOne,
 			RequiresReview = true)]
 			get { return ReadEditorText( ELE_CAUSE_LOSS ); }
 			set { WriteEditorText( ELE_CAUSE_LOSS, value ); }
@@ -148,8 +150,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Element,
-			TypeOfData = TypeOfData.Html,
-			Recurrance = Recurrance.AtMostOnce,
+			TypeOfData = TypeOfData.type_string,
+			Recurrance = Recurrance.ZeroToOne,
 			RequiresReview = true)]
 			get { return ReadEditorText( ELE_SALVAGE ); }
 			set { WriteEditorText( ELE_SALVAGE, value ); }
@@ -160,8 +162,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Element,
-			TypeOfData = TypeOfData.Html,
-			Recurrance = Recurrance.AtMostOnce,
+			TypeOfData = TypeOfData.type_string,
+			Recurrance = Recurrance.ZeroToOne,
 			RequiresReview = true)]
 			get { return ReadEditorText( ELE_EXCLUSIONS ); }
 			set { WriteEditorText( ELE_EXCLUSIONS, value ); }
@@ -172,8 +174,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Element,
-			TypeOfData = TypeOfData.Html,
-			Recurrance = Recurrance.AtMostOnce,
+			TypeOfData = TypeOfData.type_string,
+			Recurrance = Recurrance.ZeroToOne,
 			RequiresReview = true)]
 			get { return ReadEditorText( ELE_OTHER_INS ); }
 			set { WriteEditorText( ELE_OTHER_INS, value ); }

@@ -7,8 +7,10 @@ namespace Ixrerio.Data.ClaimDoc {
 	/// <para><b>Real Appraisal Recap</b></para>
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class AppraisalRecapDoc : XactDoc
+	public class AppraisalRecapDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IAppraisalRecapDoc
 	{
+		Jalterel.Core.Project.ClaimDoc.IAppraisalLossRecap Jalterel.Core.Project.ClaimDoc.IAppraisalRecapDoc.LossRecap { get { return LossRecap; } }
+
 		#region private constants
 
 		/// <summary>
@@ -64,7 +66,7 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Element,
-			Recurrance = Recurrance.AtMostOnce,
+			Recurrance = Recurrance.ZeroToOne,
 			RequiresReview = true)]
 			get {
 				// Built on first read, so a recap that was never read creates no LossRecap child
@@ -82,8 +84,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 				 SchemaType = SchemaType.Attribute,
-				 TypeOfData = TypeOfData.Boolean,
-				 Use = SchemaUsage.Required,
+				 TypeOfData = TypeOfData.type_xbool,
+				 Use = SchemaUsage.required,
 				 RequiresReview = true )]
 			get { return ReadBool( ATTR_OK_TO_PRINT ); }
 			set { Write( ATTR_OK_TO_PRINT, value ); }
@@ -93,8 +95,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 				SchemaType = SchemaType.Attribute,
-				TypeOfData = TypeOfData.Dbl,
-				Use = SchemaUsage.Required,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.required,
 				RequiresReview = true)]
 			get { return ReadDouble( ATTR_DED ); }
 			set { Write( ATTR_DED, value ); }
@@ -105,8 +107,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Element,
-			TypeOfData = TypeOfData.Html,
-			Recurrance = Recurrance.AtMostOnce,
+			TypeOfData = TypeOfData.type_string,
+			Recurrance = Recurrance.ZeroToOne,
 			RequiresReview = true)]
 			get { return ReadEditorText( ELE_CAUSE_LOSS ); }
 			set { WriteEditorText( ELE_CAUSE_LOSS, value ); }
@@ -117,8 +119,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Element,
-			TypeOfData = TypeOfData.Html,
-			Recurrance = Recurrance.AtMostOnce,
+			TypeOfData = TypeOfData.type_string,
+			Recurrance = Recurrance.ZeroToOne,
 			RequiresReview = true)]
 			get { return ReadEditorText( ELE_SALVAGE ); }
 			set { WriteEditorText( ELE_SALVAGE, value ); }
@@ -129,8 +131,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Element,
-			TypeOfData = TypeOfData.Html,
-			Recurrance = Recurrance.AtMostOnce,
+			TypeOfData = TypeOfData.type_string,
+			Recurrance = Recurrance.ZeroToOne,
 			RequiresReview = true)]
 			get { return ReadEditorText( ELE_EXCLUSIONS ); }
 			set { WriteEditorText( ELE_EXCLUSIONS, value ); }

@@ -5,8 +5,11 @@ namespace Ixrerio.Data.ClaimDoc {
 	/// A class that represents the information we gather when requesting an assignment
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class AssignmentReferralDoc : XactDoc
+	public class AssignmentReferralDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IAssignmentReferralDoc
 	{
+		Jalterel.Core.Project.ClaimDoc.IARBillingArrangementDoc Jalterel.Core.Project.ClaimDoc.IAssignmentReferralDoc.BillingArrangement { get { return BillingArrangement; } }
+		Jalterel.Core.Project.ClaimDoc.IARReturnProductPreference Jalterel.Core.Project.ClaimDoc.IAssignmentReferralDoc.ReturnProductPreference { get { return ReturnProductPreference; } }
+
 		#region private constants
 
 		internal static readonly XMLTag
@@ -56,7 +59,7 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 				SchemaType = SchemaType.Element,
-				Recurrance = Recurrance.AtMostOnce,
+				Recurrance = Recurrance.ZeroToOne,
 				RequiresReview = true )]
 			get
 			{
@@ -76,7 +79,7 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Element,
-			Recurrance = Recurrance.AtMostOnce,
+			Recurrance = Recurrance.ZeroToOne,
 			RequiresReview = true)]
 			get
 			{

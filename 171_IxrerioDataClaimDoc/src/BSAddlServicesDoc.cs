@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Additional services entry; it adds only its own tag, and all fields come from its base.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class BSAddlServicesDoc : BSServicesDoc
+	public class BSAddlServicesDoc : BSServicesDoc, Jalterel.Core.Project.ClaimDoc.IBSAddlServicesDoc
 	{
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "ADDL_SERVICES" );
 		#region constructors

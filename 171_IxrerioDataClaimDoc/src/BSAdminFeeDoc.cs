@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Admin fee charged as a percent of a billing amount.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = false )]
-	public class BSAdminFeeDoc : BSFeesDoc
+	public class BSAdminFeeDoc : BSFeesDoc, Jalterel.Core.Project.ClaimDoc.IBSAdminFeeDoc
 	{
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "ADMIN_FEE" );
 		internal static readonly XMLTag ATTR_BILL_AMOUNT = XMLTagStrings.GetTag( "billAmt" );
@@ -37,9 +37,9 @@ namespace Ixrerio.Data.ClaimDoc
 
 
 		#region Attributes
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Required = false, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public double BillingAmount
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadDouble( ATTR_BILL_AMOUNT );
@@ -49,12 +49,12 @@ namespace Ixrerio.Data.ClaimDoc
 				Write( ATTR_BILL_AMOUNT, value );
 			}
 		}
-		[SchemaMethod( ExcludeFromSchema = true )]
-		[MethodCertified( Review = MethodReview.MonetaryCalc )]
+		[MethodCertified( Review = MethodReview.ContainsMonetaryCalculation )]
 		public override double Total
 		{
 			// Rounded to cents: a billing amount of 1234.56 at 7.5 percent gives 92.592, which
 			// becomes 92.59.
+			[SchemaMethod( ExcludeFromSchema = true )]
 			get { return SysMath.Round( BillingAmount * Percent / 100.0, 2 ); }
 		}
 		#endregion Attributes

@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Driving time entry; it adds only its own tag, and all fields come from its base.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class BSDrvTimeDoc : BSServicesDoc
+	public class BSDrvTimeDoc : BSServicesDoc, Jalterel.Core.Project.ClaimDoc.IBSDrvTimeDoc
 	{
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "DRIVING_TIME" );
 		#region constructors

@@ -10,7 +10,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// at a unit price.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = false )]
-	public abstract class BSExpensesDoc : XactDoc
+	public abstract class BSExpensesDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IBSExpensesDoc
 	{
 		internal static readonly XMLTag ATTR_CHECKED = XMLTagStrings.GetTag( "isChecked" );
 		internal static readonly XMLTag ATTR_TOTAL = XMLTagStrings.GetTag( "total" );
@@ -50,9 +50,9 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary>
 		/// Number of units included at no charge; these are subtracted from Total before billing.
 		/// </summary>
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Required = false, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public double Free
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadDouble( ATTR_FREE );
@@ -62,9 +62,9 @@ namespace Ixrerio.Data.ClaimDoc
 				Write( ATTR_FREE, value );
 			}
 		}
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public bool IsChecked
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadBool( ATTR_CHECKED );
@@ -74,10 +74,10 @@ namespace Ixrerio.Data.ClaimDoc
 				Write( ATTR_CHECKED, value );
 			}
 		}
-		[MethodCertified( Review = MethodReview.MonetaryCalc )]
-		[SchemaMethod( ExcludeFromSchema = true )]
+		[MethodCertified( Review = MethodReview.ContainsMonetaryCalculation )]
 		public double NetTotal
 		{
+			[SchemaMethod( ExcludeFromSchema = true )]
 			get
 			{
 				// Clamped at zero so a free allowance larger than the total never produces a
@@ -87,9 +87,9 @@ namespace Ixrerio.Data.ClaimDoc
 				return net;
 			}
 		}
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Required = false, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public double Price
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadDouble( ATTR_PRICE );
@@ -102,9 +102,9 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary>
 		/// Both numbers are formatted with no decimals, so fractional quantities are shown rounded.
 		/// </summary>
-		[SchemaMethod( ExcludeFromSchema = true )]
 		public string QtyCalcString
 		{
+			[SchemaMethod( ExcludeFromSchema = true )]
 			get
 			{
 				double tot = Total; 
@@ -114,9 +114,9 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary>
 		/// This is a stored quantity, such as miles or photos, not a money amount.
 		/// </summary>
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Required = false, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public double Total
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadDouble( ATTR_TOTAL );
@@ -126,10 +126,10 @@ namespace Ixrerio.Data.ClaimDoc
 				Write( ATTR_TOTAL, value );
 			}
 		}
-		[SchemaMethod( ExcludeFromSchema = true )]
-		[MethodCertified( Review = MethodReview.MonetaryCalc )]
+		[MethodCertified( Review = MethodReview.ContainsMonetaryCalculation )]
 		public double TotalExpense
 		{
+			[SchemaMethod( ExcludeFromSchema = true )]
 			get
 			{
 				// Clamped after multiplying, so the result is zero when Free exceeds Total; for
@@ -141,9 +141,9 @@ namespace Ixrerio.Data.ClaimDoc
 				return Math.Round( totalExpense, 2 );
 			}
 		}
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Required = false, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public bool IsTaxable
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadBool( ATTR_TAXABLE );

@@ -45,9 +45,9 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 		#region Attributes
 
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Required = false, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public bool IsChecked
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadBool( ATTR_CHECKED );
@@ -57,9 +57,9 @@ namespace Ixrerio.Data.ClaimDoc
 				Write( ATTR_CHECKED, value );
 			}
 		}
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Required = false, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional , RequiresReview=true )]
 		public bool IsTaxable
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Recurrance = Recurrance.One, Use = SchemaUsage.optional , RequiresReview=true )]
 			get
 			{
 				return ReadBool( ATTR_TAXABLE );
@@ -72,9 +72,9 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary>
 		/// Stored as a whole-number percent, so 10 means ten percent; Total divides by 100.
 		/// </summary>
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Required = false, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional , RequiresReview=true )]
 		public double Percent
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Recurrance = Recurrance.One, Use = SchemaUsage.optional , RequiresReview=true )]
 			get
 			{
 				return ReadDouble( ATTR_PCT );

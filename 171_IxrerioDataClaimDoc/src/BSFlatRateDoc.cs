@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ClaimDoc {
 	/// Flat Rate
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class BSFlatRateDoc : XactDoc
+	public class BSFlatRateDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IBSFlatRateDoc
 	{
 		#region private constants
 
@@ -60,8 +60,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Boolean,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_xbool,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadBool( ATTR_CHECKED ); }
 			set { Write( ATTR_CHECKED, value ); }
@@ -74,8 +74,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Dbl,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_double,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadDouble( ATTR_FEE ); }
 			set { Write( ATTR_FEE, value ); }
@@ -88,8 +88,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Boolean,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_xbool,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadBool( ATTR_TAXABLE ); }
 			set { Write( ATTR_TAXABLE, value ); }

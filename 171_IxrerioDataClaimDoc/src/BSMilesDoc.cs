@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// rate per mile.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class BSMilesDoc : BSExpensesDoc
+	public class BSMilesDoc : BSExpensesDoc, Jalterel.Core.Project.ClaimDoc.IBSMilesDoc
 	{
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "MILES" );
 		#region constructors

@@ -7,8 +7,11 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Groups the percent-of-billing admin fee and the flat-rate fee under one element, with a
 	/// checkbox for each option.
 	/// </summary>
-	public class BSNewAdminFeeDoc : XactDoc
+	public class BSNewAdminFeeDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IBSNewAdminFeeDoc
 	{
+		Jalterel.Core.Project.ClaimDoc.IBSFlatRateDoc Jalterel.Core.Project.ClaimDoc.IBSNewAdminFeeDoc.FlatRate { get { return FlatRate; } }
+		Jalterel.Core.Project.ClaimDoc.IBSAdminFeeDoc Jalterel.Core.Project.ClaimDoc.IBSNewAdminFeeDoc.PercentFee { get { return PercentFee; } }
+
 		#region constants
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("BS_ADMIN_FEE");
 
@@ -60,10 +63,10 @@ namespace Ixrerio.Data.ClaimDoc
 		/// Never returns null: the first read creates the child, so merely reading this property
 		/// adds the element.
 		/// </summary>
-		[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroOrOne, RequiresReview=true  )]
 		[NotNull]
 		public BSAdminFeeDoc PercentFee
 		{
+			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview=true  )]
 			get
 			{
 				if ( _oldAdminFee == null )
@@ -81,10 +84,10 @@ namespace Ixrerio.Data.ClaimDoc
 
 		}
 
-		[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroOrOne, RequiresReview=true  )]
 		[NotNull]
 		public BSFlatRateDoc FlatRate
 		{
+			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview=true  )]
 			get
 			{
 				if ( _flatRate == null )
@@ -104,9 +107,9 @@ namespace Ixrerio.Data.ClaimDoc
 		#endregion SubElements
 
 		#region Attributes
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public bool PercentChecked
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadBool( ATTR_PERCENT_CHECKED );
@@ -116,9 +119,9 @@ namespace Ixrerio.Data.ClaimDoc
 				Write( ATTR_PERCENT_CHECKED, value );
 			}
 		}
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public bool IsChecked
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadBool( ATTR_CHECKED );

@@ -8,8 +8,10 @@ namespace Ixrerio.Data.ClaimDoc
 	/// its base.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = false )]
-	public class BSNfipFeeScheduleDoc : BSServicesDoc
+	public class BSNfipFeeScheduleDoc : BSServicesDoc, Jalterel.Core.Project.ClaimDoc.IBSNfipFeeScheduleDoc
 	{
+		Jalterel.Core.Project.NfipFeeType Jalterel.Core.Project.ClaimDoc.IBSNfipFeeScheduleDoc.FeeType { get { return (Jalterel.Core.Project.NfipFeeType)FeeType; } set { FeeType = (NfipFeeType)value; } }
+
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "NFIP_FEE_SCHEDULE" );
 		internal static readonly XMLTag ATTR_NFIP_FEE_TYPE = XMLTagStrings.GetTag( "nfipFeeType" );
 		internal static readonly XMLTag ATTR_NFIP_FEE = XMLTagStrings.GetTag( "nfipFee" );
@@ -39,9 +41,9 @@ namespace Ixrerio.Data.ClaimDoc
 		/// Stored as the integer value of the enum; reading casts back without checking that the
 		/// number is a defined member.
 		/// </summary>
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Required = false, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public NfipFeeType FeeType
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return (NfipFeeType)ReadInt( ATTR_NFIP_FEE_TYPE );
@@ -54,9 +56,9 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary>
 		/// Stored as entered; nothing in this class derives it from FeeType.
 		/// </summary>
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Required = false, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public double Fee
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadDouble( ATTR_NFIP_FEE );

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// taxable flags.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class BSOtherExpDoc : XactDoc
+	public class BSOtherExpDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IBSOtherExpDoc
 	{
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "OTHER_EXPENSES" );
 		internal static readonly XMLTag ATTR_CHECKED = XMLTagStrings.GetTag( "isChecked" );
@@ -44,10 +44,10 @@ namespace Ixrerio.Data.ClaimDoc
 		/// Marked not-null, so callers rely on ReadString returning a value even when the attribute
 		/// is absent.
 		/// </summary>
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		[NotNull]
 		public string Desc
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadString( ATTR_DESC );
@@ -57,9 +57,9 @@ namespace Ixrerio.Data.ClaimDoc
 				Write( ATTR_DESC, value );
 			}
 		}
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Required = false, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public bool IsChecked
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadBool( ATTR_CHECKED );
@@ -69,9 +69,9 @@ namespace Ixrerio.Data.ClaimDoc
 				Write( ATTR_CHECKED, value );
 			}
 		}
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Required = false, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public bool IsTaxable
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadBool( ATTR_TAXABLE );
@@ -84,9 +84,9 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary>
 		/// Entered as the amount itself, so no rounding or clamping is applied here.
 		/// </summary>
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public double Total
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadDouble( ATTR_TOTAL );

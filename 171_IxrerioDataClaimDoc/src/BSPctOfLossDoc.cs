@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Fee charged as a percent of the loss amount.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = false )]
-	public class BSPctOfLossDoc : BSFeesDoc
+	public class BSPctOfLossDoc : BSFeesDoc, Jalterel.Core.Project.ClaimDoc.IBSPctOfLossDoc
 	{
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "PCT_OF_LOSS" );
 		internal static readonly XMLTag ATTR_LOSS = XMLTagStrings.GetTag( "lossAmt" );
@@ -38,9 +38,9 @@ namespace Ixrerio.Data.ClaimDoc
 		#region SubElements
 		#endregion SubElements
 		#region Attributes
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Required = false, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public double Loss
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadDouble( ATTR_LOSS );
@@ -52,12 +52,12 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 		#endregion Attributes
 
-		[MethodCertified( Review = MethodReview.MonetaryCalc )]
-		[SchemaMethod( ExcludeFromSchema = true )]
+		[MethodCertified( Review = MethodReview.ContainsMonetaryCalculation )]
 		public override double Total
 		{
 			// Not rounded, unlike BSAdminFeeDoc.Total; for example a loss of 12345.67 at 3 percent
 			// gives 370.3701.
+			[SchemaMethod( ExcludeFromSchema = true )]
 			get { return Loss * Percent / 100.0; }
 		}
 	}

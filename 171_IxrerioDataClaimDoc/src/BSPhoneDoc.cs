@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// <summary>
 	/// Phone charge entry with a single amount and no free allowance or unit price.
 	/// </summary>
-	public class BSPhoneDoc : XactDoc
+	public class BSPhoneDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IBSPhoneDoc
 	{
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "PHONE" );
 		/// <summary>
@@ -42,9 +42,9 @@ namespace Ixrerio.Data.ClaimDoc
 
 
 		#region Attributes
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public bool IsChecked
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadBool( ATTR_CHECKED );
@@ -54,9 +54,9 @@ namespace Ixrerio.Data.ClaimDoc
 				Write( ATTR_CHECKED, value );
 			}
 		}
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public bool IsTaxable
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadBool( ATTR_TAXABLE );
@@ -70,9 +70,9 @@ namespace Ixrerio.Data.ClaimDoc
 		/// Stored directly as the charge amount; unlike BSExpensesDoc.Total, it is not a quantity
 		/// multiplied by a price.
 		/// </summary>
-		[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Recurrance = Recurrance.Attr, Use = SchemaUsage.Optional, RequiresReview=true  )]
 		public double Total
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Recurrance = Recurrance.One, Use = SchemaUsage.optional, RequiresReview=true  )]
 			get
 			{
 				return ReadDouble( ATTR_TOTAL );

@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// per photo.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class BSPhotosDoc : BSExpensesDoc
+	public class BSPhotosDoc : BSExpensesDoc, Jalterel.Core.Project.ClaimDoc.IBSPhotosDoc
 	{
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "PHOTOS" );
 		#region constructors

@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ClaimDoc {
 	/// Base data class for billed services
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = false )]
-	public abstract class BSServicesDoc : XactDoc
+	public abstract class BSServicesDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IBSServicesDoc
 	{
 		#region private constants
 
@@ -59,8 +59,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Dbl,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_double,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadDouble( ATTR_HRS ); }
 			set { Write( ATTR_HRS, value ); }
@@ -73,8 +73,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Boolean,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_xbool,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadBool( ATTR_CHECKED ); }
 			set { Write( ATTR_CHECKED, value ); }
@@ -87,8 +87,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Dbl,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_double,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadDouble( ATTR_RATE ); }
 			set { Write( ATTR_RATE, value ); }
@@ -98,8 +98,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		{
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Boolean,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_xbool,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadBool( ATTR_TAXABLE ); }
 			set { Write( ATTR_TAXABLE, value ); }
@@ -108,7 +108,7 @@ namespace Ixrerio.Data.ClaimDoc {
 		/// <summary>
 		/// The total that we are billing for these services.
 		/// </summary>
-		[MethodCertified( Review = MethodReview.MethodSchemaExcluded )]
+		[MethodCertified]
 		public double Total
 		{
 			// Rounded to cents, so 12.5 hours at 33.333 gives 416.66 rather than 416.6625.

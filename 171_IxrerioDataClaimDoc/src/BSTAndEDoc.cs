@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ClaimDoc {
 	/// Time and expense billing
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = false)]
-	public class BSTAndEDoc : BSServicesDoc {
+	public class BSTAndEDoc : BSServicesDoc, Jalterel.Core.Project.ClaimDoc.IBSTAndEDoc {
 		#region private constants
 
 		/// <summary>
@@ -42,8 +42,8 @@ namespace Ixrerio.Data.ClaimDoc {
 		public double ClericalHours {
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Dbl,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_double,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadDouble(ATTR_CLERICAL_HRS ); }
 			set { Write(ATTR_CLERICAL_HRS, value ); }
@@ -55,14 +55,14 @@ namespace Ixrerio.Data.ClaimDoc {
 		public double ClericalRate {
 			[SchemaMethod(
 			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Dbl,
-			Use = SchemaUsage.Required,
+			TypeOfData = TypeOfData.type_double,
+			Use = SchemaUsage.required,
 			RequiresReview = true)]
 			get { return ReadDouble(ATTR_CLERICAL_RATE ); }
 			set { Write(ATTR_CLERICAL_RATE, value ); }
 		}
 
-		[MethodCertified(Review = MethodReview.MethodSchemaExcluded)]
+		[MethodCertified]
 		public double ClericalTotal {
 			// Not rounded, unlike Total: 1.5 hours at 10.333 gives 15.4995.
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -72,7 +72,7 @@ namespace Ixrerio.Data.ClaimDoc {
 		/// <summary>
 		/// The total that we are billing for these services.
 		/// </summary>
-		[MethodCertified(Review = MethodReview.MethodSchemaExcluded)]
+		[MethodCertified]
 		public double TotalAmount {
 			// Adds the rounded Total to the unrounded ClericalTotal, so the sum can carry more
 			// than two decimals, for example 416.66 + 15.4995 = 432.1595.

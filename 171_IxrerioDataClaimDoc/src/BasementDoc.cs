@@ -11,8 +11,11 @@ namespace Ixrerio.Data.ClaimDoc
   /// lists.
   /// </summary>
   [ClassCertified( NoMonetaryCalculations=true )]
-  public class BasementDoc : XactDoc
+  public class BasementDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IBasementDoc
   {
+    Jalterel.Core.Project.BasementEnclosureEnum Jalterel.Core.Project.ClaimDoc.IBasementDoc.Enclosure { get { return (Jalterel.Core.Project.BasementEnclosureEnum)Enclosure; } set { Enclosure = (BasementEnclosureEnum)value; } }
+    Jalterel.Core.Project.BasementTypeEnum Jalterel.Core.Project.ClaimDoc.IBasementDoc.Type { get { return (Jalterel.Core.Project.BasementTypeEnum)Type; } set { Type = (BasementTypeEnum)value; } }
+
 		/// <summary>
 		/// Choice lists are built lazily on first use and then kept for the life of this instance;
 		/// both start null.
@@ -48,14 +51,14 @@ namespace Ixrerio.Data.ClaimDoc
                                                                                                new EnumDbUI<BasementTypeEnum>( BasementTypeEnum.Unfinished, "Unfinished", RS.CLMDOC_BMT_UNFIN )} ) : _basementTypeList; } }
 		// elevated
 		public bool Elevated
-		{ [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Optional, RequiresReview=true )]
+		{ [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true )]
 		  get { return ReadBool( ATTR_ELEV ); }
 			// Stored through the base Write overload for bool; reading back goes through ReadBool
 			// on the same tag.
 			set { Write( ATTR_ELEV, value ); } }
     // enclosure
     public BasementEnclosureEnum Enclosure
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.WdString, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return BasementEnclosureList.GetEnumValue( ReadString( ATTR_ENCL ) ); }
       // The enum is turned into its stored code before writing, so the attribute holds codes such
       // as "Breakaway walls", not enum names; renaming a code breaks reading of files already
@@ -63,12 +66,12 @@ namespace Ixrerio.Data.ClaimDoc
       set { Write( ATTR_ENCL, BasementEnclosureList.GetDbValue( value ) ); } }
 		// floodproofed
 		public bool Floodproofed
-		{ [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Optional, RequiresReview=true )]
+		{ [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true )]
 		  get { return ReadBool( ATTR_PROOF ); }
 			set { Write( ATTR_PROOF, value ); } }
     // basement type
     public BasementTypeEnum Type
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.WdString, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return BasementTypeList.GetEnumValue( ReadString( ATTR_TYPE ) ); }
       // The attribute is named "type", the same as in BuildingDoc and ContentsDoc; each lives on
       // its own element, so the names do not collide.

@@ -3,7 +3,22 @@ using Core.Sys;
 
 namespace Ixrerio.Data.ClaimDoc {
     [ClassCertified(NoMonetaryCalculations = false)]
-    public class BillingSheetDoc : XactDoc {
+    public class BillingSheetDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IBillingSheetDoc {
+        Jalterel.Core.Project.ClaimDoc.IBSAddlServicesDoc Jalterel.Core.Project.ClaimDoc.IBillingSheetDoc.AddlServices { get { return AddlServices; } }
+        Jalterel.Core.Project.ClaimDoc.IBSNewAdminFeeDoc Jalterel.Core.Project.ClaimDoc.IBillingSheetDoc.AdminFeeWithFlatFee { get { return AdminFeeWithFlatFee; } }
+        Jalterel.Core.Project.ClaimDoc.IBSDrvTimeDoc Jalterel.Core.Project.ClaimDoc.IBillingSheetDoc.DrivingTime { get { return DrivingTime; } }
+        Jalterel.Core.Project.ClaimDoc.IBSFlatRateDoc Jalterel.Core.Project.ClaimDoc.IBillingSheetDoc.FlatRate { get { return FlatRate; } }
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IBillingSheetDoc.InvoiceDateFrom { get { return InvoiceDateFrom.DateTime; } set { InvoiceDateFrom = new XWDateTime(value, SaveFormat.Date); } }
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IBillingSheetDoc.InvoiceDateTo { get { return InvoiceDateTo.DateTime; } set { InvoiceDateTo = new XWDateTime(value, SaveFormat.Date); } }
+        Jalterel.Core.Project.ClaimDoc.IBSMilesDoc Jalterel.Core.Project.ClaimDoc.IBillingSheetDoc.Miles { get { return Miles; } }
+        Jalterel.Core.Project.ClaimDoc.IBSNfipFeeScheduleDoc Jalterel.Core.Project.ClaimDoc.IBillingSheetDoc.NfipFeeSchedule { get { return NfipFeeSchedule; } }
+        Jalterel.Core.Project.ClaimDoc.IBSAdminFeeDoc Jalterel.Core.Project.ClaimDoc.IBillingSheetDoc.OldAdminFee { get { return OldAdminFee; } }
+        Jalterel.Core.Project.ClaimDoc.IBSOtherExpDoc Jalterel.Core.Project.ClaimDoc.IBillingSheetDoc.OtherExpenses { get { return OtherExpenses; } }
+        Jalterel.Core.Project.ClaimDoc.IBSPctOfLossDoc Jalterel.Core.Project.ClaimDoc.IBillingSheetDoc.PctOfLoss { get { return PctOfLoss; } }
+        Jalterel.Core.Project.ClaimDoc.IBSPhoneDoc Jalterel.Core.Project.ClaimDoc.IBillingSheetDoc.Phone { get { return Phone; } }
+        Jalterel.Core.Project.ClaimDoc.IBSPhotosDoc Jalterel.Core.Project.ClaimDoc.IBillingSheetDoc.Photos { get { return Photos; } }
+        Jalterel.Core.Project.ClaimDoc.IBSTAndEDoc Jalterel.Core.Project.ClaimDoc.IBillingSheetDoc.TAndE { get { return TAndE; } }
+
         public BillingSheetDoc() : base(TAG_NAME) {}
 
         public BillingSheetDoc([NotNull] BillingSheetDoc peer) : base(peer) {}
@@ -33,7 +48,7 @@ namespace Ixrerio.Data.ClaimDoc {
         /// Adds the amount to the running taxable sum only when the item is marked taxable;
         /// otherwise the sum is left as it was.
         /// </summary>
-        [MethodCertified(Review = MethodReview.Verified)]
+        [MethodCertified]
         private static void AddAmount(bool isTaxable, double amount, ref double taxable) {
             if (isTaxable) taxable += amount;
         }
@@ -44,7 +59,7 @@ namespace Ixrerio.Data.ClaimDoc {
         [NotNull]
         public BSAddlServicesDoc AddlServices {
             [SchemaMethod(SchemaType = SchemaType.Element,
-               Recurrance = Recurrance.AnyNumber, RequiresReview = true)]
+               Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get {
                 // The child is built on first read and cached, so the property never returns null.
                 return _addlServicesDoc ?? (_addlServicesDoc = new BSAddlServicesDoc(this));
@@ -57,7 +72,7 @@ namespace Ixrerio.Data.ClaimDoc {
         [NotNull]
         public BSDrvTimeDoc DrivingTime {
             [SchemaMethod(SchemaType = SchemaType.Element,
-               Recurrance = Recurrance.AnyNumber, RequiresReview = true)]
+               Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get {
                 return _drvTimeDoc ?? (_drvTimeDoc = new BSDrvTimeDoc(this));
             }
@@ -68,7 +83,7 @@ namespace Ixrerio.Data.ClaimDoc {
         /// Sum of the checked expense items before tax. An unchecked item adds nothing even if it
         /// holds values.
         /// </summary>
-        [MethodCertified(Review = MethodReview.Verified)]
+        [MethodCertified]
         public double ExpensesSubtotal {
             [SchemaMethod(ExcludeFromSchema = true)]    // Computable
             get {
@@ -87,13 +102,13 @@ namespace Ixrerio.Data.ClaimDoc {
         /// <summary>
         /// Expenses plus their tax, left unrounded. Rounding to cents happens only in Total.
         /// </summary>
-        [MethodCertified(Review = MethodReview.Verified)]
+        [MethodCertified]
         public double ExpensesTotal { [SchemaMethod(ExcludeFromSchema = true)] get { return ExpensesSubtotal + TaxOnExpenses; } }    // Computable
 
         [NotNull]
         public BSFlatRateDoc FlatRate {
             [SchemaMethod(SchemaType = SchemaType.Element,
-               Recurrance = Recurrance.AnyNumber, RequiresReview = true)]
+               Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get {
                 return (_flatRateDoc ?? (_flatRateDoc = new BSFlatRateDoc(this)));
             }
@@ -102,8 +117,8 @@ namespace Ixrerio.Data.ClaimDoc {
 
         [NotNull]
         public XWDateTime InvoiceDateFrom {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date,
-               Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date,
+               Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadDate(ATTR_INV_FROM);
             }
@@ -112,8 +127,8 @@ namespace Ixrerio.Data.ClaimDoc {
 
         [NotNull]
         public XWDateTime InvoiceDateTo {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date,
-               Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date,
+               Use = SchemaUsage.required, RequiresReview = true)]
             get {
                 return ReadDate(ATTR_INV_TO);
             }
@@ -123,7 +138,7 @@ namespace Ixrerio.Data.ClaimDoc {
         [NotNull]
         public BSMilesDoc Miles {
             [SchemaMethod(SchemaType = SchemaType.Element,
-               Recurrance = Recurrance.AnyNumber, RequiresReview = true)]
+               Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get {
                 return (_milesDoc ?? (_milesDoc = new BSMilesDoc(this)));
             }
@@ -133,7 +148,7 @@ namespace Ixrerio.Data.ClaimDoc {
         [NotNull]
         public BSNfipFeeScheduleDoc NfipFeeSchedule {
             [SchemaMethod(SchemaType = SchemaType.Element,
-               Recurrance = Recurrance.AnyNumber, RequiresReview = true)]
+               Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get {
                 return (_nfipFeeScheduleDoc ?? (_nfipFeeScheduleDoc = new BSNfipFeeScheduleDoc(this)));
             }
@@ -143,7 +158,7 @@ namespace Ixrerio.Data.ClaimDoc {
         [NotNull]
         public BSOtherExpDoc OtherExpenses {
             [SchemaMethod(SchemaType = SchemaType.Element,
-               Recurrance = Recurrance.AnyNumber, RequiresReview = true)]
+               Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get {
                 return (_otherExpDoc ?? (_otherExpDoc = new BSOtherExpDoc(this)));
             }
@@ -153,7 +168,7 @@ namespace Ixrerio.Data.ClaimDoc {
         [NotNull]
         public BSPctOfLossDoc PctOfLoss {
             [SchemaMethod(SchemaType = SchemaType.Element,
-               Recurrance = Recurrance.AnyNumber, RequiresReview = true)]
+               Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get {
                 return (_pctOfLossDoc ?? (_pctOfLossDoc = new BSPctOfLossDoc(this)));
             }
@@ -163,7 +178,7 @@ namespace Ixrerio.Data.ClaimDoc {
         [NotNull]
         public BSAdminFeeDoc OldAdminFee {
             [SchemaMethod(SchemaType = SchemaType.Element,
-               Recurrance = Recurrance.AnyNumber, RequiresReview = true)]
+               Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get {
                 return (_adminFeeDoc ?? (_adminFeeDoc = new BSAdminFeeDoc(this)));
             }
@@ -173,7 +188,7 @@ namespace Ixrerio.Data.ClaimDoc {
         [NotNull]
         public BSNewAdminFeeDoc AdminFeeWithFlatFee {
             [SchemaMethod(SchemaType = SchemaType.Element,
-               Recurrance = Recurrance.AnyNumber, RequiresReview = true)]
+               Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get {
                 return _adminFeeWithFlatRate ?? (_adminFeeWithFlatRate = new BSNewAdminFeeDoc(this));
             }
@@ -183,7 +198,7 @@ namespace Ixrerio.Data.ClaimDoc {
         [NotNull]
         public BSPhoneDoc Phone {
             [SchemaMethod(SchemaType = SchemaType.Element,
-               Recurrance = Recurrance.AnyNumber, RequiresReview = true)]
+               Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get {
                 return (_phoneDoc ?? (_phoneDoc = new BSPhoneDoc(this)));
             }
@@ -193,7 +208,7 @@ namespace Ixrerio.Data.ClaimDoc {
         [NotNull]
         public BSPhotosDoc Photos {
             [SchemaMethod(SchemaType = SchemaType.Element,
-               Recurrance = Recurrance.AnyNumber, RequiresReview = true)]
+               Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get {
                 return (_photosDoc ?? (_photosDoc = new BSPhotosDoc(this)));
             }
@@ -203,7 +218,7 @@ namespace Ixrerio.Data.ClaimDoc {
         /// <summary>
         /// Fee basis plus driving time, additional services and the newer admin fee, before tax.
         /// </summary>
-        [MethodCertified(Review = MethodReview.Verified)]
+        [MethodCertified]
         public double ServicesSubtotal {
             [SchemaMethod(ExcludeFromSchema = true)]    // Computable
             get {
@@ -238,13 +253,13 @@ namespace Ixrerio.Data.ClaimDoc {
         /// <summary>
         /// Services plus their tax, left unrounded.
         /// </summary>
-        [MethodCertified(Review = MethodReview.Verified)]
+        [MethodCertified]
         public double ServicesTotal { [SchemaMethod(ExcludeFromSchema = true)] get { return ServicesSubtotal + TaxOnServices; } }    // Computable
 
         [NotNull]
         public BSTAndEDoc TAndE {
             [SchemaMethod(SchemaType = SchemaType.Element,
-               Recurrance = Recurrance.AnyNumber, RequiresReview = true)]
+               Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get {
                 return _tAndEDoc ?? (_tAndEDoc = new BSTAndEDoc(this));
             }
@@ -254,19 +269,19 @@ namespace Ixrerio.Data.ClaimDoc {
         /// <summary>
         /// Sum of both tax parts. Each part is already zero when taxes are off.
         /// </summary>
-        [MethodCertified(Review = MethodReview.Verified)]
+        [MethodCertified]
         public double TaxAmount { [SchemaMethod(ExcludeFromSchema = true)] get { return TaxOnServices + TaxOnExpenses; } }    // Computable
 
         public bool TaxesChecked {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool,
-               Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+               Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_TAX_CHECKED); }
             set { Write(ATTR_TAX_CHECKED, value); }
         }
 
         public double TaxesPercent {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool,
-               Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+               Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_TAX_PCT); }
             set { Write(ATTR_TAX_PCT, value); }
         }
@@ -275,7 +290,7 @@ namespace Ixrerio.Data.ClaimDoc {
         /// Tax on the checked expense items that are marked taxable. Example: taxable 200.00 at
         /// TaxesPercent 8 gives 200 * 8 / 100 = 16.00.
         /// </summary>
-        [MethodCertified(Review = MethodReview.Verified)]
+        [MethodCertified]
         public double TaxOnExpenses {
             [SchemaMethod(ExcludeFromSchema = true)]    // Computable
             get {
@@ -299,7 +314,7 @@ namespace Ixrerio.Data.ClaimDoc {
         /// Tax on services. It must follow the same fee-basis priority and admin-fee choice as
         /// ServicesSubtotal, or the tax would be figured on a fee that is not billed.
         /// </summary>
-        [MethodCertified(Review = MethodReview.Verified)]
+        [MethodCertified]
         public double TaxOnServices {
             [SchemaMethod(ExcludeFromSchema = true)]    // Computable
             get {
@@ -334,15 +349,15 @@ namespace Ixrerio.Data.ClaimDoc {
         }
 
         public string InvoiceNum { 
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, 
-                Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, 
+                Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_INVOICE_NUM); } 
             set { Write(ATTR_INVOICE_NUM, value); }
         }
 
         public string Attention {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, 
-                Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, 
+                Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_ATTN); }
             set { Write(ATTR_ATTN, value); }
         }
@@ -353,12 +368,12 @@ namespace Ixrerio.Data.ClaimDoc {
         /// printed totals. Example: 100.004 and 50.004 give 100.00 + 50.00 = 150.00, whereas
         /// rounding the sum 150.008 would give 150.01.
         /// </summary>
-        [MethodCertified(Review = MethodReview.Verified)]
+        [MethodCertified]
         public double Total {[SchemaMethod(ExcludeFromSchema = true)] get {return SysMath.Round(ServicesTotal, 2) + SysMath.Round(ExpensesTotal, 2);}}    // Computable
 
         public string ExplanationOfCharges { 
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, 
-                Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, 
+                Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_EXPL_CHARGES); } 
             set { Write(ATTR_EXPL_CHARGES, value); }
         }

@@ -10,8 +10,14 @@ namespace Ixrerio.Data.ClaimDoc
   /// are stored as codes from lazily built lists; the remaining values are plain attributes.
   /// </summary>
   [ClassCertified( NoMonetaryCalculations=true )]
-  public class BuildingDoc :ConditionsDoc
+  public class BuildingDoc :ConditionsDoc, Jalterel.Core.Project.ClaimDoc.IBuildingDoc
   {
+    System.DateTime Jalterel.Core.Project.ClaimDoc.IBuildingDoc.FirmDate { get { return FirmDate.DateTime; } set { FirmDate = new XWDateTime(value, SaveFormat.Date); } }
+    Jalterel.Core.Project.OccupancyEnum Jalterel.Core.Project.ClaimDoc.IBuildingDoc.Occupancy { get { return (Jalterel.Core.Project.OccupancyEnum)Occupancy; } set { Occupancy = (OccupancyEnum)value; } }
+    Jalterel.Core.Project.ResidencyEnum Jalterel.Core.Project.ClaimDoc.IBuildingDoc.Residency { get { return (Jalterel.Core.Project.ResidencyEnum)Residency; } set { Residency = (ResidencyEnum)value; } }
+    Jalterel.Core.Project.BuildingTypeEnum Jalterel.Core.Project.ClaimDoc.IBuildingDoc.Type { get { return (Jalterel.Core.Project.BuildingTypeEnum)Type; } set { Type = (BuildingTypeEnum)value; } }
+    Jalterel.Core.Project.UnderConstructionEnum Jalterel.Core.Project.ClaimDoc.IBuildingDoc.UnderConstruction { get { return (Jalterel.Core.Project.UnderConstructionEnum)UnderConstruction; } set { UnderConstruction = (UnderConstructionEnum)value; } }
+
 		/// <summary>
 		/// Each list is built on the first read of its property and reused afterwards; all start
 		/// null.
@@ -80,7 +86,7 @@ namespace Ixrerio.Data.ClaimDoc
     // make
     [NotNull]
     public string Make
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.WhString, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ReadString( ATTR_MAKE ); }
       // Make, Model, SerialNo and SourceOfVerification are free text written as given, with no
       // list lookup.
@@ -88,19 +94,19 @@ namespace Ixrerio.Data.ClaimDoc
     // model
     [NotNull]
     public string Model
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.WhString, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ReadString( ATTR_MODEL ); }
       set { Write( ATTR_MODEL, value ); } }
     // occupancy
     public OccupancyEnum Occupancy
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.WdString, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return OccupancyList.GetEnumValue( ReadString( ATTR_OCCUPANCY ) ); }
       // Written as the list's stored code for the value, so only the four listed occupancies have
       // a defined code.
       set { Write( ATTR_OCCUPANCY, OccupancyList.GetDbValue( value ) ); } }
     // residency
     public ResidencyEnum Residency
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.WdString, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ResidencyList.GetEnumValue( ReadString( ATTR_RESIDENCY ) ); }
       // Residency codes go through ResidencyList in both directions, which keeps reads and writes
       // symmetric.
@@ -108,53 +114,53 @@ namespace Ixrerio.Data.ClaimDoc
     // serial no
     [NotNull]
     public string SerialNo
-    {	[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.WhString, Use=SchemaUsage.Optional, RequiresReview=true )]
+    {	[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ReadString( ATTR_SERIAL );	}
 	// Written as given; the getter is marked NotNull.
 	set { Write( ATTR_SERIAL, value );	} }
     // source
     [NotNull]
     public string SourceOfVerification
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.WhString, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ReadString( ATTR_SOURCE ); }
       set { Write( ATTR_SOURCE, value ); } }
     // title verified
     public bool TitleVerified
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ReadBool( ATTR_VERIFIED ); }
 	// Stored under the attribute "verified", not "titleVerified".
 	set { Write( ATTR_VERIFIED, value ); } }
     // building type
     public BuildingTypeEnum Type
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.WdString, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return BuildingTypeList.GetEnumValue( ReadString( ATTR_TYPE ) ); }
       // Shares the attribute name "type" with the other claim elements, but uses building type
       // codes.
       set { Write( ATTR_TYPE, BuildingTypeList.GetDbValue( value ) ); } }
     // under construction
     public UnderConstructionEnum UnderConstruction
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.WdString, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return UnderConstructionList.GetEnumValue( ReadString( ATTR_CONSTRUCT ) ); }
       // Stored under "underConstruction" as a code from UnderConstructionList.
       set { Write( ATTR_CONSTRUCT, UnderConstructionList.GetDbValue( value ) ); } }
     // firmdate
     [NotNull]
     public XWDateTime FirmDate
-    {	[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Date, Use=SchemaUsage.Optional, RequiresReview=true )]
+    {	[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_date, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ReadDate( ATTR_FIRM_DATE ); }	
 		// Dates go through WriteDate and ReadDate rather than the string and bool helpers, so the
 		// stored form is whatever those helpers use.
 		set { WriteDate( ATTR_FIRM_DATE, value );	} }
     // pre firm
     public bool PreFirm
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ReadBool( ATTR_PRE_FIRM ); }
       // PreFirm and PostFirm are separate flags; nothing here stops both from being true or both
       // false.
       set { Write( ATTR_PRE_FIRM, value ); } }
     // post firm
     public bool PostFirm
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ReadBool( ATTR_POST_FIRM ); }
       set { Write( ATTR_POST_FIRM, value ); } }
     // XactDoc
@@ -183,11 +189,13 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Shared base for building and contents elements, giving both the "condition" attribute.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations=true )]
-  public abstract class ConditionsDoc :XactDoc
+  public abstract class ConditionsDoc :XactDoc, Jalterel.Core.Project.ClaimDoc.IConditionsDoc
 	{
+    Jalterel.Core.Project.PriorConditionEnum Jalterel.Core.Project.ClaimDoc.IConditionsDoc.PriorCondition { get { return (Jalterel.Core.Project.PriorConditionEnum)PriorCondition; } set { PriorCondition = (PriorConditionEnum)value; } }
+
     // prior condition
     public PriorConditionEnum PriorCondition
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.WdString, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return new PriorConditionList().GetEnumValue( ReadString( ATTR_CONDITION ) ); }
       // A new PriorConditionList is built on every get and set instead of being cached, so each
       // access allocates the full list.

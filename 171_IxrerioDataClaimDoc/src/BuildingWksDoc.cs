@@ -9,8 +9,11 @@ namespace Ixrerio.Data.ClaimDoc
     /// attribute read and written through the base class, so the element holds the value and no
     /// copy is kept here.
     /// </summary>
-    public class BuildingWksDoc : XactDoc
+    public class BuildingWksDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IBuildingWksDoc
     {
+        Jalterel.Core.Project.ClaimDoc.IBuildingWksItemsDoc Jalterel.Core.Project.ClaimDoc.IBuildingWksDoc.Items { get { return Items; } }
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IBuildingWksDoc.ReportDate { get { return ReportDate.DateTime; } set { ReportDate = new XWDateTime(value, SaveFormat.Date); } }
+
         /// <summary>
         /// Standalone element with no parent.
         /// </summary>
@@ -51,7 +54,7 @@ namespace Ixrerio.Data.ClaimDoc
         {
             // Each attribute below is declared Required and flagged for review in the schema
             // metadata.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_AGE); }
             set { Write(ATTR_AGE, value); }
         }
@@ -60,7 +63,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public int Baths
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_BATHS); }
             set { Write(ATTR_BATHS, value); }
         }
@@ -69,7 +72,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string BuildingType
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_TYPE); }
             set { Write(ATTR_TYPE, value); }
         }
@@ -78,7 +81,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double Depreciation
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_DEPR); }
             set { Write(ATTR_DEPR, value); }
         }
@@ -87,7 +90,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string Dimensions
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_DIM); }
             set { Write(ATTR_DIM, value); }
         }
@@ -96,7 +99,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double EstReplCost
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_REPL_COST); }
             set { Write(ATTR_REPL_COST, value); }
         }
@@ -105,7 +108,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string ExteriorWall
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_EXTWALL); }
             set { Write(ATTR_EXTWALL, value); }
         }
@@ -114,7 +117,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool FinishedBasement
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_FINISHED); }
             set { Write(ATTR_FINISHED, value); }
         }
@@ -127,7 +130,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public string FoundationType
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_FOUND); }
             set { Write(ATTR_FOUND, value); }
         }
@@ -136,7 +139,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string InteriorWall
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_INTWALL); }
             set { Write(ATTR_INTWALL, value); }
         }
@@ -149,7 +152,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public BuildingWksItemsDoc Items
         {
-            [SchemaMethod(SchemaType = SchemaType.XactDoc, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 // Lazy creation means merely reading Items attaches a child under this element.
@@ -167,7 +170,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public XWDateTime ReportDate
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDate(ATTR_DATE); }
             // Dates go through the date-specific writer rather than the generic Write used for the
             // other attributes.
@@ -178,7 +181,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public int Rooms
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_ROOMS); }
             set { Write(ATTR_ROOMS, value); }
         }
@@ -187,7 +190,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public int SquareFeet
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_SQFT); }
             set { Write(ATTR_SQFT, value); }
         }
@@ -196,7 +199,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public int Stories
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_STORIES); }
             set { Write(ATTR_STORIES, value); }
         }
@@ -205,7 +208,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public int PerimeterID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_PERIMETER_ID); }
             set { Write(ATTR_PERIMETER_ID, value); }
         }
@@ -214,7 +217,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string PerimeterName
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_PERIMETER_NAME); }
             set { Write(ATTR_PERIMETER_NAME, value); }
         }

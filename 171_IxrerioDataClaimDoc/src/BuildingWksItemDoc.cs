@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ClaimDoc {
     /// It holds values only and computes nothing.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class BuildingWksItemDoc : XactDocContained {
+    public class BuildingWksItemDoc : XactDocContained, Jalterel.Core.Project.ClaimDoc.IBuildingWksItemDoc {
         /// <summary>
         /// Element tag for this item. It lets the same class be written under a tag other than
         /// ITEM.
@@ -34,43 +34,43 @@ namespace Ixrerio.Data.ClaimDoc {
         /// set comes back as whatever ReadDouble gives for a missing attribute.
         /// </summary>
         public double Depreciation { 
-            [SchemaMethod(SchemaType = SchemaType.Attribute,  TypeOfData = TypeOfData.Double, 
-               Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,  TypeOfData = TypeOfData.type_double, 
+               Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_DEPR); } 
             set { Write(ATTR_DEPR, value); }
         }
 
         public string Description { 
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-               Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+               Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_DESC); }
             set { Write(ATTR_DESC, value); }
         }
         
         public double FloodLoss { 
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double,
-               Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+               Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_FLOOD); }
             set { Write(ATTR_FLOOD, value); }
         }
 
         public int Quantity { 
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int,
-               Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+               Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_QTY); }
             set { Write(ATTR_QTY, value); }
         }
 
         public double RepairCost {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double,
-               Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+               Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_COST); }
             set { Write(ATTR_COST, value); }
         }
 
         public double WindLoss { 
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double,
-               Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+               Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_WIND); }
             set { Write(ATTR_WIND, value); }
         }

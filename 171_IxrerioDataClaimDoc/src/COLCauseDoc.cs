@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// boolean attribute, and Explanation holds free text.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class COLCauseDoc : XactDoc
+    public class COLCauseDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.ICOLCauseDoc
     {
         /// <summary>
         /// Standalone element with no parent.
@@ -39,7 +39,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool DebrisAccumulation
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_DEBRIS); }
             set { Write(ATTR_DEBRIS, value); }
         }
@@ -48,7 +48,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool ExcessiveDamWaterRelease
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_DAM); }
             set { Write(ATTR_DAM, value); }
         }
@@ -57,7 +57,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool ExcessiveWaterRelease
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_WATER); }
             set { Write(ATTR_WATER, value); }
         }
@@ -66,7 +66,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool FailureToUsePumps
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_USEPUMPS); }
             set { Write(ATTR_USEPUMPS, value); }
         }
@@ -75,7 +75,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool ImproperBuilding
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_BUILDING); }
             set { Write(ATTR_BUILDING, value); }
         }
@@ -84,7 +84,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool ImproperDiversionOfWater
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_DIVERSION); }
             set { Write(ATTR_DIVERSION, value); }
         }
@@ -93,7 +93,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool IgnoringFloodplainManagement
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_FLOODPLAIN); }
             set { Write(ATTR_FLOODPLAIN, value); }
         }
@@ -102,7 +102,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool ImproperGrading
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_GRADING); }
             set { Write(ATTR_GRADING, value); }
         }
@@ -111,7 +111,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool InadequatePumps
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_PUMPS); }
             set { Write(ATTR_PUMPS, value); }
         }
@@ -120,7 +120,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool InadequateSewerLines
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_SEWER); }
             set { Write(ATTR_SEWER, value); }
         }
@@ -129,7 +129,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool NegligentMaintenanceOfSewerLines
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_MAINT); }
             set { Write(ATTR_MAINT, value); }
         }
@@ -141,7 +141,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public bool OtherFactors
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_OTHER); }
             set { Write(ATTR_OTHER, value); }
         }
@@ -154,7 +154,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public string Explanation
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_EXPLAIN); }
             set { Write(ATTR_EXPLAIN, value); }
         }

@@ -8,8 +8,10 @@ namespace Ixrerio.Data.ClaimDoc
     /// The insured's part of a cause-of-loss record, stored as the INSURED element.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class COLInsuredDoc : XactDoc
+    public class COLInsuredDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.ICOLInsuredDoc
     {
+        System.DateTime Jalterel.Core.Project.ClaimDoc.ICOLInsuredDoc.DateAdvised { get { return DateAdvised.DateTime; } set { DateAdvised = new XWDateTime(value, SaveFormat.Date); } }
+
         /// <summary>
         /// Standalone element with no parent.
         /// </summary>
@@ -32,7 +34,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool Advised
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_ADVISED); }
             set { Write(ATTR_ADVISED, value); }
         }
@@ -44,7 +46,7 @@ namespace Ixrerio.Data.ClaimDoc
         {
             // The schema metadata marks this as Boolean, but the value is read and written as a
             // string. Whether a lawyer is involved is held separately in HasAttorney.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_ATTY); }
             set { Write(ATTR_ATTY, value); }
         }
@@ -55,7 +57,7 @@ namespace Ixrerio.Data.ClaimDoc
         public XWDateTime DateAdvised
         {
             // Stored in the attribute named "date", written through the date-specific writer.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDate(ATTR_DATE); }
             set { WriteDate(ATTR_DATE, value); }
         }
@@ -64,7 +66,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool HasAttorney
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_HASATTY); }
             set { Write(ATTR_HASATTY, value); }
         }

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// Third-party details for a cause-of-loss record, stored as the PARTY element.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class COLPartyDoc : XactDoc
+    public class COLPartyDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.ICOLPartyDoc
     {
         /// <summary>
         /// Standalone element with no parent.
@@ -32,7 +32,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string Address
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_ADDR); }
             set { Write(ATTR_ADDR, value); }
         }
@@ -45,7 +45,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public string InsuredBy
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_INSBY); }
             set { Write(ATTR_INSBY, value); }
         }
@@ -54,7 +54,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool IsInsured
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_ISINS); }
             set { Write(ATTR_ISINS, value); }
         }
@@ -63,7 +63,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string Name
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_NAME); }
             set { Write(ATTR_NAME, value); }
         }

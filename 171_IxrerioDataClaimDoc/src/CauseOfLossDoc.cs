@@ -7,8 +7,12 @@ namespace Ixrerio.Data.ClaimDoc
     /// Cause-of-loss record. It holds three single child documents plus three editor-text notes.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class CauseOfLossDoc : XactDoc
+    public class CauseOfLossDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.ICauseOfLossDoc
     {
+        Jalterel.Core.Project.ClaimDoc.ICOLCauseDoc Jalterel.Core.Project.ClaimDoc.ICauseOfLossDoc.Cause { get { return Cause; } }
+        Jalterel.Core.Project.ClaimDoc.ICOLInsuredDoc Jalterel.Core.Project.ClaimDoc.ICauseOfLossDoc.Insured { get { return Insured; } }
+        Jalterel.Core.Project.ClaimDoc.ICOLPartyDoc Jalterel.Core.Project.ClaimDoc.ICauseOfLossDoc.Party { get { return Party; } }
+
         /// <summary>
         /// Standalone element with no parent.
         /// </summary>
@@ -44,7 +48,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public COLCauseDoc Cause
         {
-            [SchemaMethod(SchemaType = SchemaType.XactDoc, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_causeDoc == null)
@@ -63,7 +67,7 @@ namespace Ixrerio.Data.ClaimDoc
         {
             // Editor text is schema-typed as an XactDoc rather than an attribute, and goes through
             // the editor-text reader and writer.
-            [SchemaMethod(SchemaType = SchemaType.XactDoc, TypeOfData = TypeOfData.EditorText, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return ReadEditorText(ATTR_FURTHER); }
             set { WriteEditorText(ATTR_FURTHER, value); }
         }
@@ -73,7 +77,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public COLInsuredDoc Insured
         {
-            [SchemaMethod(SchemaType = SchemaType.XactDoc, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_insuredDoc == null)
@@ -88,7 +92,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string LimitingStatutes
         {
-            [SchemaMethod(SchemaType = SchemaType.XactDoc, TypeOfData = TypeOfData.EditorText, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return ReadEditorText(ATTR_STATUTES); }
             set { WriteEditorText(ATTR_STATUTES, value); }
         }
@@ -98,7 +102,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public COLPartyDoc Party
         {
-            [SchemaMethod(SchemaType = SchemaType.XactDoc, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_partyDoc == null)
@@ -113,7 +117,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string StateInvestigation
         {
-            [SchemaMethod(SchemaType = SchemaType.XactDoc, TypeOfData = TypeOfData.EditorText, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return ReadEditorText(ATTR_STATE); }
             set { WriteEditorText(ATTR_STATE, value); }
         }

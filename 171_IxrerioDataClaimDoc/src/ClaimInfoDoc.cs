@@ -5,8 +5,54 @@ using Ixrerio.Data.Res;
 namespace Ixrerio.Data.ClaimDoc
 {
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ClaimInfoDoc : XactDoc
+    public class ClaimInfoDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc
     {
+        Jalterel.Core.Project.ClaimDoc.IActivitiesDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.Activities { get { return Activities; } }
+        Jalterel.Core.Project.ClaimDoc.IAddlLivingExpDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.AddlLivingExpenses { get { return AddlLivingExpenses; } }
+        Jalterel.Core.Project.ClaimDoc.IAdminInfoDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.AdminInfo { get { return AdminInfo; } }
+        Jalterel.Core.Project.ClaimDoc.IAgreedAppReportDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.AgreedAppReport { get { return AgreedAppReport; } }
+        Jalterel.Core.Project.ClaimDoc.IAppraisalPlusDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.AppraisalPlus { get { return AppraisalPlus; } }
+        Jalterel.Core.Project.ClaimDoc.IAppraisalRecapDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.AppraisalRecap { get { return AppraisalRecap; } }
+        Jalterel.Core.Project.ClaimDoc.IAssignmentReferralDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.AssignmentReferral { get { return AssignmentReferral; } }
+        Jalterel.Core.Project.ClaimDoc.IBillingSheetDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.BillingSheet { get { return BillingSheet; } }
+        Jalterel.Core.Project.ClaimDoc.IBuildingWksDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.BuildingWks { get { return BuildingWks; } }
+        Jalterel.Core.Project.ClaimDoc.ICauseOfLossDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.CauseOfLoss { get { return CauseOfLoss; } }
+        Jalterel.Core.Project.ClaimDoc.IContactLetterDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.ContactLetter { get { return ContactLetter; } }
+        Jalterel.Core.Project.ClaimDoc.IContentsWksDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.ContentsWks { get { return ContentsWks; } }
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.DateClaimModified { get { return DateClaimModified.DateTime; } set { DateClaimModified = new XWDateTime(value, SaveFormat.DateTime); } }
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.DateClaimUploaded { get { return DateClaimUploaded.DateTime; } set { DateClaimUploaded = new XWDateTime(value, SaveFormat.DateTime); } }
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.DateClosed { get { return DateClosed.DateTime; } set { DateClosed = new XWDateTime(value, SaveFormat.DateTime); } }
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.DateCreated { get { return DateCreated.DateTime; } set { DateCreated = new XWDateTime(value, SaveFormat.DateTime); } }
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.DateLastModified { get { return DateLastModified.DateTime; } set { DateLastModified = new XWDateTime(value, SaveFormat.DateTime); } }
+        Jalterel.Core.Project.ClaimDoc.IEvvezoDayCardDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.Daycard { get { return Daycard; } }
+        Jalterel.Core.Project.ClaimDoc.IEvvezoACVProofOfLossDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.EvvezoACVProofOfLoss { get { return EvvezoACVProofOfLoss; } }
+        Jalterel.Core.Project.ClaimDoc.IFinalRptDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.FinalRpt { get { return FinalRpt; } }
+        Jalterel.Core.Project.ClaimDoc.IGenACVProofOfLossDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.GenACVProofOfLoss { get { return GenACVProofOfLoss; } }
+        Jalterel.Core.Project.ClaimDoc.IGeneralLossRptDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.GeneralLossRpt { get { return GeneralLossRpt; } }
+        Jalterel.Core.Project.ClaimDoc.IICCAdjusterReportDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.ICCAdjusterReport { get { return ICCAdjusterReport; } }
+        Jalterel.Core.Project.ClaimDoc.IInsuredCorrespondenceDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.InsuredCorrespondence { get { return InsuredCorrespondence; } }
+        Jalterel.Core.Project.ClaimDoc.ILossInfoDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.LossInfo { get { return LossInfo; } }
+        Jalterel.Core.Project.ClaimDoc.ILossRecapDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.LossRecap { get { return LossRecap; } }
+        Jalterel.Core.Project.ClaimDoc.IMobileHomeWorksheetDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.MobileHomeWorksheet { get { return MobileHomeWorksheet; } }
+        Jalterel.Core.Project.ClaimDoc.INarrativeRptDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.NarrativeRpt { get { return NarrativeRpt; } }
+        Jalterel.Core.Project.ClaimDoc.INoticeOfLossDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.NoticeOfLoss { get { return NoticeOfLoss; } }
+        Jalterel.Core.Project.ClaimDoc.IPrelimDmgAssessmentDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.PrelimDmgAssessment { get { return PrelimDmgAssessment; } }
+        // PrelimDamageAssessmentDoc is written against Core.Sys.XactDocs' XactDocMultiple and stays out of
+        // this build (see the project file).
+        Jalterel.Core.Project.ClaimDoc.IPrelimDamageAssessmentDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.PrelimDamageAssessment { get { throw new System.NotSupportedException("PrelimDamageAssessmentDoc is not built"); } }
+        Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.PreliminaryRpt { get { return PreliminaryRpt; } }
+        Jalterel.Core.Project.ClaimDoc.IProgressRptDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.ProgressRpt { get { return ProgressRpt; } }
+        Jalterel.Core.Project.ClaimDoc.ICombinedProofOfLoss Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.ProofOfLoss { get { return ProofOfLoss; } }
+        Jalterel.Core.Project.ClaimDoc.IPropertyAdjTransDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.PropertyAdjTrans { get { return PropertyAdjTrans; } }
+        Jalterel.Core.Project.ClaimDoc.IPropertyReportDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.PropertyReport { get { return PropertyReport; } }
+        Jalterel.Core.Project.ClaimDoc.IRCVProofOfLossDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.RCVProofOfLoss { get { return RCVProofOfLoss; } }
+        Jalterel.Core.Project.ClaimDoc.IReinspectionPlusDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.ReinspectionPlus { get { return ReinspectionPlus; } }
+        Jalterel.Core.Project.ClaimDoc.IReplacementCostRptDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.ReplacementCostRpt { get { return ReplacementCostRpt; } }
+        Jalterel.Core.Project.ClaimDoc.IServiceHistoryDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.ServiceHistory { get { return ServiceHistory; } }
+        Jalterel.Core.Project.ClaimDoc.IStatementOfLossRptDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.StatementOfLoss { get { return StatementOfLoss; } }
+        Jalterel.Core.Project.ClaimDoc.IStatementOfLossDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.StatementOfLossInfo { get { return StatementOfLossInfo; } }
+        Jalterel.Core.Project.ClaimDoc.ITagRptDoc Jalterel.Core.Project.ClaimDoc.IClaimInfoDoc.TagRpt { get { return TagRpt; } }
+
         // ********************************* XML tag names **********************************
         internal static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("CLAIM_INFO");
         internal static readonly XMLTag ATTR_CLAIM_MODIFIED = XMLTagStrings.GetTag("claimModified");
@@ -252,7 +298,7 @@ namespace Ixrerio.Data.ClaimDoc
         {
             // When the attribute is absent, ReadBool decides the value, so the effect of a missing
             // flag depends on that default.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (ReadBool(ATTR_AUTO_UPDATE_CM)); }
             set { Write(ATTR_AUTO_UPDATE_CM, value); }
         }
@@ -266,7 +312,7 @@ namespace Ixrerio.Data.ClaimDoc
         public bool AutoUpdateLossRecap
         {
             // Works the same way as AutoUpdateCM, but for the Loss Recap forms.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (ReadBool(ATTR_AUTO_UPDATE_LOSS_RECAP)); }
             set { Write(ATTR_AUTO_UPDATE_LOSS_RECAP, value); }
         }
@@ -281,7 +327,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public ActivitiesDoc Activities
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 // Each form wrapper is created on first read and cached for the life of this
@@ -308,7 +354,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public EvvezoDayCardDoc Daycard
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_dayCard.IsNull())
@@ -329,7 +375,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AddlLivingExpDoc AddlLivingExpenses
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_addlLivingExpDoc.IsNull())
@@ -350,7 +396,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AppraisalPlusDoc AppraisalPlus
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_appraisalPlusDoc.IsNull())
@@ -371,7 +417,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AppraisalRecapDoc AppraisalRecap
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_appraisalRecapDoc.IsNull())
@@ -392,7 +438,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AssignmentReferralDoc AssignmentReferral
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_assignmentReferralDoc.IsNull())
@@ -413,7 +459,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public BillingSheetDoc BillingSheet
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_billingDoc.IsNull())
@@ -434,7 +480,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public BuildingWksDoc BuildingWks
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_buildingDoc.IsNull())
@@ -455,7 +501,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public CauseOfLossDoc CauseOfLoss
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_causeDoc.IsNull())
@@ -476,7 +522,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public ContentsWksDoc ContentsWks
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_contentsDoc.IsNull())
@@ -497,7 +543,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public EvvezoACVProofOfLossDoc EvvezoACVProofOfLoss
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_evvezoACVProofDoc.IsNull())
@@ -520,7 +566,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string CompanyHeader
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (ReadString(ATTR_COMPANY_HDR)); }
             set { Write(ATTR_COMPANY_HDR, value); }
         }
@@ -532,7 +578,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public XWDateTime DateCreated
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (ReadDateTime(ATTR_CREATED)); }
             set { Write(ATTR_CREATED, value); }
         }
@@ -542,7 +588,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public XWDateTime DateClaimModified
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (ReadDateTime(ATTR_CLAIM_MODIFIED)); }
             set { Write(ATTR_CLAIM_MODIFIED, value); }
         }
@@ -551,7 +597,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public XWDateTime DateClaimUploaded
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (ReadDateTime(ATTR_CLAIM_UPLOADED)); }
             set { Write(ATTR_CLAIM_UPLOADED, value); }
         }
@@ -562,7 +608,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public XWDateTime DateClosed
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (ReadDateTime(ATTR_CLOSED)); }
             set { Write(ATTR_CLOSED, value); }
         }
@@ -573,7 +619,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public XWDateTime DateLastModified
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (ReadDateTime(ATTR_MODIFIED)); }
             set { Write(ATTR_MODIFIED, value); }
         }
@@ -587,7 +633,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string FileNotes
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, TypeOfData = TypeOfData.String, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return (ReadEditorText(ATTR_FILE_NOTES)); }
             set { WriteEditorText(ATTR_FILE_NOTES, value); }
         }
@@ -602,7 +648,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public FinalRptDoc FinalRpt
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_finalDoc.IsNull())
@@ -622,7 +668,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public bool UseNewFloodFormUI
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (ReadBool(ATTR_USE_NEW_FLOOD_FORM_UI)); }
             set { Write(ATTR_USE_NEW_FLOOD_FORM_UI, value); }
         }
@@ -634,7 +680,7 @@ namespace Ixrerio.Data.ClaimDoc
         {
             // This property has no getter; read it through GetPrintNFIPHeader, which also supplies
             // the default.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             set
             {
                 // The value is always written, even false, so a stored false is kept and not
@@ -658,7 +704,7 @@ namespace Ixrerio.Data.ClaimDoc
         public bool PrintFormNumber
         {
             // Write-only like PrintNFIPHeader; read it through GetPrintFormNumber.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             set
             {
                 // Written even when false so the getter sees the attribute as present and does not
@@ -673,7 +719,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public CombinedProofOfLoss ProofOfLoss
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_combinedProofOfLoss.IsNull())
@@ -694,7 +740,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public GenACVProofOfLossDoc GenACVProofOfLoss
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_genACVProofDoc.IsNull())
@@ -715,7 +761,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public GeneralLossRptDoc GeneralLossRpt
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_generalDoc.IsNull())
@@ -736,7 +782,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public LossInfoDoc LossInfo
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_lossDoc.IsNull())
@@ -757,7 +803,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public NarrativeRptDoc NarrativeRpt
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_narrativeDoc.IsNull())
@@ -780,7 +826,7 @@ namespace Ixrerio.Data.ClaimDoc
         {
             // Stored as editor text under the NOTES element and declared as HTML in the schema.
             // FileNotes is a separate value under its own tag.
-            [SchemaMethod(SchemaType = SchemaType.SubElement, TypeOfData = TypeOfData.HTML, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return (ReadEditorText(ELE_NOTES)); }
             set { WriteEditorText(ELE_NOTES, value); }
         }
@@ -791,7 +837,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public NoticeOfLossDoc NoticeOfLoss
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_noticeDoc.IsNull())
@@ -812,7 +858,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public PreliminaryRptDoc PreliminaryRpt
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_preliminaryDoc.IsNull())
@@ -833,7 +879,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public ProgressRptDoc ProgressRpt
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_progressRptDoc.IsNull())
@@ -854,7 +900,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public PropertyAdjTransDoc PropertyAdjTrans
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_propAdjTransDoc.IsNull())
@@ -875,7 +921,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public ReplacementCostRptDoc ReplacementCostRpt
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_replacementDoc.IsNull())
@@ -896,7 +942,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public RCVProofOfLossDoc RCVProofOfLoss
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_rcvProofOfLossDoc.IsNull())
@@ -917,7 +963,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public ServiceHistoryDoc ServiceHistory
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_servHistDoc.IsNull())
@@ -938,7 +984,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public StatementOfLossRptDoc StatementOfLoss
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_statementDoc.IsNull())
@@ -959,7 +1005,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public TagRptDoc TagRpt
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_tagDoc.IsNull())
@@ -980,7 +1026,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string UserID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (ReadString(ATTR_USER_ID)); }
             set { Write(ATTR_USER_ID, value); }
         }
@@ -991,7 +1037,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AdminInfoDoc AdminInfo
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_adminDoc.IsNull())
@@ -1012,7 +1058,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public LossRecapDoc LossRecap
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_lossRecapDoc.IsNull())
@@ -1033,7 +1079,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public ReinspectionPlusDoc ReinspectionPlus
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_reinspectionPlus.IsNull())
@@ -1054,7 +1100,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public StatementOfLossDoc StatementOfLossInfo
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_solDoc.IsNull())
@@ -1075,7 +1121,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public ContactLetterDoc ContactLetter
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_contactLetterDoc.IsNull())
@@ -1097,7 +1143,7 @@ namespace Ixrerio.Data.ClaimDoc
         {
             // This is a stored flag that callers set. It is independent of whether the AdminInfo
             // element exists, unlike the Has...Run methods above.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (ReadBool(ATTR_ADMIN_SCREEN_RUN)); }
             set { Write(ATTR_ADMIN_SCREEN_RUN, value); }
         }
@@ -1108,7 +1154,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AgreedAppReportDoc AgreedAppReport
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_agreedAppReport.IsNull())
@@ -1129,7 +1175,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public InsuredCorrespondenceDoc InsuredCorrespondence
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_insuredCorr.IsNull())
@@ -1150,7 +1196,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public PropertyReportDoc PropertyReport
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_propertyReport.IsNull())
@@ -1171,7 +1217,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public ICCAdjusterReportDoc ICCAdjusterReport
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_iccAdjusterReport.IsNull())
@@ -1192,7 +1238,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public MobileHomeWorksheetDoc MobileHomeWorksheet
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_mobileHomeWorksheet.IsNull())
@@ -1213,7 +1259,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public PrelimDmgAssessmentDoc PrelimDmgAssessment
         {
-            [SchemaMethod(SchemaType = SchemaType.SubElement, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_prelimDmgAssessment.IsNull())

@@ -8,8 +8,10 @@ namespace Ixrerio.Data.ClaimDoc
     /// This class is the replacement-cost report element. Each property reads or writes one
     /// attribute of the REPLACEMENT_COST_RPT element through the XactDoc helpers.
     /// </summary>
-    public class ReplacementCostRptDoc : XactDoc
+    public class ReplacementCostRptDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IReplacementCostRptDoc
     {
+        Jalterel.Core.Project.FiledUnitsEnum Jalterel.Core.Project.ClaimDoc.IReplacementCostRptDoc.FiledUnits { get { return (Jalterel.Core.Project.FiledUnitsEnum)FiledUnits; } set { FiledUnits = (FiledUnitsEnum)value; } }
+
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("REPLACEMENT_COST_RPT");
 
         // attributes
@@ -42,8 +44,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public int DaysToFile
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Int,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadInt(ATTR_DAYS);
             }
@@ -53,8 +55,8 @@ namespace Ixrerio.Data.ClaimDoc
         }
 
         public FiledUnitsEnum FiledUnits {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Enum,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 // A new CombinedRCV_POL is built on every read only to reach its FiledUnitsList
                 // mapping. The attribute holds that list's database string, not the enum's number.
@@ -69,8 +71,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double FullRepair
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Double,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadDouble(ATTR_REPAIR);
             }
@@ -81,8 +83,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double Deductibles
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Double,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadDouble(ATTR_DEDUCTIBLES);
             }
@@ -93,8 +95,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string PropertyType
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_TYPE);
             }
@@ -105,8 +107,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string AgentName
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_AGENT_NAME);
             }
@@ -117,8 +119,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string AgentStreet
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_AGENT_STREET);
             }
@@ -129,8 +131,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string AgentCSZ
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_AGENT_CSZ);
             }
@@ -141,8 +143,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string OldAgentStreet
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_OLD_AGENT_STREET);
             }
@@ -153,8 +155,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string OldAgentCSZ
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_OLD_AGENT_CSZ);
             }
@@ -165,8 +167,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string Disclaimer
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_DISCLAIMER);
             }
@@ -177,8 +179,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool IncludeOtherStructures
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Bool,
-                                   Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:1-3-12 devuser 115073")]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+                                   Use = SchemaUsage.optional, Documentation = "ADDED:1-3-12 devuser 115073")]
             get {
                 return ReadBool(ATTR_INCLUDE_OTHER_STRUCT);
             }
@@ -189,8 +191,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool AddlAmountInsurance
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Bool,
-                                   Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:1-3-12 devuser 115073")]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+                                   Use = SchemaUsage.optional, Documentation = "ADDED:1-3-12 devuser 115073")]
             get {
                 return ReadBool(ATTR_ADDL_AMT_INS);
             }
@@ -201,8 +203,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool IncludeContents
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Bool,
-                                   Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:1-3-12 devuser 115073")]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+                                   Use = SchemaUsage.optional, Documentation = "ADDED:1-3-12 devuser 115073")]
             get {
                 return ReadBool(ATTR_INCLUDE_CONTENTS);
             }
@@ -217,8 +219,14 @@ namespace Ixrerio.Data.ClaimDoc
     /// status, and an embedded reserve amount.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ServiceHistoryDoc : XactDoc
+    public class ServiceHistoryDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IServiceHistoryDoc
     {
+        System.DateTime? Jalterel.Core.Project.ClaimDoc.IServiceHistoryDoc.DateReported { get { return XWDateTime.IsNullOrEmpty(DateReported) ? (System.DateTime?)null : DateReported.DateTime; } set { DateReported = value.HasValue ? new XWDateTime(value.Value, SaveFormat.DateTime) : new XWDateTime(); } }
+        System.DateTime? Jalterel.Core.Project.ClaimDoc.IServiceHistoryDoc.TimeReported { get { return XWDateTime.IsNullOrEmpty(TimeReported) ? (System.DateTime?)null : TimeReported.DateTime; } set { TimeReported = value.HasValue ? new XWDateTime(value.Value, SaveFormat.DateTime) : new XWDateTime(); } }
+
+        Jalterel.Core.Project.ClaimDoc.IAmountsExDoc Jalterel.Core.Project.ClaimDoc.IServiceHistoryDoc.Reserve { get { return Reserve; } }
+        Jalterel.Core.Project.ServiceHistoryStatusEnum Jalterel.Core.Project.ClaimDoc.IServiceHistoryDoc.Status { get { return (Jalterel.Core.Project.ServiceHistoryStatusEnum)Status; } set { Status = (ServiceHistoryStatusEnum)value; } }
+
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("SERVICE_HISTORY");
 
         // attribute names
@@ -238,8 +246,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double ACVLoss
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Double,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadDouble(ATTR_ACVLOSS);
             }
@@ -251,8 +259,8 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public XWDateTime DateReported
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Date,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadDateTime(ATTR_REPORT);
             }
@@ -266,8 +274,8 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public XWDateTime TimeReported
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Date,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadTime(ATTR_REPORT_TIME);
             }
@@ -281,8 +289,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double RCVLoss
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Double,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadDouble(ATTR_RCVLOSS);
             }
@@ -294,7 +302,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AmountsExDoc Reserve
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.EMBEDDED, Recurrance = Recurrance.ZERO_TO_ONE, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get {
                 // The reserve wrapper is created on first read and cached, so each read after that
                 // returns the same AmountsExDoc bound to this element under the RESERVE tag.
@@ -312,8 +320,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public ServiceHistoryStatusEnum Status
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Enum,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 // The attribute text is mapped back to the enum through ServiceHistoryStatusList.
                 // Text that none of the entries match is resolved by that list.
@@ -328,8 +336,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double SupplementalClaim
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Double,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadDouble(ATTR_SUPP);
             }
@@ -341,8 +349,8 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string TaxID
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_TAX_ID);
             }
@@ -360,8 +368,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool VisitedBefore
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Bool,
-                   Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+                   Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadBool(ATTR_VISITED_BEFORE);
             }
@@ -428,7 +436,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// strings, not numbers.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class SOLItemDoc : XactDocContained
+    public class SOLItemDoc : XactDocContained, Jalterel.Core.Project.ClaimDoc.ISOLItemDoc
     {        
         internal static readonly XMLTag ATTR_RC_DETAIL = XMLTagStrings.GetTag("rcDetail");
         internal static readonly XMLTag ATTR_ACV_DETAIL = XMLTagStrings.GetTag("acvDetail");
@@ -449,8 +457,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string RCDetail
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_RC_DETAIL);
             }
@@ -461,8 +469,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string ACVDetail
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_ACV_DETAIL);
             }
@@ -473,8 +481,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string Value
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_VALUE);
             }
@@ -485,8 +493,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string Loss
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_LOSS);
             }
@@ -497,8 +505,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string Claim
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_CLAIM);
             }
@@ -509,8 +517,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string Description
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_DESC);
             }
@@ -521,8 +529,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool Bold
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Bool,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadBool(ATTR_BOLD);
             }
@@ -533,8 +541,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool PolicyLimit
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Bool,
-                   Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+                   Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadBool(ATTR_POLICY_LIMIT);
             }
@@ -564,8 +572,11 @@ namespace Ixrerio.Data.ClaimDoc
     }
 
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class StatementOfLossDoc : XactDocContainer<SOLItemDoc> // -> SOLItemDoc
+    public class StatementOfLossDoc : XactDocContainer<SOLItemDoc>, Jalterel.Core.Project.ClaimDoc.IStatementOfLossDoc // -> SOLItemDoc
     {
+        System.Collections.Generic.IList<Jalterel.Core.Project.ClaimDoc.ISOLItemDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.ISOLItemDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.ClaimDoc.ISOLItemDoc, SOLItemDoc>(this); } }
+        Jalterel.Core.Project.ClaimDoc.ISOLItemDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.ISOLItemDoc>.CreateItem() { return new SOLItemDoc(); }
+
         internal static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("STATEMENT_OF_LOSS");
 
         static readonly XMLTag ATTR_COVERAGE_NAME = XMLTagStrings.GetTag("covName");
@@ -583,8 +594,8 @@ namespace Ixrerio.Data.ClaimDoc
         {
             // This property reads and writes the covName attribute, even though the property is
             // named CoverageLabel.
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_COVERAGE_NAME);
             }
@@ -595,8 +606,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string CoinsLabel
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_COINS_LABEL);
             }
@@ -607,8 +618,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool ValidCoverage
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Bool,
-                   Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+                   Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadBool(ATTR_VALID_COVERAGE);
             }
@@ -631,7 +642,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// its amounts are held as attributes.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class SOLCoverageDoc : XactDoc
+    public class SOLCoverageDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.ISOLCoverageDoc
     {
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("COVERAGE");
         internal static readonly XMLTag ATTR_ACV = XMLTagStrings.GetTag("acv");
@@ -644,8 +655,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double ACV
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Double,
-                   Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+                   Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadDouble(ATTR_ACV);
             }
@@ -656,8 +667,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool ApplyToACV
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Bool,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadBool(ATTR_APPLYACV);
             }
@@ -668,8 +679,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool ApplyToRCV
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Bool,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadBool(ATTR_APPLYRCV);
             }
@@ -683,8 +694,8 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public int Coinsurance
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Int,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadInt(ATTR_COINSUR);
             }
@@ -695,8 +706,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double PriorPayment
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Double,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadDouble(ATTR_PRIORPMT);
             }
@@ -707,8 +718,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double RCV
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Double,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadDouble(ATTR_RCV);
             }
@@ -723,8 +734,8 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public string Type
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_TYPE);
             }
@@ -774,7 +785,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// SOLCoverageDoc, but exposes only PriorPayment and Type.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class SOLCoverageDDoc : XactDoc
+    public class SOLCoverageDDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.ISOLCoverageDDoc
     {
         /// <summary>
         /// The tag equals SOLCoverageDoc.TAG_NAME, so both classes read and write elements with the
@@ -786,8 +797,8 @@ namespace Ixrerio.Data.ClaimDoc
  
         public double PriorPayment
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Double,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadDouble(ATTR_PRIORPMT);
             }
@@ -798,8 +809,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string Type
         {
-            [SchemaMethodAttribute(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String,
-                           Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                           Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 return ReadString(ATTR_TYPE);
             }

@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// <summary>
 	/// Actual cash value section of the combined form, owned by CombinedProofOfLoss.
 	/// </summary>
-	public class CombinedACV_POL : XactDoc
+	public class CombinedACV_POL : XactDoc, Jalterel.Core.Project.ClaimDoc.ICombinedACV_POL
 	{
 		internal static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("ACV_POL");
 
@@ -43,13 +43,13 @@ namespace Ixrerio.Data.ClaimDoc
 
 		#region Schema
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.BOOL,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public bool Building
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_BUILDING);
@@ -60,13 +60,13 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.BOOL,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public bool Blanket
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_BLANKET);
@@ -77,15 +77,15 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Money,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public double BlanketAmount
 		{
 			// Blanket amount is read and written whether Blanket is true or false; the two are not
 			// linked here.
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_BLANKET_AMOUNT);
@@ -96,13 +96,13 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.BOOL,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public bool PartialProof
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_PARTIAL_PROOF);
@@ -114,13 +114,13 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.BOOL,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public bool IncludeOtherStructure
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_INCLUDE_OTHER_STRUCTURE);
@@ -131,13 +131,13 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.BOOL,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public bool AddlAmtInsurance
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_ADDL_AMT_INS);
@@ -148,14 +148,14 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Money,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public double PartialProofAmount
 		{
 			// Partial proof amount is independent of PartialProof; both are required attributes.
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_PARTIAL_PROOF_AMOUNT);
@@ -167,13 +167,13 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 
 		[NotNull]
-		[SchemaMethod(
-			SchemaType = SchemaType.Element,
-			TypeOfData = TypeOfData.RTFText,
-			Recurrance = Recurrance.Standard,
-			RequiresReview = true)]
 		public string Comments
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Element,
+				TypeOfData = TypeOfData.type_string,
+				Recurrance = Recurrance.One,
+				RequiresReview = true)]
 			get { return this.ReadEditorText(ATTR_COMMENTS); }
 			set { this.WriteEditorText(ATTR_COMMENTS, value); }
 		}

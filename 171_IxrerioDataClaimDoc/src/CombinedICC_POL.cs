@@ -7,8 +7,10 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Document node for the "ICC_POL" element; each property maps to one attribute or child
 	/// element of that node, tagged for review in the schema.
 	/// </summary>
-	public class CombinedICC_POL : XactDoc
+	public class CombinedICC_POL : XactDoc, Jalterel.Core.Project.ClaimDoc.ICombinedICC_POL
 	{
+		System.DateTime Jalterel.Core.Project.ClaimDoc.ICombinedICC_POL.FileDate { get { return FileDate.DateTime; } set { FileDate = new XWDateTime(value, SaveFormat.Date); } }
+
 		public CombinedICC_POL() : base( TAG_ID ) { }
 		/// <summary>
 		/// Builds from an existing CombinedICC_POL through the base peer constructor rather than
@@ -25,7 +27,7 @@ namespace Ixrerio.Data.ClaimDoc
 		{
 			// Comments is the only child element and may repeat; every other property is a single
 			// optional attribute.
-			[SchemaMethod( SchemaType=SchemaType.Element, TypeOfData=TypeOfData.EditorText, Recurrance=Recurrance.OptionalRepeating, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Recurrance=Recurrance.ZeroToMany, RequiresReview=true )]
 			get { return ReadEditorText( ATTR_COMMENTS ); }
 			set { WriteEditorText( ATTR_COMMENTS, value ); }
 		}
@@ -33,21 +35,21 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public XWDateTime FileDate
 		{
-			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Date, Use=SchemaUsage.Optional, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_date, Use=SchemaUsage.optional, RequiresReview=true )]
 			get { return ReadDate( ATTR_FILE_DATE ); }
 			set { Write( ATTR_FILE_DATE, value ); }
 		}
 
 		public double InsuranceAmount
 		{
-			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Optional, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true )]
 			get { return ReadDouble( ATTR_INSURANCE_AMOUNT ); }
 			set { Write( ATTR_INSURANCE_AMOUNT, value ); }
 		}
 
 		public double ComplianceAmount
 		{
-			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Optional, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true )]
 			get { return ReadDouble( ATTR_COMPLIANCE_AMOUNT ); }
 			set { Write( ATTR_COMPLIANCE_AMOUNT, value ); }
 		}
@@ -58,14 +60,14 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public double AmountPaidCovA
 		{
-			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Optional, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true )]
 			get { return ReadDouble( ATTR_AMOUNT_PAID_COV_A ); }
 			set { Write( ATTR_AMOUNT_PAID_COV_A, value ); }
 		}
 
 		public double AmountPaidICC
 		{
-			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Optional, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true )]
 			get { return ReadDouble( ATTR_AMOUNT_PAID_ICC ); }
 			set { Write( ATTR_AMOUNT_PAID_ICC, value ); }
 		}
@@ -73,7 +75,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public string Mitigation
 		{
-			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true )]
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true )]
 			get { return ReadString( ATTR_MITIGATION ); }
 			set { Write( ATTR_MITIGATION, value ); }
 		}

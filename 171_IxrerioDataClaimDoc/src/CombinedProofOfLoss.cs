@@ -9,8 +9,12 @@ namespace Ixrerio.Data.ClaimDoc
 	/// cash value, replacement cost and the ICC part.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class CombinedProofOfLoss : ProofOfLossDoc
+	public class CombinedProofOfLoss : ProofOfLossDoc, Jalterel.Core.Project.ClaimDoc.ICombinedProofOfLoss
 	{
+		Jalterel.Core.Project.ClaimDoc.ICombinedACV_POL Jalterel.Core.Project.ClaimDoc.ICombinedProofOfLoss.ACVProofOfLoss { get { return ACVProofOfLoss; } }
+		Jalterel.Core.Project.ClaimDoc.ICombinedICC_POL Jalterel.Core.Project.ClaimDoc.ICombinedProofOfLoss.ICCProofOfLoss { get { return ICCProofOfLoss; } }
+		Jalterel.Core.Project.ClaimDoc.ICombinedRCV_POL Jalterel.Core.Project.ClaimDoc.ICombinedProofOfLoss.RCVProofOfLoss { get { return RCVProofOfLoss; } }
+
 		/// <summary>
 		/// Fixed tag passed to the base class, so this form always serializes as "CombinedPOL".
 		/// </summary>
@@ -33,13 +37,13 @@ namespace Ixrerio.Data.ClaimDoc
 
 		#region Schema
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.String,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public string State
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_STATE);
@@ -50,13 +54,13 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.String,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public string County
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_COUNTY);
@@ -67,13 +71,13 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.BOOL,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public bool Notary
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_NOTARY);
@@ -89,13 +93,13 @@ namespace Ixrerio.Data.ClaimDoc
 		/// Assign instead of swapping the reference.
 		/// </summary>
 		private CombinedACV_POL _acvPOL;
-		[SchemaMethod(
-			SchemaType = SchemaType.Element,
-			Recurrance = Recurrance.Standard,
-			RequiresReview = true)]
 		[NotNull]
 		public CombinedACV_POL ACVProofOfLoss
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Element,
+				Recurrance = Recurrance.One,
+				RequiresReview = true)]
 			get
 			{
 				if (_acvPOL == null)
@@ -107,13 +111,13 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 
 		private CombinedRCV_POL _rcvPOL;
-		[SchemaMethod(
-			SchemaType = SchemaType.Element,
-			Recurrance = Recurrance.Standard,
-			RequiresReview = true)]
 		[NotNull]
 		public CombinedRCV_POL RCVProofOfLoss
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Element,
+				Recurrance = Recurrance.One,
+				RequiresReview = true)]
 			get
 			{
 				if (_rcvPOL == null)
@@ -125,13 +129,13 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 
 		private CombinedICC_POL _iccPOL;
-		[SchemaMethod(
-			SchemaType = SchemaType.Element,
-			Recurrance = Recurrance.Standard,
-			RequiresReview = true)]
 		[NotNull]
 		public CombinedICC_POL ICCProofOfLoss
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Element,
+				Recurrance = Recurrance.One,
+				RequiresReview = true)]
 			get
 			{
 				if (_iccPOL == null)

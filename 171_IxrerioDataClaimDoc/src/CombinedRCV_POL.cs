@@ -7,8 +7,10 @@ namespace Ixrerio.Data.ClaimDoc
 	/// <summary>
 	/// Replacement cost section of the combined form, owned by CombinedProofOfLoss.
 	/// </summary>
-	public class CombinedRCV_POL : XactDoc
+	public class CombinedRCV_POL : XactDoc, Jalterel.Core.Project.ClaimDoc.ICombinedRCV_POL
 	{
+		Jalterel.Core.Project.FiledUnitsEnum Jalterel.Core.Project.ClaimDoc.ICombinedRCV_POL.FiledUnits { get { return (Jalterel.Core.Project.FiledUnitsEnum)FiledUnits; } set { FiledUnits = (FiledUnitsEnum)value; } }
+
 		internal static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("RCV_POL");
 
 		private static readonly XMLTag ATTR_PARTIAL_PROOF = XMLTagStrings.GetTag("partialProof");
@@ -44,11 +46,11 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary>
 		/// Lookup helper only, so it stays out of the schema.
 		/// </summary>
-		[SchemaMethod(
-			ExcludeFromSchema = true
-		)]
 		public EnumDbUIList<FiledUnitsEnum> FiledUnitsList
 		{
+			[SchemaMethod(
+				ExcludeFromSchema = true
+			)]
 			get
 			{
 				// Stored values are "Days" and "Months"; renaming them breaks reading of saved
@@ -62,13 +64,13 @@ namespace Ixrerio.Data.ClaimDoc
 				return this._filedUnitsList;
 			}
 		}
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.BOOL,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public bool PartialProof
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_PARTIAL_PROOF);
@@ -79,13 +81,13 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Money,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public double PartialProofAmount
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_PARTIAL_PROOF_AMOUNT);
@@ -96,13 +98,13 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.String,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public string Changes
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_CHANGES);
@@ -113,13 +115,13 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.String,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public string OtherInterested
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_OTHER_INTEREST);
@@ -130,13 +132,13 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Integer,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public int SuppClaim
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_integer,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get
 			{
 				// SuppClaim is an integer count, separate from the money value in SuppClaimAmount.
@@ -148,13 +150,13 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Money,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public double SuppClaimAmount
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_SUPP_CLAIM_AMOUNT);
@@ -166,26 +168,26 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 
 		[NotNull]
-		[SchemaMethod(
-			SchemaType = SchemaType.Element,
-			TypeOfData = TypeOfData.RTFText,
-			Recurrance = Recurrance.Standard,
-			RequiresReview = true)]
 		public string Comments
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Element,
+				TypeOfData = TypeOfData.type_string,
+				Recurrance = Recurrance.One,
+				RequiresReview = true)]
 			get { return this.ReadEditorText(ATTR_COMMENTS); }
 			set { this.WriteEditorText(ATTR_COMMENTS, value); }
 		}
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Enumerated,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public FiledUnitsEnum FiledUnits
 		{
 			// Enum goes through FiledUnitsList, so the XML holds the stored string rather than the
 			// enum's number.
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_enumeration,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get { return FiledUnitsList.GetEnumValue(this.ReadString(ATTR_FILED_UNITS)); }
 			set { this.Write(ATTR_FILED_UNITS, FiledUnitsList.GetDbValue(value)); }
 		}

@@ -8,8 +8,16 @@ namespace Ixrerio.Data.ClaimDoc
 	/// CommercialLossDataDoc
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = false)]
-	public class CommercialLossDataDoc : XactDoc, ILossDataTotalDoc
+	public class CommercialLossDataDoc : XactDoc, ILossDataTotalDoc, Jalterel.Core.Project.ClaimDoc.ICommercialLossDataDoc
 	{	
+		Jalterel.Core.Project.ClaimDoc.ILossDataDoc Jalterel.Core.Project.ClaimDoc.ICommercialLossDataDoc.Item1 { get { return Item1; } }
+		Jalterel.Core.Project.ClaimDoc.ILossDataDoc Jalterel.Core.Project.ClaimDoc.ICommercialLossDataDoc.Item2 { get { return Item2; } }
+		Jalterel.Core.Project.ClaimDoc.ILossDataDoc Jalterel.Core.Project.ClaimDoc.ICommercialLossDataDoc.Item3 { get { return Item3; } }
+		Jalterel.Core.Project.ClaimDoc.ILossDataDoc Jalterel.Core.Project.ClaimDoc.ICommercialLossDataDoc.Item4 { get { return Item4; } }
+		Jalterel.Core.Project.ClaimDoc.ILossDataDoc Jalterel.Core.Project.ClaimDoc.ICommercialLossDataDoc.Item5 { get { return Item5; } }
+		Jalterel.Core.Project.ClaimDoc.ILossDataDoc Jalterel.Core.Project.ClaimDoc.ICommercialLossDataDoc.Item6 { get { return Item6; } }
+		Jalterel.Core.Project.ClaimDoc.ILossDataDoc Jalterel.Core.Project.ClaimDoc.ICommercialLossDataDoc.LossOfUse { get { return LossOfUse; } }
+
 		//-------------------------------------
 		
 		internal static readonly XMLTag TAG_NAME			= XMLTagStrings.GetTag("COMM_LOSS_DATA");
@@ -69,7 +77,7 @@ namespace Ixrerio.Data.ClaimDoc
 		public LossDataDoc Item1 
 		{ 
 			// A one-to-one child node. Reading it creates the node if it is absent.
-			[SchemaMethod(SchemaType = SchemaType.Node, Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get 
 			{
 				// The getter never returns null, because a missing item is created on demand under
@@ -91,7 +99,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public LossDataDoc Item2
 		{ 
-			[SchemaMethod(SchemaType = SchemaType.Node, Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get 
 			{
 				if (_item2 == null)  
@@ -109,7 +117,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public LossDataDoc Item3
 		{ 
-			[SchemaMethod(SchemaType = SchemaType.Node, Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get 
 			{
 				if (_item3 == null)  
@@ -127,7 +135,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public LossDataDoc Item4
 		{ 
-			[SchemaMethod(SchemaType = SchemaType.Node, Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get 
 			{
 				if (_item4 == null)  
@@ -145,7 +153,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public LossDataDoc Item5
 		{ 
-			[SchemaMethod(SchemaType = SchemaType.Node, Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get 
 			{
 				if (_item5 == null)  
@@ -163,7 +171,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public LossDataDoc Item6
 		{ 
-			[SchemaMethod(SchemaType = SchemaType.Node, Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get 
 			{
 				if (_item6 == null)  
@@ -181,7 +189,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public LossDataDoc LossOfUse
 		{ 
-			[SchemaMethod(SchemaType = SchemaType.Node, Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get 
 			{
 				if (_lossOfUse == null)  
@@ -197,7 +205,7 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 		
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalRCL 
 		{	
 			// Computed on every read and left out of the schema.
@@ -211,7 +219,7 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 		
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalBettermentDeprec 
 		{	
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -223,7 +231,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalNonRecDeprec 
 		{	
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -233,7 +241,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalACVLoss
 		{	
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -243,7 +251,7 @@ namespace Ixrerio.Data.ClaimDoc
 			} 
 		}
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalDedApplied
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -254,7 +262,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalInsCarried
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -265,7 +273,7 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 		
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalAdjLossAmt
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -275,7 +283,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalPotentialSuppClaim
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -285,7 +293,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalTotal
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -298,7 +306,7 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 		
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalRCV
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -309,7 +317,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalACV
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -319,7 +327,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double APP_TotalTotal
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]

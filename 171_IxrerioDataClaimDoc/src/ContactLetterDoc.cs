@@ -8,8 +8,10 @@ namespace Ixrerio.Data.ClaimDoc
 	/// rather than an attribute.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ContactLetterDoc : XactDoc
+	public class ContactLetterDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IContactLetterDoc
 	{
+		Jalterel.Core.Project.Contact.IAddressDoc Jalterel.Core.Project.ClaimDoc.IContactLetterDoc.Address { get { return Address; } }
+
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("CONTACT_LETTER");
 
 		internal static readonly XMLTag ATTR_ADDRESS_TO = XMLTagStrings.GetTag("addressTo");
@@ -28,23 +30,23 @@ namespace Ixrerio.Data.ClaimDoc
 
 		#region Schema
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.String,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public string AddressTo
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get { return this.ReadString(ATTR_ADDRESS_TO); }
 			set { this.Write(ATTR_ADDRESS_TO, value); }
 		}
-		[SchemaMethod(
-			SchemaType = SchemaType.Element,
-			TypeOfData = TypeOfData.RTFText,
-			Recurrance = Recurrance.Standard,
-			RequiresReview = true)]
 		public string LetterRtf
 		{
+			[SchemaMethod(
+				SchemaType = SchemaType.Element,
+				TypeOfData = TypeOfData.type_string,
+				Recurrance = Recurrance.One,
+				RequiresReview = true)]
 			get { return this.ReadEditorText(ATTR_LETTER_RTF); }
 			set { this.WriteEditorText(ATTR_LETTER_RTF, value); }
 		}
@@ -54,11 +56,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// fresh one.
 		/// </summary>
 		private AddressDoc _addressDoc;
-		[SchemaMethod(
-			SchemaType = SchemaType.Element,
-			Recurrance = Recurrance.Standard,
-			RequiresReview = true)]
-		public AddressDoc Address { get { if (this._addressDoc == null) this._addressDoc = new AddressDoc(this); return this._addressDoc; } set { this.Address.Assign(value); } }
+		public AddressDoc Address { [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)] get { if (this._addressDoc == null) this._addressDoc = new AddressDoc(this); return this._addressDoc; } set { this.Address.Assign(value); } }
 
 		#endregion
 

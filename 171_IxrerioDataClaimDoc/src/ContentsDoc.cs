@@ -10,8 +10,11 @@ namespace Ixrerio.Data.ClaimDoc
   /// separate flags per choice, each under its own attribute.
   /// </summary>
   [ClassCertified( NoMonetaryCalculations=true )]
-  public class ContentsDoc : ConditionsDoc
+  public class ContentsDoc : ConditionsDoc, Jalterel.Core.Project.ClaimDoc.IContentsDoc
   {
+    Jalterel.Core.Project.ContentsLocationEnum Jalterel.Core.Project.ClaimDoc.IContentsDoc.OldLocation { get { return (Jalterel.Core.Project.ContentsLocationEnum)OldLocation; } set { OldLocation = (ContentsLocationEnum)value; } }
+    Jalterel.Core.Project.ContentsTypeEnum Jalterel.Core.Project.ClaimDoc.IContentsDoc.OldType { get { return (Jalterel.Core.Project.ContentsTypeEnum)OldType; } set { OldType = (ContentsTypeEnum)value; } }
+
 		/// <summary>
 		/// Built lazily and cached per instance, like the basement and building lists.
 		/// </summary>
@@ -49,53 +52,53 @@ namespace Ixrerio.Data.ClaimDoc
                 _contentsTypeList; } }
 		// contents location
 		public ContentsLocationEnum OldLocation
-		{ [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.WdString, Use=SchemaUsage.Optional, RequiresReview=true )]
+		{ [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true )]
 		  get { return ContentsLocationList.GetEnumValue( ReadString( ATTR_LOCATION ) ); }
 			// This coded location and the flags below are stored independently; setting one never
 			// changes the other.
 			set { Write( ATTR_LOCATION, ContentsLocationList.GetDbValue( value ) ); } }
     // contents type
     public ContentsTypeEnum OldType
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.WdString, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ContentsTypeList.GetEnumValue( ReadString( ATTR_TYPE ) ); }
       // Shares the "type" attribute name with the other elements but holds contents type codes.
       set { Write( ATTR_TYPE, ContentsTypeList.GetDbValue( value ) ); } }
     // basement
     public bool Basement
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ReadBool( ATTR_BASEMENT ); }
       // Each location flag is its own boolean attribute, so more than one may be true at once.
       set { Write( ATTR_BASEMENT, value ); } }
     // first floor
     public bool FirstFloor
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ReadBool( ATTR_FIRST_FLOOR ); }
       set { Write( ATTR_FIRST_FLOOR, value ); } }
     // base + first
     public bool BasementAndFirstFloor
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ReadBool( ATTR_BASEMENT_FIRST ); }
       // Stored as "basementFirst", separate from the basement and firstFloor flags.
       set { Write( ATTR_BASEMENT_FIRST, value ); } }
     // first floor and above
     public bool FirstFloorAndAbove
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ReadBool( ATTR_FIRST_FLOOR_ABOVE ); }
       set { Write( ATTR_FIRST_FLOOR_ABOVE, value ); } }
     // second floor and above
     public bool SecondFloorAndAbove
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ReadBool( ATTR_SECOND_FLOOR_ABOVE ); }
       set { Write( ATTR_SECOND_FLOOR_ABOVE, value ); } }
     // household
     public bool Household
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ReadBool( ATTR_HOUSEHOLD ); }
       // Household and OtherThanHousehold are separate flags; nothing here keeps them exclusive.
       set { Write( ATTR_HOUSEHOLD, value ); } }
     // other than household
     public bool OtherThanHousehold
-    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Optional, RequiresReview=true )]
+    { [SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true )]
       get { return ReadBool( ATTR_OTHER_THAN_HOUSEHOLD ); }
       set { Write( ATTR_OTHER_THAN_HOUSEHOLD, value ); } }
     // XactDoc

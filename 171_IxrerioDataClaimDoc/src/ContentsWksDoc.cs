@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// amount.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ContentsWksItemDoc : BuildingWksItemDoc
+	public class ContentsWksItemDoc : BuildingWksItemDoc, Jalterel.Core.Project.ClaimDoc.IContentsWksItemDoc
 	{
 		/// <summary>
 		/// Same "ITEM" tag as other worksheet items, so the parent container decides which item
@@ -31,26 +31,26 @@ namespace Ixrerio.Data.ClaimDoc
 
 		#region Schema
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Integer,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public int Age
 		{
 			// Age is stored as a whole number; any fraction is lost on write.
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_integer,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get { return this.ReadInt(ATTR_AGE); }
 			set { this.Write(ATTR_AGE, value); }
 		}
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute,
-			TypeOfData = TypeOfData.Money,
-			Use = SchemaUsage.REQUIRED,
-			RequiresReview = true)]
 		public double LossOrDamage
 		{
 			// Money is held as a double, so amounts carry binary rounding and no currency rounding
 			// happens here.
+			[SchemaMethod(
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.required,
+				RequiresReview = true)]
 			get { return this.ReadDouble(ATTR_LOSS); }
 			set { this.Write(ATTR_LOSS, value); }
 		}
@@ -70,8 +70,11 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Typed container for contents items, serialized under "ITEMS".
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ContentsWksItemsDoc : XactDocContainer<ContentsWksItemDoc>
+	public class ContentsWksItemsDoc : XactDocContainer<ContentsWksItemDoc>, Jalterel.Core.Project.ClaimDoc.IContentsWksItemsDoc
 	{
+		System.Collections.Generic.IList<Jalterel.Core.Project.ClaimDoc.IContentsWksItemDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.IContentsWksItemDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.ClaimDoc.IContentsWksItemDoc, ContentsWksItemDoc>(this); } }
+		Jalterel.Core.Project.ClaimDoc.IContentsWksItemDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.IContentsWksItemDoc>.CreateItem() { return new ContentsWksItemDoc(); }
+
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ITEMS");
 
 		#region Construction
@@ -95,8 +98,11 @@ namespace Ixrerio.Data.ClaimDoc
 	#region Contents worksheet
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ContentsWksDoc : XactDoc
+	public class ContentsWksDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IContentsWksDoc
 	{
+		Jalterel.Core.Project.ClaimDoc.IContentsWksItemsDoc Jalterel.Core.Project.ClaimDoc.IContentsWksDoc.Items { get { return Items; } }
+		System.DateTime Jalterel.Core.Project.ClaimDoc.IContentsWksDoc.ReportDate { get { return ReportDate.DateTime; } set { ReportDate = new XWDateTime(value, SaveFormat.Date); } }
+
 		/// <summary>
 		/// Worksheet element holding the report date attribute and one ITEMS child.
 		/// </summary>
@@ -122,20 +128,9 @@ namespace Ixrerio.Data.ClaimDoc
 		/// one items child.
 		/// </summary>
 		private ContentsWksItemsDoc _itemsDoc;
-		[SchemaMethod(
-			SchemaType = SchemaType.Element
-		,	Recurrance = Recurrance.Standard
-		,	RequiresReview = true
-			)]
-		public ContentsWksItemsDoc Items { get { if (this._itemsDoc == null) this._itemsDoc = new ContentsWksItemsDoc(this); return this._itemsDoc; } set { this.Items.Assign(value); } }
+		public ContentsWksItemsDoc Items { [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)] get { if (this._itemsDoc == null) this._itemsDoc = new ContentsWksItemsDoc(this); return this._itemsDoc; } set { this.Items.Assign(value); } }
 
-		[SchemaMethod(
-			SchemaType = SchemaType.Attribute
-		,	TypeOfData = TypeOfData.DateTime
-		,	Use = SchemaUsage.REQUIRED
-		,	RequiresReview = true
-			)]
-		public XWDateTime ReportDate { get { return this.ReadDate(ATTR_DATE); } set { this.WriteDate(ATTR_DATE, value); } }
+		public XWDateTime ReportDate { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)] get { return this.ReadDate(ATTR_DATE); } set { this.WriteDate(ATTR_DATE, value); } }
 
 		#endregion
 

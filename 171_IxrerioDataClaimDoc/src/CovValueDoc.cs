@@ -1,7 +1,6 @@
 using System;
 
 using Core.Sys;
-using Core.Sys.Sql;
 using Ixrerio.Data.Res;
 
 namespace Ixrerio.Data.ClaimDoc
@@ -12,7 +11,7 @@ namespace Ixrerio.Data.ClaimDoc
   /// report.
   /// </summary>
   [ClassCertified(NoMonetaryCalculations=true)]
-  public class CovValueDoc : XactDoc
+  public class CovValueDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.ICovValueDoc
   {
     internal static readonly XMLTag ATTR_RCV      = XMLTagStrings.GetTag("rcv");
     internal static readonly XMLTag ATTR_ACV      = XMLTagStrings.GetTag("acv");
@@ -56,77 +55,77 @@ namespace Ixrerio.Data.ClaimDoc
     {
       // Every figure below is a plain double attribute; the class only stores values and never
       // derives one from another, so setting GrossLoss does not update TotalLoss or ClaimPayable.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_RCV); }
       set { Write(ATTR_RCV, value); }
     }
     //----------------------------------------------------
     public double ACV
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_ACV); }
       set { Write(ATTR_ACV, value); }
     }
     //----------------------------------------------------
     public double GrossLoss
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_GROSS); }
       set { Write(ATTR_GROSS, value); }
     }
     //----------------------------------------------------
     public double Damage
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_DAMAGE); }
       set { Write(ATTR_DAMAGE, value); }
     }
     //----------------------------------------------------
     public double Removal
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_REMOVAL); }
       set { Write(ATTR_REMOVAL, value); }
     }
     //----------------------------------------------------
     public double TotalLoss
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_LOSS); }
       set { Write(ATTR_LOSS, value); }
     }
     //----------------------------------------------------
     public double Salvage
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_SALVAGE); }
       set { Write(ATTR_SALVAGE, value); }
     }
     //----------------------------------------------------
     public double Deductible
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_DEDUCT); }
       set { Write(ATTR_DEDUCT, value); }
     }
     //----------------------------------------------------
     public double Excess
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_EXCESS); }
       set { Write(ATTR_EXCESS, value); }
     }
     //----------------------------------------------------
     public double ClaimPayable
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_CLAIM); }
       set { Write(ATTR_CLAIM, value); }
     }
     //----------------------------------------------------
     public double FromOtherCause
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_OTHER); }
       set { Write(ATTR_OTHER, value); }
     }

@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// element.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class DocumentsDoc : XactDoc
+	public class DocumentsDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IDocumentsDoc
 	{
 		#region fields
 		//==========================================================================
@@ -43,21 +43,21 @@ namespace Ixrerio.Data.ClaimDoc
 		{
 			// Stored as an integer count; the code applies no lower bound, so callers must keep it
 			// non-negative themselves.
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Integer, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_integer, RequiresReview = true)]
 			get { return ReadInt(ATTR_BLDGWKS); }
 			set { Write(ATTR_BLDGWKS, value); }
 		}
 
 		public int ContentsWorksheets
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Integer, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_integer, RequiresReview = true)]
 			get { return ReadInt(ATTR_CNTSWKS); }
 			set { Write(ATTR_CNTSWKS, value); }
 		}
 
 		public int Narratives
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Integer, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_integer, RequiresReview = true)]
 			get { return ReadInt(ATTR_NARRS); }
 			set { Write(ATTR_NARRS, value); }
 		}
@@ -68,21 +68,21 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string Other1
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)]
 			get { return ReadString(ATTR_OTHER1); }
 			set { Write(ATTR_OTHER1, value); }
 		}
 
 		public string Other2
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)]
 			get { return ReadString(ATTR_OTHER2); }
 			set { Write(ATTR_OTHER2, value); }
 		}
 
 		public int Photographs
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Integer, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_integer, RequiresReview = true)]
 			get { return ReadInt(ATTR_PHOTOS); }
 			set { Write(ATTR_PHOTOS, value); }
 		}
@@ -92,14 +92,14 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public bool ProofOfLoss
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Boolean, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true)]
 			get { return ReadBool(ATTR_PROOF); }
 			set { Write(ATTR_PROOF, value); }
 		}
 
 		public bool RCProof
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Boolean, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true)]
 			get { return ReadBool(ATTR_RCPROOF); }
 			set { Write(ATTR_RCPROOF, value); }
 		}

@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Named enclosure stored as an ENCLOSURE element. It has no monetary fields.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class EnclosureDoc : XactDocContained
+	public class EnclosureDoc : XactDocContained, Jalterel.Core.Project.ClaimDoc.IEnclosureDoc
 	{		
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "ENCLOSURE" );
 		internal static readonly XMLTag ATTR_NAME = XMLTagStrings.GetTag( "name" );
@@ -24,7 +24,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Name
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true )]
 			get{ return( ReadString( ATTR_NAME ));}
 			set{ Write( ATTR_NAME,value );}
 		}

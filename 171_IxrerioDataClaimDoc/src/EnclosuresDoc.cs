@@ -7,8 +7,11 @@ namespace Ixrerio.Data.ClaimDoc
 	/// constructors pass the same tag so clones and children keep one element name.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class EnclosuresDoc : XactDocContainer<EnclosureDoc>
+	public class EnclosuresDoc : XactDocContainer<EnclosureDoc>, Jalterel.Core.Project.ClaimDoc.IEnclosuresDoc
 	{
+		System.Collections.Generic.IList<Jalterel.Core.Project.ClaimDoc.IEnclosureDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.IEnclosureDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.ClaimDoc.IEnclosureDoc, EnclosureDoc>(this); } }
+		Jalterel.Core.Project.ClaimDoc.IEnclosureDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.IEnclosureDoc>.CreateItem() { return new EnclosureDoc(); }
+
 		#region fields
 		//==========================================================================
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ENCLOSURES");

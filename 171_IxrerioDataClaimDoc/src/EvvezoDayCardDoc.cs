@@ -7,8 +7,14 @@ namespace Ixrerio.Data.ClaimDoc
     /// Day card holding DayCardExpenseDoc children. Add keeps them in CompletedDate order, and the
     /// total properties are derived from the children and are not stored.
     /// </summary>
-    public class EvvezoDayCardDoc : XactDocContainer<DayCardExpenseDoc>
+    public class EvvezoDayCardDoc : XactDocContainer<DayCardExpenseDoc>, Jalterel.Core.Project.ClaimDoc.IEvvezoDayCardDoc
     {
+        System.Collections.Generic.IList<Jalterel.Core.Project.ClaimDoc.IDayCardExpenseDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.IDayCardExpenseDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.ClaimDoc.IDayCardExpenseDoc, DayCardExpenseDoc>(this); } }
+        Jalterel.Core.Project.ClaimDoc.IDayCardExpenseDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.IDayCardExpenseDoc>.CreateItem() { return new DayCardExpenseDoc(); }
+
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IEvvezoDayCardDoc.FinishDate { get { return FinishDate.DateTime; } set { FinishDate = new XWDateTime(value, SaveFormat.Date); } }
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IEvvezoDayCardDoc.StartDate { get { return StartDate.DateTime; } set { StartDate = new XWDateTime(value, SaveFormat.Date); } }
+
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "EVVEZO_DAY_CARD" );
         internal static readonly XMLTag ATTR_EMPLOYEE_NAME = XMLTagStrings.GetTag( "employeeName" );
         internal static readonly XMLTag ATTR_EMPLOYEE_NUMBER = XMLTagStrings.GetTag( "employeeNumber" );
@@ -39,35 +45,35 @@ namespace Ixrerio.Data.ClaimDoc
         }
         public string EmployeeName
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadString( ATTR_EMPLOYEE_NAME ));}
             set{ Write( ATTR_EMPLOYEE_NAME,value );}
         }
 
         public string EmployeeNumber
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadString( ATTR_EMPLOYEE_NUMBER ));}
             set{ Write( ATTR_EMPLOYEE_NUMBER,value );}
         }
 
         public string BranchNumber
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadString( ATTR_BRANCH_NUMBER ));}
             set{ Write( ATTR_BRANCH_NUMBER,value );}
         }
 
         public XWDateTime StartDate
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadDate( ATTR_D_START ));}
             set{ Write( ATTR_D_START,value );}
         }
 
         public XWDateTime FinishDate
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadDate( ATTR_D_FINISH ));}
             set{ Write( ATTR_D_FINISH,value );}
         }
@@ -88,7 +94,7 @@ namespace Ixrerio.Data.ClaimDoc
         {
             DayCardExpenseDoc currentExpense = null;
 
-            GetFirst( ref currentExpense );
+            GetFirst( out currentExpense );
             bool added = false;
             while ( currentExpense != null && !added )
             {
@@ -106,12 +112,12 @@ namespace Ixrerio.Data.ClaimDoc
                 AppendChild( doc );
         }
         
-        [MethodCertified(Review=MethodReview.Surplus)]
+        [MethodCertified(Review=MethodReview.ContainsMonetaryCalculation)]
         private double GetTotalAmount()
         {
             DayCardExpenseDoc currentExpense = null;
 
-            GetFirst( ref currentExpense );
+            GetFirst( out currentExpense );
             double totalAmount = 0;
             while ( currentExpense != null )
             {
@@ -130,7 +136,7 @@ namespace Ixrerio.Data.ClaimDoc
         {
             DayCardExpenseDoc currentExpense = null;
 
-            GetFirst( ref currentExpense );
+            GetFirst( out currentExpense );
             double totalHours = 0;
             while ( currentExpense != null )
             {
@@ -146,7 +152,7 @@ namespace Ixrerio.Data.ClaimDoc
         {
             DayCardExpenseDoc currentExpense = null;
 
-            GetFirst( ref currentExpense );
+            GetFirst( out currentExpense );
             double totalMiles = 0;
             while ( currentExpense != null )
             {
@@ -162,12 +168,12 @@ namespace Ixrerio.Data.ClaimDoc
         /// Sums each dated line's Hours_X_Rate. For example, 8 hours at 40 plus 2 hours at 25 gives
         /// 370.
         /// </summary>
-        [MethodCertified(Review=MethodReview.Surplus)]
+        [MethodCertified(Review=MethodReview.ContainsMonetaryCalculation)]
         private double GetTotalHours_X_Rate()
         {
             DayCardExpenseDoc currentExpense = null;
 
-            GetFirst( ref currentExpense );
+            GetFirst( out currentExpense );
             double totalHours_X_Rate = 0;
             while ( currentExpense != null )
             {

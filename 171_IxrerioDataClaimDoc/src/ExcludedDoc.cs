@@ -8,8 +8,13 @@ namespace Ixrerio.Data.ClaimDoc
 	/// element.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ExcludedDoc : XactDoc
+	public class ExcludedDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IExcludedDoc
 	{
+		Jalterel.Core.Project.AmountRangeEnum Jalterel.Core.Project.ClaimDoc.IExcludedDoc.BuildingDamage { get { return (Jalterel.Core.Project.AmountRangeEnum)BuildingDamage; } set { BuildingDamage = (AmountRangeEnum)value; } }
+		Jalterel.Core.Project.AmountRangeEnum Jalterel.Core.Project.ClaimDoc.IExcludedDoc.BuildingValue { get { return (Jalterel.Core.Project.AmountRangeEnum)BuildingValue; } set { BuildingValue = (AmountRangeEnum)value; } }
+		Jalterel.Core.Project.AmountRangeEnum Jalterel.Core.Project.ClaimDoc.IExcludedDoc.ContentsDamage { get { return (Jalterel.Core.Project.AmountRangeEnum)ContentsDamage; } set { ContentsDamage = (AmountRangeEnum)value; } }
+		Jalterel.Core.Project.AmountRangeEnum Jalterel.Core.Project.ClaimDoc.IExcludedDoc.ContentsValue { get { return (Jalterel.Core.Project.AmountRangeEnum)ContentsValue; } set { ContentsValue = (AmountRangeEnum)value; } }
+
 		#region fields
 		//==========================================================================
 		internal static readonly XMLTag TAG_NAME		= XMLTagStrings.GetTag("EXCLUDED");
@@ -65,28 +70,28 @@ namespace Ixrerio.Data.ClaimDoc
 		{
 			// For example, a building damage of 3,500 would be recorded as TwoToFive, written as
 			// "2,000 - 5,000".
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Enum, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_enumeration, RequiresReview = true)]
 			get { return (AmountRangeEnum)AmountRangeList.GetEnumValue(ReadString(ATTR_BLDGDMG)); }
 			set { Write(ATTR_BLDGDMG, AmountRangeList.GetDbValue(value)); }
 		}
 
 		public AmountRangeEnum BuildingValue
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Enum, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_enumeration, RequiresReview = true)]
 			get { return (AmountRangeEnum)AmountRangeList.GetEnumValue(ReadString(ATTR_BLDGVAL)); }
 			set { Write(ATTR_BLDGVAL, AmountRangeList.GetDbValue(value)); }
 		}
 
 		public AmountRangeEnum ContentsDamage
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Enum, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_enumeration, RequiresReview = true)]
 			get { return (AmountRangeEnum)AmountRangeList.GetEnumValue(ReadString(ATTR_CNTSDMG)); }
 			set { Write(ATTR_CNTSDMG, AmountRangeList.GetDbValue(value)); }
 		}
 
 		public AmountRangeEnum ContentsValue
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Enum, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_enumeration, RequiresReview = true)]
 			get { return (AmountRangeEnum)AmountRangeList.GetEnumValue(ReadString(ATTR_CNTSVAL)); }
 			set { Write(ATTR_CNTSVAL, AmountRangeList.GetDbValue(value)); }
 		}

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Core.Sys;
-using Res = Ixrerio.Data.Res.RS;
+using Ixrerio.Data.Res;
 
 namespace Ixrerio.Data.ClaimDoc
 {
@@ -10,8 +10,10 @@ namespace Ixrerio.Data.ClaimDoc
 	/// for a particular Activity.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ExpenseDoc : XactDocContained
+	public class ExpenseDoc : XactDocContained, Jalterel.Core.Project.ClaimDoc.IExpenseDoc
 	{
+		Jalterel.Core.Project.WorkTypeEnum Jalterel.Core.Project.ClaimDoc.IExpenseDoc.WorkType { get { return (Jalterel.Core.Project.WorkTypeEnum)WorkType; } set { WorkType = (WorkTypeEnum)value; } }
+
 		#region members
 		/// <summary>
 		/// Element name under which each expense is stored; ExpensesDoc holds a sequence of these
@@ -49,9 +51,9 @@ namespace Ixrerio.Data.ClaimDoc
 					// four named entries; each entry pairs an enum value with the string written
 					// to the document and a resource string.
 					_workTypeList = new EnumDbUIList<WorkTypeEnum>((WorkTypeEnum)0, new EnumDbUI<WorkTypeEnum>(WorkTypeEnum.CostPlus,
-						"CP - Cost Plus", Res.CLMDOC_CP), new EnumDbUI<WorkTypeEnum>(WorkTypeEnum.FlatRate, "FR - Flat Rate", Res.CLMDOC_FR),
-						new EnumDbUI<WorkTypeEnum>(WorkTypeEnum.LimitedAssignment, "LA - Limited Assignment", Res.CLMDOC_LA),
-						new EnumDbUI<WorkTypeEnum>(WorkTypeEnum.TimeAndExpenses, "TE - Time &amp; Expense", Res.CLMDOC_TE));
+						"CP - Cost Plus", RS.CLMDOC_CP), new EnumDbUI<WorkTypeEnum>(WorkTypeEnum.FlatRate, "FR - Flat Rate", RS.CLMDOC_FR),
+						new EnumDbUI<WorkTypeEnum>(WorkTypeEnum.LimitedAssignment, "LA - Limited Assignment", RS.CLMDOC_LA),
+						new EnumDbUI<WorkTypeEnum>(WorkTypeEnum.TimeAndExpenses, "TE - Time &amp; Expense", RS.CLMDOC_TE));
 				}
 				return _workTypeList;
 			}
@@ -77,7 +79,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public string CodeDesc {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				// Stored as an optional element, so a document without it yields whatever
 				// ReadString returns for a missing value.
@@ -92,7 +94,7 @@ namespace Ixrerio.Data.ClaimDoc
 		public double Amount {
 			// Amount is read and written as double even though the schema calls it Decimal; totals
 			// built from it carry binary rounding.
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.Decimal, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadDouble(ExpenseDoc.ATTR_AMT);
 			}
@@ -103,7 +105,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public string Code {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadString(ExpenseDoc.ATTR_CODE);
 			}
@@ -117,7 +119,7 @@ namespace Ixrerio.Data.ClaimDoc
 		public string Description {
 			// Read-only: the text lives on the owning activity, and an expense found outside an
 			// activity reports an empty string.
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, ExcludeFromSchema = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, ExcludeFromSchema = true)]
 			get {
 				ActivityDoc activityDoc;
 				// Looks up the nearest enclosing activity each time, so the value follows any
@@ -148,7 +150,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary>   </summary>                                                            
 		public decimal Hours {
 			// Kept as decimal here; the totals in ExpensesDoc convert it to double before summing.
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.Decimal, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadDecimal(ExpenseDoc.ATTR_HOURS);
 			}
@@ -159,7 +161,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public decimal Miles {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.Decimal, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadDecimal(ExpenseDoc.ATTR_MILES);
 			}
@@ -170,7 +172,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public bool NoCharge {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadBool(ExpenseDoc.ATTR_NOCHARGE);
 			}
@@ -181,7 +183,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public bool PaidByEmployee {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadBool(ExpenseDoc.ATTR_EMP);
 			}
@@ -192,7 +194,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public bool PersonalCar {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadBool(ExpenseDoc.ATTR_CAR);
 			}
@@ -203,7 +205,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
 		public bool Prorated {
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				return base.ReadBool(ExpenseDoc.ATTR_PRORATED);
 			}
@@ -216,7 +218,7 @@ namespace Ixrerio.Data.ClaimDoc
 		public WorkTypeEnum WorkType {
 			// Stored as the list's string value, not the enum number, so renaming enum members
 			// does not change saved documents.
-			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.Enum, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, TypeOfData = Core.Sys.TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
 			get {
 				// Maps the stored string back through WorkTypeList to the enum value.
 				return WorkTypeList.GetEnumValue(base.ReadString(ExpenseDoc.ATTR_WORKTYPE));
@@ -280,7 +282,7 @@ namespace Ixrerio.Data.ClaimDoc
 			actDoc = new ActivityDoc();
 			// Indirect search lets the activity be found through the EXPENSES container between it
 			// and this expense.
-			bool empty = base.GetParent(actDoc, DocSearchDepth.Indirect);
+			bool empty = base.GetParent(actDoc, 2);
 			// True only when a parent was found and its tag is the activity tag, so a different
 			// kind of ancestor is rejected.
 			return (empty && actDoc.DocTagName.Equals(XMLTagStrings.GetTagName(ActivityDoc.TAG_NAME)));

@@ -1,4 +1,3 @@
-using Core.Sys.Log;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project;
 using Jalterel.Core.Pricelist;
@@ -26,9 +25,9 @@ namespace Ixrerio.Data.ClaimDoc
           R.CLMDOC_CP)
         , new EnumDbUI<WorkTypeEnum>(WorkTypeEnum.FlatRate, "FR - Flat Rate",
           R.CLMDOC_FR)
-        , new EnumDbUI<WorkTypeEnum>(WorkTypeEnum.LimitedAssign,
+        , new EnumDbUI<WorkTypeEnum>(WorkTypeEnum.LimitedAssignment,
           "LA - Limited Assignment", R.CLMDOC_LA)
-        , new EnumDbUI<WorkTypeEnum>(WorkTypeEnum.TimeAndExpense,
+        , new EnumDbUI<WorkTypeEnum>(WorkTypeEnum.TimeAndExpenses,
           "TE - Time &amp; Expense", R.CLMDOC_TE)));
   }
 }

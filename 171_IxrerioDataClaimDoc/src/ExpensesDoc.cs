@@ -7,8 +7,11 @@ namespace Ixrerio.Data.ClaimDoc
 	/// ExpensesDoc is the collection of expenses for a particular activity.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = false)]       
-	public class ExpensesDoc : XactDocContainer<ExpenseDoc>
+	public class ExpensesDoc : XactDocContainer<ExpenseDoc>, Jalterel.Core.Project.ClaimDoc.IExpensesDoc
 	{
+		System.Collections.Generic.IList<Jalterel.Core.Project.ClaimDoc.IExpenseDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.IExpenseDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.ClaimDoc.IExpenseDoc, ExpenseDoc>(this); } }
+		Jalterel.Core.Project.ClaimDoc.IExpenseDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.IExpenseDoc>.CreateItem() { return new ExpenseDoc(); }
+
 		/// <summary>
 		/// Container element that groups all expenses of one activity.
 		/// </summary>
@@ -75,12 +78,12 @@ namespace Ixrerio.Data.ClaimDoc
 
 		/////////////////////////////////////////////////////////////////////////////
 		/// <summary>   </summary>                                                            
-		[MethodCertified(Review = MethodReview.ProRate)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		private double GetTotalAmount() {
 			// GetFirst fills the reference, or leaves it null when there are no expenses, giving a
 			// total of 0.
 			ExpenseDoc oDoc = null;
-			base.GetFirst(ref oDoc);
+			base.GetFirst(out oDoc);
 
 			double result = 0;
 			while (oDoc != null) {
@@ -99,7 +102,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary>   </summary>                                                            
 		private double GetTotalHours() {
 			ExpenseDoc oDoc = null;
-			base.GetFirst(ref oDoc);
+			base.GetFirst(out oDoc);
 
 			double result = 0;
 			while (oDoc != null) {
@@ -116,7 +119,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary>   </summary>                                                            
 		private double GetTotalMiles() {
 			ExpenseDoc oDoc = null;
-			base.GetFirst(ref oDoc);
+			base.GetFirst(out oDoc);
 
 			double result = 0;
 			while (oDoc != null) {

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// free-text description. Nothing here stops several flags being set at once.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class ExtStructDoc : XactDoc
+	public class ExtStructDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IExtStructDoc
 	{
 		/// <summary>
 		/// Element name used by the parameterless and parent constructors and returned by EleTag.
@@ -52,8 +52,8 @@ namespace Ixrerio.Data.ClaimDoc
 		public bool BrickOrStone
 		{
 			// Every attribute here is marked required and flagged for review in the schema.
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( ExtStructDoc.ATTR_BRICK );
@@ -66,8 +66,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool ConcreteBlock
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( ExtStructDoc.ATTR_BLOCK );
@@ -83,8 +83,8 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string Description
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadString( ExtStructDoc.ATTR_DESC );
@@ -97,8 +97,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Other
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( ExtStructDoc.ATTR_OTHER );
@@ -111,8 +111,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool ReinforcedConcrete
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( ExtStructDoc.ATTR_RCONC );
@@ -125,8 +125,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool SteelAndGlass
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( ExtStructDoc.ATTR_STEEL );
@@ -139,8 +139,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool WoodStud
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( ExtStructDoc.ATTR_WOOD );

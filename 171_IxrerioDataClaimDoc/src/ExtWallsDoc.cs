@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// flag is read and written on its own, so several may be true together.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class ExtWallsDoc : XactDoc
+	public class ExtWallsDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IExtWallsDoc
 	{
 		/// <summary>
 		/// Element name shared by the constructors and EleTag. Keep both in step.
@@ -55,8 +55,8 @@ namespace Ixrerio.Data.ClaimDoc
 		public string Description
 		{
 			// Required and review-flagged, like every attribute on this element.
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadString( ExtWallsDoc.ATTR_DESC );
@@ -69,8 +69,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool MetalSiding
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( ExtWallsDoc.ATTR_METAL );
@@ -83,8 +83,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Other
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( ExtWallsDoc.ATTR_OTHER );
@@ -97,8 +97,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool StoneBrickVeneer
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( ExtWallsDoc.ATTR_STONE );
@@ -111,8 +111,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Stucco
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( ExtWallsDoc.ATTR_STUCCO );
@@ -129,8 +129,8 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public bool Unfinished
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( ExtWallsDoc.ATTR_UNFIN );
@@ -143,8 +143,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool VinylSiding
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( ExtWallsDoc.ATTR_VINYL );
@@ -157,8 +157,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool WoodSiding
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( ExtWallsDoc.ATTR_WOOD );

@@ -1,8 +1,6 @@
 using System;
-using System.Data;
 
 using Core.Sys;
-using Core.Sys.Sql;
 using Ixrerio.Data.Res;
 
 namespace Ixrerio.Data.ClaimDoc
@@ -12,8 +10,24 @@ namespace Ixrerio.Data.ClaimDoc
   /// other sections are child documents created on first access.
   /// </summary>
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class FinalRptDoc : XactDoc
+  public class FinalRptDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IFinalRptDoc
   {
+    Jalterel.Core.Project.ClaimDoc.IAlterationsDoc Jalterel.Core.Project.ClaimDoc.IFinalRptDoc.Alterations { get { return Alterations; } }
+    Jalterel.Core.Project.ClaimDoc.ICovValueDoc Jalterel.Core.Project.ClaimDoc.IFinalRptDoc.BldgMain { get { return BldgMain; } }
+    Jalterel.Core.Project.ClaimDoc.ICovValueDoc Jalterel.Core.Project.ClaimDoc.IFinalRptDoc.BldgUnit { get { return BldgUnit; } }
+    Jalterel.Core.Project.ClaimDoc.ICovValueDoc Jalterel.Core.Project.ClaimDoc.IFinalRptDoc.CntsMain { get { return CntsMain; } }
+    Jalterel.Core.Project.ClaimDoc.ICovValueDoc Jalterel.Core.Project.ClaimDoc.IFinalRptDoc.CntsUnit { get { return CntsUnit; } }
+    System.DateTime Jalterel.Core.Project.ClaimDoc.IFinalRptDoc.DateConstructed { get { return DateConstructed.DateTime; } set { DateConstructed = new XWDateTime(value, SaveFormat.Date); } }
+    Jalterel.Core.Project.ClaimDoc.IDocumentsDoc Jalterel.Core.Project.ClaimDoc.IFinalRptDoc.Documents { get { return Documents; } }
+    Jalterel.Core.Project.ClaimDoc.IExcludedDoc Jalterel.Core.Project.ClaimDoc.IFinalRptDoc.Excluded { get { return Excluded; } }
+    System.DateTime Jalterel.Core.Project.ClaimDoc.IFinalRptDoc.InsuredAtPremiseDate { get { return InsuredAtPremiseDate.DateTime; } set { InsuredAtPremiseDate = new XWDateTime(value, SaveFormat.Date); } }
+    Jalterel.Core.Project.ClaimDoc.IOldCertificationDoc Jalterel.Core.Project.ClaimDoc.IFinalRptDoc.OldCertification { get { return OldCertification; } }
+    Jalterel.Core.Project.ClaimDoc.IOtherInsuranceDoc Jalterel.Core.Project.ClaimDoc.IFinalRptDoc.OtherInsurance { get { return OtherInsurance; } }
+    Jalterel.Core.Project.ClaimDoc.ILossesDoc Jalterel.Core.Project.ClaimDoc.IFinalRptDoc.PriorLosses { get { return PriorLosses; } }
+    Jalterel.Core.Project.YesNoNaEnum Jalterel.Core.Project.ClaimDoc.IFinalRptDoc.QualifiesForRC { get { return (Jalterel.Core.Project.YesNoNaEnum)QualifiesForRC; } set { QualifiesForRC = (YesNoNaEnum)value; } }
+    System.DateTime Jalterel.Core.Project.ClaimDoc.IFinalRptDoc.ReportDate { get { return ReportDate.DateTime; } set { ReportDate = new XWDateTime(value, SaveFormat.Date); } }
+    Jalterel.Core.Project.DurationEnum Jalterel.Core.Project.ClaimDoc.IFinalRptDoc.Uninhabitable { get { return (Jalterel.Core.Project.DurationEnum)Uninhabitable; } set { Uninhabitable = (DurationEnum)value; } }
+
     internal static readonly XMLTag TAG_NAME        = XMLTagStrings.GetTag("FINAL_RPT");
     internal static readonly XMLTag TAG_BLDG_MAIN   = XMLTagStrings.GetTag("BLDG_MAIN");
     internal static readonly XMLTag TAG_BLDG_UNIT   = XMLTagStrings.GetTag("BLDG_UNIT");
@@ -94,7 +108,7 @@ namespace Ixrerio.Data.ClaimDoc
           // The stored strings such as "0-2 days" match the English keys in Convert24iTo25, so
           // French values from older files become readable through this list after conversion.
           _durationList = new EnumDbUIList<DurationEnum>
-            (DurationEnum.None
+            (DurationEnum.Unknown
             , new EnumDbUI<DurationEnum>(DurationEnum.ZeroToTwoDays, "0-2 days", RS.CLMDOC_0_2_DAY)
             , new EnumDbUI<DurationEnum>(DurationEnum.ThreeToSevenDays, "3-7 days", RS.CLMDOC_3_7_DAY)
             , new EnumDbUI<DurationEnum>(DurationEnum.TwoToFourWeeks, "2-4 weeks", RS.CLMDOC_2_4_WK)
@@ -129,7 +143,7 @@ namespace Ixrerio.Data.ClaimDoc
     [NotNull]
     public AlterationsDoc Alterations
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.once, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         if (_alterationsDoc == null)
@@ -151,7 +165,7 @@ namespace Ixrerio.Data.ClaimDoc
     [NotNull]
     public CovValueDoc BldgMain
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.once, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         if (_bldgMainDoc == null)
@@ -171,7 +185,7 @@ namespace Ixrerio.Data.ClaimDoc
     [NotNull]
     public CovValueDoc BldgUnit
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.once, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         if (_bldgUnitDoc == null)
@@ -189,7 +203,7 @@ namespace Ixrerio.Data.ClaimDoc
     [NotNull]
     public string Cause
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Text, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(ATTR_CAUSE); }
       set { Write(ATTR_CAUSE, value); }
     }
@@ -197,7 +211,7 @@ namespace Ixrerio.Data.ClaimDoc
     [NotNull]
     public OldCertificationDoc OldCertification
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.once, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         if (_oldCertificationDoc == null)
@@ -215,7 +229,7 @@ namespace Ixrerio.Data.ClaimDoc
     [NotNull]
     public CovValueDoc CntsMain
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.once, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         if (_cntsMainDoc == null)
@@ -233,7 +247,7 @@ namespace Ixrerio.Data.ClaimDoc
     [NotNull]
     public CovValueDoc CntsUnit
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.once, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         if (_cntsUnitDoc == null)
@@ -251,7 +265,7 @@ namespace Ixrerio.Data.ClaimDoc
     [NotNull]
     public XWDateTime DateConstructed
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDate(ATTR_CONST); }
       set { WriteDate(ATTR_CONST, value); }
     }
@@ -259,7 +273,7 @@ namespace Ixrerio.Data.ClaimDoc
     [NotNull]
     public DocumentsDoc Documents
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.once, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         if (_documentsDoc == null)
@@ -277,7 +291,7 @@ namespace Ixrerio.Data.ClaimDoc
     [NotNull]
     public ExcludedDoc Excluded
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.once, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         if (_excludedDoc == null)
@@ -294,7 +308,7 @@ namespace Ixrerio.Data.ClaimDoc
     //----------------------------------------------------
     public double MainBuildingRCV
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_RCV); }
       set { Write(ATTR_RCV, value); }
     }
@@ -302,7 +316,7 @@ namespace Ixrerio.Data.ClaimDoc
     [NotNull]
     public OtherInsuranceDoc OtherInsurance
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.once, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         if (_otherInsDoc == null)
@@ -320,7 +334,7 @@ namespace Ixrerio.Data.ClaimDoc
     [NotNull]
     public LossesDoc PriorLosses
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.once, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         if (_lossesDoc == null)
@@ -337,14 +351,14 @@ namespace Ixrerio.Data.ClaimDoc
     //----------------------------------------------------
     public YesNoNaEnum QualifiesForRC
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
       get { return YesNoNaList.GetEnumValue(ReadString(ATTR_QUAL)); }
       set{ Write(ATTR_QUAL, YesNoNaList.GetDbValue(value)); }
     }
     //----------------------------------------------------
     public double RCClaim
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_RC); }
       set { Write(ATTR_RC, value); }
     }
@@ -352,7 +366,7 @@ namespace Ixrerio.Data.ClaimDoc
     [NotNull]
     public XWDateTime ReportDate
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDate(ATTR_DATE); }
       set { WriteDate(ATTR_DATE, value); }
     }
@@ -360,21 +374,21 @@ namespace Ixrerio.Data.ClaimDoc
     [NotNull]
     public XWDateTime InsuredAtPremiseDate
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDate(ATTR_DATE_INSURED_AT_PREMISE); }
       set { WriteDate(ATTR_DATE_INSURED_AT_PREMISE, value); }
     }
     //----------------------------------------------------
     public double TotalBuildingClaim
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_CLAIM); }
       set { Write(ATTR_CLAIM, value); }
     }
     //----------------------------------------------------
     public DurationEnum Uninhabitable
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
       get { return DurationList.GetEnumValue(ReadString(ATTR_HABIT)); }
       set { Write(ATTR_HABIT, DurationList.GetDbValue(value)); }
     }

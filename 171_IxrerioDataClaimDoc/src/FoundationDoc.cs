@@ -8,8 +8,13 @@ namespace Ixrerio.Data.ClaimDoc
 	/// OTHER, PIERS, PILES and WALLS.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class FoundationDoc : XactDoc
+	public class FoundationDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IFoundationDoc
 	{
+		Jalterel.Core.Project.ClaimDoc.IFoundationOtherDoc Jalterel.Core.Project.ClaimDoc.IFoundationDoc.Other { get { return Other; } }
+		Jalterel.Core.Project.ClaimDoc.IFoundationPiersDoc Jalterel.Core.Project.ClaimDoc.IFoundationDoc.Piers { get { return Piers; } }
+		Jalterel.Core.Project.ClaimDoc.IFoundationPilesDoc Jalterel.Core.Project.ClaimDoc.IFoundationDoc.Piles { get { return Piles; } }
+		Jalterel.Core.Project.ClaimDoc.IFoundationWallsDoc Jalterel.Core.Project.ClaimDoc.IFoundationDoc.Walls { get { return Walls; } }
+
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "FOUNDATION" );
 
 		internal static readonly XMLTag ATTR_DESC = XMLTagStrings.GetTag( "desc" );	// string
@@ -49,8 +54,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Description
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadString( FoundationDoc.ATTR_DESC );
@@ -67,7 +72,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[ NotNull ]
 		public FoundationOtherDoc Other
 		{
-			[ SchemaMethod( SchemaType = SchemaType.SingularNode, Recurrance = Recurrance.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true ) ]
 			get
 			{
 				// Lazy creation: building the child with this as parent attaches it under
@@ -88,7 +93,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[ NotNull ]
 		public FoundationPiersDoc Piers
 		{
-			[ SchemaMethod( SchemaType = SchemaType.SingularNode, Recurrance = Recurrance.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true ) ]
 			get
 			{
 				if ( null == this._piersDoc )
@@ -106,7 +111,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[ NotNull ]
 		public FoundationPilesDoc Piles
 		{
-			[ SchemaMethod( SchemaType = SchemaType.SingularNode, Recurrance = Recurrance.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true ) ]
 			get
 			{
 				if ( null == this._pilesDoc )
@@ -124,7 +129,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[ NotNull ]
 		public FoundationWallsDoc Walls
 		{
-			[ SchemaMethod( SchemaType = SchemaType.SingularNode, Recurrance = Recurrance.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true ) ]
 			get
 			{
 				if ( null == this._wallsDoc )

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// piles.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class FoundationOtherDoc : XactDoc
+	public class FoundationOtherDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IFoundationOtherDoc
 	{
 		/// <summary>
 		/// The element is OTHER and the attribute below is "other". Both names are used here, so
@@ -46,8 +46,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool ConcreteSlab
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationOtherDoc.ATTR_SLAB );
@@ -60,8 +60,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Other
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationOtherDoc.ATTR_OTHER );
@@ -74,8 +74,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool WoodPosts
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationOtherDoc.ATTR_WOOD );

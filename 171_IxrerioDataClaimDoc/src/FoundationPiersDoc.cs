@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// "otherDesc".
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class FoundationPiersDoc : XactDoc
+	public class FoundationPiersDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IFoundationPiersDoc
 	{
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "PIERS" );
 
@@ -54,8 +54,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Brick
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationPiersDoc.ATTR_BRICK );
@@ -68,8 +68,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Other
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationPiersDoc.ATTR_OTHER );
@@ -82,8 +82,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool ReinforcedBlock
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationPiersDoc.ATTR_RBLOCK );
@@ -96,8 +96,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool ReinforcedConcrete
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationPiersDoc.ATTR_RCONC );
@@ -113,8 +113,8 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public bool UnreinforcedBlock
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationPiersDoc.ATTR_BLOCK );
@@ -130,8 +130,8 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string OtherDesc
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadString( FoundationPiersDoc.ATTR_OTHER_DESC );

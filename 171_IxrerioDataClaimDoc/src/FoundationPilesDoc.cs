@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// "otherDesc".
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class FoundationPilesDoc : XactDoc
+	public class FoundationPilesDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IFoundationPilesDoc
 	{
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "PILES" );
 
@@ -48,8 +48,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Concrete
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationPilesDoc.ATTR_CONC );
@@ -62,8 +62,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Steel
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationPilesDoc.ATTR_STEEL );
@@ -76,8 +76,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Wood
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationPilesDoc.ATTR_WOOD );
@@ -90,8 +90,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Other
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationPilesDoc.ATTR_OTHER );
@@ -107,8 +107,8 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string OtherDesc
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadString( FoundationPilesDoc.ATTR_OTHER_DESC );

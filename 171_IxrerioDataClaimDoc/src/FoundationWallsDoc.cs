@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// in "otherDesc".
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations = true )]
-	public class FoundationWallsDoc : XactDoc
+	public class FoundationWallsDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IFoundationWallsDoc
 	{
 		/// <summary>
 		/// The element is named WALLS, not EXTWALLS. This is the foundation wall, not the exterior
@@ -30,6 +30,7 @@ namespace Ixrerio.Data.ClaimDoc
 		internal static readonly XMLTag ATTR_PLYWOOD    = XMLTagStrings.GetTag( "plywood" );	// boolean
 		internal static readonly XMLTag ATTR_RCONC      = XMLTagStrings.GetTag( "reinfConc" );	// boolean
 		internal static readonly XMLTag ATTR_OTHER_DESC = XMLTagStrings.GetTag( "otherDesc" );	// string
+		internal static readonly XMLTag ATTR_URBLOCK    = XMLTagStrings.GetTag( "unreinfBlock" );	// boolean
 
 		#region > ctor <
 		/// <summary>
@@ -57,8 +58,8 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public bool Block
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationWallsDoc.ATTR_BLOCK );
@@ -71,8 +72,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Brick
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationWallsDoc.ATTR_BRICK );
@@ -85,8 +86,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Other
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationWallsDoc.ATTR_OTHER );
@@ -99,8 +100,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool ReinforcedConcrete
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationWallsDoc.ATTR_RCONC );
@@ -113,8 +114,8 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool ReinforcedConcreteShear
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationWallsDoc.ATTR_SHEAR );
@@ -125,10 +126,17 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 
+		public bool UnreinforcedBlock
+		{
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
+			get { return ReadBool( ATTR_URBLOCK ); }
+			set { Write( ATTR_URBLOCK, value ); }
+		}
+
 		public bool TreatedPlywood
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadBool( FoundationWallsDoc.ATTR_PLYWOOD );
@@ -144,8 +152,8 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string OtherDesc
 		{
-			[ SchemaMethod( SchemaType = SchemaType.AttributeNonStat, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, RequiresReview = true ) ]
 			get
 			{
 				return ReadString( FoundationWallsDoc.ATTR_OTHER_DESC );

@@ -1,7 +1,6 @@
 using System;
 
 using Core.Sys;
-using Core.Sys.Sql;
 using Ixrerio.Data.Res;
 
 namespace Ixrerio.Data.ClaimDoc
@@ -11,7 +10,7 @@ namespace Ixrerio.Data.ClaimDoc
   /// and an attention line, all stored as attributes of one element.
   /// </summary>
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class GLAdminDoc : XactDoc
+  public class GLAdminDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IGLAdminDoc
   {
     /// <summary>
     /// Fixed tag, so there is no per-instance tag field here as there is in CovValueDoc.
@@ -40,7 +39,7 @@ namespace Ixrerio.Data.ClaimDoc
     //====================================================
     public bool IsFinal
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.YesNo, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadBool(ATTR_FINAL); }
       // The three flags are stored independently; nothing here stops IsFinal and IsSupplement from
       // both being true.
@@ -49,14 +48,14 @@ namespace Ixrerio.Data.ClaimDoc
     //----------------------------------------------------
     public bool IsSupplement
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.YesNo, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadBool(ATTR_SUPP); }
       set { Write(ATTR_SUPP, value); }
     }
     //----------------------------------------------------
     public int ReportNumber
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Number, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadInt(ATTR_NUM); }
       set { Write(ATTR_NUM, value); }
     }
@@ -64,14 +63,14 @@ namespace Ixrerio.Data.ClaimDoc
     public string Attention
     {
       // Free text with no length or format rule applied here.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Text, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(ATTR_ATTN); }
       set { Write(ATTR_ATTN, value); }
     }
     //----------------------------------------------------
     public bool IsReinspection
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.YesNo, Use = SchemaUsage.required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadBool(ATTR_REINSPECTION); }
       set { Write(ATTR_REINSPECTION, value); }
     }

@@ -11,7 +11,10 @@ namespace Ixrerio.Data.ClaimDoc {
 	/// only what the base class copies.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class GLCoverageDoc : XactDoc {
+	public class GLCoverageDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IGLCoverageDoc {
+		System.DateTime Jalterel.Core.Project.ClaimDoc.IGLCoverageDoc.FromDate { get { return FromDate.DateTime; } set { FromDate = new XWDateTime(value, SaveFormat.Date); } }
+		System.DateTime Jalterel.Core.Project.ClaimDoc.IGLCoverageDoc.ToDate { get { return ToDate.DateTime; } set { ToDate = new XWDateTime(value, SaveFormat.Date); } }
+
 
 		// ======================================================== object initialize
 		public GLCoverageDoc()
@@ -31,13 +34,13 @@ namespace Ixrerio.Data.ClaimDoc {
 		public double A {
 			// A, B, C and D are currency amounts kept as doubles; the class is marked as doing no
 			// monetary calculations, so callers must not add arithmetic here.
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_currency, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_A); }
 			set { Write(ATTR_A, value); }
 		}
 
 		public double B {
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_currency, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_B); }
 			set { Write(ATTR_B, value); }
 		}
@@ -46,12 +49,12 @@ namespace Ixrerio.Data.ClaimDoc {
 		/// attributes and are not kept in step by this class.
 		/// </summary>
 		public bool BTouched {
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_bool, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_BTOUCH); }
 			set { Write(ATTR_BTOUCH, value); }
 		}
 		public double C {
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_currency, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_C); }
 			set { Write(ATTR_C, value); }
 		}
@@ -60,22 +63,22 @@ namespace Ixrerio.Data.ClaimDoc {
 		/// differ, so a rename must keep the tag.
 		/// </summary>
 		public bool CoinsuranceApplies {
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_bool, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_COINS); }
 			set { Write(ATTR_COINS, value); }
 		}
 		public bool CTouched {
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_bool, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_CTOUCH); }
 			set { Write(ATTR_CTOUCH, value); }
 		}
 		public double D {
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_currency, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_D); }
 			set { Write(ATTR_D, value); }
 		}
 		public bool DTouched {
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_bool, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_DTOUCH); }
 			set { Write(ATTR_DTOUCH, value); }
 		}
@@ -84,7 +87,7 @@ namespace Ixrerio.Data.ClaimDoc {
 		/// </summary>
 		[NotNull]
 		public string Forms {
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_string, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_FORMS); }
 			set { Write(ATTR_FORMS, value); }
 		}
@@ -94,20 +97,20 @@ namespace Ixrerio.Data.ClaimDoc {
 		/// </summary>
 		[NotNull]
 		public XWDateTime FromDate {									// pslFromDate
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_date, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDate(ATTR_FROM); }
 			set { WriteDate(ATTR_FROM, value); }
 		}
 
 		[NotNull]
 		public string Mortgagee {
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_string, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_MORT); }
 			set { Write(ATTR_MORT, value); }
 		}
 		[NotNull]
 		public XWDateTime ToDate {										// pslToDate
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_date, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDate(ATTR_TO); }
 			set { WriteDate(ATTR_TO, value); }
 		}
@@ -116,7 +119,7 @@ namespace Ixrerio.Data.ClaimDoc {
 		/// Records a user edit of ToDate; FromDate has no matching flag.
 		/// </summary>
 		public bool ToDateTouched {
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_bool, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_TOTOUCH); }
 			set { Write(ATTR_TOTOUCH, value); }
 		}

@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc {
 	/// A single note that lives inside the NOTES container, the one nested element in claim data.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class GLNoteDoc : XactDocContained {
+	public class GLNoteDoc : XactDocContained, Jalterel.Core.Project.ClaimDoc.IGLNoteDoc {
 
 		// ======================================================== object initialize
 		public GLNoteDoc()
@@ -24,7 +24,7 @@ namespace Ixrerio.Data.ClaimDoc {
 		// ======================================================= element attributes
 		[NotNull]
 		public string Heading {
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_string, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_HEAD); }
 			set { Write(ATTR_HEAD, value); }
 		}
@@ -35,7 +35,7 @@ namespace Ixrerio.Data.ClaimDoc {
 		/// </summary>
 		[NotNull]
 		public string Text {
-			[SchemaMethodAttribute(SchemaType = SchemaType.element, TypeOfData = TypeOfData.dt_editorText, Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get { return ReadEditorText(ATTR_TEXT); }
 			set { WriteEditorText(ATTR_TEXT, value); }
 		}

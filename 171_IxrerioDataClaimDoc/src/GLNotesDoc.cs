@@ -8,7 +8,10 @@ namespace Ixrerio.Data.ClaimDoc {
 	/// base.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class GLNotesDoc : XactDocContainer<GLNoteDoc> {
+	public class GLNotesDoc : XactDocContainer<GLNoteDoc>, Jalterel.Core.Project.ClaimDoc.IGLNotesDoc {
+		System.Collections.Generic.IList<Jalterel.Core.Project.ClaimDoc.IGLNoteDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.IGLNoteDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.ClaimDoc.IGLNoteDoc, GLNoteDoc>(this); } }
+		Jalterel.Core.Project.ClaimDoc.IGLNoteDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.IGLNoteDoc>.CreateItem() { return new GLNoteDoc(); }
+
 
 		// ======================================================== object initialize
 		public GLNotesDoc()

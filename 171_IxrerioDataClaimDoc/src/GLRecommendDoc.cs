@@ -1,6 +1,5 @@
 using Core.Sys;
 using Ixrerio.Data.Res;
-using Core.Sys.Text;
 
 // = The recommendation document, which appears immediately after the statement.
 namespace Ixrerio.Data.ClaimDoc {
@@ -9,7 +8,7 @@ namespace Ixrerio.Data.ClaimDoc {
 	/// for reports.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class GLRecommendDoc : XactDoc {
+	public class GLRecommendDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IGLRecommendDoc {
 
 		// ======================================================== object initialize
 		public GLRecommendDoc()
@@ -34,7 +33,7 @@ namespace Ixrerio.Data.ClaimDoc {
 		/// </summary>
 		[NotNull]
 		public string RecommendType {
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_string, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_REC_TYPE); }
 			set { Write(ATTR_REC_TYPE, value); }
 		}
@@ -46,7 +45,7 @@ namespace Ixrerio.Data.ClaimDoc {
 		public double RecommendAmount {
 			// Stored as a double; the sentence formats it with "c", so the currency symbol follows
 			// the current culture.
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_currency, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_REC_AMOUNT); }
 			set { Write(ATTR_REC_AMOUNT, value); }
 		}
@@ -57,14 +56,14 @@ namespace Ixrerio.Data.ClaimDoc {
 		/// </summary>
 		[NotNull]																		// mpw-payType, used to be 'Type'
 		public string AmountType {
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_string, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_TYPE); }
 			set { Write(ATTR_TYPE, value); }
 		}
 
 		[NotNull]
 		public string Other {
-			[SchemaMethodAttribute(SchemaType = SchemaType.element, TypeOfData = TypeOfData.dt_editorText, Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get { return ReadEditorText(ATTR_OTHER); }
 			set { WriteEditorText(ATTR_OTHER, value); }
 		}
@@ -74,7 +73,7 @@ namespace Ixrerio.Data.ClaimDoc {
 		/// </summary>
 		[NotNull]
 		public string Recommend {
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_string, Use = SchemaUsage.Attribute, RequiresReview = true)]			// old claims had blanks in this
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]			// old claims had blanks in this
 			get { return ReadString(ATTR_RECOM); }
 			set { Write(ATTR_RECOM, value); }
 		}
@@ -83,7 +82,7 @@ namespace Ixrerio.Data.ClaimDoc {
 		/// </summary>
 		[NotNull]
 		public string PaymentTo {							// paymentTo, also used to be mandatory, now only if amount type is either payment or value.
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_string, Use = SchemaUsage.Attribute, RequiresReview = true)]				// and old claims had blanks in this
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]				// and old claims had blanks in this
 			get { return ReadString(ATTR_TO); }
 			set { Write(ATTR_TO, value); }
 		}
@@ -91,18 +90,18 @@ namespace Ixrerio.Data.ClaimDoc {
 		/// Only read for the Diary sentence.
 		/// </summary>
 		public int Days {									// old claims had blanks in this, but it was only required for diaries
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_int, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadInt(ATTR_DAYS); }
 			set { Write(ATTR_DAYS, value); }
 		}
 		public double Reserve {								// old claims had blanks in this, but it was only required for diaries
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_currency, Use = SchemaUsage.Attribute, RequiresReview = true)]			// reserveTotal
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]			// reserveTotal
 			get { return ReadDouble(ATTR_RESERVE); }
 			set { Write(ATTR_RESERVE, value); }
 		}
 
 		// ======================================================== method functions
-		[MethodCertified(Review = MethodReview.Security | MethodReview.Test)]
+		[MethodCertified]
 		public string GetRecommendText() {					// used by method IDS_RECOMMENDTEXT
 			string recommendText = "";						// default
 			switch(Recommend) {

@@ -2,7 +2,6 @@ using System;
 
 using Core.Sys;
 using Ixrerio.Data.Res;
-using Core.Sys.Text;
 
 // = The loss statement document, which was labeled in older claim documents as the
 //   GWLOSSSTATE, for loss statement.
@@ -12,7 +11,12 @@ namespace Ixrerio.Data.ClaimDoc {
 	/// elements.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class GLStatementDoc : XactDoc {
+	public class GLStatementDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IGLStatementDoc {
+		Jalterel.Core.Project.ClaimDoc.IAmountsDoc Jalterel.Core.Project.ClaimDoc.IGLStatementDoc.ACV { get { return ACV; } }
+		Jalterel.Core.Project.ClaimDoc.IAmountsDoc Jalterel.Core.Project.ClaimDoc.IGLStatementDoc.Depreciation { get { return Depreciation; } }
+		Jalterel.Core.Project.ClaimDoc.IAmountsDoc Jalterel.Core.Project.ClaimDoc.IGLStatementDoc.Limit { get { return Limit; } }
+		Jalterel.Core.Project.ClaimDoc.IAmountsDoc Jalterel.Core.Project.ClaimDoc.IGLStatementDoc.RCV { get { return RCV; } }
+
 
 		// ======================================================== object initialize
 		public GLStatementDoc()
@@ -32,7 +36,7 @@ namespace Ixrerio.Data.ClaimDoc {
 		// ========================================================== sub-elements
 		[NotNull]				// pslElementName ACV
 		public AmountsDoc ACV {
-			[SchemaMethodAttribute(SchemaType = SchemaType.element, SchemaNameOverride = "ACV", Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Element, SchemaNameOverride = "ACV", Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get {
 				if(_acvDoc == null) {
 					_acvDoc = new AmountsDoc(this, ATTR_ACV);
@@ -46,7 +50,7 @@ namespace Ixrerio.Data.ClaimDoc {
 
 		// ======================================================= element attributes
 		public double Advances {
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_currency, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_ADV); }
 			set { Write(ATTR_ADV, value); }
 		}
@@ -54,13 +58,13 @@ namespace Ixrerio.Data.ClaimDoc {
 		/// Stored as entered; this class never derives it from the other amounts.
 		/// </summary>
 		public double ClaimPayable {									// pslClaimPayable
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_currency, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_PAY); }
 			set { Write(ATTR_PAY, value); }
 		}
 		[NotNull]				// pslElementName DEPRECIATION
 		public AmountsDoc Depreciation {
-			[SchemaMethodAttribute(SchemaType = SchemaType.element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get {
 				if(_deprDoc == null) {
 					_deprDoc = new AmountsDoc(this, ATTR_DEPRECIATION);
@@ -70,13 +74,13 @@ namespace Ixrerio.Data.ClaimDoc {
 			set { Depreciation.Assign(value); }
 		}
 		public double DueInsured {										// pslDueInsured
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_currency, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_DUE); }
 			set { Write(ATTR_DUE, value); }
 		}
 		[NotNull]				// pslElementName LIMIT
 		public AmountsDoc Limit {
-			[SchemaMethodAttribute(SchemaType = SchemaType.element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get {
 				if(_limitDoc == null) {
 					_limitDoc = new AmountsDoc(this, ATTR_LIMIT);
@@ -86,18 +90,18 @@ namespace Ixrerio.Data.ClaimDoc {
 			set { Limit.Assign(value); }
 		}
 		public double NetClaim {										// pslNet
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_currency, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_NET); }
 			set { Write(ATTR_NET, value); }
 		}
 		public double NonrecoverableDepreciation {						// pslNonRecoverableDepreciation
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_currency, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_NRDEP); }
 			set { Write(ATTR_NRDEP, value); }
 		}
 		[NotNull]				// pslElementName RCV
 		public AmountsDoc RCV {
-			[SchemaMethodAttribute(SchemaType = SchemaType.element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get {
 				if(_rcvDoc == null) {
 					_rcvDoc = new AmountsDoc(this, ATTR_RCV);
@@ -107,17 +111,17 @@ namespace Ixrerio.Data.ClaimDoc {
 			set { RCV.Assign(value); }
 		}
 		public double RecoverableDepreciation {							// pslRecoverableDepreciation
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_currency, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_RDEP); }
 			set { Write(ATTR_RDEP, value); }
 		}
 		public double Deductible {
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_currency, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_DEDUCTIBLE); }
 			set { Write(ATTR_DEDUCTIBLE, value); }
 		}
 		public bool UserSetValues {										// pslUserSetValues
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_bool, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_USER_SET); }
 			set { Write(ATTR_USER_SET, value); }
 		}
@@ -126,7 +130,7 @@ namespace Ixrerio.Data.ClaimDoc {
 		/// Has no NotNull mark, unlike the other string properties.
 		/// </summary>
 		public string UserSetExplanation {					// pslCoinsExpl
-			[SchemaMethodAttribute(SchemaType = SchemaType.dt, TypeOfData = TypeOfData.dt_string, Use = SchemaUsage.Attribute, RequiresReview = true)]
+			[SchemaMethodAttribute(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_USER_SET_EXPL); }
 			set { Write(ATTR_USER_SET_EXPL, value); }
 		}

@@ -10,7 +10,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// description, followed by fixed document types and a photo count.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class GREnclosuresDoc : XactDoc
+    public class GREnclosuresDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IGREnclosuresDoc
     {
         /// <summary>
         /// Element name for this checklist; every property below is an attribute on it.
@@ -74,35 +74,35 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public bool Enclosure1
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadBool(ATTR_ENCL_1)); }
             set { base.Write(ATTR_ENCL_1, value); }
         }
 
         public bool Enclosure2
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadBool(ATTR_ENCL_2)); }
             set { base.Write(ATTR_ENCL_2, value); }
         }
 
         public bool Enclosure3
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadBool(ATTR_ENCL_3)); }
             set { base.Write(ATTR_ENCL_3, value); }
         }
 
         public bool Enclosure4
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadBool(ATTR_ENCL_4)); }
             set { base.Write(ATTR_ENCL_4, value); }
         }
 
         public bool Enclosure5
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadBool(ATTR_ENCL_5)); }
             set { base.Write(ATTR_ENCL_5, value); }
         }
@@ -112,35 +112,35 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public string EnclosureDesc1
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadString(ATTR_ENCL_1_DESC)); }
             set { base.Write(ATTR_ENCL_1_DESC, value); }
         }
 
         public string EnclosureDesc2
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadString(ATTR_ENCL_2_DESC)); }
             set { base.Write(ATTR_ENCL_2_DESC, value); }
         }
 
         public string EnclosureDesc3
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadString(ATTR_ENCL_3_DESC)); }
             set { base.Write(ATTR_ENCL_3_DESC, value); }
         }
 
         public string EnclosureDesc4
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadString(ATTR_ENCL_4_DESC)); }
             set { base.Write(ATTR_ENCL_4_DESC, value); }
         }
 
         public string EnclosureDesc5
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadString(ATTR_ENCL_5_DESC)); }
             set { base.Write(ATTR_ENCL_5_DESC, value); }
         }
@@ -151,28 +151,28 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public bool Estimate
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadBool(ATTR_ENCL_ESTIMATE)); }
             set { base.Write(ATTR_ENCL_ESTIMATE, value); }
         }
 
         public bool StatementOfLoss
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadBool(ATTR_ENCL_SOL)); }
             set { base.Write(ATTR_ENCL_SOL, value); }
         }
 
         public bool ReplacementCostReport
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadBool(ATTR_ENCL_REP_COST_REPORT)); }
             set { base.Write(ATTR_ENCL_REP_COST_REPORT, value); }
         }
 
         public bool BillForServices
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadBool(ATTR_ENCL_BILL_SERVICES)); }
             set { base.Write(ATTR_ENCL_BILL_SERVICES, value); }
         }
@@ -182,7 +182,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public bool Photos
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadBool(ATTR_ENCL_PHOTOS)); }
             set { base.Write(ATTR_ENCL_PHOTOS, value); }
         }
@@ -193,42 +193,42 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public int NumPhotos
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.INT_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadInt(ATTR_ENCL_NUM_PHOTOS)); }
             set { base.Write(ATTR_ENCL_NUM_PHOTOS, value); }
         }
 
         public bool Diagrams
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadBool(ATTR_ENCL_DIAGRAMS)); }
             set { base.Write(ATTR_ENCL_DIAGRAMS, value); }
         }
 
         public bool FloorPlan
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadBool(ATTR_ENCL_FLOOR_PLAN)); }
             set { base.Write(ATTR_ENCL_FLOOR_PLAN, value); }
         }
 
         public bool ContractorsEstimate
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadBool(ATTR_ENCL_CONT_EST)); }
             set { base.Write(ATTR_ENCL_CONT_EST, value); }
         }
 
         public bool ContractorsInvoice
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadBool(ATTR_ENCL_CONT_INV)); }
             set { base.Write(ATTR_ENCL_CONT_INV, value); }
         }
 
         public bool Receipts
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadBool(ATTR_ENCL_RECEIPTS)); }
             set { base.Write(ATTR_ENCL_RECEIPTS, value); }
         }

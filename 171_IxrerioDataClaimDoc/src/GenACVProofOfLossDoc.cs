@@ -7,8 +7,14 @@ namespace Ixrerio.Data.ClaimDoc
 	/// element.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class GenACVProofOfLossDoc : ACVProofOfLossDoc
+	public class GenACVProofOfLossDoc : ACVProofOfLossDoc, Jalterel.Core.Project.ClaimDoc.IGenACVProofOfLossDoc
 	{
+		Jalterel.Core.Project.ClaimDoc.IPOLAmountsDoc Jalterel.Core.Project.ClaimDoc.IGenACVProofOfLossDoc.ACV { get { return ACV; } }
+		Jalterel.Core.Project.ClaimDoc.IPOLAmountsDoc Jalterel.Core.Project.ClaimDoc.IGenACVProofOfLossDoc.Deductible { get { return Deductible; } }
+		Jalterel.Core.Project.ClaimDoc.IPOLAmountsDoc Jalterel.Core.Project.ClaimDoc.IGenACVProofOfLossDoc.Depreciation { get { return Depreciation; } }
+		Jalterel.Core.Project.ClaimDoc.IPOLAmountsDoc Jalterel.Core.Project.ClaimDoc.IGenACVProofOfLossDoc.RepairCost { get { return RepairCost; } }
+		System.DateTime Jalterel.Core.Project.ClaimDoc.IGenACVProofOfLossDoc.TimeOfLoss { get { return TimeOfLoss.DateTime; } set { TimeOfLoss = new XWDateTime(value, SaveFormat.DateTime); } }
+
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "ACV_PROOF_OF_LOSS");
 		
 		internal static readonly XMLTag ATTR_TIME = XMLTagStrings.GetTag( "timeOfLoss");
@@ -63,15 +69,15 @@ namespace Ixrerio.Data.ClaimDoc
 		/// reference, so the cached child stays attached to this parent.
 		/// </summary>
 		[NotNull]
-		public POLAmountsDoc ACV { [SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.SINGLE, RequiresReview=true)] get { return _acvDoc ?? ( _acvDoc = new POLAmountsDoc( this, ATTR_ACV)); } set { ACV.Assign( value); } }
+		public POLAmountsDoc ACV { [SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.One, RequiresReview=true)] get { return _acvDoc ?? ( _acvDoc = new POLAmountsDoc( this, ATTR_ACV)); } set { ACV.Assign( value); } }
 		[NotNull]
-		public POLAmountsDoc Depreciation { [SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.SINGLE, RequiresReview=true)] get { return _depreciationDoc ?? ( _depreciationDoc = new POLAmountsDoc( this, ATTR_DEPRECIATION)); } set { Depreciation.Assign( value); } }
+		public POLAmountsDoc Depreciation { [SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.One, RequiresReview=true)] get { return _depreciationDoc ?? ( _depreciationDoc = new POLAmountsDoc( this, ATTR_DEPRECIATION)); } set { Depreciation.Assign( value); } }
 		[NotNull]
-		public POLAmountsDoc Deductible { [SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.SINGLE, RequiresReview=true)] get { return _deductibleDoc ?? ( _deductibleDoc = new POLAmountsDoc( this, ATTR_DEDUCTIBLE)); } set { Deductible.Assign( value); } }
+		public POLAmountsDoc Deductible { [SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.One, RequiresReview=true)] get { return _deductibleDoc ?? ( _deductibleDoc = new POLAmountsDoc( this, ATTR_DEDUCTIBLE)); } set { Deductible.Assign( value); } }
 		[NotNull]
-		public POLAmountsDoc RepairCost { [SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.SINGLE, RequiresReview=true)] get { return _repairDoc ?? ( _repairDoc=new POLAmountsDoc(this, ATTR_REPAIR)); } set { RepairCost.Assign( value); } }
+		public POLAmountsDoc RepairCost { [SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.One, RequiresReview=true)] get { return _repairDoc ?? ( _repairDoc=new POLAmountsDoc(this, ATTR_REPAIR)); } set { RepairCost.Assign( value); } }
 		[NotNull]
-		public XWDateTime TimeOfLoss { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.TIME, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadTime( ATTR_TIME); } set { WriteTime( ATTR_TIME, value); } }
+		public XWDateTime TimeOfLoss { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_XWDateTime, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadTime( ATTR_TIME); } set { WriteTime( ATTR_TIME, value); } }
 
 		#endregion
 

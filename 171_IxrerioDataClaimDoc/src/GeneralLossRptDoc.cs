@@ -11,8 +11,16 @@ namespace Ixrerio.Data.ClaimDoc
     /// children.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class GeneralLossRptDoc : XactDoc
+    public class GeneralLossRptDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IGeneralLossRptDoc
     {
+        Jalterel.Core.Project.ClaimDoc.IGLAdminDoc Jalterel.Core.Project.ClaimDoc.IGeneralLossRptDoc.Admin { get { return Admin; } }
+        Jalterel.Core.Project.ClaimDoc.IGLCoverageDoc Jalterel.Core.Project.ClaimDoc.IGeneralLossRptDoc.Coverage { get { return Coverage; } }
+        Jalterel.Core.Project.ClaimDoc.IEnclosuresDoc Jalterel.Core.Project.ClaimDoc.IGeneralLossRptDoc.Enclosures { get { return Enclosures; } }
+        Jalterel.Core.Project.ClaimDoc.IGREnclosuresDoc Jalterel.Core.Project.ClaimDoc.IGeneralLossRptDoc.NewEnclosures { get { return NewEnclosures; } }
+        Jalterel.Core.Project.ClaimDoc.IGLNotesDoc Jalterel.Core.Project.ClaimDoc.IGeneralLossRptDoc.Notes { get { return Notes; } }
+        Jalterel.Core.Project.ClaimDoc.IGLRecommendDoc Jalterel.Core.Project.ClaimDoc.IGeneralLossRptDoc.Recommend { get { return Recommend; } }
+        Jalterel.Core.Project.ClaimDoc.IGLStatementDoc Jalterel.Core.Project.ClaimDoc.IGeneralLossRptDoc.Statement { get { return Statement; } }
+
         /// <summary>
         /// Element name under which the whole general-loss report is stored in the XML.
         /// </summary>
@@ -80,7 +88,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public GLAdminDoc Admin
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ONE_AND_ONLY_ONE, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_adminDoc == null)
@@ -98,7 +106,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public GLCoverageDoc Coverage
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ONE_AND_ONLY_ONE, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_coverageDoc == null)
@@ -113,7 +121,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public EnclosuresDoc Enclosures
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ONE_AND_ONLY_ONE, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_enclosuresDoc == null)
@@ -128,7 +136,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public GLNotesDoc Notes
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ONE_AND_ONLY_ONE, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_notesDoc == null)
@@ -143,7 +151,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public GLRecommendDoc Recommend
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ONE_AND_ONLY_ONE, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_recommendDoc == null)
@@ -158,7 +166,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public GLStatementDoc Statement
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ONE_AND_ONLY_ONE, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_statementDoc == null)
@@ -177,7 +185,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public GREnclosuresDoc NewEnclosures
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ONE_AND_ONLY_ONE, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_newEnclosures == null)
@@ -215,7 +223,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public bool ReportUpdated
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadBool(ATTR_UPDATED)); }
             set { base.Write(ATTR_UPDATED, value); }
         }

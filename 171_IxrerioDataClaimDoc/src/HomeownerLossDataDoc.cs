@@ -8,8 +8,15 @@ namespace Ixrerio.Data.ClaimDoc
 	/// HomeownerLossDataDoc
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = false)]
-	public class HomeownerLossDataDoc : XactDoc, ILossDataTotalDoc
+	public class HomeownerLossDataDoc : XactDoc, ILossDataTotalDoc, Jalterel.Core.Project.ClaimDoc.IHomeownerLossDataDoc
 	{	
+		Jalterel.Core.Project.ClaimDoc.ILossDataDoc Jalterel.Core.Project.ClaimDoc.IHomeownerLossDataDoc.APSInfo { get { return APSInfo; } }
+		Jalterel.Core.Project.ClaimDoc.ILossDataDoc Jalterel.Core.Project.ClaimDoc.IHomeownerLossDataDoc.BldgInfo { get { return BldgInfo; } }
+		Jalterel.Core.Project.ClaimDoc.ILossDataDoc Jalterel.Core.Project.ClaimDoc.IHomeownerLossDataDoc.LossOfUse { get { return LossOfUse; } }
+		Jalterel.Core.Project.ClaimDoc.ILossDataDoc Jalterel.Core.Project.ClaimDoc.IHomeownerLossDataDoc.Other1 { get { return Other1; } }
+		Jalterel.Core.Project.ClaimDoc.ILossDataDoc Jalterel.Core.Project.ClaimDoc.IHomeownerLossDataDoc.Other2 { get { return Other2; } }
+		Jalterel.Core.Project.ClaimDoc.ILossDataDoc Jalterel.Core.Project.ClaimDoc.IHomeownerLossDataDoc.UPPInfo { get { return UPPInfo; } }
+
 		//-------------------------------------
 		
 		internal static readonly XMLTag TAG_NAME					= XMLTagStrings.GetTag("HO_LOSS_DATA");
@@ -64,7 +71,7 @@ namespace Ixrerio.Data.ClaimDoc
 		{ 
 			// Marked as a single required child node in the schema. RequiresReview flags it for
 			// checking when the schema is generated.
-			[SchemaMethod(SchemaType = SchemaType.Node, Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get 
 			{
 				// The getter creates the child on first read, so it never returns null. Even
@@ -86,7 +93,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public LossDataDoc APSInfo 
 		{
-			[SchemaMethod(SchemaType = SchemaType.Node, Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get 
 			{
 				if (_apsInfo == null)  
@@ -104,7 +111,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public LossDataDoc UPPInfo 
 		{
-			[SchemaMethod(SchemaType = SchemaType.Node, Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get 
 			{
 				if (_uppInfo == null)  
@@ -122,7 +129,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public LossDataDoc Other1 
 		{	
-			[SchemaMethod(SchemaType = SchemaType.Node, Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get 
 			{
 				if (_other1 == null)  
@@ -140,7 +147,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public LossDataDoc Other2
 		{
-			[SchemaMethod(SchemaType = SchemaType.Node, Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get 
 			{
 				if (_other2 == null)  
@@ -158,7 +165,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public LossDataDoc LossOfUse
 		{
-			[SchemaMethod(SchemaType = SchemaType.Node, Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get 
 			{
 				if (_lossOfUse == null)  
@@ -175,7 +182,7 @@ namespace Ixrerio.Data.ClaimDoc
 		
 
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalRCL 
 		{
 			// Derived values are left out of the schema because they are computed on every read
@@ -190,7 +197,7 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalBettermentDeprec 
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -202,7 +209,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalNonRecDeprec 
 		{	
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -212,7 +219,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalACVLoss 
 		{	
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -222,7 +229,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalDedApplied
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -234,7 +241,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalInsCarried
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -245,7 +252,7 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 		
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalAdjLossAmt
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -255,7 +262,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalPotentialSuppClaim
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -265,7 +272,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalTotal
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -278,7 +285,7 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 		
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalRCV
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -290,7 +297,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double TotalACV
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]
@@ -300,7 +307,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		//---------------------------------------------
-		[MethodCertified(Review = MethodReview.SumDoubleProperties)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double APP_TotalTotal
 		{
 			[SchemaMethod(ExcludeFromSchema = true)]

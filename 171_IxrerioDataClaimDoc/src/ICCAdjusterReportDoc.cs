@@ -8,8 +8,14 @@ namespace Ixrerio.Data.ClaimDoc
     /// values are only read and written.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations=true)]
-    public class ICCAdjusterReportDoc : XactDoc
+    public class ICCAdjusterReportDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IICCAdjusterReportDoc
     {
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IICCAdjusterReportDoc.DateOfDeclaration { get { return DateOfDeclaration.DateTime; } set { DateOfDeclaration = new XWDateTime(value, SaveFormat.Date); } }
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IICCAdjusterReportDoc.DateOfVal { get { return DateOfVal.DateTime; } set { DateOfVal = new XWDateTime(value, SaveFormat.Date); } }
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IICCAdjusterReportDoc.DatePriorClaim { get { return DatePriorClaim.DateTime; } set { DatePriorClaim = new XWDateTime(value, SaveFormat.Date); } }
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IICCAdjusterReportDoc.DatePriorValuation { get { return DatePriorValuation.DateTime; } set { DatePriorValuation = new XWDateTime(value, SaveFormat.Date); } }
+        Jalterel.Core.Project.ICCAdjusterProvisionEnum Jalterel.Core.Project.ClaimDoc.IICCAdjusterReportDoc.Provision { get { return (Jalterel.Core.Project.ICCAdjusterProvisionEnum)Provision; } set { Provision = (ICCAdjusterProvisionEnum)value; } }
+
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "ICC_ADJ_REPORT" );
         internal static readonly XMLTag ATTR_ACV_DAMAGES = XMLTagStrings.GetTag( "iccAdjACVDamages" );
         internal static readonly XMLTag ATTR_AMOUNT_PAID_UNDER_ICC = XMLTagStrings.GetTag( "iccAdjAmountPaidUnderICC" );
@@ -89,176 +95,176 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public double ACVDamages
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadDouble( ATTR_ACV_DAMAGES ));}
             set{ Write( ATTR_ACV_DAMAGES,value );}
         }
 
         public double AmountPaidUnderICC
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadDouble( ATTR_AMOUNT_PAID_UNDER_ICC ));}
             set{ Write( ATTR_AMOUNT_PAID_UNDER_ICC,value );}
         }
 
         public double BldgPayment
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadDouble( ATTR_BLDG_PAYMENT ));}
             set{ Write( ATTR_BLDG_PAYMENT,value );}
         }
 
         public string CommunityName
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadString( ATTR_COMMUNITY_NAME ));}
             set{ Write( ATTR_COMMUNITY_NAME,value );}
         }
 
         public double CurrentValByOfficial
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadDouble( ATTR_CURRENT_VAL_BY_OFFICIAL ));}
             set{ Write( ATTR_CURRENT_VAL_BY_OFFICIAL,value );}
         }
 
         public XWDateTime DateOfVal
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadDate( ATTR_DATE_OF_VAL ));}
             set{ Write( ATTR_DATE_OF_VAL,value );}
         }
         public XWDateTime DateOfDeclaration
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadDate( ATTR_DATE_OF_DECLARATION ));}
             set{ Write( ATTR_DATE_OF_DECLARATION,value );}
         }
 
         public XWDateTime DatePriorClaim
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadDate( ATTR_DATE_PRIOR_CLAIM ));}
             set{ Write( ATTR_DATE_PRIOR_CLAIM,value );}
         }
 
         public XWDateTime DatePriorValuation
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadDate( ATTR_DATE_PRIOR_VAL ));}
             set{ Write( ATTR_DATE_PRIOR_VAL,value );}
         }
 
         public string FloodZone
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadString( ATTR_FOOD_ZONE ));}
             set{ Write( ATTR_FOOD_ZONE,value );}
         }
 
         public double FullCostNotLimited
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadDouble( ATTR_FULL_COST_NOT_LIMITED ));}
             set{ Write( ATTR_FULL_COST_NOT_LIMITED,value );}
         }
 
         public string Insurer
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadString( ATTR_INSURER ));}
             set{ Write( ATTR_INSURER,value );}
         }
 
         public string LocalOfficial
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadString( ATTR_LOCAL_OFFICIAL ));}
             set{ Write( ATTR_LOCAL_OFFICIAL,value );}
         }
 
         public string LocalOfficialPhone
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadString( ATTR_LOCAL_OFFICIAL_PHONE ));}
             set{ Write( ATTR_LOCAL_OFFICIAL_PHONE,value );}
         }
 
         public bool MitDemoElevFP
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadBool( ATTR_MIT_DEMO_ELEV_FP ));}
             set{ Write( ATTR_MIT_DEMO_ELEV_FP,value );}
         }
         public bool MitDemolition
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadBool( ATTR_MIT_DEMOLITION ));}
             set{ Write( ATTR_MIT_DEMOLITION,value );}
         }
         public bool MitElevation
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadBool( ATTR_MIT_ELEVATION ));}
             set{ Write( ATTR_MIT_ELEVATION,value );}
         }
         public bool MitFloodProofing
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadBool( ATTR_MIT_FLOODPROOFING ));}
             set{ Write( ATTR_MIT_FLOODPROOFING,value );}
         }
         public bool MitRelocElevFP
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadBool( ATTR_MIT_RELOC_ELEV_FP ));}
             set{ Write( ATTR_MIT_RELOC_ELEV_FP,value );}
         }
         public bool MitRelocation
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadBool( ATTR_MIT_RELOCATION ));}
             set{ Write( ATTR_MIT_RELOCATION,value );}
         }
 
         public bool NFIPACCRequirement
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadBool( ATTR_NFIPACC_REQUIREMENT ));}
             set{ Write( ATTR_NFIPACC_REQUIREMENT,value );}
         }
 
         public string NewAddr
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadString( ATTR_NEW_ADDR ));}
             set{ Write( ATTR_NEW_ADDR,value );}
         }
 
         public string NewFloodRiskZone
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadString( ATTR_NEW_FLOOD_RISK_ZONE ));}
             set{ Write( ATTR_NEW_FLOOD_RISK_ZONE,value );}
         }
 
         public string OccupancyType
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadString( ATTR_OCCUPANCY_TYPE ));}
             set{ Write( ATTR_OCCUPANCY_TYPE,value );}
         }
 
         public string PolicyNumber
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadString( ATTR_POLICY_NUMBER ));}
             set{ Write( ATTR_POLICY_NUMBER,value );}
         }
 
         public string PriorValBasis
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadString( ATTR_PRIOR_VAL_BASIS ));}
             set{ Write( ATTR_PRIOR_VAL_BASIS,value );}
         }
@@ -269,7 +275,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public ICCAdjusterProvisionEnum Provision
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview=true )]
             get 
             {                 
                 // The int is cast without a range check, so a stored number with no matching enum
@@ -282,27 +288,27 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double RCVDamages
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadDouble( ATTR_RCV_DAMAGES ));}
             set{ Write( ATTR_RCV_DAMAGES,value );}
         }
         public bool ToldByOfficial
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadBool( ATTR_TOLD_BY_OFFICIAL ));}
             set{ Write( ATTR_TOLD_BY_OFFICIAL,value );}
         }
 
         public string ValBasis
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadString( ATTR_VAL_BASIS ));}
             set{ Write( ATTR_VAL_BASIS,value );}
         }
 
         public double ValOfStructPrior
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Required, RequiresReview=true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview=true )]
             get{ return( ReadDouble( ATTR_VAL_OF_STRUCT_PRIOR ));}
             set{ Write( ATTR_VAL_OF_STRUCT_PRIOR,value );}
         }

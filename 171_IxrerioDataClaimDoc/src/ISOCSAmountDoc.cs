@@ -12,7 +12,7 @@ namespace Ixrerio.Data.ClaimDoc
 {
   /// <summary>Building, contents, other, stock and use amounts stored under a given tag.</summary>
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class ISOCSAmountDoc : XactDoc
+  public class ISOCSAmountDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IISOCSAmountDoc
   {
     #region Fields
 
@@ -70,7 +70,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the building amount.</summary>
     public double Building
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_BLDG); }
       set { Write(ATTR_BLDG, value); }
     }
@@ -78,7 +78,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the contents amount.</summary>
     public double Contents
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_CNTS); }
       set { Write(ATTR_CNTS, value); }
     }
@@ -86,7 +86,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the other amount.</summary>
     public double Other
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_OTHER); }
       set { Write(ATTR_OTHER, value); }
     }
@@ -94,7 +94,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the stock amount.</summary>
     public double Stock
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_STOCK); }
       set { Write(ATTR_STOCK, value); }
     }
@@ -102,7 +102,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the use amount.</summary>
     public double Use
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_USE); }
       set { Write(ATTR_USE, value); }
     }

@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// editor text.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class InsuredCorrespondenceDoc : XactDoc
+    public class InsuredCorrespondenceDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IInsuredCorrespondenceDoc
     {
         /// <summary>
         /// Internal so other types in the assembly can use the same tag names.
@@ -35,7 +35,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public string Claimant
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING_TYPE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (base.ReadString(ATTR_CLAIMANT)); }
             set { base.Write(ATTR_CLAIMANT, value); }
         }
@@ -46,7 +46,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public string LetterText
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.STRREFERENCE_TYPE, Recurrance = Recurrance.ONE_AND_ONLY_ONE, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return (base.ReadEditorText(ATTR_LETTER_TEXT)); }
             set { base.WriteEditorText(ATTR_LETTER_TEXT, value); }
         }

@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// back in cents. InsCarried and Coinsurance are the exceptions and keep full precision.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = false)]
-    public class LossDataDoc : XactDoc
+    public class LossDataDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.ILossDataDoc
     {
         internal static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("LOSS_DATA");
 
@@ -65,8 +65,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double RCL
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_RCL).Round(2); }
             // Rounding on write means the document holds the same cent value that the getter
             // returns.
@@ -75,29 +75,29 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double BettermentDepr
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_BETTER_DEPR).Round(2); }
             set { Write(ATTR_BETTER_DEPR, value.Round(2)); }
         }
 
         public double ACVLoss
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_ACV_LOSS).Round(2); }
             set { Write(ATTR_ACV_LOSS, value.Round(2)); }
         }
 
         public double NonRecDeprec
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_NON_REC_DEPREC).Round(2); }
             set { Write(ATTR_NON_REC_DEPREC, value.Round(2)); }
         }
 
-        [MethodCertified(Review=MethodReview.Monetary)]
+        [MethodCertified(Review=MethodReview.ContainsMonetaryCalculation)]
         public double RecDeprec
         {
             // This value is derived on every read and never stored, so it is left out of the
@@ -118,93 +118,93 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double DeductApplied
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_DEDUCT_APPLIED).Round(2); }
             set { Write(ATTR_DEDUCT_APPLIED, value.Round(2)); }
         }
 
         public double InsCarried
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_INS_CARRIED); }
             set { Write(ATTR_INS_CARRIED, value); }
         }
 
         public double RCVInsCarried
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_RCV_INS_REQUIRED).Round(2); }
             set { Write(ATTR_RCV_INS_REQUIRED, value.Round(2)); }
         }
 
         public double ACVInsCarried
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_ACV_INS_REQUIRED).Round(2); }
             set { Write(ATTR_ACV_INS_REQUIRED, value.Round(2)); }
         }
 
         public double AdjLossAmt
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-               RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+               RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_ADJ_LOSS_AMT).Round(2); }
             set { Write(ATTR_ADJ_LOSS_AMT, value.Round(2)); }
         }
 
         public double PotentialSupp
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_POTENTIAL_SUPP_CLAIM).Round(2); }
             set { Write(ATTR_POTENTIAL_SUPP_CLAIM, value.Round(2)); }
         }
 
         public double Total
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_TOTAL).Round(2); }
             set { Write(ATTR_TOTAL, value.Round(2)); }
         }
 
         public double ACVClaim
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_ACV_CLAIM).Round(2); }
             set { Write(ATTR_ACV_CLAIM, value.Round(2)); }
         }
 
         public double RCVClaim
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_RCV_CLAIM).Round(2); }
             set { Write(ATTR_RCV_CLAIM, value.Round(2)); }
         }
 
         public double ValACV
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_VAL_ACV).Round(2); }
             set { Write(ATTR_VAL_ACV, value.Round(2)); }
         }
 
         public double ValRCV
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_VAL_RCV).Round(2); }
             set { Write(ATTR_VAL_RCV, value.Round(2)); }
         }
 
-        [MethodCertified(Review = MethodReview.Monetary)]
+        [MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
         public double APP_Total
         {
             // Both operands are already rounded to cents, but their sum is not rounded again.
@@ -215,40 +215,40 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double Salvage
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_SALVAGE).Round(2); }
             set { Write(ATTR_SALVAGE, value.Round(2)); }
         }
 
         public double DirectReplacement
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_DIRECT_REPLACEMENT).Round(2); }
             set { Write(ATTR_DIRECT_REPLACEMENT, value.Round(2)); }
         }
 
         public double PriorPayments
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_PRIOR_PAYMENTS).Round(2); }
             set { Write(ATTR_PRIOR_PAYMENTS, value.Round(2)); }
         }
 
         public double Coinsurance
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_COINS); }
             set { Write(ATTR_COINS, value); }
         }
 
         public string CoinsuranceFormula
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.String)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_string)]
             get { return ReadString(ATTR_COINS_FORMULA); }
             // The formula text is stored as given and is not checked against Coinsurance.
             set { Write(ATTR_COINS_FORMULA, value); }
@@ -256,14 +256,14 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double OverLimits
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_OVER_LIMITS).Round(2); }
             set { Write(ATTR_OVER_LIMITS, value.Round(2)); }
         }
         // END PROPERTIES
 
-        [MethodCertified(Review = MethodReview.Monetary)]
+        [MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
         public double GetGLLimit(double policyLimit)
         {
             // The claim amount is RCL minus non-recoverable depreciation and the applied

@@ -8,8 +8,11 @@ namespace Ixrerio.Data.ClaimDoc
 	/// One prior-loss record held in a LossesDoc, stored on the LOSS element.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class LossDoc : XactDocContained
+	public class LossDoc : XactDocContained, Jalterel.Core.Project.ClaimDoc.ILossDoc
 	{
+		System.DateTime Jalterel.Core.Project.ClaimDoc.ILossDoc.Date { get { return Date.DateTime; } set { Date = new XWDateTime(value, SaveFormat.Date); } }
+		Jalterel.Core.Project.InsuredEnum Jalterel.Core.Project.ClaimDoc.ILossDoc.Insured { get { return (Jalterel.Core.Project.InsuredEnum)Insured; } set { Insured = (InsuredEnum)value; } }
+
 		#region fields
 		//==========================================================================
 		internal static readonly XMLTag TAG_NAME		= XMLTagStrings.GetTag("LOSS");
@@ -60,7 +63,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public Double Amount
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Real, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true)]
 			get { return ReadDouble(ATTR_AMOUNT); }
 			set { Write(ATTR_AMOUNT, value); }
 		}
@@ -68,21 +71,21 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public XWDateTime Date
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Date, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_date, RequiresReview = true)]
 			get { return ReadDate(ATTR_DATE); }
 			set { WriteDate(ATTR_DATE, value); }
 		}
 
 		public InsuredEnum Insured
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Enum, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_enumeration, RequiresReview = true)]
 			get { return (InsuredEnum)InsuredList.GetEnumValue(ReadString(ATTR_INSURED)); }
 			set { Write(ATTR_INSURED, InsuredList.GetDbValue(value)); }
 		}
 
 		public Boolean Repaired
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Boolean, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true)]
 			get { return ReadBool(ATTR_REPAIRED); }
 			set { Write(ATTR_REPAIRED, value); }
 		}

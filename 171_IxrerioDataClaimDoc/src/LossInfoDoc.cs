@@ -2,7 +2,6 @@ using Core.Sys;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.Res;
 
-using NotNull = Core.Sys.NotNullAttribute;
 
 namespace Ixrerio.Data.ClaimDoc
 {
@@ -10,8 +9,21 @@ namespace Ixrerio.Data.ClaimDoc
     /// Specific info related to loss.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class LossInfoDoc : XactDoc
+    public class LossInfoDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.ILossInfoDoc
     {
+        Jalterel.Core.Project.ClaimDoc.IAmountsDoc Jalterel.Core.Project.ClaimDoc.ILossInfoDoc.ACV { get { return ACV; } }
+        Jalterel.Core.Project.ClaimDoc.IAmountsDoc Jalterel.Core.Project.ClaimDoc.ILossInfoDoc.ACVClaim { get { return ACVClaim; } }
+        Jalterel.Core.Project.ClaimDoc.IAmountsDoc Jalterel.Core.Project.ClaimDoc.ILossInfoDoc.Advances { get { return Advances; } }
+        Jalterel.Core.Project.ClaimDoc.IAmountsDoc Jalterel.Core.Project.ClaimDoc.ILossInfoDoc.Depreciation { get { return Depreciation; } }
+        Jalterel.Core.Project.ClaimDoc.IAmountsDoc Jalterel.Core.Project.ClaimDoc.ILossInfoDoc.EstimatedReplacementCost { get { return EstimatedReplacementCost; } }
+        Jalterel.Core.Project.ClaimDoc.IAmountsDoc Jalterel.Core.Project.ClaimDoc.ILossInfoDoc.Excess { get { return Excess; } }
+        Jalterel.Core.Project.ClaimDoc.IAmountsDoc Jalterel.Core.Project.ClaimDoc.ILossInfoDoc.Loss { get { return Loss; } }
+        Jalterel.Core.Project.ClaimDoc.IAmountsDoc Jalterel.Core.Project.ClaimDoc.ILossInfoDoc.RCVClaim { get { return RCVClaim; } }
+        Jalterel.Core.Project.ReceivedByEnum Jalterel.Core.Project.ClaimDoc.ILossInfoDoc.ReceivedBy { get { return (Jalterel.Core.Project.ReceivedByEnum)ReceivedBy; } set { ReceivedBy = (ReceivedByEnum)value; } }
+        Jalterel.Core.Project.ClaimDoc.IAmountsDoc Jalterel.Core.Project.ClaimDoc.ILossInfoDoc.RecoverableDepreciation { get { return RecoverableDepreciation; } }
+        Jalterel.Core.Project.ClaimDoc.IAmountsDoc Jalterel.Core.Project.ClaimDoc.ILossInfoDoc.Removal { get { return Removal; } }
+        Jalterel.Core.Project.ClaimDoc.IAmountsDoc Jalterel.Core.Project.ClaimDoc.ILossInfoDoc.Salvage { get { return Salvage; } }
+
         /// <summary>
         /// LOSS_INFO is the element name for every instance, because all constructors and EleTag
         /// use this tag.
@@ -186,7 +198,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AmountsDoc ACV
         {
-            [SchemaMethod(SchemaType = SchemaType.Required, Recurrance = Recurrance.Exactly1, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 // Lazy creation ensures this getter never returns null, which the NotNull
@@ -209,7 +221,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AmountsDoc ACVClaim
         {
-            [SchemaMethod(SchemaType = SchemaType.Required, Recurrance=Recurrance.Exactly1, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance=Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_acvClaimDoc == null)
@@ -230,7 +242,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AmountsDoc Advances
         {
-            [SchemaMethod(SchemaType = SchemaType.Required, Recurrance=Recurrance.Exactly1, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance=Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_advDoc == null)
@@ -246,8 +258,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double ALE
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_ALE); }
             set { Write(ATTR_ALE, value); }
         }
@@ -255,7 +267,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AmountsDoc Depreciation
         {
-            [SchemaMethod(SchemaType = SchemaType.Required, Recurrance=Recurrance.Exactly1, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance=Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_deprDoc == null)
@@ -272,7 +284,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string DescLossInfo
         {
-            [SchemaMethod(SchemaType = SchemaType.Required, TypeOfData = TypeOfData.EditorText, Recurrance=Recurrance.Exactly1, RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Recurrance=Recurrance.One, RequiresReview=true)]
             get { return ReadEditorText(ATTR_DESC_LOSS_INFO); }
             set { WriteEditorText(ATTR_DESC_LOSS_INFO, value); }
         }
@@ -280,7 +292,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AmountsDoc EstimatedReplacementCost
         {
-            [SchemaMethod(SchemaType = SchemaType.Required, Recurrance=Recurrance.Exactly1, RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance=Recurrance.One, RequiresReview=true)]
             get
             {
                 if (_ercDoc == null)
@@ -297,7 +309,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AmountsDoc Excess
         {
-            [SchemaMethod(SchemaType = SchemaType.Required, Recurrance=Recurrance.Exactly1, RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance=Recurrance.One, RequiresReview=true)]
             get
             {
                 if (_excessDoc == null)
@@ -313,8 +325,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double FRV
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_FRV); }
             set { Write(ATTR_FRV, value); }
         }
@@ -322,7 +334,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AmountsDoc Loss
         {
-            [SchemaMethod(SchemaType = SchemaType.Required, Recurrance=Recurrance.Exactly1, RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance=Recurrance.One, RequiresReview=true)]
             get
             {
                 if (_lossDoc == null)
@@ -339,16 +351,16 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string PoliceReported
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.String)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_string)]
             get { return ReadString(ATTR_POLICE_REPORTED); }
             set { Write(ATTR_POLICE_REPORTED, value); }
         }
 
         public double ProbableAmountLoss
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.Currency)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_double)]
             get { return ReadDouble(ATTR_PROBABLE_AMOUNT_LOSS); }
             set { Write(ATTR_PROBABLE_AMOUNT_LOSS, value); }
         }
@@ -356,7 +368,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AmountsDoc RCVClaim
         {
-            [SchemaMethod(SchemaType = SchemaType.Required, Recurrance=Recurrance.Exactly1, RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance=Recurrance.One, RequiresReview=true)]
             get
             {
                 if (_rcvClaimDoc == null)
@@ -372,8 +384,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public ReceivedByEnum ReceivedBy
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                TypeOfData = TypeOfData.EnumTyped, RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                TypeOfData = TypeOfData.type_enumeration, RequiresReview=true)]
             get { return ReceivedByList.GetEnumValue(ReadString(ATTR_RECEIVED_BY)); }
             // Writing stores the database string for the enum value, so the stored form follows
             // the strings in ReceivedByList.
@@ -383,7 +395,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AmountsDoc RecoverableDepreciation
         {
-            [SchemaMethod(SchemaType = SchemaType.Required, Recurrance=Recurrance.Exactly1, RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance=Recurrance.One, RequiresReview=true)]
             get
             {
                 // This child lives under the "RCV" element. Changing the tag would stop existing
@@ -400,8 +412,8 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string ReferredBy
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.String)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_string)]
             get { return ReadString(ATTR_REFERRED_BY); }
             set { Write(ATTR_REFERRED_BY, value); }
         }
@@ -409,8 +421,8 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string ReferredByPhone
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.String)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_string)]
             get { return ReadString(ATTR_REFERRED_BY_PHONE); }
             set { Write(ATTR_REFERRED_BY_PHONE, value); }
         }
@@ -418,15 +430,15 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string ReferredByPhoneExt
         {
-            [SchemaMethod(SchemaType = SchemaType.Calculated, Use = SchemaUsage.Optional,
-                RequiresReview = true, TypeOfData = TypeOfData.String)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional,
+                RequiresReview = true, TypeOfData = TypeOfData.type_string)]
             get { return ReadString(ATTR_REFERRED_BY_PHONE_EXT); }
             set { Write(ATTR_REFERRED_BY_PHONE_EXT, value); }
         }
         [NotNull]
         public AmountsDoc Removal
         {
-            [SchemaMethod(SchemaType = SchemaType.Required, Recurrance=Recurrance.Exactly1, RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance=Recurrance.One, RequiresReview=true)]
             get
             {
                 if (_removDoc == null)
@@ -443,7 +455,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AmountsDoc Salvage
         {
-            [SchemaMethod(SchemaType = SchemaType.Required, Recurrance=Recurrance.Exactly1, RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance=Recurrance.One, RequiresReview=true)]
             get
             {
                 if (_salvDoc == null)

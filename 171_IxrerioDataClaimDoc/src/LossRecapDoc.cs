@@ -8,8 +8,12 @@ namespace Ixrerio.Data.ClaimDoc
 	/// LossRecapDoc
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class LossRecapDoc : XactDoc
+	public class LossRecapDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.ILossRecapDoc
 	{	
+		Jalterel.Core.Project.ClaimDoc.ICommercialLossDataDoc Jalterel.Core.Project.ClaimDoc.ILossRecapDoc.CommercialInfo { get { return CommercialInfo; } }
+		Jalterel.Core.Project.ClaimDoc.IHomeownerLossDataDoc Jalterel.Core.Project.ClaimDoc.ILossRecapDoc.HomeownerInfo { get { return HomeownerInfo; } }
+		Jalterel.Core.Project.ClaimDoc.IPaymentOptionDoc Jalterel.Core.Project.ClaimDoc.ILossRecapDoc.PaymentOptions { get { return PaymentOptions; } }
+
 		//-------------------------------------
 		internal static readonly XMLTag TAG_NAME					= XMLTagStrings.GetTag("LOSS_RECAP");
 		
@@ -64,7 +68,7 @@ namespace Ixrerio.Data.ClaimDoc
 		{ 
 			// Both the commercial and homeowner children are created on demand, so reading either
 			// one adds it to the recap even when the other is the one in use.
-			[SchemaMethod(SchemaType = SchemaType.Node, Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get 
 			{
 				if (_commercial == null)  
@@ -83,7 +87,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public HomeownerLossDataDoc HomeownerInfo 
 		{ 
-			[SchemaMethod(SchemaType = SchemaType.Node, Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get 
 			{
 				if (_homeowner == null)  
@@ -102,7 +106,7 @@ namespace Ixrerio.Data.ClaimDoc
 		[NotNull]
 		public PaymentOptionDoc PaymentOptions 
 		{ 
-			[SchemaMethod(SchemaType = SchemaType.Node, Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get 
 			{
 				if (_paymentOptions == null)  
@@ -130,7 +134,7 @@ namespace Ixrerio.Data.ClaimDoc
 		{
 			// A required double attribute. It is read and written directly on this element, not
 			// derived from the coverage totals.
-			[SchemaMethod(SchemaType = SchemaType.XML, TypeOfData = TypeOfData.Double, Use=SchemaUsage.Required,RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use=SchemaUsage.required,RequiresReview = true)]
 			get {return ReadDouble(ATTR_EST_RCV); }
 			set {Write(ATTR_EST_RCV,value); }
 		}

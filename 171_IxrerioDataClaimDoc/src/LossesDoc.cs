@@ -6,8 +6,11 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Container of LossDoc records under the LOSSES element.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class LossesDoc : XactDocContainer<LossDoc>
+	public class LossesDoc : XactDocContainer<LossDoc>, Jalterel.Core.Project.ClaimDoc.ILossesDoc
 	{
+		System.Collections.Generic.IList<Jalterel.Core.Project.ClaimDoc.ILossDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.ILossDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.ClaimDoc.ILossDoc, LossDoc>(this); } }
+		Jalterel.Core.Project.ClaimDoc.ILossDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.ILossDoc>.CreateItem() { return new LossDoc(); }
+
 		#region fields
 		//==========================================================================
 		internal static readonly XMLTag TAG_NAME		= XMLTagStrings.GetTag("LOSSES");

@@ -11,8 +11,10 @@ namespace Ixrerio.Data.ClaimDoc
 	/// are never written back.
 	/// </summary>
 	[ClassCertified( NoMonetaryCalculations=true)]
-	public class MobileHomeWorksheetDoc : XactDoc
+	public class MobileHomeWorksheetDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IMobileHomeWorksheetDoc
 	{
+		System.DateTime Jalterel.Core.Project.ClaimDoc.IMobileHomeWorksheetDoc.PurchaseDate { get { return PurchaseDate.DateTime; } set { PurchaseDate = new XWDateTime(value, SaveFormat.Date); } }
+
 		/// <summary>
 		/// Scales UsedBookValue in both MaxPayableAmt and MultipliedUsedBookValue. Changing it
 		/// moves both results together.
@@ -109,7 +111,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public double AdditionalOptionsRC
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Dollar, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadDouble( ATTR_ADDN_OPTIONS_RC );
@@ -122,7 +124,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public double AdditionalOptionsRCDepreciation
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Dollar, Use=SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadDouble( ATTR_ADDN_OPTIONS_RC_DEPREC );
@@ -137,7 +139,7 @@ namespace Ixrerio.Data.ClaimDoc
 		{
 			// Derived and read-only, so it is excluded from the schema and not stored. It changes
 			// whenever AdditionalOptionsRC or AdditionalOptionsRCDepreciation is written.
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Dollar, Use=SchemaUsage.Required, ExcludeFromSchema = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, ExcludeFromSchema = true)]
 			get
 			{
 				// Floored at zero, so options depreciated past their replacement cost count as
@@ -150,7 +152,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string AdditionsOption
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_ADDITIONS_OPTION );
@@ -163,7 +165,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public double Amount
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Dollar, Use=SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadDouble( ATTR_AMOUNT );
@@ -176,7 +178,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public double AmountsB
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Dollar, Use=SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadDouble( ATTR_AMOUNTS_B );
@@ -189,7 +191,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public double AmountsC
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Dollar, Use=SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadDouble( ATTR_AMOUNTS_C );
@@ -202,7 +204,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Appr1Dealer
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_APPR_1_DEALER );
@@ -215,7 +217,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Appr1MakeOfRepl
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_APPR_1_MAKE_OF_REPL );
@@ -228,7 +230,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Appr1ReplAvail
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Bool, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadBool( ATTR_APPR_1_REPL_AVAIL );
@@ -241,7 +243,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public double Appr1Value
 		{
-			[SchemaMethod (SchemaType = SchemaType.GARRORIXDocument, TypeOfData = TypeOfData.Dollar, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadDouble( ATTR_APPR_1_VALUE );
@@ -254,7 +256,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Appr2Dealer
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_APPR_2_DEALER );
@@ -267,7 +269,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Appr2MakeOfRepl
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_APPR_2_MAKE_OF_REPL );
@@ -280,7 +282,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Appr2ReplAvail
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Bool, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadBool( ATTR_APPR_2_REPL_AVAIL );
@@ -293,7 +295,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public double Appr2Value
 		{
-			[SchemaMethod (SchemaType = SchemaType.GARRORIXDocument, TypeOfData = TypeOfData.Dollar, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadDouble( ATTR_APPR_2_VALUE );
@@ -310,7 +312,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public double AvgDealerAppr
 		{
-			[SchemaMethod (SchemaType = SchemaType.GARRORIXDocument, TypeOfData = TypeOfData.Dollar, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadDouble( ATTR_AVG_DEALER_APPRAISAL );
@@ -323,7 +325,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string BookUsed
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_BOOK_USED );
@@ -336,7 +338,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public double BookVal
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Dollar, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadDouble( ATTR_BOOK_VAL );
@@ -349,7 +351,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public double Cost
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Dollar, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadDouble( ATTR_COST );
@@ -362,7 +364,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool CoversFlood
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Bool, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadBool( ATTR_COVERS_FLOOD );
@@ -375,7 +377,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool DealerViewUnit
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Bool, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadBool( ATTR_DEALER_VIEW_UNIT );
@@ -388,7 +390,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Examiner
 		{
-			[SchemaMethod( SchemaType = SchemaType.GARRORIXDocument, TypeOfData= TypeOfData.String, Use= SchemaUsage.Required, RequiresReview= true)]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData= TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview= true)]
 			get
 			{
 				return ReadString( ATTR_EXAMINER );
@@ -401,7 +403,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool FurnitureIncl
 		{
-			[SchemaMethod( SchemaType= SchemaType.GARRORIXDocument, TypeOfData= TypeOfData.Bool, Use= SchemaUsage.Required, RequiresReview= true)]
+			[SchemaMethod( SchemaType= SchemaType.Attribute, TypeOfData= TypeOfData.type_xbool, Use= SchemaUsage.required, RequiresReview= true)]
 			get
 			{
 				return ReadBool( ATTR_FURNITURE_INCL );
@@ -414,7 +416,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool LandIncluded
 		{
-			[SchemaMethod( SchemaType= SchemaType.GARRORIXDocument, TypeOfData= TypeOfData.Bool, Use= SchemaUsage.Required, RequiresReview= true)]
+			[SchemaMethod( SchemaType= SchemaType.Attribute, TypeOfData= TypeOfData.type_xbool, Use= SchemaUsage.required, RequiresReview= true)]
 			get
 			{
 				return ReadBool( ATTR_LAND_INCLUDED );
@@ -427,7 +429,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Manufacturer
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_MANUFACTURER );
@@ -440,7 +442,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Model
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_MODEL );
@@ -453,7 +455,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool New
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Bool, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadBool( ATTR_NEW );
@@ -469,7 +471,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public int NumAxles
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Int, Use=SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadInt( ATTR_NUM_AXLES );
@@ -482,7 +484,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public int NumBedrooms
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Int, Use=SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadInt( ATTR_NUM_BEDROOMS );
@@ -495,7 +497,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string OtherInsCo
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_OTHER_INS_CO );
@@ -508,7 +510,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string PolicyNum
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_POLICY_NUM );
@@ -524,7 +526,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public XWDateTime PurchaseDate
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Date, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_date, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadDate( ATTR_PURCHASE_DATE );
@@ -540,7 +542,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public double RCActionsOptions
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Dollar, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadDouble( ATTR_RC_ACTIONS_OPTIONS );
@@ -553,7 +555,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Remarks1
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_REMARKS_1 );
@@ -566,7 +568,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Remarks2
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_REMARKS_2 );
@@ -579,7 +581,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Repairable
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Bool, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadBool( ATTR_REPAIRABLE );
@@ -592,7 +594,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public double SalvageVal
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Dollar, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadDouble( ATTR_SALVAGE_VAL );
@@ -605,7 +607,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Salvor
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_SALVOR );
@@ -618,7 +620,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string SerialNum
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_SERIAL_NUM );
@@ -631,7 +633,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Size
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_SIZE );
@@ -658,7 +660,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public double StructureDepreciation
 		{
-			[SchemaMethod (SchemaType = SchemaType.GARRORIXDocument, TypeOfData = TypeOfData.Dollar, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadDouble( ATTR_STRUCT_DEPREC );
@@ -671,7 +673,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string TypeFoundation
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_TYPE_FOUNDATION );
@@ -684,7 +686,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string TypeOfPolicy
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_TYPE_OF_POLICY );
@@ -697,7 +699,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string TypeTieDown
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_TYPE_TIE_DOWN );
@@ -710,7 +712,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public double TotalRC
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Dollar, Use= SchemaUsage.Required, ExcludeFromSchema = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use= SchemaUsage.required, ExcludeFromSchema = true)]
 			get
 			{
 				// Replacement cost of the whole unit is the structure's new value plus the
@@ -721,7 +723,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public double TotalDepreciation
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Dollar, Use= SchemaUsage.Required, ExcludeFromSchema = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use= SchemaUsage.required, ExcludeFromSchema = true)]
 			get
 			{
 				// The structure and options depreciation are summed as stored, without the
@@ -732,7 +734,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public double TotalACV
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.Dollar, Use= SchemaUsage.Required, ExcludeFromSchema = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use= SchemaUsage.required, ExcludeFromSchema = true)]
 			get
 			{
 				// TotalACV is not clamped at zero, unlike ValueUsed and AdditionalOptionsAC, so it
@@ -747,7 +749,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Used
 		{
-			[SchemaMethod (SchemaType = SchemaType.GARRORIXDocument, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadBool( ATTR_USED );
@@ -764,7 +766,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public double UsedBookValue
 		{
-			[SchemaMethod (SchemaType = SchemaType.GARRORIXDocument, TypeOfData = TypeOfData.Dollar, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadDouble( ATTR_USED_BOOK_VALUE );
@@ -780,7 +782,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public double ValueNew
 		{
-			[SchemaMethod (SchemaType = SchemaType.GARRORIXDocument, TypeOfData = TypeOfData.Dollar, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadDouble( ATTR_VALUE_NEW );
@@ -795,7 +797,7 @@ namespace Ixrerio.Data.ClaimDoc
 		{
 			// Derived and read-only, so it is excluded from the schema and not stored. It follows
 			// ValueNew and StructureDepreciation.
-			[SchemaMethod (SchemaType = SchemaType.GARRORIXDocument, TypeOfData = TypeOfData.Dollar, Use = SchemaUsage.Required, ExcludeFromSchema=true)]
+			[SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, ExcludeFromSchema=true)]
 			get
 			{
 				// The used value is the new value less structure depreciation, floored at zero so
@@ -808,7 +810,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public double MaxPayableAmt 
 		{
-			[SchemaMethod (SchemaType = SchemaType.GARRORIXDocument, TypeOfData = TypeOfData.Dollar, Use = SchemaUsage.Required, ExcludeFromSchema = true)]
+			[SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, ExcludeFromSchema = true)]
 			get
 			{
 				// The cap is 1.5 times the used book value plus RCActionsOptions, with no floor
@@ -821,7 +823,7 @@ namespace Ixrerio.Data.ClaimDoc
 		
 		public double MultipliedUsedBookValue
 		{
-			[SchemaMethod (SchemaType = SchemaType.GARRORIXDocument, TypeOfData = TypeOfData.Dollar, Use = SchemaUsage.Required, ExcludeFromSchema = true)]
+			[SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, ExcludeFromSchema = true)]
 			get
 			{
 				// Example: UsedBookValue 20000 gives 30000. This is the same product that forms
@@ -832,7 +834,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool WheelsOnUnit
 		{
-			[SchemaMethod (SchemaType = SchemaType.GARRORIXDocument, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadBool( ATTR_WHEELS_ON_UNITY );
@@ -848,7 +850,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string Year
 		{
-			[SchemaMethod(SchemaType=SchemaType.GARRORIXDocument, TypeOfData=TypeOfData.String, Use= SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview=true)]
 			get
 			{
 				return ReadString( ATTR_YEAR );
@@ -861,7 +863,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Color
 		{
-			[SchemaMethod( SchemaType = SchemaType.GARRORIXDocument, TypeOfData= TypeOfData.String, Use= SchemaUsage.Required, RequiresReview= true)]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData= TypeOfData.type_string, Use= SchemaUsage.required, RequiresReview= true)]
 			get
 			{
 				return ReadString( ATTR_COLOR );

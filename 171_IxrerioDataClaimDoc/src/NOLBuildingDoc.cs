@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Handles the Notice of Loss document.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class NOLBuildingDoc : XactDoc
+	public class NOLBuildingDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.INOLBuildingDoc
 	{
 
 		/// <summary>
@@ -23,6 +23,7 @@ namespace Ixrerio.Data.ClaimDoc
 		internal static readonly XMLTag	ATTR_CONST		= XMLTagStrings.GetTag("construction");
 		internal static readonly XMLTag	ATTR_FAM		= XMLTagStrings.GetTag("families");
 		internal static readonly XMLTag	ATTR_STOR		= XMLTagStrings.GetTag("stories");
+		internal static readonly XMLTag	ATTR_IMPACTED	= XMLTagStrings.GetTag("impacted");
 
 		/// <summary>
 		/// Called from within the generated class in order to initialize the base XactDoc.
@@ -62,7 +63,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Construction
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_CONST);
@@ -78,7 +79,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public int Families
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.Integer, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_integer, RequiresReview=true)]
 		    get
 		    {
 		        return ReadInt(ATTR_FAM);
@@ -89,9 +90,16 @@ namespace Ixrerio.Data.ClaimDoc
 		    }
 		}
 
+		public bool Impacted
+		{
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
+			get { return ReadBool(ATTR_IMPACTED); }
+			set { Write(ATTR_IMPACTED, value); }
+		}
+
 		public bool HasBasement
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.Boolean, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_xbool, RequiresReview=true)]
 		    get
 		    {
 		        return ReadBool(ATTR_BSMT);
@@ -104,7 +112,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public int Stories
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.Integer, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_integer, RequiresReview=true)]
 		    get
 		    {
 		        return ReadInt(ATTR_STOR);

@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Handles the Notice of Loss document.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class NOLContentsDoc : NOLBuildingDoc
+	public class NOLContentsDoc : NOLBuildingDoc, Jalterel.Core.Project.ClaimDoc.INOLContentsDoc
 	{
 
 		/// <summary>
@@ -43,7 +43,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool InBuilding
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.Boolean, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_xbool, RequiresReview=true)]
 		    get
 		    {
 		        return ReadBool(ATTR_BLDG);

@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Handles the Notice of Loss document.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class NOLOtherInsDoc : XactDoc
+	public class NOLOtherInsDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.INOLOtherInsDoc
 	{
 
 		/// <summary>
@@ -51,7 +51,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public bool Any
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.Boolean, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_xbool, RequiresReview=true)]
 		    get
 		    {
 		        return ReadBool(ATTR_ANY);
@@ -64,7 +64,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Building
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.Boolean, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_xbool, RequiresReview=true)]
 		    get
 		    {
 		        return ReadBool(ATTR_BLDG);
@@ -77,7 +77,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public bool Contents
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.Boolean, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_xbool, RequiresReview=true)]
 		    get
 		    {
 		        return ReadBool(ATTR_CNTS);
@@ -94,7 +94,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string Description
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_DESC);

@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Types supported by the Narrative report document.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class NarrItemDoc : XactDocContained
+	public class NarrItemDoc : XactDocContained, Jalterel.Core.Project.ClaimDoc.INarrItemDoc
 	{
 		/// <summary>
 		/// One loss line in the narrative report; its three amounts are summed by NarrItemsDoc.
@@ -41,7 +41,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public double AmountPaid
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.Real, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_double, RequiresReview=true)]
 			get
 			{
 				return ReadDouble(ATTR_PAID);
@@ -54,7 +54,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Description
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.String, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 			get
 			{
 				return ReadString(ATTR_DESC);
@@ -67,7 +67,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public double EstimatedLoss
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.Real, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_double, RequiresReview=true)]
 			get
 			{
 				return ReadDouble(ATTR_LOSS);
@@ -80,7 +80,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public double Insurance
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.Real, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_double, RequiresReview=true)]
 			get
 			{
 				return ReadDouble(ATTR_INS);

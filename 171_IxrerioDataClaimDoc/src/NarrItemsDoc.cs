@@ -7,8 +7,11 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Types supported by the Narrative report document.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=false)]
-	public class NarrItemsDoc : XactDocContainer<NarrItemDoc>
+	public class NarrItemsDoc : XactDocContainer<NarrItemDoc>, Jalterel.Core.Project.ClaimDoc.INarrItemsDoc
 	{
+		System.Collections.Generic.IList<Jalterel.Core.Project.ClaimDoc.INarrItemDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.INarrItemDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.ClaimDoc.INarrItemDoc, NarrItemDoc>(this); } }
+		Jalterel.Core.Project.ClaimDoc.INarrItemDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.INarrItemDoc>.CreateItem() { return new NarrItemDoc(); }
+
 
 		/// <summary>
 		/// The container element that holds the ITEM children summed below.
@@ -42,7 +45,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// The totals are recomputed on every read from the current items and are never stored, so
 		/// they are excluded from the schema.
 		/// </summary>
-		[MethodCertified(Review=MethodReview.Delegates)]
+		[MethodCertified]
 		public double TotalAmountPaid
 		{
 			[SchemaMethod(ExcludeFromSchema =true)]
@@ -59,7 +62,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		
-		[MethodCertified(Review=MethodReview.Delegates)]
+		[MethodCertified]
 		public double TotalEstimatedLoss
 		{
 			[SchemaMethod(ExcludeFromSchema =true)]
@@ -74,7 +77,7 @@ namespace Ixrerio.Data.ClaimDoc
 			}
 		}
 		
-		[MethodCertified(Review=MethodReview.Delegates)]
+		[MethodCertified]
 		public double TotalInsurance
 		{
 			[SchemaMethod(ExcludeFromSchema =true)]

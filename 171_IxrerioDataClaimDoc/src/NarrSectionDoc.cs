@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Types supported by the Narrative report document.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class NarrSectionDoc : XactDocContained
+	public class NarrSectionDoc : XactDocContained, Jalterel.Core.Project.ClaimDoc.INarrSectionDoc
 	{
 		/// <summary>
 		/// The name and instructions are plain attributes, while the text is a child element.
@@ -34,7 +34,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Name
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.String, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 			get
 			{
 				return ReadString(ATTR_NAME);
@@ -47,7 +47,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Instructions
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_INSTRUCTIONS);
@@ -64,7 +64,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string Text
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.One, TypeOfData=TypeOfData.Text, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.One, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 			get
 			{
 			    return ReadEditorText(ATTR_TEXT);

@@ -7,8 +7,11 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Types supported by the Narrative report document.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class NarrSectionsDoc : XactDocContainer<NarrSectionDoc>
+	public class NarrSectionsDoc : XactDocContainer<NarrSectionDoc>, Jalterel.Core.Project.ClaimDoc.INarrSectionsDoc
 	{
+		System.Collections.Generic.IList<Jalterel.Core.Project.ClaimDoc.INarrSectionDoc> Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.INarrSectionDoc>.Items { get { return new XactDocList<Jalterel.Core.Project.ClaimDoc.INarrSectionDoc, NarrSectionDoc>(this); } }
+		Jalterel.Core.Project.ClaimDoc.INarrSectionDoc Jalterel.Core.Pricelist.ICollectionDoc<Jalterel.Core.Project.ClaimDoc.INarrSectionDoc>.CreateItem() { return new NarrSectionDoc(); }
+
 		/// <summary>
 		/// This holds the SECTION children of a narrative report; the element name comes from
 		/// TAG_NAME through EleTag.

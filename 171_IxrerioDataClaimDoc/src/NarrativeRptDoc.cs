@@ -9,8 +9,13 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Handles the narrative report document.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class NarrativeRptDoc : XactDoc
+	public class NarrativeRptDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.INarrativeRptDoc
 	{
+		Jalterel.Core.Project.ClaimDoc.IEnclosuresDoc Jalterel.Core.Project.ClaimDoc.INarrativeRptDoc.Enclosures { get { return Enclosures; } }
+		Jalterel.Core.Project.ClaimDoc.INarrItemsDoc Jalterel.Core.Project.ClaimDoc.INarrativeRptDoc.Items { get { return Items; } }
+		System.DateTime Jalterel.Core.Project.ClaimDoc.INarrativeRptDoc.ReportDate { get { return ReportDate.DateTime; } set { ReportDate = new XWDateTime(value, SaveFormat.Date); } }
+		Jalterel.Core.Project.ClaimDoc.INarrSectionsDoc Jalterel.Core.Project.ClaimDoc.INarrativeRptDoc.Sections { get { return Sections; } }
+
 		/// <summary>
 		/// These child documents are created on first access and cached; DestroySubElements clears
 		/// the cache.
@@ -66,7 +71,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string AdjusterName
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_ADJ_NAME);
@@ -83,7 +88,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string CC
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.One, TypeOfData=TypeOfData.Text, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.One, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadEditorText(ATTR_CC);
@@ -136,7 +141,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Notes
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.One, TypeOfData=TypeOfData.Text, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.One, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadEditorText(ATTR_NOTES);
@@ -149,7 +154,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string OpeningStatement
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.One, TypeOfData=TypeOfData.Text, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.One, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadEditorText(ATTR_STMT);
@@ -166,7 +171,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public XWDateTime ReportDate
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.Date, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_date, RequiresReview=true)]
 		    get
 		    {
 		        return ReadDate(ATTR_DATE);
@@ -179,7 +184,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string ReportHeading
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_HEADING);
@@ -192,7 +197,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Title
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_TITLE);
@@ -205,7 +210,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Attention
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData=TypeOfData.String, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 			get
 			{
 				return ReadString(ATTR_ATTN);

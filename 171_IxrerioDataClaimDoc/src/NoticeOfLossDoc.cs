@@ -5,8 +5,13 @@ namespace Ixrerio.Data.ClaimDoc
 {
   /// <summary>The Notice of Loss heading module.</summary>
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class NoticeOfLossDoc : XactDoc
+  public class NoticeOfLossDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.INoticeOfLossDoc
   {
+    Jalterel.Core.Project.ClaimDoc.INOLBuildingDoc Jalterel.Core.Project.ClaimDoc.INoticeOfLossDoc.Building { get { return Building; } }
+    Jalterel.Core.Project.ClaimDoc.INOLContentsDoc Jalterel.Core.Project.ClaimDoc.INoticeOfLossDoc.Contents { get { return Contents; } }
+    Jalterel.Core.Project.ClaimDoc.INOLOtherInsDoc Jalterel.Core.Project.ClaimDoc.INoticeOfLossDoc.OtherInsurance { get { return OtherInsurance; } }
+    System.DateTime Jalterel.Core.Project.ClaimDoc.INoticeOfLossDoc.ReportDate { get { return ReportDate.DateTime; } set { ReportDate = new XWDateTime(value, SaveFormat.Date); } }
+
     /// <summary>
     /// Element name under which this module is stored; EleTag returns it, so every instance of this
     /// class is written under this one element.
@@ -27,6 +32,8 @@ namespace Ixrerio.Data.ClaimDoc
     internal static readonly XMLTag ATTR_REM = XMLTagStrings.GetTag("remarks");
     internal static readonly XMLTag ATTR_SERIAL = XMLTagStrings.GetTag("catSerial");
     internal static readonly XMLTag ATTR_ZONE = XMLTagStrings.GetTag("catZone");
+    internal static readonly XMLTag ATTR_EST_FLOOD = XMLTagStrings.GetTag("estFloodLoss");
+    internal static readonly XMLTag ATTR_LOSS_PAYEE = XMLTagStrings.GetTag("lossPayeeAddr");
     /// <summary>
     /// Child modules are created lazily by their getters and cached here; DestroySubElements drops
     /// the cache so the next read builds a fresh wrapper.
@@ -34,6 +41,7 @@ namespace Ixrerio.Data.ClaimDoc
     private NOLBuildingDoc _buildingDoc;
     private NOLContentsDoc _contentsDoc;
     private NOLOtherInsDoc _otherInsDoc;
+    private AddressDoc _propertyAddress;
 
     /// <summary>Initializes a new instance of the <see cref="NoticeOfLossDoc"/> class.</summary>
     public NoticeOfLossDoc() : base(TAG_NAME)
@@ -63,6 +71,7 @@ namespace Ixrerio.Data.ClaimDoc
       _buildingDoc = null;
       _contentsDoc = null;
       _otherInsDoc = null;
+      _propertyAddress = null;
     }
 
     /// <summary>Gets or sets the building info.</summary>
@@ -71,7 +80,7 @@ namespace Ixrerio.Data.ClaimDoc
     {
       // The getter never returns null: on first access it creates the building child under this
       // document, which is what the NotNull contract relies on.
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         if (_buildingDoc == null)
@@ -91,7 +100,7 @@ namespace Ixrerio.Data.ClaimDoc
     [NotNull]
     public string CatSerialNo
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_SERIAL); }
       set { Write(ATTR_SERIAL, value); }
     }
@@ -100,7 +109,7 @@ namespace Ixrerio.Data.ClaimDoc
     [NotNull]
     public string CatZone
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_ZONE); }
       set { Write(ATTR_ZONE, value); }
     }
@@ -111,7 +120,7 @@ namespace Ixrerio.Data.ClaimDoc
     {
       // Same lazy pattern as Building, but the child is built with its own default tag rather than
       // one passed in here.
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         if (_contentsDoc == null)
@@ -129,7 +138,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the copy1.</summary>
     public string Copy1
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_COPY1); }
       set { Write(ATTR_COPY1, value); }
     }
@@ -137,7 +146,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the copy2.</summary>
     public string Copy2
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_COPY2); }
       set { Write(ATTR_COPY2, value); }
     }
@@ -145,7 +154,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the copy3.</summary>
     public string Copy3
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_COPY3); }
       set { Write(ATTR_COPY3, value); }
     }
@@ -153,7 +162,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the EC adjuster.</summary>
     public string ECAdjuster
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_EC); }
       set { Write(ATTR_EC, value); }
     }
@@ -161,7 +170,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the estimated loss.</summary>
     public double EstimatedLoss
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_EST); }
       set { Write(ATTR_EST, value); }
     }
@@ -169,7 +178,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets a value indicating whether this instance is flood.</summary>
     public bool Flood
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_FLOOD); }
       set { Write(ATTR_FLOOD, value); }
     }
@@ -177,15 +186,47 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the forwarded adjuster.</summary>
     public string ForwardedAdjuster
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_FWD); }
       set { Write(ATTR_FWD, value); }
     }
 
+    /// <summary>Gets or sets the estimated flood loss.</summary>
+    public double EstimatedFloodLoss
+    {
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
+      get { return ReadDouble(ATTR_EST_FLOOD); }
+      set { Write(ATTR_EST_FLOOD, value); }
+    }
+
+    /// <summary>Gets or sets the loss payee address.</summary>
+    public string LossPayeeAddress
+    {
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
+      get { return ReadString(ATTR_LOSS_PAYEE); }
+      set { Write(ATTR_LOSS_PAYEE, value); }
+    }
+
+    /// <summary>Gets the property address (the ADDRESS child), which replaces PropertyLocation.</summary>
+    [NotNull]
+    public AddressDoc PropertyAddress
+    {
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
+      get { return _propertyAddress ?? (_propertyAddress = new AddressDoc(this)); }
+    }
+
+    Jalterel.Core.Project.Contact.IAddressDoc Jalterel.Core.Project.ClaimDoc.INoticeOfLossDoc.PropertyAddress { get { return PropertyAddress; } }
+
+    // The notice-of-loss contacts and adjusters (NOLContactsDoc, NOLAdjusterDoc) are written against
+    // Core.Sys.XactDocs' XactDocMultiple and stay out of this build (see the project file).
+    Jalterel.Core.Project.ClaimDoc.INOLContactsDoc Jalterel.Core.Project.ClaimDoc.INoticeOfLossDoc.Contacts { get { throw new System.NotSupportedException("NOLContactsDoc is not built"); } }
+    Jalterel.Core.Project.ClaimDoc.INOLAdjusterDoc Jalterel.Core.Project.ClaimDoc.INoticeOfLossDoc.ECAdjusterDoc { get { throw new System.NotSupportedException("NOLAdjusterDoc is not built"); } }
+    Jalterel.Core.Project.ClaimDoc.INOLAdjusterDoc Jalterel.Core.Project.ClaimDoc.INoticeOfLossDoc.ForwardedAdjusterDoc { get { throw new System.NotSupportedException("NOLAdjusterDoc is not built"); } }
+
     /// <summary>Gets or sets the mortgagee address.</summary>
     public string MortgageeAddress
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_ADDR); }
       set { Write(ATTR_ADDR, value); }
     }
@@ -193,7 +234,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets a value indicating whether this instance is mudslide.</summary>
     public bool Mudslide
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_MUD); }
       set { Write(ATTR_MUD, value); }
     }
@@ -204,7 +245,7 @@ namespace Ixrerio.Data.ClaimDoc
     {
       // Created on first read like the other child modules, so reading this property can add the
       // child to this document.
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         if (_otherInsDoc == null)
@@ -221,7 +262,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the probable loss.</summary>
     public double ProbableLoss
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_PROB); }
       set { Write(ATTR_PROB, value); }
     }
@@ -229,7 +270,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the property location.</summary>
     public string PropertyLocation
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_LOC); }
       set { Write(ATTR_LOC, value); }
     }
@@ -240,7 +281,7 @@ namespace Ixrerio.Data.ClaimDoc
     {
       // Unlike the neighbouring values, remarks are stored as an element of editor text through
       // the editor-text read and write helpers, not as a plain attribute.
-      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.EditorText, Recurrance = Recurrance.Once, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.One, RequiresReview = true)]
       get { return ReadEditorText(ATTR_REM); }
       set { WriteEditorText(ATTR_REM, value); }
     }
@@ -251,7 +292,7 @@ namespace Ixrerio.Data.ClaimDoc
     {
       // Read and written through the date helpers rather than the string ones, so the attribute
       // holds a date value and not free text.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDate(ATTR_DATE); }
       set { WriteDate(ATTR_DATE, value); }
     }

@@ -9,8 +9,10 @@ namespace Ixrerio.Data.ClaimDoc
     /// each held as an XML attribute of the OCCUPANCY tag.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class OccupancyDoc : XactDoc
+    public class OccupancyDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IOccupancyDoc
     {
+        Jalterel.Core.Project.NumberOfFloorsEnum Jalterel.Core.Project.ClaimDoc.IOccupancyDoc.Floors { get { return (Jalterel.Core.Project.NumberOfFloorsEnum)Floors; } set { Floors = (NumberOfFloorsEnum)value; } }
+
         /// <summary>
         /// Builds a detached OCCUPANCY element; the parent constructor is the one used when this
         /// document sits inside a report.
@@ -48,7 +50,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool Basement
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadBool(ATTR_BSMT); }
 
@@ -57,7 +59,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool First
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadBool(ATTR_FIRST); }
 
@@ -70,7 +72,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public NumberOfFloorsEnum Floors
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return NumberOfFloorsList.GetEnumValue(ReadString(ATTR_FLOORS)); }
 
@@ -79,7 +81,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool Second
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadBool(ATTR_SECOND); }
 
@@ -88,7 +90,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool SplitLevel
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadBool(ATTR_SPLIT); }
 

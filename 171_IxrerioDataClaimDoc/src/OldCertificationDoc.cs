@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// a container.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class OldCertificationDoc : XactDoc
+	public class OldCertificationDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IOldCertificationDoc
 	{
 		#region fields
 		//==========================================================================
@@ -33,14 +33,14 @@ namespace Ixrerio.Data.ClaimDoc
 		public String County
 		{
 			// Free text with no check against a list of counties.
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)]
 			get { return ReadString(ATTR_COUNTY); }
 			set { Write(ATTR_COUNTY, value); }
 		}
 
 		public String State
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)]
 			get { return ReadString(ATTR_STATE); }
 			set { Write(ATTR_STATE, value); }
 		}

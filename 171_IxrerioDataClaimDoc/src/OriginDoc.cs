@@ -9,8 +9,15 @@ namespace Ixrerio.Data.ClaimDoc
     /// water levels, and when water entered and receded.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class OriginDoc : XactDoc
+    public class OriginDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IOriginDoc
     {
+        Jalterel.Core.Project.CauseEnum Jalterel.Core.Project.ClaimDoc.IOriginDoc.Cause { get { return (Jalterel.Core.Project.CauseEnum)Cause; } set { Cause = (CauseEnum)value; } }
+        // Jalterel's list has no Mudflow and numbers Erosion 4, this one 5: matched by name.
+        Jalterel.Core.Project.CharacteristicEnum Jalterel.Core.Project.ClaimDoc.IOriginDoc.Characteristics { get { Jalterel.Core.Project.CharacteristicEnum v; return System.Enum.TryParse(Characteristics.ToString(), out v) ? v : Jalterel.Core.Project.CharacteristicEnum.Unknown; } set { Characteristics = (CharacteristicEnum)System.Enum.Parse(typeof(CharacteristicEnum), value.ToString()); } }
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IOriginDoc.Entered { get { return Entered.DateTime; } set { Entered = new XWDateTime(value, SaveFormat.DateTime); } }
+        Jalterel.Core.Project.FloodingEnum Jalterel.Core.Project.ClaimDoc.IOriginDoc.Flooding { get { return (Jalterel.Core.Project.FloodingEnum)Flooding; } set { Flooding = (FloodingEnum)value; } }
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IOriginDoc.Receeded { get { return Receeded.DateTime; } set { Receeded = new XWDateTime(value, SaveFormat.DateTime); } }
+
         public OriginDoc() : base(TAG_NAME) { }
 
         public OriginDoc([NotNull] OriginDoc peer) : base(peer) { }
@@ -109,7 +116,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public double ApptExterior
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Float, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadDouble(ATTR_APPTEXT); }
 
@@ -118,7 +125,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double ApptInterior
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Float, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadDouble(ATTR_APPTINT); }
 
@@ -131,7 +138,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public CauseEnum Cause
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return CauseList.GetEnumValue(ReadString(ATTR_CAUSE)); }
 
@@ -140,7 +147,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public CharacteristicEnum Characteristics
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return CharacteristicList.GetEnumValue(ReadString(ATTR_CHARACT)); }
 
@@ -149,7 +156,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool DamFailure
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadBool(ATTR_DAMFAIL); }
 
@@ -163,7 +170,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public XWDateTime Entered
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadDateTime(ATTR_ENTERED); }
 
@@ -176,7 +183,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public FloodingEnum Flooding
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return FloodingList.GetEnumValue(ReadString(ATTR_FLOODING)); }
 
@@ -185,7 +192,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double MainExterior
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Float, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadDouble(ATTR_MAINEXT); }
 
@@ -194,7 +201,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double MainInterior
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Float, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadDouble(ATTR_MAININT); }
 
@@ -203,7 +210,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public XWDateTime Receeded
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadDateTime(ATTR_RECEEDED); }
 
@@ -212,7 +219,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool UnnaturalCause
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadBool(ATTR_UNNATURAL); }
 

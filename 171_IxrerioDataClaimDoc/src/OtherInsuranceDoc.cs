@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Details of another insurance policy, stored as attributes of the OTHER_INS element.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class OtherInsuranceDoc : XactDoc
+	public class OtherInsuranceDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IOtherInsuranceDoc
 	{
 		#region fields
 		//==========================================================================
@@ -36,21 +36,21 @@ namespace Ixrerio.Data.ClaimDoc
 		//==========================================================================
 		public string Company
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)]
 			get { return ReadString(ATTR_CMPNY); }
 			set { Write(ATTR_CMPNY, value); }
 		}
 
 		public bool CoversFlood
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Boolean, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true)]
 			get { return ReadBool(ATTR_COVERS); }
 			set { Write(ATTR_COVERS, value); }
 		}
 
 		public string Policy
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)]
 			get { return ReadString(ATTR_POLICY); }
 			set { Write(ATTR_POLICY, value); }
 		}
@@ -61,14 +61,14 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string Type
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)]
 			get { return ReadString(ATTR_TYPE); }
 			set { Write(ATTR_TYPE, value); }
 		}
 
 		public double BldgCov
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Real, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true)]
 			get { return ReadDouble(ATTR_BUILDING); }
 			set { Write(ATTR_BUILDING, value); }
 		}
@@ -78,7 +78,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public double UPPCov
 		{
-			[SchemaMethod(SchemaType = SchemaType.AOS_Demand, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Real, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true)]
 			get { return ReadDouble(ATTR_COVERAGE_UPP); }
 			set { Write(ATTR_COVERAGE_UPP, value); }
 		}

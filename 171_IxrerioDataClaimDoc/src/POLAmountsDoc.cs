@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Container for blanket, building and contents amounts.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=false)]
-	public class POLAmountsDoc : XactDoc
+	public class POLAmountsDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IPOLAmountsDoc
 	{
 		/// <summary>
 		/// Blanket, building and contents amounts share one element; the element tag is supplied by
@@ -41,7 +41,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// Blanket 50000, Building 30000, Contents 5000 gives 50000 when isBlanket is true and
 		/// 35000 otherwise.
 		/// </summary>
-		[MethodCertified(Review=MethodReview._3_NoFundamentalMonetaryCalc)]
+		[MethodCertified]
 		public double Total( bool isBlanket)
 		{
 			if ( isBlanket)
@@ -53,11 +53,11 @@ namespace Ixrerio.Data.ClaimDoc
 
 		#region SCHEMA REFLECTION
 
-		public double Blanket { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.CURRENCY, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadDouble( ATTR_BLANKET); } set { Write( ATTR_BLANKET, value); } }
+		public double Blanket { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadDouble( ATTR_BLANKET); } set { Write( ATTR_BLANKET, value); } }
 
-		public double Building { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.CURRENCY, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadDouble( ATTR_BLDG); } set { Write( ATTR_BLDG, value); } }
+		public double Building { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadDouble( ATTR_BLDG); } set { Write( ATTR_BLDG, value); } }
 
-		public double Contents { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.CURRENCY, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadDouble( ATTR_CNTS); } set { Write( ATTR_CNTS, value); } }
+		public double Contents { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadDouble( ATTR_CNTS); } set { Write( ATTR_CNTS, value); } }
 
 		#endregion
 

@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// Handles the payment options document.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class PaymentOptionDoc : XactDoc
+	public class PaymentOptionDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IPaymentOptionDoc
 	{
 		/// <summary>
 		/// Tag names resolve once at type load and are shared by every instance; each attribute
@@ -66,7 +66,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string SelectedText
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional,TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional,TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_SELECTED_TEXT);
@@ -79,7 +79,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string Comment
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional,TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional,TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_COMMENT);
@@ -96,7 +96,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string PayeeName1
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional,TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional,TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_PAYEE_NAME_1);
@@ -109,7 +109,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string PayeeName2
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional,TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional,TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_PAYEE_NAME_2);
@@ -122,7 +122,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string PayeeName3
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional,TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional,TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_PAYEE_NAME_3);
@@ -135,7 +135,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string PayeeAddr1
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional,TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional,TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_PAYEE_ADDR_1);
@@ -148,7 +148,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string PayeeAddr2
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional,TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional,TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_PAYEE_ADDR_2);
@@ -161,7 +161,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string PayeeCity
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional,TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional,TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_PAYEE_CITY);
@@ -174,7 +174,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string PayeeState
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional,TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional,TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_PAYEE_STATE);
@@ -191,7 +191,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string PayeeCountry
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional,TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional,TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_PAYEE_COUNTRY);
@@ -204,7 +204,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string PayeeZip
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional,TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional,TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_PAYEE_ZIP);
@@ -217,7 +217,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string BillingProvidedID
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional,TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional,TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_BILLING_PROV_ID);
@@ -234,7 +234,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string CheckNumber
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional,TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional,TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_CHECK_NUM);
@@ -251,7 +251,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public double CheckAmount
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional,TypeOfData=TypeOfData.Real, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional,TypeOfData=TypeOfData.type_double, RequiresReview=true)]
 		    get
 		    {
 		        return ReadDouble(ATTR_CHECK_AMOUNT);
@@ -268,7 +268,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string CheckDigit
 		{
-		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.Optional,TypeOfData=TypeOfData.String, RequiresReview=true)]
+		    [SchemaMethod(SchemaType=SchemaType.Attribute, Use=SchemaUsage.optional,TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 		    get
 		    {
 		        return ReadString(ATTR_CHECK_DIGIT);

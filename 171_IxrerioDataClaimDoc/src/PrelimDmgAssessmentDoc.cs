@@ -5,7 +5,7 @@ namespace Ixrerio.Data.ClaimDoc
 {
   /// <summary>The Prelim Dmg Assessment heading module, holding repair costs and values from earlier claims.</summary>
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class PrelimDmgAssessmentDoc : XactDoc
+  public class PrelimDmgAssessmentDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IPrelimDmgAssessmentDoc
   {
     /// <summary>
     /// Element name under which this module is stored; EleTag returns it.
@@ -57,7 +57,7 @@ namespace Ixrerio.Data.ClaimDoc
     {
       // Kept as a string attribute rather than a number, so the value is stored as text exactly as
       // written.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_FICO); }
       set { Write(ATTR_FICO, value); }
     }
@@ -67,7 +67,7 @@ namespace Ixrerio.Data.ClaimDoc
     {
       // Currency amount read through ReadDouble and written as an optional attribute, like every
       // other amount in this module.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_1ST_REPAIR_COST); }
       set { Write(ATTR_1ST_REPAIR_COST, value); }
     }
@@ -77,7 +77,7 @@ namespace Ixrerio.Data.ClaimDoc
     {
       // The second-claim fields are separate attributes with a trailing 2 in their names; nothing
       // here ties them together or checks that they are filled in as a set.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_2ND_INSURED); }
       set { Write(ATTR_2ND_INSURED, value); }
     }
@@ -85,7 +85,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the street on the second claim</summary>
     public string Street2nd
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_2ND_STREET); }
       set { Write(ATTR_2ND_STREET, value); }
     }
@@ -93,7 +93,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the city, state, and zip on the second claim</summary>
     public string CityStZip2nd
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_2ND_CITY_ST_ZIP); }
       set { Write(ATTR_2ND_CITY_ST_ZIP, value); }
     }
@@ -101,7 +101,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the policy no on the second claim</summary>
     public string PolicyNo2nd
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_2ND_POLICY_NO); }
       set { Write(ATTR_2ND_POLICY_NO, value); }
     }
@@ -109,7 +109,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the repair cost on the second claim</summary>
     public double RepairCost2nd
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_2ND_REPAIR_COST); }
       set { Write(ATTR_2ND_REPAIR_COST, value); }
     }
@@ -117,7 +117,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the replacement cost value on the second claim</summary>
     public double RCV2nd
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_2ND_RCV); }
       set { Write(ATTR_2ND_RCV, value); }
     }
@@ -125,7 +125,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the ACV on the second claim</summary>
     public double ACV2nd
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_2ND_ACV); }
       set { Write(ATTR_2ND_ACV, value); }
     }
@@ -135,7 +135,7 @@ namespace Ixrerio.Data.ClaimDoc
     {
       // The third-claim fields repeat the second-claim layout with a trailing 3 in their names, so
       // a field added to one claim needs a matching tag and property for the other.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_3RD_INSURED); }
       set { Write(ATTR_3RD_INSURED, value); }
     }
@@ -143,7 +143,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the street on the third claim</summary>
     public string Street3rd
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_3RD_STREET); }
       set { Write(ATTR_3RD_STREET, value); }
     }
@@ -151,7 +151,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the city, state, and zip on the third claim</summary>
     public string CityStZip3rd
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_3RD_CITY_ST_ZIP); }
       set { Write(ATTR_3RD_CITY_ST_ZIP, value); }
     }
@@ -159,7 +159,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the policy no on the third claim</summary>
     public string PolicyNo3rd
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_3RD_POLICY_NO); }
       set { Write(ATTR_3RD_POLICY_NO, value); }
     }
@@ -167,7 +167,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the repair cost on the third claim</summary>
     public double RepairCost3rd
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_3RD_REPAIR_COST); }
       set { Write(ATTR_3RD_REPAIR_COST, value); }
     }
@@ -175,7 +175,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the replacement cost value on the third claim</summary>
     public double RCV3rd
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_3RD_RCV); }
       set { Write(ATTR_3RD_RCV, value); }
     }
@@ -183,7 +183,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// <summary>Gets or sets the ACV on the third claim</summary>
     public double ACV3rd
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_3RD_ACV); }
       set { Write(ATTR_3RD_ACV, value); }
     }

@@ -10,8 +10,24 @@ namespace Ixrerio.Data.ClaimDoc
     /// distance and date, plus child sections each created on demand.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class PreliminaryRptDoc : XactDoc
+    public class PreliminaryRptDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc
     {
+        Jalterel.Core.Project.ClaimDoc.IAdvanceDoc Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc.AdvancePayment { get { return AdvancePayment; } }
+        Jalterel.Core.Project.ClaimDoc.IBasementDoc Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc.Basement { get { return Basement; } }
+        Jalterel.Core.Project.ClaimDoc.IBuildingDoc Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc.Building { get { return Building; } }
+        Jalterel.Core.Project.ClaimDoc.IContentsDoc Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc.Contents { get { return Contents; } }
+        Jalterel.Core.Project.VerifiedFromEnum Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc.CoverageVerifiedFrom { get { return (Jalterel.Core.Project.VerifiedFromEnum)CoverageVerifiedFrom; } set { CoverageVerifiedFrom = (VerifiedFromEnum)value; } }
+        Jalterel.Core.Project.EditionEnum Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc.Edition { get { return (Jalterel.Core.Project.EditionEnum)Edition; } set { Edition = (EditionEnum)value; } }
+        Jalterel.Core.Project.ClaimDoc.IDocumentsDoc Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc.Enclosures { get { return Enclosures; } }
+        Jalterel.Core.Project.ClaimDoc.IExtStructDoc Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc.ExteriorStructure { get { return ExteriorStructure; } }
+        Jalterel.Core.Project.ClaimDoc.IExtWallsDoc Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc.ExteriorWalls { get { return ExteriorWalls; } }
+        Jalterel.Core.Project.FormEnum Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc.Form { get { return (Jalterel.Core.Project.FormEnum)Form; } set { Form = (FormEnum)value; } }
+        Jalterel.Core.Project.ClaimDoc.IFoundationDoc Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc.Foundation { get { return Foundation; } }
+        Jalterel.Core.Project.ClaimDoc.IOccupancyDoc Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc.Occupancy { get { return Occupancy; } }
+        Jalterel.Core.Project.ClaimDoc.IOriginDoc Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc.Origin { get { return Origin; } }
+        Jalterel.Core.Project.ProgramEnum Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc.Program { get { return (Jalterel.Core.Project.ProgramEnum)Program; } set { Program = (ProgramEnum)value; } }
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IPreliminaryRptDoc.ReportDate { get { return ReportDate.DateTime; } set { ReportDate = new XWDateTime(value, SaveFormat.Date); } }
+
         public PreliminaryRptDoc() : base(TAG_NAME) { }
 
         public PreliminaryRptDoc([NotNull] PreliminaryRptDoc peer) : base(peer) { }
@@ -129,7 +145,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public AdvanceDoc AdvancePayment
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_advanceDoc == null)
@@ -145,7 +161,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public BasementDoc Basement
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_basementDoc == null)
@@ -160,7 +176,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string BodyOfWater
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadString(ATTR_WATER); }
 
@@ -170,7 +186,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public BuildingDoc Building
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_buildingDoc == null)
@@ -184,7 +200,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public ContentsDoc Contents
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_contentsDoc == null)
@@ -197,7 +213,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public VerifiedFromEnum CoverageVerifiedFrom
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return VerifiedFromList.GetEnumValue(ReadString(ATTR_VERIFIED)); }
 
@@ -210,7 +226,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string Distance
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadString(ATTR_DISTANCE); }
 
@@ -219,7 +235,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public EditionEnum Edition
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return EditionList.GetEnumValue(ReadString(ATTR_EDITION)); }
 
@@ -232,7 +248,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public DocumentsDoc Enclosures
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_enclosuresDoc == null)
@@ -246,7 +262,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public FormEnum Form
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return FormList.GetEnumValue(ReadString(ATTR_FORM)); }
 
@@ -256,7 +272,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public ExtStructDoc ExteriorStructure
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_structDoc == null)
@@ -270,7 +286,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public ExtWallsDoc ExteriorWalls
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_wallsDoc == null)
@@ -284,7 +300,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public FoundationDoc Foundation
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_foundationDoc == null)
@@ -302,7 +318,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public OccupancyDoc Occupancy
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_occupancyDoc == null)
@@ -316,7 +332,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public OriginDoc Origin
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_originDoc == null)
@@ -329,7 +345,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public ProgramEnum Program
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ProgramList.GetEnumValue(ReadString(ATTR_PROGRAM)); }
 
@@ -343,7 +359,7 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public XWDateTime ReportDate
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadDate(ATTR_DATE); }
 

@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// unless another tag is passed in.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class ProgressItemDoc : XactDoc
+	public class ProgressItemDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IProgressItemDoc
 	{
 		internal static readonly XMLTag TAG_ID = XMLTagStrings.GetTag( "PROGRESS_ITEM");
 
@@ -43,11 +43,11 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <summary>
 		/// Description is declared as a currency double, so it reads and writes a number, not text.
 		/// </summary>
-		public double Description { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.CURRENCY, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadDouble( ATTR_DESCRIPTION); } set { Write( ATTR_DESCRIPTION, value); } }
+		public double Description { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadDouble( ATTR_DESCRIPTION); } set { Write( ATTR_DESCRIPTION, value); } }
 
-		public double Amount { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.CURRENCY, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadDouble( ATTR_AMOUNT); } set { Write( ATTR_AMOUNT, value); } }
+		public double Amount { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadDouble( ATTR_AMOUNT); } set { Write( ATTR_AMOUNT, value); } }
 
-		public bool Checked { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.BOOL, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadBool( ATTR_CHECKED); } set { Write( ATTR_CHECKED, value); } }
+		public bool Checked { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadBool( ATTR_CHECKED); } set { Write( ATTR_CHECKED, value); } }
 		#endregion
 	}
 }

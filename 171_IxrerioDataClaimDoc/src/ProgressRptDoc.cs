@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// text and a day count, all stored as attributes or elements of one XML element.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=false)]
-	public class ProgressRptDoc : XactDoc
+	public class ProgressRptDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IProgressRptDoc
 	{
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "PROGRESS_RPT");
 
@@ -42,7 +42,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// ALE 2000 with only BuildingChecked set gives 10000. With no flags set the result is 0
 		/// and reserves is never read, so a null reserves only throws once a flag is set.
 		/// </summary>
-		[MethodCertified(Review=MethodReview._3_NoFundamentalMonetaryCalc)]
+		[MethodCertified]
 		public double GetTotalEstimatedLoss( AmountsExDoc reserves)
 		{
 			double total = 0;
@@ -59,25 +59,25 @@ namespace Ixrerio.Data.ClaimDoc
 
 		#region SCHEMA REFLECTION
 
-		public bool BuildingChecked { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.BOOL, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadBool( ATTR_BLDG_CHECKED); } set { Write( ATTR_BLDG_CHECKED, value); } }
+		public bool BuildingChecked { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadBool( ATTR_BLDG_CHECKED); } set { Write( ATTR_BLDG_CHECKED, value); } }
 
 		/// <summary>
 		/// Stored as a single child element rather than an attribute, so free editor text keeps its
 		/// formatting.
 		/// </summary>
-		public string ContactInspection { [SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.EDITOR_TEXT, Recurrance=Recurrance.SINGLE, RequiresReview=true)] get { return ReadEditorText( ATTR_CONT_INSPECTION); } set { WriteEditorText( ATTR_CONT_INSPECTION, value); } }
+		public string ContactInspection { [SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Recurrance=Recurrance.One, RequiresReview=true)] get { return ReadEditorText( ATTR_CONT_INSPECTION); } set { WriteEditorText( ATTR_CONT_INSPECTION, value); } }
 
-		public bool FRVChecked { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.BOOL, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadBool( ATTR_FRV_CHECKED); } set { Write( ATTR_FRV_CHECKED, value); } }
+		public bool FRVChecked { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadBool( ATTR_FRV_CHECKED); } set { Write( ATTR_FRV_CHECKED, value); } }
 
-		public bool LossOfUseChecked { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.BOOL, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadBool( ATTR_LOSS_USE_CHECKED); } set { Write( ATTR_LOSS_USE_CHECKED, value); } }
+		public bool LossOfUseChecked { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadBool( ATTR_LOSS_USE_CHECKED); } set { Write( ATTR_LOSS_USE_CHECKED, value); } }
 
-		public int NumDays { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.INTEGER, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadInt( ATTR_NUM_DAYS); } set { Write( ATTR_NUM_DAYS, value); } }
+		public int NumDays { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadInt( ATTR_NUM_DAYS); } set { Write( ATTR_NUM_DAYS, value); } }
 
-		public bool OtherChecked { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.BOOL, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadBool( ATTR_OTHER_CHECKED); } set { Write( ATTR_OTHER_CHECKED, value); } }
+		public bool OtherChecked { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadBool( ATTR_OTHER_CHECKED); } set { Write( ATTR_OTHER_CHECKED, value); } }
 
-		public bool OtherStructChecked { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.BOOL, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadBool( ATTR_OTHER_STRUCT_CHECKED); } set { Write( ATTR_OTHER_STRUCT_CHECKED, value); } }
+		public bool OtherStructChecked { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadBool( ATTR_OTHER_STRUCT_CHECKED); } set { Write( ATTR_OTHER_STRUCT_CHECKED, value); } }
 
-		public bool UPPChecked { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.BOOL, Use=SchemaUsage.OPTIONAL, RequiresReview=true)] get { return ReadBool( ATTR_UPP_CHECKED); } set { Write( ATTR_UPP_CHECKED, value); } }
+		public bool UPPChecked { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)] get { return ReadBool( ATTR_UPP_CHECKED); } set { Write( ATTR_UPP_CHECKED, value); } }
 		
 		#endregion
 

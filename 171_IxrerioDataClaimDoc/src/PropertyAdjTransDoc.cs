@@ -10,8 +10,10 @@ namespace Ixrerio.Data.ClaimDoc
     /// stored format: renaming any of them leaves existing files unreadable for that field.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class PropertyAdjTransDoc : XactDoc
+    public class PropertyAdjTransDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IPropertyAdjTransDoc
     {
+        System.DateTime Jalterel.Core.Project.ClaimDoc.IPropertyAdjTransDoc.Date { get { return Date.DateTime; } set { Date = new XWDateTime(value, SaveFormat.DateTime); } }
+
         /// <summary>
         /// Element name for this document. The default and parent constructors pass it to the base,
         /// and EleTag returns it, so all three must keep using the same tag.
@@ -101,63 +103,63 @@ namespace Ixrerio.Data.ClaimDoc
         {
             // The schema attributes sit on the getters only, so schema generation is driven by the
             // read side of each property.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DATE, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_DATE); }
             set { Write(ATTR_DATE, value); }
         }
 
         public bool Information
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_INFORMATION); }
             set { Write(ATTR_INFORMATION, value); }
         }
 
         public bool Appraisal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_APPRAISAL); }
             set { Write(ATTR_APPRAISAL, value); }
         }
 
         public bool OurFile
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_OUR_FILE); }
             set { Write(ATTR_OUR_FILE, value); }
         }
 
         public bool Correspondence
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_CORRESPONDENCE); }
             set { Write(ATTR_CORRESPONDENCE, value); }
         }
 
         public bool Estimate
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ESTIMATE); }
             set { Write(ATTR_ESTIMATE, value); }
         }
 
         public bool Inventory
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_INVENTORY); }
             set { Write(ATTR_INVENTORY, value); }
         }
 
         public bool ISOCS
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ISOCS); }
             set { Write(ATTR_ISOCS, value); }
         }
 
         public bool FireReport
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_FIRE); }
             set { Write(ATTR_FIRE, value); }
         }
@@ -167,7 +169,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public bool OtherAtt1Checked
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_OTHER1); }
             set { Write(ATTR_OTHER1, value); }
         }
@@ -178,42 +180,42 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public string OtherAtt1Text
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_OTHER1_TXT); }
             set { Write(ATTR_OTHER1_TXT, value); }
         }
 
         public bool ValuationWks
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_VALUATION); }
             set { Write(ATTR_VALUATION, value); }
         }
 
         public bool Photos
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_PHOTOS); }
             set { Write(ATTR_PHOTOS, value); }
         }
 
         public bool ExpertsReport
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_EXPERTS_RPT); }
             set { Write(ATTR_EXPERTS_RPT, value); }
         }
 
         public bool Insurable
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_INSURABLE); }
             set { Write(ATTR_INSURABLE, value); }
         }
 
         public bool ServiceInvoice
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_SERVICE); }
             set { Write(ATTR_SERVICE, value); }
         }
@@ -223,14 +225,14 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public bool OtherAtt2Checked
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_OTHER2); }
             set { Write(ATTR_OTHER2, value); }
         }
 
         public string OtherAtt2Text
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_OTHER2_TXT); }
             set { Write(ATTR_OTHER2_TXT, value); }
         }
@@ -243,7 +245,7 @@ namespace Ixrerio.Data.ClaimDoc
         {
             // Read and written through the editor-text helpers, not ReadString/Write, because the
             // value is editor memo content in an element.
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.EDITOR_MEMO, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return ReadEditorText(ELE_COMMENTS); }
             set { WriteEditorText(ELE_COMMENTS, value); }
         }

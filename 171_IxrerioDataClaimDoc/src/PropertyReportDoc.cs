@@ -11,7 +11,7 @@ namespace Ixrerio.Data.ClaimDoc
     /// one orphans values already saved under the old name.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class PropertyReportDoc : XactDoc
+    public class PropertyReportDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IPropertyReportDoc
     {
         /// <summary>
         /// Element name passed to the base by the default and parent constructors.
@@ -150,91 +150,91 @@ namespace Ixrerio.Data.ClaimDoc
 
         public bool EnclosedProofOfLoss
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ENC_POL); }
             set { Write(ATTR_ENC_POL, value); }
         }
 
         public bool EnclosedStatementOfInsured
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ENC_SOI); }
             set { Write(ATTR_ENC_SOI, value); }
         }
 
         public bool EnclosedContentsInventory
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ENC_CI); }
             set { Write(ATTR_ENC_CI, value); }
         }
 
         public bool EnclosedDetailedEstimate
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ENC_DE); }
             set { Write(ATTR_ENC_DE, value); }
         }
 
         public bool EnclosedDiagrams
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ENC_D); }
             set { Write(ATTR_ENC_D, value); }
         }
 
         public bool EnclosedRepCostForm
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ENC_RCF); }
             set { Write(ATTR_ENC_RCF, value); }
         }
 
         public bool EnclosedValuation
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ENC_V); }
             set { Write(ATTR_ENC_V, value); }
         }
 
         public bool EnclosedISOCS
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ENC_ISOCS); }
             set { Write(ATTR_ENC_ISOCS, value); }
         }
 
         public bool EnclosedPublicRecords
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ENC_PR); }
             set { Write(ATTR_ENC_PR, value); }
         }
 
         public bool EnclosedOther1
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ENC_O1); }
             set { Write(ATTR_ENC_O1, value); }
         }
 
         public bool EnclosedOther2
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ENC_O2); }
             set { Write(ATTR_ENC_O2, value); }
         }
 
         public string EnclosedOther1Desc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_ENC_O1_DESC); }
             set { Write(ATTR_ENC_O1_DESC, value); }
         }
 
         public string EnclosedOther2Desc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_ENC_O2_DESC); }
             set { Write(ATTR_ENC_O2_DESC, value); }
         }
@@ -245,35 +245,35 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public int NumPhotos
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.INT, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_NUM_PHOTOS); }
             set { Write(ATTR_NUM_PHOTOS, value); }
         }
 
         public bool CoverageVerifiedInsuredPolicy
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_COV_V_IP); }
             set { Write(ATTR_COV_V_IP, value); }
         }
 
         public bool CoverageVerifiedAgentAdvice
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_COV_V_AA); }
             set { Write(ATTR_COV_V_AA, value); }
         }
 
         public bool CoverageVerfiedCompanyAdvice
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_COV_V_CA); }
             set { Write(ATTR_COV_V_CA, value); }
         }
 
         public string CovAnalysis
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_COV_ANALYSIS); }
             set { Write(ATTR_COV_ANALYSIS, value); }
         }
@@ -284,70 +284,70 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public string CauseDesc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_DESC_CAUSE); }
             set { Write(ATTR_DESC_CAUSE, value); }
         }
 
         public string DescRisk
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_DESC_RISK); }
             set { Write(ATTR_DESC_RISK, value); }
         }
 
         public bool AdjustmentWorksheetAttached
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ADJ_WKST_ATT); }
             set { Write(ATTR_ADJ_WKST_ATT, value); }
         }
 
         public bool AdjustmentPerAdjuster
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ADJ_PER_ADJ); }
             set { Write(ATTR_ADJ_PER_ADJ, value); }
         }
 
         public bool AdjustmentPerInv
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ADJ_PER_INV); }
             set { Write(ATTR_ADJ_PER_INV, value); }
         }
 
         public string AdjustmentDesc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_ADJ_DESC); }
             set { Write(ATTR_ADJ_DESC, value); }
         }
 
         public bool Subrogation
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_SUBROGATION); }
             set { Write(ATTR_SUBROGATION, value); }
         }
 
         public string SubrogationDesc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_SUBROGATION_DESC); }
             set { Write(ATTR_SUBROGATION_DESC, value); }
         }
 
         public bool Salvage
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_SALVAGE); }
             set { Write(ATTR_SALVAGE, value); }
         }
 
         public string SalvageDesc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_SALVAGE_DESC); }
             set { Write(ATTR_SALVAGE_DESC, value); }
         }
@@ -357,21 +357,21 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public string ToBeDone
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_TO_BE_DONE); }
             set { Write(ATTR_TO_BE_DONE, value); }
         }
 
         public bool AgentContacted
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_A_CONTACTED); }
             set { Write(ATTR_A_CONTACTED, value); }
         }
 
         public string AgentContactedDesc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_A_CONTACTED_DESC); }
             set { Write(ATTR_A_CONTACTED_DESC, value); }
         }
@@ -382,7 +382,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public string AdditionalComments
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.EDITOR_MEMO, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return ReadEditorText(ATTR_ADD_COMMENTS); }
             set { WriteEditorText(ATTR_ADD_COMMENTS, value); }
         }
@@ -392,7 +392,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public string ReportNumber
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_REPORT_NUM); }
             set { Write(ATTR_REPORT_NUM, value); }
         }
@@ -402,7 +402,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public double TotalReserve
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.CURRENCY, Use = SchemaUsage.Base, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(ATTR_TOTAL_RESERVE); }
             set { Write(ATTR_TOTAL_RESERVE, value); }
         }

@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ClaimDoc
 	/// RCV Proof of loss doc.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class RCVProofOfLossDoc : ProofOfLossDoc
+	public class RCVProofOfLossDoc : ProofOfLossDoc, Jalterel.Core.Project.ClaimDoc.IRCVProofOfLossDoc
 	{
 		/// <summary>
 		/// Tag names are resolved once through XMLTagStrings and shared by all instances. Renaming
@@ -54,14 +54,14 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public string LossType
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_LOSS_TYPE); }
 			set { Write(ATTR_LOSS_TYPE, value); }
 		}
 
 		public Boolean VisitedBefore
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_VISITED); }
 			set { Write(ATTR_VISITED, value); }
 		}
@@ -70,35 +70,35 @@ namespace Ixrerio.Data.ClaimDoc
 		{
 			// Stored as a child element of editor text rather than an attribute, with zero or one
 			// occurrence, so free-form text can be held.
-			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.EditorText, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get { return ReadEditorText(ATTR_OTHER_PERSON); }
 			set { WriteEditorText(ATTR_OTHER_PERSON, value); }
 		}
 
 		public string Changes
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.EditorText, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get { return ReadEditorText(ATTR_CHANGES); }
 			set { WriteEditorText(ATTR_CHANGES, value); }
 		}
 
 		public Double FullReplacementCost
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_FULL_RCV); }
 			set { Write(ATTR_FULL_RCV, value); }
 		}
 
 		public Double RepairCost
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_REPAIR_COST); }
 			set { Write(ATTR_REPAIR_COST, value); }
 		}
 
 		public Double Depreciation
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_DEPR); }
 			set { Write(ATTR_DEPR, value); }
 		}
@@ -108,7 +108,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// the repair cost never yields a negative loss. For example, a repair cost of 800 with
 		/// depreciation of 1000 gives 0, not -200.
 		/// </summary>
-		[MethodCertified(Review = MethodReview.MonetaryProtected)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public Double ACVLoss
 		{
 			// Excluded from the schema because the value is computed on read and never written to
@@ -119,7 +119,7 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public Double Deductibles
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_DEDUCT); }
 			set { Write(ATTR_DEDUCT, value); }
 		}
@@ -129,7 +129,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// depreciation 1200 and deductibles 500 give a loss of 3800 and a claim of 3300. A
 		/// deductible above the loss gives 0.
 		/// </summary>
-		[MethodCertified(Review = MethodReview.MonetaryProtected)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public Double ACVClaim
 		{
 			// Excluded from the schema for the same reason as ACVLoss: nothing stores this value.
@@ -139,28 +139,28 @@ namespace Ixrerio.Data.ClaimDoc
 
 		public int NumberOfDays
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadInt(ATTR_NUM_DAYS); }
 			set { Write(ATTR_NUM_DAYS, value); }
 		}
 
 		public Double SupplementalClaim
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_SUPP_CLAIM); }
 			set { Write(ATTR_SUPP_CLAIM, value); }
 		}
 
 		public string State
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_STATE); }
 			set { Write(ATTR_STATE, value); }
 		}
 
 		public string County
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_COUNTY); }
 			set { Write(ATTR_COUNTY, value); }
 		}

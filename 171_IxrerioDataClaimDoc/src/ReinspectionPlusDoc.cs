@@ -11,8 +11,19 @@ namespace Ixrerio.Data.ClaimDoc
 	/// this type.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ReinspectionPlusDoc : XactDoc
+	public class ReinspectionPlusDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IReinspectionPlusDoc
 	{
+		Jalterel.Core.Project.YesNoUnsetEnum Jalterel.Core.Project.ClaimDoc.IReinspectionPlusDoc.CalculationAccurate { get { return (Jalterel.Core.Project.YesNoUnsetEnum)CalculationAccurate; } set { CalculationAccurate = (YesNoUnsetEnum)value; } }
+		Jalterel.Core.Project.YesNoUnsetEnum Jalterel.Core.Project.ClaimDoc.IReinspectionPlusDoc.InsuredRepairs { get { return (Jalterel.Core.Project.YesNoUnsetEnum)InsuredRepairs; } set { InsuredRepairs = (YesNoUnsetEnum)value; } }
+		Jalterel.Core.Project.YesNoUnsetEnum Jalterel.Core.Project.ClaimDoc.IReinspectionPlusDoc.InsuredSatisfaction { get { return (Jalterel.Core.Project.YesNoUnsetEnum)InsuredSatisfaction; } set { InsuredSatisfaction = (YesNoUnsetEnum)value; } }
+		Jalterel.Core.Project.YesNoUnsetEnum Jalterel.Core.Project.ClaimDoc.IReinspectionPlusDoc.MaterialQuality { get { return (Jalterel.Core.Project.YesNoUnsetEnum)MaterialQuality; } set { MaterialQuality = (YesNoUnsetEnum)value; } }
+		Jalterel.Core.Project.YesNoUnsetEnum Jalterel.Core.Project.ClaimDoc.IReinspectionPlusDoc.ProperPrices { get { return (Jalterel.Core.Project.YesNoUnsetEnum)ProperPrices; } set { ProperPrices = (YesNoUnsetEnum)value; } }
+		Jalterel.Core.Project.YesNoUnsetEnum Jalterel.Core.Project.ClaimDoc.IReinspectionPlusDoc.RepairsCompleted { get { return (Jalterel.Core.Project.YesNoUnsetEnum)RepairsCompleted; } set { RepairsCompleted = (YesNoUnsetEnum)value; } }
+		Jalterel.Core.Project.YesNoUnsetEnum Jalterel.Core.Project.ClaimDoc.IReinspectionPlusDoc.RepairsNecessary { get { return (Jalterel.Core.Project.YesNoUnsetEnum)RepairsNecessary; } set { RepairsNecessary = (YesNoUnsetEnum)value; } }
+		Jalterel.Core.Project.YesNoUnsetEnum Jalterel.Core.Project.ClaimDoc.IReinspectionPlusDoc.RoomDimensions { get { return (Jalterel.Core.Project.YesNoUnsetEnum)RoomDimensions; } set { RoomDimensions = (YesNoUnsetEnum)value; } }
+		Jalterel.Core.Project.YesNoUnsetEnum Jalterel.Core.Project.ClaimDoc.IReinspectionPlusDoc.ScopeRepairs { get { return (Jalterel.Core.Project.YesNoUnsetEnum)ScopeRepairs; } set { ScopeRepairs = (YesNoUnsetEnum)value; } }
+		Jalterel.Core.Project.YesNoUnsetEnum Jalterel.Core.Project.ClaimDoc.IReinspectionPlusDoc.ValueAtRisk { get { return (Jalterel.Core.Project.YesNoUnsetEnum)ValueAtRisk; } set { ValueAtRisk = (YesNoUnsetEnum)value; } }
+
 		#region declarations
 			/// <summary>
 			/// Element name of this document within the stored XML. The parameterless and parent
@@ -138,7 +149,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region contractorName
 		public string ContractorName
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadString(ATTR_CONTRACTOR_NAME); }
 			set { base.Write(ATTR_CONTRACTOR_NAME, value); }
 		}
@@ -147,7 +158,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region whoSelectedContractor
 		public string WhoSelectedContractor
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadString(ATTR_WHO_SELECTED_CONTRACTOR); }
 			set { base.Write(ATTR_WHO_SELECTED_CONTRACTOR, value); }
 		}
@@ -159,7 +170,7 @@ namespace Ixrerio.Data.ClaimDoc
 			// Every enum property has the same shape. The getter turns stored text into the enum
 			// through YesNoUnsetList, and the setter writes the list's database string for the
 			// value, so the enum never goes into storage directly.
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Enum, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_enumeration, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return this.YesNoUnsetList.GetEnumValue(base.ReadString(ATTR_REPAIRS_COMPLETED)); }
 			set { base.Write(ATTR_REPAIRS_COMPLETED, this.YesNoUnsetList.GetDbValue(value)); }
 		}
@@ -168,7 +179,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region repairsCompletedExpl
 		public string RepairsCompletedExpl
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadString(ATTR_REPAIRS_COMPLETED_EXPL); }
 			set { base.Write(ATTR_REPAIRS_COMPLETED_EXPL, value); }
 		}
@@ -177,7 +188,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region insuredRepairs (enum)
 		public YesNoUnsetEnum InsuredRepairs
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Enum, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_enumeration, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return this.YesNoUnsetList.GetEnumValue(base.ReadString(ATTR_INSURED_REPAIRS)); }
 			set { base.Write(ATTR_INSURED_REPAIRS, this.YesNoUnsetList.GetDbValue(value)); }
 		}
@@ -186,7 +197,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region insuredRepairsExpl
 		public string InsuredRepairsExpl
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadString(ATTR_INSURED_REPAIRS_EXPL); }
 			set { base.Write(ATTR_INSURED_REPAIRS_EXPL, value); }
 		}
@@ -199,7 +210,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public double PercentCompleted
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadDouble(ATTR_PERCENT_COMPLETED); }
 			set { base.Write(ATTR_PERCENT_COMPLETED, value); }
 		}
@@ -208,7 +219,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region percentCompletedExpl
 		public string PercentCompletedExpl
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadString(ATTR_PERCENT_COMPLETED_EXPL); }
 			set { base.Write(ATTR_PERCENT_COMPLETED_EXPL, value); }
 		}
@@ -217,7 +228,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region scopeRepairs
 		public YesNoUnsetEnum ScopeRepairs
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Enum, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_enumeration, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return this.YesNoUnsetList.GetEnumValue(base.ReadString(ATTR_SCOPE_REPAIRS)); }
 			set { base.Write(ATTR_SCOPE_REPAIRS, this.YesNoUnsetList.GetDbValue(value)); }
 		}
@@ -226,7 +237,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region scopeRepairsExpl
 		public string ScopeRepairsExpl
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadString(ATTR_SCOPE_REPAIRS_EXPL); }
 			set { base.Write(ATTR_SCOPE_REPAIRS_EXPL, value); }
 		}
@@ -235,7 +246,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region repairsNecessary
 		public YesNoUnsetEnum RepairsNecessary
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Enum, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_enumeration, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return this.YesNoUnsetList.GetEnumValue(base.ReadString(ATTR_REPAIRS_NECESSARY)); }
 			set { base.Write(ATTR_REPAIRS_NECESSARY, this.YesNoUnsetList.GetDbValue(value)); }
 		}
@@ -244,7 +255,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region repairsNecessaryExpl
 		public string RepairsNecessaryExpl
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadString(ATTR_REPAIRS_NECESSARY_EXPL); }
 			set { base.Write(ATTR_REPAIRS_NECESSARY_EXPL, value); }
 		}
@@ -253,7 +264,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region roomDimensions
 		public YesNoUnsetEnum RoomDimensions
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Enum, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_enumeration, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return this.YesNoUnsetList.GetEnumValue(base.ReadString(ATTR_ROOM_DIMENSIONS)); }
 			set { base.Write(ATTR_ROOM_DIMENSIONS, this.YesNoUnsetList.GetDbValue(value)); }
 		}
@@ -262,7 +273,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region roomDimensionsExpl
 		public string RoomDimensionsExpl
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadString(ATTR_ROOM_DIMENSIONS_EXPL); }
 			set { base.Write(ATTR_ROOM_DIMENSIONS_EXPL, value); }
 		}
@@ -271,7 +282,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region materialQuality
 		public YesNoUnsetEnum MaterialQuality
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Enum, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_enumeration, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return this.YesNoUnsetList.GetEnumValue(base.ReadString(ATTR_MATERIAL_QUALITY)); }
 			set { base.Write(ATTR_MATERIAL_QUALITY, this.YesNoUnsetList.GetDbValue(value)); }
 		}
@@ -280,7 +291,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region materialQualityExpl
 		public string MaterialQualityExpl
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadString(ATTR_MATERIAL_QUALITY_EXPL); }
 			set { base.Write(ATTR_MATERIAL_QUALITY_EXPL, value); }
 		}
@@ -289,7 +300,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region properPrices
 		public YesNoUnsetEnum ProperPrices
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Enum, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_enumeration, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return this.YesNoUnsetList.GetEnumValue(base.ReadString(ATTR_PROPER_PRICES)); }
 			set { base.Write(ATTR_PROPER_PRICES, this.YesNoUnsetList.GetDbValue(value)); }
 		}
@@ -298,7 +309,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region properPricesExpl
 		public string ProperPricesExpl
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadString(ATTR_PROPER_PRICES_EXPL); }
 			set { base.Write(ATTR_PROPER_PRICES_EXPL, value); }
 		}
@@ -307,7 +318,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region insuredSatisfaction
 		public YesNoUnsetEnum InsuredSatisfaction
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Enum, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_enumeration, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return this.YesNoUnsetList.GetEnumValue(base.ReadString(ATTR_INSURED_SATISFACTION)); }
 			set { base.Write(ATTR_INSURED_SATISFACTION, this.YesNoUnsetList.GetDbValue(value)); }
 		}
@@ -316,7 +327,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region insuredSatisfactionExpl
 		public string InsuredSatisfactionExpl
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadString(ATTR_INSURED_SATISFACTION_EXPL); }
 			set { base.Write(ATTR_INSURED_SATISFACTION_EXPL, value); }
 		}
@@ -329,7 +340,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string SalvageSubrogation
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadString(ATTR_SALVAGE_SUBROGATION); }
 			set { base.Write(ATTR_SALVAGE_SUBROGATION, value); }
 		}
@@ -341,7 +352,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public YesNoUnsetEnum ValueAtRisk
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Enum, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_enumeration, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return this.YesNoUnsetList.GetEnumValue(base.ReadString(ATTR_VALUE_AT_RISK)); }
 			set { base.Write(ATTR_VALUE_AT_RISK, this.YesNoUnsetList.GetDbValue(value)); }
 		}
@@ -350,7 +361,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region calculationAccurate
 		public YesNoUnsetEnum CalculationAccurate
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Enum, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_enumeration, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return this.YesNoUnsetList.GetEnumValue(base.ReadString(ATTR_CALCULATION_ACCURATE)); }
 			set { base.Write(ATTR_CALCULATION_ACCURATE, this.YesNoUnsetList.GetDbValue(value)); }
 		}
@@ -359,7 +370,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region calculationAccurateExpl
 		public string CalculationAccurateExpl
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadString(ATTR_CALCULATION_ACCURATE_EXPL); }
 			set { base.Write(ATTR_CALCULATION_ACCURATE_EXPL, value); }
 		}
@@ -372,7 +383,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public bool EnclosedPhotos
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Boolean, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadBool(ATTR_ENCLOSED_PHOTOS); }
 			set { base.Write(ATTR_ENCLOSED_PHOTOS, value); }
 		}
@@ -381,7 +392,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region enclosedContSupplements
 		public bool EnclosedContSupplements
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Boolean, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadBool(ATTR_ENCLOSED_CONT_SUPPLEMENT); }
 			set { base.Write(ATTR_ENCLOSED_CONT_SUPPLEMENT, value); }
 		}
@@ -390,7 +401,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region enclosedServiceInvoice
 		public bool EnclosedServiceInvoice
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Boolean, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadBool(ATTR_ENCLOSED_SERVICE_INVOICE); }
 			set { base.Write(ATTR_ENCLOSED_SERVICE_INVOICE, value); }
 		}
@@ -399,7 +410,7 @@ namespace Ixrerio.Data.ClaimDoc
 		#region enclosedValuation
 		public bool EnclosedValuation
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Boolean, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadBool(ATTR_ENCLOSED_VALUATION); }
 			set { base.Write(ATTR_ENCLOSED_VALUATION, value); }
 		}
@@ -412,7 +423,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public double ContractorsInvoiceTotal
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadDouble(ATTR_CONTRACTORS_INVOICE_TOTAL); }
 			set { base.Write(ATTR_CONTRACTORS_INVOICE_TOTAL, value); }
 		}
@@ -424,7 +435,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public double PropertyDamaged
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadDouble(ATTR_PROPERTY_DAMAGED); }
 			set { base.Write(ATTR_PROPERTY_DAMAGED, value); }
 		}
@@ -437,7 +448,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public double InvoiceAdjustments
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadDouble(ATTR_INVOICE_ADJUSTMENTS); }
 			set { base.Write(ATTR_INVOICE_ADJUSTMENTS, value); }
 		}
@@ -473,7 +484,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public string InspectionCompleted
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadString(ATTR_INSPECTION_COMPLETED); }
 			set { base.Write(ATTR_INSPECTION_COMPLETED, value); }
 		}
@@ -485,7 +496,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public double Deductible
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return base.ReadDouble(ATTR_DED); }
 			set { base.Write(ATTR_DED, value); }
 		}

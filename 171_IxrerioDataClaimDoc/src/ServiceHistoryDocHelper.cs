@@ -23,7 +23,7 @@ namespace Ixrerio.Data.ClaimDoc
             _serviceHistoryStatusList =
             new System.Lazy<EnumDbUIList<ServiceHistoryStatusEnum>>(() =>
                 new EnumDbUIList<ServiceHistoryStatusEnum>(
-                    ServiceHistoryStatusEnum.All,
+                    ServiceHistoryStatusEnum.Unknown,
                     new EnumDbUI<ServiceHistoryStatusEnum>(ServiceHistoryStatusEnum.Scheduled, nameof(ServiceHistoryStatusEnum.Scheduled), RS.CLMDOC_SCHED),
                     new EnumDbUI<ServiceHistoryStatusEnum>(ServiceHistoryStatusEnum.Inspected, nameof(ServiceHistoryStatusEnum.Inspected), RS.CLMDOC_INSPECTED),
                     new EnumDbUI<ServiceHistoryStatusEnum>(ServiceHistoryStatusEnum.Closed, nameof(ServiceHistoryStatusEnum.Closed), RS.CLMDOC_CLOSED),

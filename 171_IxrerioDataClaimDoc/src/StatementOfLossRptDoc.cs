@@ -7,8 +7,14 @@ namespace Ixrerio.Data.ClaimDoc
     /// D and OTHER, each created on first access.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class StatementOfLossRptDoc : XactDoc
+    public class StatementOfLossRptDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IStatementOfLossRptDoc
     {
+        Jalterel.Core.Project.ClaimDoc.ISOLCoverageDoc Jalterel.Core.Project.ClaimDoc.IStatementOfLossRptDoc.A { get { return A; } }
+        Jalterel.Core.Project.ClaimDoc.ISOLCoverageDoc Jalterel.Core.Project.ClaimDoc.IStatementOfLossRptDoc.B { get { return B; } }
+        Jalterel.Core.Project.ClaimDoc.ISOLCoverageDoc Jalterel.Core.Project.ClaimDoc.IStatementOfLossRptDoc.C { get { return C; } }
+        Jalterel.Core.Project.ClaimDoc.ISOLCoverageDDoc Jalterel.Core.Project.ClaimDoc.IStatementOfLossRptDoc.D { get { return D; } }
+        Jalterel.Core.Project.ClaimDoc.ISOLCoverageDoc Jalterel.Core.Project.ClaimDoc.IStatementOfLossRptDoc.Other { get { return Other; } }
+
         /// <summary>
         /// These strings name the child elements; changing one changes which XML element each
         /// coverage property reads and writes.
@@ -79,7 +85,7 @@ namespace Ixrerio.Data.ClaimDoc
         public SOLCoverageDoc A
         {
             [SchemaMethod(SchemaType = SchemaType.Element, SchemaNameOverride = TAG_A,
-                  Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+                  Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 // Lazy creation means the getter never returns null, matching the NotNull
@@ -100,8 +106,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double Amount
         {
-            [SchemaMethod(SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Number,
-                  Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+                  Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 // Amount, Description and DueInsured are all marked Required in the schema, so
@@ -118,7 +124,7 @@ namespace Ixrerio.Data.ClaimDoc
         public SOLCoverageDoc B
         {
             [SchemaMethod(SchemaType = SchemaType.Element, SchemaNameOverride = TAG_B,
-                  Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+                  Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_bDoc == null)
@@ -137,7 +143,7 @@ namespace Ixrerio.Data.ClaimDoc
         public SOLCoverageDoc C
         {
             [SchemaMethod(SchemaType = SchemaType.Element, SchemaNameOverride = TAG_C,
-                  Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+                  Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_cDoc == null)
@@ -156,7 +162,7 @@ namespace Ixrerio.Data.ClaimDoc
         public SOLCoverageDDoc D
         {
             [SchemaMethod(SchemaType = SchemaType.Element, SchemaNameOverride = TAG_D,
-                  Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+                  Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_dDoc == null)
@@ -174,8 +180,8 @@ namespace Ixrerio.Data.ClaimDoc
         [NotNull]
         public string Description
         {
-            [SchemaMethod(SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.String,
-                  Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                  Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_DESC);
@@ -188,8 +194,8 @@ namespace Ixrerio.Data.ClaimDoc
 
         public double DueInsured
         {
-            [SchemaMethod(SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Number,
-                  Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+                  Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDouble(ATTR_DUE);
@@ -206,7 +212,7 @@ namespace Ixrerio.Data.ClaimDoc
             // Unlike A to D, no SchemaNameOverride is given here, so the schema name comes from
             // the attribute's default rather than from TAG_OTHER.
             [SchemaMethod(SchemaType = SchemaType.Element,
-                  Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+                  Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_otherDoc == null)

@@ -8,8 +8,10 @@ namespace Ixrerio.Data.ClaimDoc
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
     //<ELEMENT TAG="ELEM1" NAME="TAG_NAME" VAL="TAG_RPT">
-    public class TagRptDoc : XactDoc
+    public class TagRptDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.ITagRptDoc
     {
+        System.DateTime Jalterel.Core.Project.ClaimDoc.ITagRptDoc.ReportDate { get { return ReportDate.DateTime; } set { ReportDate = new XWDateTime(value, SaveFormat.Date); } }
+
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("TAG_RPT");
 
         //<ELEMENT TAG="ATTR1" NAME="ATTR_DATE" VAL="date">
@@ -67,7 +69,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public int EndNumber
         {
-            [SchemaMethod(SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadInt(ATTR_ENDNUM);
@@ -84,7 +86,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public decimal TopMargin
         {
-            [SchemaMethod(SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Number, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDecimal(ATTR_MARGIN);
@@ -101,7 +103,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public XWDateTime ReportDate
         {
-            [SchemaMethod(SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDate(ATTR_DATE);
@@ -118,7 +120,7 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         public int StartColumn
         {
-            [SchemaMethod(SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadInt(ATTR_STARTCOL);
@@ -131,7 +133,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public int StartNumber
         {
-            [SchemaMethod(SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadInt(ATTR_STARTNUM);
@@ -144,7 +146,7 @@ namespace Ixrerio.Data.ClaimDoc
 
         public int StartRow
         {
-            [SchemaMethod(SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadInt(ATTR_STARTROW);

@@ -27,7 +27,7 @@ namespace Core.Sys
     {
         public readonly T UnknownValue;
 
-        public EnumDbUIList(T unknownValue, [NotNull] EnumDbUI<T>[] values)
+        public EnumDbUIList(T unknownValue, [NotNull] params EnumDbUI<T>[] values)
         {
             UnknownValue = unknownValue;
             foreach (var value in values)
