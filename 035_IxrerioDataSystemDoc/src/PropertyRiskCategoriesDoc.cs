@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Core.Sys;
+using Jalterel.Core.Project.SystemDoc;
 
 namespace Ixrerio.Data.SystemDoc
 {
@@ -6,7 +8,7 @@ namespace Ixrerio.Data.SystemDoc
     /// Root list of risk categories under a PropertyRiskCategories element.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class PropertyRiskCategoriesDoc : XactDocContainer<PropertyRiskCategoryDoc>
+    public class PropertyRiskCategoriesDoc : XactDocContainer<PropertyRiskCategoryDoc>, IPropertyRiskCategoriesDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PropertyRiskCategories");
 
@@ -23,6 +25,10 @@ namespace Ixrerio.Data.SystemDoc
         }
 
         protected override XMLTag EleTag => TAG_NAME;
+
+        public IList<IPropertyRiskCategoryDoc> Items => new XactDocList<IPropertyRiskCategoryDoc, PropertyRiskCategoryDoc>(this);
+
+        public IPropertyRiskCategoryDoc CreateItem() => new PropertyRiskCategoryDoc();
 
         public void Add(PropertyRiskCategoryDoc doc)
         {

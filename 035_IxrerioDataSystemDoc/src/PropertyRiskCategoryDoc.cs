@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Core.Sys;
+using Jalterel.Core.Project.SystemDoc;
 
 namespace Ixrerio.Data.SystemDoc
 {
@@ -7,7 +9,7 @@ namespace Ixrerio.Data.SystemDoc
     /// its checked flag.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class PropertyRiskCategoryDoc : XactDocContainer<PropertyRiskDoc>
+    public class PropertyRiskCategoryDoc : XactDocContainer<PropertyRiskDoc>, IPropertyRiskCategoryDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PropertyRiskCategory");
 
@@ -33,6 +35,10 @@ namespace Ixrerio.Data.SystemDoc
         }
 
         protected override XMLTag EleTag => TAG_NAME;
+
+        public IList<IPropertyRiskDoc> Items => new XactDocList<IPropertyRiskDoc, PropertyRiskDoc>(this);
+
+        public IPropertyRiskDoc CreateItem() => new PropertyRiskDoc();
 
         /// <summary>
         /// The category name is the key, so two categories with the same name share a key.

@@ -1,4 +1,5 @@
 using Core.Sys;
+using Jalterel.Core.Project.SystemDoc;
 
 namespace Ixrerio.Data.SystemDoc
 {
@@ -6,7 +7,7 @@ namespace Ixrerio.Data.SystemDoc
     /// A single named risk within a category, plus whether it is present.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class PropertyRiskDoc : XactDocContained
+    public class PropertyRiskDoc : XactDocContained, IPropertyRiskDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PropertyRisk");
 

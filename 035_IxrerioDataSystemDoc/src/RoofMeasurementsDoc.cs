@@ -1,6 +1,8 @@
 namespace Ixrerio.Data.SystemDoc
 {
+	using System.Collections.Generic;
 	using Core.Sys;
+	using Jalterel.Core.Project.SystemDoc;
 
 	//======================
 	/// <summary>
@@ -8,7 +10,7 @@ namespace Ixrerio.Data.SystemDoc
 	/// information received from the measurement providers, including the
 	/// sketch data, location, etc.
 	/// </summary>
-	public class RoofMeasurementsDoc : XactDocContainer<RoofMeasurementDoc>
+	public class RoofMeasurementsDoc : XactDocContainer<RoofMeasurementDoc>, IRoofMeasurementsDoc
 	{
 		private static readonly XMLTag TAG_NAME		= XMLTagStrings.GetTag ( "ROOF_MEASUREMENTS" );
 
@@ -45,6 +47,10 @@ namespace Ixrerio.Data.SystemDoc
 		{
 			base.Assign ( peer );
 		}
+
+		public IList<IRoofMeasurementDoc> Items { get { return new XactDocList<IRoofMeasurementDoc, RoofMeasurementDoc>( this ); } }
+
+		public IRoofMeasurementDoc CreateItem ( ) { return new RoofMeasurementDoc(); }
 
 		/// <summary>
 		/// Removes the measurement matching the passed in id

@@ -38,5 +38,15 @@ namespace Core.Data
         /// 128.
         /// </summary>
         XactContentsMobile = 384, // Must be multiple of 128 - See FeatureHelper.Instance.Initialize()
+        // Named by Core.Interface.ITables (232), which no version of the enum held; added at the end, no number moved.
+        None = -1,
+        XactNet = 400,
+        XactRemodel = 401,
+        LordeVex = 402,
+        Other = 403,
+        Literal = 404,
+        Fendanex = 405,
+        MultiIndustryLater = 406,
+        Connect = 407,
     }
 }

@@ -13,5 +13,9 @@ namespace Core.Data
         X200 = -200,
         SolveLio = -600,
         Global = -800,
+        // Named by Core.Interface.ITables (232), which no version of the enum held; added at the end, no number moved.
+        GARVIDOR = -900,
+        BEACON = -1000,
+        FENSALIX = -1100,
     }
 }

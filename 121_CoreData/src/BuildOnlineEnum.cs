@@ -21,6 +21,7 @@ namespace Core.Data
         SolveLio = 3,
         Online = 4,
         Global = 6,
+        // Practice and on: named by 095, 120, 153, 232 and 240, held by no version of the enum; added at the end, no number moved.
         Practice = 7,
         PatientManagement = 8,
         HOM = 9,
@@ -31,5 +32,18 @@ namespace Core.Data
         Standalone = 14,
         RealManage = 15,
         AdEx = 16,
+        QuoteConsult = 17,
+        AbsolutePsa = 18,
+        PsaLinkTimeAr = 19,
+        Mortgage = 20,
+        Timer = 21,
+        LordeVex = 22,
+        XactNet = 23,
+        lazarus = 24,
+        Garvidor = 25,
+        Beacon = 26,
+        FENSALIX = 27,
+        UNC = 28,
+        TS = 29,
     }
 }

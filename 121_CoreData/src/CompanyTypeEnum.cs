@@ -38,5 +38,11 @@ namespace Core.Data
 		Velnorix = 59,
 		GARDERA = 44,
 		Fendanex = 95,
+		// Named by Core.Interface.ITables (232), which no version of the enum held; added at the end, no number moved.
+		Public = 403,
+		XactNet = 404,
+		DebugCD = 405,
+		TorleZa__Berry_Contents_Clms_Service_Center = 406,
+		TorleZa__Berry_Corr_Home_Svcs = 407,
 	}
 }

@@ -143,7 +143,9 @@ namespace Core.Data
 		FormsApi,
 		XactContentsSite,
 		AVScannerApi,
-		OtherGenDownload
+		OtherGenDownload,
+		// Named by Core.Interface.ITables (232), which no version of the enum held; added at the end, no number moved.
+		VersionDownload,
 	}
 
 	/// <summary>

@@ -13,6 +13,9 @@ namespace Core.Data {
 		MeasurementProvider = 5,
 		Interview = 6,
         Mobile = 7,
-        JalterelOnline = 8
+        JalterelOnline = 8,
+        // Named by Core.Interface.ITables (232), which no version of the enum held; added at the end, no number moved.
+        XCO = 9,
+        CloudLinkPSA = 10,
 	}
 }

@@ -68,6 +68,10 @@ namespace Core.Data
         // Named by later callers (Core.Interface.ITables, Core.Db.Tables); 001_CoreData numbers its
         // list by position, so these take the next free values here.
         ModifySharedData = 56,
-        ViewEstimatesAll = 57
+        ViewEstimatesAll = 57,
+        // Named by Core.Interface.ITables (232), which no version of the enum held; added at the end, no number moved.
+        Modify = 58,
+        ModifyByVA = 59,
+        RunServerScheduler = 60,
     };
 }

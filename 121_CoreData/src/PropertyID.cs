@@ -100,5 +100,7 @@ namespace Core.Data
         PropUse,
         AppointmentDate,
         DocType,
+        // Named by Core.Interface.ITables (232), which no version of the enum held; added at the end, no number moved.
+        WorkOrderNumber,
     };
 }

@@ -1,10 +1,12 @@
+using System.Collections.Generic;
 using Core.Sys;
+using Jalterel.Core.Project.Rules;
 
 namespace Core.Data
 {
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class QrQuestionsDoc : XactDoc
+	public class QrQuestionsDoc : XactDoc, IQrQuestionsDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("QUESTIONS");
 
@@ -42,6 +44,10 @@ namespace Core.Data
 		{
 			base.Assign(peer);
 		}
+
+		public IList<IQrQuestionDoc> Items { get { return new XactDocList<IQrQuestionDoc, QrQuestionDoc>(this); } }
+
+		public IQrQuestionDoc CreateItem() { return new QrQuestionDoc(); }
 
 		/// <summary>
 		/// Starts iteration over the QUESTION children. Each call wraps the child in a new object.
@@ -87,7 +93,7 @@ namespace Core.Data
 	}
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class QrQuestionDoc : XactDoc
+	public class QrQuestionDoc : XactDoc, IQrQuestionDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("QUESTION");
 		private static readonly XMLTag ATTR_ID = XMLTagStrings.GetTag("idNum");
@@ -224,6 +230,8 @@ namespace Core.Data
 			}
 		}
 
+		Jalterel.Core.Project.QRQuestionSelection IQrQuestionDoc.Default { get { return (Jalterel.Core.Project.QRQuestionSelection)Default; } }
+
 		/// <summary>
 		/// The raw comma-separated option list that IsOptCommentsRequired parses. Values written
 		/// here must use the same opt1 to opt5 keys.
@@ -288,7 +296,7 @@ namespace Core.Data
 	}
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class QrReasonRefsDoc : XactDoc
+	public class QrReasonRefsDoc : XactDoc, IQrReasonRefsDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("REASON_REFS");
 
@@ -316,6 +324,10 @@ namespace Core.Data
 		{
 			base.Assign(peer);
 		}
+
+		public IList<IQrReasonRefDoc> Items { get { return new XactDocList<IQrReasonRefDoc, QrReasonRefDoc>(this); } }
+
+		public IQrReasonRefDoc CreateItem() { return new QrReasonRefDoc(); }
 
 		public bool GetFirst(out QrReasonRefDoc doc)
 		{
@@ -425,7 +437,7 @@ namespace Core.Data
 	}
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class QrReasonRefDoc : XactDoc
+	public class QrReasonRefDoc : XactDoc, IQrReasonRefDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("REASON_REF");
 		private static readonly XMLTag ATTR_ID = XMLTagStrings.GetTag("idNum");
@@ -484,7 +496,7 @@ namespace Core.Data
 	}
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class QrQuestionGroupRefsDoc : XactDoc
+	public class QrQuestionGroupRefsDoc : XactDoc, IQrQuestionGroupRefsDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("QUESTION_GROUP_REFS");
 
@@ -512,6 +524,10 @@ namespace Core.Data
 		{
 			base.Assign(peer);
 		}
+
+		public IList<IQrQuestionGroupRefDoc> Items { get { return new XactDocList<IQrQuestionGroupRefDoc, QrQuestionGroupRefDoc>(this); } }
+
+		public IQrQuestionGroupRefDoc CreateItem() { return new QrQuestionGroupRefDoc(); }
 
 		public bool GetFirst(out QrQuestionGroupRefDoc doc)
 		{
@@ -594,7 +610,7 @@ namespace Core.Data
 	}
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class QrQuestionGroupRefDoc : XactDoc
+	public class QrQuestionGroupRefDoc : XactDoc, IQrQuestionGroupRefDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("QUESTION_GROUP_REF");
 		private static readonly XMLTag ATTR_ID = XMLTagStrings.GetTag("idNum");
@@ -644,7 +660,7 @@ namespace Core.Data
 	}
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class QrQuestionRefsDoc : XactDoc
+	public class QrQuestionRefsDoc : XactDoc, IQrQuestionRefsDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("QUESTION_REFS");
 
@@ -672,6 +688,10 @@ namespace Core.Data
 		{
 			base.Assign(peer);
 		}
+
+		public IList<IQrQuestionRefDoc> Items { get { return new XactDocList<IQrQuestionRefDoc, QrQuestionRefDoc>(this); } }
+
+		public IQrQuestionRefDoc CreateItem() { return new QrQuestionRefDoc(); }
 
 		public bool GetFirst(out QrQuestionRefDoc doc)
 		{
@@ -749,7 +769,7 @@ namespace Core.Data
 	}
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class QrQuestionRefDoc : XactDoc
+	public class QrQuestionRefDoc : XactDoc, IQrQuestionRefDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("QUESTION_REF");
 
@@ -786,7 +806,7 @@ namespace Core.Data
 	}
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class QrOptionRefsDoc : XactDoc
+	public class QrOptionRefsDoc : XactDoc, IQrOptionRefsDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("OPTION_REFS");
 
@@ -814,6 +834,10 @@ namespace Core.Data
 		{
 			base.Assign(peer);
 		}
+
+		public IList<IQrOptionRefDoc> Items { get { return new XactDocList<IQrOptionRefDoc, QrOptionRefDoc>(this); } }
+
+		public IQrOptionRefDoc CreateItem() { return new QrOptionRefDoc(); }
 
 		public bool GetFirst(out QrOptionRefDoc doc)
 		{
@@ -889,7 +913,7 @@ namespace Core.Data
 	}
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class QrOptionRefDoc : XactDoc
+	public class QrOptionRefDoc : XactDoc, IQrOptionRefDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("OPTION_REF");
 

@@ -3,9 +3,10 @@ namespace Core.Data
     using System;
     using System.Collections.Generic;
     using Core.Sys;
+    using Jalterel.Core.Project.Rules;
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-    public class QrRulesDoc : LastModifiedDoc
+    public class QrRulesDoc : LastModifiedDoc, IQrRulesDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("QR_RULES");
 
@@ -143,6 +144,14 @@ namespace Core.Data
             }
         }
 
+		IQrQuestionRefsDoc IQrRulesDoc.QrQuestionRefs { get { return QrQuestionRefs; } }
+		IQrQuestionGroupRefsDoc IQrRulesDoc.QrQuestionGroupRefs { get { return QrQuestionGroupRefs; } }
+		IQrReasonRefsDoc IQrRulesDoc.QrReasonRefs { get { return QrReasonRefs; } }
+		IQrOptionRefsDoc IQrRulesDoc.QrOptionRefs { get { return QrOptionRefs; } }
+		IQrCarrierQuestionsDoc IQrRulesDoc.QrCarrierQuestions { get { return QrCarrierQuestions; } }
+		IQrCarrierReasonsDoc IQrRulesDoc.QrCarrierReasons { get { return QrCarrierReasons; } }
+		IQrReInspectionOnSitesDoc IQrRulesDoc.QrReinspectedOnSites { get { return QrReinspectedOnSites; } }
+
 		public void Assign(QrRulesDoc peer)
 		{
 			base.Assign(peer);
@@ -215,7 +224,7 @@ namespace Core.Data
 
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-    public class QrReInspectionOnSitesDoc : XactDocContainer<QrReInspectionOnSiteDoc>
+    public class QrReInspectionOnSitesDoc : XactDocContainer<QrReInspectionOnSiteDoc>, IQrReInspectionOnSitesDoc
 	{
 		internal static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("REINSPECT_ONSITES");
 
@@ -224,6 +233,10 @@ namespace Core.Data
         public QrReInspectionOnSitesDoc(XactDoc parent)
             : base(parent, TAG_ID)
 		{}
+
+		public IList<IQrReInspectionOnSiteDoc> Items { get { return new XactDocList<IQrReInspectionOnSiteDoc, QrReInspectionOnSiteDoc>(this); } }
+
+		public IQrReInspectionOnSiteDoc CreateItem() { return new QrReInspectionOnSiteDoc(); }
 
         /// <summary>
         /// Carrier holds '|'-separated "carrier,sender" pairs and must match exactly. If no entry
@@ -255,7 +268,7 @@ namespace Core.Data
 	}
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-    public class QrReInspectionOnSiteDoc : XactDocContained
+    public class QrReInspectionOnSiteDoc : XactDocContained, IQrReInspectionOnSiteDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("REINSPECT_ONSITE");
 
@@ -322,7 +335,7 @@ namespace Core.Data
 
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-    public class QrCarrierReasonsDoc : XactDoc
+    public class QrCarrierReasonsDoc : XactDoc, IQrCarrierReasonsDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("CARRIER_REASONS");
 
@@ -337,6 +350,10 @@ namespace Core.Data
 		{
 			base.Assign(peer);
 		}
+
+		public IList<IQrReasonsDoc> Items { get { return new XactDocList<IQrReasonsDoc, QrReasonsDoc>(this); } }
+
+		public IQrReasonsDoc CreateItem() { return new QrReasonsDoc(); }
 
 
 		public Boolean GetFirst(out QrReasonsDoc doc)
@@ -404,7 +421,7 @@ namespace Core.Data
 	}
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-    public class QrReasonsDoc : XactDoc
+    public class QrReasonsDoc : XactDoc, IQrReasonsDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("REASONS");
 
@@ -439,6 +456,10 @@ namespace Core.Data
 		{
 			base.Assign(peer);
 		}
+
+		public IList<IQrReasonDoc> Items { get { return new XactDocList<IQrReasonDoc, QrReasonDoc>(this); } }
+
+		public IQrReasonDoc CreateItem() { return new QrReasonDoc(); }
 
 		public Boolean GetFirst(out QrReasonDoc doc)
 		{
@@ -475,7 +496,7 @@ namespace Core.Data
 	}
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-    public class QrReasonDoc : XactDoc
+    public class QrReasonDoc : XactDoc, IQrReasonDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("REASON");
 		private static readonly XMLTag ATTR_ID = XMLTagStrings.GetTag("idNum");
@@ -517,6 +538,8 @@ namespace Core.Data
 			}
 		}
 
+		Jalterel.Core.Project.QRItemReasonType IQrReasonDoc.Type { get { return (Jalterel.Core.Project.QRItemReasonType)Type; } }
+
 		public Boolean Inactive
 		{
 			get
@@ -538,7 +561,7 @@ namespace Core.Data
 	}
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-    public class QrCarrierQuestionsDoc : XactDoc
+    public class QrCarrierQuestionsDoc : XactDoc, IQrCarrierQuestionsDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("CARRIER_QUESTIONS");
 
@@ -553,6 +576,10 @@ namespace Core.Data
 		{
 			base.Assign(peer);
 		}
+
+		public IList<IQrQuestionsDoc> Items { get { return new XactDocList<IQrQuestionsDoc, QrQuestionsDoc>(this); } }
+
+		public IQrQuestionsDoc CreateItem() { return new QrQuestionsDoc(); }
 
 
 		public Boolean GetFirst(out QrQuestionsDoc doc)

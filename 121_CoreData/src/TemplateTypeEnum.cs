@@ -58,5 +58,8 @@ namespace Core.Data
         WorkorderBc,
         WorkorderBcSubDoc,
         WorkorderBlank,
+        // Named by Core.Interface.ITables (232), which no version of the enum held; added at the end, no number moved.
+        User,
+        Admin,
     }
 }
