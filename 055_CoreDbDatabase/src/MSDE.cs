@@ -22,7 +22,7 @@ namespace Core.Db.Database
             {
                 // find paths to instances, the most recent first
                 SortedList<int, string> instances = new SortedList<int, string>();
-                foreach (string name in Registry.GetSubKeyNames(RegistryRootEnum.Machine, @"Software\Microsoft\Microsoft SQL Server"))
+                foreach (string name in Registry.GetSubKeyNames(RegistryRootEnum.LocalMachine, @"Software\Microsoft\Microsoft SQL Server"))
                 {
                     int value;
                     if (int.TryParse(name, out value))
@@ -40,7 +40,7 @@ namespace Core.Db.Database
                             values[instance].Add(-64, found);
                     }
 
-                    found = Registry.GetValue(RegistryRootEnum.Machine, path, key);
+                    found = Registry.GetValue(RegistryRootEnum.LocalMachine, path, key);
                     if (!string.IsNullOrEmpty(found))
                     {
                         if (!values.ContainsKey(instance))

@@ -15,11 +15,11 @@ namespace Core.Db.Database
 
         /// <summary>
         /// Goes through Delete with the table's current filter, so only rows that pass
-        /// GetFilterConditions are removed, not the whole table.
+        /// GetFilterConditions are removed, not the whole table; unfiltered removes every row.
         /// </summary>
-        public int DeleteAll()
+        public int DeleteAll(bool unfiltered = false)
 		{
-			return Delete(GetFilterConditions());
+			return Delete(unfiltered ? null : GetFilterConditions());
 		}
 
 		/// <summary>
@@ -34,14 +34,14 @@ namespace Core.Db.Database
 			{
                 // SQL Server has its own truncate path; every other driver falls back to an
                 // unfiltered delete.
-                case Server.DriverEnum.SQLServer:
+                case DriverEnum.SQLServer:
                     result = Truncate_SqlServer();
 					break;
 
                 default:
                     // Delete returns -1 on failure, so any other count, including zero rows on an
                     // empty table, counts as success.
-                    result = (Delete(null) != -1);
+                    result = (Delete((WhereConditions) null) != -1);
 					break;
 			}
 
@@ -91,20 +91,20 @@ namespace Core.Db.Database
 
 			switch (this.Driver)
 			{
-                case Server.DriverEnum.SQLServer:
+                case DriverEnum.SQLServer:
 					// row_number() needs an over() clause, so orderBy must not be empty here. The
 					// outer select reuses the alias so the column list written for alias "a" still
 					// resolves.
 					return String.Format("with TempTable as (select row_number() over({0}) as row_num, {1} from {2} {3}) select {1} from TempTable as {6} where row_num between {4} and {5}",
                         orderBy, columns, TableAsAlias(tableAlias), where, firstRow, firstRow + maxRows - 1, tableAlias);
 
-                case Server.DriverEnum.SQLite:
+                case DriverEnum.SQLite:
                     // SQLite takes a zero-based offset. For example, firstRow 11 and maxRows 10
                     // becomes limit 10 offset 10.
                     return String.Format("select {0} from {1} {2} {3} limit {4} offset {5}",
                         columns, TableAsAlias(tableAlias), where, orderBy, maxRows, firstRow - 1);
 
-                case Server.DriverEnum.Oracle:
+                case DriverEnum.Oracle:
 					// The derived table is given the alias so the column list built for alias "a"
 					// still matches.
 					return String.Format("select {1} from (select row_number() over({0}) as row_num, {1} from {2} {3}) {6} where row_num between {4} and {5}",
@@ -140,8 +140,8 @@ namespace Core.Db.Database
             int firstRow,
             int maxRows)
         {
-            string where = SQLWhereClause(whereConditions, parameters, "a");
-            string orderByClause = SQLOrderByClause(orderBy);
+            string where = SQLWhereClause(whereConditions, parameters, "a", new HashSet<string> { "a" });
+            string orderByClause = SQLOrderByClause(orderBy, columns);
 
             string groupBy = String.Empty;
             // With an aggregate, the plain columns become the group-by list, so every
@@ -188,7 +188,7 @@ namespace Core.Db.Database
                 return false;
             }
 
-            rows = dataSet.Tables[GetName(NameStyleEnum.Real)].Rows;
+            rows = dataSet.Tables[GetName(NameStyleEnum.Database)].Rows;
             return true;
         }
 
@@ -528,7 +528,7 @@ namespace Core.Db.Database
             }
 
             System.Text.StringBuilder where = new System.Text.StringBuilder();
-            where.Append(SQLWhereClause(myWhere, paremeters, "a"));
+            where.Append(SQLWhereClause(myWhere, paremeters, "a", new HashSet<string> { "a" }));
 
             // Track the alias of each table so join conditions can resolve them
             List<object[]> aliases = new List<object[]>();
@@ -647,7 +647,7 @@ namespace Core.Db.Database
                         tableB.SQLColumnName(j_cond.ColumnB, aliasB));
                 }
 
-                string joinWhere = info.OtherTable.SQLWhereClause(info.WhereConditions, paremeters, alias);
+                string joinWhere = info.OtherTable.SQLWhereClause(info.WhereConditions, paremeters, alias, new HashSet<string> { alias });
                 // The filters are combined into one where clause. When one already exists, the
                 // join's leading " where " (7 characters) is stripped and the filter is added with
                 // "and".
@@ -731,12 +731,13 @@ namespace Core.Db.Database
             Table innerTable, string innerAlias, int[] innerColumns,
             Table outerTable, string outerAlias, int[] outerColumns,
             WhereConditions innerAdditionalWhere,
-            IDataParameterCollection paremeters)
+            IDataParameterCollection paremeters,
+            HashSet<string> usedTableAliases)
         {
             System.Text.StringBuilder sql = new System.Text.StringBuilder();
             sql.AppendFormat("select * from {0}", innerTable.TableAsAlias(innerAlias));
             string where = SQLSubSelectWherePhrase(innerTable, innerAlias, innerColumns, outerTable, outerAlias, outerColumns,
-                innerAdditionalWhere, paremeters);
+                innerAdditionalWhere, paremeters, usedTableAliases);
             if (where.Length != 0)
             {
                 sql.AppendFormat(" where {0}", where);
@@ -753,7 +754,8 @@ namespace Core.Db.Database
             Table innerTable, string innerAlias, int[] innerColumns,
             Table outerTable, string outerAlias, int[] outerColumns,
             WhereConditions innerAdditionalWhere,
-            IDataParameterCollection paremeters)
+            IDataParameterCollection paremeters,
+            HashSet<string> usedTableAliases)
         {
             StringBuilder where = new StringBuilder();
 
@@ -768,7 +770,7 @@ namespace Core.Db.Database
                                    outerTable.SQLColumnName(outerColumns[i], outerAlias));
             }
 
-            string innerRestriction = innerTable.SQLWherePhrase(innerAdditionalWhere, paremeters, innerAlias);
+            string innerRestriction = innerTable.SQLWherePhrase(innerAdditionalWhere, paremeters, innerAlias, usedTableAliases);
             if (where.Length != 0)
             {
                 where.AppendFormat(" and ({0})", innerRestriction);
@@ -885,7 +887,7 @@ namespace Core.Db.Database
                         {
                             foreach (ColumnValue cv in columnsToChange)
                             {
-                                row[GetColumnName(cv.Column, NameStyleEnum.Real)] = cv.Value;
+                                row[GetColumnName(cv.Column, NameStyleEnum.Database)] = cv.Value;
                             }
 
                             List<ColumnValue> insertCols = new List<ColumnValue>();
@@ -1012,7 +1014,7 @@ namespace Core.Db.Database
         /// The base table needs no layout migration and always reports success. Derived tables
         /// override this.
         /// </summary>
-        public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+        public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, List<string> descriptionsOnly, out string reason)
         {
             reason = null;
             return true;

@@ -14,5 +14,7 @@ namespace Core.Data.Res
     [Core.Sys.NotNull] public static string TMPLT_TYPE_NON_FEMA_FLOOD_ONLY_XCO { get { return RC.GetStr("TMPLT_TYPE_NON_FEMA_FLOOD_ONLY_XCO"); } }
     [Core.Sys.NotNull] public static string TMPLT_TYPE_WM { get { return RC.GetStr("TMPLT_TYPE_WM"); } }
     [Core.Sys.NotNull] public static string TMPLT_TYPE_WM_SD { get { return RC.GetStr("TMPLT_TYPE_WM_SD"); } }
+    // Named by Core.Interface.ITables' Translator (the display text of the FLOOR COVERING category); no copy declares it.
+    [Core.Sys.NotNull] public static string FLOOR_COVERING { get { return RC.GetStr("FLOOR_COVERING"); } }
   }
 }

@@ -47,6 +47,11 @@ namespace Core.Sys
             _saveFormat = saveFormat;
         }
 
+        public XWDateTime(DateTime dateTime)
+            : this(dateTime, SaveFormat.DateTime)
+        {
+        }
+
         public XWDateTime(XWDateTime peer)
             : this(peer._dateTime, peer._saveFormat)
         {

@@ -19,7 +19,12 @@ namespace Core.Sys
 		/// This class contains unmanaged code which should be updated to minimize cleanup risks, for legacy code have a look at 
 		/// <a href="http://msdn.microsoft.com/en-us/library/system.runtime.interopservices.safehandle(v=vs.110).aspx">SafeHandle</a>
 		///</summary>
-		ContainsLegacyCode = 0x00000002
+		ContainsLegacyCode = 0x00000002,
+
+		/// <summary>
+		/// The class still needs a review
+		/// </summary>
+		Needs = 0x00000004
 	}
 	// ReSharper restore InconsistentNaming
 }

@@ -14,6 +14,8 @@ namespace Core.Sys
 			Unknown,
 			InProgress,
 			Complete,
+			// Named by Core.Db.Database's TableManager (a collection loaded from empty settings).
+			FromEmpty,
 		}
 		private LoadStatusEnum _status;
 		private string _name = string.Empty;

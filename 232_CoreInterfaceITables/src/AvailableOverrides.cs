@@ -1075,7 +1075,7 @@ namespace Core.Interface.ITables
             // The Trim check keeps whitespace-only values at null instead of passing them to the
             // integer parse. The parse result decides between a real value and null, so a failed
             // parse never reads as false.
-            if ((regVal != null) && (regVal.Trim().Length > 0) && SysConvert.StringToInt(regVal, ref val))
+            if ((regVal != null) && (regVal.Trim().Length > 0) && SysConvert.StringToInt(regVal, out val))
             {
                 // Only the sign matters, so any positive number counts as on.
                 return (val > 0);

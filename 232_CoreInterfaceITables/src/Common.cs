@@ -275,7 +275,12 @@ namespace Core.Interface.ITables
         Instance = 3,
         AlternateLogin = 4,
         LastLogin = 5,
-        XidLogin = 6
+        XidLogin = 6,
+        // The members 243's copy of the enum adds, with its numbers.
+        LicenseType = 7,
+        Added = 8,
+        Admin = 9,
+        ContentsLicense = 10,
     }
     /// <summary>
     /// UserLoginTypeEnum - The enum of the login mappings.
@@ -336,7 +341,11 @@ namespace Core.Interface.ITables
         AltaBex = 25,
         XactContentsSearchOptions = 26,
         OnlineTriangulationGibberishFixer = 27,
-        WhatsNewFeatures = 28
+        WhatsNewFeatures = 28,
+        // The members 243's copy of the enum adds, with its numbers.
+        UserOptions = 29,
+        EstimateFiltersCriteria = 30,
+        ScopeScriptLicense = 31,
     }
     #endregion //IUserData related...
     #region IListsData related...
@@ -384,7 +393,9 @@ namespace Core.Interface.ITables
         VersionsLookup2 = 6,
         SharedSettings = 7,
         AltaBexSuiteIDs = 8,
-        AltaBexCompanyName = 9
+        AltaBexCompanyName = 9,
+        // The members 243's copy of the enum adds, with its numbers.
+        DatabaseVersion = 10,
     }
     #endregion //ISharedInstanceSettingsData related...
     #region IInstanceData
@@ -442,7 +453,10 @@ namespace Core.Interface.ITables
         LastLicenseUpdateCRC = 48,
         NoteTemplate = 49,
         MobileProjQueue = 50,
-        PropertyMeasurement = 51
+        PropertyMeasurement = 51,
+        // The measurement providers' lists for property and for loss jobs (CoreStateBase reads them).
+        MsrProviderListProperty = 52,
+        MsrProviderListLoss = 53
     }
     #endregion //IInstanceData
 
@@ -472,6 +486,8 @@ namespace Core.Interface.ITables
         AddlCoverageOtherStructuresComm,
         AddlCoverageContentsComm,
         ReservedEstimateName,
+        // The members 243's copy of the enum adds, with its numbers.
+        SubCoverageHomeStructuralFema,
     }
     #endregion //ISpecialtyLists specific...
 
@@ -514,6 +530,15 @@ namespace Core.Interface.ITables
         /// but omits LoadAllData.
         /// </summary>
         ClientToServer = SkipOriginals | SkipIfUnchanged,
+        /// <summary>
+        /// Leaves out the lookup documents the user cache can load again (postal time zones,
+        /// inappropriate words).
+        /// </summary>
+        PruneData = 8,
+        /// <summary>
+        /// The state travels to or from the ERP link (the user cache writes its ERP documents).
+        /// </summary>
+        ForERP = 16,
     }
     #endregion
 

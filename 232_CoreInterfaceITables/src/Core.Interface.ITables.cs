@@ -49,10 +49,10 @@ namespace Core.Interface.ITables
                 switch (firstApp)
                 {
                     case ApplicationEnum.Jalterel:
-                        alike = app2 == ApplicationEnum.DataCollectionStudio;
+                        alike = app2 == ApplicationEnum.DataCollection;
                         break;
 
-                    case ApplicationEnum.DataCollectionStudio:
+                    case ApplicationEnum.DataCollection:
                         alike = app2 == ApplicationEnum.Jalterel;
                         break;
                 }
@@ -347,6 +347,12 @@ namespace Core.Interface.ITables
 
                 case InstanceDataType.PropertyMeasurement:
                     return "PropertyMeasurement";
+
+                case InstanceDataType.MsrProviderListProperty:
+                    return "MsrProviderListProperty";
+
+                case InstanceDataType.MsrProviderListLoss:
+                    return "MsrProviderListLoss";
             }
             return null;
         }
@@ -563,6 +569,14 @@ namespace Core.Interface.ITables
                     {
                         return InstanceDataType.PropertyMeasurement;
                     }
+                    if (str == "MsrProviderListProperty")
+                    {
+                        return InstanceDataType.MsrProviderListProperty;
+                    }
+                    if (str == "MsrProviderListLoss")
+                    {
+                        return InstanceDataType.MsrProviderListLoss;
+                    }
                 }
                 else
                 {
@@ -620,19 +634,19 @@ namespace Core.Interface.ITables
             if (file.LoadFromBytes(iniBytes, out str))
             {
                 string text = "";
-                if (file.GetValue("About", "ID", ref text, ref str))
+                if (file.GetValue("About", "ID", ref text, out str))
                 {
                     this.ID = Convert.ToInt32(text);
                 }
-                if (file.GetValue("About", "Product", ref text, ref str))
+                if (file.GetValue("About", "Product", ref text, out str))
                 {
                     this.Product = text;
                 }
-                if (file.GetValue("About", "Description", ref text, ref str))
+                if (file.GetValue("About", "Description", ref text, out str))
                 {
                     this.Description = text;
                 }
-                if (file.GetValue("About", "Update for", ref text, ref str))
+                if (file.GetValue("About", "Update for", ref text, out str))
                 {
                     // Only the first letter, in any case, picks the target, so "Data" and "d" both
                     // mean Data. Other letters leave Target as Unknown. An empty value throws
@@ -648,25 +662,25 @@ namespace Core.Interface.ITables
                             break;
                     }
                 }
-                if (file.GetValue("About", "Size", ref text, ref str))
+                if (file.GetValue("About", "Size", ref text, out str))
                 {
                     this.Size = Convert.ToInt32(text);
                 }
-                if (file.GetValue("About", "Intended Profiles", ref text, ref str))
+                if (file.GetValue("About", "Intended Profiles", ref text, out str))
                 {
                     this.IntendedProfiles.FillFromCommaDelimitedList(text);
                 }
-                if (file.GetValue("About", "Succeeded Profiles", ref text, ref str))
+                if (file.GetValue("About", "Succeeded Profiles", ref text, out str))
                 {
                     this.CompletedProfiles.FillFromCommaDelimitedList(text);
                 }
-                if (file.GetValue("About", "Status", ref text, ref str))
+                if (file.GetValue("About", "Status", ref text, out str))
                 {
                     // The stored number is cast straight to the enum, so a value with no matching
                     // member is kept as it is.
                     this.Status = (InventoryStatusEnum) Convert.ToInt32(text);
                 }
-                if (file.GetValue("About", "Revision", ref text, ref str))
+                if (file.GetValue("About", "Revision", ref text, out str))
                 {
                     this.Version = Convert.ToInt32(text);
                 }

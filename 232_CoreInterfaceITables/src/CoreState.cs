@@ -228,6 +228,19 @@ namespace Core.Interface.ITables
     } // AddXactDocToDictionary
 
     /// <summary>
+    /// ConvertToXactDoc: the reader of AddXactDocToDictionary. A missing key (or a document that
+    /// does not load) gives null.
+    /// </summary>
+    protected static T ConvertToXactDoc<T>([NotNull] Dictionary<string, object> properties, [NotNull] string key) where T : XactDoc, new()
+    {
+      object value;
+      if (!properties.TryGetValue(key, out value) || !(value is byte[] docAsArray))
+        return null;
+      var doc = new T();
+      return doc.Load(docAsArray, DOCS_COMPRESSED) ? doc : null;
+    } // ConvertToXactDoc
+
+    /// <summary>
     /// SerializeOne
     /// </summary>
     /// <param name="doc"></param>

@@ -115,7 +115,7 @@ namespace Core.Interface.ITables
 		/// Hybrid builds count as online here. Both conditions are needed: an XCO instance in an
 		/// Offline build is not XactContents Online.
 		/// </summary>
-		public bool IsXactContentsOnline => (BuildType.Online == BuildOnlineEnum.Hybrid || BuildType.Online == BuildOnlineEnum.Online) && InstanceType == InstanceType.XCO;
+		public bool IsXactContentsOnline => (BuildType.Online == BuildOnlineEnum.OnlineClient || BuildType.Online == BuildOnlineEnum.OnlineServer) && InstanceType == InstanceType.XCO;
 		/// <summary>
 		/// Either test alone makes the version global. A base instance of -800 counts as global
 		/// even when the product is not Global.
@@ -183,6 +183,7 @@ namespace Core.Interface.ITables
 		public SecurityMasterDoc SecurityMasterDoc { get { return _userState.SecurityMasterDoc; } }
 
 		public UserRecord UserRecord { get { return _userState.UserRecord; } }
+		public long UserXid => _userState.UserXid;
 
 		public SmartListsDoc SmartListsDoc { get { return _userState.SmartListsDoc; } }
 
@@ -412,7 +413,7 @@ namespace Core.Interface.ITables
 			// key is Company Type, data is a list of Profiles that may be selected in the System Setup page
 			var companyTypeProfiles = new CompanyTypeProfiles();
 			List<ProfileRecord> recs;
-			if (CoreTables.Profile.GetRecs(ApplicationEnum.Estimatics, true, out recs))
+			if (CoreTables.Profile.GetRecs(ApplicationEnum.Jalterel, true, out recs))
 			{
 				foreach (var rec in recs)
 				{
@@ -542,7 +543,7 @@ namespace Core.Interface.ITables
 		public virtual void Serialize(Dictionary<string, object> properties, SerializeFlags flags)
 		{
 			// Without the PreLoad flag, only the docs that are already loaded get serialized.
-			if (SysMath.IsFlagOn((uint)flags, (uint)SerializeFlags.PreLoad))
+			if (SysMath.IsFlagOn((uint)flags, (uint)SerializeFlags.LoadAllData))
 				PreLoadCoreDocs(); // preload as much as possible, before serializing
 
 			// The write order (user, base instance, instance) is the order Deserialize reads them
@@ -780,7 +781,7 @@ namespace Core.Interface.ITables
 		/// </summary>
 		public static void RecordViolation(string baseFolder, string subject)
 		{
-			if (BuildType.Online == BuildOnlineEnum.Offline)
+			if (BuildType.Online == BuildOnlineEnum.NotOnline)
 			{
 				var initialFolder = @"\\fileserver.example\Common\" + baseFolder;
 				// If the shared folder is missing, the local log path is used instead. If that
@@ -1020,12 +1021,12 @@ namespace Core.Interface.ITables
 				case AvailableEnum.LangAvailableEsMX:
 					return AvailableOverrides.LangAvailableEsMX ??
 							(LanguageMethods.RecExists("es-MX") &&
-								ProfileOrFeatureIsSet(profileLess, Feature.Available_Spanish_Mexico));
+								ProfileOrFeatureIsSet(profileLess, Feature.LangApprovedEsMX));
 
 				case AvailableEnum.LangAvailableFrCA:
 					return AvailableOverrides.LangAvailableFrCA ??
 							(LanguageMethods.RecExists("fr-CA") &&
-								ProfileOrFeatureIsSet(profileLess, Feature.Available_French_Canada));
+								ProfileOrFeatureIsSet(profileLess, Feature.LangApprovedFrCA));
 
 				case AvailableEnum.LangAvailableEnGB:
 				case AvailableEnum.LangAvailableDeDE:
@@ -1065,11 +1066,11 @@ namespace Core.Interface.ITables
 			{
 				var baseCulture = cultureItem.BaseCulture;
 				// A US English base culture is always available.
-				if (string.Compare(baseCulture, Cultures.English_US, StringComparison.InvariantCultureIgnoreCase) == 0)
+				if (string.Compare(baseCulture, SysLang.CULTURE_ENGLISH_US, StringComparison.InvariantCultureIgnoreCase) == 0)
 				{
 					return true;
 				}
-				if (string.Compare(baseCulture, Cultures.English_GB, StringComparison.InvariantCultureIgnoreCase) == 0)
+				if (string.Compare(baseCulture, SysLang.CULTURE_ENGLISH_UK, StringComparison.InvariantCultureIgnoreCase) == 0)
 				{
 					if (IsLanguageAvailable(AvailableEnum.LangAvailableEnGB, profileLess))
 					{
@@ -1095,43 +1096,43 @@ namespace Core.Interface.ITables
 		{
 			// Case-insensitive matches against the Cultures constants. A null or unknown code
 			// returns null.
-			if (string.Compare(cultureCode, Cultures.English_GB, StringComparison.InvariantCultureIgnoreCase) == 0)
+			if (string.Compare(cultureCode, SysLang.CULTURE_ENGLISH_UK, StringComparison.InvariantCultureIgnoreCase) == 0)
 			{
 				return AvailableEnum.LangAvailableEnGB;
 			}
-			if (string.Compare(cultureCode, Cultures.English_AU, StringComparison.InvariantCultureIgnoreCase) == 0)
+			if (string.Compare(cultureCode, SysLang.CULTURE_ENGLISH_AU, StringComparison.InvariantCultureIgnoreCase) == 0)
 			{
 				return AvailableEnum.LangAvailableEnAU;
 			}
-			if (string.Compare(cultureCode, Cultures.English_NZ, StringComparison.InvariantCultureIgnoreCase) == 0)
+			if (string.Compare(cultureCode, SysLang.CULTURE_ENGLISH_NZ, StringComparison.InvariantCultureIgnoreCase) == 0)
 			{
 				return AvailableEnum.LangAvailableEnNZ;
 			}
-			if (string.Compare(cultureCode, Cultures.French_CA, StringComparison.InvariantCultureIgnoreCase) == 0)
+			if (string.Compare(cultureCode, SysLang.CULTURE_FRENCH_CA, StringComparison.InvariantCultureIgnoreCase) == 0)
 			{
 				return AvailableEnum.LangAvailableFrCA;
 			}
-			if (string.Compare(cultureCode, Cultures.French_FR, StringComparison.InvariantCultureIgnoreCase) == 0)
+			if (string.Compare(cultureCode, SysLang.CULTURE_FRENCH_FR, StringComparison.InvariantCultureIgnoreCase) == 0)
 			{
 				return AvailableEnum.LangAvailableFrFR;
 			}
-			if (string.Compare(cultureCode, Cultures.Spanish_ES, StringComparison.InvariantCultureIgnoreCase) == 0)
+			if (string.Compare(cultureCode, SysLang.CULTURE_SPANISH_ES, StringComparison.InvariantCultureIgnoreCase) == 0)
 			{
 				return AvailableEnum.LangAvailableEsES;
 			}
-			if (string.Compare(cultureCode, Cultures.Spanish_MX, StringComparison.InvariantCultureIgnoreCase) == 0)
+			if (string.Compare(cultureCode, SysLang.CULTURE_SPANISH_MX, StringComparison.InvariantCultureIgnoreCase) == 0)
 			{
 				return AvailableEnum.LangAvailableEsMX;
 			}
-			if (string.Compare(cultureCode, Cultures.Dutch_NL, StringComparison.InvariantCultureIgnoreCase) == 0)
+			if (string.Compare(cultureCode, SysLang.CULTURE_DUTCH_NL, StringComparison.InvariantCultureIgnoreCase) == 0)
 			{
 				return AvailableEnum.LangAvailableNlNL;
 			}
-			if (string.Compare(cultureCode, Cultures.German_DE, StringComparison.InvariantCultureIgnoreCase) == 0)
+			if (string.Compare(cultureCode, SysLang.CULTURE_GERMAN_DE, StringComparison.InvariantCultureIgnoreCase) == 0)
 			{
 				return AvailableEnum.LangAvailableDeDE;
 			}
-			if (string.Compare(cultureCode, Cultures.Portuguese_BR, StringComparison.InvariantCultureIgnoreCase) == 0)
+			if (string.Compare(cultureCode, SysLang.CULTURE_PORTUGUESE_BR, StringComparison.InvariantCultureIgnoreCase) == 0)
 			{
 				return AvailableEnum.LangAvailablePtBR;
 			}
@@ -1301,7 +1302,7 @@ namespace Core.Interface.ITables
 
 			//  not a data transfer request Warning TolMenuInstall needs to be changed when this changes
 			CoreTables.InstanceData.GetSelectionItemsAsync(property ? InstanceDataType.MsrProviderListProperty : InstanceDataType.MsrProviderListLoss, true,
-					items => CoreTables.GetInstalledProfileRecsAsync(ApplicationEnum.All, false, true,
+					items => CoreTables.GetInstalledProfileRecsAsync(ApplicationEnum.None, false, true,
 						recs =>
 						{
 							var profiles = new SysDictionary<string>();
@@ -1312,7 +1313,7 @@ namespace Core.Interface.ITables
 								// while suite IDs come from every valid installed profile.
 								foreach (var rec in recs.Where((rec) => rec.IsValid(true)))
 								{
-									if ((rec.Profile.Application == ApplicationEnum.Estimatics) && !rec.Profile.IsSystemProfile)
+									if ((rec.Profile.Application == ApplicationEnum.Jalterel) && !rec.Profile.IsSystemProfile)
 										profiles.AddIfNotExists(rec.Profile.Code);
 
 									suiteIDs.AddIfNotExists(rec.Profile.ID);
@@ -1338,7 +1339,7 @@ namespace Core.Interface.ITables
 		{
 			// Company type 402 counts as Galtavex only outside the Global product. Galtavex_Group
 			// counts everywhere.
-			return companyType == CompanyTypeEnum.Galtavex_Group || (((int)companyType == 402) && (product != BuildProductEnum.Global));
+			return companyType == CompanyTypeEnum.Galtavex || (((int)companyType == 402) && (product != BuildProductEnum.Global));
 		}
 
 		/// <summary>
@@ -1364,29 +1365,29 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.ActivityDaycard ?? IsGaltavexCompanyType();
 				case AvailableEnum.ActivityReport:
 					return AvailableOverrides.ActivityReport ??
-							(!HasFeature(Feature.ClaimManager) && !IsRemodelerProduct);
+							(!HasFeature(Feature.NoClaimManager) && !IsRemodelerProduct);
 				case AvailableEnum.AddAndReturnLicenses:
 					return AvailableOverrides.AddAndReturnLicenses
 							?? (!IsSolveLioStaff && ApplicationData.IsWorkStation &&
 									HasPrivilege(PrivilegeEnum.ModifySecurityGroups));
 				case AvailableEnum.AdditionalChargesTaxAs:
 					return AvailableOverrides.AdditionalChargesTaxAs ??
-							!HasFeature(Feature.AdditionalChargesTaxAs);
+							!HasFeature(Feature.DisableAdditionalChargesTaxAs);
 				case AvailableEnum.AdditionalCoverages:
 					// Recurses into Coverages. Cases that call IsAvailable inside must not form a
 					// cycle, or the recursion never ends.
 					return AvailableOverrides.AdditionalCoverages ??
 							(IsAvailable(AvailableEnum.Coverages) && // which includes Remodeler
-								!HasFeature(Feature.AdditionalCoveragesFix200787));
+								!HasFeature(Feature.HideAdditionalCoverages));
 				case AvailableEnum.AddPlCatsThruEst:
-					return AvailableOverrides.AddPlCatsThruEst ?? HasFeature(Feature.AddPLCatsThruEst);
+					return AvailableOverrides.AddPlCatsThruEst ?? HasFeature(Feature.AddPlCatsThruEst);
 				case AvailableEnum.AddProfiles:
 					return AvailableOverrides.AddProfiles ??
 							(HasPrivilege(PrivilegeEnum.ModifySecurityGroups) && !IsDemo &&
 								(!IsRemodelerProduct || DebugMode.AllowProfilesInXactRemodel) && !IsSolveLioStaff &&
-								BuildType.Online == BuildOnlineEnum.Offline);
+								BuildType.Online == BuildOnlineEnum.NotOnline);
 				case AvailableEnum.AddressEnabledForAsgn:
-					return AvailableOverrides.AddressEnabledForAsgn ?? HasFeature(Feature.AddressEnabledForAsgn);
+					return AvailableOverrides.AddressEnabledForAsgn ?? HasFeature(Feature.EnableAddressForAsgn);
 				case AvailableEnum.AdjFileNumVisible:
 					return AvailableOverrides.AdjFileNumVisible ?? (InstanceProduct != BuildProductEnum.Global &&
 							!IsAvailable(AvailableEnum.UKClaimReports));
@@ -1399,7 +1400,7 @@ namespace Core.Interface.ITables
 				case AvailableEnum.AdminReports:
 					// The report templates are queried on every call, even when an override is
 					// set.
-					var items = CoreTables.ReportTemplate.GetSelectionItems(CompanyType, ProfileCode, TemplateTypeEnum.Admin);
+					var items = CoreTables.ReportTemplate.GetSelectionItems(CompanyType, ProfileCode, new[] { TemplateTypeEnum.Admin });
 					var adminRports = AvailableOverrides.AdminReports
 							?? items != null && items.Count > 0;
 					return adminRports;
@@ -1408,7 +1409,7 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.AerialImageryLicenseAgreement ?? OnKeyCode((int)Keys.AerialImagery);
 				case AvailableEnum.AerialImageryTools:
 					return AvailableOverrides.AerialImageryTools ??
-							(OnKeyCode((int)Keys.AIPhotoConsult) && HasFeature(Feature.AIPhotoConsult));
+							(OnKeyCode((int)Keys.AIPhotoConsult) && HasFeature(Feature.AerialImageryTools));
 				case AvailableEnum.AerialSketchAllowAnyImage:
 					return AvailableOverrides.AerialSketchAllowAnyImage ?? (IsAerialSketchAllowAnyImage());
 
@@ -1416,9 +1417,9 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.AgentCode ??
 							(HasFeature(Feature.AgentCode) && !IsRemodelerProduct);
 				case AvailableEnum.AllFeeCalcTypes:
-					return AvailableOverrides.AllFeeCalcTypes ?? HasFeature(Feature.AllModesOfFeeCalculations) || IsAvailable(AvailableEnum.TimeAndMaterial);
+					return AvailableOverrides.AllFeeCalcTypes ?? HasFeature(Feature.ShowAllFeeCalcTypes) || IsAvailable(AvailableEnum.TimeAndMaterial);
 				case AvailableEnum.AllowAssignedBeforeEntered:
-					return AvailableOverrides.AllowAssignedBeforeEntered ?? HasFeature(Feature.AllowAssignDateBeforeEnterDateInAssignmentFM);
+					return AvailableOverrides.AllowAssignedBeforeEntered ?? HasFeature(Feature.AllowAssignedBeforeEntered);
 				case AvailableEnum.AllowCreationOfMacros:
 					return AvailableOverrides.AllowCreationOfMacros ?? HasFeature(Feature.AllowCreationOfMacros);
 				case AvailableEnum.AllowEditingSystemNarrativeSections:
@@ -1439,11 +1440,11 @@ namespace Core.Interface.ITables
 				case AvailableEnum.AlwaysShowExcludedInComponents:
 					return AvailableOverrides.AlwaysShowExcludedInComponents ?? IsRemodelerProduct;
 				case AvailableEnum.ApplyDefaultBundles:
-					return AvailableOverrides.ApplyDefaultBundles ?? !HasFeature(Feature.ApplyDefaultBundles);
+					return AvailableOverrides.ApplyDefaultBundles ?? !HasFeature(Feature.NoDefaultBundles);
 				case AvailableEnum.AppraisalForm:
 					return AvailableOverrides.AppraisalForm ?? HasFeature(Feature.AppraisalForm);
 				case AvailableEnum.AsgnedDateReceive:
-					return AvailableOverrides.AsgnedDateReceive ?? HasFeature(Feature.AssignmentDateSameAsReceiveDate);
+					return AvailableOverrides.AsgnedDateReceive ?? HasFeature(Feature.AsgnedDateReceiveEnable);
 				case AvailableEnum.AskIfUsingLANNERA:
 					return AvailableOverrides.AskIfUsingLANNERA ?? HasFeature(Feature.AskIfUsingLANNERA);
 				case AvailableEnum.AssemblyXperts:
@@ -1451,7 +1452,7 @@ namespace Core.Interface.ITables
 				case AvailableEnum.AssignmentClaimNumberEnable:
 					return AvailableOverrides.AssignmentClaimNumberEnable ?? HasFeature(Feature.AssignmentClaimNumberEnable);
 				case AvailableEnum.AssignmentDateOfLoss:
-					return AvailableOverrides.AssignmentDateOfLoss ?? HasFeature(Feature.AssignmentDateOfLoss);
+					return AvailableOverrides.AssignmentDateOfLoss ?? HasFeature(Feature.AssignmentDateOfLossEnable);
 				case AvailableEnum.AssignmentImport:
 					return AvailableOverrides.AssignmentImport ?? false;
 				case AvailableEnum.AssignmentPolicyNumberEnable:
@@ -1460,7 +1461,7 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.AssignmentReferral ?? IsGaltavexCompanyType();
 				case AvailableEnum.AssignmentTransferAndRemove:
 					return AvailableOverrides.AssignmentTransferAndRemove ??
-							(HasFeature(Feature.AssignmentTransferAndRemove) && !IsSolveLioStaff && BuildType.Online == BuildOnlineEnum.Offline);
+							(HasFeature(Feature.AssignmentTransferAndRemove) && !IsSolveLioStaff && BuildType.Online == BuildOnlineEnum.NotOnline);
 
 				case AvailableEnum.AutoAttachTemplateDocs:
 					return AvailableOverrides.AutoAttachTemplateDocs ?? HasFeature(Feature.AutoAttachTemplateDocs);
@@ -1469,7 +1470,7 @@ namespace Core.Interface.ITables
 				case AvailableEnum.AutoCreateUser:
 					return AvailableOverrides.AutoCreateUser ?? IsSolveLioStaff;
 				case AvailableEnum.AutoFillTimeForAdminDate:
-					return AvailableOverrides.AutoFillTimeForAdminDate ?? HasFeature(Feature.AutoFillIn12pmToAdminDateBoxOnAssignmentFM) && BuildType.Online == BuildOnlineEnum.Offline;
+					return AvailableOverrides.AutoFillTimeForAdminDate ?? HasFeature(Feature.AutoFillTimeForAdminDate) && BuildType.Online == BuildOnlineEnum.NotOnline;
 				case AvailableEnum.AutoUpload:
 					return AvailableOverrides.AutoUpload ??
 							(!IsDemo && (IsRemoteClientServer || (!IsSolveLioStaff && !ApplicationData.IsWorkStation)));
@@ -1477,7 +1478,7 @@ namespace Core.Interface.ITables
 				case AvailableEnum.BranchFileNum:
 					return AvailableOverrides.BranchFileNum ?? IsGaltavexCompanyType();
 				case AvailableEnum.BreakEstimateLock:
-					return AvailableOverrides.BreakEstimateLock ?? HasPrivilege(PrivilegeEnum.BreakEstimateLock);
+					return AvailableOverrides.BreakEstimateLock ?? HasPrivilege(PrivilegeEnum.BreakEstimateLocks);
 				case AvailableEnum.BSC:
 					return AvailableOverrides.BSC ?? InstanceProduct != BuildProductEnum.Global;
 
@@ -1485,21 +1486,21 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.CalculationXperts ?? InstanceProduct != BuildProductEnum.Global;
 				case AvailableEnum.CatastropheCode:
 					return AvailableOverrides.CatastropheCode ??
-							(!IsRemodelerProduct && HasFeature(Feature.CatastropheCodeFeature));
+							(!IsRemodelerProduct && HasFeature(Feature.Catastrophe));
 				case AvailableEnum.CatastropheCodeRequired:
 					return AvailableOverrides.CatastropheCodeRequired ??
-							(!HasFeature(Feature.DoNotRequireCatastropheCode) && IsAvailable(AvailableEnum.CatastropheCode));
+							(!HasFeature(Feature.NoCatRequired) && IsAvailable(AvailableEnum.CatastropheCode));
 				case AvailableEnum.CatCodeAsClaimGroupCode:
 					return AvailableOverrides.CatCodeAsClaimGroupCode ?? IsSolveLioStaff;
 				case AvailableEnum.CatCodeForAsgn:
-					return AvailableOverrides.CatCodeForAsgn ?? HasFeature(Feature.CatCodeForAsgn);
+					return AvailableOverrides.CatCodeForAsgn ?? HasFeature(Feature.EnableCatCodeForAsgn);
 				case AvailableEnum.CauseOfLossRequired:
 					return AvailableOverrides.CauseOfLossRequired ?? HasFeature(Feature.CauseOfLossRequired);
 				case AvailableEnum.ChangePassword:
 					return AvailableOverrides.ChangePassword ??
 							(CompanyType != CompanyTypeEnum.SolveLio && ((int)CompanyType != 233));
 				case AvailableEnum.ChangeUsersSecurityGroups:
-					return AvailableOverrides.ChangeUsersSecurityGroups ?? HasPrivilege(PrivilegeEnum.ChangeUsersSecGroups) &&
+					return AvailableOverrides.ChangeUsersSecurityGroups ?? HasPrivilege(PrivilegeEnum.ChangeUsersSecurityGroups) &&
 							(CompanyType != CompanyTypeEnum.SolveLio);
 				// Our determination in 1105-Chkpts meeting is that clients without Fieldpro require the Inside Rep
 				// portion in order to not break other environments/clients that rely on a broader option/environment.
@@ -1511,9 +1512,9 @@ namespace Core.Interface.ITables
 
 				case AvailableEnum.ChecklistRequired:
 					return AvailableOverrides.ChecklistRequired ??
-							(HasFeature(Feature.ChecklistRequired) && IsAvailable(AvailableEnum.UnderwritingChecklist) && BuildType.Online != BuildOnlineEnum.Online);
+							(HasFeature(Feature.ChecklistRequired) && IsAvailable(AvailableEnum.UnderwritingChecklist) && BuildType.Online != BuildOnlineEnum.OnlineServer);
 				case AvailableEnum.CheckpointPlMatching:
-					return AvailableOverrides.CheckpointPlMatching ?? HasFeature(Feature.CheckpointPLMatching) && !IsSolveLioStaff;
+					return AvailableOverrides.CheckpointPlMatching ?? HasFeature(Feature.CheckpointPlMatching) && !IsSolveLioStaff;
 				case AvailableEnum.CheckpointPriceList:
 					return AvailableOverrides.CheckpointPriceList ?? (!IsRemodelerProduct);
 				case AvailableEnum.CheckpointPriceListEnabled:
@@ -1527,14 +1528,14 @@ namespace Core.Interface.ITables
 				case AvailableEnum.CheckValidWaterLoss:
 					return AvailableOverrides.CheckValidWaterLoss ?? (!IsRemodelerProduct);
 				case AvailableEnum.Claimant:
-					return AvailableOverrides.Claimant ?? (!HasFeature(Feature.Claimant) && !IsRemodelerProduct);
+					return AvailableOverrides.Claimant ?? (!HasFeature(Feature.NoClaimantContact) && !IsRemodelerProduct);
 				case AvailableEnum.ClaimManager:
-					return AvailableOverrides.ClaimManager ?? (!HasFeature(Feature.ClaimManager) && !IsRemodelerProduct);
+					return AvailableOverrides.ClaimManager ?? (!HasFeature(Feature.NoClaimManager) && !IsRemodelerProduct);
 
 				case AvailableEnum.ClaimNumberRequiredOnAssignment:
 					return AvailableOverrides.ClaimNumberRequiredOnAssignment ??
 							(IsAvailable(AvailableEnum.Coverages) && // which includes Remodeler
-								(HasFeature(Feature.ClaimNumberRequiredOnAssignmentOrNonAssignment) ||
+								(HasFeature(Feature.ClaimAndPolicyNumbersRequired) ||
 									(!IsAvailable(AvailableEnum.TolModifiable) &&
 										IsAvailable(AvailableEnum.TypeOfEst))));
 				case AvailableEnum.ClaimNumberRequiredOnNonAssignment:
@@ -1548,13 +1549,13 @@ namespace Core.Interface.ITables
 							);
 
 				case AvailableEnum.ClaimNumInEldavio:
-					return AvailableOverrides.ClaimNumInEldavio ?? HasFeature(Feature.ClaimNumInFP) && BuildType.Online == BuildOnlineEnum.Offline;
+					return AvailableOverrides.ClaimNumInEldavio ?? HasFeature(Feature.ClaimNumInEldavio) && BuildType.Online == BuildOnlineEnum.NotOnline;
 				case AvailableEnum.ClaimRep:
 					return AvailableOverrides.ClaimRep ??
 							(HasFeature(Feature.ClaimRep) && !IsRemodelerProduct);
 				case AvailableEnum.ClaimReports:
 					return AvailableOverrides.ClaimReports ??
-							(!HasFeature(Feature.ClaimManager) && InstanceProduct != BuildProductEnum.Global &&
+							(!HasFeature(Feature.NoClaimManager) && InstanceProduct != BuildProductEnum.Global &&
 								!IsRemodelerProduct && Cultures.IsEnglishUS);
 
 				case AvailableEnum.ClaimStatusDropDown:
@@ -1565,7 +1566,7 @@ namespace Core.Interface.ITables
 				case AvailableEnum.ClientName:
 					return AvailableOverrides.ClientName ?? IsRemodelerProduct;
 				case AvailableEnum.ClosingStatement:
-					return AvailableOverrides.ClosingStatement ?? !HasFeature(Feature.ClosingStatement);
+					return AvailableOverrides.ClosingStatement ?? !HasFeature(Feature.NoClosingStatement);
 
 				case AvailableEnum.CollaborateAsgn:
 					return AvailableOverrides.CollaborateAsgn ?? HasFeature(Feature.CollaborateAsgn);
@@ -1581,7 +1582,7 @@ namespace Core.Interface.ITables
 				case AvailableEnum.ComponentsTabInEstimate:
 					return AvailableOverrides.ComponentsTabInEstimate ?? true;
 				case AvailableEnum.ConstructionDesignManagement:
-					return AvailableOverrides.ConstructionDesignManagement ?? HasFeature(Feature.ConstructionDesignManagement) && IsGlobalVersion;
+					return AvailableOverrides.ConstructionDesignManagement ?? HasFeature(Feature.ConstructionDesignMgmt) && IsGlobalVersion;
 				case AvailableEnum.ContactInspectTimeRequired:
 					return AvailableOverrides.ContactInspectTimeRequired ?? (HasFeature(Feature.ContactInspectTimeRequired) || this.IsGaltavexCompanyType());
 				case AvailableEnum.ContactLastFirstName:
@@ -1612,10 +1613,10 @@ namespace Core.Interface.ITables
 				case AvailableEnum.CoverageFactor:
 					return AvailableOverrides.CoverageFactor ?? HasFeature(Feature.CoverageFactor);
 				case AvailableEnum.CoverageLimitOverageCheck:
-					return AvailableOverrides.CoverageLimitOverageCheck ?? (HasFeature(Feature.CoverageLimitOverageCheck) && BuildType.Online == BuildOnlineEnum.Offline);
+					return AvailableOverrides.CoverageLimitOverageCheck ?? (HasFeature(Feature.CoverageLimitOverageCheck) && BuildType.Online == BuildOnlineEnum.NotOnline);
 				case AvailableEnum.CoverageRemovalForAssignments:
 					return AvailableOverrides.CoverageRemovalForAssignments ??
-							(IsSolveLioStaff || !HasFeature(Feature.CoverageCannotBeDeletedFromAssignment));
+							(IsSolveLioStaff || !HasFeature(Feature.NoCoverageRemovalForAssignments));
 				case AvailableEnum.CoverageReplacedWithLimits:
 					return AvailableOverrides.CoverageReplacedWithLimits ?? false; // until we have some "mode"
 				case AvailableEnum.CoverageReserve:
@@ -1623,7 +1624,7 @@ namespace Core.Interface.ITables
 				case AvailableEnum.Coverages:
 					// CoverageReplacedWithLimits can turn Coverages on even for Remodeler products
 					// or with DoNotUseCoverages.
-					return AvailableOverrides.Coverages ?? (!HasFeature(Feature.DoNotUseCoverages) && !IsRemodelerProduct) ||
+					return AvailableOverrides.Coverages ?? (!HasFeature(Feature.NoCoverageType) && !IsRemodelerProduct) ||
 							IsAvailable(AvailableEnum.CoverageReplacedWithLimits);
 
 				case AvailableEnum.GaltavexClaimReports:
@@ -1645,13 +1646,13 @@ namespace Core.Interface.ITables
 
 				case AvailableEnum.CustomColumnHeaders:
 					return AvailableOverrides.CustomColumnHeaders ?? (IsAvailable(AvailableEnum.ShowLineItemTags) ||
-							HasFeature(Feature.CustomQuantityColumnHeaders));
+							HasFeature(Feature.CustomColumnHeaders));
 				case AvailableEnum.CustomDocs:
-					return AvailableOverrides.CustomDocs ?? !HasFeature(Feature.CustomDocs);
+					return AvailableOverrides.CustomDocs ?? !HasFeature(Feature.HideCustomDocs);
 				case AvailableEnum.DataTransfer:
 					return AvailableOverrides.DataTransfer ??
-							((HasPrivilege(PrivilegeEnum.SendEstimatesToXactNet) || HasPrivilege(PrivilegeEnum.ImportFromXactNet) ||
-								HasPrivilege(PrivilegeEnum.DeleteObjects)) && !IsDemo &&
+							((HasPrivilege(PrivilegeEnum.XferSend) || HasPrivilege(PrivilegeEnum.XferRecv) ||
+								HasPrivilege(PrivilegeEnum.XferDelete)) && !IsDemo &&
 									!IsAvailable(AvailableEnum.IsLimitedAccess));
 				case AvailableEnum.DataTransferBackupRestore:
 					return AvailableOverrides.DataTransferBackupRestore ??
@@ -1660,7 +1661,7 @@ namespace Core.Interface.ITables
 				case AvailableEnum.DateComparisons:
 					return AvailableOverrides.DateComparisons ?? !IsRemodelerProduct;
 				case AvailableEnum.DateContacted:
-					return AvailableOverrides.DateContacted ?? (HasFeature(Feature.DateContacted) && !IsRemodelerProduct);
+					return AvailableOverrides.DateContacted ?? (HasFeature(Feature.AlwaysShowDateContacted) && !IsRemodelerProduct);
 				case AvailableEnum.DateContentsCompleted:
 					return AvailableOverrides.DateContentsCompleted ?? HasFeature(Feature.DateContentsCompleted);
 				case AvailableEnum.DateEntered:
@@ -1686,16 +1687,16 @@ namespace Core.Interface.ITables
 				case AvailableEnum.DateOfLoss:
 					return AvailableOverrides.DateOfLoss ?? (HasFeature(Feature.DateOfLoss) && !IsRemodelerProduct);
 				case AvailableEnum.DateOfLossIfEmptyOnAsgn:
-					return AvailableOverrides.DateOfLossIfEmptyOnAsgn ?? HasFeature(Feature.DateOfLossIfEmptyOnAsgn);
+					return AvailableOverrides.DateOfLossIfEmptyOnAsgn ?? HasFeature(Feature.EnableDateOfLossIfEmptyOnAsgn);
 				case AvailableEnum.DateProjectedComplete:
-					return AvailableOverrides.DateProjectedComplete ?? HasFeature(Feature.DateProjComplete);
+					return AvailableOverrides.DateProjectedComplete ?? HasFeature(Feature.DateProjectedComplete);
 				case AvailableEnum.DateProjectedStart:
-					return AvailableOverrides.DateProjectedStart ?? HasFeature(Feature.DateProjStart);
+					return AvailableOverrides.DateProjectedStart ?? HasFeature(Feature.DateProjectedStart);
 				case AvailableEnum.DateReceived:
 					return AvailableOverrides.DateReceived ??
 							(!IsAvailable(AvailableEnum.DateEstAssigned) && !IsAvailable(AvailableEnum.DateJobContracted));
 				case AvailableEnum.DateReceiveIfEmptyOnAsgn:
-					return AvailableOverrides.DateReceiveIfEmptyOnAsgn ?? HasFeature(Feature.DateReceivedIfEmptyOnAsgn);
+					return AvailableOverrides.DateReceiveIfEmptyOnAsgn ?? HasFeature(Feature.EnableDateReceiveIfEmptyOnAsgn);
 
 				case AvailableEnum.Decks:
 					return AvailableOverrides.Decks ?? (InstanceProduct != BuildProductEnum.Global);
@@ -1704,7 +1705,7 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.Deductible ?? !IsRemodelerProduct;
 				case AvailableEnum.DeductibleChangesForAssignments:
 					return AvailableOverrides.DeductibleChangesForAssignments ??
-							(IsSolveLioStaff || !HasFeature(Feature.DeductibleCannotBeChangedForAssignment));
+							(IsSolveLioStaff || !HasFeature(Feature.NoDeductibleChangesForAssignments));
 				case AvailableEnum.DeductibleCheckBeforeComplete:
 					// @ 3.3.2015 build 18454 enabling this approach world-wide causes issues with some overridden
 					// old function definitions for IsAvailable; additional work required to accommodate this.
@@ -1718,11 +1719,11 @@ namespace Core.Interface.ITables
 
 				case AvailableEnum.DefaultPriceList:
 					return AvailableOverrides.DefaultPriceList ??
-							!HasFeature(Feature.DoNotCompletelyDepInDefaultPL);
+							!HasFeature(Feature.NoDefaultPriceList);
 				case AvailableEnum.DefaultSearchPadToDiv:
 					return AvailableOverrides.DefaultSearchPadToDiv ?? IsRemodelerProduct;
 				case AvailableEnum.DefaultUpgradeItemsToPwi:
-					return AvailableOverrides.DefaultUpgradeItemsToPwi ?? !HasFeature(Feature.DefaultUpgradingItemsToPWI);
+					return AvailableOverrides.DefaultUpgradeItemsToPwi ?? !HasFeature(Feature.DoNotDefaultUpgradeItemsToPwi);
 				case AvailableEnum.Degrees:
 					return AvailableOverrides.Degrees ?? (InstanceProduct == BuildProductEnum.Global);
 
@@ -1731,7 +1732,7 @@ namespace Core.Interface.ITables
 							HasPrivilege(PrivilegeEnum.DeleteActivityReportEntries);
 
 				case AvailableEnum.DeleteAsgn:
-					return AvailableOverrides.DeleteAsgn ?? (!HasFeature(Feature.DeleteAssignment));
+					return AvailableOverrides.DeleteAsgn ?? (!HasFeature(Feature.NoDeleteAsgn));
 				case AvailableEnum.DeleteContacts:
 					return AvailableOverrides.DeleteContacts ?? HasPrivilege(PrivilegeEnum.DeleteContacts);
 				case AvailableEnum.DeleteEstimatesAll:
@@ -1747,52 +1748,52 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.Denial ?? HasFeature(Feature.Denial);
 
 				case AvailableEnum.DepAddonsIsChecked:
-					return AvailableOverrides.DepAddonsIsChecked ?? HasFeature(Feature.DepreciateAddonsIsChecked);
+					return AvailableOverrides.DepAddonsIsChecked ?? HasFeature(Feature.DepAddonsIsChecked);
 				case AvailableEnum.DepMatIsChecked:
-					return AvailableOverrides.DepMatIsChecked ?? HasFeature(Feature.DepreciateMaterialIsChecked);
+					return AvailableOverrides.DepMatIsChecked ?? HasFeature(Feature.DepMatIsChecked);
 				case AvailableEnum.DepNonMatIsChecked:
-					return AvailableOverrides.DepMatIsChecked ?? HasFeature(Feature.DepreciateNonMatIsChecked);
+					return AvailableOverrides.DepMatIsChecked ?? HasFeature(Feature.DepNonMatIsChecked);
 				case AvailableEnum.DepreciateAddonsEnabled:
 					return AvailableOverrides.DepreciateAddonsEnabled ??
-							(IsAvailable(AvailableEnum.Depreciation) && HasFeature(Feature.DepreciateAddons));
+							(IsAvailable(AvailableEnum.Depreciation) && HasFeature(Feature.DepAddonsIsEnabled));
 				case AvailableEnum.DepreciateLaborMinimums:
 					return AvailableOverrides.DepreciateLaborMinimums ??
-							(IsAvailable(AvailableEnum.Depreciation) && HasFeature(Feature.DepreciateLaborMins));
+							(IsAvailable(AvailableEnum.Depreciation) && HasFeature(Feature.DepreciateLaborMinimums));
 				case AvailableEnum.DepreciateMatEnabled:
 					return AvailableOverrides.DepreciateMatEnabled ??
-							(IsAvailable(AvailableEnum.Depreciation) && HasFeature(Feature.DepreciateMaterial));
+							(IsAvailable(AvailableEnum.Depreciation) && HasFeature(Feature.DepMatIsEnabled));
 				case AvailableEnum.DepreciateNonMatEnabled:
 					return AvailableOverrides.DepreciateNonMatEnabled ??
-							(IsAvailable(AvailableEnum.Depreciation) && HasFeature(Feature.DepreciateNonMaterial));
+							(IsAvailable(AvailableEnum.Depreciation) && HasFeature(Feature.DepNonMatIsEnabled));
 				case AvailableEnum.DepreciateRemovalEnabled:
 					return AvailableOverrides.DepreciateRemovalEnabled ??
-							(IsAvailable(AvailableEnum.Depreciation) && HasFeature(Feature.DepreciateRemoval));
+							(IsAvailable(AvailableEnum.Depreciation) && HasFeature(Feature.DepRemovalIsEnabled));
 				case AvailableEnum.DepreciateTaxesEnabled:
 					return AvailableOverrides.DepreciateTaxesEnabled ??
-							(IsAvailable(AvailableEnum.Depreciation) && HasFeature(Feature.DepreciateTaxes));
+							(IsAvailable(AvailableEnum.Depreciation) && HasFeature(Feature.DepTaxesIsEnabled));
 				case AvailableEnum.Depreciation:
 					return AvailableOverrides.Depreciation ?? (!IsRemodelerProduct && !HasFeature(Feature.NoDepreciation));
 				case AvailableEnum.DepreciationInGlobalChangesWizard:
 					return AvailableOverrides.DepreciationInGlobalChangesWizard ??
-							(!IsRemodelerProduct && !HasFeature(Feature.NoDepreciation) && HasPrivilege(PrivilegeEnum.ModifyPriceLists));
+							(!IsRemodelerProduct && !HasFeature(Feature.NoDepreciation) && HasPrivilege(PrivilegeEnum.ModifyPriceListFilters));
 
 				case AvailableEnum.DepreciationOptions:
 					return AvailableOverrides.DepreciationOptions ?? (IsAvailable(AvailableEnum.Depreciation));
 				case AvailableEnum.DepRemovalIsChecked:
-					return AvailableOverrides.DepRemovalIsChecked ?? HasFeature(Feature.DepreciateRemovalIsChecked);
+					return AvailableOverrides.DepRemovalIsChecked ?? HasFeature(Feature.DepRemovalIsChecked);
 
 				case AvailableEnum.DepTaxesIsChecked:
-					return AvailableOverrides.DepTaxesIsChecked ?? HasFeature(Feature.DepreciateTaxesIsChecked);
+					return AvailableOverrides.DepTaxesIsChecked ?? HasFeature(Feature.DepTaxesIsChecked);
 				case AvailableEnum.DisableContentsCatSelReviewAutoSuggest:
 					return AvailableOverrides.DisableContentsCatSelReviewAutoSuggest ?? HasFeature(Feature.DisableContentsCatSelReviewAutoSuggest);
 
 				case AvailableEnum.DistributeMarketConditionsCB:
-					return AvailableOverrides.DistributeMarketConditionsCb ?? !HasFeature(Feature.HideDistributeMarketConditionsCheckbox);
+					return AvailableOverrides.DistributeMarketConditionsCb ?? !HasFeature(Feature.DisableDistributeMarketConditionsCB);
 				case AvailableEnum.Divisions:
 					return AvailableOverrides.Divisions ?? (IsRemodelerProduct);
 
 				case AvailableEnum.DMOBSCZeroHours:
-					return AvailableOverrides.DMOBSCZeroHours ?? !HasFeature(Feature.DMOBSCZeroHoursEnabled);
+					return AvailableOverrides.DMOBSCZeroHours ?? !HasFeature(Feature.HideDMOBSCZeroHours);
 
 				case AvailableEnum.EBRCB:
 					return AvailableOverrides.EBRCB ?? IsSolveLioStaff;
@@ -1802,30 +1803,30 @@ namespace Core.Interface.ITables
 				case AvailableEnum.EditEstimatesUser:
 					return AvailableOverrides.EditEstimatesUser ?? HasPrivilege(PrivilegeEnum.EditEstimatesUser);
 				case AvailableEnum.EditPolicyNumber:
-					return AvailableOverrides.EditPolicyNumber ?? !HasFeature(Feature.DoNotAllowEditPolicyNumberInAssignment);
+					return AvailableOverrides.EditPolicyNumber ?? !HasFeature(Feature.PolicyNumberNotEditable);
 				case AvailableEnum.EditPriceLists:
 					return AvailableOverrides.EditPriceLists ?? !IsAvailable(AvailableEnum.IsLimitedAccess);
 				case AvailableEnum.EditReports:
-					return AvailableOverrides.EditReports ?? HasPrivilege(PrivilegeEnum.EditReportTemplates);
+					return AvailableOverrides.EditReports ?? HasPrivilege(PrivilegeEnum.EditReports);
 				case AvailableEnum.EmailVendorItemLinks:
 					return AvailableOverrides.EmailVendorItemLinks ??
 							!IsRemodelerProduct;
 				case AvailableEnum.EstimatedOnsiteCheckbox:
-					return AvailableOverrides.EstimatedOnsiteCheckbox ?? HasFeature(Feature.EstimatedOnsiteCheckbox);
+					return AvailableOverrides.EstimatedOnsiteCheckbox ?? HasFeature(Feature.UseEstimatedOnsiteOption);
 				case AvailableEnum.Estimator:
 					return AvailableOverrides.Estimator ?? HasFeature(Feature.Estimator);
 				case AvailableEnum.ExcelItemExport:
 					return AvailableOverrides.ExcelItemExport ?? HasFeature(Feature.ExcelItemExport);
 				case AvailableEnum.ExcludeLineItemNotesInPaymentTrackerReport:
-					return AvailableOverrides.ExcludeLineItemNotesInPaymentTrackerReport ?? HasFeature(Feature.ExcludeLineItemNotesInPaymentTrackerReport);
+					return AvailableOverrides.ExcludeLineItemNotesInPaymentTrackerReport ?? HasFeature(Feature.HideIncludeLineItemNotesPrintOptionInPaymentTracker);
 				case AvailableEnum.ExcludeRecDepr:
 					return AvailableOverrides.ExcludeRecDepr ??
-							HasFeature(Feature.ExcludeReconciliationDepreciationFromSettlement);
+							HasFeature(Feature.ExcludeRecDepr);
 				case AvailableEnum.ExistingProposed:
-					return AvailableOverrides.ExistingProposed ?? !HasFeature(Feature.DoNotAllowExistingAndProposed) && BuildType.Online == BuildOnlineEnum.Offline;
+					return AvailableOverrides.ExistingProposed ?? !HasFeature(Feature.NoExistingProposed) && BuildType.Online == BuildOnlineEnum.NotOnline;
 
 				case AvailableEnum.FactorEstimates:
-					return AvailableOverrides.FactorEstimates ?? HasPrivilege(PrivilegeEnum.FactorEstimates);
+					return AvailableOverrides.FactorEstimates ?? HasPrivilege(PrivilegeEnum.FactorEstimatesAll);
 				case AvailableEnum.FactorPriceLists:
 					return AvailableOverrides.FactorPriceLists ?? IsAvailable(AvailableEnum.EditPriceLists);
 				case AvailableEnum.FactorPriceListsVisible:
@@ -1843,7 +1844,7 @@ namespace Core.Interface.ITables
 
 				case AvailableEnum.FileNumber:
 					return AvailableOverrides.FileNumber ??
-							(!this.IsGaltavexCompanyType() && (HasFeature(Feature.TypeOfEstimate) || IsRemodelerProduct));
+							(!this.IsGaltavexCompanyType() && (HasFeature(Feature.TypeOfEst) || IsRemodelerProduct));
 
 				case AvailableEnum.FillBlankCalcFromSketchDefault:
 					return AvailableOverrides.FillBlankCalcFromSketchDefault ??
@@ -1858,13 +1859,13 @@ namespace Core.Interface.ITables
 							HasFeature(Feature.FormatPhoneAreaCodeWithDashOnReports); // defaults to disabled
 				case AvailableEnum.FormattedProjectNames:
 					return AvailableOverrides.FormattedProjectNames ??
-							HasFeature(Feature.FormattedProjectNames);
+							HasFeature(Feature.Formatted);
 				case AvailableEnum.FormNumbers:
 					return AvailableOverrides.FormNumbers ?? (InstanceProduct != BuildProductEnum.Global);
 				case AvailableEnum.FreeFormPhoneFormat:
 					return AvailableOverrides.FreeFormPhoneFormat ?? (InstanceProduct == BuildProductEnum.Global);
 				case AvailableEnum.FrequentlyUsedPLItemsReport:
-					return AvailableOverrides.FrequentlyUsedPLItemsReport ?? (HasFeature(Feature.FrequentlyUsedPriceListsReport));
+					return AvailableOverrides.FrequentlyUsedPLItemsReport ?? (HasFeature(Feature.AllowFreqUsedPLItemsreport));
 
 				case AvailableEnum.GeneralContractorOandP:
 					return AvailableOverrides.GeneralContractorOandP ?? HasFeature(Feature.GeneralContractorOandP);
@@ -1877,35 +1878,35 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.HasPurchasedXactContents ??
 							HasPurchasedXactContents();
 				case AvailableEnum.HomeownerItem:
-					return AvailableOverrides.HomeownerItem ?? !IsRemodelerProduct && !HasFeature(Feature.DoNotIncludeHomeownerItemInWaiverReport);
+					return AvailableOverrides.HomeownerItem ?? !IsRemodelerProduct && !HasFeature(Feature.NoHomeowner);
 
 				case AvailableEnum.IgnoreItemDeprUnder:
-					return AvailableOverrides.IgnoreItemDeprUnder ?? HasFeature(Feature.IgnoreItemDepreciationUnder);
+					return AvailableOverrides.IgnoreItemDeprUnder ?? HasFeature(Feature.IgnoreItemDeprUnder);
 				case AvailableEnum.ImportExportAPI:
 					return AvailableOverrides.ImportExportAPI ?? OnKeyCode((int)Keys.ImportExportAPI);
 				case AvailableEnum.ImportExportClient:
 					return AvailableOverrides.ImportExportClient ?? HasFeature(Feature.ImportExportClient);
 				case AvailableEnum.IncludbrimeRelInCompletionPackageEstimateReports:
-					return AvailableOverrides.IncludbrimeRelInCompletionPackageEstimateReports ?? HasFeature(Feature.IncludbrimeRelInCompletionPackageEstimateReports) && BuildType.Online == BuildOnlineEnum.Offline;
+					return AvailableOverrides.IncludbrimeRelInCompletionPackageEstimateReports ?? HasFeature(Feature.IncludbrimeRelInCompletionPackageEstimateReports) && BuildType.Online == BuildOnlineEnum.NotOnline;
 				case AvailableEnum.IncludbrimeRelInCompletionPackageFinalDraft:
 					return AvailableOverrides.IncludbrimeRelInCompletionPackageFinalDraft ?? HasFeature(Feature.IncludbrimeRelInCompletionPackageFinalDraft) || IsAvailable(AvailableEnum.IncludbrimeRelInCompletionPackageEstimateReports);
 				case AvailableEnum.MideVia:
 					return AvailableOverrides.MideVia ?? HasFeature(Feature.MideVia);
 				case AvailableEnum.InspectionNotPerformedCB:
 					return AvailableOverrides.InspectionNotPerformedCB ??
-							(!HasFeature(Feature.HideInspectionNotPerformedCheckbox) && !IsRemodelerProduct);
+							(!HasFeature(Feature.HideInspectionNotPerformedCB) && !IsRemodelerProduct);
 				case AvailableEnum.InspectThreshold:
-					return AvailableOverrides.InspectThreshold ?? HasFeature(Feature.SetInspectThreshold);
+					return AvailableOverrides.InspectThreshold ?? HasFeature(Feature.InspectThreshold);
 				case AvailableEnum.IntegratedSearchAmazon:
-					return AvailableOverrides.IntegratedSearchAmazon ?? !HasFeature(Feature.HideAmazonInIntegratedSearch);
+					return AvailableOverrides.IntegratedSearchAmazon ?? !HasFeature(Feature.IntegratedSearchAmazonNotAllowed);
 				case AvailableEnum.IntegratedSearchEbay:
-					return AvailableOverrides.IntegratedSearchEbay ?? !HasFeature(Feature.HideEbayInIntegratedSearch);
+					return AvailableOverrides.IntegratedSearchEbay ?? !HasFeature(Feature.IntegratedSearchEbayNotAllowed);
 				case AvailableEnum.IntegratedSearchNexTag:
-					return AvailableOverrides.IntegratedSearchNexTag ?? !HasFeature(Feature.HideNexTagInIntegratedSearch);
+					return AvailableOverrides.IntegratedSearchNexTag ?? !HasFeature(Feature.IntegratedSearchNexTagNotAllowed);
 				case AvailableEnum.InternalNote:
-					return AvailableOverrides.InternalNote ?? !HasFeature(Feature.InternalNote);
+					return AvailableOverrides.InternalNote ?? !HasFeature(Feature.HideInternalNote);
 				case AvailableEnum.IsLimitedAccess:
-					return AvailableOverrides.IsLimitedAccess ?? BuildType.Online != BuildOnlineEnum.Offline && OnKeyCode((int)Keys.XactContentsIsLimitedAccess);
+					return AvailableOverrides.IsLimitedAccess ?? BuildType.Online != BuildOnlineEnum.NotOnline && OnKeyCode((int)Keys.XactContentsIsLimitedAccess);
 				case AvailableEnum.IsSolveLioStaff:
 					return AvailableOverrides.IsSolveLioStaff ?? IsSolveLioStaff;
 				case AvailableEnum.IsXCO:
@@ -1914,7 +1915,7 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.LanneraReturnToServer ?? !IsSolveLioStaff;
 				case AvailableEnum.LANNERASubmitForm:
 					return AvailableOverrides.LANNERASubmitForm ??
-							(HasFeature(Feature.LANNERAForm) && OnKeyCode((int)Keys.ITELSUBMIT));
+							(HasFeature(Feature.LANNERASubmitForm) && OnKeyCode((int)Keys.ITELSUBMIT));
 				case AvailableEnum.ItemAge:
 					return AvailableOverrides.ItemAge ?? !IsRemodelerProduct;
 				case AvailableEnum.JobViewExport:
@@ -1947,37 +1948,37 @@ namespace Core.Interface.ITables
 				case AvailableEnum.LoanNumber:
 					return AvailableOverrides.LoanNumber ?? !IsAvailable(AvailableEnum.TypeOfEst) && !IsRemodelerProduct;
 				case AvailableEnum.LockMaxDepreciation:
-					return AvailableOverrides.LockMaxDepreciation ?? HasFeature(Feature.LockMaxDepreciationPercentage);
+					return AvailableOverrides.LockMaxDepreciation ?? HasFeature(Feature.LockMaxDepreciation);
 				case AvailableEnum.ModifyWasteInspectionSettings:
-					return AvailableOverrides.ModifyWasteInspectionSettings ?? !HasFeature(Feature.DoNotAllowModifyWasteInspectionSettings);
+					return AvailableOverrides.ModifyWasteInspectionSettings ?? !HasFeature(Feature.LockDownWasteInspectionSettings);
 				case AvailableEnum.LockLineDescriptionAndUnitType:
 					return AvailableOverrides.LockLineDescriptionAndUnitType ?? HasFeature(Feature.LockLineDescriptionAndUnitType);
 				case AvailableEnum.LoginUserIDDefaultToSystem:
 					return AvailableOverrides.LoginUserIDDefaultToSystem ?? IsSolveLioStaff;
 				case AvailableEnum.LossRecap:
-					return AvailableOverrides.LossRecap ?? !HasFeature(Feature.ClaimManager) && !IsRemodelerProduct && IsAvailable(AvailableEnum.Depreciation);
+					return AvailableOverrides.LossRecap ?? !HasFeature(Feature.NoClaimManager) && !IsRemodelerProduct && IsAvailable(AvailableEnum.Depreciation);
 
 				case AvailableEnum.LossReportingFullFencingReplacement:
-					return AvailableOverrides.LossReportingFullFencingReplacement ?? HasFeature(Feature.LossReportingRule_FullFencingReplacement);
+					return AvailableOverrides.LossReportingFullFencingReplacement ?? HasFeature(Feature.LossReportingFullFencingReplacement);
 				case AvailableEnum.LossReportingFullHVACComponentReplacement:
-					return AvailableOverrides.LossReportingFullHVACComponentReplacement ?? HasFeature(Feature.LossReportingRule_FullHVACComponentReplacement);
+					return AvailableOverrides.LossReportingFullHVACComponentReplacement ?? HasFeature(Feature.LossReportingFullHVACComponentReplacement);
 				case AvailableEnum.LossReportingFullRoofReplacement:
-					return AvailableOverrides.LossReportingFullRoofReplacement ?? HasFeature(Feature.LossReportingRule_FullRoofReplacement);
+					return AvailableOverrides.LossReportingFullRoofReplacement ?? HasFeature(Feature.LossReportingFullRoofReplacement);
 				case AvailableEnum.LossReportingFullSidingReplacement:
-					return AvailableOverrides.LossReportingFullSidingReplacement ?? HasFeature(Feature.LossReportingRule_FullSidingReplacement);
+					return AvailableOverrides.LossReportingFullSidingReplacement ?? HasFeature(Feature.LossReportingFullSidingReplacement);
 				case AvailableEnum.LossReportingFullWoodFlooringReplacement:
-					return AvailableOverrides.LossReportingFullWoodFlooringReplacement ?? HasFeature(Feature.LossReportingRule_FullWoodFlooringReplacement);
+					return AvailableOverrides.LossReportingFullWoodFlooringReplacement ?? HasFeature(Feature.LossReportingFullWoodFlooringReplacement);
 				case AvailableEnum.LossReportingPaidBillOnly:
-					return AvailableOverrides.LossReportingPaidBillOnly ?? HasFeature(Feature.LossReportingRule_PaidBillOnly);
+					return AvailableOverrides.LossReportingPaidBillOnly ?? HasFeature(Feature.LossReportingPaidBillOnly);
 				case AvailableEnum.LossReportingWaiver:
-					return AvailableOverrides.LossReportingWaiver ?? HasFeature(Feature.LossReportingRule_Waiver);
+					return AvailableOverrides.LossReportingWaiver ?? HasFeature(Feature.LossReportingWaiver);
 
 				case AvailableEnum.LossSetupPage:
 					return AvailableOverrides.LossSetupPage ?? !IsRemodelerProduct;
 				case AvailableEnum.ManagementInformationReview:
 					return AvailableOverrides.ManagementInformationReview ?? HasFeature(Feature.ManagementInformationReview);
 				case AvailableEnum.ManageProfiles:
-					return AvailableOverrides.ManageProfiles ?? (!IsSolveLioStaff && HasPrivilege(PrivilegeEnum.ModifySecurityGroups) && !IsDemo && !IsRemodelerProduct && BuildType.Online == BuildOnlineEnum.Offline);
+					return AvailableOverrides.ManageProfiles ?? (!IsSolveLioStaff && HasPrivilege(PrivilegeEnum.ModifySecurityGroups) && !IsDemo && !IsRemodelerProduct && BuildType.Online == BuildOnlineEnum.NotOnline);
 				case AvailableEnum.MandatoryLANNERAAreaOfLoss:
 					return AvailableOverrides.MandatoryLANNERAAreaOfLoss ?? HasFeature(Feature.MandatoryLANNERAAreaOfLoss);
 				case AvailableEnum.MarginAndMarkup:
@@ -1995,19 +1996,19 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.ModifyAddressGroupsAll ?? HasPrivilege(PrivilegeEnum.ModifyAddressGroupsAll);
 				case AvailableEnum.ModifyCompanyHeader:
 					return AvailableOverrides.ModifyCompanyHeader ??
-							(HasPrivilege(PrivilegeEnum.ModifyCompanyHeader) && (!HasFeature(Feature.OnlyProfileOwnerCanEditCompanyHeaderFields) || this.IsProfileOwner()));
+							(HasPrivilege(PrivilegeEnum.ModifyCompanyHeader) && (!HasFeature(Feature.LockCompanyHeaders) || this.IsProfileOwner()));
 				case AvailableEnum.ModifyConvertedCoverages:
 					return AvailableOverrides.ModifyConvertedCoverages ?? ProfileCode != "72";
 				case AvailableEnum.ModifyGlobalOfficeTemplates:
 					return AvailableOverrides.ModifyGlobalOfficeTemplates ??
-							!string.IsNullOrEmpty(ProfileCode) && this.IsProfileOwner() && HasPrivilege(PrivilegeEnum.PublishToXactNet);
+							!string.IsNullOrEmpty(ProfileCode) && this.IsProfileOwner() && HasPrivilege(PrivilegeEnum.XferPublish);
 				case AvailableEnum.ModifyEnvironmentSettings:
 					return AvailableOverrides.ModifyEnvironmentSettings ?? HasPrivilege(PrivilegeEnum.ModifySystemSetup);
 				case AvailableEnum.ModifyInspectionXpertSettings:
 					return AvailableOverrides.ModifyInspectionXpertSettings ?? false;
 				case AvailableEnum.ModifyModelOpeningStatement:
 					return AvailableOverrides.ModifyModelOpeningStatement ??
-							(HasPrivilege(PrivilegeEnum.ModifyModelOpeningStatement) && (!HasFeature(Feature.OnlyProfileOwnerCanEditModelOpeningStatement) || this.IsProfileOwner()));
+							(HasPrivilege(PrivilegeEnum.ModifyModelOpeningStatement) && (!HasFeature(Feature.LockModelOpeningStatements) || this.IsProfileOwner()));
 				case AvailableEnum.ModifyModelOpeningStatementInEstimate:
 					return AvailableOverrides.ModifyModelOpeningStatementInEstimate ?? !IsSolveLioStaff;
 				case AvailableEnum.ModifyNotesOnAssignment:
@@ -2016,14 +2017,14 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.ModifyPasswords ?? HasPrivilege(PrivilegeEnum.ModifyPasswords);
 				case AvailableEnum.ModifyPropertyClaimAgreement:
 					return AvailableOverrides.ModifyPropertyClaimAgreement ??
-							(HasPrivilege(PrivilegeEnum.ModifyPropertyClaimAgreement) && (!HasFeature(Feature.OnlyProfileOwnerCanEditPropertyClaimAgreement) || this.IsProfileOwner()));
+							(HasPrivilege(PrivilegeEnum.ModifyPropertyClaimAgreement) && (!HasFeature(Feature.LockPropertyClaimAgreements) || this.IsProfileOwner()));
 				case AvailableEnum.ModifySecurityGroups:
 					return AvailableOverrides.ModifySecurityGroups ?? HasPrivilege(PrivilegeEnum.ModifySecurityGroups);
 				case AvailableEnum.ModifySystemSetup:
 					return AvailableOverrides.ModifySystemSetup ??
-							(HasPrivilege(PrivilegeEnum.ModifySystemSetup) && (!HasFeature(Feature.OnlyProfileOwnerCanEditSystemSetup) || this.IsProfileOwner()));
+							(HasPrivilege(PrivilegeEnum.ModifySystemSetup) && (!HasFeature(Feature.LockSystemSettings) || this.IsProfileOwner()));
 				case AvailableEnum.ModifyTaxes:
-					return AvailableOverrides.ModifyTaxes ?? HasFeature(Feature.ModifyTaxes);
+					return AvailableOverrides.ModifyTaxes ?? HasFeature(Feature.AllowModifyTaxes);
 				case AvailableEnum.ModifyUserInformation:
 					return AvailableOverrides.ModifyUserInformation ?? HasPrivilege(PrivilegeEnum.ModifyUserInformation);
 				case AvailableEnum.ModifyUserInformationAll:
@@ -2033,12 +2034,12 @@ namespace Core.Interface.ITables
 				case AvailableEnum.Mortgagee:
 					return AvailableOverrides.Mortgagee ??
 							(!IsAvailable(AvailableEnum.TypeOfEst) && !IsRemodelerProduct &&
-							!HasFeature(Feature.MortgageeAndLoanNumber));
+							!HasFeature(Feature.HideMortgageeField));
 				//GRT1556220 - Per Client: Different situations can be handled individually:
 				case AvailableEnum.NameEnabledForAsgn:
-					return AvailableOverrides.NameEnabledForAsgn ?? HasFeature(Feature.NameEnabledForAsgn);
+					return AvailableOverrides.NameEnabledForAsgn ?? HasFeature(Feature.EnableNameForAsgn);
 				case AvailableEnum.NameEnabledIfEmptyOnAsgn:
-					return AvailableOverrides.NameEnabledIfEmptyOnAsgn ?? HasFeature(Feature.NameEnabledIfEmptyOnAsgn) && BuildType.Online == BuildOnlineEnum.Offline;
+					return AvailableOverrides.NameEnabledIfEmptyOnAsgn ?? HasFeature(Feature.EnableNameIfEmptyOnAsgn) && BuildType.Online == BuildOnlineEnum.NotOnline;
 
 				case AvailableEnum.NFIP:
 					return AvailableOverrides.NFIP ?? (InstanceProduct != BuildProductEnum.Global) &&
@@ -2050,20 +2051,20 @@ namespace Core.Interface.ITables
 				case AvailableEnum.NumRoomsAffected:
 					return AvailableOverrides.NumRoomsAffected ?? HasFeature(Feature.NumRoomsAffected);
 				case AvailableEnum.OfficeTemplateEditor:
-					return AvailableOverrides.OfficeTemplateEditor ?? HasPrivilege(PrivilegeEnum.EditOfficeTemplates);
+					return AvailableOverrides.OfficeTemplateEditor ?? HasPrivilege(PrivilegeEnum.OfficeTemplateEditor);
 				case AvailableEnum.OnlyAllowProfileSpecificPriceLists:
 					return AvailableOverrides.OnlyAllowProfileSpecificPriceLists ?? HasFeature(Feature.OnlyAllowProfileSpecificPriceLists);
 				case AvailableEnum.OnsiteCheckbox:
-					return AvailableOverrides.OnsiteCheckbox ?? HasFeature(Feature.OnsiteCheckbox);
+					return AvailableOverrides.OnsiteCheckbox ?? HasFeature(Feature.UseOnsiteCheckbox);
 				case AvailableEnum.OPDefault:
-					return AvailableOverrides.OPDefault ?? !HasFeature(Feature.TakeOPDefaultsFromProfile);
+					return AvailableOverrides.OPDefault ?? !HasFeature(Feature.DisableOPDefault);
 				case AvailableEnum.OPDefaultModification:
-					return AvailableOverrides.OPDefaultModification ?? !HasFeature(Feature.NotAllowOPDefaultsModification);
+					return AvailableOverrides.OPDefaultModification ?? !HasFeature(Feature.DisableOPDefaultModification);
 				case AvailableEnum.OpeningStmnt12PntFont:
 					return AvailableOverrides.OpeningStmnt12PntFont ??
 							(ProfileCode == "72" || ProfileCode == "8K" || ProfileCode == "75" || ProfileCode == "8X" || ProfileCode == "92" || ProfileCode == "5M");
 				case AvailableEnum.OverheadAndProfit:
-					return AvailableOverrides.OverheadAndProfit ?? !IsRemodelerProduct && !HasFeature(Feature.OverheadAndProfit);
+					return AvailableOverrides.OverheadAndProfit ?? !IsRemodelerProduct && !HasFeature(Feature.NoOverheadAndProfit);
 
 				case AvailableEnum.OwnSupport:
 					return AvailableOverrides.OwnSupport ?? CompanyType == CompanyTypeEnum.SolveLio;
@@ -2072,9 +2073,9 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.PaidIfIncurred ?? HasFeature(Feature.PaidIfIncurred);
 
 				case AvailableEnum.PasswordNotUsedOpt:
-					return AvailableOverrides.PasswordNotUsedOpt ?? !HasFeature(Feature.OfflinePasswordNotUsed) && BuildType.Online == BuildOnlineEnum.Offline;
+					return AvailableOverrides.PasswordNotUsedOpt ?? !HasFeature(Feature.NoPasswordNotUsedOpt) && BuildType.Online == BuildOnlineEnum.NotOnline;
 				case AvailableEnum.PayActualRepCost:
-					return AvailableOverrides.PayActualRepCost ?? HasFeature(Feature.PayActualRepairCost);
+					return AvailableOverrides.PayActualRepCost ?? HasFeature(Feature.PayActRepCost);
 
 				case AvailableEnum.PaymentTracker:
 					return AvailableOverrides.PaymentTracker ??
@@ -2082,13 +2083,13 @@ namespace Core.Interface.ITables
 				case AvailableEnum.PaymentTrackerExcelExportImport:
 					return AvailableOverrides.PaymentTrackerExcelExportImport ?? HasFeature(Feature.PaymentTrackerExcelExportImport);
 				case AvailableEnum.PendingStatus:
-					return AvailableOverrides.PendingStatus ?? HasFeature(Feature.PendingStatus);
+					return AvailableOverrides.PendingStatus ?? HasFeature(Feature.EstPending);
 				case AvailableEnum.PerformFeedbackProcess:
 					return AvailableOverrides.PerformFeedbackProcess ?? HasPrivilege(PrivilegeEnum.PerformFeedbackProcess);
 				case AvailableEnum.Permit:
-					return AvailableOverrides.Permit ?? !HasFeature(Feature.Permit);
+					return AvailableOverrides.Permit ?? !HasFeature(Feature.PermitAsLineItem);
 				case AvailableEnum.PhoneEnabledForAssignments:
-					return AvailableOverrides.PhoneEnabledForAssignments ?? HasFeature(Feature.PhoneEnabledForAssignments);
+					return AvailableOverrides.PhoneEnabledForAssignments ?? HasFeature(Feature.PhoneControlEnabledForAssignments);
 				case AvailableEnum.PLAllowChangesFromEst:
 					return AvailableOverrides.PLAllowChangesFromEst ?? true;
 				case AvailableEnum.PLFilterByPhase:
@@ -2096,7 +2097,7 @@ namespace Core.Interface.ITables
 				case AvailableEnum.PolicyNumberRequiredOnAssignment:
 					return AvailableOverrides.PolicyNumberRequiredOnAssignment ??
 							(IsAvailable(AvailableEnum.Coverages) && // which includes Remodeler
-								(HasFeature(Feature.ClaimNumberRequiredOnAssignmentOrNonAssignment) ||
+								(HasFeature(Feature.ClaimAndPolicyNumbersRequired) ||
 									(!IsAvailable(AvailableEnum.TolModifiable) &&
 										IsAvailable(AvailableEnum.TypeOfEst))));
 				case AvailableEnum.PolicyNumberRequiredOnNonAssignment:
@@ -2107,38 +2108,38 @@ namespace Core.Interface.ITables
 							);
 				//GRT1556220 - Per Client: Different situations can be handled individually:
 				case AvailableEnum.PolicyNumIfEmptyOnAsgn:
-					return AvailableOverrides.PolicyNumIfEmptyOnAsgn ?? HasFeature(Feature.PolicyNumIfEmptyOnAsgn);
+					return AvailableOverrides.PolicyNumIfEmptyOnAsgn ?? HasFeature(Feature.EnablePolicyNumIfEmptyOnAsgn);
 				case AvailableEnum.PolicyType:
-					return AvailableOverrides.PolicyType ?? !HasFeature(Feature.DoNotUsePolicyType);
+					return AvailableOverrides.PolicyType ?? !HasFeature(Feature.HidePolicyTypeField);
 				case AvailableEnum.PreserveItemDescriptionWhenReplacingCB:
-					return AvailableOverrides.PreserveItemDescriptionWhenReplacingCb ?? !HasFeature(Feature.PreserveItemDescriptionWhenReplacingByDefault);
+					return AvailableOverrides.PreserveItemDescriptionWhenReplacingCb ?? !HasFeature(Feature.DisablePreserveItemDescriptionWhenReplacingCB);
 
 				case AvailableEnum.PrintEnWithNonEnCulture:
-					return AvailableOverrides.PrintEnWithNonEnCulture ?? HasFeature(Feature.PrintOptionToReturnOnlyEnglish) && BuildType.Online == BuildOnlineEnum.Offline;
+					return AvailableOverrides.PrintEnWithNonEnCulture ?? HasFeature(Feature.PrintEnglishWithCulture) && BuildType.Online == BuildOnlineEnum.NotOnline;
 
 				case AvailableEnum.PrintUIAttachToEmail:
-					return AvailableOverrides.PrintUIAttachToEmail ?? !HasFeature(Feature.DoNotAllowPrintUIAttachToEmail);
+					return AvailableOverrides.PrintUIAttachToEmail ?? !HasFeature(Feature.HidePrintUIAttachToEmail);
 				case AvailableEnum.PrintUILineItemDetail:
-					return AvailableOverrides.PrintUILineItemDetail ?? !HasFeature(Feature.DoNotShowScopeOfWorkInPrintUI);
+					return AvailableOverrides.PrintUILineItemDetail ?? !HasFeature(Feature.HidePrintUILIDTab);
 
 				// Not used by Fusion - only Xps docs
 				case AvailableEnum.PrintUnattachedNotesInPTReports:
 					return AvailableOverrides.PrintUnattachedNotesInPTReports ?? (ProfileCode == "72");
 				case AvailableEnum.PrivilegeExportReport:
 					return AvailableOverrides.PrivilegeExportReport ??
-							(((HasFeature(Feature.XactXmlHeader) && OnKeyCode((int)Keys.ExportHeader)) ||
-							(HasFeature(Feature.XactXmlCoversheet) && OnKeyCode((int)Keys.ExportCoversheet)) ||
-							(HasFeature(Feature.XactXmlCoverages) && OnKeyCode((int)Keys.ExportCoverages)) ||
-							(HasFeature(Feature.XactXmlLineItems) && OnKeyCode((int)Keys.ExportLineItems)) ||
-							(HasFeature(Feature.XactXmlRecapByCategory) && OnKeyCode((int)Keys.ExportRecapByCategory)) ||
-							(HasFeature(Feature.XactXmlRecapByRoom) && OnKeyCode((int)Keys.ExportRecapByRoom)) ||
-							(HasFeature(Feature.XactXmlReportTotals) && OnKeyCode((int)Keys.ExportReportTotals)) || IRMSInstalled())
+							(((HasFeature(Feature.ProjectXmlExportHeaderAllowed) && OnKeyCode((int)Keys.ExportHeader)) ||
+							(HasFeature(Feature.ProjectXmlExportCoversheetAllowed) && OnKeyCode((int)Keys.ExportCoversheet)) ||
+							(HasFeature(Feature.ProjectXmlExportCoveragesAllowed) && OnKeyCode((int)Keys.ExportCoverages)) ||
+							(HasFeature(Feature.ProjectXmlExportLineItemsAllowed) && OnKeyCode((int)Keys.ExportLineItems)) ||
+							(HasFeature(Feature.ProjectXmlExportRecapByCategoryAllowed) && OnKeyCode((int)Keys.ExportRecapByCategory)) ||
+							(HasFeature(Feature.ProjectXmlExportRecapByRoomAllowed) && OnKeyCode((int)Keys.ExportRecapByRoom)) ||
+							(HasFeature(Feature.ProjectXmlExportReportTotalsAllowed) && OnKeyCode((int)Keys.ExportReportTotals)) || IRMSInstalled())
 							&& !IsDemo);
 
 				case AvailableEnum.ProductKeyVisible:
 					return AvailableOverrides.ProductKeyVisible ?? true;
 				case AvailableEnum.ProfileCompanies:
-					return AvailableOverrides.ProfileCompanies ?? HasFeature(Feature.ProfileCompanies);
+					return AvailableOverrides.ProfileCompanies ?? HasFeature(Feature.UseProfileCompanies);
 				case AvailableEnum.ProfileInStatusBar:
 					return AvailableOverrides.ProfileInStatusBar ??
 							(!IsRemodelerProduct || DebugMode.AllowProfilesInXactRemodel);
@@ -2165,28 +2166,28 @@ namespace Core.Interface.ITables
 							IsAvailable(AvailableEnum.ProjectXmlExportReportTotals));
 				case AvailableEnum.ProjectXmlExportCoverages:
 					return AvailableOverrides.ProjectXmlExportCoverages ??
-							((HasFeature(Feature.XactXmlCoverages) && OnKeyCode((int)Keys.ExportCoverages) || IRMSInstalled()) && !IsDemo);
+							((HasFeature(Feature.ProjectXmlExportCoveragesAllowed) && OnKeyCode((int)Keys.ExportCoverages) || IRMSInstalled()) && !IsDemo);
 				case AvailableEnum.ProjectXmlExportCoversheet:
 					return AvailableOverrides.ProjectXmlExportCoversheet ??
-							((HasFeature(Feature.XactXmlCoversheet) && OnKeyCode((int)Keys.ExportCoversheet) || IRMSInstalled()) && !IsDemo);
+							((HasFeature(Feature.ProjectXmlExportCoversheetAllowed) && OnKeyCode((int)Keys.ExportCoversheet) || IRMSInstalled()) && !IsDemo);
 				case AvailableEnum.ProjectXmlExportHeader:
 					return AvailableOverrides.ProjectXmlExportHeader ??
-							((HasFeature(Feature.XactXmlHeader) && OnKeyCode((int)Keys.ExportHeader) || IRMSInstalled()) && !IsDemo);
+							((HasFeature(Feature.ProjectXmlExportHeaderAllowed) && OnKeyCode((int)Keys.ExportHeader) || IRMSInstalled()) && !IsDemo);
 				case AvailableEnum.ProjectXmlExportLineItemBreakdown:
 					return AvailableOverrides.ProjectXmlExportLineItemBreakdown ??
-							((HasFeature(Feature.XactXmlLineBreakdown) && OnKeyCode((int)Keys.ExportLineBreakdown) || IRMSInstalled()) && !IsDemo);
+							((HasFeature(Feature.ProjectXmlExportLineItemBreakdownAllowed) && OnKeyCode((int)Keys.ExportLineBreakdown) || IRMSInstalled()) && !IsDemo);
 				case AvailableEnum.ProjectXmlExportLineItems:
 					return AvailableOverrides.ProjectXmlExportLineItems ??
-							((HasFeature(Feature.XactXmlLineItems) && OnKeyCode((int)Keys.ExportLineItems) || IRMSInstalled()) && !IsDemo);
+							((HasFeature(Feature.ProjectXmlExportLineItemsAllowed) && OnKeyCode((int)Keys.ExportLineItems) || IRMSInstalled()) && !IsDemo);
 				case AvailableEnum.ProjectXmlExportRecapByCategory:
 					return AvailableOverrides.ProjectXmlExportRecapByCategory ??
-							((HasFeature(Feature.XactXmlRecapByCategory) && OnKeyCode((int)Keys.ExportRecapByCategory) || IRMSInstalled()) && !IsDemo);
+							((HasFeature(Feature.ProjectXmlExportRecapByCategoryAllowed) && OnKeyCode((int)Keys.ExportRecapByCategory) || IRMSInstalled()) && !IsDemo);
 				case AvailableEnum.ProjectXmlExportRecapByRoom:
 					return AvailableOverrides.ProjectXmlExportRecapByRoom ??
-							((HasFeature(Feature.XactXmlRecapByRoom) && OnKeyCode((int)Keys.ExportRecapByRoom) || IRMSInstalled()) && !IsDemo);
+							((HasFeature(Feature.ProjectXmlExportRecapByRoomAllowed) && OnKeyCode((int)Keys.ExportRecapByRoom) || IRMSInstalled()) && !IsDemo);
 				case AvailableEnum.ProjectXmlExportReportTotals:
 					return AvailableOverrides.ProjectXmlExportReportTotals ??
-							((HasFeature(Feature.XactXmlReportTotals) && OnKeyCode((int)Keys.ExportReportTotals) || IRMSInstalled()) && !IsDemo);
+							((HasFeature(Feature.ProjectXmlExportReportTotalsAllowed) && OnKeyCode((int)Keys.ExportReportTotals) || IRMSInstalled()) && !IsDemo);
 				case AvailableEnum.PSAExport:
 					return AvailableOverrides.PSAExport ?? OnKeyCode((int)Keys.PSAEXPORT);
 				case AvailableEnum.PSPWarrantyInSFRoughDraftXML:
@@ -2194,7 +2195,7 @@ namespace Core.Interface.ITables
 				case AvailableEnum.PTBenefitsWithinCoverage:
 					return AvailableOverrides.PTBenefitsWithinCoverage ?? HasFeature(Feature.PTBenefitsWithinCoverage);
 				case AvailableEnum.QRACVError:
-					return AvailableOverrides.QRACVError ?? !HasFeature(Feature.DoNotShowQRACVError);
+					return AvailableOverrides.QRACVError ?? !HasFeature(Feature.QRACVErrorNoShow);
 				case AvailableEnum.QuickEntry:
 					return AvailableOverrides.QuickEntry ?? true;
 				case AvailableEnum.QuickEntryCalcCol:
@@ -2219,7 +2220,7 @@ namespace Core.Interface.ITables
 				case AvailableEnum.Reference:
 					return AvailableOverrides.Reference ?? HasFeature(Feature.Reference);
 				case AvailableEnum.ReferenceIsInsurer:
-					return AvailableOverrides.ReferenceIsInsurer ?? HasFeature(Feature.RefIsInsurer) && InstanceProduct == BuildProductEnum.Global;
+					return AvailableOverrides.ReferenceIsInsurer ?? HasFeature(Feature.ReferenceIsInsurer) && InstanceProduct == BuildProductEnum.Global;
 
 				#endregion
 
@@ -2228,13 +2229,13 @@ namespace Core.Interface.ITables
 							(InstanceProduct != BuildProductEnum.Global);
 				case AvailableEnum.RegisterWithXactNet:
 					return AvailableOverrides.RegisterWithXactNet ??
-							(HasPrivilege(PrivilegeEnum.ReceiveEstimatesFromXactNet) && !IsDemo);
+							(HasPrivilege(PrivilegeEnum.XferRecv) && !IsDemo);
 				case AvailableEnum.Remodeler:
 					return AvailableOverrides.Remodeler ?? IsRemodelerProduct;
 
 				case AvailableEnum.RemoveAfterUpload:
 					return AvailableOverrides.RemoveAfterUpload ??
-							(BuildType.Online == BuildOnlineEnum.Offline && (IsSolveLioStaff && !ApplicationData.IsWorkStation || HasFeature(Feature.DeleteFilesAfterUploading)));
+							(BuildType.Online == BuildOnlineEnum.NotOnline && (IsSolveLioStaff && !ApplicationData.IsWorkStation || HasFeature(Feature.RemoveAfterUpload)));
 
 				case AvailableEnum.RenameEstimatesAll:
 					return AvailableOverrides.RenameEstimatesAll ?? HasPrivilege(PrivilegeEnum.RenameEstimatesAll);
@@ -2255,7 +2256,7 @@ namespace Core.Interface.ITables
 
 				case AvailableEnum.ReportEditor:
 					return AvailableOverrides.ReportEditor ??
-							(HasPrivilege(PrivilegeEnum.EditReportTemplates) && !HasFeature(Feature.DisableReportEditor) && BuildType.Online == BuildOnlineEnum.Offline);
+							(HasPrivilege(PrivilegeEnum.EditReports) && !HasFeature(Feature.NoReportEditor) && BuildType.Online == BuildOnlineEnum.NotOnline);
 				case AvailableEnum.RepriceEstimatesAll:
 					return AvailableOverrides.RepriceEstimatesAll ?? HasPrivilege(PrivilegeEnum.RepriceEstimatesAll);
 				case AvailableEnum.RepriceEstimatesUser:
@@ -2265,13 +2266,13 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.RequestAssignment ?? (!IsRemodelerProduct);
 				case AvailableEnum.RequestDataFromXNet:
 					return AvailableOverrides.RequestDataFromXNet ??
-							(HasPrivilege(PrivilegeEnum.RequestDataFromXNet) && !IsDemo);
+							(HasPrivilege(PrivilegeEnum.XferRequPL) && !IsDemo);
 				case AvailableEnum.RequireOverrideReason:
 					return AvailableOverrides.RequireOverrideReason ?? !HasFeature(Feature.DoNotRequireOverrideReason);
 				case AvailableEnum.ResetQualityReviewAvailable:
 					return AvailableOverrides.ResetQualityReviewAvailable ?? !IsSolveLioStaff;
 				case AvailableEnum.ResetStatusOnAsgn:
-					return AvailableOverrides.ResetStatusOnAsgn ?? !HasFeature(Feature.ResetStatusOnAsgn); // note this will be a default on, and is an exception for a toggled feature
+					return AvailableOverrides.ResetStatusOnAsgn ?? !HasFeature(Feature.DontResetStatusOnAsgn); // note this will be a default on, and is an exception for a toggled feature
 				case AvailableEnum.RestoreArchivedPriceList:
 					return AvailableOverrides.RestoreArchivedPriceList ?? true;
 				case AvailableEnum.RFTEditorHelp:
@@ -2289,13 +2290,13 @@ namespace Core.Interface.ITables
 							OnKeyCode((int)Keys.EagleView) && InstanceProduct != BuildProductEnum.Global;
 				case AvailableEnum.RequestDataFromGeoEstimator:
 					return AvailableOverrides.RequestDataFromGeoEstimator ??
-							HasFeature(Feature.RequestDataFromGeoEstimator) && OnKeyCode((int)Keys.ROOF_GEOESTIMATOR_TAB) && InstanceProduct != BuildProductEnum.Global;
+							HasFeature(Feature.GeoEstimatorRequest) && OnKeyCode((int)Keys.ROOF_GEOESTIMATOR_TAB) && InstanceProduct != BuildProductEnum.Global;
 				case AvailableEnum.RunServerScheduler:
 					return AvailableOverrides.RunServerScheduler ?? HasPrivilege(PrivilegeEnum.RunServerScheduler);
 				case AvailableEnum.Salvage:
 					return AvailableOverrides.Salvage ?? !IsRemodelerProduct;
 				case AvailableEnum.SalvageRetentionPerItem:
-					return AvailableOverrides.SalvageRetentionPerItem ?? HasFeature(Feature.SalvageRetentionPerItem);
+					return AvailableOverrides.SalvageRetentionPerItem ?? HasFeature(Feature.SalvRetPerItem);
 				case AvailableEnum.SampleEstRpt:
 					return AvailableOverrides.SampleEstRpt ?? ProfileCode == "72";
 				case AvailableEnum.SaveIterationInEst:
@@ -2305,14 +2306,14 @@ namespace Core.Interface.ITables
 					// a database other than the installed one.
 					return AvailableOverrides.Scheduler ??
 							!IsDemo && Paths.DataPathOverride.Length == 0 && // always disable the scheduler when attempting to run a msregistered xact application. It will either screw up your production db, or access the temp db.
-									(HasPrivilege(PrivilegeEnum.XactNet) || HasPrivilege(PrivilegeEnum.SendEstimatesToXactNet));
+									(HasPrivilege(PrivilegeEnum.XactNet) || HasPrivilege(PrivilegeEnum.XferSend));
 
 				case AvailableEnum.SecuritySetup:
 					return AvailableOverrides.SecuritySetup ?? CompanyType != CompanyTypeEnum.SolveLio && (int)CompanyType != 233 &&
 							(HasPrivilege(PrivilegeEnum.ViewSecurityGroups) || HasPrivilege(PrivilegeEnum.ModifySecurityGroups));
 
 				case AvailableEnum.SendEnglishReports:
-					return AvailableOverrides.SendEnglishReports ?? !HasFeature(Feature.CDAllowToReturnEnglish);
+					return AvailableOverrides.SendEnglishReports ?? !HasFeature(Feature.DoNotSendEnglishReports);
 
 				case AvailableEnum.SendOnCompleteOption:
 					return AvailableOverrides.SendOnCompleteOption ?? CompanyType == CompanyTypeEnum.SolveLio;
@@ -2345,7 +2346,7 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.ShowUsersButtonInControlCenterToolStrip ?? IsSolveLioStaff;
 
 				case AvailableEnum.SignatureCapture:
-					return AvailableOverrides.SignatureCapture ?? HasFeature(Feature.SignatureCaptureOnlineRoofAgreement);
+					return AvailableOverrides.SignatureCapture ?? HasFeature(Feature.SignatureCapture);
 				case AvailableEnum.SketchFineTuneByFeature:
 					return AvailableOverrides.SketchFineTuneByFeature ?? (InstanceProduct != BuildProductEnum.Global);
 
@@ -2361,14 +2362,14 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.SketchRoofExport ?? OnKeyCode((int)Keys.ROOF_SKETCH_EXPORT);
 
 				case AvailableEnum.SketchSymbolsList:
-					return AvailableOverrides.SketchSymbolsList ?? !HasFeature(Feature.DoNotShowSketchSymbolsList);
+					return AvailableOverrides.SketchSymbolsList ?? !HasFeature(Feature.HidbrimeRelSymbolsList);
 
 				case AvailableEnum.SketchUploadToGallery:
-					return AvailableOverrides.SketchUploadToGallery ?? HasFeature(Feature.SketchUploadToGallery);
+					return AvailableOverrides.SketchUploadToGallery ?? HasFeature(Feature.SketchGallery);
 				case AvailableEnum.SpeechRecognitionAllowed:
-					return AvailableOverrides.SpeechRecognitionAllowed ?? BuildType.Online == BuildOnlineEnum.Offline;
+					return AvailableOverrides.SpeechRecognitionAllowed ?? BuildType.Online == BuildOnlineEnum.NotOnline;
 				case AvailableEnum.SpellChecker:
-					return AvailableOverrides.SpellChecker ?? Cultures.Current != Cultures.Dutch_NL;
+					return AvailableOverrides.SpellChecker ?? Cultures.Current != SysLang.CULTURE_DUTCH_NL;
 				case AvailableEnum.SquareYardsVariable:
 					return AvailableOverrides.SquareYardsVariable ?? (InstanceProduct != BuildProductEnum.Global);
 				case AvailableEnum.StatusCardInAdmin:
@@ -2386,29 +2387,29 @@ namespace Core.Interface.ITables
 				case AvailableEnum.TagsInPL:
 					return AvailableOverrides.TagsInPL ?? InstanceProduct == BuildProductEnum.Global;
 				case AvailableEnum.TemplateEditButton:
-					return AvailableOverrides.TemplateEditButton ?? !HasFeature(Feature.UseFile1stRBAsStyleForOfficeTemplates);
+					return AvailableOverrides.TemplateEditButton ?? !HasFeature(Feature.HideEditButtonInTemplateDocumentSection);
 				case AvailableEnum.TemplatePath:
-					return AvailableOverrides.TemplatePath ?? !HasFeature(Feature.UseFile1stRBAsStyleForOfficeTemplates);
+					return AvailableOverrides.TemplatePath ?? !HasFeature(Feature.HideEditButtonInTemplateDocumentSection);
 				case AvailableEnum.TempProjectName:
 					return AvailableOverrides.TempProjectName ??
 							InstanceProduct != BuildProductEnum.Global && !IsAvailable(AvailableEnum.FormattedProjectNames);
 
 				case AvailableEnum.ThirdPartyCommunicate:
-					return AvailableOverrides.ThirdPartyCommunicate ?? HasFeature(Feature.ThirdPartyCommunication);
+					return AvailableOverrides.ThirdPartyCommunicate ?? HasFeature(Feature.ThirdPartyCommunicate);
 				case AvailableEnum.TimeAndMaterial:
 					return AvailableOverrides.TimeAndMaterial ?? HasFeature(Feature.TimeAndMaterial) && (OnKeyCode((int)Keys.TIME_N_MATERIAL) || IsRemodelerProduct);
 
 				case AvailableEnum.TOLIfEmptyOnAsgn:
-					return AvailableOverrides.TOLIfEmptyOnAsgn ?? HasFeature(Feature.TOLIfEmptyOnAsgn) && BuildType.Online == BuildOnlineEnum.Offline;
+					return AvailableOverrides.TOLIfEmptyOnAsgn ?? HasFeature(Feature.EnableTOLIfEmptyOnAsgn) && BuildType.Online == BuildOnlineEnum.NotOnline;
 				case AvailableEnum.TolListSelectOnly:
-					return AvailableOverrides.TolListSelectOnly ?? HasFeature(Feature.TOLListSelectOnly) || CompanyType == CompanyTypeEnum.SolveLio;
+					return AvailableOverrides.TolListSelectOnly ?? HasFeature(Feature.TolListSelectOnly) || CompanyType == CompanyTypeEnum.SolveLio;
 				case AvailableEnum.TolModifiable:
 					// The result is the feature flag itself; the name of the flag and the name of
 					// the entry read opposite ways.
-					return AvailableOverrides.TolModifiable ?? HasFeature(Feature.DisableTypeOfLossModification);
+					return AvailableOverrides.TolModifiable ?? HasFeature(Feature.TolModifiable);
 
 				case AvailableEnum.TotalLoss:
-					return AvailableOverrides.TotalLoss ?? HasFeature(Feature.TotalLoss);
+					return AvailableOverrides.TotalLoss ?? HasFeature(Feature.ShowTotalLoss);
 
 				case AvailableEnum.TrackSupplementCorrection:
 					return AvailableOverrides.TrackSupplementCorrection ?? HasFeature(Feature.TrackSupplementCorrection);
@@ -2416,7 +2417,7 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.TxtReport ??
 							(ProfileCode != "2T" && InstanceProduct != BuildProductEnum.Global);
 				case AvailableEnum.TypeOfEst:
-					return AvailableOverrides.TypeOfEst ?? HasFeature(Feature.TypeOfEstimate);
+					return AvailableOverrides.TypeOfEst ?? HasFeature(Feature.TypeOfEst);
 
 				case AvailableEnum.EstTitle:
 					return AvailableOverrides.EstTitle ?? (IsRemodelerProduct);
@@ -2436,12 +2437,12 @@ namespace Core.Interface.ITables
 				case AvailableEnum.UKTimeZone:
 					return AvailableOverrides.UKTimeZone ?? InstanceProduct == BuildProductEnum.Global;
 				case AvailableEnum.UnderwritingChecklist:
-					return AvailableOverrides.UnderwritingChecklist ?? HasFeature(Feature.UnderwritingChecklist);
+					return AvailableOverrides.UnderwritingChecklist ?? HasFeature(Feature.Checklist);
 
 				case AvailableEnum.UploadDiscountedItems:
 					return AvailableOverrides.UploadDiscountedItems ?? ProfileCode == "2T";
 				case AvailableEnum.UploadInProgressProj:
-					return AvailableOverrides.UploadInProgressProj ?? HasFeature(Feature.SendInProgressProjects);
+					return AvailableOverrides.UploadInProgressProj ?? HasFeature(Feature.UploadInProgressProj);
 				case AvailableEnum.UploadPriceList:
 					return AvailableOverrides.UploadPriceList ?? (!IsDemo);
 				case AvailableEnum.UploadProjects:
@@ -2461,9 +2462,9 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.UsersOptionOnCCToolBar ?? (IsSolveLioStaff && IsAvailable(AvailableEnum.UsersOption));
 				//Case 20888: Instance Settings > Options page needs panel for selecting valid tax jurisdiction selection when printing multiple locations on the same estimate...
 				case AvailableEnum.ValidTaxJurisdictionToPrint:
-					return AvailableOverrides.ValidTaxJurisdictionToPrint ?? (IsSolveLioStaff || HasFeature(Feature.TaxJurisdictionToPrint));
+					return AvailableOverrides.ValidTaxJurisdictionToPrint ?? (IsSolveLioStaff || HasFeature(Feature.ValidTaxJurisdictionToPrint));
 				case AvailableEnum.ValuationModules:
-					return AvailableOverrides.ValuationModules ?? (HasValuations && InstanceProduct != BuildProductEnum.Global && HasPrivilege(PrivilegeEnum.SoldeFen) && !IsRemodelerProduct && BuildType.Online == BuildOnlineEnum.Offline);
+					return AvailableOverrides.ValuationModules ?? (HasValuations && InstanceProduct != BuildProductEnum.Global && HasPrivilege(PrivilegeEnum.SoldeFen) && !IsRemodelerProduct && BuildType.Online == BuildOnlineEnum.NotOnline);
 
 				case AvailableEnum.VendorInvoices:
 					return AvailableOverrides.VendorInvoices ?? HasFeature(Feature.VendorInvoices);
@@ -2477,7 +2478,7 @@ namespace Core.Interface.ITables
 				case AvailableEnum.ViewSecurityGroups:
 					return AvailableOverrides.ViewSecurityGroups ?? HasPrivilege(PrivilegeEnum.ViewSecurityGroups);
 				case AvailableEnum.ViewSmartObjectsAll:
-					return AvailableOverrides.ViewSmartObjectsAll ?? HasPrivilege(PrivilegeEnum.ViewSmartObjectsAll);
+					return AvailableOverrides.ViewSmartObjectsAll ?? HasPrivilege(PrivilegeEnum.ViewAllSmartObjects);
 				case AvailableEnum.ViewSystemSetup:
 					return AvailableOverrides.ViewSystemSetup ?? HasPrivilege(PrivilegeEnum.ViewSystemSetup);
 				case AvailableEnum.ViewUserSetup:
@@ -2492,10 +2493,10 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.WorkOrder ?? HasFeature(Feature.WorkOrder);
 
 				case AvailableEnum.XactContentsCollaboration:
-					return AvailableOverrides.XactContentsCollaboration ?? !HasFeature(Feature.NoXactContentsCollaboration);
+					return AvailableOverrides.XactContentsCollaboration ?? !HasFeature(Feature.DisableXactContentsCollaboration);
 				case AvailableEnum.XactInfo:
 					return AvailableOverrides.XactInfo ??
-							(HasFeature(Feature.XactInfo) && !IsRemodelerProduct && BuildType.Online == BuildOnlineEnum.Offline);
+							(HasFeature(Feature.XactInfoCollaboration) && !IsRemodelerProduct && BuildType.Online == BuildOnlineEnum.NotOnline);
 				case AvailableEnum.XactNet:
 					return AvailableOverrides.XactNet ?? HasPrivilege(PrivilegeEnum.XactNet);
 				case AvailableEnum.XactNetHelp:
@@ -2505,39 +2506,39 @@ namespace Core.Interface.ITables
 				case AvailableEnum.SoldeFen:
 					return AvailableOverrides.SoldeFen ?? HasPrivilege(PrivilegeEnum.SoldeFen);
 				case AvailableEnum.SoldefenModule:
-					return AvailableOverrides.SoldefenModule ?? !HasFeature(Feature.OfflineSoldeFenModule);
+					return AvailableOverrides.SoldefenModule ?? !HasFeature(Feature.NoSoldefenModule);
 
 				//  "XCC" + object you are suppressing, access the appropriate UI for that object
 
 				case AvailableEnum.XCCHideAdjusterEmail:
-					return AvailableOverrides.XCCHideAdjusterEmail ?? HasFeature(Feature.HideAdjusterEmail);
+					return AvailableOverrides.XCCHideAdjusterEmail ?? HasFeature(Feature.XCCHideAdjusterEmail);
 				case AvailableEnum.XCCHideEmailText:
-					return AvailableOverrides.XCCHideEmailText ?? HasFeature(Feature.HideEmailMenuItemText);
+					return AvailableOverrides.XCCHideEmailText ?? HasFeature(Feature.XCCHideEmailText);
 				case AvailableEnum.XCCInsuredEmail:
-					return AvailableOverrides.XCCInsuredEmail ?? !HasFeature(Feature.NoNotifyInsured);
+					return AvailableOverrides.XCCInsuredEmail ?? !HasFeature(Feature.XCCHideInsuredEmail);
 
 				case AvailableEnum.XferDelete:
-					return AvailableOverrides.XferDelete ?? HasPrivilege(PrivilegeEnum.DeleteObjects);
+					return AvailableOverrides.XferDelete ?? HasPrivilege(PrivilegeEnum.XferDelete);
 				case AvailableEnum.XferPublish:
 					// Publishing needs owned profiles and an online or hybrid build.
-					return AvailableOverrides.XferPublish ?? HasPrivilege(PrivilegeEnum.PublishToXactNet) && OwnedProfiles.Count != 0 && !(BuildType.Online == BuildOnlineEnum.Offline);
+					return AvailableOverrides.XferPublish ?? HasPrivilege(PrivilegeEnum.XferPublish) && OwnedProfiles.Count != 0 && !(BuildType.Online == BuildOnlineEnum.NotOnline);
 				case AvailableEnum.XferRecv:
-					return AvailableOverrides.XferRecv ?? HasPrivilege(PrivilegeEnum.ImportFromXactNet);
+					return AvailableOverrides.XferRecv ?? HasPrivilege(PrivilegeEnum.XferRecv);
 				case AvailableEnum.XferRequPL:
-					return AvailableOverrides.XferRequPL ?? HasPrivilege(PrivilegeEnum.RequestDataFromXNet) && !IsDemo && !IsAvailable(AvailableEnum.IsLimitedAccess);
+					return AvailableOverrides.XferRequPL ?? HasPrivilege(PrivilegeEnum.XferRequPL) && !IsDemo && !IsAvailable(AvailableEnum.IsLimitedAccess);
 				case AvailableEnum.XferSend:
-					return AvailableOverrides.XferSend ?? HasPrivilege(PrivilegeEnum.SendEstimatesToXactNet) && !IsDemo;
+					return AvailableOverrides.XferSend ?? HasPrivilege(PrivilegeEnum.XferSend) && !IsDemo;
 
 				case AvailableEnum.XMLContentsImport:
 					return AvailableOverrides.XMLContentsImport ?? HasFeature(Feature.XMLContentsImport);
 				case AvailableEnum.XVEmptyDataWarning:
 					return AvailableOverrides.XVEmptyDataWarning ?? IsSolveLioStaff;
 				case AvailableEnum.ZipcodeEnabledForAsgn:
-					return AvailableOverrides.ZipcodeEnabledForAsgn ?? HasFeature(Feature.ZipcodeEnabledForAsgn);
+					return AvailableOverrides.ZipcodeEnabledForAsgn ?? HasFeature(Feature.EnableZipcodeForAsgn);
 
 				case AvailableEnum.Valuation360:
 					return AvailableOverrides.Valuation360 ?? OnKeyCode((int)Keys.VALUATION360) && HasValuations && InstanceProduct != BuildProductEnum.Global && !IsRemodelerProduct &&
-							BuildType.Online != BuildOnlineEnum.Offline && HasPrivilege(PrivilegeEnum.SoldeFen);
+							BuildType.Online != BuildOnlineEnum.NotOnline && HasPrivilege(PrivilegeEnum.SoldeFen);
 
 				// Unlisted values are unavailable.
 				default:

@@ -223,7 +223,7 @@ namespace Core.Interface.ITables
         // writing the fields directly.
         var cs = new CoreStateBase(tables);
         cs.SetBaseInstance(BaseInstance);
-        if (!cs.Save(saveOrig: true, saveState: true, clearState: clearAfterSave, reason: out reason))
+        if (!cs.Save(userData: true, profileData: true, clearAfterSave: clearAfterSave, reason: out reason))
           return false;
       }
       reason = null;
@@ -239,7 +239,7 @@ namespace Core.Interface.ITables
     /// </summary>
     public override void Serialize(Dictionary<string, object> properties, SerializeFlags flags)
     {
-      var deltaPropertiesOnly = SysMath.IsFlagOn((uint)flags, (uint)SerializeFlags.DeltaPropertiesOnly);
+      var deltaPropertiesOnly = SysMath.IsFlagOn((uint)flags, (uint)SerializeFlags.SkipIfUnchanged);
       properties["BaseInstance"] = BaseInstance.ToString();
       properties["Identity"] = Identity;
       // Delta mode writes only the key fields, because this cache keeps no original copies to
@@ -419,7 +419,7 @@ namespace Core.Interface.ITables
       {
         var cs = new CoreStateBase(tables);
         cs.SetInstance(Instance);
-        if (!cs.Save(saveOrig: true, saveState: true, clearState: clearAfterSave, reason: out reason))
+        if (!cs.Save(userData: true, profileData: true, clearAfterSave: clearAfterSave, reason: out reason))
           return false;
       }
       reason = null;
@@ -433,8 +433,8 @@ namespace Core.Interface.ITables
     /// </summary>
     public override void Serialize(Dictionary<string, object> properties, SerializeFlags flags)
     {
-      var deltaPropertiesOnly = SysMath.IsFlagOn((uint) flags, (uint) SerializeFlags.DeltaPropertiesOnly);
-      var fullPropertiesOnly = SysMath.IsFlagOn((uint)flags, (uint)SerializeFlags.FullPropertiesOnly);
+      var deltaPropertiesOnly = SysMath.IsFlagOn((uint) flags, (uint) SerializeFlags.SkipIfUnchanged);
+      var fullPropertiesOnly = SysMath.IsFlagOn((uint)flags, (uint)SerializeFlags.SkipOriginals);
       properties["Instance"] = Instance.ToString();
       properties["Identity"] = Identity;
       // In full mode (FullPropertiesOnly), the original copies are left out. In delta mode,
@@ -448,7 +448,7 @@ namespace Core.Interface.ITables
     /// </summary>
     public override void Deserialize(Dictionary<string, object> properties, DeserializeFlags flags)
     {
-      var resetOrig = SysMath.IsFlagOn((uint)flags, (uint)DeserializeFlags.ResetOrigs);
+      var resetOrig = SysMath.IsFlagOn((uint)flags, (uint)DeserializeFlags.ResetOriginals);
       // Deserialize the key data elements.
       Instance = Convert.ToInt32(properties["Instance"]);
       // A missing Identity throws. A non-string value becomes null rather than throwing, unlike

@@ -39,6 +39,8 @@ namespace Core.Interface.ITables {
 		private TranslationCodeAndDescPair _expenses;
 		private TranslationStringPair _sketchItemDefs;
 		private TranslationStringPair _miscSels;
+		private TranslationStringPair _sketchSymbols;
+		private TranslationStringPair _sketchSymbolCategories;
 		protected TranslationStringPair _ihEldaVio;
 		protected string _culture;
 		private readonly IGlobalData _globalData;
@@ -138,6 +140,8 @@ namespace Core.Interface.ITables {
     public TranslationStringPair MiscStrs                {get {return _miscStrs;}}
     public TranslationStringPair SketchItemDefs          {get {return _sketchItemDefs;}}
     public TranslationStringPair MiscSels                {get {return _miscSels;}}
+    public TranslationStringPair SketchSymbols           { get { return _sketchSymbols; } }
+    public TranslationStringPair SketchSymbolCategories  { get { return _sketchSymbolCategories; } }
     public string DivTypeMAT { get; private set; }
     public string DivTypeRLB { get; private set; }
     public string DivTypeHLB { get; private set; }
@@ -167,42 +171,44 @@ namespace Core.Interface.ITables {
 			bool flagStrings = DebugResourceManager.FlagStrings;
 			DebugResourceManager.FlagStrings = false;
 
-			pricingTransDoc.Cats.BuildHashTables(ref _cats, false);
-			pricingTransDoc.BurdenTaxes.BuildHashTables(ref _burdenTaxes, false);
-			pricingTransDoc.SalesTaxes.BuildHashTables(ref _salesTaxes, false);
-			pricingTransDoc.Descs.BuildHashTables(ref _descs, false);
+			pricingTransDoc.Cats.BuildHashTables(out _cats, false);
+			pricingTransDoc.BurdenTaxes.BuildHashTables(out _burdenTaxes, false);
+			pricingTransDoc.SalesTaxes.BuildHashTables(out _salesTaxes, false);
+			pricingTransDoc.Descs.BuildHashTables(out _descs, false);
 
 			DebugResourceManager.FlagStrings = flagStrings;
 
-			xm8TransDoc.Vars.BuildHashTables(ref _vars, false);
-			xm8TransDoc.Coverages.BuildHashTables(ref _covs, false);
+			xm8TransDoc.Vars.BuildHashTables(out _vars, false);
+			xm8TransDoc.Coverages.BuildHashTables(out _covs, false);
 			// Only the TOL table is built with the unique-code variant, which matches the
 			// different type of _tols.
-			xm8TransDoc.TOLs.BuildHashTablesUniqueCode(ref _tols, true);
-			xm8TransDoc.JobInfos.BuildHashTables(ref _jobInfos, true);
-			xm8TransDoc.Grps.BuildHashTables(ref _grps, true);
-			xm8TransDoc.Subrooms.BuildHashTables(ref _subrooms, false);
-			xm8TransDoc.AdditionalCharges.BuildHashTables(ref _additionalCharges, false);
-			xm8TransDoc.IHs.BuildHashTables(ref _ihs, false);
-			xm8TransDoc.ItemPrefixes.BuildHashTables(ref _itemPrefixes, false);
-			xm8TransDoc.DimShapes.BuildHashTables(ref _dimShapes, false);
-			xm8TransDoc.AddressTypes.BuildHashTables(ref _addressTypes, false);
-			xm8TransDoc.PhoneTypes.BuildHashTables(ref _phoneTypes, false);
-			xm8TransDoc.SuppReasons.BuildHashTables(ref _suppReasons, false);
-			xm8TransDoc.SketchTemplates.BuildHashTables(ref _sketchTemplates, false);
-			xm8TransDoc.TagTypes.BuildHashTables(ref _tagTypes, false);
-			xm8TransDoc.CalcFormulas.BuildHashTables(ref _calcFormulas, true);
-			xm8TransDoc.Tokens.BuildHashTables(ref _tokens, true);
-			xm8TransDoc.Macros.BuildHashTables(ref _macros, true);
-			xm8TransDoc.MiscStrs.BuildHashTables(ref _miscStrs, false);
-			xm8TransDoc.SimpleItems.BuildHashTables(ref _simpleItems, false);
-			xm8TransDoc.Expenses.BuildHashTables(ref _expenses, true);
-			xm8TransDoc.SecurityGrpsCodes.BuildHashTables(ref _securityGrpsCodes, true);
-			xm8TransDoc.SecurityGrps.BuildHashTables(ref _securityGrps, false);
-			xm8TransDoc.Acts.BuildHashTables(ref _acts, true);
-			xm8TransDoc.Units.BuildHashTables(ref _units, true);
-			xm8TransDoc.SketchItemDefs.BuildHashTables(ref _sketchItemDefs, false);
-			xm8TransDoc.MiscSels.BuildHashTables(ref _miscSels, false);
+			xm8TransDoc.TOLs.BuildHashTablesUniqueCode(out _tols, true);
+			xm8TransDoc.JobInfos.BuildHashTables(out _jobInfos, true);
+			xm8TransDoc.Grps.BuildHashTables(out _grps, true);
+			xm8TransDoc.Subrooms.BuildHashTables(out _subrooms, false);
+			xm8TransDoc.AdditionalCharges.BuildHashTables(out _additionalCharges, false);
+			xm8TransDoc.IHs.BuildHashTables(out _ihs, false);
+			xm8TransDoc.ItemPrefixes.BuildHashTables(out _itemPrefixes, false);
+			xm8TransDoc.DimShapes.BuildHashTables(out _dimShapes, false);
+			xm8TransDoc.AddressTypes.BuildHashTables(out _addressTypes, false);
+			xm8TransDoc.PhoneTypes.BuildHashTables(out _phoneTypes, false);
+			xm8TransDoc.SuppReasons.BuildHashTables(out _suppReasons, false);
+			xm8TransDoc.SketchTemplates.BuildHashTables(out _sketchTemplates, false);
+			xm8TransDoc.TagTypes.BuildHashTables(out _tagTypes, false);
+			xm8TransDoc.CalcFormulas.BuildHashTables(out _calcFormulas, true);
+			xm8TransDoc.Tokens.BuildHashTables(out _tokens, true);
+			xm8TransDoc.Macros.BuildHashTables(out _macros, true);
+			xm8TransDoc.MiscStrs.BuildHashTables(out _miscStrs, false);
+			xm8TransDoc.SimpleItems.BuildHashTables(out _simpleItems, false);
+			xm8TransDoc.Expenses.BuildHashTables(out _expenses, true);
+			xm8TransDoc.SecurityGrpsCodes.BuildHashTables(out _securityGrpsCodes, true);
+			xm8TransDoc.SecurityGrps.BuildHashTables(out _securityGrps, false);
+			xm8TransDoc.Acts.BuildHashTables(out _acts, true);
+			xm8TransDoc.Units.BuildHashTables(out _units, true);
+			xm8TransDoc.SketchItemDefs.BuildHashTables(out _sketchItemDefs, false);
+			xm8TransDoc.MiscSels.BuildHashTables(out _miscSels, false);
+			xm8TransDoc.SketchSymbols.BuildHashTables(out _sketchSymbols, false);
+			xm8TransDoc.SketchSymbolCategories.BuildHashTables(out _sketchSymbolCategories, false);
 
 			// Switched off again for the remaining pricing-document tables, then restored once
 			// more. Any table added here belongs on the matching side of this toggle.
@@ -266,16 +272,16 @@ namespace Core.Interface.ITables {
 			// If the translation doesn't have the div type, the div type has not been translated so
 			// this would cause a problem locating them if not translated by the import. Sigh...
 			if (DivTypeMAT.Length == 0) {
-				DivTypeMAT = DivType.GetDivString(DivTypeEnum.Mat);
+				DivTypeMAT = DivType.GetDivString(DivTypeEnum.Material);
 			}
 			if (DivTypeRLB.Length == 0) {
-				DivTypeRLB = DivType.GetDivString(DivTypeEnum.RetLab);
+				DivTypeRLB = DivType.GetDivString(DivTypeEnum.Labor);
 			}
 			if (DivTypeHLB.Length == 0) {
-				DivTypeHLB = DivType.GetDivString(DivTypeEnum.HOLab);
+				DivTypeHLB = DivType.GetDivString(DivTypeEnum.HomeownerLabor);
 			}
 			if (DivTypeEQU.Length == 0) {
-				DivTypeEQU = DivType.GetDivString(DivTypeEnum.Equ);
+				DivTypeEQU = DivType.GetDivString(DivTypeEnum.Equipment);
 			}
 		}
 

@@ -23,5 +23,9 @@ namespace Core.Interface.ITables
 		/// Resolves to 2, since 1 shifted left by 1 is 2.
 		/// </summary>
 		ResetOriginals = 0x1 << 1,
+		/// <summary>
+		/// The state comes from the ERP link (the counterpart of SerializeFlags.ForERP).
+		/// </summary>
+		ForERP = 0x1 << 2,
 	}
 }

@@ -34,7 +34,7 @@ namespace Core.Interface.ITables
     {
       get
       {
-        if (BuildType.Online == BuildOnlineEnum.Online)
+        if (BuildType.Online == BuildOnlineEnum.OnlineServer)
           return _featureCaches1;
         else
           return _featureCaches;

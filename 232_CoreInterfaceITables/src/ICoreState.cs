@@ -125,6 +125,8 @@ namespace Core.Interface.ITables
 		ChangesEstimateTotalCollectionDoc ChangesEstimateTotalCollection { get; }
 		SecurityMasterDoc   SecurityMasterDoc   { get; }
 		UserRecord          UserRecord          { get; }
+		/// <summary>The signed-in user's xid (0 without a user record); 243's copy of the interface has it.</summary>
+		long                UserXid             { get; }
 		SmartListsDoc       SmartListsDoc       { get; }
 		LastUsedProjectsDoc LastUsedProjectsDoc { get; }
 		XcoSmartListsDoc    XcoCcSmartListsDoc  { get; }

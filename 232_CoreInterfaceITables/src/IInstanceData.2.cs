@@ -41,7 +41,7 @@ namespace Core.Interface.ITables
         /// </summary>
         public override int Compare(ITableKey other, FieldsToCompareEnum fields, StringComparison comparisonType = StringComparison.Ordinal)
         {
-            if (fields == FieldsToCompareEnum.DataFieldsOnly)
+            if (fields == FieldsToCompareEnum.All)
             {
                 var d = other as InstanceDataData;
                 if (d == null)
@@ -175,7 +175,7 @@ namespace Core.Interface.ITables
 
         public override int Compare(ITableKey other, FieldsToCompareEnum fields, StringComparison comparisonType = StringComparison.Ordinal)
         {
-            if (fields == FieldsToCompareEnum.DataFieldsOnly)
+            if (fields == FieldsToCompareEnum.All)
             {
                 var d = other as InstanceDataRecord;
                 if (d == null)
@@ -228,7 +228,7 @@ namespace Core.Interface.ITables
         /// </summary>
         string CRCText => $"{Instance}|{Xid}|{Type}|{Code}|{Desc}";
 
-        string CRC => Sys.CRCClass.GetCRC(CRCText).ToString();
+        string CRC => Sys.CRCClass.GetCRC(CRCText, 0).ToString();
 
         /// <summary>
         /// Replaces the whole document with a text document holding only the checksum.
@@ -262,7 +262,7 @@ namespace Core.Interface.ITables
         public List<string> Codes;
 
         public InstanceDataFilter() { }
-        public InstanceDataFilter(InstanceDataFilter peer) : base(peer)
+        public InstanceDataFilter(InstanceDataFilter peer) : base(peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false)
         {
             if (peer == null)
                 return;

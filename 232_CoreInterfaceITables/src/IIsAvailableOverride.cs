@@ -5,7 +5,6 @@ using Core.Data.Res;
 using Core.Sys;
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 using Jalterel.Core.Project;
 
 namespace Core.Interface.ITables
@@ -212,7 +211,7 @@ namespace Core.Interface.ITables
                 return false;
             }
 
-            if (Get(name.ToString(), ref doc))
+            if (Get(name.ToString(), out doc))
             {
                 _lookup[name] = doc;
                 return doc.HasOverrideValue(instance, companyType, profile, out value);

@@ -120,7 +120,7 @@ namespace Core.Interface.ITables
 
         public ProfileListFilter() { }
 
-        public ProfileListFilter(ProfileListFilter peer) : base(peer)
+        public ProfileListFilter(ProfileListFilter peer) : base(peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false, peer?.Profile)
         {
             if (peer == null)
                 return;

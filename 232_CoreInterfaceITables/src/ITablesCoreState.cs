@@ -116,6 +116,7 @@ namespace Core.Interface.ITables
     public SecurityMasterDoc SecurityMasterDoc { get { return CoreStateBase.SecurityMasterDoc; } }
 
     public UserRecord UserRecord { get { return CoreStateBase.UserRecord; } }
+    public long UserXid => CoreStateBase.UserXid;
 
     public SmartListsDoc SmartListsDoc { get { return CoreStateBase.SmartListsDoc; } }
 
@@ -783,7 +784,7 @@ namespace Core.Interface.ITables
             {
               string actualVersion = av.ActualVersion;
               var newValue = VersionData.JalterelVersionToXactNetVersion(actualVersion, '.');
-              newValue = VersionData.XactNetVersionToJalterelVersion(newValue);
+              newValue = VersionData.XactNetVersionToJalterelVersion(newValue, '.');
               if (newValue != actualVersion)
               {
                 av.ActualVersion = newValue;
@@ -957,11 +958,11 @@ namespace Core.Interface.ITables
         // record. Every error is collected and the loop goes on.
         if (!tbl.AddOrUpdate(null, onlineVersionIP))  // must use this method because it does not test for "isNewValue" before changing
         {
-          reasons.Add( RS.COULD_NOT_ADD_TYPE_CODE(tbl.GetName(NameStyleEnum.ErrorDisplay), onlineVersionIP.ID) );
+          reasons.Add( RS.COULD_NOT_ADD_TYPE_CODE(tbl.GetName(NameStyleEnum.Display), onlineVersionIP.ID) );
         }
         if (!tbl.Delete(onlineVersionValue, onlineVersionIP.ID))
         {
-          reasons.Add( RS.COULD_NOT_DELETE_TYPES_CODES(tbl.GetName(NameStyleEnum.ErrorDisplay), onlineVersionIP.ID) );
+          reasons.Add( RS.COULD_NOT_DELETE_TYPES_CODES(tbl.GetName(NameStyleEnum.Display), onlineVersionIP.ID) );
         }
       } //foreach
       // Errors are joined with CRLF. The result is empty and the method returns true only when

@@ -47,7 +47,7 @@ namespace Core.Interface.ITables
         /// </summary>
         public override int Compare(ITableKey other, FieldsToCompareEnum fields, System.StringComparison comparisonType = System.StringComparison.Ordinal)
         {
-            if (fields != FieldsToCompareEnum.KeyOnly)
+            if (fields != FieldsToCompareEnum.Key)
             {
                 InstanceData2SelectionItem otherSelItem = other as InstanceData2SelectionItem;
                 if (otherSelItem == null)

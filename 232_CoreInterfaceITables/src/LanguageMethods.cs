@@ -77,7 +77,7 @@ namespace Core.Interface.ITables
         {
           _recs = new List<LanguageRecord>();
 
-          IEnumerable<JoinedProfileRecord> installedProfileRecs = _coreState.CoreTables.GetInstalledProfileRecs(ApplicationEnum.ApplicationTranslate, checkAvailability: true);
+          IEnumerable<JoinedProfileRecord> installedProfileRecs = _coreState.CoreTables.GetInstalledProfileRecs(ApplicationEnum.Language, false, true);
 
           if (installedProfileRecs != null)
           {
@@ -284,7 +284,7 @@ namespace Core.Interface.ITables
       {
         _recs = new List<LanguageRecord>();
 
-        _coreState.CoreTables.GetInstalledProfileRecsAsync(ApplicationEnum.ApplicationTranslate, checkAvailability: true, onComplete: delegate(ObservableCollection<JoinedProfileRecord> recs)
+        _coreState.CoreTables.GetInstalledProfileRecsAsync(ApplicationEnum.Language, false, true, delegate(ObservableCollection<JoinedProfileRecord> recs)
         {
           if (recs != null)
           {

@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 
 using Core.Sys;
 using Core.Data;
-using Core.Data.Records;
 
 using System.Globalization;
 

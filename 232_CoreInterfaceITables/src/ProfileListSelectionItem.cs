@@ -50,7 +50,7 @@ namespace Core.Interface.ITables
         /// </summary>
         public override int Compare(ITableKey other, FieldsToCompareEnum fields, System.StringComparison comparisonType = System.StringComparison.Ordinal)
         {
-            if (fields != FieldsToCompareEnum.KeyOnly)
+            if (fields != FieldsToCompareEnum.Key)
             {
                 ProfileListSelectionItem otherSelItem = other as ProfileListSelectionItem;
                 if (otherSelItem == null)

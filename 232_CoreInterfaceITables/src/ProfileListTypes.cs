@@ -70,6 +70,9 @@ namespace Core.Interface.ITables
                     return TYPE_ADDITIONAL_COV_CONTENTS_COMMERCIAL;
                 case ProfileListType.ReservedEstimateName:
                     return TYPE_RESERVED_ESTIMATE_NAME;
+                // 243's copy adds this type, stored under this name.
+                case ProfileListType.SubCoverageHomeStructuralFema:
+                    return "SubCovStrFema";
             }
 
             return null;
@@ -116,6 +119,8 @@ namespace Core.Interface.ITables
                     return ProfileListType.AddlCoverageContentsComm;
                 case TYPE_RESERVED_ESTIMATE_NAME:
                     return ProfileListType.ReservedEstimateName;
+                case "SubCovStrFema":
+                    return ProfileListType.SubCoverageHomeStructuralFema;
             }
 
             return ProfileListType.Unknown;

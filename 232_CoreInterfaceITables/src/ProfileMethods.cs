@@ -465,7 +465,7 @@ namespace Core.Interface.ITables
 		public bool IsIDAllowed(int id)
 		{
 			// Any application; a match also has to pass IsValid(true).
-			IEnumerable<JoinedProfileRecord> recs = _coreTables.GetInstalledProfileRecs(Data.ApplicationEnum.Any, false, true);
+			IEnumerable<JoinedProfileRecord> recs = _coreTables.GetInstalledProfileRecs(Data.ApplicationEnum.None, false, true);
 
 			if (recs != null)
 			{
@@ -488,11 +488,11 @@ namespace Core.Interface.ITables
 				// Add throws if the selection items repeat an ID.
 				_allSuiteIDs = new Dictionary<int, Data.ApplicationEnum>();
 
-				List<Data.Records.ProfilesSelectionItem> items = _coreTables.Profile.GetSelectionItems(null);
+				List<ProfilesSelectionItem> items = _coreTables.Profile.GetSelectionItems(null);
 
 				if (items != null)
 				{
-					foreach (Data.Records.ProfilesSelectionItem item in items)
+					foreach (ProfilesSelectionItem item in items)
 					{
 						_allSuiteIDs.Add(item.ID, item.Application);
 					}
@@ -746,11 +746,11 @@ namespace Core.Interface.ITables
 
 		private static void AddToCaches(
 			[Sys.NotNull] ProfileMethodCacheLists lists,
-			IEnumerable<Data.Records.ProfilesSelectionItem> items)
+			IEnumerable<ProfilesSelectionItem> items)
 		{
 			if (items != null)
 			{
-				foreach (Data.Records.ProfilesSelectionItem item in items)
+				foreach (ProfilesSelectionItem item in items)
 				{
 					ProfileMethodCacheItem methodCacheItem = new ProfileMethodCacheItem(item.Code, item.Name, item.Folder);
 					AddToCaches(lists, methodCacheItem);
@@ -791,10 +791,10 @@ namespace Core.Interface.ITables
 
 			// Installed records are added before selection items, so on a duplicate key the
 			// installed record wins.
-			IEnumerable<JoinedProfileRecord> records = _coreTables.GetInstalledProfileRecs(Data.ApplicationEnum.Any, false, false, false);
+			IEnumerable<JoinedProfileRecord> records = _coreTables.GetInstalledProfileRecs(Data.ApplicationEnum.None, false, false, false);
 			AddToCaches(lists, records);
 
-			List<Data.Records.ProfilesSelectionItem> items = _coreTables.Profile.GetSelectionItems(new[]
+			List<ProfilesSelectionItem> items = _coreTables.Profile.GetSelectionItems(new[]
 			{
 				Data.ApplicationEnum.LordeVex,
 				Data.ApplicationEnum.Other
@@ -826,7 +826,7 @@ namespace Core.Interface.ITables
 			[Sys.NotNull] ProfileMethodCacheLists lists,
 			[Sys.NotNull] Action onComplete)
 		{
-			_coreTables.GetInstalledProfileRecsAsync(Data.ApplicationEnum.Any, false, false, false,
+			_coreTables.GetInstalledProfileRecsAsync(Data.ApplicationEnum.None, false, false, false,
 					delegate(ObservableCollection<JoinedProfileRecord> records)
 					{
 						// Replaces the dictionaries before filling them, so readers can briefly
@@ -839,7 +839,7 @@ namespace Core.Interface.ITables
 						{
 							Data.ApplicationEnum.LordeVex,
 							Data.ApplicationEnum.Other
-						}, delegate(ObservableCollection<Data.Records.ProfilesSelectionItem> items)
+						}, delegate(ObservableCollection<ProfilesSelectionItem> items)
 						{
 							AddToCaches(lists, items);
 							onComplete();

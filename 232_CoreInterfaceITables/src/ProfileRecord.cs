@@ -65,7 +65,7 @@ namespace Core.Interface.ITables
                 byte[] profileBytes;
 
                 // combine this CRC with the ProfileBytes
-                if (this.ProfileDoc != null && this.ProfileDoc.Save(out profileBytes, checkLegacy: false))
+                if (this.ProfileDoc != null && this.ProfileDoc.Save(out profileBytes, false))
                     crc = CRCClass.GetCRC(profileBytes, crc, isMortgageBuild);
 
                 // (on the theory that) int.Max + int.Max > uint.Max but int.Max + 1 < uint.Max,

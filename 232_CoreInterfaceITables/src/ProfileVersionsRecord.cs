@@ -31,7 +31,7 @@ namespace Core.Interface.ITables
             {
                 // the new date is in write-through UTC since dates on the server are UTC
                 _expirationDate = value == null || value.IsEmpty ? value :
-                    new XWDateTime(value.Year, value.Month, value.Day, 23, 59, 59, SaveFormat.LocalTimeSameEmbedded);
+                    new XWDateTime(value.Year, value.Month, value.Day, 23, 59, 59, SaveFormat.DateTime);
             }
         }
 

@@ -120,6 +120,9 @@ namespace Core.Interface.ITables
                     return TYPE_ALTABEX_SUITE_IDS;
                 case SharedInstanceDataType.AltaBexCompanyName:
                     return TYPE_ALTABEX_COMPANY_NAME;
+                // 243's copy adds this type, stored under this name.
+                case SharedInstanceDataType.DatabaseVersion:
+                    return "DatabaseVersion";
             }
             return null;
         }
@@ -149,6 +152,8 @@ namespace Core.Interface.ITables
                     return SharedInstanceDataType.AltaBexSuiteIDs;
                 case TYPE_ALTABEX_COMPANY_NAME:
                     return SharedInstanceDataType.AltaBexCompanyName;
+                case "DatabaseVersion":
+                    return SharedInstanceDataType.DatabaseVersion;
             }
             return SharedInstanceDataType.Unknown;
         }

@@ -113,11 +113,11 @@ namespace Core.Interface.ITables
         /// </summary>
         public string InsuredName => GetPropertyValue(PropertyID.InsuredName);
 
-        public string ClaimNumber => GetPropertyValue(PropertyID.ClaimNumber);
+        public string ClaimNumber => GetPropertyValue(PropertyID.ClaimNum);
 
         public string DisplayName => GetDisplayName();
 
-        public string FileNumber => GetPropertyValue(PropertyID.FileXref);
+        public string FileNumber => GetPropertyValue(PropertyID.FileNum);
 
         #endregion
 
@@ -144,12 +144,12 @@ namespace Core.Interface.ITables
             switch (type)
             {
                 case SmartObjectTypeEnum.Message: //  message
-                    return properties.GetValue(PropertyID.MessageSubject);
+                    return properties.GetValue(PropertyID.Subject);
 
                 default: // estimate
                     // 3.0 estimating may return an empty filename.
                     //  in that case, fall back on the workorder number.
-                    var displayName = properties.GetValue(PropertyID.Filename);
+                    var displayName = properties.GetValue(PropertyID.File);
                     if (string.IsNullOrEmpty(displayName)) displayName = properties.GetValue(PropertyID.WorkOrderNumber);
                     return displayName;
             }

@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Text;
 using System.Threading;
 using Core.Data;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Core.Data.Enums;
 using Core.Data.Res;
 using Core.Interface.IDatabase;
@@ -543,7 +543,7 @@ namespace Core.Interface.ITables
 				return false;
 
 			// The digits are converted only once the trailing letter run is known to start.
-			SysConvert.StringToInt(temp, ref piece2);
+			SysConvert.StringToInt(temp, out piece2);
 
 			while ((xx < n) && (char.IsLetter(var, xx)))
 			{
@@ -723,11 +723,11 @@ namespace Core.Interface.ITables
 			DivTypeEnum divTypeEnum = DivType.GetDivTypeEnum(realDivType, false);
 			switch (divTypeEnum)
 			{
-				case DivTypeEnum.Mat:
+				case DivTypeEnum.Material:
 					return _ddht.DivTypeMAT;
-				case DivTypeEnum.Laborrateable:
+				case DivTypeEnum.Labor:
 					return _ddht.DivTypeRLB;
-				case DivTypeEnum.LaborUnrateable:
+				case DivTypeEnum.HomeownerLabor:
 					return _ddht.DivTypeHLB;
 				case DivTypeEnum.Equipment:
 					return _ddht.DivTypeEQU;
@@ -744,13 +744,13 @@ namespace Core.Interface.ITables
 			// Compares against each localized name in turn. An unrecognized display text gives an
 			// empty string, not the input.
 			if (dispDivType == _ddht.DivTypeMAT)
-				return DivType.GetDivString(DivTypeEnum.Mat);
+				return DivType.GetDivString(DivTypeEnum.Material);
 
 			if (dispDivType == _ddht.DivTypeRLB)
-				return DivType.GetDivString(DivTypeEnum.Laborrateable);
+				return DivType.GetDivString(DivTypeEnum.Labor);
 
 			if (dispDivType == _ddht.DivTypeHLB)
-				return DivType.GetDivString(DivTypeEnum.LaborUnrateable);
+				return DivType.GetDivString(DivTypeEnum.HomeownerLabor);
 
 			if (dispDivType == _ddht.DivTypeEQU)
 				return DivType.GetDivString(DivTypeEnum.Equipment);
@@ -879,7 +879,7 @@ namespace Core.Interface.ITables
 			// keeps the scan from finding the same variable again when the translated name has a
 			// different length. Example: replacing a 2-character token with a 5-character one at
 			// position 4 makes the scan resume at 9.
-			while (Evaluator.NextUsageOfVariableInExpression(result, ref location, ref realToken))
+			while (Evaluator.NextUsageOfVariableInExpression(result, ref location, out realToken))
 			{
 				string dispToken = VarCodeToDisplay(realToken);
 				result = result.Substring(0, location) + dispToken +
@@ -902,7 +902,7 @@ namespace Core.Interface.ITables
 			string dispToken = null;
 			// The mirror of SalesTaxBaseToDisplay: each displayed variable is turned back into its
 			// real name, and the scan continues after it.
-			while (Evaluator.NextUsageOfVariableInExpression(result, ref location, ref dispToken))
+			while (Evaluator.NextUsageOfVariableInExpression(result, ref location, out dispToken))
 			{
 				string realToken = VarCodeFromDisplay(dispToken);
 				result = result.Substring(0, location) + realToken +
@@ -960,9 +960,9 @@ namespace Core.Interface.ITables
 				// The Tols tables translate the code and description as a pair, writing both
 				// through the ref arguments. The culture table then starts from the base table's
 				// output.
-				_ddhtInternational.Tols.RealToDisplay(realTOL, realDesc, ref dispTOL, ref dispDesc);
+				_ddhtInternational.Tols.RealToDisplay(realTOL, realDesc, out dispTOL, out dispDesc);
 			}
-			_ddht.Tols.RealToDisplay(dispTOL, dispDesc, ref dispTOL, ref dispDesc);
+			_ddht.Tols.RealToDisplay(dispTOL, dispDesc, out dispTOL, out dispDesc);
 			return dispTOL;
 		}
 
@@ -994,9 +994,9 @@ namespace Core.Interface.ITables
 
 			if (_ddhtInternational != null && IsCultureDerivedNonUS)
 			{
-				_ddhtInternational.Tols.RealToDisplay(realTOL, realDesc, ref dispTOL, ref dispDesc);
+				_ddhtInternational.Tols.RealToDisplay(realTOL, realDesc, out dispTOL, out dispDesc);
 			}
-			_ddht.Tols.RealToDisplay(dispTOL, dispDesc, ref dispTOL, ref dispDesc);
+			_ddht.Tols.RealToDisplay(dispTOL, dispDesc, out dispTOL, out dispDesc);
 
 			return dispDesc;
 		}
@@ -1429,7 +1429,7 @@ namespace Core.Interface.ITables
 					SimpleItemsDoc trueDoc = new SimpleItemsDoc();
 					if (result && trueDoc.Load(bytes, true))
 					{
-						foreach (var item in trueDoc)
+						foreach (SimpleItemDoc item in trueDoc)
 						{
 							displayDoc.AddUnique(SimpleItemDescToDisplay(item.ItemName));
 						}
@@ -1445,7 +1445,7 @@ namespace Core.Interface.ITables
 		{
 			// Works on a copy so the caller's display document keeps its displayed names.
 			SimpleItemsDoc trueDoc = new SimpleItemsDoc(displayDoc);
-			foreach (var item in trueDoc)
+			foreach (SimpleItemDoc item in trueDoc)
 			{
 				item.ItemName = SimpleItemDescFromDisplay(item.ItemName);
 			}
@@ -1796,7 +1796,7 @@ namespace Core.Interface.ITables
 			{
 				int location = 0;
 				string realToken = null;
-				while (Evaluator.NextUsageOfVariableInExpression(result, ref location, ref realToken))
+				while (Evaluator.NextUsageOfVariableInExpression(result, ref location, out realToken))
 				{
 					string div = null;
 					string token = null;
@@ -1804,7 +1804,7 @@ namespace Core.Interface.ITables
 
 					// A variable may carry a division and a number around its base token. Only the
 					// base token is translated; the pieces are then joined again in the same way.
-					Dim.GetVariableBreakdown(realToken, ref div, ref token, ref number);
+					Dim.GetVariableBreakdown(realToken, out div, out token, out number);
 					string dispToken = VarCodeToDisplay(token);
 					string dispVar = Dim.AssembleVariableFromBreakdown(div, dispToken, number);
 					result = result.Substring(0, location) + dispVar +
@@ -1841,13 +1841,13 @@ namespace Core.Interface.ITables
 			{
 				int location = 0;
 				string dispToken = null;
-				while (Evaluator.NextUsageOfVariableInExpression(result, ref location, ref dispToken))
+				while (Evaluator.NextUsageOfVariableInExpression(result, ref location, out dispToken))
 				{
 					string div = null;
 					string token = null;
 					int number = 0;
 
-					Dim.GetVariableBreakdown(dispToken, ref div, ref token, ref number);
+					Dim.GetVariableBreakdown(dispToken, out div, out token, out number);
 					string realToken = VarCodeFromDisplay(token);
 					string realVar = Dim.AssembleVariableFromBreakdown(div, realToken, number);
 					result = result.Substring(0, location) + realVar +
@@ -1912,6 +1912,60 @@ namespace Core.Interface.ITables
 			}
 			return realDesc;
 		}
+		// Sketch symbol names and categories go through their own tables, chained like the item
+		// definitions (243's Translator has the ToDisplay pair).
+		public string SketchSymbolToDisplay(string realName)
+		{
+			if ((_noTranslate) || (realName == null))
+				return realName;
+
+			string dispName = realName;
+			if (_ddhtInternational != null && IsCultureDerivedNonUS)
+			{
+				dispName = _ddhtInternational.SketchSymbols.RealToDisplay(dispName);
+			}
+			return _ddht.SketchSymbols.RealToDisplay(dispName);
+		}
+
+		public string SketchSymbolFromDisplay(string dispName)
+		{
+			if ((_noTranslate) || (dispName == null))
+				return dispName;
+
+			string realName = _ddht.SketchSymbols.DisplayToReal(dispName);
+			if (_ddhtInternational != null && IsCultureDerivedNonUS)
+			{
+				realName = _ddhtInternational.SketchSymbols.DisplayToReal(realName);
+			}
+			return realName;
+		}
+
+		public string SketchSymbolCategoryToDisplay(string realCategory)
+		{
+			if ((_noTranslate) || (realCategory == null))
+				return realCategory;
+
+			string dispCategory = realCategory;
+			if (_ddhtInternational != null && IsCultureDerivedNonUS)
+			{
+				dispCategory = _ddhtInternational.SketchSymbolCategories.RealToDisplay(dispCategory);
+			}
+			return _ddht.SketchSymbolCategories.RealToDisplay(dispCategory);
+		}
+
+		public string SketchSymbolCategoryFromDisplay(string dispCategory)
+		{
+			if ((_noTranslate) || (dispCategory == null))
+				return dispCategory;
+
+			string realCategory = _ddht.SketchSymbolCategories.DisplayToReal(dispCategory);
+			if (_ddhtInternational != null && IsCultureDerivedNonUS)
+			{
+				realCategory = _ddhtInternational.SketchSymbolCategories.DisplayToReal(realCategory);
+			}
+			return realCategory;
+		}
+
 		public string DeprListDescToDisplay(string realDesc)
 		{
 			if ((_noTranslate) || (realDesc == null))

@@ -44,7 +44,7 @@ namespace Core.Interface.ITables
         /// </summary>
         public override int Compare(ITableKey other, FieldsToCompareEnum fields, System.StringComparison comparisonType = System.StringComparison.Ordinal)
         {
-            if (fields != FieldsToCompareEnum.KeyOnly)
+            if (fields != FieldsToCompareEnum.Key)
             {
                 UserData2SelectionItem otherSelItem = other as UserData2SelectionItem;
                 if (otherSelItem == null)

@@ -54,7 +54,7 @@ namespace Core.Interface.ITables
         /// </summary>
         public override int Compare(ITableKey other, FieldsToCompareEnum fields, System.StringComparison comparisonType = System.StringComparison.Ordinal)
         {
-            if (fields == FieldsToCompareEnum.DataOnly)
+            if (fields == FieldsToCompareEnum.All)
             {
                 UserDataData otherSelItem = other as UserDataData;
                 if (otherSelItem == null)

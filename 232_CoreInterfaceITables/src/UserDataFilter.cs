@@ -17,7 +17,7 @@ namespace Core.Interface.ITables
 
         public UserDataFilter() { }
 
-        public UserDataFilter(UserDataFilter peer) : base(peer)
+        public UserDataFilter(UserDataFilter peer) : base(peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false, peer?.UserCode)
         {
             if (peer == null)
             {

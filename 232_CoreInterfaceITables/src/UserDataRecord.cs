@@ -62,7 +62,7 @@ namespace Core.Interface.ITables
         /// </summary>
         public override int Compare(ITableKey other, FieldsToCompareEnum fields, System.StringComparison comparisonType = System.StringComparison.Ordinal)
         {
-            if (fields == FieldsToCompareEnum.DataOnly)
+            if (fields == FieldsToCompareEnum.All)
             {
                 UserDataRecord otherRec = other as UserDataRecord;
                 if (otherRec == null)

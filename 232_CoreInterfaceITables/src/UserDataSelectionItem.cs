@@ -135,6 +135,14 @@ namespace Core.Interface.ITables
 
                 case UserDataType.WhatsNewFeatures:
                     return TYPE_WHATS_NEW_FEATURES;
+
+                // The types 243's copy adds, stored under the names it gives them.
+                case UserDataType.UserOptions:
+                    return "UserOptions";
+                case UserDataType.EstimateFiltersCriteria:
+                    return "EstFiltersCriteria";
+                case UserDataType.ScopeScriptLicense:
+                    return "ScopeScriptLicense";
 				#endregion
 
 				default:
@@ -233,6 +241,13 @@ namespace Core.Interface.ITables
 
                 case TYPE_WHATS_NEW_FEATURES:
                     return UserDataType.WhatsNewFeatures;
+
+                case "UserOptions":
+                    return UserDataType.UserOptions;
+                case "EstFiltersCriteria":
+                    return UserDataType.EstimateFiltersCriteria;
+                case "ScopeScriptLicense":
+                    return UserDataType.ScopeScriptLicense;
 				#endregion
 
 				default:

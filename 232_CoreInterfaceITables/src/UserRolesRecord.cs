@@ -65,7 +65,7 @@ namespace Core.Interface.ITables
 		{
 			var searchCols = new[]
 			                 	{
-			                 		UserRolesColumnEnum.User,
+			                 		UserRolesColumnEnum.Code,
 			                 	};
 
 			

@@ -2,6 +2,7 @@ namespace Core.Interface.ITables
 {
     using Core.Data;
     using Core.Sys;
+    using InstanceType = Core.Data.InstanceType;
     using System;
     using System.Runtime.Serialization;
 

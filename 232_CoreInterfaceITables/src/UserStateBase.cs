@@ -97,7 +97,7 @@ namespace Core.Interface.ITables
     /// <summary>
     /// Connect is reported as Estimating. Every other application is reported unchanged.
     /// </summary>
-    public ApplicationEnum Application => ApplicationData.Application != ApplicationEnum.Connect ? ApplicationData.Application : ApplicationEnum.Estimating;
+    public ApplicationEnum Application => ApplicationData.Application != ApplicationEnum.Connect ? ApplicationData.Application : ApplicationEnum.Jalterel;
 
     public int Instance => CoreTables.Instance;
 
@@ -152,7 +152,7 @@ namespace Core.Interface.ITables
     {
       get
       {
-        return GetAppPrivileges(ApplicationEnum.Estimating);
+        return GetAppPrivileges(ApplicationEnum.Jalterel);
       }
     }
 
@@ -201,6 +201,9 @@ namespace Core.Interface.ITables
       }
     }
 
+
+    /// <summary>The signed-in user's xid, 0 without a user record (as 243's copy has it).</summary>
+    public long UserXid => UserRecord?.Xid ?? 0;
 
     public UserRecord UserRecord
     {
@@ -943,7 +946,7 @@ namespace Core.Interface.ITables
     {
       // The downgrade applies only to non-local-client builds for XactNet companies. The two
       // security roles are exempt, compared without regard to case.
-      if (BuildType.Online != BuildOnlineEnum.LocalClient)
+      if (BuildType.Online != BuildOnlineEnum.OnlineClient)
       {
         if (companyType == CompanyTypeEnum.XactNet)
         {
@@ -975,7 +978,7 @@ namespace Core.Interface.ITables
           do
           {
             RoleDoc doc2 = null;
-            if (!b.Get(doc1.Code, ref doc2))
+            if (!b.Get(doc1.Code, out doc2))
             {
               return false;
             }
@@ -1074,7 +1077,7 @@ namespace Core.Interface.ITables
           else if (doc.Profile == "00")
           {
             ApplicationRoleDoc appRoleDoc = null;
-            if (userRoles.GetApplicationDoc(doc.Application, ref appRoleDoc, true))
+            if (userRoles.GetApplicationDoc(doc.Application, out appRoleDoc, true))
             {
               appRoleDoc.Roles = doc.Roles;
               appRoleDoc.Roles.Use = true;
@@ -1221,7 +1224,7 @@ namespace Core.Interface.ITables
       // App roles and pref will be inherited from the global roles and pref
       UserApplicationDoc appDoc;
       // This ensures an Estimating application doc exists before the default roles are applied.
-      userDoc.GetApplicationDoc(ApplicationEnum.Estimating, out appDoc, true);
+      userDoc.GetApplicationDoc(ApplicationEnum.Jalterel, out appDoc, true);
 
       // And role/privileges from security master
       bool alreadyMatch;
@@ -1503,7 +1506,7 @@ namespace Core.Interface.ITables
     {
       // With LoadAll, every lazily loaded document is filled first so the user cache serialises
       // all of them, not just those already used.
-      if (SysMath.IsFlagOn((uint)flags, (uint)SerializeFlags.LoadAll))
+      if (SysMath.IsFlagOn((uint)flags, (uint)SerializeFlags.LoadAllData))
         PreLoadUserStateDocs();
 
       properties["IsRemote"] = IsRemote.ToString();

@@ -67,7 +67,7 @@ namespace Core.Db.Database {
       var conditions = new WhereConditions(new WhereCondition(BaseInstanceColumn, oldValue));
       // Only primary index columns are fetched; they are enough to address each row for the update
       // below.
-      var dataSet = GetDataSet(Layout.PrimaryIndexColumns(), null, conditions, null, false, false, -1, -1);
+      var dataSet = GetDataSet(Layout.PrimaryIndexColumns(), null, conditions, null, false, false, -1, -1, null);
 
       if (dataSet == null || dataSet.Tables.Count == 0) {
         reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Display), "<all>");
@@ -141,12 +141,12 @@ namespace Core.Db.Database {
 
       // Data sets from an older layout lack "base_instance"; the column is added with this table's
       // base instance as default so older rows land in the current base instance.
-      if (!dataSet.Tables[GetName(NameStyleEnum.Xml)].Columns.Contains("base_instance")) {
+      if (!dataSet.Tables[GetName(NameStyleEnum.Database)].Columns.Contains("base_instance")) {
         try {
           var dataColumn = new DataColumn("base_instance", typeof(int)) {
             DefaultValue = BaseInstance
           };
-          dataSet.Tables[GetName(NameStyleEnum.Xml)].Columns.Add(dataColumn);
+          dataSet.Tables[GetName(NameStyleEnum.Database)].Columns.Add(dataColumn);
         } catch (Exception e) {
           reason = e.Message;
           return false;

@@ -29,7 +29,7 @@ namespace Core.Db.Database {
 
     public int BaseInstance { get; set; }
 
-    public InstanceFilterStyleEnum InstanceFilterStyle { get; set; } = InstanceFilterStyleEnum.BaseInstanceOverride;
+    public InstanceFilterStyleEnum InstanceFilterStyle { get; set; } = InstanceFilterStyleEnum.BaseInstanceWithOverride;
 
     #region ISqlTable Implementation
 
@@ -46,13 +46,13 @@ namespace Core.Db.Database {
 
       if (FilterIncludesInstance(FilterLevel)) {
         switch (instanceFilterStyle) {
-          case InstanceFilterStyleEnum.BaseInstance: {
+          case InstanceFilterStyleEnum.BaseInstanceOnly: {
               var col = new WhereConditions(new WhereCondition(BaseInstanceColumn, BaseInstance));
               word.And(col);
             }
             break;
 
-          case InstanceFilterStyleEnum.BaseInstanceOverride: {
+          case InstanceFilterStyleEnum.BaseInstanceWithOverride: {
               // When the instance is the base instance there are no overrides to merge, so a plain
               // match is enough.
               if (Instance == BaseInstance) {
@@ -82,7 +82,7 @@ namespace Core.Db.Database {
             }
             break;
 
-          case InstanceFilterStyleEnum.Instance: {
+          case InstanceFilterStyleEnum.InstanceOnly: {
               var column5 = new WhereConditions(new WhereCondition(InstanceColumn, Instance));
               word.And(column5);
             }
@@ -95,8 +95,8 @@ namespace Core.Db.Database {
 
     protected override object GetValueForColumnNotInDataSet(int column) {
       switch (InstanceFilterStyle) {
-        case InstanceFilterStyleEnum.BaseInstance:
-        case InstanceFilterStyleEnum.BaseInstanceOverride: {
+        case InstanceFilterStyleEnum.BaseInstanceOnly:
+        case InstanceFilterStyleEnum.BaseInstanceWithOverride: {
             if (column == BaseInstanceColumn) {
               if (FilterIncludesInstance(FilterLevel)) {
                 return BaseInstance;
@@ -107,7 +107,7 @@ namespace Core.Db.Database {
           }
           break;
 
-        case InstanceFilterStyleEnum.Instance: {
+        case InstanceFilterStyleEnum.InstanceOnly: {
             if (column == InstanceColumn) {
               if (FilterIncludesInstance(FilterLevel)) {
                 // With XID filtering the instance column is written as 0 instead of the instance

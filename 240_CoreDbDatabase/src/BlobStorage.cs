@@ -80,9 +80,9 @@ namespace Core.Db.Database {
     /// <returns>The filename</returns>
 
     public string GetBlobFileFilename() {
-      var parts = GetKeyValues(_table.GetName(NameStyleEnum.Uppercase), _primaryIndexValues, _table.Layout.Columns);
+      var parts = GetKeyValues(_table.GetName(NameStyleEnum.Database), _primaryIndexValues, _table.Layout.Columns);
       Column column = _table.Layout.Columns[_blobColumnIndex];
-      parts.Add(column.GetName(NameStyleEnum.Uppercase) + column.ExportExtension);
+      parts.Add(column.GetName(NameStyleEnum.Database) + column.ExportExtension);
       return BlobFileRecord.KeyValuesToFile(parts);
     }
 
@@ -210,7 +210,7 @@ namespace Core.Db.Database {
       // The leading empty entry keeps the list in the same form that BlobFileRecord builds for its
       // key-values file lookups.
       var list = new List<string>() { string.Empty };  // Compatible with BlobFileRecord.GetKeyValuesFile
-      var prefix = _table.GetName(NameStyleEnum.Uppercase);
+      var prefix = _table.GetName(NameStyleEnum.Database);
       var parts = GetKeyValues(prefix, _primaryIndexValues, _table.Layout.Columns);
       BlobFileRecord.AddKeyValuesToFileList(parts, list);
 
@@ -234,12 +234,12 @@ namespace Core.Db.Database {
         var defaultDir = DefaultPath;
 
         if (string.IsNullOrEmpty(defaultDir)) {
-          if (!bfTbl.GetCurrentBlobPath(ref defaultDir)) {
+          if (!bfTbl.GetCurrentBlobPath(out defaultDir)) {
             defaultDir = null;
           }
         }
 
-        if ((string.IsNullOrEmpty(defaultDir)) && BuildType.Product == BuildProductEnum.UNC) {
+        if ((string.IsNullOrEmpty(defaultDir)) && BuildType.Product == Core.Data.BuildProductEnum.UNC) {
           defaultDir = _table.Database?.UncBase;
         }
 
@@ -266,7 +266,7 @@ namespace Core.Db.Database {
       }
 
       var column = _table.Layout.Columns[_blobColumnIndex];
-      parts.Add(column.GetName(NameStyleEnum.Uppercase) + column.ExportExtension);
+      parts.Add(column.GetName(NameStyleEnum.Database) + column.ExportExtension);
       var filename = BlobFileRecord.KeyValuesToFile(parts);
       var fileSaved = false;
       reason = RS.COULD_NOT_UPDATE_FILE_SYSTEM;
@@ -449,7 +449,7 @@ namespace Core.Db.Database {
       } else {
         UpdateLastOpenedEstimate(args.Table, filename);
         result = args.Table.DBFileSysWrite(filename, args.Bytes, args.Doc, out reason);
-        args.LastModified = new XWDateTime(true, SaveFormat.Database);
+        args.LastModified = new XWDateTime(true, SaveFormat.DateTime);
       }
 
       return LogEnd(logInfo, result, FormatByteCount(args.Bytes, args.Doc), reason);
@@ -485,7 +485,7 @@ namespace Core.Db.Database {
         ? args.Table.DBFileSysDelete(filename, out reason)
         : args.Table.DBFileSysWrite(filename, args.Bytes, args.Doc, out reason);
 
-      args.LastModified = new XWDateTime(true, SaveFormat.Database);
+      args.LastModified = new XWDateTime(true, SaveFormat.DateTime);
       return LogEnd(logInfo, result, FormatByteCount(args.Bytes, args.Doc), reason);
     }
 

@@ -116,7 +116,7 @@ namespace Core.Db.Database
 		public StringCaseEnum StringCase => _stringCase;
 
 		[NotNull]
-		public string GetName(IDatabase.NameStyleEnum style)
+		public string GetName(Interface.IDatabase.NameStyleEnum style)
 		{
 			return Server.GetName(_name, style);
 		}

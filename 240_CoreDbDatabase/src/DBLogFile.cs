@@ -1,6 +1,5 @@
 using System;
 using Core.Data;
-using Core.Inv;
 using Core.Interface.IDatabase;
 using Core.Sys;
 
@@ -44,7 +43,7 @@ namespace Core.Db.Database
 							// Default retention is seven days. It drops to two days in the
 							// "Database" folder when the build is not the Xactnet online build.
 							TimeSpan ts = new TimeSpan(7, 0, 0, 0);
-							if (Core.Data.BuildType.Online != Jalterel.Core.Project.BuildOnlineEnum.Xactnet)
+							if (Core.Data.BuildType.Online != Core.Data.BuildOnlineEnum.OnlineServer)
 							{
 								folder = "Database";
 								ts = new TimeSpan(2, 0, 0, 0);
@@ -62,7 +61,7 @@ namespace Core.Db.Database
 			// _initialized becomes true.
 			if (_logFile != null)
 			{
-				_logFile.WriteLog(LogLevel.Major, message);
+				_logFile.WriteLog(LogLevel.Message, message);
 			}
 		}
 		#endregion Public functions

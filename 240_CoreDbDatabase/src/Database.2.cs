@@ -12,16 +12,15 @@ using Core.Sys.NoRes;
 using Core.Data;
 using Core.Data.Res;
 using Core.Interface.IDatabase;
-using Core.Sys.PCL;
-using Core.Sys.GarraLix;
 using Jalterel.Core.Collections;
 using Jalterel.Core.ResourceStrings.Data;
+using RS = Core.Data.Res.RS;
 
 #endregion
 
 namespace Core.Db.Database
 {
-	public class TableManagerCollection 
+	public partial class TableManagerCollection
 	{
 		private readonly TableManager[] _tableManagers;
 
@@ -163,7 +162,7 @@ namespace Core.Db.Database
 				for ( int i = 0; i < tables.Length; ++i )
 				{
 					var table = tables[i];
-					ProgressHelpers.CurrentItem( prog, table.GetName( NameStyleEnum.NameStyle_PhysicalOnly ) );
+					ProgressHelpers.CurrentItem( prog, table.GetName( NameStyleEnum.Database ) );
 					// create the table and group the result into the appropriate TableResult list
 					TableManager.CreateOneTable( table, failed, diffLayout );
 					// Progress counts finished tables and reaches tables.Length.

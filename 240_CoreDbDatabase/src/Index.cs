@@ -1,5 +1,4 @@
 using System;
-using Core.EM;
 using Core.Interface.IDatabase;
 
 using Core.Sys.NoRes;

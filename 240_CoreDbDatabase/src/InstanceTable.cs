@@ -113,7 +113,7 @@ namespace Core.Db.Database
 			DataSet ds = GetDataSet(Layout.PrimaryIndexColumns(), null, where, null, false, false, -1, -1, null);
 			if (ds == null || ds.Tables.Count == 0)
 			{
-				reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Table), "<all>");
+				reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Database), "<all>");
 				return false;
 			}
 			DataTable rows = ds.Tables[0];
@@ -148,7 +148,7 @@ namespace Core.Db.Database
 					// If no row with the new key exists, the failure is real and the method stops.
 					if (Count(whereNew, 1) == 0)
 					{
-						reason = RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Table), string.Join("|", row.ItemArray));
+						reason = RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Database), string.Join("|", row.ItemArray));
 						return false;
 					}
 					else

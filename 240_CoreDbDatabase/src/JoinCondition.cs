@@ -1,5 +1,4 @@
 using System;
-using Core.EM;
 using Core.Sys.NoRes;
 
 namespace Core.Db.Database

@@ -1,6 +1,5 @@
 using System;
 
-using Core.EM;
 
 using Core.Data.Res;
 

@@ -10,8 +10,6 @@ using System.Net.NetworkInformation;
 using Core.Sys.NoRes;
 using Core.Sys;
 using Core.Data;
-using Core.Inv;
-using Core.EM;
 
 using Core.Interface.IDatabase;
 
@@ -59,7 +57,7 @@ namespace Core.Db.Database
 		#region *** Data members ***
 
 		/// <summary>Driver used to access ATM.  Currently this value does not change over time.</summary>
-		private readonly DriverEnum _driver = DriverEnum.Undefined;
+		private readonly DriverEnum _driver = DriverEnum.Unknown;
 
 		/// <summary>
 		/// One shared encryptor for every server. Stored password bytes can only be read by an
@@ -115,7 +113,7 @@ namespace Core.Db.Database
 			// Built before the trailing separator is trimmed from file-style names, so the
 			// connection string uses the name as it was passed in.
 			MakeConnectionString();
-			if (Core.Sys.Settings.DriverStyle(_driver) == ServerStyle.File)
+			if (Core.Sys.Settings.DriverStyle(_driver) == ServerStyle.Files)
 				_name = _name.TrimEnd(Path.DirectorySeparatorChar);
 		}
 		#endregion Constructors, constructor chains, and destructor ***
@@ -189,7 +187,7 @@ namespace Core.Db.Database
 		{
 			get
 			{
-				return Identity;
+				return Driver + ((_driver == DriverEnum.DB2) ? "" : "." + _name);
 			}
 		}
 
@@ -217,16 +215,16 @@ namespace Core.Db.Database
 		{
 			switch (driver)
 			{
-				case DriverEnum.Odbc:
-				case DriverEnum.OleDb:
+				case DriverEnum.Codebase:
+				case DriverEnum.FoxProForCodebase:
 				case DriverEnum.Oracle:
 					// Odbc, OleDb and Oracle quote identifiers with double quotes. SQL-style
 					// drivers use brackets. Other drivers get no quoting.
 					left = right = "\"";
 					break;
-				case DriverEnum.Sql2000:
-				case DriverEnum.File:
-				case DriverEnum.SqlCe:
+				case DriverEnum.SQLServer:
+				case DriverEnum.Access:
+				case DriverEnum.SQLite:
 					left = "[";
 					right = "]";
 					break;
@@ -245,8 +243,8 @@ namespace Core.Db.Database
 			{
 				switch (_driver)
 				{
-					case DriverEnum.File: return ".dbx";
-					case DriverEnum.OleDb: return ".dbx";
+					case DriverEnum.Codebase: return ".dbx";
+					case DriverEnum.FoxProForCodebase: return ".dbx";
 				}
 				return string.Empty;
 			}
@@ -339,7 +337,7 @@ namespace Core.Db.Database
 			// only the user still uses the stored password when the override password is null.
 			string password = _encryptor.Decrypt(_passwordOverride ?? Password);
 			// SqlCe always uses pooling on build-master debug builds, whatever _usePooling says.
-			_connectionString = Core.Sys.Settings.MakeConnectionString(Driver, GetName(NameStyleEnum.Profile), Port, _userOverride ?? User, password, _usePooling || (_driver == DriverEnum.SqlCe && DebugMode.BuildMaster), _computerSettings, true);
+			_connectionString = Core.Sys.Settings.MakeConnectionString(Driver, GetName(NameStyleEnum.Database), Port, _userOverride ?? User, password, _usePooling || (_driver == DriverEnum.SQLite && DebugMode.BuildMaster), _computerSettings, true);
 		}
 		#endregion Make (hidden solutions to properties)
 
@@ -396,17 +394,15 @@ namespace Core.Db.Database
 			{
 				case NameStyleEnum.Database:
 					return name;
-				case NameStyleEnum.Security:
-					// The Security and Login styles are lower-cased. Every other style returns the
-					// name unchanged.
+				case NameStyleEnum.Comparison:
+					// The Comparison style is lower-cased. Every other style returns the name
+					// unchanged.
 					return name.ToLower();
-				case NameStyleEnum.Profile:
+				case NameStyleEnum.Display:
 					return name;
-				case NameStyleEnum.Login:
-					return name.ToLower();
-				case NameStyleEnum.Table:
+				case NameStyleEnum.DataSet:
 					return name;
-				case NameStyleEnum.LayoutVersion:
+				case NameStyleEnum.CodeConstant:
 					return name;
 			}
 			return name;

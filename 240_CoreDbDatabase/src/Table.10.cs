@@ -38,7 +38,7 @@ namespace Core.Db.Database
         {
             // The data set and its table are both named after the table's SQL name, so callers can
             // find the table by that name.
-            DataSet dataSet = new DataSet(GetName(NameStyleEnum.sqlColName) + "_DataSet");
+            DataSet dataSet = new DataSet(GetName(NameStyleEnum.Database) + "_DataSet");
             using (var command = Server.CreateCommand(conn, ""))
             {
                 // Building the SQL text also adds its parameters to the command, so the text and
@@ -46,7 +46,7 @@ namespace Core.Db.Database
                 command.CommandText = GetCommandText(columns, aggregateColumn, whereConditions, orderBy, distinct, command.Parameters, firstRow, maxRows);
                 try
                 {
-                    Database.FillDataSet(dataSet, GetName(NameStyleEnum.sqlColName), ColumnIndexesToColumnArray(columns), command, willNotCastUseConvertTo);
+                    Database.FillDataSet(dataSet, GetName(NameStyleEnum.Database), ColumnIndexesToColumnArray(columns), command, willNotCastUseConvertTo);
                     string reason;
                     // The blob step runs only after the fill, because it reads the rows that the
                     // fill has just loaded.
@@ -111,7 +111,7 @@ namespace Core.Db.Database
                 return null;
             }
 
-            DataSet dataSet = new DataSet(GetName(NameStyleEnum.sqlColName) + "_DataSet");
+            DataSet dataSet = new DataSet(GetName(NameStyleEnum.Database) + "_DataSet");
             // Blob files are found through the row's primary key, so any primary key column the
             // caller did not ask for is appended to the column list. For example, columns {2, 5}
             // with a primary key of {0} becomes {2, 5, 0}.
@@ -146,7 +146,7 @@ namespace Core.Db.Database
                     }
                     try
                     {
-                        dataBase.FillDataSet(dataSet, GetName(NameStyleEnum.sqlColName), columns2, command);
+                        dataBase.FillDataSet(dataSet, GetName(NameStyleEnum.Database), columns2, command);
                         string reason;
                         // Unlike RunGetDataSet, blobs are always fetched here, with no
                         // zipped-files filter.
@@ -223,7 +223,7 @@ namespace Core.Db.Database
                 for (int i = 0; i < Layout.Columns.Length; ++i)
                 {
                     Column column = Layout.Columns[i];
-                    string colName = column.GetName(NameStyleEnum.sqlColName);
+                    string colName = column.GetName(NameStyleEnum.Database);
                     DataColumn dataColumn;
                     bool found = false;
                     // The search starts at i, because columns before i were already put in their
@@ -278,7 +278,7 @@ namespace Core.Db.Database
         {
             preWriteResults = null;
 
-            DataTable dataTable = dataSet.Tables[GetName(NameStyleEnum.sqlColName)];//Table needs to have the same name as the one that we are importing into
+            DataTable dataTable = dataSet.Tables[GetName(NameStyleEnum.Database)];//Table needs to have the same name as the one that we are importing into
             if (dataTable == null)
             {
                 reason = Jalterel.Core.ResourceStrings.Data.RS.COULD_NOT_GET_FROM_TABLE;
@@ -426,7 +426,7 @@ namespace Core.Db.Database
                     bool insertOrUpdate = false;
                     if (preWrite == null)
                     {
-                        preWriteResults[i] = PreWriteResultEnum.Import;
+                        preWriteResults[i] = PreWriteResultEnum.Continue;
                     }
                     else
                     {
@@ -452,7 +452,7 @@ namespace Core.Db.Database
                         case PreWriteResultEnum.Skip:
                             insertOrUpdate = true;
                             break;
-                        case PreWriteResultEnum.Error:
+                        case PreWriteResultEnum.Fail:
                             insertOrUpdate = true;
                             errors.Add(reason);
                             break;
@@ -504,7 +504,7 @@ namespace Core.Db.Database
             PreWriteResultEnum[] preWriteResults = new PreWriteResultEnum[count];
             for (int i = 0; i < count; ++i)
             {
-                preWriteResults[i] = PreWriteResultEnum.Error;
+                preWriteResults[i] = PreWriteResultEnum.Fail;
             }
             return preWriteResults;
         }
@@ -536,7 +536,7 @@ namespace Core.Db.Database
                 dataColumnCount = dataTable.Columns.Count;
                 if (colNum != dataColumnCount)
                 {//Our update to the data table did not change its column count, a type mismatch must have occurred.
-                    reason = RS.CANT_LOAD_FROM_DATA_SET_COLUMN_COUNT_DIFFERS(GetName(NameStyleEnum.display), colNum, dataColumnCount);
+                    reason = RS.CANT_LOAD_FROM_DATA_SET_COLUMN_COUNT_DIFFERS(GetName(NameStyleEnum.Database), colNum, dataColumnCount);
                     return false;
                 }
             }
@@ -769,7 +769,7 @@ namespace Core.Db.Database
                     // bytes are then saved from the first archive.
                     XactDocZip xactDocZip2 = new XactDocZip(zippedFilesIn.DoubleZipped);
                     xactDocZip.CopyTo(xactDocZip2, zippedFilesIn.RelativePaths, false);
-                    if (!xactDocZip.Save(ref bytes))
+                    if (!xactDocZip.Save(out bytes))
                     {
                         reason = RS.COULD_NOT_SAVE_ZIP;
                         return false;

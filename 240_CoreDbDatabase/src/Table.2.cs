@@ -24,8 +24,8 @@ namespace Core.Db.Database
 
             return string.Format(
                 "Modify {0}.{1} to {2}({3})"
-                , GetName(NameStyleEnum.SimpleUpper).ToUpper()
-                , column.GetName(NameStyleEnum.SimpleUpper).ToUpper()
+                , GetName(NameStyleEnum.Database).ToUpper()
+                , column.GetName(NameStyleEnum.Database).ToUpper()
                 , column.DataType
                 , column.MaxLength
                 );
@@ -114,7 +114,7 @@ namespace Core.Db.Database
                     // Here the default is part of the alter itself: Npgsql gets a separate "set
                     // default" command in DoAlterColumn, and SQLite rebuilds the whole table.
                     case DriverEnum.SQLite:
-                    case DriverEnum.Npgsql:
+                    case DriverEnum.PostgreSQL:
                         break;
                     default:
                         string valueAsString = SQLColumnValue(column, column.DefaultValue, null, false, null);
@@ -125,7 +125,7 @@ namespace Core.Db.Database
                             //(5) If we don't have a name already (because none was supplied) generate one.
                             if (string.IsNullOrEmpty(constraintName))
                             {
-                                constraintName = GenerateColumnDefaultConstraintName(GetName(NameStyleEnum.SimpleUpper), column.GetName(NameStyleEnum.SimpleUpper));
+                                constraintName = GenerateColumnDefaultConstraintName(GetName(NameStyleEnum.Database), column.GetName(NameStyleEnum.Database));
                             }
 
                             if (!CreateColumnDefaultConstraint(column, constraintName, valueAsString, out reason))
@@ -146,7 +146,7 @@ namespace Core.Db.Database
             List<string> commands = new List<string>(3);
             switch (Driver)
             {
-                case DriverEnum.MSSQL:
+                case DriverEnum.SQLServer:
                     // SQL Server, PostgreSQL and the fallback all use "alter column". Oracle uses
                     // "modify (...)" instead.
                     commands.Add(string.Format("alter table {0} alter column {1}", FullName, SQLColumnAlterClause(column)));
@@ -154,14 +154,14 @@ namespace Core.Db.Database
                 case DriverEnum.Oracle:
                     commands.Add(string.Format("alter table {0} modify ({1})", FullName, SQLColumnAlterClause(column)));
                     break;
-                case DriverEnum.Npgsql:
+                case DriverEnum.PostgreSQL:
                     commands.Add(string.Format("alter table {0} alter column {1}", FullName, SQLColumnAlterClause(column)));
                     string defPhrase = SQLColumnDefaultPhrase(column, false);
                     if (!string.IsNullOrEmpty(defPhrase))
                     {
                         // PostgreSQL cannot change a default inside the type clause, so a second
                         // statement sets it after the type change.
-                        commands.Add(string.Format("alter table {0} alter column {1} set{2}", FullName, ObjectName(column.GetName(NameStyleEnum.SimpleUpper)), defPhrase));
+                        commands.Add(string.Format("alter table {0} alter column {1} set{2}", FullName, ObjectName(column.GetName(NameStyleEnum.Database)), defPhrase));
                     }
                     break;
                 case DriverEnum.SQLite:
@@ -210,7 +210,7 @@ namespace Core.Db.Database
                 selectCommand.CommandText = string.Format("select * from {0} where 0 <> 0", FullName);
                 try
                 {
-                    string tableName = GetName(NameStyleEnum.LowerCase);
+                    string tableName = GetName(NameStyleEnum.Database);
                     DataSet dataSet = new DataSet(tableName + "_DataSet");
                     database.FillDataSet(dataSet, tableName, null, selectCommand, true);
                     foreach (DataColumn column in dataSet.Tables[tableName].Columns)
@@ -232,7 +232,7 @@ namespace Core.Db.Database
             // their defaults, and dropped columns are left out.
             foreach (Column column in Layout.Columns)
             {
-                string columnName = column.GetName(NameStyleEnum.SimpleUpper);
+                string columnName = column.GetName(NameStyleEnum.Database);
                 if (existingColumns.Contains(columnName.ToLower()))
                 {
                     columnNamesList.Add(SQLColumnName(columnName, null));
@@ -332,12 +332,12 @@ namespace Core.Db.Database
             List<string> columnNames = new List<string>();
             foreach (int columnIndex in columnIndexes)
             {
-                columnNames.Add(Layout.Columns[columnIndex].GetName(NameStyleEnum.SimpleUpper).ToUpper());
+                columnNames.Add(Layout.Columns[columnIndex].GetName(NameStyleEnum.Database).ToUpper());
             }
             return string.Format("Add column{1} {0} to {2} table",
                 string.Join(", ", columnNames.ToArray()),
                 columnNames.Count > 1 ? "s" : "",
-                GetName(NameStyleEnum.SimpleUpper).ToUpper());
+                GetName(NameStyleEnum.Database).ToUpper());
         }
 
         /// <param name="columns">Valid columns.</param>
@@ -372,10 +372,10 @@ namespace Core.Db.Database
             string join;
             switch (driver)
             {
-                case DriverEnum.MSSQL:
+                case DriverEnum.SQLServer:
                     join = " add";
                     break;
-                case DriverEnum.Npgsql:
+                case DriverEnum.PostgreSQL:
                     join = ", add";
                     break;
                 default:
@@ -432,8 +432,8 @@ namespace Core.Db.Database
         public string ColumnToUpperDescription([NotNull("columnIndex")] int columnIndex)
         {
             Column column = Layout.Columns[columnIndex];
-            string colName = column.GetName(NameStyleEnum.SimpleUpper).ToUpper();
-            return string.Format("Force {0}.{1} column to uppercase", GetName(NameStyleEnum.SimpleUpper).ToUpper(), colName);
+            string colName = column.GetName(NameStyleEnum.Database).ToUpper();
+            return string.Format("Force {0}.{1} column to uppercase", GetName(NameStyleEnum.Database).ToUpper(), colName);
         }
 
         public bool ColumnToUpper([NotNull("columnIndex")] int columnIndex, [CanBeNull("reason")] out string reason)
@@ -458,7 +458,7 @@ namespace Core.Db.Database
                 // success.
                 if (Update(updateValues, conditions, true) < 0)
                 {
-                    string tableAndColumnName = string.Format("{0}.{1}", GetName(NameStyleEnum.FullLower), column.GetName(NameStyleEnum.FullLower));
+                    string tableAndColumnName = string.Format("{0}.{1}", GetName(NameStyleEnum.Database), column.GetName(NameStyleEnum.Database));
                     reason = RS.COULD_NOT_MODIFY_TYPE_CODE(tableAndColumnName, "<all>");
                     return false;
                 }
@@ -498,19 +498,19 @@ namespace Core.Db.Database
             int maxLen = -1;
             switch (driver)
             {
-                case DriverEnum.MSSQL: maxLen = DB2Max; break;
+                case DriverEnum.SQLServer: maxLen = DB2Max; break;
                 case DriverEnum.Oracle: maxLen = OracleMax; break;
-                case DriverEnum.Npgsql: maxLen = PostgreSQLMax; break;
+                case DriverEnum.PostgreSQL: maxLen = PostgreSQLMax; break;
             }
 
-            string name = GetName(NameStyleEnum.SimpleUpper);
-            string suffix = index.Primary ? "_pk" : ("_" + index.GetName(NameStyleEnum.SimpleUpper));
+            string name = GetName(NameStyleEnum.Database);
+            string suffix = index.Primary ? "_pk" : ("_" + index.GetName(NameStyleEnum.Database));
             // The suffix is always kept in full, and only the table part is shortened. For
             // example, with Oracle (30), a 28-character table name plus "_pk" is over the limit,
             // so the name is abbreviated, then cut to 27 if it is still too long.
             if (maxLen >= 0 && name.Length > maxLen - suffix.Length)
             {
-                name = AbbreviatedName(GetName(NameStyleEnum.SimpleUpper));
+                name = AbbreviatedName(GetName(NameStyleEnum.Database));
                 if (name.Length > maxLen - suffix.Length)
                 {
                     name = name.Substring(0, maxLen - suffix.Length);
@@ -518,7 +518,7 @@ namespace Core.Db.Database
             }
 
             string retval = string.Format("{0}{1}", name, suffix);
-            if (driver == DriverEnum.MSSQL)
+            if (driver == DriverEnum.SQLServer)
             {
                 // For SQL Server, leading characters that are not letters or digits are removed,
                 // so the name starts with a letter or digit.
@@ -544,7 +544,7 @@ namespace Core.Db.Database
             string commandText;
             switch (driver)
             {
-                case DriverEnum.MSSQL:
+                case DriverEnum.SQLServer:
                     string indexName = IndexName(index);
                     if (index.Primary) { indexName = indexName.ToUpper(); }
                     string ownerName = ConditionalOwner;
@@ -561,7 +561,7 @@ namespace Core.Db.Database
                 case DriverEnum.Oracle:
                     commandText = "drop index " + ConditionalOwner + IndexName(index);
                     break;
-                case DriverEnum.Npgsql:
+                case DriverEnum.PostgreSQL:
                     commandText = "drop index " + ConditionalOwner + IndexName(index);
                     break;
                 case DriverEnum.SQLite:
@@ -597,7 +597,7 @@ namespace Core.Db.Database
             bool isUnsupported = false;
             // Drivers with no server style cannot take an index, and the method returns false for
             // them.
-            if (Settings.DriverStyle(driver) == ServerStyle.None)
+            if (Settings.DriverStyle(driver) == ServerStyle.Container)
             {
                 isUnsupported = true;
             }
@@ -610,7 +610,7 @@ namespace Core.Db.Database
                 int n = index.Columns.Length;
                 for (int i = 0; i < n; i++)
                 {
-                    command.Append(ObjectName(index.Columns[i].GetName(NameStyleEnum.SimpleUpper)));
+                    command.Append(ObjectName(index.Columns[i].GetName(NameStyleEnum.Database)));
                     if (i != (n - 1)) { command.Append(","); }
                 }
                 command.Append(")");
@@ -639,7 +639,7 @@ namespace Core.Db.Database
                 }
                 // The primary key constraint is added only after a fresh index has been created.
                 // Npgsql and SQLite are skipped here.
-                if (columnsFound && index.Primary && driver != DriverEnum.Npgsql && driver != DriverEnum.SQLite)
+                if (columnsFound && index.Primary && driver != DriverEnum.PostgreSQL && driver != DriverEnum.SQLite)
                 {
                     result = AddPrimaryKeyConstraint(UseUniqueConstraintInsteadOfPrimaryKeyConstraint(), out string reason2);
                 }
@@ -655,13 +655,13 @@ namespace Core.Db.Database
             List<string> indexNames = new List<string>();
             foreach (int indexIndex in indexIndexes)
             {
-                indexNames.Add(Layout.Indexes[indexIndex].GetName(NameStyleEnum.SimpleUpper).ToUpper());
+                indexNames.Add(Layout.Indexes[indexIndex].GetName(NameStyleEnum.Database).ToUpper());
             }
             return string.Format("{0} index{2} {1} in {3} table",
                 dropFirst ? "Re-create" : "Create",
                 string.Join(", ", indexNames.ToArray()),
                 indexNames.Count > 1 ? "es" : "",
-                GetName(NameStyleEnum.SimpleUpper).ToUpper());
+                GetName(NameStyleEnum.Database).ToUpper());
         }
 
         public bool CreateIndexes([NotNull("indexIndexes")] int[] indexIndexes, bool dropFirst, [CanBeNull("reason")] out string reason)
@@ -707,7 +707,7 @@ namespace Core.Db.Database
         private string GetColumnName(int columnIndex)
         {
             Column column = Layout.Columns[columnIndex];
-            return ObjectName(column.GetName(NameStyleEnum.SimpleUpper));
+            return ObjectName(column.GetName(NameStyleEnum.Database));
         }
 
         private void GetColumnNames(out string instanceColumnName, out string profileColumnName, out string userColumnName, out string xidColumnName, out string typeColumnName, out string lastUpdatedColumnName)
@@ -758,7 +758,7 @@ namespace Core.Db.Database
             }
 
             List<Tuple<string, string>> commands = new List<Tuple<string, string>>();
-            string tableName = GetName(NameStyleEnum.SimpleLower);
+            string tableName = GetName(NameStyleEnum.Database);
             string instanceColumnName, profileColumnName, userColumnName, xidColumnName, typeColumnName, lastUpdatedColumnName;
             GetColumnNames(out instanceColumnName, out profileColumnName, out userColumnName, out xidColumnName, out typeColumnName, out lastUpdatedColumnName);
             switch (Driver)
@@ -770,7 +770,7 @@ namespace Core.Db.Database
                     string resFilename = System.IO.Path.Combine(Paths.DataCorePath, string.Format("Script_{0}_Trigger.sql", tableName));
                     commands.Add(new Tuple<string, string>(command, resFilename));
                     break;
-                case DriverEnum.Npgsql:
+                case DriverEnum.PostgreSQL:
                     command = GetPostgreSQLCreateAuditFunctionCommand(instanceColumnName, "' '", profileColumnName, userColumnName, xidColumnName, typeColumnName, lastUpdatedColumnName);
                     resFilename = System.IO.Path.Combine(Paths.DataCorePath, string.Format("Script_{0}_Function.sql", tableName));
                     commands.Add(new Tuple<string, string>(command, resFilename));
@@ -796,18 +796,18 @@ namespace Core.Db.Database
 
         public string CreateAuditTriggerDescription()
         {
-            return string.Format("Fix AUDIT_{0} Trigger", GetName(NameStyleEnum.SimpleUpper).ToUpper());
+            return string.Format("Fix AUDIT_{0} Trigger", GetName(NameStyleEnum.Database).ToUpper());
         }
 
         private bool DropAuditFunction(out string reason)
         {
-            if (Driver != DriverEnum.Npgsql || Layout.LastUpdatedCol == -1)
+            if (Driver != DriverEnum.PostgreSQL || Layout.LastUpdatedCol == -1)
             {
                 reason = null;
                 return true;
             }
 
-            string tableName = ObjectCase(GetName(NameStyleEnum.SimpleUpper));
+            string tableName = ObjectCase(GetName(NameStyleEnum.Database));
             string commandText = string.Format("drop function audit_{0}()", tableName);
             try
             {
@@ -828,7 +828,7 @@ namespace Core.Db.Database
 
         private string GetOracleCreateAuditTriggerCommand(string instanceColumnName, string empty, string profileColumnName, string userColumnName, string xidColumnName, string typeColumnName, string lastUpdatedColumnName)
         {
-            string simpleName = GetName(NameStyleEnum.SimpleUpper);
+            string simpleName = GetName(NameStyleEnum.Database);
 
             // The instance value is turned into text, so every audit argument is a string.
             string newInstance = (instanceColumnName == null) ? empty : string.Format("to_char(:n.{0})", instanceColumnName);
@@ -997,7 +997,7 @@ $body$
   end;
 $body$;";
 
-            string simpleName = ObjectCase(GetName(NameStyleEnum.SimpleUpper));
+            string simpleName = ObjectCase(GetName(NameStyleEnum.Database));
             // The same argument order as the Oracle builder, so the shared {n} fragments line up.
             string retval = string.Format(fmt, simpleName, newInstance, newProfile, newType, newUser, oldInstance, oldProfile, oldType, oldUser, updateCriteria);
             return retval;
@@ -1012,7 +1012,7 @@ for each row
 execute procedure audit_{0}();";
             // The trigger name, table name and function name all come from the same cased simple
             // name, so the trigger finds audit_<name>().
-            string simpleName = ObjectCase(GetName(NameStyleEnum.SimpleUpper));
+            string simpleName = ObjectCase(GetName(NameStyleEnum.Database));
             return string.Format(fmt, simpleName);
         }
 

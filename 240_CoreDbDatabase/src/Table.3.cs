@@ -12,6 +12,7 @@ using Mono.Data.Sqlite;
 using Core.Sys;
 using Core.Sys.NoRes;
 using Core.Sys.Zip;
+using XactZip = Core.Sys.Zip.XactZip;
 using Core.Data.Res;
 using IDatabase = Core.Interface.IDatabase;
 
@@ -51,11 +52,11 @@ namespace Core.Db.Database
       }
 
       // Do each column in each row.
-      foreach (DataRow row in dataSet.Tables[GetName(NameStyleEnum.DataBase)].Rows)
+      foreach (DataRow row in dataSet.Tables[GetName(NameStyleEnum.Database)].Rows)
       {
         foreach (int column in blobColumns)
         {
-          string columnName = Layout.Columns[column].GetName(NameStyleEnum.DataBase);
+          string columnName = Layout.Columns[column].GetName(NameStyleEnum.Database);
 
           byte[] data = IDbUtils.ObjectToBlob(row[columnName]);
 
@@ -82,7 +83,7 @@ namespace Core.Db.Database
                 dirInfo.Create();
 
               XactZip unzipper = new XactZip();
-              if (!unzipper.UnzipAll(data, dirInfo.FullName, ref reason))
+              if (!unzipper.UnzipAll(data, dirInfo.FullName, out reason))
               {
                 return false; // reason is set
               }
@@ -90,7 +91,7 @@ namespace Core.Db.Database
               // Include all files in the rows that are extracted from the BLOBs for later removal
               List<FileInfo> myFiles = new List<FileInfo>();
               // Every extracted file is added to the list so the caller can remove them later.
-              if (!unzipper.GetAllFiles(data, dirInfo.FullName, myFiles, ref reason))
+              if (!unzipper.GetAllFiles(data, dirInfo.FullName, myFiles, out reason))
                 return false; // reason is set
               foreach (FileInfo info in myFiles) files.Add(info.FullName);
               // The blob is cleared in the row once it is on disk, so the XML holds DBNull. On
@@ -152,7 +153,7 @@ namespace Core.Db.Database
       int count = columns.Count;
       for (int i = 0; i < count; i++)
       {
-        string columnName = Layout.Columns[columns[i]].GetName(NameStyleEnum.DataBase);
+        string columnName = Layout.Columns[columns[i]].GetName(NameStyleEnum.Database);
         // The Original version is read so a key edited in the data set still maps to the name it
         // was stored under.
         string column = row[columnName, DataRowVersion.Original].ToString();
@@ -166,7 +167,7 @@ namespace Core.Db.Database
       // to an empty name.
       return Path
         .Combine(
-         Layout.Columns[blobColumn].GetName(NameStyleEnum.Directory),
+         Layout.Columns[blobColumn].GetName(NameStyleEnum.Database),
          blobFileName.ToString())
         .TrimEnd('.');
     }
@@ -216,11 +217,11 @@ namespace Core.Db.Database
       IDynamicProgress prog,
       out string reason)
     {
-      DataTable dataTable = dataSet.Tables[GetName(NameStyleEnum.DataBase)];
+      DataTable dataTable = dataSet.Tables[GetName(NameStyleEnum.Database)];
 
       if (dataTable == null)
       {
-        reason = RS.TABLE_NOT_IN_DATA_SET(GetName(NameStyleEnum.FullName));
+        reason = RS.TABLE_NOT_IN_DATA_SET(GetName(NameStyleEnum.Database));
         return false;
       }
 
@@ -238,7 +239,7 @@ namespace Core.Db.Database
 
       // SQL Server rows go through SqlBulkCopy, which raises no per-row events. Progress is
       // therefore begun with int.MaxValue instead of the row count.
-      bool isBigUpdate = (driver == DriverEnum.SqlServer);
+      bool isBigUpdate = (driver == DriverEnum.SQLServer);
 
       // Begin progress
       ProgressHelpers.Begin(prog, RS.CDB_UPDATE_REC, isBigUpdate ? int.MaxValue : numRows);
@@ -297,7 +298,7 @@ namespace Core.Db.Database
               _progressInfoStep = 0;
 
               SetRowUpdatedHandler(adapter, driver, false);
-              updatedRows = adapter.Update(dataSet, GetName(NameStyleEnum.DataBase));
+              updatedRows = adapter.Update(dataSet, GetName(NameStyleEnum.Database));
               // The handler is detached after the update so the static callback is not left on the
               // adapter.
               SetRowUpdatedHandler(adapter, driver, true);
@@ -339,7 +340,7 @@ namespace Core.Db.Database
         default:
           break;
 
-        case DriverEnum.SqlServer:
+        case DriverEnum.SQLServer:
           SetRowUpdatedHandler_SQLServer(adapter, clear);
           break;
 
@@ -480,7 +481,7 @@ namespace Core.Db.Database
       // With no name given, the default is "<dir>_data.xml". Split files are then matched as
       // "<dir>_data.*.xml".
       if (string.IsNullOrEmpty(filename))
-        filename = string.Format("{0}{1}.xml", GetName(NameStyleEnum.Directory), "_data");
+        filename = string.Format("{0}{1}.xml", GetName(NameStyleEnum.Database), "_data");
       IVirtualFile defaultFile = myPath.SubFile(filename);
 
       // The default file is always first even if it does not exist. A missing file is skipped as
@@ -559,7 +560,7 @@ namespace Core.Db.Database
 
       bool success = true;
 
-      DataSet dataSet = new DataSet(GetName(NameStyleEnum.DataBase) + "_DataSet");
+      DataSet dataSet = new DataSet(GetName(NameStyleEnum.Database) + "_DataSet");
 
       try
       {
@@ -689,7 +690,7 @@ namespace Core.Db.Database
               XactZip zipper = new XactZip();
               foreach (IVirtualFile item in blobDirectory.GetFiles())
               {
-                if (!zipper.AddFile(item.FullName, ref reason))
+                if (!zipper.AddFile(item.FullName, out reason))
                   return false;
               }
 
@@ -920,7 +921,7 @@ namespace Core.Db.Database
       Dictionary<int, int> map = new Dictionary<int, int>();
       foreach (int pk in Layout.PrimaryIndexColumns())
       {
-        string name = Layout.Columns[pk].GetName(NameStyleEnum.DataBase);
+        string name = Layout.Columns[pk].GetName(NameStyleEnum.Database);
         // IndexOf gives -1 for a key column missing from the data table, and that -1 is kept in
         // the map.
         map.Add(pk, tableColumns.IndexOf(name));

@@ -153,8 +153,8 @@ namespace Core.Db.Database
                         // A fixed-width string column padded with blanks only is reduced to an
                         // empty string, so a value that is all spaces and one that is empty
                         // compare the same.
-                        if (destCol.FixedWidth && destCol.DataType == DataTypeEnum.String
-                            && IDbUtils.ObjectToString(val).TrimEnd().Length == 0)
+                        if (destCol.FixedWidth && destCol.DataType == Column.DataTypeEnum.String
+                            && IDbUtils.ObjectToString(val, false).TrimEnd().Length == 0)
                         {
                             val = string.Empty;
                         }
@@ -224,7 +224,7 @@ namespace Core.Db.Database
         {
             // The names are built as name + suffix + extension. For example, Orders with ".xml"
             // gives Orders_data.xml, Orders_schema.xml and Orders_keys.xml.
-            string format = GetName(NameStyleEnum.File) + "{0}" + extension;
+            string format = GetName(NameStyleEnum.Database) + "{0}" + extension;
             dataFile = path.SubFile(String.Format(format, "_data"));
             schemaFile = path.SubFile(String.Format(format, "_schema"));
             keysFile = path.SubFile(String.Format(format, "_keys"));
@@ -314,7 +314,7 @@ namespace Core.Db.Database
             [CanBeNull] out string reason)
         {
             var table = new DataTable(GetDeleteKeysDataTableName());
-            var whereArray = where == null ? null : where.ToSimpleArray();
+            var whereArray = where == null ? null : where.ToSimpleArray(false);
 
             int[] primaryIndexes = Layout.PrimaryIndexColumns();
             // Primary key columns that are not exported are dropped. The keys file then matches
@@ -343,7 +343,7 @@ namespace Core.Db.Database
                 // in case we completely leave the column out in the
                 // XML.
                 var col = Layout.Columns[colIndex];
-                table.Columns.Add(col.GetName(), col.GetDataSetDataType());
+                table.Columns.Add(col.GetName(NameStyleEnum.DataSet), col.GetDataSetDataType());
 
                 // Get corresponding WHERE condition
                 WhereCondition condition = null;
@@ -431,12 +431,12 @@ namespace Core.Db.Database
             string xmlPath = xmlFile.FullName;
             LogInfo func = LogBegin($"Write to Xml '{xmlPath}'");
 
-            DataSet dataSet = new DataSet(GetName() + "_DataSet");
+            DataSet dataSet = new DataSet(GetName(NameStyleEnum.DataSet) + "_DataSet");
             bool ret = WriteToDataSet(dataSet, where, options, out reason);
             // Blobs are written out only for the Directory style. The XML and schema are written
             // only if the blobs were written first, so a failed blob write leaves no data file in
             // files.
-            if (ret && style == ExportStyleEnum.Directory)
+            if (ret && style == ExportStyleEnum.XmlBlobsInFiles)
             {
                 IVirtualDirectory blobPath = GetBlobPath(new RealFile(xmlPath), false);
                 if (blobPath != null)
@@ -504,7 +504,7 @@ namespace Core.Db.Database
                     // select must not reuse.
                     string sql = SQLWhereClause(where, cmd.Parameters, tableAlias, usedTableAliases);
                     // Ordering by primary key makes the export rows come out in a stable order.
-                    cmd.CommandText = $"select {SQLColumnList(columns, tableAlias, includeTableName: true)}" +
+                    cmd.CommandText = $"select {SQLColumnList(columns, tableAlias, true)}" +
                         $" from {TableAsAlias(tableAlias)}{sql} order by {SQLPrimaryIndexColumnList(tableAlias)}";
 
                     // Note that the column order returned by SQLColumnList and the ordering of columns
@@ -521,7 +521,7 @@ namespace Core.Db.Database
                     
                     try
                     {
-                        database.FillDataSet(dataSet, GetName(), cols, cmd);
+                        database.FillDataSet(dataSet, GetName(NameStyleEnum.DataSet), cols, cmd);
                         if (!GetBlobsFromFileSystem(dataSet, columns, null, out reason))
                             return false;
                         ret = true;
@@ -543,18 +543,18 @@ namespace Core.Db.Database
 
         internal string GetDeleteKeysDataTableName()
         {
-            return GetName() + "_keys";
+            return GetName(NameStyleEnum.DataSet) + "_keys";
         }
         
         [NotNull]
         DataTable GetDataDataTable()
         {
-            var dt = new DataTable(GetName());
+            var dt = new DataTable(GetName(NameStyleEnum.DataSet));
 
             for (var i = 0; i < Layout.Columns.Length; i++)
             {
                 Column c = Layout.Columns[i];
-                dt.Columns.Add(c.GetName(), c.GetDataSetDataType());
+                dt.Columns.Add(c.GetName(NameStyleEnum.DataSet), c.GetDataSetDataType());
             }
             return dt;
         }
@@ -590,7 +590,7 @@ namespace Core.Db.Database
                 if (include)
                 {
                     var c = Layout.Columns[colIdx];
-                    dt.Columns.Add(c.GetName(), c.GetDataSetDataType());
+                    dt.Columns.Add(c.GetName(NameStyleEnum.DataSet), c.GetDataSetDataType());
                 }
             }
             return dt;
@@ -696,7 +696,7 @@ namespace Core.Db.Database
                 {
                     if (colName == null)
                         continue;
-                    tableValue.AppendFormat("{0}|", row.ColumnAsString(colName));
+                    tableValue.AppendFormat("{0}|", IDbUtils.ColumnAsString(row, colName));
                 }
                 tableNames.Add(tableValue.ToString());
             }
@@ -749,7 +749,7 @@ namespace Core.Db.Database
                                         // This throws if a key column is missing from the data
                                         // file. The catch below reports it with fullName.
                                         newRow[colName] = dataRow[colName];
-                                        rowStr.AppendFormat("{0}|", dataRow.ColumnAsString(colName));
+                                        rowStr.AppendFormat("{0}|", IDbUtils.ColumnAsString(dataRow, colName));
                                     }
 
                                     var tableValueStr = rowStr.ToString();
@@ -921,7 +921,7 @@ namespace Core.Db.Database
                 // Any batch failure replaces the reason with a generic message naming the table
                 // alias.
                 reason = "Error deleting specified keys" +
-                         $" [{GetName(NameStyleEnum.Alias)}]";
+                         $" [{GetName(NameStyleEnum.Database)}]";
             }
             return ret;
         }
@@ -997,7 +997,7 @@ namespace Core.Db.Database
 
             switch (driver)
             {
-                case DriverEnum.CodeBase:
+                case DriverEnum.Codebase:
                     throw new Exception(Core.Data.Res.RS.PARAMETERIZED_DATA_NOT_SUPPORTED_BY_CODEDBASE_DRIVER);
                 case DriverEnum.DB2:
                     // For DB2, values inside a WHERE clause are written as literals and are not

@@ -21,7 +21,7 @@ namespace Core.Db.Database
                 if (column.AllowsNull(driver))
                     return "null";
                 // all drivers except Oracle, PostgreSql and DB2
-                if (driver != DriverEnum.Oracle && driver != DriverEnum.PostgreSql && driver != DriverEnum.DB2)
+                if (driver != DriverEnum.Oracle && driver != DriverEnum.PostgreSQL && driver != DriverEnum.DB2)
                     return "''";
             }
 
@@ -32,20 +32,20 @@ namespace Core.Db.Database
                 return parameterSQL;
             switch (driver)
             {
-                case DriverEnum.Odbc:
+                case DriverEnum.Access:
                     // Literal fallback drops milliseconds for ODBC, FoxPro and MySQL; only Oracle
                     // and the default case keep them. Example: 2024-03-05 07:08:09.012 gives
                     // '2024-03-05 07:08:09' here.
                     return $"'{val.Year:D4}-{val.Month:D2}-{val.Day:D2} {val.Hour:D2}:{val.Minute:D2}:{val.Second:D2}'";
                 case DriverEnum.FoxPro:
                     return $"datetime({val.Year:D4},{val.Month:D2},{val.Day:D2},{val.Hour:D2},{val.Minute:D2},{val.Second:D2})";
-                case DriverEnum.MySql:
+                case DriverEnum.FoxProForCodebase:
                     return $"datetime({val.Year:D4},{val.Month:D2},{val.Day:D2},{val.Hour:D2},{val.Minute:D2},{val.Second:D2})";
                 case DriverEnum.Oracle:
                     // The value is written with a zero offset, so Oracle reads it as a UTC
                     // timestamp with the given wall-clock time, whatever the DateTime's Kind.
                     return $"TO_TIMESTAMP_TZ('{val.Year:D4}-{val.Month:D2}-{val.Day:D2} {val.Hour:D2}:{val.Minute:D2}:{val.Second:D2}.{val.Millisecond:D3} -0:00','YYYY-MM-DD HH24:MI:SS.FF TZH:TZM')";
-                case DriverEnum.PostgreSql:
+                case DriverEnum.PostgreSQL:
                 default:
                     return $"'{val.Year:D4}-{val.Month:D2}-{val.Day:D2} {val.Hour:D2}:{val.Minute:D2}:{val.Second:D2}.{val.Millisecond:D3}'";
             }
@@ -98,16 +98,16 @@ namespace Core.Db.Database
                     case DriverEnum.DB2:
                         result = DB2ToSQL(val, size, column, parameters);
                         return true;
-                    case DriverEnum.MsSql:
+                    case DriverEnum.SQLServer:
                         result = SQLServerToSQL(val, size, column, parameters);
                         return true;
-                    case DriverEnum.XMemDB:
+                    case DriverEnum.SQLite:
                         result = SQLiteToSQL(val, size, column, parameters);
                         return true;
                     case DriverEnum.Oracle:
                         result = OracleToSQL(val, size, column, parameters, isPreUnicodeColumn);
                         return true;
-                    case DriverEnum.PostgreSql:
+                    case DriverEnum.PostgreSQL:
                         result = PostgreSQLToSQL(val, size, column, parameters);
                         return true;
                 }
@@ -125,10 +125,10 @@ namespace Core.Db.Database
                     case DriverEnum.DB2:
                         result = DB2ToSQL(val, 0, column, parameters);
                         return true;
-                    case DriverEnum.MsSql:
+                    case DriverEnum.SQLServer:
                         result = SQLServerToSQL(val, 0, column, parameters);
                         return true;
-                    case DriverEnum.XMemDB:
+                    case DriverEnum.SQLite:
                         // SQLite has no native date type, so the date is bound as ISO 8601 text
                         // with the local offset, e.g. "2024-03-05T07:08:09+01:00"; this drops
                         // milliseconds.
@@ -145,7 +145,7 @@ namespace Core.Db.Database
                         // text and the conversion happens in the database.
                         result = $"TO_TIMESTAMP_TZ({result},'YYYY-MM-DD HH24:MI:SS.FF TZH:TZM')";
                         return true;
-                    case DriverEnum.PostgreSql:
+                    case DriverEnum.PostgreSQL:
                         // if it's not marked as anything, consider it local timezone;
                         // if it's not local, specify local so ToUniversalTime will do
                         // a conversion to Utc
@@ -170,16 +170,16 @@ namespace Core.Db.Database
                     case DriverEnum.DB2:
                         result = DB2ToSQL(val, 0, column, parameters);
                         return true;
-                    case DriverEnum.MsSql:
+                    case DriverEnum.SQLServer:
                         result = SQLServerToSQL(val, 0, column, parameters);
                         return true;
-                    case DriverEnum.XMemDB:
+                    case DriverEnum.SQLite:
                         result = SQLiteToSQL(val, 0, column, parameters);
                         return true;
                     case DriverEnum.Oracle:
                         result = OracleToSQL(val, 0, column, parameters, IsPreUnicodeColumn);
                         return true;
-                    case DriverEnum.PostgreSql:
+                    case DriverEnum.PostgreSQL:
                         result = PostgreSQLToSQL(val, 0, column, parameters);
                         return true;
                 }
@@ -197,16 +197,16 @@ namespace Core.Db.Database
                     case DriverEnum.DB2:
                         result = DB2ToSQL(val, 0, column, parameters);
                         return true;
-                    case DriverEnum.MsSql:
+                    case DriverEnum.SQLServer:
                         result = SQLServerToSQL(val, 0, column, parameters);
                         return true;
-                    case DriverEnum.XMemDB:
+                    case DriverEnum.SQLite:
                         result = SQLiteToSQL(val, 0, column, parameters);
                         return true;
                     case DriverEnum.Oracle:
                         result = OracleToSQL(val, 0, column, parameters, IsPreUnicodeColumn);
                         return true;
-                    case DriverEnum.PostgreSql:
+                    case DriverEnum.PostgreSQL:
                         result = PostgreSQLToSQL(val, 0, column, parameters);
                         return true;
                 }
@@ -603,7 +603,7 @@ namespace Core.Db.Database
         {
             // Both parts are lower-cased, so lookup ignores the case of the table and column
             // names; the list entries must therefore be written in lower case.
-            string caseInsensitiveColumn = $"{Layout.TableName.ToLower()}.{column.GetName(NameStyleEnum.Quote).ToLower()}";
+            string caseInsensitiveColumn = $"{Layout.TableName.ToLower()}.{column.GetName(NameStyleEnum.Database).ToLower()}";
             return PreUnicodeColumns.Contains(caseInsensitiveColumn);
         }
 
@@ -628,8 +628,8 @@ namespace Core.Db.Database
             {
                 switch (Driver)
                 {
-                    case DriverEnum.MsSql:
-                    case DriverEnum.XMemDB:
+                    case DriverEnum.SQLServer:
+                    case DriverEnum.SQLite:
                     case DriverEnum.DB2:
                         needRTrim = true;
                         break;
@@ -698,7 +698,7 @@ namespace Core.Db.Database
         private static string ColumnNameAorB(Column columnA, Column columnB)
         {
             // Example: columns "a" and "b" give the alias "a_or_b".
-            return $"{columnA.GetName(NameStyleEnum.Quote)}_or_{columnB.GetName(NameStyleEnum.Quote)}";
+            return $"{columnA.GetName(NameStyleEnum.Database)}_or_{columnB.GetName(NameStyleEnum.Database)}";
         }
 
         private static Column ColumnTypeAorB(Column columnA, Column columnB)
@@ -712,11 +712,11 @@ namespace Core.Db.Database
         {
             // Column A wins unless it is null or blank after trimming, in which case column B is
             // used; both sides are cast to the wider column's type so the result has one type.
-            return $"case when {SQLColumnName(columnA.GetName(NameStyleEnum.Quote), tableAlias)} is null or " +
-                   $"rtrim({SQLColumnName(columnA.GetName(NameStyleEnum.Quote), tableAlias)}) = '' then " +
-                   $"cast({SQLColumnName(columnB.GetName(NameStyleEnum.Quote), tableAlias)} as {SQLColumnType(ColumnTypeAorB(columnA, columnB), false)}) " +
+            return $"case when {SQLColumnName(columnA.GetName(NameStyleEnum.Database), tableAlias)} is null or " +
+                   $"rtrim({SQLColumnName(columnA.GetName(NameStyleEnum.Database), tableAlias)}) = '' then " +
+                   $"cast({SQLColumnName(columnB.GetName(NameStyleEnum.Database), tableAlias)} as {SQLColumnType(ColumnTypeAorB(columnA, columnB), false)}) " +
                     "else " +
-                   $"cast({SQLColumnName(columnA.GetName(NameStyleEnum.Quote), tableAlias)} as {SQLColumnType(ColumnTypeAorB(columnA, columnB), false)}) " +
+                   $"cast({SQLColumnName(columnA.GetName(NameStyleEnum.Database), tableAlias)} as {SQLColumnType(ColumnTypeAorB(columnA, columnB), false)}) " +
                     "end";
         }
 
@@ -732,7 +732,7 @@ namespace Core.Db.Database
                     return ColumnNameAorB(aColumn, bColumn);
                 return CaseAorB(aColumn, bColumn, tableAlias);
             }
-            return SQLColumnName(Layout.Columns[columnIndex].GetName(NameStyleEnum.Quote), tableAlias);
+            return SQLColumnName(Layout.Columns[columnIndex].GetName(NameStyleEnum.Database), tableAlias);
         }
     }
 }

@@ -45,7 +45,7 @@ namespace Core.Db.Database
 				case ModifiedColumn.ModifyFunctionEnum.BitAnd:
 					switch (Driver)
 					{
-						case DriverEnum.SqlServer:
+						case DriverEnum.SQLServer:
 						case DriverEnum.SQLite:
 						case DriverEnum.PostgreSQL:
 							// Param1 is parsed as an integer and rewritten in invariant form, so
@@ -55,7 +55,7 @@ namespace Core.Db.Database
 							stdExpr = string.Format("({0} & {1})", stdExpr, long.Parse(column.Param1, NumberStyles.Integer, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture));
 							break;
 
-						case DriverEnum.Db2:
+						case DriverEnum.DB2:
 						case DriverEnum.Oracle:
 							stdExpr = string.Format("bitand({0}, {1})", stdExpr, long.Parse(column.Param1, NumberStyles.Integer, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture));
 							break;
@@ -72,7 +72,7 @@ namespace Core.Db.Database
 					string formatStr;
 					switch (Driver)
 					{
-						case DriverEnum.SqlServer:
+						case DriverEnum.SQLServer:
 							// On SQL Server the end marker is searched from just past the start
 							// marker, and no end marker is appended. If the end marker is missing,
 							// the computed length goes negative and substring raises an error.
@@ -117,12 +117,12 @@ namespace Core.Db.Database
 					// length.
 					switch (Driver)
 					{
-						case DriverEnum.SqlServer:
+						case DriverEnum.SQLServer:
 						case DriverEnum.SQLite:
 						case DriverEnum.PostgreSQL:
 							stdExpr = string.Format("len({0})", stdExpr);
 							break;
-						case DriverEnum.Db2:
+						case DriverEnum.DB2:
 						case DriverEnum.Oracle:
 							stdExpr = string.Format("length({0})", stdExpr);
 							break;
@@ -245,7 +245,7 @@ namespace Core.Db.Database
 					case Column.DataTypeEnum.String:
 						// The text is upper-cased before storing when the column's StringCase is
 						// Upper.
-						stdVal = ToSQL(UpperText(IDbUtils.ObjectToString(val), column.StringCase == StringCaseEnum.Upper), driver, column, parameters);
+						stdVal = ToSQL(UpperText(IDbUtils.ObjectToString(val, false), column.StringCase == StringCaseEnum.Upper), driver, column, parameters);
 						break;
 				}
 			}
@@ -271,7 +271,7 @@ namespace Core.Db.Database
 			{
 				case DriverEnum.SQLite:
 					return addVal + " primary key autoincrement";
-				case DriverEnum.Db2:
+				case DriverEnum.DB2:
 					return addVal + " generated always as identity";
 				case DriverEnum.Oracle:
 					return addVal;
@@ -300,7 +300,7 @@ namespace Core.Db.Database
 				return "";
 
 			string addVal = string.Format(" default {0}", defVal);
-			if (forAddNewColumn && (Driver == DriverEnum.SqlServer))
+			if (forAddNewColumn && (Driver == DriverEnum.SQLServer))
 				addVal += " with values";
 			return addVal;
 		}
@@ -314,7 +314,7 @@ namespace Core.Db.Database
 		private string SQLColumnCreateClause([NoRes.NotNull] Column column, bool forAddNewColumn)
 		{
 			StringBuilder createClause = new StringBuilder(64);
-			createClause.Append(ObjectName(column.GetName()));
+			createClause.Append(ObjectName(column.GetName(NameStyleEnum.Database)));
 			createClause.Append(SQLColumnDataTypePhrase(column, forAddNewColumn));
 			createClause.Append(SQLColumnDefaultPhrase(column, forAddNewColumn));
 			if (!column.AllowsNull(Driver))
@@ -340,10 +340,10 @@ namespace Core.Db.Database
 			bool mustAllowNullFirst = false;
 			switch (driver)
 			{
-				case DriverEnum.Db2:
+				case DriverEnum.DB2:
 					dataTypePhrase = " set data type";
 					break;
-				case DriverEnum.SqlServer:
+				case DriverEnum.SQLServer:
 					defaultNotAllowed = true;
 					break;
 				case DriverEnum.PostgreSQL:
@@ -353,7 +353,7 @@ namespace Core.Db.Database
 					break;
 			}
 			StringBuilder alterClause = new StringBuilder(64);
-			alterClause.Append(ObjectName(column.GetName()));
+			alterClause.Append(ObjectName(column.GetName(NameStyleEnum.Database)));
 			alterClause.Append(dataTypePhrase);
 			alterClause.Append(SQLColumnDataTypePhrase(column, forAddNewColumn: false));
 			if (!defaultNotAllowed)
@@ -385,10 +385,10 @@ namespace Core.Db.Database
 				case DriverEnum.Codebase:
 					AppendColumnDefinitionCodebase(column, dataTypeClause);
 					break;
-				case DriverEnum.Db2:
+				case DriverEnum.DB2:
 					AppendColumnDefinitionDb2(column, dataTypeClause);
 					break;
-				case DriverEnum.SqlServer:
+				case DriverEnum.SQLServer:
 					AppendColumnDefinitionSqlServer(column, dataTypeClause);
 					break;
 				case DriverEnum.SQLite:
@@ -787,7 +787,7 @@ namespace Core.Db.Database
 			HashSet<string> tableAliases = new HashSet<string>();
 			switch (Driver)
 			{
-				case DriverEnum.Db2:
+				case DriverEnum.DB2:
 					string tableAlias = GetUnusedTableAlias(this, tableAliases);
 					string whereClause = SQLWhereClause(where, parameters, tableAlias, tableAliases);
 					// DB2 writes "row" for a count of 1 and "rows" for any other count.
@@ -879,7 +879,7 @@ namespace Core.Db.Database
 			if ((Driver == DriverEnum.Oracle) && (Layout.IdentityCol != -1) && (!keepIdentity))
 			{
 				Column identityCol = Layout.Columns[Layout.IdentityCol];
-				statementColumns.Append(SQLColumnName(identityCol.GetName()));
+				statementColumns.Append(SQLColumnName(identityCol.GetName(NameStyleEnum.Database), null));
 				statementColumns.Append(",");
 				statementValues.Append(SQLSequenceName(identityCol));
 				statementValues.Append(".nextval,");
@@ -898,7 +898,7 @@ namespace Core.Db.Database
 				Column column = Layout.Columns[colVal.Column];
 
 				// add name
-				statementColumns.Append(SQLColumnName(column.GetName()));
+				statementColumns.Append(SQLColumnName(column.GetName(NameStyleEnum.Database), null));
 				statementColumns.Append(",");
 
 				// add value
@@ -912,11 +912,11 @@ namespace Core.Db.Database
 				Column lastUpdatedColumn = Layout.Columns[Layout.LastUpdatedCol];
 
 				// add name
-				statementColumns.Append(SQLColumnName(lastUpdatedColumn.GetName()));
+				statementColumns.Append(SQLColumnName(lastUpdatedColumn.GetName(NameStyleEnum.Database), null));
 				statementColumns.Append(",");
 
 				// add value
-				statementValues.Append(SQLColumnValue(lastUpdatedColumn, new XWDateTime(DateTime.UtcNow, SaveFormat.UTCMilitary), parameters, false, null));
+				statementValues.Append(SQLColumnValue(lastUpdatedColumn, new XWDateTime(DateTime.UtcNow, SaveFormat.DateTime), parameters, false, null));
 				statementValues.Append(",");
 			}
 
@@ -958,7 +958,7 @@ namespace Core.Db.Database
 			if (column == null)
 				return;
 
-			statement.AppendFormat("{0}={1}", SQLColumnName(columnIndex), SQLColumnValue(column, columnValue, parameters, false, null));
+			statement.AppendFormat("{0}={1}", SQLColumnName(columnIndex, null), SQLColumnValue(column, columnValue, parameters, false, null));
 		}
 		#endregion
 		#endregion

@@ -19,7 +19,7 @@ namespace Core.Db.Database
     private string SQLUpdateStatement([NotNull] ColumnValue[] columnValues, [NotNull] IDataParameterCollection parameters, bool updateLastUpdated, int? atMost = null)
     {
       string str1 = string.Empty;
-      if (atMost.HasValue && this.Driver == DriverEnum.SqlServer)
+      if (atMost.HasValue && this.Driver == DriverEnum.SQLServer)
         str1 = string.Format("top({0}) ", (object) atMost.Value);
       StringBuilder output = new StringBuilder(128);
       // Rows get "top(n)" only on SQL Server. The other engines apply the row limit through
@@ -38,7 +38,7 @@ namespace Core.Db.Database
       // A LastUpdatedCol of -1 means the table has no such column, so no stamp is added.
       if (this.Layout.LastUpdatedCol != -1 && updateLastUpdated)
       {
-        this.SQLAppendUpdateColumnAssignment(this.Layout.LastUpdatedCol, (object) new XWDateTime(DateTime.UtcNow, SaveFormat.Writer), output, parameters);
+        this.SQLAppendUpdateColumnAssignment(this.Layout.LastUpdatedCol, (object) new XWDateTime(DateTime.UtcNow, SaveFormat.DateTime), output, parameters);
         output.Append(",");
       }
       // This strips the trailing comma after the last assignment. It assumes at least one
@@ -150,7 +150,7 @@ namespace Core.Db.Database
     /// </summary>
     internal static string GetUnusedTableAlias(ITable table, HashSet<string> usedTableAliases)
     {
-      string nameInDb = table.GetName(NameStyleEnum.NameInDb);
+      string nameInDb = table.GetName(NameStyleEnum.Database);
       string initialValue = new string(nameInDb[0], 1);
       for (int startIndex = 1; startIndex < nameInDb.Length; ++startIndex)
       {
@@ -177,10 +177,10 @@ namespace Core.Db.Database
           // Each subquery gets its own alias from the shared set, so nested subqueries on the same
           // table do not clash.
           string unusedTableAlias1 = Table.GetUnusedTableAlias(where.SubqueryTable, usedTableAliases);
-          return string.Format("exists ({0})", (object) this.SQLSubSelect(where.SubqueryTable, unusedTableAlias1, where.SubqueryColumns, this, tableAlias, where.Value as int[], where.SubqueryWhere, parameters, usedTableAliases));
+          return string.Format("exists ({0})", (object) SQLSubSelect(where.SubqueryTable, unusedTableAlias1, where.SubqueryColumns, this, tableAlias, where.Value as int[], where.SubqueryWhere, parameters, usedTableAliases));
         case WhereCondition.CompareTypeEnum.NotExistsSubquery:
           string unusedTableAlias2 = Table.GetUnusedTableAlias(where.SubqueryTable, usedTableAliases);
-          return string.Format("not exists ({0})", (object) this.SQLSubSelect(where.SubqueryTable, unusedTableAlias2, where.SubqueryColumns, this, tableAlias, where.Value as int[], where.SubqueryWhere, parameters, usedTableAliases));
+          return string.Format("not exists ({0})", (object) SQLSubSelect(where.SubqueryTable, unusedTableAlias2, where.SubqueryColumns, this, tableAlias, where.Value as int[], where.SubqueryWhere, parameters, usedTableAliases));
         default:
           Column column1 = this.Layout.Columns[where.Column.Index];
           DriverEnum driver = this.Driver;
@@ -418,7 +418,7 @@ namespace Core.Db.Database
     private string SQLConcatenatedPrimaryKey(string tableAlias)
     {
       string str = "||";
-      if (this.Driver == DriverEnum.SqlServer)
+      if (this.Driver == DriverEnum.SQLServer)
         str = "+";
       return this.SQLPrimaryIndexColumnList(tableAlias).Replace(",", string.Format("{0}'|'{0}", (object) str));
     }
@@ -431,9 +431,9 @@ namespace Core.Db.Database
       {
         switch (this.Driver)
         {
-          case DriverEnum.SqlServer:
+          case DriverEnum.SQLServer:
             break;
-          case DriverEnum.Sqlite:
+          case DriverEnum.SQLite:
           case DriverEnum.PostgreSQL:
             // SQLite and PostgreSQL limit rows through a subquery. It picks up to atMost
             // concatenated primary keys with limit, and the outer statement keeps only rows whose
@@ -507,7 +507,7 @@ namespace Core.Db.Database
     {
       // The name is cut to 30 characters before the owner prefix is added, so only the object name
       // is limited.
-      string str = "sq_" + this.GetName(NameStyleEnum.NameInDb) + "_" + col.GetName(NameStyleEnum.NameInDb);
+      string str = "sq_" + this.GetName(NameStyleEnum.Database) + "_" + col.GetName(NameStyleEnum.Database);
       if (str.Length > 30)
         str = str.Substring(0, 30);
       return this.ConditionalOwner + this.ObjectName(str);
@@ -519,10 +519,10 @@ namespace Core.Db.Database
       string str = string.Empty;
       switch (this.Driver)
       {
-        case DriverEnum.SqlServer:
+        case DriverEnum.SQLServer:
           str = "SELECT @@IDENTITY";
           break;
-        case DriverEnum.Sqlite:
+        case DriverEnum.SQLite:
           str = "SELECT last_insert_rowid()";
           break;
         case DriverEnum.Oracle:
@@ -546,7 +546,7 @@ namespace Core.Db.Database
     {
       // The trigger fills the identity from the sequence only when the insert gives no value, so
       // explicit ids are kept.
-      return string.Format("create or replace trigger {0}\nbefore insert on {1}\nfor each row\nbegin\n\tif (:new.{2} is null) then\n\t\t:new.{2} := {3}.nextval;\n\tend if;\nend;\n", (object) this.SQLSequenceTriggerName(column), (object) this.ObjectName(this.GetName(NameStyleEnum.NameInDb)), (object) column.GetName(NameStyleEnum.NameInDb), (object) this.SQLSequenceName(column));
+      return string.Format("create or replace trigger {0}\nbefore insert on {1}\nfor each row\nbegin\n\tif (:new.{2} is null) then\n\t\t:new.{2} := {3}.nextval;\n\tend if;\nend;\n", (object) this.SQLSequenceTriggerName(column), (object) this.ObjectName(this.GetName(NameStyleEnum.Database)), (object) column.GetName(NameStyleEnum.Database), (object) this.SQLSequenceName(column));
     }
 
     /// <summary>
@@ -585,7 +585,7 @@ namespace Core.Db.Database
       // LogInfo.
       if (!ServerCommunicate.IsLogging || database == null)
         return (LogInfo) null;
-      return ServerCommunicate.LogBegin(command, database.GetName(NameStyleEnum.LogName));
+      return ServerCommunicate.LogBegin(command, database.GetName(NameStyleEnum.Database));
     }
 
     [CanBeNull]
@@ -604,7 +604,7 @@ namespace Core.Db.Database
 
     private string FormatException([NotNull] Exception exception)
     {
-      return exception.Message + string.Format(" [{0}]", (object) this.GetName(NameStyleEnum.LogName));
+      return exception.Message + string.Format(" [{0}]", (object) this.GetName(NameStyleEnum.Database));
     }
 
     private List<I> GetSelectionItemsFromRows<I>(DataRowCollection rows) where I : class, ITableSelectionItem

@@ -224,7 +224,7 @@ namespace Core.Db.Database
 			}
 			// Blob records are grouped under the table's simple name, so this single-item list
 			// selects every blob belonging to this table.
-			var versions = new List<string> { this.GetName(NameStyleEnum.Simple) };
+			var versions = new List<string> { this.GetName(NameStyleEnum.Database) };
 			List<BlobFileRecord> records = BlobFiles.GetRecs(false, versions, true);
 			if (records != null)
 			{
@@ -277,7 +277,7 @@ namespace Core.Db.Database
 			bool connectionError = false;
 			// A driver with no server style has no connection to create the table on, so creation
 			// fails.
-			if (Settings.DriverStyle(this.Driver) == ServerStyle.None)
+			if (Settings.DriverStyle(this.Driver) == ServerStyle.Container)
 			{
 				connectionError = true;
 			}
@@ -303,7 +303,7 @@ namespace Core.Db.Database
 			// the new table. Names are stored in lower case in the compare style.
 			if (success && _existingTables != null)
 			{
-				_existingTables.Add(this.GetName(NameStyleEnum.Compare).ToLower());
+				_existingTables.Add(this.GetName(NameStyleEnum.Database).ToLower());
 			}
 
 			return success;
@@ -364,7 +364,7 @@ namespace Core.Db.Database
 					// the column attributes that we use when creating sqlite tables.  But
 					// for all other DBs (in server code) we generally embed the identity 
 					// in the create sql and it doesn't show up in the Column attributes.
-					case DriverEnum.KSql:
+					case DriverEnum.SQLite:
 						{
 							// On KSql, an identity column on the table already acts as the key, so
 							// the constraint is added only when the table has no identity column.
@@ -410,7 +410,7 @@ namespace Core.Db.Database
 					return false;
 				}
 
-				create.Append(this.SQLColumnCreateClause(col));
+				create.Append(this.SQLColumnCreateClause(col, false));
 				// Commas go between column clauses only. The constraint clause adds its own
 				// leading comma.
 				if (i != target - 1)
@@ -433,7 +433,7 @@ namespace Core.Db.Database
 					return false;
 				}
 
-				database.ExecuteNonQuery(create.ToString());
+				database.ExecuteNonQuery(create.ToString(), true);
 				success = true;
 			}
 			catch (XDbException)
@@ -466,7 +466,7 @@ namespace Core.Db.Database
 			bool success = true;
 			try
 			{
-				database.ExecuteNonQuery("drop sequence " + this.SQLSequenceName(column));
+				database.ExecuteNonQuery("drop sequence " + this.SQLSequenceName(column), true);
 			}
 			catch (XDbException x)
 			{
@@ -530,7 +530,7 @@ namespace Core.Db.Database
 		{
 			madeChange = false;
 			// This code does not allow TS queries, so don't run it.
-			if (BuildType.Product == BuildProductEnum.TS)
+			if (BuildType.Product == Core.Data.BuildProductEnum.TS)
 			{
 				return true;
 			}
@@ -554,7 +554,7 @@ namespace Core.Db.Database
 						columnNames = this.ExecuteSingleColumnCommand(command, out reason);
 						break;
 					}
-				case DriverEnum.KSql:
+				case DriverEnum.SQLite:
 					{
 						// SQLite keeps no named index for the primary key, so its columns are read
 						// from table_info. A nonzero "pk" value gives the column's position in the
@@ -891,7 +891,7 @@ namespace Core.Db.Database
 
 			try
 			{
-				database.ExecuteNonQuery(this.SQLCreateSequence(column));
+				database.ExecuteNonQuery(this.SQLCreateSequence(column), true);
 			}
 			catch (XDbException dbException)
 			{
@@ -907,7 +907,7 @@ namespace Core.Db.Database
 
 			try
 			{
-				database.ExecuteNonQuery(this.SQLCreateSequenceTrigger(column));
+				database.ExecuteNonQuery(this.SQLCreateSequenceTrigger(column), true);
 			}
 			catch (XDbException dbException)
 			{
@@ -960,7 +960,7 @@ namespace Core.Db.Database
 					return false;
 				}
 
-				database.ExecuteNonQuery(dropConstraint);
+				database.ExecuteNonQuery(dropConstraint, true);
 			}
 			catch (XDbException dbException)
 			{
@@ -1019,7 +1019,7 @@ namespace Core.Db.Database
 					return false;
 				}
 
-				database.ExecuteNonQuery(addConstraint);
+				database.ExecuteNonQuery(addConstraint, true);
 			}
 			catch (XDbException dbException)
 			{
@@ -1125,7 +1125,7 @@ namespace Core.Db.Database
 				return false;
 			}
 
-			var spkIndex = new Index("spk", new[] { sidColumn }, primary: true, independent: false);
+			var spkIndex = new Index("spk", new[] { sidColumn }, isUnique: false, isPrimary: true);
 			if (!this.CreateIndex(spkIndex))
 			{
 				reason = RS.COULD_NOT_CREATE_INDEX;
@@ -1245,7 +1245,7 @@ namespace Core.Db.Database
 			string initSidProcedureCommand = this.GetOracleInitSidProcedureCommand(column);
 
 			string scriptFileName = System.IO.Path.Combine(Paths.DataCorePath,
-				string.Format("Script_Init_Sid_" + GetName(NameStyleEnum.Simple) + "_Procedure.sql"));
+				string.Format("Script_Init_Sid_" + GetName(NameStyleEnum.Database) + "_Procedure.sql"));
 			return this.Database.ExecuteCreateCommand(initSidProcedureCommand, scriptFileName, out reason);
 		}
 
@@ -1270,7 +1270,7 @@ namespace Core.Db.Database
 			}
 
 			string procName = this.GetInitSidProcedureName();
-			return this.Database.TryRunExecuteProcedure(procName, null, nonQuery: true, throwException: true, 
+			return this.Database.TryRunExecuteProcedure(procName, null, retryOnTimeout: true, layoutChange: true, 
 				reason: out reason);
 		}
 
@@ -1343,7 +1343,7 @@ namespace Core.Db.Database
 			// If the conditions were coming from an instance filter, we can save some time
 			// by not querying the database again.  This happens a fair amount when updating
 			// standard rooms, etc.
-			List<WhereCondition> whereCond = whereConditions?.ToSimpleArray();
+			List<WhereCondition> whereCond = whereConditions?.ToSimpleArray(false);
 			// When the where conditions give exactly one value per needed column, the single row
 			// is built from them and the query is skipped.
 			if (whereCond != null && whereCond.Count == keyColumnsInOrder.Length)
@@ -1367,11 +1367,11 @@ namespace Core.Db.Database
 				{
 					// We have all the data we need without querying the database.
 					dataSet = new DataSet();
-					dataSet.Tables.Add(this.GetName(NameStyleEnum.Xml));
+					dataSet.Tables.Add(this.GetName(NameStyleEnum.Database));
 					Column[] columns = this.Layout.Columns;
 					foreach (int columnIndex in keyColumnsInOrder)
 					{
-						dataSet.Tables[0].Columns.Add(columns[columnIndex].GetName(NameStyleEnum.Xml));
+						dataSet.Tables[0].Columns.Add(columns[columnIndex].GetName(NameStyleEnum.Database));
 					}
 
 					DataRow row = dataSet.Tables[0].NewRow();
@@ -1426,7 +1426,7 @@ namespace Core.Db.Database
 							return false;
 						}
 
-						rowsAffected = server.ExecuteNonQuery(xCommand, producedByUser: false);
+						rowsAffected = server.ExecuteNonQuery(xCommand, layoutChange: false);
 					}
 					catch
 					{

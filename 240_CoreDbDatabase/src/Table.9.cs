@@ -9,6 +9,7 @@ using Core.Sys.NoRes;
 using Core.Sys.XactDocs;
 using Core.Sys.ScaledXML;
 using Core.Sys.Zip;
+using XactZip = Core.Sys.Zip.XactZip;
 using ZippedFilesIn = Core.Interface.IDatabase.ZippedFilesIn;
 using ResStrings = Jalterel.Core.ResourceStrings.Data.RS;
 using Res = Core.Data.Res.RS;
@@ -85,7 +86,7 @@ namespace Core.Db.Database
         insertDataTable.Rows.Add(insertDataRow);
         #endregion Create the table dataset
 
-        DataSet insertDataSet = new DataSet(GetName(NameStyleEnum.LowerCaseUnderscores) + "_DataSet");
+        DataSet insertDataSet = new DataSet(GetName(NameStyleEnum.Database) + "_DataSet");
         insertDataSet.Tables.Add(insertDataTable);
 
         // An insert has no old rows, so no keys file is written.
@@ -275,7 +276,7 @@ namespace Core.Db.Database
         }
 
         // Create the Upload dataset
-        DataSet updateDataSet = new DataSet(GetName(NameStyleEnum.LowerCaseUnderscores) + "_DataSet");
+        DataSet updateDataSet = new DataSet(GetName(NameStyleEnum.Database) + "_DataSet");
         updateDataSet.Tables.Add(updateDataTable);
         #endregion Create the updateDataSet (DataSet in database layout)
 
@@ -321,7 +322,7 @@ namespace Core.Db.Database
 
         // Setup the keys dataset -- this will only have one table within it, as all tables except the first
         // are blobs.
-        DataSet deleteKeysDataSet = new DataSet(GetName(NameStyleEnum.LowerCaseUnderscores) + "_DataSet");
+        DataSet deleteKeysDataSet = new DataSet(GetName(NameStyleEnum.Database) + "_DataSet");
         // A delete sends an empty data table, which carries only the schema, together with the
         // keys of the rows to remove.
         deleteKeysDataSet.Tables.Add(GetDataDataTable());
@@ -347,7 +348,7 @@ namespace Core.Db.Database
       // Get the columns after the new data values have been set.
       // Setup the zip with the new data (and schema) values.
       XactZip xmlZip = new XactZip();
-      string fileNameFormat = GetName(NameStyleEnum.LowerCase) + "{0}.xml";
+      string fileNameFormat = GetName(NameStyleEnum.Database) + "{0}.xml";
 
       // Setup the data DataSet that will contain all of the new data
       string dataFileName = String.Format(fileNameFormat, "_data");
@@ -716,7 +717,7 @@ namespace Core.Db.Database
 
               // If non-null, add it to the resultset
               if (bytes != null)
-                row[columnDefinitions[blob].GetName(NameStyleEnum.LowerCaseUnderscores)] = bytes;
+                row[columnDefinitions[blob].GetName(NameStyleEnum.Database)] = bytes;
             }
           }
       }
@@ -798,7 +799,7 @@ namespace Core.Db.Database
     int[] primaryIndexColumns = Layout.PrimaryIndexColumns();
     foreach (int index in primaryIndexColumns)
     {
-      string pKeyColumnName = columnDefinitions[index].GetName(NameStyleEnum.LowerCaseUnderscores);
+      string pKeyColumnName = columnDefinitions[index].GetName(NameStyleEnum.Database);
 
       for (int dTIndex = 0; dTIndex < dataTable.Columns.Count; ++dTIndex)
         if (String.Compare(dataTable.Columns[dTIndex].ColumnName, pKeyColumnName, true) == 0)

@@ -4,6 +4,7 @@ using Core.Data;
 using Core.Interface.IDatabase;
 using Core.Sys;
 using Jalterel.Core.Collections;
+using KeyList = Jalterel.Core.Collections.KeyList;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,12 +27,12 @@ namespace Core.Db.Database
         private TableLayout _layout;
         [NoRes.CanBeNull]
         public String FullName { get; private set; }
-        private FilterLevelEnum _filterLevel = FilterLevelEnum.ALL;
+        private FilterLevelEnum _filterLevel = FilterLevelEnum.All;
         private Boolean WantExceptions;
         public DriverEnum _driver;
         /// <summary>
         /// Builds the table from its layout; the owner passed in overrides the database's default
-        /// owner, and a null database leaves the driver as DriverEnum.None and the owner null.
+        /// owner, and a null database leaves the driver as DriverEnum.Unknown and the owner null.
         /// </summary>
         protected Table([NoRes.NotNull] TableLayout layout, [NoRes.CanBeNull] Database database, [NoRes.CanBeNull] String tableOwner)
         {
@@ -39,8 +40,8 @@ namespace Core.Db.Database
             _database = database;
             _simpleName = Layout.TableName;
             // Captured once here so Driver still has a value later if Server becomes null or
-            // reports DriverEnum.None.
-            _driver = database == null ? DriverEnum.None : database.Server.Driver;
+            // reports DriverEnum.Unknown.
+            _driver = database == null ? DriverEnum.Unknown : database.Server.Driver;
             _tableOwner = tableOwner != null ? tableOwner : (database != null ? database.DefaultOwner : null);
             // FullName is fixed at construction and is not recomposed if the driver or database
             // behind Manager changes later.
@@ -70,9 +71,9 @@ namespace Core.Db.Database
         {
             switch (Driver)
             {
-                case DriverEnum.ORACLE_ODP:
+                case DriverEnum.Oracle:
                     return obj != null ? obj.ToUpper() : obj;
-                case DriverEnum.POSTGRES_NPGSQL:
+                case DriverEnum.PostgreSQL:
                     return obj != null ? obj.ToLower() : obj;
                 default:
                     return obj;
@@ -96,7 +97,7 @@ namespace Core.Db.Database
             String result = null;
             switch (Settings.DriverStyle(Driver))
             {
-                case ServerStyle.File:
+                case ServerStyle.Files:
                     {
                         Database database = Database;
                         Server server = Server;
@@ -107,10 +108,10 @@ namespace Core.Db.Database
                         result = "'" + database.FullName + "\\" + name + server.TableExtension + "'";
                     }
                     break;
-                case ServerStyle.TSQL:
+                case ServerStyle.Container:
                     result = ObjectName(name);
                     break;
-                case ServerStyle.PLSQL:
+                case ServerStyle.DBMS:
                     result = ConditionalOwner + ObjectName(name);
                     break;
             }
@@ -121,23 +122,23 @@ namespace Core.Db.Database
             String result = null;
             switch (Settings.DriverStyle(Driver))
             {
-                case ServerStyle.File:
+                case ServerStyle.Files:
                     throw new Exception(RS.CASE_SHOULD_NOT_BE_CALLED);
-                case ServerStyle.TSQL:
+                case ServerStyle.Container:
                     throw new Exception(RS.CASE_SHOULD_NOT_BE_CALLED);
-                case ServerStyle.PLSQL:
+                case ServerStyle.DBMS:
                     {
                         switch (Driver)
                         {
-                            case DriverEnum.DB2_DOTNET:
+                            case DriverEnum.DB2:
                                 result = ConditionalOwner + ObjectName(name);
                                 break;
-                            case DriverEnum.ORACLE_ODP:
+                            case DriverEnum.Oracle:
                                 // Oracle index names are owner-qualified but neither delimited nor
                                 // case-folded, unlike DB2.
                                 result = ConditionalOwner + name;
                                 break;
-                            case DriverEnum.POSTGRES_NPGSQL:
+                            case DriverEnum.PostgreSQL:
                                 result = ObjectName(name);
                                 break;
                             default:
@@ -190,8 +191,8 @@ namespace Core.Db.Database
             {
                 Server server = Server;
                 // Falls back to the captured driver when there is no server or the server reports
-                // DriverEnum.None.
-                return (server != null) ? (server.Driver != DriverEnum.None ? server.Driver : _driver) : _driver;
+                // DriverEnum.Unknown.
+                return (server != null) ? (server.Driver != DriverEnum.Unknown ? server.Driver : _driver) : _driver;
             }
         }
         public String Identity => Database.Identity + "." + FullName;
@@ -211,15 +212,15 @@ namespace Core.Db.Database
         /// Each FilterIncludes* test is true only when every bit of that flag is set in
         /// filterLevel; FilterIncludesAll requires all of ALL's bits.
         /// </summary>
-        public static bool FilterIncludesInstance(FilterLevelEnum filterLevel) => ((int)filterLevel & (int)FilterLevelEnum.INSTANCE) == (int)FilterLevelEnum.INSTANCE;
+        public static bool FilterIncludesInstance(FilterLevelEnum filterLevel) => ((int)filterLevel & (int)FilterLevelEnum.Instance) == (int)FilterLevelEnum.Instance;
 
-        public static bool FilterIncludesProfile(FilterLevelEnum filterLevel) => ((int)filterLevel & (int)FilterLevelEnum.PROFILE) == (int)FilterLevelEnum.PROFILE;
+        public static bool FilterIncludesProfile(FilterLevelEnum filterLevel) => ((int)filterLevel & (int)FilterLevelEnum.Profile) == (int)FilterLevelEnum.Profile;
 
-        public static bool FilterIncludesUser(FilterLevelEnum filterLevel) => ((int)filterLevel & (int)FilterLevelEnum.USER) == (int)FilterLevelEnum.USER;
+        public static bool FilterIncludesUser(FilterLevelEnum filterLevel) => ((int)filterLevel & (int)FilterLevelEnum.User) == (int)FilterLevelEnum.User;
 
-        public static bool FilterIncludesType(FilterLevelEnum filterLevel) => ((int)filterLevel & (int)FilterLevelEnum.TYPE) == (int)FilterLevelEnum.TYPE;
+        public static bool FilterIncludesType(FilterLevelEnum filterLevel) => ((int)filterLevel & (int)FilterLevelEnum.Type) == (int)FilterLevelEnum.Type;
 
-        public static bool FilterIncludesAll(FilterLevelEnum filterLevel) => ((int)filterLevel & (int)FilterLevelEnum.ALL) == (int)FilterLevelEnum.ALL;
+        public static bool FilterIncludesAll(FilterLevelEnum filterLevel) => ((int)filterLevel & (int)FilterLevelEnum.All) == (int)FilterLevelEnum.All;
 
         public String GetColumnName(int columnIndex, Core.Interface.IDatabase.NameStyleEnum style)
         {
@@ -235,11 +236,11 @@ namespace Core.Db.Database
         {
             // A null column name is looked up as the literal "<null>", so DataRow throws for a
             // missing column rather than receiving a null key.
-            return row[GetColumnName(columnIndex, Core.Interface.IDatabase.NameStyleEnum.DOTNET) ?? "<null>"];
+            return row[GetColumnName(columnIndex, Core.Interface.IDatabase.NameStyleEnum.Database) ?? "<null>"];
         }
         public void SetColumnValue([NoRes.NotNull] DataRow row, int columnIndex, object value)
         {
-            row[GetColumnName(columnIndex, Core.Interface.IDatabase.NameStyleEnum.DOTNET) ?? "<null>"] = value;
+            row[GetColumnName(columnIndex, Core.Interface.IDatabase.NameStyleEnum.Database) ?? "<null>"] = value;
         }
         protected int[] GetAllColumns()
         {
@@ -324,18 +325,18 @@ namespace Core.Db.Database
             DriverEnum driver = server.Driver;
             switch (Settings.DriverStyle(driver))
             {
-                case ServerStyle.File:
+                case ServerStyle.Files:
                     {
                         // File-style: the table exists when its file is present in the database
                         // folder.
-                        FileInfo fileInfo = new FileInfo($"{database.FullName}{Path.DirectorySeparatorChar}{GetName(Core.Interface.IDatabase.NameStyleEnum.QUALIFIED_UPPER_DB2_POSTGRES)}{server.TableExtension}");
+                        FileInfo fileInfo = new FileInfo($"{database.FullName}{Path.DirectorySeparatorChar}{GetName(Core.Interface.IDatabase.NameStyleEnum.Database)}{server.TableExtension}");
                         exists = fileInfo.Exists;
                     }
                     break;
-                case ServerStyle.TSQL:
+                case ServerStyle.Container:
                     {
                         StringBuilder sql = new StringBuilder(64);
-                        sql.AppendFormat("select count(1) from {0}", GetName(Core.Interface.IDatabase.NameStyleEnum.QUOTED));
+                        sql.AppendFormat("select count(1) from {0}", GetName(Core.Interface.IDatabase.NameStyleEnum.Database));
                         try
                         {
                             // TSQL probe: the select succeeds only if the table exists. A
@@ -351,12 +352,12 @@ namespace Core.Db.Database
                         }
                     }
                     break;
-                case ServerStyle.PLSQL:
+                case ServerStyle.DBMS:
                     {
                         StringBuilder sql = new StringBuilder(64);
                         switch (driver)
                         {
-                            case DriverEnum.DB2_DOTNET:
+                            case DriverEnum.DB2:
                                 {
                                     // DB2 falls back to the connecting user as the creator, and
                                     // upper-cases it when the driver has no delimiters, because
@@ -371,10 +372,10 @@ namespace Core.Db.Database
                                     if (_foreach > 0)
                                         sql.AppendFormat("select name as name from sysibm.systables where type = 'T' and creator = '{0}'", ownerLiteral);
                                     else
-                                        sql.AppendFormat("select count(1) from sysibm.systables where type = 'T' and name = '{0}' and creator = '{1}'", GetName(Core.Interface.IDatabase.NameStyleEnum.QUOTED).ToUpper(), ownerLiteral);
+                                        sql.AppendFormat("select count(1) from sysibm.systables where type = 'T' and name = '{0}' and creator = '{1}'", GetName(Core.Interface.IDatabase.NameStyleEnum.Database).ToUpper(), ownerLiteral);
                                 }
                                 break;
-                            case DriverEnum.SQLSERVER_OLEDB:
+                            case DriverEnum.SQLServer:
                                 {
                                     if (_foreach > 0)
                                     {
@@ -387,15 +388,15 @@ namespace Core.Db.Database
                                             FullName);
                                 }
                                 break;
-                            case DriverEnum.SQLITE_SQLITE:
+                            case DriverEnum.SQLite:
                                 {
                                     if (_foreach > 0)
                                         sql.AppendFormat("select name as name from sqlite_master where type = 'table' and name != 'sqlite_sequence'");
                                     else
-                                        sql.AppendFormat("select count(1) from sqlite_master where name = '{0}' and type = 'table'", GetName(Core.Interface.IDatabase.NameStyleEnum.QUOTED));
+                                        sql.AppendFormat("select count(1) from sqlite_master where name = '{0}' and type = 'table'", GetName(Core.Interface.IDatabase.NameStyleEnum.Database));
                                 }
                                 break;
-                            case DriverEnum.ORACLE_ODP:
+                            case DriverEnum.Oracle:
                                 {
                                     if (_foreach > 0)
                                     {
@@ -405,13 +406,13 @@ namespace Core.Db.Database
                                     }
                                     else
                                     {
-                                        sql.AppendFormat("select count(1) from all_tables where table_name='{0}'", ObjectCase(GetName(Core.Interface.IDatabase.NameStyleEnum.QUOTED)));
+                                        sql.AppendFormat("select count(1) from all_tables where table_name='{0}'", ObjectCase(GetName(Core.Interface.IDatabase.NameStyleEnum.Database)));
                                         if (!String.IsNullOrEmpty(_tableOwner))
                                             sql.AppendFormat(" and owner='{0}'", ObjectCase(_tableOwner));
                                     }
                                 }
                                 break;
-                            case DriverEnum.POSTGRES_NPGSQL:
+                            case DriverEnum.PostgreSQL:
                                 {
                                     if (_foreach > 0)
                                     {
@@ -421,7 +422,7 @@ namespace Core.Db.Database
                                     }
                                     else
                                     {
-                                        sql.AppendFormat("select count(1) from information_schema.tables where table_name='{0}'", ObjectCase(GetName(Core.Interface.IDatabase.NameStyleEnum.QUOTED)));
+                                        sql.AppendFormat("select count(1) from information_schema.tables where table_name='{0}'", ObjectCase(GetName(Core.Interface.IDatabase.NameStyleEnum.Database)));
                                         if (!String.IsNullOrEmpty(_tableOwner))
                                             sql.AppendFormat(" and table_schema='{0}'", ObjectCase(_tableOwner));
                                     }
@@ -448,7 +449,7 @@ namespace Core.Db.Database
                                             _existingTables.Add(name);
                                     }
                                 }
-                                exists = _existingTables.Contains(GetName(Core.Interface.IDatabase.NameStyleEnum.QUALIFIED_LOWER_DB2_POSTGRES).ToLower());
+                                exists = _existingTables.Contains(GetName(Core.Interface.IDatabase.NameStyleEnum.Database).ToLower());
                             }
                             else if (database.ExecuteScalar(sql.ToString(), false) is object o)
                                 exists = Convert.ToInt32(o) != 0;
@@ -491,7 +492,7 @@ namespace Core.Db.Database
                         StringBuilder cmdTextBuffer = new StringBuilder();
                         switch (Driver)
                         {
-                            case DriverEnum.DB2_DOTNET:
+                            case DriverEnum.DB2:
                                 {
                                     String tableAlias = GetUnusedTableAlias(this, tableAliases);
                                     String whereClause = SQLWhereClause(where, command.Parameters, tableAlias, tableAliases);
@@ -501,7 +502,7 @@ namespace Core.Db.Database
                                         FullName, TableAsAlias(tableAlias), whereClause, atMost, (atMost > 1) ? "s" : "");
                                 }
                                 break;
-                            case DriverEnum.ORACLE_ODP:
+                            case DriverEnum.Oracle:
                                 {
                                     String tableAlias = GetUnusedTableAlias(this, tableAliases);
                                     String whereClause = SQLWhereClause(where, command.Parameters, tableAlias, tableAliases);
@@ -509,8 +510,8 @@ namespace Core.Db.Database
                                         FullName, TableAsAlias(tableAlias), whereClause, atMost);
                                 }
                                 break;
-                            case DriverEnum.SQLITE_SQLITE:
-                            case DriverEnum.POSTGRES_NPGSQL:
+                            case DriverEnum.SQLite:
+                            case DriverEnum.PostgreSQL:
                                 {
                                     String tableAlias = GetUnusedTableAlias(this, tableAliases);
                                     String whereClause = SQLWhereClause(where, command.Parameters, tableAlias, tableAliases);
@@ -622,17 +623,17 @@ namespace Core.Db.Database
                 command.CommandText = SQLSelectTopX(1, colIndices.ToArray(), null, null, command.Parameters);
                 try
                 {
-                    DataSet dataSet = new DataSet(GetName(Core.Interface.IDatabase.NameStyleEnum.DOTNET) + "_DataSet");
-                    database.FillDataSet(dataSet, GetName(Core.Interface.IDatabase.NameStyleEnum.DOTNET), (IList<Column>)null, command, true);
+                    DataSet dataSet = new DataSet(GetName(Core.Interface.IDatabase.NameStyleEnum.Database) + "_DataSet");
+                    database.FillDataSet(dataSet, GetName(Core.Interface.IDatabase.NameStyleEnum.Database), (IList<Column>)null, command, true);
                     has = true;
-                    DataColumnCollection dataColumns = dataSet.Tables[GetName(Core.Interface.IDatabase.NameStyleEnum.DOTNET)].Columns;
+                    DataColumnCollection dataColumns = dataSet.Tables[GetName(Core.Interface.IDatabase.NameStyleEnum.Database)].Columns;
                     for (int i = 0; i < colIndices.Count; i++)
                     {
                         Column column = Layout.Columns[colIndices[i]];
                         DataColumn dataColumn = dataColumns[i];
                         // Compares column names by position and without regard to case, so the
                         // select must return columns in the order requested.
-                        if (String.Compare(column.GetName(Core.Interface.IDatabase.NameStyleEnum.DOTNET), dataColumn.ColumnName, true) != 0)
+                        if (String.Compare(column.GetName(Core.Interface.IDatabase.NameStyleEnum.Database), dataColumn.ColumnName, true) != 0)
                         {
                             has = false;
                             break;
@@ -778,7 +779,7 @@ namespace Core.Db.Database
 
         public String CreateTableDescription()
         {
-            return String.Format("Create table {0}", GetName(Core.Interface.IDatabase.NameStyleEnum.QUOTED).ToUpper());
+            return String.Format("Create table {0}", GetName(Core.Interface.IDatabase.NameStyleEnum.Database).ToUpper());
         }
         /// <summary>
         /// Returns true only if the table, its indexes, triggers and (for Oracle) sequence were all
@@ -808,7 +809,7 @@ namespace Core.Db.Database
                         failures++;
                 }
                 // Oracle identity columns need their own sequence.
-                if (Driver == DriverEnum.ORACLE_ODP && Layout.IdentityCol != -1)
+                if (Driver == DriverEnum.Oracle && Layout.IdentityCol != -1)
                 {//create sequence
                     if (!CreateSequence())
                         failures++;
@@ -844,28 +845,28 @@ namespace Core.Db.Database
             }
             if (result)
             {
-                if (Driver == DriverEnum.ORACLE_ODP)
+                if (Driver == DriverEnum.Oracle)
                 {
                     Column identityColumn = Layout.IdentityCol == -1 ? GetSidColumn(false) : Layout.Columns[Layout.IdentityCol];
                     // This result replaces the drop result, so a failed sequence drop makes the
                     // whole call return false.
                     result = DropSequence(identityColumn);
                 }
-                if (Driver == DriverEnum.POSTGRES_NPGSQL && Layout.LastUpdatedCol != -1)
+                if (Driver == DriverEnum.PostgreSQL && Layout.LastUpdatedCol != -1)
                 {
                     result = DropAuditFunction(out String error);
                 }
                 // Removes the name from the shared list so later Exists calls in the same block
                 // report false.
                 if (result && _existingTables != null)
-                    _existingTables.Remove(GetName(Core.Interface.IDatabase.NameStyleEnum.QUALIFIED_LOWER_DB2_POSTGRES).ToLower());
+                    _existingTables.Remove(GetName(Core.Interface.IDatabase.NameStyleEnum.Database).ToLower());
             }
             if (result)
                 EndDelete();
             return result;
         }
 
-        internal List<List<Dictionary<int, Object>>> ExistingKeysForUpdate;
+        internal List<Dictionary<int, Object>> ExistingKeysForUpdate;
         internal SysDictionary<String> UpdateDeletesDone;
         private static bool ConvertingEmptyStrings = false;
         private String _bcpFilename;
@@ -879,8 +880,8 @@ namespace Core.Db.Database
         {
             List<String> cols = new List<String>();
             foreach (int colIndex in columns)
-                cols.Add(GetColumnName(colIndex, Core.Interface.IDatabase.NameStyleEnum.QUALIFIED_LOWER_DOTNET));
-            return String.Format("Add NOT NULL attribute to column(s) {0} in table {1} (Oracle only)", String.Join(",", cols.ToArray()), GetName(Core.Interface.IDatabase.NameStyleEnum.QUALIFIED_LOWER_DOTNET));
+                cols.Add(GetColumnName(colIndex, Core.Interface.IDatabase.NameStyleEnum.Database));
+            return String.Format("Add NOT NULL attribute to column(s) {0} in table {1} (Oracle only)", String.Join(",", cols.ToArray()), GetName(Core.Interface.IDatabase.NameStyleEnum.Database));
         }
         /// <summary>
         /// Only needed on engines that store an empty string as null; on all others it returns true
@@ -903,13 +904,13 @@ namespace Core.Db.Database
                 // Each column must have StringNeverEmpty set; the first one that does not stops
                 // the loop, leaving any earlier changes in place.
                 Column column = Layout.Columns[colIndex];
-                String colName = column.GetName(Core.Interface.IDatabase.NameStyleEnum.QUALIFIED_LOWER_DOTNET);
+                String colName = column.GetName(Core.Interface.IDatabase.NameStyleEnum.Database);
                 if (!column.StringNeverEmpty)
                 {
-                    reason = String.Format("FixNotNull should not be called for {0}.{1} (StringNeverEmpty isn't set)", GetName(Core.Interface.IDatabase.NameStyleEnum.QUALIFIED_LOWER_DOTNET), colName);
+                    reason = String.Format("FixNotNull should not be called for {0}.{1} (StringNeverEmpty isn't set)", GetName(Core.Interface.IDatabase.NameStyleEnum.Database), colName);
                     return false;
                 }
-                String colDef = String.Format("{0} NOT NULL ENABLE", ObjectName(column.GetName(Core.Interface.IDatabase.NameStyleEnum.QUOTED)));
+                String colDef = String.Format("{0} NOT NULL ENABLE", ObjectName(column.GetName(Core.Interface.IDatabase.NameStyleEnum.Database)));
                 String cmd = String.Format("alter table {0} modify ({1})", FullName, colDef);
                 try
                 {
@@ -950,7 +951,7 @@ namespace Core.Db.Database
                 reason = "Database or Server is null";
                 return false;
             }
-            if (Driver != DriverEnum.SQLSERVER_OLEDB)
+            if (Driver != DriverEnum.SQLServer)
             {
                 reason = null;
                 return true;
@@ -959,12 +960,12 @@ namespace Core.Db.Database
             using (XCommand command = server.CreateCommand(connection, ""))
             {
                 command.CommandText = String.Format("select \tc_obj.name as {0}, \tcom.text as {1} from \tsysobjects c_obj join \tsyscomments com on c_obj.id = com.id join sysobjects t_obj on c_obj.parent_obj = t_obj.id join \tsysconstraints con on c_obj.id\t= con.constid join \tsyscolumns col on t_obj.id = col.id and con.colid = col.colid where \tt_obj.name = '{2}' and \tcol.name = '{3}' and \tc_obj.xtype\t= 'D' "
-, "con_name", "con_val", GetName(Core.Interface.IDatabase.NameStyleEnum.QUOTED), column.GetName(Core.Interface.IDatabase.NameStyleEnum.QUOTED) );
+, "con_name", "con_val", GetName(Core.Interface.IDatabase.NameStyleEnum.Database), column.GetName(Core.Interface.IDatabase.NameStyleEnum.Database) );
                 try
                 {
-                    DataSet dataSetStatus = new DataSet(GetName(Core.Interface.IDatabase.NameStyleEnum.DOTNET) + "_DataSet");
-                    database.FillDataSet(dataSetStatus, GetName(Core.Interface.IDatabase.NameStyleEnum.DOTNET), (IList<Column>)null, command, true);
-                    DataRowCollection rows = dataSetStatus.Tables[GetName(Core.Interface.IDatabase.NameStyleEnum.DOTNET)].Rows;
+                    DataSet dataSetStatus = new DataSet(GetName(Core.Interface.IDatabase.NameStyleEnum.Database) + "_DataSet");
+                    database.FillDataSet(dataSetStatus, GetName(Core.Interface.IDatabase.NameStyleEnum.Database), (IList<Column>)null, command, true);
+                    DataRowCollection rows = dataSetStatus.Tables[GetName(Core.Interface.IDatabase.NameStyleEnum.Database)].Rows;
                     if (rows != null && rows.Count > 0)
                     {
                         DataRow row = rows[0];
@@ -996,7 +997,7 @@ namespace Core.Db.Database
             }
             try
             {
-                String cmd = String.Format("alter table {0} add constraint {1} default {2} for {3}", FullName, constraintName, constraintValue, ObjectName(column.GetName(Core.Interface.IDatabase.NameStyleEnum.QUOTED)));
+                String cmd = String.Format("alter table {0} add constraint {1} default {2} for {3}", FullName, constraintName, constraintValue, ObjectName(column.GetName(Core.Interface.IDatabase.NameStyleEnum.Database)));
                 Database.ExecuteNonQuery(cmd, true);
             }
             catch (Exception e)

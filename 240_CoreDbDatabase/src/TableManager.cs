@@ -17,7 +17,7 @@ using Jalterel.Core.Project;
 namespace Core.Db.Database
 {
     [Serializable]
-    public class TableManager : Core.Interface.IDatabase.ITableManager
+    public partial class TableManager : Core.Interface.IDatabase.ITableManager
     {
         public enum ConnectFailureEnum
         {
@@ -212,13 +212,13 @@ namespace Core.Db.Database
                         else
                         {
                             reason = ConnectFailureEnum.DatabaseDoesntExist;
-                            additionalInfo = _database.GetName(Core.Interface.IDatabase.NameStyleEnum.Fq);
+                            additionalInfo = _database.GetName(Core.Interface.IDatabase.NameStyleEnum.Database);
                         }
                     }
                     else
                     {
                         reason = ConnectFailureEnum.DatabaseDoesntExist;
-                        additionalInfo = _database.GetName(Core.Interface.IDatabase.NameStyleEnum.Fq);
+                        additionalInfo = _database.GetName(Core.Interface.IDatabase.NameStyleEnum.Database);
                     }
                 }
             }
@@ -322,7 +322,7 @@ namespace Core.Db.Database
             {
                 return _settings.Updating;
             }
-            return sharedLocks.IsLocked("DB", "UPDATE", LockTypeEnum.Explicit);
+            return sharedLocks.IsLocked("DB", "UPDATE", LockTypeEnum.Exclusive);
         }
 
         private bool SetUpdating(bool updating, out string reason)
@@ -338,7 +338,7 @@ namespace Core.Db.Database
                 String[] locks;
                 // On failure, locks holds the current owners, which are reported in the reason
                 // text.
-                if (!sharedLocks.Lock("DB", "UPDATE", LockTypeEnum.Explicit, null, out locks))
+                if (!sharedLocks.Lock("DB", "UPDATE", LockTypeEnum.Exclusive, null, out locks))
                 {
                     reason = String.Format("Database Update locked by '{0}'", String.Join(",", locks));
                     return false;
@@ -378,7 +378,7 @@ namespace Core.Db.Database
         /// </summary>
         private int GetLayoutVersion(DatabaseVersionInfo info)
         {
-            if (info.LayoutVersion != null)
+            if (info?.LayoutVersion != null)
             {
                 return info.LayoutVersion.Value;
             }
@@ -397,7 +397,7 @@ namespace Core.Db.Database
         /// </summary>
         private int GetDataVersion(DatabaseVersionInfo info)
         {
-            if (info.DataVersion != null)
+            if (info?.DataVersion != null)
             {
                 return info.DataVersion.Value;
             }
@@ -540,7 +540,7 @@ namespace Core.Db.Database
         {
             // Offline builds running against a non-online driver keep the configured credentials
             // and are always allowed to apply changes directly.
-            if (BuildType.Online == BuildOnlineEnum.No && !Core.Sys.DriverEnumExtensions.IsOnline(_database.Server.Driver))
+            if (BuildType.Online == Core.Data.BuildOnlineEnum.NotOnline && !Core.Sys.DriverEnumExtensions.IsOnline(_database.Server.Driver))
             {
                 hasElevatedUser = false;
                 return true;
@@ -595,7 +595,7 @@ namespace Core.Db.Database
                     }
                 }
                 DBLogFile.Log(String.Format("\r\nConfig.xml settings:"));
-                if (!_settings.SaveToXmlString(ref xml, out reason))
+                if (!_settings.SaveToXmlString(out xml, out reason))
                 {
                     DBLogFile.Log(String.Format("\tSaveToXmlString returned false.  Reason: '{0}'", reason));
                 }
@@ -795,7 +795,7 @@ namespace Core.Db.Database
             // The script file is named after the collection and the version range, for example
             // "SqlScript_Shared_3_to_5.sql", next to the settings file. Any older copy is removed
             // first so that statements are never appended to it.
-            if (SysFile.SafeDeleteFile(sqlScriptFilename) == SysFile.SafeDeleteFileStatus.Error)
+            if (SysFile.SafeDeleteFile(sqlScriptFilename) == SysFile.SafeDeleteFileStatus.Failed)
             {
                 reason = ConnectFailureEnum.LayoutNotUpdated;
                 additionalInfo = String.Format("Could not delete file '{0}'", sqlScriptFilename);
@@ -869,7 +869,7 @@ namespace Core.Db.Database
             // The pending file is named like "Data_Shared_2_to_5.txt". It is written only when
             // ApplyDataChanges produced descriptions, and an empty list means there is nothing to
             // approve.
-            if (SysFile.SafeDeleteFile(filename) == SysFile.SafeDeleteFileStatus.Error)
+            if (SysFile.SafeDeleteFile(filename) == SysFile.SafeDeleteFileStatus.Failed)
             {
                 reason = ConnectFailureEnum.LayoutNotUpdated;
                 additionalInfo = String.Format("Could not delete file '{0}'", filename);
@@ -1006,7 +1006,7 @@ namespace Core.Db.Database
         {
             // A null subset keeps every table. Otherwise tables are matched by their unqualified
             // name.
-            if (subset == null || subset.Contains(table.GetName(Core.Interface.IDatabase.NameStyleEnum.Ufq)))
+            if (subset == null || subset.Contains(table.GetName(Core.Interface.IDatabase.NameStyleEnum.Database)))
             {
                 tables.Add(table);
             }

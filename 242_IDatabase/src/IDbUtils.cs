@@ -382,6 +382,25 @@ public static string
         }
 
 /// <summary>
+/// Convert an object into a decimal. Null is converted into 0 (as in the other version's copy,
+/// 222_CoreInterfaceIDatabase).
+/// </summary>
+/// <param name="obj">The data value from some column, or null</param>
+/// <returns>A decimal</returns>
+     public static decimal
+        ObjectToDecimal
+           (
+           object obj
+          )
+        {
+       if (obj == DBNull.Value)
+          return 0;
+       if (obj is decimal)
+          return (decimal) obj;
+       return Convert.ToDecimal(obj);
+        }
+
+/// <summary>
 /// Convert an object into a double. Null is converted into 0.
 /// </summary>
 /// <param name="obj">The data value from some column, or null</param>

@@ -163,6 +163,17 @@ public virtual bool
     }
 
 /// <summary>
+/// The last (leaf) part of the key, such as a code. This key has none; keys with a leaf
+/// override it.
+/// </summary>
+ public virtual object
+    LeafValue
+      {
+      get { return null; }
+      set { }
+      }
+
+/// <summary>
 /// Compare two byte arrays (like PostKey and PreKey) to see which comes first. The rule is that
 /// either may be null or any byte is less than a null. If both are null then returns zero. If
 /// not using nulls the longer one always wins if the bytes match up to the smallest length. If
@@ -228,6 +239,32 @@ public static int
       return 1;
    // The two documents are compared by their serialised bytes, so any difference in output order
    // or formatting changes the result even when the content is equal.
+   Core.Sys.ScaledXML.Document adoc = a.GetDOM(), bdoc = b.GetDOM();
+   byte[] abuf, bbuf;
+   adoc.Write(out abuf, false, false);
+   bdoc.Write(out bbuf, false, false);
+   return CompareByteArrays(abuf, bbuf);
+   }
+
+/// <summary>
+/// The same comparison for documents of Core.Sys's XactDoc family (the documents of Core.Data
+/// that the instance and user data tables hold).
+/// </summary>
+ public static int
+    CompareXactDocs
+       (
+       Core.Sys.XactDoc a,
+       Core.Sys.XactDoc b
+       )
+    {
+   if (a == null)
+      {
+      if (b != null)
+         return -1;
+      return 0;
+      }
+   if (b == null)
+      return 1;
    Core.Sys.ScaledXML.Document adoc = a.GetDOM(), bdoc = b.GetDOM();
    byte[] abuf, bbuf;
    adoc.Write(out abuf, false, false);

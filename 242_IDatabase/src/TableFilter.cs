@@ -46,5 +46,54 @@ public
    return
       rets;
     }
+
+/// <summary>
+/// A copy of this filter; filters with fields override it.
+/// </summary>
+ public virtual ITableFilter
+    ConstructICopy
+      (
+      )
+    {
+   return
+      new TableFilter();
+    }
+
+/// <summary>
+/// The leaf field of the filter (such as its list of codes). This filter has none; filters with
+/// a leaf override it, mostly through GetLeafValue and SetLeafValue.
+/// </summary>
+ public virtual object
+    LeafValue
+      {
+      get { return null; }
+      set { }
+      }
+
+/// <summary>
+/// The leaf value of a list field: its one value, or null when it holds none or several.
+/// </summary>
+ public static string
+    GetLeafValue
+      (
+      List <string> values
+      )
+    {
+   return
+      values != null && values.Count == 1 ? values[0] : null;
+    }
+
+/// <summary>
+/// Sets a list field to the one leaf value; null clears the list to null (no restriction).
+/// </summary>
+ public static void
+    SetLeafValue
+      (
+      ref List <string> values,
+      string value
+      )
+    {
+   values = value == null ? null : new List<string> { value };
+    }
 } // TableFilter
 }

@@ -31,6 +31,8 @@ namespace Core.Interface.ITables
         PostalTimeZones                       = 19,
         InappropriateWords                    = 20,
         ZipCodeSoldeFen                      = 21,
+        // Named by 232's GlobalDataTypes and UserStateBase; 22 and 30 are the numbers this copy leaves free.
+        ZipCodeJalterel                      = 22,
         CurrencyInfo                          = 23,
         ProfileSettings                       = 24,
         QRRules                               = 25,
@@ -38,6 +40,7 @@ namespace Core.Interface.ITables
         MobileSyncTables                      = 27,
         DesktopSyncTables                     = 28,
         WebConfigDoc                          = 29,
+        MobileLicenses                       = 30,
         ChangesEstimateTotalCollection        = 31,
         FloodCoverageDefaults                 = 32,
         SignatureDocument                     = 33,

@@ -13,6 +13,8 @@ namespace Sketch.CoreEnumerations
     [SketchResID("YES_CONSTRUCTED")]
     WC_FRAMED,
     [SketchResID("YES_CHAINLINK")]
-		WC_CHAINLINK
+		WC_CHAINLINK,
+    // Named by Sketch.Interface (287); no version of the enum held it.
+    VinylFence
     };
   }

@@ -33,7 +33,15 @@ namespace Sketch.CoreEnumerations
     /// </summary>
     [SketchResID("FFC_CUSTOM")]
       FRMC_CUSTOM = 100,
-    Count
+    Count,
+    // Named by Sketch.Interface (287); no version of the enum held them.
+    Twenty,
+    Thirty,
+    Thirtytwo,
+    TwelveCVFour,
+    TwentyFourCVOne,
+    TwentyFourCVTwo,
+    TwentyFourCVThree
     };
 
   public enum FramingCenterBeamID 
@@ -58,6 +66,8 @@ namespace Sketch.CoreEnumerations
     /// <summary>
     /// Count is 7 because FRMBC_NONE at -1 sits below the range.
     /// </summary>
-    Count
+    Count,
+    // Named by Sketch.Interface (287); no version of the enum held it.
+    FourFeetCenters
     }; 
   }

@@ -10,6 +10,8 @@ namespace Sketch.CoreEnumerations
     /// <summary>
     /// Count is 2, one past the last layer type.
     /// </summary>
-    Count
+    Count,
+    // Named by Sketch.Interface (287); no version of the enum held it.
+    NONE
   };
 }

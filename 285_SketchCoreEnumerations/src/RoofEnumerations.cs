@@ -60,6 +60,9 @@ namespace Sketch.CoreEnumerations
     /// NumRoofTypes equals 12, the number of roof types above it.
     /// </summary>
     NumRoofTypes,
+    // Named by Sketch.Interface (287); no version of the enum held them.
+    Shallow,
+    Flat
     }
 
   /// <summary>

@@ -59,7 +59,12 @@ namespace Sketch.CoreEnumerations
     /// <summary>
     /// Count is 33, the number of grouping types including Unknown.
     /// </summary>
-    Count
+    Count,
+    // Named by Sketch.Interface (287); no version of the enum held them.
+    Parallel,
+    Room,
+    First,
+    AllRooms
   }
 
   public enum SktBalusterOptions
@@ -190,6 +195,9 @@ namespace Sketch.CoreEnumerations
     Rim,
     [SketchResID("DECK_END_BOARD_BEAM")]
     Beam,
+    // Named by Sketch.Interface (287); no version of the enum held them.
+    DeckFraming,
+    Fascia
   };
 
   public enum DeckHoleFraming
@@ -202,6 +210,12 @@ namespace Sketch.CoreEnumerations
     CrossBeams,
     [SketchResID("DECK_HOLE_FRAMING_POST_AND_BEAM")]
     PostAndBeam,
+    // Named by Sketch.Interface (287); no version of the enum held them.
+    JoistFraming,
+    Joist,
+    Plank,
+    Deck,
+    PostFooting
   };
 
   public enum DeckBeamFraming
@@ -217,5 +231,7 @@ namespace Sketch.CoreEnumerations
     UnderJoistsWithBlocking=2,
     [SketchResID("DECK_BEAM_IN_JOISTS")]
     InJoists=3,
+    // Named by Sketch.Interface (287); no version of the enum held it.
+    DeckFraming
   };
   }

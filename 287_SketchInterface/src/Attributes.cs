@@ -2,10 +2,12 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
+using Sketch.CoreEnumerations;
 using Sketch.Data.Res;
 
 namespace Sketch.Interface
 {
+#if false // repeat of Sketch.CoreEnumerations.SketchResIDAttribute, which builds; see Sketch.Interface.csproj
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = false)]
     public sealed class SketchResIDAttribute : DescriptionAttribute
     {
@@ -52,7 +54,9 @@ namespace Sketch.Interface
             }
         }
     }
+#endif
 
+#if false // repeat of Sketch.CoreEnumerations.GroupIDAttribute, which builds; see Sketch.Interface.csproj
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
     public sealed class GroupIDAttribute : Attribute
     {
@@ -87,7 +91,9 @@ namespace Sketch.Interface
             return groupId;
         }
     }
+#endif
 
+#if false // repeat of Sketch.CoreEnumerations.ItemCodeAttribute, which builds; see Sketch.Interface.csproj
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
     public sealed class ItemCodeAttribute : Attribute
     {
@@ -126,7 +132,9 @@ namespace Sketch.Interface
             return itemCode;
         }
     }
+#endif
 
+#if false // repeat of Sketch.CoreEnumerations.PersistAsAttribute, which builds; see Sketch.Interface.csproj
     // Used when we need a property name for parsing, serializing and de-serializing,
     // e.g. Prefs.
     [AttributeUsage(AttributeTargets.Property, AllowMultiple = false)]
@@ -190,6 +198,7 @@ namespace Sketch.Interface
             return null;
         }
     }
+#endif
 
     // The Attributes below are legacy for Prefs
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
@@ -228,6 +237,7 @@ namespace Sketch.Interface
         }
     }
 
+#if false // repeat of Sketch.Data.Res.PropertyAttribute, which builds; see Sketch.Interface.csproj
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public sealed class PropertyAttribute : Attribute
     {
@@ -358,7 +368,9 @@ namespace Sketch.Interface
         }
         #endregion
     }
+#endif
 
+#if false // repeat of Sketch.CoreEnumerations.PropGroupAttribute, which builds; see Sketch.Interface.csproj
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
     public sealed class PropGroupAttribute : Attribute
     {
@@ -411,6 +423,7 @@ namespace Sketch.Interface
             return attr;
         }
     }
+#endif
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public sealed class DescRCSketchAttribute : DescriptionAttribute
@@ -453,6 +466,7 @@ namespace Sketch.Interface
         }
     }
 
+#if false // repeat of Sketch.CoreEnumerations.UiNameAttribute, which builds; see Sketch.Interface.csproj
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public sealed class UiNameAttribute : Attribute
     {
@@ -492,4 +506,5 @@ namespace Sketch.Interface
             return attr;
         }
     }
+#endif
 }

@@ -1,6 +1,3 @@
-using Sketch.Interface.WPF;
-using static Sketch.STORM_CONST;
-using static Sketch.Utils.Util_ZIP;
 using System;
 
 using System.Collections.Generic;

@@ -238,37 +238,37 @@ namespace Sketch.Interface
         {
             switch (id)
             {
-                case FramingCenterID.FC_NONE:
+                case FramingCenterID.FRMC_NONE:
                     return null;
 
-                case FramingCenterID.FC_12:
+                case FramingCenterID.FRMC_TWELVE:
                     return OC_SPACING_INCHES_12.ToString();
 
-                case FramingCenterID.FC_16:
+                case FramingCenterID.FRMC_SIXTEEN:
                     return OC_SPACING_INCHES_16.ToString();
 
-                case FramingCenterID.FC_19_2:
+                case FramingCenterID.FRMC_NINETEEN_TWO:
                     return OC_SPACING_INCHES_19_2.ToString();
 
-                case FramingCenterID.FC_24:
+                case FramingCenterID.FRMC_TWENTIFOUR:
                     return OC_SPACING_INCHES_24.ToString();
 
-                case FramingCenterID.FC_36:
+                case FramingCenterID.FRMC_THIRTY_SIX:
                     return OC_SPACING_INCHES_36.ToString();
 
-                case FramingCenterID.FC_48:
+                case FramingCenterID.FRMC_FOURTY_EIGHT:
                     return OC_SPACING_INCHES_48.ToString();
 
-                case FramingCenterID.FC_4:
+                case FramingCenterID.FRMC_FOUR:
                     return OC_SPACING_INCHES_4.ToString();
 
-                case FramingCenterID.FC_6:
+                case FramingCenterID.FRMC_SIX:
                     return OC_SPACING_INCHES_6.ToString();
 
-                case FramingCenterID.FC_8:
+                case FramingCenterID.FRMC_EIGHT:
                     return OC_SPACING_INCHES_8.ToString();
 
-                case FramingCenterID.FC_10:
+                case FramingCenterID.FRMC_TEN:
                     return OC_SPACING_INCHES_10.ToString();
             }
 
@@ -517,6 +517,15 @@ namespace Sketch.Interface
             }
 
             return skddItem;
+        }
+
+        /// <summary>
+        /// For the options' write-only bridges that turn a saved material id into its persist name:
+        /// no price list and no translator, as the id-to-code tables alone give the name.
+        /// </summary>
+        public static SKDDItem GetStaticItem(FRAME_MATERIAL_ID id)
+        {
+            return GetStaticItem(id, null, false, false, null);
         }
 
         public static SKDDItem GetStaticItem(FRAME_MATERIAL_ID id, IPriceList pl, bool getMultiLenCode, bool usePrecuts, ISketchTranslator translator)

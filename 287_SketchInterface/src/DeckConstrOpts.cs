@@ -25,12 +25,12 @@ namespace Sketch.Interface {
       /// </summary>
       internal override void SetDefaults(IPriceList pl, ISketchTranslator translator, string profileCode, bool isMetric)
       {
-         _deckConstruction = FloorConstructionID.Wood;
+         _deckConstruction = FloorConstructionID.FLC_FRAMED;
 
          // Each GetDefaultPersistName call looks up one default key for this profile. Changing a
          // key changes which material new sketches start with, not what saved sketches hold.
          _joistType = GetDefaultPersistName(pl, profileCode, translator, "SKDDDJ");
-         _joistSpacing = FramingCenterID.Center16Inch;
+         _joistSpacing = FramingCenterID.FRMC_SIXTEEN;
          _beamType = GetDefaultPersistName(pl, profileCode, translator, "SKDDDB");
          // FootingType is a plain int, not an enum, so nothing here limits it to the values the
          // rest of the program accepts.
@@ -45,7 +45,7 @@ namespace Sketch.Interface {
          _plankingAngle = 0;
          _postType = GetDefaultPersistName(pl, profileCode, translator, "SKDDDFP");
          _postDepth = 3048d;
-         _deckFootingConstruction = FootingConstructionID.Concrete;
+         _deckFootingConstruction = FootingConstructionID.FC_CONCRETE;
          _footingDepth = 3048d;
          _footingDiameter = 1524d;
 
@@ -61,9 +61,9 @@ namespace Sketch.Interface {
          _useDeckPostAutoPlacement = true;
 
          _deckHoleFraming = DeckHoleFraming.JoistFraming;
-         _beamFraming = DeckBeamFraming.JoistFraming;
+         _beamFraming = DeckBeamFraming.UnderJoists;
          _ledgerBoltSpacing = 1524d;
-         _railingConstruction = WallConstructionID.Wood;
+         _railingConstruction = WallConstructionID.WC_FRAMED;
          _railingBalusterType = GetDefaultPersistName(pl, profileCode, translator, "SKDDDRB");
          _railingPostType = GetDefaultPersistName(pl, profileCode, translator, "SKDDDRP");
          _railingHandRailType = GetDefaultPersistName(pl, profileCode, translator, "SKDDDH");
@@ -80,9 +80,9 @@ namespace Sketch.Interface {
          if (String.Compare(DRATATIA, profileCode) == 0) {
             // Only these three settings differ for this profile; every other deck default is
             // shared.
-            _deckConstruction = FloorConstructionID.PrecastCF;
+            _deckConstruction = FloorConstructionID.FLC_CASTBEAM;
             _railingBalusterSpacing = 508d;
-            _deckEndBoardFraming = DeckEndBoardFraming.NoFraming;
+            _deckEndBoardFraming = DeckEndBoardFraming.None;
          }
       }
 

@@ -40,7 +40,7 @@ namespace Sketch.Interface
         /// <summary>
         /// Hole Framing types supported
         /// </summary>
-        public static DeckHoleFraming[] HoleFramingTypes = { DeckHoleFraming.Undefined,
+        public static DeckHoleFraming[] HoleFramingTypes = { DeckHoleFraming.None,
                                                             DeckHoleFraming.Joist,
                                                             DeckHoleFraming.Plank,
                                                             DeckHoleFraming.Deck,
@@ -50,15 +50,15 @@ namespace Sketch.Interface
         /// <summary>
         /// Beam Framing types supported
         /// </summary>
-        public static DeckBeamFraming[] BeamFramingTypes = { DeckBeamFraming.Undefined,
+        public static DeckBeamFraming[] BeamFramingTypes = { DeckBeamFraming.None,
                                                             DeckBeamFraming.DeckFraming
                                                             };
 
         /// <summary>
         /// End Board Framing types supported
         /// </summary>
-        public static DeckEndBoardFraming[] EndBoardFramingTypes = { DeckEndBoardFraming.Undefined,
-                                                                    DeckEndBoardFraming.Joist,
+        public static DeckEndBoardFraming[] EndBoardFramingTypes = { DeckEndBoardFraming.None,
+                                                                    DeckEndBoardFraming.Rim,
                                                                     DeckEndBoardFraming.Fascia
                                                                     };
 

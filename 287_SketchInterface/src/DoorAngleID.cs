@@ -1,5 +1,4 @@
 using Sketch.CoreEnumerations;
-using Sketch.Utils.Utilities.StringTable;
 using Sketch.Data.Res;
 
 namespace Sketch.Interface

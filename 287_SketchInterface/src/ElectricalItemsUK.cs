@@ -3,7 +3,6 @@ using System;
 using Sketch.Data.Res;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
-using Sketch.Utils.Collections;
 
 namespace Sketch.Interface
 {

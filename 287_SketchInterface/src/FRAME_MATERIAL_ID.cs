@@ -568,6 +568,11 @@ namespace Sketch.Interface
         [SketchResID("TBLMAC_FENWDGT12_UI")]                      FRAMINGID_UK_FENWDGT12,
         [SketchResID("TBLMAC_FENWDGT18_UI")]                      FRAMINGID_UK_FENWDGT18,
         [SketchResID("TBLMAC_FENWDGT9_UI")]                       FRAMINGID_UK_FENWDGT9,
+        // Concrete cleats, named by DataDrivenMethods.GetPurchaseableMinMax; not in the material
+        // tables, so no item is built for them.
+        FRAMINGID_CONC_CLEAT_5X5,
+        FRAMINGID_CONC_CLEAT_5X5WC,
+        FRAMINGID_CONC_CLEAT_6X5,
 
         /// <summary>
         /// The value is one more than the last real entry, so it equals the number of ids from zero

@@ -37,8 +37,8 @@ namespace Sketch.Interface
 		/// </summary>
 		internal override void SetDefaults(IPriceList pl, ISketchTranslator translator, string profileCode, bool isMetric)
 		{
-			_floorConstruction = FloorConstructionID.FrameFloor;
-			_framingFloorCenter = FramingCenterID.Clg16;
+			_floorConstruction = FloorConstructionID.FLC_FRAMED;
+			_framingFloorCenter = FramingCenterID.FRMC_SIXTEEN;
 			_framingFloorJoists = this.GetDefaultPersistName(pl, profileCode, translator, "SKDDJST");
 			_rimBoard = this.GetDefaultPersistName(pl, profileCode, translator, "SKDDRB");
 			_framingFloorSheathing = this.GetDefaultPersistName(pl, profileCode, translator, "SKDDFSG");

@@ -21,7 +21,7 @@ namespace Sketch.Interface
 		internal override void SetDefaults(IPriceList pl, ISketchTranslator translator, string profileCode, bool isMetric)
 		{
 			// Default footing is 10 in high and 20 in wide, with two bars spaced 12 in apart.
-			_footingConstruction = FootingConstructionID.TypFtgSld;
+			_footingConstruction = FootingConstructionID.FC_CONCRETE;
 			_footingHeight = SktUnits.FromInches(10);
 			_footingWidth = SktUnits.FromInches(20);
 			_footingJBarType = this.GetDefaultPersistName(pl, profileCode, translator, "SKDDJBL");

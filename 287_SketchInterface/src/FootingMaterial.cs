@@ -1,4 +1,3 @@
-using Sketch.CoreEnumerations.Utility;
 
 namespace Sketch.Interface
 {

@@ -12,14 +12,14 @@ namespace Sketch.Interface
         /// indexes mean.
         /// </summary>
         public static FramingCenterID[] gblFRAMING_CENTER = new FramingCenterID[] {
-            FramingCenterID.None,           // FRAMING_SPACING_NO_STUDS
+            FramingCenterID.FRMC_NONE,           // FRAMING_SPACING_NO_STUDS
             FramingCenterID.TwelveCVFour,   // FRC_12_OC_CVFOUR,
 			FramingCenterID.Thirty,         // FRC_30_OC,
 			FramingCenterID.Thirtytwo,
-			FramingCenterID.FortyEight,
-            FramingCenterID.Sixteen,        // FRC_16_OC
+			FramingCenterID.FRMC_FOURTY_EIGHT,
+            FramingCenterID.FRMC_SIXTEEN,        // FRC_16_OC
             FramingCenterID.Twenty,         // FRC_20_OC,
-            FramingCenterID.TwentyFour,     // FRC_24_OC,
+            FramingCenterID.FRMC_TWENTIFOUR,     // FRC_24_OC,
             FramingCenterID.TwentyFourCVOne,// FRC_24_OC_CVONE,
             FramingCenterID.TwentyFourCVTwo,// FRC_24_OC_CVTWO,
             FramingCenterID.TwentyFourCVThree // FRC_24_OC_CVTHREE,

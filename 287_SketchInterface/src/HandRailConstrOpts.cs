@@ -21,7 +21,7 @@ namespace Sketch.Interface
 		{
 			// Reuses WallConstructionID for the handrail build type, with the same FrameAndSheath
 			// default as walls.
-			_wallConst = WallConstructionID.FrameAndSheath;
+			_wallConst = WallConstructionID.WC_FRAMED;
 
 			_handRailingBalusterType = this.GetDefaultPersistName(pl, profileCode, translator, "SKDDHRB");
 			_handRailingCapType = this.GetDefaultPersistName(pl, profileCode, translator, "SKDDHRC");

@@ -1,7 +1,7 @@
-using M = Sketch.Interface.Properties.Resources;
 
 namespace Sketch.Interface
 {
+#if false // repeat of Sketch.CoreEnumerations.TakeOff, which builds; see Sketch.Interface.csproj
     public enum TakeOff
     {
         FramingWall,
@@ -12,8 +12,10 @@ namespace Sketch.Interface
         Deck,
         Staircase
     };
+#endif
 
 
+#if false // repeat of Sketch.CoreEnumerations.RoofConstruction, which builds; see Sketch.Interface.csproj
     public enum RoofConstruction
     {
         [SketchResID("NONE")]
@@ -32,6 +34,8 @@ namespace Sketch.Interface
         [System.ComponentModel.Browsable(false)]
         NUM_ROOF_FRAMING_TYPES
     };
+#endif
+#if false // repeat of Sketch.CoreEnumerations.WallConstructionID, which builds; see Sketch.Interface.csproj
     public enum WallConstructionID
     {
         /// <summary>
@@ -56,7 +60,9 @@ namespace Sketch.Interface
         [SketchResID("YES_CAVITY")]
         WC_CAVITY,
     };
+#endif
 
+#if false // repeat of Sketch.CoreEnumerations.WOPTypeID, which builds; see Sketch.Interface.csproj
     // WOP type as encoded in the SPT files
     public enum WOPTypeID
     {
@@ -69,6 +75,7 @@ namespace Sketch.Interface
         SKT_WOP_WINDOW,		// plenum window (used in Wall Cutaways)
         SKT_WOP_DOOR			// door
     };
+#endif
 
     // Sketch Version Numbers for .SKT or .PMD files
     public enum SketchVersionEnum
@@ -127,6 +134,7 @@ namespace Sketch.Interface
         Current = SKT_VERSION_2013_28
     };
 
+#if false // repeat of Sketch.CoreEnumerations.TopPlateID, which builds; see Sketch.Interface.csproj
     // Top Double Top Plate IDs for .SKT files
     public enum TopPlateID
     {
@@ -143,7 +151,9 @@ namespace Sketch.Interface
         [System.ComponentModel.Browsable(false)]
         Count
     };
+#endif
 
+#if false // repeat of Sketch.CoreEnumerations.PaperSizes, which builds; see Sketch.Interface.csproj
     public enum PaperSizes
     {
         [UiName("PAPER_SIZE_LETTER")]
@@ -173,7 +183,9 @@ namespace Sketch.Interface
         [UiName("PAPER_SIZE_B5")]
         B5
     }
+#endif
 
+#if false // repeat of Sketch.CoreEnumerations.PlotScaleEnum, which builds; see Sketch.Interface.csproj
     public enum PlotScaleEnum
     {
         [SketchResID("THREE_32TH_EQ_1")]
@@ -219,7 +231,9 @@ namespace Sketch.Interface
         [SketchResID("SKETCH_CUSTOM_UPPER")]
         Custom
     }
+#endif
 
+#if false // repeat of Sketch.CoreEnumerations.RoofType, which builds; see Sketch.Interface.csproj
     public enum RoofType
     {
         [DescRCSketch("GABLE")]
@@ -253,7 +267,9 @@ namespace Sketch.Interface
         [System.ComponentModel.Browsable(false)]
         NumRoofTypes = 12
     };
+#endif
 
+#if false // repeat of Sketch.CoreEnumerations.Status, which builds; see Sketch.Interface.csproj
     public enum Status
     {
         OK = 0,
@@ -266,15 +282,19 @@ namespace Sketch.Interface
         LevelTabNeedsUpdate,
         ItemCausedDelete
     }
+#endif
 
+#if false // repeat of Sketch.CoreEnumerations.PrevLossState, which builds; see Sketch.Interface.csproj
     public enum PrevLossState
     {
         NotPrevLoss = 0,
         UnconvertedPrevLoss = 1,
         ConvertedPrevLoss = 2,
     };
+#endif
 
 
+#if false // repeat of Sketch.CoreInterface.RoofAnnotationFaceInfo, which builds; see Sketch.Interface.csproj
     public struct RoofAnnotationFaceInfo
     {
         public string Face;
@@ -282,7 +302,9 @@ namespace Sketch.Interface
         public double Squares;
         public double Slope;
     };
+#endif
 
+#if false // repeat of Sketch.CoreEnumerations.TakeOffItemUnit, which builds; see Sketch.Interface.csproj
     public enum TakeOffItemUnit
     {
         EA,
@@ -293,7 +315,9 @@ namespace Sketch.Interface
         CY,
         CM,
     }
+#endif
 
+#if false // repeat of Sketch.CoreEnumerations.PropSubGroupID, which builds; see Sketch.Interface.csproj
     public enum PropSubGroupID
     {
         None = 0,
@@ -305,4 +329,5 @@ namespace Sketch.Interface
         ExtendRoofWalls,
         BaseHeightInterior
     };
+#endif
 }

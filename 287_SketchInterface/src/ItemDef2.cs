@@ -5,6 +5,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Core.Data;
 using Core.Sys;
+using Sketch.CoreEnumerations;
+using Sketch.CoreInterface;
 
 using RC = Sketch.Data.Res.RC;
 using RS = Sketch.Data.Res.RS;
@@ -336,7 +338,7 @@ namespace Sketch.Interface
                         if (var == ATTACH_TO_ALL) return true;
                         // Locations stored with no variable concatenate to "^$", which never
                         // matches the non-empty var checked above.
-                        var exp = "^" + attachTo.var + "$";
+                        var exp = "^" + attachTo.Variable + "$";
                         if (Regex.IsMatch(var, exp)) return true;
                     }
                 }
@@ -351,14 +353,14 @@ namespace Sketch.Interface
             foreach (var attachTo in _attachTos)
             {
                 var curObjName = attachTo.ObjDefName;
-                var curVar = attachTo.var;
+                var curVar = attachTo.Variable;
                 if (curObjName == "RFW" && curVar == "LF")
                 {
-                    ret.Add(new AttachTo {ObjDefName = "RF", var = "P"});
-                    ret.Add(new AttachTo { ObjDefName = "RF", var = "R" });
-                    ret.Add(new AttachTo { ObjDefName = "RF", var = "HIP" });
-                    ret.Add(new AttachTo { ObjDefName = "RF", var = "VAL" });
-                    ret.Add(new AttachTo { ObjDefName = "RF", var = "FLASH" });
+                    ret.Add(new AttachTo("RF", "P"));
+                    ret.Add(new AttachTo("RF", "R"));
+                    ret.Add(new AttachTo("RF", "HIP"));
+                    ret.Add(new AttachTo("RF", "VAL"));
+                    ret.Add(new AttachTo("RF", "FLASH"));
                 } else if (curObjName == "RF")
                 {
                     switch (curVar)
@@ -366,10 +368,10 @@ namespace Sketch.Interface
                         case "VAL":
                             break;
                         case "R":
-                            ret.Add(new AttachTo { ObjDefName = "RF", var = "HIP" });
+                            ret.Add(new AttachTo("RF", "HIP"));
                             break;
                         case "P":
-                            ret.Add(new AttachTo { ObjDefName = "RF", var = "FLASH" });
+                            ret.Add(new AttachTo("RF", "FLASH"));
                             break;
                     }
 
@@ -475,7 +477,7 @@ namespace Sketch.Interface
                             var found = false;
                             foreach (var attachTo in _attachTos)
                             {
-                                if (attachTo.ObjDefName == grpPersistName && attachTo.var == locPeristName)
+                                if (attachTo.ObjDefName == grpPersistName && attachTo.Variable == locPeristName)
                                 {
                                     found = true;
                                     if (!(attach ?? false))
@@ -490,7 +492,7 @@ namespace Sketch.Interface
 
                             if (!found && (attach ?? false))
                             {
-                                _attachTos.Add(new AttachTo { ObjDefName = grpPersistName, var = locPeristName });
+                                _attachTos.Add(new AttachTo(grpPersistName, locPeristName));
                             }
                         }
                     }
@@ -504,10 +506,10 @@ namespace Sketch.Interface
             var grps = new Dictionary<string, string>();
             foreach (var attach in attachTos)
             {
-                if (!string.IsNullOrEmpty(attach.var))
+                if (!string.IsNullOrEmpty(attach.Variable))
                 {
                     var objName = convertLocName != null? convertLocName(attach.ObjDefName): attach.ObjDefName;
-                    var val = attach.var + ',';
+                    var val = attach.Variable + ',';
                     string s;
                     if (!grps.TryGetValue(objName, out s))
                     {
@@ -973,7 +975,7 @@ namespace Sketch.Interface
             {
                 locTag = new Tag();
                 locTag.Name = "SKL";
-                locTag.Type = TagTypeEnum.String;
+                locTag.Type = TagTypeEnum.Text;
                 tags.Add(locTag);
             }
             locTag.SetValue(SerializePlacementLocations());
@@ -983,19 +985,19 @@ namespace Sketch.Interface
             {
                 attachTag = new Tag();
                 attachTag.Name = "SKR";
-                attachTag.Type = TagTypeEnum.String;
+                attachTag.Type = TagTypeEnum.Text;
                 tags.Add(attachTag);
             }
             // The SKR value comes from the AttachTypeDef lookup rather than from the strings
             // LoadRefObjType reads.
-            attachTag.SetValue(Interface.Convert.AttachTypeDef.LookupNewTagValue(AttachType));
+            attachTag.SetValue(Interface.Convert.AttachTypeDef.LookupNewTagValue((Sketch.CoreEnumerations.SKT_ATTACH_TYPE)Enum.Parse(typeof(Sketch.CoreEnumerations.SKT_ATTACH_TYPE), AttachType.ToString())));
 
             Tag tag;
             if (!tags.GetTagByName("SKA", out tag))
             {
                 tag = new Tag();
                 tag.Name = "SKA";
-                tag.Type = TagTypeEnum.String;
+                tag.Type = TagTypeEnum.Text;
                 tags.Add(tag);
             }
             tag.SetValue(GetAttributesTagVal(tag.TagStringValue));
@@ -1056,7 +1058,7 @@ namespace Sketch.Interface
         private static bool GetTagValueStr(Tag tag, out string valStr)
         {
             valStr = null;
-            if (tag.Type != TagTypeEnum.String) return false;
+            if (tag.Type != TagTypeEnum.Text) return false;
             valStr = tag.GetValue() as string;
             if (valStr == null) return false;
             return true;
@@ -1066,7 +1068,7 @@ namespace Sketch.Interface
         private static bool GetTagValueInt(Tag tag, out int valInt)
         {
             valInt = -1;
-            if (tag.Type != TagTypeEnum.Int) return false;
+            if (tag.Type != TagTypeEnum.Number) return false;
 
             // Convert.ToInt32 throws on a value it cannot convert. Only the type check above
             // returns false.
@@ -1258,14 +1260,14 @@ namespace Sketch.Interface
                 {
                     foreach (var varStr in nvp.Values)
                     {
-                        _attachTos.Add(new AttachTo { ObjDefName = nvp.Name, var = varStr });
+                        _attachTos.Add(new AttachTo(nvp.Name, varStr));
                     }
                 }
                 else
                 {
                     // A bare object name is kept with no variable. AttachesTo never matches it,
                     // and SerializeAttachTos drops it.
-                    _attachTos.Add(new AttachTo { ObjDefName = nvp.Name });
+                    _attachTos.Add(new AttachTo(nvp.Name, null));
                 }
             }
         }

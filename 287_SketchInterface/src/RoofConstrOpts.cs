@@ -26,11 +26,11 @@ namespace Sketch.Interface
         {
             // Roof framing defaults to stick construction; every material field is filled from the
             // price list default for the profile, keyed by the code passed in.
-            _roofConst = RoofConstruction.Stick;
-            _roofCenters = FramingCenterID.Fasteners_STD;
+            _roofConst = RoofConstruction.RFT_STICK_FRAME;
+            _roofCenters = FramingCenterID.FRMC_TWENTIFOUR;
             // Stick framing carries its own center spacing, separate from RoofCenters, so both are
             // seeded here.
-            _roofCentersStick = FramingCenterID.Fasteners_12;
+            _roofCentersStick = FramingCenterID.FRMC_TWELVE;
             _roofSheathing = GetDefaultPersistName(pl, profileCode, translator, "SKDDRSG");
             _commonRafters = GetDefaultPersistName(pl, profileCode, translator, "SKDDCR");
             // One ridge beam and one hip rafter are the starting counts; nothing in this class
@@ -41,7 +41,7 @@ namespace Sketch.Interface
             _hipRafters = GetDefaultPersistName(pl, profileCode, translator, "SKDDHR");
             // Collar ties start above the bearing plates; the position is stored apart from the
             // tie material.
-            _collarTiePos = CollarTiePosition.AboveBearingPlates;
+            _collarTiePos = CollarTiePosition.Bottom;
             _collarTies = GetDefaultPersistName(pl, profileCode, translator, "SKDDCT");
             _roughFascia = GetDefaultPersistName(pl, profileCode, translator, "SKDDRF");
 

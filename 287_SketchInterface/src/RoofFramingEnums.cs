@@ -97,9 +97,9 @@ namespace Sketch.Interface
         /// Twelve, Thirty, Thirtytwo or FortyEight entries.
         /// </summary>
         public static CoreFramingCenters[] gblFRC = {
-			CoreFramingCenters.Sixteen,         //Centers.Sixteen          
+			CoreFramingCenters.FRMC_SIXTEEN,         //Centers.Sixteen          
 			CoreFramingCenters.Twenty,          //Centers.Twenty           
-			CoreFramingCenters.TwentyFour,      //Centers.TwentyFour       
+			CoreFramingCenters.FRMC_TWENTIFOUR,      //Centers.TwentyFour       
 			CoreFramingCenters.TwentyFourCVOne, //Centers.TwentyFourCVOne  
 			CoreFramingCenters.TwentyFourCVTwo, //Centers.TwentyFourCVTwo  
 			CoreFramingCenters.TwentyFourCVThree,//Centers.TwentyFourCVThree

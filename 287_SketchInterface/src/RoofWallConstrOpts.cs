@@ -25,17 +25,17 @@ namespace Sketch.Interface
         {
             // Defaults cover both stick-frame and metal-stud wall options, so switching
             // RoofWallConst later still finds materials already filled in.
-            _roofWallConst = WallConstructionID.StickFrame;
+            _roofWallConst = WallConstructionID.WC_FRAMED;
             _roofWallFrameMat = GetDefaultPersistName(pl, profileCode, translator, "SKDDRWS");
             // Stick framing and metal studs both start at the same wall spacing but are stored
             // apart and can diverge.
-            _roofFramingWallCenter = FramingCenterID.Wall_OC;
-            _roofFramingWallTrimmerStyle = FrameWallTrimmerStyleID.UseFullStuds;
+            _roofFramingWallCenter = FramingCenterID.FRMC_SIXTEEN;
+            _roofFramingWallTrimmerStyle = FrameWallTrimmerStyleID.FWTS_SINGLE_TRIMMER;
             // Plates are used by default for walls near roof surfaces.
             _roofFramingUsePlates = true;
             _roofFramingWallSheathing = GetDefaultPersistName(pl, profileCode, translator, "SKDDRWSG");
 
-            _roofMetalStudCenter = FramingCenterID.Wall_OC;
+            _roofMetalStudCenter = FramingCenterID.FRMC_SIXTEEN;
             _roofMetalStudMaterial = GetDefaultPersistName(pl, profileCode, translator, "SKDDRMS");
             _roofHeadTrack = GetDefaultPersistName(pl, profileCode, translator, "SKDDRMSHT");
             _roofFloorTrack = GetDefaultPersistName(pl, profileCode, translator, "SKDDRMSFT");

@@ -10,7 +10,7 @@ namespace Sketch.Interface
         /// its CVOne variant.
         /// </summary>
         public static CoreFramingCenters[] StudCenters = {
-			CoreFramingCenters.Sixteen,         //Stud Centers.Sixteen          
+			CoreFramingCenters.FRMC_SIXTEEN,         //Stud Centers.Sixteen          
 			CoreFramingCenters.Twenty,          //Stud Centers.Twenty       
 			CoreFramingCenters.TwentyFourCVOne, //Stud Centers.TwentyFourCVOne  			
         };

@@ -27,6 +27,11 @@ namespace Sketch.Interface
             Init(tagName, tagDesc, groupName, unitsAllowed, allowMultiLength, relatedItemTags, null, false);
         }
 
+        public SKDDTagInfo(string tagName, string tagDesc, string groupName, string [] unitsAllowed, bool allowMultiLength) : this()
+        {
+            Init(tagName, tagDesc, groupName, unitsAllowed, allowMultiLength, null, null, false);
+        }
+
         void Init(string tagName, string tagDesc, string groupName, string[] unitsAllowed, bool allowMultiLength, string[] relatedItemTags, string[] requiredAttr, bool internalOnly)
         {
             TagName = tagName;

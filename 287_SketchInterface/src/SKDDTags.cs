@@ -874,7 +874,7 @@ namespace Sketch.Interface
         /// This resolves the item through the tagged list for algoTag and profileCode, then reads
         /// PROP_FRAMING_WIDTH. It returns -1 when the item or the value is missing.
         /// </summary>
-        public static double GetItemWidth(IPriceList pl, string algoTag, string persistName, string profileCode, Sketch.Utils.ISketchTranslator translator)
+        public static double GetItemWidth(IPriceList pl, string algoTag, string persistName, string profileCode, ISketchTranslator translator)
         {
             return GetItemDim(pl, algoTag, persistName, PROP_FRAMING_WIDTH, profileCode, translator);
         }
@@ -899,7 +899,7 @@ namespace Sketch.Interface
         /// <summary>
         /// This is the same lookup as the tagged GetItemWidth, but it reads PROP_FRAMING_DEPTH.
         /// </summary>
-        public static double GetItemDepth(IPriceList pl, string algoTag, string persistName, string profileCode, Sketch.Utils.ISketchTranslator translator)
+        public static double GetItemDepth(IPriceList pl, string algoTag, string persistName, string profileCode, ISketchTranslator translator)
         {
             return GetItemDim(pl, algoTag, persistName, PROP_FRAMING_DEPTH, profileCode, translator);
         }
@@ -917,7 +917,7 @@ namespace Sketch.Interface
         /// <summary>
         /// This is the same lookup as the tagged GetItemWidth, but it reads PROP_FRAMING_LENGTH.
         /// </summary>
-        public static double GetItemLength(IPriceList pl, string algoTag, string persistName, string profileCode, Sketch.Utils.ISketchTranslator translator)
+        public static double GetItemLength(IPriceList pl, string algoTag, string persistName, string profileCode, ISketchTranslator translator)
         {
             return GetItemDim(pl, algoTag, persistName, PROP_FRAMING_LENGTH, profileCode, translator);
         }
@@ -932,7 +932,7 @@ namespace Sketch.Interface
             return GetItemDim(plItem, PROP_FRAMING_LENGTH);
         }
 
-        private static double GetItemDim(IPriceList pl, string algoTag, string persistName, string tagName, string profileCode, Sketch.Utils.ISketchTranslator translator)
+        private static double GetItemDim(IPriceList pl, string algoTag, string persistName, string tagName, string profileCode, ISketchTranslator translator)
         {
             // Only items carrying algoTag for the given profile are searched, and the first whose
             // PersistName matches decides the result.

@@ -212,22 +212,22 @@ namespace Sketch.Interface
 
 		public Status AddLineItem(ISketchTransferItemDoc item, uint itemID, uint grpID)
 		{
-			return Status.FAILURE;
+			return Status.ErrorUnknown;
 		}
 
 		public Status AddLineItem(string code, uint grpID, int algorithmType)
 		{
-			return Status.FAILURE;
+			return Status.ErrorUnknown;
 		}
 
 		public Status AddLineItem(string code, string act, string calc, uint grpID, int algorithmType)
 		{
-			return Status.FAILURE;
+			return Status.ErrorUnknown;
 		}
 
 		public Status DragDropLineItem(int itemID, uint grpID, ref string catSel, bool trial)
 		{
-			return Status.FAILURE;
+			return Status.ErrorUnknown;
 		}
 
 		public bool IsKitchenOrBath(SktGroupingType t) { return false; }
@@ -257,13 +257,13 @@ namespace Sketch.Interface
 		/// </summary>
 		public string BuildCode(string cat, string sel, string act) { return string.Format("{0} ({1})", BuildCode(cat, sel), act); }
 
-		public Status CanWeInsertGroupingElement(GroupingElement element) { return Status.SUCCESS; }
+		public Status CanWeInsertGroupingElement(GroupingElement element) { return Status.OK; }
 
-		public Status UpdateLineItemOptions(uint itemID, string ItemOptions, string sku) { return Status.SUCCESS; }
+		public Status UpdateLineItemOptions(uint itemID, string ItemOptions, string sku) { return Status.OK; }
 
-		public Status ClearDimensions(GroupingElement element) { return Status.SUCCESS; }
+		public Status ClearDimensions(GroupingElement element) { return Status.OK; }
 
-		public Status CommitLineItem(uint grpID, uint itemID, int sketchCreated) { return Status.FAILURE; }
+		public Status CommitLineItem(uint grpID, uint itemID, int sketchCreated) { return Status.ErrorUnknown; }
 
         public int Communicate(uint msg, uint data1, uint data2)
         {
@@ -307,15 +307,15 @@ namespace Sketch.Interface
 
 		public void Deactivated() { }
 
-		public Status DeleteGroupingElement(GroupingElement element, bool slideChildren ) { return Status.SUCCESS; }
+		public Status DeleteGroupingElement(GroupingElement element, bool slideChildren ) { return Status.OK; }
 
-		public Status DeleteGroupingElement(GroupingElement element) { return Status.SUCCESS; }
+		public Status DeleteGroupingElement(GroupingElement element) { return Status.OK; }
 
-		public Status DeleteLineItem(uint itemID) { return Status.SUCCESS; }
+		public Status DeleteLineItem(uint itemID) { return Status.OK; }
 
-        public Status DeleteAllLineItemsByAlgoType(int algorithmType, System.Collections.Generic.HashSet<int> fromGrpIDs) { return Status.SUCCESS; }
+        public Status DeleteAllLineItemsByAlgoType(int algorithmType, System.Collections.Generic.HashSet<int> fromGrpIDs) { return Status.OK; }
 
-        public Status DeleteSumItem(int sumID, string groupMarks) { return Status.SUCCESS; }
+        public Status DeleteSumItem(int sumID, string groupMarks) { return Status.OK; }
 
 		public virtual bool DeleteTemplate(bool shared, string templateName) { return true; }
 
@@ -326,7 +326,7 @@ namespace Sketch.Interface
 
 		public void DimensionRoom(int groupID) { }
 
-		public Status DoesGroupingRoomExist(GroupingElement element) { return Status.SUCCESS; }
+		public Status DoesGroupingRoomExist(GroupingElement element) { return Status.OK; }
 
         public bool EnableSpeechAudio { get { return true; } set { } }
 
@@ -340,7 +340,7 @@ namespace Sketch.Interface
             sel = string.Empty;
         }
 
-        public Status ExtractElement(ref GroupingElement grpElt) { return Status.FAILURE; }
+        public Status ExtractElement(ref GroupingElement grpElt) { return Status.ErrorUnknown; }
 
         public bool GetFromPLAsUsedInEstimate(ref ISketchTransferItemDoc trItem, string cat, string sel, string act) { return false; }
 
@@ -403,7 +403,7 @@ namespace Sketch.Interface
 
 		public ISketchTransferItemDoc GetAttachedItem() { return null; }
 
-		public Status GetCurrentlySelected(GroupingElementCollection groups) { return Status.FAILURE; }
+		public Status GetCurrentlySelected(GroupingElementCollection groups) { return Status.ErrorUnknown; }
 
         public bool CreateExportXMLSmartobject(string fileName, out string reason) { reason = ""; return false; }
 
@@ -514,7 +514,7 @@ namespace Sketch.Interface
 			return false;
 		}
 
-		public Status GetLineItem(uint itemID, ref ISketchTransferItemDoc item) { return Status.SUCCESS; }
+		public Status GetLineItem(uint itemID, ref ISketchTransferItemDoc item) { return Status.OK; }
 
         public void GetLineItemAct( ref string act ) { act = null; }
 
@@ -682,7 +682,7 @@ namespace Sketch.Interface
 
         public Status Group(GroupingElementCollection list, ref GroupingElement element)
 		{
-			return Status.SUCCESS;
+			return Status.OK;
 		}
 
 		public bool GroupingCodesSmartlist(System.IntPtr parentWin, GroupingElement element, bool showType)
@@ -706,7 +706,7 @@ namespace Sketch.Interface
 
 		public void HookupEstUICommunicate() { }
 
-		public Status InsertGroupingElement(ref GroupingElement element) { return Status.SUCCESS; }
+		public Status InsertGroupingElement(ref GroupingElement element) { return Status.OK; }
 
 		public bool IsNameInGrpCodeList(string name) { return true; }
 
@@ -728,7 +728,7 @@ namespace Sketch.Interface
 
 		public string LastError => _lastError;
 
-		public Status LoadLineItemFromLin(uint itemID) { return Status.FAILURE; }
+		public Status LoadLineItemFromLin(uint itemID) { return Status.ErrorUnknown; }
 
 		public ISketchTransferItemDoc GetItemFromSum(int sumID) { return null; }
 
@@ -755,16 +755,16 @@ namespace Sketch.Interface
 		{
 		}
 
-		public Status MarkGroup(GroupingElement group, bool unMark) { return Status.SUCCESS; }
+		public Status MarkGroup(GroupingElement group, bool unMark) { return Status.OK; }
 
 		public Status ModifyImage(System.IntPtr parentWin, ref string imageType, ref uint imageID, bool readOnly)
 		{
-			return Status.FAILURE;
+			return Status.ErrorUnknown;
 		}
 
-		public Status ModifyLineItem(uint grpID, uint itemID, int sketchCreated) { return Status.FAILURE; }
-		public Status ModifyLineItem(ISketchTransferItemDoc item) { return Status.FAILURE; }
-		public Status ModifyLineItemCalc(ISketchTransferItemDoc item) { return Status.FAILURE; }
+		public Status ModifyLineItem(uint grpID, uint itemID, int sketchCreated) { return Status.ErrorUnknown; }
+		public Status ModifyLineItem(ISketchTransferItemDoc item) { return Status.ErrorUnknown; }
+		public Status ModifyLineItemCalc(ISketchTransferItemDoc item) { return Status.ErrorUnknown; }
 
 		public virtual bool MultiplbrimeRelDocs
 		{
@@ -827,7 +827,7 @@ namespace Sketch.Interface
 			return false;
 		}
 
-		public Status RenameGroupingElement(ref GroupingElement newElement) { return Status.SUCCESS; }
+		public Status RenameGroupingElement(ref GroupingElement newElement) { return Status.OK; }
 
 		public virtual bool IsTemplateShared(string templateName, out bool shared)
 		{
@@ -852,7 +852,7 @@ namespace Sketch.Interface
 		{
 		}
 
-		public Status RenameVariables(GroupingElement grpElt, System.Collections.Generic.Dictionary<string, string> nameMap) { return Status.SUCCESS; }
+		public Status RenameVariables(GroupingElement grpElt, System.Collections.Generic.Dictionary<string, string> nameMap) { return Status.OK; }
 
 		public void StartItemUpdating() { }
 
@@ -870,9 +870,9 @@ namespace Sketch.Interface
 		{
 		}
 
-		public Status SetCurrentlySelected(GroupingElementCollection groups) { return Status.SUCCESS; }
+		public Status SetCurrentlySelected(GroupingElementCollection groups) { return Status.OK; }
 
-		public Status SetDimensions(GroupingElement element) { return Status.SUCCESS; }
+		public Status SetDimensions(GroupingElement element) { return Status.OK; }
 
         public void SetFirstItem(ISketchTransferItemDoc item, ISketchTransferItemDoc attachedItem) { }
 
@@ -902,6 +902,12 @@ namespace Sketch.Interface
 		public bool SketchTextureAdd(SketchTexRec texRec) { return true; }
 
 		public bool SketchesExist
+		{
+			get { return false; }
+		}
+
+		// No estimating application is attached, so this is not the online product.
+		public bool IsOnlineType
 		{
 			get { return false; }
 		}
@@ -987,7 +993,7 @@ namespace Sketch.Interface
 		{
 			value = 0;
 			errorStr = string.Empty;
-			return Status.SUCCESS;
+			return Status.OK;
 		}
 
 		public void VirtualKey(uint key, uint count, uint parms) { }

@@ -69,7 +69,7 @@ namespace Sketch.Interface {
     /// Integer ID of an SKI0 to SKIn attribute which is the real ID of the underlay image.
     /// </value>
     public long UnderlayID {
-      [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING_OBJ, Pattern = "SKI[0-9]+", Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Pattern = "SKI[0-9]+", Use = SchemaUsage.required, RequiresReview = true)]
       get {
         // The attribute holds the prefix followed by a number, such as "SKI3", and only the number
         // is returned.
@@ -84,7 +84,7 @@ namespace Sketch.Interface {
     /// Byte array of the underlay image read from the image attribute.
     /// </value>
     public byte[] Image {
-      [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING_OBJ, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get {
         // The image attribute is read through the external-file tag, and the default passed here
         // is null.
@@ -97,7 +97,7 @@ namespace Sketch.Interface {
 
     /// <value>GroupID is an integer pointer to the underlying WSL file GroupID (not the estimation system DataSetMemberID).</value>
     public int GroupID {
-      [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.INT, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
       get {
         return (base.ReadInt(ATTR_GROUP_ID));
       }
@@ -108,7 +108,7 @@ namespace Sketch.Interface {
 
     /// <value>Latitude of image.</value>
     public double Latitude {
-      [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get {
         return (base.ReadDouble(ATTR_LATITUDE));
       }
@@ -119,7 +119,7 @@ namespace Sketch.Interface {
 
     /// <value>Longitude of image.</value>
     public double Longitude {
-      [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get {
         return (base.ReadDouble(ATTR_LONGITUDE));
       }
@@ -130,7 +130,7 @@ namespace Sketch.Interface {
 
     /// <value>Heading of image.</value>
     public double Heading {
-      [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get {
         return (base.ReadDouble(ATTR_HEADING));
       }
@@ -143,7 +143,7 @@ namespace Sketch.Interface {
     /// Whether or not to exclude the underlay image when generating sketch reports.
     /// </value>
     public bool ExcludeFromReports {
-      [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.BOOL_YN, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
       get {
         return (base.ReadBool(ATTR_EXCLUDE_FROM_REPORTS));
       }

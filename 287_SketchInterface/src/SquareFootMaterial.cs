@@ -1,4 +1,3 @@
-using Sketch.CoreEnumerations.Utility;
 using Sketch.Data.Res;
 
 namespace Sketch.Interface

@@ -119,7 +119,7 @@ namespace Sketch.Interface
         {
             // Staircases default to stick framing with material names taken from the price list
             // for the profile.
-            _staircaseConstruction = StaircaseFramingConstructionType.Stick;
+            _staircaseConstruction = StaircaseFramingConstructionType.Framed;
             _staircaseRoughStringers = GetDefaultPersistName(pl, profileCode, translator, "SKDDSS");
             _staircaseRisers = GetDefaultPersistName(pl, profileCode, translator, "SKDDSR");
             _staircaseTreads = GetDefaultPersistName(pl, profileCode, translator, "SKDDRT");
@@ -136,7 +136,7 @@ namespace Sketch.Interface
             // not isMetric is set, since isMetric is not read here.
             _staircaseHandrailHeight = 4572;
             _staircaseNewelPostHeight = 4572;
-            _staircaseRailingConstruction = RailFramingConstructionType.Wood;
+            _staircaseRailingConstruction = RailFramingConstructionType.Framed;
             _staircaseRailingHandrails = GetDefaultPersistName(pl, profileCode, translator, "SKDDSH");
             // Balusters and fittings start as fresh objects, so each options instance owns its
             // own.

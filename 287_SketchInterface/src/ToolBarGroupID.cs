@@ -1,6 +1,3 @@
-using Sketch.Interface.WPF;
-using Sketch.Utils.Collections;
-using static Sketch.STORM_CONST;
 using System.Diagnostics;
 
 namespace Sketch.Interface

@@ -66,12 +66,12 @@ namespace Sketch.Interface
 		{
 			// Each default is assigned independently. With no price list, the string codes become
 			// an option tag or "".
-			_wallConst = WallConstructionID.FrameAndSheath;
-			_framingWallCenter = FramingCenterID.Clg16;
+			_wallConst = WallConstructionID.WC_FRAMED;
+			_framingWallCenter = FramingCenterID.FRMC_SIXTEEN;
 			_framingWallMaterial = this.GetDefaultPersistName(pl, profileCode, translator, "SKDDWS");
 			_framingWallHeaderMaterial = this.GetDefaultPersistName(pl, profileCode, translator, "SKDDWH");
-			_framingWallTopPlates = TopPlateID.Double;
-			_framingWallTrimmerStyle = FrameWallTrimmerStyleID.Single;
+			_framingWallTopPlates = TopPlateID.TWO;
+			_framingWallTrimmerStyle = FrameWallTrimmerStyleID.FWTS_SINGLE_TRIMMER;
 			_framingWallSheathing = this.GetDefaultPersistName(pl, profileCode, translator, "SKDDWSG");
 			_foundationWallRebarSize = this.GetDefaultPersistName(pl, profileCode, translator, "SKDDWRS");
 			// Spacings are kept in SktUnits, not raw inches, so stored doubles are in those units.
@@ -86,7 +86,7 @@ namespace Sketch.Interface
 			_cavityLWBlock = this.GetDefaultPersistName(pl, profileCode, translator, "SKDDCB");
 			_cavityInsulation = this.GetDefaultPersistName(pl, profileCode, translator, "SKDDCI");
 			_cavityBrickFacing = this.GetDefaultPersistName(pl, profileCode, translator, "SKDDCBF");
-			_metalStudCenter = FramingCenterID.Clg16;
+			_metalStudCenter = FramingCenterID.FRMC_SIXTEEN;
 			_metalStudMaterial = this.GetDefaultPersistName(pl, profileCode, translator, "SKDDMS");
 			_headTrack = this.GetDefaultPersistName(pl, profileCode, translator, "SKDDMSHT");
 			_floorTrack = this.GetDefaultPersistName(pl, profileCode, translator, "SKDDMSFT");

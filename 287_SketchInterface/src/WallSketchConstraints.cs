@@ -1,8 +1,10 @@
 using System;
 using System.ComponentModel;
+using Sketch.CoreEnumerations;
 
 namespace Sketch.Interface {
 
+#if false // repeat of Sketch.CoreInterface.AttachTo, which builds; see Sketch.Interface.csproj
   /// <summary>Represents an object that is attached to a sketch object (by way of a constraint).</summary>
   public struct AttachTo {
     /// <summary>Object definition name for an object in a sketch, usually a wall, header, etc.</summary>
@@ -11,7 +13,9 @@ namespace Sketch.Interface {
     /// <remarks>For example, "W," "X," "H," etc.</remarks>
     public string @var;
   };
+#endif
 
+#if false // repeat of Sketch.CoreEnumerations.CollarTiePosition, which builds; see Sketch.Interface.csproj
   /// <summary> Collar Tie Constraint Position Options.</summary>
   public enum CollarTiePosition : int {
     /// <summary>None</summary>
@@ -33,6 +37,7 @@ namespace Sketch.Interface {
     [Browsable( false )]
       Count
   };
+#endif
 
   /// <summary> Constraint ID for exterior surface's parapet configuration.</summary>
   public enum ExteriorSurfaceParapetTypeID {
@@ -71,6 +76,7 @@ namespace Sketch.Interface {
       PARAPET,
   }
 
+#if false // repeat of Sketch.CoreEnumerations.FenceConstructionID, which builds; see Sketch.Interface.csproj
   /// <summary> Fence construction options. </summary>
   public enum FenceConstructionID {
     /// <summary>WC_IRREGULAR</summary>
@@ -87,4 +93,5 @@ namespace Sketch.Interface {
     [SketchResID( "YES_CHAINLINK" )]
       WC_CHAINLINK = 2
   }
+#endif
 }

@@ -88,203 +88,203 @@ namespace Sketch.Interface.Convert
             List<AttachPtDef> list = new List<AttachPtDef>();
             // "F" appears under several types and objects; the dim code alone does not identify a
             // row, only objPersistName plus persistName does.
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atNone, "F", "level", "Level"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "F", "floor", "Room"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "SY", "floorSY", "Room"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "C", "ceiling", "Room"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "WC", "wallsCeiling", "Room"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "F+WC", "floorWallsCeiling", "Room"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_NONE, "F", "level", "Level"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "F", "floor", "Room"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "SY", "floorSY", "Room"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "C", "ceiling", "Room"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "WC", "wallsCeiling", "Room"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "F+WC", "floorWallsCeiling", "Room"));
             // v3.1 - added wall surface
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "W", "walls", "Room"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "W", "walls", "Room"));
             // atLine.  Use LF to get lineal units
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "PF", "floorPerimeter", "Room"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "PC", "ceilingPerimeter", "Room"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "PF", "floorPerimeter", "Room"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "PC", "ceilingPerimeter", "Room"));
             // Same "F" and "C" codes as the area rows above, but atVolume; they are told apart
             // only by persistName.
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atVolume, "F", "floorInsulation", "Room"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atVolume, "C", "ceilingInsulation", "Room"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "FLR_RPL", "flrRpl", "Room"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "FLR_RMV", "flrRmv", "Room"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_BLOCK, "F", "floorInsulation", "Room"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_BLOCK, "C", "ceilingInsulation", "Room"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "FLR_RPL", "flrRpl", "Room"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "FLR_RMV", "flrRmv", "Room"));
             // "EA" maps to atPoint for rooms but to atCount or atVolume for other objects below,
             // so the attach type must come from the row, not the code.
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atPoint, "EA", "point", "Room"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atVolume, "V", "volume", "Room"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_POINT, "EA", "point", "Room"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_BLOCK, "V", "volume", "Room"));
             
             // Fence
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "W", "walls", "Fence"));  // only one wall surface object
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atPoint, "EA", "point", "Fence"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "LF", "length", "Fence"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "W", "walls", "Fence"));  // only one wall surface object
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_POINT, "EA", "point", "Fence"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "LF", "length", "Fence"));
             // Fence has both "point" and "count" rows with the same "EA" code; lookups by
             // persistName keep them distinct.
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atCount, "EA", "count", "Fence"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_COUNT, "EA", "count", "Fence"));
             // Wall
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atVolume, "W", "", "Wall"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_BLOCK, "W", "", "Wall"));
             if (!metric)
             {
                 // Imperial and metric rows share persistName, so a lookup by name gets the unit
                 // code matching the chosen table.
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atVolume, "SF", "insulation", "Wall"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "LF", "length", "Wall"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_BLOCK, "SF", "insulation", "Wall"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "LF", "length", "Wall"));
             }
             else
             {
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atVolume, "M2", "insulation", "Wall"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "LM", "length", "Wall"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_BLOCK, "M2", "insulation", "Wall"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "LM", "length", "Wall"));
             }
             if (!metric)
             {
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "SF", "", "WallSurface"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "SF", "", "WallSurface"));
             }
             else
             {
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "M2", "", "WallSurface"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "M2", "", "WallSurface"));
             }
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "PF", "perimFloor", "WallSurface"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "PC", "perimCeiling", "WallSurface"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "PF", "perimFloor", "WallSurface"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "PC", "perimCeiling", "WallSurface"));
             // v3.1 added area types for surfaces above and below
             if (!metric)
             {
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "SFAS", "areaAbove", "WallSurface"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "SFBS", "areaBelow", "WallSurface"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "SFAS", "areaAbove", "WallSurface"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "SFBS", "areaBelow", "WallSurface"));
             }
             else
             {
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "M2AS", "areaAbove", "WallSurface"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "M2BS", "areaBelow", "WallSurface"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "M2AS", "areaAbove", "WallSurface"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "M2BS", "areaBelow", "WallSurface"));
             }
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "PBS", "perimFloorUnder", "WallSurface"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "PAS", "perimFloorAbove", "WallSurface"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "PCBS", "perimCeilingUnder", "WallSurface"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "PCAS", "perimCeilingAbove", "WallSurface"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "PBS", "perimFloorUnder", "WallSurface"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "PAS", "perimFloorAbove", "WallSurface"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "PCBS", "perimCeilingUnder", "WallSurface"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "PCAS", "perimCeilingAbove", "WallSurface"));
             // WallOpening
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atVolume, "EA", "point", "WallOpening"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "P", "perim", "WallOpening"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_BLOCK, "EA", "point", "WallOpening"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "P", "perim", "WallOpening"));
             if (!metric)
             {
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "LF", "base", "WallOpening"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "SF", "area", "WallOpening"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "LF", "base", "WallOpening"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "SF", "area", "WallOpening"));
             }
             else
             {
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "LM", "base", "WallOpening"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "M2", "area", "WallOpening"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "LM", "base", "WallOpening"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "M2", "area", "WallOpening"));
             }
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atCount, "EA", "count", "WallOpening"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_COUNT, "EA", "count", "WallOpening"));
             // Stair
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atVolume, "F", "", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "F", "stairSurface", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "SY", "stairSurfaceSY", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atCount, "TC", "treads", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atCount, "RC", "risers", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_BLOCK, "F", "", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "F", "stairSurface", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "SY", "stairSurfaceSY", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_COUNT, "TC", "treads", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_COUNT, "RC", "risers", "Stairs"));
             // add V3 dims types for attaching to new V3 objs - wall, ceiling and floor
             // note some copiedd from room, but only to make same as similar for room items
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "C", "ceiling", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "WC", "wallsCeiling", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "W", "walls", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "PF", "floorPerimeter", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "PC", "ceilingPerimeter", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "C", "ceiling", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "WC", "wallsCeiling", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "W", "walls", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "PF", "floorPerimeter", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "PC", "ceilingPerimeter", "Stairs"));
             
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "FLR_RPL", "flrRpl", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "FLR_RMV", "flrRmv", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "FLR_RPL", "flrRpl", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "FLR_RMV", "flrRmv", "Stairs"));
 
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "FLR_RPL_AS", "flrRplAs", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "FLR_RMV_AS", "flrRmvAs", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "FLR_RPL_BS", "flrRplBs", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "FLR_RMV_BS", "flrRmvBs", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "FLR_RPL_AS", "flrRplAs", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "FLR_RMV_AS", "flrRmvAs", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "FLR_RPL_BS", "flrRplBs", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "FLR_RMV_BS", "flrRmvBs", "Stairs"));
 
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "F+WC", "floorWallsCeiling", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "FWCAS", "wallAndCeilingAndFloorAbove", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "WCAS", "wallAndCeilingAbove", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "WAS", "wallsAbove", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "F+WC", "floorWallsCeiling", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "FWCAS", "wallAndCeilingAndFloorAbove", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "WCAS", "wallAndCeilingAbove", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "WAS", "wallsAbove", "Stairs"));
 
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "FWCBS", "wallAndCeilingAndFloorUnder", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "WCBS", "wallAndCeilingUnder", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "WBS", "wallsUnder", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "FBS", "floorUnder", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "SYBS", "floorUnderSY", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "FAS", "floorAbove", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "CAS", "ceilingAbove", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "CBS", "ceilingUnder", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "FWCBS", "wallAndCeilingAndFloorUnder", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "WCBS", "wallAndCeilingUnder", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "WBS", "wallsUnder", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "FBS", "floorUnder", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "SYBS", "floorUnderSY", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "FAS", "floorAbove", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "CAS", "ceilingAbove", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "CBS", "ceilingUnder", "Stairs"));
 
 
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "PBS", "perimFloorUnder", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "PAS", "perimFloorAbove", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "PCBS", "perimCeilingUnder", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "PCAS", "perimCeilingAbove", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atVolume, "V", "volume", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "PBS", "perimFloorUnder", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "PAS", "perimFloorAbove", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "PCBS", "perimCeilingUnder", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "PCAS", "perimCeilingAbove", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_BLOCK, "V", "volume", "Stairs"));
 
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atVolume, "VAS", "volumeAbove", "Stairs"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atVolume, "VBS", "volumeUnder", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_BLOCK, "VAS", "volumeAbove", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_BLOCK, "VBS", "volumeUnder", "Stairs"));
 
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atPoint, "EA", "point", "Stairs"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_POINT, "EA", "point", "Stairs"));
 
             // Listed after Stairs yet keyed to "Wall"; it sits in both tables, so in metric Wall
             // "insulation" resolves to the earlier M2 row while this SF row is never reached.
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "SF", "insulation", "Wall"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "SF", "insulation", "Wall"));
 
             // Roof
             if (!metric)
             {
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "SF", "", "Roof"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atAreaEquiv, "SQ", "squares", "Roof"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "SF", "", "Roof"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_SQUARES, "SQ", "squares", "Roof"));
                 // Dim codes holding regex-style text such as "F[0-9]+SF" are stored as literal
                 // strings; nothing here matches them as patterns.
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "F[0-9]+SF", "face", "Roof"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atAreaEquiv, "F[0-9]+SQ", "faceSQ", "Roof"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "F[0-9]+SF", "face", "Roof"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_SQUARES, "F[0-9]+SQ", "faceSQ", "Roof"));
             }
             else
             { 
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "M2", "", "Roof"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "M2", "", "Roof"));
                 // In metric, "squares" uses M2 just like plain area, so the two rows differ only
                 // by type and persistName.
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atAreaEquiv, "M2", "squares", "Roof"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "F[0-9]+M2", "face", "Roof"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atAreaEquiv, "F[0-9]+M2", "faceSQ", "Roof"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_SQUARES, "M2", "squares", "Roof"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "F[0-9]+M2", "face", "Roof"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_SQUARES, "F[0-9]+M2", "faceSQ", "Roof"));
             }
             
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "P", "perim", "Roof"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "VAL", "valley", "Roof"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "R", "ridge", "Roof"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "P", "perim", "Roof"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "VAL", "valley", "Roof"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "R", "ridge", "Roof"));
 
             // A separate "Point" object, distinct from the "point" persistName used on other
             // objects.
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atPoint, "EA", "", "Point"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_POINT, "EA", "", "Point"));
 
             // Area
             if (!metric)
             {
                 // The metric branch adds only area and RefLine rows; SY, SQ, CY and CF exist only
                 // in imperial.
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "LF", "", "RefLine"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "SF", "", "Area"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "SY", "areaSY", "Area"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atAreaEquiv, "SQ", "squares", "Area"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "CY", "volumeCY", "Area"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atVolume, "CF", "volume", "Area"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "LF", "", "RefLine"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "SF", "", "Area"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "SY", "areaSY", "Area"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_SQUARES, "SQ", "squares", "Area"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "CY", "volumeCY", "Area"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_BLOCK, "CF", "volume", "Area"));
             }
             else
             {
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "M2", "", "Area"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "LM", "", "RefLine"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "M2", "", "Area"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "LM", "", "RefLine"));
             }
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atCount, "EA", "count", "Area"));
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atVolume, "V", "volume", "Area"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_COUNT, "EA", "count", "Area"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_BLOCK, "V", "volume", "Area"));
             // atVolume despite persistName "length" and code "LL".
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atVolume, "LL", "length", "Area")); // cabinet locations
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "FLR_RPL", "flrRpl", "Area")); // cabinet floor replacement
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "FLR_RMV", "flrRmv", "Area")); // cabinet floor removal
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atPoint, "EA", "point", "Area"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_BLOCK, "LL", "length", "Area")); // cabinet locations
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "FLR_RPL", "flrRpl", "Area")); // cabinet floor replacement
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "FLR_RMV", "flrRmv", "Area")); // cabinet floor removal
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_POINT, "EA", "point", "Area"));
 
             // RoofWall
             if (!metric)
             {
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "SF", "", "RoofWall"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "LF", "length", "RoofWall"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "SF", "", "RoofWall"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "LF", "length", "RoofWall"));
             }
             else
             {
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "M2", "", "RoofWall"));
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atLine, "LM", "length", "RoofWall"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "M2", "", "RoofWall"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_LINE, "LM", "length", "RoofWall"));
             }
 
             // Deck
@@ -292,14 +292,14 @@ namespace Sketch.Interface.Convert
             {
                 // Deck gets an empty-name area row in the matching unit plus the shared point row
                 // below.
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "SF", "", "Deck"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "SF", "", "Deck"));
             }
             else
             {
-                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atArea, "M2", "", "Deck"));
+                list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_AREA, "M2", "", "Deck"));
             }
 
-            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.atPoint, "EA", "point", "Deck"));
+            list.Add(new AttachPtDef(SKT_ATTACH_TYPE.APTYPE_POINT, "EA", "point", "Deck"));
 
             return list;
         }
@@ -309,7 +309,7 @@ namespace Sketch.Interface.Convert
         /// </summary>
         public AttachPtDef() 
         {
-            _atype = SKT_ATTACH_TYPE.atNone;
+            _atype = SKT_ATTACH_TYPE.APTYPE_NONE;
             _dimType = "";
             _persistName = "";
             _objPersistName = "";

@@ -18,12 +18,12 @@ namespace Sketch.Interface.Convert
         /// atArea, so the reverse mapping from tag to type is not unique.
         /// </summary>
         private static readonly List<AttachTypeDef> _attachTypeDefs = new List<AttachTypeDef>(new AttachTypeDef[] {
-            new AttachTypeDef(SKT_ATTACH_TYPE.atCount,     "count",        "RP"),   /// count
-            new AttachTypeDef(SKT_ATTACH_TYPE.atPoint,     "point",        "RP"),   /// point
-            new AttachTypeDef(SKT_ATTACH_TYPE.atLine,      "line",         "RL"),   /// line
-            new AttachTypeDef(SKT_ATTACH_TYPE.atArea,      "area",         "RA"),   /// area
-            new AttachTypeDef(SKT_ATTACH_TYPE.atVolume,    "block",        "RB"),   /// block
-            new AttachTypeDef(SKT_ATTACH_TYPE.atAreaEquiv, "squares",      "RA")    /// squares
+            new AttachTypeDef(SKT_ATTACH_TYPE.APTYPE_COUNT,     "count",        "RP"),   /// count
+            new AttachTypeDef(SKT_ATTACH_TYPE.APTYPE_POINT,     "point",        "RP"),   /// point
+            new AttachTypeDef(SKT_ATTACH_TYPE.APTYPE_LINE,      "line",         "RL"),   /// line
+            new AttachTypeDef(SKT_ATTACH_TYPE.APTYPE_AREA,      "area",         "RA"),   /// area
+            new AttachTypeDef(SKT_ATTACH_TYPE.APTYPE_BLOCK,    "block",        "RB"),   /// block
+            new AttachTypeDef(SKT_ATTACH_TYPE.APTYPE_SQUARES, "squares",      "RA")    /// squares
         });
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace Sketch.Interface.Convert
         {
             // _newTagValue stays null here, not "", so a default instance differs from a failed
             // LookupNewTagValue result.
-            _atype = SKT_ATTACH_TYPE.atNone;
+            _atype = SKT_ATTACH_TYPE.APTYPE_NONE;
             _persistName = "";
         }
 

@@ -61,9 +61,9 @@ namespace Sketch.Interface.Convert
         /// </summary>
         private static readonly List<StandardItemDef> standardItemDefs = new List<StandardItemDef>
         {
-            new StandardItemDef(SKT_STDITEM.STDITEM_FLOOR_C, 1, SKT_ATTACH_POINT.AP_DEFAULT,  0, RS.SKETCH_FLOOR_COVERING, "floorCovering"),
-            new StandardItemDef(SKT_STDITEM.STDITEM_FLOOR_P, 2, SKT_ATTACH_POINT.AP_DEFAULT,  0, RS.FLOOR_PAD, "floorPad"),
-            new StandardItemDef(SKT_STDITEM.STDITEM_FLOOR_U, 3, SKT_ATTACH_POINT.AP_DEFAULT,  0, RS.UNDERLAYMENT, "underlayment"),
+            new StandardItemDef(SKT_STDITEM.STDITEM_FLOOR_COVERING, 1, SKT_ATTACH_POINT.AP_DEFAULT,  0, RS.SKETCH_FLOOR_COVERING, "floorCovering"),
+            new StandardItemDef(SKT_STDITEM.STDITEM_FLOOR_PAD, 2, SKT_ATTACH_POINT.AP_DEFAULT,  0, RS.FLOOR_PAD, "floorPad"),
+            new StandardItemDef(SKT_STDITEM.STDITEM_UNDERLAYMENT, 3, SKT_ATTACH_POINT.AP_DEFAULT,  0, RS.UNDERLAYMENT, "underlayment"),
 
             new StandardItemDef(SKT_STDITEM.STDITEM_CEILING_SURFACE, 4, SKT_ATTACH_POINT.AP_CEILING, 0, RS.CEILING_SURFACE, "ceilingSurface"),
             new StandardItemDef(SKT_STDITEM.STDITEM_CEILING_TEXTURE, 5, SKT_ATTACH_POINT.AP_CEILING, 0, RS.CEILING_TEXTURE, "ceilingTexture"),
@@ -86,7 +86,7 @@ namespace Sketch.Interface.Convert
 
             new StandardItemDef(SKT_STDITEM.STDITEM_CASING_IN,          7, SKT_ATTACH_POINT.AP_PERIM, 0, RS.CASING_IN,   "insideCasing"),
             new StandardItemDef(SKT_STDITEM.STDITEM_CASING_OUT,         8, SKT_ATTACH_POINT.AP_PERIM, 1, RS.CASING_OUT,  "outsideCasing"),
-            new StandardItemDef(SKT_STDITEM.STDITEM_CASING_FINISH,      9, SKT_ATTACH_POINT.AP_DEFAULT, 0, RS.FINISH,     "openingFinish"),
+            new StandardItemDef(SKT_STDITEM.STDITEM_OPENING_FINISH,      9, SKT_ATTACH_POINT.AP_DEFAULT, 0, RS.FINISH,     "openingFinish"),
             new StandardItemDef(SKT_STDITEM.STDITEM_CASING_BOTH,       10, SKT_ATTACH_POINT.AP_PERIM, 2, RS.CASING_BOTH, "bothCasing"),
 
             new StandardItemDef(SKT_STDITEM.STDITEM_WALL_SURFACE, 1, SKT_ATTACH_POINT.AP_DEFAULT, 0, RS.WALL_SURFACE, "wallSurface"),

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Globalization;
-using Sketch3.Utils.System;
 
 namespace Sketch.Interface.Extras
 {
@@ -212,7 +211,7 @@ namespace Sketch.Interface.Extras
             if (Type != SktTagType.Number && Type != SktTagType.Currency)
                 throw (new Exception(NumberInvalidFormat));
 
-            TagStringValue = Convert.ToString(value);
+            TagStringValue = System.Convert.ToString(value);
         }
 
         public void SetValue(double value)
@@ -222,7 +221,7 @@ namespace Sketch.Interface.Extras
 
             // Formatting uses the current culture, while GetValueNumber parses with en-US. Under a
             // comma-decimal culture the value written here may read back differently.
-            TagStringValue = Convert.ToString(value); 
+            TagStringValue = System.Convert.ToString(value); 
         }
 
         public void SetValue(float value)
@@ -230,7 +229,7 @@ namespace Sketch.Interface.Extras
             if (Type != SktTagType.Number && Type != SktTagType.Currency)
                 throw (new Exception(NumberInvalidFormat));
 
-            TagStringValue = Convert.ToString(value); 
+            TagStringValue = System.Convert.ToString(value); 
         }
 
         private const string InvalidTagTypeDate = "Invalid type, the tag is not a Date or DateTime";

@@ -4,8 +4,7 @@ using System;
 using System.Globalization;
 using System.Text;
 using Sketch.CoreEnumerations;
-using Sketch.Utility;
-using SktCodesEnum = Sketch.CoreEnumerations.SktUnitConvert.SktCodesEnum;
+using SktCodesEnum = Sketch.Interface.Extras.SktUnitConvert.SktCodesEnum;
 
 #endregion
 
@@ -16,6 +15,18 @@ namespace Sketch.Interface.Extras {
     /// and vise versa.
     /// </summary>
     public class SktUnitConvert {
+
+        /// <summary>
+        /// Tokenize's markers for foot, inch, decimal point, slash and end of string; negative, so
+        /// that they never equal a parsed number (see IsIntToken).
+        /// </summary>
+        internal enum SktCodesEnum {
+            Eos = -1,
+            Ft = -2,
+            In = -3,
+            Dp = -4,
+            Sl = -5
+        }
 
         // Maximum number of tokens deep to parse input strings.
         private const int MAX_TOKENS = 7;

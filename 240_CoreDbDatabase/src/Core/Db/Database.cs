@@ -12,7 +12,6 @@ using Core.Data.Res;
 using Core.Interface.IDatabase;
 using Core.Sys;
 using Core.Sys.NoRes;
-using Core.Sys.PCL;
 using Core.Sys.XactDocs;
 using Mono.Data.Sqlite;
 using Jalterel.Core.Project;
@@ -22,7 +21,7 @@ namespace Core.Db
     namespace Database
     {
         [Serializable]
-        public class Database
+        public partial class Database
         {
             /// <summary>
             /// Shared with every copy made by the copy constructor, so pooling and credential
@@ -55,7 +54,7 @@ namespace Core.Db
                         _provider = "Microsoft.Jet.OLEDB.4.0";
                         _databaseExtensions = new[] { Settings.GetDatabaseExtension(server.Driver) };
                         break;
-                    case DriverEnum.DataWorks:
+                    case DriverEnum.FoxPro:
                         _provider = "vfpoledb";
                         _databaseExtensions = new[] { Settings.GetDatabaseExtension(server.Driver), ".dct", ".dcx" };
                         break;
@@ -69,7 +68,7 @@ namespace Core.Db
                 // because both read it through GetName.
                 _name = name;
                 _connectionString = ComposeConnectionString();
-                _fullname = Settings.ComposeDatabaseName(server.Driver, server.GetName(NameStyleEnum.NameIdentity), GetName(NameStyleEnum.NameIdentity));
+                _fullname = Settings.ComposeDatabaseName(server.Driver, server.GetName(NameStyleEnum.Database), GetName(NameStyleEnum.Database));
                 _defaultOwner = defaultOwner;
                 if (!string.IsNullOrEmpty(uncBase))
                     _uncBase = uncBase;
@@ -144,7 +143,7 @@ namespace Core.Db
             {
                 switch (Settings.DriverStyle(_server.Driver))
                 {
-                    case ServerStyle.File: return Exists_Files();
+                    case ServerStyle.Files: return Exists_Files();
                     case ServerStyle.Container: return Exists_Container();
                     case ServerStyle.DBMS:
                         if (_server.Driver == DriverEnum.SQLite)
@@ -166,7 +165,7 @@ namespace Core.Db
                 switch (driver)
                 {
                     case DriverEnum.DB2: ok = true; break;
-                    case DriverEnum.MSSQL: ok = true; break;
+                    case DriverEnum.SQLServer: ok = true; break;
                     case DriverEnum.SQLite: ok = true; break;
                     case DriverEnum.Oracle: ok = true; break;
                     case DriverEnum.PostgreSQL: ok = true; break;
@@ -229,7 +228,7 @@ namespace Core.Db
             {
                 switch (Settings.DriverStyle(_server.Driver))
                 {
-                    case ServerStyle.File: return Create_Files();
+                    case ServerStyle.Files: return Create_Files();
                     case ServerStyle.Container: return Create_Container();
                     case ServerStyle.DBMS:
                         switch (_server.Driver)
@@ -310,7 +309,7 @@ namespace Core.Db
             public bool AdjustLogFileMax()
             {
                 bool localInstance;
-                if (!Server.IsLocalInstance(_server.GetName(NameStyleEnum.NameIdentity), out localInstance))
+                if (!Server.IsLocalInstance(_server.GetName(NameStyleEnum.Database), out localInstance))
                     return false;
 
                 var ok = true;
@@ -318,7 +317,7 @@ namespace Core.Db
                 {
                     try
                     {
-                        if (_server.Driver == DriverEnum.MSSQL)
+                        if (_server.Driver == DriverEnum.SQLServer)
                             foreach (var log in GetLogs())
                             {
                                 // The same value, 500, is both the shrink target and the maximum
@@ -349,7 +348,7 @@ namespace Core.Db
                 {
                     try
                     {
-                        if (_server.Driver == DriverEnum.MSSQL)
+                        if (_server.Driver == DriverEnum.SQLServer)
                         {
                             var command = "select distinct name as name from " + FullName + ".sys.database_files as tbl where type = 1";
                             using (var connection = NewConnection())
@@ -469,7 +468,7 @@ namespace Core.Db
                         utc = DateTime.SpecifyKind(Convert.ToDateTime(ExecuteScalar(
                             "with t (utc_time) as (values(CURRENT TIMESTAMP - CURRENT TIMEZONE)) select utc_time from t fetch first row only", false)), DateTimeKind.Utc);
                         break;
-                    case DriverEnum.MSSQL:
+                    case DriverEnum.SQLServer:
                         var x = ExecuteScalar("select GetUtcDate()", false) as DateTime?;
                         // A null here comes from a swallowed connection failure or a non-DateTime
                         // result.
@@ -614,7 +613,7 @@ namespace Core.Db
             { 
                 // The database part is appended to the server's connection string, so it must be
                 // recomposed whenever server settings change.
-                return Server.ConnectionString + Settings.GetConnectionStringDatabase(Server.Driver, Server.GetName(NameStyleEnum.NameIdentity), GetName(NameStyleEnum.NameIdentity));
+                return Server.ConnectionString + Settings.GetConnectionStringDatabase(Server.Driver, Server.GetName(NameStyleEnum.Database), GetName(NameStyleEnum.Database));
             }
 
            
@@ -625,7 +624,7 @@ namespace Core.Db
                 // LogEnd.
                 if (!ServerCommunicate.IsLogging)
                     return null;
-                return ServerCommunicate.LogBegin(command, GetName(NameStyleEnum.NameAndSignificant));
+                return ServerCommunicate.LogBegin(command, GetName(NameStyleEnum.Database));
             }
 
 
@@ -679,7 +678,7 @@ namespace Core.Db
                     // columns.Count columns in the declared order.
                     var dColumns = dataSet.Tables[tableName].Columns;
                     for (int i = 0; i < columns.Count; ++i)
-                        dColumns[i].ColumnName = columns[i].GetName(NameStyleEnum.Remote);
+                        dColumns[i].ColumnName = columns[i].GetName(NameStyleEnum.Database);
                     return true;
                 }
                 catch (Exception exception)
@@ -792,7 +791,7 @@ namespace Core.Db
                     {
                         // For not-null blob columns, a null or unreadable blob becomes a
                         // zero-length array.
-                        if (notNullBlobColumns.Contains(i) && (row[i].ObjectToBlob() == null))
+                        if (notNullBlobColumns.Contains(i) && (IDbUtils.ObjectToBlob(row[i]) == null))
                             row[i] = new byte[0];
                     }
                 }
@@ -860,7 +859,7 @@ namespace Core.Db
                         switch (columns[i].DataType)
                         {
                             case Column.DataTypeEnum.Blob:
-                                var bValue = row[i].ObjectToBlob();
+                                var bValue = IDbUtils.ObjectToBlob(row[i]);
                                 if (blobColumns.Contains(i) && notNullBlobColumns.Contains(i) && (bValue == null))
                                     bValue = new byte[0];
                                 newRow[i]  = bValue;
@@ -871,23 +870,23 @@ namespace Core.Db
                                 newRow[i]  = row[i];
                                 break;
                             case Column.DataTypeEnum.DateTime:
-                                newRow[i]  = row[i].ObjectToDateTime();
+                                newRow[i]  = IDbUtils.ObjectToDateTime(row[i]);
                                 break;
                             case Column.DataTypeEnum.Decimal:
-                                newRow[i]  = row[i].ObjectToDouble();
+                                newRow[i]  = IDbUtils.ObjectToDouble(row[i]);
                                 break;
                             case Column.DataTypeEnum.Double:
-                                newRow[i]  = row[i].ObjectToDouble();
+                                newRow[i]  = IDbUtils.ObjectToDouble(row[i]);
                                 break;
                             case Column.DataTypeEnum.Integer:
-                                newRow[i]  = row[i].ObjectToInteger();
+                                newRow[i]  = IDbUtils.ObjectToInteger(row[i]);
                                 break;
                             case Column.DataTypeEnum.Long:
-                                newRow[i]  = row[i].ObjectToLong();
+                                newRow[i]  = IDbUtils.ObjectToLong(row[i]);
                                 break;
                             case Column.DataTypeEnum.String:
                             case Column.DataTypeEnum.XDateTime:
-                                newRow[i] = row[i].ObjectToString(true);
+                                newRow[i] = IDbUtils.ObjectToString(row[i], true);
                                 break;
                             default:
                                 break;
@@ -1217,7 +1216,7 @@ namespace Core.Db
             public bool RunUpdateGrantsIfNeeded(out string reason)
             {
                 // Skipped only when the build is not online and the driver is not online either.
-                if (!(BuildType.Online != default(BuildOnlineEnum) || this.Server.Driver.IsOnline()))
+                if (!(BuildType.Online != default(Core.Data.BuildOnlineEnum) || this.Server.Driver.IsOnline()))
                 {
                     reason = null;
                     return true; // ok

@@ -21,7 +21,7 @@ namespace Core.Db
         [Serializable]
         public class ServerCommunicate :
             MarshalByRefObject,
-            Interface.IServerCommunicate         
+            IServerCommunicate         
         {
             static ExecutingSQL _executingSQLFunction;
             public static int ConnectionTimeoutSeconds = 600;
@@ -85,7 +85,7 @@ namespace Core.Db
                     conn.ConnectionString += ';';
                 // PostgreSQL uses the keyword "Timeout=", the other drivers "Connection Timeout=";
                 // the match below is case-sensitive and exact.
-                string value = (connection.Driver == DriverEnum.Data2PostgreSQL)
+                string value = (connection.Driver == DriverEnum.PostgreSQL)
                     ? "Timeout="
                     : "Connection Timeout=";
 
@@ -102,24 +102,24 @@ namespace Core.Db
                     // The DB2 case appends no timeout; any driver not listed leaves ret null.
                     switch (connection.Driver)
                     {
-                        case DriverEnum.SqlServer:
+                        case DriverEnum.SQLServer:
                             conn.ConnectionString += seconds;
                             ret = NewSqlConnection(conn);
                             break;
-                        case DriverEnum.Data2SQLite:
+                        case DriverEnum.SQLite:
                             conn.ConnectionString += seconds;
                             ret = NewSQLiteConnection(conn);
                             break;
-                        case DriverEnum.Data2DB2:
+                        case DriverEnum.DB2:
                             ret = NewDB2Connection(conn);
                             break;
 
-                        case DriverEnum.Data2Oracle:
+                        case DriverEnum.Oracle:
                             conn.ConnectionString += seconds;
                             ret = NewOracleConnection(conn);
                             break;
 
-                        case DriverEnum.Data2PostgreSQL:
+                        case DriverEnum.PostgreSQL:
                             conn.ConnectionString += seconds;
                             ret = NewPostgreSQLConnection(conn);
                             break;
@@ -430,19 +430,19 @@ namespace Core.Db
             {
                 switch (connection.Driver)
                 {
-                    case DriverEnum.SqlServer:
+                    case DriverEnum.SQLServer:
                         TestDatabaseException_SQLServer(connection, exception);
                         break;
-                    case DriverEnum.Data2SQLite:
+                    case DriverEnum.SQLite:
                         TestDatabaseException_SQLite(connection, exception);
                         break;
-                    case DriverEnum.Data2DB2:
+                    case DriverEnum.DB2:
                         TestDatabaseException_DB2(connection, exception);
                         break;
-                    case DriverEnum.Data2Oracle:
+                    case DriverEnum.Oracle:
                         TestDatabaseException_Oracle(connection, exception);
                         break;
-                    case DriverEnum.Data2PostgreSQL:
+                    case DriverEnum.PostgreSQL:
                         TestDatabaseException_PostgreSQL(connection, exception);
                         break;
                 }
@@ -547,19 +547,19 @@ namespace Core.Db
                 // DB2, Oracle and PostgreSQL adapters, and any unlisted driver, return null.
                 switch (selectCommand.Driver)
                 {
-                    case DriverEnum.SqlServer:
+                    case DriverEnum.SQLServer:
                         adapter = NewSqlServerAdapter(selectCommand);
                         break;
-                    case DriverEnum.Data2SQLite:
+                    case DriverEnum.SQLite:
                         adapter = NewSQLiteAdapter(selectCommand);
                         break;
-                    case DriverEnum.Data2DB2:
+                    case DriverEnum.DB2:
                         adapter = NewDB2Adapter(selectCommand);
                         break;
-                    case DriverEnum.Data2Oracle:
+                    case DriverEnum.Oracle:
                         adapter = NewOracleAdapter(selectCommand);
                         break;
-                    case DriverEnum.Data2PostgreSQL:
+                    case DriverEnum.PostgreSQL:
                         adapter = NewPostgreSQLAdapter(selectCommand);
                         break;
                 }
@@ -692,19 +692,19 @@ namespace Core.Db
             {
                 switch (conn.Driver)
                 {
-                    case DriverEnum.SqlServer:
+                    case DriverEnum.SQLServer:
                         BuildInsertCommand_SQLServer(adapter, conn, quotePrefix, quoteSuffix);
                         break;
-                    case DriverEnum.Data2SQLite:
+                    case DriverEnum.SQLite:
                         BuildInsertCommand_SQLite(adapter, conn, quotePrefix, quoteSuffix);
                         break;
-                    case DriverEnum.Data2DB2:
+                    case DriverEnum.DB2:
                         BuildInsertCommand_DB2(adapter, conn, quotePrefix, quoteSuffix);
                         break;
-                    case DriverEnum.Data2Oracle:
+                    case DriverEnum.Oracle:
                         BuildInsertCommand_Oracle(adapter, conn);
                         break;
-                    case DriverEnum.Data2PostgreSQL:
+                    case DriverEnum.PostgreSQL:
                         BuildInsertCommand_PostgreSQL(adapter, conn);
                         break;
                     default:
@@ -805,27 +805,27 @@ namespace Core.Db
                 // the driver is installed or try a real connection.
                 switch (Settings.DriverStyle(connection.Driver))
                 {
-                    case ServerStyle.None:
+                    case ServerStyle.Files:
                         return CanConnectToPath(name, out reason);
-                    case ServerStyle.None1:
+                    case ServerStyle.Container:
                         return CanConnectToPath(name, out reason);
-                    case ServerStyle.Server:
+                    case ServerStyle.DBMS:
                         switch (connection.Driver)
                         {
-                            case DriverEnum.Data2DB2:
+                            case DriverEnum.DB2:
                                 bool db2Installed = DB2_PE.IsInstalled();
                                 reason = db2Installed ? null : RS.DRIVER_NOT_INSTALLED;
                                 return db2Installed;
-                            case DriverEnum.Data2Oracle:
+                            case DriverEnum.Oracle:
                                 bool oracleInstalled = ORACLE.IsInstalled();
                                 reason = oracleInstalled ? null : RS.DRIVER_NOT_INSTALLED;
                                 return oracleInstalled;
 
-                            case DriverEnum.Data2PostgreSQL:
+                            case DriverEnum.PostgreSQL:
                                 bool postGresInstalled = PostgreSQL.IsInstalled();
                                 reason = postGresInstalled ? null : RS.DRIVER_NOT_INSTALLED;
                                 return postGresInstalled;
-                            case DriverEnum.Data2SQLite:
+                            case DriverEnum.SQLite:
                                 // is a file path, let the standard file stuff handle it
                                 return CanConnectToPath(name, out reason);
 
@@ -835,7 +835,7 @@ namespace Core.Db
                                 // is the one returned.
                                 if (TryConnect(connection, out reason))
                                     return true;
-                                if ((connection.Driver == DriverEnum.SqlServer)
+                                if ((connection.Driver == DriverEnum.SQLServer)
                                     && Server.IsLocalInstance(name, out bool owned))
                                 {
                                     // is local, start the service and try again
@@ -967,7 +967,7 @@ namespace Core.Db
                                     TimeSpan timeDelete = new TimeSpan(7, 0, 0, 0);
                                     // Non-desktop builds put logs in a "Sql" subfolder and keep
                                     // them two days instead of seven.
-                                    if (Data.BuildType.Online != BuildOnlineEnum.Desktop)
+                                    if (Data.BuildType.Online != Core.Data.BuildOnlineEnum.NotOnline)
                                     {
                                         logDirSubFolder = "Sql";
                                         timeDelete = new TimeSpan(2, 0, 0, 0);
@@ -1025,7 +1025,7 @@ namespace Core.Db
                 if (!IsLogging)
                     return;
 
-                _logFile.WriteLog(LogLevel.VERBOSE, message);
+                _logFile.WriteLog(LogLevel.Message, message);
             }
         } // end class SQLLogFile
 
@@ -1093,12 +1093,12 @@ namespace Core.Db
                 int[] ret = new int[indexColumns.Length];
                 for (int ix = 0; ix < indexColumns.Length; ix = checked(ix + 1))
                 {
-                    string column = indexColumns[ix].GetName(Interface.IDatabase.NameStyleEnum.Lower);
+                    string column = indexColumns[ix].GetName(Interface.IDatabase.NameStyleEnum.Database);
                     for (int jx = 0; jx < _columns.Length; jx = checked(jx + 1))
                     {
                         // Names are compared in lower-case form. A column of the index with no
                         // match in the table stays 0, which points at the first column.
-                        if (_columns[jx].GetName(Interface.IDatabase.NameStyleEnum.Lower) == column)
+                        if (_columns[jx].GetName(Interface.IDatabase.NameStyleEnum.Database) == column)
                         {
                             ret[ix] = (int)jx;
                             break;

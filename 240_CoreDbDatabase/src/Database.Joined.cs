@@ -1,0 +1,313 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using Core.Sys;
+using Core.Sys.NoRes;
+using Core.Data;
+using Core.Data.Res;
+using Core.Interface.IDatabase;
+using RS = Core.Data.Res.RS;
+
+namespace Core.Db.Database
+{
+    /// <summary>
+    /// Backup of a database, which this version's Database lacks and the update steps of
+    /// TableManagerCollection call, joined from 055_CoreDbDatabase/src/Database.c.cs (with the
+    /// DB2 helpers it calls, from Database.b.cs), and Compare, which TableManagerCollection uses to
+    /// tell distinct databases apart.
+    /// </summary>
+    public partial class Database
+    {
+		/// <summary>
+		/// Only SQL Server, SQLite and DB2 are handled; exceptions become false with the database
+		/// name appended to the reason.
+		/// </summary>
+		public bool Backup(string path, out string reason)
+		{
+            ServerStyle style = Core.Sys.Settings.DriverStyle(_server.Driver);
+            if (style == ServerStyle.DBMS)
+			{
+				try
+				{
+					switch ( _server.Driver )
+					{
+						case DriverEnum.SQLServer:
+							return Backup_SqlServer( path, out reason );
+
+                        case DriverEnum.SQLite:
+                            return Backup_SQLite( path, out reason );
+
+						case DriverEnum.DB2:
+							return Backup_DB2( path, out reason );
+
+						default:
+							reason = "Backup not implemented";
+							return false;
+					}
+				}
+				catch ( Exception exception )
+				{
+					reason = exception.Message + string.Format( " [{0}]", _name );
+					return false;
+				}
+			}
+			reason = "Backup not implemented";
+			return false;
+		}
+
+		private bool Backup_SqlServer(string path, out string reason)
+		{
+			// The file is named after the database, e.g. path "D:\Bak" and name "ixrerio_shared" give
+			// "D:\Bak\ixrerio_shared.bak".
+			string fileName = Path.Combine( path, this.GetName( NameStyleEnum.Database ) + ".bak" );
+
+			string command = string.Format
+			(
+				"backup database {0} to disk = '{1}' with init", 
+				FullName,
+				fileName.Replace( "'", "''" )
+			);
+			_server.ExecuteNonQuery( command, false );
+
+			reason = string.Empty;
+			return true;
+		}
+
+		private bool Backup_SQLite([NotNull]string path, [CanBeNull]out string reason)
+		{
+            string location = _server.GetName(NameStyleEnum.Database);
+			string tableName = GetName( NameStyleEnum.Database );
+			string name = location;
+			string toPath = path;
+			if ( ! string.IsNullOrEmpty( tableName ) )
+			{
+				name += @"\" + tableName;
+				toPath += @"\" + tableName;
+			}
+
+			foreach ( string extension in _databaseExtensions )
+			{
+				string fromName = name + extension;
+				// Each file gets ".bak" appended after its own extension, e.g. "East.db" becomes
+				// "East.db.bak" under the target path; Restore_SQLite expects the same layout.
+				string toName = toPath + extension + ".bak";
+				try
+				{
+                    System.IO.File.Copy(fromName, toName, true);
+				}
+				catch ( Exception exception )
+				{
+					reason = exception.Message;
+					return false;
+				}
+			}
+
+			reason = null;
+			return true;
+		}
+
+		private bool Backup_DB2(string path, out string reason)
+		{
+			// Open DB2 applications block backup, so they are forced off first, but only when
+			// forcing is allowed.
+			if ( AllowForcingConnectionsToClose || DebugMode.BuildMaster )
+			{
+				bool notExist;
+				if ( ! Db2ForceApplications( out notExist, out reason ) )
+				{
+					return false;
+				}
+			}
+
+			string output;
+			int exitCode;
+			string command = string.Format( "backup database {0} to '{1}'", FullName, path );
+			if ( ! Db2Execute( command, out output, out exitCode, out reason ) )
+			{
+				return false;
+			}
+
+			// DB2 output text, not the exit code, decides success.
+			if ( output.IndexOf( "Backup successful" ) == -1 )
+			{
+				reason = output + string.Format( " [{0}]", _name );
+				return false;
+			}
+			return true;
+		}
+    
+		public bool AllowForcingConnectionsToClose { get; set; }
+
+		private bool Db2ListApplications(out string[] applicationIDs, out bool notExist, out string reason)
+		{
+			notExist = false;
+			applicationIDs = null;
+
+			// Uses the full name, unlike GetActualTables, which goes through the connection.
+			string command = "list applications for database " + _fullname;
+			string output;
+			int exitCode;
+			if ( ! Db2Execute( command, out output, out exitCode, out reason ) )
+			{
+				return false;
+			}
+
+			bool success;
+			// SQL1013N means no such database and SQL1611W means no applications; both are
+			// successes.
+			if ( output.IndexOf( "SQL1013N" ) >= 0 )
+			{
+				// The database does not exist
+				notExist = true;
+				success = true;
+			}
+			else if ( output.IndexOf( "SQL1611W" ) >= 0 )
+			{
+				// No applications are connected
+				applicationIDs = new string[0];
+				success = true;
+			}
+			else
+			{
+				var ids = new List<string>();
+				int start = 0;
+				int length = 0;
+				bool inTable = false;
+				foreach ( string rawLine in output.Split( '\n' ) )
+				{
+					string line = rawLine.Replace( "\f", string.Empty ).Replace( "\r", string.Empty );
+					if ( line.Length == 0 )
+					{
+						if ( inTable )
+						{
+							break;
+						}
+						continue;
+					}
+
+					if ( line.StartsWith( "-" ) )
+					{
+						// The dashed separator line gives the column bounds; the third column is taken
+						int first = line.IndexOf( ' ', 1 );
+						if ( first > 0 )
+						{
+							int second = line.IndexOf( ' ', first + 1 );
+							if ( second > first )
+							{
+								int third = line.IndexOf( ' ', second + 1 );
+								if ( third > second )
+								{
+									start = second + 1;
+									length = third - second - 1;
+									inTable = true;
+								}
+							}
+						}
+					}
+					else if ( inTable )
+					{
+						ids.Add( line.Substring( start, length ).Trim() );
+					}
+				}
+				applicationIDs = ids.ToArray();
+				// Unrecognised output that yields no IDs is treated as a failure.
+				success = applicationIDs.Length > 0;
+			}
+
+			if ( ! success && exitCode != 0 )
+			{
+				reason = RS.LIST_APPLICATIONS_FAILED;
+			}
+			return success;
+		}
+
+		private bool Db2ForceApplications(out bool notExist, out string reason)
+		{
+			string[] applicationIDs;
+			if ( ! Db2ListApplications( out applicationIDs, out notExist, out reason ) )
+			{
+				return false;
+			}
+
+			if ( notExist || applicationIDs.Length == 0 )
+			{
+				return true;
+			}
+
+			// Example: IDs 12 and 15 give "force application (12,15)".
+			string command = "force application (" + string.Join( ",", applicationIDs ) + ")";
+			string output;
+			int exitCode;
+			if ( ! Db2Execute( command, out output, out exitCode, out reason ) )
+			{
+				return false;
+			}
+
+			bool success = output.IndexOf( "DB20000" ) >= 0;
+			if ( ! success && exitCode != 0 )
+			{
+				reason = RS.FORCE_APPLICATIONS_FAILED;
+			}
+
+			if ( success )
+			{
+				// Wait for the forced applications to disappear
+				bool released = false;
+				// Forcing is asynchronous, so the list is polled up to five times, one second
+				// apart, about five seconds in total.
+				for ( int attempt = 0;  attempt < 5;  attempt ++ )
+				{
+					Thread.Sleep( 1000 );
+					if ( Db2ListApplications( out applicationIDs, out notExist, out reason ) )
+					{
+						released = applicationIDs.Length == 0;
+						if ( released )
+						{
+							break;
+						}
+					}
+				}
+
+				if ( ! released )
+				{
+					reason = RS.FORCE_APPLICATIONS_FAILED;
+					return false;
+				}
+			}
+			return success;
+		}
+
+		/// <summary>
+		/// Orders by server, then full name, connection string and default owner; a null
+		/// _defaultOwner on this instance throws.
+		/// </summary>
+		public int Compare(Database database)
+		{
+			var result = _server.Compare(database._server);
+			if ( result != 0 )
+			{
+				return result;
+			}
+
+			result = _fullname.CompareTo( database._fullname );
+			if ( result != 0 )
+			{
+				return result;
+			}
+
+			result = _connectionString.CompareTo( database._connectionString );
+			if ( result != 0 )
+			{
+				return result;
+			}
+
+			result = _defaultOwner.CompareTo( database._defaultOwner );
+			if ( result != 0 )
+			{
+				return result;
+			}
+			return result;
+		}
+    }
+}

@@ -1,0 +1,274 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Core.Sys;
+using Core.Sys.NoRes;
+using Core.Data;
+using Core.Data.Res;
+using Core.Interface.IDatabase;
+using RS = Core.Data.Res.RS;
+
+namespace Core.Db.Database
+{
+    /// <summary>
+    /// The ITableManager members and the update steps (backup, update from XML files, restore)
+    /// that this version's TableManager lacks, joined from 055_CoreDbDatabase/src/TableManager.cs.
+    /// The backup is written with this version's WriteToXml (XML with the blobs in files) and
+    /// read back through Import, as the update's own adds are.
+    /// </summary>
+    public partial class TableManager
+    {
+        protected UpdateProfileTables _updateProfileTables;
+        protected bool _updateBaseInstanceTables;
+
+        private static string GetUpdateBackupPath(string path)
+        {
+            string backupPath = Path.Combine(path, "backup");
+
+            if (!Directory.Exists(backupPath))
+                Directory.CreateDirectory(backupPath);
+
+            return backupPath;
+        }
+
+        internal bool PreUpdate([NotNull] string path, IDynamicProgress prog, out string reason)
+        {
+            // Oracle profiles skip backup and restore around updates.
+            if (_database.Server.Driver == DriverEnum.Oracle)
+            {
+                reason = String.Empty;
+                return true;
+            }
+
+            // Backup covers every table that has update files, not only those CanUpdateTable
+            // allows, so a restore can return any table the update might touch.
+            Table[] tables = GetUpdateTables(new RealDirectory(path), true);
+            if (tables.Length == 0)
+            {
+                reason = String.Empty;
+                return true;
+            }
+
+            return UpdateBackup(tables, GetUpdateBackupPath(path), prog, out reason);
+        }
+
+        internal bool PostUpdate([NotNull] string path, bool updateFailed, bool removeBackup, IDynamicProgress prog,
+                                 out string reason)
+        {
+            reason = "";
+            if (_database.Server.Driver == DriverEnum.Oracle)
+                return true;
+
+            // A restore error is fatal: tables may be left partly updated.
+            if (updateFailed)
+            {
+                Table[] tables = GetUpdateTables(new RealDirectory(path), true);
+                if (tables.Length == 0)
+                    return true;
+
+                string message = "";
+                if (!UpdateRestore(tables, GetUpdateBackupPath(path), prog, ref message))
+                {
+                    reason += RS.CDB_FATAL_RESTORE_ERROR(message);
+                    return false;
+                }
+            }
+            else if (removeBackup)
+            {
+                try
+                {
+                    Directory.Delete(GetUpdateBackupPath(path), true);
+                }
+                catch (Exception e)
+                {
+                    reason = e.Message;
+                    return false;
+                }
+            }
+
+            return true;
+        }
+
+        public bool Update(IVirtualDirectory path, IDynamicProgress prog, UpdateProfileTables updateProfileTables,
+            bool includeBaseInstanceTables, out string reason)
+        {
+            // The filters apply only for this call and are reset afterwards; an exception from
+            // Update skips the reset.
+            _updateProfileTables = updateProfileTables;
+            _updateBaseInstanceTables = includeBaseInstanceTables;
+            bool result = Update(path, prog, out reason);
+            _updateBaseInstanceTables = false;
+            _updateProfileTables = UpdateProfileTables.Yes;
+            return result;
+        }
+
+        public bool Update([NotNull] IVirtualDirectory path, IDynamicProgress prog, out string reason)
+        {
+            reason = "";
+            bool retVal = true;
+            Table[] tables = GetUpdateTables(path, false);
+            if (tables.Length == 0)
+                return true;
+
+            ProgressHelpers.Begin(prog, RS.CDB_DELETE, tables.Length);
+            try {
+                // Deletes run in reverse table order and adds run forward, presumably so dependent
+                // rows are removed before the rows they refer to and added after them; after the
+                // first failure the remaining tables are skipped but progress still advances.
+                for (int i = tables.Length - 1; i >= 0; i--) {
+                    ProgressHelpers.CurrentItem(prog, tables[i].GetName(NameStyleEnum.Database));
+                    if (retVal) {
+                        tables[i].UpdateDeletesDone = new SysDictionary<string>();
+                        retVal = tables[i].UpdateDeletes(path, tables[i].GetPreWriteFunctionForUpdate(), prog, out reason);
+                    }
+                    ProgressHelpers.SetValue(prog, tables.Length - i);
+                }
+            }
+            finally {
+                ProgressHelpers.End(prog);
+            }
+
+            ProgressHelpers.Begin(prog, RS.CDB_ADD, tables.Length);
+            try {
+                for (int i = 0; i < tables.Length; i++)    {
+                    ProgressHelpers.CurrentItem(prog, tables[i].GetName(NameStyleEnum.Database));
+                    if (retVal)
+                        retVal = tables[i].UpdateAdds(path, out reason);
+                    ProgressHelpers.SetValue(prog, i + 1);
+                }
+            }
+            finally {
+                // Per-update caches are cleared on every path so later updates start fresh.
+                foreach (Table tbl in tables)     {
+                    tbl.UpdateDeletesDone = null;
+                    tbl.ExistingKeysForUpdate = null;
+                }
+                ProgressHelpers.End(prog);
+            }
+
+            return retVal;
+        }
+
+        private static bool UpdateBackup([NotNull] Table[] tables, [NotNull] string path, IDynamicProgress prog,
+                                         out string reason)
+        {
+            reason = "";
+            bool retVal = true;
+
+            if (!Directory.Exists(path))
+            {
+                reason = RS.CDB_DIR_NOT_EXIST(path);
+                return false;
+            }
+
+            ProgressHelpers.Begin(prog, RS.CDB_EXPORT, tables.Length);
+            try {
+                for (int i = 0; i < tables.Length; i++) 
+                {
+                    ProgressHelpers.CurrentItem(prog, tables[i].GetName(NameStyleEnum.Database));
+                    // Each export gets a fresh dependency list; it is not shared across tables.
+                    List<string> dependencyOrder = new List<string>();
+                    retVal =
+                        tables[i].WriteToXml(path, ExportStyleEnum.XmlBlobsInFiles, null, new ExportOptions(true, false), dependencyOrder, out reason);
+                    if (!retVal)
+                        break;
+                    ProgressHelpers.SetValue(prog, i + 1);
+                }
+            }
+            finally {
+                ProgressHelpers.End(prog);
+            }
+
+            return retVal;
+        }
+
+        private static bool UpdateRestore([NotNull] Table[] tables, [NotNull] string path, IDynamicProgress prog, ref string reason)
+        {
+            bool retVal = true;
+
+            if (!Directory.Exists(path))
+            {
+                reason = RS.CDB_DIR_NOT_EXIST(path);
+                return false;
+            }
+
+            ProgressHelpers.Begin(prog, RS.CDB_RESTORE, tables.Length);
+            try {
+                // Restore goes in reverse table order, and wipes each table before importing the
+                // backup.
+                for (int i = tables.Length - 1; i >= 0; i--)
+                {
+                    ProgressHelpers.CurrentItem(prog, tables[i].GetName(NameStyleEnum.Database));
+                    string message;
+                    PreWriteResultEnum[] preWriteResult;
+                    retVal = tables[i].Import(new RealDirectory(path), new ImportOptions(true, false, false), null, out preWriteResult, null, out message);
+                    if (!retVal)
+                    {
+                        reason = String.IsNullOrEmpty(reason) ? message : reason + "\n" + message;
+                        break;
+                    }
+                    ProgressHelpers.SetValue(prog, tables.Length - i);
+                }
+            }
+            finally
+            {
+                ProgressHelpers.End(prog);
+            }
+
+            return retVal;
+        }
+
+        // Virtuals because certain tables cannot truly be profile tables...
+
+        protected virtual bool CanUpdateTable(Table table)
+        {
+            // The BaseInstance mode excludes every table from this default check; base instance
+            // tables also need the explicit include flag.
+            if (_updateProfileTables == UpdateProfileTables.Only)
+                return false;
+            if (table is BaseInstanceTable && !_updateBaseInstanceTables)
+                return false;
+            return true;
+        }
+
+        private Table[] GetUpdateTables([NotNull] IVirtualDirectory path, bool all)
+        {
+            List<Table> tables = InitTableArray(_tableSubset, false);
+            List<Table> updateTables = new List<Table>();
+            // A table qualifies when either its data file or its delete-keys file exists in the
+            // update folder; a missing folder yields no tables.
+            if (path.Exists())
+            {
+                foreach (Table tbl in tables)
+                {
+                    if (all ||
+                        CanUpdateTable(tbl))
+                    {
+                        IVirtualFile xmlPath = path.SubFile(tbl.GetName(NameStyleEnum.Database) + "_data.xml");
+                        if (xmlPath.Exists())
+                            updateTables.Add(tbl);
+                        else
+                        {
+                            string deleteKeyPath = tbl.GetDeleteKeysDataTableName();
+                            xmlPath = path.SubFile(deleteKeyPath + ".xml");
+                            if (xmlPath.Exists())
+                                updateTables.Add(tbl);
+                        }
+                    }
+                }
+            }
+
+            return updateTables.ToArray();
+        }
+
+        public IEnumerable<ITable> Tables
+        {
+            get { return TableArray; }
+        }
+
+        public ITableManagerCollection TableManagerCollection
+        {
+            get { return new TableManagerCollection(TableManagerArray); }
+        }
+    }
+}
