@@ -44,7 +44,8 @@ namespace Ixrerio.Data.NetworkingModels
         Fendanex = 2004,
         User = 2005,
         PricingTask = 2006,
-        XCOItem = 2007
+        XCOItem = 2007,
+        WeatherAlert = 2008
     }
 
     /// <summary>

@@ -73,9 +73,9 @@ namespace Ixrerio.Data.NetworkingModels
                     address.City = a.City;
                     // Country and Format arrive as ints and are cast straight to their enums
                     // without a range check.
-                    address.Country = (CountryType)a.Country;
+                    address.Country = (Core.Sys.CountryType)a.Country;
                     address.County = a.County;
-                    address.Format = (AddressFormats)a.Format;
+                    address.Format = (Core.Data.AddressFormats)a.Format;
                     address.Latitude = a.Latitude;
                     address.Longitude = a.Longitude;
                     address.Postal = a.Postal;

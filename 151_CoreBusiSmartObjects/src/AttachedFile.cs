@@ -196,9 +196,9 @@ namespace Core.Busi.SmartObjects
             if (File.Exists(filename))
                using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
                {
-                  wasEncrypted = (EncryptionManager.IsEncrypted(fs) ? ApplicationData.BoolEnum.True : ApplicationData.BoolEnum.False);
+                  wasEncrypted = (EncryptionManager.IsEncrypted(fs) ? ApplicationData.BoolEnum.Yes : ApplicationData.BoolEnum.No);
                   long size = fs.Length;
-                  if (decrypt && wasEncrypted == ApplicationData.BoolEnum.True)
+                  if (decrypt && wasEncrypted == ApplicationData.BoolEnum.Yes)
                   {
                      using (MemoryStream ms = new MemoryStream((int)size))
                      {
@@ -222,8 +222,8 @@ namespace Core.Busi.SmartObjects
          // false.
          if (decrypt && _smObjFileRec.File != null)
          {
-            wasEncrypted = (EncryptionManager.IsEncrypted(_smObjFileRec.File) ? ApplicationData.BoolEnum.True : ApplicationData.BoolEnum.False);
-            if (wasEncrypted == ApplicationData.BoolEnum.True)
+            wasEncrypted = (EncryptionManager.IsEncrypted(_smObjFileRec.File) ? ApplicationData.BoolEnum.Yes : ApplicationData.BoolEnum.No);
+            if (wasEncrypted == ApplicationData.BoolEnum.Yes)
             {
                MemoryStream src = new MemoryStream(_smObjFileRec.File);
                MemoryStream dest = new MemoryStream((int)src.Length);

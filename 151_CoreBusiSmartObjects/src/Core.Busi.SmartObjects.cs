@@ -21,8 +21,8 @@ namespace Core.Busi.SmartObjects
 
         public string ClaimNumber
         {
-            get { return GetPropertyValue(PropertyID.ClaimNumber); }
-            set { AddProperty(PropertyID.ClaimNumber, value); }
+            get { return GetPropertyValue(PropertyID.ClaimNum); }
+            set { AddProperty(PropertyID.ClaimNum, value); }
         }
 
         public string Profile
@@ -39,7 +39,7 @@ namespace Core.Busi.SmartObjects
         {
             DestinationApplication = ApplicationEnum.FENSALIX.ToString();
             AddProperty(PropertyID.Operation, isCollaborate ? "REQ COLLABORATE" : "REQ");
-            AddProperty(PropertyID.ClaimNumber, claimNumber);
+            AddProperty(PropertyID.ClaimNum, claimNumber);
             AddProperty(PropertyID.Profile, profile);
             // Both transaction IDs are added with the third argument false, as every TransactionID
             // and TransactionID2 setter in this file does.
@@ -59,14 +59,14 @@ namespace Core.Busi.SmartObjects
 
         public string PolicyNumber
         {
-            get { return GetPropertyValue(PropertyID.PolicyNumber); }
-            set { AddProperty(PropertyID.PolicyNumber, value); }
+            get { return GetPropertyValue(PropertyID.PolicyNum); }
+            set { AddProperty(PropertyID.PolicyNum, value); }
         }
 
         public string ClaimNumber
         {
-            get { return GetPropertyValue(PropertyID.ClaimNumber); }
-            set { AddProperty(PropertyID.ClaimNumber, value); }
+            get { return GetPropertyValue(PropertyID.ClaimNum); }
+            set { AddProperty(PropertyID.ClaimNum, value); }
         }
 
         public string Profile
@@ -87,8 +87,8 @@ namespace Core.Busi.SmartObjects
 
         public string ClaimNumber
         {
-            get { return GetPropertyValue(PropertyID.ClaimNumber); }
-            set { AddProperty(PropertyID.ClaimNumber, value); }
+            get { return GetPropertyValue(PropertyID.ClaimNum); }
+            set { AddProperty(PropertyID.ClaimNum, value); }
         }
 
         public string Profile
@@ -113,7 +113,7 @@ namespace Core.Busi.SmartObjects
     public class RoofMeasurementUpdate : SmartObject
     {
         public RoofMeasurementUpdate(bool property, ICoreState state, SmartObjectOperations opr)
-            : base(property ? SmartObjectTypeEnum.PropertyRoofMeasurementsUpdate : SmartObjectTypeEnum.VehicleRoofMeasurementsUpdate, state)
+            : base(property ? SmartObjectTypeEnum.PropertyMeasurementUpdate : SmartObjectTypeEnum.RoofMeasurementUpdate, state)
         {
             // The operation is stored as the enum's name so that the Operation getter can parse it
             // back; storing any other text would make that getter throw.
@@ -122,8 +122,8 @@ namespace Core.Busi.SmartObjects
 
         public string ClaimNumber
         {
-            get { return GetPropertyValue(PropertyID.ClaimNumber); }
-            set { AddProperty(PropertyID.ClaimNumber, value); }
+            get { return GetPropertyValue(PropertyID.ClaimNum); }
+            set { AddProperty(PropertyID.ClaimNum, value); }
         }
 
         public string EstimateName
@@ -166,8 +166,8 @@ namespace Core.Busi.SmartObjects
 
         public string ClaimNumber
         {
-            get { return GetPropertyValue(PropertyID.ClaimNumber); }
-            set { AddProperty(PropertyID.ClaimNumber, value); }
+            get { return GetPropertyValue(PropertyID.ClaimNum); }
+            set { AddProperty(PropertyID.ClaimNum, value); }
         }
 
         public string ItemName
@@ -295,7 +295,7 @@ namespace Core.Busi.SmartObjects
     public class SharedPricelistPortionRequest : PriceListRequest
     {
         public SharedPricelistPortionRequest(ICoreState coreState)
-            : base(SmartObjectTypeEnum.SharedPricelistPortionRequest, coreState)
+            : base(SmartObjectTypeEnum.SharedPriceListPortionRequest, coreState)
         {
             // A shared portion request always starts as automatic and with profile "00"; callers
             // can change either afterwards.
@@ -312,20 +312,20 @@ namespace Core.Busi.SmartObjects
 
         public string BranchNumber
         {
-            get { return GetPropertyValue(PropertyID.BranchNumber); }
-            set { AddProperty(PropertyID.BranchNumber, value); }
+            get { return GetPropertyValue(PropertyID.BranchNum); }
+            set { AddProperty(PropertyID.BranchNum, value); }
         }
 
         public string ClaimNumber
         {
-            get { return GetPropertyValue(PropertyID.ClaimNumber); }
-            set { AddProperty(PropertyID.ClaimNumber, value); }
+            get { return GetPropertyValue(PropertyID.ClaimNum); }
+            set { AddProperty(PropertyID.ClaimNum, value); }
         }
 
         public string FileNumber
         {
-            get { return GetPropertyValue(PropertyID.FileNumber); }
-            set { AddProperty(PropertyID.FileNumber, value); }
+            get { return GetPropertyValue(PropertyID.FileNum); }
+            set { AddProperty(PropertyID.FileNum, value); }
         }
 
         public string ItemName
@@ -354,8 +354,8 @@ namespace Core.Busi.SmartObjects
 
         public string XCFileNumber
         {
-            get { return GetPropertyValue(PropertyID.XCFileNumber); }
-            set { AddProperty(PropertyID.XCFileNumber, value); }
+            get { return GetPropertyValue(PropertyID.XCFile); }
+            set { AddProperty(PropertyID.XCFile, value); }
         }
     }
 

@@ -10,7 +10,7 @@ namespace Core.Busi.SmartObjects
 	public class FendanexPriceListRequest : PriceListRequest
 	{
 		public FendanexPriceListRequest(ICoreState coreState)
-			: base(SmartObjectTypeEnum.FENDANEXPRICELISTREQUEST, coreState)
+			: base(SmartObjectTypeEnum.PriceListRequest, coreState)
 		{
 			// Remove the 'TELDAFEN' that comes from base constructor
 			this.Properties.Remove(PropertyID.OperationType);

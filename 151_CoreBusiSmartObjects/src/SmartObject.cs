@@ -398,7 +398,7 @@ namespace Core.Busi.SmartObjects
         {
             if (properties != null)
             {
-                string expires = properties.GetValue(PropertyID.Expiration);
+                string expires = properties.GetValue(PropertyID.ExpirationDate);
                 if (!string.IsNullOrEmpty(expires))
                 {
                     DateTime expirationTime = XWDateTime.FromDb(expires).DateTime;
@@ -517,7 +517,7 @@ namespace Core.Busi.SmartObjects
             for (int i = 0; i < 5; i++)
             {
                 _smObjRec.Stamp = GenerateStamp(soTbl);
-                _smObjRec.DateTime = new XWDateTime(true, SaveFormat.Seconds);
+                _smObjRec.DateTime = new XWDateTime(true, SaveFormat.DateTime);
                 _smObjRec.Box = "T";
                 _smObjRec.Send = false;
                 _smObjRec.Directory = "TEMP";
@@ -578,7 +578,7 @@ namespace Core.Busi.SmartObjects
             // Per-file progress is shown only when there is more than one file.
             IDynamicProgress attachProgress = _files.Count > 1 ? prog : null;
 
-            ProgressHelpers.Begin(attachProgress, RS.GATHERING_FILES, Files.Count, AllowCancelEnum.Allow);
+            ProgressHelpers.Begin(attachProgress, RS.GATHERING_FILES, Files.Count, AllowCancelEnum.Yes);
             try
             {
                 int i = 0;
@@ -613,7 +613,7 @@ namespace Core.Busi.SmartObjects
                 return false;
             }
 
-            ProgressHelpers.Begin(prog, RS.IMPORTING_FILES, Files.Count, AllowCancelEnum.Allow);
+            ProgressHelpers.Begin(prog, RS.IMPORTING_FILES, Files.Count, AllowCancelEnum.Yes);
             try
             {
                 int i = 0;
@@ -812,7 +812,7 @@ namespace Core.Busi.SmartObjects
             _smObjRec.Stamp = GenerateStamp(soTbl);
             _smObjRec.Auto = Properties[PropertyID.ClusterAutomatic] != null;
             _smObjRec.Box = "I";
-            _smObjRec.DateTime = new XWDateTime(true, SaveFormat.Seconds);
+            _smObjRec.DateTime = new XWDateTime(true, SaveFormat.DateTime);
             _smObjRec.Send = false;
             _smObjRec.Directory = DIRECTORY_INBOX;
             foreach (AttachedFile file in _files)
@@ -856,8 +856,8 @@ namespace Core.Busi.SmartObjects
 
         private static XWDateTime FileTimeToDateTime(long fileTime)
         {
-            try { return new XWDateTime(DateTime.FromFileTime(fileTime), SaveFormat.Seconds); }
-            catch { return new XWDateTime(true, SaveFormat.Seconds); }
+            try { return new XWDateTime(DateTime.FromFileTime(fileTime), SaveFormat.DateTime); }
+            catch { return new XWDateTime(true, SaveFormat.DateTime); }
         }
 
         public void ReadDownloadedHeader([NotNull]string header)
@@ -908,10 +908,10 @@ namespace Core.Busi.SmartObjects
                 {
                     XactZip zip = new XactZip();
                     byte[] content = null;
-                    if (zip.Load(sourceFile, ref loadError) && !zip.IsEmpty)
+                    if (zip.Load(sourceFile, out loadError) && !zip.IsEmpty)
                     {
                         // Only the first entry of a zipped attachment is read.
-                        content = zip.ReadFile(0, ref readError);
+                        content = zip.ReadFile(0, out readError);
                     }
                     if (content == null)
                     {
@@ -1146,7 +1146,7 @@ namespace Core.Busi.SmartObjects
                 // below into CRC. Any change to header text or line order therefore changes the
                 // CRC.
                 attributes += info.Trim();
-                PropertyID prop = PropertyID.Unknown;
+                PropertyID prop = PropertyID.None;
                 string value = string.Empty;
 
                 if (info.Length > 8)
@@ -1156,12 +1156,12 @@ namespace Core.Busi.SmartObjects
                 }
                 switch (prop)
                 {
-                    case PropertyID.Unknown: break;
+                    case PropertyID.None: break;
                     // The Action value is applied only after all lines are read, because
                     // AssignAttributes needs the Subtype property, which may appear later in the
                     // header.
                     case PropertyID.Action: extensionInfo = value; break;
-                    case PropertyID.Files: break;
+                    case PropertyID.Count: break;
                     case PropertyID.File:
                         if (downloaded) AssignAttachedFileProperties(value);
                         else
@@ -1173,10 +1173,10 @@ namespace Core.Busi.SmartObjects
                             ReadAttachedFile(directory, value);
                         }
                         break;
-                    case PropertyID.Origin: Sender = value.Trim(); break;
-                    case PropertyID.OriginatingSoftware: SourceApplication = value; break;
-                    case PropertyID.Recipient: _recipients.Add(value); break;
-                    case PropertyID.TargetSoftware: DestinationApplication = value; break;
+                    case PropertyID.From: Sender = value.Trim(); break;
+                    case PropertyID.FromProduct: SourceApplication = value; break;
+                    case PropertyID.To: _recipients.Add(value); break;
+                    case PropertyID.ToProduct: DestinationApplication = value; break;
 
                     default:
                         Properties.Add(new Property(prop, value));
@@ -1187,7 +1187,7 @@ namespace Core.Busi.SmartObjects
             AssignAttributes(extensionInfo);
 
             // The modulus keeps the value within the non-negative int range before the cast.
-            CRC = (int)(CRCClass.GetCRC(attributes) % 2147483647);
+            CRC = (int)(CRCClass.GetCRC(attributes, 0) % 2147483647);
             // Only an UpdateDataComplete with no display name gets its description from the
             // INI/TXT inventory pair.
             if (_smObjRec.Type == SmartObjectTypeEnum.UpdateDataComplete && GetDisplayName().Length == 0)
@@ -1312,21 +1312,21 @@ namespace Core.Busi.SmartObjects
 
         private void WriteHeader([NotNull]Stream stream)
         {
-            WriteProperty(stream, PropertyID.Origin, Sender);
+            WriteProperty(stream, PropertyID.From, Sender);
             if (_recipients.Count == 0)
             {
-                WriteProperty(stream, PropertyID.Recipient, SmartObject.XactNetHome);
+                WriteProperty(stream, PropertyID.To, SmartObject.XactNetHome);
             }
             else
             {
                 foreach (var to in _recipients)
                 {
-                    WriteProperty(stream, PropertyID.Recipient, to);
+                    WriteProperty(stream, PropertyID.To, to);
                 }
             }
             if (_files.Count > 0)
             {
-                WriteProperty(stream, PropertyID.Files, _files.Count.ToString());
+                WriteProperty(stream, PropertyID.Count, _files.Count.ToString());
             }
             foreach (AttachedFile file in _files)
             {
@@ -1341,13 +1341,13 @@ namespace Core.Busi.SmartObjects
             WriteProperty(stream, PropertyID.Action, string.Format("{0},{1},{2},{3}", GeneralTypeString, SpecificTypeString, TransferString, DuplicateString));
             // These lines are skipped when the property list already holds the value, because that
             // value is written again by the loop below.
-            if (Properties[PropertyID.OriginatingSoftware] == null)
+            if (Properties[PropertyID.FromProduct] == null)
             {
-                WriteProperty(stream, PropertyID.OriginatingSoftware, SourceApplication);
+                WriteProperty(stream, PropertyID.FromProduct, SourceApplication);
             }
-            if (Properties[PropertyID.TargetSoftware] == null)
+            if (Properties[PropertyID.ToProduct] == null)
             {
-                WriteProperty(stream, PropertyID.TargetSoftware, DestinationApplication);
+                WriteProperty(stream, PropertyID.ToProduct, DestinationApplication);
             }
 
             foreach (Property prop in Properties)
@@ -1387,7 +1387,7 @@ namespace Core.Busi.SmartObjects
 
         private static void WriteProperty([NotNull]Stream stream, PropertyID prop, string value)
         {
-            if (prop != PropertyID.Unknown)
+            if (prop != PropertyID.None)
             {
                 string info = Property.GetString(prop, value) + "\r\n";
                 byte[] temp = Encoding.UTF8.GetBytes(info);
@@ -1719,7 +1719,7 @@ namespace Core.Busi.SmartObjects
 
         public bool NeedToProcessSuiteID([NotNull]ICoreState coreState, ref string reason)
         {
-            string id = Properties.GetValue(PropertyID.Suite_ID);
+            string id = Properties.GetValue(PropertyID.SuiteIDs);
             if (!string.IsNullOrEmpty(id))
             {
                 SysDictionary<string> items = new SysDictionary<string>();
@@ -1931,7 +1931,7 @@ namespace Core.Busi.SmartObjects
                 ProgramUpdateDoc doc = new ProgramUpdateDoc()
                 {
                     Filename = Filename + HeaderExtenstionWithDot,
-                    LastModified = _smObjRec.DateTime ?? new XWDateTime(true, SaveFormat.Seconds)
+                    LastModified = _smObjRec.DateTime ?? new XWDateTime(true, SaveFormat.DateTime)
                 };
                 doc.SetBytes(DumpHeader(), HeaderExtenstionWithoutDot);
                 ds.Add(doc);
@@ -2116,7 +2116,7 @@ namespace Core.Busi.SmartObjects
                     {
                         // Here coreState must be non-null.
                         ITable pu = GetUpdatingTable(coreState.TableManagerCollection.TableManagers);
-                        return !(pu is IBaseProfileTable);/*everything below a base is considered a profile; everything above a base is considered global*/
+                        return !(pu is Core.Interface.ITables.IBaseProfileTable);/*everything below a base is considered a profile; everything above a base is considered global*/
                     }
                     return false;
                 default:
@@ -2284,7 +2284,7 @@ namespace Core.Busi.SmartObjects
             foreach (SmartObjectSelectionItem item in items)
             {
                 // With type Unknown, nothing is matched or deleted.
-                if (type != SmartObjectTypeEnum.Unknown && soTbl.Get(item.Stamp, ref record) && record != null)
+                if (type != SmartObjectTypeEnum.Unknown && soTbl.Get(item.Stamp, out record) && record != null)
                 {
                     SmartObject smartObject = new SmartObject(record, coreTables);
                     if (smartObject.Files != null)

@@ -116,125 +116,125 @@ namespace Core.Busi.SmartObjects
 				// Both codes of a pair are three letters, and every pair must be unique within a
 				// culture. The same resource string may be reused by several entries, as with
 				// SMOBJ_TYPE_REFERRAL_DOC and SMOBJ_TYPE_COMP_EST_REQ below.
-				AddToAll(culture, "EST", "ASG", RS.SMOBJ_TYPE_ASGN,									SmartObjectTypeEnum.ASSIGNMENT);
-				AddToAll(culture, "EST", "CMP", RS.SMOBJ_TYPE_COMP_EST,								SmartObjectTypeEnum.COMPANYESTIMATE);
-				AddToAll(culture, "EST", "COR", RS.SMOBJ_TYPE_COR_EST,								SmartObjectTypeEnum.CORRECTIONESTIMATE);
-				AddToAll(culture, "EST", "EST", RS.SMOBJ_TYPE_EST_NO_STAT,							SmartObjectTypeEnum.ESTIMATE);
-				AddToAll(culture, "EST", "FLD", RS.SMOBJ_TYPE_FILED_EST,							SmartObjectTypeEnum.ADJUSTERESTIMATE);
-				AddToAll(culture, "EST", "RRE", RS.SMOBJ_TYPE_REROUT_EST,							SmartObjectTypeEnum.REROUTEESTIMATE);
-				AddToAll(culture, "FBK", "EST", RS.SMOBJ_TYPE_FDBK_EST,								SmartObjectTypeEnum.FEEDBACKESTIMATE);
-				AddToAll(culture, "MSG", "MSG", RS.SMOBJ_TYPE_MSG,									SmartObjectTypeEnum.MESSAGE);
-				AddToAll(culture, "PRC", "PRC", RS.SMOBJ_TYPE_PL_NORMAL,							SmartObjectTypeEnum.PRICELIST);
-				AddToAll(culture, "PRC", "RPC", RS.SMOBJ_TYPE_RO_PL,								SmartObjectTypeEnum.REROUTEPRICELIST);
-				AddToAll(culture, "REJ", "ASG", RS.SMOBJ_TYPE_REJECT,								SmartObjectTypeEnum.REJECTASSIGNMENT);
-				AddToAll(culture, "REP", "ANY", RS.SMOBJ_TYPE_RPL_FILE,								SmartObjectTypeEnum.REPLACEMENT);
-				AddToAll(culture, "REQ", "RPC", RS.SMOBJ_TYPE_RO_PL_REQ,							SmartObjectTypeEnum.REROUTEPRICELISTREQUEST);
-				AddToAll(culture, "REQ", "TELDAFEN", RS.SMOBJ_TYPE_PL_REQ,								SmartObjectTypeEnum.FENDANEXPRICELISTREQUEST);
-				AddToAll(culture, "SYS", "CHD", RS.SMOBJ_TYPE_CH_TBL,								SmartObjectTypeEnum.CHECK);
-				AddToAll(culture, "SYS", "COL", RS.SMOBJ_TYPE_TOL_TBL,								SmartObjectTypeEnum.TOLERANCE);
-				AddToAll(culture, "SYS", "COV", RS.SMOBJ_TYPE_COVERAGE_TBL,							SmartObjectTypeEnum.COVERAGE);
-				AddToAll(culture, "SYS", "CON", RS.SMOBJ_TYPE_CONTR_TBL,							SmartObjectTypeEnum.CONTROL);
-				AddToAll(culture, "SYS", "EMR", RS.SMOBJ_TYPE_ESTMTR_TBL,							SmartObjectTypeEnum.ESTIMATOR);
-				AddToAll(culture, "SYS", "GCL", RS.SMOBJ_TYPE_GRP_CD_TBL,							SmartObjectTypeEnum.GROUP_CODE);
-				AddToAll(culture, "SYS", "MAC", RS.SMOBJ_TYPE_MACRO_TBL,							SmartObjectTypeEnum.MACRO);
-				AddToAll(culture, "SYS", "MOS", RS.SMOBJ_TYPE_MOS,									SmartObjectTypeEnum.MEASURE_UNIT);
-				AddToAll(culture, "SYS", "NOT", RS.SMOBJ_TYPE_PRC_NT_TBL,							SmartObjectTypeEnum.PROCESS_NOTE);
-				AddToAll(culture, "SYS", "OPR", RS.SMOBJ_TYPE_OP_TBL,								SmartObjectTypeEnum.OPERATOR);
-				AddToAll(culture, "SYS", "PCA", RS.SMOBJ_TYPE_PCA,									SmartObjectTypeEnum.PCA);
-				AddToAll(culture, "SYS", "REF", RS.SMOBJ_TYPE_REF_TBL,								SmartObjectTypeEnum.REFRIGERANT);
-				AddToAll(culture, "SYS", "SYN", RS.SMOBJ_TYPE_SYN_TBL,								SmartObjectTypeEnum.SYNONYM);
-				AddToAll(culture, "SYS", "UNT", RS.SMOBJ_TYPE_UNIT_TYPE_TBL,						SmartObjectTypeEnum.UNIT_TYPE);
-				AddToAll(culture, "SYS", "SKT", RS.SMOBJ_TYPE_SKT_TMPL_TBL,							SmartObjectTypeEnum.SKETCH_TEMPLATES);
-				AddToAll(culture, "SYS", "CNT", RS.SMOBJ_TYPE_CONTACT_TBL,							SmartObjectTypeEnum.CONTACT);
-				AddToAll(culture, "SYS", "CMP", RS.SMOBJ_TYPE_COMPANY_TBL,							SmartObjectTypeEnum.DBLCOMPANY);
-				AddToAll(culture, "SYS", "TAG", RS.SMOBJ_TYPE_TAG_TBL,								SmartObjectTypeEnum.TAG);
-				AddToAll(culture, "WKS", "WKS", RS.SMOBJ_TYPE_WKSHT,								SmartObjectTypeEnum.SPREADSHEET);
-				AddToAll(culture, "IXRERIO", "PFL", RS.SMOBJ_TYPE_IXRERIO_PROFILE,							SmartObjectTypeEnum.XACTMATE_PROFILE);
-				AddToAll(culture, "IXRERIO", "XPR", RS.SMOBJ_TYPE_IXRERIO_XPRT,								SmartObjectTypeEnum.XACTMATEXPORT);
-				AddToAll(culture, "CAN", "ASG", RS.SMOBJ_TYPE_CANCEL_ASGN,							SmartObjectTypeEnum.CANCELASSIGNMENT);
-				AddToAll(culture, "STD", "DXF", RS.SMOBJ_TYPE_STD_DB_XFER,							SmartObjectTypeEnum.DB_TRANS_STD);
-				AddToAll(culture, "SYS", "ZIP", RS.SMOBJ_TYPE_CONTR_ROT_TBL,						SmartObjectTypeEnum.CONTROL_REROUTE);
-				AddToAll(culture, "REQ", "ZIP", RS.SMOBJ_TYPE_CONTR_ROT_TBL_REQ,					SmartObjectTypeEnum.CONTROL_REROUTE_REQ);
-				AddToAll(culture, "REQ", "CMP", RS.SMOBJ_TYPE_COMP_EST_REQ,							SmartObjectTypeEnum.COMPANYESTIMATEREQUEST);
-				AddToAll(culture, "UPD", "APP", RS.SMOBJ_TYPE_UP_APP,								SmartObjectTypeEnum.UPDATE_APPLICATION);
-				AddToAll(culture, "UPD", "DAT", RS.SMOBJ_TYPE_UP_DATA,								SmartObjectTypeEnum.UPDATE_DATA);
-				AddToAll(culture, "SYS", "POS", RS.SMOBJ_TYPE_ZIP_TBL,								SmartObjectTypeEnum.ZIPCODE);
-				AddToAll(culture, "REQ", "POS", RS.SMOBJ_TYPE_ZIP_TBL_REQ,							SmartObjectTypeEnum.ZIPCODE_REQUEST);
-				AddToAll(culture, "UPD", "INF", RS.SMOBJ_TYPE_UP_INFO,								SmartObjectTypeEnum.UPDATE_INFO);
-				AddToAll(culture, "REQ", "UPD", RS.SMOBJ_TYPE_UP_REQ,								SmartObjectTypeEnum.UPDATE_REQUEST);
-				AddToAll(culture, "UPD", "EXE", RS.SMOBJ_TYPE_SM_UP,								SmartObjectTypeEnum.UPDATE_EXE);
-				AddToAll(culture, "VAL", "ASG", RS.SMOBJ_TYPE_VAL_ASGN,								SmartObjectTypeEnum.VALIDATEASSIGNMENT);
-				AddToAll(culture, "VAL", "CMP", RS.SMOBJ_TYPE_COMP_VAL,								SmartObjectTypeEnum.COMPANYVALIDATE);
-				AddToAll(culture, "VAL", "COR", RS.SMOBJ_TYPE_COR_VAL,								SmartObjectTypeEnum.CORRECTIONVALIDATE);
-				AddToAll(culture, "VAL", "EST", RS.SMOBJ_TYPE_VAL_NO_STAT,							SmartObjectTypeEnum.VALIDATION);
-				AddToAll(culture, "EST", "HST", RS.SMOBJ_TYPE_SH_EST,								SmartObjectTypeEnum.SHADOWESTIMATE);
-				AddToAll(culture, "PRC", "HST", RS.SMOBJ_TYPE_MST_LST_HIST,							SmartObjectTypeEnum.MASTERLIST_HISTORY);
-				AddToAll(culture, "EST", "CUS", RS.SMOBJ_TYPE_CUST_FILE,							SmartObjectTypeEnum.CUSTOMFILE);
-				AddToAll(culture, "EST", "UPD", RS.SMOBJ_TYPE_ASGN_DATA_UP,							SmartObjectTypeEnum.ASSIGNMENT_UPDATE);
-				AddToAll(culture, "SYS", "PLF", RS.SMOBJ_TYPE_PL_FLTR_TBL,							SmartObjectTypeEnum.PRICELISTFILTER);
-				AddToAll(culture, "SYS", "PAN", RS.SMOBJ_TYPE_PROCESS_ACTIVITY_TBL,					SmartObjectTypeEnum.PROCESS_ACTIVITY);
-				AddToAll(culture, "MSG", "ACT", RS.SMOBJ_TYPE_ACT_ITM,								SmartObjectTypeEnum.ACTION_ITEM);
-				AddToAll(culture, "XML", "DXF", RS.SMOBJ_TYPE_XML_DB_XFER,							SmartObjectTypeEnum.DB_TRANS_XML);
-				AddToAll(culture, "STD", "ZIP", RS.SMOBJ_TYPE_STD_ZIP,								SmartObjectTypeEnum.STD_ZIP);
-				AddToAll(culture, "UPD", "SUT", RS.SMOBJ_TYPE_FF_UP,								SmartObjectTypeEnum.FF_UP);
-				AddToAll(culture, "PRC", "MIL", RS.SMOBJ_TYPE_MIL_UP,								SmartObjectTypeEnum.MLIML_UP);
-				AddToAll(culture, "RPT", "DEF", RS.SMOBJ_TYPE_REP_DEF,								SmartObjectTypeEnum.REPORT_DEFINITION);
-				AddToAll(culture, "RPT", "TMP", RS.SMOBJ_TYPE_REP_TMPL,								SmartObjectTypeEnum.REPORT_TEMPLATE);
-				AddToAll(culture, "MIL", "DIS", RS.SMOBJ_TYPE_MIL_DISCOUNTS,						SmartObjectTypeEnum.MIL_DISCOUNTS);
-				AddToAll(culture, "EST", "SAT", RS.SMOBJ_TYPE_SAT_IMG_UP,							SmartObjectTypeEnum.SAT_IMG_UP);
-				AddToAll(culture, "MIL", "FUL", RS.SMOBJ_TYPE_MIL_REPLACE,							SmartObjectTypeEnum.MIL_REPLACE);
-				AddToAll(culture, "VAL", "FLD", RS.SMOBJ_TYPE_FIELD_VAL,							SmartObjectTypeEnum.FIELD_VAL);
-				AddToAll(culture, "EST", "ITM", RS.SMOBJ_TYPE_CUST_ITEM_UPDATE,						SmartObjectTypeEnum.CUST_ITEM_UP); // Custom item update	
-				AddToAll(culture, "LNG", "DOC", RS.SMOBJ_TYPE_TRANSLATION_DOC,						SmartObjectTypeEnum.LANGUAGE_PACK);
-				AddToAll(culture, "UPD", "REF", RS.SMOBJ_TYPE_REFERRAL_DOC,							SmartObjectTypeEnum.REFERRAL_DATA_UP); // Referral
-				AddToAll(culture, "PRC", "SHR", RS.SMOBJ_TYPE_SH_PL,								SmartObjectTypeEnum.SH_PRC_LST);
-				AddToAll(culture, "REQ", "SHR", RS.SMOBJ_TYPE_SH_PL_REQ,							SmartObjectTypeEnum.SH_PRC_LST_REQ);
-				AddToAll(culture, "SYS", "SET", RS.SMOBJ_TYPE_SYSTEM_SETUP,							SmartObjectTypeEnum.SYSTEM_SETUP); // System setup	
-				AddToAll(culture, "RQV", "CMP", RS.SMOBJ_TYPE_COMP_VAL_REQ,							SmartObjectTypeEnum.VALIDATEREQUEST); // Review Request
-				AddToAll(culture, "CST", "DOC", RS.SMOBJ_TYPE_CUSTOM_DOC,							SmartObjectTypeEnum.CUSTOM_DOC); // Custom Document
-				AddToAll(culture, "VAL", "CUS", RS.SMOBJ_TYPE_VAL_CUST_FILE,						SmartObjectTypeEnum.VAL_CUST_FILE); // Validation of Custom File
-				AddToAll(culture, "UPD", "RCD", RS.SMOBJ_TYPE_REQUIRED_CUSTOM_DOC,					SmartObjectTypeEnum.REQUIRED_CUST_DOC); // Required Custom Document
-				AddToAll(culture, "REQ", "RCD", RS.SMOBJ_TYPE_REQUIRED_CUSTOM_DOC_REQUEST,			SmartObjectTypeEnum.REQUIRED_CUST_DOC_REQUEST); // Required Custom Document Request
-				AddToAll(culture, "XIF", "UPD", RS.SMOBJ_TYPE_XIF_DATA_UP,							SmartObjectTypeEnum.XIF_DATA_UP); // XIF data update
-				AddToAll(culture, "ATC", "DOC", RS.SMOBJ_TYPE_ATTACHED_DOC,							SmartObjectTypeEnum.ATTACHED_DOC); // Attached Document
+				AddToAll(culture, "EST", "ASG", RS.SMOBJ_TYPE_ASGN,									SmartObjectTypeEnum.Assignment);
+				AddToAll(culture, "EST", "CMP", RS.SMOBJ_TYPE_COMP_EST,								SmartObjectTypeEnum.CompletedEstimate);
+				AddToAll(culture, "EST", "COR", RS.SMOBJ_TYPE_COR_EST,								SmartObjectTypeEnum.CorrectedEstimate);
+				AddToAll(culture, "EST", "EST", RS.SMOBJ_TYPE_EST_NO_STAT,							SmartObjectTypeEnum.Estimate);
+				AddToAll(culture, "EST", "FLD", RS.SMOBJ_TYPE_FILED_EST,							SmartObjectTypeEnum.FieldEstimate);
+				AddToAll(culture, "EST", "RRE", RS.SMOBJ_TYPE_REROUT_EST,							SmartObjectTypeEnum.ReroutedEstimate);
+				AddToAll(culture, "FBK", "EST", RS.SMOBJ_TYPE_FDBK_EST,								SmartObjectTypeEnum.FeedbackEstimate);
+				AddToAll(culture, "MSG", "MSG", RS.SMOBJ_TYPE_MSG,									SmartObjectTypeEnum.Message);
+				AddToAll(culture, "PRC", "PRC", RS.SMOBJ_TYPE_PL_NORMAL,							SmartObjectTypeEnum.PriceList);
+				AddToAll(culture, "PRC", "RPC", RS.SMOBJ_TYPE_RO_PL,								SmartObjectTypeEnum.ReadOnlyPriceList);
+				AddToAll(culture, "REJ", "ASG", RS.SMOBJ_TYPE_REJECT,								SmartObjectTypeEnum.RejectItem);
+				AddToAll(culture, "REP", "ANY", RS.SMOBJ_TYPE_RPL_FILE,								SmartObjectTypeEnum.ReplaceFile);
+				AddToAll(culture, "REQ", "RPC", RS.SMOBJ_TYPE_RO_PL_REQ,							SmartObjectTypeEnum.ReadOnlyPriceListRequest);
+				AddToAll(culture, "REQ", "TELDAFEN", RS.SMOBJ_TYPE_PL_REQ,								SmartObjectTypeEnum.PriceListRequest);
+				AddToAll(culture, "SYS", "CHD", RS.SMOBJ_TYPE_CH_TBL,								SmartObjectTypeEnum.CompanyHeaderTable);
+				AddToAll(culture, "SYS", "COL", RS.SMOBJ_TYPE_TOL_TBL,								SmartObjectTypeEnum.TypeOfLossTable);
+				AddToAll(culture, "SYS", "COV", RS.SMOBJ_TYPE_COVERAGE_TBL,							SmartObjectTypeEnum.CoverageTable);
+				AddToAll(culture, "SYS", "CON", RS.SMOBJ_TYPE_CONTR_TBL,							SmartObjectTypeEnum.ContractorTable);
+				AddToAll(culture, "SYS", "EMR", RS.SMOBJ_TYPE_ESTMTR_TBL,							SmartObjectTypeEnum.EstimatorTable);
+				AddToAll(culture, "SYS", "GCL", RS.SMOBJ_TYPE_GRP_CD_TBL,							SmartObjectTypeEnum.GroupCodeTable);
+				AddToAll(culture, "SYS", "MAC", RS.SMOBJ_TYPE_MACRO_TBL,							SmartObjectTypeEnum.MacroTable);
+				AddToAll(culture, "SYS", "MOS", RS.SMOBJ_TYPE_MOS,									SmartObjectTypeEnum.ModelOpeningStatement);
+				AddToAll(culture, "SYS", "NOT", RS.SMOBJ_TYPE_PRC_NT_TBL,							SmartObjectTypeEnum.PriceNoteTable);
+				AddToAll(culture, "SYS", "OPR", RS.SMOBJ_TYPE_OP_TBL,								SmartObjectTypeEnum.OperatorTable);
+				AddToAll(culture, "SYS", "PCA", RS.SMOBJ_TYPE_PCA,									SmartObjectTypeEnum.PropertyClaimAgreement);
+				AddToAll(culture, "SYS", "REF", RS.SMOBJ_TYPE_REF_TBL,								SmartObjectTypeEnum.ReferenceTable);
+				AddToAll(culture, "SYS", "SYN", RS.SMOBJ_TYPE_SYN_TBL,								SmartObjectTypeEnum.SynonymTable);
+				AddToAll(culture, "SYS", "UNT", RS.SMOBJ_TYPE_UNIT_TYPE_TBL,						SmartObjectTypeEnum.UnitTypeTable);
+				AddToAll(culture, "SYS", "SKT", RS.SMOBJ_TYPE_SKT_TMPL_TBL,							SmartObjectTypeEnum.SketchTemplateTable);
+				AddToAll(culture, "SYS", "CNT", RS.SMOBJ_TYPE_CONTACT_TBL,							SmartObjectTypeEnum.ContactTable);
+				AddToAll(culture, "SYS", "CMP", RS.SMOBJ_TYPE_COMPANY_TBL,							SmartObjectTypeEnum.CompanyTable);
+				AddToAll(culture, "SYS", "TAG", RS.SMOBJ_TYPE_TAG_TBL,								SmartObjectTypeEnum.TagTable);
+				AddToAll(culture, "WKS", "WKS", RS.SMOBJ_TYPE_WKSHT,								SmartObjectTypeEnum.Worksheet);
+				AddToAll(culture, "IXRERIO", "PFL", RS.SMOBJ_TYPE_IXRERIO_PROFILE,							SmartObjectTypeEnum.JalterelProfile);
+				AddToAll(culture, "IXRERIO", "XPR", RS.SMOBJ_TYPE_IXRERIO_XPRT,								SmartObjectTypeEnum.JalterelXperts);
+				AddToAll(culture, "CAN", "ASG", RS.SMOBJ_TYPE_CANCEL_ASGN,							SmartObjectTypeEnum.AssignmentCancellation);
+				AddToAll(culture, "STD", "DXF", RS.SMOBJ_TYPE_STD_DB_XFER,							SmartObjectTypeEnum.StandardDatabaseTransfer);
+				AddToAll(culture, "SYS", "ZIP", RS.SMOBJ_TYPE_CONTR_ROT_TBL,						SmartObjectTypeEnum.ContractorRotationTables);
+				AddToAll(culture, "REQ", "ZIP", RS.SMOBJ_TYPE_CONTR_ROT_TBL_REQ,					SmartObjectTypeEnum.ContractorRotationTablesRequest);
+				AddToAll(culture, "REQ", "CMP", RS.SMOBJ_TYPE_COMP_EST_REQ,							SmartObjectTypeEnum.CompletedEstimateRequest);
+				AddToAll(culture, "UPD", "APP", RS.SMOBJ_TYPE_UP_APP,								SmartObjectTypeEnum.UpdateApplication);
+				AddToAll(culture, "UPD", "DAT", RS.SMOBJ_TYPE_UP_DATA,								SmartObjectTypeEnum.UpdateData);
+				AddToAll(culture, "SYS", "POS", RS.SMOBJ_TYPE_ZIP_TBL,								SmartObjectTypeEnum.ZipPostalCodeTable);
+				AddToAll(culture, "REQ", "POS", RS.SMOBJ_TYPE_ZIP_TBL_REQ,							SmartObjectTypeEnum.ZipPostalCodeTableRequest);
+				AddToAll(culture, "UPD", "INF", RS.SMOBJ_TYPE_UP_INFO,								SmartObjectTypeEnum.UpdateInformation);
+				AddToAll(culture, "REQ", "UPD", RS.SMOBJ_TYPE_UP_REQ,								SmartObjectTypeEnum.UpdateRequest);
+				AddToAll(culture, "UPD", "EXE", RS.SMOBJ_TYPE_SM_UP,								SmartObjectTypeEnum.SmartUpdate);
+				AddToAll(culture, "VAL", "ASG", RS.SMOBJ_TYPE_VAL_ASGN,								SmartObjectTypeEnum.ValuationAssignment);
+				AddToAll(culture, "VAL", "CMP", RS.SMOBJ_TYPE_COMP_VAL,								SmartObjectTypeEnum.CompletedValuation);
+				AddToAll(culture, "VAL", "COR", RS.SMOBJ_TYPE_COR_VAL,								SmartObjectTypeEnum.CorrectedValuation);
+				AddToAll(culture, "VAL", "EST", RS.SMOBJ_TYPE_VAL_NO_STAT,							SmartObjectTypeEnum.Valuation);
+				AddToAll(culture, "EST", "HST", RS.SMOBJ_TYPE_SH_EST,								SmartObjectTypeEnum.SmartHomesiteEstimate);
+				AddToAll(culture, "PRC", "HST", RS.SMOBJ_TYPE_MST_LST_HIST,							SmartObjectTypeEnum.MasterListHistory);
+				AddToAll(culture, "EST", "CUS", RS.SMOBJ_TYPE_CUST_FILE,							SmartObjectTypeEnum.CustomFile);
+				AddToAll(culture, "EST", "UPD", RS.SMOBJ_TYPE_ASGN_DATA_UP,							SmartObjectTypeEnum.EstimateDataUpdate);
+				AddToAll(culture, "SYS", "PLF", RS.SMOBJ_TYPE_PL_FLTR_TBL,							SmartObjectTypeEnum.PriceListFilterTable);
+				AddToAll(culture, "SYS", "PAN", RS.SMOBJ_TYPE_PROCESS_ACTIVITY_TBL,					SmartObjectTypeEnum.ProcessActivityTable);
+				AddToAll(culture, "MSG", "ACT", RS.SMOBJ_TYPE_ACT_ITM,								SmartObjectTypeEnum.ActionItem);
+				AddToAll(culture, "XML", "DXF", RS.SMOBJ_TYPE_XML_DB_XFER,							SmartObjectTypeEnum.XMLDatabaseTransfer);
+				AddToAll(culture, "STD", "ZIP", RS.SMOBJ_TYPE_STD_ZIP,								SmartObjectTypeEnum.StandardZipFile);
+				AddToAll(culture, "UPD", "SUT", RS.SMOBJ_TYPE_FF_UP,								SmartObjectTypeEnum.FeatureFlagUpdate);
+				AddToAll(culture, "PRC", "MIL", RS.SMOBJ_TYPE_MIL_UP,								SmartObjectTypeEnum.MILUpdate);
+				AddToAll(culture, "RPT", "DEF", RS.SMOBJ_TYPE_REP_DEF,								SmartObjectTypeEnum.ReportDefinition);
+				AddToAll(culture, "RPT", "TMP", RS.SMOBJ_TYPE_REP_TMPL,								SmartObjectTypeEnum.ReportTemplate);
+				AddToAll(culture, "MIL", "DIS", RS.SMOBJ_TYPE_MIL_DISCOUNTS,						SmartObjectTypeEnum.MILCarrierDiscounts);
+				AddToAll(culture, "EST", "SAT", RS.SMOBJ_TYPE_SAT_IMG_UP,							SmartObjectTypeEnum.SatelliteImageUpdate);
+				AddToAll(culture, "MIL", "FUL", RS.SMOBJ_TYPE_MIL_REPLACE,							SmartObjectTypeEnum.MILReplacement);
+				AddToAll(culture, "VAL", "FLD", RS.SMOBJ_TYPE_FIELD_VAL,							SmartObjectTypeEnum.FieldValuation);
+				AddToAll(culture, "EST", "ITM", RS.SMOBJ_TYPE_CUST_ITEM_UPDATE,						SmartObjectTypeEnum.CustomItemUpdate); // Custom item update	
+				AddToAll(culture, "LNG", "DOC", RS.SMOBJ_TYPE_TRANSLATION_DOC,						SmartObjectTypeEnum.TranslationDocument);
+				AddToAll(culture, "UPD", "REF", RS.SMOBJ_TYPE_REFERRAL_DOC,							SmartObjectTypeEnum.ReferralDocument); // Referral
+				AddToAll(culture, "PRC", "SHR", RS.SMOBJ_TYPE_SH_PL,								SmartObjectTypeEnum.SharedPriceListPortion);
+				AddToAll(culture, "REQ", "SHR", RS.SMOBJ_TYPE_SH_PL_REQ,							SmartObjectTypeEnum.SharedPriceListPortionRequest);
+				AddToAll(culture, "SYS", "SET", RS.SMOBJ_TYPE_SYSTEM_SETUP,							SmartObjectTypeEnum.SystemSetup); // System setup	
+				AddToAll(culture, "RQV", "CMP", RS.SMOBJ_TYPE_COMP_VAL_REQ,							SmartObjectTypeEnum.CompletedValuationRequest); // Review Request
+				AddToAll(culture, "CST", "DOC", RS.SMOBJ_TYPE_CUSTOM_DOC,							SmartObjectTypeEnum.CustomDocuments); // Custom Document
+				AddToAll(culture, "VAL", "CUS", RS.SMOBJ_TYPE_VAL_CUST_FILE,						SmartObjectTypeEnum.ValCustomFile); // Validation of Custom File
+				AddToAll(culture, "UPD", "RCD", RS.SMOBJ_TYPE_REQUIRED_CUSTOM_DOC,					SmartObjectTypeEnum.RequiredCustomDocument); // Required Custom Document
+				AddToAll(culture, "REQ", "RCD", RS.SMOBJ_TYPE_REQUIRED_CUSTOM_DOC_REQUEST,			SmartObjectTypeEnum.RequiredCustomDocumentRequest); // Required Custom Document Request
+				AddToAll(culture, "XIF", "UPD", RS.SMOBJ_TYPE_XIF_DATA_UP,							SmartObjectTypeEnum.XInfoUpdate); // XIF data update
+				AddToAll(culture, "ATC", "DOC", RS.SMOBJ_TYPE_ATTACHED_DOC,							SmartObjectTypeEnum.AttachedDocuments); // Attached Document
 				// Shares its description resource with REFERRAL_DATA_UP. Only the code pair and
 				// the enum value have to be unique.
-				AddToAll(culture, "EST", "SUB", RS.SMOBJ_TYPE_REFERRAL_DOC,							SmartObjectTypeEnum.SUBMISSION); // Submission
-				AddToAll(culture, "EST", "ICS", RS.SMOBJ_TYPE_ICS_EST,								SmartObjectTypeEnum.ICS_ESTIMATE);
-				AddToAll(culture, "SMO", "ZIP", RS.SMOBJ_TYPE_SMART_OBJECT_ZIP,						SmartObjectTypeEnum.SMART_OBJECT_ZIP); // SmartObject object
-				AddToAll(culture, "EST", "PLI", RS.SMOBJ_TYPE_PREV_LOSS,							SmartObjectTypeEnum.PREVIOUS_LOSS); // Previous Loss
-				AddToAll(culture, "PLF", "DOC", RS.SMOBJ_TYPE_PRICELIST_FILTER,						SmartObjectTypeEnum.PRICELIST_FILTER); // PRICELIST Filter object
-				AddToAll(culture, "UPD", "FUU", RS.SMOBJ_TYPE_UP_FEATURE_USAGE_COUNT,				SmartObjectTypeEnum.UPDATE_FEATURE_USAGE_UPDATE);
-				AddToAll(culture, "NOT", "TMP", RS.SMOBJ_TYPE_NOTE_TMPL,							SmartObjectTypeEnum.NOTE_TEMPLATE);
-				AddToAll(culture, "EST", "RMA", RS.SMOBJ_TYPE_ROOF_MEASUREMENT_UPDATE,				SmartObjectTypeEnum.ROOF_MEASUREMENT);
-				AddToAll(culture, "EST", "PID", RS.SMOBJ_TYPE_PROPERTY_MEASUREMENT_UPDATE,			SmartObjectTypeEnum.PROPERTY_MEASUREMENT);
-				AddToAll(culture, "UPD", "LIC", RS.SMOBJ_TYPE_LICENSE_UPDATE,						SmartObjectTypeEnum.LICENSE_UPDATE);
-				AddToAll(culture, "EST", "TMP", RS.SMOBJ_TYPE_PROJ_MGMT_TMPL,						SmartObjectTypeEnum.PROJ_MGMT_TMPL);
-				AddToAll(culture, "UPD", "XVZ", RS.SMOBJ_TYPE_XV_ZIP_CODES,							SmartObjectTypeEnum.XV_ZIP_CODES);
-				AddToAll(culture, "UPD", "SML", RS.SMOBJ_TYPE_SMALL_UPDATE,							SmartObjectTypeEnum.SMALL_UPDATE);
-				AddToAll(culture, "UPD", "XEZ", RS.SMOBJ_TYPE_XE_ZIP_CODES,							SmartObjectTypeEnum.XE_ZIP_CODES);
-				AddToAll(culture, "UPD", "QRQ", RS.SMOBJ_TYPE_QR_RULES,								SmartObjectTypeEnum.QR_RULES);
-				AddToAll(culture, "PGM", "RES", RS.SMOBJ_TYPE_PROJ_MGMT_RES,						SmartObjectTypeEnum.PROJ_MGMT_RES); // Project Rscource
-				AddToAll(culture, "PMG", "SCH", RS.SMOBJ_TYPE_PROJ_MGMT_SCH,						SmartObjectTypeEnum.PROJ_MGMT_SCH); // Project Schedule
-				AddToAll(culture, "UPD", "XFR", RS.SMOBJ_TYPE_DATA_TRANSFER,						SmartObjectTypeEnum.DATA_TRANSFER); // Data Transfer
-				AddToAll(culture, "XCC", "ASG", RS.SMOBJ_TYPE_XCC_CREATE,							SmartObjectTypeEnum.XCC_CREATE); // XCC Created
-				AddToAll(culture, "XCC", "INV", RS.SMOBJ_TYPE_XCC_INV,								SmartObjectTypeEnum.XCC_INVENTORY); // XCC Inventory
-				AddToAll(culture, "XCC", "RAI", RS.SMOBJ_TYPE_XCC_RAI,								SmartObjectTypeEnum.XCC_RAI); // XCC RAI
-				AddToAll(culture, "XCC", "ADD", RS.SMOBJ_TYPE_XCC_ADD,								SmartObjectTypeEnum.XCC_ADD); // XCC Add
-				AddToAll(culture, "XCC", "RFR", RS.SMOBJ_TYPE_XCC_RFR,								SmartObjectTypeEnum.XCC_RFR); // XCC RFR
-				AddToAll(culture, "XCC", "REC", RS.SMOBJ_TYPE_XCC_REC,								SmartObjectTypeEnum.XCC_REC); // XCC REC
-				AddToAll(culture, "XCC", "REP", RS.SMOBJ_TYPE_XCC_REP,								SmartObjectTypeEnum.XCC_REP); // XCC REP
-				AddToAll(culture, "EST", "ARI", RS.SMOBJ_TYPE_AER_IMG_UP,							SmartObjectTypeEnum.AER_IMG_UP); // Aerial diagram update
-				AddToAll(culture, "SYS", "AGY", RS.SMOBJ_TYPE_AGENCY_TBL,							SmartObjectTypeEnum.AGENCY); // Agency							
-				AddToAll(culture, "XCS", "INV", RS.SMOBJ_TYPE_IOS_INV,								SmartObjectTypeEnum.IOS_INVENTORY); // XCS Inventory							
-				AddToAll(culture, "XCS", "ASG", RS.SMOBJ_TYPE_XCS_ASG,								SmartObjectTypeEnum.XCS_ASG); // XCS Assignment
-				AddToAll(culture, "XML", "TBL", RS.SMOBJ_TYPE_XML_INSTANCE_TABLE,					SmartObjectTypeEnum.XML_INSTANCE_TABLE); // XML Instance Table
-				AddToAll(culture, "BIL", "DAT", RS.SMOBJ_TYPE_BILLING_DATA,							SmartObjectTypeEnum.BILLING_DATA);
+				AddToAll(culture, "EST", "SUB", RS.SMOBJ_TYPE_REFERRAL_DOC,							SmartObjectTypeEnum.ReferToXNAddress); // Submission
+				AddToAll(culture, "EST", "ICS", RS.SMOBJ_TYPE_ICS_EST,								SmartObjectTypeEnum.ClaimSearchFile);
+				AddToAll(culture, "SMO", "ZIP", RS.SMOBJ_TYPE_SMART_OBJECT_ZIP,						SmartObjectTypeEnum.SmartObjectZip); // SmartObject object
+				AddToAll(culture, "EST", "PLI", RS.SMOBJ_TYPE_PREV_LOSS,							SmartObjectTypeEnum.Xm8PrevLossFile); // Previous Loss
+				AddToAll(culture, "PLF", "DOC", RS.SMOBJ_TYPE_PRICELIST_FILTER,						SmartObjectTypeEnum.PriceListFilter); // PRICELIST Filter object
+				AddToAll(culture, "UPD", "FUU", RS.SMOBJ_TYPE_UP_FEATURE_USAGE_COUNT,				SmartObjectTypeEnum.UsageCount);
+				AddToAll(culture, "NOT", "TMP", RS.SMOBJ_TYPE_NOTE_TMPL,							SmartObjectTypeEnum.NoteTemplate);
+				AddToAll(culture, "EST", "RMA", RS.SMOBJ_TYPE_ROOF_MEASUREMENT_UPDATE,				SmartObjectTypeEnum.RoofMeasurementUpdate);
+				AddToAll(culture, "EST", "PID", RS.SMOBJ_TYPE_PROPERTY_MEASUREMENT_UPDATE,			SmartObjectTypeEnum.PropertyMeasurementUpdate);
+				AddToAll(culture, "UPD", "LIC", RS.SMOBJ_TYPE_LICENSE_UPDATE,						SmartObjectTypeEnum.UpdateLicense);
+				AddToAll(culture, "EST", "TMP", RS.SMOBJ_TYPE_PROJ_MGMT_TMPL,						SmartObjectTypeEnum.ProjMgmtTemplate);
+				AddToAll(culture, "UPD", "XVZ", RS.SMOBJ_TYPE_XV_ZIP_CODES,							SmartObjectTypeEnum.SoldeFenZipCodes);
+				AddToAll(culture, "UPD", "SML", RS.SMOBJ_TYPE_SMALL_UPDATE,							SmartObjectTypeEnum.SmallUpdate);
+				AddToAll(culture, "UPD", "XEZ", RS.SMOBJ_TYPE_XE_ZIP_CODES,							SmartObjectTypeEnum.JalterelZipCodes);
+				AddToAll(culture, "UPD", "QRQ", RS.SMOBJ_TYPE_QR_RULES,								SmartObjectTypeEnum.QRRules);
+				AddToAll(culture, "PGM", "RES", RS.SMOBJ_TYPE_PROJ_MGMT_RES,						SmartObjectTypeEnum.ProjMgmtResource); // Project Rscource
+				AddToAll(culture, "PMG", "SCH", RS.SMOBJ_TYPE_PROJ_MGMT_SCH,						SmartObjectTypeEnum.ProjMgmtSchedule); // Project Schedule
+				AddToAll(culture, "UPD", "XFR", RS.SMOBJ_TYPE_DATA_TRANSFER,						SmartObjectTypeEnum.DataTransfer); // Data Transfer
+				AddToAll(culture, "XCC", "ASG", RS.SMOBJ_TYPE_XCC_CREATE,							SmartObjectTypeEnum.XCCCreate); // XCC Created
+				AddToAll(culture, "XCC", "INV", RS.SMOBJ_TYPE_XCC_INV,								SmartObjectTypeEnum.XCCInventory); // XCC Inventory
+				AddToAll(culture, "XCC", "RAI", RS.SMOBJ_TYPE_XCC_RAI,								SmartObjectTypeEnum.XCCRequestForAddtionalInfo); // XCC RAI
+				AddToAll(culture, "XCC", "ADD", RS.SMOBJ_TYPE_XCC_ADD,								SmartObjectTypeEnum.XCCAdditionalInfo); // XCC Add
+				AddToAll(culture, "XCC", "RFR", RS.SMOBJ_TYPE_XCC_RFR,								SmartObjectTypeEnum.XCCReadyForReceipts); // XCC RFR
+				AddToAll(culture, "XCC", "REC", RS.SMOBJ_TYPE_XCC_REC,								SmartObjectTypeEnum.XCCReceipts); // XCC REC
+				AddToAll(culture, "XCC", "REP", RS.SMOBJ_TYPE_XCC_REP,								SmartObjectTypeEnum.XCCReports); // XCC REP
+				AddToAll(culture, "EST", "ARI", RS.SMOBJ_TYPE_AER_IMG_UP,							SmartObjectTypeEnum.AerialImageUpdate); // Aerial diagram update
+				AddToAll(culture, "SYS", "AGY", RS.SMOBJ_TYPE_AGENCY_TBL,							SmartObjectTypeEnum.AgencyTable); // Agency							
+				AddToAll(culture, "XCS", "INV", RS.SMOBJ_TYPE_IOS_INV,								SmartObjectTypeEnum.ContentsScopeInventory); // XCS Inventory							
+				AddToAll(culture, "XCS", "ASG", RS.SMOBJ_TYPE_XCS_ASG,								SmartObjectTypeEnum.ContentsScopeAssignment); // XCS Assignment
+				AddToAll(culture, "XML", "TBL", RS.SMOBJ_TYPE_XML_INSTANCE_TABLE,					SmartObjectTypeEnum.XmlInstanceTable); // XML Instance Table
+				AddToAll(culture, "BIL", "DAT", RS.SMOBJ_TYPE_BILLING_DATA,							SmartObjectTypeEnum.BillingData);
 				// Shares its description with COMPANYESTIMATEREQUEST, but is stored under a
 				// different code pair ("EST|REQ" rather than "REQ|CMP").
-				AddToAll(culture, "EST", "REQ", RS.SMOBJ_TYPE_COMP_EST_REQ,							SmartObjectTypeEnum.VELMERO_ESTIMATE_REQUEST); //VelmeRo estimate request
-				AddToAll(culture, "EST", "FLO", RS.SMOBJ_TYPE_FLOOD_REPORTS,						SmartObjectTypeEnum.FLOOD_REPORTS); //Flood Reports
-				AddToAll(culture, "PAK", "OUT", RS.SMOBJ_TYPE_PACK_OUT,								SmartObjectTypeEnum.PACK_OUTS); //Pack Outs
+				AddToAll(culture, "EST", "REQ", RS.SMOBJ_TYPE_COMP_EST_REQ,							SmartObjectTypeEnum.CompletedEstimateResults); //VelmeRo estimate request
+				AddToAll(culture, "EST", "FLO", RS.SMOBJ_TYPE_FLOOD_REPORTS,						SmartObjectTypeEnum.FloodReports); //Flood Reports
+				AddToAll(culture, "PAK", "OUT", RS.SMOBJ_TYPE_PACK_OUT,								SmartObjectTypeEnum.PackOut); //Pack Outs
 			}
 		}
 

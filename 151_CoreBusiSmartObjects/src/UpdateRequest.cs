@@ -9,7 +9,7 @@ namespace Core.Busi.SmartObjects
 	/// </summary>
 	public class UpdateRequest : SmartObject
 	{
-		public UpdateRequest(ICoreState coreState) : base(SmartObjectTypeEnum.UPDATE_REQUEST, coreState)
+		public UpdateRequest(ICoreState coreState) : base(SmartObjectTypeEnum.UpdateRequest, coreState)
 		{
 			AddProperty(PropertyID.OperationType, "REQ", true);
 		}

@@ -15,20 +15,20 @@ namespace Core.Busi.SmartObjects
 
         public string ClaimNumber
         {
-            get { return GetPropertyValue (PropertyID.ClaimNumber,false); }
-            set { AddProperty (PropertyID.ClaimNumber, value, true); }
+            get { return GetPropertyValue (PropertyID.ClaimNum); }
+            set { AddProperty (PropertyID.ClaimNum, value, true); }
         }
 
         public string InsuredName
         {
-            get { return GetPropertyValue (PropertyID.InsuredName,false); }
+            get { return GetPropertyValue (PropertyID.InsuredName); }
             set { AddProperty (PropertyID.InsuredName, value, true); }
         }
 
         public string EstimateName
         {
-            get { return GetPropertyValue (PropertyID.EstimateName,false); }
-            set { AddProperty (PropertyID.EstimateName, value, true); }
+            get { return GetPropertyValue (PropertyID.EstName); }
+            set { AddProperty (PropertyID.EstName, value, true); }
         }
 
         /// <summary>

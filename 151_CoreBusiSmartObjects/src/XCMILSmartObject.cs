@@ -124,21 +124,21 @@ namespace Core.Busi.SmartObjects
 			// Returns NONE when no country property is set.
 			get
 			{
-				var result = CountryType.NONE;
-				var countryCode = Properties[PropertyID.Country].Value;
+				var result = CountryType.UNKNOWN;
+				var countryCode = Properties[PropertyID.XCMILCountry].Value;
 				if (!string.IsNullOrEmpty(countryCode))
 				{
-					result = CountryCode.GetFromCodeX(countryCode);
+					result = CountryCode.GetFromCode2(countryCode);
 				}
 				return result;
 			}
 
 			private set
 			{
-				RemoveProperty(PropertyID.Country);
+				RemoveProperty(PropertyID.XCMILCountry);
 				// The old property is removed first so the object never holds two country
 				// properties.
-				AddProperty(PropertyID.Country, CountryCode.GetCode2(value), true);
+				AddProperty(PropertyID.XCMILCountry, CountryCode.GetCode2(value), true);
 			}
 		}
 
@@ -149,7 +149,7 @@ namespace Core.Busi.SmartObjects
 		{
 			get
 			{
-				var instanceID = Properties[PropertyID.Region].Value;
+				var instanceID = Properties[PropertyID.XCMILInstance].Value;
 				if (string.IsNullOrEmpty(instanceID))
 				{
 					// A missing region property reads as fourteen zeros.
@@ -160,8 +160,8 @@ namespace Core.Busi.SmartObjects
 
 			private set
 			{
-				RemoveProperty(PropertyID.Region);
-				AddProperty(PropertyID.Region, value, true);
+				RemoveProperty(PropertyID.XCMILInstance);
+				AddProperty(PropertyID.XCMILInstance, value, true);
 			}
 		}
 		#endregion

@@ -557,7 +557,7 @@ namespace Ixrerio.Busi.XssCache
                 }
             };
 
-            XssCacheBase.GetInstanceXssClientAsync(CoreState, _instanceCacheControl, client =>
+            XssCacheBase.GetInstanceXssClientAsync(_instanceCacheControl, client =>
             {
                 client.BulkDownloadAsync(request, createStream, fileDownloadComplete, xssClientOnComplete);
                 // Wakes every MaxWait milliseconds. If any callback arrived since the last wake,

@@ -700,7 +700,7 @@ namespace Ixrerio.Busi.XssCache
             });
         }
 
-        protected static void GetInstanceXssClientAsync(XssCacheControl cacheControl, Action<XactStorageServiceClient> onComplete)
+        protected internal static void GetInstanceXssClientAsync(XssCacheControl cacheControl, Action<XactStorageServiceClient> onComplete)
         {
             // When cacheControl is null, onComplete is never called.
             if (null != cacheControl)
@@ -758,7 +758,7 @@ namespace Ixrerio.Busi.XssCache
             });
         }
 
-        protected static string XssFilePath(XssCacheControl cacheControl, string fileName)
+        protected internal static string XssFilePath(XssCacheControl cacheControl, string fileName)
         {
             return Path.Combine(cacheControl.CacheID.SubDirPath, fileName);
         }

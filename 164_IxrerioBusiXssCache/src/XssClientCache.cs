@@ -158,7 +158,7 @@ namespace Ixrerio.Busi.XssCache
         {
             // The authentication token has to be initialized before any instance exists. All
             // instances share the static queues and workers started by the type initializer.
-            if (_xssKeyIdState == XssKeyIDState.None)
+            if (_xssKeyIdState == XSSKeyIdState.Uninitialized)
             {
                 throw new InvalidOperationException("XssCacheBase.InitializeAuthenticationToken must be called before any instances are constructed");
             }
