@@ -897,6 +897,19 @@ namespace Core.Data
             [DataMember]
             public bool RoofMeasurementRoundingChanged { get; set; }
         }
+        /// <summary>
+        /// Flags for sketch report layout (from 001's copy; Sketch.MP.Settings' reports page sets them).
+        /// </summary>
+        [DataContract]
+        public class SketchGeneralReportsChangeFlags : ChangeFlagsBase<SketchGeneralReportsChangeFlags>
+        {
+            [DataMember]
+            public bool ReportBaseFontSizeChanged { get; set; }
+            [DataMember]
+            public bool ReportMsrFontSizeChanged { get; set; }
+            [DataMember]
+            public bool ReportOrientLandscapeChanged { get; set; }
+        }
         [DataContract]
         public class SketchPlaceDoorWindowDefaultsChangeFlags : ChangeFlagsBase<SketchPlaceDoorWindowDefaultsChangeFlags>
         {

@@ -65,7 +65,7 @@ namespace SketchOpenCV
         }
 
 
-        public static byte[] GrabCut(int x, int y, int rectWidth,
+        public virtual byte[] GrabCutFromFile(int x, int y, int rectWidth,
             int rectHeight, double rotationAngle, byte[] imageBytes)
         {
             var fileName = String.Empty;

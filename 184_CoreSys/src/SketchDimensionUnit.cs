@@ -43,6 +43,39 @@ namespace Core.Sys
 		/// <summary>
 		/// Coordinate
 		/// </summary>
-		Coordinate
+		Coordinate,
+
+		// The display units below are named by Sketch.MP.Settings' settings pages (the unit their
+		// fields show); no version of the enum held them. Added at the end, no number moved.
+
+		/// <summary>
+		/// Millimeters
+		/// </summary>
+		Millimeters,
+
+		/// <summary>
+		/// Inches with US fractions
+		/// </summary>
+		USFraction,
+
+		/// <summary>
+		/// Millimeters with a fractional part
+		/// </summary>
+		MillimeterFractional,
+
+		/// <summary>
+		/// Centimeters with a fractional part
+		/// </summary>
+		CentimeterFractional,
+
+		/// <summary>
+		/// Meters with whole decimals
+		/// </summary>
+		MeterWholeDecimal,
+
+		/// <summary>
+		/// Feet and fractional inches
+		/// </summary>
+		ArchitecturalTrueFeetFractionalInches
 	}
 }

@@ -11,6 +11,7 @@ namespace Sketch.CoreInterface
     public class DocumentPreferences : Preferences
     {
         private bool _startWithProposed = false;
+        private bool _existingProposed = false;
         private double _wallThickness = 0;
         private double _ceilingHeight = 0;
         private bool _extendSurfaceDown = false;
@@ -134,6 +135,13 @@ namespace Sketch.CoreInterface
         /// </summary>
         [PersistAs("StartWithProposed")]
         public bool StartWithProposed { get { return _startWithProposed; } set { _startWithProposed = value; } }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the document tells existing from proposed structures
+        /// (named by Sketch.MP.Settings and Sketch.UI; the older copy in 287 held it).
+        /// </summary>
+        [PersistAs("ExistingProposed")]
+        public bool ExistingProposed { get { return _existingProposed; } set { _existingProposed = value; } }
 
         /// <summary>
         /// Gets or sets a value indicating the wall thickness of walls that Sketch creates by default.
@@ -575,6 +583,7 @@ namespace Sketch.CoreInterface
             if (docPrefs != null)
             {
                 _startWithProposed = docPrefs._startWithProposed;
+                _existingProposed = docPrefs._existingProposed;
                 _wallThickness = docPrefs._wallThickness;
                 _extendSurfaceDown = docPrefs._extendSurfaceDown;
                 _extendSurfaceDownLength = docPrefs._extendSurfaceDownLength;

@@ -11,6 +11,11 @@ namespace Sketch.Interface
         /// The translator is passed on every call, so results follow its current culture.
         /// </summary>
         SKDDItems GetTranslatedTaggedPLItemList(string tagName, string profileCode, ISketchTranslator translator);
+        /// <summary>
+        /// The list for the current UI culture, sorted; Ixrerio.Busi.PL's PriceList holds it, the settings
+        /// pages (Sketch.MP.Settings, Ixrerio.MP.Proj) call it through this interface.
+        /// </summary>
+        SKDDItems GetTranslatedTaggedPLItemList(string listName, Core.Interface.ITables.ICoreState coreState);
         SKDDItems GetTaggedPLItemList(string tagName, string profileCode, ISketchTranslator translator);
         SKDDItem GetTaggedPLSingleItem(string tagName, string profileCode, ISketchTranslator translator);
         IPLItem GetPLItem(string itemCode);

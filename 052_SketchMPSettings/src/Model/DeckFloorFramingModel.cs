@@ -16,13 +16,13 @@ namespace Sketch.MP.Settings.Model
             {
                 // Any value other than NotFramed counts as framed. Setting true always stores
                 // Framed, even if another framed value was stored before.
-                if (DeckFloorConstruction != FloorConstructionID.NotFramed)
+                if (DeckFloorConstruction != FloorConstructionID.FLC_NONE)
                     return true;
                 return false;
             }
             set
             {
-                DeckFloorConstruction = value ? FloorConstructionID.Framed : FloorConstructionID.NotFramed;
+                DeckFloorConstruction = value ? FloorConstructionID.FLC_FRAMED : FloorConstructionID.FLC_NONE;
             }
         }
 
@@ -173,7 +173,7 @@ namespace Sketch.MP.Settings.Model
             }
         }
 
-        public DeckFramingEnums.BeamFraming BeamFraming
+        public DeckBeamFraming BeamFraming
         {
             get
             {
@@ -207,7 +207,7 @@ namespace Sketch.MP.Settings.Model
             }
         }
 
-        public DeckFramingEnums.HoleFramingType HoleFraming
+        public DeckHoleFraming HoleFraming
         {
             get
             {
@@ -242,7 +242,7 @@ namespace Sketch.MP.Settings.Model
             }
         }
 
-        public DeckFramingEnums.EndBoardFraming EndBoardFraming
+        public DeckEndBoardFraming EndBoardFraming
         {
             get
             {

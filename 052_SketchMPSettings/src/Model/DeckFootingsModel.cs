@@ -16,13 +16,13 @@ namespace Sketch.MP.Settings.Model
             {
                 // Any value other than NotFramed counts as framed, and setting true always stores
                 // Framed.
-                if (DeckFootingConstruction != FootingConstructionID.NotFramed)
+                if (DeckFootingConstruction != FootingConstructionID.FC_NONE)
                     return true;
                 return false;
             }
             set
             {
-                DeckFootingConstruction = value ? FootingConstructionID.Framed : FootingConstructionID.NotFramed;
+                DeckFootingConstruction = value ? FootingConstructionID.FC_CONCRETE : FootingConstructionID.FC_NONE;
             }
         }
 

@@ -15,13 +15,13 @@ namespace Sketch.MP.Settings.Model
             {
                 // Any value other than NotFramed counts as framed. Setting true always stores
                 // Framed.
-                if (RailingConstruction != WallConstructionID.NotFramed)
+                if (RailingConstruction != WallConstructionID.WC_NONE)
                     return true;
                 return false;
             }
             set
             {
-                RailingConstruction = value ? WallConstructionID.Framed : WallConstructionID.NotFramed;
+                RailingConstruction = value ? WallConstructionID.WC_FRAMED : WallConstructionID.WC_NONE;
             }
         }
 

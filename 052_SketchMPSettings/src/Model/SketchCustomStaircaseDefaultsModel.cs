@@ -2,7 +2,7 @@ namespace Sketch.MP.Settings.Model
 {
 	using System.Collections.ObjectModel;
 
-	using Core.Data.PreferenceChanges;
+	using static Core.Data.PreferenceChanges;
 	using Core.Sys;
 
 	using Sketch.Data.Res;
@@ -273,9 +273,9 @@ namespace Sketch.MP.Settings.Model
 		{
             // Imperial width uses feet, while riser and tread use inches. Metric uses meters for
             // all three. Converters that share one unit across these fields would mix them up.
-            StairCaseWidthUnit = UseMetric ? SketchDimensionUnit.Meters : SketchDimensionUnit.Feet;
-            RiserHeightUnit = UseMetric ? SketchDimensionUnit.Meters : SketchDimensionUnit.Inch;
-            TreadDepthUnit = UseMetric ? SketchDimensionUnit.Meters : SketchDimensionUnit.Inch;
+            StairCaseWidthUnit = UseMetric ? SketchDimensionUnit.Meter : SketchDimensionUnit.Foot;
+            RiserHeightUnit = UseMetric ? SketchDimensionUnit.Meter : SketchDimensionUnit.Inch;
+            TreadDepthUnit = UseMetric ? SketchDimensionUnit.Meter : SketchDimensionUnit.Inch;
 		}
 		#endregion
 

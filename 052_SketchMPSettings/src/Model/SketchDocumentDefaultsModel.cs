@@ -1,6 +1,6 @@
 namespace Sketch.MP.Settings.Model
 {
-	using Core.Data.PreferenceChanges;
+	using static Core.Data.PreferenceChanges;
 	using Core.Sys;
 
 	using Sketch.Interface;
@@ -504,12 +504,12 @@ namespace Sketch.MP.Settings.Model
 		{
 			// Imperial uses inches for grid, snap, merge snap and wall thickness, but feet for
 			// ceiling height and wall extension. Metric uses meters throughout.
-			this.DisplayGridUnit = isMetric ? SketchDimensionUnit.Meters : SketchDimensionUnit.Inch;
-			this.SnapGridUnit = isMetric ? SketchDimensionUnit.Meters : SketchDimensionUnit.Inch;
-			this.MergeSnapUnit = isMetric ? SketchDimensionUnit.Meters : SketchDimensionUnit.Inch;
-			this.WallThicknessUnit = isMetric ? SketchDimensionUnit.Meters : SketchDimensionUnit.Inch;
-			this.CeilingHeightUnit = isMetric ? SketchDimensionUnit.Meters : SketchDimensionUnit.Feet;
-			this.ExteriorWallsDownUnit = isMetric ? SketchDimensionUnit.Meters : SketchDimensionUnit.Feet;
+			this.DisplayGridUnit = isMetric ? SketchDimensionUnit.Meter : SketchDimensionUnit.Inch;
+			this.SnapGridUnit = isMetric ? SketchDimensionUnit.Meter : SketchDimensionUnit.Inch;
+			this.MergeSnapUnit = isMetric ? SketchDimensionUnit.Meter : SketchDimensionUnit.Inch;
+			this.WallThicknessUnit = isMetric ? SketchDimensionUnit.Meter : SketchDimensionUnit.Inch;
+			this.CeilingHeightUnit = isMetric ? SketchDimensionUnit.Meter : SketchDimensionUnit.Foot;
+			this.ExteriorWallsDownUnit = isMetric ? SketchDimensionUnit.Meter : SketchDimensionUnit.Foot;
 		}
 		#endregion
 

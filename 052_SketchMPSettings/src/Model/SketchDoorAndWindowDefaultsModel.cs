@@ -1,4 +1,4 @@
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Core.Sys;
 using Sketch.Data.Res;
 using Sketch.Interface;

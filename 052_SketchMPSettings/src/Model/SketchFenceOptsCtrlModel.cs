@@ -12,13 +12,13 @@ namespace Sketch.MP.Settings.Model {
 			get {
 				// Any construction other than Entire counts as framed, so reading IsFramed and
 				// writing it back maps every non-Entire value onto Framed.
-				if(FenceConstruction!= Interface.FenceConstructionID.Entire) {
+				if(FenceConstruction!= FenceConstructionID.WC_NONE) {
 					return true;
 				}
 				return false;
 			}
 			set {
-				FenceConstruction = value ? Interface.FenceConstructionID.Framed : Interface.FenceConstructionID.Entire;
+				FenceConstruction = value ? FenceConstructionID.WC_FRAMED : FenceConstructionID.WC_NONE;
 			}
 		}
 		

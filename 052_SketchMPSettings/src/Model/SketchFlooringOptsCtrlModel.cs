@@ -307,7 +307,7 @@ namespace Sketch.MP.Settings.Model {
 			for(int i = 0; i < GeneralFramingEnums.gblFRAMING_CENTER.Length; i++) {
 				// The text comes from the resource string for each enum value, so the list follows
 				// the current resource language.
-				FloorCenterList.Add(RC.GetStr(GeneralFramingEnums.gblFRAMING_CENTER[i].GetSketchResID()));
+				FloorCenterList.Add(RC.GetStr(SketchResIDAttribute.GetSketchResID(GeneralFramingEnums.gblFRAMING_CENTER[i])));
 				// There is no break here, so if a value appeared twice the last match would win;
 				// if there is no match, the earlier selection stays.
 				if(((FloorConstrOpts) _opts).FramingFloorCenter == GeneralFramingEnums.gblFRAMING_CENTER[i]) {

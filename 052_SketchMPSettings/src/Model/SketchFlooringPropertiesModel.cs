@@ -1,7 +1,7 @@
 namespace Sketch.MP.Settings.Model {
     using System;
     using System.Windows;
-    using Core.Data.PreferenceChanges;
+    using static Core.Data.PreferenceChanges;
     using Core.Sys;
     using Sketch.Data.Res;
     using Sketch.Interface;
@@ -59,11 +59,11 @@ namespace Sketch.MP.Settings.Model {
 
             // Cut sizes are in centimeters or inches, while the overcuts and seam allowance are in
             // centimeters or feet.
-            this.CutLengthUnit = (usingMetric) ? SketchDimensionUnit.Centimeters : SketchDimensionUnit.Inches;
-            this.CutWidthUnit = (usingMetric) ? SketchDimensionUnit.Centimeters : SketchDimensionUnit.Inches;
-            this.RollLengthOvercutUnit = (usingMetric) ? SketchDimensionUnit.Centimeters : SketchDimensionUnit.Feet;
-            this.SeamAllowanceUnit = (usingMetric) ? SketchDimensionUnit.Centimeters : SketchDimensionUnit.Feet;
-            this.StairOvercutUnit = (usingMetric) ? SketchDimensionUnit.Centimeters : SketchDimensionUnit.Feet;
+            this.CutLengthUnit = (usingMetric) ? SketchDimensionUnit.Centimeters : SketchDimensionUnit.Inch;
+            this.CutWidthUnit = (usingMetric) ? SketchDimensionUnit.Centimeters : SketchDimensionUnit.Inch;
+            this.RollLengthOvercutUnit = (usingMetric) ? SketchDimensionUnit.Centimeters : SketchDimensionUnit.Foot;
+            this.SeamAllowanceUnit = (usingMetric) ? SketchDimensionUnit.Centimeters : SketchDimensionUnit.Foot;
+            this.StairOvercutUnit = (usingMetric) ? SketchDimensionUnit.Centimeters : SketchDimensionUnit.Foot;
         }
         #endregion Constructors
 

@@ -82,9 +82,9 @@ namespace Sketch.MP.Settings.Model {
         }
 
         public GroupingType AddlItemRoom {
-            get { return ((HVACOpts)_opts).AddlItemRoom; }
+            get { return (GroupingType)((HVACOpts)_opts).AddlItemRoom; }
             set {
-                ((HVACOpts)_opts).AddlItemRoom = value;
+                ((HVACOpts)_opts).AddlItemRoom = (int)value;
                 // Finds the room's position in RoomsList; if no room maps to this type, the
                 // previous selection is left as is.
                 for (int i = 0; i < this.RoomsDictionary.Count; i++) {
@@ -98,9 +98,9 @@ namespace Sketch.MP.Settings.Model {
             }
         }
         public GroupingType CoolRoom {
-            get { return ((HVACOpts)_opts).CoolRoom; }
+            get { return (GroupingType)((HVACOpts)_opts).CoolRoom; }
             set {
-                ((HVACOpts)_opts).CoolRoom = value;
+                ((HVACOpts)_opts).CoolRoom = (int)value;
                 for (int i = 0; i < this.RoomsDictionary.Count; i++) {
                     if (this.RoomsDictionary[this.RoomsList[i]] == this.CoolRoom) {
                         this.SelectedCoolRoom = i;
@@ -110,9 +110,9 @@ namespace Sketch.MP.Settings.Model {
             }
         }
         public GroupingType DryerVentRoom {
-            get { return ((HVACOpts)_opts).DryerVentRoom; }
+            get { return (GroupingType)((HVACOpts)_opts).DryerVentRoom; }
             set {
-                ((HVACOpts)_opts).DryerVentRoom = value;
+                ((HVACOpts)_opts).DryerVentRoom = (int)value;
                 for (int i = 0; i < this.RoomsDictionary.Count; i++) {
                     if (this.RoomsDictionary[this.RoomsList[i]] == this.DryerVentRoom) {
                         this.SelectedDryerRoom = i;
@@ -122,9 +122,9 @@ namespace Sketch.MP.Settings.Model {
             }
         }
         public GroupingType HeatRoom {
-            get { return ((HVACOpts)_opts).HeatRoom; }
+            get { return (GroupingType)((HVACOpts)_opts).HeatRoom; }
             set {
-                ((HVACOpts)_opts).HeatRoom = value;
+                ((HVACOpts)_opts).HeatRoom = (int)value;
                 for (int i = 0; i < this.RoomsDictionary.Count; i++) {
                     if (this.RoomsDictionary[this.RoomsList[i]] == this.HeatRoom) {
                         this.SelectedHeatRoom = i;
@@ -134,9 +134,9 @@ namespace Sketch.MP.Settings.Model {
             }
         }
         public GroupingType TstatRoom {
-            get { return ((HVACOpts)_opts).TstatRoom; }
+            get { return (GroupingType)((HVACOpts)_opts).TstatRoom; }
             set {
-                ((HVACOpts)_opts).TstatRoom = value;
+                ((HVACOpts)_opts).TstatRoom = (int)value;
                 for (int i = 0; i < this.RoomsDictionary.Count; i++) {
                     if (this.RoomsDictionary[this.RoomsList[i]] == this.TstatRoom) {
                         this.SelectedTstatRoom = i;
@@ -184,9 +184,9 @@ namespace Sketch.MP.Settings.Model {
         public override int CompareData(SketchOpts skOpts) {
             HVACOpts opts = (HVACOpts)skOpts;
             if (opts.AddlItem == this.AddlItem
-                && opts.AddlItemRoom == this.AddlItemRoom
+                && opts.AddlItemRoom == (int)this.AddlItemRoom
                 && opts.Cool == this.Cool
-                && opts.CoolRoom == this.CoolRoom
+                && opts.CoolRoom == (int)this.CoolRoom
                 && opts.DoAddlItem == this.DoAddlItem
                 && opts.DoCool == this.DoCool
                 && opts.DoDryerVent == this.DoDryerVent
@@ -194,12 +194,12 @@ namespace Sketch.MP.Settings.Model {
                 && opts.DoHeat == this.DoHeat
                 && opts.DoTstat == this.DoTstat
                 && opts.DryerVent == this.DryerVent
-                && opts.DryerVentRoom == this.DryerVentRoom
+                && opts.DryerVentRoom == (int)this.DryerVentRoom
                 && opts.Duct == this.Duct
                 && opts.Heat == this.Heat
-                && opts.HeatRoom == this.HeatRoom
+                && opts.HeatRoom == (int)this.HeatRoom
                 && opts.Tstat == this.Tstat
-                && opts.TstatRoom == this.TstatRoom) {
+                && opts.TstatRoom == (int)this.TstatRoom) {
                 return 0;
             }
             return 1;
@@ -207,9 +207,9 @@ namespace Sketch.MP.Settings.Model {
         public IHVACOpts GetOpts() {
             HVACOpts opts = (HVACOpts)_opts;
             opts.AddlItem = this.AddlItem;
-            opts.AddlItemRoom = this.AddlItemRoom;
+            opts.AddlItemRoom = (int)this.AddlItemRoom;
             opts.Cool = this.Cool;
-            opts.CoolRoom = this.CoolRoom;
+            opts.CoolRoom = (int)this.CoolRoom;
             opts.DoAddlItem = this.DoAddlItem;
             opts.DoCool = this.DoCool;
             opts.DoDryerVent = this.DoDryerVent;
@@ -217,12 +217,12 @@ namespace Sketch.MP.Settings.Model {
             opts.DoHeat = this.DoHeat;
             opts.DoTstat = this.DoTstat;
             opts.DryerVent = this.DryerVent;
-            opts.DryerVentRoom = this.DryerVentRoom;
+            opts.DryerVentRoom = (int)this.DryerVentRoom;
             opts.Duct = this.Duct;
             opts.Heat = this.Heat;
-            opts.HeatRoom = this.HeatRoom;
+            opts.HeatRoom = (int)this.HeatRoom;
             opts.Tstat = this.Tstat;
-            opts.TstatRoom = this.TstatRoom;
+            opts.TstatRoom = (int)this.TstatRoom;
             return opts;
         }
         /// <summary>
@@ -237,16 +237,16 @@ namespace Sketch.MP.Settings.Model {
             this.DoHeat = opts.DoHeat;
             this.DoTstat = opts.DoTstat;
             this.AddlItem = opts.AddlItem;
-            this.AddlItemRoom = opts.AddlItemRoom;
+            this.AddlItemRoom = (GroupingType)opts.AddlItemRoom;
             this.Cool = opts.Cool;
-            this.CoolRoom = opts.CoolRoom;
+            this.CoolRoom = (GroupingType)opts.CoolRoom;
             this.DryerVent = opts.DryerVent;
-            this.DryerVentRoom = opts.DryerVentRoom;
+            this.DryerVentRoom = (GroupingType)opts.DryerVentRoom;
             this.Duct = opts.Duct;
             this.Heat = opts.Heat;
-            this.HeatRoom = opts.HeatRoom;
+            this.HeatRoom = (GroupingType)opts.HeatRoom;
             this.Tstat = opts.Tstat;
-            this.TstatRoom = opts.TstatRoom;
+            this.TstatRoom = (GroupingType)opts.TstatRoom;
         }
         #endregion Load/Save/Compare
 

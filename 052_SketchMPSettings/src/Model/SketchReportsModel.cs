@@ -1,7 +1,7 @@
 using Sketch.Data.Res;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Sketch.Interface;
 using Core.Sys.NoRes;
 
@@ -93,6 +93,12 @@ namespace Sketch.MP.Settings.Model
         /// Used to track changes to the preference data.
         /// </summary>
         public SketchGeneralReportsChangeFlags ChangeFlags { get; private set; }
+
+        /// <summary>
+        /// Whether rounding to the whole foot may be offered, as the constructor was given (the class
+        /// lacked the property its constructor sets).
+        /// </summary>
+        public bool AllowRoundToFoot { get; private set; }
 
 		public bool ReportOrientLandscape
 		{

@@ -6,7 +6,7 @@ using Sketch.Data;
 using Sketch.Data.Res;
 using Sketch.Interface;
 using Core.Data;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 
 
 namespace Sketch.MP.Settings.Model
@@ -43,9 +43,9 @@ namespace Sketch.MP.Settings.Model
 
             ObservableCollection<string> confidences = new ObservableCollection<string>();
             // Listed Low, Normal, High; VoiceConfidence is stored as the index into this list.
-            confidences.Add(DescriptionRCCoreAttribute.GetDescription(Speech.SpeechInterface.SpeechEngineConfidence.Low));
-            confidences.Add(DescriptionRCCoreAttribute.GetDescription(Speech.SpeechInterface.SpeechEngineConfidence.Normal));
-            confidences.Add(DescriptionRCCoreAttribute.GetDescription(Speech.SpeechInterface.SpeechEngineConfidence.High));
+            confidences.Add(DescriptionRCCoreAttribute.GetDescription(Speech.SpeechInterface.SpeechEngineConfidence.EcLow));
+            confidences.Add(DescriptionRCCoreAttribute.GetDescription(Speech.SpeechInterface.SpeechEngineConfidence.EcNormal));
+            confidences.Add(DescriptionRCCoreAttribute.GetDescription(Speech.SpeechInterface.SpeechEngineConfidence.EcHigh));
             Confidences = confidences;
         }
 

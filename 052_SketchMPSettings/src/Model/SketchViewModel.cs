@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
-using Core.Data.PreferenceChanges;
-using Core.Interface.Model;
+using static Core.Data.PreferenceChanges;
 using Core.Sys;
 using Sketch.Interface;
 
@@ -62,7 +61,7 @@ namespace Sketch.MP.Settings.Model
             // The rounding list depends on the unit system, so UseMetric must be set before
             // SetLists runs, as the constructor does.
             var metric = UseMetric;
-            RoundingOptions = new ObservableCollection<RoundingOpt>(_userPreferences.GetMeasurementRoundingOpts(metric));
+            RoundingOptions = new ObservableCollection<RoundingOpt>(_userPreferences.GetMeasurementRoundingOpts(metric, false));
         }
 
         private void SetBounds()

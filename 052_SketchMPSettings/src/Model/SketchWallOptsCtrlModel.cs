@@ -66,7 +66,7 @@ namespace Sketch.MP.Settings.Model
                 ((WallConstrOpts)_opts).FramingWallCenter = value;
                 // Only SixteenInch maps to index 0; every other FramingCenterID value selects
                 // index 1, the second entry of WallStudCenterList.
-                SelectedWallStudCenter = value == FramingCenterID.SixteenInch ? 0 : 1;
+                SelectedWallStudCenter = value == FramingCenterID.FRMC_SIXTEEN ? 0 : 1;
             }
         }
 
@@ -412,8 +412,8 @@ namespace Sketch.MP.Settings.Model
             // The loop relies on FoundationSillID being contiguous from SillPlateOnly to
             // SheathingShims. A gap in the enum would make list positions and the enum-as-index
             // mapping disagree.
-            for (var foSill = FoundationSillID.SillPlateOnly;
-                foSill <= FoundationSillID.SheathingShims;
+            for (var foSill = FoundationSillID.AUTO_SILL;
+                foSill <= FoundationSillID.NO_SILL;
                 foSill++)
             {
                 SillPlateModeList.Add(Data.Res.RC.GetStr(SketchResIDAttribute.GetSketchResID(foSill)));
@@ -429,13 +429,13 @@ namespace Sketch.MP.Settings.Model
             WallStudCenterList.Add(Data.Res.RC.GetStr("FFC_SIXTEEN"));
             WallStudCenterList.Add(Data.Res.RC.GetStr("FFC_TWENTIFOUR"));
             SelectedWallStudCenter =
-                FramingWallCenter == FramingCenterID.SixteenInch ? 0 : 1;
+                FramingWallCenter == FramingCenterID.FRMC_SIXTEEN ? 0 : 1;
             // trimmer style
             TrimmerStyleList = new ObservableCollection<string>();
             // The loop assumes FrameWallTrimmerStyleID is contiguous from Vertical to Shimming,
             // which matches SelectedTrimmerStyle = (int)value.
-            for (var trimStyle = FrameWallTrimmerStyleID.Vertical;
-                    trimStyle <= FrameWallTrimmerStyleID.Shimming;
+            for (var trimStyle = FrameWallTrimmerStyleID.FWTS_SINGLE_TRIMMER;
+                    trimStyle <= FrameWallTrimmerStyleID.FWTS_DOUBLE_TRIMMER;
                     trimStyle++)
             {
                 TrimmerStyleList.Add(Data.Res.RC.GetStr(SketchResIDAttribute.GetSketchResID(trimStyle)));
@@ -446,8 +446,8 @@ namespace Sketch.MP.Settings.Model
             TopPlateList = new ObservableCollection<string>();
             // The loop assumes TopPlateID runs contiguously from Single to Double, which matches
             // the minus-one index mapping below.
-            for (var topPlateSet = TopPlateID.Single;
-                topPlateSet <= TopPlateID.Double;
+            for (var topPlateSet = TopPlateID.ONE;
+                topPlateSet <= TopPlateID.TWO;
                  topPlateSet++)
             {
                 TopPlateList.Add(Data.Res.RC.GetStr(SketchResIDAttribute.GetSketchResID(topPlateSet)));

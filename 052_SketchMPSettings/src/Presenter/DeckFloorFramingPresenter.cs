@@ -115,7 +115,7 @@ namespace Sketch.MP.Settings.Presenter
             }
         }
 
-        public DeckFramingEnums.BeamFraming BeamFraming
+        public DeckBeamFraming BeamFraming
         {
             get { return _model.BeamFraming; }
             set { _model.BeamFraming = value; }
@@ -131,7 +131,7 @@ namespace Sketch.MP.Settings.Presenter
             }
         }
 
-        public DeckFramingEnums.HoleFramingType DeckHoleFraming
+        public DeckHoleFraming DeckHoleFraming
         {
             get { return _model.HoleFraming; }
             set { _model.HoleFraming = value; }
@@ -143,7 +143,7 @@ namespace Sketch.MP.Settings.Presenter
             set { _model.DeckFloorConstruction = value; }
         }
 
-        public DeckFramingEnums.EndBoardFraming DeckEndBoardFraming
+        public DeckEndBoardFraming DeckEndBoardFraming
         {
             get { return _model.EndBoardFraming; }
             set { _model.EndBoardFraming = value; }
@@ -304,7 +304,7 @@ namespace Sketch.MP.Settings.Presenter
             }
             else
             {
-                SpinnerUnit = SketchDimensionUnit.Inches;
+                SpinnerUnit = SketchDimensionUnit.Inch;
                 SpinnerIncrement = 127d;
             }
         }

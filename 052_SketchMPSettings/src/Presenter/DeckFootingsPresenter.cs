@@ -33,7 +33,7 @@ namespace Sketch.MP.Settings.Presenter
             }
             else
             {
-                SpinnerUnit = SketchDimensionUnit.Inches;
+                SpinnerUnit = SketchDimensionUnit.Inch;
                 SpinnerIncrement = 127d;
             }
         }

@@ -68,7 +68,7 @@ namespace Sketch.MP.Settings.Presenter
 			// This recomputes footing enablement from the passed options rather than from
 			// DeckFloorFraming. The check runs after SetFields so it sees the values just applied.
 			// opts must be non-null.
-			IsDeckFootingEnabled = opts.DeckConstruction == FloorConstructionID.Framed;
+			IsDeckFootingEnabled = opts.DeckConstruction == FloorConstructionID.FLC_FRAMED;
 		}
 
 		/// <summary>

@@ -53,11 +53,11 @@ namespace Sketch.MP.Settings.Presenter
 		private void InitializeUnits() 
 		{
 			if (_model.UseMetric) {
-				SpinnerUnit = SketchDimensionUnit.Centimeter;
+				SpinnerUnit = SketchDimensionUnit.Centimeters;
 				SpinnerIncrement = 50;
 			} 
 			else {
-				SpinnerUnit = SketchDimensionUnit.Inches;
+				SpinnerUnit = SketchDimensionUnit.Inch;
 				SpinnerIncrement = 127;
 			}
 		}

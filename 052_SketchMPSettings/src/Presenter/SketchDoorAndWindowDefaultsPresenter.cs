@@ -92,7 +92,7 @@ namespace Sketch.MP.Settings.Presenter
 		{
 			if (_model.UseMetric)
 			{
-				SpinnerUnit = SketchDimensionUnit.Centimeter;
+				SpinnerUnit = SketchDimensionUnit.Centimeters;
 				SpinnerIncrement = 50;
 			}
 			else
@@ -106,12 +106,12 @@ namespace Sketch.MP.Settings.Presenter
 		/// Persisting is delegated to the model, and the presenter keeps no state of its own to
 		/// save.
 		/// </summary>
-		public void SaveSkData([NotNull] Interface.Preferences prefs)
+		public void SaveSkData([NotNull] Preferences prefs)
 		{
 			_model.SaveSkData(prefs);
 		}
 
-		public void LoadSkData([NotNull] Interface.Preferences prefs)
+		public void LoadSkData([NotNull] Preferences prefs)
 		{
 			_model.LoadSkData(prefs);
 		}

@@ -25,7 +25,7 @@ namespace Sketch.MP.Settings.Presenter
 		{
 			if (IsMetric)
 			{
-				SpinnerUnit = SketchDimensionUnit.Centimeter;
+				SpinnerUnit = SketchDimensionUnit.Centimeters;
 				SpinnerIncrement = 50;
 			}
 			else

@@ -52,14 +52,14 @@ namespace Sketch.MP.Settings.Presenter
         {
             get
             {
-                return FloorConstruction == FloorConstructionID.None;
+                return FloorConstruction == FloorConstructionID.FLC_NONE;
             }
             set
             {
                 // Only a true value changes the construction; setting false is ignored, so a radio
                 // button being cleared cannot leave no type selected.
                 if (value)
-                    FloorConstruction = FloorConstructionID.None;
+                    FloorConstruction = FloorConstructionID.FLC_NONE;
             }
         }
 
@@ -70,14 +70,14 @@ namespace Sketch.MP.Settings.Presenter
         {
             get
             {
-                return FloorConstruction == FloorConstructionID.Frame;
+                return FloorConstruction == FloorConstructionID.FLC_FRAMED;
             }
             set
             {
                 // Only a true value changes the construction; a false from a cleared radio button
                 // is ignored.
                 if (value)
-                    FloorConstruction = FloorConstructionID.Frame;
+                    FloorConstruction = FloorConstructionID.FLC_FRAMED;
             }
         }
 
@@ -88,14 +88,14 @@ namespace Sketch.MP.Settings.Presenter
         {
             get
             {
-                return FloorConstruction == FloorConstructionID.PourInPlace;
+                return FloorConstruction == FloorConstructionID.FLC_CONCRETE;
             }
             set
             {
                 // Only a true value changes the construction; a false from a cleared radio button
                 // is ignored.
                 if (value)
-                    FloorConstruction = FloorConstructionID.PourInPlace;
+                    FloorConstruction = FloorConstructionID.FLC_CONCRETE;
             }
         }
 
@@ -106,14 +106,14 @@ namespace Sketch.MP.Settings.Presenter
         {
             get
             {
-                return FloorConstruction == FloorConstructionID.Cast;
+                return FloorConstruction == FloorConstructionID.FLC_CASTBEAM;
             }
             set
             {
                 // Only a true value changes the construction; a false from a cleared radio button
                 // is ignored.
                 if (value)
-                    FloorConstruction = FloorConstructionID.Cast;
+                    FloorConstruction = FloorConstructionID.FLC_CASTBEAM;
             }
         }
 

@@ -57,7 +57,7 @@ namespace Sketch.MP.Settings.Presenter
             {
                 // Any construction other than None counts as framed, so other values show as
                 // checked too.
-                if (FootingConstruction != FootingConstructionID.None)
+                if (FootingConstruction != FootingConstructionID.FC_NONE)
                     return true;
                 return false;
             }
@@ -65,7 +65,7 @@ namespace Sketch.MP.Settings.Presenter
             {
                 // Unchecking always sets None and checking always sets Frame, so a different
                 // non-None value is overwritten.
-                FootingConstruction = value ? FootingConstructionID.Frame : FootingConstructionID.None;
+                FootingConstruction = value ? FootingConstructionID.FC_CONCRETE : FootingConstructionID.FC_NONE;
             }
         }
 

@@ -34,13 +34,13 @@ namespace Sketch.MP.Settings.Presenter
 		{
 			get
 			{
-				return RailConstruction != WallConstructionID.InfillFrame ? true : false;
+				return RailConstruction != WallConstructionID.WC_NONE ? true : false;
 			}
 			set
 			{
 				// Writing through RailConstruction raises its own notice before "IsFramed" is
 				// raised.
-				RailConstruction = value ? WallConstructionID.Stud : WallConstructionID.InfillFrame;
+				RailConstruction = value ? WallConstructionID.WC_FRAMED : WallConstructionID.WC_NONE;
 				OnChange("IsFramed");
 			}
 		}

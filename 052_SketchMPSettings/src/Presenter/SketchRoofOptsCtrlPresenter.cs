@@ -33,7 +33,7 @@ namespace Sketch.MP.Settings.Presenter
 		{
 			get
 			{
-				return RoofConst == RoofConstruction.Beam ? true : false;
+				return RoofConst == RoofConstruction.RFT_NONE ? true : false;
 			}
 			set
 			{
@@ -41,7 +41,7 @@ namespace Sketch.MP.Settings.Presenter
 				// construction, since another button in the group is being set at the same time.
 				if(value)
 				{
-					RoofConst = RoofConstruction.Beam;
+					RoofConst = RoofConstruction.RFT_NONE;
 				}
 			}
 		}
@@ -50,13 +50,13 @@ namespace Sketch.MP.Settings.Presenter
 		{
 			get
 			{
-				return RoofConst == RoofConstruction.Stick ? true : false;
+				return RoofConst == RoofConstruction.RFT_STICK_FRAME ? true : false;
 			}
 			set
 			{
 				if (value)
 				{
-					RoofConst = RoofConstruction.Stick;
+					RoofConst = RoofConstruction.RFT_STICK_FRAME;
 				}
 			}
 		}
@@ -65,13 +65,13 @@ namespace Sketch.MP.Settings.Presenter
 		{
 			get
 			{
-				return RoofConst == RoofConstruction.Truss ? true : false;
+				return RoofConst == RoofConstruction.RFT_TRUSS ? true : false;
 			}
 			set
 			{
 				if (value)
 				{
-					RoofConst = RoofConstruction.Truss;
+					RoofConst = RoofConstruction.RFT_TRUSS;
 				}
 			}
 		}

@@ -15,17 +15,17 @@ namespace Sketch.MP.Settings.Presenter {
 		public bool IsFramed {
 			// Any construction other than kNone counts as framed, so this checkbox reads true for
 			// every non-none choice.
-			get { return RoofWallConst != Interface.WallConstructionID.kNone; }
+			get { return RoofWallConst != WallConstructionID.WC_NONE; }
 			set {
 				// Unchecking always stores kNone and checking always stores kFramed, so a
 				// different construction already chosen is replaced by kFramed.
-				RoofWallConst = value ? Interface.WallConstructionID.kFramed : Interface.WallConstructionID.kNone;
+				RoofWallConst = value ? WallConstructionID.WC_FRAMED : WallConstructionID.WC_NONE;
 				// RoofWallConst has already raised its own notification; this one refreshes
 				// bindings to the checkbox.
 				OnChange( "IsFramed" );
 			}
 		}
-		public Interface.WallConstructionID RoofWallConst {
+		public WallConstructionID RoofWallConst {
 			get { return _model.RoofWallConst; }
 			set {
 				_model.RoofWallConst = value;
@@ -39,14 +39,14 @@ namespace Sketch.MP.Settings.Presenter {
 				OnChange( "RoofWallFrameMat" );
 			}
 		}
-		public Interface.FramingCenterID RoofFramingWallCenter {
+		public FramingCenterID RoofFramingWallCenter {
 			get { return _model.RoofFramingWallCenter; }
 			set {
 				_model.RoofFramingWallCenter = value;
 				OnChange( "RoofFramingWallCenter" );
 			}
 		}
-		public Interface.FrameWallTrimmerStyleID RoofFramingWallTrimmerStyle {
+		public FrameWallTrimmerStyleID RoofFramingWallTrimmerStyle {
 			get { return _model.RoofFramingWallTrimmerStyle; }
 			set {
 				_model.RoofFramingWallTrimmerStyle = value;
@@ -102,7 +102,7 @@ namespace Sketch.MP.Settings.Presenter {
 				_model.SelectedRoofFramingWallTrimmerStyle = value;
 				// Direct cast: the trimmer list order must match the FrameWallTrimmerStyleID
 				// values position for position.
-				RoofFramingWallTrimmerStyle = (Interface.FrameWallTrimmerStyleID)SelectedRoofFramingWallTrimmerStyle;
+				RoofFramingWallTrimmerStyle = (FrameWallTrimmerStyleID)SelectedRoofFramingWallTrimmerStyle;
 				OnChange( "SelectedRoofFramingWallTrimmerStyle" );
 			}
 		}
@@ -121,10 +121,10 @@ namespace Sketch.MP.Settings.Presenter {
 		}
 
 
-		public Interface.IRoofWallConstrOpts GetOpts() {
+		public IRoofWallConstrOpts GetOpts() {
 			return _model.GetOpts();
 		}
-		public void SetFields( Interface.IRoofWallConstrOpts opts ) {
+		public void SetFields( IRoofWallConstrOpts opts ) {
 			_model.SetFields( opts );
 		}
 	}

@@ -19,10 +19,10 @@ namespace Sketch.MP.Settings.Presenter {
 		}
 
 		//Persistence
-		public void SaveSkData( [NotNull] Interface.Preferences prefs ) {
+		public void SaveSkData( [NotNull] Preferences prefs ) {
 			_model.SaveSkData( prefs );
 		}
-		public void LoadSkData( [NotNull] Interface.Preferences prefs ) {
+		public void LoadSkData( [NotNull] Preferences prefs ) {
 			_model.LoadSkData( prefs );
 		}
 
@@ -65,7 +65,7 @@ namespace Sketch.MP.Settings.Presenter {
 		public bool DistoOptionVisible {
 			// Only offline builds show the laser-meter option; the stored setting is still exposed
 			// in online builds.
-			get { return Core.Data.BuildType.Online == Core.Data.BuildOnlineEnum.Offline; }
+			get { return Core.Data.BuildType.Online == Core.Data.BuildOnlineEnum.NotOnline; }
 		}
 		public bool EnableDistoSketchIntegration {
 			get { return _model.EnableDistoSketchIntegration; }
@@ -90,7 +90,7 @@ namespace Sketch.MP.Settings.Presenter {
 
 		public bool SpeechRecognitionVisible {
 			// Visibility follows whether the core state reports speech recognition as available.
-			get { return _model.CoreState.IsAvailable( AvailableEnum.leSpeechRecognition ); }
+			get { return _model.CoreState.IsAvailable( AvailableEnum.SpeechRecognitionAllowed ); }
 		}
 
 		public bool EnableTabletPC {

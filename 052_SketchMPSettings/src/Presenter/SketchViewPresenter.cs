@@ -18,10 +18,10 @@ namespace Sketch.MP.Settings.Presenter {
 		}
 
 		//Persistence
-		public void SaveSkData( [NotNull] Interface.Preferences prefs ) {
+		public void SaveSkData( [NotNull] Preferences prefs ) {
 			_model.SaveSkData( prefs );
 		}
-		public void LoadSkData( [NotNull] Interface.Preferences prefs ) {
+		public void LoadSkData( [NotNull] Preferences prefs ) {
 			_model.LoadSkData( prefs );
 		}
 

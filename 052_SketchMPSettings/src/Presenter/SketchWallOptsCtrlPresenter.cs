@@ -22,7 +22,7 @@ namespace Sketch.MP.Settings.Presenter {
 		public Interface.SketchOpts Opts {
 			get { return _model.Opts; }
 		}
-		public Interface.WallConstructionID WallConst {
+		public WallConstructionID WallConst {
 			get { return _model.WallConst; }
 			set {
 				_model.WallConst = value;
@@ -43,7 +43,7 @@ namespace Sketch.MP.Settings.Presenter {
 				OnChange( "FramingFoundationSill" );
 			}
 		}
-		public Interface.FoundationSillID FramingFoundationSillState {
+		public FoundationSillID FramingFoundationSillState {
 			get { return _model.FramingFoundationSillState; }
 			set {
 				_model.FramingFoundationSillState = value;
@@ -57,7 +57,7 @@ namespace Sketch.MP.Settings.Presenter {
 				OnChange( "FramingWallMaterial" );
 			}
 		}
-		public Interface.FramingCenterID FramingWallCenter {
+		public FramingCenterID FramingWallCenter {
 			get { return _model.FramingWallCenter; }
 			set {
 				_model.FramingWallCenter = value;
@@ -71,14 +71,14 @@ namespace Sketch.MP.Settings.Presenter {
 				OnChange( "FramingWallHeaderMaterial" );
 			}
 		}
-		public Interface.TopPlateID FramingWallTopPlates {
+		public TopPlateID FramingWallTopPlates {
 			get { return _model.FramingWallTopPlates; }
 			set {
 				_model.FramingWallTopPlates = value;
 				OnChange( "FramingWallTopPlates" );
 			}
 		}
-		public Interface.FrameWallTrimmerStyleID FramingWallTrimmerStyle {
+		public FrameWallTrimmerStyleID FramingWallTrimmerStyle {
 			get { return _model.FramingWallTrimmerStyle; }
 			set {
 				_model.FramingWallTrimmerStyle = value;
@@ -144,35 +144,35 @@ namespace Sketch.MP.Settings.Presenter {
 		}
 
 		public bool IsFramed {
-			get {return WallConst == Interface.WallConstructionID.kFramed;}
+			get {return WallConst == WallConstructionID.WC_FRAMED;}
 			set {
 				// Only a checked radio button sets the construction; an unchecked one arrives as
 				// false and is ignored, so the button being checked wins.
-				if (value) WallConst = Interface.WallConstructionID.kFramed;
+				if (value) WallConst = WallConstructionID.WC_FRAMED;
 			}
 		}
 		public bool IsConcrete {
-			get {return WallConst == Interface.WallConstructionID.kConcrete;}
+			get {return WallConst == WallConstructionID.WC_CONCRETE;}
 			set {
-				if (value) WallConst =Interface.WallConstructionID.kConcrete;
+				if (value) WallConst =WallConstructionID.WC_CONCRETE;
 			}
 		}
 		public bool IsCMUBlock {
-			get {return WallConst == Interface.WallConstructionID.kCMUBlock;}
+			get {return WallConst == WallConstructionID.WC_CMU;}
 			set {
-				if (value) WallConst = Interface.WallConstructionID.kCMUBlock;
+				if (value) WallConst = WallConstructionID.WC_CMU;
 			}
 		}
 		public bool IsCavity {
-			get {return WallConst == Interface.WallConstructionID.kCavityWall;}
+			get {return WallConst == WallConstructionID.WC_CAVITY;}
 			set {
-				if (value) WallConst = Interface.WallConstructionID.kCavityWall;
+				if (value) WallConst = WallConstructionID.WC_CAVITY;
 			}
 		}
 		public bool IsNone {
-			get {return WallConst == Interface.WallConstructionID.kNone;}
+			get {return WallConst == WallConstructionID.WC_NONE;}
 			set {
-				if (value) WallConst = Interface.WallConstructionID.kNone;
+				if (value) WallConst = WallConstructionID.WC_NONE;
 			}
 		}
 
@@ -209,7 +209,7 @@ namespace Sketch.MP.Settings.Presenter {
 				_model.SelectedTopPlate = value;
 				// Top plate enum values start one above the list position: index 0 stores
 				// TopPlateID 1.
-				FramingWallTopPlates = (Interface.TopPlateID)( SelectedTopPlate + 1 );
+				FramingWallTopPlates = (TopPlateID)( SelectedTopPlate + 1 );
 				OnChange( "SelectedTopPlate" );
 			}
 		}
@@ -265,7 +265,7 @@ namespace Sketch.MP.Settings.Presenter {
 			set {
 				_model.SelectedSillPlateMode = value;
 				// Direct cast: the sill mode list order must match FoundationSillID values.
-				FramingFoundationSillState = (Interface.FoundationSillID)SelectedSillPlateMode;
+				FramingFoundationSillState = (FoundationSillID)SelectedSillPlateMode;
 				OnChange( "SelectedSillPlateMode" );
 			}
 		}
@@ -278,7 +278,7 @@ namespace Sketch.MP.Settings.Presenter {
 				_model.SelectedWallStudCenter = value;
 				// Only two stud centers are offered: index 0 stores FramingCenterID 1 and every
 				// other index stores 3.
-				FramingWallCenter = (Interface.FramingCenterID)( SelectedWallStudCenter == 0 ? 1 : 3 );
+				FramingWallCenter = (FramingCenterID)( SelectedWallStudCenter == 0 ? 1 : 3 );
 				OnChange( "SelectedWallStudCenter" );
 			}
 		}
@@ -290,7 +290,7 @@ namespace Sketch.MP.Settings.Presenter {
 			set {
 				_model.SelectedTrimmerStyle = value;
 				// Direct cast: trimmer list order must match FrameWallTrimmerStyleID values.
-				FramingWallTrimmerStyle = (Interface.FrameWallTrimmerStyleID)SelectedTrimmerStyle;
+				FramingWallTrimmerStyle = (FrameWallTrimmerStyleID)SelectedTrimmerStyle;
 				OnChange( "SelectedTrimmerStyle" );
 			}
 		}
@@ -339,10 +339,10 @@ namespace Sketch.MP.Settings.Presenter {
 				SpinnerIncrement = 127;
 			}
 		}
-		public Interface.IWallConstrOpts GetOpts() {
+		public IWallConstrOpts GetOpts() {
 			return _model.GetOpts();
 		}
-		public void SetFields( Interface.IWallConstrOpts opts ) {
+		public void SetFields( IWallConstrOpts opts ) {
 			_model.SetFields( opts );
 		}
 	}

@@ -177,7 +177,15 @@ namespace Core.Data.Estimation
 		/// No group
 		/// </summary>
 		[System.ComponentModel.Browsable(false)]
-		Count
+		Count,
+		// Named by Sketch.MP.Settings (its HVAC page leaves these sketch surface groupings out of
+		// the room choices); no version of the enum held them.
+		[System.ComponentModel.Browsable(false)]
+		SketchCeiling,
+		[System.ComponentModel.Browsable(false)]
+		SketchFlooring,
+		[System.ComponentModel.Browsable(false)]
+		SketchWall
 	}
 
 	/// <summary>
