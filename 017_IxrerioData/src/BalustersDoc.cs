@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Core.Sys.ScaledXML;
 using Jalterel.Core.Pricelist;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using Jalterel.Core.Project.Sketch;
 
 namespace Ixrerio.Data

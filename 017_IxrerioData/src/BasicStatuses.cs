@@ -16,7 +16,7 @@ namespace Ixrerio.Data
         public static CustomStatusDoc ZeroTotalStatus = new CustomStatusDoc
         {
             StatusLabel = RS.EWD2_ZERO_TOTAL,
-            StatusColorBytes = StatusIndicatorColor.EnumToColorValue(StatusColorEnum.NoTotal)
+            StatusColorBytes = StatusIndicatorColor.EnumToColorValue(StatusColorEnum.ZeroTotal)
         };
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace Ixrerio.Data
         public static CustomStatusDoc AddlInfoStatus = new CustomStatusDoc
         {
             StatusLabel = RS.EWD2_ADDL_INFO_REQ,
-            StatusColorBytes = StatusIndicatorColor.EnumToColorValue(StatusColorEnum.AddlInfoRequired)
+            StatusColorBytes = StatusIndicatorColor.EnumToColorValue(StatusColorEnum.AdditionalInformationRequested)
         };
 
         public static CustomStatusDoc DistributedStatus = new CustomStatusDoc

@@ -7,7 +7,7 @@ namespace Ixrerio.Data
 	/// Cash Settlement Rates Settings
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class CashSettlementRateDoc : UserPreferenceXactDocContained
+	public partial class CashSettlementRateDoc : UserPreferenceXactDocContained
 	{
 		#region Private Members
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("CASH_SETTLEMENT_RATE");
@@ -45,9 +45,9 @@ namespace Ixrerio.Data
 			// Every getter carries the same USER_PREF schema attribute marked for mobile use and
 			// review; a new rate property needs the same attribute to be included.
 			[SchemaMethod(
-				SchemaType = SchemaType.USER_PREF,
-				TypeOfData = TypeOfData.TEXT,
-				Use = SchemaUsage.MOBILE_USE,
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get { return ReadString(ATTR_PROVINCE); }
@@ -61,9 +61,9 @@ namespace Ixrerio.Data
 		public double ExcludingSpecialtyTradesPercent
 		{
 			[SchemaMethod(
-				SchemaType = SchemaType.USER_PREF,
-				TypeOfData = TypeOfData.DOUBLE,
-				Use = SchemaUsage.MOBILE_USE,
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get { return ReadDouble(ATTR_EXCLUDING_SP_TRADES_PCT); }
@@ -73,9 +73,9 @@ namespace Ixrerio.Data
 		public double UniformReductionPercent
 		{
 			[SchemaMethod(
-				SchemaType = SchemaType.USER_PREF,
-				TypeOfData = TypeOfData.DOUBLE,
-				Use = SchemaUsage.MOBILE_USE,
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get { return ReadDouble(ATTR_UNIFORM_RED_PCT); }
@@ -85,9 +85,9 @@ namespace Ixrerio.Data
 		public double PlumbingRate
 		{
 			[SchemaMethod(
-				SchemaType = SchemaType.USER_PREF,
-				TypeOfData = TypeOfData.DOUBLE,
-				Use = SchemaUsage.MOBILE_USE,
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get { return ReadDouble(ATTR_PLM_RATE); }
@@ -97,9 +97,9 @@ namespace Ixrerio.Data
 		public double ElectricalRate
 		{
 			[SchemaMethod(
-				SchemaType = SchemaType.USER_PREF,
-				TypeOfData = TypeOfData.DOUBLE,
-				Use = SchemaUsage.MOBILE_USE,
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get { return ReadDouble(ATTR_ELE_RATE); }
@@ -109,9 +109,9 @@ namespace Ixrerio.Data
 		public double HVCRate
 		{
 			[SchemaMethod(
-				SchemaType = SchemaType.USER_PREF,
-				TypeOfData = TypeOfData.DOUBLE,
-				Use = SchemaUsage.MOBILE_USE,
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get { return ReadDouble(ATTR_HVC_RATE); }

@@ -6,7 +6,7 @@ namespace Ixrerio.Data
 	/// Cash Settlement Rates Settings
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class CashSettlementRatesDoc : UserPreferenceXactDocContainer<CashSettlementRateDoc>
+	public partial class CashSettlementRatesDoc : UserPreferenceXactDocContainer<CashSettlementRateDoc>
 	{
 		#region Private Members
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("CASH_SETTLEMENT_RATES");

@@ -7,7 +7,7 @@ namespace Ixrerio.Data
 	/// This is a doc that stores which addon codes have defaults and what the defaults are
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class CategoryAddonDoc : UserPreferenceXactDocContained
+	public partial class CategoryAddonDoc : UserPreferenceXactDocContained
 	{
 
 		#region Ids
@@ -80,9 +80,9 @@ namespace Ixrerio.Data
 		{
 			// The category code is the entry key; GetKey and GetKeyTags depend on this attribute.
 			[SchemaMethod(
-				SchemaType = SchemaType.USER_PREF,
-				TypeOfData = TypeOfData.TEXT,
-				Use = SchemaUsage.MOBILE_USE,
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -102,9 +102,9 @@ namespace Ixrerio.Data
 			// Addon values are doubles with no range check; they only matter when the matching
 			// UseDefault flag is set.
 			[SchemaMethod(
-				SchemaType = SchemaType.USER_PREF,
-				TypeOfData = TypeOfData.DOUBLE,
-				Use = SchemaUsage.MOBILE_USE,
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -122,9 +122,9 @@ namespace Ixrerio.Data
 		public double Addon2
 		{
 			[SchemaMethod(
-				SchemaType = SchemaType.USER_PREF,
-				TypeOfData = TypeOfData.DOUBLE,
-				Use = SchemaUsage.MOBILE_USE,
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -144,9 +144,9 @@ namespace Ixrerio.Data
 			// Each flag pairs with the addon of the same number: UseDefault1 goes with Addon1,
 			// UseDefault2 with Addon2.
 			[SchemaMethod(
-				SchemaType = SchemaType.USER_PREF,
-				TypeOfData = TypeOfData.BOOL,
-				Use = SchemaUsage.MOBILE_USE,
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -166,9 +166,9 @@ namespace Ixrerio.Data
 		public bool UseDefault2
 		{
 			[SchemaMethod(
-				SchemaType = SchemaType.USER_PREF,
-				TypeOfData = TypeOfData.BOOL,
-				Use = SchemaUsage.MOBILE_USE,
+				SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get

@@ -6,7 +6,7 @@ namespace Ixrerio.Data
 	/// Stores all of the <see cref="CategoryAddonDoc"/> defaults for any category codes that need them
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class CategoryAddonsDoc : UserPreferenceXactDocContainer<CategoryAddonDoc>
+	public partial class CategoryAddonsDoc : UserPreferenceXactDocContainer<CategoryAddonDoc>
 	{
 		#region Ids
 		/// <summary>

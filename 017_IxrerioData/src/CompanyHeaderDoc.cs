@@ -55,14 +55,14 @@ namespace Ixrerio.Data
         [NotNull]
         public string Code
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.AlphaNumeric,  Use =SchemaUsage.Required, RequiresReview=true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,  Use =SchemaUsage.required, RequiresReview=true)]
             get { return ReadString(ATTR_CODE); }
             set { Write(ATTR_CODE, value); }
         }
         [NotNull]
         public string Name
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.AlphaNumeric, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_NAME); }
             set { Write(ATTR_NAME, value); }
         }
@@ -71,20 +71,20 @@ namespace Ixrerio.Data
         {
             // Stored as editor text in a CDATA element instead of an attribute, so it can hold
             // extended multi-line text.
-            [SchemaMethod(SchemaType = SchemaType.Element_CDATA, TypeOfData = TypeOfData.ExtendedText, Recurrance = Recurrance.Optional, RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview=true)]
             get { return ReadEditorText(ATTR_INFO); }
             set { WriteEditorText(ATTR_INFO, value); }
         }
         [NotNull]
         public bool UpdateImageOnly
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, Documentation="ADDED:6-29-12 jdoe 105524 d94748")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, Documentation="ADDED:6-29-12 jdoe 105524 d94748")]
             get { return ReadBool(ATTR_UPDATEIMAGEONLY); }
             set { Write(ATTR_UPDATEIMAGEONLY, value); }
         }
         public byte[] Image
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.AlphaNumeric, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadByteArray(ATTR_IMAGE); }
             // Image is written through the graphic writer and tagged as an external-file
             // attribute, so the bytes are kept outside the element.

@@ -1,5 +1,4 @@
 using Core.Sys;
-using Core.Sys.XactDocAssist;
 
 namespace Ixrerio.Data
 {
@@ -7,7 +6,7 @@ namespace Ixrerio.Data
     /// Container of cause-of-loss description elements. CoverageOptionsDoc walks it to build its
     /// per-culture cause-of-loss cache.
     /// </summary>
-    public class CoverageCauseOfLossDescsDoc : XactDocContainer<CoverageCauseOfLossDescDoc>
+    public partial class CoverageCauseOfLossDescsDoc : XactDocContainer<CoverageCauseOfLossDescDoc>
     {
         public CoverageCauseOfLossDescsDoc() : base(TAG_NAME) { }
         public CoverageCauseOfLossDescsDoc (CoverageCauseOfLossDescsDoc peer) : base(peer) { }
@@ -25,7 +24,7 @@ namespace Ixrerio.Data
     /// Describes one cause of loss. It has a default desc, used when no child language entry
     /// matches the requested culture, plus the per-culture entries.
     /// </summary>
-    public class CoverageCauseOfLossDescDoc : XactDocContainer<LanguageDescription>
+    public partial class CoverageCauseOfLossDescDoc : XactDocContainer<LanguageDescription>
     {
         public CoverageCauseOfLossDescDoc() : base(TAG_NAME) { }
         public CoverageCauseOfLossDescDoc (CoverageCauseOfLossDescDoc peer) : base(peer) { }

@@ -1,5 +1,4 @@
 using Core.Sys;
-using Core.Sys.XactDocAssist;
 
 namespace Ixrerio.Data
 {
@@ -7,7 +6,7 @@ namespace Ixrerio.Data
     /// Container of coverage code description elements. CoverageOptionsDoc walks it to build its
     /// per-culture coverage code cache.
     /// </summary>
-    public class CoverageCodeDescsDoc : XactDocContainer<CoverageCodeDescDoc>
+    public partial class CoverageCodeDescsDoc : XactDocContainer<CoverageCodeDescDoc>
     {
         public CoverageCodeDescsDoc() : base(TAG_NAME) { }
         public CoverageCodeDescsDoc (CoverageCodeDescsDoc peer) : base(peer) { }
@@ -25,7 +24,7 @@ namespace Ixrerio.Data
     /// Describes one coverage code. It has a default desc, used when no child language entry
     /// matches the requested culture, plus the per-culture entries.
     /// </summary>
-    public class CoverageCodeDescDoc : XactDocContainer<LanguageDescription>
+    public partial class CoverageCodeDescDoc : XactDocContainer<LanguageDescription>
     {
         public CoverageCodeDescDoc() : base(TAG_NAME) { }
         public CoverageCodeDescDoc (CoverageCodeDescDoc peer) : base(peer) { }

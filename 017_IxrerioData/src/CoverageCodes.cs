@@ -1,5 +1,4 @@
 using Core.Sys;
-using Core.Sys.XactDocAssist;
 
 namespace Ixrerio.Data
 {
@@ -7,7 +6,7 @@ namespace Ixrerio.Data
     /// Top of the coverage hierarchy. It contains coverage codes, each coverage code contains
     /// causes of loss, and each cause of loss contains comment codes.
     /// </summary>
-    public class CoverageCodesDoc : XactDocContainer<CoverageCodeDoc>
+    public partial class CoverageCodesDoc : XactDocContainer<CoverageCodeDoc>
     {
         public CoverageCodesDoc() : base(TAG_NAME) { }
         public CoverageCodesDoc (CoverageCodesDoc peer) : base(peer) { }
@@ -24,7 +23,7 @@ namespace Ixrerio.Data
     /// <summary>
     /// One coverage code and the causes of loss allowed under it.
     /// </summary>
-    public class CoverageCodeDoc : XactDocContainer<CoverageCauseOfLossDoc>
+    public partial class CoverageCodeDoc : XactDocContainer<CoverageCauseOfLossDoc>
     {
         public CoverageCodeDoc() : base(TAG_NAME) { }
         public CoverageCodeDoc (CoverageCodeDoc peer) : base(peer) { }
@@ -65,7 +64,7 @@ namespace Ixrerio.Data
     /// <summary>
     /// One cause of loss under a coverage code, holding the comment codes allowed for it.
     /// </summary>
-    public class CoverageCauseOfLossDoc : XactDocContainer<CoverageCommentCodeDoc>
+    public partial class CoverageCauseOfLossDoc : XactDocContainer<CoverageCommentCodeDoc>
     {
         public CoverageCauseOfLossDoc() : base(TAG_NAME) { }
         public CoverageCauseOfLossDoc (CoverageCauseOfLossDoc peer) : base(peer) { }

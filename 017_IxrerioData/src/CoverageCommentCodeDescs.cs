@@ -1,5 +1,4 @@
 using Core.Sys;
-using Core.Sys.XactDocAssist;
 
 namespace Ixrerio.Data
 {
@@ -7,7 +6,7 @@ namespace Ixrerio.Data
     /// Container of comment code description elements. CoverageOptionsDoc walks it to build its
     /// per-culture comment code cache.
     /// </summary>
-    public class CoverageCommentCodeDescsDoc : XactDocContainer<CoverageCommentCodeDescDoc>
+    public partial class CoverageCommentCodeDescsDoc : XactDocContainer<CoverageCommentCodeDescDoc>
     {
         public CoverageCommentCodeDescsDoc() : base(TAG_NAME) { }
         public CoverageCommentCodeDescsDoc (CoverageCommentCodeDescsDoc peer) : base(peer) { }
@@ -25,7 +24,7 @@ namespace Ixrerio.Data
     /// Describes one comment code. It has a default desc, used when no child language entry matches
     /// the requested culture, plus the per-culture entries.
     /// </summary>
-    public class CoverageCommentCodeDescDoc : XactDocContainer<LanguageDescription>
+    public partial class CoverageCommentCodeDescDoc : XactDocContainer<LanguageDescription>
     {
         public CoverageCommentCodeDescDoc() : base(TAG_NAME) { }
         public CoverageCommentCodeDescDoc (CoverageCommentCodeDescDoc peer) : base(peer) { }

@@ -6,7 +6,7 @@ namespace Ixrerio.Data
 	/// Container whose children are CoverageReasonCodeDoc elements; the element itself carries its
 	/// own code attribute.
 	/// </summary>
-	public class CoverageCommentCodeDoc : XactDocContainer<CoverageReasonCodeDoc>
+	public partial class CoverageCommentCodeDoc : XactDocContainer<CoverageReasonCodeDoc>
 	{
 		public CoverageCommentCodeDoc()
 			: base(TAG_NAME)

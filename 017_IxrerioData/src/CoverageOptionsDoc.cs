@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Core.Sys;
-using Core.Sys.XactDocAssist;
 
 namespace Ixrerio.Data
 {

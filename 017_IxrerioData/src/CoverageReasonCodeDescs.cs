@@ -1,5 +1,4 @@
 using Core.Sys;
-using Core.Sys.XactDocAssist;
 
 namespace Ixrerio.Data
 {
@@ -7,7 +6,7 @@ namespace Ixrerio.Data
     /// Container of reason code description elements. CoverageOptionsDoc walks it to build its
     /// per-culture reason code cache.
     /// </summary>
-    public class CoverageReasonCodeDescsDoc : XactDocContainer<CoverageReasonCodeDescDoc>
+    public partial class CoverageReasonCodeDescsDoc : XactDocContainer<CoverageReasonCodeDescDoc>
     {
         public CoverageReasonCodeDescsDoc() : base(TAG_NAME) { }
         public CoverageReasonCodeDescsDoc (CoverageReasonCodeDescsDoc peer) : base(peer) { }
@@ -25,7 +24,7 @@ namespace Ixrerio.Data
     /// Describes one reason code. It has a default desc, used when no child language entry matches
     /// the requested culture, plus the per-culture entries.
     /// </summary>
-    public class CoverageReasonCodeDescDoc : XactDocContainer<LanguageDescription>
+    public partial class CoverageReasonCodeDescDoc : XactDocContainer<LanguageDescription>
     {
         public CoverageReasonCodeDescDoc() : base(TAG_NAME) { }
         public CoverageReasonCodeDescDoc (CoverageReasonCodeDescDoc peer) : base(peer) { }

@@ -5,7 +5,7 @@ namespace Ixrerio.Data
 	/// <summary>
 	/// Single reason code element, held inside a comment code or default set container.
 	/// </summary>
-	public class CoverageReasonCodeDoc : XactDocContained
+	public partial class CoverageReasonCodeDoc : XactDocContained
 	{
 		public CoverageReasonCodeDoc()
 			: base(TAG_NAME)

@@ -105,7 +105,7 @@ namespace Ixrerio.Data
                 // prefix leaves the ticks; an ID that is empty or lacks numeric ticks after the
                 // prefix throws here.
                 DateTime myTime = new DateTime(Convert.ToInt64(tickString.Substring(IDPrefix.Length)));
-                return new XWDateTime(myTime, SaveFormat.SaveString);
+                return new XWDateTime(myTime, SaveFormat.DateTime);
             }
 
             set
@@ -126,7 +126,7 @@ namespace Ixrerio.Data
             {
                 // The end time is stored as bare ticks with no prefix, unlike the event ID.
                 DateTime myTime = new DateTime(Convert.ToInt64(EndTimeTickString));
-                return new XWDateTime(myTime, SaveFormat.SaveString);
+                return new XWDateTime(myTime, SaveFormat.DateTime);
             }
 
             set
@@ -147,10 +147,10 @@ namespace Ixrerio.Data
                 // An empty original ID means the event was never edited; it reports tick zero,
                 // which IsSameAs reads as empty.
                 if (tickString.Length == 0)
-                    return new XWDateTime(new DateTime(0L), SaveFormat.SaveString);
+                    return new XWDateTime(new DateTime(0L), SaveFormat.DateTime);
 
                 DateTime myTime = new DateTime(Convert.ToInt64(tickString.Substring(IDPrefix.Length)));
-                return new XWDateTime(myTime, SaveFormat.SaveString);
+                return new XWDateTime(myTime, SaveFormat.DateTime);
             }
 
             set

@@ -1,5 +1,4 @@
 using Core.Sys;
-using Core.Sys.XactDocAssist;
 
 namespace Ixrerio.Data
 {
@@ -7,7 +6,7 @@ namespace Ixrerio.Data
     /// Comment codes held directly under the options document rather than under a particular cause
     /// of loss. It uses the same element type as the comment codes nested under causes of loss.
     /// </summary>
-    public class DefaultSetOfCommentCodesDoc : XactDocContainer<CoverageCommentCodeDoc>
+    public partial class DefaultSetOfCommentCodesDoc : XactDocContainer<CoverageCommentCodeDoc>
     {
         public DefaultSetOfCommentCodesDoc() : base(TAG_NAME) { }
         public DefaultSetOfCommentCodesDoc (DefaultSetOfCommentCodesDoc peer) : base(peer) { }

@@ -5,7 +5,7 @@ namespace Ixrerio.Data
 	/// <summary>
 	/// Container of CoverageReasonCodeDoc children with no attributes of its own beyond the tag.
 	/// </summary>
-	public class DefaultSetOfReasonCodesDoc : XactDocContainer<CoverageReasonCodeDoc>
+	public partial class DefaultSetOfReasonCodesDoc : XactDocContainer<CoverageReasonCodeDoc>
 	{
 		public DefaultSetOfReasonCodesDoc()
 			: base(TAG_NAME)

@@ -31,7 +31,7 @@ namespace Ixrerio.Data
                 case DeprecUse.New:
                     return RS.DEPREC_USE_NEW;
 
-                case DeprecUse.InsuranceReplaced:
+                case DeprecUse.InsReplaced:
                     return  RS.DEPREC_USE_INS_REPLACED;
                 default:
                     return RS.DEPREC_USE_NORMAL;
@@ -44,7 +44,7 @@ namespace Ixrerio.Data
         public static double GetFactor(DeprecUse use)
         {
             // Light and Heavy scale by 0.6 and 1.4, so an item depreciating 10% under Normal gives
-            // 6% or 14%; New and InsuranceReplaced give no depreciation.
+            // 6% or 14%; New and InsReplaced give no depreciation.
             switch(use)
             { 
                 case DeprecUse.Light:
@@ -56,7 +56,7 @@ namespace Ixrerio.Data
                 case DeprecUse.New:
                     return 0d;
 
-                case DeprecUse.InsuranceReplaced:
+                case DeprecUse.InsReplaced:
                     return 0d;
             }
 
@@ -82,7 +82,7 @@ namespace Ixrerio.Data
                 return DeprecUse.New;
 
             if (use == RS.DEPREC_USE_INS_REPLACED)
-                return DeprecUse.InsuranceReplaced;
+                return DeprecUse.InsReplaced;
 
             if (use == RS.DEPREC_USE_NORMAL)
                 return DeprecUse.Normal;

@@ -1,8 +1,4 @@
 using System;
-using Sys;
-using Sys.Data;
-using Fendanex.DataCore.Binding;
-using Fendanex.DataCore.Inspectors;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;

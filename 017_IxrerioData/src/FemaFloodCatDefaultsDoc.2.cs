@@ -1,5 +1,5 @@
 using Core.Data;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using System;
 using Jalterel.Core.Project;
 

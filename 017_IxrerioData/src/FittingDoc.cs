@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Sketch;
 

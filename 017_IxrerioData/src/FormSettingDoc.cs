@@ -1,5 +1,5 @@
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Forms;
 
@@ -23,7 +23,7 @@ namespace Ixrerio.Data
         /// Null when the attribute is absent, so callers can tell "no limit given" from a stated
         /// value.
         /// </summary>
-        public int? MaxAllowed => ReadNullableInt(ATTR_MAX_ALLOWED);
+        public int? MaxAllowed => ReadInt(ATTR_MAX_ALLOWED, out int maxAllowed) ? maxAllowed : (int?)null;
 
         /// <summary>
         /// Null means the setting does not say, which is distinct from an explicit false.

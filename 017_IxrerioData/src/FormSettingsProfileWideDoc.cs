@@ -1,7 +1,7 @@
 using Jalterel.Core.Pricelist;
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using System.Collections.Generic;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Forms;

@@ -61,7 +61,7 @@ namespace Ixrerio.Data
     /// Sets the guid attribute.
     /// </summary>
     public string Guid {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.required, RequiresReview = true )]
       get => ReadString( ATTR_GUID );
       set => Write( ATTR_GUID, value );
     }
@@ -70,7 +70,7 @@ namespace Ixrerio.Data
     /// Sets the project id attribute.
     /// </summary>
     public string ProjectID {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.required, RequiresReview = true )]
       get => ReadString( ATTR_PROJECT_ID );
       set => Write( ATTR_PROJECT_ID, value );
     }
@@ -79,7 +79,7 @@ namespace Ixrerio.Data
     /// Sets the project name attribute.
     /// </summary>
     public string ProjectName {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.required, RequiresReview = true )]
       get => ReadString( ATTR_PROJECT_NAME );
       set => Write( ATTR_PROJECT_NAME, value );
     }
@@ -88,7 +88,7 @@ namespace Ixrerio.Data
     /// Sets the MFN attribute.
     /// </summary>
     public string Mfn {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.required, RequiresReview = true )]
       get => ReadString( ATTR_MFN );
       set => Write( ATTR_MFN, value );
     }
@@ -97,7 +97,7 @@ namespace Ixrerio.Data
     /// Sets the vendor id attribute.
     /// </summary>
     public string VendorID {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.required, RequiresReview = true )]
       get => ReadString( ATTR_VENDOR_ID );
       set => Write( ATTR_VENDOR_ID, value );
     }
@@ -107,7 +107,7 @@ namespace Ixrerio.Data
     /// </summary>
     public string RecipientsXM8UserId {
       // Unlike the other attributes here, this one is not marked RequiresReview.
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Required )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.required )]
       get => ReadString( ATTR_RECIPIENT_USER_ID );
       set => Write( ATTR_RECIPIENT_USER_ID, value );
     }
@@ -116,7 +116,7 @@ namespace Ixrerio.Data
     /// Sets the sender XNA attribute.
     /// </summary>
     public string SenderXNA {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.required, RequiresReview = true )]
       get => ReadString( ATTR_SENDER_XNA );
       set => Write( ATTR_SENDER_XNA, value );
     }
@@ -125,7 +125,7 @@ namespace Ixrerio.Data
     /// Sets the carrier ID attribute.
     /// </summary>
     public string CarrierID {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.required, RequiresReview = true )]
       get => ReadString( ATTR_CARRIER_ID );
       set => Write( ATTR_CARRIER_ID, value );
     }
@@ -135,7 +135,7 @@ namespace Ixrerio.Data
     /// </summary>
     public string CarrierName
     {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Required, RequiresReview=true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.required, RequiresReview=true )]
       get => ReadString( ATTR_CARRIER_NAME );
       set => Write( ATTR_CARRIER_NAME, value );
     }
@@ -144,7 +144,7 @@ namespace Ixrerio.Data
     /// Sets the vendor name attribute.
     /// </summary>
     public string VendorName {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.required, RequiresReview = true )]
       get => ReadString( ATTR_VENDOR_NAME );
       set => Write( ATTR_VENDOR_NAME, value );
     }
@@ -153,7 +153,7 @@ namespace Ixrerio.Data
     /// Sets the jalterel version attribute.
     /// </summary>
     public string JalterelVersion {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.required, RequiresReview = true )]
       get => ReadString( ATTR_JALTEREL_VERSION );
       set => Write( ATTR_JALTEREL_VERSION, value );
     }
@@ -163,7 +163,7 @@ namespace Ixrerio.Data
     /// </summary>
     public XWDateTime Date {
       // The schema types this as DATETIME rather than DATE, so a time of day is part of the value.
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.DATETIME, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_XWDateTime, Use = Core.Sys.SchemaUsage.required, RequiresReview = true )]
       get => ReadDateTime( ATTR_DATE_TIME );
       set => Write( ATTR_DATE_TIME, value );
     }

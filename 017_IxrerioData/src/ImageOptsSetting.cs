@@ -52,7 +52,7 @@ namespace Ixrerio.Data
 		{
 			// Marked optional, so a document may lack this value; the getter then returns whatever
 			// ReadInt yields for a missing attribute.
-			[SchemaMethod(TypeOfData=TypeOfData.Int, SchemaType=SchemaType.ELEMENT, Use=SchemaUsage.OPTIONAL, RequiresReview=true)]
+			[SchemaMethod(TypeOfData=TypeOfData.type_integer, SchemaType=SchemaType.Element, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadInt(ATTR_IMG_NUM_PER_PAGE); }
 			// No range check is made here, so zero or negative counts are stored as given.
 			set { Write(ATTR_IMG_NUM_PER_PAGE, value); }
@@ -63,7 +63,7 @@ namespace Ixrerio.Data
 		{
 			// ImageDetail is the only flag given a default, so on a new element the other flags
 			// read as absent until written.
-			[SchemaMethod(TypeOfData=TypeOfData.Bool, SchemaType=SchemaType.ELEMENT, Use=SchemaUsage.OPTIONAL, RequiresReview=true)]
+			[SchemaMethod(TypeOfData=TypeOfData.type_xbool, SchemaType=SchemaType.Element, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_IMG_DETAIL); }
 			set { Write(ATTR_IMG_DETAIL, value); }
 		}
@@ -72,7 +72,7 @@ namespace Ixrerio.Data
 		public bool ImageDetailOnSeparatedPage
 		{
 			// Stored independently of ImageDetail; nothing here ties the two flags together.
-			[SchemaMethod(TypeOfData=TypeOfData.Bool, SchemaType=SchemaType.ELEMENT, Use=SchemaUsage.OPTIONAL, RequiresReview=true)]
+			[SchemaMethod(TypeOfData=TypeOfData.type_xbool, SchemaType=SchemaType.Element, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_IMG_DETAIL_ON_SEP_PAGE); }
 			set { Write(ATTR_IMG_DETAIL_ON_SEP_PAGE, value); }
 		}
@@ -80,7 +80,7 @@ namespace Ixrerio.Data
 		/// <summary>Get/Set the flag indicating if annotations should be printed when printing an image</summary>
 		public bool PrintAnnotations
 		{
-			[SchemaMethod(TypeOfData=TypeOfData.Bool, SchemaType=SchemaType.ELEMENT, Use=SchemaUsage.OPTIONAL, RequiresReview=true)]
+			[SchemaMethod(TypeOfData=TypeOfData.type_xbool, SchemaType=SchemaType.Element, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_PRINT_ANNOTATIONS); }
 			set { Write(ATTR_PRINT_ANNOTATIONS, value); }
 		}
@@ -88,7 +88,7 @@ namespace Ixrerio.Data
 		/// <summary>Get/Set the image layout tag</summary>
 		public string ImageLayout
 		{
-			[SchemaMethod(TypeOfData=TypeOfData.String, SchemaType=SchemaType.ELEMENT, Use=SchemaUsage.OPTIONAL, RequiresReview=true)]
+			[SchemaMethod(TypeOfData=TypeOfData.type_string, SchemaType=SchemaType.Element, Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_IMG_LAYOUT); }
 			// Null or any string is passed straight to Write without validation.
 			set { Write(ATTR_IMG_LAYOUT, value); }

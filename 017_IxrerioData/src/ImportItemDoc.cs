@@ -2,7 +2,6 @@ using Core.Sys;
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
 using Core.Sys.XactDocs;
-using Core.Busi;
 
 namespace Ixrerio.Data
 {
@@ -63,8 +62,8 @@ namespace Ixrerio.Data
 
 		public string Structure
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_STRUCTURE );
@@ -77,8 +76,8 @@ namespace Ixrerio.Data
 
 		public string Level
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_LEVEL );
@@ -91,8 +90,8 @@ namespace Ixrerio.Data
 
 		public string Room
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_ROOM );
@@ -105,8 +104,8 @@ namespace Ixrerio.Data
 
 		public string Cat
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Always, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.required, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_CAT );
@@ -119,8 +118,8 @@ namespace Ixrerio.Data
 
 		public string Sel
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Always, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.required, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_SEL );
@@ -133,8 +132,8 @@ namespace Ixrerio.Data
 
 		public string Act
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_ACT );
@@ -147,8 +146,8 @@ namespace Ixrerio.Data
 
 		public string Desc
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_DESC );
@@ -161,8 +160,8 @@ namespace Ixrerio.Data
 
 		public string Calc
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_CALC );
@@ -175,8 +174,8 @@ namespace Ixrerio.Data
 
 		public string Unit
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_UNIT );
@@ -193,8 +192,8 @@ namespace Ixrerio.Data
 		/// </summary>
 		public double Discount
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.Double,
-			               Use = SchemaUsage.Elsewhere )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+			               Use = SchemaUsage.optional )]
 			get
 			{
 				return ReadDouble( ATTR_DISCOUNT );
@@ -207,8 +206,8 @@ namespace Ixrerio.Data
 
 		public string DepType
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true)]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadString( ATTR_DEPR_TYPE );
@@ -221,8 +220,8 @@ namespace Ixrerio.Data
 
 		public double Age
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.Double,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_AGE );
@@ -235,8 +234,8 @@ namespace Ixrerio.Data
 
 		public string Dep
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_DEP );
@@ -253,8 +252,8 @@ namespace Ixrerio.Data
 		/// </summary>
 		public int DepCondition
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.Int,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadInt( ATTR_DEP_USE );
@@ -270,8 +269,8 @@ namespace Ixrerio.Data
 		/// </summary>
 		public bool CodeUpgrade
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.Int,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadBool( ATTR_CODE_UPGRADE );
@@ -288,8 +287,8 @@ namespace Ixrerio.Data
 		/// </summary>
 		public bool Recoverable
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.Int,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				if ( ! AttributeExists( ATTR_RECOVERABLE ) )
@@ -310,8 +309,8 @@ namespace Ixrerio.Data
 		/// </summary>
 		public bool PaidWhenIncurred
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.Int,
-					Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+					Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadBool( ATTR_PAID_WHEN_INCURRED );

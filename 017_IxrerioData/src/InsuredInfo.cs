@@ -53,7 +53,7 @@ namespace Ixrerio.Data
     /// Sets the name attribute
     /// </summary>
     public string Name {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.required, RequiresReview = true )]
       get => ReadString( TAG_CONTACT_NAME );
       set => Write( TAG_CONTACT_NAME, value );
     }
@@ -62,7 +62,7 @@ namespace Ixrerio.Data
     /// Gets or sets the home phone number attribute.
     /// </summary>
     public string HomePhone {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( TAG_HOME_PHONE );
       set => Write( TAG_HOME_PHONE, value );
     }
@@ -71,7 +71,7 @@ namespace Ixrerio.Data
     /// Gets or sets the cell phone number attribute.
     /// </summary>
     public string CellPhone {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( TAG_CELL_PHONE );
       set => Write( TAG_CELL_PHONE, value );
     }
@@ -80,7 +80,7 @@ namespace Ixrerio.Data
     /// Gets or sets the business phone number attribute.
     /// </summary>
     public string BusinessPhone {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( TAG_BUSINESS_PHONE );
       set => Write( TAG_BUSINESS_PHONE, value );
     }
@@ -156,7 +156,7 @@ namespace Ixrerio.Data
     /// Sets the street 1 attribute.
     /// </summary>
     public string Street1 {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( ATTR_STREET1 );
       set => Write( ATTR_STREET1, value );
     }
@@ -165,7 +165,7 @@ namespace Ixrerio.Data
     /// Sets the street 2 attribute.
     /// </summary>
     public string Street2 {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( ATTR_STREET2 );
       set => Write( ATTR_STREET2, value );
     }
@@ -174,7 +174,7 @@ namespace Ixrerio.Data
     /// Sets the street 3 attribute.
     /// </summary>
     public string Street3 {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( ATTR_STREET3 );
       set => Write( ATTR_STREET3, value );
     }
@@ -183,7 +183,7 @@ namespace Ixrerio.Data
     /// Sets the city attribute.
     /// </summary>
     public string City {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( ATTR_CITY );
       set => Write( ATTR_CITY, value );
     }
@@ -192,7 +192,7 @@ namespace Ixrerio.Data
     /// Sets the state attribute.
     /// </summary>
     public string State {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( ATTR_STATE );
       set => Write( ATTR_STATE, value );
     }
@@ -201,7 +201,7 @@ namespace Ixrerio.Data
     /// Sets the postal attribute.
     /// </summary>
     public string Postal {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( ATTR_POSTAL );
       set => Write( ATTR_POSTAL, value );
     }
@@ -210,7 +210,7 @@ namespace Ixrerio.Data
     /// Sets the country attribute.
     /// </summary>
     public string Country {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( ATTR_COUNTRY );
       set => Write( ATTR_COUNTRY, value );
     }
@@ -221,7 +221,7 @@ namespace Ixrerio.Data
     public double Latitude {
       // Declared as STRING in the schema although the value is a double, so the text form comes
       // from Write's double formatting.
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadDouble( ATTR_LATITUDE );
       // When the attribute is absent, the getter gives ReadDouble's default.
       set => Write( ATTR_LATITUDE, value );
@@ -231,7 +231,7 @@ namespace Ixrerio.Data
     /// Gets or sets the Longitude of Address.
     /// </summary>
     public double Longitude {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadDouble( ATTR_LONGITUDE );
       set => Write( ATTR_LONGITUDE, value );
     }

@@ -73,7 +73,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public string PrefixReplace
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_LIN_PREFIX_REPLACE);
@@ -89,7 +89,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public string PrefixRemove
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_LIN_PREFIX_REMOVE);
@@ -105,7 +105,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public string PrefixRAndR
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_LIN_PREFIX_REPLACE_AND_REMOVE);
@@ -121,7 +121,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public string PrefixDAndR
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_LIN_PREFIX_DETACH_AND_RESET);
@@ -137,7 +137,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public string PrefixMaterialOnly
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_LIN_PREFIX_MATERIAL_ONLY);
@@ -153,7 +153,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public string PrefixInstallOnly
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_LIN_PREFIX_INSTALL_ONLY);
@@ -169,7 +169,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public string PrefixRepair
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_LIN_PREFIX_REPAIR);

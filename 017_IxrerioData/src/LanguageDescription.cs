@@ -1,5 +1,4 @@
 using Core.Sys;
-using Core.Sys.XactDocAssist;
 
 namespace Ixrerio.Data
 {
@@ -7,7 +6,7 @@ namespace Ixrerio.Data
     /// One localized text entry: a culture name and its description. Coverage description elements
     /// hold a list of these.
     /// </summary>
-    public class LanguageDescription : XactDocContained
+    public partial class LanguageDescription : XactDocContained
     {
         public LanguageDescription() : base(TAG_NAME) { }
         public LanguageDescription (LanguageDescription peer) : base(peer) { }

@@ -116,7 +116,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public CountryType LastUsedCountry
 		{
-			[SchemaMethod(Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Code, SchemaType = SchemaType.AttributeOnly, RequiresReview = true)]
+			[SchemaMethod(Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_enumeration, SchemaType = SchemaType.Attribute, RequiresReview = true)]
 			get { return ( base.ReadCountry ( ATTR_LAST_USED_COUNTRY )); }
 			set { base.Write ( ATTR_LAST_USED_COUNTRY, value ); }
 		}

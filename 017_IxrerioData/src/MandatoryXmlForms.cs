@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using Core.Sys.NoRes;
 
 namespace Ixrerio.Data

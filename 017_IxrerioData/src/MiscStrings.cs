@@ -3,7 +3,7 @@ using Core.Data;
 using Core.Data.Estimation;
 using Ixrerio.Data.Res;
 using Core.Sys;
-using Core.Sys.NumberFormats;
+using static Core.Sys.NumberFormats;
 
 namespace Ixrerio.Data
 {
@@ -33,17 +33,17 @@ namespace Ixrerio.Data
 		#region methods
 
 		/// <summary>
-		/// Percent gives the value with no decimals plus the number-format percent symbol. Value
+		/// Percent gives the value with no decimals plus the number-format percent symbol. Amount
 		/// gives a currency string in the current culture. Any other type shows the age with no
 		/// decimals, then the localized years word, then the use.
 		/// </summary>
 		public static string GetDepreciationString(double depreciation, double age, DeprecType deprecType, DeprecUse use)
 		{
-			if (deprecType == DeprecType.percent)
+			if (deprecType == DeprecType.Percent)
 			{
 				return ( $"{depreciation:F0}{NumFmt.PercentSymbol}" );
 			}
-			else if (deprecType == DeprecType.value)
+			else if (deprecType == DeprecType.Amount)
 			{
 				return ( $"{depreciation:C}" );
 			}
@@ -77,7 +77,7 @@ namespace Ixrerio.Data
 		{ 
 			get 
 			{ 
-				if( BuildType.Product == BuildProductEnum.Remodeling )
+				if( BuildType.Product == BuildProductEnum.Remodelers )
 				{
 					return PLDefaultGraphicNameForRemodelers;
 				}

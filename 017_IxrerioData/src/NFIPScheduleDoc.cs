@@ -27,9 +27,9 @@ namespace Ixrerio.Data
 		public double UpperLimit
 		{
 			[SchemaMethod(
-						   SchemaType			= SchemaType.AttributeOnly
-						 , TypeOfData			= TypeOfData.DollarAmount
-						 , Use					= SchemaUsage.Mandatory
+						   SchemaType			= SchemaType.Attribute
+						 , TypeOfData			= TypeOfData.type_double
+						 , Use					= SchemaUsage.required
 						 , RequiresReview		= true
 						 , Documentation		= "ADDED: 2 Oct 2013; devuser; XMD-156"
 						  )]
@@ -40,9 +40,9 @@ namespace Ixrerio.Data
 		public double MinimumFee
 		{
 			[SchemaMethod(
-						   SchemaType			= SchemaType.AttributeOnly
-						 , TypeOfData			= TypeOfData.DollarAmount
-						 , Use					= SchemaUsage.Mandatory
+						   SchemaType			= SchemaType.Attribute
+						 , TypeOfData			= TypeOfData.type_double
+						 , Use					= SchemaUsage.required
 						 , RequiresReview		= true
 						 , Documentation		= "ADDED: 2 Oct 2013; devuser; XMD-156"
 						  )]
@@ -53,9 +53,9 @@ namespace Ixrerio.Data
 		public double Percent
 		{
 			[SchemaMethod(
-						   SchemaType			= SchemaType.AttributeOnly
-						 , TypeOfData			= TypeOfData.DollarAmount
-						 , Use					= SchemaUsage.Optional
+						   SchemaType			= SchemaType.Attribute
+						 , TypeOfData			= TypeOfData.type_double
+						 , Use					= SchemaUsage.optional
 						 , RequiresReview		= true
 						 , Documentation		= "ADDED: 2 Oct 2013; devuser; XMD-156"
 						  )]
@@ -150,9 +150,9 @@ namespace Ixrerio.Data
 		public XWDateTime StartDate
 		{
 			[SchemaMethod(
-						   SchemaType			= SchemaType.AttributeOnly
-						 , TypeOfData			= TypeOfData.DateTime
-						 , Use					= SchemaUsage.Mandatory
+						   SchemaType			= SchemaType.Attribute
+						 , TypeOfData			= TypeOfData.type_XWDateTime
+						 , Use					= SchemaUsage.required
 						 , RequiresReview		= true
 						 , Documentation		= "ADDED: 2 Oct 2013; devuser; XMD-156"
 						  )]
@@ -163,9 +163,9 @@ namespace Ixrerio.Data
 		public double ErroneousAssignmentFee
 		{
 			[SchemaMethod(
-						   SchemaType			= SchemaType.AttributeOnly
-						 , TypeOfData			= TypeOfData.DollarAmount
-						 , Use					= SchemaUsage.Mandatory
+						   SchemaType			= SchemaType.Attribute
+						 , TypeOfData			= TypeOfData.type_double
+						 , Use					= SchemaUsage.required
 						 , RequiresReview		= true
 						 , Documentation		= "ADDED: 2 Oct 2013; devuser; XMD-156"
 						  )]
@@ -176,9 +176,9 @@ namespace Ixrerio.Data
 		public double ClosedWithoutPaymentFee
 		{
 			[SchemaMethod(
-						   SchemaType			= SchemaType.AttributeOnly
-						 , TypeOfData			= TypeOfData.DollarAmount
-						 , Use					= SchemaUsage.Mandatory
+						   SchemaType			= SchemaType.Attribute
+						 , TypeOfData			= TypeOfData.type_double
+						 , Use					= SchemaUsage.required
 						 , RequiresReview		= true
 						 , Documentation		= "ADDED: 2 Oct 2013; devuser; XMD-156"
 						  )]
@@ -202,8 +202,8 @@ namespace Ixrerio.Data
 		public NFIPScheduleLinesDoc ScheduleLines
 		{
 			[SchemaMethod(
-							SchemaType			= SchemaType.NestedXactDoc
-						  , Recurrance			= Recurrance.Multiple
+							SchemaType			= SchemaType.Element
+						  , Recurrance			= Recurrance.ZeroToMany
 						  , RequiresReview		= true
 						  , Documentation		= "ADDED: 2 Oct 2013; devuser; XMD-156"
 						  )]

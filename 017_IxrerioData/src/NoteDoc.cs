@@ -34,8 +34,8 @@ namespace Ixrerio.Data
 
 		public string Structure
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_STRUCTURE );
@@ -48,8 +48,8 @@ namespace Ixrerio.Data
 
 		public string Level
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_LEVEL );
@@ -62,8 +62,8 @@ namespace Ixrerio.Data
 
 		public string Room
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_ROOM );
@@ -76,8 +76,8 @@ namespace Ixrerio.Data
 
 		public string Text
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_TEXT );
@@ -94,8 +94,8 @@ namespace Ixrerio.Data
 		/// </summary>
 		public bool InternalNote
 		{
-			[SchemaMethod(SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.Bool,
-				Use = SchemaUsage.Elsewhere, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_INTERNAL_NOTE);

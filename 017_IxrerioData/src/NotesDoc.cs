@@ -1,6 +1,5 @@
 using Core.Sys;
 using Core.Sys.NoRes;
-using Core.Sys.XactDocs;
 using Core.Sys.ScaledXML;
 
 namespace Ixrerio.Data

@@ -52,7 +52,7 @@ namespace Ixrerio.Data
             get
             {
                 bool isFromXC = false;
-                ReadBool(ATTR_IS_FROM_XC, ref isFromXC);
+                ReadBool(ATTR_IS_FROM_XC, out isFromXC);
                 return isFromXC;
             }
             set { Write(ATTR_IS_FROM_XC, value); }
@@ -224,7 +224,7 @@ namespace Ixrerio.Data
             get
             {
                 bool isInternal = false;
-                ReadBool(ATTR_INTERNAL, ref isInternal);
+                ReadBool(ATTR_INTERNAL, out isInternal);
                 return isInternal;
             }
             set { Write(ATTR_INTERNAL, value); }

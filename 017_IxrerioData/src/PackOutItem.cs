@@ -234,7 +234,7 @@ namespace Ixrerio.Data
 			get
 			{
 				bool isSum = false;
-				if (ReadBool(ATTR_IS_SUMMARY, ref isSum))
+				if (ReadBool(ATTR_IS_SUMMARY, out isSum))
 				{ // If value is not available, consider this line not a Summary item
 					return isSum;
 				}
@@ -269,7 +269,7 @@ namespace Ixrerio.Data
 			get
 			{
 				bool isTaxable = false;
-				if (ReadBool(ATTR_TAXABLE, ref isTaxable))
+				if (ReadBool(ATTR_TAXABLE, out isTaxable))
 				{
 					return isTaxable; 
 				}
@@ -286,7 +286,7 @@ namespace Ixrerio.Data
 			get
 			{
 				var isReplacement = false;
-				if (ReadBool(ATTR_REPLACEMENT, ref isReplacement))
+				if (ReadBool(ATTR_REPLACEMENT, out isReplacement))
 				{
 					return isReplacement;
 				}
@@ -355,7 +355,7 @@ namespace Ixrerio.Data
 			get
 			{
 				bool isRecoverable = false;
-				if (ReadBool(ATTR_RECOVERABLE, ref isRecoverable))
+				if (ReadBool(ATTR_RECOVERABLE, out isRecoverable))
 				{
 					return isRecoverable; 
 				}

@@ -120,8 +120,8 @@ namespace Ixrerio.Data {
 				// loaded.
 				if(_deprecTypeList==null)
 					_deprecTypeList = new EnumDbUIList<DeprecType>(
-						DeprecType.None,
-						new EnumDbUI<DeprecType>(DeprecType.Percentage, "%", RS.EWD2_DEP_BY_PERCENT),
+						DeprecType.Unknown,
+						new EnumDbUI<DeprecType>(DeprecType.Percent, "%", RS.EWD2_DEP_BY_PERCENT),
 						new EnumDbUI<DeprecType>(DeprecType.Amount, "$", RS.EWD2_DEP_BY_AMOUNT),
 						new EnumDbUI<DeprecType>(DeprecType.Age, "Age", RS.EWD2_DEP_BY_AGE));
 				return _deprecTypeList;
@@ -596,7 +596,7 @@ namespace Ixrerio.Data {
 			// Goes through WriteEmptyIsSig like the getter, so the true default is written
 			// explicitly rather than left to the missing-attribute fallback.
 			DepreciateRecover = true;
-			DepreciateBy = DeprecType.Percentage;
+			DepreciateBy = DeprecType.Percent;
 			Activity = "";
 			RepairedByPreferenceDefault = RepairedBy.Contractor;
 			PriceList = "";

@@ -1,7 +1,6 @@
 using Core.Data;
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 using System.Linq;
 
 namespace Ixrerio.Data

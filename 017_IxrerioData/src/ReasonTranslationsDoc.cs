@@ -2,7 +2,6 @@ using System;
 using Core.Data;
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 using System.Collections.Generic;
 using System.Globalization;
 

@@ -44,42 +44,42 @@ namespace Ixrerio.Data
     /// </summary>
     public string Name
     {
-      [SchemaMethod(SchemaType = SchemaType.Property, TypeOfData = TypeOfData.String, Use = SchemaUsage.Attribute, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_NAME); }
       set { Write(ATTR_NAME, value); }
     }
 
     public string Description
     {
-      [SchemaMethod(SchemaType = SchemaType.Property, TypeOfData = TypeOfData.String, Use = SchemaUsage.Attribute, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_DESCRIPTION); }
       set { Write(ATTR_DESCRIPTION, value); }
     }
 
     public string Notes
     {
-      [SchemaMethod(SchemaType = SchemaType.Property, TypeOfData = TypeOfData.String, Use = SchemaUsage.Attribute, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_NOTES); }
       set { Write(ATTR_NOTES, value); }
     }
 
     public DateTime Created
     {
-      [SchemaMethod(SchemaType = SchemaType.Property, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Attribute, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return new DateTime(ReadLong(ATTR_CREATED)); }
       set { Write(ATTR_CREATED, value.Ticks); }
     }
 
     public DateTime Modified
     {
-      [SchemaMethod(SchemaType = SchemaType.Property, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Attribute, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return new DateTime(ReadLong(ATTR_MODIFIED)); }
       set { Write(ATTR_MODIFIED, value.Ticks); }
     }
 
     public string Country
     {
-      [SchemaMethod(SchemaType = SchemaType.Property, TypeOfData = TypeOfData.String, Use = SchemaUsage.Attribute, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_COUNTRY); }
       set { Write(ATTR_COUNTRY, value); }
     }
@@ -89,21 +89,21 @@ namespace Ixrerio.Data
     /// </summary>
     public string ZipStart
     {
-      [SchemaMethod(SchemaType = SchemaType.Property, TypeOfData = TypeOfData.String, Use = SchemaUsage.Attribute, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_ZIP_START); }
       set { Write(ATTR_ZIP_START, value); }
     }
 
     public string ZipEnd
     {
-      [SchemaMethod(SchemaType = SchemaType.Property, TypeOfData = TypeOfData.String, Use = SchemaUsage.Attribute, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_ZIP_END); }
       set { Write(ATTR_ZIP_END, value); }
     }
 
     public bool IsDefaultRegion
     {
-      [SchemaMethod(SchemaType = SchemaType.Property, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Attribute, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_DEFAULT); }
       set { Write(ATTR_DEFAULT, value); }
     }
@@ -111,7 +111,7 @@ namespace Ixrerio.Data
     public SketchOptionsDoc SketchOptionsDoc
     {
       // Created on first read, so callers always get an options object.
-      [SchemaMethod(SchemaType = SchemaType.SubMember, Recurrance = Recurrance.Once, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         if (_sketchOptionsDoc == null)

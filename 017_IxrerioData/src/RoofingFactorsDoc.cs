@@ -16,6 +16,10 @@ namespace Ixrerio.Data
     {
     }
 
+    public RoofingFactorsDoc([NotNull] XactDoc parent) : base(parent, TAG_ID)
+    {
+    }
+
     #endregion
 
     #region queries
@@ -92,7 +96,7 @@ namespace Ixrerio.Data
         }
 
         // Sets nextDoc to null at the end of the list.
-        GetNext(rfDoc, ref nextDoc);
+        GetNext(rfDoc, out nextDoc);
 
         if (nextDoc == null)
         {

@@ -150,9 +150,9 @@ namespace Ixrerio.Data
         public List<ScheduleTask> GetAllTasks()
         {
             var tasks = new List<ScheduleTask>();
-            foreach (var phase in SchedulePhases)
+            foreach (SchedulePhaseDoc phase in SchedulePhases)
             {
-                foreach (var task in phase)
+                foreach (ScheduleTask task in phase)
                 {
                     tasks.Add(task);
                 }
@@ -253,9 +253,9 @@ namespace Ixrerio.Data
             StartDate = new XWDateTime();
             FinishDate = new XWDateTime();
             var blankDate = new XWDateTime();
-            foreach (var phase in SchedulePhases)
+            foreach (SchedulePhaseDoc phase in SchedulePhases)
             {
-                foreach (var task in phase)
+                foreach (ScheduleTask task in phase)
                 {
                     task.StartDate = blankDate;
                     task.FinishDate = blankDate;

@@ -61,7 +61,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public string Name
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_SKVIEW_NAME);
@@ -77,7 +77,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public int DocIndex /* Tie to our SKT */
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.INT, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				// Read with the non-out overload, so a missing attribute gives whatever that

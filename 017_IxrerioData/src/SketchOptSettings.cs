@@ -80,7 +80,7 @@ namespace Ixrerio.Data
 		[NotNull]
 		public SketchOptSetting SktOpt
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneToN, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneToMany, RequiresReview = true)]
 			get
 			{
 				// Created on demand so that SktOpt never returns null, which keeps its NotNull
@@ -104,7 +104,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public string TemplateName /* SKT name */
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_SKT_TEMPLATE_NAME);
@@ -120,7 +120,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public bool PrintExistLevImgs
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_EXIST_LEVEL_IMGS);
@@ -136,7 +136,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public bool PrintProposedLevImgs
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_PROPOSED_LEVEL_IMGS);
@@ -152,7 +152,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public bool PrintWFImgs
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_WALL_FRAME_IMGS);
@@ -168,7 +168,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public bool PrintCarpetRollCut
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_CARPET_ROLL_CUT);
@@ -186,7 +186,7 @@ namespace Ixrerio.Data
 		{
 			// Despite the attribute name, true means views are printed without dimensions. The
 			// default, with dimensions, is false.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_DIMENSIONS);
@@ -202,7 +202,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public bool PrintFloorFramingTakeoff
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_TO_FLOOR_FRAMING);
@@ -218,7 +218,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public bool PrintDeckFramingTakeoff
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_TO_DECK_FRAMING);
@@ -234,7 +234,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public bool PrintStaircaseFramingTakeoff
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_TO_STAIRCASE_FRAMING);
@@ -250,7 +250,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public bool PrintFlooringTakeoff
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_TO_FLOORING);
@@ -266,7 +266,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public bool PrintFtgsFoundationTakeoff
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_TO_FTGS_FOUND);
@@ -282,7 +282,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public bool PrintRoofFramingTakeoff
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_TO_ROOF_FRAMING);
@@ -298,7 +298,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public bool PrintWallFramingTakeoff
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_TO_WALL_FRAMING);
@@ -314,7 +314,7 @@ namespace Ixrerio.Data
 		/// </summary>
 		public bool PrintRoofAnnotations
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_ROOF_ANNOTATIONS);

@@ -79,8 +79,8 @@ namespace Ixrerio.Data
 
         public int Version
         {
-            [SchemaMethod(SchemaType = SchemaType.Both, 
-            TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, 
+            TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_VERSION); }
 
             set { Write(ATTR_VERSION, value); }
@@ -88,8 +88,8 @@ namespace Ixrerio.Data
 
         public int SketchTagsVersion
         {
-            [SchemaMethod(SchemaType = SchemaType.Both,
-                TypeOfData=TypeOfData.XWDateTime, Use=SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData=TypeOfData.type_XWDateTime, Use=SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_PL_VERSION); }
 
             set { Write(ATTR_PL_VERSION, value); }

@@ -4,7 +4,7 @@ using Core.Sys;
 namespace Ixrerio.Data
 {
 	/// <summary>Opening and closing statement preference for one state, stored as XML.</summary>
-	public class StatementDoc : UserPreferenceXactDocContained
+	public partial class StatementDoc : UserPreferenceXactDocContained
 	{
 		/// <summary>
 		/// Element and attribute names used when this preference is written to and read from XML;

@@ -5,7 +5,7 @@ namespace Ixrerio.Data
 	/// <summary>
 	/// Holds one StatementDoc per state under the STATEMENTS element.
 	/// </summary>
-	public class StatementsDoc : UserPreferenceXactDocContainer<StatementDoc>
+	public partial class StatementsDoc : UserPreferenceXactDocContainer<StatementDoc>
     {
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag ("STATEMENTS");
 

@@ -40,7 +40,7 @@ namespace Ixrerio.Data {
 		///
 		[NotNull()]
 		public VarItemInfoDoc PriceList {
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.AtMostOnce, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get {
 				// Created on first read, so the PriceList getter never returns null, and the
 				// schema allows at most one BSC_PL child.
@@ -59,7 +59,7 @@ namespace Ixrerio.Data {
 		///
 		[NotNull()]
 		public VarItemInfoDoc Estimate {
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.AtMostOnce, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get {
 				if (this._estimate == null) {
 					this._estimate = new VarItemInfoDoc(this, EST_TAG_ID);
@@ -75,7 +75,7 @@ namespace Ixrerio.Data {
 		public string ID {
 			// The schema limits the id to eight characters matching "BSC[0-9]*", so at most five
 			// digits follow the ID_PREFIX.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, MaxLength = 8, Pattern = "BSC[0-9]*", RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, MaxLength = 8, Pattern = "BSC[0-9]*", RequiresReview = true)]
 			get { return(this.ReadString(ATTR_ID)); }
 			set { this.Write(ATTR_ID, value); }
 		}
@@ -84,7 +84,7 @@ namespace Ixrerio.Data {
 		public string TradeCode {
 			// The schema forbids lowercase letters and whitespace anywhere in the trade code, up
 			// to thirteen characters.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, MaxLength = 13, Pattern = "[^a-z\\s]*", RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, MaxLength = 13, Pattern = "[^a-z\\s]*", RequiresReview = true)]
 			get { return(this.ReadString(ATTR_TRADE_CODE)); }
 			set { this.Write(ATTR_TRADE_CODE, value); }
 		}
@@ -92,7 +92,7 @@ namespace Ixrerio.Data {
 
 		public double AmountDifferent {
 			// The schema allows a negative difference with no lower bound, capped at 999999999.99.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Real, MaxInclusive = 999999999.99, AllowNeg = true, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, MaxInclusive = 999999999.99, AllowNeg = true, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return(this.ReadDouble(ATTR_AMT_DIFF)); }
 			set { this.Write(ATTR_AMT_DIFF, value); }
 		}
@@ -115,7 +115,7 @@ namespace Ixrerio.Data {
 		/// varType attribute.
 		/// </summary>
 		private string VariationTypeDoNotUse {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, MaxLength = 64, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, MaxLength = 64, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return(this.ReadString(ATTR_VAR_TYPE)); }
 		}
 

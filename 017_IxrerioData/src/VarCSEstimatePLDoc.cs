@@ -45,8 +45,8 @@ namespace Ixrerio.Data
         public string Description
         {
             [SchemaMethod(SchemaType=SchemaType.Attribute,
-                TypeOfData=TypeOfData.Text, MaxLength=40,
-                Use=SchemaUsage.Required, RequiresReview = true)]
+                TypeOfData=TypeOfData.type_string, MaxLength=40,
+                Use=SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_DESC); }
             set { Write(ATTR_DESC, value); }
         }
@@ -54,8 +54,8 @@ namespace Ixrerio.Data
         public string Name 
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute, 
-                TypeOfData = TypeOfData.Text, MaxLength=20,
-                Use=SchemaUsage.Required, RequiresReview = true)]
+                TypeOfData = TypeOfData.type_string, MaxLength=20,
+                Use=SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_NAME); }
             set { Write(ATTR_NAME, value); }
         }
@@ -66,8 +66,8 @@ namespace Ixrerio.Data
         public string LaborEfficiency
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Text, MaxLength = 60,
-                Use = SchemaUsage.Required, RequiresReview = true)]
+                TypeOfData = TypeOfData.type_string, MaxLength = 60,
+                Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_LABOR_EFF); }
             set { Write(ATTR_LABOR_EFF, value); }
         }

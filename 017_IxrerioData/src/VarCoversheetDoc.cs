@@ -42,7 +42,7 @@ namespace Ixrerio.Data
         [NotNull]
         public VarCSDatesDoc Dates
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Required,
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One,
                 RequiresReview = true)]
             get
             {
@@ -65,7 +65,7 @@ namespace Ixrerio.Data
         [NotNull]
         public VarCSOperatorDoc Operator
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Required,
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One,
                 RequiresReview = true)]
             get
             {
@@ -84,7 +84,7 @@ namespace Ixrerio.Data
         [NotNull]
         public VarCSEstimatorDoc Estimator
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Required,
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One,
                 RequiresReview = true)]
             get
             {
@@ -103,7 +103,7 @@ namespace Ixrerio.Data
         [NotNull]
         public VarCSChkPointPLDoc CheckpointPL
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Required,
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One,
                 RequiresReview = true)]
             get
             {
@@ -122,7 +122,7 @@ namespace Ixrerio.Data
         [NotNull]
         public VarCSEstimatePLDoc EstimatePL
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Required,
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One,
                 RequiresReview = true)]
             get
             {
@@ -143,8 +143,8 @@ namespace Ixrerio.Data
         {
             // The schema limits the claim number to 11 characters, but the setter writes the value
             // as given without checking its length.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-                Use = SchemaUsage.Required, MaxLength = 11, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required, MaxLength = 11, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_CLAIM_NUM);
@@ -207,8 +207,8 @@ namespace Ixrerio.Data
         [NotNull]
         public XWDateTime DateCompleted
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime,
-                Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime,
+                Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 // Stored through the date-only read and write methods, unlike DateCreated in the
@@ -224,8 +224,8 @@ namespace Ixrerio.Data
         [NotNull]
         public XWDateTime DateReceived
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime,
-                Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime,
+                Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDate(ATTR_DATE_RECEIVED);
@@ -277,8 +277,8 @@ namespace Ixrerio.Data
         {
             // The schema limits the operator ID to 8 characters and the operator name to 30.
             // Neither setter enforces these limits.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-                Use = SchemaUsage.Required, MaxLength = 8, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required, MaxLength = 8, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_ID);
@@ -291,8 +291,8 @@ namespace Ixrerio.Data
 
         public string Name
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-                Use = SchemaUsage.Required, MaxLength = 30, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required, MaxLength = 30, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_NAME);
@@ -343,8 +343,8 @@ namespace Ixrerio.Data
         {
             // The schema limits the quick code to 8 characters and the estimator name to 85.
             // Neither setter enforces these limits.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-                Use = SchemaUsage.Required, MaxLength = 8, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required, MaxLength = 8, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_QCODE);
@@ -357,8 +357,8 @@ namespace Ixrerio.Data
 
         public string Name
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-                Use = SchemaUsage.Required, MaxLength = 85, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required, MaxLength = 85, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_NAME);
@@ -409,8 +409,8 @@ namespace Ixrerio.Data
         {
             // The schema limits the description to 40 characters and the name to 20. Neither
             // setter enforces these limits.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-                Use = SchemaUsage.Required, MaxLength = 40, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required, MaxLength = 40, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_DESC);
@@ -423,8 +423,8 @@ namespace Ixrerio.Data
 
         public string Name
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-                Use = SchemaUsage.Required, MaxLength = 20, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required, MaxLength = 20, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_NAME);

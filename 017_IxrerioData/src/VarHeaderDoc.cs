@@ -35,8 +35,8 @@ namespace Ixrerio.Data
         /// </summary>
         public string CompanyName
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-                Use = SchemaUsage.Required, MaxLength = 80, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required, MaxLength = 80, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_COMP_NAME);
@@ -53,8 +53,8 @@ namespace Ixrerio.Data
         /// </summary>
         public XWDateTime DateCreated
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime,
-                Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime,
+                Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDateTime(ATTR_DATE_CREATED);

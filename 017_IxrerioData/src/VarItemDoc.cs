@@ -58,7 +58,7 @@ namespace Ixrerio.Data
         [NotNull]
         public VarItemInfoDoc PriceList
         {
-            [SchemaMethod(SchemaType=SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get 
             {
                 if (_pricelist == null)
@@ -73,7 +73,7 @@ namespace Ixrerio.Data
         [NotNull]
         public VarItemInfoDoc Estimate
         {
-            [SchemaMethod(SchemaType=SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get 
             {
                 if (_estimate == null)
@@ -88,7 +88,7 @@ namespace Ixrerio.Data
         [NotNull]
         public VarItemUnitPriceDiffDoc UnitPriceDifference
         {
-            [SchemaMethod(SchemaType=SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get 
             {
                 if (_unitPriceDiff == null)
@@ -107,7 +107,7 @@ namespace Ixrerio.Data
         public VarItemNotesDoc ItemNotes 
         {
             [SchemaMethod(Documentation="NOT USED BY SF", 
-                        SchemaType=SchemaType.Element, Recurrance=Recurrance.Optional,RequiresReview = true)]
+                        SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne,RequiresReview = true)]
             get
             {
                 if (_notes == null)
@@ -121,8 +121,8 @@ namespace Ixrerio.Data
 
         public string ID 
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Text,
-                        Use=SchemaUsage.Required, MaxLength=10, Pattern="SUM[0-9]*", RequiresReview=true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+                        Use=SchemaUsage.required, MaxLength=10, Pattern="SUM[0-9]*", RequiresReview=true)]
             get { return ReadString(ATTR_ID); }
             set { Write(ATTR_ID, value); }
         }
@@ -132,16 +132,16 @@ namespace Ixrerio.Data
         /// </summary>
         public string Category
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Text,
-                Use=SchemaUsage.Required, MaxLength=3, Pattern="[^a-z\\s]*", RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+                Use=SchemaUsage.required, MaxLength=3, Pattern="[^a-z\\s]*", RequiresReview = true)]
             get { return ReadString(ATTR_CAT); } 
             set { Write(ATTR_CAT, value); }
         }
 
         public string Selector
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Text,
-                Use=SchemaUsage.Required, MaxLength=10, Pattern="[^a-z\\s]*", RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+                Use=SchemaUsage.required, MaxLength=10, Pattern="[^a-z\\s]*", RequiresReview = true)]
             get { return ReadString(ATTR_SEL); }
             set { Write(ATTR_SEL, value); }
         }
@@ -151,8 +151,8 @@ namespace Ixrerio.Data
         /// </summary>
         public string Activity 
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Text,
-                Use=SchemaUsage.Required, MaxLength=1, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+                Use=SchemaUsage.required, MaxLength=1, RequiresReview = true)]
             get { return ReadString(ATTR_ACT); }
             set { Write(ATTR_ACT, value); }
         }
@@ -162,8 +162,8 @@ namespace Ixrerio.Data
         /// </summary>
         public double AmountDifferent 
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Currency,
-                Use=SchemaUsage.Required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double,
+                Use=SchemaUsage.required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
             get { return ReadDouble(ATTR_AMT_DIFF); }
             set { Write(ATTR_AMT_DIFF, value); }
         }
@@ -184,8 +184,8 @@ namespace Ixrerio.Data
         /// </summary>
         private string VariationTypeDoNotUse
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Text,
-                Use=SchemaUsage.Required, MaxLength=64, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+                Use=SchemaUsage.required, MaxLength=64, RequiresReview = true)]
             get { return ReadString(ATTR_VAR_TYPE); }
         }
 

@@ -34,8 +34,8 @@ namespace Ixrerio.Data
 
         public string Description 
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Text,
-                Use=SchemaUsage.Required, MaxLength=1024, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+                Use=SchemaUsage.required, MaxLength=1024, RequiresReview = true)]
             get { return ReadString(ATTR_DESC); }
             set { Write(ATTR_DESC, value); }
         }
@@ -46,8 +46,8 @@ namespace Ixrerio.Data
         /// </summary>
         public double Quantity 
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Currency,
-                Use=SchemaUsage.Required, MaxInclusive=9999999.99, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double,
+                Use=SchemaUsage.required, MaxInclusive=9999999.99, RequiresReview = true)]
             get { return ReadDouble(ATTR_QTY); }
             set { Write(ATTR_QTY, value); }
         }
@@ -57,8 +57,8 @@ namespace Ixrerio.Data
         /// </summary>
         public string Unit 
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Text,
-                Use=SchemaUsage.Required, MaxLength=2, Pattern="[^a-z\\s]*",RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+                Use=SchemaUsage.required, MaxLength=2, Pattern="[^a-z\\s]*",RequiresReview = true)]
             get { return ReadString(ATTR_UNIT); }
             set { Write(ATTR_UNIT, value); }
         }
@@ -68,16 +68,16 @@ namespace Ixrerio.Data
         /// </summary>
         public double UnitPrice 
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Currency,
-                Use=SchemaUsage.Required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double,
+                Use=SchemaUsage.required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
             get { return ReadDouble(ATTR_UNIT_PRICE); }
             set { Write(ATTR_UNIT_PRICE, value); }
         }
 
         public double Cost 
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Currency,
-                Use=SchemaUsage.Required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double,
+                Use=SchemaUsage.required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
             get { return ReadDouble(ATTR_COST); }
             set { Write(ATTR_COST, value); }
         }
@@ -87,8 +87,8 @@ namespace Ixrerio.Data
         /// </summary>
         public bool RoundingError 
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean,
-                Use=SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+                Use=SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_ROUND_ERROR); }
             set { Write(ATTR_ROUND_ERROR, value); }
         }

@@ -35,7 +35,7 @@ namespace Ixrerio.Data
         [NotNull]
         public string NoteText 
         {
-            [SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.CDATA, Recurrance = Recurrance.Optional,
+            [SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne,
                 MaxLength=10000, RequiresReview = true)]
             get { return ReadEditorText(ATTR_NOTE); }
             set { WriteEditorText(ATTR_NOTE, value); }
@@ -43,8 +43,8 @@ namespace Ixrerio.Data
 
         public string ID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Text,
-                Use = SchemaUsage.Required, MaxLength = 10, Pattern = "NOT[0-9]*", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required, MaxLength = 10, Pattern = "NOT[0-9]*", RequiresReview = true)]
             get { return ReadString(ATTR_ID); }
             set { Write(ATTR_ID, value); }
         }

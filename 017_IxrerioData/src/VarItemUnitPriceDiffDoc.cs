@@ -38,40 +38,40 @@ namespace Ixrerio.Data
         /// </summary>
         public double Material 
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Currency,
-                Use=SchemaUsage.Required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double,
+                Use=SchemaUsage.required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
             get { return ReadDouble(ATTR_MATERIAL); }
             set { Write(ATTR_MATERIAL, value); }
         }
 
         public double Supplies 
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Currency,
-                Use=SchemaUsage.Required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double,
+                Use=SchemaUsage.required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
             get { return ReadDouble(ATTR_SUPPLIES); }
             set { Write(ATTR_SUPPLIES, value); }
         }
 
         public double Equipment 
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Currency,
-                Use=SchemaUsage.Required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double,
+                Use=SchemaUsage.required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
             get { return ReadDouble(ATTR_EQUIP); }
             set { Write(ATTR_EQUIP, value); }
         }
 
         public double RetailLabor 
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Currency,
-                Use=SchemaUsage.Required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double,
+                Use=SchemaUsage.required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
             get { return ReadDouble(ATTR_RETAIL_LABOR); }
             set { Write(ATTR_RETAIL_LABOR, value); }
         }
 
         public double MarketConditions 
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Currency,
-                Use=SchemaUsage.Required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double,
+                Use=SchemaUsage.required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
             get { return ReadDouble(ATTR_MKT_CONDITONS); }
             set { Write(ATTR_MKT_CONDITONS, value); }
         }
@@ -82,8 +82,8 @@ namespace Ixrerio.Data
         /// </summary>
         public double AmountDifferent 
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Currency,
-                Use=SchemaUsage.Required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double,
+                Use=SchemaUsage.required, MaxInclusive=999999999.99, AllowNeg = true, RequiresReview = true)]
             get { return ReadDouble(ATTR_AMT_DIFF); }
             set { Write(ATTR_AMT_DIFF, value); }
         }

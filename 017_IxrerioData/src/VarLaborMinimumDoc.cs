@@ -35,7 +35,7 @@ namespace Ixrerio.Data {
 
 		[NotNull()]
 		public VarLaborMinimumInfoDoc PriceList {
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.AtMostOnce, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get { return(this._pricelist ?? (this._pricelist = new VarLaborMinimumInfoDoc(this, ELE_PRICE_LIST))); }
 			// The setter copies the value's content into the owned child instead of storing the
 			// reference.
@@ -45,7 +45,7 @@ namespace Ixrerio.Data {
 
 		[NotNull()]
 		public VarLaborMinimumInfoDoc Estimate {
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.AtMostOnce, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get { return(this._estimate ?? (this._estimate = new VarLaborMinimumInfoDoc(this, ELE_ESTIMATE))); }
 			// The value's content is copied into the ESTIMATE child, which is created on first
 			// use.
@@ -56,7 +56,7 @@ namespace Ixrerio.Data {
 		public int ID {
 			// The id is stored as a string "MIN" plus digits but read and written as an int
 			// through the ID_PREFIX helpers; the schema allows ten characters.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, MaxLength = 10, Pattern = "MIN[0-9]*", Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, MaxLength = 10, Pattern = "MIN[0-9]*", Use = SchemaUsage.required, RequiresReview = true)]
 			get { return(this.ReadIDAttribute(ID_PREFIX)); }
 			set { this.WriteIDAttribute(ID_PREFIX, value); }
 		}
@@ -65,14 +65,14 @@ namespace Ixrerio.Data {
 		public string Code {
 			// The schema forbids lowercase letters and digits in the code, up to thirteen
 			// characters.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, MaxLength = 13, Pattern = "[^a-z0-9]*", Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, MaxLength = 13, Pattern = "[^a-z0-9]*", Use = SchemaUsage.required, RequiresReview = true)]
 			get { return(this.ReadString(ATTR_CODE)); }
 			set { this.Write(ATTR_CODE, value); }
 		}
 
 
 		public double AmountDifferent {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Real, MaxInclusive = 999999999.99, AllowNeg = true, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, MaxInclusive = 999999999.99, AllowNeg = true, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return(this.ReadDouble(ATTR_AMT_DIFF)); }
 			set { this.Write(ATTR_AMT_DIFF, value); }
 		}
@@ -83,7 +83,7 @@ namespace Ixrerio.Data {
 		/// varType attribute.
 		/// </summary>
 		private string VariationTypeDoNotUse {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, MaxLength = 64, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, MaxLength = 64, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return(this.ReadString(ATTR_VAR_TYPE)); }
 		}
 

@@ -25,7 +25,7 @@ namespace Ixrerio.Data {
 
 		#region Design-time data members (must define Get, Set and document below with XactSchema tags)
 		public string Description {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, MaxLength = 1024, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, MaxLength = 1024, RequiresReview = true)]
 			get { return(this.ReadString(ATTR_DESC)); }
 			set { this.Write(ATTR_DESC, value); }
 		}
@@ -34,7 +34,7 @@ namespace Ixrerio.Data {
 		public double BaseAmount {
 			// Unlike the difference fields, the schema gives this amount no AllowNeg, so it is not
 			// described as negative.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Real, Use = SchemaUsage.Required, MaxInclusive = 999999999.99, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, MaxInclusive = 999999999.99, RequiresReview = true)]
 			get { return(this.ReadDouble(ATTR_BASE_AMT)); }
 			set { this.Write(ATTR_BASE_AMT, value); }
 		}
@@ -43,7 +43,7 @@ namespace Ixrerio.Data {
 		public double AdjustedAmount {
 			// The schema gives the adjusted amount the same 999999999.99 cap as the base amount,
 			// again with no AllowNeg.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Real, Use = SchemaUsage.Required, MaxInclusive = 999999999.99, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, MaxInclusive = 999999999.99, RequiresReview = true)]
 			get { return(this.ReadDouble(ATTR_ADJUSTED_AMT)); }
 			set { this.Write(ATTR_ADJUSTED_AMT, value); }
 		}

@@ -35,21 +35,21 @@ namespace Ixrerio.Data {
 		public double PriceListTotal { 
 			// This and the totals that follow allow negatives and are capped at 999999999.99 in
 			// the schema.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Real, Use = SchemaUsage.Required, MaxInclusive = 999999999.99, AllowNeg = true, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, MaxInclusive = 999999999.99, AllowNeg = true, RequiresReview = true)]
 			get { return(this.ReadDouble(ATTR_PL_TOTAL));    }
 			set { this.Write(ATTR_PL_TOTAL, value); }
 		}
 
 
 		public double EstimateTotal { 
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Real, Use = SchemaUsage.Required, MaxInclusive = 999999999.99, AllowNeg = true, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, MaxInclusive = 999999999.99, AllowNeg = true, RequiresReview = true)]
 			get { return(this.ReadDouble(ATTR_EST_TOTAL));    } 
 			set { this.Write(ATTR_EST_TOTAL, value); }
 		}
 
 
 		public double AmountDifferent {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Real, Use = SchemaUsage.Required, MaxInclusive = 999999999.99, AllowNeg = true, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, MaxInclusive = 999999999.99, AllowNeg = true, RequiresReview = true)]
 			get { return(this.ReadDouble(ATTR_AMT_DIFF));    }
 			set { this.Write(ATTR_AMT_DIFF, value); }
 		}
@@ -58,28 +58,28 @@ namespace Ixrerio.Data {
 		public double BasicTotal {
 			// The schema documentation marks this and the three following totals as not used,
 			// though the schema still declares them required.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Real, Use = SchemaUsage.Required, MaxInclusive = 999999999.99, AllowNeg = true, RequiresReview = true, Documentation = "NOT USED BY NORTHWIND")]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, MaxInclusive = 999999999.99, AllowNeg = true, RequiresReview = true, Documentation = "NOT USED BY NORTHWIND")]
 			get { return(this.ReadDouble(ATTR_BASIC_TOTAL));    }
 			set { this.Write(ATTR_BASIC_TOTAL, value); }
 		}
 
 
 		public double NFCPTotal {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Real, Use = SchemaUsage.Required, MaxInclusive = 999999999.99, AllowNeg = true, RequiresReview = true, Documentation = "NOT USED BY NORTHWIND")]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, MaxInclusive = 999999999.99, AllowNeg = true, RequiresReview = true, Documentation = "NOT USED BY NORTHWIND")]
 			get { return(this.ReadDouble(ATTR_NFCP_TOTAL));    }
 			set { this.Write(ATTR_NFCP_TOTAL, value); }
 		}
 
 
 		public double ItemZeroTotal {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Real, Use = SchemaUsage.Required, MaxInclusive = 999999999.99, AllowNeg = true, RequiresReview = true, Documentation = "NOT USED BY NORTHWIND")]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, MaxInclusive = 999999999.99, AllowNeg = true, RequiresReview = true, Documentation = "NOT USED BY NORTHWIND")]
 			get { return(this.ReadDouble(ATTR_ITEM_ZERO_TOTAL));    }
 			set { this.Write(ATTR_ITEM_ZERO_TOTAL, value); }
 		}
 
 
 		public double NotInPLTotal {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Real, Use = SchemaUsage.Required, MaxInclusive = 999999999.99, AllowNeg = true, RequiresReview = true, Documentation = "NOT USED BY NORTHWIND")]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, MaxInclusive = 999999999.99, AllowNeg = true, RequiresReview = true, Documentation = "NOT USED BY NORTHWIND")]
 			get { return(this.ReadDouble(ATTR_NOT_IN_PL_TOTAL));    }
 			set { this.Write(ATTR_NOT_IN_PL_TOTAL, value); }
 		}

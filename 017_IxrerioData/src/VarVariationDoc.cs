@@ -41,7 +41,7 @@ namespace Ixrerio.Data
         [NotNull]
         public VarItemsDoc Items 
         {
-            [SchemaMethod(SchemaType=SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType=SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get 
             {
                 if (_items == null)
@@ -58,7 +58,7 @@ namespace Ixrerio.Data
         [NotNull]
         public VarBSCItemsDoc BSCItems
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_bscItems == null)
@@ -73,7 +73,7 @@ namespace Ixrerio.Data
         [NotNull]
         public VarLaborMinimumsDoc LaborMinimums 
         {
-            [SchemaMethod(SchemaType=SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview =true)]
+            [SchemaMethod(SchemaType=SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview =true)]
             get 
             {
                 if (_laborMinimums == null)
@@ -88,7 +88,7 @@ namespace Ixrerio.Data
         [NotNull]
         public VarTotalsDoc Totals
         {
-            [SchemaMethod(SchemaType=SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview =true)]
+            [SchemaMethod(SchemaType=SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview =true)]
             get 
             {
                 if (_totals == null)

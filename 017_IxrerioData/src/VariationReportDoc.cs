@@ -52,7 +52,7 @@ namespace Ixrerio.Data
         [Core.Sys.NotNull]
         public VarHeaderDoc Header
         {
-            [Core.Sys.SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, Recurrance = Core.Sys.Recurrance.Required,
+            [Core.Sys.SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, Recurrance = Core.Sys.Recurrance.One,
                     RequiresReview = true)]
             get
             {
@@ -73,7 +73,7 @@ namespace Ixrerio.Data
         [Core.Sys.NotNull]
         public VarCoversheetDoc Coversheet
         {
-            [Core.Sys.SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, Recurrance = Core.Sys.Recurrance.Required,
+            [Core.Sys.SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, Recurrance = Core.Sys.Recurrance.One,
                     RequiresReview = true)]
             get
             {
@@ -92,7 +92,7 @@ namespace Ixrerio.Data
         [Core.Sys.NotNull]
         public VarVariationDoc Variation
         {
-            [Core.Sys.SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, Recurrance = Core.Sys.Recurrance.Required,
+            [Core.Sys.SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, Recurrance = Core.Sys.Recurrance.One,
                     RequiresReview = true)]
             get
             {

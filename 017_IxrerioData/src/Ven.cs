@@ -2,8 +2,7 @@ using System;
 using Core.Sys;
 using Core.Sys.ScaledXML;
 using Core.Sys.XactDocs;
-using Ixrerio.Data.Prop;
-using static Core.Sys.ScaledXML.XMLTagStrings;
+using static Core.Sys.XMLTagStrings;
 
 namespace Ixrerio.Data
 {
@@ -56,7 +55,7 @@ namespace Ixrerio.Data
 
     public VenAttNotesDoc AttachedNotes
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneOrMore, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneToMany, RequiresReview = true)]
       get => _attachedNotes ?? (_attachedNotes = new VenAttNotesDoc(this));
       // The setter copies the peer's content into the lazily created child through Assign rather
       // than replacing the field. The getter runs first, so the child exists before the copy, and
@@ -66,7 +65,7 @@ namespace Ixrerio.Data
 
     public VenLineItemAssembliesDoc Assemblies
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneOrMore, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneToMany, RequiresReview = true)]
       get => _assemblies ?? (_assemblies = new VenLineItemAssembliesDoc(this));
       // Like AttachedNotes, assigning copies content into the existing child and never swaps the
       // reference.
@@ -75,7 +74,7 @@ namespace Ixrerio.Data
 
     public VenLineItemTaxesDoc Taxes
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneOrMore, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneToMany, RequiresReview = true)]
       get => _taxes ?? (_taxes = new VenLineItemTaxesDoc(this));
       // Like AttachedNotes, assigning copies content into the existing child and never swaps the
       // reference.
@@ -84,40 +83,40 @@ namespace Ixrerio.Data
 
     public string Structure
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, RequiresReview = true,
-        Documentation = "Which structure the item is in.", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, RequiresReview = true,
+        Documentation = "Which structure the item is in.", Use = SchemaUsage.required)]
       get => ReadString(ATTR_STRUCTURE);
       set => Write(ATTR_STRUCTURE, value);
     }
 
     public string Level
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, RequiresReview = true,
-        Documentation = "Which level the item is in.", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, RequiresReview = true,
+        Documentation = "Which level the item is in.", Use = SchemaUsage.required)]
       get => ReadString(ATTR_LEVEL);
       set => Write(ATTR_LEVEL, value);
     }
 
     public string Room
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, RequiresReview = true,
-        Documentation = "Which room the item is in.", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, RequiresReview = true,
+        Documentation = "Which room the item is in.", Use = SchemaUsage.required)]
       get => ReadString(ATTR_ROOM);
       set => Write(ATTR_ROOM, value);
     }
 
     public int LineNumber
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer, RequiresReview = true,
-        Documentation = "The item's line number", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, RequiresReview = true,
+        Documentation = "The item's line number", Use = SchemaUsage.required)]
       get => ReadInt(ATTR_LINE_NUM);
       set => Write(ATTR_LINE_NUM, value);
     }
 
     public int ID
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer, RequiresReview = true,
-        Documentation = "The item's ID", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, RequiresReview = true,
+        Documentation = "The item's ID", Use = SchemaUsage.required)]
       get => ReadInt(ATTR_ID);
       set => Write(ATTR_ID, value);
     }
@@ -126,8 +125,8 @@ namespace Ixrerio.Data
     {
       // The category is at most 3 characters, and the pattern forbids lowercase letters and
       // whitespace.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, RequiresReview = true,
-        MaxLength = 3, Documentation = "Category code for the item.", Pattern = "[^a-z\\s]*", Use = SchemaUsage.Required)
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, RequiresReview = true,
+        MaxLength = 3, Documentation = "Category code for the item.", Pattern = "[^a-z\\s]*", Use = SchemaUsage.required)
       ]
       get => ReadString(ATTR_CAT);
       set => Write(ATTR_CAT, value);
@@ -137,8 +136,8 @@ namespace Ixrerio.Data
     {
       // The selector is at most 10 characters and forbids lowercase letters, but unlike the
       // category it allows whitespace.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, RequiresReview = true,
-        MaxLength = 10, Documentation = "Selector code for the item.", Pattern = "[^a-z]*", Use = SchemaUsage.Required)
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, RequiresReview = true,
+        MaxLength = 10, Documentation = "Selector code for the item.", Pattern = "[^a-z]*", Use = SchemaUsage.required)
       ]
       get => ReadString(ATTR_SEL);
       set => Write(ATTR_SEL, value);
@@ -148,16 +147,16 @@ namespace Ixrerio.Data
     {
       // The activity is a single character and may not be whitespace. The Remove cost corresponds
       // to the "-" activity.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, RequiresReview = true,
-        MaxLength = 1, Documentation = "Activity code for the item.", Pattern = "[^\\s]*", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, RequiresReview = true,
+        MaxLength = 1, Documentation = "Activity code for the item.", Pattern = "[^\\s]*", Use = SchemaUsage.required)]
       get => ReadString(ATTR_ACT);
       set => Write(ATTR_ACT, value);
     }
 
     public string Description
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, RequiresReview = true,
-        MaxLength = 1024, Documentation = "Description for the item.", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, RequiresReview = true,
+        MaxLength = 1024, Documentation = "Description for the item.", Use = SchemaUsage.required)]
       get => ReadString(ATTR_DESC);
       set => Write(ATTR_DESC, value);
     }
@@ -166,12 +165,12 @@ namespace Ixrerio.Data
     {
       // The calculation string deliberately has no MaxLength. Adding one would reject strings
       // longer than the 256 limit of the line item UI.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, RequiresReview = true,
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, RequiresReview = true,
         Documentation =
  "Calculation for the item. " +
  "The limit for the calculation in the line item ui is 256, " +
  "but it can be much more when sketch builds the string, " +
- "so this string is not given a maximum length.", Use = SchemaUsage.Required)]
+ "so this string is not given a maximum length.", Use = SchemaUsage.required)]
       get => ReadString(ATTR_CALC);
       set => Write(ATTR_CALC, value);
     }
@@ -180,9 +179,9 @@ namespace Ixrerio.Data
     {
       // The schema caps the quantity at 999999999.99 with two fraction digits and allows
       // negatives, so a negative quantity is a legal value.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
         MaxInclusive = 999999999.99, FractionDigits = 2, AllowNeg = true, 
-        Documentation = "Quantity of the item.", Use = SchemaUsage.Required)]
+        Documentation = "Quantity of the item.", Use = SchemaUsage.required)]
       get => ReadDoubleLocalized(ATTR_QTY);
       // All money and quantity doubles go through the localized read and write pair. A reader that
       // parses these attributes itself must use the same localized form.
@@ -192,16 +191,16 @@ namespace Ixrerio.Data
     public string Unit
     {
       // The unit is at most 2 characters, with no lowercase letters or whitespace.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, RequiresReview = true,
-        MaxLength = 2, Documentation = "Units for the item.", Pattern = "[^a-z\\s]*", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, RequiresReview = true,
+        MaxLength = 2, Documentation = "Units for the item.", Pattern = "[^a-z\\s]*", Use = SchemaUsage.required)]
       get => ReadString(ATTR_UNIT);
       set => Write(ATTR_UNIT, value);
     }
 
     public double UnitPrice
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
-        MaxInclusive = 999999999.99, FractionDigits = 2,AllowNeg = true, Documentation = "Unit price of the item.", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
+        MaxInclusive = 999999999.99, FractionDigits = 2,AllowNeg = true, Documentation = "Unit price of the item.", Use = SchemaUsage.required)]
       get => ReadDoubleLocalized(ATTR_UNIT_PRICE);
       set => WriteLocalizedEmptyIsSig(ATTR_UNIT_PRICE, value);
     }
@@ -210,37 +209,37 @@ namespace Ixrerio.Data
     {
       // Unlike the other price attributes, O&P declares no MaxInclusive or FractionDigits, so the
       // schema does not bound its size or precision.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
         AllowNeg = true,
-        Documentation = "The overhead and profit of the item.", Use = SchemaUsage.Required)]
+        Documentation = "The overhead and profit of the item.", Use = SchemaUsage.required)]
       get => ReadDoubleLocalized(ATTR_O_AND_P);
       set => WriteLocalizedEmptyIsSig(ATTR_O_AND_P, value);
     }
 
     public double Remove
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
         MaxInclusive = 999999999.99, FractionDigits = 2, AllowNeg = true,
-        Documentation = "Cost for removal of the item, the \"-\" activity.", Use = SchemaUsage.Required)]
+        Documentation = "Cost for removal of the item, the \"-\" activity.", Use = SchemaUsage.required)]
       get => ReadDoubleLocalized(ATTR_REMOVE);
       set => WriteLocalizedEmptyIsSig(ATTR_REMOVE, value);
     }
 
     public double Replace
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
         MaxInclusive = 999999999.99, FractionDigits = 2, AllowNeg = true,
         Documentation =
           "Unit price for the replace (all activities that are not \" - \") portion of this item.",
-        Use = SchemaUsage.Required)]
+        Use = SchemaUsage.required)]
       get => ReadDoubleLocalized(ATTR_REPLACE);
       set => WriteLocalizedEmptyIsSig(ATTR_REPLACE, value);
     }
 
     public double Total
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
-        MaxInclusive = 999999999.99, FractionDigits = 2, AllowNeg = true, Documentation = "Total amount for the item.", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
+        MaxInclusive = 999999999.99, FractionDigits = 2, AllowNeg = true, Documentation = "Total amount for the item.", Use = SchemaUsage.required)]
       get => ReadDoubleLocalized(ATTR_TOTAL);
       set => WriteLocalizedEmptyIsSig(ATTR_TOTAL, value);
     }
@@ -249,64 +248,64 @@ namespace Ixrerio.Data
     {
       // The labor, material, equipment and market attributes declare no range or precision limits,
       // only that they are required.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
-        Documentation = "Total labor amount for this item.", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
+        Documentation = "Total labor amount for this item.", Use = SchemaUsage.required)]
       get => ReadDoubleLocalized(ATTR_LABOR_TOTAL);
       set => WriteLocalizedEmptyIsSig(ATTR_LABOR_TOTAL, value);
     }
 
     public double LaborBase
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
-        Documentation = "Labor base wage amount for this item.", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
+        Documentation = "Labor base wage amount for this item.", Use = SchemaUsage.required)]
       get => ReadDoubleLocalized(ATTR_LABOR_BASE);
       set => WriteLocalizedEmptyIsSig(ATTR_LABOR_BASE, value);
     }
 
     public double LaborMarkup
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
-        Documentation = "Labor markup amount for this item.", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
+        Documentation = "Labor markup amount for this item.", Use = SchemaUsage.required)]
       get => ReadDoubleLocalized(ATTR_LABOR_MARKUP);
       set => WriteLocalizedEmptyIsSig(ATTR_LABOR_MARKUP, value);
     }
 
     public double LaborBurden
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
-        Documentation = "Labor burden amount for this item.", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
+        Documentation = "Labor burden amount for this item.", Use = SchemaUsage.required)]
       get => ReadDoubleLocalized(ATTR_LABOR_BURDEN);
       set => WriteLocalizedEmptyIsSig(ATTR_LABOR_BURDEN, value);
     }
 
     public double LaborHours
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
-        Documentation = "Total labor hours for this item.", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
+        Documentation = "Total labor hours for this item.", Use = SchemaUsage.required)]
       get => ReadDoubleLocalized(ATTR_LABOR_HOURS);
       set => WriteLocalizedEmptyIsSig(ATTR_LABOR_HOURS, value);
     }
 
     public double Material
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
-        Documentation = "Material amount for this item.", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
+        Documentation = "Material amount for this item.", Use = SchemaUsage.required)]
       get => ReadDoubleLocalized(ATTR_MATERIAL);
       set => WriteLocalizedEmptyIsSig(ATTR_MATERIAL, value);
     }
 
     public double Equipment
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
-        Documentation = "Equipment amount for this item.", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
+        Documentation = "Equipment amount for this item.", Use = SchemaUsage.required)]
       get => ReadDoubleLocalized(ATTR_EQUIPMENT);
       set => WriteLocalizedEmptyIsSig(ATTR_EQUIPMENT, value);
     }
 
     public double MarketCond
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
-        Documentation = "Market Conditions for this item.", Use = SchemaUsage.Required)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
+        Documentation = "Market Conditions for this item.", Use = SchemaUsage.required)]
       get => ReadDoubleLocalized(ATTR_MARKET_COND);
       set => WriteLocalizedEmptyIsSig(ATTR_MARKET_COND, value);
     }
@@ -420,7 +419,7 @@ namespace Ixrerio.Data
 
     public VenLineItemsDoc LineItems
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneOrMore, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneToMany, RequiresReview = true)]
       get => _venLineItems ?? (_venLineItems = new VenLineItemsDoc(this));
       // Assigning copies the peer's line items into this detail's own container, which the getter
       // creates if needed.
@@ -429,7 +428,7 @@ namespace Ixrerio.Data
 
     public VenDetNotesDoc DetachedNotes
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneOrMore, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneToMany, RequiresReview = true)]
       get => _venDetNotes ?? (_venDetNotes = new VenDetNotesDoc(this));
       // Assigning copies into the lazily created notes child, so this document keeps the element
       // it owns.
@@ -469,24 +468,24 @@ namespace Ixrerio.Data
 
     public string Name
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, RequiresReview = true,
-        MaxLength = 1024, Documentation = "Name of the fee.", Use = SchemaUsage.Optional)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, RequiresReview = true,
+        MaxLength = 1024, Documentation = "Name of the fee.", Use = SchemaUsage.optional)]
       get => ReadString(ATTR_NAME);
       set => Write(ATTR_NAME, value);
     }
 
     public double Amount
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
-        MaxInclusive = 999999999.99, FractionDigits = 2, AllowNeg = true, Documentation = "Amount of the fee.", Use = SchemaUsage.Optional)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
+        MaxInclusive = 999999999.99, FractionDigits = 2, AllowNeg = true, Documentation = "Amount of the fee.", Use = SchemaUsage.optional)]
       get => ReadDoubleLocalized(ATTR_AMOUNT);
       set => WriteLocalizedEmptyIsSig(ATTR_AMOUNT, value);
     }
 
     public bool OAndPApplies
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, RequiresReview = true,
-        Use = SchemaUsage.Optional)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, RequiresReview = true,
+        Use = SchemaUsage.optional)]
       get => ReadBool(ATTR_OANDP_APPLIES);
       set => Write(ATTR_OANDP_APPLIES, value);
     }
@@ -565,16 +564,16 @@ namespace Ixrerio.Data
 
     public string Type
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, RequiresReview = true,
-        MaxLength = 1024, Documentation = "Type of the Tax.", Use = SchemaUsage.Optional)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, RequiresReview = true,
+        MaxLength = 1024, Documentation = "Type of the Tax.", Use = SchemaUsage.optional)]
       get => ReadString(ATTR_TYPE);
       set => Write(ATTR_TYPE, value);
     }
 
     public double Amount
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
-        MaxInclusive = 999999999.99, FractionDigits = 2, AllowNeg = true, Documentation = "Amount of the Tax.", Use = SchemaUsage.Optional)]  
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
+        MaxInclusive = 999999999.99, FractionDigits = 2, AllowNeg = true, Documentation = "Amount of the Tax.", Use = SchemaUsage.optional)]  
       get => ReadDoubleLocalized(ATTR_AMOUNT);
       set => WriteLocalizedEmptyIsSig(ATTR_AMOUNT, value);
     }
@@ -583,8 +582,8 @@ namespace Ixrerio.Data
     {
       // The rate shares the money limits: up to 999999999.99, two fraction digits, negatives
       // allowed. Any finer rate precision is beyond what the schema declares.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, RequiresReview = true,
-        MaxInclusive = 999999999.99, FractionDigits = 2, AllowNeg = true, Documentation = "Rate of the Tax.", Use = SchemaUsage.Optional)]  
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, RequiresReview = true,
+        MaxInclusive = 999999999.99, FractionDigits = 2, AllowNeg = true, Documentation = "Rate of the Tax.", Use = SchemaUsage.optional)]  
       get => ReadDoubleLocalized(ATTR_RATE);
       set => WriteLocalizedEmptyIsSig(ATTR_RATE, value);
     }

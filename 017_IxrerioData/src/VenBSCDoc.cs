@@ -1,5 +1,4 @@
 using System;
-using Core.Busi;
 using Core.Sys;
 using Core.Sys.ScaledXML;
 using Core.Sys.XactDocs;
@@ -35,16 +34,16 @@ namespace Ixrerio.Data
 
 		public string Trade
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Documentation = "The trade of the base service charge.", Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Documentation = "The trade of the base service charge.", Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadString( ATTR_TRADE ); }
 			set { Write( ATTR_TRADE, value ); }
 		}
 
 		public string Desc
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Documentation = "A description of the base service charge.", Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Documentation = "A description of the base service charge.", Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadString( ATTR_DESC ); }
 			set { Write( ATTR_DESC, value ); }
 		}
@@ -53,8 +52,8 @@ namespace Ixrerio.Data
 		{
 			// Required monetary attribute with two fraction digits, no negatives, at most
 			// 999999999.99.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Monetary, FractionDigits = 2,
-				MaxInclusive = 999999999.99, AllowNeg = false, Documentation = "The amount of the base service charge.", Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, FractionDigits = 2,
+				MaxInclusive = 999999999.99, AllowNeg = false, Documentation = "The amount of the base service charge.", Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadDoubleLocalized( ATTR_AMOUNT ); }
 			set { WriteLocalizedEmptyIsSig( ATTR_AMOUNT, value ); }
 		}
@@ -63,8 +62,8 @@ namespace Ixrerio.Data
 		{
 			// Labor hours share the monetary schema settings: two fraction digits, no negatives,
 			// at most 999999999.99.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Monetary, FractionDigits = 2,
-				MaxInclusive = 999999999.99, AllowNeg = false, Documentation = "The labor hours of the base service charge.", Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, FractionDigits = 2,
+				MaxInclusive = 999999999.99, AllowNeg = false, Documentation = "The labor hours of the base service charge.", Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadDoubleLocalized( ATTR_LAB_HOURS ); }
 			// Written with WriteLocalizedEmptyIsSig, like Amount.
 			set { WriteLocalizedEmptyIsSig( ATTR_LAB_HOURS, value ); }

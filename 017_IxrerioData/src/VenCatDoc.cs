@@ -1,5 +1,4 @@
 using System;
-using Core.Busi;
 using Core.Sys;
 using Core.Sys.ScaledXML;
 using Core.Sys.XactDocs;
@@ -37,8 +36,8 @@ namespace Ixrerio.Data
 
 		public string Code
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Documentation = "The code of the category.", Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Documentation = "The code of the category.", Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadString( ATTR_CODE ); }
 			// Code and Desc are written as plain strings, without localized formatting.
 			set { Write( ATTR_CODE, value ); }
@@ -46,8 +45,8 @@ namespace Ixrerio.Data
 
 		public string Desc
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Documentation = "A description of the category.", Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Documentation = "A description of the category.", Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadString( ATTR_DESC ); }
 			set { Write( ATTR_DESC, value ); }
 		}
@@ -56,8 +55,8 @@ namespace Ixrerio.Data
 		{
 			// Schema limits: monetary, two fraction digits, no negatives, at most 999999999.99,
 			// and the attribute is required.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Monetary, FractionDigits = 2,
-				MaxInclusive = 999999999.99, AllowNeg = false, Documentation = "The total for the category.", Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, FractionDigits = 2,
+				MaxInclusive = 999999999.99, AllowNeg = false, Documentation = "The total for the category.", Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadDoubleLocalized( ATTR_TOTAL ); }
 			// Written with WriteLocalizedEmptyIsSig, the same as the material total.
 			set { WriteLocalizedEmptyIsSig( ATTR_TOTAL, value ); }

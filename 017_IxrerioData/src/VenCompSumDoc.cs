@@ -1,4 +1,3 @@
-using Core.Busi;
 using Core.Sys;
 using Core.Sys.ScaledXML;
 using Core.Sys.XactDocs;
@@ -31,7 +30,7 @@ namespace Ixrerio.Data
 		{
 			// Getter creates the child on first access, so each required element exists once read
 			// and is never null.
-			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true )]
 			get { return _material ?? ( _material = new VenMaterialDoc( this ) ); }
 			// Setter copies the values from the given document into the existing child instead of
 			// replacing the reference.
@@ -40,14 +39,14 @@ namespace Ixrerio.Data
 
 		public VenEquipmentDoc Equipment
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true )]
 			get { return _equipment ?? ( _equipment = new VenEquipmentDoc( this ) ); }
 			set { Equipment.Assign( value ); }
 		}
 
 		public VenLaborDoc Labor
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true )]
 			get { return _labor ?? ( _labor = new VenLaborDoc( this ) ); }
 			set { Labor.Assign( value ); }
 		}

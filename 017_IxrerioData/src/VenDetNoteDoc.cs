@@ -1,5 +1,4 @@
 using System;
-using Core.Busi;
 using Core.Sys;
 using Core.Sys.ScaledXML;
 using Core.Sys.XactDocs;
@@ -37,16 +36,16 @@ namespace Ixrerio.Data
 		{
 			// An index type with MaxInclusive and FractionDigits settings, held as an int through
 			// ReadInt and Write.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Index, FractionDigits = 2,
-				MaxInclusive = 999999999.99, AllowNeg = false, Documentation = "Number of the note.", Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, FractionDigits = 2,
+				MaxInclusive = 999999999.99, AllowNeg = false, Documentation = "Number of the note.", Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadInt( ATTR_NUMBER ); }
 			set { Write( ATTR_NUMBER, value ); }
 		}
 
 		public string Note
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Documentation = "The note.", Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Documentation = "The note.", Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadString( ATTR_NOTE ); }
 			// Note text is stored as a plain string attribute.
 			set { Write( ATTR_NOTE, value ); }

@@ -1,4 +1,3 @@
-using Core.Busi;
 using Core.Sys;
 using Core.Sys.ScaledXML;
 using Core.Sys.XactDocs;

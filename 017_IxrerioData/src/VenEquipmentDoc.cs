@@ -1,5 +1,4 @@
 using System;
-using Core.Busi;
 using Core.Sys;
 using Core.Sys.ScaledXML;
 using Core.Sys.XactDocs;
@@ -55,8 +54,8 @@ namespace Ixrerio.Data
 		{
 			// Schema limits: monetary, two fraction digits, no negatives, at most 999999999.99,
 			// and the attribute is required.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Monetary, FractionDigits = 2,
-				MaxInclusive = 999999999.99, AllowNeg = false, Documentation = "The total for equipments.", Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, FractionDigits = 2,
+				MaxInclusive = 999999999.99, AllowNeg = false, Documentation = "The total for equipments.", Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadDoubleLocalized( ATTR_EQUIP_TOTAL ); }
 			// Uses WriteLocalized, while the material total uses WriteLocalizedEmptyIsSig; keep
 			// the difference in mind before aligning them.

@@ -30,8 +30,8 @@ namespace Ixrerio.Data
 		/// </summary>
 		public string Name
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Always, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.required, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_NAME );
@@ -44,8 +44,8 @@ namespace Ixrerio.Data
 
 		public string Desc
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_DESC );

@@ -2,7 +2,6 @@ using Core.Sys;
 using Core.Sys.ScaledXML;
 using Core.Sys.NoRes;
 using Core.Sys.XactDocs;
-using Core.Busi;
 
 namespace Ixrerio.Data
 {
@@ -41,7 +40,7 @@ namespace Ixrerio.Data
     /// </summary>
     public string Name {
       // Only the contact name is required. Phone, email and every address attribute are optional.
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.required, RequiresReview = true )]
       get => ReadString( ATTR_CONTACT_NAME );
       // Writes the contactName attribute, even though the property is called Name.
       set => Write( ATTR_CONTACT_NAME, value );
@@ -51,7 +50,7 @@ namespace Ixrerio.Data
     /// Sets the phone attribute
     /// </summary>
     public string Phone {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( ATTR_PHONE );
       set => Write( ATTR_PHONE, value );
     }
@@ -60,7 +59,7 @@ namespace Ixrerio.Data
     /// Sets the email attribute
     /// </summary>
     public string Email {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( ATTR_EMAIL );
       set => Write( ATTR_EMAIL, value );
     }
@@ -69,7 +68,7 @@ namespace Ixrerio.Data
     /// Sets the street 1 attribute
     /// </summary>
     public string Street1 {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( ATTR_STREET1 );
       set => Write( ATTR_STREET1, value );
     }
@@ -78,7 +77,7 @@ namespace Ixrerio.Data
     /// Sets the street2 attribute
     /// </summary>
     public string Street2 {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( ATTR_STREET2 );
       set => Write( ATTR_STREET2, value );
     }
@@ -87,7 +86,7 @@ namespace Ixrerio.Data
     /// Sets the street3 attribute
     /// </summary>
     public string Street3 {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( ATTR_STREET3 );
       set => Write( ATTR_STREET3, value );
     }
@@ -96,7 +95,7 @@ namespace Ixrerio.Data
     /// Sets the city attribute
     /// </summary>
     public string City {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( ATTR_CITY );
       set => Write( ATTR_CITY, value );
     }
@@ -105,7 +104,7 @@ namespace Ixrerio.Data
     /// Sets the state attribute
     /// </summary>
     public string State {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( ATTR_STATE );
       set => Write( ATTR_STATE, value );
     }
@@ -114,7 +113,7 @@ namespace Ixrerio.Data
     /// Sets the postal attribute
     /// </summary>
     public string Postal {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( ATTR_POSTAL );
       set => Write( ATTR_POSTAL, value );
     }
@@ -123,7 +122,7 @@ namespace Ixrerio.Data
     /// Sets the country attribute
     /// </summary>
     public string Country {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true )]
       get => ReadString( ATTR_COUNTRY );
       set => Write( ATTR_COUNTRY, value );
     }

@@ -36,10 +36,10 @@ namespace Ixrerio.Data
         private readonly bool _showBsc;
         public double LineItemTotal
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Use = SchemaUsage.Optional,
+            [SchemaMethod(SchemaType = SchemaType.Element, Use = SchemaUsage.optional,
                           MaxInclusive = 999999999.99, FractionDigits = 2,
                           AllowNeg = true,
-                          TypeOfData = TypeOfData.Double, RequiresReview = true,
+                          TypeOfData = TypeOfData.type_double, RequiresReview = true,
                           Documentation = "The line item total.")]
             get { return ReadDoubleLocalized(ATTR_LINE_ITEM_TOTAL); }
             // Written with the empty-is-significant write, so a zero total is kept in the document
@@ -49,10 +49,10 @@ namespace Ixrerio.Data
 
         public double BSCTotal
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Use = SchemaUsage.Optional,
+            [SchemaMethod(SchemaType = SchemaType.Element, Use = SchemaUsage.optional,
                           MaxInclusive = 999999999.99, FractionDigits = 2,
                           AllowNeg = true,
-                          TypeOfData = TypeOfData.Double, RequiresReview = true,
+                          TypeOfData = TypeOfData.type_double, RequiresReview = true,
                           Documentation = "The base service charges total.")]
             get { return ReadDoubleLocalized(ATTR_BSC_TOTAL); }
             // With BSC shown, a zero total is written as significant; otherwise the plain
@@ -68,10 +68,10 @@ namespace Ixrerio.Data
 
         public double FeeTotal
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Use = SchemaUsage.Optional,
+            [SchemaMethod(SchemaType = SchemaType.Element, Use = SchemaUsage.optional,
                           MaxInclusive = 999999999.99, FractionDigits = 2,
                           AllowNeg = true,
-                          TypeOfData = TypeOfData.Double, RequiresReview = true,
+                          TypeOfData = TypeOfData.type_double, RequiresReview = true,
                           Documentation = "The fee total.")]
             get { return ReadDoubleLocalized(ATTR_FEE_TOTAL); }
             set { this.WriteLocalizedEmptyIsSig(ATTR_FEE_TOTAL, value); }
@@ -79,10 +79,10 @@ namespace Ixrerio.Data
 
         public double TaxTotal
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Use = SchemaUsage.Optional,
+            [SchemaMethod(SchemaType = SchemaType.Element, Use = SchemaUsage.optional,
                           MaxInclusive = 999999999.99, FractionDigits = 2,
                           AllowNeg = true,
-                          TypeOfData = TypeOfData.Double, RequiresReview = true,
+                          TypeOfData = TypeOfData.type_double, RequiresReview = true,
                           Documentation = "The tax total.")]
             get { return ReadDoubleLocalized(ATTR_TAX_TOTAL); }
             set { this.WriteLocalizedEmptyIsSig(ATTR_TAX_TOTAL, value); }
@@ -90,10 +90,10 @@ namespace Ixrerio.Data
 
         public double GrandTotal
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Use = SchemaUsage.Optional,
+            [SchemaMethod(SchemaType = SchemaType.Element, Use = SchemaUsage.optional,
                           MaxInclusive = 999999999.99, FractionDigits = 2,
                           AllowNeg = true,
-                          TypeOfData = TypeOfData.Double, RequiresReview = true,
+                          TypeOfData = TypeOfData.type_double, RequiresReview = true,
                           Documentation = "The grand total.")]
             get { return ReadDoubleLocalized(ATTR_GRAND_TOTAL); }
             set { this.WriteLocalizedEmptyIsSig(ATTR_GRAND_TOTAL, value); }
@@ -101,10 +101,10 @@ namespace Ixrerio.Data
 
         public double Overhead
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Use = SchemaUsage.Optional,
+            [SchemaMethod(SchemaType = SchemaType.Element, Use = SchemaUsage.optional,
                           MaxInclusive = 999999999.99, FractionDigits = 2,
                           AllowNeg = true,
-                          TypeOfData = TypeOfData.Double, RequiresReview = true,
+                          TypeOfData = TypeOfData.type_double, RequiresReview = true,
                           Documentation = "The overhead.")]
             get { return ReadDoubleLocalized(ATTR_OVERHEAD); }
             set { this.WriteLocalizedEmptyIsSig(ATTR_OVERHEAD, value); }
@@ -112,10 +112,10 @@ namespace Ixrerio.Data
 
         public double Profit
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Use = SchemaUsage.Optional,
+            [SchemaMethod(SchemaType = SchemaType.Element, Use = SchemaUsage.optional,
                           MaxInclusive = 999999999.99, FractionDigits = 2,
                           AllowNeg = true,
-                          TypeOfData = TypeOfData.Double, RequiresReview = true,
+                          TypeOfData = TypeOfData.type_double, RequiresReview = true,
                           Documentation = "The profit.")]
             get { return ReadDoubleLocalized(ATTR_PROFIT); }
             set { this.WriteLocalizedEmptyIsSig(ATTR_PROFIT, value); }
@@ -127,7 +127,7 @@ namespace Ixrerio.Data
         /// </summary>
         public VenTaxesDoc Taxes
         {
-            [SchemaMethod(SchemaType = SchemaType.ElementGroup, Recurrance = Recurrance.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return _venTaxes ?? (_venTaxes = new VenTaxesDoc(this)); }
             // Assign copies the given document's content into the existing child instead of
             // replacing the reference, so the child stays attached to this parent.
@@ -136,14 +136,14 @@ namespace Ixrerio.Data
 
         public VenFeesDoc Fees
         {
-            [SchemaMethod(SchemaType = SchemaType.ElementGroup, Recurrance = Recurrance.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return _venFees ?? (_venFees = new VenFeesDoc(this)); }
             set { Fees.Assign(value); }
         }
 
         public VenLIDDoc LineItemDetail
         {
-            [SchemaMethod(SchemaType = SchemaType.ElementGroup, Recurrance = Recurrance.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return _venLid ?? (_venLid = new VenLIDDoc(this)); }
             set { LineItemDetail.Assign(value); }
         }
@@ -154,7 +154,7 @@ namespace Ixrerio.Data
         [CanBeNull]
         public VenBscsDoc Bscs
         {
-            [SchemaMethod(SchemaType = SchemaType.ElementGroup, Recurrance = Recurrance.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return _showBsc ? _venBscs ?? (_venBscs = new VenBscsDoc(this)) : null; }
             set
             {
@@ -166,14 +166,14 @@ namespace Ixrerio.Data
 
         public VenCatSumDoc CatSum
         {
-            [SchemaMethod(SchemaType = SchemaType.ElementGroup, Recurrance = Recurrance.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return _venCatSum ?? (_venCatSum = new VenCatSumDoc(this)); }
             set { CatSum.Assign(value); }
         }
 
         public VenCompSumDoc CompSum
         {
-            [SchemaMethod(SchemaType = SchemaType.ElementGroup, Recurrance = Recurrance.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return _venCompSum ?? (_venCompSum = new VenCompSumDoc(this)); }
             set { CompSum.Assign(value); }
         }

@@ -32,8 +32,8 @@ namespace Ixrerio.Data
 		/// </summary>
 		public string Name
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Always, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.required, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_NAME );
@@ -46,8 +46,8 @@ namespace Ixrerio.Data
 
 		public string OfficePhone
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Always, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.required, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_OFFICE_PHONE );
@@ -60,8 +60,8 @@ namespace Ixrerio.Data
 
 		public string CellPhone
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Always, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.required, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_CELL_PHONE );
@@ -74,8 +74,8 @@ namespace Ixrerio.Data
 
 		public string Email
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Always, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.required, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_EMAIL );

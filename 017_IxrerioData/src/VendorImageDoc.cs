@@ -37,8 +37,8 @@ namespace Ixrerio.Data
 		/// </summary>
 		public string Name
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Always, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.required, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_NAME );
@@ -51,8 +51,8 @@ namespace Ixrerio.Data
 
 		public string Desc
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_DESC );
@@ -68,8 +68,8 @@ namespace Ixrerio.Data
 		/// </summary>
 		public XWDateTime DateTaken
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.DateTime,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadDateTime( ATTR_DATE_TAKEN );
@@ -82,8 +82,8 @@ namespace Ixrerio.Data
 
 		public string TakenBy
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_TAKEN_BY );
@@ -96,8 +96,8 @@ namespace Ixrerio.Data
 
 		public string Type
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.String,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_TYPE );
@@ -113,8 +113,8 @@ namespace Ixrerio.Data
 		/// </summary>
 		public double Latitude
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.Double,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_LATITUDE );
@@ -127,8 +127,8 @@ namespace Ixrerio.Data
 
 		public double Longitude
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.Double,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_LONGITUDE );
@@ -145,8 +145,8 @@ namespace Ixrerio.Data
 		/// </summary>
 		public double XScale
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.Double,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_XSCALE );
@@ -159,8 +159,8 @@ namespace Ixrerio.Data
 
 		public double YScale
 		{
-			[SchemaMethod( SchemaType = SchemaType.Optional, TypeOfData = TypeOfData.Double,
-			               Use = SchemaUsage.Elsewhere, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+			               Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_YSCALE );

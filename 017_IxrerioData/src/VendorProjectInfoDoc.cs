@@ -42,7 +42,7 @@ namespace Ixrerio.Data
     public string ClaimNum {
       // Required in the XACT4 schema. The getter returns whatever ReadString gives for a missing
       // attribute, so callers should not assume a value.
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.required, RequiresReview = true )]
       get => ReadString( ATTR_CLAIM_NUM );
       // The value is written straight to the attribute with no checks on format or length.
       set => Write( ATTR_CLAIM_NUM, value );
@@ -52,7 +52,7 @@ namespace Ixrerio.Data
     /// Sets the File Number attribute.
     /// </summary>
     public string FileNum {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.required, RequiresReview = true )]
       get => ReadString( ATTR_FILE_NUM );
       set => Write( ATTR_FILE_NUM, value );
     }
@@ -61,7 +61,7 @@ namespace Ixrerio.Data
     /// Sets the Loss Type attribute.
     /// </summary>
     public string TypeOfLoss {
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.STRING, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = Core.Sys.SchemaUsage.required, RequiresReview = true )]
       get => ReadString( ATTR_TYPE_OF_LOSS );
       set => Write( ATTR_TYPE_OF_LOSS, value );
     }
@@ -72,7 +72,7 @@ namespace Ixrerio.Data
     public XWDateTime DateOfLoss {
       // Loss, created and completed dates are typed as DATE in the schema, while
       // GeneralInfoDoc.Date is DATETIME.
-      [SchemaMethod( SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.DATE, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true )]
+      [SchemaMethod( SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_date, Use = Core.Sys.SchemaUsage.required, RequiresReview = true )]
       get => ReadDateTime( ATTR_DATE_OF_LOSS );
       set => Write( ATTR_DATE_OF_LOSS, value );
     }
@@ -82,7 +82,7 @@ namespace Ixrerio.Data
     /// </summary>
     public XWDateTime DateCreated
     {
-      [SchemaMethod(SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.DATE, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_date, Use = Core.Sys.SchemaUsage.required, RequiresReview = true)]
       get => ReadDateTime(ATTR_DATE_CREATED);
       set => Write(ATTR_DATE_CREATED, value);
     }
@@ -92,7 +92,7 @@ namespace Ixrerio.Data
     /// </summary>
     public XWDateTime DateCompleted
     {
-      [SchemaMethod(SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.DATE, Use = Core.Sys.SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_date, Use = Core.Sys.SchemaUsage.required, RequiresReview = true)]
       get => ReadDateTime(ATTR_DATE_COMPLETED);
       set => Write(ATTR_DATE_COMPLETED, value);
     }
@@ -104,7 +104,7 @@ namespace Ixrerio.Data
     {
       // This is the only optional attribute in this section. When it is absent, the getter gives
       // whatever ReadBool returns by default.
-      [SchemaMethod(SchemaType = Core.Sys.SchemaType.XACT4, TypeOfData = Core.Sys.TypeOfData.BOOL, Use = Core.Sys.SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_xbool, Use = Core.Sys.SchemaUsage.optional, RequiresReview = true)]
       get => ReadBool(ATTR_CUMULATIVE_OANDP);
       set => Write(ATTR_CUMULATIVE_OANDP, value);
     }

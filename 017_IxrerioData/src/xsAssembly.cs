@@ -56,9 +56,9 @@ namespace Ixrerio.Data
 
         public string Type
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.RestrictedString,
-             Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_string,
+             Use = SchemaUsage.required,
              Documentation = "The type of the assembly.",
              RequiresReview = true)]
             get { return ReadString(ATTR_TYPE); }
@@ -67,9 +67,9 @@ namespace Ixrerio.Data
 
         public string Code
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.RestrictedString,
-             Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_string,
+             Use = SchemaUsage.required,
              Documentation = "The code of the assembly.",
              RequiresReview = true)]
             get { return ReadString(ATTR_CODE); }
@@ -78,9 +78,9 @@ namespace Ixrerio.Data
 
         public string Desc
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.RestrictedString,
-             Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_string,
+             Use = SchemaUsage.required,
              Documentation = "A description of the assembly.",
              RequiresReview = true)]
             get { return ReadString(ATTR_DESC); }
@@ -93,10 +93,10 @@ namespace Ixrerio.Data
         /// </summary>
         public double Yield
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.MonetaryValue,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_double,
              MaxInclusive = 999999999.99, FractionDigits = 2,
-             AllowNeg = false, Use = SchemaUsage.Required,
+             AllowNeg = false, Use = SchemaUsage.required,
              Documentation = "The direct yield of the assembly.",
              RequiresReview = true)]
             get { return ReadDoubleLocalized(ATTR_YIELD); }
@@ -108,9 +108,9 @@ namespace Ixrerio.Data
         /// </summary>
         public string SupEvCode
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.RestrictedString,
-             Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_string,
+             Use = SchemaUsage.required,
              Documentation = "A supporting event percent of the assembly.",
              RequiresReview = true)]
             get { return ReadString(ATTR_SUP_EV_CODE); }
@@ -119,10 +119,10 @@ namespace Ixrerio.Data
 
         public double SupEvPercent
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.MonetaryValue,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_double,
              MaxInclusive = 999999999.99, FractionDigits = 2,
-             AllowNeg = false, Use = SchemaUsage.Required,
+             AllowNeg = false, Use = SchemaUsage.required,
              Documentation = "The supporting event percent of the assembly.",
              RequiresReview = true)]
             get { return ReadDoubleLocalized(ATTR_SUP_EV_PERC); }

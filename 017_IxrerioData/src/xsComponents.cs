@@ -61,9 +61,9 @@ namespace Ixrerio.Data
 
         public string Code
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.RestrictedString,
-             Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_string,
+             Use = SchemaUsage.required,
              Documentation = "The code of the component.",
              RequiresReview = true)]
             get { return ReadString(ATTR_CODE); }
@@ -72,9 +72,9 @@ namespace Ixrerio.Data
 
         public string Desc
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.RestrictedString,
-             Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_string,
+             Use = SchemaUsage.required,
              Documentation = "A description of the component.",
              RequiresReview = true)]
             get { return ReadString(ATTR_DESC); }
@@ -87,10 +87,10 @@ namespace Ixrerio.Data
         /// </summary>
         public double Quantity
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.MonetaryValue,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_double,
              MaxInclusive = 999999999.99, FractionDigits = 2,
-             AllowNeg = false, Use = SchemaUsage.Required,
+             AllowNeg = false, Use = SchemaUsage.required,
              Documentation = "The quantity of the component.",
              RequiresReview = true)]
             get { return ReadDoubleLocalized(ATTR_QTY); }
@@ -100,9 +100,9 @@ namespace Ixrerio.Data
 
         public string Unit
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.RestrictedString,
-             Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_string,
+             Use = SchemaUsage.required,
              Documentation = "A unit of the component.",
              RequiresReview = true)]
             get { return ReadString(ATTR_UNIT); }
@@ -111,10 +111,10 @@ namespace Ixrerio.Data
 
         public double UnitPrice
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.MonetaryValue,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_double,
              MaxInclusive = 999999999.99, FractionDigits = 2,
-             AllowNeg = false, Use = SchemaUsage.Required,
+             AllowNeg = false, Use = SchemaUsage.required,
              Documentation = "The unit price for the component.",
              RequiresReview = true)]
             get { return ReadDoubleLocalized(ATTR_UNIT_PRICE); }
@@ -128,10 +128,10 @@ namespace Ixrerio.Data
         /// </summary>
         public double Total
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.MonetaryValue,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_double,
              MaxInclusive = 999999999.99, FractionDigits = 2,
-             AllowNeg = false, Use = SchemaUsage.Required,
+             AllowNeg = false, Use = SchemaUsage.required,
              Documentation = "The total for the component.",
              RequiresReview = true)]
             get { return ReadDoubleLocalized(ATTR_TOTAL); }
@@ -193,10 +193,10 @@ namespace Ixrerio.Data
         /// </summary>
         public double Total
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.MonetaryValue,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_double,
              MaxInclusive = 999999999.99, FractionDigits = 2,
-             AllowNeg = false, Use = SchemaUsage.Required,
+             AllowNeg = false, Use = SchemaUsage.required,
              Documentation = "The total for labor.",
              RequiresReview = true)]
             get { return ReadDoubleLocalized(ATTR_LAB_TOTAL); }
@@ -207,10 +207,10 @@ namespace Ixrerio.Data
 
         public double TotalHours
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.MonetaryValue,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_double,
              MaxInclusive = 999999999.99, FractionDigits = 2,
-             AllowNeg = false, Use = SchemaUsage.Required,
+             AllowNeg = false, Use = SchemaUsage.required,
              Documentation = "The total for labor hours.",
              RequiresReview = true)]
             get { return ReadDoubleLocalized(ATTR_LAB_HOURS_TOTAL); }

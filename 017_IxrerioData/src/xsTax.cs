@@ -44,9 +44,9 @@ namespace Ixrerio.Data
 
         public string Name
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.RestrictedString,
-             Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_string,
+             Use = SchemaUsage.required,
              Documentation = "The name of the tax.",
              RequiresReview = true)]
             get { return ReadString(ATTR_NAME); }
@@ -56,10 +56,10 @@ namespace Ixrerio.Data
         public double Amount
         {
             // The schema limits the amount to between 0 and 999999999.99 with two decimal places.
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.MonetaryValue,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_double,
              MaxInclusive = 999999999.99, FractionDigits = 2,
-             AllowNeg = false, Use = SchemaUsage.Required,
+             AllowNeg = false, Use = SchemaUsage.required,
              Documentation = "The amount of the tax from this item.",
              RequiresReview = true)]
             get { return ReadDoubleLocalized(ATTR_AMOUNT); }

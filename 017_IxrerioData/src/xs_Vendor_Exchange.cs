@@ -1,7 +1,6 @@
 using Core.Sys;
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 
 namespace Ixrerio.Data
 {
@@ -74,9 +73,9 @@ namespace Ixrerio.Data
         /// </summary>
         public string FieldName
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.RestrictedString,
-             Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_string,
+             Use = SchemaUsage.required,
              RequiresReview = true)]
             get { return ReadString(ATTR_FIELD_NAME); }
             set { Write(ATTR_FIELD_NAME, value); }
@@ -84,9 +83,9 @@ namespace Ixrerio.Data
 
         public string Type
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.RestrictedString,
-             Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_string,
+             Use = SchemaUsage.required,
              RequiresReview = true)]
             get { return ReadString(ATTR_TYPE); }
             set { Write(ATTR_TYPE, value); }
@@ -94,9 +93,9 @@ namespace Ixrerio.Data
 
         public string Value
         {
-            [SchemaMethod(SchemaType = SchemaType.String,
-             TypeOfData = TypeOfData.RestrictedString,
-             Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+             TypeOfData = TypeOfData.type_string,
+             Use = SchemaUsage.required,
              RequiresReview = true)]
             get { return ReadString(ATTR_VALUE); }
             // A null value is written as an empty string and marked significant, so an empty value

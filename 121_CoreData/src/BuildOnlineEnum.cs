@@ -7,7 +7,9 @@ namespace Core.Data
     {
         NotOnline,
         OnlineServer,
-        OnlineClient
+        OnlineClient,
+        // Named by Core.Busi.SmartObjects (151), which no version of the enum held; added at the end, no number moved.
+        XWare
     }
 
     /// <summary>
@@ -45,5 +47,10 @@ namespace Core.Data
         FENSALIX = 27,
         UNC = 28,
         TS = 29,
+        // Named by Core.Busi.SmartObjects (151), which no version of the enum held; added at the end, no number moved.
+        Servu = 30,
+        // Named by Ixrerio.Data (017), which no version of the enum held; added at the end, no number moved.
+        NinjaSketch = 31,
+        Calgary = 32,
     }
 }

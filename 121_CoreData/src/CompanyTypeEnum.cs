@@ -44,5 +44,9 @@ namespace Core.Data
 		DebugCD = 405,
 		TorleZa__Berry_Contents_Clms_Service_Center = 406,
 		TorleZa__Berry_Corr_Home_Svcs = 407,
+		// Named by Ixrerio.Data (017), which no version of the enum held; added at the end, no number moved.
+		Documents = 408,
+		SolveLio_Direct = 409,
+		FriendsAndFamily = 410,
 	}
 }

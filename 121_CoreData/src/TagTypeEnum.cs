@@ -13,5 +13,7 @@ namespace Core.Data
         Number,
         Resource,
         PickList,
+        // Named by Ixrerio.Data (017), which no version of the enum held; added at the end, no number moved.
+        Unspecified,
     }
 }

@@ -16,5 +16,16 @@ namespace Ixrerio.Data.Res
 				return RC.GetStr("CORNERS_OPENING_INTERSECTIONS_LABEL");
 			}
 		}
+
+		// The coverage-base names that Ixrerio.Data's Coverage reads (the same keys as
+		// Jalterel.Core.ResourceStrings.Data's RS).
+		[NotNull]
+		public static string COV_BASE_STRUCTURAL { get { return RC.GetStr("COV_BASE_STRUCTURAL"); } }
+
+		[NotNull]
+		public static string COV_BASE_CONTENTS { get { return RC.GetStr("COV_BASE_CONTENTS"); } }
+
+		[NotNull]
+		public static string COV_BASE_OTHER_STRUCTURES { get { return RC.GetStr("COV_BASE_OTHER_STRUCTURES"); } }
 	}
 }

@@ -1,8 +1,9 @@
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using System;
 using System.Linq;
 using Jalterel.Core.Calculations;
+using SysMath = Jalterel.Core.Calculations.SysMath;
 
 namespace Ixrerio.Data.ComponentDiscounts
 {

@@ -1,8 +1,9 @@
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using System;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Busi;
+using CountryType = Jalterel.Core.Project.CountryType;
 
 namespace Ixrerio.Data.ComponentDiscounts
 {
@@ -21,7 +22,7 @@ namespace Ixrerio.Data.ComponentDiscounts
 
         /// <summary>
         /// An exact state match returns at once. Otherwise the last "00" entry seen in a matching
-        /// country or in CountryType.X is used. Null state gives null, as does no match and no
+        /// country or in CountryType.All is used. Null state gives null, as does no match and no
         /// default. Document order decides which "00" wins.
         /// </summary>
         public StateComponentDiscountsDoc GetComponentDiscountsByCountryState(CountryType country, string state)
@@ -32,7 +33,7 @@ namespace Ixrerio.Data.ComponentDiscounts
             StateComponentDiscountsDoc defaultLocation = null;
             foreach (CountryComponentDiscountDoc countryComponentDoc in this)
             {
-                if (countryComponentDoc.Country != country && countryComponentDoc.Country != CountryType.X)
+                if (countryComponentDoc.Country != country && countryComponentDoc.Country != CountryType.All)
                     continue;
 
                 foreach (StateComponentDiscountsDoc stateComponentDoc in countryComponentDoc)

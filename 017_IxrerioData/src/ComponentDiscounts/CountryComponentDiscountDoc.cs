@@ -1,7 +1,9 @@
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Busi;
+using CountryType = Jalterel.Core.Project.CountryType;
+using CountryCode = Jalterel.Core.Project.Busi.CountryCode;
 
 namespace Ixrerio.Data.ComponentDiscounts
 {

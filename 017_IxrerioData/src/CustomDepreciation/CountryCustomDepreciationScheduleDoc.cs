@@ -1,5 +1,5 @@
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 
 namespace Ixrerio.Data.CustomDepreciation
 {

@@ -43,7 +43,7 @@ namespace Ixrerio.Data.CustomDepreciation
         public DepreciationAgesDoc DepreciationAges
         {
             // Created lazily and bound to this schedule as parent.
-            [SchemaMethod(SchemaType = SchemaType.ElementGroup, Recurrance = Recurrance.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return _depreciationAges ?? (_depreciationAges = new DepreciationAgesDoc(this)); }
         }
 

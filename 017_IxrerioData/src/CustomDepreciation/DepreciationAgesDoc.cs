@@ -1,8 +1,9 @@
 using System;
 using System.Globalization;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using Jalterel.Core.Calculations;
+using SysMath = Jalterel.Core.Calculations.SysMath;
 
 namespace Ixrerio.Data.CustomDepreciation
 {

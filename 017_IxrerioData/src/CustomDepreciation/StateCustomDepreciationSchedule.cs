@@ -60,7 +60,7 @@ namespace Ixrerio.Data.CustomDepreciation
         private DepreciationAgesDoc _depreciationAges;
         public DepreciationAgesDoc DepreciationAges
         {
-            [SchemaMethod(SchemaType = SchemaType.ElementGroup, Recurrance = Recurrance.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return _depreciationAges ?? (_depreciationAges = new DepreciationAgesDoc(this)); }
             // Copies into the existing child so it stays parented to this schedule.
             set { DepreciationAges.Assign(value); }

@@ -92,7 +92,7 @@ namespace Ixrerio.Data.SmartListRows
             Archived = archived;
         }
 
-        public override object GetColumnValue(string columnName)
+        public override object GetColVal(string columnName)
         {
             switch (columnName)
             {

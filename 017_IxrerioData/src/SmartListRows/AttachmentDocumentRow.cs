@@ -26,7 +26,7 @@ namespace Ixrerio.Data.SmartListRows
             Type = type;
         }
 
-        public override object GetColumnValue(string columnName)
+        public override object GetColVal(string columnName)
         {
             switch (columnName)
             {

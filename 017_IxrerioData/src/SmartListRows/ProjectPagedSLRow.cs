@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using Core.Data;
 using Core.Sys;
 using Ixrerio.Data.Contact;
-using Ixrerio.Sup;
 
 namespace Ixrerio.Data.SmartListRows
 {

@@ -1,4 +1,4 @@
-using Core.Sys.Zip;
+using Core.Sys;
 
 namespace Core.Data
 {
