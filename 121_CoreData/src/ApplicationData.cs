@@ -562,6 +562,34 @@ namespace Core.Data
             set { Registry.SetRegistryValue(String.Empty, "ConfigVerified", value.ToString()); }
         }
 
+        private const string SERVICE_PACK_UPDATE_KEY = "ServicePackUpdate";
+
+        /// <summary>
+        /// The pending service pack update (its inventory slot, the version to launch after it and
+        /// the file to delete); kept in the registry. False when none is recorded.
+        /// </summary>
+        public static bool GetServicePackUpdateInfo(out ServicePackUpdateInfo info)
+        {
+            info = null;
+            int id, desiredVersion;
+            if (!int.TryParse(Registry.GetRegistryValue(SERVICE_PACK_UPDATE_KEY, "ID"), out id)) return false;
+            int.TryParse(Registry.GetRegistryValue(SERVICE_PACK_UPDATE_KEY, "DesiredVersion"), out desiredVersion);
+            info = new ServicePackUpdateInfo
+            {
+                ID = id,
+                DesiredVersion = desiredVersion,
+                FileToDelete = Registry.GetRegistryValue(SERVICE_PACK_UPDATE_KEY, "FileToDelete") ?? String.Empty
+            };
+            return true;
+        }
+
+        public static bool SetServicePackUpdateInfo([NotNull] ServicePackUpdateInfo info)
+        {
+            return Registry.SetRegistryValue(SERVICE_PACK_UPDATE_KEY, "ID", info.ID.ToString())
+                && Registry.SetRegistryValue(SERVICE_PACK_UPDATE_KEY, "DesiredVersion", info.DesiredVersion.ToString())
+                && Registry.SetRegistryValue(SERVICE_PACK_UPDATE_KEY, "FileToDelete", info.FileToDelete ?? String.Empty);
+        }
+
         public static bool Silent
         {
             get

@@ -48,5 +48,9 @@ namespace Core.Data
         Fendanex = 405,
         MultiIndustryLater = 406,
         Connect = 407,
+        // Named by Core.Busi.SmartObjects (151), which no version of the enum held; added at the end, no number moved.
+        FENSALIX = 408,
+        Service = 409,
+        Proxy = 410,
     }
 }

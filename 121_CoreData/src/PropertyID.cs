@@ -102,5 +102,22 @@ namespace Core.Data
         DocType,
         // Named by Core.Interface.ITables (232), which no version of the enum held; added at the end, no number moved.
         WorkOrderNumber,
+        // Named by Core.Busi.SmartObjects (151), which no version of the enum held; added at the end, no number moved.
+        TypeSubtype,
+        Code,
+        TableName,
+        StatusIntendedProfile,
+        EstimatingXnID,
+        EsXnID,
+        SourceFile,
+        InventoryFilename,
+        ProtocolVersion,
+        Handling,
+        ExternalControl,
+        ScenarioTest,
+        ACIFVersion,
+        AcsOperation,
+        IPAddress,
+        BaselineRcvValue,
     };
 }

@@ -416,6 +416,24 @@ namespace Core.Data
             {PropertyID.PropUse,             "PropUse"            },
             {PropertyID.AppointmentDate,     "ApptDate"           },
             {PropertyID.DocType,             "DocType"            },
+            // The header names of the members Core.Busi.SmartObjects (151) added: the tree holds none
+            // of them, so they are chosen in the style of the names above.
+            {PropertyID.TypeSubtype,         "TypeSub"            },
+            {PropertyID.Code,                "Code"               },
+            {PropertyID.TableName,           "TblName"            },
+            {PropertyID.StatusIntendedProfile, "StatProf"         },
+            {PropertyID.EstimatingXnID,      "EstXnid"            },
+            {PropertyID.EsXnID,              "EsXnid"             },
+            {PropertyID.SourceFile,          "SrcFile"            },
+            {PropertyID.InventoryFilename,   "InvFile"            },
+            {PropertyID.ProtocolVersion,     "ProtVers"           },
+            {PropertyID.Handling,            "Handling"           },
+            {PropertyID.ExternalControl,     "ExtCtrl"            },
+            {PropertyID.ScenarioTest,        "ScenTest"           },
+            {PropertyID.ACIFVersion,         "ACIFVers"           },
+            {PropertyID.AcsOperation,        "AcsOpr"             },
+            {PropertyID.IPAddress,           "IPAddr"             },
+            {PropertyID.BaselineRcvValue,    "BaseRcv"            },
 		};
 
         static private Dictionary<String, PropertyID> _names = new Dictionary<String, PropertyID>();

@@ -27,8 +27,8 @@ namespace Core.Busi.SmartObjects
 
         public string Profile
         {
-            get { return GetPropertyValue(PropertyID.Profile); }
-            set { AddProperty(PropertyID.Profile, value); }
+            get { return GetPropertyValue(PropertyID.Carrier); }
+            set { AddProperty(PropertyID.Carrier, value); }
         }
     }
 
@@ -40,7 +40,7 @@ namespace Core.Busi.SmartObjects
             DestinationApplication = ApplicationEnum.FENSALIX.ToString();
             AddProperty(PropertyID.Operation, isCollaborate ? "REQ COLLABORATE" : "REQ");
             AddProperty(PropertyID.ClaimNum, claimNumber);
-            AddProperty(PropertyID.Profile, profile);
+            AddProperty(PropertyID.Carrier, profile);
             // Both transaction IDs are added with the third argument false, as every TransactionID
             // and TransactionID2 setter in this file does.
             AddProperty(PropertyID.TransactionID, xnid, false);
@@ -71,8 +71,8 @@ namespace Core.Busi.SmartObjects
 
         public string Profile
         {
-            get { return GetPropertyValue(PropertyID.Profile); }
-            set { AddProperty(PropertyID.Profile, value); }
+            get { return GetPropertyValue(PropertyID.Carrier); }
+            set { AddProperty(PropertyID.Carrier, value); }
         }
     }
 
@@ -93,8 +93,8 @@ namespace Core.Busi.SmartObjects
 
         public string Profile
         {
-            get { return GetPropertyValue(PropertyID.Profile); }
-            set { AddProperty(PropertyID.Profile, value); }
+            get { return GetPropertyValue(PropertyID.Carrier); }
+            set { AddProperty(PropertyID.Carrier, value); }
         }
 
         public string TransactionID
@@ -128,14 +128,14 @@ namespace Core.Busi.SmartObjects
 
         public string EstimateName
         {
-            get { return GetPropertyValue(PropertyID.Name); }
-            set { AddProperty(PropertyID.Name, value); }
+            get { return GetPropertyValue(PropertyID.ItemName); }
+            set { AddProperty(PropertyID.ItemName, value); }
         }
 
         public string Profile
         {
-            get { return GetPropertyValue(PropertyID.Profile); }
-            set { AddProperty(PropertyID.Profile, value); }
+            get { return GetPropertyValue(PropertyID.Carrier); }
+            set { AddProperty(PropertyID.Carrier, value); }
         }
 
         public string TransactionID
@@ -172,8 +172,8 @@ namespace Core.Busi.SmartObjects
 
         public string ItemName
         {
-            get { return GetPropertyValue(PropertyID.Name); }
-            set { AddProperty(PropertyID.Name, value); }
+            get { return GetPropertyValue(PropertyID.ItemName); }
+            set { AddProperty(PropertyID.ItemName, value); }
         }
 
         public string Internal
@@ -184,8 +184,8 @@ namespace Core.Busi.SmartObjects
 
         public string Profile
         {
-            get { return GetPropertyValue(PropertyID.Profile); }
-            set { AddProperty(PropertyID.Profile, value); }
+            get { return GetPropertyValue(PropertyID.Carrier); }
+            set { AddProperty(PropertyID.Carrier, value); }
         }
 
         public string TransactionID
@@ -236,13 +236,13 @@ namespace Core.Busi.SmartObjects
 
         public string Name
         {
-            get { return GetPropertyValue(PropertyID.Name); }
-            set { AddProperty(PropertyID.Name, value); }
+            get { return GetPropertyValue(PropertyID.ItemName); }
+            set { AddProperty(PropertyID.ItemName, value); }
         }
 
         public string Profile
         {
-            get { return GetPropertyValue(PropertyID.Profile); }
+            get { return GetPropertyValue(PropertyID.Carrier); }
             set
             {
                 // Profile goes through SetProfiles, so setting it replaces the whole profile list;
@@ -330,14 +330,14 @@ namespace Core.Busi.SmartObjects
 
         public string ItemName
         {
-            get { return GetPropertyValue(PropertyID.Name); }
-            set { AddProperty(PropertyID.Name, value); }
+            get { return GetPropertyValue(PropertyID.ItemName); }
+            set { AddProperty(PropertyID.ItemName, value); }
         }
 
         public string Profile
         {
-            get { return GetPropertyValue(PropertyID.Profile); }
-            set { AddProperty(PropertyID.Profile, value); }
+            get { return GetPropertyValue(PropertyID.Carrier); }
+            set { AddProperty(PropertyID.Carrier, value); }
         }
 
         public string TransactionID

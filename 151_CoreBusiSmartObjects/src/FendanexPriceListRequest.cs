@@ -13,10 +13,10 @@ namespace Core.Busi.SmartObjects
 			: base(SmartObjectTypeEnum.PriceListRequest, coreState)
 		{
 			// Remove the 'TELDAFEN' that comes from base constructor
-			this.Properties.Remove(PropertyID.OperationType);
+			this.Properties.Remove(PropertyID.Operation);
 
 			// Adds the new compliant 'REQ RO COPY' value
-			((List<Property>)this.Properties).Add(new Property(PropertyID.OperationType, "REQ RO COPY"));
+			((List<Property>)this.Properties).Add(new Property(PropertyID.Operation, "REQ RO COPY"));
 		}
 
 		public void SetItemName(string country, string state, string city)

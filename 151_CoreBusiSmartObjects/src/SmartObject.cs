@@ -91,7 +91,7 @@ namespace Core.Busi.SmartObjects
         [NotNull]
         public SmartObjectRecord Record { get { return _smObjRec; } }
 
-        public bool IsReallyUnknown { get { return Type == SmartObjectTypeEnum.Unknown && Properties[PropertyID.Action] == null; } }
+        public bool IsReallyUnknown { get { return Type == SmartObjectTypeEnum.Unknown && Properties[PropertyID.Attributes] == null; } }
 
         public int CurrentProfile { get; set; }
 
@@ -122,7 +122,7 @@ namespace Core.Busi.SmartObjects
             List<string> profiles = new List<string>();
             foreach (Property prop in properties)
             {
-                if (prop.ID == PropertyID.Profile)
+                if (prop.ID == PropertyID.Carrier)
                 {
                     string profile = prop.Value;
                     // Profiles are cut to their first 2 characters. Null values are kept in the
@@ -147,10 +147,10 @@ namespace Core.Busi.SmartObjects
 
         public void SetProfiles(string[] profiles)
         {
-            Properties.Remove(PropertyID.Profile);
+            Properties.Remove(PropertyID.Carrier);
             if (profiles != null)
             {
-                foreach (string profile in profiles) Properties.Add(new Property(PropertyID.Profile, profile));
+                foreach (string profile in profiles) Properties.Add(new Property(PropertyID.Carrier, profile));
             }
         }
 
@@ -159,7 +159,7 @@ namespace Core.Busi.SmartObjects
             List<string> profiles = new List<string>();
             foreach (Property prop in Properties)
             {
-                if (prop.ID == PropertyID.ExcludedProfile)
+                if (prop.ID == PropertyID.CarrierMinus)
                 {
                     profiles.Add(prop.Value);
                 }
@@ -169,10 +169,10 @@ namespace Core.Busi.SmartObjects
 
         public void SetExcludedProfiles(string[] profiles)
         {
-            Properties.Remove(PropertyID.ExcludedProfile);
+            Properties.Remove(PropertyID.CarrierMinus);
             if (profiles != null)
             {
-                foreach (string profile in profiles) Properties.Add(new Property(PropertyID.ExcludedProfile, profile));
+                foreach (string profile in profiles) Properties.Add(new Property(PropertyID.CarrierMinus, profile));
             }
         }
 
@@ -496,7 +496,7 @@ namespace Core.Busi.SmartObjects
 
         private void PropertyChangesToRecord()
         {
-            _smObjRec.Auto = Properties[PropertyID.ClusterAutomatic] != null;
+            _smObjRec.Auto = Properties[PropertyID.Automatic] != null;
             _smObjRec.Properties = Properties.ToString();
             // This adds to Size rather than setting it, so calling it again on the same record
             // counts the header length once more.
@@ -810,7 +810,7 @@ namespace Core.Busi.SmartObjects
             ISmartObjectFile sofTbl = coreTables == null ? null : coreTables.SmartObjectFile;
 
             _smObjRec.Stamp = GenerateStamp(soTbl);
-            _smObjRec.Auto = Properties[PropertyID.ClusterAutomatic] != null;
+            _smObjRec.Auto = Properties[PropertyID.Automatic] != null;
             _smObjRec.Box = "I";
             _smObjRec.DateTime = new XWDateTime(true, SaveFormat.DateTime);
             _smObjRec.Send = false;
@@ -1158,9 +1158,9 @@ namespace Core.Busi.SmartObjects
                 {
                     case PropertyID.None: break;
                     // The Action value is applied only after all lines are read, because
-                    // AssignAttributes needs the Subtype property, which may appear later in the
+                    // AssignAttributes needs the Operation property, which may appear later in the
                     // header.
-                    case PropertyID.Action: extensionInfo = value; break;
+                    case PropertyID.Attributes: extensionInfo = value; break;
                     case PropertyID.Count: break;
                     case PropertyID.File:
                         if (downloaded) AssignAttachedFileProperties(value);
@@ -1241,7 +1241,7 @@ namespace Core.Busi.SmartObjects
         private void AssignProperties()
         {
             Properties.AddMore(_smObjRec.Properties);
-            Property actionProp = Properties[PropertyID.Action];
+            Property actionProp = Properties[PropertyID.Attributes];
             if ((actionProp != null) && (actionProp.Value) != null)
             {
                 AssignAttributes(actionProp.Value);
@@ -1261,7 +1261,7 @@ namespace Core.Busi.SmartObjects
         private void AssignAttributes([NotNull] string attributes)
         {
             string[] attr = attributes.Split(',');
-            Property subtype = Properties[PropertyID.Subtype];
+            Property subtype = Properties[PropertyID.Operation];
             // With fewer than 2 fields the type is left unchanged. Unrecognised pairs become
             // Unknown, and the raw text is kept as an Action property so the object is not seen as
             // really unknown.
@@ -1275,7 +1275,7 @@ namespace Core.Busi.SmartObjects
                 else
                 {
                     _smObjRec.Type = SmartObjectTypeEnum.Unknown;
-                    Properties.Add(new Property(PropertyID.Action, attributes));
+                    Properties.Add(new Property(PropertyID.Attributes, attributes));
                 }
                 if (attr.Length > 2)
                 {
@@ -1338,7 +1338,7 @@ namespace Core.Busi.SmartObjects
 
             // Written as "general,specific,transfer,duplicate". AssignAttributes reads the
             // transfer from field 2 and the duplicate from field 3.
-            WriteProperty(stream, PropertyID.Action, string.Format("{0},{1},{2},{3}", GeneralTypeString, SpecificTypeString, TransferString, DuplicateString));
+            WriteProperty(stream, PropertyID.Attributes, string.Format("{0},{1},{2},{3}", GeneralTypeString, SpecificTypeString, TransferString, DuplicateString));
             // These lines are skipped when the property list already holds the value, because that
             // value is written again by the loop below.
             if (Properties[PropertyID.FromProduct] == null)
@@ -1465,8 +1465,8 @@ namespace Core.Busi.SmartObjects
 
             rec.Type = Type;
             rec.Product = DestinationApplication;
-            rec.Status = InventoryStatusEnum.Pending;
-            rec.Target = IsProgramUpdate ? InventoryTargetEnum.Regional : InventoryTargetEnum.Home;
+            rec.Status = InventoryStatusEnum.Notify;
+            rec.Target = IsProgramUpdate ? InventoryTargetEnum.Program : InventoryTargetEnum.Data;
 
             string sVersion = Properties.GetValue(PropertyID.Instance);
             if (!string.IsNullOrEmpty(sVersion)) rec.Version = Convert.ToInt32(sVersion);
@@ -1748,7 +1748,7 @@ namespace Core.Busi.SmartObjects
 
         private static string GetGlobaDataIdentity([NotNull]ICoreTables coreTables)
         {
-            return coreTables.GlobalData.FullIdentity + "|" + coreTables.GlobalData.BaseInstance;
+            return coreTables.GlobalData.Identity + "|" + coreTables.GlobalData.BaseInstance;
         }
 
         private static XWDateTime _earliestAllowedCache;
@@ -1766,7 +1766,7 @@ namespace Core.Busi.SmartObjects
             string textValue;
             XactDoc binaryValue;
             if (_earliestAllowedCache == null
-                && coreTables.GlobalData.Get(GlobalDataType.SmartObjectEffectiveDate, string.Empty, out textValue, out binaryValue))
+                && coreTables.GlobalData.Get(GlobalDataType.EarliestDataUpdate, string.Empty, out textValue, out binaryValue))
             {
                 _earliestAllowedCache = XWDateTime.FromDb(textValue);
                 _globalDataIdentity = globalDataIdentity;
@@ -1812,7 +1812,7 @@ namespace Core.Busi.SmartObjects
 
         public bool SetAutomatic(bool on)
         {
-            string PropertyValue = Properties.GetValue(PropertyID.ClusterAutomatic);
+            string PropertyValue = Properties.GetValue(PropertyID.Automatic);
             bool isOn = PropertyValue.StartsWith("Y", StringComparison.CurrentCultureIgnoreCase);
 
             if (on == isOn)
@@ -1822,11 +1822,11 @@ namespace Core.Busi.SmartObjects
 
             if (isOn)
             {
-                Properties.Remove(PropertyID.ClusterAutomatic);
+                Properties.Remove(PropertyID.Automatic);
             }
             else
             {
-                Properties.SetValue(PropertyID.ClusterAutomatic, "Yes", true);
+                Properties.SetValue(PropertyID.Automatic, "Yes", true);
             }
 
             return UpdateHeaderProperties();
@@ -1886,10 +1886,10 @@ namespace Core.Busi.SmartObjects
                 }
             }
 
-            // Program updates end as Received, and others as Installed.
-            if (rec.Target == InventoryTargetEnum.Regional)
+            // Program updates end as Downloaded, and others as Accepted.
+            if (rec.Target == InventoryTargetEnum.Program)
             {
-                if (!invTbl.UpdateStatus(slot, InventoryStatusEnum.Unknown, InventoryStatusEnum.Received))
+                if (!invTbl.UpdateStatus(slot, InventoryStatusEnum.Unknown, InventoryStatusEnum.Downloaded))
                 {
                     reason = RS.COULD_NOT_UPDATE_INVENTORY_STATUS + "\n";
                     return false;
@@ -1897,13 +1897,13 @@ namespace Core.Busi.SmartObjects
             }
             else
             {
-                if (!invTbl.UpdateStatus(slot, InventoryStatusEnum.Unknown, InventoryStatusEnum.Installed))
+                if (!invTbl.UpdateStatus(slot, InventoryStatusEnum.Unknown, InventoryStatusEnum.Accepted))
                 {
                     reason = RS.COULD_NOT_UPDATE_INVENTORY_STATUS + "\n";
                     return false;
                 }
             }
-            return AddToProgramUpdatesTable(ProgramUpdateTypeEnum.JoinedDataUpdate, coreState.CoreTables, ref reason);
+            return AddToProgramUpdatesTable(ProgramUpdateTypeEnum.Data, coreState.CoreTables, ref reason);
         }
 
         public bool AddToProgramUpdatesTable(ProgramUpdateTypeEnum type, ICoreTables coreTables, ref string reason)
@@ -1915,7 +1915,7 @@ namespace Core.Busi.SmartObjects
             }
             // For joined data updates, only D-type updates that have a version range containing
             // "-above" are stored, and never types that allow only one of their kind.
-            if (type == ProgramUpdateTypeEnum.JoinedDataUpdate && !NeedsToAddDataUpdateToProgramUpdatesTable()) return true;
+            if (type == ProgramUpdateTypeEnum.Data && !NeedsToAddDataUpdateToProgramUpdatesTable()) return true;
 
             int slot = Slot;
             if (slot == 0)
@@ -2151,7 +2151,7 @@ namespace Core.Busi.SmartObjects
             if (iCur <= 0) return true;
 
             bool oldSlotFound;
-            ProgramUpdateTypeEnum type = IsProgramUpdate ? ProgramUpdateTypeEnum.Program : ProgramUpdateTypeEnum.JoinedDataUpdate;
+            ProgramUpdateTypeEnum type = IsProgramUpdate ? ProgramUpdateTypeEnum.Program : ProgramUpdateTypeEnum.Data;
             // The stored data is moved from the temporary slot to the real one, and the mapping is
             // then recorded. If recording fails, the move is reversed.
             bool result = ChangeSlot(iTemp, iCur, coreTables, type, out oldSlotFound);

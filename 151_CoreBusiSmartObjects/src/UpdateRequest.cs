@@ -11,13 +11,13 @@ namespace Core.Busi.SmartObjects
 	{
 		public UpdateRequest(ICoreState coreState) : base(SmartObjectTypeEnum.UpdateRequest, coreState)
 		{
-			AddProperty(PropertyID.OperationType, "REQ", true);
+			AddProperty(PropertyID.Operation, "REQ", true);
 		}
 
 		public bool Automatic
 		{
 			// Automation is signalled only by the property being present; its value is not read.
-			get { return this.Properties[PropertyID.RequestUpdateAutomation] != null; }
+			get { return this.Properties[PropertyID.Automatic] != null; }
 			set
 			{
 				if (value)
@@ -25,20 +25,20 @@ namespace Core.Busi.SmartObjects
 					// Prevents adding the flag a second time when it is already set.
 					if (!this.Automatic)
 					{
-						AddProperty(PropertyID.RequestUpdateAutomation, "Yes", true);
+						AddProperty(PropertyID.Automatic, "Yes", true);
 					}
 				}
 				else
 				{
-					RemoveProperty(PropertyID.RequestUpdateAutomation);
+					RemoveProperty(PropertyID.Automatic);
 				}
 			}
 		}
 
 		public string Name
 		{
-			get { return GetPropertyValue(PropertyID.Name); }
-			set { AddProperty(PropertyID.Name, value, true); }
+			get { return GetPropertyValue(PropertyID.ItemName); }
+			set { AddProperty(PropertyID.ItemName, value, true); }
 		}
 
 		public string Slot

@@ -7,7 +7,7 @@ namespace Core.Busi.SmartObjects
     public class VendorUpdate : SmartObject
     {
         public VendorUpdate (ICoreState state, SmartObjectOperations opr)
-            : base (SmartObjectTypeEnum.VENDORUPDATE, state)
+            : base (SmartObjectTypeEnum.VendorUpdate, state)
         {
             // The operation is fixed at construction, since Operation has no setter.
             AddProperty (PropertyID.AcsOperation, opr.ToString(), true);
@@ -37,7 +37,7 @@ namespace Core.Busi.SmartObjects
         /// </summary>
         public string TransactionID
         {
-            get { return GetPropertyValue (PropertyID.IPAddress, false); }
+            get { return GetPropertyValue (PropertyID.IPAddress); }
             set { AddProperty (PropertyID.IPAddress, value, false); }
         }
 
@@ -46,7 +46,7 @@ namespace Core.Busi.SmartObjects
         /// </summary>
         public string TransactionID2
         {
-            get { return GetPropertyValue (PropertyID.BaselineRcvValue, false); }
+            get { return GetPropertyValue (PropertyID.BaselineRcvValue); }
             set { AddProperty (PropertyID.BaselineRcvValue, value, false); }
         }
 
@@ -58,7 +58,7 @@ namespace Core.Busi.SmartObjects
                 // Enum.Parse throws if the stored text is null or is not a member name.
                 return (SmartObjectOperations) System.Enum.Parse (
                     typeof (SmartObjectOperations),
-                    GetPropertyValue (PropertyID.AcsOperation, false));
+                    GetPropertyValue (PropertyID.AcsOperation));
             }
         }
     }

@@ -209,7 +209,66 @@ namespace Core.Interface.ITables
         FloodReports,
 	    PackOut,
         XCCEmail,
-        PropertyMeasurementUpdate
+        PropertyMeasurementUpdate,
+        /// <summary>
+        /// Core.Sys's copy of this enum numbers VendorUpdate 141; the same number is kept here.
+        /// The members after it are named by Core.Busi.SmartObjects (151) and held by no version of
+        /// the enum: they start at 152, above every number Core.Sys's copy uses.
+        /// </summary>
+        VendorUpdate = 141,
+        ProgramUpdate = 152,
+        DataUpdate,
+        PostDataUpdateProgramUpdate,
+        PostDataUpdateSetAllCompleted,
+        UpdateDataComplete,
+        None,
+        Download,
+        ArchiveDataRequest,
+        AttachmentRequest,
+        Attachment,
+        InstructionData,
+        CombinedPhotoUpdate,
+        PhotoUpdate,
+        EnumUpdate,
+        UserCode,
+        PostMappingDataUpdate,
+        MappingDataUpdate,
+        MappingDataRequest,
+        RemoteDataRequest,
+        ReportRequest,
+        SharedQueueUpdate,
+        DownloadTransactionsRequest,
+        EffectiveDataRequest,
+        ManualTransactionsRequest,
+        ManualUpdateAllTransactionsRequest,
+        UpdateAllTransactionsRequest,
+        UpdateTransactionsRequest,
+        UpgradeTransactionsRequest,
+        GlobalData,
+        GlobalDataHistory,
+        SetupUpdate,
+        UpdateAll,
+        GlobalPolicy,
+        LocalPolicy,
+        InstanceSetupUpdate,
+        UserUpdate,
+        UserProfileUpdate,
+        ProfileUpdate,
+        PowerPadPostingTransaction,
+        PowerPadPhotoTransaction,
+        DeviceRegistration,
+        DeviceDataRequest,
+        DeviceDataUpdate,
+        LogRequest,
+        DiagnosticRequest,
+        AssetDataRequest,
+        AssetDataUpdate,
+        AssetHistoryRequest,
+        DataProvMarketplaceUsage,
+        CombinedVendorUpdate,
+        PreviousLossRequest,
+        LanneraItemsUpdate,
+        CustomPriceListRequest
     }
     #endregion //ISmartObject related...
     #region ISmartUpdate related...
@@ -225,7 +284,9 @@ namespace Core.Interface.ITables
         /// No member has value 2, so a stored 2 does not map to a named update type.
         /// </summary>
         Data = 3,
-        SmallUpdate = 4
+        SmallUpdate = 4,
+        // Named by Core.Busi.SmartObjects (151), which no version of the enum held; added at the end, no number moved.
+        EnumUpdate = 5
     }
     #endregion //ISmartUpdate related...
     #region IInventory related...
@@ -456,7 +517,10 @@ namespace Core.Interface.ITables
         PropertyMeasurement = 51,
         // The measurement providers' lists for property and for loss jobs (CoreStateBase reads them).
         MsrProviderListProperty = 52,
-        MsrProviderListLoss = 53
+        MsrProviderListLoss = 53,
+        // Named by Core.Busi.SmartObjects (151), which no version of the enum held: the map from a
+        // smart object's temporary inventory slot to the slot it was renumbered to.
+        SlotMap = 54
     }
     #endregion //IInstanceData
 

@@ -353,6 +353,9 @@ namespace Core.Interface.ITables
 
                 case InstanceDataType.MsrProviderListLoss:
                     return "MsrProviderListLoss";
+
+                case InstanceDataType.SlotMap:
+                    return "SlotMap";
             }
             return null;
         }
@@ -576,6 +579,10 @@ namespace Core.Interface.ITables
                     if (str == "MsrProviderListLoss")
                     {
                         return InstanceDataType.MsrProviderListLoss;
+                    }
+                    if (str == "SlotMap")
+                    {
+                        return InstanceDataType.SlotMap;
                     }
                 }
                 else

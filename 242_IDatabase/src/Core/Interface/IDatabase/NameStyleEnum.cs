@@ -10,6 +10,8 @@ namespace Core.Interface.IDatabase
         Display,
         DataSet,
         Comparison,
-        Filename
+        Filename,
+        // Named by Core.Busi.SmartObjects (151), 078 and 055, which no version of the enum held; added at the end.
+        Full
     }
 }
