@@ -8,6 +8,8 @@ using Sketch.Data.Res;
 using Sketch.Interface;
 using System.Runtime.InteropServices;
 using static Opengl.GlNative;
+using Bitmap = System.Drawing.Bitmap;
+using Color = System.Drawing.Color;
 
 namespace Opengl
 {
@@ -40,7 +42,7 @@ namespace Opengl
         {
             _fillColor = Color.Black.ToArgb();
             _lineWidthPts = 1;
-            _textureMode = RenderTextureMode.Texture;
+            _textureMode = RenderTextureMode.RTM_MODULATE;
             _indexMode = false;
             _memoryDisplay = memoryDisplay;
             _pImageBuffer = null;
@@ -98,9 +100,9 @@ namespace Opengl
             glDeleteLists(_base, 96);
         }
 
-        public override void ViewPort(ref Rect newRect)
+        public override void ViewPort(Rect newRect)
         {
-            base.ViewPort(ref newRect);
+            base.ViewPort(newRect);
             glViewport((int)newRect.X, (int)newRect.Y, (int)newRect.Width, (int)newRect.Height);
         }
 
@@ -170,11 +172,11 @@ namespace Opengl
             SetPenColor(gridColor);
         }
 
-        public override void Bitmap(string bitmapName, ref PointD point3i, double imageWidth, double imageHeight)
+        public override void Bitmap(string bitmapName, PointD point3i, double imageWidth, double imageHeight, double angle)
         {
             Image img = RC.GetImageResourceWin(bitmapName);
-            BoxedImage bImg = new(img, BoxedImageTypes.GDI);
-            Image(bImg, ref point3i, imageWidth, imageHeight, 0, false);
+            BoxedImage bImg = new(img, BoxedImageTypes.SystemImage);
+            Image(bImg, point3i, imageWidth, imageHeight, angle, false);
             if (img != null) img.Dispose();
         }
 
@@ -182,7 +184,7 @@ namespace Opengl
 
         public override void Polygon(TessInfo tess, RenderFillType type)
         {
-            if (type == RenderFillType.Shade || type == RenderFillType.ShadeAndEdge)
+            if (type == RenderFillType.RFT_FILL || type == RenderFillType.RFT_BOTH)
             {
                 glEnable(GL_BLEND);
                 glBlendFunc(GL_SRC_ALPHA, GL_ONE_MINUS_SRC_ALPHA);
@@ -193,9 +195,9 @@ namespace Opengl
                 DoPoly(tess, null); // _fillColor 'last flat filled color' sets color.
                 glDisable(GL_BLEND);
             }
-            if (type == RenderFillType.Edge || type == RenderFillType.ShadeAndEdge)
+            if (type == RenderFillType.RFT_OUTLINE || type == RenderFillType.RFT_BOTH)
             {
-                if (type == RenderFillType.ShadeAndEdge) SetPenColor(_penColor);
+                if (type == RenderFillType.RFT_BOTH) SetPenColor(_penColor);
                 if (tess.Count > 0)
                 {
                     // The tessellation stores triangles as consecutive triples. The loop runs
@@ -204,26 +206,28 @@ namespace Opengl
                     for (int i = 2; i - 2 < tess.Count; i += 3)
                     {
                         PointD v0 = default, v1 = default, v2 = default;
-                        tess.GetPoint(i - 2, ref v0);
+                        v0 = tess.GetPoint(i - 2);
                         int v1ix = i - 1;
-                        tess.GetPoint(v1ix, ref v1);
-                        tess.GetPoint(i, ref v2);
+                        v1 = tess.GetPoint(v1ix);
+                        v2 = tess.GetPoint(i);
                         // Only the triangle sides flagged as edges are drawn, so internal
                         // tessellation diagonals do not show in the outline.
-                        if (tess.IsEdge(i - 2)) Line(ref v0, ref v1);
-                        if (tess.IsEdge(v1ix)) Line(ref v1, ref v2);
-                        if (tess.IsEdge(i)) Line(ref v2, ref v0);
+                        if (tess.GetEdgeFlags()[i - 2]) Line(v0, v1);
+                        if (tess.GetEdgeFlags()[v1ix]) Line(v1, v2);
+                        if (tess.GetEdgeFlags()[i]) Line(v2, v0);
                     }
                 }
             }
         }
 
-        public override void Text(string text, ref PointD point3i, ref double textWidth, ref double textHeight, SK_TEXT_JUSTIFY justify)
+        public override void Text(string text, PointD point3i, out double textWidth, out double textHeight, SK_TEXT_JUSTIFY justify)
         {
+            // The bitmap font is not measured.
+            textWidth = textHeight = 0;
             if (text != null)
             {
                 SetRasterPosFromXY(point3i.X, point3i.Y);
-                nint hMem = Marshal.StringToHGlobalAnsi(text);
+                IntPtr hMem = Marshal.StringToHGlobalAnsi(text);
                 unsafe
                 {
                     sbyte* pR = (sbyte*)hMem.ToPointer();
@@ -325,7 +329,7 @@ namespace Opengl
             wglMakeCurrent(0, 0);
         }
 
-        public override unsafe void Image(BoxedImage image, ref PointD point3i, double imageWidth, double imageHeight, double angle, [MarshalAs(UnmanagedType.U1)] bool project)
+        public override unsafe void Image(BoxedImage image, PointD point3i, double imageWidth, double imageHeight, double angle, [MarshalAs(UnmanagedType.U1)] bool project)
         {
             // Nothing is drawn until an image ID has been set or allocated, since -1 is the
             // initial value.
@@ -392,6 +396,59 @@ namespace Opengl
                 wglMakeCurrent(hDC, hContext);
                 InitializeOpenGL();
             }
+        }
+
+        /// <summary>
+        /// Picks an RGBA, double-buffered OpenGL pixel format for the device context (drawing to a
+        /// bitmap instead of a window for a memory display), with a 32-bit depth buffer.
+        /// </summary>
+        private void SetupPixelFormat(int hDC)
+        {
+            var pfd = new PIXELFORMATDESCRIPTOR
+            {
+                nSize = (ushort)Marshal.SizeOf(typeof(PIXELFORMATDESCRIPTOR)),
+                nVersion = 1,
+                dwFlags = PFD_SUPPORT_OPENGL | (_memoryDisplay ? PFD_DRAW_TO_BITMAP | PFD_SUPPORT_GDI : PFD_DRAW_TO_WINDOW | PFD_DOUBLEBUFFER),
+                iPixelType = PFD_TYPE_RGBA,
+                cColorBits = 32,
+                cDepthBits = 32,
+                iLayerType = PFD_MAIN_PLANE
+            };
+            int format = ChoosePixelFormat(hDC, ref pfd);
+            SetPixelFormat(hDC, format, ref pfd);
+        }
+
+        /// <summary>
+        /// One-time GL state of a new context: depth testing (nearer or equal wins, so outlines
+        /// drawn over their fills show) and the 96 display lists of the DC's font for the printable
+        /// characters from code 32, which Text calls and FreeResources deletes.
+        /// </summary>
+        private void InitializeOpenGL()
+        {
+            glClearDepth(1.0);
+            glDepthFunc(GL_LEQUAL);
+            glEnable(GL_DEPTH_TEST);
+            _base = glGenLists(96);
+            wglUseFontBitmaps(_hDC, 32, 96, _base);
+        }
+
+        /// <summary>
+        /// Draws the tessellation's triangles filled in the current colour, with their normals
+        /// and, when given, their texture coordinates (three per point, of which s and t are used).
+        /// </summary>
+        private void DoPoly(TessInfo tess, double[] texCoords3dv)
+        {
+            glBegin(GL_TRIANGLES);
+            for (int i = 0; i < tess.PointCount; i++)
+            {
+                PointD n = tess.GetNormal(i);
+                glNormal3f((float)n.X, (float)n.Y, (float)n.Z);
+                if (texCoords3dv != null)
+                    glTexCoord2f((float)texCoords3dv[i * 3], (float)texCoords3dv[i * 3 + 1]);
+                PointD p = tess.GetPoint(i);
+                glVertex3f((float)p.X, (float)p.Y, (float)p.Z);
+            }
+            glEnd();
         }
 
         private unsafe void SetupTexture(int textureID)
@@ -797,7 +854,7 @@ namespace Opengl
         {
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             if (disposing)
             {
@@ -805,7 +862,7 @@ namespace Opengl
                 FreeResources();
             }
         }
-        public sealed override void Dispose()
+        public new void Dispose()
         {
             Dispose(true);
             GC.SuppressFinalize(this);

@@ -113,7 +113,7 @@ namespace Sketch.UI.SharpGLWPF
 
 			_fillColor = SysCore.STDCOLOR_BLACK;
 			_lineWidthPts = 1;
-			_textureMode = RenderTextureMode.TEXTURE_MODULATE;
+			_textureMode = RenderTextureMode.RTM_MODULATE;
 			_indexMode = false;
 			_memoryDisplay = memoryDisplay;
 			_isSuperDetail = false;
@@ -213,9 +213,9 @@ namespace Sketch.UI.SharpGLWPF
 			return false;
 		}
 
-		public override void ViewPort(ref Rect newRect)
+		public override void ViewPort(Rect newRect)
 		{
-			base.ViewPort(ref newRect);
+			base.ViewPort(newRect);
 
 			_gl.Viewport((int)newRect.X, (int)newRect.Y, (int)newRect.Width, (int)newRect.Height);
 		}
@@ -319,7 +319,7 @@ namespace Sketch.UI.SharpGLWPF
 			SetPenColor(gridColor);
 		}
 
-		public override void Line(ref PointD end1, ref PointD end2)
+		public override void Line(PointD end1, PointD end2)
 		{
 			double[] pt = new double[3];
 
@@ -354,7 +354,7 @@ namespace Sketch.UI.SharpGLWPF
 		/// <summary>
 		/// A single supplied normal is used for every vertex, so the polygon is lit as flat.
 		/// </summary>
-		public override void Polygon(GeomD geomD, ref PointD normal, RenderFillType type)
+		public override void Polygon(GeomD geomD, PointD normal, RenderFillType type)
 		{
 			double[] normalArray = new double[3];
 
@@ -365,7 +365,7 @@ namespace Sketch.UI.SharpGLWPF
 			int count = geomD.Count;
 
 			// Fill polygon
-			if (type == RenderFillType.RENDER_FILL || type == RenderFillType.RENDER_BOTH_FILL_EDGE)
+			if (type == RenderFillType.RFT_FILL || type == RenderFillType.RFT_BOTH)
 			{
 				// The current fill colour is saved and restored around the fill so the caller's
 				// colour state is unchanged.
@@ -380,7 +380,7 @@ namespace Sketch.UI.SharpGLWPF
 				for (int ind = 0; ind < count; ind++)
 				{
 					PointD pt = new PointD();
-					geomD.GetPoint(ind, ref pt);
+					pt = geomD.GetPoint(ind);
 
 					double[] array = new double[3];
 					Project3d(pt.X, pt.Y, pt.Z, array);
@@ -393,7 +393,7 @@ namespace Sketch.UI.SharpGLWPF
 			}
 
 			// Check if an edge is needed
-			if (type == RenderFillType.RENDER_EDGE || type == RenderFillType.RENDER_BOTH_FILL_EDGE)
+			if (type == RenderFillType.RFT_OUTLINE || type == RenderFillType.RFT_BOTH)
 			{
 				// Select polygon line mode
 				_gl.PolygonMode(OpenGL.GL_FRONT_AND_BACK, OpenGL.GL_LINE);
@@ -404,7 +404,7 @@ namespace Sketch.UI.SharpGLWPF
 				{
 					double[] array = new double[3];
 					PointD pt = new PointD();
-					geomD.GetPoint(ind, ref pt);
+					pt = geomD.GetPoint(ind);
 
 					Project3d(pt.X, pt.Y, pt.Z, array);
 
@@ -415,7 +415,7 @@ namespace Sketch.UI.SharpGLWPF
 			}
 		}
 
-		public override void DrawQuad(ref PointD pt1, ref PointD pt2, ref PointD pt3, ref PointD pt4, int id, RenderFillType type, double texWidth, double texHeight)
+		public override void DrawQuad(PointD pt1, PointD pt2, PointD pt3, PointD pt4, int id, RenderFillType type, double texWidth, double texHeight)
 		{
 			PointD v1, v2;
 			float texCoordX = 0;
@@ -455,7 +455,7 @@ namespace Sketch.UI.SharpGLWPF
 			}
 
 			// Select polygon fillmode
-			if (type == RenderFillType.RENDER_FILL || type == RenderFillType.RENDER_BOTH_FILL_EDGE)
+			if (type == RenderFillType.RFT_FILL || type == RenderFillType.RFT_BOTH)
 			{
 				_gl.PolygonMode(OpenGL.GL_FRONT_AND_BACK, OpenGL.GL_FILL);
 			}
@@ -542,7 +542,7 @@ namespace Sketch.UI.SharpGLWPF
 
 		public override void Polygon(TessInfo tess, RenderFillType type)
 		{
-			if (type == RenderFillType.RENDER_FILL || type == RenderFillType.RENDER_BOTH_FILL_EDGE)
+			if (type == RenderFillType.RFT_FILL || type == RenderFillType.RFT_BOTH)
 			{
 				// The fill is alpha-blended with the alpha from _fillAlpha, so fills are
 				// translucent by default.
@@ -556,7 +556,7 @@ namespace Sketch.UI.SharpGLWPF
 				_gl.Disable(OpenGL.GL_BLEND);
 			}
 
-			if (type == RenderFillType.RENDER_EDGE || type == RenderFillType.RENDER_BOTH_FILL_EDGE)
+			if (type == RenderFillType.RFT_OUTLINE || type == RenderFillType.RFT_BOTH)
 			{
 				PointD pt0 = new PointD(),
 					   pt1 = new PointD(),
@@ -566,23 +566,23 @@ namespace Sketch.UI.SharpGLWPF
 				// IsEdge(i) marks the edge that starts at vertex i.
 				for (int i = 0; i < tess.Count; i += 3)
 				{
-					tess.GetPoint(i, ref pt0);
-					tess.GetPoint(i + 1, ref pt1);
-					tess.GetPoint(i + 2, ref pt2);
+					pt0 = tess.GetPoint(i);
+					pt1 = tess.GetPoint(i + 1);
+					pt2 = tess.GetPoint(i + 2);
 
-					if (tess.IsEdge(i))
-						Line(ref pt0, ref pt1);
+					if (tess.GetEdgeFlags()[i])
+						Line(pt0, pt1);
 
-					if (tess.IsEdge(i + 1))
-						Line(ref pt1, ref pt2);
+					if (tess.GetEdgeFlags()[i + 1])
+						Line(pt1, pt2);
 
-					if (tess.IsEdge(i + 2))
-						Line(ref pt2, ref pt0);
+					if (tess.GetEdgeFlags()[i + 2])
+						Line(pt2, pt0);
 				}
 			}
 		}
 
-		public override void Sphere(ref PointD center, double radius)
+		public override void Sphere(PointD center, double radius)
 		{
 			const int lats = 20;
 			const int longs = 20;
@@ -616,7 +616,7 @@ namespace Sketch.UI.SharpGLWPF
 			_gl.DeleteQuadric(obj);
 		}
 
-		public override void Cylinder(ref PointD center, double baseRadius, double topRadius, double height)
+		public override void Cylinder(PointD center, double baseRadius, double topRadius, double height)
 		{
 			const int longs = 30;
 			const int lats = 30;
@@ -658,7 +658,7 @@ namespace Sketch.UI.SharpGLWPF
 			_gl.DeleteQuadric(obj);
 		}
 
-		public override void Cylinder(uint baseRadius, ref PointD p1, ref PointD p2)
+		public override void Cylinder(uint baseRadius, PointD p1, PointD p2)
 		{
 			// The direction from p1 to p2 gives the cylinder's length, and the rotation takes the
 			// quadric's +Z axis onto that direction.
@@ -750,7 +750,7 @@ namespace Sketch.UI.SharpGLWPF
 
 			if (_indexMode)
 			{
-				Polygon(tess, RenderFillType.RENDER_FILL);
+				Polygon(tess, RenderFillType.RFT_FILL);
 				return;
 			}
 
@@ -770,17 +770,17 @@ namespace Sketch.UI.SharpGLWPF
 		{
 			switch (_textureMode)
 			{
-				case RenderTextureMode.TEXTURE_DECAL:
+				case RenderTextureMode.RTM_DECAL:
 					_gl.TexEnv(OpenGL.GL_TEXTURE_ENV, OpenGL.GL_TEXTURE_ENV_MODE, OpenGL.GL_DECAL);
 					break;
 
-				case RenderTextureMode.TEXTURE_MODULATE:
+				case RenderTextureMode.RTM_MODULATE:
 					_gl.TexEnv(OpenGL.GL_TEXTURE_ENV, OpenGL.GL_TEXTURE_ENV_MODE, OpenGL.GL_MODULATE);
 					// Set fill color to bright color for texturing
 					SetFillColor(_fillColor);
 					break;
 
-				case RenderTextureMode.TEXTURE_BLEND:
+				case RenderTextureMode.RTM_BLEND:
 					_gl.TexEnv(OpenGL.GL_TEXTURE_ENV, OpenGL.GL_TEXTURE_ENV_MODE, OpenGL.GL_BLEND);
 					// Set fill color to bright color for texturing
 					SetFillColor(_fillColor);
@@ -920,7 +920,7 @@ namespace Sketch.UI.SharpGLWPF
 			_gl.Disable(OpenGL.GL_TEXTURE_2D);
 		}
 
-		public override void SetupSpotlight(ref PointD center, ref PointD eye)
+		public override void SetupSpotlight(PointD center, PointD eye)
 		{
 			double[] cArray = new double[3];
 			double[] eArray = new double[3];
@@ -969,10 +969,10 @@ namespace Sketch.UI.SharpGLWPF
 		public override void DrawWindow(Polygon poly)
 		{
 			PointD pt1 = new PointD(), pt2 = new PointD(), pt3 = new PointD(), pt4 = new PointD();
-			poly.GetPoint(0, ref pt1);
-			poly.GetPoint(1, ref pt2);
-			poly.GetPoint(2, ref pt3);
-			poly.GetPoint(3, ref pt4);
+			pt1 = poly.GetPoint(0);
+			pt2 = poly.GetPoint(1);
+			pt3 = poly.GetPoint(2);
+			pt4 = poly.GetPoint(3);
 
 			// Enable flags are saved so lighting and blending return to their previous state
 			// through PopAttrib.
@@ -992,7 +992,7 @@ namespace Sketch.UI.SharpGLWPF
 			_gl.Material(OpenGL.GL_FRONT, OpenGL.GL_SHININESS, xx);
 			_gl.Material(OpenGL.GL_FRONT, OpenGL.GL_SPECULAR, specularReflection);
 
-			DrawQuad(ref pt1, ref pt2, ref pt3, ref pt4, 0, RenderFillType.RENDER_BOTH_FILL_EDGE, 0, 0);
+			DrawQuad(pt1, pt2, pt3, pt4, 0, RenderFillType.RFT_BOTH, 0, 0);
 
 			_gl.Disable(OpenGL.GL_BLEND);
 			_gl.Enable(OpenGL.GL_LIGHTING);
@@ -1157,11 +1157,11 @@ namespace Sketch.UI.SharpGLWPF
 
 			// Compute tangent space basis vector
 			PointD v0 = new PointD();
-			tess.GetPoint(0, ref v0);
+			v0 = tess.GetPoint(0);
 			PointD v1 = new PointD();
-			tess.GetPoint(1, ref v1);
+			v1 = tess.GetPoint(1);
 			PointD v2 = new PointD();
-			tess.GetPoint(2, ref v2);
+			v2 = tess.GetPoint(2);
 			PointD v0TexCoords = new PointD(texCoords3dv[0], texCoords3dv[1], texCoords3dv[2]);
 			PointD v1TexCoords = new PointD(texCoords3dv[3], texCoords3dv[4], texCoords3dv[5]);
 			PointD v2TexCoords = new PointD(texCoords3dv[6], texCoords3dv[7], texCoords3dv[8]);
@@ -1171,7 +1171,7 @@ namespace Sketch.UI.SharpGLWPF
 			for (i = 0; i < tess.Count; i++)
 			{
 				PointD pt = new PointD();
-				tess.GetPoint(i, ref pt);
+				pt = tess.GetPoint(i);
 				PointD localSpaceLightVector = PointD.Vector(pt, lightPosition);
 
 				lightVector.Add(new PointD(binormal.DotProduct(localSpaceLightVector),
@@ -1219,7 +1219,7 @@ namespace Sketch.UI.SharpGLWPF
 			for (i = 0; i < tess.Count; i++)
 			{
 				PointD pt = new PointD();
-				tess.GetPoint(i, ref pt);
+				pt = tess.GetPoint(i);
 
 				xyz[0] = pt.X;
 				xyz[1] = pt.Y;
@@ -1260,7 +1260,7 @@ namespace Sketch.UI.SharpGLWPF
 			for (i = 0; i < tess.Count; i++)
 			{
 				PointD pt = new PointD();
-				tess.GetPoint(i, ref pt);
+				pt = tess.GetPoint(i);
 
 				xyz[0] = pt.X;
 				xyz[1] = pt.Y;
@@ -1541,7 +1541,7 @@ namespace Sketch.UI.SharpGLWPF
 			return _currentImageID;
 		}
 
-		public override void Bitmap(String bitmapName, ref PointD point3i, Double imageWidth, Double imageHeight)
+		public override void Bitmap(String bitmapName, PointD point3i, Double imageWidth, Double imageHeight, double angle)
 		{
 			System.Drawing.Image image = RC.GetImageResourceWin(bitmapName);
 			Bitmap(image, ref point3i, imageWidth, imageHeight);
@@ -1645,7 +1645,7 @@ namespace Sketch.UI.SharpGLWPF
 				_gl.Begin(OpenGL.GL_QUADS);
 
 				PointD normal = new PointD();
-				poly.GetSurfaceNormal(ref normal);
+				normal = poly.GetSurfaceNormal();
 				_gl.Normal(normal.X, normal.Y, normal.Z);
 
 				// bound the rect with this size
@@ -1654,10 +1654,10 @@ namespace Sketch.UI.SharpGLWPF
 				PointD ptC = new PointD();
 				PointD ptD = new PointD();
 
-				poly.GetPoint(0, ref ptA);
-				poly.GetPoint(1, ref ptB);
-				poly.GetPoint(2, ref ptC);
-				poly.GetPoint(3, ref ptD);
+				ptA = poly.GetPoint(0);
+				ptB = poly.GetPoint(1);
+				ptC = poly.GetPoint(2);
+				ptD = poly.GetPoint(3);
 
 				double[] array = new double[3];
 				Project3d(ptA, array);
@@ -1686,7 +1686,7 @@ namespace Sketch.UI.SharpGLWPF
 
 		#region Text Support
 
-		public override void Text(String text, ref PointD point3i, out double width, out double height,
+		public override void Text(String text, PointD point3i, out double width, out double height,
 			SK_TEXT_JUSTIFY justify)
 		{
 			SetRasterPosFromXY(point3i.X, point3i.Y);

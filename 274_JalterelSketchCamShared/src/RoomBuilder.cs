@@ -268,8 +268,8 @@ namespace Jalterel.SketchCam.Shared
 
                         var last = new LineSeg(startPoint, w.WallVector, wallLength);
 
-                        var firstWall1 = firstWall.Extend(4572.0, LineSeg.ExtendDirection.Positive);
-                        last = last.Extend(4572.0, LineSeg.ExtendDirection.Negative);
+                        var firstWall1 = firstWall.Extend(4572.0, LineSeg.ExtendDirection.End0);
+                        last = last.Extend(4572.0, LineSeg.ExtendDirection.End1);
 
                         uint numIntersections;
                         bool coincident;

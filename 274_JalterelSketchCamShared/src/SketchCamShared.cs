@@ -4,6 +4,7 @@ using System.Drawing;
 using Sketch.Sys;
 using OpenTK.Graphics.ES11;
 using Shared.Res;
+using Color = System.Drawing.Color;
 
 namespace Jalterel.SketchCam.Shared
 {

@@ -308,8 +308,8 @@ namespace Jalterel.SketchCam.Shared
                             var last = new LineSeg(startPoint, curwall.Vector, curwall.Length);
 
                             //0th side is first, last side is last
-                            var s1 = w0.Extend(152400.0, LineSeg.ExtendDirection.Positive);
-                            var lastSide = last.Extend(152400.0, LineSeg.ExtendDirection.Negative);
+                            var s1 = w0.Extend(152400.0, LineSeg.ExtendDirection.End0);
+                            var lastSide = last.Extend(152400.0, LineSeg.ExtendDirection.End1);
 
                             uint numIntersections;
                             bool coincident;

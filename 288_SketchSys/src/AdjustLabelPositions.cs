@@ -79,7 +79,7 @@ namespace Sketch.Sys
 				
 				// rotate polygon about the origin, then move it to the text center
 				var m = new Mat4();
-				m.RotateXY(FontAngle);
+				m.RotateXY(FontAngle.ToTurnDegrees());
 				m.Translate(center);
 				poly.Transform(m);
 				return poly;
@@ -98,10 +98,10 @@ namespace Sketch.Sys
 				var p2 = b.GetCurrentPolygon();
 				// A label with no outline never counts as overlapping.
 				if (p1 == null || p2 == null) return false;
-				uint state;
+				PolygonIntersect.PolyIntFlag state;
 				PolygonIntersect.StaticIntersectXY(p1, p2, out state, eps);
-				// Any state other than 1 from the intersection test counts as an overlap.
-				return state != 1u;
+				// Any state other than no intersection counts as an overlap.
+				return state != PolygonIntersect.PolyIntFlag.PIF_NO_INTERSECT;
 			}
 		}
 

@@ -138,6 +138,9 @@ public static partial class Angle
         }
         return ang;                                             // GIVE THE OPPOSITE ANGLE...
     }
+    public const double DEG_RAD = Math.PI / 180.0;              // DEGREES TO RADIANS FACTOR.
+    public const double RAD_DEG = 180.0 / Math.PI;              // RADIANS TO DEGREES FACTOR.
+
     public static double DegToRad(double degrees)
     {
         return DEG_RAD * degrees;

@@ -42,7 +42,7 @@ public struct Arc
     /// </summary>
     public double EndAngle => GetAngleFromCenterAndStart(EndPt);
     public double SweepAngle => EndAngle - StartAngle;
-    [SktMethodCertified(Review = SktMethodReview.Certified)]
+    [SktMethodCertified]
     public double Length => Radius * Angle.DegToRad(SweepAngle);
     public PointD MidPoint => GetCenterPointOnArc();
     #endregion
@@ -211,7 +211,7 @@ public struct Arc
         return GetPoint(ang.ToTurnDegrees());
     }
 
-    [SktMethodCertified(Review = SktMethodReview.Verified)]
+    [SktMethodCertified]
     public PointD GetPointOnArc(
         PointD point,
         bool useStart)
@@ -479,7 +479,7 @@ public struct Arc
     {
         return IntersectLine(seg.P0, seg.P1, out intPt0, out intPt1, IntersectFlag.ONARC | IntersectFlag.ONLINE);
     }
-    [SktMethodCertified(Review = SktMethodReview.Verified)]
+    [SktMethodCertified]
     public int IntersectLine(
         PointD pt0,
         PointD pt1,
@@ -743,7 +743,7 @@ public struct Arc
         return T(pt).Range0_1();
     }
 
-    [SktMethodCertified(Review = SktMethodReview.Certified)]
+    [SktMethodCertified]
     public double GetOppositeArcMidAngle()
     {
         double endAng = EndAngle;

@@ -12,7 +12,7 @@ public static class Base26
     /// </summary>
     private static readonly string _baseString = new string('A', 38);
 
-    [SktMethodCertified(Review = SktMethodReview.Verified)]
+    [SktMethodCertified]
     public static string ConvertFrom(int value)
     {
         var pos = 37;

@@ -14,6 +14,20 @@ namespace Sketch.Sys
 		}
 
 		/// <summary>
+		/// The box around every point of the polygons; Empty when there are none.
+		/// </summary>
+		public BoundingCube(Polygons polys)
+		{
+			BoundingCube bc = Empty;
+			foreach (Polygon poly in polys)
+			{
+				bc = bc + poly.GetBoundingCube();
+			}
+			Lo = bc.Lo;
+			Hi = bc.Hi;
+		}
+
+		/// <summary>
 		/// True when any X or Y bound still equals the sentinel from Empty. Z is not tested.
 		/// </summary>
 		public bool IsEmpty()

@@ -136,7 +136,7 @@ namespace Sketch.Sys
         /// </summary>
         public bool EvaluatorOverlapping1()
         {
-            double anglecos1 = Math.Cos(SktMath.DegToRad(1.0));
+            double anglecos1 = Math.Cos(Angle.DegToRad(1.0));
 
             double colinearDistanceApart = 12.0;
             // Comparrison Value Preparation...

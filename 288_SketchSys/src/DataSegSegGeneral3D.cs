@@ -92,7 +92,7 @@ namespace Sketch.Sys
 
             double angleBetweenVectors = Math.Acos(dotProductForAngleCheck);
 
-            double parallelMaxVariance = SktMath.DegToRad(1.0);
+            double parallelMaxVariance = Angle.DegToRad(1.0);
             result.VectorsAreEqual = angleBetweenVectors.EQ(0.0, parallelMaxVariance);
             result.VectorsAreOpposite = angleBetweenVectors.EQ(Math.PI, parallelMaxVariance);
 
@@ -163,7 +163,7 @@ namespace Sketch.Sys
         public ValResultsSnap EvaluatorSnap(double snapDistance)
         {
             double snapDistSquared = snapDistance * snapDistance;
-            double parallelToleranceSquared = Math.Cos(SktMath.DegToRad(5.0)); // formerly 3.24, but that didn't capture two really long lines of slightly different angles under 5 degrees apart
+            double parallelToleranceSquared = Math.Cos(Angle.DegToRad(5.0)); // formerly 3.24, but that didn't capture two really long lines of slightly different angles under 5 degrees apart
             // Despite its name, this now holds cos²(5°) ≈ 0.99240.
             parallelToleranceSquared *= parallelToleranceSquared;
 

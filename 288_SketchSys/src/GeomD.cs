@@ -449,7 +449,7 @@ namespace Sketch.Sys {
 
         public int Count => _numPoints;
 
-        [SktMethodCertified(Review = SktMethodReview.Certified)]
+        [SktMethodCertified]
         public PointD GetPoint(int index) {
             // An out of range index gives Origin rather than throwing.
             if (index < 0 || index >= _numPoints) return PointD.Origin;

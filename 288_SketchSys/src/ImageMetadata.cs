@@ -1151,7 +1151,7 @@ namespace Sketch.Sys
 			}
 		}
 
-		public class Ray : Interface.IDumpableObject
+		public class Ray : IDumpableObject
 		{
 			public readonly PointD Start;
 			public readonly PointD Direction;

@@ -2538,6 +2538,20 @@ namespace Sketch.Sys
             }
 
             /// <summary>
+            /// The bounds of all the frame's points.
+            /// </summary>
+            private BoundingCube GetBoundingCubeOfAll()
+            {
+                BoundingCube bounds = BoundingCube.Empty;
+                foreach (var point in this.Points.Values)
+                {
+                    Point2D pt = point.GetPoint();
+                    bounds = bounds + new PointD(pt.X, pt.Y);
+                }
+                return bounds;
+            }
+
+            /// <summary>
             /// Turns a fixed push into a scale factor over the whole plan. Example: with a longest
             /// extent of 15240, 1 + 1524/15240 = 1.1.
             /// </summary>

@@ -180,7 +180,7 @@ namespace Sketch.Sys {
         }
 
         /// <summary> given a line this will order the given lines along the line </summary>
-        [SktMethodCertified(Review = SktMethodReview.Certified)]
+        [SktMethodCertified]
         public bool InverseSegsOnLineXY(List<LineSeg> segsOnThisLine, List<LineSeg> inverseSegsOnThisLine)
         {
             if (segsOnThisLine.Count == 0)
@@ -329,7 +329,7 @@ namespace Sketch.Sys {
         /// tests can assume both point the same way. With useSegOnSeg false, AandB receives the
         /// combined extent from GetAandB.
         /// </summary>
-        [SktMethodCertified(Review = SktMethodReview.Certified)]
+        [SktMethodCertified]
         public bool IsSegOnSegXY(      LineSeg otherSeg, double vectorEps, bool vectorEpsIsDegrees,double pointsEps, bool useSegOnSeg,
                                    out LineSeg AandB)
         {

@@ -48,6 +48,14 @@ namespace Sketch.Sys
         }
 
         /// <summary>
+        /// A point in the XY plane (Z = 0).
+        /// </summary>
+        public PointD(double x, double y)
+            : this(x, y, 0)
+        {
+        }
+
+        /// <summary>
         /// Needs at least three values; with two or fewer the point falls back to the origin
         /// instead of throwing, and values past the third are ignored.
         /// </summary>
@@ -452,6 +460,24 @@ namespace Sketch.Sys
 
             double invertedScale = 1.0 / Math.Sqrt(magSq);
             return new PointD (X * invertedScale, Y * invertedScale, Z * invertedScale);
+        }
+
+        /// <summary>
+        /// The unit vector of this direction with each component moved from -1..1 into 0..1
+        /// (c * 0.5 + 0.5), as the OpenGL engines store normals in a normalisation cube map.
+        /// </summary>
+        public PointD PackTo01()
+        {
+            PointD n = Normalize();
+            return new PointD(n.X * 0.5 + 0.5, n.Y * 0.5 + 0.5, n.Z * 0.5 + 0.5);
+        }
+
+        /// <summary>
+        /// The opposite vector.
+        /// </summary>
+        public PointD Negate()
+        {
+            return -this;
         }
 
         public PointD NormalizeXY()

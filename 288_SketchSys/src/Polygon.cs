@@ -2951,7 +2951,7 @@ namespace Sketch.Sys
             return TrimTails(minSize, flooringPoly, 10.0);
         }
 
-        [SktMethodCertified(Review = SktMethodReview.Certified)]
+        [SktMethodCertified]
         public PolygonPointsTrimmed TrimTails(double minSize, bool flooringPoly, double ptOnLineEps)
         {
             bool baseIsCCW = this.IsCCWXY();
@@ -3259,8 +3259,7 @@ namespace Sketch.Sys
         /// <summary>
         /// Removes self intersections of the polygon, keeping the largest of the resulting polygons.
         /// </summary>
-        [SktMethodCertified(Review = SktMethodReview.Robust)]
-        [SktMethodCertified(Review = SktMethodReview.Certified)]
+        [SktMethodCertified]
         public void RemoveIntersections()
         {
             var newPoints = new Polygon(Count);
@@ -3641,7 +3640,7 @@ namespace Sketch.Sys
             Transform revXForm;
             // Everything is moved into the clip polygon's plane once, so the XY operations below
             // act in that plane.
-            Transform.DeprecatedGetXYTransforms(normal, bc, out xForm, out revXForm);
+            Sys.Transform.DeprecatedGetXYTransforms(normal, bc, out xForm, out revXForm);
             clipPolyPlanar.Transform(xForm);
 
             // Derive the difference clipPoly once

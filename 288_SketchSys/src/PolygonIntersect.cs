@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Sketch.Interface.Extras;
-using Sketch.Core.Models.Geom;
 
 namespace Sketch.Sys {
 	public class PolygonIntersect {

@@ -28,6 +28,11 @@ namespace Sketch.Sys {
 		public float FontSize = 6;
 		public string Text = "";
 		public RenderFontStyle TextStyle;
+		/// <summary>
+		/// RenderBase2d.Text has already moved Point to where left-justified text starts, so the
+		/// text is replayed (Render2dTo3d) left-justified.
+		/// </summary>
+		public SK_TEXT_JUSTIFY TextJustify = SK_TEXT_JUSTIFY.SK_TEXT_LEFT;
 		public string ImageName = "";
 		public int PenColor = SysCore.STDCOLOR_BLACK;
 		public int FillColor = SysCore.STDCOLOR_WHITE;

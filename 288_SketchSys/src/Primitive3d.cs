@@ -52,6 +52,32 @@ namespace Sketch.Sys {
 			textureimage = p.textureimage;
 		}
 
+		/// <summary>
+		/// The copy that Render3dTo2d makes after projecting the points (pointsin): for the fast
+		/// sort it takes the mean Z of the points as sampleZ, for the full sort their bounds and
+		/// plane normal. With a light direction (shadeLight, in world space) a polygon's fill
+		/// colour is scaled by how squarely its original face meets the light: |normal . light|.
+		/// </summary>
+		public Primitive3d(Primitive3d p, PointD[] pointsin, bool fast, bool slow, bool sort, PointD? shadeLight)
+			: this(p, pointsin) {
+			if (fast && pointsin.Length > 0) {
+				double z = 0;
+				foreach (PointD pt in pointsin)
+					z += pt.Z;
+				sampleZ = z / pointsin.Length;
+			}
+			if (slow || sort) {
+				bound = BoundingCube.Empty;
+				foreach (PointD pt in pointsin)
+					bound = bound + pt;
+				normal = pointsin.Length >= 3 ? new Polygon(pointsin).GetSurfaceNormal() : PointD.Origin;
+			}
+			if (shadeLight.HasValue && type == PrimitiveType.Polygon && p.points.Length >= 3) {
+				PointD worldNormal = new Polygon(p.points).GetSurfaceNormal().Normalize();
+				FillColor = Color.GetScaledAndClamped(FillColor, Math.Abs(worldNormal.DotProduct(shadeLight.Value)));
+			}
+		}
+
 		public override string ToString() {
 			return type + " " + RenderFillType + " " + FillColor + " " + PenColor + " " + normal;
 		}

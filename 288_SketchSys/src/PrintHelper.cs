@@ -15,23 +15,23 @@ namespace Sketch.Sys
         public static PlotScaleEnum GetScaleEnum(double scaleFactor)
         {
             // Exact matches only; any other value, including one slightly off from a listed
-            // factor, gives ScaleToFit.
-            if (scaleFactor == 128.0) { return PlotScaleEnum.Scale128_To_1; }
-            if (scaleFactor == 96.0) { return PlotScaleEnum.Scale96_To_1; }
-            if (scaleFactor == 64.0) { return PlotScaleEnum.Scale64_To_1; }
-            if (scaleFactor == 48.0) { return PlotScaleEnum.Scale48_To_1; }
-            if (scaleFactor == 32.0) { return PlotScaleEnum.Scale32_To_1; }
-            if (scaleFactor == 24.0) { return PlotScaleEnum.Scale24_To_1; }
-            if (scaleFactor == 16.0) { return PlotScaleEnum.Scale16_To_1; }
-            if (scaleFactor == 12.0) { return PlotScaleEnum.Scale12_To_1; }
-            // From 200 down to 10 the factors are percentages, so 200 means 2:1 and 10 means 1:10.
-            if (scaleFactor == 200.0) { return PlotScaleEnum.Scale2_To_1; }
-            if (scaleFactor == 100.0) { return PlotScaleEnum.Scale1_To_1; }
-            if (scaleFactor == 50.0) { return PlotScaleEnum.Scale1_To_2; }
-            if (scaleFactor == 20.0) { return PlotScaleEnum.Scale1_To_5; }
-            if (scaleFactor == 10.0) { return PlotScaleEnum.Scale1_To_10; }
+            // factor, gives Custom. The imperial factors are inches per inch: 96 is 1/8" = 1'.
+            if (scaleFactor == 128.0) { return PlotScaleEnum.ThreeThirtySecond; }
+            if (scaleFactor == 96.0) { return PlotScaleEnum.OneEight; }
+            if (scaleFactor == 64.0) { return PlotScaleEnum.ThreeSixteenth; }
+            if (scaleFactor == 48.0) { return PlotScaleEnum.OneQuarter; }
+            if (scaleFactor == 32.0) { return PlotScaleEnum.ThreeEight; }
+            if (scaleFactor == 24.0) { return PlotScaleEnum.OneHalf; }
+            if (scaleFactor == 16.0) { return PlotScaleEnum.ThreeFourth; }
+            if (scaleFactor == 12.0) { return PlotScaleEnum.One; }
+            // From 200 down to 10 the factors are metric ratios: 200 is 1:200, 10 is 1:10.
+            if (scaleFactor == 200.0) { return PlotScaleEnum.OneEq200; }
+            if (scaleFactor == 100.0) { return PlotScaleEnum.OneEq100; }
+            if (scaleFactor == 50.0) { return PlotScaleEnum.OneEq50; }
+            if (scaleFactor == 20.0) { return PlotScaleEnum.OneEq20; }
+            if (scaleFactor == 10.0) { return PlotScaleEnum.OneEq10; }
 
-            return PlotScaleEnum.ScaleToFit;
+            return PlotScaleEnum.Custom;
         }
     }
 }

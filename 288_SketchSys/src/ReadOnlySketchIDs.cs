@@ -90,35 +90,35 @@ namespace Sketch.Sys
 		/// Returns the member after the specified id based on position in the internal list.
 		/// </summary>
 		/// <param name="current">The member after which the needed member is.</param>
-		/// <returns>The requested member if found, else SktID.none.</returns>
+		/// <returns>The requested member if found, else SktID.None.</returns>
 		public SktID GetNext( SktID current )
 		{
-			// There is no wrap-around: the last member and a missing id both give SktID.none.
+			// There is no wrap-around: the last member and a missing id both give SktID.None.
 			int i = IndexOf( current );
 			if ( i<Count-1 && i>=0 )
 				return this[i+1];
-			return SktID.none;
+			return SktID.None;
 		}
 
 		/// <summary>
-		/// Returns the last element in the collection or SktID.none if the collection is empty.
+		/// Returns the last element in the collection or SktID.None if the collection is empty.
 		/// </summary>
 		/// <returns>the requested member.</returns>
 		public SktID GetLast()
 		{
 			if (Count>0)
 				return this[Count-1];
-			return SktID.none;
+			return SktID.None;
 		}
 		/// <summary>
-		/// Returns the first element in the collection or SktID.none if the collection is empty.
+		/// Returns the first element in the collection or SktID.None if the collection is empty.
 		/// </summary>
 		/// <returns>the requested member.</returns>
 		public SktID GetFirst()
 		{
 			if (Count > 0)
 				return this[0];
-			return SktID.none;
+			return SktID.None;
 
 		}
 	}//ReadOnlySketchIDs

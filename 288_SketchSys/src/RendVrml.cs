@@ -604,6 +604,23 @@ namespace Sketch.Sys
                 Write("\t");
         }
 
+        /// <summary>
+        /// Writes the index of the point in the shared coordinate list (AllCoords), adding the
+        /// point there, and to the scene's bounds, the first time it is used.
+        /// </summary>
+        private void WritePoint(double x, double y, double z)
+        {
+            PointD p = new PointD(x, y, z);
+            int index = _coords.IndexOf(p);
+            if (index < 0)
+            {
+                index = _coords.Count;
+                _coords.Add(p);
+                _bc = _bc + p;
+            }
+            WriteInt(index);
+        }
+
         private void WriteInt(int value)
         {
             _buffer.Append(value.ToString());

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
+using Sketch.CoreEnumerations;
 using Sketch.Data.Res;
 using Sketch.Interface.Extras;
-using Sketch.Symbols;
 using Sketch.Sys.Extras;
 using static Sketch.Interface.Extras.SktMath;
 using static Sketch.Interface.Extras.SktMathExt;
@@ -129,7 +129,7 @@ namespace Sketch.Sys
 
             // A zero scale would make the divisions below infinite; a degenerate projection maps
             // every point to the origin instead.
-            if (EQ0(_scaleX, 1e-6) || EQ0(_scaleY, 1e-6))
+            if (_scaleX.EQ0(1e-6) || _scaleY.EQ0(1e-6))
             {
                 return PointD.Origin;
             }
@@ -288,8 +288,8 @@ namespace Sketch.Sys
 
             // The lock shape is drawn in a 24-unit design box; these pixel sizes become the scale
             // factors 24 px wide over the box.
-            double w = EQ0(width) ? 0 : RoundDoubleToInt(width * _scaleX);
-            double h = EQ0(height) ? 0 : RoundDoubleToInt(height * _scaleY);
+            double w = width.EQ0() ? 0 : RoundDoubleToInt(width * _scaleX);
+            double h = height.EQ0() ? 0 : RoundDoubleToInt(height * _scaleY);
 
             PointD center = Project(pos);
 
@@ -298,7 +298,7 @@ namespace Sketch.Sys
             // turns about its own projected center.
             lockTransform.Translate(new PointD(-center.X, -center.Y, 0));
             lockTransform.Scale(new PointD(w / 24f, h / 24f, 1));
-            lockTransform.RotateXY(-ToTurnDegrees(angle));
+            lockTransform.RotateXY(-angle.ToTurnDegrees());
             lockTransform.Translate(new PointD(center.X, center.Y, 0));
 
             PointD[] coord = new PointD[12];
@@ -394,8 +394,8 @@ namespace Sketch.Sys
             int black = Color.GetColorFromArgb(255, 0, 0, 0);
             int blue = Color.GetColorFromArgb(255, 0, 0, 200);
 
-            double w = EQ0(width) ? 0 : RoundDoubleToInt(width * _scaleX);
-            double h = EQ0(height) ? 0 : RoundDoubleToInt(height * _scaleY);
+            double w = width.EQ0() ? 0 : RoundDoubleToInt(width * _scaleX);
+            double h = height.EQ0() ? 0 : RoundDoubleToInt(height * _scaleY);
 
             PointD center = Project(pos);
 
@@ -403,7 +403,7 @@ namespace Sketch.Sys
             angleTransform.Translate(-center.NoZ());
             // Same design-box idea as Lock, but with a 25-unit box.
             angleTransform.Scale(new PointD(w / 25f, h / 25f, 1));
-            angleTransform.RotateXY(-ToTurnDegrees(angle));
+            angleTransform.RotateXY(-angle.ToTurnDegrees());
             angleTransform.Translate(center.NoZ());
 
             PointD[] coord = new PointD[9];
@@ -493,7 +493,7 @@ namespace Sketch.Sys
         public override void Text(string text, PointD worldPt, double textWidth, SK_TEXT_JUSTIFY justify, float penWidth)
         {
             // A zero width produces no text primitive at all, even for left-aligned text.
-            if (EQ0(textWidth))
+            if (textWidth.EQ0())
                 return;
 
             var prim = new Primitive(Primitive.PrimitiveType.Text);
@@ -542,7 +542,7 @@ namespace Sketch.Sys
                     // the text width.
                     default:
                         offset = new PointD(1, 0); // base: +X axis
-                        offset = offset.RotateXY(ToTurnDegrees(_fontAngle));
+                        offset = offset.RotateXY(_fontAngle.ToTurnDegrees());
                         offset *= textWidth;
                         break;
                 }
@@ -582,7 +582,7 @@ namespace Sketch.Sys
             // The measured size goes back to the caller even when nothing is drawn.
             GetTextSize(text, out textWidth, out textHeight);
 
-            if (EQ0(textWidth) && EQ0(textHeight))
+            if (textWidth.EQ0() && textHeight.EQ0())
                 return;
 
             Text(text, worldPt, textWidth, justify);
@@ -840,7 +840,7 @@ namespace Sketch.Sys
             double angle = System.Math.Abs(startAngle - endAngle);
             // A sweep of 360 or more becomes a full circle with a radius averaged over both axis
             // scales.
-            if (GE(angle, 360))
+            if (angle.GE(360))
             {
                 // Radii are at least one pixel, so a very small arc still shows.
                 double r = Max((radius * _scaleX + radius * _scaleY) / 2.0, 1.0);
@@ -892,7 +892,7 @@ namespace Sketch.Sys
         }
 
         //=========================================================================
-        public override void RawPath(double[] vertices3iv, RenderFillType type, Sketch.Symbols.Path path)
+        public override void RawPath(double[] vertices3iv, RenderFillType type, Symbols.Path path)
         {
             var r = new Primitive(Primitive.PrimitiveType.Path);
 
@@ -909,7 +909,7 @@ namespace Sketch.Sys
                 PointD[] pts;
                 switch (path.Prims[i].TypeID)
                 {
-                    case Sketch.Symbols.Path.PathPrimitiveType.Move:
+                    case Symbols.Path.PathPrimitiveType.Move:
                         {
                             var p1 = new PointD(vertices3iv[pos++], vertices3iv[pos++], vertices3iv[pos++]);
                             pts = new PointD[1];
@@ -918,11 +918,11 @@ namespace Sketch.Sys
                             r.Path.AddMove(pts[0]);
                         }
                         break;
-                    case Sketch.Symbols.Path.PathPrimitiveType.ClosePath:
+                    case Symbols.Path.PathPrimitiveType.ClosePath:
                     // ClosePath and elliptical arcs are drawn as straight lines between their two
                     // points.
-                    case Sketch.Symbols.Path.PathPrimitiveType.LineTo:
-                    case Sketch.Symbols.Path.PathPrimitiveType.EllipticalArcCurve:
+                    case Symbols.Path.PathPrimitiveType.LineTo:
+                    case Symbols.Path.PathPrimitiveType.EllipticalArcCurve:
                         {
                             var p1 = new PointD(vertices3iv[pos++], vertices3iv[pos++], vertices3iv[pos++]);
                             var p2 = new PointD(vertices3iv[pos++], vertices3iv[pos++], vertices3iv[pos++]);
@@ -933,7 +933,7 @@ namespace Sketch.Sys
                             r.Path.AddLine(pts);
                         }
                         break;
-                    case Sketch.Symbols.Path.PathPrimitiveType.CubicCurve:
+                    case Symbols.Path.PathPrimitiveType.CubicCurve:
                         pts = new PointD[4];
                         for (int index1 = 0; index1 < 4; index1++)
                         {

@@ -6,9 +6,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys.Extras;
-using Sketch.Sys.Properties;
-using Sketch.Utils.Extras;
-using Sketch.Utils.Extras.Extensions;
 
 namespace Sketch.Sys
 {
@@ -80,7 +77,7 @@ namespace Sketch.Sys
 			_nearPl = nearPl;
 			_farPl = farPl;
             // Only the perspective inputs are kept in fields; the orthographic volume is not kept.
-            _projection.SetPerspective(Angle.ToTurnDegrees(field), aspect, nearPl, farPl);
+            _projection.SetPerspective(field.ToTurnDegrees(), aspect, nearPl, farPl);
         }
 
 		public override void LookAt(double eyex, double eyey, double eyez, double centerx, double centery, double centerz, double upx, double upy, double upz)
@@ -1842,6 +1839,20 @@ namespace Sketch.Sys
 
 		}
 
+		// What the sketch pad's stereo view and the print and viewport code ask of a 3D engine
+		// (Opengl's RENDER_3D does them in GL); an engine without a device keeps nothing for them.
+		public virtual void FlushCurrent()
+		{
+		}
+
+		public virtual void ResetDepth()
+		{
+		}
+
+		public virtual void ColorMask(bool r, bool g, bool b, bool a)
+		{
+		}
+
 		protected Dictionary<string, uint> _newTextureList = new System.Collections.Generic.Dictionary<string, uint>();
 
         public virtual void TexturedPolygonNew(TessInfo tess, double[] texCoords3dv, string texID)
@@ -1890,7 +1901,7 @@ namespace Sketch.Sys
 		public static void GetOctahedron(double size, Polygons polys)
 		{
 			// The radius is scaled by sin 45°, so the vertices sit at size × 0.7071 on each axis.
-			size *= Angle.SIN_45_DEGREES;
+			size *= Sys.Angle.SIN_45_DEGREES;
 			PointD pt1 = new PointD(size, 0, 0);
 			PointD pt2 = new PointD(0, size, 0);
 			PointD pt4 = new PointD(0, 0, size);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Sketch.Symbols;
 
 namespace Sketch.Sys
 {
@@ -667,6 +666,26 @@ namespace Sketch.Sys
 		#endregion
 
 		public virtual void SetupSpotlight(PointD center, PointD eye) {}
+
+		// What the OpenGL engines (Opengl's RENDER_3D, RenderSharpGL) and the sketch pad ask of
+		// every engine; an engine without them draws and keeps nothing for them.
+		public virtual void Frustum(double left, double right, double bottom, double top, double nearPl, double farPl) {}
+
+		public virtual void CullBackFaces(bool cull) {}
+
+		public virtual void DrawSkyBox(float x, float y, float z, float width, float height, float length) {}
+
+		public virtual bool IsSoftware() { return false; }
+
+		public virtual int GetFreeImageID() { return 0; }
+
+		public virtual void ImageRectangle(BoxedImage image, Polygon quad) {}
+
+		public virtual void SetupMemoryDisplay() {}
+
+		public virtual byte[] GetImageBuffer() { return null; }
+
+		public virtual void ExistingProposedWatermark(bool isExisting, string structureName) {}
 
 		public virtual void DrawWindow(Polygon poly) {}
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Sketch.Interface.Extras;
-using Sketch.Symbols;
 using Sketch.CoreInterface;
 
 namespace Sketch.Sys
@@ -177,6 +176,22 @@ namespace Sketch.Sys
 			_geomInfos.Add(geomInfo);
 		}
 		
+		/// <summary>
+		/// The bounds of every entry's points.
+		/// </summary>
+		public BoundingCube GetBoundingCube()
+		{
+			BoundingCube bc = BoundingCube.Empty;
+			foreach (GEOM_INFO geomInfo in _geomInfos)
+			{
+				for (int i = 0; i < geomInfo.geom.PointCount; i++)
+				{
+					bc = bc + geomInfo.geom.GetPoint(i);
+				}
+			}
+			return bc;
+		}
+
 		public bool RayIntersectsBounds(PointD nearPt, PointD farPt )
 		{
 			if (_geomInfos.Count == 0)

@@ -20,9 +20,9 @@ namespace Sketch.Sys
 		{
 			BoundingCube _extentsWorld = GetBoundingCubeOfGeometry(_prims);
 
-			PointD size = (_extentsWorld.hi + _extentsWorld.lo) * 0.5;
+			PointD size = (_extentsWorld.Hi + _extentsWorld.Lo) * 0.5;
 
-			PointD zero = new PointD(0, 0, (_extentsWorld.lo.Z));
+			PointD zero = new PointD(0, 0, (_extentsWorld.Lo.Z));
 
 			Mat4 matCenter = new Mat4();
 			matCenter.Translate(-zero);
@@ -71,14 +71,13 @@ namespace Sketch.Sys
 
 		private BoundingCube GetBoundingCubeOfGeometry(List<Primitive3d> data)
 		{
-			BoundingCube bb = new BoundingCube();
+			BoundingCube bb = BoundingCube.Empty;
 
 			foreach (var v in data)
 			{
 				foreach (var p in v.points)
 				{
-					bb.lo = PointD.GetMin(bb.lo, p);
-					bb.hi = PointD.GetMin(bb.hi, p);
+					bb = bb + p;
 				}
 			}
 			return bb;

@@ -123,5 +123,26 @@ namespace Sketch.Sys
 
         RC_SCOPE_DEL_SUCCESS = 9,
 
+        /// <summary>
+        /// Failure codes that Result.IsError names; negative, below the others, so no number moves.
+        /// </summary>
+        RC_ALL_FLOWERS_LOCKED = -101,
+        RC_AMBIGUOUS = -102,
+        RC_ATTRS_NAME_EXISTS = -103,
+        RC_ATTRS_NOT_FOUND = -104,
+        RC_BAD_ARGUMENT = -105,
+        RC_BAD_OPERATOR = -106,
+        RC_DONT_KNOW = -107,
+        RC_FILE_BAD_FORMAT = -108,
+        RC_FILE_CANT_OPEN = -109,
+        RC_FILE_CANT_WRITE = -110,
+        RC_INVALID_INDEX = -111,
+        RC_INVALID_NAME = -112,
+        RC_INVALID_UNIQUE_INDEX = -113,
+        RC_NAMED_OBJ_EXISTS = -114,
+        RC_OBJ_CYCLE = -115,
+        RC_OBJ_NOT_FOUND = -116,
+        RC_PATHNAME_NOT_FOUND = -117,
+        RC_SYSTEM_ERROR = -118,
     }
 }

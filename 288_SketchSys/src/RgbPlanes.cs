@@ -420,6 +420,18 @@ namespace Sketch.Sys
         #endregion
 
         #region Public static methods
+
+        /// <summary>
+        /// True when the two colours lie within the threshold of each other, measured as the
+        /// straight-line distance between them in RGB (the distance RgbScatterPlot sorts by).
+        /// </summary>
+        public static bool IsColorinRange(FloatColor color1, FloatColor color2, float threshold)
+        {
+            float dr = color1.Red - color2.Red;
+            float dg = color1.Green - color2.Green;
+            float db = color1.Blue - color2.Blue;
+            return Math.Sqrt(dr * dr + dg * dg + db * db) <= threshold;
+        }
         /// <summary>
         /// newSize is a scale factor, e.g. 100x50 at 0.5 gives 50x25. A factor that rounds a side
         /// to zero makes the ratio infinite or NaN.
@@ -432,8 +444,8 @@ namespace Sketch.Sys
             var imageHeight = image.Height;
             var imageWidth = image.Width;
 
-            var nHeight = (imageHeight * newSize).RoundDoubleToInt();
-            var nWidth = (imageWidth * newSize).RoundDoubleToInt();
+            var nHeight = SktMath.RoundDoubleToInt(imageHeight * newSize);
+            var nWidth = SktMath.RoundDoubleToInt(imageWidth * newSize);
 
             // Source pixel per output pixel is round(i * ratio); for width 10 scaled to 4 the
             // ratio is 2.5 and columns 0, 3, 5, 8 are taken (given round-half-away or half-even).
@@ -445,13 +457,13 @@ namespace Sketch.Sys
             var columnTable = new int[nWidth];
             for (var i = 0; i < nWidth; ++i)
             {
-                columnTable[i] = (i * widthRatio).RoundDoubleToInt();
+                columnTable[i] = SktMath.RoundDoubleToInt(i * widthRatio);
             }
 
             var rowTable = new int[nHeight];
             for (var i = 0; i < nHeight; ++i)
             {
-                rowTable[i] = (i * heightRatio).RoundDoubleToInt();
+                rowTable[i] = SktMath.RoundDoubleToInt(i * heightRatio);
             }
 
             var resizedImage = new RgbPlanes(nWidth, nHeight);

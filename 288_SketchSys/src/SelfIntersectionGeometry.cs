@@ -238,7 +238,7 @@ namespace Sketch.Sys
         /// </summary>
         public bool Equals( SelfIntersectionPoint other, double epsilon )
         {
-            return X.DoubleEQ( other.X, epsilon ) && Y.DoubleEQ( other.Y, epsilon );
+            return SktMath.DoubleEQ( X, other.X, epsilon ) && SktMath.DoubleEQ( Y, other.Y, epsilon );
         }
 
         public bool Equals( SelfIntersectionPoint other )

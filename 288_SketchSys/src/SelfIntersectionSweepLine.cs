@@ -1,7 +1,6 @@
 using Sketch.Interface.Extras;
 using System;
 using System.Collections.Generic;
-using Sketch.Utils.Extensions;
 
 namespace Sketch.Sys
 {

@@ -78,6 +78,23 @@ namespace Sketch.Sys
             }
         }
 
+        /// <summary>
+        /// The record's texture image (encoded bitmap bytes); null for an invalid texture.
+        /// </summary>
+        public byte[] Texture
+        {
+            get { return _validTex ? _textureRecord.Texture : null; }
+        }
+
+        /// <summary>
+        /// The record's bump map, which the OpenGL engines load as the texture's normal map; null
+        /// for an invalid texture.
+        /// </summary>
+        public byte[] NormalMap
+        {
+            get { return _validTex ? _textureRecord.Bump : null; }
+        }
+
         static readonly Dictionary<int, SketchTexRec> _hash = new Dictionary<int, SketchTexRec>();
         
         private SketchTexRec _textureRecord;

@@ -3,8 +3,6 @@ namespace Sketch.Sys
     using System;
     using System.Globalization;
 
-    using Sketch.Data.Res.Attributes;
-    using Sketch.Data.Res.Constants;
     using Sketch.Data.Res.Extras;
     using Sketch.Interface.Extras;
 

@@ -2,7 +2,6 @@ namespace Sketch.Sys
 {
     using System.Globalization;
 
-    using Sketch.Data.Res.Constants;
 
     internal class SktEvaluator
     {

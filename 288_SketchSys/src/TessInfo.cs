@@ -28,6 +28,17 @@ namespace Sketch.Sys
          _edgeFlags = new List<Boolean>();
          Set(tess);
       }
+
+      /// <summary>
+      /// A copy with every point's coordinates multiplied by scale (the OpenGL engines' scaled
+      /// drawing copy); normals and edge flags are copied as they are.
+      /// </summary>
+      public TessInfo(TessInfo tess, Double scale)
+         : this(tess)
+      {
+         for (Int32 i = 0; i < _coords.Count; ++i)
+            _coords[i] *= scale;
+      }
       #endregion // Constructors
 
       #region Methods

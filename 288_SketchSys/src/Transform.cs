@@ -212,7 +212,7 @@ namespace Sketch.Sys
         /// </summary>
         public void RotateXY(Angle.Turn amount, Angle.Turn eps)
         {
-            if (!amount.Degrees.DoubleEQ(0, eps.Degrees))
+            if (!SktMath.DoubleEQ(amount.Degrees, 0, eps.Degrees))
             {
                 _flags |= TransformFlags.ROTATE;
                 Matrix.RotateXY(amount);

@@ -50,5 +50,16 @@ namespace Sketch.Utils
             }
             return parms;
         }
+
+        /// <summary>
+        /// Writes one line to the console in the given colour, then restores the colour it had.
+        /// </summary>
+        public static void WriteConsoleLine(System.ConsoleColor color, string text)
+        {
+            System.ConsoleColor stashedColor = System.Console.ForegroundColor;
+            System.Console.ForegroundColor = color;
+            System.Console.WriteLine(text);
+            System.Console.ForegroundColor = stashedColor;
+        }
     }
 }
