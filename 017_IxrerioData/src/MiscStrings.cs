@@ -22,6 +22,9 @@ namespace Ixrerio.Data
 
 		public const string NewRegionTempName				= "NEW_REGION_TEMP_NAME";
 
+		// Named by 079's ItemDoc (the value of a text that is not set), which no version of the class held.
+		public const string EMPTY_STRING = "";
+
 		#endregion
 		#region properties
 

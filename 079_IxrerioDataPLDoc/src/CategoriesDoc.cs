@@ -6,7 +6,7 @@ namespace Ixrerio.Data.PLDoc
     /// Container of categories kept in ascending ordinal order of code.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class CategoriesDoc : XactDocContainer<CategoryDoc>
+    public partial class CategoriesDoc : XactDocContainer<CategoryDoc>
     {
         static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("CATEGORIES");
 

@@ -7,7 +7,7 @@ namespace Ixrerio.Data.PLDoc
     /// percentages, tax and O&amp;P flags and coverage type.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class CategoryDoc : XactDocContained
+    public partial class CategoryDoc : XactDocContained
     {
         static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("CATEGORY");
 

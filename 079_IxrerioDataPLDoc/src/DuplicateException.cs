@@ -1,7 +1,6 @@
 namespace Ixrerio.Data.PLDoc
 {
 	using System;
-	using Core.Design;
 	using Core.Sys;
 
 	/// <summary>

@@ -2,9 +2,7 @@ namespace Ixrerio.Data.PLDoc
 {
 	using System;
 	using Core.Data;
-	using Core.Obj;
 	using Core.Sys;
-	using Ixrerio.Data.Bound;
 
 	//==========================================================================================
 	// HeaderDoc class

@@ -3,9 +3,6 @@ namespace Ixrerio.Data.PLDoc
 	using System;
 	using Core.Sys;
 	using Core.Data;
-	using Core.Obj;
-	using Core.Xml;
-	using Ixrerio.Data.Bound;
 
 	//==========================================================================================
 	// ItemActivityDoc class

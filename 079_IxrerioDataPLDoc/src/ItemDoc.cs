@@ -317,7 +317,7 @@ namespace Ixrerio.Data.PLDoc
                 if (GetParentItem(out item)) { return item.Coverage; }
                 ItemTreeDoc it;
                 if (GetParentItemTree(out it)) { return it.Coverage; }
-                return CovBaseType.Materials;
+                return CovBaseType.Structural;
             }
         }
         public bool CoverageIsDefault
@@ -796,7 +796,7 @@ namespace Ixrerio.Data.PLDoc
             {
                 ItemDoc item;
                 if (GetParentItem(out item)) { return item.SketchClass; }
-                return (int)SketchItemClass.Other;
+                return PLDoc.SketchClassDefault;
             }
         }
         /// <summary>
@@ -833,7 +833,7 @@ namespace Ixrerio.Data.PLDoc
             {
                 ItemDoc item;
                 if (GetParentItem(out item)) { return item.SketchGroup; }
-                return (int)SketchItemGroup.None;
+                return PLDoc.SketchGroupDefault;
             }
         }
         /// <summary>
@@ -1353,7 +1353,7 @@ namespace Ixrerio.Data.PLDoc
         internal int GetActPhase(string act)
         {
             // Get already searches the ancestors, so the parent recursion below is reached only
-            // when no ancestor has a usable act. Material is the final default.
+            // when no ancestor has a usable act. The miscellaneous phase (112) is the final default.
             ItemActivityDoc itemActivityDoc;
             if (Get(act, out itemActivityDoc))
             {
@@ -1364,7 +1364,7 @@ namespace Ixrerio.Data.PLDoc
             {
                 return itemDoc.GetActPhase(act);
             }
-            return (int)Phase.Material;
+            return Phase.MiscPhaseID;
         }
         #endregion
 

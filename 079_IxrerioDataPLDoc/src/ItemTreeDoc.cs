@@ -163,7 +163,7 @@ namespace Ixrerio.Data.PLDoc
             set => Write( ATTR_COVERAGE, (int)value );
         }
 
-        public CovBaseType CoverageDefault => CovBaseType.Full;
+        public CovBaseType CoverageDefault => CovBaseType.Structural;
 
         public bool CoverageIsDefault
         {

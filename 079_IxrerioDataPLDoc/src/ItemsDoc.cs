@@ -1,6 +1,5 @@
 namespace Ixrerio.Data.PLDoc
 {
-	using Core.Obj;
 	using Core.Sys;
 
 	//==========================================================================================

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using Ixrerio.Data.PLDoc;
 
 namespace Ixrerio.Data.PLDoc

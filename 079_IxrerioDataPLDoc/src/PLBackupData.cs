@@ -1,7 +1,6 @@
 namespace Ixrerio.Data.PLDoc
 {
 	using Core.Sys;
-	using Core.Design;
 	using Core.Data;
 	using Ixrerio.Data.ProjPLShared;
 	using Sketch;

@@ -2,15 +2,11 @@ namespace Ixrerio.Data.PLDoc
 {
 	using System;
 	using Core.Sys;
-	using Core.Drawing;
 	using Core.Data;
 	using Res = Ixrerio.Data.Res.RS;
 	using Sketch;
-	using SysEqSup = Ixrerio.Data.Equip.SysSupp;
-	using XSUtil = Ixrerio.Data.Sys.XSUtil;
 
 	using Ixrerio.Data.ProjPLShared;
-	using SystemDoc.Tax;
 
 	/// <summary>
 	/// Price list document root; every section is created lazily as a child of this document on
@@ -45,7 +41,7 @@ namespace Ixrerio.Data.PLDoc
 		{
 			// EldaVio builds never change DoubleZip, matching the guard in the property setter.
 			if (!BuildType.IsEldaVio)
-				this.DoubleZip = BuildType.Online == BuildOnlineEnum.N0;
+				this.DoubleZip = BuildType.Online == BuildOnlineEnum.NotOnline;
 			// CRC checking is switched on both for new documents and for copies, so saved files
 			// carry a checksum.
 			base.CheckCRC = true;
@@ -117,7 +113,7 @@ namespace Ixrerio.Data.PLDoc
 		public const bool XVACVDefault = false;
 		public const bool TaxableDefault = true;
 		public const bool OPableDefault = true;
-		public const CovBaseType CoverageDefault = CovBaseType.Actual;
+		public const CovBaseType CoverageDefault = CovBaseType.Structural;
 		public const bool DontApplyBSCDefault = false;
 		public const int SketchClassDefault = 9500;
 		public const int SketchGroupDefault = 9501;
@@ -337,7 +333,7 @@ namespace Ixrerio.Data.PLDoc
 		{
 			if (!PLDoc.IsVersionSupported(this.PLInfo.Version))
 			{
-				this.LastErrorType = XactDocErrorType.Deserialize;
+				this.LastErrorType = XactDocErrorType.UnsupportedVersion;
 				this.LastErrorMsg = Res.PRICELIST_IS_UNSUPPORTED_VERSION;
 				return false;
 			}

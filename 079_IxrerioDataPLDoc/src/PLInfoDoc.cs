@@ -4,8 +4,6 @@ namespace Ixrerio.Data.PLDoc
 	using System.Collections;
 	using Core.Sys;
 	using Core.Data;
-	using Core.Design;
-	using Platform = Core.Data.Platform;
 
 	using Ixrerio.Data.ProjPLShared;
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using Ixrerio.Data.PLDoc;
 
 namespace Ixrerio.Data.PLDoc
@@ -47,7 +47,7 @@ public class PLOrderDoc : XactDocContainer<ItemsOrderDoc>
             Add(container);
         }
         container.Add(childDoc);
-        childDoc.MarkChanged();
+        childDoc.XMLChanged = true;
     }
 
     /// <summary>

@@ -184,7 +184,7 @@ namespace Ixrerio.Data.PLDoc
         /// be used for updating pricelist tags</returns>
         private static Dictionary<string, IEnumerable<string>> GetInspectionItemsToTag(BuildProductEnum product)
         {
-            if (product == BuildProductEnum.Xbld17Eu)
+            if (product == BuildProductEnum.Global)
             {
                 return GetEuropeanInspectionItemsToTag();
             }
@@ -251,7 +251,7 @@ namespace Ixrerio.Data.PLDoc
         {
             List<string> categoriesToOmit = new List<string>();
 
-            if (product == BuildProductEnum.Xbld17Eu)
+            if (product == BuildProductEnum.Global)
             {
                 // Categories visited for Xbld17Eu. A category absent here is never tagged, even if
                 // the European table has patterns for it.

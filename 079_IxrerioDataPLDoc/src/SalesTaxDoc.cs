@@ -272,7 +272,7 @@ namespace Ixrerio.Data.PLDoc
 
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class SalesTaxItemListsDoc : SalesTaxItemListsDocShared
+	public partial class SalesTaxItemListsDoc : SalesTaxItemListsDocShared
     {
 		public SalesTaxItemListsDoc()
 		{

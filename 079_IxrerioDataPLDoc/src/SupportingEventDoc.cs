@@ -143,11 +143,11 @@ namespace Ixrerio.Data.PLDoc
 			LaborEfficienciesType enumType = type;
 			switch (enumType)
 			{
-				case LaborEfficienciesType.CpqCrew:
+				case LaborEfficienciesType.RSRWithFactor:
 					return base.Rate;
-				case LaborEfficienciesType.RestCrew:
+				case LaborEfficienciesType.RSRWithBreakout:
 					return this.RestRate;
-				case LaborEfficienciesType.TotalCrew:
+				case LaborEfficienciesType.NewConstruction:
 					return this.TotalRate;
 			}
 			// Any efficiency type not listed yields a rate of 0.
@@ -159,11 +159,11 @@ namespace Ixrerio.Data.PLDoc
 			LaborEfficienciesType enumType = type;
 			switch (enumType)
 			{
-				case LaborEfficienciesType.CpqCrew:
+				case LaborEfficienciesType.RSRWithFactor:
 					return Desc;
-				case LaborEfficienciesType.RestCrew:
+				case LaborEfficienciesType.RSRWithBreakout:
 					return this.RestDesc;
-				case LaborEfficienciesType.TotalCrew:
+				case LaborEfficienciesType.NewConstruction:
 					return this.TotalDesc;
 			}
 			// Any efficiency type not listed yields an empty description.

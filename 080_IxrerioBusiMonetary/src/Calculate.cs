@@ -466,7 +466,7 @@ namespace Ixrerio.Busi.Monetary
 		/// <param name="round">Return rounded result?</param>
 		/// <param name="isLab">For determining whether, if rounding, it is to 2 dp or 3 dp</param>
 		/// <returns></returns>
-		[MethodCertified(Review = MethodReview.Decimal_Higher_Sum)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public static double AsmPricePerUnit(double cmpUnitPrice, double directYield, double sptPercent, bool round, bool isLab)
 		{
 			// Yield is worked out once and checked before it is used as a divisor.
@@ -735,7 +735,7 @@ namespace Ixrerio.Busi.Monetary
 			double brd = labBase * globalBrdRateSum;
 
 			// A rate-type WC adds to the percentage; fixed WC goes into the surcharge instead.
-			if (wcType != WorkersCompType.Fixed)
+			if (wcType != WorkersCompType.Amount)
 			{
 				// The same parameter carries either a percent or an amount, so the type must be
 				// checked first.
@@ -771,7 +771,7 @@ namespace Ixrerio.Busi.Monetary
 			// Fixed WC and fringe amounts are added per unit, not scaled by base.
 			double surchargeSum = 0;
 			// Only fixed WC counts as an amount; a rate-type WC is ignored here.
-			if (wcType == WorkersCompType.Fixed)
+			if (wcType == WorkersCompType.Amount)
 				surchargeSum += wcAmountOrRate;
 			// Fringe amount is always included.
 			surchargeSum += fbAmount;
@@ -1827,7 +1827,7 @@ namespace Ixrerio.Busi.Monetary
 			// the base.
 			double ret;
 			// Only the Fixed type uses the value as a plain amount.
-			if ( permitFeeCalcType == PermitFeeCalcType.Fixed )
+			if ( permitFeeCalcType == PermitFeeCalcType.Flat )
 				ret = amountOrPercent;
 			else
 				ret = baseAmount * PercentToRate( amountOrPercent );

@@ -33,7 +33,7 @@ namespace Ixrerio.Data.ProjPLShared
         /// <summary>
         /// Symbol that designates the activity
         /// </summary>
-        [ ExcelField( ExcelFormatType.Text ) ]
+        [ ExcelField( ExcelFormatType.String ) ]
         public string Symbol
         {
             get { return _symbol;  }
@@ -43,7 +43,7 @@ namespace Ixrerio.Data.ProjPLShared
         /// <summary>
         /// Activity description
         /// </summary>
-        [ ExcelField( ExcelFormatType.Text ) ]
+        [ ExcelField( ExcelFormatType.String ) ]
         public string Description
         {
             get { return _description; }
@@ -53,7 +53,7 @@ namespace Ixrerio.Data.ProjPLShared
         /// <summary>
         /// Current reference link
         /// </summary>
-        [ ExcelField( ExcelFormatType.Text ) ]
+        [ ExcelField( ExcelFormatType.String ) ]
         public string Link
         {
             get { return _link; }
@@ -73,7 +73,7 @@ namespace Ixrerio.Data.ProjPLShared
         /// <summary>
         /// Market rate for this activity.
         /// </summary>
-        [ ExcelField( ExcelFormatType.Text ) ]
+        [ ExcelField( ExcelFormatType.String ) ]
         public string Market
         {
             get { return _market; }

@@ -40,7 +40,7 @@ namespace Ixrerio.Data.ProjPLShared
         /// <summary>
         /// Assembly Component type designation, Equip/labor/material/etc.
         /// </summary>
-        [ ExcelField( ExcelFormatType.Text ) ]
+        [ ExcelField( ExcelFormatType.String ) ]
         public string AsmType
         {
             get { return _asmType; }
@@ -50,7 +50,7 @@ namespace Ixrerio.Data.ProjPLShared
         /// <summary>
         /// Assembly Component type designation, Equip/labor/material/etc (in String)
         /// </summary>
-        [ ExcelField( ExcelFormatType.Text ) ]
+        [ ExcelField( ExcelFormatType.String ) ]
         public string AsmTypeUI
         {
             get
@@ -70,7 +70,7 @@ namespace Ixrerio.Data.ProjPLShared
         /// <summary>
         /// Assembly component code from TradeShare, description in CmpDesc
         /// </summary>
-        [ ExcelField( ExcelFormatType.Text ) ]
+        [ ExcelField( ExcelFormatType.String ) ]
         public string CmpCode
         {
             get { return _cmpCode; }
@@ -80,7 +80,7 @@ namespace Ixrerio.Data.ProjPLShared
         /// <summary>
         /// Assembly component description, full description from TradeShare in human readable.
         /// </summary>
-        [ ExcelField( ExcelFormatType.Text ) ]
+        [ ExcelField( ExcelFormatType.String ) ]
         public string CmpDesc
         {
             get { return _cmpDesc; }
@@ -100,7 +100,7 @@ namespace Ixrerio.Data.ProjPLShared
         /// <summary>
         /// Unit of measure for this component
         /// </summary>
-        [ ExcelField( ExcelFormatType.Text ) ]
+        [ ExcelField( ExcelFormatType.String ) ]
         public string Unit
         {
             get { return _unit; }
@@ -110,7 +110,7 @@ namespace Ixrerio.Data.ProjPLShared
         /// <summary>
         /// Direct Yield from link before Sub Price Tweaker used
         /// </summary>
-        [ ExcelField( ExcelFormatType.Percent, DecimalPlaces = 3 ) ]
+        [ ExcelField( ExcelFormatType.Percentage, DecimalPlaces = 3 ) ]
         public double DirectYield
         {
             get { return _dYield; }
@@ -147,7 +147,7 @@ namespace Ixrerio.Data.ProjPLShared
         /// <summary>
         /// Full SPT, std legacy format "+Desc(%)"
         /// </summary>
-        [ ExcelField( ExcelFormatType.Text ) ]
+        [ ExcelField( ExcelFormatType.String ) ]
         public string FullSpt
         {
             // SptPer is a whole-number percent; dividing by 100 suits the "p3" format, e.g. 12.5
@@ -168,7 +168,7 @@ namespace Ixrerio.Data.ProjPLShared
         /// <summary>
         /// Yield after weird 3 decimal format.  Direct Yield / ThLink Yield
         /// </summary>
-        [ ExcelField( ExcelFormatType.Percent, DecimalPlaces = 3 ) ]
+        [ ExcelField( ExcelFormatType.Percentage, DecimalPlaces = 3 ) ]
         public double Yield
         {
             get { return _yield; }
@@ -178,7 +178,7 @@ namespace Ixrerio.Data.ProjPLShared
         /// <summary>
         /// Price of Unit in 3 silly decimals places, yield * CmpPirce
         /// </summary>
-        [ ExcelField( ExcelFormatType.Percent, DecimalPlaces = 3 ) ]
+        [ ExcelField( ExcelFormatType.Percentage, DecimalPlaces = 3 ) ]
         public double PPU
         {
             get { return _ppu; }

@@ -50,7 +50,7 @@ namespace Ixrerio.Data.ProjPLShared
 
     protected string IDString {
       #region Schema
-      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, 
+      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, 
         RequiresReview = true)]
       #endregion // Schema
 
@@ -65,8 +65,8 @@ namespace Ixrerio.Data.ProjPLShared
 
     public string Description {
       #region Schema
-      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-        Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+        Use = SchemaUsage.required, RequiresReview = true)]
       #endregion // Schema
 
       get	{
@@ -80,8 +80,8 @@ namespace Ixrerio.Data.ProjPLShared
 
     public PermitFeeTaxAsType TaxAsType {
       #region Schema
-      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, 
-        Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, 
+        Use = SchemaUsage.required, RequiresReview = true)]
       #endregion // Schema
 
       get	{
@@ -97,8 +97,8 @@ namespace Ixrerio.Data.ProjPLShared
 
     public double Amount {
       #region Schema
-      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, 
-        Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, 
+        Use = SchemaUsage.required, RequiresReview = true)]
       #endregion // Schema
 
       get	{
@@ -112,8 +112,8 @@ namespace Ixrerio.Data.ProjPLShared
 
     public double Max {
       #region Schema
-      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, 
-        Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, 
+        Use = SchemaUsage.required, RequiresReview = true)]
       #endregion // Schema
 
       get	{
@@ -127,8 +127,8 @@ namespace Ixrerio.Data.ProjPLShared
 
     public string TagName {
       #region Schema
-      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-          Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+          Use = SchemaUsage.required, RequiresReview = true)]
       #endregion // Schema
 
       get {
@@ -146,8 +146,8 @@ namespace Ixrerio.Data.ProjPLShared
     /// </summary>
     public bool ApplyAddons {
       #region Schema
-      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool,
-          Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+          Use = SchemaUsage.required, RequiresReview = true)]
       #endregion // Schema
 
       get {

@@ -20,15 +20,15 @@ namespace Ixrerio.Data.ProjPLShared
     /// Div100 is set because the rates are held as percentage numbers, for example 7.5 rather than
     /// 0.075.
     /// </summary>
-    [ExcelField(ExcelFormatType.Percent, DecimalPlaces = 3, Div100 = true)]
+    [ExcelField(ExcelFormatType.Percentage, DecimalPlaces = 3, Div100 = true)]
     public double FBRate { get { return _fbRate; } set { _fbRate = value; } }
-    [ExcelField(ExcelFormatType.Money)]
+    [ExcelField(ExcelFormatType.Currency)]
     public double FBAmt { get { return _fbAmt; } set { _fbAmt = value; } }
-    [ExcelField(ExcelFormatType.Percent, DecimalPlaces = 3, Div100 = true)]
+    [ExcelField(ExcelFormatType.Percentage, DecimalPlaces = 3, Div100 = true)]
     public double WCRate { get { return _wcRate; } set { _wcRate = value; } }
-    [ExcelField(ExcelFormatType.Money)]
+    [ExcelField(ExcelFormatType.Currency)]
     public double WCAmt { get { return _wcAmt; } set { _wcAmt = value; } }
-    [ExcelField(ExcelFormatType.Percent, DecimalPlaces = 3, Div100 = true)]
+    [ExcelField(ExcelFormatType.Percentage, DecimalPlaces = 3, Div100 = true)]
     public double GLRate { get { return _glRate; } set { _glRate = value; } }
     public int ComponentID { get; private set; }
 

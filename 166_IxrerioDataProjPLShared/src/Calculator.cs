@@ -1,6 +1,6 @@
 using System;
 using Core.Data;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Core.Sys;
 using Ixrerio.Data.Res;
 
@@ -53,58 +53,58 @@ namespace Ixrerio.Data.ProjPLShared
       _lastVBIsMetric = isMetric;
       VarButtons vbs = new VarButtons();
 
-      AddVar (vbs, "C", RS.DIM_DESC_C, ButtonType.Dimension);
-      AddVar (vbs, "EPW", RS.DIM_DESC_EPW, ButtonType.Area);
-      AddVar (vbs, "EW", RS.DIM_DESC_EW, ButtonType.Area);
-      AddVar (vbs, "F", RS.DIM_DESC_F, ButtonType.Dimension);
+      AddVar (vbs, "C", RS.DIM_DESC_C, ButtonType.Room);
+      AddVar (vbs, "EPW", RS.DIM_DESC_EPW, ButtonType.Room);
+      AddVar (vbs, "EW", RS.DIM_DESC_EW, ButtonType.Room);
+      AddVar (vbs, "F", RS.DIM_DESC_F, ButtonType.Room);
       if (isMetric)
-        AddVar (vbs, "FLM", RS.DIM_DESC_FLM, ButtonType.Area);
+        AddVar (vbs, "FLM", RS.DIM_DESC_FLM, ButtonType.Room);
       else
-        AddVar (vbs, "FLF", RS.DIM_DESC_FLF, ButtonType.Area);
+        AddVar (vbs, "FLF", RS.DIM_DESC_FLF, ButtonType.Room);
       if (IsAvailGLA)
-        AddVar (vbs, "GLA", RS.DIM_DESC_GLA, ButtonType.Dimension);
-      AddVar (vbs, "HH", RS.DIM_DESC_HH, ButtonType.Dimension);
-      AddVar (vbs, "IW", RS.DIM_DESC_IW, ButtonType.Area);
-      AddVar (vbs, "LL", RS.DIM_DESC_LL, ButtonType.Dimension);
-      AddVar (vbs, "LW", RS.DIM_DESC_LW, ButtonType.Dimension);
-      // In metric mode "M2" is added twice, here as a Dimension and again later as a Total.
+        AddVar (vbs, "GLA", RS.DIM_DESC_GLA, ButtonType.Room);
+      AddVar (vbs, "HH", RS.DIM_DESC_HH, ButtonType.Room);
+      AddVar (vbs, "IW", RS.DIM_DESC_IW, ButtonType.Room);
+      AddVar (vbs, "LL", RS.DIM_DESC_LL, ButtonType.Room);
+      AddVar (vbs, "LW", RS.DIM_DESC_LW, ButtonType.Room);
+      // In metric mode "M2" is added twice, here as a Room button and again later as a Roof total.
       if (isMetric)
-        AddVar (vbs, "M2", RS.DIM_DESC_M2, ButtonType.Dimension);
-      AddVar (vbs, "PC", RS.DIM_DESC_PC, ButtonType.Dimension);
-      AddVar (vbs, "PF", RS.DIM_DESC_PF, ButtonType.Dimension);
+        AddVar (vbs, "M2", RS.DIM_DESC_M2, ButtonType.Room);
+      AddVar (vbs, "PC", RS.DIM_DESC_PC, ButtonType.Room);
+      AddVar (vbs, "PF", RS.DIM_DESC_PF, ButtonType.Room);
       if (isMetric)
-        AddVar (vbs, "RSM", RS.DIM_DESC_RSM, ButtonType.Area);
+        AddVar (vbs, "RSM", RS.DIM_DESC_RSM, ButtonType.Room);
       else
-        AddVar (vbs, "RSF", RS.DIM_DESC_RSF, ButtonType.Area);
+        AddVar (vbs, "RSF", RS.DIM_DESC_RSF, ButtonType.Room);
       if (!isMetric)
-        AddVar (vbs, "RSQ", RS.DIM_DESC_RSQ, ButtonType.Area);
-      AddVar (vbs, "SH", RS.DIM_DESC_SH, ButtonType.Dimension);
-      AddVar (vbs, "SW", RS.DIM_DESC_SW, ButtonType.Dimension);
+        AddVar (vbs, "RSQ", RS.DIM_DESC_RSQ, ButtonType.Room);
+      AddVar (vbs, "SH", RS.DIM_DESC_SH, ButtonType.Room);
+      AddVar (vbs, "SW", RS.DIM_DESC_SW, ButtonType.Room);
       // This is the position the square-yard button takes in imperial mode, whether it is added
       // now or reinserted later.
       _lastVBSYBtnIdx = vbs.Count;
       if (!isMetric)
         vbs.Add (SquareYdButton);
       if (isMetric)
-        AddVar (vbs, "TSM", RS.DIM_DESC_TSM, ButtonType.Area);
+        AddVar (vbs, "TSM", RS.DIM_DESC_TSM, ButtonType.Room);
       else
-        AddVar (vbs, "TSF", RS.DIM_DESC_TSF, ButtonType.Area);
-      AddVar (vbs, "V", RS.DIM_DESC_V, ButtonType.Dimension);
-      AddVar (vbs, "W", RS.DIM_DESC_W, ButtonType.Dimension);
-      AddVar (vbs, "WC", RS.DIM_DESC_WC, ButtonType.Dimension);
-      AddVar (vbs, "WW", RS.DIM_DESC_WW, ButtonType.Dimension);
+        AddVar (vbs, "TSF", RS.DIM_DESC_TSF, ButtonType.Room);
+      AddVar (vbs, "V", RS.DIM_DESC_V, ButtonType.Room);
+      AddVar (vbs, "W", RS.DIM_DESC_W, ButtonType.Room);
+      AddVar (vbs, "WC", RS.DIM_DESC_WC, ButtonType.Room);
+      AddVar (vbs, "WW", RS.DIM_DESC_WW, ButtonType.Room);
 
       if (!isMetric)
         {
-        AddVar (vbs, "SF", RS.IXRERIO_SURFACE_AREA, ButtonType.Total);
-        AddVar (vbs, "SQ", RS.NUMBER_OF_SQUARES, ButtonType.Total);
+        AddVar (vbs, "SF", RS.IXRERIO_SURFACE_AREA, ButtonType.Roof);
+        AddVar (vbs, "SQ", RS.NUMBER_OF_SQUARES, ButtonType.Roof);
         }
       else
-        AddVar (vbs, "M2", RS.DIM_DESC_M2, ButtonType.Total);
-      AddVar (vbs, "P", RS.IXRERIO_TOTAL_PERIM_LEN, ButtonType.Total);
-      AddVar (vbs, "R", RS.TOTAL_RIDGE_LEN, ButtonType.Total);
-      AddVar (vbs, "HIP", RS.TOTAL_HIP_LEN, ButtonType.Total);
-      AddVar (vbs, "VAL", RS.TOTAL_VAL_LEN, ButtonType.Total);
+        AddVar (vbs, "M2", RS.DIM_DESC_M2, ButtonType.Roof);
+      AddVar (vbs, "P", RS.IXRERIO_TOTAL_PERIM_LEN, ButtonType.Roof);
+      AddVar (vbs, "R", RS.TOTAL_RIDGE_LEN, ButtonType.Roof);
+      AddVar (vbs, "HIP", RS.TOTAL_HIP_LEN, ButtonType.Roof);
+      AddVar (vbs, "VAL", RS.TOTAL_VAL_LEN, ButtonType.Roof);
 
       _varButtons = vbs;
       return vbs;
@@ -119,7 +119,7 @@ namespace Ixrerio.Data.ProjPLShared
     /// A new instance is made on every access, so callers never share or mutate a single cached
     /// button.
     /// </summary>
-    private static VarButton SquareYdButton => new VarButton ("SY", RS.DIM_DESC_SY, ButtonType.Dimension);
+    private static VarButton SquareYdButton => new VarButton ("SY", RS.DIM_DESC_SY, ButtonType.Room);
     #endregion // Variable buttons
 
     #region Formulas

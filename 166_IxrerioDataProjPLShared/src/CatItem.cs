@@ -27,7 +27,7 @@ namespace Ixrerio.Data.ProjPLShared
     public string Unit { get { return _unit; } set { _unit = value; } }
     [ExcelField(ExcelFormatType.String)]
     public string DefAct { get { return _act; } set { _act = value; } }
-    [ExcelField(ExcelFormatType.Money)]
+    [ExcelField(ExcelFormatType.Currency)]
     public double Price { get { return _price; } set { _price = value; } }
 
     /// <summary>

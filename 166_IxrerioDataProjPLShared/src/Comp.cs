@@ -22,7 +22,7 @@ namespace Ixrerio.Data.ProjPLShared
     /// The price is shown with three decimal places, one more than the money columns in CatItem and
     /// SmItem.
     /// </summary>
-    [ExcelField(ExcelFormatType.Money, DecimalPlaces = 3)]
+    [ExcelField(ExcelFormatType.Currency, DecimalPlaces = 3)]
     public double Price { get { return _price; } set { _price = value; } }
 
     public Comp(string code, string desc, double price)

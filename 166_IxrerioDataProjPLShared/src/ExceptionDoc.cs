@@ -193,7 +193,7 @@ namespace Ixrerio.Data.ProjPLShared
 		[ NotNull ]
 		public string ExceptionName
 		{
-			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true ) ]
 			get { return ReadString( ATTR_EXCEPTION_NAME ); }
 			set { Write( ATTR_EXCEPTION_NAME, value ); }
 		}
@@ -206,7 +206,7 @@ namespace Ixrerio.Data.ProjPLShared
 		/// </value>
 		public TaxableType Taxable
 		{
-			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumeration, Use = SchemaUsage.Required, RequiresReview = true  ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true  ) ]
 			get
 			{
 				string	val		= ReadString( ATTR_TAXABLE_OP );
@@ -244,7 +244,7 @@ namespace Ixrerio.Data.ProjPLShared
 		/// </value>
 		public PortionTaxableType PortionTaxable
 		{
-			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumeration, Use = SchemaUsage.Required, RequiresReview = true  ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true  ) ]
 			get
 			{
 				string	val		= ReadString( ATTR_PORTION_TAXABLE );
@@ -273,7 +273,7 @@ namespace Ixrerio.Data.ProjPLShared
 		/// </summary>
 		public ExceptionItemsDoc ExceptionItems
 		{
-			[ SchemaMethod( SchemaType = SchemaType.Node, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true ) ]
+			[ SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true ) ]
 			get
 			{
 				// Lazy creation means the getter never returns null.
@@ -316,7 +316,7 @@ namespace Ixrerio.Data.ProjPLShared
 		public double Amount
 		{
 			// Read through ReadDouble; the value only matters for TaxableOnlyIf exceptions.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadDouble( ATTR_AMOUNT ); }
 			set { Write( ATTR_AMOUNT, value ); }
 		}

@@ -46,8 +46,8 @@ namespace Ixrerio.Data.ProjPLShared
 
     public string Category {
       #region Schema
-      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-          Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+          Use = SchemaUsage.required, RequiresReview = true)]
       #endregion // Schema
 
       get {
@@ -69,8 +69,8 @@ namespace Ixrerio.Data.ProjPLShared
     /// </summary>
     public SelectorsToTaxType SelectorsToTax {
       #region Schema
-      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum,
-          Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration,
+          Use = SchemaUsage.required, RequiresReview = true)]
       #endregion // Schema
 
       get {
@@ -114,8 +114,8 @@ namespace Ixrerio.Data.ProjPLShared
 
     public string SelectorsList {
       #region Schema
-      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-          Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+          Use = SchemaUsage.required, RequiresReview = true)]
       #endregion // Schema
 
       get {
@@ -164,8 +164,8 @@ namespace Ixrerio.Data.ProjPLShared
 
     public string Name {
       #region Schema
-      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-        Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+        Use = SchemaUsage.required, RequiresReview = true)]
       #endregion // Schema
 
       get {

@@ -111,7 +111,7 @@ namespace Ixrerio.Data.ProjPLShared
         public string Name
         {
             // The name is the lookup key and the sort key for this list.
-            [ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true ) ]
+            [ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true ) ]
             get { return ReadString( ATTR_NAME ); }
             set
             {
@@ -132,7 +132,7 @@ namespace Ixrerio.Data.ProjPLShared
         public TaxableDefault TaxDefault
         {
             // Missing or unknown values read as Taxable.
-            [ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumeration, Use = SchemaUsage.Required, RequiresReview = true ) ]
+            [ SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true ) ]
             get
             {
                 string val = ReadString( ATTR_TAX_DEFAULT );
@@ -198,7 +198,7 @@ namespace Ixrerio.Data.ProjPLShared
                     testMatch           = false;
                     testDoc             = exDoc;
                     // get exception item with right cat
-                    if( testDoc.ExceptionItems.Get ( cat, ref itemDoc ) &&
+                    if( testDoc.ExceptionItems.Get ( cat, out itemDoc ) &&
                         itemDoc.Category == cat )
                     {
                         // cat matches, lets see 

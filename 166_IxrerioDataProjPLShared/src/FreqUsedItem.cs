@@ -22,7 +22,7 @@ namespace Ixrerio.Data.ProjPLShared
     /// <summary>
     /// Count comes from the caller. Nothing here keeps it up to date or sorts by it.
     /// </summary>
-    [ExcelField(ExcelFormatType.Integer)]
+    [ExcelField(ExcelFormatType.Number)]
     public int Count { get { return _count; } set { _count = value; } }
     [ExcelField(ExcelFormatType.String)]
     public string Cat { get { return _cat; } set { _cat = value; } }

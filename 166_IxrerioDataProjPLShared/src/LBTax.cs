@@ -17,7 +17,7 @@ namespace Ixrerio.Data.ProjPLShared
     /// <summary>
     /// LBRate is held in percentage points and divided by 100 when exported.
     /// </summary>
-    [ExcelField(ExcelFormatType.Percent, DecimalPlaces = 3, Div100 = true)]
+    [ExcelField(ExcelFormatType.Percentage, DecimalPlaces = 3, Div100 = true)]
     public double LBRate { get { return _lbRate; } set { _lbRate = value; } }
 
     /// <summary>

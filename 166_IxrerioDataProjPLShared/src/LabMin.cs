@@ -41,7 +41,7 @@ namespace Ixrerio.Data.ProjPLShared
     /// <summary>
     /// Three decimal places, to match the Comp price format.
     /// </summary>
-    [ExcelField(ExcelFormatType.Money, DecimalPlaces = 3)]
+    [ExcelField(ExcelFormatType.Currency, DecimalPlaces = 3)]
     public double Amount { get { return _amount; } set { _amount = value; } }
     [NotNull]
     [ExcelField(ExcelFormatType.String)]

@@ -29,7 +29,7 @@ namespace Ixrerio.Data.ProjPLShared
     [NotNull]
     [ExcelField(ExcelFormatType.String)]
     public string Description { get { return _desc; } set { _desc = value; } }
-    [ExcelField(ExcelFormatType.Money)]
+    [ExcelField(ExcelFormatType.Currency)]
     public double Price { get { return _price; } set { _price = value; } }
 
     /// <summary>

@@ -38,9 +38,9 @@ namespace Ixrerio.Data.ProjPLShared {
     }
     public PLFeeCalcType CalculationType {
       [SchemaMethod(
-          Use = SchemaUsage.Attribute,
-          SchemaType = SchemaType.Enumerated,
-          TypeOfData = TypeOfData.fee_type,
+          Use = SchemaUsage.optional,
+          SchemaType = SchemaType.Attribute,
+          TypeOfData = TypeOfData.type_enumeration,
           RequiresReview = true
         )]
       get { return (PLFeeCalcType)ReadInt(ATTR_TYPE); }

@@ -17,7 +17,7 @@ namespace Ixrerio.Data.ProjPLShared
     public static string[] OPChoices { get { return _opChoices; } set { _opChoices = value; } }
     public static string[] JobChoices { get { return _jobChoices; } set { _jobChoices = value; } }
 
-    [ExcelField(ExcelFormatType.Integer)]
+    [ExcelField(ExcelFormatType.Number)]
     public int Order { get { return _order; } set { _order = value; } }
     [NotNull]
     [ExcelField(ExcelFormatType.String)]
@@ -30,7 +30,7 @@ namespace Ixrerio.Data.ProjPLShared
     /// <summary>
     /// Held as percentage points and divided by 100 on export.
     /// </summary>
-    [ExcelField(ExcelFormatType.Percent, DecimalPlaces = 3, Div100 = true)]
+    [ExcelField(ExcelFormatType.Percentage, DecimalPlaces = 3, Div100 = true)]
     public double Rate { get { return _rate; } set { _rate = value; } }
     [NotNull]
     public string Result { get { return _result; } set { _result = value; } }

@@ -91,8 +91,8 @@ namespace Ixrerio.Data.ProjPLShared {
 
     [NotNull]
     public string Type {
-      [SchemaMethod(Use = SchemaUsage.Required, RequiresReview = true,
-          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String)]
+      [SchemaMethod(Use = SchemaUsage.required, RequiresReview = true,
+          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string)]
       get {
         return ReadString(ATTR_TYPE);
       }
@@ -103,8 +103,8 @@ namespace Ixrerio.Data.ProjPLShared {
 
     [NotNull]
     public string Base {
-      [SchemaMethod(Use = SchemaUsage.Required, RequiresReview = true,
-          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String)]
+      [SchemaMethod(Use = SchemaUsage.required, RequiresReview = true,
+          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string)]
       get {
         return ReadString(ATTR_BASE);
       }
@@ -114,8 +114,8 @@ namespace Ixrerio.Data.ProjPLShared {
     }
 
     public double Rate {
-      [SchemaMethod(Use = SchemaUsage.Required, RequiresReview = true,
-          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double)]
+      [SchemaMethod(Use = SchemaUsage.required, RequiresReview = true,
+          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double)]
       get {
         return ReadDouble(ATTR_RATE);
       }
@@ -125,10 +125,10 @@ namespace Ixrerio.Data.ProjPLShared {
     }
 
     [NotNull]
-    [MethodCertified(Review = MethodReview.RoundedToCents)]
+    [MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
     public string Result {
-      [SchemaMethod(Use = SchemaUsage.Required, RequiresReview = true,
-        SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String)]
+      [SchemaMethod(Use = SchemaUsage.required, RequiresReview = true,
+        SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string)]
       get {
         // Trimmed on read so stored leading or trailing spaces never reach callers, and Equals
         // compares the trimmed values.
@@ -141,8 +141,8 @@ namespace Ixrerio.Data.ProjPLShared {
     }
 
     public ItemsToTaxType ItemsToTax {
-      [SchemaMethod(Use = SchemaUsage.Required, RequiresReview = true,
-          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Level)]
+      [SchemaMethod(Use = SchemaUsage.required, RequiresReview = true,
+          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration)]
       get {
         var itemsToTax = ReadString(ATTR_ITEMS_TO_TAX);
 
@@ -174,8 +174,8 @@ namespace Ixrerio.Data.ProjPLShared {
     }
 
     public string ItemList {
-      [SchemaMethod(Use = SchemaUsage.Required, RequiresReview = true,
-          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String)]
+      [SchemaMethod(Use = SchemaUsage.required, RequiresReview = true,
+          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string)]
       get {
         var itemList = ReadString(ATTR_ITEM_LIST);
 
@@ -203,8 +203,8 @@ namespace Ixrerio.Data.ProjPLShared {
     }
 
     public string ExceptionsName {
-      [SchemaMethod(Use = SchemaUsage.Required, RequiresReview = true,
-          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String)]
+      [SchemaMethod(Use = SchemaUsage.required, RequiresReview = true,
+          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string)]
       get {
         return ReadString(ATTR_EXCEPTIONS_NAME);
       }
@@ -214,8 +214,8 @@ namespace Ixrerio.Data.ProjPLShared {
     }
 
     public string ItemListContents {
-      [SchemaMethod(Use = SchemaUsage.Required, RequiresReview = true,
-          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String)]
+      [SchemaMethod(Use = SchemaUsage.required, RequiresReview = true,
+          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string)]
       get {
         return ReadString(ATTR_ITEM_LIST_CONTENTS);
       }
@@ -236,8 +236,8 @@ namespace Ixrerio.Data.ProjPLShared {
     }
 
     public TaxOPType TaxOP {
-      [SchemaMethod(Use = SchemaUsage.Required, RequiresReview = true,
-          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String)]
+      [SchemaMethod(Use = SchemaUsage.required, RequiresReview = true,
+          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string)]
       get {
         var taxOPType = ReadString(ATTR_TAX_OP);
 
@@ -281,8 +281,8 @@ namespace Ixrerio.Data.ProjPLShared {
     }
 
     public TaxJobType TaxJob {
-      [SchemaMethod(Use = SchemaUsage.Required, RequiresReview = true,
-          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Level)]
+      [SchemaMethod(Use = SchemaUsage.required, RequiresReview = true,
+          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration)]
       get {
         var taxJobType = ReadString(ATTR_TAX_JOB_TYPE);
 
@@ -501,8 +501,8 @@ namespace Ixrerio.Data.ProjPLShared {
     // Public Properties ------------------------------------------
 
     public bool MultipleTaxRates {
-      [SchemaMethod(Use = SchemaUsage.Required, RequiresReview = true,
-          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool)]
+      [SchemaMethod(Use = SchemaUsage.required, RequiresReview = true,
+          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool)]
       get {
         return ReadBool(ATTR_MULT_TAX_RATES);
       }
@@ -523,8 +523,8 @@ namespace Ixrerio.Data.ProjPLShared {
 
     [NotNull]
     public string TaxLabel1 {
-      [SchemaMethod(Use = SchemaUsage.Required, RequiresReview = true,
-          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String)]
+      [SchemaMethod(Use = SchemaUsage.required, RequiresReview = true,
+          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string)]
       get {
         return ReadString(ATTR_TAX_LABEL_1);
       }
@@ -535,8 +535,8 @@ namespace Ixrerio.Data.ProjPLShared {
 
     [NotNull]
     public string TaxLabel2 {
-      [SchemaMethod(Use = SchemaUsage.Required, RequiresReview = true,
-          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String)]
+      [SchemaMethod(Use = SchemaUsage.required, RequiresReview = true,
+          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string)]
       get {
         return ReadString(ATTR_TAX_LABEL_2);
       }
@@ -547,8 +547,8 @@ namespace Ixrerio.Data.ProjPLShared {
 
     [NotNull]
     public string TaxCode1 {
-      [SchemaMethod(Use = SchemaUsage.Required, RequiresReview = true,
-          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String)]
+      [SchemaMethod(Use = SchemaUsage.required, RequiresReview = true,
+          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string)]
       get {
         return ReadString(ATTR_TAX_CODE_1);
       }
@@ -559,8 +559,8 @@ namespace Ixrerio.Data.ProjPLShared {
 
     [NotNull]
     public string TaxCode2 {
-      [SchemaMethod(Use = SchemaUsage.Required, RequiresReview = true,
-          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String)]
+      [SchemaMethod(Use = SchemaUsage.required, RequiresReview = true,
+          SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string)]
       get {
         return ReadString(ATTR_TAX_CODE_2);
       }
@@ -683,7 +683,7 @@ namespace Ixrerio.Data.ProjPLShared {
     /// Runs the evaluator in test mode. Each accepted variable evaluates to its own name, so only
     /// the formula's syntax and variable names are checked, not values.
     /// </summary>
-    public SalesTaxCalcSyntaxCheckHandler() : base(EvaluatorFlags.TestMode) { }
+    public SalesTaxCalcSyntaxCheckHandler() : base(EvaluatorFlags.TestSyntaxOnly) { }
 
     public override bool EvalVar([NotNull] string var, out object retResult) {
       // The name is upper-cased before matching, so variables in a formula are accepted in any

@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjPLShared {
   /// A named item list. Its Name is the container key.
   /// </summary>
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class SalesTaxItemListDoc : XactDocContained {
+  public partial class SalesTaxItemListDoc : XactDocContained {
     // Construction -----------------------------------------------
 
     public SalesTaxItemListDoc() : base(TAG_NAME) {}
@@ -66,7 +66,7 @@ namespace Ixrerio.Data.ProjPLShared {
   }
 
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class SalesTaxItemListsDocShared
+  public partial class SalesTaxItemListsDocShared
       : XactDocContainer<SalesTaxItemListDoc> {
     // Construction -----------------------------------------------
 

@@ -16,7 +16,7 @@ namespace Ixrerio.Data.ProjPLShared
     public string Activity { get { return _activity; } set { _activity = value; } }
     [ExcelField(ExcelFormatType.String)]
     public string Description { get { return _desc; } set { _desc = value; } }
-    [ExcelField(ExcelFormatType.Money)]
+    [ExcelField(ExcelFormatType.Currency)]
     public double Price { get { return _price; } set { _price = value; } }
 
     /// <summary>

@@ -14,14 +14,14 @@ namespace Ixrerio.Data.ProjPLShared
     /// <summary>
     /// Here Base is a money amount, while in SalesTax it is a name string.
     /// </summary>
-    [ExcelField(ExcelFormatType.Money)]
+    [ExcelField(ExcelFormatType.Currency)]
     public double Base { get { return _base; } set { _base = value; } }
-    [ExcelField(ExcelFormatType.Percent, DecimalPlaces = 3, Div100 = true)]
+    [ExcelField(ExcelFormatType.Percentage, DecimalPlaces = 3, Div100 = true)]
     public double Rate { get { return _rate; } set { _rate = value; } }
     /// <summary>
     /// Every field is exported, so this class maps straight onto a sheet row.
     /// </summary>
-    [ExcelField(ExcelFormatType.Money)]
+    [ExcelField(ExcelFormatType.Currency)]
     public double Amount { get { return _amt; } set { _amt = value; } }
 
     /// <summary>

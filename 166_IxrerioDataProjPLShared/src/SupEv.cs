@@ -18,7 +18,7 @@ namespace Ixrerio.Data.ProjPLShared
     /// <summary>
     /// Held in percentage points and divided by 100 on export.
     /// </summary>
-    [ExcelField(ExcelFormatType.Percent, DecimalPlaces = 3, Div100 = true)]
+    [ExcelField(ExcelFormatType.Percentage, DecimalPlaces = 3, Div100 = true)]
     public double Percent { get { return _percent; } set { _percent = value; } }
 
     /// <summary>

@@ -20,11 +20,11 @@ namespace Ixrerio.Data.ProjPLShared
     /// <summary>
     /// All three rates are held in percentage points and divided by 100 when exported.
     /// </summary>
-    [ExcelField(ExcelFormatType.Percent, DecimalPlaces = 3, Div100 = true)]
+    [ExcelField(ExcelFormatType.Percentage, DecimalPlaces = 3, Div100 = true)]
     public double WithSC { get { return _withSC; } set { _withSC = value; } }
-    [ExcelField(ExcelFormatType.Percent, DecimalPlaces = 3, Div100 = true)]
+    [ExcelField(ExcelFormatType.Percentage, DecimalPlaces = 3, Div100 = true)]
     public double NoSC { get { return _noSC; } set { _noSC = value; } }
-    [ExcelField(ExcelFormatType.Percent, DecimalPlaces = 3, Div100 = true)]
+    [ExcelField(ExcelFormatType.Percentage, DecimalPlaces = 3, Div100 = true)]
     public double NewC { get { return _newC; } set { _newC = value; } }
 
     /// <summary>

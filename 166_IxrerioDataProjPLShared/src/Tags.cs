@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Core.Sys;
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
 
@@ -53,7 +52,7 @@ namespace Ixrerio.Data.ProjPLShared
 		[NotNull]
 		public string Name
 		{
-			[SchemaMethod( SchemaType = SchemaType.String, RequiresReview = true, TypeOfData = TypeOfData.NonLocalizable, Use = SchemaUsage.Required )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required )]
 			get { return ReadIDAttributeString( IDPrefix ); }
 			set { WriteIDAttribute( IDPrefix, value ); }
 		}
@@ -63,7 +62,7 @@ namespace Ixrerio.Data.ProjPLShared
 		{
 			// The list is rebuilt from the attribute string on every get, so changing the returned
 			// list does not change the document; assign Value to save changes.
-			[SchemaMethod( SchemaType = SchemaType.String, RequiresReview = true, TypeOfData = TypeOfData.NonLocalizable, Use = SchemaUsage.Required )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required )]
 			get { return ItemCodeAndValue.ListFromString( ReadString( ATTR_VALUE ) ); }
 			set { Write( ATTR_VALUE, ItemCodeAndValue.ListToString( value ) ); }
 		}

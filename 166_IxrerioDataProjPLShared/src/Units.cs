@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Core.Sys;
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
 
@@ -52,7 +51,7 @@ namespace Ixrerio.Data.ProjPLShared
 		[NotNull]
 		public string Name
 		{
-			[SchemaMethod( SchemaType = SchemaType.String, RequiresReview = true, TypeOfData = TypeOfData.NonLocalizable, Use = SchemaUsage.Required )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required )]
 			get { return ReadIDAttributeString( IDPrefix ); }
 			set { WriteIDAttribute( IDPrefix, value ); }
 		}
@@ -60,7 +59,7 @@ namespace Ixrerio.Data.ProjPLShared
 		[NotNull]
 		public string Description
 		{
-			[SchemaMethod( SchemaType = SchemaType.String, RequiresReview = true, TypeOfData = TypeOfData.NonLocalizable, Use = SchemaUsage.Required )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required )]
 			get { return ReadString( ATTR_DESCRIPTION ); }
 			set { Write( ATTR_DESCRIPTION, value ); }
 		}
@@ -68,7 +67,7 @@ namespace Ixrerio.Data.ProjPLShared
 		[NotNull]
 		public UnitType Type
 		{
-			[SchemaMethod( SchemaType = SchemaType.String, RequiresReview = true, TypeOfData = TypeOfData.Numeric, Use = SchemaUsage.Required )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required )]
 			get { return (UnitType)ReadInt( ATTR_TYPE ); }
 			set { Write( ATTR_TYPE, (int)value ); }
 		}
@@ -76,7 +75,7 @@ namespace Ixrerio.Data.ProjPLShared
 		[NotNull]
 		public int Value
 		{
-			[SchemaMethod( SchemaType = SchemaType.String, RequiresReview = true, TypeOfData = TypeOfData.Numeric, Use = SchemaUsage.Required )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required )]
 			get { return ReadInt( ATTR_VALUE ); }
 			set { Write( ATTR_VALUE, value ); }
 		}
@@ -86,7 +85,7 @@ namespace Ixrerio.Data.ProjPLShared
 		{
 			// The list is rebuilt from the attribute string on every get, so changes to the
 			// returned list are only stored by assigning Tags.
-			[SchemaMethod( SchemaType = SchemaType.String, RequiresReview = true, TypeOfData = TypeOfData.NonLocalizable, Use = SchemaUsage.Required )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required )]
 			get { return TagNameAndValue.ListFromString( ReadString( ATTR_TAGS ) ); }
 			set { Write( ATTR_TAGS, TagNameAndValue.ListToString( value ) ); }
 		}
@@ -139,7 +138,7 @@ namespace Ixrerio.Data.ProjPLShared
 		}
 
 		/// <summary>
-		/// Returns the name of the first unit tagged DEFAULT, or "EA" when no unit has that tag or
+		/// Returns the name of the first unit with the EA tag (in an untagged list, the unit EA), or "EA" when none has it or
 		/// the container is empty. The result is cached, so units added or retagged later are not
 		/// seen until the cache is cleared.
 		/// </summary>
@@ -153,7 +152,7 @@ namespace Ixrerio.Data.ProjPLShared
 			{
 				do
 				{
-					if (UnitTags.HasTag( unitDoc.Name, unitDoc.Tags, false, UnitTag.DEFAULT ))
+					if (UnitTags.HasTag( unitDoc.Name, unitDoc.Tags, false, UnitTag.EA ))
 					{
 						_defaultUnit = unitDoc.Name;
 						return _defaultUnit;
@@ -167,7 +166,7 @@ namespace Ixrerio.Data.ProjPLShared
 		}
 
 		/// <summary>
-		/// Works like GetDefaultUnit, but looks for the HOURS tag and falls back to "HR".
+		/// Works like GetDefaultUnit, but looks for the UNIT_HR tag and falls back to "HR".
 		/// </summary>
 		public string GetHoursUnit()
 		{
@@ -179,7 +178,7 @@ namespace Ixrerio.Data.ProjPLShared
 			{
 				do
 				{
-					if (UnitTags.HasTag( unitDoc.Name, unitDoc.Tags, false, UnitTag.HOURS ))
+					if (UnitTags.HasTag( unitDoc.Name, unitDoc.Tags, false, UnitTag.UNIT_HR ))
 					{
 						_hoursUnit = unitDoc.Name;
 						return _hoursUnit;

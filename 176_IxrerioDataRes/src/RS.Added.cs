@@ -27,5 +27,9 @@ namespace Ixrerio.Data.Res
 
 		[NotNull]
 		public static string COV_BASE_OTHER_STRUCTURES { get { return RC.GetStr("COV_BASE_OTHER_STRUCTURES"); } }
+
+		// The message that Ixrerio.Data.PLDoc's PLDoc.DocFromBytes gives for a null byte array.
+		[NotNull]
+		public static string COULD_NOT_LOAD_XML_FROM_EMPTY_BYTES { get { return RC.GetStr("COULD_NOT_LOAD_XML_FROM_EMPTY_BYTES"); } }
 	}
 }
