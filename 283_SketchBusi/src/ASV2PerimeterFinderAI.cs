@@ -598,13 +598,13 @@ namespace Sketch.Busi
             double length = _annoRect.GetLongestBoundingLength();
             List<LineSeg> lineSegs = new List<LineSeg>(4);
             LineSeg up = new LineSeg(cube.Lo, new PointD(0, 1, 0), length);
-            up = up.Extend(length, LineSeg.ExtendDirection.BOTH);
+            up = up.Extend(length, LineSeg.ExtendDirection.Both);
             LineSeg down = new LineSeg(cube.Hi, new PointD(0, -1, 0), length);
-            down = down.Extend(length, LineSeg.ExtendDirection.BOTH);
+            down = down.Extend(length, LineSeg.ExtendDirection.Both);
             LineSeg left = new LineSeg(cube.Lo, new PointD(-1, 0, 0), length);
-            left = left.Extend(length, LineSeg.ExtendDirection.BOTH);
+            left = left.Extend(length, LineSeg.ExtendDirection.Both);
             LineSeg right = new LineSeg(cube.Hi, new PointD(1, 0, 0), length);
-            right = right.Extend(length, LineSeg.ExtendDirection.BOTH);
+            right = right.Extend(length, LineSeg.ExtendDirection.Both);
             lineSegs.Add(up);
             lineSegs.Add(down);
             lineSegs.Add(left);

@@ -45,7 +45,7 @@ namespace Sketch.Busi
             {
                 for (int j = _rect.Y; j < _rect.Bottom; j++)
                 {
-                    _threshold.GetPixel(i, j, ref r, ref g, ref b, ref a);
+                    _threshold.GetPixel(i, j, out r, out g, out b, out a);
                     Cropped.SetPixel(i, j, r, g, b, a);
                 }
             }
@@ -62,7 +62,7 @@ namespace Sketch.Busi
             {
                 for (int j = _rect.X; j < _rect.Right; j++)
                 {
-                    _threshold.GetPixel(j, i, ref r, ref g, ref b, ref a);
+                    _threshold.GetPixel(j, i, out r, out g, out b, out a);
                     Cropped.SetPixel(j - _rect.X, i - _rect.Y, r, g, b, a);
                 }
             }
@@ -113,7 +113,7 @@ namespace Sketch.Busi
                     }
                     // The flood runs over the full-size _threshold, but writes coordinates into
                     // _improvedThreshold, which is cropped to the rectangle.
-                    _threshold.GetPixel(i, j, ref r, ref g, ref b, ref a);
+                    _threshold.GetPixel(i, j, out r, out g, out b, out a);
                     if (IsBlack(r, g, b, a))
                     {
                         closed[i][j] = true;
@@ -140,7 +140,7 @@ namespace Sketch.Busi
                             continue;
                         }
                         closed[x][y] = true;
-                        _threshold.GetPixel(x, y, ref r, ref g, ref b, ref a);
+                        _threshold.GetPixel(x, y, out r, out g, out b, out a);
                         // Black pixels mark the region's boundary. They are closed but not
                         // counted.
                         if (IsBlack(r, g, b, a))

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Sketch.Busi.DocModel;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
-using Sketch.Data.Res.V1;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;

@@ -87,7 +87,7 @@ public class AngleArcs: List<AngleArc>
         if (dp == null || dp.engine == null || lineAngles==null || !lineAngles.Any()) return;
 
         var engine = dp.engine;
-        engine.SetLineStyle(RenderLineStyle.PS_SOLID);
+        engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
         engine.SetPenColor(SysCore.STDCOLOR_GRAY);
         engine.SetLineWidth(1);
 
@@ -408,7 +408,7 @@ public class AngleArc
 
             this.BuildBasicArcGeometry(out ptsInner, out ptsOuter, out normal, out halfAngleVector, out halfAngleVectorBy90);
             var tess = this.BuildArcTessInfo(ptsInner, ptsOuter, normal);
-            dp.engine.Polygon(tess, RenderFillType.DO_FILL);
+            dp.engine.Polygon(tess, RenderFillType.RFT_FILL);
 
             var textLoc = this.AArc.Center + new PointD(TextRadiusOffset * halfAngleVector.X, TextRadiusOffset * halfAngleVector.Y,
                 TextRadiusOffset * halfAngleVector.Z);
@@ -417,7 +417,7 @@ public class AngleArc
                 TextRadiusOffset * halfAngleVectorBy90.Z);
 
             Mat4 vTextXForm = MeasurableHelper.GetTextRotationConstrainedToSegment(textLoc, ortho, dp.engine);
-            dp.engine.Text3D(angle, textLoc, vTextXForm, SK_TEXT_JUSTIFY.CENTER, SK_TEXT_JUSTIFY_VERTICAL.MIDDLE);
+            dp.engine.Text3D(angle, textLoc, vTextXForm, SK_TEXT_JUSTIFY.SK_TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.MIDDLE);
         }
         else
         {
@@ -431,7 +431,7 @@ public class AngleArc
             // the wireframe arc.
             theArc = theArc.GetArcWithDiffRadius(Math.Max(height * 2, TextRadiusOffset));
             var ptLoc = theArc.MidPoint;
-            dp.engine.Text(angle, ptLoc, out width, out height, SK_TEXT_JUSTIFY.CENTER);
+            dp.engine.Text(angle, ptLoc, out width, out height, SK_TEXT_JUSTIFY.SK_TEXT_CENTER);
         }
     }
 
@@ -448,7 +448,7 @@ public class AngleArc
         PointD ortho = new PointD(pt.X + 127, pt.Y, pt.Z-1524);
 
         Mat4 vTextXForm = MeasurableHelper.GetTextRotationConstrainedToSegment(textLoc, ortho, dp.engine);
-        dp.engine.Text3D(ang, textLoc, vTextXForm, SK_TEXT_JUSTIFY.CENTER, SK_TEXT_JUSTIFY_VERTICAL.MIDDLE);
+        dp.engine.Text3D(ang, textLoc, vTextXForm, SK_TEXT_JUSTIFY.SK_TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.MIDDLE);
     }
 
 }

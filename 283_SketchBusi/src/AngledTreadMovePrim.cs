@@ -24,7 +24,7 @@ namespace Sketch.Busi
         /// <param name="doc">Input <see cref="Document">Document</see> associated with this instance.</param>
         /// 
         public AngledTreadMovePrim(Document doc)
-            : base(SKT_EP_TYPE.EP_ANGLED_TREAD_MOVE, doc)
+            : base(SKT_EP_TYPE.SKT_EPT_ANGLED_TREAD_MOVE, doc)
         {
         }
         #endregion

@@ -59,31 +59,31 @@ public class AppDocument : IDocument, IDocumentObject {
 		// Each framer type maps to one concrete framer. Only FT_RAIL also takes the owner id. Any
 		// type not listed yields null, so callers must handle a null framer.
 		switch (type) {
-		case FramerType.FT_WALL:
+		case FramerType.Wall:
 			return new FrameWall(host, isMetric);
 		case FramerType.FT_FOUNDATION:
 			return new FoundationMason(host, isMetric);
-		case FramerType.FT_FLOOR:
+		case FramerType.Floor:
 			return new FrameFloor(host, isMetric);
-		case FramerType.FT_STAIRCASE:
+		case FramerType.Staircase:
 			return new FrameStaircase(host, isMetric);
-		case FramerType.FT_RAILING:
+		case FramerType.Railing:
 			return new FrameRailing(host, isMetric);
 		case FramerType.FT_ROOF:
 			return new FrameRoof(host, isMetric);
 		case FramerType.FT_TRUSS:
 			return new TrussRoof(host, isMetric);
-		case FramerType.FT_FENCE:
+		case FramerType.Fence:
 			return new FrameFence(host, isMetric);
-		case FramerType.FT_BEAM_BLOCK:
+		case FramerType.BeamBlock:
 			return new FrameBeamBlock(host, isMetric);
-		case FramerType.FT_CAVITY_WALL:
+		case FramerType.CavityWall:
 			return new FrameCavityWall(host, isMetric);
-		case FramerType.FT_DECK:
+		case FramerType.Deck:
 			return new FrameDeck(host, isMetric);
-		case FramerType.FT_RAIL:
+		case FramerType.Rail:
 			return new FrameRail(parentID, host, isMetric);
-		case FramerType.FT_WALL_LINING:
+		case FramerType.WallLining:
 			return new FrameWallLining(host, isMetric);
 		default:
 			return null;
@@ -101,9 +101,9 @@ public class AppDocument : IDocument, IDocumentObject {
 		switch(type) {
 		case DrawOpeningType.DOT_OPENING:
 			return new DrawWallOpening(opening, isMetric);
-		case DrawOpeningType.DOT_DOOR:
+		case DrawOpeningType.Door:
 			return new DrawDoor(opening, isMetric);
-		case DrawOpeningType.DOT_WINDOW:
+		case DrawOpeningType.Window:
 			return new DrawWindow(opening, isMetric);
 		default:
 			return null;
@@ -312,7 +312,7 @@ public class AppDocument : IDocument, IDocumentObject {
 	public static bool ProcessRoofResults(IRITestResult totals, ref List<string> errorVars,
 		Level newLevel, bool forImport) {
 		// As in CreateRoofs, totals that are not a RoofImport.RITestResult are passed on as null.
-		return RoofImport.ProcessResults(totals as RoofImport.RITestResult, ref errorVars,
+		return RoofImport.ProcessResults(totals as RoofImport.RITestResult, out errorVars,
 			newLevel, forImport);
 	}
 
@@ -722,8 +722,8 @@ public class AppDocument : IDocument, IDocumentObject {
 			// Imported roofs and their walls are forced to have no framing or construction. The
 			// materials are recalculated only if something was changed.
 			foreach (StdRoof2 roof in level.ChildrenOfType<StdRoof2>()) {
-				if (roof.RoofFramingType != RoofConstruction.RC_NONE) {
-					roof.RoofFramingType = RoofConstruction.RC_NONE;
+				if (roof.RoofFramingType != RoofConstruction.RFT_NONE) {
+					roof.RoofFramingType = RoofConstruction.RFT_NONE;
 					roof.SetDirty();
 					doUpdate = true;		// roof will do update walls on dirty set
 				}
@@ -1041,7 +1041,7 @@ public class AppDocument : IDocument, IDocumentObject {
 		var found = false;
 		// Only the current doc's levels count. A page break is added after each matched level,
 		// except when that level is last in levelIDs.
-		var engine = new BusiHook().GetEngine<RenderBase2d>(SysCore.EngineType.ET_PDF, false);
+		var engine = new BusiHook().GetEngine<RenderBase2d>(SysCore.EngineType.RENDER_PDF, false);
 		engine.Start(filename, pageSize, isLandscape);
 		var clipRect = new Rect(rect);
 		// The false flag here differs from the true used in OutputPDFToEngine.
@@ -1063,7 +1063,7 @@ public class AppDocument : IDocument, IDocumentObject {
 	/// <summary>Saves all docs as PDF.  The file is deleted on failure.</summary>
 	public bool SavePDF(SketchRect rect, string filename) {
 		var retVal = false;
-		var engine = new BusiHook().GetEngine<RenderBase2d>(SysCore.EngineType.ET_PDF, false);
+		var engine = new BusiHook().GetEngine<RenderBase2d>(SysCore.EngineType.RENDER_PDF, false);
 		try {
 			// This overload starts the engine through RenderEngine. The cast throws if the engine
 			// is not a RenderEngine.
@@ -1084,7 +1084,7 @@ public class AppDocument : IDocument, IDocumentObject {
 	/// <summary>Saves all docs as PDF.  The file is deleted on failure.</summary>
 	public bool SavePDF(SketchRect rect, string filename, PaperSizes pageSize, bool isLandscape) {
 		var retVal = false;
-		var engine = new BusiHook().GetEngine<RenderBase2d>(SysCore.EngineType.ET_PDF, false);
+		var engine = new BusiHook().GetEngine<RenderBase2d>(SysCore.EngineType.RENDER_PDF, false);
 		try {
 			if (!engine.Start(filename, pageSize, isLandscape)) {
 				return false;
@@ -1887,6 +1887,13 @@ public class AppDocument : IDocument, IDocumentObject {
 	/// <summary>Gets the room of a flooring cut.</summary>
 	public void GetFlooringMaterialCutRoom(int docIndex, int matIdx, int cutIdx, ref string name) {
 		_docs[docIndex].GetFlooringMaterialCutRoom(matIdx, cutIdx, ref name);
+	}
+
+	/// <summary>Renders the whole plan of one flooring material into a PDF.</summary>
+	public void GetFlooringMatFtgPlanPrintPDF(int docIndex, SketchRect rect, int materialIdx,
+		object directContent, object directContentUnder) {
+		_docs[docIndex].GetFlooringMatFtgPlanPrintPDF(rect, materialIdx, directContent,
+			directContentUnder);
 	}
 
 	/// <summary>Gets the print image of a flooring page.</summary>

@@ -14,7 +14,7 @@ namespace Sketch.Busi
 
       public AttachQtyDef()
       {
-         qty             = Interface.Convert.SKT_ATTACH_QTY.None;
+         qty             = Interface.Convert.SKT_ATTACH_QTY.APQTY_NONE;
          _persistName    = "";
       }
 
@@ -47,13 +47,13 @@ namespace Sketch.Busi
 
       private static readonly List<AttachQtyDef>    attachQtyDefs = new List<AttachQtyDef>(new AttachQtyDef[]
             {
-               new AttachQtyDef(Interface.Convert.SKT_ATTACH_QTY.Count,    "count"),
-               new AttachQtyDef(Interface.Convert.SKT_ATTACH_QTY.Edges,    "edges"),
-               new AttachQtyDef(Interface.Convert.SKT_ATTACH_QTY.Length,   "length"),
-               new AttachQtyDef(Interface.Convert.SKT_ATTACH_QTY.Width,    "width"),
-               new AttachQtyDef(Interface.Convert.SKT_ATTACH_QTY.Height,   "height"),
-               new AttachQtyDef(Interface.Convert.SKT_ATTACH_QTY.Area,     "area"),
-               new AttachQtyDef(Interface.Convert.SKT_ATTACH_QTY.Volume,   "volume"),
+               new AttachQtyDef(Interface.Convert.SKT_ATTACH_QTY.APQTY_COUNT,    "count"),
+               new AttachQtyDef(Interface.Convert.SKT_ATTACH_QTY.APQTY_EDGES,    "edges"),
+               new AttachQtyDef(Interface.Convert.SKT_ATTACH_QTY.APQTY_LENGTH,   "length"),
+               new AttachQtyDef(Interface.Convert.SKT_ATTACH_QTY.APQTY_WIDTH,    "width"),
+               new AttachQtyDef(Interface.Convert.SKT_ATTACH_QTY.APQTY_HEIGHT,   "height"),
+               new AttachQtyDef(Interface.Convert.SKT_ATTACH_QTY.APQTY_AREA,     "area"),
+               new AttachQtyDef(Interface.Convert.SKT_ATTACH_QTY.APQTY_VOLUME,   "volume"),
             });
    }
 }

@@ -14,9 +14,6 @@ using SktID = Sketch.CoreEnumerations.SktID;
 using Rooms = Sketch.Sys.SktThreadSafeList<Sketch.Busi.Room>;
 using LevelVerts = Sketch.Sys.SktThreadSafeList<Sketch.Busi.LevelVertex>;
 using Walls = Sketch.Sys.SktThreadSafeList<Sketch.Busi.Wall>;
-using Roofs = Sketch.Sys.SktThreadSafeList<Sketch.Busi.Roof>;
-using StdRoofs = Sketch.Sys.SktThreadSafeList<Sketch.Busi.StdRoof2>;
-using Groups = Sketch.Sys.SktThreadSafeList<Sketch.Busi.Group>;
 
 namespace Sketch.Busi
 {
@@ -88,7 +85,7 @@ namespace Sketch.Busi
             // The ceiling type is set before orientation. The matching ceiling object is only read
             // after this call.
             bool isMetric = _doc.GetIsMetric();
-            UpdateType updateType = UpdateType.None;
+            UpdateType updateType = UpdateType.NONE;
             var uiCeilingType = new Property(PropID.CeilingType, (int)this.CeilingType, isMetric);
             pNewRoom.SetProperty(uiCeilingType, ref updateType, null);
 
@@ -116,7 +113,7 @@ namespace Sketch.Busi
             uiProps.Add(new Property(PropID.AtticWidth, Values[AutoAddValue.AtticWidth], isMetric));
             uiProps.Add(new Property(PropID.DistanceToAttic, Values[AutoAddValue.DistanceToAttic], isMetric));
 
-            if (pNewRoom.ArePropertyValuesValid(uiProps).Code != ResultCodes.SUCCESS)
+            if (pNewRoom.ArePropertyValuesValid(uiProps).Code != ResultCodes.RC_OK)
             {
                 foreach (Property p in uiProps)
                 {
@@ -181,7 +178,7 @@ namespace Sketch.Busi
         {
             // The room starts as a temporary object and moves under the level only after its shape
             // is built.
-            Room pNewRoom = _level.Manager.CreateTempObject<Room>(TypeID.room);
+            Room pNewRoom = _level.Manager.CreateTempObject<Room>(TypeID.Room);
             pNewRoom.ShowLabel = true;
             pNewRoom.CreatedByDimDialog = true;
             bool result = false;
@@ -583,7 +580,7 @@ namespace Sketch.Busi
                 }
                 if(room is Staircase stair)
                 {
-                    var updateType = UpdateType.None;
+                    var updateType = UpdateType.NONE;
                     bool isMetric = _doc.GetIsMetric();
                     Properties props;
                     if (stair.IsALanding())
@@ -618,7 +615,7 @@ namespace Sketch.Busi
                     }
                     // Properties are applied only if the whole set passes validation. Otherwise
                     // the stair keeps the values it was created with, and no error is returned.
-                    if(stair.ArePropertyValuesValid(props).Code == ResultCodes.SUCCESS)
+                    if(stair.ArePropertyValuesValid(props).Code == ResultCodes.RC_OK)
                     {
                         foreach (Property p in props)
                         {

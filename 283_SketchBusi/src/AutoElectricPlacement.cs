@@ -473,7 +473,7 @@ namespace Sketch.Busi
                 var curSeg = placementSegs[placementIdx];
 
                 //Try placing at door first
-                if (curSeg.wopType == WOPTypeID.Door || curSeg.isMissingWall)
+                if (curSeg.wopType == WOPTypeID.SKT_WOP_DOOR || curSeg.isMissingWall)
                 {
                     int adjSegIdx;
                     if (IsAdjacentSegPlaceable(placementSegs, placementIdx, out adjSegIdx))
@@ -488,7 +488,7 @@ namespace Sketch.Busi
                         // The switch goes at the start of the next segment, or at the end of the
                         // previous one.
                         placeAtStart = adjSegIdx > placementIdx;
-                        if (curSeg.wopType == WOPTypeID.Door)
+                        if (curSeg.wopType == WOPTypeID.SKT_WOP_DOOR)
                         {
                             return placeSeg;
                         }

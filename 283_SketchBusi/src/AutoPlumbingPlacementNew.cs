@@ -91,7 +91,7 @@ namespace Sketch.Busi
 				WallSurfaces pWallSurfaces = GetOrderedWallSurfaces(room);
 
 				SktGroupingType rType = room.GroupType;
-				bool isLaundry = rType == SktGroupingType.LAUNDRY;
+				bool isLaundry = rType == SktGroupingType.Laundry;
 				if (IsMetric)
 				{
 					// Metric sketches have no backsplash type, so backsplash rooms are filled as
@@ -100,7 +100,7 @@ namespace Sketch.Busi
 						isLaundry = true;
 				}
 
-				if(rType == SktGroupingType.KITCHEN) // place sink, dishwasher, fridge water
+				if(rType == SktGroupingType.Kitchen) // place sink, dishwasher, fridge water
 				{
 					List<PlacementSegment> placementSegs = new List<PlacementSegment>();
 					GetPlacementSegs(pWallSurfaces, placementSegs, SINK_HEIGHT, SINK_HEIGHT, SINK_HEIGHT, 0, 0, true);	
@@ -367,7 +367,7 @@ namespace Sketch.Busi
 					// A window segment outranks any plain wall. Among windows the longest wins,
 					// and a window is taken even if it is shorter than SINK_WIDTH.
 					if(placementLevel <= PLACEMENT_LEVEL.FRONT_OF_SINK &&
-						pSeg.wopType == WOPTypeID.WINDOW)
+						pSeg.wopType == WOPTypeID.SKT_WOP_WINDOW)
 					{
 						if(placementLevel == PLACEMENT_LEVEL.FRONT_OF_SINK)
 						{

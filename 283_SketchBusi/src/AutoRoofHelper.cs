@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Sketch.Sys;
 using Sketch.Interface.Extras;
-using Sketch.Core.Interface;
 
 namespace Sketch.Busi
 {

@@ -3,7 +3,6 @@ namespace Sketch.Busi
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
-	using Extras;
 	using Sketch.Sys;
 	using Interface.Extras;
 	using CoreInterface;

@@ -119,8 +119,8 @@ namespace Sketch.Busi
                 var pObj = _level.GetByID<Base>(ids[i]);
                 if (pObj == null)
                     return false;
-                _isAllStaircases &= pObj.IsA(TypeID.STAIRCASE);
-                var isArea = pObj.IsA(TypeID.SECTOR) || pObj.IsA(TypeID.SHAPE);
+                _isAllStaircases &= pObj.IsA(TypeID.Staircase);
+                var isArea = pObj.IsA(TypeID.Sector) || pObj.IsA(TypeID.Shape);
                 if (i == 0)
                     _isAreas = isArea;
                 else if (isArea != _isAreas)
@@ -142,16 +142,16 @@ namespace Sketch.Busi
             foreach (var id in _objIDs)
             {
                 var pObj = _level.GetByID<Base>(id);
-                if (pObj.IsA(TypeID.SECTOR))
+                if (pObj.IsA(TypeID.Sector))
                 {
                     var pSC = (Sector)pObj;
                     var pGrp = pSC.GetContainGroup();
-                    if (pGrp != null && pGrp.IsA(TypeID.ROOM))
+                    if (pGrp != null && pGrp.IsA(TypeID.Room))
                         ((Room)pGrp).Dirty = true;
                     var pRoof = pSC.GetContainRoof();
                     pRoof?.SetDirty();
                 }
-                else if (pObj.IsA(TypeID.SHAPE))
+                else if (pObj.IsA(TypeID.Shape))
                 {
                     var pShape = (Shape)pObj;
                     var pGrp = pShape.GetContainGroup();
@@ -178,7 +178,7 @@ namespace Sketch.Busi
             foreach (var id in _objIDs)
             {
                 var pGrp = _level.GetByID<Group>(id);
-                if (pGrp == null || pGrp.IsA(TypeID.SECTOR))
+                if (pGrp == null || pGrp.IsA(TypeID.Sector))
                     continue;
                 pGrp.GetSubGroups(grps);
                 foreach (var pGrp2 in grps)
@@ -209,13 +209,13 @@ namespace Sketch.Busi
                 // On a copy (not a move), a sub-group whose main group is not part of the
                 // selection would point at a group missing from the target level, so its main
                 // group link is cleared.
-                if (pObj2.IsA(TypeID.GROUP) && !isMove)
+                if (pObj2.IsA(TypeID.Group) && !isMove)
                 {
                     var pGrp2 = (Group)pObj2;
                     if (pGrp2.IsSubGroup() && !_objIDs.Contains(pGrp2.MainGroupID))
                         pGrp2.SetMainGroupID(default(SktID));
                 }
-                if (!pObj.IsA(TypeID.ROOM))
+                if (!pObj.IsA(TypeID.Room))
                     continue;
                 var pRoom = (Room)pObj;
                 var ids = new SktIDs();
@@ -356,9 +356,9 @@ namespace Sketch.Busi
             foreach (var id in _objIDs)
             {
                 var pObj = _level.GetByID<Base>(id);
-                if(pObj.IsA(TypeID.GROUP))
+                if(pObj.IsA(TypeID.Group))
                 {
-                    if (pObj.IsA(TypeID.SECTOR) == false && ((Group)pObj).IsSubGroup())
+                    if (pObj.IsA(TypeID.Sector) == false && ((Group)pObj).IsSubGroup())
                         subGroups.Add(id);
                     else
                         nonSubGroups.Add(id);
@@ -446,12 +446,12 @@ namespace Sketch.Busi
             if (pObj == null)
                 return;
 
-            if (!pObj.IsA(TypeID.SECTOR) && !pObj.IsA(TypeID.SHAPE) && pObj.IsA(TypeID.GROUP) && 
+            if (!pObj.IsA(TypeID.Sector) && !pObj.IsA(TypeID.Shape) && pObj.IsA(TypeID.Group) && 
                 !((Group)pObj).IsSubGroup() && mode != DELETE_MODE.DM_MOVE)
             {
                 DeleteGroup(pObj);
             }
-            if (pObj.IsA(TypeID.ROOM))
+            if (pObj.IsA(TypeID.Room))
             {
                 var pRoom = (Room)pObj;
                 var ids = new SktIDs();

@@ -294,7 +294,7 @@ namespace Sketch.Busi
         {
             var pPoint = pMatGroup.StartPoint;
             var pFloorPtr = pMatGroup.GetFromID<Room>(pGroup._id);
-            var type = StairSections.None;
+            var type = StairSections.NONE;
             if (pFloorPtr.IsA(TypeID.Staircase))
             {
                 if (pMatGroup.FLR_RPL_BS.Contains(pFloorPtr.ID))
@@ -331,7 +331,7 @@ namespace Sketch.Busi
             switch (type)
             {
                 // No Stairs
-                case StairSections.None:
+                case StairSections.NONE:
                     CreatePossibleCuts(
                         ptStartingLinesRoom,
                         numPossibleCuts,
@@ -2832,7 +2832,7 @@ namespace Sketch.Busi
 
         public double GetFlooringReplaceTotalsByGroup(string grpID)
         {
-            return GetFlooringReplaceTotalsByGroup(grpID, StairSections.None);
+            return GetFlooringReplaceTotalsByGroup(grpID, StairSections.NONE);
         }
 
         public double GetFlooringReplaceTotalsByGroup(string grpID, StairSections stair)
@@ -2841,7 +2841,7 @@ namespace Sketch.Busi
             // bottom-landing total is returned. Any other section, or an unknown group, returns 0.
             return _groupTotals.ContainsKey(grpID) &&
                    _groupTotals[grpID].ContainsKey("FLR_RPL")
-                ? stair == StairSections.None || stair == StairSections.Stairs
+                ? stair == StairSections.NONE || stair == StairSections.Stairs
                     ? _groupTotals[grpID]["FLR_RPL"]
                     : (stair == StairSections.Landing)
                         ? _groupTotals[grpID]["FLR_RPL_BS"]

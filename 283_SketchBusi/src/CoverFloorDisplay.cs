@@ -6,7 +6,6 @@ using Sketch.Interface;
 using Sketch.CoreEnumerations;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using Sketch.Data.Resources;
 
 namespace Sketch.Busi
 {
@@ -92,13 +91,13 @@ namespace Sketch.Busi
                if (rID?.GetLevel() != pLevel)
                   continue;
 
-               if (rID.IsA(TypeID.STAIRCASE))
+               if (rID.IsA(TypeID.Staircase))
                {
                   if (isSpecific == true && (pAreaCut.RoomID() != specificChild))
                      continue;
                }
 
-               if (rID.IsA(TypeID.STAIRCASE))
+               if (rID.IsA(TypeID.Staircase))
                {
                   if (stairCutsByStairDict.ContainsKey(pAreaCut.RoomID()))
                   {
@@ -127,10 +126,10 @@ namespace Sketch.Busi
                   dp.engine.SetPenColor(SysCore.STDCOLOR_DARKGREEN);
                   dp.engine.SetLineWidth(2);
                   dp.engine.SetFillStyle(RenderFillStyle.HOLLOW);
-                  dp.engine.Polygon(pAreaCut.PolyInRoom(), RenderFillType.FILL);
+                  dp.engine.Polygon(pAreaCut.PolyInRoom(), RenderFillType.RFT_FILL);
                   dp.engine.SetPenColor(SysCore.STDCOLOR_RED);
                   dp.engine.SetLineWidth(1);
-                  dp.engine.SetFillStyle(RenderFillStyle.NONE);
+                  dp.engine.SetFillStyle(RenderFillStyle.RFS_NONE);
                   dp.engine.SetZOrder(drawingLevel + 1);
                   string s = PlaceCarpetLabelCenteredInPoly(pDoc, pAreaCut.PolyInRoom(), pAreaCut.GetRoomCenterPoint(), dp, pAreaCut.GetLabelID(), cuyOffset, false);
                   dp.engine.SetZOrder(drawingLevel);
@@ -154,7 +153,7 @@ namespace Sketch.Busi
                   bool stairPiece;
                   bool landingPiece;
 
-                  if (room.IsA(TypeID.STAIRCASE))
+                  if (room.IsA(TypeID.Staircase))
                   {
                      if (stairCutsByStairDict.ContainsKey(roomId))
                      {
@@ -193,7 +192,7 @@ namespace Sketch.Busi
                            dp.engine.SetFillStyle(RenderFillStyle.HORZHATCH);
                         }
 
-                        dp.engine.Polygon(pAreaCut.PolyInRoom(), RenderFillType.FILL);
+                        dp.engine.Polygon(pAreaCut.PolyInRoom(), RenderFillType.RFT_FILL);
                      }
                   }
 
@@ -211,10 +210,10 @@ namespace Sketch.Busi
                         }
                         dp.engine.SetLineWidth(2);
                         dp.engine.SetFillStyle(RenderFillStyle.HOLLOW);
-                        dp.engine.Polygon(pAreaCut.PolyInRoom(), RenderFillType.FILL);
+                        dp.engine.Polygon(pAreaCut.PolyInRoom(), RenderFillType.RFT_FILL);
                         dp.engine.SetPenColor(SysCore.STDCOLOR_RED);
                         dp.engine.SetLineWidth(1);
-                        dp.engine.SetFillStyle(RenderFillStyle.NONE);
+                        dp.engine.SetFillStyle(RenderFillStyle.RFS_NONE);
                         dp.engine.SetZOrder(drawingLevel + 1);
                         stairPiece = false;
                         landingPiece = false;
@@ -445,10 +444,10 @@ namespace Sketch.Busi
                            continue; // we will display these differenlty for performance.
                         // When normal display is off, staircase rooms get images only for their
                         // stair and landing pieces.
-                        if (!(displayNormal == false && rm.IsA(TypeID.STAIRCASE)) || stairPiece || landingPiece)
+                        if (!(displayNormal == false && rm.IsA(TypeID.Staircase)) || stairPiece || landingPiece)
                         {
                            double shift = 0;
-                           if (iDef.FlooringType == FlooringType.WOOD || iDef.FlooringType == FlooringType.TILE)
+                           if (iDef.FlooringType == FlooringType.Wood || iDef.FlooringType == FlooringType.Tile)
                            // adjust for wood sheet cuts to go along the surface of the walls
                            {
                               WallSurface ws = rm.GetAllInteriorWallSurfaces().FirstOrDefault();
@@ -467,15 +466,15 @@ namespace Sketch.Busi
                            double angle = -pAreaCut.GetDrawingAngle();
                            switch (iDef.FlooringType)
                            {
-                              case FlooringType.TILE:
+                              case FlooringType.Tile:
                                  file = "_16.tile.png";
                                  angle = shift;
                                  break;
-                              case FlooringType.WOOD:
+                              case FlooringType.Wood:
                                  file = "_16.wood.png";
                                  angle = shift;
                                  break;
-                              case FlooringType.CARPET:
+                              case FlooringType.Carpet:
                                  file = "_16.carpet.png";
                                  angle = -pAreaCut.GetDrawingAngle();
                                  break;
@@ -511,11 +510,11 @@ namespace Sketch.Busi
                      {
                         if (displayNormal == false || !(stairPiece || landingPiece))
                         {
-                           if (displayNormal == true || (rm.IsA(TypeID.STAIRCASE) == false) || stairPiece || landingPiece)
+                           if (displayNormal == true || (rm.IsA(TypeID.Staircase) == false) || stairPiece || landingPiece)
                            // shouldnt have cut pieces outside of stairs but who knows.
                            {
                               string fileName;
-                              if (iDef.FlooringType == FlooringType.CARPET)
+                              if (iDef.FlooringType == FlooringType.Carpet)
                                  fileName = "_16.carpet.png";
                               else
                                  fileName = "_16.vinyl.png";
@@ -654,7 +653,7 @@ namespace Sketch.Busi
                {
                   dp.engine.SetPenColor(SysCore.STDCOLOR_GRAY);
                   dp.engine.SetLineWidth(1);                
-                  dp.engine.SetLineStyle(RenderLineStyle.SOLID);
+                  dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
 
                   for (int adjGroupIndex = adjacentGroupStructs.Count, index2 = 0; index2 < adjGroupIndex; ++index2)
                   {
@@ -668,7 +667,7 @@ namespace Sketch.Busi
                      if (coveringArea?.GetLevel() != level)
                         coveringArea = null;
 
-                     if (coveringArea != null && coveringArea.IsA(TypeID.STAIRCASE) == false)
+                     if (coveringArea != null && coveringArea.IsA(TypeID.Staircase) == false)
                      {
                         PointD autoLabelPosition =
                            coveringArea.GetAutoLabelPosition();
@@ -700,11 +699,11 @@ namespace Sketch.Busi
       /// </summary>
       static void DrawArrows(DisplayParams dp, PointD vec, Polygon arrow, int color)
       {
-         dp.engine.SetFillStyle(RenderFillStyle.SOLID);
+         dp.engine.SetFillStyle(RenderFillStyle.RFS_SOLID);
          dp.engine.SetPenColor(color);
          dp.engine.SetFillColor(color);
          PointD transPt;
-         RenderFillType fillType = RenderFillType.FILL;
+         RenderFillType fillType = RenderFillType.RFT_FILL;
          if (color == SysCore.STDCOLOR_RED)
             fillType = RenderFillType.FILLHOLLOW;
          if (vec.X == 1.0)
@@ -790,7 +789,7 @@ namespace Sketch.Busi
          bool isMetric = pDoc.GetIsMetric();
          SktUnitConvert sktConverter = new SktUnitConvert(isMetric);
 
-         sktConverter.Rounding = SktInchRoundingEnum.SIXTEENTH;
+         sktConverter.Rounding = SktInchRoundingEnum.Sixteenth;
          SktConvertFormat sktConvertFormat = SktConvertFormat.FRACTIONAL_EIGHTHS;
          if (isMetric == true)
          {
@@ -820,7 +819,7 @@ namespace Sketch.Busi
          dp.engine.GetTextSize(strBasePlus, out textWidth, out textHeight);
          placePoint = new PointD(placePoint.X, (placePoint.Y + textHeight / 2.0), placePoint.Z);
 
-         dp.engine.Text(strBasePlus, placePoint, textWidth, SK_TEXT_JUSTIFY.CENTER);
+         dp.engine.Text(strBasePlus, placePoint, textWidth, SK_TEXT_JUSTIFY.SK_TEXT_CENTER);
 
          /*return the 'XX" of the coordinates*/
          return strBase26;

@@ -117,7 +117,7 @@ namespace Sketch.Busi
 
             dp.engine.SetPenColor(SCRAP_COLOR);
             dp.engine.SetFillColor(SysCore.STDCOLOR_LIGHTGRAY);
-            dp.engine.SetFillStyle(RenderFillStyle.NONE);
+            dp.engine.SetFillStyle(RenderFillStyle.RFS_NONE);
 
             // Turn off the layer alpha.  It makes carpet seam tape into column divit lines appear.
             int origFillAlpha = dp.engine.GetFillAlpha();
@@ -131,10 +131,10 @@ namespace Sketch.Busi
                 dp.engine.Polygon(polyOnRoll, SCRAP_STYLE);
 
             dp.engine.SetZOrder((HOLE_LAYER));
-            int numCuts = pMatGroup.GetNumCuts(CoveringCut.CutType.HOLE);
+            int numCuts = pMatGroup.GetNumCuts(CoveringCut.CutType.Hole);
             for (int i = 0; i < numCuts; i++)
             {
-                CoveringCut pOuterHoleCut = pMatGroup.GetCut(i, CoveringCut.CutType.HOLE);
+                CoveringCut pOuterHoleCut = pMatGroup.GetCut(i, CoveringCut.CutType.Hole);
                 // Holes are drawn before the cuts, so a cut inside a hole is moved to its own
                 // higher layer by PrintCuts.
                 Polygon holePoly = new Polygon(pOuterHoleCut.PolyOnRoll());
@@ -212,7 +212,7 @@ namespace Sketch.Busi
             double startX = isMetric ? -1700 : -2000;
             // The text is centred on the middle of the roll, which spans Y from 0 down to -width.
             PointD pt = new PointD(startX, (int)(-width / 2) + v / 2, 0);
-            dp.engine.Text(pStr, pt, h, SK_TEXT_JUSTIFY.LEFT);
+            dp.engine.Text(pStr, pt, h, SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
 
             // Lines connecting display to room.
             pt = new PointD(startX, 0, 0);
@@ -313,7 +313,7 @@ namespace Sketch.Busi
                 edgePt = new PointD(edgePt.X, -rollWidth, 0);
             }
 
-            dp.engine.Text(pStr, textPoint, w, SK_TEXT_JUSTIFY.LEFT);
+            dp.engine.Text(pStr, textPoint, w, SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
 
             if (top)
             {
@@ -345,10 +345,10 @@ namespace Sketch.Busi
             Polygon cutPolyOnRoll = cut.GetPolyOnRoll();
             BoundingCube cutPolyCube = cutPolyOnRoll.GetBoundingCube();
 
-            int numCuts = roll.GetNumCuts(CoveringCut.CutType.HOLE);
+            int numCuts = roll.GetNumCuts(CoveringCut.CutType.Hole);
             for (int i = 0; i < numCuts; i++)
             {
-                CoveringCut holeCut = roll.GetCut(i, CoveringCut.CutType.HOLE);
+                CoveringCut holeCut = roll.GetCut(i, CoveringCut.CutType.Hole);
 
                 Polygon holePolyOnRoll = holeCut.GetPolyOnRoll();
                 BoundingCube holePolyCube = holePolyOnRoll.GetBoundingCube();

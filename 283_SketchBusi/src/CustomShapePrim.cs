@@ -7,16 +7,7 @@ using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
-using Sketch.Shapes;
-using Sketch.Shapes.Utils;
 using Sketch.Sys;
-using Sketch.Busi.Data.Elements.Levels;
-using Sketch.Busi.Data.Elements.Base;
-using Sketch.Busi.Data.Prims.EditPrims;
-using Sketch.Busi.Data.Prims;
-using Sketch.Busi.Data.Elements;
-using Sketch.Busi.Data.CoreInterface;
-using Sketch.Busi.Data.Elements.Measurements;
 
 namespace Sketch.Busi
 {
@@ -81,7 +72,7 @@ namespace Sketch.Busi
                 typeOfShape = editHandle.ObjPtr?.SketchType ?? typeOfShape;
             }
 
-            _damageType = DamageTypes.None;
+            _damageType = DamageTypes.NONE;
             _typeOfShape = typeOfShape;
             _destObj = null;
             _vertexBeingMoved = -1;
@@ -359,7 +350,7 @@ namespace Sketch.Busi
 
             switch (editHandle.HandleType)
             {
-                case SKT_EH_TYPE_ID.MOVE:
+                case SKT_EH_TYPE_ID.SKT_EHT_MOVE:
                     return MoveEditHandleMove(poly, from, to, editHandle);
 
                 case SKT_EH_TYPE_ID.POINT:
@@ -380,7 +371,7 @@ namespace Sketch.Busi
             PointD originPoint = default(PointD);
             PointD destPoint = default(PointD);
 
-            if (!planeEq.LineIntersect(from.GetVector(), from.P0, ref originPoint))
+            if (!planeEq.LineIntersect(from.GetVector(), from.P0, out originPoint))
             {
                 return poly;
             }
@@ -408,7 +399,7 @@ namespace Sketch.Busi
             {
                 // Same host: a plain translation by the difference of the two ray hits on the
                 // shape's plane.
-                if (!planeEq.LineIntersect(to.GetVector(), to.P0, ref destPoint))
+                if (!planeEq.LineIntersect(to.GetVector(), to.P0, out destPoint))
                 {
                     return poly;
                 }
@@ -434,7 +425,7 @@ namespace Sketch.Busi
             // to the plane
             PointD u = default(PointD);
             PointD v = default(PointD);
-            planeEq.GetVectorUpSlopeBasis(ref u, ref v);
+            planeEq.GetVectorUpSlopeBasis(out u, out v);
             var nrm = planeEq.GetNormal();
 
             // Maps plane-local coordinates to the old plane at the grab point; its inverse takes
@@ -471,9 +462,9 @@ namespace Sketch.Busi
 
             PointD uPrime = default(PointD);
             PointD vPrime = default(PointD);
-            destPlaneEq.GetVectorUpSlopeBasis(ref uPrime, ref vPrime);
+            destPlaneEq.GetVectorUpSlopeBasis(out uPrime, out vPrime);
 
-            if (!destPlaneEq.LineIntersect(ptDirection, to.P0, ref destPoint))
+            if (!destPlaneEq.LineIntersect(ptDirection, to.P0, out destPoint))
             {
                 return poly;
             }
@@ -507,7 +498,7 @@ namespace Sketch.Busi
         private Polygon MoveEditHandlePoint(Polygon poly, LineSeg from, LineSeg to, int index, bool snap)
         {
             PointD destination = default(PointD);
-            bool intersects = poly.CalcPlaneEquation().LineIntersect(to.GetVector(), to.P0, ref destination);
+            bool intersects = poly.CalcPlaneEquation().LineIntersect(to.GetVector(), to.P0, out destination);
             
             if (snap)
             {
@@ -643,7 +634,7 @@ namespace Sketch.Busi
                 // once.
                 for (int j = i + 1; j < lineSegs.Count; j++)
                 {
-                    if (lineSegs[i].Intersects(lineSegs[j], ref intersectionPoint, false) && !result.Contains(intersectionPoint))
+                    if (lineSegs[i].Intersects(lineSegs[j], out intersectionPoint, false) && !result.Contains(intersectionPoint))
                     {
                         result.Add(intersectionPoint);
                     }
@@ -704,7 +695,7 @@ namespace Sketch.Busi
             if (bestIndex != -1)
             {
                 LineSeg current = lineSegs[bestIndex];
-                current.SnapPoint(point, ref snapPoint);
+                current.SnapPoint(point, out snapPoint);
                 return true;
             }
 
@@ -821,7 +812,7 @@ namespace Sketch.Busi
                     Polygon selectPolygon = PlaceCustomShape3D.GetSelectionPolygon(parent, host);
                     PointD snapPoint = default(PointD);
 
-                    if (selectPolygon.SnapToClosestPerpendicularEdge(point, ref snapPoint))
+                    if (selectPolygon.SnapToClosestPerpendicularEdge(point, out snapPoint))
                     {
                         validSnapPoints.Add(new KeyValuePair<Base, PointD>(parent, snapPoint));
                     }
@@ -845,7 +836,7 @@ namespace Sketch.Busi
                     Polygon selectPolygon = PlaceCustomShape3D.GetSelectionPolygon(parent, host);
                     PointD snapPoint = default(PointD);
 
-                    if (selectPolygon.SnapToClosestPoint(point, ref snapPoint))
+                    if (selectPolygon.SnapToClosestPoint(point, out snapPoint))
                     {
                         validSnapPoints.Add(new KeyValuePair<Base, PointD>(parent, snapPoint));
                     }
@@ -871,7 +862,7 @@ namespace Sketch.Busi
                         Polygon selectPolygon = PlaceCustomShape3D.GetSelectionPolygon(parent, host);
                         PointD snapPoint = default(PointD);
 
-                        if (selectPolygon.SnapToClosestPerpendicularEdge(point, ref snapPoint))
+                        if (selectPolygon.SnapToClosestPerpendicularEdge(point, out snapPoint))
                         {
                             validSnapPoints.Add(new KeyValuePair<Base, PointD>(parent, snapPoint));
                         }
@@ -916,7 +907,7 @@ namespace Sketch.Busi
         private Polygon MoveEditHandleEdge(Polygon poly, LineSeg from, LineSeg to, int index, bool snap)
         {
             PointD destination = default(PointD);
-            bool intersects = poly.CalcPlaneEquation().LineIntersect(to.GetVector(), to.P0, ref destination);
+            bool intersects = poly.CalcPlaneEquation().LineIntersect(to.GetVector(), to.P0, out destination);
             Polygon newPoly = null;
             PointD corner1 = PointD.Origin, corner2 = PointD.Origin;
 
@@ -1015,7 +1006,7 @@ namespace Sketch.Busi
             PointD closestPoint = default(PointD);
             // Projects the grab point onto the current edge; the difference is how far the whole
             // edge must move, e.g. grab 10 units off the edge gives a 10-unit shift.
-            double t1 = l2_0.SnapPoint(point, ref closestPoint);
+            double t1 = l2_0.SnapPoint(point, out closestPoint);
             PointD grabMoveVector = point - closestPoint;
 
             PointD point2_1 = point2_0 + grabMoveVector;
@@ -1027,14 +1018,14 @@ namespace Sketch.Busi
 
             // Fails when the moved edge cannot meet the previous edge's line (e.g. parallel), and
             // the polygon is returned unchanged.
-            if (!LineSeg.ClosestLineSeg(point2_1, point3_1, point1_0, point2_0, ref closestOnMovedEdge, ref newCorner1))
+            if (!LineSeg.ClosestLineSeg(point2_1, point3_1, out point1_0, out point2_0, out closestOnMovedEdge, out newCorner1))
             {
                 return poly;
             }
 
             // Same test against the following edge; either failure leaves the shape untouched
             // rather than producing a broken corner.
-            if (!LineSeg.ClosestLineSeg(point2_1, point3_1, point4_0, point3_0, ref closestOnMovedEdge, ref newCorner2))
+            if (!LineSeg.ClosestLineSeg(point2_1, point3_1, out point4_0, out point3_0, out closestOnMovedEdge, out newCorner2))
             {
                 return poly;
             }
@@ -1655,7 +1646,7 @@ namespace Sketch.Busi
 
             switch (_editHandle.HandleType)
             {
-                case SKT_EH_TYPE_ID.MOVE:
+                case SKT_EH_TYPE_ID.SKT_EHT_MOVE:
                 case SKT_EH_TYPE_ID.EDGE:
                     {
                         var polyCount = poly.Count;
@@ -1695,7 +1686,7 @@ namespace Sketch.Busi
             }
 
             if (_editHandle.HandleType != SKT_EH_TYPE_ID.EDGE &&
-                _editHandle.HandleType != SKT_EH_TYPE_ID.MOVE)
+                _editHandle.HandleType != SKT_EH_TYPE_ID.SKT_EHT_MOVE)
             {
                 return false;
             }
@@ -1741,7 +1732,7 @@ namespace Sketch.Busi
                     HelperGetSurfacePolys(wallBase, 0, polys);
 
                     MeasurableHelper.GetOutside3DMeasurementPoints(
-                        poly, polys, iMsr, ref pt0, ref pt1);
+                        poly, polys, iMsr, out pt0, out pt1);
 
                     mmt.Container3D.Add(new LMC_OffsetAlongVec(nrm, 0,
                         true, true));

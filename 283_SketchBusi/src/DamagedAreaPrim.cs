@@ -161,7 +161,7 @@ namespace Sketch.Busi
 
             switch (obj.SketchType)
             {
-                case TypeID.ROOF_WIRE_FACE:
+                case TypeID.RoofWireFace:
                     {
                         RoofWireFace roofWireFace = (RoofWireFace)obj;
                         _destObj = roofWireFace;
@@ -170,7 +170,7 @@ namespace Sketch.Busi
                             ok = true;
                         break;
                     }
-                case TypeID.EXTERIOR_SURFACE:
+                case TypeID.ExteriorSurface:
                     {
                         IHasPolygon extSurface = (IHasPolygon)obj;
                         _destObj = obj;
@@ -474,12 +474,12 @@ namespace Sketch.Busi
             if (_destObj == null)
                 return null;
 
-            if (_destObj.IsA(TypeID.ROOF_WIRE_FACE))
+            if (_destObj.IsA(TypeID.RoofWireFace))
             {
                 RoofWireFace face = (RoofWireFace)_destObj;
                 return face.GetPoly();
             }
-            else if (_destObj.IsA(TypeID.EXTERIOR_SURFACE))
+            else if (_destObj.IsA(TypeID.ExteriorSurface))
             {
                 ExteriorSurface extSurf = (ExteriorSurface)_destObj;
                 return extSurf.GetPolygon();

@@ -15,12 +15,12 @@ namespace Sketch.Busi
 			if (null == obj)
 				return;
 
-			if (obj.IsA(TypeID.ROOM))
+			if (obj.IsA(TypeID.Room))
 			{
 				(obj as Room).CreatedByDimDialog = false;
 				return;
 			}
-			if (obj.IsA(TypeID.WALL))
+			if (obj.IsA(TypeID.Wall))
 			{
 				TurnOffFlag(obj as Wall);
 				return;
@@ -405,10 +405,10 @@ namespace Sketch.Busi
 			// make sure this is a roof that we handle
 			switch (roof.RoofType)
 			{
-			case RoofType.GABLE:
+			case RoofType.Gable:
 				_shape = AutoAddShape.Gable;
 				break;
-			case RoofType.HIP:
+			case RoofType.Hip:
 				_shape = AutoAddShape.Hip;
 				break;
 			default:
@@ -429,7 +429,7 @@ namespace Sketch.Busi
 			double wd = en.GetLengthXY();
 			_values.Add(AutoAddValue.Width, wd);
 
-			AddFromProperty(roof, AutoAddValue.Slope, PropID.SLOPE);
+			AddFromProperty(roof, AutoAddValue.Slope, PropID.Slope);
 
 			return true;
 		}
@@ -506,11 +506,11 @@ namespace Sketch.Busi
 			case AutoAddValue.TallWallHeight:
 				return PropID.ROOM_TALL_HEIGHT;
 			case AutoAddValue.PeakHeight:
-				return PropID.PEAK_HEIGHT;
+				return PropID.PeakHeight;
 			case AutoAddValue.Height:
-				return PropID.HEIGHT;
+				return PropID.Height;
 			case AutoAddValue.DistanceToPeak:
-				return PropID.DISTANCE_TO_PEAK;
+				return PropID.DistanceToPeak;
 			case AutoAddValue.OpeningHeight:
 				return PropID.TRAY_OPENING_HEIGHT;
 			case AutoAddValue.DistanceToOpening:
@@ -518,9 +518,9 @@ namespace Sketch.Busi
 			case AutoAddValue.DistanceToRecess:
 				return PropID.TRAY_DIST_TO_RECESS;
 			case AutoAddValue.AtticHeight:
-				return PropID.ATTIC_HEIGHT;
+				return PropID.AtticHeight;
 			case AutoAddValue.AtticWidth:
-				return PropID.ATTIC_WIDTH;
+				return PropID.AtticWidth;
 			case AutoAddValue.DistanceToAttic:
 				return PropID.ATTIC_DISTANCE_TO;
 			default:
@@ -711,7 +711,7 @@ namespace Sketch.Busi
 				default:
 					break;
 			}
-			return new Result(ResultCodes.INVALID_ARGUMENT, String.Empty);
+			return new Result(ResultCodes.RC_BAD_ARGUMENT, String.Empty);
 		}
 
 		public double GetValue(AutoAddValue autoValue)
@@ -755,14 +755,14 @@ namespace Sketch.Busi
 			var props = new Properties(10)
 				{
 					new Property(PropID.ROOM_TALL_HEIGHT, Values[AutoAddValue.TallWallHeight], isMetric),
-					new Property(PropID.PEAK_HEIGHT, Values[AutoAddValue.PeakHeight], isMetric),
-					new Property(PropID.HEIGHT, Values[AutoAddValue.Height], isMetric),
-					new Property(PropID.DISTANCE_TO_PEAK, Values[AutoAddValue.DistanceToPeak], isMetric),
+					new Property(PropID.PeakHeight, Values[AutoAddValue.PeakHeight], isMetric),
+					new Property(PropID.Height, Values[AutoAddValue.Height], isMetric),
+					new Property(PropID.DistanceToPeak, Values[AutoAddValue.DistanceToPeak], isMetric),
 					new Property(PropID.TRAY_OPENING_HEIGHT, Values[AutoAddValue.OpeningHeight], isMetric),
 					new Property(PropID.TRAY_DIST_TO_OPENING, Values[AutoAddValue.DistanceToOpening], isMetric),
 					new Property(PropID.TRAY_DIST_TO_RECESS, Values[AutoAddValue.DistanceToRecess], isMetric),
-					new Property(PropID.ATTIC_HEIGHT, Values[AutoAddValue.AtticHeight], isMetric),
-					new Property(PropID.ATTIC_WIDTH, Values[AutoAddValue.AtticWidth], isMetric),
+					new Property(PropID.AtticHeight, Values[AutoAddValue.AtticHeight], isMetric),
+					new Property(PropID.AtticWidth, Values[AutoAddValue.AtticWidth], isMetric),
 					new Property(PropID.ATTIC_DISTANCE_TO, Values[AutoAddValue.DistanceToAttic], isMetric)
 				};
 			PropID propID = DimensionedDialogEvaluator.GetRoomPropID(addVal);
@@ -777,7 +777,7 @@ namespace Sketch.Busi
 			var level = this._level;
 			var oldRoom = this._dimObjEval.CurrentRoom;
 			if (null == oldRoom || null == level)
-				return new Result(ResultCodes.INVALID_ARGUMENT, String.Empty);
+				return new Result(ResultCodes.RC_BAD_ARGUMENT, String.Empty);
 
 			Polygon newPoly = new Polygon();
 
@@ -840,7 +840,7 @@ namespace Sketch.Busi
 			}
 
 			if (false == okPoly || false == FinalizeAndUpdate(newPoly))
-				return new Result(ResultCodes.INVALID_ARGUMENT, String.Empty);
+				return new Result(ResultCodes.RC_BAD_ARGUMENT, String.Empty);
 
 			return new Result();
 		}
@@ -853,7 +853,7 @@ namespace Sketch.Busi
 
 			StdRoof2 roof = this._dimObjEval.CurrentRoof2;
 			if (null == roof)
-				return new Result(ResultCodes.INVALID_ARGUMENT, String.Empty);
+				return new Result(ResultCodes.RC_BAD_ARGUMENT, String.Empty);
 
 			double slopeRatio = GetValue(AutoAddValue.Slope);
 			if (false == slopeRatio.EQ(roof.Slope))
@@ -862,7 +862,7 @@ namespace Sketch.Busi
 				// Slope is applied before the footprint is rebuilt; a failed slope change is
 				// returned as is.
 				Result retResult = roof.SetSingleRidge_Slope(slopeRatio, false);
-				if (ResultCodes.OK != retResult.Code)
+				if (ResultCodes.RC_OK != retResult.Code)
 					return retResult;
 
 				if (Shape == AutoAddShape.Hip)
@@ -881,7 +881,7 @@ namespace Sketch.Busi
 			}
 
 			if (false == okPoly || false == FinalizeAndUpdate(newPoly))
-				return new Result(ResultCodes.INVALID_ARGUMENT, String.Empty);
+				return new Result(ResultCodes.RC_BAD_ARGUMENT, String.Empty);
 
 			return new Result();
 		}

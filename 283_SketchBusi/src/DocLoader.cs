@@ -115,7 +115,7 @@ namespace Sketch.Busi
                 case MESSAGE_ID.CMD_PHOTO_POV:
                     id = "xml.photopov.xml";
                     break;
-                case MESSAGE_ID.CMD_DECK:
+                case MESSAGE_ID.SKE_DECK:
                     id = "xml.deck.xml";
                     break;
                 case MESSAGE_ID.CMD_RECTSECTION:
@@ -189,7 +189,7 @@ namespace Sketch.Busi
                 case MESSAGE_ID.CMD_REFPT_RESULT:
                     id = "xml.refpt.xml";
                     break;
-                case MESSAGE_ID.CMD_ELLIPSE:
+                case MESSAGE_ID.SKE_ELLIPSE:
                 case MESSAGE_ID.CMD_HEXAGON:
                 case MESSAGE_ID.CMD_OCTAGON:
                     id = "xml.rectopen.xml";
@@ -221,7 +221,7 @@ namespace Sketch.Busi
                         }
                     }
                     break;
-                case MESSAGE_ID.CMD_SNAP_LINE:
+                case MESSAGE_ID.SKE_SNAP_LINE:
                     id = "xml.snapline.xml";
                     break;
                 // Commands not listed here have no template, so the method returns null before any
@@ -262,7 +262,7 @@ namespace Sketch.Busi
         {
             // The search goes depth first and keeps going after a match, so photo ends up as the
             // last one met in that order and amtFound counts every photo.
-            if (pObj.IsA(TypeID.PHOTO))
+            if (pObj.IsA(TypeID.Photo))
             {
                 photo = (Photo)pObj;
                 amtFound++;
@@ -334,7 +334,7 @@ namespace Sketch.Busi
                 case MESSAGE_ID.CMD_STAIR_REG:
                     InitStairs(pResDoc);
                     break;
-                case MESSAGE_ID.CMD_DECK:
+                case MESSAGE_ID.SKE_DECK:
                     InitDeck(pResDoc, true);
                     break;
                 case MESSAGE_ID.CMD_PHOTO_POV:

@@ -4,7 +4,6 @@ namespace Sketch.Busi
     using Math = Core.Sys.SysMath;
 
     using Sketch.Interface;
-    using Sketch.Doc;
     using Sketch.Sys;
     using Sketch.Data.Res;
 
@@ -65,7 +64,7 @@ namespace Sketch.Busi
             OppositeSideIndex = followIndex;
 
             Polygon poly = surface.GetSurfacePolyCopy();
-            poly.CalcPlaneEquation(ref SurfacePlaneEq);
+            poly.CalcPlaneEquation(SurfacePlaneEq);
             // An invalid plane means the surface polygon is degenerate. A plane is rebuilt by
             // offsetting two of its points along the neighbour's normal, which gives the polygon
             // some extent so CalcPlaneEquation can succeed.
@@ -73,20 +72,20 @@ namespace Sketch.Busi
             {
                 Polygon followPoly = followThis.GetSurfacePolyCopy();
                 PointD surfaceNormal = new PointD();
-                followPoly.GetSurfaceNormal(ref surfaceNormal);
+                followPoly.GetSurfaceNormal(surfaceNormal);
                 // move the follow-side by the normal, then any other point by the normal.
                 PointD target = poly.GetPoint(OppositeSideIndex);
                 target = target.Add(surfaceNormal);
                 // This picks a second point that is not the follow-side point: index 2 when the
                 // follow side is 1, otherwise index 0.
                 int ixZ = OppositeSideIndex == 1 ? 2 : 0;
-                poly.SetPoint(OppositeSideIndex, ref target);
+                poly.SetPoint(OppositeSideIndex, target);
 
                 target = poly.GetPoint(ixZ);
                 target = target.Add(surfaceNormal);
-                poly.SetPoint(ixZ, ref target);
+                poly.SetPoint(ixZ, target);
 
-                poly.CalcPlaneEquation(ref SurfacePlaneEq);
+                poly.CalcPlaneEquation(SurfacePlaneEq);
             }
         }
 
@@ -119,7 +118,7 @@ namespace Sketch.Busi
                 // The line where the saved plane meets the neighbour's plane is the new shared
                 // edge. Both surfaces are set to p2 on it, so they stay joined and this surface
                 // keeps its saved slope.
-                SurfacePlaneEq.CalcIntersection(followThisPlaneEq, ref p1, ref p2);
+                SurfacePlaneEq.CalcIntersection(followThisPlaneEq, out p1, out p2);
 
                 // keep the children consistent, keep the parents in sync.
                 followThis.SetSide(OppositeSideIndex, p2);

@@ -5,7 +5,7 @@ using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.CoreInterface;
 using static Sketch.Sys.SysCore;
-using BSurface = Sketch.Busi.Data.Surface;
+using BSurface = Sketch.Sys.RenderFillType;
 
 
 namespace Sketch.Busi
@@ -23,12 +23,12 @@ namespace Sketch.Busi
       switch (_opening.DoorType)
       {
         case DoorTypeID.PANEL: return DrawPlanStd(true);
-        case DoorTypeID.GATE: return DrawPlanGate(true);
-        case DoorTypeID.BIFOLD: return DrawPlanBifold(true);
-        case DoorTypeID.SLIDING: return DrawPlanSliding(true);
-        case DoorTypeID.DUTCH: return DrawPlanDutch(true);
-        case DoorTypeID.POCKET: return DrawPlanPocket(true);
-        case DoorTypeID.OVERHEAD: return DrawPlanOverhead(true);
+        case DoorTypeID.SKT_DT_GATE: return DrawPlanGate(true);
+        case DoorTypeID.SKT_DT_BIFOLD: return DrawPlanBifold(true);
+        case DoorTypeID.SKT_DT_SLIDING: return DrawPlanSliding(true);
+        case DoorTypeID.SKT_DT_DUTCH: return DrawPlanDutch(true);
+        case DoorTypeID.SKT_DT_POCKET: return DrawPlanPocket(true);
+        case DoorTypeID.SKT_DT_OVERHEAD: return DrawPlanOverhead(true);
       }
       return BoundingCube.Empty;
     }
@@ -45,12 +45,12 @@ namespace Sketch.Busi
       switch (_opening.DoorType)
       {
         case DoorTypeID.PANEL: DrawPlanStd(false); break;
-        case DoorTypeID.GATE: DrawPlanGate(false); break;
-        case DoorTypeID.BIFOLD: DrawPlanBifold(false); break;
-        case DoorTypeID.SLIDING: DrawPlanSliding(false); break;
-        case DoorTypeID.DUTCH: DrawPlanDutch(false); break;
-        case DoorTypeID.POCKET: DrawPlanPocket(false); break;
-        case DoorTypeID.OVERHEAD: DrawPlanOverhead(false); break;
+        case DoorTypeID.SKT_DT_GATE: DrawPlanGate(false); break;
+        case DoorTypeID.SKT_DT_BIFOLD: DrawPlanBifold(false); break;
+        case DoorTypeID.SKT_DT_SLIDING: DrawPlanSliding(false); break;
+        case DoorTypeID.SKT_DT_DUTCH: DrawPlanDutch(false); break;
+        case DoorTypeID.SKT_DT_POCKET: DrawPlanPocket(false); break;
+        case DoorTypeID.SKT_DT_OVERHEAD: DrawPlanOverhead(false); break;
       }
       bool isArc = WallOpening.HelperIsArcedWall(_opening.GetOwner());
       DrawPlanContainmentBarrier(dp, _wallFootprints, isArc);
@@ -70,7 +70,7 @@ namespace Sketch.Busi
         && _rft != RenderFillType.Empty)
       {
         DrawGeomSet(GeomDoorFlags.SURFACE);
-        DrawGeomSet(GeomDoorFlags.PANEL);
+        DrawGeomSet(GeomDoorFlags.GSID_DOOR_PANEL);
         DrawGeomSet(GeomDoorFlags.CROSSBAR);
         DrawGeomSet(GeomDoorFlags.GRID);
         DrawGeomSet(GeomDoorFlags.LOUVER);
@@ -78,7 +78,7 @@ namespace Sketch.Busi
       else
       {
         DrawGeomSet(GeomDoorFlags.SURFACE);
-        DrawGeomSet(GeomDoorFlags.FRAME);
+        DrawGeomSet(GeomDoorFlags.GSID_DOOR_FRAME);
         DrawGeomSet(GeomDoorFlags.EDGES);
       }
       Draw3DContainmentBarrier(dp);
@@ -89,12 +89,12 @@ namespace Sketch.Busi
       {
         case DoorTypeID.PANEL: Get3DStd(polySet); break;
         // Gates use the same solid geometry as panel doors.
-        case DoorTypeID.GATE: Get3DStd(polySet); break;
-        case DoorTypeID.BIFOLD: Get3DBifold(polySet); break;
-        case DoorTypeID.SLIDING: Get3DSliding(polySet); break;
-        case DoorTypeID.DUTCH: Get3DDutch(polySet); break;
-        case DoorTypeID.POCKET: Get3DPocket(polySet); break;
-        case DoorTypeID.OVERHEAD: Get3DOverhead(polySet); break;
+        case DoorTypeID.SKT_DT_GATE: Get3DStd(polySet); break;
+        case DoorTypeID.SKT_DT_BIFOLD: Get3DBifold(polySet); break;
+        case DoorTypeID.SKT_DT_SLIDING: Get3DSliding(polySet); break;
+        case DoorTypeID.SKT_DT_DUTCH: Get3DDutch(polySet); break;
+        case DoorTypeID.SKT_DT_POCKET: Get3DPocket(polySet); break;
+        case DoorTypeID.SKT_DT_OVERHEAD: Get3DOverhead(polySet); break;
       }
       if (includeFrame)
       {
@@ -401,8 +401,8 @@ namespace Sketch.Busi
         = (int)((height + DimDefs.OverheadDoorSection / 2d) / DimDefs.OverheadDoorSection);
       double newHeight = height / count;
       List<long> setIDs = new List<long>();
-      setIDs.Add((long)GeomDoorFlags.FRAME);
-      setIDs.Add((long)GeomDoorFlags.PANEL);
+      setIDs.Add((long)GeomDoorFlags.GSID_DOOR_FRAME);
+      setIDs.Add((long)GeomDoorFlags.GSID_DOOR_PANEL);
       doorArc = doorArc.GetArcWithDiffRadius(radius);
       for (int i = 0; i < count; ++i)
       {
@@ -426,8 +426,8 @@ namespace Sketch.Busi
       List<long> setIDs = new List<long>();
       double minZ = _opening.GetLowestZ();
       double height = _opening.Height;
-      setIDs.Add((long)GeomDoorFlags.FRAME);
-      setIDs.Add((long)GeomDoorFlags.PANEL);
+      setIDs.Add((long)GeomDoorFlags.GSID_DOOR_FRAME);
+      setIDs.Add((long)GeomDoorFlags.GSID_DOOR_PANEL);
       Arc rightArc = wallArc.GetArcSplitOnPoints(wallArc.StartPt, minPt);
       Arc drawArc = rightArc.GetArcWithDiffRadius(rightArc.Radius
         - DimDefs.DoorThickness * 0.5);
@@ -479,8 +479,8 @@ namespace Sketch.Busi
       Arc doorArc = wallArc.GetArcSplitOnPoints(startPt, endPt);
       double minZ = _opening.GetLowestZ();
       List<long> setIDs = new List<long>();
-      setIDs.Add((long)GeomDoorFlags.FRAME);
-      setIDs.Add((long)GeomDoorFlags.PANEL);
+      setIDs.Add((long)GeomDoorFlags.GSID_DOOR_FRAME);
+      setIDs.Add((long)GeomDoorFlags.GSID_DOOR_PANEL);
       Get3DArcSolid(doorArc, minZ, _opening.Height,
         DimDefs.DoorThickness, _opening.GetTextureID(_pView), setIDs, polySet);
     }
@@ -669,18 +669,18 @@ namespace Sketch.Busi
       PolygonDisplaySet polySet)
     {
       Get3DSolid(poly, ref normal, DimDefs.DoorThickness, offsetDir,
-        (int)GeomDoorFlags.FRAME, (int)GeomDoorFlags.EDGES, 1, polySet);
+        (int)GeomDoorFlags.GSID_DOOR_FRAME, (int)GeomDoorFlags.EDGES, 1, polySet);
       switch (_opening.DoorStyle)
       {
         case DoorStyleID.STANDARD:
-        case DoorStyleID.FRAME_PANEL:
+        case DoorStyleID.SKT_DS_PANEL:
         case DoorStyleID.COTTAGE:
         case DoorStyleID.QUEEN_ANNE:
           Get3DPanel(poly, normal, offsetDir, fullDoor, polySet);
           break;
         default:
           Get3DSolid(poly, ref normal, DimDefs.DoorThickness, offsetDir,
-            (int)GeomDoorFlags.PANEL, (int)GeomDoorFlags.GRID, 1, polySet);
+            (int)GeomDoorFlags.GSID_DOOR_PANEL, (int)GeomDoorFlags.GRID, 1, polySet);
           break;
       }
     }
@@ -697,8 +697,8 @@ namespace Sketch.Busi
       switch (_opening.DoorType)
       {
         default: width = DimDefs.DoorPanelFrame; break;
-        case DoorTypeID.BIFOLD: width = DimDefs.BifoldPanelFrame; break;
-        case DoorTypeID.OVERHEAD: width = DimDefs.OverheadPanelFrame; break;
+        case DoorTypeID.SKT_DT_BIFOLD: width = DimDefs.BifoldPanelFrame; break;
+        case DoorTypeID.SKT_DT_OVERHEAD: width = DimDefs.OverheadPanelFrame; break;
       }
       // For a full door that isn't cottage style, the first frame rail is two and a half times the
       // normal width; for example a frame width of 4 gives 10.
@@ -724,7 +724,7 @@ namespace Sketch.Busi
       frameInfo.frameWidth[3] = width;
       frameInfo.offsetDir = 0;
       frameInfo.doOuter = true;
-      frameInfo.faceSetID = (int)GeomDoorFlags.PANEL;
+      frameInfo.faceSetID = (int)GeomDoorFlags.GSID_DOOR_PANEL;
       frameInfo.edgeSetID = (int)GeomDoorFlags.GRID;
       Get3DFrame(frameInfo, polySet);
       // Cottage doors get a grid in the frame's inner area instead of crossbars and panels.
@@ -758,7 +758,7 @@ namespace Sketch.Busi
         var p2 = section[1].P0;
         Polygon polyS0 = new Polygon(p, p0, p1, p2);
         Get3DSolid(polyS0, ref frameInfo.normal, DimDefs.DoorThickness, 0,
-          (int)GeomDoorFlags.PANEL, (int)GeomDoorFlags.GRID, 0, polySet);
+          (int)GeomDoorFlags.GSID_DOOR_PANEL, (int)GeomDoorFlags.GRID, 0, polySet);
       }
     }
     void GetPanels(FRAME_INFO frameInfo, Polygon[] section, PolygonDisplaySet polySet)
@@ -767,7 +767,7 @@ namespace Sketch.Busi
       {
         // Only the first section of a frame-panel door skips the louver, and only when _doLouver
         // isn't set.
-        bool noLouver = (_opening.DoorStyle == DoorStyleID.FRAME_PANEL && i == 0)
+        bool noLouver = (_opening.DoorStyle == DoorStyleID.SKT_DS_PANEL && i == 0)
           && _doLouver == false;
         if (section[i].IsEmpty())
           continue;
@@ -776,7 +776,7 @@ namespace Sketch.Busi
         double height = side.Magnitude;
         double hEnd;
         int count;
-        if (_opening.DoorType == DoorTypeID.OVERHEAD)
+        if (_opening.DoorType == DoorTypeID.SKT_DT_OVERHEAD)
         {
           // Overhead panels are about as wide as a scaled share of the section height, never under
           // the minimum width, and the run is divided into a whole number of equal panels; at
@@ -808,7 +808,7 @@ namespace Sketch.Busi
           Polygon polyS1 = new Polygon(poly.P1, nextPolygon.P0, nextPolygon.P3, poly.P2);
           GetSinglePanel(poly, frameInfo.normal, noLouver, polySet);
           Get3DSolid(polyS1, ref frameInfo.normal, DimDefs.DoorThickness, 0,
-            (int)GeomDoorFlags.PANEL, (int)GeomDoorFlags.GRID, 1, polySet);
+            (int)GeomDoorFlags.GSID_DOOR_PANEL, (int)GeomDoorFlags.GRID, 1, polySet);
           poly = nextPolygon;
         }
         GetSinglePanel(poly, frameInfo.normal, noLouver, polySet);
@@ -826,7 +826,7 @@ namespace Sketch.Busi
       // Standard doors, and frame-panel doors where a louver is allowed, get a flat
       // louver-textured face on both sides instead of a raised panel.
       if (_opening.DoorStyle == DoorStyleID.STANDARD
-        || (_opening.DoorStyle == DoorStyleID.FRAME_PANEL && noLouver == false))
+        || (_opening.DoorStyle == DoorStyleID.SKT_DS_PANEL && noLouver == false))
       {
         int texId = 17;
         {
@@ -866,10 +866,10 @@ namespace Sketch.Busi
       PointD origin = section[0].P0;
       var U0 = section[0].GetSideNonNormalizedVector(1);
       polySet.Add(section[0], normal, origin, U0,
-        texID, (int)GeomDoorFlags.PANEL);
+        texID, (int)GeomDoorFlags.GSID_DOOR_PANEL);
       Polygon polyB0 = new Polygon(section[1].P1, section[1].P0, section[1].P3, section[1].P2);
       polySet.Add(polyB0, -normal, origin, U0,
-        texID, (int)GeomDoorFlags.PANEL);
+        texID, (int)GeomDoorFlags.GSID_DOOR_PANEL);
       // Joins each outer edge to the matching inset edge on both faces; the vertex order is
       // reversed for the front face so both bevels face outward.
       for (int i = 0; i < 4; ++i)

@@ -140,7 +140,7 @@ namespace Sketch.Busi
 			if (_pView.Type == View.ViewType.CAMERA_3D)
 			{
 				int color = SysCore.STDCOLOR_BEIGE;
-				DrawProps dp = DrawProps.GetDrawProp( DrawingProps.WallOpening );
+				DrawProps dp = DrawProps.GetDrawProp( DrawingProps.WALL_OPENING );
 				if (_pView.IsDisplayFlagOn( CoreEnumerations.DisplayFlagsID.CLICK_N_DUMP )
 					|| _pView.IsDisplayFlagOn( CoreEnumerations.DisplayFlagsID.TREE_INDICATORS ))
 				{
@@ -256,7 +256,7 @@ namespace Sketch.Busi
 				_pEngine = dp.engine;
 
 				SelectiveViewMode selectiveViewMode = _opening.GetSelectiveViewMode( _opening.PIElementType, _opening.PIElementClass, dp );
-				if (selectiveViewMode == SelectiveViewMode.Hide)
+				if (selectiveViewMode == SelectiveViewMode.HIDE)
 				{ return; }
 
 				// A wire display flag, suppressed, selected, mouse-hit, point-dims or a
@@ -454,7 +454,7 @@ namespace Sketch.Busi
 
 					// In tree-hit view, doors and windows get a black outline and other types use
 					// their own draw props. Filling is white either way.
-					if (_opening.OpeningType == WOPTypeID.DOOR || _opening.OpeningType == WOPTypeID.WINDOW)
+					if (_opening.OpeningType == WOPTypeID.SKT_WOP_DOOR || _opening.OpeningType == WOPTypeID.SKT_WOP_WINDOW)
 					{
 						_pEngine.SetPenColor( SysCore.STDCOLOR_BLACK );
 					}

@@ -22,10 +22,10 @@ internal class DrawWindow(WallOpening opening, bool isMetric) : DrawWallOpening(
         {
             switch (_opening.WindowType)
             {
-                case WindowStyleID.cWINS_FIXED: DrawPlanFixed(); break;
-                case WindowStyleID.cWINS_HUNG: DrawPlanHung(); break;
+                case WindowStyleID.SKT_WT_FIXED: DrawPlanFixed(); break;
+                case WindowStyleID.SKT_WT_HUNG: DrawPlanHung(); break;
                 case WindowStyleID.cWINS_HORIZ_SLIDER: DrawPlanHorizSliding(); break;
-                case WindowStyleID.cWINS_CASEMENT: DrawPlanCasement(); break;
+                case WindowStyleID.SKT_WT_CASEMENT: DrawPlanCasement(); break;
             }
 
             // Ends and barrier are drawn once for each overlapped wall. Wall ends are skipped for
@@ -76,10 +76,10 @@ internal class DrawWindow(WallOpening opening, bool isMetric) : DrawWallOpening(
     {
         switch (_opening.WindowType)
         {
-            case WindowStyleID.cWINS_FIXED: Get3DFixed(polySet); break;
-            case WindowStyleID.cWINS_HUNG: Get3DHung(polySet); break;
+            case WindowStyleID.SKT_WT_FIXED: Get3DFixed(polySet); break;
+            case WindowStyleID.SKT_WT_HUNG: Get3DHung(polySet); break;
             case WindowStyleID.cWINS_HORIZ_SLIDER: Get3DHorizSliding(polySet); break;
-            case WindowStyleID.cWINS_CASEMENT: Get3DCasement(polySet); break;
+            case WindowStyleID.SKT_WT_CASEMENT: Get3DCasement(polySet); break;
         }
 
         // Edges come from set 0, the set that Draw3D renders last. Passing false leaves only the
@@ -118,7 +118,7 @@ internal class DrawWindow(WallOpening opening, bool isMetric) : DrawWallOpening(
         {
             DisplayParams dp = new(_dispFlags, _pView, _pEngine);
             RenderFillType fillType = default;
-            _opening.SetDrawProps(dp, ref fillType);
+            _opening.SetDrawProps(dp, out fillType);
         }
 
         // This runs after every colour choice above, so an invalid opening is always drawn red
@@ -454,7 +454,7 @@ internal class DrawWindow(WallOpening opening, bool isMetric) : DrawWallOpening(
         Dimensioned owner = _opening.GetOwner();
         // Arced walls get their frame from the arc solids instead; casements are always flat,
         // because the swung pane no longer follows the wall curve.
-        if (!WallOpening.HelperIsArcedWall(owner) || _opening.WindowType == WindowStyleID.cWINS_CASEMENT)
+        if (!WallOpening.HelperIsArcedWall(owner) || _opening.WindowType == WindowStyleID.SKT_WT_CASEMENT)
         {
             info.poly.Set(poly);
             info.normal = normal;
@@ -474,7 +474,7 @@ internal class DrawWindow(WallOpening opening, bool isMetric) : DrawWallOpening(
         {
             // On an arced wall the arc grid replaces the flat grid, and this return skips the flat
             // grid entirely.
-            if (WallOpening.HelperIsArcedWall(owner) && _opening.WindowType != WindowStyleID.cWINS_CASEMENT)
+            if (WallOpening.HelperIsArcedWall(owner) && _opening.WindowType != WindowStyleID.SKT_WT_CASEMENT)
             {
                 Get3DArcGrid(polySet);
                 return;
@@ -589,7 +589,7 @@ internal class DrawWindow(WallOpening opening, bool isMetric) : DrawWallOpening(
     private void Get3DArcFrame(PolygonDisplaySet polySet)
     {
         // Triangular shapes get no arc frame, but the grid below is still drawn for them.
-        if (_opening.Shape != WOPShapeID.cWOPS_TRIANGLE && _opening.Shape != WOPShapeID.cWOPS_EQUILATERAL)
+        if (_opening.Shape != WOPShapeID.SKT_WSH_TRIANGLE && _opening.Shape != WOPShapeID.cWOPS_EQUILATERAL)
         {
             Arc fLine = _opening.GetOpeningArc(_opening.GetOwner());
 

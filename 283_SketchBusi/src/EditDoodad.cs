@@ -389,7 +389,7 @@ namespace Sketch.Busi
             SktID modGroupId = 0;
 
             EditableDoodad origRoof2FP = _origObj;
-            if (IsMultiOp && _origObj.IsA(TypeID.ROOF2FP))
+            if (IsMultiOp && _origObj.IsA(TypeID.Roof2FP))
             {
                 origRoof2FP = RealDoc.GetByID<Roof2FP>(_origObj.ID);
             }
@@ -657,7 +657,7 @@ namespace Sketch.Busi
         public override bool UpdateMeasurement(View view, Measurement pMsr, double newValue, bool is3D, bool trial)
         {
             bool retVal = false;
-            if (pMsr.GetMsrType() == SKT_MSR_TYPE.MSRT_LINEAR)
+            if (pMsr.GetMsrType() == SKT_MSR_TYPE.MMT_LINEAR)
             {
                 StdRoof2 roof2 = null;
 

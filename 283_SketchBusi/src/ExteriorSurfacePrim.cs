@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Sketch.Busi.Extras;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
 using Sketch.Data.Res;
@@ -240,7 +239,7 @@ namespace Sketch.Busi
           }
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveFullSurface:
+        case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
         case ExteriorSurface.ExtSurfEditOpType.eRegroup:
         case ExteriorSurface.ExtSurfEditOpType.eMultiChangeBaseHeight:
         case ExteriorSurface.ExtSurfEditOpType.eKeyIn:
@@ -292,7 +291,7 @@ namespace Sketch.Busi
           }
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveFullSurface:
+        case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
         case ExteriorSurface.ExtSurfEditOpType.eMultiMoveSingleSide:
         case ExteriorSurface.ExtSurfEditOpType.eMoveSingleSide:
         case ExteriorSurface.ExtSurfEditOpType.eRegroup:
@@ -495,7 +494,7 @@ namespace Sketch.Busi
           }
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveFullSurface:
+        case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
         case ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo:
         case ExteriorSurface.ExtSurfEditOpType.eMultiMoveSingleSide:
         case ExteriorSurface.ExtSurfEditOpType.eRegroup:
@@ -594,7 +593,7 @@ namespace Sketch.Busi
           _measurements.Add(new LinearMeasurement(ExtSurface, MSR_TYPE.SM_PLACE_SURFACE, _doc));
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveFullSurface:
+        case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
         case ExteriorSurface.ExtSurfEditOpType.eRegroup:
           GetAssoicatedSurfaceMeasurements();
 
@@ -724,7 +723,7 @@ namespace Sketch.Busi
           DoNotReselect = DeleteZeroLengthSurfaces();
           refreshMaterialShapes = true;
           break;
-        case ExteriorSurface.ExtSurfEditOpType.eMoveFullSurface:
+        case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
           UpdateMaterialShapes(GetEditedSurfaces());
           DoNotReselect = DeleteZeroLengthSurfaces();
           refreshMaterialShapes = true;
@@ -872,12 +871,12 @@ namespace Sketch.Busi
       snaps.Add(ExtSurface);
       foreach (var lineRecord in NearExSurfacesPt0)
       {
-        if(lineRecord.ObjPtr.IsA(TypeID.eExteriorSurface))
+        if(lineRecord.ObjPtr.IsA(TypeID.ExteriorSurface))
           snaps.Add(lineRecord.ObjPtr as ExteriorSurface);
       }
       foreach (var lineRecord in NearExSurfacesPt1)
       {
-        if (lineRecord.ObjPtr.IsA(TypeID.eExteriorSurface))
+        if (lineRecord.ObjPtr.IsA(TypeID.ExteriorSurface))
           snaps.Add(lineRecord.ObjPtr as ExteriorSurface);
       }
 
@@ -1253,7 +1252,7 @@ namespace Sketch.Busi
           UpdateAttachedSurfaceVertex2DMove();
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveFullSurface:
+        case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
           var startRecordSet = FindNearExteriorSurfaces(3);
           var endRecordSet = FindNearExteriorSurfaces(1);
           // Exactly two attachments, one at each end, are handled as a pair that slides along
@@ -1408,7 +1407,7 @@ namespace Sketch.Busi
       {
         switch (EditOpType)
         {
-          case ExteriorSurface.ExtSurfEditOpType.eMoveFullSurface:
+          case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
           case ExteriorSurface.ExtSurfEditOpType.eRegroup:
             DirtySnapRecords = true;
             break;
@@ -1418,7 +1417,7 @@ namespace Sketch.Busi
         {
           case ExteriorSurface.ExtSurfEditOpType.eMultiMoveSingleSide:
           case ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo:
-          case ExteriorSurface.ExtSurfEditOpType.eMoveFullSurface:
+          case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
           case ExteriorSurface.ExtSurfEditOpType.eRegroup:
             // The check runs before the assignment, so UseStandardMode still holds the old value.
             // Leaving standard mode rebuilds attachments; entering it drops them.
@@ -1465,7 +1464,7 @@ namespace Sketch.Busi
         switch (EditOpType)
         {
           case ExteriorSurface.ExtSurfEditOpType.ePlaceNew:
-          case ExteriorSurface.ExtSurfEditOpType.eMoveFullSurface:
+          case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
           case ExteriorSurface.ExtSurfEditOpType.eRegroup:
             resetRoofEdgeMeasurements = true;
             break;
@@ -1648,7 +1647,7 @@ namespace Sketch.Busi
       {
         foreach (var record in NearExSurfacesPt0)
         {
-          if (record.ObjPtr != null && record.ObjPtr.IsA(TypeID.eExteriorSurface))
+          if (record.ObjPtr != null && record.ObjPtr.IsA(TypeID.ExteriorSurface))
           {
             var surf = (ExteriorSurface)record.ObjPtr;
             yield return surf;
@@ -1660,7 +1659,7 @@ namespace Sketch.Busi
       {
         foreach (var record in NearExSurfacesPt1)
         {
-          if (record.ObjPtr != null && record.ObjPtr.IsA(TypeID.eExteriorSurface))
+          if (record.ObjPtr != null && record.ObjPtr.IsA(TypeID.ExteriorSurface))
           {
             var surf = (ExteriorSurface)record.ObjPtr;
             yield return surf;
@@ -1740,7 +1739,7 @@ namespace Sketch.Busi
       foreach (var sel in sels)
       {
         var sObj = sel.SktObject;
-        if (sObj.IsA(TypeID.eExteriorSurface))
+        if (sObj.IsA(TypeID.ExteriorSurface))
         {
           MultiOpExtSurfaces.Add((ExteriorSurface)sObj);
         }
@@ -1826,7 +1825,7 @@ namespace Sketch.Busi
         if (!wallOpening.ValidatePosition())
         {
           var owner = wallOpening.GetOwner();
-          if (owner != null && owner.IsA(TypeID.eExteriorSurface))
+          if (owner != null && owner.IsA(TypeID.ExteriorSurface))
           {
             var exteriorSurface = owner as ExteriorSurface;
             // An opening that fails position checks is deleted only when it is not fully inside
@@ -1875,7 +1874,7 @@ namespace Sketch.Busi
 
       switch (EditOpType)
       {
-        case ExteriorSurface.ExtSurfEditOpType.eMoveFullSurface:
+        case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
         case ExteriorSurface.ExtSurfEditOpType.eRegroup:
           AdjustPointMoveFullSurface(ref point);
           break;
@@ -1909,7 +1908,7 @@ namespace Sketch.Busi
           isSnapped = SnapToPlaceOntoSketch(ref point);
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveFullSurface:
+        case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
         case ExteriorSurface.ExtSurfEditOpType.eRegroup:
           isSnapped = SnapToMoveFullSurface(ref point);
           break;
@@ -1952,7 +1951,7 @@ namespace Sketch.Busi
           AngleArcMeasurementsUpdate();
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveFullSurface:
+        case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
         case ExteriorSurface.ExtSurfEditOpType.eRegroup:
           DragToMoveFullSurface(point, out clipRequired);
           if (_depthMeasurementHelper != null)
@@ -2197,7 +2196,7 @@ namespace Sketch.Busi
 
         foreach (var lineRecord in NearExSurfacesPt0)
         {
-          if (lineRecord.ObjPtr.IsA(TypeID.eExteriorSurface))
+          if (lineRecord.ObjPtr.IsA(TypeID.ExteriorSurface))
           {
             var adjExteriorSurface = (ExteriorSurface)lineRecord.ObjPtr;
             var savedState = GetPreservedManualEditState(adjExteriorSurface.ID);
@@ -2207,7 +2206,7 @@ namespace Sketch.Busi
 
         foreach (var lineRecord in NearExSurfacesPt1)
         {
-          if (lineRecord.ObjPtr.IsA(TypeID.eExteriorSurface))
+          if (lineRecord.ObjPtr.IsA(TypeID.ExteriorSurface))
           {
             var adjExteriorSurface = (ExteriorSurface)lineRecord.ObjPtr;
             var savedState = GetPreservedManualEditState(adjExteriorSurface.ID);
@@ -2255,7 +2254,7 @@ namespace Sketch.Busi
 
       foreach (var lineRecord in NearExSurfacesPt0)
       {
-        if (lineRecord.ObjPtr.IsA(TypeID.eExteriorSurface))
+        if (lineRecord.ObjPtr.IsA(TypeID.ExteriorSurface))
         {
           var exteriorSurface = (ExteriorSurface)lineRecord.ObjPtr;
           savedState = GetPreservedManualEditState(exteriorSurface.ID);
@@ -2266,7 +2265,7 @@ namespace Sketch.Busi
 
       foreach (var lineRecord in NearExSurfacesPt1)
       {
-        if (lineRecord.ObjPtr.IsA(TypeID.eExteriorSurface))
+        if (lineRecord.ObjPtr.IsA(TypeID.ExteriorSurface))
         {
           var exteriorSurface = (ExteriorSurface)lineRecord.ObjPtr;
           savedState = GetPreservedManualEditState(exteriorSurface.ID);
@@ -2568,7 +2567,7 @@ namespace Sketch.Busi
           // grid when allowed and removes duplicates.
           goto default;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveFullSurface:
+        case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
         case ExteriorSurface.ExtSurfEditOpType.eRegroup:
           _snapData.FilterOutZData = true;
           _snapData.FilterHeightFlag = ViewIs3D;

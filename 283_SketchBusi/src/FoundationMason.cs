@@ -86,7 +86,7 @@ namespace Sketch.Busi {
 						LaborDesc = laborDesc,
 						Code = jbarType,
 						Qty = kvp.Value,
-						Unit = TakeOffItemUnit.Ea,
+						Unit = TakeOffItemUnit.EA,
 						Ext = {["location"] = location},
 						LinIDs = string.Empty
 					};

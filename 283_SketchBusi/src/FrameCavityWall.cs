@@ -80,8 +80,8 @@ namespace Sketch.Busi
                     // A wall that names a room which cannot be found, or a roof wall without a
                     // group, ends the whole wall loop; walls after it are not counted, though
                     // items are still produced from what was gathered.
-                    if (_pWall.IsA(TypeID.WALL) && _pWall.GetRoomID(j).IsValid() && _pWall.GetRoom(j) == null ||
-                        _pWall.IsA(TypeID.ROOF_WALL) && _pWall.GetGroup(j) == null)
+                    if (_pWall.IsA(TypeID.Wall) && _pWall.GetRoomID(j).IsValid() && _pWall.GetRoom(j) == null ||
+                        _pWall.IsA(TypeID.RoofWall) && _pWall.GetGroup(j) == null)
                     {
                         retval = true;
                         break;
@@ -90,7 +90,7 @@ namespace Sketch.Busi
 
                 if (retval) { break; }
 
-                _isRoofWall = _pWall.IsA(TypeID.ROOF_WALL);
+                _isRoofWall = _pWall.IsA(TypeID.RoofWall);
 
                 if (_isRoofWall || !_pWall.IsMissing() || !_pWall.IsMissingTopToBottom())
                 {

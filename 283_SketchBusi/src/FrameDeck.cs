@@ -343,7 +343,7 @@ namespace Sketch.Busi
 					continue;
 				}
 
-				if (wall.EndBoardFraming == DeckEndBoardFraming.LEDGER)
+				if (wall.EndBoardFraming == DeckEndBoardFraming.Ledger)
 				{
 					LineSeg line = GetEndBoardLine(section, wall);
 					FramingItem itm = this.AddJoist(section, line);
@@ -1768,7 +1768,7 @@ namespace Sketch.Busi
 				// don't put the posts in the takeoff
 				section.addPost = false;
 			}
-			if (section.FootingType == FootingMaterialID.NONE)
+			if (section.FootingType == FootingMaterialID.None)
 			{
 				// don't show the footings in the takeoff
 				section.addFooting = false;

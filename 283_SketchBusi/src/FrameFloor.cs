@@ -118,7 +118,7 @@ namespace Sketch.Busi
 
 			if ( generateItems )
 			{
-				AddItemsToEstimate( AlgorithmType.FLOOR_FRAMING, _pLevel.GrpID );
+				AddItemsToEstimate( AlgorithmType.FloorFraming, _pLevel.GrpID );
 			}
 
 			// Sections are used once. AddFloorSection must be called again before the next

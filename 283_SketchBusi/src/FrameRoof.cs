@@ -336,12 +336,12 @@ namespace Sketch.Busi
 
                     // A shared face is framed only once per level, keyed by level ID and shared
                     // face ID. Flat roofs are always framed.
-                    if ( frameFaceSharedIDList.Contains(key) == false || roofType == RoofType.FLAT )
+                    if ( frameFaceSharedIDList.Contains(key) == false || roofType == RoofType.Flat )
                     {
                         // force is 1 for faces 2 and 3 of hip-ended roofs, or face 0 of half hips,
                         // so those faces are framed as hip ends.
                         int force = -1;
-                        if ( ( roofType == RoofType.SHED || roofType == RoofType.GABLE || roofType == RoofType.HIP ||
+                        if ( ( roofType == RoofType.Shed || roofType == RoofType.Gable || roofType == RoofType.Hip ||
                             roofType == RoofType.PYRAMID ) && ( ( !pRoof.IsHalfHip && ( j == 2 || j == 3 ) && 
                             ( pRoof.IsHipEnd(0) || pRoof.IsHipEnd(1) ) ) || ( pRoof.IsHalfHip && j == 0 ) ) )
                             force = 1;
@@ -353,7 +353,7 @@ namespace Sketch.Busi
 
                 // Collar ties use the common rafters already collected for this roof, so they must
                 // follow the face loop.
-                if ( roofType != RoofType.FLAT && pRoof.CollarTiePosition != CollarTiePosition.NONE )
+                if ( roofType != RoofType.Flat && pRoof.CollarTiePosition != CollarTiePosition.None )
                     CalcCollarTies(pRoof);
             }
 
@@ -451,7 +451,7 @@ namespace Sketch.Busi
             intersectLine = null;
             LineSeg lineSegment;
 
-            if ( _pRoof.RoofType != RoofType.CUSTOM )
+            if ( _pRoof.RoofType != RoofType.Custom )
             {
                 lineSegment = GetIntersectSide(pFace.GetSharedSubfaces(), hipEnd, orientation);
             }
@@ -472,9 +472,9 @@ namespace Sketch.Busi
 
             switch (pCommonAlignRoof.RoofType)
             {
-                case RoofType.SHED:
-                case RoofType.GABLE:
-                case RoofType.HIP:
+                case RoofType.Shed:
+                case RoofType.Gable:
+                case RoofType.Hip:
                 {
                     // Half hips use side indices 0 and 3 and other roofs 1 and 2 for ridge points.
                     // The 90-degree rotated orientation elsewhere follows the same convention.
@@ -542,7 +542,7 @@ namespace Sketch.Busi
                     break;
                 }
 
-                case RoofType.CUSTOM:
+                case RoofType.Custom:
                 {
                     intersectLine = lineSegment;
 
@@ -783,11 +783,11 @@ namespace Sketch.Busi
                 }
             }
 
-            if ( _pRoof.RoofType == RoofType.HIP && hipEnd != -1 )
+            if ( _pRoof.RoofType == RoofType.Hip && hipEnd != -1 )
             {
-                Property height = new Property(PropID.WALLHEIGHT, _isMetric);
+                Property height = new Property(PropID.WallHeight, _isMetric);
 
-                _pRoof.GetProperty(PropID.WALLHEIGHT, height);
+                _pRoof.GetProperty(PropID.WallHeight, height);
 
                 double floorElevation = _pRoof.GetLevel().FloorElev + (double)height.Value;
                 double gableHeight = _pRoof.GetHipEndGableHeight(Roof2.Side.BACK);
@@ -863,7 +863,7 @@ namespace Sketch.Busi
 
                     // The wall and face plane intersection is extended 152400 both ways, so it
                     // covers any face side lying on it.
-                    LineSeg intersectLine = LineSeg.CreateExtended( planeOrigin, planeOrigin + planeNormal, 152400, LineSeg.ExtendDirection.BOTH );
+                    LineSeg intersectLine = LineSeg.CreateExtended( planeOrigin, planeOrigin + planeNormal, 152400, LineSeg.ExtendDirection.Both );
 
                     List<Roof2.SubFace> sharedSubfaces = pFace.GetSharedSubfaces();
                     for ( int k = 0; k < sharedSubfaces.Count; k++ )
@@ -1044,7 +1044,7 @@ namespace Sketch.Busi
             }
         }
 
-        void AddJoist(SktID roofID, LineSeg joist, int type, JoistID joistID = JoistID.NONE)
+        void AddJoist(SktID roofID, LineSeg joist, int type, JoistID joistID = JoistID.None)
         {
             PointD upVec = new PointD(0, 0, 1);
             RoofJoist rlInfo = new RoofJoist(roofID, joistID, joist, upVec, (uint)type);
@@ -1067,7 +1067,7 @@ namespace Sketch.Busi
             RoofType roofType = _pRoof.RoofType;
 
             // aligns and appends extra joist to fill framing
-            if ( hipEnd == -1 && ( roofType == RoofType.SHED || roofType == RoofType.GABLE || roofType == RoofType.HIP ) )
+            if ( hipEnd == -1 && ( roofType == RoofType.Shed || roofType == RoofType.Gable || roofType == RoofType.Hip ) )
             {
                 // check if we need to do anything (is the ridge cleanly divisible by the framing spacing)
                 if ( (Math.Abs(Math.IEEERemainder(_pRoof.RidgeLines.Count > 0 ? _pRoof.RidgeLines[0].Edge.GetLengthXY() : 0, _centers)) < 1) == false )
@@ -1081,7 +1081,7 @@ namespace Sketch.Busi
                     PointD vector = _pRoof.Orientation.RotateXY90();
                     PointD pt1 = pt0 + vector * 1524.0;
 
-                    LineSeg intersectLine = LineSeg.CreateExtended(pt0, pt1, 152400, LineSeg.ExtendDirection.BOTH);
+                    LineSeg intersectLine = LineSeg.CreateExtended(pt0, pt1, 152400, LineSeg.ExtendDirection.Both);
 
                     GenerateJoists(pFace, intersectLine);
                 }
@@ -1114,7 +1114,7 @@ namespace Sketch.Busi
                     StdRoof2 pSharedRoof = (StdRoof2)subFaceList[j]._pRoof;
                     RoofType sharedRoofType = pSharedRoof.RoofType;
 
-                    if ( sharedRoofType == RoofType.SHED || sharedRoofType == RoofType.GABLE || sharedRoofType == RoofType.HIP )
+                    if ( sharedRoofType == RoofType.Shed || sharedRoofType == RoofType.Gable || sharedRoofType == RoofType.Hip )
                         return pSharedRoof;
                 }
             }
@@ -1519,7 +1519,7 @@ namespace Sketch.Busi
                 {
                     Polygon region = joistPiece.poly;
                     LineSeg newSegment = new LineSeg(region.P0, region.P1);
-                    RoofJoist newJoist = new RoofJoist(roofJoist.RoofID, JoistID.NONE, newSegment, roofJoist.UpVec, roofJoist.TypeFlags);
+                    RoofJoist newJoist = new RoofJoist(roofJoist.RoofID, JoistID.None, newSegment, roofJoist.UpVec, roofJoist.TypeFlags);
                     _joists.Add(newJoist);
                 }
             }
@@ -1561,7 +1561,7 @@ namespace Sketch.Busi
 
         void CalcCollarTies(StdRoof2 pRoof)
         {
-            CalcCollarTies( pRoof.ID, pRoof.Name, pRoof.CollarTieMatID, pRoof.CollarTiePosition, JoistID.NONE );
+            CalcCollarTies( pRoof.ID, pRoof.Name, pRoof.CollarTieMatID, pRoof.CollarTiePosition, JoistID.None );
         }
 
         void CalcCollarTies(SktID roofID, string roofName, string roofCollarTieMatID, CollarTiePosition collarTiePosition, JoistID joistID)
@@ -1860,7 +1860,7 @@ namespace Sketch.Busi
 
         public void RemovedGeneratedItems(Level pLevel)
         {
-            RemovedGeneratedItems(pLevel, SktID.NONE);
+            RemovedGeneratedItems(pLevel, SktID.None);
         }
 
         public void RemovedGeneratedItems(Level pLevel, SktID objID)
@@ -1922,7 +1922,7 @@ namespace Sketch.Busi
                 RoofWireFrameGroup roomGroup = rwFrame.Parent as RoofWireFrameGroup;
                 // Groups that are missing, joist-framed or unframed are skipped. Any other framing
                 // type goes on.
-                if ( (roomGroup == null) || (roomGroup.RoofFramingType == RoofConstruction.JOIST) || (roomGroup.RoofFramingType == RoofConstruction.NONE) )
+                if ( (roomGroup == null) || (roomGroup.RoofFramingType == RoofConstruction.JOIST) || (roomGroup.RoofFramingType == RoofConstruction.RFT_NONE) )
                     continue;
 
                 RoofTopo_RoofWireFrame roofTopo = new RoofTopo_RoofWireFrame( rwFrame );
@@ -2005,7 +2005,7 @@ namespace Sketch.Busi
             _materials = new TakeOffItemCollection();
         }
 
-        protected JoistID _nextJoistID = JoistID.FIRST;
+        protected JoistID _nextJoistID = JoistID.First;
         private JoistID NextJoistID()
         {
             return _nextJoistID++;
@@ -2014,7 +2014,7 @@ namespace Sketch.Busi
         protected void InitJoistInfo()
         {
             _joistInfo = new Dictionary<JoistID, JoistInfo>();
-            _nextJoistID = JoistID.FIRST;
+            _nextJoistID = JoistID.First;
         }
 
         protected JoistID AddJoistInfo( JoistInfo.Source srcType, RoofTopo.TopoID topoID )
@@ -2022,7 +2022,7 @@ namespace Sketch.Busi
             // Without initialized info the joist gets NONE, and its labour falls back to zero
             // slope.
             if ( _joistInfo == null )
-                return JoistID.NONE;
+                return JoistID.None;
 
             JoistInfo jTopoInfo = new JoistInfo( srcType, topoID );
             JoistID jID = NextJoistID();
@@ -2052,8 +2052,8 @@ namespace Sketch.Busi
             CreateFramingItems( roofTopo.RoofID );
 
             // Collar ties.
-            if ( stickOpts.CollarTiePosition != CollarTiePosition.NONE )
-                CalcCollarTies( stickOpts.RoofId, stickOpts.RoofName, stickOpts.MatIdCollarTie, stickOpts.CollarTiePosition, JoistID.NONE );
+            if ( stickOpts.CollarTiePosition != CollarTiePosition.None )
+                CalcCollarTies( stickOpts.RoofId, stickOpts.RoofName, stickOpts.MatIdCollarTie, stickOpts.CollarTiePosition, JoistID.None );
 
             // Sheathing.
             GenerateSheathing( roofTopo, stickOpts );
@@ -2714,7 +2714,7 @@ namespace Sketch.Busi
             JoistInfo joistInfo;
             // Joists with no ID or unknown info fall back to slope 0, which yields no bevel or
             // plumb-cut labour.
-            if ( joistID != JoistID.NONE && _joistInfo.TryGetValue( joistID, out joistInfo ) )
+            if ( joistID != JoistID.None && _joistInfo.TryGetValue( joistID, out joistInfo ) )
             {
                 FaceFrameInfo ffInfo;
                 switch ( joistInfo.sourceType )

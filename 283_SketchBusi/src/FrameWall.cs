@@ -99,8 +99,8 @@ namespace Sketch.Busi
                 // framed keep their items, and the remaining walls are skipped.
                 for (int side = 0; side < 2; side++)
                 {
-                    if (_pWall.IsA(TypeID.WALL) && IDMethods.IsValid(_pWall.GetRoomID(side)) && _pWall.GetRoom(side) == null
-                        || _pWall.IsA(TypeID.ROOFWALL) && _pWall.GetGroup(side) == null)
+                    if (_pWall.IsA(TypeID.Wall) && IDMethods.IsValid(_pWall.GetRoomID(side)) && _pWall.GetRoom(side) == null
+                        || _pWall.IsA(TypeID.RoofWall) && _pWall.GetGroup(side) == null)
                     {
                         noWall = true;
                         break;
@@ -116,7 +116,7 @@ namespace Sketch.Busi
                 _hasMissingUpperSection = false;
                 _pWopUpperSection = null;
                 CheckMissingUpperSection();
-                _isRoofWall = _pWall.IsA(TypeID.ROOFWALL);
+                _isRoofWall = _pWall.IsA(TypeID.RoofWall);
                 // A wall that is missing from top to bottom gets no framing at all. A wall that is
                 // only partly missing still goes on to frame its remaining sections.
                 if (!_isRoofWall && _pWall.IsMissing() && _pWall.IsMissingTopToBottom())
@@ -135,7 +135,7 @@ namespace Sketch.Busi
                 SktID pWallID = _pWall.ID;
                 string pWallName = _pWall.Name;
 
-                if (_pWall.WallConstruction == WallConstructionID.MetalStud)
+                if (_pWall.WallConstruction == WallConstructionID.WC_METAL_STUD)
                 {
                     _studItem = _iHost.LoadDDItemFromPersistName("SKDDMS", _pWall.MetalStudSize, (long)pWallID, pWallName);
                     _lumberItem = _iHost.LoadDDItemFromPersistName("SKDDMSHT", _pWall.HeadTrack, (long)pWallID, pWallName);
@@ -237,7 +237,7 @@ namespace Sketch.Busi
                     }
                     else
                     {
-                        double floor = (_pWall.WallConstruction == WallConstructionID.MetalStud) ? 0 : studDepth;
+                        double floor = (_pWall.WallConstruction == WallConstructionID.WC_METAL_STUD) ? 0 : studDepth;
                         minZlo = minZlo.SetZ(minFloorElev + floor);
                     }
                 }
@@ -259,7 +259,7 @@ namespace Sketch.Busi
                     FrameRoofWalls(studDepth);
                     FrameOpenings(studDepth);
                 }
-                else if (_pWall.IsA(TypeID.STAIRCASEWALL) && (_pWall as StaircaseWall).WallType == StaircaseWallType.CLOSED)
+                else if (_pWall.IsA(TypeID.StaircaseWall) && (_pWall as StaircaseWall).WallType == StaircaseWallType.CLOSED)
                 {
                     if (_pWall.IsArcedWall)
                     {
@@ -273,7 +273,7 @@ namespace Sketch.Busi
                         FrameOpenings(studDepth);
                     }
                 }
-                else if (_pWall.IsA(TypeID.STAIRCASEWALL) && (_pWall as StaircaseWall).WallType == StaircaseWallType.PARTIALLY_MISSING)
+                else if (_pWall.IsA(TypeID.StaircaseWall) && (_pWall as StaircaseWall).WallType == StaircaseWallType.PARTIALLY_MISSING)
                 {
                     FrameStaircasePartialMissingWalls(studDepth);
                     FrameOpenings(studDepth);
@@ -297,7 +297,7 @@ namespace Sketch.Busi
                     {
                         // The labour item is chosen by stud spacing and by whether the wall is
                         // bearing. Metal stud walls use their own spacing setting.
-                        FramingCenterID centerID = _pWall.WallConstruction == WallConstructionID.MetalStud ? _pWall.MetalStudCenter : _pWall.StudCenter;
+                        FramingCenterID centerID = _pWall.WallConstruction == WallConstructionID.WC_METAL_STUD ? _pWall.MetalStudCenter : _pWall.StudCenter;
                         SKDDItem additionalLaborItem = studsItem.GetAdditionalLaborItem(SKDDTags.GetLaborTag(studsItem.TagName), FramingItem.FRMC_GetInSKU(centerID, _isMetric), _pWall.Bearing);
                         SKDDItem arcLaborItem = studsItem.GetAdditionalLaborItem("SKDDWS_ARC_LBR", 0, false);
                         if (additionalLaborItem != null)
@@ -407,7 +407,7 @@ namespace Sketch.Busi
             get
             {
                 var od = _pWall as Wall;
-                 return od != null && od.TopPlates == TopPlateID.Double && od.WallConstruction != WallConstructionID.MetalStud;
+                 return od != null && od.TopPlates == TopPlateID.Double && od.WallConstruction != WallConstructionID.WC_METAL_STUD;
             }
         }
 
@@ -429,7 +429,7 @@ namespace Sketch.Busi
                 // A window, or any opening that does not reach the bottom of the wall, is framed
                 // like a window: trimmers and a sill are added on top of the door framing. Only
                 // openings that reach the floor are framed as doors.
-                if (wo.OpeningType == WOPTypeID.Window || !wo.GetGoesToBottomOfWall(_pWall, true))
+                if (wo.OpeningType == WOPTypeID.SKT_WOP_WINDOW || !wo.GetGoesToBottomOfWall(_pWall, true))
                 {
                     //windows are specified by top and bottom points not left and right points
                     //frameDoor frames to the bottom of the opening
@@ -833,7 +833,7 @@ namespace Sketch.Busi
 
                 //We need to extend beyond windows in case they overlap to draw trimmers
 
-                if (pOpening.OpeningType == WOPTypeID.Window && _pWall.TrimmerStyle == FrameWallTrimmerStyleID.OneStud)
+                if (pOpening.OpeningType == WOPTypeID.SKT_WOP_WINDOW && _pWall.TrimmerStyle == FrameWallTrimmerStyleID.OneStud)
                 {
                     // The header is lengthened beyond the opening so that it bears on the
                     // trimmers. One-stud windows add one stud depth and all other openings add
@@ -889,7 +889,7 @@ namespace Sketch.Busi
                 LineSeg orgh1 = doorLine.SetZs(wopBC.Hi.Z);
                 LineSeg sillPlateLine = orgh1.Translate(vec);
 
-                if (pOpening.OpeningType == WOPTypeID.Window && _pWall.TrimmerStyle == FrameWallTrimmerStyleID.OneStud)
+                if (pOpening.OpeningType == WOPTypeID.SKT_WOP_WINDOW && _pWall.TrimmerStyle == FrameWallTrimmerStyleID.OneStud)
                 {
                     sillPlateLine = sillPlateLine.Extend(studDepth, LineSeg.ExtendDirection.END);
                 }
@@ -974,7 +974,7 @@ namespace Sketch.Busi
                 poly.Transform(toTwoSpace);
             }
                 
-            double floor = (_pWall.WallConstruction == WallConstructionID.MetalStud) ? 0 : studDepth;
+            double floor = (_pWall.WallConstruction == WallConstructionID.WC_METAL_STUD) ? 0 : studDepth;
 
             if (findMin)
             {
@@ -1158,12 +1158,12 @@ namespace Sketch.Busi
             LineSeg top = new LineSeg(endPt0, endPt1);
             
             double wallLength = top.GetLengthXY();
-            double studCenter = FramingItem.FRMC_GetInSKU(_pWall.WallConstruction == WallConstructionID.MetalStud ? _pWall.MetalStudCenter : _pWall.StudCenter, _isMetric);
+            double studCenter = FramingItem.FRMC_GetInSKU(_pWall.WallConstruction == WallConstructionID.WC_METAL_STUD ? _pWall.MetalStudCenter : _pWall.StudCenter, _isMetric);
             // The count is rounded up. For example, 3000 length at 406.4 centres gives 8 studs,
             // starting from nextPt0.
             int studInterval = (int)Ceiling(wallLength / studCenter);
 
-            var floor = (_pWall.WallConstruction == WallConstructionID.MetalStud) ? 0 : studDepth;
+            var floor = (_pWall.WallConstruction == WallConstructionID.WC_METAL_STUD) ? 0 : studDepth;
             PointD planeFloor = new PointD(0, 0, floor);
 
             PointD step;
@@ -1553,7 +1553,7 @@ namespace Sketch.Busi
             endPt = wallLine.P0;
             nextPt = wallLine.P0;
 
-            double spacer = FramingItem.FRMC_GetInSKU(_pWall.WallConstruction == WallConstructionID.MetalStud ? _pWall.MetalStudCenter : _pWall.StudCenter, _isMetric) - 95.25;
+            double spacer = FramingItem.FRMC_GetInSKU(_pWall.WallConstruction == WallConstructionID.WC_METAL_STUD ? _pWall.MetalStudCenter : _pWall.StudCenter, _isMetric) - 95.25;
 
             END_TYPE frameEnd = ((Wall)_pWall).GetFrameEnd(end);
             switch (frameEnd)
@@ -1564,7 +1564,7 @@ namespace Sketch.Busi
                     // The top Z is read from the polygon corner at this end. Which corner that is
                     // depends on whether the wall runs the same way as the first polygon side.
                     PointD pt = (wallVector == firstLeftVector) ? _wallPoly.LastPoint : _wallPoly.P2;
-                    double floor = (_pWall.WallConstruction == WallConstructionID.MetalStud) ? 0 : studDepth;
+                    double floor = (_pWall.WallConstruction == WallConstructionID.WC_METAL_STUD) ? 0 : studDepth;
                     PointD ptUpLeft = endPt.SetZ(pt.Z - floor);
                     if (IsDoubleTopPlates)
                         ptUpLeft = ptUpLeft.AddZ(-floor);
@@ -1709,7 +1709,7 @@ namespace Sketch.Busi
                         continue;
                     }
 
-                    double floor2 = (_pWall.WallConstruction == WallConstructionID.MetalStud) ? 0 : studDepth;
+                    double floor2 = (_pWall.WallConstruction == WallConstructionID.WC_METAL_STUD) ? 0 : studDepth;
                     
                     var floor = new PointD(0, 0, -floor2);
 
@@ -2019,7 +2019,7 @@ namespace Sketch.Busi
 
         int AddTrimmer(LineSeg pLine)
         {
-            if (_pWall == null || _pWall.WallConstruction == WallConstructionID.MetalStud)
+            if (_pWall == null || _pWall.WallConstruction == WallConstructionID.WC_METAL_STUD)
             {
                 return -1;
             }
@@ -2048,7 +2048,7 @@ namespace Sketch.Busi
         int AddCripple(LineSeg pLine)
         {
 
-            if (_pWall == null || _pWall.WallConstruction == WallConstructionID.MetalStud)
+            if (_pWall == null || _pWall.WallConstruction == WallConstructionID.WC_METAL_STUD)
             {
                 return -1;
             }
@@ -2097,7 +2097,7 @@ namespace Sketch.Busi
             pItem.ObjectID = _pWall.ID;
             pItem.CenterLine = pLine;
 
-            if (_pWall.WallConstruction == WallConstructionID.MetalStud)
+            if (_pWall.WallConstruction == WallConstructionID.WC_METAL_STUD)
             {
                 pItem.Material = _floorTrackItem ?? _studItem;
             }
@@ -2188,7 +2188,7 @@ namespace Sketch.Busi
 
             foreach (WallBase wall in _walls)
             {
-                if (wall.WallConstruction == WallConstructionID.MetalStud)
+                if (wall.WallConstruction == WallConstructionID.WC_METAL_STUD)
                 {
                     continue;
                 }
@@ -2229,7 +2229,7 @@ namespace Sketch.Busi
 
             var sidePoly = _pWall.GetSurfacePoly(0);
             var otherSidePoly = _pWall.GetSurfacePoly(1);
-            bool scwall = _pWall.IsA(TypeID.STAIRCASEWALL) && (_pWall as StaircaseWall).WallType == StaircaseWallType.CLOSED;
+            bool scwall = _pWall.IsA(TypeID.StaircaseWall) && (_pWall as StaircaseWall).WallType == StaircaseWallType.CLOSED;
             if (scwall)
             {
                 sidePoly = (_pWall as StaircaseWall).GetOpenWallFramingPoly();
@@ -2305,7 +2305,7 @@ namespace Sketch.Busi
             {
                 PointD normal = sidePoly.GetSurfaceNormal();
                 var bc = sidePoly.GetBoundingCube();
-                Transform.DeprecatedGetXYTransforms(normal, ref bc, ref toXY, ref fromXY);
+                Transform.DeprecatedGetXYTransforms(normal, ref bc, out toXY, out fromXY);
 
                 sidePoly.Transform(toXY);
                 otherSidePoly.Transform(toXY);
@@ -2359,7 +2359,7 @@ namespace Sketch.Busi
             // Determine the plate position
             FramePoly.PlatePos pPos = FramePoly.PlatePos.ROOFWALL;
 
-            if (_pWall.IsA(TypeID.STAIRCASEWALL))
+            if (_pWall.IsA(TypeID.StaircaseWall))
             {
                 pPos = FramePoly.PlatePos.SCWALL;
             }
@@ -2459,7 +2459,7 @@ namespace Sketch.Busi
 
         void FrameOpenStaircaseWall(double studDepth)
         {
-            if (_pWall.IsA(TypeID.STAIRCASEWALL) && (_pWall as StaircaseWall).WallType == StaircaseWallType.CLOSED)
+            if (_pWall.IsA(TypeID.StaircaseWall) && (_pWall as StaircaseWall).WallType == StaircaseWallType.CLOSED)
             {
                 StaircaseWall pSCWall = _pWall as StaircaseWall;
                 for (int i = 0; i < 2; i++)
@@ -2581,7 +2581,7 @@ namespace Sketch.Busi
             double lengthOfArc = arcInfo.Length;
             bool concave = _pWall.IsArcConcave();
             //We get the number of intervals
-            double studCenter = FramingItem.FRMC_GetInSKU(_pWall.WallConstruction == WallConstructionID.MetalStud ? _pWall.MetalStudCenter : _pWall.StudCenter, _isMetric);
+            double studCenter = FramingItem.FRMC_GetInSKU(_pWall.WallConstruction == WallConstructionID.WC_METAL_STUD ? _pWall.MetalStudCenter : _pWall.StudCenter, _isMetric);
 
             double offset = DimDefs.WindowGridBarWidth * 0.5;
 
@@ -2644,7 +2644,7 @@ namespace Sketch.Busi
                 if (IsPeakedOrSlopedWall(i))
                 {
                     Room room = _pWall.GetRoom(i);
-                    if (!_pWall.GetZValue(room, ref pt, ref ptZ, ref found))
+                    if (!_pWall.GetZValue(room, ref pt, ref ptZ, out found))
                     {
                         return 0;
                     }
@@ -2912,12 +2912,12 @@ namespace Sketch.Busi
         {
             foreach (Wall wall in pLevel.GetWalls(true))
             {
-                if (wall.WallConstruction == WallConstructionID.Wood || wall.WallConstruction == WallConstructionID.MetalStud)
+                if (wall.WallConstruction == WallConstructionID.Wood || wall.WallConstruction == WallConstructionID.WC_METAL_STUD)
                     return true;
             }
             foreach (RoofWall roofWall in pLevel.GetRoofWalls())
             {
-                if (roofWall.WallConstruction == WallConstructionID.Wood || roofWall.WallConstruction == WallConstructionID.MetalStud)
+                if (roofWall.WallConstruction == WallConstructionID.Wood || roofWall.WallConstruction == WallConstructionID.WC_METAL_STUD)
                     return true;
             }
             return false;
@@ -2938,7 +2938,7 @@ namespace Sketch.Busi
                 {
                     continue;
                 }
-                if (!(pWall.WallConstruction == WallConstructionID.Wood || pWall.WallConstruction == WallConstructionID.MetalStud))
+                if (!(pWall.WallConstruction == WallConstructionID.Wood || pWall.WallConstruction == WallConstructionID.WC_METAL_STUD))
                 {
                     continue;
                 }
@@ -2965,7 +2965,7 @@ namespace Sketch.Busi
             }
             foreach (RoofWall roofWall in pLevel.GetRoofWalls())
             {
-                if (roofWall.WallConstruction == WallConstructionID.Wood || roofWall.WallConstruction == WallConstructionID.MetalStud)
+                if (roofWall.WallConstruction == WallConstructionID.Wood || roofWall.WallConstruction == WallConstructionID.WC_METAL_STUD)
                 {
                     _walls.Add(roofWall);
                 }
@@ -2988,7 +2988,7 @@ namespace Sketch.Busi
                     // toward the corner type.
                     bool anyClipWall = pWall.IsMissing() || pWall.IsMissingAtEnd(index0or1) ||
                                        !(pWall.WallConstruction == WallConstructionID.Wood ||
-                                         pWall.WallConstruction == WallConstructionID.MetalStud);
+                                         pWall.WallConstruction == WallConstructionID.WC_METAL_STUD);
                     if (anyClipWall)
                     {
                         pVerts.RemoveAt(i);

@@ -78,7 +78,7 @@ namespace Sketch.Busi
 								// Any layer setting other than Single counts as two layers, e.g. a
 								// face area of 12.5 with a double layer gives a quantity of 25 for
 								// both board and finish.
-								double layerCnt = pSurface.LiningLayer == LiningLayerID.Single ? 1 : 2;
+								double layerCnt = pSurface.LiningLayer == LiningLayerID.SINGLE ? 1 : 2;
 								if (ddItem != null)
 								{
 									var pTakeOffItem = new TakeOffItem(_isMetric);

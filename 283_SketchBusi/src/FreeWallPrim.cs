@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Sketch.Busi.Snapping;
+using static Sketch.Busi.Snapping;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Data.Res;
@@ -677,13 +677,13 @@ namespace Sketch.Busi
 
             // Assume failure
             ResultCodes result = ResultCodes.Invalid;
-            if (_pWall.IsA(TypeID.Wall, false) && SetupCreateRooms(_pWall) == ResultCodes.Ok)
+            if (_pWall.IsA(TypeID.Wall, false) && SetupCreateRooms(_pWall) == ResultCodes.RC_OK)
             {
                SktID breakID = RoomBreakNeeded(_pWall);
                result = CreateRooms(_doc, _pLevel, _pWall, breakID, v.ID, out _tooSmallRooms);
 
                // Do ISOTest
-               if (result == ResultCodes.DoesNotExist)
+               if (result == ResultCodes.RC_OBJ_NOT_FOUND)
                {
                   View pView = _doc.GetView("--Internal Working View--");
                   if (pView != null)
@@ -713,7 +713,7 @@ namespace Sketch.Busi
                }
             }
 
-            if (result == ResultCodes.AlreadyExists)
+            if (result == ResultCodes.RC_NAMED_OBJ_EXISTS)
             {
                _undo?.Invoke();
                return false;
@@ -928,7 +928,7 @@ namespace Sketch.Busi
          // A wall with a free end cannot close a room.
          if (pNewWall.GetVertex(0).Count == 1 || pNewWall.GetVertex(1).Count == 1) return ResultCodes.Invalid;
          if (pNewWall.IsA(TypeID.BarrierWall)) return ResultCodes.Invalid;
-         return ResultCodes.Ok;
+         return ResultCodes.RC_OK;
       }
 
       public bool IsPointInsideDeck_Old(Sketch.Sys.PointD pt)
@@ -1158,7 +1158,7 @@ namespace Sketch.Busi
             LevelVertex pVert = level.GetByID<LevelVertex>(vertID);
             // A missing vertex or wall at any step is reported as AlreadyExists, which callers
             // treat as failure and undo.
-            if (pVert == null) { return ResultCodes.AlreadyExists; }
+            if (pVert == null) { return ResultCodes.RC_NAMED_OBJ_EXISTS; }
 
             // Start the polygon
             SktID wallID;
@@ -1194,7 +1194,7 @@ namespace Sketch.Busi
 
 
             Wall pWall = level.GetByID<Wall>(wallID);
-            if (pWall == null) { return ResultCodes.AlreadyExists; }
+            if (pWall == null) { return ResultCodes.RC_NAMED_OBJ_EXISTS; }
 
             int roomEnd = pWall.GetSideFromEnd(vertID, checkSide0);
             int vertEnd = pWall.GetOtherEnd(vertID);
@@ -1210,7 +1210,7 @@ namespace Sketch.Busi
             if (bUseOldRoomForD0)
             {
                pRoomOrig = level.GetByID<Room>(roomID);
-               if (pRoomOrig == null) { return ResultCodes.AlreadyExists; }
+               if (pRoomOrig == null) { return ResultCodes.RC_NAMED_OBJ_EXISTS; }
                firstPoly = pRoomOrig.InteriorPolygon;
 
                // Put all the wallids into the list
@@ -1225,7 +1225,7 @@ namespace Sketch.Busi
                {
                   exists = true;
                   Room pRoomForCopy = level.GetByID<Room>(roomID);
-                  if (pRoomForCopy == null) { return ResultCodes.AlreadyExists; }
+                  if (pRoomForCopy == null) { return ResultCodes.RC_NAMED_OBJ_EXISTS; }
                   // A copy with new IDs is made, so the existing room is left unchanged while the
                   // new one is tried.
                   pRoomOrig = pRoomForCopy.CloneWithNewIDs<Room>(null);
@@ -1367,9 +1367,9 @@ namespace Sketch.Busi
                }
                
                // WallID set in the line above
-               if (!wallID.IsValid()) { return ResultCodes.AlreadyExists; }
+               if (!wallID.IsValid()) { return ResultCodes.RC_NAMED_OBJ_EXISTS; }
                pWall = level.GetByID<Wall>(wallID);
-               if (pWall == null) { return ResultCodes.AlreadyExists; }
+               if (pWall == null) { return ResultCodes.RC_NAMED_OBJ_EXISTS; }
                roomEnd = pWall.GetSideFromEnd(vertID, checkSide0);
                vertEnd = pWall.GetOtherEnd(vertID);
                vertID = pWall.GetVertexID(vertEnd);
@@ -1378,7 +1378,7 @@ namespace Sketch.Busi
                if (wallID == endWallID && roomEnd == endSide) { closedLoop = true; break; } // went in full circle
             } while (poly.Count <= 10000);
 
-            if (!closedLoop) { return ResultCodes.AlreadyExists; }
+            if (!closedLoop) { return ResultCodes.RC_NAMED_OBJ_EXISTS; }
 
             // Check if the new room can be successfully created
             poly.CoalesceColinearSides();
@@ -1392,7 +1392,7 @@ namespace Sketch.Busi
             if (bUseOldRoomForD0 && firstPoly.IsPolyInsidePoly(poly, 0.001, true))
             {
                // In that case, we end up trying to add a room that's not different from what there was before
-               return ResultCodes.AlreadyExists;
+               return ResultCodes.RC_NAMED_OBJ_EXISTS;
             }
 
             // Do this here before further validation takes place for ISOValidation
@@ -1409,7 +1409,7 @@ namespace Sketch.Busi
             // of trying the other side.
             if (!addRoomValid && exists)
             {
-               return ResultCodes.AlreadyExists;
+               return ResultCodes.RC_NAMED_OBJ_EXISTS;
             }
 
             // Changes to IsoTest described below
@@ -1467,7 +1467,7 @@ namespace Sketch.Busi
          // passes.
          if (GetAdjacentWallIDActive && (long)roomID > 0L && !pNewWall.ContainsRoomID(roomID))
          {
-            return ResultCodes.AlreadyExists;
+            return ResultCodes.RC_NAMED_OBJ_EXISTS;
          }
 
          if (!retFlag)
@@ -1477,7 +1477,7 @@ namespace Sketch.Busi
          }
 
          // DoesNotExist is the success result and means at least one new room was added.
-         return ResultCodes.DoesNotExist;
+         return ResultCodes.RC_OBJ_NOT_FOUND;
       }
 
       static bool AddRoom(Document validationDoc, Level level, Room pRoom, bool deleteRoom, bool ccw, bool reportValidationFailures)
@@ -2736,13 +2736,13 @@ namespace Sketch.Busi
             // Bail with failure result
             CreatedRoom = false;
             result = ResultCodes.Invalid;
-            if (_pWall.IsA(TypeID.Wall, false) && SetupCreateRooms(_pWall) == ResultCodes.Ok)
+            if (_pWall.IsA(TypeID.Wall, false) && SetupCreateRooms(_pWall) == ResultCodes.RC_OK)
             {
                SktID breakID = RoomBreakNeeded(_pWall);
                result = CreateRooms(_doc, _pLevel, _pWall, breakID, v.ID, out _tooSmallRooms);
 
                // Do ISOTest
-               if (result != ResultCodes.AlreadyExists && result != ResultCodes.Invalid)
+               if (result != ResultCodes.RC_NAMED_OBJ_EXISTS && result != ResultCodes.Invalid)
                {
                   View pView = _doc.GetView("--Internal Working View--");
                   if (pView != null)
@@ -2765,7 +2765,7 @@ namespace Sketch.Busi
                }
             }
 
-            if (result == ResultCodes.AlreadyExists)
+            if (result == ResultCodes.RC_NAMED_OBJ_EXISTS)
             {
                _undo?.Invoke();
                return false;
@@ -2786,7 +2786,7 @@ namespace Sketch.Busi
             // The setter ignores this when an ID is already stored; closing a room clears it
             // below.
             AutoCompleteVertID = _startVertID;
-            if (result == ResultCodes.DoesNotExist)
+            if (result == ResultCodes.RC_OBJ_NOT_FOUND)
             {
                CreatedRoom = true;
                AutoCompleteVertID = default(SktID);

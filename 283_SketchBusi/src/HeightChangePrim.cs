@@ -37,7 +37,7 @@ namespace Sketch.Busi
 		#endregion
 		
 		#region constructor
-		public HeightChangePrim( Document pDoc, Base obj ) : base (SKT_EP_TYPE.PT_HEIGHTCHANGE, pDoc)
+		public HeightChangePrim( Document pDoc, Base obj ) : base (SKT_EP_TYPE.SKT_EPT_HEIGHT_CHANGE, pDoc)
 		{
 			MoveObject = obj; //should be a ref to a sector..  
 
@@ -48,12 +48,12 @@ namespace Sketch.Busi
 			else if ( MoveObject.IsA( TypeID.CROOFID, false ) ) MoveObjectType = TypeID.CROOFID;
 			else if ( MoveObject.IsA( TypeID.SCALEID, false ) ) MoveObjectType = TypeID.SCALEID;
 			else if ( MoveObject.IsA( TypeID.WFRAMEID, false ) ) MoveObjectType = TypeID.WFRAMEID;
-			else if ( MoveObject.IsA(  TypeID.REFLINEID, false ) ) 
+			else if ( MoveObject.IsA(  TypeID.RefLine, false ) ) 
 			{
 				// Only sectors marked as reference objects can be moved; other sectors leave
 				// IsValid false.
 				if(! ( (Sector)(MoveObject) ).IsRefObject ){ IsValid = false; return;}
-				MoveObjectType = TypeID.REFLINEID;
+				MoveObjectType = TypeID.RefLine;
 			}
 
 			// Types not handled above fall through with MoveObjectType at its default, and the
@@ -78,7 +78,7 @@ namespace Sketch.Busi
 					InitalHeight = GetHeight();
 					break;
 					
-				case TypeID.REFLINEID:
+				case TypeID.RefLine:
 					BaseHeightProperty = new Property( PropID.PT_BASEHEIGHT, _doc.GetIsMetric() );
 					MoveObject.GetProperty(PropID.PT_BASEHEIGHT, BaseHeightProperty); 
 					InitalHeight = GetHeight();
@@ -129,7 +129,7 @@ namespace Sketch.Busi
 			InitalPoint = point;
 			CeilingHeight = 0;
 
-			if( MoveObjectType == TypeID.REFLINEID || 
+			if( MoveObjectType == TypeID.RefLine || 
 				MoveObjectType == TypeID.CROOFID || 
 				MoveObjectType == TypeID.FRMROOFID || 
 				MoveObjectType == TypeID.SCALEID )
@@ -160,7 +160,7 @@ namespace Sketch.Busi
 
 				case TypeID.CROOFID:
 				case TypeID.FRMROOFID:
-				case TypeID.REFLINEID:
+				case TypeID.RefLine:
 				case TypeID.SCALEID:
 					// Scale, reference-line and C-roof objects measure only if they are also frame
 					// roofs; otherwise the method returns early without StandardInit.
@@ -246,7 +246,7 @@ namespace Sketch.Busi
 					}
 					break;
 
-				case TypeID.REFLINEID:
+				case TypeID.RefLine:
 				{
 					UpdateType ut2 = 0;
 					// Reference lines take an absolute base height and no snapping or sign flip.

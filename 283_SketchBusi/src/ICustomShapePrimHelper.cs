@@ -1,7 +1,6 @@
 using Sketch.Sys;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
-using Sketch.Utils.Extras;
 
 namespace Sketch.Busi
 {

@@ -21,7 +21,7 @@ namespace Sketch.Busi {
     private PlaneEq _refLineFaceEquation;
     private bool _lastDragValid;
 
-    public InitDoodad( Document doc ) : base( SKT_EP_TYPE.INIT_DOODAD, doc ) {
+    public InitDoodad( Document doc ) : base( SKT_EP_TYPE.SKT_EPT_INIT_DOODAD, doc ) {
       _lastDragValid = true;
       _snapLines = new LineSegs();
     }
@@ -82,7 +82,7 @@ namespace Sketch.Busi {
         _pTempObj.SetControlPoint( 0, pt );
         _pTempObj.SetControlPoint( 1, pt );
 
-        if( _pTempObj.IsA( TypeID.REFLINEGEOM ) ) {
+        if( _pTempObj.IsA( TypeID.RefLineGeom ) ) {
           RefLineGeom refLineGeom = ( RefLineGeom )_pTempObj;
           SktIDs findRoof = new SktIDs();
           SktIDs findRoofWire = new SktIDs();
@@ -165,7 +165,7 @@ namespace Sketch.Busi {
 
       // A reference line under a floor, roof or roof wireframe group follows the stored face
       // plane. Anything else stays at the flat working elevation.
-      if( _pTempObj.Parent.IsA( TypeID.REFLINE ) && ( _pTempObj.Parent.Parent.IsA( TypeID.FLOOR ) || _pTempObj.Parent.Parent.IsA( TypeID.ROOF ) || _pTempObj.Parent.Parent.IsA( TypeID.ROOFWIREFRAMEGROUP2 ) ) ) {
+      if( _pTempObj.Parent.IsA( TypeID.RefLine ) && ( _pTempObj.Parent.Parent.IsA( TypeID.FLOOR ) || _pTempObj.Parent.Parent.IsA( TypeID.ROOF ) || _pTempObj.Parent.Parent.IsA( TypeID.ROOFWIREFRAMEGROUP2 ) ) ) {
         pt = pt.ProjectZToPlane( ref _refLineFaceEquation );
 
       } else {
@@ -219,7 +219,7 @@ namespace Sketch.Busi {
             return;
           }
         }
-      } else if( doNotTest || this._pTempObj.Validate().Code == ResultCodes.SUCCESS ) {
+      } else if( doNotTest || this._pTempObj.Validate().Code == ResultCodes.RC_OK ) {
         this.ApplyChanges( _pTempObj, pt );
         _tempObjValid = true;
         _lastDragValid = true;
@@ -329,7 +329,7 @@ namespace Sketch.Busi {
 
       this.Cleanup();
       Base tempObj = _doc.Manager.CreateTempObject<Base>( objType );
-      if( Base.IsTypeDerivedFrom( objType, TypeID.ANNOFREEFORM ) ) {
+      if( Base.IsTypeDerivedFrom( objType, TypeID.AnnoFreeForm ) ) {
         _pTempObj = ( EditableDoodad )tempObj;
 
         // set line type if necessary...
@@ -343,7 +343,7 @@ namespace Sketch.Busi {
             ( ( AnnoLineNew )_pTempObj ).SetLineData( lineType, capType );
           }
         }
-      } else if( objType == TypeID.REFLINE ) {
+      } else if( objType == TypeID.RefLine ) {
         // For a reference line, the editable object is its geometry. The RefLine itself becomes
         // its parent.
         _pTempObj = ( ( RefLine )tempObj ).GetLine();
@@ -359,11 +359,11 @@ namespace Sketch.Busi {
       tempObj.MoveUnder( pParentTemp );
 
       _pLevel = pParent.GetLevel();
-      if( pParent.IsA( TypeID.LEVEL ) ) {
+      if( pParent.IsA( TypeID.Level ) ) {
         // Z is the level floor elevation, plus the room floor height for a room parent. For
         // example, an elevation of 10 and a height of 0.5 gives 10.5.
         _zValue = _pLevel.FloorElev;
-      } else if( pParent.IsA( TypeID.ROOM ) ) {
+      } else if( pParent.IsA( TypeID.Room ) ) {
         _zValue = _pLevel.FloorElev + ( ( Room )pParent ).FloorHeight;
       } else {
         // A parent that is neither a level nor a room fails. By this point, though, the temporary
@@ -388,7 +388,7 @@ namespace Sketch.Busi {
       groupName = "";
       bool filtered = false;
 
-      if( _pTempObj != null && _pTempObj.IsA( TypeID.REFLINEGEOM ) ) {
+      if( _pTempObj != null && _pTempObj.IsA( TypeID.RefLineGeom ) ) {
         RefLine par = ( ( RefLineGeom )( _pTempObj ) ).Parent as RefLine;
         if( par != null ) {
           Group group = par.GetGroup();
@@ -408,7 +408,7 @@ namespace Sketch.Busi {
     }
 
     public void InitializeFromItemDef( IItemDef2 pItemDef, string name ) {
-      if( pItemDef != null && _pTempObj.Parent.IsA( TypeID.REFLINE ) ) {
+      if( pItemDef != null && _pTempObj.Parent.IsA( TypeID.RefLine ) ) {
         ( ( RefLine )_pTempObj.Parent ).InitializeFromItemDef( pItemDef, name );
       }
     }
@@ -428,7 +428,7 @@ namespace Sketch.Busi {
       Base newTemp = _pTempObj;
       Fixup<Sketch.CoreEnumerations.SktID> fixup = new Fixup<Sketch.CoreEnumerations.SktID>();
 
-      if( _pTempObj.Parent != null && _pTempObj.Parent.IsA( TypeID.REFLINE ) ) {
+      if( _pTempObj.Parent != null && _pTempObj.Parent.IsA( TypeID.RefLine ) ) {
         RefLine refLne = ( RefLine )_pTempObj.Parent;
 
         PointD pos = _pTempObj.GetControlPoint( 0 );
@@ -436,7 +436,7 @@ namespace Sketch.Busi {
         if( pLbl != null ) {
           // The label is anchored at the first control point, justified lower-left.
           pLbl.Position = pos;
-          pLbl.SetJustify( SK_TEXT_JUSTIFY.LOWER_LEFT );
+          pLbl.SetJustify( SK_TEXT_JUSTIFY.SK_TEXT_LEFT );
         }
 
         Namespace names = new Namespace();
@@ -604,7 +604,7 @@ namespace Sketch.Busi {
       _pTempObj.GetMeasurements( _measurements, 1, false );
 
       // for a temporary refline on a floor or roofwireframegroup, or any object on a roof => mark the measurements as projected
-      if( ( _pTempObj.IsA( TypeID.REFLINEGEOM ) && ( _pTempObj.Parent.Parent.IsA( TypeID.FLOOR ) || _pTempObj.Parent.Parent.IsA( TypeID.ROOFWIREFRAMEGROUP2 ) ) ) || _pTempObj.Parent.Parent.IsA( TypeID.ROOF ) ) {
+      if( ( _pTempObj.IsA( TypeID.RefLineGeom ) && ( _pTempObj.Parent.Parent.IsA( TypeID.FLOOR ) || _pTempObj.Parent.Parent.IsA( TypeID.ROOFWIREFRAMEGROUP2 ) ) ) || _pTempObj.Parent.Parent.IsA( TypeID.ROOF ) ) {
         // The count is read once before the loop, and each measurement has its ID tagged once.
         for( int i = _measurements.Count, j = 0; j < i; j++ ) {
           _measurements[j].SetID( _measurements[j].GetID() | 0x80000000 ); // setting the high bit of the 32bit flags to signify a "projected measurement"

@@ -93,8 +93,8 @@ namespace Sketch.Busi
             if (room.CeilingType != Sketch.Sys.CeilingTypeID.WC_ON_FRAMING)
             {
                InspectionIssue issue = new InspectionIssue();
-               issue._issue    = Data.Res.RC.GetStr("SKINSPECT_INSPECTROOM_ISSUE1");
-               issue._solution = Data.Res.RC.GetStr("SKINSPECT_INSPECTROOM_SOLUTION1");
+               issue._issue    = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTROOM_ISSUE1");
+               issue._solution = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTROOM_SOLUTION1");
                issue._obj      = room.ID;
                _issues.Add(issue);
             }
@@ -102,8 +102,8 @@ namespace Sketch.Busi
          else if (Interface.Extras.SktMath.DoubleGT(area, 1000))
          {
             InspectionIssue issue = new InspectionIssue();
-            issue._issue    = Data.Res.RC.GetStr("SKINSPECT_INSPECTROOM_ISSUE2");
-            issue._solution = Data.Res.RC.GetStr("SKINSPECT_INSPECTROOM_SOLUTION2");
+            issue._issue    = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTROOM_ISSUE2");
+            issue._solution = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTROOM_SOLUTION2");
             issue._obj      = room.ID;
             _issues.Add(issue);
          }
@@ -128,7 +128,7 @@ namespace Sketch.Busi
 
                   foreach (WallOpening wallOpening in wallOpenings)
                   {
-                     if ((wallOpening.OpeningType == CoreEnumerations.WOPTypeID.WOPT_DOOR) ||
+                     if ((wallOpening.OpeningType == CoreEnumerations.WOPTypeID.SKT_WOP_DOOR) ||
                          (wallOpening.OpeningType == CoreEnumerations.WOPTypeID.WOPT_VENT))
                      {
                         // A door or vent counts as an entrance in the same way a missing wall
@@ -144,8 +144,8 @@ namespace Sketch.Busi
          if (!hasMissing)
          {
             InspectionIssue issue = new InspectionIssue();
-            issue._issue    = Data.Res.RC.GetStr("SKINSPECT_INSPECTROOM_ISSUE3");
-            issue._solution = Data.Res.RC.GetStr("SKINSPECT_INSPECTROOM_SOLUTION3");
+            issue._issue    = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTROOM_ISSUE3");
+            issue._solution = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTROOM_SOLUTION3");
             issue._obj      = room.ID;
             _issues.Add(issue);
          }
@@ -153,8 +153,8 @@ namespace Sketch.Busi
          if (hasAnyConnecting)
          {
             InspectionIssue issue = new InspectionIssue();
-            issue._issue = Data.Res.RC.GetStr("SKINSPECT_INSPECTROOM_ISSUE4");
-            issue._solution = Data.Res.RC.GetStr("SKINSPECT_INSPECTROOM_SOLUTION4");
+            issue._issue = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTROOM_ISSUE4");
+            issue._solution = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTROOM_SOLUTION4");
             issue._obj = room.ID;
             _issues.Add(issue);
          }
@@ -174,8 +174,8 @@ namespace Sketch.Busi
          if ( intAngle % 225 != 0 )
          {
             InspectionIssue issue = new InspectionIssue();
-            issue._issue    = Data.Res.RC.GetStr("SKINSPECT_INSPECTWALL_ISSUE");
-            issue._solution = Data.Res.RC.GetStr("SKINSPECT_INSPECTWALL_SOLUTION");
+            issue._issue    = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTWALL_ISSUE");
+            issue._solution = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTWALL_SOLUTION");
             issue._obj      = wall.ID;
             _issues.Add(issue);
          }
@@ -202,8 +202,8 @@ namespace Sketch.Busi
          if (b.Distance2D(a) < 508 + wall.Thickness/2)
          {
             InspectionIssue issue = new InspectionIssue();
-            issue._issue    = Data.Res.RC.GetStr("SKINSPECT_INSPECTSHORTWALL_ISSUE");
-            issue._solution = Data.Res.RC.GetStr("SKINSPECT_INSPECTSHORTWALL_SOLUTION");
+            issue._issue    = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTSHORTWALL_ISSUE");
+            issue._solution = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTSHORTWALL_SOLUTION");
             issue._obj      = wall.ID;
             _issues.Add(issue);
          }
@@ -244,24 +244,24 @@ namespace Sketch.Busi
                LineSeg w = new LineSeg(bc.TopLeftXY, bc.TopRightXY);
 
                LineSeg h = new LineSeg(bc.TopLeftXY, bc.BottomLeftXY);
-               if (wop.OpeningType == CoreEnumerations.WOPTypeID.WOPT_WINDOW)
+               if (wop.OpeningType == CoreEnumerations.WOPTypeID.SKT_WOP_WINDOW)
                {
                   if (w.GetLengthXY() > 15240 || h.GetLengthXY() > 15240)
                   {
                      InspectionIssue issue = new InspectionIssue();
-                     issue._issue = Data.Res.RC.GetStr("SKINSPECT_INSPECTWOPSIZE_ISSUE1");
-                     issue._solution = Data.Res.RC.GetStr("SKINSPECT_INSPECTWOPSIZE_SOLUTION1");
+                     issue._issue = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTWOPSIZE_ISSUE1");
+                     issue._solution = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTWOPSIZE_SOLUTION1");
                      issue._obj = wall.ID;
                      _issues.Add(issue);
                   }
                }
-               else if (wop.OpeningType == CoreEnumerations.WOPTypeID.WOPT_DOOR)
+               else if (wop.OpeningType == CoreEnumerations.WOPTypeID.SKT_WOP_DOOR)
                {
                   if (w.GetLengthXY() < 1524)
                   {
                      InspectionIssue issue = new InspectionIssue();
-                     issue._issue = Data.Res.RC.GetStr("SKINSPECT_INSPECTWOPSIZE_ISSUE2");
-                     issue._solution = Data.Res.RC.GetStr("SKINSPECT_INSPECTWOPSIZE_SOLUTION2");
+                     issue._issue = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTWOPSIZE_ISSUE2");
+                     issue._solution = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTWOPSIZE_SOLUTION2");
                      issue._obj = wall.ID;
                      _issues.Add(issue);
                   }
@@ -270,8 +270,8 @@ namespace Sketch.Busi
                      if (w.GetLengthXY() >= 12192)
                      {
                         InspectionIssue issue = new InspectionIssue();
-                        issue._issue = Data.Res.RC.GetStr("SKINSPECT_INSPECTWOPSIZE_ISSUE3");
-                        issue._solution = Data.Res.RC.GetStr("SKINSPECT_INSPECTWOPSIZE_SOLUTION3");
+                        issue._issue = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTWOPSIZE_ISSUE3");
+                        issue._solution = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTWOPSIZE_SOLUTION3");
                         issue._obj = wall.ID;
                         _issues.Add(issue);
                      }
@@ -319,8 +319,8 @@ namespace Sketch.Busi
             if (polyRes2.Count > 0)
             {
                var issue = new InspectionIssue();
-               issue._issue = Data.Res.RC.GetStr("SKINSPECT_INSPECT_WALLWOPOVERLAP_ISSUE");
-               issue._solution = Data.Res.RC.GetStr("SKINSPECT_INSPECT_WALLWOPOVERLAP_SOLUTION1");
+               issue._issue = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECT_WALLWOPOVERLAP_ISSUE");
+               issue._solution = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECT_WALLWOPOVERLAP_SOLUTION1");
                issue._obj = wall.ID;
                _issues.Add(issue);
                return;
@@ -334,8 +334,8 @@ namespace Sketch.Busi
             if (polyRes2.Count > 0)
             {
                var issue = new InspectionIssue();
-               issue._issue = Data.Res.RC.GetStr("SKINSPECT_INSPECT_WALLWOPOVERLAP_ISSUE");
-               issue._solution = Data.Res.RC.GetStr("SKINSPECT_INSPECT_WALLWOPOVERLAP_SOLUTION2");
+               issue._issue = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECT_WALLWOPOVERLAP_ISSUE");
+               issue._solution = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECT_WALLWOPOVERLAP_SOLUTION2");
                issue._obj = wall.ID;
                _issues.Add(issue);
                return;
@@ -380,8 +380,8 @@ namespace Sketch.Busi
                if (intersect.IntersectXY(wopPoly, wopPolyToCompare, polyRes, polyRes1, polyRes2))
                {
                   var issue = new InspectionIssue();
-                  issue._issue = Data.Res.RC.GetStr("SKINSPECT_INSPECT_WOPWOPOVERLAP_ISSUE");
-                  issue._solution = Data.Res.RC.GetStr("SKINSPECT_INSPECT_WOPWOPOVERLAP_SOLUTION");
+                  issue._issue = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECT_WOPWOPOVERLAP_ISSUE");
+                  issue._solution = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECT_WOPWOPOVERLAP_SOLUTION");
                   issue._obj = wall.ID;
                   _issues.Add(issue);
                   return;
@@ -422,7 +422,7 @@ namespace Sketch.Busi
             }
             if (!inspect)
             {
-               constructionType = Data.Res.RC.GetStr("SKINSPECT_FRAMING");
+               constructionType = Sketch.Data.Res.RC.GetStr("SKINSPECT_FRAMING");
             }
          }
          else if (blockSize != null &&
@@ -434,18 +434,18 @@ namespace Sketch.Busi
             }
             if (!inspect)
             {
-               constructionType = Data.Res.RC.GetStr("SKINSPECT_CMU_BLOCK_SIZE");
+               constructionType = Sketch.Data.Res.RC.GetStr("SKINSPECT_CMU_BLOCK_SIZE");
             }
          }
          if (!inspect)
          {
             InspectionIssue issue = new InspectionIssue();
-            issue._issue = Data.Res.RC.GetStr("SKINSPECT_INSPECTWALLCONSTRUCTION_ISSUE");
+            issue._issue = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTWALLCONSTRUCTION_ISSUE");
             // The construction type name fills the {0} placeholder in both the message and the
             // solution.
             issue._issue = issue._issue.Replace("{0}", constructionType);
 
-            issue._solution    = Data.Res.RC.GetStr("SKINSPECT_INSPECTWALLCONSTRUCTION_SOLUTION");
+            issue._solution    = Sketch.Data.Res.RC.GetStr("SKINSPECT_INSPECTWALLCONSTRUCTION_SOLUTION");
             issue._solution = issue._solution.Replace("{0}", constructionType);
 
             issue._obj      = wall.ID;

@@ -222,7 +222,7 @@ namespace Sketch.Busi
 				}
             }
 
-            return new Result(ResultCodes.SUCCESS, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
 		/// <summary>

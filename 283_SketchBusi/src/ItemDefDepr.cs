@@ -29,13 +29,13 @@ namespace Sketch.Busi {
         /// InitQualityAttrib.
         /// </summary>
         public static List<ItemQualityDefDepr> qualityDefs = new List<ItemQualityDefDepr> {
-            new ItemQualityDefDepr(ItemQualities.UNFINISHED, RS.ITEM_QUALITY_UNFINISHED, "--"),
-            new ItemQualityDefDepr(ItemQualities.STANDARD, RS.STANDARD, "-"),
-            new ItemQualityDefDepr(ItemQualities.AVERAGE, RS.ITEM_QUALITY_AVERAGE, ""),
+            new ItemQualityDefDepr(ItemQualities.QLTY_UNFINISHED, RS.ITEM_QUALITY_UNFINISHED, "--"),
+            new ItemQualityDefDepr(ItemQualities.QLTY_STANDARD, RS.STANDARD, "-"),
+            new ItemQualityDefDepr(ItemQualities.QLTY_AVERAGE, RS.ITEM_QUALITY_AVERAGE, ""),
             new ItemQualityDefDepr(ItemQualities.HIGH_DETAIL, RS.HIGH_DETAIL, "+"),
-            new ItemQualityDefDepr(ItemQualities.PREMIUM, RS.ITEM_QUALITY_PREMIUM, "++"),
-            new ItemQualityDefDepr(ItemQualities.DELUXE, RS.ITEM_QUALITY_DELUXE, "+++"),
-            new ItemQualityDefDepr(ItemQualities.MOBILE_HOME, RS.ITEM_QUALITY_MOBILE_HOME, "M")
+            new ItemQualityDefDepr(ItemQualities.QLTY_PREMIUM, RS.ITEM_QUALITY_PREMIUM, "++"),
+            new ItemQualityDefDepr(ItemQualities.QLTY_DELUXE, RS.ITEM_QUALITY_DELUXE, "+++"),
+            new ItemQualityDefDepr(ItemQualities.QLTY_MOBILE_HOME, RS.ITEM_QUALITY_MOBILE_HOME, "M")
         };
 
         public static List<ItemClassDefDepr> gblItemClasses = new List<ItemClassDefDepr>();
@@ -163,7 +163,7 @@ namespace Sketch.Busi {
             _iconID = 0;
             _symbolID = 0;
             _usage = SKT_ITEM_USAGE.CALC_AND_UI;
-            _attachQty = SKT_ATTACH_QTY.NONE;
+            _attachQty = SKT_ATTACH_QTY.APQTY_NONE;
             _cantAttach = false;
             _cantPaste = false;
             _showInPalette = true;
@@ -212,16 +212,16 @@ namespace Sketch.Busi {
 
         public void ConvertStrToActDef(ref string actStr, List<ActivityDefDepr> actDefs) {
             if (actStr.Equals(SktActivity.REMOVE)) {
-                actStr = GetStandardActivityUIName((int)SKT_ACTIVITY_ID.REMOVE);
+                actStr = GetStandardActivityUIName((int)SKT_ACTIVITY_ID.ACT_REMOVE);
             } else if (actStr.Equals(SktActivity.REPLACE)) {
-                actStr = GetStandardActivityUIName((int)SKT_ACTIVITY_ID.REPLACE);
+                actStr = GetStandardActivityUIName((int)SKT_ACTIVITY_ID.ACT_REPLACE);
             } else if (actStr.Equals(RC.GetStr("R"))) {
-                actStr = GetStandardActivityUIName((int)SKT_ACTIVITY_ID.RESET);
+                actStr = GetStandardActivityUIName((int)SKT_ACTIVITY_ID.ACT_RESET);
             } else if (actStr.Equals(SktActivity.REMOVE_REPLACE)) {
                 // A combined remove-and-replace code becomes both names joined together, so the
                 // substring test below matches both activities.
-                actStr = GetStandardActivityUIName((int)SKT_ACTIVITY_ID.REMOVE) +
-                         GetStandardActivityUIName((int)SKT_ACTIVITY_ID.REPLACE);
+                actStr = GetStandardActivityUIName((int)SKT_ACTIVITY_ID.ACT_REMOVE) +
+                         GetStandardActivityUIName((int)SKT_ACTIVITY_ID.ACT_REPLACE);
             }
 
             actDefs.Clear();
@@ -246,15 +246,15 @@ namespace Sketch.Busi {
             // Only the four legacy codes are recognised. Any other string adds nothing to
             // actUINames.
             if (actStr.Equals(SktActivity.REMOVE)) {
-                actUINames.Add(GetStandardActivityUIName((int)SKT_ACTIVITY_ID.REMOVE));
+                actUINames.Add(GetStandardActivityUIName((int)SKT_ACTIVITY_ID.ACT_REMOVE));
             } else if (actStr.Equals(SktActivity.REPLACE)) {
-                actUINames.Add(GetStandardActivityUIName((int)SKT_ACTIVITY_ID.REPLACE));
+                actUINames.Add(GetStandardActivityUIName((int)SKT_ACTIVITY_ID.ACT_REPLACE));
             } else if (actStr.Equals(RC.GetStr("R"))) {
                 actUINames.Add(
-                    GetStandardActivityUIName((int)SKT_ACTIVITY_ID.RESET));
+                    GetStandardActivityUIName((int)SKT_ACTIVITY_ID.ACT_RESET));
             } else if (actStr.Equals(SktActivity.REMOVE_REPLACE)) {
-                actUINames.Add(GetStandardActivityUIName((int)SKT_ACTIVITY_ID.REMOVE));
-                actUINames.Add(GetStandardActivityUIName((int)SKT_ACTIVITY_ID.REPLACE));
+                actUINames.Add(GetStandardActivityUIName((int)SKT_ACTIVITY_ID.ACT_REMOVE));
+                actUINames.Add(GetStandardActivityUIName((int)SKT_ACTIVITY_ID.ACT_REPLACE));
             }
         }
 
@@ -333,25 +333,25 @@ namespace Sketch.Busi {
             // NONE gives null, and an ID that is not listed gives an empty string. Callers may
             // need to handle both cases differently.
             switch (actID) {
-                case (int)SKT_ACTIVITY_ID.NONE: {
+                case (int)SKT_ACTIVITY_ID.ACT_NONE: {
                     return null;
                 }
-                case (int)SKT_ACTIVITY_ID.REMOVE: {
+                case (int)SKT_ACTIVITY_ID.ACT_REMOVE: {
                     return RC.GetStr("ACTIVITY_UI_NAME_REMOVE");
                 }
-                case (int)SKT_ACTIVITY_ID.REPLACE: {
+                case (int)SKT_ACTIVITY_ID.ACT_REPLACE: {
                     return RC.GetStr("ACTIVITY_UI_NAME_REPLACE");
                 }
-                case (int)SKT_ACTIVITY_ID.RESET: {
+                case (int)SKT_ACTIVITY_ID.ACT_RESET: {
                     return RC.GetStr("ACTIVITY_UI_NAME_RESET");
                 }
-                case (int)SKT_ACTIVITY_ID.PURCHASE: {
+                case (int)SKT_ACTIVITY_ID.ACT_PURCHASE: {
                     return RC.GetStr("ACTIVITY_UI_NAME_PURCHASE");
                 }
-                case (int)SKT_ACTIVITY_ID.INSTALL: {
+                case (int)SKT_ACTIVITY_ID.ACT_INSTALL: {
                     return RC.GetStr("ACTIVITY_UI_NAME_INSTALL");
                 }
-                case (int)SKT_ACTIVITY_ID.FINISH: {
+                case (int)SKT_ACTIVITY_ID.ACT_FINISH: {
                     return RC.GetStr("FINISH");
                 }
                 case (int)SKT_ACTIVITY_ID.CLEANUP: {
@@ -393,7 +393,7 @@ namespace Sketch.Busi {
 
             qualityAttribDef.persistName = "Quality";
             qualityAttribDef.uiName = "Quality";
-            qualityAttribDef.type = (int)SKT_ATTRIB_TYPE.QUALITY;
+            qualityAttribDef.type = (int)SKT_ATTRIB_TYPE.ATTRIB_QUALITY;
             qualityAttribDef.isFeature = true;
             qualityAttribDef.isUserProperty = false;
 
@@ -425,7 +425,7 @@ namespace Sketch.Busi {
 
             measurementAttribDef.persistName = "Measurement";
             measurementAttribDef.uiName = "Measurement";
-            measurementAttribDef.type = (int)SKT_ATTRIB_TYPE.MEASUREMENT;
+            measurementAttribDef.type = (int)SKT_ATTRIB_TYPE.ATTRIB_MEASUREMENT;
             measurementAttribDef.isFeature = true;
             measurementAttribDef.isUserProperty = true;
             measurementAttribDef.minRange = -1;
@@ -769,9 +769,9 @@ namespace Sketch.Busi {
             if (0 == String.Compare(valueType, "bool", StringComparison.CurrentCultureIgnoreCase)) {
                 attribDef.type = (int)SKT_ATTRIB_TYPE.BOOL;
             } else if (0 == String.Compare(valueType, "option", StringComparison.CurrentCultureIgnoreCase)) {
-                attribDef.type = (int)SKT_ATTRIB_TYPE.OPTION;
+                attribDef.type = (int)SKT_ATTRIB_TYPE.ATTRIB_OPTION;
             } else if (0 == String.Compare(valueType, "measurement", StringComparison.CurrentCultureIgnoreCase)) {
-                attribDef.type = (int)SKT_ATTRIB_TYPE.MEASUREMENT;
+                attribDef.type = (int)SKT_ATTRIB_TYPE.ATTRIB_MEASUREMENT;
                 isMeasurement = true;
             }
 

@@ -6,7 +6,6 @@ namespace Sketch.Busi
     using System;
 
     using Sketch.Interface;
-    using Sketch.Doc;
     using Sketch.Sys;
     using Sketch.Data.Res;
 

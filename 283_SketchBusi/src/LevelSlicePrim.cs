@@ -130,7 +130,7 @@ namespace Sketch.Busi
       bool flag = false;
       foreach (WallOpening wallOpening in wallOpenings)
       {
-        if (wallOpening.OpeningType == WOPTypeID.Window)
+        if (wallOpening.OpeningType == WOPTypeID.SKT_WOP_WINDOW)
         {
           double baseElevation = wallOpening.BaseElevation;
           if (baseElevation < intersectPt.Z + num1 && baseElevation > intersectPt.Z - num1 && num2 > baseElevation)

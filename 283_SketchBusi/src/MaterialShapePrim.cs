@@ -4,7 +4,6 @@ using System.Linq;
 using Sketch.CoreEnumerations;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using Sketch.Enumerations;
 using Sketch.Utils;
 using static System.Math;
 using static Sketch.Interface.Extras.SktMathExt;
@@ -789,7 +788,7 @@ namespace Sketch.Busi
 				if (geom != null)
 				{
 					host = geom as ICanHostShape;
-					if (host != null && PlaceCustomShape3D.GetSelectionPolygon(geom, host).SnapToClosestPerpendicularEdge(point, ref snapPoint))
+					if (host != null && PlaceCustomShape3D.GetSelectionPolygon(geom, host).SnapToClosestPerpendicularEdge(point, out snapPoint))
 					{
 						validSnapPoints.Add(new KeyValuePair<Base, PointD>(geom, snapPoint));
 					}
@@ -814,7 +813,7 @@ namespace Sketch.Busi
 				if (geom != null)
 				{
 					host = geom as ICanHostShape;
-					if (host != null && PlaceCustomShape3D.GetSelectionPolygon(geom, host).SnapToClosestPoint(point, ref snapPoint))
+					if (host != null && PlaceCustomShape3D.GetSelectionPolygon(geom, host).SnapToClosestPoint(point, out snapPoint))
 					{
 						validSnapPoints.Add(new KeyValuePair<Base, PointD>(geom, snapPoint));
 					}
@@ -839,7 +838,7 @@ namespace Sketch.Busi
 				if (geom != null)
 				{
 					host = geom as ICanHostShape;
-					if (host != null && PlaceCustomShape3D.GetSelectionPolygon(geom, host).SnapToClosestPerpendicularEdge(point, ref snapPoint))
+					if (host != null && PlaceCustomShape3D.GetSelectionPolygon(geom, host).SnapToClosestPerpendicularEdge(point, out snapPoint))
 					{
 						validSnapPoints.Add(new KeyValuePair<Base, PointD>(geom, snapPoint));
 					}

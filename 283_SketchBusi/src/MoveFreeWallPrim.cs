@@ -505,7 +505,7 @@ namespace Sketch.Busi
 				}
 			}
 			ResultCodes resultCodes = this._wallPrim.SetupCreateRooms(this._wall);
-			bool flag7 = resultCodes == ResultCodes.NoError;
+			bool flag7 = resultCodes == ResultCodes.RC_OK;
 			if (flag7)
 			{
 				SktID pStartBreak = this._wallPrim.RoomBreakNeeded(this._wall);

@@ -87,7 +87,7 @@ namespace Sketch.Busi
 		/// <summary> Constructor. Used for persistance.
 		/// </summary>
 		/* ---------------------------------------------------------------------*/
-		public MoveWallOpening(Document doc) : base(SKT_EP_TYPE.EPT_MOVE_WALL_OPENING, doc)
+		public MoveWallOpening(Document doc) : base(SKT_EP_TYPE.SKT_EPT_MOVE_WALL_OPENING, doc)
 		{
 			moveType = MOVE_TYPES.TYPE_NONE;
 			maxT = 1f;
@@ -253,7 +253,7 @@ namespace Sketch.Busi
 
 					dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
 					dp.engine.BeginImmediateModeCapture();
-					dp.engine.Polygon(poly, normal, RenderFillType.FT_NONE);
+					dp.engine.Polygon(poly, normal, RenderFillType.RFT_NONE);
 					dp.engine.EndImmediateModeCapture();
 				}
 			}

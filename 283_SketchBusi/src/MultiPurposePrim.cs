@@ -10,7 +10,7 @@ namespace Sketch.Busi
 	    /// </summary>
 	    private LevelVertex _vertex;
 
-        public MultiPurposePrim(Document document) : base(SKT_EP_TYPE.EPT_MULTI_PURPOSE, document)
+        public MultiPurposePrim(Document document) : base(SKT_EP_TYPE.SKT_EPT_MULTI_PURPOSE, document)
         {
         }
 

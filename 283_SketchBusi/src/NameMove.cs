@@ -15,7 +15,7 @@ namespace Sketch.Busi
 		private Lbl _tempLabel;	// Temp label moving
 
 
-		public NameMove(Document doc) : base(SKT_EP_TYPE.EPT_NAME_MOVE, doc)
+		public NameMove(Document doc) : base(SKT_EP_TYPE.SKT_EPT_NAME_MOVE, doc)
 		{
 		}
 
@@ -29,7 +29,7 @@ namespace Sketch.Busi
 				_tempLabel = (Lbl)_label.CloneUpParentChain<Document>(false).GetByID<Lbl>(_label.ID);
 				// Left justification without auto position keeps the label where it is dropped
 				// instead of letting it be laid out again.
-				_tempLabel.SetJustify(SK_TEXT_JUSTIFY.TJ_LEFT);
+				_tempLabel.SetJustify(SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
                 _tempLabel.IsAutoPosition = false;
 			}
 

@@ -1,4 +1,4 @@
-using ASV2PerimeterFinder;
+using static Sketch.Busi.ASV2PerimeterFinder;
 using Sketch.Sys;
 using System;
 using System.Collections.Generic;

@@ -663,10 +663,10 @@ namespace Sketch.Busi
 				switch (surface.Material)
 				{
 					case "Foundation":
-						matShape.TypeOfMaterial = MaterialShape.MaterialType.FOUNDATION;
+						matShape.TypeOfMaterial = MaterialShape.MaterialType.Foundation;
 						break;
 					case "Soffit":
-						matShape.TypeOfMaterial = MaterialShape.MaterialType.SOFFIT;
+						matShape.TypeOfMaterial = MaterialShape.MaterialType.Soffit;
 						break;
 					default:
 						matShape.TypeOfMaterial = MaterialShape.MaterialType.STRUCTURAL;
@@ -1109,13 +1109,13 @@ namespace Sketch.Busi
 			{
 				case SurfaceType.MAIN_ENTRANCE:
 				case SurfaceType.ADDITIONAL_ENTRANCE:
-					opening.OpeningType = WOPTypeID.Door;
+					opening.OpeningType = WOPTypeID.SKT_WOP_DOOR;
 					break;
 				case SurfaceType.WINDOW:
-					opening.OpeningType = WOPTypeID.Window;
+					opening.OpeningType = WOPTypeID.SKT_WOP_WINDOW;
 					break;
 				case SurfaceType.GARAGE_DOOR:
-					opening.OpeningType = WOPTypeID.Door;
+					opening.OpeningType = WOPTypeID.SKT_WOP_DOOR;
 					break;
 				case SurfaceType.HOLE:
 					opening.OpeningType = WOPTypeID.Passageway;
@@ -1260,13 +1260,13 @@ namespace Sketch.Busi
 							opening.SetSide_B_Height(shapeBSideHeight);
 							break;
 						case WindowType.FLAT_ARCH:
-							opening.Shape = WOPShapeID.Flat_Arch;
+							opening.Shape = WOPShapeID.SKT_WSH_FLAT_ARCH;
 							break;
 						case WindowType.ROUND_ARCH:
-							opening.Shape = WOPShapeID.Round_Arch;
+							opening.Shape = WOPShapeID.SKT_WSH_ROUND_ARCH;
 							break;
 						case WindowType.ROUND:
-							opening.Shape = WOPShapeID.Round;
+							opening.Shape = WOPShapeID.SKT_WSH_ROUND;
 							break;
 						case WindowType.OCTAGON:
 							opening.Shape = WOPShapeID.Octogon;

@@ -103,7 +103,7 @@ namespace Sketch.Busi {
             }
             return pt.SetZ(_floorLevel.FloorElev);
         }
-        public abstract TypeIDs GetValidTypes();
+        public virtual TypeIDs GetValidTypes() { return new TypeIDs(); } // empty: any type, for the kinds that name none
 
         public abstract Base Place(DisplayParams dp, Base cand, bool withItem, out bool needsClearSelection);
 

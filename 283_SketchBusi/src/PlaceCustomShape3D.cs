@@ -459,7 +459,7 @@ namespace Sketch.Busi {
 				_shape.HighlightedVertex = -1;
 			return true;
 		}
-		public static Polygon GetPolygon(ICanHostShape surface, SktFaceID faceID = SktFaceID.SKT_NULL_FACE) {
+		public static Polygon GetPolygon(ICanHostShape surface, SktFaceID faceID = SktFaceID.None) {
 			if (surface.IsA( TypeID.ROO)) {
 				return ((Roof2)(Base)surface).GetPolygon(faceID);
 			}

@@ -1,14 +1,9 @@
 using System.Collections.Generic;
 
-using Sketch.Interface.Client;
 using Sketch.Interface.Extras;
 
 using Sketch.CoreEnumerations;
-using Sketch.CoreInterface.Interfaces;
 
-using Sketch.Busi.Client;
-using Sketch.Busi.DB;
-using Sketch.Busi.Input;
 using Sketch.Data.Res;
 using Sketch.Interface;
 using Sketch.Sys;

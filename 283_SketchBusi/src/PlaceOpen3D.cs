@@ -875,22 +875,22 @@ namespace Sketch.Busi
 					break;
 
 				case MSR_TYPE.dis_WALLOPEN_X_LEFT:
-					WallOpening.Get3DMeasurementPoints(pWall, _openingPoly, 0, ref pt0, ref pt1);
+					WallOpening.Get3DMeasurementPoints(pWall, _openingPoly, 0, out pt0, out pt1);
 					mmt.Container3D.Add(new LMC_OffsetAlongVec(normal, initialOffset, true, true));
 					break;
 
 				case MSR_TYPE.dis_WALLOPEN_X_RIGHT:
-					WallOpening.Get3DMeasurementPoints(pWall, _openingPoly, 1, ref pt0, ref pt1);
+					WallOpening.Get3DMeasurementPoints(pWall, _openingPoly, 1, out pt0, out pt1);
 					mmt.Container3D.Add(new LMC_OffsetAlongVec(normal, initialOffset, true, true));
 					break;
 
 				case MSR_TYPE.dis_WALLOPEN_X_BOTTOM:
-					WallOpening.Get3DMeasurementPoints(pWall, _openingPoly, 2, ref pt0, ref pt1);
+					WallOpening.Get3DMeasurementPoints(pWall, _openingPoly, 2, out pt0, out pt1);
 					mmt.Container3D.Add(new LMC_OffsetAlongVec(normal, initialOffset, true, true));
 					break;
 
 				case MSR_TYPE.dis_WALLOPEN_X_TOP:
-					WallOpening.Get3DMeasurementPoints(pWall, _openingPoly, 3, ref pt0, ref pt1);
+					WallOpening.Get3DMeasurementPoints(pWall, _openingPoly, 3, out pt0, out pt1);
 					mmt.Container3D.Add(new LMC_OffsetAlongVec(normal, initialOffset, true, true));
 					break;
 

@@ -1,11 +1,7 @@
 using System;
-using Sketch.Busi.Client;
-using Sketch.Busi.Input;
 using Sketch.CoreEnumerations;
-using Sketch.CoreInterface.Interfaces;
 using Sketch.Data.Res;
 using Sketch.Interface;
-using Sketch.Interface.Client;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Sketch.CoreSupport;
 using Sketch.CoreEnumerations;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
@@ -56,7 +55,7 @@ namespace Sketch.Busi
 			}
 			else
 			{
-				_pSect = document.Manager.CreateTempObject<Sector>(TypeID.SECTOR);
+				_pSect = document.Manager.CreateTempObject<Sector>(TypeID.Sector);
 				_pSect.SetupPIElementType(piElementType, piElementClass);
 				_pSect.Name = "Area1";
 				if (message == MESSAGE_ID.SKETCH_APO_3D_REFOBJ)
@@ -110,7 +109,7 @@ namespace Sketch.Busi
 			else
 			{
 				// need to see if we can snap to the closest roof ptr
-				if (pCand.IsA(TypeID.ROOF) || pCand.IsA(TypeID.ROOFWIREFACE))
+				if (pCand.IsA(TypeID.ROOF) || pCand.IsA(TypeID.RoofWireFace))
 				{
 					// snap the z to the min z (as if we were on the floor)
 					double minZ = Math.Min(startPt.Z, endPt.Z);
@@ -122,9 +121,9 @@ namespace Sketch.Busi
 			}
 
 			// make sure we aren't in Ref Object Mode and on a wall or in move mode and on a wall or ceiling (as needed)
-			if (pCand == null || _pSect.IsRefObject && (pCand.IsA(TypeID.WALL_SURFACE) || pCand.IsA(TypeID.EXTERIORSURFACE))
-				|| (_isMove && _pSect.IsVertical && !(pCand.IsA(TypeID.WALL_SURFACE) || pCand.IsA(TypeID.EXTERIORSURFACE) || pCand.IsA(TypeID.ROOF_WALL) || pCand.IsA(TypeID.INTWALL)))
-				|| (_isMove && !_pSect.IsVertical && !(pCand.IsA(TypeID.LEVEL) || pCand.IsA(TypeID.ROOM) || pCand.IsA(TypeID.ROOF) || pCand.IsA(TypeID.ROOFWIREFACE))))
+			if (pCand == null || _pSect.IsRefObject && (pCand.IsA(TypeID.WallSurface) || pCand.IsA(TypeID.ExteriorSurface))
+				|| (_isMove && _pSect.IsVertical && !(pCand.IsA(TypeID.WallSurface) || pCand.IsA(TypeID.ExteriorSurface) || pCand.IsA(TypeID.RoofWall) || pCand.IsA(TypeID.INTWALL)))
+				|| (_isMove && !_pSect.IsVertical && !(pCand.IsA(TypeID.Level) || pCand.IsA(TypeID.Room) || pCand.IsA(TypeID.ROOF) || pCand.IsA(TypeID.RoofWireFace))))
 			{
 				_hoverObj = null;
 				_lastPosValid = false;
@@ -132,7 +131,7 @@ namespace Sketch.Busi
 			}
 
 			// arced walls not allowed
-			if (pCand.IsA(TypeID.WALL_SURFACE) && ((WallSurface)pCand).GetWall().IsArcedWall)
+			if (pCand.IsA(TypeID.WallSurface) && ((WallSurface)pCand).GetWall().IsArcedWall)
 			{
 				_hoverObj = null;
 				_lastPosValid = false;
@@ -140,7 +139,7 @@ namespace Sketch.Busi
 			}
 
 			// RoofWall or RoofSoffit becomes the roof, wall, whatever
-			if (pCand.IsA(TypeID.WALL_SURFACE) && ((WallSurface)pCand).GetWall().IsA(TypeID.ROOF_WALL))
+			if (pCand.IsA(TypeID.WallSurface) && ((WallSurface)pCand).GetWall().IsA(TypeID.RoofWall))
 				pCand = ((WallSurface)pCand).GetWall();
 
 			// save the candidate
@@ -170,7 +169,7 @@ namespace Sketch.Busi
 					// When we are placing a tilted section, we want the tilt to behave
 					// like it does when we move it in the CAD.
 					Polygon sectorInteriorPoly = _pSect.InteriorPolygon;
-					if (pCand.IsA(TypeID.LEVEL))
+					if (pCand.IsA(TypeID.Level))
 					{
 						sectorInteriorPoly = _pSect.GetSlopedPoly();
 
@@ -206,7 +205,7 @@ namespace Sketch.Busi
 				double zValue = 0.0;
 				bool addTranslate = false;
 
-				if (pCand.IsA(TypeID.FLOORSYSTEM) || pCand.IsA(TypeID.ROOM) || pCand.IsA(TypeID.ROOFWIREFACE))
+				if (pCand.IsA(TypeID.FLOORSYSTEM) || pCand.IsA(TypeID.Room) || pCand.IsA(TypeID.RoofWireFace))
 				{
 					// A face needs at least three points to define a plane. Otherwise addTranslate
 					// stays false and the position is invalid.
@@ -218,7 +217,7 @@ namespace Sketch.Busi
 					}
 				}
 				else
-				if (pCand.IsA(TypeID.LEVEL))
+				if (pCand.IsA(TypeID.Level))
 				{
 					zValue = ((Level)pCand).FloorElev;
 					addTranslate = true;
@@ -247,7 +246,7 @@ namespace Sketch.Busi
 
 			// adjust x,y,calculate z as need be
 			Base pBase = pObj;
-			if (pBase.IsA(TypeID.SECTOR))
+			if (pBase.IsA(TypeID.Sector))
 			{
 				Sector sector = (Sector)pBase;
 				WallBase pWB = sector.GetContainWall();
@@ -263,9 +262,9 @@ namespace Sketch.Busi
 			if (pBase == null || !IsValidType(pBase)) return false;
 
 			// intersection test for surface on or mostly on wall
-			if (pBase.IsA(TypeID.WALL_SURFACE) || pBase.IsA(TypeID.ROOF_WALL))
+			if (pBase.IsA(TypeID.WallSurface) || pBase.IsA(TypeID.RoofWall))
 			{
-				bool isWall = pBase.IsA(TypeID.WALL_SURFACE);
+				bool isWall = pBase.IsA(TypeID.WallSurface);
 				Transform wallToLocal = new Transform();
 				WallBase pWall = isWall ? ((WallSurface)pBase).GetWall() : (WallBase)pBase;
 				int side = isWall ? ((WallSurface)pBase).Side : 0;
@@ -296,7 +295,7 @@ namespace Sketch.Busi
 
 			// intersection test for surface on a roof or roof face
 			else
-			if (pBase.IsA(TypeID.ROOF) || pBase.IsA(TypeID.ROOFWIREFACE))
+			if (pBase.IsA(TypeID.ROOF) || pBase.IsA(TypeID.RoofWireFace))
 			{
 				GeomD sectPoly = new GeomD(poly);
 				// The placement is accepted if any result reports IN_POLY, so one point on a roof
@@ -317,14 +316,14 @@ namespace Sketch.Busi
 
 			else
 
-			if (pBase.IsA(TypeID.ROOM))
+			if (pBase.IsA(TypeID.Room))
 			{
 				// The 0.001 value is the tolerance used for the inside test.
 				if (poly.Count > 0 && !((Room)pBase).InteriorPolygon.IsPolyInsidePoly(poly, 0.001, true)) return false;
 			}
 
 			else
-			if (pBase.IsA(TypeID.EXTERIORSURFACE))
+			if (pBase.IsA(TypeID.ExteriorSurface))
 			{
 				// intersection testing for surface on or mostly on an exterior surface
 				if (poly.Count > 0)
@@ -365,7 +364,7 @@ namespace Sketch.Busi
 			PointD planeNormal;
 			if (_sectFixedSize)
 			{
-				if (_hoverObj.IsA(TypeID.ROOFWIREFACE))
+				if (_hoverObj.IsA(TypeID.RoofWireFace))
 				{
 					PlaneEq plane = ((RoofWireFace)_hoverObj).FacePlaneEq;
 					displayPoly.ProjectZToPlane(plane);
@@ -461,7 +460,7 @@ namespace Sketch.Busi
 			SktID exSrfId = 0;
 			bool var3D = false;
 
-			if (pCand.IsA(TypeID.WALL_SURFACE))
+			if (pCand.IsA(TypeID.WallSurface))
 			{
 				WallSurface wallSrf = (WallSurface)pCand;
 				if (!_sectFixedSize && _sectPoly.Count == 0)
@@ -477,7 +476,7 @@ namespace Sketch.Busi
 				pLevel = wall.GetLevel();
 				onWall = true;
 			}
-			else if (pCand.IsA(TypeID.ROOM))
+			else if (pCand.IsA(TypeID.Room))
 			{
 				Room room = (Room)pCand;
 				if (!_sectFixedSize && _sectPoly.Count == 0)
@@ -510,7 +509,7 @@ namespace Sketch.Busi
 				pLevel = pRoof.GetLevel();
 				var3D = true;
 			}
-			else if (pCand.IsA(TypeID.ROOFWIREFACE))
+			else if (pCand.IsA(TypeID.RoofWireFace))
 			{
 				RoofWireFace pRWF = (RoofWireFace)pCand;
 				facePolyId = pRWF.FaceID;
@@ -528,7 +527,7 @@ namespace Sketch.Busi
 			}
 
 			else
-			if (pCand.IsA(TypeID.ROOF_WALL))
+			if (pCand.IsA(TypeID.RoofWall))
 			{
 				// A roof wall never supplies a default polygon, so a dragged one is required.
 				if (_sectPoly.Count == 0) return null;
@@ -545,7 +544,7 @@ namespace Sketch.Busi
 			}
 
 			else
-			if (pCand.IsA(TypeID.EXTERIORSURFACE))
+			if (pCand.IsA(TypeID.ExteriorSurface))
 			{
 				ExteriorSurface pExS = (ExteriorSurface)pCand;
 				if (!_sectFixedSize && _sectPoly.Count == 0)
@@ -560,7 +559,7 @@ namespace Sketch.Busi
 				onWall = true;	// everything else has onWall = true
 			}
 
-			else if (pCand.IsA(TypeID.LEVEL))
+			else if (pCand.IsA(TypeID.Level))
 			{
 				// New user-drawn sectors on a level must have their first two sides at least
 				// _minRectSize (6) long. Moves and fixed-size objects skip this check.
@@ -646,7 +645,7 @@ namespace Sketch.Busi
 				_pSect.AutoStretch = false;  // because who cares where the walls are on a floor system
 
 			// must set the code after the sector is attached to a wall
-			_pSect.SetWallCodeAndAbbrev(TypeID.SECTOR, contWallId, pContainGroup, pLevel);
+			_pSect.SetWallCodeAndAbbrev(TypeID.Sector, contWallId, pContainGroup, pLevel);
 			pNewSector.Code = _pSect.Code;
 
 			// add any containers and namespaces
@@ -721,17 +720,17 @@ namespace Sketch.Busi
 		{
 			bool reverse = false;
 			PointD sectNom = poly.GetSurfaceNormal();
-			if (pCand != null && pCand.IsA(TypeID.WALL))
+			if (pCand != null && pCand.IsA(TypeID.Wall))
 			{
 				PointD wallNom = ((WallBase)pCand).GetNormal();
 				reverse = sectNom.IsOpposite(wallNom);
 			}
-			else if (pCand != null && pCand.IsA(TypeID.EXTERIORSURFACE))
+			else if (pCand != null && pCand.IsA(TypeID.ExteriorSurface))
 			{
 				PointD exsNom = ((ExteriorSurface)pCand).GetSurfacePolyCopy().GetSurfaceNormal();
 				reverse = sectNom.IsOpposite(exsNom);
 			}
-			else if (pCand != null && pCand.IsA(TypeID.WALL_SURFACE))
+			else if (pCand != null && pCand.IsA(TypeID.WallSurface))
 			{
 				PointD nom = ((WallSurface)pCand).GetSurfaceNormal();
 				reverse = !sectNom.IsOpposite(nom);
@@ -803,7 +802,7 @@ namespace Sketch.Busi
 				}
 				foreach (Wall pW in _pSect.GetWalls())
 				{
-					if (pW.IsA(TypeID.SECTOR_WALL))
+					if (pW.IsA(TypeID.SectorWall))
 					{
 						SectorWall pNewWall = ((SectorWall)pW).CloneWithNewIDs<SectorWall>(fixup);
 						UniquifyWallNames(ns, pNewWall);
@@ -981,14 +980,14 @@ namespace Sketch.Busi
 				surfacePolys = null;
 				normPoly = _sectPoly;
 
-				if (pCand.IsA(TypeID.WALL_SURFACE))
+				if (pCand.IsA(TypeID.WallSurface))
 				{
 					Polygon wallPoly = new Polygon(((WallSurface)pCand).GetSurfacePolyCopy());
 					Polygons wallPolyGroup = new Polygons();
 					wallPolyGroup.Add(wallPoly);
 					surfacePolys = wallPolyGroup;
 				}
-				else if (pCand.IsA(TypeID.ROOM))
+				else if (pCand.IsA(TypeID.Room))
 				{
 					Polygon intPoly = ((Room)pCand).InteriorPolygon;
 					Polygons intPolyGroup = new Polygons();
@@ -997,7 +996,7 @@ namespace Sketch.Busi
 				}
 				else 
 
-				if (pCand.IsA(TypeID.ROOF) || pCand.IsA(TypeID.ROOFWIREFACE))
+				if (pCand.IsA(TypeID.ROOF) || pCand.IsA(TypeID.RoofWireFace))
 				{
 					Polygon facePoly = GetRoofFacePoly(pCand);
 					if (facePoly != null)
@@ -1013,7 +1012,7 @@ namespace Sketch.Busi
 				}
 				else 
 				
-				if (pCand.IsA(TypeID.ROOF_WALL))
+				if (pCand.IsA(TypeID.RoofWall))
 				{
 					surfacePolys = ((RoofWall)pCand).GetSurfacePolys(0);
 				}
@@ -1038,7 +1037,7 @@ namespace Sketch.Busi
 				pRoof.GetFacePolygon(faceID, facePoly);
 				return facePoly;
 			}
-			else if (pCand.IsA(TypeID.ROOFWIREFACE))
+			else if (pCand.IsA(TypeID.RoofWireFace))
 			{
 				return ((RoofWireFace)pCand).Polygon3D();
 			}

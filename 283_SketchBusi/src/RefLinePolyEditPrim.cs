@@ -31,7 +31,7 @@ namespace Sketch.Busi
             {
                 RefLine.SetControlPoints(_poly);
                 RefLine.UpdateRefLineControlPts();
-                isValid = RefLine.GetLine().Validate().Code == ResultCodes.NO_ERRORS
+                isValid = RefLine.GetLine().Validate().Code == ResultCodes.RC_OK
                           && RefLine.ValidatePosition();
             }
             finally

@@ -3,7 +3,6 @@ using System.Linq;
 using Sketch.Sys;
 using Sketch.CoreInterface;
 using Sketch.CoreEnumerations;
-using PrimitiveRaster = Sketch.Interface.PrimitiveRaster;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Sketch.Busi
@@ -209,7 +208,7 @@ namespace Sketch.Busi
                 return false;
             // _editHandle is dereferenced without a null check here.
             SKT_EH_TYPE_ID handleType = _editHandle.HandleType;
-            return (handleType == SKT_EH_TYPE_ID.MOVE || handleType == SKT_EH_TYPE_ID.VERTEX
+            return (handleType == SKT_EH_TYPE_ID.SKT_EHT_MOVE || handleType == SKT_EH_TYPE_ID.VERTEX
                     || handleType == SKT_EH_TYPE_ID.EDGE) && shape.GetMeasurements(mmts, sets, is3D);
         }
 
@@ -221,7 +220,7 @@ namespace Sketch.Busi
             if (_shape == null)
                 return false;
             if (_editHandle.HandleType != SKT_EH_TYPE_ID.EDGE
-                    && _editHandle.HandleType != SKT_EH_TYPE_ID.MOVE)
+                    && _editHandle.HandleType != SKT_EH_TYPE_ID.SKT_EHT_MOVE)
                 return false;
             Shape shape = _shape;
             Polygon poly = shape.GetPolygon();
@@ -305,7 +304,7 @@ namespace Sketch.Busi
                 surfacePolys.Add(iHasPolygon.GetPolygon());
                 return surfacePolys;
             }
-            if (wallBase.IsA(TypeID.WALL_BASE))
+            if (wallBase.IsA(TypeID.WallBase))
                 return ((WallBase)wallBase).GetSurfacePolys(side);
             if (wallBase.IsA(TypeID.ROOF))
             {
@@ -357,7 +356,7 @@ namespace Sketch.Busi
                 return poly;
             switch (editHandle.HandleType)
             {
-                case SKT_EH_TYPE_ID.MOVE:
+                case SKT_EH_TYPE_ID.SKT_EHT_MOVE:
                     return MoveEditHandleMove(poly, from, to, editHandle);
                 case SKT_EH_TYPE_ID.VERTEX:
                     return MoveEditHandlePoint(poly, from, to, editHandle.ID, snap);

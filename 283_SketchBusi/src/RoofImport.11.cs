@@ -5,7 +5,6 @@ using Sketch.Utils;
 using Sketch.Sys;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
-using Sketch.Main;
 
 namespace Sketch.Busi
 {
@@ -113,7 +112,7 @@ namespace Sketch.Busi
         private class RoofContainer
         {
             public string id;
-            public RoofType type = RoofType.FLAT;
+            public RoofType type = RoofType.Flat;
 
             /// <summary>
             /// TRANSITION shares the HIP string. Any type not listed, including FLAT, returns null.
@@ -122,13 +121,13 @@ namespace Sketch.Busi
             {
                 switch (type)
                 {
-                    case RoofType.GABLE: return RoofImport.GABLE;
-                    case RoofType.HIP: return RoofImport.HIP;
+                    case RoofType.Gable: return RoofImport.GABLE;
+                    case RoofType.Hip: return RoofImport.HIP;
                     case RoofType.TRANSITION: return RoofImport.HIP;
                     case RoofType.DUTCH: return RoofImport.DUTCH;
                     case RoofType.UTILITY: return RoofImport.TURRET;
-                    case RoofType.GAMBREL: return RoofImport.GAMBREL;
-                    case RoofType.BARREL: return RoofImport.BARREL;
+                    case RoofType.Gambrel: return RoofImport.GAMBREL;
+                    case RoofType.Barrel: return RoofImport.BARREL;
                 }
                 return null;
             }

@@ -4,7 +4,7 @@ using System.Linq;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Sys;
-using Sketch.Sys.RenderBase3d;
+using static Sketch.Sys.RenderBase3d;
 
 namespace Sketch.Busi
 {

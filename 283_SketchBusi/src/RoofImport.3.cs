@@ -402,7 +402,7 @@ namespace Sketch.Busi
 
             // Only gambrel, Dutch, barrel and turret roofs get a primitive id. Other roof types
             // are not written as primitives.
-            if (roof.RoofType == RoofType.GAMBREL || roof.RoofType == RoofType.DUTCH || roof.RoofType == RoofType.BARREL || roof.RoofType == RoofType.TURRET)
+            if (roof.RoofType == RoofType.Gambrel || roof.RoofType == RoofType.DUTCH || roof.RoofType == RoofType.Barrel || roof.RoofType == RoofType.Turret)
                newContainer.id = PRIM_PREFIX + ++primitiveIndex;
             roofs.Add(newContainer);
 
@@ -719,9 +719,9 @@ namespace Sketch.Busi
             switch (roofContainer.type)
             {
                case RoofType.DUTCH: tag = doc.CreateElement(TAG_DUTCH); break;
-               case RoofType.BARREL: tag = doc.CreateElement(TAG_BARREL); break;
-               case RoofType.GAMBREL: tag = doc.CreateElement(TAG_GAMBREL); break;
-               case RoofType.TURRET: tag = doc.CreateElement(TAG_TURRET); break;
+               case RoofType.Barrel: tag = doc.CreateElement(TAG_BARREL); break;
+               case RoofType.Gambrel: tag = doc.CreateElement(TAG_GAMBREL); break;
+               case RoofType.Turret: tag = doc.CreateElement(TAG_TURRET); break;
                default: break;
             }
 

@@ -1,10 +1,8 @@
 using Sketch.CoreInterface;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
-using Sketch.Interface.Program;
 using Sketch.Utils;
 using Sketch.Data.Res.Extras;
-using Sketch.Data.Res.Program;
 using Sketch.Sys;
 using System;
 using System.Collections.Generic;
@@ -901,7 +899,7 @@ namespace Sketch.Busi
 
                            string ce = child.GetAttributeValue(ATTR_CORNICE);
                            int e = 0;
-                           if (ce != null && SktConvert.StringToInt(ce, ref e))
+                           if (ce != null && SktConvert.StringToInt(ce, out e))
                               rit.CorniceEnds = e;
 
                            // Dictionary.Add throws on a repeated point ID.

@@ -5,7 +5,6 @@ using Sketch.Sys;
 using Sketch.CoreInterface;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
-using Sketch.CoreEnumerations.Export;
 using Sketch.Data;
 
 namespace Sketch.Busi
@@ -790,7 +789,7 @@ namespace Sketch.Busi
                 {
                     // In portal mode, types are left unchanged unless conversion is asked for.
                     if (convertLines)
-                        RILineSeg.ConvertPIFTypeToRIFTypePortalOldCompatible(type, subtype, ref newType, ref newSubtype, ref newSubtype2);
+                        RILineSeg.ConvertPIFTypeToRIFTypePortalOldCompatible(type, subtype, out newType, out newSubtype, out newSubtype2);
                     else
                     {
                         newType = type;
@@ -799,7 +798,7 @@ namespace Sketch.Busi
                 }
                 else
                 {
-                    RILineSeg.ConvertPIFTypeToRIFType(type, subtype, ref newType, ref newSubtype, ref newSubtype2);
+                    RILineSeg.ConvertPIFTypeToRIFType(type, subtype, out newType, out newSubtype, out newSubtype2);
                 }
 
                 // If the conversion gives no type, the copied line keeps its original type and

@@ -6,7 +6,6 @@ using Sketch;
 using Sketch.Sys;
 using Sketch.Interface;
 using Sketch.Data.Res;
-using Sketch.Data.Busi;
 using Sketch.CoreInterface;
 using CoreEnumerations = Sketch.CoreEnumerations;
 
@@ -226,7 +225,7 @@ namespace Sketch.Busi
 
             foreach (RITestResult result in allTotals)
             {
-                if (!ProcessResults(result, ref errorVars, newLevel, forEV))
+                if (!ProcessResults(result, out errorVars, newLevel, forEV))
                     successful = false;
             }
             return successful;
@@ -398,6 +397,7 @@ namespace Sketch.Busi
             return null;
         }
 
+#if false // another version of RoofImport.2.cs's MergeRoofs (same signature); that one, which also removes repeated names, builds and serves both callers
         /// <summary>
         /// Folds every roof in overlapRoofs into the first one, then drops the others from roofs.
         /// Owner IDs are added without duplicates. Faces, lines and points are appended as they
@@ -425,6 +425,7 @@ namespace Sketch.Busi
                 roofs.Remove(remainingOverlapRoof);
             }
         }
+#endif
 
         /// <summary>
         /// Creates a roof from the given primitive and adds it to the level.

@@ -150,7 +150,7 @@ namespace Sketch.Busi
 			SktIDs rids = new SktIDs() { _moveWall.Parent.ID };
 			foreach (Base b in buddies)
 			{
-				if (b.IsA(TypeID.ROOFWALL) && b.Parent.IsA(TypeID.ROOF))
+				if (b.IsA(TypeID.RoofWall) && b.Parent.IsA(TypeID.ROOF))
 				{
 					_moveBuddies.Add(b);
 					Busi.RoofWall freshWall = _tempDoc.GetByID<Busi.RoofWall>(b.ID);
@@ -179,7 +179,7 @@ namespace Sketch.Busi
 				//only consider roofs, or the roof that the roofwall belongs to
 				if (b.IsA(TypeID.STDROOF))
 					roof = b;
-				else if (b.IsA(TypeID.ROOFWALL) && b.Parent.IsA(TypeID.STDROOF))
+				else if (b.IsA(TypeID.RoofWall) && b.Parent.IsA(TypeID.STDROOF))
 					roof = b.Parent;
 				if (roof != null)
 				{
@@ -248,7 +248,7 @@ namespace Sketch.Busi
 		public override void BeginDrag(View view, ref PointD point)
 		{	
 			_currentPoint = point;
-			_moveStatus = WALL_MOVE_STATUS.DRAGGING;
+			_moveStatus = WALL_MOVE_STATUS.WMS_DRAGGING;
 		}
 		
 		/// <summary>
@@ -260,7 +260,7 @@ namespace Sketch.Busi
 		{
 			// Before BeginDrag only the point is tracked, so the first real delta is measured from
 			// the latest mouse position.
-			if (_moveStatus < WALL_MOVE_STATUS.DRAGGING || _tempMoveWall == null)
+			if (_moveStatus < WALL_MOVE_STATUS.WMS_DRAGGING || _tempMoveWall == null)
 			{	// just to keep track of where we are
 				_currentPoint = point;
 				return;
@@ -272,7 +272,7 @@ namespace Sketch.Busi
 			_totalDelta += delta;
 			bool update = false;
 			
-			UpdateType flags = UpdateType.None;		
+			UpdateType flags = UpdateType.NONE;		
 			if (!_moveHeight)
 			{
 				//horizontal eave movement
@@ -479,7 +479,7 @@ namespace Sketch.Busi
 		
 		public override bool EndDrag(View view, ref PointD point)
 		{
-			if (_moveStatus < WALL_MOVE_STATUS.DRAGGING) return false;
+			if (_moveStatus < WALL_MOVE_STATUS.WMS_DRAGGING) return false;
 
 			PointD relPoint = point - _currentPoint;
 			PointD dir = _wallNormal;
@@ -492,7 +492,7 @@ namespace Sketch.Busi
 			}
 			
 			Level pLevel = _moveWall.GetLevel();
-			UpdateType flags = UpdateType.None;
+			UpdateType flags = UpdateType.NONE;
 			if (!_moveHeight)
 			{
 				//horizontal eave movement
@@ -551,7 +551,7 @@ namespace Sketch.Busi
 			Polygons polys = _tempMoveWall.GetPolys();
 			foreach (Base item in _tempMoveBuddies)
 			{
-				if (item.IsA(TypeID.ROOFWALL))
+				if (item.IsA(TypeID.RoofWall))
 					polys.AddRange(((Busi.RoofWall)item).GetPolys());
 				else if (item.IsA(TypeID.STDROOF))
 				{
@@ -563,14 +563,14 @@ namespace Sketch.Busi
 			dp.engine.SetFillColor(SysCore.STDCOLOR_HIGHLIGHT);
 			dp.engine.SetPenColor(SysCore.STDCOLOR_HIGHLIGHT);
 			dp.engine.SetLineWidth(1);
-			dp.engine.SetLineStyle(RenderLineStyle.DOT);
+			dp.engine.SetLineStyle(RenderLineStyle.RLS_DOT);
 			foreach (Polygon poly in polys)
-				dp.engine.Polygon(poly, _wallNormal, RenderFillType.OUTLINE);
+				dp.engine.Polygon(poly, _wallNormal, RenderFillType.RFT_OUTLINE);
 			
 			polys = _moveWall.GetPolys();
 			foreach (Base item in _moveBuddies)
 			{
-				if (item.IsA(TypeID.ROOFWALL))
+				if (item.IsA(TypeID.RoofWall))
 					polys.AddRange(((Busi.RoofWall)item).GetPolys());
 				else if (item.IsA(TypeID.STDROOF))
 				{
@@ -580,14 +580,14 @@ namespace Sketch.Busi
 				}
 			}
 			dp.engine.SetLineWidth(2);
-			dp.engine.SetLineStyle(RenderLineStyle.SOLID);
+			dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
 			foreach (Polygon poly in polys)
-				dp.engine.Polygon(poly, _wallNormal, RenderFillType.OUTLINE);
+				dp.engine.Polygon(poly, _wallNormal, RenderFillType.RFT_OUTLINE);
 			
 			dp.engine.SetFillColor(SysCore.STDCOLOR_BLUE);
 			dp.engine.SetPenColor(SysCore.STDCOLOR_BLUE);
 			dp.engine.SetLineWidth(2);
-			dp.engine.SetLineStyle(RenderLineStyle.SOLID);
+			dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
 		
 			foreach (Busi.RoofWall w in _neighborWalls)
 			{
@@ -597,7 +597,7 @@ namespace Sketch.Busi
 				{
 					polys = w.GetPolys();
 					foreach (Polygon poly in polys)
-						dp.engine.Polygon(poly, _wallNormal, RenderFillType.OUTLINE);
+						dp.engine.Polygon(poly, _wallNormal, RenderFillType.RFT_OUTLINE);
 				}
 			}
 			dp.engine.EndImmediateModeCapture();
@@ -634,7 +634,7 @@ namespace Sketch.Busi
 			dp.engine.SetFillColor(SysCore.STDCOLOR_HIGHLIGHT);
 			dp.engine.SetPenColor(SysCore.STDCOLOR_HIGHLIGHT);
 			dp.engine.SetLineWidth(1);
-			dp.engine.SetLineStyle(RenderLineStyle.DOT);
+			dp.engine.SetLineStyle(RenderLineStyle.RLS_DOT);
 			foreach (LineSeg seg in edgesOne)
 				dp.engine.Line(seg);
 			
@@ -661,7 +661,7 @@ namespace Sketch.Busi
 			}
 			
 			dp.engine.SetLineWidth(2);
-			dp.engine.SetLineStyle(RenderLineStyle.SOLID);
+			dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
 			foreach (LineSeg seg in edgesOne)
 				dp.engine.Line(seg);
 				
@@ -705,7 +705,7 @@ namespace Sketch.Busi
 			{
 				// The mode decides which buddy type is moved: walls for overhang, StdRoof2 for
 				// height. Other types are ignored.
-				if (!_moveHeight && o.IsA(TypeID.ROOFWALL))
+				if (!_moveHeight && o.IsA(TypeID.RoofWall))
 				{
 					var rw = o as Busi.RoofWall;
 					if (rw != null)

@@ -204,7 +204,7 @@ namespace Sketch.Busi
 			if (IDMethods.IsValid(_roomOutID))
 				pOldRoom.ReplaceWallID(_pMoveWall.ID, _pNewWall.ID);
 
-		    _pNewRoom.Name = _pNewRoom.SketchType == TypeID.DECK ? "Deck1" : "Room1";
+		    _pNewRoom.Name = _pNewRoom.SketchType == TypeID.Deck ? "Deck1" : "Room1";
 			_pNewRoom.Code = Dimensioned.GetValidCodeFromName(base.Host, _pNewRoom.Name);
 			_pNewRoom.ShowLabel = false;
 			_pNewRoom.SetFloorProps(pOldRoom.FloorHeight, pOldRoom.FloorAbove);
@@ -231,7 +231,7 @@ namespace Sketch.Busi
 			Namespace nameSpace = new Namespace();
 		    Namespace nameSpace2 = new Namespace();
 			_pLevel.GetDimensionedNamesAndCodes(nameSpace, nameSpace2);
-			if (_pNewRoom.IsA(TypeID.ROOM))
+			if (_pNewRoom.IsA(TypeID.Room))
 				_pLevel.MakeNamesUnique(nameSpace, nameSpace2, _pNewRoom);
 
 			return true;

@@ -73,13 +73,13 @@ namespace Sketch.Busi
 			{
 				// Each open paren raises the level for the comparison that follows, e.g. "((a = 1)
 				// ..." gives that entry exprLevel 2.
-				for (; token == Tokenizer.TOKEN.OpenParen; token = tokenizer.GetNext())
+				for (; token == Tokenizer.TOKEN.TK_OPEN_PAREN; token = tokenizer.GetNext())
 					exprLevel++;
 
 				expr.exprLevel = exprLevel;
 
 				// Get the identifier
-				if (token != Tokenizer.TOKEN.IDENTIFIER)
+				if (token != Tokenizer.TOKEN.TK_IDENTIFIER)
 					return false;
 
 				expr.propName = tokenizer.TokenAsStr;
@@ -110,7 +110,7 @@ namespace Sketch.Busi
 
 				switch (token)
 				{
-					case Tokenizer.TOKEN.Equal:
+					case Tokenizer.TOKEN.TK_EQUAL:
 					case Tokenizer.TOKEN.NotEqual:
 					case Tokenizer.TOKEN.LessThan:
 					case Tokenizer.TOKEN.LessOrEqual:
@@ -131,14 +131,14 @@ namespace Sketch.Busi
 					case Tokenizer.TOKEN.INTEGER:
 						expr.value = tokenizer.TokenAsInt;
 						break;
-					case Tokenizer.TOKEN.STRING:
+					case Tokenizer.TOKEN.TK_STRING:
 						expr.valueStr = tokenizer.TokenAsStr;
 						break;
-					case Tokenizer.TOKEN.TRUE:
-					case Tokenizer.TOKEN.FALSE:
+					case Tokenizer.TOKEN.TK_TRUE:
+					case Tokenizer.TOKEN.TK_FALSE:
 						// TRUE and FALSE are stored as 1 and 0 in the integer value, so they
 						// compare like integer literals.
-						expr.value = token == Tokenizer.TOKEN.TRUE ? 1 : 0;
+						expr.value = token == Tokenizer.TOKEN.TK_TRUE ? 1 : 0;
 						break;
 					default:
 						return false;
@@ -146,7 +146,7 @@ namespace Sketch.Busi
 
 				token = tokenizer.GetNext();
 
-				while (token == Tokenizer.TOKEN.CloseParen)
+				while (token == Tokenizer.TOKEN.TK_CLOSE_PAREN)
 				{
 					exprLevel--;
 					token = tokenizer.GetNext();
@@ -160,7 +160,7 @@ namespace Sketch.Busi
 					expr.opLevel = exprLevel;
 
 				// Should be && or || or EOL
-				if (token == Tokenizer.TOKEN.AND || token == Tokenizer.TOKEN.OR)
+				if (token == Tokenizer.TOKEN.TK_AND || token == Tokenizer.TOKEN.TK_OR)
 					expr.logicalOp = (int)token;
 				else if (token == Tokenizer.TOKEN.EOL)
 					expr.opLevel = -1;

@@ -33,7 +33,7 @@ namespace Sketch.Busi
 
       public ActivityDefDepr()
       {
-         actID = SKT_ACTIVITY_ID.AID_None;
+         actID = SKT_ACTIVITY_ID.ACT_NONE;
          uiName = "";
          attribs = new List<ItemAttribDefDepr>();
          plItems = new List<ActPLItemDefDepr>();

@@ -329,7 +329,7 @@ namespace Sketch.Busi
                 Tokenizer.TOKEN token = tok.GetNext();
                 while (token != Tokenizer.TOKEN.TOK_EMPTY) // user typed it in, or SketchVars match
                 {
-                    if ((token == Tokenizer.TOKEN.TOK_STRING) || (token == Tokenizer.TOKEN.TOK_NUMBER))
+                    if ((token == Tokenizer.TOKEN.TK_STRING) || (token == Tokenizer.TOKEN.TK_NUMBER))
                     {
                         int backStartPos = -1, backEndPos = -1;
                         int aheadStartPos = -1, aheadEndPos = -1;
@@ -931,7 +931,7 @@ namespace Sketch.Busi
                 // The expanded calc is compared in upper case against pSel.var, so pSel.var is
                 // expected to be upper case already. Every matching token becomes "0", and
                 // Simplify then drops it from the sum.
-                if (token == Tokenizer.TOKEN.TOK_STRING && tok.TokenAsStr.ToUpper() == pSel.var)
+                if (token == Tokenizer.TOKEN.TK_STRING && tok.TokenAsStr.ToUpper() == pSel.var)
                 {
                     strToRemove += "0"; // remove the dim from the calc
                 }
@@ -950,7 +950,7 @@ namespace Sketch.Busi
             Tokenizer.TOKEN token3 = tok3.GetNext();
             while (token3 != Tokenizer.TOKEN.TOK_EMPTY) // user typed it in, or SketchVars match
             {
-                if ((token3 == Tokenizer.TOKEN.TOK_STRING || token3 == Tokenizer.TOKEN.TOK_NUMBER))
+                if ((token3 == Tokenizer.TOKEN.TK_STRING || token3 == Tokenizer.TOKEN.TK_NUMBER))
                 {
                     hasVariable = true;
                 }
@@ -1078,7 +1078,7 @@ namespace Sketch.Busi
                     Tokenizer.TOKEN token = tok.GetNext();
                     while (token != Tokenizer.TOKEN.TOK_EMPTY)
                     {
-                        if (token == Tokenizer.TOKEN.TOK_STRING)
+                        if (token == Tokenizer.TOKEN.TK_STRING)
                         {
                             foreach (VariableRef pSel in selToMatch)
                             {

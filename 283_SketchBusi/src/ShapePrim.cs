@@ -6,8 +6,8 @@ using Sketch.Sys;
 using Sketch.Busi.Data;
 using Sketch.CoreEnumerations;
 using Sketch.Utils;
-using Snapping;
-using ICanHostShape = Sketch.Busi.Data.ICanHostShape;
+using static Sketch.Busi.Snapping;
+using ICanHostShape = Sketch.Busi.ICanHostShape;
 
 namespace Sketch.Busi
 {
@@ -35,7 +35,7 @@ namespace Sketch.Busi
         protected Base   _snappedObj = null;
 
         protected LineSeg _origMoveEdge = null;
-        public abstract TypeIDs GetValidTypes();
+        public virtual TypeIDs GetValidTypes() { return new TypeIDs(); } // empty: any type, for the kinds that name none
 
         public LineSeg StartDragLocation;
 
@@ -527,13 +527,13 @@ namespace Sketch.Busi
                     double p0Dist = line.SnapPointXY(edge.P0, out PointD p0Pt).Range0_1() ? p0Pt.Distance2D(edge.P0) : double.MaxValue;
                     double p1Dist = line.SnapPointXY(edge.P1, out PointD p1Pt).Range0_1() ? p1Pt.Distance2D(edge.P1) : double.MaxValue;
 
-                    if (p0Dist < bestSnapDist && p0Dist < snapDist && p0Buddy.IntersectsXY(line, out PointD intPt, false))
+                    if (p0Dist < bestSnapDist && p0Dist < snapDist && p0Buddy.IntersectsXY(line, out PointD intPt, out false))
                     {
                         bestSnapDist = p0Dist;
                         bestSnapPt = intPt;
                         lineFound = true;
                     }
-                    if (p1Dist < bestSnapDist && p1Dist < snapDist && p1Buddy.IntersectsXY(line, out intPt, false))
+                    if (p1Dist < bestSnapDist && p1Dist < snapDist && p1Buddy.IntersectsXY(line, out intPt, out false))
                     {
                         bestSnapDist = p1Dist;
                         bestSnapPt = intPt;
@@ -546,13 +546,13 @@ namespace Sketch.Busi
                         p0Dist = edge.SnapPointXY(line.P0, out PointD edgeP0Pt).Range0_1() ? edgeP0Pt.Distance2D(line.P0) : double.MaxValue;
                         p1Dist = edge.SnapPointXY(line.P1, out PointD edgeP1Pt).Range0_1() ? edgeP1Pt.Distance2D(line.P1) : double.MaxValue;
 
-                        if (p0Dist < bestSnapDist && p0Dist < snapDist && p0Buddy.IntersectsXY(line, out intPt, false))
+                        if (p0Dist < bestSnapDist && p0Dist < snapDist && p0Buddy.IntersectsXY(line, out intPt, out false))
                         {
                             bestSnapDist = p0Dist;
                             bestSnapPt = intPt;
                             lineFound = true;
                         }
-                        if (p1Dist < bestSnapDist && p1Dist < snapDist && p1Buddy.IntersectsXY(line, out intPt, false))
+                        if (p1Dist < bestSnapDist && p1Dist < snapDist && p1Buddy.IntersectsXY(line, out intPt, out false))
                         {
                             bestSnapDist = p1Dist;
                             bestSnapPt = intPt;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Sketch.Busi;
 using Sketch.CoreInterface;
 using Sketch.Sys;
-using Sketch.Utils.Extras;
 using Sketch.CoreEnumerations;
 using Sketch.Interface.Extras;
 using Sketch.Interface;
@@ -147,7 +146,7 @@ namespace Sketch.Busi
 
             DisplayRWF2Editing(dp);
 
-            dp.engine.SetLineStyle(RenderLineStyle.Dash);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
             dp.engine.SetPenColor(SysCore.STDCOLOR_HIGHLIGHT);
             dp.engine.SetLineWidth(1);
             if (_snapPointIdx >= 0)
@@ -171,7 +170,7 @@ namespace Sketch.Busi
 
                     dp.engine.SetPenColor(SysCore.STDCOLOR_HIGHLIGHT);
                     dp.engine.SetLineWidth(2);
-                    dp.engine.SetLineStyle(RenderLineStyle.Solid);
+                    dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
                     foreach (RoofWireLine line in connectingLines)
                     {
                         PointD pt0 = _roofWireFrame.GetPointXY(line.Pt0Id);
@@ -217,7 +216,7 @@ namespace Sketch.Busi
                 var pt1 = _roofWireFrame.GetPointXY(_curWireLine.Pt1Id);
                 dp.engine.SetPenColor(SysCore.STDCOLOR_HIGHLIGHT);
                 dp.engine.SetLineWidth(2);
-                dp.engine.SetLineStyle(RenderLineStyle.Solid);
+                dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
                 RoofWireFrame.DrawOrthoTicks(dp, pt0, pt1);
 
             }
@@ -226,7 +225,7 @@ namespace Sketch.Busi
         
         private void DisplayRWF2Editing(DisplayParams dp)
         {
-            dp.engine.SetLineStyle(RenderLineStyle.Dash);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
             dp.engine.SetPenColor(SysCore.STDCOLOR_HIGHLIGHT);
             dp.engine.SetLineWidth(2);
             foreach (var snapLine in _snapLinesDisplayRWF2Editing)
@@ -248,10 +247,10 @@ namespace Sketch.Busi
         
         private static void DisplayAnglarMeasurements(DisplayParams dp, List<RoofWireLines.LineAngle> lineAngles)
         {
-            dp.engine.SetLineStyle(RenderLineStyle.Solid);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
             dp.engine.SetPenColor(SysCore.STDCOLOR_GRAY);
             dp.engine.SetLineWidth(1);
-            dp.engine.SetFont(@"Arial", 12, RenderFontStyle.Bold, 0);
+            dp.engine.SetFont(@"Arial", 12, RenderFontStyle.BOLD, 0);
             int count = lineAngles.Count;
             for (int i = 0; i < count; i++)
             {
@@ -281,7 +280,7 @@ namespace Sketch.Busi
                 dp.engine.Arc(arc.Center, 15 * Length.FOOT, RenderFillType.Hole, arc.StartAngle, arc.EndAngle);
                 arc = arc.GetArcWithDiffRadius(17.5 * Length.FOOT);
                 PointD center = arc.MidPoint;
-                dp.engine.Text(s, center, out tx, out ty, SK_TEXT_JUSTIFY.CENTER);
+                dp.engine.Text(s, center, out tx, out ty, SK_TEXT_JUSTIFY.SK_TEXT_CENTER);
             }
         }
 

@@ -9,10 +9,8 @@ namespace Sketch.Busi
     using SysMath = Core.Sys.SysMath;
 
     using Sketch.Interface;
-    using Sketch.Doc;
     using Sketch.Busi.Data;
 
-    using Core.Math;
     using Core.Sys;
     using Sketch.Data.Res;
 
@@ -120,11 +118,11 @@ namespace Sketch.Busi
                 SnapLineRecord canRec = lines[canIx];
                 LineSeg canline = canRec.Edge;
                 PointD intPoint = new  PointD();
-                if (canline.Intersects(movingEdge, ref intPoint, false))
+                if (canline.Intersects(movingEdge, out intPoint, false))
                 {
                     // SnapT gives the intersection's parameter along the edge, where 0 is the
                     // first point and 1 the second.
-                    double t = movingEdge.SnapT(ref intPoint);
+                    double t = movingEdge.SnapT(intPoint);
                     if (t.GE(tmax) && t.LE(tmin))
                     {
                         hits.Add(canRec);
@@ -236,7 +234,7 @@ namespace Sketch.Busi
                 // degrees before the line search.
                 EditPrimitive.SnapToAngle(surfPoint, ref doc, 22.5);
             }
-            LineSeg sketchLine = new LineSeg(ref surfPoint, ref doc);
+            LineSeg sketchLine = new LineSeg(surfPoint, doc);
             // The sketch line from the fixed point is kept at its angle, so the snapped point
             // slides along that direction onto a guide line.
             var found = SnapSearch.FindPointAndPerserveAngle(SnappableLines, sketchLine, 1, false, 1016d);
@@ -311,7 +309,7 @@ namespace Sketch.Busi
             double y = Math.Sin(rad) * .5 * length;
             PointD pt1 = pt + new PointD(-x, -y, 0);
             PointD pt2 = pt + new PointD(x, y, 0);
-            LineSeg line = new LineSeg(ref pt1, ref pt2);
+            LineSeg line = new LineSeg(pt1, pt2);
             return line;
         }
 

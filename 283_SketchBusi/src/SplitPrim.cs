@@ -17,7 +17,7 @@ namespace Sketch.Busi
         private Split _split;
 
         public SplitPrim(Document doc)
-            : base(SKT_EP_TYPE.Split, doc) {
+            : base(SKT_EP_TYPE.SKT_EPT_SPLIT, doc) {
         }
 
         /// <summary>

@@ -397,13 +397,13 @@ namespace Sketch.Busi
           var seg = new LineSeg(((LevelVertex)snapObjs[0]).Point, _anchorPt);
           foreach (var wall in walls)
           {
-            if (!wall.IsA(TypeID.STAIRCASE_WALL)) continue;
+            if (!wall.IsA(TypeID.StaircaseWall)) continue;
             if (!((StaircaseWall)wall).GetCenterLine().IsSegOnSegXY(seg)) continue;
             staircase = (StaircaseWall)wall;
             break;
           }
         }
-        else if (snapObjs[0].IsA(TypeID.STAIRCASE_WALL))
+        else if (snapObjs[0].IsA(TypeID.StaircaseWall))
         {
           staircase = (StaircaseWall)snapObjs[0];
         }
@@ -415,9 +415,9 @@ namespace Sketch.Busi
           {
             // Fails only for a staircase room that is not under the cursor and whose top meets
             // this wall.
-            if (!(staircase.GetRoom(i) is Staircase room) || !room.IsA(TypeID.STAIRCASE) ||
+            if (!(staircase.GetRoom(i) is Staircase room) || !room.IsA(TypeID.Staircase) ||
                 room.InteriorPolygon.IsPtInside(_currPt) ||
-                !room.IntersectsStairTop(staircase.GetCenterLine(), staircase.Thickness, ref stairTop)) continue;
+                !room.IntersectsStairTop(staircase.GetCenterLine(), staircase.Thickness, out stairTop)) continue;
             ret = false;
             break;
           }
@@ -433,7 +433,7 @@ namespace Sketch.Busi
       {
         foreach (var obj in snapObjs)
         {
-          if (!obj.IsA(TypeID.WALL)) continue;
+          if (!obj.IsA(TypeID.Wall)) continue;
           GetMeasurementsForWall(measurements, (Wall)obj, DimDefs.DefaultTreadWidth);
         }
       }
@@ -603,7 +603,7 @@ namespace Sketch.Busi
               CheckWall(wall);
             }
           }
-          else if (obj.IsA(TypeID.WALL))
+          else if (obj.IsA(TypeID.Wall))
           {
             CheckWall((Wall)obj);
           }
@@ -634,7 +634,7 @@ namespace Sketch.Busi
           {
             snapVerts.Add((LevelVertex)obj);
           }
-          else if (obj.IsA(TypeID.WALL))
+          else if (obj.IsA(TypeID.Wall))
           {
             var wall = (Wall)obj;
             for (var i = 0; i < 2; i++)
@@ -738,7 +738,7 @@ namespace Sketch.Busi
       var wdth = _width + (_extraWidth * .5);
       var testPt = currPt + _orientVec * wdth;
       var endWall = SnapToWall(ref testPt, 0, false, false);
-      if (endWall != null && endWall.Count == 1 && endWall[0].IsA(TypeID.WALL))
+      if (endWall != null && endWall.Count == 1 && endWall[0].IsA(TypeID.Wall))
         currPt = testPt - _orientVec * (wdth + ((Wall)endWall[0]).Thickness * .5);
       var primSnapWalls = SnapToPerpWalls(ref currPt);
       var snapObjs = SnapToWall(ref currPt, 0, false);
@@ -756,7 +756,7 @@ namespace Sketch.Busi
       {
         foreach (var obj in snapObjs)
         {
-          if (!obj.IsA(TypeID.WALL)) continue;
+          if (!obj.IsA(TypeID.Wall)) continue;
           GetMeasurementsForWall(measurements, (Wall)obj, 0);
         }
       }
@@ -847,7 +847,7 @@ namespace Sketch.Busi
       if (snapObjs == null) return;
       foreach (var obj in snapObjs)
       {
-        if (!obj.IsA(TypeID.WALL)) continue;
+        if (!obj.IsA(TypeID.Wall)) continue;
         GetMeasurementsForWall(measurements, (Wall)obj, 0);
       }
     }
@@ -1124,7 +1124,7 @@ namespace Sketch.Busi
       var wdth = _width + (_extraWidth * .5);
       var testPt = _currPt + _orientVec * wdth;
       var vertWall = SnapToWall(ref testPt, 0, false, false);
-      if (vertWall != null && vertWall.Count == 1 && vertWall[0].IsA(TypeID.WALL))
+      if (vertWall != null && vertWall.Count == 1 && vertWall[0].IsA(TypeID.Wall))
         wallWdth = wdth + ((Wall)vertWall[0]).Thickness * .5;
       var halfLengthVec = _orientVec * (wallWdth * .5);
       // The anchor becomes the landing's centre, half the depth ahead of the flight's end.
@@ -1179,11 +1179,11 @@ namespace Sketch.Busi
     private void AdjustToAngledLanding(View view)
     {
       var dp = new DisplayParams(0, view, new DummyRenderEngine());
-      var typeIDs = new TypeIDs { TypeID.ROOM };
+      var typeIDs = new TypeIDs { TypeID.Room };
       var unProj = new UnProjectData(false, _currPt);
       _selPrim.Select(dp, ref unProj, typeIDs);
       var selObj = _selPrim.GetFirstCandidate();
-      var testRoomID = selObj != null && selObj.IsA(TypeID.ROOM) ? selObj.ID : default;
+      var testRoomID = selObj != null && selObj.IsA(TypeID.Room) ? selObj.ID : default;
       var negOrientVec = -_orientVec;
       foreach (var wall in _snappedVert.GetWalls())
       {
@@ -1364,7 +1364,7 @@ namespace Sketch.Busi
           PointD orientVec;
           PointD snapPt;
           var obj = otherObjs[0];
-          if (obj.IsA(TypeID.WALL))
+          if (obj.IsA(TypeID.Wall))
           {
             snapPt = ((Wall)obj).GetCenterLine().SnapPointXY(currPt);
             orientVec = PointD.NormalizedVectorXY(currPt, snapPt);
@@ -1605,7 +1605,7 @@ namespace Sketch.Busi
       if (id.IsValid())
       {
         var wall = _level.GetByID<WallBase>(id);
-        if (wall != null && wall.IsA(TypeID.WALL) && !WallBetweenTwoWalls(wall2, wall, side))
+        if (wall != null && wall.IsA(TypeID.Wall) && !WallBetweenTwoWalls(wall2, wall, side))
           return false;
       }
 

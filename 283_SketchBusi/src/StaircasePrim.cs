@@ -3,7 +3,6 @@ using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using Sketch.Utils.Extras;
 using Sketch.Data.Res;
 
 namespace Sketch.Busi

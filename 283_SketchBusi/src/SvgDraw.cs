@@ -2,8 +2,7 @@ using Sketch.Interface;
 using Sketch.Interface.Extras;
 using System;
 using Sketch.Sys;
-using Sketch.Sys.Symbols;
-using Sketch.Interface.XForm;
+using static Sketch.Sys.Symbols;
 
 namespace Sketch.Busi
 {

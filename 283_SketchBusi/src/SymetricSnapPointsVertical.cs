@@ -699,7 +699,7 @@ namespace Sketch.Busi
 			OffsetPointsTowardsCamera(ref pt0, ref pt1, _textHeight, dp, _editedPolyNormal);
 			var matSlope = MeasurableHelper.GetTextRotationConstrainedToSegment(pt0, pt1, engine);
 
-			engine.Text3D(PreSlopeString, pt1, matSlope, SK_TEXT_JUSTIFY.TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.VERTICAL_CENTER);
+			engine.Text3D(PreSlopeString, pt1, matSlope, SK_TEXT_JUSTIFY.SK_TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
 
 			//pos slope
 			if (!SlopeStringsAreCurrent)
@@ -722,7 +722,7 @@ namespace Sketch.Busi
 			OffsetPointsTowardsCamera(ref pt2, ref pt3, _textHeight, dp, _editedPolyNormal);
 			var matposSlope = MeasurableHelper.GetTextRotationConstrainedToSegment(pt2, pt3, engine);
 
-			engine.Text3D(PostSlopeString, pt3, matposSlope, SK_TEXT_JUSTIFY.TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.VERTICAL_CENTER);
+			engine.Text3D(PostSlopeString, pt3, matposSlope, SK_TEXT_JUSTIFY.SK_TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
 			SlopeStringsAreCurrent = true;
 		}
 
@@ -755,7 +755,7 @@ namespace Sketch.Busi
 			OffsetPointsTowardsCamera(ref pt0, ref pt1, _textHeight, dp, _editedPolyNormal);
 			var matSlope = MeasurableHelper.GetTextRotationConstrainedToSegment(PreSlopeStringPt0, PreSlopeStringPt1, engine);
 
-			engine.Text3D(PreSlopeString, PreSlopeStringPt1, matSlope, SK_TEXT_JUSTIFY.TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.VERTICAL_CENTER);
+			engine.Text3D(PreSlopeString, PreSlopeStringPt1, matSlope, SK_TEXT_JUSTIFY.SK_TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
 
 			//pos slope
 			if (!SlopeStringsAreCurrent)
@@ -778,7 +778,7 @@ namespace Sketch.Busi
 			OffsetPointsTowardsCamera(ref pt2, ref pt3, _textHeight, dp, _editedPolyNormal);
 			var matposSlope = MeasurableHelper.GetTextRotationConstrainedToSegment(PostSlopeStringPt0, PostSlopeStringPt1, engine);
 
-			engine.Text3D(PostSlopeString, PostSlopeStringPt1, matposSlope, SK_TEXT_JUSTIFY.TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.VERTICAL_CENTER);
+			engine.Text3D(PostSlopeString, PostSlopeStringPt1, matposSlope, SK_TEXT_JUSTIFY.SK_TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
 			SlopeStringsAreCurrent = true;
 		}
 

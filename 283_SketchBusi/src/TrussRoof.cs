@@ -124,7 +124,7 @@ namespace Sketch.Busi
 
         public void RemovedGeneratedItems(Level pLevel)
         {
-            RemovedGeneratedItems(pLevel, SktID.NONE);
+            RemovedGeneratedItems(pLevel, SktID.None);
         }
 
         public void RemovedGeneratedItems(Level pLevel, SktID objID)
@@ -167,7 +167,7 @@ namespace Sketch.Busi
             SetDefaultRoofSlope(pRoof);
 
             int side = _pRoof.IsHalfHip ? (int) Roof2.Side.WEST : (int) Roof2.Side.SOUTH;
-            bool setback = (roofType == RoofType.HIP ||
+            bool setback = (roofType == RoofType.Hip ||
                             roofType == RoofType.HIP_WIDTH_EQUALS_LENGTH);
             // The sweep starts from end 1 only for a setback roof where end 1 is a hip and end 0
             // is not. Every other case pivots on end 0.
@@ -355,8 +355,8 @@ namespace Sketch.Busi
         {
             double slope = pRoof.CalcSlope((int) Roof2.Side.SOUTH);
 
-            if (pRoof.RoofType == RoofType.GABLE ||
-                pRoof.RoofType == RoofType.HIP)
+            if (pRoof.RoofType == RoofType.Gable ||
+                pRoof.RoofType == RoofType.Hip)
             {
                 double west = pRoof.CalcSlope((int) Roof2.Side.EAST);
 
@@ -388,7 +388,7 @@ namespace Sketch.Busi
             _terminalHipC = false;
             _terminalHipD = false;
 
-            _centers = pRoof.FrameCenterID == FramingCenterID.CUSTOM
+            _centers = pRoof.FrameCenterID == FramingCenterID.FRMC_CUSTOM
                 ? pRoof.FrameCustomCenters
                 : FramingItem.FRMC_GetInSKU(pRoof.FrameCenterID, _isMetric);
 
@@ -450,7 +450,7 @@ namespace Sketch.Busi
 
             if (setback)
             {
-                if (roofType == RoofType.HIP || roofType == RoofType.SHED_HIP)
+                if (roofType == RoofType.Hip || roofType == RoofType.SHED_HIP)
                 {
                     double ridgeHeight;
 
@@ -1227,11 +1227,11 @@ namespace Sketch.Busi
                 }
                 else if (rise.LE(10.0))
                 {
-                    roofSlope = ROOF_SLOPE.SLOPE_10_12;
+                    roofSlope = ROOF_SLOPE.RS_10_12;
                 }
                 else
                 {
-                    roofSlope = ROOF_SLOPE.SLOPE_12_12;
+                    roofSlope = ROOF_SLOPE.RS_12_12;
                 }
 
                 return roofSlope;
@@ -1370,7 +1370,7 @@ namespace Sketch.Busi
 
                 // Ply multiplication applies only with custom centers, the only case where
                 // FrameTrussPlies is read.
-                if (_pRoof.FrameCenterID == FramingCenterID.CUSTOM  &&
+                if (_pRoof.FrameCenterID == FramingCenterID.FRMC_CUSTOM  &&
                     _pRoof.FrameTrussPlies > 1)
                 {
                     lengthLF *= _pRoof.FrameTrussPlies;
@@ -1468,7 +1468,7 @@ namespace Sketch.Busi
         {
             int plies = 1;
 
-            if (_pRoof.FrameCenterID == FramingCenterID.CUSTOM)
+            if (_pRoof.FrameCenterID == FramingCenterID.FRMC_CUSTOM)
             {
                 plies = _pRoof.FrameTrussPlies;
             }
@@ -1511,7 +1511,7 @@ namespace Sketch.Busi
         {
             RoofType roofType = _pRoof.RoofType;
 
-            if (roofType != RoofType.HIP &&
+            if (roofType != RoofType.Hip &&
                 roofType != RoofType.HIP_WIDTH_EQUALS_LENGTH &&
                 roofType != RoofType.SHED_HIP)
             {
@@ -1980,7 +1980,7 @@ namespace Sketch.Busi
             int ridgeCount = _pRoof.RidgeCount;
             RoofType roofType = _pRoof.RoofType;
 
-            if (ridgeCount == 0 || roofType == RoofType.FLAT)
+            if (ridgeCount == 0 || roofType == RoofType.Flat)
             {
                 return PointD.Origin;
             }
@@ -1988,8 +1988,8 @@ namespace Sketch.Busi
             int ridgePos = 0;
             switch(roofType)
             {
-                case RoofType.GABLE:
-                case RoofType.HIP:
+                case RoofType.Gable:
+                case RoofType.Hip:
                 case RoofType.TRUSS_CUSTOM:
                 case RoofType.HIP_WIDTH_EQUALS_LENGTH:
                     ridgePos = 0;

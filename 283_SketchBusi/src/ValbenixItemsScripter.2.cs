@@ -553,7 +553,7 @@ namespace Sketch.Busi
 
                                 List<SktID> objId = new List<SktID>();
                                 objId.Add(id);
-                                ChangeSelectionInScripter(objId, true, ScripterRuntime.ChangeSelectionBehavior.Select);
+                                ChangeSelectionInScripter(objId, true, ScripterRuntime.ChangeSelectionBehavior.AcceptNewSelectionWithNoModifications);
                             }
                         }
                         finally

@@ -388,13 +388,13 @@ namespace Sketch.Busi
 
             if (ids.Count > 0)
             {
-                ChangeSelectionInScripter(ids, true, ScripterRuntime.ChangeSelectionBehavior.Add);
+                ChangeSelectionInScripter(ids, true, ScripterRuntime.ChangeSelectionBehavior.AcceptNewSelectionWithNoModifications);
             }
         }
 
         public void ChangeNewSelectedObjectsToMatchExisting()
         {
-            ChangeSelectionInScripter(SelectedItemsBackup, true, ScripterRuntime.ChangeSelectionBehavior.NewAndMatch);
+            ChangeSelectionInScripter(SelectedItemsBackup, true, ScripterRuntime.ChangeSelectionBehavior.ChangeNewSelectedObjectsToMatchExisting);
         }
 
         /// <summary>
@@ -436,13 +436,13 @@ namespace Sketch.Busi
             }
 
             ChangeSelectionInScripter(new List<SktID> { objId }, true, 
-                ScripterRuntime.ChangeSelectionBehavior.AddAndChange);
+                ScripterRuntime.ChangeSelectionBehavior.AcceptNewSelectionWithNoModifications);
         }
 
         public void ResetSelectionToPrevious()
         {
             CleanUpSelectedItemsBackup();
-            ChangeSelectionInScripter(SelectedItemsBackup, true, ScripterRuntime.ChangeSelectionBehavior.AddAndChange);
+            ChangeSelectionInScripter(SelectedItemsBackup, true, ScripterRuntime.ChangeSelectionBehavior.AcceptNewSelectionWithNoModifications);
         }
 
         /// <summary>
@@ -450,7 +450,7 @@ namespace Sketch.Busi
         /// the default number.
         /// </summary>
         public void ChangeSelectionInScripter(List<SktID> ids, bool changePaneTab = true, 
-            ScripterRuntime.ChangeSelectionBehavior behavior = ScripterRuntime.ChangeSelectionBehavior.AddAndChange)
+            ScripterRuntime.ChangeSelectionBehavior behavior = ScripterRuntime.ChangeSelectionBehavior.AcceptNewSelectionWithNoModifications)
         {
             if (ids.Count == 1 && ItemIsScripterProfDefaultObj(ids[0]))
             {
@@ -478,7 +478,7 @@ namespace Sketch.Busi
             // outcome is the one handled.
             if (outcome == ScripterRuntime.ChangeSelectionOutcome.SwitchedVariant)
             {
-                err = _scripterRunTime.ChangeSelectionForObjects(longIds, ScripterRuntime.ChangeSelectionBehavior.AddAndChange, out outcome);
+                err = _scripterRunTime.ChangeSelectionForObjects(longIds, ScripterRuntime.ChangeSelectionBehavior.AcceptNewSelectionWithNoModifications, out outcome);
                 if (err.ErrorType != ScripterErrorType.None)
                 {
                     Undo();
@@ -576,7 +576,7 @@ namespace Sketch.Busi
             if (_attentionNeededQuestions?.Count > 0 && _attentionNeededQuestions[0] != null)
             {
                 ChangeSelectionInScripter(_attentionNeededQuestions[0].Cast<SktID>().ToList(), true,
-                    ScripterRuntime.ChangeSelectionBehavior.AddAndChange);
+                    ScripterRuntime.ChangeSelectionBehavior.AcceptNewSelectionWithNoModifications);
             }
         }
 

@@ -86,7 +86,7 @@ namespace Sketch.Busi
                     {
                         // An empty list with DeselectObjects clears the selection before deleting,
                         // so no removed object stays selected.
-                        _scripterRunTime.ChangeSelectionForObjects(new List<long>(), ScripterRuntime.ChangeSelectionBehavior.DeselectObjects, out _);
+                        _scripterRunTime.ChangeSelectionForObjects(new List<long>(), ScripterRuntime.ChangeSelectionBehavior.AcceptNewSelectionWithNoModifications, out _);
                         // delete old objects
                         foreach (var curId in _idsToRemove)
                         {
@@ -367,13 +367,13 @@ namespace Sketch.Busi
             switch (answer)
             {
                 case SCRIPT_ANS_WINDOW_TYPE_FIXED:
-                    newType = WindowStyleID.FIXED;
+                    newType = WindowStyleID.SKT_WT_FIXED;
                     break;
 
                 case SCRIPT_ANS_WINDOW_TYPE_SINGLE_HUNG:
                 // Single hung and double hung both map to DOUBLE_HUNG.
                 case SCRIPT_ANS_WINDOW_TYPE_DOUBLE_HUNG:
-                    newType = WindowStyleID.DOUBLE_HUNG;
+                    newType = WindowStyleID.SKT_WT_HUNG;
                     break;
 
                 case SCRIPT_ANS_WINDOW_TYPE_HORIZ_SLIDING:
@@ -381,11 +381,11 @@ namespace Sketch.Busi
                     break;
 
                 case SCRIPT_ANS_WINDOW_TYPE_CASEMENT:
-                    newType = WindowStyleID.CASEMENT;
+                    newType = WindowStyleID.SKT_WT_CASEMENT;
                     break;
 
                 default:
-                    newType = WindowStyleID.FIXED;
+                    newType = WindowStyleID.SKT_WT_FIXED;
                     break;
             }
 
@@ -432,15 +432,15 @@ namespace Sketch.Busi
                     break;
 
                 case SCRIPT_ANS_WINDOW_SHAPE_OCTAGON:
-                    newShape = WOPShapeID.OCTAGON;
+                    newShape = WOPShapeID.SKT_WSH_OCTAGON;
                     break;
 
                 case SCRIPT_ANS_WINDOW_SHAPE_TRAPEZOID:
-                    newShape = WOPShapeID.TRAPEZOID;
+                    newShape = WOPShapeID.SKT_WSH_TRAPEZOID;
                     break;
 
                 case SCRIPT_ANS_WINDOW_SHAPE_TRIANGLE:
-                    newShape = WOPShapeID.TRIANGLE;
+                    newShape = WOPShapeID.SKT_WSH_TRIANGLE;
                     break;
             }
 
@@ -497,19 +497,19 @@ namespace Sketch.Busi
                     break;
 
                 case SCRIPT_ANS_DOOR_TYPE_BIFOLD:
-                    newDoorType = DoorTypeID.BIFOLD;
+                    newDoorType = DoorTypeID.SKT_DT_BIFOLD;
                     break;
 
                 case SCRIPT_ANS_DOOR_TYPE_SLIDING:
-                    newDoorType = DoorTypeID.SLIDING;
+                    newDoorType = DoorTypeID.SKT_DT_SLIDING;
                     break;
 
                 case SCRIPT_ANS_DOOR_TYPE_DUTCH:
-                    newDoorType = DoorTypeID.DUTCH;
+                    newDoorType = DoorTypeID.SKT_DT_DUTCH;
                     break;
 
                 case SCRIPT_ANS_DOOR_TYPE_POCKET:
-                    newDoorType = DoorTypeID.POCKET;
+                    newDoorType = DoorTypeID.SKT_DT_POCKET;
                     break;
             }
 
@@ -537,19 +537,19 @@ namespace Sketch.Busi
             switch (answer)
             {
                 case SCRIPT_ANS_DOOR_STYLE_FLAT:
-                    newDoorStyle = DoorStyleID.FLAT;
+                    newDoorStyle = DoorStyleID.SKT_DS_FLAT;
                     break;
 
                 case SCRIPT_ANS_DOOR_STYLE_PANEL:
-                    newDoorStyle = DoorStyleID.PANEL;
+                    newDoorStyle = DoorStyleID.SKT_DS_PANEL;
                     break;
 
                 case SCRIPT_ANS_DOOR_STYLE_FRENCH:
-                    newDoorStyle = DoorStyleID.FRENCH;
+                    newDoorStyle = DoorStyleID.SKT_DS_FRENCH;
                     break;
 
                 case SCRIPT_ANS_DOOR_STYLE_LOUVER:
-                    newDoorStyle = DoorStyleID.LOUVER;
+                    newDoorStyle = DoorStyleID.SKT_DS_LOUVER;
                     break;
 
                 case SCRIPT_ANS_DOOR_STYLE_HALF_LOUVER:
@@ -769,7 +769,7 @@ namespace Sketch.Busi
             {
                 return baseCalc;
             }
-            else if (sktObj.SketchType == TypeID.ROOFWIREFACE)
+            else if (sktObj.SketchType == TypeID.RoofWireFace)
             {
                 RoofWireFace rwFace = sktObj as RoofWireFace;
                 if (rwFace != null)

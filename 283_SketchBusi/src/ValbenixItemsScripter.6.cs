@@ -3,7 +3,6 @@ using Sketch.CoreInterface;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using Sketch.Utils.Extras;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -71,7 +70,7 @@ namespace Sketch.Busi
 					runtimeObj.SetAutoSelectIDs(parentID);
 
 					Group wallOrFenceOrRoomGroup = opening.GetGroup();
-					if (wallOrFenceOrRoomGroup.IsA(TypeID.ROOM))
+					if (wallOrFenceOrRoomGroup.IsA(TypeID.Room))
 					{
 						List<WallBase> wallsAtHit = new List<WallBase>();
 						surface.GetSnappedWalls(wallsAtHit);
@@ -209,22 +208,22 @@ namespace Sketch.Busi
 									doorTypeVarValue = SCRIPT_ANS_DOOR_TYPE_STANDARD;
 								}
 								break;
-							case DoorTypeID.BIFOLD:
+							case DoorTypeID.SKT_DT_BIFOLD:
 								{
 									doorTypeVarValue = SCRIPT_ANS_DOOR_TYPE_BIFOLD;
 								}
 								break;
-							case DoorTypeID.SLIDING:
+							case DoorTypeID.SKT_DT_SLIDING:
 								{
 									doorTypeVarValue = SCRIPT_ANS_DOOR_TYPE_SLIDING;
 								}
 								break;
-							case DoorTypeID.DUTCH:
+							case DoorTypeID.SKT_DT_DUTCH:
 								{
 									doorTypeVarValue = SCRIPT_ANS_DOOR_TYPE_DUTCH;
 								}
 								break;
-							case DoorTypeID.POCKET:
+							case DoorTypeID.SKT_DT_POCKET:
 								{
 									doorTypeVarValue = SCRIPT_ANS_DOOR_TYPE_POCKET;
 								}
@@ -236,27 +235,27 @@ namespace Sketch.Busi
 						string doorStyleVarValue = string.Empty;
 						switch (opening.DoorStyle)
 						{
-							case DoorStyleID.FLAT:
+							case DoorStyleID.SKT_DS_FLAT:
 								{
 									doorStyleVarValue = SCRIPT_ANS_DOOR_STYLE_FLAT;
 								}
 								break;
-							case DoorStyleID.PANEL:
+							case DoorStyleID.SKT_DS_PANEL:
 								{
 									doorStyleVarValue = SCRIPT_ANS_DOOR_STYLE_PANEL;
 								}
 								break;
-							case DoorStyleID.FRENCH:
+							case DoorStyleID.SKT_DS_FRENCH:
 								{
 									doorStyleVarValue = SCRIPT_ANS_DOOR_STYLE_FRENCH;
 								}
 								break;
-							case DoorStyleID.LOUVER:
+							case DoorStyleID.SKT_DS_LOUVER:
 								{
 									doorStyleVarValue = SCRIPT_ANS_DOOR_STYLE_LOUVER;
 								}
 								break;
-							case DoorStyleID.HALFLOUVER:
+							case DoorStyleID.SKT_DS_HALF_LOUVER:
 								{
 									doorStyleVarValue = SCRIPT_ANS_DOOR_STYLE_HALF_LOUVER;
 								}
@@ -275,37 +274,37 @@ namespace Sketch.Busi
 						string windowShapeVarValue = string.Empty;
 						switch (opening.Shape)
 						{
-							case WOPShapeID.RECT:
+							case WOPShapeID.SKT_WSH_RECT:
 								{
 									windowShapeVarValue = SCRIPT_ANS_WINDOW_SHAPE_RECT;
 								}
 								break;
-							case WOPShapeID.FLATARCH:
+							case WOPShapeID.SKT_WSH_FLAT_ARCH:
 								{
 									windowShapeVarValue = SCRIPT_ANS_WINDOW_SHAPE_FLAT_ARCH;
 								}
 								break;
-							case WOPShapeID.ROUNDARCH:
+							case WOPShapeID.SKT_WSH_ROUND_ARCH:
 								{
 									windowShapeVarValue = SCRIPT_ANS_WINDOW_SHAPE_ROUND_ARCH;
 								}
 								break;
-							case WOPShapeID.ROUND:
+							case WOPShapeID.SKT_WSH_ROUND:
 								{
 									windowShapeVarValue = SCRIPT_ANS_WINDOW_SHAPE_ROUND;
 								}
 								break;
-							case WOPShapeID.OCTAGON:
+							case WOPShapeID.SKT_WSH_OCTAGON:
 								{
 									windowShapeVarValue = SCRIPT_ANS_WINDOW_SHAPE_OCTAGON;
 								}
 								break;
-							case WOPShapeID.TRAPEZOID:
+							case WOPShapeID.SKT_WSH_TRAPEZOID:
 								{
 									windowShapeVarValue = SCRIPT_ANS_WINDOW_SHAPE_TRAPEZOID;
 								}
 								break;
-							case WOPShapeID.TRIANGLE:
+							case WOPShapeID.SKT_WSH_TRIANGLE:
 								{
 									windowShapeVarValue = SCRIPT_ANS_WINDOW_SHAPE_TRIANGLE;
 								}
@@ -317,7 +316,7 @@ namespace Sketch.Busi
 						string windowTypeVarValue = string.Empty;
 						switch (opening.WindowType)
 						{
-							case WindowStyleID.FIXED:
+							case WindowStyleID.SKT_WT_FIXED:
 								{
 									windowTypeVarValue = SCRIPT_ANS_WINDOW_TYPE_FIXED;
 								}
@@ -332,7 +331,7 @@ namespace Sketch.Busi
 									windowTypeVarValue = SCRIPT_ANS_WINDOW_TYPE_HORIZ_SLIDING;
 								}
 								break;
-							case WindowStyleID.CASEMENT:
+							case WindowStyleID.SKT_WT_CASEMENT:
 								{
 									windowTypeVarValue = SCRIPT_ANS_WINDOW_TYPE_CASEMENT;
 								}
@@ -580,7 +579,7 @@ namespace Sketch.Busi
 			}
 
 			// Ignore vents attached to other than ridges
-			if (rwLine.LineType != RoofWireLineType.RIDGE &&
+			if (rwLine.LineType != RoofWireLineType.Ridge &&
 				rwLine.LineType != RoofWireLineType.EXTENDED_RIDGE)
 			{
 				corrupt = true;

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Resources;
-using Sketch.Utils.Resources;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
-using Sketch.Data.Interface;
 using Sketch.CoreEnumerations;
 
 namespace Sketch.Busi
@@ -40,7 +38,7 @@ namespace Sketch.Busi
                     {
                         return SCRIPT_MT_ROOF_WIRE_GROUP;
                     }
-                case TypeID.ROOFWIREFACE:
+                case TypeID.RoofWireFace:
                     {
                         RoofWireFace roofFace = (RoofWireFace)(obj);
                         switch(roofFace.PrimitiveType)
@@ -53,7 +51,7 @@ namespace Sketch.Busi
                                 return SCRIPT_MT_ROOF_WIRE_FACE;
                         }
                     }
-                case TypeID.ROOFWIRELINE:
+                case TypeID.RoofWireLine:
                     {
                         RoofWireLine roofLine = (RoofWireLine)(obj);
                         switch (roofLine.LineType)
@@ -68,7 +66,7 @@ namespace Sketch.Busi
                                 return SCRIPT_MT_ROOF_WIRE_LINE_FLASH;
                             case RoofWireLineType.STEP:
                                 return SCRIPT_MT_ROOF_WIRE_LINE_STEP_FLASH;
-                            case RoofWireLineType.VALLEY:
+                            case RoofWireLineType.Valley:
                                 return SCRIPT_MT_ROOF_WIRE_LINE_VALLEY;
                             case RoofWireLineType.TRUNCATEDVALLEY:
                                 return SCRIPT_MT_ROOF_WIRE_LINE_TVALLEY;
@@ -267,11 +265,11 @@ namespace Sketch.Busi
                         }
                     }
                     break;
-                case TypeID.EXTERIORSURFACE:
+                case TypeID.ExteriorSurface:
                     {
                         {
                             ExteriorSurface exteriorSurface = (ExteriorSurface)obj;
-                            if (exteriorSurface.ParapetType != ParapetTypeID.None)
+                            if (exteriorSurface.ParapetType != ParapetTypeID.NONE)
                             {
                                 return SCRIPT_MT_PARAPET;
                             }
@@ -297,7 +295,7 @@ namespace Sketch.Busi
                         bool interiorWall = wall != null && !wall.IsExterior();
                         switch (wo.OpeningType)
                         {
-                            case WOPTypeID.DOOR:
+                            case WOPTypeID.SKT_WOP_DOOR:
                                 if (interiorWall)
                                 {
                                     return SCRIPT_MT_INTERIOR_DOOR;
@@ -306,15 +304,15 @@ namespace Sketch.Busi
                                 {
                                     switch (wo.DoorType)
                                     {
-                                        case DoorTypeID.OVERHEAD:
+                                        case DoorTypeID.SKT_DT_OVERHEAD:
                                             return SCRIPT_MT_OVERHEAD_DOOR;
-                                        case DoorTypeID.GATE:
+                                        case DoorTypeID.SKT_DT_GATE:
                                             return SCRIPT_MT_GATE;
                                         default:
                                             return SCRIPT_MT_EXTERIOR_DOOR;
                                     }
                                 }
-                            case WOPTypeID.WINDOW:
+                            case WOPTypeID.SKT_WOP_WINDOW:
                                 return interiorWall ? SCRIPT_MT_INTERIOR_WINDOW : SCRIPT_MT_EXTERIOR_WINDOW;
                             case WOPTypeID.OPENING:
                                 return interiorWall ? SCRIPT_MT_INTERIOR_MISSING_WALL : SCRIPT_MT_EXTERIOR_MISING_WALL;
@@ -340,7 +338,7 @@ namespace Sketch.Busi
                         }
                         return SCRIPT_MT_STAIRCASE;
                     }
-                case TypeID.WALLSURFACE:
+                case TypeID.WallSurface:
                     {
                         WallSurface ws = (WallSurface)obj;
                         Room parentRoom = ws.GetRoom();
@@ -357,12 +355,12 @@ namespace Sketch.Busi
                         }
                         break;
                     }
-                case TypeID.WALL:
+                case TypeID.Wall:
                 case TypeID.WALLBOOK:
                     {
                         return SCRIPT_MT_WALL;
                     }
-                case TypeID.FENCE:
+                case TypeID.Fence:
                     {
                         return SCRIPT_MT_FENCE;
                     }
@@ -370,11 +368,11 @@ namespace Sketch.Busi
                     {
                         return SCRIPT_MT_ZONE;
                     }
-                case TypeID.STRUCTURE:
+                case TypeID.Structure:
                     {
                         return SCRIPT_MT_STRUCTURE;
                     }
-                case TypeID.AFFECTEDAREA:
+                case TypeID.AffectedArea:
                     {
                         return SCRIPT_MT_AFFECTED_AREA;
                     }

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Sketch.Interface;
-using Sketch.Utils.Resources;
-using Sketch.Data.Interface;
 using Sketch.CoreEnumerations;
 
 namespace Sketch.Busi

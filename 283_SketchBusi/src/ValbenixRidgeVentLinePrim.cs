@@ -20,7 +20,7 @@ namespace Sketch.Busi {
 		}
 
 		protected override void SetDrawProps( RefLine refLine ) {
-			DrawProps props = DrawProps.GetDrawProp( DrawingProps.RIDGEVENT );
+			DrawProps props = DrawProps.GetDrawProp( DrawingProps.RIDGE_VENT );
 			refLine.LineColor = props.LineColor;
 			refLine.Width = props.LineWidth;
 		}

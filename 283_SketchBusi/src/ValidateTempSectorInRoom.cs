@@ -174,14 +174,14 @@ namespace Sketch.Busi {
 			int validIndex = 0;
 			for (int i = 0; i < v.Count; i++)
 			{
-				if (v[i] == PointsInPoly.AllInPoly)
+				if (v[i] == PointsInPoly.ALL_IN_POLY)
 				{
 					fAllPtsInRoof = true;
 					all_none = false;
 					validIndex = i;
 					break;
 				}
-				else if (v[i] == PointsInPoly.SomeInPoly)
+				else if (v[i] == PointsInPoly.SOME_IN_POLY)
 				{
 					all_none = false;
 				}

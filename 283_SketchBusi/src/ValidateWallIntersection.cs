@@ -75,8 +75,8 @@ namespace Sketch.Busi
             colinear = false;
             atEnd = 0;
 
-            bool tempIsSector = tempWall.IsA(TypeID.SECTORWALL);
-            bool destIsSector = pOtherWall.IsA(TypeID.SECTORWALL);
+            bool tempIsSector = tempWall.IsA(TypeID.SectorWall);
+            bool destIsSector = pOtherWall.IsA(TypeID.SectorWall);
             // The sector test expects the sector wall as its first argument, so the arguments are
             // swapped when only the other wall is a sector.
             if (tempIsSector && !destIsSector)
@@ -551,7 +551,7 @@ namespace Sketch.Busi
                 }
             }
 
-            if (!tempWall.IsA(TypeID.SECTORWALL) && !pOtherWall.IsA(TypeID.SECTORWALL))
+            if (!tempWall.IsA(TypeID.SectorWall) && !pOtherWall.IsA(TypeID.SectorWall))
             {
                 LineSeg centerLine = tempWall.GetCenterLine();
                 LineSeg otherCline = pOtherWall.GetCenterLine();
@@ -589,7 +589,7 @@ namespace Sketch.Busi
             }
             
             // Two sector dividers matter only when they share an interior room.
-            if (tempWall.IsA(TypeID.SECTORWALL) && pOtherWall.IsA(TypeID.SECTORWALL))
+            if (tempWall.IsA(TypeID.SectorWall) && pOtherWall.IsA(TypeID.SectorWall))
             {
                 if (!tempWall.SharesInteriorRoomWith(pOtherWall))
                 {
@@ -630,7 +630,7 @@ namespace Sketch.Busi
         /// </summary>
         private static bool CanHaveOneIntersection(Wall pWall)
         {
-            return (pWall.IsA(TypeID.SECTORWALL) && !pWall.IsAttached() && (pWall.IsEndAttached(0) || pWall.IsEndAttached(1)));
+            return (pWall.IsA(TypeID.SectorWall) && !pWall.IsAttached() && (pWall.IsEndAttached(0) || pWall.IsEndAttached(1)));
         }
         
         /// <summary>

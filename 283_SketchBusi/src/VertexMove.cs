@@ -18,6 +18,11 @@ namespace Sketch.Busi
 		/// SnapToNearestVertex after taking the square root.
 		/// </summary>
 		public const double SNAP_DISTANCE = 127d;
+		/// <summary>
+		/// Tolerance for snapping a whole segment onto a line (ExteriorSurface's door lines); the
+		/// same 1e-6 that LineSeg.SnapLine and the other callers use.
+		/// </summary>
+		public const double SNAP_COMPLETELY = 1e-6;
 		private Document _pDocWM;
 		private SktID _vID, _vIDTemp;
 		private LevelVertex _pVertex, _pVertexTemp;
@@ -553,7 +558,7 @@ namespace Sketch.Busi
 
 					Sector pSector = pLevel.GetByID<Sector>(roomID);
 					pSector.UpdateAttachedFlags();
-					if (pSector.GetGroup().IsA(TypeID.GROUP))
+					if (pSector.GetGroup().IsA(TypeID.Group))
 					{
 						pSector.GetGroup().Dirty = true;
 					}
@@ -572,7 +577,7 @@ namespace Sketch.Busi
 						mi.candContainerID = pLevel.ID;
 						mi.modWall = pWall;
 						var result = new WallMergeCandidateProcessor(mi, useWarpDisplayPrepare: true).Process(pLevel);
-						if (result != ResultCodes.SUCCESSFUL)
+						if (result != ResultCodes.RC_OK)
 						{
 							continue;
 						}

@@ -19,7 +19,7 @@ namespace Sketch.Busi
             {
                 return;
             }
-            dp.engine.SetLineStyle(RenderLineStyle.SOLID);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
             RenderFillType rft;
             // In plan the diamond is filled green. In other views only its outline is drawn in
             // green.
@@ -31,10 +31,10 @@ namespace Sketch.Busi
             else
             {
                 dp.engine.SetPenColor(Core.STDCOLOR_GREEN);
-                rft = RenderFillType.NONE;
+                rft = RenderFillType.RFT_NONE;
             }
             PointD color = new PointD(0, 0, 1);
-            dp.engine.Polygon(RenderShape, ref color, rft);
+            dp.engine.Polygon(RenderShape, color, rft);
         }
 
         public void SetSnap(bool snapped, PointD pt, ExteriorSurface extSurface)

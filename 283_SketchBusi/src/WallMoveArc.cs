@@ -181,7 +181,7 @@ namespace Sketch.Busi
             // change moved anything.
             PointD origTotalVect = _currMvVect;
 
-            if(pMsr.GetMsrType() != SKT_MSR_TYPE.LINEAR ||
+            if(pMsr.GetMsrType() != SKT_MSR_TYPE.MMT_LINEAR ||
                 pMsr.IsStatic() ||
                 !pMsr.IsEditable() ||
                 pMsr.GetObj() == null)

@@ -247,7 +247,7 @@ namespace Sketch.Busi
 
             for (var i = 0; i < compWall.WallCount; i++)
             {
-                if (new CanWallMoveProcessor(compWall.GetWallSegID(i)).Process(RealDoc) != ResultCodes.SUCCESS)
+                if (new CanWallMoveProcessor(compWall.GetWallSegID(i)).Process(RealDoc) != ResultCodes.RC_OK)
                 {
                     return false;
                 }
@@ -382,7 +382,7 @@ namespace Sketch.Busi
             _tempMoveWall = _tempDoc.GetByID<Wall>(_moveWall.ID);
             // For a sector wall the temp copy is detached while dragging, and each end then copies
             // the attached state of its adjacent wall.
-            if (_tempMoveWall.IsA(TypeID.SECTOR_WALL))
+            if (_tempMoveWall.IsA(TypeID.SectorWall))
             {
                 // Detach the sector wall for now
                 _tempMoveWall.SetAttached(false);
@@ -414,7 +414,7 @@ namespace Sketch.Busi
             if (_moveWall.IsRoof())
             {
                 // A roof wall turns off every validation, including the one cleared just above.
-                ClearValidateFlags(EditPrimitive.ValidationFlags.ALL);
+                ClearValidateFlags(EditPrimitive.ValidationFlags.TF_ALL);
             }
 
 			var origLevel = (Level)_moveWall.Parent;
@@ -618,7 +618,7 @@ namespace Sketch.Busi
 				v.BeginDragWM(view, valWalls);
 			}
 
-            _moveStatus = WALL_MOVE_STATUS.WM_DRAGGING;
+            _moveStatus = WALL_MOVE_STATUS.WMS_DRAGGING;
 		}
 
 
@@ -629,7 +629,7 @@ namespace Sketch.Busi
         /// </summary>
         public override void DragTo(View view, ref PointD point)
         {
-            if (_moveStatus < WALL_MOVE_STATUS.WM_DRAGGING || _tempMoveWall == null)
+            if (_moveStatus < WALL_MOVE_STATUS.WMS_DRAGGING || _tempMoveWall == null)
             {
                 return;
             }
@@ -816,13 +816,13 @@ namespace Sketch.Busi
                 mergeInfo.mergeGridSize = RealDoc.DocPrefs.MergeSnap ? RealDoc.DocPrefs.MergeSnapDist : 0.0;
 
                 var proc = new WallMergeCandidateProcessor(mergeInfo, null, true);
-                validateResult = proc.Process(level) == ResultCodes.SUCCESS;
+                validateResult = proc.Process(level) == ResultCodes.RC_OK;
                 var mergeVector = proc.MergeVector;
 
                 if (validateResult && IsValidMoveVector(mergeVector, actualMove))
                 {
                     // free walls in rooms don't merge if it creates more than 4 rows and columns
-                    if (!_tempMoveWall.IsA(TypeID.SECTOR_WALL) && IsFreeWallMerge(mergeInfo))
+                    if (!_tempMoveWall.IsA(TypeID.SectorWall) && IsFreeWallMerge(mergeInfo))
                     {
                         // A merge onto a free standing wall inside a room rejects the step for any
                         // wall that is not a sector wall.
@@ -838,7 +838,7 @@ namespace Sketch.Busi
                     // candidate and this wall - we only do it for the first candidate and this wall
                     // we also cannot use this code for the new validation, because it checks for easement, which
                     // could be set up at this point
-                    if (!_tempMoveWall.IsA(TypeID.SECTOR_WALL))
+                    if (!_tempMoveWall.IsA(TypeID.SectorWall))
                     {
 						// Uses the candidate's stored end intersection when it has one; otherwise
 						// projects the temp wall's center line end onto the first candidate.
@@ -908,7 +908,7 @@ namespace Sketch.Busi
 				SetValidateFlags(ValidationFlags.CHECK_EQUIPMENT_INTERSECTION);
                 // Only zero-thickness walls that are not sector walls are checked for self
                 // intersection.
-                if (_tempMoveWall.Thickness == 0.0 && !_tempMoveWall.IsA(TypeID.SECTOR_WALL))
+                if (_tempMoveWall.Thickness == 0.0 && !_tempMoveWall.IsA(TypeID.SectorWall))
                 {
                     SetValidateFlags(ValidationFlags.CHECK_SELF_INTERSECTING);
                 }
@@ -1040,7 +1040,7 @@ namespace Sketch.Busi
             //set up and determine the polygon for the room to be checked
             var compPoly = new Polygon();
             var tooSmallRoom = tempLevel.GetSafeChildByID<Room>(roomID, destLevel);
-            if (tooSmallRoom != null && !tooSmallRoom.IsA(TypeID.SECTOR))
+            if (tooSmallRoom != null && !tooSmallRoom.IsA(TypeID.Sector))
             {
                 //get the room center polygon
                 if (tempLevel.GetRoomCenterPolygon(roomID, destLevel, compPoly) && compPoly.Count > 1)
@@ -1185,7 +1185,7 @@ namespace Sketch.Busi
                 centerPoly = new Polygon();
 
                 tooSmallRoom = tempLevel.GetSafeChildByID<Room>(roomID, destLevel);
-                if (tooSmallRoom != null && !tooSmallRoom.IsA(TypeID.SECTOR) 
+                if (tooSmallRoom != null && !tooSmallRoom.IsA(TypeID.Sector) 
                     && tempLevel.GetRoomCenterPolygon(roomID, destLevel, centerPoly))
                 {
                     // Worked number: with MinRoomSize 3, any center polygon under an area of 9
@@ -1195,7 +1195,7 @@ namespace Sketch.Busi
                         return true;
                     }
 
-                    if (BoundingCubeTooSmallHelper(centerPoly, TypeID.ROOM, false) != null)
+                    if (BoundingCubeTooSmallHelper(centerPoly, TypeID.Room, false) != null)
                     {
                         return true;
                     }
@@ -1259,7 +1259,7 @@ namespace Sketch.Busi
 		public bool EndDrag(View view, ref PointD point, bool trial)
 		{
 			// look out for a weird endpoint
-			if (_moveStatus < WALL_MOVE_STATUS.WM_DRAGGING)
+			if (_moveStatus < WALL_MOVE_STATUS.WMS_DRAGGING)
 			{
 				return false;
 			}
@@ -1308,7 +1308,7 @@ namespace Sketch.Busi
 				}
 
 				// if we are moving a sector wall, need to make sure to update the sector attachment
-				if (_moveWall.IsA(TypeID.SECTOR_WALL) && !_moveWall.IsRoof())
+				if (_moveWall.IsA(TypeID.SectorWall) && !_moveWall.IsRoof())
 				{
 					var sids = new SktIDs(Array.Empty<SktID>());
 					var sid = _moveWall.Room0;
@@ -2124,7 +2124,7 @@ namespace Sketch.Busi
 			}
 
             // check to see if any original vertices are locked, if so, then these walls cannot move
-            if (new CanWallMoveProcessor(_moveWallID).Process(RealDoc) == ResultCodes.SUCCESS)
+            if (new CanWallMoveProcessor(_moveWallID).Process(RealDoc) == ResultCodes.RC_OK)
             {
                 return true;
             }
@@ -2215,7 +2215,7 @@ namespace Sketch.Busi
             var minn = Double.MaxValue;
             var retMove = PointD.Error;
 
-            if (!_prevNonWallSnapVetoed || _prevSnapType != TypeID.SNAP_LINE) 
+            if (!_prevNonWallSnapVetoed || _prevSnapType != TypeID.SnapLine) 
             {
                 var snapLines = RealDoc.GetSnapLines();
                 var temp = actualMoveVec;
@@ -2227,14 +2227,14 @@ namespace Sketch.Busi
                     {
                         minn = m;
                         retMove = temp;
-                        retTyp = TypeID.SNAP_LINE;
+                        retTyp = TypeID.SnapLine;
                     }
                 } 
             }
 
 			if (roofs.Count > 0)
 			{
-                if (!_prevNonWallSnapVetoed || _prevSnapType != TypeID.STD_ROOF2) 
+                if (!_prevNonWallSnapVetoed || _prevSnapType != TypeID.StdRoof2) 
                 {
                     foreach (var roof in roofs)
 		    		{
@@ -2251,13 +2251,13 @@ namespace Sketch.Busi
 		    			{
 		    				minn = m;
 		    				retMove = temp;
-		    				retTyp = TypeID.STD_ROOF2;
+		    				retTyp = TypeID.StdRoof2;
 		    			}
 		    		}
                 }
 			}
 
-            if (!_prevNonWallSnapVetoed || _prevSnapType != TypeID.LEVEL) 
+            if (!_prevNonWallSnapVetoed || _prevSnapType != TypeID.Level) 
             {
                 // Snapping to exterior surfaces next
                 foreach (var lev in view.GetVisibleLevels())
@@ -2280,7 +2280,7 @@ namespace Sketch.Busi
                         {
                             minn = m;
                             retMove = temp;
-                            retTyp = TypeID.LEVEL;
+                            retTyp = TypeID.Level;
                         }
                     }
                 }

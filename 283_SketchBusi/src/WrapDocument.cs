@@ -161,7 +161,7 @@ namespace Sketch.Busi
 
         public bool IsPrintable()
         {
-            return new IsPrintableProcessor().Process( SktDoc ) == ResultCodes.Success;
+            return new IsPrintableProcessor().Process( SktDoc ) == ResultCodes.RC_OK;
         }
 
         public bool SetFeatureFlag( uint flag, bool state )
@@ -258,7 +258,7 @@ namespace Sketch.Busi
             if( level == null )
                 return false;
 
-            RenderBase2d engine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Xaml );
+            RenderBase2d engine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_XAML );
 
             bool ret = false;
 
@@ -288,7 +288,7 @@ namespace Sketch.Busi
                 return false;
 
             Rect adjRect = new Rect(rect);
-            RenderBase2d engine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Pdf );
+            RenderBase2d engine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_PDF );
 
             int numMajors = level.GetNumMajorObject( (int)ObjInfoType.Wall );
             engine.SetNumMajorObjs( numMajors );
@@ -310,7 +310,7 @@ namespace Sketch.Busi
         public bool SavePDF( SketchRect rect, string filename, Dictionary< SktID, string > levels )
         {
             Rect adjRect = new Rect(rect);
-            RenderBase2d engine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Pdf );
+            RenderBase2d engine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_PDF );
 
             engine.Start( filename );
 
@@ -484,7 +484,7 @@ namespace Sketch.Busi
             view.SetProj( ref bcLevel );
 
             Rect portRect = default;
-            BusiCore.CalculateViewPort( ref bcLevel, rect, ref portRect );
+            BusiCore.CalculateViewPort( ref bcLevel, rect, out portRect );
 
             view.SetViewPort( portRect, false );
 
@@ -1155,7 +1155,7 @@ namespace Sketch.Busi
                 }
 
                 object1.UpdateSelf( newElement );
-                if( object1.IsA( TypeID.LEVEL ) )
+                if( object1.IsA( TypeID.Level ) )
                 {
                     ret = Status.Level;
                 }
@@ -1179,7 +1179,7 @@ namespace Sketch.Busi
             var object1 = SktDoc.GetGroupByGrpID( element.ID );//documents only have one group so this should work
 
             // Only plain groups directly under a level or railing can be deleted here.
-            if( object1 == null || !object1.IsA( TypeID.GROUP ) || ( !object1.Parent.IsA( TypeID.LEVEL ) && !object1.Parent.IsA( TypeID.RAILING ) ) )
+            if( object1 == null || !object1.IsA( TypeID.Group ) || ( !object1.Parent.IsA( TypeID.Level ) && !object1.Parent.IsA( TypeID.RAILING ) ) )
             {
                 return Status.DontDoIt;
             }
@@ -1242,7 +1242,7 @@ namespace Sketch.Busi
             for (i = 0; i < dims.Count; i++)
             {
                 dim = dims[i];
-                if (dim.IsA(TypeID.GROUP))
+                if (dim.IsA(TypeID.Group))
                 {
                     // Groups whose main group is this one are listed first. Others are collected
                     // and added afterwards, without duplicating codes.
@@ -1286,7 +1286,7 @@ namespace Sketch.Busi
             Group group = SktDoc.GetGroupByGrpID( element.ID ); //documents only have one group so this should work
             if( group != null )
             {
-                if( group.IsA( TypeID.ROOM ) || group.IsA( TypeID.STD_ROOF ) || group.IsA( TypeID.FENCEGROUND_GROUP ) )
+                if( group.IsA( TypeID.Room ) || group.IsA( TypeID.STD_ROOF ) || group.IsA( TypeID.FENCEGROUND_GROUP ) )
                 {
                     group.GetDimensions( element );
                     ret = true;
@@ -1610,13 +1610,13 @@ namespace Sketch.Busi
                                     Document doc3 = childGroup.Document;
                                     ret = doc2.ID == doc3.ID;
                                 }
-                                else if( doc2.IsA( TypeID.STRUCT ) && childGroup.IsA( TypeID.LEVEL ) )
+                                else if( doc2.IsA( TypeID.STRUCT ) && childGroup.IsA( TypeID.Level ) )
                                 {
                                     Structure doc3 = childGroup.GetStructure();
                                     ret = doc2.ID == doc3.ID;
                                 }
                                 // Room items of a level level should be allowed as a child of walls (simplest example - Levels)
-                                else if( !this.IsRoom( parentID ) && !childGroup.IsA( TypeID.LEVEL ) &&
+                                else if( !this.IsRoom( parentID ) && !childGroup.IsA( TypeID.Level ) &&
                                     !doc2.IsA( TypeID.DOC ) && !doc2.IsA( TypeID.STRUCT ) )
                                 {
                                     Level level2 = doc2.GetLevel();
@@ -1644,7 +1644,7 @@ namespace Sketch.Busi
             bool ret;
             Group group = SktDoc.GetGroupByGrpID( (int)grpID ); //documents only have one group so this should work
             if( group != null )
-                ret = (!group.IsA(TypeID.LEVEL) && !group.IsA(TypeID.DOC));
+                ret = (!group.IsA(TypeID.Level) && !group.IsA(TypeID.DOC));
             else
                 ret = true;
 
@@ -1658,7 +1658,7 @@ namespace Sketch.Busi
             if (group != null) 
             {
                 ret = true;
-                if (group.IsA(TypeID.LEVEL) || group.IsA(TypeID.ROOF) || group.IsA(TypeID.STAIRCASE)) 
+                if (group.IsA(TypeID.Level) || group.IsA(TypeID.ROOF) || group.IsA(TypeID.Staircase)) 
                 {
                     ret = false;
                 }
@@ -1726,7 +1726,7 @@ namespace Sketch.Busi
             int type;
             if ( GetSketchObjectType( grpID, out type ) ) 
             {
-                if ( type == (int)TypeID.STAIRCASE ) 
+                if ( type == (int)TypeID.Staircase ) 
                 {
                     return true;
                 }
@@ -1739,7 +1739,7 @@ namespace Sketch.Busi
             int type;
             if( GetSketchObjectType( grpID, out type ) )
             {
-                if( type == (int)TypeID.LEVEL ||
+                if( type == (int)TypeID.Level ||
                     type == (int)TypeID.STD_ROOF ||
                     type == (int)TypeID.CUST_ROOF )
                 {
@@ -1754,7 +1754,7 @@ namespace Sketch.Busi
             int type;
             if( GetSketchObjectType( grpID, out type ) )
             {
-                if( type == (int)TypeID.LEVEL )
+                if( type == (int)TypeID.Level )
                 {
                     return true;
                 }
@@ -1767,7 +1767,7 @@ namespace Sketch.Busi
             int type;
             if( GetSketchObjectType( grpID, out type ) )
             {
-                if( type == (int)TypeID.LEVEL ||
+                if( type == (int)TypeID.Level ||
                     type == (int)TypeID.DOC ||
                     type == (int)TypeID.STRUCT ||
                     type == (int)TypeID.FENCEGROUND_GROUP
@@ -1951,7 +1951,7 @@ namespace Sketch.Busi
             IPrint iPrint = Hook.GetPrinter();
             if( iPrint != null )
             {
-                RenderBase2d rendEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Pdf );
+                RenderBase2d rendEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_PDF );
                 rendEngine.Start( directContent, directContentUnder );
                 iPrint.PrintRoom( SktDoc, rendEngine, wxRect, grpID, subroomNum, displayFlags, 1.0, false );
             }
@@ -1978,7 +1978,7 @@ namespace Sketch.Busi
                 return;
             }
 
-            RenderBase2d rendEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Pdf );
+            RenderBase2d rendEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_PDF );
             rendEngine.Start( directContent, directContentUnder );
             iPrint.PrintView2D( SktDoc, rendEngine, wxRect, viewID, forScreen, 1.0 );
         }
@@ -2248,7 +2248,7 @@ namespace Sketch.Busi
                 for( int sectIdx = 0; sectIdx < numRoomAreaPolys; sectIdx++ )
                 {
                     Polygon poly = rd.AreaPolys[sectIdx];
-                    dp.engine.Polygon( poly, RenderFillType.None );
+                    dp.engine.Polygon( poly, RenderFillType.RFT_NONE );
 
                     // Labels run A–Z, then repeat with a set number. Count 26 gives "A1" and count
                     // 27 gives "B1".
@@ -2359,7 +2359,7 @@ namespace Sketch.Busi
             IPrint iPrint = Hook.GetPrinter();
             if( iPrint != null )
             {
-                RenderBase2d renderEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Pdf );
+                RenderBase2d renderEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_PDF );
                 Rect wxRect = new Rect( rect );
                 renderEngine.Start( directContent, directContentUnder );
                 XDocument scopeData = new XDocument();
@@ -2417,7 +2417,7 @@ namespace Sketch.Busi
                     }
                     string scaleText = RC.GetStr("SCALE")  + scaleString;
 
-                    engine.DrawTextDirect( scaleText, 12, RenderBase2d.TextPosition.BOTTOM_LEFT );
+                    engine.DrawTextDirect( scaleText, 12, RenderBase2d.TextPosition.BottomLeft );
                 }
 
                 IHost iHost = SktDoc.Host;
@@ -2577,7 +2577,7 @@ namespace Sketch.Busi
 
         public void RenderLevelPDF(SketchRect rect, SktID levelID, uint displayFlags, bool forReport, object directContent, object directContentUnder)
         {
-            RenderBase2d engine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Pdf );
+            RenderBase2d engine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_PDF );
             Rect wxRect = new Rect( rect );
 
             engine.Start( directContent, directContentUnder );
@@ -2628,7 +2628,7 @@ namespace Sketch.Busi
             IPrint iPrint = Hook.GetPrinter();
             if( iPrint != null )
             {
-                RenderBase2d rendEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Pdf );
+                RenderBase2d rendEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_PDF );
                 rendEngine.Start( directContent, directContentUnder );
                 XDocument scopeData = new XDocument();
                 var roofReportFlags = new RoofReportParams( areaView, areaView, lengthsView, lengthsView, lengthsView, lengthsView, faceNameView, terse, customCompass );
@@ -2642,7 +2642,7 @@ namespace Sketch.Busi
             IPrint iPrint = Hook.GetPrinter();
             if( iPrint != null )
             {
-                RenderBase2d rendEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Pdf );
+                RenderBase2d rendEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_PDF );
                 rendEngine.Start( directContent, directContentUnder );
                 XDocument scopeData = new XDocument();
                 var roofReportFlags = new RoofReportParams( false, false, false, false, false, false, false, false, false, true );
@@ -2711,7 +2711,7 @@ namespace Sketch.Busi
             IPrint iPrint = Hook.GetPrinter();
             if( iPrint != null )
             {
-                RenderBase2d renderEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Pdf );
+                RenderBase2d renderEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_PDF );
                 renderEngine.Start( directContent, directContentUnder );
                 iPrint.PIExtWallReportPDF( SktDoc, renderEngine, wxClipRect, out pageCount, pageNum, directContent, directContentUnder );
             }
@@ -2740,7 +2740,7 @@ namespace Sketch.Busi
             IPrint iPrint = Hook.GetPrinter();
             if( iPrint != null )
             {
-                RenderBase2d renderEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Pdf );
+                RenderBase2d renderEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_PDF );
                 renderEngine.Start( directContent, directContentUnder );
                 iPrint.PIReportPage2PDF( SktDoc, renderEngine, wxClipRect, directContent, directContentUnder );
             }
@@ -3089,6 +3089,18 @@ namespace Sketch.Busi
             return image;
         }
 
+        /// <summary>
+        /// The material's plan unpaged: one page as long as all of its pages together at the
+        /// report's page length (180 ft, as the estimate report prints flooring pages).
+        /// </summary>
+        private const int FLOORING_PLAN_FEET_PER_PAGE = 180;
+
+        public void GetFlooringMatFtgPlanPrintPDF( SketchRect rect, int materialIdx, object directContent, object directContentUnder )
+        {
+            int pages = GetFlooringPagesForMaterial( materialIdx, FLOORING_PLAN_FEET_PER_PAGE );
+            GetFlooringPagePrintPDF( rect, materialIdx, 0, Math.Max( 1, pages ) * FLOORING_PLAN_FEET_PER_PAGE, directContent, directContentUnder );
+        }
+
         public void GetFlooringPagePrintPDF( SketchRect rect, int materialIdx, int page, int feetPerPage, object directContent, object directContentUnder )
         {
             Rect wxRect = new Rect( rect );
@@ -3096,7 +3108,7 @@ namespace Sketch.Busi
             IPrint iPrint = Hook.GetPrinter();
             if( iPrint != null )
             {
-                RenderBase2d renderEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Pdf );
+                RenderBase2d renderEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_PDF );
                 renderEngine.Start( directContent, directContentUnder );
                 iPrint.PrintFlooring( SktDoc, renderEngine, wxRect, true, materialIdx, page /*1-based*/, 1.0, feetPerPage );
             }
@@ -3127,7 +3139,7 @@ namespace Sketch.Busi
                     {
                         return false;
                     }
-                    else if( b.IsA( TypeID.LEVEL ) )
+                    else if( b.IsA( TypeID.Level ) )
                     {
                         return false;
                     }
@@ -3195,7 +3207,7 @@ namespace Sketch.Busi
                         bool staircaseConstruction = macroData.HasStaircaseConstruction;
 
                         //Room & Deck
-                        if( b.IsA( TypeID.ROOM ) && !b.IsA(TypeID.STAIR) && !b.IsA(TypeID.DECK) )
+                        if( b.IsA( TypeID.Room ) && !b.IsA(TypeID.STAIR) && !b.IsA(TypeID.Deck) )
                         {
                             Room curRoom = (Room)b;
 
@@ -3213,7 +3225,7 @@ namespace Sketch.Busi
                                 foreach( Wall w in roomWalls )
                                 {
                                     //Wall & Footing applies for Wall, Staircase Wall, & Railing Wall
-                                    if( w.IsA( TypeID.WALL, false ) || w.IsA( TypeID.STAIRWALLFULL ) )
+                                    if( w.IsA( TypeID.Wall, false ) || w.IsA( TypeID.STAIRWALLFULL ) )
                                     {
                                         //Wall Construction
                                         if( wallConstruction )
@@ -3245,7 +3257,7 @@ namespace Sketch.Busi
                             }
 
                             //Staircase
-                            if( b.IsA( TypeID.STAIRCASE ) && staircaseConstruction )
+                            if( b.IsA( TypeID.Staircase ) && staircaseConstruction )
                             {
                                 Staircase curStaircase = (Staircase)b;
                                 curStaircase.InitializeFromOpts( macroData.StaircaseConstructionOpts );
@@ -3277,7 +3289,7 @@ namespace Sketch.Busi
                             }
                         }
 
-                        if (b.IsA(TypeID.DECK))
+                        if (b.IsA(TypeID.Deck))
                         {
                             Deck curDeck = (Deck)b;
                             //Deck
@@ -3302,7 +3314,7 @@ namespace Sketch.Busi
                         }
 
                         //Individual walls that don't belong to a room
-                        if( b.IsA( TypeID.WALL, false ) ) 
+                        if( b.IsA( TypeID.Wall, false ) ) 
                         {
                             //Wall & Footing applies for standalone Wall
                             if( wallConstruction )
@@ -3354,7 +3366,7 @@ namespace Sketch.Busi
                         }
 
                         //Fence
-                        if (macroData.HasFenceConstruction && b.IsA(TypeID.FENCE, false))
+                        if (macroData.HasFenceConstruction && b.IsA(TypeID.Fence, false))
                         {
                             ((Fence)b).InitializeFromOpts(macroData.FenceConstructionOpts);
 
@@ -3421,7 +3433,7 @@ namespace Sketch.Busi
                     // audit entry is added.
                     foreach( var room in activeRooms )
                     {
-                        if (!room.IsA( TypeID.DECK))
+                        if (!room.IsA( TypeID.Deck))
                         {
                             activeRoomsNoDecks.Add( room );
                         }

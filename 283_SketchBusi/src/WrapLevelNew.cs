@@ -18,8 +18,7 @@ namespace Sketch.Busi {
 		#region Fields and Properties
 
 		/// <summary>
-		/// Set by nothing shown here, so GetNextRoom relies on it being assigned before its first
-		/// call.
+		/// Set by GetFirstRoom, so GetNextRoom relies on GetFirstRoom having been called first.
 		/// </summary>
 		IEnumerator<Group> _groupIterator;
 		public Level Level { get; }
@@ -90,7 +89,7 @@ namespace Sketch.Busi {
 			foreach (WallBase wb in walls) {
 				// Only framed walls that are not missing are yielded, so indexes and the count
 				// skip every other wall.
-				if (wb.WallConstruction == WallConstructionID.Framed && !wb.IsMissing()) yield return wb;
+				if (wb.WallConstruction == WallConstructionID.WC_FRAMED && !wb.IsMissing()) yield return wb;
 			}
 		}
 
@@ -121,7 +120,7 @@ namespace Sketch.Busi {
 				if (imgPrinter != null) {
 					// The 2D raster engine must be started on the rectangle before the wall is
 					// printed into it.
-					RenderBase2d render2d = hook.GetEngine<RenderBase2d>(SysCore.EngineType.Graphics_2d);
+					RenderBase2d render2d = hook.GetEngine<RenderBase2d>(SysCore.EngineType.RENDER_2D);
 
 					// Get the screen rectangle.
 					Rect rect = new Rect(r);
@@ -167,6 +166,13 @@ namespace Sketch.Busi {
 		public int GetWallCount() {
 			return GetWalls().Count();
 		}
+		// Starts the walk over the level's rooms; null when the level has none.
+		public IRoom GetFirstRoom() {
+			_groupIterator = Level.GetRooms(true).Cast<Group>().GetEnumerator();
+			WrapRoomNew room = new WrapRoomNew();
+			return GetNextRoom(room) ? room : null;
+		}
+
 		// Moves to the next room group and sets it into the passed room wrapper.
 		public bool GetNextRoom(IRoom iRoom) {
 			// If the iterator has no more groups, the passed wrapper keeps its previous room.

@@ -254,7 +254,7 @@ namespace Sketch.Busi
                     IEnumerable<WallOpening> openings = wall.GetAllOverlappingWallOpenings();
                     foreach (var opening in openings)
                     {
-                        if (opening.OpeningType == WOPTypeID.Door || opening.OpeningType == WOPTypeID.GarageDoor)
+                        if (opening.OpeningType == WOPTypeID.SKT_WOP_DOOR || opening.OpeningType == WOPTypeID.GarageDoor)
                         {
                             if (opening.GetCenterPoly().GetMinZ().EQ( elev))
                             {

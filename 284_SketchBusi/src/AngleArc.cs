@@ -232,7 +232,7 @@ namespace Sketch.Busi
 			dp.engine.SetPenColor(lineHighlight ?
 				SysCore.STDCOLOR_HIGHLIGHT : SysCore.STDCOLOR_GRAY);
 
-			dp.engine.Arc(arc.Center, AngleArc.ArcInnerRadius, RenderFillType.Outline,
+			dp.engine.Arc(arc.Center, AngleArc.ArcInnerRadius, RenderFillType.RFT_OUTLINE,
 				arc.StartAngle, arc.EndAngle);
 
 			double w;

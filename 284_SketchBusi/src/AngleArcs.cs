@@ -107,10 +107,10 @@ namespace Sketch.Busi
 			if (dp == null || dp.engine == null || lineAngles == null || !lineAngles.Any())
 				return;
 
-			dp.engine.SetLineStyle(RenderLineStyle.Solid);
+			dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
 			dp.engine.SetPenColor(SysCore.STDCOLOR_GRAY);
 			dp.engine.SetLineWidth(1.0);
-			dp.engine.SetFont("Arial", 12, RenderFontStyle.Bold);
+			dp.engine.SetFont("Arial", 12, RenderFontStyle.BOLD);
 
 			var count = lineAngles.Count;
 

@@ -197,7 +197,7 @@ namespace Sketch.Busi
       {
         props.LineColor = SysCore.MakeArgb( 0, 0, 224 );
         props.FillColor = SysCore.MakeArgb( 0, 0, 224 );
-        style |= RenderFontStyle.Bold;
+        style |= RenderFontStyle.BOLD;
       }
       else
       {
@@ -209,7 +209,7 @@ namespace Sketch.Busi
       {
         props.LineColor = SysCore.STDCOLOR_RED;
         props.FillColor = SysCore.STDCOLOR_RED;
-        style |= RenderFontStyle.Bold;
+        style |= RenderFontStyle.BOLD;
       }
 
       props.SetProps( dp.engine );
@@ -224,11 +224,11 @@ namespace Sketch.Busi
 
       if( SktMath.IsFlagOn( _flags, FLAG_IN0 ) )
       {
-        justify = SK_TEXT_JUSTIFY.TEXT_LEFT;
+        justify = SK_TEXT_JUSTIFY.SK_TEXT_LEFT;
       }
       else
       {
-        justify = SK_TEXT_JUSTIFY.TEXT_RIGHT;
+        justify = SK_TEXT_JUSTIFY.SK_TEXT_RIGHT;
       }
 
       System.String str = _angle.ToString("f1");
@@ -241,7 +241,7 @@ namespace Sketch.Busi
 
       // With right justification the degree mark is moved by its own width instead of by the angle
       // text width, so it stays at the right end.
-      if( justify != SK_TEXT_JUSTIFY.TEXT_LEFT )
+      if( justify != SK_TEXT_JUSTIFY.SK_TEXT_LEFT )
       {
         str = "o";
         dp.engine.GetTextSize(str, out w, out h);

@@ -65,7 +65,7 @@ namespace Sketch.Busi
 					dp.dispFlags.IsFlagOn(DispFlags.NOFILLS) ||
 					dp.view.IsDisplayFlagOn(DispFlags.NOFILLS))
 				{
-					fillType = RenderFillType.Outline;
+					fillType = RenderFillType.RFT_OUTLINE;
 				}
 				dp.engine.Polygon(arrowHead, fillType);
 			}

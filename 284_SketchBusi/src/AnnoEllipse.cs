@@ -62,7 +62,7 @@ namespace Sketch.Busi
 			GetKeyPoints(out var center, out var p0, out var p1);
 			var semi0 = p0.Distance2D(center);
 			var semi1 = p1.Distance2D(center);
-			var fillType = RenderFillType.Outline;
+			var fillType = RenderFillType.RFT_OUTLINE;
 			if (ShouldFill())
 			{
 				fillType = RenderFillType.VisibleSurface;

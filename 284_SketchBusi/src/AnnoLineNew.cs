@@ -153,12 +153,12 @@ namespace Sketch.Busi
 			else if (dp.dispFlags.IsFlagOn(DispFlags.NOFILLS) || dp.view.IsDisplayFlagOn(DispFlags.NOFILLS))
 			{
 				drawProps._lineColor = SysCore.GRAY(210);
-				drawProps._lineStyle = RenderLineStyle.Dash;
+				drawProps._lineStyle = RenderLineStyle.RLS_DASH;
 			}
 			else if (dp.dispFlags.IsFlagOn(DispFlags.BACKGROUND))
 			{
 				drawProps._lineColor = SysCore.GRAY(128);
-				drawProps._lineStyle = RenderLineStyle.Dash;
+				drawProps._lineStyle = RenderLineStyle.RLS_DASH;
 			}
 			drawProps.SetProps(dp.engine);
 		}

@@ -272,7 +272,7 @@ namespace Sketch.Busi{
 					// level and is kept as it was.
 					double newZ = ((_underlayImgPos.Z >= 0) ? 1 : -1) * Math.Abs((double)prop.Value);
 					_underlayImgPos = new PointD(_underlayImgPos.X, _underlayImgPos.Y, newZ);	
-					r = new Result(ResultCodes.OK, "");
+					r = new Result(ResultCodes.RC_OK, "");
 					// Clearing the render list makes the 3D display rebuild with the new offset.
 					RenderListClear();
 					break;
@@ -283,12 +283,12 @@ namespace Sketch.Busi{
 						// is kept.
 						_underlayImgPos = new PointD(_underlayImgPos.X, _underlayImgPos.Y, -_underlayImgPos.Z);
 					}
-					r = new Result(ResultCodes.OK, "");
+					r = new Result(ResultCodes.RC_OK, "");
 					RenderListClear();
 					break;
 				case PropID.UnderlayRenderingMode:
 					_underlayGeometryCurrentRenderingMode = (string)prop.Value;
-					r = new Result(ResultCodes.OK, "");
+					r = new Result(ResultCodes.RC_OK, "");
 					RenderListClear();
 					// The view and its thumbnail are rebuilt for the new mode, since plan drawing
 					// uses the cached thumbnail image.
@@ -491,7 +491,7 @@ namespace Sketch.Busi{
 			Polygon thisPoly = GetRectPoly();
 			Polygon rectPoly = rect.GetPolygon();
 			PolygonIntersect.PolyIntFlag flag = default;
-			if( !thisPoly.IntersectXY( rectPoly, ref flag)){
+			if( !thisPoly.IntersectXY( rectPoly, out flag)){
 				if( flag != PolygonIntersect.PolyIntFlag.ACONTAINSB && flag != PolygonIntersect.PolyIntFlag.BCONTAINSA){
 					return 0;
 					}
@@ -565,7 +565,7 @@ namespace Sketch.Busi{
 		protected override void Draw( DisplayParams dp,int from, int to){
 			SetDrawProps( dp );
 			Polygon poly = GetRectPoly();
-			RenderFillType fillType = RenderFillType.OUTLINE;
+			RenderFillType fillType = RenderFillType.RFT_OUTLINE;
 			if( ShouldFill()){
 				fillType = RenderFillType.FILLNOLINE;
 				}
@@ -760,7 +760,7 @@ namespace Sketch.Busi{
 			poly.GetMinMaxPoints( vecTopMost, out ptIdx, out ptIdx2 );
 			PointD firstPt = poly.GetPoint( ptIdx );
 			foreach(string text in textLines) {
-				engine.Text( text, firstPt, out _, out double textHeight, SK_TEXT_JUSTIFY.LEFT);
+				engine.Text( text, firstPt, out _, out double textHeight, SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
 				firstPt = new PointD( firstPt.X, firstPt.Y - textHeight,firstPt.Z);
 				}
 			engine.SetPenColor( penColor );
@@ -1093,11 +1093,11 @@ namespace Sketch.Busi{
 
 			if(Geometry3D != null && !_renderList.IsEmpty()) {
 				dp.engine.SetFillColor(SysCore.STDCOLOR_RED);
-				_renderList.Render(0, dp.engine, dp.view.DisplayFlags, RenderFillType.OUTLINE);
+				_renderList.Render(0, dp.engine, dp.view.DisplayFlags, RenderFillType.RFT_OUTLINE);
 				dp.engine.SetFillColor(SysCore.STDCOLOR_GREEN);
-				_renderList.Render(1, dp.engine, dp.view.DisplayFlags, RenderFillType.FILL);
+				_renderList.Render(1, dp.engine, dp.view.DisplayFlags, RenderFillType.RFT_FILL);
 				dp.engine.SetFillColor(SysCore.STDCOLOR_BLUE);
-				_renderList.Render(2, dp.engine, dp.view.DisplayFlags, RenderFillType.FILL);
+				_renderList.Render(2, dp.engine, dp.view.DisplayFlags, RenderFillType.RFT_FILL);
 			}
 
 			base.CameraDisplay(dp);

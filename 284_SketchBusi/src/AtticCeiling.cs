@@ -1,8 +1,6 @@
 using Sketch.CoreEnumerations;
-using Sketch.Extras.LibTessDotNetExt;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using Sketch.Utils.Extras;
 using System;
 using System.Collections.Generic;
 

@@ -6,7 +6,6 @@ using Sketch.Sys;
 using Sketch.Interface;
 using Sketch.CoreInterface;
 using IHost = Sketch.Interface.IHost;
-using ICommand = Sketch.Interface.ICommand;
 using Sketch.Data.Res;
 using System.Reflection;
 using System.Diagnostics;
@@ -18,13 +17,10 @@ using Sketch.CoreEnumerations;
 using Sketch.Interface.Extras;
 using SktID = Sketch.CoreEnumerations.SktID;
 using PointD = Sketch.Sys.PointD;
-using Sketch.Busi.Items;
-using Sketch.Busi.Doodads;
-using Sketch.Busi.Surfaces;
+using static Sketch.Busi.Doodads;
 
 namespace Sketch.Busi
 {
-	using Extras;
 
 	[Serializable]
 	public class Base : Measurable
@@ -266,7 +262,7 @@ namespace Sketch.Busi
 		}
 
 		public SelectiveViewMode GetSelectiveViewMode(string elementType, string filterClass, DisplayParams dp,
-			bool viewOverride)
+			bool viewOverride = false)
 		{
 			if (dp == null)
 				return SelectiveViewMode.SHOW;
@@ -1574,6 +1570,16 @@ namespace Sketch.Busi
 
 		#endregion
 
+		/// <summary>
+		/// The object's extent; dp, when given, is the view it is shown in (the kinds that hide in
+		/// some views override this). Here: the bounds of its polygon, if it has one, else empty.
+		/// </summary>
+		public virtual BoundingCube GetBoundingCube(DisplayParams dp = null)
+		{
+			Polygon poly = (this as IHasPolygon)?.GetPolygon();
+			return poly != null && poly.Count > 0 ? poly.GetBoundingCube() : BoundingCube.Empty;
+		}
+
 		public static void GetBoundingCubes<T>(IEnumerable<T> objs, Dictionary<SktID, BoundingCube> cache) where T : Base
 		{
 			foreach (var obj in objs)
@@ -2069,7 +2075,7 @@ namespace Sketch.Busi
 				case PropID.TEXTUREID:
 				case PropID.COLOR:
 				case PropID.RenderMaterial:
-					Res = new Result(ResultCodes.RES_SUCCESS);
+					Res = new Result(ResultCodes.RC_OK);
 					break;
 				default:
 					Res = new Result(ResultCodes.RES_INVALID_PROPERTY_FOR_OBJECT);
@@ -2151,7 +2157,7 @@ namespace Sketch.Busi
 			// Check in most to least priority order
 			if (SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.MUST_DISPLAY_UNFILLED))
 			{
-				drawProp = DrawingProps.DP_BACKGROUND;
+				drawProp = DrawingProps.BACKGROUND;
 				drawPropChanged = true;
 				violation = true;
 				dp.engine.SetFillAlpha(128);
@@ -2160,13 +2166,13 @@ namespace Sketch.Busi
 			{
 				drawProp = DrawingProps.DP_SPECIAL_2;
 				drawPropChanged = true;
-				rft = RenderFillType.ERF_Fill;
+				rft = RenderFillType.RFT_FILL;
 			}
 			else if (SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.MUST_DISPLAY_SELECTED))
 			{
 				drawProp = DrawingProps.DP_SPECIAL_1;
 				drawPropChanged = true;
-				rft = RenderFillType.ERF_Fill;
+				rft = RenderFillType.RFT_FILL;
 			}
 			else if (SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.MUST_DISPLAY_DIM))
 			{
@@ -2215,7 +2221,7 @@ namespace Sketch.Busi
 			else if (dp.view.IsObjSelected(ID))
 			{
 				// Display selected
-				drawProp = DrawingProps.DP_SELECTED;
+				drawProp = DrawingProps.SELECTED;
 				drawPropChanged = true;
 				violation = true;
 			}
@@ -2224,7 +2230,7 @@ namespace Sketch.Busi
 				// Display dimmed
 				drawProp = DrawingProps.DP_SPECIAL_1;
 				drawPropChanged = true;
-				rft = RenderFillType.ERF_Fill;
+				rft = RenderFillType.RFT_FILL;
 			}
 			else
 			{
@@ -2236,7 +2242,7 @@ namespace Sketch.Busi
 				SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.MUST_NOT_DISPLAY_FILLED) ||
 				dp.view.IsDisplayFlagOn(DISPLAY_FLAG.OUTLINE_ONLY))
 			{
-				rft = RenderFillType.ERF_Fill;
+				rft = RenderFillType.RFT_FILL;
 			}
 
 			DrawProps.GetDrawProp(drawProp).SetProps(dp.engine);
@@ -2382,7 +2388,7 @@ namespace Sketch.Busi
 
 		public virtual Result ArePropertyValuesValid(Properties props)
 		{
-			return new Result(ResultCodes.RES_SUCCESS);
+			return new Result(ResultCodes.RC_OK);
 		}
 
 		// Pass in an empty bases object which is to be filled in with the selection buddies of this object.

@@ -1109,7 +1109,7 @@ namespace Sketch.Busi
             {
                 RailingWall rail = (RailingWall)this._pObj;
                 // A railing with no construction uses a base of 0 instead of the wall height.
-                yOffset = (rail.DeckRailingConstruction == WallConstructionID.KWALLID_NONE ? 0.0 : rail.WallHeight) + 762.0;
+                yOffset = (rail.DeckRailingConstruction == WallConstructionID.WC_NONE ? 0.0 : rail.WallHeight) + 762.0;
             }
             else
             {

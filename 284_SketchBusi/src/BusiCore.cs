@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Sketch.Interface.Extras;
 using Sketch.CoreInterface;
 using Sketch.CoreEnumerations;
-using Sketch.Res;
 using System.Linq;
 
 namespace Sketch.Busi

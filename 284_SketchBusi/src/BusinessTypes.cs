@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using Sketch.Sys;
 using Object=System.Object;
-using Point3D=Sketch.Sys.Point3D;
 using Sketch.Interface;
 using Sketch.CoreInterface;
 using Sketch.CoreEnumerations;
@@ -676,7 +675,7 @@ namespace Sketch.Busi
 						_converter.Format = SktConvertFormat.Degree;
 					}
 					else
-						_converter.Rounding = SktInchRoundingEnum.whole;
+						_converter.Rounding = SktInchRoundingEnum.Whole;
 
 				}
 				else
@@ -893,22 +892,22 @@ namespace Sketch.Busi
 			switch (unit)
 			{            
 				case SKT_DIM_UNIT.SKT_DIM_COUNT:
-					return new SKT_DIM_UNIT_DEF(SKT_DIM_UNIT.SKT_DIM_COUNT, Data.Res.RS.SKETCH_COUNT_LOWERCASE, Data.Res.RS.SKETCH_COUNT_LOWERCASE, "");
+					return new SKT_DIM_UNIT_DEF(SKT_DIM_UNIT.SKT_DIM_COUNT, Sketch.Data.Res.RS.SKETCH_COUNT_LOWERCASE, Sketch.Data.Res.RS.SKETCH_COUNT_LOWERCASE, "");
 
 				case SKT_DIM_UNIT.SKT_DIM_INCH:
-					return new SKT_DIM_UNIT_DEF(SKT_DIM_UNIT.SKT_DIM_INCH, Data.Res.RS.SKT_DIM_INCH, Data.Res.RS.SKT_DIM_INCH_PLURAL, Data.Res.RS.SKT_DIM_INCH_UNITS);
+					return new SKT_DIM_UNIT_DEF(SKT_DIM_UNIT.SKT_DIM_INCH, Sketch.Data.Res.RS.SKT_DIM_INCH, Sketch.Data.Res.RS.SKT_DIM_INCH_PLURAL, Sketch.Data.Res.RS.SKT_DIM_INCH_UNITS);
 
 				case SKT_DIM_UNIT.SKT_DIM_FOOT:
-					return new SKT_DIM_UNIT_DEF(SKT_DIM_UNIT.SKT_DIM_FOOT, Data.Res.RS.SKT_DIM_FOOT, Data.Res.RS.SKT_DIM_FOOT_PLURAL, Data.Res.RS.SKT_DIM_FOOT_UNITS);
+					return new SKT_DIM_UNIT_DEF(SKT_DIM_UNIT.SKT_DIM_FOOT, Sketch.Data.Res.RS.SKT_DIM_FOOT, Sketch.Data.Res.RS.SKT_DIM_FOOT_PLURAL, Sketch.Data.Res.RS.SKT_DIM_FOOT_UNITS);
 
 				case SKT_DIM_UNIT.SKT_DIM_YARD:
-					return new SKT_DIM_UNIT_DEF(SKT_DIM_UNIT.SKT_DIM_YARD, Data.Res.RS.SKT_DIM_YARD, Data.Res.RS.SKT_DIM_YARD_PLURAL, Data.Res.RS.SKT_DIM_YARD_UNITS);
+					return new SKT_DIM_UNIT_DEF(SKT_DIM_UNIT.SKT_DIM_YARD, Sketch.Data.Res.RS.SKT_DIM_YARD, Sketch.Data.Res.RS.SKT_DIM_YARD_PLURAL, Sketch.Data.Res.RS.SKT_DIM_YARD_UNITS);
 
 				case SKT_DIM_UNIT.SKT_DIM_SQUARE:
-					return new SKT_DIM_UNIT_DEF(SKT_DIM_UNIT.SKT_DIM_SQUARE, Data.Res.RS.SQUARE, Data.Res.RS.SKT_DIM_SQUARE_PLURAL, Data.Res.RS.SKT_DIM_SQUARE_UNITS);
+					return new SKT_DIM_UNIT_DEF(SKT_DIM_UNIT.SKT_DIM_SQUARE, Sketch.Data.Res.RS.SQUARE, Sketch.Data.Res.RS.SKT_DIM_SQUARE_PLURAL, Sketch.Data.Res.RS.SKT_DIM_SQUARE_UNITS);
 
 				case SKT_DIM_UNIT.SKT_DIM_METER:
-					return new SKT_DIM_UNIT_DEF(SKT_DIM_UNIT.SKT_DIM_METER, Data.Res.RS.SKT_DIM_METER, Data.Res.RS.SKT_DIM_METER_PLURAL, Data.Res.RS.SKT_DIM_METERS_UNITS);
+					return new SKT_DIM_UNIT_DEF(SKT_DIM_UNIT.SKT_DIM_METER, Sketch.Data.Res.RS.SKT_DIM_METER, Sketch.Data.Res.RS.SKT_DIM_METER_PLURAL, Sketch.Data.Res.RS.SKT_DIM_METERS_UNITS);
 			}
 
 			// An unknown unit returns a definition with Unit (-1) and empty strings rather than

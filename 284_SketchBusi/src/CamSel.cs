@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Sketch.Busi;
 using Sketch.Sys;
-using Interface;
 using Sketch.Interface.Extras;
 using Sketch.CoreEnumerations;
 using Sketch.Sys.Extras;

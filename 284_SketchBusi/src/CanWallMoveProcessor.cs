@@ -33,7 +33,7 @@ namespace Sketch.Busi
             }
 
             if (ok)
-                return ResultCodes.Ok;
+                return ResultCodes.RC_OK;
             else
                 return ResultCodes.InvalidID;
         }

@@ -20,16 +20,16 @@ namespace Sketch.Busi
 				Level l = (Level)pObject;
 
 				if ( l.CanWallMove( _wallPath ) )
-					return Sys.ResultCodes.success;
+					return Sys.ResultCodes.RC_OK;
 
-				return Sys.ResultCodes.illegal_parameter;
+				return Sys.ResultCodes.RC_BAD_ARGUMENT;
 			}
 			else if ( pObject.HasChildren() )
 			{
 				return pObject.SendVisitorAlongPath( this, _wallPath );
 			}
 
-			return Sys.ResultCodes.illegal_parameter;
+			return Sys.ResultCodes.RC_BAD_ARGUMENT;
 		}
 	}
 }

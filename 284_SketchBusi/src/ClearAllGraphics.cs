@@ -5,7 +5,7 @@ namespace Sketch.Busi
 		public override Sys.ResultCodes VisitObject( Base pObject )
 		{
 			if ( pObject == null )
-				return Sys.ResultCodes.success;
+				return Sys.ResultCodes.RC_OK;
 
 			// Marking dirty after clearing makes each node rebuild its graphics on the next draw.
 			pObject.ClearRenderList();
@@ -17,7 +17,7 @@ namespace Sketch.Busi
 				return pObject.SendVisitorToAllChildren( this );
 			}
 
-			return Sys.ResultCodes.success;
+			return Sys.ResultCodes.RC_OK;
 		}
 
 	}

@@ -18,7 +18,7 @@ namespace Sketch.Busi
                 pObject.Dirty = true;
             }
 
-            return ResultCodes.Ok;
+            return ResultCodes.RC_OK;
         }
     }
 }

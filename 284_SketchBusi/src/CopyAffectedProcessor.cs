@@ -25,7 +25,7 @@ namespace Sketch.Busi
         public ResultCodes Process(Level level)
         {
             level.VMCopyAffected(_tempDoc, _tempID, _vertexId, _affectedRooms);
-            return ResultCodes.Ok;
+            return ResultCodes.RC_OK;
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Sketch.Busi
 				Level level = (Level)pObject;
 				level.VMCopyAffected(_tempDoc, _tempPath, _vertexPath, _affectedRooms);
 
-				return Sys.ResultCodes.success;
+				return Sys.ResultCodes.RC_OK;
 			}
 			else if (pObject.HasChildren())
 			{
@@ -38,7 +38,7 @@ namespace Sketch.Busi
 				return b.SendVisitorAlongPath(this, _vertexPath);
 			}
 
-			return Sys.ResultCodes.success;
+			return Sys.ResultCodes.RC_OK;
 		}
 
 	}

@@ -146,11 +146,11 @@ namespace Sketch.Busi
         public override Result ShapeChanged()
         {
             Dirty = false;
-            return new Result(ResultCodes.OK, "");
+            return new Result(ResultCodes.RC_OK, "");
         }
         public override Result BoundaryChanged()
         {
-            return new Result(ResultCodes.OK, "");
+            return new Result(ResultCodes.RC_OK, "");
         }
         protected override bool CopyFrom(Base srcObj, Fixup<SktID> pFixup, SktIDPath pPath)
         {
@@ -311,7 +311,7 @@ namespace Sketch.Busi
                         foreach (Polygon sp in _solids)
                         {
                             normal = sp.GetSurfaceNormal();
-                            dp.engine.Polygon(sp, normal, RenderFillType.Fill);
+                            dp.engine.Polygon(sp, normal, RenderFillType.RFT_FILL);
                         }
                     }
                 }

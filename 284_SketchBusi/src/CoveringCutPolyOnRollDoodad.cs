@@ -150,7 +150,7 @@ namespace Sketch.Busi
                 BoundingCube candidateBox = cutPolyCanidate.GetBoundingCube();
                 // The bounding box overlap is a cheap filter ahead of the exact intersection and
                 // containment tests, which use a 1e-3 tolerance.
-                if(BoundingCube.OverlapsXY(ref cutBox, ref candidateBox, 1e-3))
+                if(BoundingCube.OverlapsXY(ref cutBox, candidateBox, 1e-3))
                 {
                     if (cutPoly.IntersectXY(cutPolyCanidate) ||
                     cutPoly.IsPolyInsidePoly(cutPolyCanidate, 1e-3) ||
@@ -166,7 +166,7 @@ namespace Sketch.Busi
             }
 
             Invalid = false;
-            return new Result(ResultCodes.OK);
+            return new Result(ResultCodes.RC_OK);
         }
     }
 }

@@ -102,7 +102,7 @@ namespace Sketch.Busi
       Construct()
       {
          _poly = new Polygon();
-         _faceID = SktFaceID.NONE;
+         _faceID = SktFaceID.None;
          // -1 means no vertex is highlighted.
          _highlightedVertex = -1;
          _displayVertices = false;
@@ -239,7 +239,7 @@ namespace Sketch.Busi
 
          bool  isOutline = (svm == SelectiveViewMode.OUTLINE);
 
-         dp.engine.SetLineStyle( RenderLineStyle.SOLID );
+         dp.engine.SetLineStyle( RenderLineStyle.RLS_SOLID );
          dp.engine.SetLineWidth( 3.0 );  // in pixels
 
          RenderFillType  fillType = RenderFillType.WIREFRAME;  // Flag for outline
@@ -536,7 +536,7 @@ namespace Sketch.Busi
                             _poly );
 
          // Defaults to NONE so a stream without this field leaves the shape unattached.
-         SktFaceID  faceID = SktFaceID.NONE;
+         SktFaceID  faceID = SktFaceID.None;
 
          stream.ReadField(  SketchTag.ATTR_SKT_FN_CUSTOM_SHAPE_FACE_ID,
                             ref faceID );

@@ -197,7 +197,7 @@ namespace Sketch.Busi
 
          Sys.DrawProps  dprops =
             new DrawProps( SysCore.STDCOLOR_DARKBLUE,
-                           RenderLineStyle.SOLID,
+                           RenderLineStyle.RLS_SOLID,
                            1.0f,
                            SysCore.STDCOLOR_BLUE,
                            RenderFillStyle.TRANSPARENT );

@@ -370,7 +370,7 @@ namespace Sketch.Busi
 				_deckConstruction = value;
 				// Any construction other than Framed forces footing construction to NoFraming, so
 				// a framed footing never outlives an unframed deck.
-				if (_deckConstruction != FloorConstructionID.Framed)
+				if (_deckConstruction != FloorConstructionID.FLC_FRAMED)
 					DeckFootingConstruction = FootingConstructionID.NoFraming;
 
 			}
@@ -406,7 +406,7 @@ namespace Sketch.Busi
 			switch (constr)
 			{
 				case FloorConstructionID.NoFraming:
-				case FloorConstructionID.Framed:
+				case FloorConstructionID.FLC_FRAMED:
 					retVal = true;
 					break;
 				default:
@@ -574,12 +574,12 @@ namespace Sketch.Busi
 		//
 		// format and send the object to an output stream
 		//
-		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_DECK_CONSTRUCTION", TypeOfData = SktTypeOfData.Enum, FullEnumName = "Sketch.Interface.FloorConstructionID")]
-		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_DECK_FOOTING_CONST", TypeOfData = SktTypeOfData.Enum, FullEnumName = "Sketch.Interface.FootingConstructionID")]
-		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_DECK_BEAM_SPACING", TypeOfData = SktTypeOfData.Enum, FullEnumName = "Sketch.Interface.FramingCenterBeamID")]
-		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_DECK_BEAM_FRAMING", TypeOfData = SktTypeOfData.Enum, FullEnumName = "Sketch.Interface.DeckFramingEnums.BeamFraming")]
-		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_DECK_FOOTING_TYPE", TypeOfData = SktTypeOfData.Enum, FullEnumName = "Sketch.Interface.FootingMaterialID")]
-		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_DECK_HOLE_FRAMING", TypeOfData = SktTypeOfData.Enum, FullEnumName = "Sketch.Interface.DeckFramingEnums.HoleFramingType")]
+		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_DECK_CONSTRUCTION", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Interface.FloorConstructionID")]
+		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_DECK_FOOTING_CONST", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Interface.FootingConstructionID")]
+		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_DECK_BEAM_SPACING", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Interface.FramingCenterBeamID")]
+		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_DECK_BEAM_FRAMING", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Interface.DeckFramingEnums.BeamFraming")]
+		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_DECK_FOOTING_TYPE", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Interface.FootingMaterialID")]
+		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_DECK_HOLE_FRAMING", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Interface.DeckFramingEnums.HoleFramingType")]
 		public override void Write(OutStream stream)
 		{
 			base.Write(stream);
@@ -1038,7 +1038,7 @@ namespace Sketch.Busi
 				case PropID.DECK_FRAMED:
 				case PropID.DECK_FOOTING_FRAMED:
 					return !Host.HasFeature(ClientFeature.IDCF_DESIGN_CENTER)
-						   && !(prop.ID == PropID.DECK_FOOTING_FRAMED && DeckConstruction != FloorConstructionID.Framed);
+						   && !(prop.ID == PropID.DECK_FOOTING_FRAMED && DeckConstruction != FloorConstructionID.FLC_FRAMED);
 				case PropID.FloorFramingJoistSpacing:
 				case PropID.EndBoardFraming:
 				case PropID.FACING_BOARD:
@@ -1052,21 +1052,21 @@ namespace Sketch.Busi
 				case PropID.BEAM_SPACING:
 				case PropID.NUM_BEAM_MEMBERS:
 				case PropID.DECK_HOLE_FRAMING:
-					return !(Host.HasFeature(ClientFeature.IDCF_DESIGN_CENTER) || DeckConstruction != FloorConstructionID.Framed);
+					return !(Host.HasFeature(ClientFeature.IDCF_DESIGN_CENTER) || DeckConstruction != FloorConstructionID.FLC_FRAMED);
 				case PropID.POST_FOOTING:
 				case PropID.POST:
 				case PropID.POST_DEPTH:
 				case PropID.FOOTING_DEPTH:
 				case PropID.FOOTING_DIAMETER:
 				case PropID.DECK_USE_FOOTING_COUNT:
-					return !(Host.HasFeature(ClientFeature.IDCF_DESIGN_CENTER) || DeckConstruction != FloorConstructionID.Framed || DeckFootingConstruction != FootingConstructionID.Framed);
+					return !(Host.HasFeature(ClientFeature.IDCF_DESIGN_CENTER) || DeckConstruction != FloorConstructionID.FLC_FRAMED || DeckFootingConstruction != FootingConstructionID.Framed);
 				case PropID.DECK_NUM_FOOTING_POSTS:
 				case PropID.DECK_NUM_FOOTINGS:
 					// The footing and post counts are editable only in counting mode, and post
 					// spacing only outside it, so exactly one of the two is ever offered.
-					return !(Host.HasFeature(ClientFeature.IDCF_DESIGN_CENTER) || DeckConstruction != FloorConstructionID.Framed || DeckFootingConstruction != FootingConstructionID.Framed || !_footingCountingMethod);
+					return !(Host.HasFeature(ClientFeature.IDCF_DESIGN_CENTER) || DeckConstruction != FloorConstructionID.FLC_FRAMED || DeckFootingConstruction != FootingConstructionID.Framed || !_footingCountingMethod);
 				case PropID.FOOTING_POST_SPACING:
-					return !(Host.HasFeature(ClientFeature.IDCF_DESIGN_CENTER) || DeckConstruction != FloorConstructionID.Framed || DeckFootingConstruction != FootingConstructionID.Framed || _footingCountingMethod);
+					return !(Host.HasFeature(ClientFeature.IDCF_DESIGN_CENTER) || DeckConstruction != FloorConstructionID.FLC_FRAMED || DeckFootingConstruction != FootingConstructionID.Framed || _footingCountingMethod);
 				default:
 					return IsValidPropertyDimensioned(prop);
 			}
@@ -1147,7 +1147,7 @@ namespace Sketch.Busi
 				case PropID.DECK_FRAMED:
 					prop.Value = _deckConstruction;
 					prop.AddOption(FloorConstructionID.NoFraming, RC.GetStr(FloorConstructionID.NoFraming.GetSketchResID()));
-					prop.AddOption(FloorConstructionID.Framed, RC.GetStr(FloorConstructionID.Framed.GetSketchResID()));
+					prop.AddOption(FloorConstructionID.FLC_FRAMED, RC.GetStr(FloorConstructionID.FLC_FRAMED.GetSketchResID()));
 					break;
 				case PropID.DECK_FOOTING_FRAMED:
 					prop.Value = _deckFootingConstruction;
@@ -1268,7 +1268,7 @@ namespace Sketch.Busi
 				case PropID.RAILING_CONSTRUCTION:
 					prop.Value = GetWallConstruction();
 					prop.AddOption(WallConstructionID.NoFraming, RC.GetStr(WallConstructionID.NoFraming.GetSketchResID()));
-					prop.AddOption(WallConstructionID.Framed, RC.GetStr(WallConstructionID.Framed.GetSketchResID()));
+					prop.AddOption(WallConstructionID.WC_FRAMED, RC.GetStr(WallConstructionID.WC_FRAMED.GetSketchResID()));
 					if (GetWallConstruction() == WallConstructionID.FRAME_UNKNOWN)
 						prop.IsMultipleValue = true;
 					break;
@@ -1488,11 +1488,11 @@ namespace Sketch.Busi
 		{
 			// The flag is set only on a real change to None, so a later UpdateFraming call reruns
 			// the rail framer once to remove the existing railing pieces.
-			if (constr == WallConstructionID.None)
+			if (constr == WallConstructionID.WC_NONE)
 			{
 				// handle setting railing construction of deck to none. Number of posts and number of walls don't match THIS will be problematic.
 				WallConstructionID currentRailingConstruction = GetWallConstruction();
-				_changingRailingFramingPropertyToNone = currentRailingConstruction != WallConstructionID.None;
+				_changingRailingFramingPropertyToNone = currentRailingConstruction != WallConstructionID.WC_NONE;
 			}
 			else
 			{
@@ -1515,14 +1515,14 @@ namespace Sketch.Busi
 			// FRAME_UNKNOWN when walls disagree, and otherwise the shared value; later null
 			// entries are skipped.
 			RailingWall wall;
-			var constr = WallConstructionID.None;
+			var constr = WallConstructionID.WC_NONE;
 			var walls = GetRailingWalls();
 			var wallCount = walls.Count;
 			if (wallCount > 0)
 			{
 				wall = walls[0];
 				if (wall == null)
-					return WallConstructionID.None;
+					return WallConstructionID.WC_NONE;
 				constr = wall.DeckRailingConstruction;
 			}
 			for (var i = 1; i < wallCount; i++)
@@ -1947,7 +1947,7 @@ namespace Sketch.Busi
 				// Update walls.
 				foreach (RailingWall wall in railingWalls)
 				{
-					if (wall.GetRailingConstruction() == WallConstructionID.Framed)
+					if (wall.GetRailingConstruction() == WallConstructionID.WC_FRAMED)
 					{
 						railFramer.AddWall(wall);
 					}

@@ -248,7 +248,7 @@ namespace Sketch.Busi
             _algType = AlgorithmType.ALGORITHM_TYPE_NONE;
             _fixedWidth = false;
             _customGrpName = string.Empty;
-            _customGrpID = SktID.NONE;
+            _customGrpID = SktID.None;
         }
         #endregion
 
@@ -612,7 +612,7 @@ namespace Sketch.Busi
             // skipped.
             string code = GetValidCodeFromName(host, newCode);
             Result rc = ValidateCode(code);
-            if (rc.Code == ResultCodes.SUCCESS)
+            if (rc.Code == ResultCodes.RC_OK)
             {
                 ReCode(code, GetGroup());
             }
@@ -959,7 +959,7 @@ namespace Sketch.Busi
         {
             get
             { 
-                return SktID.NONE;
+                return SktID.None;
             }
             set
             {
@@ -982,7 +982,7 @@ namespace Sketch.Busi
 
         public Result ValidateCodeDimensioned(string code)
         {
-            Result result = new Result(ResultCodes.SUCCESS);
+            Result result = new Result(ResultCodes.RC_OK);
 
             // An empty code is checked first. Uniqueness is tested only for non-empty codes.
             if (code.Length == 0)
@@ -1334,9 +1334,9 @@ namespace Sketch.Busi
             // was in none.
             if (string.IsNullOrEmpty(customGroupName))
             {
-                if (_customGrpID != SktID.NONE)
+                if (_customGrpID != SktID.None)
                 {
-                    SetCustomGroupHelper(string.Empty, SktID.NONE, fromGroup, GetGroup());
+                    SetCustomGroupHelper(string.Empty, SktID.None, fromGroup, GetGroup());
                 }
                 return true;
             }
@@ -1381,11 +1381,11 @@ namespace Sketch.Busi
             // With no target custom group, the destination is the group this object would fall
             // into on its own. The id is cleared only while GetGroup runs, then put back, so the
             // steps that follow still see the old membership.
-            if (newCustGrpId == SktID.NONE)
+            if (newCustGrpId == SktID.None)
             {
                 // find the group this object falls into without a custom group
                 SktID savedID = _customGrpID;
-                _customGrpID = SktID.NONE;
+                _customGrpID = SktID.None;
                 toGroup = GetGroup();
                 _customGrpID = savedID;
             }

@@ -304,9 +304,9 @@ namespace Sketch.Busi
             return true;
         }
 
-        [SktSketchSchemaElement(ClassName = "Sketch.Busi.Structure", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroOrMore)]
-        [SktSketchSchemaElement(ClassName = "Sketch.Busi.View", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroOrMore)]
-        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FROM_PREV_LOSS", TypeOfData = SktTypeOfData.SktEnumerator, FullEnumName = "Sketch.Interface.PrevLossState")]
+        [SktSketchSchemaElement(ClassName = "Sketch.Busi.Structure", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroToMany)]
+        [SktSketchSchemaElement(ClassName = "Sketch.Busi.View", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroToMany)]
+        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FROM_PREV_LOSS", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Interface.PrevLossState")]
         public override void Write(OutStream stream)
         {
             base.Write(stream);

@@ -855,7 +855,7 @@ namespace Sketch.Busi
                 {
                     PointD pt = _newEdges[i];
                     _dooLines.AddControlPoint(pt);
-                    _dooLines.SetPointFlag(i, PointFlags.PTF_ATTACHED, _newAttached[i] != 0);
+                    _dooLines.SetPointFlag(i, PointFlags.PTF_EDGE_ATTACHED, _newAttached[i] != 0);
                     // Points past the end of the direction list, such as corners taken from a
                     // full-boundary copy, get the clockwise flag false.
                     _dooLines.SetPointFlag(i, PointFlags.PTF_EDGE_CW, i < _newEdgeDirs.Count && _newEdgeDirs[i] == Direction.FORWARD);

@@ -1,5 +1,4 @@
 using Sketch.Interface.Extras;
-using Sketch.Interface.ViewUtils;
 using Sketch.Sys;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,7 +6,6 @@ using Sketch.Sys;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Sketch.Busi.Algorithms;
 
 namespace Sketch.Busi
 {
@@ -1079,7 +1078,7 @@ namespace Sketch.Busi
                 // Openings other than doors have to lie inside the wall poly
                 // set up for doors and windows; doors have to lie inside the
                 // surface poly of the wall
-                bool isDoor = wallOpening.OpeningType == WOPTypeID.WOT_DOOR;
+                bool isDoor = wallOpening.OpeningType == WOPTypeID.SKT_WOP_DOOR;
                 if (!isRoofWall)
                 {
                     foreach (PointD pt in openingPoly)
@@ -3105,7 +3104,16 @@ namespace Sketch.Busi
             }
         }
 
-        public void DisplayMeasurements( Sketch.Interface.DisplayParams dp )
+        /// <summary>
+        /// Extent of what the primitive draws while it runs (NameMove's label, PlaceOpening's
+        /// pasted objects); one that draws nothing of its own has none.
+        /// </summary>
+        public virtual BoundingCube GetBoundingCube(DisplayParams dp)
+        {
+            return BoundingCube.Empty;
+        }
+
+        public void DisplayMeasurements( DisplayParams dp )
         {
             _measurements.Display( dp );
         }

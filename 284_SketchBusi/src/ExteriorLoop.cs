@@ -69,8 +69,8 @@ namespace Sketch.Busi
             var oldProps = new Sys.DrawProps(dp.engine);
 
             // Fill color:
-            StandardSetDrawProps(dp, Sys.DrawingProps.ExteriorLoop, out var fillType);
-            dp.engine.SetLineStyle(Sys.DrawProps.GetDrawProp(Sys.DrawingProps.ExteriorLoop).LineStyle);
+            StandardSetDrawProps(dp, Sys.DrawingProps.EXTERIOR_LOOP, out var fillType);
+            dp.engine.SetLineStyle(Sys.DrawProps.GetDrawProp(Sys.DrawingProps.EXTERIOR_LOOP).LineStyle);
             dp.engine.SetZOrder(3);
 
             var polygon = GetOutlinePolygon(dp); 
@@ -109,7 +109,7 @@ namespace Sketch.Busi
             var oldProps = new Sys.DrawProps(dp.engine);
 
             // Fill color:
-            StandardSetDrawProps(dp, Sys.DrawingProps.ExteriorLoop, out var fillType);
+            StandardSetDrawProps(dp, Sys.DrawingProps.EXTERIOR_LOOP, out var fillType);
             
             var c = dp.engine.GetFillColor();
 

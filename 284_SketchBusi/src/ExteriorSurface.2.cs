@@ -301,7 +301,7 @@ public partial class ExteriorSurface : Dimensioned, Sketch.Sys.IDumpableObject, 
          dp.engine.SetPenColor(GROUPING_MODE_DEFAULT_COLOR);
       }
       dp.engine.SetLineWidth(3);
-      rft = RenderFillType.None;
+      rft = RenderFillType.RFT_NONE;
    }
 
    //-----------------------------------------------------------

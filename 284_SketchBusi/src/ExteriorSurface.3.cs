@@ -201,7 +201,7 @@ namespace Sketch.Busi
             _parapets               = new Parapets();
             _flipParapetDirection   = false;
             RoofTrimming            = ExteriorSurfaceTrimRoofs.BtmInside_TopOutside;
-            ParapetType             = ParapetTypeID.None;
+            ParapetType             = ParapetTypeID.NONE;
             ParapetHeight           = DimDefs.DefaultParapetHeight;
             ParapetThickness        = DimDefs.DefaultParapetThickness;
             SurfaceColor            = GetDefaultSurfaceColor();
@@ -220,7 +220,7 @@ namespace Sketch.Busi
             RoofTrimming            = ExteriorSurfaceTrimRoofs.BtmInside_TopOutside;
             _parapets               = new Parapets();
             _flipParapetDirection   = false;
-            ParapetType             = ParapetTypeID.None;
+            ParapetType             = ParapetTypeID.NONE;
             ParapetHeight           = DimDefs.DefaultParapetHeight;
             ParapetThickness        = DimDefs.DefaultParapetThickness;
             SurfaceColor            = GetDefaultSurfaceColor();

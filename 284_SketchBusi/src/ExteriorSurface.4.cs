@@ -5,15 +5,9 @@ using System.Linq;
 using Sketch.CoreInterface;
 using Sketch.CoreEnumerations;
 using Sketch.Interface;
-using Sketch.Interface.BuildPriceEstimating;
-using Sketch.Interface.Debugging;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using ST = Sketch.Interface.SketchTools;
-using static Sketch.CoreEnumerations.CoreHelperDefines;
 using static Sketch.Interface.SketchBuildNumberEnum;
-using static Sketch.Interface.SketchTools;
-using static Sketch.Sys.SketchDefines;
 using static Sketch.Sys.SketchMath;
 
 namespace Sketch.Busi
@@ -844,12 +838,12 @@ namespace Sketch.Busi
 
 		public bool ClippingAbove()
 		{
-			return RoofTrimming == ExteriorSurfaceTrimRoofs.Above || RoofTrimming == ExteriorSurfaceTrimRoofs.Both;
+			return RoofTrimming == ExteriorSurfaceTrimRoofs.TRIM_ABOVE || RoofTrimming == ExteriorSurfaceTrimRoofs.TRIM_BOTH;
 		}
 
 		public bool ClippingBelow()
 		{
-			return RoofTrimming == ExteriorSurfaceTrimRoofs.Below || RoofTrimming == ExteriorSurfaceTrimRoofs.Both;
+			return RoofTrimming == ExteriorSurfaceTrimRoofs.TRIM_BELOW || RoofTrimming == ExteriorSurfaceTrimRoofs.TRIM_BOTH;
 		}
 
 		public void ResetClipPoly()
@@ -895,7 +889,7 @@ namespace Sketch.Busi
 
 			switch (ParapetType)
 			{
-				case ParapetTypeID.None:
+				case ParapetTypeID.NONE:
 					{
 						if (anythingToClip)
 						{

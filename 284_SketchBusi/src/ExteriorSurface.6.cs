@@ -5,7 +5,6 @@ using System.Linq;
 using Sketch.Sys;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
-using Sketch.Interface.UndoRedo;
 
 
 

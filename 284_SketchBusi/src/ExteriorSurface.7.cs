@@ -3,7 +3,6 @@ using Sketch.CoreEnumerations;
 using Sketch.Data.Res;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
-using Sketch.Utils.Extras;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Sketch.CoreEnumerations;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
-using Sketch.Interface.Wflo.DocumentBaz;
 using Sketch.Sys;
 namespace Sketch.Busi {
     /// <summary>

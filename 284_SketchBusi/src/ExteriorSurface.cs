@@ -262,7 +262,7 @@ namespace Sketch.Busi
         {
             _extentsPoly = new Polygon();
             this.ResetClipPoly();
-            RoofTrimming = ExteriorSurfaceTrimRoofs.BOTH;
+            RoofTrimming = ExteriorSurfaceTrimRoofs.TRIM_BOTH;
             _parapets = new Parapets();
             _flipParapetDirection = false;
             ParapetType = ParapetTypeID.NONE;
@@ -354,7 +354,7 @@ namespace Sketch.Busi
                 originalPenColor = dp.engine.GetPenColor();
             }
 
-            var fillType = RenderFillType.RENDERFILLTYPE_NONE;
+            var fillType = RenderFillType.RFT_NONE;
             var drawProps = selectiveMode == SelectiveViewMode.OUTLINE ? DrawingProps.PropIndex_Vector : DrawingProps.PropIndex_Surface;
             StandardSetDrawProps(dp, drawProps, out fillType);
             // Can overwrite the saved width and color passed by ref, which are then used for the
@@ -399,7 +399,7 @@ namespace Sketch.Busi
                 LineSeg us = new LineSeg(p0, p1);
                 foreach (WallOpening openingCenterLine in openings)
                 {
-                    if (WOPTypeID.Door == openingCenterLine.OpeningType)
+                    if (WOPTypeID.SKT_WOP_DOOR == openingCenterLine.OpeningType)
                     {
                         LineSeg compLine = openingCenterLine.GetCenterLine();
                         // The door's center line is snapped fully onto the surface segment, so the
@@ -441,7 +441,7 @@ namespace Sketch.Busi
             CustomReportGroup customReportGroup = this.GetByID<CustomReportGroup>(CustomGroupId);
             int color = customReportGroup != null ? customReportGroup.Color : GROUPING_MODE_DEFAULT_COLOR;
             dp.engine.SetPenColor(color);
-            dp.engine.SetLineStyle(RenderLineStyle.RENDERLINESTYLE_SOLID);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
         }
 
         private void DrawOrientationDebug(DisplayParams dp, PointD p0, PointD p1)
@@ -541,7 +541,7 @@ namespace Sketch.Busi
                     if (selectiveMode != SelectiveViewMode.OUTLINE)
                     {
                         dp.engine.SetPenColor(SysCore.STDCOLOR_RED);
-                        dp.engine.SetLineStyle(RenderLineStyle.RENDERLINESTYLE_SOLID);
+                        dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
                     }
                     foreach (Polygon poly in _finalPolygons)
                         ExteriorSurfaceOperator.RenderAsLines(dp, poly);

@@ -77,9 +77,9 @@ else {int i;for(i=0;i<SharedSnapRecordIDs.Count-1;i++)snapRecordIdsStr+=SharedSn
 prop.Value=snapRecordIdsStr;prop.UIName=SDC.RC.GetStr("SKPROPDEF_SNAP_RECORD_IDS");return true;case PropID.SURFACE_COLOR:
 prop.Value=SurfaceColor;return true;case PropID.SURFACE_TEXTURE:prop.Value=_surfaceTexture;return true;
 case PropID.RenderMaterial:case PropID.RenderMaterialSurface:prop.Value=_renderMaterialSurface;prop.UIName=SDC.RS.SKPROPDEF_RENDER_MATERIAL_SURFACE;prop.Category=PROP_GROUP_ID.RENDERING;return true;case PropID.SURFACE_ROOF_TRIM:
-prop.Value=RoofTrimming;prop.AddOption(ExteriorSurfaceTrimRoofs.NEITHER,SDC.RC.GetStr("NEITHER"));prop.AddOption(ExteriorSurfaceTrimRoofs.ABOVE,SDC.RC.GetStr("SKPROPDEF_RELATION_ABOVE"));prop.AddOption(ExteriorSurfaceTrimRoofs.BELOW,SDC.RC.GetStr("SKPROPDEF_RELATION_BELOW"));prop.AddOption(ExteriorSurfaceTrimRoofs.BOTH,SDC.RC.GetStr("BOTH"));return true;
-case PropID.SURFACE_OVERHANG_TRIM:prop.Value=TrimRoofOverhang;prop.AddOption(ExteriorSurfaceTrimRoofs.NEITHER,SDC.RC.GetStr("YES"));prop.AddOption(ExteriorSurfaceTrimRoofs.ABOVE,SDC.RC.GetStr("NO"));return true;case PropID.SURFACE_PARAPET_TYPE:
-prop.Value=ParapetType;prop.SortIndex=0;prop.AddOption(ParapetTypeID.None,SDC.RC.GetStr("NONE"));prop.AddOption(ParapetTypeID.Manual,SDC.RC.GetStr("PARAPET_TYPE_MANUAL"));prop.AddOption(ParapetTypeID.RoofContour,SDC.RC.GetStr("PARAPET_TYPE_ROOF_CONTOUR"));return true;
+prop.Value=RoofTrimming;prop.AddOption(ExteriorSurfaceTrimRoofs.TRIM_NEITHER,SDC.RC.GetStr("NEITHER"));prop.AddOption(ExteriorSurfaceTrimRoofs.TRIM_ABOVE,SDC.RC.GetStr("SKPROPDEF_RELATION_ABOVE"));prop.AddOption(ExteriorSurfaceTrimRoofs.TRIM_BELOW,SDC.RC.GetStr("SKPROPDEF_RELATION_BELOW"));prop.AddOption(ExteriorSurfaceTrimRoofs.TRIM_BOTH,SDC.RC.GetStr("BOTH"));return true;
+case PropID.SURFACE_OVERHANG_TRIM:prop.Value=TrimRoofOverhang;prop.AddOption(ExteriorSurfaceTrimRoofs.TRIM_NEITHER,SDC.RC.GetStr("YES"));prop.AddOption(ExteriorSurfaceTrimRoofs.TRIM_ABOVE,SDC.RC.GetStr("NO"));return true;case PropID.SURFACE_PARAPET_TYPE:
+prop.Value=ParapetType;prop.SortIndex=0;prop.AddOption(ParapetTypeID.NONE,SDC.RC.GetStr("NONE"));prop.AddOption(ParapetTypeID.MANUAL,SDC.RC.GetStr("PARAPET_TYPE_MANUAL"));prop.AddOption(ParapetTypeID.ROOF_CONTOUR,SDC.RC.GetStr("PARAPET_TYPE_ROOF_CONTOUR"));return true;
 case PropID.SURFACE_PARAPET_THICKNESS:prop.Value=ParapetThickness;prop.SortIndex=1;prop.SetRange(0,DimDefs.MaxParapetThickness,127);prop.SetDefaultUnits(SktDimensionUnit.IMPERIAL_FRACTION,GetIsMetric());return true;case PropID.SURFACE_PARAPET_HEIGHT:
 prop.Value=ParapetHeight;prop.SortIndex=2;prop.SetRange(0,DimDefs.MaxParapetHeight,127);prop.SetDefaultUnits(SktDimensionUnit.IMPERIAL_FRACTION,GetIsMetric());return true;case PropID.SURFACE_BASE_HEIGHT_OFFSET:
 {double offset=GetLevelHeightOffset();prop.SortIndex=-2;prop.Value=Math.Abs(offset);prop.SetRange(0,DimDefs.MaxBaseHeightOffset,1524);prop.SetDefaultUnits(SktDimensionUnit.IMPERIAL_FEET_FRACTION,GetIsMetric());return true;}
@@ -88,14 +88,14 @@ case PropID.SURFACE_HEIGHT:prop.Value=SurfaceHeight;prop.SetRange(0,DimDefs.MaxS
 case PropID.Missing:prop.Value=IsMissing;return true;default:return base.GetProperty(id,prop);}}
 public override Result SetProperty(Property prop,ref UpdateType updateFlags,Properties dependentProps){
 Result res=new Result();switch(prop.ID){case PropID.CustomGroupName:
-string gName=(string)prop.Value;if(!SetCustomGroup(gName,false)){res.Code=ResultCodes.GENERIC_ERROR;res.Desc=SDC.RS.SKT_RESULT_BAD_CUSTOM_GROUP_NAME;}
+string gName=(string)prop.Value;if(!SetCustomGroup(gName,false)){res.Code=ResultCodes.RC_ERROR;res.Desc=SDC.RS.SKT_RESULT_BAD_CUSTOM_GROUP_NAME;}
 updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;break;case PropID.SURFACE_COLOR:SurfaceColor=(int)prop.Value;updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;break;case PropID.SURFACE_TEXTURE:_surfaceTexture=(int)prop.Value;updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;break;
 case PropID.RenderMaterial:case PropID.RenderMaterialSurface:_renderMaterialSurface=(SktMaterialInfo)prop.Value;RenderListClear();break;case PropID.SURFACE_ROOF_TRIM:ManualEditingPropertyUpdate((ExteriorSurfaceTrimRoofs)prop.Value);updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.POST_EDIT;break;
 case PropID.SURFACE_OVERHANG_TRIM:TrimRoofOverhang=(bool)prop.Value;updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.POST_EDIT;break;case PropID.SURFACE_PARAPET_TYPE:ParapetType=(ParapetTypeID)prop.Value;updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;break;
-case PropID.SURFACE_PARAPET_THICKNESS:double t=(double)prop.Value;if(SktMathExt.LT0(t)||SktMathExt.GT(t,DimDefs.MaxParapetThickness)){res.Code=ResultCodes.GENERIC_ERROR;res.Desc=SDC.RC.GetStr("SKT_RESULT_BAD_PARAPET_THICKNESS");}
+case PropID.SURFACE_PARAPET_THICKNESS:double t=(double)prop.Value;if(SktMathExt.LT0(t)||SktMathExt.GT(t,DimDefs.MaxParapetThickness)){res.Code=ResultCodes.RC_ERROR;res.Desc=SDC.RC.GetStr("SKT_RESULT_BAD_PARAPET_THICKNESS");}
 else {ParapetThickness=t;updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.CLIPPED_POLYS;}
 break;case PropID.SURFACE_PARAPET_HEIGHT:
-double h=(double)prop.Value;if(SktMathExt.LT0(h)||SktMathExt.GT(h,DimDefs.MaxParapetHeight)){res.Code=ResultCodes.GENERIC_ERROR;res.Desc=SDC.RC.GetStr("SKT_RESULT_BAD_PARAPET_HEIGHT");}
+double h=(double)prop.Value;if(SktMathExt.LT0(h)||SktMathExt.GT(h,DimDefs.MaxParapetHeight)){res.Code=ResultCodes.RC_ERROR;res.Desc=SDC.RC.GetStr("SKT_RESULT_BAD_PARAPET_HEIGHT");}
 else {ParapetHeight=h;updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.CLIPPED_POLYS;}break;
 // The entered offset is always positive; its sign comes from the current above or below choice.
 // Snap records are rebuilt because the surface has moved vertically.
@@ -109,7 +109,7 @@ updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.CLIPPED_POLYS;}break;
 // Heights below the minimum are rejected without changing the surface; there is no upper check
 // here.
 case PropID.SURFACE_HEIGHT:if(prop.Value is double){double value=(double)prop.Value;if(SktMathExt.LT(value,DimDefs.MinExteriorSurfaceHeight)){
-res.Code=ResultCodes.GENERIC_ERROR;res.Desc=SDC.RC.GetStr("SKT_RESULT_BAD_EXSURF_HEIGHT");}
+res.Code=ResultCodes.RC_ERROR;res.Desc=SDC.RC.GetStr("SKT_RESULT_BAD_EXSURF_HEIGHT");}
 else {SetSurfaceHeight(value);ClearSharedSnapRecordIDs();BuildSharedSnapRecordIDs(127);updateFlags|=UpdateType.REDRAW;
 updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.CLIPPED_POLYS;}}
 // Dirty is set after any handled property, even one that reported an error.
@@ -117,10 +117,10 @@ break;default:return base.SetProperty(prop,ref updateFlags,dependentProps);}Dirt
 // Any change that marks the object dirty throws away the render list so it is rebuilt.
 base.Dirty=value;if(Dirty)ClearRenderList();}}
 public override Result ArePropertyValuesValid(Properties props){Result res=new Result();
-foreach(Property prop in props){switch(prop.ID){case PropID.CustomGroupName:if(!CustomReportGroup.IsNameValid((string)prop.Value)){res.Set(ResultCodes.GENERIC_ERROR);res.Desc=SDC.RS.SKT_RESULT_BAD_CUSTOM_GROUP_NAME;}continue;
-case PropID.SURFACE_PARAPET_THICKNESS:double t=(double)prop.Value;if(SktMathExt.LT0(t)||SktMathExt.GT(t,DimDefs.MaxParapetThickness)){res.Set(ResultCodes.GENERIC_ERROR);res.Desc=SDC.RC.GetStr("SKT_RESULT_BAD_PARAPET_THICKNESS");}
+foreach(Property prop in props){switch(prop.ID){case PropID.CustomGroupName:if(!CustomReportGroup.IsNameValid((string)prop.Value)){res.Set(ResultCodes.RC_ERROR);res.Desc=SDC.RS.SKT_RESULT_BAD_CUSTOM_GROUP_NAME;}continue;
+case PropID.SURFACE_PARAPET_THICKNESS:double t=(double)prop.Value;if(SktMathExt.LT0(t)||SktMathExt.GT(t,DimDefs.MaxParapetThickness)){res.Set(ResultCodes.RC_ERROR);res.Desc=SDC.RC.GetStr("SKT_RESULT_BAD_PARAPET_THICKNESS");}
 continue;case PropID.SURFACE_PARAPET_HEIGHT:double h=(double)prop.Value;
-if(SktMathExt.LT0(h)||SktMathExt.GT(h,DimDefs.MaxParapetHeight)){res.Set(ResultCodes.GENERIC_ERROR);res.Desc=SDC.RC.GetStr("SKT_RESULT_BAD_PARAPET_HEIGHT");}
+if(SktMathExt.LT0(h)||SktMathExt.GT(h,DimDefs.MaxParapetHeight)){res.Set(ResultCodes.RC_ERROR);res.Desc=SDC.RC.GetStr("SKT_RESULT_BAD_PARAPET_HEIGHT");}
 continue;case PropID.SNAP_RECORD_IDS:
 break;case PropID.SURFACE_ROOF_TRIM:continue;case PropID.SURFACE_OVERHANG_TRIM:continue;case PropID.SURFACE_PARAPET_TYPE:continue;case PropID.SURFACE_COLOR:continue;case PropID.SURFACE_TEXTURE:continue;case PropID.SURFACE_BASE_HEIGHT_OFFSET:continue;
 case PropID.SURFACE_ABOVE:continue;case PropID.SURFACE_HEIGHT:continue;case PropID.RenderMaterial:continue;case PropID.RenderMaterialSurface:continue;
@@ -178,7 +178,7 @@ variables.Add(CreateVariableRef(FormatLongVarName("M2")));variables.Add(CreateVa
 return true;}
 public override void GetVariableRules(ExpressionEvaluator evaluator){Level lev=Parent as Level;if(lev!=null)lev.GetVariableRules(evaluator);}
 public override void GetVariableBreakdown(string variable,List<VariableRef> vars){string unformattedVar=variable;
-if(UnformatVarName(ref unformattedVar).Code==ResultCodes.GENERIC_ERROR)
+if(UnformatVarName(ref unformattedVar).Code==ResultCodes.RC_ERROR)
 return;vars.Add(CreateVariableRef(FormatLongVarName(unformattedVar)));}
 public override bool GetVariable(string variable,out double value,CoreInterface.ISketchTransferItemDoc item,bool includeNonLineItemVariables){value=0;
 // Both the original and upper-cased names are unformatted, so matching is case-insensitive

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using Core.Data;
 using Core.Interface.ITables;
-using Core.Sys.Xml;
-using Sketch.Sys.Extensions;
 using Sketch.Interface;
 using Sketch.Sys;
-using Sketch.Sys.Logging;
 
 namespace Sketch.Busi
               {

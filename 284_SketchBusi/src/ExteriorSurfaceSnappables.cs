@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Sketch.CoreEnumerations;
 using Sketch.Interface;
-using Sketch.Interface.Wflo.DocumentBaz;
 
 namespace Sketch.Busi {
 

@@ -300,7 +300,7 @@ namespace Sketch.Busi
     /// Writes the fence construction and material fields.
     /// </summary>
     /// <param name="stream"></param>
-    [SktSketchSchemaSimpleType( TAG = "ATTR_SKT_FN_FENCE_CONSTRUCTION", TypeOfData = SktTypeOfData.Enum, FullEnumName = "Sketch.Interface.FenceConstructionID" )]
+    [SktSketchSchemaSimpleType( TAG = "ATTR_SKT_FN_FENCE_CONSTRUCTION", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Interface.FenceConstructionID" )]
     public override void Write( OutStream stream )
     {
       base.Write( stream );

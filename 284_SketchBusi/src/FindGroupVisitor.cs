@@ -48,7 +48,7 @@ namespace Sketch.Busi
         {
           _found = true;
           doc.GetPath(ref _objPath);
-          return (ResultCodes.SUCCESS);
+          return (ResultCodes.RC_OK);
         }
       }
 
@@ -67,7 +67,7 @@ namespace Sketch.Busi
           {
             _found = true;
             level.GetPath(ref _objPath);
-            return (ResultCodes.SUCCESS);
+            return (ResultCodes.RC_OK);
           }
         }
 
@@ -75,7 +75,7 @@ namespace Sketch.Busi
         {
           _found = true;
           level.GetPath(ref _objPath);
-          return (ResultCodes.SUCCESS);
+          return (ResultCodes.RC_OK);
         }
 
         BaseIterator iter = null;
@@ -98,7 +98,7 @@ namespace Sketch.Busi
                 {
                   _found = true;
                   pGroup.GetPath(ref _objPath);
-                  return (ResultCodes.SUCCESS);
+                  return (ResultCodes.RC_OK);
                 }
               }
 
@@ -106,7 +106,7 @@ namespace Sketch.Busi
               {
                 _found = true;
                 pGroup.GetPath(ref _objPath);
-                return (ResultCodes.SUCCESS);
+                return (ResultCodes.RC_OK);
               }
             }
           }
@@ -122,7 +122,7 @@ namespace Sketch.Busi
 
         // A level ends the search in its branch either way; its children are never sent the
         // visitor, so nothing below a level is visited.
-        return (ResultCodes.SUCCESS);
+        return (ResultCodes.RC_OK);
       }
 
       if (pObject.HasChildren())
@@ -130,7 +130,7 @@ namespace Sketch.Busi
         return (pObject.SendVisitorToAllChildren(this));
       }
 
-      return (ResultCodes.SUCCESS);
+      return (ResultCodes.RC_OK);
     }
   }
 }

@@ -245,22 +245,22 @@ namespace Sketch.Busi
     // when adding or removing id, need to update global themes
 
     private static readonly List<BEAM_FFCNew> _gblBeamFFC1Metric = new List<BEAM_FFCNew>(new BEAM_FFCNew[] {
-      new BEAM_FFCNew(FramingCenterBeamID.Eight, "FBC_EIGHT", SktMath.RoundDoubleToInt( 12000 )),
-      new BEAM_FFCNew(FramingCenterBeamID.Ten, "FBC_TEN", SktMath.RoundDoubleToInt( 15000 )),
-      new BEAM_FFCNew(FramingCenterBeamID.Twelve, "FBC_TWELVE", SktMath.RoundDoubleToInt( 18000 )), 
-      new BEAM_FFCNew(FramingCenterBeamID.Fourteen, "FBC_FOURTEEN", SktMath.RoundDoubleToInt( 21000 )), 
-      new BEAM_FFCNew(FramingCenterBeamID.Sixteen, "FBC_SIXTEEN", SktMath.RoundDoubleToInt( 24000 )), 
-      new BEAM_FFCNew(FramingCenterBeamID.Eighteen, "FBC_EIGHTEEN", SktMath.RoundDoubleToInt( 27000 )), 
-      new BEAM_FFCNew(FramingCenterBeamID.Twenty, "FBC_TWENTY", SktMath.RoundDoubleToInt( 30000 )) }); 
+      new BEAM_FFCNew(FramingCenterBeamID.FRMBC_EIGHT, "FBC_EIGHT", SktMath.RoundDoubleToInt( 12000 )),
+      new BEAM_FFCNew(FramingCenterBeamID.FRMBC_TEN, "FBC_TEN", SktMath.RoundDoubleToInt( 15000 )),
+      new BEAM_FFCNew(FramingCenterBeamID.FRMBC_TWELVE, "FBC_TWELVE", SktMath.RoundDoubleToInt( 18000 )), 
+      new BEAM_FFCNew(FramingCenterBeamID.FRMBC_FOURTEEN, "FBC_FOURTEEN", SktMath.RoundDoubleToInt( 21000 )), 
+      new BEAM_FFCNew(FramingCenterBeamID.FRMBC_SIXTEEN, "FBC_SIXTEEN", SktMath.RoundDoubleToInt( 24000 )), 
+      new BEAM_FFCNew(FramingCenterBeamID.FRMBC_EIGHTEEN, "FBC_EIGHTEEN", SktMath.RoundDoubleToInt( 27000 )), 
+      new BEAM_FFCNew(FramingCenterBeamID.FRMBC_TWENTY, "FBC_TWENTY", SktMath.RoundDoubleToInt( 30000 )) }); 
 
     private static readonly List<BEAM_FFCNew> _gblBeamFFC1Std = new List<BEAM_FFCNew>(new BEAM_FFCNew[] {
-      new BEAM_FFCNew(FramingCenterBeamID.Eight, "FBC_EIGHT", SktMath.RoundDoubleToInt( 12192 )),
-      new BEAM_FFCNew(FramingCenterBeamID.Ten, "FBC_TEN", SktMath.RoundDoubleToInt( 15240 )),
-      new BEAM_FFCNew(FramingCenterBeamID.Twelve, "FBC_TWELVE", SktMath.RoundDoubleToInt( 18288 )), 
-      new BEAM_FFCNew(FramingCenterBeamID.Fourteen, "FBC_FOURTEEN", SktMath.RoundDoubleToInt( 21336 )), 
-      new BEAM_FFCNew(FramingCenterBeamID.Sixteen, "FBC_SIXTEEN", SktMath.RoundDoubleToInt( 24384 )), 
-      new BEAM_FFCNew(FramingCenterBeamID.Eighteen, "FBC_EIGHTEEN", SktMath.RoundDoubleToInt( 27432 )), 
-      new BEAM_FFCNew(FramingCenterBeamID.Twenty, "FBC_TWENTY", SktMath.RoundDoubleToInt( 30480 )) }); 
+      new BEAM_FFCNew(FramingCenterBeamID.FRMBC_EIGHT, "FBC_EIGHT", SktMath.RoundDoubleToInt( 12192 )),
+      new BEAM_FFCNew(FramingCenterBeamID.FRMBC_TEN, "FBC_TEN", SktMath.RoundDoubleToInt( 15240 )),
+      new BEAM_FFCNew(FramingCenterBeamID.FRMBC_TWELVE, "FBC_TWELVE", SktMath.RoundDoubleToInt( 18288 )), 
+      new BEAM_FFCNew(FramingCenterBeamID.FRMBC_FOURTEEN, "FBC_FOURTEEN", SktMath.RoundDoubleToInt( 21336 )), 
+      new BEAM_FFCNew(FramingCenterBeamID.FRMBC_SIXTEEN, "FBC_SIXTEEN", SktMath.RoundDoubleToInt( 24384 )), 
+      new BEAM_FFCNew(FramingCenterBeamID.FRMBC_EIGHTEEN, "FBC_EIGHTEEN", SktMath.RoundDoubleToInt( 27432 )), 
+      new BEAM_FFCNew(FramingCenterBeamID.FRMBC_TWENTY, "FBC_TWENTY", SktMath.RoundDoubleToInt( 30480 )) }); 
 
     private static readonly List<FFCNew> _gblFFCMetric = new List<FFCNew>(new FFCNew[] {
       new FFCNew(FramingCenterID.TwelveInch, "FFC_TWELVE", SktMath.RoundDoubleToInt( 1500 )),

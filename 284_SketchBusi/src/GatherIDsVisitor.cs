@@ -32,7 +32,7 @@ namespace Sketch.Busi
 		  {
 			  return obj.SendVisitorToAllChildren(this);
 		  }
-		  return Sys.ResultCodes.success;
+		  return Sys.ResultCodes.RC_OK;
 		}
 
 	}
@@ -86,7 +86,7 @@ namespace Sketch.Busi
 			{
 				return obj.SendVisitorToAllChildren(this);
 			}
-			return Sys.ResultCodes.success;
+			return Sys.ResultCodes.RC_OK;
 		}
 	}
 }

@@ -42,7 +42,7 @@ namespace Sketch.Busi
                 }
             }
 
-            return ResultCodes.Ok;
+            return ResultCodes.RC_OK;
         }
     }
 }

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Sketch.Data.Res;
 using Sketch.Interface;
-using Sketch.Interface.Adapters;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
 
 namespace Sketch.Busi {
-	[Serializable()]
 	public partial class GraphExteriorSurface {
 		
 		public Level LevelSource;

@@ -2,7 +2,7 @@ using Sketch.CoreEnumerations;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using Sketch.Sys.InteriorSensing;
+using static Sketch.Sys.InteriorSensing;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -154,7 +154,7 @@ namespace Sketch.Busi
                 switch (door.GetDoorType())
                 {
                     case FDoorType.Window:
-                        newOpening.OpeningType = WOPTypeID.Window;
+                        newOpening.OpeningType = WOPTypeID.SKT_WOP_WINDOW;
                         newOpening.Shape = WOPShapeID.Rectangle;
                         break;
                     case FDoorType.Opening:
@@ -162,7 +162,7 @@ namespace Sketch.Busi
                         newOpening.Shape = WOPShapeID.Rectangle;
                         break;
                     case FDoorType.Door:
-                        newOpening.OpeningType = WOPTypeID.Door;
+                        newOpening.OpeningType = WOPTypeID.SKT_WOP_DOOR;
                         newOpening.DoorStyle = DoorStyleID.People;
                         break;
                     // Unrecognised door types are skipped without creating an opening on the
@@ -190,7 +190,7 @@ namespace Sketch.Busi
                 // places them in level coordinates, as is done for the surface polygon.
                 poly.AddZToPoints(meshFloorElev);
                 newOpening.SetCenterPoly(poly);
-                if (newOpening.OpeningType == WOPTypeID.Door)
+                if (newOpening.OpeningType == WOPTypeID.SKT_WOP_DOOR)
                 {
                     double width = p0.Distance2D(p1);
                     if (width >= dimDefs.OverheadDoorWidth)
@@ -392,7 +392,7 @@ namespace Sketch.Busi
                 switch (door.Value.DoorType)
                 {
                     case FDoorType.Window:
-                        doorOpening.OpeningType = WOPTypeID.Window;
+                        doorOpening.OpeningType = WOPTypeID.SKT_WOP_WINDOW;
                         doorOpening.Shape = WOPShapeID.Rectangle;
                         break;
                     case FDoorType.Opening:
@@ -400,7 +400,7 @@ namespace Sketch.Busi
                         doorOpening.Shape = WOPShapeID.Rectangle;
                         break;
                     case FDoorType.Door:
-                        doorOpening.OpeningType = WOPTypeID.Door;
+                        doorOpening.OpeningType = WOPTypeID.SKT_WOP_DOOR;
                         doorOpening.DoorStyle = DoorStyleID.People;
                         break;
                     default:
@@ -478,7 +478,7 @@ namespace Sketch.Busi
                 // Width decides the door kind: at least OverheadDoorWidth makes a garage door,
                 // otherwise at least DoubleDoorWidth makes a double door. The garage test comes
                 // first since it is the larger threshold.
-                if (doorOpening.OpeningType == WOPTypeID.Door)
+                if (doorOpening.OpeningType == WOPTypeID.SKT_WOP_DOOR)
                 {
                     double width = doorOpening.Width;
                     if (width >= dimDefs.OverheadDoorWidth)

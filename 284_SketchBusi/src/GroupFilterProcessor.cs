@@ -27,7 +27,7 @@ namespace Sketch.Busi
                     grp.IsFiltered = true;
             }
 
-            return ResultCodes.Ok;
+            return ResultCodes.RC_OK;
         }
     }
 }

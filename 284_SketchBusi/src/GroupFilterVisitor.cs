@@ -31,7 +31,7 @@ namespace Sketch.Busi
 				if (obj.HasChildren())
 					return obj.SendVisitorToAllChildren(this);
 			}
-		  return Sys.ResultCodes.success;
+		  return Sys.ResultCodes.RC_OK;
 		}
 
 	}

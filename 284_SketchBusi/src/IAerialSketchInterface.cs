@@ -1,13 +1,7 @@
 using Sketch.CoreEnumerations;
 using Sketch.Sys;
-using Sketch.Res;
-using Sketch.Sys.Transforms;
-using Sketch.Sys.Symbols;
-using Sketch.Data.Utilities;
-using Sketch.Utilities;
+using static Sketch.Sys.Symbols;
 using Sketch.CoreInterface;
-using Transform = Sketch.CoreInterface.Transform;
-using Transform2D = Sketch.CoreInterface.Transform2D;
 //
 //	eascvw_cls Interface
 //

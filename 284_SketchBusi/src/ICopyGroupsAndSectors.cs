@@ -1,5 +1,4 @@
 using Sketch.Sys;
-using Sketch.Data.Utilities;
 using Sketch.Data;
 using Sketch.CoreEnumerations;
 

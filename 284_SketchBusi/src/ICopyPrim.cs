@@ -1,5 +1,4 @@
 using Sketch.Data;
-using Sketch.Data.Utilities;
 using Sketch.Sys;
 
 namespace Sketch.Busi

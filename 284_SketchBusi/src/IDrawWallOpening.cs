@@ -1,5 +1,4 @@
 using Sketch.Sys;
-using Sketch.Sys.Transforms;
 
 namespace Sketch.Busi
 {

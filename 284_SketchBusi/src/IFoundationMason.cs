@@ -1,4 +1,3 @@
-using Item = Sketch.Data.IScopePrim;
 using Sketch.Data;
 
 namespace Sketch.Busi

@@ -1,7 +1,6 @@
 using Sketch.Interface;
 using Sketch.CoreInterface;
 
-using Item = Sketch.Data.IScopePrim;
 using Sketch.Data;
 
 namespace Sketch.Busi

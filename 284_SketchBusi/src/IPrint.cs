@@ -1,12 +1,8 @@
 using System;
 using Sketch.Sys;
-using Sketch.Busi.Data.Utils;
 using Sketch.CoreEnumerations;
 using System.Xml.Linq;
-using Sketch.Utilities;
 using Sketch.CoreInterface;
-using Transform = Sketch.CoreInterface.Transform;
-using Transform2D = Sketch.CoreInterface.Transform2D;
 namespace Sketch.Busi
 {
     /// <summary>

@@ -1,12 +1,6 @@
 using Sketch.CoreEnumerations;
 using Sketch.Sys;
-using Sketch.Sys.Transforms;
-using Sketch.Res;
-using Sketch.Data.Utilities;
-using Sketch.Utilities;
 using Sketch.CoreInterface;
-using Transform = Sketch.CoreInterface.Transform;
-using Transform2D = Sketch.CoreInterface.Transform2D;
 
 namespace Sketch.Busi
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Sketch.CoreEnumerations.Catalog;
 using Sketch.Data;
 using Sketch.Sys;
 

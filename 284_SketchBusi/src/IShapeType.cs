@@ -1,5 +1,4 @@
 using Sketch.Sys;
-using Sketch.CoreEnumerations.Catalog;
 using Sketch.CoreEnumerations;
 
 namespace Sketch.Busi

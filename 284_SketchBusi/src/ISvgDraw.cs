@@ -1,6 +1,5 @@
 using Sketch.Sys;
-using Sketch.Sys.Symbols;
-using Sketch.Utilities;
+using static Sketch.Sys.Symbols;
 
 namespace Sketch.Busi
 {

@@ -13,7 +13,7 @@ namespace Sketch.Busi
             foreach (Base pObject in doc.AllRecursive<Base>())
             {
                 if (Validate.IsPrintable(pObject.SketchType))
-                    return ResultCodes.Ok;
+                    return ResultCodes.RC_OK;
             }
             return ResultCodes.InvalidID;
         }

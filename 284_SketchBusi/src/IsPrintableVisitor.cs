@@ -11,19 +11,19 @@ namespace Sketch.Busi
 			TypeID type = pObject.SketchType;
 
 			if ( Validate.IsPrintable( type ) )
-				return Sys.ResultCodes.success;
+				return Sys.ResultCodes.RC_OK;
 
 			// Did I find a printable child?
 			if ( pObject.HasChildren() == true )
 			{
 				foreach ( Base b in pObject )
 				{
-					if ( b.Entertain( this ) == Sys.ResultCodes.success )
-						return Sys.ResultCodes.success;	// yes
+					if ( b.Entertain( this ) == Sys.ResultCodes.RC_OK )
+						return Sys.ResultCodes.RC_OK;	// yes
 				}
 			}
 
-			return Sys.ResultCodes.illegal_parameter;	// no
+			return Sys.ResultCodes.RC_BAD_ARGUMENT;	// no
 		}
 
 	}

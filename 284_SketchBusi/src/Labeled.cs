@@ -253,7 +253,7 @@ namespace Sketch.Busi
 			return true;
 		}
 
-		[SktSketchSchemaElement(ClassName = "Sketch.Busi.Lbl", IsContained = true, Recurrance = SktRecurrance.ZeroOrOne)]
+		[SktSketchSchemaElement(ClassName = "Sketch.Busi.Lbl", IsContained = true, Recurrance = SktRecurrance.ZeroToOne)]
 		public override void Write(OutStream stream)
 		{
 			base.Write(stream);

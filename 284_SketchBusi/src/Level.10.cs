@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Sketch.Sys;
 using Sketch.CoreEnumerations;
-using Sketch.Interface.ObjInterfaces;
 using Sketch.CoreInterface;
 using Sketch.Interface.Extras;
 
@@ -270,7 +269,7 @@ namespace Sketch.Busi
 					MergeInfo info = new MergeInfo{candContainerID = candContainerID,modWall = pWall};
 					WallMergeCandidateProcessor prCand = new WallMergeCandidateProcessor(info,idsMergePossible);
 					ResultCodes ret = prCand.Process(this);
-					if(ret == ResultCodes.Success)
+					if(ret == ResultCodes.RC_OK)
 					{
 						SktIDs idsDel = new SktIDs();
 						SktIDs idsMerge = new SktIDs();
@@ -301,7 +300,7 @@ namespace Sketch.Busi
 				WallMergeCandidateProcessor prCand = new WallMergeCandidateProcessor(info,null);
 
 				Level tempLevel = doc.GetByID<Level>(candContainerID);
-				if(prCand.Process(tempLevel) == ResultCodes.Success)
+				if(prCand.Process(tempLevel) == ResultCodes.RC_OK)
 				{
 					WallMergeProcessor prMerge = new WallMergeProcessor(info,null,null);
 					prMerge.Process(doc);

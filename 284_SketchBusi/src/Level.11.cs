@@ -11,16 +11,8 @@ using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Data.Res;
 
-using static Sketch.Busi.RenderLabel;
 
-using static Sketch.Busi.GridSpiral;
-using static Sketch.Busi.RoofWireFaceCalcs;
-using static Sketch.Busi.RwType;
-using static Sketch.Busi.RwPointType;
 
-using static Sketch.CoreEnumerations.BoundingEdgeType;
-using static Sketch.CoreEnumerations.BoundingPointType;
-using static Sketch.CoreEnumerations.WireFrameGroupType;
 
 using Sketch.Utils;
 
@@ -146,7 +138,7 @@ namespace Sketch.Busi
 
 				// A flat roof is reported as one face: every face is filed under the lowest shared
 				// face ID and only the first face not already present is added.
-				bool combineFlatFaces = roof.RoofType == RoofType.FLAT;
+				bool combineFlatFaces = roof.RoofType == RoofType.Flat;
 				bool hasRoot = true;
 				// The lowest ID is found by starting from the largest value and keeping any
 				// smaller one.

@@ -101,7 +101,7 @@ namespace Sketch.Busi {
             if (!annoRectTransform.Inverse(out var inverseAnnoRectToPixelNormTransform))
                 return false;
             var pixelNorm = inverseAnnoRectToPixelNormTransform.Transform(inspection);
-            return transform.TransformPixelNormToSketchGivenPlane(pixelNorm, planeEq, ref model, ref t);
+            return transform.TransformPixelNormToSketchGivenPlane(pixelNorm, planeEq, out model, out t);
         }
 
         public bool HasImageInspectionMarks()
@@ -425,13 +425,13 @@ namespace Sketch.Busi {
             PointD m0 = default;
             // The results of the behind checks are ignored; a corner that fails keeps the default
             // point.
-            pair.Value.TransformPixelNormToSketchGivenPlaneWithBehindCheck(pixel0, farPlaneModel, ref m0);
+            pair.Value.TransformPixelNormToSketchGivenPlaneWithBehindCheck(pixel0, farPlaneModel, out m0);
             PointD m1 = default;
-            pair.Value.TransformPixelNormToSketchGivenPlaneWithBehindCheck(pixel1, farPlaneModel, ref m1);
+            pair.Value.TransformPixelNormToSketchGivenPlaneWithBehindCheck(pixel1, farPlaneModel, out m1);
             PointD m2 = default;
-            pair.Value.TransformPixelNormToSketchGivenPlaneWithBehindCheck(pixel2, farPlaneModel, ref m2);
+            pair.Value.TransformPixelNormToSketchGivenPlaneWithBehindCheck(pixel2, farPlaneModel, out m2);
             PointD m3 = default;
-            pair.Value.TransformPixelNormToSketchGivenPlaneWithBehindCheck(pixel3, farPlaneModel, ref m3);
+            pair.Value.TransformPixelNormToSketchGivenPlaneWithBehindCheck(pixel3, farPlaneModel, out m3);
             var gm = new GeomD();
             var ti = new TessInfo();
             // Two triangles, 0-1-2 and 0-2-3, cover the quad; the texture coordinates follow the

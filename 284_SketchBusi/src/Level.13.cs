@@ -5,10 +5,8 @@ using System;
 using Sketch.CoreEnumerations;
 
 using Sketch.Sys;
-using Sketch.Sys.Exceptions;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
-using Sketch.Utils.Extensions;
 using Sketch.Utils;
 
 

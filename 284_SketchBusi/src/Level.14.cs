@@ -1,10 +1,7 @@
-using SketchTriangulation;
-using TinyPly;
 using Sketch.CoreEnumerations;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
 using Sketch.Utils;
-using Sketch.XmlIO;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
@@ -14,7 +11,6 @@ using System.Linq;
 
 namespace Sketch.Busi
 {
-  [Serializable]
   public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
   {
     /// <summary>

@@ -619,7 +619,7 @@ namespace Sketch.Busi {
 			if (!dp.view.IsDisplayFlagOn(ViewDisplayFlags.SHOW_SHADES) && !dp.view.IsDisplayFlagOn(ViewDisplayFlags.WINDOW_PANES)) {
 				texID = 0;
 			}
-			dp.engine.SetTextureMode(RenderTextureMode.MODULATE);
+			dp.engine.SetTextureMode(RenderTextureMode.RTM_MODULATE);
 			dp.engine.SetPenColor(SysCore.STDCOLOR_WOOD_PINE);
 			dp.engine.SetFillColor(SysCore.STDCOLOR_WOOD_PINE);
             Texture tex0 = new Texture((Int32)texID, Host);
@@ -644,7 +644,7 @@ namespace Sketch.Busi {
 				texID = 0;
 			}
 
-			dp.engine.SetTextureMode(RenderTextureMode.MODULATE);
+			dp.engine.SetTextureMode(RenderTextureMode.RTM_MODULATE);
 			dp.engine.SetPenColor(SysCore.STDCOLOR_WOOD_PINE);
 			dp.engine.SetFillColor(SysCore.STDCOLOR_WOOD_PINE);
 			// The batch is textured only when texID is nonzero.

@@ -52,87 +52,87 @@ namespace Sketch.Busi
                // kind of value: 2 for areas, 1 for lengths and 3 for the volume V.
                if (!GetIsMetric())
                {
-                  _varDefs.Add(new VariableDef("F", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Data.Res.RS.FLOOR_AREA));
-                  _varDefs.Add(new VariableDef("C", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Data.Res.RS.CEILING_AREA));
-                  _varDefs.Add(new VariableDef("TSF", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Data.Res.RS.TOTAL_AREA));
-                  _varDefs.Add(new VariableDef("RSF", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Data.Res.RS.TOTAL_ROOF_AREA));
-                  _varDefs.Add(new VariableDef("RSQ", SKT_DIM_UNIT.SKT_DIM_SQUARE, 2, Data.Res.RS.TOTAL_ROOF_SQ));
-                  _varDefs.Add(new VariableDef("IW", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Data.Res.RS.INTERIOR_WALL_AREA));
-                  _varDefs.Add(new VariableDef("EW", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Data.Res.RS.EXTERIOR_WALL_AREA));
-                  _varDefs.Add(new VariableDef("WC", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Data.Res.RS.WALL_AND_CEILING_AREA));
-                  _varDefs.Add(new VariableDef("EPW", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Data.Res.RS.PERIMETER_LOWERCASE));
-                  _varDefs.Add(new VariableDef("VAL", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Data.Res.RS.TOTAL_VAL_LEN_LOWERCASE));
-                  _varDefs.Add(new VariableDef("HIP", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Data.Res.RS.TOTAL_HIP_LEN_LOWERCASE));
-                  _varDefs.Add(new VariableDef("R", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Data.Res.RS.TOTAL_RIDGE_LEN_LOWERCASE));
-                  _varDefs.Add(new VariableDef("FLASH", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Data.Res.RS.TOTAL_FLASH_LEN));
-                  _varDefs.Add(new VariableDef("STEPFLASH", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Data.Res.RS.TOTAL_STEPFLASH_LEN));
-                  _varDefs.Add(new VariableDef("P", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Data.Res.RS.SKETCH_TOTAL_PERIM_LEN));
-                  _varDefs.Add(new VariableDef("EAVE", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Data.Res.RS.TOTAL_EAVE_LEN));
-                  _varDefs.Add(new VariableDef("RAKE", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Data.Res.RS.TOTAL_RAKE_LEN));
+                  _varDefs.Add(new VariableDef("F", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Sketch.Data.Res.RS.FLOOR_AREA));
+                  _varDefs.Add(new VariableDef("C", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Sketch.Data.Res.RS.CEILING_AREA));
+                  _varDefs.Add(new VariableDef("TSF", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Sketch.Data.Res.RS.TOTAL_AREA));
+                  _varDefs.Add(new VariableDef("RSF", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Sketch.Data.Res.RS.TOTAL_ROOF_AREA));
+                  _varDefs.Add(new VariableDef("RSQ", SKT_DIM_UNIT.SKT_DIM_SQUARE, 2, Sketch.Data.Res.RS.TOTAL_ROOF_SQ));
+                  _varDefs.Add(new VariableDef("IW", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Sketch.Data.Res.RS.INTERIOR_WALL_AREA));
+                  _varDefs.Add(new VariableDef("EW", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Sketch.Data.Res.RS.EXTERIOR_WALL_AREA));
+                  _varDefs.Add(new VariableDef("WC", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Sketch.Data.Res.RS.WALL_AND_CEILING_AREA));
+                  _varDefs.Add(new VariableDef("EPW", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Sketch.Data.Res.RS.PERIMETER_LOWERCASE));
+                  _varDefs.Add(new VariableDef("VAL", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Sketch.Data.Res.RS.TOTAL_VAL_LEN_LOWERCASE));
+                  _varDefs.Add(new VariableDef("HIP", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Sketch.Data.Res.RS.TOTAL_HIP_LEN_LOWERCASE));
+                  _varDefs.Add(new VariableDef("R", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Sketch.Data.Res.RS.TOTAL_RIDGE_LEN_LOWERCASE));
+                  _varDefs.Add(new VariableDef("FLASH", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Sketch.Data.Res.RS.TOTAL_FLASH_LEN));
+                  _varDefs.Add(new VariableDef("STEPFLASH", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Sketch.Data.Res.RS.TOTAL_STEPFLASH_LEN));
+                  _varDefs.Add(new VariableDef("P", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Sketch.Data.Res.RS.SKETCH_TOTAL_PERIM_LEN));
+                  _varDefs.Add(new VariableDef("EAVE", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Sketch.Data.Res.RS.TOTAL_EAVE_LEN));
+                  _varDefs.Add(new VariableDef("RAKE", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Sketch.Data.Res.RS.TOTAL_RAKE_LEN));
                   // Total exterior wole level - Opening Square Feet
-                  _varDefs.Add(new VariableDef("EWOSF", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Data.Res.RS.EXTERIOR_WOSF));
+                  _varDefs.Add(new VariableDef("EWOSF", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Sketch.Data.Res.RS.EXTERIOR_WOSF));
                   //Total exterior wall Opening Straight Line Feet - the total straight line length of all openings
-                  _varDefs.Add(new VariableDef("EWOSFD", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Data.Res.RS.EXTERIOR_WOSFD));
+                  _varDefs.Add(new VariableDef("EWOSFD", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, Sketch.Data.Res.RS.EXTERIOR_WOSFD));
                   // Total exterior wall Openings Lineal Feet - * Sum of all openings in exterior walls
-                  _varDefs.Add(new VariableDef("EWOLF", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Data.Res.RS.EXTERIOR_WOLF));
+                  _varDefs.Add(new VariableDef("EWOLF", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Sketch.Data.Res.RS.EXTERIOR_WOLF));
                   // Total exterior wall Openings Perimeter - the sum of the perimeters of all openings in exterior walls
-                  _varDefs.Add(new VariableDef("EWOP", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Data.Res.RS.EXTERIOR_WOP));
+                  _varDefs.Add(new VariableDef("EWOP", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Sketch.Data.Res.RS.EXTERIOR_WOP));
                   // Total interior walls LF  
-                  _varDefs.Add(new VariableDef("WLF", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Data.Res.RS.LINEAL_FEET_OF_WALLS));
+                  _varDefs.Add(new VariableDef("WLF", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Sketch.Data.Res.RS.LINEAL_FEET_OF_WALLS));
                   // Volume of rooms
-                  _varDefs.Add(new VariableDef("V", SKT_DIM_UNIT.SKT_DIM_FOOT, 3, Data.Res.RS.ROOMS_VOLUME));
+                  _varDefs.Add(new VariableDef("V", SKT_DIM_UNIT.SKT_DIM_FOOT, 3, Sketch.Data.Res.RS.ROOMS_VOLUME));
                   // The transition ridge and valley lengths are defined only while this spec is
                   // on.
                   if (IsOn(Spec.UsbrimeRelRoofTransitionVars))
                   {
-                     _varDefs.Add(new VariableDef("TRID", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Data.Res.RS.TOTAL_TRAN_RID_LEN_LOWERCASE));
-                     _varDefs.Add(new VariableDef("TVAL", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Data.Res.RS.TOTAL_TRAN_VAL_LEN_LOWERCASE));
+                     _varDefs.Add(new VariableDef("TRID", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Sketch.Data.Res.RS.TOTAL_TRAN_RID_LEN_LOWERCASE));
+                     _varDefs.Add(new VariableDef("TVAL", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Sketch.Data.Res.RS.TOTAL_TRAN_VAL_LEN_LOWERCASE));
                   }
                }
                else
                {
-                  _varDefs.Add(new VariableDef("F", SKT_DIM_UNIT.SKT_DIM_METER, 2, Data.Res.RS.FLOOR_AREA));
-                  _varDefs.Add(new VariableDef("C", SKT_DIM_UNIT.SKT_DIM_METER, 2, Data.Res.RS.CEILING_AREA));
-                  _varDefs.Add(new VariableDef("TSM", SKT_DIM_UNIT.SKT_DIM_METER, 2, Data.Res.RS.TOTAL_AREA));
-                  _varDefs.Add(new VariableDef("RSM", SKT_DIM_UNIT.SKT_DIM_METER, 2, Data.Res.RS.TOTAL_ROOF_AREA));
-                  _varDefs.Add(new VariableDef("IW", SKT_DIM_UNIT.SKT_DIM_METER, 2, Data.Res.RS.INTERIOR_WALL_AREA));
-                  _varDefs.Add(new VariableDef("EW", SKT_DIM_UNIT.SKT_DIM_METER, 2, Data.Res.RS.EXTERIOR_WALL_AREA));
-                  _varDefs.Add(new VariableDef("EPW", SKT_DIM_UNIT.SKT_DIM_METER, 1, Data.Res.RS.PERIMETER_LOWERCASE));
-                  _varDefs.Add(new VariableDef("VAL", SKT_DIM_UNIT.SKT_DIM_METER, 1, Data.Res.RS.TOTAL_VAL_LEN_LOWERCASE));
-                  _varDefs.Add(new VariableDef("HIP", SKT_DIM_UNIT.SKT_DIM_METER, 1, Data.Res.RS.TOTAL_HIP_LEN_LOWERCASE));
-                  _varDefs.Add(new VariableDef("R", SKT_DIM_UNIT.SKT_DIM_METER, 1, Data.Res.RS.TOTAL_RIDGE_LEN_LOWERCASE));
-                  _varDefs.Add(new VariableDef("FLASH", SKT_DIM_UNIT.SKT_DIM_METER, 1, Data.Res.RS.TOTAL_FLASH_LEN));
-                  _varDefs.Add(new VariableDef("STEPFLASH", SKT_DIM_UNIT.SKT_DIM_METER, 1, Data.Res.RS.TOTAL_STEPFLASH_LEN));
-                  _varDefs.Add(new VariableDef("P", SKT_DIM_UNIT.SKT_DIM_METER, 1, Data.Res.RS.SKETCH_TOTAL_PERIM_LEN));
-                  _varDefs.Add(new VariableDef("EAVE", SKT_DIM_UNIT.SKT_DIM_METER, 1, Data.Res.RS.TOTAL_EAVE_LEN));
-                  _varDefs.Add(new VariableDef("RAKE", SKT_DIM_UNIT.SKT_DIM_METER, 1, Data.Res.RS.TOTAL_RAKE_LEN));
+                  _varDefs.Add(new VariableDef("F", SKT_DIM_UNIT.SKT_DIM_METER, 2, Sketch.Data.Res.RS.FLOOR_AREA));
+                  _varDefs.Add(new VariableDef("C", SKT_DIM_UNIT.SKT_DIM_METER, 2, Sketch.Data.Res.RS.CEILING_AREA));
+                  _varDefs.Add(new VariableDef("TSM", SKT_DIM_UNIT.SKT_DIM_METER, 2, Sketch.Data.Res.RS.TOTAL_AREA));
+                  _varDefs.Add(new VariableDef("RSM", SKT_DIM_UNIT.SKT_DIM_METER, 2, Sketch.Data.Res.RS.TOTAL_ROOF_AREA));
+                  _varDefs.Add(new VariableDef("IW", SKT_DIM_UNIT.SKT_DIM_METER, 2, Sketch.Data.Res.RS.INTERIOR_WALL_AREA));
+                  _varDefs.Add(new VariableDef("EW", SKT_DIM_UNIT.SKT_DIM_METER, 2, Sketch.Data.Res.RS.EXTERIOR_WALL_AREA));
+                  _varDefs.Add(new VariableDef("EPW", SKT_DIM_UNIT.SKT_DIM_METER, 1, Sketch.Data.Res.RS.PERIMETER_LOWERCASE));
+                  _varDefs.Add(new VariableDef("VAL", SKT_DIM_UNIT.SKT_DIM_METER, 1, Sketch.Data.Res.RS.TOTAL_VAL_LEN_LOWERCASE));
+                  _varDefs.Add(new VariableDef("HIP", SKT_DIM_UNIT.SKT_DIM_METER, 1, Sketch.Data.Res.RS.TOTAL_HIP_LEN_LOWERCASE));
+                  _varDefs.Add(new VariableDef("R", SKT_DIM_UNIT.SKT_DIM_METER, 1, Sketch.Data.Res.RS.TOTAL_RIDGE_LEN_LOWERCASE));
+                  _varDefs.Add(new VariableDef("FLASH", SKT_DIM_UNIT.SKT_DIM_METER, 1, Sketch.Data.Res.RS.TOTAL_FLASH_LEN));
+                  _varDefs.Add(new VariableDef("STEPFLASH", SKT_DIM_UNIT.SKT_DIM_METER, 1, Sketch.Data.Res.RS.TOTAL_STEPFLASH_LEN));
+                  _varDefs.Add(new VariableDef("P", SKT_DIM_UNIT.SKT_DIM_METER, 1, Sketch.Data.Res.RS.SKETCH_TOTAL_PERIM_LEN));
+                  _varDefs.Add(new VariableDef("EAVE", SKT_DIM_UNIT.SKT_DIM_METER, 1, Sketch.Data.Res.RS.TOTAL_EAVE_LEN));
+                  _varDefs.Add(new VariableDef("RAKE", SKT_DIM_UNIT.SKT_DIM_METER, 1, Sketch.Data.Res.RS.TOTAL_RAKE_LEN));
                   // Total exterior wole level - Opening Square Feet
-                  _varDefs.Add(new VariableDef("EWOSF", SKT_DIM_UNIT.SKT_DIM_METER, 2, Data.Res.RS.EXTERIOR_WOSF));
+                  _varDefs.Add(new VariableDef("EWOSF", SKT_DIM_UNIT.SKT_DIM_METER, 2, Sketch.Data.Res.RS.EXTERIOR_WOSF));
                   //Total exterior wall Opening Straight Line Feet - the total straight line length of all openings
-                  _varDefs.Add(new VariableDef("EWOSFD", SKT_DIM_UNIT.SKT_DIM_METER, 2, Data.Res.RS.EXTERIOR_WOSFD));
+                  _varDefs.Add(new VariableDef("EWOSFD", SKT_DIM_UNIT.SKT_DIM_METER, 2, Sketch.Data.Res.RS.EXTERIOR_WOSFD));
                   // Total exterior wall Openings Lineal Feet - * Sum of all openings in exterior walls
-                  _varDefs.Add(new VariableDef("EWOLF", SKT_DIM_UNIT.SKT_DIM_METER, 1, Data.Res.RS.EXTERIOR_WOLF));
+                  _varDefs.Add(new VariableDef("EWOLF", SKT_DIM_UNIT.SKT_DIM_METER, 1, Sketch.Data.Res.RS.EXTERIOR_WOLF));
                   // Total exterior wall Openings Perimeter - the sum of the perimeters of all openings in exterior walls
-                  _varDefs.Add(new VariableDef("EWOP", SKT_DIM_UNIT.SKT_DIM_METER, 1, Data.Res.RS.EXTERIOR_WOP));
+                  _varDefs.Add(new VariableDef("EWOP", SKT_DIM_UNIT.SKT_DIM_METER, 1, Sketch.Data.Res.RS.EXTERIOR_WOP));
                   // Total interior walls LF  
-                  _varDefs.Add(new VariableDef("WLM", SKT_DIM_UNIT.SKT_DIM_METER, 1, Data.Res.RS.LINEAL_METERS_OF_WALLS));
+                  _varDefs.Add(new VariableDef("WLM", SKT_DIM_UNIT.SKT_DIM_METER, 1, Sketch.Data.Res.RS.LINEAL_METERS_OF_WALLS));
                   // Volume of rooms
-                  _varDefs.Add(new VariableDef("V", SKT_DIM_UNIT.SKT_DIM_METER, 3, Data.Res.RS.ROOMS_VOLUME));
+                  _varDefs.Add(new VariableDef("V", SKT_DIM_UNIT.SKT_DIM_METER, 3, Sketch.Data.Res.RS.ROOMS_VOLUME));
                   if (IsOn(Spec.UsbrimeRelRoofTransitionVars))
                   {
-                     _varDefs.Add(new VariableDef("TRID", SKT_DIM_UNIT.SKT_DIM_METER, 1, Data.Res.RS.TOTAL_TRAN_RID_LEN_LOWERCASE));
-                     _varDefs.Add(new VariableDef("TVAL", SKT_DIM_UNIT.SKT_DIM_METER, 1, Data.Res.RS.TOTAL_TRAN_VAL_LEN_LOWERCASE));
+                     _varDefs.Add(new VariableDef("TRID", SKT_DIM_UNIT.SKT_DIM_METER, 1, Sketch.Data.Res.RS.TOTAL_TRAN_RID_LEN_LOWERCASE));
+                     _varDefs.Add(new VariableDef("TVAL", SKT_DIM_UNIT.SKT_DIM_METER, 1, Sketch.Data.Res.RS.TOTAL_TRAN_VAL_LEN_LOWERCASE));
                   }
                }
                // The footing length is added last in both unit systems, after the unit-specific
                // block.
                if (GetIsMetric())
                {
-                  _varDefs.Add(new VariableDef("FLM", SKT_DIM_UNIT.SKT_DIM_METER, 1, Data.Res.RS.LINEAL_METERS_OF_FOOTINGS));
+                  _varDefs.Add(new VariableDef("FLM", SKT_DIM_UNIT.SKT_DIM_METER, 1, Sketch.Data.Res.RS.LINEAL_METERS_OF_FOOTINGS));
                }
                else
                {
-                  _varDefs.Add(new VariableDef("FLF", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Data.Res.RS.LINEAL_FEET_OF_FOOTINGS));
+                  _varDefs.Add(new VariableDef("FLF", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Sketch.Data.Res.RS.LINEAL_FEET_OF_FOOTINGS));
                }
             }
             return _varDefs;
@@ -251,7 +251,7 @@ namespace Sketch.Busi
                var levelName = ((string)prop.Value).Trim();
                if (!pStructure.IsLevelNameValid(levelName, ID))
                {
-                  result.Set(ResultCodes.DUPLICATE_NAME, Data.Res.RS.LEVEL_PROPERTIES_LEVEL_UNIQUE);
+                  result.Set(ResultCodes.DUPLICATE_NAME, Sketch.Data.Res.RS.LEVEL_PROPERTIES_LEVEL_UNIQUE);
                }
                else
                {

@@ -4,8 +4,6 @@ using System.Collections;
 using System.Linq;
 
 using Sketch;
-using Sketch.Bus;
-using Sketch.Res;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Interface;
@@ -14,15 +12,14 @@ using Sketch.Sys;
 using Utils = Sketch.Utils;
 
 #if V6P
-using Xml = Sketch.Bus.Xml;
 #else
-using Xml = Sketch.Busi.Xml;
 #endif
 
 namespace Sketch.Busi
 {
 public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 {
+#if false // another version of the framer properties (Level.9.cs builds: it returns the framers Level.cs creates; Document has no GetWallFramer and the like)
 		#region Properties/Events ///////////////////////////////////
 
 	public IWallFramer WallFramer { get { return Document.GetWallFramer(); }}
@@ -37,6 +34,7 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 	public IFenceFramer FenceFramer { get { return Document.GetFenceFramer(); }}
 
 	#endregion Properties/Events ////////////////////////////////
+#endif
 
 	#region 
 
@@ -312,7 +310,7 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 
 			if (retWall)
 			{
-				if (wall.FootingConstruction != FootingConstructionID.None)
+				if (wall.FootingConstruction != FootingConstructionID.FC_NONE)
 					walls.Add(wall);
 
 				if (wall.WallConstruction == WallConstructionID.ConcreteWall)

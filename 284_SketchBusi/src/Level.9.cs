@@ -3,15 +3,8 @@ using System.Linq;
 using System.Collections.Generic;
 using Sketch.Sys;
 using Sketch.CoreEnumerations;
-using Sketch.Sys.Serialization;
 using Sketch.CoreInterface;
-using Sketch.Data.CoreEnumerations;
-using Sketch.Data.Sys;
 using Sketch.Interface;
-using Random = Sketch.Sys.Random;
-using Sketch.Busi.Consts;
-using Sketch.Busi.Enumerations;
-using Sketch.Busi.Sys;
 
 namespace Sketch.Busi
 {

@@ -1,11 +1,8 @@
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Interface.Extras;
-using Sketch.LGeometry;
-using Sketch.STriMesh;
 using Sketch.Sys;
 using Sketch.Utils;
-using Sketch.XmlIO;
 using System.Collections.Generic;
 
 namespace Sketch.Busi

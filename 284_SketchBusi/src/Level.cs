@@ -20,7 +20,7 @@ namespace Sketch.Busi
 
         private const uint                 MF_SKIP_SAME_ROOM_TEST   = 1;
 
-        public const SktID                  R_IN_BREAK_MARKER       = SktID.Invalid;
+        public const SktID                  R_IN_BREAK_MARKER       = SktID.None;
 
         private int                                         _levNum;
         private double                                      _floorElev;
@@ -316,7 +316,7 @@ namespace Sketch.Busi
                 }
             }
 
-            return new Sketch.Sys.Result(Sketch.Sys.ResultCodes.OK, "");
+            return new Sketch.Sys.Result(Sketch.Sys.ResultCodes.RC_OK, "");
         }
 
         private Sketch.Sys.Result PasteGroups(Namespace names, Namespace codes,
@@ -425,7 +425,7 @@ namespace Sketch.Busi
                     InsertGroupingElement((Group)clonedPast);
                 }
             }
-            return new Sketch.Sys.Result(Sketch.Sys.ResultCodes.OK, "");
+            return new Sketch.Sys.Result(Sketch.Sys.ResultCodes.RC_OK, "");
         }
         public void AddSrcDestPasteInfo(Namespace names, Namespace codes,
                                 Dimensioned srcObj,

@@ -210,7 +210,7 @@ namespace Sketch.Busi
             poly.SetZs(Elevation);
 
             // Set up
-            dp.engine.SetLineStyle(Sketch.Sys.RenderLineStyle.Solid);
+            dp.engine.SetLineStyle(Sketch.Sys.RenderLineStyle.RLS_SOLID);
 
             if (_isBaseElevationSlice)
             {

@@ -114,7 +114,7 @@ public LineItemPasteInfo(ObjectsContainer container, Sketch.CoreEnumerations.Skt
 }
 	//* end constructor() *//
 /*********************************************************************/
-[Sketch.Utils.SktSketchSchemaElement(ClassName = "Sketch.Busi.Item", IsContained = true, Recurrance = Sketch.Utils.SktRecurrance.Unbounded)]
+[Sketch.Utils.SktSketchSchemaElement(ClassName = "Sketch.Busi.Item", IsContained = true, Recurrance = Sketch.Utils.SktRecurrance.ZeroToMany)]
 public override void Write(OutStream stream)
 {
 	// Item children are rebuilt from the list on every write, so stale children from an earlier
@@ -247,7 +247,7 @@ public bool TestItemsForPaste(Document doc, out Sketch.Sys.Result result)
 		if (!host.TestItemsForPaste(item, out failureDescription))
 		{
 			result = new Sketch.Sys.Result();
-			result.Set(Sketch.Sys.ResultCodes.GENERAL_ERROR, failureDescription);
+			result.Set(Sketch.Sys.ResultCodes.RC_ERROR, failureDescription);
 			return false;
 		}
 	}

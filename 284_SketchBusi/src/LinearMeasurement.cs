@@ -641,6 +641,27 @@ namespace Sketch.Busi
         }
 
         /// <summary>
+        /// As AngularMeasurement's: brought up to date unless skipUpdates, the text box (laid out
+        /// for dp) and, unless textOnly, the offset line points; a zero length has no bounds.
+        /// </summary>
+        public override Sketch.Sys.BoundingCube GetBoundingCube(DisplayParams dp, bool skipUpdates, bool textOnly)
+        {
+            if (!skipUpdates) { Update(); }
+
+            Sketch.Sys.BoundingCube bc = Sketch.Sys.BoundingCube.Empty;
+            if (_length1.EQ0()) { return bc; }
+
+            if (dp != null && !skipUpdates) { ComputeDetails(dp, false); }
+
+            if (_bounds != null && _bounds.Count > 0) { bc = bc + _bounds.GetBoundingCube(); }
+            if (!textOnly && _linePts != null)
+            {
+                foreach (Sketch.Sys.PointD pt in _linePts) { bc = bc + pt; }
+            }
+            return bc;
+        }
+
+        /// <summary>
         /// The hit test runs in two steps: first across the text height along the normal, then
         /// along the text width. Both use a snap parameter t limited to [-1, 1], so the area is
         /// symmetric around the label centre.
@@ -1323,20 +1344,20 @@ namespace Sketch.Busi
                     // of the line.
                     adjustTransform.Translate(new Sketch.Sys.PointD(0.0, MIN_TAIL_LEN, 0.0));
 
-                    dp.engine.Text3D(_labelStr1, textRotationOrigin, mat * adjustTransform, Sketch.Sys.SK_TEXT_JUSTIFY.CENTER, Sketch.Sys.SK_TEXT_JUSTIFY_VERTICAL.BOTTOM);
+                    dp.engine.Text3D(_labelStr1, textRotationOrigin, mat * adjustTransform, Sketch.Sys.SK_TEXT_JUSTIFY.SK_TEXT_CENTER, Sketch.Sys.SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_BOTTOM);
                 }
                 else
                 {
-                    dp.engine.Text3D(_labelStr1, textRotationOrigin, mat, Sketch.Sys.SK_TEXT_JUSTIFY.CENTER, Sketch.Sys.SK_TEXT_JUSTIFY_VERTICAL.MIDDLE);
+                    dp.engine.Text3D(_labelStr1, textRotationOrigin, mat, Sketch.Sys.SK_TEXT_JUSTIFY.SK_TEXT_CENTER, Sketch.Sys.SK_TEXT_JUSTIFY_VERTICAL.MIDDLE);
                 }
             }
             else if (IsExploded())
             {
-                dp.engine.Text(_labelStr1, _explodedTextPos + drawOffset, out double widthPx, out double heightPx, Sketch.Sys.SK_TEXT_JUSTIFY.LEFT);
+                dp.engine.Text(_labelStr1, _explodedTextPos + drawOffset, out double widthPx, out double heightPx, Sketch.Sys.SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
             }
             else
             {
-                dp.engine.Text(_labelStr1, _textPos1 + drawOffset, out double widthPx, out double heightPx, Sketch.Sys.SK_TEXT_JUSTIFY.LEFT);
+                dp.engine.Text(_labelStr1, _textPos1 + drawOffset, out double widthPx, out double heightPx, Sketch.Sys.SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
             }
 
             if (SktMath.IsFlagOn(_dispFlags, 0x40000000))
@@ -1347,11 +1368,11 @@ namespace Sketch.Busi
 
                     adjustTransform.Translate(new Sketch.Sys.PointD(0.0, -MIN_TAIL_LEN, 0.0));
 
-                    dp.engine.Text3D(_labelStr2, textRotationOrigin, mat * adjustTransform, Sketch.Sys.SK_TEXT_JUSTIFY.CENTER, Sketch.Sys.SK_TEXT_JUSTIFY_VERTICAL.TOP);
+                    dp.engine.Text3D(_labelStr2, textRotationOrigin, mat * adjustTransform, Sketch.Sys.SK_TEXT_JUSTIFY.SK_TEXT_CENTER, Sketch.Sys.SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_TOP);
                 }
                 else
                 {
-                    dp.engine.Text(_labelStr2, _textPos2 + drawOffset, out double widthPx, out double heightPx, Sketch.Sys.SK_TEXT_JUSTIFY.LEFT);
+                    dp.engine.Text(_labelStr2, _textPos2 + drawOffset, out double widthPx, out double heightPx, Sketch.Sys.SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
                 }
 
                 dp.engine.Angle(_angleImagePos1 + drawOffset, imageSize, imageSize, textAngle);
@@ -1623,7 +1644,7 @@ namespace Sketch.Busi
                 return;
             }
             dp.engine.SetFillColor(Sketch.Sys.SysCore.MakeArgb(0x00, 0x00, 0xFF));
-            dp.engine.Text3D(_labelStr1, textOrigin, m, Sketch.Sys.SK_TEXT_JUSTIFY.CENTER, Sketch.Sys.SK_TEXT_JUSTIFY_VERTICAL.MIDDLE);
+            dp.engine.Text3D(_labelStr1, textOrigin, m, Sketch.Sys.SK_TEXT_JUSTIFY.SK_TEXT_CENTER, Sketch.Sys.SK_TEXT_JUSTIFY_VERTICAL.MIDDLE);
         }
 
         private int GetFontPoints(DisplayParams dp)

@@ -126,9 +126,9 @@ namespace Sketch.Busi
         {
             PointD normal = EditedPoly.GetSurfaceNormal();
             // Manual edit always has a single polygon
-            dp.engine.Polygon(EditedPoly, normal, RenderFillType.NONE);
+            dp.engine.Polygon(EditedPoly, normal, RenderFillType.RFT_NONE);
             dp.engine.SetPenColor(SysCore.STDCOLOR_RED);
-            dp.engine.SetLineStyle(RenderLineStyle.SOLID);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
 
             ExteriorSurfaceOperator.RenderAsLines(dp, EditedPoly);
         }
@@ -1086,7 +1086,7 @@ namespace Sketch.Busi
             PointD normalPt = topPt.SetZ(otherPt.Z);
 
             dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
-            dp.engine.SetLineStyle(RenderLineStyle.DASH_DOT_DOT);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_DASHDOTDOT);
             dp.engine.Line(topPt, otherPt);
             dp.engine.Line(otherPt, normalPt);
             dp.engine.Line(normalPt, topPt);

@@ -71,10 +71,10 @@ namespace Sketch.Busi
     {
       if (EditedPoly == null) return;
       PointD surfaceNormal = new PointD();
-      this.EditedPoly.GetSurfaceNormal(ref surfaceNormal);
+      this.EditedPoly.GetSurfaceNormal(surfaceNormal);
       dp.engine.Polygon(EditedPoly, ref surfaceNormal, RenderFillType.FillTypeNone);
       dp.engine.SetPenColor(SysCore.STDCOLOR_RED);
-      dp.engine.SetLineStyle(RenderLineStyle.Solid);
+      dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
       // Now draw the borders of the polygons surrounding this above ground extension
       ExteriorSurfaceOperator.RenderAsLines(dp, EditedPoly);
     }
@@ -112,7 +112,7 @@ namespace Sketch.Busi
 
     public int PlanSelect(DisplayParams dp, ref PointD pt)
     {
-      if (EditedPoly != null && EditedPoly.IsPtInside(ref pt)) return 1;
+      if (EditedPoly != null && EditedPoly.IsPtInside(pt)) return 1;
       return 0;
     }
     public int PlanSelect(DisplayParams dp, Rect rect)
@@ -143,7 +143,7 @@ namespace Sketch.Busi
 
       PointD surfaceNormal = new PointD();
       if (EditedPoly != null)
-        this.EditedPoly.GetSurfaceNormal(ref surfaceNormal);
+        this.EditedPoly.GetSurfaceNormal(surfaceNormal);
       else
         surfaceNormal = new PointD();
 
@@ -182,7 +182,7 @@ namespace Sketch.Busi
     {
       PointD surfaceNormal = new PointD();
       if (EditedPoly != null)
-        this.EditedPoly.GetSurfaceNormal(ref surfaceNormal);
+        this.EditedPoly.GetSurfaceNormal(surfaceNormal);
       else
         surfaceNormal = new PointD();
 
@@ -224,7 +224,7 @@ namespace Sketch.Busi
     {
       PointD surfaceNormal = new PointD();
       if (EditedPoly != null)
-        this.EditedPoly.GetSurfaceNormal(ref surfaceNormal);
+        this.EditedPoly.GetSurfaceNormal(surfaceNormal);
       else
         surfaceNormal = new PointD();
 
@@ -293,8 +293,8 @@ namespace Sketch.Busi
       PointD lineStart = EditedPoly.GetPoint(ptIndexFar);
       PointD lineEnd = EditedPoly.GetPoint(ptIndex);
 
-      LineSeg ls = new LineSeg(ref lineStart, ref lineEnd);
-      double t = ls.SnapT(ref pointToReach);
+      LineSeg ls = new LineSeg(lineStart, lineEnd);
+      double t = ls.SnapT(pointToReach);
       PointD ret;
       ls.GetPointByT(t, out ret);
       return ret;
@@ -327,7 +327,7 @@ namespace Sketch.Busi
 
     public void Translate(ref PointD translateVector)
     {
-      EditedPoly.Translate(ref translateVector);
+      EditedPoly.Translate(translateVector);
     }
 
     #region Semantic Methods
@@ -376,8 +376,8 @@ namespace Sketch.Busi
           firstPoint = lastPoint;
           continue;
         }
-        var testline = new LineSeg(ref firstPoint, ref lastPoint);
-        double snapt = testline.SnapT(ref pt);
+        var testline = new LineSeg(firstPoint, lastPoint);
+        double snapt = testline.SnapT(pt);
 
         // not on this line, continue to next test.
         if (snapt.LT(0, 0) || snapt.GT(1, 0))
@@ -487,13 +487,13 @@ namespace Sketch.Busi
         {
           // The split point is added twice. This gives a side of zero length between the two
           // halves, which a later drag can pull apart.
-          workingPoly.AddPoint(ref sibling);
-          workingPoly.AddPoint(ref t0Pt); //15
-          workingPoly.AddPoint(ref t0Pt); //15
+          workingPoly.AddPoint(sibling);
+          workingPoly.AddPoint(t0Pt); //15
+          workingPoly.AddPoint(t0Pt); //15
         }
         else
         {
-          workingPoly.AddPoint(ref sibling);
+          workingPoly.AddPoint(sibling);
         }
 
       }
@@ -543,19 +543,19 @@ namespace Sketch.Busi
       {
         if (polySegmentId == pass)
         {
-          workingPoly.AddPoint(ref siblings[pass]);
-          workingPoly.AddPoint(ref t0Pt);
-          workingPoly.AddPoint(ref t0Pt);
+          workingPoly.AddPoint(siblings[pass]);
+          workingPoly.AddPoint(t0Pt);
+          workingPoly.AddPoint(t0Pt);
         }
         else if (otherSelTeReferenceId == pass)
         {
-          workingPoly.AddPoint(ref t1Pt);
-          workingPoly.AddPoint(ref t1Pt);
-          workingPoly.AddPoint(ref siblings[pass]);
+          workingPoly.AddPoint(t1Pt);
+          workingPoly.AddPoint(t1Pt);
+          workingPoly.AddPoint(siblings[pass]);
         }
         else
         {
-          workingPoly.AddPoint(ref siblings[pass]);
+          workingPoly.AddPoint(siblings[pass]);
         }
 
       }
@@ -677,35 +677,35 @@ namespace Sketch.Busi
         {
           if (isT0Start == true)
           {
-            workingPoly.AddPoint(ref t0Pt);
+            workingPoly.AddPoint(t0Pt);
           }
           else
           {
-            workingPoly.AddPoint(ref siblings[pass]);
-            workingPoly.AddPoint(ref t0Pt);
+            workingPoly.AddPoint(siblings[pass]);
+            workingPoly.AddPoint(t0Pt);
           }
         }
         else if (otherSelTeReferenceId == pass && pass != 0) // other line
         {
           if (isT1End == true)
           {
-            workingPoly.AddPoint(ref t1Pt);
+            workingPoly.AddPoint(t1Pt);
           }
           else
           {
-            workingPoly.AddPoint(ref t1Pt);
-            workingPoly.AddPoint(ref siblings[pass]);
+            workingPoly.AddPoint(t1Pt);
+            workingPoly.AddPoint(siblings[pass]);
           }
         }
         else // sibling line
         {
-          workingPoly.AddPoint(ref siblings[pass]);
+          workingPoly.AddPoint(siblings[pass]);
         }
       }
 
       // if we didnt incorporate the otherline for the start point , then do so now.
       // if we did, the other seleteabline  would be handle index == 0.
-      if (otherSelTeReferenceId == 0) workingPoly.AddPoint(ref t1Pt);
+      if (otherSelTeReferenceId == 0) workingPoly.AddPoint(t1Pt);
 
       #endregion
 
@@ -782,12 +782,12 @@ namespace Sketch.Busi
 
       for (int pass = 0; pass < nSiblings; ++pass)
       {
-        workingPoly.AddPoint(ref siblings[pass]);
+        workingPoly.AddPoint(siblings[pass]);
         // The new vertex goes straight after the start of the chosen side, so its index is
         // polySegmentId + 1. The returned handle points there.
         if (pass == polySegmentId)
         {
-          workingPoly.AddPoint(ref t0Pt);
+          workingPoly.AddPoint(t0Pt);
         }
       }
 
@@ -861,8 +861,8 @@ namespace Sketch.Busi
       for (int pass = 0; pass < ptCount; ++pass)
       {
         PointD pt = pointList[pass];
-        double tBottom = extentBottomLine.SnapT(ref pt);
-        double tTop = extentTopLine.SnapT(ref pt);
+        double tBottom = extentBottomLine.SnapT(pt);
+        double tTop = extentTopLine.SnapT(pt);
 
         // A point with t near 1 on the bottom side sits at its far corner; the tolerance is the
         // same-point distance in t units.
@@ -990,7 +990,7 @@ namespace Sketch.Busi
           return false;
       }
 
-      LineSeg editedLine = new LineSeg(ref bottom, ref top);
+      LineSeg editedLine = new LineSeg(bottom, top);
 
       // Sides 0 and 2 measure positions along extents corners 1 to 2; sides 1 and 3 measure along
       // corners 0 to 1.
@@ -1023,7 +1023,7 @@ namespace Sketch.Busi
       {
         PointD pt = fullEditlist[pass];
 
-        double t = lineIn.SnapT(ref pt);
+        double t = lineIn.SnapT(pt);
         PointD dst;
 
 
@@ -1084,7 +1084,7 @@ namespace Sketch.Busi
         // 1 and 3 it takes the new X and Y and keeps its own height.
         PointD outpt = isOldAnchor ? PointD.SetZ(pt, dst.Z) : PointD.SetZ(dst, pt.Z);
 
-        ret.AddPoint(ref outpt);
+        ret.AddPoint(outpt);
       }
 
       // The polygon is replaced only once every point has been mapped, so an early return leaves
@@ -1169,7 +1169,7 @@ namespace Sketch.Busi
         angleEndPt = angleEndPt.ProjectXY();
       }
 
-      LineSeg line = new LineSeg(ref angleOriginPt, ref angleEndPt);
+      LineSeg line = new LineSeg(angleOriginPt, angleEndPt);
       halfwayPt = line.GetMidPoint();
     }
 
@@ -1193,10 +1193,10 @@ namespace Sketch.Busi
 
       // render the help triangle.
       dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
-      dp.engine.SetLineStyle(RenderLineStyle.Dot);
-      dp.engine.Line(ref topPt, ref otherPt);
-      dp.engine.Line(ref otherPt, ref horizontalAxisPt);  // this is the horizontal leg to measure the altitude.
-      dp.engine.Line(ref horizontalAxisPt, ref topPt);  // hypotenuse of help triangle.
+      dp.engine.SetLineStyle(RenderLineStyle.RLS_DOT);
+      dp.engine.Line(topPt, otherPt);
+      dp.engine.Line(otherPt, horizontalAxisPt);  // this is the horizontal leg to measure the altitude.
+      dp.engine.Line(horizontalAxisPt, topPt);  // hypotenuse of help triangle.
 
       // The line to which we rotate to is the altitude.
       // i.e. the line from the tip of the triangle to where it intersects the horizontal axix.
@@ -1213,7 +1213,7 @@ namespace Sketch.Busi
           backTopOrigin,
           backTopAngleEnd,
           dp.engine);
-      dp.engine.Text3D(ignoreOut, topPt, backTopRotation, SK_TEXT_JUSTIFY.Right,
+      dp.engine.Text3D(ignoreOut, topPt, backTopRotation, SK_TEXT_JUSTIFY.SK_TEXT_RIGHT,
           SK_TEXT_JUSTIFY_VERTICAL.Middle);
 
       // Bottom pt is the one not at 90 it is the yet to find
@@ -1226,7 +1226,7 @@ namespace Sketch.Busi
           backBottomAngleEnd,
           dp.engine);
       dp.engine.Text3D(ignoreOut, otherPt, backButtomRotaion,
-          SK_TEXT_JUSTIFY.Right, SK_TEXT_JUSTIFY_VERTICAL.Middle);
+          SK_TEXT_JUSTIFY.SK_TEXT_RIGHT, SK_TEXT_JUSTIFY_VERTICAL.Middle);
 
     }
 
@@ -1301,7 +1301,7 @@ namespace Sketch.Busi
       foreach (PointD _pt in pds)
       {
         PointD pt = _pt;  // so we can use byref correctly
-        polyDestination.AddPoint(ref pt);
+        polyDestination.AddPoint(pt);
       }
 
       return true;
@@ -1323,8 +1323,8 @@ namespace Sketch.Busi
         double epislonAngleDegrees)
     {
       // adapted form ThreeDPolyOperator.
-      var seqLineSeg = new LineSeg(ref pt0, ref pt1);
-      double p0p2Funct = seqLineSeg.SnapT(ref pt2);
+      var seqLineSeg = new LineSeg(pt0, pt1);
+      double p0p2Funct = seqLineSeg.SnapT(pt2);
       double p0p1Len = seqLineSeg.GetLength();
       PointD pt0p2AtHyptent; // that "t" the price is righ.
       seqLineSeg.GetPointByT(p0p2Funct, out pt0p2AtHyptent);

@@ -1601,14 +1601,14 @@ public partial class MaterialGroup
 	/// </summary>
 	private static bool IsWallOpeningDoorOrStandard(WallOpening wop, WallBase pWall)
 	{
-		return (wop.OpeningType == WOPTypeID.Normal && wop.IsEndAttachedToVertex(pWall, 0) == false && wop.IsEndAttachedToVertex(pWall, 1) == false) || wop.OpeningType == WOPTypeID.Standard;
+		return (wop.OpeningType == WOPTypeID.Normal && wop.IsEndAttachedToVertex(pWall, 0) == false && wop.IsEndAttachedToVertex(pWall, 1) == false) || wop.OpeningType == WOPTypeID.SKT_WOP_STANDARD;
 	}
 
 	private static bool IsWallOpeningDoorOrStandardOnFloor(WallOpening wop, WallBase pWall)
 	{
 		// Used for floor adjacency: a Normal opening counts only when it reaches the bottom of the
 		// wall.
-		return wop.OpeningType == WOPTypeID.Standard || (wop.OpeningType == WOPTypeID.Normal && wop.CalcGoesToBottomOfWall(pWall, true));
+		return wop.OpeningType == WOPTypeID.SKT_WOP_STANDARD || (wop.OpeningType == WOPTypeID.Normal && wop.CalcGoesToBottomOfWall(pWall, true));
 	}
 
 	public double GetMaterialWidth()

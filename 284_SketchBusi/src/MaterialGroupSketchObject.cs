@@ -228,7 +228,7 @@ namespace Sketch.Busi
                         CoveringCutPolyOnRollDoodad doodad = childCut.GetFirstChildOfType<CoveringCutPolyOnRollDoodad>();
                         if (doodad != null)
                         {
-                            if (doodad.Validate().Code != ResultCodes.OK)
+                            if (doodad.Validate().Code != ResultCodes.RC_OK)
                                 return true;
                         }
                     }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using SETVAR = System.Collections.Generic.KeyValuePair<Sketch.CoreEnumerations.SktID, int>;
 using Sketch.Interface;
-using Sketch.Interface.Enums;
 using Sketch.Interface.Extras;
 
 namespace Sketch.Busi
@@ -158,16 +157,16 @@ namespace Sketch.Busi
 
 			var defUnit = (SKT_DIM_UNIT)(GetIsMetric() ? SKT_DIM_UNIT.LINEAR_MM : SKT_DIM_UNIT.LINEAR_INCHES);
 
-			defs.Add(new VariableDef("TRMB", defUnit, 1, Data.Res.RS.TRIM_BOTTOM));
-			defs.Add(new VariableDef("TRMC", defUnit, 1, Data.Res.RS.TRIM_CORNER));
-			defs.Add(new VariableDef("TRMS", defUnit, 1, Data.Res.RS.TRIM_SIDE));
-			defs.Add(new VariableDef("TRMT", defUnit, 1, Data.Res.RS.TRIM_TOP));
+			defs.Add(new VariableDef("TRMB", defUnit, 1, Sketch.Data.Res.RS.TRIM_BOTTOM));
+			defs.Add(new VariableDef("TRMC", defUnit, 1, Sketch.Data.Res.RS.TRIM_CORNER));
+			defs.Add(new VariableDef("TRMS", defUnit, 1, Sketch.Data.Res.RS.TRIM_SIDE));
+			defs.Add(new VariableDef("TRMT", defUnit, 1, Sketch.Data.Res.RS.TRIM_TOP));
 			
 			if (includeNonLineItemVariables)
 				{
-				defs.Add(new VariableDef("OHL", defUnit, 1, Data.Res.RS.VAR_HEADER_LEN));
-				defs.Add(new VariableDef("OFL", defUnit, 1, Data.Res.RS.VAR_FOOTER_LEN));
-				defs.Add(new VariableDef("OLL", defUnit, 1, Data.Res.RS.VAR_LEGS_LEN));
+				defs.Add(new VariableDef("OHL", defUnit, 1, Sketch.Data.Res.RS.VAR_HEADER_LEN));
+				defs.Add(new VariableDef("OFL", defUnit, 1, Sketch.Data.Res.RS.VAR_FOOTER_LEN));
+				defs.Add(new VariableDef("OLL", defUnit, 1, Sketch.Data.Res.RS.VAR_LEGS_LEN));
 				}
 
 			return defs;
@@ -421,7 +420,7 @@ namespace Sketch.Busi
 
 			var renderFillType = dp.view.IsDisplayFlagOn(SketchView.SKDISP_OUTLINE) ||
 									   viewMode == SelectiveViewMode.OUTLINE
-					? Sys.RenderFillType.Outline
+					? Sys.RenderFillType.RFT_OUTLINE
 					: Sys.RenderFillType.Solid;
 
 			Sys.DrawProps outlineProp = Sys.DrawProps.GetDrawProp(viewMode == SelectiveViewMode.OUTLINE
@@ -627,7 +626,7 @@ namespace Sketch.Busi
 			Sketch.CoreEnumerations.SktID imgInspCurrObj = GetLevel().ImgInspGetCurrObjId();
 			dp.engine.SetLineStyle(isReference || ID != imgInspCurrObj
 					? Sys.RenderLineStyle.Hidden
-					: SktMath.IsFlagOn(dp.dispFlags, InspFlags.LESS) ? Sys.RenderLineStyle.Dotted : Sys.RenderLineStyle.Solid);
+					: SktMath.IsFlagOn(dp.dispFlags, InspFlags.LESS) ? Sys.RenderLineStyle.Dotted : Sys.RenderLineStyle.RLS_SOLID);
 			dp.engine.SetZOrder(SketchDisplayLayers.RECORDS_TOP);
 
 			List<IRenderImageInspectionCache> inspectionDrawInfoCache = GetInspectionDrawInfoCache(dp);

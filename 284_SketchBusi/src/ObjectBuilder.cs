@@ -66,8 +66,8 @@ namespace Sketch.Busi
         {
             _orientation = new PointD(0.0, 1.0, 0.0);
             _flags = 0;
-            _mainItemID = SktID.NullID;
-            _containGroupID = SktID.NullID;
+            _mainItemID = SktID.None;
+            _containGroupID = SktID.None;
         }
 
         //--- Simple Field Access ---

@@ -664,13 +664,13 @@ namespace Sketch.Busi
                     }
                     else
                     {
-                        specialRet = new Result(ResultCodes.SKT_RESULT_OK, "");
+                        specialRet = new Result(ResultCodes.RC_OK, "");
                         return true;
                     }
                 }
             }
 
-            specialRet = new Result(ResultCodes.SKT_RESULT_OK, "");
+            specialRet = new Result(ResultCodes.RC_OK, "");
             return false;
         }
 
@@ -734,7 +734,7 @@ namespace Sketch.Busi
                 merge.RemoveAllCandidates();
                 merge.candContainerID = destLevelZ;
                 var pcmc = new WallMergeCandidateProcessor(merge, null);
-                if (pcmc.Process(destDoc.GetByID<Level>( destLevelZ )) == ResultCodes.SKT_RESULT_OK)
+                if (pcmc.Process(destDoc.GetByID<Level>( destLevelZ )) == ResultCodes.RC_OK)
                 {
                     var pmp = new WallMergeProcessor( merge, null, null );
                     pmp.Process(destDoc);
@@ -1011,7 +1011,7 @@ namespace Sketch.Busi
                         var token = tokenizer.GetNext();
                         var hit = false;
 
-                        while( token != Tokenizer.TOKEN.END )
+                        while( token != Tokenizer.TOKEN.TK_END )
                         {
                             var field = tokenizer.TokenAsStr;
 

@@ -116,8 +116,8 @@ namespace Sketch.Busi
 
 			return true;
 		}
-		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_STRUCTURE_TYPE", TypeOfData = SktTypeOfData.SKT_TYPE_ENUM, FullEnumName = "Sketch.Interface.StructureType")]
-		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_PI_VIEW_TYPE", TypeOfData = SktTypeOfData.SKT_TYPE_ENUM, FullEnumName = "Sketch.Busi.View.ViewType")]
+		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_STRUCTURE_TYPE", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Interface.StructureType")]
+		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_PI_VIEW_TYPE", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Busi.View.ViewType")]
 		public override void Write(OutStream stream)
 		{
 			// The persist name is stored rather than the numeric TypeID, and Read maps it back

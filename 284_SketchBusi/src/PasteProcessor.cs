@@ -39,7 +39,7 @@ namespace Sketch.Busi
             // This call runs after every paste attempt, including a successful one, and Process
             // always returns Ok.
             PasteResult.Set(ResultCodes.NoAction);
-            return ResultCodes.Ok;
+            return ResultCodes.RC_OK;
         }
     }
 }

@@ -401,7 +401,7 @@ namespace Sketch.Busi
 
             dp.engine.SetPenColor(node.selected ? SysCore.STDCOLOR_RED : SysCore.STDCOLOR_BLUE);
             dp.engine.SetLineWidth(node.selected ? 2 : 1);
-            dp.engine.SetLineStyle(node.selected ? RenderLineStyle.Solid : RenderLineStyle.Short_1D);
+            dp.engine.SetLineStyle(node.selected ? RenderLineStyle.RLS_SOLID : RenderLineStyle.Short_1D);
 
             dp.engine.Polygon(poly, RenderFillType.Normal);
 

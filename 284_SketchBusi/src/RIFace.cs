@@ -4,7 +4,6 @@ using Sketch.CoreEnumerations;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using Sketch.Utils.Json;
 
 namespace Sketch.Busi {
     /// <summary>

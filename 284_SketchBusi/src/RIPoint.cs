@@ -1,5 +1,4 @@
 using Sketch.CoreEnumerations;
-using Sketch.Utils.Json;
 using Sketch.Sys;
 
 namespace Sketch.Busi {

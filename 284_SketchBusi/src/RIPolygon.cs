@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Sketch;
 using Sketch.Sys;
-using Sketch.Enums;
 using Sketch.Interface.Extras;
 
 namespace Sketch.Busi {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Sketch.Busi.FramingLogicComputers;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Data.Res;
@@ -14,9 +13,6 @@ using Sketch.Utils;
 using static Sketch.CoreEnumerations.IDMethods;
 using static Sketch.Interface.DataDrivenMethods;
 using static Sketch.Interface.RailFramingExteriorEnums;
-using static Sketch.Interface.SketchErrors;
-using static Sketch.Sys.DOMethods;
-using static Sketch.Sys.Framework;
 using static Sketch.Sys.SysCore;
 
 namespace Sketch.Busi {
@@ -48,7 +44,7 @@ namespace Sketch.Busi {
                 _railingConstruction = value;
                 // Only a change from some construction to None raises the flag; setting None
                 // again, or setting any other value, clears it.
-                if (oldVal != WallConstructionID.None && value == WallConstructionID.None) {
+                if (oldVal != WallConstructionID.WC_NONE && value == WallConstructionID.WC_NONE) {
                     _changingRailingFramingPropertyToNone = true;
                 }
                 else {
@@ -256,7 +252,7 @@ namespace Sketch.Busi {
 
             // Walls converted this way start with no railing construction, so no railing framing
             // is drawn until one is chosen.
-            _railingConstruction = WallConstructionID.None;
+            _railingConstruction = WallConstructionID.WC_NONE;
         }
 
         /// <summary>
@@ -349,7 +345,7 @@ namespace Sketch.Busi {
             bool isValid = false;
 
             switch ((WallConstructionID) boxedEnum) {
-            case WallConstructionID.None:
+            case WallConstructionID.WC_NONE:
             case WallConstructionID.FRAMING:
                 isValid = true;
                 break;
@@ -548,7 +544,7 @@ namespace Sketch.Busi {
                     base.CameraDisplay(dp);
                     return;
                 }
-                else if (DeckRailingConstruction == WallConstructionID.None ||
+                else if (DeckRailingConstruction == WallConstructionID.WC_NONE ||
                     !dp.view.IsDisplayFlagOn(W3dView.W3dDisp.FRAMING)) {
                     return;
                 }
@@ -666,7 +662,7 @@ namespace Sketch.Busi {
             return true;
         }
 
-        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_DECK_RAIL_CONSTRUCTION", TypeOfData = SktTypeOfData.INT, FullEnumName = "Sketch.Interface.WallConstructionID")]
+        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_DECK_RAIL_CONSTRUCTION", TypeOfData = SktTypeOfData.type_integer, FullEnumName = "Sketch.Interface.WallConstructionID")]
         public override void Write(OutStream stream) {
             base.Write(stream);
             stream.WriteField(SketchTag.ATTR_SKT_FN_DECK_RAIL_CONSTRUCTION, (int) this._railingConstruction, false);
@@ -768,12 +764,12 @@ namespace Sketch.Busi {
             switch (id) {
             case PropID.RAILING_CONSTRUCTION:
                 prop.Value = _railingConstruction;
-                prop.AddOption(WallConstructionID.None, RC.GetStr(WallConstructionID.None.GetSketchResID()));
+                prop.AddOption(WallConstructionID.WC_NONE, RC.GetStr(WallConstructionID.WC_NONE.GetSketchResID()));
                 prop.AddOption(WallConstructionID.FRAMING, RC.GetStr(WallConstructionID.FRAMING.GetSketchResID()));
                 break;
             case PropID.RAILING_ORIENTATION:
                 prop.Value = _railOrientation;
-                prop.AddOption(RailOrientation.VERTICAL, RC.GetStr(RailOrientation.VERTICAL.GetSketchResID()));
+                prop.AddOption(RailOrientation.Vertical, RC.GetStr(RailOrientation.Vertical.GetSketchResID()));
                 prop.AddOption(RailOrientation.HORIZONTAL_TOP_RAIL, RC.GetStr(RailOrientation.HORIZONTAL_TOP_RAIL.GetSketchResID()));
                 break;
             case PropID.RAILING_CAP:
@@ -886,7 +882,7 @@ namespace Sketch.Busi {
             // while it is being walked.
             SktIDs sids = new SktIDs();
             foreach (WallOpening opening in this.GetWallOpenings()) {
-                if (opening.OpeningType == WOPTypeID.Window || opening.OpeningType == WOPTypeID.Door) {
+                if (opening.OpeningType == WOPTypeID.SKT_WOP_WINDOW || opening.OpeningType == WOPTypeID.SKT_WOP_DOOR) {
                     sids.Add(opening.ID);
                 }
             }

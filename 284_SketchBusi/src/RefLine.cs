@@ -754,7 +754,7 @@ namespace Sketch.Busi
             return true;
         }
 
-        [SktSketchSchemaSimpleType(TAG ="ATTR_SKT_FN_BEAM_POS", TypeOfData =SktTypeOfData.TD_ENUM, FullEnumName = "Sketch.Busi.BEAM_POSITION")]
+        [SktSketchSchemaSimpleType(TAG ="ATTR_SKT_FN_BEAM_POS", TypeOfData =SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Busi.BEAM_POSITION")]
         public override void Write(OutStream stream)
         {
             base.Write(stream);
@@ -856,15 +856,15 @@ namespace Sketch.Busi
                 if (_varDefs.Count == 0)
                 {
                     if (!GetIsMetric())
-                        _varDefs.Add(new VariableDef("LF", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Data.Res.RC.GetStr("LENGTH")));
+                        _varDefs.Add(new VariableDef("LF", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, Sketch.Data.Res.RC.GetStr("LENGTH")));
                     else
-                        _varDefs.Add(new VariableDef("LM", SKT_DIM_UNIT.SKT_DIM_METER, 1, Data.Res.RC.GetStr("LENGTH")));
+                        _varDefs.Add(new VariableDef("LM", SKT_DIM_UNIT.SKT_DIM_METER, 1, Sketch.Data.Res.RC.GetStr("LENGTH")));
                     
                     if (includeNonLineItemVariables)
                     {
                         // DAG is labelled in inches for imperial, while GetVariable returns feet.
                         SKT_DIM_UNIT unitType = (GetIsMetric() ? SKT_DIM_UNIT.SKT_DIM_METER : SKT_DIM_UNIT.SKT_DIM_INCH);
-                        _varDefs.Add(new VariableDef("DAG", unitType, 1, Data.Res.RS.VAR_DIST_ABOVE_GROUND));
+                        _varDefs.Add(new VariableDef("DAG", unitType, 1, Sketch.Data.Res.RS.VAR_DIST_ABOVE_GROUND));
                     }
                 }
                 return _varDefs;
@@ -1212,7 +1212,7 @@ namespace Sketch.Busi
                     break;
                 case PropID.RenderMaterial:
                     prop.Value = _renderMaterial;
-                    prop.UIName = Data.Res.RS.SKPROPDEF_RENDER_MATERIAL;
+                    prop.UIName = Sketch.Data.Res.RS.SKPROPDEF_RENDER_MATERIAL;
                     prop.Category = PROP_GROUP_ID.PROP_GROUP_RENDERING;
                     break;
                 case PropID.BaseHeight:
@@ -1258,21 +1258,21 @@ namespace Sketch.Busi
                     double baseHeight = (double)prop.Value;
                     // Out-of-range values are rejected and leave the stored value unchanged.
                     if (baseHeight < 0 || baseHeight > DimDefs.MaxRefObjBase)
-                        return new Result(ResultCodes.SKT_RESULT_OUT_OF_RANGE, Data.Res.RC.GetStr("SKT_RESULT_LINE_BAD_DIST_FLOOR"));
+                        return new Result(ResultCodes.SKT_RESULT_OUT_OF_RANGE, Sketch.Data.Res.RC.GetStr("SKT_RESULT_LINE_BAD_DIST_FLOOR"));
                     BaseHeight = baseHeight;
                     RenderListClear();
                     break;
                 case PropID.Height:
                     double height = (double)prop.Value;
                     if (height < 0 || height > DimDefs.MaxRefObjHeight)
-                        return new Result(ResultCodes.SKT_RESULT_OUT_OF_RANGE, Data.Res.RC.GetStr("SKT_RESULT_BAD_REFERENCE_OBJECT_HEIGHT"));
+                        return new Result(ResultCodes.SKT_RESULT_OUT_OF_RANGE, Sketch.Data.Res.RC.GetStr("SKT_RESULT_BAD_REFERENCE_OBJECT_HEIGHT"));
                     Height = height;
                     RenderListClear();
                     break;
                 case PropID.Width:
                     double width = (double)prop.Value;
                     if (width < 0 || width > DimDefs.MaxRefObjHeight)
-                        return new Result(ResultCodes.SKT_RESULT_OUT_OF_RANGE, Data.Res.RC.GetStr("SKT_RESULT_BAD_REFERENCE_OBJECT_WIDTH"));
+                        return new Result(ResultCodes.SKT_RESULT_OUT_OF_RANGE, Sketch.Data.Res.RC.GetStr("SKT_RESULT_BAD_REFERENCE_OBJECT_WIDTH"));
                     Width = width;
                     RenderListClear();
                     break;

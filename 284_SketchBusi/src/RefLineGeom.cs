@@ -364,7 +364,7 @@ namespace Sketch.Busi
 				var rl = RefLine;
 				if (rl == null || !rl.IsA(TypeID.RefLine))
 				{
-					return new Result(ResultCodes.SUCCESS);// Happens on old files. 
+					return new Result(ResultCodes.RC_OK);// Happens on old files. 
 				}
 				foreach (var wall in GetLevel().GetWalls(false))
 				{
@@ -412,7 +412,7 @@ namespace Sketch.Busi
 			// Cleared after any shape change so the next bounding-cube request reflects the new
 			// points.
 			refLine?.ClearBoundingCube();
-			return new Result(ResultCodes.SUCCESS);
+			return new Result(ResultCodes.RC_OK);
 		}
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Sketch.Data;
 using Sketch.Data.Res;
 using Sketch.Sys;
-using Sketch.Data.ItemDef;
 using Newtonsoft.Json;
 using Sketch.Utils;
 using Sketch.Interface.Extras;
@@ -342,7 +341,7 @@ namespace Sketch.Busi
                 bool isUnderlay = SktMath.IsFlagOn( dp.dispFlags, (uint)DisplayFlags.DF_UNDERLAY ) || displayFlags == SelectiveViewMode.OUTLINE;
                 dp.engine.SetZOrder( isUnderlay ? 0 : 8 );
 
-                DrawingProps drawProps = displayFlags == SelectiveViewMode.OUTLINE ? DrawingProps.DP_OUTLINE : DrawingProps.DP_ROOF;
+                DrawingProps drawProps = displayFlags == SelectiveViewMode.OUTLINE ? DrawingProps.DP_OUTLINE : DrawingProps.ROOF;
                 RenderFillType fillType;
                 PointD pos;
                 double inspScale;
@@ -398,7 +397,7 @@ namespace Sketch.Busi
                         if ( this.UnderStairs )
                         {
                             Boolean showUnderStairs = dp.view.IsDisplayFlagOn( DisplayFlags.DF_SHOWUNDERSTAIRS );
-                            DrawProps.GetDrawProp( showUnderStairs ? DrawingProps.DP_ROOF : DrawingProps.DP_REFLINE ).SetProps( dp.engine );
+                            DrawProps.GetDrawProp( showUnderStairs ? DrawingProps.ROOF : DrawingProps.DP_REFLINE ).SetProps( dp.engine );
                             if ( showUnderStairs )
                                 dp.engine.SetZOrder( 8 );
                         }
@@ -911,7 +910,7 @@ namespace Sketch.Busi
         }
 
 
-        [SktSketchSchemaSimpleType( TAG = "ATTR_SKT_FN_FLAGS", TypeOfData = SktTypeOfData.INT, FullEnumName = "Sketch.Busi.RefPoint.RefPtFlags" )]  
+        [SktSketchSchemaSimpleType( TAG = "ATTR_SKT_FN_FLAGS", TypeOfData = SktTypeOfData.type_integer, FullEnumName = "Sketch.Busi.RefPoint.RefPtFlags" )]  
         //---------------------------------------
         public override void Write( OutStream stream )
         //---------------------------------------

@@ -3,7 +3,6 @@ namespace Sketch.Busi
     using Sketch.Sys;
     using Sketch.Data.Res;
 
-    using Serializable = System.SerializableAttribute;
 
     using Sketch.CoreEnumerations;
 

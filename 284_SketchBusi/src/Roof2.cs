@@ -87,7 +87,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 
 	public int GetTextureID(View view) {
 		if (view != null) {
-			return view.GetTexture(this._textureID, DrawingProps.DP_ROOF_SURFACE);
+			return view.GetTexture(this._textureID, DrawingProps.ROOF_SURFACE);
 		}
 		return 0;
 	}
@@ -126,7 +126,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 		this._orientation			= new PointD(0, -1, 0);
 		// -1 marks the legacy rake overhang as unset. GetEdgeOffsets then uses the defaults.
 		this._rakeOverhangDeprecated = -1;
-		this.GroupType				= SktGroupingType.SGT_ROOF;
+		this.GroupType				= SktGroupingType.Roof;
 		if (!this.Container.IsReading) {
 			this.AddChildObject<Roof2FP>();
 		}
@@ -189,10 +189,10 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 		perp				= perp.Normalize();
 		RoofType type		= this.RoofType;
 
-		if (type == RoofType.RT_HIP || type == RoofType.RT_DUTCH_GABLE || type == RoofType.RT_GAMBREL || type == RoofType.RT_HALF_HIP) {
+		if (type == RoofType.Hip || type == RoofType.RT_DUTCH_GABLE || type == RoofType.Gambrel || type == RoofType.HalfHip) {
 			// A full hip with hips at both ends makes every side an eave. A gambrel never takes
 			// this path.
-			if (this.IsHipEnd(0) && this.IsHipEnd(1) && !this.IsHalfHip && type != RoofType.RT_GAMBREL) {
+			if (this.IsHipEnd(0) && this.IsHipEnd(1) && !this.IsHalfHip && type != RoofType.Gambrel) {
 				for (int i = 0; i < n; i++) {
 					SktMath.SetFlag(ref flags[i], 2u);
 				}
@@ -221,7 +221,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 					}
 				}
 			}
-		} else if (this._roofType == RoofType.RT_NSIDED) {
+		} else if (this._roofType == RoofType.N_Sided) {
 			// On n-sided roofs the wall decides: a side with a roof face is an eave. Walls whose
 			// index is outside the footprint are ignored.
 			foreach (RoofWall wall in this.GetWalls()) {
@@ -232,7 +232,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 		} else {
 			for (int i = 0; i < n; i++) {
 				PointD vec		= roofFP.GetSideVector(i);
-				if (this._roofType == RoofType.RT_TURRET) {
+				if (this._roofType == RoofType.Turret) {
 					SktMath.SetFlag(ref flags[i], 2u);
 				} else {
 					double angle	= perp.SubtractAngle(vec);
@@ -261,7 +261,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 			if (wall != null) {
 				offset				= wall.OverhangOffset;
 				// After switching to barrel, non-rake sides lose their overhang once.
-				if (this._changeToBarrel && this.RoofType == RoofType.RT_BARREL && !SktMath.IsFlagOn(flags[i], 4u)) {
+				if (this._changeToBarrel && this.RoofType == RoofType.Barrel && !SktMath.IsFlagOn(flags[i], 4u)) {
 					offset				= 0;
 					wall.OverhangOffset	= offset;
 				}
@@ -272,7 +272,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 					} else if (this._rakeOverhangDeprecated >= 0 && this._eaveOverhangCustom >= 0) {
 						offset			= this._eaveOverhangCustom;
 					} else {
-						offset			= this.RoofType == RoofType.RT_BARREL ? DimDefs.DefaultBarrelEaveOverhang : DimDefs.DefaultEaveOverhang;
+						offset			= this.RoofType == RoofType.Barrel ? DimDefs.DefaultBarrelEaveOverhang : DimDefs.DefaultEaveOverhang;
 					}
 					wall.OverhangOffset	= offset;
 				}
@@ -428,20 +428,20 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 		}
 
 		// A turret read with too few segments is reset to the default count.
-		if (this._roofType == RoofType.RT_TURRET && this._segmCount < DimDefs.MinSegmentCount) {
+		if (this._roofType == RoofType.Turret && this._segmCount < DimDefs.MinSegmentCount) {
 			this._segmCount			= DimDefs.defaultSegmentCount;
 		}
 
 		stream.ReadBool(SketchTag.ATTR_SKT_FN_THIRD_PARTY, ref this._thirdParty);
 		stream.ReadField(SketchTag.ATTR_SKT_FN_TRANSLATE_TO_WIREFRAME, ref this._translateToRWF);
-		this.GroupType				= SktGroupingType.SGT_ROOF;
+		this.GroupType				= SktGroupingType.Roof;
 		return true;
 	}
 
-	[SktSketchSchemaElement(ClassName = "Sketch.Busi.Roof2FP", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroOrMore)]
-	[SktSketchSchemaElement(ClassName = "Sketch.Busi.RoofWall", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroOrMore)]
-	[SktSketchSchemaElement(ClassName = "Sketch.Busi.RefLine", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroOrMore)]
-	[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_ROOF_TYPE", TypeOfData = SktTypeOfData.Enumeration, FullEnumName = "Sketch.Interface.RoofType")]
+	[SktSketchSchemaElement(ClassName = "Sketch.Busi.Roof2FP", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroToMany)]
+	[SktSketchSchemaElement(ClassName = "Sketch.Busi.RoofWall", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroToMany)]
+	[SktSketchSchemaElement(ClassName = "Sketch.Busi.RefLine", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroToMany)]
+	[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_ROOF_TYPE", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Interface.RoofType")]
 	public override void Write(OutStream stream) {
 		base.Write(stream);
 		stream.WriteField(SketchTag.ATTR_SKT_FN_EAVE_HEIGHTS, (ICollection<double>) this._eaveHeights, false);
@@ -477,7 +477,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 		double heightB			= this._eaveHeights[1] + this.BaseElev;
 		Mat4 mat				= null;
 		// A gable with both eave heights zero is raised by one unit at each side.
-		if (this._roofType == RoofType.RT_GABLE && this._eaveHeights[0] == 0 && this._eaveHeights[1] == 0) {
+		if (this._roofType == RoofType.Gable && this._eaveHeights[0] == 0 && this._eaveHeights[1] == 0) {
 			heightA++;
 			heightB++;
 		}
@@ -561,7 +561,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 	}
 
 	public void HighlightRoofFace(DisplayParams dp) {
-		if (this.StandardSetDrawProps(dp, (int) DrawingProps.DP_ROOF, out RenderFillType fillType)) {
+		if (this.StandardSetDrawProps(dp, (int) DrawingProps.ROOF, out RenderFillType fillType)) {
 			Polygon poly		= new Polygon();
 			foreach (Face face in this.GetFaces()) {
 				SktFaceID sharedID	= face.GetFaceSharedID();
@@ -609,7 +609,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 		}
 
 		bool outlineOnly			= SktMath.IsFlagOn(dp.dispFlags, 8u) || dp.view.IsDisplayFlagOn(4u) || mode == SelectiveViewMode.OUTLINE;
-		DrawingProps props			= mode == SelectiveViewMode.OUTLINE ? DrawingProps.DP_OUTLINE : DrawingProps.DP_ROOF;
+		DrawingProps props			= mode == SelectiveViewMode.OUTLINE ? DrawingProps.DP_OUTLINE : DrawingProps.ROOF;
 		if (this.StandardSetDrawProps(dp, (int) props, out RenderFillType fillType)) {
 			Polygon poly			= new Polygon();
 			if (mode == SelectiveViewMode.OUTLINE) {
@@ -994,7 +994,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 	/// </summary>
 	protected Polygon GetFaceLabelPoly(Face pFace, DisplayParams dp) {
 		bool pointToRidge		= true;
-		if (this.RoofType >= RoofType.RT_HIP && this.RoofType <= RoofType.RT_DUTCH_GABLE && pFace.GetSharedRoofInfo().Count == 0) {
+		if (this.RoofType >= RoofType.Hip && this.RoofType <= RoofType.RT_DUTCH_GABLE && pFace.GetSharedRoofInfo().Count == 0) {
 			bool halfHip		= this.IsHalfHip;
 			if ((halfHip && (int) pFace.GetUniqueID() >= 2) || (!halfHip && (int) pFace.GetUniqueID() >= 3)) {
 				pointToRidge	= false;
@@ -1011,7 +1011,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 		// This keeps the index valid when there is one ridge. With none it becomes -1.
 		ridgeIdx				= Math.Min(ridgeIdx, this.RidgeCount - 1);
 		LineSeg ridge;
-		if (this.RoofType == RoofType.RT_TURRET) {
+		if (this.RoofType == RoofType.Turret) {
 			ridge				= facePoly.GetSide(0);
 		} else {
 			this.GetRidgeLine(out ridge, ridgeIdx, true);
@@ -1185,7 +1185,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 		}
 
 		EHInfos fpInfos		= this.GetVertexAndEdgeHandles(dp);
-		if (this.RoofType == RoofType.RT_TURRET) {
+		if (this.RoofType == RoofType.Turret) {
 			fpInfos.RemoveAll(info => info.ehType == SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE);
 		}
 		fpInfos.ForEach(info => info.pObj = this);
@@ -1318,7 +1318,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 					polys.Add(poly);
 				}
 				face.labelPos		= finder.Find(polys, 0.5);
-				if (face.GetRoof().RoofType == RoofType.RT_GABLE && face.GetSharedRoofInfo().Count == 0) {
+				if (face.GetRoof().RoofType == RoofType.Gable && face.GetSharedRoofInfo().Count == 0) {
 					face.labelPos	= new PointD(face.labelPos.X, face.labelPos.Y - 1000, 0);
 				}
 			}
@@ -2306,7 +2306,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 
 	public int TurretSegmentCount => this._segmCount;
 
-	public bool IsHalfHip => this._roofType == RoofType.RT_HALF_HIP;
+	public bool IsHalfHip => this._roofType == RoofType.HalfHip;
 
 	public bool IsDormer { get => this._isDormer; set => this._isDormer = value; }
 
@@ -2332,7 +2332,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 	/// This counts only when the attached room id is valid and the room still exists.
 	/// </summary>
 	public bool IsNewCustomType() {
-		if (this.RoofType == RoofType.RT_CUSTOM && IDMethods.IsValid(this._custRoomId) && this.GetByID<Room>(this._custRoomId) != null) {
+		if (this.RoofType == RoofType.Custom && IDMethods.IsValid(this._custRoomId) && this.GetByID<Room>(this._custRoomId) != null) {
 			return true;
 		}
 		return false;
@@ -3341,7 +3341,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
                                                 : clipRoof.pEdgeBrush[0];
 
                         // Check if maybe we need a better clip polygon for the brush
-                        if (eavesNeeded && fp != null && clipRoof.pRoof.USPolyUsable && !fp.SelfIntersect() && clipRoof.pRoof.RoofType != RoofType.RT_CUSTOM) {
+                        if (eavesNeeded && fp != null && clipRoof.pRoof.USPolyUsable && !fp.SelfIntersect() && clipRoof.pRoof.RoofType != RoofType.Custom) {
                             var intersectPolys = new INTERSECT_POLYGONS();
                             CSG.CreateRoofSolidGeometry(clipRoof.pRoof.GetLevel().FloorElev + ((StdRoof2)clipRoof.pRoof).GetMaxHeight(), _minHeight, clipRoof.faceGeometry, intersectPolys, fp);
                             brush = clipper.GetBrush(intersectPolys, true);
@@ -3801,7 +3801,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 		/// are not ridges or valleys.
 		/// </summary>
 		private static void GetRidgeValleyLines(Face face0, Face face1) {
-			if (face0.GetRoof().RoofType == RoofType.RT_BARREL && face1.GetRoof().RoofType == RoofType.RT_BARREL && face0.GetRoof().ID == face1.GetRoof().ID) {
+			if (face0.GetRoof().RoofType == RoofType.Barrel && face1.GetRoof().RoofType == RoofType.Barrel && face0.GetRoof().ID == face1.GetRoof().ID) {
 				return;
 			}
 			
@@ -3815,7 +3815,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 			PointD	extEnd			= lineVec + pt0;
 			// The line is extended 152400 units each way, so every subface vertex can snap onto it
 			// and its parameter t can be sorted.
-			LineSeg	iLine		= LineSeg.CreateExtended(pt0, extEnd, 152400, LineSeg.ExtendDirection.BOTH);
+			LineSeg	iLine		= LineSeg.CreateExtended(pt0, extEnd, 152400, LineSeg.ExtendDirection.Both);
 			
 			var	points0			= new List<RoofIntersectPoint>();
 			var	points1			= new List<RoofIntersectPoint>();
@@ -4134,7 +4134,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
                                 
 											// Barrel roofs record the segment at the side A eave
 											// height, not the height of the curved surface.
-											if (roof2.RoofType == RoofType.RT_BARREL) {
+											if (roof2.RoofType == RoofType.Barrel) {
 												double height		= roof.BaseElev + roof.GetEaveHeight( Side.A);
 												p0	= p0.SetZ( height);
 												p1	= p1.SetZ( height);
@@ -4295,7 +4295,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 				level.ClearRoofFramingDrawingCache();
 				for (int n = this._roofs.Count, i = 0; i < n; i++) {
 					StdRoof2 roof	= (StdRoof2) this._roofs[i].pRoof;
-					if (roof.RoofFramingType == RoofConstruction.RC_TRUSS) {
+					if (roof.RoofFramingType == RoofConstruction.RFT_TRUSS) {
 						StdRoof2s overbuildRoofs	= new StdRoof2s();
 						this.GetOverbuildRoofs(roof, overbuildRoofs);
 						if (roof.Parent.ID == level.ID) {
@@ -4525,14 +4525,14 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 				CSG.GetDutchHipSolidGeometry(roof, roofHeight, pClipRoof.wallGeometry, outIntPoly, overlapOnly: true);
 			} else {
 				bool isNSidedOnConcave = false;
-                if (roof.RoofType == RoofType.RT_NSIDED) {
+                if (roof.RoofType == RoofType.N_Sided) {
                     var xx = roof.GetFaces();
                     for (int i = xx.Count, j = 0; j < i; j++) {
                         if (xx[j].OnConcave) isNSidedOnConcave = true;
                     }
                 }
 
-                if (roof.RoofType == RoofType.RT_NSIDED && isNSidedOnConcave) {
+                if (roof.RoofType == RoofType.N_Sided && isNSidedOnConcave) {
 					this.CreateNSidedGeometry(pClipRoof, roof, roofMinHeight, roofHeight);
 				} else {
 					CSG.GetFacePolygons2(roof, pClipRoof.faceGeometry);

@@ -1,4 +1,3 @@
-using Sketch.Interface.Codes;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Interface.Extras;

@@ -1333,7 +1333,7 @@ namespace Sketch.Busi
             int fillAlpha = dp.engine.GetFillAlpha();
             RenderFillType fillType = RenderFillType.FillAndStroke;
 
-            DrawProps.GetDrawProp(DrawingProps.RoofUnderlay).SetProps(dp.engine);
+            DrawProps.GetDrawProp(DrawingProps.ROOF_UNDERLAY).SetProps(dp.engine);
             dp.engine.SetFillAlpha(64);
 
             // Eave courses are drawn in place of the whole eave region, so laps show as
@@ -1363,14 +1363,14 @@ namespace Sketch.Busi
                             dp.engine.SetLineWidth(1.25);
                             foreach (LineSeg line in lineData._eaveData._wasteLines)
                                 dp.engine.Line(line);
-                            dp.engine.SetLineStyle(RenderLineStyle.Solid);
+                            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
                             dp.engine.SetLineWidth(1.0);
                         }
                     }
                 }
             }
 
-            DrawProps.GetDrawProp(DrawingProps.Default).SetProps(dp.engine);
+            DrawProps.GetDrawProp(DrawingProps.DEFAULT).SetProps(dp.engine);
             dp.engine.SetFillAlpha(fillAlpha);
         }
 
@@ -1384,16 +1384,16 @@ namespace Sketch.Busi
                 FillRenderList(RenderList, false, RoofUnderlayBuilder.Line.LineTypeEnum.ALL);
 
             RenderFillType fillType = RenderFillType.FillAndStroke;
-            DrawProps.GetDrawProp(DrawingProps.RoofUnderlay).SetProps(dp.engine);
+            DrawProps.GetDrawProp(DrawingProps.ROOF_UNDERLAY).SetProps(dp.engine);
             dp.engine.SetFillAlpha(64);
             dp.engine.SetLineStyle(RenderLineStyle.Dashed);
             dp.engine.SetLineWidth(1.0);
-            dp.engine.SetLineStyle(RenderLineStyle.Solid);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
             dp.engine.SetLineWidth(1.0);
 
             RenderList.Render((long)_rwfID, dp.engine, dp.view.DisplayFlags, fillType);
 
-            DrawProps.GetDrawProp(DrawingProps.Default).SetProps(dp.engine);
+            DrawProps.GetDrawProp(DrawingProps.DEFAULT).SetProps(dp.engine);
             dp.engine.SetFillAlpha(fillAlpha);
         }
 
@@ -1458,7 +1458,7 @@ namespace Sketch.Busi
                         dp.engine.SetLineWidth(1.25);
                         foreach (LineSeg line in lineData._eaveData._wasteLines)
                             dp.engine.Line(line);
-                        dp.engine.SetLineStyle(RenderLineStyle.Solid);
+                        dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
                         dp.engine.SetLineWidth(1.0);
                     }
                 }
@@ -1469,7 +1469,7 @@ namespace Sketch.Busi
                 }
             }
 
-            drawProps = DrawProps.GetDrawProp(DrawingProps.Default);
+            drawProps = DrawProps.GetDrawProp(DrawingProps.DEFAULT);
             drawProps.SetProps(dp.engine);
             dp.engine.SetFillAlpha(fillAlpha);
         }
@@ -1512,7 +1512,7 @@ namespace Sketch.Busi
 
             renderList.Render((long)srcFaceID, dp.engine, dp.view.DisplayFlags, fillType);
 
-            drawProps = DrawProps.GetDrawProp(DrawingProps.Default);
+            drawProps = DrawProps.GetDrawProp(DrawingProps.DEFAULT);
             drawProps.SetProps(dp.engine);
             dp.engine.SetFillAlpha(fillAlpha);
         }

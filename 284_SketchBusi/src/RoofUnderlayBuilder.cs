@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Sketch.CoreEnumerations;
 using Sketch.Interface;
-using Sketch.Interface.CoreClasses;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
 

@@ -3,7 +3,6 @@ using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.CoreInterface;
 using Sketch.Sys;
-using Sketch.Sys.Ext;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -1094,16 +1093,16 @@ namespace Sketch.Busi
         {
           RenderList.ResetWasRendered();
         }
-        RenderFillType useFill = dp.view.IsView3D2D ? RenderFillType.FILLED : RenderFillType.OUTLINE;
+        RenderFillType useFill = dp.view.IsView3D2D ? RenderFillType.FILLED : RenderFillType.RFT_OUTLINE;
         if (dp.view.IsDisplayFlagOn(DisplayState.DSP_FORCE_FILL_OUTLINE) ||
           dp.view.IsDisplayFlagOn(DisplayState.VIEW_DIMENSIONED_FRAMING) ||
           svMode == SelectiveViewMode.OUTLINE)
         {
-          useFill = RenderFillType.FILLED_OUTLINE;
+          useFill = RenderFillType.RFT_BOTH;
         }
         if (IsExteriorAndMeDisplay(dp) && IsExteriorSnappedToMe())
         {
-          useFill = RenderFillType.FILLED_OUTLINE;
+          useFill = RenderFillType.RFT_BOTH;
         }
 
         int customColor = _surfaceColor0;
@@ -1113,14 +1112,14 @@ namespace Sketch.Busi
         if (hostingRoof != null && !hostingRoof.USPolyUsable && !hostingRoof.USPolySelfIntersect)
         {
           customColor = SysCore.STDCOLOR_RED;
-          useFill = RenderFillType.FILLED_OUTLINE;
+          useFill = RenderFillType.RFT_BOTH;
         }
 
         if (customColor != SysCore.InvalidColor)
         {
           dp.engine.SetFillColor(customColor);
 
-          if (useFill == RenderFillType.FILLED_OUTLINE)
+          if (useFill == RenderFillType.RFT_BOTH)
           {
             dp.engine.SetPenColor(customColor);
           }
@@ -1136,7 +1135,7 @@ namespace Sketch.Busi
         for (int i = 0; i < count; i++)
         {
           SetHighlightColorCamera(dp.engine, dp.view, ID);
-          if (useFill == RenderFillType.FILLED_OUTLINE)
+          if (useFill == RenderFillType.RFT_BOTH)
           {
             int fillColor = dp.engine.GetFillColor();
             dp.engine.SetPenColor(fillColor);

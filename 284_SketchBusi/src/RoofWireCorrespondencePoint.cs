@@ -1,4 +1,3 @@
-using Sketch.Busi.Ext;
 using Sketch.CoreEnumerations;
 using Sketch.Interface.Extras;
 using Sketch.Sys;

@@ -1520,7 +1520,7 @@ namespace Sketch.Busi
 
                             // A framing type change affects the whole roof, so success is turned
                             // into a warning that tells the caller to refresh.
-                            if (prop.ID == PropID.RoofFramingType && result.Code == ResultCodes.SCodeSuccess)
+                            if (prop.ID == PropID.RoofFramingType && result.Code == ResultCodes.RC_OK)
                             {
                                 // Set warning so sketch knows to update the tree.
                                 result.Code = ResultCodes.SCodeWarning;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Sketch.Busi.API;
 using Sketch.CoreEnumerations;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
@@ -506,13 +505,13 @@ namespace Sketch.Busi
     #endregion
 
     [SktSketchSchemaElement(ClassName = "Sketch.Busi.RoofWireCorrespondence", IsContainedChoice = true,
-       Recurrance = SktRecurrance.ZERO_TO_UNBOUNDED)]
+       Recurrance = SktRecurrance.ZeroToMany)]
     [SktSketchSchemaElement(ClassName = "Sketch.Busi.RoofWirePoint", IsContainedChoice = true,
-       Recurrance = SktRecurrance.ZERO_TO_UNBOUNDED)]
+       Recurrance = SktRecurrance.ZeroToMany)]
     [SktSketchSchemaElement(ClassName = "Sketch.Busi.RoofWireLine", IsContainedChoice = true,
-       Recurrance = SktRecurrance.ZERO_TO_UNBOUNDED)]
+       Recurrance = SktRecurrance.ZeroToMany)]
     [SktSketchSchemaElement(ClassName = "Sketch.Busi.RoofWireFace", IsContainedChoice = true,
-       Recurrance = SktRecurrance.ZERO_TO_UNBOUNDED)]
+       Recurrance = SktRecurrance.ZeroToMany)]
     public RoofWireFrame(ObjectsContainer container, SktID objID)
       : base(container, TypeID.RoofWireFrame, objID, _typeIDs)
     {
@@ -790,7 +789,7 @@ namespace Sketch.Busi
       RenderFontStyle fontStyle = 0;
       // Locked slopes are set in italics.
       if (slopeState == SlopeState.UserLock || slopeState == SlopeState.AlgorithmLock)
-        fontStyle = RenderFontStyle.Italic;
+        fontStyle = RenderFontStyle.ITALIC;
 
       dp.engine.SetFont(font, dp.view.GetFontPoints(SKT_FONT_SIZE.SKT_NORMAL_FONT), fontStyle, 0);
       double textWidth, textHeight;

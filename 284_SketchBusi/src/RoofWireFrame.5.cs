@@ -3,7 +3,6 @@ using Sketch.CoreEnumerations;
 using Sketch.Sys;
 
 namespace Sketch.Busi {
-	[System.Serializable]
 	public partial class RoofWireFrame : Base {
 		#region Methods
 		#region Project

@@ -1,9 +1,5 @@
-using Sketch.Busi.Ext;
-using Sketch.Busi.Ext.FDCEx;
-using Sketch.Busi.Ext.UnderlayColor;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
-using Sketch.Data.Res.Busi.Strings;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
 using System;
@@ -378,7 +374,7 @@ namespace Sketch.Busi
 					// On a merge, l0 takes the merged segment and the correspondence point from
 					// the l1 end the index pair names; l1 is then removed and l1-- keeps the loop
 					// from skipping the next entry.
-					if (lc0.Line.CoalesceExactSegments(lc1.Line, true, ref pt0IndexReference, ref pt1IndexReference, ref newOne))
+					if (lc0.Line.CoalesceExactSegments(lc1.Line, true, out pt0IndexReference, out pt1IndexReference, out newOne))
 					{
 						lineCache[l0].Line = newOne;
 						if (pt0IndexReference == 0)

@@ -154,7 +154,7 @@ namespace Sketch.Busi
                     dp.engine.SetLineWidth(2.0);
                     var renderLineStyle = SktMath.IsFlagOn(dp.dispFlags, BDDispListDrawFlags.DRAW_TRACING) || smv == SelectiveViewMode.OUTLINE
                         ? RenderLineStyle.ON_OFF_DASH
-                        : RenderLineStyle.SOLID;
+                        : RenderLineStyle.RLS_SOLID;
                     dp.engine.SetLineStyle(renderLineStyle);
                     // Lines with no visibility split are drawn in one colour. Split lines draw
                     // their hidden parts in the overhang colour.

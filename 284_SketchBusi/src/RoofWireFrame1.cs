@@ -1,9 +1,7 @@
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Data.Res;
-using Sketch.Busi.Resources;
 using Sketch.Interface;
-using Sketch.Interface.EventArgs_Notify;
 using Sketch.Sys;
 using System;
 using System.Collections.Generic;
@@ -14,8 +12,8 @@ using Sketch.Interface.Extras;
 namespace Sketch.Busi {
 	//  ----  ----  ----  ----   ----  ----  ----  ----   ----  ----  ----  ----  
 
-	[Serializable]
 	public partial class RoofWireFrame : Base {
+#if false // repeats the constant (RoofWireFrame.cs) and fields (RoofWireFrame.2.cs, which initialises them)
 		#region Constants
 
 		/// <summary>
@@ -36,6 +34,7 @@ namespace Sketch.Busi {
 		private RoofWireLines _linesCache;
 
 		#endregion
+#endif
 
 		//  ----  ----  ----  ----   ----  ----  ----  ----   ----  ----  ----  ----  
 

@@ -110,7 +110,7 @@ namespace Sketch.Busi
 
             // Outline mode forces an outline fill, and a pattern fill is drawn as a solid fill.
             if (mode == SelectiveViewMode.OUTLINE)
-                fillTypeSav = RenderFillType.OUTLINE;
+                fillTypeSav = RenderFillType.RFT_OUTLINE;
             else if (fillTypeSav == RenderFillType.PATTERN)
                 fillTypeSav = RenderFillType.FILLED;
 
@@ -198,7 +198,7 @@ namespace Sketch.Busi
                         }
 
                         //no detected holes - draw polygon
-                        if (fillTypeSav != RenderFillType.OUTLINE && !DrawTexturedPlanDisplay(dp, roofFace, poly, null))
+                        if (fillTypeSav != RenderFillType.RFT_OUTLINE && !DrawTexturedPlanDisplay(dp, roofFace, poly, null))
                             dp.engine.Polygon(poly, fillTypeSav);
                     }
                 }
@@ -238,8 +238,8 @@ namespace Sketch.Busi
             SktID currObjID = level.ImgInspGetCurrObjId();
             // Only the face currently being inspected gets a solid line, or DOT3 when selected;
             // all other faces, and every face in underlay mode, are drawn dotted.
-            dp.engine.SetLineStyle((underlayFlag || face.ID != currObjID) ? RenderLineStyle.DOT :
-                                   SktMath.IsFlagOn(dp.dispFlags, (uint)SktDisplayFlags.SELECTED_STATE) ? RenderLineStyle.DOT3 : RenderLineStyle.SOLID);
+            dp.engine.SetLineStyle((underlayFlag || face.ID != currObjID) ? RenderLineStyle.RLS_DOT :
+                                   SktMath.IsFlagOn(dp.dispFlags, (uint)SktDisplayFlags.SELECTED_STATE) ? RenderLineStyle.DOT3 : RenderLineStyle.RLS_SOLID);
             dp.engine.SetLineWidth(RoofWireFrame2.LineWidth);
             dp.engine.SetZOrder(9);
 

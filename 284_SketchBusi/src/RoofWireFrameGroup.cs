@@ -13,7 +13,6 @@ using Sketch.CoreInterface;
 
 using Sketch.CoreEnumerations;
 using Sketch.Data.Res;
-using Sketch.LibTessDotNet;
 
 namespace Sketch.Busi
 {
@@ -86,7 +85,7 @@ namespace Sketch.Busi
 				_subfasciaMatID = priceList.GetDefaultPersistName("SKDDRF", profileCode, translator);
 			}
 
-			_roofFramingType = RoofConstruction.None;
+			_roofFramingType = RoofConstruction.RFT_NONE;
 			_roofSheathing = String.Empty;
 
 			if (!container.IsReading)
@@ -272,7 +271,7 @@ namespace Sketch.Busi
 			{
 				// Only None and Stick are kept; any other RoofConstruction value is stored as
 				// None. Read assigns the field directly, so a loaded value bypasses this filter.
-				_roofFramingType = (value == RoofConstruction.None || value == RoofConstruction.Stick) ? value : RoofConstruction.None;
+				_roofFramingType = (value == RoofConstruction.RFT_NONE || value == RoofConstruction.Stick) ? value : RoofConstruction.RFT_NONE;
 			}
 		}
 
@@ -332,7 +331,7 @@ namespace Sketch.Busi
 		{
 			// With ignoreSelf, this group's own IDs are not marked as used, so its faces keep
 			// their IDs unless another roof on the level claims them.
-			SktID ignoreID = ignoreSelf ? ID : SktID.NullID;
+			SktID ignoreID = ignoreSelf ? ID : SktID.None;
 
 			// Get a list of all the face IDs that are currently in use.
 			// If ignoring this we will not exclude face IDs that are in use by this
@@ -527,7 +526,7 @@ namespace Sketch.Busi
 		/// <summary>	Gets the gutters. </summary>
 		/// <param name="edgeId">	Identifier for the edge. </param>
 		/// <returns>	A list of. </returns>
-		public IEnumerable<RefLine> GetGutters(SktID edgeId=SktID.NullID)
+		public IEnumerable<RefLine> GetGutters(SktID edgeId=SktID.None)
 		{
 			bool findAllGutters = !edgeId.IsValid();
 			foreach (RefLine refLine in ChildrenOfType<RefLine>())
@@ -1094,7 +1093,7 @@ namespace Sketch.Busi
 				case PropID.RoofFramingType:
 				{
 					// Fill in choices for Framing Type [ None, Stick ]
-					prop.AddOption(RoofConstruction.None, RS.NONE);
+					prop.AddOption(RoofConstruction.RFT_NONE, RS.NONE);
 					prop.AddOption(RoofConstruction.Stick, RS.STICK);
 					prop.Value = RoofFramingType;
 					break;
@@ -1250,7 +1249,7 @@ namespace Sketch.Busi
 					return false;
 			}
 
-			result = new Result(ResultCodes.ErrorSuccess, "");
+			result = new Result(ResultCodes.RC_OK, "");
 			return true;
 
 		}//SetRoofFramingProperties

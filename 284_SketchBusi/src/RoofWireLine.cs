@@ -223,7 +223,7 @@ namespace Sketch.Busi
 			bool b = base.Read( stream );
 			return b;
 		}
-        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_ROOF_LINE_TYPE", TypeOfData = SktTypeOfData.SDT_INT__AND__SDT_FLAG_ENUM, FullEnumName = "Sketch.Busi.RoofWireLineType")]
+        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_ROOF_LINE_TYPE", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Busi.RoofWireLineType")]
 
         /// <summary>
         /// This function writes the object to the stream

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Sketch.CoreEnumerations;
 using Sketch.Sys;
-using Sketch.TinyPlyNet;
 using Sketch.Interface.Extras;
 using Sketch.Interface;
 

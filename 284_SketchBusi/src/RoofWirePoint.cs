@@ -2,7 +2,6 @@ using System;
 using Sketch.Sys;
 using Sketch.Interface;
 using Sketch.Utils;
-using Sketch.TinyPlyNet;
 using Sketch.Interface.Extras;
 
 namespace Sketch.Busi
@@ -72,7 +71,7 @@ namespace Sketch.Busi
 			return base.Read(stream);
 		}
 		//==============================================================================
-        [SktSketchSchemaElement(ClassName = "Sketch.Busi.RoofWireCorrespondencePoint", IsContained = true, Recurrance = SktRecurrance.ZeroOrMore)]
+        [SktSketchSchemaElement(ClassName = "Sketch.Busi.RoofWireCorrespondencePoint", IsContained = true, Recurrance = SktRecurrance.ZeroToMany)]
 		// Write To OutStream - from old class Devl
 		public override void Write(OutStream stream)
 		{

@@ -7,7 +7,6 @@ using Sketch.Sys;
 using Sketch.Utils;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
-using CoordType = Sketch.CoreEnumerations.WorldCoordType;
 
 
 namespace Sketch.Busi
@@ -912,7 +911,7 @@ namespace Sketch.Busi
             level.GetDimensionedNamesAndCodes(names, codes, null);
 
             StdRoof2 stdroof = level.AddChildObject<StdRoof2>();
-            stdroof.SetRoofType(RoofType.SHED, true, false);
+            stdroof.SetRoofType(RoofType.Shed, true, false);
             stdroof.CustomRoomAttach = ID;
             bool success = stdroof.CreateAutoRoof(this);
             if (!success)

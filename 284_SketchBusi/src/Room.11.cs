@@ -11,7 +11,6 @@ using Sketch.Busi;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Sys;
-using Sketch.Sys.Ifc;
 using Sketch.Utils;
 
 namespace Sketch.Busi

@@ -6,14 +6,10 @@ using Sketch.Interface.Extras;
 using Sketch.Sys;
 using Sketch.Sys.Extras;
 using Sketch.CoreEnumerations;
-using CoreLib.Extras;
 using Sketch.CoreInterface;
-using CoreLib;
-using static Sketch.Interface.Extras.SketchTolerances;
 using GroupID = System.Int32;
 using FootingConstructionID = Sketch.CoreEnumerations.FootingConstructionID;
 using FloorConstructionID = Sketch.CoreEnumerations.FloorConstructionID;
-using SketchCrossThread;
 
 namespace Sketch.Busi
 {
@@ -683,7 +679,7 @@ namespace Sketch.Busi
 		 */
 		public virtual WallConstructionID GetWallConstruction()
 		{
-			var constr = WallConstructionID.NONE;
+			var constr = WallConstructionID.WC_NONE;
 			// With no walls the result is NONE. A null first wall returns 0 and not MIXED, while
 			// later null walls are skipped.
 			if (_walls.Count > 0)

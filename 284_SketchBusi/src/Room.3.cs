@@ -45,9 +45,9 @@ public partial class Room : Group, ICanHostShape
                     // Outline mode always suppresses the fill, so walls and shapes below are not
                     // drawn in outline mode either.
                     if (viewMode == SelectiveViewMode.OUTLINE)
-                        fillType = RenderFillType.NO_FILL;
+                        fillType = RenderFillType.RFT_NONE;
 
-                    if (fillType != RenderFillType.NO_FILL)
+                    if (fillType != RenderFillType.RFT_NONE)
                     {
                         // Partial transparency lets items beneath the floor show through.
                         dp.engine.SetFillAlpha(200);
@@ -196,7 +196,7 @@ public partial class Room : Group, ICanHostShape
             bool drawWithZoneColor = ShouldDrawWithZoneColor();
 
             RenderFillType fillType = dp.view.IsDisplayFlagOn((uint)View.DISPLAY_FLAGS.DISP_FLG_WIREFRAME) || viewMode == SelectiveViewMode.OUTLINE
-                ? RenderFillType.NO_FILL : RenderFillType.SINGLE_COLOR;
+                ? RenderFillType.RFT_NONE : RenderFillType.SINGLE_COLOR;
 
             {
                 // Floor

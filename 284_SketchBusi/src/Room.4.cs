@@ -5,7 +5,6 @@ using Sketch.Utils;
 using Sketch.Sys;
 using Sketch.CoreEnumerations;
 using Newtonsoft.Json;
-using LibTessDotNet;
 
 namespace Sketch.Busi {
 //------------------------------------------------------ Room --
@@ -13,14 +12,14 @@ public partial class Room :Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpab
 //
 //----------------------------------------------------- Room::Write --
 //
-[SktSketchSchemaElement(ClassName="Sketch.Busi.PeakedCeiling", IsContainedChoice=true, Recurrance=SktRecurrance.Repeatable)]
-[SktSketchSchemaElement(ClassName="Sketch.Busi.AtticCeiling", IsContainedChoice=true, Recurrance=SktRecurrance.Repeatable)]
-[SktSketchSchemaElement(ClassName="Sketch.Busi.SlopedCeiling", IsContainedChoice=true, Recurrance=SktRecurrance.Repeatable)]
-[SktSketchSchemaElement(ClassName="Sketch.Busi.RefPoint", IsContainedChoice=true, Recurrance=SktRecurrance.Repeatable)]
-[SktSketchSchemaElement(ClassName="Sketch.Busi.Item", IsContainedChoice=true, Recurrance=SktRecurrance.Repeatable)]
-[SktSketchSchemaSimpleType(TAG="ATTR_SKT_FN_CEILING_TYPE", TypeOfData = SktTypeOfData.sktTypeOfData_Enum, FullEnumName="Sketch.Sys.CeilingTypeID")]
-[SktSketchSchemaSimpleType(TAG="ATTR_SKT_FN_FLOOR_CONSTRUCTION", TypeOfData = SktTypeOfData.sktTypeOfData_Enum, FullEnumName="Sketch.Interface.FloorConstructionID")]
-[SktSketchSchemaSimpleType(TAG="ATTR_SKT_FN_FFRM_CENTERS", TypeOfData = SktTypeOfData.sktTypeOfData_Enum,  FullEnumName="Sketch.Interface.FramingCenterID")]
+[SktSketchSchemaElement(ClassName="Sketch.Busi.PeakedCeiling", IsContainedChoice=true, Recurrance=SktRecurrance.ZeroToMany)]
+[SktSketchSchemaElement(ClassName="Sketch.Busi.AtticCeiling", IsContainedChoice=true, Recurrance=SktRecurrance.ZeroToMany)]
+[SktSketchSchemaElement(ClassName="Sketch.Busi.SlopedCeiling", IsContainedChoice=true, Recurrance=SktRecurrance.ZeroToMany)]
+[SktSketchSchemaElement(ClassName="Sketch.Busi.RefPoint", IsContainedChoice=true, Recurrance=SktRecurrance.ZeroToMany)]
+[SktSketchSchemaElement(ClassName="Sketch.Busi.Item", IsContainedChoice=true, Recurrance=SktRecurrance.ZeroToMany)]
+[SktSketchSchemaSimpleType(TAG="ATTR_SKT_FN_CEILING_TYPE", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName="Sketch.Sys.CeilingTypeID")]
+[SktSketchSchemaSimpleType(TAG="ATTR_SKT_FN_FLOOR_CONSTRUCTION", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName="Sketch.Interface.FloorConstructionID")]
+[SktSketchSchemaSimpleType(TAG="ATTR_SKT_FN_FFRM_CENTERS", TypeOfData = SktTypeOfData.type_enumeration,  FullEnumName="Sketch.Interface.FramingCenterID")]
 public override void Write(OutStream stream) {
    // The base group fields go first so the room's own tags follow them in the stream; a reader
    // that expects this order needs the base call to stay at the top.

@@ -2,8 +2,6 @@ using Newtonsoft.Json;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using Sketch.Utils.Collections;
-using Sketch.Utils.Extensions.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -274,7 +272,7 @@ namespace Sketch.Busi
 			*************************************************************************/
 			case PropID.WallConstruction:
 				prop.Value = GetWallConstruction();
-				prop.AddOption(WallConstructionID.Construction_None, RC.GetStr(WallConstructionID.Construction_None.GetSketchResID()));
+				prop.AddOption(WallConstructionID.WC_NONE, RC.GetStr(WallConstructionID.WC_NONE.GetSketchResID()));
 				// The set of wall constructions depends on the unit system. In metric documents,
 				// some entries take labels from fixed resource keys rather than from the ID's own
 				// resource.
@@ -285,11 +283,11 @@ namespace Sketch.Busi
 					// Light gauge is offered only when the host has the WALL_Concrete feature.
 					if (Host.HasFeature(ClientFeature.WALL_Concrete))
 						prop.AddOption(WallConstructionID.Construction_LightGauge, RC.GetStr(WallConstructionID.Construction_LightGauge.GetSketchResID()));
-					prop.AddOption(WallConstructionID.Construction_Concrete, RC.GetStr(WallConstructionID.Construction_Concrete.GetSketchResID()));
+					prop.AddOption(WallConstructionID.WC_CONCRETE, RC.GetStr(WallConstructionID.WC_CONCRETE.GetSketchResID()));
 				}
 				else {
 					prop.AddOption(WallConstructionID.Construction_WoodFrame, RC.GetStr(WallConstructionID.Construction_WoodFrame.GetSketchResID()));
-					prop.AddOption(WallConstructionID.Construction_Concrete, RC.GetStr(WallConstructionID.Construction_Concrete.GetSketchResID()));
+					prop.AddOption(WallConstructionID.WC_CONCRETE, RC.GetStr(WallConstructionID.WC_CONCRETE.GetSketchResID()));
 					prop.AddOption(WallConstructionID.Construction_PolyMasonry, RC.GetStr(WallConstructionID.Construction_PolyMasonry.GetSketchResID()));
 				}
 				// Construction_Unknown means the walls disagree, so it is shown as a mixed value.
@@ -299,7 +297,7 @@ namespace Sketch.Busi
 			case PropID.FootingConstruction:
 				prop.Value = GetFootingConstruction();
 				prop.AddOption(FootingConstructionID.Construction_Block, RC.GetStr(FootingConstructionID.Construction_Block.GetSketchResID()));
-				prop.AddOption(FootingConstructionID.Construction_Concrete, RC.GetStr(FootingConstructionID.Construction_Concrete.GetSketchResID()));
+				prop.AddOption(FootingConstructionID.FC_CONCRETE, RC.GetStr(FootingConstructionID.FC_CONCRETE.GetSketchResID()));
 				if (GetFootingConstruction() == FootingConstructionID.Construction_Unknown)
 					prop.IsMultipleValue = true;
 				break;
@@ -360,7 +358,7 @@ namespace Sketch.Busi
 			case PropID.ConcreteWallRebarSize:
 			case PropID.ConcreteWallRebarVert:
 			case PropID.ConcreteWallRebarHorz:
-				GetWallConstructionPropertyValue(prop, WallConstructionID.Construction_Concrete);
+				GetWallConstructionPropertyValue(prop, WallConstructionID.WC_CONCRETE);
 				break;
 
 			case PropID.WallFramingCenters:
@@ -390,7 +388,7 @@ namespace Sketch.Busi
 			case PropID.RebarNumber:
 			case PropID.JBarType:
 			case PropID.Spacing:
-				GetFootingConstructionPropertyValue(prop, FootingConstructionID.Construction_Concrete);
+				GetFootingConstructionPropertyValue(prop, FootingConstructionID.FC_CONCRETE);
 				break;
 			default:
 				return base.GetProperty(id, prop);

@@ -4,7 +4,6 @@ using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Data.Res;
 using Sketch.Interface;
-using Sketch.LibTessDotNet;
 using Sketch.Sys;
 using Sketch.Utils;
 
@@ -1039,7 +1038,7 @@ namespace Sketch.Busi
 
             // Any height conflict turns an otherwise OK base result into VBADVALUE. The
             // per-property messages set above carry the detail.
-            if (r.Code == ResultCodes.OK && !(e5 || e6 || e7 || e9))
+            if (r.Code == ResultCodes.RC_OK && !(e5 || e6 || e7 || e9))
             {
                 return r;
             }

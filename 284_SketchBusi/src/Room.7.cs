@@ -186,7 +186,7 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
                   break;
               }
               break;
-            case FloorConstructionID.None:
+            case FloorConstructionID.FLC_NONE:
               valid = (PropID.FloorConstruction == prop.ID);
               break;
           }

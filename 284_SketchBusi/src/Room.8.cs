@@ -6,7 +6,6 @@ using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
-using Sketch.Res;
 using Sketch.Sys;
 using Sketch.Utils;
 

@@ -181,11 +181,11 @@ namespace Sketch.Busi
             _useFlooringRollFromHere = false;
             _useGroupLayDirection = false;
             _useFloorScrap = true;
-            _waterMitigationZoneId = SktID.NONE;
+            _waterMitigationZoneId = SktID.None;
             _interiorPoly = new Polygon();
             _interiorPolyPath = new PathInfo(true);
             _vertIDMap = new List<SktID>();
-            _attachedRoof = SktID.NONE;
+            _attachedRoof = SktID.None;
             _numHiddenVars = 1;
 
             // Metric rooms take their cast-beam material defaults from the price list for the
@@ -243,7 +243,7 @@ namespace Sketch.Busi
             else
             {
                 StandardSetDrawProps(dp, DrawingProps.ROOM_CEILING, out renderFillType);
-                dp.engine.Polygon(_interiorPoly, RenderFillType.OUTLINE);
+                dp.engine.Polygon(_interiorPoly, RenderFillType.RFT_OUTLINE);
             }
         }
 
@@ -754,7 +754,7 @@ namespace Sketch.Busi
             // whole wall thickness. The strip starts at the wall centre minus half the thickness
             // and spans the full thickness. When a different room is opposite, this room only
             // covers half the thickness, measured from the centre.
-            if (oppRoomID == SktID.NONE || ID == oppRoomID)
+            if (oppRoomID == SktID.None || ID == oppRoomID)
             {
                 translationVec = wallNormal * wall.Thickness;
                 onWallOffset = translationVec * (-0.50);

@@ -829,7 +829,7 @@ namespace Sketch.Busi
             switch (name)
             {
                 case KEYWORD_QT_DROPDOWN:
-                    type = ScripterQuestionType.DropDown;
+                    type = ScripterQuestionType.Dropdown;
                     break;
                 case KEYWORD_QT_NUMERIC:
                     type = ScripterQuestionType.Number;
@@ -1295,8 +1295,8 @@ namespace Sketch.Busi
             if (parent is ScripterCompilerQuestion curQuestion)
             {
                 if (curQuestion.Type == ScripterQuestionType.Unknown)
-                    curQuestion.Type = ScripterQuestionType.DropDown;
-                else if (curQuestion.Type != ScripterQuestionType.DropDown)
+                    curQuestion.Type = ScripterQuestionType.Dropdown;
+                else if (curQuestion.Type != ScripterQuestionType.Dropdown)
                     return new ScripterError(ScripterErrorType.QuestionTypeNotDropDown, _currentLocation);
             }
             ScripterCompilerChoice curChoice = new ScripterCompilerChoice();
@@ -1347,8 +1347,8 @@ namespace Sketch.Busi
             if (!(parent is ScripterCompilerQuestion curQuestion))
                 return new ScripterError(ScripterErrorType.InternalError, _currentLocation);
             if (curQuestion.Type == ScripterQuestionType.Unknown)
-                curQuestion.Type = ScripterQuestionType.DropDown;
-            else if (curQuestion.Type != ScripterQuestionType.DropDown)
+                curQuestion.Type = ScripterQuestionType.Dropdown;
+            else if (curQuestion.Type != ScripterQuestionType.Dropdown)
                 return new ScripterError(ScripterErrorType.QuestionTypeNotDropDown, _currentLocation);
             ScripterCompilerChoices curChoices = new ScripterCompilerChoices(restOfLine);
             var curParent = _objStack.Peek();
@@ -1374,7 +1374,7 @@ namespace Sketch.Busi
             {
                 if (parent is ScripterCompilerQuestion q)
                 {
-                    if (q.Type != ScripterQuestionType.DropDown)
+                    if (q.Type != ScripterQuestionType.Dropdown)
                         return new ScripterError(ScripterErrorType.QuestionTypeNotDropDown, _currentLocation);
                     break;
                 }

@@ -2,20 +2,11 @@ using System;
 using System.Collections.Generic;
 using Sketch.Sys;
 
-using Sketch.Busi.Element;
-using Sketch.Busi.Inspection;
-using Sketch.Busi.Inspection.ThresholdCalculations;
-using Sketch.Busi.PostProcessing;
-using Sketch.Busi.Render;
-using Sketch.Busi.Render.Inspection;
-using Sketch.Busi.Render.ShadowVolumes;
 
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
-using Sketch.Interface.Property;
-using Sketch.Utils.Geometry;
 
 namespace Sketch.Busi {
   public partial class Sector : Room, ICanMarkReplace {

@@ -71,7 +71,7 @@ namespace Sketch.Busi
                         // Reference objects cannot become holes; this returns before any state or
                         // update flag changes.
                         if (IsRefObject) // not allowed for Reference Objects!
-                            return new Result(ResultCodes.SKT_RESULT_BAD_PARAM);
+                            return new Result(ResultCodes.RC_BAD_ARGUMENT);
                         {
                             bool bVal = (bool)prop.Value;
                             SetHole(bVal);
@@ -152,7 +152,7 @@ namespace Sketch.Busi
 
                     case PropID.AutoStretch:
                         if (IsRefObject) // not allowed for Reference Objects!
-                            return new Result(ResultCodes.SKT_RESULT_BAD_PARAM);
+                            return new Result(ResultCodes.RC_BAD_ARGUMENT);
 
                         AutoStretch = (bool)prop.Value;
                         // Attached flags depend on AutoStretch and are refreshed right after it
@@ -165,11 +165,11 @@ namespace Sketch.Busi
                         // Base height and height apply only to reference objects; any other sector
                         // gets BAD_PARAM.
                         if (!IsRefObject)
-                            return new Result(ResultCodes.SKT_RESULT_BAD_PARAM);
+                            return new Result(ResultCodes.RC_BAD_ARGUMENT);
                         // Negative base heights are rejected, as are heights above
                         // DimDefs.MaxRefObjBase.
                         if (baseHeight < 0 || (baseHeight > DimDefs.MaxRefObjBase && IsRefObject))
-                            return new Result(ResultCodes.SKT_RESULT_BAD_PARAM, RC.GetStr("SKT_RESULT_SECTOR_BAD_DIST_FLOOR"));
+                            return new Result(ResultCodes.RC_BAD_ARGUMENT, RC.GetStr("SKT_RESULT_SECTOR_BAD_DIST_FLOOR"));
                         BaseHeight = baseHeight;
                         bUpdateArea = bUpdateLF = bUpdateAW = true;
                         break;
@@ -190,11 +190,11 @@ namespace Sketch.Busi
                     case PropID.Height:
                         double height = (double)prop.Value;
                         if (!IsRefObject)
-                            return new Result(ResultCodes.SKT_RESULT_BAD_PARAM);
+                            return new Result(ResultCodes.RC_BAD_ARGUMENT);
                         // Height must stay within DimDefs.MinRefObjHeight and
                         // DimDefs.MaxRefObjHeight, both limits inclusive.
                         if (height < DimDefs.MinRefObjHeight || height > DimDefs.MaxRefObjHeight)
-                            return new Result(ResultCodes.SKT_RESULT_BAD_PARAM, RC.GetStr("SKT_RESULT_BAD_OBJECT_HEIGHT"));
+                            return new Result(ResultCodes.RC_BAD_ARGUMENT, RC.GetStr("SKT_RESULT_BAD_OBJECT_HEIGHT"));
                         Height = height;
                         bUpdateArea = bUpdateLF = bUpdateAW = true;
                         break;

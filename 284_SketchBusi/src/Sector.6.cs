@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
 using Sketch.Geometry;
-using Sketch.Shape;
 using Sketch.Utils;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
-using Sketch.Shape.Dimensions;
 using Sketch.Data;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using static Sketch.Data.Res.RS;
-using Sketch.Data.Serialize;
 
 namespace Sketch.Busi
 {

@@ -4,10 +4,7 @@ using System;
 using Sketch;
 using Sketch.Sys;
 using Sketch.CoreEnumerations;
-using Utils;
 
-using Utils.Viewer;
-using Utils.Viewer.WIN3D;
 
 using Res = Sketch.Data.Res;
 

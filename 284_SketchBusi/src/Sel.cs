@@ -888,7 +888,7 @@ namespace Sketch.Busi
                         ShowToolTip(RC.GetStr("ROOF_DIM_CANNOT_BE_MODIFIED"), 5000);
                         return false;
                     }
-                    if (result.Code == Sketch.Sys.ResultCodes.RC_SKET_OK || result.Code == Sketch.Sys.ResultCodes.RC_SKET_EDIT_NO_NEED_TO_CHANGE)
+                    if (result.Code == Sketch.Sys.ResultCodes.RC_OK || result.Code == Sketch.Sys.ResultCodes.RC_SKET_EDIT_NO_NEED_TO_CHANGE)
                     {
                         UIExchangeFromSketch();
                         return true;

@@ -1,9 +1,7 @@
-using Sketch.Busi.Extras;
 using Sketch.Data.Res;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using Sketch.XmlSchema81;
 using Sketch.CoreEnumerations;
 using System;
 using System.Collections.Generic;
@@ -132,7 +130,7 @@ namespace Sketch.Busi
 				}
 				if (changed)
 					GetLevel().UpdateFlooring();
-				UpdateFlag |= UpdateType.Shape | UpdateType.Object | UpdateType.Flooring;
+				UpdateFlag |= UpdateType.Shape | UpdateType.Object | UpdateType.FLOORING;
 			}
 		}
 		public bool FlooringHole
@@ -560,7 +558,7 @@ namespace Sketch.Busi
 		/// The label's move handle must exist, or no handle is reported. For edges, ehID is the
 		/// side index, and the handle sits at that side's midpoint.
 		/// </summary>
-		public override bool GetEditHandlePt(DisplayParams dp, Sketch.Sys.SKT_EH_TYPE_ID ehType, int ehID, out Sketch.Sys.PointD pt)
+		public override bool GetEditHandlePt(DisplayParams dp, SKT_EH_TYPE_ID ehType, int ehID, out Sketch.Sys.PointD pt)
 		{
 		if (!GetLabel().GetEditHandlePt(dp, Sketch.Sys.SKT_EH_TYPE_ID.SKT_EHT_MOVE, 0, out pt)) 
 				return false;
@@ -993,9 +991,9 @@ namespace Sketch.Busi
 				if (callShapeChanged)
 					updateFlags |= UpdateType.Shape;
 				if (callLevelChanged)
-					updateFlags |= UpdateType.Flooring;
+					updateFlags |= UpdateType.FLOORING;
 				if (callSurfChanged)
-					updateFlags |= UpdateType.Measurements;
+					updateFlags |= UpdateType.MEASUREMENTS;
 			}
 			return result;
 		}
@@ -1548,7 +1546,7 @@ namespace Sketch.Busi
 			var rotShapeM		= rotM * invM;
 			thisPoly.Transform(rotShapeM);
 			var tR				= new Transform();
-			tR.Set(rotShapeM, Sketch.Sys.Transform.TransformFlags.Rotate);
+			tR.Set(rotShapeM, Sketch.Sys.Transform.TransformFlags.ROTATE);
 			mmts?.Transform(tR);
 			origMmts?.Transform(tR);
 			// Only the first vertex is projected onto the container plane, and the whole polygon

@@ -183,7 +183,7 @@ namespace Sketch.Busi
 			return true;
 		}
 
-		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_BEAM_POS", TypeOfData = SktTypeOfData.ENUM, FullEnumName = "Sketch.Interface.RailFramingConstructionType")]
+		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_BEAM_POS", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Interface.RailFramingConstructionType")]
 		public override void Write(OutStream stream)
 		{
 			base.Write(stream);

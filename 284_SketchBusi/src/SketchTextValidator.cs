@@ -69,30 +69,30 @@ namespace Sketch.Busi
             switch (vrc)
             {
                 case ValidatorResultCode.Empty:
-                    result.Set(ResultCodes.USER_TEXT_EMPTY, RC.GetStr("IDS_TEXT_CANT_BE_EMPTY"));
+                    result.Set(ResultCodes.RC_NAME_EMPTY, RC.GetStr("IDS_TEXT_CANT_BE_EMPTY"));
                     break;
 
                 case ValidatorResultCode.TooShort:
-                    result.Set(ResultCodes.USER_TEXT_TOO_SHORT, RC.GetStr("IDS_TEXT_TOO_SHORT"));
+                    result.Set(ResultCodes.RC_NAME_TOO_SHORT, RC.GetStr("IDS_TEXT_TOO_SHORT"));
                     // Only the length cases fill temp, so only those messages get the "%2"
                     // placeholder replaced, e.g. MaxLength 20 gives "...20...".
                     temp += MinLength.ToString();
                     break;
 
                 case ValidatorResultCode.TooLong:
-                    result.Set(ResultCodes.USER_TEXT_TOO_LONG, RC.GetStr("IDS_TEXT_TOO_LONG"));
+                    result.Set(ResultCodes.RC_NAME_TOO_LONG, RC.GetStr("IDS_TEXT_TOO_LONG"));
                     temp += MaxLength.ToString();
                     break;
 
                 case ValidatorResultCode.InvalidChars:
-                    result.Set(ResultCodes.USER_TEXT_INVALID_CHARS, RC.GetStr("IDS_TEXT_INVALID_CHARS"));
+                    result.Set(ResultCodes.RC_NAME_INVALID_CHARS, RC.GetStr("IDS_TEXT_INVALID_CHARS"));
                     break;
 
                 case ValidatorResultCode.OK:
                     break;
 
                 default:
-                    result.Set(ResultCodes.INVALID_ARGUMENT);
+                    result.Set(ResultCodes.RC_BAD_ARGUMENT);
                     break;
             }
 

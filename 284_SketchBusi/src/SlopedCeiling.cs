@@ -160,7 +160,7 @@ namespace Sketch.Busi
 
             if (mode == SelectiveViewMode.OUTLINE)
             {
-                fillType = RenderFillType.OUTLINE;
+                fillType = RenderFillType.RFT_OUTLINE;
             }
 
             // Draw the arrow

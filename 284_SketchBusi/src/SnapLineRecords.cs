@@ -73,10 +73,10 @@ namespace Sketch.Busi
             for( int i = this.Count, ci = 0; ci < i; ci++ ) {
                 SnapLineRecord r = this[ci];
                 LineSeg line = r.Edge;
-                double tp1 = line.SnapT( ref p1 );
+                double tp1 = line.SnapT( p1 );
                 PointD px = default( PointD );
                 line.GetPointByT( tp1, ref px );
-                double tp2 = line.SnapT( ref p2 );
+                double tp2 = line.SnapT( p2 );
                 PointD py = default( PointD );
                 line.GetPointByT( tp2, ref py );
 
@@ -384,7 +384,7 @@ namespace Sketch.Busi
 
             for( int i = 0; i < count; i++ ) {
                 SnapLineRecord record = new SnapLineRecord();
-                record.Edge = new LineSeg( ref points[lastI], ref points[i] );
+                record.Edge = new LineSeg( points[lastI], points[i] );
                 record.ObjPtr = surface;
                 // SideID here counts from 1, unlike the zero-based indices used by the other
                 // adders.
@@ -532,10 +532,10 @@ namespace Sketch.Busi
             PointD t1nd = PointD.AddZ( t2, depth );
             PointD t2nd = PointD.AddZ( t1, depth );
 
-            LineSeg l1 = new LineSeg( ref t1n, ref t2n );
-            LineSeg l2 = new LineSeg( ref t2n, ref t1nd );
-            LineSeg l3 = new LineSeg( ref t1nd, ref t2nd );
-            LineSeg l4 = new LineSeg( ref t2nd, ref t1n );
+            LineSeg l1 = new LineSeg( t1n, t2n );
+            LineSeg l2 = new LineSeg( t2n, t1nd );
+            LineSeg l3 = new LineSeg( t1nd, t2nd );
+            LineSeg l4 = new LineSeg( t2nd, t1n );
 
             SnapLineRecord r;
 
@@ -599,7 +599,7 @@ namespace Sketch.Busi
 
             for( int ci = 0; ci < i; ci++ ) {
                 LineSeg test = this[ci].Edge;
-                double dist = test.PerpendicularDistanceSquared( ref p );
+                double dist = test.PerpendicularDistanceSquared( p );
 
                 if( SysMathExt.LE( dist, espl3D ) ) {
                     ret.Add( this[ci] );
@@ -733,7 +733,7 @@ namespace Sketch.Busi
                 p2 = PointD.SetZ( p2, height );
 
                 SnapLineRecord r = new SnapLineRecord();
-                r.Edge = new LineSeg( ref p1, ref p2 );
+                r.Edge = new LineSeg( p1, p2 );
                 r.ObjPtr = rec.ObjPtr;
                 r.SideID = rec.SideID;
 

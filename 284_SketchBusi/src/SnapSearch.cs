@@ -92,8 +92,8 @@ namespace Sketch.Busi
                        PointD ptA0 = edgeA.GetPoint(0);
                        PointD ptA1 = edgeA.GetPoint(1);
 
-                       double aOnB0 = edgeB.SnapTXY(ref ptA0);
-                       double aOnB1 = edgeB.SnapTXY(ref ptA1);
+                       double aOnB0 = edgeB.SnapTXY(ptA0);
+                       double aOnB1 = edgeB.SnapTXY(ptA1);
 
                        // A0_In and A1_In are true when that endpoint of A projects inside B's
                        // first edge, with t in the range 0 to 1.
@@ -147,7 +147,7 @@ namespace Sketch.Busi
                           continue;
                        PointD startPt = edge.GetPoint(0);
                        PointD endPt = edge.GetPoint(1);
-                       double t = edge.SnapT(ref pointToMatch);
+                       double t = edge.SnapT(pointToMatch);
                        if (mustBeOnLine)
                           {
                           double lenSq = edge.GetLengthSquared();
@@ -244,7 +244,7 @@ namespace Sketch.Busi
                           continue;
 
 
-                       double t = edge.SnapT(ref isectSpot);
+                       double t = edge.SnapT(isectSpot);
                        double len = edge.GetLengthSquared();
 
 
@@ -257,7 +257,7 @@ namespace Sketch.Busi
                
                        // The intersection is projected onto both lines. distSq is the gap between
                        // those two projections, not the distance from a drawn endpoint.
-                       double t2 = lineToMatch.SnapT(ref isectSpot);
+                       double t2 = lineToMatch.SnapT(isectSpot);
                        PointD closestMatchSpot;
                        lineToMatch.GetPointByT(t2, out closestMatchSpot);
 
@@ -322,7 +322,7 @@ namespace Sketch.Busi
                        if (!lineToMatch.Intersects(edge, out isectSpot))
                           continue;
 
-                       double t = edge.SnapT(ref isectSpot);
+                       double t = edge.SnapT(isectSpot);
                        // The intersection must lie on the edge itself, with no slack, unlike the
                        // mustBeOnLine test in Find.
                        if (t.GT(1) || t.LT(0))
@@ -424,8 +424,8 @@ namespace Sketch.Busi
 
                        // Both ends of lineSeg are projected onto each parallel edge.
                        // LineSeg.Overlap decides from the two t values whether the spans overlap.
-                       double  aOnBStart = edgeB.SnapT(ref startPt);
-                       double  aOnBEnd = edgeB.SnapT(ref endPt);
+                       double  aOnBStart = edgeB.SnapT(startPt);
+                       double  aOnBEnd = edgeB.SnapT(endPt);
                        bool    overlaps = LineSeg.Overlap(aOnBStart, aOnBEnd);
                        if (overlaps)
                           {

@@ -4080,7 +4080,7 @@ namespace Sketch.Busi
             {
                 if (!HasSnapped)
                     return;
-                dp.engine.SetLineStyle(RenderLineStyle.Solid);
+                dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
                 RenderFillType renderType;
                 if (dp.view.Type == View.ViewType.Camera)
                 {
@@ -4090,7 +4090,7 @@ namespace Sketch.Busi
                 else
                 {
                     dp.engine.SetPenColor(SysCore.STDCOLOR_GREEN);
-                    renderType = RenderFillType.Fill;
+                    renderType = RenderFillType.RFT_FILL;
                 }
                 PointD normal = new PointD(0, 0, 1);
                 dp.engine.Polygon(RenderShape, normal, renderType);

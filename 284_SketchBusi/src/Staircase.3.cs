@@ -6,7 +6,6 @@ using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
-using Sketch.Busi.Definitions;
 using Sketch.Data.Res;
 
 namespace Sketch.Busi

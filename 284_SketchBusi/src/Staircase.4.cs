@@ -8,10 +8,7 @@ using Sketch.CoreInterface;
 using Sketch.Sys;
 using Sketch.Sys.Extras;
 using Sketch.CoreEnumerations;
-using Sketch.Interface.Misc;
-using SketchInterfaces;
 using Action = System.Action;
-using Sketch3D.Utils;
 
 namespace Sketch.Busi
 {
@@ -65,14 +62,14 @@ namespace Sketch.Busi
                if (!_angledTreads && !ValidateWidth(this))
                {
                   RiserCount = oldValue;
-                  return new Result(ResultCodes.SKT_RESULT_INVALID_VALUE, Data.Res.RC.GetStr("SKT_RESULT_INVALID_RISER_COUNT"));
+                  return new Result(ResultCodes.SKT_RESULT_INVALID_VALUE, Sketch.Data.Res.RC.GetStr("SKT_RESULT_INVALID_RISER_COUNT"));
                }
 
                // A staircase with no risers has nothing to frame, so the framing construction is
                // forced to NONE.
                if (RiserCount == 0)
                {
-                  _staircaseConstruction = StaircaseFramingConstructionType.NONE;
+                  _staircaseConstruction = StaircaseFramingConstructionType.None;
                }
 
                updateFlags |= UpdateType.Update3D;
@@ -138,7 +135,7 @@ namespace Sketch.Busi
                DoAngledTreadAdjustments();
                if (_riserCount == 0)
                {
-                  _staircaseConstruction = StaircaseFramingConstructionType.NONE;
+                  _staircaseConstruction = StaircaseFramingConstructionType.None;
                }
 
                // Turning angled treads on also turns off continuous flooring cuts. The header and
@@ -208,7 +205,7 @@ namespace Sketch.Busi
                {
                   if (value < DimDefs.MinCeilingHeight)
                   {
-                     return new Result(ResultCodes.SKT_RESULT_INVALID_VALUE, Data.Res.RC.GetStr("SKT_RESULT_HEIGHT_TOP"));
+                     return new Result(ResultCodes.SKT_RESULT_INVALID_VALUE, Sketch.Data.Res.RC.GetStr("SKT_RESULT_HEIGHT_TOP"));
                   }
                   TopCeilingHeight = value;
                   CeilingHeight = value + TotalRise;
@@ -234,7 +231,7 @@ namespace Sketch.Busi
                   // failed edit leaves both heights as they were.
                   if (value - TotalRise < DimDefs.MinCeilingHeight)
                   {
-                     return new Result(ResultCodes.SKT_RESULT_INVALID_VALUE, Data.Res.RC.GetStr("SKT_RESULT_HEIGHT_BASE"));
+                     return new Result(ResultCodes.SKT_RESULT_INVALID_VALUE, Sketch.Data.Res.RC.GetStr("SKT_RESULT_HEIGHT_BASE"));
                   }
                   CeilingHeight = value;
                   TopCeilingHeight = value - TotalRise;
@@ -275,7 +272,7 @@ namespace Sketch.Busi
                // and a minimum of 84, the smallest accepted level is 180.
                if (value < floorLevelOffset + TreadBaseHeight + TotalRise + DimDefs.MinCeilingHeight) //you can go below floor level on stepdown staircase
                {
-                  return new Result(ResultCodes.SKT_RESULT_INVALID_VALUE, Data.Res.RC.GetStr("SKT_RESULT_BAD_CEILING_HEIGHT"));
+                  return new Result(ResultCodes.SKT_RESULT_INVALID_VALUE, Sketch.Data.Res.RC.GetStr("SKT_RESULT_BAD_CEILING_HEIGHT"));
                }
                else
                {

@@ -397,10 +397,10 @@ namespace Sketch.Busi
 					string result = "";
 					Tokenizer tokenizer = new Tokenizer(calc);
 					Tokenizer.TOKEN token = tokenizer.GetNext();
-					while(token != Tokenizer.TOKEN.TOKEN_END)
+					while(token != Tokenizer.TOKEN.TK_END)
 					{
 						string tokenStr = tokenizer.TokenAsStr;
-						if(token == Tokenizer.TOKEN.Identifier)
+						if(token == Tokenizer.TOKEN.TK_IDENTIFIER)
 						{
 							//If we hit a period translate variable
 							int pos = tokenStr.IndexOf('.');

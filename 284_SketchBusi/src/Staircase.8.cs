@@ -1,9 +1,7 @@
 namespace Sketch.Busi
 {
-    using Sketch.Busi.Extras;
     using Sketch.CoreEnumerations;
     using Sketch.CoreInterface;
-    using Sketch.Data.Extras;
     using Sketch.Data.Res;
     using Sketch.Interface.Extras;
     using Sketch.Sys;
@@ -122,7 +120,7 @@ namespace Sketch.Busi
                     sekAngle2 += 360;
                 }
 
-                dp.engine.Arc(center, center.Distance2D(pt), RenderFillType.NONE, sekAngle1, sekAngle2);
+                dp.engine.Arc(center, center.Distance2D(pt), RenderFillType.RFT_NONE, sekAngle1, sekAngle2);
                 #endregion
 
                 end = test.P1;
@@ -173,7 +171,7 @@ namespace Sketch.Busi
 
             Double actualWidth;
             Double actualHeight;
-            dp.engine.Text(text, textPoint, out actualWidth, out actualHeight);
+            dp.engine.Text(text, textPoint, actualWidth, actualHeight);
             #endregion
         }
 

@@ -350,13 +350,13 @@ namespace Sketch.Busi
             GeomD pts = new GeomD();
             // The line and each tread side are extended well past their ends, so they intersect as
             // near-infinite lines even when the segments themselves don't overlap.
-            ls = ls.Extend(15240d, LineSeg.ExtendDirection.BOTH);
+            ls = ls.Extend(15240d, LineSeg.ExtendDirection.Both);
             for(int i = 0; i < s.Tread.Count; i++)
             {
                 uint lines;
                 bool isColl;
                 PointD interceptPt;
-                var t = s.Tread.GetSide(i).Extend(1524d, LineSeg.ExtendDirection.BOTH);
+                var t = s.Tread.GetSide(i).Extend(1524d, LineSeg.ExtendDirection.Both);
                 if(t.IntersectsXY(ls, out lines, out isColl, out interceptPt))
                 {
                     pts.AddPoint(interceptPt);

@@ -471,7 +471,7 @@ namespace Sketch.Busi {
       dp.engine.BeginImmediateModeCapture();
       var oldColor = dp.engine.GetPenColor();
       dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
-      dp.engine.SetLineStyle(RenderLineStyle.Solid);
+      dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
       dp.engine.SetLineWidth(1);
 
       var levelElev = GetLevel().FloorElev;

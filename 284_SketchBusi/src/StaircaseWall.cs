@@ -6,11 +6,9 @@ using Sketch.Data;
 using Sketch.Busi;
 using Sketch.CoreEnumerations;
 using Sketch.Interface;
-using Sketch.Interface.Measure;
 using Sketch.Interface.Extras;
 using Sketch.CoreInterface;
 using Sketch.Data.Res;
-using Host = Sketch.CoreInterface.IPlatformInterface;
 
 namespace Sketch.Busi
 {
@@ -514,7 +512,7 @@ namespace Sketch.Busi
 												return true;
 								}
 
-								[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_STAIRCASE_WALL_TYPE", TypeOfData = SktTypeOfData.SKT_LONG, FullEnumName = "Sketch.Busi.StaircaseWallType")]
+								[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_STAIRCASE_WALL_TYPE", TypeOfData = SktTypeOfData.type_long, FullEnumName = "Sketch.Busi.StaircaseWallType")]
 								public override void Write(OutStream stream)
 								{
 												base.Write(stream);

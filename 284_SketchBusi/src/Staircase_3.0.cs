@@ -8,7 +8,6 @@ namespace Sketch.Busi {
     using Interface;
     using Interface.Extras;
     using static Sketch.Sys.SketchTag;
-    using static Sketch.Utils.SktUtil;
     using SMath = Interface.Extras.SktMath;
     using SMathExt = Interface.Extras.SktMathExt;
 
@@ -660,10 +659,10 @@ namespace Sketch.Busi {
             stream.ReadBool(ATTR_SKT_FN_STAIRCASE_CONTINUOUS_CUTS_ENABLED, ref _continuousCutsEnabled);
 
             // Loaded rooms are always regrouped as staircases, whatever the base read set.
-            GroupType = SktGroupingType.STAIRCASE;
+            GroupType = SktGroupingType.Staircase;
             return true;
         }
-        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_STAIRCASE_CONSTRUCTION", TypeOfData = SktTypeOfData.TypeEnum, FullEnumName = "Sketch.Interface.StaircaseFramingConstructionType")]
+        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_STAIRCASE_CONSTRUCTION", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Interface.StaircaseFramingConstructionType")]
         public override void Write(OutStream stream) {
             base.Write(stream);
             _renderMaterialRiser?.Write(stream, ATTR_SKT_RENDER_MTL_RISER);

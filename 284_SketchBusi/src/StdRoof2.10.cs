@@ -64,12 +64,12 @@ namespace Sketch.Busi {
                 if(_roofType == RoofType.Turret) {
                     // Each solver may raise caseNumber itself (to 100 to stop); the extra ++ moves
                     // on to the next case. The loop is capped at 100 cases.
-                    while (caseNumber < 100 && (result == null || result.Code != ResultCodes.OK)) {
+                    while (caseNumber < 100 && (result == null || result.Code != ResultCodes.RC_OK)) {
                         result = SaveTurret_Radius(trial, ref caseNumber, paramsStruct, out autoAdjProps);
                         ++caseNumber;
                     }
                 } else {
-                    while (caseNumber < 100 && (result == null || result.Code != ResultCodes.OK)) {
+                    while (caseNumber < 100 && (result == null || result.Code != ResultCodes.RC_OK)) {
                         // Passing true tells the span solver that the change came from the width,
                         // not from a RoofSpan edit.
                         result = SaveSingleRidge_Span(trial, ref caseNumber, paramsStruct, out autoAdjProps, true);
@@ -77,7 +77,7 @@ namespace Sketch.Busi {
                     }
                 }
 
-                if(result != null && result.Code == ResultCodes.OK) { return result; }
+                if(result != null && result.Code == ResultCodes.RC_OK) { return result; }
                 // The last failure is replaced by a general assignment error rather than returned
                 // as it is.
                 return new Result(ResultCodes.RoofAssignmentError);
@@ -99,16 +99,16 @@ namespace Sketch.Busi {
                 int caseNumber = 0;
                 Result result = null;
                 PropID[] autoAdjProps;
-                while (caseNumber < 100 && (result == null || result.Code != ResultCodes.OK)) {
+                while (caseNumber < 100 && (result == null || result.Code != ResultCodes.RC_OK)) {
                     result = SaveGambrel_Span(trial, ref caseNumber, paramsStruct, out autoAdjProps, true);
                     ++caseNumber;
                 }
 
-                if(result != null && result.Code == ResultCodes.OK) { return result; }
+                if(result != null && result.Code == ResultCodes.RC_OK) { return result; }
                 return new Result(ResultCodes.RoofAssignmentError);
             }
 
-            return new Result(ResultCodes.OK);
+            return new Result(ResultCodes.RC_OK);
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace Sketch.Busi {
 
             // Only the edited value is locked, so later conflicts are solved by changing other
             // values; trial runs must not change locks.
-            if(result.Code == ResultCodes.OK && !trial) {
+            if(result.Code == ResultCodes.RC_OK && !trial) {
                 switch(prop.ID) {
                     case PropID.EaveHeightLeft:
                     case PropID.EaveHeightRight:
@@ -314,7 +314,7 @@ namespace Sketch.Busi {
             if(result != null) {
                 // Locks are only updated for a real save that succeeded, whether or not other
                 // values were auto-adjusted.
-                if(result.Code == ResultCodes.OK || result.Code == ResultCodes.PropertyAutoAdjusted) {
+                if(result.Code == ResultCodes.RC_OK || result.Code == ResultCodes.PropertyAutoAdjusted) {
                     if(trial == false) {
                         updateFlags |= UpdateType.UpdateProperties;
                         switch(prop.ID) {
@@ -322,7 +322,7 @@ namespace Sketch.Busi {
                                 // This means we had a roof with different slopes and the user
                                 // changed the combined property to be the same, i.e., changing
                                 // from "S/S = N" to "S/S = Y" in the property table
-                                if(result.Code == ResultCodes.OK) {
+                                if(result.Code == ResultCodes.RC_OK) {
                                     // Different slopes lock both sides; the same slope locks only
                                     // the combined Slope.
                                     if(paramsStruct.sameSlopes == false) {
@@ -336,7 +336,7 @@ namespace Sketch.Busi {
                             case PropID.EaveHeightAll:
                                 // This means we have an all or nothing setting which could change
                                 // one or both eave heights, we don't know which.
-                                if(result.Code == ResultCodes.OK) {
+                                if(result.Code == ResultCodes.RC_OK) {
                                     MeasureWithOpt mo = ((MeasureWithOpt)prop.Value);
                                     // Eave locks are left alone when only the above/below option
                                     // changed, since the heights themselves were not entered.
@@ -350,7 +350,7 @@ namespace Sketch.Busi {
                                 }
                                 break;
                             case PropID.SlopeSame:
-                                if(paramsStruct.sameSlopes == true && result.Code == ResultCodes.OK) {
+                                if(paramsStruct.sameSlopes == true && result.Code == ResultCodes.RC_OK) {
                                     if(IsPropertyLocked(PropID.SlopeLeft) || IsPropertyLocked(PropID.SlopeRight)) {
                                         // lock Slope if either specific slope locked
                                         SetPropertyLocked(PropID.Slope, true);
@@ -447,7 +447,7 @@ namespace Sketch.Busi {
                     return false;  // Not a hip change, return
             }
             updateFlags |= UpdateType.UpdateProperties;
-            result = new Result(ResultCodes.OK);
+            result = new Result(ResultCodes.RC_OK);
             return true;
         }
 
@@ -519,10 +519,10 @@ namespace Sketch.Busi {
             while(del != null && caseNumber < 100) {
                 PropID[] autoAdjProps;
                 Result r = del(trial, ref caseNumber, p, out autoAdjProps);
-                if(r.Code == ResultCodes.OK) {
+                if(r.Code == ResultCodes.RC_OK) {
                     SetAutoAdjMessage(dependentProps, autoAdjProps);
                     // PropertyAutoAdjusted is reported only when a case after the first succeeded.
-                    result = new Result(adjustmentMessageDone ? ResultCodes.PropertyAutoAdjusted : ResultCodes.OK, "");
+                    result = new Result(adjustmentMessageDone ? ResultCodes.PropertyAutoAdjusted : ResultCodes.RC_OK, "");
                     break;
                 }
                 // RoofAssignmentError means no case can succeed, so the loop stops early and that
@@ -671,11 +671,11 @@ namespace Sketch.Busi {
             while(caseNumber < 100) {
                 PropID[] autoAdjProps;
                 Result r = savePropFunction(trial, ref caseNumber, p, out autoAdjProps);
-                if(r.Code == ResultCodes.OK) {
+                if(r.Code == ResultCodes.RC_OK) {
                     // Marks the auto-adjusted dependent properties only for the case that
                     // succeeded.
                     SetAutoAdjMessage(dependentProps, autoAdjProps);
-                    result = new Result(adjustmentMessageDone ? ResultCodes.PropertyAutoAdjusted : ResultCodes.OK, "");
+                    result = new Result(adjustmentMessageDone ? ResultCodes.PropertyAutoAdjusted : ResultCodes.RC_OK, "");
                     break;
                 }
                 if(r.Code == ResultCodes.RoofAssignmentError || caseNumber >= 100) {

@@ -60,7 +60,7 @@ namespace Sketch.Busi
             OffsetFPSide(0, widL - oldRidgeOffAL, oldRidgeLine);
             OffsetFPSide(2, widR - oldRidgeOffAR, oldRidgeLine);
          }
-         return new Result(ResultCodes.eSuccess);
+         return new Result(ResultCodes.RC_OK);
       }
 
       /// <summary>
@@ -121,7 +121,7 @@ namespace Sketch.Busi
             OffsetFPSide(leftChanged ? 0 : 2, widDif, oldRidgeLine);
             return SetGable_Ridge(slope, distToRidgeLeft, true, false);
          }
-         return new Result(ResultCodes.eSuccess);
+         return new Result(ResultCodes.RC_OK);
       }
 
       /// <summary>
@@ -215,7 +215,7 @@ namespace Sketch.Busi
                distToRidgeRight, afterWidthChanged, adjEaveLocked, ridgeHeight,
                adjSlope);
          }
-         return new Result(ResultCodes.eSuccess);
+         return new Result(ResultCodes.RC_OK);
       }
 
       /// <summary>
@@ -237,7 +237,7 @@ namespace Sketch.Busi
                            distToRidgeRight, afterWidthChanged, adjEaveLocked, ridgeHeight,
                            adjSlope);
          }
-         return new Result(ResultCodes.eSuccess);
+         return new Result(ResultCodes.RC_OK);
       }
 
       void SetGable_RidgeLocationAdjustSpanAndEave(bool leftChanged, double distToRidgeLeft, double distToRidgeRight, bool afterWidthChanged,
@@ -385,7 +385,7 @@ namespace Sketch.Busi
             // A value of -1 marks the cached slope as stale.
             _slope = -1; // force calc latter
          }
-         return new Result(ResultCodes.eSuccess);
+         return new Result(ResultCodes.RC_OK);
       }
 
       Result SetGable_RidgeLocationRafterLenLockedSS(double newRidgeLocation, 
@@ -543,7 +543,7 @@ namespace Sketch.Busi
             OffsetFPSide(0, newRight - oldLoc);
             OffsetFPSide(2, newLocR - oldLocR);
          }
-         return new Result(ResultCodes.eSuccess);
+         return new Result(ResultCodes.RC_OK);
       }
 
       Result SetGable_RidgeSS(double height, bool trial)
@@ -573,7 +573,7 @@ namespace Sketch.Busi
             SktMath.ClearFlag(ref _flags, 128u);
             _slope = -1; // force calc latter
          }
-         return new Result(ResultCodes.eSuccess);
+         return new Result(ResultCodes.RC_OK);
       }
 
       #region Single Ridge
@@ -605,7 +605,7 @@ namespace Sketch.Busi
                SetRidgeHeight(0, GetEaveHeight(Side.B) + newHeight);
             }
          }
-         return new Result(ResultCodes.eSuccess);
+         return new Result(ResultCodes.RC_OK);
       }
 
       Result SetSingleRidge_RafterAdjustRidgeHeightAndSlopesSS(double newRafterLen,
@@ -656,7 +656,7 @@ namespace Sketch.Busi
             _ridges[0].position = ridgePositionLeft / (ridgePositionLeft + ridgePositionRight);
             SetRidgeHeight(0, newHeight);
          }
-         return new Result(ResultCodes.eSuccess);      
+         return new Result(ResultCodes.RC_OK);      
       }
 
       Result SetSingleRidge_RafterLenAdjustRafterAndOppositeSlope(double newRafterLen,
@@ -679,7 +679,7 @@ namespace Sketch.Busi
             SetRidgePosition(0, d / width);
             SetRidgeHeight(0, height);
          }
-         return new Result(ResultCodes.eSuccess);
+         return new Result(ResultCodes.RC_OK);
       }
         
       /// <summary>
@@ -747,7 +747,7 @@ namespace Sketch.Busi
             else
                OffsetFPSide(2, distToRidgeRight - oldPositionR, oldRidgeLine);
          }
-         return new Result(ResultCodes.eSuccess);
+         return new Result(ResultCodes.RC_OK);
       }    
       #endregion Single Ridge
    }

@@ -41,7 +41,7 @@ namespace Sketch.Busi
             if ((isLeft && distToRidgeLeft >= width) ||
                 (!isLeft && distToRidgeRight >= width))
             {
-                return new Result(ResultCodes.eSpanLocked, RS.IDS_UNLOCK_ROOF_SPAN);
+                return new Result(ResultCodes.RC_INVALID_BECAUSE_SPAN_LOCKED, RS.IDS_UNLOCK_ROOF_SPAN);
             }
 
             if (rafterAdjacentLocked)
@@ -176,7 +176,7 @@ namespace Sketch.Busi
                     OffsetFPSide(2, comp - ridgedistC, lsRidge);
                 }
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         /// <summary>
@@ -200,7 +200,7 @@ namespace Sketch.Busi
             if ((isLeft && distToRidgeLeft >= width) ||
                 (!isLeft && distToRidgeRight >= width))
             {
-                return new Result(ResultCodes.eSpanLocked, RS.IDS_UNLOCK_ROOF_SPAN);
+                return new Result(ResultCodes.RC_INVALID_BECAUSE_SPAN_LOCKED, RS.IDS_UNLOCK_ROOF_SPAN);
             }
 
             if (rafterAdjUnchanged)
@@ -280,7 +280,7 @@ namespace Sketch.Busi
                 OffsetFPSide(0, distance - ridgedist, lsRidge);
                 OffsetFPSide(2, comp - ridgedistC, lsRidge);
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
         #endregion
 
@@ -341,7 +341,7 @@ namespace Sketch.Busi
                     OffsetFPSide(2, comp - ridgedistC, lsRidge);
                 }
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
         /// <summary>
         /// Fixes a new span with both rafter lengths and both eave heights locked. The ridge is the
@@ -408,7 +408,7 @@ namespace Sketch.Busi
                 }
             }
             #endregion
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
         /// <summary>
         /// Scales both rafters' runs in proportion to their lengths so the runs add to the new
@@ -475,7 +475,7 @@ namespace Sketch.Busi
                 SetRidgeHeight(0, ridgeHeight); 
                 SetRidgePosition(0, newM / newSpan);
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
         /// <summary>
         /// Keeps the ridge height and its fractional position; the runs scale with the new span.
@@ -500,7 +500,7 @@ namespace Sketch.Busi
                     OffsetFPSide(2, comp - ridgedistC, lsRidge);
                 }
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         #endregion
@@ -521,7 +521,7 @@ namespace Sketch.Busi
             // An eave above the locked ridge would need a negative slope.
             if ((tmp) > ridgeHeight)
             {
-                return new Result(ResultCodes.eEaveHeightInvalid, RS.IDS_INVALID_EAVE_HEIGHT_RIDGE_HEIGHT_LOCKED);
+                return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT, RS.IDS_INVALID_EAVE_HEIGHT_RIDGE_HEIGHT_LOCKED);
             }
             double leftHeight, rightHeight, slope;
             if (!isLeft)
@@ -539,7 +539,7 @@ namespace Sketch.Busi
             // A zero slope means the eave reaches the ridge, which a roof cannot have.
             if (slope.EQ0())
             {
-                return new Result(ResultCodes.eEaveHeightInvalid, RS.IDS_INVALID_EAVE_HEIGHT_RIDGE_HEIGHT_LOCKED);
+                return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT, RS.IDS_INVALID_EAVE_HEIGHT_RIDGE_HEIGHT_LOCKED);
             }
             if (!trial)
             {
@@ -547,7 +547,7 @@ namespace Sketch.Busi
                 SetEaveHeight(Roof2.Side.B, ridgeHeight - rightHeight);
             }
 
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
         /// <summary>
         /// Both rafter lengths locked with new eaves: the ridge height is solved so both rafters
@@ -565,7 +565,7 @@ namespace Sketch.Busi
             if ((lRafterLen > rRafterLen && lEaveHeight > rEaveHeight) ||
                 (lRafterLen < rRafterLen && lEaveHeight < rEaveHeight))
             {
-                return new Result(ResultCodes.eEaveHeightInvalid, RS.IDS_INVALID_EAVE_HEIGHT_RAFTER_LENGTHS_LOCKED);
+                return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT, RS.IDS_INVALID_EAVE_HEIGHT_RAFTER_LENGTHS_LOCKED);
             }
             // Equal rafters or equal eaves make the formula below divide by zero or leave the
             // ridge undefined.
@@ -598,7 +598,7 @@ namespace Sketch.Busi
                 OffsetFPSide(0, distance - ridgedist, lsRidge);
                 OffsetFPSide(2, comp - ridgedistC, lsRidge);
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
         /// <summary>
         /// Keeps the edited side's rafter and slope: the ridge moves with the new eave and the
@@ -617,7 +617,7 @@ namespace Sketch.Busi
                 SetEaveHeight((Roof2.Side)((isLeft) ? (int)Roof2.Side.B : 0),
                     GetEaveHeight((Roof2.Side)((isLeft) ? (int)Roof2.Side.B : (int)Roof2.Side.A)) + ht1);
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
         /// <summary>
         /// Keeps the ridge height and slope; the edited side's run grows or shrinks, changing the
@@ -638,7 +638,7 @@ namespace Sketch.Busi
             double distance = CalcSpanFromSlopeAndHeights(slope, ridgeHeight, newEaveHeight);
             if (SktMathExt.EQ0(distance))
             {
-                return new Result(ResultCodes.eEaveHeightInvalid, RS.IDS_INVALID_EAVE_HEIGHT_RIDGE_HEIGHT_LOCKED);
+                return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT, RS.IDS_INVALID_EAVE_HEIGHT_RIDGE_HEIGHT_LOCKED);
             }
             // Only the edited side's run changes; the other side keeps its old run.
             double newSpan = distance + ((isLeft) ? ridgedistC : ridgedist);
@@ -659,20 +659,20 @@ namespace Sketch.Busi
                     OffsetFPSide(2, distance - ridgedistC, lsRidge);
                 }
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         Result SetSingleRidge_EaveHeightPositionLocked(double eaveHeight, bool isLeft, bool trial)
         {
             if (eaveHeight > GetRidgeHeight(0))
             {
-                return new Result(ResultCodes.eEaveHeightInvalid, RS.IDS_INVALID_EAVE_HEIGHT_RIDGE_HEIGHT_LOCKED);
+                return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT, RS.IDS_INVALID_EAVE_HEIGHT_RIDGE_HEIGHT_LOCKED);
             }
             if (!trial)
             {
                 SetEaveHeight((Roof2.Side)(isLeft ? 0 : (int)Roof2.Side.B), eaveHeight);
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
         Result SetSingleRidge_ShiftUpAndDown(double offset, bool trial)
         {
@@ -682,7 +682,7 @@ namespace Sketch.Busi
                 SetEaveHeight(Side.B, GetEaveHeight(Side.B) + offset);
                 SetRidgeHeight(0, GetRidgeHeight(0) + offset);
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         /// <summary>
@@ -727,7 +727,7 @@ namespace Sketch.Busi
                     OffsetFPSide(0, distance - ridgedist, lsRidge);
                 }
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
         Result SetSingleRidge_AllEaveHeightsBothRidgePosLocked(double eaveHeight, bool trial)
         {
@@ -740,7 +740,7 @@ namespace Sketch.Busi
                 SetEaveHeight(Roof2.Side.A, eaveHeight);
                 SetEaveHeight(Roof2.Side.B, eaveHeight);
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
         /// <summary>
         /// With sameSlopes both runs are set to their average so the ridge centres and both pitches
@@ -782,7 +782,7 @@ namespace Sketch.Busi
                     OffsetFPSide(0, distance - ridgedist, lsRidge);
                 }
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
         /// <summary>
         /// Both slopes and the ridge height are locked, so each run follows from the rise over its
@@ -811,7 +811,7 @@ namespace Sketch.Busi
                 OffsetFPSide(2, comp - ridgedistC, lsRidge);
                 OffsetFPSide(0, distance - ridgedist, lsRidge);
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         /// <summary>
@@ -836,7 +836,7 @@ namespace Sketch.Busi
                 _ridges[0].height = height;
                 _ridgeCount = 1;
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
         Result SetSingleRidge_Slope(double lSlope, double rSlope, double leftEave, double rightEave, bool trial)
         {
@@ -863,7 +863,7 @@ namespace Sketch.Busi
                 // slope.
                 _slope = -1.0;
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         Result SetSingleRidge_SlopeRidgePosLocked(double slope, double ridgeAdj, bool isLeft, double lEaveHeight, double rEaveHeight,
@@ -874,7 +874,7 @@ namespace Sketch.Busi
             {
                 SetRidgeHeight(0, ridgeHeightAdj + (isLeft ? lEaveHeight : rEaveHeight));
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
         /// <summary>
         /// Keeps the edited rafter's length at the new slope; its run must still fit inside the
@@ -887,7 +887,7 @@ namespace Sketch.Busi
             double width = CalcWidth();
             if (adjSpan > width)
             {
-                return new Result(ResultCodes.eSpanLocked, RS.IDS_UNLOCK_ROOF_SPAN);
+                return new Result(ResultCodes.RC_INVALID_BECAUSE_SPAN_LOCKED, RS.IDS_UNLOCK_ROOF_SPAN);
             }
             if (!trial)
             {
@@ -904,7 +904,7 @@ namespace Sketch.Busi
                 SetRidgeHeight(0, ridgeHeight);
                 SetRidgePosition(0, adjSpan);
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
         /// <summary>
         /// Only the edited side's run changes so its slope is met at the existing ridge height; the
@@ -933,7 +933,7 @@ namespace Sketch.Busi
                     SetRidgePosition(0, ridgeLeft / (ridgeLeft + ridgeRight + adj));
                 }
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         /// <summary>
@@ -965,7 +965,7 @@ namespace Sketch.Busi
                 SetRidgeHeight(0, ridgeHeight);
                 _slope = -1.0;
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         /// <summary>
@@ -1001,7 +1001,7 @@ namespace Sketch.Busi
                 SetRidgeHeight(0, height);
                 _slope = lSlope;
             }
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         /// <summary>
@@ -1018,7 +1018,7 @@ namespace Sketch.Busi
             double compEave = CalcHeightFromSlope(slope, ridgedistC);
             SetEaveHeight(Roof2.Side.A, _ridges[0].height - height);
             SetEaveHeight(Roof2.Side.B, _ridges[0].height - compEave);
-            return new Result(ResultCodes.eSuccess, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
         #endregion
         #endregion

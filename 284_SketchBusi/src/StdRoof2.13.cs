@@ -65,7 +65,7 @@ namespace Sketch.Busi
                     _ridges[0].height += op;
                 }
             }
-            return new Result(ResultCodes.noErrorOccurred);
+            return new Result(ResultCodes.RC_OK);
         }
 
         // Same but shed instead (had same constant) to adjust spans and eaves
@@ -96,7 +96,7 @@ namespace Sketch.Busi
                 // never stores a negative value, so -1 cannot be mistaken for a real slope.
                 _slope = -1;
             }
-            return new Result(ResultCodes.noErrorOccurred);
+            return new Result(ResultCodes.RC_OK);
         }
 
         // Constant ridge height and eaves, adjust spans and ridge position
@@ -118,7 +118,7 @@ namespace Sketch.Busi
                 OffsetFPSide(0, (span1 - wcxf), ridge);
                 OffsetFPSide(2, (span2 - wcrm), ridge);
             }
-            return new Result(ResultCodes.noErrorOccurred);
+            return new Result(ResultCodes.RC_OK);
         }
 
         // Same except position adjusted based on dist to ridge
@@ -159,7 +159,7 @@ namespace Sketch.Busi
                 else
                     OffsetFPSide(2, span2 - xRightFinal, ridge);
             }
-            return new Result(ResultCodes.noErrorOccurred);
+            return new Result(ResultCodes.RC_OK);
         }
 
         // Same except span is adjusted keeping distance to ridge where ridge is centered
@@ -183,7 +183,7 @@ namespace Sketch.Busi
                 OffsetFPSide(0, (span1 - wcxf), ridge);
                 OffsetFPSide(2, (span2 - wcrm), ridge);
             }
-            return new Result(ResultCodes.noErrorOccurred);
+            return new Result(ResultCodes.RC_OK);
         }
 
         // Same with one rafter len locked
@@ -223,7 +223,7 @@ namespace Sketch.Busi
                 OffsetFPSide(0, span1 - xLeftFinal, ridge);
                 OffsetFPSide(2, span2 - xRightFinal, ridge);
             }
-            return new Result(ResultCodes.noErrorOccurred);
+            return new Result(ResultCodes.RC_OK);
         }
 
         /// <summary>
@@ -271,7 +271,7 @@ namespace Sketch.Busi
                 // height.
                 SetRidgeHeight(0, leftEave);
             }
-            return new Result(ResultCodes.noErrorOccurred);
+            return new Result(ResultCodes.RC_OK);
         }
 
         /// <summary>
@@ -312,7 +312,7 @@ namespace Sketch.Busi
                 OffsetFPSide(2, rSpan - wcrm, ridge);
                 _ridges[0].position = lSpan/(lSpan + rSpan);
             }
-            return new Result(ResultCodes.noErrorOccurred);
+            return new Result(ResultCodes.RC_OK);
         }
 
         // Shed = rafter length is hypoteneuse of width and height diff between eaves
@@ -345,7 +345,7 @@ namespace Sketch.Busi
                     SetEaveHeight(Side.B, lowerEaveHeight);
                 }
             }
-            return new Result(ResultCodes.noErrorOccurred);
+            return new Result(ResultCodes.RC_OK);
         }
 
         private Result SetShed_Slope(double slope, double lowerEaveHeight, double upperEaveHeight, 
@@ -356,7 +356,7 @@ namespace Sketch.Busi
             // here is never negative.
             if (slope < 0)
             {
-                retVal.Set(ResultCodes.negativeRoofSlopeNotSupported, RS.IDS_NEGATIVE_ROOF_SLOPE);
+                retVal.Set(ResultCodes.RC_NEGATIVE_SLOPE, RS.IDS_NEGATIVE_ROOF_SLOPE);
                 return retVal;
             }
             double width = CalcWidth();
@@ -379,7 +379,7 @@ namespace Sketch.Busi
                     SetEaveHeight(Side.B, lowerEaveHeight);
                 }
             }
-            return new Result(ResultCodes.noErrorOccurred);
+            return new Result(ResultCodes.RC_OK);
         }
 
         /// <summary>
@@ -549,7 +549,7 @@ namespace Sketch.Busi
                 OffsetFPSide(2, rSpan - wcrm, ridge);
                 SetRidgeHeight(0, newRidgeHeight);
             }
-            return new Result(ResultCodes.noErrorOccurred);
+            return new Result(ResultCodes.RC_OK);
         }
 
         /// <summary>
@@ -596,7 +596,7 @@ namespace Sketch.Busi
                 SetRidgeHeight(0, newRidgeHeight);
                 SetRidgePosition(0, lSpan / (lSpan + rSpan));
             }
-            return new Result(ResultCodes.noErrorOccurred);
+            return new Result(ResultCodes.RC_OK);
         }
 
         /// <summary>
@@ -612,7 +612,7 @@ namespace Sketch.Busi
                 SetEaveHeight(Side.A, GetEaveHeight(Side.A) + diffHeight);
                 SetEaveHeight(Side.B, GetEaveHeight(Side.B) + diffHeight);
             }
-            return new Result(ResultCodes.noErrorOccurred);
+            return new Result(ResultCodes.RC_OK);
         }
 
         // Adjust eaves only
@@ -637,7 +637,7 @@ namespace Sketch.Busi
             }
             if (!trial)
                 SetRidgeHeight(0, newRidgeHeight);
-            return new Result(ResultCodes.noErrorOccurred);
+            return new Result(ResultCodes.RC_OK);
         }
 
         /// <summary>

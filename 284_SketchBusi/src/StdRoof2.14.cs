@@ -3,12 +3,10 @@ using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
-using Sketch.LibTessDotNet;
 using Sketch.Utils;
 using Sketch.Sys;
 using Sketch.Data.Res;
 using static Sketch.Data.Res.RS;
-using static Sketch.Interface.Extras.SktConstExt;
 using static Sketch.Interface.Extras.SktMath;
 using static Sketch.Interface.Extras.SktMathExt;
 
@@ -31,7 +29,7 @@ namespace Sketch.Busi
             // The lower ridge must lie strictly inside the first half of the span, so that its
             // mirror ridge at 1 - ratio stays on the other side of the midpoint.
             if (!LT(distToLower, span / 2.0))
-                return new Result(ResultCodes.SAK_RC_INVALID_LOWER_RIDGE_POSITION, IDS_LOWER_RIDGE_PAST_MIDPOINT);
+                return new Result(ResultCodes.RC_LOWER_RIDGE_PAST_MIDPOINT, IDS_LOWER_RIDGE_PAST_MIDPOINT);
             // Ridge positions are stored as fractions of the span. For example, distToLower 6 on
             // span 24 gives 0.25, and the mirrored ridge sits at 0.75.
             var ratio = distToLower / span;
@@ -59,7 +57,7 @@ namespace Sketch.Busi
                 _ridges[2].position = 1.0 - ratio;
                 _ridgeCount = 3;
             }
-            return new Result(ResultCodes.SAK_RC_OK, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         /// <summary>
@@ -119,7 +117,7 @@ namespace Sketch.Busi
             // Trial runs return OK at once. Unlike the slope path, no rafter validation is done
             // during a trial.
             if (trial)
-                return new Result(ResultCodes.SAK_RC_OK, null);
+                return new Result(ResultCodes.RC_OK, null);
             // The -1 and 0 arguments select different modes of CalcSpanFromRafterLength for the
             // upper and lower rafters. Each call also returns the rise of its rafter.
             double upperSpan = CalcSpanFromRafterLength(upperSlope, upperRafter, -1, out var upperHeight);
@@ -257,7 +255,7 @@ namespace Sketch.Busi
                     OffsetFPSide(0, offset_dist, middleRidgeLine);
                     OffsetFPSide(2, offset_dist, middleRidgeLine);
                 }
-                return new Result(ResultCodes.SAK_RC_OK, null);
+                return new Result(ResultCodes.RC_OK, null);
             }
 
             adjProps = new PropID[] { PropID.LowerRidgeDistance, PropID.LowerRidgeHeight,
@@ -272,7 +270,7 @@ namespace Sketch.Busi
                     p.upperSlope, p.lowerSlope, p.span, trial);
                 // The footprint is offset only when the slope solve fully succeeded, so a failed
                 // solve leaves the plan unchanged.
-                if (!afterWidthChange && !trial && sasRc.Code == ResultCodes.SAK_RC_OK)
+                if (!afterWidthChange && !trial && sasRc.Code == ResultCodes.RC_OK)
                 {
                     GetRidgeLine(out LineSeg middleRidgeLine, 1, false);
                     double width = CalcWidth();
@@ -333,7 +331,7 @@ namespace Sketch.Busi
                             int iSide = modifyLeftSide ? 2 : 0;
                             OffsetFPSide(iSide, newSpan - oldSpan);
                         }
-                        return new Result(ResultCodes.SAK_RC_OK, null);
+                        return new Result(ResultCodes.RC_OK, null);
                     }
                 }
                 else if (N == 1)//Check Eave Heights
@@ -362,7 +360,7 @@ namespace Sketch.Busi
                                 SetEaveHeight(Side.B, rEaveHeight);
                             }
                         }
-                        return new Result(ResultCodes.SAK_RC_OK, null);
+                        return new Result(ResultCodes.RC_OK, null);
                     }
                 }
             }//Loop for model
@@ -394,7 +392,7 @@ namespace Sketch.Busi
                         SetEaveHeight(Side.B, rEaveHeight);
                     }
                 }
-                return new Result(ResultCodes.SAK_RC_OK, null);
+                return new Result(ResultCodes.RC_OK, null);
             }
             return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);
         }
@@ -425,7 +423,7 @@ namespace Sketch.Busi
                 {
                     SaveShed_RafterOrSlope_AdjustWidth(modifyLeftSide, trial, dependentProps,
                         rafterLength, rEaveHeight, lEaveHeight, slope);
-                    return new Result(ResultCodes.SAK_RC_OK, null);
+                    return new Result(ResultCodes.RC_OK, null);
                 }
             }
             if (!IsPropertyLocked(_roofType == RoofType.Shed ? PropID.RafterLengthShed : PropID.RafterLengthSkillion) && !IsPropertyLocked(PropID.RoofSpan))
@@ -443,7 +441,7 @@ namespace Sketch.Busi
                         _roofType == RoofType.Shed ? PropID.RafterLengthShed : PropID.RafterLengthSkillion);
                 else
                     SaveShed_AdjustWidth(false, lEaveHeight, rEaveHeight, newSpan);
-                return new Result(ResultCodes.SAK_RC_OK, null);
+                return new Result(ResultCodes.RC_OK, null);
             }
             return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);
 
@@ -512,7 +510,7 @@ namespace Sketch.Busi
                 {
                     SaveShed_RafterOrSlope_AdjustWidth(modifyLeftSide, trial, dependentProps,
                         rafterLength, rEaveHeight, lEaveHeight, slope);
-                    return new Result(ResultCodes.SAK_RC_OK, null);
+                    return new Result(ResultCodes.RC_OK, null);
                 }
             }
 
@@ -528,7 +526,7 @@ namespace Sketch.Busi
                     double newSpan = CalcSpanFromSlopeAndHeights(slope, lEaveHeight, rEaveHeight);
                     SaveShed_AdjustWidth(true, lEaveHeight, rEaveHeight, newSpan);
                 }
-                return new Result(ResultCodes.SAK_RC_OK, null);
+                return new Result(ResultCodes.RC_OK, null);
             }
             return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);
         }
@@ -556,7 +554,7 @@ namespace Sketch.Busi
                     SetEaveHeight(Side.A, lEaveHeight);
                     SetEaveHeight(Side.B, rEaveHeight);
                 }
-                return new Result(ResultCodes.SAK_RC_OK, null);
+                return new Result(ResultCodes.RC_OK, null);
             }
 
             // If the opposite eave is free, both eaves shift by the same amount, which keeps
@@ -574,7 +572,7 @@ namespace Sketch.Busi
                     SetEaveHeight(Side.A, GetEaveHeight(Side.A) + deltaHeight);
                     SetEaveHeight(Side.B, GetEaveHeight(Side.B) + deltaHeight);
                 }
-                return new Result(ResultCodes.SAK_RC_OK, null);
+                return new Result(ResultCodes.RC_OK, null);
             }
 
             if (!IsPropertyLocked(PropID.RafterLength) && !IsPropertyLocked(PropID.RoofSpan))
@@ -590,7 +588,7 @@ namespace Sketch.Busi
                     SaveShed_AdjustWidth(leftEaveChanged, lEaveHeight, rEaveHeight, newSpan);
                 }
 
-                return new Result(ResultCodes.SAK_RC_OK, null);
+                return new Result(ResultCodes.RC_OK, null);
             }
 
             if (!IsPropertyLocked(_roofType == RoofType.Shed ? PropID.RafterLengthShed : PropID.RafterLengthSkillion) && !IsPropertyLocked(PropID.RoofSpan))
@@ -606,7 +604,7 @@ namespace Sketch.Busi
                     double newSpan = CalcSpanFromRafterLengthAndHeight(rafterLength, (lEaveHeight - rEaveHeight));
                     SaveShed_AdjustWidth(leftEaveChanged, lEaveHeight, rEaveHeight, newSpan);
                 }
-                return new Result(ResultCodes.SAK_RC_OK, null);
+                return new Result(ResultCodes.RC_OK, null);
             }
             return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);
         }

@@ -128,7 +128,7 @@ namespace Sketch.Busi
 				_ridges[0].height = height;
 				_ridgeCount = 1;
 			}
-			return new Result(ResultCodes.NoError);
+			return new Result(ResultCodes.RC_OK);
 		}
 
 		private Result SetTurret_HeightSlopeLocked(double height, bool trial)
@@ -543,7 +543,7 @@ namespace Sketch.Busi
 				SetEaveHeight(Side.A, eaveHeight);
 			}
 
-			return new Result(ResultCodes.NoError);
+			return new Result(ResultCodes.RC_OK);
 		}
 
 		private Result SetTurret_EaveHeightRidgeHeightLocked(double eaveHeight, bool trial)
@@ -559,7 +559,7 @@ namespace Sketch.Busi
 				SetEaveHeight(Side.A, eaveHeight);
 			}
 
-			return new Result(ResultCodes.NoError);
+			return new Result(ResultCodes.RC_OK);
 		}
 
 		private Result SetTurret_SegmCount(int segmCount, bool trial)
@@ -580,7 +580,7 @@ namespace Sketch.Busi
 			else
 				return new Result(ResultCodes.InvalidPropValue);
 
-			return new Result(ResultCodes.NoError);
+			return new Result(ResultCodes.RC_OK);
 		}
 
 		private Result SaveNSidedSlope(bool trial, double newSlope)
@@ -912,14 +912,14 @@ namespace Sketch.Busi
 
 			if (_roofType == RoofType.Barrel)
 			{
-				result.Set(b? ResultCodes.NoError : ResultCodes.InvalidPropValue);
+				result.Set(b? ResultCodes.RC_OK : ResultCodes.InvalidPropValue);
 				props.Remove(prop);
 			}
 			else
 			{
 				// With AllPropsLocked, every locked property is flagged invalid. Otherwise any
 				// stale Invalid state is reset to OK.
-				bool lockOut = (result.Code == ResultCodes.AllPropsLocked);
+				bool lockOut = (result.Code == ResultCodes.RC_ALL_DEPENDS_LOCKED);
 				foreach (Property property in props)
 				{
 					if (lockOut && property.LockState == LockOptions.Locked)

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Collections.Generic;
-using Sketch.Busi.Codes;
 using Sketch.Sys;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
@@ -10,7 +9,6 @@ using System.Text.RegularExpressions;
 using System.Collections;
 using Sketch.CoreInterface;
 using Sketch.CoreEnumerations;
-using Sketch.CoreDataTypes;
 using Sketch.Data.Res;
 
 namespace Sketch.Busi {

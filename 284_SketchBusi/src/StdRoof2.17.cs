@@ -2,34 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Extensions;
-using Sketch.Busi.CustomTools;
-using Sketch.Busi.Geometry;
-using Sketch.Busi.Properties;
-using Sketch.Busi.Tools;
-using Sketch.Busi.UDialog;
+using static Sketch.Busi.Properties;
 using Sketch.CoreEnumerations;
-using Sketch.CoreExtensions;
 using Sketch.CoreInterface;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using Sketch.UControls;
-using Sketch.UUtility;
 using Sketch.Utils;
-using Sketch.Busi.GroupStateSrchr;
-using Sketch.Busi.Services;
-using Sketch.Busi.Cmp;
-using Sketch.Busi.StanUtil;
-using Sketch.Busi.TableData;
-using Sketch.Busi.Graph3d.Res;
-using Sketch.Busi.Graph2d;
 using Sketch.Data.Res;
-using Sketch.Busi.StanControls;
-using Sketch.Busi.Data.OldBldg6.Roof;
 using Newtonsoft.Json.Linq;
-using Sketch.Busi.X_Path;
-using Sketch.Data.BuildingCodes;
 
 namespace Sketch.Busi
 {

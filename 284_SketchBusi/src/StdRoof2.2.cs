@@ -79,14 +79,14 @@ namespace Sketch.Busi
         {
             int count = this._faces.Count;
             int num2 = 0;
-            if (this.RoofType == RoofType.NSided)
+            if (this.RoofType == RoofType.N_Sided)
             {
                 num2 = this.GetNumFacesByType();
             }
             // Faces are rebuilt from scratch when none exist, when an NSided roof's face count no
             // longer matches its segment count, or on every call for an Outline roof. Otherwise
             // the existing faces are kept and only renamed if two of them share an ID.
-            if ((this._faces.Count == 0) || (((this.RoofType == RoofType.NSided) && (num2 != count)) || (this.RoofType == RoofType.Outline)))
+            if ((this._faces.Count == 0) || (((this.RoofType == RoofType.N_Sided) && (num2 != count)) || (this.RoofType == RoofType.Outline)))
             {
                 this.AppendNewFaces();
                 this.GiveFacesUniqueNames(false, null);
@@ -140,7 +140,7 @@ namespace Sketch.Busi
             // Polyroof and NSided roofs count one face per segment. Every other type counts one
             // more face than it has ridges, so a single-ridge gable has 2 faces before wall faces
             // are added.
-            int num = ((this.RoofType == RoofType.Polyroof) || (this.RoofType == RoofType.NSided)) ? this._segmCount : (this._ridgeCount + 1);
+            int num = ((this.RoofType == RoofType.Polyroof) || (this.RoofType == RoofType.N_Sided)) ? this._segmCount : (this._ridgeCount + 1);
             foreach (RoofWall wall in this.GetWalls())
             {
                 if (wall.HasRoofFace)
@@ -212,7 +212,7 @@ namespace Sketch.Busi
             // For NSided roofs, the new height is read before SetEaveHeightNSided runs. It is then
             // applied to both sides, so A and B end up equal. This path also leaves updateFlags at
             // 0.
-            if (this.RoofType == RoofType.NSided)
+            if (this.RoofType == RoofType.N_Sided)
             {
                 double newValue = this.GetEaveHeight(Side.A) + offset;
                 this.SetEaveHeightNSided(offset);
@@ -395,12 +395,12 @@ namespace Sketch.Busi
             return true;
         }
 
-        [SktSketchSchemaElement(ClassName = "Sketch.Busi.RoofRidge", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroOrMore)]
-        [SktSketchSchemaElement(ClassName = "Sketch.Busi.Roof2HipEnd", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroOrMore)]
-        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_COLLAR_TIE_POS", TypeOfData = SktTypeOfData.Enum, FullEnumName = "Sketch.Interface.CollarTiePosition")]
-        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_ROOF_CENTERS", TypeOfData = SktTypeOfData.Enum, FullEnumName = "Sketch.Interface.FramingCenterID")]
-        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_ROOF_CENTERS_STICK", TypeOfData = SktTypeOfData.Enum, FullEnumName = "Sketch.Interface.FramingCenterID")]
-        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_ROOF_FRAMING_TYPE", TypeOfData = SktTypeOfData.Enum, FullEnumName = "Sketch.Interface.RoofConstruction")]
+        [SktSketchSchemaElement(ClassName = "Sketch.Busi.RoofRidge", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroToMany)]
+        [SktSketchSchemaElement(ClassName = "Sketch.Busi.Roof2HipEnd", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroToMany)]
+        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_COLLAR_TIE_POS", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Interface.CollarTiePosition")]
+        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_ROOF_CENTERS", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Interface.FramingCenterID")]
+        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_ROOF_CENTERS_STICK", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Interface.FramingCenterID")]
+        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_ROOF_FRAMING_TYPE", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Interface.RoofConstruction")]
         public override void Write(OutStream stream)
         {
             // Ridge and hip-end children are rebuilt from the in-memory arrays before the base
@@ -578,7 +578,7 @@ namespace Sketch.Busi
             // The first two faces of ridge types are labelled A and then B, in that order through
             // marked. For half-hips only the first face is labelled. The caller must pass marked
             // as false for the first face.
-            if ((((roofType != RoofType.Flat) && (roofType != RoofType.Valley)) && ((roofType != RoofType.Polyroof) && (roofType != RoofType.Shed))) && ((f < (isHalfHip ? 1 : 2)) && ((roofType != RoofType.Outline) && (roofType != RoofType.NSided))))
+            if ((((roofType != RoofType.Flat) && (roofType != RoofType.Valley)) && ((roofType != RoofType.Polyroof) && (roofType != RoofType.Shed))) && ((f < (isHalfHip ? 1 : 2)) && ((roofType != RoofType.Outline) && (roofType != RoofType.N_Sided))))
             {
                 sideId = "(" + (marked ? "B" : "A") + ")";
                 marked = true;

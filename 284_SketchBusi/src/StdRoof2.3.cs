@@ -8,9 +8,9 @@ using Sketch.Interface.Extras;
 using Sketch.Sys;
 #pragma warning disable 1591
 namespace Sketch.Busi;
-[Serializable]
-public class StdRoof2 : Roof2
+public partial class StdRoof2 : Roof2
 {
+#if false // repeats the fields StdRoof2.cs declares
   private uint _flags;
   private string _ridgeBeamMatID;
   private int _ridgeBeamCount;
@@ -32,6 +32,7 @@ public class StdRoof2 : Roof2
   private bool _aerialCreated;
   private RidgeInfo[] _ridges;
   private List<PointD> _hipPoints;
+#endif
   private double GetDefaultRidgeHeight(RoofType roofType)
   {
     var b1 = Math.Min(GetEaveHeight(Side.A), GetEaveHeight(Side.B));
@@ -682,7 +683,7 @@ public class StdRoof2 : Roof2
       // The stored value is kept as it was.
       if ((roofType == RoofType.Gambrel || roofType == RoofType.Barrel || roofType == RoofType.Turret) &&
           _roofFramingType == RoofConstruction.Conventional)
-        return RoofConstruction.None;
+        return RoofConstruction.RFT_NONE;
       return _roofFramingType;
     }
     set => _roofFramingType = value;
@@ -852,14 +853,14 @@ public class StdRoof2 : Roof2
         // distance.
         var resultCode1 = SetGambrel_Ridge(multiFacePrim.Ridges[1].height, multiFacePrim.Ridges[0].height,
           multiFacePrim.Ridges[0].position * num, minZ, num, false);
-        if (resultCode1.Code != ResultCodes.Ok)
+        if (resultCode1.Code != ResultCodes.RC_OK)
           return false;
         flag = true;
         break;
       case PrimTypeEnum.Barrel:
         _roofType = RoofType.Barrel;
         var resultCode2 = SetBarrelArch(CalcWidth(), minZ, multiFacePrim.Ridges[0].height, false);
-        if (resultCode2.Code != ResultCodes.Ok)
+        if (resultCode2.Code != ResultCodes.RC_OK)
           return false;
         flag = true;
         break;

@@ -4,7 +4,6 @@ using System.Linq;
 using Sketch.Data.Res;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using util = Sketch.Utils.Util;
 using Sketch.CoreEnumerations;
 using Sketch.Utils;
 

@@ -53,7 +53,7 @@ public override void PlanDisplay(DisplayParams dp)
 			string str;
 			RoofType roofType = RoofType;
 			TextDrawProps tdp = new TextDrawProps(dp.view.GetFontPoints(SKT_FONT_SIZE.SKT_NORMAL_FONT, false));
-			tdp.style = RenderFontStyle.Bold;
+			tdp.style = RenderFontStyle.BOLD;
 			tdp.SetProps(dp.engine);
 
 			// For Crackerbox Hip Roof, Union the Face //0~5 into one Text
@@ -130,7 +130,7 @@ public override void PlanDisplay(DisplayParams dp)
 						if (isOverhanging)
 							{
 							dp.engine.Text(text, face.labelPos, out _, out _,
-								SK_TEXT_JUSTIFY.BASE_LEFT);
+								SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
 							}
 						}
 
@@ -140,7 +140,7 @@ public override void PlanDisplay(DisplayParams dp)
 					if (roofType==RoofType.Hip && !isOverhanging)
 						tj = SK_TEXT_JUSTIFY.BASE_BASE;
 					else
-						tj = SK_TEXT_JUSTIFY.BASE_CENTER;
+						tj = SK_TEXT_JUSTIFY.SK_TEXT_CENTER;
 
 					// Flat-roof labels are hidden when secondary elements are off; other roof
 					// types always get them.
@@ -350,7 +350,7 @@ public Result MeasurementEdit(LinearMeasurement pLinMsr, double value, bool is3D
 			}
 
 		if (prop==PropID.NONE)
-			return new Result(ResultCodes.SUCCESS, "");
+			return new Result(ResultCodes.RC_OK, "");
 
 		// Only an explicit lock state changes the property lock; None leaves it as it is. The lock
 		// is read for the opposite view (plan vs 3D).
@@ -414,7 +414,7 @@ public Result MeasurementEdit(LinearMeasurement pLinMsr, double value, bool is3D
 			}
 		}
 
-	return new Result(ResultCodes.SUCCESS, "");
+	return new Result(ResultCodes.RC_OK, "");
 	}
 
 /// <summary />
@@ -523,7 +523,7 @@ public override bool GetMeasurements(Measurements mmts, uint sets, bool is3D)
 				case RoofType.Shed:
 				case RoofType.Mansard:
 				case RoofType.Gable:
-					SktID sharedID = SktID.NONE;
+					SktID sharedID = SktID.None;
 					if (FindRidgeToRidgeMeasurement(out PointD pt0, out PointD pt1, ref sharedID, true))
 						{
 						uint rrId		= 0;

@@ -7,7 +7,6 @@ using Sketch.CoreEnumerations;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using Sketch.Utils;
-using static Sketch.Busi.Element;
 
 #endregion
 

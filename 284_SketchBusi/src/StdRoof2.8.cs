@@ -969,7 +969,7 @@ namespace Sketch.Busi
                     // Custom spacing is offered only for gable roofs that are not stick framed.
                     if (!isStudFraming && _roofType == RoofType.Gable)
                     {
-                        prop.AddOption(FramingCenterID.Custom, RC.GetStr(FramingCenterID.Custom.GetSketchResID()));
+                        prop.AddOption(FramingCenterID.FRMC_CUSTOM, RC.GetStr(FramingCenterID.FRMC_CUSTOM.GetSketchResID()));
                     }
                     if (isStudFraming)
                     {
@@ -1078,7 +1078,7 @@ namespace Sketch.Busi
                     if (_roofType != RoofType.Custom)
                     {
                         prop.Value = GetRoofWallConstruction();
-                        prop.AddOption(WallConstructionID.None, RC.GetStr(WallConstructionID.None.GetSketchResID()));
+                        prop.AddOption(WallConstructionID.WC_NONE, RC.GetStr(WallConstructionID.WC_NONE.GetSketchResID()));
                         if (GetIsMetric())
                         {    
                             prop.AddOption(WallConstructionID.Timber_Stud, RS.YES_TIMBER_STUD);

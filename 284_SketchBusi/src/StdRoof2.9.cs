@@ -1,12 +1,7 @@
-using Sketch.Data.Localization;
-using Sketch.Data.Resources;
 using Sketch.Data.Res;
 using Sketch.Sys;
 using Sketch.CoreEnumerations;
-using Sketch.CoreEnumerations.Data;
-using Sketch.CoreInterface.Data;
 using Sketch.Utils;
-using Sketch.Utils.Data;
 
 
 namespace  Sketch.Busi
@@ -485,7 +480,7 @@ namespace  Sketch.Busi
                     }
                 // An N-sided roof reuses the gable pictures and always uses the slope picture,
                 // even in metric. Any other setting breaks out of the switch and returns null.
-                case RoofType.NSided:
+                case RoofType.N_Sided:
                     switch (id)
                     {
                         case PropID.EaveHeightAll:
@@ -545,7 +540,7 @@ namespace  Sketch.Busi
       }
       else if (HandleEaveAboveBelowFor0(prop))
       {
-        return new Sketch.Sys.Result(ResultCodes.Success, null);
+        return new Sketch.Sys.Result(ResultCodes.RC_OK, null);
       }
       else  // all properties
       {
@@ -626,10 +621,10 @@ namespace  Sketch.Busi
                     // Every SketchUpImport edit reports Success, including ids other than
                     // EaveOverhang and Slope, which change nothing but still go through the flag
                     // and lock step below.
-                    result = new Sketch.Sys.Result(ResultCodes.Success, null);
+                    result = new Sketch.Sys.Result(ResultCodes.RC_OK, null);
                 break;
             }
-          case Sketch.CoreEnumerations.RoofType.NSided:
+          case Sketch.CoreEnumerations.RoofType.N_Sided:
             {
                 switch (id)
                 {
@@ -651,7 +646,7 @@ namespace  Sketch.Busi
                     default:
                         // Other N-sided ids are reported as Success without storing anything, so
                         // they still raise the update flags and get locked below.
-                        result = new Sketch.Sys.Result(ResultCodes.Success, null);
+                        result = new Sketch.Sys.Result(ResultCodes.RC_OK, null);
                         break;
                 }
                 break;
@@ -665,7 +660,7 @@ namespace  Sketch.Busi
       }
       // Both Success and ValueDuplicate count as an accepted edit, so a re-entered unchanged value
       // still marks the model, presentation, save and lock state as changed and sets Dirty.
-      if ((result.Code == ResultCodes.Success) || (result.Code == ResultCodes.ValueDuplicate))
+      if ((result.Code == ResultCodes.RC_OK) || (result.Code == ResultCodes.ValueDuplicate))
       {
         updateFlags |= UpdateType.Model;
         updateFlags |= UpdateType.Presentation;

@@ -491,7 +491,7 @@ namespace Sketch.Busi
 
         Result SetCustom()
         {
-            Result rv = new Result(ResultCodes.Ok, null);
+            Result rv = new Result(ResultCodes.RC_OK, null);
             if (!rv.IsError())
                 _roofType = RoofType.Manual;
 
@@ -747,7 +747,7 @@ namespace Sketch.Busi
                 _roofType = RoofType.Barrel;
             }
 
-            return new Result(ResultCodes.Ok, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         public override void GenerateFaces(bool endDrag)

@@ -17,14 +17,14 @@ namespace Sketch.Busi
             }
 
             bool bRet = false;
-            bool bGableHipSlopes = _roofType == RoofType.HIPPED || _roofType == RoofType.DUTCH_HIP ||
-                                   _roofType == RoofType.HALF_HIP;
+            bool bGableHipSlopes = _roofType == RoofType.HIPPED || _roofType == RoofType.DutchHip ||
+                                   _roofType == RoofType.HalfHip;
 
             if ((prop.ID == PropID.SlopeHeader) || (prop.ID == PropID.SlopesAll))
             {
                 if (MultiRoofTypeSelected)
                 {
-                    if (_roofType == RoofType.BARREL || _roofType == RoofType.FLAT_BARREL)
+                    if (_roofType == RoofType.Barrel || _roofType == RoofType.FLAT_BARREL)
                     {
                         return false;
                     }
@@ -33,12 +33,12 @@ namespace Sketch.Busi
 
                 if (prop.ID == PropID.SlopeHeader)
                 {
-                    return _roofType == RoofType.GABLE | bGableHipSlopes || _roofType == RoofType.DUTCH_GABLE;
+                    return _roofType == RoofType.Gable | bGableHipSlopes || _roofType == RoofType.DUTCH_GABLE;
                 }
 
                 if (prop.ID == PropID.SlopesAll)
                 {
-                    if ((_roofType != RoofType.GABLE && !bGableHipSlopes) || GetSameSlopes())
+                    if ((_roofType != RoofType.Gable && !bGableHipSlopes) || GetSameSlopes())
                     {
                         return IsHipEnd(0) || IsHipEnd(1);
                     }
@@ -49,20 +49,20 @@ namespace Sketch.Busi
             switch (prop.ID)
             {
                 case PropID.CustomRoofButton:
-                    bRet = (_roofType == RoofType.CUSTOM) && IDMethods.IsValid(_custRoomId);
+                    bRet = (_roofType == RoofType.Custom) && IDMethods.IsValid(_custRoomId);
                     break;
 
                 case PropID.RidgeHeight:
-                    bRet = (_roofType == RoofType.GABLE || _roofType == RoofType.POLY) | bGableHipSlopes;
+                    bRet = (_roofType == RoofType.Gable || _roofType == RoofType.POLY) | bGableHipSlopes;
                     break;
 
                 case PropID.BarrelHeight:
-                    bRet = _roofType == RoofType.BARREL;
+                    bRet = _roofType == RoofType.Barrel;
                     break;
 
                 case PropID.RidgeLeft:
                 case PropID.RidgeRight:
-                    bRet = _roofType == RoofType.GABLE | bGableHipSlopes;
+                    bRet = _roofType == RoofType.Gable | bGableHipSlopes;
                     break;
 
                 case PropID.HipLength:
@@ -86,12 +86,12 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.RidgeHeader:
-                    bRet = _roofType == RoofType.GABLE | bGableHipSlopes;
+                    bRet = _roofType == RoofType.Gable | bGableHipSlopes;
                     break;
 
                 case PropID.RoofSpan:
-                    bRet = _roofType == RoofType.GABLE | bGableHipSlopes || _roofType == RoofType.SHED ||
-                           _roofType == RoofType.DUTCH_GABLE || _roofType == RoofType.FLAT_BARREL || _roofType == RoofType.BARREL;
+                    bRet = _roofType == RoofType.Gable | bGableHipSlopes || _roofType == RoofType.Shed ||
+                           _roofType == RoofType.DUTCH_GABLE || _roofType == RoofType.FLAT_BARREL || _roofType == RoofType.Barrel;
                     break;
 
                 case PropID.PeakHeader:
@@ -99,17 +99,17 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.SlopeSingle:
-                    bRet = _roofType == RoofType.POLY || _roofType == RoofType.SHED;
+                    bRet = _roofType == RoofType.POLY || _roofType == RoofType.Shed;
                     break;
 
                 case PropID.Slope:
-                    bRet = (_roofType == RoofType.GABLE | bGableHipSlopes) && GetSameSlopes() ||
-                           _roofType == RoofType.FLAT || (_roofType == RoofType.CUSTOM && IDMethods.IsValid(_custRoomId)) || _roofType == RoofType.DUTCH_GABLE;
+                    bRet = (_roofType == RoofType.Gable | bGableHipSlopes) && GetSameSlopes() ||
+                           _roofType == RoofType.Flat || (_roofType == RoofType.Custom && IDMethods.IsValid(_custRoomId)) || _roofType == RoofType.DUTCH_GABLE;
                     break;
 
                 case PropID.SlopeLeft:
                 case PropID.SlopeRight:
-                    bRet = (_roofType == RoofType.GABLE | bGableHipSlopes) && !GetSameSlopes();
+                    bRet = (_roofType == RoofType.Gable | bGableHipSlopes) && !GetSameSlopes();
                     break;
 
                 case PropID.SlopeUpper:
@@ -130,19 +130,19 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.RafterLength:
-                    bRet = _roofType == RoofType.SHED || _roofType == RoofType.POLY;
+                    bRet = _roofType == RoofType.Shed || _roofType == RoofType.POLY;
                     break;
 
                 case PropID.RafterLeft:
-                    bRet = _roofType == RoofType.GABLE | bGableHipSlopes || _roofType == RoofType.DUTCH_GABLE;
+                    bRet = _roofType == RoofType.Gable | bGableHipSlopes || _roofType == RoofType.DUTCH_GABLE;
                     break;
 
                 case PropID.RafterRight:
-                    bRet = _roofType == RoofType.GABLE | bGableHipSlopes;
+                    bRet = _roofType == RoofType.Gable | bGableHipSlopes;
                     break;
 
                 case PropID.SlopeSame:
-                    bRet = _roofType == RoofType.GABLE | bGableHipSlopes;
+                    bRet = _roofType == RoofType.Gable | bGableHipSlopes;
                     break;
 
                 case PropID.RafterLengthUpper:
@@ -151,14 +151,14 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.EaveOverhang:
-                    bRet = ((_roofType == RoofType.GABLE || _roofType == RoofType.SHED || _roofType == RoofType.DUTCH_GABLE ||
-                             _roofType == RoofType.BARREL || _roofType == RoofType.FLAT_BARREL) | bGableHipSlopes || _roofType == RoofType.POLY || _roofType == RoofType.FLAT ||
-                             (_roofType == RoofType.CUSTOM && IDMethods.IsValid(_custRoomId))) && !ThirdParty;
+                    bRet = ((_roofType == RoofType.Gable || _roofType == RoofType.Shed || _roofType == RoofType.DUTCH_GABLE ||
+                             _roofType == RoofType.Barrel || _roofType == RoofType.FLAT_BARREL) | bGableHipSlopes || _roofType == RoofType.POLY || _roofType == RoofType.Flat ||
+                             (_roofType == RoofType.Custom && IDMethods.IsValid(_custRoomId))) && !ThirdParty;
                     break;
 
                 case PropID.RakeOverhang:
-                    bRet = (_roofType == RoofType.GABLE || _roofType == RoofType.SHED || _roofType == RoofType.BARREL ||
-                           _roofType == RoofType.HALF_HIP || _roofType == RoofType.FLAT_BARREL || _roofType == RoofType.FLAT ||
+                    bRet = (_roofType == RoofType.Gable || _roofType == RoofType.Shed || _roofType == RoofType.Barrel ||
+                           _roofType == RoofType.HalfHip || _roofType == RoofType.FLAT_BARREL || _roofType == RoofType.Flat ||
                            (bGableHipSlopes && (!IsHipEnd(0) || !IsHipEnd(1)))) && !ThirdParty;
                     break;
 
@@ -167,32 +167,32 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.EaveHeightSingle:
-                    bRet = _roofType == RoofType.FLAT_BARREL || _roofType == RoofType.BARREL || _roofType == RoofType.POLY;
+                    bRet = _roofType == RoofType.FLAT_BARREL || _roofType == RoofType.Barrel || _roofType == RoofType.POLY;
                     break;
 
                 case PropID.EaveHeightHeader:
-                    bRet = _roofType != RoofType.CUSTOM;
+                    bRet = _roofType != RoofType.Custom;
                     break;
 
                 case PropID.EaveHeightAll:
                 case PropID.EaveHeightLeft:
                 case PropID.EaveHeightRight:
-                    bRet = (_roofType == RoofType.GABLE | bGableHipSlopes) ||
-                           (prop.ID == PropID.EaveHeightAll && _roofType == RoofType.FLAT) ||
-                           (prop.ID != PropID.EaveHeightAll && (_roofType == RoofType.SHED ||
+                    bRet = (_roofType == RoofType.Gable | bGableHipSlopes) ||
+                           (prop.ID == PropID.EaveHeightAll && _roofType == RoofType.Flat) ||
+                           (prop.ID != PropID.EaveHeightAll && (_roofType == RoofType.Shed ||
                                  _roofType == RoofType.DUTCH_GABLE));
                     break;
 
                 case PropID.EaveHeightHipC:
-                    bRet = (bGableHipSlopes || _roofType == RoofType.DUTCH_GABLE) && IsHipEnd(0) && _roofType != RoofType.HALF_HIP;
+                    bRet = (bGableHipSlopes || _roofType == RoofType.DUTCH_GABLE) && IsHipEnd(0) && _roofType != RoofType.HalfHip;
                     break;
 
                 case PropID.EaveHeightHipD:
-                    bRet = (bGableHipSlopes || _roofType == RoofType.DUTCH_GABLE) && IsHipEnd(1) && _roofType != RoofType.HALF_HIP;
+                    bRet = (bGableHipSlopes || _roofType == RoofType.DUTCH_GABLE) && IsHipEnd(1) && _roofType != RoofType.HalfHip;
                     break;
 
                 case PropID.DutchGableHeight:
-                    bRet = _roofType == RoofType.DUTCH_HIP;
+                    bRet = _roofType == RoofType.DutchHip;
                     break;
 
                 case PropID.HipEnds:
@@ -200,7 +200,7 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.HipWidth:
-                    bRet = _roofType == RoofType.HALF_HIP;
+                    bRet = _roofType == RoofType.HalfHip;
                     break;
 
                 case PropID.LowerRidgeHeight:
@@ -237,7 +237,7 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.RoofFramingType:
-                    bRet = _roofType != RoofType.CUSTOM && !ThirdParty;
+                    bRet = _roofType != RoofType.Custom && !ThirdParty;
                     break;
 
                 case PropID.ShowLabel:
@@ -369,10 +369,10 @@ namespace Sketch.Busi
 
             switch (_roofType)
             {
-                case RoofType.GABLE:
+                case RoofType.Gable:
                 case RoofType.HIPPED:
-                case RoofType.HALF_HIP:
-                case RoofType.DUTCH_HIP:
+                case RoofType.HalfHip:
+                case RoofType.DutchHip:
                     switch (prop.ID)
                     {
                         case PropID.EaveHeightAll:
@@ -406,7 +406,7 @@ namespace Sketch.Busi
                     }
                     break;
 
-                case RoofType.SHED:
+                case RoofType.Shed:
                     switch (prop.ID)
                     {
                         case PropID.EaveHeightLeft:
@@ -494,7 +494,7 @@ namespace Sketch.Busi
                     }
                     break;
 
-                case RoofType.BARREL:
+                case RoofType.Barrel:
                     switch (prop.ID)
                     {
                         case PropID.EaveHeightSingle:
@@ -521,17 +521,17 @@ namespace Sketch.Busi
         {
             switch (type)
             {
-                case RoofType.GABLE: return RS.GABLE;
-                case RoofType.SHED: return RS.ROOF_TYPE_UI_NAMES_1;
+                case RoofType.Gable: return RS.GABLE;
+                case RoofType.Shed: return RS.ROOF_TYPE_UI_NAMES_1;
                 case RoofType.HIPPED: return RS.ROOF_TYPE_UI_NAMES_2;
-                case RoofType.HALF_HIP: return RS.ROOF_TYPE_UI_NAMES_3;
-                case RoofType.DUTCH_HIP: return RS.DUTCH_HIP;
+                case RoofType.HalfHip: return RS.ROOF_TYPE_UI_NAMES_3;
+                case RoofType.DutchHip: return RS.DUTCH_HIP;
                 case RoofType.DUTCH_GABLE: return RS.ROOF_TYPE_UI_NAMES_4;
                 case RoofType.FLAT_BARREL: return RS.ROOF_TYPE_UI_NAMES_5;
-                case RoofType.BARREL: return RS.ROOF_TYPE_UI_NAMES_6;
-                case RoofType.CUSTOM: return RS.ROOF_TYPE_UI_NAMES_7;
+                case RoofType.Barrel: return RS.ROOF_TYPE_UI_NAMES_6;
+                case RoofType.Custom: return RS.ROOF_TYPE_UI_NAMES_7;
                 case RoofType.POLY: return RS.ROOF_TYPE_UI_NAMES_8;
-                case RoofType.FLAT: return RS.ROOF_TYPE_UI_NAMES_9;
+                case RoofType.Flat: return RS.ROOF_TYPE_UI_NAMES_9;
                 default: return "";
             }
         }
@@ -568,7 +568,7 @@ namespace Sketch.Busi
                     overhang values without destroying user changes to the geometry, so
                     treat it specially.
                     */
-                    if (RoofType == RoofType.CUSTOM)
+                    if (RoofType == RoofType.Custom)
                     {
                         EaveOverhangCustom = (double)prop.Value;
                     }
@@ -602,7 +602,7 @@ namespace Sketch.Busi
             updateFlags |= UpdateType.UPDATE_FRAMING;
             updateFlags |= UpdateType.UPDATE_WALLS; //update wall heights
 
-            result = new Result(ResultCodes.SUCCESS, "");
+            result = new Result(ResultCodes.RC_OK, "");
             return true;
         }
 
@@ -730,7 +730,7 @@ namespace Sketch.Busi
                 #endregion
             }
 
-            result = new Result(ResultCodes.SUCCESS, "");
+            result = new Result(ResultCodes.RC_OK, "");
             return true;
         }
 

@@ -1,30 +1,14 @@
 using System;
 using System.Linq;
 using Sketch.Interface;
-using Sketch.Interface.Enums;
 using Sketch.Interface.Extras;
 using Sketch.CoreEnumerations;
-using Sketch.CoreEnumerations.Extras;
-using Sketch.CoreInterface.Database;
-using Sketch.CoreInterface.DocObjects;
-using Sketch.CoreInterface.DocObjects.Migration.Extras;
-using Sketch.CoreInterface.DocObjects.Migration.Geometric;
 
 using static System.Math;
-using static Sketch.CoreEnumerations.CoreExt;
-using static Sketch.CoreEnumerations.ObjAttribEnum;
-using static Sketch.Interface.Enums.RoofTypeEnum;
-using static Sketch.SketchCoreData.DbObjTableEnum;
-using static Sketch.CoreInterface.Migration.Data.MigrationExtras;
 
 using static Sketch.Interface.Extras.SktMathExt;
 namespace Sketch.Busi {
-    using Sketch.CoreInterface.DocObjects.Migration.Busi;
-    using Sketch.CoreInterface.DocObjects.Migration.Busi.Archive;
-    using Sketch.CoreInterface.DocObjects.Migration.Core;
-    using Sketch.CoreInterface.Extras;
     using Sketch.Data.Res;
-    using Sketch.Interface.Classes;
     using Sketch.Sys;
     public partial class StdRoof2 : Roof2 {
 
@@ -222,12 +206,12 @@ namespace Sketch.Busi {
             // for a real switch.
             if (!p.sameSlopes) {
                 if (!trial) SetSameSlopes(false);
-                if (!trial || unChanged) return new Result(ResultCodes.ok);
-            } else if (trial && p.sameSlopes == GetSameSlopes()) return new Result(ResultCodes.ok);
+                if (!trial || unChanged) return new Result(ResultCodes.RC_OK);
+            } else if (trial && p.sameSlopes == GetSameSlopes()) return new Result(ResultCodes.RC_OK);
             // sameSlopes require both slopes to be the same
             if (EQ(p.slopeLeft, p.slopeRight)) {        // no need to pick eave since slopes are same
                 if (!trial) SetSameSlopes(true);
-                return new Result(ResultCodes.ok);          // no need to try others
+                return new Result(ResultCodes.RC_OK);          // no need to try others
             }
             // if both slopes are locked, can't go to same slopes so return error
             if (IsPropertyLocked(PropID.SlopeLeft) && IsPropertyLocked(PropID.SlopeRight)) return new Result(ResultCodes.rsRoof2RafterLenAffectsLockedVars);
@@ -329,7 +313,7 @@ namespace Sketch.Busi {
                 }
                 SetEaveHeight(slr, GetEaveHeight(slr) - eaveHeightDiff);
             }
-            return new Result(ResultCodes.ok);
+            return new Result(ResultCodes.RC_OK);
         }
         private Result SaveSingleRidge_EaveHeight(bool trial, ref int caseNum, SaveSingleRidgeParams p, out PropID[] autoAdjProps) {
             // get set of variables chosen by looking at sets of candidate variables, adjusting the first non-locked one
@@ -481,7 +465,7 @@ namespace Sketch.Busi {
                 // -1 clears the stored single slope after the geometry changes.
                 _slope = -1;
             }
-            return new Result(ResultCodes.ok);
+            return new Result(ResultCodes.RC_OK);
         }
 
         private Result SetSingleRidge_RafterLenAdjustEaveSS(double distToRidgeLeft, double distToRidgeRight, double rafterLength, bool isLeft, bool trial) {
@@ -509,7 +493,7 @@ namespace Sketch.Busi {
                 SetRidgeHeight(0, ridgeHeight);
                 SetEaveHeight(isLeft ? Side.B : Side.A, otherEaveHeight);
             }
-            return new Result(ResultCodes.ok);
+            return new Result(ResultCodes.RC_OK);
         }
         private Result SetSingleRidge_RafterLenAdjustDistHeightAndEaveSS(double slope, double span, double rafterLength, bool isLeft,
             bool eaveAdjacentLocked, bool trial) {
@@ -537,7 +521,7 @@ namespace Sketch.Busi {
                             null);
 
             if (!distToRidge.LT(width))
-                return new Result(ResultCodes.rsRoof2RidgeDistExceedWidth, RS.IDS_RIDGE_DIST_EXCEEDS_WIDTH);
+                return new Result(ResultCodes.RC_RIDGE_DIST_EXCEEDS_WIDTH, RS.IDS_RIDGE_DIST_EXCEEDS_WIDTH);
 
             double leftRise = height - GetEaveHeight(Side.A),
                     rightRise = height - GetEaveHeight(Side.B);
@@ -559,7 +543,7 @@ namespace Sketch.Busi {
                 }
                 _slope = CalcSlope(0);
             }
-            return new Result(ResultCodes.ok, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         // for simple gable roof - ridge is parallel to eaves,
@@ -572,7 +556,7 @@ namespace Sketch.Busi {
             // SetGable_Ridge is called with isLeft true.
             if (!leftLocked) distFromOppEave = width - distFromOppEave;
             if (distFromOppEave > width || distFromOppEave < 0) {
-                return new Result(ResultCodes.rsRoof2RidgeDistExceedWidth, RS.IDS_RIDGE_DIST_EXCEEDS_WIDTH);
+                return new Result(ResultCodes.RC_RIDGE_DIST_EXCEEDS_WIDTH, RS.IDS_RIDGE_DIST_EXCEEDS_WIDTH);
             }
             return SetGable_Ridge(ridgeHeight, distFromOppEave, true, trial);
         }
@@ -589,7 +573,7 @@ namespace Sketch.Busi {
             }
             double distFromOppEave = CalcSpanFromRafterLengthAndHeight(lockLen, eaveRise);
             if (distFromOppEave > width) {
-                return new Result(ResultCodes.rsRoof2RidgeDistExceedWidth, RS.IDS_RIDGE_DIST_EXCEEDS_WIDTH);
+                return new Result(ResultCodes.RC_RIDGE_DIST_EXCEEDS_WIDTH, RS.IDS_RIDGE_DIST_EXCEEDS_WIDTH);
             }
             if (!leftLocked) distFromOppEave = width - distFromOppEave;
 

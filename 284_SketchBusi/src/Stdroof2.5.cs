@@ -125,7 +125,7 @@ namespace Sketch.Busi
                         }
                     }
                 }
-                else if (RoofType == RoofType.NSided)
+                else if (RoofType == RoofType.N_Sided)
                 {
                     // Each wall that has a roof face acts as its own eave. Walls without a face
                     // are skipped, so with no faced walls the result of the branch above stands.
@@ -161,7 +161,7 @@ namespace Sketch.Busi
             // because those sides do not cover every wall.
             double eh = Math.Max(GetEaveHeight(Roof2.Side.A), GetEaveHeight(Roof2.Side.B));
             // If it is an n-sided roof, we need to check all the eaves
-            if (RoofType == RoofType.NSided)
+            if (RoofType == RoofType.N_Sided)
             {
                 eh = GetNSidedEaveHeight(false);
             }
@@ -191,7 +191,7 @@ namespace Sketch.Busi
             {
                 return _ridges[0].height;
             }
-            if (_roofType == RoofType.NSided)
+            if (_roofType == RoofType.N_Sided)
             {
                 // Fixed maximum height for n-sided roofs (10 ft)
                 return 15240d;
@@ -287,7 +287,7 @@ namespace Sketch.Busi
                 RoofType rt2 = pOtherRoof.RoofType;
 
                 // Just do a simple eave lower test:
-                if (rt1 != RoofType.NSided && rt2 != RoofType.NSided && AllEavesLower(this, pOtherRoof))
+                if (rt1 != RoofType.N_Sided && rt2 != RoofType.N_Sided && AllEavesLower(this, pOtherRoof))
                 {
                     return true;
                 }

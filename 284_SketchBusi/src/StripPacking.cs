@@ -88,12 +88,12 @@ namespace Sketch.Busi
 							curStripPoly.SubtractXY(prePoly, resultPolys, out intFlag, aMinBEps);
 							// Any other intersection result means this strip piece is not
 							// affected, so it stays as it is.
-							if (intFlag != PolygonIntersect.PolyIntFlag.AInsideB &&
+							if (intFlag != PolygonIntersect.PolyIntFlag.PIF_A_INSIDE_B &&
 							    intFlag != PolygonIntersect.PolyIntFlag.AOverlapsB &&
 							    intFlag != PolygonIntersect.PolyIntFlag.AMeetsB)
 							    continue;
                             
-							if (intFlag == PolygonIntersect.PolyIntFlag.AInsideB)
+							if (intFlag == PolygonIntersect.PolyIntFlag.PIF_A_INSIDE_B)
 							{
 								// Prefilled polygon subtracted successfully, remove the strip poly and replace it with the resultant 
 								// polygons.
@@ -202,7 +202,7 @@ namespace Sketch.Busi
 
                     // If the chosen piece and the moved object turn out not to intersect, the
                     // object joins the row laid out after the strip.
-                    if (intFlag != PolygonIntersect.PolyIntFlag.AInsideB &&
+                    if (intFlag != PolygonIntersect.PolyIntFlag.PIF_A_INSIDE_B &&
                         intFlag != PolygonIntersect.PolyIntFlag.AOverlapsB &&
                         intFlag != PolygonIntersect.PolyIntFlag.AMeetsB)
                     {
@@ -213,7 +213,7 @@ namespace Sketch.Busi
                         continue;
                     }
 
-                    if (intFlag == PolygonIntersect.PolyIntFlag.AInsideB)
+                    if (intFlag == PolygonIntersect.PolyIntFlag.PIF_A_INSIDE_B)
                     {
                         // Remove the used strip, insert the new strips if needed.
                         stripPolys.RemoveAt(maxStripIndex);
@@ -305,7 +305,7 @@ namespace Sketch.Busi
 						PolygonIntersect.PolyIntFlag intFlag;
 						stripPoly.SubtractXY(workPoly, ioPolys, out intFlag, 0.001);
 
-						if (intFlag == PolygonIntersect.PolyIntFlag.AInsideB)
+						if (intFlag == PolygonIntersect.PolyIntFlag.PIF_A_INSIDE_B)
 						{
 							if (ioPolys.Count == 0)
 								validAdd = true;

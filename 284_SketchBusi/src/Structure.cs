@@ -39,14 +39,14 @@ namespace Sketch.Busi
         public Structure(ObjectsContainer container, SktID objID)
             : base(container, TypeID.Structure, objID, false, _typeIDs)
         {
-            this.StructureType = StructureType.EXISTING;
+            this.StructureType = StructureType.Existing;
         }
 
         public override bool Read(InStream stream)
         {
             // If the field is absent from the stream, the default stays EXISTING, on the
             // assumption that ReadField leaves the value unchanged when nothing is read.
-            int enumVal = (int)StructureType.EXISTING;
+            int enumVal = (int)StructureType.Existing;
             stream.ReadField(SketchTag.ATTR_SKT_FN_STRUCTURE_TYPE, ref enumVal);
             this.StructureType = (StructureType)enumVal;
 
@@ -54,16 +54,16 @@ namespace Sketch.Busi
         }
         [SktSketchSchemaSimpleType(
             TAG = "ATTR_SKT_FN_STRUCTURE_TYPE",
-            TypeOfData = SktTypeOfData.STTYP_Enum,
+            TypeOfData = SktTypeOfData.type_enumeration,
             FullEnumName = "Sketch.Interface.StructureType")]
         [SktSketchSchemaElement(
             IsContainedChoice = true, 
             ClassName = "Sketch.Busi.Level",
-            Recurrance = SktRecurrance.MANY)]
+            Recurrance = SktRecurrance.ZeroToMany)]
         [SktSketchSchemaElement(
             IsContainedChoice = true, 
             ClassName = "Sketch.Busi.SnapLine", 
-            Recurrance = SktRecurrance.MANY)]
+            Recurrance = SktRecurrance.ZeroToMany)]
         public override void Write(OutStream stream)
         {
             stream.WriteField(SketchTag.ATTR_SKT_FN_STRUCTURE_TYPE, (int)StructureType, false);            
@@ -314,10 +314,10 @@ namespace Sketch.Busi
         {
             switch (StructureType)
             {
-                case StructureType.EXISTING: 
+                case StructureType.Existing: 
                     // The text key is swapped when isThumbnail is false.
                     return RC.GetStr(isThumbnail ? "EXISTING" : "PROPOSED");
-                case StructureType.PROPOSED: 
+                case StructureType.Proposed: 
                     return RC.GetStr(isThumbnail ? "PROPOSED" : "EXISTING");
                 default: 
                     return ""; 

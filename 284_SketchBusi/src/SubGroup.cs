@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Sketch.Busi.Extras;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Interface;
@@ -210,7 +209,7 @@ namespace Sketch.Busi
         public Result Separate(SktIDs objIDs, bool trial)
         {
             if (objIDs.IsEmpty())
-                return new Result(ResultCodes.ArgIsNull, null);
+                return new Result(ResultCodes.RC_BAD_ARGUMENT, null);
 
             _allIDs.CopyFrom(objIDs);
             GetIDs();
@@ -223,13 +222,13 @@ namespace Sketch.Busi
             if (!trial)
                 DoTheDeed(false);
 
-            return new Result(ResultCodes.NoError, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         private Result CombineInternal(SktIDs objIDs, uint warnFlags, bool autoCombine, bool trial, bool skipDeleteGrouping)
         {
             if (objIDs.Count < 2)
-                return new Result(ResultCodes.ArgIsNull, null);
+                return new Result(ResultCodes.RC_BAD_ARGUMENT, null);
 
             _allIDs.CopyFrom(objIDs);
             GetIDs();
@@ -256,7 +255,7 @@ namespace Sketch.Busi
                 var singleMainID = _affectedMainIDs[0];
 
                 if (_allIDs.Contains(singleMainID))
-                    return new Result(ResultCodes.NoError, null);
+                    return new Result(ResultCodes.RC_OK, null);
             }
 
             result = VerifySeparated();
@@ -275,19 +274,19 @@ namespace Sketch.Busi
             {
                 result = VerifySubGroups();
 
-                if (result.Code != ResultCodes.NoError)
+                if (result.Code != ResultCodes.RC_OK)
                     return result;
             }
 
             result = VerifyGrpElements(warnFlags);
-            if (result.Code != ResultCodes.NoError)
+            if (result.Code != ResultCodes.RC_OK)
                 return result;
 
             // Every check runs before any change, so an error return leaves the level as it was.
             if (!trial)
                 DoTheDeed(skipDeleteGrouping);
 
-            return new Result(ResultCodes.NoError, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         /// <summary>
@@ -506,7 +505,7 @@ namespace Sketch.Busi
                 }
             }
 
-            return new Result(ResultCodes.NoError, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         /// <summary>
@@ -549,7 +548,7 @@ namespace Sketch.Busi
                 }
             }
 
-            return new Result(ResultCodes.NoError, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         /// <summary>
@@ -608,7 +607,7 @@ namespace Sketch.Busi
                             return new Result(ResultCodes.IsolatedGroupCombineDims, null);
                     }
             }
-            return new Result(ResultCodes.NoError, null);
+            return new Result(ResultCodes.RC_OK, null);
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace Sketch.Busi
                     grp.SetMainGroupID(id);
                 }
             }
-            return ResultCodes.Ok;
+            return ResultCodes.RC_OK;
         }
     }
 }

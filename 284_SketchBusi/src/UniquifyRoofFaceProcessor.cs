@@ -32,7 +32,7 @@ namespace Sketch.Busi
                 }
             }
 
-            return ResultCodes.Ok;
+            return ResultCodes.RC_OK;
         }
     }
 }

@@ -16,13 +16,13 @@ namespace Sketch.Busi
             {
                 level.UpdateMaterialAlgorithms();
             }
-            return ResultCodes.Ok;
+            return ResultCodes.RC_OK;
         }
 
         public ResultCodes Process(Level level)
         {
             level.UpdateMaterialAlgorithms();
-            return ResultCodes.Ok;
+            return ResultCodes.RC_OK;
         }
     }
 }

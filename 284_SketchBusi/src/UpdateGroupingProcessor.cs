@@ -53,7 +53,7 @@ namespace Sketch.Busi
                         grp.Dirty = false;
                     }
                 }
-                return ResultCodes.Ok;
+                return ResultCodes.RC_OK;
             }
             finally
             {

@@ -41,7 +41,7 @@ namespace Sketch.Busi
                 }
             }
 
-            return ResultCodes.Ok;
+            return ResultCodes.RC_OK;
         }
     }
 }

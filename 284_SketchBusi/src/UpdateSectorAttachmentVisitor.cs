@@ -55,14 +55,14 @@ namespace Sketch.Busi
 					}
 				}
 
-				return Sys.ResultCodes.success;
+				return Sys.ResultCodes.RC_OK;
 			}
 			else if ( pObject.HasChildren() )
 			{
 				return pObject.SendVisitorAlongPath( this, _levelPath );
 			}
 
-			return Sys.ResultCodes.success;
+			return Sys.ResultCodes.RC_OK;
 		}
 	}
 }

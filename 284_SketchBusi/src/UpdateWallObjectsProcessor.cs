@@ -62,7 +62,7 @@ namespace Sketch.Busi
                     }
                 }
             }
-            return ResultCodes.Ok;
+            return ResultCodes.RC_OK;
         }
     }
 }

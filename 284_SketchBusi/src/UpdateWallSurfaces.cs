@@ -275,7 +275,7 @@ namespace Sketch.Busi
                         // them, so the shared points are passed in opposite order.
                         vert1.UpdateSurfacePt(intPt1, intPt2, 0);
                         vert2.UpdateSurfacePt(intPt2, intPt1, 1);
-                        bool isColinear = status == LineStatus.Colinear;
+                        bool isColinear = status == LineStatus.COLINEAR;
                         isRtAngle = IsRtAngle(vert1, vert2);
                         bool sideZeroColinear = isColinear, sideOneColinear = isColinear;
                         bool oppSideZeroColinear = isColinear, oppSideOneColinear = isColinear;
@@ -369,7 +369,7 @@ namespace Sketch.Busi
                 if (vert1.IsMissing() || vert2.IsMissing())
                 {
                     status = SurfaceIntersection(vert1, vert2, ref intPt1, ref intPt2);
-                    bool isColinear = status == LineStatus.Colinear;
+                    bool isColinear = status == LineStatus.COLINEAR;
                     if (status != LineStatus.Disjoint)
                     {
                         isRtAngle = IsRtAngle(vert1, vert2);
@@ -553,7 +553,7 @@ namespace Sketch.Busi
             bool didIntersect = segOuter1.IntersectsXY(segOuter2, out _, out isColinear, out intPt1);
             if (isColinear)
             {
-                status = LineStatus.Colinear;
+                status = LineStatus.COLINEAR;
             }
             else if (!didIntersect)
             {
@@ -589,9 +589,9 @@ namespace Sketch.Busi
             }
             // Parallel but offset walls get Parallel, not Overlap, even if a meeting point was
             // found.
-            if ((status != LineStatus.Colinear) && norm1.IsEqualOrOpposite(norm2))
+            if ((status != LineStatus.COLINEAR) && norm1.IsEqualOrOpposite(norm2))
             {
-                status = LineStatus.Parallel;
+                status = LineStatus.PARALLEL;
             }
 
             if (status == LineStatus.Disjoint)
@@ -600,7 +600,7 @@ namespace Sketch.Busi
                 intPt1 = v1.V0;
                 intPt2 = v2.V0;
             }
-            else if ((status == LineStatus.Colinear) || (status == LineStatus.Parallel)) 
+            else if ((status == LineStatus.COLINEAR) || (status == LineStatus.PARALLEL)) 
             {
                 // For straight-through or parallel walls, each face just keeps its own start
                 // point; only Z is taken from the computed points.

@@ -56,7 +56,7 @@ namespace Sketch.Busi
                     level.UpdateSurfaces(true, _all, _endDrag, _updateFraming);
                 }
             }
-            return ResultCodes.Ok;
+            return ResultCodes.RC_OK;
         }
     }
 }

@@ -120,7 +120,7 @@ namespace Sketch.Busi
 			// carries only a message draws nothing.
 			if (Polys != null)
 				foreach (Polygon poly in this.Polys)
-					dp.engine.Polygon(poly, RenderFillType.FILL);
+					dp.engine.Polygon(poly, RenderFillType.RFT_FILL);
 
 			if (Lines != null)
 				foreach (LineSeg line in this.Lines)
@@ -128,7 +128,7 @@ namespace Sketch.Busi
 
 			if (Points != null)
 				for (int i = 0; i < Points.Count; i++)
-					dp.engine.DrawCenteredBox(Points[i], 1016.0, RenderFillType.FILL);
+					dp.engine.DrawCenteredBox(Points[i], 1016.0, RenderFillType.RFT_FILL);
 		}
 
 

@@ -648,8 +648,8 @@ namespace Sketch.Busi
 			PointD	firstPtOnClose = default;
 			PointD	secondPtOnClose = default;
 			if (!LineSeg.ClosestLineSeg(ref firstPtOnClose, ref secondPtOnClose,
-										bottomMostCorner, bottomMostCorner + bottomLeftDir,
-										topMostCorner, topMostCorner + topLeftDir))
+										out bottomMostCorner, out bottomMostCorner + bottomLeftDir,
+										out topMostCorner, out topMostCorner + topLeftDir))
 			{
 				return false;
 			}
@@ -1184,7 +1184,7 @@ namespace Sketch.Busi
 			return true;
 		}
 
-		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_TYPE", TypeOfData = SktTypeOfData.StringType, FullEnumName = "Sketch.Busi.View.ViewType")]
+		[SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_TYPE", TypeOfData = SktTypeOfData.type_string, FullEnumName = "Sketch.Busi.View.ViewType")]
 		public	override void	Write(OutStream stream)
 		{
 			// Bit 0 of the view flags is cleared before writing, so it never reaches the file.
@@ -1356,7 +1356,7 @@ namespace Sketch.Busi
 						{
 							wideStrLevel = Host.TranslateGroupNameToDisplay(level.Name);
 						}
-						dp.engine.SetFont(fontName, 15, RenderFontStyle.Bold, 0.0);
+						dp.engine.SetFont(fontName, 15, RenderFontStyle.BOLD, 0.0);
 						// The level label goes to the right of and below the compass anchor,
 						// offset in screen pixels.
 						pt3 = new PointD(
@@ -1393,7 +1393,7 @@ namespace Sketch.Busi
 			RenderLineStyle	oldLineStyle = dp.engine.GetLineStyle();
 			int		oldColor = dp.engine.GetPenColor();
 			dp.engine.SetLineWidth(2);
-			dp.engine.SetLineStyle(RenderLineStyle.Dash);
+			dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
 			dp.engine.SetPenColor(SysCore.MakeArgb(27, 27, 27));
 
 			PointD	lhs;

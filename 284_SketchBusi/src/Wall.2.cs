@@ -30,7 +30,7 @@ namespace Sketch.Busi
             }
 
             // Render wall base
-            if ((Int32)_footingConstruction > (Int32)FootingConstructionID.NONE
+            if ((Int32)_footingConstruction > (Int32)FootingConstructionID.FC_NONE
                                             && dp.view.IsDisplayFlagOn((Int32)DisplayFlags.BASE))
             {
                 // The footing polygon is created lazily on first draw, or again when it has been

@@ -429,12 +429,12 @@ namespace Sketch.Busi
                         double oldThick = Thickness;
                         if (IsRoof() || IsRefObjEdge())
                         {
-                            return new Result(ResultCodes.SKT_RESULT_Failure, RC.GetStr("SKT_RESULT_NOT_A_REAL_WALL"));
+                            return new Result(ResultCodes.RC_ERROR, RC.GetStr("SKT_RESULT_NOT_A_REAL_WALL"));
                         }
 
                         if ((newThick < 0) || (newThick > DimDefs.MaxWallThickness))
                         {
-                            return new Result(ResultCodes.SKT_RESULT_Failure, RC.GetStr("SKT_RESULT_BAD_WALL_THICKNESS"));
+                            return new Result(ResultCodes.RC_ERROR, RC.GetStr("SKT_RESULT_BAD_WALL_THICKNESS"));
                         }
 
                         // The new thickness is applied first so the closeness check below sees it.
@@ -451,7 +451,7 @@ namespace Sketch.Busi
                         if (ValidateWallThickness(ids, newThick, level))
                         {
                             SetThickness(oldThick, true);
-                            return new Result(ResultCodes.SKT_RESULT_Failure, RC.GetStr("SKT_RESULT_BAD_WALL_THICKNESS2"));
+                            return new Result(ResultCodes.RC_ERROR, RC.GetStr("SKT_RESULT_BAD_WALL_THICKNESS2"));
                         }
 
                         // A second check is made against the live level now that the thickness has
@@ -459,7 +459,7 @@ namespace Sketch.Busi
                         if (level.WallTooCloseToOtherWall(null, level, level))
                         {
                             SetThickness(oldThick, true);
-                            return new Result(ResultCodes.SKT_RESULT_Failure, RC.GetStr("SKT_RESULT_BAD_WALL_THICKNESS2"));
+                            return new Result(ResultCodes.RC_ERROR, RC.GetStr("SKT_RESULT_BAD_WALL_THICKNESS2"));
                         }
 
                         // A change in thickness moves both surfaces, so every dependent update is
@@ -538,12 +538,12 @@ namespace Sketch.Busi
                                 {
                                     if ((double)prop.Value < 0)
                                     {     // Sanity check
-                                        return new Result(ResultCodes.SKT_RESULT_Failure, RC.GetStr("SKT_RESULT_HEIGHT_TOO_SMALL"));
+                                        return new Result(ResultCodes.RC_ERROR, RC.GetStr("SKT_RESULT_HEIGHT_TOO_SMALL"));
                                     }
 
                                     if ((double)prop.Value > DimDefs.MaxOpeningHeight)
                                     {     // Sanity check
-                                        return new Result(ResultCodes.SKT_RESULT_Failure, RC.GetStr("SKT_RESULT_HEIGHT_TOO_BIG"));
+                                        return new Result(ResultCodes.RC_ERROR, RC.GetStr("SKT_RESULT_HEIGHT_TOO_BIG"));
                                     }
 
                                     // Height is checked together with the current base height. For
@@ -551,7 +551,7 @@ namespace Sketch.Busi
                                     // the wall under the header rules.
                                     if (!(WallBase.ValidateHeightBaseMaxHeightHeader(Host, wall, (double)prop.Value, matchingOpening.BaseHeight, bearing)))
                                     {
-                                        return new Result(ResultCodes.SKT_RESULT_Failure, RC.GetStr("SKT_RESULT_BASE_HEIGHT_WALL_HEIGHT"));
+                                        return new Result(ResultCodes.RC_ERROR, RC.GetStr("SKT_RESULT_BASE_HEIGHT_WALL_HEIGHT"));
                                     }
 
                                     matchingOpening.Height = (double)prop.Value;
@@ -564,7 +564,7 @@ namespace Sketch.Busi
                                 {
                                     if (((double)prop.Value < 0) || ((double)prop.Value > DimDefs.MaxOpeningBase))
                                     {     // Sanity check
-                                        return new Result(ResultCodes.SKT_RESULT_Failure, RC.GetStr("SKT_RESULT_BAD_DIST_LEVEL"));
+                                        return new Result(ResultCodes.RC_ERROR, RC.GetStr("SKT_RESULT_BAD_DIST_LEVEL"));
                                     }
 
                                     // When the opening runs to the top of the wall, its stored
@@ -573,7 +573,7 @@ namespace Sketch.Busi
                                     if (!(WallBase.ValidateHeightBaseMaxHeightHeader(Host, wall, matchingOpening.GoesToTopOfWall ? 0 : matchingOpening.Height,
                                         (double)prop.Value, bearing)))
                                     {
-                                        return new Result(ResultCodes.SKT_RESULT_Failure, RC.GetStr("SKT_RESULT_BASE_HEIGHT_WALL_HEIGHT"));
+                                        return new Result(ResultCodes.RC_ERROR, RC.GetStr("SKT_RESULT_BASE_HEIGHT_WALL_HEIGHT"));
                                     }
 
                                     matchingOpening.BaseHeight = (double)prop.Value;
@@ -609,7 +609,7 @@ namespace Sketch.Busi
                                 // being made bearing.
                                 if (!(WallBase.ValidateHeightBaseMaxHeightHeader(Host, this, lOp.GoesToTopOfWall ? 0 : lOp.Height, lOp.BaseHeight, false)))
                                 {
-                                    return new Result(ResultCodes.SKT_RESULT_Failure, RC.GetStr("SKT_RESULT_BASE_HEIGHT_WALL_HEIGHT"));
+                                    return new Result(ResultCodes.RC_ERROR, RC.GetStr("SKT_RESULT_BASE_HEIGHT_WALL_HEIGHT"));
                                 }
 
                                 if (lOp.GoesToTopOfWall)

@@ -4,17 +4,10 @@ using System.Linq;
 using System.Threading;
 using Newtonsoft.Json;
 using Sketch.Busi;
-using Sketch.Busi.Shapes.Roof;
-using Sketch.Comp;
-using Sketch.Comp.Elements;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Data.Res;
 using Sketch.Interface;
-using Sketch.Interface.Controller.Transform;
-using Sketch.Interface.Controller.View;
-using Sketch.Interface.Database;
-using Sketch.Interface.State;
 using Sketch.Sys;
 using static Sketch.Interface.Extras.SktMath;
 using static Sketch.Interface.Extras.SktMathExt;
@@ -115,7 +108,7 @@ namespace Sketch.Busi
 				var rw = (RailingWall)this;
 				// A railing with no deck railing construction has no height, so only the 762-unit
 				// clearance is used.
-				offset = ((rw.DeckRailingConstruction == WallConstructionID.NONE) ? 0.0 : rw.WallHeight) + 762.0;
+				offset = ((rw.DeckRailingConstruction == WallConstructionID.WC_NONE) ? 0.0 : rw.WallHeight) + 762.0;
 				mmt.Pt0HeightOffset3D = offset;
 				mmt.Pt1HeightOffset3D = offset;
 				return true;
@@ -610,7 +603,7 @@ namespace Sketch.Busi
 				case PropID.WallMetalStudCenters:
 					valid = (!Host.HasFeature(ClientFeature.FRAMING_AND_ESTIMATING)) &&
 							Host.HasFeature(ClientFeature.METAL_FRAMING) &&
-							(_wallConstruction == WallConstructionID.METAL_FRAMED);
+							(_wallConstruction == WallConstructionID.WC_METAL_STUD);
 					break;
 				case PropID.WallConstruction:
 				case PropID.WallFramingCenters:
@@ -683,7 +676,7 @@ namespace Sketch.Busi
 				case PropID.Spacing:
 					valid = !Host.HasFeature(ClientFeature.FRAMING_AND_ESTIMATING);
 					if (valid && (propId != PropID.FootingConstruction)) {
-						valid = _footingConstruction == FootingConstructionID.CONCRETE;
+						valid = _footingConstruction == FootingConstructionID.FC_CONCRETE;
 					}
 					break;
 				case PropID.WallFramingTopPlates:
@@ -697,20 +690,20 @@ namespace Sketch.Busi
 				case PropID.CavityBrickFacing:
 					valid = !Host.HasFeature(ClientFeature.FRAMING_AND_ESTIMATING);
 					if (valid) {
-						valid = _wallConstruction != WallConstructionID.METAL_FRAMED;
+						valid = _wallConstruction != WallConstructionID.WC_METAL_STUD;
 						if (valid) {
 							switch (_wallConstruction) {
 								case WallConstructionID.FRAMED_WOOD:
 									valid = (propId == PropID.WallFramingTopPlates || propId == PropID.WallFramingSheathing);
 									break;
-								case WallConstructionID.REINFORCED_CONCRETE:
+								case WallConstructionID.WC_CONCRETE:
 									valid = (propId == PropID.ConcreteWallRebarSize || propId == PropID.ConcreteWallRebarVert ||
 									         propId == PropID.ConcreteWallRebarHorz);
 									break;
 								case WallConstructionID.BLOCK:
 									valid = (propId == PropID.BlockWallSize);
 									break;
-								case WallConstructionID.MASONRY_CAVITY:
+								case WallConstructionID.WC_CAVITY:
 									valid = (propId == PropID.CavityBrickFacing || propId == PropID.CavityInsulation ||
 									         propId == PropID.CavityBlock);
 									break;

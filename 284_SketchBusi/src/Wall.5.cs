@@ -502,7 +502,7 @@ namespace Sketch.Busi
         }
         protected void DrawFooting(RenderEngine engine)
         {
-            if (FootingConstruction != FootingConstructionID.None)
+            if (FootingConstruction != FootingConstructionID.FC_NONE)
             {
                 // The footing polygon is built lazily on first draw and cached in _footingInfo.
                 // Clear it to force a rebuild after the geometry changes.
@@ -587,7 +587,7 @@ namespace Sketch.Busi
         {
             // A wall with no footing never gets a footing polygon. DrawFooting then draws nothing
             // unless an older one is cached.
-            if (FootingConstruction == FootingConstructionID.None )
+            if (FootingConstruction == FootingConstructionID.FC_NONE )
                 return;
 
 	        PointD	p0 = GetBaseLineEndPoint(WallSides.SIDE0);
@@ -633,13 +633,13 @@ namespace Sketch.Busi
 
         // For concrete floors the thicker slab of the two rooms sets the depth.
         if( (room0 != null)  &&
-            (room0.FloorConstruction == FloorConstructionID.Concrete) )
+            (room0.FloorConstruction == FloorConstructionID.FLC_CONCRETE) )
         {
             floorThick = room0.SlabThickness;
         }
 
         if( (room1 != null)  &&
-            (room1.FloorConstruction == FloorConstructionID.Concrete) && 
+            (room1.FloorConstruction == FloorConstructionID.FLC_CONCRETE) && 
             (room1.SlabThickness > floorThick) )
         {
             floorThick = room1.SlabThickness;
@@ -648,7 +648,7 @@ namespace Sketch.Busi
         // For non-concrete walls, joist depth plus sill depth of each joist-floored room is added
         // on top of the slab. The larger room total is used. When no material loads, the fallbacks
         // are 1016 for the joist and 190.5 for the sill, so the default adds 1206.5.
-        if( this.WallConstruction != WallConstructionID.Concrete ) 
+        if( this.WallConstruction != WallConstructionID.WC_CONCRETE ) 
         {
             IHost host = this.Host;
 
@@ -771,7 +771,7 @@ namespace Sketch.Busi
             // mitred surface solve then gives footing corners without changing the real walls.
             // Neighbours without a footing are marked missing so they do not affect the join.
             Wall footingWall = pWall.CloneKeepIDs<Wall>();
-            if( pWall.FootingConstruction == FootingConstructionID.None ) 
+            if( pWall.FootingConstruction == FootingConstructionID.FC_NONE ) 
             {
                 footingWall.SetIsMissing(true);
             }
@@ -827,7 +827,7 @@ namespace Sketch.Busi
                 else
                 {
                   footingWall = pWall.CloneKeepIDs<Wall>();
-                    if (pWall.FootingConstruction == FootingConstructionID.None ) 
+                    if (pWall.FootingConstruction == FootingConstructionID.FC_NONE ) 
                     {
                         footingWall.SetIsMissing(true);
                     }

@@ -284,7 +284,7 @@ namespace Sketch.Busi
 		//------
 		public Polygon GetFootingPoly()
 		{
-			if (this.FootingConstruction != FootingConstructionID.NONE)
+			if (this.FootingConstruction != FootingConstructionID.FC_NONE)
 			{
 				// The footing outline is built lazily and rebuilt when empty; null is returned if
 				// no footing info exists and construction is NONE.

@@ -353,16 +353,16 @@ namespace Sketch.Busi
         }
 
         [SktSketchSchemaSimpleTypeAttribute(TAG = "ATTR_SKT_FN_FOOTING",
-                                  TypeOfData = SktTypeOfData.ENUM,
+                                  TypeOfData = SktTypeOfData.type_enumeration,
                                   FullEnumName = "Sketch.Interface.FootingConstructionID")]
         [SktSketchSchemaSimpleTypeAttribute(TAG = "ATTR_SKT_FN_WFRM_NUM_TOP_PLATES",
-                                  TypeOfData = SktTypeOfData.ENUM,
+                                  TypeOfData = SktTypeOfData.type_enumeration,
                                   FullEnumName = "Sketch.Interface.TopPlateID")]
         [SktSketchSchemaSimpleTypeAttribute(TAG = "ATTR_SKT_FN_FOUNDATION_SILL_STATE",
-                                  TypeOfData = SktTypeOfData.ENUM,
+                                  TypeOfData = SktTypeOfData.type_enumeration,
                                   FullEnumName = "Sketch.Interface.FoundationSillID")]
         [SktSketchSchemaSimpleTypeAttribute(TAG = "ATTR_SKT_FN_DECK_END_BOARD_FRAMING",
-                                  TypeOfData = SktTypeOfData.ENUM,
+                                  TypeOfData = SktTypeOfData.type_enumeration,
                                   FullEnumName = "Sketch.Interface.DeckFramingEnums.EndBoardFraming")]
         public override void Write(OutStream stream)
         {
@@ -507,7 +507,7 @@ namespace Sketch.Busi
                 int fontSize = dp.view.GetFontPoints( SKT_FONT_SIZE.SKT_HUGE_FONT, false );
                 dp.engine.SetFont( fontName, fontSize, RenderFontStyle.BOLD );
                 dp.engine.SetPenColor( SysCore.STDCOLOR_BLACK );
-                dp.engine.Text( text, loc, out _, out _, SK_TEXT_JUSTIFY.CENTER );
+                dp.engine.Text( text, loc, out _, out _, SK_TEXT_JUSTIFY.SK_TEXT_CENTER );
 
 
                 // The floor label and the dashed line are drawn only for an exterior side whose
@@ -522,7 +522,7 @@ namespace Sketch.Busi
 
                     PointD l2 = new PointD(p.X - xSz - 40, p.Y + ySz, p.Z);
                     dp.engine.SetFont(fontName, fontSize);
-                    dp.engine.Text(text2, l2, out _, out _, SK_TEXT_JUSTIFY.LEFT);
+                    dp.engine.Text(text2, l2, out _, out _, SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
                 }
 
                 // draw face highlights
@@ -559,10 +559,10 @@ namespace Sketch.Busi
                     poly.GetSide(0, out p0, out p1);
                     p0 = new PointD(p0.X, p0.Y + ExtendExtSurfaceDownLength, p0.Z);
                     p1 = new PointD(p1.X, p1.Y + ExtendExtSurfaceDownLength, p1.Z);
-                    dp.engine.SetLineStyle(RenderLineStyle.DASH);
+                    dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
                     dp.engine.Line(p0, p1);
 
-                    dp.engine.SetLineStyle(RenderLineStyle.SOLID);
+                    dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
                 }
 
                 // A grade line is drawn when the viewed side is exterior and the room on the other

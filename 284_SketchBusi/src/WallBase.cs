@@ -21,7 +21,7 @@ namespace Sketch.Busi
 		/// <summary>
 		/// So we can have an option that allows the user to eliminate and include walls whose height is less than this number.
 		/// </summary>
-		public const double VERY_THIN_WALL = 2.5 * DimDefs.UnitsPerInch;     // 2.5 in.
+		public const double VERY_THIN_WALL = 2.5 * Sketch.Interface.Extras.SktUnits.SketchUnitsPerInch;     // 2.5 in.
 
 		public const double ArcDivs = 1524.0;          // 5 ft.  2.5 inch max deviation for 40' diameter circle
 
@@ -136,7 +136,7 @@ namespace Sketch.Busi
 		{
 			_flags = DFLT_FLAGS;
 			_studCenter = FramingCenterID.Cea_3_640;
-			_trimmerStyle = FrameWallTrimmerStyleID.c_fwtsDoubleTrimmer;
+			_trimmerStyle = FrameWallTrimmerStyleID.FWTS_DOUBLE_TRIMMER;
 			_wallConstruction = WallConstructionID.Sw;
 			_thickness = DimDefs.DefaultWallThickness;
 			_bearing = false;
@@ -1151,7 +1151,7 @@ namespace Sketch.Busi
 			get
 			{
 				// Metric documents always report a single trimmer, whatever is stored.
-				return GetIsMetric() ? FrameWallTrimmerStyleID.c_fwtsSingleTrimmer : _trimmerStyle;
+				return GetIsMetric() ? FrameWallTrimmerStyleID.FWTS_SINGLE_TRIMMER : _trimmerStyle;
 			}
 
 			set
@@ -1535,11 +1535,11 @@ namespace Sketch.Busi
 			return true;
 		}
 
-		[SktSketchSchemaSimpleType( TAG = "ATTR_SKT_FN_WALL_CONSTRUCTION", TypeOfData = SktTypeOfData.SimpleType_int, FullEnumName = "Sketch.Interface.WallConstructionID" )]
-		[SktSketchSchemaSimpleType( TAG = "ATTR_SKT_FN_WFRM_CENTERS", TypeOfData = SktTypeOfData.SimpleType_int, FullEnumName = "Sketch.Interface.FramingCenterID" )]
-		[SktSketchSchemaSimpleType( TAG = "ATTR_SKT_FN_WFRM_TRIMMER_STYLE", TypeOfData = SktTypeOfData.SimpleType_int, FullEnumName = "Sketch.Interface.FrameWallTrimmerStyleID" )]
-		[SktSketchSchemaElement( ClassName = "Sketch.Busi.WallSurface", IsContainedChoice = true, Recurrance = SktRecurrance.Any )]
-		[SktSketchSchemaElement( ClassName = "Sketch.Busi.WallOpening", IsContainedChoice = true, Recurrance = SktRecurrance.Any )]
+		[SktSketchSchemaSimpleType( TAG = "ATTR_SKT_FN_WALL_CONSTRUCTION", TypeOfData = SktTypeOfData.type_integer, FullEnumName = "Sketch.Interface.WallConstructionID" )]
+		[SktSketchSchemaSimpleType( TAG = "ATTR_SKT_FN_WFRM_CENTERS", TypeOfData = SktTypeOfData.type_integer, FullEnumName = "Sketch.Interface.FramingCenterID" )]
+		[SktSketchSchemaSimpleType( TAG = "ATTR_SKT_FN_WFRM_TRIMMER_STYLE", TypeOfData = SktTypeOfData.type_integer, FullEnumName = "Sketch.Interface.FrameWallTrimmerStyleID" )]
+		[SktSketchSchemaElement( ClassName = "Sketch.Busi.WallSurface", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroToMany )]
+		[SktSketchSchemaElement( ClassName = "Sketch.Busi.WallOpening", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroToMany )]
 		public override void Write( OutStream stream )
 		{
 			base.Write( stream );
@@ -1838,8 +1838,8 @@ namespace Sketch.Busi
 				case PropID.WallFramingTrimmers: // trimmer style
 					{
 						prop.Value = TrimmerStyle;
-						prop.AddOption( FrameWallTrimmerStyleID.c_fwtsSingleTrimmer, RC.GetStr( SketchResIDAttribute.GetSketchResID( FrameWallTrimmerStyleID.c_fwtsSingleTrimmer ) ) );
-						prop.AddOption( FrameWallTrimmerStyleID.c_fwtsDoubleTrimmer, RC.GetStr( SketchResIDAttribute.GetSketchResID( FrameWallTrimmerStyleID.c_fwtsDoubleTrimmer ) ) );
+						prop.AddOption( FrameWallTrimmerStyleID.FWTS_SINGLE_TRIMMER, RC.GetStr( SketchResIDAttribute.GetSketchResID( FrameWallTrimmerStyleID.FWTS_SINGLE_TRIMMER ) ) );
+						prop.AddOption( FrameWallTrimmerStyleID.FWTS_DOUBLE_TRIMMER, RC.GetStr( SketchResIDAttribute.GetSketchResID( FrameWallTrimmerStyleID.FWTS_DOUBLE_TRIMMER ) ) );
 					}
 					break;
 				case PropID.WallFramingHeaders: // header size
@@ -2314,7 +2314,7 @@ namespace Sketch.Busi
 			WallConstructionID id = (WallConstructionID)boxedEnum;
 
 			// don't allow invalid, masonry or cavity construction
-			if( id == WallConstructionID.Invalid || id == WallConstructionID.Masonry || id == WallConstructionID.Cavity )
+			if( id == WallConstructionID.Invalid || id == WallConstructionID.Masonry || id == WallConstructionID.WC_CAVITY )
 			{
 				temp = false;
 			}
@@ -2891,13 +2891,13 @@ namespace Sketch.Busi
 							{
 								// Metal studs are drawn as 3 x 7 inch outlines and wood studs as
 								// 3.75 x 8.75 inch. Sideways items swap the two axes.
-								myNormVect *= 3.0 * DimDefs.UnitsPerInch;
-								myRotNormVect *= 7.0 * DimDefs.UnitsPerInch;
+								myNormVect *= 3.0 * Sketch.Interface.Extras.SktUnits.SketchUnitsPerInch;
+								myRotNormVect *= 7.0 * Sketch.Interface.Extras.SktUnits.SketchUnitsPerInch;
 							}
 							else
 							{
-								myNormVect *= 7.0 * DimDefs.UnitsPerInch;
-								myRotNormVect *= 3.0 * DimDefs.UnitsPerInch;
+								myNormVect *= 7.0 * Sketch.Interface.Extras.SktUnits.SketchUnitsPerInch;
+								myRotNormVect *= 3.0 * Sketch.Interface.Extras.SktUnits.SketchUnitsPerInch;
 							}
 
 							PointD pt1 = pt + myNormVect - myRotNormVect;
@@ -2921,13 +2921,13 @@ namespace Sketch.Busi
 						{
 							if( fi.TurnedSideways )
 							{
-								myNormVect *= 3.75 * DimDefs.UnitsPerInch;
-								myRotNormVect *= 8.75 * DimDefs.UnitsPerInch;
+								myNormVect *= 3.75 * Sketch.Interface.Extras.SktUnits.SketchUnitsPerInch;
+								myRotNormVect *= 8.75 * Sketch.Interface.Extras.SktUnits.SketchUnitsPerInch;
 							}
 							else
 							{
-								myNormVect *= 8.75 * DimDefs.UnitsPerInch;
-								myRotNormVect *= 3.75 * DimDefs.UnitsPerInch;
+								myNormVect *= 8.75 * Sketch.Interface.Extras.SktUnits.SketchUnitsPerInch;
+								myRotNormVect *= 3.75 * Sketch.Interface.Extras.SktUnits.SketchUnitsPerInch;
 							}
 
 							_xPts.Add( pt + myNormVect - myRotNormVect );
@@ -2992,7 +2992,7 @@ namespace Sketch.Busi
 				dp.engine.SetPenColor( color );
 				dp.engine.SetFillColor( color );
 
-				RenderFillType fillType = dp.view.IsDisplayFlagOn( 0x00000080 ) ? RenderFillType.Wires : RenderFillType.Fill;
+				RenderFillType fillType = dp.view.IsDisplayFlagOn( 0x00000080 ) ? RenderFillType.Wires : RenderFillType.RFT_FILL;
 				_framingRenderQuads.Render( dp.engine, fillType, _framingRenderQuads.TextureID != 0 );
 			}
 			else
@@ -3008,7 +3008,7 @@ namespace Sketch.Busi
 
 				int i, i1 = _xPts.Count;
 
-				dp.engine.SetLineStyle( RenderLineStyle.Solid );
+				dp.engine.SetLineStyle( RenderLineStyle.RLS_SOLID );
 				if( WallConstruction != WallConstructionID.MetalFrame )
 				{
 					// Wood points come in pairs of separate segments.
@@ -4152,8 +4152,8 @@ namespace Sketch.Busi
 					RenderLineStyle curLineStyle = dp.engine.GetLineStyle();
 
 					// make it look like pen.
-					dp.engine.SetLineCap( RenderLineCap.RoundAnchor );
-					dp.engine.SetDashCap( RenderDashCap.Round );
+					dp.engine.SetLineCap( RenderLineCap.ROUND_ANCHOR );
+					dp.engine.SetDashCap( RenderDashCap.ROUND );
 					dp.engine.SetLineStyle( RenderLineStyle.Custom );
 
 					bool condition = SktMath.IsFlagOn( dp.dispFlags, 0x00000001 ) || SktMath.IsFlagOn( dp.dispFlags, Dimensioned.NOT_SELECTABLE ) || GetTempDisplay() || dp.view.IsDisplayFlagOn( View.DisplayFlags.eNO_3D_OBJECTS );
@@ -4173,7 +4173,7 @@ namespace Sketch.Busi
 				for( int i = 0; i < endI; i++ )
 				{
 					Polygon poly = _planPolys[i];
-					dp.engine.Polygon( poly, RenderFillType.Fill );
+					dp.engine.Polygon( poly, RenderFillType.RFT_FILL );
 				}
 			}
 			else
@@ -4226,7 +4226,7 @@ namespace Sketch.Busi
 				}
 			}
 
-			dp.engine.Path( RenderFillType.Fill, ptfPath );
+			dp.engine.Path( RenderFillType.RFT_FILL, ptfPath );
 
 		}
 

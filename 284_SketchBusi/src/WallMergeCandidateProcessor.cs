@@ -35,7 +35,7 @@ namespace Sketch.Busi
             bool wallFound = level.GetWallMergeCandidates(ws, _mergeInfo, ref _mergeVector, _srchIDs, _allowSnapping);
             if (!wallFound)
                 return ResultCodes.InvalidID;
-            return ResultCodes.Ok;
+            return ResultCodes.RC_OK;
         }
     }
 }

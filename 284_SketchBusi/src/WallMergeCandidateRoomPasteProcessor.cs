@@ -24,7 +24,7 @@ namespace Sketch.Busi
             Level level = doc.GetByID<Level>(paste_id);
             level?.GetWallMergeCandidatesRmPaste(_pastePrim, _activeView);
 
-            return ResultCodes.Ok;
+            return ResultCodes.RC_OK;
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Sketch.Busi
             Level level = pObject.GetByID<Level>(_mergeInfo.candContainerID);
             level.MergeWalls(_mergeInfo, _removeIDs, _replaceIDs, 0);
 
-            return ResultCodes.Ok;
+            return ResultCodes.RC_OK;
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Sketch.Busi
 			{
 				Level level = (Level)pObject;
 				level.MergeWalls( _mergeInfo, _removeIDs, _replaceIDs, 0 );
-				return Sys.ResultCodes.success;
+				return Sys.ResultCodes.RC_OK;
 			}
 			else if ( pObject.HasChildren() )
 			{
@@ -35,7 +35,7 @@ namespace Sketch.Busi
 				return b.SendVisitorAlongPath( this, _mergeInfo.candContainerPath );
 			}
 
-			return Sys.ResultCodes.success;
+			return Sys.ResultCodes.RC_OK;
 		}
 
 	}

@@ -1,7 +1,6 @@
 namespace Sketch.Busi
 {
 	using System;
-	using static Sketch.Utils.ObjectExtensions;
 	using Sketch.CoreEnumerations;
 	using static Sketch.Interface.Extras.SktMath;
 	using Sketch.Interface;
@@ -42,7 +41,7 @@ namespace Sketch.Busi
 			// A standard opening that sits at the floor, reaches the top of the wall and is
 			// attached at both ends draws no drawer geometry, only the plan or camera display. In
 			// this path an Elevation3D view goes to PlanDisplay, since only Camera is tested.
-			if (!IsFlagOn(dp.dispFlags, 1) && (_openingType == WOPTypeID.STANDARD) && (BaseHeight == 0) && GoesToTopOfWall &&
+			if (!IsFlagOn(dp.dispFlags, 1) && (_openingType == WOPTypeID.SKT_WOP_STANDARD) && (BaseHeight == 0) && GoesToTopOfWall &&
 			    IsEndAttachedToVertex(dimensioned, 0) && IsEndAttachedToVertex(dimensioned, 1) && !dp.view.IsDisplayFlagOn(1) &&
 			    (dp.view.Type != View.ViewType.Elevation) &&
 			    !IsFlagOn(dp.dispFlags, 0xFC00)
@@ -90,13 +89,13 @@ namespace Sketch.Busi
             IDrawWallOpening drawer = null;
             switch (_openingType)
             {
-                case WOPTypeID.STANDARD:
+                case WOPTypeID.SKT_WOP_STANDARD:
                     drawer = AlgorithmFactory.NewDrawWallOpening(DrawOpeningType.Standard, this, GetIsMetric());
                     break;
-                case WOPTypeID.DOOR:
+                case WOPTypeID.SKT_WOP_DOOR:
                     drawer = AlgorithmFactory.NewDrawWallOpening(DrawOpeningType.Door, this, GetIsMetric());
                     break;
-                case WOPTypeID.WINDOW:
+                case WOPTypeID.SKT_WOP_WINDOW:
                     drawer = AlgorithmFactory.NewDrawWallOpening(DrawOpeningType.Window, this, GetIsMetric());
                     break;
             }
@@ -146,11 +145,11 @@ namespace Sketch.Busi
 			{
 				uint oldlayer = dp.engine.GetLayer();
 				dp.engine.SetLayer(10);
-				dp.engine.Polygon(arrowPts, norm, RenderFillType.Both);
+				dp.engine.Polygon(arrowPts, norm, RenderFillType.RFT_BOTH);
 				dp.engine.SetLayer(oldlayer);
 			}
 			else
-				dp.engine.Polygon(arrowPts, norm, RenderFillType.Both);
+				dp.engine.Polygon(arrowPts, norm, RenderFillType.RFT_BOTH);
 		}
 
 		private static PointD GetClosestAxis(PointD vec)
@@ -342,7 +341,7 @@ namespace Sketch.Busi
 				// Wall-owned or ownerless openings with a non-custom shape use Width. Other cases
 				// use the XY diagonal of the surface bounds, e.g. 3 by 4 gives 5. They give 0 when
 				// there are no surface polys.
-				if (_shape != WOPShapeID.CUSTOM)
+				if (_shape != WOPShapeID.SKT_WSH_CUSTOM)
 				{
 					lf = Width;
 					return lf;
@@ -397,7 +396,7 @@ namespace Sketch.Busi
 			Dimensioned owner = GetOwner();
 			if (owner == null || owner.IsA(TypeID.WallBase))
 			{
-				if (_shape != WOPShapeID.CUSTOM)
+				if (_shape != WOPShapeID.SKT_WSH_CUSTOM)
 					return CalcPerimFloorInSU_oldMethod(pWall, surfPolys, surface);
 			}
 			// fall here only for non-wall owners and custom shapes
@@ -451,7 +450,7 @@ namespace Sketch.Busi
 			if (owner == null || owner.IsA(TypeID.WallBase))
 			{
 				if (_shape !=
-				    WOPShapeID.CUSTOM)
+				    WOPShapeID.SKT_WSH_CUSTOM)
 					return CalcPerimCeilingInSU_oldMethod(pWall, surfPolys, surface);
 			}
 
@@ -640,7 +639,7 @@ namespace Sketch.Busi
 				}
 				break;
 
-				case WOPShapeID.ROUND:
+				case WOPShapeID.SKT_WSH_ROUND:
 				{
 					midPt = horizontalElevation ? new PointD(midPt.X, midPt.Y + otherWidth / 2, midPt.Z) :
 						new PointD(midPt.X, midPt.Y, midPt.Z + otherWidth / 2);
@@ -789,7 +788,7 @@ namespace Sketch.Busi
 
 		private void UpdateTriangleTrapezoidCenterPoly()
 		{
-			if (Shape != WOPShapeID.TRAPEZOID && Shape != WOPShapeID.TRIANGLE)
+			if (Shape != WOPShapeID.SKT_WSH_TRAPEZOID && Shape != WOPShapeID.SKT_WSH_TRIANGLE)
 				return;
 
 			// The quad is rebuilt to the taller side, e.g. sides 800 and 1200 give h = 1200, so it
@@ -811,13 +810,13 @@ namespace Sketch.Busi
 
 		private void SetItemPropFromAttribDef(IItemDef2 itemDef)
 		{
-			if (_openingType == WOPTypeID.DOOR)
+			if (_openingType == WOPTypeID.SKT_WOP_DOOR)
 			{
 				DoubleDoor = itemDef.DoubleDoor;
 				DoorType = ItemDefTags.GetDoorTypeFromTag(itemDef.DoorType);
 				DoorStyle = ItemDefTags.GetDoorStyleFromTag(itemDef.DoorStyle);
 			}
-			else if (_openingType == WOPTypeID.WINDOW)
+			else if (_openingType == WOPTypeID.SKT_WOP_WINDOW)
 			{
 				Shape = ItemDefTags.GetWOPShapeFromTag(itemDef.OpeningShape);
 				WindowType = ItemDefTags.GetWindowStyleFromTag(itemDef.WindowType);

@@ -637,7 +637,7 @@ namespace Sketch.Busi
                     this._sideBHeight = height;
                     this._sideAHeight = height * 0.5;
                 }
-                if (this._shape != WOPShapeID.Custom)
+                if (this._shape != WOPShapeID.SKT_WSH_CUSTOM)
                     this._customPoly = (Polygon) null;
                 else if (this._customPoly == null)
                     this._customPoly = new Polygon();
@@ -785,7 +785,7 @@ namespace Sketch.Busi
         public SktMaterialInfo GetRenderMaterial() => this._renderMaterialOpening;
         public SktMaterialInfo GetRenderMaterialTrimInterior() => this._renderMaterialTrimInterior;
         public SktMaterialInfo GetRenderMaterialTrimExterior() => this._renderMaterialTrimExterior;
-        public bool IsGate => this.OpeningType == WOPTypeID.Rail && this.DoorType == DoorTypeID.Gate;
+        public bool IsGate => this.OpeningType == WOPTypeID.Rail && this.DoorType == DoorTypeID.SKT_DT_GATE;
         public bool IsMainDoor {
             get => SktMath.IsFlagOn(this._flags, 4096U);
             set => SktMath.AssignFlag(ref this._flags, 4096U, value);

@@ -309,7 +309,7 @@ namespace Sketch.Busi
                 SetDefaultTypeAndStyle();
             }
 
-            if (a == Sketch.CoreEnumerations.WOPTypeID.DOOR)
+            if (a == Sketch.CoreEnumerations.WOPTypeID.SKT_WOP_DOOR)
             {
                 if (false == limitPrefsForImport)
                 {
@@ -333,7 +333,7 @@ namespace Sketch.Busi
                 double n = pDoc.DocPrefs.DoorDeductOpening;
                 DeductOpeningArea = n;
             }
-            else if (a == Sketch.CoreEnumerations.WOPTypeID.WINDOW)
+            else if (a == Sketch.CoreEnumerations.WOPTypeID.SKT_WOP_WINDOW)
             {
                 if (false == limitPrefsForImport)
                 {
@@ -436,7 +436,7 @@ namespace Sketch.Busi
 
                 // Swinging doors are hit-tested with their door bounding cube. Louvered, bifold
                 // and patio doors, and other openings, use side 0 of the polygon.
-                if (OpeningType == Sketch.CoreEnumerations.WOPTypeID.DOOR && DoorType != Sketch.Interface.DoorTypeID.LOUVERED && DoorType != Sketch.Interface.DoorTypeID.BIFOLD && DoorType != Sketch.Interface.DoorTypeID.PATIO)
+                if (OpeningType == Sketch.CoreEnumerations.WOPTypeID.SKT_WOP_DOOR && DoorType != Sketch.Interface.DoorTypeID.LOUVERED && DoorType != Sketch.Interface.DoorTypeID.SKT_DT_BIFOLD && DoorType != Sketch.Interface.DoorTypeID.PATIO)
                 {
                     a = GetDoorBoundingCube().IsPtInsideXY(pt) ? 1 : 0;
                 }
@@ -775,7 +775,7 @@ namespace Sketch.Busi
             _renderMaterialTrimInterior = SktMaterialInfo.Read(stream, Sketch.Sys.SketchTag.ATTR_SKT_RENDER_MTL_TRIM_INTERIOR);
             // Door fields are read only for doors, and window type only for windows. Fields for
             // the other opening types keep their defaults from SetDefaultTypeAndStyle.
-            if (_openingType == Sketch.CoreEnumerations.WOPTypeID.DOOR)
+            if (_openingType == Sketch.CoreEnumerations.WOPTypeID.SKT_WOP_DOOR)
             {
                 b = (int)_doorInfo.type;
                 stream.ReadField(Sketch.Sys.SketchTag.ATTR_SKT_FN_DOOR_TYPE, ref b);
@@ -786,7 +786,7 @@ namespace Sketch.Busi
                 stream.ReadField(Sketch.Sys.SketchTag.ATTR_SKT_FN_DOOR_ANGLE, ref _doorInfo.angle);
             }
 
-            if (_openingType == Sketch.CoreEnumerations.WOPTypeID.WINDOW)
+            if (_openingType == Sketch.CoreEnumerations.WOPTypeID.SKT_WOP_WINDOW)
             {
                 b = (int)_windowInfo.type;
                 stream.ReadField(Sketch.Sys.SketchTag.ATTR_SKT_FN_WINDOW_TYPE, ref b);
@@ -795,7 +795,7 @@ namespace Sketch.Busi
 
             // Side A and B heights are stored only for windows and missing walls. Doors keep the
             // values they had before Read.
-            if (_openingType == Sketch.CoreEnumerations.WOPTypeID.WINDOW || _openingType == Sketch.CoreEnumerations.WOPTypeID.MISSING_WALL)
+            if (_openingType == Sketch.CoreEnumerations.WOPTypeID.SKT_WOP_WINDOW || _openingType == Sketch.CoreEnumerations.WOPTypeID.MISSING_WALL)
             {
                 stream.ReadField(Sketch.Sys.SketchTag.ATTR_SKT_FN_WINDOW_AHEIGHT, ref _sideAHeight);
                 stream.ReadField(Sketch.Sys.SketchTag.ATTR_SKT_FN_WINDOW_BHEIGHT, ref _sideBHeight);
@@ -804,7 +804,7 @@ namespace Sketch.Busi
             // The custom polygon is rebuilt only for the CUSTOM shape. Any other shape ends with
             // it null.
             _customPoly = null;
-            if (_shape == Sketch.Interface.WOPShapeID.CUSTOM)
+            if (_shape == Sketch.Interface.WOPShapeID.SKT_WSH_CUSTOM)
             {
                 _customPoly = new Sketch.Sys.Polygon();
                 stream.ReadField(Sketch.Sys.SketchTag.ATTR_SKT_FN_WO_CUSTOM_POLYGON, (Sketch.Sys.GeomD)_customPoly);

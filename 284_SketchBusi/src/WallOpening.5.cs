@@ -19,27 +19,27 @@ namespace Sketch.Busi
         /// </summary>
         /// <param name="stream"></param>
         [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_TYPE",
-            TypeOfData = SktTypeOfData.r4,
+            TypeOfData = SktTypeOfData.type_enumeration,
             FullEnumName = "Sketch.Interface.WOPTypeID"
         )]
         [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_SHAPE",
-            TypeOfData = SktTypeOfData.r4,
+            TypeOfData = SktTypeOfData.type_enumeration,
             FullEnumName = "Sketch.Interface.WOPShapeID"
         )]
         [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_OPENING_POS",
-            TypeOfData = SktTypeOfData.r4,
+            TypeOfData = SktTypeOfData.type_enumeration,
             FullEnumName = "Sketch.Interface.WOPPosID"
         )]
         [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_DOOR_TYPE",
-            TypeOfData = SktTypeOfData.r4,
+            TypeOfData = SktTypeOfData.type_enumeration,
             FullEnumName = "Sketch.Interface.DoorTypeID"
         )]
         [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_DOOR_STYLE",
-            TypeOfData = SktTypeOfData.r4,
+            TypeOfData = SktTypeOfData.type_enumeration,
             FullEnumName = "Sketch.Interface.DoorStyleID"
         )]
         [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_WINDOW_TYPE",
-            TypeOfData = SktTypeOfData.r4,
+            TypeOfData = SktTypeOfData.type_enumeration,
             FullEnumName = "Sketch.Interface.WindowStyleID"
         )]
         public override void Write(OutStream stream)
@@ -89,20 +89,20 @@ namespace Sketch.Busi
 
             // Door fields are written only for doors, so a reader must not expect DOOR_TYPE,
             // DOOR_STYLE or DOOR_ANGLE on windows or plain openings.
-            if (_openingType == WOPTypeID.DOOR)
+            if (_openingType == WOPTypeID.SKT_WOP_DOOR)
             {
                 stream.WriteField(SketchTag.ATTR_SKT_FN_DOOR_TYPE, (int)_doorInfo.type, true);
                 stream.WriteField(SketchTag.ATTR_SKT_FN_DOOR_STYLE, (int)_doorInfo.style, false);
                 stream.WriteField(SketchTag.ATTR_SKT_FN_DOOR_ANGLE, _doorInfo.angle, false);
             }
 
-            if (_openingType == WOPTypeID.WINDOW)
+            if (_openingType == WOPTypeID.SKT_WOP_WINDOW)
             {
                 stream.WriteField(SketchTag.ATTR_SKT_FN_WINDOW_TYPE, (int)_windowInfo.type, true);
             }
 
             // Windows and plain openings both store the two side heights; doors never write them.
-            if (_openingType == WOPTypeID.WINDOW || _openingType == WOPTypeID.OPENING)
+            if (_openingType == WOPTypeID.SKT_WOP_WINDOW || _openingType == WOPTypeID.OPENING)
             {
                 stream.WriteField(SketchTag.ATTR_SKT_FN_WINDOW_AHEIGHT, _sideAHeight, false);
                 stream.WriteField(SketchTag.ATTR_SKT_FN_WINDOW_BHEIGHT, _sideBHeight, false);
@@ -124,7 +124,7 @@ namespace Sketch.Busi
                 stream.WriteField(SketchTag.ATTR_SKT_FN_WO_ARC_END, arc.EndPt, false);
             }
 
-            if (_shape == WOPShapeID.CUSTOM)
+            if (_shape == WOPShapeID.SKT_WSH_CUSTOM)
             {
                 // A custom shape always writes a polygon tag, so an empty polygon is written when
                 // none has been set.
@@ -463,8 +463,8 @@ namespace Sketch.Busi
                     }
                     
                     prop.ReadOnly = true;
-                    prop.UIName = OpeningType == WOPTypeID.WINDOW ? RC.GetStr("SKPROPDEF_DEDUCT_WINDOW") :
-                        OpeningType == WOPTypeID.DOOR ? RC.GetStr("SKPROPDEF_DEDUCT_DOOR") : RC.GetStr("SKPROPDEF_DEDUCT_OPENING");
+                    prop.UIName = OpeningType == WOPTypeID.SKT_WOP_WINDOW ? RC.GetStr("SKPROPDEF_DEDUCT_WINDOW") :
+                        OpeningType == WOPTypeID.SKT_WOP_DOOR ? RC.GetStr("SKPROPDEF_DEDUCT_DOOR") : RC.GetStr("SKPROPDEF_DEDUCT_OPENING");
 
                     // The header is read-only text, so it uses a character mask and not a numeric
                     // one.
@@ -473,8 +473,8 @@ namespace Sketch.Busi
                 case PropID.DeductOpening:
                     prop.SortIndex = 2;
                     prop.Value = this.GetCalcDimVars();
-                    prop.UIName = OpeningType == WOPTypeID.WINDOW ? RC.GetStr("SKPROPDEF_DEDUCT_WINDOW") :
-                        OpeningType == WOPTypeID.DOOR ? RC.GetStr("SKPROPDEF_DEDUCT_DOOR") : RC.GetStr("SKPROPDEF_DEDUCT_OPENING");
+                    prop.UIName = OpeningType == WOPTypeID.SKT_WOP_WINDOW ? RC.GetStr("SKPROPDEF_DEDUCT_WINDOW") :
+                        OpeningType == WOPTypeID.SKT_WOP_DOOR ? RC.GetStr("SKPROPDEF_DEDUCT_DOOR") : RC.GetStr("SKPROPDEF_DEDUCT_OPENING");
 					break;
 
                 case PropID.DeductOpeningIfAreaGreaterThan:
@@ -489,8 +489,8 @@ namespace Sketch.Busi
                     double measure0 = this.DeductOpeningArea / (isMetric0 ? 2.5e+07 : 2.322576e+06);
                     prop.Value = new MeasureWithOpt(measure0, isMetric0 ? RC.GetStr("METERS_SQUARED") : RC.GetStr("SF")) { MeasureReadOnly = ValbenixItemsModeIsOn() || ImageInspectionModeIsOn() };
 
-                    prop.UIName = OpeningType == WOPTypeID.WINDOW ? RC.GetStr("SKPROPDEF_DEDUCT_WINDOW_IF_AREA_GREATER_THAN") :
-                        OpeningType == WOPTypeID.DOOR ? RC.GetStr("SKPROPDEF_DEDUCT_DOOR_IF_AREA_GREATER_THAN") : RC.GetStr("SKPROPDEF_DEDUCT_OPENING_IF_AREA_GREATER_THAN");
+                    prop.UIName = OpeningType == WOPTypeID.SKT_WOP_WINDOW ? RC.GetStr("SKPROPDEF_DEDUCT_WINDOW_IF_AREA_GREATER_THAN") :
+                        OpeningType == WOPTypeID.SKT_WOP_DOOR ? RC.GetStr("SKPROPDEF_DEDUCT_DOOR_IF_AREA_GREATER_THAN") : RC.GetStr("SKPROPDEF_DEDUCT_OPENING_IF_AREA_GREATER_THAN");
 
                     prop.SortIndex = 3;
 
@@ -505,7 +505,7 @@ namespace Sketch.Busi
                             var shape = (WOPShapeID)i;
                             // The custom shape is offered only when the opening already has it, so
                             // it can be kept but not chosen from the list.
-                            if (_shape != WOPShapeID.CUSTOM && shape == WOPShapeID.CUSTOM)
+                            if (_shape != WOPShapeID.SKT_WSH_CUSTOM && shape == WOPShapeID.SKT_WSH_CUSTOM)
                             {
                                 continue;
                             }
@@ -542,16 +542,16 @@ namespace Sketch.Busi
                     Dimensioned owner = GetOwner();
                     // A gate on a fence is offered only as a gate. Everywhere else the gate choice
                     // is hidden from the door types.
-                    if (owner != null && owner.IsA(TypeID.Fence) && _doorInfo.type == DoorTypeID.GATE)
+                    if (owner != null && owner.IsA(TypeID.Fence) && _doorInfo.type == DoorTypeID.SKT_DT_GATE)
                     {
-                        prop.AddOption(DoorTypeID.GATE, GetDoorTypeUIName(DoorTypeID.GATE));
+                        prop.AddOption(DoorTypeID.SKT_DT_GATE, GetDoorTypeUIName(DoorTypeID.SKT_DT_GATE));
                     }
                     else
                     {
                         for (var i = 0; i < (int) DoorTypeID.NUM_DOOR_TYPES; ++i)
                         {
                             var x = (DoorTypeID) i;
-                            if (x == DoorTypeID.GATE) 
+                            if (x == DoorTypeID.SKT_DT_GATE) 
                                 continue;
                             prop.AddOption(x, GetDoorTypeUIName(x));
                         }
@@ -560,7 +560,7 @@ namespace Sketch.Busi
                     UpdateTypeImage(prop);
                     break;
                 case PropID.DoorStyle:
-                    if (_openingType == WOPTypeID.DOOR)
+                    if (_openingType == WOPTypeID.SKT_WOP_DOOR)
                     {
                         prop.Value = this._doorInfo.style;
                         bool isShed = this.DoorType == DoorTypeID.SHED;
@@ -580,7 +580,7 @@ namespace Sketch.Busi
 
                     break;
                 case PropID.DoubleDoor:
-                    if (_openingType == WOPTypeID.DOOR)
+                    if (_openingType == WOPTypeID.SKT_WOP_DOOR)
                     {
                         prop.Value = this.DoubleDoor;
                         UpdateTypeImage(prop);
@@ -588,7 +588,7 @@ namespace Sketch.Busi
 
                     break;
                 case PropID.DoorAngle:
-                    if (_openingType == WOPTypeID.DOOR)
+                    if (_openingType == WOPTypeID.SKT_WOP_DOOR)
                     {
                         prop.Value = this._doorInfo.angle;
                         prop.AddOption(20, "20");
@@ -599,7 +599,7 @@ namespace Sketch.Busi
 
                     break;
                 case PropID.DoorSwing:
-                    if (_openingType == WOPTypeID.DOOR)
+                    if (_openingType == WOPTypeID.SKT_WOP_DOOR)
                     {
                         // Clockwise rotation is shown as the right-hand swing, and anything else
                         // as the left-hand swing.
@@ -615,10 +615,10 @@ namespace Sketch.Busi
                     break;
                 case PropID.OpeningPos:
                     prop.Value = OpeningPos;
-                    prop.AddOption(WOPPosID.WOPPOS_STANDARD, RC.GetStr("WOP_POS_STANDARD"));
-                    prop.AddOption(WOPPosID.WOPPOS_ENDTOEND, RC.GetStr("WOP_POS_END_TO_END"));
-                    prop.AddOption(WOPPosID.WOPPOS_MISSING_ABOVE_STAIR, RC.GetStr("WOP_POS_MISSING_ABOVE_STAIR"));
-                    prop.AddOption(WOPPosID.WOPPOS_MISSING_BELOW_STAIR, RC.GetStr("WOP_POS_MISSING_BELOW_STAIR"));
+                    prop.AddOption(WOPPosID.WOP_POS_STANDARD, RC.GetStr("WOP_POS_STANDARD"));
+                    prop.AddOption(WOPPosID.WOP_POS_END_TO_END, RC.GetStr("WOP_POS_END_TO_END"));
+                    prop.AddOption(WOPPosID.WOP_POS_MISSING_ABOVE_STAIR, RC.GetStr("WOP_POS_MISSING_ABOVE_STAIR"));
+                    prop.AddOption(WOPPosID.WOP_POS_MISSING_BELOW_STAIR, RC.GetStr("WOP_POS_MISSING_BELOW_STAIR"));
                     break;
 
                 case PropID.OpeningAHeight:

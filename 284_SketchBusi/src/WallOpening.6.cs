@@ -76,7 +76,7 @@ namespace Sketch.Busi
                     // which rooms the opening is measured against.
                     BuildBaseElevationDictionary();            // in case Window, then Grid gets turned on, then type changed since base height doesn't change for window/door but snaps different rooms
                     LetSnappedExteriorSurfaceStealMeIfNecessary();  // time for exterior sheets and trim to update rotation
-                    updateFlags |= UpdateType.Cleanup | UpdateType.Geometry | UpdateType.Snaps | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
+                    updateFlags |= UpdateType.CLEANUP | UpdateType.Geometry | UpdateType.Snaps | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
                     break;
                 case PropID.BaseHeight:
                     {
@@ -105,7 +105,7 @@ namespace Sketch.Busi
                             SetBaseHeight(newBaseHeight, false);
                             LetSnappedExteriorSurfaceStealMeIfNecessary();
                             BuildBaseElevationDictionary();
-                            updateFlags |= UpdateType.Cleanup | UpdateType.Geometry | UpdateType.Snaps | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
+                            updateFlags |= UpdateType.CLEANUP | UpdateType.Geometry | UpdateType.Snaps | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
                         }
                         else // just in case parent is gone
                         {
@@ -209,7 +209,7 @@ namespace Sketch.Busi
                         }
                         LetSnappedExteriorSurfaceStealMeIfNecessary();  
                         BuildBaseElevationDictionary();
-                        updateFlags |= UpdateType.Cleanup | UpdateType.Geometry | UpdateType.Snaps | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
+                        updateFlags |= UpdateType.CLEANUP | UpdateType.Geometry | UpdateType.Snaps | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
                     }
                     break;
 
@@ -259,7 +259,7 @@ namespace Sketch.Busi
                         // The dictionary is rebuilt last because the new elevation can change
                         // which rooms the opening is measured against.
                         BuildBaseElevationDictionary();
-                        updateFlags |= UpdateType.Cleanup | UpdateType.Geometry | UpdateType.Snaps | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
+                        updateFlags |= UpdateType.CLEANUP | UpdateType.Geometry | UpdateType.Snaps | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
                     }
                     break;
 
@@ -342,7 +342,7 @@ namespace Sketch.Busi
                             }
                         }
                         BuildBaseElevationDictionary();
-                        updateFlags |= UpdateType.Cleanup | UpdateType.Geometry | UpdateType.Snaps | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
+                        updateFlags |= UpdateType.CLEANUP | UpdateType.Geometry | UpdateType.Snaps | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
                     }
                     break;
                 #endregion SPEC
@@ -376,7 +376,7 @@ namespace Sketch.Busi
                         }
                         LetSnappedExteriorSurfaceStealMeIfNecessary();  // time for exterior sheets and trim to update rotation
                         BuildBaseElevationDictionary();
-                        updateFlags |= UpdateType.Cleanup | UpdateType.Geometry | UpdateType.Snaps | UpdateType.Visibility | UpdateType.DoorMove | UpdateType.DestroyedLiteItem;     // cascade to children of parent who own this (Exterior suface comes to mind who keeps a list of children)
+                        updateFlags |= UpdateType.CLEANUP | UpdateType.Geometry | UpdateType.Snaps | UpdateType.Visibility | UpdateType.DoorMove | UpdateType.DestroyedLiteItem;     // cascade to children of parent who own this (Exterior suface comes to mind who keeps a list of children)
                     }
                     break;
                 case PropID.Height:
@@ -413,7 +413,7 @@ namespace Sketch.Busi
                     }
                     LetSnappedExteriorSurfaceStealMeIfNecessary();  // time for exterior sheets and trim to update rotation
                     BuildBaseElevationDictionary();
-                    updateFlags |= UpdateType.Cleanup | UpdateType.Geometry | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
+                    updateFlags |= UpdateType.CLEANUP | UpdateType.Geometry | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
                 }
                 break;
 
@@ -435,7 +435,7 @@ namespace Sketch.Busi
                                 // For a trapezoid, side A must stay strictly below side B. An
                                 // equal or larger value marks the opening invalid without storing
                                 // it. Triangles skip this check.
-                                if (_shape == WOPShapeID.TRAPEZOID && value.GE(_sideBHeight))
+                                if (_shape == WOPShapeID.SKT_WSH_TRAPEZOID && value.GE(_sideBHeight))
                                     IsValid = false;
                                 else
                                 {
@@ -455,7 +455,7 @@ namespace Sketch.Busi
                                 // This is the mirror of the A-side rule: the new B value must stay
                                 // strictly above the current A height, or the opening is marked
                                 // invalid.
-                                if (_shape == WOPShapeID.TRAPEZOID && _sideAHeight.GE(value))
+                                if (_shape == WOPShapeID.SKT_WSH_TRAPEZOID && _sideAHeight.GE(value))
                                     IsValid = false;
                                 else
                                 {
@@ -499,7 +499,7 @@ namespace Sketch.Busi
                     }
                     LetSnappedExteriorSurfaceStealMeIfNecessary();  // time for exterior sheets and trim to update rotation
                     BuildBaseElevationDictionary();
-                    updateFlags |= UpdateType.Cleanup | UpdateType.Geometry | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
+                    updateFlags |= UpdateType.CLEANUP | UpdateType.Geometry | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
                 } break;
                 #endregion DIMENSIONS
                 #region ATTRIBUTES
@@ -507,13 +507,13 @@ namespace Sketch.Busi
                     SetCalcDimVars((bool)prop.Value);
                     // The geometry and cleanup flags let spaces and surfaces that total areas pick
                     // up the changed deduction.
-                    updateFlags |= UpdateType.Geometry | UpdateType.Visibility | UpdateType.Cleanup;   // don't necessariyl visually update, but let other SketchObjs know the area changed in case they care like a space or surface
+                    updateFlags |= UpdateType.Geometry | UpdateType.Visibility | UpdateType.CLEANUP;   // don't necessariyl visually update, but let other SketchObjs know the area changed in case they care like a space or surface
                     break;
                 case PropID.DeductOpeningIfAreaGreaterThan:
                     // The entered threshold is multiplied by a unit-dependent factor, chosen by
                     // the drawing's metric setting, before it is stored in DeductOpeningArea.
                     DeductOpeningArea = ((MeasureWithOpt)prop.Value).Value * (GetIsMetric() ? DeductAreaScaleMetric : DeductAreaScaleImperial);
-                    updateFlags |= UpdateType.Geometry | UpdateType.Visibility | UpdateType.Cleanup;   // don't necessariyl visually update, but let other SketchObjs know the area changed in case they care like a space or surface
+                    updateFlags |= UpdateType.Geometry | UpdateType.Visibility | UpdateType.CLEANUP;   // don't necessariyl visually update, but let other SketchObjs know the area changed in case they care like a space or surface
                     break;
 
                 case PropID.Shape:
@@ -530,7 +530,7 @@ namespace Sketch.Busi
                             GoesToTopOfWall = false;
                         LetSnappedExteriorSurfaceStealMeIfNecessary();  // time for exterior sheets and trim to update rotation
                         BuildBaseElevationDictionary();
-                        updateFlags |= UpdateType.Cleanup | UpdateType.Geometry | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
+                        updateFlags |= UpdateType.CLEANUP | UpdateType.Geometry | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
                     }
                     break;
                 case PropID.WindowType:
@@ -539,7 +539,7 @@ namespace Sketch.Busi
                         if (eVal < 0 || eVal > WindowStyleID.BAYWINDOW)
                             return new Result(WopErrorResult, RC.GetStr("SKT_RESULT_BAD_WINDOW_TYPE"));
                         WindowType = eVal;
-                        updateFlags |= UpdateType.Cleanup;
+                        updateFlags |= UpdateType.CLEANUP;
                         LetSnappedExteriorSurfaceStealMeIfNecessary();  // time for exterior sheets and trim to update rotation
                         BuildBaseElevationDictionary();
                     }
@@ -563,7 +563,7 @@ namespace Sketch.Busi
                         // Single-hung and sliding doors cannot be double. The double-door flag is
                         // cleared here, before the range check below, so it is cleared even when
                         // the type value is then rejected.
-                        if (eVal == DoorTypeID.SINGLEHUNG || eVal == DoorTypeID.SLIDING)           // these types can't be double doors
+                        if (eVal == DoorTypeID.SINGLEHUNG || eVal == DoorTypeID.SKT_DT_SLIDING)           // these types can't be double doors
                         {
                             if (DoubleDoor)
                                 DoubleDoor = false;
@@ -571,7 +571,7 @@ namespace Sketch.Busi
                         if (eVal < 0 || eVal > DoorTypeID.GARAGESECTIONAL)
                             return new Result(WopErrorResult, RC.GetStr("SKT_RESULT_BAD_DOOR_TYPE"));
                         DoorType = eVal;
-                        updateFlags |= UpdateType.Cleanup;
+                        updateFlags |= UpdateType.CLEANUP;
                         LetSnappedExteriorSurfaceStealMeIfNecessary();  // time for exterior sheets and trim to update rotation
                         BuildBaseElevationDictionary();
                     }
@@ -597,7 +597,7 @@ namespace Sketch.Busi
                         bool val = (bool)prop.Value;
                         // Double doors are refused for single-hung and sliding types. Setting
                         // false is always allowed.
-                        if ((eByDoorType == DoorTypeID.SINGLEHUNG || eByDoorType == DoorTypeID.SLIDING) & val==true)
+                        if ((eByDoorType == DoorTypeID.SINGLEHUNG || eByDoorType == DoorTypeID.SKT_DT_SLIDING) & val==true)
                             return new Result(WopErrorResult, RC.GetStr("SKT_RESULT_DOUBLE_DOOR_NA"));
                         // The manual flag is lowered while DoubleDoor is assigned and raised only
                         // afterwards, so the setter and the surface update see the change as not
@@ -639,7 +639,7 @@ namespace Sketch.Busi
 
                         LetSnappedExteriorSurfaceStealMeIfNecessary();  // time for exterior sheets and trim to update rotation
                         BuildBaseElevationDictionary();
-                        updateFlags |= UpdateType.Cleanup | UpdateType.Geometry | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
+                        updateFlags |= UpdateType.CLEANUP | UpdateType.Geometry | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
                     }
                     break;
 
@@ -655,7 +655,7 @@ namespace Sketch.Busi
                     }
                     LetSnappedExteriorSurfaceStealMeIfNecessary();  // time for exterior sheets and trim to update rotation
                     BuildBaseElevationDictionary();
-                    updateFlags |= UpdateType.Cleanup | UpdateType.Geometry | UpdateType.Snaps | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
+                    updateFlags |= UpdateType.CLEANUP | UpdateType.Geometry | UpdateType.Snaps | UpdateType.Visibility;     // cascade to children of parent who own this (Exterior surface comes to mind who keeps a list of children)
                     break;
                 case PropID.IsContainmentBarrier:
                     IsContainmentBarrier = (bool)prop.Value;

@@ -28,7 +28,7 @@ namespace Sketch.Busi
 
             // A plain opening hands baluster-related properties to its rail properties, so the
             // switch below never sees them for that type.
-            if (_openingType == WOPTypeID.None && SharedBalusterProps.IsHandledProp(prop.ID))
+            if (_openingType == WOPTypeID.SKT_WOP_NONE && SharedBalusterProps.IsHandledProp(prop.ID))
                 return RailProps.IsValidProperty(prop);
 
             bool b = true;
@@ -100,7 +100,7 @@ namespace Sketch.Busi
                     // Height is derived rather than edited for plain openings that run to the top
                     // of the wall, for fences, for non-default positions and for gable or hip
                     // shapes, whose heights come from their own properties.
-                    if ((_openingType == WOPTypeID.None && GoesToTopOfWall) || (owner != null && owner.IsA(TypeID.Fence)) || OpeningPos != WOPPosID.Default || Shape == WOPShapeID.Gable || Shape == WOPShapeID.Hip) 
+                    if ((_openingType == WOPTypeID.SKT_WOP_NONE && GoesToTopOfWall) || (owner != null && owner.IsA(TypeID.Fence)) || OpeningPos != WOPPosID.Default || Shape == WOPShapeID.Gable || Shape == WOPShapeID.Hip) 
                         b = false;
                     break;
                 case PropID.Shape:
@@ -108,27 +108,27 @@ namespace Sketch.Busi
                     break;
                 case PropID.WindowType:
                 case PropID.Grid:
-                    b = _openingType == WOPTypeID.Window;
+                    b = _openingType == WOPTypeID.SKT_WOP_WINDOW;
                     break;
                 case PropID.DoorType:
-                    b = _openingType == WOPTypeID.Door;
+                    b = _openingType == WOPTypeID.SKT_WOP_DOOR;
                     break;
                 // Pocket and sliding doors get no double-door option; other door types do, and
                 // windows and plain openings never do.
                 case PropID.DoubleDoor:
-                    b = _openingType ==  WOPTypeID.Door && _doorInfo.type != DoorTypeID.Pocket && _doorInfo.type != DoorTypeID.Sliding;
+                    b = _openingType ==  WOPTypeID.SKT_WOP_DOOR && _doorInfo.type != DoorTypeID.SKT_DT_POCKET && _doorInfo.type != DoorTypeID.SKT_DT_SLIDING;
                     break;
                 case PropID.DoorStyle:
-                    b = _doorInfo.type != DoorTypeID.Bifold && _openingType == WOPTypeID.Door;
+                    b = _doorInfo.type != DoorTypeID.SKT_DT_BIFOLD && _openingType == WOPTypeID.SKT_WOP_DOOR;
                     break;
                 // Door angle and swing only apply to doors that swing, so pocket, sliding and
                 // multi-slider doors are excluded.
                 case PropID.DoorAngle:
                 case PropID.DoorSwing:
-                    b = _openingType == WOPTypeID.Door && _doorInfo.type != DoorTypeID.Pocket && _doorInfo.type != DoorTypeID.Sliding && _doorInfo.type != DoorTypeID.MultiSlider;
+                    b = _openingType == WOPTypeID.SKT_WOP_DOOR && _doorInfo.type != DoorTypeID.SKT_DT_POCKET && _doorInfo.type != DoorTypeID.SKT_DT_SLIDING && _doorInfo.type != DoorTypeID.MultiSlider;
                     break;
                 case PropID.ToCeiling:
-                    b = (_openingType == WOPTypeID.None && Shape == WOPShapeID.Rectangle && OpeningPos == WOPPosID.Default);
+                    b = (_openingType == WOPTypeID.SKT_WOP_NONE && Shape == WOPShapeID.Rectangle && OpeningPos == WOPPosID.Default);
                     break;
                 case PropID.Name:
                 case PropID.ShowLabel:
@@ -139,13 +139,13 @@ namespace Sketch.Busi
                 case PropID.OpeningPos:
                     if (owner == null)
                         break;
-                    b = (_openingType == WOPTypeID.None && owner.IsA(TypeID.StaircaseWall));
+                    b = (_openingType == WOPTypeID.SKT_WOP_NONE && owner.IsA(TypeID.StaircaseWall));
                     break;
                 // Gable side heights need a shape-capable opening, which already excludes doors;
                 // the door test here keeps that explicit.
                 case PropID.OpeningAHeight:
                 case PropID.OpeningBHeight:
-                    if (_openingType == WOPTypeID.Door || !IsValidPropertyShape())
+                    if (_openingType == WOPTypeID.SKT_WOP_DOOR || !IsValidPropertyShape())
                     {
                         b = false; break;
                     }
@@ -153,7 +153,7 @@ namespace Sketch.Busi
                     break;
                 case PropID.OpeningPeakHeight:
                 case PropID.OpeningSideHeight:
-                    if (_openingType == WOPTypeID.Door || !IsValidPropertyShape())
+                    if (_openingType == WOPTypeID.SKT_WOP_DOOR || !IsValidPropertyShape())
                     {
                         b = false; break;
                     }
@@ -184,9 +184,9 @@ namespace Sketch.Busi
         /// </summary>
         private bool IsValidPropertyShape()
         {
-            if (_openingType == WOPTypeID.Door)
+            if (_openingType == WOPTypeID.SKT_WOP_DOOR)
                 return false;
-            return (_openingType != WOPTypeID.Window || _windowInfo.type == WindowStyleID.None) && OpeningPos == WOPPosID.Default;
+            return (_openingType != WOPTypeID.SKT_WOP_WINDOW || _windowInfo.type == WindowStyleID.None) && OpeningPos == WOPPosID.Default;
         }
 
         /// <summary>
@@ -740,7 +740,7 @@ namespace Sketch.Busi
         protected bool IsValidDoorStyleType(object boxedEnum)
         {
             // Pocket doors allow only styles below Right; other door types accept any style.
-            return DoorType != DoorTypeID.Pocket || (DoorStyleID)boxedEnum < DoorStyleID.Right;
+            return DoorType != DoorTypeID.SKT_DT_POCKET || (DoorStyleID)boxedEnum < DoorStyleID.Right;
         }
 
 

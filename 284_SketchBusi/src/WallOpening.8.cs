@@ -18,10 +18,10 @@ namespace Sketch.Busi
             // Any style not listed maps to an empty string, not to a fallback name.
             return style switch
             {
-                DoorStyleID.FLAT => RC.GetStr("SKT_DS_FLAT"),
-                DoorStyleID.PANEL => RC.GetStr("SKT_DS_PANEL"),
-                DoorStyleID.FRENCH => RC.GetStr("SKT_DS_FRENCH"),
-                DoorStyleID.LOUVER => RC.GetStr("SKT_DS_LOUVER"),
+                DoorStyleID.SKT_DS_FLAT => RC.GetStr("SKT_DS_FLAT"),
+                DoorStyleID.SKT_DS_PANEL => RC.GetStr("SKT_DS_PANEL"),
+                DoorStyleID.SKT_DS_FRENCH => RC.GetStr("SKT_DS_FRENCH"),
+                DoorStyleID.SKT_DS_LOUVER => RC.GetStr("SKT_DS_LOUVER"),
                 DoorStyleID.HALF_LOUVER => RC.GetStr("SKT_DS_HALF_LOUVER"),
                 _ => "",
             };
@@ -30,10 +30,10 @@ namespace Sketch.Busi
         {
             return type switch
             {
-                WindowStyleID.FIXED => RC.GetStr("SKT_WT_FIXED"),
-                WindowStyleID.HUNG => RC.GetStr("SKT_WT_HUNG"),
+                WindowStyleID.SKT_WT_FIXED => RC.GetStr("SKT_WT_FIXED"),
+                WindowStyleID.SKT_WT_HUNG => RC.GetStr("SKT_WT_HUNG"),
                 WindowStyleID.HSLIDING => RC.GetStr("SKT_WT_HORIZ_SLIDING"),
-                WindowStyleID.CASEMENT => RC.GetStr("SKT_WT_CASEMENT"),
+                WindowStyleID.SKT_WT_CASEMENT => RC.GetStr("SKT_WT_CASEMENT"),
                 _ => "",
             };
         }
@@ -41,14 +41,14 @@ namespace Sketch.Busi
         {
             return shape switch
             {
-                WOPShapeID.SHAPE_RECT => RC.GetStr("SKT_WSH_RECT"),
-                WOPShapeID.SHAPE_FLAT_ARCH => RC.GetStr("SKT_WSH_FLAT_ARCH"),
-                WOPShapeID.SHAPE_ROUND_ARCH => RC.GetStr("SKT_WSH_ROUND_ARCH"),
-                WOPShapeID.SHAPE_ROUND => RC.GetStr("SKT_WSH_ROUND"),
-                WOPShapeID.SHAPE_OCTAGON => RC.GetStr("SKT_WSH_OCTAGON"),
-                WOPShapeID.SHAPE_TRAPEZOID => RC.GetStr("SKT_WSH_TRAPEZOID"),
-                WOPShapeID.SHAPE_TRIANGLE => RC.GetStr("SKT_WSH_TRIANGLE"),
-                WOPShapeID.SHAPE_CUSTOM => RC.GetStr("SKT_WSH_CUSTOM"),
+                WOPShapeID.SKT_WSH_RECT => RC.GetStr("SKT_WSH_RECT"),
+                WOPShapeID.SKT_WSH_FLAT_ARCH => RC.GetStr("SKT_WSH_FLAT_ARCH"),
+                WOPShapeID.SKT_WSH_ROUND_ARCH => RC.GetStr("SKT_WSH_ROUND_ARCH"),
+                WOPShapeID.SKT_WSH_ROUND => RC.GetStr("SKT_WSH_ROUND"),
+                WOPShapeID.SKT_WSH_OCTAGON => RC.GetStr("SKT_WSH_OCTAGON"),
+                WOPShapeID.SKT_WSH_TRAPEZOID => RC.GetStr("SKT_WSH_TRAPEZOID"),
+                WOPShapeID.SKT_WSH_TRIANGLE => RC.GetStr("SKT_WSH_TRIANGLE"),
+                WOPShapeID.SKT_WSH_CUSTOM => RC.GetStr("SKT_WSH_CUSTOM"),
                 _ => "",
             };
         }
@@ -56,9 +56,9 @@ namespace Sketch.Busi
         {
             return type switch
             {
-                WOPTypeID.WOP_STANDARD => RC.GetStr("SKT_WOP_STANDARD"),
-                WOPTypeID.Door => RC.GetStr("SKETCH_DOOR"),
-                WOPTypeID.Window => RC.GetStr("SKETCH_WINDOW"),
+                WOPTypeID.SKT_WOP_STANDARD => RC.GetStr("SKT_WOP_STANDARD"),
+                WOPTypeID.SKT_WOP_DOOR => RC.GetStr("SKETCH_DOOR"),
+                WOPTypeID.SKT_WOP_WINDOW => RC.GetStr("SKETCH_WINDOW"),
                 _ => "",
             };
         }
@@ -72,18 +72,18 @@ namespace Sketch.Busi
             WOPTypeID type = (WOPTypeID)mw.Type;
             string openingString = type switch
             {
-                WOPTypeID.WOP_STANDARD => Interface.SktRC.GetString("SKT_WOP_STANDARD"),
-                WOPTypeID.Door => Interface.SktRC.GetString("SKETCH_DOOR"),
-                WOPTypeID.Window => Interface.SktRC.GetString("SKETCH_WINDOW"),
+                WOPTypeID.SKT_WOP_STANDARD => Interface.SktRC.GetString("SKT_WOP_STANDARD"),
+                WOPTypeID.SKT_WOP_DOOR => Interface.SktRC.GetString("SKETCH_DOOR"),
+                WOPTypeID.SKT_WOP_WINDOW => Interface.SktRC.GetString("SKETCH_WINDOW"),
                 _ => "",
             };
 
             // Doors get no floor or ceiling suffix at all. Windows add one only if they reach the
             // floor or ceiling. Plain openings that reach both get none; otherwise they name
             // floor, ceiling or neither.
-            if (type != WOPTypeID.Door)
+            if (type != WOPTypeID.SKT_WOP_DOOR)
             {
-                if (type == WOPTypeID.Window)
+                if (type == WOPTypeID.SKT_WOP_WINDOW)
                 {
                     if (mw.OpensToCeil && mw.OpensToFloor)
                     {
@@ -150,8 +150,8 @@ namespace Sketch.Busi
                 {
                     // The wall is shorter than the default width for this type, so the opening is
                     // centred at T = 0.5 instead of at the requested point.
-                    if ((_openingType == WOPTypeID.Window && HelperGetLength(owner) < DimDefs.DefaultWindowWidth) ||
-                        (_openingType == WOPTypeID.Door && HelperGetLength(owner) < DimDefs.DefaultDoorWidth))
+                    if ((_openingType == WOPTypeID.SKT_WOP_WINDOW && HelperGetLength(owner) < DimDefs.DefaultWindowWidth) ||
+                        (_openingType == WOPTypeID.SKT_WOP_DOOR && HelperGetLength(owner) < DimDefs.DefaultDoorWidth))
                     {
                         SetDefaultWidth();
                         MoveCenterPoint(.5);
@@ -197,7 +197,7 @@ namespace Sketch.Busi
                     // was asked for.
                     if (HelperIsMissing(owner))
                     {
-                        OpeningType = WOPTypeID.WOP_STANDARD;
+                        OpeningType = WOPTypeID.SKT_WOP_STANDARD;
                     }
                 }
             }
@@ -205,7 +205,7 @@ namespace Sketch.Busi
             SetDefaultTypeAndStyle();
             // The calc-dim flag follows the requested type, not the possibly overridden
             // OpeningType.
-            SetCalcDimVars(type == WOPTypeID.WOP_STANDARD);
+            SetCalcDimVars(type == WOPTypeID.SKT_WOP_STANDARD);
             return IsValid;
         }
 
@@ -232,12 +232,12 @@ namespace Sketch.Busi
             MoveEndPointBetweenSurfaces(1, endT, false, false);
             if (HelperIsMissing(owner))
             {
-                OpeningType = WOPTypeID.WOP_STANDARD;
+                OpeningType = WOPTypeID.SKT_WOP_STANDARD;
             }
 
             SetDefaultHeights();
             SetDefaultTypeAndStyle();
-            SetCalcDimVars(type == WOPTypeID.WOP_STANDARD);
+            SetCalcDimVars(type == WOPTypeID.SKT_WOP_STANDARD);
             return IsValid;
         }
 
@@ -445,7 +445,7 @@ namespace Sketch.Busi
             {
                 deltaT = 0;
             }
-            else if (_openingType == WOPTypeID.WOP_STANDARD)
+            else if (_openingType == WOPTypeID.SKT_WOP_STANDARD)
             {
                 // Plain openings need only half the narrower surface width, while doors and
                 // windows also keep the minimum gap from the wall. Example: widths 36 and 40, gap
@@ -509,7 +509,7 @@ namespace Sketch.Busi
 
             switch (_openingType)
             {
-                case WOPTypeID.WOP_STANDARD:
+                case WOPTypeID.SKT_WOP_STANDARD:
                     // A plain opening on an owner spans the whole wall, T 0 to 1. Without an owner
                     // only the width is set.
                     if (whereMounted != null)
@@ -519,7 +519,7 @@ namespace Sketch.Busi
                     }
                     else SetWidth(DimDefs.DefaultStandardWidth);
                     break;
-                case WOPTypeID.Window:
+                case WOPTypeID.SKT_WOP_WINDOW:
                     //We need to test here to make sure there's enough room on the wall and that 
                     // window is valid. 
                     if (whereMounted != null && HelperGetLength(whereMounted) < DimDefs.DefaultWindowWidth)
@@ -539,7 +539,7 @@ namespace Sketch.Busi
                         SetWidth(DimDefs.DefaultWindowWidth);
                     }
                     break;
-                case WOPTypeID.Door:
+                case WOPTypeID.SKT_WOP_DOOR:
                     if (whereMounted != null && HelperGetLength(whereMounted) < DimDefs.DefaultDoorWidth)
                     {
                         double thickness = 0;
@@ -563,7 +563,7 @@ namespace Sketch.Busi
 
             switch (type)
             {
-                case WOPTypeID.WOP_STANDARD:
+                case WOPTypeID.SKT_WOP_STANDARD:
                     Dimensioned whereMounted = GetOwner();
                     // A plain opening whose two ends both sit on wall vertices sets flag 64 and
                     // keeps its current height; otherwise it gets the default opening height.
@@ -579,13 +579,13 @@ namespace Sketch.Busi
                     }
                     SetBaseHeight(0, false);
                     break;
-                case WOPTypeID.Window:
+                case WOPTypeID.SKT_WOP_WINDOW:
                     // A window is the only type whose base height is set with true as the second
                     // argument.
                     SetBaseHeight(DimDefs.DefaultWindowBase, true);
                     SetHeight(DimDefs.DefaultWindowHeight);
                     break;
-                case WOPTypeID.Door:
+                case WOPTypeID.SKT_WOP_DOOR:
                     SetBaseHeight(0, false);
                     SetHeight(DimDefs.DefaultDoorHeight);
                     break;
@@ -594,16 +594,16 @@ namespace Sketch.Busi
 
         public void SetDefaultTypeAndStyle()
         {
-            _shape = WOPShapeID.SHAPE_RECT;
+            _shape = WOPShapeID.SKT_WSH_RECT;
             _color = SysCore.STDCOLOR_BEIGE;
             _textureID = 0;
             _doorInfo.type = DoorTypeID.Entry;
-            _doorInfo.style = DoorStyleID.FLAT;
+            _doorInfo.style = DoorStyleID.SKT_DS_FLAT;
             _doorInfo.angle = (int)DimDefs.DefaultDoorAngle;
             // Flag 256 is cleared along with the other styles, so each re-initialisation returns
             // to default looks.
             SktMath.ClearFlag(ref _flags, 256u);
-            _windowInfo.type = WindowStyleID.FIXED;
+            _windowInfo.type = WindowStyleID.SKT_WT_FIXED;
         }
 
         //initialize from an itemdef (for instance in the item list). 
@@ -614,7 +614,7 @@ namespace Sketch.Busi
             if (!keepOriginal)
             {
                 double defBaseHeight = 0;
-                WOPTypeID t = pItemDef.IsWindow ? WOPTypeID.Window : WOPTypeID.Door;
+                WOPTypeID t = pItemDef.IsWindow ? WOPTypeID.SKT_WOP_WINDOW : WOPTypeID.SKT_WOP_DOOR;
                 OpeningType = t;
                 double defDimensions;
                 PointD dim = new PointD(pItemDef.GetDefDimensions(out defDimensions));

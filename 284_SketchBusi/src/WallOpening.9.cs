@@ -1,7 +1,6 @@
 using System;
 using Newtonsoft.Json;
 using Sketch.CoreEnumerations;
-using Sketch.Data.Interface;
 using Sketch.Data.Res;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
@@ -473,13 +472,13 @@ namespace Sketch.Busi
       DrawingProps props = DrawingProps.dpNull;
       switch (_openingType)
       {
-        case WOPTypeID.wopDoor:
+        case WOPTypeID.SKT_WOP_DOOR:
           props = DrawingProps.dpWallDoom;
           break;
         case WOPTypeID.wopSkylight:
           props = DrawingProps.dpWallSkyLight;
           break;
-        case WOPTypeID.wopWindow:
+        case WOPTypeID.SKT_WOP_WINDOW:
           props = DrawingProps.dpWallWindow;
           break;
       }
@@ -571,7 +570,7 @@ namespace Sketch.Busi
 
     public void DisplayWindowPane(DisplayParams dp)
     {
-      if (_openingType != WOPTypeID.wopWindow) { return; }
+      if (_openingType != WOPTypeID.SKT_WOP_WINDOW) { return; }
 
       Polygon copyPoly = GetShapePoly();
       dp.engine.DrawWindow(copyPoly);
@@ -841,7 +840,7 @@ namespace Sketch.Busi
         bool bAttachedTRight = IsEndAttachedToVertex(pWall, 1);
         // On its own wall an opening covers the wall only as a floor-to-top door attached at both
         // ends; staircase walls skip the per-surface ceiling check.
-        return OpeningType == WOPTypeID.wopDoor &&
+        return OpeningType == WOPTypeID.SKT_WOP_DOOR &&
           GetGoesToTopOfWall(pWall, !pWall.IsA(TypeID.StaircaseWall)) &&
           BaseHeight == 0.0 &&
           bAttachedTLeft &&

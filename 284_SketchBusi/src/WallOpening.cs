@@ -3,10 +3,7 @@ namespace Sketch.Busi
     using Interface;
     using Interface.Extras;
     using Sys;
-    using Data.Res;
     using CoreEnumerations;
-    using DB8;
-    using DR;
     using System;
     using System.Collections.Generic;
     using System.Linq;
@@ -344,7 +341,7 @@ namespace Sketch.Busi
             switch (DoorType)
             {
                 case DoorTypeID.DEFAULT: // fall
-                case DoorTypeID.STANDARD:
+                case DoorTypeID.SKT_DT_STANDARD:
                     // Double doors show no hinge side, so swing direction is only used for single
                     // doors.
                     if (DoubleDoor)
@@ -382,7 +379,7 @@ namespace Sketch.Busi
                         }
                     }
                     break;
-                case DoorTypeID.BI_FOLD:
+                case DoorTypeID.SKT_DT_BIFOLD:
                     if (DoubleDoor)
                     {	// double bi-fold
                         if (DoorAngle == DoorAngleID.Rotates20)
@@ -416,12 +413,12 @@ namespace Sketch.Busi
                         }
                     }
                     break;
-                case DoorTypeID.SLIDING:
+                case DoorTypeID.SKT_DT_SLIDING:
                     // Sliding and overhead doors have one image whatever the double-door or angle
                     // settings.
                     prop.ImageResID = "illus.door_sliding.png";
                     break;
-                case DoorTypeID.DUTCH:
+                case DoorTypeID.SKT_DT_DUTCH:
                     if (DoubleDoor)
                     {	// double dutch
                         if (DoorAngle == DoorAngleID.Rotates20)
@@ -453,7 +450,7 @@ namespace Sketch.Busi
                         }
                     }
                     break;
-                case DoorTypeID.POCKET:
+                case DoorTypeID.SKT_DT_POCKET:
                     if (DoubleDoor)
                     {   // double pocket
                         prop.ImageResID = "illus.door_pocket_double.png";
@@ -463,7 +460,7 @@ namespace Sketch.Busi
                         prop.ImageResID = GetDoorRotatesCW() ? "illus.door_pocket_right.png" : "illus.door_pocket_left.png";
                     }
                     break;
-                case DoorTypeID.OVERHEAD:
+                case DoorTypeID.SKT_DT_OVERHEAD:
                     prop.ImageResID = "illus.door_overhead.png";
                     break;
             }
@@ -482,10 +479,10 @@ namespace Sketch.Busi
                     // use one image for every shape.
                     switch (this.Shape)
                     {
-                        case WOPShapeID.RECT:
+                        case WOPShapeID.SKT_WSH_RECT:
                             prop.ImageResID = "illus.window_rect.png";
                             break;
-                        case WOPShapeID.FlAT_ARCH:
+                        case WOPShapeID.SKT_WSH_FLAT_ARCH:
                             prop.ImageResID = "illus.window_flatarch.png";
                             break;
                         case WOPShapeID.RND_ARCH:
@@ -500,7 +497,7 @@ namespace Sketch.Busi
                         case WOPShapeID.TRAPIZOID:
                             prop.ImageResID = "illus.window_trap.png";
                             break;
-                        case WOPShapeID.TRIANGLE:
+                        case WOPShapeID.SKT_WSH_TRIANGLE:
                             prop.ImageResID = "illus.window_triangle.png";
                             break;
                     }
@@ -511,7 +508,7 @@ namespace Sketch.Busi
                 case WindowStyleID.SLIDING:
                     prop.ImageResID = "illus.window_horiz_sliding.png";
                     break;
-                case WindowStyleID.CASEMENT:
+                case WindowStyleID.SKT_WT_CASEMENT:
                     prop.ImageResID = "illus.window_casement.png";
                     break;
             }
@@ -524,14 +521,14 @@ namespace Sketch.Busi
         {
             switch (this.Shape)
             {
-                case WOPShapeID.RECT:
+                case WOPShapeID.SKT_WSH_RECT:
                     // On an exterior surface a rectangle always uses the plain image. Inside a
                     // wall, an opening that reaches the top of the wall gets its own image.
                     prop.ImageResID = GetOwner().IsA(TypeID.ExteriorSurface)
                         ? "illus.missing_rect.png"
                         : GoesToTopOfWall ? "illus.missing_to_top.png" : "illus.missing_rect.png";
                     break;
-                case WOPShapeID.FlAT_ARCH:
+                case WOPShapeID.SKT_WSH_FLAT_ARCH:
                     prop.ImageResID = "illus.missing_flatarch.png";
                     break;
                 case WOPShapeID.RND_ARCH:
@@ -546,7 +543,7 @@ namespace Sketch.Busi
                 case WOPShapeID.TRAPIZOID:
                     prop.ImageResID = "illus.missing_trap.png";
                     break;
-                case WOPShapeID.TRIANGLE:
+                case WOPShapeID.SKT_WSH_TRIANGLE:
                     prop.ImageResID = "illus.missing_triangle.png";
                     break;
             }

@@ -441,8 +441,8 @@ namespace Sketch.Busi
             // Checking if shape-need-cut, if it is 0 then it is a simple rectangle
             if (_shape != WOPShapeID.WOP_SHAPE_NONE && this.OpeningPos == WOPPosID.WOP_POS_NONE)
             {
-                if (_openingType == WOPTypeID.WOP_DOOR
-                    || (_openingType == WOPTypeID.WOP_WINDOW
+                if (_openingType == WOPTypeID.SKT_WOP_DOOR
+                    || (_openingType == WOPTypeID.SKT_WOP_WINDOW
                     && _windowInfo.type == WindowStyleID.WINDOW_STANDARD))
                 {
                     PointD shiftVec = this.GetSurfaceOffsetVectorXY(pWall, surface);
@@ -861,8 +861,8 @@ namespace Sketch.Busi
         public Polygon GetShapePoly(Polygon startingPoly)
         {
             Polygon poly;
-            if ((_openingType == WOPTypeID.WOP_DOOR) ||
-                (_openingType == WOPTypeID.WOP_WINDOW &&
+            if ((_openingType == WOPTypeID.SKT_WOP_DOOR) ||
+                (_openingType == WOPTypeID.SKT_WOP_WINDOW &&
                  _windowInfo.type == WindowStyleID.WINDOW_STANDARD))
             {
                 bool reverse = false;
@@ -1204,13 +1204,13 @@ namespace Sketch.Busi
             switch (type)
             {
                 // Unknown door types give an empty string rather than a resource lookup.
-                case DoorTypeID.DOOR_STANDARD:  return RC.GetStr("STANDARD");
-                case DoorTypeID.DOOR_BIFOLD:    return RC.GetStr("SKT_DT_BIFOLD");
-                case DoorTypeID.DOOR_SLIDING:   return RC.GetStr("SKT_DT_SLIDING");
-                case DoorTypeID.DOOR_DUTCH:     return RC.GetStr("SKT_DT_DUTCH");
-                case DoorTypeID.DOOR_POCKET:    return RC.GetStr("SKT_DT_POCKET");
-                case DoorTypeID.DOOR_OVERHEAD:  return RC.GetStr("SKT_DT_OVERHEAD");
-                case DoorTypeID.DOOR_GATE:      return RC.GetStr("SKT_DT_GATE");
+                case DoorTypeID.SKT_DT_STANDARD:  return RC.GetStr("STANDARD");
+                case DoorTypeID.SKT_DT_BIFOLD:    return RC.GetStr("SKT_DT_BIFOLD");
+                case DoorTypeID.SKT_DT_SLIDING:   return RC.GetStr("SKT_DT_SLIDING");
+                case DoorTypeID.SKT_DT_DUTCH:     return RC.GetStr("SKT_DT_DUTCH");
+                case DoorTypeID.SKT_DT_POCKET:    return RC.GetStr("SKT_DT_POCKET");
+                case DoorTypeID.SKT_DT_OVERHEAD:  return RC.GetStr("SKT_DT_OVERHEAD");
+                case DoorTypeID.SKT_DT_GATE:      return RC.GetStr("SKT_DT_GATE");
                 
                 default: return string.Empty;
             }

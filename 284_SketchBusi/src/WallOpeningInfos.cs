@@ -639,7 +639,7 @@ namespace Sketch.Busi
 
 			// draw an arc:
 			Arc	wb_arcFinal = arcInfo.GetArcSplitOnPoints(_startPoint, _currPoint);
-			dp.engine.Arc (wb_arcFinal.Center, wb_arcFinal.Radius, RenderFillType.Outline, wb_arcFinal.StartAngle, wb_arcFinal.EndAngle);
+			dp.engine.Arc (wb_arcFinal.Center, wb_arcFinal.Radius, RenderFillType.RFT_OUTLINE, wb_arcFinal.StartAngle, wb_arcFinal.EndAngle);
 		}
 
 		public void Erase(DisplayParams dp)

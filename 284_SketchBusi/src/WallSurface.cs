@@ -455,8 +455,8 @@ namespace Sketch.Busi
 			return true;
 		}
 		
-		[SktSketchSchemaElement(ClassName = "Sketch.Busi.RefPoint", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroOrMore)]
-		[SktSketchSchemaElement(ClassName = "Sketch.Busi.Dimensioned", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroOrMore)]
+		[SktSketchSchemaElement(ClassName = "Sketch.Busi.RefPoint", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroToMany)]
+		[SktSketchSchemaElement(ClassName = "Sketch.Busi.Dimensioned", IsContainedChoice = true, Recurrance = SktRecurrance.ZeroToMany)]
 		public override void Write(OutStream stream)
 		{
 			base.Write(stream);
@@ -1809,7 +1809,7 @@ namespace Sketch.Busi
 					if (outline)
 					{
 						StandardSetDrawProps(dp, SysCore.Z_ORDER_ROOM_FILL, out rft);
-						rft = RenderFillType.NONE;
+						rft = RenderFillType.RFT_NONE;
 					}
 
 					if ((dp.dispFlags & (uint)DisplayParamsFlag.DOTTED_LINES) > 0)
@@ -1879,7 +1879,7 @@ namespace Sketch.Busi
 							if (wall.IsArcedWall)
 							{
 								Arc arc = wall.GetArcInfo(_side);
-								dp.engine.Arc(arc.Center, arc.Radius, RenderFillType.NONE, arc.StartAngle, arc.EndAngle);
+								dp.engine.Arc(arc.Center, arc.Radius, RenderFillType.RFT_NONE, arc.StartAngle, arc.EndAngle);
 							}
 							else
 							{
@@ -1901,7 +1901,7 @@ namespace Sketch.Busi
 									path.StartFigure();
 									path.AddArc(ref arc2);
 								}
-								dp.engine.Path(RenderFillType.NONE, path);
+								dp.engine.Path(RenderFillType.RFT_NONE, path);
 							}
 							else
 							{
@@ -1967,7 +1967,7 @@ namespace Sketch.Busi
 
 			RenderFillType rft = ((dp.view.IsDisplayFlagOn((uint)ViewFlags.VF_RENDERWIREFRAME))
 														|| (mode == SelectiveViewMode.OUTLINE))
-										? RenderFillType.NONE : RenderFillType.SOLID;
+										? RenderFillType.RFT_NONE : RenderFillType.SOLID;
 
 			//For camera view, force select a wall surface to be its type defined color on the back face of the world, if its exterior is checked on
 			if (IsExteriorAndMeDisplay(dp))
@@ -1976,7 +1976,7 @@ namespace Sketch.Busi
 				//They use the color that we would normally set and also assume that we are solid fill for testing occlusion.
 				if (IsExteriorSnappedToMe())
 				{
-					rft = RenderFillType.NONE;
+					rft = RenderFillType.RFT_NONE;
 				}
 			}
 
@@ -2008,7 +2008,7 @@ namespace Sketch.Busi
 
 			WallOpening wopn = wall.GetAllOverlappingWallOpenings().FirstOrDefault();
 			if (wopn != null && 
-				wopn.OpeningType == WOPTypeID.Door && 
+				wopn.OpeningType == WOPTypeID.SKT_WOP_DOOR && 
 				wopn.IsCompletelyCoveringWall(wall))
 			{
 				render = false;
@@ -2186,7 +2186,7 @@ namespace Sketch.Busi
 						}
 						else
 						{
-							rft = RenderFillType.NONE;
+							rft = RenderFillType.RFT_NONE;
 							dp.engine.SetPenColor(SysCore.STDCOLOR_RED);
 						}
 					}
@@ -2699,8 +2699,8 @@ namespace Sketch.Busi
 					break;
 				case PropID.WallLiningLayers:
 					property.Value = _numLiningLayer;
-					property.AddOption(LiningLayerID.Single, RC.GetStr(LiningLayerID.Single.ToSketchResID()));
-					property.AddOption(LiningLayerID.Double, RC.GetStr(LiningLayerID.Double.ToSketchResID()));
+					property.AddOption(LiningLayerID.SINGLE, RC.GetStr(LiningLayerID.SINGLE.ToSketchResID()));
+					property.AddOption(LiningLayerID.DOUBLE, RC.GetStr(LiningLayerID.DOUBLE.ToSketchResID()));
 					break;
 				default:
 					return base.GetProperty(id, property);
@@ -3387,7 +3387,7 @@ namespace Sketch.Busi
 
 				foreach (WallOpening wopn in allWallOpenings)
 				{
-					if (wopn.OpeningType == WOPTypeID.Door && wall.IsMissing())
+					if (wopn.OpeningType == WOPTypeID.SKT_WOP_DOOR && wall.IsMissing())
 					{
 						if (wopn.GoesToTopOfWall)
 						{
@@ -4476,7 +4476,7 @@ namespace Sketch.Busi
 			}
 
 			CeilingTypeID ceilingType = room.CeilingType;
-			if (ceilingType == CeilingTypeID.FlatCeiling
+			if (ceilingType == CeilingTypeID.FLAT_CEILING
 				|| ceilingType == CeilingTypeID.SecondFloorProjection)
 			{
 				return (false);

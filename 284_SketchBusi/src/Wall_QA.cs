@@ -5,8 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
-using Sketch.Rez0;
-using static Sketch.CoreInterface.Desk;
 using Sys;
 
 public partial class Wall : WallBase

@@ -72,16 +72,16 @@ namespace Sketch.Busi
 
         public Boolean IsNone { get; set; }
 
-        public const WaterMitigationZoneCategory FIRST_CATEGORY = WaterMitigationZoneCategory.Cat1_Clean;
+        public const WaterMitigationZoneCategory FIRST_CATEGORY = WaterMitigationZoneCategory.Category1;
 
         /// <summary>
         /// A category is invalid if it does not match any of the following values:
-        /// WaterMitigationZoneCategory.Cat1_Clean:
-        /// WaterMitigationZoneCategory.Cat2_GreyWater:
-        /// WaterMitigationZoneCategory.Cat3_BlackWater:
-        /// WaterMitigationZoneCategory.Cat4_Sewage:
+        /// WaterMitigationZoneCategory.Category1:
+        /// WaterMitigationZoneCategory.Category2:
+        /// WaterMitigationZoneCategory.Category3:
+        /// WaterMitigationZoneCategory.Category4:
         /// </summary>
-        public const WaterMitigationZoneCategory LAST_CATEGORY = WaterMitigationZoneCategory.Cat4_Sewage;
+        public const WaterMitigationZoneCategory LAST_CATEGORY = WaterMitigationZoneCategory.Category4;
 
         private int _color;
 

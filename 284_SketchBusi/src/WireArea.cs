@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using Sketch.CoreEnumerations;
-using Sketch.CoreEnumerations.Extras;
 using Sketch.CoreInterface;
 using Sketch.Data.Res;
 using Sketch.Interface;
@@ -162,9 +161,9 @@ namespace Sketch.Busi
             List<string> list = new List<string>();
             Tokenizer tok = new Tokenizer(expanded);
             Tokenizer.TOKEN token = tok.GetNext();
-            while(token != Tokenizer.TOKEN.END)
+            while(token != Tokenizer.TOKEN.TK_END)
             {
-                if(token == Tokenizer.TOKEN.IDENTIFIER)
+                if(token == Tokenizer.TOKEN.TK_IDENTIFIER)
                 {
                     list.Add(tok.TokenAsStr.ToUpper());
                 }

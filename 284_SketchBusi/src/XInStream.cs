@@ -451,7 +451,7 @@ namespace Sketch.Busi
 						text = attributeValue.Substring(num2);
 					}
 					SktID id = default(SktID);
-					if (!IDMethods.TryParse(text, ref id))
+					if (!IDMethods.TryParse(text, out id))
 					{
 						return false;
 					}
@@ -518,7 +518,7 @@ namespace Sketch.Busi
 				while(text2.Length > 0)
 				{
 					SktID id = default(SktID);
-					if (!IDMethods.TryParse(text2, ref id))
+					if (!IDMethods.TryParse(text2, out id))
 					{
 						return false;
 					}
@@ -693,7 +693,7 @@ namespace Sketch.Busi
 		public bool ReadField(string tag, ref SktID value)
 		{
 			string attributeValue = _pCurElement.GetAttributeValue(tag);
-			if (attributeValue != null && IDMethods.TryParse(attributeValue, ref value))
+			if (attributeValue != null && IDMethods.TryParse(attributeValue, out value))
 			{
 				return true;
 			}
@@ -753,7 +753,7 @@ namespace Sketch.Busi
 				{
 					attributeValue = attributeValue.Remove(0, prefix.Length);
 				}
-				if (IDMethods.TryParse(attributeValue, ref value))
+				if (IDMethods.TryParse(attributeValue, out value))
 				{
 					return true;
 				}

@@ -140,7 +140,7 @@ namespace Sketch.Busi{
             // style is restored at the end so the stored style does not change.
             if(_roofAnnotation || _valbenixItemsAnnotation)
             {
-                _fontStyle = RenderFontStyle.bold;
+                _fontStyle = RenderFontStyle.BOLD;
             }
             SetFont(dp); //sets and caches ok...
             double width;
@@ -444,7 +444,7 @@ namespace Sketch.Busi{
             // use a boldface font to determine the line height, note that spacingVector is bold for drawing, too.
             double singleSpaceWidth;
             RenderFontStyle fontStyleCopy = _fontStyle;
-			_fontStyle = RenderFontStyle.bold;
+			_fontStyle = RenderFontStyle.BOLD;
             // The line height is measured with the bold font, because bold rows are the tallest
             // and all rows use the same step.
             double height = GetSpacingHeightAndVector(dp, out PointD spacingVector, out singleSpaceWidth);
@@ -503,7 +503,7 @@ namespace Sketch.Busi{
 				}
 
 				RenderFontStyle currFontBackup = _fontStyle;
-				_fontStyle = (i == 0 || i == lineArray.Count - 1) ? RenderFontStyle.bold : RenderFontStyle.normal; // bold row 1 and last row
+				_fontStyle = (i == 0 || i == lineArray.Count - 1) ? RenderFontStyle.BOLD : RenderFontStyle.normal; // bold row 1 and last row
 				SetFont(dp);
 				// Only the engine font becomes bold or normal here. The stored style is restored
 				// right away.
@@ -1527,8 +1527,8 @@ namespace Sketch.Busi{
 			return true;
         }
 
-        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_FONT_STYLE", TypeOfData = SktTypeOfData.Enum, FullEnumName = "Sketch.Sys.RenderFontStyle")]
-        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_JUSTIFY", TypeOfData = SktTypeOfData.Enum, FullEnumName = "Sketch.Sys.SK_TEXT_JUSTIFY")]
+        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_FONT_STYLE", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Sys.RenderFontStyle")]
+        [SktSketchSchemaSimpleType(TAG = "ATTR_SKT_FN_JUSTIFY", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.Sys.SK_TEXT_JUSTIFY")]
         public override void Write(OutStream stream)
         {
             base.Write(stream);

@@ -12,15 +12,14 @@ namespace Sketch.Utils
     public sealed class SktMethodCertified : Attribute
     {
         /// <summary>
-        /// The properties are write-only, so values set in the attribute usage can only be read
-        /// back through reflection.
+        /// Values set in the attribute usage are read back through reflection.
         /// </summary>
         private SktMethodReview _review;
         private bool _translateInBusi;
 
-        public SktMethodReview Review { set { _review = value; } }
+        public SktMethodReview Review { get { return _review; } set { _review = value; } }
 
-        public bool TranslateInBusi { set { _translateInBusi = value; } }
+        public bool TranslateInBusi { get { return _translateInBusi; } set { _translateInBusi = value; } }
 
         public SktMethodCertified()
         {

@@ -4,7 +4,7 @@ using System;
 namespace Sketch.Utils
 {
     /// <summary>
-    /// Setters only; the values are meant to be set in attribute usage and read by reflection.
+    /// The values are meant to be set in attribute usage and read by reflection.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct, AllowMultiple = true)]
     public sealed class SktSchemaElementAttribute : Attribute
@@ -12,8 +12,8 @@ namespace Sketch.Utils
         private string _asContainerInSchemaFor;
         private string _schemaNameOverride;
 
-        public string AsContainerInSchemaFor { set { _asContainerInSchemaFor = value; } }
+        public string AsContainerInSchemaFor { get { return _asContainerInSchemaFor; } set { _asContainerInSchemaFor = value; } }
 
-        public string SchemaNameOverride { set { _schemaNameOverride = value; } }
+        public string SchemaNameOverride { get { return _schemaNameOverride; } set { _schemaNameOverride = value; } }
     }
 }

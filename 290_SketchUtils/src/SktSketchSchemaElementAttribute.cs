@@ -4,8 +4,8 @@ using System;
 namespace Sketch.Utils
 {
     /// <summary>
-    /// Every setting is write-only, so schema tooling reads them through reflection on constructors
-    /// and methods.
+    /// Set in attribute usage on constructors and methods; schema tooling reads them through
+    /// reflection.
     /// </summary>
     [AttributeUsage(AttributeTargets.Constructor | AttributeTargets.Method, AllowMultiple = true)]
     public sealed class SktSketchSchemaElementAttribute : Attribute
@@ -15,15 +15,15 @@ namespace Sketch.Utils
 		private bool _isContainedChoice;
 		private bool _isContained;
         private string _className;
-		public SktRecurrance Recurrance { set { _recurrance = value; } }
+		public SktRecurrance Recurrance { get { return _recurrance; } set { _recurrance = value; } }
 
-        public string SchemaNameOverride { set { _schemaNameOverride = value; } }
+        public string SchemaNameOverride { get { return _schemaNameOverride; } set { _schemaNameOverride = value; } }
 
-		public bool IsContainedChoice { set { _isContainedChoice = value; } }
+		public bool IsContainedChoice { get { return _isContainedChoice; } set { _isContainedChoice = value; } }
 
-		public bool IsContained { set { _isContained = value; } }
+		public bool IsContained { get { return _isContained; } set { _isContained = value; } }
 
-        public string ClassName { set { _className = value; } }
+        public string ClassName { get { return _className; } set { _className = value; } }
 
     }
 }

@@ -52,10 +52,10 @@ namespace Sketch.Utils
         private string _fullEnumName;
         private string _tag;
 
-        public SktTypeOfData TypeOfData { set { _typeOfData = value; } }
+        public SktTypeOfData TypeOfData { get { return _typeOfData; } set { _typeOfData = value; } }
 
-        public string FullEnumName { set { _fullEnumName = value; } }
+        public string FullEnumName { get { return _fullEnumName; } set { _fullEnumName = value; } }
 
-        public string TAG { set { _tag = value; } }
+        public string TAG { get { return _tag; } set { _tag = value; } }
     }
 }

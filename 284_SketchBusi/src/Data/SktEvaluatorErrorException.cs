@@ -1,6 +1,5 @@
 using System;
 using Sketch.Data;
-using Sketch.Data.Utilities;
 using Sketch.Data.Res;
 
 namespace Sketch.Busi.Data{

@@ -321,7 +321,7 @@ namespace Sketch
             {
                 string oldDesc = Name;
                 string oldCode = Code;
-                Result result = new Result(ResultCodes.SKT_SUCCESS, "");
+                Result result = new Result(ResultCodes.RC_OK, "");
 
                 // When both description and code already match, nothing changes and success comes
                 // back at once.
@@ -661,20 +661,20 @@ namespace Sketch
             public override Result ValidateCode(string newCode)
             {
                 var r = base.ValidateCode(newCode);
-                if (r.Code == ResultCodes.SKT_SUCCESS && IsSubGroup() == false)
+                if (r.Code == ResultCodes.RC_OK && IsSubGroup() == false)
                 {
                     // When the feature flag limits room types, a main room's code must be in the
                     // host's list. Otherwise it only has to be unique under its parent grouping.
                     if (IsA(TypeID.Room, false) == true && Document.GetFeatureFlag(FeatureFlag.LIM_ROOM_TYPE_CHOICES) == true && !Host.IsNameInGrpCodeList(newCode))
                     {
-                        r.Set(ResultCodes.SKT_FAIL_INVALID_NAME, SketchRC.GetStr("IDS_NAME_NOT_IN_GRP_CODE_LIST"));
+                        r.Set(ResultCodes.RC_INVALID_NAME, SketchRC.GetStr("IDS_NAME_NOT_IN_GRP_CODE_LIST"));
                         string desc = r.Desc;
                         desc = desc.Replace("%1", newCode);
                         r.Desc = desc;
                     }
                     else if (Host.GrpChildExists(_grpParentID, newCode, GrpID) == true)
                     {
-                        r.Set(ResultCodes.SKT_FAIL_NOT_UNIQUE, SketchRC.GetStr("IDS_NAME_NOT_UNIQUE_IN_GROUPING"));
+                        r.Set(ResultCodes.RC_GROUP_NAME_NOT_UNIQUE, SketchRC.GetStr("IDS_NAME_NOT_UNIQUE_IN_GROUPING"));
                         string desc = r.Desc;
                         desc = desc.Replace("%1", newCode);
                         r.Desc = desc;
@@ -684,7 +684,7 @@ namespace Sketch
             }
             public override Result Rename(string newName)
             {
-                Result result = new Result(ResultCodes.SKT_FAIL_INVALID_ARG, null);
+                Result result = new Result(ResultCodes.RC_BAD_ARGUMENT, null);
                 if (newName.Length > 0)
                 {
                     result = base.Rename(newName);
@@ -747,7 +747,7 @@ namespace Sketch
 
                     // Host Rename and code uniqueness are handled apart: a clash falls back to a
                     // code built from the name that avoids the level's sibling names and codes.
-                    if (SetGroupCode(newName, Host).Code == ResultCodes.SKT_FAIL_NOT_UNIQUE)
+                    if (SetGroupCode(newName, Host).Code == ResultCodes.RC_GROUP_NAME_NOT_UNIQUE)
                     {
                         Namespace space = new Namespace();
                         GetLevel().GetDimensionedNamesAndCodes(null, space, null); // Собирает имена и коды всех соседних групп
@@ -775,7 +775,7 @@ namespace Sketch
             }
 
             #region Attr_Schema [ATTR_SKT_FN_GROUP_TYPE]
-            [SktSketchSchemaSimpleTypeAttribute(TAG = "ATTR_SKT_FN_GROUP_TYPE", TypeOfData = SktTypeOfData.TYP_ENUM, FullEnumName = "Sketch.CoreEnumerations.GroupingType")]
+            [SktSketchSchemaSimpleTypeAttribute(TAG = "ATTR_SKT_FN_GROUP_TYPE", TypeOfData = SktTypeOfData.type_enumeration, FullEnumName = "Sketch.CoreEnumerations.GroupingType")]
             #endregion Attr_Schema [ATTR_SKT_FN_GROUP_TYPE]
             public override void Write(OutStream stream)
             {

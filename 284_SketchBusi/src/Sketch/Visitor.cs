@@ -143,7 +143,7 @@ namespace Sketch
                         }
                     }
                 }
-                return ResultCodes.Ok;
+                return ResultCodes.RC_OK;
             }
             SktIDs _path;
             IHost _pHost;
@@ -173,7 +173,7 @@ namespace Sketch
                     // A level is the deepest object visited; its children are not visited, since
                     // UpdateSurfaces handles them.
                     pLevel.UpdateSurfaces(true, _all, _endDrag, _updateFraming);
-                    return ResultCodes.Ok;
+                    return ResultCodes.RC_OK;
                 }
                 else if (pObject.HasChildren())
                 {
@@ -187,7 +187,7 @@ namespace Sketch
                         return pParent.SendVisitorToAllChildren(this);
                     }
                 }
-                return ResultCodes.Ok;
+                return ResultCodes.RC_OK;
             }
             bool _all, _endDrag, _updateFraming;
             SktIDs _levelPath;
@@ -214,7 +214,7 @@ namespace Sketch
                     pWall.UpdateObjectsWM();
                     pWall.UpdateSectorsWM(_moveVector);
                     pWall.UpdateShapesWM(_moveVector);
-                    return ResultCodes.Ok;
+                    return ResultCodes.RC_OK;
                 }
                 else if (pObject != null && pObject.IsA(TypeID.LevelVertex))
                 {
@@ -236,14 +236,14 @@ namespace Sketch
                             }
                         }
                     }
-                    return ResultCodes.Ok;
+                    return ResultCodes.RC_OK;
                 }
                 else if (pObject != null && pObject.HasChildren())
                 {
                     Base pParent = pObject;
                     return pParent.SendVisitorAlongPath(this, _objPath);
                 }
-                return ResultCodes.Ok;
+                return ResultCodes.RC_OK;
             }
             SktIDs _objPath, _skipWallIDs;
             PointD? _moveVector;
@@ -272,7 +272,7 @@ namespace Sketch
                     if (pObject.ID == _ids.GetLast())
                     {
                         pObject.GetBoundingCube(ref _lo, ref _hi, _dp);
-                        return ResultCodes.Ok;
+                        return ResultCodes.RC_OK;
                     }
                     else if (pObject.HasChildren())
                     {
@@ -291,7 +291,7 @@ namespace Sketch
                     if (_ids.Contains(pObject.ID))
                     {
                         pObject.GetBoundingCube(ref _lo, ref _hi, _dp);
-                        return ResultCodes.Ok;
+                        return ResultCodes.RC_OK;
                     }
                     else if (pObject.HasChildren())
                     {
@@ -300,7 +300,7 @@ namespace Sketch
                     }
                     else
                     {
-                        return ResultCodes.Ok;
+                        return ResultCodes.RC_OK;
                     }
                 }
             }
@@ -347,7 +347,7 @@ namespace Sketch
                         else if (pObject.IsA(TypeID.Level))
                         {
                             //do not descend any farther.
-                            return ResultCodes.Ok;
+                            return ResultCodes.RC_OK;
                         }
                         return pObject.SendVisitorToAllChildren(this);
                     }
@@ -375,7 +375,7 @@ namespace Sketch
                     //needed for both -a and for arbitrary callers. (deframe, layout algorithms use this)
                     return pObject.SendVisitorToAllChildren(this);
                 }
-                return ResultCodes.Ok;
+                return ResultCodes.RC_OK;
             }
             SktIDs _path;
             bool _updateAll;
@@ -401,7 +401,7 @@ namespace Sketch
                 {
                     return pObject.SendVisitorToAllChildren(this);
                 }
-                return ResultCodes.Ok;
+                return ResultCodes.RC_OK;
             }
             Fixup<SktID> _fixup;
         }
@@ -426,7 +426,7 @@ namespace Sketch
                 if (pObject.IsA(TypeID.Level) && Validate.IsPasteable( _pastePrim.GetPasteObjType()))
                 {
                     PasteResult = ((Level)pObject).Paste(_pastePrim, _activeView, _focusPt);
-                    return ResultCodes.Ok;
+                    return ResultCodes.RC_OK;
                 }
                 else if (pObject.HasChildren())
                 {
@@ -437,8 +437,8 @@ namespace Sketch
                     }
                     return pObject.SendVisitorAlongPath(this, pClipboard);
                 }
-                PasteResult.Set(ResultCodes.ObjectNotFound);
-                return ResultCodes.Ok;
+                PasteResult.Set(ResultCodes.RC_OBJ_NOT_FOUND);
+                return ResultCodes.RC_OK;
             }
             Paste _pastePrim;
             View _activeView;
@@ -472,7 +472,7 @@ namespace Sketch
                             if (!((Wall)pObject).GetWallMergeCandidates(_mergeInfo, ref _mergeVector, _srchIDs, _allowSnapping))
                                 return ResultCodes.ObjectNonConformal; //return non-zero to stop visiting.
                         }
-                        return ResultCodes.Ok;
+                        return ResultCodes.RC_OK;
 
                     case TypeID.Level:
                         {
@@ -493,7 +493,7 @@ namespace Sketch
                                 }
                                 if (!pLevel.GetWallMergeCandidates(fullyCoveredRoomWalls, _mergeInfo, ref _mergeVector, _srchIDs, _allowSnapping))
                                     return ResultCodes.ObjectNonConformal; //return non-zero to stop visiting.
-                                return ResultCodes.Ok;
+                                return ResultCodes.RC_OK;
                             }
                         }
                         break;
@@ -505,7 +505,7 @@ namespace Sketch
                     // deeper along the path.
                     return pObject.SendVisitorAlongPath(this, _mergeInfo.candContainerPath);
                 }
-                return ResultCodes.Ok;
+                return ResultCodes.RC_OK;
             }
             MergeInfo _mergeInfo;
             PointD _mergeVector;
@@ -531,7 +531,7 @@ namespace Sketch
                             // here.
                             pLevel.GetWallMergeCandidatesRmPaste(_pastePrim, _activeView);
                         }
-                        return ResultCodes.Ok;
+                        return ResultCodes.RC_OK;
 
                     default:
                         {
@@ -543,7 +543,7 @@ namespace Sketch
                         }
                         break;
                 }
-                return ResultCodes.Ok;
+                return ResultCodes.RC_OK;
             }
             Paste _pastePrim;
             View _activeView;

@@ -1,4 +1,3 @@
-using LibTessDotNet.Double;
 
 namespace Sketch.Geometry
 {

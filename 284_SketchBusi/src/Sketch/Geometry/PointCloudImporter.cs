@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
-using TinyPlyNet;
 
 namespace Sketch.Geometry
 {
