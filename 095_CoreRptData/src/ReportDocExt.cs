@@ -1293,7 +1293,7 @@ namespace Core.Rpt.Data
 
         /// <summary>
         /// A node is skipped when any of these hold: its profile excludes profileCode; it is
-        /// valuation-only in an Estimate document; it is estimate-only in a Proc document; or, when
+        /// valuation-only in an Estimate document; it is estimate-only in a Valuation document; or, when
         /// skipNonDefault is set, it has no Default attribute. The Default check only looks at
         /// whether the attribute is present, so Default="0" still counts as present.
         /// </summary>
@@ -1319,7 +1319,7 @@ namespace Core.Rpt.Data
                     }
                 }
             }
-            else if (DefinitionDocType == Core.Data.DefinitionTypeEnum.Estimate)
+            else if (DefinitionDocType == Core.Data.DefinitionTypeEnum.Valuation)
             {
                 if (node.GetBoolAttribute(ReportDoc.ATTR_IS_ESTIMATE_ONLY, out b))
                 {
