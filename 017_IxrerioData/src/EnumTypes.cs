@@ -61,6 +61,9 @@ namespace Ixrerio.Data
 		GreenUpgrade = 2,
 		Upgrade = 3,
 		Additional = 4,
+		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+		RoofReplacementAssistance = 5,
+		DemolitionCost = 6,
 	}
 
 	#endregion (AdditionalCovType)
@@ -188,6 +191,12 @@ namespace Ixrerio.Data
 		/// PlaceHolder is 3, after the three real coverages.
 		/// </summary>
 		PlaceHolder = 3,
+		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+		Group = 4,
+		LossOfUse = 5,
+		Permits = 6,
+		REL = 7,
+		Varies = 8,
 	};
 	#endregion (CovBaseType)
 
@@ -292,6 +301,10 @@ namespace Ixrerio.Data
 		RSRWithFactor = 0,
 		RSRWithBreakout = 1,
 		NewConstruction = 2,
+		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+		DontApply = 3,
+		Restoration = 4,
+		TotalLoss = 5,
 	}
 
 	#endregion (LaborEfficienciesType)
@@ -306,7 +319,9 @@ namespace Ixrerio.Data
 		/// </summary>
 		LaborMinimums,
 		BSC,
-		None
+		None,
+		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+		Custom
 	}
 
 	#endregion (LCMChoice)
@@ -355,6 +370,8 @@ namespace Ixrerio.Data
 		/// </summary>
 		Amount = 0,
 		Percent = 1,
+		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+		Estimated = 2,
 	}
 
 	#endregion (OldPermitType)
@@ -422,6 +439,9 @@ namespace Ixrerio.Data
 		PercentOfItems = 2,
 		PerPersonDay = 3,
 		LaborHours = 4,
+		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+		Itemized = 5,
+		Estimated = 6,
 	}
 
 	#endregion (PermitFeeCalcType)

@@ -4,7 +4,7 @@ namespace Ixrerio.Data.SystemDoc
 {
     // Create the underlying code and UX to capture annotations onto a picture, and save them
     // in the sketch as an array of custom annotations the app knows how to read and display
-    public class AnnotationCollectionDoc : XactDocContainer<AnnotationDoc>
+    public partial class AnnotationCollectionDoc : XactDocContainer<AnnotationDoc>
     {
         #region Constructors
 

@@ -52,5 +52,8 @@ namespace Core.Data
         // Named by Ixrerio.Data (017), which no version of the enum held; added at the end, no number moved.
         NinjaSketch = 31,
         Calgary = 32,
+        // Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+        HomeWizardUK = 33,
+        UK_Home_Designer = 34,
     }
 }

@@ -19,5 +19,11 @@ namespace Core.Data
         All         = Labor | Materials | Equipment | Others,
         Sublimit    = 1 << 4,
         Contents    = 1 << 5,
+        // Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+        LineItem      = 1 << 6,
+        GroupingLabel = 1 << 7,
+        Note          = 1 << 8,
+        UserMarked    = 1 << 9,
+        SketchLabels  = 1 << 10,
     }
 }

@@ -385,7 +385,8 @@ namespace Core.Data
 
 		protected override XMLTag EleTag {get {return TAG_ID;}}
 
-		public enum ItemTypeEnum{PLItem=0, MaterialComp, LaborComp, EquipmentComp, Unknown};
+		// LineItem to Sketch: named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+		public enum ItemTypeEnum{PLItem=0, MaterialComp, LaborComp, EquipmentComp, Unknown, LineItem, Grouping, NoteItem, UserMarked, Sketch};
 		/// <summary>
 		/// Returns every type before Unknown in declaration order, so a new type added ahead of
 		/// Unknown is included automatically.

@@ -77,7 +77,9 @@ namespace Core.Data
         {
             None,
             RetiredItem,
-            NexTagItem
+            NexTagItem,
+            // Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+            SketchGroupAssoc
         }
 
         /// <summary>

@@ -1425,7 +1425,9 @@ namespace Core.Sys
 			Inches,
 			None,
 			Meters,
-			Centimeters
+			Centimeters,
+			// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+			OptomizeForEstimate
 		}
 
 		/// <summary>
@@ -1456,7 +1458,9 @@ namespace Core.Sys
 			/// <summary>
 			/// round values to the nearest foot increment.
 			/// </summary>
-			Foot
+			Foot,
+			// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+			Rounding1To100
 		}
 
 		/// <summary>

@@ -5483,6 +5483,84 @@ namespace Core.Sys
         #endregion Internal Use Members
         #endregion Doc And Child Retrieval
         /// <summary>
+        /// An external file of this document (the file entry an attribute names) seen as
+        /// Jalterel.Core.Pricelist's IExtFileReference, so that one document type can hand out the file of
+        /// another attribute. Written for the Ixrerio.Data.ProjDoc documents that name it, after
+        /// Core.Sys.XactDocs' copy, over this family's GetXssFile/SetXssFile and file entries.
+        /// </summary>
+        protected class ExtFileReferenceProxy : Jalterel.Core.Pricelist.IExtFileReference
+        {
+            readonly XactDoc _doc;
+            readonly XMLTag _tag;
+            readonly string _extension;
+            readonly ExtFileType _fileType;
+            readonly Func<string> _getNextId;
+
+            public ExtFileReferenceProxy(XactDoc doc, XMLTag tag, string extension = "", ExtFileType fileType = ExtFileType.Unknown, Func<string> getNextId = null)
+            {
+                _doc = doc;
+                _tag = tag;
+                _extension = extension;
+                _fileType = fileType;
+                _getNextId = getNextId;
+            }
+
+            public static ExtFileReferenceProxy CreateImageProxy(XactDoc doc, XMLTag tag, Func<string> getNextId = null)
+            {
+                return new ExtFileReferenceProxy(doc, tag, DOC_NAME_EXT_FILE_GRAPHIC, ExtFileType.Image, getNextId);
+            }
+
+            public string XssFileName
+            {
+                get { return _doc.GetXssFile(_tag, _extension, false, _fileType, _getNextId); }
+                // Clearing a name that was never set creates no entry.
+                set { if (!string.IsNullOrEmpty(value) || Existing() != null) _doc.SetXssFile(_tag, value, _extension, _fileType); }
+            }
+
+            public bool IsArchived
+            {
+                get { ExtFileDoc doc = Existing(); return doc != null && doc.Archived; }
+                set { ExtFileDoc doc = value ? CreateIfNeeded() : Existing(); if (doc != null) doc.Archived = value; }
+            }
+
+            public bool DoNotDataTransfer
+            {
+                get { ExtFileDoc doc = Existing(); return doc != null && doc.DoNotDataTransfer; }
+                set { ExtFileDoc doc = value ? CreateIfNeeded() : Existing(); if (doc != null) doc.DoNotDataTransfer = value; }
+            }
+
+            public bool SkipCollection
+            {
+                get { ExtFileDoc doc = Existing(); return doc != null && doc.SkipCollection; }
+                set { ExtFileDoc doc = value ? CreateIfNeeded() : Existing(); if (doc != null) doc.SkipCollection = value; }
+            }
+
+            public string LegacyID
+            {
+                get { ExtFileDoc doc = Existing(); return doc != null ? doc.ID : null; }
+                // The entry and the attribute that names it take the new id together.
+                set { ExtFileDoc doc = string.IsNullOrEmpty(value) ? Existing() : CreateIfNeeded(); if (doc != null) { doc.ID = value; _doc.Write(_tag, value); } }
+            }
+
+            private ExtFileDoc Existing()
+            {
+                string refer = _doc.ReadString(_tag);
+                XactDocExtFiles extFiles = _doc.ExtFiles;
+                ExtFileDoc doc = new ExtFileDoc();
+                return refer.Length > 0 && extFiles != null && extFiles._extFilesDoc.Get(refer, doc) ? doc : null;
+            }
+
+            private ExtFileDoc CreateIfNeeded()
+            {
+                ExtFileDoc doc = Existing();
+                if (doc != null)
+                    return doc;
+                _doc.GetXssFile(_tag, _extension, true, _fileType, _getNextId);
+                return Existing();
+            }
+        }
+
+        /// <summary>
         /// The children of an XactDoc seen as a list of TInterface (what collection documents
         /// return from Items). Each child is read through a new TImplementation wrapper; Add and
         /// Insert copy the item into the document, as AppendChild does.

@@ -139,7 +139,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public CovLossInfoDoc CoverageLossInfo
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, Recurrance = Core.Sys.Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Element, Recurrance = Core.Sys.Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_covLossInfoDoc == null)
@@ -180,12 +180,12 @@ namespace Ixrerio.Data.ProjDoc
                 // The online build decides daylight saving per date, while other builds use the
                 // single _inDaylightSavings flag for every date, so the two builds can read the
                 // same stored value an hour apart.
-                if (BuildType.Online == BuildType.BuildOnline)
+                if (BuildType.Online == BuildOnlineEnum.OnlineServer)
                 {
                     // The extra hour is kept only if the shifted result itself falls in daylight
                     // saving time. A date in standard time keeps the plain zone offset.
                     XWDateTime xDtOnline = xDt.Add(new TimeSpan(1, 0, 0));
-                    if (xDtOnline.IsDayLightSavingTime)
+                    if (TimeZonesInfo.IsDayLightSaving(xDtOnline.DateTime))
                     {
                         xDt = xDtOnline;
                     }
@@ -215,12 +215,12 @@ namespace Ixrerio.Data.ProjDoc
                 // Worked example: a local 08:00 with a _zipUTCDiff of -6 hours is stored as 14:00.
                 // In daylight saving it is stored as 13:00, which reads back as 08:00 again.
                 XWDateTime xDtConverted = xDt.Subtract(_zipUTCDiff);
-                if (BuildType.Online == BuildType.BuildOnline)
+                if (BuildType.Online == BuildOnlineEnum.OnlineServer)
                 {
                     // The online write tests daylight saving on the local input, whereas the read
                     // tests it on the shifted result. Near a changeover hour the two can disagree,
                     // so the round trip there is not guaranteed.
-                    if (xDt.IsDayLightSavingTime)
+                    if (TimeZonesInfo.IsDayLightSaving(xDt.DateTime))
                     {
                         xDtConverted = xDtConverted.Subtract(new TimeSpan(1, 0, 0));
                     }
@@ -244,7 +244,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateOfLoss
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadZipCodeUTCDateTime(ATTR_DATE_OF_LOSS);
@@ -268,7 +268,7 @@ namespace Ixrerio.Data.ProjDoc
         }
         public bool InspectionNotPerformed
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_INSPECTION_NOT_PERFORMED);
@@ -281,7 +281,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateInspected
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadZipCodeUTCDateTime(ATTR_DATE_INSPECTED);
@@ -302,7 +302,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateReceived
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadZipCodeUTCDateTime(ATTR_DATE_RECEIVED);
@@ -324,7 +324,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateEntered
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadZipCodeUTCDateTime(ATTR_DATE_ENTERED);
@@ -344,7 +344,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateContentsCompleted
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadZipCodeUTCDateTime(ATTR_DATE_CONTENTS_COMPLETED);
@@ -364,7 +364,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateAssigned
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadZipCodeUTCDateTime(ATTR_DATE_ASSIGNED);
@@ -384,7 +384,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateProjectCompleted
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadZipCodeUTCDateTime(ATTR_DATE_PROJ_COMPLETED);
@@ -404,7 +404,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateJobCompleted
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get            
             {
                 return ReadZipCodeUTCDateTime(ATTR_DATE_JOB_COMPLETED);
@@ -424,7 +424,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateContacted
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get            
             {
                 return ReadZipCodeUTCDateTime(ATTR_DATE_CONTACTED);
@@ -444,7 +444,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateProjectedComplete
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get            
             {
                 return ReadZipCodeUTCDateTime(ATTR_DATE_PROJECTED_COMPLETE);
@@ -464,7 +464,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateProjectedStart
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get            
             {
                 return ReadZipCodeUTCDateTime(ATTR_DATE_PROJECTED_START);
@@ -484,7 +484,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string AgentCode
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_AGENT_CODE);
@@ -497,7 +497,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string FileNumber
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_FILE_NUMBER);
@@ -546,7 +546,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string ClientCode
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_CLIENT_CODE);
@@ -559,7 +559,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string BranchNumber
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_BRANCH_NUMBER);
@@ -573,7 +573,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string AssignmentReferralClientName
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_CLIENT_NAME);
@@ -586,7 +586,7 @@ namespace Ixrerio.Data.ProjDoc
         }
         public bool HasBeenUpdatedFromXC
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_UPDATED_FROM_XC);
@@ -599,7 +599,7 @@ namespace Ixrerio.Data.ProjDoc
         }
         public bool EditOnClaim
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_EDIT_ON_CLAIM);
@@ -612,7 +612,7 @@ namespace Ixrerio.Data.ProjDoc
         }
         public bool TOLSelectOnly
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_TOL_SELECT_ONLY);
@@ -630,7 +630,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool IsOnsite
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_ONSITE);
@@ -642,7 +642,7 @@ namespace Ixrerio.Data.ProjDoc
         }
         public bool IsPrintedOnsite
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_PRINTED_ONSITE);
@@ -654,7 +654,7 @@ namespace Ixrerio.Data.ProjDoc
         }
         public bool IsOnsitePayment
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_ONSITE_PAYMENT);
@@ -694,7 +694,7 @@ namespace Ixrerio.Data.ProjDoc
         }
         public bool EstimatedOnsite
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_ESTIMATED_ONSITE);
@@ -730,7 +730,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public DenialEnum Denial
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.Enumeration, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 string denial = ReadString(ATTR_DENIAL);
@@ -775,7 +775,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string DenialExplanation
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_DENIAL_EXPLANATION);
@@ -791,7 +791,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string NumRoomsAffected
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 int val;
@@ -825,7 +825,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool GreaterThan30WorkingDays
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get  
             {
                 return ReadBool(ATTR_30_WORKING_DAYS);         
@@ -845,7 +845,7 @@ namespace Ixrerio.Data.ProjDoc
         }
         public bool GreaterThan500PersonDays
         {
-            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = Core.Sys.SchemaType.Attribute, TypeOfData = Core.Sys.TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get  
             {
                 return ReadBool(ATTR_500_PERSON_DAYS);         

@@ -51,7 +51,7 @@ namespace Ixrerio.Data.ProjDoc
       /// </summary>
       public double BuildingAdvance
       {
-         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true )]
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true )]
          get { return ReadDouble( AttrBuildingAdvance ); }
          set { WriteEmptyIsSig( AttrBuildingAdvance, value ); }
       }
@@ -59,7 +59,7 @@ namespace Ixrerio.Data.ProjDoc
 
       public double ContentsAdvance
       {
-         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true )]
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true )]
          get { return ReadDouble( AttrContentsAdvance ); }
          set { WriteEmptyIsSig( AttrContentsAdvance, value ); }
       }
@@ -70,7 +70,7 @@ namespace Ixrerio.Data.ProjDoc
       /// </summary>
       public double BuildingReserve
       {
-         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true )]
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true )]
          get { return ReadDouble( AttrBuildingReserve ); }
          set { WriteEmptyIsSig( AttrBuildingReserve, value ); }
       }
@@ -82,7 +82,7 @@ namespace Ixrerio.Data.ProjDoc
 
       public double ContentsReserve
       {
-         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true )]
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true )]
          get { return ReadDouble( AttrContentsReserve ); }
          set { WriteEmptyIsSig( AttrContentsReserve, value ); }
       }

@@ -5,7 +5,7 @@ namespace Ixrerio.Data.ProjDoc
   /// <summary>
   /// Represents an aerial image imported into the user's project.
   /// </summary>
-  public class AerialImageDoc : XactDocContained
+  public partial class AerialImageDoc : XactDocContained
   {
     #region Static Locals
 
@@ -51,9 +51,9 @@ namespace Ixrerio.Data.ProjDoc
     public string Provider
     {
       [SchemaMethod(
-        SchemaType = SchemaType.Optional,
-        TypeOfData = TypeOfData.String,
-        Use = SchemaUsage.Current,
+        SchemaType = SchemaType.Attribute,
+        TypeOfData = TypeOfData.type_string,
+        Use = SchemaUsage.optional,
         RequiresReview = true)]
       get { return ReadString(ATTR_PROVIDER); }
       set { Write(ATTR_PROVIDER, value); }
@@ -65,9 +65,9 @@ namespace Ixrerio.Data.ProjDoc
     public string ProviderID
     {
       [SchemaMethod(
-        SchemaType = SchemaType.Optional,
-        TypeOfData = TypeOfData.String,
-        Use = SchemaUsage.Current,
+        SchemaType = SchemaType.Attribute,
+        TypeOfData = TypeOfData.type_string,
+        Use = SchemaUsage.optional,
         RequiresReview = true)]
       get { return ReadString(ATTR_PROVIDER_ID); }
       set { Write(ATTR_PROVIDER_ID, value); }
@@ -82,9 +82,9 @@ namespace Ixrerio.Data.ProjDoc
       // Images that share a group ID load from the same source file, so changing one image's group
       // can detach it from its siblings.
       [SchemaMethod(
-        SchemaType = SchemaType.Optional,
-        TypeOfData = TypeOfData.Integer,
-        Use = SchemaUsage.Current,
+        SchemaType = SchemaType.Attribute,
+        TypeOfData = TypeOfData.type_integer,
+        Use = SchemaUsage.optional,
         RequiresReview = true)]
       get { return ReadInt(ATTR_GROUP_ID); }
       set { Write(ATTR_GROUP_ID, value); }
@@ -98,9 +98,9 @@ namespace Ixrerio.Data.ProjDoc
       // Records whether the import was charged as extra imagery, not whether it may be charged
       // again.
       [SchemaMethod(
-        SchemaType = SchemaType.Optional,
-        TypeOfData = TypeOfData.Boolean,
-        Use = SchemaUsage.Current,
+        SchemaType = SchemaType.Attribute,
+        TypeOfData = TypeOfData.type_xbool,
+        Use = SchemaUsage.optional,
         RequiresReview = true)]
       get { return ReadBool(ATTR_BILLABLE); }
       set { Write(ATTR_BILLABLE, value); }
@@ -112,9 +112,9 @@ namespace Ixrerio.Data.ProjDoc
     public XWDateTime DateImported
     {
       [SchemaMethod(
-        SchemaType = SchemaType.Optional,
-        TypeOfData = TypeOfData.DateTime,
-        Use = SchemaUsage.Current,
+        SchemaType = SchemaType.Attribute,
+        TypeOfData = TypeOfData.type_XWDateTime,
+        Use = SchemaUsage.optional,
         RequiresReview = true)]
       get { return ReadDateTime(ATTR_DATE_IMPORTED); }
       set { Write(ATTR_DATE_IMPORTED, value); }
@@ -127,9 +127,9 @@ namespace Ixrerio.Data.ProjDoc
     {
       // A replaced image stays in the document with this flag set rather than being removed.
       [SchemaMethod(
-        SchemaType = SchemaType.Optional,
-        TypeOfData = TypeOfData.Boolean,
-        Use = SchemaUsage.Current,
+        SchemaType = SchemaType.Attribute,
+        TypeOfData = TypeOfData.type_xbool,
+        Use = SchemaUsage.optional,
         RequiresReview = true)]
       get { return ReadBool(ATTR_REPLACED); }
       set { Write(ATTR_REPLACED, value); }

@@ -4,7 +4,7 @@ namespace Ixrerio.Data.ProjDoc {
 	/// <summary>
 	/// Aerial images of a project, grouped by a numeric group ID.
 	/// </summary>
-	public class AerialImagesDoc : XactDocContainer<AerialImageDoc> {
+	public partial class AerialImagesDoc : XactDocContainer<AerialImageDoc> {
 
 		private static readonly XMLTag TAG_NAME											= XMLTagStrings.GetTag("AERIALS");
 

@@ -77,40 +77,40 @@ namespace Ixrerio.Data.ProjDoc
 
         public int BuildType
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int,
-            Use = SchemaUsage.RequiredOrOptional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+            Use = SchemaUsage.optional)]
             get { return ReadInt(ATTR_BUILDTYPE); }
             set { Write(ATTR_BUILDTYPE, value); }
         }
 
         public double Latitude
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Float,
-            Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+            Use = SchemaUsage.optional)]
             get { return ReadDouble(ATTR_LAT); }
             set { Write(ATTR_LAT, value); }
         }
 
         public double Longitude
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Float,
-            Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+            Use = SchemaUsage.optional)]
             get { return ReadDouble(ATTR_LON); }
             set { Write(ATTR_LON, value); }
         }
 
         public String Street
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-            Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+            Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_STREET); }
             set { Write(ATTR_STREET, value); }
         }
 
         public String City
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-            Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+            Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_CITY); }
             set { Write(ATTR_CITY, value); }
         }
@@ -119,32 +119,32 @@ namespace Ixrerio.Data.ProjDoc
         {
             // State and postal code carry schema limits of 30 and 10 characters; values are not
             // cut to fit.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, MaxLength = 30,
-            Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, MaxLength = 30,
+            Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_STATE); }
             set { Write(ATTR_STATE, value); }
         }
 
         public String Postal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, MaxLength = 10,
-            Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, MaxLength = 10,
+            Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_POSTAL); }
             set { Write(ATTR_POSTAL, value); }
         }
 
         public String Country
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-            Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+            Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_COUNTRY); }
             set { Write(ATTR_COUNTRY, value); }
         }
 
         public bool UsesAddress
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean,
-            Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+            Use = SchemaUsage.optional)]
             get { return ReadBool(ATTR_USE_ADDRESS); }
             set { Write(ATTR_USE_ADDRESS, value); }
         }

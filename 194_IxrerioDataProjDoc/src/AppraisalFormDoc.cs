@@ -107,7 +107,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string Reference
 		{
-			[SchemaMethod(Use = SchemaUsage.REQUIRED, TypeOfData = TypeOfData.STRING, SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true)]
+			[SchemaMethod(Use = SchemaUsage.required, TypeOfData = TypeOfData.type_string, SchemaType = SchemaType.Attribute, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_REFERENCE);
@@ -120,7 +120,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public ClaimValidityEnum ClaimValidity
 		{
-			[SchemaMethod(Use = SchemaUsage.REQUIRED, TypeOfData = TypeOfData.ENUMERATION, SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true)]
+			[SchemaMethod(Use = SchemaUsage.required, TypeOfData = TypeOfData.type_enumeration, SchemaType = SchemaType.Attribute, RequiresReview = true)]
 			get
 			{
 				// The stored integer is cast without a range check, so an out-of-range value comes
@@ -135,7 +135,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public ClaimValidityReferOptionsEnum ClaimValidityReferOptions
 		{
-			[SchemaMethod(Use = SchemaUsage.REQUIRED, TypeOfData = TypeOfData.ENUMERATION, SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true)]
+			[SchemaMethod(Use = SchemaUsage.required, TypeOfData = TypeOfData.type_enumeration, SchemaType = SchemaType.Attribute, RequiresReview = true)]
 			get
 			{
 				return (ClaimValidityReferOptionsEnum)ReadInt(ATTR_CLAIM_VALIDITY_REFER_OPTIONS);
@@ -148,7 +148,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public ClaimValidityValidOptionsEnum ClaimValidityValidOptions
 		{
-			[SchemaMethod(Use = SchemaUsage.REQUIRED, TypeOfData = TypeOfData.ENUMERATION, SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true)]
+			[SchemaMethod(Use = SchemaUsage.required, TypeOfData = TypeOfData.type_enumeration, SchemaType = SchemaType.Attribute, RequiresReview = true)]
 			get
 			{
 				return (ClaimValidityValidOptionsEnum)ReadInt(ATTR_CLAIM_VALIDITY_VALID_OPTIONS);
@@ -161,7 +161,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public MethodOfSettlementEnum MethodOfSettlement
 		{
-			[SchemaMethod(Use = SchemaUsage.REQUIRED, TypeOfData = TypeOfData.ENUMERATION, SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true)]
+			[SchemaMethod(Use = SchemaUsage.required, TypeOfData = TypeOfData.type_enumeration, SchemaType = SchemaType.Attribute, RequiresReview = true)]
 			get
 			{
 				return (MethodOfSettlementEnum)ReadInt(ATTR_METHOD_OF_SETTLEMENT);
@@ -174,7 +174,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public YesNoEnum TestForAsbestosRequired
 		{
-			[SchemaMethod(Use = SchemaUsage.REQUIRED, TypeOfData = TypeOfData.ENUMERATION, SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true)]
+			[SchemaMethod(Use = SchemaUsage.required, TypeOfData = TypeOfData.type_enumeration, SchemaType = SchemaType.Attribute, RequiresReview = true)]
 			get
 			{
 				return (YesNoEnum)ReadInt(ATTR_TEST_FOR_ASBESTOS_REQUIRED);
@@ -187,7 +187,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public InspectionTypeEnum InspectionType
 		{
-			[SchemaMethod(Use = SchemaUsage.REQUIRED, TypeOfData = TypeOfData.ENUMERATION, SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true)]
+			[SchemaMethod(Use = SchemaUsage.required, TypeOfData = TypeOfData.type_enumeration, SchemaType = SchemaType.Attribute, RequiresReview = true)]
 			get
 			{
 				return (InspectionTypeEnum)ReadInt(ATTR_INSPECTION_TYPE);
@@ -200,7 +200,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string CauseOfDamage
 		{
-			[SchemaMethod(Recurrance = Recurrance.ZERO_OR_ONE, TypeOfData = TypeOfData.TEXT, SchemaType = SchemaType.ELEMENT, RequiresReview = true)]
+			[SchemaMethod(Recurrance = Recurrance.ZeroToOne, TypeOfData = TypeOfData.type_string, SchemaType = SchemaType.Element, RequiresReview = true)]
 			get
 			{
 				// Free text goes through the editor-text helpers as a child element instead of an
@@ -215,7 +215,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string Notes
 		{
-			[SchemaMethod(Recurrance = Recurrance.ZERO_OR_ONE, TypeOfData = TypeOfData.TEXT, SchemaType = SchemaType.ELEMENT, RequiresReview = true)]
+			[SchemaMethod(Recurrance = Recurrance.ZeroToOne, TypeOfData = TypeOfData.type_string, SchemaType = SchemaType.Element, RequiresReview = true)]
 			get
 			{
 				return base.ReadEditorText(ATTR_NOTES);

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ProjDoc
   /// customer-copy flag and a reference to the external file holding the bytes.
   /// </summary>
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class AttachedDocument : XactDocContained
+  public partial class AttachedDocument : XactDocContained
   {
     //=====================================================
     //
@@ -78,8 +78,8 @@ namespace Ixrerio.Data.ProjDoc
     {
       [SchemaMethod(
         SchemaType = SchemaType.Attribute,
-        Use = SchemaUsage.Required,
-        TypeOfData = TypeOfData.VarChar,
+        Use = SchemaUsage.required,
+        TypeOfData = TypeOfData.type_string,
         Pattern = ID_PREFIX + "[0-9]+",
         RequiresReview = true)]
       get
@@ -100,8 +100,8 @@ namespace Ixrerio.Data.ProjDoc
     {
       [SchemaMethod(
         SchemaType = SchemaType.Attribute,
-        Use = SchemaUsage.Required,
-        TypeOfData = TypeOfData.VarChar,
+        Use = SchemaUsage.required,
+        TypeOfData = TypeOfData.type_string,
         RequiresReview = true)]
       get
       {
@@ -120,8 +120,8 @@ namespace Ixrerio.Data.ProjDoc
     {
       [SchemaMethod(
         SchemaType = SchemaType.Attribute,
-        Use = SchemaUsage.Required,
-        TypeOfData = TypeOfData.BigInt,
+        Use = SchemaUsage.required,
+        TypeOfData = TypeOfData.type_long,
         RequiresReview = true)]
       get
       {
@@ -140,9 +140,9 @@ namespace Ixrerio.Data.ProjDoc
     {
       [SchemaMethod(
         SchemaType = SchemaType.Attribute,
-        Use = SchemaUsage.Required,
+        Use = SchemaUsage.required,
         SchemaNameOverride = "extFile_doc",
-        TypeOfData = TypeOfData.VarChar,
+        TypeOfData = TypeOfData.type_string,
         Pattern = "EXT[0-9]+",
         RequiresReview = true)]
       get
@@ -160,8 +160,8 @@ namespace Ixrerio.Data.ProjDoc
     {
       [SchemaMethod(
         SchemaType = SchemaType.Attribute,
-        Use = SchemaUsage.Required,
-        TypeOfData = TypeOfData.Bool,
+        Use = SchemaUsage.required,
+        TypeOfData = TypeOfData.type_xbool,
         RequiresReview = true)]
       get
       {
@@ -180,8 +180,8 @@ namespace Ixrerio.Data.ProjDoc
     {
       [SchemaMethod(
         SchemaType = SchemaType.Attribute,
-        Use = SchemaUsage.Required,
-        TypeOfData = TypeOfData.VarChar,
+        Use = SchemaUsage.required,
+        TypeOfData = TypeOfData.type_string,
         RequiresReview = true)]
       get
       {

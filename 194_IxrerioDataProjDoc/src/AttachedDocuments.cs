@@ -10,7 +10,7 @@ namespace Ixrerio.Data.ProjDoc
     /// unique when a file is added.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class AttachedDocuments : XactDocContainer<AttachedDocument>
+    public partial class AttachedDocuments : XactDocContainer<AttachedDocument>
     {
         static readonly Core.Sys.XMLTag TAG_NAME = Core.Sys.XMLTagStrings.GetTag("ATTACHED_DOCS");
         /// <summary>
@@ -329,7 +329,7 @@ namespace Ixrerio.Data.ProjDoc
             return true;
         }
 
-        private static bool PdfsAreEqual(byte[] pdf1, string fileName)
+        internal static bool PdfsAreEqual(byte[] pdf1, string fileName)
         {
             PdfCompare compare = new PdfCompare(pdf1, fileName) 
                 { SkipTokenTextThatStartsWithList = new List<string>() { _englishLastModifiedStr, _spanishLastModifiedStr } };

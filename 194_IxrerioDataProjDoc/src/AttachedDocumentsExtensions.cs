@@ -32,19 +32,19 @@ namespace Ixrerio.Data.ProjDoc
             try
             {
                 var docIdTemplate = "Customer Copy {0}.{1}";
-                MemorializedTypeEnum memorializedType = MemorializedTypeEnum.CustomerCopy;
+                MemorializedTypeEnum memorializedType = MemorializedTypeEnum.CUSTOMER_COPY;
 
                 // Ordinal, case-sensitive match; any other report name, null included, falls
                 // through to the customer copy template and type.
                 if (string.Equals(reportName, "CHANGE"))
                 {
                     docIdTemplate = "Changes Report {0}.{1}";
-                    memorializedType = MemorializedTypeEnum.ChangesReport;
+                    memorializedType = MemorializedTypeEnum.CHANGE_REPORT;
                 }
                 else if (string.Equals(reportName, "CONTENTS_AGE"))
                 {
                     docIdTemplate = "Contents Age Report {0}.{1}";
-                    memorializedType = MemorializedTypeEnum.ContentsAgeReport;
+                    memorializedType = MemorializedTypeEnum.CONTENTS_AGE;
                 }
 
                 // The comparison is made against the file at filePath, while the bytes stored are
@@ -73,11 +73,11 @@ namespace Ixrerio.Data.ProjDoc
         {
             try
             {
-                if (DifferentThanLastAdded(source, filePath, getFromXSS, MemorializedTypeEnum.CustomerCopy))
+                if (DifferentThanLastAdded(source, filePath, getFromXSS, MemorializedTypeEnum.CUSTOMER_COPY))
                 {
                     int fileNumber;
                     string documentId;
-                    return source.Add(fileBytes, "Customer Copy {0}.{1}", MemorializedTypeEnum.CustomerCopy, out fileNumber,
+                    return source.Add(fileBytes, "Customer Copy {0}.{1}", MemorializedTypeEnum.CUSTOMER_COPY, out fileNumber,
                         out documentId, addToXSS, CurrentGenFakeOptions);
                 }
             }

@@ -5,7 +5,7 @@ using Core.Sys;
 namespace Ixrerio.Data.ProjDoc
 {
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class AttachmentDoc : XactDoc
+	public partial class AttachmentDoc : XactDoc
 	{
 		static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ATTACHMENT");
 		static readonly XMLTag ATTR_TYPE = XMLTagStrings.GetTag("type");
@@ -43,72 +43,72 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int ID
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Pattern = "ATT[0-9]+", Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Pattern = "ATT[0-9]+", Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadIDAttribute(IDPrefix); }
 			set { WriteIDAttribute(IDPrefix, value); }
 		}
 
 		public string Type
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				 Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				 Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(ATTR_TYPE); }
 			set { Write(ATTR_TYPE, value); }
 		}
 
 		public string Name
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(ATTR_NAME); }
 			set { Write(ATTR_NAME, value); }
 		}
 
 		public XWDateTime DateTime
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDateTime(ATTR_DATE); }
 			set { Write(ATTR_DATE, value); }
 		}
 
 		public string Desc
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(ATTR_DESC); }
 			set { Write(ATTR_DESC, value); }
 		}
 
 		public string Notes
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.EditorText,
-				Recurrance = Recurrance.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string,
+				Recurrance = Recurrance.One, RequiresReview = true)]
 			get { return ReadEditorText(ATTR_NOTES); }
 			set { WriteEditorText(ATTR_NOTES, value); }
 		}
 
 		public string OrigFilename
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(ATTR_ORIG_FN); }
 			set { Write(ATTR_ORIG_FN, value); }
 		}
 
 		public bool XNetGenerated
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadBool(ATTR_XNET_GENERATED); }
 			set { Write(ATTR_XNET_GENERATED, value); }
 		}
 
 		public string Title
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(ATTR_TITLE); }
 			set { Write(ATTR_TITLE, value); }
 		}
@@ -119,9 +119,9 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public byte[] Attachment
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
 				SchemaNameOverride = "extFile_attach", Pattern = "EXT[0-9]+",
-				Use = SchemaUsage.Required, RequiresReview = true)]
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadByteArray(ATTR_ATTACHMENT); }
 		}
 

@@ -10,7 +10,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// Add(AttachmentDoc) enforces.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class AttachmentsDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<AttachmentDoc>
+	public partial class AttachmentsDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<AttachmentDoc>
 	{
 		static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ATTACHMENTS");
 		#region Constructors

@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// every recalculation.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class AuditEntriesDoc : XactDocContainer<AuditEntryDoc>
+	public partial class AuditEntriesDoc : XactDocContainer<AuditEntryDoc>
 	{
 		static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("AUDIT_ENTRIES");
 

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// e.g. QTY|UNIT = 16|32 = 48.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class AuditEntryDoc : XactDocContained
+	public partial class AuditEntryDoc : XactDocContained
 	{
 		static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("AUDIT_ENTRY");
 		static readonly XMLTag ATTR_TIME = XMLTagStrings.GetTag("time");
@@ -65,8 +65,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public XWDateTime Time
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDateTime(ATTR_TIME); }
 			set { Write(ATTR_TIME, value); }
 		}
@@ -84,8 +84,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string UserID
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(ATTR_USER_ID); }
 			set { Write(ATTR_USER_ID, value); }
 		}
@@ -93,16 +93,16 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string UserName
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(ATTR_USER_NAME); }
 			set { Write(ATTR_USER_NAME, value); }
 		}
 
 		public AuditType Type
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get { return (AuditType) ReadInt(ATTR_TYPE); }
 			set { Write(ATTR_TYPE, (Int32) value); }
 		}
@@ -111,8 +111,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string From
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(ATTR_FROM); }
 			set { Write(ATTR_FROM, value); }
 		}
@@ -120,8 +120,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string To
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(ATTR_TO); }
 			set { Write(ATTR_TO, value); }
 		}
@@ -129,8 +129,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string Note
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(ATTR_NOTE); }
 			set { Write(ATTR_NOTE, value); }
 		}
@@ -138,8 +138,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string Extra1
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, Documentation = "ADDED:12-6-12 usr 115327", RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, Documentation = "ADDED:12-6-12 usr 115327", RequiresReview = true)]
 			get { return ReadString(ATTR_EXTRA1); }
 			set { Write(ATTR_EXTRA1, value); }
 		}
@@ -147,8 +147,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string Extra2
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, Documentation = "ADDED:12-6-12 usr 115327", RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, Documentation = "ADDED:12-6-12 usr 115327", RequiresReview = true)]
 			get { return ReadString(ATTR_EXTRA2); }
 			set { Write(ATTR_EXTRA2, value); }
 		}
@@ -156,8 +156,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string Extra3
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required, Documentation = "ADDED:12-6-12 usr 115327", RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required, Documentation = "ADDED:12-6-12 usr 115327", RequiresReview = true)]
 			get { return ReadString(ATTR_EXTRA3); }
 			set { Write(ATTR_EXTRA3, value); }
 		}
@@ -165,16 +165,16 @@ namespace Ixrerio.Data.ProjDoc
 
 		public int SessionNum
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadInt(ATTR_SESSION_NUM); }
 			set { Write(ATTR_SESSION_NUM, value); }
 		}
 
 		public double AfterAmt
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDouble(ATTR_AFTER); }
 			set { Write(ATTR_AFTER, value); }
 		}

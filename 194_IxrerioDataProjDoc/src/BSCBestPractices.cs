@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
   /// Container of best-practice decisions, at most one looked up per BSC code.
   /// </summary>
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class BSCBestPracticesDoc : XactDocContainer<BSCBestPracticeDoc>
+  public partial class BSCBestPracticesDoc : XactDocContainer<BSCBestPracticeDoc>
   {
     //=====================================================
     //statics
@@ -72,7 +72,7 @@ namespace Ixrerio.Data.ProjDoc
   /// action taken and the justification.
   /// </summary>
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class BSCBestPracticeDoc : XactDocContained
+  public partial class BSCBestPracticeDoc : XactDocContained
   {
     //=====================================================
     //statics
@@ -111,8 +111,8 @@ namespace Ixrerio.Data.ProjDoc
     {
       [SchemaMethod(
         SchemaType = SchemaType.Attribute,
-        TypeOfData = TypeOfData.VarChar,
-        Use = SchemaUsage.Required,
+        TypeOfData = TypeOfData.type_string,
+        Use = SchemaUsage.required,
         RequiresReview = true)]
       get
       {
@@ -127,8 +127,8 @@ namespace Ixrerio.Data.ProjDoc
     {
       [SchemaMethod(
         SchemaType = SchemaType.Attribute,
-        TypeOfData = TypeOfData.VarChar,
-        Use = SchemaUsage.Required,
+        TypeOfData = TypeOfData.type_string,
+        Use = SchemaUsage.required,
         RequiresReview = true)]
       get
       {
@@ -143,8 +143,8 @@ namespace Ixrerio.Data.ProjDoc
     {
       [SchemaMethod(
         SchemaType = SchemaType.Attribute,
-        TypeOfData = TypeOfData.DateTime,
-        Use = SchemaUsage.Required,
+        TypeOfData = TypeOfData.type_XWDateTime,
+        Use = SchemaUsage.required,
         RequiresReview = true)]
       get
       {
@@ -159,8 +159,8 @@ namespace Ixrerio.Data.ProjDoc
     {
       [SchemaMethod(
         SchemaType = SchemaType.Attribute,
-        TypeOfData = TypeOfData.VarChar,
-        Use = SchemaUsage.Required,
+        TypeOfData = TypeOfData.type_string,
+        Use = SchemaUsage.required,
         RequiresReview = true)]
       get
       {
@@ -175,8 +175,8 @@ namespace Ixrerio.Data.ProjDoc
     {
       [SchemaMethod(
         SchemaType = SchemaType.Attribute,
-        TypeOfData = TypeOfData.Integer,
-        Use = SchemaUsage.Required,
+        TypeOfData = TypeOfData.type_integer,
+        Use = SchemaUsage.required,
         RequiresReview = true)]
       get
       {
@@ -193,8 +193,8 @@ namespace Ixrerio.Data.ProjDoc
     {
       [SchemaMethod(
         SchemaType = SchemaType.Attribute,
-        TypeOfData = TypeOfData.VarChar,
-        Use = SchemaUsage.Required,
+        TypeOfData = TypeOfData.type_string,
+        Use = SchemaUsage.required,
         RequiresReview = true)]
       get
       {
@@ -209,8 +209,8 @@ namespace Ixrerio.Data.ProjDoc
     {
       [SchemaMethod(
         SchemaType = SchemaType.Attribute,
-        TypeOfData = TypeOfData.VarChar,
-        Use = SchemaUsage.Required,
+        TypeOfData = TypeOfData.type_string,
+        Use = SchemaUsage.required,
         RequiresReview = true)]
       get
       {

@@ -30,7 +30,7 @@ namespace Ixrerio.Data.ProjDoc
 		#region properties
 		public RDHeaderDoc Header
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				if (_header == null)
@@ -56,7 +56,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public RDLIDDoc LineItemDetail
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				if (_lid == null)
@@ -68,7 +68,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public RDPayTrackTotals PayTrackTotals
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				if (_payTrackTotals == null)

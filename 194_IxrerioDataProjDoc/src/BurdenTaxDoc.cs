@@ -12,7 +12,7 @@ namespace Ixrerio.Data.ProjDoc
     /// One burden tax, keyed by its type. The percent is stored under the "rate" attribute.
     /// </summary>
     [ClassCertified( NoMonetaryCalculations = true)]
-    public class BurdenTaxDoc : XactDocContained
+    public partial class BurdenTaxDoc : XactDocContained
     {
         #region Constants
         #region XMLTags
@@ -70,8 +70,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.String,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required,
                 RequiresReview = true
             )]
             get { return ReadString( ATTR_TYPE ); }
@@ -82,8 +82,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Double,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_double,
+                Use = SchemaUsage.required,
                 RequiresReview = true
             )]
             get { return ReadDouble( ATTR_RATE ); }

@@ -13,7 +13,7 @@ namespace Ixrerio.Data.ProjDoc
     /// attribute.
     /// </summary>
     [ClassCertified( NoMonetaryCalculations = true)]
-    public class BurdenTaxesDoc : XactDocContainer<BurdenTaxDoc>
+    public partial class BurdenTaxesDoc : XactDocContainer<BurdenTaxDoc>
     {
         #region Constants
         #region XMLTags
@@ -81,13 +81,13 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// Reading this property can write the cache attribute, so a get may modify the document.
         /// </summary>
-        [MethodCertified( Review = MethodReview.Writes )]
+        [MethodCertified]
         public double AccumulatedRate
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Double,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_double,
+                Use = SchemaUsage.required,
                 RequiresReview = true
             )]
             get

@@ -42,7 +42,7 @@ namespace Ixrerio.Data.ProjDoc
     {
       [SchemaMethod(
         SchemaType = SchemaType.Element,
-        Recurrance = Recurrance.Mandatory,
+        Recurrance = Recurrance.One,
         RequiresReview = true)]
       get
       {

@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
     #region CategoryDoc
     //================================================================ CategoryDoc
     [ClassCertified(NoMonetaryCalculations = true)]
-	public class CategoryDoc : XactDocContained
+	public partial class CategoryDoc : XactDocContained
 	{
         #region Public Constructors
 
@@ -37,14 +37,14 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string Code
 		{
-			[SchemaMethod(SchemaType = SchemaType.Collab, TypeOfData = TypeOfData.GUID, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_CODE); }
 			set { Write(ATTR_CODE, value); }
 		}
 		[NotNull]
 		public string Desc
 		{
-			[SchemaMethod(SchemaType = SchemaType.Collab, TypeOfData = TypeOfData.GUID, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_DESC); }
 			set { Write(ATTR_DESC, value); }
 		}
@@ -54,7 +54,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
 		public int LabDist
 		{
-			[SchemaMethod(SchemaType = SchemaType.Collab, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadInt(ATTR_LAB_DIST); }
 			// Stored as an integer attribute, even though the schema declares it as decimal.
 			set { Write(ATTR_LAB_DIST, value); }
@@ -64,7 +64,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
 		public int MatDist
 		{
-			[SchemaMethod(SchemaType = SchemaType.Collab, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadInt(ATTR_MAT_DIST); }
 			set { Write(ATTR_MAT_DIST, value); }
 		}
@@ -73,38 +73,38 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
 		public int EquDist
 		{
-			[SchemaMethod(SchemaType = SchemaType.Collab, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadInt(ATTR_EQU_DIST); }
 			set { Write(ATTR_EQU_DIST, value); }
 		}
 
 		public bool Taxable
 		{
-			[SchemaMethod(SchemaType = SchemaType.Collab, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return !ReadBool(ATTR_NON_TAXABLE); }
 			set { Write(ATTR_NON_TAXABLE, !value); }
 		}
 		public bool OPable
 		{
-			[SchemaMethod(SchemaType = SchemaType.Collab, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return !ReadBool(ATTR_NON_OPABLE); }
 			set { Write(ATTR_NON_OPABLE, !value); }
 		}
 		public bool ShowPrefix
 		{
-			[SchemaMethod(SchemaType = SchemaType.Collab, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return !ReadBool(ATTR_NO_PREFIX); }
 			set { Write(ATTR_NO_PREFIX, !value); }
 		}
 		public bool FromMIL
 		{
-			[SchemaMethod(SchemaType = SchemaType.Collab, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_FROM_MIL); }
 			set { Write(ATTR_FROM_MIL, value); }
 		}
 		public bool IsContents
 		{
-			[SchemaMethod(SchemaType = SchemaType.Collab, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_IS_CONTENTS); }
 			set { Write(ATTR_IS_CONTENTS, value); }
 		}
@@ -115,7 +115,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public CovBaseType MiscCovType
         {
-            [SchemaMethod(SchemaType = SchemaType.Collab, TypeOfData = TypeOfData.CovBaseType, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (CovBaseType)ReadInt(ATTR_COV_TYPE); }
             // Written with WriteEmptyIsSig, unlike the other attributes here, which use Write.
             set { WriteEmptyIsSig(ATTR_COV_TYPE, (int)value); }
@@ -155,7 +155,7 @@ namespace Ixrerio.Data.ProjDoc
     #region CategoriesDoc
     //================================================================ CategoriesDoc
     [ClassCertified(NoMonetaryCalculations = true)]
-	public class  CategoriesDoc : XactDocContainer<CategoryDoc>
+	public partial class CategoriesDoc : XactDocContainer<CategoryDoc>
 	{
         #region Constructors
 
@@ -220,7 +220,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string Desc
 		{
-			[SchemaMethod(SchemaType = SchemaType.Collab, TypeOfData = TypeOfData.GUID, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_COL_DESC); }
 			// The UNSPECIFIED resource text is never stored. It is written as an empty string, so
 			// reading it back gives empty, not the placeholder.
@@ -229,7 +229,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string OtherDesc
 		{
-			[SchemaMethod(SchemaType = SchemaType.Collab, TypeOfData = TypeOfData.GUID, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_OTHER_CAUSE); }
 			set { Write(ATTR_OTHER_CAUSE, value); }
 		}
@@ -475,7 +475,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public string Comments
         {
-            [SchemaMethod(SchemaType = SchemaType.Collab, TypeOfData = TypeOfData.GUID, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString (ATTR_COMMENTS); }
             set { Write(ATTR_COMMENTS, value); }
         }

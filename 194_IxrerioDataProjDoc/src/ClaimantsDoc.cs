@@ -11,7 +11,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     [ClassCertified(NoMonetaryCalculations=true)]
     [SchemaElement(SchemaNameOverride = TYPE_NAME)]
-    public class ClaimantsDoc : XactDocContainer<ContactDoc>
+    public partial class ClaimantsDoc : XactDocContainer<ContactDoc>
     {
         /// <summary>
         /// The same string is used for the schema name and the XML tag, so they stay in step.

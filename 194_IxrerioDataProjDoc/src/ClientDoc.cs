@@ -114,7 +114,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public MortgagesDoc Mortgages
         {
-            [SchemaMethod( SchemaType = SchemaType.ELEMENT, RequiresReview = true, Recurrance = Recurrance.ONCE )]
+            [SchemaMethod( SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.One )]
             get
             {
                 // Created on first access and cached; the setter copies into this instance instead
@@ -136,7 +136,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // Read and written as a plain attribute on the client, separate from the Mortgages
             // child element.
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.STRING, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true )]
             get { return ReadString( ATTR_MORT_HOLDER ); }
             set { Write( ATTR_MORT_HOLDER, value ); }
         }
@@ -146,7 +146,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         internal string OldMortgageLoanNumber
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.STRING, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true )]
             get { return ReadString( ATTR_MORT_LOAN_NUM ); }
             set { Write( ATTR_MORT_LOAN_NUM, value ); }
         }
@@ -163,7 +163,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public LossPayeesDoc LossPayees
         {
-            [SchemaMethod( SchemaType = SchemaType.ELEMENT, RequiresReview = true, Recurrance = Recurrance.ONCE )]
+            [SchemaMethod( SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.One )]
             get
             {
                 // Lazily created and cached like Mortgages; cleared again in DestroySubElements.
@@ -186,7 +186,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public ClaimantsDoc Claimants
         {
-            [SchemaMethod(SchemaType = SchemaType.ELEMENT, Recurrance = Recurrance.ONCE,
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One,
                 Documentation="ADDED:7-13-12 jqz pt8009 Added ability to store ECS claimants in Estimates."
                 )]
             get

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     [SchemaElement(Documentation = "ADDED: 8 May 2013; jsample; XMD-133")]
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class CombinedCoverageDoc : BaseCoverageDoc
+    public partial class CombinedCoverageDoc : BaseCoverageDoc
     {
         /// <summary>
         /// New ids for this type are "CCV" plus an appended number, so changing it alters every id

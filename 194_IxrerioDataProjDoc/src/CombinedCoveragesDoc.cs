@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     [SchemaElement(Documentation = "ADDED: 8 May 2013; jsample; XMD-133")]
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class CombinedCoveragesDoc : XactDocContainer<CombinedCoverageDoc>
+    public partial class CombinedCoveragesDoc : XactDocContainer<CombinedCoverageDoc>
     {
         // ReSharper disable InconsistentNaming
 

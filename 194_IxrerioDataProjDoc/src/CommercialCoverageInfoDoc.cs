@@ -104,47 +104,47 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string ItemDesc1
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.String,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_ITEM_DESC_1); }
 			set { Write(ATTR_ITEM_DESC_1, value); }
 		}
 
 		public string ItemDesc2
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.String,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_ITEM_DESC_2); }
 			set { Write(ATTR_ITEM_DESC_2, value); }
 		}
 
 		public string ItemDesc3
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.String,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_ITEM_DESC_3); }
 			set { Write(ATTR_ITEM_DESC_3, value); }
 		}
 		public string ItemDesc4
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.String,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_ITEM_DESC_4); }
 			set { Write(ATTR_ITEM_DESC_4, value); }
 		}
 
 		public string ItemDesc5
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.String,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_ITEM_DESC_5); }
 			set { Write(ATTR_ITEM_DESC_5, value); }
 		}
 
 		public string ItemDesc6
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.String,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_ITEM_DESC_6); }
 			set { Write(ATTR_ITEM_DESC_6, value); }
 		}
@@ -156,54 +156,54 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double Amount1
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Double,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_AMOUNT_1); }
 			set { Write(ATTR_AMOUNT_1, value); }
 		}
 
 		public double Amount2
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Double,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_AMOUNT_2); }
 			set { Write(ATTR_AMOUNT_2, value); }
 		}
 		public double Amount3
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Double,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_AMOUNT_3); }
 			set { Write(ATTR_AMOUNT_3, value); }
 		}
 
 		public double Amount4
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Double,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_AMOUNT_4); }
 			set { Write(ATTR_AMOUNT_4, value); }
 		}
 		public double Amount5
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Double,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_AMOUNT_5); }
 			set { Write(ATTR_AMOUNT_5, value); }
 		}
 
 		public double Amount6
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Double,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_AMOUNT_6); }
 			set { Write(ATTR_AMOUNT_6, value); }
 		}
 
 		public double LossOfUseAmount
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Double,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_LOSS_OF_USE_AMOUNT); }
 			set { Write(ATTR_LOSS_OF_USE_AMOUNT, value); }
 		}
@@ -211,7 +211,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string CoverageDesc
 		{
-			[SchemaMethod(SchemaType = SchemaType.Custom, TypeOfData = TypeOfData.Text, Recurrance = Recurrance.Single, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.One, RequiresReview = true)]
 			get { return ReadEditorText(ATTR_COVERAGE_DESC); }
 			set { WriteEditorText(ATTR_COVERAGE_DESC, value); }
 		}
@@ -223,8 +223,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string ItemType1
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.String,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_ITEM_TYPE_1); }
 			set { Write(ATTR_ITEM_TYPE_1, value); }
 		}
@@ -232,24 +232,24 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string ItemType2
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.String,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_ITEM_TYPE_2); }
 			set { Write(ATTR_ITEM_TYPE_2, value); }
 		}
 
 		public string ItemType3
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.String,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_ITEM_TYPE_3); }
 			set { Write(ATTR_ITEM_TYPE_3, value); }
 		}
 
 		public string ItemType4
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.String,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_ITEM_TYPE_4); }
 			set { Write(ATTR_ITEM_TYPE_4, value); }
 		}
@@ -259,95 +259,95 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int Coins1
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Int,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadInt(ATTR_COINS_1); }
 			set { Write(ATTR_COINS_1, value); }
 		}
 
 		public int Coins2
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Int,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadInt(ATTR_COINS_2); }
 			set { Write(ATTR_COINS_2, value); }
 		}
 
 		public int Coins3
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Int,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadInt(ATTR_COINS_3); }
 			set { Write(ATTR_COINS_3, value); }
 		}
 
 		public int Coins4
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Int,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadInt(ATTR_COINS_4); }
 			set { Write(ATTR_COINS_4, value); }
 		}
 
 		public double Deduct1
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Double,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_DEDUCT_1); }
 			set { Write(ATTR_DEDUCT_1, value); }
 		}
 
 		public double Deduct2
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Double,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_DEDUCT_2); }
 			set { Write(ATTR_DEDUCT_2, value); }
 		}
 		public double Deduct3
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Double,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_DEDUCT_3); }
 			set { Write(ATTR_DEDUCT_3, value); }
 		}
 
 		public double Deduct4
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Double,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_DEDUCT_4); }
 			set { Write(ATTR_DEDUCT_4, value); }
 		}
 
 		public double Deduct5
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Double,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_DEDUCT_5); }
 			set { Write(ATTR_DEDUCT_5, value); }
 		}
 
 		public double Deduct6
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Double,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_DEDUCT_6); }
 			set { Write(ATTR_DEDUCT_6, value); }
 		}
 
 		public bool ApplyACV
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Boolean,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_APPLY_ACV); }
 			set { Write(ATTR_APPLY_ACV, value); }
 		}
 
 		public bool ApplyRCV
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.Boolean,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_APPLY_RCV); }
 			set { Write(ATTR_APPLY_RCV, value); }
 		}
@@ -355,8 +355,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string Mortgagee
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.String,
-					Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+					Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_MORTGAGEE); }
 			set { Write(ATTR_MORTGAGEE, value); }
 		}
@@ -368,7 +368,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public FormsDoc Forms
 		{
-			[SchemaMethod(SchemaType = SchemaType.Custom, Recurrance = Recurrance.Single, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				if (null == _forms)

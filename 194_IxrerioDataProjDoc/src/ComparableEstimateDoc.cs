@@ -28,8 +28,8 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string Name
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required,
-                TypeOfData = TypeOfData.String, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required,
+                TypeOfData = TypeOfData.type_string, RequiresReview = true)]
             get { return ReadString(ATTR_NAME); }
             set { Write(ATTR_NAME, value); }
         }
@@ -39,8 +39,8 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double Amount
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required,
-                TypeOfData = TypeOfData.Double, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required,
+                TypeOfData = TypeOfData.type_double, RequiresReview = true)]
             get { return ReadDouble(ATTR_AMOUNT); }
             set { Write(ATTR_AMOUNT, value); }
         }

@@ -297,7 +297,7 @@ namespace Ixrerio.Data.ProjDoc
 	}
 
     [ClassCertified( NoMonetaryCalculations = true )]
-    public class MatComponentsDoc : ComponentDivDoc
+    public partial class MatComponentsDoc : ComponentDivDoc
     {
         #region Locals
 
@@ -361,7 +361,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     [SchemaElement(AsContainerInSchemaFor="Ixrerio.Data.ProjDoc.ComponentDoc")]
     [ClassCertified( NoMonetaryCalculations = true )]
-    public class EquComponentsDoc : ComponentDivDoc
+    public partial class EquComponentsDoc : ComponentDivDoc
     {
         #region Locals
 

@@ -1,12 +1,13 @@
 using System.Collections.Generic;
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc.SuppEvent;
 using Jalterel.Core.Project.ProjDoc;
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
 
 namespace Ixrerio.Data.ProjDoc
 {

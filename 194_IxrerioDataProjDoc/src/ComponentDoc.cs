@@ -11,7 +11,7 @@ namespace Ixrerio.Data.ProjDoc
     /// ComponentDoc that contains TagDivDocs for building components(phrases).
     /// </summary>
     [ClassCertified( NoMonetaryCalculations = true )]
-    public class ComponentDoc : XactDoc
+    public partial class ComponentDoc : XactDoc
     {
         #region Constants
 
@@ -209,7 +209,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int ID
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.STRING, Pattern = "CMP[0-9]+" )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, Pattern = "CMP[0-9]+" )]
 			get { return ReadIDAttribute( IDPrefix ); }
 			set { WriteIDAttribute( IDPrefix, value ); }
         }
@@ -254,7 +254,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string Code
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.STRING) ]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string) ]
             get { return ReadString( ATTR_CODE ); }
             set { Write( ATTR_CODE, value ); }
         }
@@ -265,7 +265,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string Desc
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.STRING) ]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string) ]
             get { return ReadString( ATTR_DESC ); }
             set { Write( ATTR_DESC, value ); }
         }
@@ -276,7 +276,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string Unit
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.STRING) ]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string) ]
             get { return ReadString( ATTR_UNIT ); }
             set { Write( ATTR_UNIT, value ); }
         }
@@ -286,7 +286,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double Base
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.DOUBLE ) ]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_double ) ]
             get { return ReadDouble( ATTR_BASE ); }
             set { Write( ATTR_BASE, value ); }
         }
@@ -296,7 +296,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double LabMarkup
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.DOUBLE ) ]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_double ) ]
             get { return ReadDouble( ATTR_MARKUP ); }
             set { Write( ATTR_MARKUP, value ); }
         }
@@ -306,7 +306,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool Taxable
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.BOOL ) ]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool ) ]
             get { return !ReadBool( ATTR_NON_TAX ); }
             set { Write( ATTR_NON_TAX, ! value ); }
         }
@@ -316,7 +316,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool ContractorSupplied
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.BOOL ) ]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool ) ]
             get { return ! ReadBool( ATTR_NON_CONTRACTOR_SUPP ); }
             set { Write( ATTR_NON_CONTRACTOR_SUPP, ! value ); }
         }
@@ -326,7 +326,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double BscQty
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.DOUBLE ) ]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_double ) ]
             get { return ReadDouble( ATTR_BSC_QTY ); }
             set { Write( ATTR_BSC_QTY, value ); }
         }
@@ -336,7 +336,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string BscDesc
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.STRING ) ]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, RequiresReview = true, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string ) ]
             get { return ReadString( ATTR_BSC_DESC ); }
             set { Write( ATTR_BSC_DESC, value ); }
         }
@@ -346,7 +346,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool BscApplies
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.BOOL, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true )]
             get { return ReadBool( ATTR_BSC_APPLIES ); }
             set { Write( ATTR_BSC_APPLIES, value ); }
         }
@@ -356,7 +356,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool BscAppliesUserAnswer
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.BOOL, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true )]
             get { return ReadBool( ATTR_BSC_APPLIES_UA ); }
             set { Write( ATTR_BSC_APPLIES_UA, value ); }
         }
@@ -364,7 +364,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public LaborEfficienciesType LaborEfficiency
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.INT, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_integer, RequiresReview = true )]
             get { return (LaborEfficienciesType)ReadInt( ATTR_LAB_EFF ); }
             set { Write( ATTR_LAB_EFF, (int)value ); }
         }
@@ -374,7 +374,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool PriceModified
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.BOOL, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true )]
             get { return ReadBool( ATTR_PRICE_MODIFIED ); }
             set { Write( ATTR_PRICE_MODIFIED, value ); }
         }
@@ -384,7 +384,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool BscQtyModified
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.BOOL, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true )]
             get { return ReadBool( ATTR_BSC_QTY_MODIFIED ); }
             set { Write( ATTR_BSC_QTY_MODIFIED, value ); }
         }
@@ -394,18 +394,18 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public WorkersCompType WorkersCompType
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.INT, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_integer, RequiresReview = true )]
 			get
 			{
 				string workersCompType = ReadString( ATTR_WORKERS_COMP_TYPE );
 				
 				// Any stored value other than "Percentage", including a missing attribute, reads
-				// as PER_UNIT; the setter writes "Amount" for every non-percent type.
-				return workersCompType == "Percentage" ? WorkersCompType.PERCENT : WorkersCompType.PER_UNIT;
+				// as Amount; the setter writes "Amount" for every non-percent type.
+				return workersCompType == "Percentage" ? WorkersCompType.Percent : WorkersCompType.Amount;
 			}
         	set
         	{
-        		if ( value == WorkersCompType.PERCENT )
+        		if ( value == WorkersCompType.Percent )
         		{
 					Write( ATTR_WORKERS_COMP_TYPE, "Percentage" );
 				}
@@ -422,7 +422,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double WorkersCompAmount
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.DOUBLE, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true )]
 			get
 			{
 				double compAmount = ReadDouble( ATTR_WORKERS_COMP_AMOUNT );
@@ -440,7 +440,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double FringeBenefitsAmount
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.DOUBLE, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true )]
 			get
 			{
 				double fbAmt = ReadDouble( ATTR_FRINGE_BENEFITS_AMT );
@@ -458,7 +458,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double FringeBenefitsPercent
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.DOUBLE, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true )]
 			get
 			{
 				double fbPercent = ReadDouble( ATTR_FRINGE_BENEFITS_PERCENT );
@@ -476,7 +476,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double GeneralLiabilityPercent
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, Use = SchemaUsage.OPTIONAL, TypeOfData = TypeOfData.DOUBLE, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true )]
             get
             {
                 double value = ReadDouble( ATTR_GEN_LIABILITY_PERCENT );
@@ -496,7 +496,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public BurdenTaxesDoc BurdenTaxes
         {
-            [SchemaMethod( SchemaType = SchemaType.ELEMENT, Recurrance = Recurrance.ONCE, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true )]
 			get
 			{
 				// Created lazily and cached; cleared by DestroySubElements.
@@ -555,7 +555,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
         public string ContentsFlagString
         {
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
             get { return ReadString( ATTR_CONTENTS_FLAG ); }
         }
 
@@ -570,7 +570,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string Tags
 		{
-            [SchemaMethod( SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.OPTIONAL, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get { return ReadString( ATTR_TAGS ); }
 			set { Write( ATTR_TAGS, value ); }
         }

@@ -1,4 +1,4 @@
-using Core.Sys.XactDocs;
+using Core.Sys;
 using Jalterel.Core.Project.ProjDoc;
 
 namespace Ixrerio.Data.ProjDoc

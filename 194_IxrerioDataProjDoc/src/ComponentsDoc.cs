@@ -41,7 +41,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public MatComponentsDoc		MatComponents
 		{
-			[SchemaMethod(SchemaType=SchemaType.element , Recurrance=Recurrance.required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element , Recurrance=Recurrance.One, RequiresReview=true)]
 			get{ return _matComponents ?? (_matComponents=new MatComponentsDoc(this)); }
 			// The setter copies the value into the existing element instead of replacing the
 			// reference, so the element stays attached to this parent.
@@ -51,7 +51,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public EquComponentsDoc		EquComponents
 		{
-			[SchemaMethod(SchemaType=SchemaType.element , Recurrance=Recurrance.required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element , Recurrance=Recurrance.One, RequiresReview=true)]
 			get{ return _equComponents ?? (_equComponents=new EquComponentsDoc(this)); }
 			set{ EquComponents.Assign(value); }
 		}
@@ -59,7 +59,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public ContractorLabComponentsDoc	ContractorLabComponents
 		{
-			[SchemaMethod(SchemaType=SchemaType.element , Recurrance=Recurrance.required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element , Recurrance=Recurrance.One, RequiresReview=true)]
 			get{ return _contractorLabComponents ?? (_contractorLabComponents=new ContractorLabComponentsDoc(this)); }
 			set{ ContractorLabComponents.Assign(value); }
 		}
@@ -67,7 +67,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public HomeownerLabComponentsDoc	HomeownerLabComponents
 		{
-			[SchemaMethod(SchemaType=SchemaType.element , Recurrance=Recurrance.required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element , Recurrance=Recurrance.One, RequiresReview=true)]
 			get{ return _homeownerLabComponents ?? (_homeownerLabComponents=new HomeownerLabComponentsDoc(this)); }
 			set{ HomeownerLabComponents.Assign(value); }
 		}

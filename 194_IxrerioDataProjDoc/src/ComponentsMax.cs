@@ -21,7 +21,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string Code
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute , TypeOfData=TypeOfData.String ,
+			[SchemaMethod(SchemaType=SchemaType.Attribute , TypeOfData=TypeOfData.type_string ,
 				Use=SchemaUsage.required , RequiresReview=true)]
 			get { return ReadString(ATTR_CODE); }
 			set { Write(ATTR_CODE, value); }
@@ -29,7 +29,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public ComponentMaxType Type
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute , TypeOfData=TypeOfData.ComponentMaxType ,
+			[SchemaMethod(SchemaType=SchemaType.Attribute , TypeOfData=TypeOfData.type_enumeration ,
 				Use=SchemaUsage.required , RequiresReview=true)]
 			get { return (ComponentMaxType)ReadInt(ATTR_TYPE); }
 			set { Write(ATTR_TYPE, (int)value); }
@@ -37,7 +37,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double Amount
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute , TypeOfData=TypeOfData.Double ,
+			[SchemaMethod(SchemaType=SchemaType.Attribute , TypeOfData=TypeOfData.type_double ,
 				Use=SchemaUsage.required , RequiresReview=true)]
 			get { return ReadDouble(ATTR_AMOUNT); }
 			set { Write(ATTR_AMOUNT, value); }
@@ -45,7 +45,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double Percentage
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute , TypeOfData=TypeOfData.Double ,
+			[SchemaMethod(SchemaType=SchemaType.Attribute , TypeOfData=TypeOfData.type_double ,
 				Use=SchemaUsage.required , RequiresReview=true)]
 			get { return ReadDouble(ATTR_PERCENTAGE); }
 			set { Write(ATTR_PERCENTAGE, value); }
@@ -69,7 +69,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public bool UseTotal
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute , TypeOfData=TypeOfData.Boolean ,
+			[SchemaMethod(SchemaType=SchemaType.Attribute , TypeOfData=TypeOfData.type_xbool ,
 				Use=SchemaUsage.required , RequiresReview=true)]
 			get { return ReadBool(ATTR_USE_TOTAL); }
 			set { Write(ATTR_USE_TOTAL, value); }
@@ -77,7 +77,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double Total
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute , TypeOfData=TypeOfData.Double ,
+			[SchemaMethod(SchemaType=SchemaType.Attribute , TypeOfData=TypeOfData.type_double ,
 				Use=SchemaUsage.required , RequiresReview=true)]
 			get { return ReadDouble(ATTR_TOTAL); }
 			set { Write(ATTR_TOTAL, value); }

@@ -61,7 +61,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public ClientDoc			Client
 		{
-			[SchemaMethod(SchemaType=SchemaType.element , Recurrance=Recurrance.required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element , Recurrance=Recurrance.One, RequiresReview=true)]
 			get { return _client ?? (_client=new ClientDoc(this)); }
 			set { Client.Assign(value); }
 		}
@@ -69,7 +69,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public ClaimRepDoc		ClaimRep
 		{
-			[SchemaMethod(SchemaType=SchemaType.element , Recurrance=Recurrance.required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element , Recurrance=Recurrance.One, RequiresReview=true)]
 			get { return _claimRep ?? (_claimRep=new ClaimRepDoc(this)); }
 			set { ClaimRep.Assign(value); }
 		}
@@ -77,7 +77,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public EstimatorDoc			Estimator
 		{
-			[SchemaMethod(SchemaType=SchemaType.element , Recurrance=Recurrance.required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element , Recurrance=Recurrance.One, RequiresReview=true)]
 			get { return _estimator ?? (_estimator=new EstimatorDoc(this)); }
 			set { Estimator.Assign(value); }
 		}
@@ -85,7 +85,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public SalesRepDoc			SalesRep
 		{
-			[SchemaMethod(SchemaType=SchemaType.element , Recurrance=Recurrance.required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element , Recurrance=Recurrance.One, RequiresReview=true)]
 			get { return _salesRep ?? (_salesRep=new SalesRepDoc(this)); }
 			set { SalesRep.Assign(value); }
 		}
@@ -93,7 +93,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public ReferenceDoc 		Reference
 		{
-			[SchemaMethod(SchemaType=SchemaType.element , Recurrance=Recurrance.required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element , Recurrance=Recurrance.One, RequiresReview=true)]
 			get { return _reference ?? (_reference=new ReferenceDoc(this)); }
 			set { Reference.Assign(value); }
 		}
@@ -101,7 +101,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public ContractorDoc		Contractor
 		{
-			[SchemaMethod(SchemaType=SchemaType.element , Recurrance=Recurrance.required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element , Recurrance=Recurrance.One, RequiresReview=true)]
 			get { return _contractor ?? (_contractor=new ContractorDoc(this)); }
 			set { Contractor.Assign(value); }
 		}
@@ -109,7 +109,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public EstAgencyDoc			Agency
 		{
-			[SchemaMethod(SchemaType=SchemaType.element , Recurrance=Recurrance.required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element , Recurrance=Recurrance.One, RequiresReview=true)]
 			get { return _agency ?? (_agency=new EstAgencyDoc(this)); }
 			set { Agency.Assign(value); }
 		}
@@ -117,7 +117,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public ClaimantDoc			Claimant
 		{
-			[SchemaMethod(SchemaType=SchemaType.element , Recurrance=Recurrance.required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element , Recurrance=Recurrance.One, RequiresReview=true)]
 			get { return _claimant ?? (_claimant=new ClaimantDoc(this)); }
 			set { Claimant.Assign(value); }
 		}
@@ -125,7 +125,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public PropertyContactDoc		PropertyContact
 		{
-			[SchemaMethod(SchemaType=SchemaType.element , Recurrance=Recurrance.required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element , Recurrance=Recurrance.One, RequiresReview=true)]
 			get { return _propertyContact ?? (_propertyContact=new PropertyContactDoc(this)); }
 			set { PropertyContact.Assign(value); }
 		}

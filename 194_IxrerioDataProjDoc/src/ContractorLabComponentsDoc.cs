@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = false)]
 	[SchemaElement(AsContainerInSchemaFor="Ixrerio.Data.ProjDoc.ComponentDoc")]
-	public class ContractorLabComponentsDoc : ComponentDivDoc
+	public partial class ContractorLabComponentsDoc : ComponentDivDoc
 	{
 		/// <summary>
 		/// The tag is static so every instance and the EleTag override agree on one element name.

@@ -1,5 +1,5 @@
 using Core.Sys.NoRes;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using Jalterel.Core.Project.ProjDoc.SuppEvent;
 
 namespace Ixrerio.Data.ProjDoc

@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc
     /// Division of supplement events stored under the CONTRACTOR_LAB_SUPP_EVENTS element.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations=true)]
-    public class ContractorLabSuppEventsDoc : SuppEventDivDoc
+    public partial class ContractorLabSuppEventsDoc : SuppEventDivDoc
     {
         public ContractorLabSuppEventsDoc() : base(TAG_NAME) { }
         public ContractorLabSuppEventsDoc(ContractorLabSuppEventsDoc peer) : base(peer) { }

@@ -37,7 +37,7 @@ namespace Ixrerio.Data.ProjDoc
             // The edition date is kept as text under the "editionDate" attribute. Nothing here
             // parses or checks its format, so any string round-trips unchanged.
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-               TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+               TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
                RequiresReview = true)]
             get { return ReadString(ATTR_DATE); }
             set { Write(ATTR_DATE, value); }
@@ -49,7 +49,7 @@ namespace Ixrerio.Data.ProjDoc
         public string Name
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-               TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+               TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
                RequiresReview = true)]
             get { return ReadString(ATTR_NAME); }
             // The name is stored as the "name" attribute of the FORM element. Renaming the tag

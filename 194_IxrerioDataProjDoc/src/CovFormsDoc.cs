@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Core.Sys;
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project.ProjDoc;
 

@@ -13,7 +13,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// <summary>
     /// Coverage and loss information of a claim.
 	/// </summary>
-	public class CovLossInfoDoc : XactDoc
+	public partial class CovLossInfoDoc : XactDoc
     {
         #region Declarations
         // Tags for the individual nodes and properties (String) of this class --------------------
@@ -137,7 +137,7 @@ namespace Ixrerio.Data.ProjDoc
         // CLAIM NUMBER (TAG: "claimNumber"):
         public string Claim
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadString( ATTR_CLAIM_NUMBER ); }
             set { Write( ATTR_CLAIM_NUMBER, value ); }
         }
@@ -145,7 +145,7 @@ namespace Ixrerio.Data.ProjDoc
         // POLICY NUMBER (TAG: "policyNumber"):
         public string Policy
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadString( ATTR_POLICY_NUMBER ); }
             set { Write( ATTR_POLICY_NUMBER, value ); }
         }
@@ -153,7 +153,7 @@ namespace Ixrerio.Data.ProjDoc
         // CATASTROPHE NUMBER (TAG: "catastrophe"):
         public string Catastrophe
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadString( ATTR_CATASTROPHE_CODE ); }
             set { Write( ATTR_CATASTROPHE_CODE, value ); }
         }
@@ -161,7 +161,7 @@ namespace Ixrerio.Data.ProjDoc
         // AFO (TAG: "afo"): 
         public string AdjustingFieldOffice
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadString( ATTR_AFO ); }
             set { Write( ATTR_AFO, value ); }
         }
@@ -204,7 +204,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string CoverageNotes
         {
-            [SchemaMethod( SchemaType = SchemaType.Node, TypeOfData = TypeOfData.TEXT, Recurrance = Recurrance.RecurringNodes, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToMany, RequiresReview = true )]
             get { return ReadEditorText( ATTR_COVERAGE_NOTES ); }
             set { WriteEditorText( ATTR_COVERAGE_NOTES, value ); }
         }
@@ -213,7 +213,7 @@ namespace Ixrerio.Data.ProjDoc
         // TOL NODE:
         public TOLDoc TOL
         {
-            [SchemaMethod( SchemaType = SchemaType.Node, Recurrance = Recurrance.RecurringNodes, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToMany, RequiresReview = true )]
             get { if ( _tolDoc == null ) { _tolDoc = new TOLDoc( this ); } return _tolDoc; }
             set { TOL.Assign( value ); }
         }
@@ -246,7 +246,7 @@ namespace Ixrerio.Data.ProjDoc
 	    /// </summary>
         public PolicyTypeEnum PolicyType
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.ENUM, Use = SchemaUsage.Required, RequiresReview = true, 
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true, 
 		     Documentation = @"Added 19 SEP 2013 in order to accomodate FEMA Flood policy types.  This attribute replaces the 'isCommercial' attribute.  The current options are: Residential = 0, Commercial = 1, Dwelling = 2, GeneralProperty = 3, RCBAP = 4." )]
             get { return (PolicyTypeEnum)ReadInt( ATTR_POLICY_TYPE ); }
             set { Write( ATTR_POLICY_TYPE, (int)value ); }
@@ -254,7 +254,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool DontApplyCoinsurance
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Required )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required )]
             get { return ReadBool( ATTR_DONT_APPLY_COINS ); }
             set { Write( ATTR_DONT_APPLY_COINS, value ); }
         }
@@ -266,7 +266,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime PolicyStart
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DATE, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadDate( ATTR_POLICY_START ); }
             set { WriteDate( ATTR_POLICY_START, value ); }
         }
@@ -278,7 +278,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime PolicyEnd
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DATE, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadDate( ATTR_POLICY_END ); }
             set { WriteDate( ATTR_POLICY_END, value ); }
         }
@@ -286,7 +286,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateInitCoverage
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DATE, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadDateTime( ATTR_DATE_INIT_COVERAGE ); }
             set { Write( ATTR_DATE_INIT_COVERAGE, value ); }
         }
@@ -296,7 +296,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public FormsDoc Forms
         {
-            [SchemaMethod( SchemaType = SchemaType.Node, Recurrance = Recurrance.RecurringNodes, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToMany, RequiresReview = true )]
             get { if ( _forms == null ) { _forms = new FormsDoc( this ); } return _forms; }
             set { Forms.Assign( value ); }
         }
@@ -304,7 +304,7 @@ namespace Ixrerio.Data.ProjDoc
         // MORTGAGEE (TAG: "mortgagee"):
         public string Mortgagee
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadString( ATTR_MORTGAGEE ); }
             set { Write( ATTR_MORTGAGEE, value ); }
         }
@@ -327,7 +327,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool OLD_IsCommercial
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Required, RequiresReview = true,
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true,
                            Documentation = "As of 19 SEP 2013 this attribute has been replaced by the 'policyType' attribute in order to accomodate FEMA Flood policy types." )]
             get { return ReadBool( ATTR_IS_COMMERCIAL ); }
             set { Write( ATTR_IS_COMMERCIAL, value ); }
@@ -339,7 +339,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool ApplyDeductibleAcrossAllCoveragesUI
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadBool( ATTR_DEDUCT_APPLY_ACROSS_ALL_UI ); }
             set { Write( ATTR_DEDUCT_APPLY_ACROSS_ALL_UI, value ); }
         }
@@ -390,7 +390,7 @@ namespace Ixrerio.Data.ProjDoc
 		// OVERALL DEDUCTIBLE (TAG: "overallDeductible"):
 		public double OLD_OverallDeductible
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DOLLAR, Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadDouble( ATTR_OVERALL_DEDUCTIBLE ); }
 			set { Write( ATTR_OVERALL_DEDUCTIBLE, value ); }
 		}
@@ -399,7 +399,7 @@ namespace Ixrerio.Data.ProjDoc
 		// HARD LOSS FLAG (TAG: blockModificationOfTOL):
 		public bool BlockModificationOfTOL
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadBool( ATTR_BLOCK_TOL ); }
 			set { Write( ATTR_BLOCK_TOL, value ); }
 		}
@@ -408,7 +408,7 @@ namespace Ixrerio.Data.ProjDoc
 		// BLOCK DEDUCTIBLE MODIFICATION (TAG: blockModificationOfDeduct):
 		public bool BlockModificationOfDeductible
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadBool( ATTR_BLOCK_DEDUCT ); }
 			set { Write( ATTR_BLOCK_DEDUCT, value ); }
 		}
@@ -419,7 +419,7 @@ namespace Ixrerio.Data.ProjDoc
 	    /// </summary>
         public WaterLossCategory WaterLossCatType
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.ENUM, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true )]
             get { return (WaterLossCategory)ReadInt( ATTR_WATER_LOSS_CATEGORY ); }
             set { Write( ATTR_WATER_LOSS_CATEGORY, (int)value ); }
         }
@@ -430,7 +430,7 @@ namespace Ixrerio.Data.ProjDoc
 	    /// </summary>
         public WaterLossClass WaterLossClassType
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.ENUM, Use = SchemaUsage.Required, Documentation = "ADDED:8-8-12 jdoe 107854 pt9185 Replaced the Water Coverage radio buttons with a combobox, and added Water Class field." )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, Documentation = "ADDED:8-8-12 jdoe 107854 pt9185 Replaced the Water Coverage radio buttons with a combobox, and added Water Class field." )]
             get { return (WaterLossClass)ReadInt( ATTR_WATER_LOSS_CLASS ); }
             set { Write( ATTR_WATER_LOSS_CLASS, (int)value ); }
         }
@@ -439,7 +439,7 @@ namespace Ixrerio.Data.ProjDoc
 		// ROOF DAMAGE TYPE (TAG: "roofDamage"): unknown when the attribute is absent.
         public RoofReplacementType RoofDamageType
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.ENUM, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true )]
             get { return AttributeExists( ATTR_ROOF_DAMAGE ) ? (RoofReplacementType)ReadInt( ATTR_ROOF_DAMAGE ) : RoofReplacementType.Unknown; } //"-1" is unknown.
             // Unknown is stored by removing the attribute, not by writing -1, so the getter maps
             // absence back to Unknown.
@@ -474,7 +474,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string RoofType
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadString( ATTR_ROOF_TYPE ); }
             set { Write( ATTR_ROOF_TYPE, value ); }
         }
@@ -483,7 +483,7 @@ namespace Ixrerio.Data.ProjDoc
         /// Age of the roof.
         public int RoofAge
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.INTEGER, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadInt( ATTR_ROOF_AGE ); }
             set { Write( ATTR_ROOF_AGE, value ); }
         }
@@ -491,7 +491,7 @@ namespace Ixrerio.Data.ProjDoc
         /// <returns>Returns true if user had selected a full roof replacement.</returns>
         public bool FullRoofReplacement
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadBool( ATTR_FULL_ROOF_REPLACEMENT ); }
             set { Write( ATTR_FULL_ROOF_REPLACEMENT, value ); }
         }
@@ -499,7 +499,7 @@ namespace Ixrerio.Data.ProjDoc
         /// <returns>Returns true if user had selected a full wood flooring replacement.</returns>
         public bool FullWoodFlooringReplacement
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Required, Documentation = "ADDED:11-28-12 jdoe 114815 d104502" )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, Documentation = "ADDED:11-28-12 jdoe 114815 d104502" )]
             get { return ReadBool( ATTR_FULL_WOOD_FLOORING_REPLACEMENT ); }
             set { Write( ATTR_FULL_WOOD_FLOORING_REPLACEMENT, value ); }
         }
@@ -507,7 +507,7 @@ namespace Ixrerio.Data.ProjDoc
         /// <returns>Returns true if user had selected a full HVAC component replacement.</returns>
         public bool FullHVACComponentReplacement
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Required, Documentation = "ADDED:11-28-12 jdoe 114815 d104502" )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, Documentation = "ADDED:11-28-12 jdoe 114815 d104502" )]
             get { return ReadBool( ATTR_FULL_HVAC_COMPONENT_REPLACEMENT ); }
             set { Write( ATTR_FULL_HVAC_COMPONENT_REPLACEMENT, value ); }
         }
@@ -515,7 +515,7 @@ namespace Ixrerio.Data.ProjDoc
         /// <returns>Returns true if user had selected a full fencing replacement.</returns>
         public bool FullFencingReplacement
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Required, Documentation = "ADDED:11-28-12 jdoe 114815 d104502" )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, Documentation = "ADDED:11-28-12 jdoe 114815 d104502" )]
             get { return ReadBool( ATTR_FULL_FENCING_REPLACEMENT ); }
             set { Write( ATTR_FULL_FENCING_REPLACEMENT, value ); }
         }
@@ -523,7 +523,7 @@ namespace Ixrerio.Data.ProjDoc
         /// <returns>Returns true if user had selected a full siding replacement.</returns>
         public bool FullSidingReplacement
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Required, Documentation = "ADDED:11-28-12 jdoe 114815 d104502" )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, Documentation = "ADDED:11-28-12 jdoe 114815 d104502" )]
             get { return ReadBool( ATTR_FULL_SIDING_REPLACEMENT ); }
             set { Write( ATTR_FULL_SIDING_REPLACEMENT, value ); }
         }
@@ -531,7 +531,7 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary> Paid bill only flag. </summary>
         public bool PaidBillOnly
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadBool( ATTR_PAID_BILL_ONLY ); }
             set { Write( ATTR_PAID_BILL_ONLY, value ); }
         }
@@ -539,7 +539,7 @@ namespace Ixrerio.Data.ProjDoc
         // WAIVER (TAG: "waiver"):
         public bool Waiver
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadBool( ATTR_WAIVER ); }
             set { Write( ATTR_WAIVER, value ); }
         }
@@ -553,7 +553,7 @@ namespace Ixrerio.Data.ProjDoc
         // DEDUCTIBLE (TAG: "DEDUCT_CHOICES"):
         public DeductChoicesDoc DeductChoices
         {
-            [SchemaMethod( SchemaType = SchemaType.Node, Recurrance = Recurrance.RecurringNodes, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToMany, RequiresReview = true )]
             get { if ( _deductChoices == null ) { _deductChoices = new DeductChoicesDoc( this ); } return _deductChoices; }
             set { DeductChoices.Assign( value ); }
         }
@@ -561,7 +561,7 @@ namespace Ixrerio.Data.ProjDoc
 		// COMMERCIAL PENALTY AFTER DEDUCTIBLE (TAG: "penaltyAfterDeduct"):
 		public bool CommercialPenaltyAfterDeduct
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadBool( ATTR_PENALTY_AFTER_DEDUCT ); }
 			set { Write( ATTR_PENALTY_AFTER_DEDUCT, value ); }
 		}
@@ -569,13 +569,13 @@ namespace Ixrerio.Data.ProjDoc
 		// COLLAPSE OLD TOL ON PRINT (TAG: "collapseOldTOLOnPrint"):
 		public bool CollapseOldTOLOnPrint
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadBool( ATTR_COLLAPSE_OLD_TOL_ON_PRINT ); }
 			set { Write( ATTR_COLLAPSE_OLD_TOL_ON_PRINT, value ); }
 		}
 
         // TOTAL OVER LIMITS: 
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_OverLimits()
         {
             double overLimits = 0;
@@ -597,7 +597,7 @@ namespace Ixrerio.Data.ProjDoc
         /// Sums the RCL of each coverage, or of only one type when covType is not null. The loss of
         /// use total is always added, even when a type is given.
         /// </summary>
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_LossRecapRCL( [CanBeNull] CovBaseType? covType )
         {
             double totalCost = 0;
@@ -619,7 +619,7 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         // TOTAL LOSS RECAP BETTERMENT
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_LossRecapBetterment( [CanBeNull] CovBaseType? covType )
         {
             double totalBetterment = 0;
@@ -637,7 +637,7 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         // TOTAL LOSS RECAP RECDEPREC
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_LossRecapRecDeprec()
         {
             double totalRecDepr = 0;
@@ -654,7 +654,7 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         // TOTAL LOSS RECAP NON RECDEPREC
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_LossRecapNonRecDeprec()
         {
             double totalNonRecDeprec = 0;
@@ -671,7 +671,7 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         // TOTAL LOSS RECAP DEDUCTIBLE
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_LossRecapDeductible( [CanBeNull] CovBaseType? covType )
         {
             double deduct = 0;
@@ -690,7 +690,7 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         // TOTAL LOSS RECAP ACV LOSS
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_LossRecapACVLoss( [CanBeNull] CovBaseType? covType )
         {
             double totalAcvLoss = 0;
@@ -708,7 +708,7 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         // TOTAL LOSS RECAP ACVCLAIM
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_LossRecapACVClaim( [CanBeNull] CovBaseType? covType )
         {
             double totalAcvClaim = 0;
@@ -726,7 +726,7 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         // TOTAL LOSS RECAP POT SUPP CLAIM
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_LossRecapPotSuppClaim( [CanBeNull] CovBaseType? covType )
         {
             double totalPotSupp = 0;
@@ -745,7 +745,7 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         // TOTAL LOSS RECAP RCCLAIM
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_LossRecapRCClaim()
         {
             double totalRCVClaim = 0;
@@ -765,7 +765,7 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         // TOTAL LOSS RECAP ACVCLAIM
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_LossRecapACVClaim()
         {
             double totalAcvClaim = 0;
@@ -785,7 +785,7 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         // TOTAL LOSS RECAP ACV VALUATION
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_LossRecapACVValuation()
         {
             double totalAcvVal = 0;
@@ -802,7 +802,7 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         // TOTAL LOSS RECAP ADJUSTED LOSS AMOUNT
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_LossRecapAdjLossAmt()
         {
             double totalAdjLoss = 0;
@@ -819,7 +819,7 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         // TOTAL LOSS RECAP RCV VALUATION
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_LossRecapRCVValuation()
         {
             double totalRcv = 0;
@@ -839,7 +839,7 @@ namespace Ixrerio.Data.ProjDoc
         /// Same as the overload without arguments, but only coverages of covType count. Here
         /// covType is not nullable, so a type is always required.
         /// </summary>
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_LossRecapRCVValuation( CovBaseType covType )
         {
             double totalRcv = 0;
@@ -857,7 +857,7 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         // TOTAL LOSS RECAP TOTAL NET CLAIM
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_LossRecapTotalNetClaim()
         {
             double claim = 0;
@@ -883,7 +883,7 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         // TOTAL CHECKED PROGRESS REPORT COST ITEMS:
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double Total_ProgressReportCheckedValues()
         {
             double totalCost = 0;
@@ -907,7 +907,7 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary> Returns the final RCV or ACV to be add to the job claim sum.</summary>
         public double StatementOfLossTotalClaim
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DOLLAR, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadDouble( ATTR_SOL_TOTAL_CLAIM ); }
             set { Write( ATTR_SOL_TOTAL_CLAIM, value ); }
         }
@@ -915,7 +915,7 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary> Returns the recoverable depreciation. </summary>
         public double StatementOfLossTotalRecDeprec
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DOLLAR, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadDouble( ATTR_SOL_TOTAL_REC_DEPREC ); }
             set { Write( ATTR_SOL_TOTAL_REC_DEPREC, value ); }
         }
@@ -923,7 +923,7 @@ namespace Ixrerio.Data.ProjDoc
         // STATEMENT OF LOSS TOTAL LOSS: 
         public double StatementOfLossTotalLoss
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DOLLAR, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadDouble( ATTR_SOL_TOTAL_LOSS ); }
             set { Write( ATTR_SOL_TOTAL_LOSS, value ); }
         }
@@ -931,7 +931,7 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary> Returns true if this is a total loss type! </summary>
         public bool IsTotalLoss
         {
-            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BOOLEAN, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadBool( ATTR_IS_TOTAL_LOSS ); }
             set { Write( ATTR_IS_TOTAL_LOSS, value ); }
         }
@@ -942,7 +942,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public CoveragesDoc Coverages
         {
-            [SchemaMethod( SchemaType = SchemaType.Node, Recurrance = Recurrance.RecurringNodes, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToMany, RequiresReview = true )]
             get { if ( _coveragesDoc == null ) { _coveragesDoc = new CoveragesDoc( this ); } return _coveragesDoc; }
             set { Coverages.Assign( value ); }
         }
@@ -951,7 +951,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public CombinedCoveragesDoc CombinedCoverages
         {
-            [SchemaMethod( SchemaType = SchemaType.Node, Recurrance = Recurrance.RecurringNodes, RequiresReview = true, 
+            [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToMany, RequiresReview = true, 
                            Documentation = "ADDED: 8 May 2013; asmith; XMD-133" )]
             get { return _combinedCovs ?? ( _combinedCovs = new CombinedCoveragesDoc( this ) ); }
             set { CombinedCoverages.Assign( value ); }
@@ -1072,7 +1072,7 @@ namespace Ixrerio.Data.ProjDoc
         /// coverages is counted a single time. Example: A holds 500, B and C both refer to A, D
         /// holds 250, so the result is 750, not 1250.
         /// </summary>
-        [MethodCertified( Review = MethodReview.Trace )]
+        [MethodCertified]
         public double GetSummedDeductible( CovBaseType? covType )
         {
             double accumulatedDeductible = 0;

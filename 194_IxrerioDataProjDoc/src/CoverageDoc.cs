@@ -163,7 +163,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public CovBaseType Type
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return (CovBaseType)ReadInt(ATTR_COVERAGE_TYPE);
@@ -176,7 +176,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public double Deductible
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDouble(ATTR_DEDUCTIBLE);
@@ -192,7 +192,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public CovApplyTo ApplyTo
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
             private get
             {
                 return (CovApplyTo)ReadInt(ATTR_APPLY_TO);
@@ -205,7 +205,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public int CoInsurancePercent
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadInt(ATTR_CO_INSURANCE_PERCENT);
@@ -218,7 +218,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public int Factor
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadInt(ATTR_FACTOR);
@@ -231,7 +231,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public double ReserveAmount
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDouble(ATTR_RESERVE_AMT);
@@ -245,7 +245,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string Note
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.EditorText, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 return ReadEditorText(ATTR_COMMENTS);
@@ -259,7 +259,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string AssociatedCoverage
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_ASSOC_COV);
@@ -293,7 +293,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public AdditionalCovType AdditionalCoverageType
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return (AdditionalCovType)ReadInt(ATTR_ADDL_COV_TYPE);
@@ -306,7 +306,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public double AdditionalCoverageSingleItemLimit
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDouble(ATTR_SINGLE_LIMIT);
@@ -319,7 +319,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool AdditionalCoverageSubjectToPrimaryCoverageLimit
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_SUBJECT_TO_PRIMARY_LIMIT);
@@ -333,7 +333,7 @@ namespace Ixrerio.Data.ProjDoc
         //pt:7680
         public int SharedDeductibleRefID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadInt(ATTR_SHARED_DEDUCTIBLE_REFID);
@@ -347,7 +347,7 @@ namespace Ixrerio.Data.ProjDoc
         //pt:7680
         public int SharedLimitRefID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadInt(ATTR_SHARED_LIMIT_REFID);
@@ -360,7 +360,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool SetRoofingFactorDefault
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_SET_ROOFING_FACTOR_DEFAULT);
@@ -378,7 +378,7 @@ namespace Ixrerio.Data.ProjDoc
         //pt:11021
         public string Site
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
                 Documentation = "ADDED:4-6-12 jdoe 101520 pt6870")]
             get { return ReadString(ATTR_SITE); }
             set { Write(ATTR_SITE, value); }
@@ -386,7 +386,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public string CoverageCode
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
                 Documentation = "ADDED:4-24-12 jdoe 102357 pt6870")]
             get { return ReadString(ATTR_COVERAGE_CODE); }
             private set { Write(ATTR_COVERAGE_CODE, value); }
@@ -394,7 +394,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public string CauseOfLoss
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
                 Documentation = "ADDED:4-24-12 jdoe 102357 pt6870")]
             get { return ReadString(ATTR_CAUSE_OF_LOSS); }
             private set { Write(ATTR_CAUSE_OF_LOSS, value); }
@@ -402,7 +402,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public string CommentCode
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
                 Documentation = "ADDED:4-24-12 jdoe 102357 pt6870")]
             get { return ReadString(ATTR_COMMENT_CODE); }
             private set { Write(ATTR_COMMENT_CODE, value); }
@@ -410,7 +410,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public string ReasonCode
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
                 Documentation = "ADDED:4-24-12 jdoe 102357 pt6870")]
             get { return ReadString(ATTR_REASON_CODE); }
             set { Write(ATTR_REASON_CODE, value); }
@@ -418,7 +418,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public string CoverageOptionsCode
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
                 Documentation = "ADDED:4-24-12 jdoe 102357 pt6870")]
             get { return ReadString(ATTR_COVERAGE_OPTIONS_CODE); }
             private set { Write(ATTR_COVERAGE_OPTIONS_CODE, value); }
@@ -430,7 +430,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool IsRemovalProtection
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true,
                 Documentation = "ADDED: 8 May 2013; asmith; XMD-133")]
             get { return ReadBool(ATTR_REMOVAL_PROTECTION); }
             set { Write(ATTR_REMOVAL_PROTECTION, value); }
@@ -442,7 +442,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int CombinedCoverageRefID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true,
                 Documentation = "ADDED: 8 May 2013; asmith; XMD-133")]
             get { return ReadInt(ATTR_COMBINED_COV_REF_ID); }
             set { Write(ATTR_COMBINED_COV_REF_ID, value); }
@@ -453,7 +453,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int PolicyLimitPercentOfRefID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true,
                 Documentation = "ADDED: 9 May 2013; asmith; XMD-133")]
             get { return ReadInt(ATTR_POLICY_LIMIT_PCT_OF_REF_ID); }
             set { Write(ATTR_POLICY_LIMIT_PCT_OF_REF_ID, value); }
@@ -462,7 +462,7 @@ namespace Ixrerio.Data.ProjDoc
         #region post-deserialization conveniences
 
         /// <summary>
-        /// Requires both a positive associated ID and a type other than NotApplicable; either alone
+        /// Requires both a positive associated ID and a type other than None; either alone
         /// does not make this an additional coverage.
         /// </summary>
         public bool IsAdditionalCoverage
@@ -470,7 +470,7 @@ namespace Ixrerio.Data.ProjDoc
             [SchemaMethod(ExcludeFromSchema = true)]
             get
             {
-                return AssociatedCoverageID > 0 && AdditionalCoverageType != AdditionalCovType.NotApplicable;
+                return AssociatedCoverageID > 0 && AdditionalCoverageType != AdditionalCovType.None;
             }
         }
 
@@ -504,7 +504,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public SubLimitsDoc SubLimits
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 // Created on first read, so the getter never returns null.
@@ -525,7 +525,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public LossDataDoc LossRecapData
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_lossRecapData == null)
@@ -543,7 +543,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public StatementOfLossDoc SOLData
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_solDoc == null)
@@ -561,7 +561,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public ProgressItemDoc ProgressItem
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_progressItem == null)

@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc {
 	/// One coverage print filter entry with name, base type and additional type.
 	/// </summary>
 	[ClassCertified (NoMonetaryCalculations=true)]
-	public class CoveragePrintFilter : XactDocContained {
+	public partial class CoveragePrintFilter : XactDocContained {
 		// Public Methods
 
 		public						CoveragePrintFilter ()
@@ -29,7 +29,7 @@ namespace Ixrerio.Data.ProjDoc {
 		/// </summary>
 		public string CovName
 		{
-			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.User, RequiresReview=true)]
+			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get	{ return ReadString(ATTR_COVERAGE_NAME) ; }
 			set	{ Write(ATTR_COVERAGE_NAME, value) ; }
 		}
@@ -41,7 +41,7 @@ namespace Ixrerio.Data.ProjDoc {
 		{
 			// The int is cast without range checking, so an unknown stored value gives an
 			// undefined enum value.
-			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Enum, Use=SchemaUsage.User, RequiresReview=true)]
+			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_enumeration, Use=SchemaUsage.optional, RequiresReview=true)]
 			get	{ return (CovBaseType)ReadInt(ATTR_COVERAGE_TYPE) ; }
 			set	{ Write(ATTR_COVERAGE_TYPE, (int)value) ; }
 		}
@@ -53,7 +53,7 @@ namespace Ixrerio.Data.ProjDoc {
 		{
 			// Same unchecked cast; all three keys must match for the Find and Remove methods to
 			// hit.
-			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Enum, Use=SchemaUsage.User, RequiresReview=true)]
+			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_enumeration, Use=SchemaUsage.optional, RequiresReview=true)]
 			get	{ return (AdditionalCovType)ReadInt(ATTR_ADDL_COV_TYPE) ; }
 			set	{ Write(ATTR_ADDL_COV_TYPE, (int)value) ; }
 		}

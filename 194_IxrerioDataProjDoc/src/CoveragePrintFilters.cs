@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ProjDoc {
 	/// type together.
 	/// </summary>
 	[ClassCertified (NoMonetaryCalculations=true)]
-	public class CoveragePrintFilters : XactDocContainer<CoveragePrintFilter> {
+	public partial class CoveragePrintFilters : XactDocContainer<CoveragePrintFilter> {
 		private static readonly XMLTag	TAG_NAME			= XMLTagStrings.GetTag ("COVERAGEPRINTFILTERS") ;
 
 		public						CoveragePrintFilters ()

@@ -43,7 +43,7 @@ namespace Ixrerio.Data.ProjDoc {
 		/// </summary>
 		public bool CoverageSelect
 		{
-			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean, Use=SchemaUsage.User, RequiresReview=true)]
+			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)]
 			get	{ return ReadBool(ATTR_COV_SELECT) ; }
 			set	{ Write(ATTR_COV_SELECT, value) ; }
 		}
@@ -55,7 +55,7 @@ namespace Ixrerio.Data.ProjDoc {
 		public CoveragePrintFilters	CoveragePrintFilters
 		{
 			// Created lazily under this element on first read, so the getter never returns null.
-			[SchemaMethod (SchemaType=SchemaType.Array, Recurrance=Recurrance.Optional, RequiresReview=true)]
+			[SchemaMethod (SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get 
 			{
 				if (_covPrintFilters == null)

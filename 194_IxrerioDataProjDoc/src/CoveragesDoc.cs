@@ -860,7 +860,7 @@ namespace Ixrerio.Data.ProjDoc
 			{
 				do
 				{
-					if (doc.Type == CovBaseType.OtherStructural)
+					if (doc.Type == CovBaseType.OtherStructures)
 					{
 						return doc;
 					}
@@ -1227,7 +1227,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// The actual cash value from the first structural coverage, and
 		/// possibly the other structure.
 		/// </returns>
-		[MethodCertified(Review=CertifiedMethods.NoFixReqdChangeTest)]
+		[MethodCertified]
 		public double GetFirstStructuralACVValuation(bool includeOtherStructure)
 		{
 			double retVal = GetFirstStructuralACVValuation();
@@ -1289,7 +1289,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// The depreciation from the first structural coverage, or zero
 		/// if the RCV or ACV aren't set.
 		/// </returns>
-		[MethodCertified(Review=CertifiedMethods.NoFixReqdChangeTest)]
+		[MethodCertified]
 		public double GetFirstStructuralValuationDeprec()
 		{
 			CoverageDoc strCovDoc = this.GetFirstStructural();
@@ -1315,7 +1315,7 @@ namespace Ixrerio.Data.ProjDoc
 
 //----------------------------------------------------------------
 
-		[MethodCertified(Review=CertifiedMethods.NoFixReqdChangeTest)]
+		[MethodCertified]
 		public double GetFirstStructuralBetterment(bool includeOtherStructure,
 												   bool includeRemovalProtection)
 		{
@@ -1373,7 +1373,7 @@ namespace Ixrerio.Data.ProjDoc
 
 //----------------------------------------------------------------
 
-		[MethodCertified(Review=CertifiedMethods.NoFixReqdChangeTest)]
+		[MethodCertified]
 		public double GetFirstStructuralACVClaim(bool includeOtherStructure,
 											     bool includeRemovalProtection)
 		{
@@ -2439,9 +2439,9 @@ namespace Ixrerio.Data.ProjDoc
 			// The stored attribute is the negation, doNotApplyLimits, so writing true to
 			// ApplyLimits stores false.
 			[SchemaMethod(
-				 TypeOfData=TypeOfData.Bool,
+				 TypeOfData=TypeOfData.type_xbool,
 				 SchemaType=SchemaType.Attribute,
-				 Use=SchemaUsage.Optional,
+				 Use=SchemaUsage.optional,
 				 RequiresReview=true)]
 			get 
 			{
@@ -2460,9 +2460,9 @@ namespace Ixrerio.Data.ProjDoc
 		public double LossOfUseCovLimit
 		{
 			[SchemaMethod(
-				 TypeOfData=TypeOfData.Double,
+				 TypeOfData=TypeOfData.type_double,
 				 SchemaType=SchemaType.Attribute,
-				 Use=SchemaUsage.Optional,
+				 Use=SchemaUsage.optional,
 				 RequiresReview=true)]
 			get
 			{
@@ -2489,9 +2489,9 @@ namespace Ixrerio.Data.ProjDoc
 		public double LossOfUseTotal
 		{
 			[SchemaMethod(
-				 TypeOfData=TypeOfData.Double,
+				 TypeOfData=TypeOfData.type_double,
 				 SchemaType=SchemaType.Attribute,
-				 Use=SchemaUsage.Optional,
+				 Use=SchemaUsage.optional,
 				 RequiresReview=true)]
 			get
 			{
@@ -2505,7 +2505,7 @@ namespace Ixrerio.Data.ProjDoc
 
 //----------------------------------------------------------------
 
-		[MethodCertified(Review=CertifiedMethods.NoFixReqdChangeTest)]
+		[MethodCertified]
 		public double LossOfUseClaim
 		{
 			[SchemaMethod(ExcludeFromSchema=true)]
@@ -2530,9 +2530,9 @@ namespace Ixrerio.Data.ProjDoc
 		public double LossOfUseReserve
 		{
 			[SchemaMethod(
-				 TypeOfData=TypeOfData.Double,
+				 TypeOfData=TypeOfData.type_double,
 				 SchemaType=SchemaType.Attribute,
-				 Use=SchemaUsage.Optional,
+				 Use=SchemaUsage.optional,
 				 RequiresReview=true)]
 			get
 			{
@@ -2586,9 +2586,9 @@ namespace Ixrerio.Data.ProjDoc
 		public int LastUsedCov
 		{
 			[SchemaMethod(
-				 TypeOfData=TypeOfData.Int,
+				 TypeOfData=TypeOfData.type_integer,
 				 SchemaType=SchemaType.Attribute,
-				 Use=SchemaUsage.Optional)]
+				 Use=SchemaUsage.optional)]
 			get 
 			{
 				return this.ReadInt(ATTR_LAST_USED_COVERAGE);
@@ -2604,9 +2604,9 @@ namespace Ixrerio.Data.ProjDoc
 		public int LastUsedSub
 		{
 			[SchemaMethod(
-				 TypeOfData=TypeOfData.Int,
+				 TypeOfData=TypeOfData.type_integer,
 				 SchemaType=SchemaType.Attribute,
-				 Use=SchemaUsage.Optional)]
+				 Use=SchemaUsage.optional)]
 			get 
 			{
 				return this.ReadInt(ATTR_LAST_USED_SUB);

@@ -41,7 +41,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string XmlText
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_XML_TEXT); }
             set { Write(ATTR_XML_TEXT, value); }
         }
@@ -52,7 +52,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string JsonText
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_JSON_TEXT); }
             set { Write(ATTR_JSON_TEXT, value); }
         }

@@ -58,31 +58,31 @@ namespace Ixrerio.Data.ProjDoc {
       }
       //---------------------------------------------------
       public string Cat {
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
          get { return base.ReadString(CustomItemDoc.ATTR_CAT); }
          set { base.Write(CustomItemDoc.ATTR_CAT, value); }
       }
       //---------------------------------------------------
       public string Color {
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
          get { return base.ReadString(CustomItemDoc.ATTR_COLOR); }
          set { base.Write(CustomItemDoc.ATTR_COLOR, value); }
       }
       //---------------------------------------------------
       public string Company {
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
          get { return base.ReadString(CustomItemDoc.ATTR_COMPANY); }
          set { base.Write(CustomItemDoc.ATTR_COMPANY, value); }
       }
       //---------------------------------------------------
       public string Desc {
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
          get { return base.ReadString(CustomItemDoc.ATTR_DESC); }
          set { base.Write(CustomItemDoc.ATTR_DESC, value); }
       }
       //---------------------------------------------------
       public string MaterialWidth {
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
          get { return base.ReadString(CustomItemDoc.ATTR_MAT_WIDTH); }
          set { base.Write(CustomItemDoc.ATTR_MAT_WIDTH, value); }
       }
@@ -90,19 +90,19 @@ namespace Ixrerio.Data.ProjDoc {
       public string Note {
          // Unlike the other properties, the note is written as a single child element holding
          // editor text, not as an attribute.
-         [SchemaMethod(SchemaType = SchemaType.element, TypeOfData = TypeOfData.EditorText, Recurrance = Recurrance.Singleton, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.One, RequiresReview = true)]
          get { return base.ReadEditorText(CustomItemDoc.ATTR_NOTE); }
          set { base.WriteEditorText(CustomItemDoc.ATTR_NOTE, value); }
       }
       //---------------------------------------------------
       public string PatternOffset {
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
          get { return base.ReadString(CustomItemDoc.ATTR_PTRN_OFFSET); }
          set { base.Write(CustomItemDoc.ATTR_PTRN_OFFSET, value); }
       }
       //---------------------------------------------------
       public string PatternWidth {
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
          get { return base.ReadString(CustomItemDoc.ATTR_PTRN_WIDTH); }
          set { base.Write(CustomItemDoc.ATTR_PTRN_WIDTH, value); }
       }
@@ -110,25 +110,25 @@ namespace Ixrerio.Data.ProjDoc {
       public double Price {
          // Price, labor rate and area of loss are read as doubles; a missing attribute comes back
          // as whatever default ReadDouble gives.
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
          get { return base.ReadDouble(CustomItemDoc.ATTR_PRICE); }
          set { base.Write(CustomItemDoc.ATTR_PRICE, value); }
       }
       //---------------------------------------------------
       public string Room {
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
          get { return base.ReadString(CustomItemDoc.ATTR_ROOM); }
          set { base.Write(CustomItemDoc.ATTR_ROOM, value); }
       }
       //---------------------------------------------------
       public string Sel {
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
          get { return base.ReadString(CustomItemDoc.ATTR_SEL); }
          set { base.Write(CustomItemDoc.ATTR_SEL, value); }
       }
       //---------------------------------------------------
       public string Unit {
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
          get { return base.ReadString(CustomItemDoc.ATTR_UNIT); }
          set { base.Write(CustomItemDoc.ATTR_UNIT, value); }
       }
@@ -136,13 +136,13 @@ namespace Ixrerio.Data.ProjDoc {
       public int LanneraID {
          // The attribute is named "ID" in the XML although the property is LanneraID, so renaming the
          // property keeps files compatible but renaming the tag does not.
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
          get { return base.ReadInt(ATTR_LANNERA_ID); }
          set { base.Write(ATTR_LANNERA_ID, value); }
       }
       //---------------------------------------------------
       public LANNERAItemSampleType SampleType {
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.Enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
          get {
             // The enum is stored by name, not by number, so reordering the enum members keeps
             // saved files readable.
@@ -163,26 +163,26 @@ namespace Ixrerio.Data.ProjDoc {
       }
       //---------------------------------------------------
       public double LaborRate {
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
          get { return base.ReadDouble(ATTR_LABOR_RATE); }
          set { base.Write(ATTR_LABOR_RATE, value); }
       }
       //---------------------------------------------------
       public bool AsbestosTest {
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
          get { return base.ReadBool(ATTR_ASBESTOS_TEST); }
          set { base.Write(ATTR_ASBESTOS_TEST, value); }
       }
       //---------------------------------------------------
       public double AreaOfLoss {
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
          get { return base.ReadDouble(ATTR_AREA_OF_LOSS); }
          set { base.Write(ATTR_AREA_OF_LOSS, value); }
       }
       //---------------------------------------------------
       public string CompanyID {
          // Compare against COMPANY_ID_LANNERA to tell which company the item is tied to.
-         [SchemaMethod(SchemaType = SchemaType.attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.optional, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
          get { return base.ReadString(ATTR_COMPANY_ID); }
          set { base.Write(ATTR_COMPANY_ID, value); }
       }

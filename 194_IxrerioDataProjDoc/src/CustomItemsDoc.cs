@@ -59,19 +59,19 @@ namespace Ixrerio.Data.ProjDoc {
         public string CatCode {
             // CatCode and every attribute after it read and write one XML attribute of the
             // CUSTOM_ITEMS element, named by the matching ATTR_ tag above.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_CAT_CODE); }
             set { Write(ATTR_CAT_CODE, value); }
         }
 
         public bool Express {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_EXPRESS); }
             set { Write(ATTR_EXPRESS, value); }
         }
 
         public XWDateTime TodaysDate {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_TODAY_DATE); }
             set { Write(ATTR_TODAY_DATE, value); }
         }
@@ -86,7 +86,7 @@ namespace Ixrerio.Data.ProjDoc {
         }
         
         public bool InvoiceToInsurance {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_INV_TO_INSURANCE); }
             // Unlike the other setters, this one goes through WriteEmptyIsSig, so its write is
             // kept separate from the plain Write used elsewhere. InvoiceToInsuranceAttrExists
@@ -95,37 +95,37 @@ namespace Ixrerio.Data.ProjDoc {
         }
 
         public bool InvoiceToThirdParty {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_INV_TO_THIRD_PARTY); }
             set { Write(ATTR_INV_TO_THIRD_PARTY, value); }
         }
 
         public XWDateTime DateOfLoss {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_DATE_OF_LOSS); }
             set { Write(ATTR_DATE_OF_LOSS, value); }
         }
         
         public string InsuredName {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_INSURED_NAME); }
             set { Write(ATTR_INSURED_NAME, value); }
         }
 
         public string ClaimNumber {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_CLAIM_NUMBER); }
             set { Write(ATTR_CLAIM_NUMBER, value); }
         }
 
         public string InsuranceCompany {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_INSURANCE_COMPANY); }
             set { Write(ATTR_INSURANCE_COMPANY, value); }
         }
 
         public LANNERALocationType LocationType {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumerated, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 // An absent or empty attribute means Residential. Any other text must match an
                 // enum name, ignoring case, or Enum.Parse throws.
@@ -141,7 +141,7 @@ namespace Ixrerio.Data.ProjDoc {
         }
 
         public LANNERAClaimType ClaimType {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumerated, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 string str = ReadString(ATTR_CLAIM_TYPE);
                 // An empty value means Cat. GetClaimTypeDesc relies on this same default.
@@ -156,7 +156,7 @@ namespace Ixrerio.Data.ProjDoc {
         }
 
         public LANNERACompletedBy CompletedBy {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumerated, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
             get {
                 string str = ReadString(ATTR_COMPLETED_BY);
                 // An empty value means Adjuster. Unknown text throws in Enum.Parse.
@@ -172,91 +172,91 @@ namespace Ixrerio.Data.ProjDoc {
         /// Free text that GetCompletedByDesc returns when CompletedBy is Other.
         /// </summary>
         public string OtherCompletedBy {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_OTHER_COMPLETED_BY); }
             set { Write(ATTR_OTHER_COMPLETED_BY, value); }
         }        
 
         public string City {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_CITY); }
             set { Write(ATTR_CITY, value); }
         }
 
         public string State {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_STATE); }
             set { Write(ATTR_STATE, value); }
         }
 
         public string Zip {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_ZIP); }
             set { Write(ATTR_ZIP, value); }
         }
         
         public string Adjuster {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_ADJUSTER); }
             set { Write(ATTR_ADJUSTER, value); }
         }
 
         public string AdjusterPhone {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_ADJ_PHONE); }
             set { Write(ATTR_ADJ_PHONE, value); }
         }
 
         public string AdjusterFax {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_ADJ_FAX); }
             set { Write(ATTR_ADJ_FAX, value); }
         }
 
         public string AdjusterEmail {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_ADJ_EMAIL); }
             set { Write(ATTR_ADJ_EMAIL, value); }
         }
 
         public string ThirdParty {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_3RD_PARTY); }
             set { Write(ATTR_3RD_PARTY, value); }
         }
 
         public string ThirdPartyCompany {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_3RD_PARTY_COMPANY); }
             set { Write(ATTR_3RD_PARTY_COMPANY, value); }
         }
 
         public string ThirdPartyPhone {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_3RD_PHONE); }
             set { Write(ATTR_3RD_PHONE, value); }
         }
 
         public string ThirdPartyFax {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_3RD_FAX); }
             set { Write(ATTR_3RD_FAX, value); }
         }
 
         public string ThirdPartyEmail {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_3RD_EMAIL); }
             set { Write(ATTR_3RD_EMAIL, value); }
         }
 
         public string ClaimOffice {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_CLAIM_OFFICE); }
             set { Write(ATTR_CLAIM_OFFICE, value); }
         }
 
         public bool ServerOwned {
-          [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+          [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
           get { return ReadBool(ATTR_SERVER_OWNED); }
           set { Write(ATTR_SERVER_OWNED, value); }
         }

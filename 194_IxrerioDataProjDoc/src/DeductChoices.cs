@@ -4,7 +4,7 @@ using Core.Sys;
 
 namespace Ixrerio.Data.ProjDoc
 {
-	public class DeductChoicesDoc : XactDocContainer<DeductChoiceDoc>
+	public partial class DeductChoicesDoc : XactDocContainer<DeductChoiceDoc>
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("DEDUCT_CHOICES");
 
@@ -27,7 +27,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 	}
 
-	public class DeductChoiceDoc : XactDocContained
+	public partial class DeductChoiceDoc : XactDocContained
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("DEDUCT_CHOICE");
 		private static readonly XMLTag ATTR_DESC = XMLTagStrings.GetTag("desc");
@@ -47,7 +47,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double Amount
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute , TypeOfData=TypeOfData.Double ,
+			[SchemaMethod(SchemaType=SchemaType.Attribute , TypeOfData=TypeOfData.type_double ,
 				Use=SchemaUsage.required , RequiresReview=true)]
 			get { return ReadDouble(ATTR_AMOUNT); }
 			set { Write(ATTR_AMOUNT, value); }
@@ -55,7 +55,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string Description
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute , TypeOfData=TypeOfData.String ,
+			[SchemaMethod(SchemaType=SchemaType.Attribute , TypeOfData=TypeOfData.type_string ,
 				Use=SchemaUsage.required , RequiresReview=true)]
 			get { return ReadString(ATTR_DESC); }
 			set { Write(ATTR_DESC, value); }

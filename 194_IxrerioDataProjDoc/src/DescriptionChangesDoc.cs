@@ -1,7 +1,6 @@
 using Core.Sys;
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 
 namespace Ixrerio.Data.ProjDoc
 {

@@ -52,7 +52,7 @@ namespace Ixrerio.Data.ProjDoc {
         #region Documents/Elements
 
         public DimVarsSumDoc DimVarsSum {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Singleton, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get {
                 // Created lazily and cached. Later reads return the same wrapper object.
                 if (ReferenceEquals(_dimVarsSum, null)) {

@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// leads.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class DimMissingWallDoc : XactDocContained
+	public partial class DimMissingWallDoc : XactDocContained
 	{
 		public DimMissingWallDoc()
 			: base(TAG_NAME)
@@ -44,7 +44,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// <summary>
 		/// The number of holes of this size.
 		/// </summary>
-		public int Qty { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.IntType, Use = SchemaUsage.Required, RequiresReview = true)] get { return this.ReadInt(ATTR_QTY); } set { this.Write(ATTR_QTY, value); } }
+		public int Qty { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)] get { return this.ReadInt(ATTR_QTY); } set { this.Write(ATTR_QTY, value); } }
 
 		/// <summary>
 		/// <para>Stores room index, or "Exterior"</para>
@@ -54,7 +54,7 @@ namespace Ixrerio.Data.ProjDoc
 		public int OpensInto
 		{
 			// Stored as a string because it can hold either a room index or the exterior marker.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.StringType, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				string val = this.ReadString(ATTR_OPENS_INTO);
@@ -130,21 +130,21 @@ namespace Ixrerio.Data.ProjDoc
 		/// <summary>
 		/// height in SKU metric
 		/// </summary>
-		public double Height { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DoubleType, Use = SchemaUsage.Required, RequiresReview = true)] get { return this.ReadDouble(ATTR_HEIGHT); } set { this.Write(ATTR_HEIGHT, value); } }
+		public double Height { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)] get { return this.ReadDouble(ATTR_HEIGHT); } set { this.Write(ATTR_HEIGHT, value); } }
 		/// <summary>
 		/// length in SKU metric
 		/// </summary>
-		public double Length { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DoubleType, Use = SchemaUsage.Required, RequiresReview = true)] get { return this.ReadDouble(ATTR_LENGTH); } set { this.Write(ATTR_LENGTH, value); } }
+		public double Length { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)] get { return this.ReadDouble(ATTR_LENGTH); } set { this.Write(ATTR_LENGTH, value); } }
 
 		/// <summary>
 		/// <para>height that the hole opens to</para>
 		/// </summary>
-		public bool OpensToCeil { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BoolType, Use = SchemaUsage.Required, RequiresReview = true)] get { return this.ReadBool(ATTR_OPENS_TO_CEIL); } set { this.Write(ATTR_OPENS_TO_CEIL, value); } }
+		public bool OpensToCeil { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)] get { return this.ReadBool(ATTR_OPENS_TO_CEIL); } set { this.Write(ATTR_OPENS_TO_CEIL, value); } }
 
 		/// <summary>
 		/// <para>height that the hole opens to</para>
 		/// </summary>
-		public bool OpensToFloor { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BoolType, Use = SchemaUsage.Required, RequiresReview = true)] get { return this.ReadBool(ATTR_OPENS_TO_FLOOR); } set { this.Write(ATTR_OPENS_TO_FLOOR, value); } }
+		public bool OpensToFloor { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)] get { return this.ReadBool(ATTR_OPENS_TO_FLOOR); } set { this.Write(ATTR_OPENS_TO_FLOOR, value); } }
 
 		public string OpensToText
 		{
@@ -191,18 +191,18 @@ namespace Ixrerio.Data.ProjDoc
 
 		/// <summary>
 		/// Metric output converts from SKU and rounds to one decimal; imperial output passes the
-		/// raw SKU value with SketchDimensionUnit.Metric and leaves the conversion to
+		/// raw SKU value with SketchDimensionUnit.Meter and leaves the conversion to
 		/// MakeEnglishString.
 		/// </summary>
 		public static string GetDimensionString(double length, double height, bool isMetric)
 		{
 			if (isMetric)
-				return UnitConvert.MakeMetersString(DimUtil.FromSKU(length, true), UnitConvert.MetricRoundingEnum.SingleDecimal)
-					+ " X " + UnitConvert.MakeMetersString(DimUtil.FromSKU(height, true), UnitConvert.MetricRoundingEnum.SingleDecimal);
+				return UnitConvert.MakeMetersString(DimUtil.FromSKU(length, true), UnitConvert.MetricRoundingEnum.Tenths)
+					+ " X " + UnitConvert.MakeMetersString(DimUtil.FromSKU(height, true), UnitConvert.MetricRoundingEnum.Tenths);
 			else
 			{
-				string strL = UnitConvert.MakeEnglishString(length, UnitConvert.ConvertFormat.OptomizeForEstimate, SketchDimensionUnit.Metric, UnitConvert.InchRoundingEnum.Rounding1To100);
-				string strH = UnitConvert.MakeEnglishString(height, UnitConvert.ConvertFormat.OptomizeForEstimate, SketchDimensionUnit.Metric, UnitConvert.InchRoundingEnum.Rounding1To100);
+				string strL = UnitConvert.MakeEnglishString(length, UnitConvert.ConvertFormat.OptomizeForEstimate, SketchDimensionUnit.Meter, UnitConvert.InchRoundingEnum.Rounding1To100);
+				string strH = UnitConvert.MakeEnglishString(height, UnitConvert.ConvertFormat.OptomizeForEstimate, SketchDimensionUnit.Meter, UnitConvert.InchRoundingEnum.Rounding1To100);
 				return strL + " X " + strH;
 			}
 		}
@@ -235,7 +235,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// Container element MISSWALLS holding the DimMissingWallDoc entries of one room.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class DimMissingWallsDoc : XactDocContainer<DimMissingWallDoc>
+	public partial class DimMissingWallsDoc : XactDocContainer<DimMissingWallDoc>
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("MISSWALLS");
 

@@ -102,7 +102,7 @@ namespace Ixrerio.Data.ProjDoc
 
       public DimSubroomVarsIXVIVANDoc DimVarsIXVIVAN
       {
-         [SchemaMethod(SchemaType = SchemaType.Resource, Recurrance = Recurrance.Once, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
          get
          {
             if (_dimVarsIXVIVAN == null)
@@ -121,7 +121,7 @@ namespace Ixrerio.Data.ProjDoc
 
       public DimSubroomVarsDoc DimVars
       {
-         [SchemaMethod(SchemaType = SchemaType.Resource, Recurrance = Recurrance.Once, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
          get
          {
             if (_dimVars == null)
@@ -137,7 +137,7 @@ namespace Ixrerio.Data.ProjDoc
 
       public DimMissingWallsDoc MissingWalls
       {
-         [SchemaMethod(SchemaType = SchemaType.Resource, Recurrance = Recurrance.Once, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
          get
          {
             if (_missingWalls == null)
@@ -153,7 +153,7 @@ namespace Ixrerio.Data.ProjDoc
 
       public ABSymbolTree3Doc XpertVars
       {
-         [SchemaMethod(SchemaType = SchemaType.Resource, Recurrance = Recurrance.Once, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
          get
          {
             if (_xpertVars == null)
@@ -281,21 +281,21 @@ namespace Ixrerio.Data.ProjDoc
       [NotNull]
       public string Name
       {
-         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
          get { return ReadString(ATTR_NAME); }
          set { Write(ATTR_NAME, value); }
       }
 
       public SubroomTypeEnum Type
       {
-         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
          get { return SubroomTypeList.GetEnumValue(ReadString(ATTR_TYPE)); }
          set { Write(ATTR_TYPE, SubroomTypeList.GetDbValue(value)); }
       }
 
       public string PrintableDimensions
       {
-         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
          get { return ReadString(ATTR_PRINTABLE_DIMS); }
          set { Write(ATTR_PRINTABLE_DIMS, value); }
       }

@@ -156,25 +156,25 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		private double PF
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DoubleType, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return this.ReadDouble(ATTR_PF); }
 		}
 
 		private double V
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DoubleType, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return this.ReadDouble(ATTR_V); }
 		}
 
 		private double W
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DoubleType, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return this.ReadDouble(ATTR_W); }
 		}
 
 		private double PC
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DoubleType, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return this.ReadDouble(ATTR_PC); }
 		}
 

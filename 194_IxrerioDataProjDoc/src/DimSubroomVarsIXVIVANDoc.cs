@@ -61,25 +61,25 @@ namespace Ixrerio.Data.ProjDoc
 
       double HH
       {
-         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
          get { return ReadDouble(ATTR_HH); }
       }
 
       double LL
       {
-         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
          get { return ReadDouble(ATTR_LL); }
       }
 
       double SH
       {
-         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
          get { return ReadDouble(ATTR_SH); }
       }
 
       double WW
       {
-         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
          get { return ReadDouble(ATTR_WW); }
       }
       #endregion accessors
@@ -332,49 +332,49 @@ namespace Ixrerio.Data.ProjDoc
       /// </summary>
       double PF
       {
-         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
          get { return ReadDouble(ATTR_PF); }
       }
 
       double C
       {
-         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
          get { return ReadDouble(ATTR_C); }
       }
 
       double F
       {
-         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
          get { return ReadDouble(ATTR_F); }
       }
 
       double PC
       {
-         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
          get { return ReadDouble(ATTR_PC); }
       }
 
       double W
       {
-         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
          get { return ReadDouble(ATTR_W); }
       }
 
       double LW
       {
-         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
          get { return ReadDouble(ATTR_LW); }
       }
 
       double SW
       {
-         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
          get { return ReadDouble(ATTR_SW); }
       }
 
       double V
       {
-         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+         [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
          get { return ReadDouble(ATTR_V); }
       }
       #endregion accessors

@@ -46,7 +46,7 @@ namespace Ixrerio.Data.ProjDoc
 		private EBRCBValueDoc _prevCalculated = null;
 		public EBRCBValueDoc PreviouslyCalculated
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				// Created on first access, so reading this property builds the child wrapper even
@@ -64,7 +64,7 @@ namespace Ixrerio.Data.ProjDoc
 		public EBRCBValueDoc ManuallyOverridden
 		{
 			// The schema name is given explicitly so it matches the MANUAL_OVERRIDE element tag.
-			[SchemaMethod(SchemaType =  SchemaType.Element, SchemaNameOverride = "MANUAL_OVERRIDE", Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType =  SchemaType.Element, SchemaNameOverride = "MANUAL_OVERRIDE", Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				if (_manuallyOverridden == null)
@@ -138,13 +138,13 @@ namespace Ixrerio.Data.ProjDoc
 		private static readonly XMLTag ATTR_NET_ACV_PAYMENT = XMLTagStrings.GetTag("netACVPmt");
 		private static readonly XMLTag ATTR_RECOVERABLE_DEPRECIATION = XMLTagStrings.GetTag("recDepr");
 
-		public double ReplacementCostValue { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DoubleType, Use = SchemaUsage.Required, RequiresReview = true)] get { return base.ReadDouble(ATTR_RCV); } set { base.WriteEmptyIsSig(ATTR_RCV, value); } }
+		public double ReplacementCostValue { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)] get { return base.ReadDouble(ATTR_RCV); } set { base.WriteEmptyIsSig(ATTR_RCV, value); } }
 
-		public double Depreciation { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DoubleType, Use = SchemaUsage.Required, RequiresReview = true)] get { return base.ReadDouble(ATTR_DEPRECIATION); } set { base.WriteEmptyIsSig(ATTR_DEPRECIATION, value); } }
+		public double Depreciation { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)] get { return base.ReadDouble(ATTR_DEPRECIATION); } set { base.WriteEmptyIsSig(ATTR_DEPRECIATION, value); } }
 
-		public double NetACVPayment { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DoubleType, Use = SchemaUsage.Required, RequiresReview = true)] get { return base.ReadDouble(ATTR_NET_ACV_PAYMENT); } set { base.WriteEmptyIsSig(ATTR_NET_ACV_PAYMENT, value); } }
+		public double NetACVPayment { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)] get { return base.ReadDouble(ATTR_NET_ACV_PAYMENT); } set { base.WriteEmptyIsSig(ATTR_NET_ACV_PAYMENT, value); } }
 
-		public double RecoverableDepreciation { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DoubleType, Use = SchemaUsage.Required, RequiresReview = true)] get { return base.ReadDouble(ATTR_RECOVERABLE_DEPRECIATION); } set { base.WriteEmptyIsSig(ATTR_RECOVERABLE_DEPRECIATION, value); } }
+		public double RecoverableDepreciation { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)] get { return base.ReadDouble(ATTR_RECOVERABLE_DEPRECIATION); } set { base.WriteEmptyIsSig(ATTR_RECOVERABLE_DEPRECIATION, value); } }
 
 
 		#endregion

@@ -36,14 +36,14 @@ namespace Ixrerio.Data.ProjDoc
       /// </summary>
       public string AssignmentId
       {
-         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.UnicodeString, Use = SchemaUsage.Required, RequiresReview = true )]
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true )]
          get { return ReadString( AttrAssignmentid ); }
          set { WriteEmptyIsSig( AttrAssignmentid, value ); }
       }
 
       public int AdjustingFirmId
       {
-         [SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true )]
+         [SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true )]
          get
          {
             if ( null == _adjustingFirmIdDoc )

@@ -66,7 +66,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public SumItemsDoc SumItems
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				if (this._sumItems == null)
@@ -85,7 +85,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public ComponentsDoc Components
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				if (this._components == null)
@@ -102,7 +102,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public SuppEventsDoc SupportingEvents
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				if (this._suppEvents == null)
@@ -119,7 +119,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public CategoriesDoc Categories
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				if (this._categories == null)
@@ -140,7 +140,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public MinimumsDoc Minimums
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, Documentation = "ADDED:5-17-12 jqz 103484 pt8918 Added doc storage for new labor minimums in both the price list and project.")]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, Documentation = "ADDED:5-17-12 jqz 103484 pt8918 Added doc storage for new labor minimums in both the price list and project.")]
 			get
 			{
 				return this._minimums ?? (this._minimums = new MinimumsDoc(this));

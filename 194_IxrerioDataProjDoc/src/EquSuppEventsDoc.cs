@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc
     /// Division of supplement events stored under the EQU_SUPP_EVENTS element.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations=true)]
-    public class EquSuppEventsDoc : SuppEventDivDoc
+    public partial class EquSuppEventsDoc : SuppEventDivDoc
     {
         public EquSuppEventsDoc() : base(TAG_NAME) { }
         public EquSuppEventsDoc(EquSuppEventsDoc peer) : base(peer) { }

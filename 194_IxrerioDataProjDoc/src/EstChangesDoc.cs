@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// EST_CHANGES container holding one EST_CHANGE element per change record.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class EstChangesDoc : XactDocContainer<EstChangeDoc>
+	public partial class EstChangesDoc : XactDocContainer<EstChangeDoc>
 	{
 		public EstChangesDoc() : base(TAG_NAME){ }
 		public EstChangesDoc(XactDoc parent) : base(parent, TAG_NAME) {}
@@ -26,7 +26,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// EstChangeDoc.Reason <- xm8data.estimatechange.reason
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class EstChangeDoc : XactDocContained
+	public partial class EstChangeDoc : XactDocContained
 	{
 		/// <summary>
 		/// Unlike the container, this class has no parent constructor, so instances are created
@@ -51,13 +51,13 @@ namespace Ixrerio.Data.ProjDoc
 		/// Stored as the enum's integer value, so renumbering EstChangeType members changes the
 		/// meaning of saved files.
 		/// </summary>
-		public EstChangeType ChangeType { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.EnumType, Use = SchemaUsage.Required, RequiresReview = true)] get { return (EstChangeType)this.ReadInt(ATTR_TYPE); } set { this.Write(ATTR_TYPE, (int)value); } }
+		public EstChangeType ChangeType { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)] get { return (EstChangeType)this.ReadInt(ATTR_TYPE); } set { this.Write(ATTR_TYPE, (int)value); } }
 
-		public string Reason { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.StringType, Use = SchemaUsage.Required, RequiresReview = true)] get { return this.ReadString(ATTR_REASON); } set { this.Write(ATTR_REASON, value); } }
+		public string Reason { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)] get { return this.ReadString(ATTR_REASON); } set { this.Write(ATTR_REASON, value); } }
 
 		public bool IsOnsite
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BoolType, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return this.ReadBool(ATTR_ONSITE); }
 			// The onsite flags use WriteEmptyIsSig while Confirmed uses plain Write, so their
 			// stored forms can differ.
@@ -66,14 +66,14 @@ namespace Ixrerio.Data.ProjDoc
 
 		public bool IsPrintedOnsite
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BoolType, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return this.ReadBool(ATTR_PRINTED_ONSITE); }
 			set { this.WriteEmptyIsSig(ATTR_PRINTED_ONSITE, value); }
 		}
 
 		public bool Confirmed
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.BoolType, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return this.ReadBool(ATTR_CONFIRMED); }
 			set { this.Write(ATTR_CONFIRMED, value); }
 		}

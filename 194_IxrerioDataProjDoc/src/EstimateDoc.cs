@@ -49,7 +49,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public EstimateUIDoc UI
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				if (_UI == null)

@@ -41,7 +41,7 @@ namespace Ixrerio.Data.ProjDoc
         public static TransactionalBillingDoc CreateEstimateAddTransaction(int instance, string keycode, long xid, string xnEnvironment, EstimateDoc estimate)
         {
             EstimateTransactionalBillingDoc doc = new EstimateTransactionalBillingDoc();
-            doc.FillBaseTransactionDetails(TransactionType.Add, keycode, xid);
+            doc.FillBaseTransactionDetails(TransactionType.EstimateAdd, keycode, xid);
             doc.FillEstimateDetails(instance, estimate, xnEnvironment);
             return doc;
         }
@@ -53,7 +53,7 @@ namespace Ixrerio.Data.ProjDoc
         public static TransactionalBillingDoc CreateEstimateDeleteTransaction(int instance, string keycode, long xid, string xnEnvironment, EstimateDoc estimate)
         {
             EstimateTransactionalBillingDoc doc = new EstimateTransactionalBillingDoc();
-            doc.FillBaseTransactionDetails(TransactionType.Delete, keycode, xid);
+            doc.FillBaseTransactionDetails(TransactionType.EstimateDelete, keycode, xid);
             doc.FillEstimateDetails(instance, estimate, xnEnvironment);
             return doc;
         }
@@ -72,7 +72,7 @@ namespace Ixrerio.Data.ProjDoc
         public static TransactionalBillingDoc CreateEstimateDuplicateTransaction(int instance, string keycode, long xid, string xnEnvironment, EstimateDoc estimate, string oldProfile, string oldName)
         {
             EstimateTransactionalBillingDoc doc = new EstimateTransactionalBillingDoc();
-            doc.FillBaseTransactionDetails(TransactionType.Duplicate, keycode, xid);
+            doc.FillBaseTransactionDetails(TransactionType.EstimateDuplicate, keycode, xid);
             doc.FillEstimateDetails(instance, estimate, xnEnvironment);
             doc.ProfileDuplicatedFrom = oldProfile;
             doc.EstimateNameDuplicatedFrom = oldName;
@@ -135,16 +135,16 @@ namespace Ixrerio.Data.ProjDoc
 
         public string ProjectGuid
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-            Use = SchemaUsage.RequiredOrOptional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+            Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_GUID); }
             set { Write(ATTR_GUID, value); }
         }
 
         public string Mfn
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-            Use = SchemaUsage.RequiredOrOptional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+            Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_MFN); }
             set { Write(ATTR_MFN, value); }
         }
@@ -153,8 +153,8 @@ namespace Ixrerio.Data.ProjDoc
         public string ClaimNum
         {
             // Claim number is limited to 30 characters in the schema; nothing here truncates it.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, MaxLength = 30,
-            Use = SchemaUsage.RequiredOrOptional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, MaxLength = 30,
+            Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_CLAIMNUM); }
             set { Write(ATTR_CLAIMNUM, value); }
         }
@@ -163,48 +163,48 @@ namespace Ixrerio.Data.ProjDoc
         {
             // Estimate name is limited to 20 characters, the same limit as the duplicated-from
             // name.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, MaxLength = 20,
-            Use = SchemaUsage.RequiredOrOptional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, MaxLength = 20,
+            Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_ESTIMATE_NAME); }
             set { Write(ATTR_ESTIMATE_NAME, value); }
         }
 
         public string Profile
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-            Use = SchemaUsage.RequiredOrOptional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+            Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_PROFILE); }
             set { Write(ATTR_PROFILE, value); }
         }
 
         public string Version
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-            Use = SchemaUsage.RequiredOrOptional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+            Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_VERSION); }
             set { Write(ATTR_VERSION, value); }
         }
 
         public string XnEnvironment
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-            Use = SchemaUsage.RequiredOrOptional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+            Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_XN_ENVIRONMENT); }
             set { Write(ATTR_XN_ENVIRONMENT, value); }
         }
 
         public bool Assignment
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean,
-            Use = SchemaUsage.RequiredOrOptional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+            Use = SchemaUsage.optional)]
             get { return ReadBool(ATTR_ASSIGNMENT); }
             set { Write(ATTR_ASSIGNMENT, value); }
         }
 
         public int Instance
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int,
-            Use = SchemaUsage.RequiredOrOptional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+            Use = SchemaUsage.optional)]
             get { return ReadInt(ATTR_INSTANCE); }
             set { Write(ATTR_INSTANCE, value); }
         }
@@ -214,16 +214,16 @@ namespace Ixrerio.Data.ProjDoc
         //estimate is -- parameters of "original" estimate are stored in these two attributes:
         protected string EstimateNameDuplicatedFrom
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-            Use = SchemaUsage.Optional, MaxLength = 20)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+            Use = SchemaUsage.optional, MaxLength = 20)]
             get { return ReadString(ATTR_OLD_ESTIMATE_NAME); }
             set { Write(ATTR_OLD_ESTIMATE_NAME, value); }
         }
 
         protected string ProfileDuplicatedFrom
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-            Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+            Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_OLD_PROFILE); }
             set { Write(ATTR_OLD_PROFILE, value); }
         }

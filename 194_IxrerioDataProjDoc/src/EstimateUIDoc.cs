@@ -140,14 +140,14 @@ namespace Ixrerio.Data.ProjDoc
 
     public bool DistributeClaimFilterItems
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_FILTER_DIST_CLAIM); }
       set { Write(ATTR_FILTER_DIST_CLAIM, value); }
     }
 
     public double DistributeClaimFilterAmount
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_DOUBLE, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadDouble(ATTR_FILTER_AMT_DIST_CLAIM); }
       set { Write(ATTR_FILTER_AMT_DIST_CLAIM, value); }
     }
@@ -180,49 +180,49 @@ namespace Ixrerio.Data.ProjDoc
 
     public int LastActiveWin
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_INT, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadInt(ATTR_L_ACTIVE_WIN_ID); }
       set { Write(ATTR_L_ACTIVE_WIN_ID, value); }
     }
 
     public int LastActiveClaimWin
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_INT, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadInt(ATTR_L_ACTIVE_CLAIM_WIN_ID); }
       set { Write(ATTR_L_ACTIVE_CLAIM_WIN_ID, value); }
     }
 
     public int LastActiveLineItemWin
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_INT, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadInt(ATTR_L_ACTIVE_LINE_ITEM_WIN_ID); }
       set { Write(ATTR_L_ACTIVE_LINE_ITEM_WIN_ID, value); }
     }
 
     public int LastActiveContentsWin
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_INT, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadInt(ATTR_L_ACTIVE_CONTENTS_WIN_ID); }
       set { Write(ATTR_L_ACTIVE_CONTENTS_WIN_ID, value); }
     }
     
     public WindowInfo WriterWinInfo
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_WINDOW_INFO, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadWindowInfo(ATTR_WRITER_WIN); }
       set { Write(ATTR_WRITER_WIN, value); }
     }
 
     public bool FilterSumOnGrouping
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_FILTER_SUM); }
       set { Write(ATTR_FILTER_SUM, value); }
     }
 
     public bool ShowExcluded
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_FILTER_SHOW_EXCLUDED); }
       set { Write(ATTR_FILTER_SHOW_EXCLUDED, value); }
     }
@@ -249,146 +249,146 @@ namespace Ixrerio.Data.ProjDoc
 
     public Boolean IsStatusBarOn
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_STATUS_BAR); }
       set { Write(ATTR_STATUS_BAR, value); }
     }
 
     public Boolean IsTotalBarOn
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_TOTAL_BAR); }
       set { Write(ATTR_TOTAL_BAR, value); }
     }
 
     public string CurrentGroupingString
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_STRING, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_CUR_GROUPING); }
       set { Write(ATTR_CUR_GROUPING, value); }
     }
 
     public String MarkedGroupingMembers
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_STRING, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_MARKED_GROUPING); }
       set { Write(ATTR_MARKED_GROUPING, value); }
     }
 
     public int PowerGridState
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_INT, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadInt(ATTR_POWER_GRID_STATE); }
       set { Write(ATTR_POWER_GRID_STATE, value); }
     }
 
     public String EstItemsState
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_STRING, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_EST_ITEMS_STATE); }
       set { Write(ATTR_EST_ITEMS_STATE, value); }
     }
 
     public bool ShowCustomItemsPrompt
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_SHOW_CUST_ITEMS_PROMPT); }
       set { Write(ATTR_SHOW_CUST_ITEMS_PROMPT, value); }
     }
 
     public string SketchDockInfo
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_STRING, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_SKETCH_DOCK_INFO); }
       set { Write(ATTR_SKETCH_DOCK_INFO, value); }
     }
 
     public string SketchAerialDockInfo
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_STRING, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_SKETCH_AERIAL_DOCK_INFO); }
       set { Write(ATTR_SKETCH_AERIAL_DOCK_INFO, value); }
     }
 
     public bool RefSearchAutoAdd
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_REF_SEARCH_AUTO_ADD); }
       set { Write(ATTR_REF_SEARCH_AUTO_ADD, value); }
     }
 
     public bool SearchesIncludePriceList
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_SEARCH_INCLUDE_PL); }
       set { Write(ATTR_SEARCH_INCLUDE_PL, value); }
     }
 
     public bool SearchesIncludeTAMItems
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_SEARCH_TAM_ITEM); }
       set { Write(ATTR_SEARCH_TAM_ITEM, value); }
     }
 
     public bool SearchesIncludeTAMMat
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_SEARCH_TAM_MAT); }
       set { Write(ATTR_SEARCH_TAM_MAT, value); }
     }
 
     public bool SearchesIncludeTAMLab
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_SEARCH_TAM_LAB); }
       set { Write(ATTR_SEARCH_TAM_LAB, value); }
     }
 
     public bool SearchesIncludeTAMEqu
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_SEARCH_TAM_EQU); }
       set { Write(ATTR_SEARCH_TAM_EQU, value); }
     }
     public bool SearchesIncludeNexTag
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_SEARCH_INCLUDE_NEXTAG); }
       set { Write(ATTR_SEARCH_INCLUDE_NEXTAG, value); }
     }
 
     public bool SearchesIncludeAmazon
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_SEARCH_INCLUDE_AMAZON); }
       set { Write(ATTR_SEARCH_INCLUDE_AMAZON, value); }
     }
 
     public bool SearchesIncludeEbay
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_SEARCH_INCLUDE_EBAY); }
       set { Write(ATTR_SEARCH_INCLUDE_EBAY, value); }
     }
 
     public bool SearchesIncludeGoogle
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_SEARCH_INCLUDE_GOOGLE); }
       set { Write(ATTR_SEARCH_INCLUDE_GOOGLE, value); }
     }
 
     public bool SearchesIncludeXactContentsItems
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, Documentation="ADDED:9-6-12 mvance 109266 d98707")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation="ADDED:9-6-12 mvance 109266 d98707")]
       get { return ReadBool(ATTR_SEARCH_INCLUDE_XACTCONTENTS_ITEMS); }
       set { Write(ATTR_SEARCH_INCLUDE_XACTCONTENTS_ITEMS, value); }
     }
 
     public bool SpellCheckSearches
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get
       {
         // A missing attribute counts as true, so spell checking stays on until the user turns it
@@ -434,91 +434,91 @@ namespace Ixrerio.Data.ProjDoc
 
     public bool SketchSpeech
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_SKETCH_SPEECH); }
       set { Write(ATTR_SKETCH_SPEECH, value); }
     }
 
     public int SketchToolbarState
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_INT, SchemaUsage.Optional, Documentation="ADDED:5-3-12 lho 102864 pt8893")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, Documentation="ADDED:5-3-12 lho 102864 pt8893")]
       get { return ReadInt(ATTR_SKETCH_TOOLBAR_NO_TEXT); }
       set { Write(ATTR_SKETCH_TOOLBAR_NO_TEXT, value); }
     }
 
     public bool SketchSearchPaneInvisible
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, Documentation="ADDED:10-23-12 tkeller 112577 d102743, 100472")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation="ADDED:10-23-12 tkeller 112577 d102743, 100472")]
       get { return ReadBool(ATTR_SKETCH_SEARCH_INVISIBLE); }
       set { Write(ATTR_SKETCH_SEARCH_INVISIBLE, value); }
     }
 
     public bool SketchSearchPaneUnpinned
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, Documentation="ADDED:10-23-12 tkeller 112577 d102743, 100472")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation="ADDED:10-23-12 tkeller 112577 d102743, 100472")]
       get { return ReadBool(ATTR_SKETCH_SEARCH_UNPINNED); }
       set { Write(ATTR_SKETCH_SEARCH_UNPINNED, value); }
     }
 
     public bool SketchSearchPaneDeselected
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, Documentation="ADDED:10-23-12 tkeller 112577 d102743, 100472")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation="ADDED:10-23-12 tkeller 112577 d102743, 100472")]
       get { return ReadBool(ATTR_SKETCH_SEARCH_DESELECTED); }
       set { Write(ATTR_SKETCH_SEARCH_DESELECTED, value); }
     }
 
     public bool SketchPhotoPaneInvisible
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, Documentation="ADDED:10-23-12 tkeller 112577 d102743, 100472")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation="ADDED:10-23-12 tkeller 112577 d102743, 100472")]
       get { return ReadBool(ATTR_SKETCH_PHOTO_INVISIBLE); }
       set { Write(ATTR_SKETCH_PHOTO_INVISIBLE, value); }
     }
 
     public bool SketchPhotoPaneUnpinned
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, Documentation="ADDED:10-23-12 tkeller 112577 d102743, 100472")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation="ADDED:10-23-12 tkeller 112577 d102743, 100472")]
       get { return ReadBool(ATTR_SKETCH_PHOTO_UNPINNED); }
       set { Write(ATTR_SKETCH_PHOTO_UNPINNED, value); }
     }
 
     public bool SketchPhotoPaneSelected
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, Documentation="ADDED:10-9-12 tkeller 111513 d100472")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation="ADDED:10-9-12 tkeller 111513 d100472")]
       get { return ReadBool(ATTR_SKETCH_PHOTO_SELECTED); }
       set { Write(ATTR_SKETCH_PHOTO_SELECTED, value); }
     }
 
     public bool SketchSymbolPaneInvisible
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, Documentation="ADDED:7-16-13")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation="ADDED:7-16-13")]
       get { return ReadBool(ATTR_SKETCH_SYMBOL_INVISIBLE); }
       set { Write(ATTR_SKETCH_SYMBOL_INVISIBLE, value); }
     }
     
     public bool SketchSymbolPaneUnpinned
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, Documentation="ADDED:7-16-13")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation="ADDED:7-16-13")]
       get { return ReadBool(ATTR_SKETCH_SYMBOL_UNPINNED); }
       set { Write(ATTR_SKETCH_SYMBOL_UNPINNED, value); }
     }
 
     public bool SketchSymbolPaneSelected
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, Documentation="ADDED:7-16-13")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation="ADDED:7-16-13")]
       get { return ReadBool(ATTR_SKETCH_SYMBOL_SELECTED); }
       set { Write(ATTR_SKETCH_SYMBOL_SELECTED, value); }
     }
 
     public bool SketchItemsPaneInvisible
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, Documentation="ADDED:10-23-12 tkeller 112577 d102743, 100472")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation="ADDED:10-23-12 tkeller 112577 d102743, 100472")]
       get { return ReadBool(ATTR_SKETCH_ITEMS_INVISIBLE); }
       set { Write(ATTR_SKETCH_ITEMS_INVISIBLE, value); }
     }
 
     public bool SketchItemsPaneUnpinned
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, Documentation="ADDED:10-23-12 tkeller 112577 d102743, 100472")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation="ADDED:10-23-12 tkeller 112577 d102743, 100472")]
       get { return ReadBool(ATTR_SKETCH_ITEMS_UNPINNED); }
       set { Write(ATTR_SKETCH_ITEMS_UNPINNED, value); }
     }
@@ -545,28 +545,28 @@ namespace Ixrerio.Data.ProjDoc
 
     public WindowInfo DigitalImagesWinInfo
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_STRING, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadWindowInfo(ATTR_DIGITAL_IMAGES_WIN); }
       set { Write(ATTR_DIGITAL_IMAGES_WIN, value); }
     }
 
     public bool DigitalImagesShowAnnotations
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_DIGITAL_IMAGES_SHOW_ANNOTATIONS); }
       set { Write(ATTR_DIGITAL_IMAGES_SHOW_ANNOTATIONS, value); }
     }
 
     public bool DigitalImagesExportWithAnnotations
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_BOOL, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadBool(ATTR_DIGITAL_IMAGES_EXPORT_W_ANNOTATIONS); }
       set { Write(ATTR_DIGITAL_IMAGES_EXPORT_W_ANNOTATIONS, value); }
     }
 
     public Dictionary<int, bool> SketchPropertyGridCategoryState
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_STRING, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get
       {
         // Splitting drops empty entries, so an empty or missing attribute gives an empty
@@ -671,7 +671,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public SummaryListStateDoc SummaryListStateDoc
     {
-      [SchemaMethod(SchemaType.Element, Recurrance = Recurrance.RequiredOnce, RequiresReview = true, Skip=true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true, Skip=true)]
       get
       {
         if (_sumListState == null)
@@ -698,7 +698,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public CatSelReviewStateDoc CatSelReviewStateDoc
     {
-      [SchemaMethod(SchemaType.Element, Recurrance = Recurrance.OptionalOnce, RequiresReview = true, Skip=true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true, Skip=true)]
       get
       {
         if (_catSelReviewState == null)
@@ -720,7 +720,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public ViewDoc InventoryGridStateDoc
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OptionalOnce,
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne,
         Skip = true, 
         RequiresReview = true,
         Documentation = "ADDED:1-3-13 sbrandt rev 116465")]
@@ -753,7 +753,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public JewelryImportItemStateDoc JewelryImportItemStateDoc
     {
-      [SchemaMethod(SchemaType.Element, Recurrance = Recurrance.OptionalOnce, Skip=true, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, Skip=true, RequiresReview = true)]
       get
       {
         if (_jewelryImportItemState == null)
@@ -970,7 +970,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public SummaryMatrixStateDoc SummaryMatrixStateDoc
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OptionalOnce, Skip=true, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, Skip=true, RequiresReview = true)]
       get
       {
         if (_sumMatrixState == null)
@@ -991,7 +991,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public PTStateDoc PTState
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OptionalOnce, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
       get
       {
         if (_ptState == null)
@@ -1010,7 +1010,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public QuickEntryTabStateDoc QuickEntryTabStateDoc
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OptionalOnce, Skip=true, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, Skip=true, RequiresReview = true)]
       get
       {
         if (_quickEntryState == null)
@@ -1067,7 +1067,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public LabelFilters LINLabelFilter
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_WINDOW_INFO, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get
       {
         int val = ReadInt(ATTR_LIN_LABEL_FILTER);
@@ -1085,7 +1085,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public int GlobalChangesLastUsed
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_INT, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
       get
       {
         int lastUsed;
@@ -1108,7 +1108,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public WindowInfo QRReivewWinInfo
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_STRING, SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadWindowInfo(ATTR_QR_REVIEW_WIN); }
       set { Write(ATTR_QR_REVIEW_WIN, value); }
     }
@@ -1190,42 +1190,42 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public byte[] SketchDockingState
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_STRING, SchemaUsage.Optional, Documentation="ADDED:5-8-12 gwu 103027 d95040")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, Documentation="ADDED:5-8-12 gwu 103027 d95040")]
       get { return ReadByteArrayFromHex(ATTR_SKETCH_DOCKING_STATE); }
       set { WriteByteArrayToHex(ATTR_SKETCH_DOCKING_STATE, value); }
     }
 
     public byte[] EstimateItemsDockingState
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_STRING, SchemaUsage.Optional, Documentation="ADDED:5-8-12 gwu 103027 d95040")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, Documentation="ADDED:5-8-12 gwu 103027 d95040")]
       get { return ReadByteArrayFromHex(ATTR_ESTIMATE_ITEMS_DOCKING_STATE); }
       set { WriteByteArrayToHex(ATTR_ESTIMATE_ITEMS_DOCKING_STATE, value); }
     }
 
     public byte[] PricingViewDockingState
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_STRING, SchemaUsage.Optional, Documentation="ADDED:7-5-12 nfarr 105870 pt8999, pt8972")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, Documentation="ADDED:7-5-12 nfarr 105870 pt8999, pt8972")]
       get { return ReadByteArrayFromHex(ATTR_PRICING_VIEW_DOCKING_STATE); }
       set { WriteByteArrayToHex(ATTR_PRICING_VIEW_DOCKING_STATE, value); }
     }
 
     public byte[] InterviewViewDockingState
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_STRING, SchemaUsage.Optional, Documentation="ADDED:7-5-12 nfarr 105870 pt8999, pt8972")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, Documentation="ADDED:7-5-12 nfarr 105870 pt8999, pt8972")]
       get { return ReadByteArrayFromHex(ATTR_INTERVIEW_VIEW_DOCKING_STATE); }
       set { WriteByteArrayToHex(ATTR_INTERVIEW_VIEW_DOCKING_STATE, value); }
     }
 
     public byte[] ComponentsDockingState
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_STRING, SchemaUsage.Optional, Documentation="ADDED:5-8-12 gwu 103027 d95040")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, Documentation="ADDED:5-8-12 gwu 103027 d95040")]
       get { return ReadByteArrayFromHex(ATTR_COMPONENTS_DOCKING_STATE); }
       set { WriteByteArrayToHex(ATTR_COMPONENTS_DOCKING_STATE, value); }
     }
 
     public int SelectedTabIndx
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_INT, SchemaUsage.Optional, Documentation="ADDED:10-26-12 tkeller 112868 d101539")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, Documentation="ADDED:10-26-12 tkeller 112868 d101539")]
       get
       {
         int selectedTab;
@@ -1237,7 +1237,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public string CurrentValuationFilter
     {
-      [SchemaMethod(SchemaType.NonExistant, TypeOfData.TYPE_STRING, SchemaUsage.Optional)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
       get { return ReadString(ATTR_CURRENT_VALUATION_FILTER); }
       set { Write(ATTR_CURRENT_VALUATION_FILTER, value); }
     }

@@ -31,7 +31,7 @@ namespace Ixrerio.Data.ProjDoc
       DateTime IExportContentsItemsRecordDoc.Date
       {
          get { return Date.DateTime; }
-         set { Date = new XWDateTime( value, SaveFormat.XCDATE ); }
+         set { Date = new XWDateTime( value, SaveFormat.Date ); }
       }
 
       DateTime IExportContentsItemsRecordDoc.ReturnedDate
@@ -39,21 +39,21 @@ namespace Ixrerio.Data.ProjDoc
          // ReturnedDate is null while Returned is false. This interface getter then dereferences
          // it, so callers should check Returned before reading it.
          get { return ReturnedDate.DateTime; }
-         set { ReturnedDate = new XWDateTime( value, SaveFormat.XCDATE ); }
+         set { ReturnedDate = new XWDateTime( value, SaveFormat.Date ); }
       }
 
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required )]
       public XWDateTime Date
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required )]
          get { return ReadDateTime( ATTR_DATE ); }
          set { Write( ATTR_DATE, value ); }
       }
 
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required )]
       public XWDateTime ReturnedDate
       {
          // A stored returned date is hidden unless Returned is set, so set Returned along with the
          // date.
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required )]
          get {
             if( !Returned ) {
                return null;
@@ -63,36 +63,36 @@ namespace Ixrerio.Data.ProjDoc
          set { Write( ATTR_RETURNED_DATE, value ); }
       }
 
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required )]
       public int Count
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required )]
          get { return ReadInt( ATTR_COUNT ); }
          set { Write( ATTR_COUNT, value ); }
       }
 
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required )]
       public string ExportID
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required )]
          get { return ReadString( ATTR_EXPORT_ID ); }
          set { Write( ATTR_EXPORT_ID, value ); }
       }
 
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required )]
       public bool Returned
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required )]
          get { return ReadBool( ATTR_RETURNED ); }
          set { Write( ATTR_RETURNED, value ); }
       }
 
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required )]
       public bool Canceled
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required )]
          get { return ReadBool( ATTR_CANCELED ); }
          set { Write( ATTR_CANCELED, value ); }
       }
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required )]
       public bool UnknownExport
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required )]
          get { return ReadBool( ATTR_UNKNOWN_EXPORT ); }
          set { Write( ATTR_UNKNOWN_EXPORT, value ); }
       }

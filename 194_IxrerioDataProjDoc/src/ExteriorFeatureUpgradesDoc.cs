@@ -1,10 +1,3 @@
-using Core.Data.Exceptions;
-using Core.Data.Repl;
-using Core.Data.Strings;
-using Core.Data.Tables;
-using Core.Data.Validation;
-using Core.Data.XactDoc;
-using Core.Interface.Assert;
 using Core.Sys;
 
 namespace Ixrerio.Data.ProjDoc

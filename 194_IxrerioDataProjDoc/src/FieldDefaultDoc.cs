@@ -31,14 +31,14 @@ namespace Ixrerio.Data.ProjDoc
 
         public string Path
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_PATH); }
             set { Write(ATTR_PATH, value); }
         }
 
         public string Default
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_STRING_DEFAULT); }
             set { Write(ATTR_STRING_DEFAULT, value); }
         }

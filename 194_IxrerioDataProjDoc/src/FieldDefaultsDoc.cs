@@ -1,6 +1,5 @@
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 
 namespace Ixrerio.Data.ProjDoc
 {

@@ -48,7 +48,7 @@ public class FloodCoverageDefaultsDoc :
   [NotNull]
   public FloodCoveragesDoc FloodCoverages
   {
-    [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneEntry, RequiresReview = true, Documentation= "ADDED: 9 May 2013; jdoe; XMD-130" )]
+    [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true, Documentation= "ADDED: 9 May 2013; jdoe; XMD-130" )]
     get { return _floodCoveragesDoc ?? (_floodCoveragesDoc = new FloodCoveragesDoc(this)); }
     // Copies the given document into the existing child rather than replacing the reference; the
     // getter runs first and creates the child if needed.
@@ -58,7 +58,7 @@ public class FloodCoverageDefaultsDoc :
   [NotNull]
   public CombinedCoveragesDoc CombinedCoverages
   {
-    [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneEntry, RequiresReview = true, Documentation = "ADDED: 9 May 2013; jdoe; XMD-130")]
+    [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true, Documentation = "ADDED: 9 May 2013; jdoe; XMD-130")]
     get { return _combinedCoveragesDoc ?? (_combinedCoveragesDoc = new CombinedCoveragesDoc(this)); }
     set { CombinedCoverages.Assign(value); }
   }

@@ -54,7 +54,7 @@ namespace Ixrerio.Data.ProjDoc
         public string XmlText
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-               TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+               TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
                RequiresReview = true)]
             get { return ReadString(ATTR_XML_TEXT); }
             set { Write(ATTR_XML_TEXT, value); }
@@ -75,7 +75,7 @@ namespace Ixrerio.Data.ProjDoc
         public FormsDoc Forms
         {
             [SchemaMethod(SchemaType = SchemaType.Element,
-               Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+               Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 // The child is created on first read and parented to this container. Later reads

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// One policy form entry: a name plus an edition date, both kept as free strings.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class FormDoc : XactDocContained
+	public partial class FormDoc : XactDocContained
 	{
 		#region Statics and Const
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("FORM");
@@ -38,16 +38,16 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string EditionDate
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.String,
-							Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+							Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_DATE); }
 			set { Write(ATTR_DATE, value); }
 		}
 
 		public string Name
 		{
-			[SchemaMethod(SchemaType = SchemaType.PickVal, TypeOfData = TypeOfData.String,
-							Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+							Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_NAME); }
 			set { Write(ATTR_NAME, value); }
 		}
@@ -58,7 +58,7 @@ namespace Ixrerio.Data.ProjDoc
 	// FormsDoc
 	//////////////////////////////////////////////////
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class FormsDoc : XactDocContainer<FormDoc>
+	public partial class FormsDoc : XactDocContainer<FormDoc>
 	{
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("FORMS");
 

@@ -54,7 +54,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public XWDateTime DateTimeEmCrewDispatched
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.Time, Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional)]
             get
             {
                 return ReadDateTime(ATTR_DATE_TIME_CREW_DISPATCHED);
@@ -71,7 +71,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string EmergencyServices
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get
             {
                 return ReadString(ATTR_EMERGENCY_SERVICES);
@@ -84,7 +84,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public string CauseOfDamage
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get
             {
                 return ReadString(ATTR_CAUSE_DAMAGE);
@@ -97,7 +97,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public string StructuralDamage
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get
             {
                 return ReadString(ATTR_STRUCTURAL_DAMAGE);
@@ -110,7 +110,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public string ContentsDamage
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get
             {
                 return ReadString(ATTR_CONTENTS_DAMAGE);
@@ -123,7 +123,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public string PreExistingDamage
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get
             {
                 return ReadString(ATTR_PRE_EXISTING);
@@ -139,7 +139,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string Quantum
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get
             {
                 return ReadString(ATTR_QUANTUM);
@@ -152,7 +152,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public string AdditionalComments
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, RequiresReview = true, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get
             {
                 return ReadString(ATTR_COMMENTS);

@@ -62,7 +62,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public ComparableEstimatesDoc ComparableEstimates
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.MinOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneToMany, RequiresReview = true)]
             get { return _comparableEstimates ?? (_comparableEstimates = new ComparableEstimatesDoc(this)); }
             // Copies the content of value into the existing child, which also creates that child
             // if needed, rather than replacing the reference.
@@ -74,7 +74,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double Amount
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required,
                 RequiresReview = true, Documentation = "Adjustment amount")]
             get { return ReadDouble(ATTR_AMOUNT); }
             set { Write(ATTR_AMOUNT, value); }
@@ -82,7 +82,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public double Percent
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required,
                 RequiresReview = true, Documentation = "Adjustment percentage")]
             get { return ReadDouble(ATTR_PERCENT); }
             set { Write(ATTR_PERCENT, value); }
@@ -90,7 +90,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public double SubtotalAfterAdjustment
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required,
                 RequiresReview = true, Documentation = "Subtotal after adjustment")]
             get { return ReadDouble(ATTR_SUBTOTAL_AFTER_ADJUSTMENT); }
             set { Write(ATTR_SUBTOTAL_AFTER_ADJUSTMENT, value); }

@@ -97,13 +97,13 @@ namespace Ixrerio.Data.ProjDoc
 
 		/// <summary>Hour(s) in Base Service Charge.</summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "Base Service Charge hours."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public double LaborHours
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "Base Service Charge hours."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_LABOR_HOURS );
@@ -120,13 +120,13 @@ namespace Ixrerio.Data.ProjDoc
 		/// profit must not be applied to this base service charge.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.boolType
-			, Documentation = "Is Overhead and Profit not applied to this Base Sevice Charge?"
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public bool IsNonOP
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Documentation = "Is Overhead and Profit not applied to this Base Sevice Charge?"
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadBool( ATTR_IS_NON_OP );
@@ -143,13 +143,13 @@ namespace Ixrerio.Data.ProjDoc
 		/// applied to this base service charge.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.boolType
-			, Documentation = "Is this Base Sevice Charge tax exempt?"
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public bool IsExempt
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Documentation = "Is this Base Sevice Charge tax exempt?"
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadBool( ATTR_IS_EXEMPT );
@@ -167,13 +167,13 @@ namespace Ixrerio.Data.ProjDoc
 		/// another applies type
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.byteType
-			, Documentation = "AppliesType.  \"0\" for N/A, \"1\" for No, \"2\" for Yes, \"3\" for Factored In"
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public BSCAppliesType AppliesType
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_integer
+				, Documentation = "AppliesType.  \"0\" for N/A, \"1\" for No, \"2\" for Yes, \"3\" for Factored In"
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				// The stored int is cast straight to the enum without a range check, so a value

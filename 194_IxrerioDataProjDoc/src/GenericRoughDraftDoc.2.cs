@@ -50,7 +50,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // Recurrance.Once tells schema generation that a summary holds at most one totals
             // element.
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 // Lazy creation means reading Totals always yields a child bound to this summary,
@@ -78,7 +78,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public RDGenMaxAddlAmountsDoc MaxAdditionalAmounts
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true, Documentation = "ADDED:10-10-12 rev#jdoe Add recap of tax, OP to generic rough draft xml. Add max additional amounts if incurred section to generic rough draft xml. Xml version should now match the PDF version.")]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true, Documentation = "ADDED:10-10-12 rev#jdoe Add recap of tax, OP to generic rough draft xml. Add max additional amounts if incurred section to generic rough draft xml. Xml version should now match the PDF version.")]
             get
             {
                 // This does the same lazy creation as Totals, written as a single null-coalescing
@@ -168,7 +168,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </value>
         public RDGenPermitsFeesDoc PermitsAndFees
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_permitAndFees == null)
@@ -193,7 +193,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </value>
         public RDSalesTaxesDoc SalesTaxes
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_salesTaxes == null)
@@ -217,7 +217,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </value>
         public RDGenSignatureDoc Signature
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_signature == null)
@@ -239,7 +239,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public RDPayTrackCovAmounts PayTrackCovAmounts
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_payTrackCovAmts == null)
@@ -269,7 +269,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </value>
         public double PermitAndFeesTotal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "Permit/Fees total amount.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "Permit/Fees total amount.")]
             get
             {
                 return ReadDouble(ATTR_PERMIT);
@@ -290,7 +290,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // This is stored as a child element through the editor-text readers, not as an
             // attribute, so it can hold long formatted notes.
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, TypeOfData = TypeOfData.EditText, MaxLength=32767, RequiresReview = true, Documentation = "Notes about the permits/fees.")]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, TypeOfData = TypeOfData.type_string, MaxLength=32767, RequiresReview = true, Documentation = "Notes about the permits/fees.")]
             get { return ReadEditorText(TAG_FEES_NOTE); }
             set { WriteEditorText(TAG_FEES_NOTE, value); }
         }
@@ -307,7 +307,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </value>
         public double BSCTotal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "Base Service Charges total.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "Base Service Charges total.")]
             get
             {
                 return ReadDouble(ATTR_BSC_TOTAL);
@@ -329,7 +329,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </value>
         public double RecDepreciation
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "Recoverable Depreciation amount. This is the sum of all depreciation in the estimate that was marked recoverable.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "Recoverable Depreciation amount. This is the sum of all depreciation in the estimate that was marked recoverable.")]
             get
             {
                 return ReadDouble(ATTR_REC_DEPR);
@@ -351,7 +351,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </value>
         public double NonRecDepreciation
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "Non-recoverable Depreciation amount. This is the sum of all depreciation in the estimate that was marked non-recoverable.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "Non-recoverable Depreciation amount. This is the sum of all depreciation in the estimate that was marked non-recoverable.")]
             get
             {
                 return ReadDouble(ATTR_NON_REC_DEPR);
@@ -375,7 +375,7 @@ namespace Ixrerio.Data.ProjDoc
             // This value differs from RecDepreciation. RecDepreciation is the plain sum of
             // recoverable depreciation, while this one is already reduced by prior payments,
             // coinsurance, deductible, overage and salvage.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "The actual amount of depreciation that can be recovered by the insured (adjusted by prior payments, coinsurance/ITV, deductible, overage, and salvage). This differs from recDepr in that recDepr is just the sum of all depreciation in the estimate that was marked recoverable.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "The actual amount of depreciation that can be recovered by the insured (adjusted by prior payments, coinsurance/ITV, deductible, overage, and salvage). This differs from recDepr in that recDepr is just the sum of all depreciation in the estimate that was marked recoverable.")]
             get
             {
                 return ReadDouble(ATTR_ACTUAL_REC_DEPR);
@@ -396,7 +396,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </value>
         public double NetClaim
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "Net claim amount.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "Net claim amount.")]
             get
             {
                 return ReadDouble(ATTR_NET_CLAIM);
@@ -419,7 +419,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </value>
         public double FullDeductible
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "The full Deductible amount.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "The full Deductible amount.")]
             get
             {
                 return ReadDouble(ATTR_FULL_DEDUCT);
@@ -441,7 +441,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </value>
         public double FullSalvageRetention
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "Salvage Retention amount applied. (Amount that can be subtracted from acv amount without cause the netClaim to be negative)")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "Salvage Retention amount applied. (Amount that can be subtracted from acv amount without cause the netClaim to be negative)")]
             get
             {
                 return ReadDouble(ATTR_FULL_SALV_RET);
@@ -464,7 +464,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // This holds the part of the deductible that could not be applied. With fullDeduct
             // 1000 and an applied deductible of 600, the value is 400.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "The full residual Deductible amount. (fullDeduct - deductible))")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "The full residual Deductible amount. (fullDeduct - deductible))")]
             get
             {
                 return ReadDouble(ATTR_FULL_RESIDUAL_DEDUCT);
@@ -490,7 +490,7 @@ namespace Ixrerio.Data.ProjDoc
             // This is the residual deductible after it has been limited so that netClaimIfRec does
             // not fall below 0.00. With a full residual of 400 but only 250 left in netClaimIfRec,
             // the value is 250.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "The difference between the full deductible (fullDeduct) and the applied deductible (deductible), adjusted to keep the net claim if depreciation is recovered (netClaimIfRec)from dipping below 0.00.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "The difference between the full deductible (fullDeduct) and the applied deductible (deductible), adjusted to keep the net claim if depreciation is recovered (netClaimIfRec)from dipping below 0.00.")]
             get
             {
                 return ReadDouble(ATTR_RESIDUAL_DEDUCT);
@@ -513,7 +513,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // This holds the unapplied salvage. With fullSalvRet 300 and salvRetention 100, the
             // value is 200.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "The full residual Salvage Retention amount (fullSalvRet - salvRetention)")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "The full residual Salvage Retention amount (fullSalvRet - salvRetention)")]
             get
             {
                 return ReadDouble(ATTR_FULL_RESIDUAL_SALV_RET);
@@ -537,7 +537,7 @@ namespace Ixrerio.Data.ProjDoc
         public double ResidualSalvageRetention
         {
             // This is the residual salvage, limited so that netClaimIfRec stays at or above 0.00.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "The difference between the full salvage amount (fullSalvRet) and the applied salvage amount (salvRetention), adjusted to keep the net claim if depreciation is recovered (netClaimIfRec) from dipping below 0.00.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "The difference between the full salvage amount (fullSalvRet) and the applied salvage amount (salvRetention), adjusted to keep the net claim if depreciation is recovered (netClaimIfRec) from dipping below 0.00.")]
             get
             {
                 return ReadDouble(ATTR_RESIDUAL_SALV_RET);
@@ -559,7 +559,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </value>
         public double NetClaimIfRecovered
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "Net claim amount if depreciation is recovered.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "Net claim amount if depreciation is recovered.")]
             get
             {
                 return ReadDouble(ATTR_NET_CLAIM_IF_REC);
@@ -582,7 +582,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // This value is set only for ACV coverage and is limited to keep the net claim from
             // going negative. FullACVCoinsurance holds the amount before that limit.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "Coinsurance/ITV based on the ACV, adjusted to keep the net claim from dipping below 0.00.  This will only be set if the coverage is an ACV policy")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "Coinsurance/ITV based on the ACV, adjusted to keep the net claim from dipping below 0.00.  This will only be set if the coverage is an ACV policy")]
             get
             {
                 return ReadDouble(ATTR_ACV_COINS);
@@ -608,7 +608,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // This holds the unlimited ACV coinsurance/ITV, so the PDF and the XML can show both
             // the full and the applied figure.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "Full coinsurance/ITV amount based on the ACV.  This will only be set if the coverage is an ACV policy")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "Full coinsurance/ITV amount based on the ACV.  This will only be set if the coverage is an ACV policy")]
             get
             {
                 return ReadDouble(ATTR_FULL_ACV_COINS);
@@ -631,7 +631,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // This value is set only for replacement cost coverage and is limited against
             // netClaimIfRec rather than the net claim.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "Replacment Cost coinsurance/ITV amount, adjusted to keep the net claim with depreciation (netClaimIfRec) from dipping below 0.00.  This will only be set if the coverage is a replacement cost policy.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "Replacment Cost coinsurance/ITV amount, adjusted to keep the net claim with depreciation (netClaimIfRec) from dipping below 0.00.  This will only be set if the coverage is a replacement cost policy.")]
             get
             {
                 return ReadDouble(ATTR_RC_COINS);
@@ -655,7 +655,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </value>
         public double FullReplCostCoinsurance
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "Full Replacement Cost coinsurance/ITV amount.  This will only be set if the coverage is a replacement cost policy.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "Full Replacement Cost coinsurance/ITV amount.  This will only be set if the coverage is a replacement cost policy.")]
             get
             {
                 return ReadDouble(ATTR_FULL_RC_COINS);
@@ -676,7 +676,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </value>
         public double FullAmountOverLimits
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "The amount exceeding the policy limits (ACV).")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "The amount exceeding the policy limits (ACV).")]
             get
             {
                 return ReadDouble(ATTR_FULL_OVER_LIMITS);
@@ -700,7 +700,7 @@ namespace Ixrerio.Data.ProjDoc
             // This is the RC overage minus the ACV overage already applied, possibly reduced to
             // keep the net claim at or above 0.00. With an RC overage of 900 and an applied ACV
             // overage of 600, the value is at most 300.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "The amount over limits subtracted in the RC Benefits portion of the report from the recoverable depreciation. This is the difference between the full replacement cost overage and the ACV overage that was applied (amtOverLimits). It may have been adjusted to keep the net claim from dipping below 0.00.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "The amount over limits subtracted in the RC Benefits portion of the report from the recoverable depreciation. This is the difference between the full replacement cost overage and the ACV overage that was applied (amtOverLimits). It may have been adjusted to keep the net claim from dipping below 0.00.")]
             get
             {
                 return ReadDouble(ATTR_RESIDUAL_OVER_LIMITS);
@@ -723,7 +723,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // This carries the same schema documentation as ResidualAmountOverLimits but is
             // written under its own attribute, fullResAmtOverLimits.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "The amount over limits subtracted in the RC Benefits portion of the report from the recoverable depreciation. This is the difference between the full replacement cost overage and the ACV overage that was applied (amtOverLimits). It may have been adjusted to keep the net claim from dipping below 0.00.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "The amount over limits subtracted in the RC Benefits portion of the report from the recoverable depreciation. This is the difference between the full replacement cost overage and the ACV overage that was applied (amtOverLimits). It may have been adjusted to keep the net claim from dipping below 0.00.")]
             get
             {
                 return ReadDouble(ATTR_FULL_RESIDUAL_OVER_LIMITS);
@@ -744,7 +744,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </value>
         public double PriorPaymentsAdjusted
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "PriorPmtsAdj, adjusted to prevent the Net Claim from dropping below zero.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "PriorPmtsAdj, adjusted to prevent the Net Claim from dropping below zero.")]
             get
             {
                 return ReadDouble(ATTR_PRIOR_PMTS_ADJ);
@@ -767,7 +767,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // This holds the prior payments left over after the adjusted amount. With priorPmts
             // 500 and priorPmtsAdj 300, the value is 200.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "The difference between priorPmts and PriorPmtsAdj.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "The difference between priorPmts and PriorPmtsAdj.")]
             get
             {
                 return ReadDouble(ATTR_PRIOR_PMTS_RESIDUAL);
@@ -791,7 +791,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // This is PriorPaymentsResidual further limited so the net claim with depreciation
             // does not drop below zero.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "priorPmtsResidual amount, adjusted to prevent the net claim with depreciation from dropping below zero.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "priorPmtsResidual amount, adjusted to prevent the net claim with depreciation from dropping below zero.")]
             get
             {
                 return ReadDouble(ATTR_PRIOR_PMTS_RESIDUAL_ADJ);
@@ -812,7 +812,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // The setting is named a factor, but the schema types it as Currency because it stores
             // a deduction amount, not a ratio.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "Factor deduction amount by coverage based on whether the coverage is \"Apply to ACV\", \"Apply to RC\" or \"Both\".")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "Factor deduction amount by coverage based on whether the coverage is \"Apply to ACV\", \"Apply to RC\" or \"Both\".")]
             get
             {
                 return ReadDouble(ATTR_SETTLEMENT_FACTOR);
@@ -865,7 +865,7 @@ namespace Ixrerio.Data.ProjDoc
         public string Description
         {
             // The schema limits the description to 50 characters.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Text, MaxLength = 50, RequiresReview = true, Documentation = "Description of permit/fee")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_string, MaxLength = 50, RequiresReview = true, Documentation = "Description of permit/fee")]
             get
             {
                 return ReadString(ATTR_DESC);
@@ -880,7 +880,7 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>Amount of permit/fee attributed to permit/fee</summary>
         public double Amount
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.Optional, TypeOfData = TypeOfData.Currency, RequiresReview = true, Documentation = "The amount attributed to the permit/fee.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use=SchemaUsage.optional, TypeOfData = TypeOfData.type_double, RequiresReview = true, Documentation = "The amount attributed to the permit/fee.")]
             get
             {
                 return ReadDouble(ATTR_AMOUNT);

@@ -46,21 +46,21 @@ namespace Ixrerio.Data.ProjDoc
         public string MajorVersion
         {
             // The schema caps this at 32 characters; the setter itself does not check it.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Documentation = "Major version", Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, MaxLength = 32, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Documentation = "Major version", Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, MaxLength = 32, RequiresReview = true)]
             get { return ReadString(ATTR_MAJOR_VERSION); }
             set { Write(ATTR_MAJOR_VERSION, value); }
         }
 
         public string MinorVersion
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Documentation = "Minor version", Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, MaxLength = 32, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Documentation = "Minor version", Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, MaxLength = 32, RequiresReview = true)]
             get { return ReadString(ATTR_MINOR_VERSION); }
             set { Write(ATTR_MINOR_VERSION, value); }
         }
 
         public string TransactionID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Documentation = "Transaction ID (MFN) from XA", Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Documentation = "Transaction ID (MFN) from XA", Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)]
             get { return ReadString(ATTR_TRANSACTION_ID); }
             set { Write(ATTR_TRANSACTION_ID, value); }
         }
@@ -71,7 +71,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public RDGenCoversheetDoc Coversheet
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_genCoversheet == null)
@@ -91,7 +91,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public RDGenCoveragesDoc Coverages
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_genCovs == null)
@@ -108,7 +108,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public RDGenLIDDoc LineItemDetail
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_genLid == null)
@@ -125,7 +125,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public RDGRecapByRoom RecapByRoom
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_roomsDoc == null)
@@ -142,7 +142,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public RDGRecapByCat RecapByCategory
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_catsDoc == null)
@@ -160,7 +160,7 @@ namespace Ixrerio.Data.ProjDoc
         public RDRecapTaxOPDoc RecapTaxOP
         {
             // Same lazy pattern as the other children, written with a null-coalescing assignment.
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true, Documentation = "ADDED:10-10-12 rev#devuser Add recap of tax, OP to generic rough draft xml. Add max additional amounts if incurred section to generic rough draft xml. Xml version should now match the PDF version.")]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true, Documentation = "ADDED:10-10-12 rev#devuser Add recap of tax, OP to generic rough draft xml. Add max additional amounts if incurred section to generic rough draft xml. Xml version should now match the PDF version.")]
             get { return _taxOP ?? (_taxOP = new RDRecapTaxOPDoc(this)); }
             set { RecapTaxOP.Assign(value); }
         }
@@ -169,7 +169,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // Stored as editor text in a child element rather than an attribute, with a schema
             // maximum of 32767 characters.
-            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.EditorText, MaxLength = 32767, Recurrance = Recurrance.Once, Documentation = "Closing Statement", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, MaxLength = 32767, Recurrance = Recurrance.One, Documentation = "Closing Statement", RequiresReview = true)]
             get { return ReadEditorText(ATTR_CLOSING_STMT); }
             set { WriteEditorText(ATTR_CLOSING_STMT, value); }
         }

@@ -3,11 +3,12 @@ namespace Ixrerio.Data.ProjDoc
     using System;
     using System.Collections.Generic;
     using Core.Data;
-    using Core.Data.DocumentMath;
     using Core.Data.Estimation;
     using Core.Interface.ITables;
     using Core.Sys;
     using Sketch.Interface;
+    using Sketch.CoreInterface;
+    using Sketch.CoreEnumerations;
 
     /// <summary>
     /// Represents a group of sketches.
@@ -135,7 +136,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public DimDoc Dim
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.MinOneMaxOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return _dim ?? (_dim = new DimDoc(this)); }
             set { Dim.Assign(value); }
         }
@@ -148,7 +149,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public ItemsDoc Items
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.MinOneMaxOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return _items ?? (_items = new ItemsDoc(this)); }
             set { Items.Assign(value); }
         }
@@ -158,7 +159,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public ABSymbolTree3Doc XpertVars
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.MinOneMaxOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return _xpertVars ?? (_xpertVars = new ABSymbolTree3Doc(this, ATTR_XPERT_VARS)); }
             set { XpertVars.Assign(value); }
         }
@@ -178,7 +179,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public GroupingType Type
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.MinOneMaxOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 string str = ReadString(ATTR_TYPE);
@@ -204,7 +205,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public GroupingSource Source
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.MinOneMaxOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 string val = ReadString(ATTR_SOURCE);
@@ -241,7 +242,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </value>
         private bool? SketchRoomCachedAttribute
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.bool_, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 // Returns null instead of false when the attribute is absent, so that "not yet
@@ -393,7 +394,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int ID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Pattern = "GRP[0-9]+", Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Pattern = "GRP[0-9]+", Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadIDAttribute(IDPrefix); }
             set { WriteIDAttribute(IDPrefix, value); }
         }
@@ -412,7 +413,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool Expanded
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_EXPANDED); }
             set { Write(ATTR_EXPANDED, value); }
         }
@@ -422,7 +423,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string Code
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_CODE); }
             set { Write(ATTR_CODE, value); }
         }
@@ -432,7 +433,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string Desc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_DESC); }
             set { Write(ATTR_DESC, value); }
         }
@@ -442,7 +443,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int CoverageID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer_Nullable, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_COV_ID); }
             set { Write(ATTR_COV_ID, value); }
         }
@@ -452,7 +453,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int SubcoverageID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer_Nullable, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_SUB_COV_ID); }
             set { Write(ATTR_SUB_COV_ID, value); }
         }

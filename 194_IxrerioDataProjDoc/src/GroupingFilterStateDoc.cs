@@ -42,9 +42,9 @@ namespace Ixrerio.Data.ProjDoc
 		#region Properties
 		public bool IsFilterToSelected
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.BOOL,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -60,9 +60,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public bool IsListView
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.BOOL,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -78,9 +78,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public bool IsGroupingSelectionSingle
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.BOOL,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -117,9 +117,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public int FilterType
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.INT,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_integer,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ProjDoc
     /// and an estimate project containing sub-groupings of dimensioned data for a given estimate.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class HistoryDoc : XactDocContainer<ModificationDoc>
+    public partial class HistoryDoc : XactDocContainer<ModificationDoc>
     {
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("HISTORY");
 
@@ -153,7 +153,7 @@ namespace Ixrerio.Data.ProjDoc
     /// Represents a modification and associated metadata for an estimate geometric grouping of dimensional information.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ModificationDoc : XactDocContained
+    public partial class ModificationDoc : XactDocContained
     {
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("MODIFICATION");
         private static readonly XMLTag ATTR_TYPE = XMLTagStrings.GetTag("type");
@@ -187,7 +187,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public ModificationTypeEnum ModificationType
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.ModificationTypeEnum, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (ModificationTypeEnum) ReadInt(ATTR_TYPE); }
             set { Write(ATTR_TYPE, (int) value); }
         }
@@ -210,7 +210,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int SessionNum
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer_Nullable, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_SESSION_NUM); }
             set { Write(ATTR_SESSION_NUM, value); }
         }
@@ -220,7 +220,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string User
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_USER); }
             set { Write(ATTR_USER, value); }
         }

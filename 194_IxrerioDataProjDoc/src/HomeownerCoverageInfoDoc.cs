@@ -215,7 +215,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string CoverageDesc
 		{
-			[SchemaMethod(SchemaType = SchemaType.Custom, TypeOfData = TypeOfData.Text, Recurrance = Recurrance.Single, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.One, RequiresReview = true)]
 			get { return ReadEditorText(ATTR_COVERAGE_DESC); }
 			set { WriteEditorText(ATTR_COVERAGE_DESC, value); }
 		}

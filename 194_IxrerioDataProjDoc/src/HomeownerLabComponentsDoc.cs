@@ -12,7 +12,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
 	[SchemaElement(AsContainerInSchemaFor="Ixrerio.Data.ProjDoc.ComponentDoc")]
-	public class HomeownerLabComponentsDoc : ComponentDivDoc
+	public partial class HomeownerLabComponentsDoc : ComponentDivDoc
 	{
 		/// <summary>
 		/// This class carries no money fields, as its certification attribute and summary require;

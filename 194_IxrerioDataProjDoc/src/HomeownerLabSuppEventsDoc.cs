@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc
     /// Division of supplement events stored under the HOMEOWNER_LAB_SUPP_EVENTS element.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations=true)]
-    public class HomeownerLabSuppEventsDoc : SuppEventDivDoc
+    public partial class HomeownerLabSuppEventsDoc : SuppEventDivDoc
     {
         public HomeownerLabSuppEventsDoc() : base(TAG_NAME) { }
         public HomeownerLabSuppEventsDoc(HomeownerLabSuppEventsDoc peer) : base(peer) { }

@@ -10,7 +10,7 @@ namespace Ixrerio.Data.ProjDoc
     /// ISO data storage.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ISOInsuredDoc : ISOInsurerDoc
+    public partial class ISOInsuredDoc : ISOInsurerDoc
     {
         #region Data Members
 
@@ -82,7 +82,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string Gender
         {
-            [SchemaMethod(SchemaType = SchemaType.Simple, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 // Stored as free text; no set of allowed values is checked here.
@@ -99,7 +99,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string Occupation
         {
-            [SchemaMethod(SchemaType = SchemaType.Simple, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_OCCUPATION);

@@ -11,7 +11,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     [SchemaElement(AsContainerInSchemaFor = "Ixrerio.Data.ProjDoc.ISOInsuredDoc")]
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ISOInsuredsDoc : XactDoc
+    public partial class ISOInsuredsDoc : XactDoc
     {
         #region Data Members
 

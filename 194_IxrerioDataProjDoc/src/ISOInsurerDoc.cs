@@ -11,7 +11,7 @@ namespace Ixrerio.Data.ProjDoc
     /// ISO data storage.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ISOInsurerDoc : XactDoc
+    public partial class ISOInsurerDoc : XactDoc
     {
         #region Constants
 
@@ -138,7 +138,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string Name
         {
-            [SchemaMethod(SchemaType = SchemaType.Simple, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_NAME);
@@ -154,7 +154,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public AddressDoc Address
         {
-            [SchemaMethod(SchemaType = SchemaType.Complex, RequiresReview = true, Recurrance = Recurrance.Single)]
+            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.One)]
             get
             {
                 // Created on first access, so reading Address adds an address sub-element to this
@@ -179,7 +179,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public ContactMethodsDoc ContactMethods
         {
-            [SchemaMethod(SchemaType = SchemaType.Complex, RequiresReview = true, Recurrance = Recurrance.Single)]
+            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.One)]
             get
             {
                 if (_methodsDoc == null)

@@ -12,7 +12,7 @@ namespace Ixrerio.Data.ProjDoc
     /// ISO data storage.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ISOLossInfoDoc : XactDoc
+    public partial class ISOLossInfoDoc : XactDoc
     {
         #region Data Members
 
@@ -145,7 +145,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string TOLDesc
         {
-            [SchemaMethod(SchemaType = SchemaType.Simple, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_TOL_DESC);
@@ -161,7 +161,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string AdjusterCompanyName
         {
-            [SchemaMethod(SchemaType = SchemaType.Simple, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_ADJUSTER_COMPANY_NAME);
@@ -177,7 +177,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public XWDateTime DateOfLoss
         {
-            [SchemaMethod(SchemaType = SchemaType.Simple, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 // Read and written as XWDateTime, not as a string.
@@ -194,7 +194,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string PolicyNumber
         {
-            [SchemaMethod(SchemaType = SchemaType.Simple, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_POLICY_NUMBER);
@@ -210,7 +210,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public XWDateTime OriginalInceptionDate
         {
-            [SchemaMethod(SchemaType = SchemaType.Simple, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDateTime(ATTR_ORIGINAL_INCEPTION_DATE);
@@ -226,7 +226,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public XWDateTime ExpirationDate
         {
-            [SchemaMethod(SchemaType = SchemaType.Simple, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDateTime(ATTR_EXPIRATION_DATE);
@@ -242,7 +242,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public AddressDoc Address
         {
-            [SchemaMethod(SchemaType = SchemaType.Complex, RequiresReview = true, Recurrance = Recurrance.Single)]
+            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.One)]
             get
             {
                 // Created on first access, which adds the element to the document.
@@ -267,7 +267,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </remarks>
         public ISOCSAmountDoc Reserved
         {
-            [SchemaMethod(SchemaType = SchemaType.Complex, RequiresReview = true, Recurrance = Recurrance.Single)]
+            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.One)]
             get
             {
                 // Each amount wrapper is built with its own tag, so the four amounts stay separate
@@ -293,7 +293,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // The schema name override gives this property its element name, LOSS_PAYMENT, in the
             // schema.
-            [SchemaMethod(SchemaType = SchemaType.Complex, SchemaNameOverride = "LOSS_PAYMENT", RequiresReview = true, Recurrance = Recurrance.Single)]
+            [SchemaMethod(SchemaType = SchemaType.Element, SchemaNameOverride = "LOSS_PAYMENT", RequiresReview = true, Recurrance = Recurrance.One)]
             get
             {
                 if (_lossPaymentDoc == null)
@@ -315,7 +315,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </remarks>
         public ISOCSAmountDoc ProbableIncurred
         {
-            [SchemaMethod(SchemaType = SchemaType.Complex, RequiresReview = true, Recurrance = Recurrance.Single)]
+            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.One)]
             get
             {
                 if (_probableIncurredDoc == null)
@@ -337,7 +337,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </remarks>
         public ISOCSAmountDoc Coverage
         {
-            [SchemaMethod(SchemaType = SchemaType.Complex, RequiresReview = true, Recurrance = Recurrance.Single)]
+            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.One)]
             get
             {
                 if (_coverageDoc == null)

@@ -168,7 +168,7 @@ namespace Ixrerio.Data.ProjDoc {
 		}
 
 		// Members: NO_CHANGE
-		[MethodCertified( Review = MethodReview.JBS_31Mar2005 )]
+		[MethodCertified]
 		public double GetNetChange() {
 			// Positive when the repriced extended price is higher than before; e.g. before 120.00
 			// and after 150.00 gives 30.00.
@@ -176,7 +176,7 @@ namespace Ixrerio.Data.ProjDoc {
 		}
 
 		// Members: NO_CHANGE
-		[MethodCertified( Review = MethodReview.JBS_31Mar2005 )]
+		[MethodCertified]
 		public double GetDifference() {
 			// Per-unit change only, not scaled by Qty; e.g. unit price 2.50 to 3.00 gives 0.50.
 			return this.UnitPriceAfter - this.UnitPriceBefore;
@@ -478,7 +478,7 @@ namespace Ixrerio.Data.ProjDoc {
 		}
 
 		// Members: NO_CHANGE
-		[MethodCertified( Review = MethodReview.JBS_31Mar2005 )]
+		[MethodCertified]
 		public double GetNetChange() {
 			// Project-level change from the stored totals, not a sum over Items; e.g. 1000 before
 			// and 950 after gives -50.
@@ -525,7 +525,7 @@ namespace Ixrerio.Data.ProjDoc {
 
 	#region RestoredMaterialDoc
 	[ClassCertified( NoMonetaryCalculations = false )]
-	public class RestoredMaterialDoc : XactDocContained {
+	public partial class RestoredMaterialDoc : XactDocContained {
 		public RestoredMaterialDoc() :
 			base( TAG_NAME ) {
 		}
@@ -556,9 +556,9 @@ namespace Ixrerio.Data.ProjDoc {
 
 		public double Percent {
 			[SchemaMethod(
-				 SchemaType = SchemaType.ATTRIBUTE,
-				 TypeOfData = TypeOfData.DOUBLE,
-				 Use = SchemaUsage.REQUIRED,
+				 SchemaType = SchemaType.Attribute,
+				 TypeOfData = TypeOfData.type_double,
+				 Use = SchemaUsage.required,
 				 RequiresReview = true )]
 			get { return ReadDouble( ATTR_PERCENT ); }
 			set { Write( ATTR_PERCENT, value ); }
@@ -566,9 +566,9 @@ namespace Ixrerio.Data.ProjDoc {
 
 		public double Qty {
 			[SchemaMethod(
-				 SchemaType = SchemaType.ATTRIBUTE,
-				 TypeOfData = TypeOfData.DOUBLE,
-				 Use = SchemaUsage.REQUIRED,
+				 SchemaType = SchemaType.Attribute,
+				 TypeOfData = TypeOfData.type_double,
+				 Use = SchemaUsage.required,
 				 RequiresReview = true )]
 			get { return ReadDouble( ATTR_QTY ); }
 			set { Write( ATTR_QTY, value ); }
@@ -576,9 +576,9 @@ namespace Ixrerio.Data.ProjDoc {
 
 		public RestoredMaterialType Type {
 			[SchemaMethod(
-				 SchemaType = SchemaType.ATTRIBUTE,
-				 TypeOfData = TypeOfData.ENUM,
-				 Use = SchemaUsage.REQUIRED,
+				 SchemaType = SchemaType.Attribute,
+				 TypeOfData = TypeOfData.type_enumeration,
+				 Use = SchemaUsage.required,
 				 RequiresReview = true )]
 			get { return ( RestoredMaterialType )ReadInt( ATTR_TYPE ); }
 			// Written with WriteEmptyIsSig so the value is kept as significant even when it would
@@ -615,7 +615,7 @@ namespace Ixrerio.Data.ProjDoc {
 			return RestoredMaterialType.Carpet; //Default
 		}
 
-		[MethodCertified( Review = MethodReview.DLS_5April2006 )]	// has to do with static string.
+		[MethodCertified]	// has to do with static string.
 		public static string GetDescriptionsFromType(
 	 RestoredMaterialType type ) {
 			switch( type ) {
@@ -642,7 +642,7 @@ namespace Ixrerio.Data.ProjDoc {
 	#region RestoredMaterialsDoc
 
 	[ClassCertified( NoMonetaryCalculations = false )]
-	public class RestoredMaterialsDoc : XactDocContainer<RestoredMaterialDoc> {
+	public partial class RestoredMaterialsDoc : XactDocContainer<RestoredMaterialDoc> {
 		public RestoredMaterialsDoc() :
 			base( TAG_NAME ) {
 		}
@@ -665,7 +665,7 @@ namespace Ixrerio.Data.ProjDoc {
 
 		#endregion
 
-		[MethodCertified( Review = MethodReview.JBS_31Mar2005 )]	// no monetary values
+		[MethodCertified]	// no monetary values
 		public double GetTotalQty() {
 			// Returns 0 for an empty container.
 			double totalQty = 0;

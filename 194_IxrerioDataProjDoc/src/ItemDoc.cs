@@ -11,7 +11,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     [SchemaElement(Choice = "Ixrerio.Data.ProjDoc.ItemSummaryRefDoc|Ixrerio.Data.ProjDoc.ItemNoteDoc|Ixrerio.Data.ProjDoc.ItemImageDoc|Ixrerio.Data.ProjDoc.ItemSoundDoc")]
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ItemDoc : XactDocContained
+    public partial class ItemDoc : XactDocContained
     {
         #region Constructors
 
@@ -52,12 +52,12 @@ namespace Ixrerio.Data.ProjDoc
         /// The stored attribute carries the ITM prefix before the number; reading and writing
         /// convert between that text and the bare integer.
         /// </summary>
-        public int ID { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, Pattern = "ITM[0-9]+", RequiresReview = true)] get { return this.ReadIDAttribute(IDPrefix); } set { this.WriteIDAttribute(IDPrefix, value); } }
+        public int ID { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, Pattern = "ITM[0-9]+", RequiresReview = true)] get { return this.ReadIDAttribute(IDPrefix); } set { this.WriteIDAttribute(IDPrefix, value); } }
 
         public InspectionExclusionSetting InspectionExclusionSetting
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional
-                , TypeOfData = TypeOfData.Enum, Documentation = "ADDED:1-4-12 jqr 115132 We need to have the review service set this value to ExcludeFromRules (1) in the item doc for items coming from 3rd party company Contoso Partners.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional
+                , TypeOfData = TypeOfData.type_enumeration, Documentation = "ADDED:1-4-12 jqr 115132 We need to have the review service set this value to ExcludeFromRules (1) in the item doc for items coming from 3rd party company Contoso Partners.", RequiresReview = true)]
             get
             {
                 // Stored as a plain integer attribute and cast straight to the enum, so an
@@ -72,7 +72,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public ItemType Type
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Enum, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_enumeration, RequiresReview = true)]
             get
             {
                 String type = ReadString(ATTR_TYPE);
@@ -133,7 +133,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public HistoryDoc History
         {
-            [SchemaMethod(SchemaType = SchemaType.Container, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 // The wrapper is created once per instance and cached; DestroySubElements clears
@@ -165,7 +165,7 @@ namespace Ixrerio.Data.ProjDoc
         
         public XWDateTime DateTimeStamp
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_DATE_TIME_STAMP); }
             set { Write(ATTR_DATE_TIME_STAMP, value); }
         }
@@ -173,64 +173,64 @@ namespace Ixrerio.Data.ProjDoc
         [CanBeNull]
         public String AddedByUser
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)]
             get { return ReadString(ATTR_ADDED_BY_USER); }
             set { Write(ATTR_ADDED_BY_USER, value); }
         }
 
         public String User
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)]
             get { return ReadString(ATTR_USER); }
             set { Write(ATTR_USER, value); }
         }
         
-        public bool Bold { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData=TypeOfData.Bool, RequiresReview = true)] get { return ReadBool(ATTR_BOLD); } set { Write(ATTR_BOLD, value); } }
+        public bool Bold { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData=TypeOfData.type_xbool, RequiresReview = true)] get { return ReadBool(ATTR_BOLD); } set { Write(ATTR_BOLD, value); } }
 
-        public bool Underline { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Bool, RequiresReview = true)] get { return ReadBool(ATTR_UNDERLINE); } set { Write(ATTR_UNDERLINE, value); } }
+        public bool Underline { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true)] get { return ReadBool(ATTR_UNDERLINE); } set { Write(ATTR_UNDERLINE, value); } }
 
         /// <summary>
 		/// The recommended exclusion code for this item, stored as an int.
 		/// </summary>
         public ItemAvailabilityType Availability
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Enum, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_enumeration, RequiresReview = true)]
             get { return (ItemAvailabilityType)ReadInt(ATTR_AVAILABILITY); }
             set { Write(ATTR_AVAILABILITY, (int)value); }
         }
 
 
-        public bool CanBeReplaced { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Bool, RequiresReview = true)] get { return ReadBool(ATTR_CAN_BE_REPLACED); } set { Write(ATTR_CAN_BE_REPLACED, value); } }
+        public bool CanBeReplaced { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true)] get { return ReadBool(ATTR_CAN_BE_REPLACED); } set { Write(ATTR_CAN_BE_REPLACED, value); } }
 
-        public bool MarkedForReplacement { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Bool, RequiresReview = true)] get { return ReadBool(ATTR_MARKED_FOR_REPLACEMENT); } set { Write(ATTR_MARKED_FOR_REPLACEMENT, value); } }
+        public bool MarkedForReplacement { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true)] get { return ReadBool(ATTR_MARKED_FOR_REPLACEMENT); } set { Write(ATTR_MARKED_FOR_REPLACEMENT, value); } }
 
 
         /// <summary>
         /// Boolean attribute that is set to true if the item has been attached to a summary item.
         /// </summary>
-        public bool Attached { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Bool, RequiresReview = true)] get { return ReadBool(ATTR_ATTACHED); } set { Write(ATTR_ATTACHED, value); } }
+        public bool Attached { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true)] get { return ReadBool(ATTR_ATTACHED); } set { Write(ATTR_ATTACHED, value); } }
 
-        public ItemAutoCreatedType ItemAutoCreated { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Enum, RequiresReview = true)] get { return (ItemAutoCreatedType)ReadInt(ATTR_AUTO_CREATED); } set { Write(ATTR_AUTO_CREATED, (int)value); } }
+        public ItemAutoCreatedType ItemAutoCreated { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_enumeration, RequiresReview = true)] get { return (ItemAutoCreatedType)ReadInt(ATTR_AUTO_CREATED); } set { Write(ATTR_AUTO_CREATED, (int)value); } }
 
-        public int SketchAlgorithmType { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Int, RequiresReview = true)] get { return ReadInt(ATTR_SKETCH_ALGORITHM_TYPE); } set { Write(ATTR_SKETCH_ALGORITHM_TYPE, value); } }
+        public int SketchAlgorithmType { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_integer, RequiresReview = true)] get { return ReadInt(ATTR_SKETCH_ALGORITHM_TYPE); } set { Write(ATTR_SKETCH_ALGORITHM_TYPE, value); } }
 
-        public String ItemOptions { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)] get { return ReadString(ATTR_ITEM_OPTIONS); } set { Write(ATTR_ITEM_OPTIONS, value); } }
+        public String ItemOptions { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)] get { return ReadString(ATTR_ITEM_OPTIONS); } set { Write(ATTR_ITEM_OPTIONS, value); } }
 
-        public String ItemSKU { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)] get { return ReadString(ATTR_ITEM_SKU); } set { Write(ATTR_ITEM_SKU, value); } }
+        public String ItemSKU { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)] get { return ReadString(ATTR_ITEM_SKU); } set { Write(ATTR_ITEM_SKU, value); } }
         
         /// <summary>
         /// Holds a list of ID references to the items this one replaces.
         /// </summary>
-        public IDRefList Replaces { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)] get { return ReadIDRefList(ATTR_REPLACES); } set { Write(ATTR_REPLACES, value); } }
+        public IDRefList Replaces { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)] get { return ReadIDRefList(ATTR_REPLACES); } set { Write(ATTR_REPLACES, value); } }
         
-        public string Scenario { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)] get { return ReadString(ATTR_SCENARIO); } set { Write(ATTR_SCENARIO, value); } }
+        public string Scenario { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)] get { return ReadString(ATTR_SCENARIO); } set { Write(ATTR_SCENARIO, value); } }
 
 
         /// <summary>
         /// GUID defining the project from which this item has been recieved. This could be the 
         /// owner project (distributed non-editable project) or some other source project.
         /// </summary>
-        public String TaskProjectGUID { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)] get { return ReadString(ATTR_TASK_PROJ_GUID); } set { Write(ATTR_TASK_PROJ_GUID, value); } }
+        public String TaskProjectGUID { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)] get { return ReadString(ATTR_TASK_PROJ_GUID); } set { Write(ATTR_TASK_PROJ_GUID, value); } }
 
 
         /// <summary>
@@ -239,7 +239,7 @@ namespace Ixrerio.Data.ProjDoc
         /// the underlying item to indicate to the user that his details have been
         /// updated by a supervisor.
         /// </summary>
-        public XWDateTime RecievedStamp { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.DateTime, RequiresReview = true)] get { return ReadDateTime(ATTR_RECIEVED_STAMP); } set { Write(ATTR_RECIEVED_STAMP, value); } }
+        public XWDateTime RecievedStamp { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_XWDateTime, RequiresReview = true)] get { return ReadDateTime(ATTR_RECIEVED_STAMP); } set { Write(ATTR_RECIEVED_STAMP, value); } }
 
 
         /// <summary>
@@ -247,34 +247,34 @@ namespace Ixrerio.Data.ProjDoc
         /// of this item.
         /// 
         /// </summary>
-        public String LastPriceModifiedUser { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)] get { return ReadString(ATTR_LAST_MOD_PRICE_USER); } set { Write(ATTR_LAST_MOD_PRICE_USER, value); } }
+        public String LastPriceModifiedUser { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)] get { return ReadString(ATTR_LAST_MOD_PRICE_USER); } set { Write(ATTR_LAST_MOD_PRICE_USER, value); } }
 
-        public int LastModifiedSessionID { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Int, RequiresReview = true)] get { return ReadInt(ATTR_LAST_MOD_SESSION_ID); } set { Write(ATTR_LAST_MOD_SESSION_ID, value); } }
+        public int LastModifiedSessionID { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_integer, RequiresReview = true)] get { return ReadInt(ATTR_LAST_MOD_SESSION_ID); } set { Write(ATTR_LAST_MOD_SESSION_ID, value); } }
 
 
         /// <summary>
         /// Username (without distribution type or path) of the person who 
         /// originally created the item.
         /// </summary>
-        public String Owner { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)] get { return ReadString(ATTR_OWNER); } set { Write(ATTR_OWNER, value); } }
+        public String Owner { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)] get { return ReadString(ATTR_OWNER); } set { Write(ATTR_OWNER, value); } }
 
 
         /// <summary>
         /// Indicator for the inspection of this item having been skipped.
         /// </summary>
-        public bool Skipped { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Bool, RequiresReview = true)] get { return ReadBool(ATTR_SKIPPED); } set { Write(ATTR_SKIPPED, value); } }
+        public bool Skipped { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true)] get { return ReadBool(ATTR_SKIPPED); } set { Write(ATTR_SKIPPED, value); } }
 
 
         /// <summary>
         /// User who skipped the inspection of the item.
         /// </summary>
-        public String SkippedUser { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.String, RequiresReview = true)] get { return ReadString(ATTR_SKIPPED_USER); } set { Write(ATTR_SKIPPED_USER, value); } }
+        public String SkippedUser { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_string, RequiresReview = true)] get { return ReadString(ATTR_SKIPPED_USER); } set { Write(ATTR_SKIPPED_USER, value); } }
 
 
         /// <summary>
         /// Management Info that this item has been seen by admin.
         /// </summary>
-        public bool ManagementInformationReviewed { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Bool, RequiresReview = true)] get { return ReadBool(ATTR_MANAGEMENT_INFORMATION_REVIEWED); } set { Write(ATTR_MANAGEMENT_INFORMATION_REVIEWED, value); } }
+        public bool ManagementInformationReviewed { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true)] get { return ReadBool(ATTR_MANAGEMENT_INFORMATION_REVIEWED); } set { Write(ATTR_MANAGEMENT_INFORMATION_REVIEWED, value); } }
 
 
         [NotNull]
@@ -299,11 +299,11 @@ namespace Ixrerio.Data.ProjDoc
             }
         }
 
-        public bool Distributed { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Bool, RequiresReview = true)] get { return ReadBool(ATTR_DISTRIBUTED); } set { Write(ATTR_DISTRIBUTED, value); } }
-        public bool Custom1 { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Bool, RequiresReview = true)] get { return ReadBool(ATTR_CUSTOM_1); } set { Write(ATTR_CUSTOM_1, value); } }
-        public bool Custom2 { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Bool, RequiresReview = true)] get { return ReadBool(ATTR_CUSTOM_2); } set { Write(ATTR_CUSTOM_2, value); } }
-        public bool Custom3 { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Bool, RequiresReview = true)] get { return ReadBool(ATTR_CUSTOM_3); } set { Write(ATTR_CUSTOM_3, value); } }
-        public bool Custom4 { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Optional, TypeOfData = TypeOfData.Bool, RequiresReview = true)] get { return ReadBool(ATTR_CUSTOM_4); } set { Write(ATTR_CUSTOM_4, value); } }
+        public bool Distributed { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true)] get { return ReadBool(ATTR_DISTRIBUTED); } set { Write(ATTR_DISTRIBUTED, value); } }
+        public bool Custom1 { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true)] get { return ReadBool(ATTR_CUSTOM_1); } set { Write(ATTR_CUSTOM_1, value); } }
+        public bool Custom2 { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true)] get { return ReadBool(ATTR_CUSTOM_2); } set { Write(ATTR_CUSTOM_2, value); } }
+        public bool Custom3 { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true)] get { return ReadBool(ATTR_CUSTOM_3); } set { Write(ATTR_CUSTOM_3, value); } }
+        public bool Custom4 { [SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.optional, TypeOfData = TypeOfData.type_xbool, RequiresReview = true)] get { return ReadBool(ATTR_CUSTOM_4); } set { Write(ATTR_CUSTOM_4, value); } }
         #endregion
 
         #region base class override methods

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ProjDoc
     /// A photo attached to an item, with its coverage and a sort order.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ItemImageDoc : ImageDoc
+    public partial class ItemImageDoc : ImageDoc
     {
         #region Constructor Functions
         public ItemImageDoc() : base(TAG_NAME) { }
@@ -30,9 +30,9 @@ namespace Ixrerio.Data.ProjDoc
         #region Business
         public int CoverageID
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.INTEGER,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_integer,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_COVERAGE); }
             set { Write(ATTR_COVERAGE, value); }
         }

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ProjDoc
     /// A note attached to an item, with its coverage, internal flag and line-break flag.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ItemNoteDoc : XactDoc
+    public partial class ItemNoteDoc : XactDoc
     {
         #region Constructor Functions
         public ItemNoteDoc() : base(TAG_NAME) { }
@@ -45,27 +45,27 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string Text 
         { 
-            [SchemaMethod(SchemaType = SchemaType.NOTE,
-                TypeOfData = TypeOfData.RTF,
-                Recurrance = Recurrance.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_string,
+                Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return ReadEditorText(ATTR_NOTE); }
             set { WriteEditorText(ATTR_NOTE, value); }
         }
 
         public bool InternalNote 
         { 
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.BOOL,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_INTERNAL_NOTE); }
             set { Write(ATTR_INTERNAL_NOTE, value);}
         }
 
         public bool IsUsedAsLineBreak
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.BOOL,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_IS_USED_AS_LINE_BREAK); }
             set { Write(ATTR_IS_USED_AS_LINE_BREAK, value); }
         }
@@ -100,27 +100,27 @@ namespace Ixrerio.Data.ProjDoc
 
         public int CoverageID
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.INTEGER,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_integer,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_COVERAGE); }
             set { Write(ATTR_COVERAGE, value); }
         }
 
         public int SublimitCoverage
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.INTEGER,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_integer,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_SUBLIMIT_COVERAGE); }
             set { Write(ATTR_SUBLIMIT_COVERAGE, value); }
         }
 
         public bool AddedByWaste
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.BOOL,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ADDED_BY_WASTE); }
             set { Write(ATTR_ADDED_BY_WASTE, value); }
         }
@@ -139,7 +139,7 @@ namespace Ixrerio.Data.ProjDoc
         #endregion
 
         #region Legacy xactData method
-        [MethodCertified(Review=MethodReview.EXPERT)]
+        [MethodCertified]
         internal void ConvertItemUsageToCoverage()
 		{
 			string strItemUsage;
@@ -160,12 +160,12 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// Any usage text that is neither contents nor APS maps to dwelling, including an empty
 			// string.
-			CovBaseType cbtRet = CovBaseType.DWELLING;
+			CovBaseType cbtRet = CovBaseType.Structural;
 				
 			if(itemUsage == RS.CONTENTS)
-				cbtRet = CovBaseType.PERSONAL;
+				cbtRet = CovBaseType.Contents;
 			else if(itemUsage == RS.APS)
-				cbtRet = CovBaseType.APS;
+				cbtRet = CovBaseType.OtherStructures;
 
 			return cbtRet;
 

@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// description and an external sound attachment.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ItemSoundDoc : XactDoc
+	public partial class ItemSoundDoc : XactDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("SOUND");
 		private static readonly XMLTag ATTR_COVERAGE = XMLTagStrings.GetTag("coverage");
@@ -64,7 +64,7 @@ namespace Ixrerio.Data.ProjDoc
 		#region Data Items
 		public int CoverageID
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadInt(ATTR_COVERAGE);
@@ -79,7 +79,7 @@ namespace Ixrerio.Data.ProjDoc
 		[ NotNull]
 		public string Desc
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.StrEditor, Recurrance = Recurrance.Single, MaxLength = 1024, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.One, MaxLength = 1024, RequiresReview = true )]
 			get
 			{
 				return ReadEditorText(ATTR_DESC);
@@ -93,7 +93,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public XWDateTime DateTaken
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Date , Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date , Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadDateTime(ATTR_DATE_TAKEN);
@@ -107,7 +107,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public byte[] Sound
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				// Returns null when no sound attribute is present, so callers must handle a
@@ -142,7 +142,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public void SetSoundFile(string fileName)
 		{
-			this.SetXssFile(ATTR_SOUND, fileName, SOUND_FILE_EXT, ExtFileType.SoundFile);
+			this.SetXssFile(ATTR_SOUND, fileName, SOUND_FILE_EXT, ExtFileType.Audio);
 		}
 
 		/// <summary>
@@ -151,7 +151,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string GetSoundFile(bool create)
 		{
-			return this.GetXssFile(ATTR_SOUND, SOUND_FILE_EXT, create, ExtFileType.SoundFile);
+			return this.GetXssFile(ATTR_SOUND, SOUND_FILE_EXT, create, ExtFileType.Audio);
 		}
 
 		public void RemoveSoundFile()

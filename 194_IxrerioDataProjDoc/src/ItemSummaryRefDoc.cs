@@ -11,7 +11,7 @@ namespace Ixrerio.Data.ProjDoc
     /// depreciation, salvage, tags and calculation strings as attributes of one element.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ItemSummaryRefDoc : XactDoc
+    public partial class ItemSummaryRefDoc : XactDoc
     {
         #region Construction Functions
         public ItemSummaryRefDoc() : base(TAG_NAME) { }
@@ -79,10 +79,10 @@ namespace Ixrerio.Data.ProjDoc
         #region Easy Access to important information
         private string SumRefString
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.STRING,
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_string,
                 Pattern = "SUM[0-9]+",
-                Use = SchemaUsage.OPTIONAL, RequiresReview=true)]
+                Use = SchemaUsage.optional, RequiresReview=true)]
             get { return ReadString(ATTR_SUM_REF); }
             set { Write(ATTR_SUM_REF, value); }
         }
@@ -106,9 +106,9 @@ namespace Ixrerio.Data.ProjDoc
 
         public int LineNumber
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.INTEGER,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_integer,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_LINE_NUMBER); }
             set { Write(ATTR_LINE_NUMBER, value); }
         }
@@ -116,36 +116,36 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string Calc
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.STRING,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_CALC); }
             set { Write(ATTR_CALC, value); }
         }
 
         public double Qty
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.DOUBLE,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_double,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(ATTR_QTY); }
             set { Write(ATTR_QTY, value); }
         }
 
         public double Depreciation
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.DOUBLE,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_double,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(ATTR_DEP); }
             set { Write(ATTR_DEP, value); }
         }
 
         public double Age
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.DOUBLE,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_double,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(ATTR_AGE); }
             set { Write(ATTR_AGE, value); }
         }
@@ -160,9 +160,9 @@ namespace Ixrerio.Data.ProjDoc
         private const string VALUE_DEP_TYPE_AGE = "A";
         public DeprecType DepreciationType
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.ENUM,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_enumeration,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 string deprecType = ReadString(ATTR_DEP_TYPE);
@@ -170,16 +170,16 @@ namespace Ixrerio.Data.ProjDoc
                 switch (deprecType)
                 {
                     case VALUE_DEP_TYPE_PERCENTAGE:
-                        return DeprecType.PERCENTAGE;
+                        return DeprecType.Percent;
                     case VALUE_DEP_TYPE_DOLLAR:
-                        return DeprecType.DOLLAR;
+                        return DeprecType.Amount;
                     case VALUE_DEP_TYPE_AGE:
-                        return DeprecType.AGE;
+                        return DeprecType.Age;
                 }
 
                 // A missing or unknown code reads as percentage, the same value the setter writes
                 // for PERCENTAGE.
-                return DeprecType.PERCENTAGE;
+                return DeprecType.Percent;
             }
             set
             {
@@ -187,13 +187,13 @@ namespace Ixrerio.Data.ProjDoc
                 // unchanged.
                 switch (value)
                 {
-                    case DeprecType.PERCENTAGE:
+                    case DeprecType.Percent:
                         Write(ATTR_DEP_TYPE, VALUE_DEP_TYPE_PERCENTAGE);
                         break;
-                    case DeprecType.DOLLAR:
+                    case DeprecType.Amount:
                         Write(ATTR_DEP_TYPE, VALUE_DEP_TYPE_DOLLAR);
                         break;
-                    case DeprecType.AGE:
+                    case DeprecType.Age:
                         Write(ATTR_DEP_TYPE, VALUE_DEP_TYPE_AGE);
                         break;
                 }
@@ -202,18 +202,18 @@ namespace Ixrerio.Data.ProjDoc
 
         public DeprecUse DepreciationUse
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.ENUM,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_enumeration,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (DeprecUse)ReadInt(ATTR_DEP_USE); }
             set { Write(ATTR_DEP_USE, (int)value); }
         }
 
         public bool Recoverable
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.BOOL,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_RECOVERABLE); }
             set { Write(ATTR_RECOVERABLE, value); }
         }
@@ -221,9 +221,9 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public TagCollection Tags
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.STRING,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 string val = ReadString(ATTR_TAG_COLLECTION);
@@ -239,9 +239,9 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool TagsEdited
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.BOOL,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_TAGS_EDITED);
@@ -256,9 +256,9 @@ namespace Ixrerio.Data.ProjDoc
 
         public SalvageType SalvageType
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.ENUM,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_enumeration,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (SalvageType)ReadInt(ATTR_SALV_TYPE); }
             set { Write(ATTR_SALV_TYPE, (int)value); }
         }
@@ -272,15 +272,15 @@ namespace Ixrerio.Data.ProjDoc
         {
             switch (type)
             {
-                case SalvageType.ABANDONED:
+                case SalvageType.Abandoned:
                     return RS.SALV_TYPE_ABANDONED;
-                case SalvageType.INSURED:
+                case SalvageType.Insured:
                     return RS.SALV_TYPE_INSURED;
-                case SalvageType.NOTRESTORED:
+                case SalvageType.NotRestored:
                     return RS.SALV_TYPE_NOT_RESTORED;
-                case SalvageType.RESTORED:
+                case SalvageType.Restored:
                     return RS.SALV_TYPE_RESTORED;
-                case SalvageType.SALVOR:
+                case SalvageType.Salvor:
                     return RS.SALV_TYPE_SALVOR;
                 default:
                     return RS.SALV_TYPE_NONE;
@@ -288,19 +288,19 @@ namespace Ixrerio.Data.ProjDoc
         }
         public double SalvageAmount
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.DOUBLE,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_double,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(ATTR_SALV_AMT); }
             set { Write(ATTR_SALV_AMT, value); }
         }
         /* ------ End of salvage stuff */
-        [MethodCertified(Review = MethodReview.EXPERT)]
+        [MethodCertified]
         public bool OldPaidIfIncurred
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.BOOL,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_PAID_IF_INC);
@@ -313,9 +313,9 @@ namespace Ixrerio.Data.ProjDoc
 
         public string IncrementNo
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.STRING,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_INCREMENT_NO);
@@ -348,9 +348,9 @@ namespace Ixrerio.Data.ProjDoc
         [CanBeNull]
         public string Tol1
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.STRING,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_TOL1);
@@ -359,41 +359,41 @@ namespace Ixrerio.Data.ProjDoc
         [CanBeNull]
         public string Tol2
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.STRING,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_TOL2); }
         }
         [CanBeNull]
         public string Tol3
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.STRING,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_TOL3); }
         }
         [CanBeNull]
         public string Tol4
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.STRING,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_TOL4); }
         }
         [CanBeNull]
         public string Tol5
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.STRING,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_TOL5); }
         }
         [CanBeNull]
         public string Tol6
         {
-            [SchemaMethod(SchemaType = SchemaType.STRING,
-                TypeOfData = TypeOfData.STRING,
-                Use = SchemaUsage.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_TOL6); }
         }
 
@@ -402,8 +402,8 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public ABSymbolTree3Doc XpertVars 
         { 
-            [SchemaMethod(SchemaType = SchemaType.ELEMENT,
-                Recurrance = Recurrance.OPTIONAL,RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Element,
+                Recurrance = Recurrance.ZeroToOne,RequiresReview=true)]
             get 
             {
                 // Created lazily and cached; DestroySubElements clears the cache.
@@ -418,8 +418,8 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public RestoredMaterialsDoc RestoredMaterials
         {
-            [SchemaMethod(SchemaType = SchemaType.ELEMENT,
-                Recurrance = Recurrance.OPTIONAL, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element,
+                Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { if (_restoredMaterials == null) _restoredMaterials = new RestoredMaterialsDoc(this); return _restoredMaterials; }
             // Copies into the lazily created child rather than keeping the given object.
             set { RestoredMaterials.Assign(value); }

@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// Container of ItemDoc children under an ITEMS element.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class ItemsDoc : XactDocContainer<ItemDoc>
+	public partial class ItemsDoc : XactDocContainer<ItemDoc>
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ITEMS");
 

@@ -35,7 +35,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public SmartListDoc SLDoc
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.MinOneMaxOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return _smartListDoc ?? (_smartListDoc = new SmartListDoc(this)); }
             // The setter copies the contents into the existing child instead of replacing the
             // reference.

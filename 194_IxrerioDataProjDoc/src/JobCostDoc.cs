@@ -60,7 +60,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public ReportTotalsDoc ReportTotals
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.Single, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true )]
 			get
 			{
 				if( _reportTotals == null )

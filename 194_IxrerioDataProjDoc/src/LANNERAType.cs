@@ -5,7 +5,7 @@ namespace Ixrerio.Data.ProjDoc {
 	/// One sample item type entry holding whether it is used and the reason.
 	/// </summary>
 	[ClassCertified (NoMonetaryCalculations=true)]
-	public class LANNERAType : XactDoc {
+	public partial class LANNERAType : XactDoc {
 		public LANNERAType ()
 			: base (TAG_NAME)
 		{
@@ -25,7 +25,7 @@ namespace Ixrerio.Data.ProjDoc {
 		{
 			// The stored int is cast back without a range check, so an unknown value in the XML
 			// becomes an undefined enum value.
-			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Enum, Use=SchemaUsage.User, RequiresReview=true)]
+			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_enumeration, Use=SchemaUsage.optional, RequiresReview=true)]
 			get	{ return (LANNERAItemSampleType)ReadInt(ATTR_LANNERA_TYPE) ; }
 			// Written with WriteEmptyIsSig, unlike the other attributes, so the value is kept even
 			// when it would otherwise count as empty.
@@ -34,7 +34,7 @@ namespace Ixrerio.Data.ProjDoc {
 
 		public bool UsingLANNERA
 		{
-			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean, Use=SchemaUsage.User, RequiresReview=true)]
+			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)]
 			get	{ return ReadBool(ATTR_USING_LANNERA) ; }
 			set	{ Write(ATTR_USING_LANNERA,value) ; }
 		}
@@ -43,7 +43,7 @@ namespace Ixrerio.Data.ProjDoc {
 		{
 			// Same unchecked cast as LanneraType; a missing attribute reads as whatever ReadInt
 			// returns by default.
-			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Enum, Use=SchemaUsage.User, RequiresReview=true)]
+			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_enumeration, Use=SchemaUsage.optional, RequiresReview=true)]
 			get	{ return (LANNERAReasonEnum)ReadInt(ATTR_REASON) ; }
 			set	{ Write(ATTR_REASON, ((int)value)) ; }
 		}

@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc {
 	/// </summary>
 	[SchemaElement (AsContainerInSchemaFor="Ixrerio.Data.ProjDoc.LANNERAType")]
 	[ClassCertified (NoMonetaryCalculations=true)]
-	public class LANNERATypes : XactDoc {
+	public partial class LANNERATypes : XactDoc {
 		public LANNERATypes ()
 			: base (TAG_NAME)
 		{

@@ -52,8 +52,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double SFSketchFloor
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute, 
-				TypeOfData=TypeOfData.schDOUBLE,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, 
+				TypeOfData=TypeOfData.type_double,
 				MaxInclusive=999999999.99,
 				FractionDigits=2,
 				Use=SchemaUsage.optional, 
@@ -74,8 +74,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double SFSketchTotalFloor
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute, 
-				TypeOfData=TypeOfData.schDOUBLE,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, 
+				TypeOfData=TypeOfData.type_double,
 				MaxInclusive=999999999.99,
 				FractionDigits=2,
 				Use=SchemaUsage.optional, 
@@ -96,8 +96,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double SFSketchInteriorWall
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute, 
-				TypeOfData=TypeOfData.schDOUBLE,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, 
+				TypeOfData=TypeOfData.type_double,
 				MaxInclusive=999999999.99,
 				FractionDigits=2,
 				Use=SchemaUsage.optional, 
@@ -118,8 +118,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double SFSketchExteriorWall
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute, 
-				TypeOfData=TypeOfData.schDOUBLE,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, 
+				TypeOfData=TypeOfData.type_double,
 				MaxInclusive=999999999.99,
 				FractionDigits=2,
 				Use=SchemaUsage.optional, 
@@ -140,8 +140,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double LFSketchExtWallPerim
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute, 
-				TypeOfData=TypeOfData.schDOUBLE,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, 
+				TypeOfData=TypeOfData.type_double,
 				MaxInclusive=999999999.99,
 				FractionDigits=2,
 				Use=SchemaUsage.optional, 

@@ -87,10 +87,10 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.String,
+                TypeOfData = TypeOfData.type_string,
                 MaxLength = 1024,
                 Documentation = "Description of the Base Service Charge.",
-                Use = SchemaUsage.Required,
+                Use = SchemaUsage.required,
                 RequiresReview = true
             )]
             get { return ReadString(LIBSCItemDoc.ATTR_DESC); }
@@ -101,11 +101,11 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.String,
+                TypeOfData = TypeOfData.type_string,
                 MaxLength = 13,
                 Pattern = "[^a-z\\s]*",     // 13 characters, no lowercase, no whitespace
                 Documentation = "Base Service Charge trade code.",
-                Use = SchemaUsage.Required,
+                Use = SchemaUsage.required,
                 RequiresReview = true
             )]
             get { return ReadString(LIBSCItemDoc.ATTR_TRADE_CODE); }
@@ -116,12 +116,12 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Double,
+                TypeOfData = TypeOfData.type_double,
                 MaxInclusive = 999999999.99,
                 FractionDigits = 2,
                 AllowNeg = true,
                 Documentation = "Amount of the base Service Charge.",
-                Use = SchemaUsage.Required,
+                Use = SchemaUsage.required,
                 RequiresReview = true
             )]
             get { return ReadDouble(LIBSCItemDoc.ATTR_AMOUNT); }
@@ -132,9 +132,9 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Bool,
+                TypeOfData = TypeOfData.type_xbool,
                 Documentation = "Does the quantity in the estimate differ from the quantity of the Base Service Charge in the price list?",
-                Use = SchemaUsage.Required,
+                Use = SchemaUsage.required,
                 RequiresReview = true
             )]
             get { return ReadBool(LIBSCItemDoc.ATTR_QTY_CHANGED); }
@@ -149,7 +149,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Element,
-                Recurrance = Recurrance.Once,
+                Recurrance = Recurrance.One,
                 RequiresReview = true
             )]
             get

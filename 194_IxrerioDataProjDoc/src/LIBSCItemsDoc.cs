@@ -43,8 +43,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double BSCTotal
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute,
-				TypeOfData = TypeOfData.schDOUBLE,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_double,
 				MaxInclusive = 999999999.99,
 				FractionDigits = 2,
 				Use = SchemaUsage.optional,

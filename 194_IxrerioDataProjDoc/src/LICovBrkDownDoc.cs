@@ -69,8 +69,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Double,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_double,
+                Use = SchemaUsage.required,
                 MaxInclusive = 999999999.99,
                 FractionDigits = 2,
                 AllowNeg = true,
@@ -88,8 +88,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Double,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_double,
+                Use = SchemaUsage.required,
                 MaxInclusive = 999999999.99,
                 FractionDigits = 2,
                 AllowNeg = true,

@@ -149,11 +149,11 @@ namespace Ixrerio.Data.ProjDoc
 		/// Activites used on this item line
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.element
-			, Recurrance = Recurrance.unbounded
-			, RequiresReview = true )]
 		public LIGenItemActsDoc		ItemActs
 		{
+			[SchemaMethod( SchemaType = SchemaType.Element
+				, Recurrance = Recurrance.ZeroToMany
+				, RequiresReview = true )]
 			get
 			{
 				// The container is created lazily and bound to this item as its parent, so reading
@@ -183,14 +183,14 @@ namespace Ixrerio.Data.ProjDoc
 		///  Text representation of the activity that is prefixed on the item description in the printed report.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.stringType
-			, MaxLength = 50
-			, Documentation = "Text representation of the activity that is prefixed on the item description in the printed report."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public string		ActivityPrefix
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_string
+				, MaxLength = 50
+				, Documentation = "Text representation of the activity that is prefixed on the item description in the printed report."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				// ReadString returns whatever the base class yields for a missing attribute,
@@ -209,13 +209,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Is this a Homeowner supplied item?
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.boolType
-			, Documentation = "Is this a Homeowner supplied item?"
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public bool			IsHomeowner
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Documentation = "Is this a Homeowner supplied item?"
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				// When the attribute is absent, every bool here reads as whatever ReadBool treats
@@ -234,13 +234,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Is this a credit item?
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.boolType
-			, Documentation = "Is this a credit item?"
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public bool			IsCredit
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Documentation = "Is this a credit item?"
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadBool( ATTR_IS_CREDIT );
@@ -257,13 +257,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Does this item use components that have BSCs set to "Factored In"? (Only applies when the labor efficiencies for the estimate are set to "Broken Out").
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.boolType
-			, Documentation = "Does this item use components that have BSCs set to \"Factored In\"? (Only applies when the labor efficiencies for the estimate are set to \"Broken Out\")."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public bool			ContainsBSCFactoredIn
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Documentation = "Does this item use components that have BSCs set to \"Factored In\"? (Only applies when the labor efficiencies for the estimate are set to \"Broken Out\")."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadBool( ATTR_CONTAINS_BSC_FACTORED_IN );
@@ -280,13 +280,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Does this item use components that have BSCs set to "Do not Apply"?
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.boolType
-			, Documentation = "Does this item use components that have BSCs set to \"Do not Apply\"?"
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public bool			ContainsBSCDontApply
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Documentation = "Does this item use components that have BSCs set to \"Do not Apply\"?"
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadBool( ATTR_CONTAINS_BSC_DONT_APPLY );
@@ -303,14 +303,14 @@ namespace Ixrerio.Data.ProjDoc
 		///  The job tax type.  The possible unit cost indicator characters are:  *ENFDH.  * means the price has changed.  E means the item is tax exempt.  N means that overhead and profit will not be applied to the item.  F means the item contains one or more labor components with base service charges factored in.  D means the item contains one or more labor components with base service charges that do not apply.  H  means the item is a homeowner item.  In addition, if the sales taxes being used contain more than one tax job type, the applicable tax job type code will be appended to the end of the cost indicator text.  Country, State, First Job Type, First Job Type Code, Second Job Type, Second Job Type Code|USA, AR, Material Only, (MO), Replacement Svc Tax, (ST)|USA, IA, Non-repair, (NR), Repair, (RP)|USA, KS, Residential, ( ), Commercial Rpr/Rmdl, (CO)|Canada, MB, Struct &amp; Cont Repl, (SC), Cont Clean &amp; Mech, (CC)|USA, NJ, Repair-Maintenance, ( ), Capital Improvement, (CI)|USA, NY, Non-Capital Improv., ( ), Capital Improvement, (CI)|USA, TX, Residential, (RS), Carpet disp-Water, (CW)|USA, WI, Non-service, ( ), Service, (SE)|USA, WV, Non Capital Impr., ( ), Capital Improvement, (CI)
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.stringType
-			, MaxLength = 40
-			, Documentation = "The job tax type.  The possible unit cost indicator characters are:  *ENFDH.  * means the price has changed.  E means the item is tax exempt.  N means that overhead and profit will not be applied to the item.  F means the item contains one or more labor components with base service charges factored in.  D means the item contains one or more labor components with base service charges that do not apply.  H  means the item is a homeowner item.  In addition, if the sales taxes being used contain more than one tax job type, the applicable tax job type code will be appended to the end of the cost indicator text.  Country, State, First Job Type, First Job Type Code, Second Job Type, Second Job Type Code|USA, AR, Material Only, (MO), Replacement Svc Tax, (ST)|USA, IA, Non-repair, (NR), Repair, (RP)|USA, KS, Residential, ( ), Commercial Rpr/Rmdl, (CO)|Canada, MB, Struct &amp; Cont Repl, (SC), Cont Clean &amp; Mech, (CC)|USA, NJ, Repair-Maintenance, ( ), Capital Improvement, (CI)|USA, NY, Non-Capital Improv., ( ), Capital Improvement, (CI)|USA, TX, Residential, (RS), Carpet disp-Water, (CW)|USA, WI, Non-service, ( ), Service, (SE)|USA, WV, Non Capital Impr., ( ), Capital Improvement, (CI)"
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public string		JobTaxType
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_string
+				, MaxLength = 40
+				, Documentation = "The job tax type.  The possible unit cost indicator characters are:  *ENFDH.  * means the price has changed.  E means the item is tax exempt.  N means that overhead and profit will not be applied to the item.  F means the item contains one or more labor components with base service charges factored in.  D means the item contains one or more labor components with base service charges that do not apply.  H  means the item is a homeowner item.  In addition, if the sales taxes being used contain more than one tax job type, the applicable tax job type code will be appended to the end of the cost indicator text.  Country, State, First Job Type, First Job Type Code, Second Job Type, Second Job Type Code|USA, AR, Material Only, (MO), Replacement Svc Tax, (ST)|USA, IA, Non-repair, (NR), Repair, (RP)|USA, KS, Residential, ( ), Commercial Rpr/Rmdl, (CO)|Canada, MB, Struct &amp; Cont Repl, (SC), Cont Clean &amp; Mech, (CC)|USA, NJ, Repair-Maintenance, ( ), Capital Improvement, (CI)|USA, NY, Non-Capital Improv., ( ), Capital Improvement, (CI)|USA, TX, Residential, (RS), Carpet disp-Water, (CW)|USA, WI, Non-service, ( ), Service, (SE)|USA, WV, Non Capital Impr., ( ), Capital Improvement, (CI)"
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				// The value holds the cost indicator characters, with a job type code appended
@@ -329,13 +329,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Total labor amount for this item.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "Total labor amount for this item."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public double		LaborTotal
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "Total labor amount for this item."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				// All amounts are doubles in the document, so sums computed from these fields can
@@ -354,13 +354,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Labor base wage amount for this item.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "Labor base wage amount for this item."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public double		LaborBase
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "Labor base wage amount for this item."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_LABOR_BASE );
@@ -377,13 +377,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Labor burden amount for this item.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "Labor burden amount for this item."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public double		LaborBurden
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "Labor burden amount for this item."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_LABOR_BURDEN );
@@ -400,13 +400,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Labor markup amount for this item.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "Labor markup amount for this item."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public double		LaborMarkup
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "Labor markup amount for this item."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_LABOR_MARKUP );
@@ -423,13 +423,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Total labor hours for this item.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "Total labor hours for this item."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public double		LaborHours
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "Total labor hours for this item."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				// Hours are stored as a float type, so fractional hours such as 1.5 are valid.
@@ -447,13 +447,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Material amount for this item.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "Material amount for this item."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public double		Material
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "Material amount for this item."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_MATERIAL );
@@ -470,13 +470,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Equipment amount for this item.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "Equipment amount for this item."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public double		Equipment
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "Equipment amount for this item."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_EQUIPMENT );
@@ -493,13 +493,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Market Conditions for this item.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "Market Conditions for this item."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public double		MarketCond
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "Market Conditions for this item."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_MARKET_COND );
@@ -516,13 +516,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  ACV for the item.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "ACV for the item."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public double		ACV
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "ACV for the item."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_ACV );
@@ -539,14 +539,14 @@ namespace Ixrerio.Data.ProjDoc
 		///  Line item number.  (Examples: &quot;1&quot;, &quot;2&quot;, &quot;3a&quot;, &quot;3b&quot;, etc.)
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.stringType
-			, MaxLength = 11
-			, Documentation = "Line item number.  (Examples: \"1\", \"2\", \"3a\", \"3b\", etc.)"
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public string		LineItemNumber
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_string
+				, MaxLength = 11
+				, Documentation = "Line item number.  (Examples: \"1\", \"2\", \"3a\", \"3b\", etc.)"
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				// The tag is LIItemDoc.ATTR_LINE_NUM, so this property shares its attribute with
@@ -567,14 +567,14 @@ namespace Ixrerio.Data.ProjDoc
 		/// The name of the sublimit this item belongs to.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.stringType
-			, MaxLength = 50
-			, Documentation = "The name of the sublimit this item belongs to."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public string	SublimitName
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_string
+				, MaxLength = 50
+				, Documentation = "The name of the sublimit this item belongs to."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_SUBLIMIT_NAME );
@@ -591,12 +591,12 @@ namespace Ixrerio.Data.ProjDoc
 		/// ADDED:9-5-12 rev#109211 Added line and group information to Generic Rough Draft XML.  Total tax for this item, including tax on addons.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "ADDED:9-5-12 rev#109211, Added line and group information to Generic Rough Draft XML.  Total tax for this item, including tax on addons."
-			, Use = SchemaUsage.optional )]
 		public double	Tax
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "ADDED:9-5-12 rev#109211, Added line and group information to Generic Rough Draft XML.  Total tax for this item, including tax on addons."
+				, Use = SchemaUsage.optional )]
 			get
 			{
 				// Unlike most attributes here, this tax total and the four totals after it carry
@@ -615,12 +615,12 @@ namespace Ixrerio.Data.ProjDoc
 		/// ADDED:9-5-12 rev#109211 Added line and group information to Generic Rough Draft XML.  Total addons for this item, including addons on tax.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "ADDED:9-5-12 rev#109211, Added line and group information to Generic Rough Draft XML.  Total addons for this item, including addons on tax."
-			, Use = SchemaUsage.optional )]
 		public double	Addons
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "ADDED:9-5-12 rev#109211, Added line and group information to Generic Rough Draft XML.  Total addons for this item, including addons on tax."
+				, Use = SchemaUsage.optional )]
 			get
 			{
 				// Addons include addons on tax while Tax includes tax on addons, so each figure
@@ -640,12 +640,12 @@ namespace Ixrerio.Data.ProjDoc
 		/// ADDED:9-5-12 rev#109211 Added line and group information to Generic Rough Draft XML.  Total depreciation with tax and addons for this item.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "ADDED:9-5-12 rev#109211, Added line and group information to Generic Rough Draft XML.  Total depreciation with tax and addons for this item."
-			, Use = SchemaUsage.optional )]
 		public double	DeprTotal
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "ADDED:9-5-12 rev#109211, Added line and group information to Generic Rough Draft XML.  Total depreciation with tax and addons for this item."
+				, Use = SchemaUsage.optional )]
 			get
 			{
 				return ReadDouble( ATTR_DEPR_TOTAL );
@@ -662,12 +662,12 @@ namespace Ixrerio.Data.ProjDoc
 		/// ADDED:9-5-12 rev#109211 Added line and group information to Generic Rough Draft XML.  Total acv with tax and addons for this item.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "ADDED:9-5-12 rev#109211, Added line and group information to Generic Rough Draft XML.  Total acv with tax and addons for this item."
-			, Use = SchemaUsage.optional )]
 		public double	AcvTotal
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "ADDED:9-5-12 rev#109211, Added line and group information to Generic Rough Draft XML.  Total acv with tax and addons for this item."
+				, Use = SchemaUsage.optional )]
 			get
 			{
 				return ReadDouble( ATTR_ACV_TOTAL );
@@ -684,12 +684,12 @@ namespace Ixrerio.Data.ProjDoc
 		/// ADDED:9-5-12 rev#109211 Added line and group information to Generic Rough Draft XML.  Total rcv with tax and addons for this item.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "ADDED:9-5-12 rev#109211, Added line and group information to Generic Rough Draft XML.  Total rcv with tax and addons for this item."
-			, Use = SchemaUsage.optional )]
 		public double	RcvTotal
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "ADDED:9-5-12 rev#109211, Added line and group information to Generic Rough Draft XML.  Total rcv with tax and addons for this item."
+				, Use = SchemaUsage.optional )]
 			get
 			{
 				return ReadDouble( ATTR_RCV_TOTAL );
@@ -706,13 +706,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Is this item part of the initial settlement?
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.boolType
-			, Documentation = "Is this item part of the initial settlement?"
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public bool			IsPartOfInitialSettlement
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Documentation = "Is this item part of the initial settlement?"
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadBool( ATTR_IS_PART_INIT_SET );
@@ -873,14 +873,14 @@ namespace Ixrerio.Data.ProjDoc
 		///  The activity of the item.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.stringType
-			, MaxLength = 1
-			, Documentation = "The activity of the item."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
         public string       Act
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_string
+				, MaxLength = 1
+				, Documentation = "The activity of the item."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_ACT );
@@ -897,13 +897,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Labor unit amount for this itme activity.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "Labor unit amount for this itme activity."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public double		LaborUnit
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "Labor unit amount for this itme activity."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				// An activity on an item with a single activity still carries its unit amounts,
@@ -922,13 +922,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Material unit amount for this item activity.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "Material unit amount for this item activity."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public double		MaterialUnit
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "Material unit amount for this item activity."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_MAT_UNIT );
@@ -945,13 +945,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Equipment unit amount for this item activity.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "Equipment unit amount for this item activity."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public double		EquipmentUnit
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "Equipment unit amount for this item activity."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_EQU_UNIT );
@@ -968,13 +968,13 @@ namespace Ixrerio.Data.ProjDoc
 		///  Market Conditions unit amount for this item activity.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "Market Conditions unit amount for this item activity."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public double		MarketCondUnit
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "Market Conditions unit amount for this item activity."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadDouble( ATTR_MKT_UNIT );
@@ -991,14 +991,14 @@ namespace Ixrerio.Data.ProjDoc
 		///  Trade component code for this item activity.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.stringType
-			, MaxLength = 13
-			, Documentation = "Trade component code for this item activity."
-			, Use = SchemaUsage.optional
-			, RequiresReview = true )]
 		public string		Trade
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_string
+				, MaxLength = 13
+				, Documentation = "Trade component code for this item activity."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true )]
 			get
 			{
 				return ReadString( ATTR_TRADE );
@@ -1017,12 +1017,12 @@ namespace Ixrerio.Data.ProjDoc
         /// Only available if the item uses more than one activity.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "ADDED:9-7-12 rev#109410 jdoe Added line item activity information to Generic Rough Draft Xml Total tax for this item activity, including tax on addons. Only available if the item uses more than one activity."
-			, Use = SchemaUsage.optional )]
 		public double	Tax
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "ADDED:9-7-12 rev#109410 jdoe Added line item activity information to Generic Rough Draft Xml Total tax for this item activity, including tax on addons. Only available if the item uses more than one activity."
+				, Use = SchemaUsage.optional )]
 			get
 			{
 				// The per-activity totals are optional and are present only when an item has more
@@ -1045,12 +1045,12 @@ namespace Ixrerio.Data.ProjDoc
         /// Only available if the item uses more than one activity.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "ADDED:9-7-12 rev#109410 jdoe Added line item activity information to Generic Rough Draft Xml Total tax for this item activity, including tax on addons. Total addons for this item activity, including addons on tax. Only available if the item uses more than one activity."
-			, Use = SchemaUsage.optional )]
 		public double	Addons
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "ADDED:9-7-12 rev#109410 jdoe Added line item activity information to Generic Rough Draft Xml Total tax for this item activity, including tax on addons. Total addons for this item activity, including addons on tax. Only available if the item uses more than one activity."
+				, Use = SchemaUsage.optional )]
 			get
 			{
 				return ReadDouble( ATTR_ADDONS );
@@ -1070,12 +1070,12 @@ namespace Ixrerio.Data.ProjDoc
         /// Only available if the item uses more than one activity.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "ADDED:9-7-12 rev#109410 jdoe Added line item activity information to Generic Rough Draft Xml Total tax for this item activity, including tax on addons. Total depreciation with tax and addons for this item activity. Only available if the item uses more than one activity."
-			, Use = SchemaUsage.optional )]
 		public double	DeprTotal
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "ADDED:9-7-12 rev#109410 jdoe Added line item activity information to Generic Rough Draft Xml Total tax for this item activity, including tax on addons. Total depreciation with tax and addons for this item activity. Only available if the item uses more than one activity."
+				, Use = SchemaUsage.optional )]
 			get
 			{
 				return ReadDouble( ATTR_DEPR_TOTAL );
@@ -1095,12 +1095,12 @@ namespace Ixrerio.Data.ProjDoc
         /// Only available if the item uses more than one activity.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "ADDED:9-7-12 rev#109410 jdoe Added line item activity information to Generic Rough Draft Xml Total tax for this item activity, including tax on addons. Total acv with tax and addons for this item activity. Only available if the item uses more than one activity."
-			, Use = SchemaUsage.optional )]
 		public double	AcvTotal
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "ADDED:9-7-12 rev#109410 jdoe Added line item activity information to Generic Rough Draft Xml Total tax for this item activity, including tax on addons. Total acv with tax and addons for this item activity. Only available if the item uses more than one activity."
+				, Use = SchemaUsage.optional )]
 			get
 			{
 				return ReadDouble( ATTR_ACV_TOTAL );
@@ -1120,12 +1120,12 @@ namespace Ixrerio.Data.ProjDoc
         /// Only available if the item uses more than one activity.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.floatType
-			, Documentation = "ADDED:9-7-12 rev#109410 jdoe Added line item activity information to Generic Rough Draft Xml Total tax for this item activity, including tax on addons. Total rcv with tax and addons for this item activity. Only available if the item uses more than one activity."
-			, Use = SchemaUsage.optional )]
 		public double	RcvTotal
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_double
+				, Documentation = "ADDED:9-7-12 rev#109410 jdoe Added line item activity information to Generic Rough Draft Xml Total tax for this item activity, including tax on addons. Total rcv with tax and addons for this item activity. Only available if the item uses more than one activity."
+				, Use = SchemaUsage.optional )]
 			get
 			{
 				return ReadDouble( ATTR_RCV_TOTAL );

@@ -50,7 +50,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string SketchCeiling
         {
-            [SchemaMethod(SchemaType = (SchemaType)2, TypeOfData = TypeOfData.String, MaxLength = 50, Use = (SchemaUsage)2, Documentation = "Sketch ceiling height if ceiling is flat, otherwise the type of ceiling.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = (SchemaType)2, TypeOfData = TypeOfData.type_string, MaxLength = 50, Use = (SchemaUsage)2, Documentation = "Sketch ceiling height if ceiling is flat, otherwise the type of ceiling.", RequiresReview = true)]
             get { return ReadString(ATTR_SKETCH_CEILING); }
             set { Write(ATTR_SKETCH_CEILING, value); }
         }

@@ -40,8 +40,8 @@ namespace Ixrerio.Data.ProjDoc {
 
         public LIRoomInfoDoc RoomInfo {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlElement,
-                Recurrance     = Recurrance.OneAndOnly,
+                SchemaType     = SchemaType.Element,
+                Recurrance     = Recurrance.One,
                 RequiresReview = true)]
             get {
                 // Lazy creation, so reading the property never returns null and a section that was
@@ -61,8 +61,8 @@ namespace Ixrerio.Data.ProjDoc {
 
         public LIMissWallsDoc MissingWalls {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlElement,
-                Recurrance     = Recurrance.OneAndOnly,
+                SchemaType     = SchemaType.Element,
+                Recurrance     = Recurrance.One,
                 RequiresReview = true)]
             get {
                 if (_missingWalls == null) {
@@ -79,8 +79,8 @@ namespace Ixrerio.Data.ProjDoc {
 
         public LISubroomsDoc Subrooms {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlElement,
-                Recurrance     = Recurrance.OneAndOnly,
+                SchemaType     = SchemaType.Element,
+                Recurrance     = Recurrance.One,
                 RequiresReview = true)]
             get {
                 if (_subrooms == null) {
@@ -96,8 +96,8 @@ namespace Ixrerio.Data.ProjDoc {
 
         public LIRoomDimVarsDoc RoomDimVariables {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlElement,
-                Recurrance     = Recurrance.OneAndOnly,
+                SchemaType     = SchemaType.Element,
+                Recurrance     = Recurrance.One,
                 RequiresReview = true)]
             get {
                 if (_roomDimVars == null) {
@@ -114,8 +114,8 @@ namespace Ixrerio.Data.ProjDoc {
 
         public LIItemsDoc Items {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlElement,
-                Recurrance     = Recurrance.OneAndOnly,
+                SchemaType     = SchemaType.Element,
+                Recurrance     = Recurrance.One,
                 RequiresReview = true)]
             get {
                 if (_items == null) {
@@ -131,8 +131,8 @@ namespace Ixrerio.Data.ProjDoc {
 
         public LIAreaDimVarsDoc AreaDimVariables {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlElement,
-                Recurrance     = Recurrance.OneAndOnly,
+                SchemaType     = SchemaType.Element,
+                Recurrance     = Recurrance.One,
                 RequiresReview = true)]
             get {
                 if (_area == null) {
@@ -149,10 +149,10 @@ namespace Ixrerio.Data.ProjDoc {
         /// <summary>Group Name.</summary>
         public string Description {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.String,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_string,
                 MaxLength      = 1024,
-                Use            = SchemaUsage.Required,
+                Use            = SchemaUsage.required,
                 Documentation  = "Group name.",
                 RequiresReview = true)]
             get {
@@ -172,9 +172,9 @@ namespace Ixrerio.Data.ProjDoc {
         /// </summary>
         public double Total {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Double,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_double,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 999999999.99,
                 AllowNeg       = true,
                 FractionDigits = 2,

@@ -132,8 +132,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public string Type
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schSTRING, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_string, 
 				  MaxLength = 1, 
 				  Use=SchemaUsage.optional, 
 				  RequiresReview = true, 
@@ -147,8 +147,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public string Category
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schSTRING, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_string, 
 				  MaxLength = 3,
 				  Pattern = "[^a-z\\s]*",
 				  Use=SchemaUsage.optional, 
@@ -163,8 +163,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public string Selector
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schSTRING, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_string, 
 				  MaxLength = 10,
 				  Pattern = "[^a-z]*",
 				  Use=SchemaUsage.optional, 
@@ -179,8 +179,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public string Activity
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schSTRING, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_string, 
 				  MaxLength = 1,
 				  Pattern = "[^\\s]*",
 				  Use=SchemaUsage.optional, 
@@ -195,8 +195,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public string Description
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schSTRING, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_string, 
 				  MaxLength = 1024,
 				  Use=SchemaUsage.optional, 
 				  RequiresReview = true, 
@@ -210,8 +210,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public bool DescriptionChanged
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schBOOL, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_xbool, 
 				  Use=SchemaUsage.optional, 
 				  RequiresReview = true, 
 				  Documentation="Does the description in the estimate differ from the price list?")]
@@ -226,8 +226,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public string Calculation
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schSTRING, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_string, 
 				  Use=SchemaUsage.optional, 
 				  RequiresReview = true, 
 				  Documentation="Calculation for the item. The limit for the calculation in the line item ui is 256, but it can be much more when sketch builds the string, so this string is not given a maximum length.")]
@@ -240,8 +240,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public double Quantity
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schDOUBLE, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_double, 
 				  MaxInclusive=999999999.99,
 				  FractionDigits=2,
 				  AllowNeg=true,
@@ -257,8 +257,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public string Unit
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schSTRING, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_string, 
 				  MaxLength = 2,
 				  Pattern = "[^a-z\\s]*",
 				  Use=SchemaUsage.optional, 
@@ -273,8 +273,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public bool UnitChanged
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schBOOL, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_xbool, 
 				  Use=SchemaUsage.optional, 
 				  RequiresReview = true, 
 				  Documentation="Does the unit in the estimate differ from the unit in the price list?")]
@@ -287,8 +287,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public double Remove
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schDOUBLE, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_double, 
 				  MaxInclusive=999999999.99,
 				  FractionDigits=2,
 				  AllowNeg=true,
@@ -313,8 +313,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public double Replace
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schDOUBLE, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_double, 
 				  MaxInclusive=999999999.99,
 				  FractionDigits=2,
 				  AllowNeg=true,
@@ -339,8 +339,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public double Total
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schDOUBLE, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_double, 
 				  MaxInclusive=999999999.99,
 				  FractionDigits=2,
 				  AllowNeg=true,
@@ -356,8 +356,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public bool IsExempt
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schBOOL, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_xbool, 
 				  Use=SchemaUsage.optional, 
 				  RequiresReview = true, 
 				  Documentation="Is the item tax exempt?")]
@@ -370,8 +370,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public bool IsNonOP
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schBOOL, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_xbool, 
 				  Use=SchemaUsage.optional, 
 				  RequiresReview = true, 
 				  Documentation="Is the item non overhead and profit.")]
@@ -404,8 +404,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public string PriceNote
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schSTRING, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_string, 
 				  MaxLength = 13,
 				  Use=SchemaUsage.optional, 
 				  RequiresReview = true, 
@@ -419,8 +419,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public bool PriceChanged
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schBOOL,
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_xbool,
 				  Use=SchemaUsage.optional, 
 				  RequiresReview = true, 
 				  Documentation="When set to true this means the user has changed the price in a manner that did not set resetChanged, removeChanged, or replaceChanged to true.  Prior to SF8, when set to true this simply meant that the user changed the price in some manner.")]
@@ -442,8 +442,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public DeprecType DeprecType
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute,
-				  TypeOfData = TypeOfData.schINT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				  TypeOfData = TypeOfData.type_integer,
 				  Use=SchemaUsage.optional, 
 				  RequiresReview = true, 
 				  Documentation="Depreciation type for this item.  \"0\" for Percent, \"1\" for Amount, \"2\" for Age, \"3\" for Unknown.")]
@@ -457,8 +457,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public bool Recoverable
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute,
-				  TypeOfData = TypeOfData.schBOOL,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				  TypeOfData = TypeOfData.type_xbool,
 				  Use=SchemaUsage.optional, 
 				  RequiresReview = true, 
 				  Documentation="Is Depreciation Recoverable?")]
@@ -472,8 +472,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public DeprecUse DeprecUse
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute,
-				  TypeOfData = TypeOfData.schINT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				  TypeOfData = TypeOfData.type_integer,
 				  Use=SchemaUsage.optional, 
 				  RequiresReview = true, 
 				  Documentation="Depreciation use for this item.  \"0\" for Normal, \"1\" for Light, \"2\" for Heavy, \"3\" for New, \"4\" for InsReplaced")]
@@ -486,8 +486,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public double Age
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute,
-				  TypeOfData = TypeOfData.schDOUBLE,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				  TypeOfData = TypeOfData.type_double,
 				  FractionDigits=2,
 				  MaxInclusive=999.99,
 				  Use=SchemaUsage.optional, 
@@ -502,8 +502,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public double LifeExpectancy
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute,
-				  TypeOfData = TypeOfData.schDOUBLE,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				  TypeOfData = TypeOfData.type_double,
 				  MaxInclusive = 999,
 				  Use=SchemaUsage.optional, 
 				  RequiresReview = true, 
@@ -517,8 +517,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public string CoverageName
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute,
-				  TypeOfData = TypeOfData.schSTRING,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				  TypeOfData = TypeOfData.type_string,
 				  MaxLength = 500,
 				  Use=SchemaUsage.optional, 
 				  RequiresReview = true, 
@@ -564,11 +564,11 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// Note is stored as element text, not an attribute; it uses the editor-text read and
 			// write calls and may be absent.
-			[SchemaMethod(SchemaType = SchemaType.text, 
-				  TypeOfData = TypeOfData.EditorText,
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_string,
 				  MaxLength=10000,
 				  MaxInclusive=10000,
-				  Recurrance=Recurrance.optional,
+				  Recurrance=Recurrance.ZeroToOne,
 				  RequiresReview = true)]
 			get { return ReadEditorText(ATTR_NOTE); }
 			set { WriteEditorText(ATTR_NOTE, value); }

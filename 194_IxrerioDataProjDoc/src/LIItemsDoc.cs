@@ -32,12 +32,12 @@ namespace Ixrerio.Data.ProjDoc {
 
         public double LineItemsTotal {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Double,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_double,
                 MaxInclusive   = 999999999.99,
                 FractionDigits = 2,
                 AllowNeg       = true,
-                Use            = SchemaUsage.Required,
+                Use            = SchemaUsage.required,
                 Documentation  = "Total of the line items.",
                 RequiresReview = true)]
             get {

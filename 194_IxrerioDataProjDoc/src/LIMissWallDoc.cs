@@ -24,9 +24,9 @@ namespace Ixrerio.Data.ProjDoc {
         /// <summary>Quantity of the missing walls.</summary>
         public int Quantity {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Integer, //e.g. 32 bit,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_integer, //e.g. 32 bit,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 99,
                 Documentation  = "Quantity of this Missing Wall.",
                 RequiresReview = true)]
@@ -41,9 +41,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public string DimensionString {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.String,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_string,
+                Use            = SchemaUsage.required,
                 MaxLength      = 1024,
                 Documentation  = "Dimensions of the Missing Wall.",
                 RequiresReview = true)]
@@ -57,9 +57,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public string OpensInto {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.String,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_string,
+                Use            = SchemaUsage.required,
                 MaxLength      = 20,
                 Documentation  =
                     "The room the Missing Wall opens into, may be \"E\" if opens" +
@@ -77,9 +77,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public string Type {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.String,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_string,
+                Use            = SchemaUsage.required,
                 MaxLength      = 35,
                 Documentation  =
                     "Description of the type of missing wall. (Example: Goes to" +

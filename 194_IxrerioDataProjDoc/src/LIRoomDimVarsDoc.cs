@@ -43,9 +43,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public double SFWalls {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Double,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_double,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 999999999.99,
                 FractionDigits = 2,
                 Documentation  = "Square footage of walls.",
@@ -60,9 +60,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public double SFCeiling {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Double,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_double,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 999999999.99,
                 FractionDigits = 2,
                 Documentation  = "Square footage of ceiling.",
@@ -77,9 +77,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public double SFWallsCeiling {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Double,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_double,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 999999999.99,
                 FractionDigits = 2,
                 Documentation  = "Square footage of walls and ceiling.",
@@ -94,9 +94,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public double SFFloor {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Double,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_double,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 999999999.99,
                 FractionDigits = 2,
                 Documentation  = "Square footage of floor.",
@@ -111,9 +111,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public double SYFloor {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Double,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_double,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 999999999.99,
                 FractionDigits = 2,
                 Documentation  = "Square yards of floor.",
@@ -128,9 +128,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public double LFFloorPermimeter {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Double,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_double,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 999999999.99,
                 FractionDigits = 2,
                 Documentation  = "Linear feet of floor perimeter.",
@@ -145,9 +145,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public double LFLongWall {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Double,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_double,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 999999999.99,
                 FractionDigits = 2,
                 Documentation  = "Square footage of long wall.",
@@ -164,9 +164,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public double LFShortWall {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Double,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_double,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 999999999.99,
                 FractionDigits = 2,
                 Documentation  = "Square footage of short wall.",
@@ -183,9 +183,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public double LFCeilingPerim {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Double,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_double,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 999999999.99,
                 FractionDigits = 2,
                 Documentation  = "Linear feet of ceiling perimeter.",
@@ -200,9 +200,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public double SFSketchRoof {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Double,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_double,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 999999999.99,
                 FractionDigits = 2,
                 Documentation  = "Surface area of a sketched roof.",
@@ -217,9 +217,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public double SketchRoofSquares {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Double,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_double,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 999999999.99,
                 FractionDigits = 2,
                 Documentation  = "Number of squares for sketched roof.",
@@ -236,9 +236,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public double LFSketchRoofPerimeter {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Double,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_double,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 999999999.99,
                 FractionDigits = 2,
                 Documentation  =
@@ -256,9 +256,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public double LFSketchRoofRidge {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Double,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_double,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 999999999.99,
                 FractionDigits = 2,
                 Documentation  =
@@ -274,9 +274,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public double LFSketchRoofHip {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Double,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_double,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 999999999.99,
                 FractionDigits = 2,
                 Documentation  =

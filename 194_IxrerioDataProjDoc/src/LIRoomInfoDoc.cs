@@ -22,10 +22,10 @@ namespace Ixrerio.Data.ProjDoc {
 
         public SubroomTypeEnum Shape {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.String,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_string,
                 MaxLength      = 23,
-                Use            = SchemaUsage.Required,
+                Use            = SchemaUsage.required,
                 Documentation  = "Shape of the room.",
                 RequiresReview = true)]
             get {
@@ -42,10 +42,10 @@ namespace Ixrerio.Data.ProjDoc {
 
         public string DimensionString {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.String,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_string,
                 MaxLength      = 1024,
-                Use            = SchemaUsage.Required,
+                Use            = SchemaUsage.required,
                 Documentation  = "Dimensions of the room.",
                 RequiresReview = true)]
             get {
@@ -63,9 +63,9 @@ namespace Ixrerio.Data.ProjDoc {
         /// </summary>
         public int SketchThumbnailID {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Integer, //e.g. 32 bit,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_integer, //e.g. 32 bit,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 99999,
                 Pattern        = "[0-9]*",
                 Documentation  =

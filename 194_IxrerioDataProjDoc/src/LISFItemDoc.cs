@@ -49,7 +49,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // ATTR_LINE_NUM is inherited from LIItemDoc. This property exposes it as a whole
             // number up to 999999999.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.WholeNum, MaxInclusive = 999999999, Use = SchemaUsage.Required, Documentation = "The line item number.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, MaxInclusive = 999999999, Use = SchemaUsage.required, Documentation = "The line item number.", RequiresReview = true)]
             get { return base.ReadInt(ATTR_LINE_NUM); }
             set { Write(ATTR_LINE_NUM, value); }
         }
@@ -62,7 +62,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // The enum is stored as its integer value. Reading an integer with no matching
             // SalvageType member still casts without error and yields an unnamed enum value.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.enumSalvage, Use = SchemaUsage.Required, Documentation = "The salvage type.  Possible values are 0 (None), 1 (Insured), 2 (Salvor), 3 (Abandoned), 4 (Restored), 5 (NotRestored)", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, Documentation = "The salvage type.  Possible values are 0 (None), 1 (Insured), 2 (Salvor), 3 (Abandoned), 4 (Restored), 5 (NotRestored)", RequiresReview = true)]
             get { return (SalvageType)base.ReadInt(ATTR_SALVAGE_TYPE); }
             set { Write(ATTR_SALVAGE_TYPE, (int)value); }
         }
@@ -73,7 +73,7 @@ namespace Ixrerio.Data.ProjDoc
         public double SalvageAmount
         {
             // This amount omits AllowNeg and FractionDigits, unlike the totals elsewhere.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, MaxInclusive = 999999999.99, Use = SchemaUsage.Required, Documentation = "The salvage amount.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, MaxInclusive = 999999999.99, Use = SchemaUsage.required, Documentation = "The salvage amount.", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_SALVAGE_AMOUNT); }
             set { Write(ATTR_SALVAGE_AMOUNT, value); }
         }
@@ -83,7 +83,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool MarkedForReplacement
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, Documentation = "Is item is to be replaced.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, Documentation = "Is item is to be replaced.", RequiresReview = true)]
             get { return base.ReadBool(ATTR_MARKED_FOR_REPLACEMENT); }
             set { Write(ATTR_MARKED_FOR_REPLACEMENT, value); }
         }
@@ -98,7 +98,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // Strikeout only affects how the PDF report renders the item. The stored amounts are
             // unchanged.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Documentation = "Does the line item use strikout font in the PDF version of the report? This would be true whenthe item itself is not used for initial settlement, but it has upgrade item(s) that are.", Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Documentation = "Does the line item use strikout font in the PDF version of the report? This would be true whenthe item itself is not used for initial settlement, but it has upgrade item(s) that are.", Use = SchemaUsage.required, RequiresReview = true)]
             get { return base.ReadBool(ATTR_STRIKEOUT); }
             set { Write(ATTR_STRIKEOUT, value); }
         }

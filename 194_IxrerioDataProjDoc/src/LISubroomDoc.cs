@@ -32,8 +32,8 @@ namespace Ixrerio.Data.ProjDoc {
 
         public LIMissWallsDoc MissingWalls {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlElement,
-                Recurrance     = Recurrance.OneAndOnly,
+                SchemaType     = SchemaType.Element,
+                Recurrance     = Recurrance.One,
                 RequiresReview = true)]
             get {
                 // Created on first access, so the getter never returns null.
@@ -50,9 +50,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public int SubroomNumber {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.Integer, //e.g. 32 bit,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_integer, //e.g. 32 bit,
+                Use            = SchemaUsage.required,
                 MaxInclusive   = 999,
                 Documentation  = "Number of the subroom.",
                 RequiresReview = true)]
@@ -67,9 +67,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public string Description {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.String,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_string,
+                Use            = SchemaUsage.required,
                 MaxLength      = 1024,
                 Documentation  = "Description/Name of the subroom.",
                 RequiresReview = true)]
@@ -83,9 +83,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public SubroomTypeEnum Shape {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.String,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_string,
+                Use            = SchemaUsage.required,
                 MaxLength      = 23,
                 Documentation  = "Shape of the subroom.",
                 RequiresReview = true)]
@@ -101,9 +101,9 @@ namespace Ixrerio.Data.ProjDoc {
 
         public string DimensionString {
             [SchemaMethod(
-                SchemaType     = SchemaType.XmlAttribute,
-                TypeOfData     = TypeOfData.String,
-                Use            = SchemaUsage.Required,
+                SchemaType     = SchemaType.Attribute,
+                TypeOfData     = TypeOfData.type_string,
+                Use            = SchemaUsage.required,
                 MaxLength      = 1024,
                 Documentation  = "Dimensions of the subroom.",
                 RequiresReview = true)]

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// children.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class LMManualPayment : XactDocContainer<LMPayCov>
+	public partial class LMManualPayment : XactDocContainer<LMPayCov>
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("LM_MANUAL_PAYMENT");
 		private static readonly XMLTag ATTR_CHECK_NUMBER = XMLTagStrings.GetTag("checkNumber");
@@ -47,7 +47,7 @@ namespace Ixrerio.Data.ProjDoc
 		//! Check number for manual payment
 		public string CheckNumber
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_CHECK_NUMBER);
@@ -63,7 +63,7 @@ namespace Ixrerio.Data.ProjDoc
 		// Check Digit for manual payment
 		public string CheckDigit
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_CHECK_DIGIT);
@@ -78,7 +78,7 @@ namespace Ixrerio.Data.ProjDoc
 		// manual payment amount
 		public double Amount
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadDouble(ATTR_AMOUNT);
@@ -94,7 +94,7 @@ namespace Ixrerio.Data.ProjDoc
 		//Manual payment original amount
 		public double OrigAmount
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadDouble(ATTR_ORIG_AMOUNT);
@@ -123,7 +123,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// <summary>
 	/// Holds any number of manual payments under a single LM_MANUAL_PAYMENTS element.
 	/// </summary>
-	public class LMManualPayments : XactDocContainer<LMManualPayment>
+	public partial class LMManualPayments : XactDocContainer<LMManualPayment>
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("LM_MANUAL_PAYMENTS");
 		#region Constructors

@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// address, with original values kept beside current ones.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class LMPayCov : XactDocContained
+	public partial class LMPayCov : XactDocContained
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("LM_PAYCOV");
 		private static readonly XMLTag ATTR_COVERAGE_NAME = XMLTagStrings.GetTag("covName");
@@ -57,7 +57,7 @@ namespace Ixrerio.Data.ProjDoc
 		#region Data Items
 		public string CovName
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_COVERAGE_NAME);
@@ -73,7 +73,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string CovType
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_COVERAGE_TYPE);
@@ -87,7 +87,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double Amount
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadDouble(ATTR_AMOUNT);
@@ -102,7 +102,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double OrigAmount
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadDouble(ATTR_ORIG_AMOUNT);
@@ -116,7 +116,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public bool ACV
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadBool(ATTR_IS_ACV);
@@ -132,7 +132,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public LMPayeeType PayeeType
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.EnumInt, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				// The stored integer is cast without range checks, so unknown numbers pass through
@@ -150,7 +150,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string Mortgagee
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_MORTGAGEE);
@@ -166,7 +166,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string OrigMortgagee
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_ORIG_MORTGAGEE);
@@ -180,7 +180,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string PayeeName1
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_PAYEE_NAME1);
@@ -196,7 +196,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string PayeeName2
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_PAYEE_NAME2);
@@ -210,7 +210,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string PayeeName3
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_PAYEE_NAME3);
@@ -224,7 +224,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string PayeeAddress
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_ADDRESS);
@@ -238,7 +238,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string OrigPayeeAddress
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_ORIG_ADDRESS);
@@ -252,7 +252,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string PayeeAddress2
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_ADDRESS2);
@@ -268,7 +268,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string PayeeCity
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_CITY);
@@ -282,7 +282,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string OrigPayeeCity
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_ORIG_CITY);
@@ -296,7 +296,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string PayeeState
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_STATE);
@@ -310,7 +310,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string OrigPayeeState
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_ORIG_STATE);
@@ -324,7 +324,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string PayeePostal
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_POSTAL);
@@ -338,7 +338,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string OrigPayeePostal
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadString(ATTR_ORIG_POSTAL);

@@ -47,7 +47,7 @@ namespace Ixrerio.Data.ProjDoc
 		#region Sub Elements
 		public LMSystemPayment SystemPayment
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.Single, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true )]
 			get
 			{
 				// First read creates and attaches the child, so a getter can change the document.
@@ -66,7 +66,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public LMManualPayments ManualPayments
 		{
-			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.Single, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true )]
 			get
 			{
 				if(null == _manualPayments)

@@ -48,7 +48,7 @@ namespace Ixrerio.Data.ProjDoc
 		#region "Data"
 		public bool PaymentLetter
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadBool(ATTR_PMT_LETTER);
@@ -64,7 +64,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public bool DenialLetter
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadBool(ATTR_DENIAL_LETTER);
@@ -79,7 +79,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public bool FinalPayment
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Opt, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true )]
 			get
 			{
 				return ReadBool(ATTR_FINAL_PMT);
@@ -94,7 +94,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string Comment
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Text, Use = SchemaUsage.Opt, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_COMMENTS);
@@ -109,7 +109,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public bool IsRefer
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Opt, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_REFER);

@@ -23,7 +23,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public bool NoneChecked
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute , TypeOfData=TypeOfData.Boolean ,
+			[SchemaMethod(SchemaType=SchemaType.Attribute , TypeOfData=TypeOfData.type_xbool ,
 				Use=SchemaUsage.required)]
 			get { return ReadBool(ATTR_NONE_CHECKED); }
 			set { Write(ATTR_NONE_CHECKED, value); }
@@ -121,7 +121,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string LossPayee
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute , TypeOfData=TypeOfData.String ,
+			[SchemaMethod(SchemaType=SchemaType.Attribute , TypeOfData=TypeOfData.type_string ,
 				Use=SchemaUsage.required , RequiresReview=true)]
 			get { return ReadString(ATTR_LOSS_PAYEE); }
 			set { Write(ATTR_LOSS_PAYEE, value); }
@@ -129,7 +129,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string LoanNumber
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute , TypeOfData=TypeOfData.String ,
+			[SchemaMethod(SchemaType=SchemaType.Attribute , TypeOfData=TypeOfData.type_string ,
 				Use=SchemaUsage.required , RequiresReview=true)]
 			get { return ReadString(ATTR_MORT_LOAN_NUM); }
 			set { Write(ATTR_MORT_LOAN_NUM, value); }

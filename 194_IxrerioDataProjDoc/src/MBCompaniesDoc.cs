@@ -3,7 +3,6 @@ using Core.Sys;
 using Core.Data;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.PLDoc;
-using Ixrerio.Data.Res.Strings;
 
 namespace Ixrerio.Data.ProjDoc
 {

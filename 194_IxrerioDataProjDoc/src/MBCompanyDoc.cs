@@ -4,7 +4,6 @@ using Core.Data;
 using Core.Interface.ITables;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.PLDoc;
-using Ixrerio.Data.Res.Strings;
 
 namespace Ixrerio.Data.ProjDoc
 {

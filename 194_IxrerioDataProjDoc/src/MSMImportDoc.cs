@@ -23,7 +23,7 @@ namespace Ixrerio.Data.ProjDoc {
 		private MSMMappingsDoc _MSMMappings;
 
 		public MSMMappingsDoc MSMMappings {
-			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.One, RequiresReview=true)]
 			get {
 				if (_MSMMappings == null) {
 					_MSMMappings = new MSMMappingsDoc(this);

@@ -5,7 +5,7 @@ namespace Ixrerio.Data.ProjDoc {
 	/// One name mapping from an imported estimate: the parent name, the imported name and the
 	/// existing name it was matched to.
 	/// </summary>
-	public class MSMMapDoc : XactDoc {
+	public partial class MSMMapDoc : XactDoc {
 	
 			private static readonly XMLTag TAG_NAME									     = XMLTagStrings.GetTag("MSMMAPDOC");
 			private static readonly XMLTag ATTR_PARENT_NAME						         = XMLTagStrings.GetTag("parentname");
@@ -24,19 +24,19 @@ namespace Ixrerio.Data.ProjDoc {
 			/////////////////////////////////////////////////////////////////////////
 			
 			public string PARENT_NAME {
-				[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true)]
+				[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true)]
 				get { return ReadString(ATTR_PARENT_NAME); }
 				set { Write(ATTR_PARENT_NAME, value); }
 			}
 			
 			public string IMPORT_NAME {
-				[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true)]
+				[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true)]
 				get { return ReadString(ATTR_IMPORT_NAME); }
 				set { Write(ATTR_IMPORT_NAME, value); }
 			}
 			
 			public string Existing_NAME {
-				[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true)]
+				[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true)]
 				get { return ReadString(ATTR_Existing_NAME); }
 				set { Write(ATTR_Existing_NAME, value); }
 			}

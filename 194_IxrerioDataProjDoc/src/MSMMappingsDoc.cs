@@ -3,7 +3,7 @@ using Core.Sys;
 
 namespace Ixrerio.Data.ProjDoc {
 	[SchemaElement(AsContainerInSchemaFor="Ixrerio.Data.ProjDoc.MSMMapDoc")]
-	public class MSMMappingDoc : XactDoc {
+	public partial class MSMMappingDoc : XactDoc {
 
 		private static readonly XMLTag TAG_NAME									     = XMLTagStrings.GetTag("MSMMAPPINGDOC");
 		private static readonly XMLTag ATTR_MAPPING_DATE								 = XMLTagStrings.GetTag("mappingdate");
@@ -16,7 +16,7 @@ namespace Ixrerio.Data.ProjDoc {
 		// VALUES
 		/////////////////////////////////////////////////////////////////////////////
 		public XWDateTime MAPPING_DATE {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview=true)]
 			get { return ReadDateTime(ATTR_MAPPING_DATE); }
 			set { Write(ATTR_MAPPING_DATE, value); }
 		}
@@ -67,7 +67,7 @@ namespace Ixrerio.Data.ProjDoc {
 	}
 
 	[SchemaElement(AsContainerInSchemaFor = "Ixrerio.Data.ProjDoc.MSMMappingDoc")]
-	public class MSMMappingsDoc : XactDoc {
+	public partial class MSMMappingsDoc : XactDoc {
 
 		private static readonly XMLTag TAG_NAME									     = XMLTagStrings.GetTag("MSMMAPPINGSDOC");
 

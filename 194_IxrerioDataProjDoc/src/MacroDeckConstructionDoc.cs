@@ -2,6 +2,8 @@ using Core.Data;
 using Core.Sys;
 using Core.Interface.ITables;
 using Sketch.Interface;
+using Sketch.CoreInterface;
+using Sketch.CoreEnumerations;
 
 namespace Ixrerio.Data.ProjDoc
 {
@@ -84,7 +86,7 @@ namespace Ixrerio.Data.ProjDoc
 			{
 				// The lookups below are passed a null core state on purpose; this variable only
 				// gives that null argument a name.
-				ICoreState dummyCoreState = null;
+				ISketchTranslator dummyCoreState = null;
 				int intValue;
 
 				// GetOldAttributeInt succeeds only when the stored string parses as an integer, so
@@ -173,7 +175,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// Enum-typed properties are stored as their integer value, so renumbering any of these
 		/// enums changes the meaning of saved files.
 		/// </summary>
-		public DeckFramingEnums.BeamFraming BeamFraming					{ get { return (DeckFramingEnums.BeamFraming)    ReadInt   ( ATTR_BEAM_FRAMING              );} set { Write( ATTR_BEAM_FRAMING              , (int)value      );} }
+		public DeckBeamFraming BeamFraming					{ get { return (DeckBeamFraming)    ReadInt   ( ATTR_BEAM_FRAMING              );} set { Write( ATTR_BEAM_FRAMING              , (int)value      );} }
 		public FramingCenterBeamID BeamSpacing							{ get { return (FramingCenterBeamID)             ReadInt   ( ATTR_BEAM_SPACING              );} set { Write( ATTR_BEAM_SPACING              , (int)value      );} }
 		/// <summary>
 		/// Material types are stored as named persist codes from version 3 on; DoConversion
@@ -181,9 +183,9 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string BeamType                                          { get { return                                   ReadString( ATTR_BEAM_TYPE                 );} set { Write( ATTR_BEAM_TYPE                 , value           );} }
 		public FloorConstructionID DeckConstruction						{ get { return (FloorConstructionID)              ReadInt   ( ATTR_DECK_CONSTRUCTION          );} set { Write( ATTR_DECK_CONSTRUCTION          , (int)value      );} }
-		public DeckFramingEnums.EndBoardFraming DeckEndBoardFraming		{ get { return (DeckFramingEnums.EndBoardFraming)ReadInt   ( ATTR_DECK_END_BOARD_FRAMING     );} set { Write( ATTR_DECK_END_BOARD_FRAMING     , (int)value      );} }
+		public DeckEndBoardFraming DeckEndBoardFraming		{ get { return (DeckEndBoardFraming)ReadInt   ( ATTR_DECK_END_BOARD_FRAMING     );} set { Write( ATTR_DECK_END_BOARD_FRAMING     , (int)value      );} }
 		public FootingConstructionID DeckFootingConstruction			{ get { return (FootingConstructionID)           ReadInt   ( ATTR_DECK_FOOTING_CONST        );} set { Write( ATTR_DECK_FOOTING_CONST        , (int)value      );} }
-		public DeckFramingEnums.HoleFramingType DeckHoleFraming			{ get { return (DeckFramingEnums.HoleFramingType)ReadInt   ( ATTR_DECK_HOLE_FRAMING         );} set { Write( ATTR_DECK_HOLE_FRAMING         , (int)value      );} }
+		public DeckHoleFraming DeckHoleFraming			{ get { return (DeckHoleFraming)ReadInt   ( ATTR_DECK_HOLE_FRAMING         );} set { Write( ATTR_DECK_HOLE_FRAMING         , (int)value      );} }
 		/// <summary>
 		/// Spacings, depths, heights and diameters are stored as raw doubles with no unit
 		/// conversion or range check in this class.

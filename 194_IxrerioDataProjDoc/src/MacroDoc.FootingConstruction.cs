@@ -5,6 +5,8 @@ namespace Ixrerio.Data.ProjDoc
 
 	// sketch
 	using Sketch.Interface;
+	using Sketch.CoreInterface;
+	using Sketch.CoreEnumerations;
 
 	// core
 	using Core.Sys;

@@ -8,6 +8,8 @@ namespace Ixrerio.Data.ProjDoc
 	
 	// sketch
 	using Sketch.Interface;
+	using Sketch.CoreInterface;
+	using Sketch.CoreEnumerations;
 
 	/// <summary>
 	/// The class persists each option as an attribute of the INSULATION element, and the getters

@@ -8,6 +8,8 @@ namespace Ixrerio.Data.ProjDoc
 	
 	// sketch
 	using Sketch.Interface;
+	using Sketch.CoreInterface;
+	using Sketch.CoreEnumerations;
 
 	/// <summary>
 	/// The class persists each plumbing option as an attribute of the PLUMBING element. The bool

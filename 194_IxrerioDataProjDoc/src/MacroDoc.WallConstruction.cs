@@ -9,6 +9,8 @@ namespace Ixrerio.Data.ProjDoc
 	
 	// sketch
 	using Sketch.Interface;
+	using Sketch.CoreInterface;
+	using Sketch.CoreEnumerations;
 
 	/// <summary>
 	/// The class persists the wall and foundation-wall options on the WALL_CONSTRUCTION element.
@@ -52,6 +54,12 @@ namespace Ixrerio.Data.ProjDoc
 		internal static readonly XMLTag ATTR_FRAME_WALL_TOP_PLATES = XMLTagStrings.GetTag("frameWallTopPlates");
 		internal static readonly XMLTag ATTR_FRAME_WALL_TRIM_STYLE = XMLTagStrings.GetTag("frameWallTrimStyle");
 		internal static readonly XMLTag ATTR_WALL_CONSTRUCTION = XMLTagStrings.GetTag("wallConstruction");
+		// The metal stud fields of IWallConstrOpts, under the sketch's own attribute names (Sketch.Sys SketchTag).
+		internal static readonly XMLTag ATTR_METAL_STUD_SIZE = XMLTagStrings.GetTag("metalStudSize");
+		internal static readonly XMLTag ATTR_METAL_STUD_CENTER = XMLTagStrings.GetTag("metalStudCenter");
+		internal static readonly XMLTag ATTR_HEAD_TRACK = XMLTagStrings.GetTag("headTrack");
+		internal static readonly XMLTag ATTR_FLOOR_TRACK = XMLTagStrings.GetTag("floorTrack");
+		internal static readonly XMLTag ATTR_MASONRY_FINISH = XMLTagStrings.GetTag("masonryFinish");
 		/// <summary>
 		/// The three cavity tags are public, unlike the other tags, so code outside this assembly
 		/// can address these attributes directly.
@@ -150,6 +158,36 @@ namespace Ixrerio.Data.ProjDoc
 			{
 				Write(ATTR_FRAME_WALL_CENTER, (int)value);
 			}
+		}
+
+		public string MetalStudMaterial
+		{
+			get { return ReadString(ATTR_METAL_STUD_SIZE); }
+			set { Write(ATTR_METAL_STUD_SIZE, value); }
+		}
+
+		public FramingCenterID MetalStudCenter
+		{
+			get { return (FramingCenterID)ReadInt(ATTR_METAL_STUD_CENTER); }
+			set { Write(ATTR_METAL_STUD_CENTER, (int)value); }
+		}
+
+		public string HeadTrack
+		{
+			get { return ReadString(ATTR_HEAD_TRACK); }
+			set { Write(ATTR_HEAD_TRACK, value); }
+		}
+
+		public string FloorTrack
+		{
+			get { return ReadString(ATTR_FLOOR_TRACK); }
+			set { Write(ATTR_FLOOR_TRACK, value); }
+		}
+
+		public string MasonryFinish
+		{
+			get { return ReadString(ATTR_MASONRY_FINISH); }
+			set { Write(ATTR_MASONRY_FINISH, value); }
 		}
 
 		public string FramingWallHeaderMaterial

@@ -3,6 +3,8 @@ using System.IO;
 using Core.Data;
 using Core.Sys;
 using Sketch.Interface;
+using Sketch.CoreInterface;
+using Sketch.CoreEnumerations;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
 
@@ -176,14 +178,14 @@ namespace Ixrerio.Data.ProjDoc {
 				// All five category flags share the one label attribute as bits of a uint. A
 				// missing attribute reads as whatever ReadUInt returns for absence.
 				uint flags = ReadUInt(ATTR_LABEL);
-				return flags.IsFlagOn((uint)MacroCatFlags.Labor);
+				return SysMath.IsFlagOn(flags, (uint)LabelFilters.Labor);
 				}
 			set {
 				// This is a read-modify-write on the shared label word, so the other category bits
 				// survive. For example, turning Labor off when Materials is also on leaves only
 				// the Materials bit set.
 				uint flags = ReadUInt(ATTR_LABEL);
-				SysMath.AssignFlag(ref flags, (uint)MacroCatFlags.Labor, value);
+				SysMath.AssignFlag(ref flags, (uint)LabelFilters.Labor, value);
 				Write(ATTR_LABEL, flags);
 				}
 			}
@@ -194,11 +196,11 @@ namespace Ixrerio.Data.ProjDoc {
 		public bool CatMaterials {
 			get {
 				uint flags = ReadUInt(ATTR_LABEL);
-				return flags.IsFlagOn((uint)MacroCatFlags.Materials);
+				return SysMath.IsFlagOn(flags, (uint)LabelFilters.Materials);
 				}
 			set {
 				uint flags = ReadUInt(ATTR_LABEL);
-				SysMath.AssignFlag(ref flags, (uint)MacroCatFlags.Materials, value);
+				SysMath.AssignFlag(ref flags, (uint)LabelFilters.Materials, value);
 				Write(ATTR_LABEL, flags);
 				}
 			}
@@ -209,11 +211,11 @@ namespace Ixrerio.Data.ProjDoc {
 		public bool CatEquipment {
 			get {
 				uint flags = ReadUInt(ATTR_LABEL);
-				return flags.IsFlagOn((uint)MacroCatFlags.Equipment);
+				return SysMath.IsFlagOn(flags, (uint)LabelFilters.Equipment);
 				}
 			set {
 				uint flags = ReadUInt(ATTR_LABEL);
-				SysMath.AssignFlag(ref flags, (uint)MacroCatFlags.Equipment, value);
+				SysMath.AssignFlag(ref flags, (uint)LabelFilters.Equipment, value);
 				Write(ATTR_LABEL, flags);
 				}
 			}
@@ -224,11 +226,11 @@ namespace Ixrerio.Data.ProjDoc {
 		public bool CatOther {
 			get {
 				uint flags = ReadUInt(ATTR_LABEL);
-				return flags.IsFlagOn((uint)MacroCatFlags.Other);
+				return SysMath.IsFlagOn(flags, (uint)LabelFilters.Others);
 				}
 			set {
 				uint flags = ReadUInt(ATTR_LABEL);
-				SysMath.AssignFlag(ref flags, (uint)MacroCatFlags.Other, value);
+				SysMath.AssignFlag(ref flags, (uint)LabelFilters.Others, value);
 				Write(ATTR_LABEL, flags);
 				}
 			}
@@ -239,11 +241,11 @@ namespace Ixrerio.Data.ProjDoc {
 		public bool CatSublimit {
 			get {
 				uint flags = ReadUInt(ATTR_LABEL);
-				return flags.IsFlagOn((uint)MacroCatFlags.Sublimit);
+				return SysMath.IsFlagOn(flags, (uint)LabelFilters.Sublimit);
 				}
 			set {
 				uint flags = ReadUInt(ATTR_LABEL);
-				SysMath.AssignFlag(ref flags, (uint)MacroCatFlags.Sublimit, value);
+				SysMath.AssignFlag(ref flags, (uint)LabelFilters.Sublimit, value);
 				Write(ATTR_LABEL, flags);
 				}
 			}
@@ -354,7 +356,7 @@ namespace Ixrerio.Data.ProjDoc {
 		/// probagate the values from the older code. 
 		/// localize that conversion here and be done with it.
 		/// </summary>
-		[MethodCertified(Review = MethodReview.Reviewed)]
+		[MethodCertified]
 		private void ConvertMacros() {
 
 			// Files older than version 1 store line items as old-format children. Each one is
@@ -392,7 +394,7 @@ namespace Ixrerio.Data.ProjDoc {
 
 						// everything was just tacked on to the end of the name string, essentially.
 						// so we do a bit of magic to discover what's there and sort out what is what.
-						if (macro.MacroType == MacroObjectType.Normal || macro.MacroType == MacroObjectType.Note) {
+						if (macro.MacroType == MacroObjectType.Item || macro.MacroType == MacroObjectType.Note) {
 
 							// for notes, and non special items, this thing was usually the name of the item 
 							li.Act = macro.Act;
@@ -613,11 +615,11 @@ namespace Ixrerio.Data.ProjDoc {
 				Duct = opts.Duct,
 				Heat = opts.Heat,
 				Tstat = opts.Tstat,
-				AddlItemRoom = opts.AddlItemRoom,
-				CoolRoom = opts.CoolRoom,
-				DryerVentRoom = opts.DryerVentRoom,
-				HeatRoom = opts.HeatRoom,
-				TstatRoom = opts.TstatRoom
+				AddlItemRoom = (Core.Data.Estimation.GroupingType)opts.AddlItemRoom,
+				CoolRoom = (Core.Data.Estimation.GroupingType)opts.CoolRoom,
+				DryerVentRoom = (Core.Data.Estimation.GroupingType)opts.DryerVentRoom,
+				HeatRoom = (Core.Data.Estimation.GroupingType)opts.HeatRoom,
+				TstatRoom = (Core.Data.Estimation.GroupingType)opts.TstatRoom
 
 				};
 		}
@@ -820,9 +822,9 @@ namespace Ixrerio.Data.ProjDoc {
 				StaircaseConstruction = opts.StaircaseConstruction,
 				StaircaseHandrailHeight = opts.StaircaseHandrailHeight,
 				StaircaseNewelPostHeight = opts.StaircaseNewelPostHeight,
-				StaircaseRailingBalusters = opts.StaircaseRailingBalusters,
+				StaircaseRailingBalusters = (Core.Data.BalustersDoc)opts.StaircaseRailingBalusters,
 				StaircaseRailingConstruction = opts.StaircaseRailingConstruction,
-				StaircaseRailingFittings = opts.StaircaseRailingFittings,
+				StaircaseRailingFittings = (Core.Data.FittingsDoc)opts.StaircaseRailingFittings,
 				StaircaseRailingHandrails = opts.StaircaseRailingHandrails,
 				StaircaseRailingNewels = opts.StaircaseRailingNewels,
 				StaircaseRailingFalseCapTreads = opts.StaircaseRailingFalseCapTreads,

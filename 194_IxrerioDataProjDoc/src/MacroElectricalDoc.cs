@@ -1,6 +1,8 @@
 using Core.Data;
 using Core.Sys;
 using Sketch.Interface;
+using Sketch.CoreInterface;
+using Sketch.CoreEnumerations;
 using System;
 
 namespace Ixrerio.Data.ProjDoc
@@ -185,9 +187,9 @@ namespace Ixrerio.Data.ProjDoc
     private string GetCode(int id)
     {
       if (BuildType.Product == BuildProductEnum.UK_Home_Designer)
-        return ((ElectricalItemsUK)id).GetCode();
+        return ItemCodeAttribute.GetCode((ElectricalItemsUK)id);
       else
-        return ((ElectricalItemsUS)id).GetCode();
+        return ItemCodeAttribute.GetCode((ElectricalItemsUS)id);
     }
   }
 }

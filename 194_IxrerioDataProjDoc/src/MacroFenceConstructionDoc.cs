@@ -2,6 +2,8 @@ using Core.Data;
 using Core.Sys;
 using Core.Interface.ITables;
 using Sketch.Interface;
+using Sketch.CoreInterface;
+using Sketch.CoreEnumerations;
 
 namespace Ixrerio.Data.ProjDoc
 {

@@ -3,6 +3,8 @@ using Core.Sys;
 using Core.Interface.ITables;
 using Core.Data;
 using Sketch.Interface;
+using Sketch.CoreInterface;
+using Sketch.CoreEnumerations;
 
 
 namespace Ixrerio.Data.ProjDoc

@@ -1,6 +1,8 @@
 using Core.Data.Estimation;
 using Core.Sys;
 using Sketch.Interface;
+using Sketch.CoreInterface;
+using Sketch.CoreEnumerations;
 using System;
 
 namespace Ixrerio.Data.ProjDoc
@@ -100,6 +102,13 @@ namespace Ixrerio.Data.ProjDoc
     /// Room groupings are stored as the integer value of GroupingType, so the enum numbering is
     /// part of the file format.
     /// </summary>
+    // IHVACOpts holds the room groupings as plain ints.
+    int IHVACOpts.AddlItemRoom { get { return (int)this.AddlItemRoom; } set { this.AddlItemRoom = (GroupingType)value; } }
+    int IHVACOpts.CoolRoom { get { return (int)this.CoolRoom; } set { this.CoolRoom = (GroupingType)value; } }
+    int IHVACOpts.DryerVentRoom { get { return (int)this.DryerVentRoom; } set { this.DryerVentRoom = (GroupingType)value; } }
+    int IHVACOpts.HeatRoom { get { return (int)this.HeatRoom; } set { this.HeatRoom = (GroupingType)value; } }
+    int IHVACOpts.TstatRoom { get { return (int)this.TstatRoom; } set { this.TstatRoom = (GroupingType)value; } }
+
     public GroupingType AddlItemRoom
     {
       get { return (GroupingType)this.ReadInt(ATTR_ADDL_ITEM_ROOM); }
@@ -171,22 +180,22 @@ namespace Ixrerio.Data.ProjDoc
         int id;
         // Each field converts on its own, so fields that already hold codes are left untouched.
         if (MacroDoc.GetOldAttributeInt(Heat, out id))
-          Heat = ((HVACItems)(id)).GetCode();
+          Heat = ItemCodeAttribute.GetCode((HVACItems)(id));
 
         if (MacroDoc.GetOldAttributeInt(Cool, out id))
-          Cool = ((HVACItems)(id)).GetCode();
+          Cool = ItemCodeAttribute.GetCode((HVACItems)(id));
 
         if (MacroDoc.GetOldAttributeInt(Duct, out id))
-          Duct = ((HVACItems)(id)).GetCode();
+          Duct = ItemCodeAttribute.GetCode((HVACItems)(id));
 
         if (MacroDoc.GetOldAttributeInt(Tstat, out id))
-          Tstat = ((HVACItems)(id)).GetCode();
+          Tstat = ItemCodeAttribute.GetCode((HVACItems)(id));
 
         if (MacroDoc.GetOldAttributeInt(DryerVent, out id))
-          DryerVent = ((HVACItems)(id)).GetCode();
+          DryerVent = ItemCodeAttribute.GetCode((HVACItems)(id));
 
         if (MacroDoc.GetOldAttributeInt(AddlItem, out id))
-          AddlItem = ((HVACItems)(id)).GetCode();
+          AddlItem = ItemCodeAttribute.GetCode((HVACItems)(id));
       }
     }
   }

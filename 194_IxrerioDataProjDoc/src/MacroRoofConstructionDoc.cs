@@ -5,6 +5,8 @@ using Core.Interface.ITables;
 using Core.Data;
 
 using Sketch.Interface;
+using Sketch.CoreInterface;
+using Sketch.CoreEnumerations;
 
 namespace Ixrerio.Data.ProjDoc
 {
@@ -139,7 +141,7 @@ namespace Ixrerio.Data.ProjDoc
             {
                 // No core state or price list is passed, so each item is looked up from static
                 // data only.
-                ICoreState coreState = null;
+                ISketchTranslator coreState = null;
                 // One variable is reused for each attribute, and each lookup sets it before it is
                 // read.
                 int oldValue;

@@ -5,6 +5,8 @@ using Core.Interface.ITables;
 using Core.Data;
 
 using Sketch.Interface;
+using Sketch.CoreInterface;
+using Sketch.CoreEnumerations;
 
 namespace Ixrerio.Data.ProjDoc
 {
@@ -27,6 +29,11 @@ namespace Ixrerio.Data.ProjDoc
         internal static readonly XMLTag ATTR_ROOF_FRAME_WALL_TRIM_STYLE = XMLTagStrings.GetTag("roofFrameWallTrimStyle");
         internal static readonly XMLTag ATTR_ROOF_FRAME_WALL_CONST = XMLTagStrings.GetTag("roofFrameWallConst");
         internal static readonly XMLTag ATTR_ROOF_FRAME_WALL_MAT = XMLTagStrings.GetTag("roofFrameWallMat");
+        // The metal stud fields of IRoofWallConstrOpts, named as the wall's with the roof prefix.
+        internal static readonly XMLTag ATTR_ROOF_METAL_STUD_SIZE = XMLTagStrings.GetTag("roofMetalStudSize");
+        internal static readonly XMLTag ATTR_ROOF_METAL_STUD_CENTER = XMLTagStrings.GetTag("roofMetalStudCenter");
+        internal static readonly XMLTag ATTR_ROOF_HEAD_TRACK = XMLTagStrings.GetTag("roofHeadTrack");
+        internal static readonly XMLTag ATTR_ROOF_FLOOR_TRACK = XMLTagStrings.GetTag("roofFloorTrack");
 
         #endregion
 
@@ -52,6 +59,30 @@ namespace Ixrerio.Data.ProjDoc
             get { return (ReadBool(ATTR_ROOF_FRAME_USE_PLATES)); }
             set { Write(ATTR_ROOF_FRAME_USE_PLATES, value); }
         }
+        public string RoofMetalStudMaterial
+        {
+            get { return ReadString(ATTR_ROOF_METAL_STUD_SIZE); }
+            set { Write(ATTR_ROOF_METAL_STUD_SIZE, value); }
+        }
+
+        public FramingCenterID RoofMetalStudCenter
+        {
+            get { return (FramingCenterID)ReadInt(ATTR_ROOF_METAL_STUD_CENTER); }
+            set { Write(ATTR_ROOF_METAL_STUD_CENTER, (int)value); }
+        }
+
+        public string RoofHeadTrack
+        {
+            get { return ReadString(ATTR_ROOF_HEAD_TRACK); }
+            set { Write(ATTR_ROOF_HEAD_TRACK, value); }
+        }
+
+        public string RoofFloorTrack
+        {
+            get { return ReadString(ATTR_ROOF_FLOOR_TRACK); }
+            set { Write(ATTR_ROOF_FLOOR_TRACK, value); }
+        }
+
         public FramingCenterID RoofFramingWallCenter
         {
             get { return (FramingCenterID)(int)ReadInt(ATTR_ROOF_FRAME_WALL_CENTER); }

@@ -3,7 +3,9 @@ namespace Ixrerio.Data.ProjDoc
     using Core.Data;
     using Core.Sys;
     using Sketch.Interface;
-    using Sketch.Interface.StaircaseFramingEnums;
+    using Sketch.CoreInterface;
+    using Sketch.CoreEnumerations;
+    using static Sketch.Interface.StaircaseFramingEnums;
 
     [ClassCertified(NoMonetaryCalculations=true)]
     public class MacroStaircaseConstructionDoc : XactDoc, IStaircaseConstrOpts
@@ -118,12 +120,12 @@ namespace Ixrerio.Data.ProjDoc
 
         /// <summary>
         /// The value is stored as an int. The cast back does not check it, so a stored number
-        /// outside ConstructionType comes back as an undefined enum value and raises no error.
+        /// outside StaircaseFramingConstructionType comes back as an undefined enum value and raises no error.
         /// </summary>
-        public ConstructionType StaircaseConstruction
+        public StaircaseFramingConstructionType StaircaseConstruction
         {
             get => 
-                ((ConstructionType) base.ReadInt(ATTR_SC_CONSTRUCTION));
+                ((StaircaseFramingConstructionType) base.ReadInt(ATTR_SC_CONSTRUCTION));
             set => 
                 base.Write(ATTR_SC_CONSTRUCTION, (int) value);
         }
@@ -168,10 +170,23 @@ namespace Ixrerio.Data.ProjDoc
         /// This uses the rail framing ConstructionType, not the staircase one imported at the top.
         /// Both are stored as plain ints under separate attributes.
         /// </summary>
-        public Sketch.Interface.RailFramingEnums.ConstructionType StaircaseRailingConstruction
+        // IStaircaseConstrOpts holds the balusters and fittings as plain objects.
+        object IStaircaseConstrOpts.StaircaseRailingBalusters
+        {
+            get => this.StaircaseRailingBalusters;
+            set => this.StaircaseRailingBalusters = (BalustersDoc) value;
+        }
+
+        object IStaircaseConstrOpts.StaircaseRailingFittings
+        {
+            get => this.StaircaseRailingFittings;
+            set => this.StaircaseRailingFittings = (FittingsDoc) value;
+        }
+
+        public RailFramingConstructionType StaircaseRailingConstruction
         {
             get => 
-                ((Sketch.Interface.RailFramingEnums.ConstructionType) base.ReadInt(ATTR_SC_RAIL_CONSTRUCTION));
+                ((RailFramingConstructionType) base.ReadInt(ATTR_SC_RAIL_CONSTRUCTION));
             set => 
                 base.Write(ATTR_SC_RAIL_CONSTRUCTION, (int) value);
         }

@@ -34,7 +34,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull()]
         public CoverageDoc Coverage
         {
-            [SchemaMethod(SchemaType = SchemaType.NewStyle, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_coverageDoc == null)
@@ -56,7 +56,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull()]
         public CoveragesDoc AdditionalCoverages
         {
-            [SchemaMethod(SchemaType = SchemaType.NewStyle, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_additionalCoverages == null)

@@ -41,7 +41,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string ContentsFlagString
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadString(ATTR_CONTENTS_FLAG); }
             set { Write(ATTR_CONTENTS_FLAG, value); }

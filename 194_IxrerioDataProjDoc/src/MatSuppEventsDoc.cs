@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc
     /// Division of supplement events stored under the MAT_SUPP_EVENTS element.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations=true)]
-    public class MatSuppEventsDoc : SuppEventDivDoc
+    public partial class MatSuppEventsDoc : SuppEventDivDoc
     {
         public MatSuppEventsDoc() : base(TAG_NAME) { }
         public MatSuppEventsDoc(MatSuppEventsDoc peer) : base(peer) { }

@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc {
 	/// <summary>
 	/// One minimum charge of a project, stored as a MINIMUM element whose values are attributes.
 	/// </summary>
-	public class MinimumDoc : XactDocContained {
+	public partial class MinimumDoc : XactDocContained {
 
 		private static readonly XMLTag TAG_NAME											= XMLTagStrings.GetTag("MINIMUM");
 		private static readonly XMLTag ATTR_CAT											= XMLTagStrings.GetTag("cat");
@@ -42,7 +42,7 @@ namespace Ixrerio.Data.ProjDoc {
 
 		public int ID {
 			// The ID is written with the MIN prefix, so ID 3 appears in the XML as "MIN3".
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Pattern="MIN[0-9]+", Use=SchemaUsage.Required,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Pattern="MIN[0-9]+", Use=SchemaUsage.required,
 				RequiresReview=true)]
 			get { return ReadIDAttribute(ID_PREFIX); }
 			set { WriteIDAttribute(ID_PREFIX, value); }
@@ -50,74 +50,74 @@ namespace Ixrerio.Data.ProjDoc {
 
 		[NotNull]
 		public string Selector {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.required, RequiresReview=true)]
 			get { return ReadString(ATTR_SEL); }
 			set { Write(ATTR_SEL, value); }
 		}
 
 		[NotNull]
 		public string Category {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.required, RequiresReview=true)]
 			get { return ReadString(ATTR_CAT); }
 			set { Write(ATTR_CAT, value); }
 		}
 
 		public double Amount {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview=true)]
 			get { return ReadDouble(ATTR_AMOUNT); }
 			set { Write(ATTR_AMOUNT, value); }
 		}
 
 		[NotNull]
 		public string Description {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.required, RequiresReview=true)]
 			get { return ReadString(ATTR_DESC); }
 			set { Write(ATTR_DESC, value); }
 		}
 
 		public int CoverageID {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Int, Use=SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.required, RequiresReview=true)]
 			get { return ReadInt(ATTR_COVERAGE); }
 			set { Write(ATTR_COVERAGE, value); }
 		}
 
 		public int SublimitID {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Int, Use=SchemaUsage.Required,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.required,
 				Documentation="ADDED:5-25-12 jdoe 103801 pt8918.")]
 			get { return ReadInt(ATTR_SUBLIMIT_ID); }
 			set { Write(ATTR_SUBLIMIT_ID, value); }
 		}
 
 		public double DepreciationPercent {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required,
 				Documentation="ADDED:5-22-12 jdoe 103613 pt8918 Added attributes for calculating depreciation to the project minimum.")]
 			get { return ReadDouble(ATTR_DEP); }
 			set { Write(ATTR_DEP, value); }
 		}
 
 		public bool Recoverable {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Required,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.required,
 				Documentation="ADDED:5-22-12 jdoe 103613 pt8918 Added attributes for calculating depreciation to the project minimum.")]
 			get { return ReadBool(ATTR_RECOVERABLE); }
 			set { Write(ATTR_RECOVERABLE, value); }
 		}
 
 		public bool Taxable {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Required,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.required,
 				Documentation="ADDED:5-25-12 jdoe 103801 pt8918.")]
 			get { return (!ReadBool(ATTR_NON_TAXABLE)); }
 			set { Write (ATTR_NON_TAXABLE, !value); }
 		}
 
 		public int TaxJobType {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Int, Use=SchemaUsage.Required,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.required,
 				Documentation="ADDED:5-25-12 jdoe 103801 pt8918.")]
 			get { return ReadInt(ATTR_TAX_JOB_TYPE); }
 			set { Write(ATTR_TAX_JOB_TYPE, value); }
 		}
 
 		public bool OPable {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Required,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.required,
 				Documentation="ADDED:5-25-12 jdoe 103801 pt8918.")]
 			get { return (!ReadBool(ATTR_NON_OPABLE)); }
 			set { Write(ATTR_NON_OPABLE, !value); }
@@ -130,14 +130,14 @@ namespace Ixrerio.Data.ProjDoc {
 		/// represented by a false value.
 		/// </summary>
 		public bool Apply {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required,
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required,
 			              Documentation = "ADDED:12-5-12 kroe 115215")]
 			get { return (!ReadBool(ATTR_DO_NOT_APPLY)); }
 			set { Write(ATTR_DO_NOT_APPLY, !value); }
 		}
 
 		public int LineNumber {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Int, Use=SchemaUsage.Required,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.required,
 				Documentation="ADDED:6-27-12 jdoe 105380 pt8926 Labor minimums.")]
 			get { return ReadInt(ATTR_LINE_NUMBER); }
 			set { Write(ATTR_LINE_NUMBER, value); }
@@ -146,9 +146,9 @@ namespace Ixrerio.Data.ProjDoc {
 		/// <summary>
 		/// The phase id for which the labor minimums are being calculated
 		/// </summary>
-		[MethodCertified(Review=MethodReview.MethodBody_2)]
+		[MethodCertified]
 		public int PhaseID {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Int, Use=SchemaUsage.Required,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.required,
 				Documentation="ADDED:6-27-12 jdoe 105380 pt8926 Labor minimums.")]
 			get { return ReadInt(ATTR_PHASE); }
 			set { Write(ATTR_PHASE, value); }
@@ -158,7 +158,7 @@ namespace Ixrerio.Data.ProjDoc {
 		/// The id of the labor cost estimator session last used to modify this labor minimum
 		/// </summary>
 		public int LastModifiedSessionID {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Int, Use=SchemaUsage.Required,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.required,
 				Documentation="ADDED:6-27-12 jdoe 105380 pt8926 Labor minimums.")]
 			get { return ReadInt(ATTR_LAST_MOD_SESSION_ID); }
 			set { Write(ATTR_LAST_MOD_SESSION_ID, value); }
@@ -168,7 +168,7 @@ namespace Ixrerio.Data.ProjDoc {
 		/// Whether this labor minimum was last modified by changes to the description
 		/// </summary>
 		public bool DescModified {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Required,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.required,
 				Documentation="ADDED:7-12-12 jdoe pt8926 More virtualization of labor minimums as items.")]
 			get { return ReadBool(ATTR_DESC_MODIFIED); }
 			set { Write(ATTR_DESC_MODIFIED, value); }
@@ -178,14 +178,14 @@ namespace Ixrerio.Data.ProjDoc {
 		/// Whether this labor minimum was last modified by changes to the amount
 		/// </summary>
 		public bool AmountModified {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Required,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.required,
 				Documentation="ADDED:7-12-12 jdoe pt8926 More virtualization of labor minimums as items.")]
 			get { return ReadBool(ATTR_AMT_MODIFIED); }
 			set { Write(ATTR_AMT_MODIFIED, value); }
 		}
 
 		public bool PWI {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required,
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required,
 				Documentation = "ADDED:9-27-12 jdoe 110840 Whether this labor minimum is marked PWI (Paid When Incurred)")]
 			get { return ReadBool(ATTR_PAID_WHEN_INCURRED); }
 			set { Write(ATTR_PAID_WHEN_INCURRED, value); }
@@ -200,7 +200,7 @@ namespace Ixrerio.Data.ProjDoc {
 		/// The modified amount for the MinimumDoc
 		/// </summary>
 		public double LockedAmount {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required,
 				Documentation="ADDED:6-27-12 asmith 105403 pt8925")]
 			get { return ReadDouble(ATTR_LOCKED_AMOUNT); }
 		}

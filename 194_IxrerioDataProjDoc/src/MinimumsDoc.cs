@@ -1,7 +1,7 @@
 using Core.Sys;
 
 namespace Ixrerio.Data.ProjDoc {
-	public class MinimumsDoc : XactDocContainer<MinimumDoc> {
+	public partial class MinimumsDoc : XactDocContainer<MinimumDoc> {
 
 		private static readonly XMLTag TAG_NAME										= XMLTagStrings.GetTag("MINIMUMS");
 

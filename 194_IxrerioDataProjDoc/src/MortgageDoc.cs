@@ -17,12 +17,12 @@ namespace Ixrerio.Data.ProjDoc {
 		// VALUES
 		/////////////////////////////////////////////////////////////////////////
 		public string Mortgagee {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.required, RequiresReview=true)]
 			get { return ReadString(ATTR_MORT_HOLDER); }
 			set { Write(ATTR_MORT_HOLDER, value); }
 		}
 		public string LoanNumber {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview=true)]
 			get { return ReadString(ATTR_MORT_LOAN_NUM); }
 			set { Write(ATTR_MORT_LOAN_NUM, value); }
 		}

@@ -21,7 +21,7 @@ namespace Ixrerio.Data.ProjDoc {
 		// VALUES
 		/////////////////////////////////////////////////////////////////////////
 		public bool NoneChecked {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Required)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.required)]
 			get { return ReadBool(ATTR_NONE_CHECKED); }
 			set { Write(ATTR_NONE_CHECKED, value); }
 		}

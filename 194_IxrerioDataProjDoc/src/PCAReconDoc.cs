@@ -12,7 +12,7 @@ namespace Ixrerio.Data.ProjDoc
     /// selected Items.
     /// </summary>
     [ClassCertified (NoMonetaryCalculations = true)]
-    public class PCAReconDoc : XactDocContained
+    public partial class PCAReconDoc : XactDocContained
     {
         private static readonly XMLTag TAG_NAME    = XMLTagStrings.GetTag ("PCA_RECON");
         private static readonly XMLTag ATTR_TOL_NUM = XMLTagStrings.GetTag ("tolNum");
@@ -55,7 +55,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int PosOfSelf {  [SchemaMethod (ExcludeFromSchema = true)] get { PCAReconsDoc pcaRecons;  return GetPCARecons (out pcaRecons) ?  pcaRecons.GetChildPos (this) : 0; } }
 
-        public int TOLNum { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadInt (ATTR_TOL_NUM); } set { Write (ATTR_TOL_NUM, value); } }
+        public int TOLNum { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadInt (ATTR_TOL_NUM); } set { Write (ATTR_TOL_NUM, value); } }
 
         //
         // ItemValues
@@ -64,32 +64,32 @@ namespace Ixrerio.Data.ProjDoc
         /// True if the TOL(s) for this reconciliation document are to be reconciled (i.e. matched to the prior Claim's Settlement Item),
         /// and false if they are to be ignored (ignored and treated as a new Loss Item).
         /// </summary>
-        public bool Recoverable { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadBool (ATTR_RECOVERABLE); } set { Write (ATTR_RECOVERABLE, value); } }
+        public bool Recoverable { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadBool (ATTR_RECOVERABLE); } set { Write (ATTR_RECOVERABLE, value); } }
 
         /// <summary>
         /// Incurred cost, to be overridden in the Reconcile Item+ARC Settlements, and for the CAE estimate.
         /// </summary>
-        public double Incurred { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadDouble (ATTR_INCURRED); } set { Write (ATTR_INCURRED, value); } }
+        public double Incurred { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadDouble (ATTR_INCURRED); } set { Write (ATTR_INCURRED, value); } }
 
         /// <summary>
         /// ACV, Allowed, to be overridden in the Reconcile Item+ARC Settlements, and for the CAE estimate.
         /// </summary>
-        public double Allowed { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadDouble (ATTR_ALLOWED); } set { Write (ATTR_ALLOWED, value); } }
+        public double Allowed { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadDouble (ATTR_ALLOWED); } set { Write (ATTR_ALLOWED, value); } }
 
         //
         // Attributes
         //
-        public string Note { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadString (ATTR_NOTE); } set { Write (ATTR_NOTE, value); } }
+        public string Note { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadString (ATTR_NOTE); } set { Write (ATTR_NOTE, value); } }
 
         /// <summary>
         /// ItemValues to be overridden in all estimates & settlements (e.g. Usual & Customary)
         /// </summary>
-        public double RCV { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadDouble (ATTR_RCV); } set { Write (ATTR_RCV, value); } }
+        public double RCV { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadDouble (ATTR_RCV); } set { Write (ATTR_RCV, value); } }
 
         /// <summary>
         /// ItemValues to be overridden in all estimates & settlements (e.g. Usual & Customary)
         /// </summary>
-        public double Deprec { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadDouble (ATTR_DEP); } set { Write (ATTR_DEP, value); } }
+        public double Deprec { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadDouble (ATTR_DEP); } set { Write (ATTR_DEP, value); } }
     }
 
     /// <summary>
@@ -98,7 +98,7 @@ namespace Ixrerio.Data.ProjDoc
     /// In addition to PCAReconDoc, PCAReconsDoc also implements methods allowing easy & efficient access to reconciliaiton information.
     /// </summary>
     [ClassCertified (NoMonetaryCalculations = true)]
-    public class PCAReconsDoc : XactDocContainer <PCAReconDoc>
+    public partial class PCAReconsDoc : XactDocContainer <PCAReconDoc>
     {
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag ("PCA_RECONS");
         public PCAReconsDoc () : base (TAG_NAME) {}

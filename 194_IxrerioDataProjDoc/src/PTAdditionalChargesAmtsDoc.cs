@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc
     /////////////////////////////////////////////////////////////////////////////
     // PTAdditionalChargesAmtsDoc
     /////////////////////////////////////////////////////////////////////////////
-    public class PTAdditionalChargesAmtsDoc : XactDocContainer<PTAdditionalChargesAmtDoc>
+    public partial class PTAdditionalChargesAmtsDoc : XactDocContainer<PTAdditionalChargesAmtDoc>
 	{
 
 		#region PTAdditionalChargesAmtsDoc: General Members
@@ -158,7 +158,7 @@ namespace Ixrerio.Data.ProjDoc
     /////////////////////////////////////////////////////////////////////////////
     // PTAdditionalChargesAmtDoc
     /////////////////////////////////////////////////////////////////////////////
-    public class PTAdditionalChargesAmtDoc : XactDocContained
+    public partial class PTAdditionalChargesAmtDoc : XactDocContained
 	{
 
 		#region PTAdditionalChargesAmtDoc: General Members
@@ -202,7 +202,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// Every value is stored as an attribute on this element, and the property reads and
 			// writes that attribute directly with no cached copy.
-			[SchemaMethod(SchemaType=SchemaType.Data, TypeOfData=TypeOfData.Integer, Use=SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.required, RequiresReview = true)]
 			get	{return ReadInt(ATTR_COV_ID);}
 			set	{		 Write(ATTR_COV_ID, value);}
 		}
@@ -211,7 +211,7 @@ namespace Ixrerio.Data.ProjDoc
 		////////////////////////////////////////////////
 		public  double	Amount			
 				{
-			[SchemaMethod(SchemaType=SchemaType.Data, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview = true)]
 			get	{return ReadDouble(ATTR_AMOUNT);}
 			set	{		 Write(ATTR_AMOUNT, value);}
 		}
@@ -220,7 +220,7 @@ namespace Ixrerio.Data.ProjDoc
 		////////////////////////////////////////////////
 		public  double	AmountAtLastSupplement			
 				{
-			[SchemaMethod(SchemaType=SchemaType.Data, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview = true)]
 			get	{return ReadDouble(ATTR_AMOUNT_LAST_SUPP);}
 			set	{		 Write(ATTR_AMOUNT_LAST_SUPP, value);}
 		}

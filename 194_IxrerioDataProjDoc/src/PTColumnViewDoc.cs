@@ -5,7 +5,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// <summary>
 	/// One column's display settings, keyed by FieldName within a PTColumnsViewDoc.
 	/// </summary>
-	public class PTColumnViewDoc : XactDocContained
+	public partial class PTColumnViewDoc : XactDocContained
 	{
 		public PTColumnViewDoc() : base(TAG_NAME)
 		{
@@ -28,9 +28,9 @@ namespace Ixrerio.Data.ProjDoc
                 Write(ATTR_FIELD_NAME, value);
             }
 
-            [SchemaMethod(SchemaType = SchemaType.ContactData,
-                TypeOfData = TypeOfData.String        ,
-                Use = SchemaUsage.Fields,
+            [SchemaMethod(SchemaType = SchemaType.Element,
+                TypeOfData = TypeOfData.type_string        ,
+                Use = SchemaUsage.optional,
                 RequiresReview = true)]
             get
             {
@@ -49,9 +49,9 @@ namespace Ixrerio.Data.ProjDoc
                 Write(ATTR_WIDTH, value);
             }
 
-            [SchemaMethod(SchemaType = SchemaType.ContactData,
-                TypeOfData = TypeOfData.Int        ,
-                Use = SchemaUsage.Fields,
+            [SchemaMethod(SchemaType = SchemaType.Element,
+                TypeOfData = TypeOfData.type_integer        ,
+                Use = SchemaUsage.optional,
                 RequiresReview = true)]
             get
             {
@@ -72,9 +72,9 @@ namespace Ixrerio.Data.ProjDoc
                 Write(ATTR_VIEW_TYPE, (int)value);
             }
 
-            [SchemaMethod(SchemaType = SchemaType.ContactData,
-                TypeOfData = TypeOfData.Enum         ,
-                Use = SchemaUsage.Fields,
+            [SchemaMethod(SchemaType = SchemaType.Element,
+                TypeOfData = TypeOfData.type_enumeration         ,
+                Use = SchemaUsage.optional,
                 RequiresReview = true)]
             get
             {

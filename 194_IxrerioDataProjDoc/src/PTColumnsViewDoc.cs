@@ -2,7 +2,7 @@ using Core.Sys;
 
 namespace Ixrerio.Data.ProjDoc
 {
-	public class PTColumnsViewDoc : XactDocContainer<PTColumnViewDoc>
+	public partial class PTColumnsViewDoc : XactDocContainer<PTColumnViewDoc>
 	{
 		public PTColumnsViewDoc() : base(TAG_NAME)
 		{

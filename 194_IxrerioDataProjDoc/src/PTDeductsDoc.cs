@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
 	// PTDeductsDoc
 	/////////////////////////////////////////////////////////////////////////////
 	[SchemaElement(AsContainerInSchemaFor = "Ixrerio.Data.ProjDoc.PTDeductDoc")]
-	public class PTDeductsDoc : XactDoc
+	public partial class PTDeductsDoc : XactDoc
 	{
 
 		#region PTDeductsDoc: General Members
@@ -229,7 +229,7 @@ namespace Ixrerio.Data.ProjDoc
 	/////////////////////////////////////////////////////////////////////////////
 	// PTDeductDoc
 	/////////////////////////////////////////////////////////////////////////////
-	public class PTDeductDoc : XactDoc
+	public partial class PTDeductDoc : XactDoc
 	{
 
 		#region PTDeductDoc: General Members
@@ -298,7 +298,7 @@ namespace Ixrerio.Data.ProjDoc
 		////////////////////////////////////////////////
 		[NotNull]
 		public  PTSubDeductsDoc	SubDeductsDoc	{
-			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOnce, RequiresReview = true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne, RequiresReview = true)]
 			get	
 			{
 				// The wrapper is created lazily with this as its parent, so the property is never
@@ -318,7 +318,7 @@ namespace Ixrerio.Data.ProjDoc
 		////////////////////////////////////////////////
 		public  int	CovID
 		{
-			[SchemaMethod(SchemaType=SchemaType.Data, TypeOfData=TypeOfData.Integer, Use=SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.required, RequiresReview = true)]
 			get	{return ReadInt(ATTR_COV_ID);}
 			set	{		 Write(ATTR_COV_ID, value);}
 		}
@@ -326,7 +326,7 @@ namespace Ixrerio.Data.ProjDoc
 		////////////////////////////////////////////////
 		public  double	Deduct			
 		{
-			[SchemaMethod(SchemaType=SchemaType.Data, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview = true)]
 			get	{return ReadDouble(ATTR_DEDUCT);}
 			set	{		 Write(ATTR_DEDUCT, value);}
 		}
@@ -335,7 +335,7 @@ namespace Ixrerio.Data.ProjDoc
 		////////////////////////////////////////////////
 		public  double	DeductAbsorbed			
 		{
-			[SchemaMethod(SchemaType=SchemaType.Data, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview = true)]
 			get	{return ReadDouble(ATTR_DEDUCT_ABSORBED);}
 			set	{		 Write(ATTR_DEDUCT_ABSORBED, value);}
 		}
@@ -344,7 +344,7 @@ namespace Ixrerio.Data.ProjDoc
 		////////////////////////////////////////////////
 		public  double	DeductAtLastSupplement			
 		{
-			[SchemaMethod(SchemaType=SchemaType.Data, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview = true)]
 			get	{return ReadDouble(ATTR_DEDUCT_LAST_SUPP);}
 			set	{		 Write(ATTR_DEDUCT_LAST_SUPP, value);}
 		}
@@ -352,7 +352,7 @@ namespace Ixrerio.Data.ProjDoc
 		////////////////////////////////////////////////
 		public double CoInsACV
 		{
-			[SchemaMethod(SchemaType = SchemaType.Data, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDouble(ATTR_COINS_ACV); }
 			set { Write(ATTR_COINS_ACV, value); }
 		}
@@ -360,7 +360,7 @@ namespace Ixrerio.Data.ProjDoc
 		////////////////////////////////////////////////
 		public double CoInsRC
 		{
-			[SchemaMethod(SchemaType = SchemaType.Data, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDouble(ATTR_COINS_RC); }
 			set { Write(ATTR_COINS_RC, value); }
 		}
@@ -368,7 +368,7 @@ namespace Ixrerio.Data.ProjDoc
 		////////////////////////////////////////////////
 		public double ExcessACV
 		{
-			[SchemaMethod(SchemaType = SchemaType.Data, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDouble(ATTR_EXCESS_ACV); }
 			set { Write(ATTR_EXCESS_ACV, value); }
 		}
@@ -376,7 +376,7 @@ namespace Ixrerio.Data.ProjDoc
 		////////////////////////////////////////////////
 		public double ExcessRC
 		{
-			[SchemaMethod(SchemaType = SchemaType.Data, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDouble(ATTR_EXCESS_RC); }
 			set { Write(ATTR_EXCESS_RC, value); }
 		}
@@ -384,7 +384,7 @@ namespace Ixrerio.Data.ProjDoc
 		////////////////////////////////////////////////
 		public  double	SettlementFactor			
 		{
-			[SchemaMethod(SchemaType=SchemaType.Data, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview = true)]
 			get	{return ReadDouble(ATTR_SETTLEMENT_FACTOR);}
 			set	{		 Write(ATTR_SETTLEMENT_FACTOR, value);}
 		}
@@ -392,7 +392,7 @@ namespace Ixrerio.Data.ProjDoc
 		////////////////////////////////////////////////
 		public  double	SettlementFactorAtLastSupplement			
 		{
-			[SchemaMethod(SchemaType=SchemaType.Data, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview = true)]
 			get	{return ReadDouble(ATTR_SETTLEMENT_FACTOR_LAST_SUPP);}
 			set	{		 Write(ATTR_SETTLEMENT_FACTOR_LAST_SUPP, value);}
 		}
@@ -406,7 +406,7 @@ namespace Ixrerio.Data.ProjDoc
 	// PTSubDeductsDoc
 	/////////////////////////////////////////////////////////////////////////////
 	[SchemaElement(AsContainerInSchemaFor = "Ixrerio.Data.ProjDoc.PTSubDeductDoc")]
-	public class PTSubDeductsDoc : XactDoc
+	public partial class PTSubDeductsDoc : XactDoc
 	{
 
 		#region PTSubDeductsDoc: General Members
@@ -561,7 +561,7 @@ namespace Ixrerio.Data.ProjDoc
 	/////////////////////////////////////////////////////////////////////////////
 	// PTSubDeductDoc
 	/////////////////////////////////////////////////////////////////////////////
-	public class PTSubDeductDoc : XactDoc
+	public partial class PTSubDeductDoc : XactDoc
 	{
 
 		#region PTSubDeductDoc: General Members
@@ -613,7 +613,7 @@ namespace Ixrerio.Data.ProjDoc
 		////////////////////////////////////////////////
 		public  int	SubCovID
 		{
-			[SchemaMethod(SchemaType=SchemaType.Data, TypeOfData=TypeOfData.Integer, Use=SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.required, RequiresReview = true)]
 			get	{return ReadInt(ATTR_SUB_COV_ID);}
 			set	{		 Write(ATTR_SUB_COV_ID, value);}
 		}
@@ -621,7 +621,7 @@ namespace Ixrerio.Data.ProjDoc
 		////////////////////////////////////////////////
 		public  double	ExcessACV
 		{
-			[SchemaMethod(SchemaType=SchemaType.Data, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview = true)]
 			get	{return ReadDouble(ATTR_EXCESS_ACV);}
 			set	{		 Write(ATTR_EXCESS_ACV, value);}
 		}
@@ -629,7 +629,7 @@ namespace Ixrerio.Data.ProjDoc
 		////////////////////////////////////////////////
 		public  double	ExcessRC
 		{
-			[SchemaMethod(SchemaType=SchemaType.Data, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, RequiresReview = true)]
 			get	{return ReadDouble(ATTR_EXCESS_RC);}
 			set	{		 Write(ATTR_EXCESS_RC, value);}
 		}

@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc {
 	/// <summary>
 	/// Ordered list of named receipt groups.
 	/// </summary>
-	public class PTGroupReceiptsDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<PTGroupReceiptGroupDoc> {
+	public partial class PTGroupReceiptsDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<PTGroupReceiptGroupDoc> {
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PT_GROUP_RECEIPTS");
 
 		public PTGroupReceiptsDoc()
@@ -112,7 +112,7 @@ namespace Ixrerio.Data.ProjDoc {
 	/// <summary>
 	/// A named group holding the receipts covered by one check payment.
 	/// </summary>
-	public class PTGroupReceiptGroupDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<PTGroupReceiptDoc> {
+	public partial class PTGroupReceiptGroupDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<PTGroupReceiptDoc> {
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PT_GROUP_RECEIPT_GROUP");
 		private static readonly XMLTag ATTR_REC_NAME = XMLTagStrings.GetTag("receiptName");
 
@@ -134,7 +134,7 @@ namespace Ixrerio.Data.ProjDoc {
 		}
 
 		public string Name {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(ATTR_REC_NAME); }
 			set { Write(ATTR_REC_NAME, value); }
 		}
@@ -255,7 +255,7 @@ namespace Ixrerio.Data.ProjDoc {
 	/// <summary>
 	/// One receipt inside a group; its ID is stored with the "PT" prefix.
 	/// </summary>
-	public class PTGroupReceiptDoc : XactDoc {
+	public partial class PTGroupReceiptDoc : XactDoc {
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PT_GROUP_RECEIPT");
 		private static readonly XMLTag ATTR_DATE = XMLTagStrings.GetTag("date");
 		private static readonly XMLTag ATTR_TOTAL = XMLTagStrings.GetTag("total");
@@ -302,7 +302,7 @@ namespace Ixrerio.Data.ProjDoc {
 		public int ID {
 			// Stored as a string such as "PT42" to match the pattern, but read and written as the
 			// number 42.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Pattern = ID_PREFIX + "[0-9]+", Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Pattern = ID_PREFIX + "[0-9]+", Use = SchemaUsage.required, RequiresReview = true)]
 			get {
 				return ReadIDAttribute(IDPrefix);
 			}
@@ -312,19 +312,19 @@ namespace Ixrerio.Data.ProjDoc {
 		}
 		
 		public XWDateTime Date {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDate(ATTR_DATE); }
 			set { Write(ATTR_DATE, value); }
 		}
 
 		public double Total {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDouble(ATTR_TOTAL); }
 			set { Write(ATTR_TOTAL, value); }
 		}
 		
 		public string Note {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(ATTR_NOTE); }
 			set { Write(ATTR_NOTE, value); }
 		}
@@ -334,7 +334,7 @@ namespace Ixrerio.Data.ProjDoc {
 		/// negative value removes it, so 0 and up are stored as they are.
 		/// </summary>
 		public int PaidOnCheck {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
 			get {
 				if (AttributeExists(ATTR_PAID_ON_CHECK)) {
 					return ReadInt(ATTR_PAID_ON_CHECK);

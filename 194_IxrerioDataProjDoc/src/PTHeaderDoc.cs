@@ -10,7 +10,7 @@ namespace Ixrerio.Data.ProjDoc
     /// A payment-tracking header element whose children are PTItemDoc elements. Money totals are
     /// always worked out from the children on each call and are never stored on the header.
     /// </summary>
-    public class PTHeaderDoc: XactDoc, IEnumerable, VelroFenDocGetFirst<PTItemDoc> 
+    public partial class PTHeaderDoc: XactDoc, IEnumerable, VelroFenDocGetFirst<PTItemDoc> 
     {
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PT_HEADER");
         private static readonly XMLTag ATTR_NAME = XMLTagStrings.GetTag("name");
@@ -194,7 +194,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public string Name
         {
-            [SchemaMethod(SchemaType = SchemaType.Text, TypeOfData = TypeOfData.NotSpecified, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_NAME); }
             set { Write(ATTR_NAME,value); }
         }
@@ -207,7 +207,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // The written attribute combines IDPrefix and the number, which is why the pattern is
             // PT followed by digits. For example, ID 3 is written as PT3.
-            [SchemaMethod(SchemaType = SchemaType.Text, TypeOfData = TypeOfData.NotSpecified, Pattern = "PT[0-9]+", Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Pattern = "PT[0-9]+", Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadIDAttribute(IDPrefix);} 
             set { WriteIDAttribute(IDPrefix, value);}
         }

@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc {
 	/// generated.
 	/// </summary>
 	[SchemaElement(RecursiveDefinition = true)]
-	public class PTHistoryDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<PTHistoryInstanceDoc> {
+	public partial class PTHistoryDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<PTHistoryInstanceDoc> {
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PT_TOL_HIST");
 
 		public PTHistoryDoc()
@@ -115,7 +115,7 @@ namespace Ixrerio.Data.ProjDoc {
 
 	}
 
-	public class PTHistoryInstanceDoc : PTItemActDoc {
+	public partial class PTHistoryInstanceDoc : PTItemActDoc {
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PT_TOL_HI");
 
 		public PTHistoryInstanceDoc()

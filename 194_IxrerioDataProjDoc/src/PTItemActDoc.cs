@@ -4,7 +4,7 @@ using Core.Sys;
 
 namespace Ixrerio.Data.ProjDoc
 {
-    public class PTItemActDoc : XactDoc, INotifyPropertyChanged
+    public partial class PTItemActDoc : XactDoc, INotifyPropertyChanged
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PT_ITEM_ACT");
 
@@ -141,7 +141,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public int ID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.String,Pattern="PT[0-9]+",Use=SchemaUsage.Required, RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,Pattern="PT[0-9]+",Use=SchemaUsage.required, RequiresReview=true)]
             get { return ReadIDAttribute(IDPrefix); }
             set { WriteIDAttribute(IDPrefix, value); }
         }
@@ -150,7 +150,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string Act
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (_act == null)
@@ -173,7 +173,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool Deleted
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_deleted.HasValue)
@@ -185,7 +185,7 @@ namespace Ixrerio.Data.ProjDoc
         
         public int AddedOnSupplement
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return base.ReadInt(ATTR_ADDED_ON_SUP); }
             set { Write(ATTR_ADDED_ON_SUP, value); }
         }
@@ -194,7 +194,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public int SupplementNum
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_supplementNum.HasValue)
@@ -219,7 +219,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public int Order
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_order.HasValue)
@@ -240,14 +240,14 @@ namespace Ixrerio.Data.ProjDoc
 
         public int OldItemActID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_OLD_ITEM_ACT_ID); }
             set { Write(ATTR_OLD_ITEM_ACT_ID, value); }
         }
 
         public int LineNumberPre25_2
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return base.ReadInt(ATTR_LIN_NUM_PRE25_2); }
             set { Write(ATTR_LIN_NUM_PRE25_2, value); }
         }
@@ -308,7 +308,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public PTReceiptsDoc Receipts
         {
-            [SchemaMethod(SchemaType = SchemaType.Ele, Recurrance = Recurrance.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_receipts == null)
@@ -343,7 +343,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public PTHistoryDoc History
         {
-            [SchemaMethod(SchemaType = SchemaType.Ele, Recurrance = Recurrance.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_history == null)
@@ -365,7 +365,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public double BaseAmount
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_baseAmount.HasValue)
@@ -398,7 +398,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public double BSCAmount
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_bscAmount.HasValue)
@@ -429,7 +429,7 @@ namespace Ixrerio.Data.ProjDoc
         
         public string BSCCode
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_BSC_CODE);
@@ -456,7 +456,7 @@ namespace Ixrerio.Data.ProjDoc
         
         public double BaseAddons
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_baseAddons.HasValue)
@@ -489,7 +489,7 @@ namespace Ixrerio.Data.ProjDoc
         
         public double BaseSalesTax
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_baseSalesTax.HasValue)
@@ -522,7 +522,7 @@ namespace Ixrerio.Data.ProjDoc
         
         public double AddonsOnBSC
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_addonsOnBSC.HasValue)
@@ -555,7 +555,7 @@ namespace Ixrerio.Data.ProjDoc
         
         public double SalesTaxOnBSC
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_salesTaxOnBSC.HasValue)
@@ -594,7 +594,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public double RecDepreciation
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_recDepreciation.HasValue)
@@ -627,7 +627,7 @@ namespace Ixrerio.Data.ProjDoc
         
         public double NonRecDepreciation
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_nonRecDepreciation.HasValue)
@@ -679,7 +679,7 @@ namespace Ixrerio.Data.ProjDoc
         public double SalvageInsured
         {
             // rev 55045 ensure the salvage is always within bounds
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_salvageInsured.HasValue)
@@ -719,7 +719,7 @@ namespace Ixrerio.Data.ProjDoc
         public double SalvageOther
         {
             // rev 55045 ensure the salvage is always within bounds
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 // Unlike SalvageInsured this value is not cached; it is read from the attribute on
@@ -755,7 +755,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public double ARC
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_arc.HasValue)
@@ -799,7 +799,7 @@ namespace Ixrerio.Data.ProjDoc
         // rev 66674
         public double ARCBase
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDouble(ATTR_ARC_BASE);
@@ -831,7 +831,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public double ARCTax
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDouble(ATTR_ARC_TAX);
@@ -882,7 +882,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool ARCAdjustedBelowACV
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_ARC_ADJ_BELOW_ACV);
@@ -892,7 +892,7 @@ namespace Ixrerio.Data.ProjDoc
         
         public bool ARCOverridden
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_ARC_OVER);
@@ -904,7 +904,7 @@ namespace Ixrerio.Data.ProjDoc
         
         public bool ARCLocked
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_arcLocked.HasValue)
@@ -931,7 +931,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // rev 45411: This value is used in case an item is partially paid and then the user changes the ARC, this allows
             // the RCB calculation to recognize that the user has paid more without the need for issuing a supplement.
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_arcAtLastPayment.HasValue)
@@ -962,7 +962,7 @@ namespace Ixrerio.Data.ProjDoc
        
         public double RCBPaid
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_rcbPaid.HasValue)
@@ -993,7 +993,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public double RCBPreviouslyPaid
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_RCB_PREV_PAID); }
             set { Write(ATTR_RCB_PREV_PAID, value); }
         }
@@ -1030,13 +1030,13 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool RCBDeferredPaymentOverwritten
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_RCB_DP_OVERWRITTEN); }
         }
 
         public double RCBDeferredPayment
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 // Once overridden, the stored amount is used; otherwise the value follows
@@ -1097,26 +1097,26 @@ namespace Ixrerio.Data.ProjDoc
 
         public double RCBCurrentPayment
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_RCB_CURRENT_PAYMENT); }
             set { Write(ATTR_RCB_CURRENT_PAYMENT, value); }
         }
 
         public string RCBDeferredNote
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_RCB_DEFERRED_NOTE); }
         }
 
         public string RCBDeferredOverrideReason
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_RCB_DEFERRED_OVERRIDE_REASON); }
         }
 
         public string RCBDeferredOverrideReasonOther
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_RCB_DEFERRED_OVERRIDE_REASON_OTHER); }
         }
 
@@ -1124,7 +1124,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool IsPartial
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_isPartial.HasValue)
@@ -1147,7 +1147,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public double Quantity
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_QTY); }
             set
             {
@@ -1160,63 +1160,63 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool ACVPaid
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_ACV_PAID); }
             set { Write(ATTR_ACV_PAID, value); }
         }
 
         public double ACVAtLastSupplement
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_ACV_AT_LAST_SUPPLEMENT); }
             set { Write(ATTR_ACV_AT_LAST_SUPPLEMENT, value); }
         }
 
         public double SalvageAtLastSupplement
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_SALVAGE_AT_LAST_SUPPLEMENT); }
             set { Write(ATTR_SALVAGE_AT_LAST_SUPPLEMENT, value); }
         }
         
         public double RCVAtLastSupplement
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_RCV_AT_LAST_SUPPLEMENT); }
             set { Write(ATTR_RCV_AT_LAST_SUPPLEMENT, value); }
         }
 
         public double NRDAtLastSupplement
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_NRD_AT_LAST_SUPPLEMENT); }
             set { Write(ATTR_NRD_AT_LAST_SUPPLEMENT, value); }
         }
 
         public bool DRAtLastSupplement
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_DR_AT_LAST_SUPPLEMENT); }
             set { Write(ATTR_DR_AT_LAST_SUPPLEMENT, value); }
         }
 
         public double QtyAtLastSupplement
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_QTY_AT_LAST_SUPPLEMENT); }
             set { Write(ATTR_QTY_AT_LAST_SUPPLEMENT, value); }
         }
 
         public bool SingleLimitWarned
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_SINGLE_LIMIT_WARNED); }
             set { Write(ATTR_SINGLE_LIMIT_WARNED, value); }
         }
 
         public int GroupReceiptID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 // When the attribute is absent the ID is -1, and any negative value written
@@ -1245,7 +1245,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool IsPWI
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_isPWI.HasValue)
@@ -1268,7 +1268,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool IsDirectReplacement
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 if (!_isDirectReplacement.HasValue)
@@ -1374,7 +1374,7 @@ namespace Ixrerio.Data.ProjDoc
         public bool Highlight
         {
             // ReadBool is relied on to give false when the attribute is missing.
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, Documentation = "ADDED:11-29-12 jqp rev 114844")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, Documentation = "ADDED:11-29-12 jqp rev 114844")]
             get
             {
                 if (!_highlight.HasValue)
@@ -1397,7 +1397,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public CovApplyTo CovApplyTo
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, Documentation = "ADDED:12-17-12 jqp rev 115906")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, Documentation = "ADDED:12-17-12 jqp rev 115906")]
             get
             {
                 if (!_covApplyTo.HasValue)
@@ -1420,7 +1420,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public string Notes
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_NOTES); }
             set
             {
@@ -1432,7 +1432,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public int NotesCount
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_NOTES_COUNT); }
             set
             {
@@ -1445,20 +1445,20 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool NotesCountExists
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return AttributeExists(ATTR_NOTES_COUNT); }
         }
 
         public bool MostExpensiveUpgradeItem 
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_MOST_EXPENSIVE_UPGRADE); }
             set { Write(ATTR_MOST_EXPENSIVE_UPGRADE, value); }
         }
 
         public double ModifiedReplacementCostForMostExpensiveUpgradeItem
         {
-            [SchemaMethod(SchemaType = SchemaType.Attrib, TypeOfData = TypeOfData.TBD, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Unknown, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 // Without the upgrade flag the plain replacement cost is returned and the stored
@@ -1703,7 +1703,7 @@ namespace Ixrerio.Data.ProjDoc
             return SysMath.Round(GetOveragePerItem(receipt) * receipt.Qty, 2);
         }
 
-        [MethodCertified(Review = MethodReview.Cert02)]
+        [MethodCertified]
         public double GetOverageOrUnderage([NotNull] PTReceiptDoc receipt)
         {
             var totalAllowedOverage = GetTotalAllowedOverage(receipt);
@@ -1749,7 +1749,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         /// <param name="receipt"></param>
         /// <returns></returns>
-        [MethodCertified(Review = MethodReview.Cert02)]
+        [MethodCertified]
         public double GetACV([NotNull] PTReceiptDoc receipt)
         {
             // Receipt quantity is capped at the line quantity so a receipt cannot claim more ACV
@@ -1865,7 +1865,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         /// <param name="receipts"></param>
         /// <returns></returns>
-        [MethodCertified(Review = MethodReview.Cert02)]
+        [MethodCertified]
         public double GetACVTotal([NotNull] PTReceiptsDoc receipts)
         {
             if (NewQtyCalc)
@@ -1893,7 +1893,7 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// Gets the total of all RCBenefits for each receipt.
         /// </summary>
-        [MethodCertified(Review = MethodReview.Cert02)]
+        [MethodCertified]
         public double GetRCBenefitsTotal([NotNull] PTReceiptsDoc receipts)
         {
             double value = 0;
@@ -1954,13 +1954,13 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         // rev 89146 - Remaining change no longer can go negative.
-        [MethodCertified(Review = MethodReview.Cert02)]
+        [MethodCertified]
         public double GetRemainingRCBenefits([NotNull] PTReceiptsDoc receipts)
         {
            return Math.Max((RCBEstimatedTotal - GetRCBenefitsTotal(receipts)), 0);
         }
 
-        [MethodCertified(Review = MethodReview.Cert02)]
+        [MethodCertified]
         public double GetACVOfUnpurchasedItems([NotNull] PTReceiptsDoc receipts)
         {
             // task 51073
@@ -1982,7 +1982,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         /// <param name="receipts">All excessive receipt lines for one act item.</param>
         /// <returns></returns>
-        [MethodCertified(Review = MethodReview.Cert02)]
+        [MethodCertified]
         public double GetActualReplacementCost([NotNull] PTReceiptsDoc receipts)
         {
             // The newer calculation adds receipt benefits to the full ACV. The older one adds

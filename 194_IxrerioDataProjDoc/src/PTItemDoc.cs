@@ -3,13 +3,12 @@ using Core.Sys;
 using Core.Data;
 using Core.Data.Estimation;
 using Ixrerio.Data.Res;
-using Ixrerio.Data.RefDoc;
 namespace Ixrerio.Data.ProjDoc
 {
 	/// <summary>
 	/// Represents a single item in a single activation loss.
 	/// </summary>
-	public class PTItemDoc : XactDoc, System.Collections.IEnumerable, VelroFenDocGetFirst<PTItemActDoc>{
+	public partial class PTItemDoc : XactDoc, System.Collections.IEnumerable, VelroFenDocGetFirst<PTItemActDoc>{
 		public PTItemDoc(): base(TAG_NAME){}
 		public PTItemDoc([NotNull] XactDoc parent) : base(parent, TAG_NAME){}
 		public PTItemDoc([NotNull] PTItemDoc peer) : base(peer){}
@@ -140,34 +139,34 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// This is the replacement-cost reference, not the category one; the reference database
 			// ID is kept on each activation.
-			[SchemaMethod(Use=SchemaUsage.Required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.IntPosNonZero, RequiresReview=true)]
+			[SchemaMethod(Use=SchemaUsage.required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, RequiresReview=true)]
 			get { return ReadInt(ATTR_REF_ID); }
 			set { Write(ATTR_REF_ID, value); }
 		}
 		public int RefLabMinID
 		{
-			[SchemaMethod(Use=SchemaUsage.Required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.IntPosNonZero, Documentation="ADDED:8-31-12 jdx 109028 pt8928 Accommodate labor minimums in the payment tracker as items.")]
+			[SchemaMethod(Use=SchemaUsage.required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Documentation="ADDED:8-31-12 jdx 109028 pt8928 Accommodate labor minimums in the payment tracker as items.")]
 			get { return ReadInt(ATTR_REF_LAB_MIN_ID); }
 			set { Write(ATTR_REF_LAB_MIN_ID, value); }
 		}
 		/// <summary> reassigned in undesc, order prior to undesc (parse order) </summary>
 		public int LineNumber
 		{
-			[SchemaMethod(Use=SchemaUsage.Required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.IntPosNonZero, RequiresReview=true)]
+			[SchemaMethod(Use=SchemaUsage.required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, RequiresReview=true)]
 			get { return ReadInt(ATTR_LIN_NUM); }
 			set { Write(ATTR_LIN_NUM, value); }
 		}
 		[NotNull]
 		public string Desc
 		{
-			[SchemaMethod(Use=SchemaUsage.Required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, RequiresReview=true)]
+			[SchemaMethod(Use=SchemaUsage.required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 			get { return ReadString(ATTR_DESC); }
 			set { Write(ATTR_DESC, value); }
 		}
 		[NotNull]
 		public string Notes
 		{
-			[SchemaMethod(Use=SchemaUsage.Required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, RequiresReview=true)]
+			[SchemaMethod(Use=SchemaUsage.required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 			get { return ReadString(ATTR_NOTES); }
 			set { Write(ATTR_NOTES, value); }
 		}
@@ -179,7 +178,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public int NotesCount
 		{
-			[SchemaMethod(Use=SchemaUsage.Required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.IntPosNonZero, RequiresReview=true)]
+			[SchemaMethod(Use=SchemaUsage.required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, RequiresReview=true)]
 			get { return ReadInt(ATTR_NOTES_COUNT); }
 			// Written with WriteEmptyIsSig so a stored empty value stays meaningful;
 			// NotesCountExists tells whether the attribute is present at all.
@@ -187,71 +186,71 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public bool NotesCountExists
 		{
-			[SchemaMethod(Use=SchemaUsage.Required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, RequiresReview=true)]
+			[SchemaMethod(Use=SchemaUsage.required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, RequiresReview=true)]
 			get { return AttributeExists(ATTR_NOTES_COUNT); }
 		}
 		[NotNull]
 		public string Cat
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.Required, TypeOfData = TypeOfData.String, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, Use = SchemaUsage.required, TypeOfData = TypeOfData.type_string, RequiresReview = true)]
 			get { return ReadString(ATTR_CAT); }
 			set { Write(ATTR_CAT, value); }
 		}
 		[NotNull]
 		public string Sel
 		{
-			[SchemaMethod(Use=SchemaUsage.Required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, RequiresReview=true)]
+			[SchemaMethod(Use=SchemaUsage.required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 			get { return ReadString(ATTR_SEL); }
 			set { Write(ATTR_SEL, value); }
 		}
 		[NotNull]
 		public string Unit
 		{
-			[SchemaMethod(Use=SchemaUsage.Required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, RequiresReview=true)]
+			[SchemaMethod(Use=SchemaUsage.required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 			get { return ReadString(ATTR_UNIT); }
 			set { Write(ATTR_UNIT, value); }
 		}
 		public int CoverageID
 		{
-			[SchemaMethod(Use=SchemaUsage.Required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.IntPosNonZero, RequiresReview=true)]
+			[SchemaMethod(Use=SchemaUsage.required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, RequiresReview=true)]
 			get { return ReadInt(ATTR_COV); }
 			set { Write(ATTR_COV, value); }
 		}
 		public int SubCoverage
 		{
-			[SchemaMethod(Use=SchemaUsage.Required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.IntPosNonZero, RequiresReview=true)]
+			[SchemaMethod(Use=SchemaUsage.required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, RequiresReview=true)]
 			get { return ReadInt(ATTR_SUB_COV); }
 			set { Write(ATTR_SUB_COV, value); }
 		}
 		public bool IsMIL
 		{
-			[SchemaMethod(Use=SchemaUsage.Required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, RequiresReview=true)]
+			[SchemaMethod(Use=SchemaUsage.required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, RequiresReview=true)]
 			get { return ReadBool(ATTR_IS_MIL); }
 			set { Write(ATTR_IS_MIL, value); }
 		}
 		public ItemAvailabilityType Availability
 		{
-			[SchemaMethod(Use=SchemaUsage.Required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Enumerated, RequiresReview=true)]
+			[SchemaMethod(Use=SchemaUsage.required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_enumeration, RequiresReview=true)]
 			get { return (ItemAvailabilityType)ReadInt(ATTR_AVAILABILITY); }
 			set {Write(ATTR_AVAILABILITY, (int)value); }
 		}
 		public ItemReplacedByType ReplacedByType
 		{
-			[SchemaMethod(Use=SchemaUsage.Required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Enumerated, RequiresReview=true)]
+			[SchemaMethod(Use=SchemaUsage.required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_enumeration, RequiresReview=true)]
 			get { return (ItemReplacedByType)ReadInt(ATTR_REPLACED_BY_TYPE); }
 			set {Write(ATTR_REPLACED_BY_TYPE, (int)value); }
 		}
 		/// <summary> Note: This can contain data even if the ReplacedByType is NoReplace </summary>
 		public IDRefList ReplacedBy
 		{
-			[SchemaMethod(Use=SchemaUsage.Required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, RequiresReview=true)]
+			[SchemaMethod(Use=SchemaUsage.required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 			get { return ReadIDRefList(ATTR_REPLACED_BY); }
 			set { Write(ATTR_REPLACED_BY, value); }
 		}
 		/// <summary> Note: This can contain data even if the ReplacedByType is DirectReplacement </summary>
 		public IDRefList Replaces
 		{
-			[SchemaMethod(Use=SchemaUsage.Required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, RequiresReview=true)]
+			[SchemaMethod(Use=SchemaUsage.required, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, RequiresReview=true)]
 			get { return ReadIDRefList(ATTR_REPLACES); }
 			set { Write(ATTR_REPLACES, value); }
 		}
@@ -273,7 +272,7 @@ namespace Ixrerio.Data.ProjDoc
 					// The coverage type is looked up from CoverageID through the project's loss
 					// info, so the answer depends on the project the document is attached to.
 					CovBaseType type = ((ProjectDoc)customData).Adm.CoverageLossInfo.Coverages.GetCoverageTypeFromID(CoverageID);
-					return type == CovBaseType.PC_Cov;
+					return type == CovBaseType.Contents;
 				}
 				return false;
 			}
@@ -357,7 +356,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // IDs are written with the "PT" prefix followed by digits, matching the schema
             // pattern.
-            [SchemaMethod(Use = SchemaUsage.Required, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, RequiresReview = true, Pattern = "PT[0-9]+")]
+            [SchemaMethod(Use = SchemaUsage.required, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, RequiresReview = true, Pattern = "PT[0-9]+")]
             get { return ReadIDAttribute(IDPrefix); }
             set { WriteIDAttribute(IDPrefix, value); }
         }

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ProjDoc
     /// Used by Project Payment calculation to distribute a single payment of money across many Coverages and Sub-Coverages.
     /// Benefits have been removed from Payment Distribution calculations, so we will not attempt a full Benefit Expansion any more.
     /// </summary>
-    public class PTPaymentDistDoc : XactDoc
+    public partial class PTPaymentDistDoc : XactDoc
     {
         /// <summary>
         /// One tag name is shared by every instance; the child element and its attributes are read
@@ -32,7 +32,7 @@ namespace Ixrerio.Data.ProjDoc
         //
         [NotNull] public PTPaymentSubDistsDoc PTPaymentSubDists
         {
-            [SchemaMethod (SchemaType = SchemaType.ChildDoc, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
+            [SchemaMethod (SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 // The child container is created lazily on first access, so a caller always gets a
@@ -61,14 +61,14 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// -Positive CoverageID, or 0 if not applicable (i.e. PayType is for deductible)
         /// </summary>
-        public int CoverageID { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadInt (ATTR_COVERAGE); } set { Write (ATTR_COVERAGE, value); } }
+        public int CoverageID { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadInt (ATTR_COVERAGE); } set { Write (ATTR_COVERAGE, value); } }
 
         /// <summary>
         /// Amount is stored rounded to two places, so reading it back can differ from the value
         /// set; for example, setting 12.345 may read back as 12.35 or 12.34, depending on how
         /// SysMath.Round breaks ties.
         /// </summary>
-        public double Amount { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadDouble (ATTR_AMOUNT); }
+        public double Amount { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadDouble (ATTR_AMOUNT); }
             set {
                 // A negative value throws before anything is written, so the stored amount is left
                 // unchanged; the check goes through CompareDoubles instead of a plain less-than
@@ -82,7 +82,7 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// Deferred is written as given, with no sign check and no rounding, unlike Amount.
         /// </summary>
-        public double Deferred { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadDouble (ATTR_DEF); } set { Write (ATTR_DEF, value); } }
+        public double Deferred { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadDouble (ATTR_DEF); } set { Write (ATTR_DEF, value); } }
 
         /// <summary>
         /// This value is derived and never stored; for example, an Amount of 100.00 with a Deferred
@@ -91,7 +91,7 @@ namespace Ixrerio.Data.ProjDoc
         public double ACVAmount { [SchemaMethod (ExcludeFromSchema = true)] get { return Amount - Deferred; } }
     }
 
-    public class PTPaymentSubDistsDoc : XactDoc, System.Collections.IEnumerable, VelroFenDocGetFirst <PTPaymentSubDistDoc>
+    public partial class PTPaymentSubDistsDoc : XactDoc, System.Collections.IEnumerable, VelroFenDocGetFirst <PTPaymentSubDistDoc>
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PT_PAYMENT_SUB_DISTS");
 
@@ -147,7 +147,7 @@ namespace Ixrerio.Data.ProjDoc
     /// <summary>
     /// Used by Payment Distribution Calculation for Sub-Coverages
     /// </summary>
-    public class PTPaymentSubDistDoc : XactDoc
+    public partial class PTPaymentSubDistDoc : XactDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PT_PAYMENT_SUB_DIST");
         private static readonly XMLTag ATTR_SUB_COVERAGE = XMLTagStrings.GetTag("subCoverage");
@@ -166,13 +166,13 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// -Positive CoverageID, 0 if not applicable
         /// </summary>
-        public int SubCoverageID { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadInt (ATTR_SUB_COVERAGE); } set { Write (ATTR_SUB_COVERAGE, value); } }
+        public int SubCoverageID { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadInt (ATTR_SUB_COVERAGE); } set { Write (ATTR_SUB_COVERAGE, value); } }
 
         /// <summary>
         /// The rules match PTPaymentDistDoc.Amount: a negative value throws, and any other value is
         /// stored rounded to two places.
         /// </summary>
-        public double Amount { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadDouble (ATTR_AMOUNT); }
+        public double Amount { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadDouble (ATTR_AMOUNT); }
             set
             {
                 if (SysMath.CompareDoubles (value, 0) < 0)
@@ -181,7 +181,7 @@ namespace Ixrerio.Data.ProjDoc
             }
         }
 
-        public double Deferred { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadDouble (ATTR_DEF); } set { Write (ATTR_DEF, value); } }
+        public double Deferred { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadDouble (ATTR_DEF); } set { Write (ATTR_DEF, value); } }
 
         /// <summary>
         /// For example, an Amount of 40.00 with a Deferred of 10.00 gives 30.00.

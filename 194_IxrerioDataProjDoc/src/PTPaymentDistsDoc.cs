@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc
 	//
 	// PTPaymentDistsDoc class
 	//
-	public class PTPaymentDistsDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<PTPaymentDistDoc>
+	public partial class PTPaymentDistsDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<PTPaymentDistDoc>
 	{
 		/// <summary>
 		/// Holds the per-coverage distributions of a payment, in document order.

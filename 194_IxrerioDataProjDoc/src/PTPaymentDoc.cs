@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ProjDoc
 	//
 	// PTPaymentDoc class
 	//
-	public class PTPaymentDoc : XactDocContained, INotifyPropertyChanged
+	public partial class PTPaymentDoc : XactDocContained, INotifyPropertyChanged
 	{
 		public PTPaymentDoc()
 			: base(TAG_NAME)
@@ -62,7 +62,7 @@ namespace Ixrerio.Data.ProjDoc
 		public PaymentTrackerDoc PaymentTrackerSnapShot
 		{
 			// The getter creates the child wrapper on first use, so callers never see null.
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Necessary, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				if (_paymentTrackerSnapShot == null)
@@ -80,7 +80,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public byte [] PDFReport
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadByteArray(ATTR_PDF_REPORT, null);
@@ -102,7 +102,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public PTPaymentLossOfUseListDoc LossOfUseList
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Necessary, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				if (_ptPaymentLossOfUseList == null)
@@ -119,7 +119,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public PTPaymentDistsDoc PTPaymentDists
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Necessary, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				if (_ptPaymentDists == null)
@@ -137,7 +137,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public PTPaymentRefsDoc PTPaymentRefs
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Necessary, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				if (_ptPaymentRefs == null)
@@ -154,7 +154,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public int SupplementNum
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadInt(ATTR_SUPPLEMENT_NUM);
@@ -171,7 +171,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public PTPaymentType PaymentType
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return (PTPaymentType)ReadInt(ATTR_TYPE);
@@ -184,7 +184,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public XWDateTime Date
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadDate(ATTR_DATE);
@@ -262,7 +262,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double RCDeferredAmount
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_RCD_AMOUNT);
@@ -275,7 +275,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double ACVAmount
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_ACV_AMOUNT);
@@ -295,7 +295,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string CheckNumber
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				if (_checkNumber == null)
@@ -319,7 +319,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string UserID
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_USER_ID);
@@ -338,7 +338,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string Note
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.EditorText, Recurrance = Recurrance.Necessary, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				if (_note == null)
@@ -361,7 +361,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string DeferredNotes
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.EditorText, Recurrance = Recurrance.Necessary, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.One, RequiresReview = true)]
 			get
 			{
 				return ReadEditorText(ATTR_DEF_NOTES);
@@ -377,7 +377,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool Voided
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_VOIDED);
@@ -391,7 +391,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public bool Recut
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadBool(ATTR_RECUT);
@@ -412,7 +412,7 @@ namespace Ixrerio.Data.ProjDoc
 			[SchemaMethod(ExcludeFromSchema = true)]
 			get
 			{
-				XactDoc parent = new PTPaymentDoc();
+				PTPaymentDoc parent = new PTPaymentDoc();
 				if (GetParent(parent))
 				{
 					return parent.GetChildPos(this);

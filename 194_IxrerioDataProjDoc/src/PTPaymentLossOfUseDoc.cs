@@ -5,7 +5,7 @@ namespace Ixrerio.Data.ProjDoc
 	//
 	// PTPaymentLossOfUseDoc class
 	//
-	public class PTPaymentLossOfUseDoc : XactDoc
+	public partial class PTPaymentLossOfUseDoc : XactDoc
 	{
 		/// <summary>
 		/// One loss-of-use expense line with a coverage kind, an expense kind and an amount.
@@ -46,7 +46,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public LossOfUseCoverageType LossOfUseCoverage
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				string sValue = ReadString(ATTR_LOU_COV_TYPE);
@@ -87,7 +87,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public LossOfUseExpenseType Expense
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				string sValue = ReadString(ATTR_EXPENSE_TYPE);
@@ -164,7 +164,7 @@ namespace Ixrerio.Data.ProjDoc
 		
 		public double Amount
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_AMOUNT);

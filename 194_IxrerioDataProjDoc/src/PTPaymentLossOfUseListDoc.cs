@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc
 	//
 	// PTPaymentLossOfUseListDoc class
 	//
-	public class PTPaymentLossOfUseListDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<PTPaymentLossOfUseDoc>
+	public partial class PTPaymentLossOfUseListDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<PTPaymentLossOfUseDoc>
 	{
 		/// <summary>
 		/// Holds the loss-of-use expense lines of a payment, in document order.

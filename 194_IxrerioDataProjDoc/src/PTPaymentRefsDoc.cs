@@ -11,7 +11,7 @@ namespace Ixrerio.Data.ProjDoc
     /// and an ARC Adjusted Below ACV flag to indicate whether the ARC amount in Settlement documents as adjusted
     /// when Evaluating that group of Items that has the given reference ID, is less than the ACV for the same coverage.
     /// </summary>
-    public class PTPaymentRefsDoc : XactDoc, System.Collections.IEnumerable, VelroFenDocGetFirst <PTPaymentRefDoc>
+    public partial class PTPaymentRefsDoc : XactDoc, System.Collections.IEnumerable, VelroFenDocGetFirst <PTPaymentRefDoc>
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PT_PAYMENT_REFS");
 
@@ -76,7 +76,7 @@ namespace Ixrerio.Data.ProjDoc
     /// P2: {CovType:Item}Pay(0%+additionalARC Item+ARC, 5% Item, {Loc1, Loc2, Bldg1}0%+additionalARC Bldg+ARC, 5% Bldg) 
     ///     {CovType:ALE/ODBasic/ODCapped/ODIndemn}(0%+additionalARC Item+ARC)); => ProjStmt: Pay 5%, additional ARC
     /// </summary>
-    public class PTPaymentRefDoc : XactDoc
+    public partial class PTPaymentRefDoc : XactDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PT_PAYMENT_REF");
         private static readonly XMLTag ATTR_REF_ID = XMLTagStrings.GetTag("refID");
@@ -93,26 +93,26 @@ namespace Ixrerio.Data.ProjDoc
         //
         // Attributes
         //
-        public int refID { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadInt (ATTR_REF_ID); } set { Write (ATTR_REF_ID, value); } }
+        public int refID { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadInt (ATTR_REF_ID); } set { Write (ATTR_REF_ID, value); } }
 
         /// <summary>
         /// Amount claimed for this reference
         ///   -always a positve multiple of 10
         ///   -can be 0 for references that will deduct an entire Item before its first payment, but still use the next higher available refID for bookkeeping
         /// </summary>
-        public double Amount { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadDouble (ATTR_AMOUNT); } set { Write (ATTR_AMOUNT, value); } }
+        public double Amount { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadDouble (ATTR_AMOUNT); } set { Write (ATTR_AMOUNT, value); } }
 
         /// <summary>
         /// This item is associated with an Item that was below ACV, but whose first ARC Adjusted Settlement Item was above ACV, OR 
         ///              -OR vise-versa, so that some needed ARC could not be paid because of this ACV floor rule for that Settlement Item.
         /// </summary>
-        public bool ARCAdjustedBelowACV { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadBool (ATTR_ARC_ADJ_BELOW_ACV); } set { Write (ATTR_ARC_ADJ_BELOW_ACV, value); } }
+        public bool ARCAdjustedBelowACV { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadBool (ATTR_ARC_ADJ_BELOW_ACV); } set { Write (ATTR_ARC_ADJ_BELOW_ACV, value); } }
 
         /// <summary>
         /// We save the prior known ARC amount, so we can determine at the next internal pay, whether any ARC was applied.
         /// This comparison is necessary because Supplements could be paying more only because of Loss Deductibles or because of Doc100% depreciation 
         /// (which would be prior to any ARC being applied).
         /// </summary>
-        public double ARCAtLastPayment { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadDouble (ATTR_ARC_AT_LAST_PAY); } set { Write (ATTR_ARC_AT_LAST_PAY, value); } }
+        public double ARCAtLastPayment { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadDouble (ATTR_ARC_AT_LAST_PAY); } set { Write (ATTR_ARC_AT_LAST_PAY, value); } }
     }
 }

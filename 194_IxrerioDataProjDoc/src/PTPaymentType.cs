@@ -7,6 +7,8 @@ namespace Ixrerio.Data.ProjDoc
 	{
 		Advanced = 0,
 		ACV_RCDeferred = 1,
-		LossOfUse = 2
+		LossOfUse = 2,
+		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+		Indemnity = 3
 	}
 }

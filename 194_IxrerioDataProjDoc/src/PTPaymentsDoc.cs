@@ -2,7 +2,7 @@ using System;
 using Core.Sys;
 namespace Ixrerio.Data.ProjDoc
 {
-	public class PTPaymentsDoc : Core.Sys.XactDocContainer<PTPaymentDoc>
+	public partial class PTPaymentsDoc : Core.Sys.XactDocContainer<PTPaymentDoc>
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PT_PAYMENTS");
 

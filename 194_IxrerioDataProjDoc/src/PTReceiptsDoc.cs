@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc {
 	/// <summary>
 	/// Ordered list of purchase receipts for one item.
 	/// </summary>
-	public class PTReceiptsDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<PTReceiptDoc> {
+	public partial class PTReceiptsDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<PTReceiptDoc> {
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PT_RECEIPTS");
 
 		public PTReceiptsDoc()
@@ -138,7 +138,7 @@ namespace Ixrerio.Data.ProjDoc {
 	/// One purchase receipt; every value is kept as an attribute or child element of its XML
 	/// element.
 	/// </summary>
-	public class PTReceiptDoc : XactDoc {
+	public partial class PTReceiptDoc : XactDoc {
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PT_RECEIPT");
 		private static readonly XMLTag ATTR_QTY = XMLTagStrings.GetTag("qty");
 		private static readonly XMLTag ATTR_DATE = XMLTagStrings.GetTag("date");
@@ -175,25 +175,25 @@ namespace Ixrerio.Data.ProjDoc {
 		}
 
 		public double Qty {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDouble(ATTR_QTY); }
 			set { Write(ATTR_QTY, value); }
 		}
 
 		public XWDateTime Date {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDate(ATTR_DATE); }
 			set { Write(ATTR_DATE, value); }
 		}
 
 		public string Desc {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadString(ATTR_DESC); }
 			set { Write(ATTR_DESC, value); }
 		}
 
 		public double SubTotal {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDouble(ATTR_SUB_TOTAL); }
 			set { Write(ATTR_SUB_TOTAL, value); }
 		}
@@ -202,25 +202,25 @@ namespace Ixrerio.Data.ProjDoc {
 		/// Tax as an amount; ConvertTaxDollarsToRate derives SalesTaxRate and ReceiptTotal from it.
 		/// </summary>
 		public double SalesTaxDeprecated {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDouble(ATTR_SALES_TAX); }
 			set { Write(ATTR_SALES_TAX, value); }
 		}
 		
 		public double SalesTaxRate {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDouble(ATTR_SALES_TAX_RATE); }
 			set { Write(ATTR_SALES_TAX_RATE, value); }
 		}
 
 		public double ReceiptTotal {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDouble(ATTR_RECEIPT_TOTAL); }
 			set { Write(ATTR_RECEIPT_TOTAL, value); }
 		}
 
 		public bool PTBenefitsWithinCoverage {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadBool(ATTR_PT_BENEFITS_WITHIN_COVERAGE); }
 			// Written with WriteEmptyIsSig, unlike the other attributes, which use Write.
 			set { WriteEmptyIsSig(ATTR_PT_BENEFITS_WITHIN_COVERAGE, value); }
@@ -241,7 +241,7 @@ namespace Ixrerio.Data.ProjDoc {
 		}
 
 		public double TotalAllowedOverageUserEntered {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadDouble(ATTR_TOTAL_ALLOWED_OVERAGE); }
 			set {
 				Write(ATTR_TOTAL_ALLOWED_OVERAGE, value);
@@ -250,13 +250,13 @@ namespace Ixrerio.Data.ProjDoc {
 
 		[NotNull]
 		public string Note {
-			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.EditorText, Recurrance = Recurrance.ZeroOrMore, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
 			get { return ReadEditorText(ATTR_NOTE); }
 			set { WriteEditorText(ATTR_NOTE, value); }
 		}
 
 		public int PaidByCheck {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadInt(ATTR_PAID_BY_CHECK); }
 			set { Write(ATTR_PAID_BY_CHECK, value); }
 		}
@@ -302,7 +302,7 @@ namespace Ixrerio.Data.ProjDoc {
 		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
 		public bool HasImage {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadBool(ATTR_HAS_IMAGE); }
 			set {
 				Write(ATTR_HAS_IMAGE, value);
@@ -313,7 +313,7 @@ namespace Ixrerio.Data.ProjDoc {
 		}
 
 		public int ImageID {
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
 			get { return ReadInt(ATTR_IMAGE_ID); }
 			set { Write(ATTR_IMAGE_ID, value); }
 		}

@@ -232,7 +232,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         private bool Initialized28
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional)]
             get { return ReadBool(ATTR_INITIALIZED); }
             set { Write(ATTR_INITIALIZED, value); }
         }
@@ -243,35 +243,35 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public WindowInfo PTWinInfo
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.WINDOW_INFO, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get { return ReadWindowInfo(ATTR_PT_WIN); }
             set { Write(ATTR_PT_WIN, value); }
         }
 
         public WindowInfo GroupedReceiptWinInfo
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.WINDOW_INFO, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get { return ReadWindowInfo(ATTR_GRP_REC_WIN); }
             set { Write(ATTR_GRP_REC_WIN, value); }
         }
 
         public bool ShowSummary
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional)]
             get { return ReadBool(ATTR_SHOW_SUMMARY); }
             set { Write(ATTR_SHOW_SUMMARY, value); }
         }
 
         public bool IncludeRC
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional)]
             get { return ReadBool(ATTR_INC_RC); }
             set { Write(ATTR_INC_RC, value); }
         }
 
         public bool GrpColsExpanded
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional)]
             get { return ReadBool(ATTR_GRP_COLS_EXP); }
             set { Write(ATTR_GRP_COLS_EXP, value); }
         }
@@ -282,14 +282,14 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool UserHideShowColumns
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional)]
             get { return ReadBool(ATTR_USER_COLS); }
             set { Write(ATTR_USER_COLS, value); }
         }
 
         public bool UserColumnWidths
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional)]
             get { return ReadBool(ATTR_USER_COL_WIDTHS); }
             set { Write(ATTR_USER_COL_WIDTHS, value); }
         }
@@ -301,7 +301,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public PTColumnsViewDoc WSView
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.XSD_ELEMENT, Recurrance = Recurrance.ZERO_TO_ONE)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne)]
             get { return _wsView ?? (_wsView = new PTColumnsViewDoc(this)); }
             set { WSView.Assign(value); }
         }
@@ -313,7 +313,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool DontUseDefaults
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return ReadBool(ATTR_DONT_USE_DEFAULTS); }
             set { Write(ATTR_DONT_USE_DEFAULTS, value); }
         }
@@ -326,147 +326,147 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double ColCatWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_CAT_WIDTH) : DEFAULT_COL_CAT_WIDTH; }
             set { Write(ATTR_COL_CAT_WIDTH, value); }
         }
 
         public double ColSupplementWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_SUPPLEMENT_WIDTH) : DEFAULT_COL_SUPPLEMENT_WIDTH; }
             set { Write(ATTR_COL_SUPPLEMENT_WIDTH, value); }
         }
 
         public double ColDescWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_DESC_WIDTH) : DEFAULT_COL_DESC_WIDTH; }
             set { Write(ATTR_COL_DESC_WIDTH, value); }
         }
 
         public double ColSublimitWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_SUBLIMIT_WIDTH) : DEFAULT_COL_SUBLIMIT_WIDTH; }
             set { Write(ATTR_COL_SUBLIMIT_WIDTH, value); }
         }
 
         public double ColQtyWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_QTY_WIDTH) : DEFAULT_COL_QTY_WIDTH; }
             set { Write(ATTR_COL_QTY_WIDTH, value); }
         }
 
         public double ColEstimateAmountWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_ESTIMATE_AMOUNT_WIDTH) : DEFAULT_COL_ESTIMATED_AMOUNT_WIDTH; }
             set { Write(ATTR_COL_ESTIMATE_AMOUNT_WIDTH, value); }
         }
 
         public double ColBSCWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_BSC_WIDTH) : DEFAULT_COL_BSC_WIDTH; }
             set { Write(ATTR_COL_BSC_WIDTH, value); }
         }
 
         public double ColOAndPWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_O_AND_P_WIDTH) : DEFAULT_COL_O_AND_P_WIDTH; }
             set { Write(ATTR_COL_O_AND_P_WIDTH, value); }
         }
 
         public double ColSalesTaxWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_SALES_TAX_WIDTH) : DEFAULT_COL_SALES_TAX_WIDTH; }
             set { Write(ATTR_COL_SALES_TAX_WIDTH, value); }
         }
 
         public double ColReplacementCostWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_REPLACEMENT_COST_WIDTH) : DEFAULT_COL_REPLACEMENT_COST_WIDTH; }
             set { Write(ATTR_COL_REPLACEMENT_COST_WIDTH, value); }
         }
 
         public double ColRecoverableDepreciationWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_RECOVERABLE_DEPRECIATION_WIDTH) : DEFAULT_COL_RECOVERABLE_DEPR_WIDTH; }
             set { Write(ATTR_COL_RECOVERABLE_DEPRECIATION_WIDTH, value); }
         }
 
         public double ColNonRecoverableDepreciationWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_NON_RECOVERABLE_DEPRECIATION_WIDTH) : DEFAULT_COL_NON_RECOVERABLE_DEPR_WIDTH; }
             set { Write(ATTR_COL_NON_RECOVERABLE_DEPRECIATION_WIDTH, value); }
         }
 
         public double ColACVWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_ACV_WIDTH) : DEFAULT_COL_ACV_WIDTH; }
             set { Write(ATTR_COL_ACV_WIDTH, value); }
         }
 
         public double ColSalvageRetainedByInsuredWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_SALVAGE_RETAINED_BY_INSURED_WIDTH) : DEFAULT_COL_SALV_RET_INSURED_WIDTH; }
             set { Write(ATTR_COL_SALVAGE_RETAINED_BY_INSURED_WIDTH, value); }
         }
 
         public double ColAdjustedTotalWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_ADJUSTED_TOTAL_WIDTH) : DEFAULT_COL_ADJUSTED_TOTAL_WIDTH; }
             set { Write(ATTR_COL_ADJUSTED_TOTAL_WIDTH, value); }
         }
 
         public double ColActualReplacementCostWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_ACTUAL_REPLACEMENT_COST_WIDTH) : DEFAULT_COL_ACTUAL_REPLACEMENT_COST_WIDTH; }
             set { Write(ATTR_COL_ACTUAL_REPLACEMENT_COST_WIDTH, value); }
         }
 
         public double ColActualReplacementCostTaxWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_ACTUAL_REPLACEMENT_COST_TAX_WIDTH) : DEFAULT_COL_ARC_TAX_WIDTH; }
             set { Write(ATTR_COL_ACTUAL_REPLACEMENT_COST_TAX_WIDTH, value); }
         }
 
         public double ColActualReplacementCostWithTaxWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_ACTUAL_REPLACEMENT_COST_WITH_TAX_WIDTH) : DEFAULT_COL_ARC_WITH_TAX_WIDTH; }
             set { Write(ATTR_COL_ACTUAL_REPLACEMENT_COST_WITH_TAX_WIDTH, value); }
         }
 
         public double ColGroupWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_GROUP_WIDTH) : DEFAULT_COL_GROUP_WIDTH; }
             set { Write(ATTR_COL_GROUP_WIDTH, value); }
         }
 
         public double ColPartialWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_PARTIAL_WIDTH) : DEFAULT_COL_PARTIAL_WIDTH; }
             set { Write(ATTR_COL_PARTIAL_WIDTH, value); }
         }
 
         public double ColQtyButtonWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_QTY_BUTTON_WIDTH) : DEFAULT_COL_QTY_BUTTON_WIDTH; }
             set { Write(ATTR_COL_QTY_BUTTON_WIDTH, value); }
         }
@@ -478,28 +478,28 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double ColRCBEstimatedTotalWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_RC_BENEFITS_ESTIMATED_TOTAL_WIDTH) : 94; }
             set { Write(ATTR_COL_RC_BENEFITS_ESTIMATED_TOTAL_WIDTH, value); }
         }
 
         public double ColRCBPaidWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_RC_BENEFITS_PAID_WIDTH) : 94; }
             set { Write(ATTR_COL_RC_BENEFITS_PAID_WIDTH, value); }
         }
 
         public double ColRCBEstimatedRemainingWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_RC_BENEFITS_ESTIMATED_REMAINING_WIDTH) : 94; }
             set { Write(ATTR_COL_RC_BENEFITS_ESTIMATED_REMAINING_WIDTH, value); }
         }
 
         public double ColRCBPendingPaymentWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_COL_RC_BENEFITS_PENDING_PAYMENT_WIDTH) : 94; }
             set { Write(ATTR_COL_RC_BENEFITS_PENDING_PAYMENT_WIDTH, value); }
         }
@@ -511,7 +511,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool ColCatIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults && ReadBool(ATTR_COL_CAT_IS_VISIBLE); }
             set { Write(ATTR_COL_CAT_IS_VISIBLE, value); }
         }
@@ -522,14 +522,14 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool ColSupplementIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return !DontUseDefaults || ReadBool(ATTR_COL_SUPPLEMENT_IS_VISIBLE); }
             set { Write(ATTR_COL_SUPPLEMENT_IS_VISIBLE, value); }
         }
 
         public bool ColDescIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return !DontUseDefaults || ReadBool(ATTR_COL_DESC_IS_VISIBLE); }
             set { Write(ATTR_COL_DESC_IS_VISIBLE, value); }
         }
@@ -540,42 +540,42 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool ColSublimitIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults && ReadBool(ATTR_COL_SUBLIMIT_IS_VISIBLE); }
             set { Write(ATTR_COL_SUBLIMIT_IS_VISIBLE, value); }
         }
 
         public bool ColQtyIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return !DontUseDefaults || ReadBool(ATTR_COL_QTY_IS_VISIBLE); }
             set { Write(ATTR_COL_QTY_IS_VISIBLE, value); }
         }
 
         public bool ColEstimateAmountIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults && ReadBool(ATTR_COL_ESTIMATE_AMOUNT_IS_VISIBLE); }
             set { Write(ATTR_COL_ESTIMATE_AMOUNT_IS_VISIBLE, value); }
         }
 
         public bool ColBSCIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults && ReadBool(ATTR_COL_BSC_IS_VISIBLE); }
             set { Write(ATTR_COL_BSC_IS_VISIBLE, value); }
         }
 
         public bool ColOAndPIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults && ReadBool(ATTR_COL_O_AND_P_IS_VISIBLE); }
             set { Write(ATTR_COL_O_AND_P_IS_VISIBLE, value); }
         }
 
         public bool ColSalesTaxIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults && ReadBool(ATTR_COL_SALES_TAX_IS_VISIBLE); }
             set { Write(ATTR_COL_SALES_TAX_IS_VISIBLE, value); }
         }
@@ -586,112 +586,112 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool ColReplacementCostIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return !DontUseDefaults || ReadBool(ATTR_COL_REPLACEMENT_COST_IS_VISIBLE); }
             set { Write(ATTR_COL_REPLACEMENT_COST_IS_VISIBLE, value); }
         }
 
         public bool ColRecoverableDepreciationIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults && ReadBool(ATTR_COL_RECOVERABLE_DEPRECIATION_IS_VISIBLE); }
             set { Write(ATTR_COL_RECOVERABLE_DEPRECIATION_IS_VISIBLE, value); }
         }
 
         public bool ColNonRecoverableDepreciationIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults && ReadBool(ATTR_COL_NON_RECOVERABLE_DEPRECIATION_IS_VISIBLE); }
             set { Write(ATTR_COL_NON_RECOVERABLE_DEPRECIATION_IS_VISIBLE, value); }
         }
 
         public bool ColACVIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return !DontUseDefaults || ReadBool(ATTR_COL_ACV_IS_VISIBLE); }
             set { Write(ATTR_COL_ACV_IS_VISIBLE, value); }
         }
 
         public bool ColSalvageRetainedByInsuredIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults && ReadBool(ATTR_COL_SALVAGE_RETAINED_BY_INSURED_IS_VISIBLE); }
             set { Write(ATTR_COL_SALVAGE_RETAINED_BY_INSURED_IS_VISIBLE, value); }
         }
 
         public bool ColAdjustedTotalIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults && ReadBool(ATTR_COL_ADJUSTED_TOTAL_IS_VISIBLE); }
             set { Write(ATTR_COL_ADJUSTED_TOTAL_IS_VISIBLE, value); }
         }
 
         public bool ColActualReplacementCostIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return !DontUseDefaults || ReadBool(ATTR_COL_ACTUAL_REPLACEMENT_COST_IS_VISIBLE); }
             set { Write(ATTR_COL_ACTUAL_REPLACEMENT_COST_IS_VISIBLE, value); }
         }
 
         public bool ColActualReplacementCostTaxIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return !DontUseDefaults || ReadBool(ATTR_COL_ACTUAL_REPLACEMENT_COST_TAX_IS_VISIBLE); }
             set { Write(ATTR_COL_ACTUAL_REPLACEMENT_COST_TAX_IS_VISIBLE, value); }
         }
 
         public bool ColActualReplacementCostWithTaxIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return !DontUseDefaults || ReadBool(ATTR_COL_ACTUAL_REPLACEMENT_COST_WITH_TAX_IS_VISIBLE); }
             set { Write(ATTR_COL_ACTUAL_REPLACEMENT_COST_WITH_TAX_IS_VISIBLE, value); }
         }
 
         public bool ColGroupIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return !DontUseDefaults || ReadBool(ATTR_COL_GROUP_IS_VISIBLE); }
             set { Write(ATTR_COL_GROUP_IS_VISIBLE, value); }
         }
 
         public bool ColPartialIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return !DontUseDefaults || ReadBool(ATTR_COL_PARTIAL_IS_VISIBLE); }
             set { Write(ATTR_COL_PARTIAL_IS_VISIBLE, value); }
         }
 
         public bool ColQtyButtonIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return !DontUseDefaults || ReadBool(ATTR_COL_QTY_BUTTON_IS_VISIBLE); }
             set { Write(ATTR_COL_QTY_BUTTON_IS_VISIBLE, value); }
         }
 
         public bool ColRCBEstimatedTotalIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return !DontUseDefaults || ReadBool(ATTR_COL_RC_BENEFITS_ESTIMATED_TOTAL_IS_VISIBLE); }
             set { Write(ATTR_COL_RC_BENEFITS_ESTIMATED_TOTAL_IS_VISIBLE, value); }
         }
 
         public bool ColRCBPaidIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return !DontUseDefaults || ReadBool(ATTR_COL_RC_BENEFITS_PAID_IS_VISIBLE); }
             set { Write(ATTR_COL_RC_BENEFITS_PAID_IS_VISIBLE, value); }
         }
 
         public bool ColRCBEstimatedRemainingIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return !DontUseDefaults || ReadBool(ATTR_COL_RC_BENEFITS_ESTIMATED_REMAINING_IS_VISIBLE); }
             set { Write(ATTR_COL_RC_BENEFITS_ESTIMATED_REMAINING_IS_VISIBLE, value); }
         }
 
         public bool ColRCBPendingPaymentIsVisible
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return !DontUseDefaults || ReadBool(ATTR_COL_RC_BENEFITS_PENDING_PAYMENT_IS_VISIBLE); }
             set { Write(ATTR_COL_RC_BENEFITS_PENDING_PAYMENT_IS_VISIBLE, value); }
         }
@@ -702,7 +702,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public FilterTypeEnum FilterType
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.ENUM_AS_INT, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional)]
             get { return (FilterTypeEnum)ReadInt(ATTR_FILTER_TYPE); }
             // The write goes through WriteEmptyIsSig rather than Write, which keeps the filter
             // setting apart from the plain attribute writes above.
@@ -715,7 +715,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool FilterTypeExists
         {
-            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL)]
+            [SchemaMethod(RequiresReview = true, SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional)]
             get { return AttributeExists(ATTR_FILTER_TYPE); }
         }
 
@@ -726,28 +726,28 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double WindowInfoLeft
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_WINDOW_INFO_LEFT) : -1; }
             set { Write(ATTR_WINDOW_INFO_LEFT, value); }
         }
 
         public double WindowInfoTop
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_WINDOW_INFO_TOP) : -1; }
             set { Write(ATTR_WINDOW_INFO_TOP, value); }
         }
 
         public double WindowInfoWidth
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_WINDOW_INFO_WIDTH) : DEFAULT_WINDOW_INFO_WIDTH; }
             set { Write(ATTR_WINDOW_INFO_WIDTH, value); }
         }
 
         public double WindowInfoHeight
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults ? ReadDouble(ATTR_WINDOW_INFO_HEIGHT) : DEFAULT_WINDOW_INFO_HEIGHT; }
             set { Write(ATTR_WINDOW_INFO_HEIGHT, value); }
         }
@@ -757,7 +757,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool WindowInfoMaximized
         {
-            [SchemaMethod(SchemaType = SchemaType.LOOSE, TypeOfData = TypeOfData.BOOL, Use = SchemaUsage.OPTIONAL, Documentation = "ADDED:11-14-12 jdoe 114168")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:11-14-12 jdoe 114168")]
             get { return DontUseDefaults && ReadBool(ATTR_WINDOW_INFO_MAXIMIZED); }
             set { Write(ATTR_WINDOW_INFO_MAXIMIZED, value); }
         }

@@ -10,7 +10,7 @@ namespace Ixrerio.Data.ProjDoc
     /// Enumeration and indexing yield PTHeaderDoc children, but the ID lookup in Get searches for
     /// PTItemActDoc items by ID.
     /// </summary>
-    public class PTWorksheetDoc : XactDoc, System.Collections.IEnumerable, VelroFenDocGetFirst<PTHeaderDoc>
+    public partial class PTWorksheetDoc : XactDoc, System.Collections.IEnumerable, VelroFenDocGetFirst<PTHeaderDoc>
     {
         #region PTWorksheetDoc: General Members
 

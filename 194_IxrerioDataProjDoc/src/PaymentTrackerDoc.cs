@@ -19,7 +19,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     [SchemaElement(RecursiveDefinition = true)]
     [ClassCertified(NoMonetaryCalculations = false)]
-    public class PaymentTrackerDoc : XactDoc
+    public partial class PaymentTrackerDoc : XactDoc
     {
         // **************************************************
         // ***** PUBLIC MEMBERS *****************************
@@ -148,7 +148,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public PTWorksheetDoc Worksheet
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.Mandatory, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_worksheet == null)
@@ -172,7 +172,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public SalesTaxesDoc SalesTaxes
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.Mandatory, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_salesTaxes == null)
@@ -193,7 +193,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public PriceAdjustmentsDoc PriceAdjustments
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.Mandatory, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_priceAdjustments == null)
@@ -214,7 +214,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public ProjImagesDoc ReceiptImages
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.Mandatory, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 // The child is created lazily on first read and kept for later reads.
@@ -232,7 +232,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public PTGroupReceiptsDoc GroupReceipts
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.Mandatory, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_groupReceipts == null)
@@ -322,7 +322,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public PTPaymentsDoc Payments
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.Mandatory, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_payments == null)
@@ -343,7 +343,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public PTAdditionalChargesAmtsDoc AdditionalChargesAmts
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.Mandatory, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_additionalChargesAmts == null)
@@ -364,7 +364,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public PTDeductsDoc Deducts
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.Mandatory, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_deducts == null)
@@ -2856,7 +2856,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public PaymentTrackerType Type
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.PaymentTrackerType, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return (PaymentTrackerType)ReadInt(ATTR_TYPE);
@@ -2872,7 +2872,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public XWDateTime LastGenerated
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDateTime(ATTR_LAST_GENERATED);
@@ -2888,7 +2888,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int SupplementNum
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadInt(ATTR_SUPPLEMENT_NUM);
@@ -2904,7 +2904,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool NextIsCorrection
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_NEXT_IS_CORRECTION);
@@ -2920,7 +2920,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double PermitsAndFees
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDouble(ATTR_PERMITS_AND_FEES);
@@ -2936,7 +2936,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double PermitsAndFeesAtLastSupplement
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDouble(ATTR_PF_LAST_SUPPLEMENT);
@@ -2952,7 +2952,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double LumpSalvage
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDouble(ATTR_LUMP_SALVAGE);
@@ -2968,7 +2968,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double LumpSalvageAtLastSupplement
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDouble(ATTR_SAL_LAST_SUPPLEMENT);
@@ -2985,7 +2985,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool HasOPTaxInfo
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_HAS_OP_TAX);
@@ -3001,7 +3001,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int CurrentPaymentTrackerCov
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 // A missing attribute reads as -1, meaning no coverage.
@@ -3022,7 +3022,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int CurrentPaymentTrackerPayment
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadInt(ATTR_CURRENT_PAYMENT_TRACKER_PAYMENT);
@@ -3038,7 +3038,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double Overhead
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDouble(ATTR_OVERHEAD);
@@ -3054,7 +3054,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double Profit
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDouble(ATTR_PROFIT);
@@ -3070,7 +3070,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool CumulativeOP
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_CUM_OP);
@@ -3086,7 +3086,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool NewQtyCalc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadBool(ATTR_NEW_QTY_CALC);
@@ -3316,7 +3316,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int LastPTID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadInt(ATTR_LAST_PT_ID);
@@ -3333,7 +3333,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public bool PayActRepCost
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Required, Documentation = "ADDED:12-5-12 dev 115216", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, Documentation = "ADDED:12-5-12 dev 115216", RequiresReview = true)]
             get
             {
                 // The value is read from the XML once and then cached. Writes done without this

@@ -6,6 +6,8 @@ namespace Ixrerio.Data.ProjDoc
 	public enum PaymentTrackerType
 	{
 		ByCategory = 0,
-		ByRoom = 1
+		ByRoom = 1,
+		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+		None = 2
     }
 }

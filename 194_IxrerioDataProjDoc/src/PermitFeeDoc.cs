@@ -5,7 +5,7 @@ using Ixrerio.Data.ProjPLShared;
 namespace Ixrerio.Data.ProjDoc
 {
 	[ClassCertified (NoMonetaryCalculations = true)]
-	public class PermitFeeDoc : BaseFeeDoc
+	public partial class PermitFeeDoc : BaseFeeDoc
 	{
 	    /// <summary>
 	    /// IDs are stored as this prefix plus a decimal number; for example, ID 7 is stored as
@@ -35,23 +35,23 @@ namespace Ixrerio.Data.ProjDoc
             set { IDString = ID_PREFIX + value;  }
         }
 
-        public PermitFeeCalcType CalculationType { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return (PermitFeeCalcType)ReadInt (ATTR_TYPE); } set { Write (ATTR_TYPE, (int) value); } }
+        public PermitFeeCalcType CalculationType { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)] get { return (PermitFeeCalcType)ReadInt (ATTR_TYPE); } set { Write (ATTR_TYPE, (int) value); } }
 
-        public string ItemList { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadString (ATTR_ITEM_LIST); } set { Write (ATTR_ITEM_LIST, value); } }
+        public string ItemList { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadString (ATTR_ITEM_LIST); } set { Write (ATTR_ITEM_LIST, value); } }
 
         /// <summary>
         /// The value is read and written as an int, although the schema attribute declares
         /// TypeOfData.String.
         /// </summary>
-        public int KnownCoverageID { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadInt (ATTR_COV_ID); } set { Write (ATTR_COV_ID, value); } }
+        public int KnownCoverageID { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadInt (ATTR_COV_ID); } set { Write (ATTR_COV_ID, value); } }
 
-        [NotNull] public string CoverageName { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return ReadString (ATTR_COV_NAME); } set { Write (ATTR_COV_NAME, value); } }
+        [NotNull] public string CoverageName { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)] get { return ReadString (ATTR_COV_NAME); } set { Write (ATTR_COV_NAME, value); } }
 
-        public CovBaseType CoverageBaseType { [SchemaMethod (SchemaType = SchemaType.ReadWriteAttribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.RequiredAttribute, RequiresReview = true)] get { return (CovBaseType)ReadInt (ATTR_COV_TYPE); } set { Write (ATTR_COV_TYPE, (int) value); } }
+        public CovBaseType CoverageBaseType { [SchemaMethod (SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)] get { return (CovBaseType)ReadInt (ATTR_COV_TYPE); } set { Write (ATTR_COV_TYPE, (int) value); } }
 
         /// <summary>
         /// Only the ItemCoverage and BuildingCoverage calculation types carry a coverage ID.
         /// </summary>
-        public bool IsCalcTypeThatHasACovID { [SchemaMethod (ExcludeFromSchema = true)] get { return CalculationType == PermitFeeCalcType.ItemCoverage || CalculationType == PermitFeeCalcType.BuildingCoverage; } }
+        public bool IsCalcTypeThatHasACovID { [SchemaMethod (ExcludeFromSchema = true)] get { return CalculationType == PermitFeeCalcType.PercentOfItems || CalculationType == PermitFeeCalcType.PercentOfCoverage; } }
     }
 }

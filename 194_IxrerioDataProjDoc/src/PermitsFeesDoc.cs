@@ -3,7 +3,7 @@ using Core.Sys;
 namespace Ixrerio.Data.ProjDoc
 {
 	[ClassCertified (NoMonetaryCalculations = true)]
-	public class PermitsFeesDoc : XactDocContainer <PermitFeeDoc>
+	public partial class PermitsFeesDoc : XactDocContainer <PermitFeeDoc>
 	{
 	    private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag ("PERMITS_FEES");
 

@@ -70,7 +70,7 @@ namespace Ixrerio.Data.ProjDoc
 		// ID of group
 		public int ID
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute , TypeOfData=TypeOfData.IDAttr ,
+			[SchemaMethod(SchemaType=SchemaType.Attribute , TypeOfData=TypeOfData.type_string ,
 				Use=SchemaUsage.required , RequiresReview=true)]
 			get { return ReadIDAttribute(IDPrefix); }
 			set { WriteIDAttribute(IDPrefix, value); }
@@ -91,7 +91,7 @@ namespace Ixrerio.Data.ProjDoc
 		// Description of group
 		public string Desc
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute , TypeOfData=TypeOfData.String, 
+			[SchemaMethod(SchemaType=SchemaType.Attribute , TypeOfData=TypeOfData.type_string, 
 				Use=SchemaUsage.required , RequiresReview=true)]
 			get { return ReadString(ATTR_DESC); }
 			set { Write(ATTR_DESC, value); }
@@ -100,7 +100,7 @@ namespace Ixrerio.Data.ProjDoc
 		// Is it expanded
 		public bool		Expanded
 		{
-			[SchemaMethod(SchemaType=SchemaType.attribute , TypeOfData=TypeOfData.String ,
+			[SchemaMethod(SchemaType=SchemaType.Attribute , TypeOfData=TypeOfData.type_string ,
 				Use=SchemaUsage.required , RequiresReview=true)]
 			get { return ReadBool(ATTR_EXPANDED); }
 			set { Write(ATTR_EXPANDED, value); }

@@ -1,6 +1,5 @@
 using System;
 using Core.Data;
-using Core.Interface.Tables;
 using Core.Sys;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.SystemDoc;
@@ -11,7 +10,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// Used to store phase schedule assigned to a project at level
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class PhaseLevDoc : XactDoc
+	public partial class PhaseLevDoc : XactDoc
 	{
 		#region Private Variables
 
@@ -82,8 +81,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// ----------------------------------------------------------------------------------
 		public int ID
 		{
-			[SchemaMethod(TypeOfData = TypeOfData.UnsignedInt, SchemaType = SchemaType.Attribute,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(TypeOfData = TypeOfData.type_unsignedInt, SchemaType = SchemaType.Attribute,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				// Schema marks the ID as an unsigned int, so negative values are outside what the
@@ -103,8 +102,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// ----------------------------------------------------------------------------------
 		public int PredID
 		{
-			[SchemaMethod(TypeOfData = TypeOfData.UnsignedInt, SchemaType = SchemaType.Attribute,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(TypeOfData = TypeOfData.type_unsignedInt, SchemaType = SchemaType.Attribute,
+				Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				// Required by the schema like ID; a phase with no predecessor still has to store a

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Core.Data;
-using Core.Interface.Tables;
 using Core.Sys;
 using Ixrerio.Data.SystemDoc;
 
@@ -11,7 +10,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// Doc containing project specific phase schedule.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class PhasesLevDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<PhaseLevDoc>
+	public partial class PhasesLevDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<PhaseLevDoc>
 	{
 		#region Private Variables
 

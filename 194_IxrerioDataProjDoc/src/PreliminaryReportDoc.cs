@@ -63,21 +63,21 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public string PreliminaryReportDate
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.Str, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(AttrPreliminaryreportdate); }
       set { WriteEmptyIsSig(AttrPreliminaryreportdate, value); }
     }
 
     public string AdjustingFileNumber
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.Str, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(AttrAdjustingfilenumber); }
       set { WriteEmptyIsSig(AttrAdjustingfilenumber, value); }
     }
 
     public string AdvanceRequested
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.Str, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(AttrAdvancerequested); }
       set { WriteEmptyIsSig(AttrAdvancerequested, value); }
     }
@@ -88,84 +88,84 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public double BuildingAdvance
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.N, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(AttrBuildingadvance); }
       set { WriteEmptyIsSig(AttrBuildingadvance, value); }
     }
 
     public double ContentsAdvance
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.N, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(AttrContentsadvance); }
       set { WriteEmptyIsSig(AttrContentsadvance, value); }
     }
 
     public double BuildingReserve
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.N, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(AttrBuildingreserve); }
       set { WriteEmptyIsSig(AttrBuildingreserve, value); }
     }
 
     public double BuildingCoverage
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.N, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(AttrBuildingcoverage); }
       set { WriteEmptyIsSig(AttrBuildingcoverage, value); }
     }
 
     public double BuildingDeductible
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.N, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(AttrBuildingdeductible); }
       set { WriteEmptyIsSig(AttrBuildingdeductible, value); }
     }
 
     public double ContentsReserve
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.N, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(AttrContentsreserve); }
       set { WriteEmptyIsSig(AttrContentsreserve, value); }
     }
 
     public double ContentsCoverage
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.N, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(AttrContentscoverage); }
       set { WriteEmptyIsSig(AttrContentscoverage, value); }
     }
 
     public double ContentsDeductible
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.N, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(AttrContentsdeductible); }
       set { WriteEmptyIsSig(AttrContentsdeductible, value); }
     }
 
     public string FirmDate
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.Str, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(AttrFirmdate); }
       set { WriteEmptyIsSig(AttrFirmdate, value); }
     }
 
     public string InsuredName
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.Str, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(AttrInsuredname); }
       set { WriteEmptyIsSig(AttrInsuredname, value); }
     }
 
     public string Occupancy
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.Str, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(AttrOccupancy); }
       set { WriteEmptyIsSig(AttrOccupancy, value); }
     }
 
     public string PolicyStartDate
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.Str, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(AttrPolicystartdate); }
       set { WriteEmptyIsSig(AttrPolicystartdate, value); }
     }
@@ -176,35 +176,35 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public string PolicyExpireDate
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.Str, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return (string)ReadDateTime(AttrPolicyexpiredate); }
       set { WriteEmptyIsSig(AttrPolicyexpiredate, value); }
     }
 
     public string LossDate
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.Str, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(AttrLossdate); }
       set { WriteEmptyIsSig(AttrLossdate, value); }
     }
 
     public string PropertyAddress
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.Str, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(AttrPropertyaddress); }
       set { WriteEmptyIsSig(AttrPropertyaddress, value); }
     }
 
     public string PropertyCity
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.Str, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(AttrPropertycity); }
       set { WriteEmptyIsSig(AttrPropertycity, value); }
     }
 
     public string PropertyState
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.Str, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(AttrPropertystate); }
       set { WriteEmptyIsSig(AttrPropertystate, value); }
     }
@@ -214,7 +214,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public string PropertyPostalCode
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.Str, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(AttrPropertypostalcode); }
       set { WriteEmptyIsSig(AttrPropertypostalcode, value); }
     }

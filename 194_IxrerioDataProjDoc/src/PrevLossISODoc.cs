@@ -12,7 +12,7 @@ namespace Ixrerio.Data.ProjDoc
     /// ISO data storage.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class PrevLossISODoc : XactDoc
+    public partial class PrevLossISODoc : XactDoc
     {
         #region Data Members
 
@@ -80,7 +80,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string ClaimNumber
         {
-            [SchemaMethod(SchemaType = SchemaType.Simple, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_CLAIM_NUMBER);
@@ -96,7 +96,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public ISOInsurerDoc Insurer
         {
-            [SchemaMethod(SchemaType = SchemaType.Complex, RequiresReview = true, Recurrance = Recurrance.Single)]
+            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.One)]
             get
             {
                 // Each getter creates its child on first access, so reading any of these
@@ -117,7 +117,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public ISOInsuredsDoc Insureds
         {
-            [SchemaMethod(SchemaType = SchemaType.Complex, RequiresReview = true, Recurrance = Recurrance.Single)]
+            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.One)]
             get
             {
                 if (_insuredsDoc == null)
@@ -137,7 +137,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public ISOLossInfoDoc PreviousInfo
         {
-            [SchemaMethod(SchemaType = SchemaType.Complex, RequiresReview = true, Recurrance = Recurrance.Single)]
+            [SchemaMethod(SchemaType = SchemaType.Element, RequiresReview = true, Recurrance = Recurrance.One)]
             get
             {
                 // Exposed as PreviousInfo, but the element uses the LOSS_INFO tag.

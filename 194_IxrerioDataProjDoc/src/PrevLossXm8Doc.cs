@@ -2,7 +2,6 @@ using System;
 
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Core.Sys.Util;
 
 
 namespace Ixrerio.Data.ProjDoc
@@ -12,7 +11,7 @@ namespace Ixrerio.Data.ProjDoc
   /// text, sketches and a coverage loss child.
   /// </summary>
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class PrevLossXm8Doc : XactDoc
+  public partial class PrevLossXm8Doc : XactDoc
   {
     #region Constructors
     public PrevLossXm8Doc() : base(TAG_NAME)
@@ -34,7 +33,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public CovLossInfoDoc CoverageLossInfo
     {
-      [SchemaMethod(SchemaType=SchemaType.Element,Recurrance=Recurrance.ZeroOrMore,RequiresReview=true)]
+      [SchemaMethod(SchemaType=SchemaType.Element,Recurrance=Recurrance.ZeroToMany,RequiresReview=true)]
       get
       {
         if (_covLossInfoDoc == null)
@@ -57,7 +56,7 @@ namespace Ixrerio.Data.ProjDoc
     private static readonly XMLTag ATTR_CLAIM_NUMBER = XMLTagStrings.GetTag("claimNumber");
     public string ClaimNumber
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_CLAIM_NUMBER);
@@ -73,7 +72,7 @@ namespace Ixrerio.Data.ProjDoc
     {
       // The schema caps the value at 9.99999999999E+09 inclusive. The stored value is only read
       // and written here, never computed.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData=TypeOfData.Number, MaxInclusive = 9.99999999999E+09, Use=SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData=TypeOfData.type_double, MaxInclusive = 9.99999999999E+09, Use=SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadDouble(ATTR_GROSS_ESTIMATE);
@@ -87,7 +86,7 @@ namespace Ixrerio.Data.ProjDoc
     private static readonly XMLTag ATTR_DATE_OF_LOSS = XMLTagStrings.GetTag("dateOfLoss");
     public XWDateTime DateOfLoss
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadDateTime(ATTR_DATE_OF_LOSS);
@@ -113,7 +112,7 @@ namespace Ixrerio.Data.ProjDoc
     private static readonly XMLTag ATTR_XAURL = XMLTagStrings.GetTag("XA_URL");
     public string XAURL
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Text, Recurrance = Recurrance.ZeroOrMore, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
       get
       {
         return ReadEditorText(ATTR_XAURL);
@@ -131,7 +130,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public ScaledXML.Element SketchElement
     {
-      [SchemaMethod(SchemaType=SchemaType.Element,Recurrance=Recurrance.ZeroOrMore, RequiresReview=true)]
+      [SchemaMethod(SchemaType=SchemaType.Element,Recurrance=Recurrance.ZeroToMany, RequiresReview=true)]
       get { return ReadXMLElement(TAG_NAME_SKETCH); }
       set { Write(value); }
     }

@@ -11,7 +11,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     [SchemaElement(AsContainerInSchemaFor = "Ixrerio.Data.ProjDoc.PrevLossISODoc")]
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class PrevLossesISODoc : XactDoc
+    public partial class PrevLossesISODoc : XactDoc
     {
         #region Data Members
 

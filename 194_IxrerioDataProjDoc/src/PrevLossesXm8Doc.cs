@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc
   //  Class to contain previous losses associated with this claim.
   [ClassCertified(NoMonetaryCalculations = true)]
   [SchemaElementAttribute(AsContainerInSchemaFor = "Ixrerio.Data.ProjDoc.PrevLossXm8Doc")]
-  public class PrevLossesXm8Doc : XactDoc
+  public partial class PrevLossesXm8Doc : XactDoc
   {
     internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PREV_LOSSES_IXRERIO");
 
@@ -242,7 +242,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public string PrudentialCompanyCode
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_COMPANY_CODE);
@@ -255,7 +255,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public string SecondaryCompanyCode
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_SECONDARY_COMPANY_CODE);
@@ -300,7 +300,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public double GrossEstimate
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
       get
       {
         return ReadDouble(ATTR_GROSS_ESTIMATE);
@@ -331,7 +331,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public string ReinspectosName
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get { return ReadString(ATTR_REINSPECTORS_NAME); }
       set { Write(ATTR_REINSPECTORS_NAME, value); }
     }
@@ -398,7 +398,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public string TransactionID
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_TRANSACTION_ID);
@@ -411,7 +411,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public string TransactionID2
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_TRANSACTION_ID2);
@@ -424,7 +424,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public string ProfileCompanyCode
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_PROFILE_COMPANY_CODE);
@@ -471,7 +471,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public string ProfileCompanyDesc
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_PROFILE_COMPANY_DESC);
@@ -484,7 +484,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public string SenderID
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_SENDER_ID);
@@ -502,7 +502,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public PrudentialDoc Prudential
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OncePerParent, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         if (_prudDoc == null)
@@ -519,7 +519,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public string ValuationID
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_VALUATION_ID);
@@ -536,7 +536,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public XNetReinspectionInfoDoc XNetReinspectionDoc
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OncePerParent, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         if (_xNetReinspectionDoc == null)
@@ -553,7 +553,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public string XAURL
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.EditorText, Recurrance = Recurrance.OncePerParent, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.One, RequiresReview = true)]
       get
       {
         return ReadEditorText(ATTR_XAURL);
@@ -562,7 +562,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public string RotationTrade
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_ROTATION_TRADE);
@@ -574,7 +574,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public int EstimateCount
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
       get
       {
         return ReadInt(ATTR_ESTIMATE_COUNT);
@@ -583,7 +583,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public string RecipientAddress
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_RECIPIENT_ADDRESS);
@@ -592,7 +592,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public string OriginalTransactionID
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, Documentation = "ADDED:4-10-12 devuser 101667 pt8789")]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, Documentation = "ADDED:4-10-12 devuser 101667 pt8789")]
       get
       {
         return ReadString(ATTR_ORIGINAL_TRANSACTION_ID);

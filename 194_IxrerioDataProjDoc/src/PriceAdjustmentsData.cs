@@ -109,7 +109,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// <summary>
 		/// Percent by which actualAmount differs from plAmount.
 		/// </summary>
-		 [MethodCertified(Review = MethodReview.Arithmetic_CertifiedMonetaryCalculations)]
+		 [MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
          public static double GetCalculatedPercent(double plAmount, double actualAmount)
         {
 			// A zero base would divide by zero, so zero is returned instead of infinity or NaN.
@@ -127,7 +127,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// <summary>
 		/// Amount after applying the percent, rounded to numDec decimals.
 		/// </summary>
-		[MethodCertified(Review = MethodReview.Arithmetic_CertifiedMonetaryCalculations)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public static double GetAmountAfterPercent(double amt, double percent, int numDec)
 		{
 			// Example: 100 at 12.5 percent with numDec 2 gives 112.5.
@@ -193,7 +193,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// <summary>
 		/// Labor markup after the percent is applied to the sum of base amount, markup and burden.
 		/// </summary>
-		[MethodCertified(Review = MethodReview.Arithmetic_CertifiedMonetaryCalculations)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public static double CalculateLabMarkupAfterPercent(double baseAmt, double markup, double burden, double percent)
 		{
 			// A zero percent leaves the markup exactly as it is, so no rounding is introduced.
@@ -290,7 +290,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// Sums all the PriceAdjustments' ActualAmount property for the specified type
         /// (or all types if type is null).
         /// </summary>
-		[MethodCertified(Review = MethodReview.Arithmetic_CertifiedMonetaryCalculations)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double GetTotalActualAmount(PriceAdjustmentType? type)
         {
             // Count is read once, so the container must not be changed while the loop runs.
@@ -312,7 +312,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// Sums all the PriceAdjustments' PriceListAmount property for the specified type
         /// (or all types if type is null).
         /// </summary>
-		[MethodCertified(Review = MethodReview.Arithmetic_CertifiedMonetaryCalculations)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double GetTotalPLAmount(PriceAdjustmentType? type)
         {
             int n = Count;
@@ -333,7 +333,7 @@ namespace Ixrerio.Data.ProjDoc
         /// Percent calculated off the totals for the specified type
         /// (or labor and material together if type is null).
         /// </summary>
-		[MethodCertified(Review = MethodReview.Arithmetic_CertifiedMonetaryCalculations)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public double GetTotalCalculatedPercent(PriceAdjustmentType? type)
         {
             if (type == null)

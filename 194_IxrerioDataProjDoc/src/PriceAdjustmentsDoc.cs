@@ -11,7 +11,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// Doc representing a price adjustment (regarding the percent).
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class PriceAdjustmentDoc : XactDocContained
+    public partial class PriceAdjustmentDoc : XactDocContained
     {
         /// <summary>
         /// Tags
@@ -57,8 +57,8 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public PriceAdjustmentType Type
         {
-			[SchemaMethod(TypeOfData = TypeOfData.SmallInt, SchemaType = SchemaType.Attribute,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(TypeOfData = TypeOfData.type_integer, SchemaType = SchemaType.Attribute,
+				Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 // Stored as an int; a value outside the enum still casts without error.
@@ -75,8 +75,8 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string Code
         {
-			[SchemaMethod(TypeOfData = TypeOfData.String, SchemaType = SchemaType.Attribute,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(TypeOfData = TypeOfData.type_string, SchemaType = SchemaType.Attribute,
+				Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadString(ATTR_CODE);
@@ -92,8 +92,8 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double UserPercent
         {
-			[SchemaMethod(TypeOfData = TypeOfData.Double, SchemaType = SchemaType.Attribute,
-				Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(TypeOfData = TypeOfData.type_double, SchemaType = SchemaType.Attribute,
+				Use = SchemaUsage.required, RequiresReview = true)]
             get
             {
                 return ReadDouble(ATTR_USER_PERCENT);
@@ -151,7 +151,7 @@ namespace Ixrerio.Data.ProjDoc
     /// Container holding price adjustments
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class PriceAdjustmentsDoc : XactDocContainer<PriceAdjustmentDoc>
+    public partial class PriceAdjustmentsDoc : XactDocContainer<PriceAdjustmentDoc>
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PR_ADJS");
 

@@ -31,7 +31,7 @@ namespace Ixrerio.Data.ProjDoc {
 		/// </summary>
 		public bool Select
 		{
-			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean, Use=SchemaUsage.User, RequiresReview=true)]
+			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)]
 			get	{ return ReadBool(ATTR_SELECT) ; }
 			set	{ Write(ATTR_SELECT, value) ; }
 		}

@@ -33,7 +33,7 @@ namespace Ixrerio.Data.ProjDoc {
 		/// </summary>
 		public bool CategorySelect
 		{
-			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean, Use=SchemaUsage.User, RequiresReview=true)]
+			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)]
 			get	{ return ReadBool(ATTR_CAT_SELECT) ; }
 			set	{ Write(ATTR_CAT_SELECT, value) ; }
 		}

@@ -33,7 +33,7 @@ namespace Ixrerio.Data.ProjDoc {
 		/// </summary>
 		public bool	FilterSelected
 		{
-			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean, Use=SchemaUsage.User, RequiresReview=true)]
+			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)]
 			get	{ return ReadBool(ATTR_FILTER_SELECT) ; }
 			set	{ Write(ATTR_FILTER_SELECT, value) ; }
 		}
@@ -45,7 +45,7 @@ namespace Ixrerio.Data.ProjDoc {
 		{
 			// The collection is serialized into one string attribute and parsed again on every
 			// read.
-			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.User, RequiresReview=true)]
+			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get
 			{
 				// A new collection is built each get, so changing the returned object has no
@@ -64,7 +64,7 @@ namespace Ixrerio.Data.ProjDoc {
 		/// </summary>
 		public string SortByTagName
 		{
-			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.User, RequiresReview=true)]
+			[SchemaMethod (SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)]
 			get	{ return ReadString(ATTR_SORT_BY_TAG_NAME) ; }
 			set	{ Write(ATTR_SORT_BY_TAG_NAME, value) ; }
 		}

@@ -4,9 +4,10 @@ using Core.Data;
 using Core.Data.Estimation;
 using Core.Sys;
 using Ixrerio.Data.ClaimDoc;
-using Ixrerio.Data.ContactDoc;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjPLShared;
+// The project's sales taxes are the shared ones (the price list's SalesTaxesDoc derives from them).
+using SalesTaxesDoc = Ixrerio.Data.ProjPLShared.SalesTaxesDoc;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Data.Res;
 
@@ -255,7 +256,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public CompanyHeaderDoc CompanyHeader
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get { return _companyHeaderDoc ?? (_companyHeaderDoc = new CompanyHeaderDoc(this));}
 			// The incoming header is first copied into a detached CompanyHeaderDoc and its
 			// external files are touched. The copy is then assigned into this document's own
@@ -272,7 +273,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public PCADoc OldPCA
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get { return _oldPcaDoc ?? (_oldPcaDoc = new PCADoc(this));
 			}
 			// Assigning copies into the existing child rather than replacing the reference.
@@ -284,28 +285,28 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string PolicyType
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview=true)]
 			get {return ReadString(ATTR_POLICY_TYPE);}
 			set {Write(ATTR_POLICY_TYPE, value);}
 		}
 	    [NotNull]
 	    public SalesTaxesDoc SalesTaxes
 	    {
-	    	[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+	    	[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 	    	get { return _salesTaxesDoc ?? (_salesTaxesDoc = new SalesTaxesDoc(this));}
 	        set { SalesTaxes.Assign(value); }
 	    }
 		[NotNull]
 		public CategoryAddonsDoc CategoryAddons
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get { return _categoryAddonsDoc ?? (_categoryAddonsDoc = new CategoryAddonsDoc(this));}
 			set {CategoryAddons.Assign(value);}
 		}
 		[NotNull]
 		public EBRCBValuesDoc EBRCBValues
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get { return _ebrcbValuesDoc ?? (_ebrcbValuesDoc = new EBRCBValuesDoc(this)); }
 			set { EBRCBValues.Assign(value); }
 		}
@@ -313,21 +314,21 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public PermitsFeesDoc PermitsAndFees
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get { return _permitsFees ?? (_permitsFees = new PermitsFeesDoc(this)); }
 			set { PermitsAndFees.Assign(value); }
 		}
 		[NotNull]
 		public ComponentsMaxDoc ComponentsMax
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get { return _compsMax ?? (_compsMax = new ComponentsMaxDoc(this)); }
 			set { ComponentsMax.Assign(value); }
 		}
         [NotNull]
         public CashSettlementRatesDoc CashSettlementRates
         {
-            [SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
+            [SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
             get { return _ingRates ?? (_ingRates = new CashSettlementRatesDoc(this)); }
             set { CashSettlementRates.Assign(value); }
         }
@@ -335,8 +336,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public RepairedBy DefaultRepairedBy
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum,
-				Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration,
+				Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				string value = ReadString(ATTR_DEF_REPAIRED_BY);
@@ -358,8 +359,8 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public bool DefaultRecoverable
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool,
-				Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				string value = ReadString(ATTR_DEF_DEP_TYPE);
@@ -381,8 +382,8 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public DeprecType DefaultDepreciateByValue
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum,
-				Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration,
+				Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				string value = ReadString(ATTR_DEF_DEP_BY);
@@ -408,31 +409,31 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public double MaxDepPercent
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Float,
-				Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.optional, RequiresReview = true)]
 			get	{ return ReadDouble(ATTR_DEP_MAX); }
 			set	{ Write(ATTR_DEP_MAX, value); }
 		}
 		public double IgnoreItemDeprUnder
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Float,
-				Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double,
+				Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_IGNORE_ITEM_DEPR_UNDER); }
 			set { Write(ATTR_IGNORE_ITEM_DEPR_UNDER, value); }
 		}
 
-		[MethodCertified(Review = MethodReview.Monetary)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 	    public OldPermitType OldPermitTypeValue
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData = TypeOfData.Enum,
-				 Use = SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration,
+				 Use = SchemaUsage.optional, RequiresReview=true)]
 			get
 			{
 				string value = ReadString(ATTR_PERMIT_TYPE);
 				
 				// Only "Amount" reads as Amount. Everything else, including a missing attribute,
 				// reads as Percentage, which is written as "Percentage", not "Percent".
-				return value == VALUE_PT_AMOUNT ? OldPermitType.Amount : OldPermitType.Percentage;
+				return value == VALUE_PT_AMOUNT ? OldPermitType.Amount : OldPermitType.Percent;
 			}
 	    	set
 			{
@@ -445,8 +446,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public LaborEfficienciesType LaborEfficienciesTypeValue
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData = TypeOfData.Enum,
-				 Use = SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration,
+				 Use = SchemaUsage.optional, RequiresReview=true)]
 			get
 			{
 				string value = ReadString(ATTR_LABOR_MINIMUM_TYPE);
@@ -485,16 +486,16 @@ namespace Ixrerio.Data.ProjDoc
 
 		public LCMChoice LaborCostModel
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Enum,
-				Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_enumeration,
+				Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return (LCMChoice)ReadInt(ATTR_LABOR_COST_MODEL); }
 			set { Write(ATTR_LABOR_COST_MODEL, (int)value); }
 		}
 
  		public bool ApplyLaborMinimums
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool,
-				 Use=SchemaUsage.Optional, RequiresReview=true,
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+				 Use=SchemaUsage.optional, RequiresReview=true,
 				 Documentation="ADDED:1-23-12 jqd   Added the ability to preferences for the user to set whether labor minimums should default to applied or not applied.")]
 			get { return !ReadBool(ATTR_DONT_APPLY_LAB_MINS); }
 			set { Write(ATTR_DONT_APPLY_LAB_MINS, !value); }
@@ -502,8 +503,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public SubrogationNeeded SubrogationNeededValue
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData = TypeOfData.Enum,
-				 Use = SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration,
+				 Use = SchemaUsage.optional, RequiresReview=true)]
 			get
 			{
 				string value = ReadString(ATTR_SUBROGATION_NEEDED);
@@ -511,12 +512,12 @@ namespace Ixrerio.Data.ProjDoc
 				switch (value)
 				{
 					case VALUE_SUBROGATION_YES:
-						return SubrogationNeeded.Y;
+						return SubrogationNeeded.Yes;
 					case VALUE_SUBROGATION_NO:
-						return SubrogationNeeded.N;
+						return SubrogationNeeded.No;
 					// A missing attribute, empty text or any unrecognised text all read as U.
 					default:
-						return SubrogationNeeded.U;
+						return SubrogationNeeded.Empty;
 				}
 			}
 			set
@@ -525,13 +526,13 @@ namespace Ixrerio.Data.ProjDoc
 				// place.
 				switch (value)
 				{
-					case SubrogationNeeded.Y:
+					case SubrogationNeeded.Yes:
 						Write(ATTR_SUBROGATION_NEEDED, VALUE_SUBROGATION_YES);break;
 
-					case SubrogationNeeded.N:
+					case SubrogationNeeded.No:
 						Write(ATTR_SUBROGATION_NEEDED, VALUE_SUBROGATION_NO);break;
 
-					case SubrogationNeeded.U:
+					case SubrogationNeeded.Empty:
 						// U is stored as an empty string rather than its own token. It reads back
 						// as U only because the getter's default branch catches both empty and
 						// unknown text.
@@ -543,8 +544,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string PriceList
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String,
-				Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+				Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_PL_CODE); }
 			set { Write(ATTR_PL_CODE, value); }
 		}
@@ -552,8 +553,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public PLInfoDoc.LCMType PlLaborCostModel
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String,
-				Use=SchemaUsage.Optional, Documentation="ADDED:9-20-12 jdoe 110363 pt9301")]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+				Use=SchemaUsage.optional, Documentation="ADDED:9-20-12 jdoe 110363 pt9301")]
 			get { return (PLInfoDoc.LCMType)ReadInt(ATTR_PLLCM_USED); }
 			set { Write(ATTR_PLLCM_USED, (int)value); }
 		}
@@ -564,8 +565,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string Jurisdiction
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String,
-				Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+				Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_JURIS); }
 			// Empty means no jurisdiction code is stored. NoJurisdiction is a separate flag and is
 			// not kept in sync by this setter.
@@ -577,8 +578,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool NoJurisdiction
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool,
-				Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+				Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_JURIS_NONE); }
 			// Independent of Jurisdiction; setting one does not clear or set the other.
 			set { Write(ATTR_JURIS_NONE, value); }
@@ -589,8 +590,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool UsingTaxableDefaultsPricelist
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool,
-				Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+				Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_USING_TAXABLE_DEFAULTS_PRICELIST); }
 			set { Write(ATTR_USING_TAXABLE_DEFAULTS_PRICELIST, value); }
 		}
@@ -600,8 +601,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string PLStamp
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_PL_STAMP); }
 			set { Write(ATTR_PL_STAMP, value); }
 		}
@@ -612,8 +613,8 @@ namespace Ixrerio.Data.ProjDoc
 	    /// </summary>
 	    public string ZipCodeMatchedJurisFilter
 	    {
-	        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-	            Use = SchemaUsage.Optional, RequiresReview = true)]
+	        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+	            Use = SchemaUsage.optional, RequiresReview = true)]
 	        get { return ReadString(ATTR_ZIP_MATCHED_JURIS_FILTER); }
             set { Write(ATTR_ZIP_MATCHED_JURIS_FILTER, value); }
 	    }
@@ -624,8 +625,8 @@ namespace Ixrerio.Data.ProjDoc
 	    [NotNull]
 		public string ZipCodeMatchedJurisPL
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_ZIP_MATCHED_JURIS_PL_NAME); }
 			set { Write(ATTR_ZIP_MATCHED_JURIS_PL_NAME, value);	}
 		}
@@ -636,8 +637,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string ZipCodeMatchedJurisZipCode
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_ZIP_MATCHED_JURIS_ZIP_CODE); }
 			set { Write(ATTR_ZIP_MATCHED_JURIS_ZIP_CODE, value); }
 		}
@@ -645,8 +646,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string CheckPointPriceList
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String,
-				Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+				Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_CHKPNT_PL); }
 			set { Write(ATTR_CHKPNT_PL, value); }
 		}
@@ -654,8 +655,8 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string PLFilterSelection
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String,
-				Use=SchemaUsage.Optional, RequiresReview=true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+				Use=SchemaUsage.optional, RequiresReview=true)]
             get
             {
                 string filter = ReadString(ATTR_PLFILTER_SELECTION);
@@ -670,8 +671,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string DefaultActivity
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String,
-				Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+				Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_DEF_ACT); }
 			set { Write(ATTR_DEF_ACT, value); }
 		}
@@ -679,8 +680,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string OpeningStatement
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.EditorText,
-				 Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string,
+				 Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get {return ReadEditorText(ATTR_OPN_STAT);}
 			set
 			{
@@ -690,8 +691,8 @@ namespace Ixrerio.Data.ProjDoc
 	    [NotNull]
 		public string ClosingStatement
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.EditorText,
-				Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string,
+				Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get { return ReadEditorText(ATTR_CLOSING_STATEMENT); }
 			set
 			{
@@ -702,90 +703,90 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
         public string VendorEmailTo
 		{
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String,
-				Use=SchemaUsage.Optional, RequiresReview=true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+				Use=SchemaUsage.optional, RequiresReview=true)]
             get { return ReadString(ATTR_VENDOR_EMAIL_TO); }
             set { Write(ATTR_VENDOR_EMAIL_TO, value); }
 		}
 	    [NotNull]
         public string VendorEmailFrom
 	    {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String,
-				Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+				Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_VENDOR_EMAIL_FROM); }
 			set { Write(ATTR_VENDOR_EMAIL_FROM, value); }
 	    }
 	    [NotNull]
         public string VendorEmailSubject
 	    {
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String,
-				Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+				Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_VENDOR_EMAIL_SUBJECT); }
 			set { Write(ATTR_VENDOR_EMAIL_SUBJECT, value); }
 	    }
 	    [NotNull]
         public string VendorEmailMessage
 	    {
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.EditorText,
-				Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string,
+				Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get { return ReadEditorText(ATTR_VENDOR_EMAIL_MSG); }
 			set { WriteEditorText(ATTR_VENDOR_EMAIL_MSG, value); }
 	    }
 
 		public bool OrderOnline
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool,
-				Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+				Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_ORDER_ONLINE); }
 			set { Write(ATTR_ORDER_ONLINE, value); }
 		}
 		[NotNull]
 		public string OrderOnlineURL
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String,
-				Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+				Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_ORDER_ONLINE_URL); }
 			set { Write(ATTR_ORDER_ONLINE_URL, value); }
 		}
 		public double Overhead
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Float,
-				Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double,
+				Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadDouble(ATTR_OVERHEAD); }
 			set { Write(ATTR_OVERHEAD, value); }
 		}
 		public double Profit
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Float,
-				Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double,
+				Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadDouble(ATTR_PROFIT); }
 			set { Write(ATTR_PROFIT, value); }
 		}
 		public bool CumulativeOP
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool,
-				Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+				Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_CUM_OP); }
 			set { Write(ATTR_CUM_OP, value); }
 		}
 		public NoOPAction LastNoOPAction
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum,
-				Use=SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration,
+				Use=SchemaUsage.optional, RequiresReview = true)]
 			get { return (NoOPAction)ReadInt(ATTR_LAST_NO_OP_ACT); }
 			set { Write(ATTR_LAST_NO_OP_ACT, (int)value); }
 		}
 		public double OldPermitAmount
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData = TypeOfData.Float,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadDouble(ATTR_PERMIT_AMT); }
 			set { Write(ATTR_PERMIT_AMT, value); }
 		}
 		public SalvageOptionEnum SalvageOption
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Enum,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_enumeration,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get	
 			{
 				var value = ReadString(ATTR_SAL_OPT);
@@ -811,8 +812,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double SalvageRetention
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Enum,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_enumeration,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadDouble(ATTR_SAL_RET); }
 			set { Write(ATTR_SAL_RET, value); }
 		}
@@ -821,39 +822,39 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int SalvageCoverageID
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Int,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadInt(ATTR_SAL_COV); }
 			set { Write(ATTR_SAL_COV, value); }
 		}
 		[NotNull]
 		public XWDateTime PriceListModified
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.DateTime,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_XWDateTime,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadDateTime(ATTR_DT_PL_MOD); }
 			set { Write(ATTR_DT_PL_MOD, value); }
 		}
 		public bool SalesTaxModifiedByUser
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_ST_MOD); }
 			set { Write(ATTR_ST_MOD, value); }
 		}
 		[NotNull]
 		public XWDateTime SalesTaxModified
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.DateTime,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_XWDateTime,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadDateTime(ATTR_DT_ST_MOD); }
 			set { Write(ATTR_DT_ST_MOD, value); }
 		}
 
 		public double OldFees
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Float,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadDouble(ATTR_FEES); }
 			set
 			{
@@ -863,83 +864,83 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string FeesNote
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.EditorText,
-				 Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string,
+				 Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get { return ReadEditorText(ATTR_FEES_NOTE); }
 			set { WriteEditorText(ATTR_FEES_NOTE, value); }
 		}
 		public double Margin
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Float,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadDouble(ATTR_MARGIN); }
 			set { Write(ATTR_MARGIN, value); }
 		}
 		public double Markup
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Float,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadDouble(ATTR_MARKUP); }
 			set { Write(ATTR_MARKUP, value); }
 		}
 		public bool IsMargin
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_IS_MARGIN); }
 			set { Write(ATTR_IS_MARGIN, value); }
 		}
 
 		public bool IsPostAddon
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_IS_POST_ADDON); }
 			set { Write(ATTR_IS_POST_ADDON, value); }
 		}
 
 		public bool IsDepreciateMaterial
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_IS_DEP_MATERIAL); }
 			set { Write(ATTR_IS_DEP_MATERIAL, value); }
 		}
 
 		public bool IsDepreciateNonMaterial
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_IS_DEP_NON_MATERIAL); }
 			set { Write(ATTR_IS_DEP_NON_MATERIAL, value); }
 		}
 
 		public bool IsDepreciateRemoval
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_IS_DEP_REMOVAL); }
 			set { Write(ATTR_IS_DEP_REMOVAL, value); }
 		}
 
 		public bool IsDepreciateAddOns
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_IS_DEP_ADDONS); }
 			set { Write(ATTR_IS_DEP_ADDONS, value); }
 		}
 		public bool IsDepreciateTaxes
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_IS_DEP_TAXES); }
 			set { Write(ATTR_IS_DEP_TAXES, value); }
 		}
 		internal bool IsDepreciateMaterialsOnlyOldFlag
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_IS_DEP_MATERIALS_ONLY); }
 			set { Write(ATTR_IS_DEP_MATERIALS_ONLY, value); }
 		}
@@ -950,7 +951,7 @@ namespace Ixrerio.Data.ProjDoc
 	    /// </summary>
 	    public BSCComponentChoice DefaultBSCChoice
 	    {
-	        [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+	        [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 	        get { return (BSCComponentChoice)ReadInt(ATTR_DEF_BSC); }
 	        set { Write(ATTR_DEF_BSC, (int) value); }
 	    }
@@ -959,7 +960,7 @@ namespace Ixrerio.Data.ProjDoc
 		public XWDateTime MILDate
 		{
 			[SchemaMethod(SchemaType=SchemaType.Attribute,
-				 TypeOfData=TypeOfData.DateTime, Use=SchemaUsage.Optional, RequiresReview=true)]
+				 TypeOfData=TypeOfData.type_XWDateTime, Use=SchemaUsage.optional, RequiresReview=true)]
 			get {return ReadDate(ATTR_MIL_DATE);}
 			set {WriteDate(ATTR_MIL_DATE,value);}
 		}
@@ -967,8 +968,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string SoftEditErrors
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.EditorText,
-				 Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string,
+				 Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get
 			{
 				return ReadEditorText(ATTR_SOFT_EDIT_ERRORS);
@@ -981,16 +982,16 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string SoftEditComment
 		{
-			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.EditorText,
-				Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string,
+				Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get {return ReadEditorText(ATTR_SOFT_EDIT_COMMENT);}
 			set {WriteEditorText(ATTR_SOFT_EDIT_COMMENT,value);}
 		}
 
 		public double BurdenTaxesAccum
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData = TypeOfData.Float,
-				 Use = SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+				 Use = SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadDouble(ATTR_BURDEN_ACCUM); }
 			// This uses WriteEmptyIsSig rather than Write, unlike the other numeric setters.
 			// BurdenAccumExists relies on the attribute's presence, so keep the two in step when
@@ -999,15 +1000,15 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public bool IncludeAdvancePayments
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadBool(ATTR_INCLUDE_ADV_PMTS); }
 			set { Write(ATTR_INCLUDE_ADV_PMTS, value); }
 		}
 		public bool AskReprice
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, 
-				Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, 
+				Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_ASK_REPRICE); }
 			set { Write(ATTR_ASK_REPRICE, value); }
 		}
@@ -1019,8 +1020,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public TagCollection Tags
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-						  Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+						  Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				string tagString = ReadString(ATTR_TAG_COLLECTION);
@@ -1039,23 +1040,23 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public bool TagsOffForEstimate
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool,
-				Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_TAGS_OFF_FOR_ESTIMATE); }
 			set { Write(ATTR_TAGS_OFF_FOR_ESTIMATE, value); }
 		}
 
 		public bool TagsEdited
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool,
-				Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_TAGS_EDITED); }
 			set { Write(ATTR_TAGS_EDITED, value); }
 		}
 		public bool ApportionSoftCosts
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool,
-				Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_APPORTION_SC); }
 			set { Write(ATTR_APPORTION_SC, value); }
 		}
@@ -1064,22 +1065,22 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int DefaultJobTaxType
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Int,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
             get { return ReadInt(ATTR_DEFAULT_JOB_TAX_TYPE); }
             set { Write(ATTR_DEFAULT_JOB_TAX_TYPE, value); }
         }
 		public bool IsCustomTaxes
         {
-            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool,
-				 Use=SchemaUsage.Optional, RequiresReview=true)]
+            [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool,
+				 Use=SchemaUsage.optional, RequiresReview=true)]
             get { return ReadBool(ATTR_IS_CUSTOM_TAXES); }
             set { Write(ATTR_IS_CUSTOM_TAXES, value); }
         }
         public bool HideCleaningItems
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool,
-                          Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+                          Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_HIDE_CLEANING_ITEMS); }
             set { Write(ATTR_HIDE_CLEANING_ITEMS, value); }
         }
@@ -1089,16 +1090,16 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int GrossLivingArea
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int,
-                          Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+                          Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_GROSS_LIVING_AREA); }
             set { Write(ATTR_GROSS_LIVING_AREA, value); }
         }
 
 		public bool BscPageVisited
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool,
-						  Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+						  Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_BSC_PAGE_VISITED); }
 			set { Write(ATTR_BSC_PAGE_VISITED, value); }
 		}
@@ -1106,7 +1107,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
 		public PLFeesDoc PLFees
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroOrOne,
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne,
 				RequiresReview = true)]
 			get { return _plFees ?? (_plFees = new PLFeesDoc(this)); }
 			set { PLFees.Assign(value); }

@@ -17,7 +17,7 @@ namespace Ixrerio.Data.ProjDoc
     CoverageInfo
     {
       // Coverage info is created under this BSC item on first read.
-      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.Required , RequiresReview = true )]
+      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.One , RequiresReview = true )]
       get
       {
         if ( null == _covInfo ) _covInfo = new RDCovInfoDoc( this );

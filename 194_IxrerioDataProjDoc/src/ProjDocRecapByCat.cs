@@ -32,7 +32,7 @@ namespace Ixrerio.Data.ProjDoc
     OPItems
     {
 
-      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.Required , RequiresReview = true )]
+      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.One , RequiresReview = true )]
       get
       {
         // The first read creates and attaches the op_items child. Reading this property therefore
@@ -52,7 +52,7 @@ namespace Ixrerio.Data.ProjDoc
     NonOPItems
     {
 
-      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.Required , RequiresReview = true )]
+      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.One , RequiresReview = true )]
       get
       {
         // Uses the same item class as OPItems; only the tag given here makes it non_op_items.
@@ -71,7 +71,7 @@ namespace Ixrerio.Data.ProjDoc
     BSCs
     {
 
-      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.Required , RequiresReview = true )]
+      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.One , RequiresReview = true )]
       get
       {
         // The building service charge section uses its own fixed tag, so no tag is passed here.
@@ -88,7 +88,7 @@ namespace Ixrerio.Data.ProjDoc
     Permit
     {
 
-      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.Required , RequiresReview = true )]
+      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.One , RequiresReview = true )]
       get
       {
         // Creating the wrapper on first read adds the permit element to this document.
@@ -105,7 +105,7 @@ namespace Ixrerio.Data.ProjDoc
     Overhead
     {
 
-      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.Required , RequiresReview = true )]
+      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.One , RequiresReview = true )]
       get
       {
         // Created on demand like the other sections. OrderElements moves it only if this getter
@@ -123,7 +123,7 @@ namespace Ixrerio.Data.ProjDoc
     Profit
     {
 
-      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.Required , RequiresReview = true )]
+      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.One , RequiresReview = true )]
       get
       {
         // Created on demand and attached under this element.
@@ -140,7 +140,7 @@ namespace Ixrerio.Data.ProjDoc
     SalesTaxes
     {
 
-      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.Required , RequiresReview = true )]
+      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.One , RequiresReview = true )]
       get
       {
         // The first read attaches the sales taxes section. Its position is set later by
@@ -160,7 +160,7 @@ namespace Ixrerio.Data.ProjDoc
     {
       // Optional attribute. Reads fall back to whatever ReadDouble returns when the attribute is
       // absent.
-      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.Double , Use = SchemaUsage.Optional , Documentation = "Replacement Cost Value subtotal for this section." , RequiresReview=true)]
+      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.type_double , Use = SchemaUsage.optional , Documentation = "Replacement Cost Value subtotal for this section." , RequiresReview=true)]
       get { return ReadDouble( ATTR_SUBTOTAL_RCV ); }
       // Each write replaces the attribute value. No subtotal is computed from the child sections.
       set { Write( ATTR_SUBTOTAL_RCV , value ); }
@@ -172,7 +172,7 @@ namespace Ixrerio.Data.ProjDoc
     public double
     SubtotalACV
     {
-      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.Double , Use = SchemaUsage.Optional , Documentation = "Actual Cost Value subtotal for this section." , RequiresReview=true)]
+      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.type_double , Use = SchemaUsage.optional , Documentation = "Actual Cost Value subtotal for this section." , RequiresReview=true)]
       get { return ReadDouble( ATTR_SUBTOTAL_ACV ); }
       set { Write( ATTR_SUBTOTAL_ACV , value ); }
     }
@@ -183,7 +183,7 @@ namespace Ixrerio.Data.ProjDoc
     public double
     SubtotalDeprec
     {
-      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.Double , Use = SchemaUsage.Optional , Documentation = "Depreciation subtotal for this section." , RequiresReview=true)]
+      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.type_double , Use = SchemaUsage.optional , Documentation = "Depreciation subtotal for this section." , RequiresReview=true)]
       get { return ReadDouble( ATTR_SUBTOTAL_DEPREC ); }
       set { Write( ATTR_SUBTOTAL_DEPREC , value ); }
     }

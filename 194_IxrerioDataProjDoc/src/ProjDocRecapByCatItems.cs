@@ -46,7 +46,7 @@ namespace Ixrerio.Data.ProjDoc
     SubtotalRCV
     {
       // Optional attribute holding the replacement cost subtotal for this group of categories.
-      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.Double , Use = SchemaUsage.Optional , Documentation = "Replacement Cost Value subtotal for this section." , RequiresReview=true)]
+      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.type_double , Use = SchemaUsage.optional , Documentation = "Replacement Cost Value subtotal for this section." , RequiresReview=true)]
       get { return ReadDouble( ATTR_SUBTOTAL_RCV ); }
       set { Write( ATTR_SUBTOTAL_RCV , value ); }
     }
@@ -58,7 +58,7 @@ namespace Ixrerio.Data.ProjDoc
     SubtotalPercentage
     {
       // A stored value only. Nothing here derives it from the subtotal or limits its range.
-      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.Double , Use = SchemaUsage.Optional , Documentation = "Percentage subtotal represents of the total." , RequiresReview=true)]
+      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.type_double , Use = SchemaUsage.optional , Documentation = "Percentage subtotal represents of the total." , RequiresReview=true)]
       get { return ReadDouble( ATTR_SUB_PERCENT ); }
       set { Write( ATTR_SUB_PERCENT , value ); }
     }
@@ -70,7 +70,7 @@ namespace Ixrerio.Data.ProjDoc
     SubtotalDeprec
     {
       // Optional depreciation subtotal.
-      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.Double , Use = SchemaUsage.Optional , Documentation = "Depreciation subtotal for this section." , RequiresReview=true)]
+      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.type_double , Use = SchemaUsage.optional , Documentation = "Depreciation subtotal for this section." , RequiresReview=true)]
       get { return ReadDouble( ATTR_SUBTOTAL_DEPREC ); }
       set { Write( ATTR_SUBTOTAL_DEPREC , value ); }
     }
@@ -82,7 +82,7 @@ namespace Ixrerio.Data.ProjDoc
     SubtotalACV
     {
       // Optional actual cost subtotal. It is not checked against the RCV and depreciation values.
-      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.Double , Use = SchemaUsage.Optional , Documentation = "Actual Cost Value subtotal for this section." , RequiresReview=true)]
+      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.type_double , Use = SchemaUsage.optional , Documentation = "Actual Cost Value subtotal for this section." , RequiresReview=true)]
       get { return ReadDouble( ATTR_SUBTOTAL_ACV ); }
       set { Write( ATTR_SUBTOTAL_ACV , value ); }
     }

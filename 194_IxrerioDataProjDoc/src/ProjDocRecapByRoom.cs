@@ -30,7 +30,7 @@ namespace Ixrerio.Data.ProjDoc
     public RDGRecapBSCDoc
     BSC
     {
-      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.Required , RequiresReview=true )]
+      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.One , RequiresReview=true )]
       get
       {
         // The first read creates the building service charge child under this room recap.
@@ -46,7 +46,7 @@ namespace Ixrerio.Data.ProjDoc
     public RDGRecapGroupDoc
     RootGroup
     {
-      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.Required , RequiresReview=true )]
+      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.One , RequiresReview=true )]
       get
       {
         // The first read creates the root group. Subgroups hang off it through Groups.
@@ -65,7 +65,7 @@ namespace Ixrerio.Data.ProjDoc
     {
       // Required attribute meant as the 100% base for the percentages in the groups below. It is
       // stored only and never recomputed here.
-      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.Double , Use = SchemaUsage.Required , Documentation = "Total amount (100%) for Recap By Room section. (Line Items and BSCs)" , RequiresReview=true)]
+      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.type_double , Use = SchemaUsage.required , Documentation = "Total amount (100%) for Recap By Room section. (Line Items and BSCs)" , RequiresReview=true)]
       get { return ReadDouble( ATTR_TOTAL ); }
       set { Write( ATTR_TOTAL , value ); }
     }

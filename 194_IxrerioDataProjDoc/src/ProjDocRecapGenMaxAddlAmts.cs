@@ -41,7 +41,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public RDSalesTaxesDoc SalesTaxes
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Required, RequiresReview = true,
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true,
       Documentation=
         "ADDED:10-10-12 rev#jdoe "+
         "Add recap of tax, OP to generic rough draft xml. "+
@@ -63,7 +63,7 @@ namespace Ixrerio.Data.ProjDoc
     {
       // Amount with 2 fraction digits. Negatives are allowed, and the upper bound is
       // 999,999,999.99.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Amt, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.Required, RequiresReview = true,MaxInclusive=9.9999999999E+08,
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.required, RequiresReview = true,MaxInclusive=9.9999999999E+08,
       Documentation=
         "ADDED:10-10-12 rev#jdoe "+
         "Add recap of tax, OP to generic rough draft xml. "+
@@ -79,7 +79,7 @@ namespace Ixrerio.Data.ProjDoc
     public double Subtotal
     {
       // The same amount limits apply to every attribute in this section.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Amt, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.Required, RequiresReview = true, MaxInclusive = 9.9999999999E+08,
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.required, RequiresReview = true, MaxInclusive = 9.9999999999E+08,
       Documentation =
         "ADDED:10-10-12 rev#jdoe " +
         "Add recap of tax, OP to generic rough draft xml. " +
@@ -95,7 +95,7 @@ namespace Ixrerio.Data.ProjDoc
     public double BSCAdjustment
     {
       // Negative values are allowed, so an adjustment can lower the subtotal.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Amt, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.Required, RequiresReview = true, MaxInclusive = 9.9999999999E+08,
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.required, RequiresReview = true, MaxInclusive = 9.9999999999E+08,
       Documentation =
         "ADDED:10-10-12 rev#jdoe " +
         "Add recap of tax, OP to generic rough draft xml. " +
@@ -110,7 +110,7 @@ namespace Ixrerio.Data.ProjDoc
     public double Overhead
     {
       // Overhead for this section. Negatives are allowed by the schema.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Amt, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.Required, RequiresReview = true, MaxInclusive = 9.9999999999E+08,
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.required, RequiresReview = true, MaxInclusive = 9.9999999999E+08,
       Documentation =
         "ADDED:10-10-12 rev#jdoe " +
         "Add recap of tax, OP to generic rough draft xml. " +
@@ -125,7 +125,7 @@ namespace Ixrerio.Data.ProjDoc
     public double Profit
     {
       // Profit for this section. Negatives are allowed by the schema.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Amt, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.Required, RequiresReview = true, MaxInclusive = 9.9999999999E+08,
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.required, RequiresReview = true, MaxInclusive = 9.9999999999E+08,
       Documentation =
         "ADDED:10-10-12 rev#jdoe " +
         "Add recap of tax, OP to generic rough draft xml. " +
@@ -140,7 +140,7 @@ namespace Ixrerio.Data.ProjDoc
     public double RCV
     {
       // Stored only. No sum of the other attributes is computed or checked here.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Amt, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.Required, RequiresReview = true, MaxInclusive = 9.9999999999E+08,
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.required, RequiresReview = true, MaxInclusive = 9.9999999999E+08,
       Documentation =
         "ADDED:10-10-12 rev#jdoe " +
         "Add recap of tax, OP to generic rough draft xml. " +
@@ -155,7 +155,7 @@ namespace Ixrerio.Data.ProjDoc
     public double AmountOverLimit
     {
       // Amount above the limit. Negative values pass the schema.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Amt, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.Required, RequiresReview = true, MaxInclusive = 9.9999999999E+08,
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.required, RequiresReview = true, MaxInclusive = 9.9999999999E+08,
       Documentation =
         "ADDED:10-10-12 rev#jdoe " +
         "Add recap of tax, OP to generic rough draft xml. " +
@@ -170,7 +170,7 @@ namespace Ixrerio.Data.ProjDoc
     public double MaxAddlAmount
     {
       // Stored as given, subject to the same bounds as the other amounts.
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Amt, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.Required, RequiresReview = true, MaxInclusive = 9.9999999999E+08,
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.required, RequiresReview = true, MaxInclusive = 9.9999999999E+08,
       Documentation =
         "ADDED:10-10-12 rev#jdoe " +
         "Add recap of tax, OP to generic rough draft xml. " +

@@ -24,7 +24,7 @@ namespace Ixrerio.Data.ProjDoc
     Groups
     {
       // The subgroup list is created on first read. This type nests recursively through it.
-      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.Required , RequiresReview=true )]
+      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.One , RequiresReview=true )]
       get
       {
         if ( null == _groupsDoc ) _groupsDoc = new RDGRecapGroupsDoc( this );
@@ -63,7 +63,7 @@ namespace Ixrerio.Data.ProjDoc
     {
       // Coverage for this group plus everything below it. It shares RDCovInfoDoc with ItemsCovDoc
       // and differs only by tag.
-      [SchemaMethod( SchemaType = SchemaType.Element , Documentation = "Totals for this grouping entry and the rooms below" , Recurrance = Recurrance.Required , RequiresReview = true )]
+      [SchemaMethod( SchemaType = SchemaType.Element , Documentation = "Totals for this grouping entry and the rooms below" , Recurrance = Recurrance.One , RequiresReview = true )]
       get
       {
         // Uses the SUBTOTAL_COV_INFO tag. Swapping it with ITEMS_COV_INFO would write each figure
@@ -81,7 +81,7 @@ namespace Ixrerio.Data.ProjDoc
     public RDCovInfoDoc
     ItemsCovDoc
     {
-      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.Required , RequiresReview = true )]
+      [SchemaMethod( SchemaType = SchemaType.Element , Recurrance = Recurrance.One , RequiresReview = true )]
       get
       {
         // Coverage for this group's own line items only, under the ITEMS_COV_INFO tag.
@@ -100,7 +100,7 @@ namespace Ixrerio.Data.ProjDoc
     {
       // Includes child groups. For example, own items of 200 and child subtotals of 300 and 500
       // give a subtotal of 1000. The value is stored, not summed here.
-      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.Double , Documentation = "Subtotal of all line items for this area. (Includes this group's items and amounts from child groups)." , Use = SchemaUsage.Required , RequiresReview=true)]
+      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.type_double , Documentation = "Subtotal of all line items for this area. (Includes this group's items and amounts from child groups)." , Use = SchemaUsage.required , RequiresReview=true)]
       get { return ReadDouble( ATTR_SUBTOTAL ); }
       set { Write( ATTR_SUBTOTAL , value ); }
     }
@@ -113,7 +113,7 @@ namespace Ixrerio.Data.ProjDoc
     {
       // Two fraction digits in the schema. For example, a subtotal of 1000 against a room recap
       // total of 4000 is 25.00.
-      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.Double , Documentation = "Percentage subtotal represents of the total." , Use = SchemaUsage.Required , FractionDigits=2 , RequiresReview=true)]
+      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.type_double , Documentation = "Percentage subtotal represents of the total." , Use = SchemaUsage.required , FractionDigits=2 , RequiresReview=true)]
       get { return ReadDouble( ATTR_SUB_PERCENT ); }
       set { Write( ATTR_SUB_PERCENT , value ); }
     }
@@ -126,7 +126,7 @@ namespace Ixrerio.Data.ProjDoc
     {
       // Excludes child groups, so Items never includes amounts already counted in subgroup
       // subtotals.
-      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.Double , Documentation = "Amount of line items in this group (Does not include line item amounts of child groups)." , Use = SchemaUsage.Required , RequiresReview=true)]
+      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.type_double , Documentation = "Amount of line items in this group (Does not include line item amounts of child groups)." , Use = SchemaUsage.required , RequiresReview=true)]
       get { return ReadDouble( ATTR_ITEMS ); }
       set { Write( ATTR_ITEMS , value ); }
     }
@@ -138,7 +138,7 @@ namespace Ixrerio.Data.ProjDoc
     ItemsPercentage
     {
       // Same base as SubtotalPercentage. For example, 200 of 4000 is 5.00.
-      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.Double , Documentation = "Percentage the items amount represents of the total." , Use = SchemaUsage.Required , FractionDigits=2 , RequiresReview=true)]
+      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.type_double , Documentation = "Percentage the items amount represents of the total." , Use = SchemaUsage.required , FractionDigits=2 , RequiresReview=true)]
       get { return ReadDouble( ATTR_ITEMS_PERCENT ); }
       set { Write( ATTR_ITEMS_PERCENT , value ); }
     }
@@ -150,7 +150,7 @@ namespace Ixrerio.Data.ProjDoc
     Desc
     {
       // Required string with a maximum length of 1024 in the schema.
-      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.String , MaxLength = 1024 , Documentation = "Group name/description." , Use = SchemaUsage.Required , RequiresReview=true)]
+      [SchemaMethod( SchemaType = SchemaType.Attribute , TypeOfData = TypeOfData.type_string , MaxLength = 1024 , Documentation = "Group name/description." , Use = SchemaUsage.required , RequiresReview=true)]
       get { return ReadString( ATTR_DESC ); }
       set { Write( ATTR_DESC , value ); }
     }

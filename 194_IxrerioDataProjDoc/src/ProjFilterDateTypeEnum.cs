@@ -7,6 +7,9 @@ namespace Ixrerio.Data.ProjDoc
 	{
 		AllDates = 0,
 		DateRange,
-		PastDays
+		PastDays,
+		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+		None,
+		LastChange
     }
 }

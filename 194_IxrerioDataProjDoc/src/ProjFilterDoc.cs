@@ -162,6 +162,12 @@ namespace Ixrerio.Data.ProjDoc
 		public XWDateTime ToDate { get { return ReadDateTime(ATTR_TO_DATE); } set { Write(ATTR_TO_DATE, value); } }
 		/// <summary/>
 		public int NumDays { get { return ReadInt(ATTR_NUM_DAYS); } set { Write(ATTR_NUM_DAYS, value); } }
+		/// <summary>Largest estimate total shown (small claims); null while no such filter is set.</summary>
+		public long? MaxTotal { get { return AttributeExists(ATTR_MAX_TOTAL) ? ReadLong(ATTR_MAX_TOTAL) : (long?)null; } set { if (value.HasValue) Write(ATTR_MAX_TOTAL, value.Value); else RemoveAttribute(ATTR_MAX_TOTAL); } }
+		/// <summary>Smallest estimate total shown (large claims); null while no such filter is set.</summary>
+		public long? MinTotal { get { return AttributeExists(ATTR_MIN_TOTAL) ? ReadLong(ATTR_MIN_TOTAL) : (long?)null; } set { if (value.HasValue) Write(ATTR_MIN_TOTAL, value.Value); else RemoveAttribute(ATTR_MIN_TOTAL); } }
+		/// <summary/>
+		public Jalterel.Core.Pricelist.Busi.CountryFilterTypeEnum CountryFilter { get { return (Jalterel.Core.Pricelist.Busi.CountryFilterTypeEnum)ReadInt(ATTR_COUNTRY_FILTER); } set { Write(ATTR_COUNTRY_FILTER, (int)value); } }
 		/// <summary/>
 		public bool NoChangeSinceLastArchived { get { return ReadBool(ATTR_LAST_ARCH); } set { Write(ATTR_LAST_ARCH, value); } }
 		/// <summary/>
@@ -709,6 +715,10 @@ namespace Ixrerio.Data.ProjDoc
 		private static readonly XMLTag ATTR_FROM_DATE			= XMLTagStrings.GetTag("from_date");
 		private static readonly XMLTag ATTR_TO_DATE				= XMLTagStrings.GetTag("to_date");
 		private static readonly XMLTag ATTR_NUM_DAYS			= XMLTagStrings.GetTag("num_days");
+		// The claim-size and country filters that ProjFilterDocExtentions reads and sets.
+		private static readonly XMLTag ATTR_MAX_TOTAL			= XMLTagStrings.GetTag("max_total");
+		private static readonly XMLTag ATTR_MIN_TOTAL			= XMLTagStrings.GetTag("min_total");
+		private static readonly XMLTag ATTR_COUNTRY_FILTER		= XMLTagStrings.GetTag("country_filter");
 		private static readonly XMLTag ATTR_LAST_ARCH			= XMLTagStrings.GetTag("last_arch");
 		private static readonly XMLTag ATTR_LAST_FEEDBACK		= XMLTagStrings.GetTag("last_feedback");
 		private static readonly XMLTag ATTR_VALUATIONS			= XMLTagStrings.GetTag("valuations");
@@ -748,7 +758,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// Project Summary Item
 	/// </summary>
 	/// <review status="pass 1"/>
-	[ClassCertified(Review = ClassReview.Trivial)]
+	[ClassCertified]
 	public class ProjItem
 	{
 		/// <summary/>
@@ -810,7 +820,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public XWDateTime	Date
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attr, TypeOfData=TypeOfData.DateTime, Use=SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_XWDateTime, Use=SchemaUsage.required, RequiresReview=true)]
 			get { return ReadDateTime(AttrDate); }
 			set { Write(AttrDate, value); }
 		}
@@ -819,7 +829,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int			Version
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attr, TypeOfData=TypeOfData.Int, Use=SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.required, RequiresReview=true)]
 			get { return ReadInt(AttrVersion); }
 			set { Write(AttrVersion, value); }
 		}
@@ -828,7 +838,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int			ConvertedFromVersion
 		{
-			[SchemaMethod(SchemaType=SchemaType.Attr, TypeOfData=TypeOfData.Int, Use=SchemaUsage.Required, RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.required, RequiresReview=true)]
 			get { return ReadInt(AttrConvertedFromVersion); }
 			set { Write(AttrConvertedFromVersion, value); }
 		}
@@ -838,7 +848,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public InspectEstimateDoc InspectEstimate
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance=Recurrance.Once, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance=Recurrance.One, RequiresReview = true)]
 			get { return _inspectEstimate??(_inspectEstimate = new InspectEstimateDoc(this)); }
 		}
 
@@ -848,7 +858,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public InspectInvalidFieldsDoc InvalidFieldsDoc
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance=Recurrance.Once, Documentation = "ADDED:8-15-12 xyz 108150 add access to InvalidFieldsDoc (this is for mobile app")]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance=Recurrance.One, Documentation = "ADDED:8-15-12 xyz 108150 add access to InvalidFieldsDoc (this is for mobile app")]
 			get 
 			{
 				if (this._invalidFieldsDoc == null)

@@ -17,6 +17,11 @@ namespace Ixrerio.Data.ProjDoc
         [EnumMember]
         InsuredName = 3,
         [EnumMember]
-        HomePhone = 4
+        HomePhone = 4,
+        // Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+        [EnumMember]
+        None = 5,
+        [EnumMember]
+        FileNumber = 6
     }
 }

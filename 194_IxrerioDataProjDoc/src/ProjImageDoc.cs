@@ -10,7 +10,7 @@ namespace Ixrerio.Data.ProjDoc
     /// property; interface members forward to the base image document.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-	public class ProjImageDoc : ImageDoc, IImageDoc
+	public partial class ProjImageDoc : ImageDoc, IImageDoc
 	{
 
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("IMAGE");
@@ -46,7 +46,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // The attribute is written as the prefix plus a number, e.g. 7 is stored as "IMG7",
             // and read back as the bare number.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.AsString, Pattern = "IMG[0-9]+", Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Pattern = "IMG[0-9]+", Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return base.ReadIDAttribute(ProjImageDoc.IDPrefix);
@@ -59,7 +59,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public string FilterID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.AsString, Pattern = "PRE[0-9]+", Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Pattern = "PRE[0-9]+", Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return base.ReadString(ProjImageDoc.ATTR_FILTER_ID);
@@ -152,7 +152,7 @@ namespace Ixrerio.Data.ProjDoc
 
         private string XpertString
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.AsString, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return base.ReadString(ProjImageDoc.ATTR_XPERT);
@@ -165,7 +165,7 @@ namespace Ixrerio.Data.ProjDoc
 
         private string IsGenString
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.AsString, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 return base.ReadString(ProjImageDoc.ATTR_ISGEN);

@@ -15,7 +15,7 @@ namespace Ixrerio.Data.ProjDoc
     /// Ordered list of project photos held as child elements; the order of children is the photo
     /// order used by insertion, navigation and indexing.
     /// </summary>
-    public class ProjImagesDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<ProjImageDoc>
+    public partial class ProjImagesDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<ProjImageDoc>
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("IMAGES");
 

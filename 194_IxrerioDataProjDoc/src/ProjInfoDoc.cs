@@ -238,7 +238,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public ProjectType ProjType
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Default = ATTR_PROJ_TYPE_NAME_STANDARD, RequiresReview = true, Documentation = "Possible values in the xml in the xml are: " + ATTR_PROJ_TYPE_NAME_STANDARD + ", FemaFlood, " + ATTR_PROJ_TYPE_NAME_VALUATION + ", " + ATTR_PROJ_TYPE_NAME_WORK_ORDER + ", XactInfo"
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Default = ATTR_PROJ_TYPE_NAME_STANDARD, RequiresReview = true, Documentation = "Possible values in the xml in the xml are: " + ATTR_PROJ_TYPE_NAME_STANDARD + ", FemaFlood, " + ATTR_PROJ_TYPE_NAME_VALUATION + ", " + ATTR_PROJ_TYPE_NAME_WORK_ORDER + ", XactInfo"
                 + ", " + ATTR_PROJ_TYPE_NAME_PRICING_TASK + ".  After being read in, the value is converted to ProjectType enum value.")]
             get
             {
@@ -338,7 +338,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public ValuationType ValuationType
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Default = ATTR_VALUATION_TYPE_NAME_RESIDENTIAL, RequiresReview = true, Documentation = "Possible values in the xml in the xml are: " + ATTR_VALUATION_TYPE_NAME_RESIDENTIAL + ", " + ATTR_VALUATION_TYPE_NAME_COMMERCIAL + ", " + ATTR_VALUATION_TYPE_NAME_AGRICULTURAL + ", CondoBareWallsIn, CondoAsBuilt, " + ATTR_VALUATION_TYPE_NAME_MANUFACTURED_HOME
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Default = ATTR_VALUATION_TYPE_NAME_RESIDENTIAL, RequiresReview = true, Documentation = "Possible values in the xml in the xml are: " + ATTR_VALUATION_TYPE_NAME_RESIDENTIAL + ", " + ATTR_VALUATION_TYPE_NAME_COMMERCIAL + ", " + ATTR_VALUATION_TYPE_NAME_AGRICULTURAL + ", CondoBareWallsIn, CondoAsBuilt, " + ATTR_VALUATION_TYPE_NAME_MANUFACTURED_HOME
                 + ".  After being read in, the value is converted to ValuationType enum value.")]
             get
             {
@@ -392,14 +392,14 @@ namespace Ixrerio.Data.ProjDoc
         // DI Valuation ID holder
         public string ValuationId
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_VALUATION_ID); }
             set { Write(ATTR_VALUATION_ID, value); }
         }
 
         public ProjectStatus Status
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Default = "New", RequiresReview = true,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Default = "New", RequiresReview = true,
             Documentation = "Possible values in the xml (and their corresponding integer value) are as follows: New = 0, InProgress = 1,   Pended = 2, Completed = 3,  Assigned = 4, " +
             "Reassigned = 5,  Downloaded = 6, Uploaded = 7,  NoStatus = 8, PSP occupied 9-13" +
             "CheckedOut = 14, ADMDL = 15, ReassignedInProgress = 16, XScopeInProgress = 17, Closed = 18, Review = 19, LockBroken = 20, LockBrokenAndNotFound = 21.  After being read in, the value is converted from the name value to the corresponding ProjectStatus enum value.")]
@@ -449,7 +449,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string ProjCode
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, MaxLength = 20, Pattern = "", Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, MaxLength = 20, Pattern = "", Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 // Trimming on both read and write keeps the project code free of surrounding
@@ -474,28 +474,28 @@ namespace Ixrerio.Data.ProjDoc
 
         public string MasterBuilderID
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return this.ReadString(ATTR_MASTERBUILDERID); }
             set { this.Write(ATTR_MASTERBUILDERID, value); }
         }
 
         public string QuickBooksID
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return this.ReadString(ATTR_QUICKBOOKS_ID); }
             set { this.Write(ATTR_QUICKBOOKS_ID, value); }
         }
 
         public string JobViewName
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return this.ReadString(ATTR_JOB_VIEW_NAME); }
             set { this.Write(ATTR_JOB_VIEW_NAME, value); }
         }
 
         public string JobViewID
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return this.ReadString(ATTR_JOB_VIEW_ID); }
             set { this.Write(ATTR_JOB_VIEW_ID, value); }
         }
@@ -504,7 +504,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public string Version
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 string version = this.ReadString(ATTR_VERSION);
@@ -520,49 +520,49 @@ namespace Ixrerio.Data.ProjDoc
 
         public string DataForChangesThatAffectEstimateTotal
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_DATA_FOR_CHANGES_THAT_AFFECT_ESTIMATE_TOTAL); }
             set { Write(ATTR_DATA_FOR_CHANGES_THAT_AFFECT_ESTIMATE_TOTAL, value); }
         }
 
         public ApplicationType AppType
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (ApplicationType)ReadInt(ATTR_APP_TYPE); }
             set { Write(ATTR_APP_TYPE, (int)value); }
         }
 
         public BuildProductEnum BuildType
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (BuildProductEnum)ReadInt(ATTR_BUILD_TYPE); }
             set { Write(ATTR_BUILD_TYPE, (int)value); }
         }
 
         public BuildProductEnum InstanceProduct
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (BuildProductEnum)ReadInt(ATTR_INSTANCE_PRODUCT); }
             set { Write(ATTR_INSTANCE_PRODUCT, (int)value); }
         }
 
         public bool TestFlag
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_TEST); }
             set { Write(ATTR_TEST, value); }
         }
 
         public Boolean IsMetric
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_IS_METRIC); }
             set { Write(ATTR_IS_METRIC, value); }
         }
 
         public bool IncludeAssnNotes
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_INCLUDE_ASSN_NOTES); }
             set { Write(ATTR_INCLUDE_ASSN_NOTES, value); }
         }
@@ -570,7 +570,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string CCNotes
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Element, TypeOfData = TypeOfData.EditorText, Recurrance = Recurrance.Multiple, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get { return ReadEditorText(ATTR_CC_NOTES); }
             set { WriteEditorText(ATTR_CC_NOTES, value); }
         }
@@ -580,7 +580,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // The original project is kept as base64 text; an empty attribute decodes to a
             // zero-length array, which GetOrigProjDoc treats as no original.
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return System.Convert.FromBase64String(ReadEditorText(ATTR_ORGDOC)); }
             set { WriteEditorText(ATTR_ORGDOC, System.Convert.ToBase64String(value)); }
         }
@@ -588,7 +588,7 @@ namespace Ixrerio.Data.ProjDoc
         // Add QR reset ability
         public bool CanResetQR
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, Documentation = "ADDED:2-23-12 dva d91861 add QR reset ability.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:2-23-12 dva d91861 add QR reset ability.")]
             get { return ReadBool(ATTR_CAN_RESET_QR); }
             set { Write(ATTR_CAN_RESET_QR, value); }
         }
@@ -601,13 +601,13 @@ namespace Ixrerio.Data.ProjDoc
             get { return ReadByteArray(ATTR_ORG_ATT_FILES); }
             // The bytes are stored as an attachment under the same tag that OrigAttachedFilesName
             // reads as a string, so both properties share ATTR_ORG_ATT_FILES.
-            set { WriteAttachment(ATTR_ORG_ATT_FILES, value); }
+            set { WriteAttachment(ATTR_ORG_ATT_FILES, value, "ZIP"); }
         }
 
         // Does not need to require review because its value can res-populated from the original project doc.
         public string OrigAttachedFilesName
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, Documentation = "ADDED:2-23-12 dva d91861 add QR reset ability.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, Documentation = "ADDED:2-23-12 dva d91861 add QR reset ability.")]
             get { return ReadString(ATTR_ORG_ATT_FILES); }
             set { Write(ATTR_ORG_ATT_FILES, value); }
         }
@@ -615,7 +615,7 @@ namespace Ixrerio.Data.ProjDoc
         // Note that this only indicated already resolved valuation added items
         public bool ValuationAddedItems
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_VAL_ADDED_ITEMS); }
             set { Write(ATTR_VAL_ADDED_ITEMS, value); }
         }
@@ -623,7 +623,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string User
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_USER_ID); }
             set { Write(ATTR_USER_ID, value); }
         }
@@ -631,7 +631,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string UserName
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_USER_NAME); }
             set { Write(ATTR_USER_NAME, value); }
         }
@@ -682,7 +682,7 @@ namespace Ixrerio.Data.ProjDoc
 
         private string UsersThatHaveSeenFutureChangesUponOpening
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_USERS_THAT_HAVE_SEEN_FUTURE_CHANGES_UPON_OPENING); }
             set { Write(ATTR_USERS_THAT_HAVE_SEEN_FUTURE_CHANGES_UPON_OPENING, value); }
         }
@@ -690,7 +690,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string LastModifiedUser
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_LAST_MODIFY_USER_ID); }
             set { Write(ATTR_LAST_MODIFY_USER_ID, value); }
         }
@@ -698,7 +698,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string Notes
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Element, TypeOfData = TypeOfData.EditorText, Recurrance = Recurrance.Multiple, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get { return ReadEditorText(ATTR_NOTES); }
             set { WriteEditorText(ATTR_NOTES, value); }
         }
@@ -706,14 +706,14 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string RoofMsrReqNotes
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Element, TypeOfData = TypeOfData.EditorText, Recurrance = Recurrance.Multiple, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get { return ReadEditorText(ATTR_ROOF_MSR_REQ_NOTES); }
             set { WriteEditorText(ATTR_ROOF_MSR_REQ_NOTES, value); }
         }
 
         public int CorrectedCnt
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_CORRECTED_COUNT); }
             set { Write(ATTR_CORRECTED_COUNT, value); }
         }
@@ -721,7 +721,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string XactnetAddr
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_XNET_ADDRESS); }
             set { Write(ATTR_XNET_ADDRESS, value); }
         }
@@ -729,7 +729,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string AsgnCode
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_ASGN_CODE); }
             set { Write(ATTR_ASGN_CODE, value); }
         }
@@ -760,28 +760,28 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool Collaborate
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_COLLABORATE); }
             set { Write(ATTR_COLLABORATE, value); }
         }
 
         public bool ProgressLock
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_PROGRESS_LOCK); }
             set { Write(ATTR_PROGRESS_LOCK, value); }
         }
 
         public bool SentToAltaBex
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, ExcludeFromSchema = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, ExcludeFromSchema = true)]
             get { return GetFlag(ProjectFlagIndexes.SentToAltaBex, Flags); }
             set { Flags = SetFlag(ProjectFlagIndexes.SentToAltaBex, value, Flags); }
         }
 
         public bool InspectionInProgress
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, ExcludeFromSchema = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, ExcludeFromSchema = true)]
             get { return GetFlag(ProjectFlagIndexes.InspectionInProgress, Flags); }
             set { Flags = SetFlag(ProjectFlagIndexes.InspectionInProgress, value, Flags); }
         }
@@ -794,7 +794,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool InspectionViolation
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, ExcludeFromSchema = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, ExcludeFromSchema = true)]
             get { return GetFlag(ProjectFlagIndexes.InspectionViolation, Flags); }
             set { Flags = SetFlag(ProjectFlagIndexes.InspectionViolation, value, Flags); }
         }
@@ -802,7 +802,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string Stamp
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_STAMP); }
             set { Write(ATTR_STAMP, value); }
         }
@@ -810,7 +810,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string SmartObjFilename
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_SMART_OBJ_FILE); }
             set { Write(ATTR_SMART_OBJ_FILE, value); }
         }
@@ -818,7 +818,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string SmartObjFilenameUpdate
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_SMART_OBJ_FILE_UPDATE); }
             set { Write(ATTR_SMART_OBJ_FILE_UPDATE, value); }
         }
@@ -826,7 +826,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string SmartObjFilenameMiniUpdate
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_SMART_OBJ_FILE_MINI_UPDATE); }
             set { Write(ATTR_SMART_OBJ_FILE_MINI_UPDATE, value); }
         }
@@ -834,7 +834,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string AssociatedXactInfoCode
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_ASSOCIATED_XACTINFO_CODE); }
             set { Write(ATTR_ASSOCIATED_XACTINFO_CODE, value); }
         }
@@ -842,7 +842,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string AssociatedValuationCode
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_ASSOCIATED_VALUATION_CODE); }
             set { Write(ATTR_ASSOCIATED_VALUATION_CODE, value); }
         }
@@ -850,7 +850,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string AssociatedEstimateCode
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_ASSOCIATED_ESTIMATE_CODE); }
             set { Write(ATTR_ASSOCIATED_ESTIMATE_CODE, value); }
         }
@@ -858,7 +858,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateTimeCreated
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_DT_CREATED); }
             set { Write(ATTR_DT_CREATED, value); }
         }
@@ -872,7 +872,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateTimeLastModified
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_DT_MODIFIED); }
             set { Write(ATTR_DT_MODIFIED, value); }
         }
@@ -886,7 +886,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateTimeLastArchived
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_DT_ARCHIVED); }
             set { Write(ATTR_DT_ARCHIVED, value); }
         }
@@ -900,7 +900,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateTimeLastFeedback
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_DT_LAST_FEEDBACK); }
             set { Write(ATTR_DT_LAST_FEEDBACK, value); }
         }
@@ -914,7 +914,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateTimeLastAttemptedFeedback
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_DT_LAST_ATT_FEEDBACK); }
             set { Write(ATTR_DT_LAST_ATT_FEEDBACK, value); }
         }
@@ -927,7 +927,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateTimeDownload
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_DT_DOWNLOAD); }
             set { Write(ATTR_DT_DOWNLOAD, value); }
         }
@@ -940,7 +940,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateTimeUpload
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_DT_UPLOAD); }
             set { Write(ATTR_DT_UPLOAD, value); }
         }
@@ -953,7 +953,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateTimeReassigned
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_DT_REASSIGNED); }
             set { Write(ATTR_DT_REASSIGNED, value); }
         }
@@ -966,7 +966,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateTimeStatusChanged
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_DT_STATUS_CHANGE); }
             set { Write(ATTR_DT_STATUS_CHANGE, value); }
         }
@@ -978,42 +978,42 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool LinImageChangedFlag
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_LIN_IMG_CHANGED); }
             set { Write(ATTR_LIN_IMG_CHANGED, value); }
         }
 
         public Boolean IsClaimManager
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_CLAIM_MANAGER); }
             set { Write(ATTR_CLAIM_MANAGER, value); }
         }
 
         public Int32 CompanyType
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_PROJ_COMPANY_TYPE); }
             set { Write(ATTR_PROJ_COMPANY_TYPE, value); }
         }
 
         public string ProfileCode
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_PROJ_PROFILE_CODE); }
             set { Write(ATTR_PROJ_PROFILE_CODE, value); }
         }
 
         public Int32 Flags
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_PROJ_FLAGS); }
             set { Write(ATTR_PROJ_FLAGS, value); }
         }
 
         public bool Unopened
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, ExcludeFromSchema = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, ExcludeFromSchema = true)]
             get { return GetFlag(ProjectFlagIndexes.Unopened, Flags); }
             set { Flags = SetFlag(ProjectFlagIndexes.Unopened, value, Flags); }
         }
@@ -1021,63 +1021,63 @@ namespace Ixrerio.Data.ProjDoc
         // ADDED:02-13-12 ARS-1283 flag for determination of VIO 5 which indicates estimate not imported properly
         public bool RoofVendor
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, ExcludeFromSchema = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, ExcludeFromSchema = true)]
             get { return GetFlag(ProjectFlagIndexes.RoofVendor, Flags); }
             set { Flags = SetFlag(ProjectFlagIndexes.RoofVendor, value, Flags); }
         }
 
         public string SystemID
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_PROJ_SYSID); }
             set { Write(ATTR_PROJ_SYSID, value); }
         }
 
         public int LastLinID
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_LAST_LIN_ID); }
             set { Write(ATTR_LAST_LIN_ID, value); }
         }
 
         public int LastSumID
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_LAST_SUM_ID); }
             set { Write(ATTR_LAST_SUM_ID, value); }
         }
 
         public int LastGrpID
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_LAST_GRP_ID); }
             set { Write(ATTR_LAST_GRP_ID, value); }
         }
 
         public int LastLineNumber
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return this.ReadInt(ATTR_LAST_LINE_NUMBER); }
             set { this.Write(ATTR_LAST_LINE_NUMBER, value); }
         }
 
         public int CurrentlySelectedLineItemNumber
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return this.ReadInt(ATTR_CURRENTLY_SELECTED_LINE_ITEM_NUMBER); }
             set { this.Write(ATTR_CURRENTLY_SELECTED_LINE_ITEM_NUMBER, value); }
         }
 
         public Int32 CurrentlySelectedGroupID
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return this.ReadInt(ATTR_CURRENTLY_SELECTED_GROUP_ID); }
             set { this.Write(ATTR_CURRENTLY_SELECTED_GROUP_ID, value); }
         }
 
         public bool HasBeenPackaged
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return this.ReadBool(ATTR_HAS_BEEN_PACKAGED); }
             set { this.Write(ATTR_HAS_BEEN_PACKAGED, value); }
         }
@@ -1085,7 +1085,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public XWDateTime DateTimeLastSynced
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, Documentation = "ADDED:9-27-12 dva 110899 (Used in mobile app)")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, Documentation = "ADDED:9-27-12 dva 110899 (Used in mobile app)")]
             get { return ReadDateTime(ATTR_LAST_TIME_SYNCED); }
             set { Write(ATTR_LAST_TIME_SYNCED, value); }
         }
@@ -1093,7 +1093,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public ABSymbolTree3Doc XpertVars
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Element, Recurrance = Recurrance.Multiple, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get
             {
                 // Sub-documents are created on first access and cached; DestroySubElements clears
@@ -1111,7 +1111,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public ProjImageDoc SatelliteImage
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Element, Recurrance = Recurrance.Multiple, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get
             {
                 if (_satelliteImage == null)
@@ -1127,7 +1127,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public AerialImagesDoc AerialImages
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Element, Recurrance = Recurrance.Multiple, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get
             {
                 if (_aerialImages == null)
@@ -1142,14 +1142,14 @@ namespace Ixrerio.Data.ProjDoc
 
         public LabelColor.ColorEnum LabelColor
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return (LabelColor.ColorEnum)ReadInt(ATTR_LABEL_COLOR); }
             set { Write(ATTR_LABEL_COLOR, (int)value); }
         }
 
         public ReferralNotesDoc ReferralNotes
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Element, Recurrance = Recurrance.Multiple, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get
             {
                 if (_referralNotes == null)
@@ -1164,7 +1164,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public LANNERATypes LANNERATypes
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Element, Recurrance = Recurrance.Multiple, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
             get
             {
                 if (_lanneraTypes == null)
@@ -1176,21 +1176,21 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool Referral
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_REFERRAL); }
             set { Write(ATTR_REFERRAL, value); }
         }
 
         public bool ReturnCompletedReferral
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_RETURN_COMPLETED); }
             set { Write(ATTR_RETURN_COMPLETED, value); }
         }
 
         public bool DoNotReport
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_DO_NOT_REPORT); }
             set { Write(ATTR_DO_NOT_REPORT, value); }
         }
@@ -1198,28 +1198,28 @@ namespace Ixrerio.Data.ProjDoc
         // Record the GMTOffset of the entity that opens the estimate.
         public string GMTOffset
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_GMT_OFFSET); }
             set { Write(ATTR_GMT_OFFSET, value); }
         }
 
         public Int32 Currency
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_CURR); }
             set { Write(ATTR_CURR, value); }
         }
 
         public string RoofMsrVersion
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_ROOF_MSR_VER); }
             set { Write(ATTR_ROOF_MSR_VER, value); }
         }
 
         public string RoofKey
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional)]
             get { return ReadString(ATTR_ROOF_KEY); }
             set { Write(ATTR_ROOF_KEY, value); }
         }
@@ -1227,14 +1227,14 @@ namespace Ixrerio.Data.ProjDoc
         // !! IMPORTANT: using Int64 type does not seem to work with field extractor fields, use long instead.
         public long RoofXid
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Long, Use = SchemaUsage.Optional)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_long, Use = SchemaUsage.optional)]
             get { return ReadLong(ATTR_ROOF_XID); }
             set { Write(ATTR_ROOF_XID, value); }
         }
 
         public String ProjectGUID
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_PROJECT_GUID); }
             set { Write(ATTR_PROJECT_GUID, value); }
         }
@@ -1242,7 +1242,7 @@ namespace Ixrerio.Data.ProjDoc
         // This is used for the merge project operation
         public string OrigProjectGUID
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_ORIG_PROJECT_GUID); }
             set { Write(ATTR_ORIG_PROJECT_GUID, value); }
         }
@@ -1250,7 +1250,7 @@ namespace Ixrerio.Data.ProjDoc
         #region v8 AutoComplete
         public Boolean AutoComplete
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_AUTO_COMPLETE); }
             set { Write(ATTR_AUTO_COMPLETE, value); }
         }
@@ -1258,7 +1258,7 @@ namespace Ixrerio.Data.ProjDoc
         // Turned this attribute back on.
         public ClaimStatusEnum ClaimStatus
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Optional, Documentation = "ADDED:2-28-12 dvb pt7946 (Turned this attribute back on.)")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, Documentation = "ADDED:2-28-12 dvb pt7946 (Turned this attribute back on.)")]
             get { return (ClaimStatusEnum)ReadInt(ATTR_CLAIM_STATUS); }
             set { Write(ATTR_CLAIM_STATUS, (int)value); }
         }
@@ -1268,14 +1268,14 @@ namespace Ixrerio.Data.ProjDoc
 
         public String ProjectSnapshotName
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_SNAPSHOT_NAME); }
             set { Write(ATTR_SNAPSHOT_NAME, value); }
         }
 
         public Int32 ProjectSnapshotChangeNum
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_SNAPSHOT_CHANGE_NUM); }
             // This writes through WriteEmptyIsSig, unlike the other integer setters, so the change
             // number keeps its own write rule.
@@ -1288,7 +1288,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public Boolean ScopeCopiedFromAnotherProject
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, Documentation = "ADDED:2-2-12 dvc 98035 d91297")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:2-2-12 dvc 98035 d91297")]
             get { return ReadBool(ATTR_SCOPE_COPIED_FROM_OTHER_PROJ); }
             set { Write(ATTR_SCOPE_COPIED_FROM_OTHER_PROJ, value); }
         }
@@ -1296,7 +1296,7 @@ namespace Ixrerio.Data.ProjDoc
         // Add checkedout user info.
         public string CheckedOutBy
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, Documentation = "ADDED:9-21-12 dva 110397 add checkedOutBy info.")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, Documentation = "ADDED:9-21-12 dva 110397 add checkedOutBy info.")]
             get { return ReadString(ATTR_CHECKED_OUT_BY); }
             set { Write(ATTR_CHECKED_OUT_BY, value); }
         }
@@ -1304,14 +1304,14 @@ namespace Ixrerio.Data.ProjDoc
         // Add StatusBeforeCheckedout for mobile status restore
         public ProjectStatus StatusBeforeCheckedOut
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, Documentation = "ADDED:9-25-12 dva add StatusBeforeCheckedout for mobile status restore")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, Documentation = "ADDED:9-25-12 dva add StatusBeforeCheckedout for mobile status restore")]
             get { return (ProjectStatus)ReadInt(ATTR_STATUS_BEFORE_CHECKED_OUT); }
             set { Write(ATTR_STATUS_BEFORE_CHECKED_OUT, (int)value); }
         }
 
         public Boolean PTBenefitsWithinCoverage
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, Documentation = "ADDED:10-22-12 dvd 112442 pt8527")]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:10-22-12 dvd 112442 pt8527")]
             get { return ReadBool(ATTR_PT_BENEFITS_WITHIN_COVERAGE); }
             set { Write(ATTR_PT_BENEFITS_WITHIN_COVERAGE, value); }
         }
@@ -1320,7 +1320,7 @@ namespace Ixrerio.Data.ProjDoc
         //  which otherwise always set inspection flags.
         public Boolean Partial
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.Optional, Documentation = "ADDED:1-16-13 dva rev 117197", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, Documentation = "ADDED:1-16-13 dva rev 117197", RequiresReview = true)]
             get { return ReadBool(ATTR_PARTIAL_DATA); }
             set { Write(ATTR_PARTIAL_DATA, value); }
         }
@@ -1328,7 +1328,7 @@ namespace Ixrerio.Data.ProjDoc
         // Schema attribute for mobile report generation.
         public string MobileProjectPath
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_MOBILE_REPORTS_PATH); }
             set { Write(ATTR_MOBILE_REPORTS_PATH, value); }
         }
@@ -1336,7 +1336,7 @@ namespace Ixrerio.Data.ProjDoc
         // Sketch Update 11 changes to sketches.
         public int SUVersion
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_SU_VER); }
             set { Write(ATTR_SU_VER, value); }
         }
@@ -1348,21 +1348,21 @@ namespace Ixrerio.Data.ProjDoc
 
         public int LatestSUWithEdits
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_LATEST_SU_WITH_EDITS); }
             set { Write(ATTR_LATEST_SU_WITH_EDITS, value); }
         }
 
         public string MobileVersion
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_MOBILE_VERSION); }
             set { Write(ATTR_MOBILE_VERSION, value); }
         }
 
         public int XSSVersion
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_XSS_VERSION); }
             set { Write(ATTR_XSS_VERSION, value); }
         }
@@ -1810,7 +1810,7 @@ namespace Ixrerio.Data.ProjDoc
         [CanBeNull]
         string VersionCreated
         {
-            [SchemaMethod(SchemaType = SchemaType.Xm8Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview=true)]
             get { return ReadString(ATTR_VERSION_CREATED); }
         }
 

@@ -2,13 +2,10 @@ using System;
 using System.Data;
 
 using Core.Sys;
-using Core.Util;
 using Core.Data;
-using Core.QB;
 using Core.Data.SollaTro;
 
 using Ixrerio.Data.SystemDoc;
-using Ixrerio.Data.SystemDoc.Support;
 
 namespace Ixrerio.Data.ProjDoc
 {
@@ -16,7 +13,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// Summary description for ProjReportColDoc.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class ProjReportColDoc : XactDoc
+	public partial class ProjReportColDoc : XactDoc
 	{
 		public ProjReportColDoc () : base (TAG_NAME){}
 		public ProjReportColDoc (ProjReportColDoc peer) : base (peer) {}
@@ -29,7 +26,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod(
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.String
+				,TypeOfData = TypeOfData.type_string
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadString(ATTR_NAME); } 
@@ -40,7 +37,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod(
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.String
+				,TypeOfData = TypeOfData.type_string
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadString(ATTR_EXTENSION); } 
@@ -51,7 +48,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod(
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.String
+				,TypeOfData = TypeOfData.type_string
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadString(ATTR_EXT_NAME); } 
@@ -63,7 +60,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod(
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.String
+				,TypeOfData = TypeOfData.type_string
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadString(ATTR_REPORT_ID); } 
@@ -89,7 +86,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod(
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.String
+				,TypeOfData = TypeOfData.type_string
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadString(ATTR_STAMP); } 
@@ -100,7 +97,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod(
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.DateTime
+				,TypeOfData = TypeOfData.type_XWDateTime
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadDateTime(ATTR_DT_MODIFIED); } 
@@ -111,7 +108,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod(
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.DateTime
+				,TypeOfData = TypeOfData.type_XWDateTime
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadDateTime(ATTR_DT_PACKAGED); } 
@@ -122,7 +119,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod(
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.String
+				,TypeOfData = TypeOfData.type_string
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadByteArray(ATTR_REPORT); } 

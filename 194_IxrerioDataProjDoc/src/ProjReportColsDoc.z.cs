@@ -1,11 +1,8 @@
 using Core.Sys;
-using Core.Util;
 using Core.Data;
-using Core.QB;
 using Core.Data.SollaTro;
 
 using Ixrerio.Data.SystemDoc;
-using Ixrerio.Data.SystemDoc.Support;
 
 namespace Ixrerio.Data.ProjDoc
 {
@@ -14,7 +11,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
 	[SchemaElement(AsContainerInSchemaFor="Ixrerio.Data.ProjDoc.ProjReportColDoc")]
-	public class ProjReportColsDoc : XactDoc
+	public partial class ProjReportColsDoc : XactDoc
 	{
 		public ProjReportColsDoc () : base (TAG_NAME) {}
 		public ProjReportColsDoc (ProjReportColsDoc peer) : base (peer) {}

@@ -78,7 +78,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string Type
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_TYPE); }
 			set { Write(ATTR_TYPE, value); }
 		}
@@ -87,56 +87,56 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// Stored as element text rather than as an attribute, which allows zero or one
 			// description. Reading and writing go through the editor-text helpers.
-			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Text, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get { return ReadEditorText(ATTR_DESC); }
 			set { WriteEditorText(ATTR_DESC, value); }
 		}
 
 		public XWDateTime DateTaken
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDateTime(ATTR_DATE_TAKEN); }
 			set { Write(ATTR_DATE_TAKEN, value); }
 		}
 
 		public string TakenBy
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_TAKEN_BY); }
 			set { Write(ATTR_TAKEN_BY, value); }
 		}
 
         public double Heading
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(ATTR_HEADING); }
             set { Write(ATTR_HEADING, value); }
         }
 
         public double Latitude
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(ATTR_LATITUDE); }
             set { Write(ATTR_LATITUDE, value); }
         }
 
         public double Longitude
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(ATTR_LONGITUDE); }
             set { Write(ATTR_LONGITUDE, value); }
         }
 
         public int Duration
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_DURATION); }
             set { Write(ATTR_DURATION, value); }
         }
 
         public int GroupID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_GROUP_ID); }
             set { Write(ATTR_GROUP_ID, value); }
         }
@@ -147,7 +147,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int VideoNumber
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Pattern = "[0-9]+", Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Pattern = "[0-9]+", Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_VID_ORDER); }
             set { Write(ATTR_VID_ORDER, value); }
         }
@@ -158,21 +158,21 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int ID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Pattern = "IMG[0-9]+", Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Pattern = "IMG[0-9]+", Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadIDAttribute(ID_PREFIX); }
             set { WriteIDAttribute(ID_PREFIX, value); }
         }
 
         public string FilterID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Pattern = "PRE[0-9]+", Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Pattern = "PRE[0-9]+", Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_FILTER_ID); }
             set { Write(ATTR_FILTER_ID, value); }
         }
 
         public string InspectionVideoMetaData
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_INSP_VIDEO_META_DATA); }
             set { Write(ATTR_INSP_VIDEO_META_DATA, value); }
         }
@@ -199,21 +199,21 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string OriginalApplicationID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_ORIGINAL_APPLICATION_ID); }
             set { Write(ATTR_ORIGINAL_APPLICATION_ID, value); }
         }
 
         public string OriginalProjectID
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_ORIGINAL_PROJECT_ID); }
             set { Write(ATTR_ORIGINAL_PROJECT_ID, value); }
         }
 
         public string S3FileName
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_S3_FILE_NAME); }
             set { Write(ATTR_S3_FILE_NAME, value); }
         }

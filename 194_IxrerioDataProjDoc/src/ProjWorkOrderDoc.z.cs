@@ -2,13 +2,10 @@ using System;
 using System.Data;
 
 using Core.Sys;
-using Core.Util;
 using Core.Data;
-using Core.QB;
 using Core.Data.SollaTro;
 
 using Ixrerio.Data.SystemDoc;
-using Ixrerio.Data.SystemDoc.Support;
 
 namespace Ixrerio.Data.ProjDoc
 {
@@ -16,7 +13,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// Summary description for ProjWorkOrderDoc.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class ProjWorkOrderDoc : XactDocContained
+	public partial class ProjWorkOrderDoc : XactDocContained
 	{
 		public ProjWorkOrderDoc () : base (TAG_NAME) {}
 		public ProjWorkOrderDoc (ProjWorkOrderDoc peer) : base (peer) {}
@@ -28,7 +25,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod (
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.String
+				,TypeOfData = TypeOfData.type_string
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadString(ATTR_NAME); } 
@@ -39,7 +36,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod (
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.String
+				,TypeOfData = TypeOfData.type_string
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadString(ATTR_COMPANY); } 
@@ -50,7 +47,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod (
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.String
+				,TypeOfData = TypeOfData.type_string
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadString(ATTR_CONTACT); } 
@@ -61,7 +58,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod (
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.String
+				,TypeOfData = TypeOfData.type_string
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadByteArray(ATTR_WORKORDER); } 

@@ -1,11 +1,8 @@
 using Core.Sys;
-using Core.Util;
 using Core.Data;
-using Core.QB;
 using Core.Data.SollaTro;
 
 using Ixrerio.Data.SystemDoc;
-using Ixrerio.Data.SystemDoc.Support;
 
 namespace Ixrerio.Data.ProjDoc
 {
@@ -13,7 +10,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// Summary description for ProjWorkOrdersDoc.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class ProjWorkOrdersDoc : XactDocContainer<ProjWorkOrderDoc>
+	public partial class ProjWorkOrdersDoc : XactDocContainer<ProjWorkOrderDoc>
 	{
 		public ProjWorkOrdersDoc () : base (TAG_NAME) {}
 		public ProjWorkOrdersDoc (ProjWorkOrdersDoc peer) : base (peer) {}

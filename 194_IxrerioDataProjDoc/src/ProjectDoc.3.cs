@@ -2,14 +2,9 @@ namespace Ixrerio.Data.ProjDoc
 {
     using Core.Data;
     using Core.Data.SollaTro;
-    using Core.Interface.AppsServer;
     using Core.Interface.ITables;
     using Core.Sys;
     using Ixrerio.Data;
-    using Ixrerio.Data.ContactDoc;
-    using Ixrerio.Data.ProjDoc.Interfaces;
-    using Ixrerio.Interface.SollaTro;
-    using IXRERIO.Data.PLShared;
 
     public partial class ProjectDoc : XactDoc
     {

@@ -393,13 +393,13 @@ namespace Ixrerio.Data.ProjDoc
                   {
                     // changed is set only when a type really differs, but both types are written
                     // in any case.
-                    if(item.SketchAlgorithmType != AlgorithmType.PLPerimeter || sumItem.SketchAlgorithmType != AlgorithmType.PLPerimeter)
+                    if(item.SketchAlgorithmType != (int)AlgorithmType.PLPerimeter || sumItem.SketchAlgorithmType != (int)AlgorithmType.PLPerimeter)
                     {
                       changed = true;
                     }
 
-                    item.SketchAlgorithmType = AlgorithmType.PLPerimeter;
-                    sumItem.SketchAlgorithmType = AlgorithmType.PLPerimeter;
+                    item.SketchAlgorithmType = (int)AlgorithmType.PLPerimeter;
+                    sumItem.SketchAlgorithmType = (int)AlgorithmType.PLPerimeter;
                   }
                 }
               }
@@ -525,7 +525,7 @@ namespace Ixrerio.Data.ProjDoc
         SearchResultItem sriContent = new SearchResultItem();
         sriContent.ItemID = oldItemID;
         sriContent.VendorID = oldVendorID;
-        sriContent.GroupID = SearchResultItem.GetContentsGroupId(CountryType.US);
+        sriContent.GroupID = SearchResultItem.GetContentsGroupId(CountryType.USA);
         sri.Add(sriContent);
 
         decimal oldSourceIdID;
@@ -535,7 +535,7 @@ namespace Ixrerio.Data.ProjDoc
           SearchResultItem srSource = new SearchResultItem();
           srSource.DrillDownType = SearchResultItem.DrillDownEnum.SketchGroupAssoc;
           srSource.DrillDownItemID = oldItemID;
-          srSource.GroupID = SearchResultItem.GetContentsGroupId(CountryType.US);
+          srSource.GroupID = SearchResultItem.GetContentsGroupId(CountryType.USA);
           sri.Add(srSource);
         }
 
@@ -717,7 +717,7 @@ namespace Ixrerio.Data.ProjDoc
         if (dateLoss_DateLossAndTime.Ticks != 0)
         {
           //just keep the date and use the time from the other to make a valid date
-          dateLoss_DateLossAndTime = new XWDateTime(dateLoss_DateLossAndTime.Year, dateLoss_DateLossAndTime.Month, dateLoss_DateLossAndTime.Day, admin_TOL.Hour, admin_TOL.Minute, admin_TOL.Second, SaveFormat.FullTime);
+          dateLoss_DateLossAndTime = new XWDateTime(dateLoss_DateLossAndTime.Year, dateLoss_DateLossAndTime.Month, dateLoss_DateLossAndTime.Day, admin_TOL.Hour, admin_TOL.Minute, admin_TOL.Second, SaveFormat.DateTime);
           Adm.DateOfLoss = dateLoss_DateLossAndTime;
           ClaimInfo.AdminInfo.TimeOfLoss = new XWDateTime();
         }

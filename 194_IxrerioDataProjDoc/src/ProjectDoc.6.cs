@@ -1,23 +1,19 @@
 using System;
 using Core.Data;
-using Core.Data.DataPath;
 
 using Core.Data.SollaTro;
 
 using Core.Sys;
-using Core.Data.Est;
 
-using Core.Data.Interface;
 using Ixrerio.Data.Res;
 
 using Contact = Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjPLShared;
+// The project's sales taxes are the shared ones (the price list's SalesTaxesDoc derives from them).
+using SalesTaxesDoc = Ixrerio.Data.ProjPLShared.SalesTaxesDoc;
 using Core.Data.Estimation;
-using Core.Sys.Public;
-using Ixrerio.Data.BSM;
 using Ixrerio.Data.PLDoc;
 
-using Ixrerio.Data.MSM;
 
 namespace Ixrerio.Data.ProjDoc
 {
@@ -25,7 +21,7 @@ namespace Ixrerio.Data.ProjDoc
     {
         public Core.Data.SollaTro.ProjectDoc CollabProject
         {
-            [SchemaMethod(SchemaType = SchemaType.Custom, Recurrance = Recurrance.OneOrMore, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneToMany, RequiresReview = true)]
             get
             {
                 // The collaboration document is created on first read. Because of that, the setter
@@ -637,7 +633,7 @@ namespace Ixrerio.Data.ProjDoc
 
             // The timestamp is taken when the entry is created and saved in twelve-hour date and
             // time format.
-            XWDateTime time = new XWDateTime(true, SaveFormat.TWELVEHOUR_DATE_TIME);
+            XWDateTime time = new XWDateTime(true, SaveFormat.English);
             entry.Time = time;
             entry.UserID = userID;
             entry.UserName = userName;
@@ -659,7 +655,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             AuditEntriesDoc entries = AuditEntries;
             AuditEntryDoc entry = new AuditEntryDoc();
-            XWDateTime time = new XWDateTime(true, SaveFormat.TWELVEHOUR_DATE_TIME);
+            XWDateTime time = new XWDateTime(true, SaveFormat.English);
             entry.Time = time;
             entry.UserID = userID;
             entry.UserName = userName;
@@ -683,7 +679,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             AuditEntriesDoc entries = AuditEntries;
             AuditEntryDoc entry = new AuditEntryDoc();
-            XWDateTime time = new XWDateTime(true, SaveFormat.TWELVEHOUR_DATE_TIME);
+            XWDateTime time = new XWDateTime(true, SaveFormat.English);
             entry.Time = time;
             entry.UserID = userID;
             entry.UserName = userName;

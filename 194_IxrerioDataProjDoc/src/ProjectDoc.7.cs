@@ -916,7 +916,7 @@ namespace Ixrerio.Data.ProjDoc
 
         #region Depreciation
 
-        [MethodCertified(Review = MethodReview.Broken)]
+        [MethodCertified]
         public bool SetDepreciateValues([NotNull]DepreciationDefaultsDoc defaultsDoc, [NotNull]IsAvailableHandler isAvailable)
         {
             // The state used for the depreciation defaults is the state of the property address.

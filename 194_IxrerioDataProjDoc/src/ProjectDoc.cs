@@ -5,7 +5,6 @@ using Core.Data.SollaTro;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Core.Sys.Serialize;
 using Sketch.Interface;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.Contact;
@@ -138,9 +137,8 @@ namespace Ixrerio.Data.ProjDoc {
 		private PriceAdjustmentsDoc _priceAdjustments;
 		private BSCBestPracticesDoc _bscBestPractices;
 		private VIRoofsDoc _roofsDoc;
-		private int _lastCmpID;
-		private int _lastSptID;
-		private bool _allowPre24Versions;
+		// _lastCmpID, _lastSptID and _allowPre24Versions are declared in ProjectDoc.6.cs and ProjectDoc.5.cs,
+		// beside their uses.
 		private PriceAdjustmentsData _priceAdjustmentsDataCache;
 		private SnapShotsDoc _testingSnapShots;
 		private MSMImportDoc _MSMImport;
@@ -171,7 +169,7 @@ namespace Ixrerio.Data.ProjDoc {
 			// ProjectType.Unknown is rejected.
 			if ( !string.IsNullOrEmpty( projTypeString ) &&
 				ProjInfoDoc.ProjectTypeFromString( projTypeString ) == ProjectType.Unknown ) {
-				LastErrorType = XactDocErrorType.TypeNotSupported;
+				LastErrorType = XactDocErrorType.UnsupportedVersion;
 				LastErrorMsg = RS.PROJECT_TYPE_IS_UNSUPPORTED( projTypeString );
 				return false;
 			}
@@ -186,7 +184,7 @@ namespace Ixrerio.Data.ProjDoc {
 				do {
 					if ( !ConvertFrom( ref version ) ) {
 						//Throw error if could not convert
-						LastErrorType = XactDocErrorType.ConvertFailure;
+						LastErrorType = XactDocErrorType.ConversionError;
 						// Setting last error message for version failure.
 						LastErrorMsg = RS.PROJECT_COULD_NOT_BE_CONVERTED( OriginalVersion );
 						return false;
@@ -810,7 +808,7 @@ namespace Ixrerio.Data.ProjDoc {
 				case ContentsTypeEnum.Household:
 					contents.Household = true;
 					break;
-				case ContentsTypeEnum.OtherThanHousehold:
+				case ContentsTypeEnum.Other:
 					contents.OtherThanHousehold = true;
 					break;
 			}
@@ -820,7 +818,7 @@ namespace Ixrerio.Data.ProjDoc {
 				case ContentsLocationEnum.Basement:
 					contents.Basement = true;
 					break;
-				case ContentsLocationEnum.BasementAndFirstFloor:
+				case ContentsLocationEnum.BasementAndFirst:
 					contents.BasementAndFirstFloor = true;
 					break;
 				case ContentsLocationEnum.FirstFloor:
@@ -841,13 +839,13 @@ namespace Ixrerio.Data.ProjDoc {
 		/// </summary>
 		public bool IsVersionSupported() {
 			if ( !IsProjectVersionSupported() ) {
-				LastErrorType = XactDocErrorType.TypeNotSupported;
+				LastErrorType = XactDocErrorType.UnsupportedVersion;
 				LastErrorMsg = RS.PROJECT_IS_UNSUPPORTED_VERSION( Info.Version );
 				return false;
 			}
 
 			if ( !IsSketchVersionSupported() ) {
-				LastErrorType = XactDocErrorType.TypeNotSupported;
+				LastErrorType = XactDocErrorType.UnsupportedVersion;
 
 				int sketchVersion = GetSketchVersion();
 				LastErrorMsg = RS.SKETCH_IS_UNSUPPORTED_VERSION( sketchVersion);

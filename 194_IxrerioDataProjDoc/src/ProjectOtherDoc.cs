@@ -123,7 +123,7 @@ namespace Ixrerio.Data.ProjDoc {
 		}
 
 		internal EstimateTransactionIdsDoc EstimateTransactionsIds {
-			[SchemaMethod(SchemaType=SchemaType.Array, Recurrance=Recurrance.Optional, Documentation="ADDED:1-11-13 devuser 116936", RequiresReview=true)]
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne, Documentation="ADDED:1-11-13 devuser 116936", RequiresReview=true)]
 			get {
 				if (_transactions == null) {
 					_transactions		= new EstimateTransactionIdsDoc(this) ;

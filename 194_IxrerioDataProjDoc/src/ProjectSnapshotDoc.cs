@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// <summary>
 	/// Ixrerio Doc object to hold a project snapshot per revision policy
 	/// </summary>
-	public class ProjectSnapshotDoc : XactDocContained
+	public partial class ProjectSnapshotDoc : XactDocContained
 	{
 		#region XML Declaration
 		internal static readonly XMLTag
@@ -59,10 +59,10 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public Int32 ID
 		{
-			[SchemaMethod(SchemaType = SchemaType.Snapshot,
-				TypeOfData = TypeOfData.String,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
 				Pattern = "SNS[0-9]+",
-				Use = SchemaUsage.Required,
+				Use = SchemaUsage.required,
 				RequiresReview = true)]
 			get
 			{
@@ -81,9 +81,9 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public String Name
 		{
-			[SchemaMethod(SchemaType = SchemaType.Snapshot,
-				TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required,
 				RequiresReview = true)]
 			get
 			{
@@ -100,9 +100,9 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public Byte[] Project
 		{
-			[SchemaMethod(SchemaType = SchemaType.Snapshot,
-				TypeOfData = TypeOfData.String,
-				Use = SchemaUsage.Required,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.required,
 				RequiresReview = true)]
 			get
 			{
@@ -120,9 +120,9 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public Boolean UserCreated
 		{
-			[SchemaMethod(SchemaType = SchemaType.Snapshot,
-				TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required,
 				RequiresReview = true)]
 			get
 			{
@@ -139,9 +139,9 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public Boolean Uploaded
 		{
-			[SchemaMethod(SchemaType = SchemaType.Snapshot,
-				TypeOfData = TypeOfData.Boolean,
-				Use = SchemaUsage.Required,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.required,
 				RequiresReview = true)]
 			get
 			{
@@ -158,9 +158,9 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public XWDateTime DateTime
 		{
-			[SchemaMethod(SchemaType = SchemaType.Snapshot,
-				TypeOfData = TypeOfData.XWDateTime,
-				Use = SchemaUsage.Required,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_XWDateTime,
+				Use = SchemaUsage.required,
 				RequiresReview = true)]
 			get
 			{
@@ -177,9 +177,9 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public Int32 ChangeNum
 		{
-			[SchemaMethod(SchemaType = SchemaType.Snapshot,
-				TypeOfData = TypeOfData.Integer,
-				Use = SchemaUsage.Required,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_integer,
+				Use = SchemaUsage.required,
 				RequiresReview = true)]
 			get
 			{

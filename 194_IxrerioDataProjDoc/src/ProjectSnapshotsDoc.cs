@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// <summary>
 	/// Ixrerio Doc object to hold a list of Project snapshots
 	/// </summary>
-	public class ProjectSnapshotsDoc : XactDocContainer<ProjectSnapshotDoc>
+	public partial class ProjectSnapshotsDoc : XactDocContainer<ProjectSnapshotDoc>
 	{
 		#region XML Declarations
 		internal static readonly XMLTag

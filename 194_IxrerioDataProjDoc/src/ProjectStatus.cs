@@ -23,6 +23,17 @@ namespace Ixrerio.Data.ProjDoc
 		Review,
 		LockBroken,
 		LockBrokenAndNotFound,
-		Count
+		Count,
+		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+		XDelete,
+		Silence,
+		IAAccepted,
+		IAPending,
+		IADeclined,
+		IADraft,
+		ReOpen,
+		Reconcile,
+		SelfUpload,
+		LegacyComplete
     }
 }

@@ -50,14 +50,14 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public string CauseOfLoss
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.Str, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(AttrCauseofloss); }
       set { Write(AttrCauseofloss, value); }
     }
 
     public string ProofOfLossDate
     {
-      [SchemaMethod(SchemaType = SchemaType.Doc, TypeOfData = TypeOfData.Str, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(AttrProofoflossdate); }
       set { Write(AttrProofoflossdate, value); }
     }
@@ -69,7 +69,7 @@ namespace Ixrerio.Data.ProjDoc
     {
       // Built lazily with this record as parent and then reused until DestroySubElements clears
       // it.
-      [SchemaMethod(SchemaType = SchemaType.Coll, TypeOfData = TypeOfData.Str, Use = SchemaUsage.Always, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return _causeOfLossDescriptionDoc ?? (_causeOfLossDescriptionDoc = new CauseOfLossDescriptionDoc(this)); }
       // Never replaces the child; it copies the given document into the existing or newly created
       // one.

@@ -2,13 +2,10 @@ using System;
 using System.Data;
 
 using Core.Sys;
-using Core.Util;
 using Core.Data;
-using Core.QB;
 using Core.Data.SollaTro;
 
 using Ixrerio.Data.SystemDoc;
-using Ixrerio.Data.SystemDoc.Support;
 
 namespace Ixrerio.Data.ProjDoc
 {
@@ -32,7 +29,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod(
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.String
+				,TypeOfData = TypeOfData.type_string
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadString(ACCOUNT_CAT); } 

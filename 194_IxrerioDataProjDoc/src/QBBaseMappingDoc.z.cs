@@ -1,13 +1,10 @@
 using System;
 
 using Core.Sys;
-using Core.Util;
 using Core.Data;
-using Core.QB;
 using Core.Data.SollaTro;
 
 using Ixrerio.Data.SystemDoc;
-using Ixrerio.Data.SystemDoc.Support;
 
 namespace Ixrerio.Data.ProjDoc
 {
@@ -26,7 +23,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod (
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.String
+				,TypeOfData = TypeOfData.type_string
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadString(ACCOUNT_DESC); } 
@@ -37,7 +34,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod (
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.String
+				,TypeOfData = TypeOfData.type_string
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadString(ITEM_DESC); } 
@@ -48,7 +45,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod (
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.Enum
+				,TypeOfData = TypeOfData.type_enumeration
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return (QBLineTypeEnum) ReadInt(ACCOUNT_TYPE); } 
@@ -59,7 +56,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod (
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.Bool
+				,TypeOfData = TypeOfData.type_xbool
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadBool(ACCOUNT_IS_TAXABLE); } 

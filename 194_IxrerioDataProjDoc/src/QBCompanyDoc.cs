@@ -51,7 +51,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // Created on first read and cached, so callers always get a non-null accounts document
             // bound to this company.
-            [SchemaMethod(SchemaType = SchemaType.ELEMENT_REF, Recurrance = Recurrance.ONE, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_qBAccountsDoc == null)
@@ -65,14 +65,14 @@ namespace Ixrerio.Data.ProjDoc
 
         public string Name
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(COMPANY_NAME); }
             set { Write(COMPANY_NAME, value); }
         }
 
         public string QBFilePath
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(COMPANY_FILE); }
             set { Write(COMPANY_FILE, value); }
         }
@@ -83,7 +83,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public DetailLevelEnum DetailLevel
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (DetailLevelEnum)ReadInt(Ixrerio.Data.ProjDoc.QBCompanyDoc.COMPANY_DETAIL); }
             set { Write(Ixrerio.Data.ProjDoc.QBCompanyDoc.COMPANY_DETAIL, (int)value); }
         }
@@ -93,28 +93,28 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public TransferByEnum TransferBy
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (TransferByEnum)ReadInt(Ixrerio.Data.ProjDoc.QBCompanyDoc.COMPANY_TRANSFER_BY); }
             set { Write(Ixrerio.Data.ProjDoc.QBCompanyDoc.COMPANY_TRANSFER_BY, (int)value); }
         }
 
         public bool UseSalesTax
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(COMPANY_USE_SALES_TAX); }
             set { Write(COMPANY_USE_SALES_TAX, value); }
         }
 
         public string TaxableCode
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(COMPANY_TAXABLE_CODE); }
             set { Write(COMPANY_TAXABLE_CODE, value); }
         }
 
         public string NonTaxableCode
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(COMPANY_NON_TAXABLE_CODE); }
             set { Write(COMPANY_NON_TAXABLE_CODE, value); }
         }

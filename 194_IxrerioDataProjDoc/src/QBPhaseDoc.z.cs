@@ -2,13 +2,10 @@ using System;
 using System.Data;
 
 using Core.Sys;
-using Core.Util;
 using Core.Data;
-using Core.QB;
 using Core.Data.SollaTro;
 
 using Ixrerio.Data.SystemDoc;
-using Ixrerio.Data.SystemDoc.Support;
 
 namespace Ixrerio.Data.ProjDoc
 {
@@ -31,7 +28,7 @@ namespace Ixrerio.Data.ProjDoc
 		{ 
 			[SchemaMethod(
 				 SchemaType = SchemaType.Attribute
-				,TypeOfData = TypeOfData.Int
+				,TypeOfData = TypeOfData.type_integer
 				,Use = SchemaUsage.required
 				,RequiresReview = true)]
 			get { return ReadInt(PHASE_ID); } 

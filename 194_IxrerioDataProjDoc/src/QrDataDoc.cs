@@ -23,6 +23,15 @@ namespace Ixrerio.Data.ProjDoc
     public QrDataDoc( QrDataDoc peer ) : base( peer )
     {}
 
+    // For documents of the same content under another element name (UnfilteredQrDataDoc).
+    protected QrDataDoc( XMLTag tag ) : base( tag )
+    {
+    }
+
+    protected QrDataDoc( XactDoc parent, XMLTag tag ) : base( parent, tag )
+    {
+    }
+
     public QrDataDoc( XactDoc parent ) : base( parent, TAG_NAME )
     { }
 
@@ -30,88 +39,118 @@ namespace Ixrerio.Data.ProjDoc
 
     #region Attributes
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Attribute,
-      TypeOfData = TypeOfData.Integer,
-      Use        = SchemaUsage.Required, RequiresReview = true )] 
     public int Version
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Attribute,
+        TypeOfData = TypeOfData.type_integer,
+        Use        = SchemaUsage.required, RequiresReview = true )] 
       get { return base.ReadInt(ATTR_VERSION); }
       set { base.Write(ATTR_VERSION, value); }
     }
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Attribute,
-      TypeOfData = TypeOfData.String,
-      Use        = SchemaUsage.Required, RequiresReview = true )]
     public string Reinspector
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Attribute,
+        TypeOfData = TypeOfData.type_string,
+        Use        = SchemaUsage.required, RequiresReview = true )]
       get { return base.ReadString(ATTR_REINSPECTOR); }
       set { base.Write(ATTR_REINSPECTOR, value); }
     }
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Attribute,
-      TypeOfData = TypeOfData.DateTime,
-      Use        = SchemaUsage.Required, RequiresReview = true )]
     public XWDateTime DateTimeReinspected
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Attribute,
+        TypeOfData = TypeOfData.type_XWDateTime,
+        Use        = SchemaUsage.required, RequiresReview = true )]
       get { return base.ReadDateTime( ATTR_DT_REINSPECTED ); }
       set { base.Write( ATTR_DT_REINSPECTED, value ); }
     }
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Attribute,
-      TypeOfData = TypeOfData.DateTime,
-      Use        = SchemaUsage.Required, RequiresReview = true )]
     public XWDateTime DateTimeContacted
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Attribute,
+        TypeOfData = TypeOfData.type_XWDateTime,
+        Use        = SchemaUsage.required, RequiresReview = true )]
       get { return base.ReadDateTime( ATTR_DT_CONTACTED ); }
       set { base.Write( ATTR_DT_CONTACTED, value ); }
     }
 
-    [SchemaMethodAttribute( ExcludeFromSchema = true )]
     public bool HasReinspectedOnSite
     {
       // Tells an absent attribute apart from a stored false, which ReinspectedOnSite alone cannot
       // do since both read as false.
+      [SchemaMethodAttribute( ExcludeFromSchema = true )]
       get { return base.AttributeExists( ATTR_REINSPECTED_ONSITE ); }
     }
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Attribute,
-      TypeOfData = TypeOfData.Boolean,
-      Use        = SchemaUsage.Required, RequiresReview = true )]
     public bool ReinspectedOnSite
     {
       // The existence check comes first so a missing attribute reads as false without reading it.
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Attribute,
+        TypeOfData = TypeOfData.type_xbool,
+        Use        = SchemaUsage.required, RequiresReview = true )]
       get { return base.AttributeExists( ATTR_REINSPECTED_ONSITE ) && base.ReadBool( ATTR_REINSPECTED_ONSITE ); }
       // WriteEmptyIsSig is used so the attribute is still written when the value is false, which
       // keeps HasReinspectedOnSite true once set.
       set { base.WriteEmptyIsSig( ATTR_REINSPECTED_ONSITE, value ); }
     }
 
+    public double EstSubTotalOnStartingQR
+    {
+      get { return base.ReadDouble( ATTR_EST_SUBTOTAL_ON_START ); }
+      set { base.Write( ATTR_EST_SUBTOTAL_ON_START, value ); }
+    }
+
+    public double ContentsSubTotalOnStartingQR
+    {
+      get { return base.ReadDouble( ATTR_CONTENTS_SUBTOTAL_ON_START ); }
+      set { base.Write( ATTR_CONTENTS_SUBTOTAL_ON_START, value ); }
+    }
+
+    public double StructuralSubTotalOnStartingQR
+    {
+      get { return base.ReadDouble( ATTR_STRUCTURAL_SUBTOTAL_ON_START ); }
+      set { base.Write( ATTR_STRUCTURAL_SUBTOTAL_ON_START, value ); }
+    }
+
+    public double EstApproximationOnStartingQR
+    {
+      get { return base.ReadDouble( ATTR_EST_APPROXIMATION_ON_START ); }
+      set { base.Write( ATTR_EST_APPROXIMATION_ON_START, value ); }
+    }
+
+    public int EstItemCountOnStartingQR
+    {
+      get { return base.ReadInt( ATTR_EST_ITEM_COUNT_ON_START ); }
+      set { base.Write( ATTR_EST_ITEM_COUNT_ON_START, value ); }
+    }
+
     #endregion Attributes
 
     #region Elements
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Element,
-      TypeOfData = TypeOfData.SpecialEditorText,
-      Recurrance = Recurrance.Single,
-      RequiresReview = true )]
     public string Notes
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Element,
+        TypeOfData = TypeOfData.type_string,
+        Recurrance = Recurrance.One,
+        RequiresReview = true )]
       get { return base.ReadEditorText( ATTR_NOTES ); }
       set { base.WriteEditorText( ATTR_NOTES, value ); }
     }
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Element,
-      Recurrance = Recurrance.Single,
-      RequiresReview = true )]
     public QrDataQuestionGroupsDoc QuestionGroups
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Element,
+        Recurrance = Recurrance.One,
+        RequiresReview = true )]
       get
       {
         // Child wrappers are created on first access and cached; DestroySubElements clears the
@@ -128,12 +167,12 @@ namespace Ixrerio.Data.ProjDoc
       }
     }
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Element,
-      Recurrance = Recurrance.Single,
-      RequiresReview = true )]
     public QrDataQuestionsDoc Questions
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Element,
+        Recurrance = Recurrance.One,
+        RequiresReview = true )]
       get
       {
         if (_dataQuestions == null)
@@ -146,12 +185,12 @@ namespace Ixrerio.Data.ProjDoc
       }
     }
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Element,
-      Recurrance = Recurrance.Single,
-      RequiresReview = true )]
     public QrDataGroupsDoc Groups
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Element,
+        Recurrance = Recurrance.One,
+        RequiresReview = true )]
       get
       {
         if (_dataGroups == null)
@@ -164,12 +203,12 @@ namespace Ixrerio.Data.ProjDoc
       }
     }
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Element,
-      Recurrance = Recurrance.Single,
-      RequiresReview = true )]
     public QrDataTotalsDoc Totals
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Element,
+        Recurrance = Recurrance.One,
+        RequiresReview = true )]
       get
       {
         if (_dataTotals == null)
@@ -182,12 +221,12 @@ namespace Ixrerio.Data.ProjDoc
       }
     }
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Element,
-      Recurrance = Recurrance.Single,
-      RequiresReview = true )]
     public QrDataMappedInfoDoc MappedInfo
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Element,
+        Recurrance = Recurrance.One,
+        RequiresReview = true )]
       get
       {
         if (_mappedInfo == null)
@@ -243,6 +282,12 @@ namespace Ixrerio.Data.ProjDoc
     static readonly XMLTag ATTR_DT_CONTACTED     = XMLTagStrings.GetTag("contacted");
     static readonly XMLTag ATTR_NOTES            = XMLTagStrings.GetTag("NOTES");
     static readonly XMLTag ATTR_REINSPECTED_ONSITE= XMLTagStrings.GetTag("reinspectedOnsite");
+    // The estimate's figures when the review started, that IQrDataDoc names.
+    static readonly XMLTag ATTR_EST_SUBTOTAL_ON_START        = XMLTagStrings.GetTag("estSubTotalOnStartingQR");
+    static readonly XMLTag ATTR_CONTENTS_SUBTOTAL_ON_START   = XMLTagStrings.GetTag("contentsSubTotalOnStartingQR");
+    static readonly XMLTag ATTR_STRUCTURAL_SUBTOTAL_ON_START = XMLTagStrings.GetTag("structuralSubTotalOnStartingQR");
+    static readonly XMLTag ATTR_EST_APPROXIMATION_ON_START   = XMLTagStrings.GetTag("estApproximationOnStartingQR");
+    static readonly XMLTag ATTR_EST_ITEM_COUNT_ON_START      = XMLTagStrings.GetTag("estItemCountOnStartingQR");
     #endregion Members
   }
 } // Ixrerio.Data.ProjDoc

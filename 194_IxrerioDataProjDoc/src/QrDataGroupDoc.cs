@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// <summary>
 	/// Group element holding the quick revise items that belong to one grouping.
 	/// </summary>
-	public class QrDataGroupDoc : XactDocContainer<QrDataItemDoc>
+	public partial class QrDataGroupDoc : XactDocContainer<QrDataItemDoc>
 	{
 		public QrDataGroupDoc() : base( TAG_NAME ) { }
 		public QrDataGroupDoc( QrDataGroupDoc peer ) : base( peer ) { }
@@ -18,8 +18,8 @@ namespace Ixrerio.Data.ProjDoc
 		static readonly XMLTag ATTR_GRP_REF = XMLTagStrings.GetTag( "grpRef" );
 		public string GroupReference
 		{
-			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-							Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+							Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadString( ATTR_GRP_REF ); }
 			set { Write( ATTR_GRP_REF, value ); }
 		}
@@ -48,8 +48,8 @@ namespace Ixrerio.Data.ProjDoc
 		static readonly XMLTag ATTR_TYPE = XMLTagStrings.GetTag( "type" );
 		public QRDataActionType DataActionType
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumeration,
-							Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration,
+							Use = SchemaUsage.required, RequiresReview = true )]
 			get { return (QRDataActionType)ReadInt( ATTR_TYPE ); }
 			set { Write( ATTR_TYPE, (int)value ); }
 		}

@@ -5,7 +5,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// <summary>
 	/// Top-level container of quick revise groups.
 	/// </summary>
-	public class QrDataGroupsDoc : XactDocContainer<QrDataGroupDoc>
+	public partial class QrDataGroupsDoc : XactDocContainer<QrDataGroupDoc>
 	{
 		#region Construction
 

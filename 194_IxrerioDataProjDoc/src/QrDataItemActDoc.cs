@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc
     /// Per-item activity amounts for a claim: replacement cost value, depreciation and actual cash
     /// value, all stored separately.
     /// </summary>
-    public class QrDataItemActDoc : XactDocContained
+    public partial class QrDataItemActDoc : XactDocContained
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ITEM_ACT");
         private static readonly XMLTag ATTR_ACTIVITY = XMLTagStrings.GetTag("act");
@@ -28,28 +28,28 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double RCV
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_RCV); }
             set { Write(ATTR_RCV, value); }
         }
 
         public double Depreciation
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_DEPRECIATION); }
             set { Write(ATTR_DEPRECIATION, value); }
         }
 
         public double ACV
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_ACV); }
             set { Write(ATTR_ACV, value); }
         }
 
         public string Activity
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_ACTIVITY); }
             set { Write(ATTR_ACTIVITY, value); }
         }
@@ -59,7 +59,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int Reason
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_REASON); }
             set { Write(ATTR_REASON, value); }
         }
@@ -70,7 +70,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public QRDataActionType DataActionType
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (QRDataActionType)ReadInt(ATTR_TYPE); }
             set { Write(ATTR_TYPE, (int)value); }
         }

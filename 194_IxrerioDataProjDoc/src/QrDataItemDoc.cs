@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// <summary>
 	/// Item element of a quick revise group, holding one child per activity.
 	/// </summary>
-	public class QrDataItemDoc : XactDocContainer<QrDataItemActDoc>
+	public partial class QrDataItemDoc : XactDocContainer<QrDataItemActDoc>
 	{
 		public QrDataItemDoc() : base( TAG_NAME ) { }
 		public QrDataItemDoc( QrDataItemDoc peer ) : base( peer ) { }
@@ -18,8 +18,8 @@ namespace Ixrerio.Data.ProjDoc
 		static readonly XMLTag ATTR_LIN_REF = XMLTagStrings.GetTag( "linRef" );
 		public string LineItemReference
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,					
-					Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,					
+					Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadString( ATTR_LIN_REF ); }
 			set { Write( ATTR_LIN_REF, value ); }
 		}
@@ -50,8 +50,8 @@ namespace Ixrerio.Data.ProjDoc
 		static readonly XMLTag ATTR_REF_LAB_MIN_ID = XMLTagStrings.GetTag( "refLabMinID" );
 		public int LaborMinimumID
 		{
-			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Number,
-							Use = SchemaUsage.Required, Documentation = "ADDED:9-26-12 kpr 110808 pt9320 Added the labor minimum ID to the QR item for more accurate comparison." )]
+			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+							Use = SchemaUsage.required, Documentation = "ADDED:9-26-12 kpr 110808 pt9320 Added the labor minimum ID to the QR item for more accurate comparison." )]
 			get { return ReadInt( ATTR_REF_LAB_MIN_ID ); }
 			set { Write( ATTR_REF_LAB_MIN_ID, value ); }
 		}
@@ -59,8 +59,8 @@ namespace Ixrerio.Data.ProjDoc
 		static readonly XMLTag ATTR_REMOVED = XMLTagStrings.GetTag( "removed" );
 		public bool Removed
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean,
-					Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+					Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadBool( ATTR_REMOVED ); }
 			set { Write( ATTR_REMOVED, value ); }
 		}
@@ -68,8 +68,8 @@ namespace Ixrerio.Data.ProjDoc
 		static readonly XMLTag ATTR_CATEGORY = XMLTagStrings.GetTag( "cat" );
 		public string Category
 		{
-			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-							Use = SchemaUsage.Required, Documentation = "ADDED:3-13-12 rjn d9279 Added category for removed item for XA report." )]
+			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+							Use = SchemaUsage.required, Documentation = "ADDED:3-13-12 rjn d9279 Added category for removed item for XA report." )]
 			get { return ReadString( ATTR_CATEGORY ); }
 			set { Write( ATTR_CATEGORY, value ); }
 		}

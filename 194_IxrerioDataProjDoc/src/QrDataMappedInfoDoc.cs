@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// Root of the room mappings used by quick revise comparison.
 	/// </summary>
 	[SchemaElement( AsContainerInSchemaFor = "Ixrerio.Data.ProjDoc.QrDataMappedRoomDoc" )]
-	public class QrDataMappedInfoDoc : XactDoc
+	public partial class QrDataMappedInfoDoc : XactDoc
 	{
 		public QrDataMappedInfoDoc() : base( TAG_NAME ) { }
 		public QrDataMappedInfoDoc( QrDataMappedInfoDoc peer ) : base( peer ) { }
@@ -26,8 +26,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool FullComparison
 		{
-			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean,
-							Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+							Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadBool( ATTR_FULL_COMPARISON ); }
 			set { Write( ATTR_FULL_COMPARISON, value ); }
 		}

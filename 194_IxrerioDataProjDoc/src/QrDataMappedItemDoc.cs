@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// <summary>
 	/// One pairing of a current item ID with an original item ID, both kept as strings.
 	/// </summary>
-	public class QrDataMappedItemDoc : XactDoc
+	public partial class QrDataMappedItemDoc : XactDoc
 	{
 		public QrDataMappedItemDoc() : base( TAG_NAME ) { }
 		public QrDataMappedItemDoc( QrDataMappedItemDoc peer ) : base( peer ) { }
@@ -26,16 +26,16 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string CurrentID
 		{
-			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-							Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+							Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadString( ATTR_CURRENT_ID ); }
 			set { Write( ATTR_CURRENT_ID, value ); }
 		}
 
 		public string OriginalID
 		{
-			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-							Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+							Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadString( ATTR_ORIGINAL_ID ); }
 			set { Write( ATTR_ORIGINAL_ID, value ); }
 		}
@@ -46,8 +46,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public QRMappedType Type
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumeration,
-					Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration,
+					Use = SchemaUsage.required, RequiresReview = true )]
 			get { return (QRMappedType)ReadInt( ATTR_MAPPED_TYPE ); }
 			set { Write( ATTR_MAPPED_TYPE, (int)value ); }
 		}

@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// Room-level mapping. Its children are the mapped items of this room.
 	/// </summary>
 	[SchemaElement( AsContainerInSchemaFor = "Ixrerio.Data.ProjDoc.QrDataMappedItemDoc" )]
-	public class QrDataMappedRoomDoc : XactDoc
+	public partial class QrDataMappedRoomDoc : XactDoc
 	{
 		public QrDataMappedRoomDoc() : base( TAG_NAME ) { }
 		public QrDataMappedRoomDoc( QrDataMappedRoomDoc peer ) : base( peer ) { }
@@ -27,24 +27,24 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int CurrentID
 		{
-			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Number,
-							Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+							Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadInt( ATTR_CURRENT_ID ); }
 			set { Write( ATTR_CURRENT_ID, value ); }
 		}
 
 		public int OriginalID
 		{
-			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Number,
-							Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+							Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadInt( ATTR_ORIGINAL_ID ); }
 			set { Write( ATTR_ORIGINAL_ID, value ); }
 		}
 
 		public QRMappedType Type
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumeration,
-					Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration,
+					Use = SchemaUsage.required, RequiresReview = true )]
 			get { return (QRMappedType)ReadInt( ATTR_MAPPED_TYPE ); }
 			set { Write( ATTR_MAPPED_TYPE, (int)value ); }
 		}

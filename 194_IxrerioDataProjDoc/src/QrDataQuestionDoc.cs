@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
     /// One questionnaire question with up to five option texts, the chosen answer and its text,
     /// notes, and a list of options that require comments.
     /// </summary>
-    public class QrDataQuestionDoc : XactDoc
+    public partial class QrDataQuestionDoc : XactDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("QUESTION");
         private static readonly XMLTag ATTR_ID = XMLTagStrings.GetTag("idNum");
@@ -33,7 +33,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public int ID
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_ID); }
             set { Write(ATTR_ID, value); }
         }
@@ -47,56 +47,56 @@ namespace Ixrerio.Data.ProjDoc
 
         public int Group
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_GRP); }
             set { Write(ATTR_GRP, value); }
         }
 
         public int Order
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_ORDER); }
             set { Write(ATTR_ORDER, value); }
         }
 
         public string Opt1
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_OPT1); }
             set { Write(ATTR_OPT1, value); }
         }
 
         public string Opt2
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_OPT2); }
             set { Write(ATTR_OPT2, value); }
         }
 
         public string Opt3
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_OPT3); }
             set { Write(ATTR_OPT3, value); }
         }
 
         public string Opt4
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_OPT4); }
             set { Write(ATTR_OPT4, value); }
         }
 
         public string Opt5
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_OPT5); }
             set { Write(ATTR_OPT5, value); }
         }
 
         public string AnswerText
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_ANSWER_TEXT); }
             set { Write(ATTR_ANSWER_TEXT, value); }
         }
@@ -106,7 +106,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string CommentsRequired
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_COMMENTS_REQ); }
             set { Write(ATTR_COMMENTS_REQ, value); }
         }
@@ -127,23 +127,23 @@ namespace Ixrerio.Data.ProjDoc
             {
                 switch (opt)
                 {
-                    case QRQuestionSelection.OPTION_1:
+                    case QRQuestionSelection.Opt1:
                         if (part == "opt1")
                             return true;
                         break;
-                    case QRQuestionSelection.OPTION_2:
+                    case QRQuestionSelection.Opt2:
                         if (part == "opt2")
                             return true;
                         break;
-                    case QRQuestionSelection.OPTION_3:
+                    case QRQuestionSelection.Opt3:
                         if (part == "opt3")
                             return true;
                         break;
-                    case QRQuestionSelection.OPTION_4:
+                    case QRQuestionSelection.Opt4:
                         if (part == "opt4")
                             return true;
                         break;
-                    case QRQuestionSelection.OPTION_5:
+                    case QRQuestionSelection.Opt5:
                         if (part == "opt5")
                             return true;
                         break;
@@ -155,7 +155,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public QRQuestionSelection Answer
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
             get { return (QRQuestionSelection)ReadInt(ATTR_ANSWER); }
             // Setting an answer also copies that option's current text into AnswerText. Other
             // selections update only the number and leave the previous text in place.
@@ -166,18 +166,18 @@ namespace Ixrerio.Data.ProjDoc
                 {
                     // The text is copied at the time of setting; later edits to Opt1..Opt5 do not
                     // update AnswerText.
-                    case QRQuestionSelection.OPTION_1: Write(ATTR_ANSWER_TEXT, Opt1); break;
-                    case QRQuestionSelection.OPTION_2: Write(ATTR_ANSWER_TEXT, Opt2); break;
-                    case QRQuestionSelection.OPTION_3: Write(ATTR_ANSWER_TEXT, Opt3); break;
-                    case QRQuestionSelection.OPTION_4: Write(ATTR_ANSWER_TEXT, Opt4); break;
-                    case QRQuestionSelection.OPTION_5: Write(ATTR_ANSWER_TEXT, Opt5); break;
+                    case QRQuestionSelection.Opt1: Write(ATTR_ANSWER_TEXT, Opt1); break;
+                    case QRQuestionSelection.Opt2: Write(ATTR_ANSWER_TEXT, Opt2); break;
+                    case QRQuestionSelection.Opt3: Write(ATTR_ANSWER_TEXT, Opt3); break;
+                    case QRQuestionSelection.Opt4: Write(ATTR_ANSWER_TEXT, Opt4); break;
+                    case QRQuestionSelection.Opt5: Write(ATTR_ANSWER_TEXT, Opt5); break;
                 }
             }
         }
 
         public string Notes
         {
-            [SchemaMethod(SchemaType = SchemaType.ELEMENT_REF, TypeOfData = TypeOfData.Notes, Recurrance = Recurrance.ONE, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return ReadEditorText(ATTR_NOTES); }
             set { WriteEditorText(ATTR_NOTES, value); }
         }

@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc
     /// One question group, identified by ID; Order is stored but not used by the container's
     /// sorting.
     /// </summary>
-    public class QrDataQuestionGroupDoc : XactDoc
+    public partial class QrDataQuestionGroupDoc : XactDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("QUESTION_GROUP");
         private static readonly XMLTag ATTR_ID = XMLTagStrings.GetTag("idNum");
@@ -27,14 +27,14 @@ namespace Ixrerio.Data.ProjDoc
 
         public int ID
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_ID); }
             set { Write(ATTR_ID, value); }
         }
 
         public int Order
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadInt(ATTR_ORDER); }
             set { Write(ATTR_ORDER, value); }
         }
@@ -43,7 +43,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // Read and written through the editor-text helpers, so the value may carry formatting
             // rather than plain text.
-            [SchemaMethod(SchemaType = SchemaType.ELEMENT_REF, TypeOfData = TypeOfData.Notes, Recurrance = Recurrance.ONE, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.One, RequiresReview = true)]
             get { return ReadEditorText(ATTR_NOTES); }
             set { WriteEditorText(ATTR_NOTES, value); }
         }

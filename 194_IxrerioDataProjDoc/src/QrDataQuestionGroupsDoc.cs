@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
     /// through Add.
     /// </summary>
     [SchemaElement(AsContainerInSchemaFor = "Ixrerio.Data.ProjDoc.QrDataQuestionGroupDoc")]
-    public class QrDataQuestionGroupsDoc : XactDoc
+    public partial class QrDataQuestionGroupsDoc : XactDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("QUESTION_GROUPS");
 

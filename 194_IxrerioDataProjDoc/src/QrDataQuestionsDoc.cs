@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc
     /// Keeps questions ordered by Order, not by ID, with one entry per ID when added through Add.
     /// </summary>
     [SchemaElement(AsContainerInSchemaFor = "Ixrerio.Data.ProjDoc.QrDataQuestionDoc")]
-    public class QrDataQuestionsDoc : XactDoc
+    public partial class QrDataQuestionsDoc : XactDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("QUESTIONS");
 

@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// <summary>
 	/// Container for Quick Revise subtotal data
 	/// </summary>
-	public class QrDataTotalDoc : XactDocContained
+	public partial class QrDataTotalDoc : XactDocContained
 	{
 		#region Construction	
 
@@ -29,8 +29,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public QRDataResultType ID
 		{
-			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumeration,
-							Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration,
+							Use = SchemaUsage.required, RequiresReview = true )]
 			get { return (QRDataResultType)ReadInt( ATTR_ID ); }
 			set { Write( ATTR_ID, (int)value ); }
 		}
@@ -38,8 +38,8 @@ namespace Ixrerio.Data.ProjDoc
 		static readonly XMLTag ATTR_RCV = XMLTagStrings.GetTag( "rcv" );
 		public double RCV
 		{
-			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
-							Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+							Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadDouble( ATTR_RCV ); }
 			set { Write( ATTR_RCV, value ); }
 		}
@@ -47,8 +47,8 @@ namespace Ixrerio.Data.ProjDoc
 		static readonly XMLTag ATTR_DEPRECIATION = XMLTagStrings.GetTag( "dep" );
 		public double Depreciation
 		{
-			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
-							Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod(		SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+							Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadDouble( ATTR_DEPRECIATION ); }
 			set { Write( ATTR_DEPRECIATION, value ); }
 		}
@@ -56,8 +56,8 @@ namespace Ixrerio.Data.ProjDoc
 		static readonly XMLTag ATTR_ACV = XMLTagStrings.GetTag( "acv" );
 		public double ACV
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
-							Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+							Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadDouble( ATTR_ACV ); }
 			set { Write( ATTR_ACV, value ); }
 		}
@@ -72,8 +72,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int Reason
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Number,
-							Use = SchemaUsage.Required, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer,
+							Use = SchemaUsage.required, RequiresReview = true )]
 			get { return ReadInt( ATTR_REASON ); }
 			set { Write( ATTR_REASON, value ); }
 		}

@@ -5,7 +5,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// <summary>
 	/// Container for one subtotal record per result type.
 	/// </summary>
-	public class QrDataTotalsDoc : XactDocContainer<QrDataTotalDoc>
+	public partial class QrDataTotalsDoc : XactDocContainer<QrDataTotalDoc>
 	{
 		#region Construction	
 

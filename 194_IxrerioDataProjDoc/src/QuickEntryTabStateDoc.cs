@@ -72,12 +72,12 @@ namespace Ixrerio.Data.ProjDoc
 
     #region Elements
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Element,
-      Recurrance = Recurrance.Single,
-      RequiresReview = true )]
     public SmartListsDoc SmartListsDoc
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Element,
+        Recurrance = Recurrance.One,
+        RequiresReview = true )]
       get
       {
         // Created on first access and cached; the setter copies content into this instance through

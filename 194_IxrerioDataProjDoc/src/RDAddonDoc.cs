@@ -3,8 +3,6 @@ using Core.Data.SollaTro;
 using Core.Sys;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.Contact;
-using Ixrerio.Data.Financial;
-using Ixrerio.Data.PreferencesDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
@@ -48,8 +46,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double Rate
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, MaxInclusive = 999.9,
-				FractionDigits = 1, Documentation = "Overhead or Profit rate.", Use = SchemaUsage.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, MaxInclusive = 999.9,
+				FractionDigits = 1, Documentation = "Overhead or Profit rate.", Use = SchemaUsage.optional, RequiresReview = true )]
 			get { return ReadDouble( ATTR_RATE ); }
 
 			set { Write( ATTR_RATE, value ); }
@@ -60,9 +58,9 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double Base
 		{
-			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData = TypeOfData.Currency, 
+			[SchemaMethod( SchemaType=SchemaType.Attribute, TypeOfData = TypeOfData.type_double, 
 				MaxInclusive = 9.999999999E7, RequiresReview = true, FractionDigits = 2,
-				Documentation = "Base for the tax. As of version 27.5, this attribute is no longer written out. (Do not Remove until version 30.0)", Use = SchemaUsage.Optional)]
+				Documentation = "Base for the tax. As of version 27.5, this attribute is no longer written out. (Do not Remove until version 30.0)", Use = SchemaUsage.optional)]
 			get
 			{
 				return ReadDouble( ATTR_BASE );
@@ -71,8 +69,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double Amount
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, MaxInclusive = 9.9999999999E8, FractionDigits = 2, AllowNeg = true,
-				Documentation = "Calculated amount of Overhead or Profit.", Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, MaxInclusive = 9.9999999999E8, FractionDigits = 2, AllowNeg = true,
+				Documentation = "Calculated amount of Overhead or Profit.", Use = SchemaUsage.optional,
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_AMOUNT ); }
 			set { Write( ATTR_AMOUNT, value ); }

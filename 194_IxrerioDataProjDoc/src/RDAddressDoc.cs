@@ -64,7 +64,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// The pattern bans lowercase letters only; digits, dashes and uppercase letters pass,
 			// so "84097-1111" is 10 characters and fits MaxLength.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
 				MaxLength=10, Pattern = @"[^a-z]*",
 				Documentation = "Zip code (postal) part of the address.(Example: 84097-1111)", RequiresReview=true)]
 			get { return ReadString( ATTR_ZIP ); }
@@ -80,7 +80,7 @@ namespace Ixrerio.Data.ProjDoc
 		public string Type
 		{
 			// Free text of at most 12 characters.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
 				MaxLength=12, Documentation = "The type of address (Example: Property, Billing, etc.)", RequiresReview=true)]
 			get { return ReadString( ATTR_TYPE ); }
 			set { Write( ATTR_TYPE, value ); }
@@ -91,7 +91,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string Street
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
 				MaxLength=150, Documentation = "Street part of the address.", RequiresReview=true)]
 			get { return ReadString( ATTR_STREET ); }
 			set { Write( ATTR_STREET, value ); }
@@ -103,7 +103,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string City
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
 				MaxLength=30,  Documentation = "City part of the address.", RequiresReview=true)]
 			get { return ReadString( ATTR_CITY ); }
 			set { Write( ATTR_CITY, value ); }
@@ -115,7 +115,7 @@ namespace Ixrerio.Data.ProjDoc
 		public string State
 		{
 			// Limited to 2 characters, meaning an abbreviation such as "UT".
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
 				MaxLength=2, Documentation = "State part of the address. (Example: UT)", RequiresReview=true)]
 			get { return ReadString( ATTR_STATE ); }
 			set { Write( ATTR_STATE, value ); }
@@ -127,7 +127,7 @@ namespace Ixrerio.Data.ProjDoc
 		public bool Primary
 		{
 			// Required boolean; this class does not check that only one address is primary.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required,
 				Documentation = "Is this address the primary address?", RequiresReview=true)]
 			get { return ReadBool( ATTR_PRIMARY ); }
 			set { Write( ATTR_PRIMARY, value ); }

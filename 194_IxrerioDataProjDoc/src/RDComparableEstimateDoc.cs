@@ -1,6 +1,5 @@
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 
 namespace Ixrerio.Data.ProjDoc
 {
@@ -31,14 +30,14 @@ namespace Ixrerio.Data.ProjDoc
         {
             // Both attributes are declared as required in the schema, so the element is expected
             // to always carry a name and an amount.
-            [SchemaMethod(SchemaType = SchemaType.ADD, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadString(ATTR_NAME); }
             set { Write(ATTR_NAME, value); }
         }
 
         public double Amount
         {
-            [SchemaMethod(SchemaType = SchemaType.ADD, TypeOfData = TypeOfData.DOUBLE, Use = SchemaUsage.REQUIRED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadDouble(ATTR_AMOUNT); }
             set { Write(ATTR_AMOUNT, value); }
         }

@@ -65,8 +65,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.String,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required,
                 MaxLength = 500,
                 Documentation = "Description of coverage.",
                 RequiresReview = true
@@ -79,8 +79,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Double,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_double,
+                Use = SchemaUsage.required,
                 MaxInclusive = 999999999.99,
                 FractionDigits = 2,
                 AllowNeg = true,
@@ -95,8 +95,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Double,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_double,
+                Use = SchemaUsage.required,
                 MaxInclusive = 999999999.99,
                 FractionDigits = 2,
                 AllowNeg = true,
@@ -115,8 +115,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Double,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_double,
+                Use = SchemaUsage.required,
                 MaxInclusive = 100.0,
                 FractionDigits = 2,
                 Documentation = "The percentage of the line item total (COV_BREAKDOWN total) that this coverage is.",
@@ -134,8 +134,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Double,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_double,
+                Use = SchemaUsage.required,
                 MaxInclusive = 100.0,
                 FractionDigits = 2,
                 Documentation = "The percentage of the grand total (COV_BREAKDOWN grandTotal) that this coverage is.",

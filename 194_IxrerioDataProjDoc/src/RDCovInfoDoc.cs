@@ -111,8 +111,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public string Name
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				  TypeOfData = TypeOfData.schSTRING, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				  TypeOfData = TypeOfData.type_string, 
 				  Use=SchemaUsage.optional, 
 				  MaxLength = 500,
 				  RequiresReview = true, 
@@ -126,8 +126,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public double Rate
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				TypeOfData = TypeOfData.schDOUBLE, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				TypeOfData = TypeOfData.type_double, 
 				Use=SchemaUsage.optional, 
 				MaxInclusive=100,
 				FractionDigits=2,
@@ -142,8 +142,8 @@ namespace Ixrerio.Data.ProjDoc
 		//------------------------------------------------------------------
 		public double Amount
 		{
-			[SchemaMethod(SchemaType = SchemaType.attribute, 
-				TypeOfData = TypeOfData.schDOUBLE, 
+			[SchemaMethod(SchemaType = SchemaType.Attribute, 
+				TypeOfData = TypeOfData.type_double, 
 				Use=SchemaUsage.optional, 
 				MaxInclusive=999999999.99,
 				AllowNeg=true,

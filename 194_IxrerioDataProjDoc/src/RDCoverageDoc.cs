@@ -53,7 +53,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// Monetary value with 2 fraction digits and a maximum of 999999999.99; the value is
 			// held as a double, so the schema limits decide what validates.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Monetary, Use = SchemaUsage.Required,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required,
 											 MaxInclusive = 999999999.99, FractionDigits = 2, Documentation = "Deductible for this coverage", RequiresReview=true)]
 			get { return ReadDouble( ATTR_DEDUCT ); }
 			set { Write( ATTR_DEDUCT, value ); }
@@ -65,7 +65,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
         public string CoverageName
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
 				MaxLength = 500, Documentation = "The coverage name.", RequiresReview=true)]
 			get { return ReadString( ATTR_COVERAGE_NAME ); }
 			set { Write( ATTR_COVERAGE_NAME, value ); }
@@ -78,7 +78,7 @@ namespace Ixrerio.Data.ProjDoc
         public int CoverageID
 		{
 			// Required integer id of this coverage.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required,
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required,
 	            Documentation = "ID for this coverage.", RequiresReview=true)]
 			get { return ReadInt( ATTR_ID ); }
 			set { Write( ATTR_ID, value ); }
@@ -91,7 +91,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// Per the documentation text, 0 is structural, 1 is other structures and 2 is
 			// contents; the value is stored as the enum's integer.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required,
 				Documentation = "The type of coverage. \"0\" means structural, \"1\" means other structures, \"2\" means contents.", RequiresReview=true)]
 			get { return (CovBaseType)ReadInt( ATTR_COVERAGE_TYPE ); }
 			// WriteEmptyIsSig keeps the default value 0 (structural) in the output rather than

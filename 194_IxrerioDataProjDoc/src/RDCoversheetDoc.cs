@@ -63,7 +63,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// The getter never returns null: the first read creates the sub-element under this
 			// cover sheet.
-			[SchemaMethod( SchemaType = SchemaType.SingleSubElement, Recurrance = Recurrance.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( null == _estimateInfo )
@@ -80,7 +80,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public RDAddressesDoc Addresses
 		{
-			[SchemaMethod( SchemaType = SchemaType.SingleSubElement, Recurrance = Recurrance.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( null == _addresses )
@@ -95,7 +95,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public RDPhonesDoc Phones
 		{
-			[SchemaMethod( SchemaType = SchemaType.SingleSubElement, Recurrance = Recurrance.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( null == _phones )
@@ -111,7 +111,7 @@ namespace Ixrerio.Data.ProjDoc
 		public string OpeningStatement
 		{
 			// Rich text of up to 32767 characters, held as an optional sub-element.
-			[SchemaMethod( SchemaType = SchemaType.SingleSubElement, TypeOfData = TypeOfData.RichEdit, MaxLength = 32767, Recurrance = Recurrance.Optional, Documentation = "The opening statement.", RequiresReview=true)]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, MaxLength = 32767, Recurrance = Recurrance.ZeroToOne, Documentation = "The opening statement.", RequiresReview=true)]
 			get { return ReadEditorText( ATTR_OPEN_STMT ); }
 			set { WriteEditorText( ATTR_OPEN_STMT, value ); }
 		}

@@ -64,7 +64,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// The pattern forbids lowercase letters and whitespace, so a name like "abc 1" fails
 			// validation and "ABC-1" passes; at most 20 characters.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
 							RequiresReview = true, Pattern = @"[^a-z\s]*", /*i.e. Exactly how the Claim Number should look.*/
 							MaxLength = 20, Documentation = "Estimate Name.  This is the main identifier for the estimate." )]
 			get { return ReadString( ATTR_EST_NAME ); }
@@ -77,7 +77,7 @@ namespace Ixrerio.Data.ProjDoc
 		public string InsuredName
 		{
 			// Required attribute of up to 160 characters, with no pattern restriction.
-			[SchemaMethod(TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true,
+			[SchemaMethod(TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true,
 				SchemaType = SchemaType.Attribute, Documentation = "Insured Name.", MaxLength = 160)]
 			get { return ReadString( ATTR_INS_NAME ); }
 			set { Write( ATTR_INS_NAME, value ); }
@@ -90,7 +90,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// Same character rule as the estimate name: no lowercase letters or whitespace, at
 			// most 20 characters.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
 							RequiresReview = true, Pattern = @"[^a-z\s]*", /*i.e. Only specific characters are allowed*/
 							MaxLength = 20, Documentation = "Price List.  The price list that is used for the estimate." )]
 			get { return ReadString( ATTR_PRICELIST ); }
@@ -103,7 +103,7 @@ namespace Ixrerio.Data.ProjDoc
 		public string LaborEfficiency
 		{
 			// Free text of up to 100 characters, stored as a string rather than a number.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
 				RequiresReview=true, MaxLength = 100, Documentation = "Labor Efficiency Text.")]
 			get { return ReadString( ATTR_LABOR_EFF ); }
 			set { Write( ATTR_LABOR_EFF, value ); }
@@ -115,7 +115,7 @@ namespace Ixrerio.Data.ProjDoc
 		public string ClaimNumber
 		{
 			// At most 13 characters, with no pattern applied.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
 	            MaxLength = 13, Documentation = "Claim Number", RequiresReview=true)]
 			get { return ReadString( ATTR_CLAIM_NUM ); }
 			set { Write( ATTR_CLAIM_NUM, value ); }
@@ -127,7 +127,7 @@ namespace Ixrerio.Data.ProjDoc
         public string TypeOfLossDesc
 		{
 			// A descriptive string of up to 35 characters, not an enumeration.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
 				MaxLength = 35, Documentation = "Type of Loss.", RequiresReview=true)]
 			get { return ReadString( ATTR_TOL ); }
 			set { Write( ATTR_TOL, value ); }
@@ -140,7 +140,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// Stored as the integer value of the enum, and the getter casts it straight back, so
 			// an unknown stored integer still yields an LCMChoice value.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, RequiresReview=true,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview=true,
 				Documentation="ADDED:7-5-12 rev#105905 jqd 8011 Added new property LaborCostModel to EstimateInfoDoc.")]
 			get { return (LCMChoice)ReadInt( ATTR_LABOR_COST_MODEL ); }
 			// WriteEmptyIsSig is used here, unlike the water-loss setters, so the empty or default
@@ -155,7 +155,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// Stored as the integer value of CovLossInfoDoc.WaterLossCategory and cast back on
 			// read.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, RequiresReview = true,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true,
 				Documentation = "ADDED:8-13-12 rev#108037 #PROJTASK:  9185 Add waterLossCategory and waterLossClass to BaseRoughDraftDoc.cs, and hook up in the sf and generic rd reports.")]
 			get { return (CovLossInfoDoc.WaterLossCategory)ReadInt( ATTR_WATER_LOSS_CATEGORY ); }
 			set { Write( ATTR_WATER_LOSS_CATEGORY, (int)value ); }
@@ -167,7 +167,7 @@ namespace Ixrerio.Data.ProjDoc
 		public CovLossInfoDoc.WaterLossClass WaterLossClassType
 		{
 			// Stored as the integer value of CovLossInfoDoc.WaterLossClass and cast back on read.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Required, RequiresReview = true,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true,
 				Documentation = "ADDED:8-13-12 rev#108037 #PROJTASK:  9185 Add waterLossCategory and waterLossClass to BaseRoughDraftDoc.cs, and hook up in the sf and generic rd reports.")]
 			get { return (CovLossInfoDoc.WaterLossClass)ReadInt( ATTR_WATER_LOSS_CLASS ); }
 			set { Write( ATTR_WATER_LOSS_CLASS, (int)value ); }

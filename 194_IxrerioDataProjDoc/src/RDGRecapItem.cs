@@ -21,11 +21,11 @@ namespace Ixrerio.Data.ProjDoc
 		public string Desc
 		{
 			[	SchemaMethod(	SchemaType=SchemaType.Attribute,
-				TypeOfData=TypeOfData.String, 
+				TypeOfData=TypeOfData.type_string, 
 				MaxLength=50, 
 				Documentation=
 				@"Description.",
-				Use=SchemaUsage.Required,
+				Use=SchemaUsage.required,
 				RequiresReview=true)]
 			get { return ReadString( ATTR_DESC);	}
 			set { Write( ATTR_DESC, value);	}
@@ -34,9 +34,9 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// The schema keeps two fraction digits.
 			[	SchemaMethod(	SchemaType=SchemaType.Attribute,
-				TypeOfData=TypeOfData.Double, 
+				TypeOfData=TypeOfData.type_double, 
 				FractionDigits=2,
-				Use=SchemaUsage.Required, 
+				Use=SchemaUsage.required, 
 				Documentation=
 				@"Percentage the rcv represents of the total.",
 				RequiresReview=true)]
@@ -46,8 +46,8 @@ namespace Ixrerio.Data.ProjDoc
 		public double RCV
 		{
 			[	SchemaMethod(	SchemaType=SchemaType.Attribute,
-				TypeOfData=TypeOfData.Double,
-				Use=SchemaUsage.Required,
+				TypeOfData=TypeOfData.type_double,
+				Use=SchemaUsage.required,
 				Documentation=
 				@"Replacement Cost Value for this entry.",
 				RequiresReview=true)]
@@ -57,10 +57,10 @@ namespace Ixrerio.Data.ProjDoc
 		public double ACV
 		{
 			[	SchemaMethod(	SchemaType=SchemaType.Attribute,
-				TypeOfData=TypeOfData.Double,
+				TypeOfData=TypeOfData.type_double,
 				Documentation=
 				@"Actual Cost Value of the Overhead or Profit.",
-				Use=SchemaUsage.Required,
+				Use=SchemaUsage.required,
 				RequiresReview=true)]
 			get { return ReadDouble( ATTR_ACV);	}
 			set { Write( ATTR_ACV, value);}
@@ -68,10 +68,10 @@ namespace Ixrerio.Data.ProjDoc
 		public double Deprec
 		{
 			[	SchemaMethod(	SchemaType=SchemaType.Attribute,
-				TypeOfData=TypeOfData.Double, 
+				TypeOfData=TypeOfData.type_double, 
 				Documentation=
 				@"Depreciation amount of the Overhead or Profit.",
-				Use=SchemaUsage.Required,
+				Use=SchemaUsage.required,
 				RequiresReview=true)]
 			get { return ReadDouble( ATTR_DEPREC);	}
 			set { Write( ATTR_DEPREC, value);	}
@@ -99,10 +99,10 @@ namespace Ixrerio.Data.ProjDoc
 		public double Rate
 		{
 			[	SchemaMethod(	SchemaType=SchemaType.Attribute,
-				TypeOfData=TypeOfData.Double, 
+				TypeOfData=TypeOfData.type_double, 
 				Documentation=
 				@"Rate of this sales tax.",
-				Use=SchemaUsage.Required,
+				Use=SchemaUsage.required,
 				RequiresReview=true)]
 			get { return ReadDouble( RATE);	}
 			set { Write( RATE, value);		}
@@ -131,7 +131,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			[	SchemaMethod(
 				SchemaType=SchemaType.Element, 
-				Recurrance=Recurrance.Zero_Or_One,
+				Recurrance=Recurrance.ZeroToOne,
 				RequiresReview=true)]
 			get 
 			{
@@ -199,7 +199,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			[	SchemaMethod(
 				SchemaType=SchemaType.Element, 
-				Recurrance=Recurrance.Zero_Or_One,
+				Recurrance=Recurrance.ZeroToOne,
 				RequiresReview=true)]
 			get 
 			{
@@ -240,7 +240,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			[	SchemaMethod(
 				SchemaType=SchemaType.Element, 
-				Recurrance=Recurrance.Zero_Or_One,
+				Recurrance=Recurrance.ZeroToOne,
 				RequiresReview=true)]
 			get 
 			{
@@ -322,7 +322,7 @@ namespace Ixrerio.Data.ProjDoc
 		public	RDCovInfoDoc		Coverages
 		{
 			[	SchemaMethod(	SchemaType=SchemaType.Element, 
-				Recurrance=Recurrance.Zero_Or_One,
+				Recurrance=Recurrance.ZeroToOne,
 				RequiresReview=true)]
 			get 
 			{

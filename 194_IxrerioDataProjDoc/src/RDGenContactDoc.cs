@@ -79,28 +79,28 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// Attribute limits such as MaxLength are declared for the schema only; the setter
 			// writes the value as given without trimming it.
-			[SchemaMethod(SchemaType = (SchemaType)2, TypeOfData = TypeOfData.String, MaxLength = 50, Documentation = "Type of contact. (Example: Claim Rep, Estimator, etc.)", Use = (SchemaUsage)2, RequiresReview = true)]
+			[SchemaMethod(SchemaType = (SchemaType)2, TypeOfData = TypeOfData.type_string, MaxLength = 50, Documentation = "Type of contact. (Example: Claim Rep, Estimator, etc.)", Use = (SchemaUsage)2, RequiresReview = true)]
 			get { return ReadString(ATTR_TYPE); }
 			set { Write(ATTR_TYPE, value); }
 		}
 
 		public string Name
 		{
-			[SchemaMethod(SchemaType = (SchemaType)2, TypeOfData = TypeOfData.String, MaxLength = 160, Documentation = "Contact name.", Use = (SchemaUsage)2, RequiresReview = true)]
+			[SchemaMethod(SchemaType = (SchemaType)2, TypeOfData = TypeOfData.type_string, MaxLength = 160, Documentation = "Contact name.", Use = (SchemaUsage)2, RequiresReview = true)]
 			get { return ReadString(ATTR_NAME); }
 			set { Write(ATTR_NAME, value); }
 		}
 
 		public string Title
 		{
-			[SchemaMethod(SchemaType = (SchemaType)2, TypeOfData = TypeOfData.String, MaxLength = 30, Documentation = "Contact title (position).", Use = (SchemaUsage)2, RequiresReview = true)]
+			[SchemaMethod(SchemaType = (SchemaType)2, TypeOfData = TypeOfData.type_string, MaxLength = 30, Documentation = "Contact title (position).", Use = (SchemaUsage)2, RequiresReview = true)]
 			get { return ReadString(ATTR_TITLE); }
 			set { Write(ATTR_TITLE, value); }
 		}
 
 		public string Company
 		{
-			[SchemaMethod(SchemaType = (SchemaType)2, TypeOfData = TypeOfData.String, MaxLength = 160, Documentation = "Name of company this contact is associated with.", Use = (SchemaUsage)2, RequiresReview = true)]
+			[SchemaMethod(SchemaType = (SchemaType)2, TypeOfData = TypeOfData.type_string, MaxLength = 160, Documentation = "Name of company this contact is associated with.", Use = (SchemaUsage)2, RequiresReview = true)]
 			get { return ReadString(ATTR_COMPANY); }
 			set { Write(ATTR_COMPANY, value); }
 		}

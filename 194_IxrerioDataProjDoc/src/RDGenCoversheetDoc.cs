@@ -28,7 +28,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public RDGenContactsDoc Contacts
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_contacts == null)
@@ -45,7 +45,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public RDGenDatesDoc Dates
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_datesDoc == null)
@@ -62,7 +62,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public RDGenEstimateInfoDoc EstimateInfo
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Once, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 if (_estInfo == null)

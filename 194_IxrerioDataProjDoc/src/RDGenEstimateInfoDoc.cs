@@ -75,12 +75,12 @@ namespace Ixrerio.Data.ProjDoc
 			base.DestroySubElements();
 		}
 
-		[SchemaMethod(SchemaType = SchemaType.Element
-			  , Recurrance = Recurrance.ZeroOrOne
-			  , RequiresReview = true
-			 )]
 		public RDGenEstChangesDoc EstChanges 
 		{ 
+			[SchemaMethod(SchemaType = SchemaType.Element
+				  , Recurrance = Recurrance.ZeroToOne
+				  , RequiresReview = true
+				 )]
 			get 
 			{
 				// Created on first access and attached to this document. As a result, reading
@@ -104,110 +104,110 @@ namespace Ixrerio.Data.ProjDoc
 		/// <summary>
 		/// Estimate Type
 		/// </summary>
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Enum
-			, Use = SchemaUsage.Optional
-			, Documentation = "The type of estimate."
-			, RequiresReview = true
-			)]
 		public EstTypeEnum EstType
 		{
 			// Read as an integer, but the setter writes the name from EstTypeStrings. The getter
 			// is private, so this value is read only through this class.
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_enumeration
+				, Use = SchemaUsage.optional
+				, Documentation = "The type of estimate."
+				, RequiresReview = true
+				)]
 			private get { return (EstTypeEnum) ReadInt( ATTR_ESTIMATE_TYPE ); }
 			// The enum value indexes EstTypeStrings. The enum and the list must keep the same
 			// order and length; a value outside 0..2 fails at the indexer.
 			set { Write( ATTR_ESTIMATE_TYPE, EstTypeStrings[(int) value] ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Bool
-			, Use = SchemaUsage.Optional
-			, Documentation = "Whether the Depreciate Materials setting is turned on in the estimate."
-			, RequiresReview = true
-			)]
 		public bool DepreciateMaterial
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Use = SchemaUsage.optional
+				, Documentation = "Whether the Depreciate Materials setting is turned on in the estimate."
+				, RequiresReview = true
+				)]
 			get { return ReadBool ( ATTR_DEP_MAT ); }
 			set { Write( ATTR_DEP_MAT, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Bool
-			, Use = SchemaUsage.Optional
-			, Documentation = "Whether the Depreciate Non-Materials setting is turned on in the estimate"
-			, RequiresReview = true
-			)]
 		public bool DepreciateNonMaterial
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Use = SchemaUsage.optional
+				, Documentation = "Whether the Depreciate Non-Materials setting is turned on in the estimate"
+				, RequiresReview = true
+				)]
 			get { return ReadBool ( ATTR_DEP_NON_MAT ); }
 			set { Write( ATTR_DEP_NON_MAT, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Bool
-			, Use = SchemaUsage.Optional
-			, Documentation = "Whether the Depreciate Removal setting is turned on in the estimate"
-			, RequiresReview = true
-			)]
 		public bool DepreciateRemoval
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Use = SchemaUsage.optional
+				, Documentation = "Whether the Depreciate Removal setting is turned on in the estimate"
+				, RequiresReview = true
+				)]
 			get { return ReadBool ( ATTR_DEP_REMOVAL ); }
 			set { Write( ATTR_DEP_REMOVAL, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Bool
-			, Use = SchemaUsage.Optional
-			, Documentation = "Whether the Depreciate O&amp;P setting is turned on in the estimate"
-			, RequiresReview = true
-			)]
 		public bool DepreciateOandP
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Use = SchemaUsage.optional
+				, Documentation = "Whether the Depreciate O&amp;P setting is turned on in the estimate"
+				, RequiresReview = true
+				)]
 			get { return ReadBool ( ATTR_DEP_OP ); }
 			set { Write( ATTR_DEP_OP, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Bool
-			, Use = SchemaUsage.Optional
-			, Documentation = "Whether the Depreciate Taxes setting is turned on in the estimate"
-			, RequiresReview = true
-			)]
 		public bool DepreciateTaxes
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Use = SchemaUsage.optional
+				, Documentation = "Whether the Depreciate Taxes setting is turned on in the estimate"
+				, RequiresReview = true
+				)]
 			get { return ReadBool ( ATTR_DEP_TAXES ); }
 			set { Write( ATTR_DEP_TAXES, value ); }
 		}
 
-        [SchemaMethod(
-              SchemaType = SchemaType.Attribute
-            , TypeOfData = TypeOfData.Bool
-            , Use = SchemaUsage.Optional
-            , Documentation = "Whether an inspection was NOT performed."
-            , RequiresReview = true
-            )]
         public bool InspectionNotPerformed
         {
+            [SchemaMethod(
+                  SchemaType = SchemaType.Attribute
+                , TypeOfData = TypeOfData.type_xbool
+                , Use = SchemaUsage.optional
+                , Documentation = "Whether an inspection was NOT performed."
+                , RequiresReview = true
+                )]
             get { return ReadBool( ATTR_INSPECTION_NOT_PERFORMED ); }
             set { Write( ATTR_INSPECTION_NOT_PERFORMED, value ); }
         }
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Enum
-			, Use = SchemaUsage.Optional
-			, Documentation = "One of: \"0\" for None, \"1\" for PartialReplacement, \"2\" for TotalReplacement."
-			, RequiresReview = true
-			)]
 		public CovLossInfoDoc.RoofReplacementType RoofDamageType
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_enumeration
+				, Use = SchemaUsage.optional
+				, Documentation = "One of: \"0\" for None, \"1\" for PartialReplacement, \"2\" for TotalReplacement."
+				, RequiresReview = true
+				)]
 			get 
 			{
 				// A missing attribute reads as Unknown instead of ReadInt's default. This keeps
@@ -238,95 +238,95 @@ namespace Ixrerio.Data.ProjDoc
 			}
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Int
-			, Use = SchemaUsage.Optional
-			, Documentation = "The estimate interations from LordeVex"
-			, RequiresReview = true
-			)]
 		public int EstimateCount
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_integer
+				, Use = SchemaUsage.optional
+				, Documentation = "The estimate interations from LordeVex"
+				, RequiresReview = true
+				)]
 			get { return ReadInt( ATTR_ESTIMATE_COUNT ); }
 			set { Write( ATTR_ESTIMATE_COUNT, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Bool
-			, Use = SchemaUsage.Optional
-			, Documentation = "Was this on onsite inspection?"
-			, RequiresReview = true
-			)]
 		public bool IsOnsite
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Use = SchemaUsage.optional
+				, Documentation = "Was this on onsite inspection?"
+				, RequiresReview = true
+				)]
 			get { return ReadBool ( ATTR_ONSITE ); }
 			set { Write( ATTR_ONSITE, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Bool
-			, Use = SchemaUsage.Optional
-			, Documentation = "Was the estimate printed onsite?"
-			, RequiresReview = true
-			)]
 		public bool IsPrintedOnsite
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Use = SchemaUsage.optional
+				, Documentation = "Was the estimate printed onsite?"
+				, RequiresReview = true
+				)]
 			get { return ReadBool ( ATTR_PRINTED_ONSITE ); }
 			set { Write( ATTR_PRINTED_ONSITE, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Bool
-			, Use = SchemaUsage.Optional
-			, Documentation = "Was there an onsite payment?"
-			, RequiresReview = true
-			)]
 		public bool IsOnsitePayment
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Use = SchemaUsage.optional
+				, Documentation = "Was there an onsite payment?"
+				, RequiresReview = true
+				)]
 			get { return ReadBool ( ATTR_ONSITE_PAYMENT ); }
 			set { Write( ATTR_ONSITE_PAYMENT, value ); }
 		}
 
-		[SchemaMethod(
-				SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Bool
-			, Documentation = "Was estimated onsite?"
-			, Use = SchemaUsage.Optional
-			, RequiresReview = true
-			)]
 		public bool EstimatedOnsite
 		{
+			[SchemaMethod(
+					SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Documentation = "Was estimated onsite?"
+				, Use = SchemaUsage.optional
+				, RequiresReview = true
+				)]
 			get { return ReadBool ( ATTR_ESTIMATED_ONSITE ); }
 			set { Write( ATTR_ESTIMATED_ONSITE, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Bool
-			, Use = SchemaUsage.Optional
-			, Documentation = "Was this a total loss?"
-			, RequiresReview = true
-			)]
 		public bool IsTotalLoss
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Use = SchemaUsage.optional
+				, Documentation = "Was this a total loss?"
+				, RequiresReview = true
+				)]
 			get { return ReadBool ( ATTR_IS_TOTAL_LOSS ); }
 			set { Write( ATTR_IS_TOTAL_LOSS, value ); }
 		}	
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Enum
-			, Use = SchemaUsage.Optional
-			, Documentation = "One of: \"0\" for NotApplicable, \"1\" for Supplement, \"2\" for Correction."
-			, RequiresReview = true
-			)]
 		public BackInProgressEnum BackInProgress
 		{
 			// An absent attribute reads as ReadInt's default, which maps to NotApplicable when
 			// that default is 0.
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_enumeration
+				, Use = SchemaUsage.optional
+				, Documentation = "One of: \"0\" for NotApplicable, \"1\" for Supplement, \"2\" for Correction."
+				, RequiresReview = true
+				)]
 			get { return (BackInProgressEnum) ReadInt ( ATTR_BACK_IN_PROGRESS ); }
 			set { Write( ATTR_BACK_IN_PROGRESS, (int)value ); }
 		}
@@ -334,122 +334,122 @@ namespace Ixrerio.Data.ProjDoc
 		/// <summary>
 		/// The schema limits this value to 3 characters; the setter does not check the length.
 		/// </summary>
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.String
-			, MaxLength = 3
-			, Use = SchemaUsage.Optional
-			, Documentation = "Adjusting Field Office."
-			, RequiresReview = true
-			)]
 		public string AdjustingFieldOffice
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_string
+				, MaxLength = 3
+				, Use = SchemaUsage.optional
+				, Documentation = "Adjusting Field Office."
+				, RequiresReview = true
+				)]
 			get { return ReadString ( ATTR_AFO ); }
 			set { Write( ATTR_AFO, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Bool
-			, Use = SchemaUsage.Optional
-			, Documentation = "Was AltaBex imported into this estimate?"
-			, RequiresReview = true
-			)]
 		public bool AltaBexImported
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Use = SchemaUsage.optional
+				, Documentation = "Was AltaBex imported into this estimate?"
+				, RequiresReview = true
+				)]
 			get { return ReadBool ( ATTR_XACTSOPE_IMPORTED ); }
 			set { Write( ATTR_XACTSOPE_IMPORTED, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.String
-			, Use = SchemaUsage.Optional
-			, Documentation = "Recipient's Xactnet address"
-			, RequiresReview = true
-			)]
 		public string RecipientXactNetAddress
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_string
+				, Use = SchemaUsage.optional
+				, Documentation = "Recipient's Xactnet address"
+				, RequiresReview = true
+				)]
 			get { return ReadString( ATTR_RECIPIENT_XACTNET_ADDRESS ); }
 			set { Write( ATTR_RECIPIENT_XACTNET_ADDRESS, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.String
-			, MaxLength = 256
-			, Use = SchemaUsage.Optional
-			, Documentation = "Cause of Loss."
-			, RequiresReview = true
-			)]
 		public string CauseOfLoss
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_string
+				, MaxLength = 256
+				, Use = SchemaUsage.optional
+				, Documentation = "Cause of Loss."
+				, RequiresReview = true
+				)]
 			get { return ReadString( ATTR_CAUSE_OF_LOSS ); }
 			set { Write( ATTR_CAUSE_OF_LOSS, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.String
-			, MaxLength = 256
-			, Use = SchemaUsage.Optional
-			, Documentation = "Cause of Loss other field."
-			, RequiresReview = true
-			)]
 		public string OtherCause
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_string
+				, MaxLength = 256
+				, Use = SchemaUsage.optional
+				, Documentation = "Cause of Loss other field."
+				, RequiresReview = true
+				)]
 			get { return ReadString( ATTR_OTHER_CAUSE ); }
 			set { Write( ATTR_OTHER_CAUSE, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.String
-			, Use = SchemaUsage.Optional
-			, Documentation = "Job Type"
-			, RequiresReview = true
-			)]
 		public string RotationTrade
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_string
+				, Use = SchemaUsage.optional
+				, Documentation = "Job Type"
+				, RequiresReview = true
+				)]
 			get { return ReadString( ATTR_ROTATION_TRADE ); }
 			set { Write( ATTR_ROTATION_TRADE, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.String
-			, Use = SchemaUsage.Optional
-			, RequiresReview = true
-			)]
 		public string ProfileCompanyCode
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_string
+				, Use = SchemaUsage.optional
+				, RequiresReview = true
+				)]
 			get { return ReadString( ATTR_PROFILE_COMPANY_CODE ); }
 			set { Write( ATTR_PROFILE_COMPANY_CODE, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.String
-			, Use = SchemaUsage.Optional
-			, Documentation = "Original Transaction ID (MFN) from XA."
-			, RequiresReview = true
-			)]
 		public string OriginalTransactionID
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_string
+				, Use = SchemaUsage.optional
+				, Documentation = "Original Transaction ID (MFN) from XA."
+				, RequiresReview = true
+				)]
 			get { return ReadString( ATTR_ORIGINAL_TRANSACTION_ID ); }
 			set { Write( ATTR_ORIGINAL_TRANSACTION_ID, value ); }
 		}
 
 
-        [SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Bool
-			, Use = SchemaUsage.Optional
-			, Documentation = "Was Aerial Sketch used?"
-          , RequiresReview = true
-			)]
         public bool UsedAerialSketch 
         {
+            [SchemaMethod(
+            SchemaType = SchemaType.Attribute
+            , TypeOfData = TypeOfData.type_xbool
+            , Use = SchemaUsage.optional
+            , Documentation = "Was Aerial Sketch used?"
+              , RequiresReview = true
+            )]
             get { return ReadBool( ATTR_USED_AERIAL_SKETCH ); }
             set { Write( ATTR_USED_AERIAL_SKETCH, value ); }
         }
@@ -458,16 +458,16 @@ namespace Ixrerio.Data.ProjDoc
         /// The schema limits the policy number to 20 characters; the setter does not check the
         /// length.
         /// </summary>
-        [SchemaMethod(
-              SchemaType = SchemaType.Attribute
-            , TypeOfData = TypeOfData.String
-            , MaxLength = 20
-            , Use = SchemaUsage.Optional
-            , Documentation = "Policy Number"
-          , RequiresReview = true
-            )]
         public string PolicyNumber 
         {
+            [SchemaMethod(
+                  SchemaType = SchemaType.Attribute
+                , TypeOfData = TypeOfData.type_string
+                , MaxLength = 20
+                , Use = SchemaUsage.optional
+                , Documentation = "Policy Number"
+              , RequiresReview = true
+                )]
             get { return ReadString( ATTR_POLICY_NUM ); }
             set { Write( ATTR_POLICY_NUM, value ); }
         }
@@ -519,28 +519,28 @@ namespace Ixrerio.Data.ProjDoc
 		public RDGenEstChangeDoc(RDGenEstChangeDoc peer)
 			: base(peer) { }
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.String
-			, Use = SchemaUsage.Optional
-			, Documentation = "The reason for the change."
-			, RequiresReview = true
-			)]
 		public string Reason
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_string
+				, Use = SchemaUsage.optional
+				, Documentation = "The reason for the change."
+				, RequiresReview = true
+				)]
 			get { return ReadString ( ATTR_REASON ); }
 			set { Write( ATTR_REASON, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.Bool
-			, Use = SchemaUsage.Optional
-			, Documentation = "Was this onsite change?"
-			, RequiresReview = true
-			)]
 		public bool IsOnsite
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_xbool
+				, Use = SchemaUsage.optional
+				, Documentation = "Was this onsite change?"
+				, RequiresReview = true
+				)]
 			get { return ReadBool ( ATTR_ONSITE ); }
 			set { Write( ATTR_ONSITE, value ); }
 		}
@@ -563,30 +563,30 @@ namespace Ixrerio.Data.ProjDoc
 			: base(peer) { }
 		public RDGenSignatureDoc(XactDoc parent) : base( parent, TAG_NAME ) {}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.String
-			, MaxLength = 160
-			, Use = SchemaUsage.Optional
-			, Documentation = "Estimator name."
-			, RequiresReview = true
-			)]
 		public string Estimator
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_string
+				, MaxLength = 160
+				, Use = SchemaUsage.optional
+				, Documentation = "Estimator name."
+				, RequiresReview = true
+				)]
 			get { return ReadString ( ATTR_ESTIMATOR ); }
 			set { Write( ATTR_ESTIMATOR, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.String
-			, MaxLength = 30
-			, Use = SchemaUsage.Optional
-			, Documentation = "Estimator title/position."
-			, RequiresReview = true
-			)]
 		public string EstimatorTitle
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_string
+				, MaxLength = 30
+				, Use = SchemaUsage.optional
+				, Documentation = "Estimator title/position."
+				, RequiresReview = true
+				)]
 			get { return ReadString ( ATTR_ESTIMATOR_TITLE ); }
 			set { Write( ATTR_ESTIMATOR_TITLE, value ); }
 		}
@@ -635,87 +635,87 @@ namespace Ixrerio.Data.ProjDoc
 		/// Runtime-only setting, kept out of the schema and the XML; it has to be set again on each
 		/// instance.
 		/// </summary>
-		[SchemaMethod(ExcludeFromSchema = true)]
 		public TimeSpan ZipUTCDiff 
 		{
+			[SchemaMethod(ExcludeFromSchema = true)]
 			get { return _zipUTCDiff; }
 			set { _zipUTCDiff = value; }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.DateAndTime
-			, Documentation = "Date and time of Loss."
-			, Use = SchemaUsage.Optional
-			, RequiresReview = true
-			)]
 		public XWDateTime DateOfLoss
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_XWDateTime
+				, Documentation = "Date and time of Loss."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true
+				)]
 			get { return ReadZipCodeUTCDateTime ( ATTR_LOSS ); }
 			set { WriteZipCodeUTCDateTime ( ATTR_LOSS, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.DateAndTime
-			, Documentation = "Date and time Inspected."
-			, Use = SchemaUsage.Optional
-			, RequiresReview = true
-			)]
 		public XWDateTime DateInspected
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_XWDateTime
+				, Documentation = "Date and time Inspected."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true
+				)]
 			get { return ReadZipCodeUTCDateTime ( ATTR_INSPECTED ); }
 			set { WriteZipCodeUTCDateTime ( ATTR_INSPECTED, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.DateAndTime
-			, Documentation = "Date and time Completed."
-			, Use = SchemaUsage.Optional
-			, RequiresReview = true
-			)]
 		public XWDateTime DateCompleted
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_XWDateTime
+				, Documentation = "Date and time Completed."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true
+				)]
 			get { return ReadZipCodeUTCDateTime ( ATTR_COMPLETED ); }
 			set { WriteZipCodeUTCDateTime ( ATTR_COMPLETED, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.DateAndTime
-			, Documentation = "Date and time Received."
-			, Use = SchemaUsage.Optional
-			, RequiresReview = true
-			)]
 		public XWDateTime DateReceived
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_XWDateTime
+				, Documentation = "Date and time Received."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true
+				)]
 			get { return ReadZipCodeUTCDateTime ( ATTR_RECEIVED ); }
 			set { WriteZipCodeUTCDateTime ( ATTR_RECEIVED, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.DateAndTime
-			, Documentation = "Date and time Entered."
-			, Use = SchemaUsage.Optional
-			, RequiresReview = true
-			)]
 		public XWDateTime DateEntered
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_XWDateTime
+				, Documentation = "Date and time Entered."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true
+				)]
 			get { return ReadZipCodeUTCDateTime ( ATTR_ENTERED ); }
 			set { WriteZipCodeUTCDateTime ( ATTR_ENTERED, value ); }
 		}
 
-		[SchemaMethod(
-			  SchemaType = SchemaType.Attribute
-			, TypeOfData = TypeOfData.DateAndTime
-			, Documentation = "Date and time Contacted."
-			, Use = SchemaUsage.Optional
-			, RequiresReview = true
-			)]
 		public XWDateTime DateContacted
 		{
+			[SchemaMethod(
+				  SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_XWDateTime
+				, Documentation = "Date and time Contacted."
+				, Use = SchemaUsage.optional
+				, RequiresReview = true
+				)]
 			get { return ReadZipCodeUTCDateTime ( ATTR_CONTACTED ); }
 			set { WriteZipCodeUTCDateTime ( ATTR_CONTACTED, value ); }
 		}
@@ -761,7 +761,7 @@ namespace Ixrerio.Data.ProjDoc
 				XWDateTime xDate = gmtDate.Add ( new TimeSpan(1, 0, 0) );
 				
 				//apply DST if needed
-				if( xDate.IsDayLightSavingTime )
+				if( TimeZonesInfo.IsDayLightSaving(xDate.DateTime) )
 					gmtDate = xDate;
 			}
 
@@ -784,7 +784,7 @@ namespace Ixrerio.Data.ProjDoc
 				//NOTE: store entered time as is GMT time so it can be reconverted into the correct zipcode time
 
 				//check DST
-				bool bDST = xDt.IsDayLightSavingTime;
+				bool bDST = TimeZonesInfo.IsDayLightSaving(xDt.DateTime);
 
 				//subtract the utc diff 
 				//NOTE: we assume that entered time is BOTH zipcode time and DST
@@ -874,12 +874,12 @@ namespace Ixrerio.Data.ProjDoc
 		/// Hides the base Summary with the specialised RDGenSummaryDoc. Callers that hold an
 		/// RDCoverageDoc reference still reach the base member.
 		/// </summary>
-		[SchemaMethod(SchemaType = SchemaType.Element
-			,Recurrance = Recurrance.ZeroOrOne
-			, RequiresReview = true
-			)]
 		public new RDGenSummaryDoc Summary
 		{ 
+			[SchemaMethod(SchemaType = SchemaType.Element
+				,Recurrance = Recurrance.ZeroToOne
+				, RequiresReview = true
+				)]
 			get 
 			{
 				// Created on first access and attached to this coverage, so Summary is never null.

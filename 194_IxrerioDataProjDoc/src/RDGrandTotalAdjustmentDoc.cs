@@ -57,11 +57,11 @@ namespace Ixrerio.Data.ProjDoc
          _comparableEstimates = null;
       }
 
-      [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroMany, RequiresReview = true )]
       public RDComparableEstimatesDoc ComparableEstimates
       {
          // The getter never returns null: the first call builds a wrapper parented to this
          // document.
+         [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToMany, RequiresReview = true )]
          get { return _comparableEstimates ?? (_comparableEstimates = new RDComparableEstimatesDoc( this )); }
          // Assigning copies the given document's content into the existing child rather than
          // replacing the reference, so the child stays parented here.
@@ -72,44 +72,44 @@ namespace Ixrerio.Data.ProjDoc
       /// Every amount reads and writes its own attribute, and no setter recomputes another, so
       /// Subtotal and the totals only match their parts if callers keep them in step.
       /// </summary>
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "Labor amount" )]
       public double Labor
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true, Documentation = "Labor amount" )]
          get { return ReadDouble( ATTR_LABOR ); }
          set { Write( ATTR_LABOR, value ); }
       }
 
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "Material amount" )]
       public double Material
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true, Documentation = "Material amount" )]
          get { return ReadDouble( ATTR_MATERIAL ); }
          set { Write( ATTR_MATERIAL, value ); }
       }
 
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "Equipment amount" )]
       public double Equipment
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true, Documentation = "Equipment amount" )]
          get { return ReadDouble( ATTR_EQUIPMENT ); }
          set { Write( ATTR_EQUIPMENT, value ); }
       }
 
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "Soft cost amount" )]
       public double Other
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true, Documentation = "Soft cost amount" )]
          get { return ReadDouble( ATTR_OTHER ); }
          set { Write( ATTR_OTHER, value ); }
       }
 
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "Tax amount" )]
       public double Taxes
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true, Documentation = "Tax amount" )]
          get { return ReadDouble( ATTR_TAXES ); }
          set { Write( ATTR_TAXES, value ); }
       }
 
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "Subtotal including taxes" )]
       public double Subtotal
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true, Documentation = "Subtotal including taxes" )]
          get { return ReadDouble( ATTR_SUBTOTAL ); }
          set { Write( ATTR_SUBTOTAL, value ); }
       }
@@ -117,16 +117,16 @@ namespace Ixrerio.Data.ProjDoc
       /// <summary>
       /// Stored as its own attribute; nothing here derives it from the amounts above.
       /// </summary>
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "Other adjusments including salvage and amounts over limits" )]
       public double OtherAdjustments
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true, Documentation = "Other adjusments including salvage and amounts over limits" )]
          get { return ReadDouble( ATTR_OTHER_ADJUSTMENTS ); }
          set { Write( ATTR_OTHER_ADJUSTMENTS, value ); }
       }
 
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "Adjustment amount" )]
       public double AdjustmentAmount
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true, Documentation = "Adjustment amount" )]
          get { return ReadDouble( ATTR_ADJ_AMOUNT ); }
          set { Write( ATTR_ADJ_AMOUNT, value ); }
       }   
@@ -134,9 +134,9 @@ namespace Ixrerio.Data.ProjDoc
       /// <summary>
       /// Stored independently of AdjustmentAmount; neither setter updates the other.
       /// </summary>
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "Adjustment percentage" )]
       public double AdjustmentPercent
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true, Documentation = "Adjustment percentage" )]
          get { return ReadDouble( ATTR_ADJ_PERCENT ); }
          set { Write( ATTR_ADJ_PERCENT, value ); }
       }
@@ -144,23 +144,23 @@ namespace Ixrerio.Data.ProjDoc
       /// <summary>
       /// The property is named Deductible but the attribute it maps to is "deduct".
       /// </summary>
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "Total applied deductible" )]
       public double Deductible
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true, Documentation = "Total applied deductible" )]
          get { return ReadDouble( ATTR_DEDUCT ); }
          set { Write( ATTR_DEDUCT, value ); }
       }
 
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "Average amount of comparable estimates" )]
       public double ComparableAverage
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true, Documentation = "Average amount of comparable estimates" )]
          get { return ReadDouble( ATTR_COMPARABLE_AVERAGE ); }
          set { Write( ATTR_COMPARABLE_AVERAGE, value ); }
       }
 
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "Base grand total amount before adjustments" )]
       public double BaseGrandTotal
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true, Documentation = "Base grand total amount before adjustments" )]
          get { return ReadDouble( ATTR_BASE_GRAND_TOTAL ); }
          set { Write( ATTR_BASE_GRAND_TOTAL, value ); }
       }
@@ -169,16 +169,16 @@ namespace Ixrerio.Data.ProjDoc
       /// The property is named HomeownerAmount but the attribute it maps to is "homeownerTotal";
       /// ContractorAmount below likewise maps to "contractorTotal".
       /// </summary>
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "Grand total with homeowner labor" )]
       public double HomeownerAmount
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true, Documentation = "Grand total with homeowner labor" )]
          get { return ReadDouble( ATTR_HOMEOWNER_TOTAL ); }
          set { Write( ATTR_HOMEOWNER_TOTAL, value ); }
       }
 
-      [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true, Documentation = "Grand total with contractor labor" )]
       public double ContractorAmount
       {
+         [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true, Documentation = "Grand total with contractor labor" )]
          get { return ReadDouble( ATTR_CONTRACTOR_TOTAL ); }
          set { Write( ATTR_CONTRACTOR_TOTAL, value ); }
       }

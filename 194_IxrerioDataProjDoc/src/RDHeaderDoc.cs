@@ -64,7 +64,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// Required attribute of at most 80 characters; the schema metadata drives validation,
 			// so a longer name fails it.
-			[SchemaMethod(TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, SchemaType = SchemaType.Attribute, MaxLength = 80, Documentation = "Company Name")]
+			[SchemaMethod(TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, SchemaType = SchemaType.Attribute, MaxLength = 80, Documentation = "Company Name")]
 			get { return ReadString( ATTR_COMP_NAME ); }
 			set { Write( ATTR_COMP_NAME, value ); }
 		}
@@ -75,7 +75,7 @@ namespace Ixrerio.Data.ProjDoc
 		public Core.Sys.XWDateTime DateCreated
 		{
 			// Required date-time attribute marking when the XML file was created.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required,
 				Documentation = "Date and time this XML file was created.", RequiresReview=true)]
 			get { return ReadDateTime( ATTR_DATE_CREATED ); }
 			set { Write( ATTR_DATE_CREATED, value ); }
@@ -89,8 +89,8 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// Stored as a rich-edit sub-element rather than an attribute, so formatted text up to
 			// 1024 characters survives; it is optional in the schema.
-			[SchemaMethod( SchemaType = SchemaType.SingleSubElement, TypeOfData = TypeOfData.RichEdit, MaxLength = 1024,
-				Recurrance = Recurrance.Optional, Documentation = "Company information from the company header.", RequiresReview=true)]
+			[SchemaMethod( SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, MaxLength = 1024,
+				Recurrance = Recurrance.ZeroToOne, Documentation = "Company information from the company header.", RequiresReview=true)]
 			get { return ReadEditorText( ATTR_COMP_INFO ); }
 			set { WriteEditorText( ATTR_COMP_INFO, value ); }
 		}

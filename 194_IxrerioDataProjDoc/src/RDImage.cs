@@ -43,9 +43,9 @@ namespace Ixrerio.Data.ProjDoc
 		public string FileName
 		{
             [SchemaMethod(SchemaType= SchemaType.Attribute,
-					  TypeOfData = TypeOfData.String,
+					  TypeOfData = TypeOfData.type_string,
 					  MaxLength=50,
-					  Use = SchemaUsage.Required,
+					  Use = SchemaUsage.required,
 					  Documentation = "The name of the image file.",
 					  RequiresReview = true)]
 			get { return ReadString(ATTR_FILE_NAME); }
@@ -55,10 +55,10 @@ namespace Ixrerio.Data.ProjDoc
 		public int ThumbNailID
 		{
 			[SchemaMethod(SchemaType = SchemaType.Attribute,
-					  TypeOfData = TypeOfData.Int,
+					  TypeOfData = TypeOfData.type_integer,
 					  MaxInclusive = 99999,
 					  Pattern="[0-9]*",
-					  Use = SchemaUsage.Required,
+					  Use = SchemaUsage.required,
 					  Documentation = "The unique identifier for this image.  This id will only be used for Sketch" +
 									  " dimensioned room thumbnails.  It will be referenced by the SketchThumbnailId attribute in the" +
 									  " ROOM_INFO element.",
@@ -73,9 +73,9 @@ namespace Ixrerio.Data.ProjDoc
         public String Type
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                      TypeOfData = TypeOfData.String,
+                      TypeOfData = TypeOfData.type_string,
                       MaxLength=20,
-                      Use = SchemaUsage.Required,
+                      Use = SchemaUsage.required,
                       Documentation = "The image/photo type defined by the user.  For example FRONT or BACK.",
                       RequiresReview = true)]
             get { return ReadString(ATTR_TYPE); }
@@ -87,9 +87,9 @@ namespace Ixrerio.Data.ProjDoc
             // Stored as an editor-text element, not an attribute, so it goes through
             // ReadEditorText and WriteEditorText; up to 25000 characters are allowed.
             [SchemaMethod(SchemaType = SchemaType.Element,
-                   TypeOfData = TypeOfData.EditorText,
+                   TypeOfData = TypeOfData.type_string,
                    MaxLength = 25000,
-                   Recurrance = Recurrance.Optional,
+                   Recurrance = Recurrance.ZeroToOne,
                    Documentation = "The image/photo type defined by the user.  For example FRONT or BACK.",
                    RequiresReview = true)]
             get { return ReadEditorText(ATTR_DESCRIPTION); }
@@ -101,8 +101,8 @@ namespace Ixrerio.Data.ProjDoc
             // Read and written through the date helpers, so the stored form comes from the
             // XWDateTime conversion rather than a plain string.
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                      TypeOfData = TypeOfData.Date,
-                      Use = SchemaUsage.Required,
+                      TypeOfData = TypeOfData.type_date,
+                      Use = SchemaUsage.required,
                       Documentation = "The date and time the image was taken.",
                       RequiresReview = true)]
             get { return ReadDate(ATTR_DATE_TAKEN); }

@@ -87,7 +87,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // The getter always returns a container and creates it on first read. A container does
             // not need to exist already for this getter to return one.
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_skThumbnails == null)
@@ -106,7 +106,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public RDImageContainer LineItemImages
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_lineItemImage == null)
@@ -123,7 +123,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public RDImageContainer EstimateImages
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_estImages == null)

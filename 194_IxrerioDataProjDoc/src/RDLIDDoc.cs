@@ -4,8 +4,6 @@ using Core.Data.SollaTro;
 using Core.Sys;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.Contact;
-using Ixrerio.Data.Financial;
-using Ixrerio.Data.PreferencesDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;

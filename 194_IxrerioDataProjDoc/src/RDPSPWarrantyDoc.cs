@@ -49,8 +49,8 @@ namespace Ixrerio.Data.ProjDoc
         public string Title
         {
             // The title is limited to 85 characters by the schema.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.dtString,
-            MaxLength = 85, Use = SchemaUsage.Required, Documentation = "The title displayed on the SFPSP Warranty page.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+            MaxLength = 85, Use = SchemaUsage.required, Documentation = "The title displayed on the SFPSP Warranty page.", RequiresReview = true)]
             get
             {
                 return base.ReadString(ATTR_TITLE);
@@ -72,8 +72,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             // The warranty body is stored as a child element with editor text of up to 5000
             // characters, and the element is optional.
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, MaxLength = 5000,
-            TypeOfData = TypeOfData.dtEditorText, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, MaxLength = 5000,
+            TypeOfData = TypeOfData.type_string, RequiresReview = true)]
             get
             {
                 // ReadEditorText and WriteEditorText handle the editor text format, so this value

@@ -1,6 +1,5 @@
 using System;
 using Core.Sys;
-using Core.Sys.XMLDerivative;
 
 namespace Ixrerio.Data.ProjDoc
 {
@@ -28,8 +27,8 @@ namespace Ixrerio.Data.ProjDoc
 		public double EstimatedValue
 		{
 			[	SchemaMethod(	SchemaType=SchemaType.Attribute,
-				TypeOfData=TypeOfData.Double, 
-				Use=SchemaUsage.Required, 
+				TypeOfData=TypeOfData.type_double, 
+				Use=SchemaUsage.required, 
 				Documentation=
 				@"The estimated value.",
 				RequiresReview=true)]
@@ -39,8 +38,8 @@ namespace Ixrerio.Data.ProjDoc
 		public int NumItemActs
 		{
 			[	SchemaMethod(	SchemaType=SchemaType.Attribute,
-				TypeOfData=TypeOfData.Int, 
-				Use=SchemaUsage.Required, 
+				TypeOfData=TypeOfData.type_integer, 
+				Use=SchemaUsage.required, 
 				Documentation=
 				@"The number of item activities in payment tracker.",
 				RequiresReview=true)]
@@ -50,8 +49,8 @@ namespace Ixrerio.Data.ProjDoc
 		public int ItemsWithRemaining
 		{
 			[	SchemaMethod(	SchemaType=SchemaType.Attribute,
-				TypeOfData=TypeOfData.Int, 
-				Use=SchemaUsage.Required, 
+				TypeOfData=TypeOfData.type_integer, 
+				Use=SchemaUsage.required, 
 				Documentation=
 				@"The number of items with estimated amounts remaining.",
 				RequiresReview=true)]
@@ -61,8 +60,8 @@ namespace Ixrerio.Data.ProjDoc
 		public double TotalPaid
 		{
 			[	SchemaMethod(	SchemaType=SchemaType.Attribute,
-				TypeOfData=TypeOfData.Double, 
-				Use=SchemaUsage.Required, 
+				TypeOfData=TypeOfData.type_double, 
+				Use=SchemaUsage.required, 
 				Documentation=
 				@"The total paid to date.",
 				RequiresReview=true)]
@@ -72,8 +71,8 @@ namespace Ixrerio.Data.ProjDoc
 		public double RecoverableDeprec
 		{
 			[	SchemaMethod(	SchemaType=SchemaType.Attribute,
-				TypeOfData=TypeOfData.Double, 
-				Use=SchemaUsage.Required, 
+				TypeOfData=TypeOfData.type_double, 
+				Use=SchemaUsage.required, 
 				Documentation=
 				@"The total recoverable depreciation.",
 				RequiresReview=true)]
@@ -83,8 +82,8 @@ namespace Ixrerio.Data.ProjDoc
 		public double NonRecoverableDeprec
 		{
 			[	SchemaMethod(	SchemaType=SchemaType.Attribute,
-				TypeOfData=TypeOfData.Double, 
-				Use=SchemaUsage.Required, 
+				TypeOfData=TypeOfData.type_double, 
+				Use=SchemaUsage.required, 
 				Documentation=
 				@"The total non-recoverable depreciation.",
 				RequiresReview=true)]
@@ -98,8 +97,8 @@ namespace Ixrerio.Data.ProjDoc
 		public double EstimatedRemaining
 		{
 			[	SchemaMethod(	SchemaType=SchemaType.Attribute,
-				TypeOfData=TypeOfData.Double, 
-				Use=SchemaUsage.Required, 
+				TypeOfData=TypeOfData.type_double, 
+				Use=SchemaUsage.required, 
 				Documentation=
 				@"The estimated remaining.",
 				RequiresReview=true)]
@@ -109,8 +108,8 @@ namespace Ixrerio.Data.ProjDoc
 		public int NumItemOverrides
 		{
 			[	SchemaMethod(	SchemaType=SchemaType.Attribute,
-				TypeOfData=TypeOfData.Int, 
-				Use=SchemaUsage.Required, 
+				TypeOfData=TypeOfData.type_integer, 
+				Use=SchemaUsage.required, 
 				Documentation=
 				@"The number of items whose payment amount has been overridden by the user.",
 				RequiresReview=true)]
@@ -124,8 +123,8 @@ namespace Ixrerio.Data.ProjDoc
 		public double ItemOverrideAmt
 		{
 			[	SchemaMethod(	SchemaType=SchemaType.Attribute,
-				TypeOfData=TypeOfData.Double, 
-				Use=SchemaUsage.Required, 
+				TypeOfData=TypeOfData.type_double, 
+				Use=SchemaUsage.required, 
 				Documentation=
 				@"The total override amount.",
 				RequiresReview=true)]

@@ -1,6 +1,5 @@
 using System;
 using Core.Sys;
-using Core.Sys.XMLDerivative;
 
 namespace Ixrerio.Data.ProjDoc
 {
@@ -24,13 +23,13 @@ namespace Ixrerio.Data.ProjDoc
 
 		public XWDateTime Date
 		{
-			[SchemaMethod(	SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.DateTime, Use=SchemaUsage.Required, Documentation="Date of check.", RequiresReview=true)]
+			[SchemaMethod(	SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_XWDateTime, Use=SchemaUsage.required, Documentation="Date of check.", RequiresReview=true)]
 			get { return	ReadDateTime( ATTR_DATE); }
 			set { Write( ATTR_DATE, value); }
 		}
 		public string CheckNumber
 		{
-			[SchemaMethod(	SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, MaxLength=32, Use=SchemaUsage.Required, Documentation="Check Number.", RequiresReview=true)]
+			[SchemaMethod(	SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, MaxLength=32, Use=SchemaUsage.required, Documentation="Check Number.", RequiresReview=true)]
 			get { return	ReadString( ATTR_CHECK_NUM); }
 			set { Write( ATTR_CHECK_NUM, value); }
 		}
@@ -38,7 +37,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// Stored as its integer value, so renumbering PTPaymentType members changes how saved
 			// documents read back.
-			[SchemaMethod(	SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Enum, Use=SchemaUsage.Required, Documentation="Type of check.  \"0\" for Advanced, \"1\" for ACV/RC Deferred, \"2\" for ALE.", RequiresReview=true)]
+			[SchemaMethod(	SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_enumeration, Use=SchemaUsage.required, Documentation="Type of check.  \"0\" for Advanced, \"1\" for ACV/RC Deferred, \"2\" for ALE.", RequiresReview=true)]
 			get { return (PTPaymentType) ReadInt( ATTR_TYPE); }
 			set { Write( ATTR_TYPE, (int) value); }
 		}
@@ -46,19 +45,19 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// The schema caps this at 8 characters, tighter than the 32 allowed for a check
 			// number.
-			[SchemaMethod(	SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, MaxLength=8, Use=SchemaUsage.Required, Documentation="User logged in when check was cut.", RequiresReview=true)]
+			[SchemaMethod(	SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, MaxLength=8, Use=SchemaUsage.required, Documentation="User logged in when check was cut.", RequiresReview=true)]
 			get { return	ReadString( ATTR_USER_ID); }
 			set { Write( ATTR_USER_ID, value); }
 		}
 		public bool Voided
 		{
-			[SchemaMethod(	SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Required, Documentation="Was check voided?", RequiresReview=true)]
+			[SchemaMethod(	SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.required, Documentation="Was check voided?", RequiresReview=true)]
 			get { return	ReadBool( ATTR_VOIDED); }
 			set { Write( ATTR_VOIDED, value); }
 		}
 		public bool Recut
 		{
-			[SchemaMethod(	SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Bool, Use=SchemaUsage.Required, Documentation="Was check re-cut?", RequiresReview=true)]
+			[SchemaMethod(	SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.required, Documentation="Was check re-cut?", RequiresReview=true)]
 			get { return	ReadBool( ATTR_RECUT); }
 			set { Write( ATTR_RECUT, value); }
 		}
@@ -67,9 +66,9 @@ namespace Ixrerio.Data.ProjDoc
 			// Unlike the other fields this is a child element, not an attribute, and may be
 			// absent.
 			[	SchemaMethod( SchemaType=SchemaType.Element, 
-				TypeOfData=TypeOfData.EditorText, 
+				TypeOfData=TypeOfData.type_string, 
 				MaxLength=1024, 
-				Recurrance=Recurrance.Zero_Or_One, 
+				Recurrance=Recurrance.ZeroToOne, 
 				Documentation=
 				@"Note for the check.", 
 				RequiresReview=true)]
@@ -81,13 +80,13 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double RCDeferredAmount
 		{
-			[SchemaMethod(	SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, Documentation="RC Deferred portion of the check.", RequiresReview=true)]
+			[SchemaMethod(	SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, Documentation="RC Deferred portion of the check.", RequiresReview=true)]
 			get { return ReadDouble( ATTR_RCD_AMOUNT); }
 			set { Write( ATTR_RCD_AMOUNT, value);}
 		}
 		public double ACVAmount
 		{
-			[SchemaMethod(	SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Required, Documentation="ACV portion of the check.", RequiresReview=true)]
+			[SchemaMethod(	SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.required, Documentation="ACV portion of the check.", RequiresReview=true)]
 			get { return ReadDouble( ATTR_ACV_AMOUNT); }
 			set { Write( ATTR_ACV_AMOUNT, value);}
 		}

@@ -1,5 +1,4 @@
 using Core.Sys;
-using Core.Sys.XMLDerivative;
 
 namespace Ixrerio.Data.ProjDoc
 {

@@ -96,11 +96,11 @@ namespace Ixrerio.Data.ProjDoc
 		/// Accessor for embedded items.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.element
-			, Recurrance = Recurrance.unbounded
-			, RequiresReview = true )]
         public RDPayTrackPaymentsDoc Payments
 		{
+			[SchemaMethod( SchemaType = SchemaType.Element
+				, Recurrance = Recurrance.ZeroToMany
+				, RequiresReview = true )]
 			get
 			{
 				// The payments container is created lazily with this document as its parent, so
@@ -128,13 +128,13 @@ namespace Ixrerio.Data.ProjDoc
         /// ALE paid.
         /// </summary>
         ///
-        [SchemaMethod( SchemaType = SchemaType.attribute
-            , TypeOfData = TypeOfData.floatType
-            , Use = SchemaUsage.optional
-            , Documentation = "Total amount of ALE paid."
-            , RequiresReview = true )]
         public double ALEPaid
         {
+            [SchemaMethod( SchemaType = SchemaType.Attribute
+                , TypeOfData = TypeOfData.type_double
+                , Use = SchemaUsage.optional
+                , Documentation = "Total amount of ALE paid."
+                , RequiresReview = true )]
             get
             {
                 return ReadDouble( ATTR_ALE_PAID );
@@ -150,13 +150,13 @@ namespace Ixrerio.Data.ProjDoc
 		/// Number of non-voided payments in history.
 		/// </summary>
 		///
-		[SchemaMethod( SchemaType = SchemaType.attribute
-			, TypeOfData = TypeOfData.intType
-			, Use = SchemaUsage.optional
-			, Documentation = "Number of non-voided payments."
-			, RequiresReview = true )]
 		public int NumPmts
 		{
+			[SchemaMethod( SchemaType = SchemaType.Attribute
+				, TypeOfData = TypeOfData.type_integer
+				, Use = SchemaUsage.optional
+				, Documentation = "Number of non-voided payments."
+				, RequiresReview = true )]
 			get
 			{
 				// The count covers only non-voided payments, so it is not the number of entries in

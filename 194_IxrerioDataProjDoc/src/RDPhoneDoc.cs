@@ -63,7 +63,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string Type
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
 	            MaxLength=12, Documentation = "The type of phone number.(Example: Home, Cell, etc.)", RequiresReview=true)]
 			get { return ReadString( ATTR_TYPE ); }
 			set { Write( ATTR_TYPE, value ); }
@@ -76,7 +76,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// The documented format is NNN-NNN-NNNN or NNN-NNNN, but no pattern enforces it; only
 			// the 20-character limit applies.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,
 				MaxLength=20, Documentation = "The phone number.  It contains dashes between the numbers NNN-NNN-NNNN or NNN-NNNN.", RequiresReview=true)]
 			get { return ReadString( ATTR_PHONE ); }
 			set { Write( ATTR_PHONE, value ); }
@@ -89,7 +89,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// Digits only. The pattern also matches an empty string, so a blank extension passes
 			// even though the attribute is required.
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required,Pattern=@"[0-9]*",
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required,Pattern=@"[0-9]*",
 	            MaxLength = 20, Documentation = "The extension part of the phone number.", RequiresReview = true)]
 			get { return ReadString( ATTR_EXT ); }
 			set { Write( ATTR_EXT, value ); }
@@ -100,7 +100,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool Primary
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required,
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required,
 				Documentation = "Is this phone the primary phone number?", RequiresReview=true)]
 			get { return ReadBool( ATTR_PRIMARY ); }
 			set

@@ -54,16 +54,16 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// ADDED:10-25-12 Overhead or Profit rate.
         /// </summary>
-        [SchemaMethod(
-            SchemaType = SchemaType.Attribute,
-            TypeOfData = TypeOfData.Double,
-            RequiresReview = true,
-            FractionDigits = 1,
-            Use = SchemaUsage.Required,
-            MaxInclusive = 999.9,
-            Documentation = "ADDED:10-25-12 Overhead or Profit rate.")]
         public double Rate
         {
+            [SchemaMethod(
+                SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_double,
+                RequiresReview = true,
+                FractionDigits = 1,
+                Use = SchemaUsage.required,
+                MaxInclusive = 999.9,
+                Documentation = "ADDED:10-25-12 Overhead or Profit rate.")]
             get { return ReadDouble( ATTR_RATE ); }
             set { Write( ATTR_RATE, value ); }
         }
@@ -71,17 +71,17 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// ADDED:10-25-12 Overhead or Profit rate. Calculated amount of Overhead or Profit.
         /// </summary>
-        [SchemaMethod(
-            SchemaType = SchemaType.Attribute,
-            TypeOfData = TypeOfData.Double,
-            RequiresReview = true,
-            Use = SchemaUsage.Required,
-            FractionDigits = 2,
-            AllowNeg = true,
-            MaxInclusive = 999999999.99,
-            Documentation = "ADDED:10-25-12 Overhead or Profit rate. Calculated amount of Overhead or Profit.")]
         public double Amount 
         {
+            [SchemaMethod(
+                SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_double,
+                RequiresReview = true,
+                Use = SchemaUsage.required,
+                FractionDigits = 2,
+                AllowNeg = true,
+                MaxInclusive = 999999999.99,
+                Documentation = "ADDED:10-25-12 Overhead or Profit rate. Calculated amount of Overhead or Profit.")]
             get { return ReadDouble( ATTR_AMOUNT ); }
             set { Write( ATTR_AMOUNT, value ); }
         }

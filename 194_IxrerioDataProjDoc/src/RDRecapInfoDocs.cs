@@ -68,13 +68,13 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// ADDED:10-25-12 rev#111738 Add recap of tax, OP to rough draft xml.
         /// </summary>
-        [SchemaMethod(
-            SchemaType = SchemaType.Element,
-            Recurrance = Recurrance.Once,
-            RequiresReview = true,
-            Documentation = "ADDED:10-25-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
         public TaxesDoc Taxes
         {
+            [SchemaMethod(
+                SchemaType = SchemaType.Element,
+                Recurrance = Recurrance.One,
+                RequiresReview = true,
+                Documentation = "ADDED:10-25-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
             get
             {
                 // Creates the TAXES child on first read. It holds TAX_AMOUNT entries, not
@@ -87,16 +87,16 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// ADDED:10-25-12 rev#111738 Add recap of tax, OP to rough draft xml.
         /// </summary>
-        [SchemaMethod(
-            SchemaType = SchemaType.Attribute,
-            TypeOfData = TypeOfData.Double,
-            RequiresReview = true,
-            Use = SchemaUsage.Required,
-            Documentation = "ADDED:10-25-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
         public double Overhead
         {
             // Overhead and profit are stored here as plain doubles, with no rate or amount split
             // like RDRecapAddonDoc.
+            [SchemaMethod(
+                SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_double,
+                RequiresReview = true,
+                Use = SchemaUsage.required,
+                Documentation = "ADDED:10-25-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
             get { return ReadDouble( ATTR_OVERHEAD ); } 
             set { Write(ATTR_OVERHEAD, value); }
         }
@@ -104,14 +104,14 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// ADDED:10-25-12 rev#111738 Add recap of tax, OP to rough draft xml.
         /// </summary>
-        [SchemaMethod(
-            SchemaType = SchemaType.Attribute,
-            TypeOfData = TypeOfData.Double,
-            RequiresReview = true,
-            Use = SchemaUsage.Required,
-            Documentation = "ADDED:10-25-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
         public double Profit
         {
+            [SchemaMethod(
+                SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_double,
+                RequiresReview = true,
+                Use = SchemaUsage.required,
+                Documentation = "ADDED:10-25-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
             get { return ReadDouble( ATTR_PROFIT ); } 
             set { Write(ATTR_PROFIT, value); }
         }

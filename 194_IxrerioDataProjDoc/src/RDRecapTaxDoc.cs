@@ -116,16 +116,16 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// ADDED:10-25-12 rev#112766 Number for this tax.
         /// </summary>
-        [SchemaMethod(
-            SchemaType = SchemaType.Attribute,
-            TypeOfData = TypeOfData.Int,
-            Use = SchemaUsage.Required,
-            MaxInclusive = 7,
-            Documentation = "ADDED:10-25-12 rev#112766 Number for this sales tax.",
-            RequiresReview = true)]
         public int TaxNumber
         {
             // The schema caps the tax number at 7 inclusive.
+            [SchemaMethod(
+                SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_integer,
+                Use = SchemaUsage.required,
+                MaxInclusive = 7,
+                Documentation = "ADDED:10-25-12 rev#112766 Number for this sales tax.",
+                RequiresReview = true)]
             get { return ReadInt(ATTR_TAX_NUM); }
             set { Write(ATTR_TAX_NUM, value); }
         }
@@ -133,17 +133,17 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// ADDED:10-25-12 rev#112766 Number for this tax.  Amount for the tax.
         /// </summary>
-        [SchemaMethod(
-            SchemaType = SchemaType.Attribute,
-            TypeOfData = TypeOfData.Double,
-            Documentation = "ADDED:10-25-12 rev#112766 Number for this sales tax.  Amount for the tax.",
-            MaxInclusive = 999999999.99,
-            FractionDigits = 2,
-            AllowNeg = true,
-            Use = SchemaUsage.Required,
-            RequiresReview = true)]
         public double Amount
         {
+            [SchemaMethod(
+                SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_double,
+                Documentation = "ADDED:10-25-12 rev#112766 Number for this sales tax.  Amount for the tax.",
+                MaxInclusive = 999999999.99,
+                FractionDigits = 2,
+                AllowNeg = true,
+                Use = SchemaUsage.required,
+                RequiresReview = true)]
             get { return ReadDouble(ATTR_AMOUNT); }
             set { Write(ATTR_AMOUNT, value); }
         }
@@ -189,16 +189,16 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// ADDED:10-25-12 rev#112766 Description of this tax.
         /// </summary>
-        [SchemaMethod(
-            SchemaType = SchemaType.Attribute,
-            TypeOfData = TypeOfData.String,
-            Documentation = "ADDED:10-25-12 rev#112766 Description of this sales tax.",
-            MaxLength = 73,  // DTD is 73
-            Use = SchemaUsage.Required,
-            RequiresReview = true)]
         public string Description
         {
             // The schema limits the description to 73 characters.
+            [SchemaMethod(
+                SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_string,
+                Documentation = "ADDED:10-25-12 rev#112766 Description of this sales tax.",
+                MaxLength = 73,  // DTD is 73
+                Use = SchemaUsage.required,
+                RequiresReview = true)]
             get { return ReadString(ATTR_DESC); }
             set { Write(ATTR_DESC, value); }
         }
@@ -207,17 +207,17 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// ADDED:10-25-12 rev#112766 Rate for the tax.
         /// </summary>
-        [SchemaMethod(
-            SchemaType = SchemaType.Attribute,
-            TypeOfData = TypeOfData.Double,
-            Documentation = "ADDED:10-25-12 rev#112766 Rate for the tax.",
-            MaxInclusive = 999.999,
-            FractionDigits = 3,  // DTD in Venus does NOT have this limit
-            Use = SchemaUsage.Required,
-            RequiresReview = true)]
         public double Rate
         {
             // The rate allows up to three fraction digits, with a maximum of 999.999.
+            [SchemaMethod(
+                SchemaType = SchemaType.Attribute,
+                TypeOfData = TypeOfData.type_double,
+                Documentation = "ADDED:10-25-12 rev#112766 Rate for the tax.",
+                MaxInclusive = 999.999,
+                FractionDigits = 3,  // DTD in Venus does NOT have this limit
+                Use = SchemaUsage.required,
+                RequiresReview = true)]
             get { return ReadDouble(ATTR_RATE); }
             set { Write(ATTR_RATE, value); }
         }

@@ -61,13 +61,13 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// ADDED:10-10-12 rev#111738 Add recap of tax, OP to rough draft xml.
         /// </summary>
-        [SchemaMethod(
-            SchemaType = SchemaType.Element,
-            Recurrance = Recurrance.Once,
-            RequiresReview = true,
-            Documentation = "ADDED:10-10-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
         public RDRecapAddonDoc Overhead
         {
+            [SchemaMethod(
+                SchemaType = SchemaType.Element,
+                Recurrance = Recurrance.One,
+                RequiresReview = true,
+                Documentation = "ADDED:10-10-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
             get
             {
                 // Creates the child on first access. Reading the property, even just to check it,
@@ -83,13 +83,13 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// ADDED:10-10-12 rev#111738 Add recap of tax, OP to rough draft xml.
         /// </summary>
-        [SchemaMethod(
-            SchemaType = SchemaType.Element,
-            Recurrance = Recurrance.Once,
-            RequiresReview = true,
-            Documentation = "ADDED:10-10-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
         public RDRecapAddonDoc Profit
         {
+            [SchemaMethod(
+                SchemaType = SchemaType.Element,
+                Recurrance = Recurrance.One,
+                RequiresReview = true,
+                Documentation = "ADDED:10-10-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
             get
             {
                 return _profit ?? (_profit = new RDRecapAddonDoc(this, TAG_PROFIT));
@@ -101,13 +101,13 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// ADDED:10-10-12 rev#111738 Add recap of tax, OP to rough draft xml.
         /// </summary>
-        [SchemaMethod(
-            SchemaType = SchemaType.Element,
-            Recurrance = Recurrance.Once,
-            RequiresReview = true,
-            Documentation = "ADDED:10-10-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
         public TaxDetailsContainerDoc TaxesDetails
         {
+            [SchemaMethod(
+                SchemaType = SchemaType.Element,
+                Recurrance = Recurrance.One,
+                RequiresReview = true,
+                Documentation = "ADDED:10-10-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
             get
             {
                 // This holds TAX_DETAIL items, unlike the TaxesDoc in RDRecapInfoDoc, which holds
@@ -121,13 +121,13 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// ADDED:10-10-12 rev#111738 Add recap of tax, OP to rough draft xml.
         /// </summary>
-        [SchemaMethod(
-            SchemaType = SchemaType.Element,
-            Recurrance = Recurrance.Once,
-            RequiresReview = true,
-            Documentation = "ADDED:10-10-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
         public RDRecapLineItems LineItems
         {
+            [SchemaMethod(
+                SchemaType = SchemaType.Element,
+                Recurrance = Recurrance.One,
+                RequiresReview = true,
+                Documentation = "ADDED:10-10-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
             get
             {
                 return _lineItems ?? (_lineItems = new RDRecapLineItems(this));
@@ -139,13 +139,13 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// ADDED:10-10-12 rev#111738 Add recap of tax, OP to rough draft xml.
         /// </summary>
-        [SchemaMethod(
-            SchemaType = SchemaType.Element,
-            Recurrance = Recurrance.Once,
-            RequiresReview = true,
-            Documentation = "ADDED:10-10-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
         public RDRecapAdditionalCharges AdditionalCharges
         {
+            [SchemaMethod(
+                SchemaType = SchemaType.Element,
+                Recurrance = Recurrance.One,
+                RequiresReview = true,
+                Documentation = "ADDED:10-10-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
             get
             {
                 return _addlCharges ?? (_addlCharges = new RDRecapAdditionalCharges(this));
@@ -157,13 +157,13 @@ namespace Ixrerio.Data.ProjDoc
         /// <summary>
         /// ADDED:10-10-12 rev#111738 Add recap of tax, OP to rough draft xml.
         /// </summary>
-        [SchemaMethod(
-            SchemaType = SchemaType.Element,
-            Recurrance = Recurrance.Once,
-            RequiresReview = true,
-            Documentation = "ADDED:10-10-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
         public RDRecapBaseServiceCharges BaseServiceCharges
         {
+            [SchemaMethod(
+                SchemaType = SchemaType.Element,
+                Recurrance = Recurrance.One,
+                RequiresReview = true,
+                Documentation = "ADDED:10-10-12 rev#111738 Add recap of tax, OP to generic and Northbay Mutual rough draft xml.")]
             get
             {
                 return _baseServiceCharges ?? (_baseServiceCharges = new RDRecapBaseServiceCharges(this));

@@ -139,7 +139,7 @@ namespace Ixrerio.Data.ProjDoc
             // The getter never returns null. On first access it builds a wrapper with this
             // document as parent and then returns the same instance until DestroySubElements
             // clears it.
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_salesTaxes == null)
@@ -161,7 +161,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // This uses the same wrapper type as SalesTaxes but under a different tag, so the two
             // sales tax breakdowns stay separate elements.
-            [SchemaMethod(SchemaType = SchemaType.Element, Documentation = "Breakdown of sales taxes for Payable When Incurred amounts.", Recurrance = Recurrance.Optional , RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Documentation = "Breakdown of sales taxes for Payable When Incurred amounts.", Recurrance = Recurrance.ZeroToOne , RequiresReview = true)]
             get
             {
                 if (_salesTaxesPWI == null)
@@ -187,7 +187,7 @@ namespace Ixrerio.Data.ProjDoc
             // Overhead, profit and their PWI and permit variants all use RDAddonDoc. Only the tag
             // passed to the constructor tells them apart, so each getter must use its own tag
             // constant.
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_overhead == null)
@@ -208,7 +208,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public RDAddonDoc Profit
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_profit == null)
@@ -226,7 +226,7 @@ namespace Ixrerio.Data.ProjDoc
         public RDAddonDoc OverheadOnPWI
         {
             // This child is kept apart from Overhead by the OVERHEAD_ON_PWI tag.
-            [SchemaMethod(SchemaType = SchemaType.Element, Documentation = "Overhead amounts for items that are Payable When Incurred.", Recurrance = Recurrance.Optional , RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Documentation = "Overhead amounts for items that are Payable When Incurred.", Recurrance = Recurrance.ZeroToOne , RequiresReview = true)]
             get
             {
                 if (_overheadOnPWI == null)
@@ -244,7 +244,7 @@ namespace Ixrerio.Data.ProjDoc
         public RDAddonDoc ProfitOnPWI
         {
             // This child is kept apart from Profit by the PROFIT_ON_PWI tag.
-            [SchemaMethod(SchemaType = SchemaType.Element, Documentation = "Profit amounts for items that are Payable When Incurred.", Recurrance = Recurrance.Optional , RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Documentation = "Profit amounts for items that are Payable When Incurred.", Recurrance = Recurrance.ZeroToOne , RequiresReview = true)]
             get
             {
                 if (_profitOnPWI == null)
@@ -261,7 +261,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public RDSFPermitsFeesDoc Permits
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Documentation = "Breakdown of permit amounts.", Recurrance = Recurrance.Optional , RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Documentation = "Breakdown of permit amounts.", Recurrance = Recurrance.ZeroToOne , RequiresReview = true)]
             get
             {
                 // This is the same lazy creation as the other getters, written with ??=. The
@@ -281,7 +281,7 @@ namespace Ixrerio.Data.ProjDoc
         public RDAddonDoc OverheadOnPermit
         {
             // This child is kept apart from Overhead by the OVERHEAD_ON_PERMIT tag.
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_overheadOnPermit == null)
@@ -301,7 +301,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public RDAddonDoc ProfitOnPermit
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 if (_profitOnPermit == null)
@@ -319,7 +319,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // Money attributes here allow negative values unless AllowNeg is omitted. They are
             // capped at 999999999.99 with two decimals, and all are marked required.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.Required, Documentation = "Depreciation including taxes.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.required, Documentation = "Depreciation including taxes.", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_DEPR_INC_TAXES); }
             set { Write(ATTR_DEPR_INC_TAXES, value); }
         }
@@ -329,7 +329,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public Double NonRecoverableDeprIncludingTaxes
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.Required, Documentation = "Non-recoverable depreciation including taxes.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.required, Documentation = "Non-recoverable depreciation including taxes.", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_NR_DEPR_INC_TAXES); }
             set { Write(ATTR_NR_DEPR_INC_TAXES, value); }
         }
@@ -339,7 +339,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public Double ACVTotal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.Required, Documentation = "Actual Cash Value total.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.required, Documentation = "Actual Cash Value total.", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_ACV_TOTAL); }
             set { Write(ATTR_ACV_TOTAL, value); }
         }
@@ -354,7 +354,7 @@ namespace Ixrerio.Data.ProjDoc
             // The value is stored as given and is not recomputed. Using the documented formula
             // with deprIncTaxes 100, nonRDeprIncTaxes 30 and acvTotal -20 gives 100 - 30 - 20 =
             // 50. With acvTotal 20 the ACV is not added, giving 70.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.Required, Documentation = "Subtotal amount.  Is equivalent to deprIncTaxes - nonRDeprIncTaxes + acvTotal (acvTotal is only added if acvTotal is negative).", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.required, Documentation = "Subtotal amount.  Is equivalent to deprIncTaxes - nonRDeprIncTaxes + acvTotal (acvTotal is only added if acvTotal is negative).", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_SUBTOTAL); }
             set { Write(ATTR_SUBTOTAL, value); }
         }
@@ -364,7 +364,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public Double CanadianOPOnDepreciation
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.Required, Documentation = "Canadian overhead and profit on depreciation.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.required, Documentation = "Canadian overhead and profit on depreciation.", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_CAN_OP_ON_DEPR); }
             set { Write(ATTR_CAN_OP_ON_DEPR, value); }
         }
@@ -374,7 +374,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public Double TaxOnOP
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.Required, Documentation = "Tax on overhead and profit.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.required, Documentation = "Tax on overhead and profit.", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_TAX_ON_OP); }
             set { Write(ATTR_TAX_ON_OP, value); }
         }
@@ -384,7 +384,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public Double Permit
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.Required, Documentation = "Permit amount.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.required, Documentation = "Permit amount.", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_PERMIT); }
             set { Write(ATTR_PERMIT, value); }
         }
@@ -395,7 +395,7 @@ namespace Ixrerio.Data.ProjDoc
         public Double InsuranceToValue
         {
             // Unlike most amounts here, this attribute omits AllowNeg.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.Required, Documentation = "Permit amount.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.required, Documentation = "Permit amount.", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_ITV); }
             set { Write(ATTR_ITV, value); }
         }
@@ -406,7 +406,7 @@ namespace Ixrerio.Data.ProjDoc
         public Double AmountOverLimits
         {
             // This attribute also omits AllowNeg.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.Required, Documentation = "Permit amount.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.required, Documentation = "Permit amount.", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_OVER_LIMITS); }
             set { Write(ATTR_OVER_LIMITS, value); }
         }
@@ -416,7 +416,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public Double MaxAdditionalAmount
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.Required, Documentation = "Total Maximum Additional Amount Available If Incurred.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.required, Documentation = "Total Maximum Additional Amount Available If Incurred.", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_MAX_ADDL_AMT); }
             set { Write(ATTR_MAX_ADDL_AMT, value); }
         }
@@ -430,7 +430,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // The value is stored independently of TotalClaim. Per the documentation, it carries
             // the figure when the claim total would be negative and TotalClaim shows 0.
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.Required, Documentation = "Total amount.  This only shows up when the totalClaim should be negative, resulting in a totalClaim of 0.  (In some historical reports totalClaim is shown as a negative number.)", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.required, Documentation = "Total amount.  This only shows up when the totalClaim should be negative, resulting in a totalClaim of 0.  (In some historical reports totalClaim is shown as a negative number.)", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_TOTAL); }
             set { Write(ATTR_TOTAL, value); }
         }
@@ -440,7 +440,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public Double TotalClaim
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.Required, Documentation = "Total Amount of Claim If Incurred.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.required, Documentation = "Total Amount of Claim If Incurred.", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_TOTAL_CLAIM); }
             set { Write(ATTR_TOTAL_CLAIM, value); }
         }
@@ -450,7 +450,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public Double TotalLineItemsPWI
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.Required, Documentation = "Total Line Items Payable When Incurred, including taxes.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.required, Documentation = "Total Line Items Payable When Incurred, including taxes.", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_TOTAL_LIN_PWI); }
             set { Write(ATTR_TOTAL_LIN_PWI, value); }
         }
@@ -460,7 +460,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public Double TaxOnOPOnPWI
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.Required, Documentation = "Tax on overhead and profit for items that are Payable When Incurred.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.required, Documentation = "Tax on overhead and profit for items that are Payable When Incurred.", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_TAX_ON_OP_ON_PWI); }
             set { Write(ATTR_TAX_ON_OP_ON_PWI, value); }
         }
@@ -470,7 +470,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public Double OPOnDepr
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.Required, Documentation = "Maximum Additional Amount Overhead and Profit On Depreciation Amount.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.required, Documentation = "Maximum Additional Amount Overhead and Profit On Depreciation Amount.", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_OP_ON_DEPR); }
             set { Write(ATTR_OP_ON_DEPR, value); }
         }
@@ -480,7 +480,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public Double RcBenefits
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Money, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.Required, Documentation = "The amount of recoverable depreciation that can actually be recovered.", RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, AllowNeg = true, MaxInclusive = 999999999.99, FractionDigits = 2, Use = SchemaUsage.required, Documentation = "The amount of recoverable depreciation that can actually be recovered.", RequiresReview = true)]
             get { return base.ReadDouble(ATTR_RC_BENEFITS); }
             set { Write(ATTR_RC_BENEFITS, value); }
         }

@@ -1,10 +1,6 @@
 using Core.Interface.ITables;
 using Core.Sys;
-using Ixrerio.Data.Entm;
-using Ixrerio.Data.NewEntm;
-using Ixrerio.Data.Proj;
 using Ixrerio.Data.ProjPLShared;
-using Ixrerio.Data.Sess;
 
 namespace Ixrerio.Data.ProjDoc
 {
@@ -37,7 +33,7 @@ namespace Ixrerio.Data.ProjDoc
         public RDSFRecapPWIOnlyLineItems PWIOnlyLineItems
         {
             [SchemaMethod(SchemaType = SchemaType.Element,
-                      Recurrance = Recurrance.Optional,
+                      Recurrance = Recurrance.ZeroToOne,
                       RequiresReview = true)]
             get { return _pwiOnlyLineItems ?? (_pwiOnlyLineItems = new RDSFRecapPWIOnlyLineItems(this)); }
             // Setting copies the peer's content into the existing child through Assign instead of

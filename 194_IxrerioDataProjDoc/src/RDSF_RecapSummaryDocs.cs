@@ -1,6 +1,5 @@
 using System;
 using Core.Sys;
-using Ixrerio.Data.Proj;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.ProjDoc;
 
@@ -32,7 +31,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(SchemaType = SchemaType.Element,
                       Documentation = "Breakdown of price list fees.",
-                      Recurrance = Recurrance.Optional,
+                      Recurrance = Recurrance.ZeroToOne,
                       RequiresReview = true)]
             get
             {
@@ -85,7 +84,7 @@ namespace Ixrerio.Data.ProjDoc
         public RDSFSummaryTotalsDoc Totals
         {
             [SchemaMethod(SchemaType = SchemaType.Element,
-                      Recurrance = Recurrance.Optional,
+                      Recurrance = Recurrance.ZeroToOne,
                       RequiresReview = true)]
             get
             {
@@ -137,9 +136,9 @@ namespace Ixrerio.Data.ProjDoc
         public String Description
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                  TypeOfData = TypeOfData.String,
+                  TypeOfData = TypeOfData.type_string,
                   MaxLength = 50,
-                  Use = SchemaUsage.Required,
+                  Use = SchemaUsage.required,
                   Documentation = "Description of price list fee",
                   RequiresReview = true)]
             get { return ReadString(ATTR_DESC); }
@@ -151,10 +150,10 @@ namespace Ixrerio.Data.ProjDoc
             // The schema caps the fee at 999999999.99 with two decimals and, unlike the permit
             // amount, does not allow negative values.
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-              TypeOfData = TypeOfData.Double,
+              TypeOfData = TypeOfData.type_double,
               MaxInclusive = 999999999.99,
               FractionDigits = 2,
-              Use = SchemaUsage.Required,
+              Use = SchemaUsage.required,
               Documentation = "The amount attributed to the price list fee.",
               RequiresReview = true)]
             get { return ReadDouble(ATTR_AMOUNT); }
@@ -205,9 +204,9 @@ namespace Ixrerio.Data.ProjDoc
         public String Description
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                 TypeOfData = TypeOfData.String,
+                 TypeOfData = TypeOfData.type_string,
                  MaxLength = 50,
-                 Use = SchemaUsage.Required,
+                 Use = SchemaUsage.required,
                  Documentation = "Description of permit",
                  RequiresReview = true)]
             get { return ReadString(ATTR_DESC); }
@@ -219,11 +218,11 @@ namespace Ixrerio.Data.ProjDoc
             // Negative amounts are allowed here, so a permit entry can reduce the total; the range
             // still tops out at 999999999.99.
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-             TypeOfData = TypeOfData.Double,
+             TypeOfData = TypeOfData.type_double,
              AllowNeg = true,
              MaxInclusive = 999999999.99,
              FractionDigits = 2,
-             Use = SchemaUsage.Required,
+             Use = SchemaUsage.required,
              Documentation = "The amount attributed to the permit.",
              RequiresReview = true)]
             get { return ReadDouble(ATTR_AMOUNT); }

@@ -5,8 +5,6 @@ using Core.Data.SollaTro;
 using Core.Sys;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.Contact;
-using Ixrerio.Data.Financial;
-using Ixrerio.Data.PreferencesDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
@@ -96,8 +94,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string Description
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, MaxLength = 73,
-				Documentation = "Description of this sales tax.", Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, MaxLength = 73,
+				Documentation = "Description of this sales tax.", Use = SchemaUsage.optional,
 				RequiresReview = true )]
 			get { return ReadString( ATTR_DESC ); }
 
@@ -106,8 +104,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double Rate
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, MaxInclusive = 999.999, FractionDigits = 3,
-				Documentation = "Rate for the tax.", Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, MaxInclusive = 999.999, FractionDigits = 3,
+				Documentation = "Rate for the tax.", Use = SchemaUsage.optional,
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_RATE ); }
 
@@ -120,16 +118,16 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double Base
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, MaxInclusive = 9.999999999E7,
-				FractionDigits = 2, Documentation = "Base for the tax. As of version 27.5, this attribute is no longer written out. (Do not Remove until version 30.0)", Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, MaxInclusive = 9.999999999E7,
+				FractionDigits = 2, Documentation = "Base for the tax. As of version 27.5, this attribute is no longer written out. (Do not Remove until version 30.0)", Use = SchemaUsage.optional,
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_BASE ); }
 		}
 
 		public double Amount
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, MaxInclusive = 9.9999999999E8, FractionDigits = 2, AllowNeg = true,
-				Documentation = "Amount for the tax.", Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, MaxInclusive = 9.9999999999E8, FractionDigits = 2, AllowNeg = true,
+				Documentation = "Amount for the tax.", Use = SchemaUsage.optional,
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_AMOUNT ); }
 			set { Write( ATTR_AMOUNT, value ); }
@@ -137,7 +135,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double TaxOnDepreciation
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, MaxInclusive = 9.9999999999E8, FractionDigits = 2, Documentation = "Tax on depreciation (include recoverable and non-recoverable depreciation).", Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, MaxInclusive = 9.9999999999E8, FractionDigits = 2, Documentation = "Tax on depreciation (include recoverable and non-recoverable depreciation).", Use = SchemaUsage.optional,
 				AllowNeg = true, RequiresReview = true )]
 			get { return ReadDouble( ATTR_TAX_ON_DEPR ); }
 			set { Write( ATTR_TAX_ON_DEPR, value ); }
@@ -145,7 +143,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double TaxOnRecoverableDepreciation
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, MaxInclusive = 9.9999999999E8, FractionDigits = 2, Documentation = "Tax on recoverable depreciation.", Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, MaxInclusive = 9.9999999999E8, FractionDigits = 2, Documentation = "Tax on recoverable depreciation.", Use = SchemaUsage.optional,
 				AllowNeg = true, RequiresReview = true )]
 			get { return ReadDouble( ATTR_TAX_ON_REC_DEPR ); }
 			set { Write( ATTR_TAX_ON_REC_DEPR, value ); }
@@ -164,7 +162,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public TaxOPTypeEnum TaxOPType
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumeration, Documentation = "Indicates how this tax is applied to O and P.  Can be one of: \"Neither\", \"TaxonOP\", or \"OPonTax\".", RequiresReview = true, Default = "Neither" )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Documentation = "Indicates how this tax is applied to O and P.  Can be one of: \"Neither\", \"TaxonOP\", or \"OPonTax\".", RequiresReview = true, Default = "Neither" )]
 			private get { return (TaxOPTypeEnum) ReadInt( ATTR_TAX_OP ); }
 			// An enum value outside 0 to 2 indexes past TaxOPTypeStrs.
 			set { Write( ATTR_TAX_OP, TaxOPTypeStrs[ ( int ) value ] ); }

@@ -3,8 +3,6 @@ using Core.Data.SollaTro;
 using Core.Sys;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.Contact;
-using Ixrerio.Data.Financial;
-using Ixrerio.Data.PreferencesDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
@@ -39,8 +37,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string Description
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, MaxLength = 100,
-				Documentation = "Sublimit name/description.", Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, MaxLength = 100,
+				Documentation = "Sublimit name/description.", Use = SchemaUsage.optional,
 				RequiresReview = true )]
 			get { return ReadString( ATTR_DESC ); }
 
@@ -53,8 +51,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double SingleItemLimit
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency, MaxInclusive = 9.99999999E6,
-				FractionDigits = 2, Documentation = "The sublimit single item limit.", Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, MaxInclusive = 9.99999999E6,
+				FractionDigits = 2, Documentation = "The sublimit single item limit.", Use = SchemaUsage.optional,
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_SINGLE_ITEM_LIMIT ); }
 
@@ -63,8 +61,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double AggregateLimit
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute,TypeOfData = TypeOfData.Currency, MaxInclusive = 9.99999999E6,
-				FractionDigits = 2, Documentation = "The sublimit aggregate limit.", Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute,TypeOfData = TypeOfData.type_double, MaxInclusive = 9.99999999E6,
+				FractionDigits = 2, Documentation = "The sublimit aggregate limit.", Use = SchemaUsage.optional,
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_AGGREGATE_LIMIT ); }
 
@@ -73,8 +71,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double ACV
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
-				MaxInclusive = 9.9999999999E8, FractionDigits = 2, Documentation = "The ACV amount in the estimate that is attributed to this sublimit.", Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+				MaxInclusive = 9.9999999999E8, FractionDigits = 2, Documentation = "The ACV amount in the estimate that is attributed to this sublimit.", Use = SchemaUsage.optional,
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_ACV ); }
 
@@ -83,8 +81,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double RC
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
-				MaxInclusive = 9.9999999999E8, FractionDigits = 2, Documentation = "The replacement cost amount in the estimate that is attributed to this sublimit.", Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+				MaxInclusive = 9.9999999999E8, FractionDigits = 2, Documentation = "The replacement cost amount in the estimate that is attributed to this sublimit.", Use = SchemaUsage.optional,
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_RC ); }
 
@@ -97,8 +95,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double Overage
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
-				MaxInclusive = 9.9999999999E8, FractionDigits = 2, Documentation = "The overage amount attributed to this sublimit.", Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+				MaxInclusive = 9.9999999999E8, FractionDigits = 2, Documentation = "The overage amount attributed to this sublimit.", Use = SchemaUsage.optional,
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_OVERAGE ); }
 

@@ -1,5 +1,4 @@
 using Core.Sys;
-using Ixrerio.Data.Sketch;
 
 namespace Ixrerio.Data.ProjDoc
 {
@@ -78,7 +77,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// The getter never returns null, creating the totals child on first read. The setter
 			// copies the given values into that child rather than replacing the reference.
-			[SchemaMethod( SchemaType = SchemaType.SingleSubElement, Recurrance = Recurrance.Optional, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true )]
 			get
 			{
 				if( null == _totals )

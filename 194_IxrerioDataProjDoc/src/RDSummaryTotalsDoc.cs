@@ -5,8 +5,6 @@ using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.Contact;
-using Ixrerio.Data.Financial;
-using Ixrerio.Data.PreferencesDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
@@ -79,8 +77,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double Subtotal
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
-				MaxInclusive = 9.9999999999E8, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+				MaxInclusive = 9.9999999999E8, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.optional,
 				Documentation = "Subtotal of line item total plus the tax amount for all \"O and P on Tax\" type taxes.",
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_SUBTOTAL ); }
@@ -139,8 +137,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double LineItemTotal
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
-				MaxInclusive = 9.9999999999E8, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+				MaxInclusive = 9.9999999999E8, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.optional,
 				Documentation = "Line Item Total.",
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_LI_TOTAL ); }
@@ -150,8 +148,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double RCV
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
-				MaxInclusive = 9.9999999999E8, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+				MaxInclusive = 9.9999999999E8, AllowNeg = true, FractionDigits = 2, Use = SchemaUsage.optional,
 				Documentation = "Replacement Cost Value.",
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_RCV ); }
@@ -177,8 +175,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double ACV
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
-				MaxInclusive = 9.9999999999E8, AllowNeg = true, FractionDigits = 2, Documentation = "", Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+				MaxInclusive = 9.9999999999E8, AllowNeg = true, FractionDigits = 2, Documentation = "", Use = SchemaUsage.optional,
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_ACV ); }
 
@@ -197,8 +195,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double DirectReplacement
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
-				MaxInclusive = 9.9999999999E8, FractionDigits = 2, Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+				MaxInclusive = 9.9999999999E8, FractionDigits = 2, Use = SchemaUsage.optional,
 				Documentation = "Total of all items marked for direct replacement, including tax and O&amp;P.",
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_DIRECT_REPL ); }
@@ -207,10 +205,10 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double DirectReplacementOwed
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
 				MaxInclusive = 9.9999999999E8,
 				FractionDigits = 2,
-				Use = SchemaUsage.Optional,
+				Use = SchemaUsage.optional,
 				Documentation = "ADDED:4-30-12 rev#102651 jqd Added additional direct replacement functionality.  Direct replacement is now the last deduction (except prior payment) before showing the net claim.  In addition the amount that the insured owes the carrier for replacement service will now be shown on the summary (when applicable). Direct replacement owed.",
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_DIRECT_REPL_OWED ); }
@@ -219,8 +217,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double PriorPayments
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
-				MaxInclusive = 9.9999999999E8, FractionDigits = 2, Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+				MaxInclusive = 9.9999999999E8, FractionDigits = 2, Use = SchemaUsage.optional,
 				Documentation = "Summed total of all prior payments made.",
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_PRIOR_PMTS ); }
@@ -232,8 +230,8 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double InsuranceToValue
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
-				MaxInclusive = 9.9999999999E8, FractionDigits = 2, Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+				MaxInclusive = 9.9999999999E8, FractionDigits = 2, Use = SchemaUsage.optional,
 				Documentation =
 					"Amount deducted when the insured did not carry enough insurance.  In a commercial setting it is called coinsurance.  This will be zero unless it is an ACV policy.", RequiresReview = true )]
 			get { return ReadDouble( ATTR_ITV ); }
@@ -242,8 +240,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double Deductible
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
-				MaxInclusive = 9.9999999999E8, FractionDigits = 2, Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+				MaxInclusive = 9.9999999999E8, FractionDigits = 2, Use = SchemaUsage.optional,
 				Documentation = "Deductible.",
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_DEDUCTIBLE ); }
@@ -252,8 +250,8 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double AmountOverLimits
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
-				MaxInclusive = 9.9999999999E8, FractionDigits = 2, Use = SchemaUsage.Optional,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
+				MaxInclusive = 9.9999999999E8, FractionDigits = 2, Use = SchemaUsage.optional,
 				Documentation = "Amount exceeding the policy limit(s).",
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_OVER_LIMITS ); }
@@ -265,10 +263,10 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double SalvageRetention
 		{
-			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Currency,
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double,
 				MaxInclusive = 9.9999999999E8,
 				AllowNeg = true,
-				FractionDigits = 2, Use = SchemaUsage.Optional,
+				FractionDigits = 2, Use = SchemaUsage.optional,
 				Documentation = "Salvage Retention.",
 				RequiresReview = true )]
 			get { return ReadDouble( ATTR_SALV_RETENTION ); }

@@ -11,7 +11,7 @@ namespace Ixrerio.Data.ProjDoc
   /// also added to the project notes.
   /// </summary>
   [ClassCertified( NoMonetaryCalculations = true )]
-  public class ReferralNoteDoc : XactDocContained
+  public partial class ReferralNoteDoc : XactDocContained
   {
 
     #region Static Members
@@ -40,23 +40,23 @@ namespace Ixrerio.Data.ProjDoc
 
     #region Attributes
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Attribute,
-      TypeOfData = TypeOfData.String,
-      Use        = SchemaUsage.Required, RequiresReview = true )]
     public string ReferralID
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Attribute,
+        TypeOfData = TypeOfData.type_string,
+        Use        = SchemaUsage.required, RequiresReview = true )]
       get { return base.ReadString( ATTR_REFERRAL_ID ); }
       set { base.Write( ATTR_REFERRAL_ID, value ); }
     }
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Element,
-      TypeOfData = TypeOfData.SpecialEditorText,
-      Recurrance = Recurrance.Single,
-      RequiresReview = true )]
     public string Note
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Element,
+        TypeOfData = TypeOfData.type_string,
+        Recurrance = Recurrance.One,
+        RequiresReview = true )]
       get
       {
         // The note is read from the Note element first and from the note attribute when the
@@ -71,12 +71,12 @@ namespace Ixrerio.Data.ProjDoc
       set { base.WriteEditorText( TAG_NOTE, value ); }
     }
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Attribute,
-      TypeOfData = TypeOfData.Boolean,
-      Use        = SchemaUsage.Required, RequiresReview = true )]
     public bool ProjNoteAdded
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Attribute,
+        TypeOfData = TypeOfData.type_xbool,
+        Use        = SchemaUsage.required, RequiresReview = true )]
       get { return base.ReadBool( ATTR_PROJ_NOTE_ADDED ); }
       set { base.Write( ATTR_PROJ_NOTE_ADDED, value ); }
     }

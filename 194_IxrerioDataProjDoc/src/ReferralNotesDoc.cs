@@ -4,7 +4,7 @@ using Ixrerio.Data.Contact ;
 namespace Ixrerio.Data.ProjDoc
 {
   [ClassCertified( NoMonetaryCalculations = true )]
-  public class ReferralNotesDoc : XactDocContainer<ReferralNoteDoc>
+  public partial class ReferralNotesDoc : XactDocContainer<ReferralNoteDoc>
   {
 
     #region Static Members

@@ -71,32 +71,32 @@ namespace Ixrerio.Data.ProjDoc
 
     #region Attributes
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Attribute,
-      TypeOfData = TypeOfData.String,
-      Use        = SchemaUsage.Required, RequiresReview = true )]
     public string ReportName
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Attribute,
+        TypeOfData = TypeOfData.type_string,
+        Use        = SchemaUsage.required, RequiresReview = true )]
       get { return base.ReadString( ATTR_REPORT_NAME ); }
       set { base.Write( ATTR_REPORT_NAME, value ); }
     }
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Attribute,
-      TypeOfData = TypeOfData.String,
-      Use        = SchemaUsage.Required, RequiresReview = true )]
     public string Description
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Attribute,
+        TypeOfData = TypeOfData.type_string,
+        Use        = SchemaUsage.required, RequiresReview = true )]
       get { return base.ReadString( ATTR_DESCRIPTION ); }
       set { base.Write( ATTR_DESCRIPTION, value ); }
     }
 
-    [SchemaMethodAttribute(
-      SchemaType = SchemaType.Attribute,
-      TypeOfData = TypeOfData.String,
-      Use        = SchemaUsage.Required, RequiresReview = true )]
     public string ProfileCode
     {
+      [SchemaMethodAttribute(
+        SchemaType = SchemaType.Attribute,
+        TypeOfData = TypeOfData.type_string,
+        Use        = SchemaUsage.required, RequiresReview = true )]
       get { return base.ReadString( ATTR_PROFILE_CODE ); }
       set { base.Write( ATTR_PROFILE_CODE, value ); }
     }

@@ -104,7 +104,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public RTDetailsDoc Details
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.MinMax, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				// Create node if needed.
@@ -130,7 +130,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public RTPermitDoc Permit
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.MinMax, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				// Create node if needed.
@@ -154,7 +154,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public RTFeesDoc Fees
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.MinMax, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				// Create node if needed.
@@ -180,7 +180,7 @@ namespace Ixrerio.Data.ProjDoc
 		public RTAddon1Doc Addon1
 		{
 			// Same lazy pattern as the other children: reading the property creates the element.
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.MinMax, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				// Create node if needed.
@@ -203,7 +203,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public RTAddon2Doc Addon2
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.MinMax, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				// Create node if needed.
@@ -225,7 +225,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public RTSalesTaxesDoc SalesTax
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.MinMax, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				// Create node if needed.
@@ -248,7 +248,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public RTBSCsDoc BSCs
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.MinMax, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				// Create node if needed.
@@ -272,7 +272,7 @@ namespace Ixrerio.Data.ProjDoc
 		public double RCV
 		{
 			// Marked as a required decimal attribute in the schema, unlike the child elements.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				// Parsed as a double each time it is read; nothing is cached in this object.
@@ -634,7 +634,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// First add-on node. It adds nothing to the base attribute set.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class RTAddon1Doc : RTAddonAmts
+	public partial class RTAddon1Doc : RTAddonAmts
 	{
 		#region Global members.
 		private static readonly XMLTag TAG_NAME		= XMLTagStrings.GetTag("RT_ADDON1");
@@ -903,7 +903,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double LaborBaseWage
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_LABOR_BASE_WAGE);
@@ -919,7 +919,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double LaborMarkup
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_LABOR_MARKUP);
@@ -935,7 +935,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double LaborBurden
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_LABOR_BURDEN);
@@ -951,7 +951,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double LaborHours
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_LABOR_HOURS);
@@ -967,7 +967,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double Material
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_MATERIAL);
@@ -983,7 +983,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double Equipment
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_EQUIPMENT);
@@ -999,7 +999,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double MarketConditions
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_MARKET_CONDITIONS);
@@ -1015,7 +1015,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double Addon1
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_ADDON1);
@@ -1031,7 +1031,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double Addon2
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Decimal, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_ADDON2);
@@ -1130,7 +1130,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public RTCategoriesDoc Categories
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.MinMax, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				// Create node if needed.
@@ -1171,7 +1171,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// Report Total Category Doc for ProjDoc.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class RTCategoryDoc : RTItemAmts
+	public partial class RTCategoryDoc : RTItemAmts
 	{
 		#region Global members.
 		/// <summary>
@@ -1239,7 +1239,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string Code
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_CODE);
@@ -1257,7 +1257,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// Report Total Categories Doc for ProjDoc.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class RTCategoriesDoc : XactDocContainer<RTCategoryDoc>
+	public partial class RTCategoriesDoc : XactDocContainer<RTCategoryDoc>
 	{
 		#region Global members.
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("RT_CATEGORIES");

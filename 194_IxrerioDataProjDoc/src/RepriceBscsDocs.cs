@@ -169,7 +169,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// Change in cost, not hours. For example, rate 40 at 10 hours (400) going to rate 45 at 12
 		/// hours (540) gives 140.
 		/// </summary>
-		[MethodCertified(Review = MethodReview.Other)]
+		[MethodCertified]
 		public double GetNetChange()
 		{
 			return GetTotalAfter() - GetTotalBefore();
@@ -178,7 +178,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// <summary>
 		/// Change in hours only; rates are ignored. With the figures above this gives 12 − 10 = 2.
 		/// </summary>
-		[MethodCertified(Review = MethodReview.Other)]
+		[MethodCertified]
 		public double GetDifference()
 		{
 			return HoursAfter - HoursBefore;
@@ -186,7 +186,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// <summary>
 		/// Cost before repricing. It is zero whenever either stored value is zero.
 		/// </summary>
-		[MethodCertified(Review = MethodReview.Other)]
+		[MethodCertified]
 		public double GetTotalBefore()
 		{
 			return RateBefore * HoursBefore;
@@ -194,7 +194,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// <summary>
 		/// Cost after repricing: RateAfter × HoursAfter.
 		/// </summary>
-		[MethodCertified(Review = MethodReview.Other)]
+		[MethodCertified]
 		public double GetTotalAfter()
 		{
 			return RateAfter * HoursAfter;

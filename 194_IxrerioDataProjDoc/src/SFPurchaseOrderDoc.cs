@@ -2,12 +2,10 @@ using System;
 
 using Core.Sys;
 using Ixrerio.Data.SystemDoc;
-using Ixrerio.Data.SystemDoc.Data;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
-using sn=Ixrerio.Data.SysName;
 using Core.Interface.ITables;
 
 namespace Ixrerio.Data.ProjDoc
@@ -43,10 +41,10 @@ namespace Ixrerio.Data.ProjDoc
 		}
 
 		private PurchaseOrderItems _compDoc; 
-		[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne,
-			 RequiresReview=true)]
 		public PurchaseOrderItems Components
 		{
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne,
+				 RequiresReview=true)]
 			get
 			{
 				// The child is created on first read, so the getter never returns null.
@@ -66,9 +64,9 @@ namespace Ixrerio.Data.ProjDoc
 		}
 
 		private Ixrerio.Data.Contact.AddressDoc _address;
-		[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
 		public Ixrerio.Data.Contact.AddressDoc ClientAddress
 		{
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get 
 			{ 
 				if(_address == null)
@@ -86,10 +84,10 @@ namespace Ixrerio.Data.ProjDoc
 			}
 		}
 
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional,
-			RequiresReview=true)]
 		public string ClaimNum
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional,
+				RequiresReview=true)]
 			get 
 			{
 				// The claim number is stored as an optional attribute on the purchase order
@@ -105,7 +103,7 @@ namespace Ixrerio.Data.ProjDoc
 	}
 
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class PurchaseOrderItems : XactDocContainer<PurchaseOrderItemDoc>
+	public partial class PurchaseOrderItems : XactDocContainer<PurchaseOrderItemDoc>
 	{
 		public PurchaseOrderItems (XMLTag tag) : base(tag)
 		{
@@ -172,7 +170,7 @@ namespace Ixrerio.Data.ProjDoc
 	}
 
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class PurchaseOrderItemDoc : XactDocContained
+	public partial class PurchaseOrderItemDoc : XactDocContained
 	{
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PO_ITEM");
 		internal static readonly XMLTag ATTR_ID = XMLTagStrings.GetTag("id");
@@ -192,19 +190,19 @@ namespace Ixrerio.Data.ProjDoc
 		}
 
 
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Int, Use=SchemaUsage.Optional,
-			 RequiresReview=true)]
 		public int ID
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.optional,
+				 RequiresReview=true)]
 			get { return ReadInt(ATTR_ID); }
 			set { Write(ATTR_ID, value); }
 		}
 
 
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Optional,
-			 RequiresReview=true)]
 		public double Quantity
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional,
+				 RequiresReview=true)]
 			get { return ReadDouble(ATTR_QUANTITY); }
 			set
 			{
@@ -212,35 +210,35 @@ namespace Ixrerio.Data.ProjDoc
 			}
 		}
 
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional,
-			 RequiresReview=true)]
 		public string Unit
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional,
+				 RequiresReview=true)]
 			get { return ReadString(ATTR_UNIT); }
 			set { Write(ATTR_UNIT, value); }
 		}
 
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional,
-			 RequiresReview=true)]
 		public string Description
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional,
+				 RequiresReview=true)]
 			get { return ReadString(ATTR_DESC); }
 			set { Write(ATTR_DESC, value); }
 		}
 
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional,
-			 RequiresReview=true)]
 		public string SKUNumber
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional,
+				 RequiresReview=true)]
 			get { return ReadString(ATTR_SKU); }
 			set { Write(ATTR_SKU, value); }
 		}
 
 
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Optional,
-			 RequiresReview=true)]
 		public double Price
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional,
+				 RequiresReview=true)]
 			get { return ReadDouble(ATTR_PRICE); }
 			set
 			{
@@ -250,10 +248,10 @@ namespace Ixrerio.Data.ProjDoc
 
 
 
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional,
-			 RequiresReview=true)]
 		public string Comment
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional,
+				 RequiresReview=true)]
 			get { return ReadString(ATTR_COMMENT); }
 			set { Write(ATTR_COMMENT, value); }
 		}

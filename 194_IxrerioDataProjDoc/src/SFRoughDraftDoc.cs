@@ -2,7 +2,6 @@ using System;
 
 using Core.Sys;
 using Ixrerio.Data.SystemDoc;
-using Ixrerio.Data.SystemDoc.Data;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.Res;
@@ -35,9 +34,9 @@ namespace Ixrerio.Data.ProjDoc
 
 
 		private RDSFCoversheetDoc _sfCoversheet;
-		[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
 		public RDSFCoversheetDoc Coversheet
 		{
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get 
 			{ 
 				// Each child element is created on first access and cached, so its getter never
@@ -57,9 +56,9 @@ namespace Ixrerio.Data.ProjDoc
 		}
 
 		private RDPSPWarrantyDoc _pspWarranty;
-		[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
 		public RDPSPWarrantyDoc PSPWarranty
 		{
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get 
 			{ 
 				if(_pspWarranty == null)
@@ -82,9 +81,9 @@ namespace Ixrerio.Data.ProjDoc
 		}
 
 		private RDImagesDoc _images;
-		[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
 		public RDImagesDoc Images
 		{
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get 
 			{ 
 				if(_images == null)
@@ -154,10 +153,10 @@ namespace Ixrerio.Data.ProjDoc
 		}
 
 		private RDSFCoveragesDoc _sfCovs;
-		[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne,
-				  RequiresReview=true)]
 		public RDSFCoveragesDoc Coverages 
 		{
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne,
+					  RequiresReview=true)]
 			get 
 			{ 
 				if(_sfCovs == null)
@@ -174,10 +173,10 @@ namespace Ixrerio.Data.ProjDoc
 		}
 
 		private RDSFSignatureDoc _signature;
-		[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne,
-			  RequiresReview=true)]
 		public RDSFSignatureDoc Signature
 		{
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne,
+				  RequiresReview=true)]
 			get 
 			{ 
 				if(_signature == null)
@@ -194,10 +193,10 @@ namespace Ixrerio.Data.ProjDoc
 		}
 
 		private RDSFDatesDoc _dates;
-		[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne,
-			  RequiresReview=true)]
 		public RDSFDatesDoc Dates
 		{
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne,
+				  RequiresReview=true)]
 			get 
 			{
 				if(_dates == null)
@@ -215,10 +214,10 @@ namespace Ixrerio.Data.ProjDoc
 
 
 		private RDSFEstimateInfoDoc _estInfo;
-		[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne,
-			  RequiresReview=true)]
 		public RDSFEstimateInfoDoc EstimateInfo
 		{
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne,
+				  RequiresReview=true)]
 			get 
 			{ 
 				if(_estInfo == null)
@@ -238,10 +237,10 @@ namespace Ixrerio.Data.ProjDoc
 		/// Stored through the editor-text reader and writer rather than as a plain attribute
 		/// string. The schema limits it to 255 characters.
 		/// </summary>
-		[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.EditorText,
-			Recurrance=Recurrance.ZeroOrOne, MaxLength=255, RequiresReview=true)]
 		public string Disclaimer
 		{
+			[SchemaMethod(SchemaType=SchemaType.Element, TypeOfData=TypeOfData.type_string,
+				Recurrance=Recurrance.ZeroToOne, MaxLength=255, RequiresReview=true)]
 			get
 			{
 				return ReadEditorText(ATTR_DISCLAIMER);
@@ -295,11 +294,11 @@ namespace Ixrerio.Data.ProjDoc
 		/// <summary>
 		/// The schema limits the policy number to 12 characters.
 		/// </summary>
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String,
-			Use=SchemaUsage.Optional,  MaxLength=12, Documentation="Policy Number",
-			RequiresReview=true)]
 		public string PolicyNumber
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string,
+				Use=SchemaUsage.optional,  MaxLength=12, Documentation="Policy Number",
+				RequiresReview=true)]
 			get { return ReadString(ATTR_POLICY_NUM); }
 			set { Write(ATTR_POLICY_NUM, value); }
 		}
@@ -308,13 +307,13 @@ namespace Ixrerio.Data.ProjDoc
         /// The value is limited to 4 alphanumeric characters, such as "A1B2". The pattern also
         /// matches an empty string, and the attribute can be null.
         /// </summary>
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-                  Use = SchemaUsage.Optional, MaxLength = 4, Pattern = "[a-zA-Z0-9]*", 
-			Documentation = "Participant PNIID",
-		    RequiresReview = true)]
         [CanBeNull()]
         public string ParticipantPNIID
         {
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                      Use = SchemaUsage.optional, MaxLength = 4, Pattern = "[a-zA-Z0-9]*", 
+            Documentation = "Participant PNIID",
+            RequiresReview = true)]
             get { return ReadString(ATTR_PARTICIPANT_PINID); }
             set { Write(ATTR_PARTICIPANT_PINID, value); }
         }
@@ -323,13 +322,13 @@ namespace Ixrerio.Data.ProjDoc
         /// Follows the same rule as ParticipantPNIID: at most 4 letters or digits, possibly empty
         /// or null.
         /// </summary>
-        [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String,
-                  Use = SchemaUsage.Optional, MaxLength = 4, Pattern = "[a-zA-Z0-9]*", 
-			Documentation = "Claimant / Participant ID",
-			RequiresReview=true)]
         [CanBeNull()]
         public string ClaimantParticipantID
         {
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string,
+                      Use = SchemaUsage.optional, MaxLength = 4, Pattern = "[a-zA-Z0-9]*", 
+            Documentation = "Claimant / Participant ID",
+            RequiresReview=true)]
             get { return ReadString(ATTR_CLAIMANT_PARTICIPANT_ID); }
             set { Write(ATTR_CLAIMANT_PARTICIPANT_ID, value); }
         }
@@ -360,11 +359,11 @@ namespace Ixrerio.Data.ProjDoc
 		/// <summary>
 		/// The schema allows up to 160 characters for the claim representative name.
 		/// </summary>
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, MaxLength=160, 
-				  Documentation="Claim Rep.",
-				  Use=SchemaUsage.Optional)]
 		public string ClaimRep
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, MaxLength=160, 
+					  Documentation="Claim Rep.",
+					  Use=SchemaUsage.optional)]
 			get { return ReadString(ATTR_CLAIM_REP); }
 			set { Write(ATTR_CLAIM_REP, value); }
 		}
@@ -374,12 +373,12 @@ namespace Ixrerio.Data.ProjDoc
 		/// Only the NNN-NNN-NNNN or NNN-NNNN forms match, for example "555-0100". Any extension
 		/// goes in PhoneExtension, not here.
 		/// </summary>
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, MaxLength=20,
-	 		  Pattern=@"[0-9]{3}-[0-9]{3}-[0-9]{4}|[0-9]{3}-[0-9]{4}",
-			  Documentation = "The phone number part of the phone.  It contains dashes between the numbers (NNN-NNN-NNNN or NNN-NNNN)", 
-			  Use=SchemaUsage.Optional)]
 		public string PhoneNumber
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, MaxLength=20,
+			Pattern=@"[0-9]{3}-[0-9]{3}-[0-9]{4}|[0-9]{3}-[0-9]{4}",
+				  Documentation = "The phone number part of the phone.  It contains dashes between the numbers (NNN-NNN-NNNN or NNN-NNNN)", 
+				  Use=SchemaUsage.optional)]
 			get { return ReadString(ATTR_PHONE); }
 			set { Write(ATTR_PHONE, value); }
 		}
@@ -389,11 +388,11 @@ namespace Ixrerio.Data.ProjDoc
 		/// <summary>
 		/// Digits only. The pattern also accepts an empty string.
 		/// </summary>
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, MaxLength=20, 
-			 Pattern = "[0-9]*",
-			 Documentation="The extension part of the phone.", Use=SchemaUsage.Optional)]
 		public string PhoneExtension
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, MaxLength=20, 
+				 Pattern = "[0-9]*",
+				 Documentation="The extension part of the phone.", Use=SchemaUsage.optional)]
 			get { return ReadString(ATTR_EXT); }
 			set { Write(ATTR_EXT, value); }
 		}
@@ -435,23 +434,23 @@ namespace Ixrerio.Data.ProjDoc
 		/// Both dates are optional date attributes, read and written through ReadDate and
 		/// WriteDate.
 		/// </summary>
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Date, 
-					  Documentation="Date of Loss.",
-					  Use=SchemaUsage.Optional,
-					  RequiresReview=true)]
 		public XWDateTime DateOfLoss
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_date, 
+						  Documentation="Date of Loss.",
+						  Use=SchemaUsage.optional,
+						  RequiresReview=true)]
 			get { return ReadDate(ATTR_LOSS); }
 			set { WriteDate(ATTR_LOSS, value); }
 		}
 
 
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Date, 
-			  Documentation="Date Inspected.",
-			  Use=SchemaUsage.Optional,
-			  RequiresReview=true)]
 		public XWDateTime DateInspected
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_date, 
+				  Documentation="Date Inspected.",
+				  Use=SchemaUsage.optional,
+				  RequiresReview=true)]
 			get { return ReadDate(ATTR_INSPECTED); }
 			set { WriteDate(ATTR_INSPECTED, value); }
 		}
@@ -562,19 +561,19 @@ namespace Ixrerio.Data.ProjDoc
 		}
 
 		RDSFMaxAddlAmountsDoc _maxAddlAmts;
-		[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
 		public RDSFMaxAddlAmountsDoc MaxAdditionalAmounts
 		{
 			// Created lazily through ??, so the getter never returns null. The setter copies value
 			// into the cached child.
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get { return _maxAddlAmts ?? (_maxAddlAmts = new RDSFMaxAddlAmountsDoc(this)); }
 			set { MaxAdditionalAmounts.Assign(value); }
 		}
 
 		RDSFSummaryDoc _summary;
-		[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroOrOne, RequiresReview=true)]
 		public RDSFSummaryDoc Summary
 		{
+			[SchemaMethod(SchemaType=SchemaType.Element, Recurrance=Recurrance.ZeroToOne, RequiresReview=true)]
 			get { return _summary ?? (_summary = new RDSFSummaryDoc(this)); }
 			set { Summary.Assign(value); }
 		}
@@ -583,57 +582,57 @@ namespace Ixrerio.Data.ProjDoc
 		/// The schema caps the coverage code at 70 characters; the other code attributes below have
 		/// their own caps.
 		/// </summary>
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, 
-					  MaxLength=70, Documentation="The coverage code.  Verify MaxLength",
-					  Use=SchemaUsage.Optional, RequiresReview=true)]
 		public string CoverageCode
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, 
+						  MaxLength=70, Documentation="The coverage code.  Verify MaxLength",
+						  Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_COVERAGE_CODE); }
 			set { Write(ATTR_COVERAGE_CODE, value); }
 		}
 
 				
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, 
-					  MaxLength=125, Documentation="The cause of loss.  Verify MaxLength",
-					  Use=SchemaUsage.Optional, RequiresReview=true)]
 		public string CauseOfLoss
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, 
+						  MaxLength=125, Documentation="The cause of loss.  Verify MaxLength",
+						  Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_CAUSE_OF_LOSS); }
 			set { Write(ATTR_CAUSE_OF_LOSS, value); }
 		}
 
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, 
-					  MaxLength=130, Documentation="The comment code.  Verify MaxLength",
-					  Use=SchemaUsage.Optional, RequiresReview=true)]
 		public string CommentCode
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, 
+						  MaxLength=130, Documentation="The comment code.  Verify MaxLength",
+						  Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_COMMENT_CODE); }
 			set { Write(ATTR_COMMENT_CODE, value); }
 		}
 		
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, 
-			MaxLength=35, Documentation="The reason code.  Verify MaxLength", 
-			Use=SchemaUsage.Optional, RequiresReview=true)]
 		public string ReasonCode
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, 
+				MaxLength=35, Documentation="The reason code.  Verify MaxLength", 
+				Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_REASON_CODE); }
 			set { Write(ATTR_REASON_CODE, value); }
 		}
 
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, 
-			MaxLength=21, Documentation="The coverage site.", 
-			Use=SchemaUsage.Optional, RequiresReview=true)]
 		public string CoverageSite
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, 
+				MaxLength=21, Documentation="The coverage site.", 
+				Use=SchemaUsage.optional, RequiresReview=true)]
 			get { return ReadString(ATTR_SITE); }
 			set { Write(ATTR_SITE, value); }
 		}
 
-		[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, 
-			Use=SchemaUsage.Optional, MaxLength=100, Documentation="The additional coverage.", 
-			RequiresReview=true)]
 		public string AdditionalCoverage
 		{
+			[SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, 
+				Use=SchemaUsage.optional, MaxLength=100, Documentation="The additional coverage.", 
+				RequiresReview=true)]
 			get { return ReadString(ATTR_ADDITIONAL_COVERAGE); }
 			set { Write(ATTR_ADDITIONAL_COVERAGE, value); }
 		}

@@ -37,7 +37,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// The quantity defaults to 0, so an absent attribute contributes nothing to
 			// GetAddonsSubtotal.
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpInt, Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Default = 0, RequiresReview = true )]
 			get{ return ReadInt(ATTR_INT_DMG); }
 			set{ Write(ATTR_INT_DMG,value); }
 		}
@@ -46,7 +46,7 @@ namespace Ixrerio.Data.ProjDoc
 			// The unit price is optional and has no schema default. It may be negative and is
 			// capped at 9.99999999999E9 inclusive. The same limits apply to every price property
 			// in this class.
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpDouble, Use=SchemaUsage.Optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use=SchemaUsage.optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
 			get{ return ReadDouble(ATTR_INT_DMG_PRICE); }
 			set{ Write(ATTR_INT_DMG_PRICE,value); }
 		}
@@ -54,151 +54,151 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// This records whether the price was changed by hand rather than taken as given. It
 			// defaults to false, and nothing in this class reads it.
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool,  Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,  Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_INT_DMG_PRICE_EDITED); }
 			set{ Write(ATTR_INT_DMG_PRICE_EDITED,value); }
 		}
 		public int MultipleStoryChargeQty
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpInt, Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Default = 0, RequiresReview = true )]
 			get{ return ReadInt(ATTR_MULT_STORY); }
 			set{ Write(ATTR_MULT_STORY,value); }
 		}
 		public double MultipleStoryChargePrice
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpDouble, Use=SchemaUsage.Optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use=SchemaUsage.optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
 			get{ return ReadDouble(ATTR_MULT_STORY_PRICE); }
 			set{ Write(ATTR_MULT_STORY_PRICE,value); }
 		}
 		public bool MultipleStoryChargePriceEdited
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool,  Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,  Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_MULT_STORY_PRICE_EDITED); }
 			set{ Write(ATTR_MULT_STORY_PRICE_EDITED,value); }
 		}
 		public int AddlMultipleStoryChargeQty
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpInt, Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Default = 0, RequiresReview = true )]
 			get{ return ReadInt(ATTR_ADDL_MULT_STORY); }
 			set{ Write(ATTR_ADDL_MULT_STORY,value); }
 		}
 		public double AddlMultipleStoryChargePrice
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpDouble, Use=SchemaUsage.Optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use=SchemaUsage.optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
 			get{ return ReadDouble(ATTR_ADDL_MULT_STORY_PRICE); }
 			set{ Write(ATTR_ADDL_MULT_STORY_PRICE,value); }
 		}
 		public bool AddlMultipleStoryChargePriceEdited
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool,  Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,  Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_ADDL_MULT_STORY_PRICE_EDITED); }
 			set{ Write(ATTR_ADDL_MULT_STORY_PRICE_EDITED,value); }
 		}
 		public int SteepChargeQty
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpInt, Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Default = 0, RequiresReview = true )]
 			get{ return ReadInt(ATTR_STEEP_CHARGE); }
 			set{ Write(ATTR_STEEP_CHARGE,value); }
 		}
 		public double SteepChargePrice
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpDouble, Use=SchemaUsage.Optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use=SchemaUsage.optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
 			get{ return ReadDouble(ATTR_STEEP_CHARGE_PRICE); }
 			set{ Write(ATTR_STEEP_CHARGE_PRICE,value); }
 		}
 		public bool SteepChargePriceEdited
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool,  Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,  Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_STEEP_CHARGE_PRICE_EDITED); }
 			set{ Write(ATTR_STEEP_CHARGE_PRICE_EDITED,value); }
 		}
 		public int AddlSteepChargeQty
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpInt, Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Default = 0, RequiresReview = true )]
 			get{ return ReadInt(ATTR_ADDL_STEEP_CHARGE); }
 			set{ Write(ATTR_ADDL_STEEP_CHARGE,value); }
 		}
 		public double AddlSteepChargePrice
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpDouble, Use=SchemaUsage.Optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use=SchemaUsage.optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
 			get{ return ReadDouble(ATTR_ADDL_STEEP_CHARGE_PRICE); }
 			set{ Write(ATTR_ADDL_STEEP_CHARGE_PRICE,value); }
 		}
 		public bool AddlSteepChargePriceEdited
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool,  Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,  Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_ADDL_STEEP_CHARGE_PRICE_EDITED); }
 			set{ Write(ATTR_ADDL_STEEP_CHARGE_PRICE_EDITED,value); }
 		}
 		public int ResOutBldgInspectionQty
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpInt, Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Default = 0, RequiresReview = true )]
 			get{ return ReadInt(ATTR_RES_OUT_BLDG_INSP); }
 			set{ Write(ATTR_RES_OUT_BLDG_INSP,value); }
 		}
 		public double ResOutBldgInspectionPrice
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpDouble, Use=SchemaUsage.Optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use=SchemaUsage.optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
 			get{ return ReadDouble(ATTR_RES_OUT_BLDG_INSP_PRICE); }
 			set{ Write(ATTR_RES_OUT_BLDG_INSP_PRICE,value); }
 		}
 		public bool ResOutBldgInspectionPriceEdited
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool,  Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,  Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_RES_OUT_BLDG_INSP_PRICE_EDITED); }
 			set{ Write(ATTR_RES_OUT_BLDG_INSP_PRICE_EDITED,value); }
 		}
 		public int FarmOutBldgInspectionQty
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpInt, Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Default = 0, RequiresReview = true )]
 			get{ return ReadInt(ATTR_FARM_OUT_BLDG_INSP); }
 			set{ Write(ATTR_FARM_OUT_BLDG_INSP,value); }
 		}
 		public double FarmOutBldgInspectionPrice
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpDouble, Use=SchemaUsage.Optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use=SchemaUsage.optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
 			get{ return ReadDouble(ATTR_FARM_OUT_BLDG_INSP_PRICE); }
 			set{ Write(ATTR_FARM_OUT_BLDG_INSP_PRICE,value); }
 		}
 		public bool FarmOutBldgInspectionPriceEdited
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool,  Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,  Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_FARM_OUT_BLDG_INSP_PRICE_EDITED); }
 			set{ Write(ATTR_FARM_OUT_BLDG_INSP_PRICE_EDITED,value); }
 		}
 		public int WoodRoofInspectionQty
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpInt, Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Default = 0, RequiresReview = true )]
 			get{ return ReadInt(ATTR_WOOD_ROOF_INSP); }
 			set{ Write(ATTR_WOOD_ROOF_INSP,value); }
 		}
 		public double WoodRoofInspectionPrice
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpDouble, Use=SchemaUsage.Optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use=SchemaUsage.optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
 			get{ return ReadDouble(ATTR_WOOD_ROOF_INSP_PRICE); }
 			set{ Write(ATTR_WOOD_ROOF_INSP_PRICE,value); }
 		}
 		public bool WoodRoofInspectionPriceEdited
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool,  Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,  Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_WOOD_ROOF_INSP_PRICE_EDITED); }
 			set{ Write(ATTR_WOOD_ROOF_INSP_PRICE_EDITED,value); }
 		}
 		public int MultFarmsteadLocationQty
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpInt, Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Default = 0, RequiresReview = true )]
 			get{ return ReadInt(ATTR_MULT_FARMSTEAD_LOC); }
 			set{ Write(ATTR_MULT_FARMSTEAD_LOC,value); }
 		}
 		public double MultFarmsteadLocationPrice
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpDouble, Use=SchemaUsage.Optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use=SchemaUsage.optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
 			get{ return ReadDouble(ATTR_MULT_FARMSTEAD_LOC_PRICE); }
 			set{ Write(ATTR_MULT_FARMSTEAD_LOC_PRICE,value); }
 		}
 		public bool MultFarmsteadLocationPriceEdited
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool,  Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,  Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_MULT_FARMSTEAD_LOC_PRICE_EDITED); }
 			set{ Write(ATTR_MULT_FARMSTEAD_LOC_PRICE_EDITED,value); }
 		}
@@ -207,19 +207,19 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int ExtraMileageQty
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpInt, Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Default = 0, RequiresReview = true )]
 			get{ return ReadInt(ATTR_EXTRA_MILEAGE); }
 			set{ Write(ATTR_EXTRA_MILEAGE,value); }
 		}
 		public double ExtraMileagePrice
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpDouble, Use=SchemaUsage.Optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use=SchemaUsage.optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
 			get{ return ReadDouble(ATTR_EXTRA_MILEAGE_PRICE); }
 			set{ Write(ATTR_EXTRA_MILEAGE_PRICE,value); }
 		}
 		public bool ExtraMileagePriceEdited
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool,  Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,  Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_EXTRA_MILEAGE_PRICE_EDITED); }
 			set{ Write(ATTR_EXTRA_MILEAGE_PRICE_EDITED,value); }
 		}
@@ -229,19 +229,19 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool SiteManagedAdminFee
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool, Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_SITE_MANAGED_FEE); }
 			set{ Write(ATTR_SITE_MANAGED_FEE,value); }
 		}
 		public double SiteManagedAdminFeePrice
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpDouble, Use=SchemaUsage.Optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use=SchemaUsage.optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
 			get{ return ReadDouble(ATTR_SITE_MANAGED_FEE_PRICE); }
 			set{ Write(ATTR_SITE_MANAGED_FEE_PRICE,value); }
 		}
 		public bool SiteManagedAdminFeePriceEdited
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool,  Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,  Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_SITE_MANAGED_FEE_PRICE_EDITED); }
 			set{ Write(ATTR_SITE_MANAGED_FEE_PRICE_EDITED,value); }
 		}
@@ -251,19 +251,19 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool RemoteManagedAdminFee
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool, Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_REMOTE_MANAGED_FEE); }
 			set{ Write(ATTR_REMOTE_MANAGED_FEE,value); }
 		}
 		public double RemoteManagedAdminFeePrice
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpDouble, Use=SchemaUsage.Optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use=SchemaUsage.optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
 			get{ return ReadDouble(ATTR_REMOTE_MANAGED_FEE_PRICE); }
 			set{ Write(ATTR_REMOTE_MANAGED_FEE_PRICE,value); }
 		}
 		public bool RemoteManagedAdminFeePriceEdited
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool,  Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,  Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_REMOTE_MANAGED_FEE_PRICE_EDITED); }
 			set{ Write(ATTR_REMOTE_MANAGED_FEE_PRICE_EDITED,value); }
 		}
@@ -273,37 +273,37 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool JalterelUploadFee
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool, Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_IXRERIO_UPLOAD_FEE); }
 			set{ Write(ATTR_IXRERIO_UPLOAD_FEE,value); }
 		}
 		public double JalterelUploadFeePrice
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpDouble, Use=SchemaUsage.Optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use=SchemaUsage.optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
 			get{ return ReadDouble(ATTR_IXRERIO_UPLOAD_FEE_PRICE); }
 			set{ Write(ATTR_IXRERIO_UPLOAD_FEE_PRICE,value); }
 		}
 		public bool JalterelUploadFeePriceEdited
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool,  Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,  Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_IXRERIO_UPLOAD_FEE_PRICE_EDITED); }
 			set{ Write(ATTR_IXRERIO_UPLOAD_FEE_PRICE_EDITED,value); }
 		}
 		public bool DenialLetterFee
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool, Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_DENIAL_LETTER); }
 			set{ Write(ATTR_DENIAL_LETTER,value); }
 		}
 		public double DenialLetterFeePrice
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpDouble, Use=SchemaUsage.Optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use=SchemaUsage.optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
 			get{ return ReadDouble(ATTR_DENIAL_LETTER_PRICE); }
 			set{ Write(ATTR_DENIAL_LETTER_PRICE,value); }
 		}
 		public bool DenialLetterFeePriceEdited
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool,  Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,  Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_DENIAL_LETTER_PRICE_EDITED); }
 			set{ Write(ATTR_DENIAL_LETTER_PRICE_EDITED,value); }
 		}
@@ -312,7 +312,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool MiscFee
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpBool, Default = 0, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Default = 0, RequiresReview = true )]
 			get{ return ReadBool(ATTR_MISC_FEE); }
 			set{ Write(ATTR_MISC_FEE,value); }
 		}
@@ -322,7 +322,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double MiscPrice
 		{
-			[SchemaMethod( SchemaType = SchemaType.Document, TypeOfData = TypeOfData.rlpDouble, Use=SchemaUsage.Optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
+			[SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use=SchemaUsage.optional, MaxInclusive = 9.99999999999E9, AllowNeg=true, RequiresReview = true )]
 			get{ return ReadDouble(ATTR_MISC_PRICE); }
 			set{ Write(ATTR_MISC_PRICE,value); }
 		}
@@ -331,7 +331,7 @@ namespace Ixrerio.Data.ProjDoc
         /// Edited flags play no part here. They are stored for callers and never read by either
         /// subtotal.
         /// </summary>
-        [MethodCertified(Review=MethodReview.Complete)]
+        [MethodCertified]
 		public double GetAddonsSubtotal()
 		{
 			// On a new document every quantity defaults to 0, so the subtotal starts and stays at
@@ -360,7 +360,7 @@ namespace Ixrerio.Data.ProjDoc
         /// The admin subtotal adds flat prices selected by boolean flags. No quantities are
         /// involved, so each admin fee counts at most once.
         /// </summary>
-        [MethodCertified(Review=MethodReview.Complete)]
+        [MethodCertified]
 		public double GetAdminFeesSubtotal()
 		{
 			// With every flag at its default of false, this returns 0.0 whatever prices are

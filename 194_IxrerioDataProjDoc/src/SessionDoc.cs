@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// version at its end.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class SessionDoc : XactDocContained
+	public partial class SessionDoc : XactDocContained
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("SESSION");
 		private static readonly XMLTag ATTR_USER_ID = XMLTagStrings.GetTag("userID");
@@ -76,7 +76,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public int ID
 		{
-			[SchemaMethod(Use = SchemaUsage.REQUIRED, TypeOfData = TypeOfData.STRING, SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true, Pattern = "SES[0-9]+")]
+			[SchemaMethod(Use = SchemaUsage.required, TypeOfData = TypeOfData.type_string, SchemaType = SchemaType.Attribute, RequiresReview = true, Pattern = "SES[0-9]+")]
 			get
 			{
 				return ReadIDAttribute(IDPrefix);
@@ -90,7 +90,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string UserID
 		{
-			[SchemaMethod(Use = SchemaUsage.REQUIRED, TypeOfData = TypeOfData.STRING, SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true)]
+			[SchemaMethod(Use = SchemaUsage.required, TypeOfData = TypeOfData.type_string, SchemaType = SchemaType.Attribute, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_USER_ID);
@@ -104,7 +104,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string UserName
 		{
-			[SchemaMethod(Use = SchemaUsage.REQUIRED, TypeOfData = TypeOfData.STRING, SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true)]
+			[SchemaMethod(Use = SchemaUsage.required, TypeOfData = TypeOfData.type_string, SchemaType = SchemaType.Attribute, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_USER_NAME);
@@ -118,7 +118,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public XWDateTime StartTime
 		{
-			[SchemaMethod(Use = SchemaUsage.REQUIRED, TypeOfData = TypeOfData.DATETIME, SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true)]
+			[SchemaMethod(Use = SchemaUsage.required, TypeOfData = TypeOfData.type_XWDateTime, SchemaType = SchemaType.Attribute, RequiresReview = true)]
 			get
 			{
 				return ReadDateTime(ATTR_START_TIME);
@@ -145,7 +145,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public XWDateTime EndTime
 		{
-			[SchemaMethod(Use = SchemaUsage.REQUIRED, TypeOfData = TypeOfData.DATETIME, SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true)]
+			[SchemaMethod(Use = SchemaUsage.required, TypeOfData = TypeOfData.type_XWDateTime, SchemaType = SchemaType.Attribute, RequiresReview = true)]
 			get
 			{
 				return ReadDateTime(ATTR_END_TIME);
@@ -171,7 +171,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public int EndItemCount
 		{
-			[SchemaMethod(Use = SchemaUsage.REQUIRED, TypeOfData = TypeOfData.INTEGER, SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true)]
+			[SchemaMethod(Use = SchemaUsage.required, TypeOfData = TypeOfData.type_integer, SchemaType = SchemaType.Attribute, RequiresReview = true)]
 			get
 			{
 				return ReadInt(ATTR_END_ITEM_COUNT);
@@ -184,7 +184,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double EndAmount
 		{
-			[SchemaMethod(Use = SchemaUsage.REQUIRED, TypeOfData = TypeOfData.DOUBLE, SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true)]
+			[SchemaMethod(Use = SchemaUsage.required, TypeOfData = TypeOfData.type_double, SchemaType = SchemaType.Attribute, RequiresReview = true)]
 			get
 			{
 				return ReadDouble(ATTR_END_AMOUNT);
@@ -198,7 +198,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string Version
 		{
-			[SchemaMethod(Use = SchemaUsage.REQUIRED, TypeOfData = TypeOfData.STRING, SchemaType = SchemaType.ATTRIBUTE, RequiresReview = true)]
+			[SchemaMethod(Use = SchemaUsage.required, TypeOfData = TypeOfData.type_string, SchemaType = SchemaType.Attribute, RequiresReview = true)]
 			get
 			{
 				return ReadString(ATTR_VERSION);

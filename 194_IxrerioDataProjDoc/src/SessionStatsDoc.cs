@@ -5,7 +5,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// <summary>
 	/// Summarizes a list of session states
 	/// </summary>
-	public class SessionStatsDoc : XactDocContainer<SessionDoc>
+	public partial class SessionStatsDoc : XactDocContainer<SessionDoc>
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("SESSION_STATS");
 

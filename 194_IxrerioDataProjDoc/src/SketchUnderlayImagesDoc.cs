@@ -2,9 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
-using Sketch.Interface.DataObj;
-using Sketch.Sys;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project.Sketch;
 using static Core.Sys.XactDocs.XactDoc;
@@ -138,17 +135,17 @@ namespace Ixrerio.Data.ProjDoc {
         }
         #region Collection Members
 
-        [SchemaMethod( ExcludeFromSchema = true )]
         public int Count => GetChildCount();
 
         /// <summary>
         /// Returns the next available ID number.
         /// </summary>
-        [SchemaMethod( ExcludeFromSchema = true )]
         public long NextAvailID {
             // The highest existing UnderlayID plus one, for example IDs 3, 7 and 5 give 8. An
             // empty collection gives 1. Gaps are never reused, and a maximum of long.MaxValue
             // throws OverflowException.
+            [SchemaMethod( ExcludeFromSchema = true )]
+            [SchemaMethod( ExcludeFromSchema = true )]
             get {
                 long maxID = 0;
                 var doc = new SketchUnderlayImageDoc();
@@ -184,8 +181,8 @@ namespace Ixrerio.Data.ProjDoc {
 
         #endregion
 
-        [SchemaMethod( ExcludeFromSchema = true )]
         public SketchUnderlayImageDoc this[int n] {
+            [SchemaMethod( ExcludeFromSchema = true )]
             get {
                 var doc = new SketchUnderlayImageDoc();
                 // Returns null instead of throwing when n is out of range.

@@ -1,13 +1,11 @@
 using System;
 using System.Collections;
 using Core.Sys;
-using Ixrerio.Data.Entm;
-using Ixrerio.Data.Proj;
 
 namespace Ixrerio.Data.ProjDoc
 {
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class SubLimitDoc : XactDoc
+	public partial class SubLimitDoc : XactDoc
 	{
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ADD_SUBLIMIT");
         private static readonly XMLTag ATTR_FEATURE = XMLTagStrings.GetTag("feature");
@@ -47,8 +45,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.String,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_string,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadString(ATTR_FEATURE); }
             set { Write(ATTR_FEATURE, value); }
@@ -59,8 +57,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Double,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_double,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadDouble(ATTR_SINGLE_AMOUNT); }
             set { Write(ATTR_SINGLE_AMOUNT, value); }
@@ -71,8 +69,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Double,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_double,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadDouble(ATTR_AGGREGATE_AMOUNT); }
             set { Write(ATTR_AGGREGATE_AMOUNT, value); }
@@ -82,8 +80,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Int,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_integer,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return ReadInt(ATTR_ID); }
             set { Write(ATTR_ID, value); }
@@ -93,8 +91,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
                 SchemaType = SchemaType.Attribute,
-                TypeOfData = TypeOfData.Bool,
-                Use = SchemaUsage.Required,
+                TypeOfData = TypeOfData.type_xbool,
+                Use = SchemaUsage.required,
                 RequiresReview = true)]
             get { return !ReadBool(ATTR_DO_NOT_ABSORB); }
             // The stored attribute is the opposite flag, doNotAbsorb, so true here writes false
@@ -104,7 +102,7 @@ namespace Ixrerio.Data.ProjDoc
 	}
 
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class SubLimitsDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<SubLimitDoc>
+	public partial class SubLimitsDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<SubLimitDoc>
 	{
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ADD_SUBLIMITS");
 

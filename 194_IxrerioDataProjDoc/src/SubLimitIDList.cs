@@ -19,6 +19,14 @@ namespace Ixrerio.Data.ProjDoc
 		}
 
 		/// <summary>
+		/// True when the pair {coverageID, sublimitID} is in the list (only the first two elements of each pair count).
+		/// </summary>
+		public bool ListContains(int coverageID, int sublimitID)
+		{
+			return Jalterel.Core.Project.Extensions.ProjDoc.ListHelper.ListContains(this, new[] { coverageID, sublimitID });
+		}
+
+		/// <summary>
 		/// Pairs are {coverageID, sublimitID}; {coverageID, 0} marks the coverage itself.
 		/// </summary>
 		public void SetFilteredSublimits([NotNull] ProjectDoc projDoc, [NotNull] CoverageIDList covIDs)

@@ -26,7 +26,7 @@ namespace Ixrerio.Data.ProjDoc
       /// </summary>
       public FinalReportDoc FinalReport
       {
-         [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.OneEntry, RequiresReview = true )]
+         [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true )]
          get
          {
             return _finalReportDoc ?? ( _finalReportDoc = new FinalReportDoc(this) );

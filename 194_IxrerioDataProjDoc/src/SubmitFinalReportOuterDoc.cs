@@ -28,7 +28,7 @@ namespace Ixrerio.Data.ProjDoc
 
       public SubmitFinalReportInnerDoc SubmitFinalReportInner
       {
-         [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.OneEntry, RequiresReview = true )]
+         [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true )]
          get
          {
             // First read creates the inner element as a child of this envelope.

@@ -32,7 +32,7 @@ namespace Ixrerio.Data.ProjDoc
       /// </summary>
       public PreliminaryReportDoc PreliminaryReport
       {
-         [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.OneEntry, RequiresReview = true )]
+         [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true )]
          get
          {
             return _preliminaryReport ?? ( _preliminaryReport = new PreliminaryReportDoc(this) );

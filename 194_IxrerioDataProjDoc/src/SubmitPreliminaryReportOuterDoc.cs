@@ -29,7 +29,7 @@ namespace Ixrerio.Data.ProjDoc
 
       public SubmitPreliminaryReportInnerDoc SubmitPreliminaryReportInner
       {
-         [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.OneEntry, RequiresReview = true )]
+         [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true )]
          get
          {
             // First read creates the inner element as a child of this envelope.

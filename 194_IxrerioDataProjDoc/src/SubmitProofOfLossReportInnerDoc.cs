@@ -34,7 +34,7 @@ namespace Ixrerio.Data.ProjDoc
       /// </summary>
       public ProofOfLossFloodDoc ProofOfLossFlood
       {
-         [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.OneEntry, RequiresReview = true )]
+         [SchemaMethod( SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true )]
          get
          {
             return _proofOfLossFlood ?? ( _proofOfLossFlood = new ProofOfLossFloodDoc(this) );

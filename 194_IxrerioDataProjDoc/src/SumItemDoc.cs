@@ -7,18 +7,16 @@ namespace Ixrerio.Data.ProjDoc
 	using Core.Interface.ITables;
 	using Core.Sys;
 	using Ixrerio.Data.ClaimDoc;
-	using Ixrerio.Data.ContactDoc;
 	using Ixrerio.Data.PLDoc;
 	using Ixrerio.Data.ProjPLShared;
 	using Ixrerio.Data.Res;
 	using Ixrerio.Data.SystemDoc;
-	using Ixrerio.Resources;
 
 	/// <summary>
 	/// Document for summary item
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = false)]
-	public class SumItemDoc : XactDoc
+	public partial class SumItemDoc : XactDoc
 	{
 		#region Data
 
@@ -185,7 +183,7 @@ namespace Ixrerio.Data.ProjDoc
 										// Retired info is compared in full only when both items
 										// drill down to an item. Otherwise only the drill-down
 										// item IDs are compared.
-										if (MILRetiredInfo.DrillDownType == SearchResultItem.DrillDownEnum.ITEM && peer.MILRetiredInfo.DrillDownType == SearchResultItem.DrillDownEnum.ITEM)
+										if (MILRetiredInfo.DrillDownType == SearchResultItem.DrillDownEnum.RetiredItem && peer.MILRetiredInfo.DrillDownType == SearchResultItem.DrillDownEnum.RetiredItem)
 										{
 											diff = string.CompareOrdinal(
 												MILRetiredInfo.ToString(),
@@ -429,7 +427,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// Items are ordered first by the description of their main phase, then by category
 			// plus selector, then by activity, then by description.
-			int diff = string.CompareOrdinal(Phase.GetDescFromID(GetMainPhase()), Phase.GetDescFromID(peer.GetMainPhase()));
+			int diff = string.CompareOrdinal(ProjPLShared.Phase.GetDescFromID(GetMainPhase()), ProjPLShared.Phase.GetDescFromID(peer.GetMainPhase()));
 
 			if (diff == 0)
 			{
@@ -610,7 +608,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string Cat
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_CAT); }
 			set { Write(ATTR_CAT, value); }
 		}
@@ -621,7 +619,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string Sel
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_SEL); }
 			set { Write(ATTR_SEL, value); }
 		}
@@ -632,7 +630,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string Act
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_ACT); }
 			set { Write(ATTR_ACT, value); }
 		}
@@ -643,7 +641,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string Sku
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_SKU); }
 			set { Write(ATTR_SKU, value); }
 		}
@@ -654,7 +652,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public string Desc
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_DESC); }
 			set { Write(ATTR_DESC, value); }
 		}
@@ -665,7 +663,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public TagCollection SketchTags
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				var tags = ReadString(ATTR_TAG_COLLECTION);
@@ -683,35 +681,35 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string Unit
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_UNIT); }
 			set { Write(ATTR_UNIT, value); }
 		}
 
 		private decimal MIL_ItemID
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDecimal(ATTR_MIL_ITEM_ID); }
 			set { Write(ATTR_MIL_ITEM_ID, value); }
 		}
 
 		private decimal MIL_StoreID
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDecimal(ATTR_MIL_STORE_ID); }
 			set { Write(ATTR_MIL_STORE_ID, value); }
 		}
 
 		private decimal MIL_GroupID
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDecimal(ATTR_MIL_GROUP_ID); }
 			set { Write(ATTR_MIL_GROUP_ID, value); }
 		}
 
 		private decimal MIL_RetiredRecordID
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDecimal(ATTR_MIL_RETIRED_RECORD_ID); }
 			set { Write(ATTR_MIL_RETIRED_RECORD_ID, value); }
 		}
@@ -721,7 +719,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string Div
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return FromComponent ? ReadString(ATTR_DIV) : string.Empty; }
 			set { Write(ATTR_DIV, value); }
 		}
@@ -752,7 +750,7 @@ namespace Ixrerio.Data.ProjDoc
 
 		private SearchResultItems SearchResultItems
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				// This is created lazily and bound to this document. DestroySubElements clears the
@@ -869,7 +867,7 @@ namespace Ixrerio.Data.ProjDoc
 
 				// The retired record ID is kept only for item drill-downs; any other drill-down
 				// type stores 0.
-				if (SearchResultItems[1].DrillDownType == SearchResultItem.DrillDownEnum.ITEM)
+				if (SearchResultItems[1].DrillDownType == SearchResultItem.DrillDownEnum.RetiredItem)
 				{
 					MIL_RetiredRecordID = SearchResultItems[1].DrillDownItemID;
 				}
@@ -885,7 +883,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int CustomItemID
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Number, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadInt(ATTR_CUSTOM_ID); }
 			set { Write(ATTR_CUSTOM_ID, value); }
 		}
@@ -895,7 +893,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string XactInfoID
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_XACTINFO_ID); }
 			set { Write(ATTR_XACTINFO_ID, value); }
 		}
@@ -905,7 +903,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string WebURL
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_WEB_URL); }
 			set { Write(ATTR_WEB_URL, value); }
 		}
@@ -915,7 +913,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public SearchResultItem.SourceEnum Source
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enum, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return (SearchResultItem.SourceEnum)ReadInt(ATTR_SOURCE); }
 			set { Write(ATTR_SOURCE, (int)value); }
 		}
@@ -925,7 +923,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string ImageURL
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_IMAGE_URL); }
 			set { Write(ATTR_IMAGE_URL, value); }
 		}
@@ -935,7 +933,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string Vendor
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_VENDOR); }
 			set { Write(ATTR_VENDOR, value); }
 		}
@@ -945,7 +943,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double ReportedCost
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_REPORTED_COST); }
 			set { Write(ATTR_REPORTED_COST, value); }
 		}
@@ -955,7 +953,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double DepreciationMaxPercent
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_DEP_MAX); }
 			set { Write(ATTR_DEP_MAX, value); }
 		}
@@ -986,13 +984,13 @@ namespace Ixrerio.Data.ProjDoc
 
 		internal double LifeExpProp
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_LIFE_EXPECTANCY); }
 		}
 
 		public bool XVACV
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_XVACV); }
 			set { Write(ATTR_XVACV, value); }
 		}
@@ -1002,7 +1000,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool ShowPrefix
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return !ReadBool(ATTR_NO_PREFIX); }
 			set { Write(ATTR_NO_PREFIX, !value); }
 		}
@@ -1012,14 +1010,14 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool Taxable
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return !ReadBool(ATTR_NON_TAX); }
 			set { Write(ATTR_NON_TAX, !value); }
 		}
 
 		public int TaxJobType
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Number, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				return ReadInt(ATTR_TAX_JOB_TYPE);
@@ -1035,7 +1033,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool OPable
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return !ReadBool(ATTR_NON_OP); }
 			set { Write(ATTR_NON_OP, !value); }
 		}
@@ -1045,7 +1043,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool BSCDontApply
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_NO_BSC_APP); }
 			set { Write(ATTR_NO_BSC_APP, value); }
 		}
@@ -1055,7 +1053,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool IsHomeowner
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_HOMEOWNER); }
 			set { Write(ATTR_HOMEOWNER, value); }
 		}
@@ -1065,7 +1063,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool IsCredit
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_CREDIT); }
 			set { Write(ATTR_CREDIT, value); }
 		}
@@ -1075,7 +1073,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool IsSubContractor
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_SUBCONTRACTOR); }
 			set { Write(ATTR_SUBCONTRACTOR, value); }
 		}
@@ -1085,7 +1083,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool IsGreen
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_GREEN); }
 			set { Write(ATTR_GREEN, value); }
 		}
@@ -1095,7 +1093,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int SketchClass
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Number, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadInt(ATTR_SKETCH_CLASS); }
 			set { Write(ATTR_SKETCH_CLASS, value); }
 		}
@@ -1105,7 +1103,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int SketchGroup
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Number, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadInt(ATTR_SKETCH_GROUP); }
 			set { Write(ATTR_SKETCH_GROUP, value); }
 		}
@@ -1115,7 +1113,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool ManagementInformationReviewed
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_MANAGEMENT_INFORMATION_REVIEWED); }
 			set { Write(ATTR_MANAGEMENT_INFORMATION_REVIEWED, value); }
 		}
@@ -1125,7 +1123,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string TaskProjectGUID
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_TASK_PROJ_GUID); }
 			set { Write(ATTR_TASK_PROJ_GUID, value); }
 		}
@@ -1135,7 +1133,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string Owner
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_OWNER); }
 			set { Write(ATTR_OWNER, value); }
 		}
@@ -1145,7 +1143,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool Skipped
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_SKIPPED); }
 			set { Write(ATTR_SKIPPED, value); }
 		}
@@ -1155,7 +1153,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string SkippedUser
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_SKIPPED_USER); }
 			set { Write(ATTR_SKIPPED_USER, value); }
 		}
@@ -1165,7 +1163,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int SketchAlgorithmType
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Number, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadInt(ATTR_SKETCH_ALGORITHM_TYPE); }
 			set { Write(ATTR_SKETCH_ALGORITHM_TYPE, value); }
 		}
@@ -1175,7 +1173,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool OldSketchCreated
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_SKETCH_CREATED); }
 			set { Write(ATTR_SKETCH_CREATED, value); }
 		}
@@ -1185,7 +1183,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string PriceNote
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadString(ATTR_PRICE_NOTE); }
 			set { Write(ATTR_PRICE_NOTE, value); }
 		}
@@ -1195,7 +1193,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool DescModified
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_DESC_MOD); }
 			set { Write(ATTR_DESC_MOD, value); }
 		}
@@ -1205,7 +1203,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool UnitModified
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_UNIT_MOD); }
 			set { Write(ATTR_UNIT_MOD, value); }
 		}
@@ -1215,14 +1213,14 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool EnteredThruConversion
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_THRU_CONV); }
 			set { Write(ATTR_THRU_CONV, value); }
 		}
 
 		public bool WrittenBackToPL
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_WRITTEN_BACK); }
 			set { Write(ATTR_WRITTEN_BACK, value); }
 		}
@@ -1232,7 +1230,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool PaidIfIncurred
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_PAID_IF_INC); }
 			set { Write(ATTR_PAID_IF_INC, value); }
 		}
@@ -1243,7 +1241,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int CoverageID
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Number, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadInt(ATTR_COVERAGE); }
 			set { Write(ATTR_COVERAGE, value); }
 		}
@@ -1253,7 +1251,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int LanneraID
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Number, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadInt(ATTR_LANNERA_ID); }
 			set { Write(ATTR_LANNERA_ID, value); }
 		}
@@ -1263,7 +1261,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool FromComponent
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_FROM_COMPONENT); }
 			set { Write(ATTR_FROM_COMPONENT, value); }
 		}
@@ -1273,7 +1271,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int SublimitCoverage
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Number, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
 			get
 			{
 				// A negative stored value is rewritten as 0 on read, so the getter can change the
@@ -1294,7 +1292,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int ID
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Pattern = @"SUM[0-9]+", Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Pattern = @"SUM[0-9]+", Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadIDAttribute(IDPrefix); }
 			set { WriteIDAttribute(IDPrefix, value); }
 		}
@@ -1367,7 +1365,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public HistoryDoc History
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				if (_history == null)
@@ -1387,7 +1385,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public SumActivitiesDoc SumActivities
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				if (_sumActivities == null)
@@ -1411,7 +1409,7 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public PCAReconsDoc PCARecons
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
 			get
 			{
 				if (_PCARecons == null)
@@ -1433,7 +1431,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double CorrosionMititgationRemoveRC
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_CORROSION_MITIGATION_REMOVE_REPL_COST); }
 			set { Write(ATTR_CORROSION_MITIGATION_REMOVE_REPL_COST, value); }
 		}
@@ -1443,14 +1441,14 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double CorrosionMititgationReplaceRC
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadDouble(ATTR_CORROSION_MITIGATION_REPLACE_REPL_COST); }
 			set { Write(ATTR_CORROSION_MITIGATION_REPLACE_REPL_COST, value); }
 		}
 
 		public bool BidItem
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_BID_ITEM); }
 			set { Write(ATTR_BID_ITEM, value); }
 		}
@@ -1460,7 +1458,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public int LaborMinimumID
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Number, Use = SchemaUsage.Optional, Documentation = "ADDED:5-22-12 jdx 103613 pt8918 Changed summary item to include a labor minimum ID.")]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, Documentation = "ADDED:5-22-12 jdx 103613 pt8918 Changed summary item to include a labor minimum ID.")]
 			get { return ReadInt(ATTR_MINIMUM_ID); }
 			set { Write(ATTR_MINIMUM_ID, value); }
 		}
@@ -1481,7 +1479,7 @@ namespace Ixrerio.Data.ProjDoc
 			var milStoreId = ReadDecimal(ATTR_MIL_STORE_ID);
 
 			// Old-style items are assigned the contents group for the US.
-			decimal contentsGroupId = SearchResultItem.GetContentsGroupId(CountryType.US);
+			decimal contentsGroupId = SearchResultItem.GetContentsGroupId(CountryType.USA);
 
 			// If we have a old style store and item ID
 			if (milItemId > 0)
@@ -1503,7 +1501,7 @@ namespace Ixrerio.Data.ProjDoc
 				{
 					// Add it to the retired item field
 					SearchResultItem tempRetired = new SearchResultItem();
-					tempRetired.DrillDownType = SearchResultItem.DrillDownEnum.ITEM;
+					tempRetired.DrillDownType = SearchResultItem.DrillDownEnum.RetiredItem;
 					tempRetired.DrillDownItemID = retiredRecordId;
 					tempRetired.GroupID = contentsGroupId;
 					MILRetiredInfo = tempRetired;

@@ -18,7 +18,7 @@ namespace Ixrerio.Data.ProjDoc
   #region Summary Items Doc
 
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class SumItemsDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<SumItemDoc>
+  public partial class SumItemsDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<SumItemDoc>
   {
     #region Constants
 
@@ -168,8 +168,7 @@ namespace Ixrerio.Data.ProjDoc
 
     #region SummaryItemsDoc.GetFirst||GetNext Enumerator
 
-    [SchemaMethod(ExcludeFromSchema = true)]
-    public int Count { get { return GetChildCount(); } }
+    public int Count { [SchemaMethod(ExcludeFromSchema = true)] get { return GetChildCount(); } }
 
 
     /// <summary>
@@ -223,7 +222,7 @@ namespace Ixrerio.Data.ProjDoc
   #region SumActivityDoc
 
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class SumActivityDoc : XactDocContained
+  public partial class SumActivityDoc : XactDocContained
   {
     #region Constants
 
@@ -283,7 +282,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public SumAssembliesDoc SumAssemblies
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
       get
       {
         if (_sumAssemblies == null)
@@ -311,73 +310,73 @@ namespace Ixrerio.Data.ProjDoc
     [NotNull]
     public string Act
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(ATTR_ACT); }
       set { Write(ATTR_ACT, value); }
     }
 
     public Double LabBase
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_LAB_BASE); }
       set { Write(ATTR_LAB_BASE, value); }
     }
 
     public Double LabMarkup
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_LAB_MARKUP); }
       set { Write(ATTR_LAB_MARKUP, value); }
     }
 
     public Double LabBurden
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_LAB_BURDEN); }
       set { Write(ATTR_LAB_BURDEN, value); }
     }
 
     public Double MatCS
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_MAT_CS); }
       set { Write(ATTR_MAT_CS, value); }
     }
 
     public Double MatNCS
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_MAT_NCS); }
       set { Write(ATTR_MAT_NCS, value); }
     }
 
     public Double Equ
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_EQU); }
       set { Write(ATTR_EQU, value); }
     }
 
     public Double Mkt
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_MKT); }
       set { Write(ATTR_MKT, value); }
     }
 
     public Double HomeAdj
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_HO_ADJ); }
       set { Write(ATTR_HO_ADJ, value); }
     }
 
 
     /// <summary>This is a tradtional (non-"phase manager") phaseID</summary>
-    [MethodCertified(Review = MethodReview.Stock)]
+    [MethodCertified]
     public int PhaseID
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         // A stored value too large for an int is replaced with 112 and written back, so later
@@ -390,21 +389,21 @@ namespace Ixrerio.Data.ProjDoc
 
     public bool UnitPriceModified
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadBool(ATTR_UP_MOD); }
       set { Write(ATTR_UP_MOD, value); }
     }
 
     public bool SoftCostsModified
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadBool(ATTR_SC_MOD); }
       set { Write(ATTR_SC_MOD, value); }
     }
 
     public bool TradeModified
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadBool(ATTR_TR_MOD); }
       set { Write(ATTR_TR_MOD, value); }
     }
@@ -414,7 +413,7 @@ namespace Ixrerio.Data.ProjDoc
     [NotNull]
     public string Tags
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(ATTR_TAGS); }
       set { Write(ATTR_TAGS, value); }
     }
@@ -569,7 +568,7 @@ namespace Ixrerio.Data.ProjDoc
   #region Summary Activities Doc
 
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class SumActivitiesDoc : XactDocContainer<SumActivityDoc>
+  public partial class SumActivitiesDoc : XactDocContainer<SumActivityDoc>
   {
     #region Constants
 
@@ -664,7 +663,7 @@ namespace Ixrerio.Data.ProjDoc
   #region SumAssemblyDoc
 
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class SumAssemblyDoc : XactDoc
+  public partial class SumAssemblyDoc : XactDoc
   {
     #region Constants
 
@@ -728,21 +727,21 @@ namespace Ixrerio.Data.ProjDoc
 
     private string CmpRefString
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(ATTR_CMP_REF); }
       set { Write(ATTR_CMP_REF, value); }
     }
 
     private string SptRefString
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadString(ATTR_SPT_REF); }
       set { Write(ATTR_SPT_REF, value); }
     }
 
     public double DirectYield
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadDouble(ATTR_DIRECT); }
       set { Write(ATTR_DIRECT, value); }
     }
@@ -845,7 +844,7 @@ namespace Ixrerio.Data.ProjDoc
   #region SumAssembliesDoc
 
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class SumAssembliesDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<SumAssemblyDoc>
+  public partial class SumAssembliesDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<SumAssemblyDoc>
   {
     #region Constants
 
@@ -997,8 +996,7 @@ namespace Ixrerio.Data.ProjDoc
 
     #region SumAssemblyDoc.GetFirst||GetNext Enumerator
 
-    [SchemaMethod(ExcludeFromSchema = true)]
-    public int Count { get { return GetChildCount(); } }
+    public int Count { [SchemaMethod(ExcludeFromSchema = true)] get { return GetChildCount(); } }
 		
     public IEnumerator GetEnumerator()
 		{ return new XactDocGetFirstNextEnumerator<SumAssemblyDoc>(this); }
@@ -1076,14 +1074,14 @@ namespace Ixrerio.Data.ProjDoc
 
     public GroupBy GroupByEnum
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumerated, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
       get { return (GroupBy)ReadInt(GROUP_BY); }
       set { Write(GROUP_BY, (int)value); }
     }
 
     public bool ShowGroupFooter
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
       get { return ReadBool(SHOW_GROUP_FOOTER); }
       set { Write(SHOW_GROUP_FOOTER, value); }
     }
@@ -1099,7 +1097,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public SmartListDoc SLDoc
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
       get
       {
         if (_slDoc == null)
@@ -1119,15 +1117,14 @@ namespace Ixrerio.Data.ProjDoc
     /// <summary>
     /// A state element with no content counts as new.
     /// </summary>
-    [SchemaMethod(ExcludeFromSchema = true)]
-    public bool IsNew { get { return IsEmpty(); } }
+    public bool IsNew { [SchemaMethod(ExcludeFromSchema = true)] get { return IsEmpty(); } }
     #endregion
 
     #region In Sketch Functions
 
     public SLType InSketch
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumerated, Use = SchemaUsage.Required, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required, RequiresReview = true)]
       get { return (SLType)ReadInt(IN_SKETCH); }
       set { Write(IN_SKETCH, (int)value); }
     }

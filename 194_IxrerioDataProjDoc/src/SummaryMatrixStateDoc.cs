@@ -139,9 +139,9 @@ namespace Ixrerio.Data.ProjDoc
 		#endregion Destroy
 		public VersionEnum Version
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.ENUM,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_enumeration,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -152,9 +152,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public ViewState CurrentViewEnum
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.ENUM,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_enumeration,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -177,9 +177,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public LineItemViewState CurrentLineItemView
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.ENUM,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_enumeration,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -197,8 +197,8 @@ namespace Ixrerio.Data.ProjDoc
 
         public SmartListsDoc SmartListsDoc
 		{
-			[SchemaMethod(SchemaType = SchemaType.ELEMENT,
-				Recurrance = Recurrance.ZERO_OR_ONE,
+			[SchemaMethod(SchemaType = SchemaType.Element,
+				Recurrance = Recurrance.ZeroToOne,
 				RequiresReview = true
 			)]
             get
@@ -221,8 +221,8 @@ namespace Ixrerio.Data.ProjDoc
 		[NotNull]
 		public GroupingFilterStateDoc GroupingFilterDoc
 		{
-			[SchemaMethod(SchemaType = SchemaType.ELEMENT,
-				Recurrance = Recurrance.ZERO_OR_ONE,
+			[SchemaMethod(SchemaType = SchemaType.Element,
+				Recurrance = Recurrance.ZeroToOne,
 				RequiresReview = true
 			)]
 			get
@@ -243,9 +243,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public byte[] ItemDocking
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.TEXT,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -262,9 +262,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public byte[] ContentItemDocking
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.TEXT,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -280,9 +280,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public bool IsContentDockingView
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.BOOL,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -298,9 +298,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public byte[] BSCDocking
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.TEXT,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -316,9 +316,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public byte[] SPTDocking
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.TEXT,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -334,9 +334,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public byte[] MarkupDocking
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.TEXT,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -352,9 +352,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public byte[] LabSumDocking
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.TEXT,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -370,9 +370,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public int EditGroupingPopupWidth
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.INT,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_integer,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -388,9 +388,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public int EditGroupingPopupHeight
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.INT,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_integer,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -406,9 +406,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public int EditGroupingPopupState
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.INT,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_integer,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -424,9 +424,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public bool IsSearchPadHidden
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.BOOL,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_xbool,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get

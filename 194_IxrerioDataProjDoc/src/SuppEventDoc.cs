@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// division it holds separate description and rate per labour-efficiency mode.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class SuppEventDoc : XactDoc
+	public partial class SuppEventDoc : XactDoc
 	{
 		/// <summary>
 		/// Division captured at construction, used only when no parent can be found.
@@ -47,7 +47,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 
 
-		internal SuppEventDoc(int empty) : base((int)NewXactEnum.NEW_EMPTY)
+		internal SuppEventDoc(int empty) : base(0)
 		{
 		}
 		#endregion
@@ -68,7 +68,7 @@ namespace Ixrerio.Data.ProjDoc
 			get
 			{
 				// get parent Element
-				XactDoc parent = new XactDoc((int)NewXactEnum.NEW_EMPTY);
+				XactDoc parent = new XactDoc(0);
 
 				if (!GetParent(parent))
 				{
@@ -113,10 +113,10 @@ namespace Ixrerio.Data.ProjDoc
 
 		public int ID
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.TEXT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
 				Pattern = ID_PREFIX + @"[0-9]+",
-				Use = SchemaUsage.TRANSIENT,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -132,9 +132,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string Code
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.TEXT,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -151,9 +151,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string Desc
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.TEXT,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -170,9 +170,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double Rate
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.RATE,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -206,9 +206,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string RSRBreakoutDesc
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.TEXT,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -225,9 +225,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double RSRBreakoutRate
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.RATE,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -243,9 +243,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public string NewConstructionDesc
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.TEXT,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_string,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -262,9 +262,9 @@ namespace Ixrerio.Data.ProjDoc
 
 		public double NewConstructionRate
 		{
-			[SchemaMethod(SchemaType = SchemaType.ATTOPT,
-				TypeOfData = TypeOfData.RATE,
-				Use = SchemaUsage.TRANSIENT,
+			[SchemaMethod(SchemaType = SchemaType.Attribute,
+				TypeOfData = TypeOfData.type_double,
+				Use = SchemaUsage.optional,
 				RequiresReview = true
 			)]
 			get
@@ -341,10 +341,10 @@ namespace Ixrerio.Data.ProjDoc
 			// else
 			switch (type)
 			{
-				case LaborEfficienciesType.Factor:
+				case LaborEfficienciesType.RSRWithFactor:
 					return RSRFactorRate;
 
-				case LaborEfficienciesType.Breakout:
+				case LaborEfficienciesType.RSRWithBreakout:
 					return RSRBreakoutRate;
 
 				case LaborEfficienciesType.NewConstruction:
@@ -373,11 +373,11 @@ namespace Ixrerio.Data.ProjDoc
 			// else
 			switch (type)
 			{
-				case LaborEfficienciesType.Factor:
+				case LaborEfficienciesType.RSRWithFactor:
 					RSRFactorRate = rate;
 					break;
 
-				case LaborEfficienciesType.Breakout:
+				case LaborEfficienciesType.RSRWithBreakout:
 					RSRBreakoutRate = rate;
 					break;
 
@@ -404,10 +404,10 @@ namespace Ixrerio.Data.ProjDoc
 			// else
 			switch (type)
 			{
-				case LaborEfficienciesType.Factor:
+				case LaborEfficienciesType.RSRWithFactor:
 					return Desc;
 
-				case LaborEfficienciesType.Breakout:
+				case LaborEfficienciesType.RSRWithBreakout:
 					return RSRBreakoutDesc;
 
 				case LaborEfficienciesType.NewConstruction:
@@ -437,11 +437,11 @@ namespace Ixrerio.Data.ProjDoc
 			// else
 			switch (type)
 			{
-				case LaborEfficienciesType.Factor:
+				case LaborEfficienciesType.RSRWithFactor:
 					Desc = desc;
 					break;
 
-				case LaborEfficienciesType.Breakout:
+				case LaborEfficienciesType.RSRWithBreakout:
 					RSRBreakoutDesc = desc;
 					break;
 

@@ -1,5 +1,5 @@
 using System.Linq;
-using Core.Sys.XactDocs;
+using Core.Sys;
 
 namespace Ixrerio.Data.ProjDoc
 {

@@ -27,7 +27,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public MatSuppEventsDoc MatSuppEvents
         {
-            [SchemaMethod(SchemaType = SchemaType.Direct,Recurrance=Recurrance.ZeroOrOne,RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Element,Recurrance=Recurrance.ZeroToOne,RequiresReview=true)]
             get 
             {
                 // Created on first access and bound to this document, so reading the property
@@ -44,7 +44,7 @@ namespace Ixrerio.Data.ProjDoc
         }
         public EquSuppEventsDoc EquSuppEvents
         {
-            [SchemaMethod(SchemaType = SchemaType.Direct,Recurrance=Recurrance.ZeroOrOne,RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Element,Recurrance=Recurrance.ZeroToOne,RequiresReview=true)]
             get 
             {
                 if (_equSuppEvents == null)
@@ -57,7 +57,7 @@ namespace Ixrerio.Data.ProjDoc
         }
         public ContractorLabSuppEventsDoc ContractorLabSuppEvents
         {
-            [SchemaMethod(SchemaType = SchemaType.Direct,Recurrance=Recurrance.ZeroOrOne,RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Element,Recurrance=Recurrance.ZeroToOne,RequiresReview=true)]
             get 
             {
                 if (_contractorLabSuppEvents == null)
@@ -70,7 +70,7 @@ namespace Ixrerio.Data.ProjDoc
         }
         public HomeownerLabSuppEventsDoc HomeownerLabSuppEvents
         {
-            [SchemaMethod(SchemaType = SchemaType.Direct,Recurrance=Recurrance.ZeroOrOne,RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Element,Recurrance=Recurrance.ZeroToOne,RequiresReview=true)]
             get
             {
                 if (_homeownerLabSuppEvents == null)

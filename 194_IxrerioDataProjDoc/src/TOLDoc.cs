@@ -39,7 +39,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string Code
         {
-            [SchemaMethod(SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional,
                 RequiresReview = true)]
             get { return (ReadString(ATTR_CODE)); }
             set { Write(ATTR_CODE, value); }
@@ -47,7 +47,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public string Desc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Optional,
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional,
                 RequiresReview = true)]
             get { return (ReadString(ATTR_DESC)); }
             set { Write(ATTR_DESC, value); }
@@ -57,7 +57,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public CauseOfLossDoc CauseOfLossDoc
         {
-            [SchemaMethod(SchemaType = SchemaType.Direct, Recurrance = Recurrance.ZeroOrOne, RequiresReview=true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview=true)]
             get { if (_colDoc == null) _colDoc = new CauseOfLossDoc(this); return (_colDoc); }
             // Copies into the existing child, keeping it attached to this record.
             set { CauseOfLossDoc.Assign(value); }

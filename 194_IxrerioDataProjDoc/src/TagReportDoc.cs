@@ -32,21 +32,21 @@ namespace Ixrerio.Data.ProjDoc
         /// Every property reads and writes its own attribute directly, so each value is independent
         /// and no field caches it.
         /// </summary>
-        public string ClientName { [SchemaMethod(SchemaType=SchemaType.Attr, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)] get { return (ReadString(ATTR_CLIENT_NAME)); } set { Write(ATTR_CLIENT_NAME, value); } }
-        public string FileNumber { [SchemaMethod(SchemaType=SchemaType.Attr, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional, RequiresReview=true)] get { return (ReadString(ATTR_FILE_NUMBER)); } set { Write(ATTR_FILE_NUMBER, value); } }
-        public XWDateTime ReportDate { [SchemaMethod(SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Date, Use = SchemaUsage.Optional, RequiresReview = true)] get { return (ReadDate(ATTR_DATE)); } set { Write(ATTR_DATE, value); } }
+        public string ClientName { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)] get { return (ReadString(ATTR_CLIENT_NAME)); } set { Write(ATTR_CLIENT_NAME, value); } }
+        public string FileNumber { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional, RequiresReview=true)] get { return (ReadString(ATTR_FILE_NUMBER)); } set { Write(ATTR_FILE_NUMBER, value); } }
+        public XWDateTime ReportDate { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_date, Use = SchemaUsage.optional, RequiresReview = true)] get { return (ReadDate(ATTR_DATE)); } set { Write(ATTR_DATE, value); } }
         /// <summary>
         /// StartNumber and EndNumber are separate attributes; nothing here checks their order or
         /// keeps them consistent.
         /// </summary>
-        public int StartNumber { [SchemaMethod(SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Optional, RequiresReview = true)] get { return (ReadInt(ATTR_START_NUMBER)); } set { Write(ATTR_START_NUMBER, value); } }
-        public int StartColumn { [SchemaMethod(SchemaType=SchemaType.Attr, TypeOfData=TypeOfData.Integer, Use=SchemaUsage.Optional, RequiresReview=true)] get { return (ReadInt(ATTR_START_COLUMN)); } set { Write(ATTR_START_COLUMN, value); } }
-        public int EndNumber { [SchemaMethod(SchemaType=SchemaType.Attr, TypeOfData=TypeOfData.Integer, Use=SchemaUsage.Optional, RequiresReview=true)] get { return (ReadInt(ATTR_END_NUMBER)); } set { Write(ATTR_END_NUMBER, value); } }
+        public int StartNumber { [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)] get { return (ReadInt(ATTR_START_NUMBER)); } set { Write(ATTR_START_NUMBER, value); } }
+        public int StartColumn { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.optional, RequiresReview=true)] get { return (ReadInt(ATTR_START_COLUMN)); } set { Write(ATTR_START_COLUMN, value); } }
+        public int EndNumber { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.optional, RequiresReview=true)] get { return (ReadInt(ATTR_END_NUMBER)); } set { Write(ATTR_END_NUMBER, value); } }
         /// <summary>
         /// StartColumn and StartRow are plain integers with no range check here.
         /// </summary>
-        public int StartRow { [SchemaMethod(SchemaType=SchemaType.Attr, TypeOfData=TypeOfData.Integer, Use=SchemaUsage.Optional, RequiresReview=true)] get { return (ReadInt(ATTR_START_ROW)); } set { Write(ATTR_START_ROW, value); } }
-        public double TopMargin { [SchemaMethod(SchemaType=SchemaType.Attr, TypeOfData=TypeOfData.Double, Use=SchemaUsage.Optional, RequiresReview=true)] get { return (ReadDouble(ATTR_TOP_MARGIN)); } set { Write(ATTR_TOP_MARGIN, value); } }
-        public bool DocExists { [SchemaMethod(SchemaType=SchemaType.Attr, TypeOfData=TypeOfData.Boolean, Use=SchemaUsage.Optional, RequiresReview=true)] get { return (ReadBool(ATTR_DOC_EXISTS)); } set { Write(ATTR_DOC_EXISTS, value); } }
+        public int StartRow { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_integer, Use=SchemaUsage.optional, RequiresReview=true)] get { return (ReadInt(ATTR_START_ROW)); } set { Write(ATTR_START_ROW, value); } }
+        public double TopMargin { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double, Use=SchemaUsage.optional, RequiresReview=true)] get { return (ReadDouble(ATTR_TOP_MARGIN)); } set { Write(ATTR_TOP_MARGIN, value); } }
+        public bool DocExists { [SchemaMethod(SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool, Use=SchemaUsage.optional, RequiresReview=true)] get { return (ReadBool(ATTR_DOC_EXISTS)); } set { Write(ATTR_DOC_EXISTS, value); } }
     }
 }

@@ -33,6 +33,15 @@ namespace Ixrerio.Data.ProjDoc
         #region Interface properties
 
         /// <summary>
+        /// Null while the attribute is absent (HasReinspectedOnSite); setting null leaves it as it is.
+        /// </summary>
+        bool? IQrDataDoc.ReinspectedOnSite
+        {
+            get { return HasReinspectedOnSite ? ReinspectedOnSite : (bool?)null; }
+            set { if (value.HasValue) ReinspectedOnSite = value.Value; }
+        }
+
+        /// <summary>
         /// The interface exposes a plain DateTime while the document stores an XWDateTime. The
         /// getter unwraps the stored value and the setter wraps the incoming one.
         /// </summary>

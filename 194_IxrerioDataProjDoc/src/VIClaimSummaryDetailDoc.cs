@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// as attributes.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class VIClaimSummaryDetailDoc : XactDoc
+	public partial class VIClaimSummaryDetailDoc : XactDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("VI_CS_DETAIL");
 		private static readonly XMLTag ATTR_COVERAGE = XMLTagStrings.GetTag("coverage");
@@ -26,7 +26,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string Coverage
 		{
-			[SchemaMethod(Use=SchemaUsage.Optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String)]
+			[SchemaMethod(Use=SchemaUsage.optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string)]
 			get
 			{
 				return this.ReadString(ATTR_COVERAGE);
@@ -38,7 +38,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public string PerilCode
 		{
-			[SchemaMethod(Use=SchemaUsage.Optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String)]
+			[SchemaMethod(Use=SchemaUsage.optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string)]
 			get
 			{
 				return this.ReadString(ATTR_PERIL_CODE);
@@ -55,7 +55,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double RC
 		{
-			[SchemaMethod(Use=SchemaUsage.Optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Double)]
+			[SchemaMethod(Use=SchemaUsage.optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double)]
 			get
 			{
 				return this.ReadDouble(ATTR_RC);
@@ -67,7 +67,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public double Deferred
 		{
-			[SchemaMethod(Use=SchemaUsage.Optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Double)]
+			[SchemaMethod(Use=SchemaUsage.optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double)]
 			get
 			{
 				return this.ReadDouble(ATTR_DEFERRED);
@@ -79,7 +79,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public double Deductible
 		{
-			[SchemaMethod(Use=SchemaUsage.Optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Double)]
+			[SchemaMethod(Use=SchemaUsage.optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double)]
 			get
 			{
 				return this.ReadDouble(ATTR_DEDUCTIBLE);
@@ -91,7 +91,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public double Salvage
 		{
-			[SchemaMethod(Use=SchemaUsage.Optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Double)]
+			[SchemaMethod(Use=SchemaUsage.optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double)]
 			get
 			{
 				return this.ReadDouble(ATTR_SALVAGE);
@@ -107,7 +107,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public double ACV
 		{
-			[SchemaMethod(Use=SchemaUsage.Optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Double)]
+			[SchemaMethod(Use=SchemaUsage.optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_double)]
 			get
 			{
 				return this.ReadDouble(ATTR_ACV);
@@ -123,7 +123,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool PayToInsured
 		{
-			[SchemaMethod(Use=SchemaUsage.Optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean)]
+			[SchemaMethod(Use=SchemaUsage.optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool)]
 			get
 			{
 				return this.ReadBool(ATTR_PAY_TO_INSURED);
@@ -135,7 +135,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public bool PayToLienHolder
 		{
-			[SchemaMethod(Use=SchemaUsage.Optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean)]
+			[SchemaMethod(Use=SchemaUsage.optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool)]
 			get
 			{
 				return this.ReadBool(ATTR_PAY_TO_LIEN_HOLDER);
@@ -147,7 +147,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public bool DraftHold
 		{
-			[SchemaMethod(Use=SchemaUsage.Optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean)]
+			[SchemaMethod(Use=SchemaUsage.optional, RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool)]
 			get
 			{
 				return this.ReadBool(ATTR_DRAFT_HOLD);

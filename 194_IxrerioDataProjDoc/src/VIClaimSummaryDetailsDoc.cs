@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// </summary>
 	[SchemaElement(AsContainerInSchemaFor="Ixrerio.Data.ProjDoc.VIClaimSummaryDetailDoc")]
 	[ClassCertified(NoMonetaryCalculations=false)]
-	public class VIClaimSummaryDetailsDoc : XactDoc
+	public partial class VIClaimSummaryDetailsDoc : XactDoc
 	{
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("VI_CS_DETAILS");
 		public int Count
@@ -121,7 +121,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// Sums ACV over every line in document order. An empty container returns 0.0, and with
 		/// lines of ACV 100.5 and 200 it returns 300.5. Double arithmetic may add rounding error.
 		/// </summary>
-		[MethodCertified(Review=MethodReview.All)]
+		[MethodCertified]
 		public double GetACVTotal()
 		{
 			double num = 0.0;

@@ -99,7 +99,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public bool DraftRequest
 		{
-			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean)]
+			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool)]
 			get
 			{
 				// Like the other boolean flags, this reads as false when the attribute is absent,
@@ -113,7 +113,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public bool SupplementEstimate
 		{
-			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean)]
+			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool)]
 			get
 			{
 				return this.ReadBool(ATTR_SUPPLEMENT_ESTIMATE);
@@ -125,7 +125,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public string AdditionalPayee
 		{
-			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional)]
+			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional)]
 			get
 			{
 				return this.ReadString(ATTR_ADDITIONAL_PAYEE);
@@ -137,7 +137,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public string LienHolder
 		{
-			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional)]
+			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional)]
 			get
 			{
 				return this.ReadString(ATTR_LIEN_HOLDER);
@@ -149,7 +149,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public string SecondLienHolder
 		{
-			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional)]
+			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional)]
 			get
 			{
 				return this.ReadString(ATTR_SECOND_LIEN_HOLDER);
@@ -161,7 +161,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public bool RiskReviewSeen
 		{
-			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean)]
+			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool)]
 			get
 			{
 				return this.ReadBool(ATTR_RISK_REVIEW_SEEN);
@@ -173,7 +173,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public bool SubrogationSeen
 		{
-			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean)]
+			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool)]
 			get
 			{
 				return this.ReadBool(ATTR_SUBROGATION_SEEN);
@@ -185,7 +185,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public bool SalvageSeen
 		{
-			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean)]
+			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool)]
 			get
 			{
 				return this.ReadBool(ATTR_SALVAGE_SEEN);
@@ -197,7 +197,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public bool NoRiskReview
 		{
-			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean)]
+			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool)]
 			get
 			{
 				return this.ReadBool(ATTR_NO_RISK_REVIEW);
@@ -209,7 +209,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public bool NoSubrogation
 		{
-			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean)]
+			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool)]
 			get
 			{
 				return this.ReadBool(ATTR_NO_SUBROGATION);
@@ -221,7 +221,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public bool NoSalvage
 		{
-			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean)]
+			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool)]
 			get
 			{
 				return this.ReadBool(ATTR_NO_SALVAGE);
@@ -233,7 +233,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public bool FoodLossOnlyClaim
 		{
-			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean)]
+			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool)]
 			get
 			{
 				return this.ReadBool(ATTR_FOOD_LOSS_ONLY_CLAIM);
@@ -249,7 +249,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public XWDateTime LastViewedDate
 		{
-			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.DateTime, Use=SchemaUsage.Optional)]
+			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_XWDateTime, Use=SchemaUsage.optional)]
 			get
 			{
 				return this.ReadDateTime(ATTR_LAST_VIEWED_DATE);
@@ -261,7 +261,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public string DetailNotes
 		{
-			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional)]
+			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional)]
 			get
 			{
 				return this.ReadString(ATTR_DETAIL_NOTES);
@@ -273,7 +273,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public string RiskReviewComments
 		{
-			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional)]
+			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional)]
 			get
 			{
 				return this.ReadString(ATTR_RR_COMMENTS);
@@ -287,7 +287,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			// The schema default "0" describes the stored doNotAutoUpdate attribute, so AutoUpdate
 			// is true by default.
-			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.Boolean)]
+			[SchemaMethod(Default="0", RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_xbool)]
 			get
 			{
 				// Inverted read, so a missing attribute (false) gives AutoUpdate = true.

@@ -10,7 +10,7 @@ namespace Ixrerio.Data.ProjDoc
     /// final percentage and the adjustment basis chosen for it.
     /// </summary>
     [ClassCertified( NoMonetaryCalculations = false )]
-    public class VIDeprItemDoc : XactDoc
+    public partial class VIDeprItemDoc : XactDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "VI_DEPR_ITEM" );
         private static readonly XMLTag ATTR_ITEM = XMLTagStrings.GetTag( "item" );
@@ -49,21 +49,21 @@ namespace Ixrerio.Data.ProjDoc
 
         public string Item
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadString( ATTR_ITEM ); }
             set { Write( ATTR_ITEM, value ); }
         }
 
         public double Age
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadDouble( ATTR_AGE ); }
             set { Write( ATTR_AGE, value ); }
         }
 
         public double LifeExp
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadDouble( ATTR_LIFE_EXP ); }
             set { Write( ATTR_LIFE_EXP, value ); }
         }
@@ -72,7 +72,7 @@ namespace Ixrerio.Data.ProjDoc
         /// Derived and never stored; a zero life expectancy yields 0 instead of a division by zero
         /// or infinity.
         /// </summary>
-        [MethodCertified( Review = MethodReview.Review )]
+        [MethodCertified]
         public double DepreciationPct
         {
             [SchemaMethod( ExcludeFromSchema = true )]
@@ -92,14 +92,14 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int BasisForDeprAdjustment
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadInt( ATTR_DEPR_BASIS ); }
             set { Write( ATTR_DEPR_BASIS, value ); }
         }
 
         public double FinalDeprPct
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadDouble( ATTR_FINAL_DEPR_PCT ); }
             set { Write( ATTR_FINAL_DEPR_PCT, value ); }
         }

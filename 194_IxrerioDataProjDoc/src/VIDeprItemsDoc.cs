@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     [SchemaElement( AsContainerInSchemaFor = "Ixrerio.Data.ProjDoc.VIDeprItemDoc" )]
     [ClassCertified( NoMonetaryCalculations = true )]
-    public class VIDeprItemsDoc : XactDoc
+    public partial class VIDeprItemsDoc : XactDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "VI_DEPR_ITEMS" );
 

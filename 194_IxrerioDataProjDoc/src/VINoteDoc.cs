@@ -14,7 +14,7 @@ namespace Ixrerio.Data.ProjDoc
 		private static readonly XMLTag ATTR_RTF_DATA = XMLTagStrings.GetTag("rtfData");
 		public string LetterType
 		{
-			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional)]
+			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional)]
 			get
 			{
 				return this.ReadString(ATTR_LETTER_TYPE);
@@ -30,7 +30,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public string RTFData
 		{
-			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional)]
+			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional)]
 			get
 			{
 				return this.ReadString(ATTR_RTF_DATA);

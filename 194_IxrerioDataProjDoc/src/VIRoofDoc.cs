@@ -101,14 +101,14 @@ namespace Ixrerio.Data.ProjDoc
 
         public string RoofName
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadString( ATTR_ROOF_NAME ); }
             set { Write( ATTR_ROOF_NAME, value ); }
         }
 
         public string ShingleType
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadString( ATTR_SHINGLE_TYPE ); }
             set { Write( ATTR_SHINGLE_TYPE, value ); }
         }
@@ -119,49 +119,49 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public string Layers
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadString( ATTR_LAYERS ); }
             set { Write( ATTR_LAYERS, value ); }
         }
 
         public string Pitch
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadString( ATTR_PITCH ); }
             set { Write( ATTR_PITCH, value ); }
         }
 
         public double Waste
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadDouble( ATTR_WASTE ); }
             set { Write( ATTR_WASTE, value ); }
         }
 
         public bool Felt
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadBool( ATTR_FELT ); }
             set { Write( ATTR_FELT, value ); }
         }
 
         public bool DripEdge
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadBool( ATTR_DRIP_EDGE ); }
             set { Write( ATTR_DRIP_EDGE, value ); }
         }
 
         public bool SpacedDecking
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadBool( ATTR_SPACED_DECKING ); }
             set { Write( ATTR_SPACED_DECKING, value ); }
         }
 
         public bool HeightAllowance
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadBool( ATTR_HEIGHT_ALLOWANCE ); }
             set { Write( ATTR_HEIGHT_ALLOWANCE, value ); }
         }

@@ -36,21 +36,21 @@ namespace Ixrerio.Data.ProjDoc
 
         public string SlopeFacing
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadString( ATTR_SLOPE_FACING ); }
             set { Write( ATTR_SLOPE_FACING, value ); }
         }
 
         public double HailHits
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadDouble( ATTR_HAIL_HITS ); }
             set { Write( ATTR_HAIL_HITS, value ); }
         }
 
         public double FootFall
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadDouble( ATTR_FOOT_FALL ); }
             set { Write( ATTR_FOOT_FALL, value ); }
         }
@@ -66,14 +66,14 @@ namespace Ixrerio.Data.ProjDoc
 
         public double ReplacementThreshold
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadDouble( ATTR_REPL_THRESHOLD ); }
             set { Write( ATTR_REPL_THRESHOLD, value ); }
         }
 
         public double SFPerSlope
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadDouble( ATTR_SF_PER_SLOPE ); }
             set { Write( ATTR_SF_PER_SLOPE, value ); }
         }
@@ -82,7 +82,7 @@ namespace Ixrerio.Data.ProjDoc
         /// Percentage of the whole roof this slope contributes to replacement; it is zero when
         /// damage is below the threshold or the roof total is zero.
         /// </summary>
-        [MethodCertified( Review = MethodReview.Review )]
+        [MethodCertified]
         public double GetPercentTotalRoof( double totalSFRoof )
         {
             // A count equal to the threshold qualifies, because only a strictly lower count is

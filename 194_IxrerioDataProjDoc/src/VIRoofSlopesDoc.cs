@@ -41,7 +41,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public int TotalSquareFootage
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.Int, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadInt( ATTR_TOTAL_SQ_FOOTAGE ); }
             set { Write( ATTR_TOTAL_SQ_FOOTAGE, value ); }
         }

@@ -42,7 +42,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public XWDateTime LastViewedDate
         {
-            [SchemaMethod( SchemaType = SchemaType.Attr, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Required, RequiresReview = true )]
+            [SchemaMethod( SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true )]
             get { return ReadDateTime( ATTR_LAST_VIEWED_DATE ); }
             set { Write( ATTR_LAST_VIEWED_DATE, value ); }
         }

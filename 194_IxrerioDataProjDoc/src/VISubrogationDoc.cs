@@ -47,7 +47,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public string Name
 		{
-			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional)]
+			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional)]
 			get
 			{
 				return this.ReadString(ATTR_NAME);
@@ -59,7 +59,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 		public string RTFData
 		{
-			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.String, Use=SchemaUsage.Optional)]
+			[SchemaMethod(RequiresReview=true, SchemaType=SchemaType.Attribute, TypeOfData=TypeOfData.type_string, Use=SchemaUsage.optional)]
 			get
 			{
 				return this.ReadString(ATTR_RTF_DATA);

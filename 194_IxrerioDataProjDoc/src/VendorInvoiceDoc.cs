@@ -93,7 +93,7 @@ namespace Ixrerio.Data.ProjDoc
 		public ServiceFeesDoc ServiceFees 
 		{ 
 			[SchemaMethod(SchemaType			= SchemaType.Element,
-						  Recurrance			= Recurrance.Required,
+						  Recurrance			= Recurrance.One,
 						  RequiresReview		= true)]
 			get 
 			{
@@ -121,7 +121,7 @@ namespace Ixrerio.Data.ProjDoc
 		public VIClaimSummaryDoc ClaimSummary 
 		{ 
 			[SchemaMethod(SchemaType			= SchemaType.Element,
-						  Recurrance			= Recurrance.Required,
+						  Recurrance			= Recurrance.One,
 						  RequiresReview		= true)]
 			get 
 			{
@@ -146,7 +146,7 @@ namespace Ixrerio.Data.ProjDoc
 		public VIRoofsDoc Roofs 
 		{ 
 			[SchemaMethod(SchemaType			= SchemaType.Element,
-						  Recurrance			= Recurrance.Required,
+						  Recurrance			= Recurrance.One,
 						  RequiresReview		= true)] 
 			get 
 			{
@@ -172,8 +172,8 @@ namespace Ixrerio.Data.ProjDoc
 		public XWDateTime InvoiceCreationDate 
 		{ 
 			[SchemaMethod(SchemaType			= SchemaType.Attribute,
-						  TypeOfData			= TypeOfData.DateTime,
-						  Use					= SchemaUsage.Required,
+						  TypeOfData			= TypeOfData.type_XWDateTime,
+						  Use					= SchemaUsage.required,
 						  RequiresReview		= true)]
 			get { return ReadDateTime(ATTR_INVOICE_CREATION_DATE); }
 			// VendorInvoicesDoc.Get(XWDateTime) compares against this value, and GetID includes
@@ -188,8 +188,8 @@ namespace Ixrerio.Data.ProjDoc
 		public XWDateTime SupplementOf 
 		{ 
 			[SchemaMethod(SchemaType			= SchemaType.Attribute,
-						  TypeOfData			= TypeOfData.DateTime,
-						  Use					= SchemaUsage.Required,
+						  TypeOfData			= TypeOfData.type_XWDateTime,
+						  Use					= SchemaUsage.required,
 						  RequiresReview		= true)]
 			get { return ReadDateTime(ATTR_SUPPLEMENT_OF); }
 			// A supplement points at its root invoice by that invoice's InvoiceCreationDate, so
@@ -203,8 +203,8 @@ namespace Ixrerio.Data.ProjDoc
 		public string VendorCompany 
 		{ 
 			[SchemaMethod(SchemaType			= SchemaType.Attribute,
-						  TypeOfData			= TypeOfData.String,
-						  Use					= SchemaUsage.Required,
+						  TypeOfData			= TypeOfData.type_string,
+						  Use					= SchemaUsage.required,
 						  RequiresReview		= true)]
 			get { return ReadString(ATTR_VENDOR_COMP); }
 			// Part of the GetID key, so renaming the company changes the invoice's string ID.
@@ -217,8 +217,8 @@ namespace Ixrerio.Data.ProjDoc
 		public string StormNumber
 		{ 
 			[SchemaMethod(SchemaType			= SchemaType.Attribute,
-						  TypeOfData			= TypeOfData.String,
-						  Use					= SchemaUsage.Required,
+						  TypeOfData			= TypeOfData.type_string,
+						  Use					= SchemaUsage.required,
 						  RequiresReview		= true)]
 			get { return ReadString(ATTR_STORM_NO); }
 			set { Write(ATTR_STORM_NO, value); }
@@ -230,8 +230,8 @@ namespace Ixrerio.Data.ProjDoc
 		public string AdjusterID 
 		{ 
 			[SchemaMethod(SchemaType			= SchemaType.Attribute,
-						  TypeOfData			= TypeOfData.String,
-						  Use					= SchemaUsage.Required,
+						  TypeOfData			= TypeOfData.type_string,
+						  Use					= SchemaUsage.required,
 						  RequiresReview		= true)]
 			get { return ReadString(ATTR_ADJUSTER_ID); }
 			set { Write(ATTR_ADJUSTER_ID, value); }
@@ -243,8 +243,8 @@ namespace Ixrerio.Data.ProjDoc
 		public string AdjusterName 
 		{ 
 			[SchemaMethod(SchemaType			= SchemaType.Attribute,
-						  TypeOfData			= TypeOfData.String,
-						  Use					= SchemaUsage.Required,
+						  TypeOfData			= TypeOfData.type_string,
+						  Use					= SchemaUsage.required,
 						  RequiresReview		= true)]
 			get { return ReadString(ATTR_ADJUSTER_NAME); }
 			set { Write(ATTR_ADJUSTER_NAME, value); }
@@ -256,8 +256,8 @@ namespace Ixrerio.Data.ProjDoc
 		public XWDateTime InvoiceDate 
 		{ 
 			[SchemaMethod(SchemaType			= SchemaType.Attribute,
-						  TypeOfData			= TypeOfData.DateTime,
-						  Use					= SchemaUsage.Required,
+						  TypeOfData			= TypeOfData.type_XWDateTime,
+						  Use					= SchemaUsage.required,
 						  RequiresReview		= true)]
 			get { return ReadDate(ATTR_INVOICE_DATE); }
 			set { Write(ATTR_INVOICE_DATE, value); }
@@ -270,8 +270,8 @@ namespace Ixrerio.Data.ProjDoc
 		public string PolicyType 
 		{ 
 			[SchemaMethod(SchemaType			= SchemaType.Attribute,
-						  TypeOfData			= TypeOfData.String,
-						  Use					= SchemaUsage.Required,
+						  TypeOfData			= TypeOfData.type_string,
+						  Use					= SchemaUsage.required,
 						  RequiresReview		= true)]
 			get { return ReadString(ATTR_POLICY_TYPE); }
 			set { Write(ATTR_POLICY_TYPE, value); }
@@ -283,8 +283,8 @@ namespace Ixrerio.Data.ProjDoc
 		public double GrossLoss
 		{ 
 			[SchemaMethod(SchemaType			= SchemaType.Attribute,
-						  TypeOfData			= TypeOfData.Double,
-						  Use					= SchemaUsage.Required,
+						  TypeOfData			= TypeOfData.type_double,
+						  Use					= SchemaUsage.required,
 						  RequiresReview		= true)]
 			get { return ReadDouble(ATTR_GROSS_LOSS); }
 			set { Write(ATTR_GROSS_LOSS, value); }
@@ -296,8 +296,8 @@ namespace Ixrerio.Data.ProjDoc
 		public VendorInvoiceAdjustmentFeeType AdjustmentFeeType 
 		{ 
 			[SchemaMethod(SchemaType			= SchemaType.Attribute,
-						  TypeOfData			= TypeOfData.String,
-						  Use					= SchemaUsage.Required,
+						  TypeOfData			= TypeOfData.type_string,
+						  Use					= SchemaUsage.required,
 						  RequiresReview		= true)]
 			get 
 			{
@@ -352,10 +352,10 @@ namespace Ixrerio.Data.ProjDoc
 			// This is the only double here that declares a maximum and allows negatives. Credits
 			// below zero are accepted, and the upper bound is 9999999999.99.
 			[SchemaMethod(SchemaType			= SchemaType.Attribute,
-						  TypeOfData			= TypeOfData.Double,
+						  TypeOfData			= TypeOfData.type_double,
 						  MaxInclusive			= 9999999999.99,
 						  AllowNeg				= true,
-						  Use					= SchemaUsage.Required,
+						  Use					= SchemaUsage.required,
 						  RequiresReview		= true)]
 			get { return ReadDouble(ATTR_ADJ_FEE_AMT); }
 			set { Write(ATTR_ADJ_FEE_AMT, value); }
@@ -368,8 +368,8 @@ namespace Ixrerio.Data.ProjDoc
 		public XWDateTime LastViewedDate 
 		{ 
 			[SchemaMethod(SchemaType			= SchemaType.Attribute,
-						  TypeOfData			= TypeOfData.DateTime,
-						  Use					= SchemaUsage.Required,
+						  TypeOfData			= TypeOfData.type_XWDateTime,
+						  Use					= SchemaUsage.required,
 						  RequiresReview		= true)]
 			get { return ReadDateTime(ATTR_LAST_VIEWED_DATE); }
 			set { Write(ATTR_LAST_VIEWED_DATE, value); }
@@ -382,8 +382,8 @@ namespace Ixrerio.Data.ProjDoc
 		public bool DailyRate 
 		{ 
 			[SchemaMethod(SchemaType			= SchemaType.Attribute,
-						  TypeOfData			= TypeOfData.Bool,
-						  Use					= SchemaUsage.Required,
+						  TypeOfData			= TypeOfData.type_xbool,
+						  Use					= SchemaUsage.required,
 						  RequiresReview		= true)]
 			get { return ReadBool(ATTR_DAILY_RATE); }
 			// This copy is not kept in step with the claim summary by anything in this class, so
@@ -396,8 +396,8 @@ namespace Ixrerio.Data.ProjDoc
 		public string DatasetID
 		{
 			[SchemaMethod(SchemaType			= SchemaType.Attribute,
-						  TypeOfData			= TypeOfData.String,
-						  Use					= SchemaUsage.Required,
+						  TypeOfData			= TypeOfData.type_string,
+						  Use					= SchemaUsage.required,
 						  RequiresReview		= true)]
 			get { return ReadString(ATTR_DS_ID); }
 			set { Write(ATTR_DS_ID, value); }

@@ -61,8 +61,8 @@ namespace Ixrerio.Data.ProjDoc
 		public bool DocsHaveChanged
 		{
 			[SchemaMethod(SchemaType			= SchemaType.Attribute,
-						  TypeOfData			= TypeOfData.Bool,
-						  Use					= SchemaUsage.Required,
+						  TypeOfData			= TypeOfData.type_xbool,
+						  Use					= SchemaUsage.required,
 						  RequiresReview		= true)]
 			get { return ReadBool(ATTR_DOCS_CHANGED); }
 			set { Write(ATTR_DOCS_CHANGED, value); }

@@ -76,7 +76,7 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public GeneralInfoDoc GeneralInfoDoc
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return _generalInfoDoc ?? (_generalInfoDoc = new GeneralInfoDoc(this)); }
             // Assigning copies the incoming value's content into the existing child rather than
             // replacing the reference. Later changes to the passed object are therefore not seen.
@@ -85,28 +85,28 @@ namespace Ixrerio.Data.ProjDoc
 
         public XWDateTime TimeCreated
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_CREATED); }
             set { Write(ATTR_CREATED, value); }
         }
 
         public XWDateTime TimeRecieved
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_RECIEVED); }
             set { Write(ATTR_RECIEVED, value); }
         }
 
         public XWDateTime TimeCancelSent
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_CANCELED); }
             set { Write(ATTR_CANCELED, value); }
         }
 
         public string StatusData
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_STATUS); }
             set { Write(ATTR_STATUS, value); }
         }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project.ProjDoc;
 

@@ -2,7 +2,6 @@ using System.Linq;
 using Core.Data;
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 
 namespace Ixrerio.Data.ProjDoc
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Core.Sys;
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project.ProjDoc;
 
@@ -32,9 +31,9 @@ namespace Ixrerio.Data.ProjDoc
         DateTime IViolationHistoryDoc.Date
         {
             get { return Date.DateTime; }
-            // A plain DateTime set through the interface is wrapped with SaveFormat.Offset before
+            // A plain DateTime set through the interface is wrapped with SaveFormat.TimeZone before
             // storing. Reading back through the interface returns only its DateTime part.
-            set { Date = new XWDateTime(value, SaveFormat.Offset); }
+            set { Date = new XWDateTime(value, SaveFormat.TimeZone); }
         }
 
         /// <summary>
@@ -44,8 +43,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             [SchemaMethod(
             SchemaType = SchemaType.Attribute,
-            TypeOfData = TypeOfData.XWDateTime,
-            Use = SchemaUsage.Required,
+            TypeOfData = TypeOfData.type_XWDateTime,
+            Use = SchemaUsage.required,
             RequiresReview = true)]
             get { return ReadDateTime(AttrDate); }
             set { Write(AttrDate, value); }

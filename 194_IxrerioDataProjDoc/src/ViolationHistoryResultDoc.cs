@@ -45,8 +45,8 @@ namespace Ixrerio.Data.ProjDoc
         public string RuleId
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                          Use = SchemaUsage.Required,
-                          TypeOfData = TypeOfData.String,
+                          Use = SchemaUsage.required,
+                          TypeOfData = TypeOfData.type_string,
                           RequiresReview = true)]
             get { return ReadString(AttrRuleId); }
             set { Write(AttrRuleId, value); }
@@ -58,8 +58,8 @@ namespace Ixrerio.Data.ProjDoc
         public string RuleName
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                          Use = SchemaUsage.Required,
-                          TypeOfData = TypeOfData.String,
+                          Use = SchemaUsage.required,
+                          TypeOfData = TypeOfData.type_string,
                           RequiresReview = true)]
             get { return ReadString(AttrRuleName); }
             set { Write(AttrRuleName, value); }
@@ -71,8 +71,8 @@ namespace Ixrerio.Data.ProjDoc
         public int RuleVersion
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                          Use = SchemaUsage.Required,
-                          TypeOfData = TypeOfData.Integer,
+                          Use = SchemaUsage.required,
+                          TypeOfData = TypeOfData.type_integer,
                           RequiresReview = true)]
             get { return ReadInt(AttrRuleVersion); }
             set { Write(AttrRuleVersion, value); }
@@ -84,8 +84,8 @@ namespace Ixrerio.Data.ProjDoc
         public string BypassNote
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                          Use = SchemaUsage.Required,
-                          TypeOfData = TypeOfData.String,
+                          Use = SchemaUsage.required,
+                          TypeOfData = TypeOfData.type_string,
                           RequiresReview = true)]
             get { return ReadString(AttrBypassNote); }
             set { Write(AttrBypassNote, value); }
@@ -97,8 +97,8 @@ namespace Ixrerio.Data.ProjDoc
         public double MaxValue
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                          Use = SchemaUsage.Required,
-                          TypeOfData = TypeOfData.Double,
+                          Use = SchemaUsage.required,
+                          TypeOfData = TypeOfData.type_double,
                           RequiresReview = true)]
             get { return ReadDouble(AttrMaxValue); }
             set { Write(AttrMaxValue, value); }
@@ -110,8 +110,8 @@ namespace Ixrerio.Data.ProjDoc
         public string RuleRelatedString
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                          Use = SchemaUsage.Required,
-                          TypeOfData = TypeOfData.String,
+                          Use = SchemaUsage.required,
+                          TypeOfData = TypeOfData.type_string,
                           RequiresReview = true)]
             get { return ReadString(AttrRuleRelatedString); }
             set { Write(AttrRuleRelatedString, value); }
@@ -123,8 +123,8 @@ namespace Ixrerio.Data.ProjDoc
         public bool IsResolved
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                          Use = SchemaUsage.Required,
-                          TypeOfData = TypeOfData.Bool,
+                          Use = SchemaUsage.required,
+                          TypeOfData = TypeOfData.type_xbool,
                           RequiresReview = true)]
             get { return ReadBool(AttrIsResolved); }
             // These four setters use WriteEmptyIsSig instead of Write. A new field meant to behave
@@ -138,8 +138,8 @@ namespace Ixrerio.Data.ProjDoc
         public double BaseDeletedAmount
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                          Use = SchemaUsage.Required,
-                          TypeOfData = TypeOfData.Double,
+                          Use = SchemaUsage.required,
+                          TypeOfData = TypeOfData.type_double,
                           RequiresReview = true)]
             get { return ReadDouble(AttrBaseDeletedAmount); }
             set { WriteEmptyIsSig(AttrBaseDeletedAmount, value); }
@@ -151,8 +151,8 @@ namespace Ixrerio.Data.ProjDoc
         public double GrandTotalBefore
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                          Use = SchemaUsage.Required,
-                          TypeOfData = TypeOfData.Double,
+                          Use = SchemaUsage.required,
+                          TypeOfData = TypeOfData.type_double,
                           RequiresReview = true)]
             get { return ReadDouble(AttrGrandTotalBefore); }
             // GrandTotalBefore minus GrandTotalAfter gives the amount removed by the last
@@ -166,8 +166,8 @@ namespace Ixrerio.Data.ProjDoc
         public double GrandTotalAfter
         {
             [SchemaMethod(SchemaType = SchemaType.Attribute,
-                          Use = SchemaUsage.Required,
-                          TypeOfData = TypeOfData.Double,
+                          Use = SchemaUsage.required,
+                          TypeOfData = TypeOfData.type_double,
                           RequiresReview = true)]
             get { return ReadDouble(AttrGrandTotalAfter); }
             set { WriteEmptyIsSig(AttrGrandTotalAfter, value); }
@@ -179,7 +179,7 @@ namespace Ixrerio.Data.ProjDoc
         public InspectResolutionDoc InspectResolution
         {
             [SchemaMethod(SchemaType = SchemaType.Element,
-                          Recurrance = Recurrance.OneToOne, RequiresReview = true)]
+                          Recurrance = Recurrance.One, RequiresReview = true)]
             get
             {
                 // The resolution is created on first read and parented to this violation. It has

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ProjDoc
   /// imported.
   /// </summary>
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class XIDownloadDoc : XactDocContained
+  public partial class XIDownloadDoc : XactDocContained
   {
     #region Constructors
     /// <summary>
@@ -32,7 +32,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public XWDateTime DownloadDateTime
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadDateTime(DOWNLOAD_DATE_TIME);
@@ -49,7 +49,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public string XML
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Text, Recurrance = Recurrance.ZeroOrMore, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
       get
       {
         return ReadEditorText(DOWNLOAD_XML);
@@ -65,7 +65,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public bool HasBeenImported
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadBool(HAS_BEEN_IMPORTED);

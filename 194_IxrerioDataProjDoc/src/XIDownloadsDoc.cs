@@ -3,7 +3,7 @@ using Core.Sys;
 namespace Ixrerio.Data.ProjDoc
 {
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class XIDownloadsDoc : XactDocContainer<XIDownloadDoc>
+  public partial class XIDownloadsDoc : XactDocContainer<XIDownloadDoc>
   {
     #region Constructors
     public XIDownloadsDoc() : base(TAG_NAME)

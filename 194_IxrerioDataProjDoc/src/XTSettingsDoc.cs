@@ -1577,7 +1577,7 @@ namespace Ixrerio.Data.ProjDoc
 
                 if (!string.IsNullOrEmpty(beginStr))
                 {
-                    if (!SysConvert.StringToDouble(beginStr, ref beginningAmount))
+                    if (!SysConvert.StringToDouble(beginStr, out beginningAmount))
                     {
                         return false;
                     }
@@ -1586,7 +1586,7 @@ namespace Ixrerio.Data.ProjDoc
 
                 if (!string.IsNullOrEmpty(endStr))
                 {
-                    if (!SysConvert.StringToDouble(endStr, ref endingAmount))
+                    if (!SysConvert.StringToDouble(endStr, out endingAmount))
                     {
                         return false;
                     }
@@ -1595,7 +1595,7 @@ namespace Ixrerio.Data.ProjDoc
 
                 if (!string.IsNullOrEmpty(rateStr))
                 {
-                    if (!SysConvert.StringToDouble(rateStr, ref rate))
+                    if (!SysConvert.StringToDouble(rateStr, out rate))
                     {
                         return false;
                     }

@@ -1,10 +1,4 @@
 using System;
-using Core.Data.Exceptions;
-using Core.Data.Strings;
-using Core.Data.Tables;
-using Core.Data.Validation;
-using Core.Interface.Assert;
-using Core.Data.XactDoc;
 using Core.Sys;
 
 namespace Ixrerio.Data.ProjDoc

@@ -1,5 +1,4 @@
 using Core.Sys;
-using Ixrerio.Data.Popdown.Types;
 
 namespace Ixrerio.Data.ProjDoc
 {

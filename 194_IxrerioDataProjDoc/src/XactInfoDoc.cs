@@ -2,7 +2,6 @@ using System;
 
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Core.Sys.Util;
 
 
 
@@ -44,7 +43,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public XactInfoGreetingDoc CustomGreeting
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroOrMore, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
       get
       {
         if (_greetingDoc == null)
@@ -62,7 +61,7 @@ namespace Ixrerio.Data.ProjDoc
     XactInfoWarrantyDoc _warrantyDoc = null;
     public XactInfoWarrantyDoc Warranty
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroOrMore, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
       get
       {
         if (_warrantyDoc == null)
@@ -80,7 +79,7 @@ namespace Ixrerio.Data.ProjDoc
     XactInfoWarrantiesDoc _warranties = null;
     public XactInfoWarrantiesDoc Warranties
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroOrMore, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
       get
       {
         if (_warranties == null)
@@ -98,7 +97,7 @@ namespace Ixrerio.Data.ProjDoc
     XactInfoSponsorDoc _sponsor = null;
     public XactInfoSponsorDoc Sponsor
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroOrMore, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
       get
       {
         if (_sponsor == null)
@@ -131,7 +130,7 @@ namespace Ixrerio.Data.ProjDoc
     [CanBeNull]
     internal string AttachedReports
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(TAG_ATTACHED_REPORTS);
@@ -154,7 +153,7 @@ namespace Ixrerio.Data.ProjDoc
     static readonly XMLTag ATTR_CREATED_WITHOUT_ESTIMATE = XMLTagStrings.GetTag("createdWOEstimate");
     public bool CreatedWithoutEstimate
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadBool(ATTR_CREATED_WITHOUT_ESTIMATE);
@@ -168,7 +167,7 @@ namespace Ixrerio.Data.ProjDoc
     static readonly XMLTag ATTR_IS_COLLABORATION = XMLTagStrings.GetTag("isCollaboration");
     public bool IsCollaboration
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Boolean, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadBool(ATTR_IS_COLLABORATION);
@@ -182,7 +181,7 @@ namespace Ixrerio.Data.ProjDoc
     static readonly XMLTag ATTR_XACTINFO_ID = XMLTagStrings.GetTag("xactInfoID");
     public string XactInfoID
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_XACTINFO_ID);

@@ -32,7 +32,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public string CodedText
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Text, Recurrance = Recurrance.ZeroOrMore, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
       get
       {
         return ReadEditorText(ATTR_CODED);
@@ -45,7 +45,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public string DecodedText
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Text, Recurrance = Recurrance.ZeroOrMore, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
       get
       {
         return ReadEditorText(ATTR_DECODED);
@@ -64,7 +64,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public ItemImageDoc ImageDoc
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroOrMore, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
       get
       {
         if (_imageDoc == null)

@@ -34,7 +34,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public string UseSponsor
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_USE_SPONSOR);
@@ -48,7 +48,7 @@ namespace Ixrerio.Data.ProjDoc
     static internal readonly XMLTag ATTR_USE_SPONSOR = XMLTagStrings.GetTag("useSponsor");
     public string SponsorCode
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_SPONSOR_CODE);

@@ -6,7 +6,7 @@ namespace Ixrerio.Data.ProjDoc
   /// Typed container of warranty entries under the MHSWARRANTIES tag.
   /// </summary>
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class XactInfoWarrantiesDoc : XactDocContainer<XactInfoWarrantyDoc>
+  public partial class XactInfoWarrantiesDoc : XactDocContainer<XactInfoWarrantyDoc>
   {
     #region Constructors
     public XactInfoWarrantiesDoc() : base(TAG_NAME)

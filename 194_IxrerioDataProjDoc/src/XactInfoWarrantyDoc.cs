@@ -9,7 +9,7 @@ namespace Ixrerio.Data.ProjDoc
   /// stamps, product details, purchase details and notes, mostly as attributes.
   /// </summary>
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class XactInfoWarrantyDoc : XactDocContained
+  public partial class XactInfoWarrantyDoc : XactDocContained
   {
     #region Constructors
     public XactInfoWarrantyDoc() : base(TAG_NAME)
@@ -40,7 +40,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public XWDateTime CRDate
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadDateTime(ATTR_CRDATE);
@@ -54,7 +54,7 @@ namespace Ixrerio.Data.ProjDoc
     static internal readonly XMLTag ATTR_CRUSER = XMLTagStrings.GetTag("crUser");
     public string CRUser
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_CRUSER);
@@ -68,7 +68,7 @@ namespace Ixrerio.Data.ProjDoc
     static internal readonly XMLTag ATTR_FEATURES = XMLTagStrings.GetTag("features");
     public string Features
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_FEATURES);
@@ -82,7 +82,7 @@ namespace Ixrerio.Data.ProjDoc
     static internal readonly XMLTag ATTR_ID = XMLTagStrings.GetTag("id");
     public string ID
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_ID);
@@ -100,7 +100,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public int Length
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadInt(ATTR_LENGTH);
@@ -114,7 +114,7 @@ namespace Ixrerio.Data.ProjDoc
     static internal readonly XMLTag ATTR_LENGTH_UNIT = XMLTagStrings.GetTag("lengthUnit");
     public string LengthUnit
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_LENGTH_UNIT);
@@ -128,7 +128,7 @@ namespace Ixrerio.Data.ProjDoc
     static internal readonly XMLTag ATTR_LM_DATE = XMLTagStrings.GetTag("lmDate");
     public XWDateTime LMDate
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadDateTime(ATTR_LM_DATE);
@@ -143,7 +143,7 @@ namespace Ixrerio.Data.ProjDoc
     static internal readonly XMLTag ATTR_LM_USER = XMLTagStrings.GetTag("lmUser");
     public string LMUser
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_LM_USER);
@@ -157,7 +157,7 @@ namespace Ixrerio.Data.ProjDoc
     static internal readonly XMLTag ATTR_NAME = XMLTagStrings.GetTag("name");
     public string Name
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_NAME);
@@ -171,7 +171,7 @@ namespace Ixrerio.Data.ProjDoc
     static internal readonly XMLTag ATTR_NUM_OR_TYPE = XMLTagStrings.GetTag("numOrType");
     public string NumberOrType
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_NUM_OR_TYPE);
@@ -185,7 +185,7 @@ namespace Ixrerio.Data.ProjDoc
     static internal readonly XMLTag ATTR_OBJECTS = XMLTagStrings.GetTag("objects");
     public string Objects
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_OBJECTS);
@@ -199,7 +199,7 @@ namespace Ixrerio.Data.ProjDoc
     static internal readonly XMLTag ATTR_PROVIDER = XMLTagStrings.GetTag("provider");
     public string Provider
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_PROVIDER);
@@ -227,7 +227,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public XWDateTime PurchaseDate
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadDate(ATTR_PURCH_DATE);
@@ -244,7 +244,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public string PurchaseLocation
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_PURCH_NAME);
@@ -258,7 +258,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public string PurchaseLocationAddress
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_PURCH_ADDR);
@@ -272,7 +272,7 @@ namespace Ixrerio.Data.ProjDoc
 
     public string PurchaseLocationURL
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadString(ATTR_PURCH_URL);
@@ -289,7 +289,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public double PurchasePrice
     {
-      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Number, Use = SchemaUsage.RequiredMayBlank, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required, RequiresReview = true)]
       get
       {
         return ReadDouble(ATTR_PURCH_PRICE);
@@ -307,7 +307,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public string Notes
     {
-      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.Text, Recurrance = Recurrance.ZeroOrMore, RequiresReview = true)]
+      [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Recurrance = Recurrance.ZeroToMany, RequiresReview = true)]
       get
       {
         return ReadEditorText(ELE_NOTES);

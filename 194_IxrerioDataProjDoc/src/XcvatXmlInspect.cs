@@ -134,14 +134,14 @@ namespace Ixrerio.Data.ProjDoc
 
         public string IgnoredExplanation 
         { 
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(AttrIgnoredExplanation); }
             set { Write(AttrIgnoredExplanation, value); }
         }
 
         public int LastViolationId
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(AttrLastViolationId); }
             set { Write(AttrLastViolationId, value); }
         }
@@ -208,14 +208,14 @@ namespace Ixrerio.Data.ProjDoc
 
         public int RoomId
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(AttrRoomId); }
             set { Write(AttrRoomId, value); }
         }
 
         public string RoomDesc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(AttrRoomDesc); }
             set { Write(AttrRoomDesc, value); }
         }
@@ -277,42 +277,42 @@ namespace Ixrerio.Data.ProjDoc
 
         public string RuleName
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(AttrRuleId); }
             set { Write(AttrRuleId, value); }
         }
 
         public int XactNetRuleId
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(AttrXnRuleId); }
             set { Write(AttrXnRuleId, value); }
         }
 
         public int UniqueViolationId
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(AttrUniqueViolationId); }
             set { Write(AttrUniqueViolationId, value); }
         }
 
         public string RuleDesc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(AttrRuleDesc); }
             set { Write(AttrRuleDesc, value); }
         }
 
         public string RuleText
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(AttrRuleText); }
             set { Write(AttrRuleText, value); }
         }
 
         public bool IsResolved
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(AttrIsResolved); }
             set { WriteEmptyIsSig(AttrIsResolved, value); }
         }
@@ -322,27 +322,27 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double Savings
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(AttrSavings); }
         }
 
         public double BaseDeletedAmount
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(AttrBaseDeletedAmount); }
             set { WriteEmptyIsSig(AttrBaseDeletedAmount, value); }
         }
 
         public int ConvertedFromVersion
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(AttrConvertedFromVersion); }
             set { Write(AttrConvertedFromVersion, value); }
         }
 
         public string IgnoredExplanationViolationLevel
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(AttrIgnoredExplanationViolationLevel); }
             set { Write(AttrIgnoredExplanationViolationLevel, value); }
         }
@@ -353,40 +353,40 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public double OverageBefore
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(AttrOverageBefore); }
         }
 
         public double OverageAfter
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(AttrOverageAfter); }
         }
 
         public double GrandTotalBefore
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(AttrGrandTotalBefore); }
             set { WriteEmptyIsSig(AttrGrandTotalBefore, value); }
         }
 
         public double GrandTotalAfter
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(AttrGrandTotalAfter); }
             set { WriteEmptyIsSig(AttrGrandTotalAfter, value); }
         }
 
         public double MaxValue
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(AttrMaxValue); }
             set { Write(AttrMaxValue, value); }
         }
 
         public string XnetDescription
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(AttrXnetDesc); }
             set { Write(AttrXnetDesc, value); }
         }
@@ -398,7 +398,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public InspectBeforeDoc InspectBefore
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneMax, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return _inspectBefore ?? (_inspectBefore = new InspectBeforeDoc(this)); }
         }
 
@@ -408,7 +408,7 @@ namespace Ixrerio.Data.ProjDoc
         /// </summary>
         public InspectResolutionDoc InspectResolution
         {
-            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.OneMax, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return _inspectResolution ?? (_inspectResolution = new InspectResolutionDoc(this)); }
         }
 
@@ -429,7 +429,7 @@ namespace Ixrerio.Data.ProjDoc
     /// InspectResolutionDoc differ only in their tag and in the extra resolution attributes.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class InspectBaseDoc : XactDocContainer<InspectItemDoc>
+    public partial class InspectBaseDoc : XactDocContainer<InspectItemDoc>
     {
         internal static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("BASE");
         internal static readonly XMLTag AttrDateTime = XMLTagStrings.GetTag("dateTime");
@@ -469,14 +469,14 @@ namespace Ixrerio.Data.ProjDoc
 
         public XWDateTime DateTime
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.DateTime, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(AttrDateTime); }
             set { Write(AttrDateTime, value); }
         }
 
         public double Overage
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(AttrOverage); }
             set { Write(AttrOverage, value); }
         }
@@ -487,7 +487,7 @@ namespace Ixrerio.Data.ProjDoc
     /// the resolution added an item.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class InspectResolutionDoc : InspectBaseDoc
+    public partial class InspectResolutionDoc : InspectBaseDoc
     {
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("RESOLUTION");
         internal static readonly XMLTag AttrDesc = XMLTagStrings.GetTag("desc");
@@ -499,14 +499,14 @@ namespace Ixrerio.Data.ProjDoc
 
         public string Desc
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(AttrDesc); }
             set { Write(AttrDesc, value); }
         }
 
         public bool ResolvedByAdd
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(AttrResolvedByAdd); }
             set { Write(AttrResolvedByAdd, value); }
         }
@@ -517,7 +517,7 @@ namespace Ixrerio.Data.ProjDoc
     /// The state of the line items at the time the violation was found, before any resolution.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class InspectBeforeDoc : InspectBaseDoc
+    public partial class InspectBeforeDoc : InspectBaseDoc
     {
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("BEFORE_INSPECTION");
 
@@ -532,7 +532,7 @@ namespace Ixrerio.Data.ProjDoc
     /// One line item in a snapshot. Its activities are held as child elements.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class InspectItemDoc : XactDocContainer<InspectActivityDoc>
+    public partial class InspectItemDoc : XactDocContainer<InspectActivityDoc>
     {
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ITEM");
         internal static readonly XMLTag AttrId = XMLTagStrings.GetTag("itemID");
@@ -551,56 +551,56 @@ namespace Ixrerio.Data.ProjDoc
 
         public int Id
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(AttrId); }
             set { Write(AttrId, value); }
         }
 
         public string Cat
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(AttrCat); }
             set { Write(AttrCat, value); }
         }
 
         public string Sel
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(AttrSel); }
             set { Write(AttrSel, value); }
         }
 
         public double Qty
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(AttrQty); }
             set { WriteEmptyIsSig(AttrQty, value); }
         }
 
         public double UnitCost
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(AttrUnitCost); }
             set { WriteEmptyIsSig(AttrUnitCost, value); }
         }
 
         public string Unit
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(AttrUnit); }
             set { Write(AttrUnit, value); }
         }
 
         public string Act
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(AttrAct); }
             set { Write(AttrAct, value); }
         }
 
         public double ItemTotal
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(AttrItemTotal); }
             set { WriteEmptyIsSig(AttrItemTotal, value); }
         }
@@ -608,7 +608,7 @@ namespace Ixrerio.Data.ProjDoc
     }
 
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class InspectActivityDoc : XactDocContained
+    public partial class InspectActivityDoc : XactDocContained
     {
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ACT");
         internal static readonly XMLTag AttrType = XMLTagStrings.GetTag("type");
@@ -621,14 +621,14 @@ namespace Ixrerio.Data.ProjDoc
 
         public string Type
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(AttrType); }
             set { WriteEmptyIsSig(AttrType, value); }
         }
 
         public double Cost
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDouble(AttrCost); }
             set { WriteEmptyIsSig(AttrCost, value); }
         }
@@ -639,7 +639,7 @@ namespace Ixrerio.Data.ProjDoc
     /// One field reported as invalid, with the input status recorded for it.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class InspectInvalidFieldDoc : XactDocContained
+    public partial class InspectInvalidFieldDoc : XactDocContained
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("INVALID_FIELD");
         private static readonly XMLTag ATTR_INVALID_FIELD = XMLTagStrings.GetTag("invalidField");
@@ -652,21 +652,21 @@ namespace Ixrerio.Data.ProjDoc
 
         public int InvalidField
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_INVALID_FIELD); }
             set { Write(ATTR_INVALID_FIELD, value); }
         }
 
         public int InputStatus
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Int, Use = SchemaUsage.All, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadInt(ATTR_INPUT_STATUS); }
             set { Write(ATTR_INPUT_STATUS, value); }
         }
     }
 
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class InspectInvalidFieldsDoc : XactDocContainer<InspectInvalidFieldDoc>
+    public partial class InspectInvalidFieldsDoc : XactDocContainer<InspectInvalidFieldDoc>
     {
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("INVALID_FIELDS");
 

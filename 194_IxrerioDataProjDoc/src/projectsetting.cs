@@ -32,42 +32,42 @@ namespace Ixrerio.Data.ProjDoc
 
         public PrintOptionSettings PrintOpts
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return _printOpts ?? (_printOpts = new PrintOptionSettings(this)); }
             set { PrintOpts.Assign(value); }
         }
 
         public SketchOptSettings SktOpts
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return _sktOpts ?? (_sktOpts = new SketchOptSettings(this)); }
             set { SktOpts.Assign(value); }
         }
 
         public ImageOptsSetting ImageOpts
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return _imgOpts ?? (_imgOpts = new ImageOptsSetting(this)); }
             set { ImageOpts.Assign(value); }
         }
 
         public LINPrefixSetting LinPrefixOpts
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return _linPrefixOpts ?? (_linPrefixOpts = new LINPrefixSetting(this)); }
             set { LinPrefixOpts.Assign(value); }
         }
 
         public CoverageTypeSetting CoverageTypes
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return _coverageTypes ?? (_coverageTypes = new CoverageTypeSetting(this)); }
             set { CoverageTypes.Assign(value); }
         }
 
         public PrintCategoriesSetting PrintCategories
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return _printCategories ?? (_printCategories = new PrintCategoriesSetting(this)); }
             set { PrintCategories.Assign(value); }
         }
@@ -75,14 +75,14 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public PrintActivitySettings PrintActivities
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return _printActivities ?? (_printActivities = new PrintActivitySettings(this)); }
             set { PrintActivities.Assign(value); }
         }
 
         public PrintFilterSettings PrintFilters
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return _printFilters ?? (_printFilters = new PrintFilterSettings(this)); }
             set { PrintFilters.Assign(value); }
         }
@@ -90,14 +90,14 @@ namespace Ixrerio.Data.ProjDoc
         [NotNull]
         public DocumentMergeListsDoc MergeLists
         {
-            [SchemaMethod(SchemaType = SchemaType.Child, Recurrance = Recurrance.ZeroOrOne, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get { return _mergeLists ?? (_mergeLists = new DocumentMergeListsDoc(this)); }
             set { MergeLists.Assign(value); }
         }
 
         public bool ShowAttachments 
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get 
             {
                 //The absence of the attribute implies that attachments are shown (default). 
@@ -116,7 +116,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool ShowInspectionLink
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 // Legacy projects do not have the new attribute and will default to show the inspection link
@@ -132,7 +132,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool ShowRealTimeInspectionToolTip
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get
             {
                 //The absence of the attribute implies that the tooltip should be shown in external clients (default). 
@@ -148,7 +148,7 @@ namespace Ixrerio.Data.ProjDoc
 
         public bool AccumulateRemovalWithCategory
         {
-            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Bool, Use = SchemaUsage.Optional, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadBool(ATTR_ACCUM_REMOVAL_WITH_CAT); }
             set { Write(ATTR_ACCUM_REMOVAL_WITH_CAT, value); }
         }

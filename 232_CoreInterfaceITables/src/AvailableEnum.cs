@@ -480,6 +480,13 @@ namespace Core.Interface.ITables
 		Valuation360,
 		SFPaidIfIncurred,
 		SketchSymbolsList,
+		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+		CountyDepMat,
+		CountyDepNonMat,
+		CountyDepOP,
+		CountyDepRemoval,
+		CountyDepSalesTax,
+		MinDepreciationIsOption,
 #pragma warning restore 1591
 	}
 }

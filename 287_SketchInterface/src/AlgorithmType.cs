@@ -33,6 +33,8 @@ namespace Sketch.Interface
         /// All takes the next value after the last numbered member, 23 today, and moves if a member
         /// is inserted above it.
         /// </summary>
-        All
+        All,
+        // Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+        PLPerimeter
     }
 }

@@ -336,7 +336,12 @@ namespace Core.Data.Estimation
 		/// <summary>
 		/// The item has been marked as a PWI item without associations.
 		/// </summary>
-		UpgradePwiNoAssociations
+		UpgradePwiNoAssociations,
+		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+		AttachedtoReplacement,
+		Upgrade_ReplaceThis,
+		Upgrade_Required,
+		UpgradesandAccessories_ReplaceThis
 	}
 
 	/// <summary>
@@ -421,7 +426,11 @@ namespace Core.Data.Estimation
 		/// <summary>
 		/// Not Restored
 		/// </summary>
-		NotRestored
+		NotRestored,
+		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
+		MOVED,
+		SEPARATE,
+		SEPARATE_MOVED
 	}
 
 	/// <summary>

@@ -31,7 +31,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		{
 			// Marked required in the schema, but the getter does not check that the attribute is
 			// present.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required)]
 			get
 			{
 				return base.ReadString(ATTR_EXTFILE_BASELINE);

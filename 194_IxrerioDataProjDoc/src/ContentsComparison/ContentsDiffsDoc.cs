@@ -35,7 +35,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 
 		public DescriptionChangesDoc DescriptionChanges
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne)]
 			get
 			{
 				// The child is created on first read and attached to this document, so reading the
@@ -57,7 +57,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 
 		public PriceChangesDoc PriceChanges
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne)]
 			get
 			{
 				return _prices ?? (_prices = new PriceChangesDoc(this));
@@ -75,7 +75,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 
 		public DepreciationChangesDoc DepreciationChanges
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne)]
 			get
 			{
 				return _depreciations ?? (_depreciations = new DepreciationChangesDoc(this));
@@ -93,7 +93,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 
 		public AddsDoc Adds
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne)]
 			get
 			{
 				return _adds ?? (_adds = new AddsDoc(this));
@@ -111,7 +111,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 
 		public DeletesDoc Deletes
 		{
-			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.Optional)]
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne)]
 			get
 			{
 				return _deletes ?? (_deletes = new DeletesDoc(this));

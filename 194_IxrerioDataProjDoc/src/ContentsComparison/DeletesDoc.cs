@@ -1,6 +1,5 @@
 #region using
 using Core.Sys;
-using Core.Sys.XactDocs;
 using Core.Sys.ScaledXML;
 #endregion
 

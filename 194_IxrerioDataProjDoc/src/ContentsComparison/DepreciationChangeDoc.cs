@@ -78,7 +78,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		//  Original Age
 		public double OriginalAge
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required)]
 			get { return base.ReadDouble(TAG_ORIGINAL_AGE); }
 			// WriteEmptyIsSig is used here where the string fields use Write, so an empty value
 			// keeps its meaning here.
@@ -90,7 +90,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		//  Updated Age
 		public double UpdatedAge
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required)]
 			get { return base.ReadDouble(TAG_UPDATED_AGE); }
 			set { base.WriteEmptyIsSig(TAG_UPDATED_AGE, value); }
 		}
@@ -100,7 +100,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		//  Original Condition
 		public DeprecCondition OriginalCondition
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumeration, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required)]
 			get { return (DeprecCondition)base.ReadInt(TAG_ORIGINAL_CONDITION); }
 			// The condition is stored as its integer value and cast back on read, so reordering
 			// DeprecCondition changes how stored data is read.
@@ -112,7 +112,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		//  Updated Condition
 		public DeprecCondition UpdatedCondition
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumeration, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required)]
 			get { return (DeprecCondition)base.ReadInt(TAG_UPDATED_CONDITION); }
 			set { base.WriteEmptyIsSig(TAG_UPDATED_CONDITION, (int)value); }
 		}
@@ -122,7 +122,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		//  Original Life Expectancy	
 		public double OriginalLifeExpectancy
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required)]
 			get { return base.ReadDouble(TAG_ORIGINAL_LIFE); }
 			set { base.WriteEmptyIsSig(TAG_ORIGINAL_LIFE, value); }
 		}
@@ -132,7 +132,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		//  Updated Life Expectancy	
 		public double UpdatedLifeExpectancy
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required)]
 			get { return base.ReadDouble(TAG_UPDATED_LIFE); }
 			set { base.WriteEmptyIsSig(TAG_UPDATED_LIFE, value); }
 		}
@@ -142,7 +142,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		//  Original Depreciation Method
 		public DeprecType OriginalDepreciationMethod
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumeration, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required)]
 			get { return ReadDepreciationMethod(TAG_ORIGINAL_DEPRECIATION_METHOD); }
 			set { WriteDepreciationMethod(TAG_ORIGINAL_DEPRECIATION_METHOD, value); }
 		}
@@ -152,7 +152,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		//  Updated Depreciation Method
 		public DeprecType UpdatedDepreciationMethod
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Enumeration, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_enumeration, Use = SchemaUsage.required)]
 			get { return ReadDepreciationMethod(TAG_UPDATED_DEPRECIATION_METHOD); }
 			set { WriteDepreciationMethod(TAG_UPDATED_DEPRECIATION_METHOD, value); }
 		}
@@ -162,7 +162,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		//  Original Depreciation Type
 		public string OriginalDepreciationType
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required)]
 			get { return base.ReadString(TAG_ORIGINAL_DEPRECIATION_TYPE); }
 			set
 			{
@@ -180,7 +180,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		//  Updated Depreciation Type
 		public string UpdatedDepreciationType
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required)]
 			get { return base.ReadString(TAG_UPDATED_DEPRECIATION_TYPE); }
 			set
 			{
@@ -196,7 +196,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		//  Original Depreciation Value	
 		public double OriginalDepreciationValue
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required)]
 			get { return base.ReadDouble(TAG_ORIGINAL_DEPRECIATION_VALUE); }
 			// The method is read before the value is written. When the method is Age the value is
 			// dropped, so set the method before the value.
@@ -208,7 +208,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		//  Updated Depreciation Value	
 		public double UpdatedDepreciationValue
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required)]
 			get { return base.ReadDouble(TAG_UPDATED_DEPRECIATION_VALUE); }
 			// Same ordering rule as the original value: assign UpdatedDepreciationMethod first.
 			set { if (UpdatedDepreciationMethod != DeprecType.Age) { base.WriteEmptyIsSig(TAG_UPDATED_DEPRECIATION_VALUE, value); } }
@@ -234,11 +234,11 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 			}
 			else if (tagValue == DepreciationDollar)
 			{
-				return DeprecType.Dollar;
+				return DeprecType.Amount;
 			}
 
 			// default -- Sign
-			return DeprecType.Sign;
+			return DeprecType.Unknown;
 		}
 
 		/// <summary>
@@ -252,7 +252,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 				case DeprecType.Percent:
 					base.Write(tag, DepreciationPercent);
 					break;
-				case DeprecType.Dollar:
+				case DeprecType.Amount:
 					base.Write(tag, DepreciationDollar);
 					break;
 				case DeprecType.Age:

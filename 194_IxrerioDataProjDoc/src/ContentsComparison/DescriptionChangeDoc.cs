@@ -35,7 +35,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		{
 			// LineNumber is marked as a required schema attribute here, unlike in PriceChangeDoc,
 			// DeleteDoc and DepreciationChangeDoc.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Integer, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.required)]
 			get { return base.ReadInt(TAG_LINE_NUMBER); }
 			set { base.Write(TAG_LINE_NUMBER, value); }
 		}
@@ -47,7 +47,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		{
 			// Both texts are written with plain Write, unlike the numeric fields in sibling
 			// documents, which use WriteEmptyIsSig.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required)]
 			get { return base.ReadString(TAG_ORIGINAL_DESCRIPTION); }
 			set { base.Write(TAG_ORIGINAL_DESCRIPTION, value); }
 		}
@@ -57,7 +57,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		//  Updated Description
 		public string UpdatedDescription
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.String, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required)]
 			get { return base.ReadString(TAG_UPDATED_DESCRIPTION); }
 			set { base.Write(TAG_UPDATED_DESCRIPTION, value); }
 		}

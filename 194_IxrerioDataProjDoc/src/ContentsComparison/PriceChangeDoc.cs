@@ -56,7 +56,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		//  Original Quantity
 		public double OriginalQuantity
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required)]
 			get { return base.ReadDouble(TAG_ORIGINAL_QUANTITY); }
 			// WriteEmptyIsSig makes an explicitly written value significant, so a quantity or
 			// price of zero is kept in the data.
@@ -68,7 +68,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		//  Updated Quantity
 		public double UpdatedQuantity
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required)]
 			get { return base.ReadDouble(TAG_UPDATED_QUANTITY); }
 			set { base.WriteEmptyIsSig(TAG_UPDATED_QUANTITY, value); }
 		}
@@ -80,7 +80,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		{
 			// Prices are held as doubles and stored unchanged, so any rounding happens outside
 			// this class.
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required)]
 			get { return base.ReadDouble(TAG_ORIGINAL_UNITPRICE); }
 			set { base.WriteEmptyIsSig(TAG_ORIGINAL_UNITPRICE, value); }
 		}
@@ -90,7 +90,7 @@ namespace Ixrerio.Data.ProjDoc.ContentsComparison
 		//  Updated Unit Price
 		public double UpdatedUnitPrice
 		{
-			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.Double, Use = SchemaUsage.Required)]
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_double, Use = SchemaUsage.required)]
 			get { return base.ReadDouble(TAG_UPDATED_UNITPRICE); }
 			set { base.WriteEmptyIsSig(TAG_UPDATED_UNITPRICE, value); }
 		}

@@ -25,14 +25,14 @@ namespace Ixrerio.Data.ProjDoc.PackageForXn
         #region property
         public XWDateTime DateCompleted
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.DATE_TIME, Use = SchemaUsage.IMPLIED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_XWDateTime, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadDateTime(ATTR_COMPLETE_DATE); }
             set { Write(ATTR_COMPLETE_DATE, value); }
         }
 
         public IXnPackageZipsDoc PackageZips
         {
-            [SchemaMethod(SchemaType = SchemaType.ELEMENT, Recurrance = Recurrance.ZERO_OR_ONE, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 // Created on first read, so this getter never returns null.

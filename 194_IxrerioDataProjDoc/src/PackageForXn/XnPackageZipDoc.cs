@@ -24,14 +24,14 @@ namespace Ixrerio.Data.ProjDoc.PackageForXn
         #region property
         public string Name
         {
-            [SchemaMethod(SchemaType = SchemaType.ATTRIBUTE, TypeOfData = TypeOfData.STRING, Use = SchemaUsage.IMPLIED, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_NAME); }
             set { Write(ATTR_NAME, value); }
         }
 
         public IXnPackageExternalFilesDoc ExtFilesDoc
         {
-            [SchemaMethod(SchemaType = SchemaType.ELEMENT, Recurrance = Recurrance.ZERO_OR_ONE, RequiresReview = true)]
+            [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
             get
             {
                 // Created on first read, so this getter never returns null.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using Jalterel.Core.Project.ProjDoc.PackageForXn;
 
 namespace Ixrerio.Data.ProjDoc.PackageForXn

@@ -26,7 +26,7 @@ namespace Ixrerio.Data.ProjDoc.Translation
                     if (desc == RS.QR_EST_CHANGES)
                         return 2001;
                     break;
-                case QRDataResultType.OH:
+                case QRDataResultType.Overhead:
                     if (desc == RS.QR_OVERHEAD_MODIFICATION)
                         return 3000;
                     if (desc == RS.QR_EST_CHANGES)
