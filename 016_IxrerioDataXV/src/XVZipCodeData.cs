@@ -83,14 +83,14 @@ namespace Ixrerio.Data.XV {
             // Checks the closest record at or before zip, then the record one position lower. A
             // failed index lookup makes GetByIndex return false.
             int index = FindEqualOrClosestPrior(zip);
-            if (GetByIndex(index, ref record) && IsWithinRange(_countryCode, zip, record)) {
+            if (GetByIndex(index, out record) && IsWithinRange(_countryCode, zip, record)) {
                 pRecord = record; //element at index matches exactly or is a record before matching record
                 return true;
             }
 
             //this is the last resort, this row just below the one in element at index
             //therefore check if zip is between IndexZipRange[index-1].zipHighEnd and IndexZipRange[index].zipLowEnd
-            if (GetByIndex(index-1, ref record) && IsWithinRange(_countryCode, zip, record)) {
+            if (GetByIndex(index-1, out record) && IsWithinRange(_countryCode, zip, record)) {
                 pRecord = record;
                 return true;
             }
