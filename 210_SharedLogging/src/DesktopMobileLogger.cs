@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Shared.Logging
 {
@@ -7,11 +9,13 @@ namespace Shared.Logging
     /// </summary>
     public class DesktopMobileLogger : IMobileLogger
     {
-        public MessageLevel FilterLevel
+        public MessageLevel MessageFilterLevel
         {
             get { return _filterLevel; }
             set { _filterLevel = value; }
         }
+
+        public ExceptionLevel ExceptionFilterLevel { get; set; }
 
         public bool SilentMode { get; set; }
 
@@ -62,7 +66,7 @@ namespace Shared.Logging
 
         private bool IsMessageLeveltFilteredOut(MessageLevel msgLevel)
         {
-            return (FilterLevel > msgLevel);
+            return (MessageFilterLevel > msgLevel);
         }
 
         [System.Diagnostics.Conditional("DEBUG")]
@@ -78,20 +82,39 @@ namespace Shared.Logging
         }
 
         /// <summary>
-        /// Walks the InnerException chain, printing and recording each link; SilentMode and
-        /// FilterLevel are not checked.
+        /// Skipped while silenced or when the level is below ExceptionFilterLevel.
         /// </summary>
-        public void LogException(Exception exception)
+        public void LogException(ExceptionLevel level, Exception exception, IDictionary<string, string> context)
+        {
+            if (SilentMode || (int)level < (int)ExceptionFilterLevel)
+            {
+                return;
+            }
+
+            LogException(exception, context);
+        }
+
+        /// <summary>
+        /// Writes the properties, one "Key: Value" per line (as a Critical message), then walks the
+        /// InnerException chain, printing each link and recording it in Core.Data.Log's error reports;
+        /// the links are written whatever SilentMode and the filter levels say.
+        /// </summary>
+        public void LogException(Exception exception, IDictionary<string, string> properties = null)
         {
             if (exception == null)
             {
                 return;
             }
 
+            if (properties != null)
+            {
+                Log(MessageLevel.Critical, MessageSensitivity.Anonymous, string.Join("\n", properties.Select(prop => prop.Key + ": " + prop.Value)));
+            }
+
             Console.WriteLine(exception.Message);
             Console.WriteLine(exception.StackTrace);
 
-            Core.Data.Log.LoupeLogger.WriteException(exception);
+            Core.Data.Log.LogException(exception);
             LogException(exception.InnerException);
         }
 
@@ -101,17 +124,17 @@ namespace Shared.Logging
             {
 
                 case MessageLevel.Unknown:
-                    return Core.Data.LogLevel.LogInfo;
+                    return Core.Data.LogLevel.Message;
                 case MessageLevel.Debug:
-                    return Core.Data.LogLevel.LogInfo;
+                    return Core.Data.LogLevel.Message;
                 case MessageLevel.Info:
-                    return Core.Data.LogLevel.LogInfo;
+                    return Core.Data.LogLevel.Message;
                 case MessageLevel.Warning:
-                    return Core.Data.LogLevel.LogWarning;
+                    return Core.Data.LogLevel.Warning;
                 case MessageLevel.Error:
-                    return Core.Data.LogLevel.LogError;
+                    return Core.Data.LogLevel.Error;
                 case MessageLevel.Critical:
-                    return Core.Data.LogLevel.LogCritical;
+                    return Core.Data.LogLevel.Essential;
                 default:
                     // Reached only for values outside the declared MessageLevel members, such as a
                     // cast integer.

@@ -45,11 +45,11 @@ namespace Shared.Logging
         /// <summary>
         /// A null name becomes an empty string, so EventName is then just the type value.
         /// </summary>
-        internal AnalyticsEvent(AnalyticsEventType type, IAnalyticsString name, bool timed = false)
+        internal AnalyticsEvent(AnalyticsEventType type, IAnalyticsString name, bool isInterval = false)
         {
             _eventType = type;
             _name = name?.Value ?? "";
-            IsTimed = timed;
+            IsTimed = isInterval;
         }
 
         internal void AddParameter(string key, string value)

@@ -25,6 +25,13 @@ namespace Shared.Logging
         public abstract void StartSession(params object[] parameters);
 
         /// <summary>
+        /// Tells the analytics back end which instance the user chose; the base records nothing.
+        /// </summary>
+        public virtual void AddInstanceId(int instanceId)
+        {
+        }
+
+        /// <summary>
         /// Static pointer to the sole instance of the <see cref="AnalyticsWrapper"/> that is being used in the application. This must 
         /// be set during application init before anything else is called.
         /// </summary>

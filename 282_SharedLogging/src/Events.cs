@@ -6,7 +6,7 @@ namespace Shared.Logging
 	/// String-backed event categories whose values serve as prefixes, each ending in ": ". Every
 	/// property access creates a new instance, so compare by Value and not by reference.
 	/// </summary>
-	public class AnalyticsEventType : Interface.IAnalyticsString
+	public class AnalyticsEventType : IAnalyticsString
 	{
 		public string Value { get; }
 
@@ -30,7 +30,7 @@ namespace Shared.Logging
     /// <summary>
     /// App lifecycle names. Each access creates a new instance.
     /// </summary>
-    public class ApplicationState : Interface.IAnalyticsString
+    public class ApplicationState : IAnalyticsString
 	{
 		public string Value { get; }
 
@@ -49,7 +49,7 @@ namespace Shared.Logging
 	/// <summary>
 	/// The estimation modes used by ChangedEstimationMode and UserSetEstimationModeAsDefault.
 	/// </summary>
-	public class EstimationMode : Interface.IAnalyticsString
+	public class EstimationMode : IAnalyticsString
 	{
 		public string Value { get; }
 
@@ -67,7 +67,7 @@ namespace Shared.Logging
 	/// name that gets recorded, so changing a string starts a separate series in the analytics
 	/// data.
 	/// </summary>
-	public class Feature : Interface.IAnalyticsString
+	public class Feature : IAnalyticsString
 	{
 		public string Value { get; }
 
@@ -210,7 +210,7 @@ namespace Shared.Logging
     /// <summary>
     /// Where imported Valbenix data goes, recorded by ImportedValbenixData.
     /// </summary>
-    public class ValbenixImportDestination : Interface.IAnalyticsString
+    public class ValbenixImportDestination : IAnalyticsString
 	{
 		public string Value { get; }
 

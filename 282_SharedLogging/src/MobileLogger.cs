@@ -97,6 +97,6 @@ namespace Shared.Logging
         /// <param name="level">The severity of the exception to be logged</param>
         /// <param name="exception">The exception to be logged</param>
         /// <param name="context">Other information helpful in debugging the exception.</param>
-        void LogException(ExceptionLevel level, System.Exception exception, IDictionary<string, string> context);
+        void LogException(ExceptionLevel level, System.Exception exception, IDictionary<string, string> context = null);
     }
 }

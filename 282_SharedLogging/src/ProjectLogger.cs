@@ -1,6 +1,5 @@
 using System;
 using Sketch;
-using Interface;
 
 namespace Shared.Logging
 {

@@ -9,7 +9,7 @@ namespace Shared.Logging
     /// </summary>
     public class SketchLocalLogger : ISketchLogger
     {
-        public SketchLogLevel FilterLevel { get; set; } = SketchLogLevel.Info;
+        public SketchLogLevel FilterLevel { get; set; } = SketchLogLevel.Information;
 
         private IMobileLogger PassThroughLogger { get; }
 
@@ -21,9 +21,9 @@ namespace Shared.Logging
 
         public bool IsEnabled(SketchLogLevel level)
         {
-            // Relies on the enum order of SketchLogLevel; Off never logs even if the filter is at
+            // Relies on the enum order of SketchLogLevel; None never logs even if the filter is at
             // or below it.
-            return FilterLevel <= level && level != SketchLogLevel.Off;
+            return FilterLevel <= level && level != SketchLogLevel.None;
         }
 
         public void Log(SketchLogLevel level, string msg)
@@ -41,7 +41,7 @@ namespace Shared.Logging
         {
             switch(sketchLogLevel)
             {
-                case SketchLogLevel.Fatal:
+                case SketchLogLevel.Critical:
                     return MessageLevel.Critical;
                 case SketchLogLevel.Debug:
                 // Trace has no own level here, so it is merged into Debug.
@@ -49,9 +49,9 @@ namespace Shared.Logging
                     return MessageLevel.Debug;
                 case SketchLogLevel.Error:
                     return MessageLevel.Error;
-                case SketchLogLevel.Info:
+                case SketchLogLevel.Information:
                     return MessageLevel.Info;
-                case SketchLogLevel.Warn:
+                case SketchLogLevel.Warning:
                     return MessageLevel.Warning;
                 default:
                     // Other values map to Unknown, which the console and file loggers drop.
