@@ -29,7 +29,7 @@ namespace Ixrerio.Interface.ITables
 		/// null list on the source stays null.
 		/// </summary>
 		public CompanyFilter(CompanyFilter peer)
-			: base(peer) // Base does not use the Type option, so it's done here.
+			: base(peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false) // Base does not use the Type option, so it's done here.
 		{
 			if (peer == null)
 				return;

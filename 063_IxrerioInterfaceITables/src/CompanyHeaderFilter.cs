@@ -36,7 +36,7 @@ namespace Ixrerio.Interface.ITables
 		/// Copies the profile list so the copy does not share it with the source.
 		/// </summary>
 		public CompanyHeaderFilter(CompanyHeaderFilter peer)
-			: base(peer)
+			: base(peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false)
 		{
 			if (peer == null)
 				return;

@@ -22,7 +22,7 @@ namespace Ixrerio.Interface.ITables
 
 		//////////////////////////////
 		public ContactFilter(ContactFilter peer)
-			: base(peer) // Base does not use the Type option, so it's done here.
+			: base(peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false) // Base does not use the Type option, so it's done here.
 		{
 			if (peer == null)
 				return;

@@ -53,6 +53,20 @@ namespace Ixrerio.Interface.ITables
       }
 
       /// <summary>
+      /// The database form of a base contact type (written from ContactKey.ToString, which the tree gives no body
+      /// for): the type string of the contact type of the same name; Unknown gives "???".
+      /// </summary>
+      public static string BaseTypeToDbType( ContactBaseTypeEnum type )
+      {
+         switch( type )
+         {
+            case ContactBaseTypeEnum.Contact   : return TypeToDbType( ContactTypeEnum.Contact );
+            case ContactBaseTypeEnum.Estimator : return TypeToDbType( ContactTypeEnum.Estimator );
+            default                            : return TypeToDbType( ContactTypeEnum.Unknown );
+         }
+      }
+
+      /// <summary>
       /// Localized label for the UI. Never use it as a key.
       /// </summary>
       public static string TypeToDisplay(ContactTypeEnum type)

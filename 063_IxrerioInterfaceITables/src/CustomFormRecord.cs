@@ -8,6 +8,10 @@ using Core.Sys;
 using Core.Sys.XactDocs;
 using Jalterel.Core.Project;
 using Core.Interface.IDatabase;
+// The lists hold the filter values ICustomForms selects by (Jalterel.Core.Project's, Core.Sys's InstanceType).
+using CompanyTypeEnum = Jalterel.Core.Project.CompanyTypeEnum;
+using ApplicationRegionEnum = Jalterel.Core.Project.ApplicationRegionEnum;
+using InstanceType = Core.Sys.InstanceType;
 
 namespace Ixrerio.Interface.ITables
 {
@@ -130,7 +134,7 @@ namespace Ixrerio.Interface.ITables
 				_doc = new LastModifiedDoc();
 				// On a failed load, _doc stays set to the half-loaded instance, so later calls
 				// return it as if it had loaded.
-				if (_docBytes != null && !_doc.Load(_docBytes))
+				if (_docBytes != null && !_doc.Load(_docBytes, true))
 				{
 					doc = null;
 					return false;
@@ -317,13 +321,13 @@ namespace Ixrerio.Interface.ITables
 			// The same timestamp is written to the record and to the doc, so the two agree.
 			if (updateLastModified)
 			{
-				LastModified = new XWDateTime( true, SaveFormat.XML );
+				LastModified = new XWDateTime( true, SaveFormat.DateTime );
 				doc.LastModified = LastModified;
 			}
 
 			// The bytes are written directly to the field, bypassing the DocBytes setter, so the
 			// cached doc is kept and stays in step with them.
-			if (!doc.Save(out _docBytes))
+			if (!doc.Save(out _docBytes, true))
 				return false;
 
 			return true;

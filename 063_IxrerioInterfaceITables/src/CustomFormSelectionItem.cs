@@ -1,12 +1,9 @@
 using System;
 using System.Runtime.Serialization;
-using Core.Instance.Sys;
 using Core.Interface.IDatabase;
 using Ixrerio.Data.ProjDoc;
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Ixrerio.Interface.ITables.Enumerations;
-using NodeItem = Core.Sys.ScaledXML.Node.Item;
 
 namespace Ixrerio.Interface.ITables
 {

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Core.Data.Events.Payload;
 using Core.Sys;
 using Ixrerio.Data.SystemDoc;
 

@@ -2,11 +2,7 @@ using Core.Data.Res;
 using Core.Interface.IDatabase;
 using Core.Sys;
 using Core.Sys.XactDocs;
-using Jalterel.Core.ResourceStrings.Data.Res;
-using Ixrerio.Data.ContactDoc;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Interface.ITables.Enumerations;
-using Ixrerio.Interface.ITables.Extensions;
 
 namespace Ixrerio.Interface.ITables
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Ixrerio.Interface.ITables.Enumerations;
 
 namespace Ixrerio.Interface.ITables
 {

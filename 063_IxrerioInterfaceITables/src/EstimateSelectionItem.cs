@@ -232,14 +232,14 @@ namespace Ixrerio.Interface.ITables
         /// </summary>
         public bool Unopened
             {
-            get { return ProjInfoDoc.GetFlag(ProjectFlagIndexes.UNOPENED, Flags); }
-            set { Flags = ProjInfoDoc.SetFlag(ProjectFlagIndexes.UNOPENED, value, Flags); }
+            get { return ProjInfoDoc.GetFlag(ProjectFlagIndexes.Unopened, Flags); }
+            set { Flags = ProjInfoDoc.SetFlag(ProjectFlagIndexes.Unopened, value, Flags); }
             }
 
         public bool RoofVendor
             {
-            get { return ProjInfoDoc.GetFlag(ProjectFlagIndexes.ROOF_VENDOR, Flags); }
-            set { Flags = ProjInfoDoc.SetFlag(ProjectFlagIndexes.ROOF_VENDOR, value, Flags); }
+            get { return ProjInfoDoc.GetFlag(ProjectFlagIndexes.RoofVendor, Flags); }
+            set { Flags = ProjInfoDoc.SetFlag(ProjectFlagIndexes.RoofVendor, value, Flags); }
             }
 
         public bool Collaborate
@@ -256,20 +256,20 @@ namespace Ixrerio.Interface.ITables
 
         public bool SentToAltaBex
             {
-            get { return ProjInfoDoc.GetFlag(ProjectFlagIndexes.SENT_TO_ALTABEX, Flags); }
-            set { Flags = ProjInfoDoc.SetFlag(ProjectFlagIndexes.SENT_TO_ALTABEX, value, Flags); }
+            get { return ProjInfoDoc.GetFlag(ProjectFlagIndexes.SentToAltaBex, Flags); }
+            set { Flags = ProjInfoDoc.SetFlag(ProjectFlagIndexes.SentToAltaBex, value, Flags); }
             }
 
         public bool InspectionInProgress
             {
-            get { return ProjInfoDoc.GetFlag(ProjectFlagIndexes.INSPECTION_IN_PROGRESS, Flags); }
-            set { Flags = ProjInfoDoc.SetFlag(ProjectFlagIndexes.INSPECTION_IN_PROGRESS, value, Flags); }
+            get { return ProjInfoDoc.GetFlag(ProjectFlagIndexes.InspectionInProgress, Flags); }
+            set { Flags = ProjInfoDoc.SetFlag(ProjectFlagIndexes.InspectionInProgress, value, Flags); }
             }
 
         public bool InspectionViolation
             {
-            get { return ProjInfoDoc.GetFlag(ProjectFlagIndexes.INSPECTION_VIOLATION, Flags); }
-            set { Flags = ProjInfoDoc.SetFlag(ProjectFlagIndexes.INSPECTION_VIOLATION, value, Flags); }
+            get { return ProjInfoDoc.GetFlag(ProjectFlagIndexes.InspectionViolation, Flags); }
+            set { Flags = ProjInfoDoc.SetFlag(ProjectFlagIndexes.InspectionViolation, value, Flags); }
             }
 
         // count
@@ -489,7 +489,7 @@ namespace Ixrerio.Interface.ITables
             SmartObject = "";
             IsTest = false;
             Modified = XWDateTime.MinValue;
-            ValuationType = ValuationType.COST;
+            ValuationType = ValuationType.Residential;
             LastAttemptedFeeback = XWDateTime.MinValue;
             Archived = XWDateTime.MinValue;
             Feedback = XWDateTime.MinValue;
@@ -534,9 +534,9 @@ namespace Ixrerio.Interface.ITables
             // whether the project is a replacement (or commercial) job or
             // a cost job.
 
-            if (info.ProjType != ProjectType.XA && info.ProjType != ProjectType.XC)
+            if (info.ProjType != ProjectType.Valuation && info.ProjType != ProjectType.Valuation360)
                 {
-                valuationType = admDoc.CoverageLossInfo.IsCommercialTypePolicy ? ValuationType.REPLACEMENT : ValuationType.COST;
+                valuationType = admDoc.CoverageLossInfo.IsCommercialTypePolicy ? ValuationType.Commercial : ValuationType.Residential;
                 }
 
             // Branch/file pair:
@@ -703,7 +703,7 @@ namespace Ixrerio.Interface.ITables
             if (!string.IsNullOrEmpty(ProfileCompany) && xm8Tables != null)
                 {
                 var profileLists = xm8Tables.Core.ProfileLists;
-                profileLists.GetDescriptionAsync(Profile, ProfileListType.COMPANIES, ProfileCompany, profCompanyDesc =>
+                profileLists.GetDescriptionAsync(Profile, ProfileListType.ProfileCompany, ProfileCompany, profCompanyDesc =>
                     {
                         SaveToDoc2(doc, profCompanyDesc);
                         // RunAction is called on onComplete, which defaults to null.
@@ -731,7 +731,7 @@ namespace Ixrerio.Interface.ITables
             if (!string.IsNullOrEmpty(ProfileCompany) && xm8Tables != null)
                 {
                 IProfileLists profileLists = xm8Tables.Core.ProfileLists;
-                profCompanyDesc = profileLists.GetDescription(Profile, ProfileListType.COMPANIES, ProfileCompany);
+                profCompanyDesc = profileLists.GetDescription(Profile, ProfileListType.ProfileCompany, ProfileCompany);
                 }
 
             SaveToDoc2(doc, profCompanyDesc);
@@ -793,12 +793,12 @@ namespace Ixrerio.Interface.ITables
             // whether the project is a replacement (or commercial) job or
             // a cost job, and hence controls the policy type.
 
-            if (info.ProjType != ProjectType.XA && info.ProjType != ProjectType.XC)
+            if (info.ProjType != ProjectType.Valuation && info.ProjType != ProjectType.Valuation360)
                 {
                 doc.Adm.CoverageLossInfo.PolicyType =
-                    ValuationType == ValuationType.REPLACEMENT
-                        ? CovLossInfoDoc.PolicyTypeEnum.COMMERCIAL
-                        : CovLossInfoDoc.PolicyTypeEnum.STANDARD;
+                    ValuationType == ValuationType.Commercial
+                        ? CovLossInfoDoc.PolicyTypeEnum.Commercial
+                        : CovLossInfoDoc.PolicyTypeEnum.Residential;
                 }
 
             info.ValuationId = ValuationId;

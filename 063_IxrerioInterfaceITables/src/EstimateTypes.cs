@@ -17,7 +17,7 @@ namespace Ixrerio.Interface.ITables
 		/// </summary>
 		public EstimatePagedQueryParams()
 		{
-			FilterType = ProjFilterTypeEnum.All;
+			FilterType = ProjFilterTypeEnum.AllProjects;
 		}
 
 		/// <summary>

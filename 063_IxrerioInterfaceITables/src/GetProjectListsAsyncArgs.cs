@@ -1,4 +1,3 @@
-using Ixrerio.Data.Proj;
 using System.Runtime.Serialization;
 using System.Collections.Generic;
 

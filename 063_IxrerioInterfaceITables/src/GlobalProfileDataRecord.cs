@@ -1,12 +1,8 @@
 using System;
 using System.Runtime.Serialization;
-using Core.Instance.Sys;
 using Core.Interface.IDatabase;
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Ixrerio.Data.GlobalProfileDataDoc;
-using Ixrerio.Interface.ITables.Enumerations;
-using NodeItem = Core.Sys.ScaledXML.Node.Item;
 
 namespace Ixrerio.Interface.ITables
 {
@@ -23,6 +19,7 @@ namespace Ixrerio.Interface.ITables
 
 		//////////////////////////////
 		public GlobalProfileDataRecord()
+			: base(null, null, null, null)
 		{
 		}
 	} // GlobalProfileDataRecord

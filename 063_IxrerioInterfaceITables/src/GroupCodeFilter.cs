@@ -29,7 +29,7 @@ namespace Ixrerio.Interface.ITables
 		/// the base.
 		/// </summary>
 		public GroupCodeFilter(GroupCodeFilter peer)
-			: base(peer) // Base does not use the Type option, so it's done here.
+			: base(peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false, peer?.Profile) // Base does not use the Type option, so it's done here.
 		{
 			if (peer == null)
 				return;

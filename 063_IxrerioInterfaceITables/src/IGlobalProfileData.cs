@@ -3,7 +3,7 @@ using Core.Sys;
 
 namespace Ixrerio.Interface.ITables
 {
-	public interface IGlobalProfileData : IProfileDataBase<GlobalProfileDataType, GlobalProfileDataKey, GlobalProfileDataSelectionItem>, IBaseInstanceProfileTable
+	public interface IGlobalProfileData : IProfileDataBase<GlobalProfileDataType, GlobalProfileDataKey, GlobalProfileDataSelectionItem>, IBaseProfileTable
 	{
 		/// <summary>
 		/// Returns a copy of this table restricted to one data type.

@@ -6,7 +6,7 @@ namespace Ixrerio.Interface.ITables {
 	/// <summary>
 	/// Profile data table specialized to ProfileDataType keys and selection items.
 	/// </summary>
-	public interface IProfileData : IProfileDataBase<ProfileDataType, ProfileDataKey, ProfileDataSelectionItem>, IProfileTable {
+	public interface IProfileData : IProfileDataBase<ProfileDataType, ProfileDataKey, ProfileDataSelectionItem>, IProfileTable, Core.Interface.IDatabase.IInstanceTable {
 
 		/// <summary>
 		/// Returns a separate table instance narrowed to a single data type.

@@ -1,7 +1,6 @@
 using System;
 using Ixrerio.Data;
 using Core.Sys;
-using Ixrerio.Data.Inspect;
 using Core.Interface.ITables;
 using Core.Data;
 using Core.Interface.IDatabase;

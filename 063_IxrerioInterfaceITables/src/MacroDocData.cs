@@ -49,7 +49,7 @@ namespace Ixrerio.Interface.ITables
             Desc = doc.Desc;
             Category = doc.Category;
             Type = doc.Type;
-            return MacroDoc.Save(doc, ref DocBytes);
+            return MacroDoc.Save(doc, out DocBytes);
         }
     }
 }

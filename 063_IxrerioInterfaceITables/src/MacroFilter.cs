@@ -25,7 +25,7 @@ namespace Ixrerio.Interface.ITables {
 
         /// <summary>Initializes a new instance of the MacroFilter class.</summary>
         /// <param name="peer">Peer used for copying.</param>
-        public MacroFilter(MacroFilter peer) : base(peer)
+        public MacroFilter(MacroFilter peer) : base(peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false)
         {
             // The base copy runs before this check, so a null peer yields a filter with default
             // base values and a null code.

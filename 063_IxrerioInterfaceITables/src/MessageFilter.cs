@@ -35,7 +35,7 @@ namespace Ixrerio.Interface.ITables
 
         /// <summary>Initializes a new instance of the MessageFilter class.</summary>
         /// <param name="peer">Peer used for copying.</param>
-        public MessageFilter(MessageFilter peer) : base(peer)
+        public MessageFilter(MessageFilter peer) : base(peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false)
         {
             // The base copy runs first, so a null peer yields a filter with default base values
             // and no criteria.

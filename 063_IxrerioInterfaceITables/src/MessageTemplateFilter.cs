@@ -27,7 +27,7 @@ namespace Ixrerio.Interface.ITables
 
         /// <summary>Initializes a new instance of the MessageTemplateFilter class.</summary>
         /// <param name="peer">Peer used for copying.</param>
-        public MessageTemplateFilter(MessageTemplateFilter peer) : base(peer)
+        public MessageTemplateFilter(MessageTemplateFilter peer) : base(peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false)
         {
             // The base copy runs first, so a null peer yields a filter with default base values
             // and no codes.

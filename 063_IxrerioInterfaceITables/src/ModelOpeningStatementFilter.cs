@@ -35,7 +35,7 @@ namespace Ixrerio.Interface.ITables
 
         /// <summary>Initializes a new instance of the ModelOpeningStatementFilter class.</summary>
         /// <param name="peer">Peer used for copying.</param>
-        public ModelOpeningStatementFilter(ModelOpeningStatementFilter peer) : base(peer)
+        public ModelOpeningStatementFilter(ModelOpeningStatementFilter peer) : base(peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false)
         {
             // The base copy runs first, so a null peer yields a filter with default base values
             // and no criteria.
@@ -95,7 +95,7 @@ namespace Ixrerio.Interface.ITables
                     returnVal.Add(new ModelOpeningStatementFilter(Instance, Xid, InstanceOrXid, new List<string> { profile }, 
                         OnlyValidProfiles, Code));
             else
-                returnVal.Add(new ModelOpeningStatementFilter(Instance, Xid, InstanceOrXid, (string)null, 
+                returnVal.Add(new ModelOpeningStatementFilter(Instance, Xid, InstanceOrXid, (List<string>)null, 
                     OnlyValidProfiles, Code));
             return returnVal;
         }

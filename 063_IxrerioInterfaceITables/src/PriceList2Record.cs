@@ -231,7 +231,7 @@ namespace Ixrerio.Interface.ITables
 			byte[] bytes = null;
 			if (_doc != null)
 			{
-				if (!_doc.Save(ref bytes, incrementVersion: true))
+				if (!_doc.Save(out bytes, true))
 				{
 					data = null;
 					reason = _doc.LastErrorMsg;

@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Pricelist;
 using Ixrerio.Data.PLDoc;
+using SysMath = Core.Sys.SysMath;
 
 namespace Ixrerio.Interface.ITables
 {
@@ -66,20 +67,20 @@ namespace Ixrerio.Interface.ITables
         private bool IsFlagOn(PriceListFlagIndexes index) { return IsFlagOn(_flags, index); }
         private static bool IsFlagOn(uint flags, PriceListFlagIndexes index) { return SysMath.IsFlagOn(flags, IndexToFlag(index)); }
 
-        public bool PasswordProtected { get { return IsFlagOn(PriceListFlagIndexes.PASSWORD_PROTECTED); } set { SetFlag(PriceListFlagIndexes.PASSWORD_PROTECTED, value); } }
+        public bool PasswordProtected { get { return IsFlagOn(PriceListFlagIndexes.PasswordProtected); } set { SetFlag(PriceListFlagIndexes.PasswordProtected, value); } }
         /// <summary>
         /// The static checks let callers test raw flag words without building an item.
         /// </summary>
-        public static bool IsPasswordProtected(uint flags) { return IsFlagOn(flags, PriceListFlagIndexes.PASSWORD_PROTECTED); }
+        public static bool IsPasswordProtected(uint flags) { return IsFlagOn(flags, PriceListFlagIndexes.PasswordProtected); }
 
-        public bool ProtectModify { get { return IsFlagOn(PriceListFlagIndexes.PROTECT_MODIFY); } set { SetFlag(PriceListFlagIndexes.PROTECT_MODIFY, value); } }
-        public static bool IsProtectModify(uint flags) { return IsFlagOn(flags, PriceListFlagIndexes.PROTECT_MODIFY); }
+        public bool ProtectModify { get { return IsFlagOn(PriceListFlagIndexes.ProtectModify); } set { SetFlag(PriceListFlagIndexes.ProtectModify, value); } }
+        public static bool IsProtectModify(uint flags) { return IsFlagOn(flags, PriceListFlagIndexes.ProtectModify); }
 
-        public bool ProtectDelete { get { return IsFlagOn(PriceListFlagIndexes.PROTECT_DELETE); } set { SetFlag(PriceListFlagIndexes.PROTECT_DELETE, value); } }
-        public static bool IsProtectDelete(uint flags) { return IsFlagOn(flags, PriceListFlagIndexes.PROTECT_DELETE); }
+        public bool ProtectDelete { get { return IsFlagOn(PriceListFlagIndexes.ProtectDelete); } set { SetFlag(PriceListFlagIndexes.ProtectDelete, value); } }
+        public static bool IsProtectDelete(uint flags) { return IsFlagOn(flags, PriceListFlagIndexes.ProtectDelete); }
 
-        public bool ProtectDuplicate { get { return IsFlagOn(PriceListFlagIndexes.PROTECT_DUPLICATE); } set { SetFlag(PriceListFlagIndexes.PROTECT_DUPLICATE, value); } }
-        public static bool IsProtectDuplicate(uint flags) { return IsFlagOn(flags, PriceListFlagIndexes.PROTECT_DUPLICATE); }
+        public bool ProtectDuplicate { get { return IsFlagOn(PriceListFlagIndexes.ProtectDuplicate); } set { SetFlag(PriceListFlagIndexes.ProtectDuplicate, value); } }
+        public static bool IsProtectDuplicate(uint flags) { return IsFlagOn(flags, PriceListFlagIndexes.ProtectDuplicate); }
 
         public PriceList2SelectionItem() { }
         /// <summary>
@@ -106,7 +107,7 @@ namespace Ixrerio.Interface.ITables
 
         public override int Compare(ITableKey other, FieldsToCompareEnum fields, StringComparison comparisonType = StringComparison.Ordinal) {
             // The KEY comparison skips every item field and compares only the identifying key.
-            if (fields != FieldsToCompareEnum.KEY) {
+            if (fields != FieldsToCompareEnum.Key) {
                 PriceList2SelectionItem peer = other as PriceList2SelectionItem;
                 // A peer that is not a selection item always sorts after this one, even when the
                 // keys match.
@@ -163,7 +164,7 @@ namespace Ixrerio.Interface.ITables
         /// <summary>
         /// Store dates are tagged as local time.
         /// </summary>
-        public static XWDateTime DateTimeToXWDateTime(DateTime dateTime) { return new XWDateTime(dateTime, SaveFormat.LOCAL); }
+        public static XWDateTime DateTimeToXWDateTime(DateTime dateTime) { return new XWDateTime(dateTime, SaveFormat.DateTime); }
         public void LoadFromIDoc(int instance, IPLDoc iDoc)
         {
             // A null document leaves the item unchanged. AssignmentStamp is not set from the

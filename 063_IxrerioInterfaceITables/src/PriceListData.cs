@@ -283,7 +283,7 @@ using System.Runtime.Serialization;
             }
 
             // Runs the full comparison over all fields.
-            return a.Compare(b); // calling the full blown Compare() method with all flags set
+            return a.Compare(b, FieldsToCompareEnum.All); // calling the full blown Compare() method with all flags set
         }
 
         public static bool IsNullOrEmpty(this PriceListKey plKey)
@@ -457,7 +457,7 @@ using System.Runtime.Serialization;
 		{ }
 
 		public PriceListFilter(PriceListFilter peer)
-			: base(peer)
+			: base(peer?.Instance)
 		{
 			if (peer == null)
 				return;

@@ -70,8 +70,8 @@ namespace Ixrerio.Interface.ITables
             if (result != 0) return result;
             return string.Compare(Culture, peer.Culture, comparisonType);
         }
-        public int CompareTo(PriceListKey other) { return Compare(other, FieldsToCompareEnum.DATA, StringComparison.Ordinal); }
-        public int CompareTo(object obj) { return Compare(obj as ITableKey, FieldsToCompareEnum.DATA, StringComparison.Ordinal); }
+        public int CompareTo(PriceListKey other) { return Compare(other, FieldsToCompareEnum.All, StringComparison.Ordinal); }
+        public int CompareTo(object obj) { return Compare(obj as ITableKey, FieldsToCompareEnum.All, StringComparison.Ordinal); }
 
         public override void LoadFrom(ITableKey key) {
             base.LoadFrom(key);

@@ -47,9 +47,9 @@ namespace Ixrerio.Interface.ITables
 
         public bool PasswordProtected
         {
-			get { return _flagArray != null && _flagArray[(int)PriceListFlagIndexes.Password]; }
+			get { return _flagArray != null && _flagArray[(int)PriceListFlagIndexes.PasswordProtected]; }
 			// The setter expects the array to exist; the getter treats a null array as false.
-			set { _flagArray[(int)PriceListFlagIndexes.Password] = value; }
+			set { _flagArray[(int)PriceListFlagIndexes.PasswordProtected] = value; }
         }
 
 		/// <summary>
@@ -59,45 +59,45 @@ namespace Ixrerio.Interface.ITables
 		public static bool IsPasswordProtected(int flags)
 		{
 			BitArray ffs = SysConvert.BitArrayFromInteger(flags);
-			return ffs[(int)PriceListFlagIndexes.Password];
+			return ffs[(int)PriceListFlagIndexes.PasswordProtected];
 		}
 
         public bool ProtectModify
         {
-			get { return _flagArray != null && _flagArray[(int)PriceListFlagIndexes.Modify]; }
-			set { _flagArray[(int)PriceListFlagIndexes.Modify] = value; }
+			get { return _flagArray != null && _flagArray[(int)PriceListFlagIndexes.ProtectModify]; }
+			set { _flagArray[(int)PriceListFlagIndexes.ProtectModify] = value; }
         }
 
 		public static bool IsProtectModify(int flags)
 		{
 			BitArray ffs = SysConvert.BitArrayFromInteger(flags);
-			return ffs[(int)PriceListFlagIndexes.Modify];
+			return ffs[(int)PriceListFlagIndexes.ProtectModify];
 		}
 
 
         public bool ProtectDelete
         {
-			get { return _flagArray != null && _flagArray[(int)PriceListFlagIndexes.Delete]; }
-			set { _flagArray[(int)PriceListFlagIndexes.Delete] = value; }
+			get { return _flagArray != null && _flagArray[(int)PriceListFlagIndexes.ProtectDelete]; }
+			set { _flagArray[(int)PriceListFlagIndexes.ProtectDelete] = value; }
         }
 
 		public static bool IsProtectDelete(int flags)
 		{
 			BitArray ffs = SysConvert.BitArrayFromInteger(flags);
-			return ffs[(int)PriceListFlagIndexes.Delete];
+			return ffs[(int)PriceListFlagIndexes.ProtectDelete];
 		}
 
 
         public bool ProtectDuplicate
         {
-			get { return _flagArray != null && _flagArray[(int)PriceListFlagIndexes.Duplicate]; }
-			set { _flagArray[(int)PriceListFlagIndexes.Duplicate] = value; }
+			get { return _flagArray != null && _flagArray[(int)PriceListFlagIndexes.ProtectDuplicate]; }
+			set { _flagArray[(int)PriceListFlagIndexes.ProtectDuplicate] = value; }
         }
 
 		public static bool IsProtectDuplicate(int flags)
 		{
 			BitArray ffs = SysConvert.BitArrayFromInteger(flags);
-			return ffs[(int)PriceListFlagIndexes.Duplicate];
+			return ffs[(int)PriceListFlagIndexes.ProtectDuplicate];
 		}
 
 		public static string ComposeUniqueID(string code)

@@ -36,7 +36,7 @@ namespace Ixrerio.Interface.ITables
         /// Create a ProcessActivityFilter that is a copy of the source
         /// </summary>
         public ProcessActivityFilter(ProcessActivityFilter peer)
-            : base(peer)
+            : base(peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false)
         {
             // A null peer leaves every field unset, so copying null gives the same result as the
             // default constructor.

@@ -33,7 +33,7 @@ namespace Ixrerio.Interface.ITables
         /// Create a ProcessFilter that is a copy of the source
         /// </summary>
         public ProcessFilter(ProcessFilter peer)
-            : base(peer)
+            : base(peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false)
         {
             // A null peer leaves Processes null, as the default constructor does.
             if (peer == null) return;

@@ -62,7 +62,7 @@ namespace Ixrerio.Interface.ITables
         /// </summary>
         public override int Compare(ITableKey other, FieldsToCompareEnum fields, StringComparison comparisonType = StringComparison.Ordinal)
         {
-            if(fields == FieldsToCompareEnum.EntireKey)
+            if(fields == FieldsToCompareEnum.All)
             {
                 var otherKey = other as ProfileData2Record;
                 if (otherKey == null)

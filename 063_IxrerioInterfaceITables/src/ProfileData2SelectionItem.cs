@@ -58,7 +58,7 @@ namespace Ixrerio.Interface.ITables
         {
             // Desc is compared for every field set except PrimaryKey, so two items with the same
             // key but different descriptions sort apart.
-            if(fields != FieldsToCompareEnum.PrimaryKey)
+            if(fields != FieldsToCompareEnum.Key)
             {
                 var otherKey = other as ProfileData2SelectionItem;
                 if (otherKey == null)

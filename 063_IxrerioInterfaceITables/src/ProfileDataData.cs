@@ -52,7 +52,7 @@ namespace Ixrerio.Interface.ITables
         {
             // The document bytes take part only in an EntireKey comparison; the key fields are
             // then compared by the base.
-            if(fields == FieldsToCompareEnum.EntireKey)
+            if(fields == FieldsToCompareEnum.All)
             {
                 var otherKey = other as ProfileDataData;
                 if (otherKey == null)

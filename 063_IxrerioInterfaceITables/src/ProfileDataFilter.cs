@@ -34,7 +34,7 @@ namespace Ixrerio.Interface.ITables
         /// Create a ProfileDataFilter that is a copy of the source
         /// </summary>
         public ProfileDataFilter(ProfileDataFilter peer)
-            : base(peer)
+            : base(peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false, peer?.Profile)
         {
             // Both lists are copied separately so that neither one is shared with the peer.
             if (peer == null) return;

@@ -10,6 +10,12 @@ namespace Ixrerio.Interface.ITables
     [DataContract()]
     public class ProfileDataRecord : ProfileDataSelectionItem
     {
+        // The selection item has only its all-fields constructor; a new record starts with every field null.
+        public ProfileDataRecord()
+            : base(null, null, null, null)
+        {
+        }
+
         #region instance data
         /// <summary>
         /// the bytes of a 2 zip file of the profile data

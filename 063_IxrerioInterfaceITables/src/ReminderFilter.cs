@@ -37,7 +37,7 @@ namespace Ixrerio.Interface.ITables
         /// Create a ReminderFilter that is a copy of the source
         /// </summary>
         public ReminderFilter(ReminderFilter peer)
-            : base(peer)
+            : base(peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false)
         {
             if (peer == null) return;
             // The key is assigned by reference, so the copy and the peer share the same XWDateTime

@@ -1,5 +1,4 @@
 using Core.Sys;
-using Ixrerio.Interface.IDatabase;
 
 namespace Ixrerio.Interface.ITables
 {

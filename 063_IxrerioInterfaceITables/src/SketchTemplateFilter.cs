@@ -29,7 +29,7 @@ namespace Ixrerio.Interface.ITables
 		/// null peer gives an empty filter.
 		/// </summary>
 		public SketchTemplateFilter ( SketchTemplateFilter peer )
-			: base ( peer )
+			: base (peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false)
 		{
 			if ( peer == null )
 				return;

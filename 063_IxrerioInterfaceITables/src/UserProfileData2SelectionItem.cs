@@ -38,7 +38,7 @@ namespace Ixrerio.Interface.ITables
 		/// </summary>
 		public override int Compare ( ITableKey other, FieldsToCompareEnum fields, StringComparison comparisonType = StringComparison.Ordinal )
 		{
-			if ( fields != FieldsToCompareEnum.NoFields )
+			if ( fields != FieldsToCompareEnum.Key )
 			{
 				if ( ! ( other is UserProfileData2SelectionItem item ) )
 					return 1;

@@ -40,7 +40,7 @@ namespace Ixrerio.Interface.ITables
 		/// </summary>
 		public override int Compare ( ITableKey other, FieldsToCompareEnum fields, StringComparison comparisonType = StringComparison.Ordinal )
 		{
-			if ( fields == FieldsToCompareEnum.AllFields )
+			if ( fields == FieldsToCompareEnum.All )
 			{
 				if ( ! ( other is UserProfileDataData data ) )
 					return 1;

@@ -25,7 +25,7 @@ namespace Ixrerio.Interface.ITables
 
 
 		public UserProfileDataFilter ( UserProfileDataFilter peer )
-			: base ( peer )
+			: base (peer?.Instance, peer?.Xid, peer?.InstanceOrXid ?? false, peer?.UserCode, peer?.Profile)
 		{
 			if ( peer == null )
 				return;

@@ -52,7 +52,7 @@ namespace Ixrerio.Interface.ITables
 		/// </summary>
 		public override int Compare ( ITableKey other, FieldsToCompareEnum fields, StringComparison comparisonType = StringComparison.Ordinal )
 		{
-			if ( fields == FieldsToCompareEnum.AllFields )
+			if ( fields == FieldsToCompareEnum.All )
 			{
 				if ( ! ( other is UserProfileDataRecord record ) )
 					return 1;

@@ -476,6 +476,58 @@ namespace Ixrerio.Interface.ITables
     }
 
     /// <summary>
+    /// Writes the documents under 232's StateKeys names, as InstanceCache does for its own (written from
+    /// Xm8StateBase.Deserialize, which reads them back). The key (Instance, Identity, UserCode, ProfileCode)
+    /// is what the core state's part of the same bag holds.
+    /// </summary>
+    public override void Serialize(Dictionary<string, object> properties, SerializeFlags flags)
+    {
+      var skipSame = SysMath.IsFlagOn((uint)flags, (uint)SerializeFlags.SkipIfUnchanged);
+      var skipOrig = SysMath.IsFlagOn((uint)flags, (uint)SerializeFlags.SkipOriginals);
+      SerializeOne(_projectDefaultsDoc, StateKeys.ProjectDefaultsDoc, _origProjectDefaultsDoc, StateKeys.OrigProjectDefaultsDoc, skipSame, skipOrig, properties);
+      SerializeOne(_profileProjectDefaultsDoc, StateKeys.ProfileProjectDefaultsDoc, _origProfileProjectDefaultsDoc, StateKeys.OrigProfileProjectDefaultsDoc, skipSame, skipOrig, properties);
+      SerializeOne(_priceAdjustmentsDoc, StateKeys.PriceAdjustmentsDoc, _origPriceAdjustmentsDoc, StateKeys.OrigPriceAdjustmentsDoc, skipSame, skipOrig, properties);
+      SerializeOne(_permitsFeesDefaultsDoc, StateKeys.PermitsFeesDefaultsDoc, _origPermitsFeesDefaultsDoc, StateKeys.OrigPermitsFeesDefaultsDoc, skipSame, skipOrig, properties);
+      SerializeOne(_profileLastUsedDoc, StateKeys.LastUsedDoc, _origProfileLastUsedDoc, StateKeys.OrigLastUsedDoc, skipSame, skipOrig, properties);
+      SerializeOne(_userSettingsDoc, StateKeys.UserSettingsDoc, _origUserSettingsDoc, StateKeys.OrigUserSettingsDoc, skipSame, skipOrig, properties);
+      SerializeOne(_sketchOptionsDoc, StateKeys.SketchOptionsDoc, _origSketchOptionsDoc, StateKeys.OrigSketchOptionsDoc, skipSame, skipOrig, properties);
+      SerializeOne(_estimateFilterDoc, StateKeys.EstimateFilterDoc, _origEstimateFilterDoc, StateKeys.OrigEstimateFilterDoc, skipSame, skipOrig, properties);
+      SerializeOne(_thirdPartyDoc, StateKeys.ThirdPartyDoc, _origThirdPartyDoc, StateKeys.OrigThirdPartyDoc, skipSame, skipOrig, properties);
+      SerializeOne(_xcUserDataDoc, StateKeys.XCUserDataDoc, _origXCUserDataDoc, StateKeys.OrigXCUserDataDoc, skipSame, skipOrig, properties);
+      SerializeOne(_roofingFactorsDoc, StateKeys.RoofingFactorsDoc, _origRoofingFactorsDoc, StateKeys.OrigRoofingFactorsDoc, skipSame, skipOrig, properties);
+      SerializeOne(_systemSettingsDoc, StateKeys.SystemSettingsDoc, _origSystemSettingsDoc, StateKeys.OrigSystemSettingsDoc, skipSame, skipOrig, properties);
+      SerializeOne(_xtSettingsDoc, StateKeys.XTSettingsDoc, _origXTSettingsDoc, StateKeys.OrigXTSettingsDoc, skipSame, skipOrig, properties);
+      SerializeOne(_inspectionSettingsDoc, StateKeys.InspectionSettingsDoc, _origInspectionSettingsDoc, StateKeys.OrigInspectionSettingsDoc, skipSame, skipOrig, properties);
+    }
+
+    /// <summary>
+    /// Reads back what Serialize wrote; a document whose key is missing becomes null.
+    /// </summary>
+    public override void Deserialize(Dictionary<string, object> properties, DeserializeFlags flags)
+    {
+      var resetOrig = SysMath.IsFlagOn((uint)flags, (uint)DeserializeFlags.ResetOriginals);
+      DeserializeKey(properties, out var identity, out var instance, out var userCode, out var profileCode);
+      Identity = identity;
+      Instance = instance;
+      UserCode = userCode;
+      ProfileCode = profileCode;
+      DeserializeOne(ref _projectDefaultsDoc, StateKeys.ProjectDefaultsDoc, ref _origProjectDefaultsDoc, StateKeys.OrigProjectDefaultsDoc, resetOrig, properties);
+      DeserializeOne(ref _profileProjectDefaultsDoc, StateKeys.ProfileProjectDefaultsDoc, ref _origProfileProjectDefaultsDoc, StateKeys.OrigProfileProjectDefaultsDoc, resetOrig, properties);
+      DeserializeOne(ref _priceAdjustmentsDoc, StateKeys.PriceAdjustmentsDoc, ref _origPriceAdjustmentsDoc, StateKeys.OrigPriceAdjustmentsDoc, resetOrig, properties);
+      DeserializeOne(ref _permitsFeesDefaultsDoc, StateKeys.PermitsFeesDefaultsDoc, ref _origPermitsFeesDefaultsDoc, StateKeys.OrigPermitsFeesDefaultsDoc, resetOrig, properties);
+      DeserializeOne(ref _profileLastUsedDoc, StateKeys.LastUsedDoc, ref _origProfileLastUsedDoc, StateKeys.OrigLastUsedDoc, resetOrig, properties);
+      DeserializeOne(ref _userSettingsDoc, StateKeys.UserSettingsDoc, ref _origUserSettingsDoc, StateKeys.OrigUserSettingsDoc, resetOrig, properties);
+      DeserializeOne(ref _sketchOptionsDoc, StateKeys.SketchOptionsDoc, ref _origSketchOptionsDoc, StateKeys.OrigSketchOptionsDoc, resetOrig, properties);
+      DeserializeOne(ref _estimateFilterDoc, StateKeys.EstimateFilterDoc, ref _origEstimateFilterDoc, StateKeys.OrigEstimateFilterDoc, resetOrig, properties);
+      DeserializeOne(ref _thirdPartyDoc, StateKeys.ThirdPartyDoc, ref _origThirdPartyDoc, StateKeys.OrigThirdPartyDoc, resetOrig, properties);
+      DeserializeOne(ref _xcUserDataDoc, StateKeys.XCUserDataDoc, ref _origXCUserDataDoc, StateKeys.OrigXCUserDataDoc, resetOrig, properties);
+      DeserializeOne(ref _roofingFactorsDoc, StateKeys.RoofingFactorsDoc, ref _origRoofingFactorsDoc, StateKeys.OrigRoofingFactorsDoc, resetOrig, properties);
+      DeserializeOne(ref _systemSettingsDoc, StateKeys.SystemSettingsDoc, ref _origSystemSettingsDoc, StateKeys.OrigSystemSettingsDoc, resetOrig, properties);
+      DeserializeOne(ref _xtSettingsDoc, StateKeys.XTSettingsDoc, ref _origXTSettingsDoc, StateKeys.OrigXTSettingsDoc, resetOrig, properties);
+      DeserializeOne(ref _inspectionSettingsDoc, StateKeys.InspectionSettingsDoc, ref _origInspectionSettingsDoc, StateKeys.OrigInspectionSettingsDoc, resetOrig, properties);
+    }
+
+    /// <summary>
     /// Reads the four key parts back from a property bag. A missing key throws
     /// KeyNotFoundException. Instance goes through Convert.ToInt32, so it may be stored as any
     /// convertible type. Identity and UserCode use ToString and throw on a null value. ProfileCode

@@ -334,9 +334,8 @@ namespace Ixrerio.Interface.ITables
         va = false; 
         reason += res + "\n" ;
       } 
-			// res already holds the text from SetUserAndProfile, which always assigns it. Base
-			// ChangeProfile receives that text by ref.
-			if (!base.ChangeProfile(profileCode, ref res))
+			// Base ChangeProfile sets res afresh; it is read only when that step fails.
+			if (!base.ChangeProfile(profileCode, out res))
 			{ 
 				va = false; 
 				reason += res + "\n" ;
@@ -366,8 +365,8 @@ namespace Ixrerio.Interface.ITables
         reason += res + "\n" ;
       } 
 		  // As in ChangeProfile, the Ixrerio base object is switched first and then CoreState's own
-		  // user change runs, with res passed by ref.
-		  if (!base.ChangeUser(userCode, ref res))
+		  // user change runs, setting res afresh.
+		  if (!base.ChangeUser(userCode, out res))
 		  { 
 				  va = false; 
 				reason += res + "\n" ;

@@ -373,14 +373,14 @@ namespace Ixrerio.Interface.ITables
         }
 
         /// <summary>
-        /// The document is serialized with forceCheck before anything else. Null bytes report
+        /// The document is serialized (compressed) before anything else. Null bytes report
         /// failure and nothing is written. The original snapshot is refreshed only after a
         /// successful async write, so a failed write still counts as changed on the next save.
         /// </summary>
         public void SaveProjectDefaultsDocAsync([CanBeNull]Action<bool> onComplete)
         {
             byte[] bytes;
-            _xm8Cache._projectDefaultsDoc.Save(out bytes, forceCheck: true);
+            _xm8Cache._projectDefaultsDoc.Save(out bytes, true);
             if (bytes == null)
             {
                 if (onComplete != null)
@@ -522,7 +522,7 @@ namespace Ixrerio.Interface.ITables
 
         void LoadPriceAdjustmentsDoc()
         {
-            CacheBase.LoadXactDoc(GetPriceAdjustmentsDoc, GetDefaultPriceAdjustmentsDoc, out _xm8Cache._priceAdjustmentsDoc, out _xm8Cache._origPriceAdjustmentsDoc);
+            CacheBase.LoadXactDoc(GetPriceAdjustmentsDoc, GetDefaultPriceAdjustmentsDoc, ref _xm8Cache._priceAdjustmentsDoc, ref _xm8Cache._origPriceAdjustmentsDoc);
         }
 
         bool SavePriceAdjustmentsDoc(out string reason)
@@ -575,7 +575,7 @@ namespace Ixrerio.Interface.ITables
         private void LoadPermitsFeesDefaultsDoc()
         {
             CacheBase.LoadXactDoc(GetPermitsFeesDefaultsDoc, GetDefaultPermitsFeesDefaultsDoc,
-                                  out _xm8Cache._permitsFeesDefaultsDoc, out _xm8Cache._origPermitsFeesDefaultsDoc);
+                                  ref _xm8Cache._permitsFeesDefaultsDoc, ref _xm8Cache._origPermitsFeesDefaultsDoc);
         }
 
         private bool SavePermitsFeesDefaultsDoc(out string reason)
@@ -607,7 +607,7 @@ namespace Ixrerio.Interface.ITables
 
         private void LoadProfileLastUsedDoc()
         {
-            CacheBase.LoadXactDoc(GetProfileLastUsedDoc, GetDefaultProfileLastUsedDoc, out _xm8Cache._profileLastUsedDoc, out _xm8Cache._origProfileLastUsedDoc);
+            CacheBase.LoadXactDoc(GetProfileLastUsedDoc, GetDefaultProfileLastUsedDoc, ref _xm8Cache._profileLastUsedDoc, ref _xm8Cache._origProfileLastUsedDoc);
         }
 
         private bool SaveProfileLastUsedDoc(out string reason)
@@ -639,7 +639,7 @@ namespace Ixrerio.Interface.ITables
 
         private void LoadUserSettingsDoc()
         {
-            CacheBase.LoadXactDoc(GetUserSettingsDoc, GetDefaultUserSettingsDoc, out _xm8Cache._userSettingsDoc, out _xm8Cache._origUserSettingsDoc);
+            CacheBase.LoadXactDoc(GetUserSettingsDoc, GetDefaultUserSettingsDoc, ref _xm8Cache._userSettingsDoc, ref _xm8Cache._origUserSettingsDoc);
         }
 
         private bool SaveUserSettingsDoc(out string reason)
@@ -696,7 +696,7 @@ namespace Ixrerio.Interface.ITables
 
         private void LoadXTSettingsDoc()
         {
-            CacheBase.LoadXactDoc(GetXTSettingsDoc, GetDefaultXTSettingsDoc, out _xm8Cache._xtSettingsDoc, out _xm8Cache._origXTSettingsDoc);
+            CacheBase.LoadXactDoc(GetXTSettingsDoc, GetDefaultXTSettingsDoc, ref _xm8Cache._xtSettingsDoc, ref _xm8Cache._origXTSettingsDoc);
         }
 
         private bool SaveXTSettingsDoc(out string reason)
@@ -788,7 +788,7 @@ namespace Ixrerio.Interface.ITables
 
         private void LoadSketchOptionsDoc()
         {
-            CacheBase.LoadXactDoc(GetSketchOptionsDoc, GetDefaultSketchOptionsDoc, out _xm8Cache._sketchOptionsDoc, out _xm8Cache._origSketchOptionsDoc);
+            CacheBase.LoadXactDoc(GetSketchOptionsDoc, GetDefaultSketchOptionsDoc, ref _xm8Cache._sketchOptionsDoc, ref _xm8Cache._origSketchOptionsDoc);
         }
 
         public bool SavbrimeRelOptionsDoc(out string reason)
@@ -804,7 +804,7 @@ namespace Ixrerio.Interface.ITables
         private XactDoc GetEstimateFilterDoc()
         {
             XactDoc doc;
-            if (Xm8Tables.Core.UserData.Get(UserCode, CoreUserDataType.EstimateFilter, out doc))
+            if (Xm8Tables.Core.UserData.Get(UserCode, UserDataType.EstimateFilterCriteria, out doc))
                 return doc;
             return null;
         }
@@ -816,12 +816,12 @@ namespace Ixrerio.Interface.ITables
 
         private bool AddOrUpdateEstimateFilterDoc()
         {
-            return CoreTables.UserData.AddOrUpdate(null, UserCode, CoreUserDataType.EstimateFilter, _xm8Cache._estimateFilterDoc);
+            return CoreTables.UserData.AddOrUpdate(null, UserCode, UserDataType.EstimateFilterCriteria, _xm8Cache._estimateFilterDoc);
         }
 
         private void LoadEstimateFilterDoc()
         {
-            CacheBase.LoadXactDoc(GetEstimateFilterDoc, GetDefaultEstimateFilterDoc, out _xm8Cache._estimateFilterDoc, out _xm8Cache._origEstimateFilterDoc);
+            CacheBase.LoadXactDoc(GetEstimateFilterDoc, GetDefaultEstimateFilterDoc, ref _xm8Cache._estimateFilterDoc, ref _xm8Cache._origEstimateFilterDoc);
         }
 
         private bool SaveEstimateFilterDoc(out string reason)
@@ -859,7 +859,7 @@ namespace Ixrerio.Interface.ITables
 
         private void LoadThirdPartyDoc()
         {
-            CacheBase.LoadXactDoc(GetThirdPartyDoc, GetDefaultThirdPartyDoc, out _xm8Cache._thirdPartyDoc, out _xm8Cache._origThirdPartyDoc);
+            CacheBase.LoadXactDoc(GetThirdPartyDoc, GetDefaultThirdPartyDoc, ref _xm8Cache._thirdPartyDoc, ref _xm8Cache._origThirdPartyDoc);
         }
 
         private bool SaveThirdPartyDoc(out string reason)
@@ -874,7 +874,7 @@ namespace Ixrerio.Interface.ITables
         private XactDoc GetXCUserDataDoc()
         {
             XactDoc doc;
-            if (Xm8Tables.Core.UserData.Get(UserCode, CoreUserDataType.XCUserData, out doc))
+            if (Xm8Tables.Core.UserData.Get(UserCode, UserDataType.XactCentralUserData, out doc))
                 return doc;
             return null;
         }
@@ -886,12 +886,12 @@ namespace Ixrerio.Interface.ITables
 
         private bool AddOrUpdateXCUserDataDoc()
         {
-            return Xm8Tables.Core.UserData.AddOrUpdate(null, UserCode, CoreUserDataType.XCUserData, _xm8Cache._xcUserDataDoc);
+            return Xm8Tables.Core.UserData.AddOrUpdate(null, UserCode, UserDataType.XactCentralUserData, _xm8Cache._xcUserDataDoc);
         }
 
         private void LoadXCUserDataDoc()
         {
-            CacheBase.LoadXactDoc(GetXCUserDataDoc, GetDefaultXCUserDataDoc, out _xm8Cache._xcUserDataDoc, out _xm8Cache._origXCUserDataDoc);
+            CacheBase.LoadXactDoc(GetXCUserDataDoc, GetDefaultXCUserDataDoc, ref _xm8Cache._xcUserDataDoc, ref _xm8Cache._origXCUserDataDoc);
         }
 
         private bool SaveXCUserDataDoc(out string reason)
@@ -925,7 +925,7 @@ namespace Ixrerio.Interface.ITables
         protected void LoadRoofingFactorsDoc()
         {
             CacheBase.LoadXactDoc(GetDefaultRoofingFactorsDoc, GetDefaultRoofingFactorsDoc,
-                                  out _xm8Cache._roofingFactorsDoc, out _xm8Cache._origRoofingFactorsDoc);
+                                  ref _xm8Cache._roofingFactorsDoc, ref _xm8Cache._origRoofingFactorsDoc);
         }
 
         #endregion RoofingFactors
@@ -962,7 +962,7 @@ namespace Ixrerio.Interface.ITables
 
         private void LoadSystemSettingsDoc()
         {
-            CacheBase.LoadXactDoc(GetSystemSettingsDoc, GetDefaultSystemSettingsDoc, out _xm8Cache._systemSettingsDoc, out _xm8Cache._origSystemSettingsDoc);
+            CacheBase.LoadXactDoc(GetSystemSettingsDoc, GetDefaultSystemSettingsDoc, ref _xm8Cache._systemSettingsDoc, ref _xm8Cache._origSystemSettingsDoc);
         }
 
         public bool SaveSystemSettingsDoc(out string reason)
@@ -983,11 +983,11 @@ namespace Ixrerio.Interface.ITables
         {
             XactDoc doc;
             IGlobalData tbl = CoreTables.GlobalData;
-            bool exists = tbl.Get(CoreGlobalDataType.Inspection, out doc);
+            bool exists = tbl.Get(GlobalDataType.InspectionSettings, out doc);
             if (!exists || doc == null)
             {
                 doc = GetDefaultInspectionSettingsDoc();
-                tbl.AddOrUpdate(exists, CoreGlobalDataType.Inspection, doc);
+                tbl.AddOrUpdate(exists, GlobalDataType.InspectionSettings, doc);
             }
             return doc;
         }
@@ -999,13 +999,13 @@ namespace Ixrerio.Interface.ITables
 
         private bool AddOrUpdateInspectionSettingsDoc()
         {
-            return CoreTables.GlobalData.AddOrUpdate(null, CoreGlobalDataType.Inspection, _xm8Cache._inspectionSettingsDoc);
+            return CoreTables.GlobalData.AddOrUpdate(null, GlobalDataType.InspectionSettings, _xm8Cache._inspectionSettingsDoc);
         }
 
         private void LoadInspectionSettingsDoc()
         {
             CacheBase.LoadXactDoc(GetInspectionSettingsDoc, GetDefaultInspectionSettingsDoc,
-                                  out _xm8Cache._inspectionSettingsDoc, out _xm8Cache._origInspectionSettingsDoc);
+                                  ref _xm8Cache._inspectionSettingsDoc, ref _xm8Cache._origInspectionSettingsDoc);
         }
 
         private bool SaveInspectionSettingsDoc(out string reason)
@@ -1204,7 +1204,7 @@ namespace Ixrerio.Interface.ITables
                 var validProfiles = CoreTables.GetValidProfiles();
                 foreach (string validProfile in validProfiles)
                 {
-                    if (ChangeProfile(validProfile, out reason) && IsAvailable(AvailableEnum.RP_RpteditAccess))
+                    if (ChangeProfile(validProfile, out reason) && IsAvailable(AvailableEnum.ReportEditor))
                         profilesWithAccess.Add(validProfile);
                 }
             }
@@ -1362,6 +1362,15 @@ namespace Ixrerio.Interface.ITables
         #endregion Helpers
 
         #region ISerializeBaseNonStatic<string, string, string>
+
+        /// <summary>
+        /// Adds this state's Xm8Cache to what the core state writes, for Deserialize below to read back.
+        /// </summary>
+        public override void Serialize(Dictionary<string, object> properties, SerializeFlags flags)
+        {
+            base.Serialize(properties, flags);
+            _xm8Cache.Serialize(properties, flags);
+        }
 
         /// <summary>
         /// The cache is looked up from the serialized key, not from this state's current user or
@@ -1548,7 +1557,7 @@ namespace Ixrerio.Interface.ITables
                 // Search options are read under the lock table's default owner, not under
                 // UserCode. If no document exists, the empty XCSearchOptionsDoc supplies the
                 // country.
-                if (CoreTables.UserData.Get(CoreTables.Locks.DefaultOwner, (UserDataType)(int)DataTypeEnum.XCSearchOptions,
+                if (CoreTables.UserData.Get(CoreTables.Locks.DefaultOwner, UserDataType.XactContentsSearchOptions,
                                             out doc) && doc != null)
                 {
                     xcSearchOptionsDoc.CloneReferenceFrom(doc);

@@ -5,6 +5,8 @@ namespace Core.Data {
 	public enum AddressFormats {
 		NorthAmerica,
 		UK,
-		CanadaFormat
+		CanadaFormat,
+		// Named by 063, which no version of the enum held; added at the end, no number moved.
+		Government
 	}
 }

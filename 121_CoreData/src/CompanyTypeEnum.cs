@@ -48,5 +48,7 @@ namespace Core.Data
 		Documents = 408,
 		SolveLio_Direct = 409,
 		FriendsAndFamily = 410,
+		// Named by 063, which no version of the enum held; added at the end, no number moved.
+		MaxIndependent = 411,
 	}
 }

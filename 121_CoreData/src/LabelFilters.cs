@@ -25,5 +25,7 @@ namespace Core.Data
         Note          = 1 << 8,
         UserMarked    = 1 << 9,
         SketchLabels  = 1 << 10,
+        // Named by 063, which no version of the enum held; added at the end, no number moved.
+        FactUsageSystem = 1 << 11,
     }
 }

@@ -487,6 +487,13 @@ namespace Core.Interface.ITables
 		CountyDepRemoval,
 		CountyDepSalesTax,
 		MinDepreciationIsOption,
+		// Named by 063, which no version of the enum held; added at the end, no number moved.
+		ARS,
+		CLAIM_NUMBER_FORMAT,
+		GovernmentEntity,
+		P80_BusPlatformAllowTandMEditing,
+		E_EstimateTotals_XT,
+		ME_LordeVex,
 #pragma warning restore 1591
 	}
 }

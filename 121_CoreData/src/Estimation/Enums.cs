@@ -185,7 +185,10 @@ namespace Core.Data.Estimation
 		[System.ComponentModel.Browsable(false)]
 		SketchFlooring,
 		[System.ComponentModel.Browsable(false)]
-		SketchWall
+		SketchWall,
+		// Named by 063, which no version of the enum held; added at the end, no number moved.
+		[System.ComponentModel.Browsable(false)]
+		MOM
 	}
 
 	/// <summary>
