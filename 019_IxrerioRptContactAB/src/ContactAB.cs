@@ -33,7 +33,7 @@ namespace Ixrerio.Rpt.ContactAB
                 // The nullable flag caches the availability check, so the state is asked only once
                 // for each instance. After that the first result is used for its whole life.
                 if (_useDashForAreaCodeSeparator == null)
-                    _useDashForAreaCodeSeparator = _xm8State.IsAvailable(AvailableEnum.OVERRIDE_DASH_FOR_AREA_CODE);
+                    _useDashForAreaCodeSeparator = _xm8State.IsAvailable(AvailableEnum.FormatPhoneAreaCodeWithDashOnReports);
                 return (bool)_useDashForAreaCodeSeparator;
             }
         }
@@ -56,66 +56,66 @@ namespace Ixrerio.Rpt.ContactAB
             {
                 switch ((ABID) question.QuestionID)
                 {
-                    case ABID.CONTACT_NAME:
+                    case ABID.NAME:
                         {
                             // Names longer than 85 characters are cut to the first 85. Shorter
                             // names are returned unchanged.
                             answer = contact.Name.Length > CONTACT_NAME_LENGTH ? contact.Name.Substring(0, CONTACT_NAME_LENGTH) : contact.Name;
-                            return ABStatus.APPLIED_WITH_CHANGES;
+                            return ABStatus.OK;
                         }
-                    case ABID.CONTACT_QUICKCODE:
+                    case ABID.QUICK_CODE:
                         answer = contact.QuickCode;
-                        return ABStatus.APPLIED_WITH_CHANGES;
+                        return ABStatus.OK;
                     case ABID.CONTACT_DEAR:
                         answer = contact.Dear;
-                        return ABStatus.APPLIED_WITH_CHANGES;
-                    case ABID.CONTACT_POSITION:
+                        return ABStatus.OK;
+                    case ABID.POSITION:
                         answer = contact.Position;
-                        return ABStatus.APPLIED_WITH_CHANGES;
-                    case ABID.CONTACT_SOURCE:
+                        return ABStatus.OK;
+                    case ABID.SOURCE:
                         answer = contact.Sources.GetDelimitedString();
-                        return ABStatus.APPLIED_WITH_CHANGES;
-                    case ABID.CONTACT_GROUP:
+                        return ABStatus.OK;
+                    case ABID.GROUP:
                         answer = contact.Groups.GetDelimitedString();
-                        return ABStatus.APPLIED_WITH_CHANGES;
-                    case ABID.CONTACT_STATUS:
+                        return ABStatus.OK;
+                    case ABID.STATUS:
                         answer = contact.Status;
-                        return ABStatus.APPLIED_WITH_CHANGES;
-                    case ABID.CONTACT_NOTES:
+                        return ABStatus.OK;
+                    case ABID.NOTES:
                         answer = contact.Notes.Notes;
-                        return ABStatus.APPLIED_WITH_CHANGES;
-                    case ABID.CONTACT_PHOTO:
+                        return ABStatus.OK;
+                    case ABID.PHOTO:
                         {
                             ContactPhotoDoc photo = null;
-                            // With no photo this reports ANSWER_NOT_FOUND, whereas the photo-name
+                            // With no photo this reports NotFound, whereas the photo-name
                             // case below returns "" as a found answer.
-                            if (contact.Photos.GetFirst(ref photo))
+                            if (contact.Photos.GetFirst(out photo))
                             {
                                 answer = photo.Image;
-                                return ABStatus.APPLIED_WITH_CHANGES;
+                                return ABStatus.OK;
                             }
-                            return ABStatus.ANSWER_NOT_FOUND;
+                            return ABStatus.NotFound;
                         }
                     case ABID.CONTACT_PHOTO_NAME:
                         {
                             ContactPhotoDoc photo = null;
                             // Only the first photo is used. Photos beyond it are reached through
                             // the ordered-photos lookup by id.
-                            if (contact.Photos.GetFirst(ref photo))
+                            if (contact.Photos.GetFirst(out photo))
                                 answer = photo.Name;
                             else
                                 answer = "";
-                            return ABStatus.APPLIED_WITH_CHANGES;
+                            return ABStatus.OK;
                         }
                     case ABID.CONTACT_ACTIVITY_ID:
                         answer = contact.XactNetAddress;
-                        return ABStatus.APPLIED_WITH_CHANGES;
-                    case ABID.CONTACT_EMAIL:
+                        return ABStatus.OK;
+                    case ABID.EMAIL:
                         answer = contact.ContactMethods.Email.Address;
-                        return ABStatus.APPLIED_WITH_CHANGES;
+                        return ABStatus.OK;
                     case ABID.COMPANY_QUICKCODE:
                         answer = contact.Company.QuickCode;
-                        return ABStatus.APPLIED_WITH_CHANGES;
+                        return ABStatus.OK;
                 }
             }
             else
@@ -124,17 +124,17 @@ namespace Ixrerio.Rpt.ContactAB
                 {
                     case ABID.COMPANY_QUICKCODE:
                         return GetValueFromCompany(contact.Company, next, question, out answer);
-                    case ABID.CONTACT_ADDR:
+                    case ABID.ADDRESS:
                         return GetValueFromAddresses(contact.Addresses, contact.Name, contact.ContactMethods, next, question, out answer);
-                    case ABID.CONTACT_PHONE:
+                    case ABID.PHONE:
                         return GetValueFromContactMethods(contact.ContactMethods, next, question, out answer);
-                    case ABID.CONTACT_RELATIONSHIP_TYPE:
+                    case ABID.RELATIONSHIP:
                     case ABID.CONTACT_DATE_TYPE:
                     case ABID.CONTACT_EMPTY_ORDERED_PHOTOS:
                         // Ids for relationships, dates and photos may arrive as a string or an
                         // int. Both are read back as a string before the lookup.
                         if ((!(next.Answer.Answer is String) && !(next.Answer.Answer is int)))
-                            return ABStatus.BAD_ANSWER_TYPE;
+                            return ABStatus.InvalidAnswerType;
 
                         String id = next.Answer.GetString();
 
@@ -142,42 +142,42 @@ namespace Ixrerio.Rpt.ContactAB
                         // shared by the three cases.
                         switch ((ABID) next.Question.QuestionID)
                         {
-                            case ABID.CONTACT_RELATIONSHIP_TYPE:
+                            case ABID.RELATIONSHIP:
                                 ContactRelationshipDoc contactRelationship = null;
-                                if (contact.Relationships.Get(id, ref contactRelationship))
+                                if (contact.Relationships.Get(id, out contactRelationship))
                                 {
                                     answer = contactRelationship.Name;
-                                    return ABStatus.APPLIED_WITH_CHANGES;
+                                    return ABStatus.OK;
                                 }
                                 else
-                                    return ABStatus.ANSWER_NOT_FOUND;
+                                    return ABStatus.NotFound;
                             case ABID.CONTACT_DATE_TYPE:
                                 ContactDateDoc contactDate = null;
-                                if (contact.Dates.Get(id, ref contactDate))
+                                if (contact.Dates.Get(id, out contactDate))
                                 {
                                     answer = contactDate.Date;
-                                    return ABStatus.APPLIED_WITH_CHANGES;
+                                    return ABStatus.OK;
                                 }
                                 else
-                                    return ABStatus.ANSWER_NOT_FOUND;
+                                    return ABStatus.NotFound;
                             case ABID.CONTACT_EMPTY_ORDERED_PHOTOS:
                                 ContactPhotoDoc contactPhoto = null;
-                                if (contact.Photos.Get(id, ref contactPhoto))
+                                if (contact.Photos.Get(id, out contactPhoto))
                                 {
                                     answer = contactPhoto.Image;
-                                    return ABStatus.APPLIED_WITH_CHANGES;
+                                    return ABStatus.OK;
                                 }
                                 else
-                                    return ABStatus.ANSWER_NOT_FOUND;
+                                    return ABStatus.NotFound;
                         }
                         // This is reached only if the inner switch misses, which the outer cases
-                        // prevent. It falls through to BAD_ARGUMENTS.
+                        // prevent. It falls through to NotHandled.
                         break;
                 }
             }
 
             // Unknown questions, and unknown next-link questions, end here.
-            return ABStatus.BAD_ARGUMENTS;
+            return ABStatus.NotHandled;
         }
 
         public ABStatus GetValueFromCompany(CompanyDoc company, ABPair filter, ABQuestion question, out Object answer)
@@ -190,78 +190,78 @@ namespace Ixrerio.Rpt.ContactAB
             {
                 switch ((ABID) question.QuestionID)
                 {
-                    case ABID.CONTACT_NAME:
+                    case ABID.NAME:
                         {
                             // Company names are cut to the same 85-character limit as contact
                             // names.
                             answer = company.Name.Length > CONTACT_NAME_LENGTH ? company.Name.Substring(0, CONTACT_NAME_LENGTH) : company.Name;
-                            return ABStatus.APPLIED_WITH_CHANGES;
+                            return ABStatus.OK;
                         }
-                    case ABID.CONTACT_QUICKCODE:
+                    case ABID.QUICK_CODE:
                         answer = company.QuickCode;
-                        return ABStatus.APPLIED_WITH_CHANGES;
-                    case ABID.CONTACT_GROUP:
+                        return ABStatus.OK;
+                    case ABID.GROUP:
                         answer = company.Groups.GetDelimitedString();
-                        return ABStatus.APPLIED_WITH_CHANGES;
-                    case ABID.CONTACT_STATUS:
+                        return ABStatus.OK;
+                    case ABID.STATUS:
                         answer = company.Status;
-                        return ABStatus.APPLIED_WITH_CHANGES;
+                        return ABStatus.OK;
                     // For companies this question answers with the first photo's name, not its
                     // image. It returns "" when there are no photos.
-                    case ABID.CONTACT_PHOTO:
+                    case ABID.PHOTO:
                         {
                             ContactPhotoDoc photo = null;
-                            if (company.Photos.GetFirst(ref photo))
+                            if (company.Photos.GetFirst(out photo))
                                 answer = photo.Name;
                             else
                                 answer = "";
-                            return ABStatus.APPLIED_WITH_CHANGES;
+                            return ABStatus.OK;
                         }
                     case ABID.CONTACT_ACTIVITY_ID:
                         answer = company.XactNetAddress;
-                        return ABStatus.APPLIED_WITH_CHANGES;
-                    case ABID.CONTACT_NOTES:
+                        return ABStatus.OK;
+                    case ABID.NOTES:
                         answer = company.Notes.Notes;
-                        return ABStatus.APPLIED_WITH_CHANGES;
-                    case ABID.COMPANY_PRIMARY_CONTACT:
+                        return ABStatus.OK;
+                    case ABID.PRIMARY_CONTACT:
                         answer = company.PrimaryContact;
-                        return ABStatus.APPLIED_WITH_CHANGES;
-                    case ABID.CONTACT_POSITION:
+                        return ABStatus.OK;
+                    case ABID.POSITION:
                         answer = company.PrimaryContactPosition;
-                        return ABStatus.APPLIED_WITH_CHANGES;
-                    case ABID.CONTACT_EMAIL:
+                        return ABStatus.OK;
+                    case ABID.EMAIL:
                         answer = company.ContactMethods.Email.Address;
-                        return ABStatus.APPLIED_WITH_CHANGES;
+                        return ABStatus.OK;
                     default:
-                        return ABStatus.BAD_ARGUMENTS;
+                        return ABStatus.NotHandled;
                 }
             }
             else
             {
                 switch ((ABID) next.Question.QuestionID)
                 {
-                    case ABID.CONTACT_ADDR:
+                    case ABID.ADDRESS:
                         return GetValueFromAddresses(company.Addresses, company.Name, company.ContactMethods, next, question, out answer);
-                    case ABID.CONTACT_PHONE:
+                    case ABID.PHONE:
                         return GetValueFromContactMethods(company.ContactMethods, next, question, out answer);
                     case ABID.CONTACT_EMPTY_ORDERED_PHOTOS:
                         if ((!(next.Answer.Answer is String) && !(next.Answer.Answer is int)))
-                            return ABStatus.BAD_ANSWER_TYPE;
+                            return ABStatus.InvalidAnswerType;
 
                         String id = next.Answer.GetString();
                         ContactPhotoDoc photo = null;
-                        if(company.Photos.Get(id, ref photo))
+                        if(company.Photos.Get(id, out photo))
                         {
                             answer = photo.Image;
-                            return ABStatus.APPLIED_WITH_CHANGES;
+                            return ABStatus.OK;
                         }
-                        return ABStatus.ANSWER_NOT_FOUND;
+                        return ABStatus.NotFound;
                 }
             }
 
-            // Unmatched next-link questions for a company report ANSWER_NOT_FOUND, whereas
-            // unmatched direct questions report BAD_ARGUMENTS.
-            return ABStatus.ANSWER_NOT_FOUND;
+            // Unmatched next-link questions for a company report NotFound, whereas
+            // unmatched direct questions report NotHandled.
+            return ABStatus.NotFound;
         }
 
         public ABStatus GetValueFromEstimator(EstimatorDoc estimator, ABPair filter, ABQuestion question, out Object answer)
@@ -272,21 +272,21 @@ namespace Ixrerio.Rpt.ContactAB
             {
                 switch ((ABID) question.QuestionID)
                 {
-                    case ABID.ESTIMATOR_ADJUSTOR_NUMBER:
+                    case ABID.ADJUSTER_NUMBER:
                         {
                             // The estimator's values are cloned into a new ClaimRepDoc to read the
                             // adjuster fields. The estimator itself is not changed.
                             var claimRepDoc = new ClaimRepDoc();
                             claimRepDoc.CloneReferenceFrom(estimator);
                             answer = claimRepDoc.AdjusterNumber;
-                            return ABStatus.APPLIED_WITH_CHANGES;
+                            return ABStatus.OK;
                         }
                     case ABID.ESTIMATOR_FIRM_CODE:
                         {
                             var claimRepDoc = new ClaimRepDoc();
                             claimRepDoc.CloneReferenceFrom(estimator);
                             answer = claimRepDoc.AdjusterFCN;
-                            return ABStatus.APPLIED_WITH_CHANGES;
+                            return ABStatus.OK;
                         }
                 }
             }
@@ -314,21 +314,21 @@ namespace Ixrerio.Rpt.ContactAB
             {
                 switch ((ABID) question.QuestionID)
                 {
-                    case ABID.CONTACT_PROPERTY_BUIDLING_NUMBER:
+                    case ABID.PROPERTY_CONTACT_BUILDING_NUMBER:
                         {
                             // Building number and contact are read from a fresh PropertyContactDoc
                             // that is cloned from the record.
                             var resultPropertyContract = new PropertyContactDoc();
                             resultPropertyContract.CloneReferenceFrom(propertyContact);
                             answer = resultPropertyContract.BuildingNumber;
-                            return ABStatus.APPLIED_WITH_CHANGES;
+                            return ABStatus.OK;
                         }
-                    case ABID.CONTACT_PROPERTY_CONTACT:
+                    case ABID.PROPERTY_CONTACT_CONTACT:
                         {
                             var resultPropertyContract = new PropertyContactDoc();
                             resultPropertyContract.CloneReferenceFrom(propertyContact);
                             answer = resultPropertyContract.Contact;
-                            return ABStatus.APPLIED_WITH_CHANGES;
+                            return ABStatus.OK;
                         }
                 }
             }
@@ -344,7 +344,7 @@ namespace Ixrerio.Rpt.ContactAB
             // Address filters must name a type as a string. Numeric item answers are rejected,
             // unlike the relationship, date and photo lookups.
             if (!(filter.Answer.Answer is String))
-                return ABStatus.BAD_ANSWER_TYPE;
+                return ABStatus.InvalidAnswerType;
 
             AddressDoc address = null;
             var type = filter.Answer.GetString();
@@ -354,17 +354,17 @@ namespace Ixrerio.Rpt.ContactAB
             // string is taken as an address type name.
             if (String.Compare(type, "PRIMARY", true) == 0)
             {
-                if (addresses.GetPrimary(ref address))
+                if (addresses.GetPrimary(out address))
                     found = true;
             }
-            else if (addresses.Get(type, ref address))
+            else if (addresses.Get(type, out address))
                 found = true;
 
             // An empty address is treated as missing, so the one-line and small forms below fall
             // back to the name and phones only.
             if (found && !address.IsAddressEmpty())
             {
-                if (question.QuestionID == (int) ABID.CONTACT_ADDR_ONE_LINE)
+                if (question.QuestionID == (int) ABID.FORMATTED_ADDR)
                 {
                     // Example: name "A" and street, city, state and postal "S; C ST P" give "A; S;
                     // C ST P". With an empty name there is no leading separator.
@@ -372,7 +372,7 @@ namespace Ixrerio.Rpt.ContactAB
                     if (name.Length > 0)
                         answer = name + "; " + answer;
 
-                    return ABStatus.APPLIED_WITH_CHANGES;
+                    return ABStatus.OK;
                 }
 
                 if (question.QuestionID == (int) ABID.CONTACT_ADDR_TYPE_SMALL)
@@ -382,25 +382,25 @@ namespace Ixrerio.Rpt.ContactAB
                     answer = address.AllStreets(", ") + " * " + address.CityStatePostal;
 
                     PhoneDoc phone = null;
-                    if (cMethods.GetPrimaryPhone(ref phone))
+                    if (cMethods.GetPrimaryPhone(out phone))
                         answer += " * " + phone.GetFullPhoneNumber(UseDashForAreaCodeSeparator);
 
                     // The same phone variable is reused. If there is no phone of type "Fax", that
                     // part is simply left off.
-                    if (cMethods.GetPhone("Fax", ref phone))
+                    if (cMethods.GetPhone("Fax", out phone))
                         answer += " * Fax " + phone.GetFullPhoneNumber(UseDashForAreaCodeSeparator);
-                    return ABStatus.APPLIED_WITH_CHANGES;
+                    return ABStatus.OK;
                 }
 
                 return GetValueFromAddr(address, filter, question, out answer);
             }
 
-            if (question.QuestionID == (int) ABID.CONTACT_ADDR_ONE_LINE)
+            if (question.QuestionID == (int) ABID.FORMATTED_ADDR)
             {
                 // With no usable address, the one-line form is just the name, which may be empty.
-                // It still reports APPLIED_WITH_CHANGES.
+                // It still reports OK.
                 answer = name;
-                return ABStatus.APPLIED_WITH_CHANGES;
+                return ABStatus.OK;
             }
 
             if (question.QuestionID == (int) ABID.CONTACT_ADDR_TYPE_SMALL)
@@ -410,15 +410,15 @@ namespace Ixrerio.Rpt.ContactAB
                 answer = "";
 
                 PhoneDoc phone = null;
-                if (cMethods.GetPrimaryPhone(ref phone))
+                if (cMethods.GetPrimaryPhone(out phone))
                     answer += phone.GetFullPhoneNumber(UseDashForAreaCodeSeparator);
 
-                if (cMethods.GetPhone("Fax", ref phone))
+                if (cMethods.GetPhone("Fax", out phone))
                     answer += " * Fax " + phone.GetFullPhoneNumber(UseDashForAreaCodeSeparator);
-                return ABStatus.APPLIED_WITH_CHANGES;
+                return ABStatus.OK;
             }
 
-            return ABStatus.ANSWER_NOT_FOUND;
+            return ABStatus.NotFound;
         }
 
         public ABStatus GetValueFromAddr(AddressDoc address, ABPair filter, ABQuestion question, out Object answer)
@@ -428,69 +428,69 @@ namespace Ixrerio.Rpt.ContactAB
             // A filter that asks for all answers cannot be resolved to one address field, so it is
             // reported as a heading instead.
             if (filter.Answer.AllAnswers)
-                return ABStatus.UNKNOWN_HEADING;
+                return ABStatus.WildcardNotSupported;
 
             ABPair next = filter.Next;
 
             // An address is a leaf of the chain. Any further link is rejected.
             if (next != null)
-                return ABStatus.BAD_ARGUMENTS;
+                return ABStatus.NotHandled;
 
             switch ((ABID) question.QuestionID)
             {
-                case ABID.CONTACT_ADDR_TYPE:
+                case ABID.TYPE:
                     answer = _xm8State.Translator.AddressTypeDescToDisplay(address.Type);
-                    return ABStatus.APPLIED_WITH_CHANGES;
+                    return ABStatus.OK;
                 case ABID.CONTACT_ADDR_LINE_ONE:
                     answer = address.AllStreets("\n");
-                    return ABStatus.APPLIED_WITH_CHANGES;
-                case ABID.CONTACT_ADDR_CITY:
+                    return ABStatus.OK;
+                case ABID.CITY:
                     answer = address.City;
-                    return ABStatus.APPLIED_WITH_CHANGES;
-                case ABID.CONTACT_ADDR_STATE:
+                    return ABStatus.OK;
+                case ABID.STATE:
                     answer = address.State;
-                    return ABStatus.APPLIED_WITH_CHANGES;
-                case ABID.CONTACT_ADDR_POST:
+                    return ABStatus.OK;
+                case ABID.ZIP:
                     answer = address.Postal;
-                    return ABStatus.APPLIED_WITH_CHANGES;
-                case ABID.CONTACT_ADDR_STATE_POST:
+                    return ABStatus.OK;
+                case ABID.STATE_ZIP:
                     answer = address.StatePostal;
-                    return ABStatus.APPLIED_WITH_CHANGES;
-                case ABID.CONTACT_ADDR_CITY_STATE_POST:
+                    return ABStatus.OK;
+                case ABID.CITY_STATE_ZIP:
                     answer = address.CityStatePostal;
-                    return ABStatus.APPLIED_WITH_CHANGES;
+                    return ABStatus.OK;
                 case ABID.CONTACT_ADDR_ALL2_ONELINE:
                     answer = address.StreetCityStatePostal(", ");
-                    return ABStatus.APPLIED_WITH_CHANGES;
-                case ABID.CONTACT_ADDR_COUNTRY:
+                    return ABStatus.OK;
+                case ABID.COUNTRY:
                     // The country is returned as its integer code. Use the country-name question
                     // for the display text.
                     answer = (int) address.Country;
-                    return ABStatus.APPLIED_WITH_CHANGES;
-                case ABID.CONTACT_ADDR_PRIMARY:
+                    return ABStatus.OK;
+                case ABID.IS_PRIMARY:
                     answer = address.Primary;
-                    return ABStatus.APPLIED_WITH_CHANGES;
-                case ABID.CONTACT_ADDR_COUNTRY_NAME:
+                    return ABStatus.OK;
+                case ABID.COUNTRY_NAME:
                     answer = Core.Data.Country.GetName(address.Country);
-                    return ABStatus.APPLIED_WITH_CHANGES;
+                    return ABStatus.OK;
                 case ABID.CONTACT_ADDR_ALL2_ONELINE_NOCOUNTRY:
-                case ABID.CONTACT_ADDR_ALL2_ONELINE_WITHCOUNTRY:
+                case ABID.FORMATTED_ADDR_W_CNTRY:
                     // One method serves both questions. The flag adds the country only for the
                     // WITHCOUNTRY variant.
-                    answer = address.FullyFormatted(question.QuestionID == (int) ABID.CONTACT_ADDR_ALL2_ONELINE_WITHCOUNTRY);
-                    return ABStatus.APPLIED_WITH_CHANGES;
+                    answer = address.FullyFormatted(question.QuestionID == (int) ABID.FORMATTED_ADDR_W_CNTRY);
+                    return ABStatus.OK;
                 case ABID.CONTACT_ADDR_VALID_FOR_XV:
                     answer = address.IsValidForXV();
-                    return ABStatus.APPLIED_WITH_CHANGES;
-                case ABID.CONTACT_ADDR_LATITUDE:
+                    return ABStatus.OK;
+                case ABID.LATITUDE:
                     answer = address.Latitude;
-                    return ABStatus.APPLIED_WITH_CHANGES;
-                case ABID.CONTACT_ADDR_LONGITUDE:
+                    return ABStatus.OK;
+                case ABID.LONGITUDE:
                     answer = address.Longitude;
-                    return ABStatus.APPLIED_WITH_CHANGES;
+                    return ABStatus.OK;
             }
 
-            return ABStatus.BAD_ARGUMENTS;
+            return ABStatus.NotHandled;
         }
 
         public ABStatus GetValueFromContactMethods(ContactMethodsDoc cMethods, ABPair filter, ABQuestion question, out Object answer)
@@ -498,7 +498,7 @@ namespace Ixrerio.Rpt.ContactAB
             answer = null;
 
             if (!(filter.Answer.Answer is String))
-                return ABStatus.BAD_ANSWER_TYPE;
+                return ABStatus.InvalidAnswerType;
 
             PhoneDoc phone = null;
             var type = filter.Answer.GetString();
@@ -508,23 +508,23 @@ namespace Ixrerio.Rpt.ContactAB
             {
                 // A phone whose unformatted number is blank after trimming counts as not found,
                 // even when the lookup succeeds.
-                if (cMethods.GetPrimaryPhone(ref phone) && phone.PhoneUnformatted.Trim().Length > 0)
+                if (cMethods.GetPrimaryPhone(out phone) && phone.PhoneUnformatted.Trim().Length > 0)
                     found = true;
             }
             else if (type == "@")
             {
                 // The "@" filter always selects the phone at position 2, by index rather than by
                 // type name. The same non-blank number rule applies.
-                if (cMethods.GetPhone(2, ref phone) && phone.PhoneUnformatted.Trim().Length > 0)
+                if (cMethods.GetPhone(2, out phone) && phone.PhoneUnformatted.Trim().Length > 0)
                     found = true;
             }
-            else if (cMethods.GetPhone(type, ref phone) && phone.PhoneUnformatted.Trim().Length > 0)
+            else if (cMethods.GetPhone(type, out phone) && phone.PhoneUnformatted.Trim().Length > 0)
                 found = true;
 
             if (found)
                 return GetValueFromPhone(phone, filter, question, out answer);
 
-            return ABStatus.ANSWER_NOT_FOUND;
+            return ABStatus.NotFound;
         }
 
         public ABStatus GetValueFromPhone(PhoneDoc phone, ABPair filter, ABQuestion question, out Object answer)
@@ -534,38 +534,38 @@ namespace Ixrerio.Rpt.ContactAB
             // As with addresses, an all-answers filter is reported as a heading, and a phone
             // accepts no further links.
             if (filter.Answer.AllAnswers)
-                return ABStatus.UNKNOWN_HEADING;
+                return ABStatus.WildcardNotSupported;
 
             ABPair next = filter.Next;
 
             if (next != null)
-                return ABStatus.BAD_ARGUMENTS;
+                return ABStatus.NotHandled;
 
             switch ((ABID) question.QuestionID)
             {
-                case ABID.CONTACT_PHONE_TYPE:
+                case ABID.TYPE:
                     answer = _xm8State.Translator.PhoneTypeDescToDisplay(phone.Type);
-                    return ABStatus.APPLIED_WITH_CHANGES;
-                case ABID.CONTACT_PHONE_NUMBER_FULL:
+                    return ABStatus.OK;
+                case ABID.FORMATTED_PHONE_NUM:
                     // Empty extension and separator arguments leave the extension off the number.
                     // The variant below passes both to include it.
                     answer = PhoneFormatting.FormatPhone(phone.PhoneUnformatted, string.Empty, string.Empty, false, phone.Format, UseDashForAreaCodeSeparator);
-                    return ABStatus.APPLIED_WITH_CHANGES;
-                case ABID.CONTACT_PHONE_NUMBER_FULL_WITHEXT:
+                    return ABStatus.OK;
+                case ABID.FORMATTED_PHONE_W_EXT:
                     answer = PhoneFormatting.FormatPhone(phone.PhoneUnformatted, phone.Extension, RS.DEFAULT_PHONE_EXT_SEP, false, phone.Format, UseDashForAreaCodeSeparator);
-                    return ABStatus.APPLIED_WITH_CHANGES;
-                case ABID.CONTACT_PHONE_UNFORMATTED:
+                    return ABStatus.OK;
+                case ABID.PHONE_NUM:
                     answer = phone.PhoneUnformatted;
-                    return ABStatus.APPLIED_WITH_CHANGES;
-                case ABID.CONTACT_PHONE_EXT:
+                    return ABStatus.OK;
+                case ABID.PHONE_EXT:
                     answer = phone.Extension;
-                    return ABStatus.APPLIED_WITH_CHANGES;
-                case ABID.CONTACT_PHONE_PRIMARY:
+                    return ABStatus.OK;
+                case ABID.IS_PRIMARY:
                     answer = phone.Primary;
-                    return ABStatus.APPLIED_WITH_CHANGES;
+                    return ABStatus.OK;
             }
 
-            return ABStatus.BAD_ARGUMENTS;
+            return ABStatus.NotHandled;
         }
 
         // **************************************************************** ABEnum
@@ -587,31 +587,31 @@ namespace Ixrerio.Rpt.ContactAB
                     case ABID.COMPANY_QUICKCODE:
                         return GetNextValueFromCompany(contact.Company, next, question, abEnum, out answer);
                     default:
-                        return ABStatus.BAD_ARGUMENTS;
+                        return ABStatus.NotHandled;
                 }
             }
             
             switch ((ABID) question.QuestionID)
             {
-                case ABID.CONTACT_ADDR:
+                case ABID.ADDRESS:
                     return GetNextValueFromAddresses(contact.Addresses, abEnum, out answer);
 
-                case ABID.CONTACT_PHONE:
+                case ABID.PHONE:
                     return GetNextValueFromContactMethods(contact.ContactMethods, abEnum, out answer);
 
-                case ABID.CONTACT_RELATIONSHIP_TYPE:
+                case ABID.RELATIONSHIP:
                     {
                         // Relationships, dates and photos are enumerated by ItemNum. A null item
-                        // ends the enumeration with ANSWER_NOT_FOUND.
+                        // ends the enumeration with NotFound.
                         var contactRelationship = contact.Relationships[abEnum.ItemNum];
                         if (contactRelationship != null)
                         {
                             // Enumeration yields the Type. That value is what the keyed lookup in
                             // GetValueFromContact takes as its id.
                             answer = contactRelationship.Type;
-                            return ABStatus.APPLIED_WITH_CHANGES;
+                            return ABStatus.OK;
                         }
-                        return ABStatus.ANSWER_NOT_FOUND;
+                        return ABStatus.NotFound;
                     }
 
                 case ABID.CONTACT_DATE_TYPE:
@@ -620,9 +620,9 @@ namespace Ixrerio.Rpt.ContactAB
                         if (contactData != null)
                         {
                             answer = contactData.Type;
-                            return ABStatus.APPLIED_WITH_CHANGES;
+                            return ABStatus.OK;
                         }
-                        return ABStatus.ANSWER_NOT_FOUND;
+                        return ABStatus.NotFound;
                     }
 
                 case ABID.CONTACT_EMPTY_ORDERED_PHOTOS:
@@ -633,13 +633,13 @@ namespace Ixrerio.Rpt.ContactAB
                             // Photos are enumerated by name, which the photo lookup by id then
                             // resolves to an image.
                             answer = contactPhoto.Name;
-                            return ABStatus.APPLIED_WITH_CHANGES;
+                            return ABStatus.OK;
                         }
-                        return ABStatus.ANSWER_NOT_FOUND;
+                        return ABStatus.NotFound;
                     }
             }
 
-            return ABStatus.BAD_ARGUMENTS;
+            return ABStatus.NotHandled;
         }
 
         public static ABStatus GetNextValueFromEstimator(EstimatorDoc estimator,
@@ -670,13 +670,13 @@ namespace Ixrerio.Rpt.ContactAB
             ABPair next = filter.Next;
             // A company is the end of an enumeration chain, so further links are rejected.
             if (next != null)
-                return ABStatus.BAD_ARGUMENTS;
+                return ABStatus.NotHandled;
 
             switch ((ABID) question.QuestionID)
             {
-                case ABID.CONTACT_ADDR:
+                case ABID.ADDRESS:
                     return GetNextValueFromAddresses(company.Addresses, abEnum, out answer);
-                case ABID.CONTACT_PHONE:
+                case ABID.PHONE:
                     return GetNextValueFromContactMethods(company.ContactMethods, abEnum, out answer);
                 case ABID.CONTACT_EMPTY_ORDERED_PHOTOS:
                     {
@@ -684,14 +684,14 @@ namespace Ixrerio.Rpt.ContactAB
                         if (companyPhoto != null)
                         {
                             answer = companyPhoto.Name;
-                            return ABStatus.APPLIED_WITH_CHANGES;
+                            return ABStatus.OK;
                         }
-                        return ABStatus.ANSWER_NOT_FOUND;
+                        return ABStatus.NotFound;
                     }
 
             }
 
-            return ABStatus.BAD_ARGUMENTS;
+            return ABStatus.NotHandled;
         }
 
         public static ABStatus GetNextValueFromReference(ReferenceDoc reference,
@@ -727,14 +727,14 @@ namespace Ixrerio.Rpt.ContactAB
             // second address.
             if (abEnum.ItemNum == 0)
             {
-                if (addresses.GetFirst(ref address))
+                if (addresses.GetFirst(out address))
                 {
                     if (!address.IsAddressEmpty())
                     {
                         answer = address.Type;
                         // Storing the Type is what lets the next call resume after this address.
                         abEnum.LastAnswer = answer;
-                        return ABStatus.APPLIED_WITH_CHANGES;
+                        return ABStatus.OK;
                     }
 
                     lastAnswer = address.Type;
@@ -742,30 +742,30 @@ namespace Ixrerio.Rpt.ContactAB
                 else
                 {
                     answer = null;
-                    return ABStatus.ANSWER_NOT_FOUND;
+                    return ABStatus.NotFound;
                 }
             }
 
             // The walk finds the previous address again by its Type, then steps forward past empty
             // addresses. If two addresses shared a Type, the walk would go on from whichever one
             // Get returns.
-            if (addresses.Get(lastAnswer, ref address))
+            if (addresses.Get(lastAnswer, out address))
             {
                 // Running off the end, or not finding lastAnswer, ends the walk with
-                // ANSWER_NOT_FOUND.
+                // NotFound.
                 while (addresses.GetNext(ref address))
                 {
                     if (!address.IsAddressEmpty())
                     {
                         answer = address.Type;
                         abEnum.LastAnswer = answer;
-                        return ABStatus.APPLIED_WITH_CHANGES;
+                        return ABStatus.OK;
                     }
                 }
             }
 
             answer = null;
-            return ABStatus.ANSWER_NOT_FOUND;
+            return ABStatus.NotFound;
         }
 
         public static ABStatus GetNextValueFromContactMethods(ContactMethodsDoc cMethods,
@@ -776,14 +776,14 @@ namespace Ixrerio.Rpt.ContactAB
 
             // Phones are taken by position (ItemNum), not by resuming from the last answer as
             // addresses do. Empty phones are therefore not skipped here.
-            if (cMethods.GetPhone(abEnum.ItemNum, ref phone))
+            if (cMethods.GetPhone(abEnum.ItemNum, out phone))
             {
                 answer = phone.Type;
-                return ABStatus.APPLIED_WITH_CHANGES;
+                return ABStatus.OK;
             }
 
             answer = null;
-            return ABStatus.ANSWER_NOT_FOUND;
+            return ABStatus.NotFound;
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Ixrerio.Data.SystemDoc
 	[ClassCertified( NoMonetaryCalculations=true )]
 	public class ImageDoc : XactDoc
 	{
-		private static readonly XMLTag				ATTR_TYPE					= XMLTagStrings.GetTag( "type" );
+		public static readonly XMLTag				ATTR_TYPE					= XMLTagStrings.GetTag( "type" );
 		private static readonly XMLTag				ATTR_DATE_TAKEN				= XMLTagStrings.GetTag( "dateTaken" );
 		public static readonly XMLTag				ATTR_IMAGE					= XMLTagStrings.GetExternalFileTag( "image" );
 		
@@ -23,12 +23,12 @@ namespace Ixrerio.Data.SystemDoc
 		/// </summary>
 		public static readonly XMLTag				ATTR_ANNOTATION_IMAGE		= XMLTagStrings.GetExternalFileTag( "annotationImage" );
 		
-		private static readonly XMLTag				ATTR_ICON_IMAGE				= XMLTagStrings.GetExternalFileTag( "iconImage" );
+		public static readonly XMLTag				ATTR_ICON_IMAGE				= XMLTagStrings.GetExternalFileTag( "iconImage" );
 
 		private static readonly XMLTag				ATTR_TAKEN_BY				= XMLTagStrings.GetTag( "takenBy" );
 		private static readonly XMLTag				ATTR_EXCLUDE_FROM_REPORTS	= XMLTagStrings.GetTag( "excludeFromReports" );
 		
-		private static readonly XMLTag				ATTR_DESC					= XMLTagStrings.GetTag( "DESC" );
+		public static readonly XMLTag				ATTR_DESC					= XMLTagStrings.GetTag( "DESC" );
 		private static readonly XMLTag				ATTR_X_SCALE				= XMLTagStrings.GetTag( "xScale" );
 		private static readonly XMLTag				ATTR_Y_SCALE				= XMLTagStrings.GetTag( "yScale" );
 		private static readonly XMLTag				ATTR_LATITUDE				= XMLTagStrings.GetTag( "latitude" );

@@ -38,8 +38,8 @@ namespace Core.Sys
 
         internal static readonly XMLTag DOC_TAG_EXT_FILE = XMLTagStrings.GetTag("EXT_FILE");
         internal static readonly XMLTag DOC_TAG_EXT_FILES = XMLTagStrings.GetTag("EXT_FILES");
-        internal static readonly XMLTag DOC_TAG_EXT_FILE_ID = XMLTagStrings.GetTag("id");
-        internal static readonly XMLTag DOC_TAG_EXT_FILE_NAME = XMLTagStrings.GetTag("fileName");
+        public static readonly XMLTag DOC_TAG_EXT_FILE_ID = XMLTagStrings.GetTag("id");
+        public static readonly XMLTag DOC_TAG_EXT_FILE_NAME = XMLTagStrings.GetTag("fileName");
         internal static readonly XMLTag DOC_TAG_EXT_FILE_TYPE = XMLTagStrings.GetTag("fileType");
         internal static readonly XMLTag DOC_TAG_EXT_FILE_REF_COUNT = XMLTagStrings.GetTag("refCount");
         internal static readonly XMLTag DOC_TAG_EXT_FILE_ARCHIVED = XMLTagStrings.GetTag("archived");
@@ -48,7 +48,7 @@ namespace Core.Sys
         internal static readonly XMLTag DOC_TAG_EXT_FILE_DO_NOT_DATA_TRANSFER  = XMLTagStrings.GetTag("doNotDataTransfer");
         internal static readonly XMLTag DOC_TAG_EXT_FILE_SKIP_COLLECTION  = XMLTagStrings.GetTag("skipCollection");
         internal static readonly XMLTag DOC_TAG_EXT_FILE_XSS_UPLOADED = XMLTagStrings.GetTag("xssUploaded");
-        internal static readonly XMLTag DOC_TAG_EXT_FILE_XSS_FILENAME = XMLTagStrings.GetTag("xssFilename");
+        public static readonly XMLTag DOC_TAG_EXT_FILE_XSS_FILENAME = XMLTagStrings.GetTag("xssFilename");
         internal static readonly XMLTag DOC_TAG_EXT_FILE_TYPE_ENUM = XMLTagStrings.GetTag("fileTypeEnum");
 
         /// <summary>

@@ -645,10 +645,31 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         private static readonly XMLTag ATTR_CREATED_ON_J = XMLTagStrings.GetTag("createdOn");
-        public DateTime CreatedOn
+        // Ixrerio.Data.Forms sets the dates as XWDateTime and the users by their xid.
+        public XWDateTime CreatedOn
         {
-            get { return ReadDateTime(ATTR_CREATED_ON_J).DateTime; }
-            set { Write(ATTR_CREATED_ON_J, new XWDateTime(value)); }
+            get { return ReadDateTime(ATTR_CREATED_ON_J); }
+            set { Write(ATTR_CREATED_ON_J, value); }
+        }
+
+        DateTime Jalterel.Core.Project.ProjDoc.IFormDoc.CreatedOn
+        {
+            get { return CreatedOn.DateTime; }
+            set { CreatedOn = new XWDateTime(value); }
+        }
+
+        private static readonly XMLTag ATTR_CREATED_BY_J = XMLTagStrings.GetTag("createdBy");
+        public long CreatedBy
+        {
+            get { return ReadLong(ATTR_CREATED_BY_J); }
+            set { Write(ATTR_CREATED_BY_J, value); }
+        }
+
+        private static readonly XMLTag ATTR_UPDATED_BY_J = XMLTagStrings.GetTag("updatedBy");
+        public long UpdatedBy
+        {
+            get { return ReadLong(ATTR_UPDATED_BY_J); }
+            set { Write(ATTR_UPDATED_BY_J, value); }
         }
 
         private static readonly XMLTag ATTR_FORM_DATA_J = XMLTagStrings.GetTag("formData");
@@ -701,10 +722,16 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         private static readonly XMLTag ATTR_UPDATED_ON_J = XMLTagStrings.GetTag("updatedOn");
-        public DateTime UpdatedOn
+        public XWDateTime UpdatedOn
         {
-            get { return ReadDateTime(ATTR_UPDATED_ON_J).DateTime; }
-            set { Write(ATTR_UPDATED_ON_J, new XWDateTime(value)); }
+            get { return ReadDateTime(ATTR_UPDATED_ON_J); }
+            set { Write(ATTR_UPDATED_ON_J, value); }
+        }
+
+        DateTime Jalterel.Core.Project.ProjDoc.IFormDoc.UpdatedOn
+        {
+            get { return UpdatedOn.DateTime; }
+            set { UpdatedOn = new XWDateTime(value); }
         }
     }
 

@@ -14,7 +14,7 @@ namespace Ixrerio.Data.ProjDoc
 	{
 
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("IMAGE");
-		private static readonly XMLTag ATTR_FILTER_ID = XMLTagStrings.GetTag("filterID");
+		public static readonly XMLTag ATTR_FILTER_ID = XMLTagStrings.GetTag("filterID");
         private static readonly XMLTag ATTR_XPERT = XMLTagStrings.GetTag("XPRT");
         private static readonly XMLTag ATTR_ISGEN = XMLTagStrings.GetTag("isGen");
 

@@ -17,7 +17,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     public partial class ProjImagesDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<ProjImageDoc>
     {
-        private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("IMAGES");
+        public static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("IMAGES");
 
         public ProjImagesDoc()
             : base(TAG_NAME)

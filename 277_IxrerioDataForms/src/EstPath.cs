@@ -51,8 +51,8 @@ namespace Ixrerio.Data.Forms
 		/// <param name="questionType">Question's QuestionType i.e. escFormatText</param>
 		/// <param name="writeDatesDirectly">Use dates in UTC time and not converted to local time.</param>
 		/// <param name="answerHasIndependentEstPath">Bool indicating whether or not answer has independent Est path.</param>
-		public static void SetValueInDoc( Document doc, string estPath, string valueToSet, QuestionType questionType, bool writeDatesDirectly,
-										bool answerHasIndependentEstPath  )
+		public static void SetValueInDoc( Document doc, string estPath, string valueToSet, QuestionType questionType, bool writeDatesDirectly = false,
+										bool answerHasIndependentEstPath = false )
 		{
 			string attributeToWrite;
 			bool attribute;
@@ -63,17 +63,17 @@ namespace Ixrerio.Data.Forms
 			{
 				switch ( questionType )
 				{
-					case QuestionType.escFormatText:
-					case QuestionType.escCurrency:
-					case QuestionType.escInteger:
-					case QuestionType.escNumber:
+					case QuestionType.String:
+					case QuestionType.Currency:
+					case QuestionType.Int:
+					case QuestionType.Double:
 					case QuestionType.escDirectionalNumber:
-					case QuestionType.escList:
+					case QuestionType.Select:
 					case QuestionType.escListText:
 						element.WriteAttribute( XMLTagStrings.GetTag( attributeToWrite ), valueToSet );
 						break;
-					case QuestionType.escYesNo:
-					case QuestionType.escRadioGroup:
+					case QuestionType.Bool:
+					case QuestionType.RadioButtonSingleSelect:
 					case QuestionType.escRadioGroupText:
 						// With an independent path the answer is stored as a bool, so any text
 						// that is not "true" or "false" is written as false; otherwise the raw
@@ -87,7 +87,7 @@ namespace Ixrerio.Data.Forms
 						else
 							element.WriteAttribute( XMLTagStrings.GetTag( attributeToWrite ), valueToSet );
 						break;
-					case QuestionType.escCheckbox:
+					case QuestionType.Checkbox:
 					case QuestionType.escCheckboxText:
 					{
 						bool tempValue;
@@ -105,26 +105,26 @@ namespace Ixrerio.Data.Forms
 						DateTime.TryParse( valueToSet, out dateTime );
 						if ( writeDatesDirectly )
 						{
-							element.WriteAttributeDirect( XMLTagStrings.GetTag( attributeToWrite ), new XWDateTime( dateTime, SaveFormat.EST ) );
+							element.WriteAttributeDirect( XMLTagStrings.GetTag( attributeToWrite ), new XWDateTime( dateTime, SaveFormat.DateTime ) );
 							// Returns instead of breaking; the effect is the same because nothing
 							// follows the switch.
 							return;
 						}
 
-						element.WriteAttribute( XMLTagStrings.GetTag( attributeToWrite ), new XWDateTime( dateTime, SaveFormat.EST ) );
+						element.WriteAttribute( XMLTagStrings.GetTag( attributeToWrite ), new XWDateTime( dateTime, SaveFormat.DateTime ) );
 						break;
 					}
-					case QuestionType.escDate:
-					case QuestionType.escDateTime:
+					case QuestionType.Date:
+					case QuestionType.DateTime:
 					{
 						DateTime dateTime;
 						DateTime.TryParse( valueToSet, out dateTime );
 						if ( writeDatesDirectly )
 						{
-							element.WriteAttributeDirect( XMLTagStrings.GetTag( attributeToWrite ), new XWDateTime( dateTime, SaveFormat.INTERNAL ) );
+							element.WriteAttributeDirect( XMLTagStrings.GetTag( attributeToWrite ), new XWDateTime( dateTime, SaveFormat.DateTime ) );
 							return;
 						}
-						element.WriteDateAttribute( XMLTagStrings.GetTag( attributeToWrite ), new XWDateTime( dateTime, SaveFormat.INTERNAL ) );
+						element.WriteDateAttribute( XMLTagStrings.GetTag( attributeToWrite ), new XWDateTime( dateTime, SaveFormat.DateTime ) );
 						break;
 					}
 
@@ -145,7 +145,7 @@ namespace Ixrerio.Data.Forms
 		/// <param name="questionType">The type of question being requested.  Needed so we see if there are any conversions between the storage of the located estimates data and the string version needed.</param>
 		/// <param name="answerHasIndependentEstPath">Bool indicating whether or not answer has independent Est path.</param>
 		/// <returns>String value of data pulled from the estimate.</returns>
-		public static string GetValueFromDoc( Document doc, string pathToFind, QuestionType questionType, bool answerHasIndependentEstPath )
+		public static string GetValueFromDoc( Document doc, string pathToFind, QuestionType questionType = QuestionType.String, bool answerHasIndependentEstPath = false )
 		{
 			string attributeName;
 			bool attribute;
@@ -159,17 +159,17 @@ namespace Ixrerio.Data.Forms
 				{
 					switch ( questionType )
 					{
-						case QuestionType.escFormatText:
-						case QuestionType.escCurrency:
-						case QuestionType.escInteger:
-						case QuestionType.escNumber:
+						case QuestionType.String:
+						case QuestionType.Currency:
+						case QuestionType.Int:
+						case QuestionType.Double:
 						case QuestionType.escDirectionalNumber:
-						case QuestionType.escList:
+						case QuestionType.Select:
 						case QuestionType.escListText:
 							return element.GetStringAttribute( XMLTagStrings.GetTag( attributeName ) );
 							
-						case QuestionType.escYesNo:
-						case QuestionType.escRadioGroup:
+						case QuestionType.Bool:
+						case QuestionType.RadioButtonSingleSelect:
 						case QuestionType.escRadioGroupText:
 							// Must mirror SetValueInDoc: bool storage only when the answer has an
 							// independent path.
@@ -177,17 +177,17 @@ namespace Ixrerio.Data.Forms
 								? element.GetBoolAttribute( XMLTagStrings.GetTag( attributeName ) ).ToString() 
 								: element.GetStringAttribute( XMLTagStrings.GetTag( attributeName ) );
 								
-						case QuestionType.escCheckbox:
+						case QuestionType.Checkbox:
 						case QuestionType.escCheckboxText:
 							return element.GetBoolAttribute( XMLTagStrings.GetTag( attributeName ) ).ToString();
-						case QuestionType.escDate:
-						case QuestionType.escDateTime:
+						case QuestionType.Date:
+						case QuestionType.DateTime:
 						case QuestionType.escDateEstTime:
 							return element.GetStringAttribute( XMLTagStrings.GetTag( attributeName ) );
 							
-						case QuestionType.escImageSelection:
-						case QuestionType.escText:
-						case QuestionType.escSignature:
+						case QuestionType.Image:
+						case QuestionType.MultiLineString:
+						case QuestionType.Signature:
 						case QuestionType.escDataExamination:
 							return element.GetStringAttribute( XMLTagStrings.GetTag( attributeName ) );
 						default:

@@ -24,7 +24,7 @@ namespace Ixrerio.Data.Forms
 		/// Xss name of the corresponding thumbnail
 		/// </summary>
 		public string ThumbnailXssId { get; set; }
-		public ExtFileInfo( string id, bool isImage, string filterId, string thumbnailId )
+		public ExtFileInfo( string id, bool isImage, string filterId, string thumbnailId = null )
 		{
 			Id = id;
 			IsImage = isImage;

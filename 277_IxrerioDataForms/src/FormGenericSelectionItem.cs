@@ -17,8 +17,8 @@ namespace Ixrerio.Data.Forms
 		{
 			TemplateId = item.TemplateId;
 			VersionId = item.VersionId;
-			Name = FormUtils.TranslatableText_ToString( item.Name, cultureCode );
-			Description = FormUtils.TranslatableText_ToString( item.Description, cultureCode );
+			Name = Jalterel.Core.Project.Forms.FormUtils.TranslatableText_ToString( item.Name, cultureCode );
+			Description = Jalterel.Core.Project.Forms.FormUtils.TranslatableText_ToString( item.Description, cultureCode );
 			SourceType = FormSourceType.Json;
 		}
 

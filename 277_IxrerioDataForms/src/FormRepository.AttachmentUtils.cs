@@ -530,7 +530,7 @@ namespace Ixrerio.Data.Forms
             var actionData = new AddAttachmentAPIFormAction(formId, attachment.AttachmentId)
             {
                 AlternateStorageId = attachment.ImageId,
-                AlternateStorage = AlternateStorageType.XSS
+                AlternateStorage = AlternateStorageType.Xss
             };
 
             // A null handler means no action is sent.

@@ -19,7 +19,7 @@ namespace Ixrerio.Data.Forms
             VersionId = metadata.ActiveVersionId;
             Name = metadata.Name;
             Description = metadata.Description;
-            PublishedOn = metadata.LastPublishedOn == null ? new XWDateTime(true) : new XWDateTime(metadata.LastPublishedOn.Value, SaveFormat.AsIs);
+            PublishedOn = metadata.LastPublishedOn == null ? new XWDateTime(true) : new XWDateTime(metadata.LastPublishedOn.Value, SaveFormat.DateTime);
         }
         public string TemplateId { get; set; }
         public string VersionId { get; set; }

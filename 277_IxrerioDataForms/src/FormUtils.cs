@@ -68,9 +68,9 @@ namespace Ixrerio.Data.Forms
 
 			switch (platform)
 			{
-				case Platform.Android: return AndroidCompatibilityNumber;
-				case Platform.iOS: return IOSCompatibilityNumber;
-				case Platform.Windows:
+				case Platform.MobileAndroid: return AndroidCompatibilityNumber;
+				case Platform.MobileIOS: return IOSCompatibilityNumber;
+				case Platform.Desktop:
 					return DebugMode.FormCompatibilityVersionOverride ?? DesktopCompatibilityNumber;
 				default: throw new ArgumentException();
 			}
@@ -215,9 +215,9 @@ namespace Ixrerio.Data.Forms
 		/// </summary>
 		internal static void FillInEstimateDataForCreateAPIAction(CreateFormAPIFormAction createApiFormAction, string projectGuid, long currentUserXId)
 		{
-			createApiFormAction.FormCreateRequest.ReferenceId = projectGuid;
-			createApiFormAction.FormCreateRequest.ReferenceType = FormsApiReferenceType;
-			createApiFormAction.FormCreateRequest.CreatedBy = currentUserXId;
+			createApiFormAction.Request.ReferenceId = projectGuid;
+			createApiFormAction.Request.ReferenceType = FormsApiReferenceType;
+			createApiFormAction.Request.CreatedBy = currentUserXId;
 		}
 
 

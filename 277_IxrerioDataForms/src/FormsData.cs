@@ -1,14 +1,9 @@
 using System.Linq;
 using System.Threading.Tasks;
-using Jalterel.Core.Pricelist.Search;
 using Jalterel.Core.Project.ProjDoc;
-using Core.Data.Sys.CoreCache;
-using Jalterel.Core.Project.Search;
 using Jalterel.Core.Project;
-using Core.Data.Sys;
 using Core.Sys;
 using Core.Sys.NoRes;
-using Core.Sys.PCL;
 using Core.Sys.XactDocs;
 using Newtonsoft.Json;
 using VALDANOR.Forms.Busi;
@@ -22,7 +17,6 @@ using VALDANOR.Forms.Busi.Utils.Legacy;
 using VALDANOR.Forms.Responses.Data;
 using Claims.Services.FormBuilder.Data;
 using Core.Data;
-using Core.Sys.Sets;
 using Core.Sys.ScaledXML;
 using System;
 using System.Collections.Generic;
@@ -233,7 +227,7 @@ namespace Ixrerio.Data.Forms
                 FormTemplateVersionId= template.Id,
                 CompatibilityNumber = fixedCompatNum,
                 CreatedBy = XidCurrentUser,
-                CreatedOn = new XWDateTime(DateTime.UtcNow, SaveFormat.AsIs),
+                CreatedOn = new XWDateTime(DateTime.UtcNow, SaveFormat.DateTime),
                 FormData = responseJson,
             };
 
@@ -266,7 +260,7 @@ namespace Ixrerio.Data.Forms
                 formDoc.Title = title;
                 formDoc.IsCompleted = responseDTO.IsCompleted;
                 formDoc.UpdatedBy = XidCurrentUser;
-                formDoc.UpdatedOn = new XWDateTime(DateTime.UtcNow, SaveFormat.AsIs);
+                formDoc.UpdatedOn = new XWDateTime(DateTime.UtcNow, SaveFormat.DateTime);
 
                 formDoc.FormData = JsonConvert.SerializeObject(responseDTO, FormUtils.StandardSerializerSettings);
             }

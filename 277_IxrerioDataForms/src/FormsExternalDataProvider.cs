@@ -45,7 +45,7 @@ namespace Ixrerio.Data.Forms
 
 		public ExternalDataResponse GetDouble(string token)
 		{
-			ExternalDataResponse response = GetResponseFromData(token, QuestionType.QuestionTypeNumber);
+			ExternalDataResponse response = GetResponseFromData(token, QuestionType.Double);
 
 			if (response.Result == ExternalDataResult.CalculationTokenNotRecognized)
 			{
@@ -73,7 +73,7 @@ namespace Ixrerio.Data.Forms
 
 		public ExternalDataResponse GetString(string token)
 		{
-			ExternalDataResponse response = GetResponseFromData(token, QuestionType.QuestionTypeTextSingle);
+			ExternalDataResponse response = GetResponseFromData(token, QuestionType.String);
 
 			if (response.Result != ExternalDataResult.Success)
 			{
@@ -87,7 +87,7 @@ namespace Ixrerio.Data.Forms
 
 		public ExternalDataResponse GetBool(string token)
 		{
-			ExternalDataResponse response = GetResponseFromData(token, QuestionType.QuestionTypeOption);
+			ExternalDataResponse response = GetResponseFromData(token, QuestionType.Bool);
 
 			if (response.Result == ExternalDataResult.CalculationTokenNotRecognized)
 			{
@@ -114,7 +114,7 @@ namespace Ixrerio.Data.Forms
 
 		public ExternalDataResponse GetDate(string token, FormatType format, string timeZone)
 		{
-			ExternalDataResponse response = GetResponseFromData(token, QuestionType.QuestionTypeDate);
+			ExternalDataResponse response = GetResponseFromData(token, QuestionType.Date);
 
 			if (response.Result == ExternalDataResult.CalculationTokenNotRecognized)
 			{

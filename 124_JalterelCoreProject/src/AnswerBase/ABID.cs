@@ -3178,7 +3178,20 @@ namespace Jalterel.Core.Project.AnswerBase
     /// This is the last member. New codes should be added after it, so that every existing implicit
     /// value stays where it is.
     /// </summary>
-    XACTNET_ADDR
+    XACTNET_ADDR,
+    // Named by 019, which no version of the enum held; added at the end, no number moved.
+    CONTACT_DEAR,
+    CONTACT_ACTIVITY_ID,
+    CONTACT_DATE_TYPE,
+    CONTACT_EMPTY_ORDERED_PHOTOS,
+    CONTACT_PHOTO_NAME,
+    COMPANY_QUICKCODE,
+    CONTACT_ADDR_LINE_ONE,
+    CONTACT_ADDR_ALL2_ONELINE,
+    CONTACT_ADDR_ALL2_ONELINE_NOCOUNTRY,
+    CONTACT_ADDR_TYPE_SMALL,
+    CONTACT_ADDR_VALID_FOR_XV,
+    ESTIMATOR_FIRM_CODE
   }
   #endregion
 }

@@ -41,7 +41,15 @@ namespace Jalterel.Core.Project.Busi
             IPostalTimeZonesDoc iPostalTimeZones = generalDataProvider != null
                             ? generalDataProvider.GetPostalTimeZones()
                             : null;
+            return GetTimeZoneFromAreaOrLocal(postalCode, countryCode, iPostalTimeZones);
+        }
 
+        /// <summary>
+        /// The same lookup in a postal time zone list given directly (018's FormAnswer holds the
+        /// core state's list, not a general data provider).
+        /// </summary>
+        public static DateTimeZone GetTimeZoneFromAreaOrLocal(string postalCode, string countryCode, IPostalTimeZonesDoc iPostalTimeZones)
+        {
             IPostalTimeZoneDoc iPostalTimeZone;
 
             if ((iPostalTimeZones != null) && !string.IsNullOrEmpty(postalCode)

@@ -501,7 +501,7 @@ namespace Core.Sys.ScaledXML
         }
 
         /*---------------------------------------------*/
-        public Element FindChildElement(XMLTag tag, string type)
+        public Element FindChildElement(XMLTag tag, string type = null)
         {
             for (Element child = FirstChild; child != null; child = child.NextSib)
             {

@@ -15,6 +15,8 @@ namespace Claims.Services.FormBuilder.Data.Enums
         MonthYear = 7,
         Year = 8,
         DateTimeWithSlash = 9,
-        UtcDateTime = 10
+        UtcDateTime = 10,
+        // Named by 277, which no version of the enum held; added at the end, no number moved.
+        Epoch = 11
     }
 }

@@ -12,7 +12,7 @@ namespace Jalterel.Core.Project.Forms
 		/// Returns the text for cultureCode, else the first stored translation, else an empty
 		/// string when there are none.
 		/// </summary>
-		public static string TranslatableText_ToString(TranslatableTextDTO translatableText, string cultureCode)
+		public static string TranslatableText_ToString(this TranslatableTextDTO translatableText, string cultureCode)
 		{
 			var retVal = string.Empty;
 			if (translatableText?.Translations == null || translatableText.Translations.Count == 0)

@@ -1,9 +1,11 @@
+using Jalterel.Core.Pricelist;
+
 namespace Jalterel.Core.Project.Forms
 {
     /// <summary>
-    /// The form settings that hold for the whole profile.
+    /// The form settings that hold for the whole profile, one per form template (an empty Id: all new forms).
     /// </summary>
-    public interface IFormSettingsProfileWideDoc
+    public interface IFormSettingsProfileWideDoc : ICollectionDoc<IFormSettingDoc>
     {
     }
 }

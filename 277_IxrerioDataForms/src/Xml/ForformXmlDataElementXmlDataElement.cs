@@ -13,8 +13,6 @@ using Claims.Services.FormBuilder;
 using Claims.Services.FormBuilder.Data;
 using Claims.Services.FormBuilder.Data.Enums;
 using Newtonsoft.Json;
-using VALDANOR.Forms.Responses.Data.AnswerData;
-using VALDANOR.Forms.Responses.Data.Questions;
 using Jalterel.Core.Project;
 
 namespace Ixrerio.Data.Forms.Xml

@@ -49,7 +49,7 @@ namespace Ixrerio.Data.Forms.Xml
             LoadEstPathIntoForm = loadEstPathInfoForm || _xElement.GetAttributeValue<bool>("estPath");
             // No "directlyEditable" attribute gives AsAvailable; otherwise the attribute picks
             // Always or Never.
-            _editable = _xElement.Attribute("directlyEditable") != null ? _xElement.GetAttributeValue<bool>("directlyEditable") ? Editable.Always : Editable.Never : Editable.AsAvailable;
+            _editable = _xElement.Attribute("directlyEditable") != null ? _xElement.GetAttributeValue<bool>("directlyEditable") ? Editable.DIRECTLY_EDITABLE : Editable.NOT_DIRECTLY_EDITABLE : Editable.UNSPECIFIED;
             // Order matters: the estimate value is copied into the XML first, then any expression
             // is evaluated over the current values.
             InitializeBindings();
@@ -279,7 +279,7 @@ namespace Ixrerio.Data.Forms.Xml
                     {
                         bool.TryParse(GetEstDataValue(_estDataPath), out returnedBool);
                     }
-                    else if ((_questionType == QuestionType.CHECKBOX || _questionType == QuestionType.SELECT || _questionType == QuestionType.SELECTONE) && Answer == GetEstDataValue(_estDataPath))
+                    else if ((_questionType == QuestionType.Checkbox || _questionType == QuestionType.Select || _questionType == QuestionType.SELECTONE) && Answer == GetEstDataValue(_estDataPath))
                     {
                         returnedBool = true;
                     }
@@ -299,7 +299,7 @@ namespace Ixrerio.Data.Forms.Xml
                     {
                         SetEstDataValue(value.ToString());
                     }
-                    else if ((_questionType == QuestionType.CHECKBOX || _questionType == QuestionType.SELECT || _questionType == QuestionType.SELECTONE) && value)
+                    else if ((_questionType == QuestionType.Checkbox || _questionType == QuestionType.Select || _questionType == QuestionType.SELECTONE) && value)
                     {
                         SetEstDataValue(Answer);
                     }

@@ -37,7 +37,7 @@ namespace Ixrerio.Data.Forms.Xml
                 .ToDictionary(answer => answer.Id);
 
             // Auto-filled date questions get the current time only where no date is set yet.
-            if (AutoFill && (Type == QuestionType.CLOSING_DATE || Type == QuestionType.EFFECTIVE_DATE || Type == QuestionType.DATE))
+            if (AutoFill && (Type == QuestionType.CLOSING_DATE || Type == QuestionType.EFFECTIVE_DATE || Type == QuestionType.Date))
             {
                 foreach (var answer in Answers.Values)
                 {
@@ -50,7 +50,7 @@ namespace Ixrerio.Data.Forms.Xml
 
             // Multi-answer checkboxes get a blank answer unless one already exists; "other"
             // answers don't count as blank.
-            if (!HideNoSelection && Answers.Count > 1 && Type == QuestionType.CHECKBOX)
+            if (!HideNoSelection && Answers.Count > 1 && Type == QuestionType.Checkbox)
             {
                 var anyAnswerHasNoSelection = Answers.Values.Any(answer => string.IsNullOrWhiteSpace(answer.Answer) && !answer.Other);
                 if (!anyAnswerHasNoSelection)
@@ -61,7 +61,7 @@ namespace Ixrerio.Data.Forms.Xml
                 }
             }
 
-            if (Type == QuestionType.SELECTONE || Type == QuestionType.SELECT)
+            if (Type == QuestionType.SELECTONE || Type == QuestionType.Select)
             {
                 InitQuestionsWithNoSelectionOptions();
             }
@@ -163,7 +163,7 @@ namespace Ixrerio.Data.Forms.Xml
 
         private void InitQuestionsWithNoSelectionOptions()
         {
-            if (Type != QuestionType.SELECTONE && Type != QuestionType.SELECT || HideNoSelection)
+            if (Type != QuestionType.SELECTONE && Type != QuestionType.Select || HideNoSelection)
                 return;
 
             var anyAnswerHasNoSelection = Answers.Any(answerKvPair => answerKvPair.Value.IsNoSelection);
@@ -185,7 +185,7 @@ namespace Ixrerio.Data.Forms.Xml
         /// <summary>
         /// -1 for types that have no no-selection option.
         /// </summary>
-        internal int BoolNoSelectionIndex { get { return (Type != QuestionType.SELECTONE && Type != QuestionType.SELECT) ? -1 : Answers.Keys.Max(); } }
+        internal int BoolNoSelectionIndex { get { return (Type != QuestionType.SELECTONE && Type != QuestionType.Select) ? -1 : Answers.Keys.Max(); } }
 
         private void AddNoSelectionBoolAnswer(int index)
         {

@@ -7,6 +7,8 @@ namespace VALDANOR.Forms.Busi.ExternalData
     /// </summary>
     public class ExternalDataResponse
     {
+        public ExternalDataResult Result { get; set; }
+
         public double? DoubleValue { get; set; }
 
         public string StringValue { get; set; }

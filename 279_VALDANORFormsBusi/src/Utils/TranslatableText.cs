@@ -15,6 +15,9 @@ namespace VALDANOR.Forms.Busi.Utils
             _text = text;
         }
 
+        /// <summary>The stored translations by culture code (null when there are none).</summary>
+        public System.Collections.Generic.Dictionary<string, string> Translations => _text?.Translations;
+
         /// <summary>
         /// The translation for cultureCode, else the first stored one, else an empty string.
         /// </summary>

@@ -27,6 +27,24 @@ namespace Jalterel.Core.Project.Forms.Old
         Measurement,
         Label,
         RadioButtonSingleSelect,
-        Checkbox
+        Checkbox,
+        // Named by 277, which no version of the enum held; added at the end, no number moved.
+        // The XML forms store these names in their "type" attribute.
+        UNKNOWN,
+        SELECTONE,
+        CLOSING_DATE,
+        EFFECTIVE_DATE,
+        PICKFOLDER,
+        Font,
+        SingleSel,
+        MultipleSel,
+        FoundSel,
+        DropDownSel,
+        escDirectionalNumber,
+        escListText,
+        escRadioGroupText,
+        escCheckboxText,
+        escDateEstTime,
+        escDataExamination
     }
 }

@@ -12,5 +12,12 @@ namespace VALDANOR.Forms.Busi.FormActions.Models
         public string FormTemplateVersionId { get; set; }
 
         public Guid FormId { get; set; }
+
+        /// <summary>What the form belongs to (the estimate's project guid), its kind and the user creating it.</summary>
+        public string ReferenceId { get; set; }
+
+        public string ReferenceType { get; set; }
+
+        public long CreatedBy { get; set; }
     }
 }

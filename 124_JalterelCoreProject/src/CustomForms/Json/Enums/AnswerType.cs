@@ -14,5 +14,7 @@ namespace Jalterel.Core.Project.CustomForms.Json.Enums
 		MultiSelection = 6,
 		Signature = 7,
         ImageAttachments = 8,
+        // Named by 018, which no version of the enum held; added at the end, no number moved.
+        Repeater = 9,
     }
 }

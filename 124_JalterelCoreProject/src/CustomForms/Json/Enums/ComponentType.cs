@@ -16,5 +16,10 @@ namespace Jalterel.Core.Project.CustomForms.Json.Enums
 		AttachImage = 8,
 		Expression = 9,
 		Header = 10,
+		// Named by 018, which no version of the enum held; added at the end, no number moved.
+		Repeater = 11,
+		TextArea = 12,
+		Paragraph = 13,
+		SwitchButton = 14,
     }
 }

@@ -1,0 +1,99 @@
+// Stand-in for the TinyMessenger message hub of TinyIoC (a library no registry serves), for the parts that
+// use it: messages (ITinyMessage, TinyMessageBase), subscription tokens, and a hub that delivers each published
+// message to the subscribers of its type until their token is disposed.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace TinyMessenger
+{
+    /// <summary>A message sent through the hub.</summary>
+    public interface ITinyMessage
+    {
+        /// <summary>The object that sent the message.</summary>
+        object Sender { get; }
+    }
+
+    /// <summary>Base of messages: keeps a weak reference to the sender.</summary>
+    public abstract class TinyMessageBase : ITinyMessage
+    {
+        private readonly WeakReference _sender;
+
+        protected TinyMessageBase(object sender)
+        {
+            if (sender == null)
+                throw new ArgumentNullException(nameof(sender));
+            _sender = new WeakReference(sender);
+        }
+
+        public object Sender => _sender?.Target;
+    }
+
+    /// <summary>Returned by Subscribe; disposing it ends the subscription.</summary>
+    public sealed class TinyMessageSubscriptionToken : IDisposable
+    {
+        private readonly WeakReference _hub;
+
+        public TinyMessageSubscriptionToken(ITinyMessengerHub hub)
+        {
+            if (hub == null)
+                throw new ArgumentNullException(nameof(hub));
+            _hub = new WeakReference(hub);
+        }
+
+        public void Dispose()
+        {
+            if (_hub.Target is ITinyMessengerHub hub)
+                hub.Unsubscribe(this);
+        }
+    }
+
+    /// <summary>Delivers messages to the subscribers of their type.</summary>
+    public interface ITinyMessengerHub
+    {
+        TinyMessageSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction) where TMessage : class, ITinyMessage;
+
+        void Unsubscribe(TinyMessageSubscriptionToken subscriptionToken);
+
+        void Publish<TMessage>(TMessage message) where TMessage : class, ITinyMessage;
+    }
+
+    /// <summary>The hub: subscribers get every message assignable to the type they subscribed to, in order of subscription.</summary>
+    public sealed class TinyMessengerHub : ITinyMessengerHub
+    {
+        private readonly object _lock = new object();
+        private readonly List<KeyValuePair<TinyMessageSubscriptionToken, Action<ITinyMessage>>> _subscriptions =
+            new List<KeyValuePair<TinyMessageSubscriptionToken, Action<ITinyMessage>>>();
+
+        public TinyMessageSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction) where TMessage : class, ITinyMessage
+        {
+            if (deliveryAction == null)
+                throw new ArgumentNullException(nameof(deliveryAction));
+            var token = new TinyMessageSubscriptionToken(this);
+            lock (_lock)
+                _subscriptions.Add(new KeyValuePair<TinyMessageSubscriptionToken, Action<ITinyMessage>>(token, m =>
+                {
+                    if (m is TMessage message)
+                        deliveryAction(message);
+                }));
+            return token;
+        }
+
+        public void Unsubscribe(TinyMessageSubscriptionToken subscriptionToken)
+        {
+            lock (_lock)
+                _subscriptions.RemoveAll(s => s.Key == subscriptionToken);
+        }
+
+        public void Publish<TMessage>(TMessage message) where TMessage : class, ITinyMessage
+        {
+            if (message == null)
+                throw new ArgumentNullException(nameof(message));
+            List<Action<ITinyMessage>> deliveries;
+            lock (_lock)
+                deliveries = _subscriptions.Select(s => s.Value).ToList();
+            foreach (var deliver in deliveries)
+                deliver(message);
+        }
+    }
+}
