@@ -78,9 +78,9 @@ namespace Ixrerio.Data.CustomForms
 						DateTime dateValueToSet;
 						DateTime.TryParse(valueToSet, out dateValueToSet);
 						if (writeDatesDirectly)
-							answerElement.WriteAttributeDirect(XMLTagStrings.GetTag(lastProperty), new XWDateTime(dateValueToSet, SaveFormat.Question));
+							answerElement.WriteAttributeDirect(XMLTagStrings.GetTag(lastProperty), new XWDateTime(dateValueToSet, SaveFormat.Date));
 						else
-							answerElement.WriteDateAttribute(XMLTagStrings.GetTag(lastProperty), new XWDateTime(dateValueToSet, SaveFormat.Question));
+							answerElement.WriteDateAttribute(XMLTagStrings.GetTag(lastProperty), new XWDateTime(dateValueToSet, SaveFormat.Date));
 					}
 						break;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.Xml.Linq;
-using Core.Busi;
+using Jalterel.Core.Project.Busi;
 using Core.Interface.ITables;
 using Core.Sys.ScaledXML;
 using NodaTime;
@@ -46,9 +46,9 @@ namespace Ixrerio.Data.CustomForms
 			//LoadEstPathIntoForm can either be arrived at from the estimatePath being true or thew loadEstPathInfoForm parameter being true
 			LoadEstPathIntoForm = loadEstPathInfoForm || _xElement.GetAttributeValue<bool>("estPath");
 
-			// A missing attribute gives NotEditable, true gives EditableAndSaveable and false
-			// gives EditableAndNotSaveable.
-			_editable = _xElement.Attribute("directlyEditable") != null ? _xElement.GetAttributeValue<bool>("directlyEditable") ? Editable.EditableAndSaveable : Editable.EditableAndNotSaveable : Editable.NotEditable;
+			// A missing attribute gives UNSPECIFIED, true gives DIRECTLY_EDITABLE and false
+			// gives NOT_DIRECTLY_EDITABLE.
+			_editable = _xElement.Attribute("directlyEditable") != null ? _xElement.GetAttributeValue<bool>("directlyEditable") ? Editable.DIRECTLY_EDITABLE : Editable.NOT_DIRECTLY_EDITABLE : Editable.UNSPECIFIED;
 
 			// go through bindings and subscribe to expressions that involve those bindings
 			InitializeBindings();
@@ -195,7 +195,7 @@ namespace Ixrerio.Data.CustomForms
 				else
 				{
 					var countryCode = GetEstDataValue("CONTACTS.CONTACT?Client.ADDRESSES.ADDRESS?Property.@country");
-					var dateTimeZone = NodaTimeHelper.GetTimeZoneFromAreaOrLocal(zipCode, countryCode, _iCoreState);
+					var dateTimeZone = NodaTimeHelper.GetTimeZoneFromAreaOrLocal(zipCode, countryCode, _iCoreState?.PostalTimeZones);
 					var instant = Instant.FromDateTimeUtc(returnDate);
 					var zonedDateTime = instant.InZone(dateTimeZone);
 
@@ -240,7 +240,7 @@ namespace Ixrerio.Data.CustomForms
 				else
 				{
 					var countryCode = GetEstDataValue("CONTACTS.CONTACT?Client.ADDRESSES.ADDRESS?Property.@country");
-					var timeZone = NodaTimeHelper.GetTimeZoneFromAreaOrLocal(zipCode, countryCode, _iCoreState);
+					var timeZone = NodaTimeHelper.GetTimeZoneFromAreaOrLocal(zipCode, countryCode, _iCoreState?.PostalTimeZones);
 
 					var localDateTime = LocalDateTime.FromDateTime(value.Value);
 					// Leniently maps wall-clock times that are skipped or repeated at

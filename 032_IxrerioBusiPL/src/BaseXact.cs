@@ -20,7 +20,7 @@ namespace Ixrerio.Busi.PL
     [ClassCertified(NoMonetaryCalculations=true)]
 	public class BaseXact
 	{
-		public static bool IsValidPlFilter(Data.PLFilterData plFilterData, string[] name)
+		public static bool IsValidPlFilter(PLFilterData plFilterData, string[] name)
 		{
 			// A single entry matching Strings.NoneString, ignoring case, is accepted without
 			// checking availability.

@@ -854,7 +854,7 @@ namespace Ixrerio.Busi.PL
 
 		private double CalculateBaseBurdenAccumRate() {
 			var rateList = new List<double>();
-			foreach (var burdenTax in _plDoc.BurdenTaxes) {
+			foreach (BurdenTaxDoc burdenTax in _plDoc.BurdenTaxes) {
 				rateList.Add(burdenTax.Rate);
 			}
 			// Collects the rate of every burden tax in the document. They are combined by

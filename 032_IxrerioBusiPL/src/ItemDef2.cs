@@ -12,6 +12,11 @@ using System.Collections.ObjectModel;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Calculations;
 using System.Text.RegularExpressions;
+using Tag = Core.Data.Tag;
+using TagCollection = Core.Data.TagCollection;
+using TagTypeEnum = Core.Data.TagTypeEnum;
+using UnitConvert = Jalterel.Core.Project.Calculations.UnitConvert;
+using SysMath = Jalterel.Core.Calculations.SysMath;
 
 namespace Ixrerio.Busi.PL
 {
@@ -87,7 +92,7 @@ namespace Ixrerio.Busi.PL
         /// This covers roof classes above zero up to WoodShingle, so None and any values beyond it
         /// do not count.
         /// </summary>
-        public bool HasRoofClass => 0 < RoofClass && RoofClass <= RoofClass.WoodShingle;
+        public bool HasRoofClass => 0 < RoofClass && RoofClass <= RoofClass.Wood;
 
         public bool IsWindow => !string.IsNullOrWhiteSpace(WindowType);
         public bool IsDoor => !string.IsNullOrWhiteSpace(DoorType);
@@ -139,7 +144,7 @@ namespace Ixrerio.Busi.PL
                         // Each stored Var is a regular expression anchored at both ends, so "F"
                         // does not match "FBS". Characters such as "+" in a stored var act as
                         // regex operators, not literals.
-                        var regexMatch = "^" + attachTo.Var + "$";
+                        var regexMatch = "^" + attachTo.Variable + "$";
                         if (Regex.IsMatch(var, regexMatch))
                         {
                             return true;
@@ -170,7 +175,7 @@ namespace Ixrerio.Busi.PL
             }
             if (hasRoofFlash == false)
             {
-                attachTos.Add(new AttachTo { ObjDefName = "RF", Var = "P" });
+                attachTos.Add(new AttachTo("RF", "P"));
             }
 
             return attachTos;
@@ -188,15 +193,15 @@ namespace Ixrerio.Busi.PL
             foreach (AttachTo attachTo in _attachTos)
             {
                 var item = attachTo.ObjDefName;
-                var var = attachTo.Var;
+                var var = attachTo.Variable;
 
                 if (item == "RFW" && var == "LF")
                 {
-                    attachTos.Add(new AttachTo { ObjDefName = "RF", Var = "P" });
-                    attachTos.Add(new AttachTo { ObjDefName = "RF", Var = "R" });
-                    attachTos.Add(new AttachTo { ObjDefName = "RF", Var = "HIP" });
-                    attachTos.Add(new AttachTo { ObjDefName = "RF", Var = "VAL" });
-                    attachTos.Add(new AttachTo { ObjDefName = "RF", Var = "FLASH" });
+                    attachTos.Add(new AttachTo("RF", "P"));
+                    attachTos.Add(new AttachTo("RF", "R"));
+                    attachTos.Add(new AttachTo("RF", "HIP"));
+                    attachTos.Add(new AttachTo("RF", "VAL"));
+                    attachTos.Add(new AttachTo("RF", "FLASH"));
 
                     continue;
                 }
@@ -207,10 +212,10 @@ namespace Ixrerio.Busi.PL
                         continue;
 
                     if (var == "R")
-                        attachTos.Add(new AttachTo { ObjDefName = "RF", Var = "HIP" });
+                        attachTos.Add(new AttachTo("RF", "HIP"));
 
                     if (var == "P")
-                        attachTos.Add(new AttachTo { ObjDefName = "RF", Var = "FLASH" });
+                        attachTos.Add(new AttachTo("RF", "FLASH"));
                 }
             }
             // Duplicates are removed through a HashSet, so they are merged only as far as AttachTo
@@ -290,7 +295,7 @@ namespace Ixrerio.Busi.PL
 
                             foreach (AttachTo attachTo in _attachTos)
                             {
-                                if (attachTo.ObjDefName == objName && attachTo.Var == var)
+                                if (attachTo.ObjDefName == objName && attachTo.Variable == var)
                                 {
                                     existsInAttachTos = true;
 
@@ -306,7 +311,7 @@ namespace Ixrerio.Busi.PL
                             }
                             if (existsInAttachTos == false && include == true)
                             {
-                                _attachTos.Add(new AttachTo { ObjDefName = objName, Var = var });
+                                _attachTos.Add(new AttachTo(objName, var));
                             }
                         }
                     }
@@ -325,10 +330,10 @@ namespace Ixrerio.Busi.PL
 
             foreach (AttachTo pair in attachTos)
             {
-                if (!string.IsNullOrEmpty(pair.Var))
+                if (!string.IsNullOrEmpty(pair.Variable))
                 {
                     var name = convertLocName != null ? convertLocName(pair.ObjDefName) : pair.ObjDefName;
-                    var value = pair.Var + ",";
+                    var value = pair.Variable + ",";
 
                     string currentValue ;
                     if (!list.TryGetValue(name, out currentValue))
@@ -379,10 +384,10 @@ namespace Ixrerio.Busi.PL
             var list = new List<ItemProp>(3);
 
             list.Add(new ItemProp { DisplayName = "<Not Set>" });
-            list.Add(new ItemProp { DisplayName = "Point", PersistIdentifier = SKT_ATTACH_TYPE.SKT_REFPOINT });
-            list.Add(new ItemProp { DisplayName = "Line", PersistIdentifier = SKT_ATTACH_TYPE.SKT_REFLINE });
-            list.Add(new ItemProp { DisplayName = "Area", PersistIdentifier = SKT_ATTACH_TYPE.SKT_REFAREA });
-            list.Add(new ItemProp { DisplayName = "Block", PersistIdentifier = SKT_ATTACH_TYPE.SKT_REFBLOCK });
+            list.Add(new ItemProp { DisplayName = "Point", PersistIdentifier = SKT_ATTACH_TYPE.APTYPE_POINT });
+            list.Add(new ItemProp { DisplayName = "Line", PersistIdentifier = SKT_ATTACH_TYPE.APTYPE_LINE });
+            list.Add(new ItemProp { DisplayName = "Area", PersistIdentifier = SKT_ATTACH_TYPE.APTYPE_AREA });
+            list.Add(new ItemProp { DisplayName = "Block", PersistIdentifier = SKT_ATTACH_TYPE.APTYPE_BLOCK });
 
             return list;
         }
@@ -469,7 +474,7 @@ namespace Ixrerio.Busi.PL
 
             foreach (Enum value in Enum.GetValues(typeof(T)))
             {
-                string name = value.GetUiName();
+                string name = UiNameUtils.GetUiName(value);
                 if (!string.IsNullOrEmpty(name))
                 {
                     list.Add(new ItemProp { DisplayName = name, PersistIdentifier = value });
@@ -489,7 +494,7 @@ namespace Ixrerio.Busi.PL
             if (!(inAttachtype is string) && Enum.IsDefined(typeof(SKT_ATTACH_TYPE), inAttachtype))
                 AttachType = (SKT_ATTACH_TYPE)inAttachtype;
             else
-                AttachType = SKT_ATTACH_TYPE.SKT_DEFAULT;
+                AttachType = SKT_ATTACH_TYPE.APTYPE_NONE;
 
             if (!(inDoortype is string) && Enum.IsDefined(typeof(DoorTypeID), inDoortype))
                 DoorType = ItemDefTags.GetTagForDoorType((DoorTypeID)inDoortype);
@@ -514,7 +519,7 @@ namespace Ixrerio.Busi.PL
             if (!(inFlooringtype is string) && Enum.IsDefined(typeof (FlooringType), inFlooringtype))
                 FlooringType = (FlooringType)inFlooringtype;
             else
-                FlooringType = FlooringType.NONE;
+                FlooringType = FlooringType.None;
 
             DoubleDoor = inDoubleDoor is bool && (bool)inDoubleDoor;
             HasRoofWaste = (inRoofwaist is bool) && (bool)inRoofwaist;
@@ -558,19 +563,19 @@ namespace Ixrerio.Busi.PL
 
             switch (AttachType)
             {
-            case SKT_ATTACH_TYPE.SKT_REFLINE:
+            case SKT_ATTACH_TYPE.APTYPE_LINE:
                 bAttaches = "RL" == objDefName && (ATTACH_TO_ALL == var || var == ItemDef2.GetDefaultSketchVarForUnit(Unit));
                 break;
 
-            case SKT_ATTACH_TYPE.SKT_REFAREA:
+            case SKT_ATTACH_TYPE.APTYPE_AREA:
                 bAttaches = "RA" == objDefName && (ATTACH_TO_ALL == var || var == ItemDef2.GetDefaultSketchVarForUnit(Unit));
                 break;
 
-            case SKT_ATTACH_TYPE.SKT_REFBLOCK:
+            case SKT_ATTACH_TYPE.APTYPE_BLOCK:
                 bAttaches = "RB" == objDefName && (ATTACH_TO_ALL == var || var == ItemDef2.GetDefaultSketchVarForUnit(Unit));
                 break;
 
-            case SKT_ATTACH_TYPE.SKT_REFPOINT:
+            case SKT_ATTACH_TYPE.APTYPE_POINT:
             default:
                 bAttaches = "RP" == objDefName && (ATTACH_TO_ALL == var || var == "EA");
                 break;
@@ -623,7 +628,7 @@ namespace Ixrerio.Busi.PL
 
         private const int INCR_EXPOSURE = 127;
         public FlooringType FlooringType { get; private set; }
-        public bool IsFlooring => FlooringType == FlooringType.CARPET || FlooringType == FlooringType.VINYL;
+        public bool IsFlooring => FlooringType == FlooringType.Carpet || FlooringType == FlooringType.Vinyl;
         public bool IsNonSheetMaterial() 
         {
             bool bWood = false;
@@ -639,12 +644,12 @@ namespace Ixrerio.Busi.PL
             bWood = false;
             bTile = false;
             bool bReturn = false;
-            if (FlooringType == FlooringType.TILE)
+            if (FlooringType == FlooringType.Tile)
             {
                 bReturn = true;
                 bTile = true;
             }
-            if (FlooringType == FlooringType.WOOD)
+            if (FlooringType == FlooringType.Wood)
             {
                 bReturn = true;
                 bWood = true;
@@ -823,7 +828,7 @@ namespace Ixrerio.Busi.PL
 
             Tag newTag = new Tag();
             newTag.Name = tagName;
-            newTag.Type = TagTypeEnum.TAG_TYPE_STRING;
+            newTag.Type = TagTypeEnum.Text;
             tags.Add(newTag);
             return newTag;
         }
@@ -974,12 +979,12 @@ namespace Ixrerio.Busi.PL
         {
             valStr = null;
 
-            if(tag.Type != TagTypeEnum.TAG_TYPE_STRING)
+            if(tag.Type != TagTypeEnum.Text)
             {
                 return false;
             }
 
-            valStr = tag.GetValueString();
+            valStr = tag.TagStringValue;
 
             if (valStr == null)
             {
@@ -997,14 +1002,14 @@ namespace Ixrerio.Busi.PL
         {
             valInt = -1;
 
-            if(tag.Type != TagTypeEnum.TAG_TYPE_NUMBER)
+            if(tag.Type != TagTypeEnum.Number)
             {
                 return false;
             }
 
             try
             {
-                valInt = Convert.ToInt32(tag.GetValueNumber());
+                valInt = Convert.ToInt32(tag.GetValue());
             }
             catch (System.Exception)
             {
@@ -1019,16 +1024,16 @@ namespace Ixrerio.Busi.PL
             switch (tagVal)
             {
                 case "RP":
-                    AttachType = SKT_ATTACH_TYPE.SKT_REFPOINT;
+                    AttachType = SKT_ATTACH_TYPE.APTYPE_POINT;
                     return true;
                 case "RA":
-                    AttachType = SKT_ATTACH_TYPE.SKT_REFAREA;
+                    AttachType = SKT_ATTACH_TYPE.APTYPE_AREA;
                     return true;
                 case "RL":
-                    AttachType = SKT_ATTACH_TYPE.SKT_REFLINE;
+                    AttachType = SKT_ATTACH_TYPE.APTYPE_LINE;
                     return true;
                 case "RB":
-                    AttachType = SKT_ATTACH_TYPE.SKT_REFBLOCK;
+                    AttachType = SKT_ATTACH_TYPE.APTYPE_BLOCK;
                     return true;
             }
 
@@ -1220,7 +1225,7 @@ namespace Ixrerio.Busi.PL
         {
             roofMaterialsEnum = RoofMaterials.None;
             int intVal;
-            if (int.TryParse(val, out intVal) && intVal > (int)RoofMaterials.None && intVal <= (int)RoofMaterials.WoodShake)
+            if (int.TryParse(val, out intVal) && intVal > (int)RoofMaterials.None && intVal <= (int)RoofMaterials.Wood)
             {
                 roofMaterialsEnum = (RoofMaterials)intVal;
                 return true;
@@ -1237,7 +1242,7 @@ namespace Ixrerio.Busi.PL
         {
             if(RoofMaterials == RoofMaterials.None)
             {
-                RoofMaterials = RoofMaterials.Asphalt;
+                RoofMaterials = RoofMaterials.Laminated;
             }
 
             RoofAddon tempAddon;
@@ -1300,22 +1305,22 @@ namespace Ixrerio.Busi.PL
            switch(val)
             {
                 case "Carpet":
-                    FlooringType = FlooringType.CARPET;
+                    FlooringType = FlooringType.Carpet;
                     return true;
                 case "Vinyl":
-                    FlooringType = FlooringType.VINYL;
+                    FlooringType = FlooringType.Vinyl;
                     return true;
                 case "Wood":
-                    FlooringType = FlooringType.WOOD;
+                    FlooringType = FlooringType.Wood;
                     return true;
                 case "Tile":
-                    FlooringType = FlooringType.TILE;
+                    FlooringType = FlooringType.Tile;
                     return true;
                 case "Misc":
-                    FlooringType = FlooringType.MISC;
+                    FlooringType = FlooringType.Misc;
                     return true;
                 case "Demo":
-                    FlooringType = FlooringType.DEMO;
+                    FlooringType = FlooringType.Demo;
                     return true;
             }
 
@@ -1330,17 +1335,17 @@ namespace Ixrerio.Busi.PL
         {
             switch(FlooringType)
             {
-                case FlooringType.CARPET:
+                case FlooringType.Carpet:
                     return "Carpet";
-                case FlooringType.VINYL:
+                case FlooringType.Vinyl:
                     return "Vinyl";
-                case FlooringType.WOOD:
+                case FlooringType.Wood:
                     return "Wood";
-                case FlooringType.TILE:
+                case FlooringType.Tile:
                     return "Tile";
-                case FlooringType.MISC:
+                case FlooringType.Misc:
                     return "Misc";
-                case FlooringType.DEMO:
+                case FlooringType.Demo:
                     return "Demo";
             }
 
@@ -1385,14 +1390,14 @@ namespace Ixrerio.Busi.PL
                 {
                     foreach (string attachto in location.Values)
                     {
-                        _attachTos.Add(new AttachTo { ObjDefName = location.Name, Var = attachto, });
+                        _attachTos.Add(new AttachTo(location.Name, attachto));
                     }
                 }
                 else
                 {
-                    // An object with no vars gets an entry with a null Var, which AttachesTo and
+                    // An object with no vars gets an entry with a null Variable, which AttachesTo and
                     // serialization skip.
-                    _attachTos.Add(new AttachTo { ObjDefName = location.Name, });
+                    _attachTos.Add(new AttachTo(location.Name, null));
                 }
             }
         }
@@ -1427,11 +1432,11 @@ namespace Ixrerio.Busi.PL
                         break;
 
                     case "FIXEDX":
-                        FixedDimensions = FixedDimensions | FixedDimensions.X;
+                        FixedDimensions = FixedDimensions | FixedDimensions.Width;
                         break;
 
                     case "FIXEDY":
-                            FixedDimensions = FixedDimensions | FixedDimensions.Y;
+                            FixedDimensions = FixedDimensions | FixedDimensions.Length;
                         break;
                 }
             }
@@ -1590,9 +1595,9 @@ namespace Ixrerio.Busi.PL
                 {
                     switch (FlooringType)
                     {
-                        case FlooringType.CARPET:
+                        case FlooringType.Carpet:
                             return CarpetOpts;
-                        case FlooringType.VINYL:
+                        case FlooringType.Vinyl:
                             return VinylOpts;
                     }
                 }
@@ -1727,7 +1732,7 @@ namespace Ixrerio.Busi.PL
             { 
                 List<IOptionData> roofOptData = new List<IOptionData>();
 
-                if (RoofClass == RoofClass.ArchitecturalShingle || RoofClass == RoofClass.ThreeTabShingle || HasRoofAddon)
+                if (RoofClass == RoofClass.Laminated || RoofClass == RoofClass.ThreeTab || HasRoofAddon)
                 {
                     var valleyOpt = new OptionData("Valleys", GetUntranslatedRCStr("VALLEYS"), false, new string[] { GetUntranslatedRCStr("OPEN"), GetUntranslatedRCStr("CLOSED_CUT"), GetUntranslatedRCStr("WOVEN") }, new int[] { 0, 1, 2 }, 0, false, false, true);
                     switch(UserPrefAutoValleys)
@@ -1746,7 +1751,7 @@ namespace Ixrerio.Busi.PL
                     roofOptData.Add(valleyOpt);
                 }
 
-                if (RoofClass == RoofClass.ArchitecturalShingle || RoofClass == RoofClass.ThreeTabShingle || RoofClass == RoofClass.WoodShingle || HasRoofAddon)
+                if (RoofClass == RoofClass.Laminated || RoofClass == RoofClass.ThreeTab || RoofClass == RoofClass.Wood || HasRoofAddon)
                 {
                     var eaveStarter = new OptionData("EaveStarter", GetUntranslatedRCStr("AUTO_WASTE_EAVE_STARTER"), false, new string[] { GetUntranslatedRCStr("SKPROP_YESNO_NO"), GetUntranslatedRCStr("SKPROP_YESNO_YES") }, new int[] { 0, 1 }, 0, false, false, true);
                     if (HasAutoEaveStarter)
@@ -1756,7 +1761,7 @@ namespace Ixrerio.Busi.PL
 
                     roofOptData.Add(eaveStarter);
 
-                    if (HasRoofAddon || RoofClass != RoofClass.WoodShingle)
+                    if (HasRoofAddon || RoofClass != RoofClass.Wood)
                     {
                         var rakeStarter = new OptionData("RakeStarter", GetUntranslatedRCStr("AUTO_WASTE_RAKE_STARTER"), false, new string[] { GetUntranslatedRCStr("SKPROP_YESNO_NO"), GetUntranslatedRCStr("SKPROP_YESNO_YES") }, new int[] { 0, 1 }, 0, false, false, true);
                         if (HasAutoRakeStarter)
@@ -1766,7 +1771,7 @@ namespace Ixrerio.Busi.PL
                         roofOptData.Add(rakeStarter);
                     }
 
-                    if (HasRoofAddon || RoofClass == RoofClass.ThreeTabShingle)
+                    if (HasRoofAddon || RoofClass == RoofClass.ThreeTab)
                     {
                         var ridgeCap = new OptionData("RidgeHipCap", GetUntranslatedRCStr("AUTO_WASTE_RIDGE_HIP_CAP"), false, new string[] { GetUntranslatedRCStr("SKPROP_YESNO_NO"), GetUntranslatedRCStr("SKPROP_YESNO_YES") }, new int[] { 0, 1 }, 0, false, false, true);
                         if (HasAutoRidgeHipCap)
@@ -1889,13 +1894,13 @@ namespace Ixrerio.Busi.PL
 
             switch (roofClass)
             {
-                case RoofClass.ArchitecturalShingle:
-                case RoofClass.WoodShingle:
+                case RoofClass.Laminated:
+                case RoofClass.Wood:
                     return CalculateRoofWasteMain(baseArea, hip, valley, eave, rake, stepFlash, optsList, buildNumber);
 
                 // Only three-tab shingles add ridge/hip cap material on top of the main factors.
                 // The ridge argument is unused for every other class.
-                case RoofClass.ThreeTabShingle:
+                case RoofClass.ThreeTab:
                     return (CalculateRoofWasteMain(baseArea, hip, valley, eave, rake, stepFlash, optsList, buildNumber) + GetRidgeHipCap(ridge, hip, optsList, buildNumber));
             }
             return value;
@@ -1983,9 +1988,9 @@ namespace Ixrerio.Busi.PL
 
             switch (roofClass)
             {
-                case RoofClass.ArchitecturalShingle:
-                case RoofClass.ThreeTabShingle:
-                case RoofClass.WoodShingle:
+                case RoofClass.Laminated:
+                case RoofClass.ThreeTab:
+                case RoofClass.Wood:
                     {
                         var eaveStarter = "0";
                         string exposureValue;
@@ -2003,7 +2008,7 @@ namespace Ixrerio.Busi.PL
                     }
             }
 
-            if (roofClass == RoofClass.WoodShingle)
+            if (roofClass == RoofClass.Wood)
             {
                 value += 0.125;                
             }
@@ -2027,7 +2032,7 @@ namespace Ixrerio.Busi.PL
 
             switch (roofClass)
             {
-                case RoofClass.ArchitecturalShingle:
+                case RoofClass.Laminated:
                     switch (valleyValue)
                     {
                             case "1":
@@ -2037,7 +2042,7 @@ namespace Ixrerio.Busi.PL
                         default:
                             return 0.76;
                         }
-                case RoofClass.ThreeTabShingle:
+                case RoofClass.ThreeTab:
                     switch (valleyValue)
                     {
                         case "1":
@@ -2047,7 +2052,7 @@ namespace Ixrerio.Busi.PL
                         default:
                             return 0.70;
                     }
-                case RoofClass.WoodShingle:
+                case RoofClass.Wood:
                     return 1.25;
             }
             return 0;
@@ -2093,11 +2098,11 @@ namespace Ixrerio.Busi.PL
             }
             switch (roofClass)
             {
-                case RoofClass.ArchitecturalShingle:
+                case RoofClass.Laminated:
                     return 0.342;
-                case RoofClass.ThreeTabShingle:
+                case RoofClass.ThreeTab:
                     return 0.325;
-                case RoofClass.WoodShingle:
+                case RoofClass.Wood:
                     if (buildNumber < 800)
                         return 0.45;
                     else
@@ -2118,11 +2123,11 @@ namespace Ixrerio.Busi.PL
 
             switch (roofClass)
             {
-                case RoofClass.ArchitecturalShingle:
+                case RoofClass.Laminated:
                     return 0.0;
-                case RoofClass.ThreeTabShingle:
+                case RoofClass.ThreeTab:
                     return 0.25;
-                case RoofClass.WoodShingle:
+                case RoofClass.Wood:
                     return 0.38;
             }
 
@@ -2145,8 +2150,8 @@ namespace Ixrerio.Busi.PL
 
             switch (roofClass)
             {
-                case RoofClass.ArchitecturalShingle:
-                case RoofClass.ThreeTabShingle:
+                case RoofClass.Laminated:
+                case RoofClass.ThreeTab:
                     {
                         var rakeStarter = "0";
                         string exposureValue;
@@ -2392,7 +2397,7 @@ namespace Ixrerio.Busi.PL
                 // For addon items, ridge/hip cap is left out unless the material is ThreeTab, and
                 // rake starter and valleys are left out for WoodShake. This mirrors which factors
                 // the calculation uses for those materials.
-                if (!((opt.Name == "RidgeHipCap" && HasRoofAddon && RoofMaterials != RoofMaterials.ThreeTab) || ((opt.Name == "RakeStarter" || opt.Name == "Valleys") && HasRoofAddon && RoofMaterials == RoofMaterials.WoodShake)))
+                if (!((opt.Name == "RidgeHipCap" && HasRoofAddon && RoofMaterials != RoofMaterials.ThreeTab) || ((opt.Name == "RakeStarter" || opt.Name == "Valleys") && HasRoofAddon && RoofMaterials == RoofMaterials.Wood)))
                 {
                     note += opt.UIName + ": " + optVal + ", ";
                 }

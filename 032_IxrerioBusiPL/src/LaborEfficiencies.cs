@@ -1,5 +1,4 @@
 using Core.Data;
-using Core.Data.Monetary;
 using Core.Interface;
 using Core.Interface.ITables;
 using Core.Sys;
@@ -19,15 +18,15 @@ namespace Ixrerio.Busi.PL
 		public static string GetLabelText(Ixrerio.Data.LaborEfficienciesType laborEfficienciesType, bool abrevText, [NotNull] ICoreState coreState) {
 			if (abrevText) {
 				switch (laborEfficienciesType) {
-					case Ixrerio.Data.LaborEfficienciesType.PreRetailToStandard: return LaborEfficienciesTextColumn.GetRSRWithFactor(coreState);
-					case Ixrerio.Data.LaborEfficienciesType.RetailToStandard: return LaborEfficienciesTextColumn.GetRSRWithBreakout(coreState);
+					case Ixrerio.Data.LaborEfficienciesType.RSRWithFactor: return LaborEfficienciesTextColumn.GetRSRWithFactor(coreState);
+					case Ixrerio.Data.LaborEfficienciesType.RSRWithBreakout: return LaborEfficienciesTextColumn.GetRSRWithBreakout(coreState);
 					case Ixrerio.Data.LaborEfficienciesType.NewConstruction: return LaborEfficienciesTextColumn.NewConstruction;
 				}
 			}
 			else {
 				switch (laborEfficienciesType) {
-					case Ixrerio.Data.LaborEfficienciesType.PreRetailToStandard: return LaborEfficienciesText.GetRSRWithFactor(coreState);
-					case Ixrerio.Data.LaborEfficienciesType.RetailToStandard: return LaborEfficienciesText.GetRSRWithBreakout(coreState);
+					case Ixrerio.Data.LaborEfficienciesType.RSRWithFactor: return LaborEfficienciesText.GetRSRWithFactor(coreState);
+					case Ixrerio.Data.LaborEfficienciesType.RSRWithBreakout: return LaborEfficienciesText.GetRSRWithBreakout(coreState);
 					case Ixrerio.Data.LaborEfficienciesType.NewConstruction: return LaborEfficienciesText.NewConstruction;
 				}
 			}
@@ -44,7 +43,7 @@ namespace Ixrerio.Busi.PL
 		public static string GetRSRWithFactor([NotNull] ICoreState coreState) {
 			// The remodel feature is checked first, so it takes precedence when the sphere feature
 			// is also available.
-			if (coreState.IsAvailable(AvailableEnum.FEATURE_REMODEL)) {
+			if (coreState.IsAvailable(AvailableEnum.Remodeler)) {
 				return RS.LBR_EFF_REM_FAC_TXT;
 			}
 			if (coreState.IsAvailable(AvailableEnum.FEATURE_SPHERE)) {
@@ -54,7 +53,7 @@ namespace Ixrerio.Busi.PL
 			return RS.LBR_EFF_RSR_PRM_TXT;
 		}
 		public static string GetRSRWithBreakout([NotNull] ICoreState coreState) {
-			if (coreState.IsAvailable(AvailableEnum.FEATURE_REMODEL)) {
+			if (coreState.IsAvailable(AvailableEnum.Remodeler)) {
 				return RS.LBR_EFF_REM_BRK_TXT;
 			}
 			return RS.LBR_EFF_RSR_BRK_TXT;
@@ -72,7 +71,7 @@ namespace Ixrerio.Busi.PL
 		public static string GetRSRWithFactor([NotNull] ICoreState coreState) {
 			// Same precedence as the full text: remodel first, then sphere, then the default
 			// label.
-			if (coreState.IsAvailable(AvailableEnum.FEATURE_REMODEL)) {
+			if (coreState.IsAvailable(AvailableEnum.Remodeler)) {
 				return RS.LBR_EFF_REM_FAC_COL;
 			}
 			if (coreState.IsAvailable(AvailableEnum.FEATURE_SPHERE)) {
@@ -81,7 +80,7 @@ namespace Ixrerio.Busi.PL
 			return RS.LBR_EFF_RSR_PRM_COL;
 		}
 		public static string GetRSRWithBreakout([NotNull] ICoreState coreState) {
-			if (coreState.IsAvailable(AvailableEnum.FEATURE_REMODEL)) {
+			if (coreState.IsAvailable(AvailableEnum.Remodeler)) {
 				return RS.LBR_EFF_REM_BRK_COL_REMODEL;
 			}
 			return RS.LBR_EFF_REM_BRK_COL;

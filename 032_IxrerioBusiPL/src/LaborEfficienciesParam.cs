@@ -27,14 +27,14 @@ namespace Ixrerio.Busi.PL {
 				switch (type) {
 					case LaborEfficienciesParamType.RSR:
 						return LaborEfficienciesParamTextColumn.GetRSR(coreState);
-					case LaborEfficienciesParamType.NewConstruction:
+					case LaborEfficienciesParamType.New:
 						return LaborEfficienciesTextColumn.NewConstruction;
 				}
 			} else {
 				switch (type) {
 					case LaborEfficienciesParamType.RSR:
 						return LaborEfficienciesParamText.GetRSR(coreState);
-					case LaborEfficienciesParamType.NewConstruction:
+					case LaborEfficienciesParamType.New:
 						return LaborEfficienciesParamText.NewConstruction;
 				}
 			}
@@ -55,7 +55,7 @@ namespace Ixrerio.Busi.PL {
 		public static LaborEfficienciesParamType ConvertStdToParam(LaborEfficienciesType type) {
 			switch (type) {
 				case LaborEfficienciesType.NewConstruction:
-					return LaborEfficienciesParamType.NewConstruction;
+					return LaborEfficienciesParamType.New;
 				default:
 					// Every standard value other than NewConstruction maps to RSR, so new enum
 					// members silently take the RSR label and come back as RSR from
@@ -71,11 +71,11 @@ namespace Ixrerio.Busi.PL {
 		/// </summary>
 		public static LaborEfficienciesType ConvertParamToStd(LaborEfficienciesParamType type) {
 			switch (type) {
-				case LaborEfficienciesParamType.NewConstruction:
+				case LaborEfficienciesParamType.New:
 					return LaborEfficienciesType.NewConstruction;
 				default:
 					// Any parameter value other than NewConstruction falls back to RSR.
-					return LaborEfficienciesType.RSR;
+					return LaborEfficienciesType.RSRWithFactor;
 			}
 		}
 	}
@@ -85,7 +85,7 @@ namespace Ixrerio.Busi.PL {
 		public static string GetRSR([NotNull]ICoreState coreState) {
 			// When the CM feature is available, the RSR category is shown with remodel wording;
 			// otherwise the RSR wording is used.
-			if (coreState.IsAvailable(AvailableEnum.CM)) {
+			if (coreState.IsAvailable(AvailableEnum.Remodeler)) {
 				return RS.LBR_EFF_REM_PRM_TXT;
 			} else {
 				return RS.LBR_EFF_RSR_PRM_TXT;
@@ -99,7 +99,7 @@ namespace Ixrerio.Busi.PL {
 		public static string GetRSR([NotNull]ICoreState coreState) {
 			// This must follow the same CM rule as LaborEfficienciesParamText.GetRSR so that the
 			// column and full labels agree.
-			if (coreState.IsAvailable(AvailableEnum.CM)) {
+			if (coreState.IsAvailable(AvailableEnum.Remodeler)) {
 				return RS.LBR_EFF_REM_PRM_COL;
 			} else {
 				return RS.LBR_EFF_RSR_PRM_COL;

@@ -4,7 +4,6 @@ using Ixrerio.Busi.Monetary;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.PLDoc;
 
-using String = Core.Sys.String;
 using Type=System.Type;
 
 namespace Ixrerio.Busi.PL {

@@ -617,17 +617,17 @@ namespace Ixrerio.Busi.PL
                 PLCompareLaborBurdenResult result = results[i];
                 if (result.SelectedForMerge)
                 {
-                    if (result.ExistsIn == PLCompareExistsIn.Neither ||
+                    if (result.ExistsIn == PLCompareExistsIn.Source ||
                         result.ExistsIn == PLCompareExistsIn.Both)
                     {
                         BurdenTaxDoc tBur = null, sBur = null;
-                        if (!_source.PLDoc.BurdenTaxes.Get(result.Type, ref sBur))
+                        if (!_source.PLDoc.BurdenTaxes.Get(result.Type, out sBur))
                         {
                             throw new Exception(
                                 "Can't find source labor burden " + result.Type +
                                 " in MergeLaborBurdens");
                         }
-                        if (result.ExistsIn == PLCompareExistsIn.Neither)
+                        if (result.ExistsIn == PLCompareExistsIn.Source)
                         {
                             // Copies the source burden into the target under the same Type.
                             tBur = new BurdenTaxDoc(sBur);
@@ -635,7 +635,7 @@ namespace Ixrerio.Busi.PL
                         }
                         else
                         {
-                            if (!_target.PLDoc.BurdenTaxes.Get(result.Type, ref tBur))
+                            if (!_target.PLDoc.BurdenTaxes.Get(result.Type, out tBur))
                             {
                                 throw new Exception(
                                     "Can't find target labor burden " +
@@ -674,7 +674,7 @@ namespace Ixrerio.Busi.PL
                 PLCompareWorkersCompResult result = results[i];
                 if (result.SelectedForMerge)
                 {
-                    if (result.ExistsIn == PLCompareExistsIn.Neither ||
+                    if (result.ExistsIn == PLCompareExistsIn.Source ||
                         result.ExistsIn == PLCompareExistsIn.Both)
                     {
                         LaborComponentDoc sLabCmp;
@@ -684,7 +684,7 @@ namespace Ixrerio.Busi.PL
                                 "Can't find source labor component" + result.Code +
                                 " in MergeWorkersComp");
                         }
-                        if (result.ExistsIn == PLCompareExistsIn.Neither)
+                        if (result.ExistsIn == PLCompareExistsIn.Source)
                         {
                             LaborComponentDoc tLabCmp;
                             // An earlier pass in this same merge may already have created the
@@ -759,7 +759,7 @@ namespace Ixrerio.Busi.PL
                 PLCompareFringeBenefitsResult result = results[i];
                 if (result.SelectedForMerge)
                 {
-                    if (result.ExistsIn == PLCompareExistsIn.Neither ||
+                    if (result.ExistsIn == PLCompareExistsIn.Source ||
                         result.ExistsIn == PLCompareExistsIn.Both)
                     {
                         LaborComponentDoc sLabCmp;
@@ -769,7 +769,7 @@ namespace Ixrerio.Busi.PL
                                 "Can't find source labor component" + result.Code +
                                 " in MergeFringeBenefits");
                         }
-                        if (result.ExistsIn == PLCompareExistsIn.Neither)
+                        if (result.ExistsIn == PLCompareExistsIn.Source)
                         {
                             LaborComponentDoc tLabCmp;
                             if (_target.GetLaborComponent(result.Code, out tLabCmp))
@@ -836,7 +836,7 @@ namespace Ixrerio.Busi.PL
                 PLCompareGeneralLiabilityResult result = results[i];
                 if (result.SelectedForMerge)
                 {
-                    if (result.ExistsIn == PLCompareExistsIn.Neither ||
+                    if (result.ExistsIn == PLCompareExistsIn.Source ||
                         result.ExistsIn == PLCompareExistsIn.Both)
                     {
                         LaborComponentDoc sLabCmp;
@@ -846,7 +846,7 @@ namespace Ixrerio.Busi.PL
                                 "Can't find source labor component" + result.Code +
                                 " in MergeGeneralLiability");
                         }
-                        if (result.ExistsIn == PLCompareExistsIn.Neither)
+                        if (result.ExistsIn == PLCompareExistsIn.Source)
                         {
                             LaborComponentDoc tLabCmp;
                             if (_target.GetLaborComponent(result.Code, out tLabCmp))
@@ -1333,7 +1333,7 @@ namespace Ixrerio.Busi.PL
                 PLCompareLaborComponentResult result = results[i];
                 if (result.SelectedForMerge)
                 {
-                    if (result.ExistsIn == PLCompareExistsIn.Neither ||
+                    if (result.ExistsIn == PLCompareExistsIn.Source ||
                         result.ExistsIn == PLCompareExistsIn.Both)
                     {
                         LaborComponentDoc sLabCmp;
@@ -1343,7 +1343,7 @@ namespace Ixrerio.Busi.PL
                                 "Can't find source labor component " + result.Code +
                                 " in MergeLaborComponents");
                         }
-                        if (result.ExistsIn == PLCompareExistsIn.Neither)
+                        if (result.ExistsIn == PLCompareExistsIn.Source)
                         {
                             LaborComponentDoc tLabCmp = new LaborComponentDoc(sLabCmp);
                             _target.AddLaborComponent(tLabCmp);
@@ -1410,7 +1410,7 @@ namespace Ixrerio.Busi.PL
                 PLCompareMaterialComponentResult result = results[i];
                 if (result.SelectedForMerge)
                 {
-                    if (result.ExistsIn == PLCompareExistsIn.Neither ||
+                    if (result.ExistsIn == PLCompareExistsIn.Source ||
                         result.ExistsIn == PLCompareExistsIn.Both)
                     {
                         MaterialComponentDoc sMatCmp;
@@ -1420,7 +1420,7 @@ namespace Ixrerio.Busi.PL
                                 "Can't find source material component " + result.Code +
                                 " in MergeMaterialComponents");
                         }
-                        if (result.ExistsIn == PLCompareExistsIn.Neither)
+                        if (result.ExistsIn == PLCompareExistsIn.Source)
                         {
                             MaterialComponentDoc tMatCmp = new MaterialComponentDoc(sMatCmp);
                             _target.AddMaterialComponent(tMatCmp);
@@ -1483,7 +1483,7 @@ namespace Ixrerio.Busi.PL
                 PLCompareEquipmentComponentResult result = results[i];
                 if (result.SelectedForMerge)
                 {
-                    if (result.ExistsIn == PLCompareExistsIn.Neither ||
+                    if (result.ExistsIn == PLCompareExistsIn.Source ||
                         result.ExistsIn == PLCompareExistsIn.Both)
                     {
                         EquipmentComponentDoc sEquCmp;
@@ -1493,7 +1493,7 @@ namespace Ixrerio.Busi.PL
                                 "Can't find source equipment component " + result.Code +
                                 " in MergeEquipmentComponents");
                         }
-                        if (result.ExistsIn == PLCompareExistsIn.Neither)
+                        if (result.ExistsIn == PLCompareExistsIn.Source)
                         {
                             EquipmentComponentDoc tEquCmp = new EquipmentComponentDoc(sEquCmp);
                             _target.AddEquipmentComponent(tEquCmp);
@@ -1974,7 +1974,7 @@ namespace Ixrerio.Busi.PL
                 PLCompareLaborSupportingEventResult result = results[i];
                 if (result.SelectedForMerge)
                 {
-                    if (result.ExistsIn == PLCompareExistsIn.Neither ||
+                    if (result.ExistsIn == PLCompareExistsIn.Source ||
                         result.ExistsIn == PLCompareExistsIn.Both)
                     {
                         LaborSupportingEventDoc sLabSpt;
@@ -1985,7 +1985,7 @@ namespace Ixrerio.Busi.PL
                                 "Can't find source labor Supporting Event " + result.Code +
                                 " in MergeLaborSupportingEvents");
                         }
-                        if (result.ExistsIn == PLCompareExistsIn.Neither)
+                        if (result.ExistsIn == PLCompareExistsIn.Source)
                         {
                             LaborSupportingEventDoc tLabSpt =
                                 new LaborSupportingEventDoc(sLabSpt);
@@ -2051,7 +2051,7 @@ namespace Ixrerio.Busi.PL
                 PLCompareMaterialSupportingEventResult result = results[i];
                 if (result.SelectedForMerge)
                 {
-                    if (result.ExistsIn == PLCompareExistsIn.Neither ||
+                    if (result.ExistsIn == PLCompareExistsIn.Source ||
                         result.ExistsIn == PLCompareExistsIn.Both)
                     {
                         MaterialSupportingEventDoc sMatSpt;
@@ -2061,7 +2061,7 @@ namespace Ixrerio.Busi.PL
                                 "Can't find source Material Supporting Event " + result.Code +
                                 " in MergeMaterialSupportingEvents");
                         }
-                        if (result.ExistsIn == PLCompareExistsIn.Neither)
+                        if (result.ExistsIn == PLCompareExistsIn.Source)
                         {
                             MaterialSupportingEventDoc tMatSpt =
                                 new MaterialSupportingEventDoc(sMatSpt);
@@ -2110,7 +2110,7 @@ namespace Ixrerio.Busi.PL
                 PLCompareEquipmentSupportingEventResult result = results[i];
                 if (result.SelectedForMerge)
                 {
-                    if (result.ExistsIn == PLCompareExistsIn.Neither ||
+                    if (result.ExistsIn == PLCompareExistsIn.Source ||
                         result.ExistsIn == PLCompareExistsIn.Both)
                     {
                         EquipmentSupportingEventDoc sEquSpt;
@@ -2120,7 +2120,7 @@ namespace Ixrerio.Busi.PL
                                 "Can't find source Equipment Supporting Event " + result.Code +
                                 " in MergeEquipmentSupportingEvents");
                         }
-                        if (result.ExistsIn == PLCompareExistsIn.Neither)
+                        if (result.ExistsIn == PLCompareExistsIn.Source)
                         {
                             EquipmentSupportingEventDoc tEquSpt =
                                 new EquipmentSupportingEventDoc(sEquSpt);
@@ -2960,7 +2960,7 @@ namespace Ixrerio.Busi.PL
                 throw new Exception("Unable to find item " + cat + " " + sel +
                     "  in MergeItem");
             }
-            if (itemResult.ExistsIn == PLCompareExistsIn.Neither)
+            if (itemResult.ExistsIn == PLCompareExistsIn.Source)
             {
                 AddCategoryIfMissingToTarget(cat);
                 AddItemToTarget(srcItemDoc);
@@ -3445,7 +3445,7 @@ namespace Ixrerio.Busi.PL
                 trgItemAct.Act = act;
                 trgItem.Add(trgItemAct);
             }
-            if (itemActResult.ExistsIn == PLCompareExistsIn.Neither)
+            if (itemActResult.ExistsIn == PLCompareExistsIn.Source)
             {
                 ResyncItemActInfo(srcItemAct, trgItemAct);
             }
@@ -4101,7 +4101,7 @@ namespace Ixrerio.Busi.PL
                 PLCompareLaborMinimumResult result = results[i];
                 if (result.SelectedForMerge)
                 {
-                    if (result.ExistsIn == PLCompareExistsIn.Neither ||
+                    if (result.ExistsIn == PLCompareExistsIn.Source ||
                         result.ExistsIn == PLCompareExistsIn.Both)
                     {
                         PlMinimumDoc sMin;
@@ -4111,7 +4111,7 @@ namespace Ixrerio.Busi.PL
                                 "Can't find source labor minimum " + result.Key +
                                 " in MergeLaborMinimums");
                         }
-                        if (result.ExistsIn == PLCompareExistsIn.Neither)
+                        if (result.ExistsIn == PLCompareExistsIn.Source)
                         {
                             PlMinimumDoc tMin =
                                 new PlMinimumDoc(sMin);

@@ -178,7 +178,7 @@ namespace Ixrerio.Busi.PL
 
                     // Only offline builds trim the list to the purchased suites; online builds
                     // keep every item.
-                    if (BuildType.Online == BuildOnlineEnum.Offline)
+                    if (BuildType.Online == BuildOnlineEnum.NotOnline)
 
                         _pl.FilterPricelist(CoreStateBase.GetPurchasedMILSuiteIDs(_xm8State.CoreTables));
 
@@ -237,7 +237,7 @@ namespace Ixrerio.Busi.PL
 
             // Passing null when unfiltered still runs FilterPricelist, so any other trimming it
             // does still applies without the suite limit.
-            if (BuildType.Online == BuildOnlineEnum.Offline)
+            if (BuildType.Online == BuildOnlineEnum.NotOnline)
 
                 _pl.FilterPricelist(filtered ? CoreStateBase.GetPurchasedMILSuiteIDs(_xm8State.CoreTables) : null);
 
@@ -865,7 +865,7 @@ namespace Ixrerio.Busi.PL
 
                     plFilterTypes.Add(PLFilterTypeEnum.Custom);
 
-                    plFilterTypes.Add(PLFilterTypeEnum.Contents);
+                    plFilterTypes.Add(PLFilterTypeEnum.ContentsOnly);
 
                 }
 
@@ -913,7 +913,7 @@ namespace Ixrerio.Busi.PL
 
 
 
-                    if (BuildType.Online == BuildOnlineEnum.Offline)
+                    if (BuildType.Online == BuildOnlineEnum.NotOnline)
 
                         CoreStateBase.GetPurchasedMILSuiteIDsAsync(_xm8State.CoreTables, ids => _pl.FilterPricelist(ids));
 

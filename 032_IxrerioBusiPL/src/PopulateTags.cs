@@ -5,6 +5,7 @@ using Ixrerio.Data.PLDoc;
 using Core.Data;
 using System.Diagnostics;
 using Sketch.Interface;
+using Sketch.CoreEnumerations;
 using Convert = Sketch.Interface.Convert;
 using Core.Interface.ITables;
 using Ixrerio.Interface.ITables;
@@ -230,7 +231,7 @@ namespace Ixrerio.Busi.PL
             itemDoc = GetItemFromPL(pl, code, true);
             AddDropDownTag(itemDoc, "SKDDBL");
 
-            if (BuildType.Product == BuildProductEnum.UK)
+            if (BuildType.Product == BuildProductEnum.Global)
             {
                 code = "CNCPA10";
                 itemDoc = GetItemFromPL(pl, code, true);
@@ -350,7 +351,7 @@ namespace Ixrerio.Busi.PL
             Tag tag = new Tag();
             double actualDepth = fm.ActualDepth;
             tag.Name = "SKFRDEP";
-            tag.Type = TagTypeEnum.Real;
+            tag.Type = TagTypeEnum.Number;
             tag.SetValue(actualDepth);
             // A zero depth or width is left out rather than stored as a 0 tag.
             if (actualDepth != 0) tagCollection.Add(tag);
@@ -358,7 +359,7 @@ namespace Ixrerio.Busi.PL
             tag = new Tag();
             double actualWidth = fm.ActualWidth;
             tag.Name = "SKFRWD";
-            tag.Type = TagTypeEnum.Real;
+            tag.Type = TagTypeEnum.Number;
             tag.SetValue(actualWidth);
             if (actualWidth != 0) tagCollection.Add(tag);
 
@@ -368,7 +369,7 @@ namespace Ixrerio.Busi.PL
             {
                 tag = new Tag();
                 tag.Name = "SKFRLN";
-                tag.Type = TagTypeEnum.Real;
+                tag.Type = TagTypeEnum.Number;
                 tag.SetValue(length);
                 if (length != 0) tagCollection.Add(tag);
             }
@@ -384,15 +385,15 @@ namespace Ixrerio.Busi.PL
                 // and incr are not written either.
                 if (min > 0)
                 {
-                    tag = new Tag() { Name = "SKFRPML", Type = TagTypeEnum.Real };
+                    tag = new Tag() { Name = "SKFRPML", Type = TagTypeEnum.Number };
                     tag.SetValue(min);
                     tagCollection.Add(tag);
 
-                    tag = new Tag() { Name = "SKFRPXL", Type = TagTypeEnum.Real };
+                    tag = new Tag() { Name = "SKFRPXL", Type = TagTypeEnum.Number };
                     tag.SetValue(max);
                     tagCollection.Add(tag);
 
-                    tag = new Tag() { Name = "SKFRPIL", Type = TagTypeEnum.Real };
+                    tag = new Tag() { Name = "SKFRPIL", Type = TagTypeEnum.Number };
                     tag.SetValue(incr);
                     tagCollection.Add(tag);
                 }
@@ -412,7 +413,7 @@ namespace Ixrerio.Busi.PL
             // The same id array can appear under several tag names, so one item can join several
             // lists.
             ProcessFramingItems(Sketch.Interface.FloorFramingEnums.gblFRMFLOORBEAMS, pl, "SKDDFAH");
-            if (BuildType.Product == BuildProductEnum.UK)
+            if (BuildType.Product == BuildProductEnum.Global)
             {
                 ProcessSquareFootItems(CastBeamMaterialEnums.castBeamBeamBlock, pl, "SKDDCBBB");
                 ProcessSquareFootItems(CastBeamMaterialEnums.castBeamInsulation, pl, "SKDDCBI");
@@ -426,7 +427,7 @@ namespace Ixrerio.Busi.PL
             ProcessWallHeaderSize(pl);
             ProcessBlockSize(pl);
 
-            if (BuildType.Product == BuildProductEnum.UK)
+            if (BuildType.Product == BuildProductEnum.Global)
             {
                 ProcessSquareFootItems(CavityWallMaterialEnums.cavityLightWeightBlock, pl, "SKDDCB");
                 ProcessSquareFootItems(CavityWallMaterialEnums.cavityInsulation, pl, "SKDDCI");
@@ -539,7 +540,7 @@ namespace Ixrerio.Busi.PL
                     TagCollection tagCollection = new TagCollection(itemDoc.Tags);
                     Tag tag = new Tag();
                     tag.Name = "SKDDJBL";
-                    tag.Type = TagTypeEnum.Real;
+                    tag.Type = TagTypeEnum.Number;
                     tag.SetValue(1);
                     tagCollection.Add(tag);
 
@@ -554,25 +555,25 @@ namespace Ixrerio.Busi.PL
         /// </summary>
         private static String GetJBarCode(JBarTypeID id)
         {
-            if (!(BuildType.Product == BuildProductEnum.UK) )   
+            if (!(BuildType.Product == BuildProductEnum.Global) )   
             {
                 switch (id)
                 {
-                    case JBarTypeID.JBar12:
+                    case JBarTypeID.JBar42:
                         return "CNCRBJ42";
-                    case JBarTypeID.JBarBent12:
+                    case JBarTypeID.JBar43:
                         return "CNCRBJ43";
-                    case JBarTypeID.JBarLShaped12:
+                    case JBarTypeID.JBar44:
                         return "CNCRBJ44";
-                    case JBarTypeID.JBarWide12:
+                    case JBarTypeID.JBar47:
                         return "CNCRBJ47";
-                    case JBarTypeID.JBar16:
+                    case JBarTypeID.JBar52:
                         return "CNCRBJ52";
-                    case JBarTypeID.JBarBent16:
+                    case JBarTypeID.JBar53:
                         return "CNCRBJ53";
-                    case JBarTypeID.JBarLShaped16:
+                    case JBarTypeID.JBar54:
                         return "CNCRBJ54";
-                    case JBarTypeID.JBarWide16:
+                    case JBarTypeID.JBar57:
                         return "CNCRBJ57";
                     default:
                         return "";
@@ -581,21 +582,21 @@ namespace Ixrerio.Busi.PL
             {
                 switch (id)
                 {
-                    case JBarTypeID.JBar12:
+                    case JBarTypeID.JBar42:
                         return "CNCRBJ12<";
-                    case JBarTypeID.JBarBent12:
+                    case JBarTypeID.JBar43:
                         return "CNCRBJ12";
-                    case JBarTypeID.JBarLShaped12:
+                    case JBarTypeID.JBar44:
                         return "CNCRBJ12>";
-                    case JBarTypeID.JBarWide12:
+                    case JBarTypeID.JBar47:
                         return "CNCRBJ12>>";
-                    case JBarTypeID.JBar16:
+                    case JBarTypeID.JBar52:
                         return "CNCRBJ16<";
-                    case JBarTypeID.JBarBent16:
+                    case JBarTypeID.JBar53:
                         return "CNCRBJ16";
-                    case JBarTypeID.JBarLShaped16:
+                    case JBarTypeID.JBar54:
                         return "CNCRBJ16>";
-                    case JBarTypeID.JBarWide16:
+                    case JBarTypeID.JBar57:
                         return "CNCRBJ16>>";
                     default:
                         return "";
@@ -610,7 +611,7 @@ namespace Ixrerio.Busi.PL
             for (int i = 3; i < 9; i++)
             {
                 string code = null;
-                if (BuildType.Product != BuildProductEnum.UK) 
+                if (BuildType.Product != BuildProductEnum.Global) 
                 {
                     code = "CNCRB{0}".Replace("{0}", i.ToString());
                 }
@@ -694,7 +695,7 @@ namespace Ixrerio.Busi.PL
 
                         Tag tag = new Tag();
                         tag.Name = "SKDDFSG";
-                        tag.Type = TagTypeEnum.String;
+                        tag.Type = TagTypeEnum.Text;
                         tag.SetValue("1");
                         tagCollection.Add(tag);
 
@@ -704,19 +705,19 @@ namespace Ixrerio.Busi.PL
                         {
                             tag = new Tag();
                             tag.Name = "SKDDWSG";
-                            tag.Type = TagTypeEnum.String;
+                            tag.Type = TagTypeEnum.Text;
                             tag.SetValue("1");
                             tagCollection.Add(tag);
 
                             tag = new Tag();
                             tag.Name = "SKDDRWSG";
-                            tag.Type = TagTypeEnum.String;
+                            tag.Type = TagTypeEnum.Text;
                             tag.SetValue("1");
                             tagCollection.Add(tag);
 
                             tag = new Tag();
                             tag.Name = "SKDDRSG";
-                            tag.Type = TagTypeEnum.String;
+                            tag.Type = TagTypeEnum.Text;
                             tag.SetValue("1");
                             tagCollection.Add(tag);
                         }
@@ -761,9 +762,9 @@ namespace Ixrerio.Busi.PL
         {
             switch (studID)
             {
-                case FrameWallStudSizeID.Item_2x4:
+                case FrameWallStudSizeID.FWSS_TWO_X_FOUR:
                     return FRAME_MATERIAL_ID.gblFRMUNPACKAGED164X8FT;
-                case FrameWallStudSizeID.Item_2x6:
+                case FrameWallStudSizeID.FWSS_TWO_X_SIX:
                     return FRAME_MATERIAL_ID.gblFRMUNPACKAGED166X8FT;
                 default:
                     return (FRAME_MATERIAL_ID)(-1);
@@ -793,7 +794,7 @@ namespace Ixrerio.Busi.PL
         {
             ItemDoc itemDoc;
             String[] codes;
-            if( BuildType.Product != BuildProductEnum.UK)
+            if( BuildType.Product != BuildProductEnum.Global)
             {
                 codes = new String[] { "MASBL4", "MASBL6+", "MASBL8+", "MASBL10+", "MASBL12+" };
             }
@@ -816,7 +817,7 @@ namespace Ixrerio.Busi.PL
 
                     Tag tag = new Tag();
                     tag.Name = "SKDDWB";
-                    tag.Type = TagTypeEnum.String;
+                    tag.Type = TagTypeEnum.Text;
                     tag.SetValue("1");
                     tagCollection.Add(tag);
 
@@ -827,7 +828,7 @@ namespace Ixrerio.Busi.PL
 
         private void ProcessLighting(PriceList pl)
         {
-            if (BuildType.Product == BuildProductEnum.UK)
+            if (BuildType.Product == BuildProductEnum.Global)
             {
                 // UK Specific
                 ItemDoc itemDoc;
@@ -874,7 +875,7 @@ namespace Ixrerio.Busi.PL
             ItemDoc itemDoc;
             // US outlets and switches feed several room lists at once. The UK has only the two
             // codes in the else branch.
-            if (BuildType.Product != BuildProductEnum.UK)
+            if (BuildType.Product != BuildProductEnum.Global)
             {
                 code = "ELEGFI";
                 itemDoc = GetItemFromPL(pl, code, true);
@@ -910,7 +911,7 @@ namespace Ixrerio.Busi.PL
 
         private void ProcessFan(PriceList pl)
         {
-            bool isUK = BuildType.Product == BuildProductEnum.UK; 
+            bool isUK = BuildType.Product == BuildProductEnum.Global; 
             int size = isUK ? ElectricalItemsUtil.FansUK.Count : ElectricalItemsUtil.FansUS.Count;
 
             for(int i=0; i < size; i++)
@@ -924,7 +925,7 @@ namespace Ixrerio.Busi.PL
 
         private void ProcessBathroom(PriceList pl)
         {
-            if (BuildType.Product == BuildProductEnum.UK)
+            if (BuildType.Product == BuildProductEnum.Global)
             {
                 // UK Specific
                 for (int i = 0; i < PlumbingItemsUtil.BathroomTapsUK.Count; i++)
@@ -989,7 +990,7 @@ namespace Ixrerio.Busi.PL
                 }
             }
 
-            if (BuildType.Product == BuildProductEnum.UK)
+            if (BuildType.Product == BuildProductEnum.Global)
             {
                 // UK Specific
                 for (int i = 0; i < PlumbingItemsUtil.BathroomSinksUK.Count; i++)
@@ -1072,7 +1073,7 @@ namespace Ixrerio.Busi.PL
 
         private void ProcessLaundry(PriceList pl)
         {
-            bool isUK = BuildType.Product == BuildProductEnum.UK;
+            bool isUK = BuildType.Product == BuildProductEnum.Global;
             int size = isUK ? PlumbingItemsUtil.HookupsUK.Count : PlumbingItemsUtil.HookupsUS.Count; 
 
             for(int i = 0; i < size; i ++)
@@ -1088,7 +1089,7 @@ namespace Ixrerio.Busi.PL
 
         private void ProcessKitchen(PriceList pl)
         {
-            bool isUK = BuildType.Product == BuildProductEnum.UK;
+            bool isUK = BuildType.Product == BuildProductEnum.Global;
             int size = isUK ? PlumbingItemsUtil.DisposalsUK.Count : PlumbingItemsUtil.DisposalsUS.Count; 
 
             for(int i = 0; i < size; i++)
@@ -1108,7 +1109,7 @@ namespace Ixrerio.Busi.PL
             ItemDoc itemDoc;
 
             // The UK and US codes differ, but both go into the same SKDDLFD list.
-            if (BuildType.Product == BuildProductEnum.UK)
+            if (BuildType.Product == BuildProductEnum.Global)
             {
                 code = "PLMFFIXD";
             } else
@@ -1118,7 +1119,7 @@ namespace Ixrerio.Busi.PL
             itemDoc = GetItemFromPL(pl, code, true);
             AddDropDownTag(itemDoc, "SKDDLFD");
 
-            if (BuildType.Product == BuildProductEnum.UK)
+            if (BuildType.Product == BuildProductEnum.Global)
             {
                 code = "PLMFFIXEA-";
             } else
@@ -1140,7 +1141,7 @@ namespace Ixrerio.Busi.PL
 
         private void ProcessInsulation(PriceList pl)
         {
-            if (BuildType.Product != BuildProductEnum.UK)
+            if (BuildType.Product != BuildProductEnum.Global)
             {
                 // US Specific
                 for (int i = 0; i < InsulationItemsUtil.BattsUS.Count; i++)
@@ -1237,7 +1238,7 @@ namespace Ixrerio.Busi.PL
 
         private void ProcessHVAC(PriceList pl)
         {
-            if (BuildType.Product != BuildProductEnum.UK)
+            if (BuildType.Product != BuildProductEnum.Global)
             {
                 // US Specific
                 // US leftovers from 2007 (Heating and Air Conditions)
@@ -1324,7 +1325,7 @@ namespace Ixrerio.Busi.PL
 
             {
                 {
-                    if (BuildType.Product == BuildProductEnum.UK) // UK Specific
+                    if (BuildType.Product == BuildProductEnum.Global) // UK Specific
                     {
                         String code = "MASBL100";
                         ItemDoc itemDoc = GetItemFromPL(pl, code, true);
@@ -1391,7 +1392,7 @@ namespace Ixrerio.Busi.PL
         {
             String code;
             ItemDoc itemDoc;
-            if (BuildType.Product == BuildProductEnum.UK) 
+            if (BuildType.Product == BuildProductEnum.Global) 
             {
                 code = "CNCRBJ12";
                 itemDoc = GetItemFromPL(pl, code, true);
@@ -1414,7 +1415,7 @@ namespace Ixrerio.Busi.PL
 
         private void ProcessDefaultFenceConstr(PriceList pl, string profileCode)
         {
-            if (BuildType.Product == BuildProductEnum.UK)
+            if (BuildType.Product == BuildProductEnum.Global)
             {
                 // Profile "71" gets no fence default. Any other profile, or none, gets one.
                 if (profileCode==null || !profileCode.Equals("71"))
@@ -1440,7 +1441,7 @@ namespace Ixrerio.Busi.PL
             String code;
             ItemDoc itemDoc;
 
-            if (BuildType.Product == BuildProductEnum.UK) 
+            if (BuildType.Product == BuildProductEnum.Global) 
             {
                 // Cast Beams
                 code = "CNCBB150W";
@@ -1506,7 +1507,7 @@ namespace Ixrerio.Busi.PL
             String code;
             ItemDoc id;
 
-            if (BuildType.Product == BuildProductEnum.UK)
+            if (BuildType.Product == BuildProductEnum.Global)
             {
                 code = "JNFOSB11";
                 id = GetItemFromPL(pl, code, true);
@@ -1544,7 +1545,7 @@ namespace Ixrerio.Busi.PL
             String code;
             ItemDoc id;
 
-            if (BuildType.Product == BuildProductEnum.UK)
+            if (BuildType.Product == BuildProductEnum.Global)
             {
                 code = "JNFOSB11";
                 id = GetItemFromPL(pl, code, true);
@@ -1584,7 +1585,7 @@ namespace Ixrerio.Busi.PL
 
         private void ProcessDefaultDeckConstr(PriceList pl, string profileCode)
         {
-            if (BuildType.Product != BuildProductEnum.UK)
+            if (BuildType.Product != BuildProductEnum.Global)
             {
                 List<ItemDoc> itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.gblFRMWOODRAILINGPICKETROUND1X36BAL);
                 foreach (ItemDoc itemDoc in itemDocs)
@@ -1654,7 +1655,7 @@ namespace Ixrerio.Busi.PL
         {
             String code;
             ItemDoc itemDoc;
-            if (BuildType.Product == BuildProductEnum.UK)
+            if (BuildType.Product == BuildProductEnum.Global)
             {
                 // UK Specific
                 code = "ELEFAN";
@@ -1741,7 +1742,7 @@ namespace Ixrerio.Busi.PL
 
             /* Base Model Updating - appropriate Faucets */
 
-            if (BuildType.Product == BuildProductEnum.UK)
+            if (BuildType.Product == BuildProductEnum.Global)
             {
                 // UK Specific
                 code = "PLMTAPBR";
@@ -1847,7 +1848,7 @@ namespace Ixrerio.Busi.PL
 
         private void ProcessDefaultInsulation(PriceList pl)
         {
-            if( BuildType.Product != BuildProductEnum.UK)
+            if( BuildType.Product != BuildProductEnum.Global)
             {
                 string code = "INSBT4";
                 ItemDoc itemDoc = GetItemFromPL(pl, code, true);
@@ -1896,7 +1897,7 @@ namespace Ixrerio.Busi.PL
 
         private void ProcessDefaultHAVC(PriceList pl)
         {
-            if (BuildType.Product != BuildProductEnum.UK)
+            if (BuildType.Product != BuildProductEnum.Global)
             {
                 // US Defaults
                 string code = "HVCFRFA";
@@ -2102,7 +2103,7 @@ namespace Ixrerio.Busi.PL
                 return;
 
             TagCollection tagCollection = new TagCollection(itemDoc.Tags);
-            Tag tag = new Tag {Name = name, Type = TagTypeEnum.Real};
+            Tag tag = new Tag {Name = name, Type = TagTypeEnum.Number};
             tag.SetValue(value);
             if (value != 0) tagCollection.Add(tag);
 
@@ -2116,7 +2117,7 @@ namespace Ixrerio.Busi.PL
 
             TagCollection tagCollection = new TagCollection(itemDoc.Tags);
 
-            Tag tag = new Tag {Name = name, Type = TagTypeEnum.String};
+            Tag tag = new Tag {Name = name, Type = TagTypeEnum.Text};
             // A null value is stored as "1", which marks plain list membership.
             tag.SetValue(value ?? "1");
 
@@ -2144,7 +2145,7 @@ namespace Ixrerio.Busi.PL
             {
                 tag = new Tag();
                 tag.Name = name;
-                tag.Type = TagTypeEnum.String;
+                tag.Type = TagTypeEnum.Text;
                 tagCollection.Add(tag);
                 valList = new List<String>();
             }
@@ -2188,7 +2189,7 @@ namespace Ixrerio.Busi.PL
             }
             else
             {
-                tag = new Tag() { Name = "SKDEFAULTS", Type = TagTypeEnum.String };
+                tag = new Tag() { Name = "SKDEFAULTS", Type = TagTypeEnum.Text };
                 tag.SetValue(value ?? "1");
             }
 

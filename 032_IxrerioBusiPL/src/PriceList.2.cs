@@ -9,6 +9,9 @@ using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Interface.ITables;
 using SalesTaxDoc = Ixrerio.Data.ProjPLShared.SalesTaxDoc;
+using SalesTaxesDoc = Ixrerio.Data.PLDoc.SalesTaxesDoc;
+using ExceptionsListDoc = Ixrerio.Data.PLDoc.ExceptionsListDoc;
+using ExceptionItemsListDoc = Ixrerio.Data.PLDoc.ExceptionItemsListDoc;
 
 namespace Ixrerio.Busi.PL
 {
@@ -115,7 +118,7 @@ namespace Ixrerio.Busi.PL
 
                 } while (list.Get(testName, out doc));
 
-                throw new DuplicateException(curName, name, testName, DuplicateException.DuplicateType.ExceptionTax);
+                throw new DuplicateException(curName, name, testName, DuplicateException.DuplicateType.Exception);
             }
 
             // Sales-tax references are matched by name, so they must be rewritten before
@@ -277,7 +280,7 @@ namespace Ixrerio.Busi.PL
 
                 } while (list.Get(testName, out doc));
 
-                throw new DuplicateException(curName, name, testName, DuplicateException.DuplicateType.ExceptionItemTax);
+                throw new DuplicateException(curName, name, testName, DuplicateException.DuplicateType.ExceptionItem);
             }
 
             jurisdictions = _cache.PLDoc.Jurisdictions;
@@ -469,7 +472,7 @@ namespace Ixrerio.Busi.PL
                     // this step; otherwise only items listed under ROOT pass.
                     if (plFilterPhaseDoc != null)
                     {
-                        if (plFilterPhaseDoc.Get(key, ref doc))
+                        if (plFilterPhaseDoc.Get(key, out doc))
                         {
                             visible = true;
                         }
@@ -558,7 +561,7 @@ namespace Ixrerio.Busi.PL
                 onComplete();
         }
 
-        private void RemoveItemFromKey(string key)
+        internal void RemoveItemFromKey(string key)
         {
             ItemDoc doc;
             doc = _cache.GetItemFromKey(key);
@@ -655,7 +658,7 @@ namespace Ixrerio.Busi.PL
                     // is set to ShowNone or because the item is listed under it. Every other item
                     // is written into the new ROOT list.
                     if (plFilterDoc.Get(phaseID.ToString(), out plFilterPhaseDoc2) &&
-                        (plFilterPhaseDoc2.ShowNone || plFilterPhaseDoc2.Get(phaseIDStr, ref doc)) )
+                        (plFilterPhaseDoc2.ShowNone || plFilterPhaseDoc2.Get(phaseIDStr, out doc)) )
                     {
                         continue;
                     }
@@ -721,7 +724,7 @@ namespace Ixrerio.Busi.PL
         #region FillPriceListControl
         public PaletteDoc GetPaletteData(bool byCategory, Dictionary<Int32, PhaseItem> phaseHash)
         {
-           return GetPaletteData(byCategory, phaseHash, PaletteItemDoc.ItemTypeEnum.Normal, false);
+           return GetPaletteData(byCategory, phaseHash, PaletteItemDoc.ItemTypeEnum.PLItem, false);
         }
 
         /// <summary>
@@ -758,7 +761,7 @@ namespace Ixrerio.Busi.PL
 
                 switch (itemType)
                 {
-                    case PaletteItemDoc.ItemTypeEnum.Normal:
+                    case PaletteItemDoc.ItemTypeEnum.PLItem:
                     case PaletteItemDoc.ItemTypeEnum.Lump:
                       List<string> allItems = _cache.GetCompleteItemList();
 
@@ -770,7 +773,7 @@ namespace Ixrerio.Busi.PL
                       }
                       break;
 
-                    case PaletteItemDoc.ItemTypeEnum.Material:
+                    case PaletteItemDoc.ItemTypeEnum.MaterialComp:
                         MaterialComponentDoc matDoc;
                         if (_plDoc.Components.MaterialComponents.GetFirst(out matDoc))
                         {
@@ -782,7 +785,7 @@ namespace Ixrerio.Busi.PL
                         }
                         break;
 
-                    case PaletteItemDoc.ItemTypeEnum.Labor:
+                    case PaletteItemDoc.ItemTypeEnum.LaborComp:
                         LaborComponentDoc labDoc;
                         if (_plDoc.Components.LaborComponents.GetFirst(out labDoc))
                         {
@@ -794,7 +797,7 @@ namespace Ixrerio.Busi.PL
                         }
                         break;
 
-                    case PaletteItemDoc.ItemTypeEnum.Equipment:
+                    case PaletteItemDoc.ItemTypeEnum.EquipmentComp:
                         EquipmentComponentDoc equDoc;
                         if (_plDoc.Components.EquipmentComponents.GetFirst(out equDoc))
                         {
@@ -843,8 +846,8 @@ namespace Ixrerio.Busi.PL
 
             switch (itemType)
             {
-                case PaletteItemDoc.ItemTypeEnum.Labor:
-                case PaletteItemDoc.ItemTypeEnum.Equipment:
+                case PaletteItemDoc.ItemTypeEnum.LaborComp:
+                case PaletteItemDoc.ItemTypeEnum.EquipmentComp:
                     // Labor and equipment move to their division's default category when the
                     // selector is empty or the category is unknown. Without tam, they also move
                     // when the category is not the default one. Materials keep any known category.
@@ -855,7 +858,7 @@ namespace Ixrerio.Busi.PL
                     }
                     break;
 
-                case PaletteItemDoc.ItemTypeEnum.Material:
+                case PaletteItemDoc.ItemTypeEnum.MaterialComp:
                     if (String.IsNullOrEmpty(sel) || !_plDoc.Categories.Get(cat, out categoryDoc))
                     {
                         cat = defCat;
@@ -1029,7 +1032,7 @@ namespace Ixrerio.Busi.PL
             paletteItemDoc.Desc = itemDoc.Description;
             paletteItemDoc.HasRemove = hasRemove;
             paletteItemDoc.SketchGroup = itemDoc.SketchGroup;
-            paletteItemDoc.ItemType = PaletteItemDoc.ItemTypeEnum.Normal;
+            paletteItemDoc.ItemType = PaletteItemDoc.ItemTypeEnum.PLItem;
 
             phaseDoc.PaletteItems.Add(paletteItemDoc);
         }

@@ -5,7 +5,7 @@ using Core.Sys;
 using Sketch.Interface;
 using Ixrerio.Data;
 using Ixrerio.Data.PLDoc;
-using Ixrerio.Data.PLDoc.ItemTreeDoc;
+using static Ixrerio.Data.PLDoc.ItemTreeDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;

@@ -388,7 +388,7 @@ namespace Ixrerio.Busi.PL {
 				if (stripEmptyParents) {
 					HeaderDoc headerDoc =null;
 					while (itemsDoc.HeaderCount + itemsDoc.ItemCount == 0) {
-						if (!itemsDoc.GetParentHeader(ref headerDoc)) {
+						if (!itemsDoc.GetParentHeader(out headerDoc)) {
 							break;
 						}
 						ItemsDoc parentItemsDoc;
@@ -680,7 +680,7 @@ namespace Ixrerio.Busi.PL {
             string checkName = name;
             do
             {
-                SysString.IncrementCode(ref checkName);
+                SysString.IncrementCode(ref checkName, 3);
             } while (items.Get(checkName, out tmp));
             return checkName;
         }
@@ -703,7 +703,7 @@ namespace Ixrerio.Busi.PL {
                     if (itr.Name == newName)
                     {
                         string nextAvaiilHeaderName = GetNextAvailHeaderName(items, newName);
-                        throw new DuplicateException("", newName, nextAvaiilHeaderName, DuplicateException.DuplicateType.HEADER);
+                        throw new DuplicateException("", newName, nextAvaiilHeaderName, DuplicateException.DuplicateType.Header);
                     }
                     if (String.CompareOrdinal(itr.Name, newName) > 0)
                     {

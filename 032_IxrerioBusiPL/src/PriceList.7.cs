@@ -920,7 +920,7 @@ namespace Ixrerio.Busi.PL
             String cmpID = null, dyield = null, supEvtID = null;
             for (Int32 n = 0;; ++n)
             {
-                if (!ItemActivityDoc.ExtractAsmPieces(asm, ref semiPos, ref atPos, n, ref cmpID, ref dyield, ref supEvtID))
+                if (!ItemActivityDoc.ExtractAsmPieces(asm, ref semiPos, ref atPos, n, out cmpID, out dyield, out supEvtID))
                     break;
 
                 codes.Add(_plDoc.GetAttrFromID("4" + cmpID, ComponentDoc.CodeTag));

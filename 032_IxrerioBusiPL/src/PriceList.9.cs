@@ -1,8 +1,6 @@
-using Sketch.Interface.Util;
 using System.Collections.Generic;
 using Sketch.Interface;
 using Core.Data;
-using Core.Data.Monetary;
 using Core.Interface;
 using Core.Sys;
 using Ixrerio.Busi;

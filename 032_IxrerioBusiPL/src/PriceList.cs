@@ -6,17 +6,12 @@ using Core.Data;
 using Core.Sys;
 using Ixrerio.Busi.Monetary;
 using PlDoc = Ixrerio.Data.PLDoc.PLDoc;
-using Cmn = Ixrerio.Data.Res.Common;
-using PLCmn = Ixrerio.Data.Res.ProjPLShared;
 using Interface = Ixrerio.Interface.ITables;
 using SketchInterface = Sketch.Interface;
-using PurlResult = Ixrerio.Data.SystemDoc.SkDocValidator.PurlResult;
-using Ixrerio.Busi.PL.Ini;
-using Ixrerio.Data.PLDoc.Compare;
-using Flag = Ixrerio.Data.PLDoc.PLDoc.NotifyFlag;
-using ID = Core.Data.PaletteDoc.PaletteID;
-using Temp = Ixrerio.Data.PLDoc.ItemTreeDoc.TempList;
 using SalesTaxDoc = Ixrerio.Data.PLDoc.SalesTaxDoc;
+using SalesTaxesDoc = Ixrerio.Data.PLDoc.SalesTaxesDoc;
+using ExceptionsListDoc = Ixrerio.Data.PLDoc.ExceptionsListDoc;
+using ExceptionItemsListDoc = Ixrerio.Data.PLDoc.ExceptionItemsListDoc;
 using Ixrerio.Data.Res;
 
 namespace Ixrerio.Busi.PL {
@@ -53,7 +48,6 @@ namespace Ixrerio.Busi.PL {
 
 
 
-		public PlDoc PLDoc { get { return _plDoc; } }
 
 		#region Laborminimum Functions
 
@@ -139,7 +133,7 @@ namespace Ixrerio.Busi.PL {
 					SysString.IncrementCode(ref altKey, 13);
 				} while (container.Get(altKey, out dupDoc));
 				// A rename onto an existing key always throws, and the document is left unchanged.
-				throw new DuplicateException(oldKey, newKey, altKey, DuplicateException.DuplicateType.LaborMinimumGroup);
+				throw new DuplicateException(oldKey, newKey, altKey, DuplicateException.DuplicateType.LaborMinGroup);
 			}
 			doc.Category = newCat;
 			doc.Selector = newSel;
@@ -676,14 +670,14 @@ namespace Ixrerio.Busi.PL {
 				{
 					SalesTaxesDoc taxes = curJurisdiction.SalesTaxes;
 					SalesTaxDoc curTax = null;
-					if (taxes.GetFirst(ref curTax))
+					if (taxes.GetFirst(out curTax))
 					{
 						do
 						{
 							if (curTax.ItemList == name)
 							{
 								curTax.ItemList = "";
-								curTax.ItemsToTax = SalesTaxDoc.ItemsToTaxType.AllItems;
+								curTax.ItemsToTax = SalesTaxDoc.ItemsToTaxType.All;
 							}
 						}
 						while (taxes.GetNext(ref curTax));
@@ -733,7 +727,7 @@ namespace Ixrerio.Busi.PL {
 				do {
 					SalesTaxesDoc taxes = curJurisdiction.SalesTaxes;
 					SalesTaxDoc curTax = null;
-					if (taxes.GetFirst(ref curTax)) {
+					if (taxes.GetFirst(out curTax)) {
 						do {
 							if (curTax.ItemList == oldName) {
 								curTax.ItemList = name;
@@ -761,7 +755,7 @@ namespace Ixrerio.Busi.PL {
 				{
 					SalesTaxesDoc taxes = curJurisdiction.SalesTaxes;
 					SalesTaxDoc curTax = null;
-					if (taxes.GetFirst(ref curTax))
+					if (taxes.GetFirst(out curTax))
 					{
 						do
 						{

@@ -6,6 +6,7 @@ using Core.Sys;
 using Core.Sys.NoRes;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Extensions;
+using Item = Core.Data.Item;
 
 namespace Ixrerio.Busi.PL
 {
@@ -314,7 +315,7 @@ namespace Ixrerio.Busi.PL
             var plFilterDoc = new PLFilterDoc()
             {
                 Version = 2,
-                Type = PLFilterTypeEnum.xmAll
+                Type = PLFilterTypeEnum.StructuralAndContents
             };
 
             var rootPhaseDoc = new PLFilterPhaseDoc()

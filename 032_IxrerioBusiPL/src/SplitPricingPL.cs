@@ -3,6 +3,7 @@ using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Extensions;
 using Jalterel.Core.Calculations;
+using SysMath = Jalterel.Core.Calculations.SysMath;
 using Ixrerio.Data.PLDoc;
 using Core.Sys;
 
@@ -201,8 +202,8 @@ namespace Ixrerio.Busi.PL {
             IItemDoc item = null;
 
             for (int loop = 0; loop < count; loop++) {
-                Item.ExtractCodePieces(itemKeys[loop], ref cat, ref lineItem);
-                list.GetItem(cat, lineItem, ref item);
+                Item.ExtractCodePieces(itemKeys[loop], out cat, out lineItem);
+                list.GetItem(cat, lineItem, out item);
                 foreach (IItemActivityDoc act in item.ActivityItems) {
                     double marketConditions = act.MarketConditions;
                     // With codes, only activities that have market conditions are written, each as
@@ -538,8 +539,8 @@ namespace Ixrerio.Busi.PL {
                     string actCode = null;
                     IItemActivityDoc act = null;
 
-                    ItemActivityDocHelpers.ExtractCodePieces(attrs[0], ref cat, ref lineItem, ref actCode);
-                    if (!list.GetItem(cat, lineItem, ref item)) {
+                    ItemActivityDocHelpers.ExtractCodePieces(attrs[0], out cat, out lineItem, out actCode);
+                    if (!list.GetItem(cat, lineItem, out item)) {
                         return false;
                     }
                     if (!item.Get(actCode, ref act)) {
@@ -557,8 +558,8 @@ namespace Ixrerio.Busi.PL {
                 foreach (string itemKey in list.GetCompleteItemList()) {
                     string cat = null;
                     string li = null;
-                    Item.ExtractCodePieces(itemKey, ref cat, ref li);
-                    list.GetItem(cat, li, ref item);
+                    Item.ExtractCodePieces(itemKey, out cat, out li);
+                    list.GetItem(cat, li, out item);
                     foreach (IItemActivityDoc act in item.ActivityItems) {
                         double amount;
                         // In the positional layout, a list with more activities than prices

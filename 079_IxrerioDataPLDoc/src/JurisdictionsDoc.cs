@@ -197,6 +197,18 @@ namespace Ixrerio.Data.PLDoc
             return GetNext( doc, out doc );
         }
 
+        /// <summary>
+        /// The jurisdictions in document order, through GetFirst/GetNext (032's PriceList goes through them with
+        /// foreach).
+        /// </summary>
+        public System.Collections.Generic.IEnumerator<JurisdictionDoc> GetEnumerator()
+        {
+            for( bool found = GetFirst( out JurisdictionDoc doc ); found; found = GetNext( ref doc ) )
+            {
+                yield return doc;
+            }
+        }
+
         public bool GetPrev( JurisdictionDoc doc, out JurisdictionDoc prevDoc )
         {
             var dc = new JurisdictionDoc();

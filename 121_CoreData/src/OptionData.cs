@@ -9,7 +9,7 @@ namespace Core.Data
 	/// <summary>
 	/// An item with multiple options that can be selected from a list
 	/// </summary>
-	public class OptionData : ICloneable
+	public class OptionData : ICloneable, IOptionData
     {
 		static public string UNSPECIFIED										{get{return RS.CORE_DATA_UNSPEC;}}
 
@@ -97,6 +97,12 @@ namespace Core.Data
 		/// Computer-readable name of the item
 		/// </summary>
 		public string Name { get{return _name;} set{_name = value;}}
+
+		/// <summary>
+		/// Whether the "unspecified" choice stands first in Options (the allowNone of the constructors);
+		/// as 001's copy of the class has it, with the setter IOptionData names.
+		/// </summary>
+		public bool Unspecified { get{return _unspec;} set{_unspec = value;}}
 		protected string _name;	
 
 		/// <summary>
@@ -386,7 +392,9 @@ namespace Core.Data
 		protected override XMLTag EleTag {get {return TAG_ID;}}
 
 		// LineItem to Sketch: named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
-		public enum ItemTypeEnum{PLItem=0, MaterialComp, LaborComp, EquipmentComp, Unknown, LineItem, Grouping, NoteItem, UserMarked, Sketch};
+		public enum ItemTypeEnum{PLItem=0, MaterialComp, LaborComp, EquipmentComp, Unknown, LineItem, Grouping, NoteItem, UserMarked, Sketch,
+			// Named by 032, which no version of the enum held; added at the end, no number moved.
+			Lump};
 		/// <summary>
 		/// Returns every type before Unknown in declaration order, so a new type added ahead of
 		/// Unknown is included automatically.

@@ -16,5 +16,9 @@ namespace Core.Data
         /// FemaFlood has to stay last, so new filter types go before it.
         /// </summary>
         FemaFlood,//Always End in this type if you need to append new PL Filters types
+        // Named by 032, which no version of the enum held; added at the end, no number moved.
+        Advanced,
+        Custom,
+        Cost,
     }
 }

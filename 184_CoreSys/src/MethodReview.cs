@@ -32,6 +32,9 @@ namespace Core.Sys
 		ImprovePerformance = 0x00000100,
 
 		UnitTestContainsFailure = 0x00000200,
+		// Named by 032, which no version of the enum held; added at the end, no number moved.
+		Revise007 = 0x00000400,
+		Cvision = 0x00000800,
 	}
 	// ReSharper restore InconsistentNaming
 }

@@ -102,8 +102,8 @@ namespace Ixrerio.Busi.ServerSideBusi
         _xm8State.Xm8Tables.PCAModify.Add(record);
       }
       // Canadian provinces follow the US states with the same empty Code and null Doc.
-      record.Country = CountryType.Canada;
-      country = Core.Data.State.GetCountryInfo(CountryType.Canada);
+      record.Country = CountryType.CANADA;
+      country = Core.Data.State.GetCountryInfo(CountryType.CANADA);
       foreach (StateInfo state in country.Values)
       {
         record.State = state.Abbreviation;

@@ -96,7 +96,7 @@ namespace Ixrerio.Busi.ServerSideBusi
             oldCode = code;
 
           } // do loop документов.
-          while (mlDoc.GetNext(out oneDoc));
+          while (mlDoc.GetNext(ref oneDoc));
         }
       }
       // Конец цикла по документам.

@@ -494,6 +494,8 @@ namespace Core.Interface.ITables
 		P80_BusPlatformAllowTandMEditing,
 		E_EstimateTotals_XT,
 		ME_LordeVex,
+		// Named by 032, which no version of the enum held; added at the end, no number moved.
+		FEATURE_SPHERE,
 #pragma warning restore 1591
 	}
 }

@@ -265,7 +265,10 @@ namespace Sketch.Interface
         PLAFSSC50,
 
         [Browsable(false)]
-        SFD_COUNT
+        SFD_COUNT,
+        // Named by 032, which no version of the enum held; added at the end, no number moved.
+        [Browsable(false)]
+        byPass
     };
 
     public enum StructureTypeEnum { Proposed, Existing, None };

@@ -11,6 +11,7 @@ using Jalterel.Core.Project.CustomForms;
 using Jalterel.Core.Project.CustomForms.Json;
 using Jalterel.Core.Project.CustomForms.Json.Enums;
 using Ixrerio.Data.CustomForms.Json.Enums;
+using CountryCode = Jalterel.Core.Project.Busi.CountryCode;
 
 namespace Ixrerio.Data.CustomForms.Json
 {
@@ -29,14 +30,14 @@ namespace Ixrerio.Data.CustomForms.Json
                 case ComponentType.Repeater:
                     return AnswerType.Repeater;
                 case ComponentType.Number:
-                    // Only Integer maps to whole numbers. Every other number type is treated as
+                    // Only Int maps to whole numbers. Every other number type is treated as
                     // decimal.
                     switch (control.NumberType)
                     {
-                        case NumberType.Integer:
-                            return AnswerType.Number;
+                        case NumberType.Int:
+                            return AnswerType.Int;
                         default:
-                            return AnswerType.Decimal;
+                            return AnswerType.Double;
                     }
                 case ComponentType.TextBox:
                 case ComponentType.TextArea:
@@ -44,14 +45,14 @@ namespace Ixrerio.Data.CustomForms.Json
                 case ComponentType.SwitchButton:
                     return AnswerType.Text;
                 case ComponentType.Dropdown:
-                case ComponentType.RadioButtonList:
-                    return AnswerType.SelectOption;
+                case ComponentType.Radio:
+                    return AnswerType.SingleSelection;
                 case ComponentType.Checkbox:
-                    return AnswerType.MultiSelect;
+                    return AnswerType.MultiSelection;
                 case ComponentType.Date:
                     return AnswerType.Date;
-                case ComponentType.Image:
-                    return AnswerType.Image;
+                case ComponentType.AttachImage:
+                    return AnswerType.ImageAttachments;
                 default:
                     // Unknown component types throw instead of falling back to a default answer
                     // type.
@@ -69,7 +70,7 @@ namespace Ixrerio.Data.CustomForms.Json
 
             // Only whole seconds are kept, and the DateTime's Kind is ignored.
             return new XWDateTime(value.Year, value.Month, value.Day, 
-                    value.Hour, value.Minute, value.Second, SaveFormat.IXRERIO);
+                    value.Hour, value.Minute, value.Second, SaveFormat.DateTime);
         }
 
         private static DateTime? GetValueFromEstimate_DateTime(Document estDataDoc, string estDataPath)
@@ -105,7 +106,7 @@ namespace Ixrerio.Data.CustomForms.Json
 
         private static int? GetValueFromEstimate_Int(Document estDataDoc, string estDataPath)
         {
-            var value = EstPathInterface.GetValueFromDoc(estDataDoc, estDataPath, QuestionType.Integer, false);
+            var value = EstPathInterface.GetValueFromDoc(estDataDoc, estDataPath, QuestionType.Int, false);
 
             int result;
             if (string.IsNullOrEmpty(value) ||
@@ -125,7 +126,7 @@ namespace Ixrerio.Data.CustomForms.Json
         private static bool? GetValueFromEstimate_Bool(Document estDataDoc, string estDataPath)
         {
             // true = 1, false = 0
-            var value = EstPathInterface.GetValueFromDoc(estDataDoc, estDataPath, QuestionType.Boolean, false);
+            var value = EstPathInterface.GetValueFromDoc(estDataDoc, estDataPath, QuestionType.Bool, false);
 
             // Only "1" reads as true. Any other non-empty text reads as false, and a missing or
             // empty value gives null.
@@ -170,7 +171,7 @@ namespace Ixrerio.Data.CustomForms.Json
         {
             // Date and Month answers skip the zone conversion entirely.
             if (control.DateType.HasValue && 
-                (control.DateType.Value == DateType.Date || control.DateType.Value == DateType.Month))
+                (control.DateType.Value == DateType.Date || control.DateType.Value == DateType.MonthOnly))
             {
                 return GetAnswer_DateOnly(answer, control, formEstData, estDataDoc);
             }
@@ -183,7 +184,7 @@ namespace Ixrerio.Data.CustomForms.Json
 
             var utcDateTime = answer.DateAnswer.Value;
 
-            var postal = EstPathInterface.GetValueFromDoc(estDataDoc, "CONTACTS.CONTACT?Client.ADDRESSES.ADDRESS?Property.@postal", QuestionType.Text, false);
+            var postal = EstPathInterface.GetValueFromDoc(estDataDoc, "CONTACTS.CONTACT?Client.ADDRESSES.ADDRESS?Property.@postal", QuestionType.String, false);
             if (!string.IsNullOrEmpty(postal))
             {
                 var timeZone = GetTimeZone(postal, estDataDoc, generalDataProvider);
@@ -215,7 +216,7 @@ namespace Ixrerio.Data.CustomForms.Json
         /// </summary>
         private static IResponseOption GetSelectedAnswerForRadio(IResponseAnswer answer, IJsonFormControl control, JsonFormHelper formHelper, Document estDataDoc)
         {
-            if (control.Type != ComponentType.RadioButtonList)
+            if (control.Type != ComponentType.Radio)
                 return null;
 
             // by default check estimate data for the item
@@ -345,7 +346,7 @@ namespace Ixrerio.Data.CustomForms.Json
                 ? new DateTime(
                         value.Value.Year,
                         value.Value.Month,
-                        control.DateType != null && control.DateType.Value == DateType.Month ? 1 : value.Value.Day)
+                        control.DateType != null && control.DateType.Value == DateType.MonthOnly ? 1 : value.Value.Day)
                 : (DateTime?)null;
 
             // Only two-way bindings write back to the estimate. One-way bindings are read from the
@@ -363,7 +364,7 @@ namespace Ixrerio.Data.CustomForms.Json
         {
             // Date and Month answers skip the zone conversion entirely.
             if (control.DateType.HasValue && 
-                (control.DateType.Value == DateType.Date || control.DateType.Value == DateType.Month))
+                (control.DateType.Value == DateType.Date || control.DateType.Value == DateType.MonthOnly))
             {
                 SetAnswer_DateOnly(value, answer, control, formEstData, estDataDoc, hasDateNull);
                 return;
@@ -381,7 +382,7 @@ namespace Ixrerio.Data.CustomForms.Json
             DateTime utcDateTime;
             // The property's postal code decides the zone. If it is empty, the value is treated as
             // server local time.
-            var postalStr = EstPathInterface.GetValueFromDoc(estDataDoc, "CONTACTS.CONTACT?Client.ADDRESSES.ADDRESS?Property.@postal", QuestionType.Text, false);
+            var postalStr = EstPathInterface.GetValueFromDoc(estDataDoc, "CONTACTS.CONTACT?Client.ADDRESSES.ADDRESS?Property.@postal", QuestionType.String, false);
             if (!string.IsNullOrEmpty(postalStr))
             {
                 var timeZone = GetTimeZone(postalStr, estDataDoc, generalDataProvider);
@@ -407,7 +408,7 @@ namespace Ixrerio.Data.CustomForms.Json
         // look in estDataDoc for other required fields for GetTimeZone call
         internal static DateTimeZone GetTimeZone([NotNull] string postal, Document estDataDoc, IGeneralDataProvider generalDataProvider)
         {
-            var countryCodeStr = EstPathInterface.GetValueFromDoc(estDataDoc, "CONTACTS.CONTACT?Client.ADDRESSES.ADDRESS?Property.@country", QuestionType.Text, false);
+            var countryCodeStr = EstPathInterface.GetValueFromDoc(estDataDoc, "CONTACTS.CONTACT?Client.ADDRESSES.ADDRESS?Property.@country", QuestionType.String, false);
             // The stored country is turned into its ISO code for the zone lookup.
             var countryCode = CountryCode.GetFromCode(countryCodeStr);
             var isoCountryStr = CountryCode.GetCode(countryCode);
@@ -425,7 +426,7 @@ namespace Ixrerio.Data.CustomForms.Json
         public static void SetAnswer_Int(int? value, IResponseAnswer answer, JsonFormControl control, IJsonFormEstData formEstData/*notused*/, Document estDataDoc)
         {
             if (IsTwoWayBindingToEstimate(control.BindingToAnswer))
-                EstPathInterface.SetValueInDoc(estDataDoc, control.BindingToAnswer.EstDataPath, value?.ToString(), QuestionType.Integer, false, false);
+                EstPathInterface.SetValueInDoc(estDataDoc, control.BindingToAnswer.EstDataPath, value?.ToString(), QuestionType.Int, false, false);
             answer.IntAnswer = value;
         }
 
@@ -494,18 +495,18 @@ namespace Ixrerio.Data.CustomForms.Json
         {
             // Per-option selected flags exist only for checkbox and radio controls. Dropdowns
             // store the chosen name through the control's own binding.
-            if (control.Type == ComponentType.Checkbox || control.Type == ComponentType.RadioButtonList)
+            if (control.Type == ComponentType.Checkbox || control.Type == ComponentType.Radio)
             {
                 if (IsTwoWayBindingToEstimate(option.BindingToSelected))
                 {
-                    EstPathInterface.SetValueInDoc(estDataDoc, option.BindingToSelected.EstDataPath, answer != null ? "True" : "False", QuestionType.Boolean, false, true);
+                    EstPathInterface.SetValueInDoc(estDataDoc, option.BindingToSelected.EstDataPath, answer != null ? "True" : "False", QuestionType.Bool, false, true);
                 }
             }
 
             // Free text is written only for a selected "other" option with a two-way text binding.
             if (answer != null && (option.IsOther ?? false) && IsTwoWayBindingToEstimate(option.BindingToText))
             {
-                EstPathInterface.SetValueInDoc(estDataDoc, option.BindingToText.EstDataPath, answer.Name, QuestionType.Boolean, false, false);
+                EstPathInterface.SetValueInDoc(estDataDoc, option.BindingToText.EstDataPath, answer.Name, QuestionType.Bool, false, false);
             }
         }
     }

@@ -127,7 +127,7 @@ namespace Ixrerio.Data.CustomForms.Json
             if (!hasAttachImageControls.HasValue)
             {
                 // True when any instance of any group holds an image answer.
-                _hasAttachImageControls = Responses.Groups.Any((KeyValuePair<string, IResponseGroup> g) => g.Value.GroupInstances.Any((KeyValuePair<string, IResponseGroupInstance> gi) => gi.Value.Answers.Any((KeyValuePair<string, IResponseAnswer> a) => a.Value.AnswerType == AnswerType.Image)));
+                _hasAttachImageControls = Responses.Groups.Any((KeyValuePair<string, IResponseGroup> g) => g.Value.GroupInstances.Any((KeyValuePair<string, IResponseGroupInstance> gi) => gi.Value.Answers.Any((KeyValuePair<string, IResponseAnswer> a) => a.Value.AnswerType == AnswerType.ImageAttachments)));
             }
             return _hasAttachImageControls ?? false;
         }
@@ -139,7 +139,7 @@ namespace Ixrerio.Data.CustomForms.Json
             {
                 // True when some image answer has no subfolder and so uses the form's default
                 // folder.
-                _usesFormDefaultImageFolder = Responses.Groups.Any((KeyValuePair<string, IResponseGroup> g) => g.Value.GroupInstances.Any((KeyValuePair<string, IResponseGroupInstance> gi) => gi.Value.Answers.Any((KeyValuePair<string, IResponseAnswer> a) => a.Value.AnswerType == AnswerType.Image && a.Value.ImageSubfolderName?.Translations == null)));
+                _usesFormDefaultImageFolder = Responses.Groups.Any((KeyValuePair<string, IResponseGroup> g) => g.Value.GroupInstances.Any((KeyValuePair<string, IResponseGroupInstance> gi) => gi.Value.Answers.Any((KeyValuePair<string, IResponseAnswer> a) => a.Value.AnswerType == AnswerType.ImageAttachments && a.Value.ImageSubfolderName?.Translations == null)));
             }
             return _usesFormDefaultImageFolder ?? false;
         }
@@ -204,7 +204,7 @@ namespace Ixrerio.Data.CustomForms.Json
                         string instanceId = enumerator2.Current;
                         // Only image answers are collected, and answers sharing a folder id end up
                         // in one list.
-                        imageAnswersByGroup.GroupInstances[instanceId].Answers.Values.Where((IResponseAnswer a) => a.AnswerType == AnswerType.Image).ForEach(delegate (IResponseAnswer iAnswer)
+                        imageAnswersByGroup.GroupInstances[instanceId].Answers.Values.Where((IResponseAnswer a) => a.AnswerType == AnswerType.ImageAttachments).ForEach(delegate (IResponseAnswer iAnswer)
                         {
                             string text = GetImageFolderId(instanceId, iAnswer.ImageSubfolderName);
                             if (!imageAnswersByFoldersById.ContainsKey(text))

@@ -69,7 +69,7 @@ namespace Ixrerio.Data.CustomForms.Json
         {
             switch (AnswerType)
             {
-                case AnswerType.String:
+                case AnswerType.Text:
                     return string.IsNullOrEmpty(TextAnswer);
                 case AnswerType.Int:
                     return !IntAnswer.HasValue;
@@ -79,13 +79,13 @@ namespace Ixrerio.Data.CustomForms.Json
                     return DoubleAnswer.HasValue ? SysMath.CompareDoubles(DoubleAnswer.Value, 0.0f) == 0 : true;
                 case AnswerType.Date:
                     return !DateAnswer.HasValue;
-                case AnswerType.Select:
+                case AnswerType.SingleSelection:
                     return SelectedOption == null;
-                case AnswerType.MultiSelect:
+                case AnswerType.MultiSelection:
                     return (SelectedOptions?.Count ?? 0) == 0;
                 case AnswerType.Signature:
                     return (SignatureAnswer?.Length ?? 0) == 0;
-                case AnswerType.AttachImages:
+                case AnswerType.ImageAttachments:
                     return (AttachedImageIds?.Count ?? 0) == 0;
                 default:
                     return true;

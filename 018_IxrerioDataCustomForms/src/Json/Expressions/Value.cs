@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Jalterel.Core.Calculations;
 using Ixrerio.Data.CustomForms.Json.Expressions.Enums;
+using ValueType = Ixrerio.Data.CustomForms.Json.Expressions.Enums.ValueType;
 
 namespace Ixrerio.Data.CustomForms.Json.Expressions
 {
