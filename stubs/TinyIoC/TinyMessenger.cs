@@ -29,6 +29,18 @@ namespace TinyMessenger
         public object Sender => _sender?.Target;
     }
 
+    /// <summary>A message that carries one value of content (used by Shared.Networking's messages).</summary>
+    public class GenericTinyMessage<TContent> : TinyMessageBase
+    {
+        /// <summary>The value the message carries.</summary>
+        public TContent Content { get; protected set; }
+
+        public GenericTinyMessage(object sender, TContent content) : base(sender)
+        {
+            Content = content;
+        }
+    }
+
     /// <summary>Returned by Subscribe; disposing it ends the subscription.</summary>
     public sealed class TinyMessageSubscriptionToken : IDisposable
     {
@@ -56,6 +68,9 @@ namespace TinyMessenger
         void Unsubscribe(TinyMessageSubscriptionToken subscriptionToken);
 
         void Publish<TMessage>(TMessage message) where TMessage : class, ITinyMessage;
+
+        /// <summary>Publishes the message on a pool thread; the caller does not wait for delivery.</summary>
+        void PublishAsync<TMessage>(TMessage message) where TMessage : class, ITinyMessage;
     }
 
     /// <summary>The hub: subscribers get every message assignable to the type they subscribed to, in order of subscription.</summary>
@@ -94,6 +109,13 @@ namespace TinyMessenger
                 deliveries = _subscriptions.Select(s => s.Value).ToList();
             foreach (var deliver in deliveries)
                 deliver(message);
+        }
+
+        public void PublishAsync<TMessage>(TMessage message) where TMessage : class, ITinyMessage
+        {
+            if (message == null)
+                throw new ArgumentNullException(nameof(message));
+            System.Threading.ThreadPool.QueueUserWorkItem(_ => Publish(message));
         }
     }
 }

@@ -2,7 +2,6 @@ using Refit;
 using System.Threading.Tasks;
 using Core.Interface.ITables;
 using Ixrerio.Data.NetworkingModels;
-using IXRERIO.Core.JsonNetworkingModels;
 
 namespace Shared.Networking.Api
 {

@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Refit;
-using Ixrerio.Data.JsonNetworkingModels;
 using Ixrerio.Data.NetworkingModels;
 
 namespace Shared.Networking.Api

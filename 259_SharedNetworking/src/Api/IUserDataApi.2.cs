@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using Refit;
-using Ixrerio.Data.Forms.UserData;
 using Ixrerio.Data.NetworkingModels;
 
 namespace Shared.Networking.Api

@@ -29,11 +29,12 @@ namespace Shared.Networking.Bridge
             if (Configuration.HttpClientTimeout.HasValue)
                 httpClient.Timeout = Configuration.HttpClientTimeout.Value;
 
-            var settings = new RefitSettings();
-            settings.JsonSerializerSettings = new JsonSerializerSettings();
+            var jsonSerializerSettings = new JsonSerializerSettings();
             // Type names are neither written nor read, so payloads carry no embedded type
             // information.
-            settings.JsonSerializerSettings.TypeNameHandling = TypeNameHandling.None;
+            jsonSerializerSettings.TypeNameHandling = TypeNameHandling.None;
+            var settings = new RefitSettings(new NewtonsoftJsonContentSerializer(jsonSerializerSettings));
+            settings.TransportExceptionFactory = (request, exception, cancellationToken) => exception;
 
             var api = RestService.For<ClaimXApi>(httpClient, settings);
 

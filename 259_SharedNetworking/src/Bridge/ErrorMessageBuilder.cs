@@ -31,173 +31,173 @@ namespace Shared.Networking.Bridge
             {
                 // An empty string here means no error, so callers cannot tell success apart by
                 // message alone from the two photo-phase codes below, which also return empty.
-                case ErrorCode.XactLogin_NoError:
+                case ErrorCode.NoError:
                     return string.Empty; 
-                case ErrorCode.LICENSE_SW_OUTOFDATE:
+                case ErrorCode.SoftwareOutOfDate:
                      return RS.SOFTWARE_OUT_OF_DATE;
-                case ErrorCode.LICENSE_PWD_EXPIRED:
+                case ErrorCode.PasswordExpired:
                      return RS.PASSWORD_EXPIRED;
-                case ErrorCode.LICENSE_PWD_BADSYNTAX:
+                case ErrorCode.PasswordComplexityNotMet:
                     return RS.PASSWORD_COMPLEXITY_NOT_MET;
-                case ErrorCode.LICENSE_PWD_BAD:
+                case ErrorCode.IncorrectPassword:
                     return RS.LOGIN_FAILURE;
-                case ErrorCode.LICENSE_PWD_EXHAUSTED:
+                case ErrorCode.MaximumLoginAttempts:
                     return RS.EXCEEDED_MAX_LOGIN_ATTEMPTS;
-                case ErrorCode.LICENSE_ACCOUNT_LOCKED:
+                case ErrorCode.AccountLocked:
                     return RS.ERROR_ACCOUNT_LOCKED;
-                case ErrorCode.LICENSE_MOBILE_INSUF_PRIV:
+                case ErrorCode.InsufficientPrivileges:
                     return RS.MOBILE_INSUF_PRIV;
-                case ErrorCode.LICENSE_MAX_USERS_EXCEEDED:
+                case ErrorCode.AvailableLicensesExceeded:
                     return RS.AVAILABLE_LICENSES_EXCEEDED;
-                case ErrorCode.LICENSE_BAD:
+                case ErrorCode.LoginFailure:
                     return RS.LOGIN_FAILURE;
-                case ErrorCode.LICENSE_BAD_IP:
+                case ErrorCode.InvalidIPRange:
                     return RS.INVALID_IP_RANGE1;
-                case ErrorCode.USER_GUID_DOES_NOT_EXIST:
+                case ErrorCode.InvalidUser:
                     return RS.INVALID_USER;
-                case ErrorCode.USER_GUID_PASSWORD_INVALID:
+                case ErrorCode.UserDoesNotExist:
                     return RS.LOGIN_FAILURE;
-                case ErrorCode.XID_NOT_EXIST:
+                case ErrorCode.XidUserDoesNotExist:
                     return RS.XID_NOT_EXIST;
-                case ErrorCode.XID_DOES_NOT_HAVE_USER:
+                case ErrorCode.XidIsZero:
                     return RS.XID_DOES_NOT_HAVE_USER;
-                case ErrorCode.XID_REQUIRES_XID_EMAIL_VALIDATION:
+                case ErrorCode.FendanexIdNeedsEmailVerification:
                     return RS.NEED_VALIDATE_FENDANEX_ID_EMAIL;
-                case ErrorCode.XID_SERVICES_FAILURE:
+                case ErrorCode.XidServerFailure:
                     return RS.XID_SERVICE_FAILURE;
-                case ErrorCode.XID_RESPONSE_ERROR:
+                case ErrorCode.XidResponseError:
                     return RS.XID_RESPONSE_ERROR;
-                case ErrorCode.XID_FAILED_SEND_EMAIL:
+                case ErrorCode.FailedToSendEmail:
                     return RS.FAILED_SEND_EMAIL;
-                case ErrorCode.XID_ALREADY_EXISTS:
+                case ErrorCode.XidUserAlreadyExists:
                     return RS.XID_ALREADY_EXISTS;
-                case ErrorCode.TRIAL_LIMIT_EXCEED:
+                case ErrorCode.NoInstanceFound:
                     return RS.NO_INSTANCES_AVAILABLE;
-                case ErrorCode.XNET_SDK_NOT_FOUND:
+                case ErrorCode.MissingHeaderFile:
                     return RS.MISSING_HEADER_FILE;
-                case ErrorCode.XNET_SDK_NOT_REGISTERED:
+                case ErrorCode.XactNetAddressNotRegistered:
                     return RS.XNET_NOT_REGISTERED;
-                case ErrorCode.XNET_CONNECTION_LOST:
+                case ErrorCode.XactNetCommunicationError:
                     return RS.XNET_CONNECTION_LOST;
-                case ErrorCode.XNET_MFN_ERROR:
+                case ErrorCode.XactNetMFNError:
                     return RS.XNET_MFN_ERROR;
-                case ErrorCode.XNET_ALREADY_REGISTERED:
+                case ErrorCode.XactNetAddressAlreadyRegistered:
                     return RS.ALREADY_REGISTERED;
-                case ErrorCode.PL_RETRIEVELIST_FAILED:
+                case ErrorCode.NoPricelistItems:
                     return RS.FAILED_TO_RETREIVE_PL_ITEMS;
-                case ErrorCode.PL_NO_PL:
+                case ErrorCode.PricelistNotFound:
                     return RS.PRICE_LIST_NOT_FOUND;
-                case ErrorCode.PL_INSTANCES_NOT_FOUND:
+                case ErrorCode.PricelistRequested:
                     // These codes show the raw enum name to the user, e.g.
-                    // "PL_INSTANCES_NOT_FOUND", because they have no resource string.
+                    // "PricelistRequested", because they have no resource string.
                     return System.Enum.GetName(typeof(ErrorCode), error);
-                case ErrorCode.PL_CHECKPOINT_PL_REQUIRED:
+                case ErrorCode.CheckpointPriceListRequired:
                     return RS.CHK_PL_REQUIRED;
-                case ErrorCode.PL_CHECKPOINT_PL_NOT_FOUND:
+                case ErrorCode.CheckpointPriceListNotFound:
                     return RS.CHECKPOINT_PL_NOT_FOUND(GetParam(errorParams, 0));
-                case ErrorCode.PL_DATABASE_NOT_OPENED:
+                case ErrorCode.PricelistLoadFailed:
                     return RS.COULD_NOT_OPEN_PL(GetParam(errorParams, 0));
-                case ErrorCode.PL_NO_TRANSLATION_DOC:
+                case ErrorCode.TranslationDocDoesNotExists:
                     return RS.NO_TRANSLATION_DOC(GetParam(errorParams, 0));
-                case ErrorCode.XS_PROJECT_AUTO_RENAME_ERROR:
+                case ErrorCode.ProjectRenameError:
                     return RS.AUTO_RENAME_ERROR;
-                case ErrorCode.XS_PROJECT_NOT_FOUND:
+                case ErrorCode.ProjectNotFound:
                     return RS.PROJECT_NOT_FOUND(GetParam(errorParams, 0));
-                case ErrorCode.XS_PROJECT_NO_LONGER_CHECKED_OUT:
+                case ErrorCode.ProjectCheckedOutStatusReleased:
                     return RS.PROJECT_CHECKED_OUT_WAS_RELEASED(GetParam(errorParams, 0));
-                case ErrorCode.XS_PROJECT_LOAD_FAILED:
+                case ErrorCode.ProjectLoadFailed:
                     return RS.PROJECT_LOAD_FAILED(GetParam(errorParams, 0));
-                case ErrorCode.XS_PROJECT_SAVE_FAILED:
+                case ErrorCode.ProjectSaveFailed:
                     return RS.PROJECT_SAVE_FAILED;
-                case ErrorCode.XS_FILE_NOT_ASSIGNMENT:
+                case ErrorCode.ProjectNotAnAssignment:
                     return RS.FILE_NOT_ASSIGNMENT;
-                case ErrorCode.XS_DELETE_FAILED:
+                case ErrorCode.ProjectDeleteFailed:
                     // The second argument is always the generic error text, never a server
                     // parameter.
                     return RS.XS_DELETE_FAILED(GetParam(errorParams, 0), RS.ERROR);
-                case ErrorCode.XS_PROJECT_CHECKED_OUT:
+                case ErrorCode.ProjectOwnershipError:
                     return RS.PROJECT_CHECKED_OUT(GetParam(errorParams, 0), GetParam(errorParams, 1));
-                case ErrorCode.XS_PROJECT_CLOSED:
+                case ErrorCode.ProjectStatusClosed:
                     return RS.PROJECT_HAS_BEEN_CLOSED(GetParam(errorParams, 0));
-                case ErrorCode.XS_PROJECT_LOCK_BROKEN:
+                case ErrorCode.ProjectStatusLockBroken:
                     return RS.PROJECT_LOCK_BROKEN(GetParam(errorParams, 0));
-                case ErrorCode.XS_PROJECT_UNKNOWN_ERROR:
+                case ErrorCode.ProjectStatusComplete:
                     return System.Enum.GetName(typeof(ErrorCode), error);
-                case ErrorCode.XS_PROJECT_REASSIGNED:
+                case ErrorCode.ProjectStatusReassigned:
                     // This one message comes from a different resource class than the rest.
                     return Ixrerio.Data.Res.RS.PROJECT_HAS_BEEN_REASSIGNED(GetParam(errorParams, 0));
-                case ErrorCode.XS_PROJ_FILTER_LOAD_FAILED:
+                case ErrorCode.ProjectFilterLoadFailed:
                     return RS.PROJ_FILTER_LOAD_FAIL;
-                case ErrorCode.XS_PROJ_FILTER_SAVE_FAILED:
+                case ErrorCode.ProjectFilterUpdateFailed:
                     return RS.PROJ_FILTER_UPDATE_FAIL;
-                case ErrorCode.XS_ATTACH_ROOF_MEASUREMENT_FAILED:
+                case ErrorCode.RoofMeasurementRequestFailed:
                     return RS.ROOF_MEASUREMENT_FAIL;
-                case ErrorCode.XS_ATTACH_PHOTO_FAILED_MISSING_PHASE:
+                case ErrorCode.ProjectExistsInDifferentInstance:
                     // An empty message lets the caller fall back to its own generic error text.
                     return string.Empty; //this used ot be COULD_NOT_ADD_PHOTO and was displayed to the user. Throw a generic error message instead.
-                case ErrorCode.XS_ATTACH_PHOTO_DELETE_MISSING_PHASE:
+                case ErrorCode.ProjectIdUpdated:
                     return string.Empty; //this used ot be COULD_NOT_ADD_PHOTO and was displayed to the user. Throw a generic error message instead.
-                case ErrorCode.XS_ATTACH_PHOTO_DELETE_FAILED:
+                case ErrorCode.AttachmentAddFailed:
                     return RS.COULD_NOT_ADD_ATTACHMENT;
-                case ErrorCode.XS_ATTACH_PHOTO_ADD_FAILED:
+                case ErrorCode.ThumbnailCreateFailed:
                     return RS.COULD_NOT_ADD_ATTACHMENT;
-                case ErrorCode.XS_ATTACH_PHOTO_DELETE_NO_SEGMENTS:
+                case ErrorCode.SupplementalInfoNeeded:
                     return System.Enum.GetName(typeof(ErrorCode), error);
-                case ErrorCode.MOBILE_RETRIEVE_ASSIGNMENTS_FAILED:
+                case ErrorCode.AssignmentNotFound:
                     return RS.ASSIGNMENT_NOT_FOUND2;
-                case ErrorCode.MOBILE_INVALID_ASSIGNMENT_ID:
+                case ErrorCode.AssignmentAlreadyAccepted:
                     return RS.ASSIGNMENT_NOT_FOUND;
-                case ErrorCode.MOBILE_RETRIEVE_ASSIGNMENT_FAILED:
+                case ErrorCode.AssignmentUnableToRetrieve:
                     return RS.MOBILE_RETRIEVE_ASSIGNMENT_ERROR;
-                case ErrorCode.MOBILE_COMPLETED_DELETE_ASSIGNMENT_FAILED:
+                case ErrorCode.CompletedAssignmentDeleteError:
                     return RS.GLOBAL_CANT_DEL_COMP_ASSIGNMENT(GetParam(errorParams, 0));
-                case ErrorCode.MOBILE_CANNOT_DELETE_PENDING_PROJECT:
+                case ErrorCode.PendingAssignmentDeleteError:
                     return RS.GLOBAL_CANT_DEL_PENDING_PROJ;
-                case ErrorCode.MOBILE_NO_REJECT_REASON:
+                case ErrorCode.InvalidRejectReason:
                     return RS.NO_REJECT_REASON_FILLED;
-                case ErrorCode.XSERVICES_UPLOAD_FAILED:
+                case ErrorCode.XSSUploadFailed:
                     return RS.XSS_UPLOAD_FAILED;
-                case ErrorCode.XSERVICES_INVALID_CREDENTIALS:
+                case ErrorCode.XSSCredentialNotFound:
                     return RS.XSS_CRED_NOT_FOUND;
-                case ErrorCode.XSERVICES_SERVER_ERROR:
+                case ErrorCode.XSSError:
                     return RS.SERVER_COMMUNICATION_ERROR_SERVER_ERROR(GetParam(errorParams, 0));
-                case ErrorCode.MOBILE_EXCEPTION:
+                case ErrorCode.SystemError:
                     return RS.SYSTEM_ERROR_OCCURED;
-                case ErrorCode.MOBILE_INVALID_REQUEST:
+                case ErrorCode.InvalidInput:
                     return RS.INVALID_REQUEST;
-                case ErrorCode.MOBILE_MACRO_EXISTS:
+                case ErrorCode.DuplicateError:
                     return RS.MACRO_ALREADY_EXISTS;
-                case ErrorCode.MOBILE_REQUEST_EXPIRED:
+                case ErrorCode.Timeout:
                     return RS.REQUEST_TIMED_OUT;
-                case ErrorCode.MOBILE_FILE_NOT_FOUND:
+                case ErrorCode.NotFound:
                     return RS.OBJECT_NOT_FOUND;
-                case ErrorCode.MOBILE_DESERIALIZATION_EXCEPTION:
+                case ErrorCode.DeserializationError:
                     return RS.DESERIALIZATION_ERROR;
-                case ErrorCode.UNKNOWN_ERROR:
+                case ErrorCode.SerializationError:
                     return System.Enum.GetName(typeof(ErrorCode), error);
-                case ErrorCode.SMART_GET_PROJECTINFO_FAILED:
+                case ErrorCode.SmartObjectNotFound:
                     return System.Enum.GetName(typeof(ErrorCode), error);
-                case ErrorCode.SMART_ACCEPT_FAILED:
+                case ErrorCode.SmartObjectAcceptFailed:
                     return RS.ACCEPT_FAILED;
-                case ErrorCode.SMART_CREATE_FAILED:
+                case ErrorCode.SmartObjectCreationFailed:
                     return RS.SMARTOBJECT_CREATE_FAILED;
-                case ErrorCode.SMART_CLAIMDOC_REJECT_FAILED:
+                case ErrorCode.SmartObjectRejectionFailed:
                     return RS.SMARTOBJECT_REJECTION_FAILED;
-                case ErrorCode.SMARTPHOTOWORKFLOW_GET_MEASUREMENTS_FAILED:
+                case ErrorCode.FileIOFailed:
                     return RS.UNABLE_VIEW_EDIT;
-                case ErrorCode.MISSING_MEASUREMENT_ZIP:
+                case ErrorCode.FileZipFailed:
                     return RS.UNABLE_TO_ZIP;
-                case ErrorCode.MISSING_MEASUREMENT_FILE:
+                case ErrorCode.FileNotExists:
                     return RS.FILE_DOES_NOT_EXIST;
-                case ErrorCode.OPEN_ASSIGNMENT_ON_TABLET:
+                case ErrorCode.WriteLockFailure:
                     return RS.PROJECT_OPEN_IN_ONLINE;
-                case ErrorCode.LOCK_DB_FAILED:
+                case ErrorCode.ReadLockFailure:
                     return RS.DATABASE_READ_LOCK;
-                case ErrorCode.USER_QUOTE_MULTIPLE_CONTROLLERS:
+                case ErrorCode.MultipleControllersFound:
                     return RS.MULTIPLE_CONTROLLERS;
-                case ErrorCode.USER_QUOTE_SETTINGS_NOT_FOUND:
+                case ErrorCode.ProfileSettingsNotFound:
                     return RS.PROFILE_SETTINGS_NOT_FOUND;
-                case ErrorCode.USER_QUOTE_ARCHIVE_FAILED:
+                case ErrorCode.ArchiveValuationFailed:
                     return RS.ARCHIVE_VALUATION_FAILED;
 
                 default:

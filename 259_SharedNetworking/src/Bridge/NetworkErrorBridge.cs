@@ -98,7 +98,7 @@ namespace Shared.Networking.Bridge
 				if (errorType == NetworkTaskException.ErrorType.Unknown || apiEx.StatusCode == HttpStatusCode.GatewayTimeout || apiEx.StatusCode == HttpStatusCode.RequestTimeout)
 				{
 					LogTimeoutAnalytic(errorType, apiEx.StatusCode, apiEx.Uri);
-					_config?.Logger.Log(MessageLevel.Error, MessageSensitivity.None, GetApiExceptionLogMessage(apiEx, message));
+					_config?.Logger.Log(MessageLevel.Error, MessageSensitivity.Anonymous, GetApiExceptionLogMessage(apiEx, message));
 				}
 				else if(handleDeauth && errorType == NetworkTaskException.ErrorType.NotAuthorized)
 				{
@@ -115,7 +115,7 @@ namespace Shared.Networking.Bridge
 				{
 					URI = apiEx.Uri.ToString(),
 					StatusCode = apiEx.StatusCode,
-					RequestHeaders = apiEx.RequestHeaders
+					RequestHeaders = apiEx.RequestMessage?.Headers
 				};
 			}
 			catch (HttpRequestException httpRequestEx)
@@ -250,7 +250,7 @@ namespace Shared.Networking.Bridge
 			}
 
 			IEnumerable<string> errors;
-			if (ex.ResponseContentHeaders.TryGetValues("error", out errors))
+			if (ex.ContentHeaders?.TryGetValues("error", out errors) == true)
 			{
 				return errors.First();
 			}

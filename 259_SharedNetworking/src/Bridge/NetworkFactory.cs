@@ -27,6 +27,8 @@ namespace Shared.Networking.Bridge
 				httpClient.Timeout = Configuration.HttpClientTimeout.Value;
 
 			var settings = new RefitSettings {
+				ContentSerializer = new NewtonsoftJsonContentSerializer(),
+				TransportExceptionFactory = (request, exception, cancellationToken) => exception,
 				UrlParameterFormatter = new UrlParameterFormatter()
 			};
 
@@ -39,7 +41,7 @@ namespace Shared.Networking.Bridge
 
 		private class UrlParameterFormatter : DefaultUrlParameterFormatter
 		{
-			public override string Format(object parameterValue, ParameterInfo parameterInfo)
+			public override string Format(object parameterValue, ICustomAttributeProvider parameterInfo, Type type)
 			{
 				if (parameterValue is DateTime)
 				{
@@ -49,7 +51,7 @@ namespace Shared.Networking.Bridge
 				}
 				else
 				{
-					return base.Format(parameterValue, parameterInfo);
+					return base.Format(parameterValue, parameterInfo, type);
 				}
 			}
 		}

@@ -11,7 +11,6 @@ using Shared.Logging;
 using Shared.Networking.Message;
 using Shared.Networking.Errors;
 using Shared.IoC;
-using Shared.Networking.Extensions;
 namespace Shared.Networking.Bridge
 {
     /// <summary>
@@ -53,7 +52,7 @@ namespace Shared.Networking.Bridge
                 httpClient.Timeout = Configuration.HttpClientTimeout.Value;
             }
 
-            var taskBridge = new NetworkErrorBridge<TaskType>(RestService.For<TaskType>(httpClient), Configuration);
+            var taskBridge = new NetworkErrorBridge<TaskType>(RestService.For<TaskType>(httpClient, new RefitSettings(new NewtonsoftJsonContentSerializer()) { TransportExceptionFactory = (request, exception, cancellationToken) => exception }), Configuration);
             // Weak, so the handler does not keep the bridge alive; once the bridge is collected,
             // progress reporting quietly stops.
             httpHandler.ProgressHandler = new WeakReference<ProgressDelegate>(taskBridge.ProgressHandler);

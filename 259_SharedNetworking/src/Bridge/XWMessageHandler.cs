@@ -7,7 +7,6 @@ using Shared.Logging;
 using Shared.Networking.Message;
 using Shared.Networking.Errors;
 using Shared.IoC;
-using Shared.Networking.Extensions;
 using Shared.Networking.Config;
 using Shared.Networking.Bridge;
 using TinyMessenger;
@@ -141,7 +140,7 @@ namespace Shared.Networking.Bridge
             if (logger != null)
             {
                 var pathAndQuery = request.RequestUri.PathAndQuery;
-                logger.Log(MessageLevel.Info, MessageSensitivity.None,
+                logger.Log(MessageLevel.Info, MessageSensitivity.Anonymous,
                            $"InstanceId: {Configuration.CommonHeaders.InstanceId} " +
                            $"BaseUrl: {Configuration.BaseUrl} " +
                            $"AuthCookieEmpty: {string.IsNullOrEmpty(Configuration.AuthCookie?.Value)}\n" +
@@ -167,11 +166,11 @@ namespace Shared.Networking.Bridge
                     var responseStatusCode = response.StatusCode;
                     // Logs the status as its number and its name, e.g. "Received 404 NotFound
                     // response after 120 ms".
-                    logger.Log(MessageLevel.Info, MessageSensitivity.None, $"Received {(int)responseStatusCode} {responseStatusCode} response after {elapsedMs} ms for `{pathAndQuery}`");
+                    logger.Log(MessageLevel.Info, MessageSensitivity.Anonymous, $"Received {(int)responseStatusCode} {responseStatusCode} response after {elapsedMs} ms for `{pathAndQuery}`");
                 }
                 else
                 {
-                    logger.Log(MessageLevel.Warning, MessageSensitivity.None, $"Encountered exception after {elapsedMs} ms for `{pathAndQuery}`");
+                    logger.Log(MessageLevel.Warning, MessageSensitivity.Anonymous, $"Encountered exception after {elapsedMs} ms for `{pathAndQuery}`");
                 }
             }
         }

@@ -21,9 +21,8 @@ namespace Shared.Networking.CustomDeserializers
         {
             if (!response.IsSuccessStatusCode)
             {
-                var uri = response.RequestMessage.RequestUri;
                 var method = response.RequestMessage.Method;
-                throw await ApiException.Create(uri, method, response, response.RequestMessage, null).ConfigureAwait(false);
+                throw await ApiException.Create(response.RequestMessage, method, response, new RefitSettings(), null).ConfigureAwait(false);
             }
         }
     }
@@ -325,7 +324,7 @@ namespace Shared.Networking.CustomDeserializers
             if (baseResponse != null)
             {
                 var networkFactory = Shared.IoC.IoCContainer.Instance.Resolve<Shared.Networking.Bridge.INetworkFactory>();
-                var errorMessage = networkFactory.Configuration?.ErrorMessageBuilder?.BuildErrorMessage(baseResponse);
+                networkFactory.Configuration?.ErrorMessageBuilder?.BuildErrorMessage(baseResponse);
 
                 NetworkTaskException.ErrorType err = NetworkTaskException.ErrorType.Unknown;
 

@@ -44,7 +44,10 @@ namespace Shared.Networking.Errors
 			ProxyRequired,
 			TaskCanceled,
 
-			InvalidInput
+			InvalidInput,
+
+			// Named by XWMessageHandler, which no version of the enum held; added at the end, no number moved.
+			OfflineForced
 		}
 
 		/// <summary>

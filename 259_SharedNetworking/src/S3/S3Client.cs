@@ -184,7 +184,7 @@ namespace Shared.Networking.S3
         /// </summary>
         private void EnsureSuccessfulResponse(BaseResponse response)
         {
-            if (response.ErrorCode != ErrorCode.OK)
+            if (response.ErrorCode != ErrorCode.NoError)
             {
                 throw new NetworkTaskException(NetworkTaskException.ErrorType.Unknown, response.ErrorMessage);
             }
@@ -328,10 +328,10 @@ namespace Shared.Networking.S3
             switch (ex)
             {
                 case WebException webException:
-                    mobileLogger.LogException(ExceptionLevel.Expected, ex);
+                    mobileLogger.LogException(ExceptionLevel.Info, ex);
                     return NetworkTaskException.FromWebException(webException);
                 default:
-                    mobileLogger.LogException(ExceptionLevel.Unexpected, ex);
+                    mobileLogger.LogException(ExceptionLevel.Error, ex);
                     return NetworkTaskException.CreateUnknown();
             }
         }
