@@ -45,6 +45,10 @@ namespace Ixrerio.Tests
         public void WindowShowsTheStepsAndFollowsTheRunToItsEnd()
         {
             File.WriteAllText(_file, Start);
+            // Gives this thread its message queue before the form starts its timer: under Mono a
+            // timer started on a thread without one waits in a shared list that another test's
+            // window can empty, and then it never ticks.
+            Application.DoEvents();
             var form = new StepsForm();
             bool closed = false;
             form.FormClosed += (s, e) => closed = true;
