@@ -6,6 +6,7 @@ using Core.Sys;
 using Jalterel.Core.ResourceStrings;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Interface.ITables;
+using SysLang = Jalterel.Core.ResourceStrings.SysLang;
 
 namespace Ixrerio.Busi.PL
 {
@@ -175,24 +176,23 @@ namespace Ixrerio.Busi.PL
 
             // this function assumes culture is a full-format culture
             // ex: en-AU and not en
-            var filter = new PriceListFilter(xm8State.Instance, plName);
-            var fileMatches = xm8State.Xm8Tables.PriceList.GetSelectionItems(filter);
+            // Xm8Tables.PriceList is the state's instance table; it gives null when no list matches.
+            var fileMatches = xm8State.Xm8Tables.PriceList.GetSelectionItems(null, plName, PLSelectionRestriction.None) ?? new List<PriceListSelectionItem>();
             var matchingFile = GetBestMatchPlForCultureFromList(culture, fileMatches);
             // Empty string, not null, signals that no list matched.
             return matchingFile?.Culture ?? string.Empty;
         }
 
-        public static List<PriceList2SelectionItem> GetBestMatchPLs(string culture, IXm8State xm8State)
+        public static List<PriceListSelectionItem> GetBestMatchPLs(string culture, IXm8State xm8State)
         {
             if (culture.IsNullOrEmpty() || xm8State == null)
             {
-                return new List<PriceList2SelectionItem>();
+                return new List<PriceListSelectionItem>();
             }
 
-            var filter = new PriceListFilter(xm8State.Instance);
-            var pricelistResults = xm8State.Xm8Tables.PriceList.GetSelectionItems(filter)
+            var pricelistResults = (xm8State.Xm8Tables.PriceList.GetSelectionItems(null, null, PLSelectionRestriction.None) ?? new List<PriceListSelectionItem>())
                 .GroupBy(priceList => priceList.Name).ToList();
-            var resultsList = new List<PriceList2SelectionItem>();
+            var resultsList = new List<PriceListSelectionItem>();
 
             foreach (var group in pricelistResults)
             {
@@ -221,7 +221,7 @@ namespace Ixrerio.Busi.PL
          *         - if found, return - done
          *     - if not found, return null
          */
-        private static PriceList2SelectionItem GetBestMatchPlForCultureFromList(string culture, List<PriceList2SelectionItem> priceLists)
+        private static PriceListSelectionItem GetBestMatchPlForCultureFromList(string culture, List<PriceListSelectionItem> priceLists)
         {
             culture = culture.ToLower();
             // A culture shorter than two characters gives an empty prefix, which no list culture

@@ -160,7 +160,7 @@ namespace Ixrerio.Busi.PL
 
                 {
 
-                    IPriceList plTable = _xm8State.Xm8Tables.PriceList;
+                    Ixrerio.Interface.ITables.IPriceList plTable = _xm8State.Xm8Tables.PriceList;
 
 
 
@@ -180,7 +180,7 @@ namespace Ixrerio.Busi.PL
                     // keep every item.
                     if (BuildType.Online == BuildOnlineEnum.NotOnline)
 
-                        _pl.FilterPricelist(CoreStateBase.GetPurchasedMILSuiteIDs(_xm8State.CoreTables));
+                        _pl.FilterPricelist(CoreStateBase.GetPurchasedMILSuiteIDs(_xm8State.CoreTables), null, null);
 
                 }
 
@@ -210,7 +210,7 @@ namespace Ixrerio.Busi.PL
 
             {
 
-                IPriceList plTable = _xm8State.Xm8Tables.PriceList;
+                Ixrerio.Interface.ITables.IPriceList plTable = _xm8State.Xm8Tables.PriceList;
 
                 if (!plTable.SelectDoc(_plName ?? plTable.GetFirstCode(PriceListProfileFilter), out doc, out _))
 
@@ -225,7 +225,7 @@ namespace Ixrerio.Busi.PL
                 // A file path bypasses the price-list table and _plName entirely.
                 doc = new();
 
-                doc.Load(fileName);
+                doc.Load(fileName, null);
 
             }
 
@@ -239,7 +239,7 @@ namespace Ixrerio.Busi.PL
             // does still applies without the suite limit.
             if (BuildType.Online == BuildOnlineEnum.NotOnline)
 
-                _pl.FilterPricelist(filtered ? CoreStateBase.GetPurchasedMILSuiteIDs(_xm8State.CoreTables) : null);
+                _pl.FilterPricelist(filtered ? CoreStateBase.GetPurchasedMILSuiteIDs(_xm8State.CoreTables) : null, null, null);
 
 
 
@@ -701,7 +701,7 @@ namespace Ixrerio.Busi.PL
 
                 // A missing or unreadable payload becomes an empty doc, which PrepPLFilterXML then
                 // handles like any other doc.
-                if (bytes is null || !latestDoc.Load(bytes))
+                if (bytes is null || !latestDoc.Load(bytes, null))
 
                     latestDoc = new();
 
@@ -749,7 +749,7 @@ namespace Ixrerio.Busi.PL
 
                             latestDoc = new();
 
-                            if (latestDoc.Load(bytes))
+                            if (latestDoc.Load(bytes, null))
 
                                 plFilterDocs.Add(PrepPLFilterXML(latestDoc.Name, latestDoc));
 
@@ -797,7 +797,7 @@ namespace Ixrerio.Busi.PL
 
 
 
-            IPriceList plTable = _xm8State.Xm8Tables.PriceList;
+            Ixrerio.Interface.ITables.IPriceList plTable = _xm8State.Xm8Tables.PriceList;
 
 
 
@@ -899,7 +899,7 @@ namespace Ixrerio.Busi.PL
 
         {
 
-            IPriceList plTable = _xm8State.Xm8Tables.PriceList;
+            Ixrerio.Interface.ITables.IPriceList plTable = _xm8State.Xm8Tables.PriceList;
 
             plTable.SelectDocAsync(plName, (doc, error) =>
 
@@ -915,7 +915,7 @@ namespace Ixrerio.Busi.PL
 
                     if (BuildType.Online == BuildOnlineEnum.NotOnline)
 
-                        CoreStateBase.GetPurchasedMILSuiteIDsAsync(_xm8State.CoreTables, ids => _pl.FilterPricelist(ids));
+                        CoreStateBase.GetPurchasedMILSuiteIDsAsync(_xm8State.CoreTables, ids => _pl.FilterPricelist(ids, null, null));
 
                 }
 

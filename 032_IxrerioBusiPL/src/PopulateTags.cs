@@ -46,6 +46,8 @@ namespace Ixrerio.Busi.PL
         //
         public void ProcessItemDefs(PriceList pl)
         {
+#if false // Out: converts through Sketch.Interface.Convert.ItemDef's definition tables (GetItemDefByID,
+          // ConvertToItemTags, ConvertSketchOptions), which no version of Convert.ItemDef holds.
             // Every item in the list is visited, not only the sketch items. An item whose
             // SketchGroup has no ItemDef is left as it is.
             List<string> items = pl.GetCompleteItemList();
@@ -98,6 +100,7 @@ namespace Ixrerio.Busi.PL
 
             // To indicate the default tags construction
             pl.PLDoc.PLInfo.SketchTagsVersion = 3;
+#endif
         }
 
 
@@ -733,9 +736,9 @@ namespace Ixrerio.Busi.PL
             foreach (int packaged in SysEnum<FrameWallStudSizeID>.GetValues(typeof(FrameWallStudSizeID)))
             {
                 FRAME_MATERIAL_ID id = GetWallStudID((FrameWallStudSizeID)packaged);
-                // Only mapped sizes with ids below gblFRMUNPACKAGED1616X8FT are tagged. Ids of
-                // that value or higher, and the -1 from GetWallStudID, are skipped.
-                if (id != (FRAME_MATERIAL_ID)(-1) && id < FRAME_MATERIAL_ID.gblFRMUNPACKAGED1616X8FT)
+                // Only mapped sizes with ids below FRAMINGID_TJI_9_LT (the plain lumber sizes) are
+                // tagged. Ids of that value or higher, and the -1 from GetWallStudID, are skipped.
+                if (id != (FRAME_MATERIAL_ID)(-1) && id < FRAME_MATERIAL_ID.FRAMINGID_TJI_9_LT)
                 {
                     FramingMaterial.FM fm = FramingMaterial.GetFM(id);
 
@@ -763,9 +766,9 @@ namespace Ixrerio.Busi.PL
             switch (studID)
             {
                 case FrameWallStudSizeID.FWSS_TWO_X_FOUR:
-                    return FRAME_MATERIAL_ID.gblFRMUNPACKAGED164X8FT;
+                    return FRAME_MATERIAL_ID.FRAMINGID_2x4;
                 case FrameWallStudSizeID.FWSS_TWO_X_SIX:
-                    return FRAME_MATERIAL_ID.gblFRMUNPACKAGED166X8FT;
+                    return FRAME_MATERIAL_ID.FRAMINGID_2x6;
                 default:
                     return (FRAME_MATERIAL_ID)(-1);
             }
@@ -1319,7 +1322,7 @@ namespace Ixrerio.Busi.PL
         private void ProcessDefaultWallConstr(PriceList pl)
         {
             // Every precut and stock length of the 2x4 stud becomes the default wall stud.
-            List<ItemDoc> itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.gblFRMUNPACKAGED164X8FT);
+            List<ItemDoc> itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.FRAMINGID_2x4);
             foreach (ItemDoc itemDoc in itemDocs)
                 AddDefaultTag(itemDoc, "SKDDWS");
 
@@ -1519,20 +1522,20 @@ namespace Ixrerio.Busi.PL
                 AddDefaultTag(id1, "SKDDRSG");
             }
 
-            List<ItemDoc> itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.gblFRMUNPACKAGED168X8FT);
+            List<ItemDoc> itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.FRAMINGID_2x8);
             foreach (ItemDoc itemDoc in itemDocs)
             {
                 AddDefaultTag(itemDoc, "SKDDCR");
             }
 
-            itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.gblFRMUNPACKAGED1610X8FT);
+            itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.FRAMINGID_2x10);
             foreach (ItemDoc itemDoc in itemDocs)
             {
                 AddDefaultTag(itemDoc, "SKDDRR");
                 AddDefaultTag(itemDoc, "SKDDHR");
             }
 
-            itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.gblFRMUNPACKAGED166X8FT);
+            itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.FRAMINGID_2x6);
             foreach (ItemDoc itemDoc in itemDocs)
             {
                 AddDefaultTag(itemDoc, "SKDDCT");
@@ -1556,7 +1559,7 @@ namespace Ixrerio.Busi.PL
                 ItemDoc id1 = GetItemFromPL(pl, code1, true);
                 AddDefaultTag(id1, "SKDDRWSG");
             }
-            List<ItemDoc> itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.gblFRMUNPACKAGED164X8FT);
+            List<ItemDoc> itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.FRAMINGID_2x4);
             foreach (ItemDoc itemDoc in itemDocs)
             {
                 AddDefaultTag(itemDoc, "SKDDRWS");
@@ -1587,7 +1590,10 @@ namespace Ixrerio.Busi.PL
         {
             if (BuildType.Product != BuildProductEnum.Global)
             {
-                List<ItemDoc> itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.gblFRMWOODRAILINGPICKETROUND1X36BAL);
+                List<ItemDoc> itemDocs;
+#if false // Out: framing ids of another version of FRAME_MATERIAL_ID (gblFRM... names) that no version of the enum
+          // or of FramingMaterial's tables holds, so their item codes are not known here.
+                itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.gblFRMWOODRAILINGPICKETROUND1X36BAL);
                 foreach (ItemDoc itemDoc in itemDocs)
                 {
                     AddDefaultTag(itemDoc, "SKDDDRB");
@@ -1606,24 +1612,25 @@ namespace Ixrerio.Busi.PL
                     AddDefaultTag(itemDoc, "SKDDDRP");
                     AddDefaultTag(itemDoc, "SKDDDFP");
                 }
+#endif
 
                 // Profile "5R" gets its own plank, joist and railing defaults. Any other profile,
                 // or none, gets the else branch.
                 if (profileCode != null && profileCode.Equals("5R"))
                 {
-                    itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.gblFRMDECKP5434X12PLANK);
+                    itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.FRAMINGID_5_4x6T1);
                     foreach (ItemDoc itemDoc in itemDocs)
                     {
                         AddDefaultTag(itemDoc, "SKDDDP");
                     }
 
-                    itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.gblFRMDECKJ58X10JOIST4OC);
+                    itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.FRAMINGID_2x8T);
                     foreach (ItemDoc itemDoc in itemDocs)
                     {
                         AddDefaultTag(itemDoc, "SKDDDJ");
                     }
 
-                    itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.gblFRMDECKR5434X10RAILING);
+                    itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.FRAMINGID_2x4T);
                     foreach (ItemDoc itemDoc in itemDocs)
                     {
                         AddDefaultTag(itemDoc, "SKDDDRC");
@@ -1632,6 +1639,8 @@ namespace Ixrerio.Busi.PL
                 }
                 else
                 {
+#if false // Out: framing ids of another version of FRAME_MATERIAL_ID (gblFRM... names) that no version of the enum
+          // or of FramingMaterial's tables holds, so their item codes are not known here.
                     itemDocs = GetItemDocFromFramingID(pl, FRAME_MATERIAL_ID.gblFRMDECKP52512WPLANK);
                     foreach (ItemDoc itemDoc in itemDocs)
                     {
@@ -1647,6 +1656,7 @@ namespace Ixrerio.Busi.PL
                     {
                         AddDefaultTag(itemDoc, "SKDDDJ");
                     }
+#endif
                 }
             }
         }

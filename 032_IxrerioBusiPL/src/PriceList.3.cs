@@ -66,12 +66,13 @@ namespace Ixrerio.Busi.PL
         /// </summary>
         /// <param name="listName">Tag name the SketchUp description items begin with of price
         /// list items.</param>
-        /// <param name="coreState">Core state</param>
+        /// <param name="profileCode">Profile code</param>
+        /// <param name="translator">Translator the items show their names through</param>
         /// <returns>
         /// List of TagName, tag's value returned where the tag name is the SketchUp description
         /// items begin with of a price list item from all items.
         /// </returns>
-        public SKDDItems GetTranslatedTaggedPLItemList(string listName, ICoreState coreState)
+        public SKDDItems GetTranslatedTaggedPLItemList(string listName, string profileCode, ISketchTranslator translator)
         {
             // This blocks while CategorizeItems is rebuilding (it resets _mre) and passes once the
             // event is set. The dictionary key combines the current UI culture with the list name,
@@ -90,17 +91,23 @@ namespace Ixrerio.Busi.PL
 
             if (!_translatedSketchItemsLists.TryGetValue(translationListName, out items))
             {
-                items = new SKDDItems(GetTaggedPLItemList(listName, coreState));
+                items = new SKDDItems(GetTaggedPLItemList(listName, profileCode, translator));
                 // Sorting happens on the cached copy only. The untranslated list in
                 // _sketchItemsLists keeps its original order.
                 items.Sort(SKDDItemComparer.GetInstance());
                 _translatedSketchItemsLists.Add(translationListName, items);
             }
 
-            // CoreState is overwritten on the shared cached object each call, so every caller sees
-            // the state of the most recent caller.
-            items.CoreState = coreState;
             return items;
+        }
+
+        /// <summary>
+        /// The same list for a core state: its profile code, and its translator, which Ixrerio's
+        /// states hold as an ISketchTranslator.
+        /// </summary>
+        public SKDDItems GetTranslatedTaggedPLItemList(string listName, ICoreState coreState)
+        {
+            return GetTranslatedTaggedPLItemList(listName, coreState?.ProfileCode, coreState?.Translator as ISketchTranslator);
         }
 
         /// <summary>
@@ -111,12 +118,13 @@ namespace Ixrerio.Busi.PL
         /// </summary>
         /// <param name="listName">Tag name the SketchUp description items begin with of price
         /// list items.</param>
-        /// <param name="coreState">Core state</param>
+        /// <param name="profileCode">Profile code</param>
+        /// <param name="translator">Translator the items show their names through</param>
         /// <returns>
         /// List of TagName, tag's value returned where the tag name is the SketchUp description
         /// items begin with of a price list item from all items.
         /// </returns>
-        public SKDDItems GetTaggedPLItemList(string listName, ICoreState coreState)
+        public SKDDItems GetTaggedPLItemList(string listName, string profileCode, ISketchTranslator translator)
         {
             _mre.WaitOne();
 
@@ -130,7 +138,7 @@ namespace Ixrerio.Busi.PL
             // For profiles "71" and "5L" the cache key gets the profile code appended, for example
             // "SKDDSR71". These profiles then get separate lists, because
             // ProcessSpecialProfileDefaultItem alters defaults for them.
-            string profileCode = coreState?.ProfileCode ?? "";
+            profileCode = profileCode ?? "";
             string sptag = "";
             if (IsSpecialProfile(profileCode))
             {
@@ -159,17 +167,16 @@ namespace Ixrerio.Busi.PL
                     CategorizeItems();
                 }
 
-                items = GetMatchingTagPriceListItems(listName, coreState);
+                items = GetMatchingTagPriceListItems(listName, profileCode, translator);
                 // An empty result is not cached, so the lookup repeats on later calls. A missing
                 // category never reaches this point empty, because it returns a single NONE_OPTION
                 // item.
                 if (items.Count != 0)
                 {
-                    AddListToDictionaryCache(listName, items, coreState);
+                    AddListToDictionaryCache(listName, items, profileCode, translator);
                 }
             }
 
-            items.CoreState = coreState;
             return items;
         }
 
@@ -264,11 +271,12 @@ namespace Ixrerio.Busi.PL
         /// </summary>
         /// <param name="listName">Tag name the SketchUp description items begin with of price
         /// list items.</param>
-        /// <param name="coreState">Core state</param>
+        /// <param name="profileCode">Profile code</param>
+        /// <param name="translator">Translator</param>
         /// <returns>SKDDItem for the SketchUp item.  Never null.</returns>
-        public SKDDItem GetTaggedPLSingleItem(string listName, ICoreState coreState)
+        public SKDDItem GetTaggedPLSingleItem(string listName, string profileCode, ISketchTranslator translator)
         {
-            SKDDItems items = GetTaggedPLItemList(listName, coreState);
+            SKDDItems items = GetTaggedPLItemList(listName, profileCode, translator);
             if (items.Count > 0)
             {
                 return items[0];
@@ -276,7 +284,7 @@ namespace Ixrerio.Busi.PL
 
             // When nothing is found, a placeholder is returned flagged NotFoundInPL, so callers
             // never get null.
-            return new SKDDItem(listName, string.Empty, coreState)
+            return new SKDDItem(listName, string.Empty, translator)
                 { NotFoundInPL = true };
         }
 
@@ -284,11 +292,12 @@ namespace Ixrerio.Busi.PL
         /// This method will return the default persist name for a price list item.
         /// </summary>
         /// <param name="listName">Name of the sketch item group for the item.</param>
-        /// <param name="coreState">Core state</param>
+        /// <param name="profileCode">Profile code</param>
+        /// <param name="translator">Translator</param>
         /// <returns>Persist name of the default item.</returns>
-        public string GetDefaultPersistName(string listName, ICoreState coreState)
+        public string GetDefaultPersistName(string listName, string profileCode, ISketchTranslator translator)
         {
-            SKDDItems items = GetTaggedPLItemList(listName, coreState);
+            SKDDItems items = GetTaggedPLItemList(listName, profileCode, translator);
             foreach (SKDDItem item in items)
             {
                 if (item.IsDefault)
@@ -317,7 +326,7 @@ namespace Ixrerio.Busi.PL
             return "";
         }
 
-        private void AddListToDictionaryCache(string listName, SKDDItems values, ICoreState coreState)
+        private void AddListToDictionaryCache(string listName, SKDDItems values, string profileCode, ISketchTranslator translator)
         {
             if (listName == null || values == null || values.Count == 0)
             {
@@ -328,17 +337,16 @@ namespace Ixrerio.Busi.PL
             // order ends up as NONE, AUTO, then the price list items.
             if (SKDDTags.AddAutoOption(listName) && !values.ContainsPersistName("AUTO_OPTION"))
             {
-                SKDDItem pli = new SKDDItem(listName, "AUTO_OPTION", coreState);
+                SKDDItem pli = new SKDDItem(listName, "AUTO_OPTION", translator);
                 values.Insert(0, pli);
             }
 
             if (SKDDTags.AddNoneOption(listName) && !values.ContainsPersistName("NONE_OPTION"))
             {
-                SKDDItem pli = new SKDDItem(listName, "NONE_OPTION", coreState);
+                SKDDItem pli = new SKDDItem(listName, "NONE_OPTION", translator);
                 values.Insert(0, pli);
             }
 
-            string profileCode = coreState?.ProfileCode ?? "";
             if (IsSpecialProfile(profileCode))
             {
                 listName += profileCode;
@@ -349,7 +357,7 @@ namespace Ixrerio.Busi.PL
             _sketchItemsLists.Add(listName, values);
         }
 
-        internal SKDDItems GetMatchingTagPriceListItems(string listName, ICoreState coreState)
+        internal SKDDItems GetMatchingTagPriceListItems(string listName, string profileCode, ISketchTranslator translator)
         {
             _mre.WaitOne();
 
@@ -379,7 +387,7 @@ namespace Ixrerio.Busi.PL
                 {
                     if (_categorizedPlItems[i].TagName == name)
                     {
-                        addl.AddRange(LoadAdditionalItems(name, _categorizedPlItems[i], coreState));
+                        addl.AddRange(LoadAdditionalItems(name, _categorizedPlItems[i], translator));
                         relatedItemTags.Remove(name);
                     }
                 }
@@ -392,7 +400,7 @@ namespace Ixrerio.Busi.PL
 
             if (mipt == null)
             {
-                SKDDItem blank = new SKDDItem(listName, "NONE_OPTION", coreState);
+                SKDDItem blank = new SKDDItem(listName, "NONE_OPTION", translator);
                 pliItems.Add(blank);
                 return pliItems;
             }
@@ -408,7 +416,7 @@ namespace Ixrerio.Busi.PL
                 bool isDefault;
                 // For profiles "71" and "5R", the fixed rules decide the default when they cover
                 // this list. Otherwise the SKDEFAULTS tag decides, defaulting to false.
-                if (coreState == null || !ProcessSpecialProfileDefaultItem(cat + sel, listName, coreState.ProfileCode, out isDefault))
+                if (!ProcessSpecialProfileDefaultItem(cat + sel, listName, profileCode, out isDefault))
                 {
                     isDefault = false;
                     Tag utag;
@@ -436,11 +444,11 @@ namespace Ixrerio.Busi.PL
                         // name, so the item gets an empty persist name.
                         if (string.IsNullOrEmpty(pname) || pname == "1")
                         {
-                            nitem = new SKDDItem(listName, "", coreState);
+                            nitem = new SKDDItem(listName, "", translator);
                         }
                         else
                         {
-                            nitem = new SKDDItem(listName, pname, coreState);
+                            nitem = new SKDDItem(listName, pname, translator);
                             nitem.SetUntranslatedName(pname);
                         }
 
@@ -459,7 +467,7 @@ namespace Ixrerio.Busi.PL
                 }
                 else
                 {
-                    SKDDItem nitem = new SKDDItem(listName, code, coreState);
+                    SKDDItem nitem = new SKDDItem(listName, code, translator);
                     nitem.SetUntranslatedName(item.Description);
                     nitem.IsDefault = isDefault;
                     nitem.LoadItemProperties(tc);
@@ -561,12 +569,12 @@ namespace Ixrerio.Busi.PL
         /// </summary>
         /// <param name="tagName">Tag name, i.e. "SKDDCD".</param>
         /// <param name="items">Items pertaining to tag name.</param>
-        /// <param name="coreState">Core state</param>
+        /// <param name="translator">Translator</param>
         /// <returns>Items as list of Keyed list items.</returns>
         public static List<SKDDItem> LoadAdditionalItems(
                                             string tagName,
                                             CategorizedPLItems items,
-                                            ICoreState coreState)
+                                            ISketchTranslator translator)
         {
             List<SKDDItem> sketchItems = new List<SKDDItem>();
             foreach (ItemDoc item in items.Items)
@@ -575,7 +583,7 @@ namespace Ixrerio.Busi.PL
                 Tag kt;
                 if (tc.GetTagByName(tagName, out kt))
                 {
-                    SKDDItem pli = new SKDDItem(kt.Name, Item.BuildCode(item.Category, item.Selector), coreState);
+                    SKDDItem pli = new SKDDItem(kt.Name, Item.BuildCode(item.Category, item.Selector), translator);
                     pli.TagValue = kt.TagStringValue;
                     pli.SetUntranslatedName(item.Description);
                     pli.LoadItemProperties(tc);
@@ -602,18 +610,53 @@ namespace Ixrerio.Busi.PL
         }
 
         /// <summary>
+        /// The sketch definition of the item with the given code, read from its tags and sketch
+        /// properties; null when the price list has no such item.
+        /// </summary>
+        public Sketch.CoreInterface.IItemDef2 GetItemDef(string code)
+        {
+            ItemDoc item = GetItem(code);
+            return item == null ? null : new ItemDef2(item);
+        }
+
+        /// <summary>
+        /// Loads the sketch definition of every item with its load messages on, and hands back
+        /// their errors and warnings, each after the item's code.
+        /// </summary>
+        public void CheckSketchItems(out List<string> errors, out List<string> warnings)
+        {
+            errors = new List<string>();
+            warnings = new List<string>();
+            foreach (string code in GetCompleteItemList())
+            {
+                ItemDoc item = GetItem(code);
+                ItemDef2 def = new ItemDef2(new TagCollection(item.Tags), item.SketchProperties, item.Unit, true);
+                foreach (string msg in def.LoadErrors ?? new List<string>())
+                {
+                    errors.Add(code + ": " + msg);
+                }
+
+                foreach (string msg in def.LoadWarnings ?? new List<string>())
+                {
+                    warnings.Add(code + ": " + msg);
+                }
+            }
+        }
+
+        /// <summary>
         /// This method will get the item from the list of tagged price list items if the item
         /// has been added to the opening.
         /// </summary>
         /// <param name="algoTag">Tag of the calling algorithm method e.g. SKDDDH.</param>
         /// <param name="persistName">Persist name of the item as a string e.g. FJMSDK:6825WR.</param>
-        /// <param name="coreState">Core state</param>
+        /// <param name="profileCode">Profile code</param>
+        /// <param name="translator">Translator</param>
         /// <returns>SKDDItem.  May be null.</returns>
-        public SKDDItem GetDDItem(string algoTag, string persistName, ICoreState coreState)
+        public SKDDItem GetDDItem(string algoTag, string persistName, string profileCode, ISketchTranslator translator)
         {
             if (!string.IsNullOrEmpty(persistName))
             {
-                SKDDItems items = GetTranslatedTaggedPLItemList(algoTag, coreState);
+                SKDDItems items = GetTranslatedTaggedPLItemList(algoTag, profileCode, translator);
                 return items.FindPersistName(persistName);
             }
 

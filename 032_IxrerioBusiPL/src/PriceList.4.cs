@@ -390,6 +390,17 @@ namespace Ixrerio.Busi.PL
 		}
 
 		/// <summary>
+		/// Whether the price list's document is non-English based.
+		/// </summary>
+		public bool IsNonEnglishBasedPL
+		{
+			get
+			{
+				return	_plDoc.NonEnglishBased;
+			}
+		}
+
+		/// <summary>
 		/// Built once on first call and kept afterward. Later translator changes or category edits
 		/// are not reflected until _catList is cleared.
 		/// </summary>

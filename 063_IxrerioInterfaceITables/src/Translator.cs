@@ -4,7 +4,9 @@ using Ixrerio.Data.Res;
 
 namespace Ixrerio.Interface.ITables
 {
-    public class Translator : Core.Interface.ITables.Translator
+    // The sketch's translator too (item names in the sketch's price-list pickers): the base class holds
+    // ItemDescToDisplay, Culture and SetCulture.
+    public class Translator : Core.Interface.ITables.Translator, Sketch.Interface.ISketchTranslator
     {
         /*****************************
          * Methods Specific to IXRERIO.

@@ -15,8 +15,8 @@ namespace Core.Busi
         public BusyStatusEventArgs(bool isBusy)
         {
             IsBusy = isBusy;
-            // With no indicator type given, the event reports Inactive even when isBusy is true.
-            IndicatorType = BusyIndicatorType.Inactive;
+            // With no indicator type given, the event reports Empty even when isBusy is true.
+            IndicatorType = BusyIndicatorType.Empty;
         }
 
         public BusyStatusEventArgs(bool isBusy, BusyIndicatorType indicatorType)

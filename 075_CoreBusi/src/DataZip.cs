@@ -365,7 +365,7 @@ namespace Core.Busi
 
             // Only the listed profile-table files under restore\ are extracted.
             _zip.SetFilter(_restore + SLASH, _profileTableVariations, null);
-            if (!_zip.Unzip(path, ref reason))
+            if (!_zip.Unzip(path, out reason))
                 return false;
 
             reason = null;
@@ -693,7 +693,7 @@ namespace Core.Busi
                         return;
                 }
 
-                Log.WriteLog(LogLevel.Informational, "Start unzipping helps to '{0}'", destination);
+                Log.WriteLog(LogLevel.Message, "Start unzipping helps to '{0}'", destination);
 
                 // Determine the subpath being requested
                 _zip.SetFilter(_help + SLASH, null, null);
@@ -708,7 +708,7 @@ namespace Core.Busi
             }
             finally
             {
-                Log.WriteLog(LogLevel.Informational, "Stop unzipping helps.  Result = {0}", success);
+                Log.WriteLog(LogLevel.Message, "Stop unzipping helps.  Result = {0}", success);
                 
                 IsUnzipping = false;
             }
@@ -742,15 +742,15 @@ namespace Core.Busi
 
             if (current == 0)
             {
-                _progress.Begin(RS.UNPACKING_1_PARAM("").TrimEnd(' '), total);
+                ProgressHelpers.Begin(_progress, RS.UNPACKING_1_PARAM("").TrimEnd(' '), total);
             }
 
-            _progress.CurrentItem(currentName);
-            _progress.SetValue(current);
+            ProgressHelpers.CurrentItem(_progress, currentName);
+            ProgressHelpers.SetValue(_progress, current);
 
             if (current == total)
             {
-                _progress.End();
+                ProgressHelpers.End(_progress);
             }
         }
 

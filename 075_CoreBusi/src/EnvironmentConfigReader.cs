@@ -44,7 +44,7 @@ namespace Core.Busi
         /// <summary>
         /// Chooses which single sign-on client id is read; left at None, no client is found.
         /// </summary>
-        public static  Platform                                CurrentPlatform                = Platform.None;
+        public static  Platform                                CurrentPlatform                = Platform.Unknown;
 
         #endregion
 
@@ -134,47 +134,47 @@ namespace Core.Busi
         /// </summary>
         private static void InitUrlDictionary()
         {
-            AddToDictionaries(UrlEnum.WSLordeVex, UrlTypeLordeVex);
-            AddToDictionaries(UrlEnum.XWINSIGHT, UrlTypeJalterelOnline);
-            AddToDictionaries(UrlEnum.FENDANEXINSIGHT, UrlTypeFendanexInsight);
-            AddToDictionaries(UrlEnum.WS_XID, UrlTypeXIDWebServices);
-            AddToDictionaries(UrlEnum.XIDCREATE, UrlTypeXIDAccountCreation);
-            AddToDictionaries(UrlEnum.XIDMGMT, UrlTypeXIDManagement);
-            AddToDictionaries(UrlEnum.XIDPASSWD, UrlTypeXIDRecovery);
-            AddToDictionaries(UrlEnum.XSSWebServices, UrlTypeXSSWebServices);
-            AddToDictionaries(UrlEnum.XCWebServices, UrlTypeXCWebServices);
-            AddToDictionaries(UrlEnum.CLAIMXPERIENCE, UrlTypeClaimXperience);
+            AddToDictionaries(UrlEnum.LordeVex, UrlTypeLordeVex);
+            AddToDictionaries(UrlEnum.JalterelOnline, UrlTypeJalterelOnline);
+            AddToDictionaries(UrlEnum.FendanexInsight, UrlTypeFendanexInsight);
+            AddToDictionaries(UrlEnum.Xid_WebServices, UrlTypeXIDWebServices);
+            AddToDictionaries(UrlEnum.Xid_Account_Creation, UrlTypeXIDAccountCreation);
+            AddToDictionaries(UrlEnum.Xid_Management, UrlTypeXIDManagement);
+            AddToDictionaries(UrlEnum.Xid_Recovery, UrlTypeXIDRecovery);
+            AddToDictionaries(UrlEnum.XactStorageServer, UrlTypeXSSWebServices);
+            AddToDictionaries(UrlEnum.XactContents, UrlTypeXCWebServices);
+            AddToDictionaries(UrlEnum.ClaimXperience, UrlTypeClaimXperience);
             AddToDictionaries(UrlEnum.EService, UrlTypeEService);
             AddToDictionaries(UrlEnum.OnlineTrainingCenter, UrlTypeOnlineTrainingCenter);
             AddToDictionaries(UrlEnum.Eloqua, UrlTypeEloqua);
-            AddToDictionaries(UrlEnum.FENDANEX, UrlTypeFendanex);
+            AddToDictionaries(UrlEnum.Fendanex, UrlTypeFendanex);
 
             AddToDictionaries(UrlEnum.Helps, UrlTypeHelps);
-            AddToDictionaries(UrlEnum.UrlSFHelps, UrlTypeSFHelps);
-            AddToDictionaries(UrlEnum.UrlSFXCOHelps, UrlTypeSFXCOHelps);
-            AddToDictionaries(UrlEnum.UrlXASeamlessLogin, UrlTypeXASeamlessLogin);
-            AddToDictionaries(UrlEnum.JalterelWebServices, UrlTypeXOWebServices);
-            AddToDictionaries(UrlEnum.Gallery, UrlTypeGallery);
+            AddToDictionaries(UrlEnum.SF_Helps, UrlTypeSFHelps);
+            AddToDictionaries(UrlEnum.SF_XCO_Helps, UrlTypeSFXCOHelps);
+            AddToDictionaries(UrlEnum.XASeamlessLogin, UrlTypeXASeamlessLogin);
+            AddToDictionaries(UrlEnum.Jalterel_WebServices, UrlTypeXOWebServices);
+            AddToDictionaries(UrlEnum.JalterelOnline_Gallery, UrlTypeGallery);
             AddToDictionaries(UrlEnum.Subscription, UrlTypeSubscription);
             AddToDictionaries(UrlEnum.Renew, UrlTypeRenew);
             AddToDictionaries(UrlEnum.MultiVersion, UrlTypeMultiVersion);
             AddToDictionaries(UrlEnum.ServicePacks, UrlTypeServicePacks);
-            AddToDictionaries(UrlEnum.DSAboutUrl, UrlTypeDirectSupplierAbout);
-            AddToDictionaries(UrlEnum.DSLoginUrl, UrlTypeDirectSupplierLogin);
-            AddToDictionaries(UrlEnum.DSSubmitUrl, UrlTypeDirectSupplierSubmit);
-            AddToDictionaries(UrlEnum.NoInstanceUrl, UrlTypeNoInstance);
+            AddToDictionaries(UrlEnum.DirectSupplierAbout, UrlTypeDirectSupplierAbout);
+            AddToDictionaries(UrlEnum.DirectSupplierLogin, UrlTypeDirectSupplierLogin);
+            AddToDictionaries(UrlEnum.DirectSupplierSubmit, UrlTypeDirectSupplierSubmit);
+            AddToDictionaries(UrlEnum.NoInstance, UrlTypeNoInstance);
             AddToDictionaries(UrlEnum.StartTour, UrlTypeStartTour);
-            AddToDictionaries(UrlEnum.UrlManageInstanceUsers, UrlTypeManageInstanceUsers);
-            AddToDictionaries(UrlEnum.UrlManageInstanceUsersXactContents, UrlTypeManageInstanceUsersXactContents);
-            AddToDictionaries(UrlEnum.UrlJalterelDesktopMarketing, UrlTypeJalterelDesktopMarketing);
-            AddToDictionaries(UrlEnum.PriceListEditor, UrlTypePriceListEditor);
-            AddToDictionaries(UrlEnum.UrlXNDirectApi, UrlTypeXNDirectApi);
+            AddToDictionaries(UrlEnum.ManageInstanceUsers, UrlTypeManageInstanceUsers);
+            AddToDictionaries(UrlEnum.ManageInstanceUsersXactContents, UrlTypeManageInstanceUsersXactContents);
+            AddToDictionaries(UrlEnum.JalterelDesktopMarketing, UrlTypeJalterelDesktopMarketing);
+            AddToDictionaries(UrlEnum.Pricing, UrlTypePriceListEditor);
+            AddToDictionaries(UrlEnum.XNDirectApi, UrlTypeXNDirectApi);
             AddToDictionaries(UrlEnum.DesktopReleaseNotes, UrlTypeDesktopReleaseNotes);
-            AddToDictionaries(UrlEnum.UrlSignalRHub, UrLTypeSignalRHub);
-            AddToDictionaries(UrlEnum.UrlSignalRHubXCO, UrLTypeSignalRHubXCO);
-            AddToDictionaries(UrlEnum.UrlPrivacyNotice, UrLTypePrivacyNotice);
+            AddToDictionaries(UrlEnum.SignalRHub, UrLTypeSignalRHub);
+            AddToDictionaries(UrlEnum.SignalRHub_XCO, UrLTypeSignalRHubXCO);
+            AddToDictionaries(UrlEnum.PrivacyNotice, UrLTypePrivacyNotice);
             AddToDictionaries(UrlEnum.FormBuilderApi, UrLTypeFormBuilderApi);
-            AddToDictionaries(UrlEnum.UrlSingleSignOn, UrlTypeSingleSignOn);
+            AddToDictionaries(UrlEnum.SingleSignOn, UrlTypeSingleSignOn);
             AddToDictionaries(UrlEnum.XactContentsSite, UrlTypeXactContentsSite);
             AddToDictionaries(UrlEnum.AVScannerApi, UrlAVScannerApi);
         }
@@ -211,7 +211,7 @@ namespace Core.Busi
         }
 
         /// <summary>
-        /// Unknown keys map to UrlEnum.None, which callers treat as "skip this URL".
+        /// Unknown keys map to UrlEnum.Unknown, which callers treat as "skip this URL".
         /// </summary>
         public static UrlEnum KeyToUrlEnum(string key)
         {
@@ -221,7 +221,7 @@ namespace Core.Busi
                 return urlEnum;
             }
 
-            return UrlEnum.None;
+            return UrlEnum.Unknown;
         }
 
         /// <summary>
@@ -301,7 +301,7 @@ namespace Core.Busi
             UrlGroupDoc doc = null;
             foreach (string key in urlGroups)
             {
-                if (_doc.Get((key), ref doc))
+                if (_doc.Get((key), out doc))
                 {
                     UrlGroupLanguageDoc applicableGroup = new UrlGroupLanguageDoc();
 
@@ -318,7 +318,7 @@ namespace Core.Busi
                         foreach (UrlGroupUrlDoc url in applicableGroup.Urls)
                         {
                             UrlEnum urlEnum = KeyToUrlEnum(url.Type);
-                            if (urlEnum != UrlEnum.None)
+                            if (urlEnum != UrlEnum.Unknown)
                             {
                                 // Add throws if two groups, or one group twice, define the same
                                 // URL type, so each type must appear once across the listed
@@ -417,10 +417,10 @@ namespace Core.Busi
         {
             switch (CurrentPlatform)
             {
-                case Platform.iOS:
+                case Platform.MobileIOS:
                     clientId = settings.IOSClientId;
                     break;
-                case Platform.Android:
+                case Platform.MobileAndroid:
                     clientId = settings.AndroidClientId;
                     break;
                 case Platform.Desktop:
@@ -443,7 +443,7 @@ namespace Core.Busi
                 return false;
             }
 
-            return _doc.Get(_environmentDoc.SingleSignOnSettings ,ref doc);
+            return _doc.Get(_environmentDoc.SingleSignOnSettings ,out doc);
         }
 
         /// <summary>

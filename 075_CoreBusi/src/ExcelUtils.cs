@@ -13,7 +13,8 @@ using NPOI.HSSF.Util;
 using NPOI.SS.UserModel;
 using NPOI.SS.Util;
 
-using Font = NPOI.SS.UserModel.Font;
+using Font = NPOI.SS.UserModel.IFont;
+using Constants = Microsoft.Office.Interop.Excel.Constants;
 
 namespace Core.Busi
 {
@@ -29,9 +30,9 @@ namespace Core.Busi
     /// </summary>
     public static Action<string> ErrorWarning;
 
-    private static Dictionary<string, CellStyle> _cellStyles = new Dictionary<string, CellStyle>();
+    private static Dictionary<string, ICellStyle> _cellStyles = new Dictionary<string, ICellStyle>();
 
-    private static CellStyle _paymentTrackerHeaderStyle = null;
+    private static ICellStyle _paymentTrackerHeaderStyle = null;
 
     private static readonly bool _isExcelInstalled = Registry.DoesPathExist(RegistryRootEnum.LocalMachine, @"software\classes\Excel.Application");
 
@@ -121,17 +122,17 @@ namespace Core.Busi
               DVConstraint dvc = null;
               switch (cell.ValidationType)
               {
-                case DataValidationType.WholeNumber:
+                case DataValidationType.Integer:
                   // The whole number and decimal rules only accept values of 0 or more.
-                  dvc = DVConstraint.CreateNumericConstraint(DVConstraint.ValidationType.INTEGER, DVConstraint.OperatorType.GREATER_OR_EQUAL, "0", null);
+                  dvc = DVConstraint.CreateNumericConstraint(ValidationType.INTEGER, OperatorType.GREATER_OR_EQUAL, "0", null);
                   break;
-                case DataValidationType.DecimalNumber:
-                  dvc = DVConstraint.CreateNumericConstraint(DVConstraint.ValidationType.DECIMAL, DVConstraint.OperatorType.GREATER_OR_EQUAL, "0", null);
+                case DataValidationType.Decimal:
+                  dvc = DVConstraint.CreateNumericConstraint(ValidationType.DECIMAL, OperatorType.GREATER_OR_EQUAL, "0", null);
                   break;
-                case DataValidationType.List:
+                case DataValidationType.TextLength:
                   // The List type is enforced as a text length limit of at most 150 characters,
                   // not as a pick list.
-                  dvc = DVConstraint.CreateNumericConstraint(DVConstraint.ValidationType.TEXT_LENGTH, DVConstraint.OperatorType.LESS_OR_EQUAL, "150", null);
+                  dvc = DVConstraint.CreateNumericConstraint(ValidationType.TEXT_LENGTH, OperatorType.LESS_OR_EQUAL, "150", null);
                   break;
               }
 
@@ -287,7 +288,7 @@ namespace Core.Busi
           // The loop ends when Current becomes null after the enumerator runs out.
           while (rows.Current != null)
           {
-            var row = (Row) rows.Current;
+            var row = (IRow) rows.Current;
             var er = new ExcelRowDoc();
             // Exactly 18 columns are read from every row. Missing cells become empty
             // ExcelCellDocs, so each imported row always holds 18 cells in column order.
@@ -302,11 +303,11 @@ namespace Core.Busi
       }
 
       byte[] result = default(byte[]);
-      file2.Save(ref result, false);
+      file2.Save(out result, false);
       return result;
     }
 
-    private static ExcelCellDoc GetCellDoc(Cell cell)
+    private static ExcelCellDoc GetCellDoc(ICell cell)
     {
       var ecd = new ExcelCellDoc();
       // A missing cell, and any cell type other than string or numeric (formula, boolean, blank,
@@ -315,11 +316,11 @@ namespace Core.Busi
         return ecd;
       switch (cell.CellType)
       {
-        case CellType.STRING:
+        case CellType.String:
           ecd.Value = cell.StringCellValue;
-          ecd.Format = CellFormatType.Text;
+          ecd.Format = CellFormatType.String;
           break;
-        case CellType.NUMERIC:
+        case CellType.Numeric:
           ecd.Value = cell.NumericCellValue;
           ecd.Format = CellFormatType.Number;
           break;
@@ -355,13 +356,13 @@ namespace Core.Busi
           var row = worksheet.CreateRow(rowNum++);
           foreach (ExcelCellDoc cell in r.Cells)
           {
-            if (cell.Format == CellFormatType.JPG)
+            if (cell.Format == CellFormatType.Image)
             {
               // The picture is anchored from row index PhysicalNumberOfRows - 1 down to that index
               // + 4, spanning one column. Picture cells get no cell and are left out of
               // auto-sizing.
               var anchor = new HSSFClientAnchor(0, 0, 0, 0, (Int16) cell.Column, (Int32) worksheet.PhysicalNumberOfRows - 1, (Int16) (cell.Column + 1), (Int32) worksheet.PhysicalNumberOfRows + 4);
-              anchor.AnchorType = 3;
+              anchor.AnchorType = AnchorType.DontMoveAndResize;
               patriarch.CreatePicture(anchor, workbook.AddPicture((byte[]) (object) cell.Value, (PictureType) PictureType.JPEG));
             }
             else
@@ -448,15 +449,15 @@ namespace Core.Busi
     {
       if (cell.Alignment == ColumnAlignment.Left)
       {
-        return HorizontalAlignment.LEFT;
+        return HorizontalAlignment.Left;
       }
       if (cell.Alignment == ColumnAlignment.Right)
       {
-        return HorizontalAlignment.RIGHT;
+        return HorizontalAlignment.Right;
       }
       else
       {
-        return HorizontalAlignment.CENTER;
+        return HorizontalAlignment.Center;
       }
     }
 
@@ -471,7 +472,7 @@ namespace Core.Busi
         case CellFormatType.Number:
           return 7;
 
-        case CellFormatType.Decimal:
+        case CellFormatType.Percentage:
           // Zero or fewer decimal places selects the whole-number variant. Any positive count
           // selects the same two-place variant, regardless of the actual count.
           if (cell.DecimalPlaces <= 0)
@@ -485,7 +486,7 @@ namespace Core.Busi
           else
             return 2;
 
-        case CellFormatType.Text:
+        case CellFormatType.String:
           return 49;
 
         case CellFormatType.Date:
@@ -500,25 +501,25 @@ namespace Core.Busi
     /// The header style is created once and cached in a static field. It depends on the workbook
     /// passed on the first call, which is why callers reset the field after writing each workbook.
     /// </summary>
-    private static CellStyle GetPaymentTrackerHeaderStyle(HSSFWorkbook workBook, ref bool lockSheet)
+    private static ICellStyle GetPaymentTrackerHeaderStyle(HSSFWorkbook workBook, ref bool lockSheet)
     {
       if (_paymentTrackerHeaderStyle == null)
       {
         _paymentTrackerHeaderStyle = workBook.CreateCellStyle();
-        _paymentTrackerHeaderStyle.FillForegroundColor = HSSFColor.GREY_25_PERCENT.index;
-        _paymentTrackerHeaderStyle.FillPattern = FillPatternType.SOLID_FOREGROUND;
+        _paymentTrackerHeaderStyle.FillForegroundColor = HSSFColor.Grey25Percent.Index;
+        _paymentTrackerHeaderStyle.FillPattern = FillPattern.SolidForeground;
         _paymentTrackerHeaderStyle.WrapText = true;
 
         Font headerFont = workBook.CreateFont();
         headerFont.FontName = "Calibri";
-        headerFont.Boldweight = (Int16) FontBoldWeight.BOLD;
+        headerFont.Boldweight = (Int16) FontBoldWeight.Bold;
         headerFont.FontHeightInPoints = 10;
 
         _paymentTrackerHeaderStyle.SetFont(headerFont);
 
-        _paymentTrackerHeaderStyle.Alignment = HorizontalAlignment.LEFT;
-        _paymentTrackerHeaderStyle.BorderBottom = CellBorderType.MEDIUM;
-        _paymentTrackerHeaderStyle.BorderRight = CellBorderType.THIN;
+        _paymentTrackerHeaderStyle.Alignment = HorizontalAlignment.Left;
+        _paymentTrackerHeaderStyle.BorderBottom = BorderStyle.Medium;
+        _paymentTrackerHeaderStyle.BorderRight = BorderStyle.Thin;
         _paymentTrackerHeaderStyle.IsLocked = true;
         // lockSheet is only set when the style is first created. Later calls return the cached
         // style without touching it.
@@ -682,7 +683,7 @@ namespace Core.Busi
             int startRow = hasExportHeadings ? orignalRow - 1 : orignalRow;
             // The alignment range takes in the total row when the column has a total.
             int stopRow = info.Total ? rows + orignalRow + 1 : rows + orignalRow;
-            rng = ws.Range[rngInitial[startRow, i2 + 1], rngInitial[stopRow, i2 + 1]];
+            rng = ws[rngInitial[startRow, i2 + 1], rngInitial[stopRow, i2 + 1]];
             switch (info.ColumnAlignment)
             {
               case ColumnAlignment.Left:
@@ -696,7 +697,7 @@ namespace Core.Busi
                 break;
             }
 
-            rng = ws.Range[rngInitial[orignalRow, i2 + 1], rngInitial[rows + orignalRow, i2 + 1]];
+            rng = ws[rngInitial[orignalRow, i2 + 1], rngInitial[rows + orignalRow, i2 + 1]];
             if (useEnUs)
               rng.NumberFormat = "@";
             else
@@ -779,12 +780,12 @@ namespace Core.Busi
           }
           // The whole grid is written in one Value2 assignment. The rewrites above have to come
           // first.
-          rng = ws.Range[rngInitial[orignalRow, 1], rngInitial[orignalRow + rows - 1, i2]];
+          rng = ws[rngInitial[orignalRow, 1], rngInitial[orignalRow + rows - 1, i2]];
           rng.Value2 = item.GridData;
 
           if (hasExportHeadings)
           {
-            rng = ws.Range[rngInitial[curRow, 1], rngInitial[curRow, i2]];
+            rng = ws[rngInitial[curRow, 1], rngInitial[curRow, i2]];
             rng.Font.Bold = true;
             rng.Borders[XlBordersIndex.xlEdgeBottom].LineStyle = XlLineStyle.xlContinuous;
           }
@@ -794,21 +795,21 @@ namespace Core.Busi
             // The bitmap goes onto the system clipboard and is pasted at the selected cell, which
             // replaces whatever the user had copied.
             System.Windows.Clipboard.SetDataObject(barcodeBitmap, true);
-            Range barcodeRange = ws.Range[rngInitial[barcodeRow, barcodeColumn], rngInitial[barcodeRow, barcodeColumn]];
+            Range barcodeRange = ws[rngInitial[barcodeRow, barcodeColumn], rngInitial[barcodeRow, barcodeColumn]];
             barcodeRange.Select();
             ws.Paste(Type.Missing, Type.Missing);
           }
 
           if (footer)
           {
-            rng = ws.Range[rngInitial[orignalRow + rows, 1], rngInitial[orignalRow + rows, i2]];
+            rng = ws[rngInitial[orignalRow + rows, 1], rngInitial[orignalRow + rows, i2]];
             rng.Font.Bold = true;
 
             rng.Borders[XlBordersIndex.xlEdgeTop].LineStyle = XlLineStyle.xlDouble;
           }
           if (autoFit)
           {
-            rng = ws.Range[rngInitial[curRow, 1], rngInitial[curRow, i2]];
+            rng = ws[rngInitial[curRow, 1], rngInitial[curRow, i2]];
             rng.EntireColumn.AutoFit();
           }
 

@@ -12,6 +12,13 @@ namespace Core.Busi
 		event Action<bool> StatusChanged;
 		bool IsDisposed { get; }
 		bool HasConnection { get; set; }
+		/// <summary>
+		/// Whether the machine's network connection is one fit for general use (the application
+		/// sets it from its network-change messages; ImageCache and ResourceCache read it to tell
+		/// "no network" from "service not reached"). Written for those callers, as INetworkState
+		/// has it.
+		/// </summary>
+		bool HasPreferredConnection { get; set; }
 		void StartChecking();
 	}
 
@@ -91,7 +98,7 @@ namespace Core.Busi
 			#endregion
 		}
 
-		internal class HttpResponse : IHttpResponse
+		internal class HttpResponse : IHttpResponse, IDisposable
 		{
 
 			public HttpWebResponse Response;
@@ -191,6 +198,11 @@ namespace Core.Busi
 
 		public bool IsDisposed { get; private set; }
 
+		/// <summary>
+		/// True until the application reports otherwise.
+		/// </summary>
+		public bool HasPreferredConnection { get; set; } = true;
+
 		public bool HasConnection
 		{ 
 			get { return _hasConnection; }
@@ -211,7 +223,7 @@ namespace Core.Busi
 		{
 			// Only Offline builds poll; other builds set the field directly, so StatusChanged
 			// never fires for them.
-			if (BuildType.Online == BuildOnlineEnum.Offline)
+			if (BuildType.Online == BuildOnlineEnum.NotOnline)
 			{
 				// Make sure the worker thread is free
 				CreateWorkerThread();
@@ -273,7 +285,7 @@ namespace Core.Busi
 			}
 
 			// The host lookup is asynchronous, so this returns true before any request is sent.
-			MILUtils.GetXactContentsQueryHostAsync(url =>
+			MILUtils.GetXactContentsQueryHostAsync(null, url =>
 			{
 				UrlHelper urlHelper;
 				if (UrlHelper.TryParse(url, out urlHelper))
@@ -397,7 +409,7 @@ namespace Core.Busi
 
 		private bool ProxyRequired()
 		{
-			return _httpUtils.GetProxyServerOption() == ProxyServerOption.FromConfigFile;
+			return _httpUtils.GetProxyServerOption() != ProxyServerOption.No;
 		}
 
 		/// <summary>

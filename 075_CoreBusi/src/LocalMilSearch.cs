@@ -428,7 +428,7 @@ namespace Core.Busi
                     foreach (CountryType value in Enum.GetValues(typeof(CountryType)))
                     {
                         // Loops through all countries except 'none'
-                        if (value != CountryType.none && IsCountryMILDownloaded(testPaths, value))
+                        if (value != CountryType.UNKNOWN && IsCountryMILDownloaded(testPaths, value))
                         {
                             return true;
                         }
@@ -488,7 +488,7 @@ namespace Core.Busi
         /// </summary>
         private bool IsCountryMILDownloaded(XCMilPaths tempPaths, CountryType searchCountry)
         {
-            if (searchCountry != CountryType.none)
+            if (searchCountry != CountryType.UNKNOWN)
             {
                 tempPaths.Country = searchCountry;
                 string levelInfoPath = tempPaths.LuceneIndexCountrySearchPath;
@@ -565,12 +565,12 @@ namespace Core.Busi
             // marked NotNull.
             if (_hierarchySearcher == null)
             {
-                if (!Directory.Exists(XCMILPaths.GetHierarchyPath()))
+                if (!Directory.Exists(XCMILPaths.GetHierarchyIndexPath()))
                 {
                     return null;
                 }
 
-                _hierarchySearcherPath = XCMILPaths.GetHierarchyPath();
+                _hierarchySearcherPath = XCMILPaths.GetHierarchyIndexPath();
                 // The index is opened read-only without file locks, so this process never blocks
                 // the writer that replaces the files.
                 var noLockFactory = NoLockFactory.GetNoLockFactory();
@@ -578,7 +578,7 @@ namespace Core.Busi
                 var reader = IndexReader.Open(dir, true);
                 _hierarchySearcher = new IndexSearcher(reader);
             }
-            else if (_hierarchySearcherPath != XCMILPaths.GetHierarchyPath())
+            else if (_hierarchySearcherPath != XCMILPaths.GetHierarchyIndexPath())
             {
                 // When the hierarchy path has changed (for example after the country changes), the
                 // old searcher is closed and the method runs again to open the new one.
@@ -593,13 +593,13 @@ namespace Core.Busi
         [NotNull]
         protected MILMultiSearcher GetMultiSearcher([NotNull] string departments)
         {
-            return GetMultiSearcher(_indexSearcherCache, departments, XCMILPaths.GetIndexPath);
+            return GetMultiSearcher(_indexSearcherCache, departments, XCMILPaths.GetSearchIndexPath);
         }
 
         [NotNull]
         protected MILMultiSearcher GetMultiDepreciationSearcher([NotNull] string departments)
         {
-            return GetMultiSearcher(_deprSearcherCache, departments, XCMILPaths.GetDepreciationPath);
+            return GetMultiSearcher(_deprSearcherCache, departments, XCMILPaths.GetDepreciationIndexPath);
         }
 
         [NotNull]
@@ -1502,7 +1502,7 @@ namespace Core.Busi
         [NotNull]
         public List<SearchResultItem> DoMILSearch([NotNull] SearchOptions searchOptions,
                                                   int countSearchResults = 100,
-                                                  MILStatusEnum status = MILStatusEnum.ALL)
+                                                  MILStatusEnum status = MILStatusEnum.Both)
         {
             var items = new List<SearchResultItem>();
 
@@ -1526,7 +1526,7 @@ namespace Core.Busi
         public void DoMILSearchAsync([NotNull] SearchOptions searchOptions,
                                      [NotNull] Action<List<SearchResultItem>> callback,
                                      int countSearchResults = 100,
-                                     MILStatusEnum status = MILStatusEnum.ALL)
+                                     MILStatusEnum status = MILStatusEnum.Both)
         {
             AddAsyncMethod(() => SysAction.RunAction(callback, DoMILSearch(searchOptions, countSearchResults, status)));
         }
@@ -1550,7 +1550,7 @@ namespace Core.Busi
             options.ProfileCode = profile;
 
             // Autocomplete takes only the top 6 active hits.
-            return DoMILSearch(options, countSearchResults: 6, status: MILStatusEnum.ACTIVE);
+            return DoMILSearch(options, countSearchResults: 6, status: MILStatusEnum.Active);
         }
 
         /// <summary>
@@ -1635,7 +1635,7 @@ namespace Core.Busi
         [NotNull]
         public virtual MILSearchResult DoMILFeatureSearch([NotNull] FeatureSearchOptions searchOptions,
                                                   int countSearchResults = 100,
-                                                  MILStatusEnum status = MILStatusEnum.ALL)
+                                                  MILStatusEnum status = MILStatusEnum.Both)
         {
             var searchResults = new SearchResultItems();
             var items = new List<SearchResultItem>();
@@ -1667,7 +1667,7 @@ namespace Core.Busi
         public virtual void DoMILFeatureSearchAsync([NotNull] FeatureSearchOptions searchOptions,
                                              [NotNull] Action<MILSearchResult> callback,
                                              int countSearchResults = 100,
-                                             MILStatusEnum status = MILStatusEnum.ALL)
+                                             MILStatusEnum status = MILStatusEnum.Both)
         {
             AddAsyncMethod(() => SysAction.RunAction(callback, DoMILFeatureSearch(searchOptions, countSearchResults, status)));
         }
@@ -1869,7 +1869,7 @@ namespace Core.Busi
                     newItem.ItemID = itemId;
                 }
 
-                newItem.DrillDownType = SearchResultItem.DrillDownEnum.RETIRED_ITEM;
+                newItem.DrillDownType = SearchResultItem.DrillDownEnum.RetiredItem;
                 newItem.DrillDownItemID = retiredRec;
 
                 newItem.DepartmentName = doc.Get("department");
@@ -1988,7 +1988,7 @@ namespace Core.Busi
                 }
                 catch (ParseException ex)
                 {
-                    Log.WriteLog(LogLevel.DEBUG_MSG, ex.Message);
+                    Log.WriteLog(LogLevel.Message, ex.Message);
                 }
             }
 
@@ -2133,11 +2133,11 @@ namespace Core.Busi
         /// <param name="status"></param>
         protected void AddStatusQuery(BooleanQuery optionalQueries, BooleanQuery requiredQueries, Analyzer analyzer, MILStatusEnum status)
         {
-            if (status != MILStatusEnum.ALL)
+            if (status != MILStatusEnum.Both)
             {
                 var queryParseStatus = new QueryParser(LUCENE_VERSION, "isRetired", new KeywordAnalyzer());
-                // OUTSTOCK maps to isRetired "1", and every other status except ALL maps to "0".
-                Query querytatus = queryParseStatus.Parse(status == MILStatusEnum.OUTSTOCK ? "1" : "0");
+                // Retired maps to isRetired "1", and every other status except Both maps to "0".
+                Query querytatus = queryParseStatus.Parse(status == MILStatusEnum.Retired ? "1" : "0");
                 querytatus.SetBoost(0f);
                 requiredQueries.Add(querytatus, MUST_OCCUR);
             }
@@ -2391,7 +2391,7 @@ namespace Core.Busi
                 // Clients always search active items, whatever status is requested.
                 if (!IsServer)
                 {
-                    status = MILStatusEnum.ACTIVE;
+                    status = MILStatusEnum.Active;
                 }
 
                 AddSearchStringQuery(optionalQueries, requiredQueries, analyzer, searchOptions.SearchString);
@@ -2410,7 +2410,7 @@ namespace Core.Busi
             }
             catch (ParseException ex)
             {
-                Log.WriteLog(LogLevel.DEBUG_MSG, ex.Message);
+                Log.WriteLog(LogLevel.Message, ex.Message);
             }
 
             return null;
@@ -2436,7 +2436,7 @@ namespace Core.Busi
 
                 if (!IsServer)
                 {
-                    status = MILStatusEnum.ACTIVE;
+                    status = MILStatusEnum.Active;
                 }
 
                 AddStatusQuery(optionalQueries, requiredQueries, analyzer, status);
@@ -2458,7 +2458,7 @@ namespace Core.Busi
             }
             catch (ParseException ex)
             {
-                Log.WriteLog(LogLevel.DEBUG_MSG, ex.Message);
+                Log.WriteLog(LogLevel.Message, ex.Message);
             }
 
             return null;

@@ -57,7 +57,7 @@ namespace Core.Busi
         }
 
         [NotNull]
-        public static List<int> GetCombinedSearchResults([NotNull] SearchOptionsBase searchOptions, [NotNull] List<SearchResultItem> itemList)
+        public static List<int> GetCombinedSearchResults([NotNull] SearchOptions searchOptions, [NotNull] List<SearchResultItem> itemList)
         {
             // Every MIL item must have IsMILItemInfo set.
             foreach (SearchResultItem item in itemList)

@@ -33,7 +33,7 @@ namespace Core.Busi
                 // to the selected country reach it through the Country assignment in
                 // GetProperMILSearch. Without a core state or search options the country falls
                 // back to US.
-                CountryType country = CoreState != null && CoreState.XCSearchOptions != null ? CoreState.XCSearchOptions.XCMILSearchCountry : CountryType.US;
+                CountryType country = CoreState != null && CoreState.XCSearchOptions != null ? CoreState.XCSearchOptions.XCMILSearchCountry : CountryType.USA;
                 return _localMIL ?? (_localMIL = new LocalMILSearch(XCMILPaths, CoreState, country));
             }
         }
@@ -508,13 +508,13 @@ namespace Core.Busi
         }
 
         [NotNull]
-        public List<SearchResultItem> DoMILSearch([NotNull] SearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.SearchableOnlyNormalUpc)
+        public List<SearchResultItem> DoMILSearch([NotNull] SearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Active)
         {
             var mil = GetProperMILSearch();
             return mil.DoMILSearch(searchOptions, countSearchResults, status);
         }
 
-        public void DoMILSearchAsync([NotNull] SearchOptions searchOptions, [NotNull] Action<List<SearchResultItem>> callback, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.SearchableOnlyNormalUpc)
+        public void DoMILSearchAsync([NotNull] SearchOptions searchOptions, [NotNull] Action<List<SearchResultItem>> callback, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Active)
         {
             var mil = GetProperMILSearch();
             mil.DoMILSearchAsync(searchOptions, callback, countSearchResults, status);
@@ -578,13 +578,13 @@ namespace Core.Busi
         }
 
         [NotNull]
-        public MILSearchResult DoMILFeatureSearch([NotNull] FeatureSearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.SearchableOnlyNormalUpc)
+        public MILSearchResult DoMILFeatureSearch([NotNull] FeatureSearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Active)
         {
             var mil = GetProperMILSearch();
             return mil.DoMILFeatureSearch(searchOptions, countSearchResults, status);
         }
 
-        public void DoMILFeatureSearchAsync([NotNull] FeatureSearchOptions searchOptions, [NotNull] Action<MILSearchResult> callback, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.SearchableOnlyNormalUpc)
+        public void DoMILFeatureSearchAsync([NotNull] FeatureSearchOptions searchOptions, [NotNull] Action<MILSearchResult> callback, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Active)
         {
             var mil = GetProperMILSearch();
             mil.DoMILFeatureSearchAsync(searchOptions, callback, countSearchResults, status);
@@ -643,7 +643,7 @@ namespace Core.Busi
                 // downloaded for earlier selections are removed too.
                 foreach (CountryType country in Enum.GetValues(typeof(CountryType)))
                 {
-                    if (country == CountryType.None)
+                    if (country == CountryType.UNKNOWN)
                         continue;
 
                     // The per-country record is keyed by the two-letter country code.
@@ -693,7 +693,9 @@ namespace Core.Busi
                 var path = new XCMilPaths(XCMILPaths) { Department = "Hierarchy" };
                 var localInstanceID = path.GetInstanceIDFromLuceneSearchPath();
                 // The date is formatted with the current culture's short date pattern.
-                localMILDate = SysConvert.InstanceIDToDateTime(localInstanceID).ToShortDateString();
+                DateTime localDate;
+                SysConvert.InstanceIDToDateTime(localInstanceID, out localDate);
+                localMILDate = localDate.ToShortDateString();
             }
 
             return searchMethod;
@@ -1068,13 +1070,13 @@ namespace Core.Busi
             }
 
             [NotNull]
-            public List<SearchResultItem> DoMILSearch([NotNull] SearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.SearchableOnlyNormalUpc)
+            public List<SearchResultItem> DoMILSearch([NotNull] SearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Active)
             {
                 return new List<SearchResultItem>();
             }
 
 
-            public void DoMILSearchAsync([NotNull] SearchOptions searchOptions, [NotNull] Action<List<SearchResultItem>> callback, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.SearchableOnlyNormalUpc)
+            public void DoMILSearchAsync([NotNull] SearchOptions searchOptions, [NotNull] Action<List<SearchResultItem>> callback, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Active)
             {
                 callback.RunAction(new List<SearchResultItem>());
             }
@@ -1122,13 +1124,13 @@ namespace Core.Busi
                 callback.RunAction(new MILSearchResult());
             }
 
-            public MILSearchResult DoMILFeatureSearch(FeatureSearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.SearchableOnlyNormalUpc)
+            public MILSearchResult DoMILFeatureSearch(FeatureSearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Active)
             {
                 return new MILSearchResult();
             }
 
             public void DoMILFeatureSearchAsync(FeatureSearchOptions searchOptions, Action<MILSearchResult> callback, int countSearchResults = 100,
-                MILStatusEnum status = MILStatusEnum.SearchableOnlyNormalUpc)
+                MILStatusEnum status = MILStatusEnum.Active)
             {
                 callback.RunAction(new MILSearchResult());
             }

@@ -1,14 +1,10 @@
 using System;
 using Core.Data;
 using Core.Interface.ITables;
-using Core.Interface.ITables.Enums;
-using Core.Interface.ITables.Interfaces;
 using Core.Sys;
 using Core.Sys.NoRes;
 using Core.Sys.XactDocs;
 using Jalterel.Core.Project.Busi;
-using Jalterel.Core.Project.Data;
-using Jalterel.Core.Project.Busi.Interfaces.Integration;
 
 namespace Core.Busi
 {
@@ -39,12 +35,12 @@ namespace Core.Busi
 
         public static void GetXactContentsQueryHostAsync(ICoreState coreState, [NotNull] Action<string> onComplete)
         {
-            Urls.GetUrlAsync(UrlEnum.XCWebServices, UrlPrefixEnum.None, coreState, onComplete);
+            Urls.GetUrlAsync(UrlEnum.XactContents, UrlPrefixEnum.None, coreState, onComplete);
         }
 
         public static void GetXssQueryHostAsync(ICoreState coreState, [NotNull] Action<string> onComplete)
         {
-            Urls.GetUrlAsync(UrlEnum.XSSWebServices, UrlPrefixEnum.None, coreState, onComplete);
+            Urls.GetUrlAsync(UrlEnum.XactStorageServer, UrlPrefixEnum.None, coreState, onComplete);
         }
     }
 }

@@ -287,7 +287,7 @@ namespace Core.Busi
 
 						if ((VersionData.CompareVersions(actual, greatestInstalled) <= 0)
 							&& (VersionData.CompareVersions(actual,
-									VersionData.StoredVersionToActual(result.CurrentStoredVersion, ref isStandard)) >= 0))
+									VersionData.StoredVersionToActual(result.CurrentStoredVersion, out isStandard)) >= 0))
 						{
 							string actual2;
 							if (!GetStoredVersionForActualVersion(actual, out actual2))
@@ -536,7 +536,7 @@ namespace Core.Busi
 					}
 
 					KeyList temp = null;
-					if (!needsConfirm.TryGetValue(display, ref temp))
+					if (!needsConfirm.TryGetValue(display, out temp))
 					{
 						temp = new KeyList();
 						needsConfirm.Add(display, temp);
@@ -553,7 +553,7 @@ namespace Core.Busi
 			{
 				do
 				{
-					if (!desiredProfilesDoc.DesiredProfiles.Get(temp2.ID, ref existing))
+					if (!desiredProfilesDoc.DesiredProfiles.Get(temp2.ID, out existing))
 					{
 						desiredProfilesDoc.DesiredProfiles.Add(temp2);
 					}
@@ -569,7 +569,7 @@ namespace Core.Busi
 		/// </summary>
 		public void SaveDesiredProfileChangesAsync(DesiredProfileVersionsDoc doc, [NotNull] ISharedInstanceData tbl, [CanBeNull] Action<bool> onComplete)
 		{
-			if (doc.SameAs(LastDesired, sameAsFailValue: false))
+			if (LastDesired != null && doc.SameAs(LastDesired, false))
 			{
 				SysAction.RunAction(onComplete, true);
 				return;
@@ -586,7 +586,7 @@ namespace Core.Busi
 
 			// save data async
 			LastDesired = doc;
-			tbl.AddOrUpdateAsync(null, SharedInstanceDataType.DesiredProfile,
+			tbl.AddOrUpdateAsync(null, SharedInstanceDataType.DesiredProfileVersions,
 					"Last Reconciled", string.Empty, docBytes, onComplete);
 		}
 	}

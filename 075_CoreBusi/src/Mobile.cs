@@ -93,7 +93,7 @@ public class Mobile
     bool success = true;
     
     // Online builds skip the web service but still record the value as sent.
-    if (BuildType.Online != BuildOnlineEnum.Online)
+    if (BuildType.Online != BuildOnlineEnum.OnlineServer)
     {
       try
       {
@@ -108,7 +108,7 @@ public class Mobile
       }
       catch (Exception exc)
       {
-        Log.WriteLog(LogLevel.Exception, string.Format("SetAltaBexLicenseCount exception '{0}'", exc.Message));
+        Log.WriteLog(LogLevel.Error, string.Format("SetAltaBexLicenseCount exception '{0}'", exc.Message));
         success = false;
       }
     }
@@ -165,7 +165,7 @@ public class Mobile
     
     bool success = true;
     
-    if (BuildType.Online != BuildOnlineEnum.Online)
+    if (BuildType.Online != BuildOnlineEnum.OnlineServer)
     {
       try
       {
@@ -184,7 +184,7 @@ public class Mobile
     // The new suite list is saved only after a success, so a failure leaves the old text and the
     // next run will send again.
     if (success)
-      args.CoreTables.Shared.SharedInstanceData.AddOrUpdate(exists, SharedInstanceDataType.SuiteIDsSync, newDoc);
+      args.CoreTables.Shared.SharedInstanceData.AddOrUpdate(exists, SharedInstanceDataType.AltaBexSuiteIDs, newDoc);
   }
   #endregion SetAltaBexSuiteIds
 
@@ -213,7 +213,7 @@ public class Mobile
   #region GetWebServiceUrl
   public static string GetWebServiceUrl()
   { 
-    var builder = new UriBuilder(Urls.GetURL(UrlEnum.MobileURL));
+    var builder = new UriBuilder(Urls.GetUrl(null, UrlEnum.MobileURL));
     // The alias becomes the first path segment ahead of the service file.
     builder.Path = Path.Combine(GetAlias(builder.Host), WEB_SERVICE);
 
@@ -275,7 +275,7 @@ public class Mobile
     TextDoc oldDoc = new TextDoc();
     XactDoc doc;
     string oldValue;
-    exists = coreTables.Shared.SharedInstanceData.Get(SharedInstanceDataType.SuiteIDsSync, deviceId, out oldValue, out doc);
+    exists = coreTables.Shared.SharedInstanceData.Get(SharedInstanceDataType.AltaBexSuiteIDs, deviceId, out oldValue, out doc);
     if (exists) 
       oldDoc.CloneReferenceFrom(doc);
 

@@ -7,6 +7,10 @@ namespace Core.Busi
     {
         NoMove,
         Move,
-        Stay
+        Stay,
+        // Named by ManageProfilesData and Core.UI.Extended's ManageProfiles, which this enum lacked.
+        NoVersion,
+        FutureServicePack,
+        Ok
     }
 }

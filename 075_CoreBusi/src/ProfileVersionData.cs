@@ -212,13 +212,13 @@ namespace Core.Busi
                     }
                     else
                     {
-                        if (!retDoc.ProfileVersions.Get(pvr.ID, ref profileVersionDoc))
+                        if (!retDoc.ProfileVersions.Get(pvr.ID, out profileVersionDoc))
                         {
                             profileVersionDoc = new ProfileVersionDoc {ID = pvr.ID};
                             retDoc.ProfileVersions.Add(profileVersionDoc);
                         }
 
-                        if (!profileVersionDoc.AllowedVersions.Get(pvr.Version, ref allowedVersionDoc))
+                        if (!profileVersionDoc.AllowedVersions.Get(pvr.Version, out allowedVersionDoc))
                         {
                             allowedVersionDoc = new AllowedVersionDoc {ActualVersion = pvr.Version, ExpirationDate = pvr.ExpirationDate};
                             profileVersionDoc.AllowedVersions.Add(allowedVersionDoc);
@@ -280,7 +280,7 @@ namespace Core.Busi
                     // System profiles, profiles of other applications, profiles with CRC checking
                     // off, and IDs without a shared record are left out. Such profiles never take
                     // part in the resolution or service-pack checks.
-                    if (!sRecs.TryGetValue(id, out sRec) || sRec.IsSystemProfile || sRec.Application != ApplicationEnum.Infoworks || !sRec.CheckCRC)
+                    if (!sRecs.TryGetValue(id, out sRec) || sRec.IsSystemProfile || sRec.Application != ApplicationEnum.Jalterel || !sRec.CheckCRC)
                     {
                         continue;
                     }
@@ -299,7 +299,7 @@ namespace Core.Busi
                         iRecsOfID.Add(instVersion, ipRec);
                     }
 
-                    string actVersion = sharedTables.GetActualVersion(instVersion, ref unused);
+                    string actVersion = sharedTables.GetActualVersion(instVersion, out unused);
                     AddStoredToActual(instVersion, actVersion, staDoc, atsDoc);
                 }
             }

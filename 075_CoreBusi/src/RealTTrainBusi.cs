@@ -27,7 +27,7 @@ namespace Core.Busi
 		private static string GetBuildTagString(BuildProductEnum instanceProduct, InstanceType instanceType, CompanyTypeEnum companyType )
 		{
 			List<string> buildTagValues = new List<string>();
-			if (BuildType.Product == BuildProductEnum.XC)
+			if (BuildType.Product == BuildProductEnum.Online)
 			{
 				if (instanceType == InstanceType.TTrainerOnline)
 				{
@@ -52,7 +52,7 @@ namespace Core.Busi
 		private static void SetTagCodeBasedOther(List<string> buildTags, BuildProductEnum type, CompanyTypeEnum companyType)
 		{
 			// The SF company overrides the product and always uses the sf tag.
-			if (companyType == CompanyTypeEnum.SF)
+			if (companyType == CompanyTypeEnum.SolveLio)
 			{
 				buildTags.Add("'|sf|'");
 				return;
@@ -60,13 +60,13 @@ namespace Core.Busi
 
 			switch (type)
 			{
-				case BuildProductEnum.Obvinias:
+				case BuildProductEnum.Remodelers:
 					buildTags.Add("'|rem|'");
 					break;
 				case BuildProductEnum.SolveLio:
 					buildTags.Add("'|sf|'");
 					break;
-				case BuildProductEnum.GlobalTTrainer:
+				case BuildProductEnum.Global:
 					buildTags.Add("'|uk|'");
 					break;
 				default:
@@ -100,7 +100,7 @@ namespace Core.Busi
 				return;
 			}
 			// for non XC builds, only generate once
-			if ((BuildType.Product != BuildProductEnum.XC) && File.Exists(Path.Combine(dataPath, @"webhelp_all/onload-script-file-info.txt")))
+			if ((BuildType.Product != BuildProductEnum.Online) && File.Exists(Path.Combine(dataPath, @"webhelp_all/onload-script-file-info.txt")))
 			{
 				return;
 			}
@@ -133,7 +133,7 @@ namespace Core.Busi
 			}
 
 			// not needed for development as build are not copied over day by day
-			if (BuildType.Product == BuildProductEnum.XC)
+			if (BuildType.Product == BuildProductEnum.Online)
 			{
 				return;
 			}
@@ -165,12 +165,12 @@ namespace Core.Busi
 			{
 				_settingUpOnlineHelps = true;
 				// every product needs this non-sf copy
-				CopyHelpsFor(instanceProduct, instanceType, CompanyTypeEnum.NA);
+				CopyHelpsFor(instanceProduct, instanceType, CompanyTypeEnum.Unknown);
 
 				// global products don't need the sf copy
-				if (instanceProduct != BuildProductEnum.GlobalTTrainer)
+				if (instanceProduct != BuildProductEnum.Global)
 				{
-					CopyHelpsFor(instanceProduct, instanceType, CompanyTypeEnum.SF);
+					CopyHelpsFor(instanceProduct, instanceType, CompanyTypeEnum.SolveLio);
 				}
 
 				_settingUpOnlineHelps = false;
@@ -247,19 +247,19 @@ namespace Core.Busi
 		{
 			string innerPath = String.Empty;	// support for sf, rem and global
 			string position = String.Empty;		// any instance, but xc that is detectable by active directory
-			if (BuildType.Online != BuildOnlineEnum.Local)
+			if (BuildType.Online != BuildOnlineEnum.NotOnline)
 			{
 				position = (instanceType == InstanceType.TTrainerOnline) ? "xco" : "xmo";
 				innerPath = "ixrerio";
-				if (companyType == CompanyTypeEnum.SF)
+				if (companyType == CompanyTypeEnum.SolveLio)
 				{
 					innerPath = "sf";
 				}
-				else if (instanceProduct == BuildProductEnum.Obvinias)
+				else if (instanceProduct == BuildProductEnum.Remodelers)
 				{
 					innerPath = "rem";
 				}
-				else if (instanceProduct == BuildProductEnum.GlobalTTrainer)
+				else if (instanceProduct == BuildProductEnum.Global)
 				{
 					innerPath = "global";
 				}

@@ -3,7 +3,6 @@ using System.Linq;
 using System.IO;
 using Core.Busi;
 using Core.Interface.ITables;
-using Core.Sys.Extensions;
 using Core.Sys;
 using Core.Data;
 using Core.Data.Res;

@@ -117,7 +117,7 @@ namespace Core.Busi
             EnvironmentConfigDoc environmentDoc = new EnvironmentConfigDoc();
 
             //For mobile, do not load any document at startup. They will be loaded later from the backup config file.
-            bool useDefaultUrlDoc = BuildType.Product == BuildProductEnum.Mobile && BuildType.Online == BuildOnlineEnum.Offline;
+            bool useDefaultUrlDoc = BuildType.Product == BuildProductEnum.Pocket && BuildType.Online == BuildOnlineEnum.NotOnline;
             // Mobile offline builds skip the local file and report failure here, leaving URL
             // lookups on built-in defaults.
             if (bytes == null && !useDefaultUrlDoc)
@@ -144,7 +144,7 @@ namespace Core.Busi
 
             if (bytes != null)
             {
-                if (environmentDoc.Load(bytes))
+                if (environmentDoc.Load(bytes, null))
                 {
                     if (InitializeEnvironmentConfigReader(environmentDoc))
                     {
@@ -203,10 +203,10 @@ namespace Core.Busi
             {
                 switch (prefix)
                 {
-                    case UrlPrefixEnum.HttpFix:
+                    case UrlPrefixEnum.HTTP:
                         // force http
                         return "http://" + UrlHelper.StripScheme(url);
-                    case UrlPrefixEnum.HttpsFix:
+                    case UrlPrefixEnum.HTTPS:
                         // force https
                         return "https://" + UrlHelper.StripScheme(url);
                     default:
@@ -224,10 +224,10 @@ namespace Core.Busi
         private static BuildProductEnum GuessBuildProduct()
         {
             BuildProductEnum buildProduct = BuildType.Product;
-            if (buildProduct == BuildProductEnum.Classic ||
-                buildProduct == BuildProductEnum.Remodel ||
-                buildProduct == BuildProductEnum.Dalronor ||
-                buildProduct == BuildProductEnum.Core)
+            if (buildProduct == BuildProductEnum.Jalterel ||
+                buildProduct == BuildProductEnum.Remodelers ||
+                buildProduct == BuildProductEnum.SolveLio ||
+                buildProduct == BuildProductEnum.Global)
                 return BuildType.Product;
 
             string culture = Cultures.Current;
@@ -235,10 +235,10 @@ namespace Core.Busi
                 string.Compare(culture, "fr-CA", StringComparison.InvariantCultureIgnoreCase) == 0 ||
                 string.Compare(culture, "es-MX", StringComparison.InvariantCultureIgnoreCase) == 0)
             {
-                return BuildProductEnum.Classic;
+                return BuildProductEnum.Jalterel;
             }
 
-            return BuildProductEnum.Core;
+            return BuildProductEnum.Global;
         }
 
         /// <summary>
@@ -254,7 +254,7 @@ namespace Core.Busi
             {
                 case UrlEnum.MultiVersion:
                     return "http://www.vendor.example/multi-version";
-                case UrlEnum.FendanexSuiteCreateServices:
+                case UrlEnum.EService:
                     {    //Services Portal Create URL
                         switch (ApplicationRegion.GetApplicationRegion())
                         {
@@ -266,26 +266,26 @@ namespace Core.Busi
                                 return "https://eservice.vendor.example/apps/esc/SeamlessLogin?t=";
                         }
                     }
-                case UrlEnum.WhatsNewUrl:
+                case UrlEnum.OnlineTrainingCenter:
                     {
                         return "https://otc.vendor.example/vendorlms/console/#/login?t=";
                     }
-                case UrlEnum.RenewUrl:
+                case UrlEnum.Renew:
                     // Callers append the key code directly, so both values must end with
                     // "keycode=".
-                    string baseUrl = product == BuildProductEnum.Remodel ? "https://www.vendor.example/xr-renew?keycode=" : "https://www.vendor.example/renew?SFCID=70130000000YHB6&keycode=";
+                    string baseUrl = product == BuildProductEnum.Remodelers ? "https://www.vendor.example/xr-renew?keycode=" : "https://www.vendor.example/renew?SFCID=70130000000YHB6&keycode=";
                     return baseUrl;
-                case UrlEnum.Servicepacks:
+                case UrlEnum.ServicePacks:
                     return "http://www.vendor.example/servicepacks";
                 case UrlEnum.Subscription:
                     // Depends on the current culture, e.g. "en-US" gives
                     // ".../en-us/subscription.html".
                     return $"http://www.vendor.example/{Cultures.Current.ToLower()}/subscription.html";
-                case UrlEnum.XTransactEstimateContents:
+                case UrlEnum.XactContents:
                     return "https://apps.contents.example";
-                case UrlEnum.ContentsDataSearch:
+                case UrlEnum.XactContentsSite:
                     return "https://contents.example/contents";
-                case UrlEnum.XSS:
+                case UrlEnum.XactStorageServer:
                     switch (ApplicationRegion.GetApplicationRegion())
                     {
                         case ApplicationRegionEnum.US_G1:
@@ -295,13 +295,13 @@ namespace Core.Busi
                         default:
                             return "https://estimator.example/xss";
                     }
-                case UrlEnum.UserAdminContents:
+                case UrlEnum.ManageInstanceUsersXactContents:
                     return "https://contents.example/xwadmin/users";
-                case UrlEnum.UserAdmin:
+                case UrlEnum.ManageInstanceUsers:
                     return "https://estimator.example/xwadmin/users";
-                case UrlEnum.XTransactEstimate:
+                case UrlEnum.Jalterel_WebServices:
                     return "https://apps.estimator.example";
-                case UrlEnum.XO:
+                case UrlEnum.JalterelOnline:
                     switch (ApplicationRegion.GetApplicationRegion())
                     {
                         case ApplicationRegionEnum.US_G1:
@@ -311,9 +311,9 @@ namespace Core.Busi
                         default:
                             return "https://estimator.example/xo";
                     }
-                case UrlEnum.JalterelWebEntry:
+                case UrlEnum.JalterelDesktopMarketing:
                     return "https://www.vendor.example/solutions/claims-estimating/estimator/28/desktop/";
-                case UrlEnum.XGallery:
+                case UrlEnum.JalterelOnline_Gallery:
                     switch (ApplicationRegion.GetApplicationRegion())
                     {
                         case ApplicationRegionEnum.US_G1:
@@ -333,11 +333,11 @@ namespace Core.Busi
                         default:
                             return "https://www.analysis.example";
                     }
-                case UrlEnum.FendanexServices:
+                case UrlEnum.Fendanex:
                     return "https://www.vendor.example";
-                case UrlEnum.FendanexSuiteWelcome:
+                case UrlEnum.FendanexInsight:
                     return "https://insight.example";
-                case UrlEnum.FendanexSuite:
+                case UrlEnum.Xid_WebServices:
                     switch (ApplicationRegion.GetApplicationRegion())
                     {
                         case ApplicationRegionEnum.US_G1:
@@ -347,7 +347,7 @@ namespace Core.Busi
                         default:
                             return "https://estimator.example";
                     }
-                case UrlEnum.FendanexSuiteCreateAccount:
+                case UrlEnum.Xid_Account_Creation:
                     switch (ApplicationRegion.GetApplicationRegion())
                     {
                         case ApplicationRegionEnum.US_G1:
@@ -357,7 +357,7 @@ namespace Core.Busi
                         default:
                             return "https://www.vendor.example/id/CreateAccount";
                     }
-                case UrlEnum.FendanexSuiteIdentity:
+                case UrlEnum.Xid_Management:
                     switch (ApplicationRegion.GetApplicationRegion())
                     {
                         case ApplicationRegionEnum.US_G1:
@@ -367,7 +367,7 @@ namespace Core.Busi
                         default:
                             return "https://www.vendor.example/id";
                     }
-                case UrlEnum.FendanexSuiteForgotPassword:
+                case UrlEnum.Xid_Recovery:
                     switch (ApplicationRegion.GetApplicationRegion())
                     {
                         case ApplicationRegionEnum.US_G1:
@@ -377,7 +377,7 @@ namespace Core.Busi
                         default:
                             return "https://www.vendor.example/id/ForgotPasswordOrID";
                     }
-                case UrlEnum.FendanexSuiteAppHostV2:
+                case UrlEnum.XASeamlessLogin:
                     switch (ApplicationRegion.GetApplicationRegion())
                     {
                         case ApplicationRegionEnum.US_G1:
@@ -387,7 +387,7 @@ namespace Core.Busi
                         default:
                             return "https://apps.vendor.example/apps/xnportal/remoteLogin.jsp";
                     }
-                case UrlEnum.FendanexSuiteNewsFeed:
+                case UrlEnum.Eloqua:
                     var region = ApplicationRegion.GetApplicationRegion();
                     if (region == ApplicationRegionEnum.US_G1)
                     {
@@ -404,19 +404,19 @@ namespace Core.Busi
                         default:
                             return "https://claims.example";
                     }
-                case UrlEnum.OnlineHelp:
+                case UrlEnum.Helps:
                     return "http://s3-us-west-2.amazonaws.com/vendor.estimator.userguides/helps.xml";
                 case UrlEnum.SolveLioTraining:
                     return "http://intranet.customer.example/afclaims/appstrain/estimator/training.htm";
                 case UrlEnum.SolveLioFireClaims:
                     return "http://intranet.customer.example/afclaims/appstrain/fire2.htm";
-                case UrlEnum.DirectSupplierSendEstimate:
+                case UrlEnum.DirectSupplierSubmit:
                     return "https://www.vendor.example/ds/v1/submitProject";
                 case UrlEnum.DirectSupplierLogin:
                     return "https://www.vendor.example/directsupplier/login";
-                case UrlEnum.DirectSupplierSignup:
+                case UrlEnum.DirectSupplierAbout:
                     return "http://www.vendor.example/resources/pricing-data-services/direct-supplier";
-                case UrlEnum.FendanexSuiteAppHost:
+                case UrlEnum.API:
                     switch (ApplicationRegion.GetApplicationRegion())
                     {
                         case ApplicationRegionEnum.US_G1:
@@ -426,7 +426,7 @@ namespace Core.Busi
                         default:
                             return "https://estimator.example/api";
                     }
-                case UrlEnum.PelveNiaOnline:
+                case UrlEnum.API_XCO:
                     switch (ApplicationRegion.GetApplicationRegion())
                     {
                         case ApplicationRegionEnum.US_G1:
@@ -475,11 +475,11 @@ namespace Core.Busi
                 {
                     // These two types come from the environment's API fields rather than the URL
                     // groups, so the group's data stays null for them.
-                    if (urlType == UrlEnum.FendanexSuiteAppHost)
+                    if (urlType == UrlEnum.API)
                     {
                         url = EnvironmentConfigReader.Environment.ApiUrl;
                     }
-                    else if(urlType == UrlEnum.PelveNiaOnline)
+                    else if(urlType == UrlEnum.API_XCO)
                     {
                         url = EnvironmentConfigReader.Environment.ApiUrlXco;
                     }
@@ -525,7 +525,7 @@ namespace Core.Busi
         /// </summary>
         public static void GetRenewURLAsync(string keyCode, ICoreState coreState, Action<string> onComplete)
         {
-            GetUrlAsync(Data.UrlEnum.RenewUrl, Data.UrlPrefixEnum.None, coreState, (result) =>
+            GetUrlAsync(Data.UrlEnum.Renew, Data.UrlPrefixEnum.None, coreState, (result) =>
             {
                 SysAction.RunAction(onComplete, result + keyCode);
             });

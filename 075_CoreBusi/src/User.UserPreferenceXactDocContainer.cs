@@ -3,7 +3,6 @@ using System.Linq;
 
 using Core.Sys;
 using Core.Sys.NoRes;
-using Core.Sys.XactDocs;
 using Core.Sys.ScaledXML;
 
 using Jalterel.Core.Project;
@@ -46,7 +45,7 @@ namespace Core.Busi {
 					string key = theirs.GetKey();
 					// Items without a key, or keys absent from the original, are left untouched
 					// and so survive as differences.
-					if((key != null) && original.Get(key, ref ours)) {
+					if((key != null) && original.Get(key, out ours)) {
 						if(!theirs.RemoveMatching(ours)) {
 							retval++;
 						}
@@ -79,11 +78,11 @@ namespace Core.Busi {
 					if(key != null) {
 						// A key the target lacks gets a fresh copy of this item, never a shared
 						// reference.
-						if(!target.Get(key, ref someonesElse)) { //target doesn't have it, so add a copy
+						if(!target.Get(key, out someonesElse)) { //target doesn't have it, so add a copy
 							someonesElse = new T();
 							someonesElse.Assign(theirs);
 							target.Add(someonesElse);
-						} else if(original.Get(key, ref ours)) { //Both contained theirs
+						} else if(original.Get(key, out ours)) { //Both contained theirs
 							if(!theirs.PropagateChanges(ours, someonesElse)) {
 								retval++;
 							}
@@ -100,7 +99,7 @@ namespace Core.Busi {
 				do {
 					string key = ours.GetKey();
 					if(key != null) {
-						if(!Get(key, ref theirs)) {
+						if(!Get(key, out theirs)) {
 							target.Remove(key);
 						}
 					}

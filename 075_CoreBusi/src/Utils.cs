@@ -127,7 +127,7 @@ namespace Core.Busi
             string data;
             int version;
             if (coreTables != null)
-                if (coreTables.InstanceData.Get(InstanceDataType.Version, string.Empty, out data, out xactDoc))
+                if (coreTables.InstanceData.Get(InstanceDataType.DataVersion, string.Empty, out data, out xactDoc))
                     if (int.TryParse(data, out version))
                         return version;
             return -1;
@@ -136,8 +136,8 @@ namespace Core.Busi
         public static bool SetDataVersion(int version, ICoreTables coreTables)
         {
             if (coreTables != null)
-                return coreTables.InstanceData.AddOrUpdate(null, InstanceDataType.Version, string.Empty,
-                    version.ToString(CultureInfo.InvariantCulture));
+                return coreTables.InstanceData.AddOrUpdate(null, InstanceDataType.DataVersion, string.Empty,
+                    version.ToString(CultureInfo.InvariantCulture), null);
             return false;
         }
         #endregion
@@ -191,10 +191,10 @@ namespace Core.Busi
         {
             if (coreState != null && table != null)
             {
-                // The recycle bin is attached only when the SQLRecycleBanEnabled feature is
+                // The recycle bin is attached only when the ProjectRecycleBin feature is
                 // available; otherwise the table's current bin is left as it is.
-                if (coreState.IsAvailable(AvailableEnum.SQLRecycleBanEnabled))
-                    table.RecycleBin = RecycleBinFactory.Current.CreateRecycleBin(table.NewImpersonationContext, coreState.CoreTables);
+                if (coreState.IsAvailable(AvailableEnum.ProjectRecycleBin))
+                    table.RecycleBin = RecycleBinFactory.Current.CreateRecycleBin(coreState.CoreTables);
             }
         }
 
@@ -206,7 +206,7 @@ namespace Core.Busi
                 // Detached before its log is read. The log is kept only when BuildType.Online is
                 // Off.
                 table.RecycleBin = null;
-                if (recycleBin != null && BuildType.Online == BuildOnlineEnum.Off)
+                if (recycleBin != null && BuildType.Online == BuildOnlineEnum.NotOnline)
                 {
                     var log = recycleBin.GetLog();
                     if (log != null && log.Length > 0)

@@ -62,7 +62,7 @@ namespace Core.Busi {
 		}
 
 		public static void GetEmailUrlAsync(ICoreState coreState, Action<string> onComplete) {
-			Urls.GetUrlHelperAsync(UrlEnum.FendaNex, UrlPrefixEnum.Default, coreState, (urlHelper) => {
+			Urls.GetUrlHelperAsync(UrlEnum.Fendanex, UrlPrefixEnum.None, coreState, (urlHelper) => {
 				urlHelper.Path = "/collector/email.aspx";
 				SysAction.RunAction(onComplete, urlHelper.ToString());
 			});

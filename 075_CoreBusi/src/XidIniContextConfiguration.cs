@@ -31,7 +31,7 @@ namespace Core.Busi {
 			get {
 				//Test whether any proxy is necessary
 				var url = new System.Uri("https://test.vendor.example");
-				var wantsProxy = url.CheckProxyNeeded(WebRequest.GetSystemWebProxy().GetProxy);
+				var wantsProxy = WebProxyExt.CheckProxyNeeded(url, WebRequest.GetSystemWebProxy().GetProxy);
 				if(!wantsProxy) {
 					// No proxy is needed for the probe, so the framework default is returned
 					// instead of building one.

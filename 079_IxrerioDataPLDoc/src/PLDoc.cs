@@ -21,6 +21,10 @@ namespace Ixrerio.Data.PLDoc
 		// attributes
 		static private readonly XMLTag ATTR_VERSION =
 			XMLTagStrings.GetTag("version");
+		// Named by Ixrerio.Busi.PL (PLCompatibility, PriceList.IsNonEnglishBasedPL); the tree gives no
+		// attribute name, so it is written on one named after the member.
+		static private readonly XMLTag ATTR_NON_ENGLISH_BASED =
+			XMLTagStrings.GetTag("nonEnglishBased");
 
 		/// <summary>
 		/// The string and double forms must agree; PLInfoDoc.Version is the string read by
@@ -278,6 +282,36 @@ namespace Ixrerio.Data.PLDoc
 			{
 				_LaborEfficienciesType = value;
 			}
+		}
+
+		/// <summary>
+		/// Whether the price list is based on a language other than English.
+		/// </summary>
+		public bool NonEnglishBased
+		{
+			get
+			{
+				return this.ReadBool(ATTR_NON_ENGLISH_BASED);
+			}
+			set
+			{
+				this.Write(ATTR_NON_ENGLISH_BASED, value);
+			}
+		}
+
+		/// <summary>
+		/// True when every category carries its id.
+		/// </summary>
+		public bool CategoriesHaveIDs()
+		{
+			foreach (Jalterel.Core.Pricelist.ICategoryDoc category in this.Categories)
+			{
+				if (string.IsNullOrEmpty(category.Id))
+				{
+					return false;
+				}
+			}
+			return true;
 		}
 
 		#endregion

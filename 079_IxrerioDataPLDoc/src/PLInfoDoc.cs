@@ -16,6 +16,7 @@ namespace Ixrerio.Data.PLDoc
 	{
 		static private readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("PL_INFO");
 
+		static private readonly XMLTag ATTR_PL_ID = XMLTagStrings.GetTag("plID");
 		static private readonly XMLTag ATTR_NAME = XMLTagStrings.GetTag("name");
 		static private readonly XMLTag ATTR_DESC = XMLTagStrings.GetTag("desc");
 		static private readonly XMLTag ATTR_STAMP = XMLTagStrings.GetTag("stamp");
@@ -153,6 +154,22 @@ namespace Ixrerio.Data.PLDoc
 			set
 			{
 				this.CustomGraphics.Assign(value);
+			}
+		}
+
+		/// <summary>
+		/// The price list's id (named by Ixrerio.Busi.PL's PLCompatibility; written on "plID", as the sales
+		/// taxes and supplemental events keep theirs).
+		/// </summary>
+		public string PLId
+		{
+			get
+			{
+				return this.ReadString(ATTR_PL_ID);
+			}
+			set
+			{
+				this.Write(ATTR_PL_ID, value);
 			}
 		}
 

@@ -47,7 +47,7 @@ namespace Ixrerio.Busi.Transfer {
                 Ixrerio.Data.PLDoc.EquipmentComponentDoc eqCmp = null;
                 Boolean found;
                 switch( divType ) {
-                    case DivTypeEnum.Materials: found = pl.GetMaterialComponent( ac.Code, out matCmp ); break;
+                    case DivTypeEnum.Material: found = pl.GetMaterialComponent( ac.Code, out matCmp ); break;
                     case DivTypeEnum.Labor: found = pl.GetLaborComponent( ac.Code, out labCmp ); break;
                     case DivTypeEnum.Equipment: found = pl.GetEquipmentComponent( ac.Code, out eqCmp ); break;
                     // Any divType other than the three component types throws before any callback
@@ -57,11 +57,11 @@ namespace Ixrerio.Busi.Transfer {
                 if( found ) {
                     TransferComponentDoc matchXf = null;
                     switch( divType ) {
-                        case DivTypeEnum.Materials: if( matCmp != null ) { matchXf = TransferMaterialComponentDoc.CreateFromPL( matCmp ); } break;
+                        case DivTypeEnum.Material: if( matCmp != null ) { matchXf = TransferMaterialComponentDoc.CreateFromPL( matCmp ); } break;
                         case DivTypeEnum.Equipment: if( eqCmp != null ) { matchXf = TransferEquipmentComponentDoc.CreateFromPL( eqCmp ); } break;
                         // Labor is always built with Core efficiencies for comparison, whatever
                         // efficiency type the part was added with.
-                        case DivTypeEnum.Labor: if( labCmp != null ) { matchXf = TransferLaborComponentDoc.CreateFromPL( labCmp, LaborEfficienciesType.Core, pl ); } break;
+                        case DivTypeEnum.Labor: if( labCmp != null ) { matchXf = TransferLaborComponentDoc.CreateFromPL( labCmp, LaborEfficienciesType.RSRWithFactor, pl ); } break;
                     }
                     // A part found in the price list that gives no transfer document is passed
                     // over silently, just like one that matches.
@@ -188,7 +188,7 @@ namespace Ixrerio.Busi.Transfer {
     }
 
     [ClassCertified( NoMonetaryCalculations = true )]
-    public class TransferLaborComponentsDoc : ComponentListDoc {
+    public partial class TransferLaborComponentsDoc : ComponentListDoc {
         public TransferLaborComponentsDoc() : base( TAG_ID ) { }
 
         public TransferLaborComponentsDoc( [NotNull] TransferLaborComponentsDoc peer ) : base( peer ) { }
@@ -311,7 +311,7 @@ namespace Ixrerio.Busi.Transfer {
                 GetNth( i, xf );
                 Ixrerio.Data.PLDoc.LaborComponentDoc plCmp;
                 if( pl.GetLaborComponent( xf.Code, out plCmp ) ) {
-                    TransferLaborComponentDoc match = TransferLaborComponentDoc.CreateFromPL( plCmp, LaborEfficienciesType.Core, pl );
+                    TransferLaborComponentDoc match = TransferLaborComponentDoc.CreateFromPL( plCmp, LaborEfficienciesType.RSRWithFactor, pl );
                     Boolean priceDifference;
                     ItemFlags matchResults = xf.Match( match, ItemFlags.Components | ItemFlags.ComponentBSCInfo, out priceDifference );
                     if( matchResults != ItemFlags.None ) {
@@ -330,7 +330,7 @@ namespace Ixrerio.Busi.Transfer {
     }
 
     [ClassCertified( NoMonetaryCalculations = true )]
-    public class TransferMaterialComponentsDoc : ComponentListDoc {
+    public partial class TransferMaterialComponentsDoc : ComponentListDoc {
         public TransferMaterialComponentsDoc() : base( TAG_ID ) { }
 
         public TransferMaterialComponentsDoc( [NotNull] TransferMaterialComponentsDoc peer ) : base( peer ) { }
@@ -415,7 +415,7 @@ namespace Ixrerio.Busi.Transfer {
                 GetNth( i, ac );
                 xferCmps.Enqueue( ac );
             }
-            MatchInPlAsyncMainWork( xferCmps, DivTypeEnum.Materials, pl, addFunction, updateFunction, OnComplete );
+            MatchInPlAsyncMainWork( xferCmps, DivTypeEnum.Material, pl, addFunction, updateFunction, OnComplete );
         }
 
         public Boolean MatchInPL( [NotNull] PriceList pl, ComponentMissing addFunction, ComponentDifferent updateFunction ) {
@@ -444,7 +444,7 @@ namespace Ixrerio.Busi.Transfer {
     }
 
     [ClassCertified( NoMonetaryCalculations = true )]
-    public class TransferEquipmentComponentsDoc : ComponentListDoc {
+    public partial class TransferEquipmentComponentsDoc : ComponentListDoc {
         public TransferEquipmentComponentsDoc() : base( TAG_ID ) { }
 
         public TransferEquipmentComponentsDoc( [NotNull] TransferEquipmentComponentsDoc peer ) : base( peer ) { }

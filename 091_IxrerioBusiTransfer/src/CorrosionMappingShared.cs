@@ -185,7 +185,7 @@ namespace Ixrerio.Busi.Transfer
             XactDoc doc;
             // A missing record is treated as an empty document, giving an empty mapping rather
             // than an error; every lookup then returns false.
-            if ( !xm8State.CoreTables.GlobalData.Get( GlobalDataType.CorrosionMapping, out doc ) )
+            if ( !xm8State.CoreTables.GlobalData.Get( GlobalDataType.CorrosionMitigation, out doc ) )
                 doc = new XactDoc();
 
             BuildMappingCacheFromDoc( doc );
@@ -209,7 +209,7 @@ namespace Ixrerio.Busi.Transfer
 
             Core.Interface.ITables.IGlobalData global = state.CoreTables.GlobalData;
 
-            global.GetAsync( Core.Interface.ITables.GlobalDataType.CorrosionMapping, ( bytes ) =>
+            global.GetAsync( Core.Interface.ITables.GlobalDataType.CorrosionMitigation, ( bytes ) =>
                 {
                     XactDoc doc = new Core.Sys.XactDoc();
                     // A load failure also falls back to an empty document, so the cache is still

@@ -10,6 +10,7 @@ using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.Monetary;
+using SalesTaxDoc = Ixrerio.Data.ProjPLShared.SalesTaxDoc;
 
 namespace Ixrerio.Busi.Transfer
 {
@@ -40,7 +41,7 @@ namespace Ixrerio.Busi.Transfer
 			MatNCS
 		}
 
-		public EPDHandler(ExtendedPriceCalculator epc, TransferItemDoc trItem, TransferItemActivityDoc itemAct, double qty) : base(EvaluatorFlags.EVAL_STANDARD_CONSTANTS | EvaluatorFlags.EVAL_USERVAR)
+		public EPDHandler(ExtendedPriceCalculator epc, TransferItemDoc trItem, TransferItemActivityDoc itemAct, double qty) : base(EvaluatorFlags.NumericOnly | EvaluatorFlags.StrictImpliedMultiply)
 		{
 			_epc = epc;
 			_resultsVars = new Dictionary<string, double>();
@@ -119,7 +120,7 @@ namespace Ixrerio.Busi.Transfer
 				return this.EvalVarNew(var, out retResult);
 			}
 		}
-		[MethodCertified(Review = MethodReview.Certified_MonetaryRounding)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public bool EvalVarNew(string var, out object retResult)
 		{
 			retResult = 0;
@@ -233,7 +234,7 @@ namespace Ixrerio.Busi.Transfer
 			return true;
 		}
 
-		[MethodCertified(Review = MethodReview.Certified_MonetaryRounding)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		public bool EvalVarOld(string var, out object retResult)
 		{
 			retResult = 0;

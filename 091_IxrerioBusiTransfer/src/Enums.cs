@@ -135,6 +135,19 @@ namespace Ixrerio.Busi.Transfer
 		/// MD5 hashes
 		/// </summary>
 		Tags					= 0x00100000,
+		// Named by this part's documents, which no version of the enum held; added after the last bit,
+		// each a bit of its own (the convenience masks below keep their values).
+		SuppEvts				= 0x00200000,
+		Quantity				= 0x00400000,
+		AssemblyCount			= 0x00800000,
+		Activities				= 0x01000000,
+		UseLabMinPWIFlag		= 0x02000000,
+		SumInfo					= 0x04000000,
+		PriceDetails			= 0x08000000,
+		NoHeaderItems			= 0x10000000,
+		IsTAM					= 0x20000000,
+		CorrFactors				= 0x40000000,
+		CalcComponentBSCInfo	= unchecked((int)0x80000000),
 
 		// convenience for comparison
 		VariationCheck		= 0x000003B1,

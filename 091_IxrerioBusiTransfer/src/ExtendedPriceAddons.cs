@@ -94,7 +94,7 @@ namespace Ixrerio.Busi.Transfer
             if ( _ratePerCat != null && _ratePerCat.TryGetValue( cat, out percent ) )
                 return percent;
 
-            if ( Method == AddonsMethod.MarginSeparate )
+            if ( Method == AddonsMethod.Margin )
                 return _marginRate;
 
             return _markupRate;
@@ -129,7 +129,7 @@ namespace Ixrerio.Busi.Transfer
 
             // _opRate is not copied, so it is only recomputed for OPSeparate; for other methods it
             // keeps this object's previous value.
-            if ( Method == AddonsMethod.OPSeparate )
+            if ( Method == AddonsMethod.OP )
                 CalculateOPRate();
         }
 

@@ -163,7 +163,7 @@ namespace Ixrerio.Busi.Transfer
                                                true,
                                                true,
                                                false, true,
-                                               LaborEfficienciesType.Full,
+                                               LaborEfficienciesType.RSRWithFactor,
                                                out errorStr
                                              ) )
             {
@@ -187,8 +187,8 @@ namespace Ixrerio.Busi.Transfer
 
                     // Each copy is forced to tax appropriate items over the entire project so
                     // every tax applies to the test item.
-                    tax.ItemsToTax = SalesTaxDoc.ItemsToTaxType.AppropriateItems;
-                    tax.TaxJob = SalesTaxDoc.TaxJobType.EntireProject;
+                    tax.ItemsToTax = SalesTaxDoc.ItemsToTaxType.All;
+                    tax.TaxJob = SalesTaxDoc.TaxJobType.Both;
                     string result = tax.Result;
 
                     // num counts from 1, so SalesTaxErrorNum matches the user-facing tax number.
@@ -223,7 +223,7 @@ namespace Ixrerio.Busi.Transfer
                                             true,
                                             true,
                                             false, true,
-                                            LaborEfficienciesType.Full,
+                                            LaborEfficienciesType.RSRWithFactor,
                                             out errorStr
                                           );
 
@@ -239,7 +239,7 @@ namespace Ixrerio.Busi.Transfer
                                                true,
                                                true,
                                                false, true,
-                                               LaborEfficienciesType.Full,
+                                               LaborEfficienciesType.RSRWithFactor,
                                                out errorStr
                                              );
 

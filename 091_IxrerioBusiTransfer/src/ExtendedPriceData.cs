@@ -2,16 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Core.Data;
-using Core.Data.Misc;
 using Core.Data.Estimation;
 using Core.Interface.ITables;
 using Core.Sys;
-using Core.Busi.Misc;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
+using ItemType = Jalterel.Core.Project.TransferItemType;
 
 namespace Ixrerio.Busi.Transfer {
   /// <summary>
@@ -304,7 +303,7 @@ namespace Ixrerio.Busi.Transfer {
       _empty = false;
       // Items that are not Normal return true with a zero price. Callers cannot tell this apart
       // from a priced item by the return value.
-      if (trItem.Type != ItemType.Normal)
+      if (trItem.Type != ItemType.Item)
         return true;
       TransferItemActivityDoc itemAct = trItem.FindActivity(act);
 
@@ -440,14 +439,14 @@ namespace Ixrerio.Busi.Transfer {
       if (trItem.OPable) {
         if (includeAddons) {
           switch (epc._addons.Method) {
-            case AddonsMethod.Overhead_Profit:
+            case AddonsMethod.OP:
                 addons = GetAddons(epc.Addons);
                 addons._addonsBase1 = Calculate.ItemOverheadBase(BasePrice, epc.TaxAndAddonsRoundingPerItem);
                 addons._addons1 = Calculate.ItemOverhead(addons._addonsBase1, epc._addons._overheadRate, epc.TaxAndAddonsRoundingPerItem);
                 addons._addonsBase2 = Calculate.ItemProfitBase(BasePrice, addons._addons1, epc._addons._cumulativeOP, epc.TaxAndAddonsRoundingPerItem);
                 addons._addons2 = Calculate.ItemProfit(addons._addonsBase2, epc._addons._profitRate, epc.TaxAndAddonsRoundingPerItem);
                 break;
-            case AddonsMethod.Gross_Profit_Margin:
+            case AddonsMethod.Margin:
                 addons = GetAddons(epc.Addons, trItem.Cat, itemAct.Act, out addonsRate);
                 addons._addonsBase1 = Calculate.ItemMarginBase(BasePrice, epc.TaxAndAddonsRoundingPerItem);
                 addons._addons1 = Calculate.ItemMargin(addons.AddonsBase1, addonsRate, epc.TaxAndAddonsRoundingPerItem);
@@ -498,14 +497,14 @@ namespace Ixrerio.Busi.Transfer {
 
           // Tax on addons requires the tax to be marked TaxOP Yes, the item to be OPable and
           // addons to be included. Its rate depends on the calculator's addons method.
-          if (salesTax.TaxOP == SalesTaxDoc.TaxOPType.Yes && trItem.OPable) { // from case 37724
+          if (salesTax.TaxOP == SalesTaxDoc.TaxOPType.TaxOnOP && trItem.OPable) { // from case 37724
             if ( includeAddons) {
               switch (epc._addons.Method) {
-                case AddonsMethod.Overhead_Profit:
+                case AddonsMethod.OP:
                   taxPath._taxBaseOnAddons = Calculate.ItemTaxBaseOnOP(taxBaseBeforeAddons, epc._addons._opRate);
                   taxPath._taxAmtOnAddons = Calculate.ItemTaxOnOP(taxAmtBeforeAddons, epc._addons._opRate, epc.TaxAndAddonsRoundingPerItem);
                   break;
-                case AddonsMethod.Gross_Profit_Margin:
+                case AddonsMethod.Margin:
                   taxPath._taxBaseOnAddons = Calculate.ItemTaxBaseOnMargin(taxBaseBeforeAddons, epc._addons._marginRate);
                   taxPath._taxAmtOnAddons = Calculate.ItemTaxOnMargin(taxAmtBeforeAddons, epc._addons._marginRate, epc.TaxAndAddonsRoundingPerItem);
                   break;
@@ -552,11 +551,11 @@ namespace Ixrerio.Busi.Transfer {
           // A tax effective next year has addons charged on the tax amount itself. Those amounts
           // go into the same addons entry as the item's base addons and are also kept on the tax
           // as _addonsOnTax. This requires that addons were calculated above.
-          if (addons != null && salesTax.TaxOP == SalesTaxDoc.TaxOPType.EffectiveNextYear) {
+          if (addons != null && salesTax.TaxOP == SalesTaxDoc.TaxOPType.OPOnTax) {
             switch (epc._addons.Method) {
               
               // Case 30878, a next year tax is taxed on the current year's addons plus the applicable tax rate.
-              case AddonsMethod.Overhead_Profit:
+              case AddonsMethod.OP:
                 double addonsBase1Tax = Calculate.ItemOverheadBaseOnSingleTax(taxAmtBeforeAddons, epc.TaxAndAddonsRoundingPerItem);
                 double addons1Tax = Calculate.ItemOverheadOnSingleTax(taxAmtBeforeAddons, epc._addons._overheadRate, epc.TaxAndAddonsRoundingPerItem);
                 addons._addonsBase1 += addonsBase1Tax;
@@ -571,7 +570,7 @@ namespace Ixrerio.Busi.Transfer {
 
                 taxPath._addonsOnTax = addons1Tax + addons2Tax;
                 break;
-              case AddonsMethod.Gross_Profit_Margin:
+              case AddonsMethod.Margin:
                 double addonsBase1TaxGM = Calculate.ItemMarginBaseOnSingleTax(taxAmtBeforeAddons, epc.TaxAndAddonsRoundingPerItem);
                 double addons1TaxGM = Calculate.ItemMarginOnSingleTax(taxAmtBeforeAddons, addonsRate, epc.TaxAndAddonsRoundingPerItem);
                 addons._addonsBase1 += addonsBase1TaxGM;
@@ -673,11 +672,11 @@ namespace Ixrerio.Busi.Transfer {
       double unitPrice, double taxableExcess, [NotNull] TransferItemDoc trItem, string act, [NotNull] SalesTaxDoc salesTax) {
       // Tax job type test leaves early, fails if taxJobType mismatch.
       switch (salesTax.TaxJob) {
-        case SalesTaxDoc.TaxJobType.NonCommercial:
+        case SalesTaxDoc.TaxJobType.Tax1:
           if (trItem.TaxJobType != 0)
             return false;
           break;
-        case SalesTaxDoc.TaxJobType.Commercial:
+        case SalesTaxDoc.TaxJobType.Tax2:
           if (trItem.TaxJobType != 1)
             return false;
           break;
@@ -694,7 +693,7 @@ namespace Ixrerio.Busi.Transfer {
 
       // Outside taxable defaults, an unnamed list, a list name that is not found, or an empty list
       // all mean the tax applies to every item.
-      if (salesTax.ItemsToTax == SalesTaxDoc.ItemsToTaxType.AllItems)
+      if (salesTax.ItemsToTax == SalesTaxDoc.ItemsToTaxType.All)
         return true;
 
       string itemList;
@@ -714,7 +713,7 @@ namespace Ixrerio.Busi.Transfer {
         return true;
 
       bool inItemList = ExceptionsDoc.IsTaxInList(itemList, trItem.Cat, trItem.Sel, act);
-      if (salesTax.ItemsToTax == SalesTaxDoc.ItemsToTaxType.ItemsInList)
+      if (salesTax.ItemsToTax == SalesTaxDoc.ItemsToTaxType.InList)
         return inItemList;
       // Any other ItemsToTax setting taxes the items that are not in the list.
       return !inItemList;
@@ -769,19 +768,19 @@ namespace Ixrerio.Busi.Transfer {
       // A zero rate changes nothing and returns false.
       if (SysMath.CompareDoubles(discountRate, 0) == 0)
         return false;
-      if (discountType == DiscountedItem.DiscountTypeEnum.All ||
+      if (discountType == DiscountedItem.DiscountTypeEnum.Item ||
         discountType == DiscountedItem.DiscountTypeEnum.Equipment) {
         Equipment = Calculate.DiscountedAmount(Equipment, discountRate);
       }
 
-      if (discountType == DiscountedItem.DiscountTypeEnum.All ||
+      if (discountType == DiscountedItem.DiscountTypeEnum.Item ||
         discountType == DiscountedItem.DiscountTypeEnum.Labor) {
         LabBase = Calculate.DiscountedAmount(LabBase, discountRate);
         LabMarkup = Calculate.DiscountedAmount(LabMarkup, discountRate);
         LabBurden = Calculate.DiscountedAmount(LabBurden, discountRate);
       }
 
-      if (discountType == DiscountedItem.DiscountTypeEnum.All ||
+      if (discountType == DiscountedItem.DiscountTypeEnum.Item ||
         discountType == DiscountedItem.DiscountTypeEnum.Material) {
         MatCS = Calculate.DiscountedAmount(MatCS, discountRate);
         MatNCS = Calculate.DiscountedAmount(MatNCS, discountRate);
@@ -790,7 +789,7 @@ namespace Ixrerio.Busi.Transfer {
       // A full discount rounds the discounted BasePrice to 3 decimals and redistributes the
       // divisions to match it. Partial discounts instead rebuild BasePrice from the division sum,
       // so it always equals the divisions. Addons and taxes are never recomputed here.
-      if (discountType == DiscountedItem.DiscountTypeEnum.All) {
+      if (discountType == DiscountedItem.DiscountTypeEnum.Item) {
         MarketConditions = Calculate.DiscountedAmount(MarketConditions, discountRate);
         HomeownerAdjustment = Calculate.DiscountedAmount(HomeownerAdjustment, discountRate);
         BasePrice = SysMath.Round(Calculate.DiscountedAmount(BasePrice, discountRate), 3);
@@ -842,7 +841,7 @@ namespace Ixrerio.Busi.Transfer {
         string cat = sAddons.Key;
         var addons = sAddons.Value;
         switch (epc._addons.Method) {
-          case AddonsMethod.Overhead_Profit: {
+          case AddonsMethod.OP: {
               string msg2 = addons.AddonsBase1.ToString("N6");
               string msg3 = addons.Addons1.ToString("N6");
               res += indent; res += "Overhead : "; res += msg2; res += " * "; res += Calculate.RateToPercent(epc._addons._overheadRate); res += "% = "; res += msg3; res += "\n";
@@ -853,7 +852,7 @@ namespace Ixrerio.Busi.Transfer {
               res += indent; res += "Profit: "; res += msg2; res += " * "; res += (epc._addons._profitRate * 100); res += "% = "; res += msg3; res += "\n";
             }
             break;
-          case AddonsMethod.Gross_Profit_Margin: {
+          case AddonsMethod.Margin: {
               string msg2 = addons.AddonsBase1.ToString("N6");
               string msg3 = addons.Addons1.ToString("N6");
               res += indent;

@@ -75,7 +75,7 @@ namespace Ixrerio.Busi.Transfer
 				// partly built.
 				_milCategories = new MILCatsByGroup();
 
-				xm8State.IsAvailableAsync(AvailableEnum.Contents, hasPurchasedContentsSyn => {		//look for contents first, add mil category for it if found
+				xm8State.IsAvailableAsync(AvailableEnum.HasPurchasedXactContents, hasPurchasedContentsSyn => {		//look for contents first, add mil category for it if found
 					GlobalXCMILSearch.Initialize(xm8State);
 
 					CoreStateBase.GetInstalledMILAsync(xm8State.CoreTables, installedMil => {
@@ -111,7 +111,7 @@ namespace Ixrerio.Busi.Transfer
 					// The special contents category is added only for the Spain contents group and
 					// only when contents are available; the group entry is created if the
 					// catalogue had none.
-					if (group == SearchResultItem.GetContentsGroupId(CountryType.Spain)
+					if (group == SearchResultItem.GetContentsGroupId(CountryType.SPAIN)
 						&& (hasPurchasedContents)) {
 							CatCodeAndDescs catCodeAndDescs;
 							if (!_milCategories.TryGetValue(group, out catCodeAndDescs)) {

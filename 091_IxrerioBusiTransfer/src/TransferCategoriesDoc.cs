@@ -6,7 +6,7 @@ namespace Ixrerio.Busi.Transfer {
 	/// <summary>
 	/// Holds TransferCategoryDoc children, each one keyed by an element ID built from its code.
 	/// </summary>
-	public class TransferCategoriesDoc : XactDoc {
+	public partial class TransferCategoriesDoc : XactDoc {
 		private static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("CATEGORIES");
 
 		public TransferCategoriesDoc()

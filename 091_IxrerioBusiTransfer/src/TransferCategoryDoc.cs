@@ -9,7 +9,7 @@ using Ixrerio.Interface.ITables;
 
 namespace Ixrerio.Busi.Transfer {
 	[ClassCertified(NoMonetaryCalculations = true)]
-	public class TransferCategoryDoc: XactDoc {
+	public partial class TransferCategoryDoc: XactDoc {
 		private static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("CATEGORY");
 
 		// element cache
@@ -193,7 +193,7 @@ namespace Ixrerio.Busi.Transfer {
 			FromMIL = true;
 			IsContents = true;
 			
-			var contentsGroup = SearchResultItem.GetContentsGroupId(CountryType.Spain);
+			var contentsGroup = SearchResultItem.GetContentsGroupId(CountryType.SPAIN);
 			
 			// Only the Spain contents group gets these defaults: 100 percent materials, taxable,
 			// and no overhead and profit. Other shares and flags keep their current values.

@@ -20,7 +20,7 @@ namespace Ixrerio.Busi.Transfer
 // **************************************************************************************************
 
 [Core.Sys.ClassCertified(NoMonetaryCalculations = true)]
-public abstract class TransferComponentDoc : Core.Sys.XactDoc
+public abstract partial class TransferComponentDoc : Core.Sys.XactDoc
   {
   // Workers Comp type attributes           
   private const string ATTR_VALUE_WCT_PERCENT = "%";
@@ -389,7 +389,7 @@ public abstract class TransferComponentDoc : Core.Sys.XactDoc
     {
     // A div that matches none of the three branches leaves this document unchanged and still
     // returns Success.
-    if (div == PL.PriceList.ATTR_VALUE_LABOR)
+    if (div == Core.Data.DivType.LaborCode)
       {
       LaborComponentDoc cmpDoc;
       // A missing code returns an error status. A div that does not fit this document's concrete
@@ -410,7 +410,7 @@ public abstract class TransferComponentDoc : Core.Sys.XactDoc
           throw new Exception(RS.IXRERIO_XFR_DIV_TYPE_MISMATCH);
         }
       }
-    else if (div == PL.PriceList.ATTR_VALUE_MATERIAL)
+    else if (div == Core.Data.DivType.MaterialCode)
       {
       MaterialComponentDoc cmpDoc;
       if (!pl.GetMaterialComponent(code, out cmpDoc))
@@ -427,7 +427,7 @@ public abstract class TransferComponentDoc : Core.Sys.XactDoc
         throw new Exception(RS.IXRERIO_XFR_DIV_TYPE_MISMATCH);
         }
       }
-    else if (div == PL.PriceList.ATTR_VALUE_EQUIPMENT)
+    else if (div == Core.Data.DivType.EquipmentCode)
       {
       EquipmentComponentDoc cmpDoc;
       if (!pl.GetEquipmentComponent(code, out cmpDoc))
@@ -457,21 +457,21 @@ public abstract class TransferComponentDoc : Core.Sys.XactDoc
     {
       switch (div)
       {
-        case PL.PriceList.ATTR_VALUE_MATERIAL:
+        case Core.Data.DivType.MaterialCode:
           return new TransferMaterialComponentDoc();
-        case PL.PriceList.ATTR_VALUE_EQUIPMENT:
+        case Core.Data.DivType.EquipmentCode:
           return new TransferEquipmentComponentDoc();
-        case PL.PriceList.ATTR_VALUE_LABOR:
+        case Core.Data.DivType.LaborCode:
           {
             // In this branch div is the labor value, so IsHomeowner is always false.
             return new TransferLaborComponentDoc
-              { IsHomeowner = div == PL.PriceList.ATTR_VALUE_HOMEOWNER };
+              { IsHomeowner = div == Core.Data.DivType.HomeownerLaborCode };
           }
-        case PL.PriceList.ATTR_VALUE_HOMEOWNER:
+        case Core.Data.DivType.HomeownerLaborCode:
           {
             // In this branch div is the homeowner value, so IsHomeowner is always true.
             return new TransferLaborComponentDoc
-              { IsHomeowner = div == PL.PriceList.ATTR_VALUE_HOMEOWNER };
+              { IsHomeowner = div == Core.Data.DivType.HomeownerLaborCode };
           }
       }
     return null;
@@ -512,12 +512,12 @@ public abstract class TransferComponentDoc : Core.Sys.XactDoc
     {
     switch (component.Div)
       {
-      case PL.PriceList.ATTR_VALUE_MATERIAL:
+      case Core.Data.DivType.MaterialCode:
         return TransferMaterialComponentDoc.CreateFromMatProj(component, flags);
-      case PL.PriceList.ATTR_VALUE_LABOR:
-      case PL.PriceList.ATTR_VALUE_HOMEOWNER:
+      case Core.Data.DivType.LaborCode:
+      case Core.Data.DivType.HomeownerLaborCode:
         return TransferLaborComponentDoc.CreateFromLabProj(component, flags);
-      case PL.PriceList.ATTR_VALUE_EQUIPMENT:
+      case Core.Data.DivType.EquipmentCode:
         return TransferEquipmentComponentDoc.CreateFromEquProj(component, flags);
       }
     return null;

@@ -4,6 +4,8 @@ using Ixrerio.Data.ProjDoc;
 using Core.Sys;
 using System;
 using Ixrerio.Busi.PL;
+using ComponentsDoc = Ixrerio.Data.PLDoc.ComponentsDoc;
+using ComponentDoc = Ixrerio.Data.ProjDoc.ComponentDoc;
 
 namespace Ixrerio.Busi.Transfer
 {
@@ -14,7 +16,7 @@ namespace Ixrerio.Busi.Transfer
     /// for locked, notes or link radius.  This container is used by certain business objects to hold 
     /// a component list without converting it into a full ComponentList object from Core.Component.
     /// Most of the other properties are handled by the underlying DOM structure.</remarks>
-    public class TransferComponentsDoc : XactDoc
+    public partial class TransferComponentsDoc : XactDoc
     {
 		#region Element tag
 		private static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("COMPONENTS");

@@ -16,7 +16,7 @@ namespace Ixrerio.Busi.Transfer
 	/// without having to worry about poskeys and sub-products.
 	/// Most of the properties are handled by the underlying DOM structure.
 	/// </remarks>
-    public class TransferContainerDoc : XactDoc
+    public partial class TransferContainerDoc : XactDoc
     {
         #region Element tag
         private static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("MULTIITEM");       
@@ -403,10 +403,10 @@ namespace Ixrerio.Busi.Transfer
                         // The first item that fails to convert stops the fill and returns its
                         // error. Items added before it stay in the container.
                         if (err != ErrorStatus.Success) { return err; }
-                        // Auto-created Replacement and GHPricing items are left out of the
-                        // transfer.
-                        if (tItem.ItemAutoCreated != ItemAutoCreatedType.Replacement && 
-                            tItem.ItemAutoCreated != ItemAutoCreatedType.GHPricing) { AddItem(tItem); }
+                        // Auto-created availability and availability-upgrade notes are left out
+                        // of the transfer.
+                        if (tItem.ItemAutoCreated != ItemAutoCreatedType.AvailabilityNote && 
+                            tItem.ItemAutoCreated != ItemAutoCreatedType.AvailabilityUpgradeNote) { AddItem(tItem); }
                     }
                 } while (itms.GetNext(ref cur));
             }

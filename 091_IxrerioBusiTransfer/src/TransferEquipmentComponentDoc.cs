@@ -17,7 +17,7 @@ namespace Ixrerio.Busi.Transfer
 /// to Base on the project side.
 /// </summary>
 [ClassCertified(NoMonetaryCalculations=true)]
-public class TransferEquipmentComponentDoc:TransferComponentDoc
+public partial class TransferEquipmentComponentDoc:TransferComponentDoc
 {
 	internal static readonly XMLTag TAG_ID=XMLTagStrings.GetTag("ECMP");
 

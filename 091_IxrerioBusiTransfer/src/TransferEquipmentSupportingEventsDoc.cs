@@ -41,6 +41,6 @@ namespace Ixrerio.Busi.Transfer
         }
 
         private XactDocList<ITransferEquipmentSupportingEventDoc, TransferEquipmentSupportingEventDoc> _transferEquipmentSupportingEventsDoc;
-        public static readonly Core.Sys.ScaledXML.XMLTag TagName = Core.Sys.ScaledXML.XMLTagStrings.GetTag( "EQU" );
+        public static readonly Core.Sys.XMLTag TagName = Core.Sys.XMLTagStrings.GetTag( "EQU" );
     }
 }

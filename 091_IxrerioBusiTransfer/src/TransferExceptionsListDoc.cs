@@ -68,7 +68,7 @@ namespace Ixrerio.Busi.Transfer
 			    #region Add detail Exceptions from the PL
 			    var PLItemsList = pl.PLDoc.Jurisdictions.ExceptionItemsList;
                 ExceptionItemsDoc curItems;
-			    foreach (var curException in curExceptionsNew)
+			    foreach (ExceptionDoc curException in curExceptionsNew)
 			    {
 			        if (PLItemsList.Get(curException.ExceptionName, out curItems))
 			        {

@@ -6,7 +6,6 @@ using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Ixrerio.Busi.PL;
-using Ixrerio.Busi.Project;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 
@@ -39,7 +38,7 @@ namespace Ixrerio.Busi.Transfer
             if (cat == "") cat = translator.GetUserDefinedCategory( pl.NonEnglishBasedPL() );
             trItem.User = user;
             trItem.LastPriceModifiedUser = trItem.User;
-            trItem.DateTimeStamp = System.DateTime.UtcNow;
+            trItem.DateTimeStamp = new XWDateTime(System.DateTime.UtcNow);
             trItem.RecievedStamp = trItem.DateTimeStamp;
             trItem.RawOPable = true;
             trItem.Owner = owner;
@@ -56,7 +55,7 @@ namespace Ixrerio.Busi.Transfer
             // but pl is already read through NonEnglishBasedPL earlier in the method, so a null
             // price list is not actually reachable here.
             trItem.Taxable = cat == translator.GetUserDefinedCategory( pl.NonEnglishBasedPL() ) ||
-                pl == null || trItem.GetOrCreateCatDoc( trItem.Container, pl, translator, pl.NonEnglishBasedPL() ).Result.Taxable;
+                pl == null || trItem.GetOrCreateCatDoc( pl ).Taxable;
             trItem.Qty = 1;
             trItem.Desc = pl != null ? pl.GetCategoryDescription( cat, null ) : MiscStrings.MILCategoryDesc;
 
@@ -70,7 +69,7 @@ namespace Ixrerio.Busi.Transfer
             fillMiscItemDelegate?.Invoke( trItem );
 
             // this adds to transfer container
-            trItem.GetOrCreateCatDoc( trItem.Container, pl, translator, pl.NonEnglishBasedPL() ).Wait();
+            trItem.GetOrCreateCatDoc( pl );
         }
 
         /// <summary>
@@ -94,14 +93,14 @@ namespace Ixrerio.Busi.Transfer
             attrs += ( trItem.Taxable ? 'T' : 'E' );
             attrs += ( trItem.Homeowner ? 'H' : 'C' );
 
-            switch( trItem.CoverageBaseType ) {
-                case Jalterel.Core.Pricelist.CovBaseType.Content:
+            switch( ((ITransferItemDoc)trItem).CoverageBaseType ) {
+                case Jalterel.Core.Pricelist.CovBaseType.Contents:
                     attrs += "C";
                     break;
-                case Jalterel.Core.Pricelist.CovBaseType.Dwelling:
+                case Jalterel.Core.Pricelist.CovBaseType.Structural:
                     attrs += "D";
                     break;
-                case Jalterel.Core.Pricelist.CovBaseType.Other:
+                case Jalterel.Core.Pricelist.CovBaseType.OtherStructures:
                     attrs += "O";
                     break;
                 default:
@@ -134,14 +133,14 @@ namespace Ixrerio.Busi.Transfer
             attrs.Add( trItem.Taxable ? RS.IXRERIO_XFR_TAXABLE : RS.IXRERIO_XFR_EXEMPT );
             attrs.Add( trItem.Homeowner ? RS.IXRERIO_XFR_HOMEOWNER : RS.IXRERIO_XFR_CONTRACTOR );
 
-            switch( trItem.CoverageBaseType ) {
-                case Jalterel.Core.Pricelist.CovBaseType.Content:
+            switch( ((ITransferItemDoc)trItem).CoverageBaseType ) {
+                case Jalterel.Core.Pricelist.CovBaseType.Contents:
                     attrs.Add( RS.IXRERIO_XFR_CONTENTS );
                     break;
-                case Jalterel.Core.Pricelist.CovBaseType.Dwelling:
+                case Jalterel.Core.Pricelist.CovBaseType.Structural:
                     attrs.Add( RS.IXRERIO_XFR_DWELLING );
                     break;
-                case Jalterel.Core.Pricelist.CovBaseType.Other:
+                case Jalterel.Core.Pricelist.CovBaseType.OtherStructures:
                     attrs.Add( RS.IXRERIO_XFR_OTHER );
                     break;
                 default:
@@ -182,28 +181,28 @@ namespace Ixrerio.Busi.Transfer
             item.Sku = trItem.SKU;
             item.Desc = trItem.Desc;
             item.Unit = trItem.Unit;
-            item.SketchTags = new TagCollection( trItem.PLItemTags );
+            item.SketchTags = new Core.Data.TagCollection( trItem.PLItemTags );
             item.FromComponent = trItem.FromComponent;
             item.Div = trItem.GetDiv( trContainer.Container );
-            item.SearchResultItem = trItem.SearchResultItem;
-            item.MILRetiredInfo = trItem.MILRetiredInfo;
+            item.SearchResultItem = (Core.Data.SearchResultItem)trItem.SearchResultItem;
+            item.MILRetiredInfo = (Core.Data.SearchResultItem)trItem.MILRetiredInfo;
             item.CustomItemID = trItem.CustomItemID;
             item.LanneraID = trItem.LanneraID;
             // A maximum depreciation of 0 is read as unlimited and stored as 100, so 0 becomes 100
             // while 35.5 stays 35.5.
-            item.DepreciationMaxPercent = trItem.MaxDeprecPercent.CompareDoubles( 0 ) == 0 ? 100 : trItem.MaxDeprecPercent;
+            item.DepreciationMaxPercent = Jalterel.Core.Calculations.SysMath.CompareDoubles( trItem.MaxDeprecPercent, 0 ) == 0 ? 100 : trItem.MaxDeprecPercent;
             item.LifeExpectancy = trItem.LifeExpectancy;
             item.PaidIfIncurred = trItem.PaidIfIncurred;
             item.PriceNote = trItem.PriceNote;
             item.XactInfoID = trItem.XactInfoID;
             item.WebURL = trItem.WebURL;
-            item.Source = trItem.Source;
+            item.Source = (Core.Data.SearchResultItem.SourceEnum)trItem.Source;
             item.ItemAddedSource = trItem.ItemAddedSource;
             item.OriginalVendor = trItem.OriginalVendor;
             // The source description is copied only when it is non-empty, so a blank one never
             // overwrites the summary's own value.
             if( !string.IsNullOrEmpty( trItem.SourceDescription ) ) {
-                item.Source = trItem.Source;
+                item.Source = (Core.Data.SearchResultItem.SourceEnum)trItem.Source;
                 item.SourceDescription = trItem.SourceDescription;
             }
             item.ImageURL = trItem.ImageURL;

@@ -7,6 +7,8 @@ using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
+using ItemDoc = Ixrerio.Data.PLDoc.ItemDoc;
+using ComponentDoc = Ixrerio.Data.PLDoc.ComponentDoc;
 
 namespace Ixrerio.Busi.Transfer
 {
@@ -15,7 +17,7 @@ namespace Ixrerio.Busi.Transfer
     /// in document order through GetFirst and GetNext.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class TransferItemActivitiesDoc : XactDoc, System.Collections.IEnumerable, VelroFenDocGetFirst<TransferItemActivityDoc>
+    public partial class TransferItemActivitiesDoc : XactDoc, System.Collections.IEnumerable, VelroFenDocGetFirst<TransferItemActivityDoc>
     {
         private static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("ITEM_ACTS");
 

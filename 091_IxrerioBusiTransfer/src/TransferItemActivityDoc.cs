@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using Core.Sys;
 using Ixrerio.Busi.PL;
-using Core.Interface.Tables;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data;
@@ -14,7 +13,7 @@ using Ixrerio.Data.ProjDoc;
 namespace Ixrerio.Busi.Transfer
 {
 	[ClassCertified(NoMonetaryCalculations=false)]
-	public class TransferItemActivityDoc : XactDoc
+	public partial class TransferItemActivityDoc : XactDoc
 	{
 		private static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("ITEM_ACT");
 		private TransferItemActivityCache _cache;
@@ -22,7 +21,7 @@ namespace Ixrerio.Busi.Transfer
 
 		#region Constructors
 
-		internal TransferItemActivityDoc()
+		public TransferItemActivityDoc()
 			: base(TAG_ID)
 		{
 			PhaseID = 112;
@@ -1489,7 +1488,7 @@ namespace Ixrerio.Busi.Transfer
 						{
 							TransferLaborComponentDoc laborComp = new TransferLaborComponentDoc();
 							laborComp.CloneReferenceFrom(component);
-							if (laborComp.BSCApplies && laborComp.LaborEfficiency == LaborEfficienciesType.Normal)
+							if (laborComp.BSCApplies && laborComp.LaborEfficiency == LaborEfficienciesType.RSRWithFactor)
 								return true;
 						}
 					}
@@ -1514,7 +1513,7 @@ namespace Ixrerio.Busi.Transfer
 						{
 							TransferLaborComponentDoc laborComp = new TransferLaborComponentDoc();
 							laborComp.CloneReferenceFrom(component);
-							if (!laborComp.BSCApplies && laborComp.LaborEfficiency != LaborEfficienciesType.NotNormal)
+							if (!laborComp.BSCApplies && laborComp.LaborEfficiency != LaborEfficienciesType.NewConstruction)
 								return true;
 						}
 					}

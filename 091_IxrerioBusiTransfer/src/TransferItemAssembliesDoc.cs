@@ -8,7 +8,7 @@ using Ixrerio.Data.ProjDoc;
 namespace Ixrerio.Busi.Transfer;
 
 [ClassCertified(NoMonetaryCalculations = true)]
-public class TransferItemAssembliesDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<TransferItemAssemblyDoc>
+public partial class TransferItemAssembliesDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<TransferItemAssemblyDoc>
 {
     private static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("ITEM_ASMS");
 

@@ -13,7 +13,7 @@ namespace Ixrerio.Busi.Transfer
     /// transfer container.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = false)]
-    public class TransferItemAssemblyDoc : XactDoc
+    public partial class TransferItemAssemblyDoc : XactDoc
     {
         private static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("ITEM_ASM");
         private TransferItemAssemblyCache _cache;
@@ -285,7 +285,7 @@ namespace Ixrerio.Busi.Transfer
             laborCmp.CloneReferenceFrom(cmp);
             var labBur = TransferComponentDoc.ComputeLabBur(laborCmp);
             var sptrt = GetSptRate(cmp);
-            var labBurPerUnit = Calculate.AsmPricePerUnit(labBur, DirectYield, sptrt, justForDisplay: true);
+            var labBurPerUnit = Calculate.AsmPricePerUnit(labBur, DirectYield, sptrt, true, true);
             return labBurPerUnit;
 
         }
@@ -297,7 +297,7 @@ namespace Ixrerio.Busi.Transfer
             laborCmp.CloneReferenceFrom(cmp);
             var labBur = TransferComponentDoc.ComputeLabBur(laborCmp);
             var sptrt = GetSptRate(cmp);
-            var labBurPerUnit = Calculate.AsmPricePerUnit(labBur, DirectYield, sptrt, roundResult:false, justForDisplay: true);
+            var labBurPerUnit = Calculate.AsmPricePerUnit(labBur, DirectYield, sptrt, false, true);
             return labBurPerUnit;
         }
 
@@ -323,7 +323,7 @@ namespace Ixrerio.Busi.Transfer
             double fieldMaterial = cmp.Base;
             if (cmp.Div == "L" || cmp.Div == "H")
             {
-                pricePerUnit = Calculate.AsmPricePerUnit(fieldMaterial, DirectYield, sptRate, true, justForDisplay: true);
+                pricePerUnit = Calculate.AsmPricePerUnit(fieldMaterial, DirectYield, sptRate, true, true);
 
                 if (!isHomeowner)
                 {
@@ -331,16 +331,16 @@ namespace Ixrerio.Busi.Transfer
                     laborCmp.CloneReferenceFrom(Component);
 
                     double sg = laborCmp.Markup;
-                    pricePerUnit += Calculate.AsmPricePerUnit(sg, DirectYield, sptRate, true, justForDisplay: true);
+                    pricePerUnit += Calculate.AsmPricePerUnit(sg, DirectYield, sptRate, true, true);
 
                     double roundedUnitLabBur = SysMath.Round(TransferComponentDoc.ComputeLabBur(laborCmp, pl), 2);
-                    pricePerUnit += Calculate.AsmPricePerUnit(roundedUnitLabBur, DirectYield, sptRate, true, justForDisplay: true);
+                    pricePerUnit += Calculate.AsmPricePerUnit(roundedUnitLabBur, DirectYield, sptRate, true, true);
                 }
             }
             else 
             {
                 // Non-labor divisions are priced from the base amount alone.
-                pricePerUnit = Calculate.AsmPricePerUnit(fieldMaterial, DirectYield, sptRate, true);
+                pricePerUnit = Calculate.AsmPricePerUnit(fieldMaterial, DirectYield, sptRate, true, false);
             }
 
             return pricePerUnit;
@@ -383,7 +383,7 @@ namespace Ixrerio.Busi.Transfer
             double fieldMaterial = Component.Base;
             if (cmp.Div == "L" || cmp.Div == "H")
             {
-                pricePerUnit = Calculate.AsmPricePerUnit(fieldMaterial, DirectYield, sptRate, true, justForDisplay: true);
+                pricePerUnit = Calculate.AsmPricePerUnit(fieldMaterial, DirectYield, sptRate, true, true);
 
                 if (!isHomeowner)
                 {
@@ -391,15 +391,15 @@ namespace Ixrerio.Busi.Transfer
                     laborCmp.CloneReferenceFrom(Component);
 
                     double sg = laborCmp.Markup;
-                    pricePerUnit += Calculate.AsmPricePerUnit(sg, DirectYield, sptRate, true, justForDisplay: true);
+                    pricePerUnit += Calculate.AsmPricePerUnit(sg, DirectYield, sptRate, true, true);
 
                     double roundedUnitLabBur = SysMath.Round(TransferComponentDoc.ComputeLabBur(laborCmp), 2);
-                    pricePerUnit += Calculate.AsmPricePerUnit(roundedUnitLabBur, DirectYield, sptRate, true, justForDisplay: true);
+                    pricePerUnit += Calculate.AsmPricePerUnit(roundedUnitLabBur, DirectYield, sptRate, true, true);
                 }
             }
             else
             {
-                pricePerUnit = Calculate.AsmPricePerUnit(fieldMaterial, DirectYield, sptRate, true);
+                pricePerUnit = Calculate.AsmPricePerUnit(fieldMaterial, DirectYield, sptRate, true, false);
             }
 
             return pricePerUnit;
@@ -441,7 +441,7 @@ namespace Ixrerio.Busi.Transfer
         {
             var labBur = TransferComponentDoc.ComputeLabBur(cmp);
             var sptRate = spt.GetRate(cmp);
-            var labBurPerUnit = Calculate.AsmPricePerUnit(labBur, directYield, sptRate, justForDisplay: true);
+            var labBurPerUnit = Calculate.AsmPricePerUnit(labBur, directYield, sptRate, true, true);
             return labBurPerUnit;
         }
 
@@ -458,7 +458,7 @@ namespace Ixrerio.Busi.Transfer
             else
                 sptRate = spt.GetRate(cmp);
 
-            var labBurPerUnit = Calculate.AsmPricePerUnit(labBur, directYield, sptRate, justForDisplay: true);
+            var labBurPerUnit = Calculate.AsmPricePerUnit(labBur, directYield, sptRate, true, true);
             return labBurPerUnit;
         }
 

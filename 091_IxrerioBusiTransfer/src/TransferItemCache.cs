@@ -7,6 +7,8 @@ using Core.Data.Estimation;
 using Core.Sys.ScaledXML;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
+using ItemType = Jalterel.Core.Project.TransferItemType;
+using ItemDef2 = Ixrerio.Busi.PL.ItemDef2;
 
 namespace Ixrerio.Busi.Transfer
 {
@@ -1991,7 +1993,7 @@ namespace Ixrerio.Busi.Transfer
                 _user = "";
                 _scenario = "";
                 _webURL = "";
-                _source = SearchResultItem.SourceEnum.Unknown;
+                _source = SearchResultItem.SourceEnum.Undefined;
                 _imageURL = "";
                 _vendor = "";
                 _headerName = "";

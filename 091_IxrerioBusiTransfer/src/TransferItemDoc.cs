@@ -13,6 +13,9 @@ using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using MethodReview=Core.Sys.MethodReview;
+using SalesTaxDoc = Ixrerio.Data.ProjPLShared.SalesTaxDoc;
+using SalesTaxesDoc = Ixrerio.Data.ProjPLShared.SalesTaxesDoc;
+using ItemsDoc = Ixrerio.Data.PLDoc.ItemsDoc;
 
 namespace Ixrerio.Busi.Transfer
 {
@@ -22,6 +25,8 @@ namespace Ixrerio.Busi.Transfer
 	using Core.Sys;
 	using Ixrerio.Data;
 	using Sketch.Interface;
+	using ItemType = Jalterel.Core.Project.TransferItemType;
+	using ItemDef2 = Ixrerio.Busi.PL.ItemDef2;
 
 	/// <summary>
 	/// A transfer line item that is filled from a price list, an estimate summary, a product search
@@ -31,7 +36,7 @@ namespace Ixrerio.Busi.Transfer
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations = false)]
 	[Serializable]
-	public class TransferItemDoc : XactDoc, ISketchTransferItemDoc
+	public partial class TransferItemDoc : XactDoc, Sketch.CoreInterface.ISketchTransferItemDoc
 	{
 		private static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("ITEM");
 		private static readonly XMLTag ATTR_LIN_XPERT_VARS = XMLTagStrings.GetTag("LIN_XPERT_VARS");
@@ -72,7 +77,7 @@ namespace Ixrerio.Busi.Transfer
 			trItem.Owner = owner;
 			trItem.Cat = cat;
 			trItem.Sel = sel;
-			trItem.Act = DefinedActivities.toStg(DefinedActivities.act.add);
+			trItem.Act = Core.Data.Act.Replace;
 			trItem.SetActList();
             // The item is taxable for the MIL category, or when no price list is given; otherwise
             // it follows the category's Taxable flag. GetOrCreateCatDoc returns a detached
@@ -92,9 +97,9 @@ namespace Ixrerio.Busi.Transfer
             trItem.GetOrCreateCatDoc(pl); // 48963 calling this to force the categorydoc to be created for the pricelist, if one wasn't already
 		}
 
-		internal TransferItemDoc() : base(TAG_ID)
+		public TransferItemDoc() : base(TAG_ID)
 		{
-			this.Type = ItemType.estimate;
+			this.Type = ItemType.Item;
 		}
 
 		internal TransferItemDoc([NotNull] TransferItemDoc peer) : base(peer)
@@ -331,7 +336,7 @@ namespace Ixrerio.Busi.Transfer
 			set
 			{
 				ItemImage.Assign(value);
-				Type = ItemType.image;
+				Type = ItemType.Image;
 			}
 		}
 
@@ -341,7 +346,7 @@ namespace Ixrerio.Busi.Transfer
 			set
 			{
 				ItemNote.Assign(value);
-				Type = ItemType.note;
+				Type = ItemType.Note;
 			}
 		}
 
@@ -351,7 +356,7 @@ namespace Ixrerio.Busi.Transfer
 			set
 			{
 				ItemSound.Assign(value);
-				Type = ItemType.sound;
+				Type = ItemType.Sound;
 			}
 		}
 
@@ -408,7 +413,8 @@ namespace Ixrerio.Busi.Transfer
 			}
 		}
 
-		public Sketch.Interface.ItemDef2 ItemDef { get { return Cache.ItemDef; } }
+		public ItemDef2 ItemDef { get { return Cache.ItemDef; } }
+		Sketch.CoreInterface.IItemDef2 Sketch.CoreInterface.ISketchTransferItemDoc.ItemDef => ItemDef;
 
 		/// <summary>
 		/// Minimums are stored in the container by id, and Cache.MinimumID holds that id. The
@@ -460,6 +466,11 @@ namespace Ixrerio.Busi.Transfer
 			get { return Cache.Type; }
 			set { Cache.Type = value; }
 		}
+
+		public bool IsTransferItemTypeNote => Type == ItemType.Note;
+		public bool IsTransferItemTypeImage => Type == ItemType.Image;
+		public bool IsTransferItemTypeSound => Type == ItemType.Sound;
+		public bool IsAvailabitityTypeUpgradeAssociation => Availability == ItemAvailabilityType.UpgradePwiWithAssociations;
 
 		public int RefItemID
 		{
@@ -774,7 +785,7 @@ namespace Ixrerio.Busi.Transfer
             return container.Item;
         }
 
-        public ISketchTransferItemDoc SketchClone()
+        public Sketch.CoreInterface.ISketchTransferItemDoc SketchClone()
         {
             return Clone();
         }
@@ -915,29 +926,29 @@ namespace Ixrerio.Busi.Transfer
 		{
             int knownCoverageID = KnownCoverageID;
 			AdditionalCovType cvgType = default(AdditionalCovType);
-            if (projDoc.GetAdditionalCovType(knownCoverageID, ref cvgType))
+            if (projDoc.GetAdditionalCovType(knownCoverageID, out cvgType))
 			{
-                if (cvgType != AdditionalCovType.covReplacementCostCoverage)
+                if (cvgType != AdditionalCovType.None)
 				{
 					if (PaidIfIncurred)
 					{
-						Availability = replacesItems ? ItemAvailabilityType.availPwiRep : ItemAvailabilityType.availPwiAdd;
+						Availability = replacesItems ? ItemAvailabilityType.UpgradePwiWithAssociations : ItemAvailabilityType.UpgradePwiNoAssociations;
 					}
 					else
 					{
-						Availability = ItemAvailabilityType.availStd;
+						Availability = ItemAvailabilityType.Upgrade;
 					}
 				}
 				else
 				{
-					Availability = ItemAvailabilityType.availNotAvail;
+					Availability = ItemAvailabilityType.Standard;
 				}
 			}
 			else
 			{
-				if (Ixrerio.Data.ProjDoc.ItemDoc.IsUpgradeItem(this.Availability))
+				if (Jalterel.Core.Project.Extensions.ProjDoc.ItemDocExtensions.IsUpgradeItem((Jalterel.Core.Project.ItemAvailabilityType)this.Availability))
 				{
-					Availability = ItemAvailabilityType.availNotAvail;
+					Availability = ItemAvailabilityType.Standard;
 				}
 			}
 		}
@@ -1213,15 +1224,15 @@ namespace Ixrerio.Busi.Transfer
         public void SetPaidIfIncurred(bool pwi, bool replacesItems)
 		{
             Cache.PaidIfIncurred = pwi;
-		    if (!Ixrerio.Data.ProjDoc.ItemDoc.IsUpgradeItem(this.Availability))
+		    if (!Jalterel.Core.Project.Extensions.ProjDoc.ItemDocExtensions.IsUpgradeItem((Jalterel.Core.Project.ItemAvailabilityType)this.Availability))
 				return;
 			if (pwi)
 			{
-				Availability = replacesItems ? ItemAvailabilityType.availPwiRep : ItemAvailabilityType.availPwiAdd;
+				Availability = replacesItems ? ItemAvailabilityType.UpgradePwiWithAssociations : ItemAvailabilityType.UpgradePwiNoAssociations;
 			}
 			else
 			{
-				Availability = ItemAvailabilityType.availStd;
+				Availability = ItemAvailabilityType.Upgrade;
 			}
 		}
 
@@ -1252,7 +1263,7 @@ namespace Ixrerio.Busi.Transfer
 			get { return Cache.CoverageBaseType; }
 			set
 			{
-				if (value != CovBaseType.covBaseContentsCvg)
+				if (value != CovBaseType.Contents)
 					MarkedForReplacement = false;
 				Cache.CoverageBaseType = value;
 			}
@@ -1543,16 +1554,16 @@ namespace Ixrerio.Busi.Transfer
 			get { return Cache.Replaces; }
 			set
 			{
-				if (Ixrerio.Data.ProjDoc.ItemDoc.IsUpgradeItem(this.Availability))
+				if (Jalterel.Core.Project.Extensions.ProjDoc.ItemDocExtensions.IsUpgradeItem((Jalterel.Core.Project.ItemAvailabilityType)this.Availability))
 				{
 					if (this.PaidIfIncurred)
 					{
 						Availability = (value!=null && value.Count>0) ?
-							ItemAvailabilityType.availPwiRep : ItemAvailabilityType.availPwiAdd;
+							ItemAvailabilityType.UpgradePwiWithAssociations : ItemAvailabilityType.UpgradePwiNoAssociations;
 					}
 					else
 					{
-						Availability = ItemAvailabilityType.availStd;
+						Availability = ItemAvailabilityType.Upgrade;
 					}
 				}
 				Cache.Replaces = value;
@@ -1660,7 +1671,7 @@ namespace Ixrerio.Busi.Transfer
 
             switch (Type)
             {
-                case ItemType.note:
+                case ItemType.Note:
                     if ((flags & ItemFlags.Item) > 0)
                     {
                         return (this.ItemNote.Equals(peer.ItemNote)) ? ItemFlags.MatchOK : ItemFlags.Item;
@@ -1668,7 +1679,7 @@ namespace Ixrerio.Busi.Transfer
                     else
                         return ItemFlags.MatchOK;
 
-                case ItemType.image:
+                case ItemType.Image:
                     if ((flags & ItemFlags.Item) > 0)
                     {
                         return (this.ItemImage.Equals(peer.ItemImage)) ? ItemFlags.MatchOK : ItemFlags.Item;
@@ -1676,7 +1687,7 @@ namespace Ixrerio.Busi.Transfer
                     else
                         return ItemFlags.MatchOK;
 
-                case ItemType.sound:
+                case ItemType.Sound:
                     if ((flags & ItemFlags.Item) > 0)
                     {
                         return (this.ItemSound.Equals(peer.ItemSound)) ? ItemFlags.MatchOK : ItemFlags.Item;
@@ -1684,9 +1695,9 @@ namespace Ixrerio.Busi.Transfer
                     else
                         return ItemFlags.MatchOK;
 
-                // Related items compare only the activity and the attribute group; their prices
+                // Top-level headers (related items) compare only the activity and the attribute group; their prices
                 // are not compared.
-                case ItemType.relItem:
+                case ItemType.TopLevelHeader:
                     if ((flags & ItemFlags.Item) > 0)
                     {
                         if ((Act != peer.Act || ActIsDefault != peer.ActIsDefault))
@@ -1708,8 +1719,8 @@ namespace Ixrerio.Busi.Transfer
                     }
                     return ItemFlags.MatchOK;
 
-                case ItemType.estimate:
-                case ItemType.comp:
+                case ItemType.Item:
+                case ItemType.Header:
                     return MatchItem(peer, Act, flags);
             }
             return ItemFlags.MatchOK;
@@ -1812,7 +1823,7 @@ namespace Ixrerio.Busi.Transfer
 					return ItemFlags.Depreciation;
 				// For life-expectancy depreciation the stored percentage is derived, so only the
 				// age and type are compared.
-				if (DeprecType != DeprecType.deprecByLifeExpectancy)
+				if (DeprecType != DeprecType.Age)
 					if (SysMath.CompareDoubles(Deprec, peer.Deprec) != 0)
 						return ItemFlags.Depreciation;
 				if (this.DeprecUse != peer.DeprecUse)
@@ -2360,7 +2371,7 @@ namespace Ixrerio.Busi.Transfer
 			// Upgrade data is copied when coverage matched, or when the old item was not an
 			// upgrade item. Replaces is set before PaidIfIncurred, so the final availability is
 			// the old item's, assigned last.
-			if (this.CoverageIsDefault || !Ixrerio.Data.ProjDoc.ItemDoc.IsUpgradeItem(oldItem.Availability))
+			if (this.CoverageIsDefault || !Jalterel.Core.Project.Extensions.ProjDoc.ItemDocExtensions.IsUpgradeItem((Jalterel.Core.Project.ItemAvailabilityType)oldItem.Availability))
 			{
 				this.Replaces = oldItem.Replaces;
 				this.PaidIfIncurred = oldItem.PaidIfIncurred;
@@ -2409,7 +2420,7 @@ namespace Ixrerio.Busi.Transfer
 		public ErrorStatus GetFromPriceListCmp(PriceList pl, Ixrerio.Data.PLDoc.ComponentDoc cmp, ItemFlags flags, LaborEfficienciesType laborEffType,
             bool isTAM, TagCollection defaultTags)
 		{
-			Type = ItemType.estimate;
+			Type = ItemType.Item;
 			FromComponent = true;
 
 			string cat;
@@ -2437,18 +2448,18 @@ namespace Ixrerio.Busi.Transfer
 			Sel = sel;
 			Desc = cmp.Desc;
 			this.UnitIsDefault = true;
-			Act = DefinedActivities.toStg(DefinedActivities.act.add);
+			Act = Core.Data.Act.Replace;
 			this.ActIsDefault = true;
 			RefGrpID = 0;
 			Calc = "1";
 			Qty = 1;
 			Deprec = 0;
             Age = 0;
-            DeprecType = DeprecType.deprecByValue;
-			DeprecUse = DeprecUse.deprecUseNone;
+            DeprecType = DeprecType.Amount;
+			DeprecUse = DeprecUse.Normal;
 			Recoverable = true;
 			PaidIfIncurred = false;
-			SalvageType = SalvageType.salvPercentMaterial;
+			SalvageType = SalvageType.None;
 			SalvageAmount = 0;
 
 			if (!this.CatDoc.MiscCovTypeEmpty)
@@ -2459,7 +2470,7 @@ namespace Ixrerio.Busi.Transfer
 			RawOPable = true;
 			OPableIsDefault = true;
 			// The labor division is the only one that keeps BSC applied.
-			DontApplyBSC = div != DivType.diL;
+			DontApplyBSC = div != DivType.LaborCode;
 			DontApplyBSCIsDefault = true;
 			XVACV = false;
             this.ShowPrefix = true;
@@ -2481,7 +2492,7 @@ namespace Ixrerio.Busi.Transfer
 
 			switch (div)
 			{
-				case DivType.diM:
+				case DivType.MaterialCode:
 					// The cast assumes the division matches the component class; a mismatched
 					// component would throw here.
 					Ixrerio.Data.PLDoc.MaterialComponentDoc matCmpDoc = (Ixrerio.Data.PLDoc.MaterialComponentDoc)cmp;
@@ -2489,13 +2500,13 @@ namespace Ixrerio.Busi.Transfer
                     Taxable = matCmpDoc.Taxable;
                     TaxableIsDefault = matCmpDoc.TaxableIsDefault;
 					break;
-				case DivType.diL:
+				case DivType.LaborCode:
 					Ixrerio.Data.PLDoc.LaborComponentDoc labCmpDoc = (Ixrerio.Data.PLDoc.LaborComponentDoc)cmp;
 					Unit = labCmpDoc.Unit;
 					Taxable = labCmpDoc.Taxable;
 					TaxableIsDefault = labCmpDoc.TaxableIsDefault;
 					break;
-				case DivType.diE:
+				case DivType.EquipmentCode:
 					Ixrerio.Data.PLDoc.EquipmentComponentDoc equCmpDoc = (Ixrerio.Data.PLDoc.EquipmentComponentDoc)cmp;
 					Unit = equCmpDoc.Unit;
 					Taxable = equCmpDoc.Taxable;
@@ -2515,14 +2526,14 @@ namespace Ixrerio.Busi.Transfer
 		public void AddDefaultTags(TagCollection defTags)
         {
 			// Check the VendorMIL for a Retire Tag.
-            AddOrRemoveDiscontinuedTag(MILRetiredInfo != null && MILRetiredInfo.DrillDownType==SearchResultItem.DrillDownEnum.retire);
+            AddOrRemoveDiscontinuedTag(MILRetiredInfo != null && MILRetiredInfo.DrillDownType==SearchResultItem.DrillDownEnum.RetiredItem);
 
 			TagCollection existingTags = Tags;
-			if (!this.Tags.ContainsTag(TagCollection.DATE_TAG_NAME))
+			if (!this.Tags.ContainsTag(Tag.DATE_TAG_NAME))
 			{
 				Tag dateTag = new Tag();
-				dateTag.Name = TagCollection.DATE_TAG_NAME;
-				dateTag.Type = TagTypeEnum.tagDate;
+				dateTag.Name = Tag.DATE_TAG_NAME;
+				dateTag.Type = TagTypeEnum.Date;
 				dateTag.SetValue(new XWDateTime(true));
 				existingTags.Add(dateTag);
 				TagsEdited = true;
@@ -2545,7 +2556,7 @@ namespace Ixrerio.Busi.Transfer
 
 		public ErrorStatus GetFromPriceList(PriceList pl, Ixrerio.Data.PLDoc.ItemDoc item, string act, ItemFlags flags, LaborEfficienciesType laborEffType)
         {
-            Type = ItemType.estimate;
+            Type = ItemType.Item;
 			// A header also stands for an item, so its name is recorded for PutToPL.
 			if (item is HeaderDoc)
 				HeaderName = ((HeaderDoc)item).Name;
@@ -2562,7 +2573,7 @@ namespace Ixrerio.Busi.Transfer
 
 			if ((flags & ItemFlags.Item) > 0)
 			{
-				Source = SearchResultItem.SourceEnum.PriceList;
+				Source = SearchResultItem.SourceEnum.GeneralQuoteItems;
 				Cat = item.Category;
 				this.CatIsDefault = item.CategoryIsDefault;
 				Sel = item.Selector;
@@ -2597,8 +2608,8 @@ namespace Ixrerio.Busi.Transfer
 			if ((flags & ItemFlags.Calculation) > 0)
 			{
 				// Each-unit items with no calculation get a calculation of one.
-				if (item.Calculation.Length == 0 && item.Unit == UnitType.utEA)
-					Calc = ConversionType.One;
+				if (item.Calculation.Length == 0 && item.Unit == "EA")
+					Calc = "1";
 				else
 				{
 					Calc = item.Calculation;
@@ -2613,11 +2624,11 @@ namespace Ixrerio.Busi.Transfer
 			{
 				Deprec = 0;
                 Age = 0;
-                DeprecType = DeprecType.deprecByValue;
-				DeprecUse = DeprecUse.deprecUseNone;
+                DeprecType = DeprecType.Amount;
+				DeprecUse = DeprecUse.Normal;
 				Recoverable = true;
 				PaidIfIncurred = false;
-				SalvageType = SalvageType.salvPercentMaterial;
+				SalvageType = SalvageType.None;
 				SalvageAmount = 0;
 			}
 
@@ -2779,7 +2790,7 @@ namespace Ixrerio.Busi.Transfer
 			}
 			else
             {
-                SetRepairedByHomeowner(xm8State, prm.DefaultRepairedBy == RepairedBy.rbHomeowner);
+                SetRepairedByHomeowner(xm8State, prm.DefaultRepairedBy == RepairedBy.Homeowner);
             }
 			if (Unit.Length == 0)
 			{
@@ -2814,13 +2825,13 @@ namespace Ixrerio.Busi.Transfer
             }
             else
             {
-                SetRepairedByHomeowner(xm8State, prm.DefaultRepairedBy == RepairedBy.rbHomeowner);
+                SetRepairedByHomeowner(xm8State, prm.DefaultRepairedBy == RepairedBy.Homeowner);
             }
 
 			// Setting Sketch Dialog values to project defaults
             Recoverable = prm.DefaultRecoverable;
             DeprecType = prm.DefaultDepreciateByValue;
-            DeprecUse = DeprecUse.deprecUseNone;
+            DeprecUse = DeprecUse.Normal;
             TouchupMaxDeprecPercent(proj);
             TaxJobType = prm.DefaultJobTaxType;
 			// Project tags are seeded once from the global defaults, and only when the project has
@@ -2853,7 +2864,7 @@ namespace Ixrerio.Busi.Transfer
 
             // Without the global bundles feature any existing bundles option is forced to "6";
             // items without that option are left alone.
-            if (xm8State != null && !xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.GLOBAL_SKETCH_BUNDLES))
+            if (xm8State != null && !xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.ApplyDefaultBundles))
             {
                 var dict = SketchOptionsList;
                 string val;
@@ -2904,7 +2915,7 @@ namespace Ixrerio.Busi.Transfer
 		public bool IsContentsItem([CanBeNull] Core.Interface.ITables.ICoreState coreState)
 		{
 			if (HasPurchasedXactContents == null && coreState != null)
-				HasPurchasedXactContents = coreState.IsAvailable(Core.Interface.ITables.AvailableEnum.SPECIAL_XACT_CONTENTS);
+				HasPurchasedXactContents = coreState.IsAvailable(Core.Interface.ITables.AvailableEnum.HasPurchasedXactContents);
 			if (HasPurchasedXactContents == false)
 				return false;
 			return IsContentsItem();
@@ -2923,7 +2934,7 @@ namespace Ixrerio.Busi.Transfer
 		public static void CacheHasPurchasedXactContents(Core.Interface.ITables.ICoreState coreState, Action onComplete)
 		{
 			if (HasPurchasedXactContents == null)
-				coreState.IsAvailableAsync(Core.Interface.ITables.AvailableEnum.SPECIAL_XACT_CONTENTS,
+				coreState.IsAvailableAsync(Core.Interface.ITables.AvailableEnum.HasPurchasedXactContents,
 										   b =>
 										   	{
 										   		HasPurchasedXactContents = b;
@@ -2936,7 +2947,7 @@ namespace Ixrerio.Busi.Transfer
         public void IsContentsItemAsync(Core.Interface.ITables.ICoreState coreState, Action<bool> onComplete)
         {
             if (HasPurchasedXactContents == null)
-                coreState.IsAvailableAsync(Core.Interface.ITables.AvailableEnum.SPECIAL_XACT_CONTENTS,
+                coreState.IsAvailableAsync(Core.Interface.ITables.AvailableEnum.HasPurchasedXactContents,
                                            b =>
                                                {
                                                    HasPurchasedXactContents = b;
@@ -2969,8 +2980,8 @@ namespace Ixrerio.Busi.Transfer
 			bool retVal = false;
 			switch (Source)
 			{
-				case SearchResultItem.SourceEnum.XactMLocal:
-				case SearchResultItem.SourceEnum.PriceList:
+				case SearchResultItem.SourceEnum.Undefined:
+				case SearchResultItem.SourceEnum.GeneralQuoteItems:
 					if (CatDoc != null)
 						retVal = CatDoc.IsContents;
 					break;
@@ -3043,15 +3054,15 @@ namespace Ixrerio.Busi.Transfer
             string sourceString = null;
             switch (source)
             {
-                case SearchResultItem.SourceEnum.PriceList  : sourceString = RS.PRICE_LIST_ITEM; break;
-                case SearchResultItem.SourceEnum.XactContents:
-                case SearchResultItem.SourceEnum.XactContentsLocalArchive:
+                case SearchResultItem.SourceEnum.GeneralQuoteItems  : sourceString = RS.PRICE_LIST_ITEM; break;
+                case SearchResultItem.SourceEnum.OnlineXactContents:
+                case SearchResultItem.SourceEnum.VendorItems:
                     sourceString = RS.XACTCONTENTS_DB; break;
                 case SearchResultItem.SourceEnum.Amazon     : sourceString = RS.AMAZON; break;
-                case SearchResultItem.SourceEnum.EBay       : sourceString = RS.EBAY; break;
+                case SearchResultItem.SourceEnum.Ebay       : sourceString = RS.EBAY; break;
                 case SearchResultItem.SourceEnum.Google     : sourceString = RS.GOOGLE; break;
-                case SearchResultItem.SourceEnum.Nextag     : sourceString = RS.NEXTAG; break;
-                case SearchResultItem.SourceEnum.ExternalWebSource: sourceString = RS.EXTERNAL_ITEM_SOURCE_SOURCE_VAL; break;
+                case SearchResultItem.SourceEnum.NexTag     : sourceString = RS.NEXTAG; break;
+                case SearchResultItem.SourceEnum.ExternalItemSource: sourceString = RS.EXTERNAL_ITEM_SOURCE_SOURCE_VAL; break;
             }
             return sourceString;
         }
@@ -3073,7 +3084,7 @@ namespace Ixrerio.Busi.Transfer
 			if (Save(tagDoc, out blob))
 			{
 				coreState.CoreTables.InstanceData.AddIfNotCodeExistsAsync(
-					Core.Interface.ITables.InstanceDataType.SearchTag, sourceTag.Name, string.Empty, blob, (exists, added) => { });
+					Core.Interface.ITables.InstanceDataType.TagData, sourceTag.Name, string.Empty, blob, (exists, added) => { });
 			}
 			Tags.Add(sourceTag);
 			TagsEdited = true;
@@ -3089,7 +3100,7 @@ namespace Ixrerio.Busi.Transfer
                 vendor == " - last known price")
             {
                 if (coreState!=null && string.IsNullOrEmpty(vendor)) // remove vendor tag if there is no vendor
-                    Tags.RemoveTag(TagCollection.VENDOR_NAME_TAG_NAME);
+                    Tags.RemoveTag(Tag.VENDOR_NAME_TAG_NAME);
                 return;
             }
 		    var vendorTag = new Tag {Name = "Vendor Name"};
@@ -3100,7 +3111,7 @@ namespace Ixrerio.Busi.Transfer
 			if (Save(tagDoc, out blob))
 			{
 				coreState.CoreTables.InstanceData.AddIfNotCodeExistsAsync(
-					Core.Interface.ITables.InstanceDataType.SearchTag, vendorTag.Name, string.Empty, blob, (exists, added) => {});
+					Core.Interface.ITables.InstanceDataType.TagData, vendorTag.Name, string.Empty, blob, (exists, added) => {});
 			}
 			Tags.Add(vendorTag);
             TagsEdited = true;
@@ -3116,8 +3127,8 @@ namespace Ixrerio.Busi.Transfer
 			if (date != null)
 			{
 				Tag tag = new Tag();
-				tag.Name = TagCollection.DATE_TAG_NAME;
-				tag.Type = TagTypeEnum.tagDate;
+				tag.Name = Tag.DATE_TAG_NAME;
+				tag.Type = TagTypeEnum.Date;
 				tag.SetValue(date);
 
 				Tags.Add(tag);
@@ -3137,7 +3148,7 @@ namespace Ixrerio.Busi.Transfer
 			bool reqTaxDefault = Taxable;
 			if (usingTaxableDefaults)
 			{
-				reqTaxDefault = salesTaxDoc.GetTaxableDefault(Cat, Sel, act, Taxable, ref taxOnlyInExcessOfAmt, ref isOnlyExcessTaxable);
+				reqTaxDefault = salesTaxDoc.GetTaxableDefault(Cat, Sel, act, Taxable, out taxOnlyInExcessOfAmt, out isOnlyExcessTaxable);
 				if (includeAmt)
 				{
 					if (reqTaxDefault && SysMath.CompareDoubles(taxOnlyInExcessOfAmt, Math.Abs(unitCost)) > 0)
@@ -3226,44 +3237,44 @@ namespace Ixrerio.Busi.Transfer
 						do
 						{
 							TransferComponentDoc trCmp = trItemAsm.Component;
-							if (trCmp.Div == DivType.diL)
+							if (trCmp.Div == DivType.LaborCode)
 							{
 								TransferLaborComponentDoc trLabCmp = new TransferLaborComponentDoc();
 								trLabCmp.CloneReferenceFrom(trCmp);
 								if (adjust)
 								{
-									PriceAdjustmentData adjData = priceAdj.Get(PriceAdjustmentType.padj_LaborMarkup, trLabCmp.Code);
+									PriceAdjustmentData adjData = priceAdj.Get(PriceAdjustmentType.LaborComponent, trLabCmp.Code);
 									if (adjData != null)
 									{
 										trLabCmp.Markup = PriceAdjustmentData.CalculateLabMarkupAfterPercent(trLabCmp.Base, trLabCmp.Markup, TransferComponentDoc.ComputeLabBur(trLabCmp), adjData.UserPercent);
 									}
 								}
-                                if (proj.Components.GetFirstFromDivAndCode(DivType.diL, trCmp.Code, ref projCmp))
+                                if (proj.Components.GetFirstFromDivAndCode(DivType.LaborCode, trCmp.Code, out projCmp))
                                 {   // We've got the projComponent defining this labor component in Project Components worksheet
                                     trLabCmp.LaborEfficiency = projCmp.LaborEfficiency;
                                     trLabCmp.BSCApplies = projCmp.BscApplies;
                                 }
-								else if (proj.LaborEfficienciesType == LaborEfficienciesType.der_COST)
+								else if (proj.LaborEfficienciesType == LaborEfficienciesType.NewConstruction)
 								{   // We don't have a project component but 'COST' is set, so use that relative efficiency
-									trLabCmp.LaborEfficiency = LaborEfficienciesType.der_COST;
+									trLabCmp.LaborEfficiency = LaborEfficienciesType.NewConstruction;
 								}
 								else
 								{   // It's cool to use the project LaborEfficiencyType value
                                     //   to set our local Labor Component efficiency setting
-									if (proj.Prm.LaborCostModel == LCMChoice.LCM_XpertEstimate)
+									if (proj.Prm.LaborCostModel == LCMChoice.BSC)
 									{  // We've got an Expert Estimate project
 										switch (proj.Prm.DefaultBSCChoice)
 										{
-                                            case BSCComponentChoice.bsdNoBsc:
+                                            case BSCComponentChoice.DoNotApply:
 												trLabCmp.BSCApplies = false;
 												break;
-                                            case BSCComponentChoice.bsdSlowBsc:
+                                            case BSCComponentChoice.Yes:
 												trLabCmp.BSCApplies = true;
-												trLabCmp.LaborEfficiency = LaborEfficienciesType.der_SLOW;
+												trLabCmp.LaborEfficiency = LaborEfficienciesType.RSRWithBreakout;
 												break;
-                                            case BSCComponentChoice.bsdPreferredBsc:
+                                            case BSCComponentChoice.FactorIn:
 												trLabCmp.BSCApplies = true;
-												trLabCmp.LaborEfficiency = LaborEfficienciesType.der_AVERAGE;
+												trLabCmp.LaborEfficiency = LaborEfficienciesType.RSRWithFactor;
 												break;
 										}
 									}
@@ -3296,30 +3307,30 @@ namespace Ixrerio.Busi.Transfer
 
 			if (Cat == MiscStrings.MILCategoryCode)
 			{
-				if (proj.Adm.CoverageLossInfo.Coverages.GetCoverageTypeFromID(KnownCoverageID) != CovBaseType.covBaseContentsCvg)
+				if (proj.Adm.CoverageLossInfo.Coverages.GetCoverageTypeFromID(KnownCoverageID) != CovBaseType.Contents)
 				{
 					KnownCoverageID = 0;
 					KnownSubLimitCoverageID = 0;
 				}
-                CoverageBaseType = CovBaseType.covBaseContentsCvg; // set base cvgType to contents based on MIL category
+                CoverageBaseType = CovBaseType.Contents; // set base cvgType to contents based on MIL category
 			}
-			else if (CatDoc != null && (CatDoc.IsContents || CatDoc.FromMIL || (!CatDoc.MiscCovTypeEmpty && CatDoc.MiscCovType == CovBaseType.covBaseContentsCvg)))
+			else if (CatDoc != null && (CatDoc.IsContents || CatDoc.FromMIL || (!CatDoc.MiscCovTypeEmpty && CatDoc.MiscCovType == CovBaseType.Contents)))
 			{
-				if (proj.Adm.CoverageLossInfo.Coverages.GetCoverageTypeFromID(KnownCoverageID) != CovBaseType.covBaseContentsCvg)
+				if (proj.Adm.CoverageLossInfo.Coverages.GetCoverageTypeFromID(KnownCoverageID) != CovBaseType.Contents)
                 {
 					KnownCoverageID = 0;
 					KnownSubLimitCoverageID = 0;
 				}
-				CoverageBaseType = CovBaseType.covBaseContentsCvg;
+				CoverageBaseType = CovBaseType.Contents;
 			}
             else if (Sel=="MISC" && MILCatCache.CatIsMIL(xm8State, Cat))
 			{
-				if (proj.Adm.CoverageLossInfo.Coverages.GetCoverageTypeFromID(KnownCoverageID) != CovBaseType.covBaseContentsCvg)
+				if (proj.Adm.CoverageLossInfo.Coverages.GetCoverageTypeFromID(KnownCoverageID) != CovBaseType.Contents)
 				{
 					KnownCoverageID = 0;
 					KnownSubLimitCoverageID = 0;
 				}
-				CoverageBaseType = CovBaseType.covBaseContentsCvg;
+				CoverageBaseType = CovBaseType.Contents;
 			}
 		}
 
@@ -3363,12 +3374,12 @@ namespace Ixrerio.Busi.Transfer
             if (CorrosionMitigationMapping.GetReplacementItem(xm8State, cat, sel, out mapResult))
 			{
 				TransferItemDoc trItem = Create();
-				ErrorStatus err = trItem.GetFromPLAsUsedInEstimate(xm8State, proj, pl, 0, mapResult._cat, mapResult._sel, MathString.replace, flags & ~ItemFlags.CorrosionMitigationRC);
+				ErrorStatus err = trItem.GetFromPLAsUsedInEstimate(xm8State, proj, pl, 0, mapResult._cat, mapResult._sel, Core.Data.Act.RemoveAndReplace, flags & ~ItemFlags.CorrosionMitigationRC);
 				if (err == ErrorStatus.Success)
 				{
 					int precision = proj.Info.GetUnitPriceDecPlaces();
-					CorrosionMititgationRemoveRC = trItem.GetUnitPrice(MathString.remove, precision);
-					CorrosionMititgationReplaceRC = trItem.GetUnitPrice(MathString.add, precision);
+					CorrosionMititgationRemoveRC = trItem.GetUnitPrice(Core.Data.Act.Remove, precision);
+					CorrosionMititgationReplaceRC = trItem.GetUnitPrice(Core.Data.Act.Replace, precision);
 				}
 			}
 		}
@@ -3440,7 +3451,7 @@ namespace Ixrerio.Busi.Transfer
             string defCat = DivType.GetDefCatForCmpItems(div);
             switch (div)
             {
-                case DivType.diM:
+                case DivType.MaterialCode:
                     if (cat == defCat)
                     {
                         var trCatM = new TransferCategoryDoc
@@ -3448,7 +3459,7 @@ namespace Ixrerio.Busi.Transfer
                                           Code = cat,
                                           Desc = "MATERIAL",
                                           MatDist = 100,
-                                          MiscCovType = CovBaseType.covBaseDwellingCvg,
+                                          MiscCovType = CovBaseType.Structural,
                                           OPable = true,
                                           OPableIsDefault = true,
                                           Taxable = true,
@@ -3458,7 +3469,7 @@ namespace Ixrerio.Busi.Transfer
                         return true;
                     }
                     break;
-                case DivType.diL:
+                case DivType.LaborCode:
                     if (cat == defCat)
                     {
 						TransferCategoryDoc trCatL = new TransferCategoryDoc
@@ -3466,7 +3477,7 @@ namespace Ixrerio.Busi.Transfer
 							Code = cat,
 							Desc = "LABOR",
 							LabDist = 100,
-							MiscCovType = CovBaseType.covBaseDwellingCvg,
+							MiscCovType = CovBaseType.Structural,
 							OPable = true,
 							OPableIsDefault = true,
 							Taxable = true,
@@ -3476,7 +3487,7 @@ namespace Ixrerio.Busi.Transfer
                         return true;
                     }
                     break;
-                case DivType.diE:
+                case DivType.EquipmentCode:
                     if (cat == defCat)
                     {
 						var trCatE = new TransferCategoryDoc
@@ -3484,7 +3495,7 @@ namespace Ixrerio.Busi.Transfer
 							Code = cat,
 							Desc = "EQUIPMENT",
 							EquDist = 100,
-							MiscCovType = CovBaseType.covBaseDwellingCvg,
+							MiscCovType = CovBaseType.Structural,
 							OPable = true,
 							OPableIsDefault = true,
 							Taxable = true,
@@ -3557,19 +3568,19 @@ namespace Ixrerio.Busi.Transfer
 			if (newUnit != oldUnit)
 			{
 				double factor;
-				if (oldUnit == UnitType.utSF && newUnit == UnitType.utSY)
+				if (oldUnit == "SF" && newUnit == "SY")
 				{
 					factor = 9d;
 				}
-				else if (oldUnit == UnitType.utSY && newUnit == UnitType.utSF)
+				else if (oldUnit == "SY" && newUnit == "SF")
 				{
 					factor = 0.11111;
 				}
-				else if (oldUnit == UnitType.utSF && newUnit == UnitType.utSQ)
+				else if (oldUnit == "SF" && newUnit == "SQ")
 				{
 					factor = 100d;
 				}
-				else if (oldUnit == UnitType.utSQ && newUnit == UnitType.utSF)
+				else if (oldUnit == "SQ" && newUnit == "SF")
 				{
 					factor = 1d / 100d;
 				}
@@ -3590,7 +3601,7 @@ namespace Ixrerio.Busi.Transfer
 						{
 							do
 							{
-								if (trItemAsm.Component.Code == compCode && trItemAsm.Component.Div == DivType.diM)
+								if (trItemAsm.Component.Code == compCode && trItemAsm.Component.Div == DivType.MaterialCode)
 								{
 									trItemAsm.DirectYield *= factor;
 									break;
@@ -3908,19 +3919,19 @@ namespace Ixrerio.Busi.Transfer
 			// Direct amounts are written only when no assembly of that division exists, because
 			// assemblies already carry the price.
 			AssemblyContents dummy = default(AssemblyContents);
-			if (!pl.GetNthMaterialAssemblyFromItemAct(newItemAct, 0, ref dummy))
+			if (!pl.GetNthMaterialAssemblyFromItemAct(newItemAct, 0, out dummy))
 			{
 				newItemAct.MaterialCS = itemAct.MatCS;
 				newItemAct.MaterialNCS = itemAct.MatNCS;
 			}
 
-            if (!pl.GetNthLaborAssemblyFromItemAct(newItemAct, 0, ref dummy))
+            if (!pl.GetNthLaborAssemblyFromItemAct(newItemAct, 0, out dummy))
             {
                 newItemAct.LaborBase = itemAct.LabBase;
                 newItemAct.LaborMarkup = itemAct.LabMarkup;
             }
 
-			if (!pl.GetNthEquipmentAssemblyFromItemAct(newItemAct, 0, ref dummy))
+			if (!pl.GetNthEquipmentAssemblyFromItemAct(newItemAct, 0, out dummy))
 			{
 				newItemAct.Equipment = itemAct.Equipment;
 			}
@@ -3966,7 +3977,7 @@ namespace Ixrerio.Busi.Transfer
                 supportingEvent = sptCode
 			};
 
-			if (div == DivType.diM)
+			if (div == DivType.MaterialCode)
             {
 				TransferMaterialComponentDoc trMatComp = (TransferMaterialComponentDoc)trComp;
 				Ixrerio.Data.PLDoc.MaterialComponentDoc plMatComp;
@@ -3993,7 +4004,7 @@ namespace Ixrerio.Busi.Transfer
 
 				pl.AddMaterialAssemblyToItemAct(newItemAct, asmCont);
 			}
-			else if (div == DivType.diL)
+			else if (div == DivType.LaborCode)
 			{
 				Ixrerio.Data.PLDoc.LaborComponentDoc plLabComp;
 				if (!pl.GetLaborComponent(cmpCode, out plLabComp))
@@ -4083,11 +4094,11 @@ namespace Ixrerio.Busi.Transfer
         {
             string div = itemAsm.Component.Div;
             List<AssemblyInstance> asmInstList;
-            if (div == DivType.diL)
+            if (div == DivType.LaborCode)
                 asmInstList = existingAsmList.LabAsmList;
-            else if (div == DivType.diM)
+            else if (div == DivType.MaterialCode)
                 asmInstList = existingAsmList.MatAsmList;
-            else if (div == DivType.diE)
+            else if (div == DivType.EquipmentCode)
                 asmInstList = existingAsmList.EquAsmList;
             else
                 return false;
@@ -4107,9 +4118,9 @@ namespace Ixrerio.Busi.Transfer
 		{
             switch (itemInfo.Source)
 			{
-				case SearchResultItem.SourceEnum.XactMLocal:
-				case SearchResultItem.SourceEnum.XactContents:
-				case SearchResultItem.SourceEnum.XactContentsLocalArchive:
+				case SearchResultItem.SourceEnum.Undefined:
+				case SearchResultItem.SourceEnum.OnlineXactContents:
+				case SearchResultItem.SourceEnum.VendorItems:
 					return FillMILItemFromSearchResultItem(xm8State, proj, grpID, itemInfo, null);
 			}
 			return GetFromWebItemData(xm8State, proj, grpID, itemInfo, null);
@@ -4228,13 +4239,13 @@ namespace Ixrerio.Busi.Transfer
 			Cat = cat;
 			Sel = sel;
 			Desc = itemDesc + itemModel;
-			Act = DefinedActivities.toStg(DefinedActivities.act.add);
+			Act = Core.Data.Act.Replace;
 			Unit = MiscStrings.DefaultUnitString;
-            Calc = ConversionType.One;
+            Calc = "1";
             Qty = 1;
             Taxable = true;
             WebURL = itemInfo.URL;
-            Source = SearchResultItem.SourceEnum.XactContents;
+            Source = SearchResultItem.SourceEnum.OnlineXactContents;
             ImageURL = itemInfo.ImageURL;
             Vendor = itemInfo.Vendor;
 			CanBeReplaced = itemInfo.IsReplacement;
@@ -4243,14 +4254,14 @@ namespace Ixrerio.Busi.Transfer
 			if (itemInfo.GroupID == 2866)
 			{
 				RawOPable = true;
-				CoverageBaseType = CovBaseType.covBaseDwellingCvg;
+				CoverageBaseType = CovBaseType.Structural;
 				Homeowner = false;
 			}
 			else
 			{
 				RawOPable = false;
-				CoverageBaseType = CovBaseType.covBaseContentsCvg;
-				Homeowner = xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.LINEITEM_HOMEOWNER);
+				CoverageBaseType = CovBaseType.Contents;
+				Homeowner = xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.HomeownerItem);
 			}
             // The cap is a fraction and is turned into a percent, with 0 meaning 100.
             MaxDeprecPercent = Convert.ToDouble(itemInfo.DepreciationCap * 100);
@@ -4263,7 +4274,7 @@ namespace Ixrerio.Busi.Transfer
             
 			Recoverable = proj.Prm.DefaultRecoverable;
 			DeprecType = proj.Prm.DefaultDepreciateByValue;
-			DeprecUse = DeprecUse.deprecUseNone;
+			DeprecUse = DeprecUse.Normal;
 			TaxJobType = proj.Prm.DefaultJobTaxType;
 
 			SetDefaultCoverage(xm8State, proj, grpID);
@@ -4272,7 +4283,7 @@ namespace Ixrerio.Busi.Transfer
 			if (retiredInfo != null)
 			    MILRetiredInfo = retiredInfo;
 			
-			TransferItemActivityDoc trItemAct = FindActivityCreateIfNeeded(MathString.add);
+			TransferItemActivityDoc trItemAct = FindActivityCreateIfNeeded(Core.Data.Act.Replace);
 			trItemAct.MatNCS = Convert.ToDouble(itemInfo.Price);
 			TransferItemAssemblyDoc trItemAsm = new TransferItemAssemblyDoc {DirectYield = 1, CmpID = index};
             trItemAct.ItemAssemblies.Add(trItemAsm);
@@ -4295,11 +4306,11 @@ namespace Ixrerio.Busi.Transfer
             TagCollection tags = Tags;
 			if (addTag)
 			{
-				if (!tags.ContainsTag(TagCollection.DISCONTINUED_ITEM_TAG_NAME))
+				if (!tags.ContainsTag(Tag.DISCONTINUED_ITEM))
 				{
 					Tag tg = new Tag();
-					tg.Name = TagCollection.DISCONTINUED_ITEM_TAG_NAME;
-					tg.Type = TagTypeEnum.tagString;
+					tg.Name = Tag.DISCONTINUED_ITEM;
+					tg.Type = TagTypeEnum.Text;
 					tg.SetValue("Replaced with Discontinued Item");
 
 					tags.Add(tg);
@@ -4346,14 +4357,14 @@ namespace Ixrerio.Busi.Transfer
 			Cat = MiscStrings.MILCategoryCode;
             Sel = "MISC";
 			Desc = RS.IXRERIO_XFR_USER_DEF_MISC_ITEM;
-			Act = DefinedActivities.toStg(DefinedActivities.act.add);
+			Act = Core.Data.Act.Replace;
 			Unit = MiscStrings.DefaultUnitString;
-			Calc = ConversionType.One;
+			Calc = "1";
 			Qty = 1;
 			Taxable = true;
 			RawOPable = false;
-			Homeowner = xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.LINEITEM_HOMEOWNER); // Auto-Populate Policyholder/Coverage 32313
-			CoverageBaseType = CovBaseType.covBaseContentsCvg;
+			Homeowner = xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.HomeownerItem); // Auto-Populate Policyholder/Coverage 32313
+			CoverageBaseType = CovBaseType.Contents;
 
             SearchResultItem sri = new SearchResultItem
 			                       {
@@ -4364,7 +4375,7 @@ namespace Ixrerio.Busi.Transfer
             SearchResultItem = sri;
 
             MILRetiredInfo = null;
-			FindActivityCreateIfNeeded(MathString.add);
+			FindActivityCreateIfNeeded(Core.Data.Act.Replace);
 			if (SysMath.CompareDoubles(MaxDeprecPercent, 0d) == 0)
 				MaxDeprecPercent = 100;					
             
@@ -4534,11 +4545,11 @@ namespace Ixrerio.Busi.Transfer
 			}
 			Cat = cat;
 			Sel = sel;
-            Homeowner = xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.LINEITEM_HOMEOWNER);
-			CoverageBaseType = CovBaseType.covBaseContentsCvg;
-			Act = DefinedActivities.toStg(DefinedActivities.act.add);
+            Homeowner = xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.HomeownerItem);
+			CoverageBaseType = CovBaseType.Contents;
+			Act = Core.Data.Act.Replace;
 			Unit = MiscStrings.DefaultUnitString;
-			Calc = ConversionType.One;
+			Calc = "1";
 			Qty = 1;
 			IsFromWeb = true;
 			Note = note;
@@ -4547,7 +4558,7 @@ namespace Ixrerio.Busi.Transfer
 
 			SearchResultItem = itemInfo;
 
-			TransferItemActivityDoc trItemAct = FindActivityCreateIfNeeded(MathString.add);
+			TransferItemActivityDoc trItemAct = FindActivityCreateIfNeeded(Core.Data.Act.Replace);
 			trItemAct.MatNCS = SearchResultItem.Price;
 
             SetDefaultCoverage(xm8State, proj, grpID);
@@ -4601,12 +4612,12 @@ namespace Ixrerio.Busi.Transfer
 			}
 
 			Desc = itemDesc;
-			Act = DefinedActivities.toStg(DefinedActivities.act.add);
+			Act = Core.Data.Act.Replace;
 			Unit = MiscStrings.DefaultUnitString;
 			Calc = calc;
 			Recoverable = proj.Prm.DefaultRecoverable;
 			DeprecType = proj.Prm.DefaultDepreciateByValue;
-			DeprecUse = DeprecUse.deprecUseNone;
+			DeprecUse = DeprecUse.Normal;
 			TaxJobType = proj.Prm.DefaultJobTaxType;
             Age = age;
             LifeExpectancy = lifeExpectancy;
@@ -4618,11 +4629,11 @@ namespace Ixrerio.Busi.Transfer
 			Taxable = true;
 			RawOPable = false;
 
-            Homeowner = xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.LINEITEM_HOMEOWNER);
+            Homeowner = xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.HomeownerItem);
 			Age = age;
-			CoverageBaseType = CovBaseType.covBaseContentsCvg;
+			CoverageBaseType = CovBaseType.Contents;
 
-			trItemAct = FindActivityCreateIfNeeded(MathString.add);
+			trItemAct = FindActivityCreateIfNeeded(Core.Data.Act.Replace);
 
 			trItemAct.MatNCS = unitPrice;
 			ReportedCost = unitPrice;
@@ -4693,15 +4704,15 @@ namespace Ixrerio.Busi.Transfer
 
 			switch (item.Type)
 			{
-				case Ixrerio.Data.ProjDoc.ItemType.estimate:
+				case Ixrerio.Data.ProjDoc.ItemType.SummaryRef:
 					return GetFromItem(projDoc, item, act, flags);
-				case Ixrerio.Data.ProjDoc.ItemType.note:
+				case Ixrerio.Data.ProjDoc.ItemType.Note:
 					GetFromLinNote(projDoc, item, flags);
 					break;
-				case Ixrerio.Data.ProjDoc.ItemType.image:
+				case Ixrerio.Data.ProjDoc.ItemType.Image:
 					GetFromLinImage(projDoc, item, flags);
 					break;
-				case Ixrerio.Data.ProjDoc.ItemType.sound:
+				case Ixrerio.Data.ProjDoc.ItemType.Sound:
 					GetFromLinSound(projDoc, item, flags);
 					break;
 				default:
@@ -4722,7 +4733,7 @@ namespace Ixrerio.Busi.Transfer
 
 		private void GetFromLinNote(ProjectDoc projDoc, [NotNull] Ixrerio.Data.ProjDoc.ItemDoc item, ItemFlags flags)
 		{	
-			Type = ItemType.note;
+			Type = ItemType.Note;
 			ItemNoteDoc note;
 			item.GetNote(out note);
 			this.ItemNote = note;
@@ -4731,7 +4742,7 @@ namespace Ixrerio.Busi.Transfer
 
 		private void GetFromLinImage(ProjectDoc projDoc, [NotNull] Ixrerio.Data.ProjDoc.ItemDoc item, ItemFlags flags)
 		{
-			Type = ItemType.image;
+			Type = ItemType.Image;
 			ItemImageDoc image;
 			item.GetImage(out image);
 			this.ItemImage = image;
@@ -4740,7 +4751,7 @@ namespace Ixrerio.Busi.Transfer
 
 		private void GetFromLinSound(ProjectDoc projDoc, [NotNull] Ixrerio.Data.ProjDoc.ItemDoc item, ItemFlags flags)
 		{
-			Type = ItemType.sound;
+			Type = ItemType.Sound;
 			ItemSoundDoc sound;
 			item.GetSound(out sound);
             this.ItemSound = sound;
@@ -4749,7 +4760,7 @@ namespace Ixrerio.Busi.Transfer
 
 		private ErrorStatus GetFromItem([NotNull] ProjectDoc projDoc, [NotNull] Ixrerio.Data.ProjDoc.ItemDoc item, string act, ItemFlags flags)
 		{
-			Type = ItemType.estimate;
+			Type = ItemType.Item;
 
 			if ((flags & (ItemFlags.Item | ItemFlags.CatData | ItemFlags.Calculation | ItemFlags.Depreciation | ItemFlags.UnitPrice | ItemFlags.Attributes | ItemFlags.DivPrices | ItemFlags.Assemblies | ItemFlags.Components)) <= 0)
 				return ErrorStatus.Success;
@@ -4885,9 +4896,9 @@ namespace Ixrerio.Busi.Transfer
 			{
 				Act = act ?? sumItem.Act;
 				// Replace is stored as add here; GetSumActivities loads both halves.
-				if (act == MathString.replace)
+				if (act == Core.Data.Act.RemoveAndReplace)
 				{
-					Act = MathString.add;	// change activity to "+" and fix-em-up later.
+					Act = Core.Data.Act.Replace;	// change activity to "+" and fix-em-up later.
 				}
 			}
 
@@ -4952,16 +4963,16 @@ namespace Ixrerio.Busi.Transfer
 			SumActivitiesDoc sumActs = sumItem.SumActivities;
 			SumActivityDoc sumAct;
             // Replace needs both the add and the remove activities in the summary.
-            if (act == MathString.replace)
+            if (act == Core.Data.Act.RemoveAndReplace)
 			{
-				if (!sumActs.Get(MathString.add, out sumAct))
+				if (!sumActs.Get(Core.Data.Act.Replace, out sumAct))
 					return ErrorStatus.ItemActNotFound;
 				
 				ErrorStatus err = ItemActivities.GetSumSingleAct(projDoc, sumAct, flags);
 				if (err != ErrorStatus.Success)
 					return err;
 				
-				if (!sumActs.Get(MathString.remove, out sumAct))
+				if (!sumActs.Get(Core.Data.Act.Remove, out sumAct))
 					return ErrorStatus.ItemActNotFound;
 				
 				err = ItemActivities.GetSumSingleAct(projDoc, sumAct, flags);
@@ -4978,7 +4989,7 @@ namespace Ixrerio.Busi.Transfer
 				    else
 					    return ErrorStatus.ItemActNotFound;
 					
-					if (!sumActs.Get(MathString.add, out sumAct))
+					if (!sumActs.Get(Core.Data.Act.Replace, out sumAct))
 						return ErrorStatus.ItemActNotFound;
 				}
 				
@@ -4988,7 +4999,7 @@ namespace Ixrerio.Busi.Transfer
                     if (oldActWasIncorporation)
                     {
                         TransferItemActivityDoc ia;
-                        ItemActivities.Get(MathString.add, out ia);
+                        ItemActivities.Get(Core.Data.Act.Replace, out ia);
                         ia.ReduceActivity(act);
                     }
 				}
@@ -5035,7 +5046,7 @@ namespace Ixrerio.Busi.Transfer
 			string cat = Cat;
 			string sel = Sel;
 			string act = Act;
-			if (projDoc.GetFirstSum(cat, sel, act, null, SumType.sumRegular, out sumItem))
+			if (projDoc.GetFirstSum(cat, sel, act, null, SumType.Items, out sumItem))
 			{
 				do
 				{
@@ -5050,7 +5061,7 @@ namespace Ixrerio.Busi.Transfer
 							return false;
 						if (this.Match(trDoc.Item, flags) == ItemFlags.MatchOK)
                         {
-                            if (checkCorMitRC && (this.Type == ItemType.comp || this.Type == ItemType.estimate))
+                            if (checkCorMitRC && (this.Type == ItemType.Header || this.Type == ItemType.Item))
                             {
                                 if (SysMath.CompareDoubles(CorrosionMititgationRemoveRC, trDoc.Item.CorrosionMititgationRemoveRC) != 0
                                     || SysMath.CompareDoubles(CorrosionMititgationReplaceRC, trDoc.Item.CorrosionMititgationReplaceRC) != 0)
@@ -5061,7 +5072,7 @@ namespace Ixrerio.Busi.Transfer
 							return true;
 						}
 					}
-				} while (projDoc.GetNextSum(cat, sel, act, null, SumType.sumRegular, sumItem, ref sumItem));
+				} while (projDoc.GetNextSum(cat, sel, act, null, SumType.Items, sumItem, out sumItem));
 			}
 			return false;
 		}
@@ -5166,7 +5177,7 @@ namespace Ixrerio.Busi.Transfer
 			bool hasLabOrEqu = HasLabOrEqu();
 
 			// can only be a homeowner if that option has been purchased.
-			homeowner = homeowner && xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.LINEITEM_HOMEOWNER); 
+			homeowner = homeowner && xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.HomeownerItem); 
 
 			Homeowner = homeowner;
 			TransferItemActivitiesDoc trItemActs = ItemActivities;
@@ -5238,19 +5249,19 @@ namespace Ixrerio.Busi.Transfer
 		/// </summary>
 		public void MakePermitItem(double permitAmount, PermitFeeTaxAsType taxAsType, int knownCovID, bool applyAddons)
         {
-            Type = ItemType.estimate;
-            TransferItemActivityDoc activity = ItemActivities.FindActivityCreateIfNeeded(MathString.add);
+            Type = ItemType.Item;
+            TransferItemActivityDoc activity = ItemActivities.FindActivityCreateIfNeeded(Core.Data.Act.Replace);
             switch (taxAsType)
             {
-                case PermitFeeTaxAsType.asEquipment: 
+                case PermitFeeTaxAsType.Equipment: 
                     activity.Equipment = permitAmount;
                     Taxable = true;
                     break;
-                case PermitFeeTaxAsType.asLabor:
+                case PermitFeeTaxAsType.Labor:
                     activity.LabMarkup = permitAmount;
                     Taxable = true;
                     break;
-                case PermitFeeTaxAsType.asMaterial:
+                case PermitFeeTaxAsType.Material:
                     activity.MatCS = permitAmount;
                     Taxable = true;
                     break;
@@ -5260,7 +5271,7 @@ namespace Ixrerio.Busi.Transfer
                     break;
             }
             Qty = 1;
-            Calc = ConversionType.One;
+            Calc = "1";
             RawOPable = applyAddons;
 			if (knownCovID > 0)
 			{
@@ -5268,9 +5279,9 @@ namespace Ixrerio.Busi.Transfer
 			}
 			else
 			{
-			CoverageBaseType = CovBaseType.covBaseDwellingCvg;
+			CoverageBaseType = CovBaseType.Structural;
 			}
-            Act = MathString.add;
+            Act = Core.Data.Act.Replace;
         }
 
 		/// <summary>
@@ -5297,7 +5308,7 @@ namespace Ixrerio.Busi.Transfer
 								do
 								{
 									TransferComponentDoc trComp = trItemAsm.Component;
-									if (trComp.Div == DivType.diL)
+									if (trComp.Div == DivType.LaborCode)
 									{
 										TransferItemAssembliesDoc trThisItemAsms = trThisItemAct.ItemAssemblies;
 										TransferItemAssemblyDoc trThisItemAsm;
@@ -5306,7 +5317,7 @@ namespace Ixrerio.Busi.Transfer
 										do
 										{
 											TransferComponentDoc trThisComp = trThisItemAsm.Component;
-											if (trThisComp.Div == DivType.diL)
+											if (trThisComp.Div == DivType.LaborCode)
 											{
 												TransferLaborComponentDoc trill = new TransferLaborComponentDoc();
 												trill.CloneReferenceFrom(trComp);
@@ -5372,7 +5383,7 @@ namespace Ixrerio.Busi.Transfer
             // insert lifeExp info, but once per estimate item ('&', '+' or 'M').
 			if (lifeExp.Length == 0 && !this.FromComponent)
             {
-                if (act == MathString.replace || act == MathString.add || act == "M")
+                if (act == Core.Data.Act.RemoveAndReplace || act == Core.Data.Act.Replace || act == "M")
                 {
                     double lifeExpVal = GetLifeExpectancy();
                     double defAnnualVal = GetAnnualDeprecPercent();
@@ -5444,7 +5455,7 @@ namespace Ixrerio.Busi.Transfer
         /// </summary>
         public string GetBSCFlagString(LCMChoice lcm)
         {
-            if (lcm == LCMChoice.LCM_XpertEstimate)
+            if (lcm == LCMChoice.BSC)
             {
                 if (this.DontApplyBSC)
                     return "D";
@@ -5465,7 +5476,7 @@ namespace Ixrerio.Busi.Transfer
 
 		public string GetItemAttribString(LCMChoice lcm)
 		{
-			if (Type != ItemType.estimate)
+			if (Type != ItemType.Item)
 				return "";
 			string retVal = "";
 			if (UnitPriceModified)
@@ -5511,21 +5522,21 @@ namespace Ixrerio.Busi.Transfer
 		public void GetFromLaborMinimum([NotNull] ProjectDoc projDoc, [NotNull] MinimumDoc minimum, double applicableAmount, bool canDepreciate)
 		{
 			TransferItemActivitiesDoc activities = ItemActivities;
-			TransferItemActivityDoc activity = activities.CreateNewActivity(MathString.add);
+			TransferItemActivityDoc activity = activities.CreateNewActivity(Core.Data.Act.Replace);
             activity.LabBase = applicableAmount;
 			activity.PhaseID = minimum.PhaseID;
 
-			Calc = ConversionType.One;
+			Calc = "1";
 			Qty = 1;
-            Unit = UnitType.utEA;
+            Unit = "EA";
             Cat = minimum.Category;
             Sel = minimum.Selector;
-            Act = MathString.add;
+            Act = Core.Data.Act.Replace;
             Desc = minimum.Description;
             Taxable = minimum.Taxable;
             TaxJobType = minimum.TaxJobType;
             RawOPable = minimum.OPable;
-			DeprecType = DeprecType.deprecByValue; 
+			DeprecType = DeprecType.Amount; 
             Deprec = canDepreciate ? minimum.DepreciationPercent : 0;
 			Recoverable = minimum.Recoverable;
 			LineNumber = minimum.LineNumber;
@@ -5545,20 +5556,20 @@ namespace Ixrerio.Busi.Transfer
 		public void GetFromLaborMinimum([NotNull] ProjectDoc projDoc, [NotNull] TransferMinimumDoc trMinimum, double applicableAmount, bool canDepreciate)
 		{
 			TransferItemActivitiesDoc trItemActs = ItemActivities;
-			TransferItemActivityDoc trItemAct = trItemActs.CreateNewActivity(MathString.add);
+			TransferItemActivityDoc trItemAct = trItemActs.CreateNewActivity(Core.Data.Act.Replace);
             trItemAct.LabBase = applicableAmount;
 
-			Calc = ConversionType.One;
+			Calc = "1";
 			Qty = 1;
-			Unit = UnitType.utEA;
+			Unit = "EA";
 			Cat = trMinimum.Category;
             Sel = trMinimum.Selector;
-            Act = MathString.add;
+            Act = Core.Data.Act.Replace;
             Desc = trMinimum.Description;
             Taxable = trMinimum.Taxable;
             TaxJobType = trMinimum.TaxJobType;
             RawOPable = trMinimum.OPable;
-			DeprecType = DeprecType.deprecByValue; 
+			DeprecType = DeprecType.Amount; 
             Deprec = canDepreciate ? trMinimum.DepreciationPercent : 0;
 			Recoverable = trMinimum.Recoverable;
 			LineNumber = trMinimum.LineNumber;
@@ -5607,13 +5618,13 @@ namespace Ixrerio.Busi.Transfer
 			attr += trItem.Homeowner ? 'H' : 'C';
 			switch (trItem.CoverageBaseType)
 			{
-				case CovBaseType.covBaseContentsCvg:
+				case CovBaseType.Contents:
 					attr += 'C';
 					break;
-				case CovBaseType.covBaseDwellingCvg:
+				case CovBaseType.Structural:
 					attr += 'D';
 					break;
-				case CovBaseType.covBaseOtherCvg:
+				case CovBaseType.OtherStructures:
 					attr += 'O';
 					break;
 				default:
@@ -5643,13 +5654,13 @@ namespace Ixrerio.Busi.Transfer
 			attrs.Add(trItem.Homeowner ? RS.IXRERIO_XFR_HOMEOWNER : RS.IXRERIO_XFR_CONTRACTOR);
 			switch (trItem.CoverageBaseType)
 			{
-				case CovBaseType.covBaseContentsCvg:
+				case CovBaseType.Contents:
 					attrs.Add(RS.IXRERIO_XFR_CONTENTS);
 					break;
-				case CovBaseType.covBaseDwellingCvg:
+				case CovBaseType.Structural:
 					attrs.Add(RS.IXRERIO_XFR_DWELLING);
 					break;
-				case CovBaseType.covBaseOtherCvg:
+				case CovBaseType.OtherStructures:
 					attrs.Add(RS.IXRERIO_XFR_OTHER);
 					break;
 				default:

@@ -11,7 +11,7 @@ using Ixrerio.Data.Res;
 namespace Ixrerio.Busi.Transfer
 {
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class TransferItemsDoc: XactDoc
+    public partial class TransferItemsDoc: XactDoc
     {
         internal static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("ITEMS");
 

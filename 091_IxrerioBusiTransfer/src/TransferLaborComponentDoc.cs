@@ -19,7 +19,7 @@ namespace Ixrerio.Busi.Transfer
 /// otherwise, and burden taxes are kept as a lazily built child document.
 /// </summary>
 [ClassCertified(NoMonetaryCalculations=true)]
-public class TransferLaborComponentDoc:TransferComponentDoc
+public partial class TransferLaborComponentDoc:TransferComponentDoc
 {
 	internal static readonly XMLTag TAG_ID=XMLTagStrings.GetTag("LCMP");
 	private static readonly XMLTag ATTR_IS_HOMEOWNER=XMLTagStrings.GetTag("isHomeowner");

@@ -40,6 +40,6 @@ namespace Ixrerio.Busi.Transfer
 
 
         private XactDocList<ITransferLaborSupportingEventDoc, TransferLaborSupportingEventDoc> _transferLaborSupportingEventsDoc;
-        public static readonly Core.Sys.ScaledXML.XMLTag TagName = Core.Sys.ScaledXML.XMLTagStrings.GetTag( "LAB" );
+        public static readonly Core.Sys.XMLTag TagName = Core.Sys.XMLTagStrings.GetTag( "LAB" );
     }
 }

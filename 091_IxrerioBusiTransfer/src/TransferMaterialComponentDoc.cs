@@ -17,7 +17,7 @@ namespace Ixrerio.Busi.Transfer
 /// stored as UnitPrice, which maps to Base on the project side.
 /// </summary>
 [ClassCertified(NoMonetaryCalculations=true)]
-public class TransferMaterialComponentDoc:TransferComponentDoc
+public partial class TransferMaterialComponentDoc:TransferComponentDoc
 {
 	internal static readonly XMLTag TAG_ID=XMLTagStrings.GetTag("CMP");
 

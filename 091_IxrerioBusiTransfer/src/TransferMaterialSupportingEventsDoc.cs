@@ -39,6 +39,6 @@ namespace Ixrerio.Busi.Transfer
         }
 
         private XactDocList<ITransferMaterialSupportingEventDoc, TransferMaterialSupportingEventDoc> _transferMaterialSupportingEventsDoc;
-        public static readonly Core.Sys.ScaledXML.XMLTag TagName = Core.Sys.ScaledXML.XMLTagStrings.GetTag( "MAT" );
+        public static readonly Core.Sys.XMLTag TagName = Core.Sys.XMLTagStrings.GetTag( "MAT" );
     }
 }

@@ -14,7 +14,7 @@ using Core.Busi;
 
 namespace Ixrerio.Busi.Transfer
 {
-	public class TransferMinimumDoc : XactDoc
+	public partial class TransferMinimumDoc : XactDoc
 	{
 		/// <summary>
 		/// Constructor.

@@ -11,7 +11,7 @@ namespace Ixrerio.Busi.Transfer
 	/// Holds transfer minimums ordered by the ordinal comparison of SortCode, with item IDs taken
 	/// from the owning TransferContainerDoc.
 	/// </summary>
-	public class TransferMinimumsDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<TransferMinimumDoc>
+	public partial class TransferMinimumsDoc : XactDoc, IEnumerable, VelroFenDocGetFirst<TransferMinimumDoc>
 	{
         public TransferMinimumsDoc()
             : base(TAG_NAME)

@@ -12,7 +12,7 @@ namespace Ixrerio.Busi.Transfer
 	/// labor entries ("L" or "H") carry three rate and description pairs.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class TransferSupportingEventDoc : XactDoc
+	public partial class TransferSupportingEventDoc : XactDoc
 		{
 		public TransferSupportingEventDoc()
 			: base(TAG_ID)
@@ -29,6 +29,12 @@ namespace Ixrerio.Busi.Transfer
 			{
 			}
 
+		// The root-element constructor the three division documents call (as the project's SuppEventDoc has it).
+		public TransferSupportingEventDoc(int empty)
+			: base(empty)
+			{
+			}
+
 		public TransferSupportingEventDoc(XactDoc parent, XMLTag tag)
 			: base(parent, tag)
 			{
@@ -37,6 +43,16 @@ namespace Ixrerio.Busi.Transfer
 		public int ID
 			{
 			get { return ReadInt(ATTR_ID); }
+			set { SetID(value); }
+			}
+
+		/// <summary>
+		/// A detached copy of this event (TransferSupportingEventListDoc&lt;T&gt;.Add compares a new event
+		/// with it, its ID cleared).
+		/// </summary>
+		public TransferSupportingEventDoc Clone()
+			{
+			return new TransferSupportingEventDoc(this);
 			}
 
 		public string Div
@@ -148,11 +164,11 @@ namespace Ixrerio.Busi.Transfer
 					cmp.CloneReferenceFrom(component);
 				switch (cmp.LaborEfficiency)
 					{
-					case (LaborEfficienciesType.RSR_Factor):
+					case (LaborEfficienciesType.RSRWithFactor):
 						return RSRFactorRate;
-					case (LaborEfficienciesType.RSR_Breakout):
+					case (LaborEfficienciesType.RSRWithBreakout):
 						return RSRBreakoutRate;
-					case (LaborEfficienciesType.New_Construction):
+					case (LaborEfficienciesType.NewConstruction):
 						return NewConstructionRate;
 					// An unrecognised efficiency gives zero rather than falling back to Rate.
 					default:
@@ -178,13 +194,13 @@ namespace Ixrerio.Busi.Transfer
 				{
 				switch (type)
 					{
-					case (LaborEfficienciesType.RSR_Factor):
+					case (LaborEfficienciesType.RSRWithFactor):
 						RSRFactorRate = rate;
 						break;
-					case (LaborEfficienciesType.RSR_Breakout):
+					case (LaborEfficienciesType.RSRWithBreakout):
 						RSRBreakoutRate = rate;
 						break;
-					case (LaborEfficienciesType.New_Construction):
+					case (LaborEfficienciesType.NewConstruction):
 						NewConstructionRate = rate;
 						break;
 					}
@@ -205,11 +221,11 @@ namespace Ixrerio.Busi.Transfer
 				{
 				switch (type)
 					{
-					case (LaborEfficienciesType.RSR_Factor):
+					case (LaborEfficienciesType.RSRWithFactor):
 						return RSRFactorDesc;
-					case (LaborEfficienciesType.RSR_Breakout):
+					case (LaborEfficienciesType.RSRWithBreakout):
 						return RSRBreakoutDesc;
-					case (LaborEfficienciesType.New_Construction):
+					case (LaborEfficienciesType.NewConstruction):
 						return NewConstructionDesc;
 					default:
 						// Unknown or any other efficiency gives an empty description for labor,
@@ -237,11 +253,11 @@ namespace Ixrerio.Busi.Transfer
 				cmp.CloneReferenceFrom(component);
 				switch (cmp.LaborEfficiency)
 					{
-					case (LaborEfficienciesType.RSR_Factor):
+					case (LaborEfficienciesType.RSRWithFactor):
 						return RSRFactorDesc;
-					case (LaborEfficienciesType.RSR_Breakout):
+					case (LaborEfficienciesType.RSRWithBreakout):
 						return RSRBreakoutDesc;
-					case (LaborEfficienciesType.New_Construction):
+					case (LaborEfficienciesType.NewConstruction):
 						return NewConstructionDesc;
 					default:
 						return "";

@@ -11,7 +11,7 @@ namespace Ixrerio.Busi.Transfer
 	/// by ZapEmpty.
 	/// </summary>
 	[ClassCertified(NoMonetaryCalculations=true)]
-	public class TransferSupportingEventsDoc : XactDoc
+	public partial class TransferSupportingEventsDoc : XactDoc
 		{
 		public TransferSupportingEventsDoc()
 			: base(TAG_ID)

@@ -52,5 +52,14 @@ namespace Core.Data
         FENSALIX = 408,
         Service = 409,
         Proxy = 410,
+        // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
+        Normal = 411,
+        System = 412,
+        SystemDemo = 413,
+        CalendarEditor = 414,
+        Bridge = 415,
+        DESKTOP_LZ = 416,
+        // Named by Core.MP (196), which no version of the enum held; added at the end, no number moved.
+        CSOpen = 417,
     }
 }

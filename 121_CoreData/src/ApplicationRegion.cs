@@ -126,6 +126,15 @@ namespace Core.Data
         }
 
         /// <summary>
+        /// The region of the product this build is (BuildType.Product); named without the product
+        /// by Core.Busi's Urls and the later parts.
+        /// </summary>
+        public static ApplicationRegionEnum GetApplicationRegion()
+        {
+            return GetApplicationRegion(BuildType.Product);
+        }
+
+        /// <summary>
         ///Return the region for which the application should be built.
         ///This should be the dominant geo for the product, unless the
         ///user has overridden this in the First Time Install

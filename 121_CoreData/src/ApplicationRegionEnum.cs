@@ -8,6 +8,10 @@ namespace Core.Data
         Unknown = -1,
         NorthAmerica,
         Europe,
-        Australia
+        Australia,
+        // Named by Core.Busi (075's Urls: the addresses of the US G1 and G2 data centres), which no
+        // version of the enum held; added at the end, no number moved.
+        US_G1,
+        US_G2
     }
 }

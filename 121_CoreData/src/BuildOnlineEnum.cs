@@ -9,7 +9,9 @@ namespace Core.Data
         OnlineServer,
         OnlineClient,
         // Named by Core.Busi.SmartObjects (151), which no version of the enum held; added at the end, no number moved.
-        XWare
+        XWare,
+        // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
+        Demo
     }
 
     /// <summary>
@@ -55,5 +57,7 @@ namespace Core.Data
         // Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
         HomeWizardUK = 33,
         UK_Home_Designer = 34,
+        // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
+        Kodiak = 35,
     }
 }

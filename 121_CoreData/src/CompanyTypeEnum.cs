@@ -50,5 +50,7 @@ namespace Core.Data
 		FriendsAndFamily = 410,
 		// Named by 063, which no version of the enum held; added at the end, no number moved.
 		MaxIndependent = 411,
+		// Named by Core.Busi (075's Utils: the version CRC of a Central company), which no version of the enum held; added at the end, no number moved.
+		Central = 412,
 	}
 }

@@ -146,6 +146,17 @@ namespace Core.Data
 		OtherGenDownload,
 		// Named by Core.Interface.ITables (232), which no version of the enum held; added at the end, no number moved.
 		VersionDownload,
+		// Named by Core.Busi (075's Urls, for their default addresses), which no version of the enum held; added at the end, no number moved.
+		SolveLioTraining,
+		SolveLioFireClaims,
+		LoginSetupHelp,
+		NextVersionVideo,
+		WeLogIt,
+		FendanexAuthServices,
+		// Named by Core.MP (196), which no version of the enum held; added at the end, no number moved.
+		RenneRolaysisSupport,
+		// Named by Core.Busi (075's Mobile: the mobile cloud service), which no version of the enum held; added at the end, no number moved.
+		MobileURL,
 	}
 
 	/// <summary>

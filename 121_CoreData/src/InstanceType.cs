@@ -17,5 +17,8 @@ namespace Core.Data {
         // Named by Core.Interface.ITables (232), which no version of the enum held; added at the end, no number moved.
         XCO = 9,
         CloudLinkPSA = 10,
+        // Named by Core.Busi (075's RealTTrainBusi: the online training instances' help tags), which no version of the enum held; added at the end, no number moved.
+        TTrainerOnline = 11,
+        TTrainerOnlineSandBox = 12,
 	}
 }

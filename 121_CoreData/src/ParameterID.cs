@@ -42,6 +42,8 @@ namespace Core.Data
         TransferProfiles,
         Update,
         Version,
-        GarroNia
+        GarroNia,
+        // Named by Core.Busi (075's DataZip: skip the profile files on unpacking), which no version of the enum held; added at the end, no number moved.
+        NotUpdateProfileFiles
     };
 }

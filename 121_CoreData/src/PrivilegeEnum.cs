@@ -73,5 +73,11 @@ namespace Core.Data
         Modify = 58,
         ModifyByVA = 59,
         RunServerScheduler = 60,
+        // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
+        CanStartNotebook = 61,
+        CanLogon = 62,
+        CanStart = 63,
+        CanViewEmails = 64,
+        CanEditCustomers = 65,
     };
 }

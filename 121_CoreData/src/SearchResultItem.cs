@@ -102,7 +102,9 @@ namespace Core.Data
             ContentsScope,
             ContentsMobile,
             ContentsTrack,
-            XactContentsImport
+            XactContentsImport,
+            // Named by Core.Busi (075: the items of the local MIL search), which no version of the enum held; added at the end, no number moved.
+            MIL
         }
 
         /// <summary>

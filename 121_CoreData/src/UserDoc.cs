@@ -476,6 +476,21 @@ namespace Core.Data
 			_passwordInfo = null;
 		}
 
+		/// <summary>
+		/// The same for a lookup answered by Core.Sys's XidClient (Core.Db.Tables' user layout
+		/// update asks it), whose user names the login Login.
+		/// </summary>
+		public void SetXidResponse([NotNull] XidResponseWithUser response)
+		{
+			var user = response.User;
+
+			XidLogin = user.Login;
+			Xid = user.Xid;
+			Email = user.Email;
+			UserName = (user.FirstName + " " + user.LastName).Trim();
+			Phone = user.Phone;
+		}
+
 		public void SetXidResponse([NotNull] XidUserResponse response)
 		{
 			var user = response.User;

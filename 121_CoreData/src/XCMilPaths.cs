@@ -540,6 +540,26 @@ namespace Core.Data
         }
 
         /// <summary>
+        /// Get a path to a department's auto-complete word index (Core.Busi's local MIL search
+        /// opens it); kept beside the department's other indexes, as they are.
+        /// </summary>
+        [NotNull]
+        public string GetAutoIndexPath(string department)
+        {
+            return EnsureFolderExists(Path.Combine(GetBaseDataPath(department), "MILAutoIndex"), false, true);
+        }
+
+        /// <summary>
+        /// Get a path to a department's auto-complete phrase index (Core.Busi's local MIL search
+        /// opens it); kept beside the department's other indexes, as they are.
+        /// </summary>
+        [NotNull]
+        public string GetAutoPhraseIndexPath(string department)
+        {
+            return EnsureFolderExists(Path.Combine(GetBaseDataPath(department), "MILAutoPhraseIndex"), false, true);
+        }
+
+        /// <summary>
         /// Get a path to the directory for the index.
         /// </summary> 
         [NotNull]

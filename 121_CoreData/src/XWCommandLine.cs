@@ -106,6 +106,8 @@ namespace Core.Data
                 { ParameterID.Update, "u"}, 
                 { ParameterID.Version, "version"}, 
                 { ParameterID.GarroNia, "support"},
+                // Named by Core.Busi's DataZip; the switch is spelt as the others are.
+                { ParameterID.NotUpdateProfileFiles, "not_update_profile_files"},
             };
 
         }

@@ -11,6 +11,9 @@ namespace Jalterel.Core.Project
         Quarter,
         Eighth,
         Sixteenth,
-        Foot
+        Foot,
+        // Named by Ixrerio.Busi.PL's ItemDef2 (roof exposure shown rounded up to the whole inch), which no
+        // version of the enum held; added at the end, no number moved.
+        Ceiling
     }
 }

@@ -7,7 +7,10 @@ namespace Jalterel.Core.Project
     public enum ModificationTypeEnum
     {
         depreciation,
-        price
+        price,
+        // Named by Ixrerio.Busi.Transfer's TransferExtensions (the split history entries a summary item keeps),
+        // which no version of the enum held; added at the end, no number moved.
+        Split
 
     }
 }

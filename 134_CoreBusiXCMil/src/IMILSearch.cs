@@ -64,11 +64,11 @@ namespace Core.Busi.XCMil
         /// <summary>
         /// countSearchResults defaults to 100, and status defaults to active items only.
         /// </summary>
-        List<SearchResultItem> DoMILSearch([Core.Sys.NotNull] SearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.MILActive);
+        List<SearchResultItem> DoMILSearch([Core.Sys.NotNull] SearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Active);
         void DoMILSearchAsync(SearchOptions searchOptions 
                                             , Action<List<SearchResultItem>> callback
                                             , int countSearchResults = 100
-                                            , MILStatusEnum status = MILStatusEnum.MILActive);
+                                            , MILStatusEnum status = MILStatusEnum.Active);
 
         List<SearchResultItem> AutoCompleteItems([Core.Sys.NotNull] SearchOptions searchOptions);
         /// <summary>
@@ -86,11 +86,11 @@ namespace Core.Busi.XCMil
 
         MILSearchResult DoMILFeatureSearch([Core.Sys.NotNull] SearchOptions searchOptions, 
                                                         int countSearchResults = 100, 
-                                                        MILStatusEnum status = MILStatusEnum.MILActive);
+                                                        MILStatusEnum status = MILStatusEnum.Active);
         void DoMILFeatureSearchAsync(SearchOptions searchOptions, 
                                                    Action<MILSearchResult> callback, 
                                                    int countSearchResults = 100, 
-                                                   MILStatusEnum status = MILStatusEnum.MILActive);
+                                                   MILStatusEnum status = MILStatusEnum.Active);
         void GetItemHierarchyByCatSelAsync(string category, string selector, Action<MILHierarchyRec> callback, CultureInfo preferredCulture = null);
 
         void CheckHasRequiredFeaturesAsync(decimal typeId, Action<bool> callback);

@@ -764,7 +764,7 @@ namespace Core.Busi.XCMil
                 {
                     // The code is escaped first, so Lucene query syntax characters in it are
                     // matched as plain text.
-                    Query rawCompCodeQuery = new QueryParser(LUCENE_VERSION, "comp_code", new KeywordAnalyzer()).Parse(compCode.EscapeSearchString());
+                    Query rawCompCodeQuery = new QueryParser(LUCENE_VERSION, "comp_code", new KeywordAnalyzer()).Parse(LuceneUtils.EscapeSearchString(compCode));
                     BooleanQuery termQueries = new BooleanQuery();
                     if (rawCompCodeQuery != null)
                         termQueries.Add(rawCompCodeQuery, BooleanClause.Occur.MUST);
@@ -781,28 +781,28 @@ namespace Core.Busi.XCMil
                     Sort searchSort;
                     switch (sort)
                     {
-                        case ComponentCodeSort.PriceLowHigh:
+                        case ComponentCodeSort.Price:
                             // The price is sorted as a string. This keeps numeric order only if
                             // the indexed prices are padded to a fixed width, as PadForNumber does
                             // when building range bounds.
                             searchSort = new Sort(new SortField("item_price", SortField.STRING));
                             break;
-                        case ComponentCodeSort.PriceHighLow:
+                        case ComponentCodeSort.PriceDescending:
                             searchSort = new Sort(new SortField("item_price", SortField.STRING, true));
                             break;
-                        case ComponentCodeSort.ManufacturerLowHigh:
+                        case ComponentCodeSort.Manufacturer:
                             searchSort = new Sort(new SortField("manufacturer_pretty", SortField.STRING));
                             break;
-                        case ComponentCodeSort.ManufacturerHighLow:
+                        case ComponentCodeSort.ManufacturerDescending:
                             searchSort = new Sort(new SortField("manufacturer_pretty", SortField.STRING, true));
                             break;
-                        case ComponentCodeSort.VendorLowHigh:
+                        case ComponentCodeSort.Vendor:
                             searchSort = new Sort(new SortField("vendor_name_pretty", SortField.STRING));
                             break;
-                        case ComponentCodeSort.VendorHighLow:
+                        case ComponentCodeSort.VendorDescending:
                             searchSort = new Sort(new SortField("vendor_name_pretty", SortField.STRING, true));
                             break;
-                        case ComponentCodeSort.Default:
+                        case ComponentCodeSort.Unsorted:
                         default:
                             // SortField.DOC keeps index order.
                             searchSort = new Sort(new SortField(null, SortField.DOC));
@@ -965,7 +965,7 @@ namespace Core.Busi.XCMil
         /// <param name="searchOptions">Contains a list of search terms and filters</param>
         /// <returns>SearchResultItems</returns>
         [NotNull]
-        public List<SearchResultItem> DoMILSearch([NotNull] SearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.BOTH)
+        public List<SearchResultItem> DoMILSearch([NotNull] SearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Both)
         {
             var items = new List<SearchResultItem>();
             using (var searcher = GetItemSearcher(searchOptions.SearchDepartments))
@@ -983,7 +983,7 @@ namespace Core.Busi.XCMil
             return items;
         }
 
-        public void DoMILSearchAsync([NotNull] SearchOptions searchOptions, [NotNull] Action<List<SearchResultItem>> callback, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.BOTH)
+        public void DoMILSearchAsync([NotNull] SearchOptions searchOptions, [NotNull] Action<List<SearchResultItem>> callback, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Both)
         {
             AddAsyncMethod(() => callback.RunAction(DoMILSearch(searchOptions, countSearchResults, status)));
         }
@@ -997,7 +997,7 @@ namespace Core.Busi.XCMil
         public List<SearchResultItem> AutoCompleteItems([NotNull] SearchOptions searchOptions)
         {
             // Autocomplete is capped at 6 hits and active items only.
-            return DoMILSearch(searchOptions, 6, MILStatusEnum.ACTIVE);
+            return DoMILSearch(searchOptions, 6, MILStatusEnum.Active);
         }
 
         public MILSearchCancellationHandle AutoCompleteItemsAsync([NotNull] SearchOptions searchOptions, [NotNull] Action<List<SearchResultItem>> callback)
@@ -1076,7 +1076,7 @@ namespace Core.Busi.XCMil
         /// <param name="searchOptions">Contains a list of search terms and filters</param>
         /// <returns>MILSearchResult</returns>
         [NotNull]
-        public virtual MILSearchResult DoMILFeatureSearch([NotNull] SearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.BOTH)
+        public virtual MILSearchResult DoMILFeatureSearch([NotNull] SearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Both)
         {
             SearchResultItems features = new SearchResultItems();
             List<SearchResultItem> items = new List<SearchResultItem>();
@@ -1099,7 +1099,7 @@ namespace Core.Busi.XCMil
             return new MILSearchResult { SearchResults = features };
         }
 
-        public virtual void DoMILFeatureSearchAsync([NotNull] SearchOptions searchOptions, [NotNull] Action<MILSearchResult> callback, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.BOTH)
+        public virtual void DoMILFeatureSearchAsync([NotNull] SearchOptions searchOptions, [NotNull] Action<MILSearchResult> callback, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Both)
         {
             AddAsyncMethod(() => callback.RunAction(DoMILFeatureSearch(searchOptions, countSearchResults, status)));
         }
@@ -1339,7 +1339,7 @@ namespace Core.Busi.XCMil
                 var result = new SearchResultItem
                 {
                     IsMILItemInfo = true,
-                    DrillDownType = SearchResultItem.DrillDownEnum.RETIRED_ITEM,
+                    DrillDownType = SearchResultItem.DrillDownEnum.RetiredItem,
                     DrillDownItemID = retiredItemID,
                     DepartmentName = doc.Get("department"),
                     Description = doc.Get(LuceneConstants.MakeLanguageConstant("description", country)),
@@ -1354,7 +1354,7 @@ namespace Core.Busi.XCMil
                     ReplacementDescription = doc.Get("rDesc"),
                     IsLowestPrice = doc.Get("is_low_price") == "1",
                     IsMedianPrice = doc.Get("is_median_price") == "1",
-                    Source = SearchResultItem.SourceEnum.XCIMAGE,
+                    Source = SearchResultItem.SourceEnum.MIL,
                 };
                 result.Attributes.Assign(attrs);
 
@@ -1394,7 +1394,7 @@ namespace Core.Busi.XCMil
                     do
                     {
                         curItem.IsMILItemInfo = true;
-                        curItem.Source = SearchResultItem.SourceEnum.XCIMAGE;
+                        curItem.Source = SearchResultItem.SourceEnum.MIL;
                         curItem.Attributes.Assign(attrs);
                         curItem.IsLowestPrice = doc.Get("is_low_price") == "1";
                         curItem.IsMedianPrice = doc.Get("is_median_price") == "1";
@@ -1463,7 +1463,7 @@ namespace Core.Busi.XCMil
                 }
                 catch (ParseException e)
                 {
-                    Log.WriteLog(LogLevel.WARN, e.Message);
+                    Log.WriteLog(LogLevel.Warning, e.Message);
                 }
             }
             return topDocs;
@@ -1529,7 +1529,7 @@ namespace Core.Busi.XCMil
             // cleaning.
             string query = IDbUtils.SplitOutModel(searchString, out modelString).ToLower();
 
-            modelString = LuceneUtils.CleanModelString(modelString, throwSearchTerms: true);
+            modelString = LuceneUtils.CleanModelString(modelString, keepSpaces: true);
 
             query = LuceneUtils.CleanSearchString(query);
 
@@ -1548,7 +1548,7 @@ namespace Core.Busi.XCMil
                 var country = cultureInfo.TwoLetterISOLanguageName;
 
                 // these are TEXT fields or enhanced versions that can be boosted, thus OCCUR.SHOULD
-                var queryParser = new MultiFieldQueryParser(LUCENE_VERSION, new string[] { LuceneConstants.MakeLanguageConstant("whole", country), "department", "category", "type", LuceneConstants.MakeLanguageConstant("wholeS", country), "manufacturer" }, analyzer, _searchQueryBoosts);
+                QueryParser queryParser = new MultiFieldQueryParser(LUCENE_VERSION, new string[] { LuceneConstants.MakeLanguageConstant("whole", country), "department", "category", "type", LuceneConstants.MakeLanguageConstant("wholeS", country), "manufacturer" }, analyzer, _searchQueryBoosts);
                 Query fullQuery = queryParser.Parse(query);
                 optionalQueries.Add(fullQuery, SHOULD_OCCUR);
 
@@ -1557,7 +1557,7 @@ namespace Core.Busi.XCMil
                 if(partialModelQuery == null)
                 {
                     // this is an indexed, but not analysed field ... the analyzer should do no harm, but this query will only match complete string values
-                    query = LuceneUtils.CleanModelString(query, throwSearchTerms: true);
+                    query = LuceneUtils.CleanModelString(query, keepSpaces: true);
 
                     queryParser = new QueryParser(LUCENE_VERSION, "partial", analyzer);
                     Query modelQuery = queryParser.Parse(query);
@@ -1607,12 +1607,12 @@ namespace Core.Busi.XCMil
         protected void AddStatusQuery(BooleanQuery optionalQueries, BooleanQuery requiredQueries, Analyzer analyzer, MILStatusEnum status)
         {
             // if the caller wants BOTH, no SearchInfo.isRetired filter is needed
-            if (status != MILStatusEnum.BOTH)
+            if (status != MILStatusEnum.Both)
             {
                 var queryParser = new QueryParser(LUCENE_VERSION, "isRetired", new KeywordAnalyzer());
-                // ACTIVE and every other value apart from RETIRED select "0". BOTH adds no clause
+                // Active and every other value apart from Retired select "0". Both adds no clause
                 // at all.
-                Query query = queryParser.Parse(status == MILStatusEnum.RETIRED ? "1" : "0");
+                Query query = queryParser.Parse(status == MILStatusEnum.Retired ? "1" : "0");
                 query.SetBoost(0f);
                 requiredQueries.Add(query, MUST_OCCUR);
             }
@@ -1803,7 +1803,7 @@ namespace Core.Busi.XCMil
 
                 // Clients always search active items only, whatever status was asked for.
                 if (!IsServer)
-                    status = MILStatusEnum.ACTIVE;
+                    status = MILStatusEnum.Active;
 
                 AddSearchStringQuery(optionalQueries, requiredQueries, a, searchOptions.SearchString, preferredCulture);
 
@@ -1825,7 +1825,7 @@ namespace Core.Busi.XCMil
             }
             catch (ParseException e)
             {
-                Log.WriteLog(LogLevel.WARN, e.Message);;
+                Log.WriteLog(LogLevel.Warning, e.Message);;
             }
             return null;
         }
@@ -1843,7 +1843,7 @@ namespace Core.Busi.XCMil
                 AddSearchStringQuery(optionalQueries, requiredQueries, analyzer, searchOptions.SearchString, cultureInfo);
 
                 if(!IsServer)
-                    status = MILStatusEnum.ACTIVE;
+                    status = MILStatusEnum.Active;
 
                 AddStatusQuery(optionalQueries, requiredQueries, analyzer, status);
 
@@ -1877,7 +1877,7 @@ namespace Core.Busi.XCMil
             }
             catch (ParseException e)
             {
-                Log.WriteLog(LogLevel.WARN, e.Message);;
+                Log.WriteLog(LogLevel.Warning, e.Message);;
             }
             return null;
         }

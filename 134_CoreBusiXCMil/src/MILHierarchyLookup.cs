@@ -64,7 +64,7 @@ namespace Core.Busi.XCMil
             if (!IsCultureInitialized(culture))
             {
                 var newHierarchy = new CultureHierarchyControl();
-                foreach (var rec in recs)
+                foreach (MILHierarchyRec rec in recs)
                 {
                     // Add throws on a duplicate HierarchyID, which aborts the build and leaves the
                     // culture uninitialized.

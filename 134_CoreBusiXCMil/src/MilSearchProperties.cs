@@ -21,7 +21,7 @@ namespace Core.Busi.XCMil
 
             // A paths object without a country takes the search country from the options, or US
             // when there is no core state.
-            if (XCMilPaths.Country == CountryType.None)
+            if (XCMilPaths.Country == CountryType.UNKNOWN)
             {
                 XCMilPaths.Country = MilSearchCountry;
             }
@@ -52,7 +52,7 @@ namespace Core.Busi.XCMil
 
         public bool IsServer
         {
-            get { return BuildType.Online == BuildOnlineEnum.Online; }
+            get { return BuildType.Online == BuildOnlineEnum.OnlineServer; }
         }
 
         public bool UseOnlyLocalMil
@@ -63,7 +63,7 @@ namespace Core.Busi.XCMil
         public CountryType MilSearchCountry
         {
             // Search tab can be null if loaded in POCHost
-            get { return CoreState == null ? CountryType.US : CoreState.XCSearchOptions.XCMILSearchCountry; }
+            get { return CoreState == null ? CountryType.USA : CoreState.XCSearchOptions.XCMILSearchCountry; }
         }
 
         /// <summary>

@@ -350,9 +350,9 @@ namespace Core.Busi.XCMil
 			// open handle remains on the deleted files.
 			foreach (CountryType countryType in Enum.GetValues(typeof (CountryType)))
 			{
-				if (countryType != CountryType.Unknown && tables != null)
+				if (countryType != CountryType.UNKNOWN && tables != null)
 				{
-					tables.CoreTables.GlobalData.Delete(GlobalDataType.XC_Country, CountryCode.GetCode2(countryType));
+					tables.CoreTables.GlobalData.Delete(GlobalDataType.XCMILCountries, CountryCode.GetCode2(countryType));
 					XCMilFolderManager.DeleteCountryFolderTree(_milSearchProperties.XCMilPaths, countryType);
 				}
 			}

@@ -117,7 +117,7 @@ namespace Core.Busi.XCMil
                         // exists are returned; on the server every folder counts.
                         if (!IsServer && localSearchDepartments != null)
                         {
-                            foreach (var d in localSearchDepartments)
+                            foreach (XCMILDepartmentDoc d in localSearchDepartments)
                             {
                                 if (department == d.ID && d.DoAction && !String.IsNullOrEmpty(XCMILPaths.GetBaseDataPath(department)))
                                 {

@@ -1,6 +1,5 @@
 namespace Core.Busi.XCMil
 {
-    using global::Jalterel.Core.Data;
     using System;
     using System.Collections.Generic;
     using System.Globalization;
@@ -16,7 +15,6 @@ namespace Core.Busi.XCMil
     using Core.Data.XCMil;
     using Core.Interface.ITables;
     using Core.Sys;
-    using Jalterel.Core.Data;
 
     internal class OnlineMILSearch : IMILSearch
     {
@@ -85,7 +83,7 @@ namespace Core.Busi.XCMil
             {
                 if (_coreState == null)
                 {
-                    return CountryType.Default;
+                    return CountryType.UNKNOWN;
                 }
                 return _coreState.XCSearchOptions.XCMILSearchCountry;
             }
@@ -153,7 +151,7 @@ namespace Core.Busi.XCMil
             {
                 CountryType countryType = CountryType;
                 // use USA as default if not defined
-                return Core.Sys.CountryCode.GetCode2((countryType == CountryType.Default) ? CountryType.USA : countryType);
+                return Core.Sys.CountryCode.GetCode2((countryType == CountryType.UNKNOWN) ? CountryType.USA : countryType);
             }
         }
 
@@ -411,7 +409,7 @@ namespace Core.Busi.XCMil
 
         private void GetXactContentsQueryHostAsync(Action<string> onComplete)
         {
-            MILUtils.GetXactContentsQueryHostAsync(_coreState, url => SysAction.RunAction(onComplete, url));
+            Core.Busi.MILUtils.GetXactContentsQueryHostAsync(_coreState, url => SysAction.RunAction(onComplete, url));
         }
 
         //query paramters are encoded and version is default set to one
@@ -848,7 +846,7 @@ namespace Core.Busi.XCMil
         }
 
         [NotNull]
-        public List<SearchResultItem> DoMILSearch([NotNull] SearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.ACTIVE)
+        public List<SearchResultItem> DoMILSearch([NotNull] SearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Active)
         {
             using (var wrapper = new BlockClearingCallbackWrapper<List<SearchResultItem>>())
             {
@@ -865,16 +863,16 @@ namespace Core.Busi.XCMil
         {
             using (var wrapper = new BlockClearingCallbackWrapper<List<SearchResultItem>>())
             {
-                DoMILSearchAsync(searchOptions, wrapper.BlockClearingCallback, countSearchResults, MILStatusEnum.ACTIVE, webServiceURLOverride, timeoutOverride);
+                DoMILSearchAsync(searchOptions, wrapper.BlockClearingCallback, countSearchResults, MILStatusEnum.Active, webServiceURLOverride, timeoutOverride);
                 return wrapper.GetItem();
             }
         }
 
         /// <summary>
-        /// This async form defaults to MILStatusEnum.ALL, while the blocking DoMILSearch defaults
-        /// to ACTIVE.
+        /// This async form defaults to MILStatusEnum.Both, while the blocking DoMILSearch defaults
+        /// to Active.
         /// </summary>
-        public void DoMILSearchAsync([NotNull] SearchOptions searchOptions, [NotNull] Action<List<SearchResultItem>> callback, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.ALL)
+        public void DoMILSearchAsync([NotNull] SearchOptions searchOptions, [NotNull] Action<List<SearchResultItem>> callback, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Both)
         {
             CultureInfo parentThreadCulture = Cultures.CurrentInfo;
             GetXactContentsQueryHostAsync(url =>
@@ -1055,7 +1053,7 @@ namespace Core.Busi.XCMil
         }
 
         [NotNull]
-        public MILSearchResult DoMILFeatureSearch([NotNull] SearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.ACTIVE)
+        public MILSearchResult DoMILFeatureSearch([NotNull] SearchOptions searchOptions, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Active)
         {
             using (var wrapper = new BlockClearingCallbackWrapper<MILSearchResult>())
             {
@@ -1068,12 +1066,12 @@ namespace Core.Busi.XCMil
         {
             using (var wrapper = new BlockClearingCallbackWrapper<MILSearchResult>())
             {
-                DoMILFeatureSearchAsync(searchOptions, wrapper.BlockClearingCallback, countSearchResults, MILStatusEnum.ACTIVE, webServiceURLOverride, timeoutOverride);
+                DoMILFeatureSearchAsync(searchOptions, wrapper.BlockClearingCallback, countSearchResults, MILStatusEnum.Active, webServiceURLOverride, timeoutOverride);
                 return wrapper.GetItem();
             }
         }
 
-        public void DoMILFeatureSearchAsync([NotNull] SearchOptions searchOptions, [NotNull] Action<MILSearchResult> callback, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.ACTIVE)
+        public void DoMILFeatureSearchAsync([NotNull] SearchOptions searchOptions, [NotNull] Action<MILSearchResult> callback, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Active)
         {
             CultureInfo parentThreadCulture = Cultures.CurrentInfo;
             GetXactContentsQueryHostAsync(url =>
@@ -1141,7 +1139,7 @@ namespace Core.Busi.XCMil
         {
             // The untranslated placeholder category is answered with null immediately, without a
             // request or any cache entry.
-            if (String.Compare(category, Res.RS.USR_NOT_TRANSLATED) == 0)
+            if (String.Compare(category, Data.Res.RS.USR_NOT_TRANSLATED) == 0)
             {
                 SysAction.RunAction(callback, null);
                 return;
@@ -1397,7 +1395,7 @@ namespace Core.Busi.XCMil
                         foreach (SearchResultItem item in resultItems.GetList())
                         {
                             // Marks every item as coming from this online source.
-                            item.Source = SearchResultItem.SourceEnum.SmartLink;
+                            item.Source = SearchResultItem.SourceEnum.OnlineXactContents;
                             results.Add(item);
                         }
                     }
@@ -1424,7 +1422,7 @@ namespace Core.Busi.XCMil
                         totalCount = resultItems.TotalCount;
                         foreach (SearchResultItem item in resultItems.GetList())
                         {
-                            item.Source = SearchResultItem.SourceEnum.SmartLink;
+                            item.Source = SearchResultItem.SourceEnum.OnlineXactContents;
                             results.Add(item);
                         }
                     }
@@ -1448,7 +1446,7 @@ namespace Core.Busi.XCMil
                         {
                             foreach (SearchResultItem searchResultItem in results.SearchResults)
                             {
-                                searchResultItem.Source = SearchResultItem.SourceEnum.SmartLink;
+                                searchResultItem.Source = SearchResultItem.SourceEnum.OnlineXactContents;
                             }
                         }
                     }

@@ -46,7 +46,7 @@ namespace Core.Busi.XCMil
             
             foreach (CountryType country in Enum.GetValues(typeof(CountryType)))
             {
-                if (country == CountryType.Undefined) continue;
+                if (country == CountryType.UNKNOWN) continue;
 
                 xcMilPaths.Country = country;
                 string countrySearchPath = xcMilPaths.LuceneIndexCountrySearchPath;
@@ -90,7 +90,7 @@ namespace Core.Busi.XCMil
                 string instanceString = null; DateTime timestamp = new DateTime();
                 // Folders whose name does not parse into an instance and timestamp are neither
                 // kept in the count nor deleted.
-                if (XCMilPaths.GetInstanceFromPath(candidate, ref instanceString, ref timestamp))
+                if (XCMilPaths.GetInstanceFromPath(candidate, out instanceString, out timestamp))
                     instancePaths.Add(new Tuple<string, DateTime>(candidate, timestamp));
             }
 
@@ -259,7 +259,7 @@ namespace Core.Busi.XCMil
         private static void RemoveUnrequestedDepartments(XCMilPaths xcMilPaths, string countrySearchPath, XCOptionsDoc xcOptions, ICoreState coreState)
         {
             XCMILUIDepartmentsDoc uiDepartments;
-            bool okDepartments = GetUIDepartments(DepartmentRequestType.LocalSearch, out uiDepartments, xcOptions, coreState);
+            bool okDepartments = GetUIDepartments(DepartmentRequestType.Downloadable, out uiDepartments, xcOptions, coreState);
             // now we use our set of departments, if we were able to get data from the web, or if we have no data at all.
             if (okDepartments || uiDepartments.Count == 0)
             {

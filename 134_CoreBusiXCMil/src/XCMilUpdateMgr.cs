@@ -169,7 +169,7 @@ namespace Core.Busi.XCMil
             {
                 var ret = new XCOptionsDoc();
                 XactDoc doc;
-                if (_coreState.CoreTables.InstanceData.Get(InstanceDataType.XCOptions, out doc) && doc != null)
+                if (_coreState.CoreTables.InstanceData.Get(InstanceDataType.XactContentsOptions, out doc) && doc != null)
                 {
                     ret.CloneReferenceFrom(doc);
                 }
@@ -199,11 +199,11 @@ namespace Core.Busi.XCMil
                 country = AllCountryUpdateControl.Country;
                 switch (AllCountryUpdateControl.State)
                 {
-                    case DepartmentsUpdateState.Available:
-                    case DepartmentsUpdateState.Sleeping:
+                    case DepartmentsUpdateState.Complete:
+                    case DepartmentsUpdateState.UpdateSleep:
                         retValue = UpdateResult.Complete;
                         break;
-                    case DepartmentsUpdateState.Unknown:
+                    case DepartmentsUpdateState.Uninitialized:
                         retValue = UpdateResult.NotAvailable;
                         break;
                     case DepartmentsUpdateState.Downloading:
@@ -223,7 +223,7 @@ namespace Core.Busi.XCMil
 
         public void DeleteAllCountryUpdateControl()
         {
-            _coreState.CoreTables.InstanceData.Delete(InstanceDataType.AllCountryMilUpdateControl);
+            _coreState.CoreTables.InstanceData.Delete(InstanceDataType.XCMilUpdateControl);
         }
 
         public UpdateResult DownloadLocalXCMil(bool forceDownload, [CanBeNull] ActionCheckCallback terminateCheckCallback,
@@ -245,7 +245,7 @@ namespace Core.Busi.XCMil
             // ImportInProgress.
             if (GetStatus(out currentCountryOnTimedJob) != UpdateResult.ImportInProgress)
             {
-                AllCountryUpdateControl.State = DepartmentsUpdateState.Unknown;
+                AllCountryUpdateControl.State = DepartmentsUpdateState.Uninitialized;
                 List<CountryType> countryDownloadOrder;
                 if (InitializeDownload(forceDownload, currentCountryOnTimedJob, out countryDownloadOrder, out retValue, out reason))
                 {
@@ -274,7 +274,7 @@ namespace Core.Busi.XCMil
                 // the user lock.
                 if (GetStatus(out currentCountryOnTimedJob) != UpdateResult.DownloadInProgress)
                 {
-                    AllCountryUpdateControl.State = DepartmentsUpdateState.Unknown;
+                    AllCountryUpdateControl.State = DepartmentsUpdateState.Uninitialized;
                     retVal = InitializeImport(milImportPath, out reason);
                     if (retVal == UpdateResult.Success)
                     {
@@ -308,19 +308,19 @@ namespace Core.Busi.XCMil
 
         public void SetUpdateSleepState()
         {
-            AllCountryUpdateControl.State = DepartmentsUpdateState.Sleeping;
+            AllCountryUpdateControl.State = DepartmentsUpdateState.UpdateSleep;
             SaveUpdateControlRecord();
         }
 
         public void SetRetrySleepState()
         {
-            AllCountryUpdateControl.State = DepartmentsUpdateState.Retry;
+            AllCountryUpdateControl.State = DepartmentsUpdateState.RetrySleep;
             SaveUpdateControlRecord();
         }
 
         public void SetDiskFullSleepState()
         {
-            AllCountryUpdateControl.State = DepartmentsUpdateState.DiskFull;
+            AllCountryUpdateControl.State = DepartmentsUpdateState.DiskFullSleep;
             SaveUpdateControlRecord();
         }
 
@@ -360,9 +360,9 @@ namespace Core.Busi.XCMil
         private bool LockForUpdate(out string lockOwner)
         {
             var user = Environment.UserName;
-            _coreState.CoreTables.Locks.ClearLocks(user);
+            _coreState.CoreTables.Locks.ClearLocks(user, null);
             string[] lockedUsers;
-            if (!_coreState.CoreTables.Locks.Lock("IXRERIO", LOCK_NAME, LockTypeEnum.UserLevel, user, out lockedUsers))
+            if (!_coreState.CoreTables.Locks.Lock("IXRERIO", LOCK_NAME, LockTypeEnum.Exclusive, user, out lockedUsers))
             {
                 if (lockedUsers.Length > 1)
                 {
@@ -380,7 +380,7 @@ namespace Core.Busi.XCMil
                         return true;
                     }
 
-                    _coreState.CoreTables.Locks.ClearAllOldLocks();
+                    _coreState.CoreTables.Locks.ClearAllOldLocks(false);
                     return LockForUpdate(out lockOwner);
                 }
 
@@ -486,7 +486,7 @@ namespace Core.Busi.XCMil
                 }
 
                 // When the server instance matches and no force is set, a country still
-                // Downloading is resumed, an Available one ends the whole run as Complete, and any
+                // Downloading is resumed, a Complete one ends the whole run as Complete, and any
                 // other state needs the redownload flag.
                 if (_countryUpdateControl.InstanceID == serverDepartments.InstanceID && ! forceDownload)
                 {
@@ -494,7 +494,7 @@ namespace Core.Busi.XCMil
                     {
                         continue;
                     }
-                    if (_countryUpdateControl.State == DepartmentsUpdateState.Available)
+                    if (_countryUpdateControl.State == DepartmentsUpdateState.Complete)
                     {
                         updateResult = UpdateResult.Complete;
                         return true;
@@ -509,7 +509,7 @@ namespace Core.Busi.XCMil
                 SaveUpdateControlRecord();
 
                 XCMILUIDepartmentsDoc uiDepartments;
-                if (!XCMilFolderManager.GetUIDepartments(DepartmentRequestType.Local, out uiDepartments, XCOptions, _coreState))
+                if (!XCMilFolderManager.GetUIDepartments(DepartmentRequestType.Downloadable, out uiDepartments, XCOptions, _coreState))
                 {
                     reason = RS.XCMIL_UI_DEPARTMENT_LIST_FAILURE;
                     return false;
@@ -541,7 +541,7 @@ namespace Core.Busi.XCMil
             _actionCheckCallback = terminateCheckCallback;
             var xcMilPaths = new XCMilPaths(_basePath);
             UpdateResult currentCountryUpdateResult = UpdateResult.Complete;
-            DepartmentsUpdateState updateResultToStoreInDoc = DepartmentsUpdateState.Available;
+            DepartmentsUpdateState updateResultToStoreInDoc = DepartmentsUpdateState.Complete;
             reason = string.Empty;
 
             //This is where the unzip process will send and receive data from the ByteProgressionEventHandler() event
@@ -595,9 +595,9 @@ namespace Core.Busi.XCMil
 
                             try
                             {
-                                // An already Downloaded department skips the HTTP step and only
+                                // A department already downloaded (Extracting) skips the HTTP step and only
                                 // unzips again, which lets a run resume after a failed unzip.
-                                if (d.State != XCMILUpdateDepartmentDoc.DepartmentUpdateState.Downloaded)
+                                if (d.State != XCMILUpdateDepartmentDoc.DepartmentUpdateState.Extracting)
                                 {
                                     d.FilePath = Path.Combine(newInstanceCreatePath, fileName);
                                     // FilePosition and FileLength are carried in the department
@@ -605,12 +605,12 @@ namespace Core.Busi.XCMil
                                     var status = hu.GetFile(d.URL, d.FilePath, d.FilePosition, d.FileLength,
                                         DOWNLOAD_STEP_SIZE, WEB_REQUEST_TIMEOUT, MAX_RETRY_TIMEOUT,
                                       XCMilDownload_AbortCheckHandler, XCMilDownload_HttpProgressEventHandler, cargs);
-                                    if (status == HttpGetFileResult.Fail || status == HttpGetFileResult.Exception)
+                                    if (status == HttpGetFileResult.DownloadFailed || status == HttpGetFileResult.HttpFailed)
                                     {
                                         currentCountryUpdateResult = UpdateResult.Failed;
                                         break;
                                     }
-                                    if (status == HttpGetFileResult.Abort)
+                                    if (status == HttpGetFileResult.Aborted)
                                     {
                                         currentCountryUpdateResult = UpdateResult.Aborted;
                                         break;
@@ -652,7 +652,7 @@ namespace Core.Busi.XCMil
                         }
                         // Advances even after a skipped department whose URL has no file name, so
                         // such departments are passed over without error.
-                        moveNext = _countryUpdateControl.MoveToNextDepartment(ref d);
+                        moveNext = _countryUpdateControl.MoveToNextDepartment(out d);
                         SaveUpdateControlRecord();
                     } while (moveNext);
                 }
@@ -661,15 +661,15 @@ namespace Core.Busi.XCMil
                 // not attempted.
                 if (currentCountryUpdateResult != UpdateResult.Complete)
                 {
-                    updateResultToStoreInDoc = DepartmentsUpdateState.Aborted;
+                    updateResultToStoreInDoc = DepartmentsUpdateState.Failed;
                     reason = ProcessUpdateError(currentCountryUpdateResult, newInstanceCreatePath);
                     break;
                 }
 
-                _countryUpdateControl.State = DepartmentsUpdateState.Available;
+                _countryUpdateControl.State = DepartmentsUpdateState.Complete;
             }
 
-            // The overall state becomes Aborted only on failure; success leaves it Available for
+            // The overall state becomes Failed only on failure; success leaves it Complete for
             // GetStatus to report Complete.
             AllCountryUpdateControl.State = updateResultToStoreInDoc;
             SaveUpdateControlRecord();
@@ -703,7 +703,7 @@ namespace Core.Busi.XCMil
 
         private UpdateProgressAction XCMilDownload_HttpProgressEventHandler([NotNull] HttpProgressEventArgs e)
         {
-            var retValue = UpdateProgressAction.Continue;
+            var retValue = UpdateProgressAction.Run;
             var cargs = (CallbackArgs) e.Tag;
 
             cargs.Department.FileLength = e.FileLength;
@@ -787,9 +787,9 @@ namespace Core.Busi.XCMil
         private string ProcessUpdateError(UpdateResult currentCountryUpdateResult,
                                           string newInstanceCreatePath)
         {
-            // The country is marked Aborted for every error. Disk-full keeps the partial folder
+            // The country is marked Failed for every error. Disk-full keeps the partial folder
             // and progress so the update can resume once space is freed.
-            _countryUpdateControl.State = DepartmentsUpdateState.Aborted;
+            _countryUpdateControl.State = DepartmentsUpdateState.Failed;
             switch (currentCountryUpdateResult)
             {
                 case UpdateResult.DiskFull:
@@ -837,7 +837,7 @@ namespace Core.Busi.XCMil
                             // Continues when the list was read or happens to be empty. In the
                             // empty case GetCountryDepartments then decides, and a null result
                             // falls through to the country mismatch.
-                            if (XCMilFolderManager.GetUIDepartments(DepartmentRequestType.Local, out uiDepartments,
+                            if (XCMilFolderManager.GetUIDepartments(DepartmentRequestType.Downloadable, out uiDepartments,
                                                                     XCOptions, _coreState) ||
                                 uiDepartments.Count == 0)
                             {
@@ -891,13 +891,13 @@ namespace Core.Busi.XCMil
             reason = RS.XCMIL_DOWNLOAD_DEPARTMENT_LIST_FAILURE;
             var retValue = UpdateResult.Failed;
 
-            DepartmentsUpdateState updateResultToStoreInDoc = DepartmentsUpdateState.Aborted;
+            DepartmentsUpdateState updateResultToStoreInDoc = DepartmentsUpdateState.Failed;
 
             XCMILUpdateDepartmentDoc d;
             if (_countryUpdateControl.GetActiveDepartment(out d))
             {
                 retValue = UpdateResult.Complete;
-                updateResultToStoreInDoc = DepartmentsUpdateState.Available;
+                updateResultToStoreInDoc = DepartmentsUpdateState.Complete;
                 bool moveNext;
                 do
                 {
@@ -912,7 +912,7 @@ namespace Core.Busi.XCMil
                     string newInstanceCreatePath;
                     if (!XCMilFolderManager.CreateNewDownloadLuceneIndexSearchFolder(xcMilPaths, out newInstanceCreatePath, out reason))
                     {
-                        updateResultToStoreInDoc = DepartmentsUpdateState.Aborted;
+                        updateResultToStoreInDoc = DepartmentsUpdateState.Failed;
                         retValue = UpdateResult.Failed;
                         break;
                     }
@@ -939,13 +939,13 @@ namespace Core.Busi.XCMil
                         {
                             // All Xceed file system errors are reported as disk full, not only IO
                             // disk-full errors.
-                            if (e is IOException && ((IOException) e).IsDiskFullException()
+                            if (e is IOException && ExceptionHelpers.IsDiskFullException((IOException) e)
                                 || e is FileSystemInternalException || e is FileSystemIOException)
                             {
                                 reason = RS.XCMIL_OUT_OF_DISK_SPACE;
                                 retValue = UpdateResult.DiskFull;
-                                _countryUpdateControl.State = DepartmentsUpdateState.Aborted;
-                                updateResultToStoreInDoc = DepartmentsUpdateState.Aborted;
+                                _countryUpdateControl.State = DepartmentsUpdateState.Failed;
+                                updateResultToStoreInDoc = DepartmentsUpdateState.Failed;
                                 break;
                             }
 
@@ -954,7 +954,7 @@ namespace Core.Busi.XCMil
                                 reason = RS.XCMIL_USER_ABORTED_IMPORT;
                                 retValue = UpdateResult.Aborted;
                                 _countryUpdateControl.ResetState();
-                                updateResultToStoreInDoc = DepartmentsUpdateState.Aborted;
+                                updateResultToStoreInDoc = DepartmentsUpdateState.Failed;
                                 break;
                             }
 
@@ -964,17 +964,17 @@ namespace Core.Busi.XCMil
 
                     if (!XCMilFolderManager.FinalizeNewDownloadLuceneIndexSearchFolder(xcMilPaths, 1, out reason))
                     {
-                        updateResultToStoreInDoc = DepartmentsUpdateState.Aborted;
+                        updateResultToStoreInDoc = DepartmentsUpdateState.Failed;
                         retValue = UpdateResult.Failed;
                         break;
                     }
-                    moveNext = _countryUpdateControl.MoveToNextDepartment(ref d);
+                    moveNext = _countryUpdateControl.MoveToNextDepartment(out d);
                     SaveUpdateControlRecord();
                 } while (moveNext);
 
                 if (retValue == UpdateResult.Complete)
                 {
-                    _countryUpdateControl.State = DepartmentsUpdateState.Available;
+                    _countryUpdateControl.State = DepartmentsUpdateState.Complete;
                 }
             }
 
@@ -1087,10 +1087,10 @@ namespace Core.Busi.XCMil
 
         private void SaveUpdateControlRecord()
         {
-            if (! _coreState.CoreTables.InstanceData.AddOrUpdate(null, InstanceDataType.AllCountryMilUpdateControl, string.Empty,
+            if (! _coreState.CoreTables.InstanceData.AddOrUpdate(null, InstanceDataType.XCMilUpdateControl, string.Empty,
                                                                        string.Empty, AllCountryUpdateControl))
             {
-                Log.WriteLog(LogLevel.Important, "SaveUpdateControlRecord failed");
+                Log.WriteLog(LogLevel.Essential, "SaveUpdateControlRecord failed");
             }
         }
 
@@ -1106,7 +1106,7 @@ namespace Core.Busi.XCMil
                 string countryCode;
                 XactDoc doc;
 
-                if (_coreState.CoreTables.InstanceData.Get(InstanceDataType.AllCountryMilUpdateControl, string.Empty, out countryCode, out doc) && doc != null)
+                if (_coreState.CoreTables.InstanceData.Get(InstanceDataType.XCMilUpdateControl, string.Empty, out countryCode, out doc) && doc != null)
                 {
                     _allCountryUpdateControl.CloneReferenceFrom(doc);
                 }

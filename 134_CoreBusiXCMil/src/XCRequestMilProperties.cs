@@ -168,8 +168,8 @@ namespace Core.Busi.XCMil
                 return false;
             }
 
-            coreState.XCSearchOptions.XCMILSearchCountry = CountryType.US;
-            coreState.XCSearchOptions.MILSearchCultures = new List<MilSearchCultures> { new MilSearchCultures { Country = CountryType.US, Cultures = new List<MilCulture> { new MilCulture { CultureName = Cultures.Current, DoSearch = true, IsPreferred = true, IsDefault = true } } } };
+            coreState.XCSearchOptions.XCMILSearchCountry = CountryType.USA;
+            coreState.XCSearchOptions.MILSearchCultures = new List<MilSearchCultures> { new MilSearchCultures { Country = CountryType.USA, Cultures = new List<MilCulture> { new MilCulture { CultureName = Cultures.Current, DoSearch = true, IsPreferred = true, IsDefault = true } } } };
             return true;
         }
 

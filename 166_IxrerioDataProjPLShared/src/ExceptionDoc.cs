@@ -28,7 +28,7 @@ namespace Ixrerio.Data.ProjPLShared
 	///		Amount = 1000
 	/// </example>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ExceptionDoc : XactDocContained
+    public partial class ExceptionDoc : XactDocContained
 	{
 		#region CLASS CONSTANTS
 

@@ -10,7 +10,7 @@ namespace Ixrerio.Data.ProjPLShared
   /// parent container.
   /// </summary>
   [ClassCertified (NoMonetaryCalculations = true)]
-  public class ExceptionItemDoc : XactDocContained
+  public partial class ExceptionItemDoc : XactDocContained
     {
     public enum SelectorsToTaxType
       {
@@ -135,7 +135,7 @@ namespace Ixrerio.Data.ProjPLShared
   //======================================================================
 
   [ClassCertified (NoMonetaryCalculations = true)]
-  public class ExceptionItemsDoc : XactDocContainer<ExceptionItemDoc>
+  public partial class ExceptionItemsDoc : XactDocContainer<ExceptionItemDoc>
     {
     private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag ("EXCEPTION_ITEMS");
     private static readonly XMLTag ATTR_NAME = XMLTagStrings.GetTag("name");

@@ -8,7 +8,7 @@ namespace Ixrerio.Data.ProjPLShared
     /// Exceptions document stores one set of exceptions which contains mulitple exceptions items.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class ExceptionsDoc : XactDocContainer<ExceptionDoc>
+    public partial class ExceptionsDoc : XactDocContainer<ExceptionDoc>
     {
         #region CLASS CONSTANTS
 

@@ -7,7 +7,7 @@ using Ixrerio.Data.Res;
 namespace Ixrerio.Data.ProjPLShared {
 
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class SalesTaxDoc : XactDocContained {
+  public partial class SalesTaxDoc : XactDocContained {
     // Enumerations -----------------------------------------------
 
     public enum ItemsToTaxType {        // used with strings in tds file, don't change
@@ -478,7 +478,7 @@ namespace Ixrerio.Data.ProjPLShared {
   // Container -----------------------------------------
 
   [ClassCertified(NoMonetaryCalculations = true)]
-  public class SalesTaxesDoc : XactDocContainer<SalesTaxDoc> {
+  public partial class SalesTaxesDoc : XactDocContainer<SalesTaxDoc> {
     /// <summary>
     /// Thrown by the MultipleTaxRates setter while any tax is assigned to Tax2.
     /// </summary>

@@ -41,7 +41,7 @@ namespace Core.Sys
     //
 
     [SchemaElement]
-    public class ABSymbolTree3Doc : XactDoc
+    public partial class ABSymbolTree3Doc : XactDoc
     {
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("XPERT_VARS");
         private bool _deleteIndexedAnswerCalled; // this marks the context so GetNext() deals with having been Deleted and such

@@ -38,6 +38,17 @@ namespace Core.Sys
 		/// <param name="header">Menu display value.</param>
 		/// <param name="onCommand">Action to take when onClicked.</param>
 		/// <param name="automationID"></param>
+		/// <summary>
+		/// The forms without an automation id, as Core.MP's SmartListModel calls them.
+		/// </summary>
+		public ContextMenuController(string name, string header, System.Action onCommand) : this(name, header, onCommand, null)
+		{
+		}
+
+		public ContextMenuController(string name, string header, bool isVisible, bool isEnable, bool isSeparator) : this(name, header, isVisible, isEnable, isSeparator, null)
+		{
+		}
+
 		public ContextMenuController(string name, string header, System.Action onCommand, string automationID) : base(name, automationID)
 		{
 			MenuCommand = new MenuRelayCommand(onCommand);

@@ -836,6 +836,10 @@ namespace Core.Sys
       // comma has the lowest precedence and is right-associative, so "f(a,b,c)" chains a->b->c
       // through Result.next before the function runs.
       op[n] = new Operator(",", TokenType.Binary, Assoc.RightToLeft, Separator, 1, false, n);
+      // "op[n++] = new Operator(..., n)" hands each entry the next slot's number (the index is
+      // taken before the increment, the argument after it); each entry gets its own slot here.
+      for (int i = 0; i < NumOperators; i++)
+        op[i]._index = i;
 
       #endregion
       InitOperatorsByFirstChar(op);

@@ -6,7 +6,7 @@ namespace Core.Sys
 	/// XML element holding one typed value inside an iterated variable. It may itself hold further
 	/// variable elements.
 	/// </summary>
-	internal sealed class IXV_ValueDoc : XactDoc
+	internal sealed partial class IXV_ValueDoc : XactDoc
 	{
 		internal static readonly XMLTag TAG_ID = XMLTagStrings.GetTag ("IXV_VALUE") ;
 		private static readonly XMLTag ATTR_TYPE = XMLTagStrings.GetTag ("type") ;

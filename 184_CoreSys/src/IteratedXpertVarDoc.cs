@@ -6,7 +6,7 @@ namespace Core.Sys
 	/// XML element for a variable that holds a list of IXV_VALUE children. Name and the enum flag
 	/// are attributes.
 	/// </summary>
-	internal sealed class IteratedXpertVarDoc : XactDoc
+	internal sealed partial class IteratedXpertVarDoc : XactDoc
 	{
 		internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag ("ITERATED_XPERT_VAR") ;
 		private static readonly XMLTag ATTR_NAME = XMLTagStrings.GetTag ("name") ;

@@ -35,6 +35,14 @@ namespace Core.Sys
 		// Named by 032, which no version of the enum held; added at the end, no number moved.
 		Revise007 = 0x00000400,
 		Cvision = 0x00000800,
+		// Named by 091, which no version of the enum held; added at the end, no number moved.
+		TDD = 0x00001000,
+		Feb29_2012 = 0x00002000,
+		Certified_NoMonetaryRounding = 0x00004000,
+		NoMonetaryCalculations = 0x00008000,
+		SPResp = 0x00010000,
+		AlgorithmOK = 0x00020000,
+		TR2332 = 0x00040000,
 	}
 	// ReSharper restore InconsistentNaming
 }

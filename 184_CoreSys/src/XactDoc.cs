@@ -5282,6 +5282,38 @@ namespace Core.Sys
 
 		}
 
+		/// <summary>
+		/// Removes the external file entries that no attribute of the document refers to (the ones
+		/// SearchForOrphanedExtFiles reports); archived entries stay. Named by the payment tracker
+		/// (Jalterel.Core.Project's IPaymentTrackerDoc), written after Core.Sys.XactDocs' copy.
+		/// </summary>
+		public void RemoveOrphanedExtFiles()
+		{
+			if (ExtFiles == null || ExtFiles._extFilesDoc == null)
+				return;
+
+			SysDictionary<string> ids = new SysDictionary<string>();
+			XactDoc top = new XactDoc();
+			GetTopParent(top);
+			SearchForOrphanedExtFiles(ids, top);
+			List<string> orphans = new List<string>();
+			ExtFileDoc doc = new ExtFileDoc();
+			if (ExtFiles._extFilesDoc.GetFirst(doc))
+			{
+				do
+				{
+					if (!ids.Contains(doc.ID) && !doc.Archived)
+						orphans.Add(doc.ID);
+				} while (ExtFiles._extFilesDoc.GetNext(doc, doc));
+			}
+			foreach (string id in orphans)
+			{
+				ExtFileDoc extFile = new ExtFileDoc();
+				if (ExtFiles._extFilesDoc.Get(id, extFile))
+					ExtFiles._extFilesDoc.Remove(extFile, string.Empty);
+			}
+		}
+
 		private static void SearchForOrphanedExtFiles([NotNullAttribute]SysDictionary<string> extFilesUsed, [NotNullAttribute] XactDoc doc)
 		{
 			var pairs = doc._ele.GetAttributes("extFile_");
@@ -5692,6 +5724,139 @@ namespace Core.Sys
             }
 
             protected virtual TImplementation EnsureXactDoc(TInterface item)
+            {
+                if (!(item is TImplementation))
+                    throw new ArgumentException("Item must be an XactDoc");
+                return (TImplementation)item;
+            }
+        }
+
+        /// <summary>
+        /// Like XactDocList, but over the children whose tag is TImplementation's only, for documents
+        /// that hold children of several kinds side by side (the expert variable tree). Written after
+        /// Core.Sys.XactDocs' copy, over this family's check-tag child walks.
+        /// </summary>
+        protected class XactDocListWithCheckTag<TInterface, TImplementation> : IList<TInterface>
+            where TImplementation : XactDoc, TInterface, new()
+        {
+            private readonly XactDoc _xactdoc;
+            private readonly XMLTag _childTag;
+
+            public XactDocListWithCheckTag(XactDoc xactdoc)
+            {
+                _xactdoc = xactdoc;
+                _childTag = new TImplementation().EleTag;
+            }
+
+            public IEnumerator<TInterface> GetEnumerator()
+            {
+                TImplementation doc = new TImplementation();
+                if (!_xactdoc.GetFirstChildCheckTag(doc))
+                    yield break;
+                while (true)
+                {
+                    yield return doc;
+                    TImplementation next = new TImplementation();
+                    if (!_xactdoc.GetNextChildCheckTag(doc, next))
+                        yield break;
+                    doc = next;
+                }
+            }
+
+            System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+            {
+                return GetEnumerator();
+            }
+
+            public void Add(TInterface item)
+            {
+                _xactdoc.AppendChild(EnsureXactDoc(item));
+            }
+
+            public void Clear()
+            {
+                _xactdoc.RemoveChildrenCheckTag(_childTag);
+            }
+
+            public bool Contains(TInterface item)
+            {
+                return IndexOf(item) >= 0;
+            }
+
+            public void CopyTo(TInterface[] array, int arrayIndex)
+            {
+                foreach (TInterface child in this)
+                    array[arrayIndex++] = child;
+            }
+
+            public bool Remove(TInterface item)
+            {
+                if (!Contains(item))
+                    return false;
+                _xactdoc.RemoveChild(EnsureXactDoc(item));
+                return true;
+            }
+
+            public int Count
+            {
+                get { return _xactdoc.GetChildCountCheckTag(_childTag); }
+            }
+
+            public bool IsReadOnly
+            {
+                get { return false; }
+            }
+
+            public int IndexOf(TInterface item)
+            {
+                if (item == null) return -1;
+                TImplementation tempXactDoc = EnsureXactDoc(item);
+                int i = 0;
+                foreach (TInterface child in this)
+                {
+                    if (((TImplementation)child).Element == tempXactDoc.Element) return i;
+                    i++;
+                }
+                return -1;
+            }
+
+            public void Insert(int index, TInterface item)
+            {
+                int count = Count;
+                if (index > count) throw new ArgumentOutOfRangeException("index");
+                if (index == count) { _xactdoc.AppendChild(EnsureXactDoc(item)); return; }
+                TImplementation doc = new TImplementation();
+                _xactdoc.GetNthChildCheckTag(index, doc);
+                _xactdoc.AddChildBefore(doc, EnsureXactDoc(item));
+            }
+
+            public void RemoveAt(int index)
+            {
+                TImplementation doc = new TImplementation();
+                if (!_xactdoc.GetNthChildCheckTag(index, doc))
+                    throw new ArgumentOutOfRangeException("index");
+                _xactdoc.RemoveChild(doc);
+            }
+
+            public TInterface this[int index]
+            {
+                get
+                {
+                    TImplementation doc = new TImplementation();
+                    if (!_xactdoc.GetNthChildCheckTag(index, doc))
+                        throw new ArgumentOutOfRangeException("index");
+                    return doc;
+                }
+                set
+                {
+                    TImplementation doc = new TImplementation();
+                    if (!_xactdoc.GetNthChildCheckTag(index, doc))
+                        throw new ArgumentOutOfRangeException("index");
+                    doc.Assign(EnsureXactDoc(value));
+                }
+            }
+
+            private static TImplementation EnsureXactDoc(TInterface item)
             {
                 if (!(item is TImplementation))
                     throw new ArgumentException("Item must be an XactDoc");

@@ -6,7 +6,7 @@ namespace Core.Sys
 	/// XML element for one question variable. It stores a name, an enum flag and a typed value, and
 	/// may nest further variables.
 	/// </summary>
-	internal sealed class XpertVarDoc : XactDoc
+	internal sealed partial class XpertVarDoc : XactDoc
 	{
 		internal static readonly XMLTag TAG_ID = XMLTagStrings.GetTag ("XPERT_VAR") ;
 		private static readonly XMLTag ATTR_NAME = XMLTagStrings.GetTag ("name") ;

@@ -49,19 +49,19 @@ namespace Core.Db.Tables {
       if (_layout == null) {
         // create column array
         Column[] cols = new[] { // constants associated with column names
-          new Column("instance", Column.DataTypeEnum.String, false, dbLengthInstance, 0, true, true, null, StringCaseEnum.Insensitive),
-          new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Insensitive),
-          new Column("table", Column.DataTypeEnum.String, false, dbLengthTable, 0, true, true, null, StringCaseEnum.Sensitive),
-          new Column("type", Column.DataTypeEnum.String, false, dbLengthType, 0, true, true, null, StringCaseEnum.Sensitive),
-          new Column("modified", Column.DataTypeEnum.DateTime, allowNull:true)
+          new Column("instance", Column.DataTypeEnum.String, false, dbLengthInstance, 0, true, true, null, StringCaseEnum.Unknown),
+          new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Unknown),
+          new Column("table", Column.DataTypeEnum.String, false, dbLengthTable, 0, true, true, null, StringCaseEnum.Fixed),
+          new Column("type", Column.DataTypeEnum.String, false, dbLengthType, 0, true, true, null, StringCaseEnum.Fixed),
+          new Column("modified", Column.DataTypeEnum.DateTime, true, 0, 0)
         };
         // i0 covers instance, profile, table and type, so there is at most one row per profile,
         // table and type within an instance; i1 and i2 are non-unique and serve queries by
         // modification time.
         Index[] ndxs = new[] {
-          new Index("i0", new[] { cols[colInstance], cols[colProfile], cols[colTable], cols[colType] }),
-          new Index("i1", new[] { cols[colInstance], cols[colModified] }, false),
-          new Index("i2", new[] { cols[colInstance], cols[colProfile], cols[colModified] }, false),
+          new Index("i0", new[] { cols[colInstance], cols[colProfile], cols[colTable], cols[colType] }, true, true),
+          new Index("i1", new[] { cols[colInstance], cols[colModified] }, false, false),
+          new Index("i2", new[] { cols[colInstance], cols[colProfile], cols[colModified] }, false, false),
         };
 
         // create layout
@@ -102,7 +102,7 @@ namespace Core.Db.Tables {
       // the base filter allows.
       var whereConds = GetFilterConditions();
       if (instances != null)                        // if instances specified
-        whereConds.And(new WhereCondition(colInstance, WhereCondition.CompareTypeEnum.Eq, instances));
+        whereConds.And(new WhereCondition(colInstance, WhereCondition.CompareTypeEnum.Equal, instances));
       if (profile != null)                              // if profile specified
         whereConds.And(new WhereCondition(colProfile, profile));
       if (table != null)                            // if table specified
@@ -112,7 +112,7 @@ namespace Core.Db.Tables {
       // The comparison is strictly greater than, so a row modified exactly at the given time is
       // excluded.
       if (after != null)                          // if after specified
-        whereConds.And(new WhereCondition(colModified, WhereCondition.CompareTypeEnum.Gt, after));
+        whereConds.And(new WhereCondition(colModified, WhereCondition.CompareTypeEnum.GreaterThan, after));
       return whereConds;
     }
 
@@ -149,7 +149,7 @@ namespace Core.Db.Tables {
 
     /// <summary>Check for current existence of the record defined by given key</summary>
     [Pure]
-    public bool Exists([NotNull] AuditKey key) => Count(GetWhereConditions(key)) > 0;
+    public bool Exists([NotNull] AuditKey key) => Count(GetWhereConditions(key), -1) > 0;
 
     /// <summary>Get and return records in list defined by given key parameters</summary>
     /// <remarks>If after is null, records are not filtered by modification time</remarks>
@@ -157,7 +157,7 @@ namespace Core.Db.Tables {
       , [CanBeNull] string table, [CanBeNull] string type, [CanBeNull] XWDateTime after, [CanBeNull] out List<AuditRecord> recs) {
       // On failure recs stays null; on success it is a list that may be empty.
       recs = null;                                      // default is null
-      if (GetDataRows(GetRecColumns(), GetWhereConditions(instances, profile, table, type, after), out DataRowCollection dataRows)==false || dataRows==null)
+      if (GetDataRows(GetRecColumns(), GetWhereConditions(instances, profile, table, type, after), null, out DataRowCollection dataRows)==false || dataRows==null)
         return false;                                   // request error
       recs = new List<AuditRecord>();
       foreach (DataRow row in dataRows) {

@@ -54,7 +54,7 @@ namespace Core.Db.Tables {
     /// <param name="tableManager">Referenced manager of all tables in this database instance</param>
     /// <param name="instance">Database instance</param>
     protected BaseInstanceData([NotNull] TableLayout layout, [CanBeNull] Database.Database database, [CanBeNull] string owner
-      , [CanBeNull] TableManager tableManager, int instance) : base(layout, database, owner, tableManager, instance) { }
+      , [CanBeNull] TableManager tableManager, int instance) : base(layout, database, owner, instance) { }
 
     #endregion
     #endregion
@@ -110,7 +110,7 @@ namespace Core.Db.Tables {
 
     /// <summary>Existence check</summary>
     [Pure]
-    public bool Exists(EnumType type, string code) => Count(GetWhereConditions(type, code)) > 0;
+    public bool Exists(EnumType type, string code) => Count(GetWhereConditions(type, code), -1) > 0;
 
     /// <summary>Get byte array</summary>
     public bool Get(EnumType type, string code, out string desc, out XactDoc doc) {

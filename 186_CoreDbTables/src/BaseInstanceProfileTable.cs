@@ -126,16 +126,16 @@ namespace Core.Db.Tables
         {
             // The base-instance stamp runs first, and any result other than NoProblem is returned
             // unchanged, so the profile is never written onto a row the base step rejected.
-            PreWriteResultEnum result = PreWriteChangeBaseInstance(row, out reason);
+            PreWriteResultEnum result = PreWriteChangeFilterColumns(row, out reason);
 
-            if ((result != PreWriteResultEnum.NoProblem))
+            if ((result != PreWriteResultEnum.Continue))
                 return result;
 
             // Set profile:
             if ((FilterIncludesProfile(FilterLevel)) && (_profile != null))
                 SetColumnValue(row, ProfileColumn, _profile);
 
-            return PreWriteResultEnum.NoProblem;
+            return PreWriteResultEnum.Continue;
         }
 		/// <summary>
 		/// Extends base's function for DataSet column value to check for this table's <see cref="ProfileColumn"/>.

@@ -48,14 +48,14 @@ namespace Core.Db.Tables {
     static TableLayout CreateTableLayout() {
       // create column array
       Column[] cols = {
-        new Column("instance"  , Column.DataTypeEnum.Int),
-        new Column("code", Column.DataTypeEnum.String, false, dbLengthCode, 0, false, true, null, StringCaseEnum.Insensitive),
-        new Column("sent", Column.DataTypeEnum.Boolean,allowNull:true),
+        new Column("instance"  , Column.DataTypeEnum.Integer, false, 0, 0),
+        new Column("code", Column.DataTypeEnum.String, false, dbLengthCode, 0, false, true, null, StringCaseEnum.Unknown),
+        new Column("sent", Column.DataTypeEnum.Boolean, true, 0, 0),
         Column.XactDocColumn("data", true, 2097152),  // gzip of xml doc, chunks
       };
       Index[] ndxs = {
-        new Index("i0", new[] { cols[colInstance], cols[colCode] }),
-        new Index("i1", new[] { cols[colInstance], cols[colSent] }, false),
+        new Index("i0", new[] { cols[colInstance], cols[colCode] }, true, true),
+        new Index("i1", new[] { cols[colInstance], cols[colSent] }, false, false),
       };
 
       // create layout
@@ -77,7 +77,7 @@ namespace Core.Db.Tables {
       // filter.
       var whereConds = GetFilterConditions(FilterLevel);
       if (codes != null)                            // if codes specified
-        whereConds.And(new WhereCondition(colCode, WhereCondition.CompareTypeEnum.Eq, codes.ToArray()));
+        whereConds.And(new WhereCondition(colCode, WhereCondition.CompareTypeEnum.Equal, codes.ToArray()));
       return whereConds;
     }
 
@@ -153,7 +153,7 @@ namespace Core.Db.Tables {
     /// <param name="updateData">After this call, leaves table data in upgraded form, if true</param>
     /// <param name="reason">If function fails, this will indicate reason</param>
     /// <remarks>This function guarantees that the layout is compatible with GetLayout()</remarks>
-    public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, [CanBeNull] out string reason) {
+    public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, [CanBeNull] out string reason) {
       // Only version 21 needs work, creating the table; every other version succeeds with nothing
       // done.
       switch(layoutVersion) {
@@ -180,7 +180,7 @@ namespace Core.Db.Tables {
       // Only the first non-null row is returned; if none is found the method returns false with
       // rec null.
       rec = null;
-      if (GetDataRows(GetRecordColumns(), GetWhereConditions(code), out DataRowCollection dataRows)==false)
+      if (GetDataRows(GetRecordColumns(), GetWhereConditions(code), null, out DataRowCollection dataRows)==false)
         return false;
       foreach (DataRow dataRow in dataRows) {
         if (dataRow!=null) {
@@ -198,7 +198,7 @@ namespace Core.Db.Tables {
     public bool Get([CanBeNull] List<string> codes, [CanBeNull] out List<BillingDataRecord> recs) {
       // recs is created before the query, so it is an empty list even when the request fails.
       recs = new List<BillingDataRecord>();
-      if(GetDataRows(GetRecordColumns(), GetWhereConditions(codes), out DataRowCollection dataRows) == false)
+      if(GetDataRows(GetRecordColumns(), GetWhereConditions(codes), null, out DataRowCollection dataRows) == false)
         return false;
       foreach (DataRow row in dataRows) {
         if (row != null)                           // if valid row returned
@@ -213,7 +213,7 @@ namespace Core.Db.Tables {
     public bool GetUnsent([CanBeNull] out List<BillingDataRecord> recs) {
       // recs is never null here, even on a failed request.
       recs = new List<BillingDataRecord>();
-      if(GetDataRows(GetRecordColumns(), GetWhereConditions(false), out DataRowCollection dataRows) == false)
+      if(GetDataRows(GetRecordColumns(), GetWhereConditions(false), null, out DataRowCollection dataRows) == false)
         return false;
       foreach (DataRow row in dataRows) {
         if (row != null)                           // if valid row returned

@@ -41,18 +41,17 @@ namespace Core.Db.Tables {
       // Built once and shared by every instance; the first caller creates it.
       if (_layout == null) {
         var columns = new Column [] {
-new Column("setup",     Column.DataTypeEnum.@BoolType                                                      ),
-new Column("file",      Column.DataTypeEnum.@StringType, false, dbLengthFile    , fixedLength: true)
-              {NotTrimmed = true, Case = StringCaseEnum.@CaseInsensitive         },
-new Column("priority",  Column.DataTypeEnum.@IntType                                             ),
-new Column("directory", Column.DataTypeEnum.@StringType, true, dbLengthDirectory                ),
-new Column("current",   Column.DataTypeEnum.@BoolType, true                                      ),
-new Column("modified",  Column.DataTypeEnum.@DateType, true                                      )
+new Column("setup",     Column.DataTypeEnum.Boolean, false, 0, 0),
+new Column("file",      Column.DataTypeEnum.String, false, dbLengthFile, 0, fixedWidth: true, stringCase: StringCaseEnum.Unknown),
+new Column("priority",  Column.DataTypeEnum.Integer, false, 0, 0),
+new Column("directory", Column.DataTypeEnum.String, true, dbLengthDirectory, 0),
+new Column("current",   Column.DataTypeEnum.Boolean, true, 0, 0),
+new Column("modified",  Column.DataTypeEnum.XDateTime, true, 0, 0)
         };
         // Unique index over setup, file and priority, so the same file may appear once per
         // priority within the setup or non-setup group.
         var idxSetupFile = new Column[] { columns[0], columns[1], columns[2]  };
-        var indexes      = new Index[]  { new Index("i0", idxSetupFile, true) };
+        var indexes      = new Index[]  { new Index("i0", idxSetupFile, true, true) };
         _layout = new TableLayout("blob_files", columns, indexes: indexes);
       }
       return _layout;
@@ -74,34 +73,34 @@ new Column("modified",  Column.DataTypeEnum.@DateType, true                     
     [NotNull]
     internal WhereConditions GetWhereConditions(bool isSetup, [CanBeNull] string file, int priority) {
       var where = GetFilterConditions();
-      where.And(new WhereCondition(colSetup,            value: isSetup));
-      if (file     != null) { where.And(new WhereCondition(colFile,     value: file)); }
+      where.And(new WhereCondition(colSetup,            val: isSetup));
+      if (file     != null) { where.And(new WhereCondition(colFile,     val: file)); }
       // A priority of -1 means any priority.
-      if (priority != -1  ) { where.And(new WhereCondition(colPriority, value: priority)); }
+      if (priority != -1  ) { where.And(new WhereCondition(colPriority, val: priority)); }
       return where;
     }
 
     [NotNull]
     internal WhereConditions GetWhereConditions(bool isSetup, [CanBeNull] List<string> files, int priority, bool useLike) {
       var where = GetFilterConditions();
-      where.And(new WhereCondition(colSetup,     value: isSetup));
+      where.And(new WhereCondition(colSetup,     val: isSetup));
       if (files != null) {
         if (useLike) {
           // Select files and also all files underneath those files
           var filesWhere = new WhereConditions();
           foreach (string file in files) {
-            filesWhere.Or(new WhereCondition(colFile, value: file));
+            filesWhere.Or(new WhereCondition(colFile, val: file));
             // Matches names that start with the given name plus a dot, so "a.b" also selects
             // "a.b.c" but not "a.bc". The name is escaped first so its own wildcard characters
             // match literally.
-            filesWhere.Or(new WhereCondition(colFile, compareType: WhereCondition.CompareTypeEnum.@Like, value: SQLLikePhrase(file + '.')    + "%"));
+            filesWhere.Or(new WhereCondition(colFile, type: WhereCondition.CompareTypeEnum.@Like, val: SQLLikePhrase(file + '.')    + "%"));
           }
           where.And(filesWhere);
         } else {
-          where.And(new WhereCondition(colFile, compareType: WhereCondition.CompareTypeEnum.@InList, value: files.ToArray()));
+          where.And(new WhereCondition(colFile, type: WhereCondition.CompareTypeEnum.@InList, val: files.ToArray()));
         }
       }
-      if (priority != -1  ) { where.And(new WhereCondition(colPriority, value: priority)); }
+      if (priority != -1  ) { where.And(new WhereCondition(colPriority, val: priority)); }
       return where;
     }
 
@@ -125,9 +124,9 @@ new Column("modified",  Column.DataTypeEnum.@DateType, true                     
     /// data path "C:\data", "C:\data\x" becomes "&lt;data_path&gt;\x". The value is left as is
     /// under MySQL, when the data path is empty, or when it does not match.
     /// </summary>
-    internal static string DirectoryToVariable(string dir, Server.DriverEnum driver) {
+    internal static string DirectoryToVariable(string dir, DriverEnum driver) {
       string path = Paths.DataPath;
-      return (driver == Server.DriverEnum.@MySQL) || string.IsNullOrEmpty(dir) || string.IsNullOrEmpty(path) || (dir.Length < path.Length) || (string.Compare(dir, 0, path, 0, path.Length, StringComparison.OrdinalIgnoreCase) != 0) ? dir :
+      return (driver == DriverEnum.@MySQL) || string.IsNullOrEmpty(dir) || string.IsNullOrEmpty(path) || (dir.Length < path.Length) || (string.Compare(dir, 0, path, 0, path.Length, StringComparison.OrdinalIgnoreCase) != 0) ? dir :
        CombinePaths(DATA_PATH_VARIABLE, dir.Substring(path.Length));
     }
 
@@ -135,9 +134,9 @@ new Column("modified",  Column.DataTypeEnum.@DateType, true                     
     /// Reverse of DirectoryToVariable. For example, "&lt;data_path&gt;\x" becomes "C:\data\x"; the
     /// same MySQL and empty rules apply, so a round trip gives back the input.
     /// </summary>
-    internal static string DirectoryFromVariable(string dir, Server.DriverEnum driver) {
+    internal static string DirectoryFromVariable(string dir, DriverEnum driver) {
       string path = Paths.DataPath;
-      return (driver == Server.DriverEnum.@MySQL) || string.IsNullOrEmpty(dir) || string.IsNullOrEmpty(path) || !dir.StartsWith(DATA_PATH_VARIABLE, StringComparison.OrdinalIgnoreCase) ? dir :
+      return (driver == DriverEnum.@MySQL) || string.IsNullOrEmpty(dir) || string.IsNullOrEmpty(path) || !dir.StartsWith(DATA_PATH_VARIABLE, StringComparison.OrdinalIgnoreCase) ? dir :
        CombinePaths(path, dir.Substring(DATA_PATH_VARIABLE.Length));
     }
 
@@ -156,12 +155,12 @@ new Column("modified",  Column.DataTypeEnum.@DateType, true                     
     [NotNull]
     private ColumnValue[] GetColumnValuesFromRec([NotNull] BlobFileRecord rec)
      => new ColumnValue[] {
-              new ColumnValue(colSetup,           value: rec.IsSetup     ),
-              new ColumnValue(colFile,            value: rec.File        ),
-              new ColumnValue(colPriority,        value: rec.Priority    ),
-              new ColumnValue(colDirectory,       value: DirectoryToVariable(rec.Directory, Driver)),
-              new ColumnValue(colCurrent,         value: rec.IsCurrent   ),
-              new ColumnValue(colModified,        value: rec.LastModified) };
+              new ColumnValue(colSetup,           val: rec.IsSetup     ),
+              new ColumnValue(colFile,            val: rec.File        ),
+              new ColumnValue(colPriority,        val: rec.Priority    ),
+              new ColumnValue(colDirectory,       val: DirectoryToVariable(rec.Directory, Driver)),
+              new ColumnValue(colCurrent,         val: rec.IsCurrent   ),
+              new ColumnValue(colModified,        val: rec.LastModified) };
 
     // ---------------------------------------------------------------------------------
     // Interface IBlobFiles
@@ -201,20 +200,20 @@ new Column("modified",  Column.DataTypeEnum.@DateType, true                     
     // Find current non-setup files modified before the given time that are located in or under the given directory.
     [CanBeNull]
     public List<BlobFileRecord> GetOldCurrentRecs([NotNull] XWDateTime olderThan, [NotNull] string currentPath) {
-      var where = new WhereConditions(new WhereCondition(colCurrent, value: true));
-      where.And(new WhereCondition(colSetup, value: false));
-      where.And(new WhereCondition(colModified, compareType: WhereCondition.CompareTypeEnum.@LessThan, value: olderThan));
-      var dirWhere = new WhereConditions(new WhereCondition(colDirectory, value: currentPath));
+      var where = new WhereConditions(new WhereCondition(colCurrent, val: true));
+      where.And(new WhereCondition(colSetup, val: false));
+      where.And(new WhereCondition(colModified, type: WhereCondition.CompareTypeEnum.@LessThan, val: olderThan));
+      var dirWhere = new WhereConditions(new WhereCondition(colDirectory, val: currentPath));
       // Directories may be stored with either separator, so both forms are matched, along with the
       // exact directory.
-      dirWhere.Or(new WhereCondition(colDirectory, compareType: WhereCondition.CompareTypeEnum.@Like, value: SQLLikePhrase(currentPath + "\\") + "%"));
-      dirWhere.Or(new WhereCondition(colDirectory, compareType: WhereCondition.CompareTypeEnum.@Like, value: SQLLikePhrase(currentPath + "/")  + "%"));
+      dirWhere.Or(new WhereCondition(colDirectory, type: WhereCondition.CompareTypeEnum.@Like, val: SQLLikePhrase(currentPath + "\\") + "%"));
+      dirWhere.Or(new WhereCondition(colDirectory, type: WhereCondition.CompareTypeEnum.@Like, val: SQLLikePhrase(currentPath + "/")  + "%"));
       string variablePath = DirectoryToVariable(currentPath, Driver);
       // Rows may also be stored in placeholder form, so that form is matched too when it differs.
       if (variablePath != currentPath) {
-        dirWhere.Or(new WhereCondition(colDirectory, value: variablePath));
-        dirWhere.Or(new WhereCondition(colDirectory, compareType: WhereCondition.CompareTypeEnum.@Like, value: SQLLikePhrase(variablePath + "\\") + "%"));
-        dirWhere.Or(new WhereCondition(colDirectory, compareType: WhereCondition.CompareTypeEnum.@Like, value: SQLLikePhrase(variablePath + "/")  + "%"));
+        dirWhere.Or(new WhereCondition(colDirectory, val: variablePath));
+        dirWhere.Or(new WhereCondition(colDirectory, type: WhereCondition.CompareTypeEnum.@Like, val: SQLLikePhrase(variablePath + "\\") + "%"));
+        dirWhere.Or(new WhereCondition(colDirectory, type: WhereCondition.CompareTypeEnum.@Like, val: SQLLikePhrase(variablePath + "/")  + "%"));
       }
       where.And(dirWhere);
       return GetRecs(where, null);
@@ -224,11 +223,11 @@ new Column("modified",  Column.DataTypeEnum.@DateType, true                     
     public List<BlobFileRecord> GetRecsForBackup()
     {
       // Non-setup rows that are not current.
-      var isNotSetup = new WhereConditions(new WhereCondition(colSetup, value: false)); isNotSetup.And(new WhereCondition(colCurrent, value: false));
-      var notMoved = new WhereConditions(new WhereCondition(colSetup, value: false));
+      var isNotSetup = new WhereConditions(new WhereCondition(colSetup, val: false)); isNotSetup.And(new WhereCondition(colCurrent, val: false));
+      var notMoved = new WhereConditions(new WhereCondition(colSetup, val: false));
       // Selects non-setup rows whose file has no non-current non-setup row, for example files
       // never moved aside.
-      notMoved.And(new WhereCondition(colFile, compareType: WhereCondition.CompareTypeEnum.@NotInAnotherTableColumns, basisTable: this, basisTableColumn: colFile, basisTableWhere: isNotSetup));
+      notMoved.And(new WhereCondition(WhereCondition.CompareTypeEnum.NotInSubquery, this, isNotSetup, new[] { colFile }, new[] { colFile }));
       var orderBy = new OrderBy[] { new OrderBy(colFile, false) };
       if (!GetDataRows(GetRecColumns(), notMoved, orderBy, out var rows)) { return null; }
       var recs = new List<BlobFileRecord>();
@@ -246,12 +245,12 @@ new Column("modified",  Column.DataTypeEnum.@DateType, true                     
 
     public bool ClearCurrent([NotNull] string file, int priorityToExclude) {
       var columnValues = new ColumnValue[] {
-        new ColumnValue(colCurrent, value: false)
+        new ColumnValue(colCurrent, val: false)
       };
       // Clears the current flag on every non-setup row for the file except the given priority. A
       // result of zero rows still counts as success.
       var where = GetWhereConditions(false, file, -1);
-      where.And(new WhereCondition(colPriority, compareType: WhereCondition.CompareTypeEnum.@NotEqual, value: priorityToExclude));
+      where.And(new WhereCondition(colPriority, type: WhereCondition.CompareTypeEnum.@NotEqual, val: priorityToExclude));
       return Update(columnValues, where) >= 0;
     }
 
@@ -261,18 +260,40 @@ new Column("modified",  Column.DataTypeEnum.@DateType, true                     
     public bool Delete(bool isSetup, [CanBeNull] List<string> files, bool useLike)
      => Delete(GetWhereConditions(isSetup, files, -1, useLike)) >= 0;
 
+    // ---------------------------------------------------------------------------------
+    // Interface IBlobFilesBase: the forms without a priority (as 241's copy has them) match any
+    // priority (-1). This version keeps no blob path table, so there is no stored current blob
+    // path; BlobStorage then falls back to its other folders.
+    // ---------------------------------------------------------------------------------
+    public bool Exists(bool isSetup, [CanBeNull] string file)
+     => Exists(isSetup, file, -1);
+
+    public bool Get(bool isSetup, [NotNull] string file, [CanBeNull] out BlobFileRecord rec)
+     => Get(isSetup, file, -1, out rec);
+
+    public bool Update(bool isSetup, [NotNull] string file, [NotNull] BlobFileRecord rec)
+     => Update(isSetup, file, -1, rec);
+
+    public bool Delete(bool isSetup, [NotNull] string file)
+     => Delete(isSetup, file, -1);
+
+    public bool GetCurrentBlobPath(out string path) {
+      path = null;
+      return false;
+    }
+
     public bool MoveToTopPriority(bool isSetup, [NotNull] string file, int priority) {
       var where = GetWhereConditions(isSetup, file, priority);
       ColumnValue[] columnValues = new ColumnValue[] {
-        new ColumnValue(colPriority, value: 0)
+        new ColumnValue(colPriority, val: 0)
       };
       // Fails unless exactly one row was moved to priority 0.
       if (Update(columnValues, where) != 1) { return false; }
       
       where = GetWhereConditions(isSetup, file, -1);
-      where.And(new WhereCondition(colPriority, compareType: WhereCondition.CompareTypeEnum.@LessThan, value: priority));
+      where.And(new WhereCondition(colPriority, type: WhereCondition.CompareTypeEnum.@LessThan, val: priority));
       columnValues = new ColumnValue[] {
-        new ColumnValue(colPriority, value: new ModifiedColumn(colPriority, modifyFunction: ModifiedColumn.ModifyFunctionEnum.@Add, operand: "1", toColumn: null)) // add 1 to all priorities that were ahead of this one
+        new ColumnValue(colPriority, val: new ModifiedColumn(colPriority, modifyFunction: ModifiedColumn.ModifyFunctionEnum.Plus, param1: "1", param2: null)) // add 1 to all priorities that were ahead of this one
       };
       return Update(columnValues, where) >= 0;
     }

@@ -23,13 +23,12 @@ namespace Core.Db.Tables {
     public static TableLayout GetLayout() {
       if (_layout == null) {
         var columns = new Column [] {
-new Column("instance",  Column.DataTypeEnum.@IntType                                                       ),
-new Column("version",   Column.DataTypeEnum.@StringType, false, 16, fixedLength: true)
-           {NotTrimmed = true, Case = StringCaseEnum.@CaseInsensitive },
+new Column("instance",  Column.DataTypeEnum.Integer, false, 0, 0),
+new Column("version",   Column.DataTypeEnum.String, false, 16, 0, fixedWidth: true, stringCase: StringCaseEnum.Unknown),
 Column.XactDocColumn("doc", true, 2048)
         };
         var idxSetup  = new Column[] { columns[0], columns[1]  };
-        var indexes   = new Index[]  { new Index("i0", idxSetup, true) };
+        var indexes   = new Index[]  { new Index("i0", idxSetup, true, true) };
         _layout = new TableLayout("config", columns, indexes: indexes);
       }
       return _layout;
@@ -75,14 +74,14 @@ Column.XactDocColumn("doc", true, 2048)
       var where = base.GetFilterConditions(filterLevel);
       // Only a null version skips the filter here; an empty one still filters, though IsFilterSet
       // blocks its use.
-      if (FilterIncludesAll(filterLevel) && _version != null) { where.And(new WhereCondition(colVersion, value: _version)); }
+      if (FilterIncludesAll(filterLevel) && _version != null) { where.And(new WhereCondition(colVersion, val: _version)); }
       return where;
     }
 
     private WhereConditions GetWhereConditions(string version) {
       // Builds on the base filter so it can look up any version, not just _version.
       var where = base.GetFilterConditions(FilterLevel);
-      if (version != null) { where.And(new WhereCondition(colVersion, value: version)); }
+      if (version != null) { where.And(new WhereCondition(colVersion, val: version)); }
       return where;
     }
 
@@ -107,7 +106,7 @@ Column.XactDocColumn("doc", true, 2048)
       byte[] data = null;
       // Runs synchronously; the callback receives null data when nothing was found or the doc was
       // rejected.
-      if (found) { doc.Save(ref data); }
+      if (found) { doc.Save(out data, XactDoc.COMPRESS_DOC); }
       onComplete.Invoke(found, data);
     }
 
@@ -118,9 +117,9 @@ Column.XactDocColumn("doc", true, 2048)
       doc.StoredVersion = _version;
       if (!CompressDoc(doc, colDoc, out var blob)) { return false; }
       var columnValues = new ColumnValue [] {
-        new ColumnValue(colInstance, value: Instance),
-        new ColumnValue(colVersion,  value: _version),
-        new ColumnValue(colDoc,      value: blob    )
+        new ColumnValue(colInstance, val: Instance),
+        new ColumnValue(colVersion,  val: _version),
+        new ColumnValue(colDoc,      val: blob    )
       };
       return Insert(columnValues);
     }
@@ -130,7 +129,7 @@ Column.XactDocColumn("doc", true, 2048)
       doc.StoredVersion = _version;
       if (!CompressDoc(doc, colDoc, out var blob)) { return false; }
       var columnValues = new ColumnValue [] {
-        new ColumnValue(colDoc, value: blob)
+        new ColumnValue(colDoc, val: blob)
       };
       return Update(columnValues, GetFilterConditions()) > 0;
     }
@@ -151,8 +150,8 @@ Column.XactDocColumn("doc", true, 2048)
         versionDoc.StoredVersion = newVersion;
         if (!CompressDoc(versionDoc, colDoc, out var blob)) { return false; }
         var columnValues = new ColumnValue[] {
-          new ColumnValue(colVersion, value: newVersion),
-          new ColumnValue(colDoc,     value: blob      )
+          new ColumnValue(colVersion, val: newVersion),
+          new ColumnValue(colDoc,     val: blob      )
         };
         // Expects exactly one row per instance and version; any other count aborts, possibly after
         // earlier rows have already changed.
@@ -169,13 +168,13 @@ Column.XactDocColumn("doc", true, 2048)
      => PreWriteChangeVersion;
 
     private PreWriteResultEnum PreWriteChangeVersion(DataRow row, out string reason) {
-      var res = PreWriteChangeInstance(row, out reason);
-      if (res != PreWriteResultEnum.@Success) { return res; }
+      var res = PreWriteChangeFilterColumns(row, out reason);
+      if (res != PreWriteResultEnum.Continue) { return res; }
       // Forces the version column on updated rows to match the table's version.
       if (FilterIncludesAll(FilterLevel) && _version != null) {
         SetColumnValue(row, colVersion, _version);
       }
-      return PreWriteResultEnum.@Success;
+      return PreWriteResultEnum.Continue;
     }
   }
 }

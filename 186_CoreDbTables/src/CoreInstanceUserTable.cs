@@ -72,7 +72,7 @@ namespace Core.Db.Tables
 				if (_users.Length == 1)
 					where.And(new WhereCondition(UserColumn, _users[0]));
 				else
-					where.And(new WhereCondition(UserColumn, WhereCondition.CompareTypeEnum.In, _users));
+					where.And(new WhereCondition(UserColumn, WhereCondition.CompareTypeEnum.InList, _users));
 			}
 			return where;
 		}

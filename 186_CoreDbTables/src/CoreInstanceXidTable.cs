@@ -79,7 +79,7 @@ namespace Core.Db.Tables
 				}
 				else
 				{
-					where.And(new WhereCondition(colXid, WhereCondition.CompareTypeEnum.In, xids));
+					where.And(new WhereCondition(colXid, WhereCondition.CompareTypeEnum.InList, xids));
 					return true;
 				}
 			}

@@ -14,7 +14,7 @@ namespace Core.Db.Tables
 
 
 		protected CoreProfileTable([NotNull]TableLayout layout, [CanBeNull] Database.Database database, [CanBeNull] string tableOwner, [CanBeNull]CoreTables coreTables)
-			: base(layout, database, tableOwner, coreTables == null ? 0 : coreTables.Instance, coreTables == null ? null : coreTables.ProfileCode)
+			: base(layout, database, tableOwner, coreTables)
 		{
 			_coreTables = coreTables;
 		}

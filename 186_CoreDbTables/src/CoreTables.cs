@@ -344,7 +344,7 @@ namespace Core.Db.Tables
             return list;
         }
 
-        public override string[] AllTableNames()
+        public virtual string[] AllTableNames()
         {
             string[] names = new string[]
                              {
@@ -372,25 +372,22 @@ namespace Core.Db.Tables
         }
 
         /// <summary>
-        /// The profile-table mode decides first. Without refuses profile tables, Only accepts them
-        /// outright, and Only_Internal accepts nothing but them. All other cases fall through to
-        /// the base check.
+        /// The profile-table mode decides first. No refuses profile tables, Only accepts nothing but
+        /// them. All other cases fall through to the base check.
         /// </summary>
         protected override bool CanUpdateTable(Table table)
         {
             bool profileTable = table is ProfileTable;
             switch (_updateProfileTables)
             {
-                case UpdateProfileTables.Without:
+                case UpdateProfileTables.No:
                     if (profileTable) { return false; }
                     break;
 
                 case UpdateProfileTables.Only:
+                    // The base check refuses every table in this mode, so only profile tables pass.
                     if (profileTable) { return true; }
                     break;
-
-                case UpdateProfileTables.Only_Internal:
-                    { return profileTable; }
             }
 
             if (!base.CanUpdateTable(table))
@@ -424,7 +421,7 @@ namespace Core.Db.Tables
         {
             return new ITable[]
                    {
-                   this.Audit, this.BillingData, this.BlobFiles, 
+                   this.Audit, this.BillingData, this.BlobFilesTable, 
                    this.GlobalData, this.InstanceData, this.Inventory, 
                    this.Lists, this.Locks, this.Phase, this.Profile, 
                    this.ProfileLists, this.ProgramUpdate, this.ReportDefinition, 
@@ -440,11 +437,11 @@ namespace Core.Db.Tables
                    { 
                    Core.Db.Tables.GlobalData.GetLayout(), Core.Db.Tables.InstanceData.GetLayout(), Core.Db.Tables.Inventory.GetLayout(), 
                    Core.Db.Tables.Lists.GetLayout(), Core.Db.Tables.Locks.GetLayout(), Core.Db.Tables.Phase.GetLayout(), 
-                   Tables.Profile.GetLayout(), Core.Db.Tables.ProgramUpdate.GetLayout(), 
+                   Core.Db.Tables.Profile.GetLayout(), Core.Db.Tables.ProgramUpdate.GetLayout(), 
                    Core.Db.Tables.ReportDefinition.GetLayout(), Core.Db.Tables.ReportTemplateDoc.GetLayout(),
-                   Core.Db.Tables.ReportTemplate.GetLayout(), Tables.Role.GetLayout(), 
+                   Core.Db.Tables.ReportTemplate.GetLayout(), Core.Db.Tables.Role.GetLayout(), 
                    Core.Db.Tables.SmartObject.GetLayout(), Core.Db.Tables.SmartObjectFile.GetLayout(), 
-                   Tables.User.GetLayout(), Core.Db.Tables.UserData.GetLayout(), 
+                   Core.Db.Tables.User.GetLayout(), Core.Db.Tables.UserData.GetLayout(), 
                    Core.Db.Tables.UserRoles.GetLayout(), Core.Db.Tables.XpertAlias.GetLayout(),
                    Core.Db.Tables.SecurityMaster.GetLayout()
                    };
@@ -690,11 +687,11 @@ namespace Core.Db.Tables
         {
             get
             {
-                // An offline build with no loaded type reports Production. Otherwise the value may
+                // An offline build with no loaded type reports Full. Otherwise the value may
                 // still be the -1 sentinel.
-                if ((BuildType.Online == BuildOnlineEnum.Offline) &&
+                if ((BuildType.Online == BuildOnlineEnum.NotOnline) &&
                     (_instanceType == (InstanceType)(-1)))
-                { return InstanceType.Production; }
+                { return InstanceType.Full; }
                 return _instanceType;
             }
         }
@@ -841,10 +838,10 @@ namespace Core.Db.Tables
         /// per-instance caches.
         /// </summary>
         internal IdentityListsCache ListsCache
-        { get { return (BuildType.Online != BuildOnlineEnum.Online) ? _listsCache : _listsCache1; } }
+        { get { return (BuildType.Online != BuildOnlineEnum.OnlineServer) ? _listsCache : _listsCache1; } }
 
         internal IdentityProfileItemCache ProfileCache
-        { get { return (BuildType.Online != BuildOnlineEnum.Online) ? _profileCache : _profileCache1; } }
+        { get { return (BuildType.Online != BuildOnlineEnum.OnlineServer) ? _profileCache : _profileCache1; } }
 
         [NotNull]
         public Audit AuditTable
@@ -1104,7 +1101,7 @@ namespace Core.Db.Tables
         /// Raising this requires a matching "if (layoutVersion == N)" step in UpdateLayout, or
         /// UpdateLayout will always return false.
         /// </summary>
-        public override int CurrentLayoutVersion
+        public virtual int CurrentLayoutVersion
         { get { return 33; } }
 
         /// <summary>
@@ -1116,12 +1113,12 @@ namespace Core.Db.Tables
             ref int layoutVersion,
             bool updateLayout, bool updateData,
             [CanBeNull]string iniFileSection,
-            Server.DriverEnum driver,
+            DriverEnum driver,
             [CanBeNull]IIniFile tbl,
             out int originalVersion)
         {
             originalVersion = 0;
-            if (driver == Server.DriverEnum.Firebird)
+            if (driver == DriverEnum.Firebird)
             {
                 if (updateData && (iniFileSection != null) && (tbl != null))
                 {
@@ -1144,12 +1141,12 @@ namespace Core.Db.Tables
             int layoutVersion,
             bool updateLayout, bool updateData,
             [CanBeNull]string iniFileSection,
-            Server.DriverEnum driver,
+            DriverEnum driver,
             [CanBeNull]IIniFile tbl,
             int originalVersion,
             [CanBeNull]out string reason)
         {
-            if (driver == Server.DriverEnum.Firebird)
+            if (driver == DriverEnum.Firebird)
             {
                 if (updateData && (iniFileSection != null) && (tbl != null) && (layoutVersion != originalVersion))
                 {
@@ -1171,7 +1168,7 @@ namespace Core.Db.Tables
         /// CurrentLayoutVersion. For Firebird the starting value may first be raised from the ini
         /// table.
         /// </summary>
-        public override bool UpdateLayout(ref int layoutVersion, bool updateLayout, bool updateData, out string reason)
+        public virtual bool UpdateLayout(ref int layoutVersion, bool updateLayout, bool updateData, out string reason)
         {
             int originalVersion;
             CheckSFLayoutVersion(
@@ -1202,18 +1199,18 @@ namespace Core.Db.Tables
             // returns at once, leaving layoutVersion at the last step that succeeded.
             if (layoutVersion == 6)
             {
-                if (!ReportTemplate.UpdateLayout(layoutVersion, updateLayout, updateData, out reason))
+                if (!ReportTemplateTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason))
                 { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 7)
             {
-                if (!UserRoles.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!UserRolesTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 8)
             {
-                if (!Role.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!RoleTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 9)
@@ -1237,117 +1234,117 @@ namespace Core.Db.Tables
             }
             if (layoutVersion == 12)
             {
-                if (!SmartObject.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!SmartObjectTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 13)
             {
-                if (!SmartObject.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!SmartObjectTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 14)
             {
-                if (!SmartObject.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!SmartObjectTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 15)
             {
-                if (!Role.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!RoleTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 16)
             {
-                if (!User.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!UserTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 17)
             {
-                if (!Role.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!RoleTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             // dbMILDefaultPrecision is 18, so this is the step for layout 18 and follows step 17.
             // Changing that constant would move or skip this step.
             if (layoutVersion == dbMILDefaultPrecision)
             {
-                if (!User.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!UserTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 19)
             {
-                if (!InstanceData.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!InstanceDataTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 20)
             {
-                if (!User.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
-                if (!UserData.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
-                if (!UserRoles.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
-                if (!SmartObject.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!UserTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!UserDataTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!UserRolesTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!SmartObjectTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 21)
             {
-                if (!BillingData.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!BillingDataTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 22)
             {
-                if (!InstanceData.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!InstanceDataTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
 
             if (layoutVersion == 23)
             {
-                if (!Role.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!RoleTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
 
             if (layoutVersion == 24)
             {
-                if (!GlobalData.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!GlobalDataTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 25)
             {
-                if (!ReportTemplate.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!ReportTemplateTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 26)
             {
-                if (!Role.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!RoleTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 27)
             {
-                if (!SmartObject.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!SmartObjectTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
 
             if (layoutVersion == 28)
             {
-                if (!Role.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!RoleTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 29)
             {
-                if (!User.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!UserTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             if (layoutVersion == 30)
             {
-                if (!User.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!UserTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
 
             if (layoutVersion == 31)
             {
-                if (!SketchSymbols.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!SketchSymbolsTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
 
             if (layoutVersion == 32)
             {
-                if (!User.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
+                if (!UserTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason)) { return false; }
                 layoutVersion++;
             }
             
@@ -1389,10 +1386,10 @@ namespace Core.Db.Tables
             _userRolesModify = null;
 
             var credentials = new Settings(_settings) { User = user, Password = Server.Encrypt(password) };
-            string database;
+            string database = null;
             TableManager.ConnectFailureEnum connectFailure;
             var tableManagers = new CoreTableManagers(new CoreTables(new SharedTables()));
-            if (!tableManagers.Connect(credentials, out connectFailure, out database))
+            if (!tableManagers.Connect(credentials, out connectFailure, ref database, null, true, true))
             {
                 reason = COULD_NOT_AUTHENTICATE;
                 return false;

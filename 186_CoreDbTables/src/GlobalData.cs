@@ -48,11 +48,11 @@ namespace Core.Db.Tables
 		{
 			Column[] cols =
 			{
-				new("type", Column.DataTypeEnum.STRING, false, dbLengthType, 0, false, true, null, StringCaseEnum.UPPERCASE),
-				new("code", Column.DataTypeEnum.STRING, false, dbLengthCode, 0),
-				new("description", Column.DataTypeEnum.STRING, true, dbLengthDesc, 0),
+				new("type", Column.DataTypeEnum.String, false, dbLengthType, 0, false, true, null, StringCaseEnum.Upper),
+				new("code", Column.DataTypeEnum.String, false, dbLengthCode, 0),
+				new("description", Column.DataTypeEnum.String, true, dbLengthDesc, 0),
 				Column.XactDocColumn("data", true, 1024 * 1024 * 32), // This can be very large!
-				new("base_instance", Column.DataTypeEnum.INT, false, 0, 0, false, false, "0")
+				new("base_instance", Column.DataTypeEnum.Integer, false, 0, 0, false, false, "0")
 			};
 
 			// Key order is base_instance, type, code. Type and code repeat across base instances,
@@ -119,10 +119,10 @@ namespace Core.Db.Tables
 		{
 			// Reports UNKNOWN unless exactly one type is set. That includes the cases where no
 			// filter is set or several types are set.
-			get => _types is { Length: 1 } ? _types[0] : GlobalDataType.UNKNOWN;
+			get => _types is { Length: 1 } ? _types[0] : GlobalDataType.Unknown;
 
 			// Setting UNKNOWN clears the type filter rather than filtering on UNKNOWN.
-			set => _types = value == GlobalDataType.UNKNOWN ? null : new[] { value };
+			set => _types = value == GlobalDataType.Unknown ? null : new[] { value };
 		}
 
 		public GlobalDataType[] Types
@@ -133,7 +133,7 @@ namespace Core.Db.Tables
 
 		public bool SetTypes([CanBeNull] IEnumerable<string> types)
 		{
-			return IDbUtils.StringsToTypes(types, GlobalDataTypes.StringToEnum, GlobalDataType.UNKNOWN, ref _types);
+			return IDbUtils.StringsToTypes(types, GlobalDataTypes.StringToEnum, GlobalDataType.Unknown, out _types);
 		}
 
 		[NotNull]
@@ -159,7 +159,7 @@ namespace Core.Db.Tables
 		/// </summary>
 		WhereConditions GetWhereConditions(GlobalDataType type, string code)
 		{
-			if (type == GlobalDataType.UNKNOWN)
+			if (type == GlobalDataType.Unknown)
 				throw new Exception("May not pass unknown for type");
 
 			WhereConditions where = base.GetFilterConditions(FilterLevel);
@@ -461,14 +461,14 @@ namespace Core.Db.Tables
 			GlobalDataType type = GlobalDataTypes.StringToEnum(GetColumnAsString(colType, row, false));
 			switch (type)
 			{
-				case GlobalDataType.SKETCH_QLD_SPEC:
-				case GlobalDataType.TEMPLATE_WRAPPER:
-				case GlobalDataType.DATA_TEMPLATE_WRAPPER:
-				case GlobalDataType.INSPECTION_OPTIONS:
-				case GlobalDataType.SOLDEFEN_ZIP_CODES:
-				case GlobalDataType.JALTEREL_ZIP_CODES:
-				case GlobalDataType.QR_RULES:
-				case GlobalDataType.UNDERWRITING_CHECKLIST:
+				case GlobalDataType.SketchItemDefinitions:
+				case GlobalDataType.TranslationDocument:
+				case GlobalDataType.DataTranslationDocument:
+				case GlobalDataType.InspectionSettings:
+				case GlobalDataType.ZipCodeSoldeFen:
+				case GlobalDataType.ZipCodeJalterel:
+				case GlobalDataType.QRRules:
+				case GlobalDataType.UnderwritingChecklist:
 					return true;
 			}
 
@@ -510,43 +510,43 @@ namespace Core.Db.Tables
 
 			switch (type)
 			{
-				case GlobalDataType.TEMPLATE_WRAPPER:
+				case GlobalDataType.TranslationDocument:
 					LanguageReplaceDataDoc ldATemplate = new();
 					if (!ldATemplate.Load(bytes, true))
 						return false;
 					lastModified = ldATemplate.LastModified;
 					break;
-				case GlobalDataType.DATA_TEMPLATE_WRAPPER:
+				case GlobalDataType.DataTranslationDocument:
 					LanguageReplaceDataDoc ldDATemplate = new();
 					if (!ldDATemplate.Load(bytes, true))
 						return false;
 					lastModified = ldDATemplate.LastModified;
 					break;
-				case GlobalDataType.INSPECTION_OPTIONS:
+				case GlobalDataType.InspectionSettings:
 					InspectionSettingsDoc inspSettings = new();
 					if (!inspSettings.Load(bytes, true))
 						return false;
 					lastModified = inspSettings.LastModified;
 					break;
-				case GlobalDataType.SOLDEFEN_ZIP_CODES:
+				case GlobalDataType.ZipCodeSoldeFen:
 					XVZipCodesDoc xvZips = new();
 					if (!xvZips.Load(bytes, true))
 						return false;
 					lastModified = xvZips.LastModified;
 					break;
-				case GlobalDataType.JALTEREL_ZIP_CODES:
+				case GlobalDataType.ZipCodeJalterel:
 					XEZipCodesDoc xeZips = new();
 					if (!xeZips.Load(bytes, true))
 						return false;
 					lastModified = xeZips.LastModified;
 					break;
-				case GlobalDataType.QR_RULES:
+				case GlobalDataType.QRRules:
 					QrRulesDoc qrRules = new();
 					if (!qrRules.Load(bytes, true))
 						return false;
 					lastModified = qrRules.LastModified;
 					break;
-				case GlobalDataType.UNDERWRITING_CHECKLIST:
+				case GlobalDataType.UnderwritingChecklist:
 					UnderwritingChecklistDoc underwritingChecklistDoc = new();
 					if (!underwritingChecklistDoc.Load(bytes, true))
 						return false;
@@ -566,21 +566,21 @@ namespace Core.Db.Tables
 		{
 			switch (oldRec.Type)
 			{
-				case GlobalDataType.SKETCH_QLD_SPEC:
+				case GlobalDataType.SketchItemDefinitions:
 					return ShouldKeepOldSketchItemDefs(newRow, oldRec);
-				case GlobalDataType.QR_RULES:
+				case GlobalDataType.QRRules:
 					return ShouldKeepOldQrRules(newRow, oldRec);
-				case GlobalDataType.JALTEREL_ZIP_CODES:
+				case GlobalDataType.ZipCodeJalterel:
 					return ShouldKeepOldJalterelZipCodes(newRow, oldRec);
-				case GlobalDataType.SOLDEFEN_ZIP_CODES:
+				case GlobalDataType.ZipCodeSoldeFen:
 					return ShouldKeepOldSoldeFenZipCodes(newRow, oldRec);
-				case GlobalDataType.TEMPLATE_WRAPPER:
+				case GlobalDataType.TranslationDocument:
 					return ShouldKeepOldTranslationDocument(newRow, oldRec);
-				case GlobalDataType.DATA_TEMPLATE_WRAPPER:
+				case GlobalDataType.DataTranslationDocument:
 					return ShouldKeepOldDataTranslationDocument(newRow, oldRec);
-				case GlobalDataType.INSPECTION_OPTIONS:
+				case GlobalDataType.InspectionSettings:
 					return ShouldKeepOldInspectionSettings(newRow, oldRec);
-				case GlobalDataType.UNDERWRITING_CHECKLIST:
+				case GlobalDataType.UnderwritingChecklist:
 					return ShouldKeepOldUnderwritingChecklist(newRow, oldRec);
 			}
 
@@ -596,7 +596,7 @@ namespace Core.Db.Tables
 		/// </summary>
 		bool ShouldKeepOldData([NotNull] DataRow newRow, [NotNull] GlobalDataRecord oldRec, [NotNull] XactDoc oldDoc, [NotNull] XactDoc newDoc, out bool keepOld)
 		{
-			byte[] newData = newRow.ColumnAsBlob(GetColumnName(colData));
+			byte[] newData = IDbUtils.ColumnAsBlob(newRow, GetColumnName(colData, NameStyleEnum.Database));
 
 			if (oldRec.Data != null)
 			// It's not new.
@@ -745,8 +745,8 @@ namespace Core.Db.Tables
 		PreWriteResultEnum PreWriteCheckVersion(DataRow row, out string reason)
 		{
 			// Chain from our parent first.
-			var res = PreWriteChangeBaseInstance(row, out reason);
-			if (PreWriteResultEnum.OK != res)
+			var res = PreWriteChangeFilterColumns(row, out reason);
+			if (PreWriteResultEnum.Continue != res)
 				return res;
 
 			if (row != null && IsVersionedRow(row))
@@ -761,7 +761,7 @@ namespace Core.Db.Tables
 					// If we have a comparison then it takes precedence.
 					// Also, data may be null if there is no file.
 					if (rec != null && ShouldKeepOldVersion(row, rec) && WriteOldData(rec))
-						return PreWriteResultEnum.SKIP_ROW;
+						return PreWriteResultEnum.Skip;
 				}
 				else
 				{
@@ -769,18 +769,18 @@ namespace Core.Db.Tables
 					rec = GetExistingData(row);
 					// Also, data may be null if there is no file.
 					if (rec != null && ShouldKeepOldVersion(row, rec))
-						return PreWriteResultEnum.SKIP_ROW;
+						return PreWriteResultEnum.Skip;
 				}
 			}
 
-			return PreWriteResultEnum.OK;
+			return PreWriteResultEnum.Continue;
 		}
 		#endregion
 		#endregion
 
 		#region ITable
 		[CanBeNull]
-		public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+		public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
 		{
 			reason = null;
 
@@ -806,18 +806,18 @@ namespace Core.Db.Tables
 		/// </summary>
 		bool MoveNoteTemplates(out string reason)
 		{
-			if (BuildType.Online != BuildOnlineEnum.Online)
+			if (BuildType.Online != BuildOnlineEnum.OnlineServer)
 			{
 				reason = null;
 				return true;
 			}
 
-			WhereConditions where = GetFilterConditions(FilterLevelEnum.ALL);
-			where.And(new WhereCondition(colType, GlobalDataTypes.EnumToString(GlobalDataType.NOTE_TEMPLATES)));
+			WhereConditions where = GetFilterConditions(FilterLevelEnum.All);
+			where.And(new WhereCondition(colType, GlobalDataTypes.EnumToString(GlobalDataType.MovedToInstanceData_NoteTemplates)));
 			int[] columns = { colCode, colDesc, colData };
 			if (!GetDataRows(columns, where, null, out DataRowCollection rows) || rows == null)
 			{
-				reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.FRIENDLY), @"<all>");
+				reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Display), @"<all>");
 				return false;
 			}
 
@@ -838,7 +838,7 @@ namespace Core.Db.Tables
 				else
 				{
 					// CoreTables is used here with no null check, unlike the lock methods.
-					if (!CoreTables.InstanceData.AddOrUpdate(null, InstanceDataType.NOTE_TEMPLATE, code, desc, doc))
+					if (!CoreTables.InstanceData.AddOrUpdate(null, InstanceDataType.NoteTemplate, code, desc, doc))
 						++errorCount;
 				}
 			}

@@ -53,11 +53,11 @@ namespace Core.Db.Tables
 
                 // Only the value column is nullable; instance, file, section and key are required.
                 Column[] cols = new Column[] {
-                                                new Column("instance",Column.DataTypeEnum.Integer,false),
-                                                new Column("file",Column.DataTypeEnum.String,false,dbLengthFile),
-                                                new Column("section",Column.DataTypeEnum.String,false,dbLengthSection),
-                                                new Column("key",Column.DataTypeEnum.String,false,dbLengthKey),
-                                                new Column("value",Column.DataTypeEnum.String,true,dbLengthValue)};
+                                                new Column("instance",Column.DataTypeEnum.Integer,false, 0, 0),
+                                                new Column("file",Column.DataTypeEnum.String,false,dbLengthFile, 0),
+                                                new Column("section",Column.DataTypeEnum.String,false,dbLengthSection, 0),
+                                                new Column("key",Column.DataTypeEnum.String,false,dbLengthKey, 0),
+                                                new Column("value",Column.DataTypeEnum.String,true,dbLengthValue, 0)};
                 // i0 is the unique primary index, so one instance holds at most one row per file,
                 // section and key.
                 Column[] i0 = new Column[] { cols[colInstance], cols[colFile], cols[colSection], cols[colKey] };
@@ -461,13 +461,13 @@ namespace Core.Db.Tables
         {
             WhereConditions where = new WhereConditions();
             if (instances != null)
-                where.And(new WhereCondition(colInstance, WhereCondition.CompareTypeEnum.In, instances.ToArray()));
+                where.And(new WhereCondition(colInstance, WhereCondition.CompareTypeEnum.InList, instances.ToArray()));
             if (files != null)
-                where.And(new WhereCondition(colFile, WhereCondition.CompareTypeEnum.In, files.ToArray()));
+                where.And(new WhereCondition(colFile, WhereCondition.CompareTypeEnum.InList, files.ToArray()));
             if (sections != null)
-                where.And(new WhereCondition(colSection, WhereCondition.CompareTypeEnum.In, sections.ToArray()));
+                where.And(new WhereCondition(colSection, WhereCondition.CompareTypeEnum.InList, sections.ToArray()));
             if (keys != null)
-                where.And(new WhereCondition(colKey, WhereCondition.CompareTypeEnum.In, keys.ToArray()));
+                where.And(new WhereCondition(colKey, WhereCondition.CompareTypeEnum.InList, keys.ToArray()));
 
             DataRowCollection rows;
             if (!GetDataRows(GetRecordColumns(), where, null, out rows) || (rows == null))

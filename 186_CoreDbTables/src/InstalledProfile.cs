@@ -48,12 +48,12 @@ namespace Core.Db.Tables
          if (_layout == null)
          {
             // Build database layout
-            Column[] columns = new[] {new Column("instance", Column.DataTypeEnum.Integer, false),
-                                      new Column("version",  Column.DataTypeEnum.String,  false, dbLengthVersion, 0, false, true, null, StringCaseEnum.Lower),
-                                      new Column("id",       Column.DataTypeEnum.Integer, false),
-                                      new Column("current",  Column.DataTypeEnum.Bool,     true),
-                                      new Column("expiration_date", Column.DataTypeEnum.Date,    true),
-                                      new Column("crc",      Column.DataTypeEnum.Integer, true)};
+            Column[] columns = new[] {new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+                                      new Column("version",  Column.DataTypeEnum.String,  false, dbLengthVersion, 0, false, true, null, StringCaseEnum.Unknown),
+                                      new Column("id",       Column.DataTypeEnum.Integer, false, 0, 0),
+                                      new Column("current",  Column.DataTypeEnum.Boolean,     true, 0, 0),
+                                      new Column("expiration_date", Column.DataTypeEnum.XDateTime,    true, 0, 0),
+                                      new Column("crc",      Column.DataTypeEnum.Integer, true, 0, 0)};
             _layout = new TableLayout("installed_profiles",
                                       columns,
                                       new[] {new Index("i0", new[] {columns[colInstance], columns[colVersion], columns[colID]}, true, true)}); // instance, version, id
@@ -633,16 +633,16 @@ namespace Core.Db.Tables
       /// </summary>
       private PreWriteResultEnum PreWriteChangeCRC(DataRow row, out string reason)
       {
-         PreWriteResultEnum ans = base.PreWriteChangeInstance(row, out reason);
-         if (ans != PreWriteResultEnum.Ok)
+         PreWriteResultEnum ans = base.PreWriteChangeFilterColumns(row, out reason);
+         if (ans != PreWriteResultEnum.Continue)
             return ans;
 
          InstalledProfileRecord rec = new InstalledProfileRecord();
          FillRecordFromRow(rec, row);
          SetColumnValue(row, colCRC, rec.CRC);
-         return PreWriteResultEnum.Ok;
+         return PreWriteResultEnum.Continue;
       }
-      public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+      public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
       {
          reason = null;
 

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Core.Data;
 using Core.Busi;
-using Core.Busi.Tables;
-using Core.Busi.Db;
 using Core.Db.Database;
 using Core.Sys;
 using Core.Data.Res;
@@ -37,11 +35,11 @@ namespace Core.Db.Tables
 			//   PRIMARY KEY (instance, type, code)
             Column[] columns = 
 			{
-				new Column("instance", Column.DataTypeEnum.Integer, false),               //0
-                new Column("type", Column.DataTypeEnum.Text, false, 32, 0, false, true), //1  GOTCHA: on MS SQL Server, I couldn't get text(32) and a PK index to work together
-                new Column("code", Column.DataTypeEnum.Text, false, 64),                  //2
-                new Column("description", Column.DataTypeEnum.Text, true, dbLengthDesc),  //3
-                Column.XactDocColumn("data", true),                                       //4
+				new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),               //0
+                new Column("type", Column.DataTypeEnum.String, false, 32, 0, false, true), //1  GOTCHA: on MS SQL Server, I couldn't get text(32) and a PK index to work together
+                new Column("code", Column.DataTypeEnum.String, false, 64, 0),                  //2
+                new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc, 0),  //3
+                Column.XactDocColumn("data", true, 2097152),                                     //4
 			};
 			const string strIndexName = "i0";
 			// The unique index covers instance, type and code, which matches the primary key.
@@ -84,9 +82,11 @@ namespace Core.Db.Tables
         public CoreTables CoreTables 
         { 
             get { return _tables; }
-            // Setting CoreTables also sets Manager so that both stay the same object.
-            internal set { _tables = value; Manager = value; }
+            internal set { _tables = value; }
         }
+        // The manager is the CoreTables object (Core.Db.Database's Table asks for it).
+        [CanBeNull]
+        public override TableManager Manager => _tables;
         // -------------------------------------------------------------
         // unique id
         // -------------------------------------------------------------
@@ -137,7 +137,7 @@ namespace Core.Db.Tables
         public bool SetTypes([CanBeNull] IEnumerable<string> types)
         {
             // Strings that do not parse map to Unknown. The filter array is replaced through ref.
-            return IDbUtils.StringsToTypes(types, InstanceDataTypes.StringToEnum, InstanceDataType.Unknown, ref _types);
+            return IDbUtils.StringsToTypes(types, InstanceDataTypes.StringToEnum, InstanceDataType.Unknown, out _types);
         }
 
         [NotNull]
@@ -163,7 +163,7 @@ namespace Core.Db.Tables
             // A null code adds no code filter, so the IN condition alone decides the codes. When
             // codes is null, every code of the type matches.
             WhereConditions where = GetWhereConditions(type, (string)null);
-            if (codes != null) where.And(new WhereCondition(2, WhereCondition.CompareTypeEnum.In, codes.ToArray()));
+            if (codes != null) where.And(new WhereCondition(2, WhereCondition.CompareTypeEnum.InList, codes.ToArray()));
             return where;
         }
         [NotNull]
@@ -472,7 +472,7 @@ namespace Core.Db.Tables
         // ---------------------------------------------------------
 		// Update Layout
 		// ---------------------------------------------------------
-		public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+		public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
 		{
 		    // Each case performs the data move for that one schema version, and only when
 		    // updateData is set. Other versions do nothing and succeed.
@@ -513,7 +513,7 @@ namespace Core.Db.Tables
             DataRowCollection rows;
 			if (!GetDataRows(columns, where, null, out rows))
             {
-                reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.TableName), strType ?? "<null>");
+                reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Database), strType ?? "<null>");
                 return false;
             }
 			// Having no rows of this type counts as success, and this check comes before the
@@ -599,7 +599,7 @@ namespace Core.Db.Tables
                 {
                     if (table.Update(columnValues, whereCondition) < 1)
                     {
-                        reason = RS.COULD_NOT_MODIFY_TYPE_CODE(table.GetName(NameStyleEnum.TableName), strKey);
+                        reason = RS.COULD_NOT_MODIFY_TYPE_CODE(table.GetName(NameStyleEnum.Database), strKey);
                         return false;
                     }
                     continue;
@@ -608,7 +608,7 @@ namespace Core.Db.Tables
                 // add row to type table
                 if (!table.Insert(columnValues))
                 {
-                    reason = RS.COULD_NOT_ADD_TYPE_CODE(table.GetName(NameStyleEnum.TableName), strKey);
+                    reason = RS.COULD_NOT_ADD_TYPE_CODE(table.GetName(NameStyleEnum.Database), strKey);
                     return false;
                 }
             }
@@ -653,7 +653,7 @@ namespace Core.Db.Tables
         {
             // The type text is read as a global type so that the matching doc format can supply
             // the last-modified date.
-            byte[] data = IDbUtils.ColumnAsBlob(row, GetColumnName(4));
+            byte[] data = IDbUtils.ColumnAsBlob(row, GetColumnName(4, NameStyleEnum.Database));
             GlobalDataType type = GlobalDataTypes.StringToEnum(GetColumnAsString(1, row, false));
             return GlobalData.GetLastModified(type, data, out lastModified);
         }
@@ -671,7 +671,7 @@ namespace Core.Db.Tables
             DataRowCollection rows;
             if (!GetDataRows(new[] { 0, 4 }, where, null, out rows))
             {
-                reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.TableName), InstanceDataType.PriceDoc);
+                reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Database), InstanceDataType.PriceDoc);
                 return false;
             }
 
@@ -698,10 +698,10 @@ namespace Core.Db.Tables
                         // The new record has an empty code and stores the old base instance as
                         // text in the description, with no doc.
                         if (
-                            !AddOrUpdate(null, InstanceDataType.Instance_BaseInstance, string.Empty,
+                            !AddOrUpdate(null, InstanceDataType.BaseInstance, string.Empty,
                                          doc.OldBaseInstance.ToString(), null))
                         {
-                            reason = RS.COULD_NOT_ADD_TYPE_CODE(GetName(NameStyleEnum.TableName),
+                            reason = RS.COULD_NOT_ADD_TYPE_CODE(GetName(NameStyleEnum.Database),
                                                                 InstanceDataType.PriceDoc + "|" + Instance);
                             return false;
                         }
@@ -722,7 +722,7 @@ namespace Core.Db.Tables
             DataRowCollection rows;
             if (!GetDataRows(new[] { 0, 4 }, where, null, out rows))
             {
-                reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.TableName), InstanceDataType.PriceDoc);
+                reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Database), InstanceDataType.PriceDoc);
                 return false;
             }
 
@@ -747,19 +747,19 @@ namespace Core.Db.Tables
                         // Enum values are stored as their integer text, so a value of 2 is written
                         // as "2".
                         if (
-                            !AddOrUpdate(null, InstanceDataType.Instance_Type, string.Empty,
+                            !AddOrUpdate(null, InstanceDataType.InstanceType, string.Empty,
                                          ((int)doc.OldInstanceType).ToString(), null))
                         {
-                            reason = RS.COULD_NOT_ADD_TYPE_CODE(GetName(NameStyleEnum.TableName),
+                            reason = RS.COULD_NOT_ADD_TYPE_CODE(GetName(NameStyleEnum.Database),
                                                                 InstanceDataType.PriceDoc + "|" + Instance);
                             return false;
                         }
 
                         if (
-                            !AddOrUpdate(null, InstanceDataType.Instance_BuildProduct, string.Empty,
+                            !AddOrUpdate(null, InstanceDataType.BuildProduct, string.Empty,
                                          ((int)doc.OldBuildProduct).ToString(), null))
                         {
-                            reason = RS.COULD_NOT_ADD_TYPE_CODE(GetName(NameStyleEnum.TableName),
+                            reason = RS.COULD_NOT_ADD_TYPE_CODE(GetName(NameStyleEnum.Database),
                                                                 InstanceDataType.PriceDoc + "|" + Instance);
                             return false;
                         }

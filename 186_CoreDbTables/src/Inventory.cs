@@ -53,24 +53,24 @@ namespace Core.Db.Tables
 			// Array positions must match the col constants above, since every read and write
 			// addresses columns by these indexes.
 			Column[] columns = new Column[15];
-			columns[colInstance] = new Column("instance", Column.DataTypeEnum.Long);
-			columns[colTarget] = new Column("target", Column.DataTypeEnum.Long);
-			columns[colWorkstation] = new Column("workstation", Column.DataTypeEnum.Text, dbLengthWorkstation);
-			columns[colID] = new Column("id", Column.DataTypeEnum.Long);
-			columns[colProduct] = new Column("product", Column.DataTypeEnum.Text, true, dbLengthProduct);
-			columns[colDesc] = new Column("description", Column.DataTypeEnum.Text, true, dbLengthDesc);
-			columns[colVersion] = new Column("version", Column.DataTypeEnum.Long);
-			columns[colSize] = new Column("size", Column.DataTypeEnum.Long);
-			columns[colInfo] = new Column("info", Column.DataTypeEnum.Text, true, dbLengthInfo);
-			columns[colStatus] = new Column("status", Column.DataTypeEnum.Long);
-			columns[colIntended] = new Column("intended_profiles", Column.DataTypeEnum.Text, true, dbLengthProfiles);
-			columns[colCompleted] = new Column("completed_profiles", Column.DataTypeEnum.Text, true, dbLengthProfiles);
-			columns[colType] = new Column("type", Column.DataTypeEnum.Long, true);
+			columns[colInstance] = new Column("instance", Column.DataTypeEnum.Long, false, 0, 0);
+			columns[colTarget] = new Column("target", Column.DataTypeEnum.Long, false, 0, 0);
+			columns[colWorkstation] = new Column("workstation", Column.DataTypeEnum.String, false, dbLengthWorkstation, 0);
+			columns[colID] = new Column("id", Column.DataTypeEnum.Long, false, 0, 0);
+			columns[colProduct] = new Column("product", Column.DataTypeEnum.String, true, dbLengthProduct, 0);
+			columns[colDesc] = new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc, 0);
+			columns[colVersion] = new Column("version", Column.DataTypeEnum.Long, false, 0, 0);
+			columns[colSize] = new Column("size", Column.DataTypeEnum.Long, false, 0, 0);
+			columns[colInfo] = new Column("info", Column.DataTypeEnum.String, true, dbLengthInfo, 0);
+			columns[colStatus] = new Column("status", Column.DataTypeEnum.Long, false, 0, 0);
+			columns[colIntended] = new Column("intended_profiles", Column.DataTypeEnum.String, true, dbLengthProfiles, 0);
+			columns[colCompleted] = new Column("completed_profiles", Column.DataTypeEnum.String, true, dbLengthProfiles, 0);
+			columns[colType] = new Column("type", Column.DataTypeEnum.Long, true, 0, 0);
 			// Blob capacity is 2 * 2048 = 4096 bytes for the converted ini text.
-			columns[colIniFile] = new Column("ini_file", Column.DataTypeEnum.Blob, true, 2 * dbLengthIniFile);
+			columns[colIniFile] = new Column("ini_file", Column.DataTypeEnum.Blob, true, 2 * dbLengthIniFile, 0);
 			// Defaults to "N", so rows that existed before this column was added read as not
 			// instanceless.
-			columns[colInstanceLess] = new Column("instanceless", Column.DataTypeEnum.Bool, false, 0, 0, false, true, "N");
+			columns[colInstanceLess] = new Column("instanceless", Column.DataTypeEnum.Boolean, false, 0, 0, false, true, "N");
 
 			Column[] columnsI0 = new[] { columns[colInstance], columns[colTarget], columns[colWorkstation], columns[colID] };
 			// Index i1 covers instanceless. That is why the layout upgrade recreates it.
@@ -336,8 +336,8 @@ namespace Core.Db.Tables
 			// Program updates are target rows of type AddWinComponent or RemoveWinComponent only.
 			List<int> allTypes = new List<int> { (int)SmartObjectTypeEnum.AddWinComponent, (int)SmartObjectTypeEnum.RemoveWinComponent };
 			WhereConditions where = GetBaseWhereConditions();
-			where.And(new WhereCondition(colTarget, (int)InventoryTargetEnum.ProgramUpdate));
-			where.And(new WhereCondition(colType, WhereCondition.CompareTypeEnum.EqualsAnyOf, allTypes.ToArray()));
+			where.And(new WhereCondition(colTarget, (int)InventoryTargetEnum.Program));
+			where.And(new WhereCondition(colType, WhereCondition.CompareTypeEnum.InList, allTypes.ToArray()));
 			return where;
 		}
 
@@ -347,7 +347,7 @@ namespace Core.Db.Tables
 
 			int[] columns = new[] { colVersion };
 			WhereConditions where = GetProgramConditions();
-			where.And(new WhereCondition(colVersion, WhereCondition.CompareTypeEnum.LargerThan, currentVersion));
+			where.And(new WhereCondition(colVersion, WhereCondition.CompareTypeEnum.GreaterThan, currentVersion));
 			// Only the first row in version order is read, and only versions above currentVersion
 			// qualify. nextVersion stays -1 when none is found or the read fails.
 			OrderBy[] orderBy = new[] { new OrderBy(colVersion, false) };
@@ -373,7 +373,7 @@ namespace Core.Db.Tables
 
 			int[] columns = new[] { colID };
 			WhereConditions where = GetProgramConditions();
-			where.And(new WhereCondition(colVersion, WhereCondition.CompareTypeEnum.Equals, version));
+			where.And(new WhereCondition(colVersion, WhereCondition.CompareTypeEnum.Equal, version));
 			DataRowCollection rows;
 			// Distinct ids, so several rows with one id at this version yield a single entry.
 			if (GetDataRowsDistinct(columns, where, null, out rows))
@@ -403,7 +403,7 @@ namespace Core.Db.Tables
 		{
 			WhereConditions where = GetBaseWhereConditions();
 			where.And(new WhereConditions(new WhereCondition(colType, (int)type)));
-			where.And(new WhereConditions(new WhereCondition(colID, WhereCondition.CompareTypeEnum.NotEquals, exceptForThisID)));
+			where.And(new WhereConditions(new WhereCondition(colID, WhereCondition.CompareTypeEnum.NotEqual, exceptForThisID)));
 
 			// A delete of zero rows still counts as success. Only a negative result from the base
 			// fails.
@@ -492,7 +492,7 @@ namespace Core.Db.Tables
 		/// Order matters: the index cannot be rebuilt before the column exists. Other versions need
 		/// no change for this table.
 		/// </summary>
-		public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+		public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
 		{
 			reason = null;
 			switch(layoutVersion)
@@ -501,12 +501,12 @@ namespace Core.Db.Tables
 				case colIntended:
 					if (updateLayout)
 					{
-						if (!AddNewColumns(new[] { colInstanceLess }, ref reason))
+						if (!AddNewColumns(new[] { colInstanceLess }, out reason))
 							return false;
 
 						// _layout is set here, because the constructor always calls GetLayout
 						// first.
-						if (!RecreateIndex(_layout.Indexes[1], ref reason))
+						if (!CreateIndexes(new[] { _layout.Indexes[1] }, true, out reason))
 							return false;
 					}
 					break;

@@ -43,10 +43,10 @@ if (_layout==null)
    {
 	Column[] columns= new Column[]
 	{
-              new Column("instance", Column.DataTypeEnum.Int),
-              new Column("type", Column.DataTypeEnum.Text, false, dbLengthType, 0, false, true, null, StringCaseEnum.Exact),
-              new Column("code", Column.DataTypeEnum.Text, false, dbLengthCode),
-	      new Column("description", Column.DataTypeEnum.Text, true, dbLengthDesc),
+              new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+              new Column("type", Column.DataTypeEnum.String, false, dbLengthType, 0, false, true, null, StringCaseEnum.Fixed),
+              new Column("code", Column.DataTypeEnum.String, false, dbLengthCode, 0),
+	      new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc, 0),
 	};			     
 	Index[] indexes= new Index[]
 	{
@@ -114,10 +114,10 @@ public ListsType Type
 {
 // Type reads as Null when no filter is set or when several types are set, so every single-type
 // operation below is refused in a multi-type copy.
-get {return _types==null || _types.Length!=1 ? ListsType.Null : _types[0];}
+get {return _types==null || _types.Length!=1 ? ListsType.Unknown : _types[0];}
 set
    {
-   _types= value==ListsType.Null ? null : new ListsType[1]{value};
+   _types= value==ListsType.Unknown ? null : new ListsType[1]{value};
    // Built-in codes depend on the single Type, so they are rebuilt on every assignment; setting
    // Null or several types clears them.
    InitNonDeletable();
@@ -164,7 +164,7 @@ get
 
 private string GetCacheKey(ListsType type)
 {
-if (type==ListsType.Null)
+if (type==ListsType.Unknown)
    {
    // With no types the key is "<null>", which shares one cache slot among all unfiltered callers
    // of this identity.
@@ -205,8 +205,8 @@ private void InitNonDeletable()
 _nonDeletable= null;
 switch (Type)
 	{
-	case ListsType.Phone:   _nonDeletable= new string[]{"Billing", "Business", "Property", "Home"}; break;
-	case ListsType.Number:  _nonDeletable= new string[]{"Business", "Home", "Fax", "Pager", "Cellular"}; break;
+	case ListsType.AddressType: _nonDeletable= new string[]{"Billing", "Business", "Property", "Home"}; break;
+	case ListsType.PhoneType:_nonDeletable= new string[]{"Business", "Home", "Fax", "Pager", "Cellular"}; break;
 	}
 }
 
@@ -216,7 +216,7 @@ public bool SetTypes([CanBeNull] IEnumerable<string> types)
 {
 // Fills _types directly and does not call InitNonDeletable, so any protected codes stay as they
 // were before the call.
-return IDbUtils.StringsToTypes<ListsType>(types, ListsTypes.StringToEnum, ListsType.Null, ref _types);
+return IDbUtils.StringsToTypes<ListsType>(types, ListsTypes.StringToEnum, ListsType.Unknown, out _types);
 }
 
 // GetFilterConditions()
@@ -251,7 +251,7 @@ return where;
 private bool IsFilterSet()
 {
 // Only a single type counts as a filter; no type and several types both fail this check.
-return Type!=ListsType.Null ? true : false;
+return Type!=ListsType.Unknown ? true : false;
 }
 
 // IsNonDeletable()
@@ -305,7 +305,7 @@ if (ItemExists(code))
    }
 else
    {
-   SysAction.RunAction(OnComplete, AddItem(code, desc) ? ListsAddResults.Added : ListsAddResults.NotAdded);
+   SysAction.RunAction(OnComplete, AddItem(code, desc) ? ListsAddResults.Success : ListsAddResults.AddError);
    }
 }
 
@@ -370,7 +370,7 @@ if (!IsFilterSet()) {return null;}
 try
 	{
 	// Null here makes GetSelectionItems fall back to the current Type.
-	List<ListsSelectionItem> set= GetSelectionItems(ListsType.Null);
+	List<ListsSelectionItem> set= GetSelectionItems(ListsType.Unknown);
 	if (set!=null)
 		{
 		List<string> list= new List<string>();
@@ -412,7 +412,7 @@ if (typeSelectionSet!=null)
 
 // Ask DB
 WhereConditions where= base.GetFilterConditions(FilterLevel);
-if (type!=ListsType.Null) {where.And(new WhereCondition(colType, ListsTypes.EnumToString(type)));}
+if (type!=ListsType.Unknown) {where.And(new WhereCondition(colType, ListsTypes.EnumToString(type)));}
 if (code!=null) 
    {where.And(new WhereCondition(colCode, code));}
 // Counting stops at one row, which is enough to prove the code exists.
@@ -460,7 +460,7 @@ return Update(vals, GetWhereConditions(oldCode))==1;
 public string GetDescription(string code)
 {
 // Look in selection cache
-List<ListsSelectionItem> typeSelectionSet= GetCacheSelectionSet(ListsType.Null);
+List<ListsSelectionItem> typeSelectionSet= GetCacheSelectionSet(ListsType.Unknown);
 if (typeSelectionSet!=null)
    {
    // Search in cache
@@ -502,8 +502,8 @@ public bool DeleteItems(string[] codes)
 {
 if (!IsFilterSet()) {return false;}
 WhereConditions where= GetWhereConditions(null);
-where.And(new WhereCondition(colCode, WhereCondition.CompareTypeEnum.NotIn, _nonDeletable));
-if (codes!=null) {where.And(new WhereCondition(colCode, WhereCondition.CompareTypeEnum.In, codes));}
+where.And(new WhereCondition(colCode, WhereCondition.CompareTypeEnum.NotInList, _nonDeletable));
+if (codes!=null) {where.And(new WhereCondition(colCode, WhereCondition.CompareTypeEnum.InList, codes));}
 int deleted= Delete(where);
 if (codes!=null)
 	{
@@ -513,7 +513,7 @@ if (codes!=null)
 else
 	{
 	// With no codes given, success means only the protected rows remain; for example, after
-	// deleting all Phone entries the count must be 4.
+	// deleting all AddressType entries the count must be 4.
 	return Count(GetWhereConditions(null), -1)==(_nonDeletable==null ? 0 : _nonDeletable.Length);
 	}
 }
@@ -537,14 +537,14 @@ public List<ListsSelectionItem> GetSelectionItems(ListsType type)
 lock (_syncRootIdentity)
 	{
 	// Look in selection cache
-	type= type==ListsType.Null ? Type : type;
+	type= type==ListsType.Unknown ? Type : type;
 	List<ListsSelectionItem> typeSelectionSet= GetCacheSelectionSet(type);
 	if (typeSelectionSet==null)
 	   {
 	   // Ask DB
 	   int[] getCols= new int[]{colCode, colDesc};	   
 	   WhereConditions where= base.GetFilterConditions(FilterLevel);
-	   if (type!=ListsType.Null) {where.And(new WhereCondition(colType, ListsTypes.EnumToString(type)));}
+	   if (type!=ListsType.Unknown) {where.And(new WhereCondition(colType, ListsTypes.EnumToString(type)));}
 	   OrderBy[] orderBy= new OrderBy[]{new OrderBy(colCode, false)};
 	   DataRowCollection rows;
 	   // On a read failure nothing is cached, so the next call queries again.

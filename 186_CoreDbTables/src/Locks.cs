@@ -38,7 +38,7 @@ namespace Core.Db.Tables {
 			return _layout;
 		}
 
-		public Locks([CanBeNull] Database.Database database, [CanBeNull] string tableOwner, [CanBeNull] CoreTables coreTables)
+		public Locks([CanBeNull] Database database, [CanBeNull] string tableOwner, [CanBeNull] CoreTables coreTables)
 			: base(GetLayout(), database, tableOwner, coreTables, coreTables == null ? 0 : coreTables.Instance)
 		{
 			_coreTables = coreTables;
@@ -65,11 +65,12 @@ namespace Core.Db.Tables {
 			get { return _coreTables; }
 			internal set {
 				_coreTables = value;
-				// Keep Manager in step with the core tables reference, or the base table keeps
-				// using the previous one.
-				Manager = value;
 			}
 		}
+
+		// The manager is the CoreTables object (Core.Db.Database's Table asks for it).
+		[CanBeNull]
+		public override TableManager Manager => _coreTables;
 
 		// LocksBase
 
@@ -79,7 +80,7 @@ namespace Core.Db.Tables {
 			{
 				// Outside the online build the process ID is read once at type load; the online
 				// build asks for it on every read.
-				return BuildType.Online != BuildOnlineEnum.Online ? _processID : GlobalLockTableProcessID.Current.GetCurrentProcess();
+				return BuildType.Online != BuildOnlineEnum.OnlineServer ? _processID : GlobalLockTableProcessID.Current.GetCurrentProcess();
 			}
 		}
 

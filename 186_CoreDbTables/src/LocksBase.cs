@@ -53,15 +53,15 @@ namespace Core.Db.Tables
                      {
                          new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0), // colInstance
                          Column.IdentityColumn("id", false),                               // colID
-                         new Column("obj_type", Column.DataTypeEnum.VarChar, true, dbLengthObjectType, 0), // colObjectType
-                         new Column("obj_name", Column.DataTypeEnum.VarChar, true, dbLengthObjectName, 0), // colObjectName
+                         new Column("obj_type", Column.DataTypeEnum.String, true, dbLengthObjectType, 0), // colObjectType
+                         new Column("obj_name", Column.DataTypeEnum.String, true, dbLengthObjectName, 0), // colObjectName
                          new Column("lock_type", Column.DataTypeEnum.Integer, false, 0, 0), // colLockType
-                         new Column("owner", Column.DataTypeEnum.VarChar, true, dbLengthOwner, 0, false, true, null, StringCaseEnum.Insensitive), // colOwner
+                         new Column("owner", Column.DataTypeEnum.String, true, dbLengthOwner, 0, false, true, null, StringCaseEnum.Unknown), // colOwner
                          new Column("count", Column.DataTypeEnum.Integer, false, 0, 0), // colCount
                          new Column("product", Column.DataTypeEnum.Integer, false, 0, 0), // colProduct
-                         new Column("process", Column.DataTypeEnum.VarChar, true, dbLengthProcess, 0, false, true, null, StringCaseEnum.Insensitive), // colProcess
-                         new Column("comp_name", Column.DataTypeEnum.VarChar, true, dbLengthCompName, 0, false, true, null, StringCaseEnum.Insensitive), // colCompName
-                         new Column("last_access", Column.DataTypeEnum.Timestamp, false, 0, 0), // colLastAccess
+                         new Column("process", Column.DataTypeEnum.String, true, dbLengthProcess, 0, false, true, null, StringCaseEnum.Unknown), // colProcess
+                         new Column("comp_name", Column.DataTypeEnum.String, true, dbLengthCompName, 0, false, true, null, StringCaseEnum.Unknown), // colCompName
+                         new Column("last_access", Column.DataTypeEnum.XDateTime, false, 0, 0), // colLastAccess
                      };
             Column[] idx0 = new Column[] { columns[colInstance], columns[colID] };
             Column[] idx1 = new Column[] { columns[colInstance], columns[colObjectType], columns[colObjectName], columns[colLockType] };
@@ -81,7 +81,7 @@ namespace Core.Db.Tables
 
         protected LocksBase([NotNull] TableLayout layout, [CanBeNull] Database.Database database, [CanBeNull] string tableOwner, 
             [CanBeNull] TableManager tableManager, int instance)
-            : base(layout, database, tableOwner, tableManager, instance)
+            : base(layout, database, tableOwner, instance)
         {
         }
 
@@ -129,7 +129,7 @@ namespace Core.Db.Tables
 
         private static bool TestInit()
         {
-            if (ApplicationData.Application == Application.Unknown)
+            if (ApplicationData.Application == ApplicationEnum.Unknown)
                 ThrowApplicationHasNotBeenAssigned();
 
             if (String.IsNullOrEmpty(ApplicationData.ComputerName))
@@ -221,7 +221,7 @@ namespace Core.Db.Tables
         /// </summary>
         private LockTypeEnum RemoveLockEntry(string objType, string objName)
         {
-            LockTypeEnum lockType = LockTypeEnum.Unlocked;
+            LockTypeEnum lockType = LockTypeEnum.None;
             LockEntry entry = GetLockEntry(ref objType, ref objName);
             if (entry != null)
             {
@@ -334,7 +334,7 @@ namespace Core.Db.Tables
             string realOwner = newOwner ?? DefaultOwner;
             lockedBy = new string[0];
 
-            if (lockType == LockTypeEnum.Unlocked)
+            if (lockType == LockTypeEnum.None)
                 return false;
 
             if (!TestInit())
@@ -509,12 +509,12 @@ namespace Core.Db.Tables
                     switch (lockType)
                     {
                         case LockTypeEnum.Exclusive:
-                            if (compField == (int)LockTypeEnum.Shared || compField == (int)LockTypeEnum.Internal || compField == (int)LockTypeEnum.Exclusive)
+                            if (compField == (int)LockTypeEnum.Shared || compField == (int)LockTypeEnum.Modify || compField == (int)LockTypeEnum.Exclusive)
                                 ownersArray.Add(owner);
                             break;
 
-                        case LockTypeEnum.Internal:
-                            if (compField == (int)LockTypeEnum.Internal || compField == (int)LockTypeEnum.Exclusive)
+                        case LockTypeEnum.Modify:
+                            if (compField == (int)LockTypeEnum.Modify || compField == (int)LockTypeEnum.Exclusive)
                                 ownersArray.Add(owner);
                             break;
 
@@ -575,7 +575,7 @@ namespace Core.Db.Tables
         private bool IsLocked(string objType, string objName, LockTypeEnum minLockType, out bool found)
         {
             found = false;
-            if (minLockType == LockTypeEnum.Unlocked)
+            if (minLockType == LockTypeEnum.None)
                 return false;
 
             if (!TestInit())
@@ -635,20 +635,20 @@ namespace Core.Db.Tables
                             // Shared.
                             switch (minLockType)
                             {
-                                case LockTypeEnum.Unlocked:
-                                    if (compField == (int)LockTypeEnum.Exclusive || compField == (int)LockTypeEnum.Internal
-                                            || compField == (int)LockTypeEnum.Shared || compField == (int)LockTypeEnum.Unlocked)
+                                case LockTypeEnum.None:
+                                    if (compField == (int)LockTypeEnum.Exclusive || compField == (int)LockTypeEnum.Modify
+                                            || compField == (int)LockTypeEnum.Shared || compField == (int)LockTypeEnum.None)
                                         return true;
                                     break;
 
                                 case LockTypeEnum.Shared:
-                                    if (compField == (int)LockTypeEnum.Exclusive || compField == (int)LockTypeEnum.Internal
+                                    if (compField == (int)LockTypeEnum.Exclusive || compField == (int)LockTypeEnum.Modify
                                             || compField == (int)LockTypeEnum.Shared)
                                         return true;
                                     break;
 
-                                case LockTypeEnum.Internal:
-                                    if (compField == (int)LockTypeEnum.Exclusive || compField == (int)LockTypeEnum.Internal)
+                                case LockTypeEnum.Modify:
+                                    if (compField == (int)LockTypeEnum.Exclusive || compField == (int)LockTypeEnum.Modify)
                                         return true;
                                     break;
 
@@ -779,7 +779,7 @@ namespace Core.Db.Tables
             {
                 // Task 445268: To handle integration tests and cloud dev, don't look for processes or exeNames in cloud
                 //   for dev, calling "Directory.GetFiles" on a network drive is really slow for some unkonwn reason...
-                if (BuildType.Online == BuildOnlineEnum.No && _exeNames.Count == 0)
+                if (BuildType.Online == BuildOnlineEnum.NotOnline && _exeNames.Count == 0)
                 {
                     try
                     {
@@ -838,7 +838,7 @@ namespace Core.Db.Tables
             // With an empty list no process filter is added, so every lock for this computer and
             // product is deleted.
             if (ids.Count > 0)
-                whereConditions.And(new WhereCondition(colProcess, WhereCondition.CompareTypeEnum.NotIn, ids.ToArray()));
+                whereConditions.And(new WhereCondition(colProcess, WhereCondition.CompareTypeEnum.NotInList, ids.ToArray()));
 
             try
             {
@@ -876,7 +876,7 @@ namespace Core.Db.Tables
             XWDateTime secondsOld = timestamp.Subtract(MaxLockTime);
 
             var whereConditions = new WhereConditions();
-            whereConditions.And(new WhereCondition(colLastAccess, WhereCondition.CompareTypeEnum.Less, secondsOld));
+            whereConditions.And(new WhereCondition(colLastAccess, WhereCondition.CompareTypeEnum.LessThan, secondsOld));
             Delete(whereConditions);
 
             if (verify)
@@ -928,9 +928,9 @@ namespace Core.Db.Tables
             // lockType; Exclusive adds no filter because every held lock conflicts with it.
             switch (lockType)
             {
-                case LockTypeEnum.Internal:
-                    int[] intArray = new int[] { (int)LockTypeEnum.Internal, (int)LockTypeEnum.Exclusive };
-                    whereConditions.And(new WhereCondition(colLockType, WhereCondition.CompareTypeEnum.In, intArray));
+                case LockTypeEnum.Modify:
+                    int[] intArray = new int[] { (int)LockTypeEnum.Modify, (int)LockTypeEnum.Exclusive };
+                    whereConditions.And(new WhereCondition(colLockType, WhereCondition.CompareTypeEnum.InList, intArray));
                     break;
 
                 case LockTypeEnum.Shared:
@@ -1038,7 +1038,7 @@ namespace Core.Db.Tables
                 {
                     whereConditions = GetFilterConditions();
                     whereConditions.And(new WhereCondition(colCompName, ApplicationData.ComputerName));
-                    whereConditions.And(new WhereCondition(colProcess, WhereCondition.CompareTypeEnum.In, pids.ToArray()));
+                    whereConditions.And(new WhereCondition(colProcess, WhereCondition.CompareTypeEnum.InList, pids.ToArray()));
 
                     Delete(whereConditions);
                 }

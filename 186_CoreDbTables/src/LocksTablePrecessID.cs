@@ -45,7 +45,7 @@ namespace Core.Db.Tables
             {
                 // Outside multi-user builds one instance is kept in a static field without
                 // locking.
-                if (Data.BuildType.Online != Data.BuildOnlineEnum.MultiUser)
+                if (Data.BuildType.Online != Data.BuildOnlineEnum.OnlineServer)
                 {
                     if (_locksTableProcessID == null)
                         _locksTableProcessID = new LocksTableProcessID();
@@ -64,7 +64,7 @@ namespace Core.Db.Tables
             }
             set
             {
-                if (Data.BuildType.Online != Data.BuildOnlineEnum.MultiUser)
+                if (Data.BuildType.Online != Data.BuildOnlineEnum.OnlineServer)
                 {
                     _locksTableProcessID = value;
                     return;

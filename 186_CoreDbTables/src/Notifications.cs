@@ -41,17 +41,17 @@ namespace Core.Db.Tables
 		{
 			Column[] columns = new Column[11];
 
-			columns[colLocal] = new Column("local", Column.DataTypeEnum.BOOLEAN, false, 0, 0, false, true, null, "", false, false, false, StringCaseEnum.Default, false, false);
-			columns[colID] = new Column("id", Column.DataTypeEnum.STRING, false, dbIDLength, 0, false, true, null, "", false, false, false, StringCaseEnum.Default, false, false);
-			columns[colXid] = new Column("xid", Column.DataTypeEnum.LONGINTEGER, false, 0, 0, false, true, null, "", false, false, false, StringCaseEnum.Default, false, false);
-			columns[colInstance] = new Column("instance", Column.DataTypeEnum.INTEGER, false, 0, 0, false, true, null, "", false, false, false, StringCaseEnum.Default, false, false);
-			columns[colFrom] = new Column("from", Column.DataTypeEnum.STRING, true, dbFromLength, 0, false, true, null, "", false, false, false, StringCaseEnum.Default, false, false);
-			columns[colCreated] = new Column("created", Column.DataTypeEnum.DATETIMEBEGIN, true, 0, 0, false, true, null, "", false, false, false, StringCaseEnum.Default, false, false);
-			columns[colSent] = new Column("sent", Column.DataTypeEnum.DATETIMEBEGIN, true, 0, 0, false, true, null, "", false, false, false, StringCaseEnum.Default, false, false);
-			columns[colType] = new Column("type", Column.DataTypeEnum.INTEGER, true, 0, 0, false, true, null, "", false, false, false, StringCaseEnum.Default, false, false);
-			columns[colSubject] = new Column("subject", Column.DataTypeEnum.STRING, true, dbSubjectLength, 0, false, true, null, "", false, false, false, StringCaseEnum.Default, false, false);
-			columns[colBody] = new Column("body", Column.DataTypeEnum.STRING, true, -1, 0, false, true, null, "", false, false, false, StringCaseEnum.Default, false, false);
-			columns[colStatus] = new Column("status", Column.DataTypeEnum.INTEGER, true, 0, 0, false, true, null, "", false, false, false, StringCaseEnum.Default, false, false);
+			columns[colLocal] = new Column("local", Column.DataTypeEnum.Boolean, false, 0, 0, false, true, null, "", false, false, false, StringCaseEnum.Unknown, false, false);
+			columns[colID] = new Column("id", Column.DataTypeEnum.String, false, dbIDLength, 0, false, true, null, "", false, false, false, StringCaseEnum.Unknown, false, false);
+			columns[colXid] = new Column("xid", Column.DataTypeEnum.Long, false, 0, 0, false, true, null, "", false, false, false, StringCaseEnum.Unknown, false, false);
+			columns[colInstance] = new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0, false, true, null, "", false, false, false, StringCaseEnum.Unknown, false, false);
+			columns[colFrom] = new Column("from", Column.DataTypeEnum.String, true, dbFromLength, 0, false, true, null, "", false, false, false, StringCaseEnum.Unknown, false, false);
+			columns[colCreated] = new Column("created", Column.DataTypeEnum.XDateTime, true, 0, 0, false, true, null, "", false, false, false, StringCaseEnum.Unknown, false, false);
+			columns[colSent] = new Column("sent", Column.DataTypeEnum.XDateTime, true, 0, 0, false, true, null, "", false, false, false, StringCaseEnum.Unknown, false, false);
+			columns[colType] = new Column("type", Column.DataTypeEnum.Integer, true, 0, 0, false, true, null, "", false, false, false, StringCaseEnum.Unknown, false, false);
+			columns[colSubject] = new Column("subject", Column.DataTypeEnum.String, true, dbSubjectLength, 0, false, true, null, "", false, false, false, StringCaseEnum.Unknown, false, false);
+			columns[colBody] = new Column("body", Column.DataTypeEnum.String, true, -1, 0, false, true, null, "", false, false, false, StringCaseEnum.Unknown, false, false);
+			columns[colStatus] = new Column("status", Column.DataTypeEnum.Integer, true, 0, 0, false, true, null, "", false, false, false, StringCaseEnum.Unknown, false, false);
 
 			// The primary key is local plus id, so the same id may exist once with local true and
 			// once with local false.
@@ -167,11 +167,11 @@ namespace Core.Db.Tables
             AddListToWhereConditionsCheckEmpty(ref whereConditions, colInstance, instances);
             if(from != null)
             {
-                whereConditions.And(new WhereCondition(colSent, WhereCondition.CompareTypeEnum.GreaterThanEqual, from));
+                whereConditions.And(new WhereCondition(colSent, WhereCondition.CompareTypeEnum.GreaterThanOrEqual, from));
             }
             if (to != null)
             {
-                whereConditions.And(new WhereCondition(colSent, WhereCondition.CompareTypeEnum.LessThanEqual, to));
+                whereConditions.And(new WhereCondition(colSent, WhereCondition.CompareTypeEnum.LessThanOrEqual, to));
             }
             AddListToWhereConditionsCheckEmpty(ref whereConditions, colType, types);
             AddListToWhereConditionsCheckEmpty(ref whereConditions, colStatus, statuses);
@@ -209,7 +209,7 @@ namespace Core.Db.Tables
         public int Count(long? xid, int? instance, List<int> statuses)
         {
             WhereConditions whereConditions = GetWhereConditions(null, xid, instance, statuses);
-            return Count(whereConditions);
+            return Count(whereConditions, -1);
         }
 
         public bool Add(NotificationRecord rec)
@@ -342,7 +342,7 @@ namespace Core.Db.Tables
             // as a separate query after the page is read.
             if(queryParams != null)
             {
-                queryParams.TotalRows = Count(where);
+                queryParams.TotalRows = Count(where, -1);
             }
 
             List<NotificationRecord> recs = new List<NotificationRecord>();
@@ -396,7 +396,7 @@ namespace Core.Db.Tables
         {// drop and create this table again
             if (descriptionsOnly != null)
             {
-                descriptionsOnly.Add($"Drop table {GetName(NameStyleEnum.UPPER).ToUpper()}");
+                descriptionsOnly.Add($"Drop table {GetName(NameStyleEnum.Database).ToUpper()}");
                 descriptionsOnly.Add(CreateTableDescription());
             }
             else if (!_alreadyRecreated) // only do this once for this table
@@ -434,7 +434,7 @@ namespace Core.Db.Tables
                 case 43: // create only if online, otherwise recreate
                     if (updateLayout)
                     {
-                        if(BuildType.Online == Jalterel.Core.Project.BuildOnlineEnum.Online)
+                        if(BuildType.Online == BuildOnlineEnum.OnlineServer)
                         {
                             if (descriptionsOnly != null)
                             {

@@ -26,16 +26,16 @@ namespace Core.Db.Tables {
 		public static TableLayout GetLayout() {
 			if(_layout == null) {
 				Column[] c = {
-					new Column("phase_id", Column.DataTypeEnum.Integer),
-					new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc),
-					new Column("preds", Column.DataTypeEnum.String, true, dbLengthPreds),
+					new Column("phase_id", Column.DataTypeEnum.Integer, false, 0, 0),
+					new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc, 0),
+					new Column("preds", Column.DataTypeEnum.String, true, dbLengthPreds, 0),
 					new Column("base_instance", Column.DataTypeEnum.Integer, false, 0, 0, false, false, "0")
 				};
 
 				// The i0 index key on base_instance plus phase_id and i1 key on base_instance plus
 				// description are both unique, so a phase number or description may repeat only
 				// across base instances.
-				Index[] indexes = { new Index("i0", new[] { c[colBaseInstance], c[colPhase] }, true, true), new Index("i1", new[] { c[colBaseInstance], c[colDesc] }, true) };
+				Index[] indexes = { new Index("i0", new[] { c[colBaseInstance], c[colPhase] }, true, true), new Index("i1", new[] { c[colBaseInstance], c[colDesc] }, true, false) };
 
 				_layout = new TableLayout("phases", c, indexes);
 			}
@@ -43,7 +43,7 @@ namespace Core.Db.Tables {
 			return _layout;
 		}
 
-		public Phase([CanBeNull] Database.Database database, [CanBeNull] string tableOwner, [CanBeNull] CoreTables coreTables)
+		public Phase([CanBeNull] Database database, [CanBeNull] string tableOwner, [CanBeNull] CoreTables coreTables)
 			: base(GetLayout(), database, tableOwner, coreTables){}
 
 		public Phase([NotNull] Phase table)

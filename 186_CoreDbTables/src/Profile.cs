@@ -71,12 +71,12 @@ namespace Core.Db.Tables
 		{
 			var tableCols = new[] 
 			{
-				new Column("id", Column.DataTypeEnum.Integer, false),
-				new Column("app", Column.DataTypeEnum.Integer, true),
-				new Column("code", Column.DataTypeEnum.String, true, dbLengthCode),
-				new Column("name", Column.DataTypeEnum.String, true, dbLengthName),
-				new Column("folder", Column.DataTypeEnum.String, true, dbLengthFolder),
-				new Column("crc", Column.DataTypeEnum.Integer, true),
+				new Column("id", Column.DataTypeEnum.Integer, false, 0, 0),
+				new Column("app", Column.DataTypeEnum.Integer, true, 0, 0),
+				new Column("code", Column.DataTypeEnum.String, true, dbLengthCode, 0),
+				new Column("name", Column.DataTypeEnum.String, true, dbLengthName, 0),
+				new Column("folder", Column.DataTypeEnum.String, true, dbLengthFolder, 0),
+				new Column("crc", Column.DataTypeEnum.Integer, true, 0, 0),
 				Column.XactDocColumn("doc", true, 4096), 
 				new Column("base_instance", Column.DataTypeEnum.Integer, false, 0, 0, false, false, "0")
 			};
@@ -541,7 +541,7 @@ namespace Core.Db.Tables
 				var appInts = new List<int>();
 				foreach (var app in apps)
 					appInts.Add((int)app);
-				conditions.And(new WhereCondition(colApp, WhereCondition.CompareTypeEnum.IN, appInts.ToArray()));
+				conditions.And(new WhereCondition(colApp, WhereCondition.CompareTypeEnum.InList, appInts.ToArray()));
 			}
 
 			DataRowCollection rows;
@@ -585,7 +585,7 @@ namespace Core.Db.Tables
 		{
 			// setup where conditions
 			var conditions = GetWhereConditions(-1);
-			conditions.And(new WhereCondition(colID, WhereCondition.CompareTypeEnum.IN, ids.ToArray()));
+			conditions.And(new WhereCondition(colID, WhereCondition.CompareTypeEnum.InList, ids.ToArray()));
 
 			return GetRecs(conditions, out recs);
 		}
@@ -596,7 +596,7 @@ namespace Core.Db.Tables
 			// setup where conditions
 			var conditions = GetWhereConditions(-1);
 			if (excludeSystem)
-				conditions.And(new WhereCondition(colCode, WhereCondition.CompareTypeEnum.NOTEQ, "00"));
+				conditions.And(new WhereCondition(colCode, WhereCondition.CompareTypeEnum.NotEqual, "00"));
 			if (app != ApplicationEnum.Unknown)
 				conditions.And(new WhereCondition(colApp, app));
 
@@ -728,8 +728,8 @@ namespace Core.Db.Tables
 		private PreWriteResultEnum PreWriteChangeCRC(DataRow row, out string reason)
 		{
 			// call base.  If anything but Write is returned, return it
-			var preWriteResultEnum = PreWriteChangeBaseInstance(row, out reason);
-			if (preWriteResultEnum != PreWriteResultEnum.Write)
+			var preWriteResultEnum = PreWriteChangeFilterColumns(row, out reason);
+			if (preWriteResultEnum != PreWriteResultEnum.Continue)
 				return preWriteResultEnum;
 
 			// update crc.
@@ -739,7 +739,7 @@ namespace Core.Db.Tables
 			FillRecordFromRow(record, row);
 			SetColumnValue(row, colCRC, record.CRC);
 
-			return PreWriteResultEnum.Write;
+			return PreWriteResultEnum.Continue;
 		}
 		#endregion
 	}

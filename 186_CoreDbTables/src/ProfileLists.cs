@@ -49,9 +49,9 @@ namespace Core.Db.Tables
             if(_layout == null)
             {
                 Column[] columns = new Column[] {
-                    new Column("instance", Column.DataTypeEnum.Int, false, 0, 0),
-                    new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.NoCase),
-                    new Column("type", Column.DataTypeEnum.String, false, dbLengthType, 0, false, true, null, StringCaseEnum.UPPER),
+                    new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+                    new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Unknown),
+                    new Column("type", Column.DataTypeEnum.String, false, dbLengthType, 0, false, true, null, StringCaseEnum.Upper),
                     new Column("code", Column.DataTypeEnum.String, false, dbLengthCode, 0),
                     new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc, 0)
                 };
@@ -134,7 +134,7 @@ namespace Core.Db.Tables
                 // Reports a type only when exactly one is selected; null or several selected types
                 // both read back as NONE.
                 return (_types == null) || (_types.Length != 1)
-                    ? ProfileListType.NONE
+                    ? ProfileListType.Unknown
                     : _types[0];
             }
             
@@ -142,7 +142,7 @@ namespace Core.Db.Tables
             {
                 // NONE clears the selection to null, which means all types, and any other value
                 // selects that type alone.
-                _types = (value == ProfileListType.NONE)
+                _types = (value == ProfileListType.Unknown)
                     ? null
                     : new ProfileListType[1] { value };
                 // Any change of type selection resets the protected-code list, which is shared by
@@ -176,7 +176,7 @@ namespace Core.Db.Tables
             if(!base.IsFilterSet())
                 return false;
 
-            if(Type == ProfileListType.NONE)
+            if(Type == ProfileListType.Unknown)
                 throw new Exception("Should not call this until type has been set");
 
             return true;
@@ -186,7 +186,7 @@ namespace Core.Db.Tables
         {
             // Parses type names into _types through the ref argument; the bool result comes from
             // IDbUtils.StringsToTypes.
-            return IDbUtils.StringsToTypes<ProfileListType>(types, ProfileListTypes.StringToEnum, ProfileListType.NONE, ref _types);
+            return IDbUtils.StringsToTypes<ProfileListType>(types, ProfileListTypes.StringToEnum, ProfileListType.Unknown, out _types);
         }
 
         #endregion // Properties
@@ -210,7 +210,7 @@ namespace Core.Db.Tables
             // not null, by that exact code. Null types add no type restriction here.
             WhereConditions where = GetFilterConditions(profile);
 
-            Table.AddTypesToWhere<ProfileListType>(FilterLevelEnum.ALL, colType, types, ProfileListTypes.EnumToString, where);
+            Table.AddTypesToWhere<ProfileListType>(FilterLevelEnum.All, colType, types, ProfileListTypes.EnumToString, where);
 
             if(code != null)
                 where.And(new WhereCondition(colCode, code));
@@ -356,7 +356,7 @@ namespace Core.Db.Tables
 
             // NONE widens the lookup to every type; with several matches, the description of the
             // first returned row is used.
-            ProfileListType[] types = type == ProfileListType.NONE ? null : new ProfileListType[] { type };
+            ProfileListType[] types = type == ProfileListType.Unknown ? null : new ProfileListType[] { type };
 
             DataRowCollection rows;
             if(GetDataRows(cols, GetWhereConditions(profile, types, code), null, out rows) && rows.Count > 0)
@@ -422,7 +422,7 @@ namespace Core.Db.Tables
             // build delete query
             WhereConditions where = GetWhereConditions((string)null);
 
-            where.And(new WhereCondition(colCode, WhereCondition.CompareTypeEnum.IN, delCodes.ToArray()));
+            where.And(new WhereCondition(colCode, WhereCondition.CompareTypeEnum.InList, delCodes.ToArray()));
 
             // Success needs the row count removed to equal the number of codes. Duplicate codes in
             // the input, or codes with no matching row, make this return false even though the
@@ -440,7 +440,7 @@ namespace Core.Db.Tables
             {
                 // cannot copy colors to this profile
                 where = new WhereConditions(
-                    new WhereCondition(colType, WhereCondition.CompareTypeEnum.NOT_EQ, ProfileListTypes.EnumToString(ProfileListType.COLOR)));
+                    new WhereCondition(colType, WhereCondition.CompareTypeEnum.NotEqual, ProfileListTypes.EnumToString(ProfileListType.COLOR)));
             }
 
             ColumnValue[] cols = new ColumnValue[] 
@@ -489,7 +489,7 @@ namespace Core.Db.Tables
 
             // NONE falls back to this object's own type selection, which may itself be null,
             // meaning all types.
-            WhereConditions where = (type != ProfileListType.NONE)
+            WhereConditions where = (type != ProfileListType.Unknown)
                 ? GetWhereConditions(profile, new ProfileListType[] { type }, (string)null)
                 : GetWhereConditions(profile, _types, (string)null);
 

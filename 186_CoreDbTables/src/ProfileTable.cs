@@ -121,17 +121,17 @@ namespace Core.Db.Tables
         protected PreWriteResultEnum PreWriteChangeProfile([NotNull] DataRow row, [CanBeNull] out string reason)
         {
             // Unlike BaseInstanceProfileTable, this stamps the instance through
-            // PreWriteChangeInstance; a non-NoProblem result stops before the profile is touched.
-            PreWriteResultEnum result = PreWriteChangeInstance(row, out reason);
+            // PreWriteChangeFilterColumns; a non-NoProblem result stops before the profile is touched.
+            PreWriteResultEnum result = PreWriteChangeFilterColumns(row, out reason);
 
-            if ((result != PreWriteResultEnum.NoProblem))
+            if ((result != PreWriteResultEnum.Continue))
                 return result;
 
             // Set profile:
             if ((FilterIncludesProfile(FilterLevel)) && (_profile != null))
                 SetColumnValue(row, ProfileColumn, _profile);
 
-            return PreWriteResultEnum.NoProblem;
+            return PreWriteResultEnum.Continue;
         }
 		/// <summary>
 		/// Extends base's function for DataSet column value to check for this table's <see cref="ProfileColumn"/>.
@@ -177,7 +177,7 @@ namespace Core.Db.Tables
 		/// <param name="profile"> </param>
 		/// <returns> The filter conditions. </returns>
 		[NotNull]
-		protected WhereConditions GetFilterConditions(FilterLevelEnum filterLevel, [CanBeNull] string profile)
+		protected virtual WhereConditions GetFilterConditions(FilterLevelEnum filterLevel, [CanBeNull] string profile)
 		{
 			WhereConditions con = base.GetFilterConditions(filterLevel);
 			// A null profile adds no condition, so the result matches every profile of the

@@ -36,8 +36,8 @@ namespace Core.Db.Tables
 				{
 					new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0), // index: 0
 					new Column("id", Column.DataTypeEnum.Integer, false, 0, 0), // index: 1
-					new Column("version", Column.DataTypeEnum.Text, false, 16, 0, false, true, null, StringCaseEnum.Lower), // index: 2
-					new Column("expiration_date", Column.DataTypeEnum.Date, true, 0, 0), // index: 3
+					new Column("version", Column.DataTypeEnum.String, false, 16, 0, false, true, null, StringCaseEnum.Unknown), // index: 2
+					new Column("expiration_date", Column.DataTypeEnum.XDateTime, true, 0, 0), // index: 3
 					new Column("crc", Column.DataTypeEnum.Integer, true, 0, 0), // index: 4
 				};
 				var indices = new Index[] // indices
@@ -82,7 +82,7 @@ namespace Core.Db.Tables
 			{
 				// Online and offline builds must not share answers, because the static cache is
 				// reached by every instance of this class.
-				return BuildType.Online == BuildOnlineEnum.Online ? _allowedInVersionCache1 : _allowedInVersionCache;
+				return BuildType.Online == BuildOnlineEnum.OnlineServer ? _allowedInVersionCache1 : _allowedInVersionCache;
 			}
 		}
 

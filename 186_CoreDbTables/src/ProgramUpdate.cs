@@ -63,7 +63,7 @@ namespace Core.Db.Tables
             // Blob storage is skipped only for the Kodiak product on a driver other than SQL
             // Server CE; every other setup gets a storage path and BlobFiles.
             if (!(BuildType.Product == BuildProductEnum.Kodiak &&
-                _driver != Db.Database.Server.DriverEnum.SQLSERVERCE))
+                _driver != DriverEnum.SQLSERVERCE))
             {
                 if (database != null)
                 {
@@ -132,7 +132,7 @@ namespace Core.Db.Tables
 		/// </summary>
         public bool Exists(ProgramUpdateTypeEnum type, int id)
 		{
-            return Count(GetWhereConditions(type, id)) > 0;
+            return Count(GetWhereConditions(type, id), -1) > 0;
 		}
 
         /// <summary>

@@ -39,7 +39,7 @@ namespace Core.Db.Tables
             {
                 var columns = new[]
 					{
-						new Column("name", Column.DataTypeEnum.String, false, dbLengthName, 0, false, true, null, StringCaseEnum.FoldCase),
+						new Column("name", Column.DataTypeEnum.String, false, dbLengthName, 0, false, true, null, StringCaseEnum.Unknown),
 						new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc-1, 0),
 						Column.BlobColumn("doc", true, 1<<21, "xml", true),  // 2MB
                         new Column("base_instance", Column.DataTypeEnum.Integer, false, 0, 0, false, false, "0"),
@@ -225,7 +225,7 @@ namespace Core.Db.Tables
         /// </summary>
         public bool Exists(string name)
         {
-            return Count(GetWhereConditions(name)) > 0;
+            return Count(GetWhereConditions(name), -1) > 0;
         }
 
 

@@ -12,15 +12,10 @@ using Core.Interface.IDatabase;
 using Core.Busi;
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Core.Sys.Events;
 using Core.Data;
-using Core.Data.Collections;
 using Core.Data.Res;
 using Core.Db.Database;
-using Core.Db.Utility;
-using Core.Db.Bfr;
 
-using FileFormatException = Core.Sys.FileFormatException;
 namespace Core.Db.Tables
 {
 	/////////////////////////////////////////////////////////////////////////////////////////
@@ -82,28 +77,28 @@ namespace Core.Db.Tables
 				Column[] columns = new Column[] 
 				{
 					// colName = 0
-					new Column("name", Column.DataTypeEnum.CHAR, false, 31, 0),
+					new Column("name", Column.DataTypeEnum.String, false, 31, 0),
 
 					// colExclude=1
-					new Column("exclude", Column.DataTypeEnum.BOOLEAN, true, 1, 0),
+					new Column("exclude", Column.DataTypeEnum.Boolean, true, 1, 0),
 
 					// colProfiles = 2
 					new Column("profiles", 
-						Column.DataTypeEnum.CHAR, 
+						Column.DataTypeEnum.String, 
 						true, 
 						dbLengthProfiles, 
 						0, 
 						false, 
 						true, 
                         null,
-						StringCaseEnum.UPPER),
+						StringCaseEnum.Upper),
 
                     // colBaseInstance = 3
-                    new Column("base_instance", Column.DataTypeEnum.INT, false, 0, 0, false, false, "0"),
+                    new Column("base_instance", Column.DataTypeEnum.Integer, false, 0, 0, false, false, "0"),
 
                     // colCompanyTypeExclude = 4, colCompanyTypes = 5
-                    new Column("ct_exclude", Column.DataTypeEnum.BOOLEAN, true, 1, 0, false, true, "Y"),
-                    new Column("company_types", Column.DataTypeEnum.CHAR, true, dbLengthCompanyTypes, 0, false, true, "", StringCaseEnum.UPPER),
+                    new Column("ct_exclude", Column.DataTypeEnum.Boolean, true, 1, 0, false, true, "Y"),
+                    new Column("company_types", Column.DataTypeEnum.String, true, dbLengthCompanyTypes, 0, false, true, "", StringCaseEnum.Upper),
                     };
 				// This unique index is over base instance plus name. A name may therefore repeat
 				// only across base instances, and the name-based where conditions match at most
@@ -123,7 +118,7 @@ namespace Core.Db.Tables
 	    ///<param name="database">Database instance</param>
 	    ///<param name="tableOwner">Database table owner</param>
 	    ///<param name="coreTables">The CoreTables obkject</param>
-        public ReportTemplate(Database database, string tableOwner, CoreTables coreTables) : 
+        public ReportTemplate(Database.Database database, string tableOwner, CoreTables coreTables) : 
             base(GetLayout(), database, tableOwner, coreTables) { }
 
 	    ///<summary>Constructs a copy.</summary>
@@ -243,14 +238,14 @@ namespace Core.Db.Tables
             // The branch with the exclude flag false keeps rows whose include list contains the
             // item.
             filterOption_ExcludedListContainsItem.And(new WhereCondition(excludeColumn, false));
-            filterOption_ExcludedListContainsItem.And(new WhereCondition(filterItemsColumn, WhereCondition.CompareTypeEnum.LIKE, filterValue));
+            filterOption_ExcludedListContainsItem.And(new WhereCondition(filterItemsColumn, WhereCondition.CompareTypeEnum.Like, filterValue));
 
             WhereConditions filterOption_IncludedListDoesNotContainItem = new WhereConditions();
             // The branch with the exclude flag true keeps rows whose exclude list does not contain
             // the item. The two branches are ORed, so each row is tested against the meaning of
             // its own flag.
             filterOption_IncludedListDoesNotContainItem.And(new WhereCondition(excludeColumn, true));
-            filterOption_IncludedListDoesNotContainItem.And(new WhereCondition(filterItemsColumn, WhereCondition.CompareTypeEnum.NOT_LIKE,
+            filterOption_IncludedListDoesNotContainItem.And(new WhereCondition(filterItemsColumn, WhereCondition.CompareTypeEnum.NotLike,
                 filterValue));
             // The OR is built inside one group before it is ANDed into the caller's filter.
             // Attaching the OR straight onto the outer conditions would let it escape the other
@@ -460,7 +455,7 @@ namespace Core.Db.Tables
 			ReportDoc reportDoc = new ReportDoc();
 			bool dataLoss;
 
-			bool ok = CoreTables.ReportTemplateDocTable.GetDecompressedDoc(ReportTemplateDoc.colCompressedDoc, where, 
+			bool ok = CoreTables.ReportTemplateDocTable.GetDecompressedDoc(ReportTemplateDoc.colDoc, where, 
 				reportDoc, out dataLoss);
 
 			// Both a failed read and a read with data loss give null, so callers never receive a
@@ -524,7 +519,7 @@ namespace Core.Db.Tables
                 if ((types != null) || (Types != null))
                 {
                     joinWhere.And(
-                        new WhereCondition(ReportTemplateDoc.colType, WhereCondition.CompareTypeEnum.IN, GetTypeList(types ?? Types)));
+                        new WhereCondition(ReportTemplateDoc.colType, WhereCondition.CompareTypeEnum.InList, GetTypeList(types ?? Types)));
                 }
 
                 try
@@ -532,7 +527,7 @@ namespace Core.Db.Tables
                     _templateDataSet = GetJoin(
                         localColumns, CoreTables.ReportTemplateDocTable,
                         joinColumns, orderBy, orderByDescend,
-                        localWhere, joinWhere, GetName(NameStyleEnum.OWNER_TABLE));
+                        localWhere, joinWhere, GetName(NameStyleEnum.Database));
                 }
                 catch (XDbException exc)
                 {
@@ -577,7 +572,7 @@ namespace Core.Db.Tables
         public PreWriteResultEnum DeleteDelegate(DataRow row, out string reason)
         {
             reason = "";
-            if (row.Table.TableName == GetName(NameStyleEnum.OWNER_TABLE))
+            if (row.Table.TableName == GetName(NameStyleEnum.Database))
             {
                 // Rows of this table are matched by name within the filter level, and rows of the
                 // doc table by their own code. Existing rows are deleted before the imported row
@@ -587,7 +582,7 @@ namespace Core.Db.Tables
                 where.And(new WhereCondition(ReportTemplate.colName, name));
                 Delete(where);
             }
-            else if (row.Table.TableName == CoreTables.ReportTemplateDoc.GetName(NameStyleEnum.OWNER_TABLE))
+            else if (row.Table.TableName == CoreTables.ReportTemplateDoc.GetName(NameStyleEnum.Database))
             {
                 string code = GetColumnAsString(ReportTemplateDoc.colName, row);
                 WhereConditions where = CoreTables.ReportTemplateDocTable.GetFilterConditions();
@@ -595,7 +590,7 @@ namespace Core.Db.Tables
                 CoreTables.ReportTemplateDocTable.Delete(where);
             }
             // Always continues, so every imported row proceeds to be written after its delete.
-            return PreWriteResultEnum.CONTINUE_OPERATION;
+            return PreWriteResultEnum.Continue;
         }
 
         /// <summary>Imports an XML file as a report template.</summary>
@@ -693,9 +688,9 @@ namespace Core.Db.Tables
             if ( ds == null )
                 return true;
             // bypass the decompress/decode/etc function for just the compressed doc.
-            string docCols = CoreTables.ReportTemplateDocTable.GetColumnName(ReportTemplateDoc.colCompressedDoc, 
-                NameStyleEnum.OWNER_TABLE);
-            DataTable dt = ds.Tables[CoreTables.ReportTemplateDocTable.GetName(NameStyleEnum.OWNER_TABLE)];
+            string docCols = CoreTables.ReportTemplateDocTable.GetColumnName(ReportTemplateDoc.colDoc, 
+                NameStyleEnum.Database);
+            DataTable dt = ds.Tables[CoreTables.ReportTemplateDocTable.GetName(NameStyleEnum.Database)];
             // Only the first row of the doc table is converted, and the cloned table receives only
             // that row. The file is expected to carry one template; a missing row throws.
             DataRow oldRow = dt.Rows[0];
@@ -720,7 +715,7 @@ namespace Core.Db.Tables
                         fileLastWriteTime = new FileInfo(file.FullName).LastWriteTime;
                     }
                     newRow[docCols] = CoreTables.ReportTemplateDocTable.Compress(Encoding.UTF8.GetBytes(data),
-                        ReportTemplateDoc.colCompressedDoc, fileLastWriteTime);
+                        ReportTemplateDoc.colDoc, fileLastWriteTime);
                 }
                 else
                 {
@@ -735,7 +730,7 @@ namespace Core.Db.Tables
 
             PreWriteResultEnum[] results = null;
 
-            if ( CoreTables.ReportTemplateDocTable.LoadFromDataSet(ds, null, preWrite, ref results, null, ref reason) == false )
+            if ( CoreTables.ReportTemplateDocTable.LoadFromDataSet(ds, null, new ImportOptions(false, false, false), preWrite, out results, null, false, ref reason) == false )
                 return false;
 
             bool performBaseOperation = true;
@@ -746,7 +741,7 @@ namespace Core.Db.Tables
                 performBaseOperation = false;
                 foreach ( PreWriteResultEnum result in results )
                 {
-                    if ( result == PreWriteResultEnum.CONTINUE_OPERATION )
+                    if ( result == PreWriteResultEnum.Continue )
                     {
                         performBaseOperation = true;
                         break;
@@ -758,7 +753,7 @@ namespace Core.Db.Tables
             {
                 // The results from the doc load are passed by ref and overwritten by this second
                 // load.
-                if ( LoadFromDataSet(ds, null, preWrite, ref results, null, ref reason) == false )
+                if ( LoadFromDataSet(ds, null, new ImportOptions(false, false, false), preWrite, out results, null, false, ref reason) == false )
                     return false;
             }
 
@@ -769,8 +764,8 @@ namespace Core.Db.Tables
         {
             // the filter and its header doc must be in the file, if the header alone comes through
             // ignore it, because the data's in the header doc.
-            string schemaFilename = coreTables.ReportTemplate.GetName(NameStyleEnum.FILENAME_TABLE) + "_" +
-                                    coreTables.ReportTemplateDoc.GetName(NameStyleEnum.FILENAME_TABLE) +
+            string schemaFilename = coreTables.ReportTemplate.GetName(NameStyleEnum.Filename) + "_" +
+                                    coreTables.ReportTemplateDoc.GetName(NameStyleEnum.Filename) +
                                     "_schema.xml";
             return LoadDataSetFromFile(file, schemaFilename, mustExist, ref reason, out dataSet);
         }
@@ -852,25 +847,25 @@ namespace Core.Db.Tables
 
             string tmp;
             DataSet ds = new DataSet();
-            if (WriteToDataSet(ds, GetWhereConditions(name, null, null), out tmp) == false)
+            if (WriteToDataSet(ds, GetWhereConditions(name, null, null), new ExportOptions(true, false), out tmp) == false)
                 return false;
 
             WhereConditions where = CoreTables.ReportTemplateDocTable.GetFilterConditions();
             where.And(new WhereCondition(ReportTemplateDoc.colName, name));
-            if (CoreTables.ReportTemplateDocTable.WriteToDataSet(ds, where, out tmp) == false)
+            if (CoreTables.ReportTemplateDocTable.WriteToDataSet(ds, where, new ExportOptions(true, false), out tmp) == false)
                 return false;
 
             // bypass the decompress/decode/etc function for just the compressed doc.
-            DataTable dt = ds.Tables[CoreTables.ReportTemplateDoc.GetName(NameStyleEnum.OWNER_TABLE)];
+            DataTable dt = ds.Tables[CoreTables.ReportTemplateDoc.GetName(NameStyleEnum.Database)];
             DataRow oldRow = dt.Rows[0];
-            string docCols = CoreTables.ReportTemplateDocTable.GetColumnName(ReportTemplateDoc.colCompressedDoc, NameStyleEnum.OWNER_TABLE);
+            string docCols = CoreTables.ReportTemplateDocTable.GetColumnName(ReportTemplateDoc.colDoc, NameStyleEnum.Database);
 
             byte[] raw = IDbUtils.ColumnAsBlob(oldRow, docCols);
             DateTime fileStamp;
 
             // The stored timestamp is reapplied to the exported file below. A later import reads
             // it back as the document stamp, which keeps the round trip stable.
-            byte[] data = CoreTables.ReportTemplateDocTable.Decompress(raw, ReportTemplateDoc.colCompressedDoc, out fileStamp);
+            byte[] data = CoreTables.ReportTemplateDocTable.Decompress(raw, ReportTemplateDoc.colDoc, out fileStamp);
 
             DataTable dtNew = dt.Clone();
             dtNew.Columns[docCols].DataType = typeof(String);
@@ -885,7 +880,7 @@ namespace Core.Db.Tables
                     report.ReadFromBuffer(data);
                     // The document is re-serialized through ReportDoc instead of being written as
                     // the raw bytes, so the exported text is in ReportDoc's own write format.
-                    report.Write(ref data, true, false);
+                    report.Write(out data, true, false);
                     newRow[docCols] = Encoding.UTF8.GetString(data, 0, data.Length);
                 }
                 else
@@ -903,8 +898,8 @@ namespace Core.Db.Tables
             
             ds.WriteXml(filename, XmlWriteMode.IgnoreSchema);
             new FileInfo(filename).LastWriteTime = fileStamp;
-            schemaFilename = path + "\\" + GetName(NameStyleEnum.FILENAME_TABLE) + "_" +
-                CoreTables.ReportTemplateDoc.GetName(NameStyleEnum.FILENAME_TABLE) + "_schema.xml";
+            schemaFilename = path + "\\" + GetName(NameStyleEnum.Filename) + "_" +
+                CoreTables.ReportTemplateDoc.GetName(NameStyleEnum.Filename) + "_schema.xml";
             // Every export in one folder rewrites the same schema file, and import looks for it
             // under this name.
             ds.WriteXmlSchema(schemaFilename);
@@ -945,20 +940,20 @@ namespace Core.Db.Tables
         ///<param name="alreadyCleared"><c>true</c> if the tables have already been cleared by some
         ///preliminary function, like clearing the whole database.</param>
         /// <param name="preWrite">This function is executed before the load proceeds.  If one of the values in
-        /// <b>preWriteResult</b> is <see cref="Interface.IDatabase.PreWriteResultEnum.SKIP_ROW"/> then the row that triggered
+        /// <b>preWriteResult</b> is <see cref="Interface.IDatabase.PreWriteResultEnum.Skip"/> then the row that triggered
         /// the delegate will not be inserted/updated.  Otherwise, the row will be inserted and an attempt made to update it.</param>
         /// <param name="preWriteResults">This contains a value for every row in the table being imported.</param>
         /// <param name="prog">Optional progress indicator.</param>
         ///<param name="reason">If the function returns <b>false</b>, this is set to an informative message.</param>
         ///<returns><b>true</b> if import was successful.</returns>
-        public override bool Import([NotNull]IVirtualDirectory path, bool wipeFirst, bool lockTable, bool alreadyCleared, PreWriteDataRow preWrite,
+        public override bool Import([NotNull]IVirtualDirectory path, ImportOptions options, PreWriteDataRow preWrite,
             out PreWriteResultEnum[] preWriteResults, IDynamicProgress prog, out string reason)
         {
             preWriteResults = null;
             IVirtualDirectory templatePath = path.SubDirectory("templates");
             if (templatePath.Exists())
             {
-                if (wipeFirst)
+                if (options.WantClear)
                 {
                     if (Drop() == false)
                     {
@@ -983,23 +978,23 @@ namespace Core.Db.Tables
                     }
                 }
 
-                return ImportAllXml(templatePath, false, lockTable, preWrite, prog, out reason);
+                return ImportAllXml(templatePath, false, options.LockTable, preWrite, prog, out reason);
             }
             else
             {
-                return base.Import(path, wipeFirst, lockTable, alreadyCleared, preWrite, out preWriteResults, prog, out reason);
+                return base.Import(path, options, preWrite, out preWriteResults, prog, out reason);
             }
         }
 
-        public override bool UpdateDataSetVersion(DataSet dataSet, ref string reason)
+        public override bool UpdateDataSetVersion(DataSet dataSet, out string reason)
         {
-            if (base.UpdateDataSetVersion(dataSet, ref reason) == false)
+            if (base.UpdateDataSetVersion(dataSet, out reason) == false)
                 return false;
 
             try
             {
                 // we need to forcefully delete non-existing columns
-                DataTable table = dataSet.Tables[GetName(NameStyleEnum.OWNER_TABLE)];
+                DataTable table = dataSet.Tables[GetName(NameStyleEnum.Database)];
                 DataColumnCollection columns = table.Columns;
                 // Older exports carry the column "instance", which no longer exists. It is dropped
                 // so loading does not fail on an unknown column.
@@ -1013,9 +1008,9 @@ namespace Core.Db.Tables
                 if (columns.Contains("profile"))
                 {
                     const string oldProfileColName = "profile";
-                    string nameCol = GetColumnName(colName, NameStyleEnum.OWNER_TABLE);
-                    string excludeCol = GetColumnName(colExclude, NameStyleEnum.OWNER_TABLE);
-                    string profilesCol = GetColumnName(colProfiles, NameStyleEnum.OWNER_TABLE);
+                    string nameCol = GetColumnName(colName, NameStyleEnum.Database);
+                    string excludeCol = GetColumnName(colExclude, NameStyleEnum.Database);
+                    string profilesCol = GetColumnName(colProfiles, NameStyleEnum.Database);
                     string nameValue = null;
                     SysDictionary<string> profiles = new SysDictionary<string>();
                     foreach (DataRow row in table.Rows)
@@ -1045,7 +1040,7 @@ namespace Core.Db.Tables
                 //these two calls are for the other flavors database
                 //set the column ct_exclude to a non-null so that UpdateOrAdd works. Column 4 has to be non-null, or there should be a way to pass null - in
                 //which case we would not insert null for this
-                string excludeColName = GetColumnName(ReportTemplate.colCompanyTypeExclude, NameStyleEnum.OWNER_TABLE);
+                string excludeColName = GetColumnName(ReportTemplate.colCompanyTypeExclude, NameStyleEnum.Database);
                 if (!columns.Contains(excludeColName))
                 {
                     var columnExclude = new DataColumn(excludeColName);
@@ -1057,7 +1052,7 @@ namespace Core.Db.Tables
                 }
                 //set the column company_types to a non-null so that UpdateOrAdd works. Column 5 has to be non-null, or there should be a way to pass null - in
                 //which case we would not insert null for this
-                string columnTypes = GetColumnName(ReportTemplate.colCompanyTypes, NameStyleEnum.OWNER_TABLE);
+                string columnTypes = GetColumnName(ReportTemplate.colCompanyTypes, NameStyleEnum.Database);
                 if (!columns.Contains(columnTypes))
                 {
                     var columnNameCompanyTypes = new DataColumn(columnTypes);
@@ -1075,7 +1070,7 @@ namespace Core.Db.Tables
             return true;
         }
 
-        public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+        public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
         {
             reason = null;
 
@@ -1086,7 +1081,7 @@ namespace Core.Db.Tables
                     {
                         // Layout 6 added the company-type columns. Tables older than that get them
                         // here, with the layout defaults.
-                        if (!AddNewColumns(new int[] { colCompanyTypeExclude, colCompanyTypes }, ref reason))
+                        if (!AddNewColumns(new int[] { colCompanyTypeExclude, colCompanyTypes }, out reason))
                             return false;
                     }
                     break;
@@ -1094,8 +1089,7 @@ namespace Core.Db.Tables
                     if (updateLayout)
                     {
                         // make the column wider where there could be a lot of exclusions
-                        if (!AlterColumnWidth("profiles", 256, 
-                            ReportTemplate.dbLengthProfiles, ref reason))
+                        if (!AlterColumn(colProfiles, out reason))
                             return false;
                     }
                     break;

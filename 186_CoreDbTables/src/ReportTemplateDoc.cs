@@ -35,12 +35,12 @@ namespace Core.Db.Tables {
       if (_layout == null) {
         Column name, type, permanent, desc, doc, baseinst;
         Column[] columns = new Column[] {
-          name = new Column("name", Column.DataTypeEnum.VarChar, false, dbLengthName, 0),
-          type = new Column("type", Column.DataTypeEnum.VarChar, true, dbLengthType, 0,
+          name = new Column("name", Column.DataTypeEnum.String, false, dbLengthName, 0),
+          type = new Column("type", Column.DataTypeEnum.String, true, dbLengthType, 0,
           false, true,null,StringCaseEnum.Upper),
           permanent = new Column("permanent", Column.DataTypeEnum.Boolean, false, 
                                  1, 0),
-          desc = new Column("description", Column.DataTypeEnum.VarChar, true, dbLengthDescription, 0),
+          desc = new Column("description", Column.DataTypeEnum.String, true, dbLengthDescription, 0),
           doc = Column.BlobColumn("doc", true, 1048576, "xml", true),
           baseinst = new Column("base_instance", Column.DataTypeEnum.Integer, false, 0, 0,
                                 false, false, "0")
@@ -107,7 +107,7 @@ namespace Core.Db.Tables {
         case ReportTemplateFilterEnum.Custom:        
           conditions.And(new WhereCondition(colPermanent, false));
           break;
-        case ReportTemplateFilterEnum.Standard:
+        case ReportTemplateFilterEnum.Permanent:
           conditions.And(new WhereCondition(colPermanent, true));     
           break;
         }
@@ -229,19 +229,19 @@ namespace Core.Db.Tables {
     public bool Copy(string name, string newName, ref string reason) {
       ReportTemplateDocRec rec;
       if (!Get(name,out rec)) {
-        reason = Res.RS.COULDNT_FIND_SPECIFIED_REPORT(name);
+        reason = Core.Data.Res.RS.COULDNT_FIND_SPECIFIED_REPORT(name);
         return false;
       }
       rec.Name = newName;
       // The name stored inside the document is kept in step with the new row name. A record with
       // no document can't get here, because Get returned false for it.
       if (rec.Doc != null && !rec.Doc.SetName(newName)) {
-        reason = Res.RS.COULD_NOT_SET_COPIED_RECORDS_DOC_NAME(newName);
+        reason = Core.Data.Res.RS.COULD_NOT_SET_COPIED_RECORDS_DOC_NAME(newName);
         return false;
       }
       // Any reason set by Add is overwritten with a generic message.
       if (!Add(rec,ref reason)) {
-        reason = Res.RS.COULD_NOT_ADD_COPIED_RECORD(newName);
+        reason = Core.Data.Res.RS.COULD_NOT_ADD_COPIED_RECORD(newName);
         return false;
       }
       return true;
@@ -263,7 +263,7 @@ namespace Core.Db.Tables {
     public bool ValidateName(string name, bool newName, ref string reason) {
       if (!ReportTemplateSelectionItem.ValidateName(name,ref reason)) return false;
       if (newName && Exists(name)) {
-        reason = Res.RS.REPORT_NAME_IS_ALREADY_IN_USE(name);
+        reason = Core.Data.Res.RS.REPORT_NAME_IS_ALREADY_IN_USE(name);
         return false;
       }
       return true;
@@ -312,8 +312,8 @@ namespace Core.Db.Tables {
     /// <summary>
     /// Imports data from the specified directory.
     /// </summary>
-    public override bool Import([NotNull]IVirtualDirectory path, bool wipeFirst, bool lockTable,
-                                bool alreadyCleared, PreWriteDataRow preWrite,
+    public override bool Import([NotNull]IVirtualDirectory path, ImportOptions options,
+                                PreWriteDataRow preWrite,
                                 out PreWriteResultEnum[] preWriteResults,
                                 IDynamicProgress prog, out string reason) {
       preWriteResults = null;
@@ -322,7 +322,7 @@ namespace Core.Db.Tables {
       // When a "templates" subdirectory exists, the import returns success without importing
       // anything from this table.
       if (dir.Exists()) return true;
-      return base.Import(path,wipeFirst,lockTable,alreadyCleared,preWrite,out preWriteResults,
+      return base.Import(path,options,preWrite,out preWriteResults,
                          prog,out reason);
     }
 
@@ -406,13 +406,13 @@ namespace Core.Db.Tables {
 
     /// <summary>
     /// Runs on each imported row during an update import. A base-instance failure is returned
-    /// unchanged before any version check. Replace is returned only when the existing template
+    /// unchanged before any version check. Skip is returned only when the existing template
     /// document is newer, or when the incoming row has no readable document. In every other case
     /// the imported row goes in as is.
     /// </summary>
     private PreWriteResultEnum PreWriteCheckVersion(DataRow row, out string reason) {
-      PreWriteResultEnum result = PreWriteChangeBaseInstance(row, out reason);
-      if (result != PreWriteResultEnum.Success) {
+      PreWriteResultEnum result = PreWriteChangeFilterColumns(row, out reason);
+      if (result != PreWriteResultEnum.Continue) {
         return result;
       }
       ReportTemplateDocRec rec;
@@ -422,22 +422,22 @@ namespace Core.Db.Tables {
       if (VersionedData.TryGetValue(GetRowKey(row), out rec)) {
         if (ShouldKeepOldVersion(row, rec)) {
           if (WriteOldData(rec)) {
-            return PreWriteResultEnum.Replace;
+            return PreWriteResultEnum.Skip;
           }
         }
       } else {
-        // No backup exists, so the row is still in the table. Replace is returned without writing
+        // No backup exists, so the row is still in the table. Skip is returned without writing
         // anything, which leaves the existing row in place.
         rec = GetExistingData(row);
         if (rec != null && ShouldKeepOldVersion(row, rec)) {
-          return PreWriteResultEnum.Replace;
+          return PreWriteResultEnum.Skip;
         }
       }
-      return PreWriteResultEnum.Success;
+      return PreWriteResultEnum.Continue;
     }
-    public override  bool UpdateDataSetVersion(System.Data.DataSet dataSet, ref string reason) {
-      if (!base.UpdateDataSetVersion(dataSet,ref reason)) return false;
-      string tableName = GetName(NameStyleEnum.Base);
+    public override  bool UpdateDataSetVersion(System.Data.DataSet dataSet, out string reason) {
+      if (!base.UpdateDataSetVersion(dataSet,out reason)) return false;
+      string tableName = GetName(NameStyleEnum.Database);
       // Drops the "instance" and "notes" columns when present, so the data set matches the current
       // layout. The first failed removal stops processing and returns its message.
       if (dataSet.Tables[tableName].Columns.Contains("instance")) {

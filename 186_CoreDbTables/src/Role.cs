@@ -50,10 +50,10 @@ namespace Core.Db.Tables {
       Column[] columns = new Column[]{
         new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
         new Column("app", Column.DataTypeEnum.Integer, false, 0, 0),
-        new Column("profile", Column.DataTypeEnum.VarChar, false, CoreTables.dbLengthProfile, 0, true, true,
-          null, StringCaseEnum.IgnoreCase),
-        new Column("code", Column.DataTypeEnum.VarChar, false, dbLengthCode, 0),
-        new Column("description", Column.DataTypeEnum.VarChar, true, dbLengthDesc, 0),
+        new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true,
+          null, StringCaseEnum.Unknown),
+        new Column("code", Column.DataTypeEnum.String, false, dbLengthCode, 0),
+        new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc, 0),
         new Column("crc", Column.DataTypeEnum.Integer, true, 0, 0),
         Column.XactDocColumn("doc", true, 1 << 20),
       };
@@ -144,7 +144,7 @@ namespace Core.Db.Tables {
 
       // A null list means any profile. An empty list still adds an IN condition with no values.
       if (profiles != null)
-        where.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.IN, profiles.ToArray()));
+        where.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.InList, profiles.ToArray()));
       if (code != null)
         where.And(new WhereCondition(colCode, code));
       return where;
@@ -473,7 +473,7 @@ namespace Core.Db.Tables {
     /// set. A false return passes the reason back and stops the upgrade. Versions without a case
     /// fall through and return true.
     /// </summary>
-    [CanBeNull] public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, 
+    [CanBeNull] public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, 
         out string reason) {
       reason = null;
       switch (layoutVersion) {
@@ -572,7 +572,7 @@ namespace Core.Db.Tables {
     private bool AddPrivilegesToOnline([CanBeNull] out string reason) {
       // Offline builds need none of these privileges, so the step succeeds without touching the
       // data.
-      if (BuildType.Online == BuildOnlineEnum.Offline) {
+      if (BuildType.Online == BuildOnlineEnum.NotOnline) {
         reason = null;
         return true;
       }
@@ -594,13 +594,13 @@ namespace Core.Db.Tables {
               privilegesDoc.SetPrivilege(PrivilegeEnum.CanStartNotebook, true);
               privilegesDoc.SetPrivilege(PrivilegeEnum.CanLogon, true);
               privilegesDoc.SetPrivilege(PrivilegeEnum.CanStart, true);
-              privilegesDoc.SetPrivilege(PrivilegeEnum.CanChangePassword, true);
+              privilegesDoc.SetPrivilege(PrivilegeEnum.ModifyPasswords, true);
               privilegesDoc.SetPrivilege(PrivilegeEnum.CanViewEmails, true);
               // For rows whose code is SUPER, ignoring case under the current culture, the
               // break-locks privilege is also granted.
               if (String.Compare(GetColumnAsString(colCode, row), "SUPER", 
                   StringComparison.CurrentCultureIgnoreCase) == 0)
-                privilegesDoc.SetPrivilege(PrivilegeEnum.CanBreakLocks, true);
+                privilegesDoc.SetPrivilege(PrivilegeEnum.BreakEstimateLocks, true);
 
               Instance = GetColumnAsInteger(colInstance, row);
               if (!Update(record.Application, record.Profile, record.Code, record))
@@ -643,7 +643,7 @@ namespace Core.Db.Tables {
             if (record.Application != ApplicationEnum.Unknown) {
               // Add required privileges. Required for XNLM compatibility
               PrivilegesDoc privilegesDoc = record.PrivilegesDoc;
-              privilegesDoc.SetPrivilege(PrivilegeEnum.CanBreakLocks, true);
+              privilegesDoc.SetPrivilege(PrivilegeEnum.BreakEstimateLocks, true);
 
               Instance = GetColumnAsInteger(colInstance, row);
               if (!Update(record.Application, record.Profile, record.Code, record))
@@ -675,13 +675,13 @@ namespace Core.Db.Tables {
     /// rewritten row.
     /// </summary>
     private PreWriteResultEnum PreWriteChangeCRC(DataRow row, out string reason) {
-      PreWriteResultEnum res = PreWriteChangeInstance(row, out reason);
-      if (res != PreWriteResultEnum.Ok)
+      PreWriteResultEnum res = PreWriteChangeFilterColumns(row, out reason);
+      if (res != PreWriteResultEnum.Continue)
         return res;
       RoleRecord record = new RoleRecord();
       FillRecordFromRow(record, row);
       SetColumnValue(row, colCRC, record.CRC);
-      return PreWriteResultEnum.Ok;
+      return PreWriteResultEnum.Continue;
     }
 
     /// <summary>
@@ -706,7 +706,7 @@ namespace Core.Db.Tables {
             // Only roles that can already edit customers also get the register privilege. Other
             // roles are not rewritten.
             if (privilegesDoc.HasPrivilege(PrivilegeEnum.CanEditCustomers)) {
-              privilegesDoc.SetPrivilege(PrivilegeEnum.CanRegister, true);
+              privilegesDoc.SetPrivilege(PrivilegeEnum.RegisterXactNet, true);
               // This user has been modified, so update
               Instance = GetColumnAsInteger(colInstance, row);
               if (!Update(record.Application, record.Profile, record.Code, record))
@@ -745,8 +745,8 @@ namespace Core.Db.Tables {
             PrivilegesDoc privilegesDoc = record.PrivilegesDoc;
             // Only roles that lack the privilege are written, so running this again makes no
             // further updates.
-            if (!privilegesDoc.HasPrivilege(PrivilegeEnum.CanSeeEstimates)) {
-              privilegesDoc.SetPrivilege(PrivilegeEnum.CanSeeEstimates, true);
+            if (!privilegesDoc.HasPrivilege(PrivilegeEnum.SeeEstimatesAll)) {
+              privilegesDoc.SetPrivilege(PrivilegeEnum.SeeEstimatesAll, true);
               // This user has been modified, so update
               Instance = GetColumnAsInteger(colInstance, row);
               if (!Update(record.Application, record.Profile, record.Code, record))
@@ -758,7 +758,7 @@ namespace Core.Db.Tables {
         Instance = save;
       }
       if (cnt > 0) {
-        reason = RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(), "<all>");
+        reason = RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Display), "<all>");
         return false;
       }
       return true;
@@ -771,7 +771,7 @@ namespace Core.Db.Tables {
                                         new List<string>() {"XactNet"},
                                         new List<string>() {"Company Type"});
       if (iniRecs == null) {
-        reason = RS.COULD_NOT_GET_TYPE_CODE(iniFile.GetName(), "Company Type");
+        reason = RS.COULD_NOT_GET_TYPE_CODE(iniFile.GetName(NameStyleEnum.Display), "Company Type");
         return false;
       }
       int compType;
@@ -812,11 +812,11 @@ namespace Core.Db.Tables {
             // cannot be deleted from eDelivery without this privilege. So this is necessary
             // privilege to delete a customer online.
             CompanyTypeEnum companyType;
-            // In online builds, instances whose company type is CentralSie grant this privilege
+            // In online builds, instances whose company type is Central grant this privilege
             // only to roles coded exactly SECURITY or SUPER, with case counted. In all other
             // instances, and in offline builds, every role is considered.
-            if (BuildType.Online != BuildOnlineEnum.Offline && companyTypes.TryGetValue(instance, out companyType) &&
-                companyType == CompanyTypeEnum.CentralSie) {
+            if (BuildType.Online != BuildOnlineEnum.NotOnline && companyTypes.TryGetValue(instance, out companyType) &&
+                companyType == CompanyTypeEnum.Central) {
               string role = GetColumnAsString(colCode, row);
               if (role != "SECURITY" && role != "SUPER")
                 continue;
@@ -825,8 +825,8 @@ namespace Core.Db.Tables {
             FillRecordFromRow(record, row);
             // See if they have the appropriate privilege
             PrivilegesDoc privilegesDoc = record.PrivilegesDoc;
-            if (!privilegesDoc.HasPrivilege(PrivilegeEnum.CanDeleteCompanies)) {
-              privilegesDoc.SetPrivilege(PrivilegeEnum.CanDeleteCompanies, true);
+            if (!privilegesDoc.HasPrivilege(PrivilegeEnum.DeleteContacts)) {
+              privilegesDoc.SetPrivilege(PrivilegeEnum.DeleteContacts, true);
               // This user has been modified, so update
               Instance = instance;
               if (!Update(record.Application, record.Profile, record.Code, record))
@@ -839,7 +839,7 @@ namespace Core.Db.Tables {
         Instance = save;
       }
       if (cnt > 0) {
-        reason = RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(), "<all>");
+        reason = RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Display), "<all>");
         return false;
       }
       return true;

@@ -43,11 +43,11 @@ namespace Core.Db.Tables {
       // The column order must match the col* constants above, since rows and indexes address
       // columns by position.
       var columns = new[] {
-        new Column("instance", Column.DataTypeEnum.Integer),
-        new Column("app", Column.DataTypeEnum.Integer),
+        new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+        new Column("app", Column.DataTypeEnum.Integer, false, 0, 0),
         new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0,
-                   true, true, null, StringCaseEnum.Insensitive),
-        new Column("crc", Column.DataTypeEnum.Integer, true),
+                   true, true, null, StringCaseEnum.Unknown),
+        new Column("crc", Column.DataTypeEnum.Integer, true, 0, 0),
         Column.XactDocColumn("doc", true, 4096)};
       // Unique index over instance, app and profile: one document per profile per application in
       // each instance. Profile compares case-insensitively, so "A" and "a" collide.
@@ -60,7 +60,7 @@ namespace Core.Db.Tables {
   // constructor
   //=====================================================================================================
 
-    public SecurityMaster([CanBeNull] Database.Database database, [CanBeNull] string tableOwner,
+    public SecurityMaster([CanBeNull] Database database, [CanBeNull] string tableOwner,
                           [CanBeNull] CoreTables coreTables)
       : base(GetLayout(), database, tableOwner, coreTables) {}
 
@@ -119,7 +119,7 @@ namespace Core.Db.Tables {
   //=====================================================================================================
 
     public bool Exists(ApplicationEnum app, [CanBeNull] string profile) {
-      return (Count(GetWhereConditions(app, profile)) > 0);
+      return (Count(GetWhereConditions(app, profile), -1) > 0);
     }
 
   //-----------------------------------------------------------------------------------------------------

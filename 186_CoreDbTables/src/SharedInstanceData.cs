@@ -26,7 +26,7 @@ namespace Core.Db.Tables
     [NotNull] private static TableLayout CreateTableLayout()
     {
       Column[] columns = {
-        new Column("instance",  Column.DataTypeEnum.Instance,    false, 0,           0),
+        new Column("instance",  Column.DataTypeEnum.Integer,    false, 0,           0),
         new Column("type",      Column.DataTypeEnum.String,      false, 32,          0, false, true, null, StringCaseEnum.Upper),
         new Column("code",      Column.DataTypeEnum.String,      false, 64,          0),
         new Column("description",
@@ -75,9 +75,11 @@ namespace Core.Db.Tables
       internal set
       {
         _tables = value;
-        Manager = value;
       }
     }
+
+    // The manager is the SharedTables object (Core.Db.Database's Table asks for it).
+    [CanBeNull] public override TableManager Manager => _tables;
     [NotNull] public static string ComposeUniqueID(SharedInstanceDataType type, string code)
     {
       // This produces the "TYPE|code" form. A type-level lock uses an empty code, for example
@@ -117,7 +119,7 @@ namespace Core.Db.Tables
     {
       // Converts type names through StringToEnum, with Unknown as the fallback, and stores them in
       // _types for GetFilterConditions.
-      return IDbUtils.StringsToTypes(types, SharedInstanceDataTypes.StringToEnum, SharedInstanceDataType.Unknown, ref _types);
+      return IDbUtils.StringsToTypes(types, SharedInstanceDataTypes.StringToEnum, SharedInstanceDataType.Unknown, out _types);
     }
     [NotNull] public override WhereConditions GetFilterConditions(FilterLevelEnum filterLevel)
     {
@@ -169,7 +171,7 @@ namespace Core.Db.Tables
         List<string> codesList = new List<string>(codes);
 
         WhereConditions whereConditions = GetWhereConditions(type, null);
-        whereConditions.And(new WhereCondition(2, WhereCondition.CompareTypeEnum.In, codesList.ToArray()));
+        whereConditions.And(new WhereCondition(2, WhereCondition.CompareTypeEnum.InList, codesList.ToArray()));
 
         DataRowCollection rows;
         if (GetDataRows(columns, whereConditions, null, out rows))
@@ -448,8 +450,8 @@ namespace Core.Db.Tables
     /// </summary>
     private PreWriteResultEnum PreWriteCheckVersion(DataRow row, out string reason)
     {
-      var resultEnum = PreWriteChangeInstance(row, out reason);
-      if (resultEnum != PreWriteResultEnum.success)
+      var resultEnum = PreWriteChangeFilterColumns(row, out reason);
+      if (resultEnum != PreWriteResultEnum.Continue)
         return resultEnum;
 
       reason = "";
@@ -464,17 +466,17 @@ namespace Core.Db.Tables
           if (oldData != null && ShouldKeepOldVersion(row, oldData))
           {
             // existing value is kept, so skip the write
-            return PreWriteResultEnum.silentSkip;
+            return PreWriteResultEnum.Skip;
           }
         }
         // if we have stored old data, see if we need to write the old version back
         else if (ShouldKeepOldVersion(row, oldData)  && WriteOldData(oldData))
         {
           // old value has been written back, so skip the write
-          return PreWriteResultEnum.silentSkip;
+          return PreWriteResultEnum.Skip;
         }
       }
-      return PreWriteResultEnum.success;
+      return PreWriteResultEnum.Continue;
     }
 
     /// <summary>
@@ -569,7 +571,7 @@ namespace Core.Db.Tables
     /// </summary>
     private bool ShouldKeepOldData(DataRow newRow, SharedInstanceDataRecord oldRec, [NotNull]XactDoc oldDoc, [NotNull] XactDoc newDoc, out bool returnValue)
     {
-      var bytes = IDbUtils.ColumnAsBlob(newRow, GetColumnName(4, NameStyleEnum.name));
+      var bytes = IDbUtils.ColumnAsBlob(newRow, GetColumnName(4, NameStyleEnum.Database));
       if (oldRec.Data != null)
       {
         if (bytes != null && bytes.Length > 0)

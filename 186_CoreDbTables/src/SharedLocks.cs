@@ -20,7 +20,7 @@ namespace Core.Db.Tables
         // Outside online-launch builds, a single static instance is used. In an online launch, the
         // value is kept in XwCache instead, so it is shared across the cache's scope. If the cache
         // is empty, a fresh object is returned each time and is not stored.
-        if (BuildType.Online != BuildOnlineEnum.OnlineLaunch)
+        if (BuildType.Online != BuildOnlineEnum.OnlineServer)
         {
           if (_locksTableProcessID == null)
             _locksTableProcessID = new LocksTableProcessID();
@@ -34,7 +34,7 @@ namespace Core.Db.Tables
       }
       set
       {
-        if (BuildType.Online != BuildOnlineEnum.OnlineLaunch)
+        if (BuildType.Online != BuildOnlineEnum.OnlineServer)
           _locksTableProcessID = value;
         else
           XwCache.Insert("XWC28", value);
@@ -85,9 +85,11 @@ namespace Core.Db.Tables
       internal set
       {
         _sharedTables = value;
-        Manager = value;
       }
     }
+
+    // The manager is the SharedTables object (Core.Db.Database's Table asks for it).
+    [CanBeNull] public override TableManager Manager => _sharedTables;
     #endregion
     /// <summary>
     /// This is read once per process when the type initializes, so setting Current afterwards does

@@ -125,7 +125,7 @@ namespace Core.Db.Tables
             // instead of each querying the database.
             lock (_syncRoot)
             {
-                if (BuildType.Online != BuildOnlineEnum.OnlineViewer)
+                if (BuildType.Online != BuildOnlineEnum.OnlineServer)
                 {
                     cache = _cache;
                     if (cache == null)
@@ -164,7 +164,7 @@ namespace Core.Db.Tables
             // Only the cache for the current build mode is cleared; the other one is left alone.
             lock (_syncRoot)
             {
-                if (BuildType.Online != BuildOnlineEnum.OnlineViewer)
+                if (BuildType.Online != BuildOnlineEnum.OnlineServer)
                 {
                     _cache = null;
                 }
@@ -182,7 +182,7 @@ namespace Core.Db.Tables
         /// </summary>
         public bool Exists(int id)
         {
-            return Count(GetWhereConditions(id)) > 0;
+            return Count(GetWhereConditions(id), -1) > 0;
         }
 
         #region Helpers
@@ -325,7 +325,7 @@ namespace Core.Db.Tables
             // be saved, then written into the row.
             FillRecordFromRow(rec, row);
             SetColumnValue(row, colCRC, rec.CRC);
-            return PreWriteResultEnum.SaveRow; // update row with CRC before save;
+            return PreWriteResultEnum.Continue; // update row with CRC before save;
         }
         #endregion
     }

@@ -238,7 +238,7 @@ namespace Core.Db.Tables {
 
     //-----------------------------------------------------------------------------------------------------
 
-    public override string[] AllTableNames() {
+    public virtual string[] AllTableNames() {
       // Read from the static layouts, so names are available without opening any table.
       return new string[] {Core.Db.Tables.Config.GetLayout().TableName,  
                            Core.Db.Tables.IniFile.GetLayout().TableName,  
@@ -332,10 +332,10 @@ namespace Core.Db.Tables {
 
     //---------------------------------------------------------------------------------------------------
 
-    public IdentityRowsCache IniFilesCache { get { return BuildType.Online == BuildOnlineEnum.Online ? _iniFilesCache1 : _iniFilesCache; } }
-    internal InstallProfileRecordListCache InstalledProfileCache { get { return BuildType.Online == BuildOnlineEnum.Online ? _installedProfileCache1 : _installedProfileCache; } }
-    internal InstalledProfileCacheItemCache InstalledProfileJoinCache { get { return BuildType.Online == BuildOnlineEnum.Online ? _installedProfileJoinCache1 : _installedProfileJoinCache; } }
-    internal Dictionary<string,ProfileVersionsRecord[]> ProfileVersionsCache { get { return BuildType.Online == BuildOnlineEnum.Online ? _profileVersionsCache1 : _profileVersionsCache; } }
+    public IdentityRowsCache IniFilesCache { get { return BuildType.Online == BuildOnlineEnum.OnlineServer ? _iniFilesCache1 : _iniFilesCache; } }
+    internal InstallProfileRecordListCache InstalledProfileCache { get { return BuildType.Online == BuildOnlineEnum.OnlineServer ? _installedProfileCache1 : _installedProfileCache; } }
+    internal InstalledProfileCacheItemCache InstalledProfileJoinCache { get { return BuildType.Online == BuildOnlineEnum.OnlineServer ? _installedProfileJoinCache1 : _installedProfileJoinCache; } }
+    internal Dictionary<string,ProfileVersionsRecord[]> ProfileVersionsCache { get { return BuildType.Online == BuildOnlineEnum.OnlineServer ? _profileVersionsCache1 : _profileVersionsCache; } }
 
     #endregion
 
@@ -418,9 +418,9 @@ namespace Core.Db.Tables {
     /// Must equal the number of upgrade steps in UpdateLayout. Each step raises layoutVersion by
     /// one, so a new step needs this bumped too.
     /// </summary>
-    public override int CurrentLayoutVersion { get { return 2; } }
+    public virtual int CurrentLayoutVersion { get { return 2; } }
 
-    public override bool UpdateLayout(ref int layoutVersion, bool updateLayout, bool updateData, out string reason) {
+    public virtual bool UpdateLayout(ref int layoutVersion, bool updateLayout, bool updateData, out string reason) {
 
       reason = null;
 
@@ -431,7 +431,7 @@ namespace Core.Db.Tables {
           // All tables, opened or not, get the base instance column.
           foreach (Table table in InitTableArray(null, false)) {
             BaseInstanceTable baseInstanceTable = table as BaseInstanceTable;
-            if ((baseInstanceTable != null) && (!baseInstanceTable.AddBaseInstanceColumn(ref reason)))
+            if ((baseInstanceTable != null) && (!baseInstanceTable.AddBaseInstanceColumn(out reason)))
               return false;
           }
         }
@@ -443,7 +443,7 @@ namespace Core.Db.Tables {
       if (layoutVersion == 1) {
         // Step 1 only changes the installed profile table; a failure leaves layoutVersion at 1 so
         // the step can be retried.
-        if (!((ITable)InstalledProfile).UpdateLayout(layoutVersion, updateLayout, updateData, out reason))
+        if (!InstalledProfileTable.UpdateLayout(layoutVersion, updateLayout, updateData, out reason))
           return false;
         ++layoutVersion;
       }

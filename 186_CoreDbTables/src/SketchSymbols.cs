@@ -42,10 +42,10 @@ namespace Core.Db.Tables {
 
 			Column[] cols = new Column[] {
 
-				new Column("instance", Column.DataTypeEnum.integer_not_null, false, 0, 0),
-				new Column("id", Column.DataTypeEnum.integer_not_null, false, 0, 0),
-				new Column("name", Column.DataTypeEnum.nvarchar, false, dbLengthName, 0),
-				new Column("categories", Column.DataTypeEnum.nvarchar, true, dbLengthCategories, 0),
+				new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+				new Column("id", Column.DataTypeEnum.Integer, false, 0, 0),
+				new Column("name", Column.DataTypeEnum.String, false, dbLengthName, 0),
+				new Column("categories", Column.DataTypeEnum.String, true, dbLengthCategories, 0),
 				Column.BlobColumn("thumbnail", true, 524288, "png", false),
 				Column.BlobColumn("symbol", true, 1048576, "xml", false),
 			};
@@ -108,7 +108,7 @@ namespace Core.Db.Tables {
 				if (ids.Count == 1) {
 					wc.And(new WhereCondition(colID, ids[0]));
 				} else {
-					wc.And(new WhereCondition(colID, WhereCondition.CompareTypeEnum.IN, ids.ToArray()));
+					wc.And(new WhereCondition(colID, WhereCondition.CompareTypeEnum.InList, ids.ToArray()));
 				}
 				// Each per-instance clause is joined to the others with And, as the code stands.
 				wcs.And(wc);
@@ -270,7 +270,7 @@ namespace Core.Db.Tables {
 		/// Only layout version 31 does work: it creates the table when asked, then optionally
 		/// cleans up data; other versions succeed without changes.
 		/// </summary>
-		public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason) {
+		public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason) {
 			reason = null; // (default)
 
 			switch(layoutVersion) {
@@ -301,9 +301,9 @@ namespace Core.Db.Tables {
 			// demo only
 
 			IInventory inv = CoreTables.Inventory;
-			// Only inventory entries on the deleted tab whose description is exactly
-			// "SKETCH_SYMBOLS" are removed; the result of each Delete is not checked.
-			List<InventorySelectionItem> items = inv.GetSelectionItems(TabEnum.Deleted);
+			// Every inventory entry (-1: no id filter) whose description is exactly
+			// "SKETCH_SYMBOLS" is removed; the result of each Delete is not checked.
+			List<InventorySelectionItem> items = inv.GetSelectionItems(-1);
 			foreach (InventorySelectionItem itemIt in items) {
 				if (itemIt.Description != "SKETCH_SYMBOLS") continue;
 				inv.Delete(itemIt.ID);

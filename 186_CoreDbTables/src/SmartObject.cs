@@ -66,29 +66,29 @@ namespace Core.Db.Tables {
             // Columns
             Column[] columns = {
                 new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
-                new Column("stamp", Column.DataTypeEnum.Char, false, dbLengthStamp, 0, false, true, null, StringCaseEnum.ToLower),
-                new Column("box", Column.DataTypeEnum.Char, true, 1, 0, true),
+                new Column("stamp", Column.DataTypeEnum.String, false, dbLengthStamp, 0, false, true, null, StringCaseEnum.Unknown),
+                new Column("box", Column.DataTypeEnum.String, true, 1, 0, true),
                 new Column("auto", Column.DataTypeEnum.Boolean, false, 0, 0),
                 new Column("send", Column.DataTypeEnum.Boolean, false, 0, 0),
-                new Column("directory", Column.DataTypeEnum.Char, true, dbLengthDirectory, 0),
-                new Column("from_", Column.DataTypeEnum.Char, true, dbLengthFrom, 0),
-                new Column("to_", Column.DataTypeEnum.Char, true, dbLengthTo, 0),
+                new Column("directory", Column.DataTypeEnum.String, true, dbLengthDirectory, 0),
+                new Column("from_", Column.DataTypeEnum.String, true, dbLengthFrom, 0),
+                new Column("to_", Column.DataTypeEnum.String, true, dbLengthTo, 0),
                 new Column("type", Column.DataTypeEnum.Integer, false, 0, 0),
                 new Column("options", Column.DataTypeEnum.Integer, false, 0, 0),
-                new Column("srcapp", Column.DataTypeEnum.Char, true, dbLengthApp, 0),
-                new Column("destapp", Column.DataTypeEnum.Char, true, dbLengthApp, 0),
-                new Column("version", Column.DataTypeEnum.Char, true, dbLengthVersion, 0),
-                new Column("properties", Column.DataTypeEnum.Char, true, dbLengthProperties, 0),
+                new Column("srcapp", Column.DataTypeEnum.String, true, dbLengthApp, 0),
+                new Column("destapp", Column.DataTypeEnum.String, true, dbLengthApp, 0),
+                new Column("version", Column.DataTypeEnum.String, true, dbLengthVersion, 0),
+                new Column("properties", Column.DataTypeEnum.String, true, dbLengthProperties, 0),
                 new Column("datetime", Column.DataTypeEnum.DateTime, false, 0, 0),
                 new Column("size_", Column.DataTypeEnum.Integer, false, 0, 0),
-                new Column("user_code", Column.DataTypeEnum.Char, false, 256, 0, false, true, null, StringCaseEnum.ToUpper),
-                new Column("device_id",	Column.DataTypeEnum.Char, true, dbLengthDeviceID, 0),
+                new Column("user_code", Column.DataTypeEnum.String, false, 256, 0, false, true, null, StringCaseEnum.Upper),
+                new Column("device_id",	Column.DataTypeEnum.String, true, dbLengthDeviceID, 0),
                 new Column("crc", Column.DataTypeEnum.Integer, false, 0, 0, false, true, "0"),
                 Column.XactDocColumn("doc", true, dbLengthProperties),
-                new Column("display_name", Column.DataTypeEnum.Char, true, dbLengthDisplayName, 0),
-                new Column("claim_number", Column.DataTypeEnum.Char, true, dbLengthClaimNumber, 0),
-                new Column("insured_name", Column.DataTypeEnum.Char, true, dbLengthInsuredName, 0),
-                new Column("file_number", Column.DataTypeEnum.Char, true, dbLengthFileNumber, 0)
+                new Column("display_name", Column.DataTypeEnum.String, true, dbLengthDisplayName, 0),
+                new Column("claim_number", Column.DataTypeEnum.String, true, dbLengthClaimNumber, 0),
+                new Column("insured_name", Column.DataTypeEnum.String, true, dbLengthInsuredName, 0),
+                new Column("file_number", Column.DataTypeEnum.String, true, dbLengthFileNumber, 0)
             };
 
             // Indexes (only make i0 unique)
@@ -114,7 +114,7 @@ namespace Core.Db.Tables {
 
 		[NotNull]
         private WhereConditions GetWhereConditions(int crc) {
-            WhereConditions w = GetFilterConditions(FilterLevelEnum.DeviceAndConfiguration);
+            WhereConditions w = GetFilterConditions(FilterLevelEnum.All);
             w.And(new WhereCondition(colCRC, crc));
             w.And(new WhereCondition(colBox, "I"));
             return w;
@@ -233,7 +233,7 @@ namespace Core.Db.Tables {
                 List<int> typeValues = new List<int>();
                 foreach (SmartObjectTypeEnum type in types) typeValues.Add((int) type);
                 // An empty types sequence still adds an IN condition, and its list is empty.
-                w.And(new WhereCondition(colType, WhereCondition.CompareTypeEnum.In, typeValues.ToArray()));
+                w.And(new WhereCondition(colType, WhereCondition.CompareTypeEnum.InList, typeValues.ToArray()));
             }
             // Values are grouped by property name. Each name becomes one NOT IN test on the text
             // that follows "name=" in properties, up to the next tab. For example, two exclusions
@@ -252,8 +252,8 @@ namespace Core.Db.Tables {
                 foreach (KeyValuePair<string, List<string>> nameVal in nameVals) {
                     // The tab is the delimiter that ends a property value inside the properties
                     // column.
-                    ModifiedColumn columnExpr = new ModifiedColumn(colProperties, ModifiedColumn.ModifyFunctionEnum.GetSubstring, nameVal.Key + '=', "\t");
-                    c.And(new WhereCondition(columnExpr, WhereCondition.CompareTypeEnum.NotIn, nameVal.Value.ToArray()));
+                    ModifiedColumn columnExpr = new ModifiedColumn(colProperties, ModifiedColumn.ModifyFunctionEnum.TextBetween, nameVal.Key + '=', "\t");
+                    c.And(new WhereCondition(columnExpr, WhereCondition.CompareTypeEnum.NotInList, nameVal.Value.ToArray()));
                 }
                 w.And(c);
             }
@@ -290,7 +290,7 @@ namespace Core.Db.Tables {
             if (!String.IsNullOrEmpty(version)) {
                 PropertyList properties = new PropertyList();
                 properties.AddMore(item.Properties);
-                properties.Add(new Property(PropertyID.SchemaVersion, version));
+                properties.Add(new Property(PropertyID.Version, version));
                 item.Properties = properties.ToString();
             }
             item.DocBytes = GetColumnAsBlob(colDoc, row);
@@ -518,7 +518,7 @@ namespace Core.Db.Tables {
 		private static int ColumnEnumToInt ([CanBeNull] SmartObjectColumnEnum columnEnum) {
 			switch (columnEnum) {
 				case SmartObjectColumnEnum.Box: return colBox;
-				case SmartObjectColumnEnum.Date: return colDateTime;
+				case SmartObjectColumnEnum.DateTime: return colDateTime;
 				case SmartObjectColumnEnum.From: return colFrom;
 				case SmartObjectColumnEnum.Send: return colSend;
 				case SmartObjectColumnEnum.Size: return colSize;
@@ -552,7 +552,7 @@ namespace Core.Db.Tables {
 			// tested against to_ only when sent or outbox items can appear. The four searchable
 			// columns are always tested.
 			if (!String.IsNullOrEmpty (queryParams.SearchString)) {
-				string searchString = '%' + base.SQLLikePhrase (queryParams.SearchString) + '%';
+				string searchString = '%' + SQLLikePhrase (queryParams.SearchString) + '%';
 				WhereConditions condition = new WhereConditions ();
 				if (boxes == null || boxes.Contains ("I")) {
 					condition.Or (new WhereCondition (colFrom, WhereCondition.CompareTypeEnum.Like, searchString));
@@ -624,12 +624,12 @@ namespace Core.Db.Tables {
         /// Each case applies the change for a single layout version. The caller chooses whether the
         /// schema, the data, or both are updated.
         /// </summary>
-        public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason) {
+        public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason) {
             reason = null;
             switch (layoutVersion) {
                 case 12: {
                     if (updateLayout) {
-                        if (!base.AddNewColumns(new[] { colCRC }, ref reason)) return false;
+                        if (!base.AddNewColumns(new[] { colCRC }, out reason)) return false;
                         // Index 6 is the one that covers the crc column, so crc must be added
                         // before the index is created.
                         if (!base.CreateIndex(_layout.Indexes[6])) {
@@ -640,16 +640,16 @@ namespace Core.Db.Tables {
                 } break;
                 case 13: {
                     if (updateLayout) {
-                        if (!base.AddNewColumns(new[] { colDoc }, ref reason)) return false;
+                        if (!base.AddNewColumns(new[] { colDoc }, out reason)) return false;
                     }
                 } break;
                 case 14: {
                     if (updateLayout) {
-                        if (!base.RecreateIndex(_layout.Indexes[1], ref reason)) return false;
-                        if (!base.RecreateIndex(_layout.Indexes[2], ref reason)) return false;
-                        if (!base.RecreateIndex(_layout.Indexes[3], ref reason)) return false;
-                        if (!base.RecreateIndex(_layout.Indexes[4], ref reason)) return false;
-                        if (!base.RecreateIndex(_layout.Indexes[6], ref reason)) return false;
+                        if (!base.CreateIndexes(new[] { _layout.Indexes[1] }, true, out reason)) return false;
+                        if (!base.CreateIndexes(new[] { _layout.Indexes[2] }, true, out reason)) return false;
+                        if (!base.CreateIndexes(new[] { _layout.Indexes[3] }, true, out reason)) return false;
+                        if (!base.CreateIndexes(new[] { _layout.Indexes[4] }, true, out reason)) return false;
+                        if (!base.CreateIndexes(new[] { _layout.Indexes[6] }, true, out reason)) return false;
                         if (!base.CreateIndex(_layout.Indexes[7])) {
                             reason = RS.COULD_NOT_CREATE_INDEX;
                             return false;
@@ -662,7 +662,7 @@ namespace Core.Db.Tables {
                         // converted, and the finally block always puts the earlier rule back.
                         Column column = _layout.Columns[colUser];
                         StringCaseEnum storedCase = column.StringCase;
-                        column.SetStringCase(StringCaseEnum.ToUpper);
+                        column.SetStringCase(StringCaseEnum.Upper);
                         try {
                             if (!UserToUpper(out reason)) return false;
                         } finally {
@@ -672,7 +672,7 @@ namespace Core.Db.Tables {
                 } break;
                 case 27: {
                     if (updateLayout) {
-                        if (!base.AddNewColumns(new[] { colDisplayName, colClaimNumber, colInsuredName, colFileNumber }, ref reason)) return false;
+                        if (!base.AddNewColumns(new[] { colDisplayName, colClaimNumber, colInsuredName, colFileNumber }, out reason)) return false;
                     }
                     if (updateData) {
                         if (!CopyPropertiesToNewColumns(out reason)) return false;
@@ -683,12 +683,12 @@ namespace Core.Db.Tables {
         }
 
         private bool UserToUpper([CanBeNull] out string reason) {
-            ModifiedColumn modifiedColumn = new ModifiedColumn(colUser, ModifiedColumn.ModifyFunctionEnum.ToUpper, null, null);
+            ModifiedColumn modifiedColumn = new ModifiedColumn(colUser, ModifiedColumn.ModifyFunctionEnum.Upper, null, null);
             ColumnValue[] columnValues = { new ColumnValue(colUser, modifiedColumn)};
             // Only rows whose user code is not already upper case are rewritten.
             WhereConditions whereConditions = new WhereConditions(new WhereCondition(colUser, WhereCondition.CompareTypeEnum.NotEqual, modifiedColumn));
             if (Update(columnValues, whereConditions) < 0) {
-				reason = RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.LowerM3D), "<all>");
+				reason = RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Display), "<all>");
                 return false;
             }
             reason = null;
@@ -708,7 +708,7 @@ namespace Core.Db.Tables {
             where.And(new WhereCondition(colClaimNumber, null));
             DataRowCollection rows;
             if (!GetDataRows(columns, where, null, out rows) || rows == null) {
-				reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.LowerM3D), "<all>");
+				reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Display), "<all>");
                 return false;
             }
             int origInstance = base.Instance;
@@ -720,14 +720,14 @@ namespace Core.Db.Tables {
                     PropertyList props = new PropertyList(GetColumnAsString(colProperties, row, false));
                     ColumnValue[] columnValues = {
                         new ColumnValue(colDisplayName, SmartObjectSelectionItem.GetDisplayName(type, props)),
-                        new ColumnValue(colClaimNumber, props.GetValue(PropertyID.ClaimNumber)),
+                        new ColumnValue(colClaimNumber, props.GetValue(PropertyID.ClaimNum)),
                         new ColumnValue(colInsuredName, props.GetValue(PropertyID.InsuredName)),
-                        new ColumnValue(colFileNumber, props.GetValue(PropertyID.FileNumber))
+                        new ColumnValue(colFileNumber, props.GetValue(PropertyID.FileNum))
                     };
                     where = new WhereConditions(new WhereCondition(colInstance, instance));
                     where.And(new WhereCondition(colStamp, stamp));
                     if (Update(columnValues, where) < 0) {
-						reason = RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.LowerM3D), String.Format("{0}|{1}", instance, stamp));
+						reason = RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Display), String.Format("{0}|{1}", instance, stamp));
                         return false;
                     }
                 }

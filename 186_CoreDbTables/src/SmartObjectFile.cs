@@ -48,8 +48,8 @@ namespace Core.Db.Tables {
 			if (_layout == null) {
 				var columns = new[] {
 					new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),																// 0
-					new Column("stamp", Column.DataTypeEnum.String, false, dbLengthStamp, 0, false, true, null, StringCaseEnum.LowerCase),			// 1
-					new Column("extension", Column.DataTypeEnum.String, false, dbLengthExtension, 0, false, true, null, StringCaseEnum.LowerCase),	// 2
+					new Column("stamp", Column.DataTypeEnum.String, false, dbLengthStamp, 0, false, true, null, StringCaseEnum.Unknown),			// 1
+					new Column("extension", Column.DataTypeEnum.String, false, dbLengthExtension, 0, false, true, null, StringCaseEnum.Unknown),	// 2
 					new Column("filename", Column.DataTypeEnum.String, true, dbLengthFilename, 0),													// 3
 					new Column("format", Column.DataTypeEnum.String, true, dbLengthFormat, 0),														// 4
 					new Column("created", Column.DataTypeEnum.XDateTime, true, 0, 0),																// 5
@@ -231,7 +231,7 @@ namespace Core.Db.Tables {
 			// instances are not taken as live.
 			var notwhere = new WhereConditions(new WhereCondition(colInstance, Instance));
 			var where = new WhereConditions(new WhereCondition(InstanceColumn, Instance));
-			where.And(new WhereCondition(colStamp, WhereCondition.CompareTypeEnum.NotIn, (Table)CoreTables.SmartObjectTable, 1, notwhere));
+			where.And(new WhereCondition(WhereCondition.CompareTypeEnum.NotInSubquery, (Table)CoreTables.SmartObjectTable, notwhere, new[] { 1 }, new[] { colStamp }));
 			// A negative count from Delete is taken as failure; deleting nothing still succeeds.
 			return Delete(where) >= 0;
 		}

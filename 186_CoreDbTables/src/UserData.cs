@@ -49,10 +49,10 @@ namespace Core.Db.Tables
                 arrCol[colInstance] = new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0);
                 // The user code is stored without case conversion. UpdateLayout switches it to
                 // upper case temporarily.
-                arrCol[colUser] = new Column("user_code", Column.DataTypeEnum.Text, false, dbLengthDesc, 0, false, true, null, StringCaseEnum.NoConversion);
-                arrCol[colType] = new Column("type", Column.DataTypeEnum.Text, false, dbLengthType, 0, false, true, null, StringCaseEnum.Uppercase);
-                arrCol[colCode] = new Column("code", Column.DataTypeEnum.Text, false, dbLengthCode, 0);
-                arrCol[colDesc] = new Column("description", Column.DataTypeEnum.Text, true, dbLengthDesc, 0);
+                arrCol[colUser] = new Column("user_code", Column.DataTypeEnum.String, false, dbLengthDesc, 0, false, true, null, StringCaseEnum.Fixed);
+                arrCol[colType] = new Column("type", Column.DataTypeEnum.String, false, dbLengthType, 0, false, true, null, StringCaseEnum.Upper);
+                arrCol[colCode] = new Column("code", Column.DataTypeEnum.String, false, dbLengthCode, 0);
+                arrCol[colDesc] = new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc, 0);
                 arrCol[colData] = Column.XactDocColumn("data", true, 32768);
 
                 // i0 is the unique key: instance, user, type and code. Add fails for a duplicate
@@ -136,11 +136,32 @@ namespace Core.Db.Tables
             _user = user;
         }
 
+        // IUserTable and ITypeTable (as 241's copy has them): the list form of SetUser, callers
+        // pass one user or null for no user filter; the types set through SetTypes as strings.
+        public void SetUsers(List<string> users)
+        {
+            SetUser(users == null || users.Count == 0 ? null : users[0]);
+        }
+
+        public List<string> GetUsers()
+        {
+            return _user == null ? null : new List<string> { _user };
+        }
+
+        public bool FilterToUserDuringImport { get; set; }
+
+        public List<string> GetTypes()
+        {
+            return IDbUtils.TypesToStrings(_types, UserDataTypes.EnumToString);
+        }
+
+        public bool FilterToTypeDuringImport { get; set; }
+
         public bool SetTypes([CanBeNull()]IEnumerable<string> types)
         {
             // The string names are converted through UserDataTypes.StringToEnum, with Unknown
             // given as the fallback value. The result is stored in _types by reference.
-            return IDbUtils.StringsToTypes(types, UserDataTypes.StringToEnum, UserDataType.Unknown, ref _types);
+            return IDbUtils.StringsToTypes(types, UserDataTypes.StringToEnum, UserDataType.Unknown, out _types);
         }
 
         [NotNull()]
@@ -189,7 +210,7 @@ namespace Core.Db.Tables
                 // An IN list must not be empty, so the type condition is added only when at least
                 // one real type is left.
                 if (typeAsString.Count > 0)
-                    conditions.And(new WhereCondition(colType, WhereCondition.CompareTypeEnum.In, typeAsString.ToArray()));
+                    conditions.And(new WhereCondition(colType, WhereCondition.CompareTypeEnum.InList, typeAsString.ToArray()));
             }
 
             if (code != null)
@@ -213,7 +234,7 @@ namespace Core.Db.Tables
             // A null code list puts no restriction on codes. An empty list produces an IN with no
             // values.
             if (codes != null)
-                conditions.And(new WhereCondition(colCode, WhereCondition.CompareTypeEnum.In, codes.ToArray()));
+                conditions.And(new WhereCondition(colCode, WhereCondition.CompareTypeEnum.InList, codes.ToArray()));
 
             return conditions;
         }
@@ -556,11 +577,11 @@ namespace Core.Db.Tables
             WhereConditions conditions = new WhereConditions();
             // This is a prefix match on the stored type string, so every type whose text starts
             // with the WebUser value is included.
-            conditions.And(new WhereCondition(colType, WhereCondition.CompareTypeEnum.StartsWith, UserDataType.WebUser));
+            conditions.And(new WhereCondition(colType, WhereCondition.CompareTypeEnum.Like, SQLLikePhrase(UserDataType.WebUser.ToString()) + "%"));
             // 60 is just something we felt would be more than enough time to use a number
             // typically, a user will update data within a few seconds
             // don't go below 1 second, is is too risky, we are using 60 for now
-            conditions.And(new WhereCondition(colDesc, WhereCondition.CompareTypeEnum.Older,
+            conditions.And(new WhereCondition(colDesc, WhereCondition.CompareTypeEnum.LessThan,
                                               DateTime.Now.AddSeconds(-TIMEOUT_SECONDS).ToString("s")));
             Delete(conditions);
         }
@@ -669,7 +690,7 @@ namespace Core.Db.Tables
         /// The column's previous case setting is restored in the finally block, so a failed
         /// migration never leaves the shared layout changed.
         /// </summary>
-        public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+        public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
         {
             reason = null;
 
@@ -682,7 +703,7 @@ namespace Core.Db.Tables
                         // UserData instance until the finally block runs.
                         Column colUserLocal = _layout.Columns[colUser];
                         StringCaseEnum stringCaseSaved = colUserLocal.StringCase;
-                        colUserLocal.SetStringCase(StringCaseEnum.Uppercase);
+                        colUserLocal.SetStringCase(StringCaseEnum.Upper);
                         try
                         {
                             if (!UserToUpper(out reason))
@@ -701,7 +722,7 @@ namespace Core.Db.Tables
 
         private bool UserToUpper([CanBeNull()]out string reason)
         {
-            ModifiedColumn mColUser = new ModifiedColumn(colUser, ModifiedColumn.ModifyFunctionEnum.ToUpper, null, null);
+            ModifiedColumn mColUser = new ModifiedColumn(colUser, ModifiedColumn.ModifyFunctionEnum.Upper, null, null);
             // Selects only rows whose user code differs from its upper-case form. Rows that are
             // already upper case are not read again.
             WhereConditions conditions = new WhereConditions(new WhereCondition(colUser, WhereCondition.CompareTypeEnum.NotEqual, mColUser));
@@ -711,7 +732,7 @@ namespace Core.Db.Tables
             // They are enough to address each row one by one.
             if (!GetDataRows(_layout.PrimaryIndexColumns(), conditions, null, out rows) || rows == null)
             {
-                reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(), "<all>");
+                reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Display), "<all>");
                 return false;
             }
 
@@ -740,7 +761,7 @@ namespace Core.Db.Tables
                 ColumnValue[] columnValues = { new ColumnValue(colUser, user.ToUpper()) };
 
                 if (Update(columnValues, conditionsRow) != 1)
-                    errors.Add(RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(), string.Format("{0}|{1}|{2}|{3}", instance, user, type, code)));
+                    errors.Add(RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Display), string.Format("{0}|{1}|{2}|{3}", instance, user, type, code)));
             }
 
             // All rows are attempted before any failure is reported, so a single bad row does not

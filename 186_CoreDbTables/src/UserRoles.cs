@@ -51,7 +51,7 @@ namespace Core.Db.Tables
 				// Define columns
 				Column[] columns = new Column[]
 					{
-						new Column("user_code", Column.DataTypeEnum.String, false, 256, 0, false, true, null, StringCaseEnum.CaseUpper), // 0
+						new Column("user_code", Column.DataTypeEnum.String, false, 256, 0, false, true, null, StringCaseEnum.Upper), // 0
 						new Column("last_modified", Column.DataTypeEnum.DateTime, true, 0, 0), // 1
 						Column.XactDocColumn("doc", true, 1048576), // 2
 						new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0)
@@ -120,6 +120,20 @@ namespace Core.Db.Tables
 			// when the filter level includes all conditions.
 			_user = user;
 		}
+
+		// IUserTable (as 241's copy has it): the list form of SetUser; callers pass one user, or
+		// null for no user filter.
+		public void SetUsers(List<string> users)
+		{
+			SetUser(users == null || users.Count == 0 ? null : users[0]);
+		}
+
+		public List<string> GetUsers()
+		{
+			return _user == null ? null : new List<string> { _user };
+		}
+
+		public bool FilterToUserDuringImport { get; set; }
 
 		/// <summary>
 		/// Get the filter conditions for the passed filter level.
@@ -225,7 +239,7 @@ namespace Core.Db.Tables
 			// returns all rows in the filter.
 			if (changedSince != null)
 			{
-				where.And(new WhereCondition(UserRoles.colLastModified, WhereCondition.CompareTypeEnum.Gr, XWDateTime.ToDb(changedSince)));
+				where.And(new WhereCondition(UserRoles.colLastModified, WhereCondition.CompareTypeEnum.GreaterThan, XWDateTime.ToDb(changedSince)));
 			}
 
 			DataRowCollection rows;
@@ -251,11 +265,11 @@ namespace Core.Db.Tables
 		{
 			// Add and Update both stamp the current time here instead of using
 			// record.LastModified, so a caller cannot set the value stored.
-			XWDateTime now = new XWDateTime(true, SaveFormat.File);
+			XWDateTime now = new XWDateTime(true, SaveFormat.DateTime);
 
 			byte[] bytes;
 			// If compression fails, nothing is written and the call returns false.
-			if (!CompressDoc(record.Roles, (int)SaveFormat.File, out bytes))
+			if (!CompressDoc(record.Roles, colDoc, out bytes))
 			{
 				return false;
 			}
@@ -275,10 +289,10 @@ namespace Core.Db.Tables
 
 		public bool Update([CanBeNull] string code, [NotNull] UserRolesRecord record)
 		{
-			XWDateTime now = new XWDateTime(true, SaveFormat.File);
+			XWDateTime now = new XWDateTime(true, SaveFormat.DateTime);
 
 			byte[] bytes;
-			if (!CompressDoc(record.Roles, (int)SaveFormat.File, out bytes))
+			if (!CompressDoc(record.Roles, colDoc, out bytes))
 			{
 				return false;
 			}
@@ -366,7 +380,7 @@ namespace Core.Db.Tables
 			// GetWhereConditions(int), so an instance of -1 there also means all instances.
 			if (instances != null && instances.Length > 1)
 			{
-				where.And(new WhereCondition(colInstance, WhereCondition.CompareTypeEnum.In, instances));
+				where.And(new WhereCondition(colInstance, WhereCondition.CompareTypeEnum.InList, instances));
 			}
 			else if (instances != null && instances.Length == 1)
 			{
@@ -427,7 +441,7 @@ namespace Core.Db.Tables
 		{
 			switch (col)
 			{
-				case UserRolesColumnEnum.User: return colUser;
+				case UserRolesColumnEnum.Code: return colUser;
 				default:               return colUser;
 			}
 		}
@@ -566,7 +580,7 @@ namespace Core.Db.Tables
 		/// <param name="reason"></param>
 		/// <returns></returns>
 		[CanBeNull]
-		public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+		public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
 		{
 			reason = null;
 
@@ -596,7 +610,7 @@ namespace Core.Db.Tables
 						// match rows that still hold lower-case codes.
 						Column col = _layout.Columns[0];	// 0 = colUser
 						StringCaseEnum oldStringCase = col.StringCase;
-						col.SetStringCase(StringCaseEnum.CaseAsIs);
+						col.SetStringCase(StringCaseEnum.Fixed);
 
 						try
 						{
@@ -628,13 +642,13 @@ namespace Core.Db.Tables
 			ModifiedColumn upperCol = new ModifiedColumn(UserRoles.colUser, ModifiedColumn.ModifyFunctionEnum.Upper, null, null);
 			// Selects only rows where user differs from UPPER(user), so running this again finds
 			// nothing to change.
-			WhereConditions where = new WhereConditions(new WhereCondition(UserRoles.colUser, WhereCondition.CompareTypeEnum.Ne, upperCol));
+			WhereConditions where = new WhereConditions(new WhereCondition(UserRoles.colUser, WhereCondition.CompareTypeEnum.NotEqual, upperCol));
 
 			// Read it out
 			DataRowCollection rows;
 			if (!GetDataRows(_layout.PrimaryIndexColumns(), where, null, out rows) || rows == null)
 			{
-				reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Linear), "<all>");
+				reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Display), "<all>");
 				return false;
 			}
 
@@ -661,7 +675,7 @@ namespace Core.Db.Tables
 					if (Update(values, where1) != 1)
 					{
 						// List any errors
-						errors.Add(RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Linear), String.Format("{0}|{1}", instance, user)));
+						errors.Add(RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Display), String.Format("{0}|{1}", instance, user)));
 					}
 				}
 			}

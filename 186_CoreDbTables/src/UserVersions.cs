@@ -23,7 +23,7 @@ namespace Core.Db.Tables {
 		/// </summary>
 		private bool ConvertUserDocs([CanBeNull] out string reason) {
 			// Backup users table in cloud system.
-			if (BuildType.Online != BuildOnlineEnum.Desktop) {
+			if (BuildType.Online != BuildOnlineEnum.NotOnline) {
 				if (!BackupTable(out reason)) {
 					return false;
 				}
@@ -68,10 +68,10 @@ namespace Core.Db.Tables {
 			while (resetEvents.Count != 0) {
 				WaitForOne(reasons, threadParams, resetEvents, converted);
 			}
-			if (BuildType.Online != BuildOnlineEnum.Desktop) {
+			if (BuildType.Online != BuildOnlineEnum.NotOnline) {
 				// The log files go to the same share as the backup, under the impersonated
 				// identity. They list which rows were converted and why others failed.
-				using (ImpersonationContext ctx = NewImpersonationContext()) {
+				using (ImpersonationContext ctx = new ImpersonationContext(null, null)) {
 					string filePath = Path.Combine(Database.UncBase, "users", "converted.txt");
 					File.WriteAllLines(filePath, converted);
 
@@ -156,7 +156,7 @@ namespace Core.Db.Tables {
 				if (!GetDataRows(selectCols, null, orderBy, checked(param.Page * param.PageSize + 1),
 				param.PageSize, out rows) || rows == null) {
 					param.SetResult(false, new List<string> {
-						RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Table), "<all>")
+						RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Database), "<all>")
 					});
 					return;
 				}
@@ -179,7 +179,7 @@ namespace Core.Db.Tables {
 
 					UserRecord rec = new UserRecord();
 					if (!FillRecordFromRow(rec, row)) {
-						reasons.Add(RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Table), logInfo));
+						reasons.Add(RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Database), logInfo));
 						continue;
 					}
 
@@ -190,14 +190,14 @@ namespace Core.Db.Tables {
 
 					ColumnValue[] colVals;
 					if (!GetColumnValuesFromRecord(rec, out colVals) || colVals == null) {
-						reasons.Add(RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Table), logInfo));
+						reasons.Add(RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Database), logInfo));
 						continue;
 					}
 
 					// Exactly one row has to change. A count of 0 or more than 1 is logged as a
 					// failure for this key.
 					if (Update(colVals, where) != 1) {
-						reasons.Add(RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Table), logInfo));
+						reasons.Add(RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Database), logInfo));
 						continue;
 					}
 
@@ -231,7 +231,7 @@ namespace Core.Db.Tables {
 		/// </returns>
 		private bool FixDesktopInstanceTypes([CanBeNull] out string reason) {
 			// Only desktop builds are changed; every other build succeeds without touching data.
-			if (BuildType.Online != BuildOnlineEnum.Desktop) {
+			if (BuildType.Online != BuildOnlineEnum.NotOnline) {
 				reason = null;
 				return true;
 			}
@@ -245,13 +245,13 @@ namespace Core.Db.Tables {
 			// Limited to this table's instance and to rows whose type differs from the current
 			// one, so rows already correct are not rewritten.
 			WhereConditions where = GetWhereConditions(Instance);
-			where.And(new WhereCondition(colInstanceType, WhereCondition.CompareTypeEnum.NotEqualTo,
+			where.And(new WhereCondition(colInstanceType, WhereCondition.CompareTypeEnum.NotEqual,
 				instanceType));
 
 			// Only a negative count is an error. Zero rows updated means nothing needed fixing.
 			if (Update(colVals, where) < 0) {
-				reason = RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Table),
-					string.Format("{0} <> {1}", Layout.Columns[colInstanceType].GetName(NameStyleEnum.Table),
+				reason = RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Database),
+					string.Format("{0} <> {1}", Layout.Columns[colInstanceType].GetName(NameStyleEnum.Database),
 					(int) instanceType));
 				return false;
 			}
@@ -278,13 +278,13 @@ namespace Core.Db.Tables {
 			DataRowCollection dataRows;
 			int[] selectedCols = GetRecordColumns();
 			if (!GetDataRows(selectedCols, null, null, out dataRows) || dataRows == null) {
-				reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Table), "<all>");
+				reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Database), "<all>");
 				return false;
 			}
 
 			List<string> reasons = new List<string>();
 			// One client is shared for every lookup in the loop.
-			string xidServer = Urls.Combine(Urls.GetURL(UrlEnum.Online, UrlPrefixEnum.Http, BuildProductEnum.None),
+			string xidServer = Urls.Combine(Urls.GetURL(UrlEnum.Xid_WebServices, UrlPrefixEnum.HTTP, BuildProductEnum.None),
 				"/xid/external/doExtRequest");
 			XidClient xidClient = new XidClient(xidServer, Cultures.Current, false, false);
 			foreach (DataRow row in dataRows) {
@@ -304,7 +304,7 @@ namespace Core.Db.Tables {
 
 				UserRecord rec = new UserRecord();
 				if (!FillRecordFromRow(rec, row)) {
-					reasons.Add(RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Table), logInfo));
+					reasons.Add(RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Database), logInfo));
 					continue;
 				}
 
@@ -318,12 +318,12 @@ namespace Core.Db.Tables {
 
 				ColumnValue[] colVals;
 				if (!GetColumnValuesFromRecord(rec, out colVals) || colVals == null) {
-					reasons.Add(RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Table), logInfo));
+					reasons.Add(RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Database), logInfo));
 					continue;
 				}
 
 				if (Update(colVals, where) != 1) {
-					reasons.Add(RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Table), logInfo));
+					reasons.Add(RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Database), logInfo));
 					continue;
 				}
 			}

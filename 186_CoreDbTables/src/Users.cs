@@ -125,7 +125,7 @@ namespace Core.Db.Tables {
 			Column[] columns = new Column[] {
 				new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
 				new Column("code", Column.DataTypeEnum.String, false, dbLengthDesc, 0, false, true, null,
-					StringCaseEnum.First),
+					StringCaseEnum.Unknown),
 				new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc, 0),
 				new Column("is_admin", Column.DataTypeEnum.Boolean, true, 0, 0),
 				new Column("crc", Column.DataTypeEnum.Integer, true, 0, 0),
@@ -133,11 +133,11 @@ namespace Core.Db.Tables {
 				new Column("last_login", Column.DataTypeEnum.DateTime, true, 0, 0),
 				new Column("instance_type", Column.DataTypeEnum.Integer, true, 0, 0),
 				new Column("email", Column.DataTypeEnum.String, true, dbLengthEmail, 0, false, true, null,
-					StringCaseEnum.First),
+					StringCaseEnum.Unknown),
 				new Column("alt_login", Column.DataTypeEnum.String, true, dbLengthAlternate, 0, false, true, null,
-					StringCaseEnum.First),
+					StringCaseEnum.Unknown),
 				new Column("xid_login", Column.DataTypeEnum.String, true, dbLengthXidLogin, 0,
-					false, true, null, StringCaseEnum.First),
+					false, true, null, StringCaseEnum.Unknown),
 				new Column("xid", Column.DataTypeEnum.Long, true, 0, 0),
 				new Column("desktop_license", Column.DataTypeEnum.Boolean, true, 0, 0, false, true, "Y"),
 				new Column("mobile_license", Column.DataTypeEnum.Boolean, true, 0, 0, false, true, "Y"),
@@ -224,6 +224,18 @@ namespace Core.Db.Tables {
 			_user = user;
 		}
 
+		// IUserTable (as 241's copy has it): the list form of SetUser; callers pass one user, or
+		// null for no user filter.
+		public void SetUsers(List<string> users) {
+			SetUser(users == null || users.Count == 0 ? null : users[0]);
+		}
+
+		public List<string> GetUsers() {
+			return _user == null ? null : new List<string> { _user };
+		}
+
+		public bool FilterToUserDuringImport { get; set; }
+
 		/// <summary>
 		/// The filtering conditions.
 		/// </summary>
@@ -309,10 +321,10 @@ namespace Core.Db.Tables {
 				case UserLoginTypeEnum.Email:
 					conds.And(new WhereCondition(colEmail, login));
 					break;
-				case UserLoginTypeEnum.AlternateLogin:
+				case UserLoginTypeEnum.Alternate:
 					conds.And(new WhereCondition(colAltLogin, login));
 					break;
-				case UserLoginTypeEnum.XidLogin:
+				case UserLoginTypeEnum.Xid:
 					conds.And(new WhereCondition(colXidLogin, login));
 					break;
 				case UserLoginTypeEnum.All: {
@@ -688,7 +700,7 @@ namespace Core.Db.Tables {
 					return colInstance;
 				case UserColumnEnum.Email:
 					return colEmail;
-				case UserColumnEnum.AltLogin:
+				case UserColumnEnum.AlternateLogin:
 					return colAltLogin;
 				case UserColumnEnum.LastLogin:
 					return colLastLogin;
@@ -1046,7 +1058,7 @@ namespace Core.Db.Tables {
 			// A null time means no last-login filter is applied.
 			if (minLastLogin != null) {
 				where = new WhereConditions(new WhereCondition(colLastLogin,
-					WhereCondition.CompareTypeEnum.GreaterThanOrEqualTo, minLastLogin));
+					WhereCondition.CompareTypeEnum.GreaterThanOrEqual, minLastLogin));
 			}
 
 			return GetSelectionItems(where, queryParams);
@@ -1077,7 +1089,7 @@ namespace Core.Db.Tables {
 			// GetWhereConditions(int) is used instead, so a single -1 means no filter. Null or
 			// empty means no instance filter.
 			if (instances != null && instances.Length > 1) {
-				where.And(new WhereCondition(colInstance, WhereCondition.CompareTypeEnum.In, instances));
+				where.And(new WhereCondition(colInstance, WhereCondition.CompareTypeEnum.InList, instances));
 			} else if (instances != null && instances.Length == 1) {
 				where = GetWhereConditions(instances[0]);
 			}
@@ -1362,7 +1374,7 @@ namespace Core.Db.Tables {
 		/// A row of data about to be updated.
 		/// </param>
 		/// <param name="reason">
-		/// <see langword="null"/> if <see cref="PreWriteResultEnum.True"/> returned;
+		/// <see langword="null"/> if <see cref="PreWriteResultEnum.Continue"/> returned;
 		/// reason for failure otherwise.
 		/// </param>
 		/// <returns>
@@ -1371,8 +1383,8 @@ namespace Core.Db.Tables {
 		private PreWriteResultEnum PreWriteChangeCRC(DataRow row, out string reason) {
 			// Pre-write to critical product by changing Instance to value set in constructor.
 			// or causes failure.
-			PreWriteResultEnum result = PreWriteChangeInstance(row, out reason);
-			if (result != PreWriteResultEnum.True) {
+			PreWriteResultEnum result = PreWriteChangeFilterColumns(row, out reason);
+			if (result != PreWriteResultEnum.Continue) {
 				return result;
 			}
 
@@ -1418,7 +1430,7 @@ namespace Core.Db.Tables {
 		/// <returns>
 		/// <see langword="true"/> if the function succeeds.
 		/// </returns>
-		public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData,
+		public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData,
 		out string reason) {
 			reason = null;
 			int[] newColumns;
@@ -1428,7 +1440,7 @@ namespace Core.Db.Tables {
 				case 16:
 					newColumns = new int[] { colInstanceType, colEmail, colAltLogin, colXidLogin };
 					if (updateLayout) {
-						if (!AddNewColumns(newColumns, ref reason)) {
+						if (!AddNewColumns(newColumns, out reason)) {
 							return false;
 						}
 						// Indexes 1 to 3 cover email, alternate login and xid login. The columns
@@ -1451,7 +1463,7 @@ namespace Core.Db.Tables {
 				case 18:
 					newColumns = new int[] { colXid };
 					if (updateLayout) {
-						if (!AddNewColumns(newColumns, ref reason)) {
+						if (!AddNewColumns(newColumns, out reason)) {
 							return false;
 						}
 						// Index 4 is built on the new XID column.
@@ -1483,7 +1495,7 @@ namespace Core.Db.Tables {
 				case 29:
 					if (updateLayout) {
 						newColumns = new int[] { colDesktopLicense, colMobileLicense, colOnlineLicense };
-						if (!AddNewColumns(newColumns, ref reason)) {
+						if (!AddNewColumns(newColumns, out reason)) {
 							return false;
 						}
 					}
@@ -1523,17 +1535,17 @@ namespace Core.Db.Tables {
 		/// <see langword="true"/> if the function succeeds.
 		/// </returns>
 		private bool BackupTable([CanBeNull] out string reason) {
-			// Exports the table as ASCII CSV into a users folder on the database share, under
-			// impersonation, creating the folder if needed.
+			// Exports the table as XML into a users folder on the database share, creating the
+			// folder if needed.
 			reason = null;
-			using (ImpersonationContext ctx = NewImpersonationContext()) {
+			using (ImpersonationContext ctx = new ImpersonationContext(null, null)) {
 				string exportDir = Path.Combine(Database.UncBase, "users");
 				if (!Directory.Exists(exportDir)) {
 					Directory.CreateDirectory(exportDir);
 				}
 
 				List<string> files = new List<string>();
-				if (!Export(exportDir, false, ExportStyleEnum.ASCII_CSV, true, false, ref files, ref reason)) {
+				if (!WriteToXml(exportDir, ExportStyleEnum.Xml, null, new ExportOptions(true, false), files, out reason)) {
 					return false;
 				}
 			}

@@ -56,7 +56,7 @@ namespace Core.Db.Tables
                 // Define columns
                 Column[] columns = new Column[]
 					{
-						new Column("name",             Column.DataTypeEnum.String,  false, dbLengthName, 0, false, true, null, StringCaseEnum.CaseUpper), // 0
+						new Column("name",             Column.DataTypeEnum.String,  false, dbLengthName, 0, false, true, null, StringCaseEnum.Upper), // 0
 						new Column("description",      Column.DataTypeEnum.String,  true,  dbLengthDesc, 0), // 1
 						new Column("base_instance",    Column.DataTypeEnum.Integer, false, 0, 0, false, false, "0") // 2
 					};

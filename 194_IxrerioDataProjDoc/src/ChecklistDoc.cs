@@ -192,7 +192,7 @@ namespace Ixrerio.Data.ProjDoc
     #region CauseOfLossDoc
     //=================================================== CauseOfLossDoc
     [ClassCertified(NoMonetaryCalculations = true)]
-	public class  CauseOfLossDoc : XactDocContained
+	public partial class  CauseOfLossDoc : XactDocContained
 	{
         #region Constructors
 

@@ -10,7 +10,7 @@ namespace Ixrerio.Data.ProjDoc
     /// </summary>
     [SchemaElement(SchemaNameOverride = "COVERAGE")]
     [ClassCertified(NoMonetaryCalculations = true)]
-    public class CoverageDoc : BaseCoverageDoc
+    public partial class CoverageDoc : BaseCoverageDoc
     {
         #region constants and statics
 

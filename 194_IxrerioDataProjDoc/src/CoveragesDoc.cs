@@ -14,7 +14,7 @@ namespace Ixrerio.Data.ProjDoc
 	/// </summary>
 	[SchemaElement(AsContainerInSchemaFor="Ixrerio.Data.ProjDoc.CoverageDoc")]
 	[ClassCertified(NoMonetaryCalculations=false)]
-	public class CoveragesDoc : XactDoc
+	public partial class CoveragesDoc : XactDoc
 	{
 
 //----------------------------------------------------------------

@@ -2011,3 +2011,547 @@ namespace Ixrerio.Data.ProjDoc
 
 }
 
+
+// The payment tracker and its payments. Members whose types differ from the interface's are implemented explicitly
+// over the documents' own; the payment's FileReference is its PDF report (PDFReport writes it, zipped, as an external
+// file); what the payment tracker of Jalterel.Core.Project holds beyond these documents (the group-by-coverage
+// settings, the receipt RCB rounding flag) is written on attributes named after the members, and its working values
+// (the recoverable-depreciation re-entry count, the RCB estimated remaining cache) are kept on the instance.
+
+namespace Ixrerio.Data.ProjDoc
+{
+    public partial class PTPaymentDoc : Jalterel.Core.Project.ProjDoc.IPTPaymentDoc
+    {
+        Jalterel.Core.Project.ProjDoc.IPaymentTrackerDoc Jalterel.Core.Project.ProjDoc.IPTPaymentDoc.PaymentTrackerSnapShot => PaymentTrackerSnapShot;
+        Jalterel.Core.Project.ProjDoc.IPTPaymentLossOfUseListDoc Jalterel.Core.Project.ProjDoc.IPTPaymentDoc.LossOfUseList => LossOfUseList;
+        Jalterel.Core.Project.ProjDoc.IPTPaymentDistsDoc Jalterel.Core.Project.ProjDoc.IPTPaymentDoc.PTPaymentDists => PTPaymentDists;
+        Jalterel.Core.Project.ProjDoc.IPTPaymentRefsDoc Jalterel.Core.Project.ProjDoc.IPTPaymentDoc.PTPaymentRefs => PTPaymentRefs;
+
+        Jalterel.Core.Project.PTPaymentType Jalterel.Core.Project.ProjDoc.IPTPaymentDoc.PaymentType
+        {
+            get { return (Jalterel.Core.Project.PTPaymentType)PaymentType; }
+            set { PaymentType = (PTPaymentType)value; }
+        }
+
+        DateTime Jalterel.Core.Project.ProjDoc.IPTPaymentDoc.Date
+        {
+            get { return Date.DateTime; }
+            set { Date = new XWDateTime(value); }
+        }
+
+        public Jalterel.Core.Pricelist.IExtFileReference FileReference => new ExtFileReferenceProxy(this, ATTR_PDF_REPORT, "ZIP");
+    }
+
+    public partial class PTPaymentsDoc : Jalterel.Core.Project.ProjDoc.IPTPaymentsDoc
+    {
+        public IList<Jalterel.Core.Project.ProjDoc.IPTPaymentDoc> Items => new XactDocList<Jalterel.Core.Project.ProjDoc.IPTPaymentDoc, PTPaymentDoc>(this);
+        public Jalterel.Core.Project.ProjDoc.IPTPaymentDoc CreateItem() => new PTPaymentDoc();
+    }
+
+    public partial class PaymentTrackerDoc : Jalterel.Core.Project.ProjDoc.IPaymentTrackerDoc
+    {
+        private static readonly XMLTag ATTR_GROUP_BY_ROOM_COVERAGE_IDS_J = XMLTagStrings.GetTag("groupByRoomCoverageIDs");
+        private static readonly XMLTag ATTR_GROUP_BY_CATEGORY_COVERAGE_IDS_J = XMLTagStrings.GetTag("groupByCategoryCoverageIDs");
+        private static readonly XMLTag ATTR_GROUP_BY_COVERAGE_J = XMLTagStrings.GetTag("groupByCoverage");
+        private static readonly XMLTag ATTR_NEW_RECEIPT_RCB_ROUNDING_CALC_J = XMLTagStrings.GetTag("newReceiptRCBRoundingCalc");
+
+        private Dictionary<int, Dictionary<int, double?>> _rcbEstimatedRemaining;
+
+        Jalterel.Core.Project.ProjDoc.IPTWorksheetDoc Jalterel.Core.Project.ProjDoc.IPaymentTrackerDoc.Worksheet => Worksheet;
+        Jalterel.Core.Pricelist.ISalesTaxesDoc Jalterel.Core.Project.ProjDoc.IPaymentTrackerDoc.SalesTaxes => SalesTaxes;
+        Jalterel.Core.Project.ProjDoc.IPriceAdjustmentsDoc Jalterel.Core.Project.ProjDoc.IPaymentTrackerDoc.PriceAdjustments => PriceAdjustments;
+        Jalterel.Core.Project.ProjDoc.IProjImagesDoc Jalterel.Core.Project.ProjDoc.IPaymentTrackerDoc.ReceiptImages => ReceiptImages;
+        Jalterel.Core.Project.ProjDoc.IPTGroupReceiptsDoc Jalterel.Core.Project.ProjDoc.IPaymentTrackerDoc.GroupReceipts => GroupReceipts;
+        Jalterel.Core.Project.ProjDoc.IPTPaymentsDoc Jalterel.Core.Project.ProjDoc.IPaymentTrackerDoc.Payments => Payments;
+        Jalterel.Core.Project.ProjDoc.IPTAdditionalChargesAmtsDoc Jalterel.Core.Project.ProjDoc.IPaymentTrackerDoc.AdditionalChargesAmts => AdditionalChargesAmts;
+        Jalterel.Core.Project.ProjDoc.IPTDeductsDoc Jalterel.Core.Project.ProjDoc.IPaymentTrackerDoc.Deducts => Deducts;
+
+        Jalterel.Core.Project.PaymentTrackerType Jalterel.Core.Project.ProjDoc.IPaymentTrackerDoc.Type
+        {
+            get { return (Jalterel.Core.Project.PaymentTrackerType)Type; }
+            set { Type = (PaymentTrackerType)value; }
+        }
+
+        // No date read back (Generated false) is null; null removes the date.
+        DateTime? Jalterel.Core.Project.ProjDoc.IPaymentTrackerDoc.LastGenerated
+        {
+            get { return Generated ? LastGenerated.DateTime : (DateTime?)null; }
+            set { if (value.HasValue) LastGenerated = new XWDateTime(value.Value); else RemoveAttribute(ATTR_LAST_GENERATED); }
+        }
+
+        // SetFlagsForNew and SetFlagsFromExisting write the flag that NewQtyCalc reads.
+        bool Jalterel.Core.Project.ProjDoc.IPaymentTrackerDoc.NewQtyCalc
+        {
+            get { return NewQtyCalc; }
+            set { Write(ATTR_NEW_QTY_CALC, value); }
+        }
+
+        // The coverage IDs as a comma list.
+        public Jalterel.Core.Collections.IReadOnlyList<int> GroupByRoomCoverageIDs
+        {
+            get { return ReadIDs(ATTR_GROUP_BY_ROOM_COVERAGE_IDS_J); }
+            set { Write(ATTR_GROUP_BY_ROOM_COVERAGE_IDS_J, string.Join(",", value)); }
+        }
+
+        public Jalterel.Core.Collections.IReadOnlyList<int> GroupByCategoryCoverageIDs
+        {
+            get { return ReadIDs(ATTR_GROUP_BY_CATEGORY_COVERAGE_IDS_J); }
+            set { Write(ATTR_GROUP_BY_CATEGORY_COVERAGE_IDS_J, string.Join(",", value)); }
+        }
+
+        private Jalterel.Core.Collections.IReadOnlyList<int> ReadIDs(XMLTag tag)
+        {
+            var ids = new List<int>();
+            foreach (string id in ReadString(tag).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                ids.Add(int.Parse(id));
+            return new Jalterel.Core.Collections.ReadOnlyList<int>(ids);
+        }
+
+        public bool GroupByCoverage
+        {
+            get { return ReadBool(ATTR_GROUP_BY_COVERAGE_J); }
+            set { Write(ATTR_GROUP_BY_COVERAGE_J, value); }
+        }
+
+        public bool NewReceiptRCBRoundingCalc
+        {
+            get { return ReadBool(ATTR_NEW_RECEIPT_RCB_ROUNDING_CALC_J); }
+            set { Write(ATTR_NEW_RECEIPT_RCB_ROUNDING_CALC_J, value); }
+        }
+
+        Dictionary<int, int> Jalterel.Core.Project.ProjDoc.IPaymentTrackerDoc.CodeUpgradeIDsMatching => CodeUpgradeIDsMatching;
+
+        public int GetRecDepreciationCount { get; set; }
+
+        public Dictionary<int, Dictionary<int, double?>> RcbEstimatedRemaining
+        {
+            get { return _rcbEstimatedRemaining ?? (_rcbEstimatedRemaining = new Dictionary<int, Dictionary<int, double?>>()); }
+        }
+    }
+}
+
+// The coverage and loss information (the project's and each previous loss's), its type of loss and coverages. The
+// cause of loss the type of loss holds is the checklist's COL document (desc, otherCause), which CovLossInfoDoc's
+// CauseOfLoss/OtherCause already read; the interface's Forms are the policy forms (FORMS/FORM with name and
+// editionDate), seen through CovFormsDoc, which reads the same elements. The coverage option codes the documents only
+// set together (SetCoverageOptionProperties) get the setters the interface asks for. Members the interfaces name that
+// the documents lacked are written on attributes named after the members.
+
+namespace Ixrerio.Data.ProjDoc
+{
+    public partial class CauseOfLossDoc : Jalterel.Core.Project.ProjDoc.ICauseOfLossDoc { }
+
+    public partial class TOLDoc : Jalterel.Core.Project.ProjDoc.ITOLDoc
+    {
+        private static readonly XMLTag ATTR_GROUP_J = XMLTagStrings.GetTag("group");
+
+        public Jalterel.Core.Project.TypeOfLossGroupEnum Group
+        {
+            get { return (Jalterel.Core.Project.TypeOfLossGroupEnum)ReadInt(ATTR_GROUP_J); }
+            set { Write(ATTR_GROUP_J, (int)value); }
+        }
+
+        Jalterel.Core.Project.ProjDoc.ICauseOfLossDoc Jalterel.Core.Project.ProjDoc.ITOLDoc.CauseOfLossDoc => CauseOfLossDoc;
+    }
+
+    public partial class CoverageDoc : Jalterel.Core.Project.ProjDoc.ICoverageDoc
+    {
+        private static readonly XMLTag ATTR_PROJECT_SETTINGS_COVERAGE_ID_J = XMLTagStrings.GetTag("projectSettingsCoverageID");
+        private static readonly XMLTag ATTR_POLICY_DEDUCTIBLE_J = XMLTagStrings.GetTag("policyDeductible");
+        private static readonly XMLTag ATTR_DEDUCTIBLE_CREDIT_J = XMLTagStrings.GetTag("deductibleCredit");
+        private static readonly XMLTag ATTR_AVAILABLE_DEDUCTIBLE_CREDIT_J = XMLTagStrings.GetTag("availableDeductibleCredit");
+        private static readonly XMLTag ATTR_SHOW_AVAILABLE_DEDUCTIBLE_CREDIT_IN_UI_J = XMLTagStrings.GetTag("showAvailableDeductibleCreditInUI");
+        private static readonly XMLTag ATTR_APPLY_FACTOR_J = XMLTagStrings.GetTag("applyFactor");
+        private static readonly XMLTag ATTR_FACTOR_TYPE_J = XMLTagStrings.GetTag("factorType");
+        private static readonly XMLTag ATTR_FACTOR_ITEM_FILTER_NAME_J = XMLTagStrings.GetTag("factorItemFilterName");
+        private static readonly XMLTag ATTR_FACTOR_ITEM_FILTER_J = XMLTagStrings.GetTag("factorItemFilter");
+        private static readonly XMLTag ATTR_ROOF_TYPE_J = XMLTagStrings.GetTag("roofType");
+        private static readonly XMLTag ATTR_ROOF_AGE_J = XMLTagStrings.GetTag("roofAge");
+
+        public string ProjectSettingsCoverageID
+        {
+            get { return ReadString(ATTR_PROJECT_SETTINGS_COVERAGE_ID_J); }
+            set { Write(ATTR_PROJECT_SETTINGS_COVERAGE_ID_J, value); }
+        }
+
+        public double PolicyDeductible
+        {
+            get { return ReadDouble(ATTR_POLICY_DEDUCTIBLE_J); }
+            set { Write(ATTR_POLICY_DEDUCTIBLE_J, value); }
+        }
+
+        public double DeductibleCredit
+        {
+            get { return ReadDouble(ATTR_DEDUCTIBLE_CREDIT_J); }
+            set { Write(ATTR_DEDUCTIBLE_CREDIT_J, value); }
+        }
+
+        public double AvailableDeductibleCredit
+        {
+            get { return ReadDouble(ATTR_AVAILABLE_DEDUCTIBLE_CREDIT_J); }
+            set { Write(ATTR_AVAILABLE_DEDUCTIBLE_CREDIT_J, value); }
+        }
+
+        public bool ShowAvailableDeductibleCreditInUI
+        {
+            get { return ReadBool(ATTR_SHOW_AVAILABLE_DEDUCTIBLE_CREDIT_IN_UI_J); }
+            set { Write(ATTR_SHOW_AVAILABLE_DEDUCTIBLE_CREDIT_IN_UI_J, value); }
+        }
+
+        public bool ApplyFactor
+        {
+            get { return ReadBool(ATTR_APPLY_FACTOR_J); }
+            set { Write(ATTR_APPLY_FACTOR_J, value); }
+        }
+
+        public Jalterel.Core.Project.FactorTypeEnum FactorType
+        {
+            get { return (Jalterel.Core.Project.FactorTypeEnum)ReadInt(ATTR_FACTOR_TYPE_J); }
+            set { Write(ATTR_FACTOR_TYPE_J, (int)value); }
+        }
+
+        public string FactorItemFilterName
+        {
+            get { return ReadString(ATTR_FACTOR_ITEM_FILTER_NAME_J); }
+            set { Write(ATTR_FACTOR_ITEM_FILTER_NAME_J, value); }
+        }
+
+        public string FactorItemFilter
+        {
+            get { return ReadString(ATTR_FACTOR_ITEM_FILTER_J); }
+            set { Write(ATTR_FACTOR_ITEM_FILTER_J, value); }
+        }
+
+        public string RoofType
+        {
+            get { return ReadString(ATTR_ROOF_TYPE_J); }
+            set { Write(ATTR_ROOF_TYPE_J, value); }
+        }
+
+        public int RoofAge
+        {
+            get { return ReadInt(ATTR_ROOF_AGE_J); }
+            set { Write(ATTR_ROOF_AGE_J, value); }
+        }
+
+        Jalterel.Core.Pricelist.CovBaseType Jalterel.Core.Project.ProjDoc.ICoverageDoc.Type
+        {
+            get { return (Jalterel.Core.Pricelist.CovBaseType)Type; }
+            set { Type = (CovBaseType)value; }
+        }
+
+        Jalterel.Core.Project.CovApplyTo Jalterel.Core.Project.ProjDoc.ICoverageDoc.ApplyTo
+        {
+            get { return (Jalterel.Core.Project.CovApplyTo)ApplyTo; }
+            set { ApplyTo = (CovApplyTo)value; }
+        }
+
+        Jalterel.Core.Pricelist.AdditionalCovType Jalterel.Core.Project.ProjDoc.ICoverageDoc.AdditionalCoverageType
+        {
+            get { return (Jalterel.Core.Pricelist.AdditionalCovType)AdditionalCoverageType; }
+            set { AdditionalCoverageType = (AdditionalCovType)value; }
+        }
+
+        string Jalterel.Core.Project.ProjDoc.ICoverageDoc.CoverageCode { get { return CoverageCode; } set { CoverageCode = value; } }
+        string Jalterel.Core.Project.ProjDoc.ICoverageDoc.CauseOfLoss { get { return CauseOfLoss; } set { CauseOfLoss = value; } }
+        string Jalterel.Core.Project.ProjDoc.ICoverageDoc.CommentCode { get { return CommentCode; } set { CommentCode = value; } }
+        string Jalterel.Core.Project.ProjDoc.ICoverageDoc.CoverageOptionsCode { get { return CoverageOptionsCode; } set { CoverageOptionsCode = value; } }
+
+        Jalterel.Core.Project.ClaimDoc.ILossDataDoc Jalterel.Core.Project.ProjDoc.ICoverageDoc.LossRecapData => LossRecapData;
+        Jalterel.Core.Project.ClaimDoc.IStatementOfLossDoc Jalterel.Core.Project.ProjDoc.ICoverageDoc.SOLData => SOLData;
+        Jalterel.Core.Project.ProjDoc.ISubLimitsDoc Jalterel.Core.Project.ProjDoc.ICoverageDoc.SubLimits => SubLimits;
+        Jalterel.Core.Project.ClaimDoc.IProgressItemDoc Jalterel.Core.Project.ProjDoc.ICoverageDoc.ProgressItem => ProgressItem;
+    }
+
+    public partial class CoveragesDoc : Jalterel.Core.Project.ProjDoc.ICoveragesDoc
+    {
+        private static readonly XMLTag ATTR_FLOOD_IS_SUPPLEMENT_J = XMLTagStrings.GetTag("floodIsSupplement");
+
+        public IList<Jalterel.Core.Project.ProjDoc.ICoverageDoc> Items => new XactDocList<Jalterel.Core.Project.ProjDoc.ICoverageDoc, CoverageDoc>(this);
+        public Jalterel.Core.Project.ProjDoc.ICoverageDoc CreateItem() => new CoverageDoc();
+
+        public bool FloodIsSupplement
+        {
+            get { return ReadBool(ATTR_FLOOD_IS_SUPPLEMENT_J); }
+            set { Write(ATTR_FLOOD_IS_SUPPLEMENT_J, value); }
+        }
+    }
+
+    public partial class CovLossInfoDoc : Jalterel.Core.Project.ProjDoc.ICovLossInfoDoc
+    {
+        private static readonly XMLTag ATTR_SCOPE_TYPE_J = XMLTagStrings.GetTag("scopeType");
+        private static readonly XMLTag ATTR_APPLY_FACTOR_J = XMLTagStrings.GetTag("applyFactor");
+        private static readonly XMLTag ATTR_FACTOR_J = XMLTagStrings.GetTag("factor");
+        private static readonly XMLTag ATTR_FACTOR_TYPE_J = XMLTagStrings.GetTag("factorType");
+        private static readonly XMLTag ATTR_FACTOR_ITEM_FILTER_NAME_J = XMLTagStrings.GetTag("factorItemFilterName");
+        private static readonly XMLTag ATTR_FACTOR_ITEM_FILTER_J = XMLTagStrings.GetTag("factorItemFilter");
+        private static readonly XMLTag ATTR_JOB_STATUS_J = XMLTagStrings.GetTag("jobStatus");
+
+        public string ScopeType
+        {
+            get { return ReadString(ATTR_SCOPE_TYPE_J); }
+            set { Write(ATTR_SCOPE_TYPE_J, value); }
+        }
+
+        public bool ApplyFactor
+        {
+            get { return ReadBool(ATTR_APPLY_FACTOR_J); }
+            set { Write(ATTR_APPLY_FACTOR_J, value); }
+        }
+
+        public int Factor
+        {
+            get { return ReadInt(ATTR_FACTOR_J); }
+            set { Write(ATTR_FACTOR_J, value); }
+        }
+
+        public Jalterel.Core.Project.FactorTypeEnum FactorType
+        {
+            get { return (Jalterel.Core.Project.FactorTypeEnum)ReadInt(ATTR_FACTOR_TYPE_J); }
+            set { Write(ATTR_FACTOR_TYPE_J, (int)value); }
+        }
+
+        public string FactorItemFilterName
+        {
+            get { return ReadString(ATTR_FACTOR_ITEM_FILTER_NAME_J); }
+            set { Write(ATTR_FACTOR_ITEM_FILTER_NAME_J, value); }
+        }
+
+        public string FactorItemFilter
+        {
+            get { return ReadString(ATTR_FACTOR_ITEM_FILTER_J); }
+            set { Write(ATTR_FACTOR_ITEM_FILTER_J, value); }
+        }
+
+        public int JobStatus
+        {
+            get { return ReadInt(ATTR_JOB_STATUS_J); }
+            set { Write(ATTR_JOB_STATUS_J, value); }
+        }
+
+        Jalterel.Core.Project.ProjDoc.ITOLDoc Jalterel.Core.Project.ProjDoc.ICovLossInfoDoc.TOL => TOL;
+        Jalterel.Core.Project.ProjDoc.ICovFormsDoc Jalterel.Core.Project.ProjDoc.ICovLossInfoDoc.Forms => new CovFormsDoc(this);
+        Jalterel.Core.Project.ProjDoc.IDeductChoicesDoc Jalterel.Core.Project.ProjDoc.ICovLossInfoDoc.DeductChoices => DeductChoices;
+        Jalterel.Core.Project.ProjDoc.ICoveragesDoc Jalterel.Core.Project.ProjDoc.ICovLossInfoDoc.Coverages => Coverages;
+        Jalterel.Core.Project.ProjDoc.ICombinedCoveragesDoc Jalterel.Core.Project.ProjDoc.ICovLossInfoDoc.CombinedCoverages => CombinedCoverages;
+
+        Jalterel.Core.Project.PolicyTypeEnum Jalterel.Core.Project.ProjDoc.ICovLossInfoDoc.PolicyType
+        {
+            get { return (Jalterel.Core.Project.PolicyTypeEnum)PolicyType; }
+            set { PolicyType = (PolicyTypeEnum)value; }
+        }
+
+        DateTime Jalterel.Core.Project.ProjDoc.ICovLossInfoDoc.PolicyStart
+        {
+            get { return PolicyStart.DateTime; }
+            set { PolicyStart = new XWDateTime(value); }
+        }
+
+        DateTime Jalterel.Core.Project.ProjDoc.ICovLossInfoDoc.PolicyEnd
+        {
+            get { return PolicyEnd.DateTime; }
+            set { PolicyEnd = new XWDateTime(value); }
+        }
+
+        DateTime Jalterel.Core.Project.ProjDoc.ICovLossInfoDoc.DateInitCoverage
+        {
+            get { return DateInitCoverage.DateTime; }
+            set { DateInitCoverage = new XWDateTime(value); }
+        }
+
+        Jalterel.Core.Project.WaterLossCategory Jalterel.Core.Project.ProjDoc.ICovLossInfoDoc.WaterLossCatType
+        {
+            get { return (Jalterel.Core.Project.WaterLossCategory)WaterLossCatType; }
+            set { WaterLossCatType = (WaterLossCategory)value; }
+        }
+
+        Jalterel.Core.Project.WaterLossClass Jalterel.Core.Project.ProjDoc.ICovLossInfoDoc.WaterLossClassType
+        {
+            get { return (Jalterel.Core.Project.WaterLossClass)WaterLossClassType; }
+            set { WaterLossClassType = (WaterLossClass)value; }
+        }
+
+        Jalterel.Core.Project.RoofReplacementType Jalterel.Core.Project.ProjDoc.ICovLossInfoDoc.RoofDamageType
+        {
+            get { return (Jalterel.Core.Project.RoofReplacementType)RoofDamageType; }
+            set { RoofDamageType = (RoofReplacementType)value; }
+        }
+    }
+
+    public partial class PrevLossXm8Doc : Jalterel.Core.Project.ProjDoc.IPrevLossXm8Doc
+    {
+        Jalterel.Core.Project.ProjDoc.ICovLossInfoDoc Jalterel.Core.Project.ProjDoc.IPrevLossXm8Doc.CoverageLossInfo => CoverageLossInfo;
+
+        DateTime Jalterel.Core.Project.ProjDoc.IPrevLossXm8Doc.DateOfLoss
+        {
+            get { return DateOfLoss.DateTime; }
+            set { DateOfLoss = new XWDateTime(value); }
+        }
+    }
+
+    public partial class PrevLossesXm8Doc : Jalterel.Core.Project.ProjDoc.IPrevLossesXm8Doc
+    {
+        public IList<Jalterel.Core.Project.ProjDoc.IPrevLossXm8Doc> Items => new XactDocList<Jalterel.Core.Project.ProjDoc.IPrevLossXm8Doc, PrevLossXm8Doc>(this);
+        public Jalterel.Core.Project.ProjDoc.IPrevLossXm8Doc CreateItem() => new PrevLossXm8Doc();
+    }
+}
+
+// The line items. An item's summary reference, note, image and sound are the child documents its GetSummaryRef,
+// GetNote, GetImage and GetSound give (each only for an item of that type, else null); the summary reference's
+// condition is its depreciation use (depUse), its Tol1-Tol6 are written through PutTolCalc, and its XpertVars are
+// Core.Sys's expert variable tree, which implements the interface. Members the interfaces name that the documents
+// lacked are written on attributes named after the members.
+
+namespace Ixrerio.Data.ProjDoc
+{
+    public partial class ItemDoc : Jalterel.Core.Project.ProjDoc.IItemDoc
+    {
+        private static readonly XMLTag ATTR_XID_J = XMLTagStrings.GetTag("xid");
+        private static readonly XMLTag ATTR_ADDED_BY_XID_J = XMLTagStrings.GetTag("addedByXID");
+        private static readonly XMLTag ATTR_LAST_PRICE_MODIFIED_XID_J = XMLTagStrings.GetTag("lastPriceModifiedXID");
+        private static readonly XMLTag ATTR_FILTER_EXCLUDED_J = XMLTagStrings.GetTag("filterExcluded");
+
+        public string XID
+        {
+            get { return ReadString(ATTR_XID_J); }
+            set { Write(ATTR_XID_J, value); }
+        }
+
+        public string AddedByXID
+        {
+            get { return ReadString(ATTR_ADDED_BY_XID_J); }
+            set { Write(ATTR_ADDED_BY_XID_J, value); }
+        }
+
+        public string LastPriceModifiedXID
+        {
+            get { return ReadString(ATTR_LAST_PRICE_MODIFIED_XID_J); }
+            set { Write(ATTR_LAST_PRICE_MODIFIED_XID_J, value); }
+        }
+
+        public bool FilterExcluded
+        {
+            get { return ReadBool(ATTR_FILTER_EXCLUDED_J); }
+            set { Write(ATTR_FILTER_EXCLUDED_J, value); }
+        }
+
+        public Jalterel.Core.Project.ICustomStatusDocContainer Statuses => new CustomStatusDocContainer(this);
+
+        Jalterel.Core.Project.InspectionExclusionSetting Jalterel.Core.Project.ProjDoc.IItemDoc.InspectionExclusionSetting
+        {
+            get { return (Jalterel.Core.Project.InspectionExclusionSetting)InspectionExclusionSetting; }
+            set { InspectionExclusionSetting = (InspectionExclusionSetting)value; }
+        }
+
+        Jalterel.Core.Project.ItemDocType Jalterel.Core.Project.ProjDoc.IItemDoc.Type
+        {
+            get { return (Jalterel.Core.Project.ItemDocType)Type; }
+            set { Type = (ItemType)value; }
+        }
+
+        Jalterel.Core.Project.ProjDoc.IHistoryDoc Jalterel.Core.Project.ProjDoc.IItemDoc.History => History;
+
+        DateTime Jalterel.Core.Project.ProjDoc.IItemDoc.DateTimeStamp
+        {
+            get { return DateTimeStamp.DateTime; }
+            set { DateTimeStamp = new XWDateTime(value); }
+        }
+
+        DateTime Jalterel.Core.Project.ProjDoc.IItemDoc.RecievedStamp
+        {
+            get { return RecievedStamp.DateTime; }
+            set { RecievedStamp = new XWDateTime(value); }
+        }
+
+        Jalterel.Core.Project.ItemAvailabilityType Jalterel.Core.Project.ProjDoc.IItemDoc.Availability
+        {
+            get { return (Jalterel.Core.Project.ItemAvailabilityType)Availability; }
+            set { Availability = (ItemAvailabilityType)value; }
+        }
+
+        Jalterel.Core.Project.ItemAutoCreatedType Jalterel.Core.Project.ProjDoc.IItemDoc.ItemAutoCreated
+        {
+            get { return (Jalterel.Core.Project.ItemAutoCreatedType)ItemAutoCreated; }
+            set { ItemAutoCreated = (ItemAutoCreatedType)value; }
+        }
+
+        Jalterel.Core.Collections.IReadOnlySet<int> Jalterel.Core.Project.ProjDoc.IItemDoc.Replaces
+        {
+            get { return new Jalterel.Core.Collections.ReadOnlySet<int>(Replaces); }
+            set { IDRefList ids = new IDRefList(); ids.AddRange(value); Replaces = ids; }
+        }
+
+        Jalterel.Core.Project.ProjDoc.IItemSummaryRefDoc Jalterel.Core.Project.ProjDoc.IItemDoc.ItemSummaryRefDoc
+        {
+            get { ItemSummaryRefDoc doc; GetSummaryRef(out doc); return doc; }
+        }
+
+        Jalterel.Core.Project.ProjDoc.IItemNoteDoc Jalterel.Core.Project.ProjDoc.IItemDoc.ItemNoteDoc
+        {
+            get { ItemNoteDoc doc; GetNote(out doc); return doc; }
+        }
+
+        Jalterel.Core.Project.ProjDoc.IItemImageDoc Jalterel.Core.Project.ProjDoc.IItemDoc.ItemImageDoc
+        {
+            get { ItemImageDoc doc; GetImage(out doc); return doc; }
+        }
+
+        Jalterel.Core.Project.ProjDoc.IItemSoundDoc Jalterel.Core.Project.ProjDoc.IItemDoc.ItemSoundDoc
+        {
+            get { ItemSoundDoc doc; GetSound(out doc); return doc; }
+        }
+    }
+
+    public partial class ItemsDoc : Jalterel.Core.Project.ProjDoc.IItemsDoc
+    {
+        public IList<Jalterel.Core.Project.ProjDoc.IItemDoc> Items => new XactDocList<Jalterel.Core.Project.ProjDoc.IItemDoc, ItemDoc>(this);
+        public Jalterel.Core.Project.ProjDoc.IItemDoc CreateItem() => new ItemDoc();
+    }
+
+    public partial class ItemSummaryRefDoc : Jalterel.Core.Project.ProjDoc.IItemSummaryRefDoc
+    {
+        private static readonly XMLTag ATTR_CUSTOM_SCHEDULE_CODE_J = XMLTagStrings.GetTag("customScheduleCode");
+
+        public string CustomScheduleCode
+        {
+            get { return ReadString(ATTR_CUSTOM_SCHEDULE_CODE_J); }
+            set { Write(ATTR_CUSTOM_SCHEDULE_CODE_J, value); }
+        }
+
+        // Percent, Amount and Age have the same numbers in both enums; CustomSchedule and Unknown fall on no type
+        // this document stores, and, as DepreciationType does with an unknown type, write nothing.
+        Jalterel.Core.Pricelist.DeprecType Jalterel.Core.Project.ProjDoc.IItemSummaryRefDoc.DepreciationType
+        {
+            get { return (Jalterel.Core.Pricelist.DeprecType)DepreciationType; }
+            set { DepreciationType = (DeprecType)value; }
+        }
+
+        Jalterel.Core.Pricelist.DeprecCondition Jalterel.Core.Project.ProjDoc.IItemSummaryRefDoc.DepreciationCondition
+        {
+            get { return (Jalterel.Core.Pricelist.DeprecCondition)DepreciationUse; }
+            set { DepreciationUse = (DeprecUse)value; }
+        }
+
+        Jalterel.Core.Pricelist.TagCollection Jalterel.Core.Project.ProjDoc.IItemSummaryRefDoc.Tags
+        {
+            get { return new Jalterel.Core.Pricelist.TagCollection(Tags.ToString()); }
+            set { Tags = new TagCollection(value.ToString()); }
+        }
+
+        Jalterel.Core.Project.SalvageType Jalterel.Core.Project.ProjDoc.IItemSummaryRefDoc.SalvageType
+        {
+            get { return (Jalterel.Core.Project.SalvageType)SalvageType; }
+            set { SalvageType = (SalvageType)value; }
+        }
+
+        string Jalterel.Core.Project.ProjDoc.IItemSummaryRefDoc.Tol1 { get { return Tol1; } set { PutTolCalc(0, value); } }
+        string Jalterel.Core.Project.ProjDoc.IItemSummaryRefDoc.Tol2 { get { return Tol2; } set { PutTolCalc(1, value); } }
+        string Jalterel.Core.Project.ProjDoc.IItemSummaryRefDoc.Tol3 { get { return Tol3; } set { PutTolCalc(2, value); } }
+        string Jalterel.Core.Project.ProjDoc.IItemSummaryRefDoc.Tol4 { get { return Tol4; } set { PutTolCalc(3, value); } }
+        string Jalterel.Core.Project.ProjDoc.IItemSummaryRefDoc.Tol5 { get { return Tol5; } set { PutTolCalc(4, value); } }
+        string Jalterel.Core.Project.ProjDoc.IItemSummaryRefDoc.Tol6 { get { return Tol6; } set { PutTolCalc(5, value); } }
+
+        Jalterel.Core.Project.ABSymbolTree3Doc.IABSymbolTree3Doc Jalterel.Core.Project.ProjDoc.IItemSummaryRefDoc.XpertVars => XpertVars;
+        Jalterel.Core.Project.ProjDoc.IRestoredMaterialsDoc Jalterel.Core.Project.ProjDoc.IItemSummaryRefDoc.RestoredMaterials => RestoredMaterials;
+    }
+}

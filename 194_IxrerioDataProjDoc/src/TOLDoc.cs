@@ -7,7 +7,7 @@ namespace Ixrerio.Data.ProjDoc
     /// Type of loss record, holding a code, a description and one cause-of-loss child.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations=true)]
-    public class TOLDoc : XactDoc
+    public partial class TOLDoc : XactDoc
     {
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("TOL");
 

@@ -496,6 +496,16 @@ namespace Core.Interface.ITables
 		ME_LordeVex,
 		// Named by 032, which no version of the enum held; added at the end, no number moved.
 		FEATURE_SPHERE,
+		// Named by Core.MP (196), which no version of the enum held; added at the end, no number moved.
+		Admin,
+		AllowChangeSettings,
+		ManageUsers,
+		Dutch,
+		English,
+		French,
+		Spanish,
+		// Named by 125, which no version of the enum held; added at the end, no number moved.
+		LaborMinUsesLineAmounts,
 #pragma warning restore 1591
 	}
 }

@@ -268,7 +268,11 @@ namespace Core.Interface.ITables
         CombinedVendorUpdate,
         PreviousLossRequest,
         LanneraItemsUpdate,
-        CustomPriceListRequest
+        CustomPriceListRequest,
+        // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
+        AddWinComponent,
+        RemoveWinComponent,
+        All
     }
     #endregion //ISmartObject related...
     #region ISmartUpdate related...
@@ -317,7 +321,11 @@ namespace Core.Interface.ITables
         Requested = 2,
         Downloaded = 3,
         Accepted = 4,
-        Rejected = 5
+        Rejected = 5,
+        // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
+        InstallCompleted,
+        VerifiedToInstall,
+        Any
     }
     #endregion //IInventory related...
     #region IUser related...
@@ -407,6 +415,8 @@ namespace Core.Interface.ITables
         UserOptions = 29,
         EstimateFiltersCriteria = 30,
         ScopeScriptLicense = 31,
+        // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
+        WebUser
     }
     #endregion //IUserData related...
     #region IListsData related...
@@ -457,6 +467,9 @@ namespace Core.Interface.ITables
         AltaBexCompanyName = 9,
         // The members 243's copy of the enum adds, with its numbers.
         DatabaseVersion = 10,
+        // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
+        ThrSchema,
+        ThrSvgCode
     }
     #endregion //ISharedInstanceSettingsData related...
     #region IInstanceData
@@ -520,7 +533,12 @@ namespace Core.Interface.ITables
         MsrProviderListLoss = 53,
         // Named by Core.Busi.SmartObjects (151), which no version of the enum held: the map from a
         // smart object's temporary inventory slot to the slot it was renumbered to.
-        SlotMap = 54
+        SlotMap = 54,
+        // Named by Core.Busi (075's MILSearchManager: the instance ID of the downloaded local MIL
+        // index), which no version of the enum held; added at the end, no number moved.
+        XCMILLuceneIndexInstanceID = 55,
+        // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
+        PriceDoc = 56
     }
     #endregion //IInstanceData
 
@@ -552,6 +570,8 @@ namespace Core.Interface.ITables
         ReservedEstimateName,
         // The members 243's copy of the enum adds, with its numbers.
         SubCoverageHomeStructuralFema,
+        // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
+        COLOR
     }
     #endregion //ISpecialtyLists specific...
 

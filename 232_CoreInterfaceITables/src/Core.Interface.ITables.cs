@@ -596,6 +596,9 @@ namespace Core.Interface.ITables
 
     public class InventorySelectionItem
     {
+        // Named by Core.Db.Tables (186): the intended/completed profile entry that stands for all
+        // profiles ("00", as NeedsToRunForProfiles below reads it).
+        public const string AllProfiles = "00";
         public const string KEY_DESC = "Description";
         public const string KEY_ID = "ID";
         public const string KEY_INTENDED_PROFILES = "Intended Profiles";

@@ -1,7 +1,6 @@
 using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys;
-using Core.Sys.Log;
 using IDatabase = Core.Interface.IDatabase;
 
 namespace Core.Busi

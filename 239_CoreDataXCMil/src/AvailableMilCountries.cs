@@ -1,6 +1,8 @@
 namespace Core.Data.XCMil
 {
+    using System;
     using System.Collections.Generic;
+    using System.IO;
     using System.Xml.Serialization;
 
     using Jalterel.Core.Project;
@@ -18,5 +20,25 @@ namespace Core.Data.XCMil
 
         [XmlElementAttribute("MilCountry")]
         public List<MilCountry> Countries { get; set; }
+
+        /// <summary>
+        /// Reads the list from the XML of the XactContents "getmilcountries" reply (Core.Busi.XCMil's
+        /// XCRequestWebClient). A reply that is not such a list gives an empty list, never null.
+        /// </summary>
+        public static AvailableMilCountries GetFromXml(string xml)
+        {
+            try
+            {
+                using (var reader = new StringReader(xml))
+                {
+                    return (AvailableMilCountries)new XmlSerializer(typeof(AvailableMilCountries)).Deserialize(reader)
+                           ?? new AvailableMilCountries();
+                }
+            }
+            catch (InvalidOperationException)
+            {
+                return new AvailableMilCountries();
+            }
+        }
     }
 }

@@ -14,7 +14,7 @@ namespace Core.Db.Database
 	/// copies carry the current Instance.
 	/// </summary>
 	[Serializable]
-	public abstract class InstanceTable : Table, Core.Interface.IDatabase.IInstanceDbTable
+	public abstract partial class InstanceTable : Table, Core.Interface.IDatabase.IInstanceDbTable
 	{
 		#region Private data members
 

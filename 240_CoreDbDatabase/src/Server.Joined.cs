@@ -53,5 +53,20 @@ namespace Core.Db.Database
 
 			return diff;
 		}
+
+		/// <summary>
+		/// Whether the database server is on another computer (Core.Db.Tables' and
+		/// Ixrerio.Db.Tables' layout updates refuse to change a remote database's layout). A
+		/// SQLite database is a file on this computer; another server is remote unless
+		/// IsLocalInstance takes its name for this computer.
+		/// </summary>
+		public bool IsRemote
+		{
+			get
+			{
+				bool isVariable;
+				return _driver != Core.Sys.DriverEnum.SQLite && !IsLocalInstance(_name, out isVariable);
+			}
+		}
 	}
 }

@@ -1347,5 +1347,48 @@ namespace Core.Db.Database
 			return result;
 		}
 		/// <summary>
+
+        // Joined from 055's Table.2.cs: whether this connection may change the table
+        // (Core.Db.Tables' CoreTables asks it of the user roles table before it modifies roles).
+
+        /// <summary>
+        /// Executes delete statement to check if general access to table.
+        /// </summary>
+        /// <returns>True if we are allowed to modify the table.</returns>
+        public bool CanModify()
+        {
+            // The probe deletes rows where a non-nullable column is null, so it should match
+            // nothing while still needing delete permission. SQLSTATE 42501 (insufficient
+            // privilege) means no access. Any other error, or a table whose columns all allow
+            // null, counts as modifiable.
+            WantExceptions = true;
+            try
+            {
+                WhereConditions whereConditions = null;
+                for (int i = 0; i < this.Layout.Columns.Length; ++i)
+                {
+                    if (!Layout.Columns[i].AllowsNull(Driver))
+                    {
+                        whereConditions = new WhereConditions(new WhereCondition(i, WhereCondition.CompareTypeEnum.Null));
+                        break;
+                    }
+                }
+                if (whereConditions != null)
+                    Delete(whereConditions);
+            }
+            catch (XDbException e)
+            {
+                if (e.SQLState == "42501")
+                {
+                    return false;
+                }
+            }
+            finally
+            {
+                WantExceptions = false;
+            }
+
+            return true;
+        }
     }
 }

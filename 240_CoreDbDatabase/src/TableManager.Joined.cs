@@ -270,5 +270,54 @@ namespace Core.Db.Database
         {
             get { return new TableManagerCollection(TableManagerArray); }
         }
+
+        // Joined from 055's TableManager.cs: deleting and copying an instance in every table
+        // (Core.Db.Tables' CoreTables and SharedTables call these for ICoreTables/ISharedTables).
+        // This version's IInstanceTable lacks the two members, so the tables are taken as
+        // InstanceTable, which holds them (InstanceTable.Joined.cs).
+
+        /// <summary>
+        /// Uses every table, not the subset; it keeps going past failures and reports false if any
+        /// instance table failed.
+        /// </summary>
+        protected bool DeleteInstanceRecordsFromTables(int instance)
+        {
+            bool retVal = true;
+
+            List<Table> tables = InitTableArray(null, false);
+            foreach (Table table in tables) {
+                InstanceTable instTable = table as InstanceTable;
+                if (instTable != null)
+                    if (!instTable.DeleteInstanceRecords(instance))
+                        retVal = false;
+            }
+
+            return retVal;
+        }
+
+        /// <summary>
+        /// Same all-table rule as deletion; a failure in one table does not stop copies into the
+        /// others, so a false result may leave a partial copy.
+        /// </summary>
+        public bool CopyInstance(int fromInstance, int toInstance)
+        {
+            bool retVal = true;
+
+            List<Table> tables = InitTableArray(null, false);
+            foreach (Table table in tables) {
+                InstanceTable instTable = table as InstanceTable;
+                if (instTable != null)
+                    if (!instTable.CopyInstance(fromInstance, toInstance))
+                        retVal = false;
+            }
+            return retVal;
+        }
+
+        // Joined from 055's TableManager.cs: the copy that TableManagerCollection's copy
+        // constructor makes of each manager; the managers of Core.Db.Tables override it.
+        public virtual TableManager ConstructCopy()
+        {
+            return null;
+        }
     }
 }

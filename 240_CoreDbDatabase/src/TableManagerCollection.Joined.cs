@@ -179,5 +179,21 @@ public partial class TableManagerCollection : ITableManagerCollection {
 		}
 		return true;
 	}
+	/// <summary>
+	/// Deep copy: each peer manager is rebuilt through ConstructCopy. A peer with a null array
+	/// leaves this one null too, and most members then throw. Joined from 055's
+	/// TableManagerCollection.cs (Core.Db.Tables' CoreTableManagers and SharedTableManagers copy
+	/// through it).
+	/// </summary>
+	public TableManagerCollection([NotNull] TableManagerCollection peer) {
+		TableManager[] peerTableManagers = peer._tableManagers;
+		if (peerTableManagers != null) {
+			int howMany = peerTableManagers.Length;
+			_tableManagers = new TableManager[howMany];
+			for (int i = 0; i < howMany; ++i) {
+				_tableManagers[i] = peerTableManagers[i].ConstructCopy();
+			}
+		}
+	}
 }
 }

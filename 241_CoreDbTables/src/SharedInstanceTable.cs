@@ -1,7 +1,6 @@
 namespace Core.Db.Tables
 {
   using Core.Db.Database;
-  using Core.Sys;
   using Core.Sys.NoRes;
   using System;
 

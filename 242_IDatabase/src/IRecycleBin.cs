@@ -17,14 +17,14 @@ public interface
  /// </summary>
  /// <param name="sourceFilename">The input extensions file to recycle</param>
  /// <param name="isEstimateTable">This is not a history table</param>
- /// <param name="metaDataDoc">The meta-data XactDoc</param>
+ /// <param name="metaDataDoc">The meta-data XactDoc: Core.Data's RecycledEstimateMetaDataDoc, a Core.Sys XactDoc</param>
  /// <param name="destinationFilePath">The full path of the output</param>
  void
     Recycle
 		 (
  		 string sourceFilename,
  		 bool isEstimateTable,
-		 XactDoc metaDataDoc,
+		 Core.Sys.XactDoc metaDataDoc,
 		 out string destinationFilePath
  		 );
 

@@ -76,5 +76,21 @@ namespace Core.Interface.ITables
         CategoryOrderDoc                      = 63,
         ScopeScript                           = 64,
         LanneraQrCodeKey                         = 65,
+        // Named by Core.Busi (075's MILSearchManager: one record per country whose local MIL was
+        // downloaded), which no version of the enum held; added at the end, no number moved.
+        XCMILCountries                        = 66,
+        // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
+        ProposalID = 67,
+        BuildLibrarySettings = 68,
+        Area = 69,
+        BaseSettingsCodes = 70,
+        BuildLibraries = 71,
+        CalculationMethods = 72,
+        FinanceCodes = 73,
+        FinanceOptions = 74,
+        FinanceSettings = 75,
+        Package = 76,
+        SalesCodes = 77,
+        Shortcuts = 78,
     }
 }

@@ -14,6 +14,10 @@ namespace Core.Sys {
         PostgreSQL,
         OnlineEst,
         OnlineXact,
-        Unknown
+        Unknown,
+        // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
+        MySQL,
+        Firebird,
+        SQLSERVERCE
     }
 }

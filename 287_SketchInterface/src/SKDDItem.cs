@@ -325,6 +325,33 @@ namespace Sketch.Interface
             _translatedName = null;
         }
 
+        /// <summary>
+        /// Reads the framing properties from a price-list item's tags: the SKDDTags.PROP_FRAMING_*
+        /// values that SKDDTags.GetItemDim reads, as they stand in the tag. A tag that is missing or
+        /// does not read as a number leaves its field as it is; load bearing is any non-zero value.
+        /// Ixrerio.Busi.PL's PriceList calls it for each item of a tagged list.
+        /// </summary>
+        public void LoadItemProperties(Core.Data.TagCollection tags)
+        {
+            double val;
+            if (GetTagDbl(tags, SKDDTags.PROP_FRAMING_DEPTH, out val)) Depth = val;
+            if (GetTagDbl(tags, SKDDTags.PROP_FRAMING_WIDTH, out val)) Width = val;
+            if (GetTagDbl(tags, SKDDTags.PROP_FRAMING_LENGTH, out val)) Length = val;
+            if (GetTagDbl(tags, SKDDTags.PROP_FRAMING_OC_SPACING, out val)) OcSpacing = val;
+            if (GetTagDbl(tags, SKDDTags.PROP_FRAMING_LOAD_BEARING, out val)) IsBearing = val != 0;
+            if (GetTagDbl(tags, SKDDTags.PROP_FRAMING_PURCHASEABLE_MIN_LEN, out val)) PurchaseableMinLength = val;
+            if (GetTagDbl(tags, SKDDTags.PROP_FRAMING_PURCHASEABLE_MAX_LEN, out val)) PurchaseableMaxLength = val;
+            if (GetTagDbl(tags, SKDDTags.PROP_FRAMING_PURCHASEABLE_INC_LEN, out val)) PurchaseableIncrement = val;
+        }
+
+        static bool GetTagDbl(Core.Data.TagCollection tags, string tagName, out double val)
+        {
+            Core.Data.Tag tag;
+            val = 0.0;
+            return tags.GetTagByName(tagName, out tag) && !string.IsNullOrEmpty(tag.TagStringValue)
+                && SKDDTags.GetItemTagValDbl(tag.TagStringValue, out val);
+        }
+
         public SKDDItem GetAdditionalItem(string tag)
         {
             if (AdditionalItems != null)

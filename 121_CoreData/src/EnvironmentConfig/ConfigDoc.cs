@@ -20,6 +20,8 @@ namespace Core.Data.EnvironmentConfig
 		private static readonly XMLTag ATTR_HELP_SETTINGS = XMLTagStrings.GetTag("helpSettings");
 		private static readonly XMLTag ATTR_URL_GROUPS = XMLTagStrings.GetTag("urlGroups");
 		private static readonly XMLTag ATTR_API_URL_XCO = XMLTagStrings.GetTag("apiUrlXco");
+		private static readonly XMLTag ATTR_SINGLE_SIGN_ON_SETTINGS = XMLTagStrings.GetTag("singleSignOnSettings");
+		private static readonly XMLTag ATTR_LANGUAGE_GROUP = XMLTagStrings.GetTag("languageGroup");
 
 		/// <summary>
 		/// Public, unlike the other attributes, so code outside this class can refer to the same
@@ -108,6 +110,26 @@ namespace Core.Data.EnvironmentConfig
 			// loaded through this property.
 			get { return ReadString(ATTR_URL_GROUPS); }
 			set { Write(ATTR_URL_GROUPS, value); }
+		}
+
+		/// <summary>
+		/// The id of this environment's SINGLE_SIGN_ON_SETTING (attribute text, as HelpSettings);
+		/// written for Core.Busi's EnvironmentConfigReader.
+		/// </summary>
+		public string SingleSignOnSettings
+		{
+			get { return ReadString(ATTR_SINGLE_SIGN_ON_SETTINGS); }
+			set { Write(ATTR_SINGLE_SIGN_ON_SETTINGS, value); }
+		}
+
+		/// <summary>
+		/// The id of this environment's LANGUAGE_GROUP (attribute text, as HelpSettings); written
+		/// for Core.Busi's EnvironmentConfigReader.
+		/// </summary>
+		public string LanguageGroup
+		{
+			get { return ReadString(ATTR_LANGUAGE_GROUP); }
+			set { Write(ATTR_LANGUAGE_GROUP, value); }
 		}
 	}
 

@@ -69,6 +69,46 @@ namespace Core.Data.EnvironmentConfig
 			}
 		}
 
+		// The single sign-on clients and settings and the language groups, written for Core.Busi's
+		// EnvironmentConfigReader (which reads them as it reads the URL groups); held as the other
+		// child lists are.
+		private SSOClientsDoc _ssoClients;
+		public SSOClientsDoc SSOClientsDoc
+		{
+			get
+			{
+				if (_ssoClients == null)
+				{
+					_ssoClients = new SSOClientsDoc(this);
+				}
+				return _ssoClients;
+			}
+		}
+		private SingleSignOnSettingsDoc _singleSignOnSettings;
+		public SingleSignOnSettingsDoc SingleSignOnSettings
+		{
+			get
+			{
+				if (_singleSignOnSettings == null)
+				{
+					_singleSignOnSettings = new SingleSignOnSettingsDoc(this);
+				}
+				return _singleSignOnSettings;
+			}
+		}
+		private LanguageGroupsDoc _languageGroups;
+		public LanguageGroupsDoc LanguageGroups
+		{
+			get
+			{
+				if (_languageGroups == null)
+				{
+					_languageGroups = new LanguageGroupsDoc(this);
+				}
+				return _languageGroups;
+			}
+		}
+
 		/// <summary>
 		/// Always hands back a new doc, even on failure; only the return value says whether it was
 		/// found.
@@ -88,6 +128,16 @@ namespace Core.Data.EnvironmentConfig
 			doc = new UrlGroupDoc();
 			return GetDocFromID(id, doc);
 		}
+		public bool Get(string id, out SingleSignOnSettingDoc doc)
+		{
+			doc = new SingleSignOnSettingDoc();
+			return GetDocFromID(id, doc);
+		}
+		public bool Get(string id, out LanguageGroupDoc doc)
+		{
+			doc = new LanguageGroupDoc();
+			return GetDocFromID(id, doc);
+		}
 		/// <summary>
 		/// The cached children are cleared so the next access rebuilds them against the current
 		/// elements.
@@ -98,6 +148,9 @@ namespace Core.Data.EnvironmentConfig
 			_regions = null;
 			_helpSettings = null;
 			_urlGroups = null;
+			_ssoClients = null;
+			_singleSignOnSettings = null;
+			_languageGroups = null;
 		}
 		/// <summary>
 		/// Turns the encrypted bytes of an environment config (or a value in it) back into text.

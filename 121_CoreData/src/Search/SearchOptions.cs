@@ -331,6 +331,30 @@ namespace Core.Data.Search
         /// Zero means "no bound", so a range with both ends at 0 counts as no price filter.
         /// </summary>
         public bool HasPriceRangeFilter { get { return BeginPriceRange > 0 || EndPriceRange > 0; } }
+
+        /// <summary>
+        /// The one filter the options carry (FilterOnlyByBrand and FilterOnlyByVendor each drop the
+        /// others), as Core.Busi's local MIL search names it.
+        /// </summary>
+        public enum SearchFilterType
+        {
+            NONE,
+            BRAND,
+            VENDOR,
+            PRICE
+        }
+
+        public SearchFilterType FilterType
+        {
+            get
+            {
+                if (Brand != null)
+                    return SearchFilterType.BRAND;
+                if (Vendor != null)
+                    return SearchFilterType.VENDOR;
+                return HasPriceRangeFilter ? SearchFilterType.PRICE : SearchFilterType.NONE;
+            }
+        }
         public bool HasBrandVendorOrPriceFilter { get { return Brand != null || Vendor != null || HasPriceRangeFilter; } }
 
         public void FilterOnlyByPrice(decimal begin, decimal end)

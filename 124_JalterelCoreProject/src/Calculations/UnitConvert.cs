@@ -630,6 +630,9 @@ namespace	Jalterel.Core.Project.Calculations
 
 			double	iVal = Math.Floor(inchVal);
 
+			if (rounding == InchRoundingEnum.Ceiling)
+				return Math.Ceiling(inchVal);
+
 			// If the raw value was passed in, no rounding is necessary
 			if (table == null)
 				return	iVal;

@@ -16,6 +16,12 @@ namespace Core.Sys.ButtonControllers
 
         #endregion
 
+        // The form without an automation id, as Core.MP's presenters and models call it.
+        public ButtonController(bool isVisible, string name, Action buttonCommand)
+            : this(isVisible, name, buttonCommand, false, null)
+        {
+        }
+
         public ButtonController(bool isVisible, string name, Action buttonCommand, string automationID)
             : this(isVisible, name, buttonCommand, false, automationID)
         {

@@ -8,6 +8,11 @@ namespace Core.Sys.ButtonControllers
     /// </summary>
     public class ButtonDropDownController : ButtonDropDownBase
     {
+        // The form without an automation id, as Core.MP's SmartListModel calls it.
+        public ButtonDropDownController(bool isVisible, string name, Action buttonCommand, ObservableCollection<ContextMenuController> menuItems) : this(isVisible, name, buttonCommand, menuItems, null)
+        {
+        }
+
         public ButtonDropDownController(bool isVisible, string name, Action buttonCommand, ObservableCollection<ContextMenuController> menuItems, string automationID) : base(isVisible, name, buttonCommand, menuItems, automationID)
         {
         }

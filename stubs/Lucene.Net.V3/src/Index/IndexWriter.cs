@@ -72,6 +72,30 @@ namespace Lucene.Net.Index
             _inner.Config.RAMBufferSizeMB = mb;
         }
 
+        /// <summary>Whether new segments are written as compound files.</summary>
+        public void SetUseCompoundFile(bool value)
+        {
+            _inner.Config.UseCompoundFile = value;
+        }
+
+        /// <summary>How many segments are merged at once (3.x: the log merge policy's merge factor;
+        /// the 4.8 default tiered policy takes it as segments per tier and merges at once).</summary>
+        public void SetMergeFactor(int mergeFactor)
+        {
+            var log = _inner.Config.MergePolicy as LI.LogMergePolicy;
+            if (log != null)
+            {
+                log.MergeFactor = mergeFactor;
+                return;
+            }
+            var tiered = _inner.Config.MergePolicy as LI.TieredMergePolicy;
+            if (tiered != null)
+            {
+                tiered.MaxMergeAtOnce = mergeFactor;
+                tiered.SegmentsPerTier = mergeFactor;
+            }
+        }
+
         public void AddDocument(Document doc)
         {
             _inner.AddDocument(doc.ForIndexing());

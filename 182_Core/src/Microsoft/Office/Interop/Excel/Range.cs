@@ -83,6 +83,22 @@ namespace Microsoft.Office.Interop.Excel
         /// Value2 skips Excel's currency and date conversion, so dates come back as serial doubles;
         /// DispId 0x56c (1388).
         /// </summary>
+        // HorizontalAlignment and Select are named by Core.Busi's ExcelUtils, which compiles these
+        // declarations.
+        object HorizontalAlignment {
+            [DispId(0x88), MethodImpl(MethodImplOptions.PreserveSig)]
+            [return: MarshalAs(UnmanagedType.Struct)]
+            get;
+            [MethodImpl(MethodImplOptions.PreserveSig), DispId(0x88)]
+            [param: In, MarshalAs(UnmanagedType.Struct)]
+            set;
+        }
+
+        [DispId(0xeb)]
+        [MethodImpl(MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.Struct)]
+        object Select();
+
         object Value2 {
             [DispId(0x56c), MethodImpl(MethodImplOptions.PreserveSig)]
             [return: MarshalAs(UnmanagedType.Struct)]

@@ -23,5 +23,28 @@ namespace Microsoft.Office.Interop.Excel
             [DispId(0x133)]
             get;
         }
+
+        // SaveAs and Close are named by Core.Busi's ExcelUtils, which compiles these declarations.
+
+        [DispId(0x785)]
+        [LCIDConversion(12)]
+        void SaveAs([Optional, In, MarshalAs(UnmanagedType.Struct)] object Filename,
+                    [Optional, In, MarshalAs(UnmanagedType.Struct)] object FileFormat,
+                    [Optional, In, MarshalAs(UnmanagedType.Struct)] object Password,
+                    [Optional, In, MarshalAs(UnmanagedType.Struct)] object WriteResPassword,
+                    [Optional, In, MarshalAs(UnmanagedType.Struct)] object ReadOnlyRecommended,
+                    [Optional, In, MarshalAs(UnmanagedType.Struct)] object CreateBackup,
+                    [In] XlSaveAsAccessMode AccessMode,
+                    [Optional, In, MarshalAs(UnmanagedType.Struct)] object ConflictResolution,
+                    [Optional, In, MarshalAs(UnmanagedType.Struct)] object AddToMru,
+                    [Optional, In, MarshalAs(UnmanagedType.Struct)] object TextCodepage,
+                    [Optional, In, MarshalAs(UnmanagedType.Struct)] object TextVisualLayout,
+                    [Optional, In, MarshalAs(UnmanagedType.Struct)] object Local);
+
+        [DispId(0x115)]
+        [LCIDConversion(3)]
+        void Close([Optional, In, MarshalAs(UnmanagedType.Struct)] object SaveChanges,
+                   [Optional, In, MarshalAs(UnmanagedType.Struct)] object Filename,
+                   [Optional, In, MarshalAs(UnmanagedType.Struct)] object RouteWorkbook);
     }
 }

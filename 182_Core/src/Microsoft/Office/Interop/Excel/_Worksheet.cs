@@ -38,5 +38,26 @@ namespace Microsoft.Office.Interop.Excel
             get;
         }
 
+        // The members below are named by Core.Busi's ExcelUtils, which compiles these declarations.
+
+        string Name
+        {
+            [DispId(0x6e)]
+            get;
+            [DispId(0x6e)]
+            set;
+        }
+
+        PageSetup PageSetup
+        {
+            [DispId(0x3e6)]
+            [return: MarshalAs(UnmanagedType.Interface)]
+            get;
+        }
+
+        [DispId(0xd3)]
+        void Paste([Optional, In, MarshalAs(UnmanagedType.Struct)] object Destination,
+                   [Optional, In, MarshalAs(UnmanagedType.Struct)] object Link);
+
     }
 }
