@@ -26,11 +26,11 @@ namespace Core.MP.Model
       if (ApplicationData.Application == ApplicationEnum.CSOpen )
         ShowLicensesAndPatents = true;
 
-      ShowProductKey   = coreState.IsAvailable(AvailableEnum.CoreProductKey);
+      ShowProductKey   = coreState.IsAvailable(AvailableEnum.ProductKeyVisible);
       XactNetAddress   = xactNetAddress;
       CopyrightText    = RS.COPYRIGHT_FOR_ABOUT(BuildNo.ResourceBuildInfo.CopyrightYears);
 
-      FendanexURL      = Urls.GetURL(UrlEnum.Main);
+      FendanexURL      = Urls.GetURL(UrlEnum.Fendanex);
 
       Version          = ProfileVersionData.GetNewFullVersionText(coreState, true);
 

@@ -1,5 +1,5 @@
 using System;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Core.Sys;
 using System.Collections.Generic;
 using System.Windows;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Core.Sys;
 
 namespace Core.MP.Model

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Core.Data;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Core.Sys;
 using Core.Data.Res;
 
@@ -208,7 +208,7 @@ namespace Core.MP.Model
 			// delimiters are swapped in place.
 			if (SysLang.ReplaceDataSetLanguage != null)
 			{
-				return (string)SysLang.ReplaceDataSetLanguage(SysLang.CoreUIDataPiece.TextBox, Cultures.Current, expression);
+				return (string)SysLang.ReplaceDataSetLanguage(SysLang.CoreUIDataPiece.CalcFromDisplay, Cultures.Current, expression);
 			}
 			else
 			{

@@ -256,8 +256,8 @@ namespace Core.MP.Model
         /// <param name="details">Message Details string</param>
         /// <param name="caption">Ui caption string</param>
         /// <param name="showAgainText">Status bar text string</param>
-        /// <param name="defaultButton">What button sould have focus, and what button should be closed using te X button in upper right corner</param>
-        public MessageBoxModel(MessageType type, string /*?*/ text, string /*?*/ details, string /*?*/ caption, string /*?*/ showAgainText, DefaultButton defaultButton)
+        /// <param name="messageBoxButtonDefault">What button sould have focus, and what button should be closed using te X button in upper right corner</param>
+        public MessageBoxModel(MessageType type, string /*?*/ text, string /*?*/ details = null, string /*?*/ caption = null, string /*?*/ showAgainText = null, DefaultButton messageBoxButtonDefault = DefaultButton.Button1)
 		{
 			// Button captions are resolved once per instance from resources, so ButtonClicked
 			// compares against the same localized strings shown.
@@ -280,7 +280,7 @@ namespace Core.MP.Model
             Detail = details;
             Caption = caption;
             ShowAgainText = showAgainText;
-            DefaultButton = defaultButton;
+            DefaultButton = messageBoxButtonDefault;
             // Must run after the captions are loaded, because it copies them into the button
             // contents.
             SetButtonsAndIcon(type);

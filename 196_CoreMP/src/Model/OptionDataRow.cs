@@ -104,21 +104,21 @@ namespace Core.MP.Model
         }
 
         /// <summary>
-        /// Example: 10 millimetres stored as 50000 sketch units gives 50000/5000 = 10. Unknown
+        /// Example: 10 metres stored as 50000 sketch units gives 50000/5000 = 10. Unknown
         /// units give 0.
         /// </summary>
         public static double GetUnitVal(double val, SketchDimensionUnit unit)
         {
             switch(unit)
             {
-                case SketchDimensionUnit.None          : return (          val);
-                case SketchDimensionUnit.Micron        : return (          val/127d);
-                case SketchDimensionUnit.Mil           : return (          val/1524d);
-                case SketchDimensionUnit.Thousandth    : return (          val/4572d);
-                case SketchDimensionUnit.Ten_Thousandth: return (          val/152400d);
-                case SketchDimensionUnit.Millimeter    : return (          val/5000d);
-                case SketchDimensionUnit.Centimeter    : return (          val/50d);
-                case SketchDimensionUnit.Inch          : return (          val);
+                case SketchDimensionUnit.Count         : return (          val);
+                case SketchDimensionUnit.Inch          : return (          val/127d);
+                case SketchDimensionUnit.Foot          : return (          val/1524d);
+                case SketchDimensionUnit.Yard          : return (          val/4572d);
+                case SketchDimensionUnit.Square        : return (          val/152400d);
+                case SketchDimensionUnit.Meter         : return (          val/5000d);
+                case SketchDimensionUnit.Centimeters   : return (          val/50d);
+                case SketchDimensionUnit.Coordinate    : return (          val);
                 default                                : return 0;
             }
         }
@@ -131,14 +131,14 @@ namespace Core.MP.Model
         {
             switch(unit)
             {
-                case SketchDimensionUnit.None          : return checked((int)val);
-                case SketchDimensionUnit.Micron        : return checked((int)(val*127d));
-                case SketchDimensionUnit.Mil           : return checked((int)(val*1524d));
-                case SketchDimensionUnit.Thousandth    : return checked((int)(val*4572d));
-                case SketchDimensionUnit.Ten_Thousandth: return checked((int)(val*152400d));
-                case SketchDimensionUnit.Millimeter    : return checked((int)(val*5000d));
-                case SketchDimensionUnit.Centimeter    : return checked((int)(val*50d));
-                case SketchDimensionUnit.Inch          : return checked((int)val);
+                case SketchDimensionUnit.Count         : return checked((int)val);
+                case SketchDimensionUnit.Inch          : return checked((int)(val*127d));
+                case SketchDimensionUnit.Foot          : return checked((int)(val*1524d));
+                case SketchDimensionUnit.Yard          : return checked((int)(val*4572d));
+                case SketchDimensionUnit.Square        : return checked((int)(val*152400d));
+                case SketchDimensionUnit.Meter         : return checked((int)(val*5000d));
+                case SketchDimensionUnit.Centimeters   : return checked((int)(val*50d));
+                case SketchDimensionUnit.Coordinate    : return checked((int)val);
                 default                                : return 0;
             }
         }

@@ -198,7 +198,7 @@ namespace Core.MP.Model
 
                 // New users is offered to admins or to users who can create profiles; all users
                 // additionally needs admin rights plus manage users.
-                if (isAdmin || _coreState.IsAvailable(AvailableEnum.CreateProfile))
+                if (isAdmin || _coreState.IsAvailable(AvailableEnum.AddProfiles))
                 {
                     UserSetSelectionOptions.Add(new UserSetSelectionItem()
                                                     {

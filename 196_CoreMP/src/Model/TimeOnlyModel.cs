@@ -114,7 +114,7 @@ namespace Core.MP.Model
         {
             // The date part starts from MinValue, so an unedited model returns the MinValue date
             // with hour 0 and minute 0.
-            var time = new XWDateTime(System.DateTime.MinValue, SaveFormat.TimeOnly);
+            var time = new XWDateTime(System.DateTime.MinValue, SaveFormat.DateTime);
 
             // Locks Hour, Minute and AM/PM to Min time. Breaks 2-way binding in views
             _year = time.Year;
@@ -134,7 +134,7 @@ namespace Core.MP.Model
         {
             // Seconds are always 0. Hours or minutes outside the valid ranges are passed on
             // unchanged to the XWDateTime constructor.
-            var time = new XWDateTime(_year, _month, _day, Hours, Minutes, 0, SaveFormat.TimeOnly);
+            var time = new XWDateTime(_year, _month, _day, Hours, Minutes, 0, SaveFormat.DateTime);
             return time;
         }
 

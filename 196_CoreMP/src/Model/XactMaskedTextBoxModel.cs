@@ -5,7 +5,7 @@ namespace Core.MP.Model {
   using Sys;
 
   /// <summary>
-  /// Holds the mask settings for a masked text box. It starts with the UnitOrImperial mask.
+  /// Holds the mask settings for a masked text box. It starts with the Default mask.
   /// </summary>
   public class XactMaskedTextBoxModel : IModel {
     #region Properties
@@ -54,7 +54,7 @@ namespace Core.MP.Model {
     public XactMaskedTextBoxModel() {
       // The integer value of the MaskType is used as an index into MaskDefs, so both must keep the
       // same order.
-      Mask = MaskConstants.MaskDefs[(int)MaskType.UnitOrImperial];
+      Mask = MaskConstants.MaskDefs[(int)MaskType.Default];
       MaskSetRegex = MaskConstants.BuildMaskSetRegEx();
       DynamicRegex = new List<string>();
       // Starts as an empty string, not null, even though the property allows null.

@@ -122,7 +122,7 @@ namespace Core.MP.Presenter
 
         private static void FendanexWebsiteHandler()
         {
-            var url = Urls.GetURL(UrlEnum.XACTNET, UrlPrefixEnum.hXP);
+            var url = Urls.GetURL(UrlEnum.Fendanex, UrlPrefixEnum.HTTP);
             string result;
             App.LaunchAppForFile(url, out result);
         }

@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Core.Busi;
-using Core.Busi.Calc;
 using Core.Data;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Core.Data.Res;
-using Core.Data.VarContentLoaderData;
 using Core.MP.Model;
 using Core.Sys;
-using Core.Tables.Busi;
-using Core.Tables.Busi.Enums;
 
 namespace Core.MP.Presenter
 {
@@ -277,8 +273,8 @@ namespace Core.MP.Presenter
                 EvalHandler handler = _model.EvaluationHandler;
                 if (handler != null)
                     calculatorModel.Handler = handler;
-                else if (Format != CalcBoxFormat.Formula)
-                    calculatorModel.Handler = new EvalHandler(EvaluatorFlags.Double);
+                else if (Format != CalcBoxFormat.Text)
+                    calculatorModel.Handler = new EvalHandler(EvaluatorFlags.NumericOnly);
 
                 VarButtons vb = _model.VarButtons;
                 if (vb != null)
@@ -294,7 +290,7 @@ namespace Core.MP.Presenter
 
                 // Formula boxes start the calculator with their raw text; numeric boxes start with
                 // the value formatted in the current culture.
-                calculatorModel.Expression = Format == CalcBoxFormat.Formula ? Text : DoubleVal.ToString();
+                calculatorModel.Expression = Format == CalcBoxFormat.Text ? Text : DoubleVal.ToString();
 
                 ListData ld = _model.ListData;
                 if (ld != null)
@@ -311,7 +307,7 @@ namespace Core.MP.Presenter
         {
             if (model.DialogAccepted)
             {
-                if (_model.Format == CalcBoxFormat.Formula)
+                if (_model.Format == CalcBoxFormat.Text)
                 {
                     ChangeText(model.Expression);
                     OnPopupChange();

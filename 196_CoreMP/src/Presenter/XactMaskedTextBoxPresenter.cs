@@ -207,7 +207,7 @@ namespace Core.MP.Presenter
             {
                 char c = 'a';
 
-                string definedMaskChars = XactMaskedTextBoxModel.DefinedMaskChars.ToLower();
+                string definedMaskChars = MaskConstants.MASK_CHARS.ToLower();
                 string usedMaskChars = _model.DynamicMaskChars.ToLower();
 
                 while( definedMaskChars.IndexOf( c ) >= 0 || usedMaskChars.IndexOf( c ) >= 0 )
@@ -223,7 +223,7 @@ namespace Core.MP.Presenter
             _model.MaskType = maskType;
             // Only CustomMask uses the caller's mask. Other types use the table entry indexed by
             // the enum value.
-            if( _model.MaskType != MaskType.CustomMask )
+            if( _model.MaskType != MaskType.Custom )
             {
                 mask = MaskConstants.MaskDefs[(int)_model.MaskType];
             }
@@ -514,7 +514,7 @@ namespace Core.MP.Presenter
         {
             if( pos >= _model.MaskCharPosMap.Count || _model.MaskCharPosMap[pos] == -1 )
             {
-                return (int)MaskCharIndex.None;
+                return (int)MaskCharIndex.Count;
             }
             // MaskCharPosMap holds the index in Mask that produced each Format position, or -1 for
             // a literal.
@@ -539,12 +539,12 @@ namespace Core.MP.Presenter
         {
             if( pos >= _model.MaskCharPosMap.Count || _model.MaskCharPosMap[pos] == -1 )
             {
-                return MaskCharIndex.None;
+                return MaskCharIndex.Count;
             }
             char maskChar = _model.Mask[_model.MaskCharPosMap[pos]];
-            return XactMaskedTextBoxModel.DefinedMaskChars.IndexOf( maskChar ) < 0
-                       ? MaskCharIndex.CustomMask
-                       : (MaskCharIndex)XactMaskedTextBoxModel.DefinedMaskChars.IndexOf( maskChar );
+            return MaskConstants.MASK_CHARS.IndexOf( maskChar ) < 0
+                       ? MaskCharIndex.Dynamic
+                       : (MaskCharIndex)MaskConstants.MASK_CHARS.IndexOf( maskChar );
         }
 
         /// <summary>
@@ -596,11 +596,11 @@ namespace Core.MP.Presenter
             bool retVal;
             if( IsInputCharacterPos( pos ) )
             {
-                if( GetMaskCharIndexFromPos( pos ) != MaskCharIndex.CustomMask )
+                if( GetMaskCharIndexFromPos( pos ) != MaskCharIndex.Dynamic )
                 {
                     int index = (int)GetMaskCharIndexFromPos( pos );
                     retVal = Regex.IsMatch( c.ToString(), string.Join( "|", new[] { _model.MaskSetRegex[index], @"\x08" } ) );
-                    if( retVal && char.IsUpper( XactMaskedTextBoxModel.DefinedMaskChars[index] ) )
+                    if( retVal && char.IsUpper( MaskConstants.MASK_CHARS[index] ) )
                     {
                         c = char.ToUpper( c );
                     }
@@ -753,7 +753,7 @@ namespace Core.MP.Presenter
             while( i < length )
             {
                 char maskChar = mask[i];
-                if( XactMaskedTextBoxModel.DefinedMaskChars.IndexOf( maskChar ) >= 0 ||
+                if( MaskConstants.MASK_CHARS.IndexOf( maskChar ) >= 0 ||
                     _model.DynamicMaskChars.IndexOf( maskChar ) >= 0 )
                 {
                     builder.Append( " " );

@@ -17,7 +17,7 @@ namespace Core.MP.Model.UI.Extended {
         // separators for currency, percent and plain numbers.
         switch (Format) {
           case NumberBoxFormat.Currency: return FormatInfo.CurrencyDecimalSeparator;
-          case NumberBoxFormat.Percent: return FormatInfo.PercentDecimalSeparator;
+          case NumberBoxFormat.Rate: return FormatInfo.PercentDecimalSeparator;
           default: return FormatInfo.NumberDecimalSeparator;
         }
       }
@@ -33,7 +33,7 @@ namespace Core.MP.Model.UI.Extended {
       get {
         switch (Format) {
           case NumberBoxFormat.Currency: return FormatInfo.CurrencyGroupSeparator;
-          case NumberBoxFormat.Percent: return FormatInfo.PercentGroupSeparator;
+          case NumberBoxFormat.Rate: return FormatInfo.PercentGroupSeparator;
           default: return FormatInfo.NumberGroupSeparator;
         }
       }
@@ -44,7 +44,7 @@ namespace Core.MP.Model.UI.Extended {
       get {
         switch (Format) {
           case NumberBoxFormat.Currency: return FormatInfo.CurrencySymbol;
-          case NumberBoxFormat.Percent: return FormatInfo.PercentSymbol;
+          case NumberBoxFormat.Rate: return FormatInfo.PercentSymbol;
           // Plain numbers have no symbol, so the pattern then adds nothing.
           default: return string.Empty;
         }

@@ -5,7 +5,7 @@ namespace Core.MP.Model.UI.Extended {
   using Core.Sys;
 
   /// <summary>
-  /// The spinner for lengths with units. It converts to Metric, rounds inches to sixty-fourths, and
+  /// The spinner for lengths with units. It converts to metres, rounds inches to sixteenths, and
   /// steps by Increment.
   /// </summary>
   public class XactUnitUpDownModel : XactNumberUpDownBaseModel {
@@ -74,10 +74,10 @@ namespace Core.MP.Model.UI.Extended {
       Converter = new UnitConvert();
       // These settings decide how typed values are converted and rounded, so a change here changes
       // what stored values mean.
-      Converter.ConvertUnits = SketchDimensionUnit.Metric;
+      Converter.ConvertUnits = SketchDimensionUnit.Meter;
 
-      Converter.Rounding = UnitConvert.InchRoundingEnum.SixtyFourths;
-      Converter.MetricRounding = UnitConvert.MetricRoundingEnum.Page;
+      Converter.Rounding = UnitConvert.InchRoundingEnum.Sixteenth;
+      Converter.MetricRounding = UnitConvert.MetricRoundingEnum.Thousandths;
 
       // The step is 127 in the control's base unit. If that unit is millimetres, as the note above
       // says is typical, one step is 127 mm, which is exactly 5 inches.

@@ -62,7 +62,7 @@ namespace Core.MP.Model.UI.Extended
             // Localizes the items in place for the current culture before rows are built, when a
             // replacer is registered.
             if (SysLang.ReplaceDataSetLanguage != null)
-                SysLang.ReplaceDataSetLanguage(SysLang.CoreUIDataPiece.Replace, Cultures.Current, items);
+                SysLang.ReplaceDataSetLanguage(SysLang.CoreUIDataPiece.TokenList, Cultures.Current, items);
 
             var list = new List<SmartListRow>();
             foreach (var item in items)

@@ -74,7 +74,7 @@ namespace Core.MP.Presenter.UI.Extended
 
             MenuCommand = new RelayCommand<string>(ReceivedCommand);
 
-            ShowHelpMenu = model.CoreState.IsAvailable(AvailableEnum.XampltextEmbeddedWebHelp);
+            ShowHelpMenu = model.CoreState.IsAvailable(AvailableEnum.RFTEditorHelp);
         }
 
         public override void Initialized()
@@ -102,15 +102,15 @@ namespace Core.MP.Presenter.UI.Extended
             switch (helpItemCode)
             {
                 case HELP_FENDANEX:
-                    SysAction.RunAction(OpenWebSite, Urls.GetURL(UrlEnum.FendanexHelpOnline, UrlPrefixEnum.Secure,
+                    SysAction.RunAction(OpenWebSite, Urls.GetURL(UrlEnum.Helps, UrlPrefixEnum.HTTPS,
                                                                  buildProduct));
                     break;
                 case HELP_SUPPORT:
-                    SysAction.RunAction(OpenWebSite, Urls.GetURL(UrlEnum.RenneRolaysisSupport, UrlPrefixEnum.Secure,
+                    SysAction.RunAction(OpenWebSite, Urls.GetURL(UrlEnum.RenneRolaysisSupport, UrlPrefixEnum.HTTPS,
                                                                  buildProduct));
                     break;
                 case HELP_LORDEVEX:
-                    SysAction.RunAction(OpenWebSite, Urls.GetURL(UrlEnum.VelmeRoSupport, UrlPrefixEnum.Secure,
+                    SysAction.RunAction(OpenWebSite, Urls.GetURL(UrlEnum.LordeVex, UrlPrefixEnum.HTTPS,
                                                                  buildProduct));
                     break;
                 default:

@@ -6,6 +6,7 @@ using Core.Busi;
 using Core.Data;
 using Core.Data.Res;
 using Core.Interface.ITables;
+using SmartListRows = Core.Data.SmartListRows;
 
 namespace Core.MP.Presenter.UI.Extended
 {

@@ -110,7 +110,7 @@ namespace Core.MP.Presenter.UI.Extended
 					ret_val = String.Format(_model.FormatInfo, "{0:C}", value);
 					break;
 
-				case NumberBoxFormat.Percent:
+				case NumberBoxFormat.Rate:
 					// The "P" format multiplies by 100, so the value is scaled down first to show
 					// 25 as "25.00 %".
 					ret_val = String.Format(_model.FormatInfo, "{0:P}", (value * 0.01));
@@ -256,7 +256,7 @@ namespace Core.MP.Presenter.UI.Extended
 				case NumberBoxFormat.Currency:
 					currencySymbol = _model.FormatInfo.CurrencySymbol;
 					break;
-				case NumberBoxFormat.Percent:
+				case NumberBoxFormat.Rate:
 					currencySymbol = _model.FormatInfo.PercentSymbol;
 					break;
 			}
@@ -411,7 +411,7 @@ namespace Core.MP.Presenter.UI.Extended
 						{
 							return _model.FormatInfo.CurrencyDecimalDigits;
 						}
-					case NumberBoxFormat.Percent:
+					case NumberBoxFormat.Rate:
 						{
 							return _model.FormatInfo.PercentDecimalDigits;
 						}

@@ -65,7 +65,7 @@ namespace Core.MP.Presenter.UI.Extended
 			else
 			{
 				// A field with no time is reset to today at midnight, with the hour selected.
-				t = new XWDateTime(DateTime.Today, t.SavesTimeZone ? SaveFormat.FullWithTimeZone : SaveFormat.Full);
+				t = new XWDateTime(DateTime.Today, t.SavesTimeZone ? SaveFormat.TimeZone : SaveFormat.DateTime);
 				data.Text = GetFieldFromTime(t);
 				data.Start = 0;
 				data.Length = 2;
@@ -349,8 +349,9 @@ namespace Core.MP.Presenter.UI.Extended
 			if((string.IsNullOrEmpty(ampm) == false) && (pm.StartsWith(ampm)))
 			{
 				int num = StringToInt(time.Substring(0, 2));
-				// 12 is added to any PM hour, including 12 itself, so "1230PM" gives hour 24.
-				num += 12;
+				// 12 is added to the PM hours 1 to 11; "1230PM" stays hour 12.
+				if(num < 12)
+					num += 12;
 				time = num.ToString("D2") + time.Substring(2);
 			}
 
@@ -366,11 +367,12 @@ namespace Core.MP.Presenter.UI.Extended
 				return string.Empty;
 			}
 			string am = _model.DateTimeFormat.AMDesignator;
-			// Only hours above 12 become PM, so 12 stays AM and 00 stays 00.
-			if(num > 12)
+			// Hours from 12 on are PM; above 12 they count again from 1, so 12 is 12 PM. 00 stays 00.
+			if(num >= 12)
 			{
 				am = _model.DateTimeFormat.PMDesignator;
-				num = num % 12;
+				if(num > 12)
+					num = num % 12;
 			}
 
 			return num.ToString("D2") + time.Substring(2, 2) + am;
@@ -383,7 +385,7 @@ namespace Core.MP.Presenter.UI.Extended
 		public XWDateTime GetTimeFromField(string text)
 		{
 			// Empty text gives an empty, invisible time instead of midnight.
-			var outTime = new XWDateTime(DateTime.MinValue, SaveFormat.EmptyInvisible);
+			var outTime = new XWDateTime(DateTime.MinValue, SaveFormat.Date);
 			// read in the field value to generate a DateTime value that will be feed to time.
 			// This field can also be explicitly set to an empty time.
 			if(string.IsNullOrEmpty(text))
@@ -397,7 +399,7 @@ namespace Core.MP.Presenter.UI.Extended
 			if(DateTime.TryParse(UnMaskedTextToDateText(text), out t))
 			{
 				outTime = new XWDateTime(t,
-					outTime.SavesTimeZone ? SaveFormat.FullWithTimeZone : SaveFormat.Full);
+					outTime.SavesTimeZone ? SaveFormat.TimeZone : SaveFormat.DateTime);
 			}
 
 			return outTime;

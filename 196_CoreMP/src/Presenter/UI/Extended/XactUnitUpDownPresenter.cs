@@ -22,16 +22,16 @@ namespace Core.MP.Presenter.UI.Extended
 			long ret_val;
 			switch(Unit)
 			{
-				case SketchDimensionUnit.Inches:
+				case SketchDimensionUnit.Inch:
 					ret_val = (long) SysMath.Round(val*127, 0);
 					break;
-				case SketchDimensionUnit.Feet:
+				case SketchDimensionUnit.Foot:
 					ret_val = (long) SysMath.Round(val*1524, 0);
 					break;
-				case SketchDimensionUnit.MetersCM:
+				case SketchDimensionUnit.Centimeters:
 					ret_val = (long) SysMath.Round(val*50, 0);
 					break;
-				case SketchDimensionUnit.MetersM:
+				case SketchDimensionUnit.Meter:
 					ret_val = (long) SysMath.Round(val*5000, 0);
 					break;
 				default:
@@ -49,20 +49,20 @@ namespace Core.MP.Presenter.UI.Extended
 			UnitConvert.ConvertFormat convertUnits;
 			switch(_model.Converter.ConvertUnits)
 			{
-				case SketchDimensionUnit.Inches:
-					convertUnits = UnitConvert.ConvertFormat.ToInches;
+				case SketchDimensionUnit.Inch:
+					convertUnits = UnitConvert.ConvertFormat.Inches;
 					break;
 
-				case SketchDimensionUnit.MetersM:
-					convertUnits = UnitConvert.ConvertFormat.ToMetersM;
+				case SketchDimensionUnit.Meter:
+					convertUnits = UnitConvert.ConvertFormat.Meters;
 					break;
 
-				case SketchDimensionUnit.MetersCM:
-					convertUnits = UnitConvert.ConvertFormat.ToMetersCM;
+				case SketchDimensionUnit.Centimeters:
+					convertUnits = UnitConvert.ConvertFormat.Centimeters;
 					break;
 
 				default:
-					convertUnits = UnitConvert.ConvertFormat.ToFeet;
+					convertUnits = UnitConvert.ConvertFormat.FtInch;
 					break;
 			}
 
@@ -78,19 +78,19 @@ namespace Core.MP.Presenter.UI.Extended
 			double val;
 			switch(Unit)
 			{
-				case SketchDimensionUnit.Inches:
+				case SketchDimensionUnit.Inch:
 					val = numBaseUnits/127;
 					break;
 
-				case SketchDimensionUnit.Feet:
+				case SketchDimensionUnit.Foot:
 					val = numBaseUnits/1524;
 					break;
 
-				case SketchDimensionUnit.MetersCM:
+				case SketchDimensionUnit.Centimeters:
 					val = numBaseUnits/50;
 					break;
 
-				case SketchDimensionUnit.MetersM:
+				case SketchDimensionUnit.Meter:
 					val = numBaseUnits/5000;
 					break;
 
@@ -114,13 +114,13 @@ namespace Core.MP.Presenter.UI.Extended
 
 			switch(_model.Converter.ConvertUnits)
 			{
-				case SketchDimensionUnit.MetersM:
-				case SketchDimensionUnit.MetersCM:
+				case SketchDimensionUnit.Meter:
+				case SketchDimensionUnit.Centimeters:
 					FormatTextForUnit(ref text);
 					_model.Converter.MakeMetricUnit(text, ref val);
 					break;
-				case SketchDimensionUnit.Inches:
-				case SketchDimensionUnit.Feet:
+				case SketchDimensionUnit.Inch:
+				case SketchDimensionUnit.Foot:
 					FormatTextForUnit(ref text);
 					_model.Converter.MakeUnit(text, ref val);
 					break;
@@ -144,15 +144,15 @@ namespace Core.MP.Presenter.UI.Extended
 			}
 			switch(Unit)
 			{
-				case SketchDimensionUnit.Inches:
+				case SketchDimensionUnit.Inch:
 					text += '\"';
 					break;
 
-				case SketchDimensionUnit.MetersM:
+				case SketchDimensionUnit.Meter:
 					text += " m";
 					break;
 
-				case SketchDimensionUnit.MetersCM:
+				case SketchDimensionUnit.Centimeters:
 					text += " cm";
 					break;
 
