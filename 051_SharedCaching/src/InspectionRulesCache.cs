@@ -1,8 +1,6 @@
 using System.Linq;
 using Core.Data;
 using Shared.IoC;
-using Jalterel.Core.Pricelist;
-using Jalterel.Core.Project;
 using Ixrerio.Db.Inspection;
 
 namespace Shared.Caching

@@ -25,6 +25,10 @@ namespace Shared.Caching
         {
             return (IsCached(fileName, _attachmentsPath) || base.IsCached(fileName));
         }
+        public bool IsAttachmentAvailable(string attachmentGUID)
+        {
+            return IsCached(attachmentGUID);
+        }
         /// <summary>
         /// Bytes come from the attachments directory when the file exists there; otherwise the base
         /// cache answers, which returns null when the file is in neither place.
@@ -104,8 +108,8 @@ namespace Shared.Caching
             catch (Exception exception)
             {
                 var logger = IoCContainer.Instance.Resolve<Logging.IMobileLogger>();
-                logger.Log(Logging.MessageLevel.Error, Logging.MessageSensitivity.InternalOnly, "Error while downloading attachment and writing to file");
-                logger.LogException(Logging.ExceptionLevel.Handled, exception, null);
+                logger.Log(Logging.MessageLevel.Error, Logging.MessageSensitivity.ContainsPII, "Error while downloading attachment and writing to file");
+                logger.LogException(Logging.ExceptionLevel.Info, exception, null);
                 return false;
             }
         }

@@ -19,6 +19,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
+using Directory = System.IO.Directory;
 
 namespace Shared.ItemSearch.Lucene
 {
@@ -108,7 +109,7 @@ namespace Shared.ItemSearch.Lucene
 
 
 			var logger = IoCContainer.Instance.Resolve<IMobileLogger>();
-			logger?.Log(MessageLevel.Status, MessageSensitivity.Public, $"Using price list: {PriceListName}");
+			logger?.Log(MessageLevel.Info, MessageSensitivity.Anonymous, $"Using price list: {PriceListName}");
 		}
 
 		#endregion
@@ -294,7 +295,7 @@ namespace Shared.ItemSearch.Lucene
 				throw new LuceneSearchException(LuceneSearchException.ErrorType.Loading, error); // Not the best error translation :-/
 			}
 
-			if (!xactZip.Unzip(IndexPathForPriceList(), ref error))
+			if (!xactZip.Unzip(IndexPathForPriceList(), out error))
 			{
 				Core.Data.Log.WriteLog(LogLevel.Error, $"Import of Lucene PriceList '{PriceListName}_{_culture}' failed.\n{error}");
 				xactZip.Close(true);
@@ -693,7 +694,7 @@ namespace Shared.ItemSearch.Lucene
 			catch (ParseException)
 			{
 				var logger = IoCContainer.Instance.Resolve<IMobileLogger>();
-				logger.Log(MessageLevel.Warning, MessageSensitivity.Public, "Unable to parse string \"" + searchString + "\"");
+				logger.Log(MessageLevel.Warning, MessageSensitivity.Anonymous, "Unable to parse string \"" + searchString + "\"");
 				// The error is logged and then rethrown, so one bad clause fails the whole search.
 				throw;
 

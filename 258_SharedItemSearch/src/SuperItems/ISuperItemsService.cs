@@ -8,6 +8,6 @@ namespace Shared.ItemSearch.SuperItems
 	/// </summary>
 	public interface ISuperItemsService
 	{
-		Task<SuperItems> DownloadSuperItemsTask(string countryCode);
+		Task<Ixrerio.Data.NetworkingModels.SuperItems> DownloadSuperItemsTask(string countryCode);
 	}
 }

@@ -19,6 +19,6 @@ namespace Shared.ItemSearch.SuperItems
         /// Prefers the price list item ID and falls back to the transfer document's price list ID.
         /// Null when neither is set.
         /// </summary>
-        public string DefaultItemId => DefaultItem?.ItemId ?? DefaultTransferItem?.PriceListID;
+        public string DefaultItemId => DefaultItem?.ItemId ?? DefaultTransferItem?.PricelistEvolutionItemId;
     }
 }

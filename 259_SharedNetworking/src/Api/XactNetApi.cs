@@ -22,6 +22,17 @@ namespace Shared.Networking.Api
         [Post("/v2/Xactnet/mfn/{mfn}")]
         Task<BaseResponse<string>> GetAssignmentProjectGuid([AliasAs("mfn")] string mfn);
 
+        /// <summary>
+        /// roomType and category take the caller's strings as given; any list formatting is up to
+        /// the caller.
+        /// </summary>
+        [Get("/v2/Xactnet/BICommonItems")]
+        Task<CommonItemsResponse<CommonItem>> BICommonItems(
+            string typeOfLoss, [AliasAs("roomType")] string roomTypes, string state, int numberOfItems, [AliasAs("category")] string categoryCodes);
+
+        [Get("/v2/Xactnet/CategoryRank")]
+        Task<CommonItemsResponse<CommonItemsCategoryRank>> CategoryRank(string typeOfLoss, [AliasAs("roomType")] string roomTypes, string state, int numberOfItems, string category);
+
         [Post("/businessIntelligence/suggestedItems")]
         Task<SuggestedItems> BISuggestedItems([Body] SearchSuggestedItemsRequest suggestedItemsRequest);
 

@@ -5,6 +5,7 @@ using Shared.Caching;
 using Shared.ItemSearch.SuperItems.Database;
 using Shared.IoC;
 using Shared.Logging;
+using AnalyticsStrings = Shared.Logging.AnalyticsStrings;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -168,7 +169,7 @@ namespace Shared.ItemSearch.SuperItems.Database
                 var errorDetails = new Dictionary<string, string>() {
                 { AnalyticsStrings.LoggingKey.ConnectionState, connection.State.ToString() }
                 };
-                logger.LogException(ExceptionLevel.Critical, e, errorDetails);
+                logger.LogException(ExceptionLevel.Error, e, errorDetails);
             }
         }
 
@@ -194,7 +195,7 @@ namespace Shared.ItemSearch.SuperItems.Database
                 var errorDetails = new Dictionary<string, string>() {
                 { AnalyticsStrings.LoggingKey.ConnectionState, connection.State.ToString() }
                 };
-                logger.LogException(ExceptionLevel.Critical, e, errorDetails);
+                logger.LogException(ExceptionLevel.Error, e, errorDetails);
             }
         }
 
@@ -290,7 +291,7 @@ namespace Shared.ItemSearch.SuperItems.Database
             catch (Exception e)
             {
                 IMobileLogger logger = IoCContainer.Instance.Resolve<IMobileLogger>();
-                logger.LogException(ExceptionLevel.Critical, e, new Dictionary<string, string>()
+                logger.LogException(ExceptionLevel.Error, e, new Dictionary<string, string>()
                 {
                     { AnalyticsStrings.LoggingKey.ConnectionState, connection.State.ToString() },
                     { AnalyticsStrings.LoggingKey.SuperItemID, superItem.Id }
