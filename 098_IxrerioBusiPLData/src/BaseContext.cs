@@ -154,7 +154,7 @@ namespace Ixrerio.Busi.PLData
     /// <summary>
     /// The string that represents this context data type.
     /// </summary>
-    internal string GetDataTypeDisplayText(bool plural)
+    internal string GetDataTypeDisplayText(bool plural = false)
     {
       return GetDataTypeDisplayText(_type, plural);
     }
@@ -162,7 +162,7 @@ namespace Ixrerio.Busi.PLData
     /// <summary>
     /// Returns the text associated with the specified data type.
     /// </summary>
-    public static string GetDataTypeDisplayText(PLDataType type, bool plural)
+    public static string GetDataTypeDisplayText(PLDataType type, bool plural = false)
     {
       // Not every PLDataType has a case here; a type with none returns an empty string instead of
       // throwing.

@@ -65,7 +65,7 @@ namespace Ixrerio.Busi.PLData
     public string _text;
     public Exception _exception;
 
-    public ContextResult(Severity severity, ErrorNumber errorNumber, string text, Exception exception)
+    public ContextResult(Severity severity, ErrorNumber errorNumber, string text, Exception exception = null)
     {
       _severity = severity;
       _errorNumber = errorNumber;

@@ -12,6 +12,8 @@ using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjPLShared;
+using ProgressInfo = Ixrerio.Busi.PLData.BaseContext.ProgressInfo;
+using SalesTaxesDoc = Ixrerio.Data.ProjPLShared.SalesTaxesDoc;
 
 namespace Ixrerio.Busi.PLData
 {
@@ -209,17 +211,13 @@ namespace Ixrerio.Busi.PLData
 				baseTaxes[i] = 0;
 			}
 
-			ExtendedPriceCalculator epc = new ExtendedPriceCalculator(true, true, true, true, (int)ExtendedPriceData.TaxType.SalesTax, true);
+			ExtendedPriceCalculator epc = new ExtendedPriceCalculator(true, true, true, true, (int)ExtendedPriceData.TaxType.TaxTotal, true);
 			epc.SetSalesTaxes((SalesTaxesDoc)jurisdiction.SalesTaxes);
 			epc.SetSalesTaxesItemLists(jurisdictions.SalesTaxItemLists);
 
 			TransferItemDoc tid = TransferItemDoc.Create();
 
-			tid.GetFromPriceList(plcpl, Cat, Sel, Act,
-				ItemFlags.useQty + ItemFlags.useAdders + ItemFlags.useLaborBase + ItemFlags.useLaborMarkup +
-				ItemFlags.useLaborProductivity + ItemFlags.useLaborRates + ItemFlags.usePerDiemFactors +
-				ItemFlags.useMaterials + ItemFlags.useEquipment + ItemFlags.useMarketConditions +
-				ItemFlags.useDesc + ItemFlags.useUnit, laborEfficiency);
+			tid.GetFromPriceList(plcpl, Cat, Sel, Act, ItemFlags.PLItem, laborEfficiency);
 
 			// we are not passing in a user qty and adder, but we want
 			// to use qtys to get an appropriate cost type to exclude
@@ -240,8 +238,8 @@ namespace Ixrerio.Busi.PLData
 				totalTax = localExtendedPrice.GetTax();
 				for (int i = 0; i < jurisdiction.SalesTaxes.Count; ++i)
 				{
-					baseTaxes[i] = localExtendedPrice.GetTaxBase(ExtendedPriceData.TaxType.SalesTax, i);
-					taxAmounts[i] = localExtendedPrice.GetTax(ExtendedPriceData.TaxType.SalesTax, i);
+					baseTaxes[i] = localExtendedPrice.GetTaxBase(ExtendedPriceData.TaxType.TaxTotal, i);
+					taxAmounts[i] = localExtendedPrice.GetTax(ExtendedPriceData.TaxType.TaxTotal, i);
 				}
 			}
 
@@ -624,7 +622,7 @@ namespace Ixrerio.Busi.PLData
 			cat = sel = act = null;
 			if (_currentEntry < 0 || _currentEntry >= _filteredEntries.Count)
 				return false;
-			ItemActivityDoc.ExtractCodePieces(_filteredEntries[_currentEntry], ref cat, ref sel, ref act);
+			ItemActivityDoc.ExtractCodePieces(_filteredEntries[_currentEntry], out cat, out sel, out act);
 			return true;
 		}
 		private void FilterProgressInfo(int step)

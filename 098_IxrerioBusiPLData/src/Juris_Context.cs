@@ -7,6 +7,7 @@ namespace Ixrerio.Busi.PLData
     using Ixrerio.Data.Res;
     using Ixrerio.Interface.ITables;
     using SalesTaxDoc = Ixrerio.Data.PLDoc.SalesTaxDoc;
+    using SalesTaxesDoc = Ixrerio.Data.ProjPLShared.SalesTaxesDoc;
 
     /// <summary>
     /// Editing context for one jurisdiction of the price list. Changes go through PreChange and

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using Core.Interface.ITables;
 using Core.Sys;
-using Core.Util;
 using Ixrerio.Busi.PL;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Data.PLDoc;
-using Ixrerio.Data.ProjBase;
 
 namespace Ixrerio.Busi.PLData
 {
@@ -42,7 +40,7 @@ namespace Ixrerio.Busi.PLData
                     // "AB1234.pbk" gives "AB". A shorter name makes Substring throw, and the catch
                     // then skips that file.
                     profileFromBak = Path.GetFileNameWithoutExtension(backup).Substring(0, 2);
-                    if (!((ICoreState)xm8State).ChangeProfile(profileFromBak, ref profileOld))
+                    if (!((ICoreState)xm8State).ChangeProfile(profileFromBak, out profileOld))
                         continue;
                 }
                 catch { continue; }

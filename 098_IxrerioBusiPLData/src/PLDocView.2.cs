@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.Text;
 using Core.Data;
 using Core.Sys;
-using Core.Sys.Native;
-using Core.Util;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Interface.ITables;
+using static Ixrerio.Busi.PLData.PlDocView;
 
 namespace Ixrerio.Busi.PLData
 {

@@ -287,8 +287,8 @@ namespace Ixrerio.Busi.PLData
 			// paste into another price list carries the full costing.
 			bool result = transferItemDoc.GetFromPriceList(
 				_plDocView._pl, ((ItmDocView)(object)itmContext.GetView())._doc, null,
-				ItemFlags.Yield | ItemFlags.Projection | ItemFlags.Cost | ItemFlags.Price | ItemFlags.Dependencies,
-				LaborEfficienciesType.MachineLabor) == ErrorStatus.Success;
+				ItemFlags.PLItem,
+				_plDocView._pl.PLDoc.LaborEfficienciesType) == ErrorStatus.Success;
 			if (result)
 			{
 				containerDoc.Items.AddFromOtherContainer(transferItemDoc);
@@ -461,11 +461,11 @@ namespace Ixrerio.Busi.PLData
 			if (cmp == null)
 			{
 				// With no component named, index 0 opens the first assembly, and ndx stays unused.
-				found = this.PL.GetNthMaterialAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, 0, ref asm);
+				found = this.PL.GetNthMaterialAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, 0, out asm);
 			}
 			else
 			{
-				found = this.PL.GetMaterialAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, cmp, ref asm, ref ndx);
+				found = this.PL.GetMaterialAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, cmp, out asm, out ndx);
 				if (found == false)
 				{
 					result = new ContextResult(ContextResult.Severity.Error, ContextResult.ErrorNumber.NotFound, BaseContext.GetDataTypeDisplayText(PLDataType.ItmActMatAsm) + " '" + cmp + "' cannot be found.");
@@ -509,7 +509,7 @@ namespace Ixrerio.Busi.PLData
 				// The assembly is read back after the add so the context wraps the stored copy,
 				// with whatever the price list applied on insert. If it cannot be found, the undo
 				// record is abandoned and contextIndex stays -1.
-				if (PL.GetMaterialAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, cmp, ref asm, ref ndx))
+				if (PL.GetMaterialAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, cmp, out asm, out ndx))
 				{
 					ItmActMatAsmDocView doc = new ItmActMatAsmDocView(asm);
 					contextIndex = Add(
@@ -545,7 +545,7 @@ namespace Ixrerio.Busi.PLData
 
 				// asm is passed by ref, so after this call it holds the stored values rather than
 				// the caller's.
-				if (PL.GetMaterialAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, asm.component, ref asm, ref ndx))
+				if (PL.GetMaterialAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, asm.component, out asm, out ndx))
 				{
 					ItmActMatAsmDocView doc = new ItmActMatAsmDocView(asm);
 
@@ -594,11 +594,11 @@ namespace Ixrerio.Busi.PLData
 
 			if (cmp == null)
 			{
-				found = this.PL.GetNthLaborAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, 0, ref asm);
+				found = this.PL.GetNthLaborAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, 0, out asm);
 			}
 			else
 			{
-				found = this.PL.GetLaborAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, cmp, ref asm, ref ndx);
+				found = this.PL.GetLaborAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, cmp, out asm, out ndx);
 				if (found == false)
 				{
 					result = new ContextResult(
@@ -640,7 +640,7 @@ namespace Ixrerio.Busi.PLData
 
 				int ndx = 0;
 
-				if (PL.GetLaborAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, cmp, ref asm, ref ndx))
+				if (PL.GetLaborAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, cmp, out asm, out ndx))
 				{
 					ItmActLabAsmDocView doc = new ItmActLabAsmDocView(asm);
 
@@ -672,7 +672,7 @@ namespace Ixrerio.Busi.PLData
 
 				int ndx = 0;
 
-				if (PL.GetLaborAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, asm.component, ref asm, ref ndx))
+				if (PL.GetLaborAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, asm.component, out asm, out ndx))
 				{
 					ItmActLabAsmDocView doc = new ItmActLabAsmDocView(asm);
 
@@ -720,11 +720,11 @@ namespace Ixrerio.Busi.PLData
 
 			if (cmp == null)
 			{
-				found = this.PL.GetNthEquipmentAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, 0, ref asm);
+				found = this.PL.GetNthEquipmentAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, 0, out asm);
 			}
 			else
 			{
-				found = this.PL.GetEquipmentAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, cmp, ref asm, ref ndx);
+				found = this.PL.GetEquipmentAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, cmp, out asm, out ndx);
 				if (found == false)
 				{
 					result = new ContextResult(
@@ -766,7 +766,7 @@ namespace Ixrerio.Busi.PLData
 
 				int ndx = 0;
 
-				if (PL.GetEquipmentAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, cmp, ref asm, ref ndx))
+				if (PL.GetEquipmentAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, cmp, out asm, out ndx))
 				{
 					ItmActEquAsmDocView doc = new ItmActEquAsmDocView(asm);
 
@@ -798,7 +798,7 @@ namespace Ixrerio.Busi.PLData
 
 				int ndx = 0;
 
-				if (PL.GetEquipmentAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, asm.component, ref asm, ref ndx))
+				if (PL.GetEquipmentAssemblyFromItemAct(((ItmActDocView)(object)itmActContext.GetView())._doc, asm.component, out asm, out ndx))
 				{
 					ItmActEquAsmDocView doc = new ItmActEquAsmDocView(asm);
 

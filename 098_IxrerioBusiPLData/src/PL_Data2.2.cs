@@ -12,6 +12,7 @@ namespace Ixrerio.Busi.PLData
     using System.Collections.Generic;
     using System;
     using Ixrerio.Busi.Transfer;
+    using SalesTaxDoc = Ixrerio.Data.ProjPLShared.SalesTaxDoc;
 
     public partial class PL_Data2 : IDisposable
     {
@@ -168,45 +169,42 @@ namespace Ixrerio.Busi.PLData
 
         public string[] GetTaxOPChoices()
         {
-            // choices is sized to TotalQty, but only three entries are filled, so the rest stay
-            // null.
-            string[] choices = new string[(int)SalesTaxDoc.TaxOPType.TotalQty];
+            string[] choices = new string[NUM_TAX_OP_CHOICES];
             int iter;
-            // Every index map slot up to MMonOp is reset first. The option pair that is not shown
-            // then looks up as -1, meaning not found.
-            for (iter = 0; iter <= (int)SalesTaxDoc.TaxOPType.MMonOp; ++iter)
+            // Every index map slot is reset first, so a value that is not added looks up as -1.
+            for (iter = 0; iter <= MAX_TAX_OP_ENUM_VAL; ++iter)
             {
                 _taxOPIndexVals[iter] = -1;
             }
 
             iter = 0;
-            AddDimTypeChoice(RS.PLD_NEITHER, SalesTaxDoc.TaxOPType.None, choices, ref iter);
-            // Only one pair of options is offered, chosen by whether TaxMM is available. For
-            // example, with TaxMM available, TaxOp maps to -1.
+            AddDimTypeChoice(RS.PLD_NEITHER, SalesTaxDoc.TaxOPType.Neither, choices, ref iter);
+            // The same two values are offered under M&M or O&P wording, chosen by whether TaxMM
+            // is available.
             if (Xm8State.IsAvailable(AvailableEnum.TaxMM))
             {
-                AddDimTypeChoice(RS.PLD_TAX_MM, SalesTaxDoc.TaxOPType.TaxMM, choices, ref iter);
-                AddDimTypeChoice(RS.PLD_MM_ON_TAX, SalesTaxDoc.TaxOPType.MMonTax, choices, ref iter);
+                AddDimTypeChoice(RS.PLD_TAX_MM, SalesTaxDoc.TaxOPType.TaxOnOP, choices, ref iter);
+                AddDimTypeChoice(RS.PLD_MM_ON_TAX, SalesTaxDoc.TaxOPType.OPOnTax, choices, ref iter);
             }
             else
             {
-                AddDimTypeChoice(RS.PLD_TAX_OP, SalesTaxDoc.TaxOPType.TaxOp, choices, ref iter);
-                AddDimTypeChoice(RS.PLD_OP_TAX, SalesTaxDoc.TaxOPType.OpTax, choices, ref iter);
+                AddDimTypeChoice(RS.PLD_TAX_OP, SalesTaxDoc.TaxOPType.TaxOnOP, choices, ref iter);
+                AddDimTypeChoice(RS.PLD_OP_TAX, SalesTaxDoc.TaxOPType.OPOnTax, choices, ref iter);
             }
             return choices;
         }
 
         public bool LookupTaxOPIndex(SalesTaxDoc.TaxOPType taxOP, out int index)
         {
-            // The enum value is used directly as an array index, so InvalidValue or TotalQty can
-            // fall outside _taxOPIndexVals.
+            // The enum value is used directly as an array index, so a value outside 0..2 falls
+            // outside _taxOPIndexVals.
             index = _taxOPIndexVals[(int)taxOP];
             return (index != -1);
         }
 
         public bool LookupTaxOPValues(int index, out SalesTaxDoc.TaxOPType taxOP)
         {
-            taxOP = SalesTaxDoc.TaxOPType.InvalidValue;
+            taxOP = (SalesTaxDoc.TaxOPType)CONTEXT_UNASSIGNED;
             if (0 <= index && index < _taxOPVals.Length)
             {
                 taxOP = _taxOPVals[index];
@@ -225,7 +223,7 @@ namespace Ixrerio.Busi.PLData
 
         public string[] GetTaxJobTypeChoices()
         {
-            string[] choices = new string[(int) SalesTaxDoc.TaxJobType.TotalQty];
+            string[] choices = new string[NUM_TAX_JOB_TYPE_CHOICES];
             int iter;
             // The map slots are reset up to Tax2, so the index array must have at least Tax2 + 1
             // slots.
@@ -251,7 +249,7 @@ namespace Ixrerio.Busi.PLData
 
         public bool LookupTaxJobTypeValues(int index, out SalesTaxDoc.TaxJobType taxJobType)
         {
-            taxJobType = SalesTaxDoc.TaxJobType.InvalidValue;
+            taxJobType = (SalesTaxDoc.TaxJobType)CONTEXT_UNASSIGNED;
             if (0 <= index && index < _taxJobTypeVals.Length)
             {
                 taxJobType = _taxJobTypeVals[index];
@@ -282,9 +280,9 @@ namespace Ixrerio.Busi.PLData
             if (isDefault)
             {
                 // This relies on the list order Default, Taxable, NonTax matching
-                // Item.TaxTypeEnum, with Default at 0. The other two indexes are hard-coded as 1
+                // TaxTypeEnum, with Default at 0. The other two indexes are hard-coded as 1
                 // and 2.
-                index = (int) Item.TaxTypeEnum.Default;
+                index = (int) TaxTypeEnum.Default;
                 return true;
             }
             index = (isTaxable == true) ? 1 : 2;
@@ -302,12 +300,12 @@ namespace Ixrerio.Busi.PLData
                 int iter = _taxTypeVals[index];
                 switch (iter)
                 {
-                    case (int)Item.TaxTypeEnum.Default:
+                    case (int)TaxTypeEnum.Default:
                         break;
-                    case (int)Item.TaxTypeEnum.Taxable:
+                    case (int)TaxTypeEnum.Taxable:
                         isDefault = false;
                         break;
-                    case (int)Item.TaxTypeEnum.NonTax:
+                    case (int)TaxTypeEnum.NonTax:
                         isDefault = false;
                         isTaxable = false;
                         break;
@@ -330,9 +328,9 @@ namespace Ixrerio.Busi.PLData
             string[] choices = new string[(int)PL_Data2.CoverageEnum.TotalQty];
             int iter = 0;
             AddCoverageChoice(DefaultPrefix, (int)PL_Data2.CoverageEnum.Default, choices, ref iter);
-            AddCoverageChoice(Coverage.GetDescriptionFromType(CovBaseType.Standard), (int)PL_Data2.CoverageEnum.Base, choices, ref iter);
-            AddCoverageChoice(Coverage.GetDescriptionFromType(CovBaseType.Overtime), (int)PL_Data2.CoverageEnum.OT, choices, ref iter);
-            AddCoverageChoice(Coverage.GetDescriptionFromType(CovBaseType.Double), (int)PL_Data2.CoverageEnum.DT, choices, ref iter);
+            AddCoverageChoice(Coverage.GetDescriptionFromType(CovBaseType.Structural), (int)PL_Data2.CoverageEnum.Base, choices, ref iter);
+            AddCoverageChoice(Coverage.GetDescriptionFromType(CovBaseType.Contents), (int)PL_Data2.CoverageEnum.OT, choices, ref iter);
+            AddCoverageChoice(Coverage.GetDescriptionFromType(CovBaseType.OtherStructures), (int)PL_Data2.CoverageEnum.DT, choices, ref iter);
             return choices;
         }
 
@@ -346,13 +344,13 @@ namespace Ixrerio.Busi.PLData
             }
             switch (coverage)
             {
-                case CovBaseType.Standard:
+                case CovBaseType.Structural:
                     index = (int)PL_Data2.CoverageEnum.Base;
                     break;
-                case CovBaseType.Overtime:
+                case CovBaseType.Contents:
                     index = (int)PL_Data2.CoverageEnum.OT;
                     break;
-                case CovBaseType.Double:
+                case CovBaseType.OtherStructures:
                     index = (int)PL_Data2.CoverageEnum.DT;
                     break;
                 default:
@@ -366,7 +364,7 @@ namespace Ixrerio.Busi.PLData
             isDefault = true;
             // Standard is the fallback value, so callers must check isDefault and the return value
             // before trusting coverage.
-            coverage = CovBaseType.Standard;
+            coverage = CovBaseType.Structural;
             if(0 <= index && index < _coverageVals.Length)
             {
                 int iter = _coverageVals[index];
@@ -376,15 +374,15 @@ namespace Ixrerio.Busi.PLData
                         break;
                     case (int)PL_Data2.CoverageEnum.Base:
                         isDefault = false;
-                        coverage = CovBaseType.Standard;
+                        coverage = CovBaseType.Structural;
                         break;
                     case (int)PL_Data2.CoverageEnum.OT:
                         isDefault = false;
-                        coverage = CovBaseType.Overtime;
+                        coverage = CovBaseType.Contents;
                         break;
                     case (int)PL_Data2.CoverageEnum.DT:
                         isDefault = false;
-                        coverage = CovBaseType.Double;
+                        coverage = CovBaseType.OtherStructures;
                         break;
                     default:
                         return false;
@@ -402,7 +400,7 @@ namespace Ixrerio.Busi.PLData
             if (Xm8State.CoreTables.Lists == null)
                 return false;
 
-            _unitItems = Xm8State.CoreTables.Lists.GetSelectionItems(ListsType.UMeasScalable);
+            _unitItems = Xm8State.CoreTables.Lists.GetSelectionItems(ListsType.Units);
             return true;
         }
 
@@ -587,7 +585,7 @@ namespace Ixrerio.Busi.PLData
                 UndoAction ua = _undoList.PeekUndoAction();
                 if (ua != null)
                 {
-                    if (ua._dataPath.RelationTo(_contexts[context].GetDataPath()) == PL_DataPath.PathRelation.Same)
+                    if (ua._dataPath.RelationTo(_contexts[context].GetDataPath()) == PL_DataPath.Relation.Equal)
                         _undoList.EndConsolidate();
                 }
             }
@@ -975,7 +973,7 @@ namespace Ixrerio.Busi.PLData
             if (containerDoc.Jurisdictions.GetFirst(out newJurisDoc))
             {
                 bool repeat = false;
-                DuplicateResolutionAnswer response = DuplicateResolutionAnswer.Skip;
+                DuplicateResolutionAnswer response = DuplicateResolutionAnswer.UseOriginal;
                 do
                 {
                     int contextIdx = -1;
@@ -994,22 +992,22 @@ namespace Ixrerio.Busi.PLData
 
                         switch (response)
                         {
-                            case DuplicateResolutionAnswer.Cancel:
+                            case DuplicateResolutionAnswer.AbortProcess:
                                 // Cancel leaves result null and contextIdx at -1, so the code
                                 // below counts it as an error. That error stops the paste and
                                 // undoes everything pasted so far.
                                 break;
-                            case DuplicateResolutionAnswer.Overwrite:
+                            case DuplicateResolutionAnswer.Replace:
                                 result = OpenJuris(out contextIdx, null, newJurisDoc.Name);
                                 break;
-                            case DuplicateResolutionAnswer.Save:
+                            case DuplicateResolutionAnswer.Clone:
                                 result = AddJuris(out contextIdx, newJurisDoc.Name);
                                 // AddJuris fails as a duplicate here, and the exception suggests a
                                 // free code. The document is renamed only when adding under that
                                 // code succeeds, so the view set below carries the matching name.
                                 if (result != null && result._errorNumber == ContextResult.ErrorNumber.Duplicate)
                                 {
-                                    string newCode = ((DuplicateException)result._exception).NewCode;
+                                    string newCode = ((DuplicateException)result._exception).AlternativeCode;
                                     result = AddJuris(out contextIdx, newCode);
                                     if (null == result)
                                     {
@@ -1017,7 +1015,7 @@ namespace Ixrerio.Busi.PLData
                                     }
                                 }
                                 break;
-                            case DuplicateResolutionAnswer.Skip:
+                            case DuplicateResolutionAnswer.UseOriginal:
                                 // A Skip that is being repeated breaks out of the switch with no
                                 // context opened. Because contextIdx is still -1, it then counts
                                 // as an error. A Skip given once moves straight on to the next

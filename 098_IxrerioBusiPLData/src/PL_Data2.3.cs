@@ -6,6 +6,7 @@ using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
+using SalesTaxDoc = Ixrerio.Data.PLDoc.SalesTaxDoc;
 
 namespace Ixrerio.Busi.PLData
 {
@@ -105,7 +106,7 @@ namespace Ixrerio.Busi.PLData
                 // With no callback, every conflict keeps this Cancel answer and applyToAll stays
                 // false, so each conflicting list is passed over.
                 DuplicateResolutionAnswer duplicateResolutionAnswer =
-                    DuplicateResolutionAnswer.Cancel;
+                    DuplicateResolutionAnswer.AbortProcess;
                 do
                 {
                     int newSTaxItemListIndex = -1;
@@ -134,27 +135,27 @@ namespace Ixrerio.Busi.PLData
 
                         switch (duplicateResolutionAnswer)
                         {
-                            case DuplicateResolutionAnswer.Skip:
+                            case DuplicateResolutionAnswer.UseOriginal:
                                 {
                                     break;
                                 }
                             // Overwrite reuses the existing list. The SetFromDoc call below then
                             // replaces its content with the pasted values.
-                            case DuplicateResolutionAnswer.Overwrite:
+                            case DuplicateResolutionAnswer.Replace:
                                 {
                                     result = OpenSTaxItemList(out newSTaxItemListIndex, null, taxItemListDoc.Name);
                                     break;
                                 }
-                            case DuplicateResolutionAnswer.KeepBoth:
+                            case DuplicateResolutionAnswer.Clone:
                                 {
                                     // KeepBoth first tries the original name. If that name is
-                                    // taken, the DuplicateException carries a free name, NewCode,
+                                    // taken, the DuplicateException carries a free name, AlternativeCode,
                                     // which is used for a second try.
                                     result = AddSTaxItemList(out newSTaxItemListIndex, taxItemListDoc.Name);
                                     if (result != null && result._errorNumber == ContextResult.ErrorNumber.Duplicate)
                                     {
                                         string newCode =
-                                            ((DuplicateException)result._exception).NewCode;
+                                            ((DuplicateException)result._exception).AlternativeCode;
 
                                         result = AddSTaxItemList(out newSTaxItemListIndex, newCode);
                                         if (result == null)
@@ -170,7 +171,7 @@ namespace Ixrerio.Busi.PLData
                             // Cancel for this one list only moves on to the next list. Cancel with
                             // applyToAll leaves result null and the index at -1, so the failure
                             // check below ends the paste and reverts it.
-                            case DuplicateResolutionAnswer.Cancel:
+                            case DuplicateResolutionAnswer.AbortProcess:
                                 {
                                     if (!applyToAll)
                                     {
@@ -302,7 +303,7 @@ namespace Ixrerio.Busi.PLData
         /// <summary>
         /// Adds an empty exceptions list with the given name and opens a context for it. On a
         /// duplicate name, contextIndex stays -1 and a Duplicate result carries the exception,
-        /// whose NewCode is used by the paste.
+        /// whose AlternativeCode is used by the paste.
         /// </summary>
         public ContextResult AddExceptions(out int contextIndex,
                                                   string name)
@@ -463,7 +464,7 @@ namespace Ixrerio.Busi.PLData
             {
                 bool applyToAll = false;
                 DuplicateResolutionAnswer duplicateResolutionAnswer =
-                    DuplicateResolutionAnswer.Cancel;
+                    DuplicateResolutionAnswer.AbortProcess;
                 do
                 {
                     int newSTaxItemListIndex = -1;
@@ -491,22 +492,22 @@ namespace Ixrerio.Busi.PLData
 
                         switch (duplicateResolutionAnswer)
                         {
-                            case DuplicateResolutionAnswer.Skip:
+                            case DuplicateResolutionAnswer.UseOriginal:
                                 {
                                     break;
                                 }
-                            case DuplicateResolutionAnswer.Overwrite:
+                            case DuplicateResolutionAnswer.Replace:
                                 {
                                     result = OpenExceptions(out newSTaxItemListIndex, null, exceptionsDoc.Name);
                                     break;
                                 }
-                            case DuplicateResolutionAnswer.KeepBoth:
+                            case DuplicateResolutionAnswer.Clone:
                                 {
                                     result = AddExceptions(out newSTaxItemListIndex, exceptionsDoc.Name);
                                     if (result != null && result._errorNumber == ContextResult.ErrorNumber.Duplicate)
                                     {
                                         string newCode =
-                                            ((DuplicateException)result._exception).NewCode;
+                                            ((DuplicateException)result._exception).AlternativeCode;
 
                                         result = AddExceptions(out newSTaxItemListIndex, newCode);
                                         if (result == null)
@@ -519,7 +520,7 @@ namespace Ixrerio.Busi.PLData
                                     }
                                     break;
                                 }
-                            case DuplicateResolutionAnswer.Cancel:
+                            case DuplicateResolutionAnswer.AbortProcess:
                                 {
                                     // Only Cancel with applyToAll reaches the failure check, which
                                     // then ends and reverts the paste.
@@ -787,7 +788,7 @@ namespace Ixrerio.Busi.PLData
             {
                 bool applyToAll = false;
                 DuplicateResolutionAnswer duplicateResolutionAnswer =
-                    DuplicateResolutionAnswer.Cancel;
+                    DuplicateResolutionAnswer.AbortProcess;
                 do
                 {
                     int newSTaxItemListIndex = -1;
@@ -815,22 +816,22 @@ namespace Ixrerio.Busi.PLData
 
                         switch (duplicateResolutionAnswer)
                         {
-                            case DuplicateResolutionAnswer.Skip:
+                            case DuplicateResolutionAnswer.UseOriginal:
                                 {
                                     break;
                                 }
-                            case DuplicateResolutionAnswer.Overwrite:
+                            case DuplicateResolutionAnswer.Replace:
                                 {
                                     result = OpenExceptionItem(out newSTaxItemListIndex, null, exceptionItemsDoc.Name);
                                     break;
                                 }
-                            case DuplicateResolutionAnswer.KeepBoth:
+                            case DuplicateResolutionAnswer.Clone:
                                 {
                                     result = AddExceptionItem(out newSTaxItemListIndex, exceptionItemsDoc.Name);
                                     if (result != null && result._errorNumber == ContextResult.ErrorNumber.Duplicate)
                                     {
                                         string newCode =
-                                            ((DuplicateException)result._exception).NewCode;
+                                            ((DuplicateException)result._exception).AlternativeCode;
 
                                         result = AddExceptionItem(out newSTaxItemListIndex, newCode);
                                         if (result == null)
@@ -842,7 +843,7 @@ namespace Ixrerio.Busi.PLData
                                     }
                                     break;
                                 }
-                            case DuplicateResolutionAnswer.Cancel:
+                            case DuplicateResolutionAnswer.AbortProcess:
                                 {
                                     if (!applyToAll)
                                     {
@@ -1211,14 +1212,15 @@ namespace Ixrerio.Busi.PLData
             {
                 bool applyToAll = false;
                 DuplicateResolutionAnswer duplicateResolutionAnswer =
-                    DuplicateResolutionAnswer.Cancel;
+                    DuplicateResolutionAnswer.AbortProcess;
                 do
                 {
                     int newCatIndex = -1;
                     ContextResult result = null;
                     CategoryDoc newTransferCategoryDoc = new CategoryDoc();
-                    //copy the values over. Do this outside the undo list
-                    catDoc.FillPLCat(PL, newTransferCategoryDoc);
+                    //copy the values over. Do this outside the undo list (and outside the price
+                    //list: the new doc is not in it, so its code is set raw and clashes are found below)
+                    catDoc.FillPLCat(null, newTransferCategoryDoc);
 
                     CategoryDoc dupeCheckCatDoc;
                     // Conflicts are found by category code, after the transfer doc has been turned
@@ -1244,35 +1246,36 @@ namespace Ixrerio.Busi.PLData
 
                         switch (duplicateResolutionAnswer)
                         {
-                            case DuplicateResolutionAnswer.Skip:
+                            case DuplicateResolutionAnswer.UseOriginal:
                                 {
                                     break;
                                 }
-                            case DuplicateResolutionAnswer.Overwrite:
+                            case DuplicateResolutionAnswer.Replace:
                                 {
                                     result = OpenCat(out newCatIndex, null, newTransferCategoryDoc.Code);
                                     break;
                                 }
-                            case DuplicateResolutionAnswer.KeepBoth:
+                            case DuplicateResolutionAnswer.Clone:
                                 {
                                     result = AddCat(out newCatIndex, newTransferCategoryDoc.Code);
                                     if (result != null && result._errorNumber == ContextResult.ErrorNumber.Duplicate)
                                     {
                                         string newCode =
-                                            ((DuplicateException)result._exception).NewCode;
+                                            ((DuplicateException)result._exception).AlternativeCode;
 
                                         result = AddCat(out newCatIndex, newCode);
                                         if (result == null)
                                         {
                                             // The filled category takes the new code, so
                                             // SetFromView below does not restore the conflicting
-                                            // code.
-                                            PL.SetCategoryCode(newTransferCategoryDoc, newCode);
+                                            // code. It is not in the price list, so its code is set
+                                            // raw (SetCategoryCode would find the category just added).
+                                            newTransferCategoryDoc.SetCodeRaw(newCode);
                                         }
                                     }
                                     break;
                                 }
-                            case DuplicateResolutionAnswer.Cancel:
+                            case DuplicateResolutionAnswer.AbortProcess:
                                 {
                                     if (!applyToAll)
                                     {

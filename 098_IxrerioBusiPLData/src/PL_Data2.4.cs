@@ -78,9 +78,9 @@ namespace Ixrerio.Busi.PLData
 				this.PL.AddMaterialComponent(newView.GetDoc<MaterialComponentDoc>());
 				// The undo "after" state is a separate view built from newView, not newView
 				// itself, which the context goes on to edit.
-				_undoList.After(new CmpMatDocView(newView));
+				_undoList.After(new CmpMatDocView(newView, false));
 				// The context is opened only after the add succeeds. On a duplicate, contextIndex
-				// stays at -1 and the returned result holds the DuplicateException, whose NewCode
+				// stays at -1 and the returned result holds the DuplicateException, whose AlternativeCode
 				// the paste methods reuse.
 				contextIndex = Add(new CmpMat_Context(this.PL, newView, _contextPL, _undoList));
 			}
@@ -226,7 +226,7 @@ namespace Ixrerio.Busi.PLData
                 PriceList.ComponentModifyProgressNotify notify = null;
                 // These answers live outside the loop so that an "apply to all" choice carries
                 // over to the later conflicting components.
-                DuplicateResolutionAnswer duplicateResolution = DuplicateResolutionAnswer.Ignore;
+                DuplicateResolutionAnswer duplicateResolution = DuplicateResolutionAnswer.UseOriginal;
 
                 do
                 {
@@ -251,11 +251,11 @@ namespace Ixrerio.Busi.PLData
                             alreadyAsked = true;
                         }
 
-                        if (duplicateResolution == DuplicateResolutionAnswer.Edit)
+                        if (duplicateResolution == DuplicateResolutionAnswer.Replace)
                         {
                             result = OpenCmpMat(out index, null, mat.Code);
                         }
-                        else if (duplicateResolution == DuplicateResolutionAnswer.Save)
+                        else if (duplicateResolution == DuplicateResolutionAnswer.Clone)
                         {
                             result = AddCmpMat(out index, mat.Code);
                             if (result != null && result._errorNumber == ContextResult.ErrorNumber.Duplicate)
@@ -264,7 +264,7 @@ namespace Ixrerio.Busi.PLData
                                 // replacement code, and the add is retried once with it. A second
                                 // Duplicate failure is not retried here; it leaves result set, so
                                 // the item counts as a failure.
-                                string newCode = ((DuplicateException)result._exception).NewCode;      // if this was a duplicate error, create the code they provided to paste into
+                                string newCode = ((DuplicateException)result._exception).AlternativeCode;      // if this was a duplicate error, create the code they provided to paste into
                                 result = AddCmpMat(out index, newCode);
                                 if (result == null)
                                 {
@@ -276,13 +276,13 @@ namespace Ixrerio.Busi.PLData
                                 }
                             }
                         }
-                        else if (duplicateResolution == DuplicateResolutionAnswer.Cancel)
+                        else if (duplicateResolution == DuplicateResolutionAnswer.AbortProcess)
                         {
                             // Cancel stops the loop without counting a failure. Components pasted
                             // before it stay in place and the method returns true.
                             break;
                         }
-                        else if (duplicateResolution == DuplicateResolutionAnswer.Ignore)
+                        else if (duplicateResolution == DuplicateResolutionAnswer.UseOriginal)
                         {
                             // A plain Ignore skips this component and goes on to the next. An
                             // Ignore that applies to all ends the loop here.
@@ -437,7 +437,7 @@ namespace Ixrerio.Busi.PLData
             try
             {
                 this.PL.AddLaborComponent(newView.GetDoc<LaborComponentDoc>());
-                _undoList.After(new CmpLabDocView(newView));
+                _undoList.After(new CmpLabDocView(newView, false));
                 // The context opens only on success. On a duplicate, contextIndex stays -1 and the
                 // result holds the DuplicateException for the paste retry.
                 contextIndex = Add(new CmpLab_Context(this.PL, newView, _contextPL, _undoList));
@@ -575,7 +575,7 @@ namespace Ixrerio.Busi.PLData
                 bool applyToAll = false;
                 bool updateItems = false;
                 PriceList.ComponentModifyProgressNotify notify = null;
-                DuplicateResolutionAnswer duplicateResolution = DuplicateResolutionAnswer.Ignore;
+                DuplicateResolutionAnswer duplicateResolution = DuplicateResolutionAnswer.UseOriginal;
 
                 do
                 {
@@ -599,11 +599,11 @@ namespace Ixrerio.Busi.PLData
                             alreadyAsked = true;
                         }
 
-                        if (duplicateResolution == DuplicateResolutionAnswer.Edit)
+                        if (duplicateResolution == DuplicateResolutionAnswer.Replace)
                         {
                             result = OpenCmpLab(out index, null, comp.Code);
                         }
-                        else if (duplicateResolution == DuplicateResolutionAnswer.Save)
+                        else if (duplicateResolution == DuplicateResolutionAnswer.Clone)
                         {
                             result = AddCmpLab(out index, comp.Code);
                             if (result != null && result._errorNumber == ContextResult.ErrorNumber.Duplicate)
@@ -611,7 +611,7 @@ namespace Ixrerio.Busi.PLData
                                 // The DuplicateException supplies the replacement code. The add is
                                 // retried once, and the pasted document is renamed only if that
                                 // retry succeeds.
-                                string newCode = ((DuplicateException)result._exception).NewCode;      // if this was a duplicate error, create the code they provided to paste into
+                                string newCode = ((DuplicateException)result._exception).AlternativeCode;      // if this was a duplicate error, create the code they provided to paste into
                                 result = AddCmpLab(out index, newCode);
                                 if (result == null)
                                 {
@@ -619,11 +619,11 @@ namespace Ixrerio.Busi.PLData
                                 }
                             }
                         }
-                        else if (duplicateResolution == DuplicateResolutionAnswer.Cancel)
+                        else if (duplicateResolution == DuplicateResolutionAnswer.AbortProcess)
                         {
                             break;
                         }
-                        else if (duplicateResolution == DuplicateResolutionAnswer.Ignore)
+                        else if (duplicateResolution == DuplicateResolutionAnswer.UseOriginal)
                         {
                             // A plain Ignore moves on to the next component. An Ignore that
                             // applies to all ends the loop.
@@ -766,9 +766,9 @@ namespace Ixrerio.Busi.PLData
             try
             {
                 this.PL.AddEquipmentComponent(newView.GetDoc<EquipmentComponentDoc>());
-                _undoList.After(new CmpEquDocView(newView));
+                _undoList.After(new CmpEquDocView(newView, false));
                 // Opened only on success. A duplicate leaves -1 and passes on the
-                // DuplicateException whose NewCode the paste retry uses.
+                // DuplicateException whose AlternativeCode the paste retry uses.
                 contextIndex = Add(new CmpEqu_Context(this.PL, newView, _contextPL, _undoList));
             }
             catch (DuplicateException e)
@@ -901,7 +901,7 @@ namespace Ixrerio.Busi.PLData
                 bool applyToAll = false;
                 bool updateItems = false;
                 PriceList.ComponentModifyProgressNotify notify = null;
-                DuplicateResolutionAnswer duplicateResolution = DuplicateResolutionAnswer.Ignore;
+                DuplicateResolutionAnswer duplicateResolution = DuplicateResolutionAnswer.UseOriginal;
 
                 do
                 {
@@ -924,18 +924,18 @@ namespace Ixrerio.Busi.PLData
                             alreadyAsked = true;
                         }
 
-                        if (duplicateResolution == DuplicateResolutionAnswer.Edit)
+                        if (duplicateResolution == DuplicateResolutionAnswer.Replace)
                         {
                             result = OpenCmpEqu(out index, null, comp.Code);
                         }
-                        else if (duplicateResolution == DuplicateResolutionAnswer.Save)
+                        else if (duplicateResolution == DuplicateResolutionAnswer.Clone)
                         {
                             result = AddCmpEqu(out index, comp.Code);
                             if (result != null && result._errorNumber == ContextResult.ErrorNumber.Duplicate)
                             {
                                 // The replacement code from the DuplicateException is tried once.
                                 // The pasted document takes it only if that add succeeds.
-                                string newCode = ((DuplicateException)result._exception).NewCode;      // if this was a duplicate error, create the code they provided to paste into
+                                string newCode = ((DuplicateException)result._exception).AlternativeCode;      // if this was a duplicate error, create the code they provided to paste into
                                 result = AddCmpEqu(out index, newCode);
                                 if (result == null)
                                 {
@@ -943,11 +943,11 @@ namespace Ixrerio.Busi.PLData
                                 }
                             }
                         }
-                        else if (duplicateResolution == DuplicateResolutionAnswer.Cancel)
+                        else if (duplicateResolution == DuplicateResolutionAnswer.AbortProcess)
                         {
                             break;
                         }
-                        else if (duplicateResolution == DuplicateResolutionAnswer.Ignore)
+                        else if (duplicateResolution == DuplicateResolutionAnswer.UseOriginal)
                         {
                             // A plain Ignore goes on to the next component. An Ignore that applies
                             // to all ends the loop.
@@ -1049,9 +1049,9 @@ namespace Ixrerio.Busi.PLData
                 // unused ID.
                 newPlMin.ID = this.PL.PLDoc.Minimums.GetNextAvailableID();
                 this.PL.PLDoc.Minimums.Add(newPlMin);
-                _undoList.After(new LabMinDocView(newView));
+                _undoList.After(new LabMinDocView(newView, false));
                 // Opened only when the code setting and the add succeed. A DuplicateException
-                // leaves contextIndex at -1 and carries NewCode for the paste retry.
+                // leaves contextIndex at -1 and carries AlternativeCode for the paste retry.
                 contextIndex = Add(new LabMin_Context(this.PL, newView, _contextPL, _undoList));
             }
             catch (DuplicateException e)
@@ -1194,7 +1194,7 @@ namespace Ixrerio.Busi.PLData
                 // Unlike component pastes, only the answer and the save-all flag are kept. No
                 // cost-change handling follows for minimums.
                 bool saveAll = false;
-                DuplicateResolutionAnswer resolutionAnswer = DuplicateResolutionAnswer.Ignore;
+                DuplicateResolutionAnswer resolutionAnswer = DuplicateResolutionAnswer.UseOriginal;
                 do
                 {
                     int index = -1;
@@ -1221,18 +1221,18 @@ namespace Ixrerio.Busi.PLData
                                 out saveAll);
                         }
 
-                        if (resolutionAnswer == DuplicateResolutionAnswer.Edit)
+                        if (resolutionAnswer == DuplicateResolutionAnswer.Replace)
                         {
                             result = OpenLbrMin(out index, null, newMin.GetKey());
                         }
-                        else if (resolutionAnswer == DuplicateResolutionAnswer.Save)
+                        else if (resolutionAnswer == DuplicateResolutionAnswer.Clone)
                         {
                             result = AddLbrMin(out index, newMin.GetKey());
                             if (result != null && result._errorNumber == ContextResult.ErrorNumber.Duplicate)
                             {
                                 // The retry uses the code from the DuplicateException. On success
                                 // the pasted minimum takes that code with an empty group.
-                                string newCode = ((DuplicateException)result._exception).NewCode;      // if this was a duplicate error, create the code they provided to paste into
+                                string newCode = ((DuplicateException)result._exception).AlternativeCode;      // if this was a duplicate error, create the code they provided to paste into
                                 result = AddLbrMin(out index, newCode);
                                 if (result == null)
                                 {
@@ -1240,11 +1240,11 @@ namespace Ixrerio.Busi.PLData
                                 }
                             }
                         }
-                        else if (resolutionAnswer == DuplicateResolutionAnswer.Cancel)
+                        else if (resolutionAnswer == DuplicateResolutionAnswer.AbortProcess)
                         {
                             break;
                         }
-                        else if (resolutionAnswer == DuplicateResolutionAnswer.Ignore)
+                        else if (resolutionAnswer == DuplicateResolutionAnswer.UseOriginal)
                         {
                             // A plain Ignore skips to the next minimum. An Ignore with saveAll set
                             // ends the loop.

@@ -12,6 +12,7 @@ using Ixrerio.Busi.PL;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Busi.PLData;
 using Core.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.Busi.PLData
 {
@@ -86,7 +87,7 @@ namespace Ixrerio.Busi.PLData
             {
                 _undoList.Failed();
                 // The DuplicateException is kept in the result. Paste relies on it being a
-                // DuplicateException to read NewCode for its rename retry.
+                // DuplicateException to read AlternativeCode for its rename retry.
                 result = new ContextResult(ContextResult.Severity.Error, ContextResult.ErrorNumber.Duplicate, RS.PLD_ALREADY_EXISTS(BaseContext.GetDataTypeDisplayText(PLDataType.SptMat, false), spt), exc);
             }
             return result;
@@ -218,7 +219,7 @@ namespace Ixrerio.Busi.PLData
 
                 //  By default, keep the old supporting event (i.e. do not overwrite the old ones).  This is
                 //  done so that information isn't lost as a result of user error.
-                DuplicateResolutionAnswer answer = DuplicateResolutionAnswer.Keep;
+                DuplicateResolutionAnswer answer = DuplicateResolutionAnswer.UseOriginal;
 
                 // A continue inside this do-while jumps to the GetNext condition, so a skipped
                 // entry still advances to the next transfer entry rather than repeating the
@@ -253,38 +254,38 @@ namespace Ixrerio.Busi.PLData
                             askedQuestion = true;
                         }
 
-                        if (answer == DuplicateResolutionAnswer.Open)
+                        if (answer == DuplicateResolutionAnswer.Replace)
                         {
                             //  We are told to open the current supporting event with this spt.  It will be populated with the duplicate
                             openResult = OpenSptMat(out newContext, null, doc.Code);
                         }
-                        else if (answer == DuplicateResolutionAnswer.Rename)
+                        else if (answer == DuplicateResolutionAnswer.Clone)
                         {
                             //  We are told to rename and paste as a new Spt.  Try a duplicate and if that fails, then
                             //  find a unique name
                             openResult = AddSptMat(out newContext, doc.Code);
                             // The first AddSptMat is expected to fail here because the code
-                            // already exists. The DuplicateException it carries supplies NewCode,
+                            // already exists. The DuplicateException it carries supplies AlternativeCode,
                             // and the second attempt uses that code. doc.Code is updated only when
                             // the retry succeeds, so SetFromView below writes the renamed code
                             // into the new event rather than the clashing one.
                             if (openResult != null && openResult._errorNumber == ContextResult.ErrorNumber.Duplicate)
                             {
                                 //  The Spt already exists, but the exception contains a possibly unique name
-                                string newCode = ((DuplicateException)openResult._exception).NewCode;
+                                string newCode = ((DuplicateException)openResult._exception).AlternativeCode;
                                 //  Try to add the Spt again, but use the new code
                                 openResult = AddSptMat(out newContext, newCode);
                                 if (openResult == null)
                                     doc.Code = newCode;
                             }
                         }
-                        else if (answer == DuplicateResolutionAnswer.Cancel)
+                        else if (answer == DuplicateResolutionAnswer.AbortProcess)
                         {
                             //  Case 1.03446
                             //  Cancel the paste operation when the 'Cancel' button is pressed.
                             break;
                         }
-                        else if (answer == DuplicateResolutionAnswer.Keep)
+                        else if (answer == DuplicateResolutionAnswer.UseOriginal)
                         {
                             // Keep without apply-to-all skips only this duplicate. Keep with
                             // apply-to-all ends the whole loop, so later entries are not pasted,
@@ -531,7 +532,7 @@ namespace Ixrerio.Busi.PLData
 
                 //  By default, keep the old supporting event (i.e. do not overwrite the old ones).  This is
                 //  done so that information isn't lost as a result of user error.
-                DuplicateResolutionAnswer answer = DuplicateResolutionAnswer.Keep;
+                DuplicateResolutionAnswer answer = DuplicateResolutionAnswer.UseOriginal;
 
                 do
                 {
@@ -556,36 +557,36 @@ namespace Ixrerio.Busi.PLData
                             askedQuestion = true;
                         }
 
-                        if (answer == DuplicateResolutionAnswer.Open)
+                        if (answer == DuplicateResolutionAnswer.Replace)
                         {
                             //  We are told to open the current supporting event with this spt.  It will be populated with the duplicate
                             openResult = OpenSptLab(out newContext, null, doc.Code);
                         }
-                        else if (answer == DuplicateResolutionAnswer.Rename)
+                        else if (answer == DuplicateResolutionAnswer.Clone)
                         {
                             //  We are told to rename and paste as a new Spt.  Try a duplicate and if that fails, then
                             //  find a unique name
                             openResult = AddSptLab(out newContext, doc.Code);
-                            // The first add fails on the existing code. The retry uses the NewCode
+                            // The first add fails on the existing code. The retry uses the AlternativeCode
                             // from the DuplicateException, and doc.Code changes only when the
                             // retry succeeds.
                             if (openResult != null && openResult._errorNumber == ContextResult.ErrorNumber.Duplicate)
                             {
                                 //  The Spt already exists, but the exception contains a possibly unique name
-                                string newCode = ((DuplicateException)openResult._exception).NewCode;
+                                string newCode = ((DuplicateException)openResult._exception).AlternativeCode;
                                 //  Try to add the Spt again, but use the new code
                                 openResult = AddSptLab(out newContext, newCode);
                                 if (openResult == null)
                                     doc.Code = newCode;
                             }
                         }
-                        else if (answer == DuplicateResolutionAnswer.Cancel)
+                        else if (answer == DuplicateResolutionAnswer.AbortProcess)
                         {
                             //  Case 1.03446
                             //  Cancel the paste operation when the 'Cancel' button is pressed.
                             break;
                         }
-                        else if (answer == DuplicateResolutionAnswer.Keep)
+                        else if (answer == DuplicateResolutionAnswer.UseOriginal)
                         {
                             // Keep with apply-to-all ends the loop without a failure, so no
                             // further labor entries are pasted and the earlier ones are kept.
@@ -820,7 +821,7 @@ namespace Ixrerio.Busi.PLData
 
                 //  By default, keep the old supporting event (i.e. do not overwrite the old ones).  This is
                 //  done so that information isn't lost as a result of user error.
-                DuplicateResolutionAnswer answer = DuplicateResolutionAnswer.Keep;
+                DuplicateResolutionAnswer answer = DuplicateResolutionAnswer.UseOriginal;
 
                 do
                 {
@@ -845,35 +846,35 @@ namespace Ixrerio.Busi.PLData
                             askedQuestion = true;
                         }
 
-                        if (answer == DuplicateResolutionAnswer.Open)
+                        if (answer == DuplicateResolutionAnswer.Replace)
                         {
                             //  We are told to open the current supporting event with this spt.  It will be populated with the duplicate
                             openResult = OpenSptEqu(out newContext, null, doc.Code);
                         }
-                        else if (answer == DuplicateResolutionAnswer.Rename)
+                        else if (answer == DuplicateResolutionAnswer.Clone)
                         {
                             //  We are told to rename and paste as a new Spt.  Try a duplicate and if that fails, then
                             //  find a unique name
                             openResult = AddSptEqu(out newContext, doc.Code);
-                            // The retry uses the NewCode supplied by the DuplicateException.
+                            // The retry uses the AlternativeCode supplied by the DuplicateException.
                             // doc.Code is adopted only if that retry succeeds.
                             if (openResult != null && openResult._errorNumber == ContextResult.ErrorNumber.Duplicate)
                             {
                                 //  The Spt already exists, but the exception contains a possibly unique name
-                                string newCode = ((DuplicateException)openResult._exception).NewCode;
+                                string newCode = ((DuplicateException)openResult._exception).AlternativeCode;
                                 //  Try to add the Spt again, but use the new code
                                 openResult = AddSptEqu(out newContext, newCode);
                                 if (openResult == null)
                                     doc.Code = newCode;
                             }
                         }
-                        else if (answer == DuplicateResolutionAnswer.Cancel)
+                        else if (answer == DuplicateResolutionAnswer.AbortProcess)
                         {
                             //  Case 1.03446
                             //  Cancel the paste operation when the 'Cancel' button is pressed.
                             break;
                         }
-                        else if (answer == DuplicateResolutionAnswer.Keep)
+                        else if (answer == DuplicateResolutionAnswer.UseOriginal)
                         {
                             // Keep with apply-to-all stops the paste at this entry without
                             // counting a failure.

@@ -386,7 +386,7 @@ namespace Ixrerio.Busi.PLData
 
             TransferItemDoc transItemDoc = TransferItemDoc.Create();
             bool bRetVal = transItemDoc.GetFromPriceList(_plDocView._pl, ((HdrDocView)hdrContext.GetView())._doc, null,
-                ItemFlags.DEFAULT_HEADER, LaborEfficienciesType.WithEfficiencies) == ErrorStatus.Ok;
+                ItemFlags.PLItem, _plDocView._pl.PLDoc.LaborEfficienciesType) == ErrorStatus.Success;
 
             if (bRetVal == true)
             {
@@ -637,10 +637,10 @@ namespace Ixrerio.Busi.PLData
             // A null cmp opens the first material assembly, index 0, and gives no error when there
             // is none.
             if (cmp == null)
-                bRetVal = _plDocView._pl.GetNthMaterialAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, 0, ref asm);
+                bRetVal = _plDocView._pl.GetNthMaterialAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, 0, out asm);
             else
             {
-                bRetVal = _plDocView._pl.GetMaterialAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, cmp, ref asm, ref indexAsm);
+                bRetVal = _plDocView._pl.GetMaterialAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, cmp, out asm, out indexAsm);
                 if (bRetVal == false)
                     result = new ContextResult(ContextResult.Severity.Error, ContextResult.ErrorNumber.NotFound,
                         BaseContext.GetDataTypeDisplayText(PLDataType.HdrActMatAsm, false) + " '" + cmp + "' cannot be found.", null);
@@ -671,7 +671,7 @@ namespace Ixrerio.Busi.PLData
             {
                 int indexAsm = 0;
                 AssemblyContents asm = default(AssemblyContents);
-                if (_plDocView._pl.GetMaterialAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, cmp, ref asm, ref indexAsm))
+                if (_plDocView._pl.GetMaterialAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, cmp, out asm, out indexAsm))
                     result = new ContextResult(ContextResult.Severity.Error, ContextResult.ErrorNumber.Duplicate,
                         RS.PLD_ALREADY_EXISTS(BaseContext.GetDataTypeDisplayText(PLDataType.HdrActMatAsm, false), cmp), null);
 				else
@@ -706,7 +706,7 @@ namespace Ixrerio.Busi.PLData
             {
                 int indexAsm = 0;
                 AssemblyContents asm2 = default(AssemblyContents);
-                if (_plDocView._pl.GetMaterialAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, asm.component, ref asm2, ref indexAsm))
+                if (_plDocView._pl.GetMaterialAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, asm.component, out asm2, out indexAsm))
                     result = new ContextResult(ContextResult.Severity.Error, ContextResult.ErrorNumber.Duplicate,
                         RS.PLD_ALREADY_EXISTS(BaseContext.GetDataTypeDisplayText(PLDataType.HdrActMatAsm, false), asm2.component), null);
                 else
@@ -750,10 +750,10 @@ namespace Ixrerio.Busi.PLData
             // A null cmp opens the first labour assembly, index 0, and gives no error when there
             // is none.
             if (cmp == null)
-                bRetVal = _plDocView._pl.GetNthLaborAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, 0, ref asm);
+                bRetVal = _plDocView._pl.GetNthLaborAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, 0, out asm);
             else
             {
-                bRetVal = _plDocView._pl.GetLaborAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, cmp, ref asm, ref indexAsm);
+                bRetVal = _plDocView._pl.GetLaborAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, cmp, out asm, out indexAsm);
                 if (bRetVal == false)
                     result = new ContextResult(ContextResult.Severity.Error, ContextResult.ErrorNumber.NotFound,
                         BaseContext.GetDataTypeDisplayText(PLDataType.HdrActLabAsm, false) + " '" + cmp + "' cannot be found.", null);
@@ -784,7 +784,7 @@ namespace Ixrerio.Busi.PLData
             {
                 int indexAsm = 0;
                 AssemblyContents asm = default(AssemblyContents);
-                if (_plDocView._pl.GetLaborAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, cmp, ref asm, ref indexAsm))
+                if (_plDocView._pl.GetLaborAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, cmp, out asm, out indexAsm))
                     result = new ContextResult(ContextResult.Severity.Error, ContextResult.ErrorNumber.Duplicate,
                         RS.PLD_ALREADY_EXISTS(BaseContext.GetDataTypeDisplayText(PLDataType.HdrActLabAsm, false), cmp), null);
 				else
@@ -816,7 +816,7 @@ namespace Ixrerio.Busi.PLData
             {
                 int indexAsm = 0;
                 AssemblyContents asm2 = default(AssemblyContents);
-                if (_plDocView._pl.GetLaborAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, asm.component, ref asm2, ref indexAsm))
+                if (_plDocView._pl.GetLaborAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, asm.component, out asm2, out indexAsm))
                     result = new ContextResult(ContextResult.Severity.Error, ContextResult.ErrorNumber.Duplicate,
                         RS.PLD_ALREADY_EXISTS(BaseContext.GetDataTypeDisplayText(PLDataType.HdrActLabAsm, false), asm2.component), null);
 				else
@@ -860,10 +860,10 @@ namespace Ixrerio.Busi.PLData
             // A null cmp opens the first equipment assembly, index 0, and gives no error when
             // there is none.
             if (cmp == null)
-                bRetVal = _plDocView._pl.GetNthEquipmentAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, 0, ref asm);
+                bRetVal = _plDocView._pl.GetNthEquipmentAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, 0, out asm);
             else
             {
-                bRetVal = _plDocView._pl.GetEquipmentAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, cmp, ref asm, ref indexAsm);
+                bRetVal = _plDocView._pl.GetEquipmentAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, cmp, out asm, out indexAsm);
                 if (bRetVal == false)
                     result = new ContextResult(ContextResult.Severity.Error, ContextResult.ErrorNumber.NotFound,
                         BaseContext.GetDataTypeDisplayText(PLDataType.HdrActEquAsm, false) + " '" + cmp + "' cannot be found.", null);
@@ -894,7 +894,7 @@ namespace Ixrerio.Busi.PLData
             {
                 int indexAsm = 0;
                 AssemblyContents asm = default(AssemblyContents);
-                if (_plDocView._pl.GetEquipmentAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, cmp, ref asm, ref indexAsm))
+                if (_plDocView._pl.GetEquipmentAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, cmp, out asm, out indexAsm))
                     result = new ContextResult(ContextResult.Severity.Error, ContextResult.ErrorNumber.Duplicate,
                         RS.PLD_ALREADY_EXISTS(BaseContext.GetDataTypeDisplayText(PLDataType.HdrActEquAsm, false), cmp), null);
 				else
@@ -926,7 +926,7 @@ namespace Ixrerio.Busi.PLData
             {
                 int indexAsm = 0;
                 AssemblyContents asm2 = default(AssemblyContents);
-                if (_plDocView._pl.GetEquipmentAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, asm.component, ref asm2, ref indexAsm))
+                if (_plDocView._pl.GetEquipmentAssemblyFromItemAct(((HdrActDocView)hdrAct.GetView())._doc, asm.component, out asm2, out indexAsm))
                     result = new ContextResult(ContextResult.Severity.Error, ContextResult.ErrorNumber.Duplicate,
                         RS.PLD_ALREADY_EXISTS(BaseContext.GetDataTypeDisplayText(PLDataType.HdrActEquAsm, false), asm2.component), null);
 				else
@@ -971,7 +971,7 @@ namespace Ixrerio.Busi.PLData
                 else if (parent == null)
                     return true;
             }
-            return items.Get(cat, sel, ref doc);
+            return items.Get(cat, sel, out doc);
         }
     }
 

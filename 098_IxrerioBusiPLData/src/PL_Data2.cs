@@ -14,6 +14,7 @@ using Ixrerio.Data.PLDoc;
 using System.IO;
 using Ixrerio.Data.ProjPLShared;
 using CORE = Core.Data.Res.RS;
+using SalesTaxDoc = Ixrerio.Data.ProjPLShared.SalesTaxDoc;
 
 #endregion
 
@@ -83,6 +84,18 @@ namespace Ixrerio.Busi.PLData
 		private const int TAX_TYPE_CHOICE_TRUE = 1;
 		private const int TAX_TYPE_CHOICE_FALSE = 2;
 
+		/// <summary>
+		/// The tax type choices in list order (the values of the TAX_TYPE_CHOICE constants);
+		/// TotalQty is their count.
+		/// </summary>
+		public enum TaxTypeEnum
+		{
+			Default = TAX_TYPE_CHOICE_DEFAULT,
+			Taxable = TAX_TYPE_CHOICE_TRUE,
+			NonTax = TAX_TYPE_CHOICE_FALSE,
+			TotalQty = NUM_TAX_TYPE_CHOICES
+		}
+
 		#endregion
 
 		#region Coverage
@@ -93,6 +106,19 @@ namespace Ixrerio.Busi.PLData
 		private const int COVERAGE_CHOICE_DWELLING = 1;
 		private const int COVERAGE_CHOICE_CONTENTS = 2;
 		private const int COVERAGE_CHOICE_OTHER_STRUCTURES = 3;
+
+		/// <summary>
+		/// The coverage (usage) choices in list order (the values of the COVERAGE_CHOICE constants:
+		/// Base is the dwelling, OT the contents, DT the other structures); TotalQty is their count.
+		/// </summary>
+		public enum CoverageEnum
+		{
+			Default = COVERAGE_CHOICE_DEFAULT,
+			Base = COVERAGE_CHOICE_DWELLING,
+			OT = COVERAGE_CHOICE_CONTENTS,
+			DT = COVERAGE_CHOICE_OTHER_STRUCTURES,
+			TotalQty = NUM_COVERAGE_CHOICES
+		}
 
 		#endregion
 
@@ -288,7 +314,7 @@ namespace Ixrerio.Busi.PLData
 			if (Xm8State == null)
 			{
 				Xm8State = (IXm8State)xm8State.ConstructICopy();
-				Xm8State.CoreTables.Lists.Type = ListsType.PLDataMgr;
+				Xm8State.CoreTables.Lists.Type = ListsType.Units;
 
 				_unitItems = null;
 				_unitValsWithDefault = null;
@@ -322,7 +348,7 @@ namespace Ixrerio.Busi.PLData
 		private bool Lock(string name, bool readOnly, ref string reason)
 		{
 			string[] usersWhoLock;
-			var lockType = readOnly ? LockTypeEnum.Read : LockTypeEnum.Modify;
+			var lockType = readOnly ? LockTypeEnum.Shared : LockTypeEnum.Modify;
 			if (Xm8State.Xm8Tables.PriceList.Lock(name, lockType, null, out usersWhoLock))
 			{
 				_readOnlyLock = readOnly;
@@ -570,7 +596,7 @@ namespace Ixrerio.Busi.PLData
 			UpdateModified();
 
 			var origType = hdr.CreationType;
-			doc.PLInfo.CreationType = PLInfoDoc.PLCreationType.IsCopyLocal;
+			doc.PLInfo.CreationType = PLInfoDoc.PLCreationType.SaveAs;
 			// The document is written under the original name's key while its header already
 			// carries the new name. If this fails, the name, timestamps, creation type and
 			// read-only flag are all put back, and the lock just taken on the new name is
@@ -824,7 +850,7 @@ namespace Ixrerio.Busi.PLData
 		private bool PopulateGraphicsDataSet()
 		{
 			if (_graphicsItems == null)
-                _graphicsItems = Xm8State.Xm8Tables.Graphics.GetSelectionItems(GraphicsInfo.TypeEnum.Plan);
+                _graphicsItems = Xm8State.Xm8Tables.Graphics.GetSelectionItems(GraphicsInfo.TypeEnum.PriceListItem);
 
 			return true;
 		}
@@ -882,7 +908,7 @@ namespace Ixrerio.Busi.PLData
 			MemoryStream png;
             // If the graphic is not found, only a debug assertion fires. png may then be unusable
             // on the next line.
-            if (!Xm8State.Xm8Tables.Graphics.SelectGraphic(GraphicsInfo.TypeEnum.Plan, name, out png))
+            if (!Xm8State.Xm8Tables.Graphics.SelectGraphic(GraphicsInfo.TypeEnum.PriceListItem, name, out png))
 				Debug.Assert(false, "Could not get graphic");
 			byte[] data = png.ToArray();
 			png.Dispose();
@@ -998,8 +1024,8 @@ namespace Ixrerio.Busi.PLData
 			int iter = 0;
 
 			AddItemsToTaxChoice(RS.PLD_ITM_TAX_ALL, SalesTaxDoc.ItemsToTaxType.All, choices, ref iter);
-			AddItemsToTaxChoice(RS.PLD_ITM_TAX_IN_LIST, SalesTaxDoc.ItemsToTaxType.ListItems, choices, ref iter);
-			AddItemsToTaxChoice(RS.PLD_ITM_TAX_NOT_IN_LIST, SalesTaxDoc.ItemsToTaxType.NotListItems, choices, ref iter);
+			AddItemsToTaxChoice(RS.PLD_ITM_TAX_IN_LIST, SalesTaxDoc.ItemsToTaxType.InList, choices, ref iter);
+			AddItemsToTaxChoice(RS.PLD_ITM_TAX_NOT_IN_LIST, SalesTaxDoc.ItemsToTaxType.NotInList, choices, ref iter);
 
 			return choices;
 		}

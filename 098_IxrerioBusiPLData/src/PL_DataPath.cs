@@ -8,6 +8,7 @@ using Ixrerio.Busi.PL;
 using System.Diagnostics;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjPLShared;
+using SalesTaxDoc = Ixrerio.Data.PLDoc.SalesTaxDoc;
 
 namespace Ixrerio.Busi.PLData
 {

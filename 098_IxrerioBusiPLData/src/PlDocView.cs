@@ -869,7 +869,7 @@ namespace Ixrerio.Busi.PLData
         internal PlMinimumDoc _doc;
 
         internal LabMinDocView([NotNull] PlMinimumDoc doc)
-            : base(PLDataType.Cat, false)
+            : base(PLDataType.LabMinGrp, false)
         {
             _doc = doc;
         }

@@ -9,6 +9,7 @@ using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Interface.ITables;
 using T = Ixrerio.Interface.ITables;
 using RS = Ixrerio.Data.Res.RS;
+using SalesTaxesDoc = Ixrerio.Data.PLDoc.SalesTaxesDoc;
 
 
 namespace Ixrerio.Busi.PLData

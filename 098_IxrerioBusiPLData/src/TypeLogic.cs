@@ -2,9 +2,7 @@ using System;
 
 using Ixrerio.Data;
 using Ixrerio.Data.PLDoc;
-using Ixrerio.Data.ProjPLDoc;
 using Ixrerio.Busi.PL;
-using Ixrerio.Busi.Settings;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Busi.Transfer;
 

@@ -1410,7 +1410,7 @@ namespace Ixrerio.Busi.PLData {
 		/// starts a single pending action, which must be finished by After or Failed before Before
 		/// is called again.
 		/// </summary>
-		internal void Before([NotNull] PL_DataPath path, DocView beforeDoc) {
+		internal void Before([NotNull] PL_DataPath path, DocView beforeDoc = null) {
 			if(!_noLogging) {
 				// Either start deep copy mode or save away a view:
 				if(_deepCopyDepth > 0) {
