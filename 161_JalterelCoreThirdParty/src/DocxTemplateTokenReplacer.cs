@@ -18,9 +18,9 @@ namespace Jalterel.Core.ThirdParty
         private const string xmlTag = "(<[^>]+>)*"; // XML open and close tags, any number
         protected static Regex XmlTagRegEx = new Regex(xmlTag, RegexOptions.Singleline | RegexOptions.Compiled | RegexOptions.IgnoreCase);
 
-        // Pattern match with any number of XML tags between the token characters.  Editors may insert XML tags around spell checked words so "IXRERIO_something" may appear as "X</b>XM<b>8_something", etc.  
+        // Pattern match with any number of XML tags between the token characters.  Editors may insert XML tags around spell checked words so "IXRERIO_something" may appear as "IX</b>RER<b>IO_something", etc.  
         //  This could have a bad effect on a token that was split 1/2; but this is merely an attempt to do the best we can without bulldozing over intentional token splits.
-        protected static Regex Xm8TokRegEx = new Regex(@"\[(<[^>]+>)*X(<[^>]+>)*M(<[^>]+>)*8(<[^>]+>)*_[^\]]+\]", RegexOptions.Singleline | RegexOptions.Compiled | RegexOptions.IgnoreCase);
+        protected static Regex Xm8TokRegEx = new Regex(@"\[(<[^>]+>)*I(<[^>]+>)*X(<[^>]+>)*R(<[^>]+>)*E(<[^>]+>)*R(<[^>]+>)*I(<[^>]+>)*O(<[^>]+>)*_[^\]]+\]", RegexOptions.Singleline | RegexOptions.Compiled | RegexOptions.IgnoreCase);
 
         public DocxTemplateTokenReplacer(string filePath, Dictionary<string, string> tokenReplacements) : base(filePath, tokenReplacements)
         {

@@ -82,7 +82,7 @@ namespace Jalterel.Core.ThirdParty
             var tokenReplacements = new Dictionary<string, string>();
             // The settings must be applied before AccumulateProjAmounts, because accumulation
             // reads them.
-            var projAB = new ProjAB(currentCultureInfo, estData, ProjAmountsIgnore.ActivityLevel, formsDataFactory);
+            var projAB = new ProjAB(currentCultureInfo, estData, ProjAmountsIgnore.IgnoreNone, formsDataFactory);
 
             projAB.SetActivityAccumSettingsBasedOnEstimate();
             projAB.SetCategoryAccumSettingsBasedOnEstimate();

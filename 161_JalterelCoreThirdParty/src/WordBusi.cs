@@ -13,6 +13,7 @@ using Jalterel.Core.ResourceStrings.Data;
 using PATH = System.IO.Path;
 using FILE = System.IO.File;
 using FileAttributes = System.IO.FileAttributes;
+using Section = Microsoft.Office.Interop.Word.Section;
 
 namespace Jalterel.Core.ThirdParty
 {

@@ -2029,10 +2029,17 @@ namespace Jalterel.Core.Project.Busi
         /// <summary>
         /// Whether the name has the form of a coverage token, a coverage token name with or without its
         /// 1-based coverage number suffix, whatever coverages the estimate holds. Templates may hold more
-        /// coverage slots than the estimate has, and such tokens then print empty.
+        /// coverage slots than the estimate has, and such tokens then print empty. The template fillers
+        /// pass the name as it stands in the template, "[IXRERIO_NAME_2]" or "IXRERIO_NAME_2".
         /// </summary>
         public static bool IsCoverageToken(string token)
         {
+            token = token.Trim('[', ']');
+            if (token.StartsWith("IXRERIO_", StringComparison.Ordinal))
+            {
+                token = token.Substring("IXRERIO_".Length);
+            }
+
             int lastUnderscore = token.LastIndexOf('_');
             if (lastUnderscore < 0)
             {
