@@ -64,6 +64,9 @@ namespace Ixrerio.Data
 		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
 		RoofReplacementAssistance = 5,
 		DemolitionCost = 6,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		LossOfUse = 7,
+		Mandatory = 8,
 	}
 
 	#endregion (AdditionalCovType)
@@ -99,6 +102,9 @@ namespace Ixrerio.Data
 		Yes = 0,
 		DoNotApply = 1,
 		FactorIn = 2,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		ApplyToAllNonBsc = 3,
+		Manual = 4,
 	}
 
 	#endregion (BSCComponentChoice)
@@ -197,6 +203,11 @@ namespace Ixrerio.Data
 		Permits = 6,
 		REL = 7,
 		Varies = 8,
+		// Named by 077 (Ixrerio.Busi.EDPL), which no version of the enum held; added at the end, no number moved.
+		Changed = 9,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		BuildingAndPersonalProperty = 10,
+		WORK = 11,
 	};
 	#endregion (CovBaseType)
 
@@ -305,6 +316,13 @@ namespace Ixrerio.Data
 		DontApply = 3,
 		Restoration = 4,
 		TotalLoss = 5,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		CarpentryRemodel = 6,
+		Regional = 7,
+		Standard = 8,
+		Single = 9,
+		FactoredIn = 10,
+		BaseServiceCharge = 11,
 	}
 
 	#endregion (LaborEfficienciesType)
@@ -321,7 +339,13 @@ namespace Ixrerio.Data
 		BSC,
 		None,
 		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
-		Custom
+		Custom,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		Default,
+		Historical,
+		Location,
+		NotApplicable,
+		Standard,
 	}
 
 	#endregion (LCMChoice)
@@ -775,8 +799,176 @@ namespace Ixrerio.Data
 		[EnumMember]
 		UserSketchOptions,
 		[EnumMember]
-		SysSketchOptions
+		SysSketchOptions,
 		#endregion
+
+		// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+		[EnumMember]
+		ActivityImport,
+		[EnumMember]
+		Adjuster,
+		[EnumMember]
+		AdminCode,
+		[EnumMember]
+		AllAmlTable,
+		[EnumMember]
+		AppointmentConfiguration,
+		[EnumMember]
+		AppointmentReasons,
+		[EnumMember]
+		ArchivedWorkEstimate,
+		[EnumMember]
+		AssignmentStatus,
+		[EnumMember]
+		AssignmentUpdate,
+		[EnumMember]
+		BaseEventTable,
+		[EnumMember]
+		CH,
+		[EnumMember]
+		Cache,
+		[EnumMember]
+		ClientOrder,
+		[EnumMember]
+		CoInput,
+		[EnumMember]
+		DataEvents,
+		[EnumMember]
+		ER,
+		[EnumMember]
+		EstDoq,
+		[EnumMember]
+		EstimateOptions,
+		[EnumMember]
+		Estimator,
+		[EnumMember]
+		FNOL,
+		[EnumMember]
+		File,
+		[EnumMember]
+		Filter,
+		[EnumMember]
+		GroupCodeEventTable,
+		[EnumMember]
+		GroupCodeMap,
+		[EnumMember]
+		InspectionScopeTemplate,
+		[EnumMember]
+		ItemFilter,
+		[EnumMember]
+		ItemFilterMask,
+		[EnumMember]
+		Jalterel,
+		[EnumMember]
+		LaborEfficiency,
+		[EnumMember]
+		LaborRate,
+		[EnumMember]
+		LaborType,
+		[EnumMember]
+		LossInfo,
+		[EnumMember]
+		MC,
+		[EnumMember]
+		MOS,
+		[EnumMember]
+		MarketingData,
+		[EnumMember]
+		ModelStatement,
+		[EnumMember]
+		Note,
+		[EnumMember]
+		NotepadTemplate,
+		[EnumMember]
+		OADAuto,
+		[EnumMember]
+		PerilCodeMap,
+		[EnumMember]
+		Plugins,
+		[EnumMember]
+		Pod,
+		[EnumMember]
+		PrecollectedNote,
+		[EnumMember]
+		PriceComputerResults,
+		[EnumMember]
+		Profile,
+		[EnumMember]
+		ProfileCache,
+		[EnumMember]
+		ProjArchiveDoc,
+		[EnumMember]
+		ProjectDefaults,
+		[EnumMember]
+		ProjectGroup,
+		[EnumMember]
+		ProjectPhoto,
+		[EnumMember]
+		ProjectTransaction,
+		[EnumMember]
+		RemarkUpdate,
+		[EnumMember]
+		ReportName,
+		[EnumMember]
+		Resource,
+		[EnumMember]
+		RootData,
+		[EnumMember]
+		Schedule,
+		[EnumMember]
+		SecurityPolicy,
+		[EnumMember]
+		SharedData,
+		[EnumMember]
+		SketchDoc,
+		[EnumMember]
+		SketchOptions,
+		[EnumMember]
+		SupplementManager,
+		[EnumMember]
+		SupplementOptions,
+		[EnumMember]
+		System,
+		[EnumMember]
+		SystemActivityNoteTable,
+		[EnumMember]
+		SystemCoverage,
+		[EnumMember]
+		SystemGroupCodesAndSketches,
+		[EnumMember]
+		SystemPca,
+		[EnumMember]
+		SystemReport,
+		[EnumMember]
+		SystemSketchTable,
+		[EnumMember]
+		SystemTag,
+		[EnumMember]
+		SystemTypeOfEstimate,
+		[EnumMember]
+		SystemUnitTypeTable,
+		[EnumMember]
+		UserSettings,
+		[EnumMember]
+		UtilityComp,
+		[EnumMember]
+		Vendor,
+		[EnumMember]
+		VendorDoc,
+		[EnumMember]
+		VendorFilter,
+		[EnumMember]
+		VendorFilterMask,
+		[EnumMember]
+		WorkEstimate,
+		[EnumMember]
+		XERB,
+		[EnumMember]
+		XMLDecisionListRules,
+		[EnumMember]
+		XactContact,
+		[EnumMember]
+		XmlDecisionListFile,
 	};
 
 	#endregion (XfrDataType)

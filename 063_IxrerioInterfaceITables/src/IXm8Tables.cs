@@ -197,7 +197,9 @@ namespace Ixrerio.Interface.ITables {
         ,EstimateUI
         ,PriceAdjustments
 		,ExcelImportOptions
-		,Coverage
+		,Coverage,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		ESTIMATING_UIMANAGEMENT,
     }
 
     /// <summary>

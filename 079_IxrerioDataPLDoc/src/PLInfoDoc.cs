@@ -58,7 +58,9 @@ namespace Ixrerio.Data.PLDoc
 			New = 0,
 			Duplicate,
 			CompareMerge,
-			SaveAs
+			SaveAs,
+			// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+			Manual = 4,
 		}
 		#endregion
 

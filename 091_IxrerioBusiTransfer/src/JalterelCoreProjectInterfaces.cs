@@ -49,6 +49,8 @@ namespace Ixrerio.Busi.Transfer
     public partial class TransferItemDoc : ITransferItemDoc
     {
         private static readonly XMLTag ATTR_XID_J = XMLTagStrings.GetTag("xid");
+        // Named by 125's upgrade-item search (items with a non-zero overlay count are left out).
+        private static readonly XMLTag ATTR_OVERLAY_COUNT_J = XMLTagStrings.GetTag("overlayCount");
         private static readonly XMLTag ATTR_ADDED_BY_XID_J = XMLTagStrings.GetTag("addedByXID");
         private static readonly XMLTag ATTR_LAST_PRICE_MODIFIED_XID_J = XMLTagStrings.GetTag("lastPriceModifiedXID");
         private static readonly XMLTag ATTR_FILTER_EXCLUDED_J = XMLTagStrings.GetTag("filterExcluded");
@@ -81,6 +83,12 @@ namespace Ixrerio.Busi.Transfer
         {
             get { return ReadBool(ATTR_FILTER_EXCLUDED_J); }
             set { Write(ATTR_FILTER_EXCLUDED_J, value); }
+        }
+
+        public double OverlayCount
+        {
+            get { return ReadDouble(ATTR_OVERLAY_COUNT_J); }
+            set { Write(ATTR_OVERLAY_COUNT_J, value); }
         }
 
         public string PricelistEvolutionItemId

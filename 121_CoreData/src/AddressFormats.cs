@@ -7,6 +7,8 @@ namespace Core.Data {
 		UK,
 		CanadaFormat,
 		// Named by 063, which no version of the enum held; added at the end, no number moved.
-		Government
+		Government,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		International,
 	}
 }

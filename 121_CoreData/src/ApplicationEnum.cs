@@ -61,5 +61,7 @@ namespace Core.Data
         DESKTOP_LZ = 416,
         // Named by Core.MP (196), which no version of the enum held; added at the end, no number moved.
         CSOpen = 417,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        Xact7 = 418,
     }
 }

@@ -11,7 +11,9 @@ namespace Core.Data
         // Named by Core.Busi.SmartObjects (151), which no version of the enum held; added at the end, no number moved.
         XWare,
         // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
-        Demo
+        Demo,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        Online,
     }
 
     /// <summary>
@@ -59,5 +61,9 @@ namespace Core.Data
         UK_Home_Designer = 34,
         // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
         Kodiak = 35,
+        // Named by Ixrerio.Busi.PaymentTracker (168), which no version of the enum held; added at the end, no number moved.
+        PropertyEval = 36,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        Restoration = 37,
     }
 }

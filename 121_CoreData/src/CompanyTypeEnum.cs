@@ -52,5 +52,7 @@ namespace Core.Data
 		MaxIndependent = 411,
 		// Named by Core.Busi (075's Utils: the version CRC of a Central company), which no version of the enum held; added at the end, no number moved.
 		Central = 412,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		Renroro = 413,
 	}
 }

@@ -11,6 +11,8 @@ namespace Core.Data
         Equals,
         Contains,
         GreaterThan,
-        LessThan
+        LessThan,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        Ignore,
     }
 }

@@ -15,7 +15,7 @@ namespace Core.Data
 
 		#region Private Variables/Constants
 		/// <summary>
-		/// Both attribute tags are declared here; only expandItemActivityDetails has a property.
+		/// Both attribute tags are declared here, each with its property.
 		/// </summary>
 		private static readonly XMLTag TAG_ID = XMLTagStrings.GetTag("EstimateUISettings");
 		private static readonly XMLTag ATTR_DISABLE_QE_DESC_PRED_TEXT = XMLTagStrings.GetTag("disableQeDescPredText");
@@ -36,6 +36,15 @@ namespace Core.Data
 		{
 			get { return this.ReadBool(ATTR_EXPAND_ITEM_ACTIVITY_DETAILS); }
 			set { this.Write(ATTR_EXPAND_ITEM_ACTIVITY_DETAILS, value); }
+		}
+		/// <summary>
+		/// Whether the quick-entry description box offers no predictive text; stored like
+		/// ExpandItemActivityDetails. Named by Ixrerio.Busi.EstimateData (125).
+		/// </summary>
+		public bool DisableQEDescPredictiveText
+		{
+			get { return this.ReadBool(ATTR_DISABLE_QE_DESC_PRED_TEXT); }
+			set { this.Write(ATTR_DISABLE_QE_DESC_PRED_TEXT, value); }
 		}
 		#endregion
 	}

@@ -27,5 +27,24 @@ namespace Core.Data
         SketchLabels  = 1 << 10,
         // Named by 063, which no version of the enum held; added at the end, no number moved.
         FactUsageSystem = 1 << 11,
+        // Named by 077 (Ixrerio.Busi.EDPL), which no version of the enum held; added at the end, no number moved.
+        Cat                       = 1 << 12,
+        Sel                       = 1 << 13,
+        Act                       = 1 << 14,
+        MILCont                   = 1 << 15,
+        Valid                     = 1 << 16,
+        MiscVisible               = 1 << 17,
+        SuppUsr                   = 1 << 18,
+        SuppACC                   = 1 << 19,
+        Public                    = 1 << 20,
+        Own                       = 1 << 21,
+        Other                     = 1 << 22,
+        AllAdmin                  = 1 << 23,
+        Loss                      = 1 << 24,
+        AllDev                    = 1 << 25,
+        AllEst                    = 1 << 26,
+        OtherDev                  = 1 << 27,
+        CommercialEasyDesignerCos = 1 << 28,
+        CommercialPast            = 1 << 29,
     }
 }

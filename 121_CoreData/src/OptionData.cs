@@ -394,7 +394,10 @@ namespace Core.Data
 		// LineItem to Sketch: named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
 		public enum ItemTypeEnum{PLItem=0, MaterialComp, LaborComp, EquipmentComp, Unknown, LineItem, Grouping, NoteItem, UserMarked, Sketch,
 			// Named by 032, which no version of the enum held; added at the end, no number moved.
-			Lump};
+			Lump,
+			// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+			ALL = 11,
+};
 		/// <summary>
 		/// Returns every type before Unknown in declaration order, so a new type added ahead of
 		/// Unknown is included automatically.

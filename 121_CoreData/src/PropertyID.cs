@@ -119,5 +119,11 @@ namespace Core.Data
         AcsOperation,
         IPAddress,
         BaselineRcvValue,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        ClaimNumberUnformatted = 107,
+        DocAppInfo = 108,
+        ProfileCode = 109,
+        Routing = 110,
+        XactnetUserNumber = 111,
     };
 }

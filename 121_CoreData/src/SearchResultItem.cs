@@ -79,7 +79,10 @@ namespace Core.Data
             RetiredItem,
             NexTagItem,
             // Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
-            SketchGroupAssoc
+            SketchGroupAssoc,
+            // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+            MILPTS,
+            NoDrillDown,
         }
 
         /// <summary>
@@ -104,7 +107,21 @@ namespace Core.Data
             ContentsTrack,
             XactContentsImport,
             // Named by Core.Busi (075: the items of the local MIL search), which no version of the enum held; added at the end, no number moved.
-            MIL
+            MIL,
+            // Named by 077 (Ixrerio.Busi.EDPL), which no version of the enum held; added at the end, no number moved.
+            Xref,
+            linItem,
+            priceListItem,
+            // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+            AutomatchedCostPlusPriceVariance,
+            AutomatchedManualCost,
+            AutomatchedMetalStampingMold,
+            AutomatchedResource,
+            AutomatchedSubcontractor,
+            AutomatchedWageCategory,
+            PCAReorderedGenericItems,
+            PCA_ModifiedItemsFromAutomatchPage,
+            WEB,
         }
 
         /// <summary>

@@ -26,5 +26,19 @@ namespace Core.Data
         DidYouMean                  = -17,
         XactContentsCombined        = -18, //Xact Contents searches in combined mode
         RefineResultsBy             = -19, 
+        // Named by 229_IxrerioBusiSearch, which no version of the enum held; added at the end, no number moved.
+        UrlSearch                   = -20,
+        WebImage                    = -21,
+        WebWeb                      = -22,
+        JewelryReferral             = -23,
+        Autosuggest                 = -24,
+        AllOnline                   = -25,
+        AssemblyItem                = -26,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        RealNexus = -27,
+        XForProcedure = -28,
+        XactGuidance = -29,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        None = 0,
     };
 }

@@ -15,5 +15,8 @@ namespace Core.Data
         PickList,
         // Named by Ixrerio.Data (017), which no version of the enum held; added at the end, no number moved.
         Unspecified,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        MultipleLineText = 9,
+        MultipleSelection = 10,
     }
 }

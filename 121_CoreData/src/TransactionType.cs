@@ -11,6 +11,9 @@ namespace Core.Data
 		EstimateDelete,
 		Report,
 		UserAdd,
-		UserDelete
+		UserDelete,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		Address = 8,
+		ImageService = 9,
 	};
 }

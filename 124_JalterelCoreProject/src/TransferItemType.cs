@@ -10,6 +10,12 @@ namespace Jalterel.Core.Project
         Image = 2,
         Sound = 3,
         Header = 4,
-        TopLevelHeader = 5
+        TopLevelHeader = 5,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        Labor = 6,
+        Attachment = 7,
+        ExtAttachment = 8,
+        ExtAttachmentInfo = 9,
+        Predefined = 10,
     }
 }

@@ -31,7 +31,7 @@ namespace Ixrerio.Busi.EstimateData
             {
                 if (_estData.IsReadOnly())
                     return false;
-                if ((_estData.Info.Status == ProjectStatus.completed || _estData.Info.Status == ProjectStatus.waitingAssignment))
+                if ((_estData.Info.Status == ProjectStatus.Completed || _estData.Info.Status == ProjectStatus.waitingAssignment))
                     return false;
                 // Assumes TransactionID is never null; a null value would throw here instead of
                 // returning false.

@@ -44,7 +44,7 @@ namespace Ixrerio.Busi.EstimateData
 
     void EDCommGroupingStructModified();
 
-    void EDCommGroupingCodesSLAsync(object parent, Sketch.Interface.GroupingElement element, bool showType, Action<Sketch.Interface.GroupingElement> onComplete);
+    void EDCommGroupingCodesSLAsync(object parent, Sketch.CoreInterface.GroupingElement element, bool showType, Action<Sketch.CoreInterface.GroupingElement> onComplete);
 
     void EDCommSketchDimensionsChanged(int grpID);
 

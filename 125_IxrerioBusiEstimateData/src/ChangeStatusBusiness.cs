@@ -39,16 +39,16 @@ namespace Ixrerio.Busi.EstimateData
                     changed = true;
                     SaveEstimate(() => FinishChangingStatus(changed, status, onComplete));
                     break;
-                case ProjectStatus.active:
+                case ProjectStatus.InProgress:
                     // Status and in-progress date change only if the subclass confirms; otherwise
                     // onComplete is never invoked.
                     StatusChanged(
-                        EstimateData.Info.Status, ProjectStatus.active,
+                        EstimateData.Info.Status, ProjectStatus.InProgress,
                         delegate(bool wasChanged)
                         {
                             if (wasChanged)
                             {
-                                EstimateData.Info.Status = ProjectStatus.active;
+                                EstimateData.Info.Status = ProjectStatus.InProgress;
                                 EstimateData.LastInProgressDate = new XWDateTime(true);
                                 // changed is captured as false here, so a successful move to
                                 // active does not set EstimateData.Changed.
@@ -58,17 +58,17 @@ namespace Ixrerio.Busi.EstimateData
                         });
                     break;
 
-                case ProjectStatus.returnedToPending:
+                case ProjectStatus.Pended:
                     // Assigned estimates return without calling onComplete.
                     if (EstimateData.Info.IsAsgn)
                     {//cannot be done  for assigned estimates
                         return;
                     }
-                    EstimateData.Info.Status = ProjectStatus.returnedToPending;
+                    EstimateData.Info.Status = ProjectStatus.Pended;
                     changed = true;
                     SaveEstimate(() => FinishChangingStatus(changed, status, onComplete));
                     break;
-                case ProjectStatus.completed:
+                case ProjectStatus.Completed:
                     AskQuestionsBeforeCompletion(delegate(bool continueProcessing)
                     {
                         if (continueProcessing)
@@ -93,7 +93,7 @@ namespace Ixrerio.Busi.EstimateData
         /// </summary>
         void FinishChangingStatus(bool changed, ProjectStatus status, [NotNull] Action onComplete)
         {
-            if (changed && status != ProjectStatus.completed)
+            if (changed && status != ProjectStatus.Completed)
                 EstimateData.Changed = true;
             onComplete.Invoke();
         }

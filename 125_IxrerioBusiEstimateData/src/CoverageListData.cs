@@ -18,7 +18,7 @@ namespace Ixrerio.Busi.EstimateData
         /// Every coverage built from a selection item defaults to estimate-only and to the base
         /// coverage type unless the caller says otherwise.
         /// </summary>
-        public CoverageListData(Core.Interface.ITables.ProfileListSelectionItem item, bool estimateOnly = true, CovBaseType type = CovBaseType.BASE_COVERAGE) : base(item)
+        public CoverageListData(Core.Interface.ITables.ProfileListSelectionItem item, bool estimateOnly = true, CovBaseType type = CovBaseType.Structural) : base(item)
         {
             EstimateOnly = estimateOnly;
             CovType = type;
@@ -46,7 +46,7 @@ namespace Ixrerio.Busi.EstimateData
         /// </summary>
         public override int Compare(ITableKey other, FieldsToCompareEnum fields, StringComparison comparisonType = StringComparison.Ordinal)
         {
-            if (fields == FieldsToCompareEnum.Data)
+            if (fields == FieldsToCompareEnum.All)
             {
                 CoverageListData data = other as CoverageListData;
                 if (data == null)
@@ -75,7 +75,7 @@ namespace Ixrerio.Busi.EstimateData
 
             // Base coverages are keyed by instance with user 0, and all others by user with
             // instance 0, so base entries are shared and the rest belong to the current user.
-            ProfileListKey key = new ProfileListKey((isBaseCoverage ? xm8State.Instance : 0), (isBaseCoverage ? 0 : xm8State.UserXid), xm8State.ProfileCode, ProfileListType.COVERAGES, covCode);
+            ProfileListKey key = new ProfileListKey((isBaseCoverage ? xm8State.Instance : 0), (isBaseCoverage ? 0 : xm8State.UserXid), xm8State.ProfileCode, ProfileListType.Coverage, covCode);
             // The selection value is the numeric coverage type as text, and only non-base
             // coverages are marked estimate-only.
             return new CoverageListData(new ProfileListSelectionItem(key, ((int)cov.Type).ToString()), !isBaseCoverage, cov.Type);

@@ -39,7 +39,7 @@ namespace Ixrerio.Busi.EstimateData
                     System.IO.File.Delete(fileName);
                 }
 
-                Log.WriteLog(LogLevel.Detail, "Autosaving {0}", fileName);
+                Log.WriteLog(LogLevel.Message, "Autosaving {0}", fileName);
 
                 // Sketch and page data are pushed into the estimate before saving so the backup
                 // includes unsaved UI edits.
@@ -60,7 +60,7 @@ namespace Ixrerio.Busi.EstimateData
 
                 if (!ED.Save(fileName, true))
                 {
-                    Log.WriteLog(LogLevel.Detail, "Autosave failed!");
+                    Log.WriteLog(LogLevel.Message, "Autosave failed!");
                     reason = RS.ESTBACKUP_FILE;
                     return false;
                 }

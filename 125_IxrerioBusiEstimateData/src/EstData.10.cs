@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Sketch.Interface;
+using Sketch.CoreInterface;
 using Core.Sys;
 using Core.Busi;
 using Core.Data;
@@ -12,7 +13,6 @@ using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Busi.Transfer;
-using Ixrerio.Busi.EstimateData.ProjectCalc;
 using Ixrerio.Data.ProjPLShared;
 using Core.Trail;
 
@@ -36,14 +36,14 @@ namespace Ixrerio.Busi.EstimateData
 
             switch (availType)
             {
-                case ItemAvailabilityType.CodeUpgrade:
+                case ItemAvailabilityType.Upgrade:
                     switch(addlCovType)
                     {
                         case AdditionalCovType.CodeUpgrade:
                             retval = replaces.Count>0 ? GetNoteTextForReplacementUpgradeItem(replaces, RS.CODE_UPGRADE_NOTE_W_ASSOCIATIONS) : RS.CODE_UPGRADE_NOTE_NO_ASSOCIATIONS;
                             break;
 
-                        case AdditionalCovType.GreenCoverage:
+                        case AdditionalCovType.GreenUpgrade:
                             retval = replaces.Count>0 ? GetNoteTextForReplacementUpgradeItem(replaces, RS.GREEN_UPGRADE_NOTE_W_ASSOCIATIONS) : RS.GREEN_UPGRADE_NOTE_NO_ASSOCIATIONS;
                             break;
                             
@@ -53,14 +53,14 @@ namespace Ixrerio.Busi.EstimateData
                     }
                     break;
 
-                case ItemAvailabilityType.CodeUpgradePWI:
+                case ItemAvailabilityType.UpgradePwiNoAssociations:
                     switch(addlCovType)
                     {
                         case AdditionalCovType.CodeUpgrade:
                             retval = RS.CODE_UPGRADE_NOTE_PWI_NO_ASSOCIATIONS;
                             break;
 
-                        case AdditionalCovType.GreenCoverage:
+                        case AdditionalCovType.GreenUpgrade:
                             retval = RS.GREEN_UPGRADE_NOTE_PWI_NO_ASSOCIATIONS;
                             break;
                             
@@ -70,14 +70,14 @@ namespace Ixrerio.Busi.EstimateData
                     }
                     break;
 
-                case ItemAvailabilityType.CodeUpgradeWithPWI:
+                case ItemAvailabilityType.UpgradePwiWithAssociations:
                     switch(addlCovType)
                     {
                         case AdditionalCovType.CodeUpgrade:
                             retval = replaces.Count>0 ? GetNoteTextForReplacementUpgradeItem(replaces, RS.CODE_UPGRADE_NOTE_PWI_W_ASSOCIATIONS) : RS.CODE_UPGRADE_NOTE_PWI_NO_ASSOCIATIONS;
                             break;
 
-                        case AdditionalCovType.GreenCoverage:
+                        case AdditionalCovType.GreenUpgrade:
                             retval = replaces.Count>0 ? GetNoteTextForReplacementUpgradeItem(replaces, RS.GREEN_UPGRADE_NOTE_PWI_W_ASSOCIATIONS) : RS.GREEN_UPGRADE_NOTE_PWI_NO_ASSOCIATIONS;
                             break;
                             
@@ -166,11 +166,7 @@ namespace Ixrerio.Busi.EstimateData
                 grpID, 
                 item, 
                 act, 
-                ItemFlags.Defaults | 
-                ItemFlags.SkipModifications | 
-                ItemFlags.IncludeRelated | 
-                ItemFlags.MatchModification | 
-                ItemFlags.AllowOverridingEditablbrimeRelCalc
+                ItemFlags.AttributeDefaults
             );
 
             // A sketch-derived quantity is used only when the price list gave no calc. An explicit
@@ -206,11 +202,7 @@ namespace Ixrerio.Busi.EstimateData
                 cat, 
                 sel, 
                 act, 
-                ItemFlags.Defaults | 
-                ItemFlags.SkipModifications | 
-                ItemFlags.IncludeRelated | 
-                ItemFlags.MatchModification | 
-                ItemFlags.AllowOverridingEditablbrimeRelCalc
+                ItemFlags.AttributeDefaults
             );
 
             if(trItemDoc.Calc.Length == 0)
@@ -605,7 +597,7 @@ namespace Ixrerio.Busi.EstimateData
             {
                 // Walks backwards from the item to the nearest trading item. The sumItem out can
                 // be null even when this returns true, if the summary lookup fails.
-                if (item.Type == ItemType.Trading)
+                if (item.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
                 {
                     ItemSummaryRefDoc sumRef;
                     item.GetSummaryRef(out sumRef);
@@ -685,7 +677,7 @@ namespace Ixrerio.Busi.EstimateData
         {
             switch (item.Type)
             {
-                case ItemType.Attachment:
+                case Ixrerio.Data.ProjDoc.ItemType.Note:
                     {
                         ItemNoteDoc note;
                         // The Attachment and Image cases assume that the note or image exists.
@@ -696,7 +688,7 @@ namespace Ixrerio.Busi.EstimateData
                         break;
                     }
 
-                case ItemType.Image:
+                case Ixrerio.Data.ProjDoc.ItemType.Image:
                     {
                         ItemImageDoc image;
                         item.GetImage(out image);
@@ -704,7 +696,7 @@ namespace Ixrerio.Busi.EstimateData
                         break;
                     }
 
-                case ItemType.Sound:
+                case Ixrerio.Data.ProjDoc.ItemType.Sound:
                     ItemSoundDoc sound;
                     item.GetSound(out sound);
                     sound.CoverageID = coverageID;
@@ -755,7 +747,7 @@ namespace Ixrerio.Busi.EstimateData
             // Identity case - calc is only base
             if (tokenCount == 1)
             {
-                if (first.Type == Evaluator.TokenType.ElementName)
+                if (first.Type == Evaluator.TokenType.Variable)
                 {
                     baseCalc = calc;
                     waste = 0;
@@ -767,7 +759,7 @@ namespace Ixrerio.Busi.EstimateData
             }
 
             // Multiplication (base applied to factor)
-            if (first.Type == Evaluator.TokenType.Number)
+            if (first.Type == Evaluator.TokenType.Result)
             {
                 // Numeric tokens can carry non-double results. A cast without this check would
                 // throw.
@@ -782,7 +774,7 @@ namespace Ixrerio.Busi.EstimateData
 
                 var second = tokens[1 /* position */];
 
-                if (second.Type == Evaluator.TokenType.BinOpMul)
+                if (second.Type == Evaluator.TokenType.Binary)
                 {
                     if (second.Reference == "*")
                     {
@@ -792,13 +784,13 @@ namespace Ixrerio.Busi.EstimateData
 
                         var third = tokens[2];
                         // Still no numbers allowed here.
-                        if (third.Type == Evaluator.TokenType.Number)
+                        if (third.Type == Evaluator.TokenType.Result)
                         {
                             return false;
                         }
 
                         // Base case - "w * n"
-                        if (third.Type == Evaluator.TokenType.ElementName)
+                        if (third.Type == Evaluator.TokenType.Variable)
                         {
                             // Shouldn't be any more tokens
                             if (tokenCount > 3)
@@ -816,7 +808,7 @@ namespace Ixrerio.Busi.EstimateData
                         // The search starts at token 3, just past the "(", with the depth already
                         // at 1. The group must end exactly at the last token, so "1.1*(A)+B" is
                         // rejected.
-                        if (third.Type == Evaluator.TokenType.OpenParen &&
+                        if (third.Type == Evaluator.TokenType.Left &&
                             FindMatchingRightParen(tokens, 3, out rightParenPos))
                         {
                             if (rightParenPos == tokenCount - 1)
@@ -839,13 +831,13 @@ namespace Ixrerio.Busi.EstimateData
             }
             // Multiplication (but factor applied to base).
             // The factor is restricted: only "n" and "(n)" are permitted.  No "n*b".
-            if (first.Type == Evaluator.TokenType.ElementName)
+            if (first.Type == Evaluator.TokenType.Variable)
             {
                 // Convenient: factor is always second token in any permitted form.
                 var second = tokens[1 /* position */];
 
                 // No legit "n" here
-                if (second.Type != Evaluator.TokenType.BinOpMul ||
+                if (second.Type != Evaluator.TokenType.Binary ||
                         second.Reference != "*" ||
                         tokenCount == 2)
                     return false;
@@ -853,7 +845,7 @@ namespace Ixrerio.Busi.EstimateData
                 var third = tokens[2 /* position */];
                 // Any non-number here, including an open parenthesis, rejects the formula. So
                 // "n*(w)" never yields a waste.
-                if (third.Type != Evaluator.TokenType.Number)
+                if (third.Type != Evaluator.TokenType.Result)
                 {
                     // "n*(w)" is illegit, since no base specified!
                     return false;
@@ -878,7 +870,7 @@ namespace Ixrerio.Busi.EstimateData
             }
 
             // Parenthetical grouping at beginning.
-            if (first.Type == Evaluator.TokenType.OpenParen)
+            if (first.Type == Evaluator.TokenType.Left)
             {
                 int rParenPos;
                 if (!FindMatchingRightParen(tokens, 1, out rParenPos))
@@ -892,11 +884,11 @@ namespace Ixrerio.Busi.EstimateData
                 var rightSecond = tokens[rParenPos + 2];
 
                 // No legit "n" here
-                if (rightFirst.Type != Evaluator.TokenType.BinOpMul ||
+                if (rightFirst.Type != Evaluator.TokenType.Binary ||
                         rightFirst.Reference != "*")
                     return false;
 
-                if (rightSecond.Type != Evaluator.TokenType.Number)
+                if (rightSecond.Type != Evaluator.TokenType.Result)
                 {
                     // "(n)*(w)" is illegit, since no base specified!
                     return false;
@@ -947,11 +939,11 @@ namespace Ixrerio.Busi.EstimateData
                 Evaluator.TokenType type = tokens[i].Type;
                 
                 // The number of open parens encountered within *this* context
-                if (type == Evaluator.TokenType.OpenParen)
+                if (type == Evaluator.TokenType.Left)
                     parenLevel++;
 
 
-                else if (type == Evaluator.TokenType.CloseParen)
+                else if (type == Evaluator.TokenType.Right)
                 {
                     parenLevel--;
 
@@ -990,7 +982,7 @@ namespace Ixrerio.Busi.EstimateData
                         }
                     }
                 }
-                while (GetNextItemForSum(0, item, ref item));
+                while (GetNextItemForSum(0, item, out item));
             }
 
             return false;
@@ -1047,7 +1039,7 @@ namespace Ixrerio.Busi.EstimateData
             {
                 do
                 {
-                    if (item.Type == ItemType.Trading)
+                    if (item.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
                     {
                         count++;
                     }

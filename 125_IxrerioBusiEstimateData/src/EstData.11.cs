@@ -1,15 +1,14 @@
 #region Headers
 
+using RS = Ixrerio.Data.Res.RS;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Core.Busi;
-using Core.Busi.GlobalXCMILSearch;
+using static Core.Busi.GlobalXCMILSearch;
 using Core.Busi.SmartObjects;
 using Core.Data;
 using Core.Data.Estimation;
-using Core.Data.EstimatePackages;
-using Core.Data.EstimateSummary;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Trail;
@@ -22,7 +21,6 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
-using Core.Busi.XssCache;
 using Core.Data.Res;
 using Ixrerio.Data.ProjPLShared;
 
@@ -269,7 +267,7 @@ namespace Ixrerio.Busi.EstimateData
             // returned.
             trItem = TransferItemDoc.Create();
 
-            return (trItem.GetFromLinObj(this, item, null, flags)) == ErrorStatus.OK;
+            return (trItem.GetFromLinObj(this, item, null, flags)) == ErrorStatus.Success;
         }
 
         #endregion
@@ -287,7 +285,7 @@ namespace Ixrerio.Busi.EstimateData
             trItem.MaxDeprecPercent = 100;
             trItem.Recoverable = Prm.DefaultRecoverable;
             trItem.DeprecType = Prm.DefaultDepreciateByValue;
-            trItem.DeprecUse = DeprecUse.NONE;
+            trItem.DeprecUse = DeprecUse.Normal;
             trItem.Unit = MiscStrings.DefaultUnitString;
             trItem.TaxJobType = Prm.DefaultJobTaxType;
             trItem.SetDefaultCoverage(Xm8State, this, grpID);
@@ -305,7 +303,8 @@ namespace Ixrerio.Busi.EstimateData
                 out addedFormula,
                 true, // try to evaluate calc
                 false, // try to evaluate default formula
-                out errors);
+                out errors,
+                false);
             // A negative evaluated quantity is clamped to 0 before being stored.
             qty = SysMath.AtLeastZero(qty);
             trItem.Qty = qty;
@@ -342,12 +341,12 @@ namespace Ixrerio.Busi.EstimateData
             //New unitPrice will affect our numeric depreciation value, if it exists.
             switch (item.DeprecType)
             {
-                case DeprecType.PERCENTAGE:
+                case DeprecType.Percent:
                     // A percentage depreciation is recalculated from the stored Deprec value
                     // against the maximum percent.
                     CalculateDeprecPercent(Convert.ToString(item.Deprec), Xm8State, out depreciation, out depreciationDep, Prm.MaxDepPercent);
                     break;
-                case DeprecType.VALUE:
+                case DeprecType.Amount:
                     CalculateDeprecDollar(item, item.Deprec, out depreciation, out depreciationDep);
                     break;
             }
@@ -407,10 +406,10 @@ namespace Ixrerio.Busi.EstimateData
                     {
                         //1a. lets instanciate a tr item.
                         TransferItemDoc tr = TransferItemDoc.Create();
-                        if((tr.GetFromLinObj(this, itemDoc, null, TransferItemDoc.ReadFlags.ALL_FLAGS)) == 
-                            ErrorStatus.OK)
+                        if((tr.GetFromLinObj(this, itemDoc, null, ItemFlags.LinFill)) == 
+                            ErrorStatus.Success)
                         {
-                            if(tr.Type == ItemType.ITEM)
+                            if(tr.Type == Jalterel.Core.Project.TransferItemType.Item)
                             {
                                 // Items in the current summary are skipped, and an item must sit
                                 // on the associated coverage.
@@ -463,9 +462,9 @@ namespace Ixrerio.Busi.EstimateData
                     if (itemDoc.Availability == ItemAvailabilityType.NONE_PAID || QuickLookup.IsUpgradedItem(itemDoc.ID) || curSelections.Contains(itemDoc.ID) )
                     {
                         TransferItemDoc tr = TransferItemDoc.Create();
-                        if ((tr.GetFromLinObj(this, itemDoc, null, TransferItemDoc.ReadFlags.ALL_FLAGS)) == ErrorStatus.OK)
+                        if ((tr.GetFromLinObj(this, itemDoc, null, ItemFlags.LinFill)) == ErrorStatus.Success)
                         {
-                            if(tr.Type == ItemType.ITEM)
+                            if(tr.Type == Jalterel.Core.Project.TransferItemType.Item)
                             {
                                 {
                                     // Remove-and-replace items whose code is in the waste list are
@@ -492,7 +491,7 @@ namespace Ixrerio.Busi.EstimateData
             for (int i = 0, c = selItemIds.Count; i < c; i++)
             {
                 var s = TransferItemDoc.Create();
-                if ((s.GetFromLinObj(this, selItemIds[i], null, TransferItemDoc.ReadFlags.ALL_FLAGS)) == ErrorStatus.OK)
+                if ((s.GetFromLinObj(this, selItemIds[i], null, ItemFlags.LinFill)) == ErrorStatus.Success)
                 {
                     if (trItem.Cat == s.Cat && trItem.Sel == s.Sel) return true;
                 }
@@ -647,7 +646,7 @@ namespace Ixrerio.Busi.EstimateData
         
         public bool LIN_ContainsItemWithDepreciationOrPWI(Core.Sys.IDRefList linIDs)
         {
-            foreach (var linId in linIDs)
+            foreach (int linId in linIDs)
             {
                 var tr = TransferItemDoc.Create();
                 // The read status is not checked, so a failed read is judged by the defaults of a
@@ -679,7 +678,7 @@ namespace Ixrerio.Busi.EstimateData
             ItemReplacedByType repType;
             if (this.QuickLookup.GetReplacedBy(trItem.RefItemID, out lins, out repType))
             {
-                foreach (var lin in lins)
+                foreach (int lin in lins)
                 {
                     var tr = TransferItemDoc.Create();
                     tr.GetFromLinObj(this, lin);
@@ -708,7 +707,7 @@ namespace Ixrerio.Busi.EstimateData
 
         public bool LIN_ContainsRemoveAndReplaceActivity(IDRefList replacesIDs) 
         {
-            foreach (var linId in replacesIDs)
+            foreach (int linId in replacesIDs)
             {
                 var tr = TransferItemDoc.Create();
                 tr.GetFromLinObj(this, linId);
@@ -775,7 +774,7 @@ namespace Ixrerio.Busi.EstimateData
             Core.Sys.IDRefList ids;
             ItemReplacedByType repType;
             // Items replaced by remove-and-replace are also left out of the initial settlement.
-            if (QuickLookup.GetReplacedBy(item.ID, out ids, out repType) && repType == ItemReplacedByType.REMOVE_AND_REPLACE)
+            if (QuickLookup.GetReplacedBy(item.ID, out ids, out repType) && repType == ItemReplacedByType.ItemReplacedByAnother)
             {//not in initial settlement.
                 return false;
             }

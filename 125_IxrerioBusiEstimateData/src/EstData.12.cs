@@ -2,11 +2,11 @@ using Core.Data;
 using Core.Data.Res;
 using Core.Data.Search;
 using Core.Interface.IDatabase;
-using Core.Interface.IDatabase.Fast;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Trail;
 using Sketch.Interface;
+using Sketch.CoreInterface;
 using Ixrerio.Busi;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.Busi.PL;
@@ -58,7 +58,7 @@ namespace Ixrerio.Busi.EstimateData
                 TransferItemDoc item = TransferItemDoc.Create();
                 // The item is only rewritten when it can be read under its new ID and the old ID
                 // had a replaces-list. Items without one keep their current Replaces untouched.
-                if(item.GetFromLinObj(this, newID) == Busi.Transfer.ErrorStatus.NO_ERROR && replacesLinkage.TryGetValue(oldID, out IDRefList result))
+                if(item.GetFromLinObj(this, newID) == Busi.Transfer.ErrorStatus.Success && replacesLinkage.TryGetValue(oldID, out IDRefList result))
                 {
                     IDRefList newList = new IDRefList();
                     foreach(int repID in result)
@@ -255,7 +255,7 @@ namespace Ixrerio.Busi.EstimateData
             {
                 estData.XNetInfo.ProfileCompanyCode = profileCompany;
                 IProfileLists profileLists = xm8State.CoreTables.ProfileLists;
-                string profCompanyDesc = profileLists.GetDescription(profileCode, ProfileListType.COMPANY, profileCompany);
+                string profCompanyDesc = profileLists.GetDescription(profileCode, ProfileListType.ProfileCompany, profileCompany);
                 if (!string.IsNullOrEmpty(profCompanyDesc))
                 {
                     estData.XNetInfo.ProfileCompanyDesc = profCompanyDesc;
@@ -322,7 +322,7 @@ namespace Ixrerio.Busi.EstimateData
             estData = new EstData(xm8State);
             // Unlike LoadFromDoc, this path does not load the sketch document or rebuild the quick
             // lookup here.
-            if (!estData.Load(bytes))
+            if (!estData.Load(bytes, null))
             {
                 reason = estData.LastErrorMsg;
                 estData = null;
@@ -425,7 +425,7 @@ namespace Ixrerio.Busi.EstimateData
                 // arrives, so the company code is already set when the caller gets the estimate.
                 IProfileLists profileLists = (IProfileLists)estData.Xm8State.CoreTables.ProfileLists.ConstructCopy();
                 string profCompanyCode = profileCompany;
-                profileLists.GetDescriptionAsync(xm8State.ProfileCode, ProfileListType.COMPANY, profCompanyCode, (profCompanyDesc) =>
+                profileLists.GetDescriptionAsync(xm8State.ProfileCode, ProfileListType.ProfileCompany, profCompanyCode, (profCompanyDesc) =>
                 {
                     estData.XNetInfo.ProfileCompanyCode = profCompanyCode;
                     if(!string.IsNullOrEmpty(profCompanyDesc))
@@ -765,10 +765,10 @@ namespace Ixrerio.Busi.EstimateData
         public IXm8Tables Xm8Tables { get { return Xm8State.Xm8Tables; } }
 
         /// <summary>
-        /// Get a translator to use this database connection
-        /// <see cref="Ixrerio.Interface.ITables.Translator"/>
+        /// The estimate document of this EstData, which is the document itself here (EstData derives
+        /// from EstimateDoc); callers reach the document's own members through it.
         /// </summary>
-        public Translator Translator { get { return Xm8State.Translator; } }
+        public EstimateDoc EstimateDoc { get { return this; } }
 
         public string GMTOffset
         {
@@ -824,7 +824,7 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     foreach(EstimateRecord rec in records)
                     {
-                        if (rec.ProjectStatus == ProjectStatus.COMPLETE && rec.AssignmentName.Length == 0)
+                        if (rec.ProjectStatus == ProjectStatus.Completed && rec.AssignmentName.Length == 0)
                         {
                             if(!estimate.IsLocked(rec.Profile, rec.Name, LockTypeEnum.SAVE))
                             {

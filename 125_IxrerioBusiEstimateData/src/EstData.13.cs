@@ -4,12 +4,12 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using Core.Busi.SmartObjects;
-using Core.Busi.XactNet;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Trail;
 using Sketch.Interface;
+using Sketch.CoreInterface;
 using Ixrerio.Data.ProjCalcFormula;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
@@ -104,16 +104,16 @@ namespace Ixrerio.Busi.EstimateData
                 StateVariables sketchState = new StateVariables
                                                  {
                                                      ProfileCode = Xm8State.ProfileCode,
-                                                     UserPrefs = (Dictionary<string, object>)Xm8State.SketchOptions,
-                                                     Translator = Xm8State.Translator,
-                                                     CoreState = Xm8State
+                                                     UserPrefs = (Dictionary<string, object>)Xm8State.SketchOptions
                                                  };
                 _sketchDocument = sketchModule.CreateAppDocument(sketchState, SketchHost);
                 if (_sketchDocument == null)
                 {
                     return;
                 }
-                _sketchDocument.OpenDocument(GetDOM());
+                byte[] domBytes;
+                GetDOM().Write(out domBytes, false, true);
+                _sketchDocument.OpenDocument(domBytes);
                 if (ReadXMLElement(XMLTagStrings.GetTag("SKETCHDOCUMENTS")) != null)
                 {
                     // SketchLoaded is set only for the plural element. A document opened from the
@@ -145,16 +145,16 @@ namespace Ixrerio.Busi.EstimateData
             var sketchState = new StateVariables
                                   {
                                       ProfileCode = Xm8State.ProfileCode,
-                                      UserPrefs = (Dictionary<string, object>)Xm8State.SketchOptions,
-                                      Translator = Xm8State.Translator,
-                                      CoreState = Xm8State
+                                      UserPrefs = (Dictionary<string, object>)Xm8State.SketchOptions
                                   };
             PrevLossSketchDocument =  sketchModule.CreateUnattachedAppDocument(sketchState);//Does not get attached to the estimate.
             if (PrevLossSketchDocument == null)
             {
                 return;
             }
-            PrevLossSketchDocument.OpenPrevLossDocument(GetDOM(), claimNum);
+            byte[] domBytes;
+            GetDOM().Write(out domBytes, false, true);
+            PrevLossSketchDocument.OpenPrevLossDocument(domBytes, claimNum);
             _curPrevLossClaimNum = claimNum;
             if (PrevLossSketchDocument.HasConverted)
             {
@@ -187,7 +187,7 @@ namespace Ixrerio.Busi.EstimateData
             }
             // Upload is considered only for a registered user with an assigned estimate that
             // carries a transaction ID. Everything else falls through to false.
-            if (XactNetUtils.IsRegistered(Xm8State) && Info.IsAsgn && (XNetInfo.TransactionID.Length != 0))
+            if (Core.Busi.XactNet.XactNetUtils.IsRegistered(Xm8State) && Info.IsAsgn && (XNetInfo.TransactionID.Length != 0))
             {
                 bool transposition = false;
                 // A delimiter in the network address marks a transposed address, and transposed
@@ -439,7 +439,7 @@ namespace Ixrerio.Busi.EstimateData
 
             smartObject.DestinationApplication = "XactCentral";
             PropertyList props = smartObject.Properties;
-            props.SetValue(PropertyID.FileName, destDocName.ToUpper(), true);
+            props.SetValue(PropertyID.File, destDocName.ToUpper(), true);
             // The routing property is added only for this company type, on assigned non-field
             // projects that have a system ID, and never for the XCORESTX assignment code.
             if (Xm8State.CompanyType == CompanyTypeEnum.Renroro && InfoV31.IsAsgn && InfoV31.SystemID.Length != 0 && !InfoV31.IsFieldAsgn)
@@ -459,12 +459,12 @@ namespace Ixrerio.Busi.EstimateData
             if (InfoV31.ProjType == ProjectType.AbCommunication && (XNetInfo.ValuationID.Length != 0))
             {
                 props.SetValue(PropertyID.ValuationID, XNetInfo.ValuationID, true);
-                props.SetValue(PropertyID.PolicyNumber, Adm.CoverageLossInfo.GetPolicyUnformatted(Xm8State.IsAvailable(AvailableEnum.InsertAssignedClaimInPolicyTag)), true);
+                props.SetValue(PropertyID.PolicyNum, Adm.CoverageLossInfo.GetPolicyUnformatted(Xm8State.IsAvailable(AvailableEnum.InsertAssignedClaimInPolicyTag)), true);
             }
             string claimnumber = Adm.CoverageLossInfo.GetClaimUnformatted(Xm8State.IsAvailable(AvailableEnum.InsertAssignedClaimInPolicyTag));
-            props.SetValue(PropertyID.ClaimNumber, claimnumber, false);
-            props.SetValue(PropertyID.FileNumber, Adm.FileNumber, false);
-            props.SetValue(PropertyID.BranchNumber, Adm.BranchNumber, false);
+            props.SetValue(PropertyID.ClaimNum, claimnumber, false);
+            props.SetValue(PropertyID.FileNum, Adm.FileNumber, false);
+            props.SetValue(PropertyID.BranchNum, Adm.BranchNumber, false);
             // Assumes a three-character prefix on the external file ID. For example, "EST123"
             // yields fn "123" and DocAppInfo "EST123,123.ATT123,<designation>,EST". IDs of three
             // characters or fewer send no DocAppInfo.
@@ -544,6 +544,7 @@ namespace Ixrerio.Busi.EstimateData
             estDataCopy.InitXSSCache(true);
             estDataCopy.CopyXSSFilesToThisEstDataAsync(estDataCopy, this, () =>
                 {
+#if false
                     EstimateQuickLookup quickLookup;
                     estDataCopy.Xm8Tables.Estimate.GetQuickLookupAsync(profile: estDataCopy.ProfileCode, projectCode: estDataCopy.Info.ProjCode, xm8State: estDataCopy.Xm8State,
                         onComplete: (tempQuickLookup) =>
@@ -580,6 +581,14 @@ namespace Ixrerio.Busi.EstimateData
                                         }
                                     });
                             });
+#else
+                    // No part holds the quick-lookup store these calls name; the copy is registered in the
+                    // estimate table, which tells an existing code apart from a failed add the same way.
+                    if (xm8State.Xm8Tables.Estimate.Exists(xm8State.ProfileCode, estDataCopy.Info.ProjCode))
+                        AddUniqueQuickCopyCodeAsync(projName, xm8State, estDataCopy, (appendValue + 1), onComplete);
+                    else
+                        onComplete.RunAction(xm8State.Xm8Tables.Estimate.Add(xm8State, estDataCopy) ? "" : RS.ADD_PROJECT_ERROR);
+#endif
                 });
         }
 
@@ -659,7 +668,7 @@ namespace Ixrerio.Busi.EstimateData
                     // A name counts as free only if it is absent from the table and its
                     // reservation in the profile list succeeds. AddItem failing means another user
                     // already holds it.
-                    if (!tbl.Exists(profile, projNameStripped) && profileLists.AddItem(profile, ProfileListType.EstimateNumbers, projNameStripped, null))
+                    if (!tbl.Exists(profile, projNameStripped) && profileLists.AddItem(profile, ProfileListType.ReservedEstimateName, projNameStripped, null))
                     {
                         rtnName = projNameStripped;
                         return true;
@@ -694,7 +703,7 @@ namespace Ixrerio.Busi.EstimateData
                             i--;
                             continue;
                         }
-                        if (!tbl.Exists(profile, tmpStr) && profileLists.AddItem(profile, ProfileListType.EstimateNumbers, tmpStr, null))
+                        if (!tbl.Exists(profile, tmpStr) && profileLists.AddItem(profile, ProfileListType.ReservedEstimateName, tmpStr, null))
                         {
                             rtnName = tmpStr;
                             return true;
@@ -706,7 +715,7 @@ namespace Ixrerio.Busi.EstimateData
                 // The fallback name is a timestamp. The online build steps back one second per
                 // try, for up to 1000 tries.
                 DateTime tmpDt = DateTime.Now;
-                if (BuildType.Online != BuildOnlineEnum.Off)
+                if (BuildType.Online != BuildOnlineEnum.NotOnline)
                 {
                     for (j = 0; j < 1000; j++) //Just to avoid an infinite loop.
                     {
@@ -716,7 +725,7 @@ namespace Ixrerio.Busi.EstimateData
                                                tmpDt.Day, tmpDt.Year%100, tmpDt.Hour, tmpDt.Minute, tmpDt.Second);
                         // Existence is checked again after reserving, in case the estimate
                         // appeared between the first check and the reservation.
-                        if (!tbl.Exists(profile, tmpStr) && profileLists.AddItem(profile, ProfileListType.EstimateNumbers, tmpStr, null) && !tbl.Exists(profile, tmpStr))
+                        if (!tbl.Exists(profile, tmpStr) && profileLists.AddItem(profile, ProfileListType.ReservedEstimateName, tmpStr, null) && !tbl.Exists(profile, tmpStr))
                         {
                             rtnName = tmpStr;
                             return true;
@@ -900,7 +909,7 @@ namespace Ixrerio.Busi.EstimateData
                     ChangedSinceLastTimedBackup = true;
                 }
                 // Observers are notified on every set, including false and unchanged values.
-                dp.RunAction(value);
+                OnChangedPropertyModified.RunAction(value);
             }
         }
 

@@ -3,32 +3,23 @@ using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.Linq;
 using Core.Busi;
-using Core.Busi.Passthroughs;
 using Core.Data;
 using Core.Sys;
 using Core.Sys.Drawing;
 using Core.Trail;
 using Sketch.Interface;
-using Ixrerio.Busi.EstimateData.Properties;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Busi.XssCache;
 using Ixrerio.Data;
-using Ixrerio.Data.Catalog;
-using Ixrerio.Data.CommDoc;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjCalcFormula;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.SystemDoc;
 using AS = Ixrerio.Data.ProjDoc.AuditType;
-using AT = Ixrerio.Data.ProjPLShared.ComponentTypes;
-using Formulator = Ixrerio.Busi.EstimateData.Formula.Formulator;
-using ProjCommon = Core.Data.ProjCommon;
-using XactEstimateException = Ixrerio.Busi.EstimateData.Exceptions.XactEstimateException;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Data.Res;
-using Ixrerio.Busi.PL.RO;
 namespace Ixrerio.Busi.EstimateData
 {
     /// <summary>

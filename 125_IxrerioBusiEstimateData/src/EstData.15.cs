@@ -31,28 +31,28 @@ namespace Ixrerio.Busi.EstimateData
       // category codes used for extended audit notes
       switch (auditEntry.Type)
       {
-        case AuditType.aeCopied:
+        case AuditType.Copied:
           return AuditAppendNotes(auditEntry, RS.AUDIT_COPIED);
 
-        case AuditType.aeProjSaveAs:
+        case AuditType.Saveas:
           return CreateAuditFromToNote(auditEntry, RS.AUDIT_SAVEAS, RS.GLOBAL_PROJ_NAME, RS.GLOBAL_PROJ_NAME, false);
 
-        case AuditType.aeCompleted:
+        case AuditType.Completed:
           return AuditAppendNotes(auditEntry, RS.AUDIT_COMPLETED);
 
-        case AuditType.aeNotComplete:
+        case AuditType.NotCompleted:
           return AuditAppendNotes(auditEntry, RS.AUDIT_NOT_COMPLETED);
 
-        case AuditType.aeCheckpointPL:
+        case AuditType.CheckpointPL:
           return RS.AUDIT_REPRICE((object)auditEntry.Note);
 
-        case AuditType.aePended:
+        case AuditType.Pended:
           return AuditAppendNotes(auditEntry, RS.AUDIT_PENDED);
 
-        case AuditType.aeUploaded:
+        case AuditType.Uploaded:
           return AuditAppendNotes(auditEntry, RS.AUDIT_UPLOADED);
 
-        case AuditType.aeProjectSaved:
+        case AuditType.Save:
           // Only the exact note "1" means the save had changes; an empty or any other note reports
           // a save without changes.
           if (auditEntry.Note == "1")
@@ -60,7 +60,7 @@ namespace Ixrerio.Busi.EstimateData
           else
             return RS.AUDIT_SAVE_WO_CHANGE;
 
-        case AuditType.aeDeductible:
+        case AuditType.Deductible:
           {
             string ret = CreateAuditFromToNote(auditEntry, RS.AUDIT_DEDUCTIBLE,
               RS.AUDIT_DEDUCTIBLE, RS.AUDIT_DEDUCTIBLE, false);
@@ -74,7 +74,7 @@ namespace Ixrerio.Busi.EstimateData
             }
             return ret;
           }
-        case AuditType.aeCoverageFactor:
+        case AuditType.CovFactor:
           {
             string ret = CreateAuditFromToNote(auditEntry, RS.PL_UI_FACTOR, RS.PL_UI_FACTOR, RS.PL_UI_FACTOR, false);
             if (auditEntry.Note.Length > 0)
@@ -84,7 +84,7 @@ namespace Ixrerio.Busi.EstimateData
             }
             return ret;
           }
-        case AuditType.aeTOL:
+        case AuditType.Tol:
           {
             // Which label is used depends on a feature availability check, so the same audit entry
             // can read differently depending on the current state.
@@ -97,13 +97,13 @@ namespace Ixrerio.Busi.EstimateData
           return CreateAuditFromToNote(auditEntry, RS.AUDIT_NO_CHECKPOINT_PL, RS.AUDIT_CHECKPOINT_PL,
             RS.AUDIT_CHECKPOINT_PL, true);
 
-        case AuditType.aeUpdatePriceList:
+        case AuditType.Pl:
           return CreateAuditFromToNote(auditEntry, RS.AUDIT_NO_PL, RS.AUDIT_PL, RS.AUDIT_PL, true);
 
-        case AuditType.aeUpdateJurisdiction:
+        case AuditType.Juris:
           return CreateAuditFromToNote(auditEntry, RS.AUDIT_JURIS, RS.AUDIT_JURIS, RS.AUDIT_JURIS, true);
 
-        case AuditType.aeActiveDefaultsChanged:
+        case AuditType.ActDefault:
           {
             // With neither From nor To recorded, the note is the new value; when only one side is
             // empty that side is shown as the price list defaults rather than as a blank.
@@ -117,7 +117,7 @@ namespace Ixrerio.Busi.EstimateData
             }
           }
 
-        case AuditType.aeOverheadChanged:
+        case AuditType.Overhead:
           {
             // Profile code "2T" selects different overhead wording; profit below uses the same
             // rule.
@@ -130,7 +130,7 @@ namespace Ixrerio.Busi.EstimateData
               return RS.AUDIT_CHANGED_FROM(overhead, auditEntry.From, auditEntry.To);
           }
 
-        case AuditType.aeProfitChanged:
+        case AuditType.Profit:
           {
             string profit = (Xm8State.ProfileCode == "2T" ? RS.AUDIT_PROFIT_SF : RS.AUDIT_PROFIT);
             if (auditEntry.To.Length == 0)
@@ -166,61 +166,61 @@ namespace Ixrerio.Busi.EstimateData
               return RS.AUDIT_CHANGED_FROM(RS.AUDIT_SALVAGE_RET, auditEntry.From, auditEntry.To);
           }
 
-        case AuditType.aeModifyLineCategory:
+        case AuditType.LinCat:
           return AuditAppendNotes(auditEntry, RS.AUDIT_LIN_CAT);
 
-        case AuditType.aeModifyLineSelector:
+        case AuditType.LinSel:
           return AuditAppendNotes(auditEntry, RS.AUDIT_LIN_SEL);
 
-        case AuditType.aeModifyLineAction:
+        case AuditType.LinAct:
           return AuditAppendNotes(auditEntry, RS.AUDIT_LIN_ACT);
 
-        case AuditType.aeModifyLineDesc:
+        case AuditType.LinDesc:
           return AuditAppendNotes(auditEntry, RS.AUDIT_LIN_DESC);
 
-        case AuditType.aeModifyLineQty:
+        case AuditType.LinQty:
           return AuditAppendNotes(auditEntry, RS.AUDIT_LIN_QTY);
 
-        case AuditType.aeModifyLineUnit:
+        case AuditType.LinUnit:
           return AuditAppendNotes(auditEntry, RS.AUDIT_LIN_UNIT);
 
-        case AuditType.aeModifyLineDepr:
+        case AuditType.LinDepr:
           return AuditAppendNotes(auditEntry, RS.AUDIT_LIN_DEPR);
 
-        case AuditType.aeModifyLineDeprType:
+        case AuditType.LinDeprType:
           return AuditAppendNotes(auditEntry, RS.AUDIT_LIN_DEPR_TYPE);
 
-        case AuditType.aeModifyLineOP:
+        case AuditType.LinOP:
           return AuditAppendNotes(auditEntry, RS.AUDIT_LIN_OP);
 
-        case AuditType.aeModifyLineTaxStatus:
+        case AuditType.LinTaxSts:
           return AuditAppendNotes(auditEntry, RS.AUDIT_LIN_TAX_STS);
 
-        case AuditType.aeModifyLineRpdBy:
+        case AuditType.LinRepairedBy:
           return AuditAppendNotes(auditEntry, RS.AUDIT_LIN_REPAIRED_BY);
 
-        case AuditType.aeModifyLineType:
+        case AuditType.LinItemType:
           return AuditAppendNotes(auditEntry, RS.AUDIT_LIN_ITEM_TYPE);
 
-        case AuditType.aeModifyLinePrcNote:
+        case AuditType.LinPrcNote:
           return AuditAppendNotes(auditEntry, RS.AUDIT_LIN_PRC_NOTE);
 
-        case AuditType.aeModifyLinePrc:
+        case AuditType.LinUnitPrc:
           return AuditAppendNotes(auditEntry, RS.AUDIT_LIN_UNIT_PRC);
 
-        case AuditType.aeLaborEfficiencyChanged:
+        case AuditType.LabEffType:
           return (RS.AUDIT_SET_TO(RS.AUDIT_LAB_EFF, auditEntry.Note));
 
-        case AuditType.aeAddLine:
+        case AuditType.LineItem:
           return AuditAppendNotes(auditEntry, RS.AUDIT_LINE_ITEM);
 
-        case AuditType.aeSetMargin:
+        case AuditType.Margin:
           return CreateAuditFromToNote(auditEntry, RS.AUDIT_MARGIN, RS.AUDIT_MARGIN, RS.AUDIT_MARGIN, false);
 
-        case AuditType.aeSetMarkup:
+        case AuditType.Markup:
           return CreateAuditFromToNote(auditEntry, RS.AUDIT_MARKUP, RS.AUDIT_MARKUP, RS.AUDIT_MARKUP, false);
 
-        case AuditType.aeSetIsMargin:
+        case AuditType.IsMargin:
           // Notes other than "0" or "1" fall back to the neutral margin text rather than unknown.
           switch (auditEntry.Note)
           {
@@ -232,23 +232,23 @@ namespace Ixrerio.Busi.EstimateData
           }
           return RS.AUDIT_IS_MARGIN;
 
-        case AuditType.abrimeRelElecWiz:
+        case AuditType.SketchElectricalWiz:
           return AuditAppendNotes(auditEntry, RS.AUDIT_SKETCH_ELECTRICAL_WIZ);
 
-        case AuditType.abrimeRelPlumbingWiz:
+        case AuditType.SketchPlumbingWiz:
           return AuditAppendNotes(auditEntry, RS.AUDIT_SKETCH_PLUMBING_WIZ);
 
-        case AuditType.abrimeRelInsulationWiz:
+        case AuditType.SketchInsulationWiz:
           return AuditAppendNotes(auditEntry, RS.AUDIT_SKETCH_INSULATION_WIZ);
 
-        case AuditType.abrimeRelThirdPartyRoof:
+        case AuditType.SketchThirdPartyRoof:
           return AuditAppendNotes(auditEntry, RS.AUDIT_SKETCH_THIRD_PARTY_ROOF);
 
-        case AuditType.abrimeRelHVACWiz:
+        case AuditType.SketchHVACWiz:
           return AuditAppendNotes(auditEntry, RS.AUDIT_SKETCH_HVAC_WIZ);
-        case AuditType.abrimeRelTemplateImport:
+        case AuditType.SketchTemplateImport:
           return AuditAppendNotes(auditEntry, RS.AUDIT_SKETCH_TEMPLATE_IMPORT);
-        case AuditType.aeSetClaimNumber:
+        case AuditType.ClaimNumber:
           // These identifiers are recorded with the new value in To, so an empty From means a
           // first assignment rather than a change.
           if (auditEntry.From.Length == 0)
@@ -256,19 +256,19 @@ namespace Ixrerio.Busi.EstimateData
           else
             return RS.AUDIT_CHANGED_FROM(RS.AUDIT_CLAIM_NUMBER, auditEntry.From, auditEntry.To);
 
-        case AuditType.aeSetPolicyNumber:
+        case AuditType.PolicyNumber:
           if (auditEntry.From.Length == 0)
             return RS.AUDIT_SET_TO(RS.AUDIT_POLICY_NUMBER, auditEntry.To);
           else
             return RS.AUDIT_CHANGED_FROM(RS.AUDIT_POLICY_NUMBER, auditEntry.From, auditEntry.To);
 
-        case AuditType.aeSetCatastrophe:
+        case AuditType.Catastrophe:
           if (auditEntry.From.Length == 0)
             return RS.AUDIT_SET_TO(RS.AUDIT_CATASTROPHE, auditEntry.To);
           else
             return RS.AUDIT_CHANGED_FROM(RS.AUDIT_CATASTROPHE, auditEntry.From, auditEntry.To);
 
-        case AuditType.aeSetMacro:
+        case AuditType.Macro:
           return RS.AUDIT_MACRO(auditEntry.Note);
 
         case AuditType.aeCoverageFactorChanged:
@@ -277,13 +277,13 @@ namespace Ixrerio.Busi.EstimateData
         case AuditType.aeSetMonetaryTotal:
           return RS.AUDIT_ESTIMATE_TOTAL_CHANGED;
 
-        case AuditType.aeSetDepreciationDefault:
+        case AuditType.DeprDefault:
           return RS.AUDIT_SET_TO(RS.AUDIT_DEPR_DEFAULT, auditEntry.Note);
 
-        case AuditType.aeSetReplacedByDefault:
+        case AuditType.RepByDefault:
           return RS.AUDIT_SET_TO(RS.AUDIT_REP_BY_DEFAULT, auditEntry.Note);
 
-        case AuditType.aeSetSalvageOption:
+        case AuditType.SalvageOpt:
           // An empty To means the value was recorded in the note only.
           if (auditEntry.To.Length == 0)
             return RS.AUDIT_SET_TO(RS.AUDIT_SALVAGE_OPT, auditEntry.Note);
@@ -316,13 +316,13 @@ namespace Ixrerio.Busi.EstimateData
           else
             return RS.AUDIT_PRINT(auditEntry.To);
 
-        case AuditType.aeRecoveredFromException:
+        case AuditType.RestoredFromCrash:
           return RS.AUDIT_RESTORE_FROM_CRASH;
 
-        case AuditType.aeResetPayments:
+        case AuditType.ResetPayments:
           return AuditAppendNotes(auditEntry, RS.AUDIT_RESET_PAYMENTS);
 
-        case AuditType.aePricingTaskCompleted:
+        case AuditType.PricingTaskComplete:
           return AuditAppendNotes(auditEntry, RS.AUDIT_PRICING_TASK_COMPLETED);
 
         case AuditType.aePricingTaskAccepted:
@@ -331,18 +331,18 @@ namespace Ixrerio.Busi.EstimateData
         case AuditType.aePricingTaskReclaimed:
           return AuditAppendNotes(auditEntry, RS.AUDIT_PRICING_TASK_RECLAIMED);
 
-        case AuditType.aeSignatureCaptured:
+        case AuditType.SignatureCaptured:
           return RS.AUDIT_SIGNATURE_CAPTURED(auditEntry.Note);
 
         case AuditType.aeSetPermitsFeesDefaults:
           return RS.SETUP_PERMITS_FEES_DEFAULTS;
 
-        case AuditType.aePasted:
+        case AuditType.PasteFromClipBoard:
           if (string.IsNullOrEmpty(auditEntry.Note))
             return RS.AUDIT_PASTE;
           else
             return auditEntry.Note;
-        case AuditType.aeMarketConditionApplied:
+        case AuditType.DistributeMktCond:
           // For these on/off settings only the exact note "1" selects the first text; every other
           // value, including empty, selects the second.
           return auditEntry.Note == "1" ? RS.AUDIT_DIST_MKT_COND : RS.AUDIT_DO_NOT_DIST_MKT_COND;
@@ -353,37 +353,37 @@ namespace Ixrerio.Busi.EstimateData
         case AuditType.aeSpecificOrAcrossLineDeduction:
           return auditEntry.Note == "1" ? RS.AUDIT_DEDUCT_ACROSS : RS.AUDIT_DEDUCT_SPECIFIC;
 
-        case AuditType.aeDepreciateRemoval:
+        case AuditType.DepreciateRemoval:
           return auditEntry.Note == "1" ? RS.AUDIT_DEPRECIATE_REMOVAL : RS.AUDIT_DO_NOT_DEPRECIATE_REMOVAL;
 
-        case AuditType.aePaymentMade:
+        case AuditType.AdvancePaymentMade:
           return RS.AUDIT_ADVANCE_PAYMENT_MADE(auditEntry.Note);
 
-        case AuditType.aeDepreciateOP:
+        case AuditType.DeprOPChange:
           return auditEntry.Note == "1" ? RS.AUDIT_DEPR_OP : RS.AUDIT_DO_NOT_DEPR_OP;
 
-        case AuditType.aeDepreciateMaterial:
+        case AuditType.DeprMaterialChange:
           return auditEntry.Note == "1" ? RS.AUDIT_DEPR_MATERIAL : RS.AUDIT_DO_NOT_DEPR_MATERIAL;
 
-        case AuditType.aeDepreciateNonMaterial:
+        case AuditType.DepreciateNonMaterialChange:
           return auditEntry.Note == "1" ? RS.AUDIT_DEPR_NON_MATERIAL : RS.AUDIT_DO_NOT_DEPR_NON_MATERIAL;
 
-        case AuditType.aeDepreciateSales:
+        case AuditType.DepreciateSalesTaxChange:
           return auditEntry.Note == "1" ? RS.AUDIT_DEPR_SALES : RS.AUDIT_DO_NOT_DEPR_SALES;
 
-        case AuditType.aeMaximumDepreciationChanged:
+        case AuditType.MaxDeprChange:
           return RS.AUDIT_MAX_DEPR_CHANGED_FROM_TO(auditEntry.From, auditEntry.To);
 
-        case AuditType.aeIgnoreDepreciationLessThan:
+        case AuditType.IgnoreDeprLessThanChanged:
           return RS.AUDIT_IGNORE_DEPR_LESS_THAN_FROM_TO(auditEntry.From, auditEntry.To);
 
         case AuditType.aeESXImportProcessed:
           return RS.AUDIT_LANNERA_UPDATE_PROCESSED(auditEntry.Note);
 
-        case AuditType.aeComponentPriceChange:
+        case AuditType.ComponentUnitPriceChange:
           return RS.AUDIT_COMPONENT_PRICE_CHANGE_FROM_TO(auditEntry.From, auditEntry.To);
 
-        case AuditType.aeSupportingEventPercentChanged:
+        case AuditType.SuppEventsPercentChanged:
           // Exactly three space-separated tokens are required; a note such as "a b c" becomes
           // three arguments, while two or four tokens fall through to the unknown text.
           string[] entries = auditEntry.Note.Split(' ');
@@ -392,22 +392,22 @@ namespace Ixrerio.Busi.EstimateData
             return RS.AUDIT_SUPPORTING_EVENT_PERCENT_CHANGED(entries[0], entries[1], entries[2]);
           }
           return RS.GLOBAL_UNKNOWN;
-        case AuditType.aeGlobalChange:
+        case AuditType.GlobalChangeAndOption:
           return RS.AUDIT_GLOBAL_CHANGE_AND_OPTION(auditEntry.Note);
 
-        case AuditType.aeRetrieveScopeInventory:
+        case AuditType.RetrieveScope:
           return RS.AUDIT_RETRIEVE_SCOPE(auditEntry.From, auditEntry.To);
-        case AuditType.aeRetrieveScopeInventoryScenarioPermanency:
+        case AuditType.MakeScenarioPermanent:
           return RS.AUDIT_MAKE_SCENARIO_PERMANENT(auditEntry.Note);
 
-        case AuditType.aeInventoryListExcelImport:
+        case AuditType.XactContentsExcelImport:
           return RS.AUDIT_CONTENTS_EXCEL_IMPORT(auditEntry.Note);
-        case AuditType.aeInventoryListScopeInventoryImport:
+        case AuditType.ContentsScopeInventoryImport:
           return RS.AUDIT_CONTENTS_SCOPE_INVENTORY_IMPORT(auditEntry.Note);
 
-        case AuditType.aeClaimConnectInventorySubmitted:
+        case AuditType.ContentsCollaborationInvetorySubmitted:
           return RS.AUDIT_CC_INV_SUBMITTED(auditEntry.Note);
-        case AuditType.aeClaimConnectInventoryInfoRcvd:
+        case AuditType.ContentsCollaborationAddlInfoSubmitted:
           return RS.AUDIT_CC_ADDL_INFO_RCVD(auditEntry.Note);
 
         // Formatter events store the complete display text in the note, which is returned as is.
@@ -426,7 +426,7 @@ namespace Ixrerio.Busi.EstimateData
           else
             return RS.AUDIT_DEFAULT_DEPR_RECOVERABLE;
 
-        case AuditType.aeSubmitPayment:
+        case AuditType.SubmitPayment:
           {
             // The note must split into exactly two space-separated tokens; any other count,
             // including a value that itself contains a space, yields the unknown text instead of a
@@ -438,7 +438,7 @@ namespace Ixrerio.Busi.EstimateData
             }
             return RS.GLOBAL_UNKNOWN;
           }
-        case AuditType.aeVoidPayment:
+        case AuditType.VoidPayment:
           {
             string[] splitVoidPaymentNote = auditEntry.Note.Split(' ');
             if (splitVoidPaymentNote.Length == 3)
@@ -467,7 +467,7 @@ namespace Ixrerio.Busi.EstimateData
             // three flags still produces a save line with an empty change list.
             if ((changes & PaymentSessionChangeType.Deferred) == PaymentSessionChangeType.Deferred)
               changeString += RS.AUDIT_ADVANCE_PAYMENTS_CHANGED;
-            if ((changes & PaymentSessionChangeType.Void) == PaymentSessionChangeType.Void)
+            if ((changes & PaymentSessionChangeType.Voided) == PaymentSessionChangeType.Voided)
             {
               if (changeString.Length > 0)
                 changeString += ", ";
@@ -481,11 +481,11 @@ namespace Ixrerio.Busi.EstimateData
             }
             return RS.AUDIT_SAVE_AND_SEND(changeString);
           }
-        case AuditType.aeTaxesChanged:
+        case AuditType.SalesTaxChanged:
           return RS.AUDIT_SALES_TAX_CHANGED;
-        case AuditType.aeExportedToJobview:
+        case AuditType.ExportedToJobView:
           return RS.AUDIT_EXPORTED_TO_JOBVIEW(auditEntry.Note);
-        case AuditType.aeExportedToPSARC:
+        case AuditType.ExportedToPsaRestorationContractor:
           return RS.AUDIT_EXPORTED_TO_PSARC;
 
         // Unrecognized types still produce a line, marked unknown, with any note appended so the

@@ -7,16 +7,13 @@ using Core.Sys;
 using Core.Sys.Drawing;
 using Core.Trail;
 using Core.Data;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Core.Data.Estimation;
-using Core.Data.Pricing;
-using Core.Data.ProjLocalRes;
 using Core.Data.Res;
 using Core.Interface.IDatabase;
 using Sketch.Interface;
-using Ixrerio.Busi.RDSServices;
-using Ixrerio.Busi.Reports;
-using Ixrerio.Busi.ShaiLocalization;
+using Sketch.CoreInterface;
+using Sketch.CoreEnumerations;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
 using Ixrerio.Data.ClaimDoc;
@@ -25,7 +22,6 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Data.Res;
-using Core.Busi.XactNet;
 using Ixrerio.Interface.ITables;
 
 namespace Ixrerio.Busi.EstimateData {
@@ -93,7 +89,12 @@ namespace Ixrerio.Busi.EstimateData {
             IDocument sketchDoc = SketchDocument;
             if (sketchDoc != null) {
                 if (SketchLoaded) {
-                    sketchDoc.MergeIntoXactdoc(GetDOM(), isClosing);
+                    // The sketch merges into the estimate XML as bytes; the merged XML is read back into the DOM.
+                    byte[] domBytes;
+                    GetDOM().Write(out domBytes, false, true);
+                    byte[] merged = sketchDoc.MergeIntoGaltetra(domBytes, isClosing);
+                    if (merged != null)
+                        GetDOM().ReadFromBuffer(merged);
                 }
                 for (int i = 0; i < sketchDoc.DocCount; i++) {
                     sketchDoc.ClearModified(i);
@@ -161,16 +162,16 @@ namespace Ixrerio.Busi.EstimateData {
         public IStructure GetSketchStructure(int docIndex, long structID) {
             // A structure ID of 0 is used as "no structure", which is also what
             // GetSketchNthStructureID returns for an out-of-range index.
-            return structID == 0 ? null : SketchDocument.GetStructureByID(docIndex, structID);
+            return structID == 0 ? null : SketchDocument.GetStructureByID(docIndex, (SktID)structID);
         }
 
         public bool SketchHasStructID(int docIndex, long structID) {
-            return SketchDocument.GetStructureByID(docIndex, structID) != null;
+            return SketchDocument.GetStructureByID(docIndex, (SktID)structID) != null;
         }
 
         public ILevel GetSketchLevel(int docIndex, long structID, long levelID) {
-            IStructure structure = SketchDocument.GetStructureByID(docIndex, structID);
-            return structure == null ? null : structure.GetLevelByID(levelID);
+            IStructure structure = SketchDocument.GetStructureByID(docIndex, (SktID)structID);
+            return structure == null ? null : structure.GetLevelByID((SktID)levelID);
         }
 
         public bool SketchHasLevelID(int docIndex, long structID, long levelID) {
@@ -201,26 +202,26 @@ namespace Ixrerio.Busi.EstimateData {
 
         public long GetSketchNthStructureID(int docIndex, int n) {
             IStructure structure = GetSketchNthStructure(docIndex, n);
-            return structure == null ? 0 : structure.ID;
+            return structure == null ? 0 : (long)structure.ID;
         }
 
         public IStructure GetSketchProposedStructure(int docIndex) {
             List<IStructure> structures = SketchDocument.GetStructures(docIndex);
             return structures.FirstOrDefault(
-                istruct => (istruct.StructureType == StructureTypeEnum.PROPOSEDSTRUCTURE)
+                istruct => (istruct.StructureType == Sketch.CoreEnumerations.StructureType.Proposed)
             );
         }
 
         public IStructure GetSketchExistingStructure(int docIndex) {
             List<IStructure> structures = SketchDocument.GetStructures(docIndex);
             return structures.FirstOrDefault(
-                istruct => (istruct.StructureType == StructureTypeEnum.EXISTINGSTRUCTURE)
+                istruct => (istruct.StructureType == Sketch.CoreEnumerations.StructureType.Existing)
             );
         }
 
         // get the level (if any) by zero-based index, instead of by ID
         public long GetSketchNthLevelID(int docIndex, long structID, int n) {
-            IStructure structure = SketchDocument.GetStructureByID(docIndex, structID);
+            IStructure structure = SketchDocument.GetStructureByID(docIndex, (SktID)structID);
             if (structure == null) {
                 return 0;
             }
@@ -228,7 +229,7 @@ namespace Ixrerio.Busi.EstimateData {
             // There is no lower-bound check here, so a negative n would throw from the list
             // indexer. An n past the end gives 0.
             return n < levels.Count ?
-                levels[n].ID :
+                (long)levels[n].ID :
                 0;
         }
         #endregion
@@ -241,7 +242,7 @@ namespace Ixrerio.Busi.EstimateData {
             bool isModal = false;
             if (SketchHost.Workspace != null) {
                 isModal = SketchHost.Workspace.DisplayViewProperties(
-                    parentWin,
+                    parentWin.Handle,
                     viewID,
                     hideRoofAnnotations
                     );
@@ -253,7 +254,7 @@ namespace Ixrerio.Busi.EstimateData {
 
         #region sketch variables lookup
 
-        [MethodCertified(Review = MethodReview.Galvilin)]
+        [MethodCertified]
         private bool GetSketchVariable(
             uint grpID,
             int itemID,
@@ -266,7 +267,7 @@ namespace Ixrerio.Busi.EstimateData {
                 TransferItemDoc item = TransferItemDoc.Create();
                 item.GetFromLinObj(this, itemID, null);
                 Status status = SketchDocument.GetVariable(grpID, item, var, ref val);
-                if (status == Status.Ok) {
+                if (status == Status.OK) {
                     retValue = val;
                     return true;
                 }

@@ -1,11 +1,12 @@
+using ComponentDoc = Ixrerio.Data.ProjDoc.ComponentDoc;
+using CategoryDoc = Ixrerio.Data.ProjDoc.CategoryDoc;
+using RS = Ixrerio.Data.Res.RS;
 using Core.Interface.IDatabase;
 using Core.Sys;
 using System;
 using System.Collections.Generic;
-using Core.Busi.VersionChecking;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
-using Ixrerio.Data.ContactDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Core.Interface.ITables;
@@ -16,15 +17,9 @@ using Ixrerio.Data.PLDoc;
 using Core.Data;
 using Ixrerio.Data.SystemDoc;
 using Core.Data.Estimation;
-using Core.Data.Visibility;
 using System.Linq;
-using Ixrerio.Data.EstimateData;
-using Ixrerio.Busi.Annotations;
-using Ixrerio.Busi.SectApp;
 using Ixrerio.Busi.XssCache;
 using System.Collections.ObjectModel;
-using Ixrerio.Busi.BKSearch;
-using Ixrerio.Data.PLDoc.Doc;
 using System.Collections.Concurrent;
 using ItemDoc = Ixrerio.Data.ProjDoc.ItemDoc;
 namespace Ixrerio.Busi.EstimateData
@@ -61,7 +56,7 @@ namespace Ixrerio.Busi.EstimateData
                 // When the deductible is applied across all coverages, the first coverage holds
                 // the deductible and the rest are ignored. With no coverages at all, the
                 // deductible falls back to 0.
-                double forcedDeducitbleAmount = firstCov.Return(doc => doc.Deductible, 0);
+                double forcedDeducitbleAmount = firstCov?.Deductible ?? 0;
                 // The single deductible is checked against the sum of every coverage's policy
                 // limit, not against one coverage.
                 double totalAmount = allCoverages.Sum(c => GetPolicyLimitAmount(c));
@@ -365,7 +360,7 @@ namespace Ixrerio.Busi.EstimateData
         {
             bool updated = false;
             // Don't do anything unless it's a FEMA regular project
-            if (Info.ProjType == ProjectType.Regular)
+            if (Info.ProjType == ProjectType.Standard)
             {
                 CoveragesDoc coveragesDoc = Adm.CoverageLossInfo.Coverages;
                 CoverageDoc currentCoverage;
@@ -470,7 +465,7 @@ namespace Ixrerio.Busi.EstimateData
         {
             //non zero segment need not be checked as labor min is default 
             //to be always removal protection for FEMA regular projects.
-            if (Info.ProjType == ProjectType.Regular)
+            if (Info.ProjType == ProjectType.Standard)
             {
                 CoverageDoc covDoc;
                 if (Get(trItem.KnownCoverageID, out covDoc))
@@ -525,7 +520,7 @@ namespace Ixrerio.Busi.EstimateData
         {
             //non zero segment need not be checked as labor min is default 
             //to be always removal protection for FEMA regular projects.
-            if (Info.ProjType == ProjectType.Regular)
+            if (Info.ProjType == ProjectType.Standard)
             {
                 CoverageDoc covDoc;
                 if (Get(trItem.KnownCoverageID, out covDoc))
@@ -538,7 +533,7 @@ namespace Ixrerio.Busi.EstimateData
 
         public void UpdateTransferItemForFemaFloodCatDefaults(TransferItemDoc trItem)
         {
-            if (Info.ProjType == ProjectType.Regular)
+            if (Info.ProjType == ProjectType.Standard)
             {
                 // These categories lose O&P and recoverability under a Regular project, whatever
                 // coverage is picked.
@@ -748,7 +743,7 @@ namespace Ixrerio.Busi.EstimateData
                         if ((pl != null) && !Categories.Get(minimumCategory, out projCatDoc) &&
                             !trItem.Container.Categories.Get(minimumCategory, out plCat))
                         {
-                            trItem.GetPLCatData(pl, minimumCategory, ItemFlags.Categories);
+                            trItem.GetPLCatData(pl, minimumCategory, ItemFlags.CatData);
                         }
                     }
                 }

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using Ixrerio.Data.ProjDoc;
-using NotNullAttribute = Core.Sys.NotNullAttribute;
 
 namespace Ixrerio.Busi.EstimateData
 {
@@ -502,8 +501,8 @@ namespace Ixrerio.Busi.EstimateData
             tzApply = true;
 
             //Check if we have a special value to return, this is normally only used by the roofing applications
-            if (checkDelegate && dq != null)
-                result = dq(this, this.Xm8State, out gmtOffset, out tzApply);
+            if (checkDelegate && OnlGetZipGMTOffset != null)
+                result = OnlGetZipGMTOffset(this, this.Xm8State, out gmtOffset, out tzApply);
 
 
             if (!result)
@@ -522,19 +521,19 @@ namespace Ixrerio.Busi.EstimateData
                             _tzApply = tzApply = true;
                             switch (countryType)
                             {
-                                case Core.Sys.CountryType.Brazil:
+                                case Core.Sys.CountryType.BRAZIL:
                                     _gmtOffset = gmtOffset = "GMT-3";
                                     break;
-                                case Core.Sys.CountryType.France:
-                                case Core.Sys.CountryType.Germany:
+                                case Core.Sys.CountryType.FRANCE:
+                                case Core.Sys.CountryType.GERMANY:
                                 case Core.Sys.CountryType.Italy:
-                                case Core.Sys.CountryType.Spain:
+                                case Core.Sys.CountryType.SPAIN:
                                     _gmtOffset = gmtOffset = "GMT+1";
                                     break;
-                                case Core.Sys.CountryType.Australia:
+                                case Core.Sys.CountryType.AUSTRALIA:
                                     _gmtOffset = gmtOffset = "GMT+8";
                                     break;
-                                case Core.Sys.CountryType.New_Zealand:
+                                case Core.Sys.CountryType.NEW_ZEALAND:
                                     _gmtOffset = gmtOffset = "GMT+12";
                                     break;
                                 default:
@@ -547,7 +546,7 @@ namespace Ixrerio.Busi.EstimateData
 
                         // An address with no country is looked up as the United States; the static
                         // overload below does not do this.
-                        string countryCode = Core.Sys.CountryCode.GetCode(addressDoc.Country == Core.Sys.CountryType.None ? Core.Sys.CountryType.United_States : addressDoc.Country);
+                        string countryCode = Core.Sys.CountryCode.GetCode(addressDoc.Country == Core.Sys.CountryType.UNKNOWN ? Core.Sys.CountryType.USA : addressDoc.Country);
                         Core.Data.PostalTimeZoneDoc timeZoneDoc;
                         if (this.Xm8State.PostalTimeZones.Get(countryCode, addressDoc.Postal, out timeZoneDoc))
                         {
@@ -767,19 +766,19 @@ namespace Ixrerio.Busi.EstimateData
                     {
                         switch (addressDoc.Country)
                         {
-                            case Core.Sys.CountryType.Brazil:
+                            case Core.Sys.CountryType.BRAZIL:
                                 gmtOffset = "GMT-3";
                                 break;
-                            case Core.Sys.CountryType.France:
-                            case Core.Sys.CountryType.Germany:
+                            case Core.Sys.CountryType.FRANCE:
+                            case Core.Sys.CountryType.GERMANY:
                             case Core.Sys.CountryType.Italy:
-                            case Core.Sys.CountryType.Spain:
+                            case Core.Sys.CountryType.SPAIN:
                                 gmtOffset = "GMT+1";
                                 break;
-                            case Core.Sys.CountryType.Australia:
+                            case Core.Sys.CountryType.AUSTRALIA:
                                 gmtOffset = "GMT+8";
                                 break;
-                            case Core.Sys.CountryType.New_Zealand:
+                            case Core.Sys.CountryType.NEW_ZEALAND:
                                 gmtOffset = "GMT+12";
                                 break;
                             default:

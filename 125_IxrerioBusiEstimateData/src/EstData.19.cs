@@ -1,3 +1,4 @@
+using SketchUnderlayImageDoc = Ixrerio.Data.ProjDoc.SketchUnderlayImageDoc;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,12 +42,12 @@ namespace Ixrerio.Busi.EstimateData
             estData.Save(out m8EstimateData, true);
             estData.DoubleZip = false;
 
-            estData.Info.DateTimeUpload = new XWDateTime(DateTime.Now, SaveFormat.ToAccess);
+            estData.Info.DateTimeUpload = new XWDateTime(DateTime.Now, SaveFormat.DateTime);
             estData.Info.CorrectedCnt++;
 
             // attach audit data
             m8Request.Files.Add(new AttachedFile(m8EstimateData, "ZIP", "001", true, false));
-            m8Request.Create(DirectoryType.Send, Xm8Tables.Core);
+            m8Request.Create(DirectoryType.Outbox, Xm8Tables.Core);
             // The stamp of the created record is kept so the sent request can be matched up later.
             Info.SmartObjFilename = m8Request.Record.Stamp;
 
@@ -189,7 +190,7 @@ namespace Ixrerio.Busi.EstimateData
                     string message;
                     do
                     {
-                        next = estData.Images.GetNext(im, ref aImageRef);
+                        next = estData.Images.GetNext(im, out aImageRef);
                         if (groupIds.Contains(im.GroupID))
                         {
                             message = String.Format("{0}\n Longitude: {1}\n Latitude: {2}", RS.IMAGE_NOT_AVAIL, im.Longitude, im.Latitude);
@@ -212,7 +213,7 @@ namespace Ixrerio.Busi.EstimateData
                     string message;
                     do
                     {
-                        next = estData.SketchUnderlayImages.GetNext(us, ref uImageRef);
+                        next = estData.SketchUnderlayImages.GetNext(us, out uImageRef);
                         if (groupIds.Contains(us.GroupID))
                         {
                             longitude = RS.LONGITUDE(us.Longitude.ToString("F6"));
@@ -266,7 +267,7 @@ namespace Ixrerio.Busi.EstimateData
                     var groupID = itemDoc.GrpID;
                     // The item itself
                     TransferItemDoc trItemDoc = TransferItemDoc.Create();
-                    if (trItemDoc.GetFromLinObj(origEstData, itemId) == ErrorStatus.OK)
+                    if (trItemDoc.GetFromLinObj(origEstData, itemId) == ErrorStatus.Success)
                     {
                         trItemDoc.RecievedStamp = new XWDateTime(true);
                         trItemDoc.TaskProjectGUID = Info.ProjectGUID;
@@ -281,13 +282,13 @@ namespace Ixrerio.Busi.EstimateData
                             if (!itemDoc.Attached)
                                 break;
 
-                            if (itemDoc.Type != ItemType.RefCosting1
-                                && itemDoc.Type != ItemType.RefCosting2
-                                && itemDoc.Type != ItemType.RefCosting3)
+                            if (itemDoc.Type != Ixrerio.Data.ProjDoc.ItemType.RefCosting1
+                                && itemDoc.Type != Ixrerio.Data.ProjDoc.ItemType.RefCosting2
+                                && itemDoc.Type != Ixrerio.Data.ProjDoc.ItemType.RefCosting3)
                                 break;
 
                             TransferItemDoc trCostingItemDoc = TransferItemDoc.Create();
-                            if (trCostingItemDoc.GetFromLinObj(origEstData, itemDoc.ID) == ErrorStatus.OK)
+                            if (trCostingItemDoc.GetFromLinObj(origEstData, itemDoc.ID) == ErrorStatus.Success)
                                 LIN_AppendItem(itemDoc.GrpID, itemDoc.ID, trCostingItemDoc, 0, LinInsertSource.Copy, true);
                         }
                     }
@@ -313,7 +314,7 @@ namespace Ixrerio.Busi.EstimateData
                     }
 
                     var trItemDoc = TransferItemDoc.Create();
-                    if (trItemDoc.GetFromLinObj(this, itemId) == ErrorStatus.OK)
+                    if (trItemDoc.GetFromLinObj(this, itemId) == ErrorStatus.Success)
                     {
                         trItemDoc.RecievedStamp = new XWDateTime(true);
                         trItemDoc.TaskProjectGUID = task.TaskGuid;
@@ -362,7 +363,7 @@ namespace Ixrerio.Busi.EstimateData
                 var message = idsByUser.Aggregate(string.Empty, (current, entry) =>
                     current + RS.AUDIT_PRICING_TASK_ITEMS_RECLAIMED_FROM(entry.Value, entry.Key) + " ");
 
-                ProjectAuditTrail(AuditType.PricingTaskItemsReclaimedFrom, message);
+                ProjectAuditTrail(AuditType.PricingTaskItemsReclaimed, message);
 
                 Changed = true;
             }
@@ -466,7 +467,7 @@ namespace Ixrerio.Busi.EstimateData
             foreach (var itemId in itemsToReclaim)
             {
                 var itemDoc = TransferItemDoc.Create();
-                if (itemDoc.GetFromLinObj(this, itemId) == ErrorStatus.OK)
+                if (itemDoc.GetFromLinObj(this, itemId) == ErrorStatus.Success)
                 {
                     // Items that are in a task or owned by another user (compared ignoring case)
                     // are reclaimed, but only those with a task GUID go into the request and the
@@ -498,7 +499,7 @@ namespace Ixrerio.Busi.EstimateData
             {
                 var message = ownerSummary.Aggregate(string.Empty, (current, entry) =>
                     current + RS.AUDIT_PRICING_TASK_ITEMS_RECLAIMED_FROM(entry.Value, entry.Key) + " ");
-                ProjectAuditTrail(AuditType.PricingTaskItemsReclaimedFrom, message);
+                ProjectAuditTrail(AuditType.PricingTaskItemsReclaimed, message);
                 Changed = true;
             }
             return attached;
@@ -539,7 +540,7 @@ namespace Ixrerio.Busi.EstimateData
                     {
                         ItemDoc idoc;
                         // Get the original item so we can delete and re-arrange
-                        if (Get(i, out idoc) && itemDoc.GetFromLinObj(this, i) == ErrorStatus.OK && trDoc.TaskProjectGUID == itemDoc.TaskProjectGUID)
+                        if (Get(i, out idoc) && itemDoc.GetFromLinObj(this, i) == ErrorStatus.Success && trDoc.TaskProjectGUID == itemDoc.TaskProjectGUID)
                         {
                             trDoc.RecievedStamp = new XWDateTime(true);
                             trDoc.TaskProjectGUID = "";
@@ -567,11 +568,11 @@ namespace Ixrerio.Busi.EstimateData
                             // The original item is deleted and the priced copy reinserted after
                             // its previous sibling, so it keeps its position in the group and its
                             // original ID and line number.
-                            LIN_ObjectDel(i, false);
+                            LIN_ObjectDel(i, false, true, false);
                             // lastItemId starts as the previous sibling (0 when the item is first
                             // in its group) and becomes this item's ID once inserted, so the
                             // attachment records that follow it are saved against this item.
-                            if (LIN_InsertItemNoSplit(groupID, lastItemId, i, trDoc))
+                            if (LIN_InsertItemNoSplit(groupID, lastItemId, i, trDoc, 0, LinInsertSource.Copy, true, false, false))
                             {
                                 lastItemId = i;
                             }
@@ -644,8 +645,8 @@ namespace Ixrerio.Busi.EstimateData
             {
                 message += " " + RS.AUDIT_PRICING_TASK_ITEMS_ADDED_BY(addedItems.ToString(), pricingTask.Info.LastModifiedUser);
             }
-            pricingTask.ProjectAuditTrail(AuditType.PricingTaskCompleted, message);
-            ProjectAuditTrail(AuditType.PricingTaskCompleted, message);
+            pricingTask.ProjectAuditTrail(AuditType.PricingTaskComplete, message);
+            ProjectAuditTrail(AuditType.PricingTaskComplete, message);
 
             return true;
         }

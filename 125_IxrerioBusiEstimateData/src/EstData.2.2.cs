@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using Core.Data;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Core.Data.Estimation;
-using Core.Data.Pricing;
 using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Busi.Monetary;
-using Ixrerio.Busi.Reports.LicInterface;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
@@ -233,7 +231,7 @@ namespace Ixrerio.Busi.EstimateData {
             // The summary amount uses the unit difference times the summed quantity, which may
             // differ from the sum of the rounded per-room increments.
             QuickLookup.IncreaseSumItemTotalQtyAndAmt(sumID, 0,
-                Calculate.ExtendedCost(newSumUnit - oldSumUnit, qtyTot));
+                Calculate.ExtendedCost(newSumUnit - oldSumUnit, qtyTot, null));
         }
 
         public double GetFilteredRoomTotal(int grpID) {
@@ -398,7 +396,7 @@ namespace Ixrerio.Busi.EstimateData {
             // an additional coverage type other than loss of use; an ID that cannot be resolved
             // gives false.
             return Xm8State.IsAvailable(AvailableEnum.AllowPWIInLaborMinimumsAcrossAllCoverages)
-                || GetAdditionalCovType(covID, ref addCovType)
+                || GetAdditionalCovType(covID, out addCovType)
                 && addCovType != AdditionalCovType.LossOfUse;
         }
 

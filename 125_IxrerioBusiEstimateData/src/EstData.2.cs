@@ -1,11 +1,9 @@
+using ItemsDoc = Ixrerio.Data.ProjDoc.ItemsDoc;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Core.Busi.Estimation;
-using Core.Busi.XactNet;
 using Core.Busi.SmartObjects;
 using Core.Sys;
-using Core.Sys.Db;
 using Core.Data;
 using Core.Data.Estimation;
 using Core.Interface.ITables;
@@ -13,17 +11,15 @@ using Core.Trail;
 using Sketch.Interface;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.Busi.Transfer;
-using Ixrerio.Busi.SketchData;
 using Ixrerio.Data;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjCalcFormula;
 using Ixrerio.Data.ProjDoc;
+using ItemDoc = Ixrerio.Data.ProjDoc.ItemDoc;
+using ComponentDoc = Ixrerio.Data.ProjDoc.ComponentDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Sys.PL;
-using Ixrerio.Sys.PL.TradeMatrix;
-using Ixrerio.Sys.Sketch;
 
 namespace Ixrerio.Busi.EstimateData
 {
@@ -227,7 +223,7 @@ namespace Ixrerio.Busi.EstimateData
 
         public bool IsSketchRoom([NotNull] GroupingDoc grp)
         {
-            if (grp.Source == GroupingSource.SketchRoom)
+            if (grp.Source == GroupingSource.Sketch)
                 return true;
             else
                 return false;
@@ -247,7 +243,7 @@ namespace Ixrerio.Busi.EstimateData
 
         public bool IsOrContainsSketchGrouping([NotNull] GroupingDoc grp)
         {
-            if (grp.Source == GroupingSource.Jalterel)
+            if (grp.Source == GroupingSource.List)
             {
                 GroupingDoc child;
                 if (grp.GetFirst(out child))
@@ -255,7 +251,7 @@ namespace Ixrerio.Busi.EstimateData
                     {
                         if (IsOrContainsSketchGrouping(child))
                             return true;
-                    } while (grp.GetNext(child, ref child));
+                    } while (grp.GetNext(child, out child));
 
                 return false;
             }
@@ -342,7 +338,7 @@ namespace Ixrerio.Busi.EstimateData
                         unmarked.Add(childGrpID);
                     }
                     UnmarkGroupings(childGrpID, marks, unmarked);
-                } while (lineage.GetNext(targetGroup, ref targetGroup));
+                } while (lineage.GetNext(targetGroup, out targetGroup));
         }
 
         public int GetGroupingIDForItem(int itemID)
@@ -400,7 +396,7 @@ namespace Ixrerio.Busi.EstimateData
 
             while (lineage.GetGroupParent(out parent))
             {
-                if (parent.GetNext(lineage, ref next))
+                if (parent.GetNext(lineage, out next))
                     return next.ID;
                 else
                     lineage = parent;
@@ -557,7 +553,7 @@ namespace Ixrerio.Busi.EstimateData
             // the default loss address.
             var defLossAdress = new AddressDoc(defaults.LossAddress) //shallow copy
             {
-                Format = xm8State.IsAvailable(AvailableEnum.AddressFormat) ? AddressFormats.International : AddressFormats.UsaCanada,
+                Format = xm8State.IsAvailable(AvailableEnum.AddressFormat) ? AddressFormats.International : AddressFormats.NorthAmerica,
                 Type = "Property",
                 Country = defaults.UseLastUsedCountryType ? defaults.LastUsedCountry : defaults.LossAddress.Country
             };
@@ -565,7 +561,7 @@ namespace Ixrerio.Busi.EstimateData
             var defPhone = new PhoneDoc
             {
                 Type = "Home",
-                Format = xm8State.IsGlobalVersion ? PhoneFormats.International : PhoneFormats.UsaCanada
+                Format = xm8State.IsGlobalVersion ? PhoneFormats.FreeForm : PhoneFormats.NorthAmerica
             };
 
             //Add the default address to the loss contact
@@ -590,7 +586,7 @@ namespace Ixrerio.Busi.EstimateData
             if (rootGrp.ID == 0)
             {
                 rootGrp.ID = 1;
-                rootGrp.Source = GroupingSource.Jalterel;
+                rootGrp.Source = GroupingSource.List;
                 doc.UI.CurrentGrouping = 1;
                 grpInitialized = true;
             }
@@ -690,7 +686,7 @@ namespace Ixrerio.Busi.EstimateData
             // the source lock before returning.
             if (estTable2.Exists(newProfile, newCode))
             {
-                if (!estTable2.Lock(newProfile, newCode, LockTypeEnum.ReadWrite, null, out openedBy))
+                if (!estTable2.Lock(newProfile, newCode, LockTypeEnum.Modify, null, out openedBy))
                 {
                     reason = RS.IDS_ERR_PROJ_COPY_SRC_OPENED(projCode, string.Join(", ", openedBy));
                     estTable.Unlock(profile, projCode);
@@ -876,14 +872,14 @@ namespace Ixrerio.Busi.EstimateData
             {
                 //WARNING: this kludge violates encapsulation on the items
                 flags = usedOutsideEstimate
-                    ? ItemFlags.RawItem | ItemFlags.UsedOutOfEst
-                    : ItemFlags.RawItem;
+                    ? ItemFlags.LinFill | ItemFlags.UsedOutsideEstimate
+                    : ItemFlags.LinFill;
                 do
                 {
                     // Skipped items: with pricingItemsOnly, anything that is not an accumulating
                     // line item; with initialSettlementOnly, items that do not count in initial
                     // settlement; and always, auto-created items that are not Jalterel data.
-                    if (pricingItemsOnly && !(li.Type == ItemType.LineItem && LIN_DoesItemAccumulate(li.ID)))
+                    if (pricingItemsOnly && !(li.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef && LIN_DoesItemAccumulate(li.ID)))
                         continue;
 
                     if (initialSettlementOnly && !LIN_DoesItemAccumulateInInitialSettlement(li))

@@ -47,9 +47,9 @@ namespace Ixrerio.Busi.EstimateData
                 TransferItemDoc trItem = secondTaskItems[id];
                 ItemDoc itemDoc;
                 if (secondTask.Get(id, out itemDoc) &&
-                    trItem.Type != Core.Data.Estimation.ItemType.Attachment &&
-                    trItem.Type != Core.Data.Estimation.ItemType.ExtAttachment &&
-                    trItem.Type != Core.Data.Estimation.ItemType.ExtAttachmentInfo)
+                    trItem.Type != Jalterel.Core.Project.TransferItemType.Attachment &&
+                    trItem.Type != Jalterel.Core.Project.TransferItemType.ExtAttachment &&
+                    trItem.Type != Jalterel.Core.Project.TransferItemType.ExtAttachmentInfo)
                 {
                     // Get the ID of the last item
                     if (firstItem)
@@ -188,7 +188,7 @@ namespace Ixrerio.Busi.EstimateData
                         TransferItemDoc trItemDoc = TransferItemDoc.Create();
                         // Only estimate items whose stored task GUID matches the transfer copy are
                         // reclaimed. Items that fail to load are skipped.
-                        if (trItemDoc.GetFromLinObj(this, itemDoc.ID) == ErrorStatus.NoError &&
+                        if (trItemDoc.GetFromLinObj(this, itemDoc.ID) == ErrorStatus.Success &&
                             itemDoc.TaskProjectGUID == trItemDoc.TaskProjectGUID)
                         {
                             ReclaimItem(itemDoc.ID, trItemDoc);
@@ -281,7 +281,7 @@ namespace Ixrerio.Busi.EstimateData
                 do
                 {
                     TransferItemDoc trItemDoc = TransferItemDoc.Create();
-                    if (trItemDoc.GetFromLinObj(this, itemDoc.ID) == ErrorStatus.NoError)
+                    if (trItemDoc.GetFromLinObj(this, itemDoc.ID) == ErrorStatus.Success)
                     {
                         // Assigning by index rather than with Add lets an ID seen again overwrite
                         // the earlier entry instead of throwing.
@@ -318,7 +318,7 @@ namespace Ixrerio.Busi.EstimateData
                     do
                     {
                         TransferItemDoc trItemDoc = TransferItemDoc.Create();
-                        if (trItemDoc.GetFromLinObj(this, itemDoc.ID) == ErrorStatus.NoError)
+                        if (trItemDoc.GetFromLinObj(this, itemDoc.ID) == ErrorStatus.Success)
                         {
                             allItems.Add(trItemDoc);
                         }
@@ -468,7 +468,7 @@ namespace Ixrerio.Busi.EstimateData
                 return;
             }
 
-            CompInfoDoc compInfoDoc = this.XNetInfo;
+            XNetInfoDoc compInfoDoc = this.XNetInfo;
             string carrierID = compInfoDoc.ProfileCompanyCode;
             const string senderID = "0";
 
@@ -986,14 +986,14 @@ namespace Ixrerio.Busi.EstimateData
 
                         // Find the attachment object.
                         AttachmentDoc currFile = null, prevFile = null;
-                        if (Attachments.GetLast(ref currFile))
+                        if (Attachments.GetLast(out currFile))
                         {
                             do
                             {
                                 // The previous node is captured before removal, so the backward
                                 // walk survives Remove and Add. Every match with that file ID is
                                 // replaced, not only the first one.
-                                Attachments.GetPrev(currFile, ref prevFile);
+                                Attachments.GetPrev(currFile, out prevFile);
                                 if (currFile.ExtFileID == fileNumbers[currAttachment])
                                 {
                                     // Found it. Replace it with a generated copy under the new name.

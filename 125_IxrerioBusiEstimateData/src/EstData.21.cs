@@ -7,7 +7,6 @@ using Core.Data.Estimation;
 using Ixrerio.Data;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.Monetary;
 using Core.Interface.ITables;
 using Ixrerio.Interface.ITables;
 using Core.Data.Res;
@@ -33,8 +32,8 @@ namespace Ixrerio.Busi.EstimateData
         private static readonly List<Tuple<string, ExtFileType>> XSS_ATTACHMENT_DOC_TAGS =
             new List<Tuple<string, ExtFileType>>
             {
-                Tuple.Create("IMAGE", ExtFileType.IMAGE),
-                Tuple.Create("SOUND", ExtFileType.SOUND)
+                Tuple.Create("IMAGE", ExtFileType.Image),
+                Tuple.Create("SOUND", ExtFileType.Audio)
             };
         /// <summary>
         /// Tags that stay inline even when they hold attachments.
@@ -331,10 +330,10 @@ namespace Ixrerio.Busi.EstimateData
                 Stream stream = null;
                 switch (fileType)
                 {
-                    case ExtFileType.IMAGE:
+                    case ExtFileType.Image:
                         stream = _getResourceStream.RunFunc(new System.Uri("/Ixrerio.UI.EWD;component/Resources/NoImageAvailable.png", UriKind.Relative), null);
                         break;
-                    case ExtFileType.SOUND:
+                    case ExtFileType.Audio:
                         stream = _getResourceStream.RunFunc(new System.Uri("/Ixrerio.UI.EWD;component/Resources/NoSound.mp3", UriKind.Relative), null);
                         break;
                 }
@@ -430,7 +429,7 @@ namespace Ixrerio.Busi.EstimateData
         {
             // Sketch-room groupings and everything under them are skipped, so items are only
             // reported when they sit in some other kind of grouping.
-            if (grpDoc.Source == GroupingSource.SKETCH_ROOM)
+            if (grpDoc.Source == GroupingSource.Sketch)
                 return;
 
             ItemDoc itemDoc;
@@ -474,11 +473,11 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     switch (itemDoc.Type)
                     {
-                        case ItemType.IMAGE:
+                        case Ixrerio.Data.ProjDoc.ItemType.Image:
                             status |= SEND_TO_ALTABEX_STATUS.IMAGE_TYPE_ITEM;
                             break;
-                        case ItemType.ITEM_ICON_TEXT:
-                        case ItemType.ITEM_NOTE:
+                        case Ixrerio.Data.ProjDoc.ItemType.ITEM_ICON_TEXT:
+                        case Ixrerio.Data.ProjDoc.ItemType.Note:
                             // Icon-text and note items are allowed only when attached to another
                             // item.
                             if (!itemDoc.Attached)

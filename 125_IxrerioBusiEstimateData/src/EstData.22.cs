@@ -1,3 +1,4 @@
+using ItemDoc = Ixrerio.Data.ProjDoc.ItemDoc;
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -10,7 +11,6 @@ using Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Data.PLDoc;
-using Ixrerio.Data.PLShared;
 using Ixrerio.Data;
 using Core.Data;
 using Core.Sys;
@@ -250,6 +250,10 @@ namespace Ixrerio.Busi.EstimateData
         /// order.
         /// </summary>
         protected SysSortedList<int, int> _origPos = new SysSortedList<int, int>();
+        /// <summary>
+        /// Maps each item ID to its zero-based position in the group's current item order.
+        /// </summary>
+        private readonly Dictionary<int, int> _origItemPos = new Dictionary<int, int>();
 
         public ItemComparerBase(EstData estData, int grpID)
         {
@@ -272,6 +276,7 @@ namespace Ixrerio.Busi.EstimateData
                 int count = 0;
                 do
                 {
+                    _origItemPos[linDoc.ID] = _origItemPos.Count;
                     ItemSummaryRefDoc sumRefDoc;
                     if (linDoc.GetSummaryRef(out sumRefDoc))
                         _origPos.Add(sumRefDoc.LineNumber, count++);
@@ -299,6 +304,18 @@ namespace Ixrerio.Busi.EstimateData
             // first.
             return (pos1 < pos2) ? -1 : 1;
         }
+
+        /// <summary>
+        /// Items that a derived comparer does not order keep the order they had in the group.
+        /// </summary>
+        public virtual int Compare(object x, object y)
+        {
+            int pos1;
+            _origItemPos.TryGetValue(((ItemDoc)x).ID, out pos1);
+            int pos2;
+            _origItemPos.TryGetValue(((ItemDoc)y).ID, out pos2);
+            return pos1.CompareTo(pos2);
+        }
     }
     #endregion
 
@@ -314,7 +331,7 @@ namespace Ixrerio.Busi.EstimateData
             ItemDoc linDoc1 = (ItemDoc)x;
             ItemDoc linDoc2 = (ItemDoc)y;
 
-            if (linDoc1.Type == linDoc2.Type && linDoc1.Type == ItemType.Resource)
+            if (linDoc1.Type == linDoc2.Type && linDoc1.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
             {
                 SumItemDoc sumItem1;
                 // When a summary item cannot be found, the first item sorts after. If both are
@@ -349,7 +366,7 @@ namespace Ixrerio.Busi.EstimateData
             ItemDoc linDoc1 = (ItemDoc)x;
             ItemDoc linDoc2 = (ItemDoc)y;
 
-            if (linDoc1.Type == linDoc2.Type && linDoc1.Type == ItemType.Resource)
+            if (linDoc1.Type == linDoc2.Type && linDoc1.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
             {
                 SumItemDoc sumItem1;
                 if (!_estData.SumItems.GetFromID(_estData.GetSumIDFromLinID(linDoc1.ID), out sumItem1))
@@ -380,7 +397,7 @@ namespace Ixrerio.Busi.EstimateData
             ItemDoc linDoc1 = (ItemDoc)x;
             ItemDoc linDoc2 = (ItemDoc)y;
 
-            if (linDoc1.Type == linDoc2.Type && linDoc1.Type == ItemType.Resource)
+            if (linDoc1.Type == linDoc2.Type && linDoc1.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
             {
                 SumItemDoc sumItem1;
                 if (!_estData.SumItems.GetFromID(_estData.GetSumIDFromLinID(linDoc1.ID), out sumItem1))
@@ -411,7 +428,7 @@ namespace Ixrerio.Busi.EstimateData
             ItemDoc linDoc1 = (ItemDoc)x;
             ItemDoc linDoc2 = (ItemDoc)y;
 
-            if (linDoc1.Type == linDoc2.Type && linDoc1.Type == ItemType.Resource)
+            if (linDoc1.Type == linDoc2.Type && linDoc1.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
             {
                 ItemSummaryRefDoc sumRefDoc1;
                 // The summary reference results are not checked. An item without one leaves a null
@@ -444,7 +461,7 @@ namespace Ixrerio.Busi.EstimateData
             ItemDoc linDoc1 = (ItemDoc)x;
             ItemDoc linDoc2 = (ItemDoc)y;
 
-            if (linDoc1.Type == linDoc2.Type && linDoc1.Type == ItemType.Resource)
+            if (linDoc1.Type == linDoc2.Type && linDoc1.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
             {
                 // Transfer items are built for each comparison, so sorting does this work O(n log
                 // n) times.
@@ -495,7 +512,7 @@ namespace Ixrerio.Busi.EstimateData
             ItemDoc linDoc1 = (ItemDoc)x;
             ItemDoc linDoc2 = (ItemDoc)y;
 
-            if (linDoc1.Type == linDoc2.Type && linDoc1.Type == ItemType.Resource)
+            if (linDoc1.Type == linDoc2.Type && linDoc1.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
             {
                 // get transfer items
                 TransferItemDoc trItem1 = TransferItemDoc.Create();
@@ -525,7 +542,7 @@ namespace Ixrerio.Busi.EstimateData
                     case TagTypeEnum.DateTime:
                         cmpRes = CompareXWDates( (XWDateTime)tag1.GetValue(), (XWDateTime)tag2.GetValue() );
                         break;
-                    case TagTypeEnum.Numeric:
+                    case TagTypeEnum.Number:
                         cmpRes = SysMath.CompareDoubles((double)tag1.GetValue(), (double)tag2.GetValue());
                         break;
                     default:

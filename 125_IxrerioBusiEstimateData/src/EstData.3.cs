@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using Core.Busi;
 using Core.Busi.SmartObjects;
 using Core.Data;
-using Core.Data.Database;
 using Core.Data.Estimation;
-using Core.Data.Metadata;
-using Core.Data.SysModules;
 using Core.Interface.IDatabase;
 using Core.Interface.ITables;
 using Core.Sys;
@@ -288,17 +285,17 @@ namespace Ixrerio.Busi.EstimateData
 
         public bool DeleteGroup(int grpID, bool slideChildren)
         {
-            if (Get(grpID, out var grp) == false)
+            if (Get(grpID, out GroupingDoc grp) == false)
                 return false;
 
-            var element = new Sketch.Interface.GroupingElement();
+            var element = new Sketch.CoreInterface.GroupingElement();
             SketchHost.ExtractElement(grp.ID, ref element);
             return DeleteGroup(grp, slideChildren, element);
         }
 
         public bool DeleteGroup([NotNull] GroupingDoc grp)
         {
-            var element = new Sketch.Interface.GroupingElement();
+            var element = new Sketch.CoreInterface.GroupingElement();
             SketchHost.ExtractElement(grp.ID, ref element);
             return DeleteGroup(grp, true, element);
         }
@@ -314,7 +311,7 @@ namespace Ixrerio.Busi.EstimateData
         /// <param name="slideChildren"></param>
         /// <param name="element"></param>
         /// <returns></returns>
-        public bool DeleteGroup([NotNull] GroupingDoc grp, bool slideChildren, Sketch.Interface.GroupingElement element)
+        public bool DeleteGroup([NotNull] GroupingDoc grp, bool slideChildren, Sketch.CoreInterface.GroupingElement element)
         {
             ProjImageDoc img;
             if (base.Images.GetFirst(out img))
@@ -362,9 +359,9 @@ namespace Ixrerio.Busi.EstimateData
                     // and end up where grp stood.
                     parent.AddBefore(grp, childDoc);
 
-                    if (childDoc.Source != GroupingSource.Jalterel)
+                    if (childDoc.Source != GroupingSource.List)
                     {
-                        var changedGrp = new Sketch.Interface.GroupingElement { ID = childDoc.ID, ParentID = parent.ID, Code = childDoc.Code, GroupType = childDoc.Type };
+                        var changedGrp = new Sketch.CoreInterface.GroupingElement { ID = childDoc.ID, ParentID = parent.ID, Code = childDoc.Code, GroupType = (int)childDoc.Type };
 
                         SketchDocument.UpdateGroupParent(changedGrp);
 
@@ -372,9 +369,9 @@ namespace Ixrerio.Busi.EstimateData
                         //updating DocType and Level tab... only when needed
                         if (sketchHost.Workspace != null)
                         {
-                            if (updateStatus == Sketch.Interface.Status.DOCTYPE)
+                            if (updateStatus == Sketch.CoreEnumerations.Status.DocTabNeedsUpdate)
                                 sketchHost.Workspace.UpdateDocTab(element);
-                            else if (updateStatus == Sketch.Interface.Status.LEVEL)
+                            else if (updateStatus == Sketch.CoreEnumerations.Status.LevelTabNeedsUpdate)
                                 sketchHost.Workspace.UpdateLevelTab(element);
 
                             sketchHost.Workspace.ClientModifiedSketch();
@@ -393,8 +390,8 @@ namespace Ixrerio.Busi.EstimateData
                         // The next sibling is fetched into scanner before the child is deleted,
                         // because deleting it detaches it from grp and GetNext could no longer
                         // step from it.
-                        var moreChildren = grp.GetNext(child, ref scanner);
-                        var childElement = new Sketch.Interface.GroupingElement();
+                        var moreChildren = grp.GetNext(child, out scanner);
+                        var childElement = new Sketch.CoreInterface.GroupingElement();
                         sketchHost.ExtractElement(child.ID, ref childElement);
                         DeleteGroup(child, false, childElement);
 
@@ -416,7 +413,7 @@ namespace Ixrerio.Busi.EstimateData
                     sketchHost.DeleteFromSketch = true;
                     // The sketch element is extracted from grp before parent.Remove, while grp is
                     // still in the tree.
-                    var withBlock = new Sketch.Interface.GroupingElement();
+                    var withBlock = new Sketch.CoreInterface.GroupingElement();
                     sketchHost.ExtractElement(grp, ref withBlock);
                     SketchDocument.DeleteGroupingElement(withBlock);
                     sketchHost.DeleteFromSketch = false;
@@ -467,7 +464,7 @@ namespace Ixrerio.Busi.EstimateData
             }
             else if (desc == null || desc == grp.Desc)
             {
-                if (type == GroupingType.Undefined || type == grp.Type) return false; // No code . No desc. No type. No nuthin'.
+                if (type == GroupingType.Unknown || type == grp.Type) return false; // No code . No desc. No type. No nuthin'.
             }
 
             // Changes are tried on a copy first so a failed sketch rename leaves the group
@@ -475,14 +472,14 @@ namespace Ixrerio.Busi.EstimateData
             var grpCopy = new GroupingDoc(grp);
             if (code != null) grpCopy.Code = code;
             if (desc != null) grpCopy.Desc = desc;
-            if (type != GroupingType.Undefined) grpCopy.Type = type;
+            if (type != GroupingType.Unknown) grpCopy.Type = type;
 
             if (!SketchRename(grpCopy))
                 return false;
 
             if (code != null) grp.Code = code;
             if (desc != null) grp.Desc = desc;
-            if (type != GroupingType.Undefined) grp.Type = type;
+            if (type != GroupingType.Unknown) grp.Type = type;
 
             if (_uiExchange != null)
             {
@@ -522,7 +519,7 @@ namespace Ixrerio.Busi.EstimateData
             }
             else if (desc == null || desc == grp.Desc)
             {
-                if (type == GroupingType.Undefined || type == grp.Type)
+                if (type == GroupingType.Unknown || type == grp.Type)
                 {
                     if (covID == grp.CoverageID && subCovID == grp.SubcoverageID)
                         return false; // No code . No desc. No type. No nuthin'.
@@ -534,7 +531,7 @@ namespace Ixrerio.Busi.EstimateData
             // IDs are always written.
             if (!String.IsNullOrEmpty(code)) grpCopy.Code = code;
             if (!String.IsNullOrEmpty(desc)) grpCopy.Desc = desc;
-            if (type != GroupingType.Undefined) grpCopy.Type = type;
+            if (type != GroupingType.Unknown) grpCopy.Type = type;
             grpCopy.CoverageID = covID;
             grpCopy.SubcoverageID = subCovID;
 
@@ -543,7 +540,7 @@ namespace Ixrerio.Busi.EstimateData
 
             if (!String.IsNullOrEmpty(code)) grp.Code = code;
             if (!String.IsNullOrEmpty(desc)) grp.Desc = desc;
-            if (type != GroupingType.Undefined) grp.Type = type;
+            if (type != GroupingType.Unknown) grp.Type = type;
             grp.CoverageID = covID;
             grp.SubcoverageID = subCovID;
 
@@ -583,7 +580,7 @@ namespace Ixrerio.Busi.EstimateData
 
             parent.AddBefore(beforeGrp, newGrp);
 
-            var element = new Sketch.Interface.GroupingElement(0);
+            var element = new Sketch.CoreInterface.GroupingElement(0);
             SketchHost.ExtractElement(newGrp, ref element);
             QuickLookup.AddGroupingItem(newGrp.ID);
             if (_uiExchange != null) _uiExchange.EDCommGroupingStructModified();
@@ -604,7 +601,7 @@ namespace Ixrerio.Busi.EstimateData
         /// <returns></returns>
         public bool IsGroupOptionAvailable([NotNull] GroupMarks groupMarks, out int parentOfNewGroup)
         {
-            var grpEltList = new Sketch.Interface.GroupingElementCollection();
+            var grpEltList = new Sketch.CoreInterface.GroupingElementCollection();
             SketchHost.ExtractMarks(grpEltList);
 
             // The root can never be regrouped.
@@ -692,10 +689,10 @@ namespace Ixrerio.Busi.EstimateData
                     // Remove.
                     curParent.Remove(grp);
                     header.AddBefore(null, grpCopy);
-                    if (grp.Source != GroupingSource.Jalterel)
+                    if (grp.Source != GroupingSource.List)
                     {
-                        Sketch.Interface.GroupingElement grpElt;
-                        grpElt = new Sketch.Interface.GroupingElement { ID = grp.ID, ParentID = headerID };
+                        Sketch.CoreInterface.GroupingElement grpElt;
+                        grpElt = new Sketch.CoreInterface.GroupingElement { ID = grp.ID, ParentID = headerID };
                         SketchDocument.UpdateGroupParent(grpElt);
                     }
                     // Unmark any immediate children that were marked. The construct in this function
@@ -731,7 +728,7 @@ namespace Ixrerio.Busi.EstimateData
             }
         }
 
-        public bool AttachToNewParent(int parentGrpID, [NotNull] Sketch.Interface.GroupingElementCollection grpEltList)
+        public bool AttachToNewParent(int parentGrpID, [NotNull] Sketch.CoreInterface.GroupingElementCollection grpEltList)
         {
             int count = grpEltList.Count;
             // An empty list gives false; a room that cannot be found stops the loop, leaving
@@ -760,7 +757,7 @@ namespace Ixrerio.Busi.EstimateData
         /// <param name="grpElt"></param>
         /// <param name="grp"></param>
         /// <returns></returns>
-        public bool GetRoom([NotNull] ref Sketch.Interface.GroupingElement grpElt, out GroupingDoc grp)
+        public bool GetRoom([NotNull] ref Sketch.CoreInterface.GroupingElement grpElt, out GroupingDoc grp)
         {
             int grpID = grpElt.ID;
             if (Get(grpID, out grp)) return true;
@@ -830,9 +827,9 @@ namespace Ixrerio.Busi.EstimateData
 
             // Check in the event the Marked Group is XACT Generated.
 
-            if (grp.Source != GroupingSource.Jalterel)
+            if (grp.Source != GroupingSource.List)
             {
-                var grpElt = new Sketch.Interface.GroupingElement { ID = grp.ID, ParentID = newParentID };
+                var grpElt = new Sketch.CoreInterface.GroupingElement { ID = grp.ID, ParentID = newParentID };
                 SketchDocument.UpdateGroupParent(grpElt);
             }
 
@@ -960,7 +957,7 @@ namespace Ixrerio.Busi.EstimateData
             if (grp.Level >= GroupingDoc.MaxDepth) return false;
             if (grp.Dim.Count > 0) return false; // Cannot have Dims under a group
 
-            if (grp.Source == GroupingSource.Xact && grp.IsSketchRoom(SketchDocument)) // Can't create a new group under a room
+            if (grp.Source == GroupingSource.List && grp.IsSketchRoom(SketchDocument)) // Can't create a new group under a room
                 return false;
 
             return true;

@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.Diagnostics;
 
 using Core.Sys;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 using Core.Busi.SmartObjects;
 using Sketch.Interface;
+using Sketch.CoreInterface;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Busi.Transfer;
 
@@ -156,18 +158,18 @@ namespace Ixrerio.Busi.EstimateData
             // The group is converted to a sketch element and renamed in the sketch document. The
             // workspace tabs are refreshed only when a workspace exists, but the returned result
             // depends only on the sketch status.
-            Sketch.Interface.GroupingElement grp = new Sketch.Interface.GroupingElement();
+            Sketch.CoreInterface.GroupingElement grp = new Sketch.CoreInterface.GroupingElement();
             SketchHost.ExtractElement(modifiedGrp, ref grp);
-            Sketch.Interface.Status status = SketchDocument.RenameGroupingElement(grp);
+            Sketch.CoreEnumerations.Status status = SketchDocument.RenameGroupingElement(grp);
             if ( SketchHost.Workspace != null )
             {
                 // RENAMED refreshes the document tab and CATEGORY refreshes the level tab. Any
                 // status, success or not, still marks the sketch as modified by the client.
-                if ( status == Sketch.Interface.Status.IL1_S_RENAMED )
+                if ( status == Sketch.CoreEnumerations.Status.DocTabNeedsUpdate )
                 {
                     SketchHost.Workspace.UpdateDocTab(grp);
                 }
-                else if ( status == Sketch.Interface.Status.IL1_S_CATEGORY )
+                else if ( status == Sketch.CoreEnumerations.Status.LevelTabNeedsUpdate )
                 {
                     SketchHost.Workspace.UpdateLevelTab(grp);	// Then we are changing the property of a level
                 }
@@ -176,7 +178,7 @@ namespace Ixrerio.Busi.EstimateData
             // SUCCESS, RENAMED and CATEGORY all count as success. Any other status asserts in
             // debug builds and returns false, and the summary asks the caller to reinsert the
             // group in that case.
-            if (status == Sketch.Interface.Status.IL1_S_SUCCESS || status == Sketch.Interface.Status.IL1_S_RENAMED || status == Sketch.Interface.Status.IL1_S_CATEGORY)
+            if (status == Sketch.CoreEnumerations.Status.OK || status == Sketch.CoreEnumerations.Status.DocTabNeedsUpdate || status == Sketch.CoreEnumerations.Status.LevelTabNeedsUpdate)
             {
                 return true;
             }
@@ -837,7 +839,7 @@ namespace Ixrerio.Busi.EstimateData
                 return;
 
             SumItemDoc sum;
-            if (GetFirstSum(catCode, null, null, null, SumType.Both, out sum))
+            if (GetFirstSum(catCode, null, null, null, SumType.All, out sum))
                 return;
 
             if (LaborMinimumUsesCategory(catCode))
@@ -849,8 +851,8 @@ namespace Ixrerio.Busi.EstimateData
                 return;
 
             categories.Remove(doc);
-            if (dn != null)
-                dn.Invoke(catCode);
+            if (CategoryRemoved != null)
+                CategoryRemoved.Invoke(catCode);
         }
 
         /// <summary>
@@ -985,7 +987,7 @@ namespace Ixrerio.Busi.EstimateData
             GroupingDoc grp;
             CategoryDoc category;
 
-            List<int> grpIDs = marks.GetMarkedGrpIDs();
+            List<int> grpIDs = new List<int>(marks.GetMarkedGrpIDs());
             foreach (int grpID in grpIDs)
             {
                 // The result of Get is not used; the null check on grp guards instead.
@@ -1021,7 +1023,7 @@ namespace Ixrerio.Busi.EstimateData
             GroupingDoc grp;
             ItemsDoc items;
             ItemDoc item;
-            List<int> grpIDs = marks.GetMarkedGrpIDs();
+            List<int> grpIDs = new List<int>(marks.GetMarkedGrpIDs());
             foreach (int grpID in grpIDs)
             {
                 Get(grpID, out grp);
@@ -1055,7 +1057,7 @@ namespace Ixrerio.Busi.EstimateData
             ItemsDoc items;
             ItemDoc item;
             ItemSummaryRefDoc sumRef;
-            List<int> grpIDs = marks.GetMarkedGrpIDs();
+            List<int> grpIDs = new List<int>(marks.GetMarkedGrpIDs());
             int sumID;
             foreach (int grpID in grpIDs)
             {
@@ -1251,7 +1253,7 @@ namespace Ixrerio.Busi.EstimateData
         {
             // The time is recorded along with the user flag. The UI is only told to mark the
             // estimate changed when it is attached.
-            XWDateTime now = new XWDateTime(true, SaveFormat.Compact4);
+            XWDateTime now = new XWDateTime(true, SaveFormat.DateTime);
             Prm.SalesTaxModified = now;
             Prm.SalesTaxModifiedByUser = true;
             if (UIExchange != null)
@@ -1270,13 +1272,13 @@ namespace Ixrerio.Busi.EstimateData
                 // AppliesToAll is stored as Standard with BSC applied. Regional or Standard with
                 // either BSC-applying choice keeps the type and sets BSC. Anything else sets only
                 // the type and leaves BscApplies untouched.
-                if ((type == Ixrerio.Data.LaborEfficienciesType.Regional) && (bscChoice == Ixrerio.Data.BSCComponentChoice.AppliesToAll))
+                if ((type == Ixrerio.Data.LaborEfficienciesType.Regional) && (bscChoice == Ixrerio.Data.BSCComponentChoice.Yes))
                 {
                     labComp.LaborEfficiency = Ixrerio.Data.LaborEfficienciesType.Standard;
                     labComp.BscApplies = true;
                 }
                 else if ((type == Ixrerio.Data.LaborEfficienciesType.Regional || type == Ixrerio.Data.LaborEfficienciesType.Standard) &&
-                         (bscChoice == Ixrerio.Data.BSCComponentChoice.ApplyToAllNonBsc || bscChoice == Ixrerio.Data.BSCComponentChoice.AppliesToAll))
+                         (bscChoice == Ixrerio.Data.BSCComponentChoice.ApplyToAllNonBsc || bscChoice == Ixrerio.Data.BSCComponentChoice.Yes))
                 {
                     labComp.LaborEfficiency = type;
                     labComp.BscApplies = true;
@@ -1289,13 +1291,13 @@ namespace Ixrerio.Busi.EstimateData
 
             foreach (ComponentDoc labComp in Components.HomeownerLabComponents)
             {
-                if ((type == Ixrerio.Data.LaborEfficienciesType.Regional) && (bscChoice == Ixrerio.Data.BSCComponentChoice.AppliesToAll))
+                if ((type == Ixrerio.Data.LaborEfficienciesType.Regional) && (bscChoice == Ixrerio.Data.BSCComponentChoice.Yes))
                 {
                     labComp.LaborEfficiency = Ixrerio.Data.LaborEfficienciesType.Standard;
                     labComp.BscApplies = true;
                 }
                 else if ((type == Ixrerio.Data.LaborEfficienciesType.Regional || type == Ixrerio.Data.LaborEfficienciesType.Standard) &&
-                         (bscChoice == Ixrerio.Data.BSCComponentChoice.ApplyToAllNonBsc || bscChoice == Ixrerio.Data.BSCComponentChoice.AppliesToAll))
+                         (bscChoice == Ixrerio.Data.BSCComponentChoice.ApplyToAllNonBsc || bscChoice == Ixrerio.Data.BSCComponentChoice.Yes))
                 {
                     labComp.LaborEfficiency = type;
                     labComp.BscApplies = true;

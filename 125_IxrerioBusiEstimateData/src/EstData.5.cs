@@ -12,7 +12,6 @@ using Ixrerio.Data.ClaimDoc;
 using Core.Sys;
 using Ixrerio.Interface.ITables;
 using Core.Data;
-using DepSumID = Ixrerio.Data.ProjDoc.ProjectDoc.SumIDForDep;
 using Core.Interface.ITables;
 using Ixrerio.Data.Res;
 
@@ -29,8 +28,6 @@ namespace Ixrerio.Busi.EstimateData
         {
             get { return Xm8State.Translator; }
         }
-
-        public CSEstUIExchange UIExchange { get; set; }
 
         #region Estimate-wide changes
 
@@ -143,7 +140,7 @@ namespace Ixrerio.Busi.EstimateData
 
             sumItem.History.Add(new ModificationDoc()
                                      {
-                                         ModificationType = ModificationDoc.ModificationTypeEnum.ChangeToDepOrAppOfDep,
+                                         ModificationType = ModificationDoc.ModificationTypeEnum.depreciation,
                                          User = currUserId,
                                          SessionNum = SessionStats.Count-1 //most recent is the current
                                      });
@@ -277,12 +274,12 @@ namespace Ixrerio.Busi.EstimateData
 
         public bool IsComplete()
         {
-            return Info.Status == ProjectStatus.Complete;
+            return Info.Status == ProjectStatus.Completed;
         }
 
         public bool IsCompleteStatus()
         {
-            return Info.Status == ProjectStatus.Complete || Info.Status == ProjectStatus.AgreementRec;
+            return Info.Status == ProjectStatus.Completed || Info.Status == ProjectStatus.AgreementRec;
         }
 
         /// <summary>
@@ -303,7 +300,7 @@ namespace Ixrerio.Busi.EstimateData
         /// <returns>bool</returns>
         public static bool IsReadOnlyStatus(ProjectStatus estStatus, bool progressLock, bool sentToAltaBex)
         {
-            if (estStatus == ProjectStatus.Complete ||  // Read only if completed
+            if (estStatus == ProjectStatus.Completed ||  // Read only if completed
                 estStatus == ProjectStatus.Finalized ||  // Read ONLY if Finalized
                 estStatus == ProjectStatus.AgreementRec   || // Read only if AgreementRec
                 estStatus == ProjectStatus.MergeSourceInReview ||

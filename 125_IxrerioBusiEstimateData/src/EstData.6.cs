@@ -244,7 +244,7 @@ namespace Ixrerio.Busi.EstimateData
                         }
 
                         Data.ProjDoc.CoverageDoc addlCov = null;
-                        if (includeAddlCoverages && covs.GetFirstAdditionalCoverage(covID, ref addlCov))
+                        if (includeAddlCoverages && covs.GetFirstAdditionalCoverage(covID, out addlCov))
                         {
                             do
                             {
@@ -360,7 +360,7 @@ namespace Ixrerio.Busi.EstimateData
                 while (covs.GetNext(false, ref cov));
             }
 
-            List<ProfileListsSelectionItem> items = Xm8Tables.Core.ProfileLists.GetSelectionItems(ProfileListType.Coverages);
+            List<ProfileListsSelectionItem> items = Xm8Tables.Core.ProfileLists.GetSelectionItems(ProfileListType.Coverage);
             foreach (var item in items)
             {
                 string covName = item.Code;
@@ -426,7 +426,7 @@ namespace Ixrerio.Busi.EstimateData
                 while (covs.GetNext(false, ref cov));
             }
 
-            Xm8Tables.Core.ProfileLists.GetSelectionItemsAsync(ProfileListType.Coverages, (IEnumerable<ProfileListsSelectionItem> returnedList) =>
+            Xm8Tables.Core.ProfileLists.GetSelectionItemsAsync(ProfileListType.Coverage, (IEnumerable<ProfileListsSelectionItem> returnedList) =>
             {
                 foreach (var item in returnedList)
                 {
@@ -458,7 +458,7 @@ namespace Ixrerio.Busi.EstimateData
 
             foreach (int covID in covIDs)
             {
-                if (covs.GetByID(covID, out cov) && cov.Type == CovBaseType.Sublimiting)
+                if (covs.GetByID(covID, out cov) && cov.Type == CovBaseType.OtherStructures)
                 {
                     // Only the first Sublimiting coverage in ID order is used; null is returned
                     // when there is none.
@@ -510,17 +510,17 @@ namespace Ixrerio.Busi.EstimateData
         {
             var coverages = Adm.CoverageLossInfo.Coverages;
             Data.ProjDoc.CoverageDoc cov;
-            ProfileListType type = ProfileListType.NoRecords;
+            ProfileListType type = ProfileListType.Unknown;
             if (coverages.GetByID(covID, out cov))
             {
                 if (Adm.CoverageLossInfo.IsCommercialTypePolicy)
                 {
-                    type = ProfileListType.CommSubLimits;
+                    type = ProfileListType.SubCoverageComm;
                 }
                 else
                 {
                     Data.CovBaseType covType = cov.Type;
-                    if (covType == Data.CovBaseType.Sublimiting)
+                    if (covType == Data.CovBaseType.OtherStructures)
                         type = ProfileListType.AgreedSubLimit;
                     else
                         type = ProfileListType.EQSubLimit;
@@ -572,24 +572,24 @@ namespace Ixrerio.Busi.EstimateData
                 if (Adm.CoverageLossInfo.IsCommercialTypePolicy)
                 {
                     if (cov.Type == Data.CovBaseType.BuildingAndPersonalProperty)
-                        return ProfileListType.CommBuilding;
-                    else if (cov.Type == Data.CovBaseType.PersonalProperty)
-                        return ProfileListType.CommPersonalProperty;
-                    else if (cov.Type == Data.CovBaseType.Sublimiting)
-                        return ProfileListType.CommSubLimit;
+                        return ProfileListType.AddlCoverageStructuralComm;
+                    else if (cov.Type == Data.CovBaseType.Contents)
+                        return ProfileListType.AddlCoverageContentsComm;
+                    else if (cov.Type == Data.CovBaseType.OtherStructures)
+                        return ProfileListType.AddlCoverageOtherStructuresComm;
                 }
                 else
                 {
                     if (cov.Type == Data.CovBaseType.BuildingAndPersonalProperty)
-                        return ProfileListType.Building;
-                    else if (cov.Type == Data.CovBaseType.PersonalProperty)
-                        return ProfileListType.PersonalProperty;
-                    else if (cov.Type == Data.CovBaseType.Sublimiting)
-                        return ProfileListType.Sublimit;
+                        return ProfileListType.AddlCoverageStructural;
+                    else if (cov.Type == Data.CovBaseType.Contents)
+                        return ProfileListType.AddlCoverageContents;
+                    else if (cov.Type == Data.CovBaseType.OtherStructures)
+                        return ProfileListType.AddlCoverageOtherStructures;
                 }
             }
 
-            return ProfileListType.NoRecords;
+            return ProfileListType.Unknown;
         }
 
         public Data.CovBaseType GetCoverageTypeFromID(int covID)
@@ -616,7 +616,7 @@ namespace Ixrerio.Busi.EstimateData
                     // The previous coverage is fetched before the current one may be removed, so
                     // the backward walk can go on from it after Remove; walking from the last
                     // entry back means a removal never disturbs entries still to be visited.
-                    Adm.CoverageLossInfo.Coverages.GetPrev(cov, ref prevCov);
+                    Adm.CoverageLossInfo.Coverages.GetPrev(cov, out prevCov);
                     // Only coverages whose AssociatedCoverageID points at the given id are
                     // removed; the coverage with that id itself is left in place.
                     if (cov.AssociatedCoverageID == id)  // add. cov associated to this
@@ -875,7 +875,7 @@ namespace Ixrerio.Busi.EstimateData
             {
                 do
                 {
-                    if (header.GetFirst(ref item))
+                    if (header.GetFirst(out item))
                     {
                         do
                         {

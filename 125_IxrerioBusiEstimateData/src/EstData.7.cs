@@ -43,7 +43,7 @@ namespace Ixrerio.Busi.EstimateData
                                 paymentDists.Remove(paymentDist);
                                 break;
                             }
-                        } while (paymentDists.GetNext(out paymentDist));
+                        } while (paymentDists.GetNext(ref paymentDist));
                     }
 
                     if (foundPaymentDistToRemove)
@@ -62,7 +62,7 @@ namespace Ixrerio.Busi.EstimateData
                                     paymentDist.Deferred += deferred;
                                     break;
                                 }
-                            } while (paymentDists.GetNext(out paymentDist));
+                            } while (paymentDists.GetNext(ref paymentDist));
                         }
 
                         // When the payment had no distribution for the target coverage, the moved
@@ -77,7 +77,7 @@ namespace Ixrerio.Busi.EstimateData
                     // Each payment carries its own tracker snapshot of payments, which gets the
                     // same collapse; this recurses through nested snapshots.
                     CollapseCoverageInPaymentTracker(payment.PaymentTrackerSnapShot, covIDToRemove, intoCovID);
-                } while (payments.GetNext(out payment));
+                } while (payments.GetNext(ref payment));
             }
         }
 
@@ -101,7 +101,7 @@ namespace Ixrerio.Busi.EstimateData
                         deducts.Remove(deduct);
                         return;
                     }
-                } while (deducts.GetNext(out deduct));
+                } while (deducts.GetNext(ref deduct));
             }
         }
 
@@ -115,7 +115,7 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     if (permitAndFee.IsCalcTypeThatHasACovID && permitAndFee.KnownCoverageID == covIDToRemove)
                         permitAndFee.KnownCoverageID = intoCovID;
-                } while (permitsAndFees.GetNext(out permitAndFee));
+                } while (permitsAndFees.GetNext(ref permitAndFee));
             }
         }
 
@@ -129,7 +129,7 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     if (minimum.CoverageID == covIDToRemove)
                         minimum.CoverageID = intoCovID;
-                } while (minimums.GetNext(out minimum));
+                } while (minimums.GetNext(ref minimum));
             }
         }
 
@@ -169,7 +169,7 @@ namespace Ixrerio.Busi.EstimateData
                             covsLossInfo.LastUsedSub = intoSubCovID;
                         }
                     }
-                } while (sumItems.GetNext(out sumItem));
+                } while (sumItems.GetNext(ref sumItem));
             }
         }
 
@@ -210,7 +210,7 @@ namespace Ixrerio.Busi.EstimateData
                     ItemNoteDoc note;
                     if (item.GetNote(out note) && note.CoverageID == covID && note.SublimitCoverage == subCovIDToRemove)
                         note.SublimitCoverage = intoSubCovID;
-                } while (items.GetNext(out item));
+                } while (items.GetNext(ref item));
             }
 
             GroupingDoc subGrp;
@@ -219,7 +219,7 @@ namespace Ixrerio.Busi.EstimateData
                 do
                 {
                     CollapseSubCoverageInNotes(subGrp, covID, subCovIDToRemove, intoSubCovID);
-                } while (grpDoc.GetNext(out subGrp));
+                } while (grpDoc.GetNext(ref subGrp));
             }
         }
 
@@ -260,7 +260,7 @@ namespace Ixrerio.Busi.EstimateData
                     // use.
                     if (covIDs.Contains(sumItem.CoverageID) && (!skipExcluded || !IsSummaryItemCompletelyExcluded(null, sumItem.ID)))
                         return true;
-                } while (sumItems.GetNext(out sumItem));
+                } while (sumItems.GetNext(ref sumItem));
             }
 
             // The note check takes the opposite flag, since it asks whether to include excluded
@@ -308,7 +308,7 @@ namespace Ixrerio.Busi.EstimateData
                     if (covIDs.Contains(minimum.CoverageID) && (!skipZeroValue || !SysMath.IsZero(minimum.Amount)))
                         return true;
 
-                } while (minimums.GetNext(out minimum));
+                } while (minimums.GetNext(ref minimum));
             }
             return false;
         }
@@ -323,7 +323,7 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     if (permitAndFee.IsCalcTypeThatHasACovID && permitAndFee.KnownCoverageID == covID)
                         return true;
-                } while (permitsAndFees.GetNext(out permitAndFee));
+                } while (permitsAndFees.GetNext(ref permitAndFee));
             }
             return false;
         }
@@ -366,7 +366,7 @@ namespace Ixrerio.Busi.EstimateData
                         ErrorStatus     trErr     = trItem.GetFromLinObj(this, item);
                         // Only unreviewed labor items with selector MISC qualify; distributed
                         // items are skipped except on auto projects.
-                        if (trErr == ErrorStatus.None && trItem.Type == ItemType.Labor && trItem.Sel == "MISC" && !trItem.ManagementInformationReviewed &&
+                        if (trErr == ErrorStatus.Success && trItem.Type == Jalterel.Core.Project.TransferItemType.Labor && trItem.Sel == "MISC" && !trItem.ManagementInformationReviewed &&
                             (Info.ProjType == ProjectType.Auto || !trItem.Distributed))
                         {
                             if (trItem.CoverageBaseType == CovBaseType.Contents)
@@ -384,7 +384,7 @@ namespace Ixrerio.Busi.EstimateData
                                 itemsWereExcludedByCoverage = checked(itemsWereExcludedByCoverage + 1);
                         }
                     }
-                } while (items.GetNext(out item));
+                } while (items.GetNext(ref item));
             }
 
             GroupingDoc subGroupingDoc;
@@ -396,67 +396,80 @@ namespace Ixrerio.Busi.EstimateData
                     FillManagementInformationReviewList(subGroupingDoc, ref colID, list, out subItemsWereExcludedByCoverage);
                     // Adds the count from the sub-group to this group's total.
                     itemsWereExcludedByCoverage = checked(itemsWereExcludedByCoverage + subItemsWereExcludedByCoverage);
-                } while (groupingDoc.GetNext(out subGroupingDoc));
+                } while (groupingDoc.GetNext(ref subGroupingDoc));
             }
         }
 
         public IEnumerable<TransferItemDoc> GetAllItems()
         {
-            TransferItemDoc trItem;
             GroupingDoc groupingDoc;
             if (Get(RootGrpID, out groupingDoc))
             {
-                ItemDoc     item;
-                ItemsDoc    items       = groupingDoc.Items;
-                if (items.GetFirst(out item))
-                {
-                    do
-                    {
-                        // Only items flagged for the estimate that convert without error are
-                        // yielded; the rest are skipped.
-                        if (item.Estimate && TransferItemDoc.Create(out trItem, this, item))
-                            yield return trItem;
-                    } while (items.GetNext(out item));
-                }
+                foreach (TransferItemDoc trItem in GetAllItems(groupingDoc))
+                    yield return trItem;
+            }
+        }
 
-                GroupingDoc itemGroup;
-                if (groupingDoc.GetFirst(out itemGroup))
+        // The items of a grouping and of its sub-groupings, depth first.
+        private IEnumerable<TransferItemDoc> GetAllItems([NotNull] GroupingDoc groupingDoc)
+        {
+            ItemDoc     item;
+            ItemsDoc    items       = groupingDoc.Items;
+            if (items.GetFirst(out item))
+            {
+                do
                 {
-                    do
-                    {
-                        foreach (TransferItemDoc childTrItem in GetAllItems(this, itemGroup))
-                            yield return childTrItem;
-                    } while (groupingDoc.GetNext(out itemGroup));
-                }
+                    // Only items that convert without error are yielded; the rest are skipped.
+                    TransferItemDoc trItem = TransferItemDoc.Create();
+                    if (trItem.GetFromLinObj(this, item) == ErrorStatus.Success)
+                        yield return trItem;
+                } while (items.GetNext(ref item));
+            }
+
+            GroupingDoc itemGroup;
+            if (groupingDoc.GetFirst(out itemGroup))
+            {
+                do
+                {
+                    foreach (TransferItemDoc childTrItem in GetAllItems(itemGroup))
+                        yield return childTrItem;
+                } while (groupingDoc.GetNext(ref itemGroup));
             }
         }
 
         public IEnumerable<ItemPair> GetAllItemPairs()
         {
-            ItemPair itemPair;
             GroupingDoc groupingDoc;
             if (Get(RootGrpID, out groupingDoc))
             {
-                ItemDoc     item;
-                ItemsDoc    items       = groupingDoc.Items;
-                if (items.GetFirst(out item))
-                {
-                    do
-                    {
-                        if (item.Estimate && ItemPair.Create(this, item, out itemPair))
-                            yield return itemPair;
-                    } while (items.GetNext(out item));
-                }
+                foreach (ItemPair itemPair in GetAllItemPairs(groupingDoc))
+                    yield return itemPair;
+            }
+        }
 
-                GroupingDoc itemGroup;
-                if (groupingDoc.GetFirst(out itemGroup))
+        // Each item of a grouping and of its sub-groupings with the grouping that holds it, depth first.
+        private IEnumerable<ItemPair> GetAllItemPairs([NotNull] GroupingDoc groupingDoc)
+        {
+            ItemDoc     item;
+            ItemsDoc    items       = groupingDoc.Items;
+            if (items.GetFirst(out item))
+            {
+                do
                 {
-                    do
-                    {
-                        foreach (ItemPair childItmPair in GetAllItemPairs(this, itemGroup))
-                            yield return childItmPair;
-                    } while (groupingDoc.GetNext(out itemGroup));
-                }
+                    TransferItemDoc trItem = TransferItemDoc.Create();
+                    if (trItem.GetFromLinObj(this, item) == ErrorStatus.Success)
+                        yield return new ItemPair { Grouping = groupingDoc, TransferItem = trItem };
+                } while (items.GetNext(ref item));
+            }
+
+            GroupingDoc itemGroup;
+            if (groupingDoc.GetFirst(out itemGroup))
+            {
+                do
+                {
+                    foreach (ItemPair childItmPair in GetAllItemPairs(itemGroup))
+                        yield return childItmPair;
+                } while (groupingDoc.GetNext(ref itemGroup));
             }
         }
 
@@ -485,7 +498,7 @@ namespace Ixrerio.Busi.EstimateData
                     ErrorStatus     trErr     = trItem.GetFromLinObj(this, item);
 
                     // Only contents-type labor items that are not distributed are listed.
-                    if (trErr == ErrorStatus.None && trItem.Type == ItemType.Labor && trItem.CoverageBaseType == CovBaseType.Contents && !trItem.Distributed)
+                    if (trErr == ErrorStatus.Success && trItem.Type == Jalterel.Core.Project.TransferItemType.Labor && trItem.CoverageBaseType == CovBaseType.Contents && !trItem.Distributed)
                     {
                         string cat = trItem.Cat;
                         int grpID  = groupingDoc.ID;
@@ -495,7 +508,7 @@ namespace Ixrerio.Busi.EstimateData
 
                         list.Add(new OldJewelryImportItem(grpID, itmID, groupCode, cat, desc));
                     }
-                } while (items.GetNext(out item));
+                } while (items.GetNext(ref item));
             }
 
             GroupingDoc subGroupingDoc;
@@ -504,7 +517,7 @@ namespace Ixrerio.Busi.EstimateData
                 do
                 {
                     FillJewelryImportItemList(subGroupingDoc, list);
-                } while (groupingDoc.GetNext(out subGroupingDoc));
+                } while (groupingDoc.GetNext(ref subGroupingDoc));
             }
         }
 
@@ -522,7 +535,7 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     if (coverageDoc.Type == covType)
                         contentCovIDs.Add(coverageDoc.ID);
-                } while (coveragesDoc.GetNext(true, out coverageDoc));
+                } while (coveragesDoc.GetNext(true, ref coverageDoc));
             }
 
             return contentCovIDs;
@@ -558,7 +571,7 @@ namespace Ixrerio.Busi.EstimateData
                             }
                         }
                     }
-                } while (sumItemsDoc.GetNext(out sumItemDoc));
+                } while (sumItemsDoc.GetNext(ref sumItemDoc));
             }
 
             return true;
@@ -589,7 +602,7 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     if (sumItem.CoverageID == covID && sumItem.SublimitCoverage == subCovID)
                         return true;
-                } while (sumItems.GetNext(out sumItem));
+                } while (sumItems.GetNext(ref sumItem));
             }
             // A sub-coverage still used only by notes is kept.
             return SubCoverageInUseByUnattachedNotes(covID, subCovID);
@@ -624,7 +637,7 @@ namespace Ixrerio.Busi.EstimateData
                     // minimums and excluded items.
                     if (!CoverageInUseByItems(cov.ID, false, true, true, false))
                         covs.Remove(cov);
-                } while (covs.GetPrev(out cov));
+                } while (covs.GetPrev(ref cov));
             }
         }
 
@@ -644,7 +657,7 @@ namespace Ixrerio.Busi.EstimateData
                         {
                             if (!SubCoverageInUseByItems(cov.ID, subLim.ID))
                                 cov.SubLimits.Remove(subLim);
-                        } while (cov.SubLimits.GetPrev(out subLim));
+                        } while (cov.SubLimits.GetPrev(ref subLim));
                     }
                 } while (Adm.CoverageLossInfo.Coverages.GetNext(cov, false, out cov));
             }
@@ -710,7 +723,7 @@ namespace Ixrerio.Busi.EstimateData
                             // sub-limits of the coverage are removed.
                             if (SubCoverageInUseByItems(covID, subLim.ID))
                                 ReassignSubCoverage(covID, subLim.ID, 0);
-                        } while (useThisForGov.SubLimits.GetNext(out subLim));
+                        } while (useThisForGov.SubLimits.GetNext(ref subLim));
                     }
 
                     RemoveAllSubCoverages(covID);
@@ -735,7 +748,7 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     if (cov.SubLimits.Count > 0)
                         return true;
-                } while (covs.GetNext(false, out cov));
+                } while (covs.GetNext(false, ref cov));
             }
 
             return false;
@@ -784,7 +797,7 @@ namespace Ixrerio.Busi.EstimateData
                                 coverageChangeIDs.Add(covID, newCovID);
                         }
                     }
-                } while (srcCovs.GetNext(false, out cov));
+                } while (srcCovs.GetNext(false, ref cov));
             }
 
             return MergeAdditionalCoverages(srcCovs, ref coverageChangeIDs);
@@ -829,7 +842,7 @@ namespace Ixrerio.Busi.EstimateData
                             changeIDs.Add(oldIDs, newIDs);
                         }
                     }
-                } while (srcCov.SubLimits.GetNext(out subLim));
+                } while (srcCov.SubLimits.GetNext(ref subLim));
             }
         }
 
@@ -874,7 +887,7 @@ namespace Ixrerio.Busi.EstimateData
                                 coverageChangeIDs.Add(covID, newCovID);
                         }
                     }
-                } while (srcCovs.GetNext(true, out cov));
+                } while (srcCovs.GetNext(true, ref cov));
             }
             return true;
         }
@@ -903,7 +916,7 @@ namespace Ixrerio.Busi.EstimateData
             }
 
             // Overriding because Sketch doesn't yet have the ability to compute these types of variables.
-            if (grpDoc.Source == GroupingSource.Manual)
+            if (grpDoc.Source == GroupingSource.List)
             {
                 if (!trySketchOnly && GetVariableValue(grpDoc.Dim, var, out retValue))
                     return true;

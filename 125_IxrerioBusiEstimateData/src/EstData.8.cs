@@ -1,3 +1,4 @@
+using RS = Ixrerio.Data.Res.RS;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +8,8 @@ using Core.Data.Estimation;
 using Core.Busi;
 using Core.Interface.ITables;
 using Core.Sys;
-using Core.Sys.Evaluator;
+using Token = Core.Sys.Evaluator.Token;
+using TokenType = Core.Sys.Evaluator.TokenType;
 
 using Ixrerio.Busi;
 using Ixrerio.Busi.Monetary;
@@ -22,7 +24,6 @@ using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.SystemDoc;
-using Ixrerio.Data.Estimation;
 
 using Ixrerio.Interface.ITables;
 using Core.Data.Res;
@@ -662,7 +663,7 @@ namespace Ixrerio.Busi.EstimateData
                 return false;
             }
 
-            List<Token> tokens = Evaluator.Parse(str, new EvalHandlerAllVarsLegalHandler());
+            List<Token> tokens = Evaluator.Parse(str, new EvalHandlerAllVarsLegalHandler(EvaluatorFlags.NoFlags));
             foreach (Token token in tokens)
             {
                 if (token.Type == TokenType.Variable)
@@ -672,7 +673,7 @@ namespace Ixrerio.Busi.EstimateData
                     // points into Dim.Vars, not into the calc.
                     for (int index = 0; index < Dim.Vars.Length; ++index)
                     {
-                        Dim.VarDataType dataType = Dim.Vars[index];
+                        Dim.VarStruct dataType = Dim.Vars[index];
                         if (varName == dataType.Var)
                         {
                             which = index;
@@ -690,7 +691,7 @@ namespace Ixrerio.Busi.EstimateData
         [NotNull]
         public static string RemoveRoomNamesFromCalc([NotNull] string calc)
         {
-            EvalHandlerAllVarsLegalHandler legalVarHandler = new EvalHandlerAllVarsLegalHandler();
+            EvalHandlerAllVarsLegalHandler legalVarHandler = new EvalHandlerAllVarsLegalHandler(EvaluatorFlags.NoFlags);
             List<Token> tokens = Evaluator.Parse(calc, legalVarHandler);
 
             int shrinkageCount = 0;
@@ -1018,7 +1019,7 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     ItemDoc attachedToItem;
                     // if we find the item and it's a lineItem (not a blank)
-                    if (noteItem.GetItemAttachedTo(out attachedToItem) && attachedToItem.Type == ItemType.SumRef)
+                    if (noteItem.GetItemAttachedTo(out attachedToItem) && attachedToItem.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
                     {
                         return ExpandNoteFromSumRefLineItem(rawNote, attachedToItem);
                     }
@@ -1033,13 +1034,13 @@ namespace Ixrerio.Busi.EstimateData
             ItemDoc item;
             if (rawNote.Contains("{") && Get(itemID, out item))
             {
-                if (item.Type != ItemType.SumRef)
+                if (item.Type != Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
                 {
                     // Anything other than a summary ref line item is swapped for the item it is
                     // attached to. If there is none, or that item is not a summary ref either, the
                     // note stays as it is.
                     item.GetItemAttachedTo(out item);
-                    if (item == null || item.Type != ItemType.SumRef)
+                    if (item == null || item.Type != Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
                     {
                         return rawNote;
                     }

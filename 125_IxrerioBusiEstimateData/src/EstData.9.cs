@@ -8,20 +8,14 @@ using System.Windows;
 using Core.Sys;
 using Core.Data;
 using Core.Data.Estimation;
-using Core.Sys.Collections;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjCalcFormula;
 using Ixrerio.Busi.PL;
 using Sketch;
-using Swift.Estimating;
 using EstimatingRes = Core.Data.Res.RS;
 
 using Ixrerio.Busi.Transfer;
-using Ixrerio.Data.ContactDoc;
-using Core.Sys.Collections.Generic;
-using Core.Utility.Diagnostics;
-using Core.Busi.XactNet.Security;
 using Microsoft.Win32;
 
 //This class extends EstimateDoc (in Ixrerio.Data.ProjDoc) so that any data manipulation
@@ -36,7 +30,7 @@ namespace Ixrerio.Busi.EstimateData
         {
             switch (item.Type)
             {
-                case ItemType.Item:
+                case Ixrerio.Data.ProjDoc.ItemType.SummaryRef:
                     ItemSummaryRefDoc itemSummaryRef;
                     if (!item.GetSummaryRef(out itemSummaryRef))
                         return 0;
@@ -45,17 +39,17 @@ namespace Ixrerio.Busi.EstimateData
                     // and takes no other path.
                     return GetCoverageIDFromSum(itemSummaryRef.SumRef);
 
-                case ItemType.Note:
+                case Ixrerio.Data.ProjDoc.ItemType.Note:
                     ItemNoteDoc itemNoteObj;
                     // Unlike GetCoverageIDs, the result of the lookup is not checked here, so the
                     // out value is used even when the lookup fails.
                     item.GetNote(out itemNoteObj);
                     return itemNoteObj.CoverageID;
-                case ItemType.Image:
+                case Ixrerio.Data.ProjDoc.ItemType.Image:
                     ItemImageDoc itemImageObj;
                     item.GetImage(out itemImageObj);
                     return itemImageObj.CoverageID;
-                case ItemType.Sound:
+                case Ixrerio.Data.ProjDoc.ItemType.Sound:
                     ItemSoundDoc itemSoundObj;
                     item.GetSound(out itemSoundObj);
                     return itemSoundObj.CoverageID;
@@ -74,7 +68,7 @@ namespace Ixrerio.Busi.EstimateData
             
             switch (item.Type)
             {
-                case ItemType.Item:
+                case Ixrerio.Data.ProjDoc.ItemType.SummaryRef:
                     ItemSummaryRefDoc itemSummaryRef;
                     SumItemDoc sumObj;
                     if (item.GetSummaryRef(out itemSummaryRef) && Get(itemSummaryRef.SumRef, out sumObj))
@@ -84,7 +78,7 @@ namespace Ixrerio.Busi.EstimateData
                         return;
                     }
                     break;
-                case ItemType.Note:
+                case Ixrerio.Data.ProjDoc.ItemType.Note:
                     ItemNoteDoc itemNoteObj;
                     if (item.GetNote(out itemNoteObj))
                     {
@@ -93,7 +87,7 @@ namespace Ixrerio.Busi.EstimateData
                         return;
                     }
                     break;
-                case ItemType.Image:
+                case Ixrerio.Data.ProjDoc.ItemType.Image:
                     ItemImageDoc itemImageObj;
                     if (item.GetImage(out itemImageObj))
                     {
@@ -101,7 +95,7 @@ namespace Ixrerio.Busi.EstimateData
                         return;
                     }
                     break;
-                case ItemType.Sound:
+                case Ixrerio.Data.ProjDoc.ItemType.Sound:
                     ItemSoundDoc itemSoundObj;
                     if (item.GetSound(out itemSoundObj))
                     {
@@ -340,7 +334,7 @@ namespace Ixrerio.Busi.EstimateData
                 // When a modifying item is attached, this means it will be atttached to the end of the labor 
                 // minimum for the product type(neck, band etc). And thus we need to handle the labors 
                 // minimums.                
-                if (fromModification == false || item.Type != ItemType.Item)
+                if (fromModification == false || item.Type != Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
                 {
                     int amendedLaborMinCoverageID;
                     int amendedLaborMinSubCoverageID;
@@ -349,7 +343,7 @@ namespace Ixrerio.Busi.EstimateData
                         // we need to find the last labor min entry from the items current position 
                         //(we’ll need to look at the items prior to this new insertion point, because 
                         // item moves are performed by delete the item then reinserting it,
-                        while (currItem.Type != ItemType.Item && currItem.Attached == false)
+                        while (currItem.Type != Ixrerio.Data.ProjDoc.ItemType.SummaryRef && currItem.Attached == false)
                         {
                             if (currItem.GetPrevSibling(out currItem) == false)
                                 return false;
@@ -365,7 +359,7 @@ namespace Ixrerio.Busi.EstimateData
                             // An unattached item is placed after the run of attached non-item rows
                             // that follows the insertion point, so it never splits a summary item
                             // from its attachments.
-                            if (!currItem.GetNextSibling(out currItemInner) || (currItemInner.Type == ItemType.Item) || !currItemInner.Attached)
+                            if (!currItem.GetNextSibling(out currItemInner) || (currItemInner.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef) || !currItemInner.Attached)
                                 break;
                             currItem = currItemInner;
                         }
@@ -589,7 +583,7 @@ namespace Ixrerio.Busi.EstimateData
             }
 
             //Finally, set this AFTER the data manipulation in this method
-            if (!(fromModification) && item.Type == ItemType.Item)
+            if (!(fromModification) && item.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
             {
                 HandleItemsChanged(grpId, -1);
             }
@@ -600,7 +594,7 @@ namespace Ixrerio.Busi.EstimateData
         {
             // The delegate is copied to a local first, so a handler removed on another thread
             // between the null check and the call cannot cause a null reference.
-            var observers = dm;
+            var observers = ItemsChanged;
             if(observers != null)
             {
                 ItemsChangedEventArgs arg = new ItemsChangedEventArgs(groupId, itemCountChange);
@@ -737,10 +731,10 @@ namespace Ixrerio.Busi.EstimateData
         private static bool DoesAvailabiltyTypeAccumulate(ItemAvailabilityType availability)
         {
             // Items with these availabilities are not counted in the quantity and cost totals.
-            if (availability == ItemAvailabilityType.Black ||
-                availability == ItemAvailabilityType.Replace_None ||
-                availability == ItemAvailabilityType.Other_Included_Elsewhere ||
-                availability == ItemAvailabilityType.Removed)
+            if (availability == ItemAvailabilityType.Excluded ||
+                availability == ItemAvailabilityType.ItemPotentiallyReplacesAnother ||
+                availability == ItemAvailabilityType.ItemPotentiallyAdded ||
+                availability == ItemAvailabilityType.PotentialItemRemoved)
             {
                 return false;
             }
@@ -801,21 +795,21 @@ namespace Ixrerio.Busi.EstimateData
         {
             switch (item.Availability)
             {
-                case ItemAvailabilityType.Replace_Customer:
-                    LIN_ChangeAvailability(item, ItemAvailabilityType.Customer_Purchase, item.Scenario, null);
+                case ItemAvailabilityType.ItemReplacesAnother:
+                    LIN_ChangeAvailability(item, ItemAvailabilityType.PotentialItemAdded, item.Scenario, null);
                     break;
-                case ItemAvailabilityType.Replace_None:
-                    LIN_ChangeAvailability(item, ItemAvailabilityType.Other_Included_Elsewhere, item.Scenario, null);
+                case ItemAvailabilityType.ItemPotentiallyReplacesAnother:
+                    LIN_ChangeAvailability(item, ItemAvailabilityType.ItemPotentiallyAdded, item.Scenario, null);
                     break;
 
-                case ItemAvailabilityType.Replace_Warranty:
-                    LIN_ChangeAvailability(item, ItemAvailabilityType.Noted_Elsewhere, item.Scenario, null);
+                case ItemAvailabilityType.UpgradePwiWithAssociations:
+                    LIN_ChangeAvailability(item, ItemAvailabilityType.UpgradePwiNoAssociations, item.Scenario, null);
                     break;
-                case ItemAvailabilityType.Replacement_Note:
+                case ItemAvailabilityType.Upgrade:
                     LIN_AdjustAttachedAvailabilityNotes(item);
                     break;
-                case ItemAvailabilityType.Customer_Purchase:                    
-                case ItemAvailabilityType.Removed:
+                case ItemAvailabilityType.PotentialItemAdded:                    
+                case ItemAvailabilityType.PotentialItemRemoved:
                     break;
             }
         }
@@ -849,29 +843,29 @@ namespace Ixrerio.Busi.EstimateData
             //now update the replaced references if the type requires it and redirect the qty/cost contributions.
             switch (type)
             {
-                case ItemAvailabilityType.Normal:
-                case ItemAvailabilityType.Other_Included_Elsewhere:
-                case ItemAvailabilityType.Reference_Only:
-                case ItemAvailabilityType.Customer_Purchase:
-                case ItemAvailabilityType.Removed:
+                case ItemAvailabilityType.Standard:
+                case ItemAvailabilityType.ItemPotentiallyAdded:
+                case ItemAvailabilityType.ItemPotentiallyRemoved:
+                case ItemAvailabilityType.PotentialItemAdded:
+                case ItemAvailabilityType.PotentialItemRemoved:
                     item.Replaces = null;
                     this.QuickLookup.SetReplaces(itemId, null, type);
                     break;
-                case ItemAvailabilityType.Replace_None:
-                case ItemAvailabilityType.Replace_Customer:
-                case ItemAvailabilityType.Replacement_Note:
-                case ItemAvailabilityType.Replace_Warranty:
-                case ItemAvailabilityType.Noted_Elsewhere:
+                case ItemAvailabilityType.ItemPotentiallyReplacesAnother:
+                case ItemAvailabilityType.ItemReplacesAnother:
+                case ItemAvailabilityType.Upgrade:
+                case ItemAvailabilityType.UpgradePwiWithAssociations:
+                case ItemAvailabilityType.UpgradePwiNoAssociations:
                     item.Replaces = replaces;
                     this.QuickLookup.SetReplaces(itemId, replaces, type);
                     break;
             }
 
             // handle updating replaces links and qty/cost contributino if changing from or to certain types.
-            if (type == ItemAvailabilityType.Replace_None ||
-                type == ItemAvailabilityType.Replace_Customer ||
-                oldType == ItemAvailabilityType.Replace_None ||
-                oldType == ItemAvailabilityType.Replace_Customer)
+            if (type == ItemAvailabilityType.ItemPotentiallyReplacesAnother ||
+                type == ItemAvailabilityType.ItemReplacesAnother ||
+                oldType == ItemAvailabilityType.ItemPotentiallyReplacesAnother ||
+                oldType == ItemAvailabilityType.ItemReplacesAnother)
             {
                 HandleItemScenarioReplaces(oldReplaces, replaces, (oldType != type), replacesOrigAccum, scenario);
             }
@@ -892,7 +886,7 @@ namespace Ixrerio.Busi.EstimateData
                 UIExchange.EDCommRefreshLineItems();
             }
 
-            if (item.Type == ItemType.Item)
+            if (item.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
             {
                 if (UIExchange != null)
                 {
@@ -908,8 +902,8 @@ namespace Ixrerio.Busi.EstimateData
             // update web item
             // this detects the paid and incurred flag changed to change the transfer's paid and incurred flag 
             // because that the latter 2 determine the item type
-            bool oldItemDontCountToAverage = oldType == ItemAvailabilityType.Noted_Elsewhere || oldType == ItemAvailabilityType.Replace_Warranty;
-            bool newItemDontCountToAverage = type == ItemAvailabilityType.Noted_Elsewhere || type == ItemAvailabilityType.Replace_Warranty;
+            bool oldItemDontCountToAverage = oldType == ItemAvailabilityType.UpgradePwiNoAssociations || oldType == ItemAvailabilityType.UpgradePwiWithAssociations;
+            bool newItemDontCountToAverage = type == ItemAvailabilityType.UpgradePwiNoAssociations || type == ItemAvailabilityType.UpgradePwiWithAssociations;
 
             // When the item moves into or out of Noted_Elsewhere or Replace_Warranty, it is
             // modified through a transfer copy and the method returns straight away, without the
@@ -917,7 +911,7 @@ namespace Ixrerio.Busi.EstimateData
             if (newItemDontCountToAverage != oldItemDontCountToAverage)
             {
                 var xfer = TransferItemDoc.Create();
-                if (xfer.GetFromLinObj(this, item) == ErrorStatus.None)
+                if (xfer.GetFromLinObj(this, item) == ErrorStatus.Success)
                 {
                     xfer.PaidIfIncurred = newItemDontCountToAverage;
                     return LIN_ModifyItemNoPLCheck(itemID, xfer, true, true);
@@ -971,14 +965,14 @@ namespace Ixrerio.Busi.EstimateData
                         // Each replaced item goes back to Normal with no replaces of its own; the
                         // recursive call then adjusts that item's totals if its accumulation
                         // changed.
-                        LIN_ChangeAvailability(replacesID, ItemAvailabilityType.Normal, scenario, null);
+                        LIN_ChangeAvailability(replacesID, ItemAvailabilityType.Standard, scenario, null);
                         ItemDoc item;
                         if (Get(replacesID, out item))
                         {
                             bool nowAccum = LIN_DoesItemAccumulateInInitialSettlement(replacesID);
                             if (oldAccum != nowAccum)
                             {
-                                AccumulateChangedUpdateTotals(item, ItemAvailabilityType.Normal, item.ID, nowAccum, ItemAvailabilityType.Normal);
+                                AccumulateChangedUpdateTotals(item, ItemAvailabilityType.Standard, item.ID, nowAccum, ItemAvailabilityType.Standard);
                             }
                         }
                     }
@@ -989,14 +983,14 @@ namespace Ixrerio.Busi.EstimateData
                     {
                         bool oldAccum;
                         replacesOrigAccum.TryGetValue(replacesID, out oldAccum);
-                        LIN_ChangeAvailability(replacesID, ItemAvailabilityType.Normal, scenario, null);
+                        LIN_ChangeAvailability(replacesID, ItemAvailabilityType.Standard, scenario, null);
                         ItemDoc item;
                         if (Get(replacesID, out item))
                         {
                             bool nowAccum = LIN_DoesItemAccumulateInInitialSettlement(replacesID);
                             if (oldAccum != nowAccum)
                             {
-                                AccumulateChangedUpdateTotals(item, ItemAvailabilityType.Normal, item.ID, nowAccum, ItemAvailabilityType.Normal);
+                                AccumulateChangedUpdateTotals(item, ItemAvailabilityType.Standard, item.ID, nowAccum, ItemAvailabilityType.Standard);
                             }                       
                         }
                     }
@@ -1008,14 +1002,14 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     bool oldAccum;
                     replacesOrigAccum.TryGetValue(replacesID, out oldAccum);
-                    LIN_ChangeAvailability(replacesID, ItemAvailabilityType.Normal, scenario, null);
+                    LIN_ChangeAvailability(replacesID, ItemAvailabilityType.Standard, scenario, null);
                     ItemDoc item;
                     if (Get(replacesID, out item))
                     {
                         bool nowAccum = LIN_DoesItemAccumulateInInitialSettlement(replacesID);
                         if (oldAccum != nowAccum)
                         {
-                            AccumulateChangedUpdateTotals(item, ItemAvailabilityType.Normal, item.ID, nowAccum, ItemAvailabilityType.Normal);
+                            AccumulateChangedUpdateTotals(item, ItemAvailabilityType.Standard, item.ID, nowAccum, ItemAvailabilityType.Standard);
                         }   
                     }
                 }
@@ -1026,14 +1020,14 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     bool oldAccum;
                     replacesOrigAccum.TryGetValue(replacesID, out oldAccum);
-                    LIN_ChangeAvailability(replacesID, ItemAvailabilityType.Normal, scenario, null);
+                    LIN_ChangeAvailability(replacesID, ItemAvailabilityType.Standard, scenario, null);
                     ItemDoc item;
                     if (Get(replacesID, out item))
                     {
                         bool nowAccum = LIN_DoesItemAccumulateInInitialSettlement(replacesID);
                         if (oldAccum != nowAccum)
                         {
-                            AccumulateChangedUpdateTotals(item, ItemAvailabilityType.Normal, item.ID, nowAccum, ItemAvailabilityType.Normal);
+                            AccumulateChangedUpdateTotals(item, ItemAvailabilityType.Standard, item.ID, nowAccum, ItemAvailabilityType.Standard);
                         }
                     }
                 }
@@ -1055,7 +1049,7 @@ namespace Ixrerio.Busi.EstimateData
             }
             if (newReplaces != null)
             {
-                foreach (var replacesId in newReplaces)
+                foreach (int replacesId in newReplaces)
                 {
                     if (!replacesOrigAccum.ContainsKey(replacesId))
                     {

@@ -1,34 +1,30 @@
 #pragma warning disable 0436
+using ComponentsDoc = Ixrerio.Data.ProjDoc.ComponentsDoc;
+using RS = Ixrerio.Data.Res.RS;
 using System;
 using System.Collections.Generic;
 using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Xml.XPath;
-using Core.Busi.LogicEngine;
 using Core.Busi.SmartObjects;
 using Core.Data;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Core.Data.Res;
 using Core.Interface.IDatabase;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Trail;
 using Sketch.Interface;
-using Ixrerio.Busi.IsolatedStorageUtils;
-using Ixrerio.Busi.LifeExpectancies;
-using Ixrerio.Busi.MultiDensity;
-using Ixrerio.Busi.MultiDensityVendor;
+using Sketch.CoreInterface;
 using Ixrerio.Busi.PL;
-using Ixrerio.Busi.SqlDynamicBuilding.Projects;
-using Ixrerio.Busi.SqlDynamicBuilding.Projects.CoveragesOptionsDoc;
 using Ixrerio.Busi.Transfer;
-using Ixrerio.Busi.XactNet;
 using Ixrerio.Busi.XssCache;
 using Ixrerio.Data;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjCalcFormula;
 using Ixrerio.Data.ProjDoc;
+using ComponentDoc = Ixrerio.Data.ProjDoc.ComponentDoc;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
@@ -40,9 +36,7 @@ using Core.Interface.ITables;
 using Core.Sys.Drawing;
 using Core.Trail;
 using Sketch.Interface;
-using Ixrerio.Busi.LifeExpectancies;
 using Ixrerio.Busi.Monetary;
-using Ixrerio.Busi.MultiDensityVendor;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.XssCache;
 using Ixrerio.Data;
@@ -109,7 +103,6 @@ namespace Ixrerio.Busi.EstimateData
         private bool _newCurrentLinTrItem;
         private TransferItemDoc _currentLinTrItem;
         private bool _changed;
-        private bool _readOnly;
         private Session _freqSession;
         private CSEstUIExchange _uiExchange;
         private IEwd2Communicate _ewd2Communicate;
@@ -154,7 +147,7 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     sumAsm.SptRef = newSptID;
                 }
-                while (GetNextSumAsmUsingSpt(oldSptID, sumAsm, ref sumAsm));
+                while (GetNextSumAsmUsingSpt(oldSptID, sumAsm, out sumAsm));
             }
             // The old event is removed only after every assembly has been repointed.
             RemoveSupportingEvent(oldSptID);
@@ -218,11 +211,11 @@ namespace Ixrerio.Busi.EstimateData
             {
                 do
                 {
-                    sumAsm.GetSumActivity(ref sumActDoc);
+                    sumAsm.GetSumActivity(out sumActDoc);
 
                     act = sumActDoc.Act;
 
-                    sumAsm.GetSumItem(ref sumItemDoc);
+                    sumAsm.GetSumItem(out sumItemDoc);
                     int sumItemID = sumItemDoc.ID;
 
                     // Save current unit price of item
@@ -256,7 +249,7 @@ namespace Ixrerio.Busi.EstimateData
                     // Update quick lookup with new unit price
                     double newUnitPrice = SUM_GetActUnitPrice(sumActDoc, true);
                     AddSumUnitDiffToQuickLookup(sumItemID, prevUnitPrice, newUnitPrice);
-                } while (GetNextSumAsmUsingSpt(sptID, sumAsm, ref sumAsm));
+                } while (GetNextSumAsmUsingSpt(sptID, sumAsm, out sumAsm));
             }
 
             // When the incoming event matched an existing one, that entry is collapsed into sptID,
@@ -305,7 +298,7 @@ namespace Ixrerio.Busi.EstimateData
                     SuppEventDoc repairedBySuppEvent = new SuppEventDoc(nonRepairedBySuppEvent);
 
                     int oldID = 0;
-                    bool found = repairedBySuppEvents.Exists(nonRepairedBySuppEvent, ref oldID);
+                    bool found = repairedBySuppEvents.Exists(nonRepairedBySuppEvent, out oldID);
 
                     repairedBySuppEvents.Remove(nonRepairedBySuppEvent);
                     nonRepairedBySuppEvents.Add(repairedBySuppEvent);
@@ -391,25 +384,25 @@ namespace Ixrerio.Busi.EstimateData
             //No global enforcement for Material or Equipment.
             if (div == "M" || div == "E")
             {
-                return LaborEfficienciesType.None;
+                return LaborEfficienciesType.DontApply;
             }
 
-            if (Prm.LaborEfficienciesTypeValue == LaborEfficienciesType.None)
+            if (Prm.LaborEfficienciesTypeValue == LaborEfficienciesType.DontApply)
             {
-                return LaborEfficienciesType.None;
+                return LaborEfficienciesType.DontApply;
             }
 
             // Use the labor efficiency of the first component tied to the spt
             object possibleLeUsed;
             PerformActionOnSumAsmWithSptID(sptID, GetLaborEfficienciesUsedFotSpt, null, out possibleLeUsed);
             // No matching assembly leaves outData null, which maps to None.
-            return possibleLeUsed == null ? LaborEfficienciesType.None : (LaborEfficienciesType)possibleLeUsed;
+            return possibleLeUsed == null ? LaborEfficienciesType.DontApply : (LaborEfficienciesType)possibleLeUsed;
         }
 
         private bool GetLaborEfficienciesUsedFotSpt([NotNull] SumAssemblyDoc sumAsm, [CanBeNull] object inData, [NotNull] out object outData)
         {
             // An assembly whose component cannot be found still stops the search and reports None.
-            outData = LaborEfficienciesType.None;
+            outData = LaborEfficienciesType.DontApply;
             int cmpID = sumAsm.CmpRef;
             ComponentDoc cmp;
             if (Get(cmpID, out cmp))
@@ -562,7 +555,7 @@ namespace Ixrerio.Busi.EstimateData
                     ComponentDoc repairedByComponent = new ComponentDoc(nonRepairedByComponent);
 
                     int oldID = 0;
-                    bool found = repairedByComponents.Exists(nonRepairedByComponent, ref oldID);
+                    bool found = repairedByComponents.Exists(nonRepairedByComponent, out oldID);
 
                     repairedByComponents.Remove(nonRepairedByComponent);
                     nonRepairedByComponents.Add(repairedByComponent);
@@ -684,7 +677,7 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     // Detach LinItem and get the quantity for the component at this given ID
                     trItem = TransferItemDoc.Create();
-                    trItem.GetFromLinObj(this, curLink.LinID, null, ItemFlags.UnitPricesIfMissing | ItemFlags.CountComputationRequests | ItemFlags.ReplacedBy | ItemFlags.SuppEvents);
+                    trItem.GetFromLinObj(this, curLink.LinID, null, ItemFlags.Calculation | ItemFlags.UnitPrice | ItemFlags.Attributes | ItemFlags.DivPrices | ItemFlags.LaborBurden | ItemFlags.Assemblies | ItemFlags.Components);
 
                     if (transferItemCache != null)
                     {
@@ -706,7 +699,7 @@ namespace Ixrerio.Busi.EstimateData
 
                 // Items with a price note, and items replaced by something added to the estimate,
                 // contribute nothing.
-                if (trItem.PriceNote.Length == 0 && irbType != ItemReplacedByType.Area_or_Item_added_to_estimate)
+                if (trItem.PriceNote.Length == 0 && irbType != ItemReplacedByType.UpgradedDoNotUseForSettlement)
                 {
                     // The cached transfer item is shared, so its quantity is overwritten with this
                     // link's quantity before use.
@@ -807,7 +800,7 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     //Detach LinItem and get the quantity for the component at this given ID
                     trItem = TransferItemDoc.Create();
-                    trItem.GetFromLinObj(this, curLink.LinID, null, ItemFlags.NoMarkup | ItemFlags.SuppEvents | ItemFlags.CountComputationRequests | ItemFlags.ReplacedBy);
+                    trItem.GetFromLinObj(this, curLink.LinID, null, ItemFlags.Calculation | ItemFlags.Attributes | ItemFlags.DivPrices | ItemFlags.LaborBurden | ItemFlags.Assemblies | ItemFlags.Components);
                 }
                 else
                 {
@@ -975,7 +968,7 @@ namespace Ixrerio.Busi.EstimateData
 
             // With no labour efficiency set, no component can be an applied BSC, so the empty list
             // is returned without scanning.
-            if (onlyIfApplied && Prm.LaborEfficienciesTypeValue == LaborEfficienciesType.None)
+            if (onlyIfApplied && Prm.LaborEfficienciesTypeValue == LaborEfficienciesType.DontApply)
             {
                 return bscList;
             }
@@ -1110,7 +1103,7 @@ namespace Ixrerio.Busi.EstimateData
             // The order matters: non-labour components or no labour efficiency give NotApplicable
             // before BscApplies is looked at, and any efficiency other than FactoredIn counts as
             // Yes.
-            if (laborCmp.Div != "L" || LaborEfficienciesType == LaborEfficienciesType.None)
+            if (laborCmp.Div != "L" || LaborEfficienciesType == LaborEfficienciesType.DontApply)
             {
                 return BscApplyType.NotApplicable;
             }

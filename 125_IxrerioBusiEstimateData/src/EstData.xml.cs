@@ -4,18 +4,14 @@ using System.Linq;
 using System.Collections.Generic;
 
 using Core.Sys;
-using Core.Sys.Diag;
 using Core.Trail;
-using Core.XactNet;
 
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.Acct;
 using Ixrerio.Data.Contact;
 using Core.Data;
 using Core.Data.Estimation;
-using Core.Data.Finance;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.Transfer;
 
@@ -55,7 +51,7 @@ namespace Ixrerio.Busi.EstimateData
 					return true;
 				}
 
-				return Add(RS.S_ALL, RS.S_ALL, itemID.ToString(Fmt.L));
+				return Add(RS.S_ALL, RS.S_ALL, itemID.ToString("0"));
 			}
 
 			//	if act == "*ALL*" then check act, sel and cat
@@ -328,17 +324,17 @@ namespace Ixrerio.Busi.EstimateData
 			{
 				switch (itemDoc.Type)
 				{
-				case ItemType.LineItem:
+				case Ixrerio.Data.ProjDoc.ItemType.SummaryRef:
 					// Excluded line items are skipped rather than ending the run, so notes after
 					// them are still collected.
 					if (LIN_IsItemExcluded(itemDoc.ID))
 						break;
 					return notes;
-				case ItemType.Note:
+				case Ixrerio.Data.ProjDoc.ItemType.Note:
 					if (!(includeAttached && itemDoc.Attached || includeUnattached && !itemDoc.Attached))
 						break;
 					// Error notes made from broken line items are never included.
-					if (itemDoc.ItemAutoCreated == ItemAutoCreatedType.BadLineItem || (!includeSystemNotes && IsSystemNote(itemDoc)))
+					if (itemDoc.ItemAutoCreated == ItemAutoCreatedType.DislinkedItemNote || (!includeSystemNotes && IsSystemNote(itemDoc)))
 						break;
 					ItemNoteDoc dox;
 					itemDoc.GetNote(out dox);
@@ -463,7 +459,7 @@ namespace Ixrerio.Busi.EstimateData
 			// Shifting down: when every selected item is attached, the last one is the anchor.
 			// Otherwise the loop's break leaves id on the last unattached item scanned from the
 			// end.
-			if (dir == ItemShiftType.ShiftLineItemDown)
+			if (dir == ItemShiftType.Down)
 			{
 				bool allLinked = true;
 				for (int i = count-1; i >= 0; i--)
@@ -506,8 +502,8 @@ namespace Ixrerio.Busi.EstimateData
 				{
 					ItemDoc item;
 					Get(itemID, out item);
-					if (item.Attached && (item.Type == ItemType.Note || item.Type == ItemType.SubCategory ||
-							item.Type == ItemType.Choice))
+					if (item.Attached && (item.Type == Ixrerio.Data.ProjDoc.ItemType.Note || item.Type == Ixrerio.Data.ProjDoc.ItemType.SubCategory ||
+							item.Type == Ixrerio.Data.ProjDoc.ItemType.Choice))
 					{
 						ItemDoc itemAt;
 						if (item.GetItemAttachedTo(out itemAt))
@@ -568,22 +564,22 @@ namespace Ixrerio.Busi.EstimateData
 			// the top.
 			if (!item.GetPrevSibling(out prevItem))
 			{
-				ShiftSelectedItems(items, ItemShiftType.MoveLineItemToTop);
+				ShiftSelectedItems(items, ItemShiftType.Top);
 				return;
 			}
 
 			ItemDoc firstItem;
 			Get(items[0], out firstItem);
 
-			if (firstItem.Type == ItemType.Note && firstItem.Attached)
+			if (firstItem.Type == Ixrerio.Data.ProjDoc.ItemType.Note && firstItem.Attached)
 			{
 				// An attached note cannot sit after unattached notes, so the walk goes back past
 				// them. If it reaches the start, the items move to the top.
-				while (prevItem.Type == ItemType.Note && !prevItem.Attached)
+				while (prevItem.Type == Ixrerio.Data.ProjDoc.ItemType.Note && !prevItem.Attached)
 				{
 					if (!prevItem.GetPrevSibling(out prevItem))
 					{
-						ShiftSelectedItems(items, ItemShiftType.MoveLineItemToTop);
+						ShiftSelectedItems(items, ItemShiftType.Top);
 						return;
 					}
 				}
@@ -603,7 +599,7 @@ namespace Ixrerio.Busi.EstimateData
 				//	Hmmmm... User has selected "Move before" a line item that begins a
 				//	series of attached notes immediately after MOVING TO END of the group.
 				//	This behavior doesn't make sense.
-				ShiftSelectedItems(items, ItemShiftType.MoveLineItemToEnd);
+				ShiftSelectedItems(items, ItemShiftType.Bottom);
 			}
 			else
 				MoveItemsAfter(items, prevItem.ID);
@@ -627,7 +623,7 @@ namespace Ixrerio.Busi.EstimateData
 				IDRefList items = new IDRefList { item.ID };
 				
 				if (nextItemId == -1)
-					ShiftSelectedItems(items, ItemShiftType.MoveLineItemToEnd);
+					ShiftSelectedItems(items, ItemShiftType.Bottom);
 				else
 				{
 					MoveItemsBefore(items, nextItemId);
@@ -645,7 +641,7 @@ namespace Ixrerio.Busi.EstimateData
 			if (!Get(id, out doc))
 				return(false);
 
-			if (dir == ItemShiftType.ShiftLineItemUp)
+			if (dir == ItemShiftType.Up)
 			{
 				ItemDoc prev;
 
@@ -675,7 +671,7 @@ namespace Ixrerio.Busi.EstimateData
 
 				afterID = prevPrev.ID;
 			}
-			else if (dir == ItemShiftType.ShiftLineItemDown)
+			else if (dir == ItemShiftType.Down)
 			{
 				ItemDoc next;
 
@@ -709,7 +705,7 @@ namespace Ixrerio.Busi.EstimateData
 					}
 				}
 			}
-			else if (dir == ItemShiftType.MoveLineItemToTop)
+			else if (dir == ItemShiftType.Top)
 				afterID = -1;
 			else
 				GetLastItemInGrp(doc.GrpID, out afterID);
@@ -772,7 +768,7 @@ namespace Ixrerio.Busi.EstimateData
 			{
 				do
 				{
-					if (item.Type == ItemType.LineItem)
+					if (item.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
 					{
 						ItemSummaryRefDoc sref;
 						item.GetSummaryRef(out sref);
@@ -852,7 +848,7 @@ namespace Ixrerio.Busi.EstimateData
 			{
 				do
 				{
-					if (item.Type == ItemType.LineItem)
+					if (item.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
 					{
 						ItemSummaryRefDoc sref;
 						item.GetSummaryRef(out sref);
@@ -907,14 +903,14 @@ namespace Ixrerio.Busi.EstimateData
 		public TransferItemDoc GetDisplayLinItemCheckForError([NotNull] ItemDoc item)
 		{
 			var ti = TransferItemDoc.Create();
-			ErrorStatus errorCode = ti.GetFromLinObj(this, item, null, ItemFlags.AllOn);
+			ErrorStatus errorCode = ti.GetFromLinObj(this, item, null, ItemFlags.LinFill);
 
-			if (errorCode != ErrorStatus.ERR_NONE)
+			if (errorCode != ErrorStatus.Success)
 			{
 				// After the broken line item becomes a note, the transfer item is reloaded so it
 				// reflects the note.
 				ChangeDislinkedItemToNote(item, errorCode);
-				ti.GetFromLinObj(this, item, null, ItemFlags.AllOn);
+				ti.GetFromLinObj(this, item, null, ItemFlags.LinFill);
 			}
 
 			return ti;
@@ -924,7 +920,7 @@ namespace Ixrerio.Busi.EstimateData
 
 		bool ChangeDislinkedItemToNote([NotNull] ItemDoc item, ErrorStatus status)
 		{
-			if (item.Type != ItemType.LineItem)
+			if (item.Type != Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
 				return false;
 
 			ItemSummaryRefDoc sref;
@@ -936,9 +932,9 @@ namespace Ixrerio.Busi.EstimateData
 
 			// The type is changed before the note document is created on the item. The bold
 			// BadLineItem note is left out of note lists.
-			item.Type = ItemType.Note;
+			item.Type = Ixrerio.Data.ProjDoc.ItemType.Note;
 			ItemNoteDoc dox = new ItemNoteDoc(item);
-			item.ItemAutoCreated = ItemAutoCreatedType.BadLineItem;
+			item.ItemAutoCreated = ItemAutoCreatedType.DislinkedItemNote;
 			item.Bold = true;
 
 			string doxText = GetDislinkedItemErrorMessage(status, sref, sumItem);
@@ -953,19 +949,19 @@ namespace Ixrerio.Busi.EstimateData
 			string type;
 			switch (status)
 			{
-				case ErrorStatus.ERR_STORE:
+				case ErrorStatus.Failure:
 					type = RS.LIN_LIST_DISLINKED_ITEM_SPT;
 					break;
-				case ErrorStatus.ERR_COMPONENT:
+				case ErrorStatus.ComponentNotFound:
 					type = RS.LIN_LIST_DISLINKED_ITEM_CMP;
 					break;
-				case ErrorStatus.ERR_SUM_ITEM:
+				case ErrorStatus.SumNotFound:
 					type = RS.LIN_LIST_DISLINKED_ITEM_SUM;
 					break;
-				case ErrorStatus.ERR_ITEM_ACT:
+				case ErrorStatus.ItemActNotFound:
 					type = RS.LIN_LIST_DISLINKED_ITEM_ITEM_ACT;
 					break;
-				case ErrorStatus.ERR_CAT:
+				case ErrorStatus.CatNotFound:
 					type = RS.LIN_LIST_DISLINKED_ITEM_CAT;
 					break;
 				default:

@@ -1,3 +1,5 @@
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
+using ProjectType = Ixrerio.Data.ProjDoc.ProjectType;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys;
@@ -33,7 +35,7 @@ namespace Ixrerio.Busi.EstimateData
 
             // The flood-only settings below are applied only for FEMA flood projects, but the
             // billing sheet choice further down is set for every project.
-            var isFemaFlood = info.IsFemaFlood();
+            var isFemaFlood = info.IsFemaFlood;
             if (isFemaFlood)
             {
                 LoadEstimateCoveragesDefaults(estCode, estDoc, xm8State, adm, info, isAsgn);
@@ -45,10 +47,10 @@ namespace Ixrerio.Busi.EstimateData
                 claimInfo.AutoUpdateLossRecap = true;
 
                 claimInfo.AutoUpdateCM = true;
-                ProofOfLoss pol = claimInfo.ProofOfLoss;
+                CombinedProofOfLoss pol = claimInfo.ProofOfLoss;
                 pol.ACVProofOfLoss.IncludeOtherStructure = true;
                 pol.ACVProofOfLoss.AddlAmtInsurance = addlAmtInsurance;
-                ReplacementCostRpt rcr = claimInfo.ReplacementCostRpt;
+                ReplacementCostRptDoc rcr = claimInfo.ReplacementCostRpt;
                 rcr.IncludeOtherStructures = true;
                 rcr.AddlAmountInsurance = addlAmtInsurance;
                 rcr.IncludeContents = true;
@@ -78,19 +80,19 @@ namespace Ixrerio.Busi.EstimateData
 
             // A debug switch that turns standard projects into flood projects before the flood
             // check runs.
-            if (DebugMode.TreatStandardAsFemaFlood && info.ProjType == ProjectType.STANDARD)
+            if (DebugMode.TreatStandardAsFemaFlood && info.ProjType == ProjectType.Standard)
             {
-                info.ProjType = ProjectType.FEMA_FLOOD;
+                info.ProjType = ProjectType.FemaFlood;
             }
 
-            if (info.IsFemaFlood())
+            if (info.IsFemaFlood)
             {
 
                 // Starts from an empty schedule when no cached defaults exist, in which case no
                 // flood coverages get added.
                 FloodCoverageDefaultsDoc schedule = new FloodCoverageDefaultsDoc();
                 XactDoc xmlCache;
-                if (xm8State.CoreTables.GlobalData.Get(GlobalDataType.FloodCoverageDefaultsDoc, out xmlCache))
+                if (xm8State.CoreTables.GlobalData.Get(GlobalDataType.FloodCoverageDefaults, out xmlCache))
                 {
                     if (xmlCache != null)
                     {
@@ -106,13 +108,13 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     var covList = coverages.GetList(false);
 
-                    var building = (CoverageDoc)covList.FirstOrDefault(covDoc => covDoc.Type == CovBaseType.BASE_COVERAGE);
+                    var building = (CoverageDoc)covList.FirstOrDefault(covDoc => covDoc.Type == CovBaseType.Structural);
                     if (building != null)
                     {
                         buildingCoverage = new CoverageDoc(building);
                     }
 
-                    var content = (CoverageDoc)covList.FirstOrDefault(covDoc => covDoc.Type == CovBaseType.CONTENTS);
+                    var content = (CoverageDoc)covList.FirstOrDefault(covDoc => covDoc.Type == CovBaseType.Contents);
                     if (content != null)
                     {
                         contentCoverage = new CoverageDoc(content);
@@ -138,7 +140,7 @@ namespace Ixrerio.Busi.EstimateData
                         // Existing values go only into the first schedule entry of each type whose
                         // limit, deductible and reserve are all editable; later entries keep the
                         // schedule defaults.
-                        if (foundBuilding == false && floodCoverage.Type == CovBaseType.BASE_COVERAGE)
+                        if (foundBuilding == false && floodCoverage.Type == Ixrerio.Data.CovBaseType.Structural)
                         {
                             if (floodCoverage.PolicyLimitReadOnly == false && floodCoverage.DeductibleReadOnly == false && floodCoverage.ReserveReadOnly == false)
                             {
@@ -153,7 +155,7 @@ namespace Ixrerio.Busi.EstimateData
                             }
                         }
 
-                        if (foundContent == false && floodCoverage.Type == CovBaseType.CONTENTS)
+                        if (foundContent == false && floodCoverage.Type == Ixrerio.Data.CovBaseType.Contents)
                         {
                             if (floodCoverage.PolicyLimitReadOnly == false && floodCoverage.DeductibleReadOnly == false && floodCoverage.ReserveReadOnly == false)
                             {
@@ -189,9 +191,9 @@ namespace Ixrerio.Busi.EstimateData
                 adm.CoverageLossInfo.ApplyDeductibleAcrossAllCoveragesUI = false;
 
                 // Any policy type ranked below HO3 is raised to HO3.
-                if (adm.CoverageLossInfo.PolicyType < Jalterel.Core.Project.PolicyTypeEnum.HO3)
+                if (adm.CoverageLossInfo.PolicyType < Ixrerio.Data.ProjDoc.CovLossInfoDoc.PolicyTypeEnum.Residential)
                 {
-                    adm.CoverageLossInfo.PolicyType = Jalterel.Core.Project.PolicyTypeEnum.HO3;
+                    adm.CoverageLossInfo.PolicyType = Ixrerio.Data.ProjDoc.CovLossInfoDoc.PolicyTypeEnum.Residential;
                 }
 
                 coverages.ApplyLimits = true;

@@ -1,3 +1,4 @@
+using ItemDef2 = Ixrerio.Busi.PL.ItemDef2;
 using System;
 using System.Collections.Generic;
 
@@ -6,6 +7,7 @@ using Core.Busi.SmartObjects;
 using Ixrerio.Interface.ITables;
 using Core.Data;
 using Ixrerio.Data.ProjDoc;
+using ItemDoc = Ixrerio.Data.ProjDoc.ItemDoc;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Busi.Transfer;
@@ -132,7 +134,7 @@ namespace Ixrerio.Busi.EstimateData
                 if (Get(linID, out item))
                 {
                     TransferItemDoc trItem = TransferItemDoc.Create();
-                    if (trItem.GetFromLinObj(this, item) == ErrorStatus.OK)
+                    if (trItem.GetFromLinObj(this, item) == ErrorStatus.Success)
                     {
                         // The container's UserName comes from the first copied item whose
                         // AddedByUser is set.
@@ -145,7 +147,7 @@ namespace Ixrerio.Busi.EstimateData
                         trItem.ManagementInformationReviewed = false;
 
                         // A line item has no parent item; any other item whose header is not being copied is no longer attached.
-                        bool isLine = (trItem.Type == ItemType.Line);
+                        bool isLine = (trItem.Type == Jalterel.Core.Project.TransferItemType.Item);
                         ItemDoc orphanCheck;
                         // A non-line item is copied as unattached when its parent header is not
                         // among the items being copied.
@@ -178,7 +180,7 @@ namespace Ixrerio.Busi.EstimateData
             // Is the coverage be used in the new proj missing?  If so and if it isn't in OL, return true
             CoveragesDoc cov = Adm.CoverageLossInfo.Coverages;
 
-            if (trItem.Type != ItemType.Line)
+            if (trItem.Type != Jalterel.Core.Project.TransferItemType.Item)
             {
                 return false;
             }
@@ -453,7 +455,7 @@ namespace Ixrerio.Busi.EstimateData
             errorStr = "";
             missingSupplied = false;
             result = 0.0;
-            if (trItem.Type != ItemType.Line)
+            if (trItem.Type != Jalterel.Core.Project.TransferItemType.Item)
             {
                 return false;
             }
@@ -579,7 +581,7 @@ namespace Ixrerio.Busi.EstimateData
                 LIN_DeleteAttachedNote(linItem, ItemAutoCreatedType.SystemAutoCreated);
 
                 // Add a special history entry
-                AddModificationToTrItemHistory(newTrItem, ModificationDoc.ModificationTypeEnum.CostUpdated);
+                AddModificationToTrItemHistory(newTrItem, ModificationDoc.ModificationTypeEnum.price);
             }
 
             // no need to do modification checking on replacements, since they are already performed.
@@ -615,7 +617,7 @@ namespace Ixrerio.Busi.EstimateData
             // Also Check to see if coverage or a sublimitnumber changed
             bool forcePLLaborChange = false;
             IDRefList replacedBy = null;
-            ItemReplacedByType itemRepType = ItemReplacedByType.CoverageChange;
+            ItemReplacedByType itemRepType = ItemReplacedByType.NotReplaced;
             SumItemDoc sumItem;
             if (isPriced)
             {
@@ -631,11 +633,11 @@ namespace Ixrerio.Busi.EstimateData
                     sumRef.DepreciationType != newTrItem.DeprecType ||
                     sumRef.Recoverable != newTrItem.Recoverable)
                 {
-                    AddModificationToTrItemHistory(newTrItem, ModificationDoc.ModificationTypeEnum.DepreciationUpdated);
+                    AddModificationToTrItemHistory(newTrItem, ModificationDoc.ModificationTypeEnum.depreciation);
                 }
                 else if (SysMath.CompareDoubles(sumItem.LifeExpectancy, newTrItem.LifeExpectancy) != 0)
                 {
-                    AddModificationToTrItemHistory(newTrItem, ModificationDoc.ModificationTypeEnum.DepreciationUpdated);
+                    AddModificationToTrItemHistory(newTrItem, ModificationDoc.ModificationTypeEnum.depreciation);
                 }
             }
 
@@ -759,7 +761,7 @@ namespace Ixrerio.Busi.EstimateData
                 newTrItem.Skipped = false;
                 newTrItem.SkippedUser = string.Empty;
 
-                AddModificationToTrItemHistory(newTrItem, ModificationDoc.ModificationTypeEnum.CostUpdated);
+                AddModificationToTrItemHistory(newTrItem, ModificationDoc.ModificationTypeEnum.price);
 
                 if (newTrItem.Code != existingTrItem.Code && _dataExchange.PLExists())
                 {
@@ -811,7 +813,7 @@ namespace Ixrerio.Busi.EstimateData
                 return false;
             }
 
-            if (modificationType == ModificationDoc.ModificationTypeEnum.CostUpdated)
+            if (modificationType == ModificationDoc.ModificationTypeEnum.price)
             {
                 switch (trItem.Source)
                 {
@@ -868,7 +870,7 @@ namespace Ixrerio.Busi.EstimateData
 
             // An item counts as a flooring removal item only when its group exists and comes from
             // a sketch, and both the item definition and its calculation are flooring.
-            bool flooringRemovalItem = (grpExist && grp.Source == GroupingSource.Sketch && trItem.ItemDef.IsFlooring && trItem.Calc.IsFlooring());
+            bool flooringRemovalItem = (grpExist && grp.Source == GroupingSource.Sketch && trItem.ItemDef.IsFlooring && Sketch.Interface.EnumMethods.IsFlooring(trItem.Calc));
 
             // Set up for split remove/replace, only for remove action, and basic min measurements or SIF that does not have the new look remove and recond eval strings
             // aka (ExcludeRemoveActOptions)  - all of recond acts will use the new style remove/recond eval string and do not need to be split here.
@@ -899,27 +901,27 @@ namespace Ixrerio.Busi.EstimateData
             string userName = Xm8State.UserRecord == null ? string.Empty : Xm8State.UserRecord.UserDoc.UserID;
             // The user and the cost-update history entry are recorded only for new adds made by a
             // known user. Modify, Replace and Copy inserts keep the AddedByUser they already have.
-            if (!string.IsNullOrEmpty(userName) && insertSource == LinInsertSource.Add)
+            if (!string.IsNullOrEmpty(userName) && insertSource == LinInsertSource.Standard)
             {
                 trItem.AddedByUser = userName;
-                if (trItem.ItemAutoCreated == ItemAutoCreatedType.None)
+                if (trItem.ItemAutoCreated == ItemAutoCreatedType.User)
                 {
                     // need to change this up a little based on source for the audit pane
-                    if (trItem.Source == SearchResultItem.SourceEnum.ProjectCollaboration)
+                    if (trItem.Source == SearchResultItem.SourceEnum.ContentsCollaboration)
                     {
                         // The audit label is given a prefix for the import source. For example, a
                         // collaboration add shows as "<collaboration label> - <user>".
                         userName = string.Format("{0} - {1}", Ixrerio.Data.Res.RS.XACTCONTENTS_COLLABORATION, userName);
                     }
-                    else if (trItem.Source == SearchResultItem.SourceEnum.ExcelExchange)
+                    else if (trItem.Source == SearchResultItem.SourceEnum.ExcelImport)
                     {
                         userName = string.Format("{0} - {1}", Ixrerio.Data.Res.RS.XACTCONTENTS_EXCEL_IMPORT, userName);
                     }
-                    else if (trItem.Source == SearchResultItem.SourceEnum.QuoteExchange)
+                    else if (trItem.Source == SearchResultItem.SourceEnum.GeneralQuoteItems)
                     {
                         userName = string.Format("{0} - {1}", Ixrerio.Data.Res.RS.ERS_QUOTE, userName);
                     }
-                    AddModificationToTrItemHistory(trItem, ModificationDoc.ModificationTypeEnum.CostUpdated, userName);
+                    AddModificationToTrItemHistory(trItem, ModificationDoc.ModificationTypeEnum.price, userName);
                 }
             }
 
@@ -951,7 +953,7 @@ namespace Ixrerio.Busi.EstimateData
 
                 bool ok = LIN_InsertItemNoSplit(grpID, preceedingItemID, newItemID, trI, createdByID, insertSource, recalcQty, ZeroQtyOK, oldItemReplacedNone);
 
-                if (ok && trI.Type == ItemType.Line)
+                if (ok && trI.Type == Jalterel.Core.Project.TransferItemType.Item)
                 {
                     updateCount++;
                 }
@@ -1012,7 +1014,7 @@ namespace Ixrerio.Busi.EstimateData
                 // second insert still runs.
                 ok &= LIN_InsertItemNoSplit(grpID, preceedingItemID, splitID, replI, createdByID, insertSource, recalcQty, ZeroQtyOK, oldItemReplacedNone);
 
-                if (ok && replI.Type == ItemType.Line)
+                if (ok && replI.Type == Jalterel.Core.Project.TransferItemType.Item)
                 {
                     updateCount++;
                 }
@@ -1028,7 +1030,7 @@ namespace Ixrerio.Busi.EstimateData
                     // HandleItemsChanged is called here, not inside LIN_InsertItemNoSplit, so the
                     // change count covers both halves. The call is made only for Add and Copy, and
                     // updateCount counts only Line-type inserts that went through.
-                    if (insertSource == LinInsertSource.Add || insertSource == LinInsertSource.Copy)
+                    if (insertSource == LinInsertSource.Standard || insertSource == LinInsertSource.Copy)
                     {
                         HandleItemsChanged(grpID, updateCount);
                     }
@@ -1046,10 +1048,10 @@ namespace Ixrerio.Busi.EstimateData
                 // call here since HandleItemsChanged was skipped in the LIN_InsertItemNoSplit() call.
                 if (ok)
                 {
-                    if (insertSource == LinInsertSource.Add || insertSource == LinInsertSource.Copy)
+                    if (insertSource == LinInsertSource.Standard || insertSource == LinInsertSource.Copy)
                     {
                         // Predefined items are not counted as one changed item on Add or Copy.
-                        if (trItem.Type != ItemType.Predefined)
+                        if (trItem.Type != Jalterel.Core.Project.TransferItemType.Predefined)
                         {
                             HandleItemsChanged(grpID, 1);
                         }

@@ -58,7 +58,7 @@ namespace Ixrerio.Busi.EstimateData
             sumID = 0;
             bool initialRemove = true;
             bool initialReplace = false;
-            if (checkSummary && trItem.ExistsInSummary(this, ref sumID, fromReprice, false, true, ref initialRemove, ref initialReplace))
+            if (checkSummary && trItem.ExistsInSummary(this, ref sumID, fromReprice, false, true, ref initialRemove, out initialReplace))
             {
                 // The ExistsInSummary call reports, through initialRemove and initialReplace,
                 // which values of the existing summary may be overwritten; when both are true
@@ -314,7 +314,7 @@ namespace Ixrerio.Busi.EstimateData
                 string sptCode = trSptDoc.Code;
                 // A supporting event with an empty code is never stored and sptID stays zero; a
                 // found event sets sptID to the existing ID.
-                if (sptCode.Length > 0 && !suppEvents.Find(trSptDoc.Div, sptDoc, ref sptID))
+                if (sptCode.Length > 0 && !suppEvents.Find(trSptDoc.Div, sptDoc, out sptID))
                 {
                     sptID = NextAvailSptID;
                     sptDoc.ID = sptID;
@@ -439,7 +439,7 @@ namespace Ixrerio.Busi.EstimateData
                         }
                     }
                 }
-            } while (cmpDoc.GetNextSibling(ref cmpDoc) && cmpDoc.Code == cmpLabCode);
+            } while (cmpDoc.GetNextSibling(out cmpDoc) && cmpDoc.Code == cmpLabCode);
 
             // A user answer found on any sibling blocks the automatic choice. Otherwise the
             // automatic choice runs when a component just lost its BSC or the default choice is
@@ -694,7 +694,7 @@ namespace Ixrerio.Busi.EstimateData
                     // The indexer overwrites, so a coverage ID seen twice keeps the type read
                     // last.
                     coverageIDs[covID] = covDoc.Type;
-                    if (covsContainer.GetFirstAdditionalCoverage(covID, ref addCovDoc))
+                    if (covsContainer.GetFirstAdditionalCoverage(covID, out addCovDoc))
                     {
                         do
                         {
@@ -800,13 +800,13 @@ namespace Ixrerio.Busi.EstimateData
             retVal += (trItem.Homeowner) ? 'H' : 'C';
             switch (trItem.CoverageBaseType)
             {
-                case CovBaseType.C:
+                case CovBaseType.Contents:
                     retVal += 'C';
                     break;
-                case CovBaseType.D:
+                case CovBaseType.Structural:
                     retVal += 'D';
                     break;
-                case CovBaseType.O:
+                case CovBaseType.OtherStructures:
                     retVal += 'O';
                     break;
                 default:
@@ -841,13 +841,13 @@ namespace Ixrerio.Busi.EstimateData
             // only three characters long.
             if (Get(sumItem.CoverageID, out covItem)) switch (covItem.Type)
             {
-                case CovBaseType.C:
+                case CovBaseType.Contents:
                     retVal += 'C';
                     break;
-                case CovBaseType.D:
+                case CovBaseType.Structural:
                     retVal += 'D';
                     break;
-                case CovBaseType.O:
+                case CovBaseType.OtherStructures:
                     retVal += 'O';
                     break;
                 default:
@@ -1113,7 +1113,7 @@ namespace Ixrerio.Busi.EstimateData
                 return 0.0;
             }
             // Age is reported only for special depreciation; every other type gives zero.
-            if (sumRef.DepreciationType == DeprecType.SpecialDepreciation)
+            if (sumRef.DepreciationType == DeprecType.CustomSchedule)
             {
                 return sumRef.Age;
             }
@@ -1137,7 +1137,7 @@ namespace Ixrerio.Busi.EstimateData
 
             SumItemDoc sumDoc;
             SumActivityDoc actDoc;
-            if (Get(sumRef.SumRef, out sumDoc) && (sumRef.DepreciationType == DeprecType.SpecialDepreciation) &&
+            if (Get(sumRef.SumRef, out sumDoc) && (sumRef.DepreciationType == DeprecType.CustomSchedule) &&
                 sumDoc.SumActivities.Get(act, out actDoc))
             {
                 // Life expectancy is not stored on the summary, so a transfer item is rebuilt from

@@ -9,30 +9,21 @@ using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.Drawing;
 using Core.Trail;
-using Ixrerio.Busi.EstimateData.Settlement;
-using Ixrerio.Busi.EstimateData.Settlement.Services;
-using Ixrerio.Busi.EstimateData.UpgradeItem;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.Transfer;
-using Ixrerio.Busi.Xpert;
 using Ixrerio.Data;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.Contact;
-using Ixrerio.Data.Interface;
 using Ixrerio.Data.PLDoc;
-using Ixrerio.Data.PLDoc.Options;
+using Jalterel.Core.Project.Extensions;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.ProjDoc.Options;
+using ItemDoc = Ixrerio.Data.ProjDoc.ItemDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
-using Ixrerio.Data.SystemDoc.Enums;
 using Ixrerio.Interface.ITables;
 using Availability = Core.Data.Estimation.ItemAvailabilityType;
-using Calculation = Core.Data.Estimation.Calculation;
-using DepreciationType = Core.Data.Estimation.DepreciationType;
-using DepreciationUse = Core.Data.Estimation.DepreciationUse;
 using Replaces = Core.Data.Estimation.ItemAvailabilityType;
 using SalvageType = Core.Data.Estimation.SalvageType;
 
@@ -50,7 +41,7 @@ namespace Ixrerio.Busi.EstimateData
             {
                 addMethod = ProductivityAddItemMethod.Collaboration;
             }
-            else if (trItem.Source == SearchResultItem.SourceEnum.EXCEL)
+            else if (trItem.Source == SearchResultItem.SourceEnum.ExcelImport)
             {
                 addMethod = ProductivityAddItemMethod.Excel;
             }
@@ -116,17 +107,17 @@ namespace Ixrerio.Busi.EstimateData
 
             switch (trItem.Type)
             {
-                case Core.Data.Estimation.ItemType.STANDARD:
+                case Jalterel.Core.Project.TransferItemType.Item:
                     // A standard item with no activity code is rejected before anything is
                     // inserted, so no cleanup is needed on this path.
                     if (trItem.Act.Length == 0)
                         return false; // invalid item; abort
 
-                    item.Type = ItemType.STANDARD;
+                    item.Type = Ixrerio.Data.ProjDoc.ItemType.SummaryRef;
                     break;
 
-                case Core.Data.Estimation.ItemType.NOTE:
-                    item.Type = ItemType.NOTE;
+                case Jalterel.Core.Project.TransferItemType.Note:
+                    item.Type = Ixrerio.Data.ProjDoc.ItemType.Note;
                     item.GetNote(out ItemNoteDoc note);
                     note.Assign(trItem.ItemNote);
 
@@ -135,33 +126,33 @@ namespace Ixrerio.Busi.EstimateData
                     // Notes resolve coverage with isOverride true and keep both the coverage and
                     // the sublimit, while images and sounds below resolve with isOverride false
                     // and keep only the coverage ID.
-                    ResolveCoverageIDs(trItem, isOverride: true, coverageID: out noteCoverageID, submitCoverageID: out sublimitCoverage);
+                    ResolveCoverageIDs(trItem, allowZeroCovID: true, coverageID: out noteCoverageID, subCoverageID: out sublimitCoverage);
 
                     note.CoverageID = noteCoverageID;
                     note.SublimitCoverage = sublimitCoverage;
 
                     break;
 
-                case Core.Data.Estimation.ItemType.IMAGE:
-                    item.Type = ItemType.IMAGE;
+                case Jalterel.Core.Project.TransferItemType.Image:
+                    item.Type = Ixrerio.Data.ProjDoc.ItemType.Image;
                     item.GetImage(out ItemImageDoc image);
                     image.Assign(trItem.ItemImage);
 
                     int imageCoverageID;
                     int imageSubCoverageId;
-                    ResolveCoverageIDs(trItem, isOverride: false, coverageID: out imageCoverageID, submitCoverageID: out imageSubCoverageId);
+                    ResolveCoverageIDs(trItem, allowZeroCovID: false, coverageID: out imageCoverageID, subCoverageID: out imageSubCoverageId);
 
                     image.CoverageID = imageCoverageID;
                     break;
 
-                case Core.Data.Estimation.ItemType.SOUND:
-                    item.Type = ItemType.SOUND;
+                case Jalterel.Core.Project.TransferItemType.Sound:
+                    item.Type = Ixrerio.Data.ProjDoc.ItemType.Sound;
                     item.GetSound(out ItemSoundDoc sound);
                     sound.Assign(trItem.ItemSound);
 
                     int soundCoverageID;
                     int soundSublimitCoverageId;
-                    ResolveCoverageIDs(trItem, isOverride: false, coverageID: out soundCoverageID, submitCoverageID: out soundSublimitCoverageId);
+                    ResolveCoverageIDs(trItem, allowZeroCovID: false, coverageID: out soundCoverageID, subCoverageID: out soundSublimitCoverageId);
 
                     sound.CoverageID = soundCoverageID;
                     break;
@@ -226,11 +217,11 @@ namespace Ixrerio.Busi.EstimateData
                 QuickLookup.SetScenario(item.ID, item.Scenario);
             }
 
-            if (trItem.Type == Core.Data.Estimation.ItemType.STANDARD)
+            if (trItem.Type == Jalterel.Core.Project.TransferItemType.Item)
             {
                 // Info: ItemBackout is never called after this point. Meaning that if there was an exeception *thrown* before apportionSoftCosts. It is not thrown.
                 // Hence, the cache of changes that might be made in apportionSoftCosts is not backed out, so we didn't have to take it out of the try-catch.
-                trItem.ApportionSoftCosts(this, true);
+                trItem.ApportionSoftCosts(this, true, false);
 
                 // Replacement handling applies only to upgrade items that list at least one
                 // replaced item; a null or empty Replaces list skips it.
@@ -419,7 +410,7 @@ namespace Ixrerio.Busi.EstimateData
 
                 if (insertOrModify)
                 {
-                    ResolveCoverageIDs(trItem, isOverride: false, coverageID: out var coverageID, submitCoverageID: out var submitCoverageID);
+                    ResolveCoverageIDs(trItem, allowZeroCovID: false, coverageID: out var coverageID, subCoverageID: out var submitCoverageID);
 
                     // Attached items follow their anchor directly; the loop stops at the first
                     // sibling that is not attached, giving each of them the anchor's coverage
@@ -447,7 +438,7 @@ namespace Ixrerio.Busi.EstimateData
             var originDesc = trItem.OriginalItemDesc;
             // The check is done before the note switch so an existing origin note is never
             // duplicated when the item is modified again.
-            var existsOriginNote = LIN_DoesNoteTypeExist(item, ItemAutoCreatedType.ORIGIN_DESC, out var originNoteID);
+            var existsOriginNote = LIN_DoesNoteTypeExist(item, ItemAutoCreatedType.OrigDescItemNote, out var originNoteID);
             if (_automaticallyAddNotes)
             {
                 if (insertOrModify && !Xm8State.ProjDefaults.DoNotPreserveOrigItemDesc
@@ -469,7 +460,7 @@ namespace Ixrerio.Busi.EstimateData
                             return " " + oldPrice;
                         }));
                     var newNoteText = RS.ORIGINAL_DESC(Translator.ItemDescToDisplay(trItem.Cat, trItem.Sel, reg));
-                    AttachNote(item, item.ID, ItemAutoCreatedType.ORIGIN_DESC, newNoteText);
+                    AttachNote(item, item.ID, ItemAutoCreatedType.OrigDescItemNote, newNoteText);
                 }
             }
 
@@ -490,7 +481,7 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     LIN_AttachedWebNote(item, trItem, insertSource);
                 }
-                else if (trItem.Type == Core.Data.Estimation.ItemType.STANDARD && IsNonSFPWI())
+                else if (trItem.Type == Jalterel.Core.Project.TransferItemType.Item && IsNonSFPWI())
                 {
                     LIN_AdjustAttachedPaidIfIncurredNote(item, trItem);
                 }
@@ -515,7 +506,7 @@ namespace Ixrerio.Busi.EstimateData
 
             if (includeInInitialSettlement == true)
             {
-                var extendedPrice = trItem.GetExtendedPrice(trItem.Act, qty, decPlaces: this.QuickLookup.UnitPriceDecPlaces);
+                var extendedPrice = trItem.GetExtendedPrice(trItem.Act, qty, numUnitPriceDecPlaces: this.QuickLookup.UnitPriceDecPlaces);
                 this.AddQtyAndAmtToSummary(trItem.RefSumItemID, qty, extendedPrice);
                 this.AddTotToGrp(trItem.RefGrpID, extendedPrice);
             }
@@ -531,8 +522,8 @@ namespace Ixrerio.Busi.EstimateData
             {
                 // Only two cases are corrected: an accumulating scenario upgrade, or a
                 // non-accumulating virtual upgrade.
-                if ((accumulatesInInitialSettlement == true && trItem.Availability == Availability.SCEN_UPGRADE_ITEM)
-                    || (accumulatesInInitialSettlement == false && trItem.Availability == Availability.VIRTUAL_UPGRADE_ITEM))
+                if ((accumulatesInInitialSettlement == true && trItem.Availability == Availability.Upgrade)
+                    || (accumulatesInInitialSettlement == false && trItem.Availability == Availability.UpgradePwiWithAssociations))
                 {
                     // A replaced item's accumulation is set to the opposite of the upgrade's, so a
                     // replaced item and its upgrade are never counted together.
@@ -579,7 +570,7 @@ namespace Ixrerio.Busi.EstimateData
         private void HandlePWISyncForUpgradeItems([NotNull] TransferItemDoc trItem, bool isReplacement, bool ZeroQtyOK)
         {
             // when user uncheck the PWI on the replaced item, the scenario 2 item should be automatically unchecked
-            if (ItemDoc.IsUpgradeItem(trItem.Availability) && trItem.Replaces.Count == 1 && Get(trItem.Replaces[0], out var item))
+            if (ItemDoc.IsUpgradeItem(trItem.Availability) && trItem.Replaces.Count == 1 && Get(trItem.Replaces[0], out ItemDoc item))
             {
                 if (QuickLookup.GetReplacedBy(item.ID, out var newItemIDs, out _) && newItemIDs != null && newItemIDs.Count > 1)
                 {
@@ -612,7 +603,7 @@ namespace Ixrerio.Busi.EstimateData
             // non-upgrade items and empty Replaces return false.
             if (ItemDoc.IsUpgradeItem(trItem.Availability) && trItem.Replaces.Count > 0)
             {
-                foreach (var itemId in trItem.Replaces)
+                foreach (int itemId in trItem.Replaces)
                 {
                     var replaceTrItem = TransferItemDoc.Create();
                     replaceTrItem.GetFromLinObj(this, itemId);
@@ -629,7 +620,7 @@ namespace Ixrerio.Busi.EstimateData
 
         private void SplitUpgradeItemsIfNecessary(IDRefList replaces, bool oldItemReplacedNone)
         {
-            foreach (var itemId in replaces)
+            foreach (int itemId in replaces)
             {
                 var item = TransferItemDoc.Create();
                 item.GetFromLinObj(this, itemId);
@@ -662,7 +653,7 @@ namespace Ixrerio.Busi.EstimateData
             var filter = tagSettings.FilterAnd;
 
             // With no filters at all the result is simply the FilterAnd setting.
-            foreach (var tagFilter in tagSettings)
+            foreach (Jalterel.Core.Pricelist.TagFilter tagFilter in tagSettings)
             {
                 if (trItem.Tags.GetTagByName(tagFilter.TargetName, out var tag))
                 {
@@ -700,7 +691,7 @@ namespace Ixrerio.Busi.EstimateData
             // Web notes are added on insert but not on modify.
             if (insertSource != LinInsertSource.Modify)
             {
-                AttachNote(item, item.ID, ItemAutoCreatedType.XCENTRIC_WEB, trItem.Note);
+                AttachNote(item, item.ID, ItemAutoCreatedType.WebItemSourceNote, trItem.Note);
             }
         }
 
@@ -716,7 +707,7 @@ namespace Ixrerio.Busi.EstimateData
                 && GlobalXCMILSearch.MILSearch.IsMILAvailable)
             {
                 // tecra 33513
-                var updatedItem = GlobalXCMILSearch.MILSearch.GetItemByStoreID(trItem.SearchResultItem.ItemID, trItem.SearchResultItem.VendorID);
+                var updatedItem = GlobalXCMILSearch.MILSearch.GetItemByStoreID(trItem.SearchResultItem.ItemID, trItem.SearchResultItem.VendorID, "*");
                 if (updatedItem != null && mpd.PriceDate < updatedItem.PriceDate)
                 {
                     mpd = updatedItem;
@@ -732,7 +723,7 @@ namespace Ixrerio.Busi.EstimateData
             if (_automaticallyAddNotes)
             {
                 // available from
-                beforeNoteID = LIN_DeleteAttachedNote(item, ItemAutoCreatedType.MSFG);
+                beforeNoteID = LIN_DeleteAttachedNote(item, ItemAutoCreatedType.MILItemNote);
                 // On modify a vendor note is written again only if one was there before; other
                 // sources always write it.
                 if (insertSource != LinInsertSource.Modify || beforeNoteID != null)
@@ -747,18 +738,18 @@ namespace Ixrerio.Busi.EstimateData
                     var availableFromNoteText = RS.ITEM_AVAILABLE_UPDATED(mpd.Vendor, priceDate);
                     // The returned ID becomes the anchor, so the retired note is placed after the
                     // vendor note.
-                    anchorID = AttachNote(item, anchorID, ItemAutoCreatedType.MSFG, availableFromNoteText, beforeNoteID);
+                    anchorID = AttachNote(item, anchorID, ItemAutoCreatedType.MILItemNote, availableFromNoteText, beforeNoteID);
                 }
 
                 // retired disclaimer
                 if (trItem.MILRetiredInfo.DrillDownType == SearchResultItem.DrillDownEnum.NoDrillDown)
                 {
-                    beforeNoteID = LIN_DeleteAttachedNote(item, ItemAutoCreatedType.RETIRED);
+                    beforeNoteID = LIN_DeleteAttachedNote(item, ItemAutoCreatedType.MILRetiredItemNote);
                     var retiredItem = trItem.MILRetiredInfo;
                     if (retiredItem != null && GlobalXCMILSearch.MILSearch.IsMILAvailable)
                     {
                         // tecra 33513 specifically we are seeing 3 similar E9060C2 entries with different dates
-                        var updatedRetiredItem = GlobalXCMILSearch.MILSearch.GetRetiredItemByID(trItem.MILRetiredInfo.DrillDownItemID);
+                        var updatedRetiredItem = GlobalXCMILSearch.MILSearch.GetRetiredItemByID(trItem.MILRetiredInfo.DrillDownItemID, "*");
                         if (updatedRetiredItem != null && retiredItem.PriceDate < updatedRetiredItem.PriceDate)
                         {
                             retiredItem = updatedRetiredItem;
@@ -771,7 +762,7 @@ namespace Ixrerio.Busi.EstimateData
                     }
 
                     var retiredNoteText = RS.EWD2_DISCLAIMER(retiredItem.Model, mpd.Model);
-                    AttachNote(item, anchorID, ItemAutoCreatedType.RETIRED, retiredNoteText, beforeNoteID);
+                    AttachNote(item, anchorID, ItemAutoCreatedType.MILRetiredItemNote, retiredNoteText, beforeNoteID);
                 }
             }
         }
@@ -786,10 +777,10 @@ namespace Ixrerio.Busi.EstimateData
             // Notes are added only when automatic notes are on, except for notes of type NOTHING,
             // which are always added; if nothing is inserted, prevID is returned so callers keep
             // their anchor.
-            if (_automaticallyAddNotes || noteType == ItemAutoCreatedType.NOTHING)
+            if (_automaticallyAddNotes || noteType == ItemAutoCreatedType.User)
             {
                 var trItem = TransferItemDoc.Create();
-                trItem.Type = Core.Data.Estimation.ItemType.NOTE;
+                trItem.Type = Jalterel.Core.Project.TransferItemType.Note;
                 trItem.ItemNote.Text = noteText ?? string.Empty;
                 trItem.Attached = true;
                 trItem.ItemAutoCreated = noteType;
@@ -823,7 +814,7 @@ namespace Ixrerio.Busi.EstimateData
                     return false;
                 }
 
-                if (item.Type == ItemType.NOTE)
+                if (item.Type == Ixrerio.Data.ProjDoc.ItemType.Note)
                 {
                     return true;
                 }
@@ -841,7 +832,7 @@ namespace Ixrerio.Busi.EstimateData
                     break;
                 }
 
-                if (item.Type == ItemType.NOTE && item.ItemAutoCreated == type)
+                if (item.Type == Ixrerio.Data.ProjDoc.ItemType.Note && item.ItemAutoCreated == type)
                 {
                     item.ItemAutoCreated = newType;
                 }
@@ -862,7 +853,7 @@ namespace Ixrerio.Busi.EstimateData
 
                 if (item.ItemAutoCreated == type)
                 {
-                    LIN_ObjectDirectDel(item.ID);
+                    LIN_ObjectDirectDel(item.ID, false, false);
                     return item.ID;
                 }
             }
@@ -872,13 +863,13 @@ namespace Ixrerio.Busi.EstimateData
 
         private void LIN_AdjustAttachedPaidIfIncurredNote(ItemDoc item, TransferItemDoc trItem)
         {
-            bool hasExistingPwiNote = LIN_DoesNoteTypeExist(item, ItemAutoCreatedType.PWI, out int noteID);
+            bool hasExistingPwiNote = LIN_DoesNoteTypeExist(item, ItemAutoCreatedType.PaidIfIncurredNote, out int noteID);
             // Upgrade items never keep a paid-if-incurred note, whatever their flag.
             if (ItemDoc.IsUpgradeItem(item.Availability))
             {
                 if (hasExistingPwiNote)
                 {
-                    LIN_DeleteAttachedNote(item, ItemAutoCreatedType.PWI);
+                    LIN_DeleteAttachedNote(item, ItemAutoCreatedType.PaidIfIncurredNote);
                 }
 
                 return;
@@ -888,21 +879,21 @@ namespace Ixrerio.Busi.EstimateData
             {
                 if (!hasExistingPwiNote)
                 {
-                    AttachNote(item, item.ID, ItemAutoCreatedType.PWI, RS.PWI_NOTE);
+                    AttachNote(item, item.ID, ItemAutoCreatedType.PaidIfIncurredNote, RS.PWI_NOTE);
                 }
             }
             else
             {
                 if (hasExistingPwiNote)
                 {
-                    LIN_DeleteAttachedNote(item, ItemAutoCreatedType.PWI);
+                    LIN_DeleteAttachedNote(item, ItemAutoCreatedType.PaidIfIncurredNote);
                 }
             }
         }
 
         private void LIN_AdjustAttachedCustomItemNotes(ItemDoc item, TransferItemDoc trItem)
         {
-            bool existingNoteFound = LIN_DoesNoteTypeExist(item, ItemAutoCreatedType.CUSTOM, out int noteID);
+            bool existingNoteFound = LIN_DoesNoteTypeExist(item, ItemAutoCreatedType.CustomItemNote, out int noteID);
 
             if (existingNoteFound == false)
             {
@@ -926,7 +917,7 @@ namespace Ixrerio.Busi.EstimateData
                     return;
                 }
 
-                AttachNote(item, item.ID, ItemAutoCreatedType.CUSTOM, customItem.Note);
+                AttachNote(item, item.ID, ItemAutoCreatedType.CustomItemNote, customItem.Note);
             }
         }
 
@@ -969,7 +960,7 @@ namespace Ixrerio.Busi.EstimateData
             var trItem = TransferItemDoc.Create();
             for (var i = 0; i < count; i++)
             {
-                if (trItem.GetFromLinObj(this, items[i], null, ItemFlags.NONE) != ErrorStatus.SUCCESS)
+                if (trItem.GetFromLinObj(this, items[i], null, ItemFlags.None) != ErrorStatus.Success)
                 {
                     continue;
                 }
@@ -988,51 +979,51 @@ namespace Ixrerio.Busi.EstimateData
         internal void LIN_AdjustAttachedAvailabilityNotes(ItemDoc item)
         {
             // Delete existing scenario/perm notes if they exist
-            LIN_DeleteAttachedNote(item, ItemAutoCreatedType.SCEN);
-            LIN_DeleteAttachedNote(item, ItemAutoCreatedType.SCEN_UPGRADE_ITEM);
-            ItemAutoCreatedType type = ItemAutoCreatedType.SCEN;
+            LIN_DeleteAttachedNote(item, ItemAutoCreatedType.AvailabilityNote);
+            LIN_DeleteAttachedNote(item, ItemAutoCreatedType.AvailabilityUpgradeNote);
+            ItemAutoCreatedType type = ItemAutoCreatedType.AvailabilityNote;
             string noteText;
             switch (item.Availability)
             {
-                case Availability.SCEN_ADDED:
+                case Availability.ItemPotentiallyAdded:
                     noteText = RS.SCEN_ADDED(item.Scenario);
                     break;
-                case Availability.SCEN_REMOVED:
+                case Availability.ItemPotentiallyRemoved:
                     noteText = RS.SCEN_REMOVED(item.Scenario);
                     break;
-                case Availability.SCEN_REPLACES:
+                case Availability.ItemPotentiallyReplacesAnother:
                     noteText = RS.SCEN_REPLACES(GetReplacementItems(item.Replaces), item.Scenario);
                     break;
-                case Availability.PERM_REPLACES:
+                case Availability.ItemReplacesAnother:
                     noteText = RS.PERM_REPLACES(GetReplacementItems(item.Replaces));
                     break;
-                case Availability.PERM_ADDED:
+                case Availability.PotentialItemAdded:
                     noteText = RS.PERM_ADDED;
                     break;
-                case Availability.PERM_REMOVED:
+                case Availability.PotentialItemRemoved:
                     noteText = RS.PERM_REMOVED;
                     break;
-                case Availability.SCEN_UPGRADE_ITEM:
-                case Availability.VIRTUAL_UPGRADE_ITEM:
-                case Availability.UPGRADE_ITEM_REPLACED:
+                case Availability.Upgrade:
+                case Availability.UpgradePwiWithAssociations:
+                case Availability.UpgradePwiNoAssociations:
                     SumItemDoc sumItem;
                     AdditionalCovType covType = default(AdditionalCovType);
-                    if (!Get(GetSumIDFromLinID(item.ID), out sumItem) || !GetAdditionalCovType(sumItem.CoverageID, ref covType))
+                    if (!Get(GetSumIDFromLinID(item.ID), out sumItem) || !GetAdditionalCovType(sumItem.CoverageID, out covType))
                     {
                         // Without a summary or a known extra coverage type, upgrade notes fall
                         // back to ACV_DEPRECIATES.
-                        covType = AdditionalCovType.ACV_DEPRECIATES;
+                        covType = AdditionalCovType.Upgrade;
                     }
 
                     noteText = GetNoteTextForUpgradeItem(item.Availability, covType, item.Replaces);
-                    type = ItemAutoCreatedType.SCEN_UPGRADE_ITEM;
+                    type = ItemAutoCreatedType.AvailabilityUpgradeNote;
                     break;
                 default:
                     IDRefList replacers;
                     ItemReplacedByType replaceType;
                     // Plain items get a note only when another item permanently replaces them;
                     // otherwise nothing is added.
-                    if (QuickLookup.GetReplacedBy(item.ID, out replacers, out replaceType) && replaceType == ItemReplacedByType.PERM)
+                    if (QuickLookup.GetReplacedBy(item.ID, out replacers, out replaceType) && replaceType == ItemReplacedByType.ItemReplacedByAnother)
                     {
                         noteText = RS.PERM_REPLACED(GetReplacementItems(replacers));
                     }
@@ -1044,7 +1035,7 @@ namespace Ixrerio.Busi.EstimateData
             }
 
             var trItem = TransferItemDoc.Create();
-            trItem.Type = Core.Data.Estimation.ItemType.NOTE;
+            trItem.Type = Jalterel.Core.Project.TransferItemType.Note;
             trItem.ItemNote.Text = noteText;
             trItem.Attached = true;
             trItem.ItemAutoCreated = type;

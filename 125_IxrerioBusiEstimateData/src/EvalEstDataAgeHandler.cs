@@ -10,7 +10,7 @@ namespace Ixrerio.Busi.EstimateData
         /// <summary>
         /// Adds no variable lookup of its own, so variables go to the base handler's default.
         /// </summary>
-        public EvalEstDataAgeHandler () : base(EvaluatorFlags.AllowNumbers | EvaluatorFlags.AllowVariables)
+        public EvalEstDataAgeHandler () : base(EvaluatorFlags.NoFlags | EvaluatorFlags.NoFlags)
         {
         }
     }

@@ -27,7 +27,7 @@ namespace Ixrerio.Busi.EstimateData
         /// project must not be reused for another with different units.
         /// </summary>
         public EvalEstDataHandler(EvalEstData evalEstData, bool allowMissingSupplied, bool treatMissingVarAsOK) :
-            base(EvaluatorFlags.AllowNumbers | EvaluatorFlags.AllowVariables | (((ProjectDoc)evalEstData._estData).Info.IsMetric ? EvaluatorFlags.InMetric : EvaluatorFlags.None))
+            base(EvaluatorFlags.NoFlags | EvaluatorFlags.NoFlags | (((ProjectDoc)evalEstData._estData).Info.IsMetric ? EvaluatorFlags.NoFeetInches : EvaluatorFlags.NoFlags))
         {
             _evalEstData = evalEstData;
             _allowMissingSupplied = allowMissingSupplied;

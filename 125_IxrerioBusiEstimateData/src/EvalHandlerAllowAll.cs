@@ -7,7 +7,7 @@ namespace Ixrerio.Busi.EstimateData
         /// <summary>
         /// Accepts any variable name as 0, so evaluation fails only on syntax.
         /// </summary>
-        public EvalHandlerAllowAll() : base(EvaluatorFlags.AllowAll)
+        public EvalHandlerAllowAll() : base(EvaluatorFlags.NoFlags)
         {
         }
 

@@ -21,7 +21,7 @@ namespace Ixrerio.Busi.EstimateData
         /// <summary>
         /// InMetric is always set here, whatever the project's units.
         /// </summary>
-        public EvalTOLHandler (EstData estData, int grpID, int itemID, double qty) : base(EvaluatorFlags.AllowNumbers | EvaluatorFlags.AllowVariables | EvaluatorFlags.InMetric)
+        public EvalTOLHandler (EstData estData, int grpID, int itemID, double qty) : base(EvaluatorFlags.NoFlags | EvaluatorFlags.NoFlags | EvaluatorFlags.NoFeetInches)
         {
             _estData = estData;
             _grpID = grpID;

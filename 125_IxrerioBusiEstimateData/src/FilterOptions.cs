@@ -92,7 +92,10 @@ namespace Ixrerio.Busi.EstimateData
             Status,
             Tag,
             Activity,
-            LastModifiedByUser
+            LastModifiedByUser,
+            // Named by PropertyRelationalItem, which compares an item's unit price and reported cost.
+            UnitPrice,
+            ReportedCost
         };
 
         public enum CustomStatusEnum
@@ -219,7 +222,7 @@ namespace Ixrerio.Busi.EstimateData
                         // one of the listed users.
                         foreach (ModificationDoc history in item.History)
                         {
-                            if (history.ModificationType == ModificationDoc.ModificationTypeEnum.ADJUSTED_QPL_DEPRECIATION && DepreciationChangedBy.Contains(history.User))
+                            if (history.ModificationType == ModificationDoc.ModificationTypeEnum.depreciation && DepreciationChangedBy.Contains(history.User))
                             {
                                 fits = true;
                                 break;
@@ -230,7 +233,7 @@ namespace Ixrerio.Busi.EstimateData
                         fits = false; // should only return if item was priced by one of person's is filtering by
                         foreach (ModificationDoc history in item.History)
                         {
-                            if (history.ModificationType == ModificationDoc.ModificationTypeEnum.PRICED && PricedBy.Contains(history.User))
+                            if (history.ModificationType == ModificationDoc.ModificationTypeEnum.price && PricedBy.Contains(history.User))
                             {
                                 fits = true;
                                 break;
@@ -255,7 +258,7 @@ namespace Ixrerio.Busi.EstimateData
                         fits = false;
                         foreach (ModificationDoc history in item.History)
                         {
-                            if (history.ModificationType == ModificationDoc.ModificationTypeEnum.ADJUSTED_QPL_DEPRECIATION)
+                            if (history.ModificationType == ModificationDoc.ModificationTypeEnum.depreciation)
                             {
                                 fits = true;
                                 break;
@@ -431,27 +434,27 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     switch (tFilter.TagType)
                     {
-                        case TagTypeEnum.Double:
-                        case TagTypeEnum.Percent:
+                        case TagTypeEnum.Number:
+                        case TagTypeEnum.Currency:
                             // A missing second value becomes 0, so a Between with only one bound
                             // compares against zero.
-                            fits = fits || WithinRange((double)itemTag.GetValue(), tFilter.Comparison, tFilter.FirstValue, tFilter.SecondValue ?? 0d);
+                            fits = fits || WithinRange((double)itemTag.GetValue(), tFilter.Comparison, (double)tFilter.FirstValue, (double)(tFilter.SecondValue ?? 0d));
                             break;
                         case TagTypeEnum.DateTime:
-                        case TagTypeEnum.Time:
-                            fits = fits || WithinRange((XWDateTime)itemTag.GetValue(), tFilter.Comparison, tFilter.FirstValue, tFilter.SecondValue);
+                        case TagTypeEnum.Date:
+                            fits = fits || WithinRange((XWDateTime)itemTag.GetValue(), tFilter.Comparison, (XWDateTime)tFilter.FirstValue, (XWDateTime)tFilter.SecondValue);
                             break;
-                        case TagTypeEnum.Selection:
+                        case TagTypeEnum.PickList:
                         case TagTypeEnum.Text:
                         case TagTypeEnum.MultipleSelection:
                             // Text comparisons ignore case and surrounding whitespace on both
                             // sides.
-                            fits = fits || FitsTextComparison(itemTag.TagStringValue.ToLower().Trim(), tFilter.Comparison, tFilter.FirstValue.ToLower().Trim());
+                            fits = fits || FitsTextComparison(itemTag.TagStringValue.ToLower().Trim(), tFilter.Comparison, ((string)tFilter.FirstValue).ToLower().Trim());
                             break;
                         case TagTypeEnum.MultipleLineText:
                             // For multi-line text the filter value must contain the item's tag
                             // text, not the other way round, and case is kept.
-                            fits = fits || tFilter.FirstValue.Contains(itemTag.TagStringValue);
+                            fits = fits || ((string)tFilter.FirstValue).Contains(itemTag.TagStringValue);
                             break;
                     }
                 }
@@ -534,7 +537,7 @@ namespace Ixrerio.Busi.EstimateData
                     }
                 case ComparisonEnum.LessThan:
                     return value.CompareTo(firstComparisonValue) < 0;
-                case ComparisonEnum.Equal:
+                case ComparisonEnum.Equals:
                     XWDateTime dateTime = firstComparisonValue as XWDateTime;
                     if (dateTime != null)
                     {
@@ -565,13 +568,13 @@ namespace Ixrerio.Busi.EstimateData
         {
             switch (comparison)
             {
-                case ComparisonEnum.StartsWith:
+                case ComparisonEnum.BeginsWith:
                     return value.StartsWith(comparisonValue);
                 case ComparisonEnum.EndsWith:
                     return value.EndsWith(comparisonValue);
                 case ComparisonEnum.Contains:
                     return value.Contains(comparisonValue);
-                case ComparisonEnum.Equal:
+                case ComparisonEnum.Equals:
                     // Ordinal-insensitive differences are not handled here; values arrive already
                     // lower-cased and trimmed.
                     return String.Compare(value, comparisonValue) == 0;

@@ -1,6 +1,8 @@
 using Core.Data;
 using Core.Sys;
 using Sketch.Interface;
+using Sketch.CoreInterface;
+using Sketch.CoreEnumerations;
 using Ixrerio.Data.ProjDoc;
 
 namespace Ixrerio.Busi.EstimateData

@@ -222,7 +222,7 @@ namespace Ixrerio.Busi.EstimateData
 			{
 				do
 				{
-					if (itemDoc.Type == ItemType.Item)
+					if (itemDoc.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
 					{
 						// Get reference to summary
 						int sumId= _estData.GetSumIDFromLinID(itemDoc.ID);
@@ -235,7 +235,7 @@ namespace Ixrerio.Busi.EstimateData
 							bRet= false;
 						}
 					}
-				} while (_estData.GetNextItemForSum(0, itemDoc, ref itemDoc));
+				} while (_estData.GetNextItemForSum(0, itemDoc, out itemDoc));
 			}
 
 			// Some summary checks
@@ -557,7 +557,7 @@ namespace Ixrerio.Busi.EstimateData
 			{
 				do
 				{
-					if (itemDoc.Type == ItemType.Item)
+					if (itemDoc.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
 					{
 						ItemSummaryRefDoc sumRefDoc;
 						// Items without a summary reference are skipped here. Summaries that
@@ -609,7 +609,7 @@ namespace Ixrerio.Busi.EstimateData
 							}
 						}
 					}
-				} while (_estData.GetNextItemForSum(0, itemDoc, ref itemDoc));
+				} while (_estData.GetNextItemForSum(0, itemDoc, out itemDoc));
 			}
 
 			return bRet;

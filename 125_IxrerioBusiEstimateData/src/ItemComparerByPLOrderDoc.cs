@@ -1,30 +1,35 @@
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project;
-using Jalterel.Core.Project.Busi.EstimateComparison;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 using Ixrerio.Busi.PL;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Ixrerio.Busi.EstimateData
 {
-    public class ItemComparerByPLOrderDoc : ItemComparerBase
+    internal class ItemComparerByPLOrderDoc : ItemComparerBase
     {
         private readonly Dictionary<string, Dictionary<string, Data.PLDoc.ItemOrderDoc>> dictionary;
 
 
-        public ItemComparerByPLOrderDoc(EstData estData, IGroupingDoc group, Dictionary<string, Dictionary<string, Data.PLDoc.ItemOrderDoc>> dictionary)
-            : base(estData, group)
+        public ItemComparerByPLOrderDoc(EstData estData, Ixrerio.Data.ProjDoc.GroupingDoc group, Dictionary<string, Dictionary<string, Data.PLDoc.ItemOrderDoc>> dictionary)
+            : base(estData, group.ID)
         {
             this.dictionary = dictionary;
         }
-        public override int Compare(IItemDoc itm1, IItemDoc itm2)
+        public override int Compare(object x, object y)
+        {
+            return Compare((IItemDoc)x, (IItemDoc)y);
+        }
+
+        public int Compare(IItemDoc itm1, IItemDoc itm2)
         {
             // Only pairs where both items are LXACTD are ordered by price-list sort value; all
             // other pairs, and ties, use the base comparison.
-            if ((itm1.Type == itm2.Type) && (itm1.Type == ItemDocType.LXACTD))
+            if ((itm1.Type == itm2.Type) && (itm1.Type == ItemDocType.SummaryRef))
             {
                 // An item with no summary entry sorts after the other item.
                 var sumItm1 = _estData.EstimateDoc.EmbeddedPL.SumItems.GetFromID(_estData.EstimateDoc.GetSumIDFromLinID(itm1.ID));

@@ -4,10 +4,9 @@ using System.Xml.Serialization;
 using System.Xml.Linq;
 
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.PL;
 using Core.Data;
 using Core.Interface.ITables;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Sketch.Interface;
 using Ixrerio.Busi.XssCache;
 using Ixrerio.Busi.Monetary;
@@ -25,10 +24,6 @@ namespace Ixrerio.Busi.EstimateData
 	/// </summary>
 	public partial class EstData : EstimateDoc, IJewelryInformationProvider
 	{
-		public Ixrerio.Interface.ITables.Translator Translator { get { return Ixrerio.Interface.ITables.Translator.Instance; } }
-
-		public CSEstUIExchange UIExchange { get; set; }
-
 		#region Property Access
 
 		public bool GetVariableValue(DimDoc dim, string var, out object result)
@@ -430,7 +425,7 @@ namespace Ixrerio.Busi.EstimateData
 				}
 				list.Add(new ListMember(k.ToString(), desc));
 				k++;
-			} while (dim.GetNext(out sr) == true);
+			} while (dim.GetNext(ref sr) == true);
 
 			return list;
 		}
@@ -505,7 +500,7 @@ namespace Ixrerio.Busi.EstimateData
 							return true;
 						}
 					}
-				} while (items.GetNext(out item));
+				} while (items.GetNext(ref item));
 			}
 			return false;
 		}
@@ -626,9 +621,9 @@ namespace Ixrerio.Busi.EstimateData
 									}
 								}
 							}
-						} while (mws.GetNext(out mwd) == true);
+						} while (mws.GetNext(ref mwd) == true);
 					}
-				} while (dim.GetNext(out sr) == true);
+				} while (dim.GetNext(ref sr) == true);
 			}
 
 			DimVarsSumDoc vars = dim.DimVarsSum;
@@ -700,7 +695,7 @@ namespace Ixrerio.Busi.EstimateData
 						V += x;
 						UV = true;
 					}
-				} while (dim.GetNext(out sr) == true);
+				} while (dim.GetNext(ref sr) == true);
 			}
 
 			// A total is stored only if at least one subroom defined it. Otherwise the sum is
@@ -774,7 +769,7 @@ namespace Ixrerio.Busi.EstimateData
 									out int count, out double qty, out double amt)
 		{
 			TransferItemDoc trItem = TransferItemDoc.Create();
-			trItem.GetFromSum(this, sumID, null, ItemFlags.ReadSum);
+			trItem.GetFromSum(this, sumID, null, ItemFlags.SumFill);
 			GetExtendedSummaryInfo(sumID, act, groupMarks, true, false, out count, out qty, out amt, trItem);
 		}
 
@@ -971,7 +966,7 @@ namespace Ixrerio.Busi.EstimateData
 					continue;
 
 				TransferItemDoc tItem = TransferItemDoc.Create();
-				if (tItem.GetFromLinObj(this, linItem.LinID) != ErrorStatus.OK)
+				if (tItem.GetFromLinObj(this, linItem.LinID) != ErrorStatus.Success)
 					continue;
 
 				var extPrcData = new ProjExtendedPriceData();
@@ -1012,7 +1007,7 @@ namespace Ixrerio.Busi.EstimateData
 					continue;
 
 				TransferItemDoc tItem = TransferItemDoc.Create();
-				if (tItem.GetFromLinObj(this, linItem.LinID) != ErrorStatus.OK)
+				if (tItem.GetFromLinObj(this, linItem.LinID) != ErrorStatus.Success)
 					continue;
 
 				var extPrcData = new ProjExtendedPriceData();
@@ -1063,9 +1058,9 @@ namespace Ixrerio.Busi.EstimateData
 							{
 								SPT_DirectDel(spt);
 							}
-						} while (assemblies.GetNext(out assembly));
+						} while (assemblies.GetNext(ref assembly));
 					}
-				} while (subActs.GetNext(out subAct));
+				} while (subActs.GetNext(ref subAct));
 			}
 
 			return true;

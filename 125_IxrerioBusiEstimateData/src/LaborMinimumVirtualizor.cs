@@ -7,7 +7,7 @@ using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
-using UnitQuantityAvailableEnum = Ixrerio.Interface.ITables.AvailableEnum;
+using UnitQuantityAvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 
 namespace Ixrerio.Busi.EstimateData
@@ -134,7 +134,7 @@ namespace Ixrerio.Busi.EstimateData
                         var itemDoc = new ItemDoc
                                           {
                                               ID = itemID,
-                                              Type = ItemType.Item,
+                                              Type = Ixrerio.Data.ProjDoc.ItemType.SummaryRef,
                                               Availability = itemTrItem.Availability
                                           };
 
@@ -429,7 +429,7 @@ namespace Ixrerio.Busi.EstimateData
 
         public bool GetTransferItem(int itemID, [CanBeNull] string act, [NotNull] out TransferItemDoc trItem)
         {
-            return GetTransferItem(itemID, act, ItemFlags.AmtTax, out trItem);
+            return GetTransferItem(itemID, act, ItemFlags.LinFill, out trItem);
         }
 
         public bool GetTransferItem(int itemID, [CanBeNull] string act, ItemFlags flags, [NotNull] out TransferItemDoc trItem)
@@ -440,7 +440,7 @@ namespace Ixrerio.Busi.EstimateData
             }
 
             trItem = TransferItemDoc.Create();
-            return trItem.GetFromLinObj(EstData, itemID, act, flags) == ErrorStatus.OK;
+            return trItem.GetFromLinObj(EstData, itemID, act, flags) == ErrorStatus.Success;
         }
 
         public bool GetTransferItem([NotNull] ItemDoc item, ItemFlags flags, [NotNull] out TransferItemDoc trItem)
@@ -494,7 +494,7 @@ namespace Ixrerio.Busi.EstimateData
                 stat = trItem.GetFromLinObj(EstData, item);
             }
 
-            return stat == ErrorStatus.OK;
+            return stat == ErrorStatus.Success;
         }
 
         public bool GetTransferItem(QrDataItemDoc qrItem, out TransferItemDoc trItem)
@@ -507,14 +507,14 @@ namespace Ixrerio.Busi.EstimateData
                 IDs ids;
                 if (_labMinIdToItemIDs.TryGetValue(labMinID, out ids))
                 {
-                    return GetTransferItem(ids.ItemID, null, ItemFlags.Extras, out trItem);
+                    return GetTransferItem(ids.ItemID, null, ItemFlags.Item | ItemFlags.Assemblies, out trItem);
                 }
 
                 trItem = null;
                 return false;
             }
 
-            return GetTransferItem(qrItem.LineItemReferenceID, null, ItemFlags.Extras, out trItem);
+            return GetTransferItem(qrItem.LineItemReferenceID, null, ItemFlags.Item | ItemFlags.Assemblies, out trItem);
         }
 
         public bool DoesItemAccumulate(int itemID)
@@ -681,7 +681,7 @@ namespace Ixrerio.Busi.EstimateData
             {
                 if (Get(sumId, out sumItem))
                 {
-                    if (sumItem.MeetsFilterCriteria(catCode, selCode, actCode, coverageID, sumType, ref beyondFilterCritera))
+                    if (sumItem.MeetsFilterCriteria(catCode, selCode, actCode, coverageID, sumType, out beyondFilterCritera))
                     {
                         return true;
                     }
@@ -706,7 +706,7 @@ namespace Ixrerio.Busi.EstimateData
             {
                 while (GetNextSumItemByIndex(ref i, out nextSumItem))
                 {
-                    if (nextSumItem.MeetsFilterCriteria(catCode, selCode, actCode, coverageID, sumType, ref beyondFilterCritera))
+                    if (nextSumItem.MeetsFilterCriteria(catCode, selCode, actCode, coverageID, sumType, out beyondFilterCritera))
                     {
                         return true;
                     }
@@ -728,7 +728,7 @@ namespace Ixrerio.Busi.EstimateData
             foreach (int sumId in _sumIds)
             {
                 SumItemDoc item;
-                if (Get(sumId, out item) && item.GetFirstSumActUsingPhase(phaseID, coverageID, ref sumAct))
+                if (Get(sumId, out item) && item.GetFirstSumActUsingPhase(phaseID, coverageID, out sumAct))
                 {
                     return true;
                 }
@@ -759,7 +759,7 @@ namespace Ixrerio.Busi.EstimateData
                 SumItemDoc sumItem;
                 while (GetNextSumItemByIndex(ref i, out sumItem))
                 {
-                    if (sumItem.GetFirstSumActUsingPhase(phaseID, coverageID, ref nextSumAct))
+                    if (sumItem.GetFirstSumActUsingPhase(phaseID, coverageID, out nextSumAct))
                     {
                         return true;
                     }
@@ -835,7 +835,7 @@ namespace Ixrerio.Busi.EstimateData
             }
 
             sumTrItem = TransferItemDoc.Create();
-            return sumTrItem.GetFromSum(EstData, sumItemId, act, flags) == ErrorStatus.OK;
+            return sumTrItem.GetFromSum(EstData, sumItemId, act, flags) == ErrorStatus.Success;
         }
 
         public bool GetTransferItemFromSum([NotNull] SumItemDoc sumItem, [CanBeNull] string act, [NotNull] out TransferItemDoc sumTrItem)
@@ -846,7 +846,7 @@ namespace Ixrerio.Busi.EstimateData
             }
 
             sumTrItem = TransferItemDoc.Create();
-            return sumTrItem.GetFromSum(EstData, sumItem, act, ItemFlags.RefInfo | ItemFlags.AmtTax) == ErrorStatus.OK;
+            return sumTrItem.GetFromSum(EstData, sumItem, act, ItemFlags.Item | ItemFlags.CatData | ItemFlags.UnitPrice | ItemFlags.Attributes | ItemFlags.DivPrices | ItemFlags.LaborBurden | ItemFlags.Assemblies | ItemFlags.Components) == ErrorStatus.Success;
         }
 
         private bool GetLaborMinTransferItemFromSum(int sumItemId, [CanBeNull] out TransferItemDoc sumTrItem)

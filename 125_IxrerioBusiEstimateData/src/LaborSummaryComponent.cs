@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Ixrerio.SketchInterface;
-using Ixrerio.Busi.SmartObjects;
 using Core.Sys;
 using Core.Data;
 

@@ -8,6 +8,7 @@ namespace Ixrerio.Busi.EstimateData
     using Ixrerio.Data;
     using Ixrerio.Data.ProjDoc;
     using Ixrerio.Data.SystemDoc;
+    using Res = Ixrerio.Data.Res;
     using Core.Data;
     using Core.Sys;
 
@@ -84,12 +85,12 @@ namespace Ixrerio.Busi.EstimateData
         {
             switch (noteItem.Type)
             {
-                case ItemType.Note:
+                case Ixrerio.Data.ProjDoc.ItemType.Note:
                     ItemNoteDoc noteItemDoc;
                     if (noteItem.GetNote(out noteItemDoc))
                     {
                         this.ItemNoteDoc = noteItemDoc;
-                        _noteType = noteItemDoc.IsUsedAsLineBreak ? AttachmentTypeEnum.ATTACH_LINE_BREAK : AttachmentTypeEnum.ATTACH_NOTE;
+                        _noteType = noteItemDoc.IsUsedAsLineBreak ? AttachmentTypeEnum.LineBreak : AttachmentTypeEnum.Note;
                         // Line breaks keep their formatting in the stored text. It is stripped
                         // here so the editor sees plain content, and SaveNoteToTransferItem writes
                         // RtfDescription back as it stands.
@@ -100,11 +101,11 @@ namespace Ixrerio.Busi.EstimateData
                     }
                     break;
 
-                case ItemType.Image:
+                case Ixrerio.Data.ProjDoc.ItemType.Image:
                     ItemImageDoc imageItemDoc;
                     if (noteItem.GetImage(out imageItemDoc))
                     {
-                        _noteType = AttachmentTypeEnum.ATTACH_IMAGE;
+                        _noteType = AttachmentTypeEnum.Image;
                         _description = imageItemDoc.Desc;
                         // Passing false gives only the existing path. Passing true, as in
                         // SaveNoteToTransferItem, obtains a file to write new bytes to.
@@ -117,11 +118,11 @@ namespace Ixrerio.Busi.EstimateData
                     }
                     break;
 
-                case ItemType.Sound:
+                case Ixrerio.Data.ProjDoc.ItemType.Sound:
                     ItemSoundDoc soundItemDoc;
                     if (noteItem.GetSound(out soundItemDoc))
                     {
-                        _noteType = AttachmentTypeEnum.ATTACH_SOUND;
+                        _noteType = AttachmentTypeEnum.Sound;
                         _description = soundItemDoc.Desc;
                         _soundPath = soundItemDoc.GetSoundFile(false);     // keep path only. binary data populated on-demand.
                         _selectedDate = soundItemDoc.DateTaken;
@@ -148,9 +149,9 @@ namespace Ixrerio.Busi.EstimateData
         {
             switch (item.Type)
             {
-                case ItemType.Note:
-                case ItemType.Image:
-                case ItemType.Sound:
+                case Ixrerio.Data.ProjDoc.ItemType.Note:
+                case Ixrerio.Data.ProjDoc.ItemType.Image:
+                case Ixrerio.Data.ProjDoc.ItemType.Sound:
                     return new Note(estData, item, item.ID, previousID);
 
                 default:
@@ -220,13 +221,13 @@ namespace Ixrerio.Busi.EstimateData
             {
                 switch (this.NoteType)
                 {
-                    case AttachmentTypeEnum.ATTACH_NOTE:
+                    case AttachmentTypeEnum.Note:
                         return Res.RS.EDPL_NOTE;
-                    case AttachmentTypeEnum.ATTACH_IMAGE:
+                    case AttachmentTypeEnum.Image:
                         return Res.RS.REP_UI_PROP_IMAGE;
-                    case AttachmentTypeEnum.ATTACH_SOUND:
+                    case AttachmentTypeEnum.Sound:
                         return Res.RS.NOTE_TYPE_SOUND;
-                    case AttachmentTypeEnum.ATTACH_LINE_BREAK:
+                    case AttachmentTypeEnum.LineBreak:
                         return Res.RS.LINE_BREAK;
                     default:
                         return string.Empty;
@@ -238,19 +239,19 @@ namespace Ixrerio.Busi.EstimateData
             {
                 if (value == Res.RS.EDPL_NOTE)
                 {
-                    this.NoteType = AttachmentTypeEnum.ATTACH_NOTE;
+                    this.NoteType = AttachmentTypeEnum.Note;
                 }
                 else if (value == Res.RS.REP_UI_PROP_IMAGE)
                 {
-                    this.NoteType = AttachmentTypeEnum.ATTACH_IMAGE;
+                    this.NoteType = AttachmentTypeEnum.Image;
                 }
                 else if (value == Res.RS.NOTE_TYPE_SOUND)
                 {
-                    this.NoteType = AttachmentTypeEnum.ATTACH_SOUND;
+                    this.NoteType = AttachmentTypeEnum.Sound;
                 }
                 else if (value == Res.RS.LINE_BREAK)
                 {
-                    this.NoteType = AttachmentTypeEnum.ATTACH_LINE_BREAK;
+                    this.NoteType = AttachmentTypeEnum.LineBreak;
                 }
             }
         }
@@ -351,14 +352,14 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     switch (this.NoteType)
                     {
-                        case (AttachmentTypeEnum.ATTACH_NOTE):
+                        case (AttachmentTypeEnum.Note):
                             value = Res.RS.NOTE_EMPTY_NOTE;
                             break;
-                        case (AttachmentTypeEnum.ATTACH_IMAGE):
+                        case (AttachmentTypeEnum.Image):
                             value = !String.IsNullOrEmpty(this.ImageName) ? this.ImageName :
                                 this.ImageData != null ? Res.RS.NOTE_ATTACHED_IMAGE : Res.RS.NOTE_EMPTY_IMAGE_NOTE;
                             break;
-                        case (AttachmentTypeEnum.ATTACH_SOUND):
+                        case (AttachmentTypeEnum.Sound):
                             value = this.SoundData != null ? Res.RS.NOTE_ATTACHED_SOUND : Res.RS.NOTE_EMPTY_SOUND_NOTE;
                             break;
                     }
@@ -539,8 +540,8 @@ namespace Ixrerio.Busi.EstimateData
             }
             switch (this.NoteType)
             {
-                case AttachmentTypeEnum.ATTACH_NOTE:
-                case AttachmentTypeEnum.ATTACH_LINE_BREAK:
+                case AttachmentTypeEnum.Note:
+                case AttachmentTypeEnum.LineBreak:
                     transferItemDoc.ItemNote.Text = this.RtfDescription;
                     transferItemDoc.ItemNote.InternalNote = this.IsInternal;
                     // Coverage IDs are written only when a coverage row is set. With no row, the
@@ -549,10 +550,10 @@ namespace Ixrerio.Busi.EstimateData
                         transferItemDoc.ItemNote.CoverageID = this.Coverage.CoverageID;
                         transferItemDoc.ItemNote.SublimitCoverage = this.Coverage.SubCoverageID;
                     }
-                    transferItemDoc.Type = Core.Data.Estimation.ItemType.NoteNew;
-                    transferItemDoc.ItemNote.IsUsedAsLineBreak = this.NoteType == AttachmentTypeEnum.ATTACH_LINE_BREAK;
+                    transferItemDoc.Type = Jalterel.Core.Project.TransferItemType.Note;
+                    transferItemDoc.ItemNote.IsUsedAsLineBreak = this.NoteType == AttachmentTypeEnum.LineBreak;
                     break;
-                case AttachmentTypeEnum.ATTACH_IMAGE:
+                case AttachmentTypeEnum.Image:
                     var itemImage = transferItemDoc.ItemImage;
                     itemImage.Desc = this.RtfDescription;
                     itemImage.TakenBy = this.TakenBy;
@@ -576,9 +577,9 @@ namespace Ixrerio.Busi.EstimateData
                         }
                     }
                     itemImage.Type = this.ImageName;
-                    transferItemDoc.Type = Core.Data.Estimation.ItemType.NoteImage;
+                    transferItemDoc.Type = Jalterel.Core.Project.TransferItemType.Image;
                     break;
-                case AttachmentTypeEnum.ATTACH_SOUND:
+                case AttachmentTypeEnum.Sound:
                     var itemSound = transferItemDoc.ItemSound;
                     itemSound.Desc = this.RtfDescription;
                     itemSound.DateTaken = this.SelectedDate;
@@ -599,7 +600,7 @@ namespace Ixrerio.Busi.EstimateData
                             (itemSound).SetSoundFile(_soundPath);
                         }
                     }
-                    transferItemDoc.Type = Core.Data.Estimation.ItemType.NoteSound;
+                    transferItemDoc.Type = Jalterel.Core.Project.TransferItemType.Sound;
                     break;
             }
         }

@@ -1,7 +1,6 @@
 using System;
 using Core.Busi;
 using Core.Sys;
-using Ixrerio.Busi.SmartObjects;
 
 
 namespace Ixrerio.Busi.EstimateData

@@ -84,7 +84,7 @@ namespace Ixrerio.Busi.EstimateData
 			}
 			else
 			{
-				addons.Method = AddonsMethod.OverAndProfit;
+				addons.Method = AddonsMethod.OP;
 				addons.OverheadPercent = prm.Overhead;
 				addons.ProfitPercent = prm.Profit;
 				addons.CumulativeOP = prm.CumulativeOP;

@@ -185,7 +185,7 @@ namespace Ixrerio.Busi.EstimateData
 		}
 
 
-		[MethodCertified(Review = MethodReview.UnitTested)]
+		[MethodCertified]
 		public double GetDepreciationBase([NotNull] ProjExtendedPriceCalculator epc, [NotNull] TransferItemDoc trItem, string act)
 		{
 			// "&" is the combined activity, and its base is the sum of the remove and install
@@ -405,7 +405,7 @@ namespace Ixrerio.Busi.EstimateData
 						unroundedDepreciatedValue = Calculate.CreditAmount(unroundedDepreciatedValue);
 					break;
 				}
-				case DeprecType.DeprecByAge:
+				case DeprecType.Age:
 				{
 					// The allowed value for deprec never exceeds the setting in CustRpt.Ini
 					double maxDepRatePct = Math.Min(trItem.MaxDeprecPercent * 0.01, epc.MaxDepRate);
@@ -498,7 +498,7 @@ namespace Ixrerio.Busi.EstimateData
 		{
 			// Item depreciation limits don't apply to percent or amount
 			DeprecType deprecType = trItem.DeprecType;
-			if (SysMath.CompareDoubles(epc.IgnoreItemDeprUnder, 0) > 0 && (deprecType == DeprecType.Percent || deprecType == DeprecType.DeprecByAge))
+			if (SysMath.CompareDoubles(epc.IgnoreItemDeprUnder, 0) > 0 && (deprecType == DeprecType.Percent || deprecType == DeprecType.Age))
 			{
 				double totalCost;
 				if (trItem.Unit == "EA" || trItem.Unit == "RL")
@@ -553,7 +553,7 @@ namespace Ixrerio.Busi.EstimateData
 			Reset();
 
 			// Only handle line items
-			if (trItem.Type != ItemType.LineItem)
+			if (trItem.Type != Jalterel.Core.Project.TransferItemType.Item)
 				return true;
 
 			int covID;

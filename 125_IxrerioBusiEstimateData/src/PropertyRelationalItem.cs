@@ -31,9 +31,9 @@ namespace Ixrerio.Busi.EstimateData
             switch (RelationalOperator)
             {
                 // Comparison goes through SysMath.CompareDoubles rather than raw double operators.
-                case ComparisonEnum.Equal: return SysMath.CompareDoubles(firstValue, secondValue) == 0;
-                case ComparisonEnum.Greater: return SysMath.CompareDoubles(firstValue, secondValue) > 0;
-                case ComparisonEnum.Less: return SysMath.CompareDoubles(firstValue, secondValue) < 0;
+                case ComparisonEnum.Equals: return SysMath.CompareDoubles(firstValue, secondValue) == 0;
+                case ComparisonEnum.GreaterThan: return SysMath.CompareDoubles(firstValue, secondValue) > 0;
+                case ComparisonEnum.LessThan: return SysMath.CompareDoubles(firstValue, secondValue) < 0;
                 // An unrecognised operator makes the rule never match.
                 default: return false;
             }

@@ -768,7 +768,7 @@ namespace Ixrerio.Busi.EstimateData
 				// No audit entry is written while Initializing is set, so bulk loading does not
 				// log every change.
 				if (!_initializing)
-					_estData.ProjectAuditTrail(AuditType.QuickLookupTotalChangedFrom, "1", "", "", "");
+					_estData.ProjectAuditTrail(AuditType.EstTotalChanged, "1", "", "", "");
 			}
 		}
 

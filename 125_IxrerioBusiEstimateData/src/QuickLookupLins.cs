@@ -47,7 +47,7 @@ namespace Ixrerio.Busi.EstimateData
 			// An empty list counts as not replaced.
 			if (!_replacedBy.TryGetValue(linID, out replacedBy) || replacedBy.Count == 0)
 			{
-				availType = ItemReplacedByType.None;
+				availType = ItemReplacedByType.NotReplaced;
 				return false;
 			}
 
@@ -60,7 +60,7 @@ namespace Ixrerio.Busi.EstimateData
 				return true;
 			}
 
-			availType = ItemReplacedByType.None;
+			availType = ItemReplacedByType.NotReplaced;
 			return false;
 		}
 
@@ -80,14 +80,14 @@ namespace Ixrerio.Busi.EstimateData
 		{
 			IDRefList unused;
 			ItemReplacedByType availType;
-			return GetReplacedBy(linID, out unused, out availType) && availType != ItemReplacedByType.None;
+			return GetReplacedBy(linID, out unused, out availType) && availType != ItemReplacedByType.NotReplaced;
 		}
 
 		public bool IsItemPermanentlyReplacedByAnotherInScenario(int linID)
 		{
 			IDRefList unused;
 			ItemReplacedByType availType;
-			return GetReplacedBy(linID, out unused, out availType) && availType == ItemReplacedByType.Permanently;
+			return GetReplacedBy(linID, out unused, out availType) && availType == ItemReplacedByType.ItemReplacedByAnother;
 		}
 
 		/// <summary>
@@ -238,7 +238,7 @@ namespace Ixrerio.Busi.EstimateData
 		{
 			// Clears this line's own replaces links first, then strips the line from each
 			// counterpart's stored Replaces list.
-			SetReplaces(linID, null, ItemAvailabilityType.None, false);
+			SetReplaces(linID, null, ItemAvailabilityType.Standard, false);
 			IDRefList replacedBy;
 			ItemReplacedByType availType;
 			if (GetReplacedBy(linID, out replacedBy, out availType))
@@ -267,10 +267,10 @@ namespace Ixrerio.Busi.EstimateData
 		{
 			switch (availability)
 			{
-				case ItemAvailabilityType.CarryForwardOnly: return ItemReplacedByType.TemporarilyByItemFromPriorScenarioOnly;
-				case ItemAvailabilityType.ThisScenarioOnlyTemporarily: return ItemReplacedByType.TemporarilyByItemFromLaterScenarioOnly;
-				case ItemAvailabilityType.ThisScenarioOnlyPermanently: return ItemReplacedByType.Temporarily;
-				default: return ItemReplacedByType.Permanently;
+				case ItemAvailabilityType.Upgrade: return ItemReplacedByType.UpgradedDoNotUseForSettlement;
+				case ItemAvailabilityType.UpgradePwiWithAssociations: return ItemReplacedByType.UpgradedUseForSettlement;
+				case ItemAvailabilityType.ItemPotentiallyReplacesAnother: return ItemReplacedByType.ItemPotentiallyReplacedByAnother;
+				default: return ItemReplacedByType.ItemReplacedByAnother;
 			}
 		}
 

@@ -97,7 +97,7 @@ namespace Ixrerio.Busi.EstimateData
 						get { return this.EDEditable && this.UseFactoring && this.Settings.OptionsEnabled; }
 				}
 
-				public bool OptionsEnabled { get { return this.FactorOptionsEnabled && this.FactorType == FactorTypeEnum.Options; } }
+				public bool OptionsEnabled { get { return this.FactorOptionsEnabled && this.FactorType == FactorTypeEnum.Schedule; } }
 
 				public bool TypeEnabled
 				{
@@ -122,7 +122,7 @@ namespace Ixrerio.Busi.EstimateData
 
 				public bool FactorEnabled
 				{
-						get { return this.FactorOptionsEnabled && this.FactorType == FactorTypeEnum.Percent; }
+						get { return this.FactorOptionsEnabled && this.FactorType == FactorTypeEnum.Percentage; }
 				}
 
 				public string LevelName
@@ -228,7 +228,7 @@ namespace Ixrerio.Busi.EstimateData
 
 								if (UseFactoring)
 								{
-										if (FactorType == FactorTypeEnum.Options)
+										if (FactorType == FactorTypeEnum.Schedule)
 										{
 												if (RoofType == string.Empty)
 												{
@@ -581,7 +581,7 @@ namespace Ixrerio.Busi.EstimateData
 						{
 								FactorPercent = 100;
 						}
-						else if (FactorType == FactorTypeEnum.Options)
+						else if (FactorType == FactorTypeEnum.Schedule)
 						{
 								FactorPercent = this.Settings.GetFactorPercent(RoofAge, RoofType);
 						}

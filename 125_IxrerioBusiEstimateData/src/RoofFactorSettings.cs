@@ -1,3 +1,4 @@
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,6 +7,7 @@ using Core.Sys;
 using Core.Sys.NoRes;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project;
+using FieldAccessEnum = Jalterel.Core.Project.FieldAccessEnum;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
@@ -62,11 +64,11 @@ namespace Ixrerio.Busi.EstimateData
 		/// <summary>
 		/// tells the UI to show the options or not.
 		/// </summary>
-		public bool ShowOptions { get { return _defaultOptions.OptionAccess.CompareTo(AccessEnum.NoAccess) > 0; } }
+		public bool ShowOptions { get { return _defaultOptions.OptionAccess.CompareTo(FieldAccessEnum.Hidden) > 0; } }
 		/// <summary>
 		/// tells the UI to enabled the options or now so the user can set them.
 		/// </summary>
-		public bool OptionsEnabled { get { return _defaultOptions.OptionAccess.CompareTo(AccessEnum.ViewOnly) > 0; } }
+		public bool OptionsEnabled { get { return _defaultOptions.OptionAccess.CompareTo(FieldAccessEnum.Disabled) > 0; } }
 		/// <summary>
 		/// tells the UI to show the factor type combo.
 		/// </summary>
@@ -77,7 +79,7 @@ namespace Ixrerio.Busi.EstimateData
 			get
 			{
 				return ShowOptions == true &&
-					   _defaultOptions.TypeAccess.CompareTo(AccessEnum.NoAccess) > 0;
+					   _defaultOptions.TypeAccess.CompareTo(FieldAccessEnum.Hidden) > 0;
 			}
 		}
 		/// <summary>
@@ -88,7 +90,7 @@ namespace Ixrerio.Busi.EstimateData
 			get
 			{
 				return ShowOptions == true &&
-					   _defaultOptions.AgeAccess.CompareTo(AccessEnum.NoAccess) > 0;
+					   _defaultOptions.AgeAccess.CompareTo(FieldAccessEnum.Hidden) > 0;
 			}
 		}
 		/// <summary>
@@ -99,7 +101,7 @@ namespace Ixrerio.Busi.EstimateData
 			get
 			{
 				return ShowOptions == true &&
-					   _defaultOptions.FilterAccess.CompareTo(AccessEnum.NoAccess) > 0;
+					   _defaultOptions.FilterAccess.CompareTo(FieldAccessEnum.Hidden) > 0;
 			}
 		}
 		public bool TypeEnabled
@@ -109,7 +111,7 @@ namespace Ixrerio.Busi.EstimateData
 			get
 			{
 				return OptionsEnabled == true &&
-					   _defaultOptions.TypeAccess.CompareTo(AccessEnum.ViewOnly) > 0;
+					   _defaultOptions.TypeAccess.CompareTo(FieldAccessEnum.Disabled) > 0;
 			}
 		}
 		/// <summary>
@@ -120,7 +122,7 @@ namespace Ixrerio.Busi.EstimateData
 			get
 			{
 				return OptionsEnabled == true &&
-					   _defaultOptions.FilterAccess.CompareTo(AccessEnum.ViewOnly) > 0;
+					   _defaultOptions.FilterAccess.CompareTo(FieldAccessEnum.Disabled) > 0;
 			}
 		}
 		/// <summary>

@@ -46,16 +46,16 @@ namespace Ixrerio.Busi.EstimateData {
 			var balance = item.Selected == null || item.Selected == true;
 
 			switch (searchType) {
-				case SearchType.Labor:
-					estUIDoc.SearchesIncludeTAMEqu = balance;
-					break;
-				case SearchType.Equipment:
+				case SearchType.TamLabCmp:
 					estUIDoc.SearchesIncludeTAMLab = balance;
 					break;
-				case SearchType.Material:
+				case SearchType.TamEquCmp:
+					estUIDoc.SearchesIncludeTAMEqu = balance;
+					break;
+				case SearchType.TamMatCmp:
 					estUIDoc.SearchesIncludeTAMMat = balance;
 					break;
-				case SearchType.TAM:
+				case SearchType.TamItem:
 					estUIDoc.SearchesIncludeTAMItems = balance;
 					break;
 				case SearchType.XactGuidance:
@@ -65,7 +65,7 @@ namespace Ixrerio.Busi.EstimateData {
 					break;
 				case SearchType.XForProcedure:
 					break;
-				case SearchType.eBay:
+				case SearchType.Ebay:
 					estUIDoc.SearchesIncludeEbay = balance;
 					break;
 				case SearchType.Amazon:
@@ -76,7 +76,7 @@ namespace Ixrerio.Busi.EstimateData {
 					break;
 				case SearchType.RealNexus:
 					break;
-				case SearchType.PriceList:
+				case SearchType.PriceListItems:
 					estUIDoc.SearchesIncludePriceList = balance;
 					break;
 			}

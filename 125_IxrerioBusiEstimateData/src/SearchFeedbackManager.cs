@@ -89,7 +89,7 @@ namespace Ixrerio.Busi.EstimateData
 		/// CountryType.None is used when no search options are set.
 		/// </summary>
 		public CountryType Country
-		{ get { return _ed.Xm8State.XCSearchOptions == null ? CountryType.None : _ed.Xm8State.XCSearchOptions.XCMILSearchCountry; } }
+		{ get { return _ed.Xm8State.XCSearchOptions == null ? CountryType.UNKNOWN : _ed.Xm8State.XCSearchOptions.XCMILSearchCountry; } }
 
 		public bool IsAnonymous
 		{ get { return _anonymous; } set { _anonymous = value; } }

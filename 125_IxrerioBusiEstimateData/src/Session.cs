@@ -154,7 +154,7 @@ namespace Ixrerio.Busi.EstimateData
 				return;
 			}
 
-			xm8Tables.ProfileData.LockAsync(ProfileDataTypes.FrequentlyUsed, LockTypeEnum.ReadWrite, null, (success, lockedBy) =>
+			xm8Tables.ProfileData.LockAsync(ProfileDataTypes.FrequentlyUsed, LockTypeEnum.Modify, null, (success, lockedBy) =>
 			{
 				if (success)
 				{
@@ -183,7 +183,7 @@ namespace Ixrerio.Busi.EstimateData
 			// applied.
 			for (int i = 0; i < 5; i = checked(i + 1))
 			{
-				if (xm8Tables.ProfileData.Lock(ProfileDataTypes.FrequentlyUsed, LockTypeEnum.ReadWrite, null, ref LockedBy))
+				if (xm8Tables.ProfileData.Lock(ProfileDataTypes.FrequentlyUsed, LockTypeEnum.Modify, null, out LockedBy))
 				{
 					locked = true;
 					break;
@@ -548,7 +548,7 @@ namespace Ixrerio.Busi.EstimateData
 			dstPL.PLDoc.Jurisdictions = jurDoc;
 
 			// Local utlity constant
-			const ItemFlags checkAll = (ItemFlags.CheckAll | ItemFlags.Totals);
+			const ItemFlags checkAll = (ItemFlags.PLItem | ItemFlags.PLItem);
 
 			// Now let's do the transfer price item by price item
 			int count = results.Count;

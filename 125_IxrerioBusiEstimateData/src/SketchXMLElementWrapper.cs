@@ -1,3 +1,4 @@
+using Core.Sys;
 using Core.Sys.ScaledXML;
 using Sketch.CoreInterface;
 

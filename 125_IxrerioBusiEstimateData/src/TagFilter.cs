@@ -20,7 +20,7 @@ namespace Ixrerio.Busi.EstimateData
             {
                 // Multi-select tags start with an empty list, so callers can add to it; other tag
                 // types start with null.
-                case TagTypeEnum.ListMulti:
+                case TagTypeEnum.PickList:
                     FirstValue = new List<string>();
                     break;
             }

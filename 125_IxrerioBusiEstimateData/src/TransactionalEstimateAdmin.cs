@@ -275,8 +275,8 @@ namespace Ixrerio.Busi.EstimateData
                 {
                     case TransactionType.Address:
                     case TransactionType.ImageService:
-                    case TransactionType.Estimate:
-                    case TransactionType.Duplicate:
+                    case TransactionType.EstimateAdd:
+                    case TransactionType.EstimateDuplicate:
                     case TransactionType.Report:
                         break;
                     default:

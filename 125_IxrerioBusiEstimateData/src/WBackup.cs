@@ -104,7 +104,7 @@ namespace Ixrerio.Busi.EstimateData
                     Boolean okToSaveEstimate = true;
                     Boolean isRestored = false;
                     EstimateRecord estRec = default(EstimateRecord);
-                    if (estTable.Get(profile, name, ref estRec))
+                    if (estTable.Get(profile, name, out estRec))
                     {
                         var dts = estRec.Modified;
                         DateTime timedBackupTime = File.GetLastWriteTime(backup);

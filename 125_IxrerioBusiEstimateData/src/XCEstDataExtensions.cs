@@ -9,7 +9,6 @@ using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Report;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
 using Ixrerio.Data.ClaimDoc;
@@ -106,14 +105,14 @@ namespace Ixrerio.Busi.EstimateData
 		/// </summary>
 		public static bool SortItemsByCategory(this EstData estData, int grpID)
 		{
-			IGroupingDoc group;
+			GroupingDoc group;
 			/// if we sort, we rebuild the items collection so it is no longer valid and we should not attempt to use it.
 			if (estData.EstimateDoc.Get(grpID, out group) == false)
 			{
 				return false;
 			}
 			var itemsDoc = group.Items;
-			var rv = itemsDoc.SortBy(new ItemComparerByCategory(estData, group).Compare);
+			var rv = itemsDoc.SortBy(new ItemComparerByCategory(estData, group.ID).Compare);
 			// The line-item screen is refreshed only when the sort reported a change and a UI link
 			// exists.
 			if (rv && estData.UIExchange != null) estData.UIExchange.EDCommRefreshLineItems();
@@ -125,14 +124,14 @@ namespace Ixrerio.Busi.EstimateData
 		/// </summary>
 		public static bool SortItemsByDivision(this EstData estData, int grpID)
 		{
-			IGroupingDoc group;
+			GroupingDoc group;
 			/// if we sort, we rebuild the items collection so it is no longer valid and we should not attempt to use it.
 			if (estData.EstimateDoc.Get(grpID, out group) == false)
 			{
 				return false;
 			}
 			var itemsDoc = group.Items;
-			var rv = itemsDoc.SortBy(new ItemComparerByDivision(estData, group).Compare);
+			var rv = itemsDoc.SortBy(new ItemComparerByDivision(estData, group.ID).Compare);
 			if (rv && estData.UIExchange != null) estData.UIExchange.EDCommRefreshLineItems();
 			return rv;
 		}
@@ -142,14 +141,14 @@ namespace Ixrerio.Busi.EstimateData
 		/// </summary>
 		public static bool SortItemsByTrade(this EstData estData, int grpID)
 		{
-			IGroupingDoc group;
+			GroupingDoc group;
 			/// if we sort, we rebuild the items collection so it is no longer valid and we should not attempt to use it.
 			if (estData.EstimateDoc.Get(grpID, out group) == false)
 			{
 				return false;
 			}
 			var itemsDoc = group.Items;
-			var rv = itemsDoc.SortBy(new ItemComparerByTrade(estData, group).Compare);
+			var rv = itemsDoc.SortBy(new ItemComparerByTrade(estData, group.ID).Compare);
 			if (rv && estData.UIExchange != null) estData.UIExchange.EDCommRefreshLineItems();
 			return rv;
 		}
@@ -159,14 +158,14 @@ namespace Ixrerio.Busi.EstimateData
 		/// </summary>
 		public static bool SortItemsByLine(this EstData estData, int grpID)
 		{
-			IGroupingDoc group;
+			GroupingDoc group;
 			/// if we sort, we rebuild the items collection so it is no longer valid and we should not attempt to use it.
 			if (estData.EstimateDoc.Get(grpID, out group) == false)
 			{
 				return false;
 			}
 			var itemsDoc = group.Items;
-			var rv = itemsDoc.SortBy(new ItemComparerByLine(estData, group).Compare);
+			var rv = itemsDoc.SortBy(new ItemComparerByLine(estData, group.ID).Compare);
 			if (rv && estData.UIExchange != null) estData.UIExchange.EDCommRefreshLineItems();
 			return rv;
 		}
@@ -176,14 +175,14 @@ namespace Ixrerio.Busi.EstimateData
 		/// </summary>
 		public static bool SortItemsByTotal(this EstData estData, int grpID)
 		{
-			IGroupingDoc group;
+			GroupingDoc group;
 			/// if we sort, we rebuild the items collection so it is no longer valid and we should not attempt to use it.
 			if (estData.EstimateDoc.Get(grpID, out group) == false)
 			{
 				return false;
 			}
 			var itemsDoc = group.Items;
-			var rv = itemsDoc.SortBy(new ItemComparerByTotal(estData, group).Compare);
+			var rv = itemsDoc.SortBy(new ItemComparerByTotal(estData, group.ID).Compare);
 			if (rv && estData.UIExchange != null) estData.UIExchange.EDCommRefreshLineItems();
 			return rv;
 		}
@@ -193,14 +192,14 @@ namespace Ixrerio.Busi.EstimateData
 		/// </summary>
 		public static bool SortItemsByTag(this EstData estData, int grpID, string tagName)
 		{
-			IGroupingDoc group;
+			GroupingDoc group;
 			/// if we sort, we rebuild the items collection so it is no longer valid and we should not attempt to use it.
 			if (estData.EstimateDoc.Get(grpID, out group) == false)
 			{
 				return false;
 			}
 			var itemsDoc = group.Items;
-			var rv = itemsDoc.SortBy(new ItemComparerByTag(estData, group, tagName).Compare);
+			var rv = itemsDoc.SortBy(new ItemComparerByTag(estData, group.ID, tagName).Compare);
 			if (rv && estData.UIExchange != null) estData.UIExchange.EDCommRefreshLineItems();
 			return rv;
 		}
@@ -218,13 +217,13 @@ namespace Ixrerio.Busi.EstimateData
 		/// </summary>
 		public static void SortAllChildItemsByTag(this EstData estData, int grpID, string tagName)
 		{
-			IGroupingDoc group;
+			GroupingDoc group;
 			/// if we sort, we rebuild the items collection so it is no longer valid and we should not attempt to use it.
 			if (estData.EstimateDoc.Get(grpID, out group) == false)
 			{
 				return;
 			}
-			estData.SortAllChildItemsByTag(group, tagName);
+			estData.SortAllChildItemsByTag(group.ID, tagName);
 		}
 
 		/// <summary>
@@ -235,7 +234,7 @@ namespace Ixrerio.Busi.EstimateData
 			// Unlike the single-group sorts, this never refreshes the UI and ignores whether
 			// anything changed; the caller must refresh.
 			var itemsDoc = group.Items;
-			itemsDoc.SortBy(new ItemComparerByTag(estData, group, tagName).Compare);
+			itemsDoc.SortBy(new ItemComparerByTag(estData, group.ID, tagName).Compare);
 			foreach (var grouping in group.GroupingItems)
 			{
 				// Recurses by id back through the lookup overload, so a child id that fails to

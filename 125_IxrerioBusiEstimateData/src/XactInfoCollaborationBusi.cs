@@ -73,8 +73,8 @@ namespace Ixrerio.Busi.EstimateData
       // so this call must stay first.
       xiDoc.Assign(ed2);
 
-      xiDoc.Info.Status = ProjectStatus.INITIAL;
-      xiDoc.Info.ProjType = ProjectType.ESTIMATE;      
+      xiDoc.Info.Status = ProjectStatus.New;
+      xiDoc.Info.ProjType = ProjectType.Standard;      
       xiDoc.Info.AssociatedXactInfoCode = string.Empty;
       xiDoc.Info.AssociatedValuationCode = string.Empty;
 
@@ -96,7 +96,7 @@ namespace Ixrerio.Busi.EstimateData
       // claim info header
       xiDoc.ClaimInfo.UserID = ed2.Info.User;
       // Creation date is the time of sending, while last-modified carries over from the estimate.
-      xiDoc.ClaimInfo.DateCreated = new XWDateTime(true, Core.Sys.SaveFormat.NONUI);
+      xiDoc.ClaimInfo.DateCreated = new XWDateTime(true, Core.Sys.SaveFormat.DateTime);
       xiDoc.ClaimInfo.DateLastModified = ed2.Info.DateTimeLastModified;
       xiDoc.ClaimInfo.FileNotes = "";
 
@@ -104,21 +104,21 @@ namespace Ixrerio.Busi.EstimateData
       xiDoc.XNetInfo.TransactionID = ed2.XNetInfo.TransactionID;
 
       // Phone
-      Core.Data.PhoneDocV2 primaryPhone;
-      ed2.Client.GetPrimaryPhone(out primaryPhone);
+      Ixrerio.Data.Contact.PhoneDoc primaryPhone;
+      ed2.Client.ContactMethods.GetPrimaryPhone(out primaryPhone);
 
       // Phone is copied only when the estimate has a primary phone; an existing primary on the
       // copy is overwritten, otherwise a new "Home" phone is added.
       if (primaryPhone != null)
       {
         // Find or create phone
-        Core.Data.PhoneDocV2 destPhone;
-        xiDoc.Client.GetPrimaryPhone(out destPhone);
+        Ixrerio.Data.Contact.PhoneDoc destPhone;
+        xiDoc.Client.ContactMethods.GetPrimaryPhone(out destPhone);
         bool obtainedPhone = (destPhone != null);
 
         if (!obtainedPhone)
         {
-          destPhone = new Core.Data.PhoneDocV2();
+          destPhone = new Ixrerio.Data.Contact.PhoneDoc();
           destPhone.Type = "Home";
         }
 
@@ -129,13 +129,13 @@ namespace Ixrerio.Busi.EstimateData
         // existing primary phone is never duplicated.
         if (!obtainedPhone)
         {
-          xiDoc.Client.AddPhone(destPhone);
+          xiDoc.Client.ContactMethods.AddPhone(destPhone);
         }
       }
 
       // Address
-      Core.Data.AddressContactMethod primaryAddress = null;
-      ed2.Client.Addresses.GetPrimary(ref primaryAddress);
+      Ixrerio.Data.Contact.AddressDoc primaryAddress = null;
+      ed2.Client.Addresses.GetPrimary(out primaryAddress);
 
       // Client name is copied only together with an address; with no primary address the name is
       // left as Assign set it.
@@ -143,13 +143,13 @@ namespace Ixrerio.Busi.EstimateData
       {
         xiDoc.Client.Name = ed2.Client.Name;
 
-        Core.Data.AddressContactMethod destAddress = null;
-        xiDoc.Client.Addresses.GetPrimary(ref destAddress);
+        Ixrerio.Data.Contact.AddressDoc destAddress = null;
+        xiDoc.Client.Addresses.GetPrimary(out destAddress);
         bool obtainedAddress = (destAddress != null);
 
         if (!obtainedAddress)
         {
-          destAddress = new Core.Data.AddressContactMethod();
+          destAddress = new Ixrerio.Data.Contact.AddressDoc();
           destAddress.Type = "Home";
         }
         destAddress.Street = primaryAddress.Street;
@@ -159,7 +159,7 @@ namespace Ixrerio.Busi.EstimateData
         destAddress.State = primaryAddress.State;
         destAddress.Postal = primaryAddress.Postal;
         // Any country other than USA is sent as Canada.
-        destAddress.Country = (primaryAddress.Country == CountryType.USA) ? CountryType.USA : CountryType.Canada;
+        destAddress.Country = (primaryAddress.Country == CountryType.USA) ? CountryType.USA : CountryType.CANADA;
 
         if (!obtainedAddress)
         {
@@ -184,14 +184,14 @@ namespace Ixrerio.Busi.EstimateData
     {
       // Queues one Estimates smart object addressed to the network home mailbox; claim and
       // transaction numbers both carry the project code.
-      SmartObject estimatesObj = new SmartObject(SmartObjectTypeEnum.Estimates, xm8State);
+      SmartObject estimatesObj = new SmartObject(SmartObjectTypeEnum.Estimate, xm8State);
 
       estimatesObj.Recipients.Add(SmartObject.XactNetHome);
 
       PropertyList props = estimatesObj.Properties;
 
-      props.SetValue(PropertyID.ClaimNumber, xiDoc.Info.ProjCode);
-      props.SetValue(PropertyID.TransactionNumber, xiDoc.Info.ProjCode);
+      props.SetValue(PropertyID.ClaimNum, xiDoc.Info.ProjCode);
+      props.SetValue(PropertyID.TransactionID, xiDoc.Info.ProjCode);
       // User number has the form profile code, dash, profile name, e.g. "123" and "Main" give
       // "123-Main".
       string xmUsrNumber = xiDoc.Info.ProfileCode + "-" + xm8State.Xm8Tables.ProfileName;
@@ -528,7 +528,7 @@ namespace Ixrerio.Busi.EstimateData
         if (decimal.TryParse(val, out dVal)) { defaultValue = dVal; }
         else
         {
-          Core.Data.Log.WriteLog(LogLevel.WARN, String.Format("Value recieved from XactInfo not in correct decimal format: {0}\n", val));
+          Core.Data.Log.WriteLog(LogLevel.Warning, String.Format("Value recieved from XactInfo not in correct decimal format: {0}\n", val));
         }
       }
 

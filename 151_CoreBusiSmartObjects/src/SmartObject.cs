@@ -11,7 +11,9 @@ using Core.Interface.IDatabase;
 
 namespace Core.Busi.SmartObjects
 {
-    public enum DirectoryType { Download, Inbox, Pending, AltaBex, Outbox, Auto, Feedback, Collect, Admin, QuickReq }
+    public enum DirectoryType { Download, Inbox, Pending, AltaBex, Outbox, Auto, Feedback, Collect, Admin, QuickReq,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        ServerOnly, WorkTransfer }
     public class SmartObject
     {
         public SmartObject() { _smObjRec.Type = SmartObjectTypeEnum.Unknown; }

@@ -25,7 +25,11 @@ namespace Core.Busi.SmartObjects
 		/// <summary>
 		/// CORRECT SO
 		/// </summary>
-		COR = 0x4
+		COR = 0x4,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		CorrectedAuditData = 5,
+		RequestRoof = 6,
+		RoofMeasurement = 7,
 	}
 	#endregion
 }

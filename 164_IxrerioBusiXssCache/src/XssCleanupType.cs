@@ -10,6 +10,8 @@ namespace Ixrerio.Busi.XssCache
         /// </summary>
         FlushOnly = 0,
         FlushAndRemoveLocal = 1,
-        RemoveLocalNoFlush = 2
+        RemoveLocalNoFlush = 2,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        SendAndReceive = 3,
     }
 }

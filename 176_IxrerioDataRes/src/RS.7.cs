@@ -394,6 +394,24 @@ namespace Ixrerio.Data.Res
 				return RC.GetStr("DEFAULT_START_GROUP_CODE");
 			}
 		}
+		// Named by Ixrerio.Busi.EstimateData (125), which no version of RS held; looked up like its neighbours.
+		[NotNull]
+		public static string S_ALL
+		{
+			get
+			{
+				return RC.GetStr("S_ALL");
+			}
+		}
+
+		[NotNull]
+		public static string ALL_COVERAGES
+		{
+			get
+			{
+				return RC.GetStr("ALL_COVERAGES");
+			}
+		}
 		
 		[NotNull]
 		public static string DELETE_ARCHIVE

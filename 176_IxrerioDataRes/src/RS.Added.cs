@@ -31,5 +31,54 @@ namespace Ixrerio.Data.Res
 		// The message that Ixrerio.Data.PLDoc's PLDoc.DocFromBytes gives for a null byte array.
 		[NotNull]
 		public static string COULD_NOT_LOAD_XML_FROM_EMPTY_BYTES { get { return RC.GetStr("COULD_NOT_LOAD_XML_FROM_EMPTY_BYTES"); } }
+
+		// The "display results in" label of a department that Ixrerio.Busi.Search's MILHierarchyRecAdapter
+		// shows (same form as the other members taking an argument).
+		[NotNull]
+		public static string DISPLAY_RESULTS_IN_([NotNull] object arg0) { return RC.GetStr("DISPLAY_RESULTS_IN_", arg0); }
+	
+
+		// Named by Ixrerio.Busi (172: Contents Mobile registration, vendor exchange import, direct supplier,
+		// roof measurement request, contents scope import), which no version of RS held; looked up like the others.
+		[NotNull]
+		public static string CM_SENDING_EMAIL { get { return RC.GetStr("CM_SENDING_EMAIL"); } }
+		[NotNull]
+		public static string CM_DEVICE_EMAIL { get { return RC.GetStr("CM_DEVICE_EMAIL"); } }
+		[NotNull]
+		public static string CM_DEVICE_NAME { get { return RC.GetStr("CM_DEVICE_NAME"); } }
+		[NotNull]
+		public static string CM_REGISTRATION_DATE { get { return RC.GetStr("CM_REGISTRATION_DATE"); } }
+		[NotNull]
+		public static string CM_UNREGISTER_DEVICE { get { return RC.GetStr("CM_UNREGISTER_DEVICE"); } }
+		[NotNull]
+		public static string CM_REGISTER_CONTENTS_MOBILE_APPLICATION { get { return RC.GetStr("CM_REGISTER_CONTENTS_MOBILE_APPLICATION"); } }
+		[NotNull]
+		public static string CONTENTS_MOBILE { get { return RC.GetStr("CONTENTS_MOBILE"); } }
+		[NotNull]
+		public static string CM_COMMUNICATION_ERROR { get { return RC.GetStr("CM_COMMUNICATION_ERROR"); } }
+		[NotNull]
+		public static string DIRECT_SUPPLIER_ADD_ITEMS { get { return RC.GetStr("DIRECT_SUPPLIER_ADD_ITEMS"); } }
+		[NotNull]
+		public static string CONTENTS_SCOPE { get { return RC.GetStr("CONTENTS_SCOPE"); } }
+		[NotNull]
+		public static string UNKNOWN_VENDOR { get { return RC.GetStr("UNKNOWN_VENDOR"); } }
+		[NotNull]
+		public static string AUDIT_VENDOR_EXCHANGE_IMPORT_ITEMS { get { return RC.GetStr("AUDIT_VENDOR_EXCHANGE_IMPORT_ITEMS"); } }
+		[NotNull]
+		public static string AUDIT_VENDOR_EXCHANGE_IMPORT_ATTACH { get { return RC.GetStr("AUDIT_VENDOR_EXCHANGE_IMPORT_ATTACH"); } }
+		[NotNull]
+		public static string AUDIT_VENDOR_EXCHANGE_IMPORT_ITEMS_FAILED { get { return RC.GetStr("AUDIT_VENDOR_EXCHANGE_IMPORT_ITEMS_FAILED"); } }
+		[NotNull]
+		public static string AUDIT_VENDOR_EXCHANGE_IMPORT_ATTACH_FAILED { get { return RC.GetStr("AUDIT_VENDOR_EXCHANGE_IMPORT_ATTACH_FAILED"); } }
+		[NotNull]
+		public static string AUDIT_VENDOR_EXCHANGE_IMPORT_FAILED { get { return RC.GetStr("AUDIT_VENDOR_EXCHANGE_IMPORT_FAILED"); } }
+		[NotNull]
+		public static string VENDOR_EXCHANGE_PRICELIST_NOT_LOADED { get { return RC.GetStr("VENDOR_EXCHANGE_PRICELIST_NOT_LOADED"); } }
+		[NotNull]
+		public static string IXRERIO_NOT_AN_ASSIGNMENT { get { return RC.GetStr("IXRERIO_NOT_AN_ASSIGNMENT"); } }
+		[NotNull]
+		public static string FAILED_TO_SEND_ESTIMATE_FOR_ROOF_MEASUREMENT { get { return RC.GetStr("FAILED_TO_SEND_ESTIMATE_FOR_ROOF_MEASUREMENT"); } }
+		[NotNull]
+		public static string IMPORT_DISCOUNT { get { return RC.GetStr("IMPORT_DISCOUNT"); } }
 	}
 }

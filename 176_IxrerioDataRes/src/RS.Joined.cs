@@ -21,5 +21,12 @@ namespace Ixrerio.Data.Res
         {
             return RC.GetStr("PREBUILT_FILTER_LARGE_CLAIMS_DESC", arg0);
         }
+
+        // Asked for by Ixrerio.Busi.EDPL (077) when a component could not be matched to the price list.
+        [NotNull]
+        public static string EWD2_CANT_MATCH_COMPONENT2([NotNull] object arg0)
+        {
+            return RC.GetStr("EWD2_CANT_MATCH_COMPONENT2", arg0);
+        }
     }
 }

@@ -15,5 +15,10 @@ namespace Core.Sys
         /// are cut to it before they are stored as int.
         /// </summary>
         public const int LONGEST_VALUE = int.MaxValue;
+
+        /// <summary>
+        /// A full match as a confidence between 0 and 1 (Ixrerio.Busi.ProjComparison scores matches on this scale).
+        /// </summary>
+        public const double ONE_HUNDRED_PERCENT = 1.0;
     }
 }

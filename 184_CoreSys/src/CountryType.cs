@@ -33,6 +33,10 @@ namespace Core.Sys
         Bahamas = 21,
         International = 22,
         CUBA = 23,
-        CZECH_REPUBLIC = 24
+        CZECH_REPUBLIC = 24,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        Italy = 25,
+        Japan = 26,
+        Russia = 27,
     }
 }

@@ -121,7 +121,9 @@ namespace Core.Sys
         /// <summary>
         /// Test syntax only.
         /// </summary>
-        TestSyntaxOnly      = 0x0010
+        TestSyntaxOnly      = 0x0010,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        IgnoreCase          = 0x0020
         }
     #endregion Evaluator Enumerations
 }

@@ -55,5 +55,17 @@ namespace Core.Sys
 		{
 			return SysMath.DoubleGT(x, v, e);
 		}
+
+		// Extension forms of SysMath.CompareDoubles and SysMath.IsFlagOn, as Ixrerio.Busi.ProjComparison (105)
+		// calls them (rate1.CompareDoubles(rate2), ((uint)flags).IsFlagOn(bit)).
+		public static int CompareDoubles(this double d1, double d2)
+		{
+			return SysMath.CompareDoubles(d1, d2);
+		}
+
+		public static bool IsFlagOn(this uint flags, uint tstFlag)
+		{
+			return SysMath.IsFlagOn(flags, tstFlag);
+		}
 	}
 }

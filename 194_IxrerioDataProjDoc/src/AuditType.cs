@@ -116,5 +116,29 @@ namespace Ixrerio.Data.ProjDoc
 		/// colliding.
 		/// </summary>
 		PlaceMark = 999,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		CustomItemLinked = 1000,
+		DailyBackup = 1001,
+		Duplicated = 1002,
+		PricingTaskItemsAssignedTo = 1003,
+		aeAssignInternalContactRole = 1004,
+		aeCopiedOrganization = 1005,
+		aeCoverageFactorChanged = 1006,
+		aeESXImportProcessed = 1007,
+		aeFormatterReceived = 1008,
+		aeFormatterTransferred = 1009,
+		aeIgnoreAdvanceOffsets = 1010,
+		aeMergeRoom = 1011,
+		aeNoCheckPointPL = 1012,
+		aePaymentSessionSave = 1013,
+		aePricingTaskAccepted = 1014,
+		aePricingTaskReclaimed = 1015,
+		aeScheduled = 1016,
+		aeSetLosscatSalvage = 1017,
+		aeSetMonetaryTotal = 1018,
+		aeSetPermitsFeesDefaults = 1019,
+		aeSetSalvage = 1020,
+		aeSpecificOrAcrossLineDeduction = 1021,
+		aeTaxDepreciationDefaultSet = 1022,
 	}
 }

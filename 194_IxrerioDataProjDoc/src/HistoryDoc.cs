@@ -203,6 +203,10 @@ namespace Ixrerio.Data.ProjDoc
             /// </summary>
             depreciation = 0,
             price,
+            // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+            ADD = 2,
+            HistoryComment = 3,
+            MODIFIED = 4,
         }
 
         /// <summary>

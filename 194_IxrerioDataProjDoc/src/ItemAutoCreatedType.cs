@@ -25,6 +25,27 @@ namespace Ixrerio.Data.ProjDoc
 
         //New Items that are created due to Contents Scope
         ContentsScopeItemNote = 12,
-        PaidIfIncurredNote = 13
+        PaidIfIncurredNote = 13,
+
+        // Named by 077 (Ixrerio.Busi.EDPL), which no version of the enum held; added at the end after
+        // Jalterel.Core.Project's RoofWasteNote = 14, no number moved.
+        VendorCreated = 15,
+        FendaNexhouseCreated = 16,
+        GeneralProductNote = 17,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        CWQ = 18,
+        CovUp = 19,
+        CovUpPWI = 20,
+        FromItemMainSelect = 21,
+        FromUpgradeFlagging = 22,
+        KeystrokeLaborMinimum = 23,
+        NonJalterelData = 24,
+        SketchAlgorithm = 25,
+        SketchGenerated = 26,
+        SystemAutoCreated = 27,
+        WallSelectFixedRecord = 28,
+        WallSelectRoom = 29,
+        WallSelectWall = 30,
+        Wallset = 31,
     }
 }

@@ -13,6 +13,18 @@ namespace Ixrerio.Data.ProjDoc
 		PLRef,
 		Note,
 		Image,
-		Sound
+		Sound,
+		// Named by 218 (extraction note line items, which it does not accumulate), which no version of the
+		// enum held; added at the end, no number moved.
+		NoteExtraction,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		ITEM_ICON_TEXT = 7,
+		SubCategory = 8,
+		Choice = 9,
+		RefCosting1 = 10,
+		RefCosting2 = 11,
+		RefCosting3 = 12,
+		Predefined = 13,
+		Estimate = 14,
 	}
 }

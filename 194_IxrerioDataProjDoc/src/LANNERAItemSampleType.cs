@@ -12,6 +12,12 @@ namespace Ixrerio.Data.ProjDoc
 		Wood = 4,
 		Underlayment = 5,
 		Siding = 6,
-		Tile = 7
+		Tile = 7,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		LaminateSample = 8,
+		MountableSample = 9,
+		Paint = 10,
+		Stain = 11,
+		WallCovering = 12,
     }
 }

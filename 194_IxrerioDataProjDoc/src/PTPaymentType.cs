@@ -9,6 +9,8 @@ namespace Ixrerio.Data.ProjDoc
 		ACV_RCDeferred = 1,
 		LossOfUse = 2,
 		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
-		Indemnity = 3
+		Indemnity = 3,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		ReleaseDeferred = 4,
 	}
 }

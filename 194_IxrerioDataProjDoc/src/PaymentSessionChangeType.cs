@@ -11,6 +11,8 @@ namespace Ixrerio.Data.ProjDoc
         None = 0,
         AdvancePayment = 1,
         Voided = 2,
-        Submitted = 4
+        Submitted = 4,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        Deferred = 8
     }
 }

@@ -34,6 +34,21 @@ namespace Ixrerio.Data.ProjDoc
 		ReOpen,
 		Reconcile,
 		SelfUpload,
-		LegacyComplete
+		LegacyComplete,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		AbAuthorized = 33,
+		AbCompleted = 34,
+		AbUploaded = 35,
+		AgreementRec = 36,
+		AgreementSent = 37,
+		Collaboration = 38,
+		FINAL = 39,
+		Finalized = 40,
+		MergeSourceInReview = 41,
+		MergeTarget = 42,
+		ReopenCol = 43,
+		XactTouchPaymentApproved = 44,
+		XactTouchPaymentDenied = 45,
+		waitingAssignment = 46,
     }
 }

@@ -12,6 +12,14 @@ namespace Ixrerio.Data.ProjDoc
 		XactInfo,
 		PricingTask,
 		Valuation360,
-		FemaFlood
+		FemaFlood,
+		// Named by 077 (Ixrerio.Busi.EDPL), which no version of the enum held; added at the end, no number moved.
+		Sketch,
+		Change,
+		Template,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		AbCommunication = 10,
+		Auto = 11,
+		Reinspection = 12,
 	}
 }

@@ -6,6 +6,9 @@ namespace Ixrerio.Data.ProjDoc
 	public enum SalvageOptionEnum
 	{
 		LumpSum = 0,
-		LineItemsSum = 1
+		LineItemsSum = 1,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		AUTO = 2,
+		SalvageSharesCost = 3,
 	}
 }

@@ -8,6 +8,12 @@ namespace Ixrerio.Data.ProjCalcFormula
     public class Processor 
     {
         /// <summary>
+        /// The decimals a calculated answer keeps, as BaseFormula rounds its answers. Named by
+        /// Ixrerio.Busi.EstimateData (125), which rounds an evaluated age to it.
+        /// </summary>
+        public const int DecPlaces = 2;
+
+        /// <summary>
         /// This method returns false only when an argument is null or the code is unknown. An
         /// exception from building or calculating the estimate is swallowed: the method still
         /// returns true, and qty stays 0.

@@ -272,7 +272,11 @@ namespace Core.Interface.ITables
         // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
         AddWinComponent,
         RemoveWinComponent,
-        All
+        All,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        FileSend = 208,
+        RoofMeasurementPropertyUpdate = 209,
+        WebService = 210,
     }
     #endregion //ISmartObject related...
     #region ISmartUpdate related...
@@ -416,7 +420,9 @@ namespace Core.Interface.ITables
         EstimateFiltersCriteria = 30,
         ScopeScriptLicense = 31,
         // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
-        WebUser
+        WebUser,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        ESTIMATING_UIMANAGEMENT = 33,
     }
     #endregion //IUserData related...
     #region IListsData related...
@@ -538,7 +544,10 @@ namespace Core.Interface.ITables
         // index), which no version of the enum held; added at the end, no number moved.
         XCMILLuceneIndexInstanceID = 55,
         // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
-        PriceDoc = 56
+        PriceDoc = 56,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        RoofEmail = 57,
+        RoofEmailProp = 58,
     }
     #endregion //IInstanceData
 
@@ -571,7 +580,10 @@ namespace Core.Interface.ITables
         // The members 243's copy of the enum adds, with its numbers.
         SubCoverageHomeStructuralFema,
         // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
-        COLOR
+        COLOR,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        AgreedSubLimit = 19,
+        EQSubLimit = 20,
     }
     #endregion //ISpecialtyLists specific...
 
@@ -588,7 +600,11 @@ namespace Core.Interface.ITables
         Exclusive = 0,
         Modify = 1,
         Shared = 2,
-        None = 3
+        None = 3,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        Export = 4,
+        Normal = 5,
+        SAVE = 6,
     }
     #endregion //Locking
 

@@ -92,5 +92,8 @@ namespace Core.Interface.ITables
         Package = 76,
         SalesCodes = 77,
         Shortcuts = 78,
+        // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+        PriceListOrderDoc = 79,
+        UnderwritingChecklistCustom = 80,
     }
 }

@@ -14,5 +14,7 @@ namespace Sketch.CoreEnumerations
     LineItemExists,
     LevelTabNeedsUpdate,
     ItemCausedDelete,
+    // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+    ModifiedSketch = 9,
     };
   }

@@ -149,6 +149,20 @@ namespace Sketch.Interface
         /// Returns null when the file does not exist. A file that exists but fails to load lets the
         /// exception from LoadFrom propagate. The type name lookup is case-sensitive.
         /// </summary>
+        /// <summary>
+        /// Called by Ixrerio.Busi.ProjMerge on an estimate that holds a copy of another estimate's
+        /// sketch (its SKETCHDOCUMENTS element), to move the sketch's group and item IDs onto the IDs
+        /// that pasting that estimate's groupings and line items gave them (remapData: old group ID to
+        /// the new group and its old-to-new item IDs), with parentGrpID as the new parent group and
+        /// rootGrpCode the pasted root group's code. The tree holds no form of this remapping (neither
+        /// the sketch module's IDocument nor Sketch.Busi has one, and the sketch XML's ID attributes are
+        /// not written down here), so it is not supported: merging an estimate that has a sketch stops here.
+        /// </summary>
+        public static void FixGrpAndItemIDs(Core.Sys.XactDoc projDoc, Core.Sys.SysSortedList<int, ItemRemapData> remapData, int parentGrpID, string rootGrpCode)
+        {
+            throw new NotSupportedException("Moving a merged sketch onto new group and item IDs is not available.");
+        }
+
         public static Object GetModule(string assemblyFileName, string typeName, object[] args = null)
         {
             if (GetModuleExtension != null)

@@ -188,7 +188,9 @@ namespace Core.Data.Estimation
 		SketchWall,
 		// Named by 063, which no version of the enum held; added at the end, no number moved.
 		[System.ComponentModel.Browsable(false)]
-		MOM
+		MOM,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		Subroom = 38,
 	}
 
 	/// <summary>
@@ -209,7 +211,9 @@ namespace Core.Data.Estimation
 		/// Specifies that the grouping was matched from the sketch component
 		/// label but did not have dimensions.
 		/// </summary>
-		SketchNoDim
+		SketchNoDim,
+		// Named by 077 (Ixrerio.Busi.EDPL), which no version of the enum held; added at the end, no number moved.
+		Calculations
 	}
 
 	/// <summary>
@@ -261,7 +265,10 @@ namespace Core.Data.Estimation
 		/// <summary>
 		/// Not Defined
 		/// </summary>
-		Unknown
+		Unknown,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		CustomSchedule,
+		HOMESITE,
 	}
 
 	/// <summary>
@@ -344,7 +351,24 @@ namespace Core.Data.Estimation
 		AttachedtoReplacement,
 		Upgrade_ReplaceThis,
 		Upgrade_Required,
-		UpgradesandAccessories_ReplaceThis
+		UpgradesandAccessories_ReplaceThis,
+		// Named by 077 (Ixrerio.Busi.EDPL), which no version of the enum held; added at the end, no number moved.
+		UpgradeAddMsg,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		ADD = 17,
+		Conditional = 18,
+		ConditionalAccum = 19,
+		ConditionalLabor = 20,
+		ConditionalLaborAccum = 21,
+		ConditionalOptional = 22,
+		NONE_PAID = 23,
+		NotBundled = 24,
+		Optional = 25,
+		Original = 26,
+		OriginalItemForABC = 27,
+		TEMP_REPAIR = 28,
+		UpgradeForABC = 29,
+		WTBundled = 30,
 	}
 
 	/// <summary>
@@ -433,7 +457,10 @@ namespace Core.Data.Estimation
 		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
 		MOVED,
 		SEPARATE,
-		SEPARATE_MOVED
+		SEPARATE_MOVED,
+		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
+		ACV_INCL,
+		AsPercentOfNew,
 	}
 
 	/// <summary>

@@ -30,7 +30,7 @@ namespace Ixrerio.Busi.EstimateData.LineItems
                 var itemThatCanHost = Items
                         .Take(currentIndex)
                         .Reverse()
-                        .FirstOrDefault(item => item.Type == ItemDocType.LineItem);
+                        .FirstOrDefault(item => item.Type == ItemDocType.SummaryRef);
 
                 if (itemThatCanHost != null)
                     result = itemThatCanHost.ID.ToResult();
@@ -44,7 +44,7 @@ namespace Ixrerio.Busi.EstimateData.LineItems
         /// </summary>
         public IEnumerable<IItemDoc> LimitSearch(IEnumerable<IItemDoc> potentialAttachments)
         {
-            return potentialAttachments.TakeWhile(item => item.Type != ItemDocType.LineItem && item.Attached);
+            return potentialAttachments.TakeWhile(item => item.Type != ItemDocType.SummaryRef && item.Attached);
         }
     }
 }

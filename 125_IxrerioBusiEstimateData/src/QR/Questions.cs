@@ -44,7 +44,7 @@ namespace Ixrerio.Busi.EstimateData.QR
                 Opt3 = (string)obj[5],
                 Opt4 = (string)obj[6],
                 Opt5 = (string)obj[7],
-                Answer = (QRQuestionSelection)obj[8],
+                Answer = (Core.Data.QRQuestionSelection)obj[8],
                 Description = (string)obj[9],
                 CommentsRequired = (string)obj[10]
             };

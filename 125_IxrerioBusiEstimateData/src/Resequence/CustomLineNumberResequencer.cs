@@ -1,3 +1,4 @@
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 using System;
 using System.Collections.Generic;
 using System.Linq;

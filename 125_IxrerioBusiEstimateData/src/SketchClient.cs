@@ -1,0 +1,104 @@
+// SketchClient: the estimate's host for the sketch component (EstData.SketchHost). The tree lacks the class:
+// it stood in the C++ sketch client (see EstData.SketchHost). Written from its callers: Sketch.Interface's
+// SketchClientNoOp host (the host used when no estimate is attached) answering the sketch from the open estimate's
+// groupings and marks.
+using System;
+using Core.Sys;
+using Sketch.CoreEnumerations;
+using Sketch.CoreInterface;
+using Sketch.Interface;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.Data.Res;
+
+namespace Ixrerio.Busi.EstimateData
+{
+    /// <summary>
+    /// Lets the sketch component read groupings and marks from the estimate it is created for.
+    /// </summary>
+    public class SketchClient : SketchClientNoOp, ISketchHost
+    {
+        private readonly EstData _estData;
+
+        public SketchClient(EstData estData) : base(null)
+        {
+            _estData = estData;
+        }
+
+        /// <summary>
+        /// A grouping code made from a display name: at most 12 characters, beginning with a letter.
+        /// </summary>
+        public static string GetValidCodeFromName(string name)
+        {
+            return SysString.GetValidCodeFromName(name, 12, RS.DEFAULT_START_GROUP_CODE);
+        }
+
+        /// <summary>
+        /// The group markings of the host: the estimate's marked groupings.
+        /// </summary>
+        public GroupMarks GroupMarks
+        {
+            get { return _estData.EstItemsGroupMarks; }
+        }
+
+        public Status ExtractElement(int grpID, ref GroupingElement grpElt)
+        {
+            GroupingDoc grp;
+            if (!_estData.Get(grpID, out grp))
+            {
+                return Status.ErrorUnknown;
+            }
+            return ExtractElement(grp, ref grpElt);
+        }
+
+        public Status ExtractElement(GroupingDoc grp, ref GroupingElement grpElt)
+        {
+            GroupingDoc parent;
+            grpElt.ID = grp.ID;
+            grpElt.ParentID = grp.GetGroupParent(out parent) ? parent.ID : 0;
+            grpElt.Code = grp.Code;
+            grpElt.Description = grp.Desc;
+            grpElt.GroupType = (int)grp.Type;
+            return Status.OK;
+        }
+
+        public void ExtractMarks(GroupingElementCollection list)
+        {
+            foreach (int grpID in GroupMarks.GetMarkedGrpIDs())
+            {
+                var element = new GroupingElement();
+                if (ExtractElement(grpID, ref element) == Status.OK)
+                {
+                    list.Add(element);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Redraws the sketch's flooring after a line item's flooring type changed.
+        /// </summary>
+        public void UpdateFlooring()
+        {
+            var sketchDoc = _estData.SketchDocument;
+            if (sketchDoc != null)
+            {
+                sketchDoc.UpdateFlooring();
+            }
+        }
+
+        /// <summary>
+        /// Counterpart of HookupEstUICommunicate, called before the estimate's UI exchange is replaced.
+        /// </summary>
+        public void UnhookEstUICommunicate()
+        {
+        }
+
+        /// <summary>
+        /// Releases the sketch window when the estimate closes.
+        /// </summary>
+        public void Close()
+        {
+            UnhookEstUICommunicate();
+            Workspace = null;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+// Written for the build from its callers (078 Ixrerio.Busi.DataTransfer: XfrData's and SmartObjectManagerBusi's
+// removable-drive checks, XfrUtils.DiskInDrive): the kernel32 calls they make, declared as the Windows API
+// defines them (GetDriveTypeW, GetDiskFreeSpaceExW) with the drive types' Win32 numbers. Only the members the
+// callers use.
+using System.Runtime.InteropServices;
+
+namespace Core.Win32
+{
+	public static class Kernel32
+	{
+		/// <summary>The DRIVE_* values GetDriveType returns.</summary>
+		public enum DriveType : uint
+		{
+			UNKNOWN = 0,
+			NO_ROOT_DIR = 1,
+			REMOVABLE = 2,
+			FIXED = 3,
+			REMOTE = 4,
+			CDROM = 5,
+			RAMDISK = 6
+		}
+
+		[DllImport("kernel32.dll", CharSet = CharSet.Unicode, EntryPoint = "GetDriveTypeW")]
+		public static extern DriveType GetDriveType(string lpRootPathName);
+
+		[DllImport("kernel32.dll", CharSet = CharSet.Unicode, EntryPoint = "GetDiskFreeSpaceExW", SetLastError = true)]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		public static extern bool GetDiskFreeSpaceEx(string lpDirectoryName, out ulong lpFreeBytesAvailableToCaller,
+			out ulong lpTotalNumberOfBytes, out ulong lpTotalNumberOfFreeBytes);
+	}
+}
