@@ -71,7 +71,7 @@ namespace Ixrerio.Busi.EDPL
           return;
         }
 
-        ed.Xm8Tables.Estimate.IsLockedAsync(record.Profile, projCode, LockTypeEnum.Protect, islocked =>
+        ed.Xm8Tables.Estimate.IsLockedAsync(record.Profile, projCode, LockTypeEnum.Exclusive, islocked =>
         {
           if (islocked)
           {
@@ -148,7 +148,7 @@ namespace Ixrerio.Busi.EDPL
         return false;
       }
 
-      if (estTable.IsLocked(profile, projCode, LockTypeEnum.Protect))
+      if (estTable.IsLocked(profile, projCode, LockTypeEnum.Exclusive))
       {
         error = CopyFromProjDataError.ProjectInUse;
         return false;
@@ -441,7 +441,7 @@ namespace Ixrerio.Busi.EDPL
           {
             image.TouchAllExternalFiles();
           }
-          while (_copyFromEstData.GetNextImageItem(image, ref image));
+          while (_copyFromEstData.GetNextImageItem(image, out image));
         }
 
         curEstData.EmbeddedPL.Assign(_copyFromEstData.EmbeddedPL);
@@ -454,7 +454,9 @@ namespace Ixrerio.Busi.EDPL
           // source DOM.
           ChangeItemAssocIDs(coverageChangeIDs, sublimitChangeIDs);
           ResetPriceFlags();
-          curEstData.SketchDocument.OpenDocument(_copyFromEstData.GetDOM());
+          byte[] domBytes;
+          _copyFromEstData.GetDOM().Write(out domBytes, false, true);
+          curEstData.SketchDocument.OpenDocument(domBytes);
 
           if (CopyPaymentTrackerAvailable && CopyPaymentTracker)
             curEstData.PaymentTracker = _copyFromEstData.PaymentTracker;
@@ -542,7 +544,7 @@ namespace Ixrerio.Busi.EDPL
       string projCode = _copyFromEstData.Info.ProjCode;
       // Lines are counted for the audit trail only when scope was copied; otherwise 0 is recorded.
       int numLines = ((this.CopyScopeAvailable) && (this.CopyScope)) ? this._copyFromEstData.TotalLineItems : 0;
-      curEstData.ProjectAuditTrailFromTo(AuditType.ProjectCopyFrom, projCode, curEstData.Info.ProjCode,
+      curEstData.ProjectAuditTrailFromTo(AuditType.CopyFromEstimate, projCode, curEstData.Info.ProjCode,
                                               numLines.ToString(CultureInfo.InvariantCulture), projCode, _copyFromEstData.Info.User);
 
       // The source cache was opened by PerformCopyAsync, so it is always closed here.
@@ -622,7 +624,7 @@ namespace Ixrerio.Busi.EDPL
       {
         Ixrerio.Busi.Transfer.TransferItemDoc tiItem = Ixrerio.Busi.Transfer.TransferItemDoc.Create();
 
-        if (tiItem.GetFromSum(_curEDPL.ED, sum) == Ixrerio.Busi.Transfer.ErrorStatus.OK)
+        if (tiItem.GetFromSum(_curEDPL.ED, sum) == Ixrerio.Busi.Transfer.ErrorStatus.Success)
         {
           this._curEDPL.SetPriceFlags(tiItem, null, this.ComparePL);
 

@@ -64,7 +64,7 @@ namespace Ixrerio.Busi.EDPL
             if (trItem.CreditItem)
             {
                 //if the item is credit and depreciation is being taken out, disregard
-                if (ret.DepreciationType == DeprecType.LifeExp || SysMath.CompareDoubles(ret.NewDepr, 0) != 0)
+                if (ret.DepreciationType == DeprecType.Age || SysMath.CompareDoubles(ret.NewDepr, 0) != 0)
                 {
                     return false;
                 }
@@ -76,8 +76,8 @@ namespace Ixrerio.Busi.EDPL
                 // An item counts as depreciated when a life-expectancy item has a nonzero age, or
                 // any other item has a nonzero amount. The && binds tighter than ||, so each type
                 // is tested on its own field.
-                if (trItem.DeprecType == DeprecType.LifeExp && SysMath.CompareDoubles(trItem.Age, 0) == 0
-                    || (trItem.DeprecType != DeprecType.LifeExp && SysMath.CompareDoubles(trItem.Deprec, 0) == 0))
+                if (trItem.DeprecType == DeprecType.Age && SysMath.CompareDoubles(trItem.Age, 0) == 0
+                    || (trItem.DeprecType != DeprecType.Age && SysMath.CompareDoubles(trItem.Deprec, 0) == 0))
                 {
                     return false;
                 }
@@ -85,8 +85,8 @@ namespace Ixrerio.Busi.EDPL
             // "Only without" selected for non-depreciated items
             if (ret.ReplaceOptionSelected == GlobalEstChangesReturn.ReplaceOption.OnlyWithout)
             {
-                if (trItem.DeprecType == DeprecType.LifeExp && SysMath.CompareDoubles(trItem.Age, 0) != 0
-                    || (trItem.DeprecType != DeprecType.LifeExp && SysMath.CompareDoubles(trItem.Deprec, 0) != 0))
+                if (trItem.DeprecType == DeprecType.Age && SysMath.CompareDoubles(trItem.Age, 0) != 0
+                    || (trItem.DeprecType != DeprecType.Age && SysMath.CompareDoubles(trItem.Deprec, 0) != 0))
                 {
                     return false;
                 }
@@ -101,7 +101,7 @@ namespace Ixrerio.Busi.EDPL
             {
                 switch (deprType)
                 {
-                    case DeprecType.LifeExp:
+                    case DeprecType.Age:
                         changeDepreciation = true;
                         break;
                     case DeprecType.Percent:
@@ -117,7 +117,7 @@ namespace Ixrerio.Busi.EDPL
                             excessAmount = true;
                         }
                         break;
-                    case DeprecType.Dollar:
+                    case DeprecType.Amount:
                         changeDepreciation = true;
                         double newDepr;
                         string excessGroup;
@@ -219,7 +219,7 @@ namespace Ixrerio.Busi.EDPL
                         {
                             sourceIDs.Add(item.ID);
                         }
-                    } while (estData.GetNextItemForSum(0, item, ref item));
+                    } while (estData.GetNextItemForSum(0, item, out item));
                 }
             }
             return sourceIDs;
@@ -228,7 +228,7 @@ namespace Ixrerio.Busi.EDPL
         public static bool ItemFitsCriteria(EstData estData, ItemDoc item, SysSortedList<int> validSumIDs, GlobalEstChangesReturn ret)
         {
             // Outside owner projects, items linked to a task project are never processed.
-            if (estData.Info.ProjType != ProjectType.ProjTypeOwner && !string.IsNullOrEmpty(item.TaskProjectGUID))
+            if (estData.Info.ProjType != ProjectType.Standard && !string.IsNullOrEmpty(item.TaskProjectGUID))
             {
                 return false;
             }
@@ -250,8 +250,8 @@ namespace Ixrerio.Busi.EDPL
             {
                 // This filter uses the depreciation held on the summary reference. SetTrItemValues
                 // repeats the test on the item's own values before it changes anything.
-                if (sumConRefDoc.DepreciationType == DeprecType.LifeExp && SysMath.CompareDoubles(sumConRefDoc.Age, 0) == 0
-                    || sumConRefDoc.DepreciationType != DeprecType.LifeExp && SysMath.CompareDoubles(sumConRefDoc.Depreciation, 0) == 0)
+                if (sumConRefDoc.DepreciationType == DeprecType.Age && SysMath.CompareDoubles(sumConRefDoc.Age, 0) == 0
+                    || sumConRefDoc.DepreciationType != DeprecType.Age && SysMath.CompareDoubles(sumConRefDoc.Depreciation, 0) == 0)
                 {
                     return false;
                 }
@@ -259,8 +259,8 @@ namespace Ixrerio.Busi.EDPL
             // "Only without" selected for non-depreciated items
             else if (ret.ReplaceOptionSelected == GlobalEstChangesReturn.ReplaceOption.OnlyWithout)
             {
-                if (sumConRefDoc.DepreciationType == DeprecType.LifeExp && SysMath.CompareDoubles(sumConRefDoc.Age, 0) != 0
-                    || sumConRefDoc.DepreciationType != DeprecType.LifeExp && SysMath.CompareDoubles(sumConRefDoc.Depreciation, 0) != 0)
+                if (sumConRefDoc.DepreciationType == DeprecType.Age && SysMath.CompareDoubles(sumConRefDoc.Age, 0) != 0
+                    || sumConRefDoc.DepreciationType != DeprecType.Age && SysMath.CompareDoubles(sumConRefDoc.Depreciation, 0) != 0)
                 {
                     return false;
                 }

@@ -20,6 +20,9 @@ using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
+using ComponentDoc = Ixrerio.Data.ProjDoc.ComponentDoc;
+using IPriceList = Ixrerio.Interface.ITables.IPriceList;
+using SalesTaxesDoc = Ixrerio.Data.ProjPLShared.SalesTaxesDoc;
 
 namespace Ixrerio.Busi.EDPL
 {
@@ -209,16 +212,16 @@ namespace Ixrerio.Busi.EDPL
         switch (componentDoc.Div)
         {
           case "M":
-            if (priceList.GetMaterialComponent(componentDoc.Code, ref matCmpDoc))
-              TransferMaterialComponentDoc.IsDifferent(componentDoc, matCmpDoc, ref differences, ref mandatoryDifferences);
+            if (priceList.GetMaterialComponent(componentDoc.Code, out matCmpDoc))
+              TransferMaterialComponentDoc.IsDifferent(componentDoc, matCmpDoc, out differences, out mandatoryDifferences);
             break;
           case "E":
-            if (priceList.GetEquipmentComponent(componentDoc.Code, ref equCmpDoc))
-              TransferEquipmentComponentDoc.IsDifferent(componentDoc, equCmpDoc, ref differences, ref mandatoryDifferences);
+            if (priceList.GetEquipmentComponent(componentDoc.Code, out equCmpDoc))
+              TransferEquipmentComponentDoc.IsDifferent(componentDoc, equCmpDoc, out differences, out mandatoryDifferences);
             break;
           default:
             if (priceList.GetLaborComponent(componentDoc.Code, out labCmpDoc))
-              TransferLaborComponentDoc.IsDifferent(componentDoc, labCmpDoc, ref differences, ref mandatoryDifferences);
+              TransferLaborComponentDoc.IsDifferent(componentDoc, labCmpDoc, out differences, out mandatoryDifferences);
             break;
         }
       }
@@ -256,24 +259,24 @@ namespace Ixrerio.Busi.EDPL
       [NotNull] Action<string> errorHandler, [NotNull] Action<string, Action<bool?>> askYesNo, [NotNull] Action onComplete)
     {
       bool differences = false, mandatoryDifferences = false;
-      MaterialComponentDoc matCmpDoc = null;
-      EquipmentComponentDoc equCmpDoc = null;
-      LaborComponentDoc labCmpDoc = null;
+      MaterialSupportingEventDoc matCmpDoc = null;
+      EquipmentSupportingEventDoc equCmpDoc = null;
+      LaborSupportingEventDoc labCmpDoc = null;
       if (priceList != null)
       {
         switch (suppEventDoc.Div)
         {
           case "M":
-            if (priceList.GetMaterialSupportingEvent(suppEventDoc.Code, ref matCmpDoc))
-              TransferSupportingEventDoc.IsDifferent(suppEventDoc, matCmpDoc, ref differences, ref mandatoryDifferences);
+            if (priceList.GetMaterialSupportingEvent(suppEventDoc.Code, out matCmpDoc))
+              TransferSupportingEventDoc.IsDifferent(suppEventDoc, matCmpDoc, out differences, out mandatoryDifferences);
             break;
           case "E":
-            if (priceList.GetEquipmentSupportingEvent(suppEventDoc.Code, ref equCmpDoc))
-              TransferSupportingEventDoc.IsDifferent(suppEventDoc, equCmpDoc, ref differences, ref mandatoryDifferences);
+            if (priceList.GetEquipmentSupportingEvent(suppEventDoc.Code, out equCmpDoc))
+              TransferSupportingEventDoc.IsDifferent(suppEventDoc, equCmpDoc, out differences, out mandatoryDifferences);
             break;
           default:
-            if (priceList.GetLaborSupportingEvent(suppEventDoc.Code, ref labCmpDoc))
-              TransferSupportingEventDoc.IsDifferent(suppEventDoc, labCmpDoc, ref differences, ref mandatoryDifferences);
+            if (priceList.GetLaborSupportingEvent(suppEventDoc.Code, out labCmpDoc))
+              TransferSupportingEventDoc.IsDifferent(suppEventDoc, labCmpDoc, out differences, out mandatoryDifferences);
             break;
         }
       }
@@ -291,13 +294,40 @@ namespace Ixrerio.Busi.EDPL
           }
           CheckForRepriceAndAskToApply(priceList, suppEventDoc, matCmpDoc, equCmpDoc, labCmpDoc, differences, mandatoryDifferences);
           FinishEditingPriceList(code, matCmpDoc != null || equCmpDoc != null || labCmpDoc != null ? priceList : null,
-            (success, reason) => OpenEditedPriceListAndComplete2(code, success, reason, errorHandler, onComplete));
+            (success, reason) => OpenEditedPriceListAndComplete(code, success, reason, errorHandler, onComplete));
         });
       }
       else
       {
-        FinishEditingPriceList(code, null, (success, reason) => OpenEditedPriceListAndComplete2(code, success, reason, errorHandler, onComplete));
+        FinishEditingPriceList(code, null, (success, reason) => OpenEditedPriceListAndComplete(code, success, reason, errorHandler, onComplete));
       }
+    }
+
+    // Applies the estimate's component (or supporting event) to the price list's copy that was found for it,
+    // as the price-list editor does (ModifyPL, price fields only); a copy cleared by a cancelled answer is
+    // left alone, and nothing is applied when the two did not differ.
+    private void CheckForRepriceAndAskToApply([NotNull] PriceList priceList, [NotNull] ComponentDoc componentDoc, MaterialComponentDoc matCmpDoc,
+      EquipmentComponentDoc equCmpDoc, LaborComponentDoc labCmpDoc, bool differences, bool mandatoryDifferences)
+    {
+      if (!differences && !mandatoryDifferences) return;
+      if (matCmpDoc != null)
+        TransferMaterialComponentDoc.ModifyPL(componentDoc, priceList, matCmpDoc, true, null, false);
+      else if (equCmpDoc != null)
+        TransferEquipmentComponentDoc.ModifyPL(componentDoc, priceList, equCmpDoc, true, null, false);
+      else if (labCmpDoc != null)
+        TransferLaborComponentDoc.ModifyPL(componentDoc, priceList, labCmpDoc, true, null, false);
+    }
+
+    private void CheckForRepriceAndAskToApply([NotNull] PriceList priceList, [NotNull] SuppEventDoc suppEventDoc, MaterialSupportingEventDoc matSptDoc,
+      EquipmentSupportingEventDoc equSptDoc, LaborSupportingEventDoc labSptDoc, bool differences, bool mandatoryDifferences)
+    {
+      if (!differences && !mandatoryDifferences) return;
+      if (matSptDoc != null)
+        TransferSupportingEventDoc.ModifyPL(priceList, suppEventDoc, matSptDoc, true, null, false);
+      else if (equSptDoc != null)
+        TransferSupportingEventDoc.ModifyPL(priceList, suppEventDoc, equSptDoc, true, null, false);
+      else if (labSptDoc != null)
+        TransferSupportingEventDoc.ModifyPL(priceList, suppEventDoc, labSptDoc, true, null, false);
     }
 
     private void FinishEditingPriceList([NotNull] string code, [CanBeNull] PriceList priceList, [NotNull] Action<bool, string> onComplete)
@@ -450,7 +480,7 @@ namespace Ixrerio.Busi.EDPL
       ProjectSetting settings;
       ClaimInfoDoc claimInfo;
       ProjInfoDoc projInfo = FillEstimateDefaultsShared(estDoc, estCode, xm8State, out adm, out settings, out claimInfo);
-      LoadEstimateCoveragesDefaults(estCode, estDoc, xm8State, adm, projInfo, isAsgn);
+      EstDataHelper.LoadEstimateCoveragesDefaults(estCode, estDoc, xm8State, adm, projInfo, isAsgn);
       string plCodeNew;
       LoadEstimateParametersDefaults(estDoc, xm8State, plCode, out plCodeNew);
       EstData.FillGroupingDefaultsIfNeeded(estDoc);
@@ -463,7 +493,7 @@ namespace Ixrerio.Busi.EDPL
         SetTaxesFromPL(estDoc, new PriceList(pl), false);
 
       projInfo.IsMetric = xm8State.IsGlobalVersion;
-      settings.AccumulateRemovalWithCategory = xm8State.IsAvailable(AvailableEnum.XWRemovalTaxType);
+      settings.AccumulateRemovalWithCategory = xm8State.IsAvailable(AvailableEnum.AccumRemovalWithCat);
 
       estDoc.SetDefaultPrintSettings();
       LastUsedDoc lastUser = xm8State.ProfileLastUsed;
@@ -523,6 +553,57 @@ namespace Ixrerio.Busi.EDPL
       SetCoverageFactorDefaults(estDoc, xm8State);
     }
 
+    // Written from the coverage page's roofing factor default (AllCoveragesPresenter.HandleSettingRoofingFactorDefault):
+    // where coverage factors are available, each coverage set to take the roofing factor default, and not taking
+    // its limit from another coverage, gets the factor that the roofing factor table gives for the estimate's roof
+    // age and type.
+    private static void SetCoverageFactorDefaults([NotNull] EstimateDoc estDoc, [NotNull] IXm8State xm8State)
+    {
+      CovLossInfoDoc lossInfo = estDoc.Adm.CoverageLossInfo;
+      RoofingFactorsDoc factors = xm8State.RoofingFactors;
+      int factor;
+      CoverageDoc coverage;
+      if (!xm8State.IsAvailable(AvailableEnum.CoverageFactor)
+          || !factors.GetPercentage(lossInfo.RoofAge, factors.GetRoofingType(lossInfo.RoofType), out factor)
+          || !lossInfo.Coverages.GetFirst(false, out coverage))
+        return;
+      do
+      {
+        if (coverage.SetRoofingFactorDefault && coverage.SharedLimitRefID == 0)
+          coverage.Factor = factor;
+      } while (lossInfo.Coverages.GetNext(false, ref coverage));
+    }
+
+    // Written from FillEstimateDefaults: the estimate's parameters start from the profile's project defaults.
+    // The price list given wins over the default one (plCodeNew is the one chosen); the default jurisdiction
+    // goes with the default list only, as EstimateManager does. Then O&P or margin/markup, the default
+    // activity, depreciation, repaired-by, labor and BSC choices.
+    private static void LoadEstimateParametersDefaults([NotNull] EstimateDoc estDoc, [NotNull] IXm8State xm8State, string plCode, out string plCodeNew)
+    {
+      ProjDefaultsDoc projDefs = xm8State.ProjDefaults;
+      PrmDoc prm = estDoc.Prm;
+      plCodeNew = string.IsNullOrEmpty(plCode) ? projDefs.PriceList : plCode;
+      prm.PriceList = plCodeNew;
+      if (plCodeNew == projDefs.PriceList)
+        prm.Jurisdiction = projDefs.PriceListJurisdiction;
+      prm.Overhead = projDefs.Overhead;
+      prm.Profit = projDefs.Profit;
+      prm.CumulativeOP = projDefs.CumulativeOP;
+      prm.Margin = projDefs.Margin;
+      prm.Markup = projDefs.Markup;
+      prm.IsMargin = projDefs.IsMargin;
+      prm.IsPostAddon = projDefs.IsPostAddon;
+      prm.DefaultActivity = projDefs.Activity;
+      prm.DefaultRecoverable = projDefs.DepreciateRecover;
+      prm.DefaultDepreciateByValue = projDefs.DepreciateBy;
+      prm.DefaultRepairedBy = projDefs.RepairedByPreferenceDefault;
+      prm.LaborEfficienciesTypeValue = projDefs.LaborEfficienciesType;
+      prm.LaborCostModel = projDefs.LaborCostModel;
+      prm.ApplyLaborMinimums = projDefs.ApplyLaborMinimums;
+      prm.DefaultBSCChoice = projDefs.ApplyBSC;
+      prm.IncludeAdvancePayments = projDefs.IncludeAdvancePayments;
+    }
+
     public static void FillEstimateDefaultsAsync(string estCode, [NotNull] EstimateDoc estDoc, [NotNull] IXm8State xm8State, Action<EstimateDoc> onComplete)
     {
       FillEstimateDefaultsAsync(estCode, estDoc, xm8State, null, false, onComplete);
@@ -549,16 +630,16 @@ namespace Ixrerio.Busi.EDPL
       projInfo.ProjCode = estCode;
       estDoc.Info.BuildType = BuildType.Product;
       estDoc.Info.InstanceProduct = xm8State.InstanceProduct;
-      estDoc.Info.AppType = ApplicationType.Jalterel;
+      estDoc.Info.AppType = ApplicationType.Generic;
       projInfo.CompanyType = (int)xm8State.CompanyType;
       projInfo.ProfileCode = xm8State.ProfileCode;
       projInfo.User = xm8State.UserCode;
       projInfo.UserName = xm8State.UserRecord.UserDoc.UserName;
       estDoc.Info.Version = "16";
-      projInfo.Status = ProjectStatus.Open;
+      projInfo.Status = ProjectStatus.New;
       // A single timestamp is used for creation, last modified and, in non-online builds, the date
       // entered, so all three match.
-      XWDateTime dateTime = new XWDateTime(true, SaveFormat.UTC);
+      XWDateTime dateTime = new XWDateTime(true, SaveFormat.TimeZone);
       projInfo.DateTimeCreated = dateTime;
       projInfo.DateTimeLastModified = dateTime;
 
@@ -570,21 +651,21 @@ namespace Ixrerio.Busi.EDPL
       // adm.ZipUTCDiff at whatever the estimate already held, and the block below adds that value
       // to the create time.
       if (EstData.GetZipGmtOffset(estDoc, xm8State, out tempGMTOffset, out dstUsed) &&
-          BuildType.Online == BuildOnlineEnum.False)
+          BuildType.Online == BuildOnlineEnum.NotOnline)
       {
         projInfo.GMTOffset = tempGMTOffset;
-        EstData.GetTimeSpan(tempGMTOffset, ref tempTimeSpan);
+        EstData.GetTimeSpan(tempGMTOffset, out tempTimeSpan);
         adm.ZipUTCDiff = tempTimeSpan;
       }
 
-      if (BuildType.Online != BuildOnlineEnum.False)
+      if (BuildType.Online != BuildOnlineEnum.NotOnline)
       {
         DateTime createTime = new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute, 0, DateTimeKind.Local);
         createTime = createTime.Add(adm.ZipUTCDiff);
         estDoc.Adm.InDaylightSavings = TimeZoneInfo.Local.IsDaylightSavingTime(createTime);
         if (estDoc.Adm.InDaylightSavings)
           createTime = createTime.Add(new TimeSpan(1, 0, 0));
-        adm.DateEntered = new XWDateTime(createTime, SaveFormat.UTC);
+        adm.DateEntered = new XWDateTime(createTime, SaveFormat.TimeZone);
       }
       else
         adm.DateEntered = dateTime;

@@ -96,14 +96,12 @@ namespace Ixrerio.Busi.EDPL
                     return false;
                 }
 
-                err = trItemPriceList.GetFromComponent(ED.Xm8State, ED, pl, 0, compDoc, ItemFlags.NoSearchResults |
-                    ItemFlags.Props | ItemFlags.Labor | ItemFlags.Equipment | ItemFlags.Materials, ED.IsTAM);
+                err = trItemPriceList.GetFromComponent(ED.Xm8State, ED, pl, 0, compDoc, ItemFlags.Attributes | ItemFlags.UnitPrice, ED.IsTAM);
             }
             else if (sumItem.SearchResultItem.ItemID == 0 || sumItem.SearchResultItem.GroupID == 0)
             {
                 err = trItemPriceList.GetFromPLAsUsedInEstimate(ED.Xm8State, ED, pl, 0, sumItem.Cat, sumItem.Sel,
-                    activity, ItemFlags.NoSearchResults | ItemFlags.Props | ItemFlags.Labor | ItemFlags.Equipment |
-                    ItemFlags.Materials | ItemFlags.CoverageInfo | ItemFlags.LaborEff | ItemFlags.TaxJobType);
+                    activity, ItemFlags.Attributes | ItemFlags.UnitPrice | ItemFlags.LaborBurden);
             }
             else  // this is (or was) a MIL item...
             {
@@ -144,7 +142,7 @@ namespace Ixrerio.Busi.EDPL
             // When the component is missing from the price list, the item is not repriced from the
             // list. The current summary is cloned unchanged, so only a manual override below can
             // alter its prices.
-            if (err != ErrorStatus.NoComponent && err != ErrorStatus.NoComponentDbError)
+            if (err != ErrorStatus.ComponentNotFound)
             {
                 // re-match the reassociated trades for the newly loaded summary item
                 //Do the matching regardless of labor type
@@ -227,6 +225,18 @@ namespace Ixrerio.Busi.EDPL
         #region "EDITING"
 
         // applicable only when editing a sum, otherwise use SetVariationDefaults
+        // Written from RepriceSumFromPL: a price the user set by hand survives the reprice. The activity's unit
+        // price is set back to it (SetUnitPrice moves the soft cost, not the division amounts) and marked as
+        // modified; an activity the repriced item lacks is left alone.
+        private void RepriceModifyItemActElt([NotNull] TransferItemDoc item, string act, double price)
+        {
+            TransferItemActivityDoc itemAct = item.FindActivity(act);
+            if (itemAct == null)
+                return;
+            itemAct.SetUnitPrice(price, item.Homeowner, ED.QuickLookup.UnitPriceDecPlaces);
+            itemAct.UnitPriceModified = true;
+        }
+
         public void SetSumVariationDefaults(int sumID, [NotNull] TransferItemDoc trItem)
         {
             if (trItem.FromComponent)
@@ -237,8 +247,8 @@ namespace Ixrerio.Busi.EDPL
                 if (PriceListAvailable) {
                    trItem.GetFromPriceList(this.PL,
                                            trItem.Cat, trItem.Sel, trItem.Act,
-                                           ItemFlags.Calc,
-                                           LaborEfficienciesType.Default);
+                                           ItemFlags.Calculation,
+                                           LaborEfficienciesType.RSRWithFactor);
                 }
                 else {
                    // get it from the summary
@@ -287,7 +297,7 @@ namespace Ixrerio.Busi.EDPL
             ErrorStatus plErr = GetFromPLOrCustomItem(trItem, grpID, catCode, selCode, pickedActCode, customItemID);
             if (plErr == ErrorStatus.Success)
                 return true;
-            if (plErr == ErrorStatus.NoItem)
+            if (plErr == ErrorStatus.ItemNotFound)
             {
                 // The lookup is retried with a null activity. This finds a category/selector that
                 // exists in the list but lacks the requested activity.
@@ -308,7 +318,7 @@ namespace Ixrerio.Busi.EDPL
             EstimateDoc estimate = _estData;
             // look for an activity
             SumItemDoc sumItem;
-            if (estimate.GetFirstSum(catCode, selCode, actCode, null, SumType.NonComponent, out sumItem))
+            if (estimate.GetFirstSum(catCode, selCode, actCode, null, SumType.Items, out sumItem))
             {
                 if (trItem.GetFromSum(estimate, sumItem, actCode) != ErrorStatus.Success)
                     return false;
@@ -321,15 +331,15 @@ namespace Ixrerio.Busi.EDPL
                 {
                    trItem.GetFromPriceList(this.PL,
                                            trItem.Cat, trItem.Sel, trItem.Act,
-                                           ItemFlags.CoverageInfo,
-                                           LaborEfficienciesType.Default);
+                                           ItemFlags.Attributes,
+                                           LaborEfficienciesType.RSRWithFactor);
                 }
 
                 return true;
             }
             else if ((actCode == "+") || (actCode == "-"))  // if they haven't assigned a particular +/- activity, look for the & summary
             {
-                if (estimate.GetFirstSum(catCode, selCode, "&", null, SumType.NonComponent, out sumItem))
+                if (estimate.GetFirstSum(catCode, selCode, "&", null, SumType.Items, out sumItem))
                 {
                     if (trItem.GetFromSum(this._estData, sumItem, actCode) != ErrorStatus.Success)
                         return false;
@@ -340,8 +350,8 @@ namespace Ixrerio.Busi.EDPL
                    {
                        trItem.GetFromPriceList(this.PL,
                                                trItem.Cat, trItem.Sel, trItem.Act,
-                                               ItemFlags.CoverageInfo,
-                                               LaborEfficienciesType.Default);
+                                               ItemFlags.Attributes,
+                                               LaborEfficienciesType.RSRWithFactor);
                    }
 
                    return true;
@@ -415,21 +425,21 @@ namespace Ixrerio.Busi.EDPL
         }
 
         /// <summary>
-        /// Custom items take priority when customItemID is non-zero. NoPriceList is returned
+        /// Custom items take priority when customItemID is non-zero. Failure is returned
         /// whenever no list is loaded.
         /// </summary>
         ErrorStatus GetFromPLOrCustomItem([NotNull] TransferItemDoc trItem, int grpID, string cat, string sel, string act, int customItemID)
         {
             if (!PriceListAvailable)
-                return ErrorStatus.NoPriceList;
+                return ErrorStatus.Failure;
 
             if (customItemID != 0)
                 return trItem.GetFromCustomItem(ED.Xm8State, ED, this.PL, grpID, cat, sel, act, customItemID);
-            return ED.GetFromPLAsUsedInEstimate(trItem, this.PL, grpID, cat, sel, act, ItemFlags.All);
+            return ED.GetFromPLAsUsedInEstimate(trItem, this.PL, grpID, cat, sel, act, ItemFlags.LinFill);
         }
 
         /// <summary>
-        /// Returns NoPriceList both when no list is loaded and when the component is not in the
+        /// Returns Failure both when no list is loaded and when the component is not in the
         /// list, so callers cannot tell these two cases apart.
         /// </summary>
         ErrorStatus GetFromPL([NotNull] TransferItemDoc trItem, int grpID, string div, string cmpCode)
@@ -438,10 +448,10 @@ namespace Ixrerio.Busi.EDPL
 
             if (PriceListAvailable && this.PL.GetComponent(div, cmpCode, out compDoc))
             {
-                return trItem.GetFromComponent(ED.Xm8State, ED, this.PL, grpID, compDoc, ItemFlags.All, ED.IsTAM);
+                return trItem.GetFromComponent(ED.Xm8State, ED, this.PL, grpID, compDoc, ItemFlags.LinFill, ED.IsTAM);
             }
 
-            return ErrorStatus.NoPriceList;
+            return ErrorStatus.Failure;
         }
 
         #endregion
@@ -469,7 +479,7 @@ namespace Ixrerio.Busi.EDPL
             PLDoc.ComponentDoc compDoc;
             // Calc is excluded here and in the matches below, so summaries that differ only in
             // Calc count as the same variation.
-            if (PriceListAvailable && PL.GetComponent(div, cmpCode, out compDoc) && plItem.GetFromComponent(ED.Xm8State, ED, PL, 0, compDoc, ItemFlags.All & ~ItemFlags.Calc, ED.IsTAM) == ErrorStatus.Success)
+            if (PriceListAvailable && PL.GetComponent(div, cmpCode, out compDoc) && plItem.GetFromComponent(ED.Xm8State, ED, PL, 0, compDoc, ItemFlags.LinFill & ~ItemFlags.Calculation, ED.IsTAM) == ErrorStatus.Success)
             {
                 plItemFound = true;
                 varCount++;
@@ -498,7 +508,7 @@ namespace Ixrerio.Busi.EDPL
             bool plItemFound = false;
 
             TransferItemDoc plItem = TransferItemDoc.Create();
-            if (PriceListAvailable && plItem.GetFromPLAsUsedInEstimate(ED.Xm8State, ED, this.PL, 0, catCode, selCode, actCode, ItemFlags.All & ~ItemFlags.Calc) == ErrorStatus.Success)
+            if (PriceListAvailable && plItem.GetFromPLAsUsedInEstimate(ED.Xm8State, ED, this.PL, 0, catCode, selCode, actCode, ItemFlags.LinFill & ~ItemFlags.Calculation) == ErrorStatus.Success)
             {
                 plItemFound = true;
                 varCount++;
@@ -509,7 +519,7 @@ namespace Ixrerio.Busi.EDPL
                 return varCount;
 
             // now, do the same with the estimate data, for any summary item based on equal MIL item
-            SummaryVariationsLoop(catCode, selCode, actCode, actCode, milItemID, plItemFound, plItem, ref varCount, stopAfter, SumType.NonComponent);
+            SummaryVariationsLoop(catCode, selCode, actCode, actCode, milItemID, plItemFound, plItem, ref varCount, stopAfter, SumType.Items);
             if (varCount >= stopAfter)
                 return varCount;
 
@@ -517,7 +527,7 @@ namespace Ixrerio.Busi.EDPL
             if (actCode == "+" || actCode == "-")
             {
                 // now, do the same with the estimate data, for any summary item whose component is exactly equal to what we're looking for
-                SummaryVariationsLoop(catCode, selCode, "&", actCode, milItemID, plItemFound, plItem, ref varCount, stopAfter, SumType.NonComponent);
+                SummaryVariationsLoop(catCode, selCode, "&", actCode, milItemID, plItemFound, plItem, ref varCount, stopAfter, SumType.Items);
                 if (varCount >= stopAfter)
                     return varCount;
             }
@@ -550,12 +560,12 @@ namespace Ixrerio.Busi.EDPL
                     if (plItemFound)
                     {
                         TransferItemDoc trItemSum = TransferItemDoc.Create();
-                        trItemSum.GetFromSum(estimateData, sumItem, actCode, ItemFlags.All & ~ItemFlags.Calc);
+                        trItemSum.GetFromSum(estimateData, sumItem, actCode, ItemFlags.LinFill & ~ItemFlags.Calculation);
                         // The sketch algorithm is set to zero before matching, so a summary with a
                         // custom algorithm still matches the price list item.
                         trItemSum.SketchAlgorithmType = 0; // Custom algorithm can't be matched in the edit estimate dialog, so we'll do an & here and let the user edit it if they want to
 
-                        if (trItemSum.Match(plTrItem, ItemFlags.All & ~ItemFlags.Calc) != 0)
+                        if (trItemSum.Match(plTrItem, ItemFlags.LinFill & ~ItemFlags.Calculation) != 0)
                             varCount++;
                     }
                     else if (sumItem.SearchResultItem.ItemID == milItemID) // here are the MIL items
@@ -585,10 +595,10 @@ namespace Ixrerio.Busi.EDPL
                     {
                         TransferItemDoc trItemSum = TransferItemDoc.Create();
                         // Component summaries are read as the "+" activity for comparison.
-                        trItemSum.GetFromSum(estimateData, sumItem, "+", ItemFlags.All & ~ItemFlags.Calc);
+                        trItemSum.GetFromSum(estimateData, sumItem, "+", ItemFlags.LinFill & ~ItemFlags.Calculation);
                         trItemSum.SketchAlgorithmType = 0; // Custom algorithm can't be matched in the edit estimate dialog, so we'll do an & here and let the user edit it if they want to
 
-                        if (trItemSum.Match(plTrItem, ItemFlags.All & ~ItemFlags.Calc) != 0)
+                        if (trItemSum.Match(plTrItem, ItemFlags.LinFill & ~ItemFlags.Calculation) != 0)
                             varCount++;
                     }
 
@@ -647,7 +657,7 @@ namespace Ixrerio.Busi.EDPL
                         // the exception is logged, and the method falls back to the estimate.
                         tcd = trItem.ItemActivities[0].ItemAssemblies[0].Component;
                         if (this.PL.GetComponent(tcd.Div, tcd.Code, out compDoc) &&
-                            trItem.GetFromComponent(ED.Xm8State, ED, PL, 0, compDoc, ItemFlags.NoSearchResults | ItemFlags.Props | ItemFlags.Labor | ItemFlags.Equipment | ItemFlags.Materials, ED.IsTAM) == ErrorStatus.Success)
+                            trItem.GetFromComponent(ED.Xm8State, ED, PL, 0, compDoc, ItemFlags.Attributes | ItemFlags.UnitPrice, ED.IsTAM) == ErrorStatus.Success)
                         {
                             SetPLVarActDefaults(trItem);
                             return true;
@@ -658,7 +668,7 @@ namespace Ixrerio.Busi.EDPL
                         Log.LogException(e);
                     }
                 }
-                else if (trItem.GetFromPLAsUsedInEstimate(ED.Xm8State, ED, PL, 0, cat, sel, act, ItemFlags.SearchResult | ItemFlags.CoverageInfo | ItemFlags.Calc | ItemFlags.LaborEff) == ErrorStatus.Success)
+                else if (trItem.GetFromPLAsUsedInEstimate(ED.Xm8State, ED, PL, 0, cat, sel, act, ItemFlags.Item | ItemFlags.Attributes | ItemFlags.Calculation | ItemFlags.LaborBurden) == ErrorStatus.Success)
                 {
                     SetPLVarActDefaults(trItem);
                     return true;
@@ -666,7 +676,7 @@ namespace Ixrerio.Busi.EDPL
             }
 
             // try the estimate
-            SumType summaryType = trItem.FromComponent ? SumType.Component : SumType.NonComponent;
+            SumType summaryType = trItem.FromComponent ? SumType.Components : SumType.Items;
             SumItemDoc sumItem;
             // The "&" fallback applies only to "+", "-", "M" and "I". For any other activity that
             // is not found, sumItem is left as the search returned it, and GetFromSum then decides
@@ -681,15 +691,15 @@ namespace Ixrerio.Busi.EDPL
                 }
             }
 
-            if (trItem.GetFromSum(_estData, sumItem, act, ItemFlags.SearchResult | ItemFlags.CoverageInfo | ItemFlags.Calc | ItemFlags.LaborEff) != ErrorStatus.Success)
+            if (trItem.GetFromSum(_estData, sumItem, act, ItemFlags.Item | ItemFlags.Attributes | ItemFlags.Calculation | ItemFlags.LaborBurden) != ErrorStatus.Success)
                 return false;
 
             if (PriceListAvailable && !trItem.FromComponent)
             {
                trItem.GetFromPriceList(this.PL,
                                        trItem.Cat, trItem.Sel, trItem.Act,
-                                       ItemFlags.CoverageInfo,
-                                       LaborEfficienciesType.Default);
+                                       ItemFlags.Attributes,
+                                       LaborEfficienciesType.RSRWithFactor);
             }
 
             return true;

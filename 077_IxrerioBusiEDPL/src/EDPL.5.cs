@@ -32,7 +32,7 @@ namespace Ixrerio.Busi.EDPL
 
 			if (ED.PriceListAvailable)
 			{
-				CategoryList catList = GetValidCategoriesList(LabelFilters.Labor_Material_Equipment);
+				CategoryList catList = GetValidCategoriesList(LabelFilters.All);
 				// Apostrophes are removed before the price list lookup, but the master item list
 				// below compares against the stripped code as well.
 				catCode = catCode.Replace("'", "");	// IDR003600 For whatever reason, the DU db has categories such as F'INS in the CommClassCategory table, which explains why that category exists in the category list returned from the sproc.
@@ -93,7 +93,7 @@ namespace Ixrerio.Busi.EDPL
 			// If we are here, we don't have this category in the estimate. Get the full category list.
 			if (!found)
 			{
-				LabelFilters filterToUse = LabelFilters.Labor_Material_Equipment;
+				LabelFilters filterToUse = LabelFilters.All;
 				// The category list is fetched even when no price list is available, because the
 				// callback also covers the master item list fallback.
 				GetValidCategoriesListAsync(filterToUse, delegate(CategoryList catList)
@@ -177,7 +177,7 @@ namespace Ixrerio.Busi.EDPL
 					}
 					break;
 
-				case SearchResultItem.SourceEnum.mil:
+				case SearchResultItem.SourceEnum.MIL:
 				// Master item list and any unlisted source are always treated as contents.
 				default:
 					retVal = true;
@@ -199,23 +199,23 @@ namespace Ixrerio.Busi.EDPL
 						// A previous ID that is no longer in the group is replaced with the
 						// group's last item.
 						if (prevID != 0 && !ED.IsObjectInGroup(grpID, prevID))
-							found = ED.QuickLookup.GetLastItemInGroup(grpID, out prevID);
+							found = ED.GetLastItemInGrp(grpID, out prevID);
 
 						// Catches taps on the lastItemInGroupPrevInfo.
 						if (prevID < 0)
-							found = ED.QuickLookup.GetLastItemInGroup(grpID, out prevID);
+							found = ED.GetLastItemInGrp(grpID, out prevID);
 
 						if (prevID != 0)
 						{
-							CategoryDoc catDoc;
+							SumItemDoc prevSum;
 							Ixrerio.Data.PLDoc.ItemDoc itemDoc;
-							string projCat;
+							string projCat = "";
 							string projSel;
 
-							// Short-circuits: the price list MISC item is looked up only if the
-							// previous object resolves, and the selection only if that item
-							// exists.
-							found = ED.Get(prevID, out catDoc) && PL.GetItem(catDoc.Code, "MISC", out itemDoc) &&
+							// Short-circuits: the price list MISC item of the previous item's
+							// category is looked up only if the previous item resolves, and the
+							// selection only if that item exists.
+							found = ED.Get(ED.GetSumIDFromLinID(prevID), out prevSum) && PL.GetItem(prevSum.Cat, "MISC", out itemDoc) &&
 								ED.GetItemCategorySelection(itemDoc, out projCat, out projSel);
 
 							if (found)
@@ -250,7 +250,7 @@ namespace Ixrerio.Busi.EDPL
 
 			// For line item filters, selections come from summary items already in the estimate
 			// and then from the price list; any other filter uses component item data.
-			if (filter == LabelFilters.Labor_Material_Equipment || filter == LabelFilters.LineItemsWithPrice)
+			if (filter == LabelFilters.All || filter == LabelFilters.LineItem)
 			{
 				SumItemsDoc sumItemsDoc = ED.SumItems;
 				SumItemDoc sumItemDoc;
@@ -291,7 +291,7 @@ namespace Ixrerio.Busi.EDPL
 				string dispSel = null;
 				foreach (EstimateData.CompItemData cid in compItemData)
 				{
-					cid.GetDispCodes(Translator, ref cat, ref dispSel, ref sel);
+					cid.GetDispCodes(Translator, out cat, out dispSel, out sel);
 					availableSels.Add(dispSel);
 				}
 			}  // End else
@@ -405,7 +405,7 @@ namespace Ixrerio.Busi.EDPL
 			SumItemDoc sumItemDoc;
 			// Activities already used by user lines for this category and selection stay legal
 			// even when the catalog does not list them.
-			if (_estData.GetFirstSum(catCode, selCode, null, null, SumType.userLine, out sumItemDoc))
+			if (_estData.GetFirstSum(catCode, selCode, null, null, SumType.Items, out sumItemDoc))
 			{
 				do
 				{
@@ -414,7 +414,7 @@ namespace Ixrerio.Busi.EDPL
 					{
 						legalActs += act;
 					}
-				} while (_estData.GetNextSum(catCode, selCode, null, null, SumType.userLine, sumItemDoc, ref sumItemDoc));
+				} while (_estData.GetNextSum(catCode, selCode, null, null, SumType.Items, sumItemDoc, out sumItemDoc));
 			}
 
 			// If the catalog says the item has a flat rate item, make sure there are + and - activities
@@ -539,7 +539,7 @@ namespace Ixrerio.Busi.EDPL
 				if (groupMarked)
 				{
 					TransferItemDoc transferItemDoc = TransferItemDoc.Create();
-					transferItemDoc.GetFromLinObj(ED, itemDoc, null, ItemFlags.LinLinks | ItemFlags.AssemblyPricing | ItemFlags.bItemReplaces);
+					transferItemDoc.GetFromLinObj(ED, itemDoc, null, ItemFlags.Grouping | ItemFlags.Assemblies);
 
 					SetOrigItemDesc(transferItemDoc, trItemIn);
 
@@ -622,7 +622,7 @@ namespace Ixrerio.Busi.EDPL
 						trItemIn.RestoredMaterials = transferItemDoc.RestoredMaterials;
 					}
 
-					if (useDefaultCovs && itemDoc.GetGroup(ref grpDoc))
+					if (useDefaultCovs && itemDoc.GetGroup(out grpDoc))
 					{
 						_estData.GetDefaultCoverage(grpDoc, out int coverageID, out int subLimitCoverageID);
 
@@ -651,7 +651,7 @@ namespace Ixrerio.Busi.EDPL
 					// new object. But they lose information about position in the group tree, so can be inaccurate when the group tree is
 					// deep.
 					int prevItemID = 0;
-					if (itemDoc.GetPrevSibling(ref itemSibDoc))
+					if (itemDoc.GetPrevSibling(out itemSibDoc))
 						prevItemID = itemSibDoc.ID;
 
 					int parentID = itemDoc.GrpID;
@@ -672,12 +672,12 @@ namespace Ixrerio.Busi.EDPL
 					bool laborMinimumChanged = ED.HasLaborMinimumChanged(prevSumItemDoc, trItemIn);
 
 					// Don't do a changed item (don't rebind because indexes are changing).
-					LIN_DeleteItem(linID, bindItem: true, removeLinkedCalcVariables: laborMinimumChanged);
+					LIN_DeleteItem(linID, true, laborMinimumChanged);
 
 					// This will audit inserted item so we don't have to audit the name change.
-					LinInsertSource source = LinInsertSource.GenericInsert;
+					LinInsertSource source = LinInsertSource.Standard;
 					if (fromReprice)
-						source = LinInsertSource.Repricing;
+						source = LinInsertSource.Reprice;
 
 					// The previous sibling may be gone after the delete, for example when it was
 					// itself one of this summary's links; in that case insert after the last item
@@ -786,7 +786,7 @@ namespace Ixrerio.Busi.EDPL
 			if (host != null)
 			{
 				host.ItemModificationInProgress = false;
-				ED.SketchDocument.FinishedDeletingItems(new XwWindow(System.IntPtr.Zero));
+				ED.SketchDocument.FinishedDeletingItems();
 			}
 		}
 
@@ -812,7 +812,7 @@ namespace Ixrerio.Busi.EDPL
 					IDRefList value = new IDRefList();
 					// Line items with no entry in summaryReplaces get an empty replaces list
 					// instead of keeping their old one.
-					if (summaryReplaces.Count > 0 && summaryReplaces.TryGetValue(id, ref value))
+					if (summaryReplaces.Count > 0 && summaryReplaces.TryGetValue(id, out value))
 						replaceTrItem.Replaces = value;
 					else
 						replaceTrItem.Replaces = new IDRefList();
@@ -879,7 +879,7 @@ namespace Ixrerio.Busi.EDPL
 		{
 			// Only normal items are compared with the price list; master item list items, MISC
 			// selections and web items are never flagged.
-			if (trItem.Type != Core.Data.Estimation.ItemType.Normal) // We write "manual" for this type of item in the transfer item doc, so I added this check.
+			if (trItem.Type != Jalterel.Core.Project.TransferItemType.Item) // We write "manual" for this type of item in the transfer item doc, so I added this check.
 				return;
 
 			if (trItem.Cat == MiscStrings.MILCategoryCode || trItem.Sel == "MISC")
@@ -933,12 +933,12 @@ namespace Ixrerio.Busi.EDPL
 				if (!pl.GetComponent(transferComponentDoc.Div, transferComponentDoc.Code, out compDoc))
 					return;
 
-				ok = orgTrItem.GetFromComponent(ED.Xm8State, _estData, pl, 0, compDoc, ItemFlags.bItemReplaces | ItemFlags.LinLinks | ItemFlags.AssemblyPricing, ED.IsTAM) == ErrorStatus.Success;
+				ok = orgTrItem.GetFromComponent(ED.Xm8State, _estData, pl, 0, compDoc, ItemFlags.Grouping | ItemFlags.Assemblies, ED.IsTAM) == ErrorStatus.Success;
 			}
 			else
 			{
 				ok = orgTrItem.GetFromPLAsUsedInEstimate(ED.Xm8State, _estData, pl, 0, trItem.Cat, trItem.Sel, trItem.Act,
-						ItemFlags.bItemReplaces | ItemFlags.LinLinks | ItemFlags.AssemblyPricing) == ErrorStatus.Success;
+						ItemFlags.Grouping | ItemFlags.Assemblies) == ErrorStatus.Success;
 			}
 
 			if (!ok)
@@ -948,7 +948,7 @@ namespace Ixrerio.Busi.EDPL
 			// the item before the comparison.
 			if (trItem.Homeowner)
 			{
-				orgTrItem.SetRepairedByHomeowner(ED.Xm8State, _estData, recalcPrice: true, showWarningMessage: true);
+				orgTrItem.SetRepairedByHomeowner(ED.Xm8State, _estData, true, true);
 			}
 
 			// A flag is computed again only when the field changed in this round or there is no

@@ -13,6 +13,7 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
+using ItemType = Jalterel.Core.Project.TransferItemType;
 
 namespace Ixrerio.Busi.EDPL
 {
@@ -230,7 +231,7 @@ namespace Ixrerio.Busi.EDPL
 				return false;
 			}
 
-			return LIN_InsertItem(trItem, linID, out newItemID, grpID, createdByID, LinInsertSource.NotSpecified, out splitID);
+			return LIN_InsertItem(trItem, linID, out newItemID, grpID, createdByID, LinInsertSource.Standard, out splitID);
 		}
 
 		/// <summary>
@@ -314,7 +315,7 @@ namespace Ixrerio.Busi.EDPL
 					var tItem = TransferItemDoc.Create();
 					// The first item that cannot be read stops the whole pass with false; items
 					// already modified stay modified.
-					if (tItem.GetFromLinObj(_estData, itemDoc) != ErrorStatus.OK)
+					if (tItem.GetFromLinObj(_estData, itemDoc) != ErrorStatus.Success)
 					{
 						return false;
 					}
@@ -327,7 +328,7 @@ namespace Ixrerio.Busi.EDPL
 						do
 						{
 							var transferItemAssembliesDoc = transferItemActivityDoc.ItemAssemblies;
-							if (transferItemAssembliesDoc.GetFirst(ref assy))
+							if (transferItemAssembliesDoc.GetFirst(out assy))
 							{
 								do
 								{
@@ -556,8 +557,8 @@ namespace Ixrerio.Busi.EDPL
 				}
 
 				AddCompanySourceTag(newTrItem, companyName);
-				newTrItem.Source = SearchResultItem.SourceEnum.FendaNexhouseQuote;
-				ED.AddModificationToTrItemHistory(newTrItem, ModificationDoc.ModificationTypeEnum.ModifiedItem, string.Format("{0} - {1}", RS.ERS_QUOTE, ED.Info.User));
+				newTrItem.Source = SearchResultItem.SourceEnum.GeneralQuoteItems;
+				ED.AddModificationToTrItemHistory(newTrItem, ModificationDoc.ModificationTypeEnum.price, string.Format("{0} - {1}", RS.ERS_QUOTE, ED.Info.User));
 				SetTaxableAndActivities(newTrItem, lineItemID);
 				if (LIN_ModifyItemIgnoreSplit(lineItemID, newTrItem))
 				{
@@ -582,7 +583,7 @@ namespace Ixrerio.Busi.EDPL
 				//default flags/tags
 				newTrItem.AddDefaultTags(ED.Prm.Tags);
 				AddCompanySourceTag(newTrItem, companyName);
-				newTrItem.Source = SearchResultItem.SourceEnum.FendaNexhouseQuote;
+				newTrItem.Source = SearchResultItem.SourceEnum.GeneralQuoteItems;
 				int itemId;
 				// The new item's ID comes from the append; the note is attached to that ID, so it
 				// is only attached when the append produced an item the estimate can find.
@@ -659,7 +660,7 @@ namespace Ixrerio.Busi.EDPL
 
 			int covCatID, covSelID;
 			ED.ResolveCoverageIDs(trItem, false, out covCatID, out covSelID);
-			trItem.SetCoverageInfo(ED, covCatID, covSelID, ItemFlags.Label);
+			trItem.SetCoverageInfo(ED, covCatID, covSelID, ItemFlags.Attributes);
 
 			if (isCustom)
 			{
@@ -752,17 +753,17 @@ namespace Ixrerio.Busi.EDPL
 			if (!string.IsNullOrEmpty(noteString) && ED.Get(itemID, out anItemDoc))
 			{
 				// First delete any non-vendor note.
-				ED.LIN_DeleteAttachedNote(anItemDoc, ItemAutoCreatedType.Note);
+				ED.LIN_DeleteAttachedNote(anItemDoc, ItemAutoCreatedType.User);
 				// is there any vendor note already for this item.
 				int noteVendorContentID;
-				if (ED.LIN_DoesNoteTypeExist(anItemDoc, ItemAutoCreatedType.Vendor, out noteVendorContentID))
+				if (ED.LIN_DoesNoteTypeExist(anItemDoc, ItemAutoCreatedType.VendorCreated, out noteVendorContentID))
 				{
-					ED.AttachNote(anItemDoc, noteVendorContentID, ItemAutoCreatedType.Note, noteString);
+					ED.AttachNote(anItemDoc, noteVendorContentID, ItemAutoCreatedType.User, noteString);
 				}
 				else
 				{
 					// Otherwise attach the note to the item itself.
-					ED.AttachNote(anItemDoc, itemID, ItemAutoCreatedType.Note, noteString);
+					ED.AttachNote(anItemDoc, itemID, ItemAutoCreatedType.User, noteString);
 				}
 			}
 		}
@@ -773,7 +774,7 @@ namespace Ixrerio.Busi.EDPL
 		/// <param name="trItem"></param>
 		private static void GetJewelryReferralUse(TransferItemDoc trItem)
 		{
-			trItem.DeprecUse = DeprecUse.None;
+			trItem.DeprecUse = DeprecUse.Normal;
 		}
 		/// <summary>
 		/// Sets the unit cost
@@ -811,7 +812,7 @@ namespace Ixrerio.Busi.EDPL
 					bool bCallMessageBox;
 					// An XPert calculation that fails to evaluate falls back to "1"; an empty or
 					// "0" calculation becomes "1" too, so the quantity is never zero here.
-					if (!ED.EvaluateCalculationAndFormula(null, trItem, trItem.Calc, groupingID, 0, out xpertQty, out bCallMessageBox, false, true, out message))
+					if (!ED.EvaluateCalculationAndFormula(null, trItem, trItem.Calc, groupingID, 0, out xpertQty, out bCallMessageBox, false, true, out message, false))
 					{
 						trItem.Calc = "1";
 					}

@@ -14,6 +14,9 @@ using Ixrerio.Interface.ITables;
 using Core.Data;
 using Core.Data.Estimation;
 using Core.Interface.ITables;
+using CategoriesDoc = Ixrerio.Data.PLDoc.CategoriesDoc;
+using CategoryDoc = Ixrerio.Data.PLDoc.CategoryDoc;
+using ItemType = Jalterel.Core.Project.TransferItemType;
 
 
 namespace Ixrerio.Busi.EDPL {
@@ -99,7 +102,7 @@ namespace Ixrerio.Busi.EDPL {
 		}
 
 		public bool IsItemInViewFilter([NotNull] Ixrerio.Data.ProjDoc.ItemDoc item, [NotNull] TransferItemDoc transferItem, LabelFilters filters) {
-			if (transferItem.Type == ItemType.Component) {
+			if (transferItem.Type == ItemType.Item && transferItem.FromComponent) {
 				// Components must pass the active filter first. FEE components show only under
 				// Option, and other components show only when they come from a component and their
 				// division matches the filter.
@@ -107,13 +110,13 @@ namespace Ixrerio.Busi.EDPL {
 				bool isFee = transferItem.Cat == "FEE";
 				bool isFromComponentOtherThanFee = !isFee && transferItem.FromComponent;
 				switch (filters) {
-					case LabelFilters.Standard:
+					case LabelFilters.Labor:
 						return isFromComponentOtherThanFee && transferItem.Div == "L";
-					case LabelFilters.OptionMat:
+					case LabelFilters.Materials:
 						return isFromComponentOtherThanFee && transferItem.Div == "M";
-					case LabelFilters.OptionCon:
+					case LabelFilters.Equipment:
 						return isFromComponentOtherThanFee && transferItem.Div == "E";
-					case LabelFilters.Option:
+					case LabelFilters.Others:
 						return isFee;
 					default:
 						break;
@@ -125,12 +128,9 @@ namespace Ixrerio.Busi.EDPL {
 				// recursively.
 				if (!item.GetItemAttachedTo(out attachedToDoc)) return false;
 				TransferItemDoc attachedTo = TransferItemDoc.Create();
-				if (attachedTo.GetFromLinObj(ED, attachedToDoc, null, ItemFlags.DBFields
-				                                                      | ItemFlags.TitleText | ItemFlags.ContractText | ItemFlags.CostText | ItemFlags.CustomText
-				                                                      | ItemFlags.NoActivities | ItemFlags.CheckPL | ItemFlags.NoteText | ItemFlags.UserFields
-				                                                      | ItemFlags.EditType) != ErrorStatus.Success) return false;
+				if (attachedTo.GetFromLinObj(ED, attachedToDoc, null, ItemFlags.LinFill | ItemFlags.Item | ItemFlags.Attributes) != ErrorStatus.Success) return false;
 				if (!IsItemInViewFilter(attachedToDoc, attachedTo, filters)) return false;
-			} else if (transferItem.Type == ItemType.Section) {
+			} else if (transferItem.Type == ItemType.Header) {
 				// Sections are hidden whenever any filter is active.
 				if (!item.Attached
 				    && ItemViewFilterOptions.Enabled == true
@@ -155,7 +155,7 @@ namespace Ixrerio.Busi.EDPL {
 			var compItemDataList = GetComponentItemData(filter, realCat);
 			string category = null, code = null, desc = null;
 			foreach (CompItemData itemData in compItemDataList) {
-				itemData.GetDispCodes(Translator, ref category, ref code, ref desc);
+				itemData.GetDispCodes(Translator, out category, out code, out desc);
 				// code holds the display code for the current entry, filled in by GetDispCodes.
 				// The stored code is returned, or an empty string when nothing matches.
 				if (itemData.Cat == realCat && code == compDispSel) {
@@ -188,7 +188,7 @@ namespace Ixrerio.Busi.EDPL {
 
 			// if bsc already exists then do not apply for ideal component
 			if (!oldBSCApplied && newBSCApplies) {
-				ED.SetIdealComponentToApplyBSC(origComp.Code, origCmpId);
+				ED.SetIdealComponentToApplyBSC(origComp.Code, origCmpId, null, false);
 			}
 
 			if (!fromReprice) {
@@ -208,7 +208,7 @@ namespace Ixrerio.Busi.EDPL {
 						}
 					} else if (origDiv == "M") {
 						MaterialComponentDoc cmpFormulaMC = null;
-						if (pl.GetMaterialComponent(origComp.Code, ref cmpFormulaMC)) {
+						if (pl.GetMaterialComponent(origComp.Code, out cmpFormulaMC)) {
 							// This compares against origComp.Base, which already holds the new
 							// value after Assign, so it gives the same result as comparing with
 							// component.Base.
@@ -216,7 +216,7 @@ namespace Ixrerio.Busi.EDPL {
 						}
 					} else if (origComp.Div == "E") {
 						EquipmentComponentDoc cmpFormulaEC = null;
-						if (pl.GetEquipmentComponent(origComp.Code, ref cmpFormulaEC)) {
+						if (pl.GetEquipmentComponent(origComp.Code, out cmpFormulaEC)) {
 							origComp.PriceModified = !(CoreSysMath.CompareDoubles(cmpFormulaEC.UnitPrice, origComp.Base) == 0);
 						}
 					}
@@ -289,7 +289,7 @@ namespace Ixrerio.Busi.EDPL {
 						oldUnitPrice += ED.SUM_GetActUnitPrice(sumAct, false);
 						SumAssembliesDoc sumAssemblies = sumAct.SumAssemblies;
 						SumAssemblyDoc sumAsm = null;
-						if (sumAssemblies.GetFirst(ref sumAsm)) {
+						if (sumAssemblies.GetFirst(out sumAsm)) {
 							string actCode = sumAct.Act;
 							do {
 								if (sumAsm.CmpRef == cmpID) {
@@ -302,7 +302,7 @@ namespace Ixrerio.Busi.EDPL {
 										LaborEfficienciesType effType = ED.Prm.LaborEfficienciesTypeValue;
 										TransferItemDoc trItem = TransferItemDoc.Create();
 										if (trItem.GetFromPriceList(pl, sumItem.Cat, sumItem.Sel, actCode,
-															ItemFlags.Base | ItemFlags.Markup | ItemFlags.Overhead | ItemFlags.Profit | ItemFlags.MatCS | ItemFlags.MatNCS | ItemFlags.Equipment | ItemFlags.Components
+															ItemFlags.UnitPrice | ItemFlags.LaborBurden | ItemFlags.Components
 															, effType) == ErrorStatus.Success) {
 											TransferItemActivityDoc trAct = trItem.FindActivity(actCode);
 											if (trAct != null) {
@@ -313,7 +313,7 @@ namespace Ixrerio.Busi.EDPL {
 												// the project component is marked as modified.
 												var cmpPSJob = TransferComponentDoc.CreateFromProj(component);
 												cmpPSJob.PriceModified = false;
-												if (trAsms.FindComponent(cmpPSJob, ref trAsm)) {
+												if (trAsms.FindComponent(cmpPSJob, out trAsm)) {
 													// During a reprice only the yield is taken from the
 													// price list. The component prices come from the
 													// component itself through the re-sum below.
@@ -405,7 +405,7 @@ namespace Ixrerio.Busi.EDPL {
 					Ixrerio.Data.PLDoc.ComponentsDoc cmpContainer = PL.PLDoc.Components;
 					// The filters map to divisions as OptionMat to M, Standard to L and OptionCon
 					// to E, matching IsItemInViewFilter. All collects every division.
-					if (filterType == LabelFilters.All || filterType == LabelFilters.OptionMat) {
+					if (filterType == LabelFilters.All || filterType == LabelFilters.Materials) {
 						MaterialComponentDoc mc;
 						if (cmpContainer.MaterialComponents.GetFirst(out mc)) {
 							do {
@@ -414,7 +414,7 @@ namespace Ixrerio.Busi.EDPL {
 							} while (cmpContainer.MaterialComponents.GetNext(ref mc));
 						}
 					}
-					if (filterType == LabelFilters.All || filterType == LabelFilters.Standard) {
+					if (filterType == LabelFilters.All || filterType == LabelFilters.Labor) {
 						LaborComponentDoc lc;
 						if (cmpContainer.LaborComponents.GetFirst(out lc)) {
 							do {
@@ -423,7 +423,7 @@ namespace Ixrerio.Busi.EDPL {
 							} while (cmpContainer.LaborComponents.GetNext(ref lc));
 						}
 					}
-					if (filterType == LabelFilters.All || filterType == LabelFilters.OptionCon) {
+					if (filterType == LabelFilters.All || filterType == LabelFilters.Equipment) {
 						EquipmentComponentDoc ec;
 						if (cmpContainer.EquipmentComponents.GetFirst(out ec)) {
 							do {

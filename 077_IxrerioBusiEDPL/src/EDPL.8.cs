@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using Core.Busi;
-using Core.Busi.Profile;
 using Core.Busi.SmartObjects;
 using Core.Busi.XactNet;
 using Core.Data;
@@ -14,7 +13,6 @@ using Core.Interface.ITables;
 using Core.Sys;
 using Sketch.Interface;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.ExternalSearch.DataFeeds;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Busi.XssCache;
@@ -24,7 +22,10 @@ using Ixrerio.Data.Contact;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
-using TransferFlags = Ixrerio.Busi.EstimateData.TransferFlags;
+using TransferFlags = Ixrerio.Busi.Transfer.ItemFlags;
+using CategoriesDoc = Ixrerio.Data.ProjDoc.CategoriesDoc;
+using ItemDoc = Ixrerio.Data.ProjDoc.ItemDoc;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.Busi.EDPL
 {
@@ -37,8 +38,8 @@ namespace Ixrerio.Busi.EDPL
       // For material and subcontractor percentages the base is the extended price at quantity 1.
       // Otherwise it is material plus equipment plus market conditions. Example: base 100 at 10%
       // gives 110, so 10 is added to MarketConditions, which is the only field changed.
-      if (adjData.Type == PriceAdjustmentType.PercentAddMat ||
-          adjData.Type == PriceAdjustmentType.PercentSub)
+      if (adjData.Type == PriceAdjustmentType.MaterialCategory ||
+          adjData.Type == PriceAdjustmentType.SubcontractorCategory)
         originalAmount =
           itemAct.GetExtendedPrice(
             1, true, false, false, ED.QuickLookup.UnitPriceDecPlaces);
@@ -63,7 +64,7 @@ namespace Ixrerio.Busi.EDPL
       {
         do
         {
-          if (adjData.Type == PriceAdjustmentType.PercentAddMat)
+          if (adjData.Type == PriceAdjustmentType.MaterialCategory)
           {
             // Only filter on overhead
             var transferItem = TransferItemDoc.Create();
@@ -73,8 +74,8 @@ namespace Ixrerio.Busi.EDPL
               !currentSumItem.FromComponent &&
               transferItem.GetFromPriceList(
                 PL, currentSumItem.Cat, currentSumItem.Sel, currentSumItem.Act,
-                TransferFlags.DesiredPriceTypes, ((ProjectDoc) ED).Prm.LaborEfficienciesTypeValue) ==
-              ErrorStatus.NoError)
+                TransferFlags.PLItem, ((ProjectDoc) ED).Prm.LaborEfficienciesTypeValue) ==
+              ErrorStatus.Success)
             {
               listOfSumIDs.Add(currentSumItem.ID);
             }
@@ -104,7 +105,7 @@ namespace Ixrerio.Busi.EDPL
               {
                 if (currentAct != "-")
                 {
-                  var matching = adjData.Type == PriceAdjustmentType.PercentSub;
+                  var matching = adjData.Type == PriceAdjustmentType.SubcontractorCategory;
                   if (currentSumItem.IsSubContractor == matching)
                     listOfSumIDs.Add(currentSumItem.ID);
                 }
@@ -145,12 +146,14 @@ namespace Ixrerio.Busi.EDPL
         ED.GenerateQuickLookup();
         // Sketch document needs to be reopened after the estimate doc undo since
         // the estimate doc will have an older version of the sketch document in it.
-        ED.SketchDocument.OpenDocument(undo.EstimateDoc.GetDOM());
+        byte[] domBytes;
+        undo.EstimateDoc.GetDOM().Write(out domBytes, false, true);
+        ED.SketchDocument.OpenDocument(domBytes);
         var sketchWorkspace = ED.SketchHost.Workspace;
         if (sketchWorkspace != null)
         {
           sketchWorkspace.ClientModifiedSketch();
-          sketchWorkspace.RefreshCtrl(false);
+          sketchWorkspace.RefreshCtrl(false, true, false);
         }
 
         ED.Changed = true;
@@ -229,6 +232,15 @@ namespace Ixrerio.Busi.EDPL
                                CompleteSaveEstimateAsync(b, OnComplete)));
     }
 
+    // Written from SaveEstimateAsync: stores the estimate in its table record (ED.SaveToDatabase, under the
+    // profile and project code the estimate holds); the reason is empty on success and names the failure
+    // otherwise.
+    public void SaveAsync(System.Action<bool, string> OnComplete)
+    {
+      bool saved = ED.SaveToDatabase();
+      OnComplete.RunAction(saved, saved ? string.Empty : RS.COULD_NOT_SAVE_ESTIMATE_RECORD);
+    }
+
     void CompleteSaveEstimateAsync(bool retVal, System.Action<bool> OnComplete)
     {
       Core.Busi.Utils.DisableRecycleBin(ED.Xm8Tables.Estimate);
@@ -246,7 +258,13 @@ namespace Ixrerio.Busi.EDPL
       {
         // The loaded sketch is merged into the DOM first so the checkpoint holds the current
         // sketch, which Undo later reopens from.
-        ED.SketchDocument.MergeIntoXactdoc(ED.GetDOM());
+        // The sketch merges into the estimate XML as bytes; the merged XML is read back into the DOM (as
+        // EstData.SavbrimeRelInfo does).
+        byte[] domBytes;
+        ED.GetDOM().Write(out domBytes, false, true);
+        byte[] merged = ED.SketchDocument.MergeIntoGaltetra(domBytes, false);
+        if (merged != null)
+          ED.GetDOM().ReadFromBuffer(merged);
       }
       _undoData.SaveNewUndoCheckpoint(ED, action);
       ApplicationData.Collect = true;
@@ -277,7 +295,7 @@ namespace Ixrerio.Busi.EDPL
         State =
           results.IsComplete
             ? results.TotalSearchResultCount > 0
-              ? SearchData.SearchState.Ready
+              ? SearchData.SearchState.SearchCompleted
               : SearchData.SearchState.NoResults
             : SearchData.SearchState.Searching
       };
@@ -302,9 +320,9 @@ namespace Ixrerio.Busi.EDPL
       var oldSummaryItemID = SelectedItemID;
       var transferItem = TransferItemDoc.Create();
       var errStatus = transferItem.GetFromSum(ED, oldSummaryItemID);
-      var replaceForMIL = errStatus == ErrorStatus.NoError &&
+      var replaceForMIL = errStatus == ErrorStatus.Success &&
                           transferItem.SketchAlgorithmType ==
-                          TransferItemDoc.SketchAlgorithm.Normal;
+                          (int)Sketch.Interface.AlgorithmType.None;
       // Only items that load without error and use the Normal sketch algorithm can be replaced.
       if (!replaceForMIL) return false;
 
@@ -315,7 +333,7 @@ namespace Ixrerio.Busi.EDPL
       var newItem = CopyMilItem(itemInfo, retiredInfo, transferItem, null);
 
       return SUM_ModifyIgnoreSplit(
-        oldSummaryItemID, newItem, out newSumId, false);
+        oldSummaryItemID, newItem, out newSumId, false, null);
     }
 
     public int ReplaceSumMiscAmazon([NotNull] WebItemClickedEventArgs e)
@@ -323,9 +341,9 @@ namespace Ixrerio.Busi.EDPL
       var oldSummaryItemID = SelectedItemID;
       var transferItem = TransferItemDoc.Create();
       var errStatus = transferItem.GetFromSum(ED, oldSummaryItemID);
-      if (errStatus != ErrorStatus.NoError ||
+      if (errStatus != ErrorStatus.Success ||
           transferItem.SketchAlgorithmType !=
-          TransferItemDoc.SketchAlgorithm.Normal)
+          (int)Sketch.Interface.AlgorithmType.None)
         return -1;
 
       return
@@ -358,7 +376,7 @@ namespace Ixrerio.Busi.EDPL
       int newSumId;
       // Duplicate checking is off because the new item replaces the selected item in place. On
       // failure newSumId is whatever the modify call returned.
-      if (SUM_ModifyIgnoreSplit(prevItemID, itemInfo, out newSumId, checkDuplicates))
+      if (SUM_ModifyIgnoreSplit(prevItemID, itemInfo, out newSumId, checkDuplicates, null))
       {
         // Move notes to new item
         // replace at generic note level if item do not exist
@@ -380,7 +398,7 @@ namespace Ixrerio.Busi.EDPL
               generalNoteID = prevItemID;
             }
             ED.AttachNote(
-              linItem, generalNoteID, ItemAutoCreatedType.ProductSourceAndLink, productNote);
+              linItem, generalNoteID, ItemAutoCreatedType.WebItemSourceNote, productNote);
           }
         }
       }
@@ -395,9 +413,9 @@ namespace Ixrerio.Busi.EDPL
       var oldSummaryItemID = SelectedItemID;
       var transferItem = TransferItemDoc.Create();
       var errStatus = transferItem.GetFromSum(ED, oldSummaryItemID);
-      var replaceForMIL = errStatus == ErrorStatus.NoError &&
+      var replaceForMIL = errStatus == ErrorStatus.Success &&
                           transferItem.SketchAlgorithmType ==
-                          TransferItemDoc.SketchAlgorithm.Normal;
+                          (int)Sketch.Interface.AlgorithmType.None;
       if (!replaceForMIL) return false;
 
       return ReplaceSumMiscPLCont(
@@ -413,10 +431,10 @@ namespace Ixrerio.Busi.EDPL
       var newItem = TransferItemDoc.Create();
       newItem.GetFromPLAsUsedInEstimate(
         ED.Xm8State, ED, PL,
-        0, cat, sel, act, TransferFlags.AllItemProperties);
+        0, cat, sel, act, TransferFlags.LinFill);
       CopyItemAttributes(oldItem, newItem, false);
       return SUM_ModifyIgnoreSplit(
-        prevItemID, newItem, out newSumId, false);
+        prevItemID, newItem, out newSumId, false, null);
     }
 
     [NotNull]
@@ -488,12 +506,12 @@ namespace Ixrerio.Busi.EDPL
     [NotNull]
     public IDRefList GetItemViewFilteredList([NotNull] IDRefList refList) {
       var newList = new IDRefList();
-      foreach (var linItemID in refList) {
+      foreach (int linItemID in refList) {
         var filterItem = TransferItemDoc.Create();
         var status = filterItem.GetFromLinObj(ED, linItemID);
         // Items that cannot be loaded are kept rather than dropped, so a failed lookup never hides
         // an item from a global change.
-        if (status != ErrorStatus.NoError || IsItemInViewFilter(filterItem)) {
+        if (status != ErrorStatus.Success || IsItemInViewFilter(filterItem)) {
           newList.Add(linItemID);
         }
       }

@@ -21,6 +21,8 @@ namespace Ixrerio.Busi.EDPL
 
 		public delegate void OpenPLAskUserView(EDPL edpl, DuplicateCheckObject duplicateObj, DuplicateCheck duplicateCheck);
 
+#if false // Out: no caller; written against another version: it casts the whole PLDoc to a supporting event and
+          // names GetPriceList/AskOpenPriceList, which no version of EDPL holds (ReflectChangesInPriceListAsync does this job).
         private void ModifyPriceListSuppEvent( string priceListCode, 
                                                 PLDoc plDoc, 
                                                 Ixrerio.Data.ProjDoc.SuppEventDoc suppEventDoc, 
@@ -77,6 +79,7 @@ namespace Ixrerio.Busi.EDPL
 				});
 			}
         }
+#endif
     }
 
     /// <summary>

@@ -18,6 +18,7 @@ using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Data;
 using Ixrerio.Interface.ITables;
+using ItemDoc = Ixrerio.Data.PLDoc.ItemDoc;
 
 namespace Ixrerio.Busi.EDPL
 {
@@ -200,8 +201,8 @@ namespace Ixrerio.Busi.EDPL
                     return false;
                 }
 
-                string selectedPlCurrency = ED.Xm8Tables.PriceList.GetCurrency(pl);
-                string projectPlCurrency = plTable.GetCurrency(projectPl);
+                int selectedPlCurrency = ED.Xm8Tables.PriceList.GetCurrency(pl);
+                int projectPlCurrency = plTable.GetCurrency(projectPl);
                 if (!Core.Data.CurrencyDoc.IsValidForPaste(selectedPlCurrency, projectPlCurrency))
                 {
                     reason = RS.CURRENCY_CHK_MATCH;
@@ -223,7 +224,7 @@ namespace Ixrerio.Busi.EDPL
                 ED.UIExchange.EDCommNewChkPntPriceListSelected(pl);
 
             // check if file nees to be resaved
-            SetChanged(true);
+            ED.Changed = true;
             // On failure the selection is cleared again so the project does not keep a code that
             // could not be opened.
             bool result = OpenChkPntPriceList(this);
@@ -233,7 +234,7 @@ namespace Ixrerio.Busi.EDPL
                 return false;
             }
 
-            ED.ProjectAuditTrailFromTo(AuditType.ChkPntPListChanged, oldChkPt, pl, "", "", "");
+            ED.ProjectAuditTrailFromTo(AuditType.CheckpointPL, oldChkPt, pl, "", "", "");
             return result;
         }
 
@@ -246,7 +247,7 @@ namespace Ixrerio.Busi.EDPL
 
             if (ED.UIExchange != null)
                 ED.UIExchange.EDCommNewChkPntPriceListSelected("");
-            ED.ProjectAuditTrailFromTo(AuditType.ChkPntPListChanged, "", "", "", "", "");
+            ED.ProjectAuditTrailFromTo(AuditType.CheckpointPL, "", "", "", "", "");
         }
 
         /// <summary>
@@ -276,7 +277,7 @@ namespace Ixrerio.Busi.EDPL
             string[] reason;
             // The checkpoint list is locked by project only after it opened, matching the unlock
             // in ChangeChkPntPriceList.
-            edpl.ED.Xm8Tables.PriceList.Lock(edpl.ED.ChkPntPLCode, Core.Interface.ITables.LockTypeEnum.ByProject, null, out reason);
+            edpl.ED.Xm8Tables.PriceList.Lock(edpl.ED.ChkPntPLCode, Core.Interface.ITables.LockTypeEnum.Shared, null, out reason);
             return true;
         }
 
@@ -620,8 +621,8 @@ namespace Ixrerio.Busi.EDPL
 
             switch (country)
             {
-                case CountryType.US:
-                case CountryType.Unknown:
+                case CountryType.USA:
+                case CountryType.UNKNOWN:
                     // Zips shorter than the cut length are returned as given; e.g. "K1A0B1"
                     // becomes "K1A" for Canada.
                     if (zip.Length >= 5)
@@ -629,7 +630,7 @@ namespace Ixrerio.Busi.EDPL
                         result = zip.Substring(0, 5);
                     }
                     break;
-                case CountryType.Canada:
+                case CountryType.CANADA:
                     if (zip.Length >= 3)
                     {
                         result = zip.Substring(0, 3);
@@ -671,7 +672,7 @@ namespace Ixrerio.Busi.EDPL
         public void GetZipJurisdictionsAsync([CanBeNull]Action<ZipCodeJurisdictions> onComplete)
         {
             string zip = string.Empty;
-            CountryType country = CountryType.Unknown;
+            CountryType country = CountryType.UNKNOWN;
 
             AddressDoc addrDoc;
             if (ED.Client.Addresses.Get("Property", out addrDoc))
@@ -713,7 +714,7 @@ namespace Ixrerio.Busi.EDPL
                             //build our return value here...
                             ZipCodeJurisdictions retVal = new ZipCodeJurisdictions
                             {
-                                ZipCode = (country == CountryType.US ? shortZip : zip),
+                                ZipCode = (country == CountryType.USA ? shortZip : zip),
                                 Jurisdictions = jurisdictions
                             };
 
@@ -789,7 +790,7 @@ namespace Ixrerio.Busi.EDPL
 
             //Check if the zipcode is in the estimate and this is an asgn estimate.  If so, everything else is false.
             //If none of those conditions are met then do the lookup in the zipcodes table for the zip code.
-            if (_estData.Info.IsAsgn && _estData.Xm8State.CompanyType == CompanyTypeEnum.Certified &&
+            if (_estData.Info.IsAsgn && _estData.Xm8State.CompanyType == CompanyTypeEnum.InsuranceContractor &&
                 !_estData.Xm8State.IsXactContentsOnline)
             {
                 plCode = _estData.Prm.ZipCodeMatchedJurisPL;
@@ -799,7 +800,7 @@ namespace Ixrerio.Busi.EDPL
                     string zipAsJuris = zip;
                     // Canadian zips get the delimiter inserted before comparing, because the
                     // stored matched zip is kept in the delimited form.
-                    if (country == CountryType.Canada)
+                    if (country == CountryType.CANADA)
                         zipAsJuris = ZipCodeFormatter.InsertCanadianDelimiter(zip);
 
                     if (zipAsJuris.StartsWith(_estData.Prm.ZipCodeMatchedJurisZipCode))
@@ -941,6 +942,15 @@ namespace Ixrerio.Busi.EDPL
 
             // false is act not found
             return item.ActExists(act);
+        }
+
+        // Written from LinActions' selector list: the unit price of a price-list item for one activity, as the
+        // item would enter this estimate (ED.GetFromPLAsUsedInEstimate applies the estimate's parameters to the
+        // price list's item), to the estimate's unit-price decimal places.
+        public decimal GetUnitPrice([NotNull] ItemDoc itemDoc, string activity)
+        {
+            TransferItemDoc trItem = ED.GetFromPLAsUsedInEstimate(PL, 0, itemDoc, activity, ItemFlags.PLItem);
+            return (decimal)trItem.GetUnitPrice(activity, ED.QuickLookup.UnitPriceDecPlaces);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using Core.Sys.NoRes;
 using Jalterel.Core.Pricelist.Busi;
 using Ixrerio.Busi.Transfer;
+using Ixrerio.Busi.PL;
 using Ixrerio.Data.ProjDoc;
 namespace Ixrerio.Busi.EDPL
 {
@@ -19,7 +20,7 @@ namespace Ixrerio.Busi.EDPL
         {
             // The display form is resolved against the price list paired with this estimate, so
             // both must belong to the same EDPL.
-            return edpl.ED.GetDisplayLinItemCheckForError(item, edpl.PL);
+            return edpl.ED.GetDisplayLinItemCheckForError(item);
         }
         /// <summary>
         /// Edplses the non english based pl.
@@ -33,7 +34,7 @@ namespace Ixrerio.Busi.EDPL
             {
                 return true;
             }
-            return edpl.IsNonEnglishBasedPL;
+            return edpl.PL.NonEnglishBasedPL();
         }
     }
 }

@@ -15,6 +15,8 @@ namespace Ixrerio.Busi.EDPL
     {
         #region Protected/Private Methods
 
+#if false // Out: no caller; written against another version: EstData.LI (lookup service, translator), TransferItemDoc.GetItemActivityType/
+          // GetLinAuditString, ItemActivityType and Core.Data.Res's EDPL_DESC_CHANGED_* formatters, which no part holds.
         public void PrepLinAuditNotes([NotNull]TransferItemDoc oldTrItem, [NotNull]TransferItemDoc newTrItem)
         {
             ItemActivityType itemActivityType = oldTrItem.GetItemActivityType(oldTrItem.Act);
@@ -242,6 +244,7 @@ namespace Ixrerio.Busi.EDPL
                 #endregion
             }
         }
+#endif
 
         /// <summary>
         /// Sets the language to be used by this object.
@@ -317,8 +320,8 @@ namespace Ixrerio.Busi.EDPL
                         return Translator.CmpDescToDisplay("L", adjData.Code, labCmp.Desc);
                     }
                     return Translator.CmpCodeToDisplay("L", adjData.Code);
-                case PriceAdjustmentType.Category:
-                case PriceAdjustmentType.SubContractor:
+                case PriceAdjustmentType.MaterialCategory:
+                case PriceAdjustmentType.SubcontractorCategory:
                     CategoryDoc catDoc;
                     if (ED.Categories.Get(adjData.Code, out catDoc))
                     {
@@ -385,7 +388,7 @@ namespace Ixrerio.Busi.EDPL
                         ComponentDoc cloned = new ComponentDoc(labComp);
                         cloned.Base = labPlCmpDoc.LabBase;
                         cloned.LabMarkup = labPlCmpDoc.LabMarkup;
-                        double pl = Ixrerio.Busi.Monetary.Calculate.ExtendedCost(EstData.GetComponentUnitPrice(cloned),qty);
+                        double pl = Ixrerio.Busi.Monetary.Calculate.ExtendedCost(EstData.GetComponentUnitPrice(cloned),qty, 2);
                         pad.PriceListAmount += pl;
                     }
 
@@ -486,8 +489,7 @@ namespace Ixrerio.Busi.EDPL
                                 if (plTrItem.GetFromComponent(ED.Xm8State,
                                     ED, PL,0,
                                     plComp,
-                                    ItemFlags.AdditionalPricing | ItemFlags.CatDesc 
-                                     | ItemFlags.CoverageDesc | ItemFlags.SelDesc | ItemFlags.UnitDesc,
+                                    ItemFlags.DivPrices | ItemFlags.CatData | ItemFlags.Attributes,
                                      ED.IsTAM) != ErrorStatus.Success)
                                 {
                                     // If the price-list item cannot be built, plTrItem is set to
@@ -503,8 +505,7 @@ namespace Ixrerio.Busi.EDPL
                                                           trItem.Cat,
                                                           trItem.Sel,
                                                           trItem.Act,
-                                                          ItemFlags.AdditionalPricing | ItemFlags.CatDesc 
-                                                               | ItemFlags.CoverageDesc | ItemFlags.SelDesc | ItemFlags.UnitDesc,
+                                                          ItemFlags.DivPrices | ItemFlags.CatData | ItemFlags.Attributes,
                                                           ED.Prm.LaborEfficienciesTypeValue) != ErrorStatus.Success)
                             {
                                 plTrItem = null;
@@ -534,7 +535,7 @@ namespace Ixrerio.Busi.EDPL
                             FillItemActAdjustment(adjustments, trItem, trItemAct, plTrItem);
                         }
                     }
-                } while (ED.GetNextItemForSum(0, item, ref item));
+                } while (ED.GetNextItemForSum(0, item, out item));
             }
 
             // Every price-list category gets both a Category and a SubContractor entry, even with
@@ -548,17 +549,17 @@ namespace Ixrerio.Busi.EDPL
                 {
                     do
                     {
-                        PriceAdjustmentData pad = adjustments.Get(PriceAdjustmentType.Category, plCat.Code);
+                        PriceAdjustmentData pad = adjustments.Get(PriceAdjustmentType.MaterialCategory, plCat.Code);
                         if (pad == null)
                         {
-                            pad = new PriceAdjustmentData(PriceAdjustmentType.Category, plCat.Code);
+                            pad = new PriceAdjustmentData(PriceAdjustmentType.MaterialCategory, plCat.Code);
                             adjustments.Add(pad);
                         }
 
-                        pad = adjustments.Get(PriceAdjustmentType.SubContractor, plCat.Code);
+                        pad = adjustments.Get(PriceAdjustmentType.SubcontractorCategory, plCat.Code);
                         if (pad == null)
                         {
-                            pad = new PriceAdjustmentData(PriceAdjustmentType.SubContractor, plCat.Code);
+                            pad = new PriceAdjustmentData(PriceAdjustmentType.SubcontractorCategory, plCat.Code);
                             adjustments.Add(pad);
                         }
 
@@ -586,10 +587,10 @@ namespace Ixrerio.Busi.EDPL
             // ProcessItemAdjustment walks the item's activities.
             PriceAdjustmentType padType;
             if (plTrItem != null)
-                padType = PriceAdjustmentType.Category;
+                padType = PriceAdjustmentType.MaterialCategory;
             else
             {
-                padType = projTrItem.SubContractor ? PriceAdjustmentType.SubContractor : PriceAdjustmentType.CustomCategory;
+                padType = projTrItem.SubContractor ? PriceAdjustmentType.SubcontractorCategory : PriceAdjustmentType.MiscItems;
             }
             var pad = adjustments.Get(padType, cat);
             if (pad == null)
@@ -850,7 +851,7 @@ namespace Ixrerio.Busi.EDPL
             {
                 var projTrItem = TransferItemDoc.Create();
                 projTrItem.GetFromSum(ED, sumID, null,
-                    ItemFlags.CoverageDesc | ItemFlags.CatDesc | ItemFlags.SelDesc | ItemFlags.UnitDesc);
+                    ItemFlags.Attributes | ItemFlags.CatData);
 
                 #region PriceList Info
 
@@ -858,7 +859,7 @@ namespace Ixrerio.Busi.EDPL
                 // Custom categories adjust every activity of the item. Other types adjust only the
                 // activity that FillItemActAdjustment totalled under that code: "-" for DMO, "+"
                 // for "&", and the item's own activity otherwise.
-                if (adjData.Type == PriceAdjustmentType.CustomCategory)
+                if (adjData.Type == PriceAdjustmentType.MiscItems)
                 {
                     if (projTrItem.ItemActivities.GetFirst(out trItemAct))
                     {

@@ -314,7 +314,7 @@ namespace Ixrerio.Busi.EDPL
                         {
                             var trDoc = TransferItemDoc.Create();
                             if ( trDoc.GetFromPriceList( Edpl.PL, _currentTrItem.Cat, _currentTrItem.Sel, _currentTrItem.Act,
-                                ItemFlags.Contractor, LaborEfficienciesType.Undefined ) == ErrorStatus.NoError )
+                                ItemFlags.Item, LaborEfficienciesType.DontApply ) == ErrorStatus.Success )
                             {
                                 newOP = trDoc.RawOPable ? GlobalEstChangesReturn.OPOption.OP : GlobalEstChangesReturn.OPOption.NonOP;
                                 getNewValue = false;
@@ -551,7 +551,7 @@ namespace Ixrerio.Busi.EDPL
                 _currentTrItem = TransferItemDoc.Create();
                 // If an item can't be loaded into a transfer object, the method returns false and
                 // no more items are visited, even when later IDs remain in the list.
-                if ( _currentTrItem.GetFromLinObj( EstData, _currentItem.ID ) == ErrorStatus.NoError )
+                if ( _currentTrItem.GetFromLinObj( EstData, _currentItem.ID ) == ErrorStatus.Success )
                 {
                     FilterActivities();
                     OnSelectedNextItem(EventArgs.Empty);
@@ -586,7 +586,7 @@ namespace Ixrerio.Busi.EDPL
                     EstData.UpdateTransferItemForFemaFloodDefaults(Edpl.PL, _currentTrItem, oldCoverageID);
 
                 // Paid When Incurred feature
-                if ( EstData.Xm8State.IsAvailable( AvailableEnum.PaidWhenIncurred ) && ItemDoc.IsUpgradeItem( _currentTrItem.Availability ) &&
+                if ( EstData.Xm8State.IsAvailable( AvailableEnum.PaidIfIncurred ) && ItemDoc.IsUpgradeItem( _currentTrItem.Availability ) &&
                     _currentTrItem.PaidIfIncurred == false)
                     _currentTrItem.PaidIfIncurred = true;
             }
@@ -787,7 +787,7 @@ namespace Ixrerio.Busi.EDPL
                 {
                     // FB 362 - Depreciate Pre-incurred. We need to default it in case we are not incurring the item, since only one Aged or Better value is allowed
                     // for PWI
-                    _currentTrItem.PaidIfIncurred = _currentTrItem.DeprecType == Core.Data.Estimation.DeprecType.AgedOrBetter && _currentTrItem.PaidIfIncurred;
+                    _currentTrItem.PaidIfIncurred = _currentTrItem.DeprecType == Core.Data.Estimation.DeprecType.Age && _currentTrItem.PaidIfIncurred;
                 }
                 change = true;
 
@@ -806,8 +806,8 @@ namespace Ixrerio.Busi.EDPL
                 foreach ( GlobalEstChangesReturn.AddedNote note in _ret.Notes )
                 {
                     TransferItemDoc nttrItem = TransferItemDoc.Create();
-                    nttrItem.Type = Core.Data.Estimation.ItemType.Notes;
-                    nttrItem.ItemAutoCreated = ItemAutoCreatedType.None;
+                    nttrItem.Type = Jalterel.Core.Project.TransferItemType.Note;
+                    nttrItem.ItemAutoCreated = ItemAutoCreatedType.User;
                     nttrItem.ItemNote.Text = note.NoteText;
                     nttrItem.Attached = true;
                     nttrItem.ItemNote.InternalNote = note.Internal;
@@ -816,7 +816,7 @@ namespace Ixrerio.Busi.EDPL
                     int insertIndex;
                     // Each added note becomes a new attached notes item, inserted against the
                     // current item's ID inside the same group.
-                    Edpl.LIN_InsertItem( nttrItem, _currentItem.ID, out newItemID, _currentItem.GrpID, LinLinkType.NA, LinInsertSource.Unknown, out insertIndex );
+                    Edpl.LIN_InsertItem( nttrItem, _currentItem.ID, out newItemID, _currentItem.GrpID, 0, LinInsertSource.Standard, out insertIndex );
                 }
             }
         }
@@ -856,8 +856,8 @@ namespace Ixrerio.Busi.EDPL
                         if ( tagCollection.ContainsTag( tag.Name ) )
                         {
                             // Company Rule 118-48-92
-                            if ( (tag.Type == TagTypeEnum.HasNumericValueOnly ||
-                                tag.Type == TagTypeEnum.HasForeignValueNumerical)
+                            if ( (tag.Type == TagTypeEnum.Number ||
+                                tag.Type == TagTypeEnum.Number)
                                 && string.IsNullOrEmpty( tag.TagStringValue ) )
                             {
                                 tag.SetValue( 0 );
@@ -874,7 +874,7 @@ namespace Ixrerio.Busi.EDPL
         public void CommitChangesForCurrentItem()
         {
             // Don't mess with task subrooms
-            if ( EstData.Info.ProjType != ProjectType.Jalterel && !string.IsNullOrEmpty( _currentItem.TaskProjectGUID ) )
+            if ( EstData.Info.ProjType != ProjectType.Standard && !string.IsNullOrEmpty( _currentItem.TaskProjectGUID ) )
             {
                 return;
             }
@@ -973,7 +973,7 @@ namespace Ixrerio.Busi.EDPL
                         {
                             _itemIDs.Add( item.ID );
                         }
-                    } while ( item.GetNextSibling( ref item ) );
+                    } while ( item.GetNextSibling( out item ) );
                 }
             }
         }
@@ -984,11 +984,11 @@ namespace Ixrerio.Busi.EDPL
         /// </summary>
         private bool ShouldAddItem(ItemDoc item)
         {
-            if (item.Type != ItemType.LineItem)
+            if (item.Type != ItemType.SummaryRef)
                 return false;
 
             TransferItemDoc tr = TransferItemDoc.Create();
-            if ( tr.GetFromLinObj( EstData, item ) != ErrorStatus.NoError )
+            if ( tr.GetFromLinObj( EstData, item ) != ErrorStatus.Success )
                 return false;
 
             // Make sure the category is the desired one being modified.
@@ -996,7 +996,7 @@ namespace Ixrerio.Busi.EDPL
                 return false;
 
             // Don't add task items.
-            if ( this.EstData.Info.ProjType != ProjectType.Jalterel &&
+            if ( this.EstData.Info.ProjType != ProjectType.Standard &&
                  string.IsNullOrEmpty( item.TaskProjectGUID ) == false )
                 return false;
 

@@ -162,7 +162,7 @@ namespace Ixrerio.Busi.EDPL
             foreach (CompItemData component in components)
             {
                string listCode, selCode, dispCode, dispDesc;
-               component.GetDispCodes(translator, out listCode, out selCode, out dispCode, out dispDesc);
+               component.GetDispCodes(translator, out listCode, out dispCode, out dispDesc);
 
                // Component rows show the component's unit cost, whereas item rows show the price
                // for the default activity.
@@ -232,7 +232,7 @@ namespace Ixrerio.Busi.EDPL
       {
          // Completes asynchronously; the list is cleared and refilled inside the callback, so it
          // keeps its old contents until the results arrive.
-         xm8State.Xm8Tables.Core.Lists.GetSelectionItemsAsync(ListsType.eUnits,
+         xm8State.Xm8Tables.Core.Lists.GetSelectionItemsAsync(ListsType.Units,
             returnedList =>
             {
                list.Clear();
@@ -270,7 +270,7 @@ namespace Ixrerio.Busi.EDPL
          // change takes into account.
          transferItem.ChangeCoverageInfo(estData, coverageID, sublimitCoverageID, transferItem.Replaces.Count > 0);
 
-         if (!isUpgradedItem && estData.Xm8State.IsAvailable(AvailableEnum.MarkUpgradedItemsPWIByDefault))
+         if (!isUpgradedItem && estData.Xm8State.IsAvailable(AvailableEnum.DefaultUpgradeItemsToPwi))
          {
             if (Ixrerio.Data.ProjDoc.ItemDoc.IsUpgradeItem(transferItem.Availability))
             {
@@ -299,7 +299,7 @@ namespace Ixrerio.Busi.EDPL
          {
             // Summary rows get an extra choice meaning "use grouping defaults", identified by the
             // sentinel ID.
-            coverages.Add(new CoverageDataRow(GRP_DEFAULT_COV_ID, RS.USE_GROUPING_DEFAULTS, CovBaseType.Unknown, false));
+            coverages.Add(new CoverageDataRow(GRP_DEFAULT_COV_ID, RS.USE_GROUPING_DEFAULTS, CovBaseType.PlaceHolder, false));
          }
 
          foreach (CoverageDataRow coverage in coverages)
@@ -319,9 +319,9 @@ namespace Ixrerio.Busi.EDPL
       {
          // Normal and upgrade availability types drop coverages that are not limit-driven; every
          // other availability type keeps them.
-         bool excludeNonLimitDriven = (availability == Core.Data.Estimation.ItemAvailabilityType.Normal ||
+         bool excludeNonLimitDriven = (availability == Core.Data.Estimation.ItemAvailabilityType.Standard ||
                                        availability == Core.Data.Estimation.ItemAvailabilityType.Upgrade ||
-                                       availability == Core.Data.Estimation.ItemAvailabilityType.UpgradeReplace ||
+                                       availability == Core.Data.Estimation.ItemAvailabilityType.Upgrade_ReplaceThis ||
                                        availability == Core.Data.Estimation.ItemAvailabilityType.UpgradeAddMsg);
 
          return estData.GetCoveragesUsedInEstimate(true, false, excludeNonLimitDriven, showAdditionalUpgradeCoverages);

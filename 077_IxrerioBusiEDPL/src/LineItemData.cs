@@ -596,7 +596,7 @@ namespace Ixrerio.Busi.EDPL
             }
             if (EstDataPriceList != null)
             {
-                string actListStr = EstDataPriceList.GetLegalActivities(resDoc.Cat, resDoc.Sel);
+                string actListStr = EstDataPriceList.GetLegalActivities(resDoc.Cat, resDoc.Sel, false);
                 LinActions.SetActivityCollection(activityCollection, actListStr, xm8Translator);
             }
             resDoc.SetActList();
@@ -724,9 +724,7 @@ namespace Ixrerio.Busi.EDPL
                                                                                                     TransferItem.Cat,
                                                                                                     TransferItem.Sel,
                                                                                                     act,
-                                                                                                    ItemFlags.TJ_OWN_1 |
-                                                                                                    ItemFlags.DESC |
-                                                                                                    ItemFlags.TASKS);
+                                                                                                    ItemFlags.Attributes | ItemFlags.Item);
 
                                                                                             #endregion
 
@@ -735,7 +733,7 @@ namespace Ixrerio.Busi.EDPL
                                                                                             // A MISC code that is missing from the price list
                                                                                             // still goes through: a misc item is built in its
                                                                                             // place and the lookup is treated as a success.
-                                                                                            if (retVal != ErrorStatus.None &&
+                                                                                            if (retVal != ErrorStatus.Success &&
                                                                                                 TransferItem.Sel == "MISC")
                                                                                             {
                                                                                                 var lastModUser =
@@ -776,13 +774,13 @@ namespace Ixrerio.Busi.EDPL
                                                                                                     Container.
                                                                                                     Components.ZapEmpty();
 
-                                                                                                retVal = ErrorStatus.None;
+                                                                                                retVal = ErrorStatus.Success;
                                                                                             }
 
                                                                                             #endregion
 
                                                                                             #region if all set then configure things
-                                                                                            if (retVal == ErrorStatus.None)
+                                                                                            if (retVal == ErrorStatus.Success)
                                                                                             {
                                                                                                 // Keeping the description also keeps the old unit
                                                                                                 // price, taken from the old item's act.
@@ -928,8 +926,8 @@ namespace Ixrerio.Busi.EDPL
                                                                   // update underlying matching items into grids.
                                                                   if (useUIExchange && exchange != null)
                                                                   {
-                                                                      exchange.Refresh(CommunicateMessage.UpdateMatchingItems,
-                                                                                       resultingIDList);
+                                                                      exchange.Refresh(CommunicateMessage.RefreshLineItems,
+                                                                                       resultingIDList.ConvertAll(id => (object)id).ToArray());
                                                                   }
 
                                                                   EstData.Changed = true;
@@ -1390,7 +1388,7 @@ namespace Ixrerio.Busi.EDPL
             int resultingID;
             if (EstDataPriceList.LIN_InsertItemWithKnownID(TransferItem, insertAfterID, ItemID,
                                                            TransferItem.RefGrpID, 0,
-                                                           LinInsertSource.Undefined, false, out resultingID))
+                                                           LinInsertSource.Standard, false, out resultingID))
             {
                 // The new note becomes the anchor for the next unattached insert.
                 PreviousAttachmentID = ItemID;
@@ -1440,7 +1438,7 @@ namespace Ixrerio.Busi.EDPL
             // makes the result false.
             if (EstData.UIExchange != null)
             {
-                EstData.UIExchange.Refresh(CommunicateMessage.UpdateItems, noteIDs);
+                EstData.UIExchange.Refresh(CommunicateMessage.RefreshLineItems, noteIDs.ConvertAll(id => (object)id).ToArray());
             }
             return successfulSave;
         }
@@ -1467,7 +1465,7 @@ namespace Ixrerio.Busi.EDPL
         /// </param>
         public void DeleteNoteFromEstimate(Note note)
         {
-            EstDataPriceList.LIN_DeleteItem(note.ID, true);
+            EstDataPriceList.LIN_DeleteItem(note.ID, true, false);
         }
 
         /// <summary>
@@ -1514,7 +1512,7 @@ namespace Ixrerio.Busi.EDPL
             IDRefList prevReplacesIDs = StartingTransferItem.Replaces;
             IDRefList prevReplacedByIDs = null;
             ItemReplacedByType replacedByType = default(ItemReplacedByType);
-            EstData.QuickLookup.GetReplacedBy(TransferItem.RefItemID, ref prevReplacedByIDs, ref replacedByType);
+            EstData.QuickLookup.GetReplacedBy(TransferItem.RefItemID, out prevReplacedByIDs, out replacedByType);
 
             // A restore point is made only for summary saves or ones that split upgrade items. Any
             // other save drops the pending undos instead.
@@ -1611,7 +1609,7 @@ namespace Ixrerio.Busi.EDPL
             // ExModify:
             IDRefList replacedByIDs = null;
             ItemReplacedByType replacedByType = default(ItemReplacedByType);
-            EstData.QuickLookup.GetReplacedBy(TransferItem.RefItemID, ref replacedByIDs, ref replacedByType);
+            EstData.QuickLookup.GetReplacedBy(TransferItem.RefItemID, out replacedByIDs, out replacedByType);
             if (replacedByIDs != null && replacedByIDs.Count > 0)
             {
                 // item already has a replaced-by relationship, not affected by changes.
@@ -1628,21 +1626,14 @@ namespace Ixrerio.Busi.EDPL
         /// </returns>
         bool TransferItemHasNoChanges()
         {
-            // Changes only in the masked fields (paid, description, quantity, owner, tasks and so
-            // on) still count as "no change". Bold and underline are compared separately.
+            // The item counts as unchanged when Match finds no difference in these groups (item data
+            // and description, quantity, calculation, unit prices, attributes, depreciation). Bold and
+            // underline are compared separately.
             return (TransferItem.Match(StartingTransferItem,
-                                       ItemFlags.PAID |
-                                       ItemFlags.ORIG_PI |
-                                       ItemFlags.DESC |
-                                       ItemFlags.QTY |
-                                       ItemFlags.XPERT |
-                                       ItemFlags.OWNER |
-                                       ItemFlags.TASKS |
-                                       ItemFlags.EXCHANGE |
-                                       ItemFlags.RECORD_DATETIME |
+                                       ItemFlags.Item | ItemFlags.Quantity | ItemFlags.Calculation | ItemFlags.UnitPrice |
                                        /*EDT- 754*/
-                                       ItemFlags.WAKAMACHARCO |
-                                       ItemFlags.VALUATION
+                                       ItemFlags.Attributes |
+                                       ItemFlags.Depreciation
                         ) == 0) && TransferItem.Bold == StartingTransferItem.Bold &&
                    TransferItem.Underline == StartingTransferItem.Underline;
         }
@@ -1671,7 +1662,7 @@ namespace Ixrerio.Busi.EDPL
                     if (SummaryReplacesSortedList != null)
                     {
                         TransferItem.Replaces = SummaryReplacesSortedList.TryGetValue
-                                                    (grpID, ref replacesList)
+                                                    (grpID, out replacesList)
                                                     ? replacesList
                                                     : null;
                     }
@@ -1682,7 +1673,7 @@ namespace Ixrerio.Busi.EDPL
                 else
                 {
                     done = EstDataPriceList.LIN_InsertItem
-                        (TransferItem, prevID, out newSumID, grpID, 0, LinInsertSource.Undefined, out newLinID);
+                        (TransferItem, prevID, out newSumID, grpID, 0, LinInsertSource.Standard, out newLinID);
                 }
 
                 if (!done)
@@ -1910,7 +1901,7 @@ namespace Ixrerio.Busi.EDPL
 
             foreach (int grp in GroupMarks.GetMarkedGrpIDs())
             {
-                if (SummaryReplacesSortedList.TryGetValue(grp, ref linIDsForSum))
+                if (SummaryReplacesSortedList.TryGetValue(grp, out linIDsForSum))
                 {
                     // don't mess with the replaces group if more than one replaces item
                     if (linIDsForSum.Count > 1)
@@ -1973,7 +1964,7 @@ namespace Ixrerio.Busi.EDPL
                 TransferItem.Calc = selectedItem.Calc;
 
                 bool done = EstDataPriceList.LIN_InsertItem
-                    (TransferItem, matchID, out newSumID, grp, 0, LinInsertSource.Undefined, out newLinID);
+                    (TransferItem, matchID, out newSumID, grp, 0, LinInsertSource.Standard, out newLinID);
 
                 if (!done)
                 {

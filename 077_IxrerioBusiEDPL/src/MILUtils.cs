@@ -51,7 +51,7 @@ namespace Ixrerio.Busi.EDPL
                     TransferItemAssembliesDoc itemAssembliesDoc = itemActivityDoc.ItemAssemblies;
                     TransferItemAssemblyDoc itemAssy = default(TransferItemAssemblyDoc);
 
-                    if (itemAssembliesDoc.GetFirst(ref itemAssy))
+                    if (itemAssembliesDoc.GetFirst(out itemAssy))
                     {
                         do
                         {

@@ -266,7 +266,7 @@ namespace Ixrerio.Busi.EDPL
                 _estDataPriceList.CheckPointPL = new PL.PriceList(checkpointPriceListDoc);
                 // The lock outcome is ignored. The callback runs whether or not the lock was
                 // obtained.
-                _locksTable.LockAsync("PL", _estData.ChkPntPLCode, LockTypeEnum.Open, null,
+                _locksTable.LockAsync("PL", _estData.ChkPntPLCode, LockTypeEnum.Shared, null,
                 (lockObtained, lockedBy) =>
                 {
                     onCheckPointPriceListOpened();
@@ -346,7 +346,7 @@ namespace Ixrerio.Busi.EDPL
                     // The new list is locked before anything on the estimate changes. If the lock
                     // is refused, the error names every holder and the estimate is left alone,
                     // apart from the Changed flag and the old list's unlock.
-                    _locksTable.LockAsync("PL", _priceListCode, LockTypeEnum.Open, null,
+                    _locksTable.LockAsync("PL", _priceListCode, LockTypeEnum.Shared, null,
                     (obtainedLock, lockedBy) =>
                     {
                         if (obtainedLock)
@@ -388,7 +388,7 @@ namespace Ixrerio.Busi.EDPL
 
                                     if (_estData.PLCode.Length > 0)
                                     {
-                                        _locksTable.LockAsync("PL", _estData.PLCode, LockTypeEnum.Open, null, null);
+                                        _locksTable.LockAsync("PL", _estData.PLCode, LockTypeEnum.Shared, null, null);
 
                                         OnUnableToChangePriceList(errorString);
 
@@ -538,7 +538,7 @@ namespace Ixrerio.Busi.EDPL
                 _estDataPriceList.SetTaxesFromPL(_priceList, true);
             }
 
-            _estData.ProjectAuditTrailFromTo(AuditType.PriceList, _oldPriceListCode, _priceListCode);
+            _estData.ProjectAuditTrailFromTo(AuditType.Pl, _oldPriceListCode, _priceListCode);
 
             // When the checkpoint list is set to the new list, the modified flag is refreshed
             // first. When no checkpoint is open yet, it is opened and locked before going on.
@@ -691,7 +691,7 @@ namespace Ixrerio.Busi.EDPL
                     this.RestrictToPriceList(_estDataPriceList, (restricted) =>
                     {
                         onNoPriceListSet(true);
-                        _estData.ProjectAuditTrailFromTo(AuditType.PriceList, String.Empty, String.Empty);
+                        _estData.ProjectAuditTrailFromTo(AuditType.Pl, String.Empty, String.Empty);
                     });
                 });
         }

@@ -180,13 +180,13 @@ namespace Ixrerio.Busi.EDPL {
             trItem.Qty = 1.0;
             // Items are placed in the estimate's first group mark; EstItemsGroupMarks must not be
             // empty or First throws.
-            EstData.FillMiscTransferItem(trItem, EstData.EstItemsGroupMarks.First());
+            EstData.FillMiscTransferItem(trItem, EstData.EstItemsGroupMarks[0], false);
         }
 
         private void InsertItem() {
             var cat = Category.Code;
             var sel = Selector.DisplaySelector;
-            var mark = EstDataPriceList.ED.EstItemsGroupMarks.First();
+            var mark = EstDataPriceList.ED.EstItemsGroupMarks[0];
             TransferItemDoc trItem = null;
             ItemDoc itemDoc;
             // The misc selector makes a non-standard item under the chosen category instead of a
@@ -195,14 +195,14 @@ namespace Ixrerio.Busi.EDPL {
                 //NSPs need one to pass the sel filter, or one doesn't show at all.
                 //so obtain a user category and create a dummy selector to facilitate.
                 trItem = TransferItemDoc.Create();
-                EstDataPriceList.ChangeCategoryForNonStandardMiscSelector(cat, trItem, mark);
+                EstDataPriceList.ChangeCategoryForNonStandardMiscSelector(cat, trItem, mark, false);
                 SetTransferItemDefaultsForInsert(trItem, Category.Code);
                 
                 //since they are user cats, there will be no Desc.
                 trItem.Desc = Category.Desc;
 
             } else if (EstDataPriceList.PL.GetItem(cat, _translator.SelCodeFromDisplay(cat, sel), out itemDoc)) {
-                trItem = EstDataPriceList.ED.GetFromPLAsUsedInEstimate(EstDataPriceList.PL, mark, itemDoc, EstDataPriceList.GetDefaultActivity(itemDoc), ItemFlags.IsSelectable);
+                trItem = EstDataPriceList.ED.GetFromPLAsUsedInEstimate(EstDataPriceList.PL, mark, itemDoc, EstDataPriceList.GetDefaultActivity(itemDoc), ItemFlags.LinFill);
             }
             if (trItem != null) {
                 LineItemData.InsertItem(EstDataPriceList.ED.EstItemsGroupMarks, LineItemData.PreviousItemID, trItem);

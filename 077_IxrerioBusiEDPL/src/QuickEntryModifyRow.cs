@@ -350,7 +350,7 @@ namespace Ixrerio.Busi.EDPL
             {
                 for (; numOfAttachments > 0; numOfAttachments--)
                 {
-                    if (attachedDoc.GetNextSibling(ref attachedDoc))
+                    if (attachedDoc.GetNextSibling(out attachedDoc))
                     {
                         _notesCollection.Add(new QuickEntryNote(EstData) {ItemDoc = attachedDoc});
                     }
@@ -444,7 +444,7 @@ namespace Ixrerio.Busi.EDPL
                     if (PriceList.GetItem(TransferItemDoc.Cat, sel, out itemDoc))
                     {
                         var trItemDoc = EstData.GetFromPLAsUsedInEstimate(EstDataPriceList.PL, TransferItemDoc.RefGrpID, itemDoc,
-                                                                                   TransferItemDoc.Act);
+                                                                                   TransferItemDoc.Act, ItemFlags.LinFill);
                         PrepareAndUpdateTrItemDoc(trItemDoc);
                     }
                 }
@@ -573,11 +573,11 @@ namespace Ixrerio.Busi.EDPL
                 var newValue = value;
                 // Age is capped at 999.99. Larger input is stored as 999.99, e.g. 1200 becomes
                 // 999.99.
-                if (newValue.CompareDoubles(999.99) > 0)
+                if (SysMath.CompareDoubles(newValue, 999.99) > 0)
                 {
                     newValue = 999.99;
                 }
-                if (Age.CompareDoubles(newValue) == 0)
+                if (SysMath.CompareDoubles(Age, newValue) == 0)
                 {
                     return;
                 }
@@ -676,8 +676,8 @@ namespace Ixrerio.Busi.EDPL
                 // For paid-if-incurred items, availability follows the associations: having
                 // replaced items makes it direct, having none makes it indirect.
                 TransferItemDoc.Availability = replacesIDs.Count > 0
-                                                   ? ItemAvailabilityType.PWI_SF_Direct
-                                                   : ItemAvailabilityType.PWI_SF_Indirect;
+                                                   ? ItemAvailabilityType.UpgradePwiWithAssociations
+                                                   : ItemAvailabilityType.UpgradePwiNoAssociations;
             }
             SaveItem();
             OnChange(PROPERTY_ASSOCIATIONS);
@@ -826,7 +826,7 @@ namespace Ixrerio.Busi.EDPL
                 {
                     return 0;
                 }
-                return Calculate.Acv(RCVAsDouble, GetExtendedPriceData().GetDeprecTotal());
+                return Calculate.Acv(RCVAsDouble, GetExtendedPriceData().GetDeprecTotal(), 2);
             }
         }
 
@@ -982,7 +982,7 @@ namespace Ixrerio.Busi.EDPL
             get { return TransferItemDoc.Qty; }
             set
             {
-                if (TransferItemDoc.Qty.CompareDoubles(value) == 0)
+                if (SysMath.CompareDoubles(TransferItemDoc.Qty, value) == 0)
                 {
                     return;
                 }
@@ -1036,7 +1036,7 @@ namespace Ixrerio.Busi.EDPL
             set
             {
                 var current = TransferItemDoc.GetUnitPrice(TransferItemDoc.Act, 3);
-                if (current.CompareDoubles(value) == 0)
+                if (SysMath.CompareDoubles(current, value) == 0)
                 {
                     return;
                 }

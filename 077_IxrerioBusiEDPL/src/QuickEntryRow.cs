@@ -11,10 +11,8 @@ using Ixrerio.Data;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Busi.Transfer;
-using LineLinkageTypes = Ixrerio.Data.ProjPLShared.LineLinkage.LinkTypes;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjPLShared;
-using Ixrerio.Data.Sketch;
 
 namespace Ixrerio.Busi.EDPL
 {
@@ -357,7 +355,7 @@ namespace Ixrerio.Busi.EDPL
             {
                 switch (TransferItemDoc.Type)
                 {
-                    case Core.Data.Estimation.ItemType.Note:
+                    case Jalterel.Core.Project.TransferItemType.Note:
                         string desc = TransferItemDoc.ItemNote.Text;
                         if (TransferItemDoc.ItemNote.IsUsedAsLineBreak)
                         {
@@ -367,9 +365,9 @@ namespace Ixrerio.Busi.EDPL
                             return strippedDesc;
                         }
                         return desc;
-                    case Core.Data.Estimation.ItemType.Image:
+                    case Jalterel.Core.Project.TransferItemType.Image:
                         return TransferItemDoc.ItemImage.Desc;
-                    case Core.Data.Estimation.ItemType.Sound:
+                    case Jalterel.Core.Project.TransferItemType.Sound:
                         return TransferItemDoc.ItemSound.Desc;
                     default:
                         return TransferItemDoc.Desc;
@@ -467,10 +465,10 @@ namespace Ixrerio.Busi.EDPL
                 // Walks back through previous siblings until a component is found, because setting
                 // the ImageID on any other type throws. If none is found, parentItemDoc ends as
                 // whatever GetPrevSibling left behind. A null result maps RefItemID to 0 below.
-                while (parentItemDoc.GetPrevSibling(ref parentItemDoc))
+                while (parentItemDoc.GetPrevSibling(out parentItemDoc))
                 {
                     // We are trying to find a component/ setting the ImageID throws an exception.
-                    if (parentItemDoc.Type == Ixrerio.Data.ProjDoc.ItemType.Component)
+                    if (parentItemDoc.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
                     {
                         break;
                     }

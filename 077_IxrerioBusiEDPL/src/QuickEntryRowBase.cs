@@ -125,7 +125,7 @@ namespace Ixrerio.Busi.EDPL {
             if (tag.Type == TagTypeEnum.Currency && value is double) {
                 return ((double)value).ToString("C");
             }
-            if (tag.Type == TagTypeEnum.FloatingPoint && value is double) {
+            if (tag.Type == TagTypeEnum.Number && value is double) {
                 return ((double)value).ToString("F");
             }
             // A date tag that does not hold an XWDateTime falls through to the plain ToString
@@ -191,10 +191,10 @@ namespace Ixrerio.Busi.EDPL {
             // item's depreciation type and amount.
             if (depreciation != RS.EWD2_MULTI && depreciation != RS.GLOBAL_UNKNOWN) {
                 switch (TransferItemDoc.DeprecType) {
-                    case Core.Data.Estimation.DeprecType.Year:
+                    case Core.Data.Estimation.DeprecType.Age:
                         depreciation = TransferItemDoc.Age.ToString("n2") + " " + RS.EWD_YEAR;
                         break;
-                    case Core.Data.Estimation.DeprecType.Dollars:
+                    case Core.Data.Estimation.DeprecType.Amount:
                         depreciation = TransferItemDoc.Deprec.ToString("c2");
                         break;
                     case Core.Data.Estimation.DeprecType.Percent:

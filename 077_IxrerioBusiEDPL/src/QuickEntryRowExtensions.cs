@@ -1,5 +1,4 @@
 using System.Windows.Media;
-using Ixrerio.Data.Sketch;
 
 namespace Ixrerio.Busi.EDPL
 {
@@ -56,7 +55,7 @@ namespace Ixrerio.Busi.EDPL
             // A non-null TransferItemDoc is only needed from this point on.
             var transferItemDoc = row.TransferItemDoc;
 
-            if (transferItemDoc.SketchAlgorithmType != SketchAlgorithmType.NONE)
+            if (transferItemDoc.SketchAlgorithmType != (int)Sketch.Interface.AlgorithmType.None)
             {
                 return Colors.Purple;
             }

@@ -11,11 +11,8 @@ using Core.Data.Estimation;
 using Core.Data.Res;
 using Core.Interface.ITables;
 using Core.Sys;
-using Core.Sys.DBM;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.EstimateData.ItemGroup;
 using Ixrerio.Busi.Monetary;
-using Ixrerio.Busi.Monetary.PriceList;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
@@ -23,6 +20,7 @@ using Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.Busi.EDPL
 {
@@ -72,8 +70,8 @@ namespace Ixrerio.Busi.EDPL
 			double depreciation = 0;
 			// Clear depreciation type and use so the first line item's values are the baseline for
 			// later comparisons.
-			TransferItemDoc.DeprecType = DeprecType.None;
-			TransferItemDoc.DeprecUse = DeprecUse.None;
+			TransferItemDoc.DeprecType = DeprecType.Unknown;
+			TransferItemDoc.DeprecUse = DeprecUse.Normal;
 			bool depr = true;
 			bool calc = true;
 			// Stays the unknown text when no line items are linked, and is then shown as the
@@ -131,7 +129,7 @@ namespace Ixrerio.Busi.EDPL
 		{
 			double qtyDouble = linItem.Qty;
 			qty = qty + qtyDouble;
-			double displayAmount = Calculate.ExtendedCost(EstData.SUM_GetUnitPrice(SumItemDoc), qtyDouble, DecPlace.Amt);
+			double displayAmount = Calculate.ExtendedCost(EstData.SUM_GetUnitPrice(SumItemDoc), qtyDouble, 2);
 			displayAmt = displayAmt + displayAmount;
 			if (linItem.ItemAccumulatesInInitialSettlement) amt = amt + displayAmount;
 		}
@@ -383,7 +381,7 @@ namespace Ixrerio.Busi.EDPL
 				// to TransferItemDoc are overwritten here.
 				TransferItemDoc.GetFromSum(EstData, SumItemDoc);
 
-				return new ObservableCollection<CoverageDataRow>(EstData.GetCoveragesUsedInEstimate(true, excludeContentsLessContentsDedManual: false, includeManual: true, caneBeAppliedToCreditItem: !TransferItemDoc.CreditItem));
+				return new ObservableCollection<CoverageDataRow>(EstData.GetCoveragesUsedInEstimate(true, false, true));
 			}
 		}
 
@@ -442,8 +440,8 @@ namespace Ixrerio.Busi.EDPL
 				// Availability follows whether any replaced items exist, but only for
 				// paid-if-incurred items.
 				TransferItemDoc.Availability = replacesIDs.Count > 0
-					? ItemAvailabilityType.PaidIfIncurredSelected
-					: ItemAvailabilityType.PaidIfIncurredNotSelected;
+					? ItemAvailabilityType.UpgradePwiWithAssociations
+					: ItemAvailabilityType.UpgradePwiNoAssociations;
 			}
 			SaveItem();
 			OnChange(PROPERTY_ASSOCIATIONS);
@@ -570,7 +568,7 @@ namespace Ixrerio.Busi.EDPL
 					double amt;
 					bool forceRecalc;
 					string errorMessage;
-					if (!EstDataPriceList.ED.EvaluateCalculationAndFormula(null, TransferItemDoc, calc, QLLinItem.GrpID, QLLinItem.LinID, out amt, out forceRecalc, true, true, out errorMessage, forInlineCalc: false)) return false;
+					if (!EstDataPriceList.ED.EvaluateCalculationAndFormula(null, TransferItemDoc, calc, QLLinItem.GrpID, QLLinItem.LinID, out amt, out forceRecalc, true, true, out errorMessage, false)) return false;
 				}
 			}
 			return true;
@@ -595,7 +593,7 @@ namespace Ixrerio.Busi.EDPL
 		/// </summary>
 		public double UnitPrice
 		{
-			get { return TransferItemDoc.GetUnitPrice(TransferItemDoc.Act, DecPlace.Amt); }
+			get { return TransferItemDoc.GetUnitPrice(TransferItemDoc.Act, 2); }
 		}
 
 		/// <summary>

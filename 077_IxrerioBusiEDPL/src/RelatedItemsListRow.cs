@@ -358,7 +358,7 @@ namespace Ixrerio.Busi.EDPL
                         LineItemData.EstDataPriceList.PL,
                         itemDoc,
                         value.Activity,
-                        ItemFlags.IgnoreHiddenCheck | ItemFlags.MarkAsCustomPrice | ItemFlags.IsFromQuickEntry | ItemFlags.SpecialtyFromSelect,
+                        ItemFlags.PLItem,
                         LineItemData.EstDataPriceList.ED.LaborEfficienciesType);
                   }
                }
@@ -779,7 +779,7 @@ namespace Ixrerio.Busi.EDPL
             out dQty,
 
             out hasFmulaError,
-            true, true, out errMsg);
+            true, true, out errMsg, false);
 
          TransferItemDoc.Calc = value;
          TransferItemDoc.Qty = dQty;

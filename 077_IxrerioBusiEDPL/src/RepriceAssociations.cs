@@ -2,6 +2,7 @@ using Jalterel.Core.Project;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Project.ProjDoc;
 using Core.Sys.ScaledXML;
+using Core.Sys;
 using System.Collections.Generic;
 
 namespace Ixrerio.Busi.EDPL

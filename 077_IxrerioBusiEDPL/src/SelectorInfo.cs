@@ -44,6 +44,13 @@ namespace Ixrerio.Busi.EDPL
             _unitPrice = unitPrice;
         }
 
+        // The selector alone (the misc selector a new row falls back to): no description, and a price of -1
+        // so that UnitPrice shows blank, as for EmptySelectorInfo.
+        public SelectorInfo(string displaySelector)
+            : this(displaySelector, string.Empty, -1)
+        {
+        }
+
         public SelectorInfo(string category, string displaySelector, string description, double unitPrice) 
             : this(displaySelector, description, unitPrice)
         {

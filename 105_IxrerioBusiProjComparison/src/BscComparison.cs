@@ -32,10 +32,10 @@ namespace Ixrerio.Busi.ProjComparison
             if (ComparisonIsValid(estData1, estData2))
             {
                 ProjAmounts projAmts1;
-                ProjAccumUtils.CalculateProjAmounts(estData1, ProjAmountsIgnore.BSC, out projAmts1);
+                ProjAccumUtils.CalculateProjAmounts(estData1, ProjAmountsIgnore.IgnoreAllExceptCompQty, out projAmts1);
 
                 ProjAmounts projAmts2;
-                ProjAccumUtils.CalculateProjAmounts(estData2, ProjAmountsIgnore.BSC, out projAmts2);
+                ProjAccumUtils.CalculateProjAmounts(estData2, ProjAmountsIgnore.IgnoreAllExceptCompQty, out projAmts2);
 
                 CompareBSCs(results, projAmts1, projAmts2, doIndividualComparison, modification);
             }
@@ -73,8 +73,8 @@ namespace Ixrerio.Busi.ProjComparison
         private static bool ComparisonIsValid([NotNull] EstData estData1, [NotNull] EstData estData2)
         {
             //Do we have comparable estimates, i.e. labor grouped?
-            return estData1.GetEffectiveLaborCostModel() == LCMChoice.Component ||
-                       estData2.GetEffectiveLaborCostModel() == LCMChoice.Component;
+            return estData1.GetEffectiveLaborCostModel() == LCMChoice.BSC ||
+                       estData2.GetEffectiveLaborCostModel() == LCMChoice.BSC;
         }
 
         /// <summary>
@@ -177,8 +177,8 @@ namespace Ixrerio.Busi.ProjComparison
 
                 // Hours count only when the charge applies as mandatory, so other apply types
                 // compare as 0 hours.
-                double hours1 = apply1 == BscApplyType.AsMandatory ? cmp1.BscQty : 0;
-                double hours2 = apply2 == BscApplyType.AsMandatory ? cmp2.BscQty : 0;
+                double hours1 = apply1 == BscApplyType.Yes ? cmp1.BscQty : 0;
+                double hours2 = apply2 == BscApplyType.Yes ? cmp2.BscQty : 0;
                 bscResult.HoursDiffer = SysMath.CompareDoubles(hours1, hours2) != 0;
 
                 double rate1 = EstData.GetComponentUnitPrice(cmp1);

@@ -81,7 +81,7 @@ namespace Ixrerio.Busi.ProjComparison
                 ActBDCalcSumValues sumValues = new ActBDCalcSumValues
                                                {
                                                    vType = ValueType.RCV,
-                                                   piiType = PaidIfIncurredBreakdown.Type.Net,
+                                                   piiType = PaidIfIncurredBreakdown.Type.No,
                                                    CoveragesAndSublimits = new CoverageAndSublimitCollection(1)
                                                };
                 foreach (int covId in covIDs)
@@ -94,21 +94,21 @@ namespace Ixrerio.Busi.ProjComparison
                     sumValues.CoveragesAndSublimits.ClearThenAdd(covId);
 
                     //do unadjusted
-                    sumValues.epType = ExtPriceType.BaseInPriceList;
+                    sumValues.epType = ExtPriceType.Subtotal;
                     baseAmt.Add(covIndex, SysMath.Round(actInfo.CalculateSum(sumValues), 2));
 
                     //get adjusted
-                    sumValues.epType = ExtPriceType.Addon1;
+                    sumValues.epType = ExtPriceType.Overhead;
                     addons1Amt.Add(covIndex, SysMath.Round(actInfo.CalculateSum(sumValues), 2));
 
-                    sumValues.epType = ExtPriceType.Addon2;
+                    sumValues.epType = ExtPriceType.Profit;
                     addons2Amt.Add(covIndex, SysMath.Round(actInfo.CalculateSum(sumValues), 2));
 
                     // One tax sum per sales tax area, all added onto the same coverage index; with
                     // no tax areas the tax total gets nothing for that coverage.
                     int numberOfScAreas = estData.SalesTaxes.Count;
-                    sumValues.epType = ExtPriceType.SalesTax;
-                    sumValues.eptType = ExtPriceTaxType.TaxableCategory;
+                    sumValues.epType = ExtPriceType.Taxes;
+                    sumValues.eptType = ExtPriceTaxType.Total;
                     for (int i = 0; i < numberOfScAreas; i++)
                     {
                         sumValues.taxNum = i;

@@ -5,6 +5,9 @@ namespace Ixrerio.Busi.ProjComparison {
 	/// Weighted average of confidences, each in 0..1.
 	/// </summary>
 	public class ConfidenceFactor {
+		public const double FULL_PROBABILITY = 1.0;
+		public const double NONE_PROBABILITY = 0.0;
+
 		private double _accumulatedPoints;
 		private double _possiblePoints;
 

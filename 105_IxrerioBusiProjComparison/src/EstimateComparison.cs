@@ -16,9 +16,7 @@ namespace Ixrerio.Busi.ProjComparison
 		/// Both estimates are totalled with the same ignore flags, so their amounts are on a like
 		/// basis.
 		/// </summary>
-		public const ProjAmountsIgnore IgnoreFlags = ProjAmountsIgnore.Acv | ProjAmountsIgnore.RecDepTax
-			| ProjAmountsIgnore.RecDepNonTax | ProjAmountsIgnore.AcvAddToVirtualizedNotUsedInGroup
-			| ProjAmountsIgnore.AcvAddToVirtualized | ProjAmountsIgnore.ExcludeTaxOffsets;
+		public const ProjAmountsIgnore IgnoreFlags = ProjAmountsIgnore.IgnoreAllExceptCompQty;
 
 		/// <summary>
 		/// Compares two estimates.
@@ -40,7 +38,7 @@ namespace Ixrerio.Busi.ProjComparison
 			out string log)
 		{
 			log = "";
-			bool isModification = ((uint) flags).IsFlagOn((uint) EstimateComparisonFlags.IsModification);
+			bool isModification = ((uint) flags).IsFlagOn((uint) EstimateComparisonFlags.Modification);
 
 			// This may rewrite line items in estData1 before anything is totalled, so it must stay
 			// ahead of the amount calculation.
@@ -86,19 +84,19 @@ namespace Ixrerio.Busi.ProjComparison
 				estResults,
 				projAmts1,
 				projAmts2,
-				((uint)flags).IsFlagOn((uint)EstimateComparisonFlags.BscsIncludeLineItems),
+				((uint)flags).IsFlagOn((uint)EstimateComparisonFlags.GatherIndividualBscComparisonInfo),
 				modification);
 			// Subrooms are compared only when grouping results exist; every other step runs
 			// without that check.
-			if (((uint) flags).IsFlagOn((uint) EstimateComparisonFlags.Subrooms)
+			if (((uint) flags).IsFlagOn((uint) EstimateComparisonFlags.GatherSubroomComparisonInfo)
 				&& estResults.Groups != null)
 			{
 				SubroomComparison.CompareSubrooms(estResults.Groups,
 					projAmts1.LaborMinimumVirtualizor, projAmts2.LaborMinimumVirtualizor, modification);
 			}
-			if (((uint) flags).IsFlagOn((uint) EstimateComparisonFlags.SalesTaxes))
+			if (((uint) flags).IsFlagOn((uint) EstimateComparisonFlags.GatherTaxComparisonInfo))
 				SalesTaxComparison.CompareSalesTaxes(estResults, projAmts1.EstData, projAmts2.EstData, modification);
-			if (((uint) flags).IsFlagOn((uint) EstimateComparisonFlags.CategoriesAndSummaryItem))
+			if (((uint) flags).IsFlagOn((uint) EstimateComparisonFlags.GatherCategoryComparisonInfo))
 			{
 				CategoryComparison.CompareCategories(
 					estResults.CategoryResults,
@@ -106,7 +104,7 @@ namespace Ixrerio.Busi.ProjComparison
 					projAmts2.LaborMinimumVirtualizor,
 					modification);
 			}
-			if (((uint)flags).IsFlagOn((uint)EstimateComparisonFlags.AdditionalCharges))
+			if (((uint)flags).IsFlagOn((uint)EstimateComparisonFlags.GatherAdditionalChargesInfo))
 				AddlChargeComparison.CompareAdditionalCharges(estResults, projAmts1, projAmts2);
 		}
 
@@ -135,7 +133,7 @@ namespace Ixrerio.Busi.ProjComparison
 			ItemComparison.RegenerateItemAmounts(estResults,
 				projAmts1.LaborMinimumVirtualizor, projAmts2.LaborMinimumVirtualizor);
 			PerformRemainingComparisons(estResults, projAmts1, projAmts2, flags,
-				((uint) flags).IsFlagOn((uint) EstimateComparisonFlags.IsModification));
+				((uint) flags).IsFlagOn((uint) EstimateComparisonFlags.Modification));
 		}
 
 		private static void GenerateCoverageMapping(
@@ -181,7 +179,7 @@ namespace Ixrerio.Busi.ProjComparison
 
 					newCoverageList.Add(
 						new CoverageDataRow(primaryCoverageId, primaryName, coverageDoc.Type,
-											isAdditionalCoverage: false));
+											isAddlCov: false));
 
 					CoverageDoc additionalCoverageDoc;
 					if (coverages.GetFirstAdditionalCoverage(primaryCoverageId, out additionalCoverageDoc))
@@ -192,12 +190,12 @@ namespace Ixrerio.Busi.ProjComparison
 								?? estData.GetCoverageDescContructedFromIdAndType(additionalCoverageDoc.ID, coverageDoc.Type);
 							newCoverageList.Add(
 								new CoverageDataRow(additionalCoverageDoc.ID, additionName, additionalCoverageDoc.Type,
-													isAdditionalCoverage: true));
+													isAddlCov: true));
 						}
-						while (coverages.GetNextAdditionalCoverage(primaryCoverageId, out additionalCoverageDoc));
+						while (coverages.GetNextAdditionalCoverage(primaryCoverageId, ref additionalCoverageDoc));
 					}
 				}
-				while (coverages.GetNext(false, out coverageDoc));
+				while (coverages.GetNext(false, ref coverageDoc));
 			}
 
 			return newCoverageList;

@@ -364,16 +364,16 @@ namespace Ixrerio.Busi.ProjComparison
 		public double GetTotalRCVErrorPercentage()
 		{
 			return CompareRoutines.GetErrorPercentage(
-				FIELD_WHEN_ERROR_IS_ZERO: GetGrandTotals(false).Amounts1.RcvTotal,
-				FIELD_WHEN_ERROR_IS_100: TotalChanges.RcvTotal,
-				doAbsoluteValues: false);
+				amt: GetGrandTotals(false).Amounts1.RcvTotal,
+				change: TotalChanges.RcvTotal,
+				hundredPercentMax: false);
 		}
 		public double GetTotalRecDeprecErrorPercentage()
 		{
 			return CompareRoutines.GetErrorPercentage(
-				FIELD_WHEN_ERROR_IS_ZERO: GetGrandTotals(false).Amounts1.RecDeprecTotal,
-				FIELD_WHEN_ERROR_IS_100: TotalChanges.RecDeprecTotal,
-				doAbsoluteValues: true);
+				amt: GetGrandTotals(false).Amounts1.RecDeprecTotal,
+				change: TotalChanges.RecDeprecTotal,
+				hundredPercentMax: true);
 		}
 		public double GetTotalACVErrorPercentage()
 		{
@@ -381,9 +381,9 @@ namespace Ixrerio.Busi.ProjComparison
 			// other out.
 			double acvOverUnder = Math.Abs(TotalOverwrites.AcvTotal) + Math.Abs(TotalUnderwrites.AcvTotal);
 			return CompareRoutines.GetErrorPercentage(
-				FIELD_WHEN_ERROR_IS_ZERO: GetGrandTotals(false).Amounts1.AcvTotal,
-				FIELD_WHEN_ERROR_IS_100: acvOverUnder,
-				doAbsoluteValues: false);
+				amt: GetGrandTotals(false).Amounts1.AcvTotal,
+				change: acvOverUnder,
+				hundredPercentMax: false);
 		}
 
 		/// <summary>
@@ -409,10 +409,10 @@ namespace Ixrerio.Busi.ProjComparison
 				estCovMap.Add(coverage.CoverageID, covIdx);
 		}
 
-		public bool GetCoverageIndexFromID(int covID, bool fromEstimate1, out int covIdx)
+		public bool GetCoverageIndexFromID(int covID, bool isEst1, out int coverageIdx)
 		{
-			Dictionary<int, int> estCovMap = fromEstimate1 ? Estimate1CoverageMapping : Estimate2CoverageMapping;
-			return estCovMap.TryGetValue(covID, out covIdx);
+			Dictionary<int, int> estCovMap = isEst1 ? Estimate1CoverageMapping : Estimate2CoverageMapping;
+			return estCovMap.TryGetValue(covID, out coverageIdx);
 		}
 
 		/// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Core.Sys;
 using Ixrerio.Busi.EstimateData;
 using Core.Data.Estimation;
-using Core.Data.Library;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
 
@@ -335,8 +334,8 @@ namespace Ixrerio.Busi.ProjComparison
             if (grpDoc1.Source == GroupingSource.Sketch && grpDoc2.Source == GroupingSource.Sketch) {
                 object sfObj1, sfObj2;
                 // For sketch-created rooms, compare the sketch key var (square footage)
-                bool hasSF1 = estData1.GetVariableValueForGrp(grpDoc1.ID, XVar.RoomTypes, "SF", out sfObj1, true);
-                bool hasSF2 = estData2.GetVariableValueForGrp(grpDoc2.ID, XVar.RoomTypes, "SF", out sfObj2, true);
+                bool hasSF1 = estData1.GetVariableValueForGrp(grpDoc1.ID, 0, "SF", out sfObj1, true);
+                bool hasSF2 = estData2.GetVariableValueForGrp(grpDoc2.ID, 0, "SF", out sfObj2, true);
                 bool skipRemainingComparisons;
                 // Unboxing with (double) throws InvalidCastException if the stored value is not a
                 // boxed double.
@@ -653,11 +652,11 @@ namespace Ixrerio.Busi.ProjComparison
                 List<QrDataMappedRoomDoc> removedRooms = new List<QrDataMappedRoomDoc>();
                 do {
                     switch (mappedRoom.Type) {
-                        case QRMappedType.Changed:
+                        case QRMappedType.Mapped:
                             GroupingComparisonResult grpResult = CreateAndAddGroupingResult(mappedRoom.OriginalID, mappedRoom.CurrentID, results);
                             AddItems(mappedRoom, grpResult);
                             break;
-                        case QRMappedType.New:
+                        case QRMappedType.Added:
                             addedRooms.Add(mappedRoom);
                             break;
                         case QRMappedType.Removed:
@@ -702,7 +701,7 @@ namespace Ixrerio.Busi.ProjComparison
                 var removedItems = new List<QrDataMappedItemDoc>();
                 do {
                     switch (mappedItem.Type) {
-                        case QRMappedType.Changed: {
+                        case QRMappedType.Mapped: {
                                 int itemID1, itemID2;
                                 string act1, act2;
                                 SplitKey(mappedItem.OriginalID, out itemID1, out act1);
@@ -710,7 +709,7 @@ namespace Ixrerio.Busi.ProjComparison
                                 grpResult.ItemResults.Add(new ItemComparisonResult { ItemID1 = itemID1, ItemID2 = itemID2, ItemAct1 = act1, ItemAct2 = act2 });
                                 break;
                             }
-                        case QRMappedType.New:
+                        case QRMappedType.Added:
                             addedItems.Add(mappedItem);
                             break;
                         case QRMappedType.Removed:

@@ -7,6 +7,7 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
+using ItemType = Jalterel.Core.Project.TransferItemType;
 
 namespace Ixrerio.Busi.ProjComparison
 {
@@ -19,6 +20,13 @@ namespace Ixrerio.Busi.ProjComparison
 		 * Constants                    *
 		 ********************************/
 		private const double DISCARD_MATCH_BELOW_CONFIDENCE = 0.25; // used at the end of match-list generation to throw out poor matches
+
+		// Activity codes (replace, remove, remove and replace) and the demolition trade, as the
+		// line items and summary items store them.
+		internal const string ACT_INSTALL_NEW = "+";
+		internal const string ACT_REMOVE_OLD = "-";
+		internal const string ACT_SHARED = "&";
+		internal const string DMO_TRADE = "DMO";
 
 		/// <summary>
 		/// Weights feed ConfidenceFactor.AddWeightedValue. Where two weights are given, the success
@@ -110,12 +118,12 @@ namespace Ixrerio.Busi.ProjComparison
 					TransferItemDoc item1 = null, item2 = null;
 					if (itemResult.ItemID1 != 0)
 					{
-						est1.GetTransferItem(itemResult.ItemID1, itemResult.ItemAct1, ref item1);
+						est1.GetTransferItem(itemResult.ItemID1, itemResult.ItemAct1, out item1);
 						FillEstimate1Amts(ecd1, item1, itemResult);
 					}
 					if (itemResult.ItemID2 != 0)
 					{
-						est2.GetTransferItem(itemResult.ItemID2, itemResult.ItemAct2, ref item2);
+						est2.GetTransferItem(itemResult.ItemID2, itemResult.ItemAct2, out item2);
 						FillEstimate2Amts(ecd2, item2, itemResult);
 					}
 					FillOverandUnderwrites(itemResult);
@@ -203,7 +211,7 @@ namespace Ixrerio.Busi.ProjComparison
 							// DISCARD_MATCH_BELOW_CONFIDENCE counts as no match, and the est1 item
 							// is reported as removed. Its est2 partner is left unused, so the
 							// second pass reports it as added.
-							if (highestConfidenceLevelsForSecondEst.TryGetValue(key2, ref confidence) && SysMath.CompareDoubles(confidence, DISCARD_MATCH_BELOW_CONFIDENCE) < 0)
+							if (highestConfidenceLevelsForSecondEst.TryGetValue(key2, out confidence) && SysMath.CompareDoubles(confidence, DISCARD_MATCH_BELOW_CONFIDENCE) < 0)
 							{
 								itemResults.Add(CreateRemovedItemResult(item1, estResults, ecd1, ecd2));
 								continue;
@@ -284,7 +292,7 @@ namespace Ixrerio.Busi.ProjComparison
 			rslt.ItemCovIndex2 = covIdx;
 			// Only ITEM-type lines carry amounts and a diff reason. Lines, comments and
 			// placeholders keep just their ID, activity and coverage.
-			if (item2.Type == ItemType.ITEM)
+			if (item2.Type == ItemType.Item)
 			{
 				rslt.SetAllDifferencesTrue();
 				FillEstimate2Amts(ecd2, item2, rslt);
@@ -305,7 +313,7 @@ namespace Ixrerio.Busi.ProjComparison
 			int covIdx;
 			estResults.GetCoverageIndexFromID(item1.KnownCoverageID, isEst1: true, coverageIdx: out covIdx);
 			rslt.ItemCovIndex1 = covIdx;
-			if (item1.Type == ItemType.ITEM)
+			if (item1.Type == ItemType.Item)
 			{
 				rslt.SetAllDifferencesTrue();
 				FillEstimate1Amts(ecd1, item1, rslt);
@@ -387,7 +395,7 @@ namespace Ixrerio.Busi.ProjComparison
             // value stays.
             rslt.ItemCovIndex1 = estResults.GetCoverageIndexFromID(trItem1.KnownCoverageID, isEst1: true, coverageIdx: out covIdx) ? covIdx : rslt.ItemCovIndex1;
             rslt.ItemCovIndex2 = estResults.GetCoverageIndexFromID(trItem2.KnownCoverageID, isEst1: false, coverageIdx: out covIdx) ? covIdx : rslt.ItemCovIndex2;
-			if (trItem1.Type == ItemType.ITEM)
+			if (trItem1.Type == ItemType.Item)
 			{
 				rslt.CategoryDifferent = trItem1.Cat != trItem2.Cat;
 				rslt.SelectorDifferent = trItem1.Sel != trItem2.Sel;
@@ -527,25 +535,25 @@ namespace Ixrerio.Busi.ProjComparison
 			baseAmts.SetRcv(covIdx, rcv);
 			double rd = depAmts.BasePrice;
 			baseAmts.SetRecDeprec(covIdx, rd);
-			baseAmts.SetAcv(covIdx, Calculate.Acv(rcv, rd));
+			baseAmts.SetAcv(covIdx, Calculate.Acv(rcv, rd, null));
 
 			rcv = itemAmts.GetTax();
 			taxAmts.SetRcv(covIdx, rcv);
 			rd = depAmts.GetTax();
 			taxAmts.SetRecDeprec(covIdx, rd);
-			taxAmts.SetAcv(covIdx, Calculate.Acv(rcv, rd));
+			taxAmts.SetAcv(covIdx, Calculate.Acv(rcv, rd, null));
 
 			rcv = itemAmts.GetAddons1Total();
 			addons1Amts.SetRcv(covIdx, rcv);
 			rd = depAmts.GetAddons1Total();
 			addons1Amts.SetRecDeprec(covIdx, rd);
-			addons1Amts.SetAcv(covIdx, Calculate.Acv(rcv, rd));
+			addons1Amts.SetAcv(covIdx, Calculate.Acv(rcv, rd, null));
 
 			rcv = itemAmts.GetAddons2Total();
 			addons2Amts.SetRcv(covIdx, rcv);
 			rd = depAmts.GetAddons2Total();
 			addons2Amts.SetRecDeprec(covIdx, rd);
-			addons2Amts.SetAcv(covIdx, Calculate.Acv(rcv, rd));
+			addons2Amts.SetAcv(covIdx, Calculate.Acv(rcv, rd, null));
 		}
 
 		private static void FillOverandUnderwrites([NotNull] ItemComparisonResult result)
@@ -730,9 +738,9 @@ namespace Ixrerio.Busi.ProjComparison
 			if (epc1.IsDepreciateAddons != epc2.IsDepreciateAddons) return false;
 			if (epc1.IsDepreciateTaxes != epc2.IsDepreciateTaxes) return false;
 
-			// Age, maximum percent, life expectancy and use matter only for AGE_LIFE. Other types
+			// Age, maximum percent, life expectancy and use matter only for the Age type. Other types
 			// are compared on Deprec alone.
-			if (trItem1.DeprecType == DeprecType.AGE_LIFE)
+			if (trItem1.DeprecType == DeprecType.Age)
 			{
 				if (SysMath.CompareDoubles(trItem1.Age, trItem2.Age) != 0) return false;
 				if (SysMath.CompareDoubles(trItem1.MaxDeprecPercent, trItem2.MaxDeprecPercent) != 0) return false;
@@ -766,7 +774,7 @@ namespace Ixrerio.Busi.ProjComparison
 
 				// The est2 item is already claimed by another est1 item. It is taken over only
 				// when this confidence is strictly higher; ties keep the earlier owner.
-				if (highestConfidenceLevelsForSecondEst.TryGetValue(key2, ref oldHighestConfidenceLevelForSecondEst))
+				if (highestConfidenceLevelsForSecondEst.TryGetValue(key2, out oldHighestConfidenceLevelForSecondEst))
 				{
 					if (SysMath.CompareDoubles(oldHighestConfidenceLevelForSecondEst, confidence) >= 0)
 					{
@@ -846,14 +854,14 @@ namespace Ixrerio.Busi.ProjComparison
 
 			var cf = new ConfidenceFactor();
 
-			// With FORCE_1_CONFIDENCE_MATCH set, equal IDs and identical activities return full
+			// With ItemIDMatchIsAlwaysPositive set, equal IDs and identical activities return full
 			// confidence at once. This skips weighting, which could otherwise produce two
 			// different full-confidence pairings.
-			if (SysMath.IsFlagOn((uint)flags, (uint)EstimateComparisonFlags.INCLUDE_IDS))
+			if (SysMath.IsFlagOn((uint)flags, (uint)EstimateComparisonFlags.Modification))
 			{
 				double confidenceID = CompareIDs(item1, item2);
 				// if we can, short circut everything, so we can avoid the risk of getting two 1-confidence items matched wrongly
-				if (SysMath.IsFlagOn((uint)flags, (uint)EstimateComparisonFlags.FORCE_1_CONFIDENCE_MATCH) &&
+				if (SysMath.IsFlagOn((uint)flags, (uint)EstimateComparisonFlags.ItemIDMatchIsAlwaysPositive) &&
 					SysMath.CompareDoubles(confidenceID, ConfidenceFactor.FULL_PROBABILITY) == 0 &&
 					SysMath.CompareDoubles(CompareActivities(item1, item2), ConfidenceFactor.FULL_PROBABILITY) == 0)
 				{
@@ -863,7 +871,7 @@ namespace Ixrerio.Busi.ProjComparison
 			}
 			switch (item1.Type)
 			{
-				case ItemType.ITEM:
+				case ItemType.Item:
 					cf.AddWeightedValue(CompareUnitCodes(item1, item2), WEIGHT_UNIT_CODE_SUCCESS, WEIGHT_UNIT_CODE_FAIL);
 					cf.AddWeightedValue(CompareActivities(item1, item2), WEIGHT_ACT_SUCCESS, WEIGHT_ACT_FAIL);
 					double confidenceCats = CompareCatCodes(item1.Cat, item2.Cat);
@@ -875,9 +883,9 @@ namespace Ixrerio.Busi.ProjComparison
 					cf.AddWeightedValue(CompareQty(item1, item2), WEIGHT_QTY);
 					cf.AddWeightedValue(CompareUnitPrices(item1, item2), WEIGHT_UNIT_PRICE);
 					break;
-				case ItemType.LINE:
-				case ItemType.COMMENT:
-				case ItemType.PLACEHOLDER:
+				case ItemType.Note:
+				case ItemType.Image:
+				case ItemType.Sound:
 				default:
 					break;
 			}

@@ -194,7 +194,7 @@ namespace Ixrerio.Busi.ProjComparison
 
 		private static bool SketchTypesMatch([NotNull] MissingWallInfo mwInfo1, int mwIdx1, [NotNull] MissingWallInfo mwInfo2, int mwIdx2)
 		{
-			Sketch.Interface.WOPTypeID type1, type2;
+			Sketch.CoreEnumerations.WOPTypeID type1, type2;
 			if (!mwInfo1.GetSketchType(mwIdx1, out type1) || !mwInfo2.GetSketchType(mwIdx2, out type2))
 			{
 				return false;

@@ -15,7 +15,7 @@ namespace Ixrerio.Busi.ProjComparison
 	    /// </summary>
 	    internal const string OPENS_INTO_EXTERIOR = "E";
 
-		[CanBeNull] private readonly Sketch.Interface.DimensionsElement _sketchMissingWalls;
+		[CanBeNull] private readonly Sketch.CoreInterface.DimensionsElement _sketchMissingWalls;
 	    [CanBeNull] private readonly DimMissingWallsDoc _missingWalls;
 		
 
@@ -38,7 +38,7 @@ namespace Ixrerio.Busi.ProjComparison
 	    }
 
 		[CanBeNull]
-	    private Sketch.Interface.MissingWallElement GetSketchMissingWall(int idx)
+	    private Sketch.CoreInterface.MissingWallElement GetSketchMissingWall(int idx)
 		{
 			return _sketchMissingWalls?.GetMissingWall(idx);
 		}
@@ -49,17 +49,17 @@ namespace Ixrerio.Busi.ProjComparison
 			return _missingWalls?[idx];
 		}
 
-	    public bool GetSketchType(int idx, out Sketch.Interface.WOPTypeID type)
+	    public bool GetSketchType(int idx, out Sketch.CoreEnumerations.WOPTypeID type)
 	    {
 		    // Set before the lookup so the out value is always assigned, even when false is
 		    // returned.
-		    type = (Sketch.Interface.WOPTypeID)(-1);
+		    type = (Sketch.CoreEnumerations.WOPTypeID)(-1);
 		    if (IsSketch)
 		    {
 			    var missingWall = GetSketchMissingWall(idx);
 			    if (missingWall == null) return false;
 
-			    type = (Sketch.Interface.WOPTypeID)missingWall.Type;
+			    type = (Sketch.CoreEnumerations.WOPTypeID)missingWall.Type;
 			    return true;
 		    }
 		    else

@@ -4,6 +4,7 @@ using System.Linq;
 using Core.Data.Estimation;
 using Core.Sys;
 using Sketch.Interface;
+using Sketch.CoreInterface;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
@@ -542,7 +543,7 @@ namespace Ixrerio.Busi.ProjComparison
             // If the grouping doc cannot be fetched, the constructor stops here. IsSketch stays
             // false and Count stays 0, so every accessor returns its empty default.
             if (!_virtualizor.Get(grpID, out _grpDoc)) return;
-            IsSketch = _grpDoc.Source == GroupingSource.SketchPlan;
+            IsSketch = _grpDoc.Source == GroupingSource.Sketch;
 
             if (IsSketch)
             {
@@ -650,15 +651,15 @@ namespace Ixrerio.Busi.ProjComparison
         {
             if (_grpDoc == null || idx >= Count)
             {
-                return GroupingType.Sketched;
+                return GroupingType.Unknown;
             }
-            // Dimensioned groupings always get the Sketched default, so CompareTypes only calls
+            // Dimensioned groupings always get the Unknown default, so CompareTypes only calls
             // this when both sides are sketched.
-            if (!IsSketch) return GroupingType.Sketched; // dimmed groupings should be calling GetDimensionedType instead
+            if (!IsSketch) return GroupingType.Unknown; // dimmed groupings should be calling GetDimensionedType instead
 
-            var retval = GroupingType.Sketched;
+            var retval = GroupingType.Unknown;
             GroupingElement subroom;
-            if (GetSketchSubroom(idx, out subroom) && subroom != null) retval = subroom.GroupType;
+            if (GetSketchSubroom(idx, out subroom) && subroom != null) retval = (GroupingType)subroom.GroupType;
 
             return retval;
         }

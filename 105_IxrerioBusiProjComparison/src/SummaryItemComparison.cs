@@ -114,7 +114,7 @@ namespace Ixrerio.Busi.ProjComparison
       }
       
       SumItemDoc sum;
-      if (virtualizor.GetFirstSum(cat, null, null, null, SumType.AllTypes, out sum) && sum != null)
+      if (virtualizor.GetFirstSum(cat, null, null, null, SumType.All, out sum) && sum != null)
       {
         do
         {
@@ -165,7 +165,7 @@ namespace Ixrerio.Busi.ProjComparison
             AddToSumIDList(ref sumIDs, ItemComparison.BuildKey(sum.ID, act));
           }
         }
-        while (virtualizor.GetNextSum(cat, null, null, null, SumType.AllTypes, sum, out sum) && sum != null);
+        while (virtualizor.GetNextSum(cat, null, null, null, SumType.All, sum, out sum) && sum != null);
       }
 
       return sumIDs;
@@ -184,7 +184,7 @@ namespace Ixrerio.Busi.ProjComparison
     private static void GetSumIDsForDMO([NotNull] ref List<string> sumIDs, [NotNull] string act, [NotNull] LaborMinimumVirtualizor virtualizor)
     {
       SumItemDoc sum;
-      if (virtualizor.GetFirstSum(null, null, act, null, SumType.AllTypes, out sum) && sum != null)
+      if (virtualizor.GetFirstSum(null, null, act, null, SumType.All, out sum) && sum != null)
       {
         do
         {
@@ -192,7 +192,7 @@ namespace Ixrerio.Busi.ProjComparison
           
           AddToSumIDList(ref sumIDs, ItemComparison.BuildKey(sum.ID, ItemComparison.ACT_REMOVE_OLD));
         }
-        while (virtualizor.GetNextSum(null, null, act, null, SumType.AllTypes, sum, out sum) && sum != null);
+        while (virtualizor.GetNextSum(null, null, act, null, SumType.All, sum, out sum) && sum != null);
       }
     }
 

@@ -141,7 +141,7 @@ namespace Ixrerio.Busi.ProjComparison {
 				cf.AddWeightedValue(Constants.ONE_HUNDRED_PERCENT, WEIGHT_TAXABLE);
 				// Amount and portion only mean something for threshold exceptions, so other types
 				// aren't penalized for them.
-				if(exception1.Taxable == ExceptionDoc.TaxableType.Threshold) {
+				if(exception1.Taxable == ExceptionDoc.TaxableType.TaxableOnlyIf) {
 					cf.AddWeightedValue(CompareTaxableThreshold(exception1.Amount, exception2.Amount), WEIGHT_TAXABLE_THRESHOLD);
 					cf.AddWeightedValue(ComparePortionTaxable(exception1.PortionTaxable, exception2.PortionTaxable), WEIGHT_TAXABLE_PORTION);
 				}
@@ -256,7 +256,7 @@ namespace Ixrerio.Busi.ProjComparison {
 			result.TaxableDiffers = exception1.Taxable != exception2.Taxable;
 			// When taxable types differ, or the type is not a threshold, the amount and portion
 			// flags keep their defaults.
-			if(!result.TaxableDiffers && exception1.Taxable == ExceptionDoc.TaxableType.Threshold) {
+			if(!result.TaxableDiffers && exception1.Taxable == ExceptionDoc.TaxableType.TaxableOnlyIf) {
 				result.TaxableThresholdAmountDiffers = SysMath.CompareDoubles(CompareTaxableThreshold(exception1.Amount, exception2.Amount), Constants.ONE_HUNDRED_PERCENT) != 0;
 				result.TaxablePortionDiffers = SysMath.CompareDoubles(ComparePortionTaxable(exception1.PortionTaxable, exception2.PortionTaxable), Constants.ONE_HUNDRED_PERCENT) != 0;
 			}

@@ -981,6 +981,15 @@ namespace Ixrerio.Busi.EstimateData
         }
 
         /// <summary>
+        /// True when the line item objID stands directly in the group grpID.
+        /// </summary>
+        public bool IsObjectInGroup(int grpID, int objID)
+        {
+            ItemDoc item;
+            return Get(objID, out item) && item.GrpID == grpID;
+        }
+
+        /// <summary>
         /// Pre-order step: the first leaf under the first child; otherwise the next sibling, or the
         /// first leaf under it; otherwise the same search from the ancestors. Returns 0 past the
         /// end or for an unknown ID.

@@ -1225,6 +1225,17 @@ namespace Ixrerio.Busi.EstimateData
             return false;
         }
 
+        /// <summary>
+        /// The category and selection codes that a price list item takes in the estimate; false when the item
+        /// gives no category.
+        /// </summary>
+        public bool GetItemCategorySelection([NotNull] Ixrerio.Data.PLDoc.ItemDoc itemDoc, out string cat, out string sel)
+        {
+            cat = itemDoc.Category;
+            sel = itemDoc.Selector;
+            return cat.Length > 0;
+        }
+
         #endregion
 
         #region Flood Wizard

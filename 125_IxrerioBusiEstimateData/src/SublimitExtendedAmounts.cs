@@ -26,7 +26,7 @@ public class SublimitExtendedAmounts : SysSortedList<int, ExtendedPriceData>
 		if (this.TryGetValue(sublimitID, out ep))
 			this[sublimitID] = ep + itemEPD;
 		else
-			this.Add(sublimitID, itemEPD);
+			base.Add(sublimitID, itemEPD);
 	}
 
 	/// <returns>Total of the specified sublimits, or of all sublimits if null</returns>

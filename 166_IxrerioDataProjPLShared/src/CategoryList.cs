@@ -37,5 +37,14 @@ namespace Ixrerio.Data.ProjPLShared
         }
       return false;
       }
+
+    /// <summary>
+    /// The list index of the nth entry (n counts from 1); false, with -1, when the list has no nth entry.
+    /// </summary>
+    public bool Get(int n, out int index)
+      {
+      index = n >= 1 && n <= Count ? n - 1 : -1;
+      return index >= 0;
+      }
     }
   }

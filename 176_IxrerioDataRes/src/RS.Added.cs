@@ -39,7 +39,8 @@ namespace Ixrerio.Data.Res
 	
 
 		// Named by Ixrerio.Busi (172: Contents Mobile registration, vendor exchange import, direct supplier,
-		// roof measurement request, contents scope import), which no version of RS held; looked up like the others.
+		// roof measurement request, contents scope import), which no version of RS held; looked up like the others (those
+		// taking arguments in the form of the other members that take them).
 		[NotNull]
 		public static string CM_SENDING_EMAIL { get { return RC.GetStr("CM_SENDING_EMAIL"); } }
 		[NotNull]
@@ -63,22 +64,22 @@ namespace Ixrerio.Data.Res
 		[NotNull]
 		public static string UNKNOWN_VENDOR { get { return RC.GetStr("UNKNOWN_VENDOR"); } }
 		[NotNull]
-		public static string AUDIT_VENDOR_EXCHANGE_IMPORT_ITEMS { get { return RC.GetStr("AUDIT_VENDOR_EXCHANGE_IMPORT_ITEMS"); } }
+		public static string AUDIT_VENDOR_EXCHANGE_IMPORT_ITEMS([NotNull] object arg0, [NotNull] object arg1, [NotNull] object arg2) { return RC.GetStr("AUDIT_VENDOR_EXCHANGE_IMPORT_ITEMS", arg0, arg1, arg2); }
 		[NotNull]
-		public static string AUDIT_VENDOR_EXCHANGE_IMPORT_ATTACH { get { return RC.GetStr("AUDIT_VENDOR_EXCHANGE_IMPORT_ATTACH"); } }
+		public static string AUDIT_VENDOR_EXCHANGE_IMPORT_ATTACH([NotNull] object arg0, [NotNull] object arg1, [NotNull] object arg2) { return RC.GetStr("AUDIT_VENDOR_EXCHANGE_IMPORT_ATTACH", arg0, arg1, arg2); }
 		[NotNull]
-		public static string AUDIT_VENDOR_EXCHANGE_IMPORT_ITEMS_FAILED { get { return RC.GetStr("AUDIT_VENDOR_EXCHANGE_IMPORT_ITEMS_FAILED"); } }
+		public static string AUDIT_VENDOR_EXCHANGE_IMPORT_ITEMS_FAILED([NotNull] object arg0, [NotNull] object arg1, [NotNull] object arg2, [NotNull] object arg3) { return RC.GetStr("AUDIT_VENDOR_EXCHANGE_IMPORT_ITEMS_FAILED", arg0, arg1, arg2, arg3); }
 		[NotNull]
-		public static string AUDIT_VENDOR_EXCHANGE_IMPORT_ATTACH_FAILED { get { return RC.GetStr("AUDIT_VENDOR_EXCHANGE_IMPORT_ATTACH_FAILED"); } }
+		public static string AUDIT_VENDOR_EXCHANGE_IMPORT_ATTACH_FAILED([NotNull] object arg0, [NotNull] object arg1, [NotNull] object arg2, [NotNull] object arg3) { return RC.GetStr("AUDIT_VENDOR_EXCHANGE_IMPORT_ATTACH_FAILED", arg0, arg1, arg2, arg3); }
 		[NotNull]
-		public static string AUDIT_VENDOR_EXCHANGE_IMPORT_FAILED { get { return RC.GetStr("AUDIT_VENDOR_EXCHANGE_IMPORT_FAILED"); } }
+		public static string AUDIT_VENDOR_EXCHANGE_IMPORT_FAILED([NotNull] object arg0, [NotNull] object arg1) { return RC.GetStr("AUDIT_VENDOR_EXCHANGE_IMPORT_FAILED", arg0, arg1); }
 		[NotNull]
 		public static string VENDOR_EXCHANGE_PRICELIST_NOT_LOADED { get { return RC.GetStr("VENDOR_EXCHANGE_PRICELIST_NOT_LOADED"); } }
 		[NotNull]
 		public static string IXRERIO_NOT_AN_ASSIGNMENT { get { return RC.GetStr("IXRERIO_NOT_AN_ASSIGNMENT"); } }
 		[NotNull]
-		public static string FAILED_TO_SEND_ESTIMATE_FOR_ROOF_MEASUREMENT { get { return RC.GetStr("FAILED_TO_SEND_ESTIMATE_FOR_ROOF_MEASUREMENT"); } }
+		public static string FAILED_TO_SEND_ESTIMATE_FOR_ROOF_MEASUREMENT([NotNull] object arg0) { return RC.GetStr("FAILED_TO_SEND_ESTIMATE_FOR_ROOF_MEASUREMENT", arg0); }
 		[NotNull]
-		public static string IMPORT_DISCOUNT { get { return RC.GetStr("IMPORT_DISCOUNT"); } }
+		public static string IMPORT_DISCOUNT([NotNull] object arg0) { return RC.GetStr("IMPORT_DISCOUNT", arg0); }
 	}
 }

@@ -52,7 +52,7 @@ namespace Ixrerio.Busi.ProjAccum
         {
             // Only ServicesOutside projects get amounts. For other types, CovsAmounts is left as
             // it was.
-            if (((ProjectDoc)EstData).Info.ProjType != ProjectType.ServicesOutside)
+            if (((ProjectDoc)EstData).Info.ProjType != ProjectType.FemaFlood)
                 return;
 
             CovsAmounts.Clear();
@@ -152,9 +152,9 @@ namespace Ixrerio.Busi.ProjAccum
                     bool indemnify = false;
                     // The overage counts as indemnified only when the coverage applies to
                     // Coverage. The second argument is always true here.
-                    if (ProjAmounts.ReportTots.GetCoverageApplyTo(cov.ID) == CovApplyTo.Coverage)
+                    if (ProjAmounts.ReportTots.GetCoverageApplyTo(cov.ID) == CovApplyTo.RCV)
                         indemnify = true;
-                    overage = limInfo.GetOverageAmount(indemnify, true);
+                    overage = limInfo.GetOverageAmount(indemnify, true, null);
                 }
             }
             return overage;

@@ -57,7 +57,7 @@ namespace Ixrerio.Busi.ProjAccum
             SumItemDoc doc = null;
             foreach (var sumItmInfo in sumItmList.Values)
             {
-                if (sumItmInfo != null && virtualizor.Get(sumItmInfo.SumID, ref doc))
+                if (sumItmInfo != null && virtualizor.Get(sumItmInfo.SumID, out doc))
                 {
                     SysSortedList<string, CategorySelectorInfo> selList;
                     CategorySelectorInfo catSelInfo;

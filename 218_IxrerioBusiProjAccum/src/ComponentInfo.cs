@@ -1,7 +1,5 @@
-using Core.Data.PropertyAttributes;
 using Core.Interface.ITables;
 using Core.Sys;
-using Sketch.Interface.SketchData;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -33,14 +31,14 @@ namespace Ixrerio.Busi.ProjAccum
 
             if (nonCredit)
             {
-                _extAmount.Set(covID, Calculate.ExtendedCost(unitPrice, qty));
+                _extAmount.Set(covID, Calculate.ExtendedCost(unitPrice, qty, null));
                 _qty.Set(covID, qty);
                 _unadjustedQty.Set(covID, unadjustedQty);
                 _oldVerAdjustedQty.Set(covID, oldVerAdjustedQty);
             }
             else
             {
-                _extAmount.Set(covID, Calculate.ExtendedCost(unitPrice, -qty));
+                _extAmount.Set(covID, Calculate.ExtendedCost(unitPrice, -qty, null));
                 _qty.Set(covID, -qty);
                 _unadjustedQty.Set(covID, -unadjustedQty);
                 _oldVerAdjustedQty.Set(covID, -oldVerAdjustedQty);
@@ -57,14 +55,14 @@ namespace Ixrerio.Busi.ProjAccum
         {
             if (nonCredit)
             {
-                _extAmount.Add(covID, Calculate.ExtendedCost(unitPrice, qty));
+                _extAmount.Add(covID, Calculate.ExtendedCost(unitPrice, qty, null));
                 _qty.Add(covID, qty);
                 _unadjustedQty.Add(covID, unadjustedQty);
                 _oldVerAdjustedQty.Add(covID, oldVerAdjustedQty);
             }
             else
             {
-                _extAmount.Add(covID, Calculate.ExtendedCost(unitPrice, -qty));
+                _extAmount.Add(covID, Calculate.ExtendedCost(unitPrice, -qty, null));
                 _qty.Add(covID, -qty);
                 _unadjustedQty.Add(covID, -unadjustedQty);
                 _oldVerAdjustedQty.Add(covID, -oldVerAdjustedQty);
@@ -214,7 +212,7 @@ namespace Ixrerio.Busi.ProjAccum
         {
             double nonPwiAmt = nonPwiAmts.GetTotal();
             if (!SysMath.IsZero(nonPwiAmt))
-                pwiAmts.ProportionallyAdjustTotal(pwiAmts.GetTotal() + nonPwiAmt);
+                pwiAmts.ProportionallyAdjustTotal(pwiAmts.GetTotal() + nonPwiAmt, null);
         }
 
         [NotNull]

@@ -371,7 +371,7 @@ namespace Ixrerio.Busi.ProjAccum
 
             IDRefList replacedBy = null;
             ItemReplacedByType replacedByType = default( ItemReplacedByType );
-            settings.EstData.QuickLookup.QLLins.GetReplacedBy( trItem.RefItemID, ref replacedBy, ref replacedByType );
+            settings.EstData.QuickLookup.QLLins.GetReplacedBy( trItem.RefItemID, out replacedBy, out replacedByType );
 
             TransferItemActivitiesDoc itemActs = trItem.ItemActivities;
             TransferItemActivityDoc itemAct;
@@ -406,7 +406,7 @@ namespace Ixrerio.Busi.ProjAccum
             {
                 // When component-quantity adjustment is ignored, every factor stays 1 and
                 // GetCompQtyFactors is skipped, so the activity is never repriced.
-                bool ignore = ( settings.Ignore & Ignore.CompQty ) > 0;
+                bool ignore = ( settings.Ignore & ProjAmountsIgnore.IgnoreComponentQuantities ) > 0;
 
                 double oldVerLabFactor = 1d;
                 double labFactor = 1d;
@@ -555,8 +555,8 @@ namespace Ixrerio.Busi.ProjAccum
             }
 
             bool isUpgrOrBetter = settings.AdditionalUpgradeCovs.ContainsKey( covID );
-            bool isPwo = replacedByType == ItemReplacedByType.PackageWork;
-            bool isRwo = replacedByType == ItemReplacedByType.RepairWork;
+            bool isPwo = replacedByType == ItemReplacedByType.UpgradedDoNotUseForSettlement;
+            bool isRwo = replacedByType == ItemReplacedByType.UpgradedUseForSettlement;
 
             ComponentInfo cmpInfo;
             if ( TryGetValue( compRefID, out cmpInfo ) )
@@ -616,9 +616,9 @@ namespace Ixrerio.Busi.ProjAccum
             Core.Data.Tag existingTag = default(Core.Data.Tag);
             foreach (string tagName in settings.TagsToAccum)
             {
-                if (!trItem.Tags.GetTagByName(tagName, ref existingTag))
+                if (!trItem.Tags.GetTagByName(tagName, out existingTag))
                 {
-                    existingTag = new Core.Data.Tag() { Type = TagTypeEnum.String, Name = tagName };
+                    existingTag = new Core.Data.Tag() { Type = TagTypeEnum.Text, Name = tagName };
                     existingTag.SetValue(string.Empty);
                 }
 
@@ -628,7 +628,7 @@ namespace Ixrerio.Busi.ProjAccum
             }
 
             //Always accumulate totals on the ^^ALL^^ tag
-            Core.Data.Tag existingTag2 = new Core.Data.Tag() { Type = TagTypeEnum.String, Name = "^^ALL^^" };
+            Core.Data.Tag existingTag2 = new Core.Data.Tag() { Type = TagTypeEnum.Text, Name = "^^ALL^^" };
             existingTag2.SetValue(string.Empty);
             _tags.AddOrUpdate(existingTag2.ToString(), trItem.RefItemID, trItem.Cat, newCmpInfo, dateTagValue);
         }

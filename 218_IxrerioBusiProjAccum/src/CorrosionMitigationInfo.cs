@@ -133,7 +133,7 @@ namespace Ixrerio.Busi.ProjAccum {
 			SumItemDoc sumItem = default(SumItemDoc);
 			do {
 				ItemSummaryRefDoc sumRef;
-				if (item.GetSummaryRef(out sumRef) && sumItems.GetFromID(sumRef.SumRef, ref sumItem)) {
+				if (item.GetSummaryRef(out sumRef) && sumItems.GetFromID(sumRef.SumRef, out sumItem)) {
 					string cat = sumItem.Cat;
 					string sel = sumItem.Sel;
 					if (!CorrosionMitigationMapping.IsCorrosionMitigationItem(_xm8State, cat, sel)) continue;
@@ -154,7 +154,7 @@ namespace Ixrerio.Busi.ProjAccum {
 		/// same code is folded in as identical, and the mapped cleaning and replacement codes add
 		/// to its costs.
 		/// </summary>
-		[MethodCertified(Review = MethodReview.MonetaryCalcs)]
+		[MethodCertified(Review = MethodReview.ContainsMonetaryCalculation)]
 		private void ProcessItem([NotNull]ItemsDoc items, ItemDoc item, [NotNull]Settings settings, [NotNull]CorrosionMitigationGrp cmGrp, bool minusOnly, bool noMinus) {
 			EstData estData = settings.EstData;
 
@@ -179,7 +179,7 @@ namespace Ixrerio.Busi.ProjAccum {
 				// remove as qty
 				double removeVal = Calculate.ExtendedCost(trItem.CorrosionMititgationRemoveRC, trItem.Qty, 2);
 				// replace as 115% of qty
-				double rplVal = Calculate.ExtendedCost(trItem.CorrosionMititgationReplaceRC, SysMath.Round(SysMath.Round(trItem.Qty,2)*1.15,2));
+				double rplVal = Calculate.ExtendedCost(trItem.CorrosionMititgationReplaceRC, SysMath.Round(SysMath.Round(trItem.Qty,2)*1.15,2), null);
 				// Waste-listed replacements add 15% to the replace quantity, each part rounded to
 				// cents. Example: qty 10 gives 11.5 replace units, so removal at 2.00 and replace
 				// at 3.00 give 20.00 + 34.50 = 54.50.
@@ -201,7 +201,7 @@ namespace Ixrerio.Busi.ProjAccum {
 					if(aux.ID == item.ID) continue;
 					if(!ProjAmounts.IsItemInFilter(aux, settings, settings.EstData.LIN_DoesItemAccumulate, 
 						settings.EstData.GetTransferItem, out minusOnly, out noMinus, out nRC)) continue;
-					if (aux.GetSummaryRef(out sumRefAux) && sumItems.GetFromID(sumRefAux.SumRef, ref sumItemAux)) {
+					if (aux.GetSummaryRef(out sumRefAux) && sumItems.GetFromID(sumRefAux.SumRef, out sumItemAux)) {
 						string cat = sumItemAux.Cat;
 						string sel = sumItemAux.Sel;
 						FoundType resFound = FoundType.NotFound;
@@ -226,7 +226,7 @@ namespace Ixrerio.Busi.ProjAccum {
 									// remove as qty
 									double removeVal = Calculate.ExtendedCost(trItemAux.CorrosionMititgationRemoveRC, qty, 2);
 									// replace as 115% of qty
-									double rplVal = Calculate.ExtendedCost(trItemAux.CorrosionMititgationReplaceRC, SysMath.Round(SysMath.Round(qty,2)*1.15,2));
+									double rplVal = Calculate.ExtendedCost(trItemAux.CorrosionMititgationReplaceRC, SysMath.Round(SysMath.Round(qty,2)*1.15,2), null);
 									replVal = SysMath.Round(removeVal + SysMath.Round(rplVal,2),2);
 								} else {
 									// rr/xhb/wc calc method
@@ -269,9 +269,9 @@ namespace Ixrerio.Busi.ProjAccum {
 			} else {
 				aux = trItem.GetFromLinObj((ProjectDoc)estData, item);
 			}
-			if (aux != ErrorStatus.Ok) return false;
+			if (aux != ErrorStatus.Success) return false;
 			// Only standard items take part in mitigation totals.
-			if (trItem.Type != ItemType.Standard) return false;
+			if (trItem.Type != Jalterel.Core.Project.TransferItemType.Item) return false;
 			return true;
 		}
 	}

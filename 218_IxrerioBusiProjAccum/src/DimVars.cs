@@ -77,28 +77,28 @@ namespace Ixrerio.Busi.ProjAccum {
 		public void FillFromGrp(EstData estData, GroupingDoc grp) {
 			object valObj;
 			int docID = grp.ID;
-			if (estData.GetVariableValueForGrp(docID, DimVarsGroupType.None, "W",out valObj, false)) {
+			if (estData.GetVariableValueForGrp(docID, 0, "W",out valObj, false)) {
 				W = System.Convert.ToDouble(valObj);
 			}
-			if (estData.GetVariableValueForGrp(docID, DimVarsGroupType.None, "C",out valObj, false)) { 
+			if (estData.GetVariableValueForGrp(docID, 0, "C",out valObj, false)) { 
 				C = System.Convert.ToDouble(valObj);
 			}
-			if (estData.GetVariableValueForGrp(docID, DimVarsGroupType.None, "F", out valObj, false)) {
+			if (estData.GetVariableValueForGrp(docID, 0, "F", out valObj, false)) {
 				F = System.Convert.ToDouble(valObj);
 			}
-			if (estData.GetVariableValueForGrp(docID, DimVarsGroupType.None, "PC", out valObj, false)) {
+			if (estData.GetVariableValueForGrp(docID, 0, "PC", out valObj, false)) {
 				PC = System.Convert.ToDouble(valObj);
 			}
-			if (estData.GetVariableValueForGrp(docID, DimVarsGroupType.None, "PF", out valObj, false)) {
+			if (estData.GetVariableValueForGrp(docID, 0, "PF", out valObj, false)) {
 				PF = System.Convert.ToDouble(valObj);
 			}
-			if (estData.GetVariableValueForGrp(docID, DimVarsGroupType.None, "LW", out valObj, false)) {
+			if (estData.GetVariableValueForGrp(docID, 0, "LW", out valObj, false)) {
 				LW = System.Convert.ToDouble(valObj);
 			}
-			if (estData.GetVariableValueForGrp(docID, DimVarsGroupType.None, "SW", out valObj, false)) {
+			if (estData.GetVariableValueForGrp(docID, 0, "SW", out valObj, false)) {
 				SW = System.Convert.ToDouble(valObj);
 			}
-			if (estData.GetVariableValueForGrp(docID, DimVarsGroupType.None, "V", out valObj, false)) {
+			if (estData.GetVariableValueForGrp(docID, 0, "V", out valObj, false)) {
 				V = System.Convert.ToDouble(valObj);
 			}
 		}

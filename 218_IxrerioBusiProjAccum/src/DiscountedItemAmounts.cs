@@ -353,11 +353,11 @@ namespace Ixrerio.Busi.ProjAccum
 			int numSalesTaxes = _estData.SalesTaxes.Count;
 			for ( int taxNum = 0; taxNum < numSalesTaxes; ++taxNum )
 			{
-				unitPrice = normalExtPrData.GetTax( ExtendedPriceData.TaxType.Sales, taxNum );
+				unitPrice = normalExtPrData.GetTax( ExtendedPriceData.TaxType.TaxTotal, taxNum );
 				var tax = new NormalAndDiscounted( unitPrice, unitPrice );
 				if ( hasDiscount )
 				{
-					tax.Discounted = discExtPrData.GetTax( ExtendedPriceData.TaxType.Sales,
+					tax.Discounted = discExtPrData.GetTax( ExtendedPriceData.TaxType.TaxTotal,
 						taxNum );
 				}
 
@@ -442,7 +442,7 @@ namespace Ixrerio.Busi.ProjAccum
 						// clone. The caller reads O&P and sales taxes from it after this returns.
 						discountedExtPrData.CalculateAddonsAndTaxes( itemAct,
 							_estData.Prm.UsingTaxableDefaultsPricelist, 1.0, discTrItem,
-							epc, true, true, ref cacheKey );
+							epc, true, true, out cacheKey );
 					}
 
 					return true;
@@ -1020,7 +1020,7 @@ namespace Ixrerio.Busi.ProjAccum
 			return sharedPolicyLimitCovList != null && sharedPolicyLimitCovList.Count > 0;
 		}
 
-		[ MethodCertified( Review = MethodReview.MattG_Narayan_20121207 ) ]
+		[ MethodCertified ]
 		private static double GetExcess( double policyLimit, double adjustedAcv )
 		{
 			// Negative excess means the loss fits within the limit, so it is clamped to zero.
@@ -1028,7 +1028,7 @@ namespace Ixrerio.Busi.ProjAccum
 			return SysMath.IsNegative( excess ) ? 0 : excess;
 		}
 
-		[ MethodCertified( Review = MethodReview.MattG_Narayan_20121207 ) ]
+		[ MethodCertified ]
 		private double GetAdjustedAcv( [ CanBeNull ] CoverageDoc coverage, FinalRptCovType covType )
 		{
 			// Adjusted ACV adds removal and subtracts salvage and the applied deductible. For

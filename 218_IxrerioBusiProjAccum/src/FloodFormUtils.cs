@@ -7,6 +7,7 @@ using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys;
 using Sketch.Interface;
+using Sketch.CoreInterface;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.Busi.PL;
@@ -91,7 +92,7 @@ namespace Ixrerio.Busi.ProjAccum {
 				case BuildingTypeEnum.SingleFamily:
 					buildingTypeStr = RS.CLMDOC_SNG_FAM;
 					return true;
-				case BuildingTypeEnum.MultiFamily:
+				case BuildingTypeEnum.TwoToFourFamily:
 					buildingTypeStr = RS.CLMDOC_MULT_FAM;
 					return true;
 				case BuildingTypeEnum.CondoAssn:
@@ -106,7 +107,7 @@ namespace Ixrerio.Busi.ProjAccum {
 				case BuildingTypeEnum.NonResidential:
 					buildingTypeStr = RS.CLMDOC_NON_RES;
 					return true;
-				case BuildingTypeEnum.MobileHome:
+				case BuildingTypeEnum.Mobile:
 					buildingTypeStr = RS.CLMDOC_MOBILE;
 					return true;
 				default:
@@ -118,13 +119,13 @@ namespace Ixrerio.Busi.ProjAccum {
 		public static bool OccupancyEnumToString(OccupancyEnum occupancyType, out string occupancyTypeStr) {
 
 			switch (occupancyType) {
-				case OccupancyEnum.Own:
+				case OccupancyEnum.Owner:
 					occupancyTypeStr = RS.CLMDOC_OWN;
 					return true;
 				case OccupancyEnum.Tenant:
 					occupancyTypeStr = RS.CLMDOC_TENANT;
 					return true;
-				case OccupancyEnum.StateGovt:
+				case OccupancyEnum.StateGovernment:
 					occupancyTypeStr = RS.CLMDOC_ST_GOV;
 					return true;
 				case OccupancyEnum.Unoccupied:
@@ -139,7 +140,7 @@ namespace Ixrerio.Busi.ProjAccum {
 		public static bool ResidencyEnumToString(ResidencyEnum residencyType, out string residencyTypeStr) {
 
 			switch (residencyType) {
-				case ResidencyEnum.Primary:
+				case ResidencyEnum.Principal:
 					residencyTypeStr = RS.CLMDOC_PRNC;
 					return true;
 				case ResidencyEnum.Seasonal:
@@ -157,13 +158,13 @@ namespace Ixrerio.Busi.ProjAccum {
 		public static bool NumberOfFloorsEnumToString(NumberOfFloorsEnum numberOfFloorsType, out string numberOfFloorsTypeStr) {
 
 			switch (numberOfFloorsType) {
-				case NumberOfFloorsEnum.OneFloor:
+				case NumberOfFloorsEnum.One:
 					numberOfFloorsTypeStr = @"1";
 					return true;
-				case NumberOfFloorsEnum.TwoFloors:
+				case NumberOfFloorsEnum.Two:
 					numberOfFloorsTypeStr = @"2";
 					return true;
-				case NumberOfFloorsEnum.ThreeFloorsOrMore:
+				case NumberOfFloorsEnum.ThreeOrMore:
 					numberOfFloorsTypeStr = RS.CLMDOC_3_MORE;
 					return true;
 				default:
@@ -196,7 +197,7 @@ namespace Ixrerio.Busi.ProjAccum {
 				case BasementEnclosureEnum.None:
 					basementEnclosureTypeStr = RS.CLMDOC_BMT_NONE;
 					return true;
-				case BasementEnclosureEnum.Break:
+				case BasementEnclosureEnum.Breakaway:
 					basementEnclosureTypeStr = RS.CLMDOC_BMT_BRK;
 					return true;
 				case BasementEnclosureEnum.Unfinished:
@@ -220,7 +221,7 @@ namespace Ixrerio.Busi.ProjAccum {
 				case UnderConstructionEnum.New:
 					underConstTypeStr = RS.CLMDOC_NEW_BLDG;
 					return true;
-				case UnderConstructionEnum.InProgress:
+				case UnderConstructionEnum.Improvement:
 					underConstTypeStr = RS.CLMDOC_IMPR_PROG;
 					return true;
 				default:
@@ -256,7 +257,7 @@ namespace Ixrerio.Busi.ProjAccum {
 				case FloodingEnum.No:
 					floodingStr = RS.CLMDOC_NO;
 					return true;
-				case FloodingEnum.Yes_CausedByFloodingListedOnPg8:
+				case FloodingEnum.Yes:
 					floodingStr = RS.CLMDOC_YES_CAUSE;
 					return true;
 				default:
@@ -268,16 +269,16 @@ namespace Ixrerio.Busi.ProjAccum {
 		public static bool CauseEnumToString(CauseEnum cause, out string causeStr) {
 
 			switch (cause) {
-				case CauseEnum.TidalWaterOverflow:
+				case CauseEnum.Tidal:
 					causeStr = RS.CLMDOC_TIDAL_WATER;
 					return true;
-				case CauseEnum.StormOrRiverWaterOverflow:
+				case CauseEnum.Stream:
 					causeStr = RS.CLMDOC_STRM_RIVER;
 					return true;
-				case CauseEnum.AlluvialFanFlooding:
+				case CauseEnum.Alluvial:
 					causeStr = RS.CLMDOC_ALLUVIAL;
 					return true;
-				case CauseEnum.Rainfall:
+				case CauseEnum.Accumulation:
 					causeStr = RS.CLMDOC_RAINFALL;
 					return true;
 				default:
@@ -289,23 +290,23 @@ namespace Ixrerio.Busi.ProjAccum {
 		public static bool StringToCauseEnum(string causeStr, out CauseEnum cause) {
 
 			if (string.Equals(causeStr, RS.CLMDOC_TIDAL_WATER)) {
-				cause = CauseEnum.TidalWaterOverflow;
+				cause = CauseEnum.Tidal;
 				return true;
 			}
 			else if (string.Equals(causeStr, RS.CLMDOC_STRM_RIVER)) {
-				cause = CauseEnum.StormOrRiverWaterOverflow;
+				cause = CauseEnum.Stream;
 				return true;
 			}
 			else if (string.Equals(causeStr, RS.CLMDOC_ALLUVIAL)) {
-				cause = CauseEnum.AlluvialFanFlooding;
+				cause = CauseEnum.Alluvial;
 				return true;
 			}
 			else if (string.Equals(causeStr, RS.CLMDOC_RAINFALL)) {
-				cause = CauseEnum.Rainfall;
+				cause = CauseEnum.Accumulation;
 				return true;
 			}
 			else {
-				cause = CauseEnum.None;
+				cause = CauseEnum.Unknown;
 				return false;
 			}
 		}
@@ -316,13 +317,13 @@ namespace Ixrerio.Busi.ProjAccum {
 				case CharacteristicEnum.Velocity:
 					characteristicStr = RS.CLMDOC_VELOCITY;
 					return true;
-				case CharacteristicEnum.Ponding:
+				case CharacteristicEnum.Low:
 					characteristicStr = RS.CLMDOC_PONDING;
 					return true;
 				case CharacteristicEnum.Wave:
 					characteristicStr = RS.CLMDOC_WAVE;
 					return true;
-				case CharacteristicEnum.Mud:
+				case CharacteristicEnum.Mudflow:
 					characteristicStr = RS.CLMDOC_MUD;
 					return true;
 				case CharacteristicEnum.Erosion:
@@ -354,19 +355,19 @@ namespace Ixrerio.Busi.ProjAccum {
 		public static bool DurationListEnumToString(DurationEnum durationType, out string durationTypeStr) {
 
 			switch(durationType) {
-				case DurationEnum.Hr0_2:
+				case DurationEnum.ZeroToTwoDays:
 					durationTypeStr = RS.CLMDOC_0_2_DAY;
 					return true;
-				case DurationEnum.Day3_7:
+				case DurationEnum.ThreeToSevenDays:
 					durationTypeStr = RS.CLMDOC_3_7_DAY;
 					return true;
-				case DurationEnum.Wk2_4:
+				case DurationEnum.TwoToFourWeeks:
 					durationTypeStr = RS.CLMDOC_2_4_WK;
 					return true;
-				case DurationEnum.Mo1_2:
+				case DurationEnum.OneToTwoMonths:
 					durationTypeStr = RS.CLMDOC_1_2_MO;
 					return true;
-				case DurationEnum.Mo2_:
+				case DurationEnum.MoreThanTwoMonths:
 					durationTypeStr = RS.CLMDOC_MORE_2_MO;
 					return true;
 				default:
@@ -399,13 +400,13 @@ namespace Ixrerio.Busi.ProjAccum {
 		public static bool VerifiedFromEnumToString(VerifiedFromEnum enumVal, out string stringVal) {
 
 			switch (enumVal) {
-				case VerifiedFromEnum.Nfip:
+				case VerifiedFromEnum.NFIP:
 					stringVal = RS.CLMDOC_NFIP;
 					return true;
-				case VerifiedFromEnum.AgentDaily:
+				case VerifiedFromEnum.Agents:
 					stringVal = RS.CLMDOC_AGT_DAILY;
 					return true;
-				case VerifiedFromEnum.InsuranceBinder:
+				case VerifiedFromEnum.Policy:
 					stringVal = RS.CLMDOC_INS_POL;
 					return true;
 				default:
@@ -437,7 +438,7 @@ namespace Ixrerio.Busi.ProjAccum {
 				case FormEnum.GeneralProperty:
 					stringVal = RS.CLMDOC_GEN_PROP;
 					return true;
-				case FormEnum.Rcbap:
+				case FormEnum.RCBAP:
 					stringVal = RS.CLMDOC_RCBAP;
 					return true;
 				default:
@@ -1143,16 +1144,16 @@ namespace Ixrerio.Busi.ProjAccum {
 
 		#region Term
 		public static string GetFeetInchesString(double val) {
-			return GetFeetInchesString(val, UnitConvert.ConvertFormat.Abbrev);
+			return GetFeetInchesString(val, UnitConvert.ConvertFormat.FtInch);
 		}
 
 		public static string GetInchesString(double val) {
-			return GetFeetInchesString(val, UnitConvert.ConvertFormat.Full);
+			return GetFeetInchesString(val, UnitConvert.ConvertFormat.Inches);
 		}
 
 		private static string GetFeetInchesString(double val, UnitConvert.ConvertFormat format) {
 			var unitConvert = new UnitConvert {
-				ConvertUnits = SketchDimensionUnit.English,
+				ConvertUnits = SketchDimensionUnit.Inch,
 				Rounding = UnitConvert.InchRoundingEnum.Quarter
 			};
 			return unitConvert.MakeEnglishString(val, format);
@@ -1160,7 +1161,7 @@ namespace Ixrerio.Busi.ProjAccum {
 
 		public static double GetValueFromFeetInchesString([NotNull] string ftInchStr) {
 			var unitConvert = new UnitConvert {
-				ConvertUnits = SketchDimensionUnit.English,
+				ConvertUnits = SketchDimensionUnit.Inch,
 				Rounding = UnitConvert.InchRoundingEnum.Quarter
 			};
 			double val = 0d;
@@ -1188,9 +1189,9 @@ namespace Ixrerio.Busi.ProjAccum {
 				return;
 			}
 
-			// explicitly specify SaveFormat.Plain to fix issue where date time has wrong timezone.
-			dateEntered = new XWDateTime(origin.Entered.DateTime, SaveFormat.Plain);
-			dateReceeded = new XWDateTime(origin.Receeded.DateTime, SaveFormat.Plain);
+			// explicitly specify SaveFormat.DateTime to fix issue where date time has wrong timezone.
+			dateEntered = new XWDateTime(origin.Entered.DateTime, SaveFormat.DateTime);
+			dateReceeded = new XWDateTime(origin.Receeded.DateTime, SaveFormat.DateTime);
 		}
 
 		public static void SetWaterInfoDates([NotNull] OriginDoc origin, [NotNull]XWDateTime dateEntered, [NotNull]XWDateTime dateReceeded) {
@@ -1214,7 +1215,7 @@ namespace Ixrerio.Busi.ProjAccum {
 
 		public static bool IndicateCauseOfLoss(FloodingEnum flooding) {
 
-			return (flooding == FloodingEnum.Yes_CausedByFloodingListedOnPg8);
+			return (flooding == FloodingEnum.Yes);
 		}
 
 		/// <summary>
@@ -1256,7 +1257,7 @@ namespace Ixrerio.Busi.ProjAccum {
 
 					var levels = structure.GetLevels();
 					foreach (var level in levels) {
-						sketchLevelIDInfo.Add(new KeyValuePair<int, long>(i, level.ID));
+						sketchLevelIDInfo.Add(new KeyValuePair<int, long>(i, (long)level.ID));
 					}
 				}
 			}
@@ -1350,16 +1351,16 @@ namespace Ixrerio.Busi.ProjAccum {
 			if (forceToDays) {
 				// The index is taken with None skipped, so it lines up with the list from
 				// GetFiledUnitsEnumStrings.
-				filedUnitsIx = GetIndexFromEnum(FiledUnitsEnum.Days, FiledUnitsEnum.None);
+				filedUnitsIx = GetIndexFromEnum(FiledUnitsEnum.Days, FiledUnitsEnum.Unknown);
 			}
 			else {
 				// Any value other than Months, including None, selects Days.
 				switch (filedUnits) {
 					case FiledUnitsEnum.Months:
-						filedUnitsIx = GetIndexFromEnum(FiledUnitsEnum.Months, FiledUnitsEnum.None);
+						filedUnitsIx = GetIndexFromEnum(FiledUnitsEnum.Months, FiledUnitsEnum.Unknown);
 						break;
 					default:
-						filedUnitsIx = GetIndexFromEnum(FiledUnitsEnum.Days, FiledUnitsEnum.None);
+						filedUnitsIx = GetIndexFromEnum(FiledUnitsEnum.Days, FiledUnitsEnum.Unknown);
 						break;
 				}
 			}
@@ -1438,7 +1439,7 @@ namespace Ixrerio.Busi.ProjAccum {
 				// The flag is cleared before the load, so a failed load leaves it false.
 				IsNfipScheduleLoaded = false;
 				XactDoc schedulesGdDoc;
-				if (estData.Xm8State.CoreTables.GlobalData.Get((GlobalDataType) GlobalDataTypeEnum.NfipSchedules, out schedulesGdDoc)) {
+				if (estData.Xm8State.CoreTables.GlobalData.Get(GlobalDataType.NFIPSchedules, out schedulesGdDoc)) {
 					_nfipSchedulesDoc = new NFIPSchedulesDoc();
 					if (_nfipSchedulesDoc.CloneReferenceFrom(schedulesGdDoc)) {
 						IsNfipScheduleLoaded = true;
@@ -1460,7 +1461,7 @@ namespace Ixrerio.Busi.ProjAccum {
 			// The flag stays false until the bytes are parsed, so GetNfipFee returns 0 while the
 			// load is in flight.
 			IsNfipScheduleLoaded = false;
-			estData.Xm8State.CoreTables.GlobalData.GetAsync((GlobalDataType) GlobalDataTypeEnum.NfipSchedules,
+			estData.Xm8State.CoreTables.GlobalData.GetAsync(GlobalDataType.NFIPSchedules,
 				 bytes => {
 					_nfipSchedulesDoc = new NFIPSchedulesDoc();
 					if (_nfipSchedulesDoc.Load(bytes, true)) {
@@ -1475,7 +1476,7 @@ namespace Ixrerio.Busi.ProjAccum {
 		}
 
 		/// <summary>
-		/// Each fee type looks up its fee by date of loss. Only NfipFeeType.None scales with the
+		/// Each fee type looks up its fee by date of loss. Only NfipFeeType.AmountOfEstimate scales with the
 		/// billable amount. Any other fee type, or a failed lookup, returns false with the fee set
 		/// to 0.
 		/// </summary>
@@ -1490,12 +1491,12 @@ namespace Ixrerio.Busi.ProjAccum {
 						return true;
 					break;
 
-				case NfipFeeType.ClaimClosedWithoutPayment:
+				case NfipFeeType.ClosedWithoutPayment:
 					if (doc.GetClosedWithoutPaymentFee(estData.Adm.DateOfLoss, out fee))
 						return true;
 					break;
 
-				case NfipFeeType.None:
+				case NfipFeeType.AmountOfEstimate:
 					if (doc.GetClaimBasedFee(estData.Adm.DateOfLoss, bsAmounts.TotalBillableAmount, out fee))
 						return true;
 					break;
@@ -1678,7 +1679,7 @@ namespace Ixrerio.Busi.ProjAccum {
 			BSNfipFeeScheduleDoc nfipFeeSchedule = billingSheet.NfipFeeSchedule;
 			BSPctOfLossDoc pctOfLoss = billingSheet.PctOfLoss;
 
-			double loss = estData.Adm.CoverageLossInfo.Total_LossRecapRCL();
+			double loss = estData.Adm.CoverageLossInfo.Total_LossRecapRCL(null);
 
 			// The document is only marked changed when the value really differs, so just opening
 			// the billing sheet does not dirty the estimate.
@@ -1751,17 +1752,17 @@ namespace Ixrerio.Busi.ProjAccum {
 					includeOtherStructures;
 			
 			var types = new List<CovBaseType> {
-				CovBaseType.Structure
+				CovBaseType.Structural
 			};
 
 			// include Additional Amt. of Insurance
 			if (checkIncOS) {
-				types.Add(CovBaseType.OtherStructure);
+				types.Add(CovBaseType.OtherStructures);
 			}
 
 			// include Contents
 			if (includeContents) {
-				types.Add(CovBaseType.Content);
+				types.Add(CovBaseType.Contents);
 			}
 
 			return types.ToArray();
@@ -1771,9 +1772,9 @@ namespace Ixrerio.Busi.ProjAccum {
 		private static IEnumerable<CoverageDoc> RC_GetFemaCoverages(
 				[NotNull] CovLossInfoDoc lossInfo, [NotNull] CovBaseType[] covTypes, bool includeRemovalProtection) {
 			var covs = new List<CoverageDoc>();
-			bool includeStructures = covTypes.Contains(CovBaseType.Structure);
-			bool includeOtherStrs = covTypes.Contains(CovBaseType.OtherStructure);
-			bool includeContents = covTypes.Contains(CovBaseType.Content);
+			bool includeStructures = covTypes.Contains(CovBaseType.Structural);
+			bool includeOtherStrs = covTypes.Contains(CovBaseType.OtherStructures);
+			bool includeContents = covTypes.Contains(CovBaseType.Contents);
 
 			CoveragesDoc coveragesDoc = lossInfo.Coverages;
 			if (includeStructures) {
@@ -1799,10 +1800,10 @@ namespace Ixrerio.Busi.ProjAccum {
 				do {
 					if (cov1.IsRemovalProtection) {
 						// Cov Type is Structural and includeStructures is true
-						if ((cov1.Type == CovBaseType.Structure) && includeStructures) {
+						if ((cov1.Type == CovBaseType.Structural) && includeStructures) {
 							covs.Add(cov1);
 						}
-						else if (cov1.Type == CovBaseType.Content) {
+						else if (cov1.Type == CovBaseType.Contents) {
 							if (includeContents) {
 								covs.Add(cov1);
 							}
@@ -1854,7 +1855,7 @@ namespace Ixrerio.Busi.ProjAccum {
 				ProjectType projType) {
 			double val = 0;
 
-			if (projType == ProjectType.FemaClaim) {
+			if (projType == ProjectType.FemaFlood) {
 				IEnumerable<CoverageDoc> femaCovs = RC_GetFemaCoverages(lossInfo, covTypes, true);
 				val += femaCovs.Sum(cov => cov.LossRecapData.ValRCV);
 			}
@@ -1878,7 +1879,7 @@ namespace Ixrerio.Busi.ProjAccum {
 				ProjectType projType) {
 			double val = 0;
 
-			if (projType == ProjectType.FemaClaim) {					
+			if (projType == ProjectType.FemaFlood) {					
 				IEnumerable<CoverageDoc> femaCovs = RC_GetFemaCoverages(lossInfo, covTypes, true);
 				val += femaCovs.Sum(cov => cov.LossRecapData.RCL);
 			}
@@ -1902,7 +1903,7 @@ namespace Ixrerio.Busi.ProjAccum {
 				ProjectType projType) {
 			double val = 0;
 
-			if (projType == ProjectType.FemaClaim) {					
+			if (projType == ProjectType.FemaFlood) {					
 				IEnumerable<CoverageDoc> femaCovs = RC_GetFemaCoverages(lossInfo, covTypes, true);
 				val += femaCovs.Sum(cov => cov.LossRecapData.BettermentDepr);
 			}
@@ -1943,7 +1944,7 @@ namespace Ixrerio.Busi.ProjAccum {
 				ProjectType projType) {
 			double val = 0;
 
-			if (projType == ProjectType.FemaClaim) {					
+			if (projType == ProjectType.FemaFlood) {					
 				IEnumerable<CoverageDoc> femaCovs = RC_GetFemaCoverages(lossInfo, covTypes, true);
 				val += femaCovs.Sum(cov => cov.LossRecapData.ACVLoss);
 			}
@@ -1969,7 +1970,7 @@ namespace Ixrerio.Busi.ProjAccum {
 				[NotNull] CovBaseType[] covTypes, ProjectType projType) {
 			double val = 0;
 
-			if (projType == ProjectType.FemaClaim) {					
+			if (projType == ProjectType.FemaFlood) {					
 				IEnumerable<CoverageDoc> femaCovs = RC_GetFemaCoverages(lossInfo, covTypes, true);
 				val += femaCovs.Sum(cov => cov.LossRecapData.ACVClaim);
 			}
@@ -1991,7 +1992,7 @@ namespace Ixrerio.Busi.ProjAccum {
 				[NotNull] CovBaseType[] covTypes, ProjectType projType) {
 			double val = 0;
 
-			if (projType == ProjectType.FemaClaim) {					
+			if (projType == ProjectType.FemaFlood) {					
 				IEnumerable<CoverageDoc> femaCovs = RC_GetFemaCoverages(lossInfo, covTypes, true);
 				val += femaCovs.Sum(cov => cov.LossRecapData.PotentialSupp);
 			}

@@ -298,8 +298,8 @@ namespace Ixrerio.Busi.ProjAccum
     public class ItemCollection
     {
         /// <summary>
-        /// Stores the item along with the siblings that follow it when they are comments or limit
-        /// or sublimit subs; the first other type ends the run. The activity breakdown is summed
+        /// Stores the item along with the siblings that follow it when they are notes, images or
+        /// sounds; the first other type ends the run. The activity breakdown is summed
         /// into the group total.
         /// </summary>
         public void Add(ItemDoc item, ActivityBreakdown activityBreakdown)
@@ -314,14 +314,14 @@ namespace Ixrerio.Busi.ProjAccum
 
             // GetNextSibling moves the item reference forward, so item now points at the sibling
             // being checked.
-            while (item.GetNextSibling(ref item))
+            while (item.GetNextSibling(out item))
             {
                 if (item == null)
                 {
                     break;
                 }
 
-                var bRelated = (item.Type == ItemType.Comment || item.Type == ItemType.SubLimitSub || item.Type == ItemType.LimitSub);
+                var bRelated = (item.Type == ItemType.Note || item.Type == ItemType.Image || item.Type == ItemType.Sound);
                 if (!bRelated)
                 {
                     break;

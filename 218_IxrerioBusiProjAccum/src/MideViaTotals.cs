@@ -159,7 +159,7 @@ namespace Ixrerio.Busi.ProjAccum
                 return;
             }
 
-            MissingProvinceCode = !State.IsStateInCountry(CountryType.Canada, provinceCode);
+            MissingProvinceCode = !State.IsStateInCountry(CountryType.CANADA, provinceCode);
             // For these codes the province alone is not enough; the rate document must also carry
             // a nonzero rate.
             if (!MissingProvinceCode && (provinceCode == "NL" || provinceCode == "NU"

@@ -60,7 +60,7 @@ namespace Ixrerio.Busi.ProjAccum
 		/// </summary>
 		public double UnitCost { get; private set; }
 
-		public double ExtendedCost { get { return Calculate.ExtendedCost(UnitCost, Quantity); } }
+		public double ExtendedCost { get { return Calculate.ExtendedCost(UnitCost, Quantity, null); } }
 
 		public string Category { get { return _cat; } }
 

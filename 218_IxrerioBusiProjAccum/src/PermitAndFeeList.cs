@@ -59,7 +59,7 @@ namespace Ixrerio.Busi.ProjAccum
                     do
                     {
                         // Build table of unit calc ids with item lists only.
-                        if( permitFee.CalculationType == Ixrerio.Data.PermitFeeCalcType.Unit )
+                        if( permitFee.CalculationType == Ixrerio.Data.PermitFeeCalcType.PercentOfItems )
                             _cachedIDsWithItemLists.Add( permitFee.ID, permitFee.ItemList.Trim() );
                     } while( fees.GetNext( ref permitFee ) );
                 }
@@ -118,8 +118,8 @@ namespace Ixrerio.Busi.ProjAccum
                     {
                         do
                         {
-                            if( fee.CalculationType == Ixrerio.Data.PLFeeCalcType.TagCost ||
-                                fee.CalculationType == Ixrerio.Data.PLFeeCalcType.TagQty )
+                            if( fee.CalculationType == Ixrerio.Data.PLFeeCalcType.PercentOfItems ||
+                                fee.CalculationType == Ixrerio.Data.PLFeeCalcType.QtyOfItems )
                             {
                                 if( itemAct.HasTag( fee.TagName ) )
                                 {
@@ -137,7 +137,7 @@ namespace Ixrerio.Busi.ProjAccum
                                     // TagCost adds that activity's subtotal; TagQty adds the whole
                                     // item quantity once for each tagged activity, so an item with
                                     // two tagged activities counts its quantity twice.
-                                    if( fee.CalculationType == Ixrerio.Data.PLFeeCalcType.TagCost )
+                                    if( fee.CalculationType == Ixrerio.Data.PLFeeCalcType.PercentOfItems )
                                         info.AddItemActToBaseAmount( itemActBD, itemAct.Act, coverageUsed );
                                     else
                                         info.AddToQuantity( trItem.Qty, coverageUsed );
@@ -167,8 +167,8 @@ namespace Ixrerio.Busi.ProjAccum
             {
                 do
                 {
-                    if (fee.CalculationType == Ixrerio.Data.PLFeeCalcType.TagCountableCost ||
-                        fee.CalculationType == Ixrerio.Data.PLFeeCalcType.TagCountableQty)
+                    if (fee.CalculationType == Ixrerio.Data.PLFeeCalcType.PercentOfCmps ||
+                        fee.CalculationType == Ixrerio.Data.PLFeeCalcType.QtyOfCmps)
                     {
                         if (cmpDoc.HasTag(fee.TagName))
                         {
@@ -182,7 +182,7 @@ namespace Ixrerio.Busi.ProjAccum
 
                             // The amount and quantity are read for the coverage actually used,
                             // which is the old-style coverage when that mode is on.
-                            if (fee.CalculationType == Ixrerio.Data.PLFeeCalcType.TagCountableCost)
+                            if (fee.CalculationType == Ixrerio.Data.PLFeeCalcType.PercentOfCmps)
                             {
                                 // apply components values to info object
                                 info.AddRawToBaseAmountByCoverage(coverageUsed, 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Core.Data;
 using Core.Sys;
 using Ixrerio.Busi.Transfer;
+using Ixrerio.Busi.EstimateData;
 
 namespace Ixrerio.Busi.ProjAccum
 {

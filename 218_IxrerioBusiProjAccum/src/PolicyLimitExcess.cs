@@ -239,7 +239,7 @@ namespace Ixrerio.Busi.ProjAccum
                 int covID = _limits.Keys[idx];
                 // RC overage is reported only for coverages whose totals apply to the primary
                 // total. All others report ACV overage.
-                bool rcOverage = rptTotals.GetCoverageApplyTo(covID) == CovApplyTo.PrimaryTotal;
+                bool rcOverage = rptTotals.GetCoverageApplyTo(covID) == CovApplyTo.RCV;
                 overage += _limits.Values[idx].GetOverageAmount(rcOverage, includeSublimits, null);
             }
 
@@ -303,7 +303,7 @@ namespace Ixrerio.Busi.ProjAccum
             // coverage shares the limit of its shared-limit reference.
             int sharedCovID = isAddlCov ? cov.AssociatedCoverageID : cov.SharedLimitRefID;
             if (!_estData.Get(sharedCovID, out sharedCov) ||
-                (!isAddlCov && _estData.GetPolicyLimitAmount(sharedCov).IsZero()))
+                (!isAddlCov && SysMath.IsZero(_estData.GetPolicyLimitAmount(sharedCov))))
             {
                 // A non-additional coverage whose shared limit is missing or zero is still tracked
                 // when it has sublimits. It gets a zero aggregate so that only those sublimits
@@ -342,7 +342,7 @@ namespace Ixrerio.Busi.ProjAccum
             // capped at that limit, and the difference is kept as the offset. For example, a
             // shared limit of 50000 with an inner limit of 30000 gives a limit of 30000 and an
             // offset of 20000.
-            if (!innerCovLimit.IsZero() && sharedLimit.CompareDoubles(innerCovLimit) > 0)
+            if (!SysMath.IsZero(innerCovLimit) && SysMath.CompareDoubles(sharedLimit, innerCovLimit) > 0)
             {
                 reducingOffset = sharedLimit - innerCovLimit;
                 sharedLimit = innerCovLimit;
@@ -420,7 +420,7 @@ namespace Ixrerio.Busi.ProjAccum
             // With no single-item limit, an item is split in two: the ACV pass applies only its
             // ACV and the RC pass only its RC portion. With a single-item limit, the whole item is
             // applied on the ACV pass at once.
-            if (singleLimit.IsZero())
+            if (SysMath.IsZero(singleLimit))
             {
                 if (isAcvPass)
                 {
@@ -543,12 +543,12 @@ namespace Ixrerio.Busi.ProjAccum
             double amt1 = amt + recDepr;
             // Zero-valued items and zero quantities leave the limits untouched, as do unknown
             // sublimit IDs, and the contributions are then 0.
-            if (!amt1.IsZero() && !qty.IsZero() && Sublimits.TryGetValue(sublimitID, out sublimit))
+            if (!SysMath.IsZero(amt1) && !SysMath.IsZero(qty) && Sublimits.TryGetValue(sublimitID, out sublimit))
             {
                 // Multi-unit "EA" items with a single-item limit are split into one amount per
                 // unit, so that the single-item limit applies to each unit. For qty 1 or other
                 // units, the amount is applied as a whole.
-                if (qty.CompareDoubles(1) != 0 && unit == "EA" && !sublimit.SingleLimit.IsZero())
+                if (SysMath.CompareDoubles(qty, 1) != 0 && unit == "EA" && !SysMath.IsZero(sublimit.SingleLimit))
                 {
                     double[] amounts = GetEachAmounts(amt, qty);
                     double[] recDeprAmounts = GetEachAmounts(recDepr, qty);
@@ -585,7 +585,7 @@ namespace Ixrerio.Busi.ProjAccum
 
             // The split applies only with a nonzero single-item limit. Without one, splitting
             // would give the same total.
-            if (qty.CompareDoubles(1) != 0 && unit == "EA" && !_limitInfo.SingleLimit.IsZero())
+            if (SysMath.CompareDoubles(qty, 1) != 0 && unit == "EA" && !SysMath.IsZero(_limitInfo.SingleLimit))
             {
                 double[] amounts = GetEachAmounts(acvAmt, qty);
                 double[] recDeprAmounts = GetEachAmounts(recDepr, qty);
@@ -616,7 +616,7 @@ namespace Ixrerio.Busi.ProjAccum
 
             for (int i = 0; i < line; i++)
             {
-                if (i == 0 && !first.IsZero())
+                if (i == 0 && !SysMath.IsZero(first))
                 {
                     amounts[i] = first;
                 }
@@ -629,7 +629,7 @@ namespace Ixrerio.Busi.ProjAccum
 
             // Rounding to cents can leave the pieces off the original amount by a cent. The total
             // is adjusted back to amt.
-            amounts.AdjustTotal(amt);
+            SysMath.AdjustTotal(amounts, amt);
 
 
             return amounts;

@@ -51,22 +51,22 @@ namespace Ixrerio.Busi.ProjAccum
     {
       switch (amtsType)
       {
-        case EstimateAmountsType.IgnoreNone:
+        case EstimateAmountsType.None:
           return estData.UpdateWhenLastAccumulated_IgnoreNone;
 
-        case EstimateAmountsType.IgnoreAll:
+        case EstimateAmountsType.All:
           return estData.UpdateWhenLastAccumulated_IgnoreAll;
 
-        case EstimateAmountsType.IgnoreAllExceptCompQty:
+        case EstimateAmountsType.AllExceptCompQty:
           return estData.UpdateWhenLastAccumulated_IgnoreAllExceptCompQty;
           
-        case EstimateAmountsType.IgnoreCatTAM:
+        case EstimateAmountsType.CatTAM:
           return estData.UpdateWhenLastAccumulated_IgnoreCatTAM;
 
-        case EstimateAmountsType.IgnoreMILCatPhaseCatTAM:
+        case EstimateAmountsType.MILCatPhaseCatTAM:
           return estData.UpdateWhenLastAccumulated_IgnoreMILCatPhaseCatTAM;
           
-        case EstimateAmountsType.IgnorePhaseSumCatTAM:
+        case EstimateAmountsType.PhaseSumCatTAM:
           return estData.UpdateWhenLastAccumulated_IgnorePhaseSumCatTAM;
           
         // Types with no stale flag never force a rebuild once cached.
@@ -79,27 +79,27 @@ namespace Ixrerio.Busi.ProjAccum
     {
       switch (amtsType)
       {
-        case EstimateAmountsType.IgnoreNone:
+        case EstimateAmountsType.None:
           estData.ResetWhenLastAccumulated_IgnoreNone();
           break;
 
-        case EstimateAmountsType.IgnoreAll:
+        case EstimateAmountsType.All:
           estData.ResetWhenLastAccumulated_IgnoreAll();
           break;
 
-        case EstimateAmountsType.IgnoreAllExceptCompQty:
+        case EstimateAmountsType.AllExceptCompQty:
           estData.ResetWhenLastAccumulated_IgnoreAllExceptCompQty();
           break;
 
-        case EstimateAmountsType.IgnoreCatTAM:
+        case EstimateAmountsType.CatTAM:
           estData.ResetWhenLastAccumulated_IgnoreCatTAM();
           break;
 
-        case EstimateAmountsType.IgnoreMILCatPhaseCatTAM:
+        case EstimateAmountsType.MILCatPhaseCatTAM:
           estData.ResetWhenLastAccumulated_IgnoreMILCatPhaseCatTAM();
           break;
 
-        case EstimateAmountsType.IgnorePhaseSumCatTAM:
+        case EstimateAmountsType.PhaseSumCatTAM:
           estData.ResetWhenLastAccumulated_IgnorePhaseSumCatTAM();
           break;
 
@@ -142,28 +142,28 @@ namespace Ixrerio.Busi.ProjAccum
       switch (ignoreFlags)
       {
         case ProjAmountsIgnore.IgnoreNone:
-          CalculateAmounts(estData, ProjAmountsIgnore.IgnoreNone, EstimateAmountsType.IgnoreNone, out projAmts);
+          CalculateAmounts(estData, ProjAmountsIgnore.IgnoreNone, EstimateAmountsType.None, out projAmts);
           break;
         
         case ProjAmountsIgnore.IgnoreCatTimeAndMaterial:
-          CalculateAmounts(estData, ProjAmountsIgnore.IgnoreCatTimeAndMaterial, EstimateAmountsType.IgnoreCatTAM, out projAmts);
+          CalculateAmounts(estData, ProjAmountsIgnore.IgnoreCatTimeAndMaterial, EstimateAmountsType.CatTAM, out projAmts);
           break;
           
         case ProjAmountsIgnore.IgnoreAll:
-          CalculateAmounts(estData, ProjAmountsIgnore.IgnoreAll, EstimateAmountsType.IgnoreAll, out projAmts);
+          CalculateAmounts(estData, ProjAmountsIgnore.IgnoreAll, EstimateAmountsType.All, out projAmts);
           break;
 
         case ProjAmountsIgnore.IgnoreAllExceptCompQty:
-          CalculateAmounts(estData, ProjAmountsIgnore.IgnoreAllExceptCompQty, EstimateAmountsType.IgnoreAllExceptCompQty, out projAmts);
+          CalculateAmounts(estData, ProjAmountsIgnore.IgnoreAllExceptCompQty, EstimateAmountsType.AllExceptCompQty, out projAmts);
           break;
           
         // Combined-flag constants let these composite masks match as single switch cases.
         case IGNORE_MIL_CAT_PHASE_CAT_TAM:
-          CalculateAmounts(estData, IGNORE_MIL_CAT_PHASE_CAT_TAM, EstimateAmountsType.IgnoreMILCatPhaseCatTAM, out projAmts);
+          CalculateAmounts(estData, IGNORE_MIL_CAT_PHASE_CAT_TAM, EstimateAmountsType.MILCatPhaseCatTAM, out projAmts);
           break;
           
         case IGNORE_PHASE_SUM_CAT_TAM:
-          CalculateAmounts(estData, IGNORE_PHASE_SUM_CAT_TAM, EstimateAmountsType.IgnorePhaseSumCatTAM, out projAmts);
+          CalculateAmounts(estData, IGNORE_PHASE_SUM_CAT_TAM, EstimateAmountsType.PhaseSumCatTAM, out projAmts);
           break;
           
         default:

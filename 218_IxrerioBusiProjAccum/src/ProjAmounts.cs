@@ -180,7 +180,7 @@ namespace Ixrerio.Busi.ProjAccum
                 {
                     _factoredCovs = new SysDictionary<int>();
 
-                    if (EstData.Xm8State.IsAvailable(AvailableEnum.LATESTF))
+                    if (EstData.Xm8State.IsAvailable(AvailableEnum.CoverageFactor))
                     {
                         CoverageDoc cov;
                         CoveragesDoc covContainer = EstData.Adm.CoverageLossInfo.Coverages;
@@ -636,7 +636,7 @@ namespace Ixrerio.Busi.ProjAccum
                                 instance.addons += sumInfo.Addons;
                             }
                         }
-                        while (activities.GetNext(out activity));
+                        while (activities.GetNext(ref activity));
                     }
                 }
                 while (LaborMinimumVirtualizor.GetNextSum(null, null, null, null, 0, sumItem, out sumItem) && sumItem != null);
@@ -663,7 +663,7 @@ namespace Ixrerio.Busi.ProjAccum
                 {
                     AccumulateGroupingFull(child);
                 }
-                while (grp.GetNext(out child) && child != null);
+                while (grp.GetNext(ref child) && child != null);
             }
 
             int grpID = grp.ID;
@@ -677,7 +677,7 @@ namespace Ixrerio.Busi.ProjAccum
             RoomInfo roomInfo = new RoomInfo();
 
             // We don't fill the dimension values for groups with subroom0's.
-            if (!grp.GetFirst(out child) && (ProjAmountsIgnore.IgnoreDimensions & _settings.Ignore) <= 0)
+            if (!grp.GetFirst(out child) && (ProjAmountsIgnore.IgnoreDimVars & _settings.Ignore) <= 0)
             {
                 roomInfo.DimVars.FillFromGrp(_settings, grp);
             }
@@ -691,7 +691,7 @@ namespace Ixrerio.Busi.ProjAccum
                 do
                 {
                     // Every line is counted, including lines the filter then rejects.
-                    if (item.Type == ItemType.Line)
+                    if (item.Type == ItemType.SummaryRef)
                     {
                         ++TotalLineItems;
                     }
@@ -728,7 +728,7 @@ namespace Ixrerio.Busi.ProjAccum
                         }
                     }
                 }
-                while (itemContainer.GetNext(out item));
+                while (itemContainer.GetNext(ref item));
             }
 
             /* TAG: Groups-only handling */
@@ -916,7 +916,7 @@ namespace Ixrerio.Busi.ProjAccum
             ItemDoc refItem;
             // A note or other non-line item is tested against the line it is attached to. If that
             // line can't be found, the item is kept.
-            if (item.Type != ItemType.Line && item.Attached)
+            if (item.Type != ItemType.SummaryRef && item.Attached)
             {
                 if (!item.GetItemAttachedTo(out refItem) || refItem == null)
                 {
@@ -931,7 +931,7 @@ namespace Ixrerio.Busi.ProjAccum
             TransferItemDoc trItem;
             // If the transfer item can't be resolved the item is dropped. This is not flagged as a
             // report-settings exclusion.
-            if (!getTrItemHandler(refItem, ItemFlags.NoteHandling|ItemFlags.GetFromPLIfAvailable, out trItem))
+            if (!getTrItemHandler(refItem, ItemFlags.Item | ItemFlags.Attributes, out trItem))
             {
                 return false;
             }
@@ -1021,7 +1021,7 @@ namespace Ixrerio.Busi.ProjAccum
 
             // Certain project totals, like v23 unit count, serache for structural lines
             // in the project (non-MIL), which resolves the associated unit quantity for all altzoned lines...
-            if (item.Type == ItemType.Line)
+            if (item.Type == ItemType.SummaryRef)
             {
                 if (!trItem.IsFromMIL)
                 {
@@ -1069,7 +1069,7 @@ namespace Ixrerio.Busi.ProjAccum
             }
 
             // We are done with anything that is not an alteration line
-            if (trItem.Type != Core.Data.Estimation.ItemType.Line)
+            if (trItem.Type != Jalterel.Core.Project.TransferItemType.Item)
             {
                 // Increase note & pcm count by coverage...
                 roomInfo.IncreaseItemCount(trItem.KnownCoverageID);
@@ -1442,7 +1442,7 @@ namespace Ixrerio.Busi.ProjAccum
                 // Depreciation is cleared, and coverage, sublimit and PWI are taken from the
                 // upgrade item. The subtraction then lands in the same buckets as the upgrade
                 // amounts.
-                origItemTrItem.DeprecType = DeprecType.None;
+                origItemTrItem.DeprecType = DeprecType.Unknown;
                 origItemTrItem.Deprec = 0;
                 origItemTrItem.KnownCoverageID = upgradeTrItem.KnownCoverageID;
                 origItemTrItem.KnownSubLimitCoverageID = upgradeTrItem.KnownSubLimitCoverageID;
@@ -1511,7 +1511,7 @@ namespace Ixrerio.Busi.ProjAccum
                         NonComponentEquipment.Add(eqAmt, trItem.PaidIfIncurred);
                     }
                 }
-                while (trItem.ItemActivities.GetNext(out actDoc));
+                while (trItem.ItemActivities.GetNext(ref actDoc));
             }
         }
 
@@ -1525,7 +1525,7 @@ namespace Ixrerio.Busi.ProjAccum
             EstData estData = _settings.EstData;
             // BSCs exist only under the home office labor cost model without a global labor
             // efficiency override.
-            if (estData.Prm.LaborCostModel != LCMChoice.HomeOffice || estData.LaborEfficienciesType == LaborEfficienciesType.GlobalOverride)
+            if (estData.Prm.LaborCostModel != LCMChoice.BSC || estData.LaborEfficienciesType == LaborEfficienciesType.NewConstruction)
             {
                 return; // no BSCs whatsoever
             }
@@ -1678,7 +1678,7 @@ namespace Ixrerio.Busi.ProjAccum
                     int sumID = EstData.GetSumIDFromLinID(linID);
                     // Lines with no summary item, or whose summary item can't be loaded, are
                     // skipped.
-                    if (sumID <= 0 || !EstData.Get(sumID, ref sum)) continue;
+                    if (sumID <= 0 || !EstData.Get(sumID, out sum)) continue;
                     SumActivitiesDoc sumActs = sum.SumActivities;
                     SumActivityDoc sumAct;
                     if (sumActs.GetFirst(out sumAct))
@@ -1689,7 +1689,7 @@ namespace Ixrerio.Busi.ProjAccum
                             // Make sure BSC flag is set for this upgraded comp:
                             SumAssembliesDoc assemblies = sumAct.SumAssemblies;
                             SumAssemblyDoc asmb = null;
-                            if (assemblies.GetFirst(ref asmb))
+                            if (assemblies.GetFirst(out asmb))
                             {
                                 do
                                 {
@@ -1713,7 +1713,7 @@ namespace Ixrerio.Busi.ProjAccum
                                 while (assemblies.GetNext(ref asmb));
                             }
                         }
-                        while (sumActs.GetNext(out sumAct));
+                        while (sumActs.GetNext(ref sumAct));
                     }
                 }
             }
@@ -1731,7 +1731,7 @@ namespace Ixrerio.Busi.ProjAccum
             return cmpInfo != null
                 && cmpInfo.Div == "L"
                 && _settings.EstData.Get(cmpInfo.CmpID, out cmp) 
-                && cmp.LaborEfficiency == LaborEfficienciesType.Standard 
+                && cmp.LaborEfficiency == LaborEfficienciesType.RSRWithBreakout 
                 && cmp.BscApplies
                 && cmpInfo.ApplyBsc
                 && cmpInfo.AtLeastOneItemNonCredit
@@ -1950,7 +1950,7 @@ namespace Ixrerio.Busi.ProjAccum
                 {
                     AddPermitOrFeeToTotal(fee);
                 }
-                while (feeContainer.GetNext(out fee) && fee != null);
+                while (feeContainer.GetNext(ref fee) && fee != null);
             }
 
             // Do any Price List Fees and calculate/add to total.
@@ -1962,7 +1962,7 @@ namespace Ixrerio.Busi.ProjAccum
                 {
                     AddPLFeeToTotal(plFee);
                 }
-                while (plFeeContainer.GetNext(out plFee) && plFee != null);
+                while (plFeeContainer.GetNext(ref plFee) && plFee != null);
             }
 
             // Need to accumulate report totals again since this changed!
@@ -1987,16 +1987,16 @@ namespace Ixrerio.Busi.ProjAccum
 
             switch (fee.CalculationType)
             {
-                case PermitFeeCalcType.BasedOnLaborHours:
+                case PermitFeeCalcType.LaborHours:
                     CalculatePermitOrFeeBasedOnLaborHrs(fee, info);
                     break;
-                case PermitFeeCalcType.BasedOnPercentageOfItems:
+                case PermitFeeCalcType.PercentOfItems:
                     CalculatePermitOrFeeBasedOnPercentOfItems(fee, info);
                     break;
-                case PermitFeeCalcType.BasedOnPersonDays:
+                case PermitFeeCalcType.PerPersonDay:
                     CalculatePermitOrFeeBasedOnPersonDays(fee, info);
                     break;
-                case PermitFeeCalcType.BasedOnPercentageOfCov:
+                case PermitFeeCalcType.PercentOfCoverage:
                     CalculatePermitOrFeeBasedOnPercentOfCov(fee, info);
                     break;
                 default:
@@ -2217,12 +2217,12 @@ namespace Ixrerio.Busi.ProjAccum
             // Calculation types not listed here add nothing.
             switch (fee.CalculationType)
             {
-                case PLFeeCalcType.AmountOrPercentOfCov:
-                case PLFeeCalcType.PercentOfDistributedWithEPD:
+                case PLFeeCalcType.PercentOfItems:
+                case PLFeeCalcType.PercentOfCmps:
                     CalculatePLFeeBasedOnPercent(fee, info);
                     break;
-                case PLFeeCalcType.Quantity:
-                case PLFeeCalcType.QuantityInMaterialCategory:
+                case PLFeeCalcType.QtyOfItems:
+                case PLFeeCalcType.QtyOfCmps:
                     CalculatePLFeeBasedOnQty(fee, info);
                     break;
             }
@@ -2479,7 +2479,7 @@ namespace Ixrerio.Busi.ProjAccum
             {
                 // We are adding addons in & adding in the amount that is taxed...
                 return cValues.AddonsOnTaxTypeTaxNums == null ? extPrice.BasePrice
-                        : extPrice.BasePrice + extPrice.GetTax(cValues.AddonsOnTaxTypeTaxNums, ExtendedPriceData.TaxType.Regular);
+                        : extPrice.BasePrice + extPrice.GetTax(cValues.AddonsOnTaxTypeTaxNums, ExtendedPriceData.TaxType.TaxBeforeAddons);
             }
             return 0;
         }
@@ -2492,52 +2492,52 @@ namespace Ixrerio.Busi.ProjAccum
         {
             if (cValues.eptType == ExtPriceTaxType.SubtotalBase)
             {
-                return extPrice.GetTaxBase(ExtendedPriceData.TaxType.Regular, cValues.taxNum);
+                return extPrice.GetTaxBase(ExtendedPriceData.TaxType.TaxBeforeAddons, cValues.taxNum);
             }
             if (cValues.eptType == ExtPriceTaxType.Subtotal)
             {
-                return extPrice.GetTax(ExtendedPriceData.TaxType.Regular, cValues.taxNum);
+                return extPrice.GetTax(ExtendedPriceData.TaxType.TaxBeforeAddons, cValues.taxNum);
             }
 
             if (cValues.eptType == ExtPriceTaxType.AddonsBase)
             {
-                return extPrice.GetTaxBase(ExtendedPriceData.TaxType.Addons, cValues.taxNum);
+                return extPrice.GetTaxBase(ExtendedPriceData.TaxType.TaxOnAddons, cValues.taxNum);
             }
             if (cValues.eptType == ExtPriceTaxType.Addons)
             {
-                return extPrice.GetTax(ExtendedPriceData.TaxType.Addons, cValues.taxNum);
+                return extPrice.GetTax(ExtendedPriceData.TaxType.TaxOnAddons, cValues.taxNum);
             }
 
             if (cValues.eptType == ExtPriceTaxType.TotalBase)
             {
-                return extPrice.GetTaxBase(ExtendedPriceData.TaxType.TotalBase, cValues.taxNum);
+                return extPrice.GetTaxBase(ExtendedPriceData.TaxType.TaxTotal, cValues.taxNum);
             }
             if (cValues.eptType == ExtPriceTaxType.Total)
             {
-                return extPrice.GetTax(ExtendedPriceData.TaxType.TotalBase, cValues.taxNum);
+                return extPrice.GetTax(ExtendedPriceData.TaxType.TaxTotal, cValues.taxNum);
             }
 
             if (cValues.eptType == ExtPriceTaxType.ContSupply)
             {
-                return extPrice.GetTax(ExtendedPriceData.TaxType.ContSupply, cValues.taxNum);
+                return extPrice.GetTax(ExtendedPriceData.TaxType.TaxBeforeAddonsMatCS, cValues.taxNum);
             }
             if (cValues.eptType == ExtPriceTaxType.NonContSupply)
             {
-                return extPrice.GetTax(ExtendedPriceData.TaxType.NonContSupply, cValues.taxNum);
+                return extPrice.GetTax(ExtendedPriceData.TaxType.TaxBeforeAddonsMatNCS, cValues.taxNum);
             }
 
             if (cValues.eptType == ExtPriceTaxType.ContSupplyBase)
             {
-                return extPrice.GetTaxBase(ExtendedPriceData.TaxType.ContSupply, cValues.taxNum);
+                return extPrice.GetTaxBase(ExtendedPriceData.TaxType.TaxBeforeAddonsMatCS, cValues.taxNum);
             }
             if (cValues.eptType == ExtPriceTaxType.NonContSupplyBase)
             {
-                return extPrice.GetTaxBase(ExtendedPriceData.TaxType.NonContSupply, cValues.taxNum);
+                return extPrice.GetTaxBase(ExtendedPriceData.TaxType.TaxBeforeAddonsMatNCS, cValues.taxNum);
             }
 
             if (cValues.eptType == ExtPriceTaxType.Material)
             {
-                return extPrice.GetTax(ExtendedPriceData.TaxType.Material, cValues.taxNum);
+                return extPrice.GetTax(ExtendedPriceData.TaxType.TaxMaterialTotal, cValues.taxNum);
             }
             return 0;
         }
@@ -2716,7 +2716,7 @@ namespace Ixrerio.Busi.ProjAccum
             {
                 TransferItemDoc trItem;
                 trItem = TransferItemDoc.Create();
-                if (trItem.GetFromLinObj(EstData, itemID) != ErrorStatus.NoError)
+                if (trItem.GetFromLinObj(EstData, itemID) != ErrorStatus.Success)
                 {
                     continue;
                 }
@@ -2788,7 +2788,7 @@ namespace Ixrerio.Busi.ProjAccum
             // Excludes deprec in all circumstances:
             if (_settings.ExcludeDepreciation)
             {
-                trItem.DeprecType = DeprecType.None;
+                trItem.DeprecType = DeprecType.Unknown;
                 trItem.Deprec = 0;
             }
             else
@@ -2799,7 +2799,7 @@ namespace Ixrerio.Busi.ProjAccum
                     // Wheter it is or not, test to see if we are suppressing it in totals:
                     if (_settings.ExcludeRecDeprec)
                     {
-                        trItem.DeprecType = DeprecType.None;
+                        trItem.DeprecType = DeprecType.Unknown;
                         trItem.Deprec = 0;
                     }
 
@@ -2839,7 +2839,7 @@ namespace Ixrerio.Busi.ProjAccum
                 {
                     do
                     {
-                        _applyToAcv.Add(cg.ID, cg.GetApplyTo() == CovApplyTo.ACVOnly);
+                        _applyToAcv.Add(cg.ID, cg.GetApplyTo() == CovApplyTo.ACV);
                     }
                     while (cvg.GetNext(true, ref cg));
                 }
@@ -2874,7 +2874,7 @@ namespace Ixrerio.Busi.ProjAccum
             {
                 int upgradeItemID = upgradeIdRefList[i];
                 TransferItemDoc trItem = TransferItemDoc.Create();
-                if (trItem.GetFromLinObj(EstData, upgradeItemID) != ErrorStatus.NoError)
+                if (trItem.GetFromLinObj(EstData, upgradeItemID) != ErrorStatus.Success)
                 {
                     continue;
                 }
@@ -3002,7 +3002,7 @@ namespace Ixrerio.Busi.ProjAccum
                     lrDoc.DirectReplacement = rt.GetRCVReplServByCov(covID);
                     lrDoc.PriorPayments = rt.GetAdvancePaymentsByCov(covID);
                     lrDoc.Coinsurance = rt.GetCoinsuranceACVByCov(covID);
-                    lrDoc.OverLimits = (coverage.GetApplyTo() == CovApplyTo.ACVOnly
+                    lrDoc.OverLimits = (coverage.GetApplyTo() == CovApplyTo.ACV
                         ? rt.GetAmountOverLimitsACVByCov(covID)
                         : rt.GetAmountOverLimitsFullRCByCov(covID));
                     lrDoc.Salvage = rt.GetSalvageInsuredByCov(covID);

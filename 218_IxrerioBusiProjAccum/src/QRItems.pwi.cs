@@ -177,7 +177,7 @@ namespace Ixrerio.Busi.ProjAccum
                 _idToIdxLookup.Add(groupRefID, _roomInfoList.Count - 1);
             }
 
-            QrDataItemsDoc items = groupDoc.Items;
+            QrDataGroupDoc items = groupDoc;
             QrDataItemDoc itemDoc;
 
             if (items.GetFirst(out itemDoc))
@@ -283,7 +283,7 @@ namespace Ixrerio.Busi.ProjAccum
         {
             // Original rooms must be named from the original estimate, because their groups may
             // not exist in the current one.
-            LaborMinimumVirtualizor virtualizor = _actionType == QRDataActionType.Original
+            LaborMinimumVirtualizor virtualizor = _actionType == QRDataActionType.Removed
                 ? _qrEstData.OriginalVirtualizor
                 : _qrEstData.CurrentVirtualizor;
 
@@ -511,7 +511,7 @@ namespace Ixrerio.Busi.ProjAccum
 
             QrDataItemActDoc itemAct;
 
-            if (qrItem.Acts.GetFirst(out itemAct))
+            if (qrItem.GetFirst(out itemAct))
             {
                 do
                 {
@@ -529,7 +529,7 @@ namespace Ixrerio.Busi.ProjAccum
                         Totals.Add(new QRAccumTotals(itemAct.RCV, itemAct.Depreciation, itemAct.ACV));
                     }
                 }
-                while (qrItem.Acts.GetNext(ref itemAct));
+                while (qrItem.GetNext(ref itemAct));
             }
         }
 
@@ -607,7 +607,7 @@ namespace Ixrerio.Busi.ProjAccum
         {
             // This follows the activity's own action type rather than the item's removed flag, so
             // the two halves of one item may use different estimates.
-            EstData estData = actInfo.ActionType == QRDataActionType.Original ? _qrEstData.OriginalEstData : _qrEstData.CurrentEstData;
+            EstData estData = actInfo.ActionType == QRDataActionType.Removed ? _qrEstData.OriginalEstData : _qrEstData.CurrentEstData;
             return GetFullItemDescription(estData,
                                           this.Category,
                                           this.Selector,
@@ -629,7 +629,7 @@ namespace Ixrerio.Busi.ProjAccum
              string lineNum)
         {
             string expDesc;
-            estData.ExpandDesc(grpID, estData.Translator.ItemDescToDisplay(catCode, selCode, itemDesc), calc, 0.00, DeprecUse.Act, null, out expDesc);
+            estData.ExpandDesc(grpID, estData.Translator.ItemDescToDisplay(catCode, selCode, itemDesc), calc, 0.00, DeprecUse.Normal, null, out expDesc);
 
             string actSlDesc = estData.Translator.ActDescToDisplay(actCode, Act.GetActivityDescription(actCode));
             // The result has the form "12. <activity> <expanded description>". The line number may

@@ -381,7 +381,7 @@ namespace Ixrerio.Busi.ProjAccum {
 				this._salvageInsured.Set(covID, SysMath.Round(totals.CalculateSum(cValues), 2));
 				// For the chosen coverage, the retention value replaces the computed insured
 				// salvage. Other coverages keep the summed value.
-				if (estData.Prm.SalvageOption == SalvageOptionEnum.ApplySalvageOrRetentionByCoverage) {
+				if (estData.Prm.SalvageOption == SalvageOptionEnum.LumpSum) {
 					if (covID == estData.Prm.SalvageCoverageID) {
 						this._salvageInsured.Set(covID, retention);
 					}

@@ -142,7 +142,7 @@ namespace Ixrerio.Busi.ProjAccum
 
         CovApplyTo applyTo = cov.GetApplyTo();
         // Apply-to values other than RC and ACV turn on both the ACV and RC penalties.
-        bool acvSelected = applyTo != CovApplyTo.RC;
+        bool acvSelected = applyTo != CovApplyTo.RCV;
         bool rcSelected = applyTo != CovApplyTo.ACV;
 
         

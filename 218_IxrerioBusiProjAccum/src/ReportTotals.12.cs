@@ -94,7 +94,7 @@ namespace Ixrerio.Busi.ProjAccum
                                           ? factoredRCV : salvageAndDeductAmt;
                         }
                     }
-                    isApplyToACV = covDoc.GetApplyTo() == CovApplyTo.ApplyACV;
+                    isApplyToACV = covDoc.GetApplyTo() == CovApplyTo.ACV;
                 }
 
                 // Penalties larger than the overage give a ranking value of zero, never a negative
@@ -395,7 +395,7 @@ namespace Ixrerio.Busi.ProjAccum
                 // The PWI availability follows the apply-to setting. ACV coverages build on the
                 // ACV net claim, and all others build on the RC net claim plus recoverable
                 // depreciation.
-                if (apply == CovApplyTo.ApplyACV)
+                if (apply == CovApplyTo.ACV)
                 {
                     _actualPWIAvailable.Set(covID, SysMath.AtLeastZero(SysMath.Round(_rcvWithAddonsPWI.GetAmountByID(covID) - _coinsACVAdjPWI.GetAmountByID(covID) -
                             _deductResidualACVPWIAdj.GetAmountByID(covID) - _amtOverLimitsResACVPWIAdj.GetAmountByID(covID) -
@@ -427,7 +427,7 @@ namespace Ixrerio.Busi.ProjAccum
                 int covID = _covs.Keys[ndx];
                 // Without a coverage document the coverage is treated as applying to both, so it
                 // gets the compare-and-choose path.
-                CovApplyTo covApply = CovApplyTo.ApplyBoth;
+                CovApplyTo covApply = CovApplyTo.BOTH;
                 CoverageDoc covDoc;
                 if (_projAmts.EstData.Get(covID, out covDoc))
                 {
@@ -436,7 +436,7 @@ namespace Ixrerio.Busi.ProjAccum
 
 
                 // solvelio
-                if (covApply == CovApplyTo.ApplyBoth)
+                if (covApply == CovApplyTo.BOTH)
                 {
                     CalculateSolveLioTotalsThatRelyOnApplyTo(covID, true);
                     // Read immediately after the ACV pass, because the RC pass overwrites
@@ -451,7 +451,7 @@ namespace Ixrerio.Busi.ProjAccum
                 }
                 else
                 {
-                    CalculateSolveLioTotalsThatRelyOnApplyTo(covID, covApply == CovApplyTo.ApplyACV);
+                    CalculateSolveLioTotalsThatRelyOnApplyTo(covID, covApply == CovApplyTo.ACV);
                 }
             }
         }

@@ -21,7 +21,7 @@ namespace Ixrerio.Busi.ProjAccum
 
 			// A non-opening coverage is first set to zero, but the calculation below still runs
 			// and overwrites that value.
-			if(cov != null && cov.GetApplyTo() == CovApplyTo.NonOpening)
+			if(cov != null && cov.GetApplyTo() == CovApplyTo.ACV)
 				_ebrcbRecDepr.Set(covID, 0);
 
 			double ebrcbRecDepr;
@@ -228,19 +228,19 @@ namespace Ixrerio.Busi.ProjAccum
 						// The isValueFlag true and false results go to the plain and Pwi totals.
 						// Each quantity is rounded to hundredths before it is added, so the
 						// per-coverage totals are sums of rounded values.
-						double qty = SysMath.Round(cmpInfo.GetQty(covID, isValueFlag: true, forAllActTypes: true, incFactors: false), 2);
+						double qty = SysMath.Round(cmpInfo.GetQty(covID, true, true, false), 2);
 						_laborHoursTotal.Add(covID, qty);
-						qty = SysMath.Round(cmpInfo.GetQty(covID, isValueFlag: false, forAllActTypes: true, incFactors: false), 2);
+						qty = SysMath.Round(cmpInfo.GetQty(covID, false, true, false), 2);
 						_laborHoursTotalPwi.Add(covID, qty);
 						// Unadjusted Labor Hours Total
-						qty = SysMath.Round(cmpInfo.GetUnadjustedQty(covID, isValueFlag: true, forAllActTypes: true, incFactors: false), 2);
+						qty = SysMath.Round(cmpInfo.GetUnadjustedQty(covID, true, true, false), 2);
 						_unadjLaborHoursTotal.Add(covID, qty);
-						qty = SysMath.Round(cmpInfo.GetUnadjustedQty(covID, isValueFlag: false, forAllActTypes: true, incFactors: false), 2);
+						qty = SysMath.Round(cmpInfo.GetUnadjustedQty(covID, false, true, false), 2);
 						_unadjLaborHoursTotalPwi.Add(covID, qty);
 						// Labor Units Total
-						qty = SysMath.Round(cmpInfo.GetUnadjustedQty(covID, isValueFlag: true, forAllActTypes: true, incFactors: false) * unitsPerHour, 2);
+						qty = SysMath.Round(cmpInfo.GetUnadjustedQty(covID, true, true, false) * unitsPerHour, 2);
 						_laborUnitsTotal.Add(covID, qty);
-						qty = SysMath.Round(cmpInfo.GetUnadjustedQty(covID, isValueFlag: false, forAllActTypes: true, incFactors: false) * unitsPerHour, 2);
+						qty = SysMath.Round(cmpInfo.GetUnadjustedQty(covID, false, true, false) * unitsPerHour, 2);
 						_laborUnitsTotalPwi.Add(covID, qty);
 					}
 				}
@@ -252,7 +252,7 @@ namespace Ixrerio.Busi.ProjAccum
 					{
 						// Homeowner labour adds only the valued, adjusted hours. It keeps no Pwi,
 						// unadjusted or unit totals.
-						double qty = SysMath.Round(cmpInfo.GetQty(covID, isValueFlag: true, forAllActTypes: true, incFactors: false), 2);
+						double qty = SysMath.Round(cmpInfo.GetQty(covID, true, true, false), 2);
 						_hmOwLaborHoursTotal.Add(covID, qty);
 					}
 				}
@@ -325,7 +325,7 @@ namespace Ixrerio.Busi.ProjAccum
 				// Taxes are listed when all O&P types are wanted, for homeowner repairs, or when
 				// the tax's O&P setting matches the requested split. A null tax entry is skipped
 				// for the OP and NonOP splits.
-				if(opType == OPBreakdown.Type.All || rbType == RepairedByBreakdown.Type.Homeowner || (opType == OPBreakdown.Type.OP && thisTax != null && thisTax.TaxOP == SalesTaxDoc.TaxOPType.O_P) || (opType == OPBreakdown.Type.NonOP && thisTax != null && thisTax.TaxOP != SalesTaxDoc.TaxOPType.O_P))
+				if(opType == OPBreakdown.Type.All || rbType == RepairedByBreakdown.Type.Homeowner || (opType == OPBreakdown.Type.OP && thisTax != null && thisTax.TaxOP == SalesTaxDoc.TaxOPType.OPOnTax) || (opType == OPBreakdown.Type.NonOP && thisTax != null && thisTax.TaxOP != SalesTaxDoc.TaxOPType.OPOnTax))
 				{
 					cValues.taxNum = i;
 					TradeSummaryRowWithCovInfo tax = FillTradeSummaryRowWithCovInfo(subTotals, cValues, false);

@@ -5,7 +5,7 @@ namespace Ixrerio.Busi.ProjAccum
 	using System;
 	using System.Collections.Generic;
 	using Core.Sys;
-	using Busi.Estimating;
+	using Busi.EstimateData;
 	using Busi.Monetary;
 	using Busi.PL;
 	using Data;
@@ -27,17 +27,8 @@ namespace Ixrerio.Busi.ProjAccum
 	/// <seealso cref="AccumReportTotals" />
 	public partial class ReportTotals
 	{
-        #region Member Fields
-
-		private ProjAmounts _projAmts;
-		private CoverageCollection _covs;
-		private List<int> _taxNums;
-		private List<int> _addonsOnTaxTaxNums;
-		private bool _isCanada;
-		private bool _isSF;
-		private bool _useNew28Calc;
-
-        #endregion Member Fields
+        // The member fields (_projAmts, _covs, _taxNums, _addonsOnTaxTaxNums, _isCanada, _isSF,
+        // _useNew28Calc) are declared once, in ReportTotals.cs.
 
 		/// <summary>
 		/// Constructor.

@@ -221,9 +221,9 @@ namespace Ixrerio.Busi.ProjAccum
                     var taxOp = doc.TaxOP;
                     // IndexOf is case-sensitive, so lowercase letters select nothing. A TaxOP
                     // value other than these three is never counted, whatever the filter holds.
-                    if ((taxOp == SalesTaxDoc.TaxOPType.Addons && filter.IndexOf('A') > -1)
-                        || (taxOp == SalesTaxDoc.TaxOPType.Taxes && filter.IndexOf('T') > -1)
-                        || (taxOp == SalesTaxDoc.TaxOPType.None && filter.IndexOf('N') > -1))
+                    if ((taxOp == SalesTaxDoc.TaxOPType.OPOnTax && filter.IndexOf('A') > -1)
+                        || (taxOp == SalesTaxDoc.TaxOPType.TaxOnOP && filter.IndexOf('T') > -1)
+                        || (taxOp == SalesTaxDoc.TaxOPType.Neither && filter.IndexOf('N') > -1))
                     {
                         // A covID of -1 means no single coverage. The amount comes from the total
                         // keyed by the tax index alone, not from one coverage's cell.

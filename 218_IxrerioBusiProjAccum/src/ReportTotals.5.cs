@@ -5,6 +5,7 @@ using Ixrerio.Data.ProjDoc;
 using Core.Sys;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjPLShared;
+using SalesTaxDoc = Ixrerio.Data.ProjPLShared.SalesTaxDoc;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Monetary;
@@ -88,7 +89,7 @@ namespace Ixrerio.Busi.ProjAccum
 				{
 					case CovApplyTo.ACV:
 						return acvBD.GetAmountByID(covID);
-					case CovApplyTo.ReplacementCost:
+					case CovApplyTo.RCV:
 						return rcBD.GetAmountByID(covID);
 				}
 			}
@@ -110,7 +111,7 @@ namespace Ixrerio.Busi.ProjAccum
 				{
 					case CovApplyTo.ACV:
 						return acvBD.GetAmountByID(covID) + manACVBD.GetAmountByID(covID);
-					case CovApplyTo.ReplacementCost:
+					case CovApplyTo.RCV:
 						return rcBD.GetAmountByID(covID) + manRCBD.GetAmountByID(covID);
 				}
 			}
@@ -130,7 +131,7 @@ namespace Ixrerio.Busi.ProjAccum
 				return GetCoverageApplyTo(covDoc);
 			}
 
-			return CovApplyTo.ReplacementCost;
+			return CovApplyTo.RCV;
 		}
 
 		/// <summary>
@@ -144,7 +145,7 @@ namespace Ixrerio.Busi.ProjAccum
 			switch (applyTo)
 			{
 				case CovApplyTo.ACV:
-				case CovApplyTo.ReplacementCost:
+				case CovApplyTo.RCV:
 					return applyTo;
 				default:
 					var covID = covDoc.ID;
@@ -170,9 +171,9 @@ namespace Ixrerio.Busi.ProjAccum
 					// so ACV wins only when strictly larger. For example ac = 900.00 and rc =
 					// 900.00 gives ReplacementCost, while ac = 900.01 and rc = 900.00 gives ACV.
 					// CompareDoubles is used so that near-equal doubles count as a tie.
-					if (ac.CompareDoubles(rc) <= 0)
+					if (SysMath.CompareDoubles(ac, rc) <= 0)
 					{
-						return CovApplyTo.ReplacementCost;
+						return CovApplyTo.RCV;
 					}
 
 					return CovApplyTo.ACV;
@@ -209,7 +210,7 @@ namespace Ixrerio.Busi.ProjAccum
 		/// branches read from _rtManualAdj rather than from the local breakdowns.
 		/// </summary>
 		public double GetAmountOverLimitsFullByCov(int covID) =>
-				GetCoverageApplyTo(covID) != CovApplyTo.ReplacementCost
+				GetCoverageApplyTo(covID) != CovApplyTo.RCV
 					? GetAmountOverLimitsACVByCov(covID)
 					: GetAmountOverLimitsFullRCByCov(covID);
 

@@ -296,7 +296,7 @@ namespace Ixrerio.Busi.ProjAccum {
             // Labor burden is computed only under the simple labor cost model. For other models
             // this returns early and the _bsc fields keep whatever they held, which
             // CalculateSubtotals then reads.
-            if (_projAmts.EstData.Prm.LaborCostModel != LCMChoice.Simple) {
+            if (_projAmts.EstData.Prm.LaborCostModel != LCMChoice.BSC) {
                 return; // no bsc if not simple
             }
 

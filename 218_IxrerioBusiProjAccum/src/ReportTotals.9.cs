@@ -125,7 +125,7 @@ namespace Ixrerio.Busi.ProjAccum
                                 // Only taxes whose TaxOP is Deprec are added. If the list is
                                 // empty, or no tax has this type, the three sums stay 0 and the
                                 // results below equal the amounts without taxes.
-                                if (doc.TaxOP == SalesTaxDoc.TaxOPType.Deprec)
+                                if (doc.TaxOP == SalesTaxDoc.TaxOPType.OPOnTax)
                                 {
                                     act.taxNum = num;
 
@@ -294,7 +294,7 @@ namespace Ixrerio.Busi.ProjAccum
 
                     // With the multiple addon categories module, the amount is built from the
                     // per-category totals instead of one sum over all items.
-                    var isAvailable = _projAmts.EstData.Xm8State.IsAvailable(AvailableEnum.MultipleAddonCategoriesModule);
+                    var isAvailable = _projAmts.EstData.Xm8State.IsAvailable(AvailableEnum.CategoryLevelAddOns);
 
 
                     if (isAvailable)

@@ -317,7 +317,7 @@ namespace Ixrerio.Busi.ProjAccum
 
 				// RCV related, *Round'ing is applied*
 				double rcvReplServAmt = 0d;
-				if (estData.Xm8State.IsAvailable(AvailableEnum.ReplacementPricelist))
+				if (estData.Xm8State.IsAvailable(AvailableEnum.LineItemReplacement))
 				{
 					searchCriteria.replServType = ReplServicesBreakdown.Type.ReplServ;
 					rcvReplServAmt = SysMath.Round(GetTotalWithConstituentsRounded(searchCriteria, totals, TaxNumbers), 2);
@@ -354,7 +354,7 @@ namespace Ixrerio.Busi.ProjAccum
 				for (int taxNum = 0; taxNum < _numTaxes; ++taxNum)
 				{
 					SalesTaxDoc currentTaxDoc = estData.SalesTaxes[taxNum];
-					if (currentTaxDoc != null && currentTaxDoc.TaxOP == SalesTaxDoc.TaxOPType.Subtract)
+					if (currentTaxDoc != null && currentTaxDoc.TaxOP == SalesTaxDoc.TaxOPType.OPOnTax)
 					{
 						if (estData.IsDefect50982FlagSet())
 						{

@@ -344,11 +344,11 @@ namespace Ixrerio.Busi.ProjAccum
 					{
 						// A print filter lookup is used, rather than a simple check of cov.CovSelected,
 						// because a custom printing scheme may or may not take CovSelected into account.
-						AdditionalCovType covType = cov.IsAdditionalCoverage ? cov.AdditionalCoverageType : AdditionalCovType.Undefined;
+						AdditionalCovType covType = cov.IsAdditionalCoverage ? cov.AdditionalCoverageType : AdditionalCovType.None;
 						// A coverage that no filter matches is left out of every base-type total.
 						// In a do-while, continue still runs the GetNext condition, so the walk
 						// goes on.
-						if (!printFilters.Find(cov, covType, ref filter))
+						if (!printFilters.Find(cov, covType, out filter))
 						{
 							continue;
 						}

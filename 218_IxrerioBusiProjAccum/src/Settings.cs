@@ -63,12 +63,12 @@ namespace Ixrerio.Busi.ProjAccum
 
 			// Company type is PLUpAdjuster AND contact type is Claimant
 			TreatRecDeprLikeNonRecPwiLikeNonPwiAndDeductLikeZero =
-				(EstData.Xm8State.CompanyType == CompanyTypeEnum.PLUpAdjuster) &&
+				(EstData.Xm8State.CompanyType == CompanyTypeEnum.SolveLio) &&
 				(EstData.Client.CarrierContactType == ContactDoc.CONTACT_TYPE_CLAIMANT);
 
 			// Depreciation is excluded unless the state reports the depreciation feature as
 			// available.
-			ExcludeDepreciation = !EstData.Xm8State.IsAvailable(AvailableEnum.XactProjAccumDepreciation);
+			ExcludeDepreciation = !EstData.Xm8State.IsAvailable(AvailableEnum.Depreciation);
 
 			// To support the 'SU-11 Way' requirements
 			Calculate28Su11Way = EstData.IsDefect28Su11ResetRepriceFlagSet();

@@ -199,7 +199,7 @@ namespace Ixrerio.Busi.ProjAccum
       }
       else // neither total so far is at the aggregate limit, just reduce it
       {
-        AggregateLimit = (AggregateLimit - Math.Max(acvLimitReduction, rcLimitReduction)).AtLeastZero();
+        AggregateLimit = SysMath.AtLeastZero(AggregateLimit - Math.Max(acvLimitReduction, rcLimitReduction));
       }
 
       // recheck the total so far values to see if they should set to the agg limit now
@@ -262,11 +262,11 @@ namespace Ixrerio.Busi.ProjAccum
       if (limCombinedCovId > 0 && limCombinedCovId == this.CombinedCoverageID)  // the combined agg amount needs to have the amount recalculated so it reflects the updated limit amounts.
       {
         double newLimAmt = acv ? limitInfo.GetACVAmount(true) : limitInfo.GetRCAmount(true);
-        double limOverageAmt = limitInfo.GetOverageAmount(!acv);
+        double limOverageAmt = limitInfo.GetOverageAmount(!acv, true, null);
         // New limit = original limit minus the amount the combined coverage now pays, plus its
         // overage, floored at zero. It is then capped at the current aggregate and kept no lower
         // than what is already paid.
-        double limits = (limitInfo.OriginalLimitAmount - newLimAmt + limOverageAmt).AtLeastZero();
+        double limits = SysMath.AtLeastZero(limitInfo.OriginalLimitAmount - newLimAmt + limOverageAmt);
         if (!SysMath.IsZero(limits))  // a zero new limit falls back to the regular reduction below.
         {
           newLimitAmt = (SysMath.CompareDoubles(AggregateLimit, limits) <= 0 ? AggregateLimit : limits);

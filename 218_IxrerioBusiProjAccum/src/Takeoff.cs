@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Sketch.Interface;
+using Sketch.CoreEnumerations;
+using Sketch.CoreInterface;
 using Core.Sys;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Busi.EstimateData;

@@ -3,7 +3,6 @@ using System.Text;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys;
-using Sketch.Interface.Ui.Types;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.Busi.PL;
@@ -13,6 +12,8 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using System.Collections.Generic;
 using Ixrerio.Data.PLDoc;
+using ComponentDoc = Ixrerio.Data.PLDoc.ComponentDoc;
+using ItemDoc = Ixrerio.Data.ProjDoc.ItemDoc;
 using Ixrerio.Interface.ITables;
 
 namespace Ixrerio.Busi.ProjAccum
@@ -48,7 +49,7 @@ namespace Ixrerio.Busi.ProjAccum
             _estData = estData;
             // BSC rows are only gathered under the two-level labor cost model; any other model
             // skips them for every item.
-            _skipBscs = !(_estData.GetEffectiveLaborCostModel() == LCMChoice.TWO_LEVEL);
+            _skipBscs = !(_estData.GetEffectiveLaborCostModel() == LCMChoice.BSC);
         }
         #endregion // Constructor
 
@@ -127,7 +128,7 @@ namespace Ixrerio.Busi.ProjAccum
         /// Sum of all PL/MIL items + BSCs + LMs on the estimate. 
         /// The item total will be the PL extended value, so not affected by Upgrades.
         /// </summary>
-        [MethodCertified( Review =  MethodReview.MONETARY_315 )]
+        [MethodCertified( Review =  MethodReview.ContainsMonetaryCalculation )]
         public double PriceListSubtotal
         {
             get
@@ -140,7 +141,7 @@ namespace Ixrerio.Busi.ProjAccum
         /// Total labor and materials for all items on the estimate. 
         /// INCLUDING this usNFCP.
         /// </summary>
-        [MethodCertified( Review =  MethodReview.MONETARY_315 )]
+        [MethodCertified( Review =  MethodReview.ContainsMonetaryCalculation )]
         public double EstimateSubtotal
         {
             get
@@ -191,13 +192,13 @@ namespace Ixrerio.Busi.ProjAccum
             
             switch (variationType)
             {
-                case VariationTypeEnum.BASIC:
+                case VariationTypeEnum.Basic:
                     return _basicTotals.VariationCount;
                 case VariationTypeEnum.NFCP:
                     return _nfcpTotals.VariationCount;
-                case VariationTypeEnum.NOT_IN_PL:
+                case VariationTypeEnum.NotInPL:
                     return _notInPlTotals.VariationCount;
-                case VariationTypeEnum.ITEM_ZERO_IN_PL:
+                case VariationTypeEnum.ItemZeroInPL:
                     return _itemZeroInPlTotals.VariationCount;
             }
             
@@ -214,13 +215,13 @@ namespace Ixrerio.Busi.ProjAccum
             
             switch (variationType)
             {
-                case VariationTypeEnum.BASIC:
+                case VariationTypeEnum.Basic:
                     return _basicTotals.LaborMinimumVariationCount;
                 case VariationTypeEnum.NFCP:
                     return _nfcpTotals.LaborMinimumVariationCount;
-                case VariationTypeEnum.NOT_IN_PL:
+                case VariationTypeEnum.NotInPL:
                     return _notInPlTotals.LaborMinimumVariationCount;
-                case VariationTypeEnum.ITEM_ZERO_IN_PL:
+                case VariationTypeEnum.ItemZeroInPL:
                     return _itemZeroInPlTotals.LaborMinimumVariationCount;
             }
             
@@ -237,13 +238,13 @@ namespace Ixrerio.Busi.ProjAccum
             
             switch (variationType)
             {
-                case VariationTypeEnum.BASIC:
+                case VariationTypeEnum.Basic:
                     return _basicTotals.RawVariationTotal;
                 case VariationTypeEnum.NFCP:
                     return _nfcpTotals.RawVariationTotal;
-                case VariationTypeEnum.NOT_IN_PL:
+                case VariationTypeEnum.NotInPL:
                     return _notInPlTotals.RawVariationTotal;
-                case VariationTypeEnum.ITEM_ZERO_IN_PL:
+                case VariationTypeEnum.ItemZeroInPL:
                     return _itemZeroInPlTotals.RawVariationTotal;
             }
             
@@ -260,13 +261,13 @@ namespace Ixrerio.Busi.ProjAccum
             
             switch (variationType)
             {
-                case VariationTypeEnum.BASIC:
+                case VariationTypeEnum.Basic:
                     return _basicTotals.UpgradedItemVariation;
                 case VariationTypeEnum.NFCP:
                     return _nfcpTotals.UpgradedItemVariation;
-                case VariationTypeEnum.NOT_IN_PL:
+                case VariationTypeEnum.NotInPL:
                     return _notInPlTotals.UpgradedItemVariation;
-                case VariationTypeEnum.ITEM_ZERO_IN_PL:
+                case VariationTypeEnum.ItemZeroInPL:
                     return _itemZeroInPlTotals.UpgradedItemVariation;
             }
             
@@ -283,13 +284,13 @@ namespace Ixrerio.Busi.ProjAccum
 
             switch (variationType)
             {
-                case VariationTypeEnum.BASIC:
+                case VariationTypeEnum.Basic:
                     return _basicTotals.VariationTotal;
                 case VariationTypeEnum.NFCP:
                     return _nfcpTotals.VariationTotal;
-                case VariationTypeEnum.NOT_IN_PL:
+                case VariationTypeEnum.NotInPL:
                     return _notInPlTotals.VariationTotal;
-                case VariationTypeEnum.ITEM_ZERO_IN_PL:
+                case VariationTypeEnum.ItemZeroInPL:
                     return _itemZeroInPlTotals.VariationTotal;
             }
             
@@ -361,7 +362,7 @@ namespace Ixrerio.Busi.ProjAccum
                 string[] lockInfo;
                 PLDoc plDoc;
                 string baseName;
-                if( plTable.Lock( plkey, LockTypeEnum.READ_ONLY, null, out lockInfo )
+                if( plTable.Lock( plkey, LockTypeEnum.Shared, null, out lockInfo )
                  && plTable.SelectDoc( plkey, out plDoc, out baseName ) )
                     _priceList = new PriceList( plDoc );
             }
@@ -424,14 +425,14 @@ namespace Ixrerio.Busi.ProjAccum
             // plItemFound records whether any lookup succeeded.
             if ( usageItem.IsFromMIL )
             {
-                if ( plItem.GetFromMIL( xm8State, _estData, 0, usageItem.SearchResultItem ) == ErrorStatus.NO_ERROR )
+                if ( plItem.GetFromMIL( xm8State, _estData, 0, usageItem.SearchResultItem ) == ErrorStatus.Success )
                     plItemFound = true;
             }
             else if ( usageItem.CustomItemID > 0 )
             {
                 var csuTrItem = TransferItemDoc.Create();
                 if ( csuTrItem.GetFromCustomItem( xm8State, _estData, _priceList, 0, usageItem.Cat,
-                    usageItem.Sel, usageItem.Act, usageItem.CustomItemID ) == ErrorStatus.NO_ERROR )
+                    usageItem.Sel, usageItem.Act, usageItem.CustomItemID ) == ErrorStatus.Success )
                 {
                     plItemFound = true;
                     // For custom items the reference is a copy of the estimate item with only the
@@ -459,9 +460,7 @@ namespace Ixrerio.Busi.ProjAccum
 
                     if ( _priceList.GetComponent( transferComponentDoc.Div, transferComponentDoc.Code, out compDoc )
                         && plItem.GetFromComponent( xm8State, _estData, _priceList, 0, compDoc,
-                        ( ItemFlags.MAIN | ItemFlags.CONVERT_UNIT
-                        | ItemFlags.CONDTIONAL_UPGRADE | ItemFlags.UPGRADE
-                        | ItemFlags.PLUS_ONE ), _estData.IsTAM ) == ErrorStatus.NO_ERROR )
+                        ItemFlags.PLItem, _estData.IsTAM ) == ErrorStatus.Success )
                     {
                         plItemFound = true;
                     }
@@ -474,9 +473,7 @@ namespace Ixrerio.Busi.ProjAccum
             else
             {
                 if ( _priceList != null && plItem.GetFromPLAsUsedInEstimate( xm8State, _estData,
-                    _priceList, 0, sumItem.Cat, sumItem.Sel, sumItem.Act, ( ItemFlags.MAIN
-                    | ItemFlags.CONVERT_UNIT | ItemFlags.CONDTIONAL_UPGRADE
-                    | ItemFlags.UPGRADE | ItemFlags.PLUS_ONE ) ) == ErrorStatus.NO_ERROR )
+                    _priceList, 0, sumItem.Cat, sumItem.Sel, sumItem.Act, ItemFlags.PLItem ) == ErrorStatus.Success )
                     plItemFound = true;
             }
 
@@ -569,7 +566,7 @@ namespace Ixrerio.Busi.ProjAccum
             // BSCs are skipped for advanced labor efficiencies, priced-note items, items marked
             // not to apply BSCs, credit items, missing activities, and zero quantity.
             bool skipBsc = _skipBscs 
-            || _estData.LaborEfficienciesType == LaborEfficienciesType.ADVANCED
+            || _estData.LaborEfficienciesType == LaborEfficienciesType.NewConstruction
             || trItem.PriceNote.Length > 0
             || trItem.DontApplyBSC 
             || trItem.CreditItem 
@@ -584,7 +581,7 @@ namespace Ixrerio.Busi.ProjAccum
             return item.SameAsPriceList && item.SameDescriptionAsPriceList;
         }
 
-        [MethodCertified( Review = MethodReview.MONETARY_315 )]
+        [MethodCertified( Review = MethodReview.ContainsMonetaryCalculation )]
         private void GetExtPriceInfo( [NotNull] TransferItemDoc trItem, string act, int sumID,
             out int count, out double qty, out double extPrice, out double upgradedItemExtPrice )
         {
@@ -649,7 +646,7 @@ namespace Ixrerio.Busi.ProjAccum
                         (trItem.Unit == plTrItem.Unit
                         && SysMath.CompareDoubles(usageItem.UnitPrice, usageItem.PriceListUnitPrice) == 0
                         && usageItem.SameDescriptionAsPriceList
-                        && null != itemAct && itemAct.Match(plAct, ItemFlags.HOA, trItem.Homeowner) == 0); 
+                        && null != itemAct && itemAct.Match(plAct, ItemFlags.DivPrices, trItem.Homeowner) == 0); 
 
                     VariationUnitPriceInfo upInfo = new VariationUnitPriceInfo
                     {
@@ -688,7 +685,7 @@ namespace Ixrerio.Busi.ProjAccum
                 do
                 {
                     usageItem.AddNote(itemNote.Text);
-                } while (_estData.GetNextItemNoteForSum(sumID, itemNote, ref itemNote));
+                } while (_estData.GetNextItemNoteForSum(sumID, itemNote, out itemNote));
             }
         }
 
@@ -707,7 +704,7 @@ namespace Ixrerio.Busi.ProjAccum
                         // Extra check for BSCApplies
                         TransferLaborComponentDoc labComp = new TransferLaborComponentDoc();
                         labComp.CloneReferenceFrom(comp);
-                        if (labComp.BSCApplies && labComp.LaborEfficiency == LaborEfficienciesType.BASIC)
+                        if (labComp.BSCApplies && labComp.LaborEfficiency == LaborEfficienciesType.RSRWithBreakout)
                         {
                             VariationBSCItem item = new VariationBSCItem { Code = comp.Code };
 
@@ -749,7 +746,7 @@ namespace Ixrerio.Busi.ProjAccum
         /// <summary>
         /// Add the item. IF it exists (matching all attributes), aggregate the data.
         /// </summary>
-        [MethodCertified( Review = MethodReview.MONETARY_315 )]
+        [MethodCertified( Review = MethodReview.ContainsMonetaryCalculation )]
         private void AddItem([NotNull] VariationUsageItem item)
         {
             // First try to find it
@@ -784,13 +781,13 @@ namespace Ixrerio.Busi.ProjAccum
                 // Types not listed here add to no kind, so they never reach the combined totals.
                 switch (item.VariationType)
                 {
-                    case (VariationTypeEnum.BASIC):
+                    case (VariationTypeEnum.Basic):
                         AddItemToTotals(item, _basicTotals);
                         break;
-                    case (VariationTypeEnum.ITEM_ZERO_IN_PL):
+                    case (VariationTypeEnum.ItemZeroInPL):
                         AddItemToTotals(item, _itemZeroInPlTotals);
                         break;
-                    case (VariationTypeEnum.NOT_IN_PL):
+                    case (VariationTypeEnum.NotInPL):
                         AddItemToTotals(item, _notInPlTotals);
                         break;
                     case (VariationTypeEnum.NFCP):
@@ -848,9 +845,7 @@ namespace Ixrerio.Busi.ProjAccum
                 // all items coming out
                 // of LM group will have an LM applied -
                 // we only care about the ones that are actually "active".
-                if ( LaborMinimumVirtualizor.GetTransferItem( labMinItemDoc, ItemFlags.MAIN |
-                    ItemFlags.PLUS_ONE | ItemFlags.CONVERT_UNIT | ItemFlags.CONDTIONAL_UPGRADE |
-                    ItemFlags.UPGRADE | ItemFlags.REPLACE_NFCP, ref trItem ) )
+                if ( LaborMinimumVirtualizor.GetTransferItem( labMinItemDoc, ItemFlags.LinFill, out trItem ) )
                 {
                     CollectLaborMinimumInfo( trItem );
                 }
@@ -907,13 +902,13 @@ namespace Ixrerio.Busi.ProjAccum
             {
                 switch ( lmItem.VariationType )
                 {
-                    case ( VariationTypeEnum.BASIC ):
+                    case ( VariationTypeEnum.Basic ):
                         AddLaborMinimumToTotals( lmItem, _basicTotals );
                         break;
-                    case ( VariationTypeEnum.ITEM_ZERO_IN_PL ):
+                    case ( VariationTypeEnum.ItemZeroInPL ):
                         AddLaborMinimumToTotals( lmItem, _itemZeroInPlTotals );
                         break;
-                    case ( VariationTypeEnum.NOT_IN_PL ):
+                    case ( VariationTypeEnum.NotInPL ):
                         AddLaborMinimumToTotals( lmItem, _notInPlTotals );
                         break;
                     case ( VariationTypeEnum.NFCP ):

@@ -30,8 +30,8 @@ namespace Ixrerio.Busi.ProjAccum
 
         public VariationTypeEnum VariationType {
             get {
-                if(ExistsInPriceList) return VariationTypeEnum.Normal;
-                return VariationTypeEnum.NotInPriceList;
+                if(ExistsInPriceList) return VariationTypeEnum.Basic;
+                return VariationTypeEnum.NotInPL;
             }
         }
 

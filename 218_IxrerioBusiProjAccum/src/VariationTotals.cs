@@ -22,7 +22,7 @@ namespace Ixrerio.Busi.ProjAccum
         /// </summary>
         public double UpgradedItemVariation { get; set; }
 
-        [MethodCertified(Review = MethodReview.NotUnderstood)]
+        [MethodCertified]
         public double VariationTotal {
             // Leaves the upgraded-CPU part out of the total, so that part is not counted as a
             // variation.

@@ -211,12 +211,12 @@ namespace Ixrerio.Busi.ProjAccum
         /// </summary>
         public VariationTypeEnum VariationType {
             get {
-                if (SelectorCode.StartsWith("NFCP")) return VariationTypeEnum.NotFromCPU;
-                if (! ExistsInPriceList) return VariationTypeEnum.NotInPriceList;
+                if (SelectorCode.StartsWith("NFCP")) return VariationTypeEnum.NFCP;
+                if (! ExistsInPriceList) return VariationTypeEnum.NotInPL;
                 // Only reached when the item exists in the price list; a price-list unit price of
                 // zero is its own category.
-                if(SysMath.IsZero(PriceListUnitPrice)) return VariationTypeEnum.UnitPriceWasZero;
-                return VariationTypeEnum.Normal;
+                if(SysMath.IsZero(PriceListUnitPrice)) return VariationTypeEnum.ItemZeroInPL;
+                return VariationTypeEnum.Basic;
             }
         }
 
@@ -232,7 +232,7 @@ namespace Ixrerio.Busi.ProjAccum
         /// </summary>
         public double PriceListUpgradedItemExtendedPrice { get; set; }
 
-        [MethodCertified(Review = MethodReview.NotUnderstood)]
+        [MethodCertified]
         public double UpgradedItemDeviation {
             get {
                 return UpgradedItemExtendedPrice - PriceListUpgradedItemExtendedPrice;

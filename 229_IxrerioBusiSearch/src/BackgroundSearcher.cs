@@ -85,7 +85,7 @@ namespace Ixrerio.Busi.Search
             bool isConnected = InternetConnection.Current.HasConnection;
             SearchResultsSet searchResults = null;
 
-            bool hasPurchasedContents = ED.Xm8State.IsAvailable(AvailableEnum.CONTENTS);
+            bool hasPurchasedContents = ED.Xm8State.IsAvailable(AvailableEnum.HasPurchasedXactContents);
 
             List<SearchType> searchList = new List<SearchType>();
 
@@ -105,7 +105,7 @@ namespace Ixrerio.Busi.Search
                         SearchResultsSet catResults = ED.GetResultsFromRecentSearch(searchOptions.SearchString);
                         // A recent search is only reused for an unfiltered, uncategorised search.
                         // Otherwise replaceRecent is cleared so nothing is reset.
-                        if (searchOptions.FilterType == SearchOptions.SearchFilterType.None &&
+                        if (searchOptions.FilterType == SearchOptions.SearchFilterType.NONE &&
                             string.IsNullOrEmpty(searchOptions.SearchCategory))
                             searchResults = catResults;
                         else
@@ -129,31 +129,31 @@ namespace Ixrerio.Busi.Search
                 {
                     #region PL SEARCHES
                     if (uiDoc.SearchesIncludePriceList)
-                        searchList.Add(SearchType.PriceList);
+                        searchList.Add(SearchType.PriceListItems);
                     // All and None both mean no label filter. The unified TAM search needs no
                     // filter, and a specific label admits only its matching TAM type.
                     bool usesAllLabels = labelFilter == LabelFilters.All || labelFilter == LabelFilters.None;
                     if (uiDoc.SearchesIncludeTAMItems)
                     {
                         if (usesAllLabels)
-                            searchList.Add(SearchType.TAMUnifiedSearch);
+                            searchList.Add(SearchType.TimeAndMaterials);
                     }
                     if (ED.IsTAM)
                     {
                         if (uiDoc.SearchesIncludeTAMMat)
                         {
-                            if ((usesAllLabels || labelFilter == LabelFilters.TMAT))
-                                searchList.Add(SearchType.TAMMaterial);
+                            if ((usesAllLabels || labelFilter == LabelFilters.Materials))
+                                searchList.Add(SearchType.TamMatCmp);
                         }
                         if (uiDoc.SearchesIncludeTAMLab)
                         {
-                            if (usesAllLabels || labelFilter == LabelFilters.TLAB)
-                                searchList.Add(SearchType.TAMLabor);
+                            if (usesAllLabels || labelFilter == LabelFilters.Labor)
+                                searchList.Add(SearchType.TamLabCmp);
                         }
                         if (uiDoc.SearchesIncludeTAMEqu)
                         {
-                            if (usesAllLabels || labelFilter == LabelFilters.TEQU)
-                                searchList.Add(SearchType.TAMEquipment);
+                            if (usesAllLabels || labelFilter == LabelFilters.Equipment)
+                                searchList.Add(SearchType.TamEquCmp);
                         }
                     }
                     #endregion
@@ -199,7 +199,7 @@ namespace Ixrerio.Busi.Search
                         {
                             if (uiDoc.SearchesIncludeNexTag)
                             {
-                                if (nexTagSelected && ED.Xm8State.IsAvailable(AvailableEnum.NEXTAG))
+                                if (nexTagSelected && ED.Xm8State.IsAvailable(AvailableEnum.IntegratedSearchNexTag))
                                 {
                                     searchList.Add(SearchType.NexTag);
                                     onlineSearchesAdded++;
@@ -207,7 +207,7 @@ namespace Ixrerio.Busi.Search
                             }
                             if (uiDoc.SearchesIncludeAmazon)
                             {
-                                if (amazonSelected && ED.Xm8State.IsAvailable(AvailableEnum.AMAZON))
+                                if (amazonSelected && ED.Xm8State.IsAvailable(AvailableEnum.IntegratedSearchAmazon))
                                 {
                                     searchList.Add(SearchType.Amazon);
                                     onlineSearchesAdded++;
@@ -215,7 +215,7 @@ namespace Ixrerio.Busi.Search
                             }                            
                             if (uiDoc.SearchesIncludeEbay)
                             {
-                                if (ebaySelected && ED.Xm8State.IsAvailable(AvailableEnum.EBAY))
+                                if (ebaySelected && ED.Xm8State.IsAvailable(AvailableEnum.IntegratedSearchEbay))
                                 {
                                     searchList.Add(SearchType.Ebay);
                                     onlineSearchesAdded++;
@@ -287,14 +287,14 @@ namespace Ixrerio.Busi.Search
 
                 List<int> defaults;
                 CountryType country = ED.Xm8State.XCSearchOptions.XCMILSearchCountry;
-                if (country == CountryType.Canada)
+                if (country == CountryType.CANADA)
                 {
                     // Canada and the United Kingdom share one list. It is the other countries'
                     // list without -3, and NexTag is switched off.
                     defaults = new List<int>(new int[] { -13, -14, -4, -5, -1, -7, -18, -19 });
                     ED.UI.SearchesIncludeNexTag = false;
                 }
-                else if (country == CountryType.UnitedKingdom)
+                else if (country == CountryType.UK)
                 {
                     defaults = new List<int>(new int[] { -13, -14, -4, -5, -1, -7, -18, -19 });
                     ED.UI.SearchesIncludeNexTag = false;

@@ -108,16 +108,16 @@ namespace Ixrerio.Busi.Search
             {
                 switch (group.SearchType)
                 {
-                    case SearchResultsSetSubGroup.SearchTypeEnum.Amazon:
+                    case SearchType.Amazon:
                         amazon = true;
                         break;
-                    case SearchResultsSetSubGroup.SearchTypeEnum.Ebay:
+                    case SearchType.Ebay:
                         ebay = true;
                         break;
-                    case SearchResultsSetSubGroup.SearchTypeEnum.NexTag:
+                    case SearchType.NexTag:
                         nextag = true;
                         break;
-                    case SearchResultsSetSubGroup.SearchTypeEnum.Vendor:
+                    case SearchType.VendorItems_Depricated:
                         vendor = true;
                         break;
 
@@ -146,7 +146,7 @@ namespace Ixrerio.Busi.Search
                 // Locks each subgroup so its results are not changed while being read.
                 lock (subGroup)
                 {
-                    if (subGroup.SearchType == SearchResultsSetSubGroup.SearchTypeEnum.Vendor)
+                    if (subGroup.SearchType == SearchType.VendorItems_Depricated)
                     {
                         if (refinedGroup == null)
                             AddMILItemsForCombined(combinedSearchResultItems, subGroup);
@@ -157,7 +157,7 @@ namespace Ixrerio.Busi.Search
                     {
                         // NexTag results stay out of the combined merge and are appended after it,
                         // in the completion callback.
-                        var subCombinedResults = subGroup.SearchType == SearchResultsSetSubGroup.SearchTypeEnum.NexTag
+                        var subCombinedResults = subGroup.SearchType == SearchType.NexTag
                             ? nexTagList
                             : combinedSearchResultItems;
                         // Without refine options only the top items are needed, so the cheaper
@@ -253,7 +253,7 @@ namespace Ixrerio.Busi.Search
             var resultiItems = subGroup.MILResultsSet;
             if (resultiItems != null)
             {
-                foreach (var item in resultiItems)
+                foreach (SearchResultItem item in resultiItems)
                 {
                     refineResultsByList.Add(item);
                     if (count < COMBINED_SEARCH_TOP_COUNT)
@@ -270,7 +270,7 @@ namespace Ixrerio.Busi.Search
             var resultiItems = subGroup.MILResultsSet;
             if (resultiItems != null)
             {
-                foreach (var item in resultiItems)
+                foreach (SearchResultItem item in resultiItems)
                 {
                     if (count < COMBINED_SEARCH_TOP_COUNT)
                     {

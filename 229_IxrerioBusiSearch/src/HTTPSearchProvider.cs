@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Core.Busi.RequestState;
+using State = Core.Busi.RequestState.State;
 using Core.Data;
 using Core.Data.Search;
-using Core.Interface.Localization;
 using Core.Sys;
 using Ixrerio.Busi.Search.Interfaces;
 using Ixrerio.Busi.Search.SearchCore;
@@ -270,7 +269,7 @@ namespace Ixrerio.Busi.Search
 
             // Registered in the open list before DoRequest, so CleanOpenRequests can find the
             // request when it completes.
-            request.DoRequest(this.REQUEST_TIMEOUT);
+            request.DoRequest(REQUEST_TIMEOUT);
         }
 
         private void OnTryAddToCache(string key, SearchRequestCacheItem item, bool enoughResults)
@@ -304,7 +303,7 @@ namespace Ixrerio.Busi.Search
                     State cs = request.CurrentState;
 
                     // Requests still processing stay in the list for a later pass.
-                    if (cs == State.PROCESSING)
+                    if (cs == State.InProgress)
                     {
                         continue;
                     }
@@ -315,7 +314,7 @@ namespace Ixrerio.Busi.Search
 
                     SearchQuery query = request.CurrentContext;
 
-                    if (cs == State.FAILED)
+                    if (cs == State.TimedOut)
                     {
                         query.ResultsSubGroup.ResultsCompleted(new WebItemResultSet(0, request.Type));
                         continue;

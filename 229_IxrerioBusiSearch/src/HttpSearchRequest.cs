@@ -32,7 +32,7 @@ namespace Ixrerio.Busi.Search
             return new AsyncWebRequest<SearchQuery>(req, timeout, _query, ProcessResponse, ProcessRequestError);
         }
 
-        private void ProcessResponse([NotNull] WebResponse response, [NotNull] SearchQuery query)
+        protected void ProcessResponse([NotNull] WebResponse response, [NotNull] SearchQuery query)
         {
             var rspns = string.Empty;
             using (var stream = response.GetResponseStream())
@@ -51,7 +51,7 @@ namespace Ixrerio.Busi.Search
             OnRequestComplete();
         }
 
-        private void ProcessRequestError([CanBeNull] Exception ex, [NotNull] SearchQuery query)
+        protected void ProcessRequestError([CanBeNull] Exception ex, [NotNull] SearchQuery query)
         {
             // The error code is set on the sub-group before the Error event, so handlers can read
             // it.
@@ -84,14 +84,14 @@ namespace Ixrerio.Busi.Search
                                 // exhaustion; any other readable 403 body stays a connect failure.
                                 if (data.Contains("dailyLimitExceeded"))
                                 {
-                                    retVal = SearchResultsSetSubGroup.ErrorCode.DailyLimitExceeded;
+                                    retVal = SearchResultsSetSubGroup.ErrorCode.APILimitReached;
                                 }
                             }
                         }
                         else
                         {
                             // Only a 403 with no readable body is reported as forbidden.
-                            retVal = SearchResultsSetSubGroup.ErrorCode.ConnectionForbidden;
+                            retVal = SearchResultsSetSubGroup.ErrorCode.ServiceUnavailable;
                         }
                     }
                 }
@@ -105,16 +105,16 @@ namespace Ixrerio.Busi.Search
                 switch (webE.Status)
                 {
                     case WebExceptionStatus.ProtocolError:
-                        retVal = SearchResultsSetSubGroup.ErrorCode.ProtocolFailure;
+                        retVal = SearchResultsSetSubGroup.ErrorCode.ProtocolError;
                         break;
                     case WebExceptionStatus.ConnectFailure:
                         retVal = SearchResultsSetSubGroup.ErrorCode.ConnectFailure;
                         break;
                     case WebExceptionStatus.NameResolutionFailure:
-                        retVal = SearchResultsSetSubGroup.ErrorCode.RemoteNameResolutionFailure;
+                        retVal = SearchResultsSetSubGroup.ErrorCode.NameResolutionFailure;
                         break;
                     case WebExceptionStatus.ProxyNameResolutionFailure:
-                        retVal = SearchResultsSetSubGroup.ErrorCode.LocalNameResolutionFailure;
+                        retVal = SearchResultsSetSubGroup.ErrorCode.ProxyNameResolutionFailure;
                         break;
                 }
             }

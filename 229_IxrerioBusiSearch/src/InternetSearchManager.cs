@@ -121,7 +121,7 @@ namespace Ixrerio.Busi.Search
 		/// <param name="subGroupAdded"> </param>
 		/// <returns></returns>
 		[NotNull]
-		public List<ProviderQueryPairs> PrepareSearchRequests([NotNull] SearchOptions searchOptions, [NotNull] SearchResultsSet resultsSet, [NotNull] List<SearchType> searchesToDo, [NotNull] EDPL edpl, SearchSubGroupAddedHandler subGroupAdded = null)
+		public List<ProviderQueryPairs> PrepareSearchRequests([NotNull] SearchOptions searchOptions, [NotNull] SearchResultsSet resultsSet, [NotNull] List<SearchType> searchesToDo, [NotNull] EDPL.EDPL edpl, SearchSubGroupAddedHandler subGroupAdded = null)
 		{
 			// A search type whose subgroup already exists in the results set adds nothing, so
 			// calling this again with the same set never duplicates a request.
@@ -168,7 +168,7 @@ namespace Ixrerio.Busi.Search
 						}
 					    break;
                     // The Web search type is served by the NexTag provider.
-                    case SearchType.Web:// NexTag
+                    case SearchType.NexTag:// NexTag
 						{
 							if (!resultsSet.ContainsSubGroup(t))
 							{
@@ -316,7 +316,7 @@ namespace Ixrerio.Busi.Search
 						ht.Add(key, new SearchProcessor.CatSel { cat = category, sel = selector });
 					}
 				}
-			} while (siteDoc.GetNext(deptDoc, ref deptDoc));
+			} while (siteDoc.GetNext(deptDoc, out deptDoc));
 		}
 
 		#endregion PUBLIC METHODS
@@ -341,7 +341,7 @@ namespace Ixrerio.Busi.Search
 					return;
 				}
 
-				_amazonSearchProvider = new HttpSearchProvider(new SearchRequestFactory<AmazonRequest>(_coreState.InappropriateWords, _amazonMappings), SearchType.Amazon);
+				_amazonSearchProvider = new HttpSearchProvider(new SearchRequestFactory<AmazonPa5.AmazonPa5Request>(_coreState.InappropriateWords, _amazonMappings), SearchType.Amazon);
 				// Every provider routes BeforeSearch and AfterSearch to the shared throttle, so
 				// each WaitOne must be matched by a Release or slots leak.
 				_amazonSearchProvider.BeforeSearch += SearchProvider_BeforeSearch;
@@ -389,7 +389,7 @@ namespace Ixrerio.Busi.Search
 					return;
 				}
 				
-				_nexTagSearchProvider = new HttpSearchProvider(new SearchRequestFactory<NexTagRequest>(_coreState.InappropriateWords, _nexTagMappings), SearchType.Web);
+				_nexTagSearchProvider = new HttpSearchProvider(new SearchRequestFactory<NexTagRequest>(_coreState.InappropriateWords, _nexTagMappings), SearchType.NexTag);
 				_nexTagSearchProvider.BeforeSearch += SearchProvider_BeforeSearch;
 				_nexTagSearchProvider.AfterSearch += SearchProvider_AfterSearch;
 				_nexTagSearchProvider.SearchError += NotifySearchError;
@@ -422,7 +422,7 @@ namespace Ixrerio.Busi.Search
 			Action<byte[]> success = bytes =>
 			{
 				var doc = new XactDoc();
-				if (doc.Load(bytes))
+				if (doc.Load(bytes, null))
 				{
 					SetupIntegratedSearchMappings(doc, "NexTag", _nexTagMappings, true);
 					SetupIntegratedSearchMappings(doc, "Amazon", _amazonMappings, true);
@@ -547,7 +547,7 @@ namespace Ixrerio.Busi.Search
                 case SearchType.Amazon:
 					provider = _amazonSearchProvider;
 					break;
-                case SearchType.Web:
+                case SearchType.NexTag:
 					provider = _nexTagSearchProvider;
 					break;
 			}

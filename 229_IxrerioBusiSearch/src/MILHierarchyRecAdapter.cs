@@ -4,6 +4,7 @@ using System.Xml.Serialization;
 using Core.Data;
 using Jalterel.Core.Project;
 using Ixrerio.Data.Res;
+using CountryType = Core.Sys.CountryType;
 
 namespace Ixrerio.Busi.Search
 {

@@ -98,7 +98,7 @@ namespace Ixrerio.Busi.Search
 		/// </summary>
 		public SearchProcessor([NotNull] ICoreTables coreTables)
 		{
-			MILUtils.GetXactContentsQueryHostAsync(url =>
+			Core.Data.MILUtils.GetXactContentsQueryHostAsync(url =>
 			{
 				var u = new UrlHelper { Host = url, Path = "/serviceerror/default.aspx" };
 				WEB_SERVICE_ERROR_URL = u.ToString();
@@ -286,7 +286,7 @@ namespace Ixrerio.Busi.Search
 					default:
 						continue; // skip this one.
 
-					case SearchType.Retail:
+					case SearchType.VendorItems_Depricated:
 						if (resultsSet.ContainsSubGroup(searchType))
 							continue;
 
@@ -302,15 +302,15 @@ namespace Ixrerio.Busi.Search
 						pairs.Add(new ProviderQueryPairs(_xactContentsSearch, sq));
 						continue;
 
-					case SearchType.PL:
+					case SearchType.PriceListItems:
 						if (resultsSet.ContainsSubGroup(searchType))
 							continue;
 
 						pairs.Add(PairForTAMSearch(edpl, plSearchOptions, resultsSet, searchType,
-						                           PaletteItemDoc.ItemTypeEnum.Item, RS.PLD_ITMS, subGroupAdded));
+						                           PaletteItemDoc.ItemTypeEnum.PLItem, RS.PLD_ITMS, subGroupAdded));
 						continue;
 
-					case SearchType.PLMaterial:
+					case SearchType.TamMatCmp:
 						// Component searches run only for TAM estimates. The plain PL search runs
 						// either way.
 						if (!isTAM || resultsSet.ContainsSubGroup(searchType))
@@ -320,7 +320,7 @@ namespace Ixrerio.Busi.Search
 						                           PaletteItemDoc.ItemTypeEnum.MaterialComp, RS.PLD_MAT_CMPS, subGroupAdded));
 						continue;
 
-					case SearchType.PLLabor:
+					case SearchType.TamLabCmp:
 						if (!isTAM || resultsSet.ContainsSubGroup(searchType))
 							continue;
 
@@ -328,7 +328,7 @@ namespace Ixrerio.Busi.Search
 												  PaletteItemDoc.ItemTypeEnum.LaborComp, RS.PLD_LAB_CMPS, subGroupAdded));
 						continue;
 
-					case SearchType.PLEquipment:
+					case SearchType.TamEquCmp:
 						if (!isTAM || resultsSet.ContainsSubGroup(searchType))
 							continue;
 
@@ -336,7 +336,7 @@ namespace Ixrerio.Busi.Search
 												   PaletteItemDoc.ItemTypeEnum.EquipmentComp, RS.PLD_EQU_CMPS, subGroupAdded));
 						continue;
 
-					case SearchType.RefineBySearch:
+					case SearchType.RefineResultsBy:
 						if (resultsSet.ContainsSubGroup(searchType))
 							continue;
 
@@ -348,7 +348,7 @@ namespace Ixrerio.Busi.Search
 						OnSubGroupAdded(subGroupAdded, resultsSet, combinedRefinedsearchPlaceholder);
 						continue;
 
-					case SearchType.CombinedRefinedSearch:
+					case SearchType.XactContentsCombined:
 						if (resultsSet.ContainsSubGroup(searchType))
 							continue;
 
@@ -368,7 +368,7 @@ namespace Ixrerio.Busi.Search
 					case SearchType.UrlSearch:
 						break;
 
-					case SearchType.ExternalItemSource:
+					case SearchType.ExternalUrlLink:
 						SearchResultsSetSubGroup externalItemSource = new SearchResultsSetSubGroup(searchType, RS.EXTERNAL_ITEM_SOURCE_SOURCE_VAL) { SearchOptions = isSearchOptions };
 						resultsSet.Add(externalItemSource);
 						OnSubGroupAdded(subGroupAdded, resultsSet, externalItemSource);
@@ -391,7 +391,7 @@ namespace Ixrerio.Busi.Search
 				var sgset = new SearchResultsSetSubGroup(searchType, RS.GENERAL_QUOTE_ITEMS, plSearchOptions);
 				// When PL is also requested, this subgroup is marked Skip so the PL searches
 				// already queued do not run twice.
-				if (searchesToDo.Contains(SearchType.PL))
+				if (searchesToDo.Contains(SearchType.PriceListItems))
 				{
 					// Indicate we aren't really doing this search. This implies that we are doing four searches: PL (All), PL (material), PL (labor), PL (equipment).
 					sgset.Skip = true;
@@ -400,7 +400,7 @@ namespace Ixrerio.Busi.Search
 				OnSubGroupAdded(subGroupAdded, resultsSet, sgset);
 
 				InitPlSearchProvider();
-				var sqPl = new SearchQuery(edpl, plSearchOptions, sgset) { ItemType = PaletteItemDoc.ItemTypeEnum.Item };
+				var sqPl = new SearchQuery(edpl, plSearchOptions, sgset) { ItemType = PaletteItemDoc.ItemTypeEnum.PLItem };
 				pairs.Add(new ProviderQueryPairs(_plSearch, sqPl));
 			}
 
@@ -502,22 +502,22 @@ namespace Ixrerio.Busi.Search
 		{
 			switch (searchType)
 			{
-				case SearchType.PLEquipment:
+				case SearchType.TamEquCmp:
 					return PaletteItemDoc.ItemTypeEnum.EquipmentComp;
 
-				case SearchType.PLLabor:
+				case SearchType.TamLabCmp:
 					return PaletteItemDoc.ItemTypeEnum.LaborComp;
 
-				case SearchType.PLMaterial:
+				case SearchType.TamMatCmp:
 					return PaletteItemDoc.ItemTypeEnum.MaterialComp;
 
-				case SearchType.PL:
-					return PaletteItemDoc.ItemTypeEnum.Item;
+				case SearchType.PriceListItems:
+					return PaletteItemDoc.ItemTypeEnum.PLItem;
 
 				// UrlSearch maps to Item because its general subgroup is searched through the
 				// price-list provider.
 				case SearchType.UrlSearch:
-					return PaletteItemDoc.ItemTypeEnum.Item;
+					return PaletteItemDoc.ItemTypeEnum.PLItem;
 			}
 
 			return PaletteItemDoc.ItemTypeEnum.Unknown;
@@ -533,12 +533,12 @@ namespace Ixrerio.Busi.Search
 			{
 				switch (item.DrillDownType)
 				{
-					case SearchResultItem.DrillDownEnum.NexTag:
+					case SearchResultItem.DrillDownEnum.NexTagItem:
 
 						GetNexTagDrillDownItems(item, success, error);
 						break;
 
-					case SearchResultItem.DrillDownEnum.Mil:
+					case SearchResultItem.DrillDownEnum.RetiredItem:
 
 						GetMilDrillDownItems(item, success, profileCode);
 						break;
@@ -633,13 +633,13 @@ namespace Ixrerio.Busi.Search
 			// Silently does nothing when offline or when aisDoc is null.
 			if (aisDoc != null && InternetConnection.Current.HasConnection)
 			{
-				MILUtils.GetXactContentsQueryHostAsync(url =>
+				Core.Data.MILUtils.GetXactContentsQueryHostAsync(url =>
 				{
 					try
 					{
 
 						byte[] byteData;
-						aisDoc.Save(out byteData, false, ignorePostData: false);
+						aisDoc.Save(out byteData, false);
 
 						var sb = new StringBuilder();
 						sb.Append(url + "/webrequest/");
@@ -679,7 +679,7 @@ namespace Ixrerio.Busi.Search
 				try
 				{
 					byte[] byteData;
-					jqDoc.Save(out byteData, false, ignorePostData: false);
+					jqDoc.Save(out byteData, false);
 
 					string temp = jqDoc.WebServiceAddress;
 					WebRequest request = WebRequest.Create(temp);
@@ -724,7 +724,7 @@ namespace Ixrerio.Busi.Search
 	    {
              // Fire-and-forget GET. Each value is URL-encoded, and a null value becomes an empty
              // parameter.
-             MILUtils.GetXactContentsQueryHostAsync(url =>
+             Core.Data.MILUtils.GetXactContentsQueryHostAsync(url =>
              {
                    var sb = new StringBuilder();    
                    sb.Append(url + "/webrequest/");
@@ -772,7 +772,7 @@ namespace Ixrerio.Busi.Search
 			{
 				switch (searchType)
 				{
-					case SearchType.Retail:
+					case SearchType.VendorItems_Depricated:
 
 						if (_xactContentsSearch != null && _xactContentsSearch.CheckCache(searchString))
 							return true;
@@ -946,7 +946,7 @@ namespace Ixrerio.Busi.Search
 				// IP is captured before the async host lookup, so the value sent is the one known
 				// when the search was made.
 				var ip = IP;
-				MILUtils.GetXactContentsQueryHostAsync(url =>
+				Core.Data.MILUtils.GetXactContentsQueryHostAsync(url =>
 				{
 					try
 					{
@@ -964,7 +964,7 @@ namespace Ixrerio.Busi.Search
 							var source = string.Empty;
 							switch (searchesToDo[i])
 							{
-								case SearchType.Retail:
+								case SearchType.VendorItems_Depricated:
 									hasInternetSearch = true;
 									source = RS.VENDOR_ITEMS;
 									break;

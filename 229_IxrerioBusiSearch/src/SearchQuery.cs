@@ -7,7 +7,7 @@ namespace Ixrerio.Busi.Search
     using EDPL;
     using EstimateData;
     using Interface.ITables;
-    using PL;
+    using Ixrerio.Busi.PL;
 
     /// <summary>
     /// Mutable bag of state for one search, passed between providers and filled as results arrive.

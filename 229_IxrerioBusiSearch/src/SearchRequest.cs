@@ -6,11 +6,9 @@ using Core.Busi;
 using Core.Data;
 using Core.Data.Search;
 using Core.Interface.ITables;
-using Core.Interface.ITables.Search;
 using Core.Sys;
 using Ixrerio.Busi.Search.SearchCore;
 using Ixrerio.Data;
-using Ixrerio.Data.Estimate.Search;
 using Ixrerio.Busi.Search.Interfaces;
 namespace Ixrerio.Busi.Search
 {
@@ -73,7 +71,7 @@ namespace Ixrerio.Busi.Search
                 // callers do not wait.
                 if (_request == null)
                 {
-                    return RequestState.State.Completed;
+                    return RequestState.State.Finished;
                 }
                 return _request.CurrentState;
             }
@@ -143,7 +141,7 @@ namespace Ixrerio.Busi.Search
         public virtual void BeginGetResponse()
         {
             // Does not start a second request while one is running.
-            if (_request != null && _request.CurrentState != RequestState.State.Running)
+            if (_request != null && _request.CurrentState != RequestState.State.InProgress)
             {
                 _request.BeginGetResponse();
             }
@@ -284,14 +282,14 @@ namespace Ixrerio.Busi.Search
 
         protected bool ContainsOffensiveResult([CanBeNull] string value)
         {
-            return value.ContainsOffensiveResult(_badWords);
+            return SearchExtensions.ContainsOffensiveResult(value, _badWords);
         }
 
         protected bool PriceInRangeOption([NotNull] SearchOptions searchOptions, double price)
         {
             bool retVal = true;
             var decimalPrice = Convert.ToDecimal(price);
-            if (searchOptions.FilterType == SearchOptions.SearchFilterType.PriceRange)
+            if (searchOptions.FilterType == SearchOptions.SearchFilterType.PRICE)
             {
                 decimal min = searchOptions.BeginPriceRange;
                 decimal max = searchOptions.EndPriceRange;
@@ -321,7 +319,7 @@ namespace Ixrerio.Busi.Search
                     String.Compare(unit, GB_CURRENCY_CODE,
                                    StringComparison.CurrentCultureIgnoreCase) ==
                     0;
-            if (country == CountryType.Canada)
+            if (country == CountryType.CANADA)
                 return
                     String.Compare(unit, CAN_CURRENCY_CODE,
                                    StringComparison.CurrentCultureIgnoreCase) ==

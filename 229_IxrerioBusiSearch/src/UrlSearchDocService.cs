@@ -110,7 +110,7 @@ namespace Ixrerio.Busi.Search
                 return;
             }
 
-             MILUtils.GetXactContentsQueryHostAsync(
+             Core.Data.MILUtils.GetXactContentsQueryHostAsync(
                  url =>
                      {
                          string url2 = $"{url}/webrequest/";

@@ -5,7 +5,7 @@ namespace Ixrerio.Busi.Search
     using System.Linq;
     using System.Web;
 
-    using Core.Busi.GlobalXCMILSearch;
+    using static Core.Busi.GlobalXCMILSearch;
     using Core.Data;
     using Core.Data.Search;
     using Core.Interface.ITables;
@@ -77,7 +77,7 @@ namespace Ixrerio.Busi.Search
                 string formatString = searchDoc.QueryFormatString;
 
                 // url with format type of 1 - Replace spaces with '-'
-                if (searchDoc.FormatType == OnlineSearchDoc.FormatTypes.Replace_Space_With_Dash)
+                if (searchDoc.FormatType == OnlineSearchDoc.FormatTypes.DashesForSpaces)
                 {
                     // Dash format supplies two placeholders: for "red oak", {0} is "red-oak" and
                     // {1} is "redQ20oak", each URL-encoded.
@@ -168,7 +168,7 @@ namespace Ixrerio.Busi.Search
                     {
                         // Each search's country code is compared with the user's chosen country;
                         // non-matching searches are left out.
-                        if (countryType == CountryCode.GetFromCodeX(searchDoc.Country))
+                        if (countryType == CountryCode.GetFromCode(searchDoc.Country))
                         {
                             urlSearches.Add(searchDoc.ID, searchDoc);
                         }
@@ -190,7 +190,7 @@ namespace Ixrerio.Busi.Search
             // Links follow the dictionary's alphabetical name order.
             foreach (var search in _urlSearches)
             {
-                urlPairs.Add(new UrlLink(search.Key, GetFormatedURL(search.Value, query.SearchOptions.SearchString)));
+                urlPairs.Add(new UrlLink(search.Key, GetFormatedURL(search.Value, query.SearchOptions.SearchString), false));
             }
 
             query.ResultsSubGroup.ResultsCompleted(urlPairs);

@@ -12,6 +12,9 @@ namespace Ixrerio.Busi.Search
   using Jalterel.Core.Project;
   using Ixrerio.Busi.Search.Ebay;
   using Ixrerio.Data.Res;
+  using CountryType = Core.Sys.CountryType;
+  using NotNullAttribute = Core.Sys.NoRes.NotNullAttribute;
+  using CanBeNullAttribute = Core.Sys.NoRes.CanBeNullAttribute;
 
   /// <summary> Xactcontents Feature Searcher </summary>
   public class XactContentsFeatureSearcher
@@ -237,7 +240,7 @@ namespace Ixrerio.Busi.Search
       });
     }
 
-    private void DoMILFeatureSearchAsync(SearchOptions searchOptions, CountryType countryType, [CanBeNull]SearchResultItem originalItem, Action<MILSearchResult> onComplete, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.NotRetired)
+    private void DoMILFeatureSearchAsync(SearchOptions searchOptions, CountryType countryType, [CanBeNull]SearchResultItem originalItem, Action<MILSearchResult> onComplete, int countSearchResults = 100, MILStatusEnum status = MILStatusEnum.Active)
     {
       var parentThreadCulture = Cultures.CurrentInfo;
       EnsureProperCatSelAsync(searchOptions, countryType, () =>
@@ -463,7 +466,7 @@ namespace Ixrerio.Busi.Search
           else
           {
             // Retired items are searched by DrillDownItemID. Normal items are searched by ItemID.
-            if (OriginalItem.DrillDownType == DrillDownEnum.Retired)
+            if (OriginalItem.DrillDownType == DrillDownEnum.RetiredItem)
             {
               //Selected item is retired, need to map it to its replacement
               _searcher.DoSearchForHigherScoreRetiredItemAsync(OriginalItem.DrillDownItemID, options, result =>

@@ -5,7 +5,7 @@ namespace Ixrerio.Busi.Search
     using System.Linq;
 
     using Core.Busi;
-    using Core.Busi.GlobalXCMILSearch;
+    using static Core.Busi.GlobalXCMILSearch;
     using Core.Data;
     using Core.Data.Search;
     using Core.Interface.ITables;
@@ -144,7 +144,7 @@ namespace Ixrerio.Busi.Search
             if (!query.ResultsSubGroup.Skip)
             {
                 // At most 100 catalogue results are requested.
-                List<SearchResultItem> milResultsList = MILSearch.DoMILSearch(searchOptions, 100, MILStatusEnum.MILImages);
+                List<SearchResultItem> milResultsList = MILSearch.DoMILSearch(searchOptions, 100, MILStatusEnum.Active);
                 SearchResultItems milSearchResults = new SearchResultItems();
                 foreach (var item in milResultsList.Where(i => i != null))
                 {

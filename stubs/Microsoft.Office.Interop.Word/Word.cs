@@ -1,8 +1,8 @@
 // A stand-in for the Word interop assembly (Microsoft.Office.Interop.Word), written for this project
-// from the calls in 161_JalterelCoreThirdParty (Jalterel.Core.ThirdParty's WordBusi): only the members
-// those calls use. Word itself (the program behind these COM interfaces) is not here: creating
-// ApplicationClass fails as an unregistered COM class does, and WordBusi takes its own "Word not
-// installed" path.
+// from the calls in 161_JalterelCoreThirdParty (Jalterel.Core.ThirdParty's WordBusi) and 172_IxrerioBusi
+// (AttachmentHelper's document title): only the members those calls use. Word itself (the program behind
+// these COM interfaces) is not here: creating ApplicationClass fails as an unregistered COM class does, and
+// WordBusi takes its own "Word not installed" path.
 using System.Collections;
 using System.Runtime.InteropServices;
 
@@ -153,6 +153,11 @@ namespace Microsoft.Office.Interop.Word
         Shapes Shapes { get; }
         Comments Comments { get; }
         Footnotes Footnotes { get; }
+        /// <summary>
+        /// The document's built-in properties collection (read late-bound by Ixrerio.Busi's AttachmentHelper).
+        /// </summary>
+        object BuiltInDocumentProperties { get; }
+        bool Saved { get; set; }
         void Activate();
         void Save();
         void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument);
@@ -167,6 +172,11 @@ namespace Microsoft.Office.Interop.Word
             ref object NoEncodingDialog, ref object XMLTransform);
     }
 
+    /// <summary>
+    /// `new Application()` creates the ApplicationClass (Ixrerio.Busi's AttachmentHelper writes it so), as the
+    /// real interop's coclass attribute does.
+    /// </summary>
+    [ComImport, Guid("00020970-0000-0000-C000-000000000046"), CoClass(typeof(ApplicationClass))]
     public interface Application
     {
         bool Visible { get; set; }

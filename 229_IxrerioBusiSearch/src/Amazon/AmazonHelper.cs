@@ -6,7 +6,6 @@ using Core.Busi;
 using Core.Data;
 using Core.Data.Search;
 using Core.Interface.ITables;
-using Core.Interface.ITables.Search;
 using Core.Sys;
 
 namespace Ixrerio.Busi.Search.Amazon
@@ -27,7 +26,7 @@ namespace Ixrerio.Busi.Search.Amazon
         {
             // A brand filter first goes through a lookup round trip; once that lookup has failed,
             // brandFilled is passed as true to skip straight to a plain address.
-            if (!brandFailed && searchOptions.FilterType == SearchOptions.SearchFilterType.Brand)
+            if (!brandFailed && searchOptions.FilterType == SearchOptions.SearchFilterType.BRAND)
             {
                 var context = new BrandFilterContext
                                   {
@@ -54,7 +53,7 @@ namespace Ixrerio.Busi.Search.Amazon
             string retval = string.Empty;
             // retval is only filled if the host callback runs before the method returns; if it
             // completes later, an empty string is returned.
-            MILUtils.GetXactContentsQueryHostAsync(url =>
+            Core.Data.MILUtils.GetXactContentsQueryHostAsync(url =>
             {
                 retval = String.Format("{0}/xcrequest/?operation=amazon&q={1}&country={2}&departments={3}&v=1",
                                        url,
@@ -84,7 +83,7 @@ namespace Ixrerio.Busi.Search.Amazon
                 {
                     host = "xml-uk.amznxslt.com";
                 }
-                else if (countryCode == CountryType.Canada)
+                else if (countryCode == CountryType.CANADA)
                 {
                     host = "xml-ca.amznxslt.com";
                 }
@@ -95,7 +94,7 @@ namespace Ixrerio.Busi.Search.Amazon
                 {
                     host = "ecs.amazonaws.co.uk";
                 }
-                else if (countryCode == CountryType.Canada)
+                else if (countryCode == CountryType.CANADA)
                 {
                     host = "ecs.amazonaws.ca";
                 }
@@ -116,7 +115,7 @@ namespace Ixrerio.Busi.Search.Amazon
 
             switch (searchOptions.FilterType)
             {
-                case SearchOptions.SearchFilterType.Brand:
+                case SearchOptions.SearchFilterType.BRAND:
                     // When the lookup says the brand cannot be filtered, the brand is appended to
                     // the keywords and the index reset to all, so results still lean toward the
                     // brand.
@@ -130,11 +129,11 @@ namespace Ixrerio.Busi.Search.Amazon
                         searchIndex = AMAZON_ALL;
                     }
                     break;
-                case SearchOptions.SearchFilterType.Vendor:
+                case SearchOptions.SearchFilterType.VENDOR:
                     //Manufacturer
                     criteria = string.Format("&Manufacturer={0}", HttpUtility.UrlEncode(searchOptions.Vendor));
                     break;
-                case SearchOptions.SearchFilterType.PriceRange:
+                case SearchOptions.SearchFilterType.PRICE:
                     // Prices are written with two decimals, e.g. 12.5 becomes "12.50".
                     criteria = string.Format("&MinimumPrice={0:0.00}", searchOptions.BeginPriceRange);
                     // A zero or negative end price means no upper bound, so only the minimum is

@@ -17,6 +17,8 @@ using Ixrerio.Busi.Search.Interfaces;
 using Core.Sys;
 using Core.Sys.NoRes;
 using Newtonsoft.Json.Converters;
+using Item = Ixrerio.Busi.Search.AmazonPa5.PaApi.Item;
+using ItemInfo = Ixrerio.Busi.Search.AmazonPa5.PaApi.ItemInfo;
 
 namespace Ixrerio.Busi.Search.AmazonPa5
 {
@@ -38,11 +40,15 @@ namespace Ixrerio.Busi.Search.AmazonPa5
 
 		public string JsonPayload { get; private set; }
 
+		public string UserAgent { get; set; }
+
+		private Core.Interface.ITables.ICoreState _coreState => _query.Xm8State;
+
 		/// <summary>
 		/// An empty, unparsable or item-less response gives an empty list, zero totalResults and
 		/// enoughResultsFound true.
 		/// </summary>
-		public override SearchResultItems GetResultsFromResponse(string response, int displayedResultsCount, SearchOptions searchOptions, ITranslator translator, bool nonEnglishBase, out bool enoughResultsFound, out int totalResults)
+		public override SearchResultItems GetResultsFromResponse(string response, int displayedResultsCount, SearchOptions searchOptions, out bool enoughResultsFound, out int totalResults)
 		{
 			totalResults = 0;
 			enoughResultsFound = true;
@@ -135,7 +141,7 @@ namespace Ixrerio.Busi.Search.AmazonPa5
 
 		public override void BeginGetResponse()
 		{
-			if (_request != null && _request.CurrentState != RequestState.State.Complete)
+			if (_request != null && _request.CurrentState != RequestState.State.Finished)
 				_request.BeginGetResponse();
 		}
 
@@ -188,9 +194,9 @@ namespace Ixrerio.Busi.Search.AmazonPa5
 			
 			result.Price = lowPrice;
 			result.PriceHigh = highPrice;
-			result.PriceDate = new XWDateTime(true, SaveFormat.Pricelist);
+			result.PriceDate = new XWDateTime(true, SaveFormat.Date);
 			result.URL = item.DetailPageURL ?? string.Empty;
-			result.Source = SourceEnum.Amazon;
+			result.Source = SearchResultItem.SourceEnum.Amazon;
 			if (item.Images?.Primary != null)
 			{
 				// The largest image present is preferred.
@@ -241,7 +247,7 @@ namespace Ixrerio.Busi.Search.AmazonPa5
 			if (!string.IsNullOrEmpty(LowestPrice?.DisplayAmount) && LowestPrice.DisplayAmount.ToLowerInvariant().Contains("too low"))
 				return true;
 
-			var currencySymbol = new System.Globalization.RegionInfo(CountryCode.GetCode2(searchOptions.CountryType)).ISOCurrencySymbol;
+			var currencySymbol = new System.Globalization.RegionInfo(Core.Sys.CountryCode.GetCode2(searchOptions.CountryType)).ISOCurrencySymbol;
 			if (LowestPrice?.Currency != currencySymbol)
 				return true;
 			lowPrice = LowestPrice.Amount;
@@ -270,7 +276,7 @@ namespace Ixrerio.Busi.Search.AmazonPa5
 					return result;
 			}
 			// Used when no browse node maps to a category.
-			return SearchRequest.GetUSRMISCCatSel(_coreState.Translator, isNonEnglishBased);
+			return SearchRequest.GetUSRMISCCatSel();
 		}
 
 		/// <summary>
@@ -295,9 +301,9 @@ namespace Ixrerio.Busi.Search.AmazonPa5
 				var browseNode = queue.Dequeue();
 				if (browseNode == null)
 					continue;
-				if (!string.IsNullOrEmpty(browseNode.Id) && _mappings.Map.ContainsKey(browseNode.Id))
+				if (!string.IsNullOrEmpty(browseNode.Id) && _mappings.ContainsKey(browseNode.Id))
 				{
-					result = _mappings.Map[browseNode.Id];
+					result = _mappings[browseNode.Id];
 					// Emptying the queue ends the search at the first match.
 					queue.Clear();
 				}

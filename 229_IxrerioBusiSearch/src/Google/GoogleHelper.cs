@@ -61,11 +61,11 @@ namespace Ixrerio.Busi.Search.Google
 
             // Only the UK and Canada get their own country code; every other CountryType falls
             // back to US.
-            if (countryCode == CountryType.UnitedKingdom)
+            if (countryCode == CountryType.UK)
             {
                 sb.Append("?country=GB");
             }
-            else if (countryCode == CountryType.Canada)
+            else if (countryCode == CountryType.CANADA)
             {
                 sb.Append("?country=CA");
             }
@@ -78,7 +78,7 @@ namespace Ixrerio.Busi.Search.Google
 
             // A VIN search appends the vendor as a quoted phrase after the search text, e.g. text
             // "brake pad" and vendor "Acme" give q=brake pad +"Acme".
-            if (searchOptions.FilterType == SearchOptions.SearchFilterType.VIN)
+            if (searchOptions.FilterType == SearchOptions.SearchFilterType.VENDOR)
             {
                 sb.Append(HttpUtility.UrlEncode(string.Format("{0} +\"{1}\"", RemoveGoogleBaseSpecialChars(searchOptions.SearchString), RemoveGoogleBaseSpecialChars(searchOptions.Vendor))));
             }
@@ -95,7 +95,7 @@ namespace Ixrerio.Busi.Search.Google
             sb.Append("&restrictBy=condition=new");
             switch (searchOptions.FilterType)
             {
-                case SearchOptions.SearchFilterType.Price:
+                case SearchOptions.SearchFilterType.PRICE:
                     // A zero bound means open-ended: begin 0 and end 50 give price=[0,50]; begin
                     // 20 and end 0 give price=[20,*].
                     if (searchOptions.BeginPriceRange == 0M)
@@ -113,7 +113,7 @@ namespace Ixrerio.Busi.Search.Google
                     }
 
                     break;
-                case SearchOptions.SearchFilterType.Brand:
+                case SearchOptions.SearchFilterType.BRAND:
                     sb.Append(string.Format(",brand={0}", HttpUtility.UrlEncode(searchOptions.Brand)));
                     break;
             }

@@ -37,7 +37,7 @@ namespace Ixrerio.Busi.Search.Google
 
         public override SearchType Type
         {
-            get { return SearchType.GoogleRequest; }
+            get { return SearchType.Google; }
         }
 
         #region Constructors
@@ -278,7 +278,7 @@ namespace Ixrerio.Busi.Search.Google
 
                 item.Manufacturer = entry.GetAttribute(GAtomEntry.BRAND);
                 item.Vendor = entry.GetAttribute(GAtomEntry.VENDOR);
-                item.Source = SearchResultItem.SourceEnum.S_GOOGLE;
+                item.Source = SearchResultItem.SourceEnum.Google;
                 // The link is HTML-decoded, so an entity such as &amp; inside the product URL
                 // becomes a plain &.
                 item.URL = HttpUtility.HtmlDecode(entry.GetAttribute(GAtomEntry.LINK));

@@ -37,10 +37,10 @@ namespace Ixrerio.Busi.Search.NexTag
 
             switch (searchOptions.FilterType)
             {
-                case SearchOptions.SearchFilterType.ByBrand:
+                case SearchOptions.SearchFilterType.BRAND:
                     filter = String.Format("&mfr={0}", searchOptions.Brand);
                     break;
-                case SearchOptions.SearchFilterType.ByPriceRange:
+                case SearchOptions.SearchFilterType.PRICE:
                     // Both price bounds are always sent; an end price of zero or less becomes
                     // int.MaxValue so the range has no upper limit.
                     filter = String.Format("&plw={0}", searchOptions.BeginPriceRange);
@@ -48,7 +48,7 @@ namespace Ixrerio.Busi.Search.NexTag
                     decimal endPriceRange = searchOptions.EndPriceRange <= 0 ? int.MaxValue : searchOptions.EndPriceRange;
                     filter += String.Format("&phi={0}", endPriceRange);
                     break;
-                case SearchOptions.SearchFilterType.ByVendor:
+                case SearchOptions.SearchFilterType.VENDOR:
                     // Vendor filtering is done in the search text by requiring the quoted vendor
                     // name, not by a URL parameter.
                     searchTerm = String.Format("{0} +\"{1}\"", searchTerm, searchOptions.Vendor);

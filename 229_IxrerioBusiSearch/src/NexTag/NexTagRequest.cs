@@ -66,7 +66,7 @@ namespace Ixrerio.Busi.Search.NexTag
                                 // fetched later.
                                 item.PriceHigh = productTitle.PriceHighDouble ?? 0;
                                 item.Vendor = string.Empty;
-                                item.DrillDownType = SearchResultItem.DrillDownEnum.NexTag;
+                                item.DrillDownType = SearchResultItem.DrillDownEnum.NexTagItem;
                                 item.DrillDownItemID = productTitle.id;
                             }
                             //Set the seller if there are only one or get the first one.
@@ -161,7 +161,7 @@ namespace Ixrerio.Busi.Search.NexTag
             var item = new SearchResultItem();
 
             item.Description = productTitle.Name??string.Empty;
-            item.PriceDate = new XWDateTime(true, Core.Sys.SaveFormat.Everything);
+            item.PriceDate = new XWDateTime(true, Core.Sys.SaveFormat.DateTime);
 
             // Try to use the click URL first.  If not available, check the URL.  If not available then 
             // use the detail URL. We use the detail URL as a last result because it does not take the

@@ -26,7 +26,7 @@ namespace Ixrerio.Busi.Search.PL
         {
             get
             {
-                return PaletteItemDoc.ItemTypeEnum.PlItem;
+                return PaletteItemDoc.ItemTypeEnum.PLItem;
             }
         }
         [NotNull]

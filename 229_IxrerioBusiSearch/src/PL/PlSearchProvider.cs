@@ -5,7 +5,6 @@ using System.IO;
 
 using Core.Data;
 using Core.Data.Search;
-using Core.Data.Util;
 using Core.Interface.IDatabase;
 using Core.Interface.ITables;
 using Core.Sys;
@@ -15,14 +14,12 @@ using Lucene.Net.Documents;
 using Lucene.Net.Index;
 using Lucene.Net.QueryParsers;
 using Lucene.Net.Search;
-using Lucene.Net.Search.Payloads;
 using Lucene.Net.Store;
 using Lucene.Net.Analysis.Standard;
 using Lucene.Net.Util;
 
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.Search.SearchCore;
-using Ixrerio.Busi.Search.SearchQueries;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
 using Ixrerio.Data.PLDoc;
@@ -198,7 +195,7 @@ namespace Ixrerio.Busi.Search.PL {
 							contentsq.SetBoost(0);
                             query1.Add(contentsq, Occur.MUST);
 						}
-						if (itemType != ItemTypeEnum.NOT_SET) {
+						if (itemType != ItemTypeEnum.Unknown) {
 							var keywordAnalyzer = new KeywordAnalyzer();
 							parser = new QueryParser(LUCENE_VERSION, "itemType", keywordAnalyzer);
 							var itemq = parser.Parse(((int)itemType).ToString());
@@ -213,7 +210,7 @@ namespace Ixrerio.Busi.Search.PL {
 						HandlePLItemResults(new SearchOptions() {SearchString = searchString}, indexSearcher, ref results, hits, maxResults, translator);
 					}
 					catch (ParseException ex){
-						Log.WriteLog(LogLevel.ERROR, ex.Message);
+						Log.WriteLog(LogLevel.Error, ex.Message);
 					}
 				}
 			}
@@ -473,7 +470,7 @@ namespace Ixrerio.Busi.Search.PL {
 						var query = new BooleanQuery();
 						query.Add(q1, Occur.MUST);
 
-						if (itemType != ItemTypeEnum.NOT_SET) {
+						if (itemType != ItemTypeEnum.Unknown) {
 							var keywordAnalyzer = new KeywordAnalyzer();
 							parser = new QueryParser(LUCENE_VERSION, "itemType", keywordAnalyzer);
 							var itemq = parser.Parse(((int)itemType).ToString());
@@ -490,7 +487,7 @@ namespace Ixrerio.Busi.Search.PL {
 
 						// An end price of 0 means there is no upper bound, so the range runs to a
 						// padded maximum.
-						if (searchOptions.FilterType == SearchOptions.SearchFilterType.FilterPriceOnly) {
+						if (searchOptions.FilterType == SearchOptions.SearchFilterType.PRICE) {
 							//Price
 							string beginRangeStr = LuceneUtils.PadForNumber(searchOptions.BeginPriceRange);
 							const string maxPrice = "9999999999";
@@ -505,7 +502,7 @@ namespace Ixrerio.Busi.Search.PL {
 						HandlePLItemResults(searchOptions, indexSearcher, ref results, hits, MAX_RESULTS, translator);
 					}
 					catch (ParseException ex) {
-						Log.WriteLog(LogLevel.ERROR, ex.Message);
+						Log.WriteLog(LogLevel.Error, ex.Message);
 					}
 				}
 			}
@@ -545,7 +542,7 @@ namespace Ixrerio.Busi.Search.PL {
 				string sel = translator != null ? translator.SelCodeFromDisplay(cat, selCode) : selCode;
 
 
-				ItemTypeEnum type = ItemTypeEnum.GROUP;
+				ItemTypeEnum type = ItemTypeEnum.PLItem;
 				string typeStr = doc.Get("itemType");
 				int parsedInt;
 				if (typeStr.Length > 0 && int.TryParse(typeStr, out parsedInt)) {
@@ -560,8 +557,8 @@ namespace Ixrerio.Busi.Search.PL {
 
 				string itemCode;
 				switch (type) {
-					case ItemTypeEnum.GROUP:
-					case ItemTypeEnum.NOT_SET:
+					case ItemTypeEnum.PLItem:
+					case ItemTypeEnum.Unknown:
 						itemCode = Item.BuildCode(cat, sel);
 						break;
 
@@ -579,7 +576,7 @@ namespace Ixrerio.Busi.Search.PL {
 					skGroup = 9501;
 				}
 				else {
-					SysConvert.StringToInt(skString, ref skGroup);
+					SysConvert.StringToInt(skString, out skGroup);
 				}
 
 				var doc1 = new PaletteItemDoc();
@@ -620,9 +617,9 @@ namespace Ixrerio.Busi.Search.PL {
 			Item.ExtractCodePieces(compCode, out oldCat, out oldSel);
 
 			switch (type) {
-				case ItemTypeEnum.LABOR:
-				case ItemTypeEnum.MATERIAL:
-				case ItemTypeEnum.EQUIPMENT:
+				case ItemTypeEnum.LaborComp:
+				case ItemTypeEnum.MaterialComp:
+				case ItemTypeEnum.EquipmentComp:
 					if (string.IsNullOrEmpty(oldSel)) {
 						realCat = defCat;
 						realSel = compCode;
@@ -824,7 +821,7 @@ namespace Ixrerio.Busi.Search.PL {
 				// First find the global data for the Number of the selected price list
 				string strBuf;
 				XactDoc guidXactDoc;
-				bool exists = tbl.Get(GlobalDataType.PL_INDEX, share, out strBuf, out guidXactDoc);
+				bool exists = tbl.Get(GlobalDataType.PriceListSearchIndexName, share, out strBuf, out guidXactDoc);
 				if (!exists) {
 					strBuf = share;
 				}
@@ -963,7 +960,7 @@ namespace Ixrerio.Busi.Search.PL {
 
 						ItemDoc item = default(ItemDoc);
 
-						if (!pl.GetItem(cat, sel, ref item)) { continue; }
+						if (!pl.GetItem(cat, sel, out item)) { continue; }
 						// Items in category JWL whose selector starts with IQ are never indexed,
 						// so searches never return them.
 						if (cat.ToUpper() == "JWL" && sel.ToUpper().StartsWith("IQ")) { continue; }
@@ -994,10 +991,10 @@ namespace Ixrerio.Busi.Search.PL {
 								pl, 
 								item, 
 								defAct, 
-								ItemFlags.CRecAllWW & ~ItemFlags.CKeepCmp & ~ItemFlags.CKeepOn,
-								LaborEfficienciesType.VAR_INDEX);
+								ItemFlags.PLItem & ~ItemFlags.Components & ~ItemFlags.ComponentBSCInfo,
+								LaborEfficienciesType.RSRWithFactor);
 
-							var price = (decimal)transferDoc.GetUnitPrice(defAct, UnitPriceType.TOTAL);
+							var price = (decimal)transferDoc.GetUnitPrice(defAct, 2);
 							AddPLItem(
 								writer,
 								helper,
@@ -1007,7 +1004,7 @@ namespace Ixrerio.Busi.Search.PL {
 								indCat,
 								item.SketchGroup,
 								string.Empty,
-								ItemTypeEnum.GROUP,
+								ItemTypeEnum.PLItem,
 								searchFactor,
 								isContents,
 								price);
@@ -1028,7 +1025,7 @@ namespace Ixrerio.Busi.Search.PL {
 							// a price or contents filter always excludes them.
 							AddPLItem(writer, helper, 
 								string.Empty, string.Empty, dispDesc, string.Empty, 
-								0, dispCat, ItemTypeEnum.MATERIAL, 0, false, 0);
+								0, dispCat, ItemTypeEnum.MaterialComp, 0, false, 0);
 						} while (componentsDoc.MaterialComponents.GetNext(ref matCompDoc));
 					}
 
@@ -1040,7 +1037,7 @@ namespace Ixrerio.Busi.Search.PL {
 							var dispDesc = translator.CmpDescToDisplay(eqCompDoc.Div, eqCompDoc.Code, eqCompDoc.Desc);
 							AddPLItem(writer, helper, 
 								string.Empty, string.Empty, dispDesc, string.Empty, 
-								0, dispCat, ItemTypeEnum.EQUIPMENT, 0, false, 0);
+								0, dispCat, ItemTypeEnum.EquipmentComp, 0, false, 0);
 						} while (componentsDoc.EquipmentComponents.GetNext(ref eqCompDoc));
 					}
 
@@ -1052,7 +1049,7 @@ namespace Ixrerio.Busi.Search.PL {
 							var dispDesc = translator.CmpDescToDisplay(laborCompDoc.Div, laborCompDoc.Code, laborCompDoc.Desc);
 							AddPLItem(writer, helper, 
 								string.Empty, string.Empty, dispDesc, string.Empty, 
-								0, dispCat, ItemTypeEnum.LABOR, 0, false, 0);
+								0, dispCat, ItemTypeEnum.LaborComp, 0, false, 0);
 						} while (componentsDoc.LaborComponents.GetNext(ref laborCompDoc));
 					}
 
@@ -1068,10 +1065,10 @@ namespace Ixrerio.Busi.Search.PL {
 					}
 
 					if (exists) {
-						tbl.Update(GlobalDataType.PL_INDEX, shared, sharedDesc, plIndexDoc);
+						tbl.Update(GlobalDataType.PriceListSearchIndexName, shared, sharedDesc, plIndexDoc);
 					}
 					else {
-						tbl.Add(GlobalDataType.PL_INDEX, shared, sharedDesc, plIndexDoc);
+						tbl.Add(GlobalDataType.PriceListSearchIndexName, shared, sharedDesc, plIndexDoc);
 					}
 				} // lock
 			}
@@ -1096,7 +1093,7 @@ namespace Ixrerio.Busi.Search.PL {
 			string share = PlSearchUtils.GetSharedNum(pl, translator);
 			string strBuf;
 			XactDoc guidXactDoc;
-			bool exists = tbl.Get(GlobalDataType.PL_INDEX, share, out strBuf, out guidXactDoc);
+			bool exists = tbl.Get(GlobalDataType.PriceListSearchIndexName, share, out strBuf, out guidXactDoc);
 			if (!exists) {
 				strBuf = share;
 			}
@@ -1104,7 +1101,7 @@ namespace Ixrerio.Busi.Search.PL {
 			string indexDir;
 			if (CreatePLIndexIfNecessary(() => pl, coreTables, translator, out indexDir)) {
 				var xact = new XactZip();
-				if (!xact.CreateZip(indexDir, ref bytes, ref reason)) {
+				if (!xact.CreateZip(indexDir, out bytes, out reason)) {
 					return false;
 				}
 
@@ -1150,7 +1147,7 @@ namespace Ixrerio.Busi.Search.PL {
 				// First find the global data for the Number of the selected price list
 				string strBuf;
 				XactDoc guidXactDoc;
-				bool exists = tbl.Get(GlobalDataType.PL_INDEX, indexCode, out strBuf, out guidXactDoc);
+				bool exists = tbl.Get(GlobalDataType.PriceListSearchIndexName, indexCode, out strBuf, out guidXactDoc);
 
 				// If the index directory already exists delete it (we are 
 				// resyncing the last one was not good or something)
@@ -1162,12 +1159,12 @@ namespace Ixrerio.Busi.Search.PL {
 				Directory.CreateDirectory(indexDir);
 
 				var xact = new XactZip();
-				if (xact.UnzipAll(plSearchIndexZip, indexDir, ref reason)) {
+				if (xact.UnzipAll(plSearchIndexZip, indexDir, out reason)) {
 					if (exists) {
-						tbl.Update(GlobalDataType.PL_INDEX, indexCode, indexCode, guidXactDoc);
+						tbl.Update(GlobalDataType.PriceListSearchIndexName, indexCode, indexCode, guidXactDoc);
 					}
 					else {
-						tbl.Add(GlobalDataType.PL_INDEX, indexCode, indexCode, guidXactDoc);
+						tbl.Add(GlobalDataType.PriceListSearchIndexName, indexCode, indexCode, guidXactDoc);
 					}
 			
 					return true;
@@ -1192,7 +1189,7 @@ namespace Ixrerio.Busi.Search.PL {
 			IGlobalData tbl = coreTables.GlobalData;
 			string strBuf;
 			XactDoc guidXactDoc;
-			bool exists = tbl.Get(GlobalDataType.PL_INDEX, share, out strBuf, out guidXactDoc);
+			bool exists = tbl.Get(GlobalDataType.PriceListSearchIndexName, share, out strBuf, out guidXactDoc);
 
 			if (exists) {
 				// This is the same name-increment rule as the compatibility rebuild, so a reset
@@ -1203,10 +1200,10 @@ namespace Ixrerio.Busi.Search.PL {
 				}
 				SysString.IncrementCode(ref strBuf, MAX_INDEX_DIR_LENGTH);
 
-				tbl.Update(GlobalDataType.PL_INDEX, share, strBuf, guidXactDoc);
+				tbl.Update(GlobalDataType.PriceListSearchIndexName, share, strBuf, guidXactDoc);
 			}
 			else {
-				tbl.Add(GlobalDataType.PL_INDEX, share, strBuf, guidXactDoc);
+				tbl.Add(GlobalDataType.PriceListSearchIndexName, share, strBuf, guidXactDoc);
 			}
 		}
 
@@ -1224,7 +1221,7 @@ namespace Ixrerio.Busi.Search.PL {
 			// give "Door DOR R DORR", so partial matches work on the joined code too. Components
 			// use their code instead.
 			string autoString = string.Format("{0} {1} {2} {1}{2}", dispDesc, dispCat, dispSel);
-			string sortKey = itemType == ItemTypeEnum.GROUP ? autoString.Trim().ToUpper() : dispCompCode.ToUpper();
+			string sortKey = itemType == ItemTypeEnum.PLItem ? autoString.Trim().ToUpper() : dispCompCode.ToUpper();
 			helper.AddPartialWords(doc, sortKey, int.MinValue, "partial", null);
 		}
 
@@ -1268,7 +1265,7 @@ namespace Ixrerio.Busi.Search.PL {
 				doc.Add(new Field("isContents", "Y", Field.Store.YES, Field.Index.NOT_ANALYZED));
 			}
 
-			if (itemType == ItemTypeEnum.GROUP) {
+			if (itemType == ItemTypeEnum.PLItem) {
 				// All this gets indexed and is used for searching
 				doc.Add(new Field("whole", LuceneUtils.RemoveDuplicateStrings(string.Format("{0} {1} {2} {3} {0}{1}", dispCat, dispSel, dispDesc, dispCatDesc)), Field.Store.NO, Field.Index.ANALYZED));
 			}

@@ -39,7 +39,7 @@ namespace Ixrerio.Busi.Search.PL
             [NotNull] ITranslator translator)
         {
             // Online builds skip the cache and rebuild the num on every call.
-            if (BuildType.Online == BuildOnlineEnum.Online)
+            if (BuildType.Online == BuildOnlineEnum.OnlineServer)
             {
                 // force build of shared search document
                 return InternalGetSharedNum(priceList, translator);

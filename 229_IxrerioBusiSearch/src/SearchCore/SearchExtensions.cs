@@ -18,7 +18,7 @@ namespace Ixrerio.Busi.Search.SearchCore
             {
                 if (!ContainsOffensiveResult(item.Description, badWords))
                 {
-                    item.Source = SearchResultItem.SourceEnum._3AInternal;
+                    item.Source = SearchResultItem.SourceEnum.MIL;
                     item.TrimStringFields();
                     itemsToReturn.Add(item);
                 }

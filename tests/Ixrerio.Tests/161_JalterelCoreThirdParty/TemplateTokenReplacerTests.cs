@@ -315,6 +315,8 @@ namespace Ixrerio.Tests
             public Shapes Shapes { get; } = new WItems();
             public Comments Comments { get; } = new WItems();
             public Footnotes Footnotes { get; set; }
+            public object BuiltInDocumentProperties => null;
+            public bool Saved { get; set; }
             public void Activate() { }
             public void Save() { }
             public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument) { }
