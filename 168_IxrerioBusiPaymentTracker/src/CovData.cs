@@ -48,12 +48,12 @@ namespace Ixrerio.Busi.PaymentTracker
 
 		public double EstAmt
 		{
-			get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.Est, _covID, -1); }
+			get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.BaseAmount, _covID, -1); }
 		}
 
 		public double ReplaceCost
 		{
-			get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.ReplaceCost, _covID, -1); }
+			get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.ReplacementCost, _covID, -1); }
 		}
 
 		public double Depreciation
@@ -83,7 +83,7 @@ namespace Ixrerio.Busi.PaymentTracker
 
 		public double OnP
 		{
-			get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.OnP, _covID, -1); }
+			get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.Addons, _covID, -1); }
 		}
 
 		public double SalesTax
@@ -123,7 +123,7 @@ namespace Ixrerio.Busi.PaymentTracker
 
 		public double EstTotRCBen
 		{
-			get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.BenefitsAmount, _covID, -1); }
+			get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.RCBEstimatedTotal, _covID, -1); }
 		}
 
 		public double EstRemRCPay
@@ -157,7 +157,7 @@ namespace Ixrerio.Busi.PaymentTracker
 			{
 				return WSAmounts.PTBenefitsWithinCoverage
 				       	? WSAmounts.PTBenefitsWithinCoverageItems.GetTotalGroupedPendingPayment(_covID) - WSAmounts.GetRCPaid(_covID)
-				       	: WSAmounts.GetWorksheetDataPiece(PTDataPiece.RCPendingGrouped, _covID, -1);
+				       	: WSAmounts.GetWorksheetDataPiece(PTDataPiece.RCBPendGrouped, _covID, -1);
 			}
 		}
 
@@ -167,13 +167,13 @@ namespace Ixrerio.Busi.PaymentTracker
 			{
 				return WSAmounts.PTBenefitsWithinCoverage
 				       	? WSAmounts.PTBenefitsWithinCoverageItems.GetTotalUnGroupedPendingPayment(_covID) - WSAmounts.GetRCPaid(_covID)
-				       	: WSAmounts.GetWorksheetDataPiece(PTDataPiece.RCPendingUngrouped, _covID, -1);
+				       	: WSAmounts.GetWorksheetDataPiece(PTDataPiece.RCBPendUnGrouped, _covID, -1);
 			}
 		}
 
 		public double Salvage
 		{
-			get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.Salvage, _covID, -1); }
+			get { return WSAmounts.GetWorksheetDataPiece(PTDataPiece.SalvageTotal, _covID, -1); }
 		}
 
 		public double Overpaid

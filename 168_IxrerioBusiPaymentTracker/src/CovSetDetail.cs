@@ -29,9 +29,9 @@ namespace Ixrerio.Busi.PaymentTracker
 
 		/// <summary>
 		/// Only the date part is exposed. Setting it replaces the stored value with a new
-		/// XWDateTime in storage RTF format.
+		/// XWDateTime in date format.
 		/// </summary>
-		public DateTime Date { get { return _ptPay.Date.Date; } set { _ptPay.Date = new XWDateTime(value, SaveFormat.StorageRTF); } }
+		public DateTime Date { get { return _ptPay.Date.Date; } set { _ptPay.Date = new XWDateTime(value, SaveFormat.Date); } }
 
 		public double Amt { get { return _ptPay.Amount; } }
 

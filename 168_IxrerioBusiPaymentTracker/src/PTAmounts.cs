@@ -50,7 +50,7 @@ namespace Ixrerio.Busi.PaymentTracker
 			CoverageDoc cov;
 			// A loss-type coverage is preferred; the general first coverage below is used only
 			// when none exists.
-			if (coverages.GetFirst(CovBaseType.Loss, false, out cov))
+			if (coverages.GetFirst(CovBaseType.LossOfUse, false, out cov))
 			{
 				_louCov = cov.ID;		// if there is no accum state, _louCov gets set in the loop below...
 			}
@@ -65,7 +65,7 @@ namespace Ixrerio.Busi.PaymentTracker
 					if (cov != null)
 					{
 						AddCovData(covInfo, cov, cov.ID, ref pos, false);
-						if (coverages.GetFirstAdditionalCoverage (cov.ID, ref addlCov))
+						if (coverages.GetFirstAdditionalCoverage (cov.ID, out addlCov))
 						{
 							do
 							{

@@ -746,7 +746,7 @@ namespace Ixrerio.Busi.PaymentTracker
 		  string overrideReasonOther)
 		{
 			// With this flag on, the entered override is capped at the summed default RCB payment.
-			if (_estData.Xm8State.IsAvailable(AvailableEnum.prog_newdate))
+			if (_estData.Xm8State.IsAvailable(AvailableEnum.PayActualRepCost))
 				amount = Math.Min(GetDefaultOverrideAmount(itemActIDs), amount);
 
 			int numLegalItemActs;

@@ -598,7 +598,7 @@ namespace Ixrerio.Busi.PaymentTracker
             {
                 do
                 {
-                    if (!payDoc.Voided && payDoc.PaymentType == PTPaymentType.ACV)
+                    if (!payDoc.Voided && payDoc.PaymentType == PTPaymentType.ACV_RCDeferred)
                     {
                         if (payDoc.SupplementNum != supplementNum)
                             return;
@@ -619,7 +619,7 @@ namespace Ixrerio.Busi.PaymentTracker
             {
                 do
                 {
-                    if (payDoc.PaymentType == PTPaymentType.ACV)
+                    if (payDoc.PaymentType == PTPaymentType.ACV_RCDeferred)
                     {
                         // Voided payments are not skipped here, unlike in WipeACVPayments. The
                         // first ACV payment from an older supplement ends the scan, whether it was

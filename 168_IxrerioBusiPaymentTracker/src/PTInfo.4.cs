@@ -4,15 +4,12 @@ using System.Linq;
 using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.EstimateData.DifferenceDisplay;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.Busi.ProjAccum;
 using Ixrerio.Data.Contact;
-using Ixrerio.Data.ContactDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
-using Ixrerio.Data.ResDoc;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
 
@@ -75,7 +72,7 @@ namespace Ixrerio.Busi.PaymentTracker
 				do
 				{
 					PTPaymentRefDoc pr;
-					if (pay.PaymentType == PTPaymentType.Recoverable)
+					if (pay.PaymentType == PTPaymentType.ACV_RCDeferred)
 					{
 						if (pay.PTPaymentRefs.GetFirst(out pr))
 						{
@@ -446,7 +443,7 @@ namespace Ixrerio.Busi.PaymentTracker
 
 			// if identifying on headerName then try the old header names.  In newer PTs we could find a matching item, just with a slightly different
 			// header name.
-			if (headerName != null && PaymentTracker.Type == PaymentTrackerType.Supplement && _optionalOldHeaderNames.Count > 0)
+			if (headerName != null && PaymentTracker.Type == PaymentTrackerType.ByRoom && _optionalOldHeaderNames.Count > 0)
 			{
 				headerName = ConvertOldGrouping(headerName);
 				foreach (PTHeaderDoc curPthead in _ws)
@@ -730,9 +727,9 @@ namespace Ixrerio.Busi.PaymentTracker
 					} while (_ws.GetNext(ref newHeader));
 				}
 
-				// If no header with the same name exists, supplement trackers also try the
+				// If no header with the same name exists, by-room trackers also try the
 				// alternate old header names before a copy of the old header is created.
-				if (!headerFound && PaymentTracker.Type == PaymentTrackerType.Supplement && _optionalOldHeaderNames.Count > 0)
+				if (!headerFound && PaymentTracker.Type == PaymentTrackerType.ByRoom && _optionalOldHeaderNames.Count > 0)
 				{
 					name = ConvertOldGrouping(name);
 					if (_ws.GetFirst(out newHeader))

@@ -31,12 +31,12 @@ namespace Ixrerio.Busi.PaymentTracker
 			else {
 				GenerateDataByRoom();
 			}
-			PaymentTracker.PayActRepCost = _estData.Xm8State.IsAvailable(AvailableEnum.PaymentTrackerPayForActualReplCost);
+			PaymentTracker.PayActRepCost = _estData.Xm8State.IsAvailable(AvailableEnum.PayActualRepCost);
 			FillPermitsAndFees();
 			FillLumpSalvage();
 			FillDeducts();
 			FillGlobals();
-			PaymentTracker.LastGenerated = new XWDateTime(true, SaveFormat.Local);
+			PaymentTracker.LastGenerated = new XWDateTime(true, SaveFormat.DateTime);
 		}
 
         /// <summary>
@@ -146,7 +146,7 @@ namespace Ixrerio.Busi.PaymentTracker
 								ptItem.Add(ptItemAct);
 								actotsExist = true;
 							}
-						} while (sumActs.GetNext(out sumAct));
+						} while (sumActs.GetNext(ref sumAct));
 					}
 					if (actotsExist) {
 						ptHeader.Add(ptItem);
@@ -233,9 +233,9 @@ namespace Ixrerio.Busi.PaymentTracker
 			if (LaborMinimumVirtualizor.GetFirstChild(grp, out childGrp) && childGrp != null) {
 				do {
 					GenerateDataByRoom(childGrp);
-				} while (LaborMinimumVirtualizor.GetNextChild(grp, out childGrp) && childGrp != null);
+				} while (LaborMinimumVirtualizor.GetNextChild(grp, ref childGrp) && childGrp != null);
 			}
-			PaymentTracker.Type = PaymentTrackerType.ByGroup;
+			PaymentTracker.Type = PaymentTrackerType.ByRoom;
 		}
 
 		/// <summary>
@@ -252,8 +252,8 @@ namespace Ixrerio.Busi.PaymentTracker
 			ItemDoc nextItem;
 			if (items.GetFirst(out item)) {
 				while (true) {
-					if (item.Type == ItemType.Price && _estData.LIN_DoesItemAccumulate(item.Availability, item.ID)) {
-						if (!_isBraveBex || item.MarkedForReplacement() == false) {
+					if (item.Type == ItemType.SummaryRef && _estData.LIN_DoesItemAccumulate(item.Availability, item.ID)) {
+						if (!_isBraveBex || item.MarkedForReplacement == false) {
 							AddRoomItem(ptHeader, item, itemOrder);
 						}
 					}
@@ -346,7 +346,7 @@ namespace Ixrerio.Busi.PaymentTracker
 			ptItem.CoverageID = coverageID;
 			ptItem.SubCoverage = sumItem.SublimitCoverage;
 			ptItem.IsMIL = sumItem.IsFromMIL;
-			bool replacementItem = item.MarkedForReplacement();
+			bool replacementItem = item.MarkedForReplacement;
 			ptItem.Notes = notes;
 			ptItem.NotesCount = notesCount;
 			ptHeader.Add(ptItem);
@@ -397,7 +397,7 @@ namespace Ixrerio.Busi.PaymentTracker
 						}
 						ptItemAct.Notes = notes;
 					}
-				} while (sumActs.GetNext(out sumAct));
+				} while (sumActs.GetNext(ref sumAct));
 			}
 
 			if (ptPlusAct != null) {
@@ -543,7 +543,7 @@ namespace Ixrerio.Busi.PaymentTracker
 				ptItemAct.RecDepreciation = ptItemAct.ReplacementCost;
 				ptItemAct.NonRecDepreciation = 0;
 			}
-            else if (_28Reprice && covApply == CovApplyTo.Acv) {
+            else if (_28Reprice && covApply == CovApplyTo.ACV) {
                 ptItemAct.NonRecDepreciation = itemDist.NonRecDepreciation + itemDist.RecDepreciation;
                 ptItemAct.RecDepreciation = 0;
             }
@@ -625,17 +625,16 @@ namespace Ixrerio.Busi.PaymentTracker
 						_defContentsTaxRate = salesTax.Rate;
 						break;
 					}
-				} while (salesTaxes.GetNext(out salesTax));
+				} while (salesTaxes.GetNext(ref salesTax));
 			}
 			SysMath.Round(_defContentsTaxRate, 3);
 		}
 
 		#region Fill Forward from Estimate Data
 
-		[MethodCertified(Review = MethodReview.PIG)]
+		[MethodCertified]
 		private void FillPermitsAndFees()
 		{
-			var actVal = new ActBDCalcSumValues {vType = ValueType.Amount, epType = ExtPriceType.PermitsAndFees};
             // When the flag is not set, a single total over all coverages is stored (coverage -1).
             // Otherwise amounts are stored per coverage.
             if (!_estData.IsDefect27_5ResetRepriceFlagSet())
@@ -662,7 +661,7 @@ namespace Ixrerio.Busi.PaymentTracker
 		private void FillLumpSalvage()
 		{
             // Lump salvage applies only with the lump-sum salvage option; otherwise it is 0.
-            PaymentTracker.LumpSalvage = _estData.Prm.SalvageOption == SalvageOptionEnum.EYearLumpSum ? _estData.Prm.SalvageRetention : 0;
+            PaymentTracker.LumpSalvage = _estData.Prm.SalvageOption == SalvageOptionEnum.LumpSum ? _estData.Prm.SalvageRetention : 0;
 		}
 
 		private void FillDeducts()
@@ -687,9 +686,9 @@ namespace Ixrerio.Busi.PaymentTracker
                     // For coverages that apply to both, only the side that report totals settle on
                     // is kept. Under ACV the RC coinsurance and excess are zeroed, and sublimit RC
                     // excess is zeroed too.
-                    if (cov.GetApplyTo() == CovApplyTo.Both)
+                    if (cov.GetApplyTo() == CovApplyTo.BOTH)
                     {
-                        if (rpAmts.GetCoverageApplyTo(cov) == CovApplyTo.Acv)
+                        if (rpAmts.GetCoverageApplyTo(cov) == CovApplyTo.ACV)
                         {
                             ptd.CoInsRC = 0;
                             ptd.ExcessRC = 0;

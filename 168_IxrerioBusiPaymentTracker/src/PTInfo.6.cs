@@ -252,7 +252,7 @@ namespace Ixrerio.Busi.PaymentTracker
             PTGroupReceiptDoc r = null;
             foreach (int recID in recIDs)
             {
-                if (!EstData.Get(recID, ref r))
+                if (!EstData.Get(recID, out r))
                     continue;
 
                 var group = r.GetGroup();
@@ -392,11 +392,11 @@ namespace Ixrerio.Busi.PaymentTracker
             // undo.
             switch (payment.PaymentType)
             {
-                case PTPaymentType.ACV:
+                case PTPaymentType.ACV_RCDeferred:
                     UndoACV_RCDeferredPayment(payment);
                     break;
-                case PTPaymentType.Advance:
-                case PTPaymentType.Adjustment:
+                case PTPaymentType.Advanced:
+                case PTPaymentType.LossOfUse:
                     // no action
                     break;
             }
@@ -406,7 +406,7 @@ namespace Ixrerio.Busi.PaymentTracker
 
         public bool CanPaymentBeVoided([NotNull] PTPaymentDoc payment)
         {
-            if (payment.PaymentType == PTPaymentType.Advance || payment.PaymentType == PTPaymentType.Adjustment)
+            if (payment.PaymentType == PTPaymentType.Advanced || payment.PaymentType == PTPaymentType.LossOfUse)
                 return true;
             // An ACV payment can be voided only in the supplement it was made in.
             return (payment.SupplementNum == PaymentTracker.SupplementNum);
@@ -466,7 +466,7 @@ namespace Ixrerio.Busi.PaymentTracker
         {
             // The audit entry records the payment count and supplement number before they are
             // cleared.
-            _estData.ProjectAuditTrail(AuditType.TIP_Edit, RS.REMOVED_PAYMENTS_PRIOR_SUPPLEMENT(PaymentTracker.Payments.Count, PaymentTracker.SupplementNum), _estData.Xm8State.UserCode, _estData.Xm8State.UserRecord.UserDoc.UserName, _estData.QuickLookup.Total, string.Empty, string.Empty, string.Empty);
+            _estData.ProjectAuditTrail(AuditType.ResetPayments, RS.REMOVED_PAYMENTS_PRIOR_SUPPLEMENT(PaymentTracker.Payments.Count, PaymentTracker.SupplementNum), _estData.Xm8State.UserCode, _estData.Xm8State.UserRecord.UserDoc.UserName, _estData.QuickLookup.Total, string.Empty, string.Empty, string.Empty);
 
             // Payments are removed before the items and receipts they paid are reset.
             RemoveACVAndAdvancedPayments();
@@ -502,7 +502,7 @@ namespace Ixrerio.Busi.PaymentTracker
         public void ResetPTBenefitsWithinCoverage()
         {
             // Only turns the setting on; it is never turned off here.
-            if (EstData.Xm8State.IsAvailable(AvailableEnum.FF_Ixrerio_14_1_InputPayment) && !_estData.Info.PTBenefitsWithinCoverage)
+            if (EstData.Xm8State.IsAvailable(AvailableEnum.PTBenefitsWithinCoverage) && !_estData.Info.PTBenefitsWithinCoverage)
             {
                 _estData.Info.PTBenefitsWithinCoverage = true;
             }
@@ -532,7 +532,7 @@ namespace Ixrerio.Busi.PaymentTracker
                     // The next header is fetched before the current one may be removed, so walking
                     // continues after removal; CloneReferenceFrom then moves the cursor onto that
                     // saved next header.
-                    hasMore = worksheet.GetNext(hdr, ref nextHdr);
+                    hasMore = worksheet.GetNext(hdr, out nextHdr);
 
                     bool removeHdr = true;
                     PTItemDoc i;
@@ -544,7 +544,7 @@ namespace Ixrerio.Busi.PaymentTracker
                         {
                             // Next item is taken before this item can be removed from the header,
                             // for the same reason as the header walk above.
-                            more = hdr.GetNext(i, ref nextI);
+                            more = hdr.GetNext(i, out nextI);
 
                             // An item whose activities are all deleted is removed, and a header
                             // left with no items is removed too.
@@ -562,7 +562,7 @@ namespace Ixrerio.Busi.PaymentTracker
                                         removeItem = false;
                                         ResetPaymentsItemActInfo(itemAct);
                                     }
-                                } while (i.GetNext(itemAct, ref itemAct));
+                                } while (i.GetNext(itemAct, out itemAct));
                             }
 
                             if (removeItem)
@@ -649,9 +649,9 @@ namespace Ixrerio.Busi.PaymentTracker
                 {
                     // Next payment is read before removal so the walk survives deleting the
                     // current payment; adjustment payments are kept.
-                    more = payments.GetNext(payment, ref nextPayment);
-                    if (payment.PaymentType == PTPaymentType.ACV ||
-                        payment.PaymentType == PTPaymentType.Advance)
+                    more = payments.GetNext(payment, out nextPayment);
+                    if (payment.PaymentType == PTPaymentType.ACV_RCDeferred ||
+                        payment.PaymentType == PTPaymentType.Advanced)
                     {
                         payments.Remove(payment);
                     }

@@ -54,7 +54,7 @@ namespace Ixrerio.Busi.PaymentTracker
 						if ( SysMath.CompareDoubles(sumACVOfItemsPaid, 0) > 0 )
 							result.Deduct += Math.Min(ptDeduct.Deduct, Math.Max(sumACVOfItemsPaid, 0));
 						var ciPossible = ptDeduct.CoInsACV + ptDeduct.CoInsRC;
-						var estimateAmt = wsAmts.GetWorksheetDataPiece(PTDataPiece.EstimateAmt, covID);
+						var estimateAmt = wsAmts.GetWorksheetDataPiece(PTDataPiece.RCBPaid, covID, -1);
 						var totalRCPaid = wsAmts.GetRCPaid(covID);
 						var maxCredit = Math.Max(0.0,Math.Min(estimateAmt - totalRCPaid, ciPossible));
 						// A deductible row counts toward ACV or RC coinsurance, not both; ACV wins
@@ -69,7 +69,7 @@ namespace Ixrerio.Busi.PaymentTracker
 						covsAccumedForSalvage.Add(covID);
 					} while ( ptSnapshot.Deducts.GetNext(ref ptDeduct) );
 				}
-				result.Salvage = wsAmts.GetWorksheetDataPiece(PTDataPiece.Salvage, covsAccumedForSalvage);
+				result.Salvage = wsAmts.GetWorksheetDataPiece(PTDataPiece.SalvageInsured, covsAccumedForSalvage);
 				var reducedForAdvances = projDoc.IsDefect50982FlagSet();
 				// When the payment's ACV is negative, that negative amount, adjusted for RCB on
 				// deleted items and ACV of credit items, is taken off the overpayment. The reserve
@@ -105,7 +105,7 @@ namespace Ixrerio.Busi.PaymentTracker
 				}
 
 				// The reserve deduction is taken after the Max, so ExcessRC can come out negative.
-				result.ExcessRC = Math.Max(wsAmts.GetWorksheetDataPiece(PTDataPiece.RC, covsAccumedForSalvage)
+				result.ExcessRC = Math.Max(wsAmts.GetWorksheetDataPiece(PTDataPiece.RCBPaid, covsAccumedForSalvage)
 					- wsAmts.GetRCPaid(covsAccumedForSalvage)
 					- result.CoInsRC
 					- result.OverPayment
@@ -369,7 +369,7 @@ namespace Ixrerio.Busi.PaymentTracker
 				{
 					do
 					{
-						if ( cov.Type == CovBaseType.DictSelect )
+						if ( cov.Type == CovBaseType.Contents )
 							_covsWithTaxColumn.Add(cov.ID);
 					} while (coverages.GetNext(true, ref cov));
 				}

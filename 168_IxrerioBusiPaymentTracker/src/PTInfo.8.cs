@@ -248,7 +248,7 @@ namespace Ixrerio.Busi.PaymentTracker
 			// the split.
 			foreach (int id in GroupActIDs)
 			{
-				if (_estData.Get(id, out item) && item.GetItem(ref itemDoc))
+				if (_estData.Get(id, out item) && item.GetItem(out itemDoc))
 				{
 					int covID = itemDoc.CoverageID;
 					CoverageDoc covDoc;

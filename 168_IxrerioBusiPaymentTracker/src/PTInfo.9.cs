@@ -26,23 +26,23 @@ namespace Ixrerio.Busi.PaymentTracker
 		public delegate void GenerateBraveBexFinalDraftAsync(EstData estData, Action<byte[]> onComplete,
 			string currentUICulture);
 		/// <summary>
-		/// Classifies a payment as a set of flags and builds its description; only Claims payments
-		/// get flags, every other type returns Unknown with a fixed description.
+		/// Classifies a payment as a set of flags and builds its description; only ACV_RCDeferred payments
+		/// get flags, every other type returns None with a fixed description.
 		/// </summary>
 		public static PTPayTypeFlags GetPaymentFlags([NotNull] PTInfo ptInfo, [NotNull] CoverageIDList covIDList,
 			[NotNull] PTPaymentDoc payment, out string desc)
 		{
-			var retVal = PTPayTypeFlags.Unknown;
+			var retVal = PTPayTypeFlags.None;
 
 			switch (payment.PaymentType)
 			{
-				case PTPaymentType.Claims: {
+				case PTPaymentType.ACV_RCDeferred: {
 					// A payment with deferred replacement cost, or with no ACV at all, counts as a
 					// depreciation payment.
 					if (SysMath.CompareDoubles(payment.RCDeferredAmount, 0.0) > 0
 						|| SysMath.CompareDoubles(payment.ACVAmount, 0.0) == 0)
 					{
-						retVal |= PTPayTypeFlags.Depreciation;
+						retVal |= PTPayTypeFlags.Deferred;
 					}
 					else
 					{
@@ -56,7 +56,7 @@ namespace Ixrerio.Busi.PaymentTracker
 							foreach (PTGroupReceiptDoc rec in receiptGroup)
 								if (rec.PaidOnCheck == payment.PaymentTrackerSnapShot.Payments.Count)
 								{
-									retVal |= PTPayTypeFlags.Depreciation;
+									retVal |= PTPayTypeFlags.Deferred;
 									findFirstOne = true;
 									break;
 								}
@@ -71,7 +71,7 @@ namespace Ixrerio.Busi.PaymentTracker
 						// Supplement 0 is the first estimate, so any positive ACV there is the
 						// original ACV payment.
 						if (payment.SupplementNum == 0)
-							retVal |= PTPayTypeFlags.ACV_Original;
+							retVal |= PTPayTypeFlags.ACV;
 						else
 						{
 							// Earlier coverages left unpaid make this payment also carry the
@@ -79,7 +79,7 @@ namespace Ixrerio.Busi.PaymentTracker
 							var priorAcvDiff = GetPriorUnpaidACV(payment.PaymentTrackerSnapShot,
 								ptInfo, covIDList);
 							if (priorAcvDiff.ItemCount > 0)
-								retVal |= PTPayTypeFlags.ACV_Original;
+								retVal |= PTPayTypeFlags.ACV;
 
 							var diffs = GetListOfDifferences(payment.PaymentTrackerSnapShot, ptInfo,
 								covIDList, false, false, false, false);
@@ -88,27 +88,27 @@ namespace Ixrerio.Busi.PaymentTracker
 							// delete.
 							diffs.GetACVAdditionsAndDeletions(out double additions, out double deletions, true);
 							if (SysMath.CompareDoubles(additions, 0.0) > 0)
-								retVal |= PTPayTypeFlags.ACV_Supplement;
+								retVal |= PTPayTypeFlags.Supplement;
 							else if (SysMath.CompareDoubles(deletions, 0.0) > 0)
-								retVal |= PTPayTypeFlags.ACV_SupplementDelete;
-							else if (retVal == PTPayTypeFlags.Unknown)
-								retVal |= PTPayTypeFlags.ACV_Supplement;
+								retVal |= PTPayTypeFlags.PrintSupp;
+							else if (retVal == PTPayTypeFlags.None)
+								retVal |= PTPayTypeFlags.Supplement;
 						}
 					}
 					else if (SysMath.CompareDoubles(payment.ACVAmount, 0.0) != 0
 						&& payment.SupplementNum > 0)
-						retVal |= PTPayTypeFlags.ACV_SupplementDelete;
+						retVal |= PTPayTypeFlags.PrintSupp;
 
 					// Time for the desc...
 					var descList = new List<string>();
 
-					if ((retVal & PTPayTypeFlags.ACV_Original) > 0)
+					if ((retVal & PTPayTypeFlags.ACV) > 0)
 						descList.Add(RS.EWD2_ACV);
 
-					if ((retVal & PTPayTypeFlags.ACV_Supplement) > 0 || (retVal & PTPayTypeFlags.ACV_SupplementDelete) > 0)
+					if ((retVal & PTPayTypeFlags.Supplement) > 0 || (retVal & PTPayTypeFlags.PrintSupp) > 0)
 						descList.Add(RS.EWD2_SUPPLEMENT);
 
-					if ((retVal & PTPayTypeFlags.Depreciation) > 0)
+					if ((retVal & PTPayTypeFlags.Deferred) > 0)
 						descList.Add(RS.PTD_PAY_DEFERRED);
 
 					// Flags join in a fixed order, for example "ACV/Supplement/Deferred"; with no
@@ -119,7 +119,7 @@ namespace Ixrerio.Busi.PaymentTracker
 				case PTPaymentType.Advanced:
 					desc = RS.PTD_PAY_ADV;
 					break;
-				case PTPaymentType.LOU:
+				case PTPaymentType.LossOfUse:
 					desc = RS.PTD_LOU;
 					break;
 				default:
@@ -156,11 +156,11 @@ namespace Ixrerio.Busi.PaymentTracker
 						continue;
 					}
 
-					if (!tmpPmt.Voided && tmpPmt.PaymentType == PTPaymentType.Claims
+					if (!tmpPmt.Voided && tmpPmt.PaymentType == PTPaymentType.ACV_RCDeferred
 						&& SysMath.CompareDoubles(tmpPmt.ACVAmount, 0) != 0)
 					{
 						PTPaymentDistDoc dist = default(PTPaymentDistDoc);
-						if (tmpPmt.PTPaymentDists.GetFirst(ref dist))
+						if (tmpPmt.PTPaymentDists.GetFirst(out dist))
 							do
 							{
 								if (SysMath.CompareDoubles(dist.ACVAmount, 0) != 0 &&
@@ -204,12 +204,12 @@ namespace Ixrerio.Busi.PaymentTracker
 			if (pt.Payments.GetLast(out tmpPmt))
 				while (pt.Payments.GetPrev(ref tmpPmt))
 				{
-					if (tmpPmt.Voided || tmpPmt.PaymentType != PTPaymentType.Claims
+					if (tmpPmt.Voided || tmpPmt.PaymentType != PTPaymentType.ACV_RCDeferred
 						|| SysMath.CompareDoubles(tmpPmt.ACVAmount, 0) == 0)
 						continue;
 
 					PTPaymentDistDoc dist = default(PTPaymentDistDoc);
-					if (tmpPmt.PTPaymentDists.GetFirst(ref dist))
+					if (tmpPmt.PTPaymentDists.GetFirst(out dist))
 						do
 						{
 							// Going newest first, the first supplement number seen for a coverage
@@ -304,7 +304,7 @@ namespace Ixrerio.Busi.PaymentTracker
 						continue;
 
 					GroupingDoc grp = default(GroupingDoc);
-					if (itemDoc.GetGroup(ref grp))
+					if (itemDoc.GetGroup(out grp))
 						header.GroupingID = grp.ID;
 				} while (header.GroupingID < 1 && header.GetNext(ref item));
 		}

@@ -117,7 +117,7 @@ namespace Ixrerio.Busi.PaymentTracker
 					}
 
 					// i advances only for eligible items, matching the two loops above.
-					itemActDoc.OverrideDeferredAmount(replacementWithoutOverride[i++]);
+					itemActDoc.OverrideDeferredAmount(replacementWithoutOverride[i++], null, null, null);
 				}
 			}
 		}
@@ -252,12 +252,12 @@ namespace Ixrerio.Busi.PaymentTracker
 		private bool ShouldNextItemBeInSameOrder([NotNull] PTItemDoc ptItem, out PTItemDoc ptNextItem)
 		{
 			// Decides whether the item after ptItem must be grouped with it because of a labor
-			// minimum. EstItem trackers check ItemDoc siblings; other tracker types check
+			// minimum. By-room trackers check ItemDoc siblings; other tracker types check
 			// SumItemDoc siblings. The PT next sibling is only fetched once the estimate-side
 			// siblings qualify.
 			ptNextItem = null;
 
-			if(PaymentTracker.Type == PaymentTrackerType.EstItem)
+			if(PaymentTracker.Type == PaymentTrackerType.ByRoom)
 			{
 				ItemDoc item;
 				if(!LaborMinimumVirtualizor.Get(ptItem, out item) || item == null)
@@ -268,7 +268,7 @@ namespace Ixrerio.Busi.PaymentTracker
 				ItemDoc nextItem;
 				if(item.GetNextSibling(out nextItem) && nextItem != null && ShouldItemsBeInSameOrder(item, nextItem))
 				{
-					ptItem.GetNextSibling(ref ptNextItem);
+					ptItem.GetNextSibling(out ptNextItem);
 					return true;
 				}
 			}
@@ -283,7 +283,7 @@ namespace Ixrerio.Busi.PaymentTracker
 				SumItemDoc nextItem;
 				if(item.GetNextSibling(out nextItem) && nextItem != null && ShouldItemsBeInSameOrder(item, nextItem))
 				{
-					ptItem.GetNextSibling(ref ptNextItem);
+					ptItem.GetNextSibling(out ptNextItem);
 					return true;
 				}
 			}
@@ -454,9 +454,9 @@ namespace Ixrerio.Busi.PaymentTracker
 			PaymentTracker.LumpSalvageAtLastSupplement = oldPT.LumpSalvageAtLastSupplement;
 			// Deductibles are matched by coverage ID. A new coverage with no old match keeps its
 			// own last-supplement values.
-			foreach(PTDeductDoc deductDoc in PaymentTracker.Deducts)
+			foreach(PTDeductDoc deductDoc in PaymentTracker.Deducts.Items)
 			{
-				foreach(PTDeductDoc oldDeductDoc in oldPT.Deducts)
+				foreach(PTDeductDoc oldDeductDoc in oldPT.Deducts.Items)
 				{
 					if(oldDeductDoc.CovID == deductDoc.CovID)
 					{
@@ -603,7 +603,7 @@ namespace Ixrerio.Busi.PaymentTracker
 			PaymentTracker.AdditionalChargesAmts.FillLastSupplementAmts(oldPT.AdditionalChargesAmts);
 			PaymentTracker.LumpSalvageAtLastSupplement = oldPT.LumpSalvage;
 
-			foreach(PTDeductDoc deductDoc in PaymentTracker.Deducts)
+			foreach(PTDeductDoc deductDoc in PaymentTracker.Deducts.Items)
 			{
 				// Creates a deduct entry in oldPT for any coverage it lacks, so oldPT can be
 				// changed as a side effect.
@@ -648,7 +648,7 @@ namespace Ixrerio.Busi.PaymentTracker
 										// priorItemAct is used without a check on the result, and
 										// is reused from the previous iteration if the lookup does
 										// not replace it.
-										oldPT.Get(itemAct.OldItemActID, ref priorItemAct);
+										oldPT.Get(itemAct.OldItemActID, out priorItemAct);
 										itemAct.ACVAtLastSupplement = priorItemAct.ACV;
 										itemAct.SalvageAtLastSupplement = priorItemAct.SalvageInsured;
 										itemAct.RCVAtLastSupplement = priorItemAct.ReplacementCost;

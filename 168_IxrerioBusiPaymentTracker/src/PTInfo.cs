@@ -14,7 +14,6 @@ using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
-using Constants = Ixrerio.Data.Constants;
 
 
 namespace Ixrerio.Busi.PaymentTracker
@@ -121,7 +120,7 @@ namespace Ixrerio.Busi.PaymentTracker
             _estData = estData;
             // This is read once here; later profile changes are not seen by this instance.
             _isBraveBex = _estData.Info.ProfileCode == "72";
-            _receiptARCIncludesAllACV = _estData.Xm8State.IsAvailable(AvailableEnum.ARCReceiptsIncludeAllACV);
+            _receiptARCIncludesAllACV = _estData.Xm8State.IsAvailable(AvailableEnum.ReceiptARCIncludesAllACV);
             _28Reprice = _estData.IsDefect28ResetRepriceFlagSet();
             SetMembers();
         }
@@ -196,7 +195,7 @@ namespace Ixrerio.Busi.PaymentTracker
             {
                 if (_ptAmounts == null)
                 {
-                    _ptAmounts = new PTAmounts(this, forAFFD: false);
+                    _ptAmounts = new PTAmounts(this, affd: false);
                 }
                 return _ptAmounts;
             }
@@ -217,8 +216,8 @@ namespace Ixrerio.Busi.PaymentTracker
         {
             // A fresh instance is built on every call and is never cached, so it cannot mix with
             // the voided-payment view held in Amounts.
-            var ptAmountsForAFFD = new PTAmounts(this, forAFFD: true);
-            ptAmountsForAFFD.AccumulateAll(forAFFD: true);
+            var ptAmountsForAFFD = new PTAmounts(this, affd: true);
+            ptAmountsForAFFD.AccumulateAll(genItems: true);
             return ptAmountsForAFFD;
         }
 
@@ -229,10 +228,10 @@ namespace Ixrerio.Busi.PaymentTracker
             {
                 if (_projAmounts == null)
                 {
-                    // Partial payments, labor minimum and room taxes are left out of these project
+                    // Phase, summary item and category time-and-material totals are left out of these project
                     // totals. They are summed once here and cached for the life of this object.
                     _projAmounts = new ProjAmounts(_estData,
-                        ProjAmountsIgnore.PartialPayments | ProjAmountsIgnore.LaborMin | ProjAmountsIgnore.RoomTaxes);
+                        ProjAmountsIgnore.IgnorePhaseTotals | ProjAmountsIgnore.IgnoreSummaryItemTotals | ProjAmountsIgnore.IgnoreCatTimeAndMaterial);
                     _projAmounts.Accumulate();
                 }
                 return _projAmounts;
@@ -312,7 +311,7 @@ namespace Ixrerio.Busi.PaymentTracker
             {
                 do
                 {
-                    if ((payment.Voided == false) && (payment.PaymentType == PTPaymentType.Supplement))
+                    if ((payment.Voided == false) && (payment.PaymentType == PTPaymentType.ACV_RCDeferred))
                     {
                         if (payment.SupplementNum != supplementNumber)
                         {
@@ -366,7 +365,7 @@ namespace Ixrerio.Busi.PaymentTracker
             {
                 do
                 {
-                    if ((payment.Voided == false) && (payment.PaymentType == PTPaymentType.Supplement))
+                    if ((payment.Voided == false) && (payment.PaymentType == PTPaymentType.ACV_RCDeferred))
                     {
                         if (payment.SupplementNum != supplementNumber)
                         {
@@ -430,9 +429,9 @@ namespace Ixrerio.Busi.PaymentTracker
                 // prefix stays on.
                 if (item.RefLabMinID == 0)
                 {
-                    // For an IP tracker the item's RefID is already the summary ID; for other
+                    // For a by-category tracker the item's RefID is already the summary ID; for other
                     // types it is a line ID that must be mapped.
-                    int sumID = PaymentTracker.Type == PaymentTrackerType.IP ? item.RefID : _estData.GetSumIDFromLinID(item.RefID);
+                    int sumID = PaymentTracker.Type == PaymentTrackerType.ByCategory ? item.RefID : _estData.GetSumIDFromLinID(item.RefID);
                     CategoryDoc category;
                     SumItemDoc sumItem;
                     if (_estData.Categories.Get(item.Cat, out category) && _estData.Get(sumID, out sumItem))
@@ -445,7 +444,7 @@ namespace Ixrerio.Busi.PaymentTracker
                     showPrefix = false;
                 }
 
-                Translator translator = EstData.Xm8State.Translator;
+                Ixrerio.Interface.ITables.Translator translator = EstData.Xm8State.Translator;
                 string desc = translator.ItemDescToDisplay(item.Cat, item.Sel, item.Desc);
 
                 if (showPrefix)
@@ -664,7 +663,7 @@ namespace Ixrerio.Busi.PaymentTracker
 						i++;
 					}
 				}
-                SysMath.ProportionallyAdjustTotal(modifiedVersion, constrains, netAmount, 2);
+                SysMath.ProportionallyAdjustTotal(modifiedVersion, constrains, netAmount, 2, false);
             }
             else if (SysMath.CompareDoubles(netAmount, replacementCost) <= 0)
             {
@@ -690,9 +689,9 @@ namespace Ixrerio.Busi.PaymentTracker
                 // The non-recoverable share is spread with no caps, and it is spread before
                 // recoverable depreciation so that the second spread gets only what is left after
                 // ACV and this share.
-                SysMath.ProportionallyAdjustTotal(nonRecDepreciation, null, diff, 2);
+                SysMath.ProportionallyAdjustTotal(nonRecDepreciation, null, diff, 2, false);
 
-                SysMath.ProportionallyAdjustTotal(modifiedVersion, constrains, netAmount - acv - diff, 2);
+                SysMath.ProportionallyAdjustTotal(modifiedVersion, constrains, netAmount - acv - diff, 2, false);
 
                 i = 0;
                 for (int index = 0; index < itemActIDCount; index++)
@@ -737,7 +736,7 @@ namespace Ixrerio.Busi.PaymentTracker
                 // remainder; the others are set to their own value just below.
                 if (recDepreciationFound)
                 {
-                    SysMath.ProportionallyAdjustTotal(modifiedVersion, constrains, netAmount - notRecDepreciation, 2);
+                    SysMath.ProportionallyAdjustTotal(modifiedVersion, constrains, netAmount - notRecDepreciation, 2, false);
                 }
 
                 i = 0;
@@ -758,7 +757,7 @@ namespace Ixrerio.Busi.PaymentTracker
                 // over them without caps.
                 if (!recDepreciationFound)
                 {
-                    SysMath.ProportionallyAdjustTotal(modifiedVersion, constrains, netAmount, 2);
+                    SysMath.ProportionallyAdjustTotal(modifiedVersion, constrains, netAmount, 2, false);
                 }
             }
 

@@ -36,7 +36,7 @@ namespace Ixrerio.Busi.PaymentTracker
             AddressDoc address;
             // A "Property" address is preferred, then the primary address; with neither, the
             // not-available text is used.
-            if (client.Addresses.Get("Property", out address) || client.Addresses.GetPrimary(ref address))
+            if (client.Addresses.Get("Property", out address) || client.Addresses.GetPrimary(out address))
             {
                 data.Address = address.AllStreets("\n", ", ") + "\n" + address.CityStatePostal
                                + (isSimplifiedPT ? ("\n" + Country.GetName(address.Country)) : string.Empty);
@@ -53,7 +53,7 @@ namespace Ixrerio.Busi.PaymentTracker
             // A "Home" phone is preferred, then the primary phone, then the not-available text.
             if (client.ContactMethods.GetPhone("Home", out phone))
                 data.Phone = phone.GetFullPhoneNumber(false);
-            else if (client.ContactMethods.GetPrimaryPhone(ref phone))
+            else if (client.ContactMethods.GetPrimaryPhone(out phone))
                 data.Phone = phone.GetFullPhoneNumber(false);
             else
             {

@@ -273,14 +273,14 @@ namespace Ixrerio.Busi.PaymentTracker
 
                 switch (payment.PaymentType)
                 {
-                    case PTPaymentType.LetterOfUndertaking:
-                        // Letter of undertaking payments all go to the single _louCov coverage
+                    case PTPaymentType.LossOfUse:
+                        // Loss of use payments all go to the single _louCov coverage
                         // regardless of any distribution.
                         _louPaid.Add(_louCov, payment.Amount);
                         // Track all indemnity costs for the medical coverage.
                         _totalIndemnityCost.Add(_louCov, payment.Amount);
                         break;
-                    case PTPaymentType.Advance:
+                    case PTPaymentType.Advanced:
                         foreach (PTPaymentDistDoc dist in payment.PTPaymentDists)
                         {
                             _advancesPaid.Add(dist.CoverageID, dist.Amount);
@@ -319,7 +319,7 @@ namespace Ixrerio.Busi.PaymentTracker
                         if (payment.SupplementNum < supNum)
                             passedGroup = true;
 
-                        if (payment.Voided || payment.PaymentType != PTPaymentType.ACV)
+                        if (payment.Voided || payment.PaymentType != PTPaymentType.ACV_RCDeferred)
                             continue;
 
                         // The first non-voided ACV payment with HasACV in the current supplement
@@ -458,11 +458,11 @@ namespace Ixrerio.Busi.PaymentTracker
 
         private void AccumulateItemTotals()
         {
-            bool lump = _estData.Prm.SalvageOption == SalvageOptionEnum.LumpSum;
+            bool lump = _estData.Prm.SalvageOption == SalvageOptionEnum.LineItemsSum;
             int salCovID = _estData.Prm.SalvageCoverageID;
-            // The retention amount applies only under the retention salvage option. Otherwise it
+            // The retention amount applies only under the lump-sum salvage option. Otherwise it
             // is zero.
-            double retAmt = (_estData.Prm.SalvageOption == SalvageOptionEnum.Retention) ?
+            double retAmt = (_estData.Prm.SalvageOption == SalvageOptionEnum.LumpSum) ?
                             _estData.Prm.SalvageRetention : 0;
 
             // The benefits items are cleared each run because they are rebuilt here from the
@@ -522,8 +522,8 @@ namespace Ixrerio.Busi.PaymentTracker
                             _nonRecoverableDepreciation.Add(covID, subCovID, act.NonRecDepreciation);
                             _depreciation.Add(covID, subCovID, act.Depreciation);
                             _acvItems.Add(covID, subCovID, acv);
-                            // With the 28 reprice flag and lump-sum salvage, the item amount is
-                            // added. With retention salvage, only the salvage coverage gets the
+                            // With the 28 reprice flag and line-items salvage, the item amount is
+                            // added. With lump-sum (retention) salvage, only the salvage coverage gets the
                             // retention, and it is set (not added), so it is counted once per
                             // subcoverage however many acts exist. Other coverages get nothing.
                             if (_28Reprice)
@@ -752,7 +752,7 @@ namespace Ixrerio.Busi.PaymentTracker
                     if (!_usedCovs.ContainsKey(covID))
                         _usedCovs.Add(covID, new List<int>());
 
-                    if (estCovs.GetFirstAdditionalCoverage(covID, ref addCovDoc))
+                    if (estCovs.GetFirstAdditionalCoverage(covID, out addCovDoc))
                     {
                         do
                         {
@@ -1046,7 +1046,7 @@ namespace Ixrerio.Busi.PaymentTracker
             double remRC = totPendRCB;
             // remRC keeps the subcoverage total so that, after the coverage-wide reduction, subcov
             // 0 holds only the unassigned part.
-            totPendRCB += GetWorksheetDataPiece(PTDataPiece.rcbDeferredPayment, covID, 0);
+            totPendRCB += GetWorksheetDataPiece(PTDataPiece.RCBDeferredPayment, covID, 0);
             double redUnassRC = _singleLimitReducedRC.GetAmountByID(covID, 0);
             // The with-ACV result sets the coinsurance pending. The ignore-ACV result is only
             // stored for _rcBenPendCovIgnoreACV.
@@ -1057,7 +1057,7 @@ namespace Ixrerio.Busi.PaymentTracker
             _rcBenPendCovIgnoreACV.Set(covID, redCoinRC);
 
             double oldRem = totRemRCB;
-            totRemRCB += GetWorksheetDataPiece(PTDataPiece.rcbEstimatedRemaining, covID, 0) +
+            totRemRCB += GetWorksheetDataPiece(PTDataPiece.RCBEstimatedRemaining, covID, 0) +
                          totPendRCB;
             double redUnassRemRC = GetReducedRC(totRemRCB, ptCovInfo, redUnassRC + _singleLimitReducedRCRem.GetAmountByID(covID, 0), false, ignoreDeferredPmtPending, false);
             // The unassigned remaining is the coverage-wide reduced remaining less the subcoverage
@@ -1090,8 +1090,8 @@ namespace Ixrerio.Busi.PaymentTracker
                     // What is still owed on the subcoverage beyond what is already applied and its
                     // excess ACV. It is used to absorb the deductible before cutting the amount.
                     double totalAmountLeftOwedForSub = Math.Max(
-                        GetWorksheetDataPiece(PTDataPiece.acvItems, covID, subCovID) +
-                            GetWorksheetDataPiece(PTDataPiece.rcbPaid, covID, subCovID)
+                        GetWorksheetDataPiece(PTDataPiece.ACV, covID, subCovID) +
+                            GetWorksheetDataPiece(PTDataPiece.RCBPaid, covID, subCovID)
                                 - totalACVOwed - subDeductDoc.ExcessACV,
                         0.0);
                     // The 79414 flag also counts insured salvage and direct replacement toward the
@@ -1215,7 +1215,7 @@ namespace Ixrerio.Busi.PaymentTracker
             int covID = ptCovInfo.CoverageID;
             PTDeductDoc dedDoc = _ptDoc.Deducts.GetByIDCreateIfNecessary(covID);
             // The -1 subcoverage gives the coverage's whole RCB paid across all subcoverages.
-            double coInsAmt = GetWorksheetDataPiece(PTDataPiece.rcbPaid, covID, -1);
+            double coInsAmt = GetWorksheetDataPiece(PTDataPiece.RCBPaid, covID, -1);
 
             // Subtract applicable ACV.
             if (!ignoreACV)
@@ -1547,8 +1547,8 @@ namespace Ixrerio.Busi.PaymentTracker
                             double plOwPmtPendSub = GetRCPaid(covID, subCovID);
                             double outSubCov = plOwedSub + plOwPmtPendSub + outSet;
                             double amtForSubsState = Math.Max(
-                                GetWorksheetDataPiece(PTDataPiece.acvItems, covID, subLimData.ID) +
-                                    GetWorksheetDataPiece(PTDataPiece.rcbPaid, covID, subLimData.ID) - outSubCov - prevDedAtSubs - excessOfSub,
+                                GetWorksheetDataPiece(PTDataPiece.ACV, covID, subLimData.ID) +
+                                    GetWorksheetDataPiece(PTDataPiece.RCBPaid, covID, subLimData.ID) - outSubCov - prevDedAtSubs - excessOfSub,
                                 0.0);
                             // Remove deductible from this subcoverage if we still haven't gotten
                             // everything fulfilled - otherwise nix it and move on.
@@ -1672,18 +1672,18 @@ namespace Ixrerio.Busi.PaymentTracker
                                                ? isCovDeductCoveringSalvage
                                                      ? _ptDoc.LumpSalvage
                                                      : 0
-                                               : GetWorksheetDataPiece(PTDataPiece.salvageInsuredItems, covID, 0);
+                                               : GetWorksheetDataPiece(PTDataPiece.SalvageInsured, covID, 0);
 
                     double amtNotApply = lump
                                              ? 0
-                                             : GetWorksheetDataPiece(PTDataPiece.salvageInsuredItems, covID, 0);
+                                             : GetWorksheetDataPiece(PTDataPiece.SalvageInsured, covID, 0);
 
                     double initialSalvage = lump
                                                 ? isCovDeductCoveringSalvage
                                                       ? _ptDoc.LumpSalvage
                                                       : 0
                                                 : GetWorksheetDataPiece(
-                                                    PTDataPiece.salvageTotalItems, covID, 0);
+                                                    PTDataPiece.SalvageTotal, covID, 0);
                     
                     PTDeductDoc dedDoc = _ptDoc.Deducts.GetByID(covID);
 
@@ -1729,9 +1729,9 @@ namespace Ixrerio.Busi.PaymentTracker
                         dedPermitsAndSub = _replacementCost.GetAmountByID(covID, subCovID) - _depreciation.GetAmountByID(covID, subCovID);
 
                         accSettSalIns = lump
-                                            ? 0 : GetWorksheetDataPiece(PTDataPiece.salvageInsuredItems, covID, subCovID);
-                        amtNotApply = lump ? 0 : GetWorksheetDataPiece(PTDataPiece.salvageInsuredItems, covID, subCovID);
-                        initialSalvage = lump ? 0 : GetWorksheetDataPiece(PTDataPiece.salvageTotalItems, covID, subCovID);
+                                            ? 0 : GetWorksheetDataPiece(PTDataPiece.SalvageInsured, covID, subCovID);
+                        amtNotApply = lump ? 0 : GetWorksheetDataPiece(PTDataPiece.SalvageInsured, covID, subCovID);
+                        initialSalvage = lump ? 0 : GetWorksheetDataPiece(PTDataPiece.SalvageTotal, covID, subCovID);
                         double subAdjTot = dedPermitsAndSub - accSettSalIns;
                         acbWasDeleted = _d50982 ? GetReducedRCBPaidOfDeletedItems(covID, subCovID) : GetTotalRCBPaidOfDeletedItems(covID, subCovID);
                         // Without the 27_5UC flag, the subcoverage overpayment also subtracts the
@@ -1770,7 +1770,7 @@ namespace Ixrerio.Busi.PaymentTracker
                                         ? isCovDeductCoveringSalvage
                                               ? _ptDoc.LumpSalvage
                                               : 0
-                                        : GetWorksheetDataPiece(PTDataPiece.salvageInsuredItems, covID, -1);
+                                        : GetWorksheetDataPiece(PTDataPiece.SalvageInsured, covID, -1);
 
                     adjSalvage = dedPermitsAndSub -
                         (dedDoc == null ? 0 : dedDoc.Deduct + dedDoc.SettlementFactor) -
@@ -2471,53 +2471,53 @@ namespace Ixrerio.Busi.PaymentTracker
         {
             switch(dp)
             {
-                case PTDataPiece.baseAmount:
+                case PTDataPiece.BaseAmount:
                     return _baseAmount;
-                case PTDataPiece.bsc:
+                case PTDataPiece.BSC:
                     return _bsc;
-                case PTDataPiece.addons:
+                case PTDataPiece.Addons:
                     return _addons;
-                case PTDataPiece.salesTax:
+                case PTDataPiece.SalesTax:
                     return _salesTax;
-                case PTDataPiece.replacementCost:
+                case PTDataPiece.ReplacementCost:
                     return _replacementCost;
-                case PTDataPiece.recoverableDepreciation:
+                case PTDataPiece.RecoverableDepreciation:
                     return _recoverableDepreciation;
-                case PTDataPiece.nonRecoverableDepreciation:
+                case PTDataPiece.NonRecoverableDepreciation:
                     return _nonRecoverableDepreciation;
-                case PTDataPiece.depreciation:
+                case PTDataPiece.Depreciation:
                     return _depreciation;
-                case PTDataPiece.acvItems:
+                case PTDataPiece.ACV:
                     return _acvItems;
-                case PTDataPiece.salvageInsuredItems:
+                case PTDataPiece.SalvageInsured:
                     return _salvageInsuredItems;
-                case PTDataPiece.salvageOtherItems:
+                case PTDataPiece.SalvageOther:
                     return _salvageOtherItems;
-                case PTDataPiece.salvageTotalItems:
+                case PTDataPiece.SalvageTotal:
                     return _salvageTotalItems;
-                case PTDataPiece.adjustedTotal:
+                case PTDataPiece.AdjustedTotal:
                     return _adjustedTotal;
-                case PTDataPiece.arc:
+                case PTDataPiece.ARC:
                     return _arc;
-                case PTDataPiece.effectiveARC:
+                case PTDataPiece.EffectiveARC:
                     return _effectiveARC;
-                case PTDataPiece.rcbEstimatedTotal:
+                case PTDataPiece.RCBEstimatedTotal:
                     return _rcbEstimatedTotal;
-                case PTDataPiece.rcbPaid:
+                case PTDataPiece.RCBPaid:
                     return _rcbPaid;
-                case PTDataPiece.rcbPreviouslyPaid:
+                case PTDataPiece.RCBPreviouslyPaid:
                     return _rcbPreviouslyPaid;
-                case PTDataPiece.rcbEstimatedRemaining:
+                case PTDataPiece.RCBEstimatedRemaining:
                     return _rcbEstimatedRemaining;
-                case PTDataPiece.rcbDeferredPayment:
+                case PTDataPiece.RCBDeferredPayment:
                     return _rcbDeferredPayment;
-                case PTDataPiece.rcbCurrentPayment:
+                case PTDataPiece.RCBCurrentPayment:
                     return _rcbCurrentPayment;
-                case PTDataPiece.rcbPaidItems:
+                case PTDataPiece.RCBPaidItems:
                     return _rcbPaidItems;
-                case PTDataPiece.rcbPendGrouped:
+                case PTDataPiece.RCBPendGrouped:
                     return _rcBenPendGrouped;
-                case PTDataPiece.rcbPendUnGrouped:
+                case PTDataPiece.RCBPendUnGrouped:
                     return _rcBenPendUnGrouped;
                 default:
                     // Any data piece without a breakdown here throws.
