@@ -12,7 +12,7 @@ namespace Ixrerio.Data.CustomForms
 	/// Builds sections from SECTION child elements, numbered from 1 in document order, and wires
 	/// each answer's change events to whatever observes it.
 	/// </summary>
-	public class Form : XmlDataElement
+	public partial class Form : XmlDataElement
 	{
 		public const string UNDERWRITING_CHECKLIST_TYPE = "UC";
 

@@ -12,7 +12,7 @@ namespace Ixrerio.Data.CustomForms
 	/// Answer stored in a form element or mirrored into the estimate document through an est path,
 	/// with dates converted to the property's time zone.
 	/// </summary>
-	public class FormAnswer : XmlDataElement, IFormAnswerObserver
+	public partial class FormAnswer : XmlDataElement, IFormAnswerObserver
 	{
 		private readonly ICoreState _iCoreState;
 		private readonly string _estDataPath;

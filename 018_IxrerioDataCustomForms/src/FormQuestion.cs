@@ -13,7 +13,7 @@ namespace Ixrerio.Data.CustomForms
     /// A question backed by its own XML element, holding one FormAnswer per ANSWER child keyed by a
     /// 1-based id.
     /// </summary>
-    public class FormQuestion : XmlDataElement, IFormAnswerObserver
+    public partial class FormQuestion : XmlDataElement, IFormAnswerObserver
     {
         public readonly Dictionary<int, FormAnswer> Answers;
         private string _estDataPath;

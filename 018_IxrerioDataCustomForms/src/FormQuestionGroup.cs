@@ -12,7 +12,7 @@ namespace Ixrerio.Data.CustomForms
     /// A QUESTIONS element whose "repeat" questions are expanded into one copy per matching
     /// estimate item.
     /// </summary>
-    public class FormQuestionGroup : XmlDataElement
+    public partial class FormQuestionGroup : XmlDataElement
     {
         public readonly Dictionary<int, FormQuestion> Questions;
 

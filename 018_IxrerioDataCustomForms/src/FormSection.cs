@@ -12,7 +12,7 @@ namespace Ixrerio.Data.CustomForms
     /// A section holding question groups; groups can be duplicated when "canDuplicateQuestions" is
     /// set.
     /// </summary>
-    public class FormSection : XmlDataElement
+    public partial class FormSection : XmlDataElement
     {
         private ICoreState _iCoreState;
 

@@ -12,7 +12,7 @@ namespace Ixrerio.Data.CustomForms
     /// <summary>
     /// The root FORMS document and a Form for each FORM child, keyed by the form's id.
     /// </summary>
-    public class FormsData
+    public partial class FormsData
     {
         public readonly Dictionary<int, Form> Forms;
         private readonly XDocument _xDoc;

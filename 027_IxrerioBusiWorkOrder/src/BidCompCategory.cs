@@ -1,6 +1,5 @@
 using Core.Sys;
 using Core.Data.Estimation;
-using Core.Data.Images;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.WorkOrderDoc;

@@ -1,7 +1,6 @@
 using System;
 using Core.Sys;
 using Core.Data.Estimation;
-using Core.Data.Images;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.WorkOrderDoc;

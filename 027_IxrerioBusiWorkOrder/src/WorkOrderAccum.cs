@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Core.Sys;
 using Core.Data.Estimation;
-using Core.Data.Images;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.WorkOrderDoc;
@@ -140,7 +139,7 @@ namespace Ixrerio.Busi.WorkOrder
 				double addonTotal = 0.0;
 				// With per category overrides, Addon1Total is the sum of the per category addon
 				// amounts, whichever rate kind applied, and Addon2Total is then 0.
-				if (_woData.IsAvailable(AvailableEnum.CATEGORY_ADD_ON_OVERRIDE))
+				if (_woData.IsAvailable(AvailableEnum.MarginAndMarkup))
 				{
 					AccumulateCatAddons();
 					int count = _catSpecificAddons.Count;
@@ -162,7 +161,7 @@ namespace Ixrerio.Busi.WorkOrder
 		{
 			get
 			{
-				if (_woData.IsAvailable(AvailableEnum.CATEGORY_ADD_ON_OVERRIDE))
+				if (_woData.IsAvailable(AvailableEnum.MarginAndMarkup))
 				{
 					return 0.0;
 				}
@@ -318,7 +317,7 @@ namespace Ixrerio.Busi.WorkOrder
 								// estimate page view
 								estData.GetExtendedSummaryInfo(sumItem.ID,
 									sumAct.Act,
-									null, ref unitPriceDecPlaces, ref qty, ref extPrice);
+									null, out unitPriceDecPlaces, out qty, out extPrice);
 								hours = 0;
 								priceNote = sumItem.PriceNote;
 								if (!string.IsNullOrEmpty(priceNote))
@@ -338,7 +337,7 @@ namespace Ixrerio.Busi.WorkOrder
 									out priceNote, out extPrice);
 							}
 
-							ItemInfo itemI = new ItemInfo(Core.Data.Estimation.ItemType.LineItem,
+							ItemInfo itemI = new ItemInfo(Core.Data.Estimation.ItemType.Item,
 								catInfo.Cat,
 								sumItem.Cat,
 								sumItem.Sel,
@@ -572,7 +571,7 @@ namespace Ixrerio.Busi.WorkOrder
 				grpInfo = new GroupingInfo(grp.ID);
 
 				RoomNoteDoc noteDoc = default(RoomNoteDoc);
-				if (_woData.WorkOrderInfo.RoomNotes.Get(grp.ID, ref noteDoc))
+				if (_woData.WorkOrderInfo.RoomNotes.Get(grp.ID, out noteDoc))
 				{
 					grpInfo.Note = noteDoc.Note;
 				}
@@ -601,10 +600,10 @@ namespace Ixrerio.Busi.WorkOrder
 				do
 				{
 					estData = _woData.WorkOrderEDPL.ED;
-					if (itemDoc.Type == Ixrerio.Data.ProjDoc.ItemType.Comment)
+					if (itemDoc.Type == Ixrerio.Data.ProjDoc.ItemType.Note)
 					{
 						// its a general note
-						if (itemDoc.GetNote(ref noteDoc))
+						if (itemDoc.GetNote(out noteDoc))
 						{
 							ItemInfo item = new ItemInfo(
 								Core.Data.Estimation.ItemType.Note,
@@ -666,7 +665,7 @@ namespace Ixrerio.Busi.WorkOrder
 									itemPriceNote = string.Empty;
 								}
 
-								ItemInfo item = new ItemInfo(Core.Data.Estimation.ItemType.LineItem,
+								ItemInfo item = new ItemInfo(Core.Data.Estimation.ItemType.Item,
 									catDoc.Code, // real cat, maybe diff to beginning cat indicator
 									// e.g. catBegin = PBD/PBG, catDoc.Real = DMO if PBD and addon else catBegin
 									tItem.Cat, tItem.Sel, tItemAct.Act, tItem.Desc,

@@ -161,7 +161,7 @@ namespace Ixrerio.Busi.WorkOrder
             {
                 IUserData userData = _xm8State.CoreTables.UserData;
                 XactDoc doc;
-                if (userData.Get(_xm8State.UserCode, UserDataType.WORK_ORDER_UIINFO, out doc))
+                if (userData.Get(_xm8State.UserCode, UserDataType.WorkOrderInfo, out doc))
                 {
                     _cachedUIInfoDoc = new WorkOrderUIInfoDoc();
                     _cachedUIInfoDoc.CloneReferenceFrom(doc);
@@ -173,7 +173,7 @@ namespace Ixrerio.Busi.WorkOrder
         public bool SaveUISettings(WorkOrderUIInfoDoc uiInfoDoc)
         {
             IUserData userData = _xm8State.CoreTables.UserData;
-            if (userData.AddOrUpdate(null, _xm8State.UserCode, UserDataType.WORK_ORDER_UIINFO, uiInfoDoc))
+            if (userData.AddOrUpdate(null, _xm8State.UserCode, UserDataType.WorkOrderInfo, uiInfoDoc))
             {
                 _cachedUIInfoDoc = uiInfoDoc;
                 return true;
@@ -235,7 +235,7 @@ namespace Ixrerio.Busi.WorkOrder
             var newDoc = new WorkOrderProjDoc();
 
             newDoc.Info.ProfileCode = estimateDoc.Info.ProfileCode;
-            newDoc.Info.ProjType = ProjectType.WORK_ORDER;
+            newDoc.Info.ProjType = ProjectType.WorkOrder;
             newDoc.Info.AppType = estimateDoc.Info.AppType;
 
             UpdateJobAddress(newDoc, estimateDoc);
@@ -281,7 +281,7 @@ namespace Ixrerio.Busi.WorkOrder
             }
             if (woretrieved == false)
             {
-                woretrieved = docToUpdateFrom.Contacts.Client.Addresses.GetPrimary(ref jobAddress);
+                woretrieved = docToUpdateFrom.Contacts.Client.Addresses.GetPrimary(out jobAddress);
             }
             if (woretrieved)
             {
@@ -662,7 +662,7 @@ namespace Ixrerio.Busi.WorkOrder
                 return;
             }
             TransferItemDoc trWOItemDoc = TransferItemDoc.Create();
-            if (trWOItemDoc.GetFromSum(WorkOrderDoc, sumItem) != ErrorStatus.NONE)
+            if (trWOItemDoc.GetFromSum(WorkOrderDoc, sumItem) != ErrorStatus.Success)
             {
                 return;
             }
@@ -706,7 +706,7 @@ namespace Ixrerio.Busi.WorkOrder
                 PrmDoc prm = ConnectedEDPL.ED.Prm;
                 // When the O&P box is available, Addon1/Addon2 hold margin/markup. Otherwise they
                 // hold overhead/profit.
-                if (_xm8State.IsAvailable(AvailableEnum.EDIT__O_P_M_BOX))
+                if (_xm8State.IsAvailable(AvailableEnum.MarginAndMarkup))
                 {
                     setup.Addon1 = prm.Margin;
                     setup.Addon2 = prm.Markup;
@@ -786,7 +786,7 @@ namespace Ixrerio.Busi.WorkOrder
 
                 // gets the default percent cat we apply to new categories
                 // it will be null if not found
-                userProfileData.GetAsync(userCode, UserProfileDataType.WO_PREFS, (wasRetrieved, bytes) =>
+                userProfileData.GetAsync(userCode, UserProfileDataType.WorkOrderDefaultCategoryPercentage, (wasRetrieved, bytes) =>
                     {
                         defaultCats = new WorkOrderCatsDoc();
                         bool wasLoaded = wasRetrieved && defaultCats.Load(bytes, true);
@@ -1445,7 +1445,7 @@ namespace Ixrerio.Busi.WorkOrder
                         #region GetExtendedSummaryInfo
                         WorkOrderEDPL.ED.GetExtendedSummaryInfo(sumItem.ID, actDoc.Act,
                             null, // null = all RMs (groupMarks),
-                            ref linesThatPrice, ref qty, ref sumTotal);
+                            out linesThatPrice, out qty, out sumTotal);
 
                         #endregion
                     }
@@ -1481,7 +1481,7 @@ namespace Ixrerio.Busi.WorkOrder
                             actDoc.Mkt += amountToUse - unitPrice; // will be more or less depending on percent, embedding tax obligation
                             WorkOrderEDPL.ED.GetExtendedSummaryInfo(sumItem.ID, actDoc.Act,
                                 null, // null all RMs
-                                ref linesThatPrice, ref qty, ref sumTotal);
+                                out linesThatPrice, out qty, out sumTotal);
                         }
                         #endregion
                     }
@@ -1638,7 +1638,7 @@ namespace Ixrerio.Busi.WorkOrder
             List<int> usedItemIds)
         {
             TransferItemDoc trWOItem = TransferItemDoc.Create();
-            if (trWOItem.GetFromLinObj(WorkOrderEDPL.ED, woItem) != ErrorStatus.NONE)
+            if (trWOItem.GetFromLinObj(WorkOrderEDPL.ED, woItem) != ErrorStatus.Success)
             {
                 return UpdatePricesResultEnum.INTERNAL_ERROR;
             }
@@ -1850,7 +1850,7 @@ namespace Ixrerio.Busi.WorkOrder
         {
             trFoundItem = TransferItemDoc.Create();
 
-            if (trFoundItem.GetFromLinObj(ConnectedEDPL.ED, estItemID) == ErrorStatus.NONE)
+            if (trFoundItem.GetFromLinObj(ConnectedEDPL.ED, estItemID) == ErrorStatus.Success)
             {
                 // Items are matched only inside the same reference group. Matching on ID alone can
                 // still fail when the item has moved to another room.
@@ -1952,7 +1952,7 @@ namespace Ixrerio.Busi.WorkOrder
                 if (WorkOrderDoc.Get(sumID, out sumItem))
                 {
                     if (WorkOrderEDPL.RepriceSumFromPL(sumItem, pl, null, false, 0, 0,
-                        ref newIDNotUsed))
+                        out newIDNotUsed))
                     {
                         // Repricing can give a sum a new ID, so the category lists are rekeyed to
                         // it.

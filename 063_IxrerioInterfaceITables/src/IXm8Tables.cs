@@ -41,6 +41,10 @@ namespace Ixrerio.Interface.ITables {
 
         IContact Contact { get;  }
 
+        // Named by CustomForms.Shared's AddFormsModel and the Xm8EstimateOperations of 180/281 (the profile's
+        // custom form templates), which the interface did not hold.
+        ICustomForms CustomForms { get; }
+
         IEstimate Estimate { get;  }
 
         IGraphics Graphics { get;  }

@@ -539,7 +539,7 @@ namespace Ixrerio.Busi.EDPL
 				if (groupMarked)
 				{
 					TransferItemDoc transferItemDoc = TransferItemDoc.Create();
-					transferItemDoc.GetFromLinObj(ED, itemDoc, null, ItemFlags.Grouping | ItemFlags.Assemblies);
+					transferItemDoc.GetFromLinObj(ED, itemDoc, null, ItemFlags.Grouping | ItemFlags.Assemblies | ItemFlags.Calculation | ItemFlags.Depreciation);
 
 					SetOrigItemDesc(transferItemDoc, trItemIn);
 

@@ -360,15 +360,15 @@ namespace Ixrerio.Busi.Dim
         {
             UnitConvert convert = new UnitConvert
                                      {
-                                         MetricRounding = UnitConvert.MetricRoundingEnum.mmTenth,
-                                         Rounding = UnitConvert.InchRoundingEnum.Sixteenths,
-                                         ConvertUnits = _estData.Info.IsMetric ? SketchDimensionUnit.mm : SketchDimensionUnit.Feet
+                                         MetricRounding = UnitConvert.MetricRoundingEnum.TenThousandths,
+                                         Rounding = UnitConvert.InchRoundingEnum.Sixteenth,
+                                         ConvertUnits = _estData.Info.IsMetric ? SketchDimensionUnit.Millimeters : SketchDimensionUnit.Foot
                                      };
 
 
-            string lenStr = convert.MakeString(LL, _estData.Info.IsMetric ? UnitConvert.ConvertFormat.MetricMahogany : UnitConvert.ConvertFormat.InchSymTemplate);
-            string widStr = convert.MakeString(WW, _estData.Info.IsMetric ? UnitConvert.ConvertFormat.MetricMahogany : UnitConvert.ConvertFormat.InchSymTemplate);
-            string heightStr = convert.MakeString(HH, _estData.Info.IsMetric ? UnitConvert.ConvertFormat.MetricMahogany : UnitConvert.ConvertFormat.InchSymTemplate);
+            string lenStr = convert.MakeString(LL, _estData.Info.IsMetric ? UnitConvert.ConvertFormat.Meters : UnitConvert.ConvertFormat.FtInch);
+            string widStr = convert.MakeString(WW, _estData.Info.IsMetric ? UnitConvert.ConvertFormat.Meters : UnitConvert.ConvertFormat.FtInch);
+            string heightStr = convert.MakeString(HH, _estData.Info.IsMetric ? UnitConvert.ConvertFormat.Meters : UnitConvert.ConvertFormat.FtInch);
 
             DimString = string.Format("{0} x {1} x {2}", lenStr, widStr, heightStr);
         }

@@ -88,16 +88,16 @@ namespace Ixrerio.Busi.Dim
         {
             UnitConvert convert = new UnitConvert
                                      {
-                                         MetricRounding = UnitConvert.MetricRoundingEnum.mmTenth,
-                                         Rounding = UnitConvert.InchRoundingEnum.Sixteenths,
-                                         ConvertUnits = _estData.Info.IsMetric ? SketchDimensionUnit.mm : SketchDimensionUnit.Feet
+                                         MetricRounding = UnitConvert.MetricRoundingEnum.TenThousandths,
+                                         Rounding = UnitConvert.InchRoundingEnum.Sixteenth,
+                                         ConvertUnits = _estData.Info.IsMetric ? SketchDimensionUnit.Millimeters : SketchDimensionUnit.Foot
                                      };
 
 
-            DimString = convert.MakeString(Diameter, _estData.Info.IsMetric ? UnitConvert.ConvertFormat.MetricMahogany : UnitConvert.ConvertFormat.InchSymTemplate);
+            DimString = convert.MakeString(Diameter, _estData.Info.IsMetric ? UnitConvert.ConvertFormat.Meters : UnitConvert.ConvertFormat.FtInch);
             // The middle of the text is a literal "...", as a circle has no separate width.
             DimString += " x "+"..."+" x ";
-            DimString += convert.MakeString(HH, _estData.Info.IsMetric ? UnitConvert.ConvertFormat.MetricMahogany : UnitConvert.ConvertFormat.InchSymTemplate);
+            DimString += convert.MakeString(HH, _estData.Info.IsMetric ? UnitConvert.ConvertFormat.Meters : UnitConvert.ConvertFormat.FtInch);
         }
         #endregion
     }

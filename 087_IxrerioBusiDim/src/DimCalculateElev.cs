@@ -135,12 +135,12 @@ namespace Ixrerio.Busi.Dim
 		private void WriteDimString()
 		{
 			UnitConvert newConverter = new UnitConvert();
-			newConverter.MetricRounding = UnitConvert.MetricRoundingEnum._38th;
-			newConverter.Rounding = UnitConvert.InchRoundingEnum._16th;
+			newConverter.MetricRounding = UnitConvert.MetricRoundingEnum.Thousandths;
+			newConverter.Rounding = UnitConvert.InchRoundingEnum.Sixteenth;
 			// Metric estimates show decimals, others show inch fractions rounded to sixteenths.
-			newConverter.ConvertUnits = ((((ProjectDoc)this._estData).Info.IsMetric?SketchDimensionUnit.Decimal:SketchDimensionUnit.Fraction));
+			newConverter.ConvertUnits = ((((ProjectDoc)this._estData).Info.IsMetric?SketchDimensionUnit.Meter:SketchDimensionUnit.Foot));
 			UnitConvert converter = newConverter;
-			UnitConvert.ConvertFormat convertOut = (((ProjectDoc)this._estData).Info.IsMetric?UnitConvert.ConvertFormat.DisplayMetric:UnitConvert.ConvertFormat.MakeFraction);
+			UnitConvert.ConvertFormat convertOut = (((ProjectDoc)this._estData).Info.IsMetric?UnitConvert.ConvertFormat.Meters:UnitConvert.ConvertFormat.FtInch);
 			string arg = converter.MakeString(this.LL, convertOut);
 			string arg2 = converter.MakeString(this.HH, convertOut);
 			string arg3 = converter.MakeString(this._gblHeight, convertOut);

@@ -40,7 +40,7 @@ namespace Ixrerio.Busi.Dim
 			double rise;
 			// Slope is read as degrees when that option is on, otherwise as rise per 12 of run.
 			// Example: slope 6 on run 12 gives rise 6.
-			if (((ICoreState)this._estData.Xm8State).IsAvailable(AvailableEnum.PITCHED_ROOF_DEGREES))
+			if (((ICoreState)this._estData.Xm8State).IsAvailable(AvailableEnum.Degrees))
 			{
 				rise = num * Math.Tan(this.RoofSlope * 3.1415926535897931 / 180.0);
 			}

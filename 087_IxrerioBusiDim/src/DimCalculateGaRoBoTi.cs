@@ -57,7 +57,7 @@ namespace Ixrerio.Busi.Dim
 		{
 			double num = 0.5 * (this.GblWallLen + this.SideOverhang);
 			double rise;
-			if (((ICoreState)this._estData.Xm8State).IsAvailable(AvailableEnum.PITCHED_ROOF_DEGREES))
+			if (((ICoreState)this._estData.Xm8State).IsAvailable(AvailableEnum.Degrees))
 			{
 				rise = num * Math.Tan(this.RoofSlope * 3.1415926535897931 / 180.0);
 			}
@@ -73,7 +73,7 @@ namespace Ixrerio.Busi.Dim
 			double num7;
 			// Tie angle in radians, read as degrees or as rise per 12, following the same option
 			// as the main slope.
-			if (((ICoreState)this._estData.Xm8State).IsAvailable(AvailableEnum.PITCHED_ROOF_DEGREES))
+			if (((ICoreState)this._estData.Xm8State).IsAvailable(AvailableEnum.Degrees))
 			{
 				num7 = this._tieSlope * 3.1415926535897931 / 180.0;
 			}

@@ -38,7 +38,7 @@ namespace Ixrerio.Busi.Dim
 		{
 			double num = 0.5 * (this.GblWallLen + this.SideOverhang);
 			double rise;
-			if (((ICoreState)this._estData.Xm8State).IsAvailable(AvailableEnum.PITCHED_ROOF_DEGREES))
+			if (((ICoreState)this._estData.Xm8State).IsAvailable(AvailableEnum.Degrees))
 			{
 				rise = num * Math.Tan(this.RoofSlope * 3.1415926535897931 / 180.0);
 			}

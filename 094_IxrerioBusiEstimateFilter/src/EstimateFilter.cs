@@ -12,6 +12,7 @@ using Ixrerio.Busi.PL;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
+using Jalterel.Core.Project.Extensions.ProjDoc;
 
 namespace Ixrerio.Busi.EstimateFilter
 {
@@ -59,7 +60,7 @@ namespace Ixrerio.Busi.EstimateFilter
 		public EstimateFilter([NotNull] EDPL.EDPL edpl, EstFilterType filterType)
 		{
 			_edpl = edpl;
-			_edpl.ED.EstFilter.FilterType = filterType;
+			_edpl.ED.EstFilter.FilterType = (Jalterel.Core.Project.EstFilterType)filterType;
 
 			// These handlers keep the EstFilter strings in step with the lists. CleanUp must
 			// detach them once the filter is done.
@@ -211,8 +212,8 @@ namespace Ixrerio.Busi.EstimateFilter
 		/// <returns></returns>
 		public static List<int> GetEffectivelyExcludedGroupingIds(EstData ed, FilterCache filterCache)
 		{
-			var lineItems = ed.GetAllItems().Where(item => item.Type == Core.Data.Estimation.ItemType.LineItem);
-			var excludedRoomIds = ed.GetGroupIDs();
+			var lineItems = ed.GetAllItems().Where(item => item.Type == Jalterel.Core.Project.TransferItemType.Item);
+			var excludedRoomIds = ed.GetGroupIDs(null);
 			// Items are keyed by RefItemID, so two line items sharing an ID would make
 			// ToDictionary throw.
 			var effectivelyIncluded = GetEffectivelyIncludedGroupIds(new GroupingDoc(ed.RootGroup), filterCache, lineItems.ToDictionary(item => item.RefItemID));
@@ -271,7 +272,7 @@ namespace Ixrerio.Busi.EstimateFilter
                     }
                     break;
                 case EstFilterSubType.Room:
-                    foreach (var groupExclusion in GetGroupExclusionListFromHierarchy(hierarchy))
+                    foreach (int groupExclusion in GetGroupExclusionListFromHierarchy(hierarchy))
                     {
                         _groupIDs.Add(groupExclusion);
                     }
@@ -513,9 +514,9 @@ namespace Ixrerio.Busi.EstimateFilter
 				return;
 			}
 
-			foreach (var item in group.Items)
+			foreach (ItemDoc item in group.Items)
 			{
-				if (item.Type != ItemType.LineItem)
+				if (item.Type != ItemType.SummaryRef)
 				{
 					continue;
 				}
@@ -611,7 +612,7 @@ namespace Ixrerio.Busi.EstimateFilter
 			var parentGroup = default(GroupingDoc);
 			// An empty display description falls back in order: root uses "All Rooms", a group
 			// with a parent uses RS.ROOM, and otherwise the project code is used.
-			return string.IsNullOrEmpty(grpDescToDisplay) ? isRootGroup ? RS.ALL_ROOMS : group.GetGroupParent(ref parentGroup) ? RS.ROOM : _edpl.ED.Info.ProjCode : grpDescToDisplay;
+			return string.IsNullOrEmpty(grpDescToDisplay) ? isRootGroup ? RS.ALL_ROOMS : group.GetGroupParent(out parentGroup) ? RS.ROOM : _edpl.ED.Info.ProjCode : grpDescToDisplay;
 		}
 
 		// Get the line items in preparation for the Quick Filter functions.
@@ -623,7 +624,7 @@ namespace Ixrerio.Busi.EstimateFilter
 			_userCache.RemoveAllChildren(); // dump the existing items to make way for the new
 
 			var decimalPlaces = _edpl.ED.QuickLookup.UnitPriceDecPlaces;
-			var itemList = _edpl.ED.GetAllItems().Where(item => item.Type == Core.Data.Estimation.ItemType.LineItem);
+			var itemList = _edpl.ED.GetAllItems().Where(item => item.Type == Jalterel.Core.Project.TransferItemType.Item);
 			foreach (var trItem in itemList)
 			{
 				// Add throws if two line items share a RefItemID.
@@ -647,7 +648,7 @@ namespace Ixrerio.Busi.EstimateFilter
 		public static double CalculateItemTotals(IEnumerable<TransferItemDoc> items, int decimalPlaces)
 		{
 			double total = 0;
-			foreach (var trItem in items.Where(item => item.Type == Core.Data.Estimation.ItemType.LineItem))
+			foreach (var trItem in items.Where(item => item.Type == Jalterel.Core.Project.TransferItemType.Item))
 			{
 				total += GetItemTotal(trItem, decimalPlaces);
 			}
@@ -734,7 +735,7 @@ namespace Ixrerio.Busi.EstimateFilter
 		public SelectableHierarchyItem<FilterItem> AddChildGrouping(SelectableHierarchyItem<FilterItem> parentNode, GroupingDoc child, bool markAsSelected)
 		{
 			var newFilter = new FilterItem(GetGroupDesc(child, false), EstFilterSubType.Room, child.ID);
-			foreach (var item in child.Items.Where(item => item.Type == ItemType.LineItem))
+			foreach (var item in child.Items.Where(item => item.Type == ItemType.SummaryRef))
 			{
 				var itemId = item.ID;
 				// _itemTotals must already contain every line item ID, which ScanLineItems

@@ -34,7 +34,7 @@ namespace Ixrerio.Busi.EstimateFilter
                     case EstFilterSubType.Category:
                     case EstFilterSubType.User:
                         return Name;
-                    case EstFilterSubType.Group:
+                    case EstFilterSubType.Room:
                         return Id.ToString(); 
                     default:
                         return null;

@@ -41,7 +41,7 @@ namespace Ixrerio.Busi.EstimateFilter
                 case EstFilterSubType.User:
                     return ExcludedByCat || ExcludedByGroup;
                     
-                case EstFilterSubType.Group:
+                case EstFilterSubType.Room:
                     return ExcludedByCat || ExcludedByUser;
 
                 default:

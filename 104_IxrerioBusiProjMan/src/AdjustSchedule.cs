@@ -545,7 +545,7 @@ namespace Ixrerio.Busi.ProjMan
 			XactDoc schedule;
 			String creator;
 			ScheduleDoc result = new ScheduleDoc();
-			if (xm8State.CoreTables.InstanceData.Get(InstanceDataType.ScheduleDoc, scheduleName, out creator, out schedule))
+			if (xm8State.CoreTables.InstanceData.Get(InstanceDataType.Schedule, scheduleName, out creator, out schedule))
 			{
 				result.CloneReferenceFrom(schedule);
 				return result;
@@ -557,7 +557,7 @@ namespace Ixrerio.Busi.ProjMan
 		[NotNull]
 		public static IEnumerable<Byte[]> GetSchedulesByName([NotNull] IXm8State xm8State, [NotNull] IEnumerable<String> scheduleNames)
 		{
-			return xm8State.CoreTables.InstanceData.GetList(InstanceDataType.ScheduleDoc, new ObservableCollection<String>(scheduleNames));
+			return xm8State.CoreTables.InstanceData.GetList(InstanceDataType.Schedule, new ObservableCollection<String>(scheduleNames));
 		}
 
 		public static void GetSchedulesByNameAsync([NotNull] IXm8State xm8State, [NotNull] IEnumerable<String> scheduleNames, [NotNull] Action<IEnumerable<Byte[]>> onComplete)
@@ -567,7 +567,7 @@ namespace Ixrerio.Busi.ProjMan
 				return;
 			}
 
-			xm8State.CoreTables.InstanceData.GetListAsync(InstanceDataType.ScheduleDoc, new ObservableCollection<String>(scheduleNames), (byteArrays) => onComplete.Invoke(byteArrays));
+			xm8State.CoreTables.InstanceData.GetListAsync(InstanceDataType.Schedule, new ObservableCollection<String>(scheduleNames), (byteArrays) => onComplete.Invoke(byteArrays));
 		}
 
 		public static List<Int32> ConvertPredecessorStringToList(String predecessors)
@@ -909,23 +909,23 @@ namespace Ixrerio.Busi.ProjMan
 			IInstanceData instanceData = xm8State.CoreTables.InstanceData;
 			String creator;
 			XactDoc doc;
-			if (instanceData.Get(InstanceDataType.ScheduleDoc, name, out creator, out doc) && doc != null)
+			if (instanceData.Get(InstanceDataType.Schedule, name, out creator, out doc) && doc != null)
 			{
 				ScheduleDoc scheduleDoc = new ScheduleDoc();
 				scheduleDoc.CloneReferenceFrom(doc);
 
-				if (instanceData.Get(InstanceDataType.SchedulableDaysDoc, out doc) && doc != null)
+				if (instanceData.Get(InstanceDataType.SchedulableDays, out doc) && doc != null)
 				{
 					SchedulableDaysDoc schedulableDaysDoc = new SchedulableDaysDoc();
 					schedulableDaysDoc.CloneReferenceFrom(doc);
 
-					if (instanceData.Get(InstanceDataType.SchedulableResourcesDoc, out doc) && doc != null)
+					if (instanceData.Get(InstanceDataType.SchedulableResources, out doc) && doc != null)
 					{
 						SchedulableResourcesDoc schedulableResourcesDoc = new SchedulableResourcesDoc();
 						schedulableResourcesDoc.CloneReferenceFrom(doc);
 
 						AutoComputePercentCompleteForSchedule(scheduleDoc, schedulableDaysDoc, schedulableResourcesDoc);
-						instanceData.AddOrUpdate(true, InstanceDataType.ScheduleDoc, name, scheduleDoc.GetDelimitedString(), scheduleDoc);
+						instanceData.AddOrUpdate(true, InstanceDataType.Schedule, name, scheduleDoc.GetDelimitedString(), scheduleDoc);
 						return scheduleDoc.PercentComplete + "%";
 					}
 				}
@@ -937,7 +937,7 @@ namespace Ixrerio.Busi.ProjMan
 		public static void CalculateAndSavePercentCompleteAsync([NotNull] IXm8State xm8State, [NotNull] String name, [NotNull] Action<String> onComplete)
 		{
 			IInstanceData instanceData = xm8State.CoreTables.InstanceData;
-			instanceData.GetAsync(InstanceDataType.ScheduleDoc, name, (completed, description, sBytes) =>
+			instanceData.GetAsync(InstanceDataType.Schedule, name, (completed, description, sBytes) =>
 			{
 				ScheduleDoc scheduleDoc = new ScheduleDoc();
 				if (!completed || sBytes == null || !scheduleDoc.Load(sBytes, true))
@@ -946,7 +946,7 @@ namespace Ixrerio.Busi.ProjMan
 					return;
 				}
 
-				instanceData.GetAsync(InstanceDataType.SchedulableDaysDoc, (schedDaysCompleted, sdBytes) =>
+				instanceData.GetAsync(InstanceDataType.SchedulableDays, (schedDaysCompleted, sdBytes) =>
 				{
 					SchedulableDaysDoc schedulableDaysDoc = new SchedulableDaysDoc();
 					if (!schedDaysCompleted || sdBytes == null || !schedulableDaysDoc.Load(sdBytes, true))
@@ -955,7 +955,7 @@ namespace Ixrerio.Busi.ProjMan
 						return;
 					}
 
-					instanceData.GetAsync(InstanceDataType.SchedulableResourcesDoc, (schedResCompleted, srBytes) =>
+					instanceData.GetAsync(InstanceDataType.SchedulableResources, (schedResCompleted, srBytes) =>
 					{
 						SchedulableResourcesDoc schedulableResourcesDoc = new SchedulableResourcesDoc();
 						if (!schedResCompleted || srBytes == null || !schedulableResourcesDoc.Load(srBytes, true))
@@ -968,7 +968,7 @@ namespace Ixrerio.Busi.ProjMan
 						Byte[] output;
 						if (XactDoc.Save(scheduleDoc, out output))
 						{
-							instanceData.AddOrUpdateAsync(true, InstanceDataType.ScheduleDoc, name, scheduleDoc.GetDelimitedString(), output, ((b) => { }));
+							instanceData.AddOrUpdateAsync(true, InstanceDataType.Schedule, name, scheduleDoc.GetDelimitedString(), output, ((b) => { }));
 						}
 
 						onComplete.Invoke(scheduleDoc.PercentComplete + "%");
@@ -2338,7 +2338,7 @@ namespace Ixrerio.Busi.ProjMan
 			XactDoc doc;
 			ICoreTables coreTables = xm8State.CoreTables;
 
-			if (coreTables.UserData.Get(xm8State.UserCode, UserDataType.UserScheduleTasks, out doc) && doc != null)
+			if (coreTables.UserData.Get(xm8State.UserCode, UserDataType.ScheduleTask, out doc) && doc != null)
 			{
 				UserScheduleTasks userTasks = new UserScheduleTasks();
 				userTasks.CloneReferenceFrom(doc);
@@ -2350,7 +2350,7 @@ namespace Ixrerio.Busi.ProjMan
 
 				// Three failed lock attempts, 500 ms apart, skip saving the user task list. The
 				// merge itself still goes ahead.
-				while (!coreTables.Locks.Lock("SUT", "USE", LockTypeEnum.Exclusive, null, ref lockTokens))
+				while (!coreTables.Locks.Lock("SUT", "USE", LockTypeEnum.Exclusive, null, out lockTokens))
 				{
 					Thread.Sleep(500);
 					counter++;
@@ -2365,7 +2365,7 @@ namespace Ixrerio.Busi.ProjMan
 				{
 					if (!lockCouldNotBeAcquired)
 					{
-						coreTables.UserData.AddOrUpdate(true, xm8State.UserCode, UserDataType.UserScheduleTasks, userTasks);
+						coreTables.UserData.AddOrUpdate(true, xm8State.UserCode, UserDataType.ScheduleTask, userTasks);
 					}
 				}
 				finally
@@ -2414,7 +2414,7 @@ namespace Ixrerio.Busi.ProjMan
 
 			XactDoc doc = new XactDoc();
 			ICoreTables coreTables = xm8State.CoreTables;
-			coreTables.UserData.GetAsync(xm8State.UserCode, UserDataType.UserScheduleTasks, (success, bytes) =>
+			coreTables.UserData.GetAsync(xm8State.UserCode, UserDataType.ScheduleTask, (success, bytes) =>
 			{
 				if (!success || bytes == null || !doc.Load(bytes, true))
 				{
@@ -2436,7 +2436,7 @@ namespace Ixrerio.Busi.ProjMan
 					{
 						if (userTasks.Save(out bytes2, true))
 						{
-							coreTables.UserData.AddOrUpdateAsync(true, xm8State.UserCode, UserDataType.UserScheduleTasks, bytes2, (updateSucceded) => UnlockTaskAndMerge(coreTables, schedulableResourcesDoc, task, targetDoc, targetPhase, onComplete));
+							coreTables.UserData.AddOrUpdateAsync(true, xm8State.UserCode, UserDataType.ScheduleTask, bytes2, (updateSucceded) => UnlockTaskAndMerge(coreTables, schedulableResourcesDoc, task, targetDoc, targetPhase, onComplete));
 							return;
 						}
 					}
@@ -2594,9 +2594,9 @@ namespace Ixrerio.Busi.ProjMan
 						{
 							foreach (Int32 pred in AdjustSchedule.ConvertPredecessorStringToList(scheduleTask.Predecessors))
 							{
-								if (sourcePhases.GetTaskByID(pred, ref predTask))
+								if (sourcePhases.GetTaskByID(pred, out predTask))
 								{
-									sourcePhases.GetPhaseByTaskID(pred, ref predPhase);
+									sourcePhases.GetPhaseByTaskID(pred, out predPhase);
 									String pPhaseName = predPhase.Name;
 									String pTaskName = predTask.Name;
 									SchedulePhaseDoc tTargetPhase;

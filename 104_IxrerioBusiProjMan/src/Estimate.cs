@@ -95,7 +95,7 @@ namespace Ixrerio.Busi.ProjMan
                     _xm8State.Xm8Tables.Estimate.LockAsync(
                         estProfile,
                         estName,
-                        LockTypeEnum.WRITE_PERMANENT,
+                        LockTypeEnum.Modify,
                         _xm8State.UserCode,
                         (isLocked, lockedBy) =>
                         {
@@ -109,7 +109,7 @@ namespace Ixrerio.Busi.ProjMan
                                         // phase list is requested, so the phases are built from
                                         // standard efficiencies.
                                         estData.GenerateQuickLookup();
-                                        estData.SetLaborEfficienciesType(LaborEfficienciesType.STANDARD);
+                                        estData.SetLaborEfficienciesType(LaborEfficienciesType.Standard);
 
                                         estData.GetPhaseLevelListAsync(null, null, true, phases =>
                                         {
@@ -386,7 +386,7 @@ namespace Ixrerio.Busi.ProjMan
         private bool Lock([NotNull] string profile, [NotNull] string estName)
         {
             string[] lockedBy;
-            bool locked = _xm8State.Xm8Tables.Estimate.Lock(profile, estName, LockTypeEnum.WRITE_PERMANENT, _xm8State.UserCode, out lockedBy);
+            bool locked = _xm8State.Xm8Tables.Estimate.Lock(profile, estName, LockTypeEnum.Modify, _xm8State.UserCode, out lockedBy);
             if (!locked)
             {
                 OnMessageBox(RS.IXRERIO_TBL_LOCKED_BY(estName, lockedBy[0]));

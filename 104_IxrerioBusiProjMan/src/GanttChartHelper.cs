@@ -27,7 +27,7 @@ namespace Ixrerio.Busi.ProjMan
         private const float TextMargin = 0.0625f;
         private const float PdfMarginSize = 18;
 
-        private static readonly DrawingFont PdfFont = iTextSharp.text.FontFactory.GetFont("Times-Roman", 10f, iTextSharp.text.Color.BLACK);
+        private static readonly DrawingFont PdfFont = iTextSharp.text.FontFactory.GetFont("Times-Roman", 10f, iTextSharp.text.BaseColor.Black);
 
         #endregion FIELDS
 
@@ -103,7 +103,7 @@ namespace Ixrerio.Busi.ProjMan
         /// </summary>
         private double SetHeaderInfos(double totalWidthAvailable)
         {
-            var date = Data.StartTime == null ? new XWDateTime(DateTime.Today, SaveFormat.Local) : Data.StartTime;
+            var date = Data.StartTime == null ? new XWDateTime(DateTime.Today, SaveFormat.DateTime) : Data.StartTime;
 
             //These are being set for the unit test case.
             Data.StartTime = date;
@@ -619,7 +619,7 @@ namespace Ixrerio.Busi.ProjMan
                     var tagValue = resourceTag.GetValue().ToString();
                     var tagType = (int)resourceTag.Type;
 
-                    if (Data.SchedulableResourcesDoc.Get(tagName, tagValue, tagType, ref resourceDoc) && !ResourceAlreadyAdded(tagName, tagValue, tagType))
+                    if (Data.SchedulableResourcesDoc.Get(tagName, tagValue, tagType, out resourceDoc) && !ResourceAlreadyAdded(tagName, tagValue, tagType))
                     {
                         Data.ResourceDocs.Add(resourceDoc);
                     }

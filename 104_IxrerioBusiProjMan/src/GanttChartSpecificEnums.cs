@@ -29,6 +29,9 @@ namespace Ixrerio.Busi.ProjMan
         Months,
         Weeks,
         Days,
+        // Named by GanttChartHelper (the year view's taller header rows), which the enum did not hold;
+        // added at the end, no number moved.
+        Years,
     }
 
     public enum GanttChartType

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using Core.Data;
-using Core.Data.Misc;
 using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Data;
@@ -34,7 +33,7 @@ namespace Ixrerio.Busi.ProjMan
             Data.ScheduleDocs = new List<ScheduleDoc>();
             if (schedule == null)
             {
-                Data.StartTime = new XWDateTime(DateTime.Now, SaveFormat.Local);
+                Data.StartTime = new XWDateTime(DateTime.Now, SaveFormat.DateTime);
                 Data.EndTime = new XWDateTime(Data.StartTime.AddDays(30));
             }
             else
@@ -130,7 +129,7 @@ namespace Ixrerio.Busi.ProjMan
         {
             XactDoc xactDoc;
             var schedulableDaysDoc = new SchedulableDaysDoc();
-            if (Data.Xm8State.CoreTables.InstanceData.Get(InstanceDataType.CurrentUserDefaultSchedulableDays, out xactDoc))
+            if (Data.Xm8State.CoreTables.InstanceData.Get(InstanceDataType.SchedulableDays, out xactDoc))
             {
                 schedulableDaysDoc.CloneReferenceFrom(xactDoc);
                 // Starts NumPriorDays before the earliest date when positive, otherwise one day
@@ -242,8 +241,8 @@ namespace Ixrerio.Busi.ProjMan
 
                         string predecessors = taskEn.Predecessors == null ? RS.NONE : taskEn.Task.Predecessors;
 
-                        string resourceTag = AdjustSchedule.IsResourceAssigned(taskEn.Task)
-                            ? taskEn.Task.GetResourceTag().Tag.GetValue().ToString() : RS.NONE;
+                        string resourceTag = AdjustSchedule.IsResourceAssigned(taskEn.Task, Data.SchedulableResourcesDoc)
+                            ? taskEn.Task.GetResourceTag(Data.SchedulableResourcesDoc).Tag.GetValue().ToString() : RS.NONE;
 
                         List<String> tipElements = new List<String>();
                         tipElements.Add(taskEn.Task.Name);

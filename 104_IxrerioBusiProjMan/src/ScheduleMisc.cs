@@ -2,12 +2,9 @@ using System;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys;
-using Core.Sys.Text;
-using Ixrerio.Busi.ProjMan.PDF.SearchStrategies;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
-using Ixrerio.Data.Util;
 using Ixrerio.Interface.ITables;
 
 namespace Ixrerio.Busi.ProjMan
@@ -168,7 +165,7 @@ namespace Ixrerio.Busi.ProjMan
 		{
 			UserScheduleTasks userTasks = null;
 			XactDoc userDocsXD = new XactDoc();
-			xm8State.CoreTables.UserData.GetAsync(xm8State.UserCode, UserDataType.ScheduleUserTasks, (bool success, byte[] bytes) =>
+			xm8State.CoreTables.UserData.GetAsync(xm8State.UserCode, UserDataType.ScheduleTask, (bool success, byte[] bytes) =>
 			{
 				if(!success || bytes == null || !userDocsXD.Load(bytes, true))
 				{
@@ -214,7 +211,7 @@ namespace Ixrerio.Busi.ProjMan
 		{
 			SimpleItemsDoc globalTasks = new SimpleItemsDoc();
 			XactDoc globalTasksXD = new XactDoc();
-			xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.ScheduleGlobalTasks, (bool success, byte[] bytes) =>
+			xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.ScheduleTasks, (bool success, byte[] bytes) =>
 			{
 				if(!success || bytes == null || !globalTasksXD.Load(bytes, true))
 				{
@@ -311,12 +308,12 @@ namespace Ixrerio.Busi.ProjMan
 			string profileCode; XactDoc docAsIDoc;
 			ScheduleDoc schedule = new ScheduleDoc();
 
-			if (xm8State.CoreTables.InstanceData.Get(InstanceDataType.SchedulerComputeProvSched, scheduleName, out profileCode, out docAsIDoc))
+			if (xm8State.CoreTables.InstanceData.Get(InstanceDataType.Schedule, scheduleName, out profileCode, out docAsIDoc))
 			{
 				schedule.CloneReferenceFrom(docAsIDoc);
 				XactDoc docAsSD;
 				SchedulableDaysDoc schedulableDays = new SchedulableDaysDoc();
-				if (xm8State.CoreTables.InstanceData.Get(InstanceDataType.SchedulerComputeProvDays, out docAsSD))
+				if (xm8State.CoreTables.InstanceData.Get(InstanceDataType.SchedulableDays, out docAsSD))
 				{
 					schedulableDays.CloneReferenceFrom(docAsSD);
 					SchedulePhasesDoc pastDueMilestones = GetPastDueMilestones(schedule, schedulableDays);
@@ -333,7 +330,7 @@ namespace Ixrerio.Busi.ProjMan
 		public static void GetCriticalPathStringAsync([NotNull] IXm8State xm8State, [NotNull] string scheduleName, [NotNull] Action<string> onComplete)
 		{
 			IInstanceData tables = xm8State.CoreTables.InstanceData;
-			tables.GetAsync(InstanceDataType.SchedulerComputeProvSched, scheduleName, (bool schedCompleted, string description, byte[] bytes) =>
+			tables.GetAsync(InstanceDataType.Schedule, scheduleName, (bool schedCompleted, string description, byte[] bytes) =>
 			{
 				ScheduleDoc schedule = new ScheduleDoc();
 				if (!schedCompleted || bytes == null || !schedule.Load(bytes, true))
@@ -343,7 +340,7 @@ namespace Ixrerio.Busi.ProjMan
 				}
 				// Working days are fetched only after the schedule loads. Every failure path still
 				// calls onComplete with an empty string.
-				tables.GetAsync(InstanceDataType.SchedulerComputeProvDays, (bool schedDaysComplete, byte[] days) =>
+				tables.GetAsync(InstanceDataType.SchedulableDays, (bool schedDaysComplete, byte[] days) =>
 				{
 					SchedulableDaysDoc schedulableDays = new SchedulableDaysDoc();
 					if (!schedDaysComplete || days == null || !schedulableDays.Load(days, true))

@@ -72,7 +72,7 @@ namespace CustomForms.Shared
                     return;
                 }
 
-                var form = _formsData.AddForm(xml, _estimate.EstimateDoc.GetDOM(), _xm8Op.GetGeneralDataProvider(),
+                var form = _formsData.AddForm(xml, _estimate.EstimateDoc.GetDOM(), _xm8Op.Xm8State,
                                TranslationHelper, formToAdd.Name);
 
                 // Store the serialized forms document after every add so the estimate matches the

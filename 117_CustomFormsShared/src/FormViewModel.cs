@@ -50,7 +50,7 @@ namespace CustomForms.Shared
             var changeSet = new List<FormChange>();
 
             // Internal questions are left out, so any the caller holds are reported as removals.
-            var currentQuestionIDs = CurrentForm.Sections[sectionID].QuestionGroups[questionGroupID].Questions.Where(question => !question.Value.IsInternal)
+            var currentQuestionIDs = CurrentForm.Sections[sectionID].QuestionGroups[questionGroupID].Questions.Where(question => question.Value.Show)
                 .Select(question => question.Key).ToList();
 
             FindNewQuestions(currentQuestions, changeSet, currentQuestionIDs, questionGroupID);

@@ -15,14 +15,14 @@ namespace CustomForms.Shared
 		public const string PreliminaryReportDBCode = "PRELIMINARY_REPORT";
 		private readonly Ixrerio.Busi.EstimateData.EstData _estimate;
 		public FormsData FormsData { get; private set; }
-		public List<IForm> FormsInEstimate => FormsData.Forms.Values.ToList();
+		public List<IForm> FormsInEstimate => FormsData.Forms.Values.ToList<IForm>();
 
 		public FormsListModel(Ixrerio.Busi.EstimateData.EstData estimate)
 		{
 			_estimate = estimate;
 			// Parses the estimate's stored XML once; later changes to that XML are not picked up
 			// by this instance.
-			FormsData = new FormsData(estimate.EstimateDoc.CustomFormsInfo.XmlText, estimate.EstimateDoc.GetDOM(), estimate.GetGeneralDataProvider(), TranslationHelper);
+			FormsData = new FormsData(estimate.EstimateDoc.CustomFormsInfo.XmlText, estimate.EstimateDoc.GetDOM(), estimate.Xm8State, TranslationHelper);
 		}
 
 		public void DeleteForm(IForm form)
@@ -41,7 +41,7 @@ namespace CustomForms.Shared
 		{
 			switch (type)
 			{
-				case TranslateEnum.CoverageDescriptionToDisplay:
+				case TranslateEnum.Coverage:
 					return _estimate.Translator.CoverageDescToDisplay(text);
 				// Only coverage descriptions are translated; other text passes through unchanged.
 				default:

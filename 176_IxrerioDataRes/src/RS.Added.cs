@@ -81,5 +81,14 @@ namespace Ixrerio.Data.Res
 		public static string FAILED_TO_SEND_ESTIMATE_FOR_ROOF_MEASUREMENT([NotNull] object arg0) { return RC.GetStr("FAILED_TO_SEND_ESTIMATE_FOR_ROOF_MEASUREMENT", arg0); }
 		[NotNull]
 		public static string IMPORT_DISCOUNT([NotNull] object arg0) { return RC.GetStr("IMPORT_DISCOUNT", arg0); }
+
+		// The root nodes of the estimate filter's category, user and room trees (Ixrerio.Busi.EstimateFilter,
+		// and 190's FilterTreeViewModel that tells them apart by these texts).
+		[NotNull]
+		public static string ALL_CATEGORIES { get { return RC.GetStr("ALL_CATEGORIES"); } }
+		[NotNull]
+		public static string ALL_USERS { get { return RC.GetStr("ALL_USERS"); } }
+		[NotNull]
+		public static string ALL_ROOMS { get { return RC.GetStr("ALL_ROOMS"); } }
 	}
 }

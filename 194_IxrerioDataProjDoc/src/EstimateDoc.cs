@@ -7,6 +7,7 @@ namespace Ixrerio.Data.ProjDoc
 	public class EstimateDoc : ProjectDoc
 	{
 		private EstimateUIDoc _UI = null;
+		private CustomFormsDoc _customFormsInfo = null;
 
 		public EstimateDoc()
 		{
@@ -42,6 +43,7 @@ namespace Ixrerio.Data.ProjDoc
 		protected override void DestroySubElements()
 		{
 			this._UI = null;
+			this._customFormsInfo = null;
 			base.DestroySubElements();
 		}
 
@@ -59,6 +61,21 @@ namespace Ixrerio.Data.ProjDoc
 			set
 			{
 				this.UI.Assign(value);
+			}
+		}
+
+		/// <summary>
+		/// The estimate's custom forms (CUSTOM_FORMS_INFO: the XML and the JSON forms' text). Written from its
+		/// callers (CustomForms.Shared's forms models, the estimate's forms view, the report parser), as UI above.
+		/// </summary>
+		public CustomFormsDoc CustomFormsInfo
+		{
+			[SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)]
+			get
+			{
+				if (_customFormsInfo == null)
+					_customFormsInfo = new CustomFormsDoc(this);
+				return _customFormsInfo;
 			}
 		}
 

@@ -32,6 +32,7 @@ namespace Ixrerio.Data.ProjDoc
         private static readonly XMLTag ATTR_EXPANDED = XMLTagStrings.GetTag("expanded");
         private static readonly XMLTag ATTR_SUB_COV_ID = XMLTagStrings.GetTag("subCovID");
         private static readonly XMLTag ATTR_XPERT_VARS = XMLTagStrings.GetTag("XPERT_VARS");
+        private static readonly XMLTag ATTR_FILTER_EXCLUDED = XMLTagStrings.GetTag("filterExcluded");
 
         public const int USE_PL_DEFAULT = -1;
         public const int USE_LAST_USED_COV = -2;
@@ -416,6 +417,16 @@ namespace Ixrerio.Data.ProjDoc
             [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
             get { return ReadBool(ATTR_EXPANDED); }
             set { Write(ATTR_EXPANDED, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the estimate filter (Ixrerio.Busi.EstimateFilter) excludes this
+        /// <see cref="GroupingDoc">group</see>; stored as filterExcluded, as on ItemDoc.
+        /// </summary>
+        public bool FilterExcluded
+        {
+            get { return ReadBool(ATTR_FILTER_EXCLUDED); }
+            set { Write(ATTR_FILTER_EXCLUDED, value); }
         }
 
         /// <summary>

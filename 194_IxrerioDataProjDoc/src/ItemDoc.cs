@@ -608,6 +608,27 @@ namespace Ixrerio.Data.ProjDoc
             return counter;
         }
 
+        /// <summary>
+        /// Returns the siblings following this item that are attached to it (the items
+        /// GetNumAttachments counts); empty if this is not a SummaryRef item type.
+        /// </summary>
+        [NotNull]
+        public List<ItemDoc> GetAttachments()
+        {
+            var attachments = new List<ItemDoc>();
+            ItemDoc lastItem = new ItemDoc(0);
+            lastItem.CloneReferenceFrom(this);
+
+            if (lastItem.Type == ItemType.SummaryRef)
+            {
+                while (lastItem.GetNextSibling(out lastItem) && lastItem.Attached)
+                {
+                    attachments.Add(lastItem);
+                }
+            }
+            return attachments;
+        }
+
         public bool GetPrevSibling(out ItemDoc doc)
         {
             doc = null;

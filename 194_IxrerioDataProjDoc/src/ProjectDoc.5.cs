@@ -260,6 +260,13 @@ namespace Ixrerio.Data.ProjDoc {
 		/// </summary>
 		[NotNull]
 		public QrDataDoc QrData { [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)] get { return _qrData ?? (_qrData = new QrDataDoc(this)); } set { QrData.Assign(value); } }
+
+		/// <summary>
+		/// The estimate's view filter (EST_FILTER): the excluded users, categories and groups that
+		/// Ixrerio.Busi.EstimateFilter reads and writes.
+		/// </summary>
+		[NotNull]
+		public EstFilterDoc EstFilter { [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)] get { return _estFilter ?? (_estFilter = new EstFilterDoc(this)); } set { EstFilter.Assign(value); } }
 #endregion
 
 

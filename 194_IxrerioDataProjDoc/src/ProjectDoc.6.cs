@@ -78,7 +78,7 @@ namespace Ixrerio.Data.ProjDoc
             _setting = null; _projWorkOrders = null; _claimInfo = null; _xactInfo = null;
             _checklist = null; _projReportCols = null; _vendorInvoicesDoc = null; _priceAdjustments = null;
             _bscBestPractices = null; _roofsDoc = null; _previousLossesISO = null; _previousLossesIxrerio = null;
-            _MSMImport = null; _qrData = null; _regionSettingsDoc = null; _roofs = null; _tagRpt = null;
+            _MSMImport = null; _qrData = null; _estFilter = null; _regionSettingsDoc = null; _roofs = null; _tagRpt = null;
             _sfPODoc = null; _48HrInsp = null; _xiDownloads = null;
             _sketchUnderlayImages = null; _appraisalFormDoc = null; _testingSnapShots = null; _customItems = null;
             _collabProject = null; _projectSnapshots = null;

@@ -113,6 +113,7 @@ namespace Ixrerio.Data.ProjDoc {
 		private PrevLossesISODoc _previousLossesISO;
 		private PrevLossesXm8Doc _previousLossesIxrerio;
 		private QrDataDoc _qrData;
+		private EstFilterDoc _estFilter;
 		private RegionSettingsDoc _regionSettingsDoc;
 		private AppraisalFormDoc _appraisalFormDoc;
 		private GroupingDoc _rootGroup;

@@ -24,6 +24,9 @@ namespace Jalterel.Core.Project.CustomForms
         Measurement = 0x000F,
         Label = 0x0010,
 		RadioButtonSingleSelect = 0x0011,
-		Checkbox = 0x0012
+		Checkbox = 0x0012,
+		// Named by CustomForms.Shared's FormViewModel (questions filled from Excel data are reloaded on sync),
+		// which no version of the enum held; added at the end, no number moved.
+		getExcelData = 0x0013
 	};
 }
