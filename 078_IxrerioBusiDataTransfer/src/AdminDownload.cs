@@ -255,7 +255,7 @@ namespace Ixrerio.Busi.DataTransfer
             var adm = estDoc.Adm;
             var coveragelossInfo = adm.CoverageLossInfo;
             coveragelossInfo.Claim = claimNum;
-            projInfo.Status = ProjectStatus.Download;
+            projInfo.Status = ProjectStatus.Downloaded;
 
             var client = new ClientDoc(estDoc.Contacts);
 
@@ -307,7 +307,7 @@ namespace Ixrerio.Busi.DataTransfer
                 double df = Convert.ToDouble(s);
 
                 CoverageDoc firstCov = null;
-                if (coveragelossInfo.Coverages.GetFirst(false, ref firstCov))
+                if (coveragelossInfo.Coverages.GetFirst(false, out firstCov))
                 {
                     // An existing nonzero deductible is not overwritten.
                     if (firstCov.Deductible == 0d)
@@ -321,7 +321,7 @@ namespace Ixrerio.Busi.DataTransfer
                                    {
                                        Deductible = df,
                                        Name = string.Empty,
-                                       Type = CovBaseType.Building
+                                       Type = CovBaseType.Structural
                                    };
                     firstCov = newCov;
                     // First coverage.
@@ -412,7 +412,7 @@ namespace Ixrerio.Busi.DataTransfer
             tmpDlObj = tmpDlObj.Remove(0, 2);
 
             // Get the country
-            addrNew.Country = Core.Data.State.GuessCountryFromStateAbbrev(Core.Data.CountryProductType.DLPro, CountryType.US,
+            addrNew.Country = Core.Data.State.GuessCountryFromStateAbbrev(Core.Data.CountryProductType.DLPro, CountryType.USA,
                                                                      addrNew.State);
 
             // Zip 10

@@ -441,7 +441,7 @@ namespace Ixrerio.Busi.DataTransfer
         {
             // Messages are logged only when smart-object dumping is on, and always at Warn level.
             if (DebugMode.DumpSmartObjects)
-                Log.WriteLog(LogLevel.Warn, msg);
+                Log.WriteLog(LogLevel.Warning, msg);
         }
 
         private static void CreateDummyEstimate([NotNull]IXm8State xm8State, [NotNull] string projName, [NotNull] string claimNum, [NotNull] ref EstimateDoc estDoc, bool isNewEstimate)
@@ -495,9 +495,9 @@ namespace Ixrerio.Busi.DataTransfer
             else if (type == RS.XV_COMMERCIAL)
                 lastUsed.ValuationType = (int)ValuationType.Commercial;
             else if (type == RS.XV_AGRICULTURAL)
-                lastUsed.ValuationType = (int)ValuationType.Agriculture;
+                lastUsed.ValuationType = (int)ValuationType.Agricultural;
             else if (type == RS.XV_CONDOBAREWALL)
-                lastUsed.ValuationType = (int)ValuationType.CondoBareWall;
+                lastUsed.ValuationType = (int)ValuationType.CondoBareWallsIn;
             else if (type == RS.XV_CONDOASBUILT)
                 lastUsed.ValuationType = (int)ValuationType.CondoAsBuilt;
             else if (type == RS.XV_MANUFACTUREDHOME)

@@ -3,9 +3,7 @@ using Core.Sys;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data;
-using Ixrerio.Interface.Tables;
 using Ixrerio.Data.Res;
-using Ixrerio.SOE;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
 using Core.Interface.ITables;
@@ -129,30 +127,30 @@ namespace Ixrerio.Busi.DataTransfer {
         case SmartObjectTypeEnum.PriceList:
         case SmartObjectTypeEnum.PriceList300:
         return PriceList;
-        case SmartObjectTypeEnum.CompanyHeader: return CompanyHeader;
+        case SmartObjectTypeEnum.CompanyHeaderTable: return CompanyHeader;
         // RoyalityRate maps to the type-of-loss code, so it gets the type-of-loss or
         // type-of-estimate label in GetDisplayName.
         case SmartObjectTypeEnum.RoyalityRate: return TypeOfLoss;
-        case SmartObjectTypeEnum.Coverage: return Coverage;
-        case SmartObjectTypeEnum.Contractor: return Contractor;
+        case SmartObjectTypeEnum.CoverageTable: return Coverage;
+        case SmartObjectTypeEnum.ContractorTable: return Contractor;
         case SmartObjectTypeEnum.ClaimRep: return ClaimRep;
         case SmartObjectTypeEnum.ClaimGroupCode: return GroupCode;
-        case SmartObjectTypeEnum.Macro:
+        case SmartObjectTypeEnum.MacroTable:
         return Macro;
         case SmartObjectTypeEnum.ModelOpeningStatement: return ModelOpeningStatement;
-        case SmartObjectTypeEnum.PriceNote: return PriceNote;
+        case SmartObjectTypeEnum.PriceNoteTable: return PriceNote;
         case SmartObjectTypeEnum.PCA: return PCA;
-        case SmartObjectTypeEnum.Reference: return Reference;
-        case SmartObjectTypeEnum.UnitType: return UnitType;
+        case SmartObjectTypeEnum.ReferenceTable: return Reference;
+        case SmartObjectTypeEnum.UnitTypeTable: return UnitType;
         case SmartObjectTypeEnum.Sketch: return Sketch;
         case SmartObjectTypeEnum.PriceListFilter: return PriceListFilter;
         case SmartObjectTypeEnum.Xperts: return Xperts;
-        case SmartObjectTypeEnum.Agency: return Agency;
-        case SmartObjectTypeEnum.ProcessActivity: return ProcessActivity;
-        case SmartObjectTypeEnum.Contact: return Contact;
-        case SmartObjectTypeEnum.Company: return Company;
+        case SmartObjectTypeEnum.AgencyTable: return Agency;
+        case SmartObjectTypeEnum.ProcessActivityTable: return ProcessActivity;
+        case SmartObjectTypeEnum.ContactTable: return Contact;
+        case SmartObjectTypeEnum.CompanyTable: return Company;
         case SmartObjectTypeEnum.NoteTemplate: return NoteTemplate;
-        case SmartObjectTypeEnum.Tag: return Tag;
+        case SmartObjectTypeEnum.TagTable: return Tag;
         case SmartObjectTypeEnum.ReportTemplate4: return ReportTemplate;
         case SmartObjectTypeEnum.ProjMgmtTemplate: return ProjMgmtTemplate;
         case SmartObjectTypeEnum.ProjMgmtResource: return ProjMgmtResource;

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Core.Data;
 using Shared.Networking.Api;
 using Shared.Networking.Errors;
-using Shared.Networking.Extensions;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Extensions;
@@ -29,11 +28,23 @@ using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.Res;
 using Jalterel.Core.Project.ProjDoc;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
+using GroupMarks = Ixrerio.Busi.EstimateData.GroupMarks;
+using ItemFlags = Ixrerio.Busi.Transfer.ItemFlags;
+using AuditType = Ixrerio.Data.ProjDoc.AuditType;
+using Tag = Jalterel.Core.Pricelist.Tag;
+using TagCollection = Jalterel.Core.Pricelist.TagCollection;
+using TagTypeEnum = Jalterel.Core.Pricelist.TagTypeEnum;
+using Item = Core.Data.Item;
+using SysMath = Jalterel.Core.Calculations.SysMath;
+using RS = Ixrerio.Data.Res.RS;
 using Core.Sys.NoRes;
 
 
 namespace Ixrerio.Busi.DataTransfer
 {
+    using EDPL = Ixrerio.Busi.EDPL.EDPL;
+
     public class ContentsImportExportManager
     {
         public const string
@@ -233,7 +244,7 @@ namespace Ixrerio.Busi.DataTransfer
                 // they are picked by membership in idList, which must not be null there. Otherwise
                 // they are picked by an ordinal match of their export ID.
                 if (ed.GetTransferItem(item, ItemFlags.EFLAG_ITEM_TYPE | ItemFlags.EFLAG_REPORTED_COST | ItemFlags.EFLAG_DISTRIBUTED, ref trItemCont) &&
-                    trItemCont.Item.CoverageBaseType == CovBaseType.CONTENTS && (idOnly ? idList.Contains(item.ID) : String.CompareOrdinal(trItemCont.Item.TaskProjectGUID, exportID) == 0))
+                    trItemCont.Item.CoverageBaseType == CovBaseType.Contents && (idOnly ? idList.Contains(item.ID) : String.CompareOrdinal(trItemCont.Item.TaskProjectGUID, exportID) == 0))
                     {
                         itemValue = true;
                         ContentsInventoryTransferItemDoc elt;
@@ -256,7 +267,7 @@ namespace Ixrerio.Busi.DataTransfer
                                 {
                                     // Only item-type notes that have text documents are sent.
                                     // Other attachment types are left out.
-                                    if (note != null && note.NoteType == AttachmentTypeEnum.ATTACH_NOTE_ITEM &&
+                                    if (note != null && note.NoteType == AttachmentTypeEnum.Note &&
                                         note.ItemNoteDoc != null)
                                     {
                                         elt.Notes.Add(new ContentsInventoryTransferNoteDoc(note.ItemNoteDoc.Text));
@@ -480,7 +491,7 @@ namespace Ixrerio.Busi.DataTransfer
                         trItem.Owner = edpl.ED.EstimateDoc.Info.User;
 
                         ed.SetVariationDefaults(trItem);
-                        trItem.Type = TransferItemType.TRANS_TYPE_ITEM;
+                        trItem.Type = TransferItemType.Item;
                         
                         UpdateItem(edpl, edpl.ED.EstimateDoc.Adm.CoverageLossInfo.Coverages, trItemContainer, contentsInventoryTransferItemDoc);//convert any of the other values onto it
 
@@ -499,7 +510,7 @@ namespace Ixrerio.Busi.DataTransfer
                     if (contentsInventoryTransferItemDoc.TryGetPricingVendor(out var pricingVendor) && !string.IsNullOrEmpty(pricingVendor))
                     {
                         var vendorNotifierNone = TransferItemDoc.Create();
-                        vendorNotifierNone.Type = TransferItemType.TRANS_TYPE_NOTE;
+                        vendorNotifierNone.Type = TransferItemType.Note;
                         vendorNotifierNone.ItemNote.Text = RS.EXPORT_CONTENTS_IMPORT_NOTE_CONTENT(pricingVendor);
                         vendorNotifierNone.Attached = true;
                         ed.LIN_InsertItemIgnoreSplit(groupingDoc.ID, id, ed.EstimateDoc.GetNextAvailLinID(), vendorNotifierNone.ToContainer());
@@ -508,7 +519,7 @@ namespace Ixrerio.Busi.DataTransfer
                     if (contentsInventoryTransferItemDoc.TryGetNote(out var libToBeNote) && !string.IsNullOrEmpty(libToBeNote))
                     {
                         var noteNotifierNone = TransferItemDoc.Create();
-                        noteNotifierNone.Type = TransferItemType.TRANS_TYPE_NOTE;
+                        noteNotifierNone.Type = TransferItemType.Note;
                         noteNotifierNone.ItemNote.Text = libToBeNote;
                         noteNotifierNone.Attached = true;
                         ed.LIN_InsertItemIgnoreSplit(groupingDoc.ID, id, ed.EstimateDoc.GetNextAvailLinID(), noteNotifierNone.ToContainer());
@@ -530,7 +541,7 @@ namespace Ixrerio.Busi.DataTransfer
                     foreach (var id in matchingGroups)
                     {
                         ed.EstimateDoc.Get(id, ref matchingGrouping);
-                        matchingGrouping.GetGroupParent(ref parentGrouping);
+                        matchingGrouping.GetGroupParent(out parentGrouping);
                         // An existing grouping with the same name is reused only if its parent has
                         // the import parent's name, or its parent is unnamed and the import parent
                         // carries the project code, matching the naming at export. The first match
@@ -776,7 +787,7 @@ namespace Ixrerio.Busi.DataTransfer
         {
             // Only plain items qualify. Mark scripts, groupings and notes are rejected before the
             // summary lookup.
-            if (item.Type != ItemDocType.ITEM)//needs to be a normal item, not a mark script, grouping doc or note
+            if (item.Type != ItemDocType.SummaryRef)//needs to be a normal item, not a mark script, grouping doc or note
                 return false;
             
             //needs to be distributed (ie appropriate values whom not zero!)
@@ -784,7 +795,7 @@ namespace Ixrerio.Busi.DataTransfer
             var toRet = ed.EstimateDoc.EmbeddedPL.SumItems.GetFromID(refDoc.SumRef);
             // The item must resolve, through its summary reference, to a summary in the embedded
             // price list whose coverage is of contents type.
-            if (!hasSummaryRef || toRet == null || ed.GetCoverageTypeFromID(toRet.CoverageID) != CovBaseType.CONTENTS)//also needs to be a contents item
+            if (!hasSummaryRef || toRet == null || ed.GetCoverageTypeFromID(toRet.CoverageID) != Ixrerio.Data.CovBaseType.Contents)//also needs to be a contents item
                 return false;
 
             //finally, if this is for an export, make sure the item isnt already exported!
@@ -893,7 +904,7 @@ namespace Ixrerio.Busi.DataTransfer
                 GroupingDoc groupingDoc = null;
                 for (int i = 0; i < groupMarks.Count; ++i)
                 {
-                    if (ed.EstimateDoc.Get(groupMarks[i], ref groupingDoc))
+                    if (ed.EstimateDoc.Get(groupMarks[i], out groupingDoc))
                         AddDistributedItemsInGrouping(groupingDoc, items);
                 }
 

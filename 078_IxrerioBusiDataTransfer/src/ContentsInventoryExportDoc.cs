@@ -5,7 +5,8 @@ namespace Ixrerio.Busi.DataTransfer
 
 	using Core.Sys.NoRes;
 	using Core.Sys.ScaledXML;
-	using Core.Sys.XactDocs;
+	using Core.Sys;
+	using NotNullAttribute = Core.Sys.NoRes.NotNullAttribute;
 	using Jalterel.Core.Pricelist;
 	using Jalterel.Core.Project.Busi.Transfer;
 	using Jalterel.Core.Project.Extensions.ProjDoc;

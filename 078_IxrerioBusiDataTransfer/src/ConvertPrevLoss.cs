@@ -330,7 +330,7 @@ namespace Ixrerio.Busi.DataTransfer
                 switch (prop.Value)
                 {
                     case "US":
-                        addr.Country = CountryType.US;
+                        addr.Country = CountryType.USA;
                         break;
                     case "CA":
                         // The country code CA maps to CountryType.CN and GB to CountryType.UK;
@@ -341,7 +341,7 @@ namespace Ixrerio.Busi.DataTransfer
                         addr.Country = CountryType.UK;
                         break;
                     default:
-                        addr.Country = CountryType.Unknown;
+                        addr.Country = CountryType.UNKNOWN;
                         break;
                 }
             }
@@ -349,7 +349,7 @@ namespace Ixrerio.Busi.DataTransfer
             {
                 // A missing or empty country code defaults to US, unlike an unrecognised code,
                 // which becomes Unknown.
-                addr.Country = CountryType.US;
+                addr.Country = CountryType.USA;
             }
 
             addr.Type = type;

@@ -228,7 +228,7 @@ namespace Ixrerio.Busi.DataTransfer
                             SysAction.RunAction<IEnumerable<T>>(onComplete, (IEnumerable<T>)null);
                             break;
                         }
-                        instanceData.GetAsync(InstanceDataType.SchedulableResource, (success, docBytes) =>
+                        instanceData.GetAsync(InstanceDataType.SchedulableResources, (success, docBytes) =>
                         {
                             // A failed read or missing document completes with null rather than an
                             // empty list.
@@ -257,7 +257,7 @@ namespace Ixrerio.Busi.DataTransfer
                             SysAction.RunAction<IEnumerable<T>>(onComplete, (IEnumerable<T>)null);
                             break;
                         }
-                        instanceData.GetSelectionItemsAsync(InstanceDataType.ProjectmgmtSchedule, (ObservableCollection<InstanceDataSelectionItem> items) =>
+                        instanceData.GetSelectionItemsAsync(InstanceDataType.Schedule, (ObservableCollection<InstanceDataSelectionItem> items) =>
                         {
                             var rows = items.Select((item) =>
                             {
@@ -274,7 +274,7 @@ namespace Ixrerio.Busi.DataTransfer
                             SysAction.RunAction<IEnumerable<T>>(onComplete, (IEnumerable<T>)null);
                             break;
                         }
-                        instanceData.GetSelectionItemsAsync(InstanceDataType.PmTemplate, (ObservableCollection<InstanceDataSelectionItem> items) =>
+                        instanceData.GetSelectionItemsAsync(InstanceDataType.ScheduleTemplate, (ObservableCollection<InstanceDataSelectionItem> items) =>
                         {
                             var rows = items.Select((item) =>
                             {
@@ -618,7 +618,7 @@ namespace Ixrerio.Busi.DataTransfer
             [CanBeNull]string homePhone,
             [NotNull]IXm8State xm8State)
         {
-            var phoneFormat = xm8State.IsAvailable(AvailableEnum.NA) ? PhoneFormats.unknown : PhoneFormats.NorthAmerican;
+            var phoneFormat = xm8State.IsAvailable(AvailableEnum.NA) ? PhoneFormats.unknown : PhoneFormats.NorthAmerica;
             // Empty or invalid numbers show as an empty cell instead of the raw text; valid ones
             // are normalised by unformatting and reformatting in the chosen format.
             if (string.IsNullOrEmpty(homePhone) || !Core.Data.PhoneFormatting.ValidatePhone(phoneFormat, homePhone))
@@ -713,7 +713,7 @@ namespace Ixrerio.Busi.DataTransfer
             {
                 case ProjectType.ProjEstimate:
                     return RS.ESTIMATE;
-                case ProjectType.Flood:
+                case ProjectType.FemaFlood:
                     return RS.GLOBAL_FEMA_FLOOD;
                 case ProjectType.ProjXmate:
                     // Xmate projects show the valuation type text followed by the short valuation

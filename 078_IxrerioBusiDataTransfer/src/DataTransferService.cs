@@ -13,9 +13,6 @@ using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Busi.DataTransfer.DataTransferServices;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.Params;
-using Ixrerio.Busi.PersistentSelection;
-using Ixrerio.Busi.PL.DataTransfer;
 using Ixrerio.Data;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.Contact;
@@ -23,11 +20,6 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SmartListRows;
 using Ixrerio.Interface.ITables;
-using Claim = Ixrerio.Data.ClaimDoc.Claim;
-using DataTransferLog = Ixrerio.Busi.PL.DataTransfer.DataTransferLog;
-using PricelistTransferType = Ixrerio.Busi.PL.DataTransfer.PricelistTransferType;
-using Profile = Ixrerio.Busi.PL.DataTransfer.Profile;
-
 namespace Ixrerio.Busi.DataTransfer
 {
     /// <summary>
@@ -476,7 +468,7 @@ namespace Ixrerio.Busi.DataTransfer
                             if (!Directory.Exists(dir)) Directory.CreateDirectory(dir);
                             // Files are indexed only after a full unzip succeeds. If unzipping
                             // fails, dir is still reported but the dictionary stays empty.
-                            if (xactZip.UnzipAll(dir, ref error))
+                            if (xactZip.UnzipAll(dir, out error))
                                 GetXfrDataToImport(dir, xfrItemCollection);
                         }
                         // The service log is passed on whenever the call itself succeeded, even if

@@ -7,6 +7,7 @@ using Core.Data.Res;
 using Core.Sys;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.Busi.DataTransfer
 {
@@ -96,7 +97,7 @@ namespace Ixrerio.Busi.DataTransfer
         {
             if (DebugMode.DumpSmartObjects)
             {
-                Log.WriteLog(LogLevel.Process, msg);
+                Log.WriteLog(LogLevel.Message, msg);
             }
         }
 

@@ -76,7 +76,7 @@ namespace Ixrerio.Busi.DataTransfer
 			{
 				string iniFile = Path.Combine(dataPath, RS.THIRDPARTY_INI);
 				string defaultValue;
-				IniFile.GetValue(iniFile, RS.FENSALIX_SECTION, RS.IMPORT_PATH, out importPath, out defaultValue);
+				IniFile.GetValue(iniFile, RS.FENSALIX_SECTION, RS.IMPORT_PATH, ref importPath, out defaultValue);
 			}
 			return importPath;
 		}
@@ -503,7 +503,7 @@ namespace Ixrerio.Busi.DataTransfer
 				attributes.Add(new Property(PropertyID.Originator, "FLD"));
 
 			if(claimNumber.Length > 0)
-				attributes.Add(new Property(PropertyID.ClaimNumber, claimNumber));
+				attributes.Add(new Property(PropertyID.ClaimNum, claimNumber));
 
 			// save
 			smartObj.Create(type == SmartObjectTypeEnum.Assignment 

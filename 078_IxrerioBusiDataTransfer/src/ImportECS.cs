@@ -366,13 +366,13 @@ namespace Ixrerio.Busi.DataTransfer
 	        if (!foundClaim)
 		        return false;
 
-            bool isValuation = (xm8State.ProfileLastUsed.ProjectType == (int)ProjectType.VALUATION);
+            bool isValuation = (xm8State.ProfileLastUsed.ProjectType == (int)ProjectType.Valuation);
 
 	        var info = estDoc.Info;            
 
 	        if (isValuation)
 	        {
-		        info.ProjType = ProjectType.VALUATION;
+		        info.ProjType = ProjectType.Valuation;
                 info.ValuationType = ((ValuationType)xm8State.ProfileLastUsed.ValuationType);
                 // The current tick count serves as the valuation ID, so two valuations started at
                 // once could get the same value.
@@ -406,7 +406,7 @@ namespace Ixrerio.Busi.DataTransfer
 	        string claimNum,
             ref EstimateDoc estDoc)
         {
-            bool isValuation = (xm8State.ProfileLastUsed.ProjectType == (int)ProjectType.VALUATION);
+            bool isValuation = (xm8State.ProfileLastUsed.ProjectType == (int)ProjectType.Valuation);
 
 	        var info = estDoc.Info;            
 
@@ -415,7 +415,7 @@ namespace Ixrerio.Busi.DataTransfer
 
             if (isValuation)
             {
-		        info.ProjType = ProjectType.VALUATION;
+		        info.ProjType = ProjectType.Valuation;
                 info.ValuationType = ((ValuationType)xm8State.ProfileLastUsed.ValuationType);
                 estDoc.XNetInfo.ValuationID = DateTime.Now.Ticks.ToString(CultureInfo.InvariantCulture);
             }
@@ -442,7 +442,7 @@ namespace Ixrerio.Busi.DataTransfer
 	                              City = "Orem",
 	                              State = "UT",
 	                              PostalUnformatted = "84097",
-	                              Country = CountryType.US
+	                              Country = CountryType.USA
 	                          };
 
 	        var insPhone = new PhoneDoc
@@ -474,7 +474,7 @@ namespace Ixrerio.Busi.DataTransfer
                     City = "Orem",
                     State = "UT",
                     PostalUnformatted = "84097",
-                    Country = CountryType.US
+                    Country = CountryType.USA
                 };
                 var cl1Phone = new PhoneDoc
                 {
@@ -501,7 +501,7 @@ namespace Ixrerio.Busi.DataTransfer
                     City = "Orem",
                     State = "UT",
                     PostalUnformatted = "84097",
-                    Country = CountryType.US
+                    Country = CountryType.USA
                 };
                 var cl2Phone = new PhoneDoc
                 {
@@ -661,7 +661,7 @@ namespace Ixrerio.Busi.DataTransfer
 			// set the correct country based on information
             if (newAddr.State.Length > 0)
 	            newAddr.Country = State.GuessCountryFromStateAbbrev(CountryProductType.ENGLISH,
-		            CountryType.US, newAddr.State);
+		            CountryType.USA, newAddr.State);
 
 	        xVal = GetChildValue(el, zipTag);
 	        if (xVal != null)

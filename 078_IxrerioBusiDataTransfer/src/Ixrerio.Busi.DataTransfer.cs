@@ -5,7 +5,6 @@ using System.IO;
 using Core.Busi.SmartObjects;
 using Core.Busi.XactNet;
 using Core.Data;
-using Core.Data.BuildNo;
 using Core.Interface.IDatabase;
 using Core.Interface.ITables;
 using Core.Sys;
@@ -90,11 +89,11 @@ namespace Ixrerio.Busi.DataTransfer
             // The date is written as yyyyMMdd, so 5 March 2024 becomes "20240305".
             smartObj.SetProperty(PropertyID.Date, DateTime.Today.ToString("yyyyMMdd"), true);
 
-            smartObj.SetProperty(PropertyID.Auto, "Yes", true);
+            smartObj.SetProperty(PropertyID.Automatic, "Yes", true);
 
             // The versions string has the form "<major>.0-ABOVE" for user roles and
             // "<major>.0-ALL" for other tables.
-            smartObj.SetVersions(new[] { string.Format("{0}.0-{1}", ResourceBuildInfo.XactNetMajor,
+            smartObj.SetVersions(new[] { string.Format("{0}.0-{1}", BuildNo.ResourceBuildInfo.XactNetMajor,
                 desktopOnly ? "ABOVE" : "ALL") });
 
             if (profile != null)
@@ -165,14 +164,14 @@ namespace Ixrerio.Busi.DataTransfer
             // make zip file
             var zip = new XactZip();
 
-            foreach (var smartObj in smartObjects)
+            foreach (var smartObject in smartObjects)
             {
-                foreach (var affectedFile in smartObj.Files)
-                    zip.AddFile(string.Format("{0}.{1}", smartObj.Filename, affectedFile.Extension), affectedFile.GetContent(false) ?? new byte[0]);
+                foreach (var affectedFile in smartObject.Files)
+                    zip.AddFile(string.Format("{0}.{1}", smartObject.Filename, affectedFile.Extension), affectedFile.GetContent(false) ?? new byte[0]);
 
                 // The header goes in next to its files so that each inner data item can be rebuilt
                 // from the package.
-                zip.AddFile(smartObj.GetHeaderFilename() ?? "<null>", smartObj.DumpHeader() ?? new byte[0]);
+                zip.AddFile(smartObject.GetHeaderFilename() ?? "<null>", smartObject.DumpHeader() ?? new byte[0]);
             }
 
             byte[] zipBytes;

@@ -37,7 +37,7 @@ namespace Ixrerio.Busi.DataTransfer
 
 			// If this is an online build, a style change, and the estimate has already been
 			// taken down, then just assign the estimate to the new user.
-			if ((BuildType.Online != BuildOnlineEnum.Offline) &&
+			if ((BuildType.Online != BuildOnlineEnum.NotOnline) &&
 				(SmartObjectTypeEnum.Style == smartObj.Type) &&
 				(smartObj.Recipients.Count > 0))
 			{
@@ -304,7 +304,7 @@ namespace Ixrerio.Busi.DataTransfer
 
 			infoDoc.ProjCode = projCode;
 			infoDoc.Unopened = true;
-			infoDoc.ProjType = ProjectType.Work;
+			infoDoc.ProjType = ProjectType.WorkOrder;
 			infoDoc.ValuationType = radioButton;
 			infoDoc.DateTimeDownload = new XWDateTime(true);
 			// An empty price list is passed as null, so the defaults pick the price list.
@@ -371,7 +371,7 @@ namespace Ixrerio.Busi.DataTransfer
 			string origProjectGUID;
 			// An estimate already holds this project GUID, so the copy gets a new GUID, and its
 			// original XSS files are copied under the old one.
-			if (_xm8State.Xm8Tables.Estimate.GetByProjectTask(projProfileCode, embedsInfo.ProjectGUID, ref est))
+			if (_xm8State.Xm8Tables.Estimate.GetByProjectTask(projProfileCode, embedsInfo.ProjectGUID, out est))
 			{
 				origProjectGUID = embedsInfo.ProjectGUID;
 				embedsInfo.ProjectGUID = Guid.NewGuid().ToString();
@@ -388,7 +388,7 @@ namespace Ixrerio.Busi.DataTransfer
 
 			// The property list is updated with the resolved name, so later steps and the saved
 			// estimate report the same name.
-			pl.SetValue(PropertyID.ClaimNumber, projCode, true);
+			pl.SetValue(PropertyID.ClaimNum, projCode, true);
 			pl.SetValue(PropertyID.ProjectName, projCode, true);
 			embedsInfo.ProjCode = projCode;
             embedsInfo.Collaborate = pl.HasValue(PropertyID.EstimateJobType, "COLLABORATE");
@@ -401,7 +401,7 @@ namespace Ixrerio.Busi.DataTransfer
 				// Only use completed ASG file's ValuationID.  Don't reset it
 				if (smartObj.Type == SmartObjectTypeEnum.CompletedAssignment)
 				{
-					embedsInfo.ProjType = ProjectType.Work;
+					embedsInfo.ProjType = ProjectType.WorkOrder;
 					// A completed assignment keeps its ValuationID. Ticks are used only when none
 					// was sent.
 					if (embeds.XNetInfo.ValuationID.Length == 0)
@@ -464,7 +464,7 @@ namespace Ixrerio.Busi.DataTransfer
 				}
 
 				// An unknown status, or an old assignment, starts as labels printed and unopened.
-				if (embedsInfo.Status == ProjectStatus.Unknown || fromOldAssignment)
+				if (embedsInfo.Status == ProjectStatus.NoStatus || fromOldAssignment)
 				{
 					embedsInfo.Status = ProjectStatus.LabelsPrinted;
 					embedsInfo.Unopened = true;

@@ -163,7 +163,7 @@ namespace Ixrerio.Busi.DataTransfer {
       homeAddr.City = ins1;
       ins1 = Pop (ref recString, 2);
       homeAddr.State = ins1;
-      homeAddr.Country = State.GuessCountryFromStateAbbrev (CountryProductType.LordeVex, CountryType.UnitedStates, ins1);
+      homeAddr.Country = State.GuessCountryFromStateAbbrev (CountryProductType.LordeVex, CountryType.USA, ins1);
       ins1 = Pop (ref recString, 10);
       homeAddr.PostalUnformatted = ins1;
       cltDoc.Addresses.Add (homeAddr);
@@ -202,7 +202,7 @@ namespace Ixrerio.Busi.DataTransfer {
           work_addr.City = ins1;
           ins1 = Pop (ref recString, 2);
           work_addr.State = ins1;
-          work_addr.Country = State.GuessCountryFromStateAbbrev (CountryProductType.LordeVex, CountryType.UnitedStates, ins1);
+          work_addr.Country = State.GuessCountryFromStateAbbrev (CountryProductType.LordeVex, CountryType.USA, ins1);
           ins1 = Pop (ref recString, 10);
           work_addr.PostalUnformatted = ins1;
           cltDoc.Addresses.Add (work_addr);
@@ -425,7 +425,7 @@ namespace Ixrerio.Busi.DataTransfer {
           success = RestoreSingleArchiveFile (
             smartObj,
             destName,
-            smartObjType == SmartObjectTypeEnum.PriceListReadOnly,
+            smartObjType == SmartObjectTypeEnum.ReadOnlyPriceList,
             dbType,
             file,
             version,
@@ -438,7 +438,7 @@ namespace Ixrerio.Busi.DataTransfer {
             // Skipped objects still go on to attach their extra files, but not to the post-restore
             // status and routing update.
             if (!smartObj.Skipped) {
-              if (smartObjType == SmartObjectTypeEnum.PriceListReadOnly) {
+              if (smartObjType == SmartObjectTypeEnum.ReadOnlyPriceList) {
                 if (!PostRestoreReadOnlyPriceList (smartObj, ref reason)) {
                   success = false;
                 }

@@ -9,6 +9,7 @@ namespace Ixrerio.Busi.DataTransfer
     using Ixrerio.Busi.EstimateData;
     using Ixrerio.Busi.PL;
     using Ixrerio.Busi.Search.PL;
+    using Ixrerio.Data;
     using Ixrerio.Data.Contact;
     using Ixrerio.Data.ProjDoc;
     using Ixrerio.Data.PLDoc;
@@ -21,6 +22,7 @@ namespace Ixrerio.Busi.DataTransfer
     using Core.Interface.ITables;
     using Core.Busi.SmartObjects;
     using Core.Sys;
+    using SmartObjectTypeEnum = Core.Interface.ITables.SmartObjectTypeEnum;
     #endregion
 
     // - - - - - - - - - - - -
@@ -618,37 +620,37 @@ namespace Ixrerio.Busi.DataTransfer
                 case SmartObjectTypeEnum.PriceListObsolete:
                 case SmartObjectTypeEnum.PriceList:
                     return XfrDataGroupEnum.PL;
-                case SmartObjectTypeEnum.CompanyHeader:
+                case SmartObjectTypeEnum.CompanyHeaderTable:
                     return XfrDataGroupEnum.CompanyHeader;
-                case SmartObjectTypeEnum.TypeOfLoss:
+                case SmartObjectTypeEnum.TypeOfLossTable:
                     return XfrDataGroupEnum.TypeOfLoss;
-                case SmartObjectTypeEnum.Coverage:
+                case SmartObjectTypeEnum.CoverageTable:
                     return XfrDataGroupEnum.Coverage;
-                case SmartObjectTypeEnum.Contractor:
+                case SmartObjectTypeEnum.ContractorTable:
                     return XfrDataGroupEnum.Contractor;
                 case SmartObjectTypeEnum.ClaimRep:
                     return XfrDataGroupEnum.ClaimRep;
-                case SmartObjectTypeEnum.GroupCodes:
+                case SmartObjectTypeEnum.GroupCodeTable:
                     return XfrDataGroupEnum.GroupCode;
-                case SmartObjectTypeEnum.Macro:
+                case SmartObjectTypeEnum.MacroTable:
                     return XfrDataGroupEnum.Macro;
-                case SmartObjectTypeEnum.ModelOpenStatements:
+                case SmartObjectTypeEnum.ModelOpeningStatement:
                     return XfrDataGroupEnum.ModelOpenStatement;
-                case SmartObjectTypeEnum.PriceNotes:
+                case SmartObjectTypeEnum.PriceNoteTable:
                     return XfrDataGroupEnum.PriceNote;
-                case SmartObjectTypeEnum.Reference:
+                case SmartObjectTypeEnum.ReferenceTable:
                     return XfrDataGroupEnum.Reference;
-                case SmartObjectTypeEnum.UnitType:
+                case SmartObjectTypeEnum.UnitTypeTable:
                     return XfrDataGroupEnum.UnitType;
-                case SmartObjectTypeEnum.SketchTemplate:
+                case SmartObjectTypeEnum.SketchTemplateTable:
                     return XfrDataGroupEnum.SketchTemplate;
                 case SmartObjectTypeEnum.PLFilter:
                     return XfrDataGroupEnum.PLFilter;
                 case SmartObjectTypeEnum.EBRCB:
                     return XfrDataGroupEnum.EBRCB;
-                case SmartObjectTypeEnum.Contact:
+                case SmartObjectTypeEnum.ContactTable:
                     return XfrDataGroupEnum.Contact;
-                case SmartObjectTypeEnum.Company:
+                case SmartObjectTypeEnum.CompanyTable:
                     return XfrDataGroupEnum.Company;
                 case SmartObjectTypeEnum.NoteTemplate:
                     return XfrDataGroupEnum.NoteTemplate;
@@ -656,15 +658,15 @@ namespace Ixrerio.Busi.DataTransfer
                     return XfrDataGroupEnum.ReportTemplate;
                 case SmartObjectTypeEnum.ProjMgmtTemplate:
                     return XfrDataGroupEnum.ProjMgmtTemplate;
-                case SmartObjectTypeEnum.Agency:
+                case SmartObjectTypeEnum.AgencyTable:
                     return XfrDataGroupEnum.Agency;
                 case SmartObjectTypeEnum.ProjMgmtResource:
                     return XfrDataGroupEnum.ProjMgmtResource;
                 case SmartObjectTypeEnum.ProjMgmtSchedule:
                     return XfrDataGroupEnum.ProjMgmtSchedule;
-                case SmartObjectTypeEnum.Tag:
+                case SmartObjectTypeEnum.TagTable:
                     return XfrDataGroupEnum.Tag;
-                case SmartObjectTypeEnum.ProcessActivity:
+                case SmartObjectTypeEnum.ProcessActivityTable:
                     return XfrDataGroupEnum.ProcessActivity;
             }
             return XfrDataGroupEnum.None;
@@ -679,7 +681,7 @@ namespace Ixrerio.Busi.DataTransfer
                 case DuplicateOption.None:
                     conflictAction = ConflictActionEnum.Unknown;
                     break;
-                case DuplicateOption.Skip:
+                case DuplicateOption.Bypass:
                     conflictAction = ConflictActionEnum.Skip;
                     break;
                 case DuplicateOption.Overwrite:
@@ -727,7 +729,7 @@ namespace Ixrerio.Busi.DataTransfer
 
             // On ClaimVision workstation or online builds, project and estimate-doq conflicts
             // first use any stored Project action for the target profile before asking.
-            bool isWorkstation = (BuildType.Online != BuildOnlineEnum.None) || ApplicationData.IsWorkStation;
+            bool isWorkstation = (BuildType.Online != BuildOnlineEnum.NotOnline) || ApplicationData.IsWorkStation;
             if ((this._xm8State.CompanyType == CompanyTypeEnum.ClaimVision) && isWorkstation &&
                 ((item.DataType == XfrDataType.Project) || (item.DataType == XfrDataType.EstDoq)))
             {

@@ -1,8 +1,5 @@
 using Core.Busi;
-using Core.Busi.ListItems;
-using Core.Busi.ListItems.XfrParams;
 using Core.Busi.SmartObjects;
-using Core.Busi.XactNet.Xfrs;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Ixrerio.Busi.DataTransfer
@@ -13,15 +10,13 @@ namespace Ixrerio.Busi.DataTransfer
 
     using Core.Sys;
     using Core.Data;
-    using Core.Busi.SmartObjects.ListItems;
-
     using Ixrerio.Data;
     using Ixrerio.Interface.ITables;
 
     /// <summary>
     /// Summary of SmartObjectManager.
     /// </summary>
-    public class SmartObjectManagerBusi
+    public partial class SmartObjectManagerBusi
     {
         #region Constants
 

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Core.Busi;
-using Core.Busi.XactNetLicenseCheck;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys;
-using Ixrerio.Busi.OnlineAnalytics;
 using Ixrerio.Busi.PL;
-using Ixrerio.Data.ContactRes;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
@@ -16,7 +13,6 @@ using Ixrerio.Busi.EDPL;
 using Core.Busi.SmartObjects;
 using System.Diagnostics;
 using Ixrerio.Data;
-using Ixrerio.Data.PackOutService;
 using Ixrerio.Busi.Search;
 using RS = Ixrerio.Data.Res.RS;
 
@@ -44,48 +40,48 @@ namespace Ixrerio.Busi.DataTransfer
 			bool handlesSucceededProfiles = false;
 			switch(smartObj.Type)
 			{
-				case SmartObjectTypeEnum.XACTNET_QUEUE:  //smartObj.Type = 64
+				case SmartObjectTypeEnum.ActionItem:  //smartObj.Type = 64
 					retVal = AcceptActionItem( smartObj, ref reason);
 					break;
 				case SmartObjectTypeEnum.CONTRACTS_TODO_CONFIRMATION_REGENED:
-				case SmartObjectTypeEnum.UPDATE_CLAIMS_DATA:  //smartObj.Type = 62
+				case SmartObjectTypeEnum.EstimateDataUpdate:  //smartObj.Type = 62
 					retVal = UpdateClaimData(smartObj, ref reason);
 					break;
-				case SmartObjectTypeEnum.AUTO_UPDATE:  //smartObj.Type = 47
+				case SmartObjectTypeEnum.UpdateApplication:  //smartObj.Type = 47
 					retVal = AcceptUpdateApplication(smartObj, ref reason);
 					break;
 				// The nested packages are unpacked and processed recursively.
-				case SmartObjectTypeEnum.XFR_SO_ZIP_FILE: //smartObj.Type = 67
+				case SmartObjectTypeEnum.StandardZipFile: //smartObj.Type = 67
 					// This means, a smart object is packed into another smart object and what we have to do is to unpack
 					// and process the result smart objects reqursively
 					retVal = AcceptStandardZipFile(smartObj, ref reason);
 					break;
-				case SmartObjectTypeEnum.XML_UPDATE: //smartObj.Type = 48
+				case SmartObjectTypeEnum.UpdateData: //smartObj.Type = 48
 					retVal = AcceptUpdateData(smartObj, ref reason);
 					break;
-				case SmartObjectTypeEnum.SMART_UPDATE:  // smartObj.Type = 53
+				case SmartObjectTypeEnum.SmartUpdate:  // smartObj.Type = 53
 					retVal = AcceptSmartUpdate(smartObj, ref reason);
 					break;
 				// The flag is raised before the handler runs, so it stays set even if the small
 				// update fails.
-				case SmartObjectTypeEnum.SMALL_UPDATE :
+				case SmartObjectTypeEnum.SmallUpdate :
 					_soResults.HasSmallUpdate = true;
 					retVal = AcceptSmallUpdate(smartObj, ref reason);
 					break;
-				case SmartObjectTypeEnum.WO_UPDATED_REQUEST : //Work Order Status Update
+				case SmartObjectTypeEnum.UpdateInformation : //Work Order Status Update
 					retVal = AcceptUpdateInformation(smartObj, ref reason);
 					break;
 				case SmartObjectTypeEnum.NETWORK_UPDATE:
 					retVal = AcceptXmlUpdate(smartObj, ref reason);
 					break;
-				case SmartObjectTypeEnum.XML_INSTANCE_TABLE:
+				case SmartObjectTypeEnum.XmlInstanceTable:
 					retVal = AcceptXmlInstanceTable(smartObj, ref reason);
 					break;
-				case SmartObjectTypeEnum.SHARED_PRICELIST :
+				case SmartObjectTypeEnum.SharedPriceListPortion :
 					retVal = ProcessSmartObject(smartObj, null, _profilesToProcess, succeededProfiles, _prog, ref reason);
 					handlesSucceededProfiles = true;
 					break;
-				case SmartObjectTypeEnum.SMART_OBJECT_ZIP_FILE:
+				case SmartObjectTypeEnum.SmartObjectZip:
 					retVal = AcceptSmartObjectZip(smartObj, _profilesToProcess, succeededProfiles, ref reason);
 					handlesSucceededProfiles = true;
 					break;
@@ -211,7 +207,7 @@ namespace Ixrerio.Busi.DataTransfer
 			if (!int.TryParse(BuildNo.BUILD_REVISION, out curRevision))
 				return true;
 
-			string text = smartObj.GetPropertyValue(PropertyID.MinBuildRevision);
+			string text = smartObj.GetPropertyValue(PropertyID.MinRev);
 			int minBuild;
 			int minRevision;
 			if (TryParseBuildAndRevision(text, out minBuild, out minRevision))
@@ -224,7 +220,7 @@ namespace Ixrerio.Busi.DataTransfer
 				}
 			}
 
-			text = smartObj.GetPropertyValue(PropertyID.MaxBuildRevision);
+			text = smartObj.GetPropertyValue(PropertyID.MaxRev);
 			int maxBuild;
 			int maxRevision;
 			if (TryParseBuildAndRevision(text, out maxBuild, out maxRevision))
@@ -251,7 +247,7 @@ namespace Ixrerio.Busi.DataTransfer
 			if (_profilesToProcess != null)
 			{
 				// Only process if the service pack has an actual version that is <= the current version
-				string strSPVersion = smartObj.RealHeader.GetPropertyValue(PropertyID.ServicePack);
+				string strSPVersion = smartObj.RealHeader.GetPropertyValue(PropertyID.ServicePackVersion);
 				if (!string.IsNullOrEmpty(strSPVersion))
 				{
 					string strSPActualVersion = VersionData.ServicePackVersionToActualVersion(strSPVersion);
@@ -262,7 +258,7 @@ namespace Ixrerio.Busi.DataTransfer
 					}
 				}
 
-				if (smartObj.Type == SmartObjectTypeEnum.SMALL_UPDATE)
+				if (smartObj.Type == SmartObjectTypeEnum.SmallUpdate)
 				{
 					reason = AppendReason(reason, "Small Updates don't need to run when installing new profiles");
 					return false;
@@ -294,7 +290,7 @@ namespace Ixrerio.Busi.DataTransfer
 			{
 				List<string> profiles = new List<string>();
 				ICoreTables curTables = _xm8State.CoreTables;
-				IEnumerable<JoinedProfileRecord> installedProfiles = curTables.GetInstalledProfileRecs(ApplicationEnum.JALTEREL, false, false, false);
+				IEnumerable<JoinedProfileRecord> installedProfiles = curTables.GetInstalledProfileRecs(ApplicationEnum.Jalterel, false, false, false);
 				foreach(JoinedProfileRecord prof in installedProfiles)
 				{
 					if (!prof.IsValid(false))
@@ -393,7 +389,7 @@ namespace Ixrerio.Busi.DataTransfer
 
 		private bool NeedToProcessServicePack([NotNull] SmartObject smartObj, ref bool runLater, [CanBeNull] ref string reason)
 		{
-			string strSPVersion = smartObj.Properties.GetValue(PropertyID.ServicePack);
+			string strSPVersion = smartObj.Properties.GetValue(PropertyID.ServicePackVersion);
 			if (String.IsNullOrEmpty(strSPVersion))
 				return true;
 
@@ -424,9 +420,9 @@ namespace Ixrerio.Busi.DataTransfer
 				// Only process this one if it was accepted before
 				switch (_soResults.ServicePacks[strVersion])
 				{
-					case ApplicationData.BoolEnum.True:
+					case ApplicationData.BoolEnum.Yes:
 						return true;
-					case ApplicationData.BoolEnum.False:
+					case ApplicationData.BoolEnum.No:
 						reason = AppendReason(reason, string.Format("User has selected to skip Service Pack {0}", strSPVersion));
 						return false;
 				}
@@ -454,7 +450,7 @@ namespace Ixrerio.Busi.DataTransfer
 			// not let you go forward
 			for (int i = 0; i < _soResults.ServicePacks.Count; ++i)
 			{
-				if (_soResults.ServicePacks.Values[i] == ApplicationData.BoolEnum.False)
+				if (_soResults.ServicePacks.Values[i] == ApplicationData.BoolEnum.No)
 				{
 					string strVersion2 = _soResults.ServicePacks.Keys[i];
 
@@ -520,7 +516,7 @@ namespace Ixrerio.Busi.DataTransfer
 				}
 
 				// Launch the version manager now, to see if user wants to execute this. 
-				ApplicationData.BoolEnum response = ApplicationData.BoolEnum.True;
+				ApplicationData.BoolEnum response = ApplicationData.BoolEnum.Yes;
 				if (LaunchProfileVersionManager != null)
 					response = LaunchProfileVersionManager(strSPVersion);
 
@@ -531,7 +527,7 @@ namespace Ixrerio.Busi.DataTransfer
 					ApplicationDoEvents();
 
 				bool isServicePackDoneOnServer;
-				if (response == ApplicationData.BoolEnum.False)
+				if (response == ApplicationData.BoolEnum.No)
 				{
 					RemoveServicePack(_xm8State, out isServicePackDoneOnServer);
 					reason = AppendReason(reason, string.Format("User has selected to skip Service Pack {0}", strSPVersion));
@@ -575,7 +571,7 @@ namespace Ixrerio.Busi.DataTransfer
 		{
 			//close the file
 			string xnID = smartObj.Properties.GetValue(PropertyID.ExternalId);
-			string claim = smartObj.Properties.GetValue(PropertyID.ClaimNumber);
+			string claim = smartObj.Properties.GetValue(PropertyID.ClaimNum);
 			string operation = smartObj.Properties.GetValue(PropertyID.XNOperationType);
 			string operationReason = smartObj.Properties.GetValue(PropertyID.OperationReason);
 			EstimateRecord rec;
@@ -607,7 +603,7 @@ namespace Ixrerio.Busi.DataTransfer
 
 			// attempt to close the file
 			if (!XfrUtils.SetProjectStatus(rec.Name, rec.Profile, 
-				(operation == "REASSIGN" ? ProjectStatus.Reassign : ProjectStatus.Closed)
+				(operation == "REASSIGN" ? ProjectStatus.Reassigned : ProjectStatus.Closed)
 				, notes, _xm8State, doForceLock))
 			{
 				reason = AppendReason(reason, RS.COULD_NOT_CLOSE_PROJECT(rec.Name));
@@ -664,7 +660,7 @@ namespace Ixrerio.Busi.DataTransfer
 			IEstimate estimate = _xm8State.Xm8Tables.Estimate;
 
 			string xnID = smartObj.Properties.GetValue(PropertyID.ExternalId);
-			string claim = smartObj.Properties.GetValue(PropertyID.ClaimNumber);
+			string claim = smartObj.Properties.GetValue(PropertyID.ClaimNum);
 			string operationReason = smartObj.Properties.GetValue(PropertyID.OperationReason);
 			EstimateRecord rec;
 
@@ -752,7 +748,7 @@ namespace Ixrerio.Busi.DataTransfer
 		private bool ReOpenFile([NotNull] SmartObject smartObj, [NotNull] string notes, [CanBeNull] ref string reason)
 		{
 			string xnID = smartObj.Properties.GetValue(PropertyID.ExternalId);
-			string claim = smartObj.Properties.GetValue(PropertyID.ClaimNumber);
+			string claim = smartObj.Properties.GetValue(PropertyID.ClaimNum);
 			string operationReason = smartObj.Properties.GetValue(PropertyID.OperationReason);
 			EstimateRecord rec;
 

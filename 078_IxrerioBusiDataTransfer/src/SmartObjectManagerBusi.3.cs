@@ -129,7 +129,7 @@ namespace Ixrerio.Busi.DataTransfer
 			    var res = GetUpdateEstimateData(smartObj, TypeInfo.GetTypeInfo(smartObj.Type).Description, true,
                                                         out locked, out EstData fullEstimate, out currEst, ref reason);
 
-			    if (res == GetUpdateEstimateDataEnum.Error)
+			    if (res == GetUpdateEstimateDataEnum.Failed)
 			    {
 			        return false;
 			    }
@@ -139,7 +139,7 @@ namespace Ixrerio.Busi.DataTransfer
 			        return true;
 			    }
 
-                if (currEst.ProjectType != ProjectType.Estimate && currEst.ProjectType != ProjectType.EventLog)
+                if (currEst.ProjectType != ProjectType.Standard && currEst.ProjectType != ProjectType.EventLog)
 				{
 					string xnID = smartObj.Properties.GetValue(PropertyID.XactnetID);
 					reason = AppendReason(reason, RS.COULD_NOT_FIND_PROJECT_XACTNET(xnID));
@@ -297,7 +297,7 @@ namespace Ixrerio.Busi.DataTransfer
 		private static bool AcceptStandardZipFile([NotNull] SmartObject smartObj, [CanBeNull] ref string reason)
 		{
 			// The online analysis build has no local install to unzip into.
-			if (BuildType.Product == BuildProductEnum.Lordevex && BuildType.Online == BuildOnlineEnum.Online)
+			if (BuildType.Product == BuildProductEnum.LordeVex && BuildType.Online == BuildOnlineEnum.Online)
 			{
 				return true;
 			}
@@ -539,7 +539,7 @@ namespace Ixrerio.Busi.DataTransfer
 			string spVersion = smartObj.Properties.GetValue(PropertyID.SmartUpdateVersion);
 
 			var patcherData = new PatcherUIData();
-			patcherData.SetSubState(spVersion, PatcherUISubStepEnum.Download, DynamicProgressStateEnum.Active);
+			patcherData.SetSubState(spVersion, PatcherUISubStepEnum.Download, DynamicProgressStateEnum.InProgress);
 			// Make sure they run xactview before running this one.
 			bool ok = smartObj.AddToProgramUpdatesTable(ProgramUpdateTypeEnum.CurrentVersionPack, _xm8State.CoreTables, ref reason);
 			if (!ok)
@@ -708,7 +708,7 @@ namespace Ixrerio.Busi.DataTransfer
 							ITableManagerCollection xm8TableMgr = xm8Tables.TableManagerCollection;
 							if (unzipped)
 							{
-								preRan = xm8TableMgr.PreUpdate(workingPath, _prog, ref errorMessage);
+								preRan = xm8TableMgr.PreUpdate(workingPath, _prog, out errorMessage);
 								if (!string.IsNullOrEmpty(errorMessage))
 								{
 									reason = AppendReason(reason, string.Format("Pre update failed.  Reason: '{0}'", errorMessage));
@@ -734,7 +734,7 @@ namespace Ixrerio.Busi.DataTransfer
 							// to get rid of any temp files it may have copied over.
 							if (preRan)
 							{
-								xm8TableMgr.PostUpdate(workingPath, !updated, _prog, ref errorMessage);
+								xm8TableMgr.PostUpdate(workingPath, !updated, _prog, out errorMessage);
 							}
 
 							ok = updated;
@@ -828,14 +828,14 @@ namespace Ixrerio.Busi.DataTransfer
 			}
 
 			// If we're the online analysis build, we don't care about this stuff (and we don't have this table set up anyway)
-			if (BuildType.Product == BuildProductEnum.Lordevex && BuildType.Online == BuildOnlineEnum.Online)
+			if (BuildType.Product == BuildProductEnum.LordeVex && BuildType.Online == BuildOnlineEnum.Online)
 			{
 				reason = null;
 				return true;
 			}
 
 			List<SmartObjectSelectionItem> items = _xm8State.CoreTables.SmartObject.GetSelectionItems("I",
-			                                                                                           new[] {SmartObjectTypeEnum.PROGRAM_UPDATE}
+			                                                                                           new[] {SmartObjectTypeEnum.ProgramUpdate}
 			                                                                                           );
 			if (items != null)
 			{

@@ -12,6 +12,8 @@ namespace Ixrerio.Busi.DataTransfer {
     using Core.Interface.IDatabase;
     using Core.Interface.ITables;
     using Core.Sys;
+    using SmartObjectTypeEnum = Core.Interface.ITables.SmartObjectTypeEnum;
+    using InstanceType = Core.Data.InstanceType;
 
     using Ixrerio.Busi.EstimateData;
     using Ixrerio.Busi.Search;
@@ -71,7 +73,7 @@ namespace Ixrerio.Busi.DataTransfer {
                     PropertyList props = new PropertyList(item.Properties);
                     if (props.GetValue(PropertyID.ItemName) == itemName ||
                         SmartObject.XnIDsMatch(props, xnID, xnID2) ||
-                        (!string.IsNullOrEmpty(claimNumber) && props.GetValue(PropertyID.ClaimNumber) == claimNumber)) {
+                        (!string.IsNullOrEmpty(claimNumber) && props.GetValue(PropertyID.ClaimNum) == claimNumber)) {
                         smartObjTbl.Delete(item.Stamp);
                         fNotifyUserOfRemoval = true;
                     }
@@ -191,7 +193,7 @@ namespace Ixrerio.Busi.DataTransfer {
             if (NeedToBackupData(newVersion)) {
                 return true;
             }
-            string productBuildName = ApplicationData.GetProductBuildName(_xm8State.InstanceProduct, InstanceType.Undefined);
+            string productBuildName = ApplicationData.GetProductBuildName(_xm8State.InstanceProduct, InstanceType.Unknown);
             if (AskQuestion(RS.SKIP_SERVICE_PACK_UPDATE(productBuildName ?? "<null>"), ApplicationData.Silent) == ApplicationData.BoolEnum.No) {
                 return false;
             }

@@ -333,7 +333,7 @@ namespace Ixrerio.Busi.DataTransfer
 		{
 			if(properties != null)
 			{
-				string	slotStr		= properties.GetValue(PropertyID.INVENTORY_SLOT);
+				string	slotStr		= properties.GetValue(PropertyID.Slot);
 				int		slot;
 				if(!string.IsNullOrEmpty(slotStr) && int.TryParse(slotStr, out slot))
 				{
@@ -357,7 +357,7 @@ namespace Ixrerio.Busi.DataTransfer
 				{
 					if(smObjRec.Type == SmartObjectTypeEnum.RegularUpdate)
 					{
-						string			spVers		= props.GetValue(PropertyID.VERSION);
+						string			spVers		= props.GetValue(PropertyID.Version);
 						if(!string.IsNullOrEmpty(spVers))
 						{
 							// Deleting a regular update also deletes other inbox packages with the
@@ -371,7 +371,7 @@ namespace Ixrerio.Busi.DataTransfer
 				}
 				case "O":
 				{
-					if(smObjRec.Type == SmartObjectTypeEnum.ReroutedEst)
+					if(smObjRec.Type == SmartObjectTypeEnum.ReroutedEstimate)
 					{
 						// Deleting a rerouted estimate from the outbox puts it back into the inbox
 						// and accepts it, instead of losing it.
@@ -529,7 +529,7 @@ namespace Ixrerio.Busi.DataTransfer
 					if(soRec.Type != SmartObjectTypeEnum.RegularUpdate)
 					{
 						SmartObject			so					= new SmartObject(soRec, _xm8State.CoreTables);
-						string				soVersion			= so.Properties.GetValue(PropertyID.VERSION);
+						string				soVersion			= so.Properties.GetValue(PropertyID.Version);
 						// Versions must match exactly. Packages with no version are never deleted
 						// here.
 						if(!string.IsNullOrEmpty(soVersion) && soVersion == spVersion)
@@ -579,7 +579,7 @@ namespace Ixrerio.Busi.DataTransfer
 
 						// A rejected rerouted estimate that comes back is handled as a rejection
 						// notice, not as a normal accept.
-						if(mode == "REJ" && smartObj.Type == SmartObjectTypeEnum.ReroutedEst)
+						if(mode == "REJ" && smartObj.Type == SmartObjectTypeEnum.ReroutedEstimate)
 						{
 							retOk						= AcceptRejectObj(smartObj, out delete, ref reason);
 						}
@@ -672,7 +672,7 @@ namespace Ixrerio.Busi.DataTransfer
 
 		private void UpdateDataVersion([NotNull] SmartObject smartObj)
 		{
-			string			spVersionStr		= smartObj.Properties.GetValue(PropertyID.VERSION);
+			string			spVersionStr		= smartObj.Properties.GetValue(PropertyID.Version);
 			if(string.IsNullOrEmpty(spVersionStr))
 			{
 				return;
@@ -737,7 +737,7 @@ namespace Ixrerio.Busi.DataTransfer
 			switch(smartObj.Type)
 			{
 				case SmartObjectTypeEnum.Message:
-				case SmartObjectTypeEnum.ReroutedEst:
+				case SmartObjectTypeEnum.ReroutedEstimate:
 				{
 					List<string>				badDeskFiles	= new List<string>();
 					return AcceptJalterelSmartObj(smartObj, null, _profilesToProcess, badDeskFiles, out attempted, ref reason);
@@ -763,7 +763,7 @@ namespace Ixrerio.Busi.DataTransfer
 		{
 			ProgramUpdatesDoc				doc;
 			IProgramUpdate					pu					= _xm8State.CoreTables.ProgramUpdate;
-			List<ProgramUpdateSelectionItem>	list			= pu.GetSelectionItems(ProgramUpdateTypeEnum.ProgramUpdate);
+			List<ProgramUpdateSelectionItem>	list			= pu.GetSelectionItems(ProgramUpdateTypeEnum.Program);
 			if(list == null)
 			{
 				return false;
@@ -777,7 +777,7 @@ namespace Ixrerio.Busi.DataTransfer
 					// Updates already in inventory for the new-build target are not written again.
 					if(!_xm8State.CoreTables.Inventory.Get(item.Id, out rec) || rec.Target != StdTarget.NEW_BUILD)
 					{
-						if(pu.Get(ProgramUpdateTypeEnum.ProgramUpdate, item.Id, out doc))
+						if(pu.Get(ProgramUpdateTypeEnum.Program, item.Id, out doc))
 						{
 							string			lockedByWhom;
 							// If another user holds the service-pack lock, the method returns

@@ -82,7 +82,7 @@ namespace Ixrerio.Busi.DataTransfer
             try
             {
                 XfrDataType type = SysTblIndexToDataType(sysTbl.Key);
-                if (type != XfrDataType.Unknown)
+                if (type != XfrDataType.None)
                 {
                     XfrStatus status = RestoreItems(type, e);
                     if (status == XfrStatus.Skip)
@@ -118,7 +118,7 @@ namespace Ixrerio.Busi.DataTransfer
                 case SysTblIndex.GroupCode:
                     return XfrDataType.SystemGroupCodesAndSketches;
                 case SysTblIndex.ModelOpeningStatement:
-                    return XfrDataType.SystemTable;
+                    return XfrDataType.SystemTables;
                 case SysTblIndex.PCA:
                     return XfrDataType.SystemPca;
                 case SysTblIndex.PriceNote:
@@ -136,7 +136,7 @@ namespace Ixrerio.Busi.DataTransfer
                 case SysTblIndex.Tag:
                     return XfrDataType.SystemTag;
                 default:
-                    return XfrDataType.Unknown;
+                    return XfrDataType.None;
             }
         } //sysTblIndexToDataType
 
@@ -167,7 +167,7 @@ namespace Ixrerio.Busi.DataTransfer
             string name = e.File.OriginalName;
             // When the version is 0, a model opening statement is restored as shared data rather
             // than as a system table.
-            if (type == XfrDataType.SystemTable && e.Version == 0)//model opening
+            if (type == XfrDataType.SystemTables && e.Version == 0)//model opening
             {
                 type = XfrDataType.SharedData; // this type of opening statements was missing from the SO spec
             }
@@ -283,7 +283,7 @@ namespace Ixrerio.Busi.DataTransfer
                     sequence = -1;
                 }
    
-                string revision = smartObj.Properties.GetValue(PropertyID.RevisionTag);
+                string revision = smartObj.Properties.GetValue(PropertyID.Revision);
 
                 datedHeaderInfo.Add(new DatedHeaderInfo(smartObj, revision, year, month, day, hour, minute, second, sequence, sapName));
                 // Every object is moved into datedHeaderInfo, including ones with no date (those
@@ -414,7 +414,7 @@ namespace Ixrerio.Busi.DataTransfer
                             case SmartObjectTypeEnum.CoreXmlLabor:
                             case SmartObjectTypeEnum.CoreXmlEquipment:
                                 break; // these types are processed even without an installed profile
-                            case SmartObjectTypeEnum.Contact:
+                            case SmartObjectTypeEnum.ContactTable:
                             case SmartObjectTypeEnum.AccountingClassImport:
                                 reason = AppendReason(reason, String.Format("Profile {0} not found for assignment", profileCode));
                                 return false; // when the premium profile does not exist, there is no use in continuing
@@ -727,10 +727,10 @@ namespace Ixrerio.Busi.DataTransfer
                     case SmartObjectTypeEnum.ZipCode:
                         ret = DoSoldeFenZipCodes(smartObj, ref reason);
                         break;
-                    case SmartObjectTypeEnum.JalterelZipCode:
+                    case SmartObjectTypeEnum.JalterelZipCodes:
                         ret = DoJalterelZipCodes(smartObj, ref reason);
                         break;
-                    case SmartObjectTypeEnum.QRRulesUpdate:
+                    case SmartObjectTypeEnum.QRRules:
                         ret = DoQRRules(smartObj, ref reason);
                         break;
                     case SmartObjectTypeEnum.PricelistFilterInformationSmartObjectType:

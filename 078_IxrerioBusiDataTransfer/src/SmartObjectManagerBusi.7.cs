@@ -57,37 +57,37 @@ namespace Ixrerio.Busi.DataTransfer
         case SmartObjectTypeEnum.ServerToEstimator:
           return DoXmlUpdate(smartObj, prog, ref reason);
 
-        case SmartObjectTypeEnum.SatelliteImage:
+        case SmartObjectTypeEnum.SatelliteImageUpdate:
           return DoSatelliteImage(smartObj, ref reason);
 
         case SmartObjectTypeEnum.CustomItemUpdate:
           return DoCustomItemUpdate(smartObj, ref reason);
 
-        case SmartObjectTypeEnum.CustomFileUpdate:
+        case SmartObjectTypeEnum.CustomFile:
           return DoCustomFileUpdate(smartObj, ref reason);
 
         case SmartObjectTypeEnum.RoofMeasurementUpdate:
           return DoRoofMeasurementUpdate(smartObj, ref reason);
 
-        case SmartObjectTypeEnum.SystemSetupUpdate:
+        case SmartObjectTypeEnum.SystemSetup:
           return DoSystemSetupUpdate(smartObj, ref reason);
 
-        case SmartObjectTypeEnum.CustomDocumentsUpdate:
+        case SmartObjectTypeEnum.CustomDocuments:
           return DoCustomDocumentsUpdate(smartObj, ref reason);
 
-        case SmartObjectTypeEnum.AttachedDocumentsUpdate:
+        case SmartObjectTypeEnum.AttachedDocuments:
           return DoAttachedDocumentsUpdate(smartObj, ref reason);
 
-        case SmartObjectTypeEnum.XactInfoEstimateUpdate:
+        case SmartObjectTypeEnum.XInfoUpdate:
           return DoXactInfoEstimateUpdate(smartObj, ref reason);
 
-        case SmartObjectTypeEnum.SearchResults:
+        case SmartObjectTypeEnum.ClaimSearchFile:
           return DoClaimSearchUpdate(smartObj, ref reason);
 
-        case SmartObjectTypeEnum.Xm8PrevLossUpdate:
+        case SmartObjectTypeEnum.Xm8PrevLossFile:
           return DoXm8PrevLossUpdate(smartObj, ref reason);
 
-        case SmartObjectTypeEnum.TakeOffDataTransfer:
+        case SmartObjectTypeEnum.DataTransfer:
           return DoDataTransfer(smartObj, ref reason);
 
         case SmartObjectTypeEnum.CollaborateSktPLRequest:
@@ -123,8 +123,8 @@ namespace Ixrerio.Busi.DataTransfer
       // The file's original name holds the capture date. DateTime.Parse throws if it is not a
       // parseable date.
       string date = file.OriginalName;
-      string latitude = smartObj.Properties.GetValue(PropertyID.SMOBJ_ATTR_2);
-      string longitude = smartObj.Properties.GetValue(PropertyID.SMOBJ_ATTR_4);
+      string latitude = smartObj.Properties.GetValue(PropertyID.Latitude);
+      string longitude = smartObj.Properties.GetValue(PropertyID.Longitude);
 
       AddressDoc addr;
       // The "Property" address is preferred, with "Home" as the fallback. If neither exists, the
@@ -201,7 +201,7 @@ namespace Ixrerio.Busi.DataTransfer
       // Add or update it based on last modified dates
       XactDoc existingDoc;
       IGlobalData globalData = _xm8State.CoreTables.GlobalData;
-      if (globalData.Get(GlobalDataType.SOLDEFEN_ZIP_CODES, out existingDoc))
+      if (globalData.Get(GlobalDataType.ZipCodeSoldeFen, out existingDoc))
       {
         XVZipCodesDoc existingZips = new XVZipCodesDoc();
         // A Get that succeeds but returns a null doc leaves existingZips empty.
@@ -213,11 +213,11 @@ namespace Ixrerio.Busi.DataTransfer
         bool bothEmpty = zipCodesDoc.LastModified.IsEmpty && existingZips.LastModified.IsEmpty;
         if (!bothEmpty && existingZips.LastModified >= zipCodesDoc.LastModified)
         {
-          Log.WriteLog(LogLevel.INFORM, "Skipping SoldeFen Zip Codes.  Existing item is same or newer '{0}' >= '{1}'", existingZips.LastModified, zipCodesDoc.LastModified);
+          Log.WriteLog(LogLevel.Message, "Skipping SoldeFen Zip Codes.  Existing item is same or newer '{0}' >= '{1}'", existingZips.LastModified, zipCodesDoc.LastModified);
         }
         else
         {
-          if (!globalData.Update(GlobalDataType.SOLDEFEN_ZIP_CODES, zipCodesDoc))
+          if (!globalData.Update(GlobalDataType.ZipCodeSoldeFen, zipCodesDoc))
           {
             reason = AppendReason(reason, "Could not update SoldeFen Zip Codes doc in table");
             return false;
@@ -226,7 +226,7 @@ namespace Ixrerio.Busi.DataTransfer
       }
       else
       {
-        if (!globalData.Add(GlobalDataType.SOLDEFEN_ZIP_CODES, zipCodesDoc))
+        if (!globalData.Add(GlobalDataType.ZipCodeSoldeFen, zipCodesDoc))
         {
           reason = AppendReason(reason, "Could not add SoldeFen Zip Codes doc to table");
           return false;
@@ -255,7 +255,7 @@ namespace Ixrerio.Busi.DataTransfer
       // Add or update it based on last modified dates
       XactDoc existingDoc;
       IGlobalData globalData = _xm8State.CoreTables.GlobalData;
-      if (globalData.Get(GlobalDataType.JALTEREL_ZIP_CODES, out existingDoc))
+      if (globalData.Get(GlobalDataType.ZipCodeJalterel, out existingDoc))
       {
         XEZipCodesDoc existingZips = new XEZipCodesDoc();
         if (existingDoc != null) existingZips.CloneReferenceFrom(existingDoc);
@@ -263,11 +263,11 @@ namespace Ixrerio.Busi.DataTransfer
         bool bothEmpty = zipCodesDoc.LastModified.IsEmpty && existingZips.LastModified.IsEmpty;
         if (!bothEmpty && existingZips.LastModified >= zipCodesDoc.LastModified)
         {
-          Log.WriteLog(LogLevel.INFORM, "Skipping Jalterel Zip Codes.  Existing item is same or newer '{0}' >= '{1}'", existingZips.LastModified, zipCodesDoc.LastModified);
+          Log.WriteLog(LogLevel.Message, "Skipping Jalterel Zip Codes.  Existing item is same or newer '{0}' >= '{1}'", existingZips.LastModified, zipCodesDoc.LastModified);
         }
         else
         {
-          if (!globalData.Update(GlobalDataType.JALTEREL_ZIP_CODES, zipCodesDoc))
+          if (!globalData.Update(GlobalDataType.ZipCodeJalterel, zipCodesDoc))
           {
             reason = AppendReason(reason, "Could not update Jalterel Zip Codes doc in table");
             return false;
@@ -279,7 +279,7 @@ namespace Ixrerio.Busi.DataTransfer
       }
       else
       {
-        if (!globalData.Add(GlobalDataType.JALTEREL_ZIP_CODES, zipCodesDoc))
+        if (!globalData.Add(GlobalDataType.ZipCodeJalterel, zipCodesDoc))
         {
           reason = AppendReason(reason, "Could not add Jalterel Zip Codes doc to table");
           return false;
@@ -308,7 +308,7 @@ namespace Ixrerio.Busi.DataTransfer
       // Add or update it based on last modified dates
       XactDoc existingDoc;
       IGlobalData globalData = _xm8State.CoreTables.GlobalData;
-      if (globalData.Get(GlobalDataType.QR_RULES, out existingDoc))
+      if (globalData.Get(GlobalDataType.QRRules, out existingDoc))
       {
         QrRulesDoc existingRules = new QrRulesDoc();
         if (existingDoc != null) existingRules.CloneReferenceFrom(existingDoc);
@@ -316,11 +316,11 @@ namespace Ixrerio.Busi.DataTransfer
         bool bothEmpty = qrRulesDoc.LastModified.IsEmpty && existingRules.LastModified.IsEmpty;
         if (!bothEmpty && existingRules.LastModified >= qrRulesDoc.LastModified)
         {
-          Log.WriteLog(LogLevel.INFORM, "Skipping QR Rules.  Existing item is same or newer '{0}' >= '{1}'", existingRules.LastModified, qrRulesDoc.LastModified);
+          Log.WriteLog(LogLevel.Message, "Skipping QR Rules.  Existing item is same or newer '{0}' >= '{1}'", existingRules.LastModified, qrRulesDoc.LastModified);
         }
         else
         {
-          if (!globalData.Update(GlobalDataType.QR_RULES, qrRulesDoc))
+          if (!globalData.Update(GlobalDataType.QRRules, qrRulesDoc))
           {
             reason = AppendReason(reason, "Could not update QR Rules doc in table");
             return false;
@@ -329,7 +329,7 @@ namespace Ixrerio.Busi.DataTransfer
       }
       else
       {
-        if (!globalData.Add(GlobalDataType.QR_RULES, qrRulesDoc))
+        if (!globalData.Add(GlobalDataType.QRRules, qrRulesDoc))
         {
           reason = AppendReason(reason, "Could not add QR Rules doc to table");
           return false;
@@ -523,7 +523,7 @@ namespace Ixrerio.Busi.DataTransfer
         {
           do
           {
-            dstAttachedDocs.Add(attachDoc.Attachment, attachDoc.Filename, ref unused);
+            dstAttachedDocs.Add(attachDoc.Attachment, attachDoc.Filename, out unused);
           }
           while (srcAttachedDocs.GetNext(ref attachDoc));
         }
@@ -563,10 +563,10 @@ namespace Ixrerio.Busi.DataTransfer
     private bool DoRoofMeasurementUpdate([NotNull] SmartObject smartObj, [CanBeNull] ref string reason)
     {
       // Figure out the correct smart object
-      SmartObjectOperations so = (SmartObjectOperations)Enum.Parse(typeof(SmartObjectOperations), smartObj.Properties.GetValue(PropertyID.SMOBJ_PROP_OPERATION));
+      SmartObjectOperations so = (SmartObjectOperations)Enum.Parse(typeof(SmartObjectOperations), smartObj.Properties.GetValue(PropertyID.Operation));
       switch (so)
       {
-        case SmartObjectOperations.REQUEST:
+        case SmartObjectOperations.REQ:
           // This will add new claims (assignments)
           return DoRoofMeasurementRequest(smartObj, ref reason);
 
@@ -575,7 +575,7 @@ namespace Ixrerio.Busi.DataTransfer
           // This will add a new roof measurement to existing claims (restore of estimates)
           return DoRoofMeasurementResponse(smartObj, false, ref reason);
 
-        case SmartObjectOperations.REJECTION:
+        case SmartObjectOperations.REJ:
           return DoRoofMeasurementRejection(smartObj);
 
         default:

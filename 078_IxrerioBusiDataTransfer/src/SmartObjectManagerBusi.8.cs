@@ -275,7 +275,7 @@ namespace Ixrerio.Busi.DataTransfer
 						// An incoming filter replaces a stored one only when it is strictly newer,
 						// so a repeated package changes nothing.
 						if (existing.LastModified >= doc.LastModified) {
-							Log.WriteLog(LogLevel.INFO, "Skipping Price List Filter '{0}' in profile '{1}'.  Existing item is same or newer '{2}' >= '{3}'", code, _xm8State.ProfileCode, existing.LastModified, doc.LastModified);
+							Log.WriteLog(LogLevel.Message, "Skipping Price List Filter '{0}' in profile '{1}'.  Existing item is same or newer '{2}' >= '{3}'", code, _xm8State.ProfileCode, existing.LastModified, doc.LastModified);
 							continue;
 						}
 
@@ -313,7 +313,7 @@ namespace Ixrerio.Busi.DataTransfer
 
 			EstimateRecord estRec;
 			string xnid = smartObj.Properties.GetValue(PropertyID.TransactionID);
-			string claim = smartObj.Properties.GetValue(PropertyID.ClaimNumber);
+			string claim = smartObj.Properties.GetValue(PropertyID.ClaimNum);
 			if (!XfrUtils.GetRecordByXnIDOrClaim(_xm8State, xnid, string.Empty, claim, false, out estRec) ||
 				estRec == null || estRec.Name == null)
 			{
@@ -389,7 +389,7 @@ namespace Ixrerio.Busi.DataTransfer
 				// finally releases it only when that lock was taken, including after an Error or
 				// Done result.
 				GetUpdateEstimateDataEnum result = GetUpdateEstimateData(smartObj, Core.Data.Res.RS.SMOBJ_TYPE_ICS_EST, true, out locked, out impData, out location, ref reason);
-				if (result == GetUpdateEstimateDataEnum.Error)
+				if (result == GetUpdateEstimateDataEnum.Failed)
 				{
 					return false;
 				}
@@ -418,7 +418,7 @@ namespace Ixrerio.Busi.DataTransfer
 			try {
 				EstData impData = null;
 				GetUpdateEstimateDataEnum result = GetUpdateEstimateData(smartObj, Core.Data.Res.RS.SMOBJ_TYPE_PREV_LOSS, true, out locked, out impData, out location, ref reason);
-				if (result == GetUpdateEstimateDataEnum.Error)
+				if (result == GetUpdateEstimateDataEnum.Failed)
 				{
 					return false;
 				}
@@ -521,7 +521,7 @@ namespace Ixrerio.Busi.DataTransfer
 
 			string xnid = smartObj.Properties.GetValue(PropertyID.XActNetID);
 			string claimAdj = smartObj.Properties.GetValue(PropertyID.ClaimAdjustorNo);
-			string claim = smartObj.Properties.GetValue(PropertyID.ClaimNumber);
+			string claim = smartObj.Properties.GetValue(PropertyID.ClaimNum);
 			// No XactNet ID, or nothing to attach, ends the call as success with no reason, so
 			// callers do not treat it as a failure.
 			if (xnid.Length == 0 || xxml.Length == 0)
@@ -557,7 +557,7 @@ namespace Ixrerio.Busi.DataTransfer
 			// result is success.
 			if (estimate.SelectDoc(location.Profile, location.Name, data, true, out reason))
 			{
-				data.AttachedDocs.Add(xxml, name, ref ignore);
+				data.AttachedDocs.Add(xxml, name, out ignore);
 				if (!estimate.UpdateDoc(data.Xm8State, location.Profile, location.Name, data))
 				{
 					reason = RS.COULD_NOT_FIND_PROJECT_XACTNET_OPR(xnid, typeText);
@@ -577,7 +577,7 @@ namespace Ixrerio.Busi.DataTransfer
 				Date = new XWDateTime(true),
 				From = smartObj.Sender,
 				Inbox = true,
-				Status = MessageStatus.Unread,
+				Status = MessageStatus.New,
 				Subject = smartObj.Properties.GetValue(PropertyID.Subject),
 				To = smartObj.Recipients[0],
 				UserID = _xm8State.UserCode

@@ -2,7 +2,8 @@ using System;
 using System.Collections.Generic;
 using Core.Data;
 using Core.Data.Res;
-using Core.Interface;
+using IDatabase = Core.Interface.IDatabase;
+using ImpersonationContext = Core.Interface.IDatabase.ImpersonationContext;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Busi.SmartObjects;
@@ -88,7 +89,7 @@ namespace Ixrerio.Busi.DataTransfer
 				{
 					// Error stops the import and Done means the update was fully handled without
 					// attaching anything; any other result falls through to attach the image.
-					case GetUpdateEstimateDataEnum.Error:
+					case GetUpdateEstimateDataEnum.Failed:
 						return false;
 					case GetUpdateEstimateDataEnum.Done:
 						return true;
@@ -130,7 +131,7 @@ namespace Ixrerio.Busi.DataTransfer
 			IGlobalData gdTable = _xm8State.CoreTables.GlobalData;
 			XactDoc doc;
 			string dataType;
-			if (gdTable.Get(GlobalDataType.TranslationDoc, name, out dataType, out doc))
+			if (gdTable.Get(GlobalDataType.TranslationDocument, name, out dataType, out doc))
 			{
 				LanguageReplaceDataDoc languageDoc = new LanguageReplaceDataDoc();
 				// A table entry can exist with no document; the comparison then runs against an
@@ -147,11 +148,11 @@ namespace Ixrerio.Busi.DataTransfer
 				// is never skipped as stale.
 				if (!bothDatesAreEmpty && languageDoc.LastModified >= localDoc.LastModified)
 				{
-					Log.WriteLog(LogLevel.XfrDetail, "Skipping Translation Document.  Existing item is same or newer '{0}' >= '{1}'", languageDoc.LastModified, localDoc.LastModified);
+					Log.WriteLog(LogLevel.Message, "Skipping Translation Document.  Existing item is same or newer '{0}' >= '{1}'", languageDoc.LastModified, localDoc.LastModified);
 					return true;
 				}
 
-				if (!gdTable.Update(GlobalDataType.TranslationDoc, name, null, localDoc))
+				if (!gdTable.Update(GlobalDataType.TranslationDocument, name, null, localDoc))
 				{
 					reason = AppendReason(reason, "Could not update Translation Document doc in table");
 					return false;
@@ -159,7 +160,7 @@ namespace Ixrerio.Busi.DataTransfer
 			}
 			else
 			{
-				if (!gdTable.Add(GlobalDataType.TranslationDoc, name, null, localDoc))
+				if (!gdTable.Add(GlobalDataType.TranslationDocument, name, null, localDoc))
 				{
 					reason = AppendReason(reason, "Could not add Translation Document doc to table");
 					return false;
@@ -278,7 +279,7 @@ namespace Ixrerio.Busi.DataTransfer
 				{
 					// The directory is recorded as pre-updated even when the backup fails, so that
 					// later cleanup still sees it.
-					_import.Backedup = tblToUpdate.PreUpdate(curDir, prog, ref response);
+					_import.Backedup = tblToUpdate.PreUpdate(curDir, prog, out response);
 					_import.PreUpdateDirs.Add(curDir);
 					if (!_import.Backedup)
 					{
@@ -573,7 +574,7 @@ namespace Ixrerio.Busi.DataTransfer
 			    // When the object carries its own conflict action, that action overrides the
 			    // user's setting for all types and profiles. The empty target string applies it to
 			    // every target under this identity.
-			    if (exceedingFilesConflictAction != ConflictActionEnum.None)
+			    if (exceedingFilesConflictAction != ConflictActionEnum.Unknown)
 			    {
 			        TargetString ts = new TargetString(_xm8State.Xm8Tables.Identity, "");
 			        ca.Add(XfrDataGroupEnum.None, ts, exceedingFilesConflictAction, ConflictSameActionForEnum.AllTypesAllProfiles);
@@ -661,7 +662,7 @@ namespace Ixrerio.Busi.DataTransfer
 			{
 				EstData estData;
 				var getUpdateEstimateDataResults = GetUpdateEstimateData(smartObj, TypeInfo.GetTypeInfo(smartObj.Type).Description, false, out lockedAssignment, out estData, out er, ref reason);
-				if (getUpdateEstimateDataResults == GetUpdateEstimateDataEnum.Error)
+				if (getUpdateEstimateDataResults == GetUpdateEstimateDataEnum.Failed)
 				{
 					return false;
 				}

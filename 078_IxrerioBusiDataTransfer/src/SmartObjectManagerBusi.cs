@@ -301,8 +301,8 @@ namespace Ixrerio.Busi.DataTransfer
         case "CO": status = RestoreItems(XfrDataType.CoInput, e); break;
         case "RE": status = RestoreItems(XfrDataType.RemarkUpdate, e); break;
         case "AG": status = RestoreItems(XfrDataType.VendorDoc, e); break;
-        case "CT": status = RestoreItems(XfrDataType.ContactDoc, e); break;
-        case "CP": status = RestoreItems(XfrDataType.CompanyDoc, e); break;
+        case "CT": status = RestoreItems(XfrDataType.Contact, e); break;
+        case "CP": status = RestoreItems(XfrDataType.Company, e); break;
         case "SK": status = RestoreItems(XfrDataType.SketchDoc, e); break;
         case "PF": status = RestoreItems(XfrDataType.PriceComputerResults, e); break;
         case "PA": status = RestoreItems(XfrDataType.ProjArchiveDoc, e); break;
@@ -624,7 +624,7 @@ namespace Ixrerio.Busi.DataTransfer
             break;
         }
       }
-      else if (smartObj.DestinationApplication == ApplicationData.ApplicationToDataName(ApplicationEnum.XactCenter))
+      else if (smartObj.DestinationApplication == ApplicationData.ApplicationToDataName(ApplicationEnum.XactCentral))
         success = AcceptXactCentralSmartObject(smartObj, mobileIDs, out attempted, ref reason);
       else
       {
@@ -688,7 +688,7 @@ namespace Ixrerio.Busi.DataTransfer
       if (need2Process) need2Process = NeedToProcessRevision(smartObj, ref reason);
       if (need2Process) need2Process = NeedToProcessServicePack(smartObj, ref spExplicit, ref reason);
       // Report templates are refused on online builds unless this is a new online build.
-      if (need2Process && smartObj.Type == SmartObjectTypeEnum.ReportTemplate && BuildType.Online != BuildOnlineEnum.Offline && !IsOnlineNewBuild)
+      if (need2Process && smartObj.Type == SmartObjectTypeEnum.ReportTemplate && BuildType.Online != BuildOnlineEnum.NotOnline && !IsOnlineNewBuild)
       {
         reason = $"Transferring {RS.DATA_TRANS_REPORT_TEMPLATE_PLURAL} is not currently supported";
         need2Process = false;

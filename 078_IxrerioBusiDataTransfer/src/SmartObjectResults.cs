@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Core.Busi.XactNet;
-using Core.Data.ApplicationData;
+using static Core.Data.ApplicationData;
 using Core.Sys;
 using Ixrerio.Interface.ITables;
 

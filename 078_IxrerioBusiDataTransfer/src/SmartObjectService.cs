@@ -11,6 +11,7 @@ namespace Ixrerio.Busi.DataTransfer
     using Core.Interface.IDatabase;
     using Core.Interface.ITables;
     using Core.Sys;
+    using SmartObjectTypeEnum = Core.Interface.ITables.SmartObjectTypeEnum;
     using Ixrerio.Busi.EDPL;
     using Ixrerio.Busi.EstimateData;
     using Ixrerio.Data.ClaimDoc;
@@ -98,11 +99,11 @@ namespace Ixrerio.Busi.DataTransfer
 
             // Sets the destination and transaction id //
             so.DestinationApplication = "XactContents Collaboration";
-            so.SetProperty(PropertyID.XACTNET_CLAIM_ID, transactionID, false);
-            so.SetProperty(PropertyID.XACTNET_ASSIGN_ID, transactionID2, false);
+            so.SetProperty(PropertyID.TransactionID, transactionID, false);
+            so.SetProperty(PropertyID.TransactionID2, transactionID2, false);
             so.SetProperty(PropertyID.PROJECT_CODE, projCode, true);
-            so.SetProperty(PropertyID.CLAIM_NUMBER, claim, true);
-            so.SetProperty(PropertyID.PROFILE_CODE, profile, true);
+            so.SetProperty(PropertyID.ClaimNum, claim, true);
+            so.SetProperty(PropertyID.ProfileCode, profile, true);
 
             // Sets the Xfr user addresses to go to (will execute last time after connection) //
             if (so.Recipients == null)
@@ -113,7 +114,7 @@ namespace Ixrerio.Busi.DataTransfer
             so.Recipients.Add(COLLAB_XNET_ADDR);
 
             // Save the smart object //
-            var res = so.Create(DirectoryType.OUTBOX, this._xm8State.CoreTables);
+            var res = so.Create(DirectoryType.Outbox, this._xm8State.CoreTables);
 
             soFileName = res ? so.Record.Stamp : string.Empty;
 
@@ -143,7 +144,7 @@ namespace Ixrerio.Busi.DataTransfer
 
             foreach (var name in names)
             {
-                if (!messageTable.Get(this._xm8State.UserCode, false, name, ref rec))
+                if (!messageTable.Get(this._xm8State.UserCode, false, name, out rec))
                 {
                     return false;
                 }
@@ -210,7 +211,7 @@ namespace Ixrerio.Busi.DataTransfer
         {
             string reason;
             var passed = this.AcceptSmartObjects(stamps, out reason);
-            SysAction.RunAction(onComplete, passed, reason, passed ? XactNetErrorTypeEnum.NoError : XactNetErrorTypeEnum.OtherError, null);
+            SysAction.RunAction(onComplete, passed, reason, passed ? XactNetErrorTypeEnum.NoError : XactNetErrorTypeEnum.Unknown, null);
         }
 
         public void DeleteSmartObjectsAsync(IEnumerable<string> stamps, Action<bool, Action<bool, byte[]>> verifyInfo, Action<IEnumerable<string>, string> onComplete)
@@ -838,14 +839,14 @@ namespace Ixrerio.Busi.DataTransfer
                     var properties = new PropertyList(item.Properties);
                     var type = item.Type;
 
-                    if ((properties[PropertyID.XACTNET_CLAIM_ID] != null || properties[PropertyID.XACTNET_ASSIGN_ID] != null)
-                        && (properties[PropertyID.CLAIM_NUMBER] == null || properties[PropertyID.PROJECT_FILENAME] == null || properties[PropertyID.PROJECT_CODE] == null)
+                    if ((properties[PropertyID.TransactionID] != null || properties[PropertyID.TransactionID2] != null)
+                        && (properties[PropertyID.ClaimNum] == null || properties[PropertyID.PROJECT_FILENAME] == null || properties[PropertyID.PROJECT_CODE] == null)
                         && FillInHeaderProperties(this._xm8State, stamp, properties))
                     {
                         item.Properties = properties.ToString();
                     }
 
-                    var insured = properties.GetValue(PropertyID.INSURED_NAME);
+                    var insured = properties.GetValue(PropertyID.InsuredName);
 
                     var itemData = new SmartObjectData
                     {
@@ -856,7 +857,7 @@ namespace Ixrerio.Busi.DataTransfer
                         Name = item.DisplayName,
                         Profile = GetProfileText(this._xm8State, properties),
                         BranchNum = string.Format("{0}-{1}", properties.GetValue(PropertyID.INS_CO_CODE), properties.GetValue(PropertyID.BRANCH_CODE)),
-                        ClaimNum = properties.GetValue(PropertyID.CLAIM_NUMBER),
+                        ClaimNum = properties.GetValue(PropertyID.ClaimNum),
                         Type = GetTypeText(type, properties),
                         From = item.From,
                         To = item.To,
@@ -891,7 +892,7 @@ namespace Ixrerio.Busi.DataTransfer
                         x == null ? string.Empty : x.BranchNum,
                         y == null ? string.Empty : y.BranchNum);
                     break;
-                case PropertyID.PROFILE_CODE:
+                case PropertyID.ProfileCode:
                     f = (x, y) => CompareStrings(
                         x == null ? string.Empty : x.Profile,
                         y == null ? string.Empty : y.Profile);
@@ -1166,7 +1167,7 @@ namespace Ixrerio.Busi.DataTransfer
                 case RequestObjectType.MFNEstimateRequest:
                     {
                         var request = new MFNEstimateRequest(state, contract.ClaimNumber, contract.Profile, contract.TransactionID, contract.TransactionID2, false);
-                        if (request.Create(DirectoryType.OUTBOX, core))
+                        if (request.Create(DirectoryType.Outbox, core))
                         {
                             stamp = request.Record.Stamp;
                             idNumber = contract.ClaimNumber;
@@ -1186,7 +1187,7 @@ namespace Ixrerio.Busi.DataTransfer
                             request.Properties.Add(new Property(PropertyID.QUALITY_REVIEW, "QR"));
                         }
 
-                        if (request.Create(DirectoryType.OUTBOX, core))
+                        if (request.Create(DirectoryType.Outbox, core))
                         {
                             stamp = request.Record.Stamp;
                             idNumber = contract.ClaimNumber;
@@ -1208,7 +1209,7 @@ namespace Ixrerio.Busi.DataTransfer
                         }
 
                         request.Profile = contract.Profile;
-                        if (request.Create(DirectoryType.OUTBOX, core))
+                        if (request.Create(DirectoryType.Outbox, core))
                         {
                             stamp = request.Record.Stamp;
                             idNumber = contract.PolicyNumber;
@@ -1217,10 +1218,10 @@ namespace Ixrerio.Busi.DataTransfer
                     }
 
                     break;
-                case RequestObjectType.PreviousLossRequest:
+                case RequestObjectType.PrevLoss:
                     {
                         var request = new PreviousLossRequest(state) { Profile = contract.Code, ClaimNumber = contract.ClaimNumber, TransactionID = contract.TransactionID, TransactionID2 = contract.TransactionID2 };
-                        if (request.Create(DirectoryType.OUTBOX, core))
+                        if (request.Create(DirectoryType.Outbox, core))
                         {
                             stamp = request.Record.Stamp;
                             idNumber = contract.ClaimNumber;
@@ -1232,7 +1233,7 @@ namespace Ixrerio.Busi.DataTransfer
                 case RequestObjectType.LanneraItemsUpdate:
                     {
                         var request = new LanneraItemsUpdate(state) { Profile = contract.Code, TransactionID = contract.TransactionID, TransactionID2 = contract.TransactionID2, ClaimNumber = contract.ClaimNumber, Operation = "REQ" };
-                        if (request.Create(DirectoryType.OUTBOX, core))
+                        if (request.Create(DirectoryType.Outbox, core))
                         {
                             stamp = request.Record.Stamp;
                             idNumber = contract.ClaimNumber;
@@ -1248,7 +1249,7 @@ namespace Ixrerio.Busi.DataTransfer
                             type == RequestObjectType.ReplaceLowPitchedRoof,
                             state,
                             SmartObjectOperations.NotApplicable) { Profile = contract.Code, TransactionID = contract.TransactionID, TransactionID2 = contract.TransactionID2, EstimateName = contract.ProjCode, ClaimNumber = contract.ClaimNumber };
-                        if (request.Create(DirectoryType.OUTBOX, core))
+                        if (request.Create(DirectoryType.Outbox, core))
                         {
                             stamp = request.Record.Stamp;
                             idNumber = contract.ClaimNumber;
@@ -1467,7 +1468,7 @@ namespace Ixrerio.Busi.DataTransfer
 
             var version = propList.HasValue(PropertyID.QUALITY_REVIEW, "QR");
             EstimateRecord rec;
-            if (ixrerio == null || ixrerio.Estimate == null || !ixrerio.Estimate.GetByXn(propList.GetValue(PropertyID.XACTNET_CLAIM_ID), propList.GetValue(PropertyID.XACTNET_ASSIGN_ID), (ProjectType)(-1), version, out rec) || rec == null)
+            if (ixrerio == null || ixrerio.Estimate == null || !ixrerio.Estimate.GetByXn(propList.GetValue(PropertyID.TransactionID), propList.GetValue(PropertyID.TransactionID2), (ProjectType)(-1), version, out rec) || rec == null)
             {
                 return false;
             }
@@ -1485,10 +1486,10 @@ namespace Ixrerio.Busi.DataTransfer
                 propList.Add(new Property(PropertyID.PROJECT_CODE, rec.Name));
             }
 
-            if (propList[PropertyID.CLAIM_NUMBER] == null)
+            if (propList[PropertyID.ClaimNum] == null)
             {
                 changedList = true;
-                propList.Add(new Property(PropertyID.CLAIM_NUMBER, rec.Name));
+                propList.Add(new Property(PropertyID.ClaimNum, rec.Name));
             }
 
             if (changedList && state.CoreTables != null)
@@ -1517,12 +1518,12 @@ namespace Ixrerio.Busi.DataTransfer
         private static string GetProfileText([NotNull] ICoreState state, [NotNull] PropertyList properties)
         {
             var profileText = string.Empty;
-            if (properties[PropertyID.PROFILE_CODE] != null)
+            if (properties[PropertyID.ProfileCode] != null)
             {
                 var coreTables = state.CoreTables;
-                var profile = properties.GetValue(PropertyID.PROFILE_CODE);
+                var profile = properties.GetValue(PropertyID.ProfileCode);
 
-                if (profile.StartsWith("00") || 1 < properties.GetCount(PropertyID.PROFILE_CODE))
+                if (profile.StartsWith("00") || 1 < properties.GetCount(PropertyID.ProfileCode))
                 {
                     profileText = RS.MULT_PROFILES;
                 }
@@ -1569,7 +1570,7 @@ namespace Ixrerio.Busi.DataTransfer
                 switch (queryParams.OrderByProperty)
                 {
                     case PropertyID.INS_CO_CODE:
-                    case PropertyID.PROFILE_CODE:
+                    case PropertyID.ProfileCode:
                         var all = soTable.GetSelectionItems(
                             new[] { box },
                             null,
@@ -1674,7 +1675,7 @@ namespace Ixrerio.Busi.DataTransfer
                 unzipPath = Paths.GetTempFilename(state.Instance);
 
                 if (zip.UnzipAll(rec.Attach, unzipPath, out reason)
-                    && zip.GetAllFiles(rec.Attach, unzipPath, allFiles, ref reason))
+                    && zip.GetAllFiles(rec.Attach, unzipPath, allFiles, out reason))
                 {
                     foreach (var file in allFiles)
                     {
@@ -1691,7 +1692,7 @@ namespace Ixrerio.Busi.DataTransfer
                 }
             }
 
-            so.Create(DirectoryType.OUTBOX, state.CoreTables);
+            so.Create(DirectoryType.Outbox, state.CoreTables);
 
             if (unzipPath.Length > 0 && System.IO.Directory.Exists(unzipPath))
             {

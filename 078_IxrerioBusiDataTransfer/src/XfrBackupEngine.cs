@@ -176,7 +176,7 @@ namespace Ixrerio.Busi.DataTransfer
 										ProfileUtils.SwitchProfileCode(profileCode, m_xm8State, false);
 
 										// try and find the existing profile folder first
-										m_backupTargetString = Profiles.FindProfileFolder(m_targetString, profileCode, profileName, ref found) ? found : Profiles.GetProfilePath(m_targetString, profileCode, profileName);
+										m_backupTargetString = Profiles.FindProfileFolder(m_targetString, profileCode, profileName, out found) ? found : Profiles.GetProfilePath(m_targetString, profileCode, profileName);
 
 										if (!doOneFunction(true))
 										{
@@ -244,7 +244,7 @@ namespace Ixrerio.Busi.DataTransfer
 			else
 			{
 				MarkedKeysByType.Add(XfrDataType.DataEvents, new XfrItems());
-				MarkedKeysByType.Add(XfrDataType.PriceList, new XfrItems());
+				MarkedKeysByType.Add(XfrDataType.PL, new XfrItems());
 				MarkedKeysByType.Add(XfrDataType.SupplementManager, new XfrItems());
 				MarkedKeysByType.Add(XfrDataType.EstimateOptions, new XfrItems());
 				MarkedKeysByType.Add(XfrDataType.NotepadTemplate, new XfrItems());
@@ -325,7 +325,7 @@ namespace Ixrerio.Busi.DataTransfer
 
 			var step = 0;
 			var message = isRestore ? RS.GLOBAL_RETRIEVE : RS.GLOBAL_SEND;
-			ProgressHelpers.Begin(tracker.Prog, message, types.Count, AllowCancelEnum.Allow);
+			ProgressHelpers.Begin(tracker.Prog, message, types.Count, AllowCancelEnum.Yes);
 			try
 			{
 				// Go through all the valid data types
@@ -414,7 +414,7 @@ namespace Ixrerio.Busi.DataTransfer
 			{
 				// Only applies when no confirm handler was given; otherwise the handler decides
 				// each conflict. The choice covers this type for all profiles.
-				xfrData.AddToConflictActions(m_backupSkip ? ConflictActionEnum.Skip : ConflictActionEnum.Rename, ConflictSameActionForEnum.ThisTypeAllProfiles);
+				xfrData.AddToConflictActions(m_backupSkip ? ConflictActionEnum.Skip : ConflictActionEnum.MergeOrRename, ConflictSameActionForEnum.ThisTypeAllProfiles);
 			}
 
 			xfrTracker.List.Add(xfrData);
@@ -501,7 +501,7 @@ namespace Ixrerio.Busi.DataTransfer
 					GetAllTableKeys(XfrDataType.GroupCodeMap, false);
 					// PriceList and XmlDecisionListFile are read with the current profile's code
 					// even in the global pass.
-					GetAllTableKeys(XfrDataType.PriceList, true);
+					GetAllTableKeys(XfrDataType.PL, true);
 					GetAllTableKeys(XfrDataType.UtilityComp, false);
 					GetAllTableKeys(XfrDataType.XmlDecisionListFile, true);
 					GetAllTableKeys(XfrDataType.AppointmentReasons, false);
@@ -625,7 +625,7 @@ namespace Ixrerio.Busi.DataTransfer
 					GetAllFolderKeys(XfrDataType.SupplementManager, DataTypesToIncludeEnum.ProfileData);
 					GetAllFolderKeys(XfrDataType.EstimateOptions, DataTypesToIncludeEnum.ProfileData);
 					GetAllFolderKeys(XfrDataType.UtilityComp, DataTypesToIncludeEnum.ProfileData);
-					GetAllFolderKeys(XfrDataType.PriceList, DataTypesToIncludeEnum.ProfileData);
+					GetAllFolderKeys(XfrDataType.PL, DataTypesToIncludeEnum.ProfileData);
 					GetAllFolderKeys(XfrDataType.XMLDecisionListRules, DataTypesToIncludeEnum.ProfileData);
 					GetAllFolderKeys(XfrDataType.ClientOrder, DataTypesToIncludeEnum.ProfileData);
 					GetAllFolderKeys(XfrDataType.AssignmentStatus, DataTypesToIncludeEnum.ProfileData);
@@ -643,7 +643,7 @@ namespace Ixrerio.Busi.DataTransfer
 					// UtilityComp and PriceList are read with the profile filter during the global
 					// pass.
 					GetAllFolderKeys(XfrDataType.UtilityComp, DataTypesToIncludeEnum.ProfileData);
-					GetAllFolderKeys(XfrDataType.PriceList, DataTypesToIncludeEnum.ProfileData);
+					GetAllFolderKeys(XfrDataType.PL, DataTypesToIncludeEnum.ProfileData);
 					GetAllFolderKeys(XfrDataType.XMLDecisionListRules, DataTypesToIncludeEnum.GlobalData);
 					GetAllFolderKeys(XfrDataType.ClientOrder, DataTypesToIncludeEnum.GlobalData);
 					GetAllFolderKeys(XfrDataType.AssignmentStatus, DataTypesToIncludeEnum.GlobalData);

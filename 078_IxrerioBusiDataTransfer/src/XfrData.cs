@@ -6,25 +6,21 @@ namespace Ixrerio.Busi.DataTransfer {
     using System.Text;
     using Core.Busi.XactNet;
     using Core.Data;
-    using Core.Data.ContentsScope.Collab;
-    using Core.Data.Exceptions;
-    using Core.Data.PagedData;
     using Core.Data.SollaTro;
     using Core.Interface.IDatabase;
     using Core.Interface.ITables;
     using Core.Sys;
+    using SmartObjectTypeEnum = Core.Interface.ITables.SmartObjectTypeEnum;
     using Core.Win32;
     using Ixrerio.Busi.EDPL;
     using Ixrerio.Busi.EstimateData;
     using Ixrerio.Busi.PL;
-    using Ixrerio.Busi.PL.PA;
     using Ixrerio.Busi.Search;
     using Ixrerio.Data;
     using Ixrerio.Data.ClaimDoc;
     using Ixrerio.Data.Contact;
     using Ixrerio.Data.PLDoc;
     using Ixrerio.Data.ProjDoc;
-    using Ixrerio.Data.ProjPL;
     using Ixrerio.Data.Res;
     using Ixrerio.Data.SystemDoc;
     using Ixrerio.Interface.ITables;
@@ -140,7 +136,7 @@ namespace Ixrerio.Busi.DataTransfer {
                        ConflictActions conflictActions,
                        DynamicProgressDelegates dynamicProgressDelegates,
                        SetProfileActions setProfileActions = null) {
-            DeleteConfirmed    = ApplicationData.BoolEnum.Undefined;
+            DeleteConfirmed    = ApplicationData.BoolEnum.Unknown;
             CurrentItemIndex   = -1;
             DestType           = XfrDestinationType.None;
             FromXNetAddr       = "";
@@ -573,7 +569,7 @@ namespace Ixrerio.Busi.DataTransfer {
         /// example, "A.B C" becomes "A_B_C".
         /// </summary>
         public static void StripInvalidXfrFileName([NotNull] ref String desc) {
-            desc = desc.MakeFileNameLegal();
+            desc = SysFile.MakeFileNameLegal(desc);
             desc = desc.Replace(' ', '_');
             desc = desc.Replace('.', '_');
             desc = desc.Replace('"', '_');
@@ -900,9 +896,9 @@ namespace Ixrerio.Busi.DataTransfer {
             // Types without a fixed filename are named from the code in fileName plus the
             // description. For example, code "ABC" with description "Roof" gives "ABC Roof.ESX".
             if (filename == null || ext == null) {
-                fileName = fileName.CodeToFilename();
+                fileName = SysConvert.CodeToFilename(fileName);
                 if (desc.Trim().Length > 0) {
-                    desc = desc.CodeToFilename();
+                    desc = SysConvert.CodeToFilename(desc);
                     fileName += String.Format(" {0}", desc);
                 }
 
@@ -1543,13 +1539,13 @@ namespace Ixrerio.Busi.DataTransfer {
                 case XfrDataGroupEnum.None:
                     return null;
                 case XfrDataGroupEnum.ProjMgmtTemplate:
-                    xm8State.CoreTables.InstanceData.Type = InstanceDataType.ProjMgmtTemplate;
+                    xm8State.CoreTables.InstanceData.Type = InstanceDataType.ScheduleTemplate;
                     return xm8State.CoreTables.InstanceData;
                 case XfrDataGroupEnum.ProjMgmtResource:
-                    xm8State.CoreTables.InstanceData.Type = InstanceDataType.SchedulableResource;
+                    xm8State.CoreTables.InstanceData.Type = InstanceDataType.SchedulableResources;
                     return xm8State.CoreTables.InstanceData;
                 case XfrDataGroupEnum.ProjMgmtSchedule:
-                    xm8State.CoreTables.InstanceData.Type = InstanceDataType.ProjMgmtSchedule;
+                    xm8State.CoreTables.InstanceData.Type = InstanceDataType.Schedule;
                     return xm8State.CoreTables.InstanceData;
             }
             return null;
@@ -1589,7 +1585,7 @@ namespace Ixrerio.Busi.DataTransfer {
                     tables[0] = ((ICoreState)xm8State).CoreTables.Lists.ConstructFilteredCopy(ListsType.UnitDescriptions);
                     break;
                 case XfrDataType.Tag:
-                    ((ICoreState)xm8State).CoreTables.InstanceData.Type = InstanceDataType.Tag;
+                    ((ICoreState)xm8State).CoreTables.InstanceData.Type = InstanceDataType.TagData;
                     tables[0] = ((ICoreState)xm8State).CoreTables.InstanceData;
                     break;
                 default:
@@ -1730,7 +1726,7 @@ namespace Ixrerio.Busi.DataTransfer {
                         return false;
                     String file = xfrItem.Code;
                     if (xfrItem.Desc.Length > 0) {
-                        String tmpStr = xfrItem.Desc.CodeToFilename();
+                        String tmpStr = SysConvert.CodeToFilename(xfrItem.Desc);
                         file = xfrItem.Code + " " + tmpStr;
                     }
                     // All spaces are removed from the file key, including spaces inside the code
@@ -1827,14 +1823,14 @@ namespace Ixrerio.Busi.DataTransfer {
                     IInstanceData instProjMgmtTemplate = objTbl as IInstanceData;
                     if (instProjMgmtTemplate == null)
                         return false;
-                    return instProjMgmtTemplate.Exists(InstanceDataType.ProjMgmtTemplate, xfrItem.Code);
+                    return instProjMgmtTemplate.Exists(InstanceDataType.ScheduleTemplate, xfrItem.Code);
                 case XfrDataGroupEnum.ProjMgmtResource:
                     IInstanceData instSchedulableResource = objTbl as IInstanceData;
                     if (instSchedulableResource == null)
                         return false;
 
                     XactDoc xd;
-                    if (instSchedulableResource.Get(InstanceDataType.SchedulableResource, out xd)) {
+                    if (instSchedulableResource.Get(InstanceDataType.SchedulableResources, out xd)) {
                         if (xd != null) {
                             SchedulableResourcesDoc schedulableResourcesDoc = new SchedulableResourcesDoc();
                             schedulableResourcesDoc.CloneReferenceFrom(xd);
@@ -1854,7 +1850,7 @@ namespace Ixrerio.Busi.DataTransfer {
                     IInstanceData instSchemaResource = objTbl as IInstanceData;
                     if (instSchemaResource == null)
                         return false;
-                    return instSchemaResource.Exists(InstanceDataType.ProjMgmtSchedule, xfrItem.Code);
+                    return instSchemaResource.Exists(InstanceDataType.Schedule, xfrItem.Code);
             }
             return false;
         }
@@ -1971,7 +1967,7 @@ namespace Ixrerio.Busi.DataTransfer {
                     IReportTemplate pt = table as IReportTemplate;
                     if (pt == null)
                         return false;
-                    locked = pt.Lock(code, lockType, null, ref lockedBy);
+                    locked = pt.Lock(code, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.Project:
                     IEstimate est = table as IEstimate;
@@ -1984,7 +1980,7 @@ namespace Ixrerio.Busi.DataTransfer {
                         IArchivedEstimate archEst = table as IArchivedEstimate;
                         if (archEst == null)
                             return false;
-                        locked = archEst.Lock(profile, code, lockType, null, ref lockedBy);
+                        locked = archEst.Lock(profile, code, lockType, null, out lockedBy);
                     }
                     else {
                         IEstimate projEst = table as IEstimate;
@@ -1999,7 +1995,7 @@ namespace Ixrerio.Busi.DataTransfer {
                     if (contact == null)
                         return false;
                     ContactTypeEnum tp = type == XfrDataGroupEnum.ClaimRep ? ContactTypeEnum.Xfr : ContactTypeEnum.Contact;
-                    locked = contact.Lock(tp, code, lockType, null, ref lockedBy);
+                    locked = contact.Lock(tp, code, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.CompanyHeader:
                     ICompanyHeader companyHeader = table as ICompanyHeader;
@@ -2008,7 +2004,7 @@ namespace Ixrerio.Busi.DataTransfer {
                     if (String.IsNullOrEmpty(item.ProfileCode))
                         return false;
 
-                    locked = companyHeader.Lock(item.ProfileCode, code, lockType, null, ref lockedBy);
+                    locked = companyHeader.Lock(item.ProfileCode, code, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.Reference:
                 case XfrDataGroupEnum.Agency:
@@ -2017,13 +2013,13 @@ namespace Ixrerio.Busi.DataTransfer {
                     ICompany company = table as ICompany;
                     if (company == null)
                         return false;
-                    locked = company.Lock(code, lockType, null, ref lockedBy);
+                    locked = company.Lock(code, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.Macro:
                     IMacro macro = table as IMacro;
                     if (macro == null)
                         return false;
-                    locked = macro.Lock(code, lockType, null, ref lockedBy);
+                    locked = macro.Lock(code, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.ModelOpenStatement:
                     IModelOpeningStatement mos = table as IModelOpeningStatement;
@@ -2031,7 +2027,7 @@ namespace Ixrerio.Busi.DataTransfer {
                         return false;
                     if (String.IsNullOrEmpty(item.ProfileCode))
                         return false;
-                    locked = mos.Lock(item.ProfileCode, code, lockType, null, ref lockedBy);
+                    locked = mos.Lock(item.ProfileCode, code, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.PL:
                     IPriceList pl = table as IPriceList;
@@ -2044,7 +2040,7 @@ namespace Ixrerio.Busi.DataTransfer {
                         IArchivedPriceList arch = table as IArchivedPriceList;
                         if (arch == null)
                             return false;
-                        locked = arch.Lock(code, lockType, null, ref lockedBy);
+                        locked = arch.Lock(code, lockType, null, out lockedBy);
                     }
                     else {
                         IPriceList plist = table as IPriceList;
@@ -2057,7 +2053,7 @@ namespace Ixrerio.Busi.DataTransfer {
                     IPriceListFilter filter = table as IPriceListFilter;
                     if (filter == null)
                         return false;
-                    locked = filter.Lock(code, lockType, null, ref lockedBy);
+                    locked = filter.Lock(code, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.ProcessActivity:
                     // Process activity and work orders have no locks, so they report success, so
@@ -2067,13 +2063,13 @@ namespace Ixrerio.Busi.DataTransfer {
                     IReportDefinition reportDef = table as IReportDefinition;
                     if (reportDef == null)
                         return false;
-                    locked = reportDef.Lock(code, lockType, null, ref lockedBy);
+                    locked = reportDef.Lock(code, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.SketchTemplate:
                     ISketchTemplate skt = table as ISketchTemplate;
                     if (skt == null)
                         return false;
-                    locked = skt.Lock(code, lockType, null, ref lockedBy);
+                    locked = skt.Lock(code, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.WorkOrder:
                     return true; // always return true. No lock in workOrder collection.
@@ -2081,31 +2077,31 @@ namespace Ixrerio.Busi.DataTransfer {
                     IUserProfileData userProjDef = table as IUserProfileData;
                     if (userProjDef == null)
                         return false;
-                    locked = userProjDef.Lock(code, UserProfileDataType.ProjectDefaults, lockType, null, ref lockedBy);
+                    locked = userProjDef.Lock(code, UserProfileDataType.ProjectDefaults, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.SysProjectDefaults:
                     IProfileData projDefaults = table as IProfileData;
                     if (projDefaults == null)
                         return false;
-                    locked = projDefaults.Lock(ProfileDataTypes.ProjectDefaults, lockType, null, ref lockedBy);
+                    locked = projDefaults.Lock(ProfileDataTypes.ProjectDefaults, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.UserSketchOptions:
                     IUserProfileData userSketchOpts = table as IUserProfileData;
                     if (userSketchOpts == null)
                         return false;
-                    locked = userSketchOpts.Lock(code, UserProfileDataType.SketchOptions, lockType, null, ref lockedBy);
+                    locked = userSketchOpts.Lock(code, UserProfileDataType.SketchOptions, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.SysSketchOptions:
                     IProfileData sketchOpts = table as IProfileData;
                     if (sketchOpts == null)
                         return false;
-                    locked = sketchOpts.Lock(ProfileDataTypes.SketchOptions, lockType, null, ref lockedBy);
+                    locked = sketchOpts.Lock(ProfileDataTypes.SketchOptions, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.SystemSettings:
                     IProfileData sysSettings = table as IProfileData;
                     if (sysSettings == null)
                         return false;
-                    locked = sysSettings.Lock(ProfileDataTypes.SystemSettings, lockType, null, ref lockedBy);
+                    locked = sysSettings.Lock(ProfileDataTypes.SystemSettings, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.GroupCode:
                 case XfrDataGroupEnum.ModelOpenStatementTbl:
@@ -2122,26 +2118,26 @@ namespace Ixrerio.Busi.DataTransfer {
                     IInstanceData instNoteTemplate = table as IInstanceData;
                     if (instNoteTemplate == null)
                         return false;
-                    locked = instNoteTemplate.Lock(InstanceDataType.NoteTemplate, code, lockType, null, ref lockedBy);
+                    locked = instNoteTemplate.Lock(InstanceDataType.NoteTemplate, code, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.ProjMgmtTemplate:
                     IInstanceData instProjMgmtTemplate = table as IInstanceData;
                     if (instProjMgmtTemplate == null)
                         return false;
-                    locked = instProjMgmtTemplate.Lock(InstanceDataType.ProjMgmtTemplate, code, lockType, null, ref lockedBy);
+                    locked = instProjMgmtTemplate.Lock(InstanceDataType.ScheduleTemplate, code, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.ProjMgmtResource:
                     IInstanceData instSchedulableResource = table as IInstanceData;
                     if (instSchedulableResource == null)
                         return false;
                     // Resources and schedules lock the whole document type, not a single code.
-                    locked = instSchedulableResource.Lock(InstanceDataType.SchedulableResource, lockType, null, ref lockedBy);
+                    locked = instSchedulableResource.Lock(InstanceDataType.SchedulableResources, lockType, null, out lockedBy);
                     break;
                 case XfrDataGroupEnum.ProjMgmtSchedule:
                     IInstanceData instSchemaResource = table as IInstanceData;
                     if (instSchemaResource == null)
                         return false;
-                    locked = instSchemaResource.Lock(InstanceDataType.ProjMgmtSchedule, lockType, null, ref lockedBy);
+                    locked = instSchemaResource.Lock(InstanceDataType.Schedule, lockType, null, out lockedBy);
                     break;
             }
 
@@ -2319,19 +2315,19 @@ namespace Ixrerio.Busi.DataTransfer {
                     IInstanceData instProjMgmtTemplate = table as IInstanceData;
                     if (instProjMgmtTemplate == null)
                         return false;
-                    unlocked = instProjMgmtTemplate.Unlock(InstanceDataType.ProjMgmtTemplate, code);
+                    unlocked = instProjMgmtTemplate.Unlock(InstanceDataType.ScheduleTemplate, code);
                     break;
                 case XfrDataGroupEnum.ProjMgmtResource:
                     IInstanceData instSchedulableResource = table as IInstanceData;
                     if (instSchedulableResource == null)
                         return false;
-                    unlocked = instSchedulableResource.Unlock(InstanceDataType.SchedulableResource);
+                    unlocked = instSchedulableResource.Unlock(InstanceDataType.SchedulableResources);
                     break;
                 case XfrDataGroupEnum.ProjMgmtSchedule:
                     IInstanceData instSchemaResource = table as IInstanceData;
                     if (instSchemaResource == null)
                         return false;
-                    unlocked = instSchemaResource.Unlock(InstanceDataType.ProjMgmtSchedule);
+                    unlocked = instSchemaResource.Unlock(InstanceDataType.Schedule);
                     break;
             }
             return unlocked;
@@ -2524,7 +2520,7 @@ namespace Ixrerio.Busi.DataTransfer {
                     // removed. Spaces are stripped only when a description is present, whereas
                     // ExistInTable strips them in every case.
                     if (item.Desc.Length > 0) {
-                        String tmpStr = item.Desc.CodeToFilename();
+                        String tmpStr = SysConvert.CodeToFilename(item.Desc);
                         file = item.Code + " " + tmpStr;
                         file = file.Replace(" ", "");
                     }
@@ -2640,7 +2636,7 @@ namespace Ixrerio.Busi.DataTransfer {
                     IInstanceData instProjMgmtTemplate = table as IInstanceData;
                     if (instProjMgmtTemplate == null)
                         return false;
-                    removed = instProjMgmtTemplate.Delete(InstanceDataType.ProjMgmtTemplate, item.Code);
+                    removed = instProjMgmtTemplate.Delete(InstanceDataType.ScheduleTemplate, item.Code);
                     break;
                 case XfrDataGroupEnum.ProjMgmtResource:
                     IInstanceData instSchedulableResource = table as IInstanceData;
@@ -2652,7 +2648,7 @@ namespace Ixrerio.Busi.DataTransfer {
                     removed = true;
 
                     XactDoc xd;
-                    if (instSchedulableResource.Get(InstanceDataType.SchedulableResource, out xd)) {
+                    if (instSchedulableResource.Get(InstanceDataType.SchedulableResources, out xd)) {
                         if (xd != null) {
                             SchedulableResourcesDoc schedulableResourcesDoc = new SchedulableResourcesDoc();
                             schedulableResourcesDoc.CloneReferenceFrom(xd);
@@ -2665,7 +2661,7 @@ namespace Ixrerio.Busi.DataTransfer {
                             SchedulableResourceDoc rec;
                             if (schedulableResourcesDoc.Get(tagName, item.Code, tagType, out rec)) {
                                 schedulableResourcesDoc.Remove(rec);
-                                removed = instSchedulableResource.Update(InstanceDataType.SchedulableResource, schedulableResourcesDoc);
+                                removed = instSchedulableResource.Update(InstanceDataType.SchedulableResources, schedulableResourcesDoc);
                             }
                         }
                     }
@@ -2674,7 +2670,7 @@ namespace Ixrerio.Busi.DataTransfer {
                     IInstanceData instSchemaResource = table as IInstanceData;
                     if (instSchemaResource == null)
                         return false;
-                    removed = instSchemaResource.Delete(InstanceDataType.ProjMgmtSchedule, item.Code);
+                    removed = instSchemaResource.Delete(InstanceDataType.Schedule, item.Code);
                     break;
             }
             if (!removed)
@@ -2836,14 +2832,14 @@ namespace Ixrerio.Busi.DataTransfer {
                         IInstanceData instProjMgmtTemplate = objTbl as IInstanceData;
                         if (instProjMgmtTemplate == null)
                             return false;
-                        instProjMgmtTemplate.Type = InstanceDataType.ProjMgmtTemplate;
+                        instProjMgmtTemplate.Type = InstanceDataType.ScheduleTemplate;
                         removed = instProjMgmtTemplate.DeleteAll() >= 0;
                         break;
                     case XfrDataGroupEnum.ProjMgmtResource:
                         IInstanceData instSchedulableResource = objTbl as IInstanceData;
                         if (instSchedulableResource == null)
                             return false;
-                        instSchedulableResource.Type = InstanceDataType.SchedulableResource;
+                        instSchedulableResource.Type = InstanceDataType.SchedulableResources;
                         removed = instSchedulableResource.DeleteAll() >= 0;
                         break;
                 }
@@ -3256,7 +3252,7 @@ namespace Ixrerio.Busi.DataTransfer {
             ProfileUtils.SwitchProfileCode(e.Profile, xm8State, false);
             IUserProfileData tgtTbl = xm8State.Xm8Tables.UserProfileData;
             XactDoc doc;
-            if (tgtTbl.Get(e.User, UserProfileDataType.ThirdPartyInterface, out doc)) {
+            if (tgtTbl.Get(e.User, UserProfileDataType.ThirdPartySettings, out doc)) {
                 ThirdPartyDoc tpDoc = new ThirdPartyDoc();
                 if (doc != null)
                     tpDoc.Assign(doc);

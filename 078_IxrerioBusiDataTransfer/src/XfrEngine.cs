@@ -189,7 +189,7 @@ namespace Ixrerio.Busi.DataTransfer
                 xfrData.LocalXm8State.UserCode ?? string.Empty : string.Empty;
             string logString = string.Format("Data Transfer {0}.  User='{1}'  Path='{2}'  Type='{3}'  Transfer Time='{4}'  Result='{5}'  Status='{6}'",
                 xfrData.Action, userId, xfrData.Path ?? string.Empty, xfrData.DataType, xfrData.TransferTime, successfulDataTransfer, status);
-            Log.WriteLog(LogLevel.DiagnosticSupport, logString);
+            Log.WriteLog(LogLevel.Message, logString);
 
             return status;
         }
@@ -673,7 +673,7 @@ namespace Ixrerio.Busi.DataTransfer
                         xfrData.UpdateStatusList(row);
                     return result;
 
-                case XfrDataType.PriceList:
+                case XfrDataType.PL:
                     xfrData.AllowRename = !row.ReadOnly;
                     return WritePriceList(xfrData);
 
@@ -747,16 +747,16 @@ namespace Ixrerio.Busi.DataTransfer
                 case XfrDataType.SystemSettings:
                     return WriteSystemSettings(xfrData);
 
-                case XfrDataType.NoteTemplates:
+                case XfrDataType.NoteTemplate:
                     return WriteNoteTemplate(xfrData);
 
-                case XfrDataType.ProjMgmtTemplates:
+                case XfrDataType.ProjMgmtTemplate:
                     return WriteProjMgmtTemplate(xfrData);
 
-                case XfrDataType.ProjMgmtResources:
+                case XfrDataType.ProjMgmtResource:
                     return WriteProjMgmtResource(xfrData);
 
-                case XfrDataType.ProjMgmtSchedules:
+                case XfrDataType.ProjMgmtSchedule:
                     return WriteProjMgmtSchedule(xfrData);
             }
             return false;
@@ -1011,7 +1011,7 @@ namespace Ixrerio.Busi.DataTransfer
                 ProjectStatus status = info.Status;
                 if (!xfrData.BackupMode && xfrData.SourceObjTbl != null)
                 {
-                    if (asgnCode.Length != 0 && status == ProjectStatus.Submitted)
+                    if (asgnCode.Length != 0 && status == ProjectStatus.Completed)
                         return item.Failed(RS.DATA_TRANS_COMPLETED_NOT_ALLOW);
                     if (xfrData.Action == XfrAction.Send && xfrData.DestType == XfrDestinationType.Online)
                     {
@@ -1026,7 +1026,7 @@ namespace Ixrerio.Busi.DataTransfer
                             bool sameUser;
                             IXm8State xm8State = doc.Xm8State;
                             EstData.FindEstName(profile, projCode, xm8State, false, out newCode, out sameUser);
-                            EstData.DuplicateEstimate(xm8State, profile, projCode, profile, newCode, ref stamp);
+                            EstData.DuplicateEstimate(xm8State, profile, projCode, profile, newCode, out stamp);
                             if (string.IsNullOrEmpty(stamp))
                             {
                                 EstimateRecord rec;
@@ -1051,7 +1051,7 @@ namespace Ixrerio.Busi.DataTransfer
                 }
                 // Repeats the earlier submitted-assignment check and adds no new condition.
                 if (!xfrData.BackupMode && (asgnCode.Length != 0) &&
-                    (status == ProjectStatus.Submitted) && (xfrData.SourceObjTbl != null))
+                    (status == ProjectStatus.Completed) && (xfrData.SourceObjTbl != null))
                     return item.Failed(RS.DATA_TRANS_COMPLETED_NOT_ALLOW);
                 if (asgnCode.Length != 0)
                 {
@@ -1188,7 +1188,7 @@ namespace Ixrerio.Busi.DataTransfer
                 {
                     if (estData.Info.IsAsgn)
                         return item.Failed(RS.DATA_XFR_ASSIGNMENT_PROFILE_DOES_NOT_EXIST(profileName));
-                    string typeName = XfrData.GetTypeDisplayName(item.DataType, targetXm8State);
+                    string typeName = XfrData.GetTypeDisplayName(item.DataType, targetXm8State, false);
                     string msg = profile.Length != 0 ?
                         CoreRS.SELECT_TARGET_PROFILE_FOR_KNOWN_PROFILE_TYPE_NAME(typeName, profileName, typeName, item.Code) :
                         CoreRS.SELECT_TARGET_PROFILE_FOR_TYPE_NAME(typeName, item.Code);
@@ -1321,7 +1321,7 @@ namespace Ixrerio.Busi.DataTransfer
                             if (xfrProfileEventHandler != null)
                             {
                                 var profiles = new List<string>(targetXm8State.CoreTables.GetValidProfiles());
-                                string typeStr = XfrData.GetTypeDisplayName(item.DataType, targetXm8State);
+                                string typeStr = XfrData.GetTypeDisplayName(item.DataType, targetXm8State, false);
                                 string msg = CoreRS.SELECT_TARGET_PROFILE_FOR_TYPE_NAME(typeStr, item.Code);
                                 string foundProfile = xfrData.GetSetToProfile(profile);
                                 if (foundProfile != null)
@@ -1435,7 +1435,7 @@ namespace Ixrerio.Busi.DataTransfer
             }
             if (xfrData.SourceObjTbl == null)
                 return RestoreSingleFile(xfrData);
-            bool uploadXNPL = item.DataType == XfrDataType.PriceList && String.Compare(xfrData.ToXNetAddr, SmartObject.XactNetHome, true) == 0;
+            bool uploadXNPL = item.DataType == XfrDataType.PL && String.Compare(xfrData.ToXNetAddr, SmartObject.XactNetHome, true) == 0;
             if (uploadXNPL && !xfrData.SourceXm8State.GetProfilesWithAvailable(AvailableEnum.PL_UI_EXT_UPLOAD).Contains(info.ProfileCode))
             {
                 return item.Failed(RS.PL_UI_EXT_NO_UPLOAD_PRIV);
@@ -1561,7 +1561,7 @@ namespace Ixrerio.Busi.DataTransfer
                 return good;
             }
             doc.PLInfo.Name = item.RenamedCode;
-            if (!destTable.RestorePriceList(doc, ref reason))
+            if (!destTable.RestorePriceList(doc, out reason))
                 return item.Failed(reason);
             return item.Succeeded();
         }
@@ -2292,7 +2292,7 @@ namespace Ixrerio.Busi.DataTransfer
                     return false;
                 XfrItem item = xfrData.CurrentItem;
                 XactDoc doc;
-                if (sourceTable.Get(item.Code, UserProfileDataType.UserProjectDefaults, out doc) && doc != null)
+                if (sourceTable.Get(item.Code, UserProfileDataType.ProjectDefaults, out doc) && doc != null)
                 {
                     var typedDoc = new ProjDefaultsDoc();
                     typedDoc.CloneReferenceFrom(doc);
@@ -2318,7 +2318,7 @@ namespace Ixrerio.Busi.DataTransfer
             {
                 return result;
             }
-            if (!tbl.Add(item.RenamedCode, UserProfileDataType.UserProjectDefaults, doc))
+            if (!tbl.Add(item.RenamedCode, UserProfileDataType.ProjectDefaults, doc))
                 return item.Failed(CoreRS.COULD_NOT_ADD_TO_TABLE);
             return item.Succeeded();
         }
@@ -2382,7 +2382,7 @@ namespace Ixrerio.Busi.DataTransfer
                     return false;
                 XfrItem item = xfrData.CurrentItem;
                 XactDoc doc;
-                if (sourceTable.Get(item.Code, UserProfileDataType.UserSketchOptions, out doc) && doc != null)
+                if (sourceTable.Get(item.Code, UserProfileDataType.SketchOptions, out doc) && doc != null)
                 {
                     var typedDoc = new SketchOptionsDoc();
                     typedDoc.CloneReferenceFrom(doc);
@@ -2408,7 +2408,7 @@ namespace Ixrerio.Busi.DataTransfer
             {
                 return result;
             }
-            if (!tbl.Add(item.RenamedCode, UserProfileDataType.UserSketchOptions, doc))
+            if (!tbl.Add(item.RenamedCode, UserProfileDataType.SketchOptions, doc))
                 return item.Failed(CoreRS.COULD_NOT_ADD_TO_TABLE);
             return item.Succeeded();
         }
@@ -2571,7 +2571,7 @@ namespace Ixrerio.Busi.DataTransfer
                 string reason;
                 // The source tables stay exclusively locked for the export and are unlocked in the
                 // finally block, whatever the outcome.
-                if (!xfrData.LockSource(item.ProfileCode, item.Code, LockTypeEnum.LockExclusive, out reason))
+                if (!xfrData.LockSource(item.ProfileCode, item.Code, LockTypeEnum.Exclusive, out reason))
                     return item.Failed(reason);
 
                 try
@@ -2647,7 +2647,7 @@ namespace Ixrerio.Busi.DataTransfer
                     XactZip zip = new XactZip();
                     foreach (string file in Directory.GetFiles(tmpPath))
                     {
-                        if (!zip.AddFile(file, ref reason))
+                        if (!zip.AddFile(file, out reason))
                         {
                             DeleteDirectory(tmpPath);
                             return item.Failed(reason);
@@ -2663,7 +2663,7 @@ namespace Ixrerio.Busi.DataTransfer
                 else
                 {
                     XactZip zip = new XactZip();
-                    if (!zip.CreateZip(tmpPath, filename, ref reason))
+                    if (!zip.CreateZip(tmpPath, filename, out reason))
                     {
                         DeleteDirectory(tmpPath);
                         return item.Failed(reason);
@@ -2990,7 +2990,7 @@ namespace Ixrerio.Busi.DataTransfer
                 if (!SetupSysModifyTable(xfrData, true, out reason))
                     return item.Failed(reason);
                 var zip = new XactZip();
-                if (!zip.UnzipAll(filename, tmpPath, true, ref reason))
+                if (!zip.UnzipAll(filename, tmpPath, true, out reason))
                     return item.Failed(reason);
 
                 if (removeAllFromTable)
@@ -3409,8 +3409,8 @@ namespace Ixrerio.Busi.DataTransfer
                         {
                             setToProfile = profile;
                             SetProfileSameActionForEnum action;
-                            string typeName = XfrData.IsSysType(item.DataType) ? string.Empty : XfrData.GetTypeDisplayName(item.DataType, targetXm8State);
-                            string itemName = XfrData.IsSysType(item.DataType) ? XfrData.GetTypeDisplayName(item.DataType, targetXm8State) : item.Code;
+                            string typeName = XfrData.IsSysType(item.DataType) ? string.Empty : XfrData.GetTypeDisplayName(item.DataType, targetXm8State, false);
+                            string itemName = XfrData.IsSysType(item.DataType) ? XfrData.GetTypeDisplayName(item.DataType, targetXm8State, false) : item.Code;
                             string msg = CoreRS.SELECT_TARGET_PROFILE_FOR_TYPE_NAME(typeName, itemName);
                             if (!selectProfileFunction(null, validEditable, msg, targetXm8State, ref profile, out action))
                             {
@@ -3468,7 +3468,7 @@ namespace Ixrerio.Busi.DataTransfer
                 xfrData.QueryAllProfiles = permanent;
                 RestoreXfrFile(xfrData);
                 if (xfrData.CurrentItem.Status != XfrStatus.Success)
-                    return PreWriteResultEnum.SkipRow;
+                    return PreWriteResultEnum.Skip;
                 row["name"] = item.RenamedCode.Length != 0 ? item.RenamedCode : item.Code;
             }
             else
@@ -3482,7 +3482,7 @@ namespace Ixrerio.Busi.DataTransfer
                     {
                         row["name"] = item.RenamedCode.Length != 0 ? item.RenamedCode : item.Code;
                         if (xfrData.BackupMode)
-                            return PreWriteResultEnum.OK;
+                            return PreWriteResultEnum.Continue;
                         row["exclude"] = false;
 
                         string profile = _targetXm8State != null && !string.IsNullOrEmpty(_targetXm8State.ProfileCode) ?
@@ -3499,11 +3499,11 @@ namespace Ixrerio.Busi.DataTransfer
                     }
                     else
                     {
-                        return PreWriteResultEnum.SkipRow;
+                        return PreWriteResultEnum.Skip;
                     }
                 }
             }
-            return PreWriteResultEnum.OK;
+            return PreWriteResultEnum.Continue;
         }
 
         /// <summary>
@@ -3536,7 +3536,7 @@ namespace Ixrerio.Busi.DataTransfer
             {
                 switch (itemDataType)
                 {
-                    case XfrDataType.PriceList:
+                    case XfrDataType.PL:
                             return AddItemToPL(xfrData);
 
                     case XfrDataType.CompanyHeader:
@@ -3601,16 +3601,16 @@ namespace Ixrerio.Busi.DataTransfer
                     case XfrDataType.SystemSettings:
                         return AddItemToSystemSettings(xfrData);
 
-                    case XfrDataType.NoteTemplates:
+                    case XfrDataType.NoteTemplate:
                         return AddItemToNoteTemplates(xfrData);
 
-                    case XfrDataType.ProjMgmtTemplates:
+                    case XfrDataType.ProjMgmtTemplate:
                         return AddItemToProjMgmtTemplates(xfrData);
 
-                    case XfrDataType.ProjMgmtResources:
+                    case XfrDataType.ProjMgmtResource:
                         return AddItemToProjMgmtResources(xfrData);
 
-                    case XfrDataType.ProjMgmtSchedules:
+                    case XfrDataType.ProjMgmtSchedule:
                         return AddItemToProjMgmtSchedule(xfrData);
                 }
             }
@@ -3750,7 +3750,7 @@ namespace Ixrerio.Busi.DataTransfer
                 string stamp;
                 // A project GUID already present on the target gets a new GUID. Its XSS files are
                 // copied across under the old GUID as the stamp.
-                if (doc.Xm8State.Xm8Tables.Estimate.GetByProjectTask(doc.Xm8State.ProfileCode, doc.Info.ProjectGUID, ref rec))
+                if (doc.Xm8State.Xm8Tables.Estimate.GetByProjectTask(doc.Xm8State.ProfileCode, doc.Info.ProjectGUID, out rec))
                 {
                     stamp = doc.Info.ProjectGUID;
                     doc.Info.ProjectGUID = Guid.NewGuid().ToString();//pick a new GUID if the stamp exists
@@ -3792,7 +3792,7 @@ namespace Ixrerio.Busi.DataTransfer
         {
             XfrItem item = xfrData.CurrentItem;
             var state = xfrData.SourceXm8State ?? xfrData.TargetXm8State;
-            if (item.DataType == XfrDataType.PriceList &&
+            if (item.DataType == XfrDataType.PL &&
                state.CompanyType == CompanyTypeEnum.Fendanex &&
                ApplicationData.IsWorkStation)
             {
@@ -4006,7 +4006,7 @@ namespace Ixrerio.Busi.DataTransfer
                 return false;
             doc.UserCode = string.Empty;
             doc.ProjDefaultsDocProfileCode = string.Empty;
-            if (!tbl.Add(item.RenamedCode, UserProfileDataType.UserProjectDefaults, doc))
+            if (!tbl.Add(item.RenamedCode, UserProfileDataType.ProjectDefaults, doc))
                 return item.Failed(CoreRS.COULD_NOT_ADD_TO_TABLE);
             return item.Succeeded();
         }
@@ -4044,7 +4044,7 @@ namespace Ixrerio.Busi.DataTransfer
             var tbl = xfrData.TargetObjTbl as IUserProfileData;
             if (tbl == null)
                 return false;
-            if (!tbl.Add(item.RenamedCode, UserProfileDataType.UserSketchOptions, doc))
+            if (!tbl.Add(item.RenamedCode, UserProfileDataType.SketchOptions, doc))
                 return item.Failed(CoreRS.COULD_NOT_ADD_TO_TABLE);
             return item.Succeeded();
         }
@@ -4193,7 +4193,7 @@ namespace Ixrerio.Busi.DataTransfer
                 return item.Failed(tempTemplate.LastErrorMsg);
             tempTemplate.Code = item.RenamedCode;
             var tbl = (IInstanceData)xfrData.TargetObjTbl;
-            if (!tbl.Add(InstanceDataType.NoteTemplates, tempTemplate.Code, null, tempTemplate))
+            if (!tbl.Add(InstanceDataType.NoteTemplate, tempTemplate.Code, null, tempTemplate))
                 return item.Failed(CoreRS.COULD_NOT_ADD_TO_TABLE);
             return item.Succeeded();
         }
@@ -4238,11 +4238,11 @@ namespace Ixrerio.Busi.DataTransfer
             var sDoc = new SchedulableResourcesDoc();
             // Resources live in one shared document. The new resource is appended, and the
             // document is added or updated depending on whether it already existed.
-            bool origExists = tbl.Get(InstanceDataType.SchedulableResource, out doc);
+            bool origExists = tbl.Get(InstanceDataType.SchedulableResources, out doc);
             if (origExists)
                 sDoc.CloneReferenceFrom(doc);
             sDoc.Add(tempSDoc);
-            return tbl.AddOrUpdate(origExists, InstanceDataType.SchedulableResource, sDoc) && item.Succeeded();
+            return tbl.AddOrUpdate(origExists, InstanceDataType.SchedulableResources, sDoc) && item.Succeeded();
         }
 
         private static bool AddItemToProjMgmtSchedule(XfrData xfrData)
@@ -4306,7 +4306,7 @@ namespace Ixrerio.Busi.DataTransfer
                 XfrItem item = xfrData.CurrentItem;
                 XactDoc doc;
                 string reason;
-                if (sourceTable.Get(InstanceDataType.NoteTemplates, item.Code, out reason, out doc) && doc != null)
+                if (sourceTable.Get(InstanceDataType.NoteTemplate, item.Code, out reason, out doc) && doc != null)
                 {
                     var typedDoc = new NoteTemplateDoc();
                     typedDoc.CloneReferenceFrom(doc);
@@ -4332,7 +4332,7 @@ namespace Ixrerio.Busi.DataTransfer
             }
 
             doc.Code = item.RenamedCode;
-            if (!tbl.Add(InstanceDataType.NoteTemplates, doc.Code, null, doc))
+            if (!tbl.Add(InstanceDataType.NoteTemplate, doc.Code, null, doc))
                 return item.Failed(CoreRS.COULD_NOT_ADD_TO_TABLE);
             return item.Succeeded();
         }
@@ -4417,7 +4417,7 @@ namespace Ixrerio.Busi.DataTransfer
                     return false;
                 XfrItem item = xfrData.CurrentItem;
                 XactDoc doc;
-                if (sourceTable.Get(InstanceDataType.SchedulableResource, out doc) && doc != null)
+                if (sourceTable.Get(InstanceDataType.SchedulableResources, out doc) && doc != null)
                 {
                     var sDoc = new SchedulableResourcesDoc();
                     sDoc.CloneReferenceFrom(doc);
@@ -4465,12 +4465,12 @@ namespace Ixrerio.Busi.DataTransfer
             }
             XactDoc doc;
             var resourcesDoc = new SchedulableResourcesDoc();
-            bool origExists = tbl.Get(InstanceDataType.SchedulableResource, out doc);
+            bool origExists = tbl.Get(InstanceDataType.SchedulableResources, out doc);
             if (origExists && doc != null)
                 resourcesDoc.CloneReferenceFrom(doc);
             if (!resourcesDoc.Update(sDoc))
                 return item.Failed(CoreRS.COULD_NOT_ADD_TO_TABLE);
-            if (!tbl.AddOrUpdate(origExists, InstanceDataType.SchedulableResource, resourcesDoc))
+            if (!tbl.AddOrUpdate(origExists, InstanceDataType.SchedulableResources, resourcesDoc))
                 return item.Failed(CoreRS.COULD_NOT_ADD_TO_TABLE);
 
             return item.Succeeded();

@@ -6,6 +6,7 @@ using Core.Sys;
 using Ixrerio.Data;
 using Ixrerio.Data.Contact;
 using Ixrerio.Interface.ITables;
+using MacroKeyItem = Ixrerio.Interface.ITables.MacroKeyItem;
 
 namespace Ixrerio.Busi.DataTransfer
 {
@@ -314,7 +315,7 @@ namespace Ixrerio.Busi.DataTransfer
 
                 case XfrDataGroupEnum.PL:
                     {
-                        List<PriceListSelectionItem> items = xm8State.Xm8Tables.PriceList.GetSelectionItems(null, null, PLSelectionRestriction.All);
+                        List<PriceListSelectionItem> items = xm8State.Xm8Tables.PriceList.GetSelectionItems(null, null, PLSelectionRestriction.None);
                         // A null list from the selection query leaves markedKeys unchanged.
                         if (items == null)
                         {
@@ -452,7 +453,7 @@ namespace Ixrerio.Busi.DataTransfer
                 case XfrDataGroupEnum.ProjMgmtResource:
                     {
                         XactDoc doc;
-                        if (!xm8State.Xm8Tables.Core.InstanceData.Get(InstanceDataType.ProjectMgmtResources, out doc))
+                        if (!xm8State.Xm8Tables.Core.InstanceData.Get(InstanceDataType.SchedulableResources, out doc))
                         {
                             break;
                         }
@@ -801,7 +802,7 @@ namespace Ixrerio.Busi.DataTransfer
             if (ProfileCode != profileCodeAdjusted)
                 if (XfrData.IsProfileData(_dataType) ||
                     _dataType == XfrDataType.CompanyHeader ||
-                    _dataType == XfrDataType.ModelOpeningStatement)
+                    _dataType == XfrDataType.ModelOpenStatement)
                 {
                     ProfileCode = profileCodeAdjusted;
                 }
@@ -812,7 +813,7 @@ namespace Ixrerio.Busi.DataTransfer
             // still limited to the same three kinds of type; null becomes the empty string.
             if (XfrData.IsProfileData(_dataType) || 
                 _dataType == XfrDataType.CompanyHeader ||
-                _dataType == XfrDataType.ModelOpeningStatement)
+                _dataType == XfrDataType.ModelOpenStatement)
             {
                 OrigProfileCode = origProfileCode ?? string.Empty;
             }
@@ -922,7 +923,7 @@ namespace Ixrerio.Busi.DataTransfer
                 string path = Path.GetDirectoryName(filename); // Path without last element (filename)
                 // With no inner extension, the profile can only come from the folder holding the
                 // file; if the folder is not a profile folder, profileCode stays empty.
-                if (Profiles.GetProfileFromPath(path, ref extension))
+                if (Profiles.GetProfileFromPath(path, out extension))
                 {
                     profileCode = extension ?? string.Empty;
                 }
@@ -1018,7 +1019,7 @@ namespace Ixrerio.Busi.DataTransfer
             string retval;
             switch (_dataType)
             {
-                case XfrDataType.PriceListFilter:
+                case XfrDataType.PLFilter:
                 {
                     // Only price list filter codes have a display translation; a null state falls
                     // back to the raw code despite the NotNull attribute.

@@ -228,7 +228,7 @@ namespace Ixrerio.Busi.DataTransfer
                 // Unknown rather than failing.
                 XfrDataType xfrDataType;
                 if (!Enum.TryParse<XfrDataType>(typeListRow.Type, true, out xfrDataType))
-                    xfrDataType = XfrDataType.Unknown;
+                    xfrDataType = XfrDataType.None;
                 // A null unique column gives an empty code.
                 string code = typeListRow.UniqueCol != null ? typeListRow.UniqueCol.ToString() : "";
 
@@ -243,7 +243,7 @@ namespace Ixrerio.Busi.DataTransfer
                 // carry no description.
                 XfrDataType xfrDataType;
                 if (!Enum.TryParse<XfrDataType>(contactsPaged.Type, true, out xfrDataType))
-                    xfrDataType = XfrDataType.Unknown;
+                    xfrDataType = XfrDataType.None;
 
                 xfrItem = new XfrItem(xfrDataType, "", contactsPaged.Code, null);
 
@@ -255,7 +255,7 @@ namespace Ixrerio.Busi.DataTransfer
             {
                 XfrDataType xfrDataType;
                 if (!Enum.TryParse<XfrDataType>(companysPaged.Type, true, out xfrDataType))
-                    xfrDataType = XfrDataType.Unknown;
+                    xfrDataType = XfrDataType.None;
 
                 xfrItem = new XfrItem(xfrDataType, "", companysPaged.Code, null);
 
@@ -266,7 +266,7 @@ namespace Ixrerio.Busi.DataTransfer
             if (priceList != null)
             {
                 // For price lists the name serves as the code.
-                xfrItem = new XfrItem(XfrDataType.PriceList, priceList.Profile, priceList.Name, null);
+                xfrItem = new XfrItem(XfrDataType.PL, priceList.Profile, priceList.Name, null);
                 return true;
             }
 
@@ -274,7 +274,7 @@ namespace Ixrerio.Busi.DataTransfer
             if (value is Ixrerio.Data.SmartListRows.PriceListPagedSlRow)
             {
                 PriceListPagedSlRow pplLookupSLRow = value as PriceListPagedSlRow;
-                xfrItem = new XfrItem(XfrDataType.PriceList, pplLookupSLRow.Profile, pplLookupSLRow.Name, null);
+                xfrItem = new XfrItem(XfrDataType.PL, pplLookupSLRow.Profile, pplLookupSLRow.Name, null);
                 return true;
             }
 

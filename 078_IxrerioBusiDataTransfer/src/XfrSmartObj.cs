@@ -35,24 +35,24 @@ namespace Ixrerio.Busi.DataTransfer
             {
                 case XfrDataType.File:
                     return SmartObjectTypeEnum.File;
-                case XfrDataType.PriceList:
+                case XfrDataType.PL:
                     return SmartObjectTypeEnum.PriceList;
                 case XfrDataType.Project:
                     return SmartObjectTypeEnum.Estimate;
                 case XfrDataType.ClaimRep:
                     return SmartObjectTypeEnum.ClaimRep;
                 case XfrDataType.CompanyHeader:
-                    return SmartObjectTypeEnum.CompanyHeader;
+                    return SmartObjectTypeEnum.CompanyHeaderTable;
                 case XfrDataType.Contractor:
-                    return SmartObjectTypeEnum.Contractor;
+                    return SmartObjectTypeEnum.ContractorTable;
                 case XfrDataType.Macro:
-                    return SmartObjectTypeEnum.Macro;
+                    return SmartObjectTypeEnum.MacroTable;
                 case XfrDataType.Reference:
-                    return SmartObjectTypeEnum.Reference;
-                case XfrDataType.PriceListFilter:
+                    return SmartObjectTypeEnum.ReferenceTable;
+                case XfrDataType.PLFilter:
                     return SmartObjectTypeEnum.PriceListFilter;
                 case XfrDataType.SketchTemplate:
-                    return SmartObjectTypeEnum.SketchTemplate;
+                    return SmartObjectTypeEnum.SketchTemplateTable;
                 case XfrDataType.ReportTemplate:
                     return SmartObjectTypeEnum.ReportTemplate;
                 case XfrDataType.ReportDefinition:
@@ -71,21 +71,21 @@ namespace Ixrerio.Busi.DataTransfer
                     return SmartObjectTypeEnum.MasterVendor;
                 case XfrDataType.Adjuster:
                 case XfrDataType.Agency:
-                    return SmartObjectTypeEnum.Agency;
+                    return SmartObjectTypeEnum.AgencyTable;
                 case XfrDataType.NoteTemplate:
                     return SmartObjectTypeEnum.NoteTemplate;
                 case XfrDataType.Contact:
-                    return SmartObjectTypeEnum.Contact;
+                    return SmartObjectTypeEnum.ContactTable;
                 case XfrDataType.Company:
-                    return SmartObjectTypeEnum.Company;
+                    return SmartObjectTypeEnum.CompanyTable;
                 case XfrDataType.PriceNote:
-                    return SmartObjectTypeEnum.PriceNote;
+                    return SmartObjectTypeEnum.PriceNoteTable;
                 case XfrDataType.TypeOfLoss:
-                    return SmartObjectTypeEnum.TypeOfLoss;
+                    return SmartObjectTypeEnum.TypeOfLossTable;
                 case XfrDataType.Coverage:
-                    return SmartObjectTypeEnum.Coverage;
+                    return SmartObjectTypeEnum.CoverageTable;
                 case XfrDataType.Tag:
-                    return SmartObjectTypeEnum.Tag;
+                    return SmartObjectTypeEnum.TagTable;
                 case XfrDataType.ProjMgmtTemplate:
                     return SmartObjectTypeEnum.ProjMgmtTemplate;
                 case XfrDataType.ProjMgmtResource:
@@ -182,7 +182,7 @@ namespace Ixrerio.Busi.DataTransfer
                                                        false));
             }
             PropertyList soProps = smartObject.Properties;
-            soProps.SetValue(PropertyID.OriginalFileName, xfrItem.Code, true);
+            soProps.SetValue(PropertyID.Xm8OriginalFilename, xfrItem.Code, true);
             smartObject.SourceApplication = "Jalterel";
             smartObject.DestinationApplication = "Jalterel";
             // An empty profile code is sent as "00" so the property is never blank.

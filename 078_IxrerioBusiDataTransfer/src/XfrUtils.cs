@@ -212,7 +212,7 @@ namespace Ixrerio.Busi.DataTransfer
             {
                 // A regular Estimate is tried first and a Summary only if no estimate matches, so
                 // an estimate wins when both exist.
-                if (xm8State.Xm8Tables.Estimate.GetByXn(xnID, xnID2, ProjectType.Estimate, isQR, out estRec) &&
+                if (xm8State.Xm8Tables.Estimate.GetByXn(xnID, xnID2, ProjectType.Standard, isQR, out estRec) &&
                     (estRec != null))
                 {
                     return true;
@@ -259,7 +259,7 @@ namespace Ixrerio.Busi.DataTransfer
                 estTable.FilterDoc = new ProjFilterDoc
                 {
                     FilterOff = false,
-                    FilterType = ProjFilterTypeEnum.Claim,
+                    FilterType = ProjFilterTypeEnum.ClaimNumber,
                     UseSearch = true,
                     Valuations = false,
                     XactInfos = false,
@@ -278,7 +278,7 @@ namespace Ixrerio.Busi.DataTransfer
                 {
                     foreach (EstimateSelectionItem selItem in selItems)
                     {
-                        if (estTable.FilteredGet(selItem.Profile, selItem.Name, ref estRec) && (estRec != null))
+                        if (estTable.FilteredGet(selItem.Profile, selItem.Name, out estRec) && (estRec != null))
                         {
                             // An empty id on either side counts as a wildcard. A claim match is
                             // rejected only when both sides have an id and the ids differ.
@@ -639,7 +639,7 @@ namespace Ixrerio.Busi.DataTransfer
             // Read-only estimates and project types other than Estimate or Summary never have
             // their price list changed automatically.
             if (estData == null || estData.IsReadOnlyStatus() ||
-                (estData.Info.ProjType != ProjectType.Estimate &&
+                (estData.Info.ProjType != ProjectType.Standard &&
                  estData.Info.ProjType != ProjectType.Summary))
                 return;
 
@@ -668,7 +668,7 @@ namespace Ixrerio.Busi.DataTransfer
 
                 // When no country is set, it is guessed from the state abbreviation and defaults
                 // to USA.
-                if (countryType == CountryType.NotSet)
+                if (countryType == CountryType.UNKNOWN)
                 {
                     if (adr.State.Length > 0)
                     {
@@ -693,7 +693,7 @@ namespace Ixrerio.Busi.DataTransfer
                     // shorter than three characters would throw here.
                     postalCodeToUse = postalCode.Substring(0, 3);
                 }
-                else if (countryType == CountryType.United_Kingdom)
+                else if (countryType == CountryType.UK)
                 {
                     // UK codes get a space before the last three characters, so "SW1A1AA" (seven
                     // characters) becomes "SW1A 1AA".
@@ -704,7 +704,7 @@ namespace Ixrerio.Busi.DataTransfer
 
                 XEZipCodeRecord rec = new XEZipCodeRecord();
 
-                foundZipCode = estData.Xm8State.GetZipCodeRecord(countryType, postalCodeToUse, ref rec);
+                foundZipCode = estData.Xm8State.GetZipCodeRecord(countryType, postalCodeToUse, out rec);
 
                 if (foundZipCode)
                 {
@@ -761,7 +761,7 @@ namespace Ixrerio.Busi.DataTransfer
                             if (string.IsNullOrEmpty(estData.Prm.Jurisdiction) && prmJurisdiction.CompareTo(RS.SMARTFIELD_NONE_ITEM) != 0)
                             {
                                 JurisdictionDoc jd = null;
-                                if (plDoc.Jurisdictions.Get(prmJurisdiction, ref jd))
+                                if (plDoc.Jurisdictions.Get(prmJurisdiction, out jd))
                                 {
                                     prmInfo.Jurisdiction = prmJurisdiction;
                                 }
@@ -811,9 +811,9 @@ namespace Ixrerio.Busi.DataTransfer
 
             PropertyList so_props = so.Properties;
             so_props.Add(new Property(PropertyID.Type, RS.SMOBJ_TYPE_PACK_OUT));
-            so_props.Add(new Property(PropertyID.Claim, doc.InsuredInfo.ClaimNumber));
+            so_props.Add(new Property(PropertyID.ClaimNum, doc.InsuredInfo.ClaimNumber));
             so_props.Add(new Property(PropertyID.InsuredName, doc.InsuredInfo.InsuredName));
-            so.Create(DirectoryType.OutBox, xm8state.CoreTables);
+            so.Create(DirectoryType.Outbox, xm8state.CoreTables);
         }
 
         /// <summary>
@@ -859,9 +859,9 @@ namespace Ixrerio.Busi.DataTransfer
             so_props.Add(new Property(PropertyID.Profile, estData.Info.ProfileCode));
             so_props.Add(new Property(PropertyID.Name, estData.Info.ProjCode));
             if (!XWDateTime.IsNullOrEmpty(estData.Adm.DateOfLoss))
-                so_props.Add(new Property(PropertyID.LossDate, estData.Adm.DateOfLoss.DateTime.ToUniversalTime().ToString("o")));
+                so_props.Add(new Property(PropertyID.DateOfLoss, estData.Adm.DateOfLoss.DateTime.ToUniversalTime().ToString("o")));
             if (estData.Adm.CoverageLossInfo.Claim.Length > 0)
-                so_props.Add(new Property(PropertyID.Claim, estData.Adm.CoverageLossInfo.GetClaimUnformatted(estData.Xm8State.IsAvailable(AvailableEnum.AllowClaimNumberSanitization))));
+                so_props.Add(new Property(PropertyID.ClaimNum, estData.Adm.CoverageLossInfo.GetClaimUnformatted(estData.Xm8State.IsAvailable(AvailableEnum.AllowClaimNumberSanitization))));
             so_props.Add(new Property(PropertyID.Status, "FLD")); //Changing it to be XNet.cs-compliant a/o 3/25/2005
             // AND used in EstimateTransferExchg.cs in the xnet processor
 
@@ -900,14 +900,14 @@ namespace Ixrerio.Busi.DataTransfer
                     {
                         // The postal code goes into the Country property, and the receiving side
                         // depends on that id.
-                        so_props.Add(new Property(PropertyID.Country, postalCode));
+                        so_props.Add(new Property(PropertyID.PostalCode, postalCode));
                     }
                 }
             }
 
             // The smart object must be created before this point, because its record stamp is only
             // available after Create.
-            so.Create(DirectoryType.OutBox, coreTables);
+            so.Create(DirectoryType.Outbox, coreTables);
 
 
             // we store the field assignment stamp in the estimate
@@ -1898,7 +1898,7 @@ namespace Ixrerio.Busi.DataTransfer
 
                 FileInfo fi = new FileInfo(zipName);
                 XactZip xactZip = new XactZip();
-                if (!xactZip.CreateZip(exportTableTempDir, fi.FullName, ref reason))
+                if (!xactZip.CreateZip(exportTableTempDir, fi.FullName, out reason))
                 {
                     return false;
                 }

@@ -58,7 +58,8 @@ namespace Ixrerio.Busi.DataTransfer
         Overwrite,
         MergeOrRename,
         Cancel,
-        Continue
+        Continue,
+        AllowRename
     }
 
     public delegate Ixrerio.Data.ConfirmFlagEnum ConfirmEventHandler(object sender, ConfirmEventArgs e);

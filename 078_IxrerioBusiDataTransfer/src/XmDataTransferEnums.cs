@@ -62,5 +62,5 @@ namespace Ixrerio.Busi.DataTransfer
     /// <summary>
     /// XactNet is the only destination for which CreateXnetSendFiles builds a smart object.
     /// </summary>
-    public enum XfrDestinationType { None, Path, XactNet, Table, Online}
+    public enum XfrDestinationType { None, Path, XactNet, Table, Online, File, Stream, OtherXfrFile, OpenProfile }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Core.Data;
+using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Data;
 using Ixrerio.Interface.ITables;

@@ -16,11 +16,11 @@ namespace Ixrerio.Busi
 			switch (type)
 			{
 				case AdminContactType.ClaimRep:
-					return ContactTypeEnum.Adjuster;
+					return ContactTypeEnum.ClaimRep;
 				case AdminContactType.Estimator:
 					return ContactTypeEnum.Estimator;
 			}
-			return ContactTypeEnum.None;
+			return ContactTypeEnum.Unknown;
 		}
 
 		/// <summary>

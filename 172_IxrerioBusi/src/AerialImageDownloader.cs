@@ -15,8 +15,6 @@ using Ixrerio.Busi.EstimateData;
 using Core.Interface.ITables;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
-using Core.Sys.Culture;
-using Core.Sys.ExchangeMessage;
 using Core.Interface.IDatabase;
 
 namespace Ixrerio.Busi
@@ -85,7 +83,7 @@ namespace Ixrerio.Busi
             bool isTemporary;
             var iniFile = coreState.CoreTables;
             _xnAddress = IniFileRecord.GetXactNetAddress(iniFile, out isTemporary);
-            IniFileRecord.GetXactNetEnvironment(iniFile, ref _xnEnvironment);
+            IniFileRecord.GetXactNetEnvironment(iniFile, out _xnEnvironment);
             _keyCode = IniFileRecord.FormatCDKey(IniFileRecord.GetCDKey(iniFile));
             _ipAddresses = GetXAIPAddress(coreState);        
         }
@@ -494,12 +492,12 @@ namespace Ixrerio.Busi
                     }
                     catch (Exception)
                     {
-                        url = Urls.GetURL(UrlEnum.Help, UrlPrefixEnum.HTTPS, BuildProductEnum.Undefined);
+                        url = Urls.GetURL(UrlEnum.Helps, UrlPrefixEnum.HTTPS, BuildProductEnum.Undefined);
                     }
                 }
                 else
                 {
-                    url = Urls.GetURL(UrlEnum.Help, UrlPrefixEnum.HTTPS, BuildProductEnum.Undefined);
+                    url = Urls.GetURL(UrlEnum.Helps, UrlPrefixEnum.HTTPS, BuildProductEnum.Undefined);
                 }
                 onComplete(url);
             });        

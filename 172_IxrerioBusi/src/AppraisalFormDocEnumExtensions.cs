@@ -16,12 +16,12 @@ namespace Ixrerio.Busi
 		public static YesNoEnum YesNoDisplayToEnum([NotNull] string value)
 		{
 			if (value.Equals(Strings.GetYesNoDisplay(false)))
-				return YesNoEnum.No;
+				return YesNoEnum.NO;
 
 			if (value.Equals(Strings.GetYesNoDisplay(true)))
-				return YesNoEnum.Yes;
+				return YesNoEnum.YES;
 
-			return YesNoEnum.None;
+			return YesNoEnum.EMPTY;
 		}
 		#endregion
 
@@ -33,21 +33,21 @@ namespace Ixrerio.Busi
 		public static ClaimValidityEnum ClaimValidityDisplayToEnum([NotNull] string value)
 		{
 			if (value.Equals(RS.PART_REPUDIATED))
-				return ClaimValidityEnum.PartRepudiated;
+				return ClaimValidityEnum.PART_REPUDIATED;
 
 			if (value.Equals(RS.REFER))
-				return ClaimValidityEnum.Refer;
+				return ClaimValidityEnum.REFER;
 
 			if (value.Equals(RS.REPUDIATED))
-				return ClaimValidityEnum.Repudiate;
+				return ClaimValidityEnum.REPUDIATED;
 
 			if (value.Equals(RS.VALID))
-				return ClaimValidityEnum.Valid;
+				return ClaimValidityEnum.VALID;
 
 			if (value.Equals(RS.WITHDRAWN))
-				return ClaimValidityEnum.Withdrawn;
+				return ClaimValidityEnum.WITHDRAWN;
 
-			return ClaimValidityEnum.None;
+			return ClaimValidityEnum.EMPTY;
 		}
 
 		/// <summary>
@@ -58,25 +58,25 @@ namespace Ixrerio.Busi
 		{
 			switch (value)
 			{
-				case ClaimValidityReferOptionsEnum.InspectOnly:
+				case ClaimValidityReferOptionsEnum.INSPECT_ONLY:
 					return DataRS.INSPECT_ONLY;
 
-				case ClaimValidityReferOptionsEnum.RoofInspectionRequired:
+				case ClaimValidityReferOptionsEnum.ROOF_INSPECTION_REQUIRED:
 					return DataRS.ROOF_INSPECTION_REQUIRED;
 
-				case ClaimValidityReferOptionsEnum.CustomerSpecificReferral:
+				case ClaimValidityReferOptionsEnum.CUSTOMER_SPECIFIC_REFERRAL:
 					return DataRS.CUSTOMER_SPECIFIC_REFERRAL;
 
-				case ClaimValidityReferOptionsEnum.UnableToMakeDecision:
+				case ClaimValidityReferOptionsEnum.UNABLE_TO_MAKE_A_DECISION:
 					return DataRS.UNABLE_TO_MAKE_A_DECISION;
 
-				case ClaimValidityReferOptionsEnum.TraceAndAccessRequired:
+				case ClaimValidityReferOptionsEnum.TRACE_AND_ACCESS_REQUIRED:
 					return DataRS.TRACE_AND_ACCESS_REQUIRED;
 
-				case ClaimValidityReferOptionsEnum.DryingOutRequired:
+				case ClaimValidityReferOptionsEnum.DRYING_OUT_REQUIRED:
 					return DataRS.DRYING_OUT_REQUIRED;
 
-				case ClaimValidityReferOptionsEnum.CircumstancesInconsistent:
+				case ClaimValidityReferOptionsEnum.CIRCUMSTANCES_INCONSISTENT:
 					return DataRS.CIRCUMSTANCES_INCONSISTENT;
 			}
 
@@ -90,27 +90,27 @@ namespace Ixrerio.Busi
 		public static ClaimValidityReferOptionsEnum ClaimValidityReferOptionsDisplayToEnum([NotNull] string value)
 		{
 			if (value.Equals(DataRS.INSPECT_ONLY))
-				return ClaimValidityReferOptionsEnum.InspectOnly;
+				return ClaimValidityReferOptionsEnum.INSPECT_ONLY;
 
 			if (value.Equals(DataRS.ROOF_INSPECTION_REQUIRED))
-				return ClaimValidityReferOptionsEnum.RoofInspectionRequired;
+				return ClaimValidityReferOptionsEnum.ROOF_INSPECTION_REQUIRED;
 
 			if (value.Equals(DataRS.CUSTOMER_SPECIFIC_REFERRAL))
-				return ClaimValidityReferOptionsEnum.CustomerSpecificReferral;
+				return ClaimValidityReferOptionsEnum.CUSTOMER_SPECIFIC_REFERRAL;
 
 			if (value.Equals(DataRS.UNABLE_TO_MAKE_A_DECISION))
-				return ClaimValidityReferOptionsEnum.UnableToMakeDecision;
+				return ClaimValidityReferOptionsEnum.UNABLE_TO_MAKE_A_DECISION;
 
 			if (value.Equals(DataRS.TRACE_AND_ACCESS_REQUIRED))
-				return ClaimValidityReferOptionsEnum.TraceAndAccessRequired;
+				return ClaimValidityReferOptionsEnum.TRACE_AND_ACCESS_REQUIRED;
 
 			if (value.Equals(DataRS.DRYING_OUT_REQUIRED))
-				return ClaimValidityReferOptionsEnum.DryingOutRequired;
+				return ClaimValidityReferOptionsEnum.DRYING_OUT_REQUIRED;
 
 			if (value.Equals(DataRS.CIRCUMSTANCES_INCONSISTENT))
-				return ClaimValidityReferOptionsEnum.CircumstancesInconsistent;
+				return ClaimValidityReferOptionsEnum.CIRCUMSTANCES_INCONSISTENT;
 
-			return ClaimValidityReferOptionsEnum.None;
+			return ClaimValidityReferOptionsEnum.EMPTY;
 		}
 
 		/// <summary>
@@ -121,10 +121,10 @@ namespace Ixrerio.Busi
 		{
 			switch (value)
 			{
-				case ClaimValidityValidOptionsEnum.LikelyToExceedDA:
+				case ClaimValidityValidOptionsEnum.LIKELY_TO_EXCEED_DA:
 					return DataRS.LIKELY_TO_EXCEED_DA;
 
-				case ClaimValidityValidOptionsEnum.UnlikelyToExceedDA:
+				case ClaimValidityValidOptionsEnum.UNLIKELY_TO_EXCEED_DA:
 					return DataRS.UNLIKELY_TO_EXCEED_DA;
 			}
 
@@ -134,12 +134,12 @@ namespace Ixrerio.Busi
 		public static ClaimValidityValidOptionsEnum ClaimValidityValidOptionsDisplayToEnum([NotNull] string value)
 		{
 			if (value.Equals(DataRS.LIKELY_TO_EXCEED_DA))
-				return ClaimValidityValidOptionsEnum.LikelyToExceedDA;
+				return ClaimValidityValidOptionsEnum.LIKELY_TO_EXCEED_DA;
 
 			if (value.Equals(DataRS.UNLIKELY_TO_EXCEED_DA))
-				return ClaimValidityValidOptionsEnum.UnlikelyToExceedDA;
+				return ClaimValidityValidOptionsEnum.UNLIKELY_TO_EXCEED_DA;
 
-			return ClaimValidityValidOptionsEnum.None;
+			return ClaimValidityValidOptionsEnum.EMPTY;
 		}
 		#endregion
 
@@ -151,20 +151,20 @@ namespace Ixrerio.Busi
 				return MethodOfSettlementEnum.NoRepairs;
 
 			if (value.Equals(RS.DIY))
-				return MethodOfSettlementEnum.Diy;
+				return MethodOfSettlementEnum.DIY;
 
 			// An explicit None text gives None, while unrecognised text gives NotSet. Callers can
 			// use this to tell "chosen none" from "not chosen".
 			if (value.Equals(RS.NONE))
-				return MethodOfSettlementEnum.None;
+				return MethodOfSettlementEnum.NONE;
 
 			if (value.Equals(RS.OWN_CONTRACTOR))
-				return MethodOfSettlementEnum.OwnerContractor;
+				return MethodOfSettlementEnum.OWN_CONTRACTOR;
 
 			if (value.Equals(RS.ROK))
-				return MethodOfSettlementEnum.Rok;
+				return MethodOfSettlementEnum.ROK;
 
-			return MethodOfSettlementEnum.NotSet;
+			return MethodOfSettlementEnum.EMPTY;
 		}
 		#endregion
 
@@ -175,12 +175,12 @@ namespace Ixrerio.Busi
 		public static InspectionTypeEnum InspectionTypeDisplayToEnum(string value)
 		{
 			if (value.Equals(RS.INSPECTION_ONLY))
-				return InspectionTypeEnum.Inspection;
+				return InspectionTypeEnum.INSPECTION_ONLY;
 
 			if (value.Equals(RS.INSPECTION_AND_REPAIR))
-				return InspectionTypeEnum.InspectionAndRepair;
+				return InspectionTypeEnum.INSPECTION_AND_REPAIR;
 
-			return InspectionTypeEnum.None;
+			return InspectionTypeEnum.EMPTY;
 		}
 		#endregion
 	}

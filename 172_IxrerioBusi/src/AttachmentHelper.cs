@@ -27,6 +27,8 @@ using System.Linq;
 using Ixrerio.Data;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Extensions.ProjDoc;
+using RS = Ixrerio.Data.Res.RS;
+using XactZip = Core.Sys.Zip.XactZip;
 
 
 namespace Ixrerio.Busi
@@ -169,7 +171,7 @@ namespace Ixrerio.Busi
 			// yields null bytes, and the title is then null.
 			Func<XactZip, byte[]> loadCore =
 				zip =>
-				zip.Load(SysFile.ReadAllBytes(file), ref ignored)
+				zip.Load(SysFile.ReadAllBytes(file), out ignored)
 					? zip.ReadFile("docProps\\core.xml")
 					: null;
 

@@ -1,4 +1,3 @@
-using Ixrerio.Data.Attachments;
 
 namespace Ixrerio.Busi
 {

@@ -129,7 +129,7 @@ namespace Ixrerio.Busi
             LimitInfo li = null;
             if (projAmts != null)
             {
-                projAmts.PolicyLimitExcessInfo.GetLimitInfoByCov(cov.ID, ref li);
+                projAmts.PolicyLimitExcessInfo.GetLimitInfoByCov(cov.ID, out li);
             }
 
             if (li != null)
@@ -143,7 +143,7 @@ namespace Ixrerio.Busi
                 double overage = li.GetOverageAmount(cov.GetApplyTo() != CovApplyTo.OnlyApplyToPolicyLimit);
                 // IsZeroOrNegative is used so that small negative results count as no overage.
                 // Only positive overages raise a warning and set Overage, which otherwise stays 0.
-                if (!overage.IsZeroOrNegative())
+                if (!Jalterel.Core.Calculations.SysMath.IsZeroOrNegative(overage))
                 {
                     // Warning keys are coverage IDs as text, while sublimit keys are
                     // "covID,sublimID" (for example "7,3"), so the two kinds of key can never
@@ -186,7 +186,7 @@ namespace Ixrerio.Busi
                             subInfo.RCV = sublimInfo.RCV;
 
                             double overage = sublimInfo.GetOverageAmount(cov.GetApplyTo() != CovApplyTo.OnlyApplyToPolicyLimit);
-                            if (!overage.IsZeroOrNegative())
+                            if (!Jalterel.Core.Calculations.SysMath.IsZeroOrNegative(overage))
                             {
                                 // The sublimit key is made unique per coverage; a sublimit ID
                                 // alone could repeat across coverages.
@@ -229,7 +229,7 @@ namespace Ixrerio.Busi
                     LimitInfo li = null;
                     if (projAmts != null)
                     {
-                        projAmts.PolicyLimitExcessInfo.GetLimitInfoByCov(addlCovID, ref li); 
+                        projAmts.PolicyLimitExcessInfo.GetLimitInfoByCov(addlCovID, out li); 
                     }
 
                     if (li != null)
@@ -240,7 +240,7 @@ namespace Ixrerio.Busi
                         addlCovInfo.RCV = li.GetRCAmount(false);
 
                         double overage = li.GetOverageAmount(cov.GetApplyTo() != CovApplyTo.OnlyApplyToPolicyLimit);
-                        if (!overage.IsZeroOrNegative())
+                        if (!Jalterel.Core.Calculations.SysMath.IsZeroOrNegative(overage))
                         {
                             // An additional coverage's ID is used as a plain warning key, the same
                             // form a main coverage uses.

@@ -12,6 +12,7 @@ using Ixrerio.Busi.EstimateData;
 using Core.Data;
 using Ixrerio.Data;
 using Ixrerio.Data.Contact;
+using SysLang = Core.Sys.SysLang;
 
 namespace Ixrerio.Busi
 {

@@ -21,29 +21,29 @@ namespace Ixrerio.Busi
 
             // HO3 mode overrides the flags. It always shows Entered, Assigned, Project Completed
             // and Job Completed, and hides the rest.
-            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DisplayDateLoss) && !isHO3)
+            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DateOfLoss) && !isHO3)
                 AddDate(l, DateType.DateOfLoss, RS.IDS_ADM_DATE_OF_LOSS, RS.INS_ADM_DATE_OF_LOSS);
 
-            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DisplayDateEntered) || isHO3)
+            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DateEntered) || isHO3)
             {
                 AddDate(l, DateType.DateEntered, RS.IDS_ADM_DATE_ENTERED, RS.INS_ADM_DATE_ENTERED);
                 dateEnteredAdded = true;
             }
 
-            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DisplayDateAssigned) || isHO3)
+            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DateEstAssigned) || isHO3)
                 AddDate(l, DateType.DateAssigned, RS.IDS_ADM_DATE_EST_ASSIGNED, RS.INS_ADM_DATE_EST_ASSIGNED);
 
             // Job Contracted and Received both use DateType.DateReceived, so both entries can
             // appear in the list for the same date field with different labels.
-            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DisplayDateJobContracted) && !isHO3)
+            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DateJobContracted) && !isHO3)
                 AddDate(l, DateType.DateReceived, RS.IDS_ADM_DATE_JOB_CONTRACTED, RS.INS_ADM_DATE_JOB_CONTRACTED);
 
-            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DisplayDateReceived) && !isHO3)
+            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DateReceived) && !isHO3)
                 AddDate(l, DateType.DateReceived, RS.IDS_ADM_DATE_RECEIVED, RS.INS_ADM_DATE_RECEIVED);
 
             // An assignment forces Contacted into the list even when its flag is off, except in
             // HO3 mode.
-            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DisplayDateContacted) || isAsgn)
+            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DateContacted) || isAsgn)
             {
                 // Not shown in HO3 mode
                 if (!isHO3)
@@ -57,24 +57,24 @@ namespace Ixrerio.Busi
             if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DisplayDateInspectionBegan) && !isHO3)
                 AddDate(l, DateType.DateInspected, RS.IDS_ADM_DATE_JOB_BEGAN, RS.INS_ADM_DATE_JOB_BEGAN);
 
-            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DisplayDateInspected) && !isHO3)
+            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DateInspected) && !isHO3)
                 AddDate(l, DateType.DateInspected, RS.IDS_ADM_DATE_INSPECTED, RS.INS_ADM_DATE_INSPECTED);
 
             if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DisplayDateInspectionCompleted) || isHO3)
                 AddDate(l, DateType.DateJobCompleted, RS.IDS_ADM_DATE_JOB_COMPLETED, RS.INS_ADM_DATE_JOB_COMPLETED);
 
-            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DisplayDateContentsCompleted) && !isHO3)
+            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DateContentsCompleted) && !isHO3)
                 AddDate(l, DateType.DateContentsCompleted, RS.IDS_ADM_DATE_CONTENTS_COMPLETED, RS.INS_ADM_DATE_CONTENTS_COMPLETED);
 
-            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DisplayDateProjectedStart) && !isHO3)
+            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DateProjectedStart) && !isHO3)
                 AddDate(l, DateType.DateProjectedStart, RS.IDS_ADM_DATE_PROJECTED_START, RS.INS_ADM_DATE_PROJECTED_START);
 
-            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DisplayDateProjectedComplete) && !isHO3)
+            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DateProjectedComplete) && !isHO3)
                 AddDate(l, DateType.DateProjectedComplete, RS.IDS_ADM_DATE_PROJECTED_COMPLETE, RS.INS_ADM_DATE_PROJECTED_COMPLETE);
 
             // This adds Date Entered last only when it was not added above. The condition repeats
             // the earlier flag check, so the branch is never taken.
-            if (!dateEnteredAdded && xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DisplayDateEntered) && !isHO3)
+            if (!dateEnteredAdded && xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DateEntered) && !isHO3)
                 AddDate(l, DateType.DateEntered, RS.IDS_ADM_DATE_ENTERED, RS.INS_ADM_DATE_ENTERED);
 
             return l;

@@ -1,5 +1,5 @@
 using System.ServiceModel;
-using Ixrerio.Busi.XCMilUpdateMgr;
+using static Ixrerio.Busi.XCMilUpdateMgr;
 
 namespace Ixrerio.Busi
 {

@@ -2,7 +2,6 @@ namespace Ixrerio.Busi
 {
 	using System;
 	using Ixrerio.Busi.EstimateData;
-	using Jalterel.Core.Project.EFileTransfer;
 	using Ixrerio.Data.ProjDoc;
 	using System.IO;
 	using System.Net;
@@ -27,6 +26,7 @@ namespace Ixrerio.Busi
     using Core.Sys.Extensions;
     using System.Xml.Linq;
     using System.Linq;
+    using CountryCode = Jalterel.Core.Project.Busi.CountryCode;
 
     public class DirectSupplier
 	{

@@ -16,6 +16,7 @@ using Ixrerio.Busi.Transfer;
 using Core.Busi;
 using Microsoft.Office.Interop.Excel;
 using DataTable = System.Data.DataTable;
+using ItemType = Ixrerio.Data.ProjDoc.ItemType;
 
 namespace Ixrerio.Busi
 {
@@ -60,7 +61,7 @@ namespace Ixrerio.Busi
       Col_DeprType = RS.DEPRECIATION_TYPE1;
       Col_DeprAmount = RS.CCTE_DEPRECIATION_AMOUNT;
       Col_ACV = RS.ACV;
-      Col_Coverage = RS.COVERAGE;
+      Col_Coverage = Jalterel.Core.ResourceStrings.Data.RS.COVERAGE;
       Col_Tax = RS.TAX;
       Col_Replace = RS.REPLACE;
       Col_Owner = RS.OWNER;
@@ -148,7 +149,7 @@ namespace Ixrerio.Busi
             AddNotes( table, row, item );
             table.Rows.Add( row );
           }
-        } while( item.GetNextSibling( ref item ));
+        } while( item.GetNextSibling( out item ));
       }
     }
 
@@ -204,15 +205,15 @@ namespace Ixrerio.Busi
       row[Col_DeprRecoverable] = YesNoFromBool( trItem.Recoverable );
       // Other depreciation types leave the column empty (DBNull).
       switch( trItem.DeprecType) {
-      case DeprecType.AGE:
+      case DeprecType.Age:
         row[Col_DeprType] = RS.DEPRECIATE_BY_AGE;
         break;
 
-      case DeprecType.AMT:
+      case DeprecType.Amount:
         row[Col_DeprType] = RS.DEPRECIATE_BY_AMOUNT;
         break;
 
-      case DeprecType.PERCENT:
+      case DeprecType.Percent:
         row[Col_DeprType] = RS.DEPRECIATE_BY_PERCENT;
         break;
 
@@ -287,7 +288,7 @@ namespace Ixrerio.Busi
         return false;
       }
       var status = trItem.GetFromLinObj( _ed, item, null, ItemFlags.CopyAll );
-      if ( status != ErrorStatus.OK || ( _ed.Ewd2Communicate != null && !_ed.Ewd2Communicate.IsItemInViewFilter( trItem ))) {
+      if ( status != ErrorStatus.Success || ( _ed.Ewd2Communicate != null && !_ed.Ewd2Communicate.IsItemInViewFilter( trItem ))) {
         return false;
       }
 
@@ -341,7 +342,7 @@ namespace Ixrerio.Busi
           var cell = new ExcelCellDoc();
           cell.Value = table.Columns[i].Caption;
           cell.Column = i - 1;
-          cell.Format = CellFormatType.Text;
+          cell.Format = CellFormatType.String;
           cell.Alignment = ColumnAlignment.Center;
           headerRow.Cells.Add( cell );
         }
@@ -354,7 +355,7 @@ namespace Ixrerio.Busi
             var cell = new ExcelCellDoc();
             cell.Value = rows[i][table.Columns[j].Caption].ToString();
             cell.Column = j - 1;
-            cell.Format = CellFormatType.Text;
+            cell.Format = CellFormatType.String;
             cell.Alignment = ColumnAlignment.Center;
             if ( isExcluded ) {
               cell.TextStyle = ExcelCellTextStyle.Excluded;

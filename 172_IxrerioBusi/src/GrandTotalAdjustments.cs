@@ -14,6 +14,7 @@ using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using System.Collections.Generic;
 using System.Linq;
+using AuditType = Ixrerio.Data.ProjDoc.AuditType;
 
 namespace Ixrerio.Busi
 {
@@ -367,7 +368,7 @@ namespace Ixrerio.Busi
             // costs if that party repairs everything.
             tempEstData.ChangeItemsToMatchRepairedBy(isHomeowner ? RepairedBy.Homeowner : RepairedBy.Contractor, true);
 
-            ProjAmounts projAmounts = new ProjAmounts(tempEstData, tempEstData.GetGeneralDataProvider(), tempEstData.GetGeneralDataProvider().GetCompanyType(), ProjAmountsIgnore.None, null);
+            ProjAmounts projAmounts = new ProjAmounts(tempEstData, tempEstData.GetGeneralDataProvider(), tempEstData.GetGeneralDataProvider().GetCompanyType(), ProjAmountsIgnore.IgnoreNone, null);
             projAmounts.Accumulate();
 
             return projAmounts.ReportTots.GrandTotal;
@@ -535,8 +536,8 @@ namespace Ixrerio.Busi
             // The fee is fixed, untaxed, has no add-ons and is read-only, so its amount matches
             // Adjustment exactly.
             feeDoc.ReadOnly = true;
-            feeDoc.CalculationType = PermitFeeCalcType.Fixed;
-            feeDoc.TaxAsType = PermitFeeTaxAsType.NoSalesTax;
+            feeDoc.CalculationType = PermitFeeCalcType.Flat;
+            feeDoc.TaxAsType = PermitFeeTaxAsType.None;
             feeDoc.ApplyAddons = false;
 
             // The fee is tied to the first coverage. With no coverages, KnownCoverageID is left as

@@ -1,6 +1,6 @@
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 
 namespace Ixrerio.Busi
 {

@@ -1,23 +1,15 @@
 using Core.Sys;
 using System.Windows;
-using Jalterel.Core.Collections.EstimateItems;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project;
-using Jalterel.Core.Project.Calculations.Variables;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.EstimateData.Reports.Packaging;
 using Ixrerio.Busi.Inspections;
 using Ixrerio.Busi.PL;
-using Ixrerio.Busi.PL.Package;
-using Ixrerio.Busi.DradatiaCache;
 using Ixrerio.Data;
-using Ixrerio.Data.ProjPL;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
-using Dradatia.Busi.Pricing;
-using Dradatia.Busi.Pricing.Constants;
 
 namespace Ixrerio.Busi
 {

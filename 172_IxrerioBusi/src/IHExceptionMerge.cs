@@ -21,7 +21,7 @@ namespace Ixrerio.Busi
             IHExceptionBaseDoc exceptionDoc = null;
             // With no exceptions, or an exception document holding no children, the original
             // hierarchy is returned as is.
-            if(exceptions == null ||!exceptions.TheDoc.GetFirst(ref exceptionDoc)) return originalDoc;
+            if(exceptions == null ||!exceptions.TheDoc.GetFirst(out exceptionDoc)) return originalDoc;
 
             return ProcessDoc(originalDoc, exceptions);
         }

@@ -6,11 +6,10 @@ using System.Text;
 using Core.Data;
 using Core.Data.ContentsScope;
 using Core.Data.Estimation;
-using Core.Data.SollaTro;
+using Core.Data.ContentsMobile;
 using Core.Interface.IDatabase;
 using Core.Sys;
 using Ixrerio.Busi.Collaboration;
-using Ixrerio.Busi.Comparables;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PL;
@@ -20,6 +19,8 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Busi.Monetary;
+using ItemDoc = Core.Data.ContentsMobile.ItemDoc;
+using ItemType = Ixrerio.Data.ProjDoc.ItemType;
 
 namespace Ixrerio.Busi
 {
@@ -195,7 +196,7 @@ namespace Ixrerio.Busi
             //get a default item
             var srcFromMIL = new SearchResultItem
                                  {
-                                     GroupID = SearchResultItem.GetContentsGroupId(CountryType.US),
+                                     GroupID = SearchResultItem.GetContentsGroupId(CountryType.USA),
                                      VendorID = -1,
                                      ItemID = -1
                                  };

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using Ixrerio.Data;
-using Ixrerio.Data.Inspections;
-using Core.Sys.Net;
 using Core.Sys.ScaledXML;
 using Core.Sys;
 using Core.Data;
@@ -12,7 +10,6 @@ using System.Web;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Data.ClaimDoc;
-using Ixrerio.Data.ContactDoc;
 
 namespace Ixrerio.Busi
 {

@@ -9,11 +9,9 @@ using Core.Sys;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Ixrerio.Busi.ProjDoc;
 using Ixrerio.Busi.Search;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
-using XCExportStatusCodes = Core.Data.XactNet.XCExportStatusCodes;
 
 namespace Ixrerio.Busi
 {

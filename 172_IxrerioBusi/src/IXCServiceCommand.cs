@@ -1,7 +1,7 @@
 using System;
 using System.ServiceModel;
 using Core.Sys;
-using Ixrerio.Busi.XCMilUpdateMgr;
+using static Ixrerio.Busi.XCMilUpdateMgr;
 
 namespace Ixrerio.Busi
 {

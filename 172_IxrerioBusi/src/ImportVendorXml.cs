@@ -26,6 +26,12 @@ using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Busi.XssCache;
 using System.Web;
+using AuditType = Ixrerio.Data.ProjDoc.AuditType;
+using ErrorStatus = Ixrerio.Busi.Transfer.ErrorStatus;
+using ItemAutoCreatedType = Ixrerio.Data.ProjDoc.ItemAutoCreatedType;
+using ItemFlags = Ixrerio.Busi.Transfer.ItemFlags;
+using LinInsertSource = Ixrerio.Busi.EstimateData.LinInsertSource;
+using SysLang = Core.Sys.SysLang;
 
 namespace Ixrerio.Busi
 {
@@ -61,7 +67,7 @@ namespace Ixrerio.Busi
             {
                 // The culture variable is overwritten by reference with the supported default
                 // language before SetCulture uses it.
-                if (SysLang.GetSupportedDefaultLanguage(culture, ref culture))
+                if (SysLang.GetSupportedDefaultLanguage(culture, out culture))
                 {
                     this.Translator = new Translator(this._edpl.ED.Xm8State);
                     this.Translator.SetCulture(culture);
@@ -85,13 +91,13 @@ namespace Ixrerio.Busi
                 // If the sketch failed, bail out now as
                 // 1) there will be import errors for the line items
                 // 2) attachment images might be attached to the sketch
-                if (status.Status <= ImportVendorErrorStatus.SomeSuccess)
+                if (status.Status <= ImportVendorErrorStatus.Warning)
                 {
                     // Import LineItems
                     try
                     {
                         this.ImportLineItems(attach.ItemsDoc, itemStatus, sketchGroupMap);
-                        if (itemStatus.Status <= ImportVendorErrorStatus.SomeSuccess)
+                        if (itemStatus.Status <= ImportVendorErrorStatus.Warning)
                         {
                             // Detached notes are imported only when no item error pushed the
                             // status past SomeSuccess; prevId -1 makes each note its own line
@@ -117,7 +123,7 @@ namespace Ixrerio.Busi
             overallStatus.CombineWith(status);
 
             // If the whole import entirely failed, then clear out all changes
-            if (status.Status >= ImportVendorErrorStatus.SomeFailure)
+            if (status.Status >= ImportVendorErrorStatus.Error)
             {
                 // Create a new edpl so the user's changes are all lost (sketch / items etc)
                 this._edpl = data.IgnoreChangesAndGetNewEdpl();
@@ -162,7 +168,7 @@ namespace Ixrerio.Busi
                 var swarnings = new List<string>();
                 try
                 {
-                    if (!document.Import(smart.Bytes(), false, ref oldIdToNewIdMap, ref serrors, ref swarnings))
+                    if (!document.Import(smart.Bytes(), false, out oldIdToNewIdMap, out serrors, out swarnings))
                     {
                         serrors.Add("Sketch import Failed.");
                     }
@@ -220,14 +226,14 @@ namespace Ixrerio.Busi
                         grouping = this.GetGrouping(ed, note);
 
                     var importNote = Note.CreateNote(ed, newId, prevId, grouping.ID);
-                    importNote.RtfDescription = RtfParser.PlainTextToRtfWithFirstPartBolded("", note.Text);
+                    importNote.RtfDescription = SysConvert.PlainTextToRtfWithFirstPartBolded("", note.Text);
                     importNote.IsInternal = note.InternalNote;
                     // prevId below zero means there is no parent item; the note becomes a
                     // standalone line rather than being attached.
                     if (detachedNote && prevId < 0)
                     {
                         newItem = TransferItemDoc.Create();
-                        newItem.Type = Jalterel.Core.Project.TransferItemType.LinObject;
+                        newItem.Type = Jalterel.Core.Project.TransferItemType.Item;
                         importNote.SaveNoteToTransferItem(newItem);
                         ed.LIN_AppendItem(grouping.ID, newId, newItem.ToContainer(), 0);
                     }
@@ -646,8 +652,8 @@ namespace Ixrerio.Busi
                         this._edpl.ED.ProjectAuditTrail(AuditType.VendorExchange, RS.AUDIT_VENDOR_EXCHANGE_IMPORT_ATTACH(docStatus.DocsImported, docStatus.PhotosImported, vendorName));
                     }
                     return;
-                case ImportVendorErrorStatus.SomeSuccess:
-                case ImportVendorErrorStatus.SomeFailure:
+                case ImportVendorErrorStatus.Warning:
+                case ImportVendorErrorStatus.Error:
                     // When statuses are partial and nothing at all was imported, a single failure
                     // entry with the combined messages is written instead.
                     if (overallStatus.TotalImported > 0)

@@ -49,7 +49,7 @@ namespace Ixrerio.Busi
                 case LCMChoice.BSC:
                     description = RS.PTD_BSC;
                     break;
-                case LCMChoice.NNE:
+                case LCMChoice.None:
                     description = RS.NONE;
                     break;
                 default:

@@ -6,6 +6,7 @@ using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Data;
 using Ixrerio.Interface.ITables;
+using InstanceType = Core.Data.InstanceType;
 
 namespace Ixrerio.Busi
 {
@@ -209,7 +210,7 @@ namespace Ixrerio.Busi
             }
             else
             {
-               if(allowSwapLicense && assignments.GetFirst(ref assignment))
+               if(allowSwapLicense && assignments.GetFirst(out assignment))
                {
                   assignments.Remove(assignment);
                   assignments.Add(new LicenseAssignmentDoc { UserID = userID });
@@ -386,7 +387,7 @@ namespace Ixrerio.Busi
             if (!userTable.GetByXid(InstanceType.System, xid, ref userRecs) || userRecs.Count == 0)
             {
                //Set a preference for a user with an xid that matches the instance type
-               if(!userTable.GetByXid(instanceType, xid, ref userRecs) || userRecs.Count == 0)
+               if(!userTable.GetByXid(instanceType, xid, out userRecs) || userRecs.Count == 0)
                {
                   //USER NOT FOUND, check inside AlternateLogin
                   string search = loginCredential;
@@ -490,7 +491,7 @@ namespace Ixrerio.Busi
                   if(userToAdd.Length > 8)
                      userToAdd = userToAdd.Substring(0, 8);
 
-                  if(userTable.GetByLogin(instanceType, UserLoginTypeEnum.Xid, loginCredential, ref userRecs) && userRecs.Count > 0)
+                  if(userTable.GetByLogin(instanceType, UserLoginTypeEnum.Xid, loginCredential, out userRecs) && userRecs.Count > 0)
                   {
                      if(!CheckCrcAndChangeUser(userRecs[0], out reason, loginCredential))
                      {
@@ -499,7 +500,7 @@ namespace Ixrerio.Busi
 
                      _userIsAssociatedToXid = true;
                   }
-                  else if(userTable.GetByLogin(instanceType, UserLoginTypeEnum.Alternate, loginCredential, ref userRecs) && userRecs.Count > 0)
+                  else if(userTable.GetByLogin(instanceType, UserLoginTypeEnum.Alternate, loginCredential, out userRecs) && userRecs.Count > 0)
                   {
                      if(!CheckCrcAndChangeUser(userRecs[0], out reason, loginCredential))
                      {
@@ -581,7 +582,7 @@ namespace Ixrerio.Busi
                }
                else
                {
-                  if (userTable.GetByLogin(instanceType, UserLoginTypeEnum.Xid, loginCredential, ref userRecs) && userRecs.Count > 0)
+                  if (userTable.GetByLogin(instanceType, UserLoginTypeEnum.Xid, loginCredential, out userRecs) && userRecs.Count > 0)
                   {
                      if (!CheckCrcAndChangeUser(userRecs[0], out reason, loginCredential))
                      {
@@ -591,7 +592,7 @@ namespace Ixrerio.Busi
                   }
                   else
                   {
-                     userTable.GetByLogin(instanceType, UserLoginTypeEnum.Alternate, loginCredential, ref userRecs);
+                     userTable.GetByLogin(instanceType, UserLoginTypeEnum.Alternate, loginCredential, out userRecs);
                      if (userRecs.Count < 1)
                      {
                         reason = RS.INVALID_LOGIN;

@@ -7,7 +7,6 @@ using Ixrerio.Interface.ITables;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.PLDoc;
 using System.Diagnostics.CodeAnalysis;
-using Core.Busi.XactNet;
 using System.Linq;
 using Core.Sys;
 
@@ -198,7 +197,7 @@ namespace Ixrerio.Busi
                                     {
                                         newPlData.DoubleZip = true;
                                         byte[] newZip = null;
-                                        if (newPlData.Save(ref newZip, true))
+                                        if (newPlData.Save(out newZip, true))
                                             file.Content = newZip;
                                     }
                                 }

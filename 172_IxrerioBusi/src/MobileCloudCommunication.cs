@@ -15,6 +15,7 @@ using Ixrerio.Data.Res;
 using System.Web;
 
 using Ixrerio.Interface.ITables;
+using Urls = Core.Data.Urls;
 
 namespace Ixrerio.Busi
 {
@@ -153,7 +154,7 @@ namespace Ixrerio.Busi
 
           var zip = SmartObject.CreateZip(new List<SmartObject> { smartObject });
           // content is passed by ref and overwritten on each pass through the loop.
-          if (!zip.SaveToByteArray(false, ref content))
+          if (!zip.SaveToByteArray(false, out content))
           {
             reason = "Unable to save zip file.";
             return false;

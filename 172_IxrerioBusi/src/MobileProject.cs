@@ -1,10 +1,8 @@
-using Ixrerio.Interface.XceedRemote;
 using System.ServiceModel;
 using System.Xml.Serialization;
 using Ixrerio.Interface.ITables;
 using Core.Interface.ITables;
 using Core.Data;
-using Ixrerio.Data.Common;
 
 namespace Ixrerio.Busi
 {

@@ -1,6 +1,7 @@
 using Core.Data.Enums;
 using Core.Interface.ITables;
 using Jalterel.Core.Project;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 namespace Ixrerio.Busi
 {

@@ -18,6 +18,7 @@ using Xss.Busi;
 using EstimationItemType = Core.Data.Estimation.ItemType;
 using GroupingSource = Core.Data.Estimation.GroupingSource;
 using GroupingType = Core.Data.Estimation.GroupingType;
+using MILUtils = Core.Busi.MILUtils;
 
 namespace Ixrerio.Busi
 {
@@ -194,7 +195,7 @@ namespace Ixrerio.Busi
                     item.LaborCost = _cleaningItemsCost;
                     item.Attachments.Add(new PackOutAttachment
                     {
-                        Type = PackOutAttachmentTypeEnum.Note,
+                        Type = PackOutAttachmentTypeEnum.Text,
                         Note = "Number of items cleaned: " + _cleaningItemsCount
                     });
                     item.Cat = "CGN";
@@ -244,7 +245,7 @@ namespace Ixrerio.Busi
                     switch (item.Type)
                     {
                         case ItemType.Note:
-                            attachment.Type = PackOutAttachmentTypeEnum.Note;
+                            attachment.Type = PackOutAttachmentTypeEnum.Text;
                             break;
 
                         case ItemType.Sound:
@@ -759,7 +760,7 @@ namespace Ixrerio.Busi
                                                                           });
                     break;
 
-                case PackOutAttachmentTypeEnum.Note:
+                case PackOutAttachmentTypeEnum.Text:
                     attachmentTrItem.Type = EstimationItemType.Note;
                     attachmentTrItem.ItemNote.Text = attachment.Note;
                     // Imported notes are always marked internal, whatever the source note said.

@@ -1,4 +1,3 @@
-using Ixrerio.Data.SollaTro;
 
 namespace Ixrerio.Busi
 {

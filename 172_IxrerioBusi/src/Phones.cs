@@ -1,7 +1,7 @@
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
-using Ixrerio.Data.Contact;
+using Core.Sys;
+using Core.Data.ContentsMobile;
 
 namespace Ixrerio.Busi
 {

@@ -1,5 +1,4 @@
 using System.Linq;
-using Core.Busi.Facades;
 using Core.Busi.SmartObjects;
 using Core.Data;
 using Core.Interface.IDatabase;

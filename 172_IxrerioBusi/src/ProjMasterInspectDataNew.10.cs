@@ -13,16 +13,8 @@ using Ixrerio.Busi.ProjAccum;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
-using Ixrerio.Data.LOSDoc;
-using Ixrerio.Data.LOSData;
-using Ixrerio.Data.UtilDoc;
 using Ixrerio.Busi.Monetary;
 
-using ILibResources = Ixrerio.Data.Res.ILibResources;
-using ILibResRef = Ixrerio.Data.Res.ILibResRef<Ixrerio.Data.Res.ILibResources>;
-using ILibTableQry = Ixrerio.Data.Res.ILibTableQry<Ixrerio.Data.Res.LibTableDoc<Ixrerio.Data.Res.ILibResources>,Ixrerio.Data.Res.ILibResources>;
-using LibTableDoc = Ixrerio.Data.Res.LibTableDoc<Ixrerio.Data.Res.ILibResources>;
-using Ixrerio.Busi.AnalysisDocDTO;
 using Core.Interface.ITables;
 using Sketch.Interface;
 using Ixrerio.Interface.ITables;
@@ -84,7 +76,7 @@ namespace Ixrerio.Busi
             if (TypeOfLoss.CodeIsWaterType(typeOfLossCode))
             {
                 CovLossInfoDoc.WaterLossClass waterLossClass = _estData.Adm.CoverageLossInfo.WaterLossClassType;
-                if (waterLossClass == CovLossInfoDoc.WaterLossClass.Undefined)
+                if (waterLossClass == CovLossInfoDoc.WaterLossClass.Unknown)
                 {
                     status = RequiredInputStatus.Error;
                 }
@@ -105,7 +97,7 @@ namespace Ixrerio.Busi
             if (_estData.Xm8State.IsAvailable(AvailableEnum.RoofReplacement))
             {
                 bool hasRoofing = _estData.HasRoofingItems();
-                if (hasRoofing && _estData.Adm.CoverageLossInfo.RoofDamageType == CovLossInfoDoc.RoofReplacementType.Undefined)
+                if (hasRoofing && _estData.Adm.CoverageLossInfo.RoofDamageType == CovLossInfoDoc.RoofReplacementType.Unknown)
                 {
                     status = RequiredInputStatus.Error;
                     return false;
@@ -148,7 +140,7 @@ namespace Ixrerio.Busi
             // is a water type, and the category is undefined.
             if (_estData.Xm8State.IsAvailable(AvailableEnum.ShowWaterLossClasses)
                 && TypeOfLoss.CodeIsWaterType(_estData.Adm.CoverageLossInfo.TOLCode)
-                && _estData.Adm.CoverageLossInfo.WaterLossCatType == CovLossInfoDoc.WaterLossCategory.Undefined)
+                && _estData.Adm.CoverageLossInfo.WaterLossCatType == CovLossInfoDoc.WaterLossCategory.Unknown)
             {
                 status = RequiredInputStatus.Error;
                 return false;
@@ -181,11 +173,11 @@ namespace Ixrerio.Busi
                         // undefined, when it is Refer with no refer option, or when it is Valid
                         // with no valid option.
                         if (isAvailable(AvailableEnum.XC_APP_REFERENCE_NUMBER) &&
-                            (doc.ClaimValidity == AppraisalFormDoc.ClaimValidityEnum.Undefined ||
-                             doc.ClaimValidity == AppraisalFormDoc.ClaimValidityEnum.Refer &&
-                             doc.ClaimValidityReferOptions == AppraisalFormDoc.ClaimValidityReferOptionsEnum.Undefined ||
-                             doc.ClaimValidity == AppraisalFormDoc.ClaimValidityEnum.Valid &&
-                             doc.ClaimValidityValidOptions == AppraisalFormDoc.ClaimValidityValidOptionsEnum.Undefined)
+                            (doc.ClaimValidity == AppraisalFormDoc.ClaimValidityEnum.EMPTY ||
+                             doc.ClaimValidity == AppraisalFormDoc.ClaimValidityEnum.REFER &&
+                             doc.ClaimValidityReferOptions == AppraisalFormDoc.ClaimValidityReferOptionsEnum.EMPTY ||
+                             doc.ClaimValidity == AppraisalFormDoc.ClaimValidityEnum.VALID &&
+                             doc.ClaimValidityValidOptions == AppraisalFormDoc.ClaimValidityValidOptionsEnum.EMPTY)
                         )
                         {
                             status = RequiredInputStatus.Warning;
@@ -194,7 +186,7 @@ namespace Ixrerio.Busi
                     }
                 case RequiredField.APP_METHOD_OF_SETTLEMENT:
                     {
-                        if (isAvailable(AvailableEnum.XC_APP_REFERENCE_NUMBER) && doc.MethodOfSettlement == AppraisalFormDoc.MethodOfSettlementEnum.Undefined)
+                        if (isAvailable(AvailableEnum.XC_APP_REFERENCE_NUMBER) && doc.MethodOfSettlement == AppraisalFormDoc.MethodOfSettlementEnum.EMPTY)
                         {
                             status = RequiredInputStatus.Warning;
                         }
@@ -202,7 +194,7 @@ namespace Ixrerio.Busi
                     }
                 case RequiredField.APP_TEST_FOR_ASBESTOS_REQUIRED:
                     {
-                        if (isAvailable(AvailableEnum.XC_APP_REFERENCE_NUMBER) && doc.TestForAsbestosRequired == AppraisalFormDoc.YesNoEnum.Undefined)
+                        if (isAvailable(AvailableEnum.XC_APP_REFERENCE_NUMBER) && doc.TestForAsbestosRequired == AppraisalFormDoc.YesNoEnum.EMPTY)
                         {
                             status = RequiredInputStatus.Warning;
                         }
@@ -210,7 +202,7 @@ namespace Ixrerio.Busi
                     }
                 case RequiredField.APP_INSPECTION_TYPE:
                     {
-                        if (isAvailable(AvailableEnum.XC_APP_REFERENCE_NUMBER) && doc.InspectionType == AppraisalFormDoc.InspectionTypeEnum.Undefined)
+                        if (isAvailable(AvailableEnum.XC_APP_REFERENCE_NUMBER) && doc.InspectionType == AppraisalFormDoc.InspectionTypeEnum.EMPTY)
                         {
                             status = RequiredInputStatus.Warning;
                         }
@@ -364,7 +356,7 @@ namespace Ixrerio.Busi
                 InspectBeforeDoc beftor = violation.InspectBefore;
                 // The ref out-parameter receives the matching item if it is found. Otherwise a new
                 // snapshot is created.
-                if (!beftor.GetInspectItemDocFromId(projItemId, ref inspItemDoc))
+                if (!beftor.GetInspectItemDocFromId(projItemId, out inspItemDoc))
                 {
                     inspItemDoc = GetNewInspectItemDoc(projItemId, ti);
                     beftor.Add(inspItemDoc);
@@ -857,7 +849,7 @@ namespace Ixrerio.Busi
                             {
                                 violation.AddOffendingItem(id);
                             }
-                        } while (violationDoc.InspectBefore.GetNext(inspectItemDoc, ref inspectItemDoc));
+                        } while (violationDoc.InspectBefore.GetNext(inspectItemDoc, out inspectItemDoc));
                     }
                 }
 

@@ -23,10 +23,8 @@ using Core.Busi;
 using Core.Busi.SollaTro;
 using Core.Data.ContentsScope;
 using Core.Data.SollaTro;
-using Core.Interface.IDatabase.Spel;
 using Monetary = Ixrerio.Busi.Monetary;
 using SP = Ixrerio.Busi.ProjAccum;
-using SPDat_20_21 = Ixrerio.Busi.ProjAccum.SPDat_20_21;
 
 namespace Ixrerio.Busi
 {

@@ -5,12 +5,9 @@ using Core.Data;
 using Core.Data.Estimation;
 using Core.Sys;
 using Ixrerio.Busi.EDPL;
-using Ixrerio.Busi.EDPLItemDefs;
-using Ixrerio.Busi.MonetaryConvert;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.Search;
 using Ixrerio.Busi.Transfer;
-using Ixrerio.Busi.XC;
 using Ixrerio.Data;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.InspRes;
@@ -156,7 +153,7 @@ namespace Ixrerio.Busi
 
           IDRefList refList = default(IDRefList);
           ItemReplacedByType replacedByType = default(ItemReplacedByType);
-          if (_estData.QuickLookup.GetReplacedBy(ID, ref refList, ref replacedByType))
+          if (_estData.QuickLookup.GetReplacedBy(ID, out refList, out replacedByType))
           {
              if (replacedByType == ItemReplacedByType.Upgrade)
              {
@@ -187,7 +184,7 @@ namespace Ixrerio.Busi
                 if (itemDoc.GetSummaryRef(out summaryRef))
                 {
                    int itemId = itemDoc.ID;
-                   if (_estData.Get(summaryRef.SumRef, ref sumDoc))
+                   if (_estData.Get(summaryRef.SumRef, out sumDoc))
                    {
                       if (sumDoc.FromComponent == false)
                       {
@@ -296,7 +293,7 @@ namespace Ixrerio.Busi
        }
 
        [NotNull]
-       private Violation SetViolation([NotNull] GroupingDoc grp, string ruleName, int ruleId, double maxVal, string explanation, ViolationEditor editor, string helpStringOverride, string descStringOverride, bool doNotShow, bool hideBypassField, [CanBeNull] RequiredFieldStatus requiredFieldStatus)
+       private Violation SetViolation([NotNull] GroupingDoc grp, string ruleName, int ruleId, double maxVal, string explanation, ViolationEditor editor, string helpStringOverride, string descStringOverride, bool doNotShow, bool hideBypassField, [CanBeNull] RequiredFieldStatus requiredFieldStatus = null)
        {
           // A required-field status replaces any description override the caller passed in.
           if (requiredFieldStatus != null)
@@ -369,7 +366,7 @@ namespace Ixrerio.Busi
           Core.Data.Tag itemTag = default(Core.Data.Tag);
           foreach (EstItem item in itemList)
           {
-             if (item.Tags != null && item.Tags.GetTagByName("INSP_TAG", ref itemTag))
+             if (item.Tags != null && item.Tags.GetTagByName("INSP_TAG", out itemTag))
              {
                 // Sketch flooring items are skipped unless the caller asks for them, so the same
                 // floor area is not summed twice.

@@ -27,11 +27,12 @@ namespace Ixrerio.Busi
     using Ixrerio.Data.ClaimDoc;
     using Ixrerio.Busi.PL;
     using Ixrerio.Data.PLDoc;
-    using Core.Busi.XactNet;
     using Ixrerio.Busi.EDPL;
     using System.Collections.Generic;
     using Ixrerio.Busi.XssCache;
     using Ixrerio.Data.InspRes;
+    using ComponentDoc = Ixrerio.Data.ProjDoc.ComponentDoc;
+    using RoofType = Sketch.CoreEnumerations.RoofType;
 
     public partial class ProjMasterInspectDataNew
     {
@@ -48,8 +49,8 @@ namespace Ixrerio.Busi
                 return;
             }
             this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Restored_Drywall_Overlap, 136, 0.0, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
-            double num = ProjMasterInspectDataNew.AccumulateItemsForTag("Inspect_Restored_Drywall_Overlap_1%-,SF", itemList, false);
-            double num2 = ProjMasterInspectDataNew.AccumulateItemsForTag("Inspect_Restored_Drywall_Overlap_2%-,SF", itemList, false);
+            double num = AccumulateItemsForTag("Inspect_Restored_Drywall_Overlap_1%-,SF", itemList, false);
+            double num2 = AccumulateItemsForTag("Inspect_Restored_Drywall_Overlap_2%-,SF", itemList, false);
             // Flagged only when the two tagged totals are positive and equal, e.g. 120 SF and 120
             // SF. Zero on both sides is not reported.
             if (SysMath.CompareDoubles(num, 0.0) > 0 && SysMath.CompareDoubles(num, num2) == 0)
@@ -74,8 +75,8 @@ namespace Ixrerio.Busi
                 return;
             }
             this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Rewire_RoughPlumbing, 137, 0.0, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
-            double num = ProjMasterInspectDataNew.AccumulateItemsForTag("Inspect_Rewire_RoughPlumbing_1%+,SF", itemList, false);
-            double num2 = ProjMasterInspectDataNew.AccumulateItemsForTag("Inspect_Rewire_RoughPlumbing_2%+,SF", itemList, false);
+            double num = AccumulateItemsForTag("Inspect_Rewire_RoughPlumbing_1%+,SF", itemList, false);
+            double num2 = AccumulateItemsForTag("Inspect_Rewire_RoughPlumbing_2%+,SF", itemList, false);
             // Either tagged total exceeding the floor area F is enough to flag. Groups without a
             // dimensioned F were skipped above.
             if (SysMath.CompareDoubles(num, variableValue) > 0 || SysMath.CompareDoubles(num2, variableValue) > 0)
@@ -222,7 +223,7 @@ namespace Ixrerio.Busi
                                 // The list is reused across items and refilled by reference for
                                 // each item's sketch group. It starts null, which is why the null
                                 // check follows.
-                                this._estData.SketchDocument.GetSketchObjectRoofTypes((uint)item.RefGrpId, ref list);
+                                this._estData.SketchDocument.GetSketchObjectRoofTypes((uint)item.RefGrpId, out list);
                                 if (list != null)
                                 {
                                     // A gable-family type qualifies only if no hip-family type is
@@ -297,7 +298,7 @@ namespace Ixrerio.Busi
                         {
                             if (item.InspExclusionSetting != InspectionExclusionSetting.NoInspection)
                             {
-                                this._estData.SketchDocument.GetSketchObjectRoofTypes((uint)item.RefGrpId, ref list);
+                                this._estData.SketchDocument.GetSketchObjectRoofTypes((uint)item.RefGrpId, out list);
                                 if (list != null)
                                 {
                                     // Any hip-family type is enough, even when gable types are
@@ -424,10 +425,10 @@ namespace Ixrerio.Busi
                 return;
             }
             this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Shield_Felt, 505, variableValue, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
-            double num = ProjMasterInspectDataNew.AccumulateItemsForTag("Inspect_Shield_Felt_1%+,SF", itemList, false);
-            double num2 = ProjMasterInspectDataNew.AccumulateItemsForTag("Inspect_Shield_Felt_2%+,SF", itemList, false);
-            double num3 = ProjMasterInspectDataNew.AccumulateItemsForTag("Inspect_Shield_Felt_3%-,SF", itemList, false);
-            double num4 = ProjMasterInspectDataNew.AccumulateItemsForTag("Inspect_Shield_Felt_4%-,SF", itemList, false);
+            double num = AccumulateItemsForTag("Inspect_Shield_Felt_1%+,SF", itemList, false);
+            double num2 = AccumulateItemsForTag("Inspect_Shield_Felt_2%+,SF", itemList, false);
+            double num3 = AccumulateItemsForTag("Inspect_Shield_Felt_3%-,SF", itemList, false);
+            double num4 = AccumulateItemsForTag("Inspect_Shield_Felt_4%-,SF", itemList, false);
             // Each pair must have both quantities positive and a combined quantity larger than the
             // group's SF. For example, 300 + 250 against 500 SF is flagged, while 600 + 0 is not.
             if ((SysMath.CompareDoubles(num, 0.0) > 0 && SysMath.CompareDoubles(num2, 0.0) > 0 && SysMath.CompareDoubles(num + num2, variableValue) > 0) || (SysMath.CompareDoubles(num3, 0.0) > 0 && SysMath.CompareDoubles(num4, 0.0) > 0 && SysMath.CompareDoubles(num3 + num4, variableValue) > 0))
@@ -765,7 +766,7 @@ namespace Ixrerio.Busi
                     return false;
                 }
             }
-            while (!estData.Get(nthSumLink, ref item) || (lookupTable.IsMN_ItemInRule(item.Cat, item.Sel) || otherExclusions.Contains(item.Cat)));
+            while (!estData.Get(nthSumLink, out item) || (lookupTable.IsMN_ItemInRule(item.Cat, item.Sel) || otherExclusions.Contains(item.Cat)));
             return true;
         }
 

@@ -204,7 +204,7 @@ namespace Ixrerio.Busi
         {
             // FEMA flood projects are skipped here; their policy data is checked by
             // InspectPolicyLimitAndDeductible.
-            if (_estData.Info.ProjType == ProjectType.FEMAFlood)
+            if (_estData.Info.ProjType == ProjectType.FemaFlood)
             {
                 return;
             }
@@ -274,7 +274,7 @@ namespace Ixrerio.Busi
         {
             // Only FEMA flood projects are checked, and only under the same availability
             // combination as the coverage name rule.
-            if (_estData.Info.ProjType != ProjectType.FEMAFlood)
+            if (_estData.Info.ProjType != ProjectType.FemaFlood)
             {
                 return;
             }
@@ -419,7 +419,7 @@ namespace Ixrerio.Busi
 
         public void InspectFemaFloodBasementItems([NotNull] GroupingDoc grp, List<string> rules, [NotNull] List<Violation> violations)
         {
-            if (_estData.IsReadOnly() || _estData.Info.ProjType != ProjectType.FEMAFlood)
+            if (_estData.IsReadOnly() || _estData.Info.ProjType != ProjectType.FemaFlood)
             {
                 return;
             }

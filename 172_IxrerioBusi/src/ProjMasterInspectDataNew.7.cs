@@ -3,14 +3,11 @@ using Core.Sys;
 using Core.Interface.ITables;
 using System.Collections.Generic;
 using Core.Data;
-using Core.Busi.XactNet;
-using Core.Busi.XactNet.Service;
 using Core.Interface.IDatabase;
 using System.Linq;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.PaymentTracker;
 using Ixrerio.Busi.XssCache;
-using Ixrerio.Data.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PL;
@@ -24,6 +21,7 @@ using Ixrerio.Busi.Monetary;
 using Core.Busi.SmartObjects;
 using Core.Data.ContentsScope;
 using Ixrerio.Data.InspRes;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.Busi
 {
@@ -46,7 +44,7 @@ namespace Ixrerio.Busi
             }
 
             ProjAmounts amts;
-            ProjAccumUtils.CalculateProjAmounts(_estData, ProjAmountsIgnore.All, out amts);
+            ProjAccumUtils.CalculateProjAmounts(_estData, ProjAmountsIgnore.IgnoreAll, out amts);
             // This is the shared pattern for every rule. It returns early only when the rule
             // should not run and doNotShow is false. When doNotShow is true, the rule still runs
             // and builds its violation, with doNotShow passed through to SetViolation.
@@ -282,7 +280,7 @@ namespace Ixrerio.Busi
         /// selectedTabIndex tells the editor which tab to open for the violation.
         /// </summary>
         private void InspectRequiredField([NotNull] GroupingDoc grp, List<string> rules, [NotNull] List<Violation> violations, 
-            bool femaFloodOnly, string ruleName, int ruleId, RequiredField field, ViolationEditor violationEditor, int selectedTabIndex)
+            bool femaFloodOnly, string ruleName, int ruleId, RequiredField field, ViolationEditor violationEditor, int selectedTabIndex = 0)
         {
             if (femaFloodOnly && _estData.Info.ProjType != ProjectType.FemaWindStorm)
             {
@@ -298,7 +296,7 @@ namespace Ixrerio.Busi
             
             RequiredInputStatus fieldStatus = GetRequiredInputStatus(field);
             // None means the field passed, so no violation is added.
-            if (fieldStatus == RequiredInputStatus.None)
+            if (fieldStatus == RequiredInputStatus.OK)
             {
                 return;
             }
@@ -326,7 +324,7 @@ namespace Ixrerio.Busi
             // from inside the callback, before oncomplete signals completion.
             CheckPriceListAsync(_estData.Prm.PriceList, _priceList, status =>
             {
-                if (status == RequiredInputStatus.None)
+                if (status == RequiredInputStatus.OK)
                 {
                     SysAction.RunAction(oncomplete);
                     return;
@@ -363,7 +361,7 @@ namespace Ixrerio.Busi
 
             CheckPriceListAsync(_estData.Prm.CheckPointPriceList, _edpl.CheckPointPL, status =>
             {
-                if (status == RequiredInputStatus.None)
+                if (status == RequiredInputStatus.OK)
                 {
                     SysAction.RunAction(oncomplete);
                     return;
@@ -394,7 +392,7 @@ namespace Ixrerio.Busi
 
             CheckCheckListAsync(status =>
             {
-                if (status == RequiredInputStatus.None)
+                if (status == RequiredInputStatus.OK)
                 {
                     SysAction.RunAction(oncomplete);
                     return;
@@ -437,7 +435,7 @@ namespace Ixrerio.Busi
 
             CheckAdjusterSignatureAsync(status =>
             {
-                if (status == RequiredInputStatus.None)
+                if (status == RequiredInputStatus.OK)
                 {
                     SysAction.RunAction(oncomplete);
                     return;
@@ -521,9 +519,9 @@ namespace Ixrerio.Busi
             DateTime datePlusDay = new DateTime(computerTime.Year, computerTime.Month, computerTime.Day, 23, 59, 59);
             //If the estimate date is greater than the current time plus 23:59 fill with Future Date
             if (dateAdjusted.Date > datePlusDay)
-                return RequiredInputStatus.FutureDate;
+                return RequiredInputStatus.FUTURE_DATE;
 
-            return RequiredInputStatus.None;
+            return RequiredInputStatus.OK;
         }
 
         //Check that the time is valid with the estimate zip file timezone (We need the difference between those two timezones so we can)
@@ -574,7 +572,7 @@ namespace Ixrerio.Busi
             if (dt > XWdtCurComputer)
                 return RequiredInputStatus.FutureTime;
 
-            return RequiredInputStatus.None;
+            return RequiredInputStatus.OK;
         }
         
         /// <summary>
@@ -612,7 +610,7 @@ namespace Ixrerio.Busi
             bool addressDataGood = CheckAddresses();
             if (!addressDataGood)
                 return RequiredInputStatus.AddressNotValid;
-            return RequiredInputStatus.None;
+            return RequiredInputStatus.OK;
          
         }
 
@@ -672,7 +670,7 @@ namespace Ixrerio.Busi
                     return RequiredInputStatus.AddressNotValid;
             }
 
-            return RequiredInputStatus.None;
+            return RequiredInputStatus.OK;
         }
         RequiredInputStatus CheckHomeAddressAdvancePaymentReport()
         {
@@ -687,7 +685,7 @@ namespace Ixrerio.Busi
                     return RequiredInputStatus.AddressNotValid;
             }
 
-            return RequiredInputStatus.None;
+            return RequiredInputStatus.OK;
         }
         /// <summary>
         /// Any non-empty property type passes. Whitespace-only text is not rejected.
@@ -696,7 +694,7 @@ namespace Ixrerio.Busi
         {
             var type = _estData.ClaimInfo.ReplacementCostRpt.PropertyType;
             if (!string.IsNullOrEmpty(type))
-                return RequiredInputStatus.None;
+                return RequiredInputStatus.OK;
             return RequiredInputStatus.NoPropertyId;
         }
 
@@ -710,7 +708,7 @@ namespace Ixrerio.Busi
             // non-estimate programs do not have RCV/ACV values
             if (_estData.Info.ProjType != ProjectType.FemaWindStorm)
             {
-                return RequiredInputStatus.None;
+                return RequiredInputStatus.OK;
             }
 
             CoverageDoc osCov = _estData.Adm.CoverageLossInfo.Coverages.GetFirstOtherStructures();
@@ -724,7 +722,7 @@ namespace Ixrerio.Busi
 
             if (!containsLoss || !valuesMissing)
             {
-                return RequiredInputStatus.None;
+                return RequiredInputStatus.OK;
             }
 
             return RequiredInputStatus.OptionalAcvRcv;
@@ -739,7 +737,7 @@ namespace Ixrerio.Busi
             // non-estimate programs do not have RCV/ACV values
             if (_estData.Info.ProjType != ProjectType.FemaWindStorm)
             {
-                return RequiredInputStatus.None;
+                return RequiredInputStatus.OK;
             }
 
             CoverageDoc bldgCov = _estData.Adm.CoverageLossInfo.Coverages.GetFirstStructural();
@@ -750,7 +748,7 @@ namespace Ixrerio.Busi
             bool valuesMissing = SysMath.CompareDoubles(ld.ValACV, 0.0) == 0 || SysMath.CompareDoubles(ld.ValRCV, 0.0) == 0;
             if (!containsLoss || !valuesMissing)
             {
-                return RequiredInputStatus.None;
+                return RequiredInputStatus.OK;
             }
 
             return RequiredInputStatus.OptionalAcvRcv;
@@ -764,7 +762,7 @@ namespace Ixrerio.Busi
             // non-estimate programs do not have RCV/ACV values
             if (_estData.Info.ProjType != ProjectType.FemaWindStorm)
             {
-                return RequiredInputStatus.None;
+                return RequiredInputStatus.OK;
             }
 
             CoverageDoc bldgCov = _estData.Adm.CoverageLossInfo.Coverages.GetFirstContents();
@@ -776,7 +774,7 @@ namespace Ixrerio.Busi
 
             if (!containsLoss || !valuesMissing)
             {
-                return RequiredInputStatus.None;
+                return RequiredInputStatus.OK;
             }
 
             return RequiredInputStatus.OptionalAcvRcv;

@@ -9,6 +9,7 @@ using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
+using EmailFormatting = Core.Sys.EmailFormatting;
 
 namespace Ixrerio.Busi
 {
@@ -38,7 +39,7 @@ namespace Ixrerio.Busi
                 return RequiredInputStatus.Advance_Reserve_Mismatch;   
             }
 
-            return RequiredInputStatus.None;
+            return RequiredInputStatus.OK;
         }
 
         /// <summary>Returns the total loss amount of a given coverage as recorded in the final report section</summary>
@@ -103,7 +104,7 @@ namespace Ixrerio.Busi
             // Spaces are stripped once here, so both the length check and the UK pattern match
             // below run on the compacted code; "SW1A 1AA" becomes "SW1A1AA", seven characters.
             string postal = addr.Postal.Replace(" ", "");
-            if (addr.Format == AddressFormats.CDN)
+            if (addr.Format == AddressFormats.CanadaFormat)
             {
                 // A CDN format address needs a street, a city, a state and at least five postal
                 // characters once spaces are removed. No pattern is checked for it.
@@ -120,7 +121,7 @@ namespace Ixrerio.Busi
                 // For non-CDN formats, only a Canada country relaxes the street and postal checks.
                 // Every other country, UK included, must have a street and a postal code that
                 // validates.
-                bool isUs = addr.Country != CountryType.Canada;
+                bool isUs = addr.Country != CountryType.CANADA;
 
                 // US should pass if street is blank
                 if ((addr.Street.Length == 0 && isUs) ||
@@ -181,7 +182,7 @@ namespace Ixrerio.Busi
             // Assignments whose policy number cannot be edited skip this check.
             if (_estData.Info.IsAsgn && !_estData.Xm8State.IsAvailable(AvailableEnum.LossInfoPolNum_Edit))
             {
-                return RequiredInputStatus.None;
+                return RequiredInputStatus.OK;
             }
 
             if (_estData.Xm8State.IsAvailable(AvailableEnum.lossInfoPolicyCheckValid))
@@ -192,7 +193,7 @@ namespace Ixrerio.Busi
                 return ValidProjData.CheckValidPolicyNum(_estData.Adm.CoverageLossInfo.GetPolicyUnformatted(_estData.Xm8State.IsAvailable(AvailableEnum.LossInfo_Agency)), _estData.Xm8State, _estData.Info.IsAsgn, federal);
             }
 
-            return RequiredInputStatus.None;
+            return RequiredInputStatus.OK;
         }
 
         /// <summary>Checks the Adjuster's File Number</summary>
@@ -203,7 +204,7 @@ namespace Ixrerio.Busi
             // empty value and one over 20 characters get different statuses.
             if (!_estData.Xm8State.IsAvailable(AvailableEnum.AdmAdjFileNum_Show) || _estData.Info.ProjType != ProjectType.USDAFSAFederal)
             {
-                return RequiredInputStatus.None;
+                return RequiredInputStatus.OK;
             }
 
             string fileNum = _estData.Adm.FileNumber;
@@ -218,7 +219,7 @@ namespace Ixrerio.Busi
                 return RequiredInputStatus.Adj_File_Number_Not_Longer_Than_20;
             }
 
-            return RequiredInputStatus.None;
+            return RequiredInputStatus.OK;
         }
 
         /// <summary>Checks an xwdatetime time part, but takes into consideration that 'Time' compaired to 'ReceivedTime' and 'ContactedTime'
@@ -331,7 +332,7 @@ namespace Ixrerio.Busi
         /// <returns>The required input status</returns>
         private RequiredInputStatus CheckAdminDateAssigned(RequiredField field, out string name)
         {
-            RequiredInputStatus requiredInputStatus = RequiredInputStatus.None;
+            RequiredInputStatus requiredInputStatus = RequiredInputStatus.OK;
 
             // USDAFSAFederal projects validate the assigned date even when the field is not
             // showing.
@@ -342,7 +343,7 @@ namespace Ixrerio.Busi
                 requiredInputStatus = CheckValidDate(dateAssigned, _estData.Adm.ZipUTCDiff);
 
                 // Check against the w/l date
-                if (requiredInputStatus == RequiredInputStatus.None && _estData.Xm8State.IsAvailable(AvailableEnum.AdmDAssigned_WithinWL))
+                if (requiredInputStatus == RequiredInputStatus.OK && _estData.Xm8State.IsAvailable(AvailableEnum.AdmDAssigned_WithinWL))
                 {
                     XWDateTime dol = _estData.Adm.DateOfLoss;
 
@@ -354,7 +355,7 @@ namespace Ixrerio.Busi
                     }
                 }
             }
-            name = requiredInputStatus != RequiredInputStatus.None ? GetDateName(field) : string.Empty;
+            name = requiredInputStatus != RequiredInputStatus.OK ? GetDateName(field) : string.Empty;
             return requiredInputStatus;
         }
 
@@ -366,7 +367,7 @@ namespace Ixrerio.Busi
         /// <returns>The required input status</returns>
         private RequiredInputStatus CheckAdminDateContacted(RequiredField field, out string name)
         {
-            RequiredInputStatus requiredInputStatus = RequiredInputStatus.None;
+            RequiredInputStatus requiredInputStatus = RequiredInputStatus.OK;
 
             if (IsDateShowing(field))
             {
@@ -374,7 +375,7 @@ namespace Ixrerio.Busi
                 XWDateTime dateContacted = _estData.Adm.DateContacted;
 
                 requiredInputStatus = CheckValidDate(dateContacted, _estData.Adm.ZipUTCDiff);
-                if (requiredInputStatus == RequiredInputStatus.None)
+                if (requiredInputStatus == RequiredInputStatus.OK)
                 {
                     // The time is validated whenever the date holds a time, or whenever a time is
                     // always required. The daylight flag is stored on the admin doc before
@@ -395,7 +396,7 @@ namespace Ixrerio.Busi
                         requiredInputStatus = CheckValidTime(dateContacted, _estData.Adm.ZipUTCDiff, _estData.Adm.InDaylightSavings);
                     }
 
-                    if (requiredInputStatus == RequiredInputStatus.None)
+                    if (requiredInputStatus == RequiredInputStatus.OK)
                     {
                         XWDateTime dol = _estData.Adm.DateOfLoss;
 
@@ -406,7 +407,7 @@ namespace Ixrerio.Busi
                     }
                 }
             }
-            name = requiredInputStatus != RequiredInputStatus.None ? GetDateName(field) : string.Empty;
+            name = requiredInputStatus != RequiredInputStatus.OK ? GetDateName(field) : string.Empty;
             return requiredInputStatus;
         }
 
@@ -418,7 +419,7 @@ namespace Ixrerio.Busi
         /// <returns>The required input status</returns>
         private RequiredInputStatus CheckAdminDateContentsCompleted(RequiredField field, out string name)
         {
-            RequiredInputStatus requiredInputStatus = RequiredInputStatus.None;
+            RequiredInputStatus requiredInputStatus = RequiredInputStatus.OK;
 
             if (IsDateShowing(field))
             {
@@ -429,13 +430,13 @@ namespace Ixrerio.Busi
 
                 // A missing date is fine when no contents were estimated
                 if (requiredInputStatus == RequiredInputStatus.CheckEmpty && !_estData.CoverageTypeInUseByItems(
-                    CovBaseType.PersonalProperty, false, false, false, false))
+                    CovBaseType.Contents, false, false, false, false))
                 {
                     name = string.Empty;
-                    return RequiredInputStatus.None;
+                    return RequiredInputStatus.OK;
                 }
 
-                if (requiredInputStatus == RequiredInputStatus.None)
+                if (requiredInputStatus == RequiredInputStatus.OK)
                 {
                     if (dateContentsCompleted.SavesTime || _estData.Xm8State.IsAvailable(AvailableEnum.AdmDContacted_TimeAlwaysRequired))
                     {
@@ -461,7 +462,7 @@ namespace Ixrerio.Busi
                     }
                 }
             }
-            name = requiredInputStatus != RequiredInputStatus.None ? GetDateName(field) : string.Empty;
+            name = requiredInputStatus != RequiredInputStatus.OK ? GetDateName(field) : string.Empty;
 
             return requiredInputStatus;
         }
@@ -474,7 +475,7 @@ namespace Ixrerio.Busi
         /// <returns>The required input status</returns>
         private RequiredInputStatus CheckAdminDateEntered(RequiredField field, out string name)
         {
-            RequiredInputStatus requiredInputStatus = RequiredInputStatus.None;
+            RequiredInputStatus requiredInputStatus = RequiredInputStatus.OK;
 
             if (IsDateShowing(field))
             {
@@ -482,7 +483,7 @@ namespace Ixrerio.Busi
 
                 // Validate the date and time pickers
                 requiredInputStatus = CheckValidDate(dateEntered, _estData.Adm.ZipUTCDiff);
-                if (requiredInputStatus == RequiredInputStatus.None && dateEntered.SavesTime) 
+                if (requiredInputStatus == RequiredInputStatus.OK && dateEntered.SavesTime) 
                 {
                     var localTime = new DateTime(dateEntered.Year,
                                                  dateEntered.Month,
@@ -493,7 +494,7 @@ namespace Ixrerio.Busi
                     _estData.Adm.InDaylightSavings = TimeZoneInfo.Local.IsDaylightSavingTime(localTime);
                     requiredInputStatus = CheckValidTime(dateEntered, _estData.Adm.ZipUTCDiff, _estData.Adm.InDaylightSavings);
                 }
-                if (requiredInputStatus == RequiredInputStatus.None)
+                if (requiredInputStatus == RequiredInputStatus.OK)
                 {
                     XWDateTime dol = _estData.Adm.DateOfLoss;
 
@@ -503,7 +504,7 @@ namespace Ixrerio.Busi
                     }
                 }
             }
-            name = requiredInputStatus != RequiredInputStatus.None ? GetDateName(field) : string.Empty;
+            name = requiredInputStatus != RequiredInputStatus.OK ? GetDateName(field) : string.Empty;
             return requiredInputStatus;
         }
 
@@ -515,7 +516,7 @@ namespace Ixrerio.Busi
         /// <returns>The required input status</returns>
         private RequiredInputStatus CheckAdminDateInspected(RequiredField field, out string name)
         {
-            RequiredInputStatus requiredInputStatus = RequiredInputStatus.None;
+            RequiredInputStatus requiredInputStatus = RequiredInputStatus.OK;
             IXm8State state = _estData.Xm8State;
             AdmDoc admDoc = _estData.Adm;
 
@@ -536,7 +537,7 @@ namespace Ixrerio.Busi
                         }
 
                         requiredInputStatus = CheckValidDate(dateInspected, _estData.Adm.ZipUTCDiff);
-                        if (requiredInputStatus == RequiredInputStatus.None)
+                        if (requiredInputStatus == RequiredInputStatus.OK)
                         {
                             if (dateInspected.SavesTime || _estData.Xm8State.IsAvailable(AvailableEnum.AdmDContacted_TimeAlwaysRequired))
                             {
@@ -550,7 +551,7 @@ namespace Ixrerio.Busi
                                 requiredInputStatus = CheckValidTime(dateInspected, admDoc.ZipUTCDiff, admDoc.InDaylightSavings);
                             }
                         }
-                        if (requiredInputStatus == RequiredInputStatus.None)
+                        if (requiredInputStatus == RequiredInputStatus.OK)
                         {
                             XWDateTime dol = admDoc.DateOfLoss;
 
@@ -562,7 +563,7 @@ namespace Ixrerio.Busi
                     }
                 }
             }
-            name = requiredInputStatus != RequiredInputStatus.None ? GetDateName(field) : string.Empty;
+            name = requiredInputStatus != RequiredInputStatus.OK ? GetDateName(field) : string.Empty;
             return requiredInputStatus;
         }
 
@@ -574,7 +575,7 @@ namespace Ixrerio.Busi
         /// <returns>The required input status</returns>
         private RequiredInputStatus CheckAdminDateOfLoss(RequiredField field, out string name)
         {
-            RequiredInputStatus requiredInputStatus = RequiredInputStatus.None;
+            RequiredInputStatus requiredInputStatus = RequiredInputStatus.OK;
 
             if (IsDateShowing(field))
             {
@@ -584,7 +585,7 @@ namespace Ixrerio.Busi
 
                 // USDAFSAFederal projects always have their loss time validated, even when the
                 // date saves no time.
-                if (requiredInputStatus == RequiredInputStatus.None && (dateOfLoss.SavesTime || _estData.Info.ProjType == ProjectType.USDAFSAFederal))
+                if (requiredInputStatus == RequiredInputStatus.OK && (dateOfLoss.SavesTime || _estData.Info.ProjType == ProjectType.USDAFSAFederal))
                 {
                     var localTime = new DateTime(dateOfLoss.Year,
                                                  dateOfLoss.Month,
@@ -596,7 +597,7 @@ namespace Ixrerio.Busi
                     requiredInputStatus = CheckValidTime(dateOfLoss, _estData.Adm.ZipUTCDiff, _estData.Adm.InDaylightSavings);
                 }
             }
-            name = requiredInputStatus != RequiredInputStatus.None ? GetDateName(field) : string.Empty;
+            name = requiredInputStatus != RequiredInputStatus.OK ? GetDateName(field) : string.Empty;
             return requiredInputStatus;
         }
 
@@ -608,14 +609,14 @@ namespace Ixrerio.Busi
         /// <returns>The required input status</returns>
         private RequiredInputStatus CheckAdminDateRecieved(RequiredField field, out string name)
         {
-            RequiredInputStatus requiredInputStatus = RequiredInputStatus.None;
+            RequiredInputStatus requiredInputStatus = RequiredInputStatus.OK;
 
             if (IsDateShowing(field))
             {
                 // Validate the date and time pickers
                 XWDateTime dateReceived = _estData.Adm.DateReceived;
                 requiredInputStatus = CheckValidDate(dateReceived, _estData.Adm.ZipUTCDiff);
-                if (requiredInputStatus == RequiredInputStatus.None && dateReceived.SavesTime)
+                if (requiredInputStatus == RequiredInputStatus.OK && dateReceived.SavesTime)
                 {
                     var localTime = new DateTime(dateReceived.Year,
                                                  dateReceived.Month,
@@ -629,7 +630,7 @@ namespace Ixrerio.Busi
 
                 // The received date is only compared with the loss date when both the assigned and
                 // the contacted within-loss-date options are available.
-                if(requiredInputStatus == RequiredInputStatus.None && _estData.Xm8State.IsAvailable(AvailableEnum.AdmDAssigned_WithinWL))
+                if(requiredInputStatus == RequiredInputStatus.OK && _estData.Xm8State.IsAvailable(AvailableEnum.AdmDAssigned_WithinWL))
                 {
                     XWDateTime dol = _estData.Adm.DateOfLoss;
 
@@ -640,32 +641,32 @@ namespace Ixrerio.Busi
                 }
 
             }
-            name = requiredInputStatus != RequiredInputStatus.None ? GetDateName(field) : string.Empty;
+            name = requiredInputStatus != RequiredInputStatus.OK ? GetDateName(field) : string.Empty;
             return requiredInputStatus;
         }
 
         private RequiredInputStatus CheckAdminDenialOption()
         {
-            if (_estData.Xm8State.IsAvailable(AvailableEnum.AdmDenialReason_Show) && _estData.Adm.Denial == DenialEnum.Blank)
+            if (_estData.Xm8State.IsAvailable(AvailableEnum.AdmDenialReason_Show) && _estData.Adm.Denial == DenialEnum.Unknown)
             {
                 return RequiredInputStatus.CheckEmpty;
             }
 
-            return RequiredInputStatus.None;
+            return RequiredInputStatus.OK;
         }
 
         private RequiredInputStatus CheckAdminDenialNotes()
         {
             // A denial explanation is only required for a chosen reason other than Accepted.
             if (_estData.Xm8State.IsAvailable(AvailableEnum.AdmDenialReason_Show)  &&
-                _estData.Adm.Denial != DenialEnum.Blank &&
-                _estData.Adm.Denial != DenialEnum.ACCEPTED &&
+                _estData.Adm.Denial != DenialEnum.Unknown &&
+                _estData.Adm.Denial != DenialEnum.CoveredLoss &&
                 _estData.Adm.DenialExplanation.Length == 0)
             {
                 return RequiredInputStatus.CheckEmpty;
             }
 
-            return RequiredInputStatus.None;
+            return RequiredInputStatus.OK;
         }
 
         /// <summary>
@@ -682,7 +683,7 @@ namespace Ixrerio.Busi
                 return RequiredInputStatus.Bad_Email;
             }
 
-            return RequiredInputStatus.None;
+            return RequiredInputStatus.OK;
         }
 
         /// <summary>
@@ -700,7 +701,7 @@ namespace Ixrerio.Busi
                 return RequiredInputStatus.CheckEmpty;
             }
 
-            return RequiredInputStatus.None;
+            return RequiredInputStatus.OK;
         }
 
         /// <summary>
@@ -714,7 +715,7 @@ namespace Ixrerio.Busi
                 return RequiredInputStatus.CheckEmpty;
             }
 
-            return RequiredInputStatus.None;
+            return RequiredInputStatus.OK;
         }
 
         /// <summary>
@@ -723,7 +724,7 @@ namespace Ixrerio.Busi
         /// <returns>The required input status</returns>
         private RequiredInputStatus CheckAdminContractor()
         {
-            return RequiredInputStatus.None;
+            return RequiredInputStatus.OK;
         }
 
         /// <summary>
@@ -735,7 +736,7 @@ namespace Ixrerio.Busi
             // Agency details are only required on USDAFSAFederal projects.
             if (_estData.Info.ProjType != ProjectType.USDAFSAFederal)
             {
-                return RequiredInputStatus.None;
+                return RequiredInputStatus.OK;
             }
 
             if (IsContactShowing(RequiredField.ADM_AGENCY))
@@ -758,7 +759,7 @@ namespace Ixrerio.Busi
                 }
             }
 
-            return RequiredInputStatus.None;
+            return RequiredInputStatus.OK;
         }
 
         /// <summary>
@@ -770,12 +771,12 @@ namespace Ixrerio.Busi
         {
             // An empty phone list returns None. The first invalid phone stops the loop and returns
             // Bad_Phone.
-            RequiredInputStatus val = RequiredInputStatus.None;
+            RequiredInputStatus val = RequiredInputStatus.OK;
 
             foreach (PhoneDoc phone in phones)
             {
-                val = Core.Data.PhoneFormatting.ValidateAnyPhone(phone.Format, phone.PhoneUnformatted) ? RequiredInputStatus.None : RequiredInputStatus.Bad_Phone;
-                if (val != RequiredInputStatus.None)
+                val = Core.Data.PhoneFormatting.ValidateAnyPhone(phone.Format, phone.PhoneUnformatted) ? RequiredInputStatus.OK : RequiredInputStatus.Bad_Phone;
+                if (val != RequiredInputStatus.OK)
                 {
                     break;
                 }
@@ -795,7 +796,7 @@ namespace Ixrerio.Busi
                 return RequiredInputStatus.CheckEmpty;
             }
 
-            return RequiredInputStatus.None;
+            return RequiredInputStatus.OK;
         }
 
         /// <summary>
@@ -808,12 +809,12 @@ namespace Ixrerio.Busi
             // projects.
             if (!(_estData.FieldEstimateFlag || _estData.Info.IsAsgn || _estData.Info.ProjType == ProjectType.USDAFSAFederal))
             {
-                return RequiredInputStatus.None;
+                return RequiredInputStatus.OK;
             }
 
             if (((ContactBaseDoc) _estData.Client).Name.Length != 0)
             {
-                return RequiredInputStatus.None;
+                return RequiredInputStatus.OK;
             }
 
             return RequiredInputStatus.CheckEmpty;
@@ -842,11 +843,11 @@ namespace Ixrerio.Busi
                     return RequiredInputStatus.CheckEmpty;
                 }
 
-                return RequiredInputStatus.None;
+                return RequiredInputStatus.OK;
             }
 
             // The length test can never be true here, because empty values already returned above.
-            return (val.Length == 0 || Core.Data.PhoneFormatting.ValidatePhone(primaryPhone.Format, val)) ? RequiredInputStatus.None : RequiredInputStatus.Bad_Phone;
+            return (val.Length == 0 || Core.Data.PhoneFormatting.ValidatePhone(primaryPhone.Format, val)) ? RequiredInputStatus.OK : RequiredInputStatus.Bad_Phone;
         }
 
         /// <summary>
@@ -860,13 +861,13 @@ namespace Ixrerio.Busi
         /// <returns>The required input status</returns>
         private RequiredInputStatus CheckAdminProjectRanges(RequiredField field, XWDateTime dateInQuestion, XWDateTime dateToCompare, bool isStart, out string name)
         {
-            RequiredInputStatus requiredInputStatus = RequiredInputStatus.None;
+            RequiredInputStatus requiredInputStatus = RequiredInputStatus.OK;
 
             if (IsDateShowing(field))
             {
                 // Validate the date and time pickers
                 requiredInputStatus = CheckValidDate(dateInQuestion, _estData.Adm.ZipUTCDiff);
-                if (requiredInputStatus == RequiredInputStatus.None)
+                if (requiredInputStatus == RequiredInputStatus.OK)
                 {
                     if (dateInQuestion.SavesTime)
                     {
@@ -891,16 +892,16 @@ namespace Ixrerio.Busi
                 // still fail.
                 if (requiredInputStatus == RequiredInputStatus.InValid_Date_Empty_Not_ok)
                 {
-                    requiredInputStatus = RequiredInputStatus.None; // Empty is fine for project ranges
+                    requiredInputStatus = RequiredInputStatus.OK; // Empty is fine for project ranges
                 }
             }
-            name = requiredInputStatus != RequiredInputStatus.None ? GetDateName(field) : string.Empty;
+            name = requiredInputStatus != RequiredInputStatus.OK ? GetDateName(field) : string.Empty;
             return requiredInputStatus;
         }
 
         private RequiredInputStatus CheckAdminRoofReplacement()
         {
-            RequiredInputStatus requiredInputStatus = RequiredInputStatus.None;
+            RequiredInputStatus requiredInputStatus = RequiredInputStatus.OK;
 
             if (_estData.Xm8State.IsAvailable(AvailableEnum.AdmInclPartialRoofReplace))
             {

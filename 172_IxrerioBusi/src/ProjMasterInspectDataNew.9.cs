@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Core.Busi.SmartObjects;
 using Core.Busi.SollaTro;
-using Core.Busi.SollaTro.SmartObjects;
 using Core.Data;
 using Core.Data.ContentsScope;
 using Core.Data.SollaTro;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.Drawing;
-using Core.Sys.ValidationRules;
-using Core.Sys.XML;
 using Sketch.Interface;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
@@ -31,6 +28,8 @@ using Ixrerio.Interface.ITables;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.SystemDoc;
 using Xss.Busi;
+using ClaimRepDoc = Ixrerio.Data.Contact.ClaimRepDoc;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.Busi {
   public partial class ProjMasterInspectDataNew {
@@ -194,7 +193,7 @@ namespace Ixrerio.Busi {
     private void CheckManagementInformationReview(out RequiredInputStatus status) {
       // The check applies only when _checkManagementReview is set and the review option is
       // available. Otherwise the status is COMPLETED.
-      if (!_checkManagementReview || !_estData.Xm8State.IsAvailable(AvailableEnum.ManagementInformationReviewed)) {
+      if (!_checkManagementReview || !_estData.Xm8State.IsAvailable(AvailableEnum.ManagementInformationReview)) {
         status = RequiredInputStatus.COMPLETED;
         return;
       }
@@ -242,7 +241,7 @@ namespace Ixrerio.Busi {
       _validatingSignature = true;
       IGlobalData globalData = _estData.Xm8State.CoreTables.GlobalData;
       // get @Signature but only use if @Signature.UseByDefault
-      globalData.GetAsync(GlobalDataType.SIGNATURE, _estData.Xm8State.UserRecord.Xid.ToString(), (success, val, signatureData) => {
+      globalData.GetAsync(GlobalDataType.SignatureDocument, _estData.Xm8State.UserRecord.Xid.ToString(), (success, val, signatureData) => {
         if (signatureData != null) {
           if (success) {
             var signatureDoc = new SignatureDoc();
@@ -401,7 +400,7 @@ namespace Ixrerio.Busi {
       switch (floodingEnum) {
         // With no flooding type chosen, the check fails. Shallow flooding also needs both a cause
         // and characteristics, and every other type passes.
-        case FloodingEnum.NoneChosen:
+        case FloodingEnum.Unknown:
           return RequiredInputStatus.FONDTYPE;
         case FloodingEnum.ShallowFlooding:
           //Set #Status = STILL REQUIRED() 
@@ -409,7 +408,7 @@ namespace Ixrerio.Busi {
           //And @Claim.Origin.Characteristics <> 0
 
           //Let #Status = GOOD()
-          if (doc.Origin.Cause == CauseEnum.NoneChosen || doc.Origin.Characteristics == CharacteristicEnum.NoneChosen) {
+          if (doc.Origin.Cause == CauseEnum.Unknown || doc.Origin.Characteristics == CharacteristicEnum.Unknown) {
             return RequiredInputStatus.COVERAGE_CHECKLIST;
           }
           break;

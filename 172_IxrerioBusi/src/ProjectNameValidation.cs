@@ -143,7 +143,7 @@ namespace Ixrerio.Busi
     {
       error = string.Empty;
       projectNameStatusEnum = ProjectNameStatusEnum.Ok;
-      bool formattedProjectNames = xm8State.IsAvailable(AvailableEnum.Formatted_Project_Name);
+      bool formattedProjectNames = xm8State.IsAvailable(AvailableEnum.FormattedProjectNames);
 
       // Dashes are removed only for the length and space checks. projCode is rebuilt from the
       // trimmed text further down.

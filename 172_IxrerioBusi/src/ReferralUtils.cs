@@ -105,7 +105,7 @@ namespace Ixrerio.Busi
             {
                 do
                 {
-                    if (refsDoc.Get(filterRef.ID, ref rawRef))
+                    if (refsDoc.Get(filterRef.ID, out rawRef))
                     {
                         rawRef.CoverageSelect = filterRef.CoverageSelect;
                         rawRef.CategorySelect = filterRef.CategorySelect;
@@ -220,7 +220,7 @@ namespace Ixrerio.Busi
             {
                 // get the profile-specific doc from the profile-all doc
                 ReferralsDoc refsDoc = null;
-				if (!profRefsDoc.Get(pcode, ref refsDoc))
+				if (!profRefsDoc.Get(pcode, out refsDoc))
 				{
 					// A null doc makes UpdateOldReferrals delete this profile's stored programs
 					// and filters.
@@ -546,12 +546,12 @@ namespace Ixrerio.Busi
             foreach (string id in delIDs)
             {
                 // remove from the old referrals
-                if (oldRefsDoc.Get(id, ref refDoc))
+                if (oldRefsDoc.Get(id, out refDoc))
                 {
                     oldRefsDoc.Remove(refDoc);
                 }
                 // remove from the old referral filters
-                if (oldFiltersDoc != null && oldFiltersDoc.Get(id, ref refDoc))
+                if (oldFiltersDoc != null && oldFiltersDoc.Get(id, out refDoc))
                 {
                     oldFiltersDoc.Remove(refDoc);
                 }
@@ -564,7 +564,7 @@ namespace Ixrerio.Busi
                 do
                 {
                     // replace any older versions
-                    if (oldRefsDoc.Get(firstRDoc.ID, ref nRefDoc))
+                    if (oldRefsDoc.Get(firstRDoc.ID, out nRefDoc))
 						 oldRefsDoc.Remove(nRefDoc);
 
                     // merge doc into old referral doc

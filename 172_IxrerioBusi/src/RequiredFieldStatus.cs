@@ -89,7 +89,7 @@ namespace Ixrerio.Busi
                     // present but its time part is missing, so a time message is chosen. Every
                     // other status, including Invalid and FutureDate, falls through to the date
                     // message.
-                    if (field.InputStatus == RequiredInputStatus.TimeEmpty)
+                    if (field.InputStatus == RequiredInputStatus.TIME_EMPTY)
                     {
                         // The name is capitalized because it starts the sentence. The constructor
                         // has already removed any colons from it, so a label like "Date Received:"
@@ -108,7 +108,7 @@ namespace Ixrerio.Busi
                 case RequiredField.ADM_AGENCY:
                     // Only IncompleteAddress picks the contact-address message. Any other status,
                     // such as Empty or NotFound, uses the "contact is ..." wording.
-                    sret = field.InputStatus == RequiredInputStatus.IncompleteAddress
+                    sret = field.InputStatus == RequiredInputStatus.INCOMPLETE_ADDRESS
                         ? RS.IDS_REQ_CONTACT(Capitalize(field.Name), statusdesc)
                         : RS.IDS_REQ_CONTACT_IS(Capitalize(field.Name), statusdesc);
                     break;
@@ -412,31 +412,31 @@ namespace Ixrerio.Busi
         {
             switch (status)
             {
-                case RequiredInputStatus.Empty:
+                case RequiredInputStatus.EMPTY:
                     return RS.IDS_INPUT_STATUS_EMPTY;
-                case RequiredInputStatus.CUEmpty:
+                case RequiredInputStatus.CU_EMPTY:
                     return RS.IDS_INPUT_STATUS_CU_EMPTY;
-                case RequiredInputStatus.Incomplete:
+                case RequiredInputStatus.INCOMPLETE:
                     return RS.IDS_INPUT_STATUS_INCOMPLETE;
-                case RequiredInputStatus.IncompleteAddress:
+                case RequiredInputStatus.INCOMPLETE_ADDRESS:
                     return RS.IDS_INPUT_STATUS_INCOMPLETE_ADDRESS;
-                case RequiredInputStatus.Invalid:
+                case RequiredInputStatus.INVALID:
                     return RS.IDS_INPUT_STATUS_INVALID;
-                case RequiredInputStatus.NotFound:
+                case RequiredInputStatus.NOT_FOUND:
                     return RS.IDS_INPUT_STATUS_NOT_FOUND;
-                case RequiredInputStatus.OutOfSeq:
+                case RequiredInputStatus.OUT_OF_SEQ:
                     return RS.IDS_INPUT_STATUS_OUT_OF_SEQ;
-                case RequiredInputStatus.FutureDate:
+                case RequiredInputStatus.FUTURE_DATE:
                     return RS.IDS_INPUT_STATUS_FUTURE_DATE;
-                case RequiredInputStatus.SAEmpty:
+                case RequiredInputStatus.SA_EMPTY:
                     return RS.IDS_INPUT_STATUS_SA_EMPTY;
-                case RequiredInputStatus.TimeEmpty:
+                case RequiredInputStatus.TIME_EMPTY:
                     return RS.IDS_INPUT_STATUS_TIME_EMPTY;
-                case RequiredInputStatus.Unanswered:
+                case RequiredInputStatus.UNANSWERED:
                     return RS.IDS_INPUT_STATUS_UNANSWERED;
-                case RequiredInputStatus.Ok:
+                case RequiredInputStatus.OK:
                     return Core.Data.Res.RS.OK;
-                case RequiredInputStatus.DateOver10YearsOld:
+                case RequiredInputStatus.DATE_OVER_TEN_YEARS_OLD:
                     return RS.IDS_INPUT_STATUS_DATE_OVER_TEN_YEARS_OLD;
             }
             // A status with no case here, such as a value added to the enum later, yields an empty

@@ -13,6 +13,8 @@ using Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
+using ProjectType = Ixrerio.Data.ProjDoc.ProjectType;
 
 namespace Ixrerio.Busi
 {
@@ -164,7 +166,7 @@ namespace Ixrerio.Busi
             }
             if (addressDoc == null)
             {
-                estData.EstimateDoc.Contacts.Client.Addresses.Get("Property", ref addressDoc);
+                estData.EstimateDoc.Contacts.Client.Addresses.Get("Property", out addressDoc);
             }
             ContactDoc contactDoc = null;
             if (!string.IsNullOrWhiteSpace(contactDocXml))

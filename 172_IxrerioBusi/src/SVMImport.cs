@@ -12,6 +12,9 @@ using Ixrerio.Data;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
+using ItemType = Ixrerio.Data.ProjDoc.ItemType;
+using CategoriesDoc = Ixrerio.Data.PLDoc.CategoriesDoc;
+using CategoryDoc = Ixrerio.Data.PLDoc.CategoryDoc;
 
 
 namespace Ixrerio.Busi
@@ -81,7 +84,7 @@ namespace Ixrerio.Busi
 			if (catCode == MiscStrings.MILCategoryCode)
 				{
 				SearchResultItem searchItem = new SearchResultItem();
-				searchItem.GroupID = SearchResultItem.GetContentsGroupId(CountryType.UnitedStates);
+				searchItem.GroupID = SearchResultItem.GetContentsGroupId(CountryType.USA);
 				searchItem.VendorID = -1m;
 				searchItem.ItemID = -1m;
 
@@ -564,7 +567,7 @@ namespace Ixrerio.Busi
 
 					// modify the item to store the tags
 					int newRow = 0;
-					edPl.LIN_ModifyItem(curItemID, saveItem, ref newRow);
+					edPl.LIN_ModifyItem(curItemID, saveItem, out newRow);
 
 					// A positive newRow from the modify call means an extra surcharge row was
 					// added after the item. Later inserts must then follow that row, so prevItemID

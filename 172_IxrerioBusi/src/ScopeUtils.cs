@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Interface.XceedRemote;
 using Core.Busi.SollaTro;
-using Core.Busi.DANet;
 using Core.Data;
 using Core.Data.SollaTro;
 

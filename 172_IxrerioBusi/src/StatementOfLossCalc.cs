@@ -526,7 +526,7 @@ namespace Ixrerio.Busi
         {
             ProjAmounts projAmounts;
             ProjAccumUtils.CalculateProjAmounts(estData,
-                ProjAmountsIgnore.None, out projAmounts);
+                ProjAmountsIgnore.IgnoreNone, out projAmounts);
             projAmounts.UpdateLossRecap(false);
             UpdateSOL(estData.Adm.CoverageLossInfo, estData.ClaimInfo.AutoUpdateLossRecap, projAmounts);
         }

@@ -9,11 +9,11 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Busi.PaymentTracker;
 using Ixrerio.Busi.ProjAccum;
-using EX = Core.Sys.XcException;
 using Ixrerio.Interface.ITables;
 using Core.Interface.ITables;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.ClaimDoc;
+using ABID = Jalterel.Core.Project.AnswerBase.ABID;
 
 namespace Ixrerio.Busi {
    /// <summary>
@@ -139,7 +139,7 @@ namespace Ixrerio.Busi {
                            !_filteredCovIDList.Contains(covDoc.ID)) {
                            _filteredCovIDList.Add(covDoc.ID);
                         }
-                     } while (filters.GetNext(out covFilter));
+                     } while (filters.GetNext(ref covFilter));
                   }
                }
             }
@@ -163,7 +163,7 @@ namespace Ixrerio.Busi {
       /// <summary>
       /// Same as ConvertRtfwTokensToString: the text is converted to RTF and left untrimmed.
       /// </summary>
-      public string GetRtfEditorText(string rtf, string origToken) {
+      public string GetRtfEditorText(string rtf, string origToken = null) {
          return ConvertRtfwTokensToString(rtf, origToken);
       }
 
@@ -172,7 +172,7 @@ namespace Ixrerio.Busi {
       /// Converts tokens in non-RTF strings without escaping special chars and returns the string.  
       /// If the spec token is passed in as origToken, it will not change it.  
       /// </summary>
-      public string ConvertTextTokensToString(string str, string origToken) {
+      public string ConvertTextTokensToString(string str, string origToken = null) {
          MatchCollection mc = _tokenRegEx.Matches(str);
          int i;
 
@@ -288,14 +288,14 @@ namespace Ixrerio.Busi {
             case "BROKER_B_EXT":
             case "AGENCE_TEL_BUREAU_EXT": {
                   return
-                     GetPhoneValue(_estData.Contacts.Agency.ContactMethods, "Business", ABID.Ext);
+                     GetPhoneValue(_estData.Contacts.Agency.ContactMethods, "Business", ABID.PHONE_EXT);
                }
             case "AGENT_B_PHONE":
             case "BROKER_B_PHONE":
             case "MAKELAAR_TELEFOON_Z":
             case "AGENCE_TEL_BUREAU": {
                   return
-                     GetPhoneValue(_estData.Contacts.Agency.ContactMethods, "Business", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Agency.ContactMethods, "Business", ABID.PHONE);
                }
             case "AGENT_C_PHONE":
             case "BROKER_M_PHONE":
@@ -305,10 +305,10 @@ namespace Ixrerio.Busi {
                   // cellular number exists or it formats to empty. The same fallback applies to
                   // every contact's cell-phone tokens.
                   string ret =
-                     GetPhoneValue(_estData.Contacts.Agency.ContactMethods, "Cellular", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Agency.ContactMethods, "Cellular", ABID.PHONE);
                   if (string.IsNullOrEmpty(ret)) {
                      ret =
-                        GetPhoneValue(_estData.Contacts.Agency.ContactMethods, "Mobile", ABID.Phone);
+                        GetPhoneValue(_estData.Contacts.Agency.ContactMethods, "Mobile", ABID.PHONE);
                   }
                   return ret;
                }
@@ -321,14 +321,14 @@ namespace Ixrerio.Busi {
             case "MAKELAAR_FAX":
             case "AGENCE_TELECOPIEUR_B": {
                   return
-                     GetPhoneValue(_estData.Contacts.Agency.ContactMethods, "Fax", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Agency.ContactMethods, "Fax", ABID.PHONE);
                }
             case "AGENT_H_PHONE":
             case "BROKER_H_PHONE":
             case "MAKELAAR_TELEFOON_T":
             case "AGENT_TEL_MAISON": {
                   return
-                     GetPhoneValue(_estData.Contacts.Agency.ContactMethods, "Home", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Agency.ContactMethods, "Home", ABID.PHONE);
                }
             case "AGENT_NAME":
             case "BROKER_NAME":
@@ -339,7 +339,7 @@ namespace Ixrerio.Busi {
             case "MAKELAAR_SEMAFOON":
             case "AGENT_TELEAVERTISSEUR": {
                   return
-                     GetPhoneValue(_estData.Contacts.Agency.ContactMethods, "Pager", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Agency.ContactMethods, "Pager", ABID.PHONE);
                }
             case "AGENT_POSITION":
             case "BROKER_POSITION":
@@ -351,23 +351,23 @@ namespace Ixrerio.Busi {
             case "CLAIMANT_B_EXT":
             case "DEMANDEUR_TEL_BUREAU_EXT": {
                   return
-                     GetPhoneValue(_estData.Contacts.Claimant.ContactMethods, "Business", ABID.Ext);
+                     GetPhoneValue(_estData.Contacts.Claimant.ContactMethods, "Business", ABID.PHONE_EXT);
                }
             case "CLAIMANT_B_PHONE":
             case "3DE_PARTIJ_TELEFOON_Z":
             case "DEMANDEUR_TEL_BUREAU": {
                   return
-                     GetPhoneValue(_estData.Contacts.Claimant.ContactMethods, "Business", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Claimant.ContactMethods, "Business", ABID.PHONE);
                }
             case "CLAIMANT_C_PHONE":
             case "CLAIMANT_M_PHONE":
             case "3DE_PARTIJ_TELEFOON_M":
             case "DEMANDEUR_TEL_CELL": {
                   string ret =
-                     GetPhoneValue(_estData.Contacts.Claimant.ContactMethods, "Cellular", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Claimant.ContactMethods, "Cellular", ABID.PHONE);
                   if (string.IsNullOrEmpty(ret)) {
                      ret =
-                        GetPhoneValue(_estData.Contacts.Claimant.ContactMethods, "Mobile", ABID.Phone);
+                        GetPhoneValue(_estData.Contacts.Claimant.ContactMethods, "Mobile", ABID.PHONE);
                   }
                   return ret;
                }
@@ -378,13 +378,13 @@ namespace Ixrerio.Busi {
             case "3DE_PARTIJ_FAX":
             case "DEMANDEUR_TELECOPIEUR": {
                   return
-                     GetPhoneValue(_estData.Contacts.Claimant.ContactMethods, "Fax", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Claimant.ContactMethods, "Fax", ABID.PHONE);
                }
             case "CLAIMANT_H_PHONE":
             case "3DE_PARTIJ_TELEFOON_T":
             case "DEMANDEUR_R_TELEPHONE": {
                   return
-                     GetPhoneValue(_estData.Contacts.Claimant.ContactMethods, "Home", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Claimant.ContactMethods, "Home", ABID.PHONE);
                }
             case "CLAIMANT_NAME":
             case "3DE_PARTIJ_NAAM":
@@ -393,7 +393,7 @@ namespace Ixrerio.Busi {
             case "3DE_PARTIJ_SEMAFOON":
             case "DEMANDEUR_TELEAVERTISSEUR": {
                   return
-                     GetPhoneValue(_estData.Contacts.Claimant.ContactMethods, "Pager", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Claimant.ContactMethods, "Pager", ABID.PHONE);
                }
             case "CLAIMANT_POSITION":
             case "3DE_PARTIJ_POSITIE":
@@ -413,7 +413,7 @@ namespace Ixrerio.Busi {
             case "EXPERT_TELEPHONE_BUREAU_EXT": {
                   return
                      GetPhoneValue(
-                        _estData.Contacts.ClaimRep.ContactMethods, "Business", ABID.Ext);
+                        _estData.Contacts.ClaimRep.ContactMethods, "Business", ABID.PHONE_EXT);
                }
             case "CLAIM_REP_B_PHONE":
             case "CLAIM_HANDLER_B_PHONE":
@@ -421,7 +421,7 @@ namespace Ixrerio.Busi {
             case "EXPERT_TELEPHONE_BUREAU": {
                   return
                      GetPhoneValue(_estData.Contacts.ClaimRep.ContactMethods, "Business",
-                        ABID.Phone);
+                        ABID.PHONE);
                }
             case "CLAIM_REP_CODE":
             case "CLAIM_HANDLER_CODE":
@@ -437,11 +437,11 @@ namespace Ixrerio.Busi {
             case "EXPERT_TEL_CELL": {
                   string ret =
                      GetPhoneValue(_estData.Contacts.ClaimRep.ContactMethods, "Cellular",
-                        ABID.Phone);
+                        ABID.PHONE);
                   if (string.IsNullOrEmpty(ret)) {
                      ret =
                         GetPhoneValue(_estData.Contacts.ClaimRep.ContactMethods, "Mobile",
-                           ABID.Phone);
+                           ABID.PHONE);
                   }
                   return ret;
                }
@@ -450,14 +450,14 @@ namespace Ixrerio.Busi {
             case "SCHADEBEHAND_FAX":
             case "EXPERT_TELECOPIEUR": {
                   return
-                     GetPhoneValue(_estData.Contacts.ClaimRep.ContactMethods, "Fax", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.ClaimRep.ContactMethods, "Fax", ABID.PHONE);
                }
             case "CLAIM_REP_H_PHONE":
             case "CLAIM_HANDLER_H_PHONE":
             case "SCHADEBEHAND_TELEFOON_T":
             case "EXPERT_TEL_MAISON": {
                   return
-                     GetPhoneValue(_estData.Contacts.ClaimRep.ContactMethods, "Home", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.ClaimRep.ContactMethods, "Home", ABID.PHONE);
                }
             case "CLAIM_REP_NAME":
             case "CLAIM_HANDLER_NAME":
@@ -468,34 +468,34 @@ namespace Ixrerio.Busi {
             case "SCHADEBEHAND_SEMAFOON":
             case "EXPERT_TELEAVERTISSEUR": {
                   return
-                     GetPhoneValue(_estData.Contacts.ClaimRep.ContactMethods, "Pager", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.ClaimRep.ContactMethods, "Pager", ABID.PHONE);
                }
             case "CLAIM_REP_B_STREET":
             case "CLAIM_HANDLER_B_STREET":
             case "SCHADEBEHAND_STRAAT_Z":
             case "EXPERT_ADRESSE_BUREAU": {
                   return
-                     GetAddressValue(_estData.Contacts.ClaimRep.Addresses, "Business", ABID.Address);
+                     GetAddressValue(_estData.Contacts.ClaimRep.Addresses, "Business", ABID.ADDRESS);
                }
             case "CLAIM_REP_B_CITY":
             case "CLAIM_HANDLER_B_CITY":
             case "SCHADEBEHAND_STAD_Z":
             case "EXPERT_VILLE_BUREAU": {
-                  return GetAddressValue(_estData.Contacts.ClaimRep.Addresses, "Business", ABID.City);
+                  return GetAddressValue(_estData.Contacts.ClaimRep.Addresses, "Business", ABID.CITY);
                }
             case "CLAIM_REP_B_STATE":
             case "CLAIM_HANDLER_B_COUNTY":
             case "SCHADEBEHAND_PROVINCIE_Z":
             case "EXPERT_PROVINCE_BUREAU": {
                   return
-                     GetAddressValue(_estData.Contacts.ClaimRep.Addresses, "Business", ABID.State);
+                     GetAddressValue(_estData.Contacts.ClaimRep.Addresses, "Business", ABID.STATE);
                }
             case "CLAIM_REP_B_ZIP":
             case "CLAIM_HANDLER_B_POST":
             case "SCHADEBEHAND_POST_Z":
             case "EXPERT_CPOSTAL_BUREAU": {
                   return
-                     GetAddressValue(_estData.Contacts.ClaimRep.Addresses, "Business", ABID.Zip);
+                     GetAddressValue(_estData.Contacts.ClaimRep.Addresses, "Business", ABID.ZIP);
                }
             case "CLAIM_REP_POSITION":
             case "CLAIM_HANDLER_POSITION":
@@ -539,40 +539,40 @@ namespace Ixrerio.Busi {
             case "CONTRACTOR_B_EXT":
             case "ENTREPRENEUR_TEL_BUREAU_EXT": {
                   return
-                     GetPhoneValue(_estData.Contacts.Contractor.ContactMethods, "Business", ABID.Ext);
+                     GetPhoneValue(_estData.Contacts.Contractor.ContactMethods, "Business", ABID.PHONE_EXT);
                }
             case "CONTRACTOR_B_PHONE":
             case "AANNEMER_TELEFOON_Z":
             case "ENTREPRENEUR_TEL_BUREAU": {
                   return
                      GetPhoneValue(_estData.Contacts.Contractor.ContactMethods, "Business",
-                        ABID.Phone);
+                        ABID.PHONE);
                }
             case "CONTRACTOR_B_STREET":
             case "AANNEMER_STRAAT_Z":
             case "ENTREPRENEUR_ADRESSE_BUREAU": {
                   return
-                     GetAddressValue(_estData.Contacts.Contractor.Addresses, "Business", ABID.Address);
+                     GetAddressValue(_estData.Contacts.Contractor.Addresses, "Business", ABID.ADDRESS);
                }
             case "CONTRACTOR_B_CITY":
             case "AANNEMER_STAD_Z":
             case "ENTREPRENEUR_VILLE_BUREAU": {
                   return
-                     GetAddressValue(_estData.Contacts.Contractor.Addresses, "Business", ABID.City);
+                     GetAddressValue(_estData.Contacts.Contractor.Addresses, "Business", ABID.CITY);
                }
             case "CONTRACTOR_B_STATE":
             case "CONTRACTOR_B_COUNTY":
             case "AANNEMER_PROVINCIE_Z":
             case "ENTREPRENEUR_PROVINCE_BUREAU": {
                   return
-                     GetAddressValue(_estData.Contacts.Contractor.Addresses, "Business", ABID.State);
+                     GetAddressValue(_estData.Contacts.Contractor.Addresses, "Business", ABID.STATE);
                }
             case "CONTRACTOR_B_ZIP":
             case "CONTRACTOR_B_POST":
             case "AANNEMER_POST_Z":
             case "ENTREPRENEUR_CPOSTAL_BUREAU": {
                   return
-                     GetAddressValue(_estData.Contacts.Contractor.Addresses, "Business", ABID.Zip);
+                     GetAddressValue(_estData.Contacts.Contractor.Addresses, "Business", ABID.ZIP);
                }
             case "CONTRACTOR_CODE":
             case "AANNEMER_CODE":
@@ -589,11 +589,11 @@ namespace Ixrerio.Busi {
             case "ENTREPRENEUR_TEL_CELL": {
                   string ret =
                      GetPhoneValue(_estData.Contacts.Contractor.ContactMethods, "Cellular",
-                        ABID.Phone);
+                        ABID.PHONE);
                   if (string.IsNullOrEmpty(ret)) {
                      ret =
                         GetPhoneValue(_estData.Contacts.Contractor.ContactMethods, "Mobile",
-                           ABID.Phone);
+                           ABID.PHONE);
                   }
                   return ret;
                }
@@ -601,19 +601,19 @@ namespace Ixrerio.Busi {
             case "AANNEMER_FAX":
             case "ENTREPRENEUR_TELECOPIEUR": {
                   return
-                     GetPhoneValue(_estData.Contacts.Contractor.ContactMethods, "Fax", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Contractor.ContactMethods, "Fax", ABID.PHONE);
                }
             case "CONTRACTOR_H_PHONE":
             case "AANNEMER_TELEFOON_T":
             case "ENTREPRENEUR_TEL_MAISON": {
                   return
-                     GetPhoneValue(_estData.Contacts.Contractor.ContactMethods, "Home", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Contractor.ContactMethods, "Home", ABID.PHONE);
                }
             case "CONTRACTOR_PAGER":
             case "AANNEMER_SEMAFOON":
             case "ENTREPRENEUR_TELEAVERTISSEUR": {
                   return
-                     GetPhoneValue(_estData.Contacts.Contractor.ContactMethods, "Pager", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Contractor.ContactMethods, "Pager", ABID.PHONE);
                }
             case "DATE_ASSIGNED":
             case "DATUM_TOEGEWEZEN":
@@ -775,7 +775,7 @@ namespace Ixrerio.Busi {
             case "SURVEYOR_B_EXT":
             case "ESTIMATEUR_TEL_BUREAU_EXT": {
                   return
-                     GetPhoneValue(_estData.Contacts.Estimator.ContactMethods, "Business", ABID.Ext);
+                     GetPhoneValue(_estData.Contacts.Estimator.ContactMethods, "Business", ABID.PHONE_EXT);
                }
             case "ESTIMATOR_B_PHONE":
             case "SURVEYOR_B_PHONE":
@@ -783,7 +783,7 @@ namespace Ixrerio.Busi {
             case "ESTIMATEUR_TEL_BUREAU": {
                   return
                      GetPhoneValue(_estData.Contacts.Estimator.ContactMethods, "Business",
-                        ABID.Phone);
+                        ABID.PHONE);
                }
             case "ESTIMATOR_CODE":
             case "SURVEYOR_CODE":
@@ -795,11 +795,11 @@ namespace Ixrerio.Busi {
             case "ESTIMATEUR_TEL_CELL": {
                   string ret =
                      GetPhoneValue(_estData.Contacts.Estimator.ContactMethods, "Cellular",
-                        ABID.Phone);
+                        ABID.PHONE);
                   if (string.IsNullOrEmpty(ret)) {
                      ret =
                         GetPhoneValue(_estData.Contacts.Estimator.ContactMethods, "Mobile",
-                           ABID.Phone);
+                           ABID.PHONE);
                   }
                   return ret;
                }
@@ -812,14 +812,14 @@ namespace Ixrerio.Busi {
             case "TAXATEUR_FAX":
             case "ESTIMATEUR_TELECOPIEUR": {
                   return
-                     GetPhoneValue(_estData.Contacts.Estimator.ContactMethods, "Fax", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Estimator.ContactMethods, "Fax", ABID.PHONE);
                }
             case "ESTIMATOR_H_PHONE":
             case "SURVEYOR_H_PHONE":
             case "TAXATEUR_TELEFOON_T":
             case "ESTIMATEUR_TEL_MAISON": {
                   return
-                     GetPhoneValue(_estData.Contacts.Estimator.ContactMethods, "Home", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Estimator.ContactMethods, "Home", ABID.PHONE);
                }
             case "ESTIMATOR_NAME":
             case "SURVEYOR_NAME":
@@ -830,7 +830,7 @@ namespace Ixrerio.Busi {
             case "TAXATEUR_SEMAFOON":
             case "ESTIMATEUR_TELEAVERTISSEUR": {
                   return
-                     GetPhoneValue(_estData.Contacts.Estimator.ContactMethods, "Pager", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Estimator.ContactMethods, "Pager", ABID.PHONE);
                }
             case "ESTIMATOR_POSITION":
             case "SURVEYOR_POSITION":
@@ -846,17 +846,17 @@ namespace Ixrerio.Busi {
             case "VERZERDE_TELEFOON_Z":
             case "ASSURE_TEL_BUREAU": {
                   return
-                     GetPhoneValue(_estData.Contacts.Client.ContactMethods, "Business", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Client.ContactMethods, "Business", ABID.PHONE);
                }
             case "INSURED_C_PHONE":
             case "INSURED_M_PHONE":
             case "VERZERDE_TELEFOON_M":
             case "ASSURE_TEL_CELL": {
                   string ret =
-                     GetPhoneValue(_estData.Contacts.Client.ContactMethods, "Cellular", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Client.ContactMethods, "Cellular", ABID.PHONE);
                   if (string.IsNullOrEmpty(ret)) {
                      ret =
-                        GetPhoneValue(_estData.Contacts.Client.ContactMethods, "Mobile", ABID.Phone);
+                        GetPhoneValue(_estData.Contacts.Client.ContactMethods, "Mobile", ABID.PHONE);
                   }
                   return ret;
                }
@@ -864,19 +864,19 @@ namespace Ixrerio.Busi {
             case "VERZERDE_FAX":
             case "ASSURE_TELECOPIEUR": {
                   return
-                     GetPhoneValue(_estData.Contacts.Client.ContactMethods, "Fax", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Client.ContactMethods, "Fax", ABID.PHONE);
                }
             case "INSURED_H_PHONE":
             case "VERZERDE_TELEFOON_T":
             case "ASSURE_TEL_MAISON": {
                   return
-                     GetPhoneValue(_estData.Contacts.Client.ContactMethods, "Home", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Client.ContactMethods, "Home", ABID.PHONE);
                }
             case "INSURED_PAGER":
             case "VERZERDE_SEMAFOON":
             case "ASSURE_TELEAVERTISSEUR": {
                   return
-                     GetPhoneValue(_estData.Contacts.Client.ContactMethods, "Pager", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Client.ContactMethods, "Pager", ABID.PHONE);
                }
             case "INSURED_EMAIL":
             case "CLIENT_EMAIL": {
@@ -887,27 +887,27 @@ namespace Ixrerio.Busi {
             case "VERZERDE_STRAAT_T":
             case "ASSURE_ADRESSE_MAISON": {
                   return
-                     GetAddressValue(_estData.Contacts.Client.Addresses, "Home", ABID.Address);
+                     GetAddressValue(_estData.Contacts.Client.Addresses, "Home", ABID.ADDRESS);
                }
             case "INSURED_H_CITY":
             case "VERZERDE_STAD_T":
             case "ASSURE_VILLE_MAISON": {
                   return
-                     GetAddressValue(_estData.Contacts.Client.Addresses, "Home", ABID.City);
+                     GetAddressValue(_estData.Contacts.Client.Addresses, "Home", ABID.CITY);
                }
             case "INSURED_H_STATE":
             case "INSURED_H_COUNTY":
             case "VERZERDE_PROVINCIE_T":
             case "ASSURE_PROVINCE_MAISON": {
                   return
-                     GetAddressValue(_estData.Contacts.Client.Addresses, "Home", ABID.State);
+                     GetAddressValue(_estData.Contacts.Client.Addresses, "Home", ABID.STATE);
                }
             case "INSURED_H_ZIP":
             case "INSURED_H_POST":
             case "VERZERDE_POST_T":
             case "ASSURE_CPOSTAL_MAISON": {
                   return
-                     GetAddressValue(_estData.Contacts.Client.Addresses, "Home", ABID.Zip);
+                     GetAddressValue(_estData.Contacts.Client.Addresses, "Home", ABID.ZIP);
                }
             case "INSURED_P_STREET":
             case "INSURED_P_ADDRESS1":
@@ -915,14 +915,14 @@ namespace Ixrerio.Busi {
             case "VERZERDE_STRAAT_E":
             case "ASSURE_ADRESSE_PROPRIETE": {
                   return
-                     GetAddressValue(_estData.Contacts.Client.Addresses, "Property", ABID.Address);
+                     GetAddressValue(_estData.Contacts.Client.Addresses, "Property", ABID.ADDRESS);
                }
             case "INSURED_P_CITY":
             case "LOSS_LOCATION_CITY":
             case "VERZERDE_STADT_E":
             case "ASSURE_VILLE_PROPRIETE": {
                   return
-                     GetAddressValue(_estData.Contacts.Client.Addresses, "Property", ABID.City);
+                     GetAddressValue(_estData.Contacts.Client.Addresses, "Property", ABID.CITY);
                }
             case "INSURED_P_STATE":
             case "INSURED_P_COUNTY":
@@ -930,7 +930,7 @@ namespace Ixrerio.Busi {
             case "VERZERDE_PROVINCIE_E":
             case "ASSURE_PROVINCE_PROPRIETE": {
                   return
-                     GetAddressValue(_estData.Contacts.Client.Addresses, "Property", ABID.State);
+                     GetAddressValue(_estData.Contacts.Client.Addresses, "Property", ABID.STATE);
                }
             case "INSURED_P_ZIP":
             case "INSURED_P_POST":
@@ -938,7 +938,7 @@ namespace Ixrerio.Busi {
             case "VERZERDE_POST_E":
             case "ASSURE_CPOSTAL_PROPRIETE": {
                   return
-                     GetAddressValue(_estData.Contacts.Client.Addresses, "Property", ABID.Zip);
+                     GetAddressValue(_estData.Contacts.Client.Addresses, "Property", ABID.ZIP);
                }
             case "INSURED_NAME":
             case "VERZERDE_NAAM":
@@ -967,40 +967,40 @@ namespace Ixrerio.Busi {
             case "REFERENCE_B_EXT":
             case "REFERENCE_TEL_BUREAU_EXT": {
                   return
-                     GetPhoneValue(_estData.Contacts.Reference.ContactMethods, "Business", ABID.Ext);
+                     GetPhoneValue(_estData.Contacts.Reference.ContactMethods, "Business", ABID.PHONE_EXT);
                }
             case "REFERENCE_B_PHONE":
             case "REFERENTIE_TELEFOON_Z":
             case "REFERENCE_TEL_BUREAU": {
                   return
                      GetPhoneValue(_estData.Contacts.Reference.ContactMethods, "Business",
-                        ABID.Phone);
+                        ABID.PHONE);
                }
             case "REFERENCE_B_STREET":
             case "REFERENTIE_STRAAT_Z":
             case "REFERENCE_ADRESSE_BUREAU": {
                   return
-                     GetAddressValue(_estData.Contacts.Reference.Addresses, "Business", ABID.Address);
+                     GetAddressValue(_estData.Contacts.Reference.Addresses, "Business", ABID.ADDRESS);
                }
             case "REFERENCE_B_CITY":
             case "REFERENTIE_STAD_Z":
             case "REFERENCE_VILLE_BUREAU": {
                   return
-                     GetAddressValue(_estData.Contacts.Reference.Addresses, "Business", ABID.City);
+                     GetAddressValue(_estData.Contacts.Reference.Addresses, "Business", ABID.CITY);
                }
             case "REFERENCE_B_STATE":
             case "REFERENCE_B_COUNTY":
             case "REFERENTIE_PROVINCIE_Z":
             case "REFERENCE_PROVINCE": {
                   return
-                     GetAddressValue(_estData.Contacts.Reference.Addresses, "Business", ABID.State);
+                     GetAddressValue(_estData.Contacts.Reference.Addresses, "Business", ABID.STATE);
                }
             case "REFERENCE_B_ZIP":
             case "REFERENCE_B_POST":
             case "REFERENTIE_POST_Z":
             case "REFERENCE_CPOSTAL_BUREAU": {
                   return
-                     GetAddressValue(_estData.Contacts.Reference.Addresses, "Business", ABID.Zip);
+                     GetAddressValue(_estData.Contacts.Reference.Addresses, "Business", ABID.ZIP);
                }
             case "REFERENCE_CODE":
             case "REFERENTIE_CODE": return _estData.Contacts.Reference.QuickCode;
@@ -1015,11 +1015,11 @@ namespace Ixrerio.Busi {
             case "REFERENCE_TEL_CELL": {
                   string ret =
                      GetPhoneValue(_estData.Contacts.Reference.ContactMethods, "Cellular",
-                        ABID.Phone);
+                        ABID.PHONE);
                   if (string.IsNullOrEmpty(ret)) {
                      ret =
                         GetPhoneValue(_estData.Contacts.Reference.ContactMethods, "Mobile",
-                           ABID.Phone);
+                           ABID.PHONE);
                   }
                   return ret;
                }
@@ -1027,19 +1027,19 @@ namespace Ixrerio.Busi {
             case "REFERENTIE_FAX":
             case "REFERENCE_TELECOPIEUR": {
                   return
-                     GetPhoneValue(_estData.Contacts.Reference.ContactMethods, "Fax", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Reference.ContactMethods, "Fax", ABID.PHONE);
                }
             case "REFERENCE_H_PHONE":
             case "REFERENTIE_TELEFOON_T":
             case "REFERENCE_TEL_MAISON": {
                   return
-                     GetPhoneValue(_estData.Contacts.Reference.ContactMethods, "Home", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Reference.ContactMethods, "Home", ABID.PHONE);
                }
             case "REFERENCE_PAGER":
             case "REFERENTIE_SEMAFOON":
             case "REFERENCE_TELEAVERTISSEUR": {
                   return
-                     GetPhoneValue(_estData.Contacts.Reference.ContactMethods, "Pager", ABID.Phone);
+                     GetPhoneValue(_estData.Contacts.Reference.ContactMethods, "Pager", ABID.PHONE);
                }
             case "REFERENCE_POSITION":
             case "REFERENTIE_POSITIE": return _estData.Contacts.Reference.PrimaryContactPosition;
@@ -1629,11 +1629,11 @@ namespace Ixrerio.Busi {
             case "COUVERT_APPLIQUE_A":
                // Apply-to and type values outside the listed cases return "".
                switch (covDoc.GetApplyTo()) {
-                  case CovApplyTo.RC:
+                  case CovApplyTo.RCV:
                      return RS.APPLY_TO_RC;
                   case CovApplyTo.ACV:
                      return RS.APPLY_TO_ACV;
-                  case CovApplyTo.Both:
+                  case CovApplyTo.BOTH:
                      return RS.APPLY_TO_BOTH;
                }
                return "";
@@ -1776,7 +1776,7 @@ namespace Ixrerio.Busi {
             case "COUVERT_TIPE":
             case "COUVERT_TIPE_1":
                switch (covDoc.Type) {
-                  case CovBaseType.Structure:
+                  case CovBaseType.Structural:
                      return RS.COV_BASE_STRUCTURAL;
                   case CovBaseType.OtherStructures:
                      return RS.COV_BASE_OTHER_STRUCTURES;
@@ -1939,13 +1939,13 @@ namespace Ixrerio.Busi {
          AddressDoc address;
          if (addresses.Get(addressType, out address)) {
             switch (token) {
-               case ABID.Address:
+               case ABID.ADDRESS:
                   return address.AllStreets("\r\n");
-               case ABID.City:
+               case ABID.CITY:
                   return address.City;
-               case ABID.State:
+               case ABID.STATE:
                   return address.State;
-               case ABID.Zip:
+               case ABID.ZIP:
                   // The postal code is formatted according to the format stored with that address.
                   return ZipCodeFormatting.FormatPostal(address.Format, address.Postal);
             }
@@ -1964,11 +1964,11 @@ namespace Ixrerio.Busi {
          PhoneDoc payPhone;
          if (cMethods.GetPhone(phoneType, out payPhone)) {
             switch (token) {
-               case ABID.Phone:
+               case ABID.PHONE:
                   return PhoneFormatting.FormatPhone(payPhone.PhoneUnformatted,
                      payPhone.Extension, Core.Data.Res.RS.DEFAULT_PHONE_EXT_SEP, false, payPhone.Format, 
                      _estData.Xm8State.IsAvailable(AvailableEnum.LOCALIZATION_UPDATES_APR2017));
-               case ABID.Ext:
+               case ABID.PHONE_EXT:
                   return payPhone.Extension;
             }
          }

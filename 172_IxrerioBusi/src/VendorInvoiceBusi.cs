@@ -4,7 +4,6 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Interface.ITables.Async;
 using IXm8State = Ixrerio.Interface.ITables.IXm8State;
 
 namespace Ixrerio.Busi {
@@ -72,14 +71,14 @@ namespace Ixrerio.Busi {
         /// one invoice exists.
         /// </summary>
         public static void ResetVendorInvoicesIfNecessary(EstData ed) {
-            if (ed.Xm8State.IsAvailable(AvailableEnum.NexTag) == false || ed.VendorInvoices.Count <= 0) {
+            if (ed.Xm8State.IsAvailable(AvailableEnum.IntegratedSearchNexTag) == false || ed.VendorInvoices.Count <= 0) {
                 return;
             }
             VendorScheduleDoc currVendorSchedule = GetVendorSchedule(ed.Xm8State, ed.XNetInfo.ProfileCompanyCode);
 
             VendorInvoiceDoc vendorInvoice;
             if (currVendorSchedule != null && ed.VendorInvoices.GetLast(out vendorInvoice)) {
-                if (vendorInvoice.DatasetID.Length == 0 && currVendorSchedule.Type == ScheduleType.None) {
+                if (vendorInvoice.DatasetID.Length == 0 && currVendorSchedule.Type == ScheduleType.Unknown) {
                     return;
                 }
                 // A mismatch counts only if the invoice dataset equals neither the current
@@ -87,7 +86,7 @@ namespace Ixrerio.Busi {
                 if ((VendorSchedulesDoc.DatasetIDsAreEqual(vendorInvoice.DatasetID, currVendorSchedule.DatasetID) == false) &&
                     (VendorSchedulesDoc.DatasetIDsAreEqual(vendorInvoice.DatasetID, ed.XNetInfo.ProfileCompanyCode) == false)) {
                     VendorScheduleDoc vendorScheduleByInvoice = GetVendorSchedule(ed.Xm8State, vendorInvoice.DatasetID);
-                    if (currVendorSchedule.Type == ScheduleType.None && vendorScheduleByInvoice.Type == ScheduleType.None) {
+                    if (currVendorSchedule.Type == ScheduleType.Unknown && vendorScheduleByInvoice.Type == ScheduleType.Unknown) {
                         //3.x can't distinguish. 
                         return;
                     }

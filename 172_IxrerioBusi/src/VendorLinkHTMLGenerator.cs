@@ -214,7 +214,7 @@ namespace Ixrerio.Busi {
                     case SearchResultItem.SourceEnum.Amazon:
                         vendorString = RS.AMAZON;
                         break;
-                    case SearchResultItem.SourceEnum.EBay:
+                    case SearchResultItem.SourceEnum.Ebay:
                         vendorString = RS.EBAY;
                         break;
                     case SearchResultItem.SourceEnum.Google:
@@ -340,7 +340,7 @@ namespace Ixrerio.Busi {
             if (priceRecord != null) {
                 priceSymbol = priceRecord.Symbol;
             }
-            return string.Format("{0}{1}", priceSymbol, u.FormatNumber(_estData.QuickLookup.UnitPriceDecPlaces));
+            return string.Format("{0}{1}", priceSymbol, SysString.FormatNumber(u, _estData.QuickLookup.UnitPriceDecPlaces));
         }
     }
 }

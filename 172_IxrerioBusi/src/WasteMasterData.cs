@@ -41,7 +41,7 @@ namespace Ixrerio.Busi {
                             }
                         }
                     }
-                } while (_sumItems.GetNext(out sumItem));
+                } while (_sumItems.GetNext(ref sumItem));
             }
             return wasteXpertItems;
         }

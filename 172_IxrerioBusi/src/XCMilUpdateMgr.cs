@@ -142,7 +142,7 @@ namespace Ixrerio.Busi
 
 		public UpdateResult GetStatus(out Core.Sys.CountryType country)
 		{
-			country = Core.Sys.CountryType.Unknown;
+			country = Core.Sys.CountryType.UNKNOWN;
 			UpdateResult result = UpdateResult.NotEnabled;
 
 			if (XCOptions.DownloadLocalXCMIL)
@@ -262,7 +262,7 @@ namespace Ixrerio.Busi
 			var xcMilPaths = basePath == null ? new XCMilPaths() : new XCMilPaths(basePath);
 			foreach (Core.Sys.CountryType country in System.Enum.GetValues(typeof(Core.Sys.CountryType)))
 			{
-				if (country == Core.Sys.CountryType.Unknown) continue;
+				if (country == Core.Sys.CountryType.UNKNOWN) continue;
 				xcMilPaths.Country = country;
 				
 				var countrySearchPath = xcMilPaths.LuceneIndexCountrySearchPath;
@@ -414,7 +414,7 @@ namespace Ixrerio.Busi
 			// and the rest follow in selected order, wrapping around. Example: selected [A,B,C,D]
 			// with C in progress gives [C,D,A,B].
 			int index = 0;
-			if (countryInProgress == Core.Sys.CountryType.Unknown)
+			if (countryInProgress == Core.Sys.CountryType.UNKNOWN)
 				countryInProgress = downloadCountries[0]; // start with 1st countryType
 			while ((index < downloadCountries.Length) && (countryInProgress != downloadCountries[index]))
 				index++; // try to match countryInProgress in downloadCountries
@@ -446,7 +446,7 @@ namespace Ixrerio.Busi
 				var webRequest = _xcWebRequestFactory();
 				// downloadList is passed by ref and reused across countries; the callee is
 				// expected to refill it for each country.
-				if (webRequest.GetDownloadDepartmentList(country, ref downloadList) == false)
+				if (webRequest.GetDownloadDepartmentList(country, out downloadList) == false)
 				{
 					reason = RS.XCMIL_DOWNLOAD_DEPARTMENT_LIST_FAILURE;
 					return false;
@@ -560,13 +560,13 @@ namespace Ixrerio.Busi
 								// Download department zip file
 								dept.FilePath = System.IO.Path.Combine(localFilePath, fileName);
 								var httpResult = httpUtils.GetFile(dept.URL, dept.FilePath, dept.FilePosition, dept.FileLength, DOWNLOAD_STEP_SIZE, WEB_REQUEST_TIMEOUT, MAX_RETRY_TIMEOUT, XCMilDownload_AbortCheckHandler, XCMilDownload_HttpProgressEventHandler, cbArgs);
-								if ((httpResult == Core.Sys.HttpGetFileResult.BadRequest) || (httpResult == Core.Sys.HttpGetFileResult.Failed))
+								if ((httpResult == Core.Sys.HttpGetFileResult.HttpFailed) || (httpResult == Core.Sys.HttpGetFileResult.DownloadFailed))
 								{
 									result = UpdateResult.Failed;
 									reason = RS.XCMIL_DOWNLOAD_FAILED;
 									break; //do
 								}
-								else if (httpResult == Core.Sys.HttpGetFileResult.UserAbort)
+								else if (httpResult == Core.Sys.HttpGetFileResult.Aborted)
 								{
 									// Shutting down
 									result = UpdateResult.Complete;
@@ -641,7 +641,7 @@ namespace Ixrerio.Busi
 
 						// State is saved after each department so a restart resumes at the next
 						// queued department.
-						moreToProcess = this._countryUpdateControl.MoveToNextDepartment(ref dept);
+						moreToProcess = this._countryUpdateControl.MoveToNextDepartment(out dept);
 						this.SaveUpdateControlRecord();
 
 					} while (moreToProcess);
@@ -681,7 +681,7 @@ namespace Ixrerio.Busi
 
 		private Core.Sys.UpdateProgressAction XCMilDownload_HttpProgressEventHandler([NotNull] Core.Sys.HttpProgressEventArgs e)
 		{
-			var result = Core.Sys.UpdateProgressAction.Resume;
+			var result = Core.Sys.UpdateProgressAction.Run;
 
 			var cbArgs = (CallbackArgs)e.Tag;
 			var curDept = cbArgs.Department;
@@ -975,7 +975,7 @@ namespace Ixrerio.Busi
 					{
 						// Always clean up other versions of this department if it is in use (count > 1)
 						xcMilPaths.Department = deptID;
-						if (xcMilPaths.GetLuceneIndexSearchPath(ref luceneSearchPath))
+						if (xcMilPaths.GetLuceneIndexSearchPath(out luceneSearchPath))
 						{
 							DeleteMILDirOlderPeers(luceneSearchPath);
 						}
@@ -1150,7 +1150,7 @@ namespace Ixrerio.Busi
 
 					xcMilPaths.FinalizeNewLuceneIndexSearchFolder(localFilePath);
 
-					moreToProcess = this._countryUpdateControl.MoveToNextDepartment(ref dept);
+					moreToProcess = this._countryUpdateControl.MoveToNextDepartment(out dept);
 					this.SaveUpdateControlRecord();
 
 				} while (moreToProcess);

@@ -6,7 +6,7 @@ using System.ServiceModel.Channels;
 using Core.Busi;
 using Core.Sys;
 using Ixrerio.Data.Res;
-using Ixrerio.Busi.XCMilUpdateMgr;
+using static Ixrerio.Busi.XCMilUpdateMgr;
 
 namespace Ixrerio.Busi
 {

@@ -2,7 +2,7 @@ using System;
 using System.ServiceModel;
 using Core.Busi;
 using Core.Sys;
-using Ixrerio.Busi.XCMilUpdateMgr;
+using static Ixrerio.Busi.XCMilUpdateMgr;
 using Ixrerio.Data.Res;
 
 namespace Ixrerio.Busi

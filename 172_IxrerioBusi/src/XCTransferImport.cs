@@ -28,6 +28,10 @@ using Xss.Busi;
 using Jalterel.Core.Project.Extensions.EstimateDoc;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Extensions.ProjDoc;
+using ErrorStatus = Ixrerio.Busi.Transfer.ErrorStatus;
+using ItemFlags = Ixrerio.Busi.Transfer.ItemFlags;
+using LinInsertSource = Ixrerio.Busi.EstimateData.LinInsertSource;
+using SysMath = Jalterel.Core.Calculations.SysMath;
 
 namespace Ixrerio.Busi
 {
@@ -574,7 +578,7 @@ namespace Ixrerio.Busi
             TransferItemDoc trItem = TransferItemDoc.Create();
 
             var errorStatus = trItem.GetFromPriceList(trItem.Container, _edpl.PL, item.Cat, item.Sel, "+", ItemFlags.AllowAllCheck | ItemFlags.CheckGroup | ItemFlags.VerifyItemData, LaborEfficienciesType.regular, _edpl.Translator).Result;
-            if (errorStatus == ErrorStatus.SUCCESS)
+            if (errorStatus == ErrorStatus.Success)
             {
                 // try to update params
                 var activity = trItem.ItemActivities.Items.FirstOrDefault();
@@ -757,8 +761,8 @@ namespace Ixrerio.Busi
             trItem.ReportedCost = item.ReportedCost;
             // SourceEnum.None is replaced by Imported so that every line records where it came
             // from.
-            trItem.ItemAddedSource = item.ItemAddedSource == SourceEnum.None ? SourceEnum.Imported : item.ItemAddedSource;
-            trItem.Source = item.Source == SourceEnum.None ? SourceEnum.Imported : item.Source;
+            trItem.ItemAddedSource = item.ItemAddedSource == SourceEnum.Undefined ? SourceEnum.Imported : item.ItemAddedSource;
+            trItem.Source = item.Source == SourceEnum.Undefined ? SourceEnum.Imported : item.Source;
             if (_edpl.ED.EstimateDoc.Info != null)
             {
                 trItem.Owner = _edpl.ED.EstimateDoc.Info.User;

@@ -2,12 +2,11 @@ using System;
 
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Extensions.ProjDoc;
-using Jalterel.Core.Project.Interface;
 
 namespace Ixrerio.Busi
 {

@@ -13,6 +13,8 @@ using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.InspRes;
+using RC = Ixrerio.Data.InspRes.RC;
+using CatCodeAndDescs = Ixrerio.Busi.Transfer.CatCodeAndDescs;
 
 namespace Ixrerio.Busi
 {
@@ -42,7 +44,7 @@ namespace Ixrerio.Busi
             var cats = edpl.ED.GetCategories();
             // Without the US contents group there is nothing to match against, so no category is
             // created.
-            if (!cats.TryGetValue(SearchResultItem.GetContentsGroupId(CountryType.US), out CatCodeAndDescs countsCatCodeAndDesc))
+            if (!cats.TryGetValue(SearchResultItem.GetContentsGroupId(CountryType.USA), out CatCodeAndDescs countsCatCodeAndDesc))
             {
                 return null;
             }

@@ -22,6 +22,8 @@ using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
+using SearchData = Ixrerio.Busi.Search.SearchData;
+using ItemType = Ixrerio.Data.ProjDoc.ItemType;
 
 namespace Ixrerio.Busi {
     public class XactContentsImport {
@@ -579,7 +581,7 @@ namespace Ixrerio.Busi {
             if (edpl != null && edpl.ED.Xm8Tables != null) {
                 MILCatsByGroup groups = MILCatCache.GetCategories(edpl.ED.Xm8State);
                 CatCodeAndDescs curGroup;
-                if (!groups.TryGetValue(SearchResultItem.GetContentsGroupId(CountryType.US), out curGroup)) {
+                if (!groups.TryGetValue(SearchResultItem.GetContentsGroupId(CountryType.USA), out curGroup)) {
                     return null;
                 }
 
@@ -787,7 +789,7 @@ namespace Ixrerio.Busi {
                     // convert ExcelRowMIL to TransferItem
                     TransferItemDoc trItem = TransferItemDoc.Create();
                     SearchResultItem sri = new SearchResultItem {
-                        GroupID = SearchResultItem.GetContentsGroupId(CountryType.US),
+                        GroupID = SearchResultItem.GetContentsGroupId(CountryType.USA),
                         VendorID = -1,
                         ItemID = -1
                     };
@@ -833,7 +835,7 @@ namespace Ixrerio.Busi {
                     double depApprox = excelRowMil.DeprecPercent;
                     // If depreciation is not set globally, then we'll either set by-value or verbatim by %.  Otherwise if globally
                     // set, then we want to set that globally set way as it as prio and if conflict, gives banner warning about values.
-                    if (ed.Prm.DefaultDepreciateByValue == DeprecType.Normal || ed.Prm.DefaultDepreciateByValue == DeprecType.Percentage || (excelRowMil.HasDepr && !excelRowMil.HasAge) || (excelRowMil.HasDepr && excelRowMil.HasAge && Math.Abs(age - depApprox) > EPSILON)) {
+                    if (ed.Prm.DefaultDepreciateByValue == DeprecType.Normal || ed.Prm.DefaultDepreciateByValue == DeprecType.Percent || (excelRowMil.HasDepr && !excelRowMil.HasAge) || (excelRowMil.HasDepr && excelRowMil.HasAge && Math.Abs(age - depApprox) > EPSILON)) {
                         // if both age and depreciation approx. are given, checking whether depApprox ~= age (within rounding error).
                         // If so, calculate using value, else use depApprox% as value
                         trItem.DeprecType = DeprecType.Normal; // Used Normal type to display amount.
@@ -863,7 +865,7 @@ namespace Ixrerio.Busi {
                         trItem.Skipped = true;
                         trItem.SkippedUser = ed.Info.LastModifiedUser;
                     }
-                    if (!EDPL.LIN_InsertItemIgnoreSplit(trItem, insStatus, ref sgid, groupId, 0, LinInsertSource.Default)) {
+                    if (!EDPL.LIN_InsertItemIgnoreSplit(trItem, insStatus, out sgid, groupId, 0, LinInsertSource.Standard)) {
                         importError++;
                     }
                     else {
@@ -893,7 +895,7 @@ namespace Ixrerio.Busi {
                             trItemNote.ItemNote.InternalNote = true;
                             trItemNote.Attached = true;
 
-                            if (!EDPL.LIN_InsertItemIgnoreSplit(trItemNote, insStatus, ref sgid, groupId,0, LinInsertSource.Default)) {
+                            if (!EDPL.LIN_InsertItemIgnoreSplit(trItemNote, insStatus, out sgid, groupId,0, LinInsertSource.Standard)) {
                                 importError++;
                             }
                             else {

@@ -27,6 +27,8 @@ using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 
 using Xss.Busi;
+using ItemAutoCreatedType = Ixrerio.Data.ProjDoc.ItemAutoCreatedType;
+using ItemFlags = Ixrerio.Busi.Transfer.ItemFlags;
 
 namespace Ixrerio.Busi
 {
@@ -246,10 +248,10 @@ namespace Ixrerio.Busi
           {
             case Jalterel.Core.Project.ItemDocType.Text:
               att.Type = XCTransferAttachmentTypeEnum.Text;
-              if (item.GetNote(ref note) && note != null)
+              if (item.GetNote(out note) && note != null)
               {
                 var desc = note.Text;
-                if (item.ItemAutoCreated == ItemAutoCreatedType.OriginalDesc)
+                if (item.ItemAutoCreated == ItemAutoCreatedType.OrigDescItemNote)
                 {
                   att.OriginalDescription = true;
                   // Original-description notes carry the ORIGINAL_DESC resource prefix. Its length
@@ -264,7 +266,7 @@ namespace Ixrerio.Busi
             case Jalterel.Core.Project.ItemDocType.Sound:
               {
                 att.Type = XCTransferAttachmentTypeEnum.Sound;
-                if (item.GetSound(ref sound))
+                if (item.GetSound(out sound))
                 {
                   att.Note = sound.Desc;
                   att.XssPath = GetXCTransferAttachemntPath(sound.GetSoundFile());
@@ -276,7 +278,7 @@ namespace Ixrerio.Busi
             case Jalterel.Core.Project.ItemDocType.Image:
               {
                 att.Type = XCTransferAttachmentTypeEnum.Image;
-                if (item.GetImage(ref image))
+                if (item.GetImage(out image))
                 {
                   att.Note = image.Desc;
                   att.XssPath = GetXCTransferAttachemntPath(image.GetImageFile());
@@ -422,7 +424,7 @@ namespace Ixrerio.Busi
     private int _cleaningItemsCount;
 
     [NotNull] private readonly EstData _estData;
-    [NotNull] private readonly EDPL _edpl;
+    [NotNull] private readonly EDPL.EDPL _edpl;
     private bool _everythingFine;
 
     private readonly bool _includeCleaning;
@@ -433,7 +435,7 @@ namespace Ixrerio.Busi
 
     private const string XSS_EXPORT_ROOT_FOLDER = "InventoryExports";
 
-    public XCTransferExport([NotNull] EDPL edpl, bool includeCleaning, bool includeReplacementItems, bool cleaningAsSummary)
+    public XCTransferExport([NotNull] EDPL.EDPL edpl, bool includeCleaning, bool includeReplacementItems, bool cleaningAsSummary)
     {
       _includeCleaning = includeCleaning;
       _includeReplacementItems = includeReplacementItems;

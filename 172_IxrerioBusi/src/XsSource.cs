@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Interface.ITables;
 using Core.Busi.SmartObjects;
-using Ixrerio.Busi.DataAccess;
 using Core.Interface.ITables;
 
 namespace Ixrerio.Busi

@@ -1,7 +1,7 @@
 using System;
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
-using Core.Sys.XactDocs;
+using Core.Sys;
 
 namespace Ixrerio.Busi
 {

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Core.Busi.SmartObjects.Filters;
 using Core.Data;
 using Ixrerio.Data;
-using Ixrerio.Data.Task;
-
 namespace Ixrerio.Busi.DataTransfer.Services
 {
     /// <summary>

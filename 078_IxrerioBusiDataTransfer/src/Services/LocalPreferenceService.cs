@@ -5,25 +5,17 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Core.Data;
 using Core.Data.ContentsScope;
-using Core.Data.PayProfile;
-using Core.Data.SupplementAndAddon;
 using Core.Data.SollaTro;
 using Core.Sys;
 using Core.Interface.ITables;
-using Core.Sys.Res;
-using Core.Sys.Test;
-using Core.Sys.XSD;
-using Core.Data.PreferencesPayProfile;
 using Ixrerio.Data;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.Contact;
-using Ixrerio.Data.Preference;
-using Ixrerio.Data.PreferencesPayProfile;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
-using Ixrerio.Data.TOLMitigationShared;
 using Ixrerio.Interface.ITables;
+using CauseOfLossDoc = Ixrerio.Data.ProjDoc.CauseOfLossDoc;
 
 namespace Ixrerio.Busi.DataTransfer.Services
 {
@@ -133,7 +125,7 @@ namespace Ixrerio.Busi.DataTransfer.Services
 
       ObservableCollection<Tag> tags = new ObservableCollection<Tag>();
 
-      List<InstanceDataSelectionItem> tagItems = instanceData.GetSelectionItems(InstanceDataType.Tag, true);
+      List<InstanceDataSelectionItem> tagItems = instanceData.GetSelectionItems(InstanceDataType.TagData, true);
       foreach (InstanceDataSelectionItem item in tagItems)
       {
         byte[] docBytes;
@@ -247,7 +239,7 @@ namespace Ixrerio.Busi.DataTransfer.Services
     {
       // Tags
       IInstanceData instanceData = state.CoreTables.InstanceData;
-      List<InstanceDataSelectionItem> tagItems = instanceData.GetSelectionItems(InstanceDataType.Tag, true);
+      List<InstanceDataSelectionItem> tagItems = instanceData.GetSelectionItems(InstanceDataType.TagData, true);
       IList<Tag> tags = new List<Tag>(tagItems.Count);
 
       foreach (InstanceDataSelectionItem item in tagItems)

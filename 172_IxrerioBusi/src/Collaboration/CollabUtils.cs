@@ -16,7 +16,6 @@ using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.Drawing;
 using Ixrerio.Busi.EDPL;
-using Ixrerio.Busi.EDPL.Support;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PaymentTracker;
 using Ixrerio.Busi.ProjAccum;
@@ -34,6 +33,8 @@ using ItemDoc = Core.Data.SollaTro.ItemDoc;
 using ImageDoc = Core.Data.SollaTro.ImageDoc;
 using ClaimRepDoc = Core.Data.SollaTro.ClaimRepDoc;
 using CompanyHeaderDoc = Core.Data.SollaTro.CompanyHeaderDoc;
+using SearchData = Ixrerio.Busi.Search.SearchData;
+using ItemType = Ixrerio.Data.ProjDoc.ItemType;
 
 namespace Ixrerio.Busi.Collaboration
 {
@@ -56,7 +57,7 @@ namespace Ixrerio.Busi.Collaboration
             // request receipts for.
             if (doc.Rooms.Count > 0)
             {
-                SendDocAsSmartObjectAsync(smartObjectHelper, ed, projDoc, SmartObjectTypeEnum.Receipt, (result, soFileName) =>
+                SendDocAsSmartObjectAsync(smartObjectHelper, ed, projDoc, SmartObjectTypeEnum.XCCReceipts, (result, soFileName) =>
                 {
                     ReceiptsHistoryEntryDoc sentReceiptsHistoryDoc = new ReceiptsHistoryEntryDoc(doc);
                     ed.CollabProject.ReceiptsHistory.Add(sentReceiptsHistoryDoc);
@@ -183,7 +184,7 @@ namespace Ixrerio.Busi.Collaboration
 
             if (doc.Rooms.Count > 0)
             {
-                SmartObjectTypeEnum smartType = SmartObjectTypeEnum.Receipt;
+                SmartObjectTypeEnum smartType = SmartObjectTypeEnum.XCCReceipts;
                 if (isInitiatingCollaboration)
                     smartType = SmartObjectTypeEnum.ClaimInitiate;
 
@@ -372,7 +373,7 @@ namespace Ixrerio.Busi.Collaboration
             {
                 projDoc.ProjectInfo = infoDoc;
 
-                SendDocAsSmartObjectAsync(smartObjectHelper, ed, projDoc, SmartObjectTypeEnum.AdditionalInfo, result =>
+                SendDocAsSmartObjectAsync(smartObjectHelper, ed, projDoc, SmartObjectTypeEnum.XCCAdditionalInfo, result =>
                 {
                     SaveAsync(ed, () => OnComplete.RunAction(result));
                 });
@@ -1279,7 +1280,7 @@ namespace Ixrerio.Busi.Collaboration
                                 TransferItemDoc newItem = TransferItemDoc.Create();
 
                                 //use values supplied from the supplied item
-                                SearchResultItem transferItem = new SearchResultItem {GroupID = SearchResultItem.GetContentsGroupId(CountryType.US), VendorID = -1, ItemID = -1};
+                                SearchResultItem transferItem = new SearchResultItem {GroupID = SearchResultItem.GetContentsGroupId(CountryType.USA), VendorID = -1, ItemID = -1};
                                 newItem.GetFromMIL(ed.Xm8State, ed, 0, transferItem);
                                 ed.SetVariationDefaults(newItem);
 
@@ -1403,7 +1404,7 @@ namespace Ixrerio.Busi.Collaboration
 
                 #region Documents
                 foreach (DocumentDoc document in historyEntry.Documents)
-                    ed.AttachedDocs.Add(document.Data, document.FileName, ref nextAvailableOrdID);
+                    ed.AttachedDocs.Add(document.Data, document.FileName, out nextAvailableOrdID);
                 #endregion Documents
 
                 // The entry is marked as imported regardless of success, so it will not be offered
@@ -1514,15 +1515,15 @@ namespace Ixrerio.Busi.Collaboration
             if (item.HasBusinessUse)
             {
                 BusinessUseEnum businessUse = item.BusinessUse;
-                if(businessUse != BusinessUseEnum.None)
+                if(businessUse != BusinessUseEnum.NotSpecified)
                 {
                     string describedUse = string.Empty;
                     switch(businessUse)
                     {
-                        case BusinessUseEnum.Yes:
+                        case BusinessUseEnum.UsedForBusiness:
                             describedUse = RS.EWD2_YES;
                             break;
-                        case BusinessUseEnum.No:
+                        case BusinessUseEnum.NotUsedForBusiness:
                             describedUse = RS.EWD2_NO;
                             break;
                     }

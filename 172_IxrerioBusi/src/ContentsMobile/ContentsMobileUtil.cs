@@ -8,6 +8,8 @@ using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Jalterel.Core.Project;
 using Core.Data.ContentsMobile;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
+using BuildOnlineEnum = Core.Data.BuildOnlineEnum;
 
 namespace Ixrerio.Busi.ContentsMobile
 {
@@ -76,10 +78,10 @@ namespace Ixrerio.Busi.ContentsMobile
             soNewProject.SetProperty(PropertyID.TransactionID, transactionId, false);
             // The sender address is also used as the from address, and the mobile address is both
             // the attention and the recipient.
-            soNewProject.SetProperty(PropertyID.FromAddress, xactNetAddress, true);
+            soNewProject.SetProperty(PropertyID.From, xactNetAddress, true);
             soNewProject.SetProperty(PropertyID.AttentionAddress, CONTENTS_MOBILE_XNET_ADDR, true);
-            soNewProject.SetProperty(PropertyID.ProjectCode, projCode, true);
-            soNewProject.SetProperty(PropertyID.ClaimNumber, claimNumber, true);
+            soNewProject.SetProperty(PropertyID.PROJECT_CODE, projCode, true);
+            soNewProject.SetProperty(PropertyID.ClaimNum, claimNumber, true);
             soNewProject.Profile = profileCode;
 
             soNewProject.Recipients.Add(CONTENTS_MOBILE_XNET_ADDR);

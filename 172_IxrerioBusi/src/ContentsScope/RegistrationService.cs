@@ -70,7 +70,7 @@ namespace Ixrerio.Busi.ContentsScope
                     catch (Exception exception)
                     {
                         status = RegistrationServiceStatus.UnknownError;   
-                        Log.WriteLog(LogLevel.WARN, exception.Message);
+                        Log.WriteLog(LogLevel.Warning, exception.Message);
                     }
                     finally
                     {

@@ -153,17 +153,17 @@ namespace Ixrerio.Busi.CustomForms
 					return EvaluateAnd(expression.Left, expression.Right);
 				case BinaryOperator.Or:
 					return EvaluateOr(expression.Left, expression.Right);
-				case BinaryOperator.Equal:
-				case BinaryOperator.NotEqual:
+				case BinaryOperator.Equals:
+				case BinaryOperator.NotEquals:
 				case BinaryOperator.GreaterThan:
 				case BinaryOperator.LessThan:
-				case BinaryOperator.GreaterThanOrEq:
-				case BinaryOperator.LessThanOrEq:
+				case BinaryOperator.GreaterThanOrEquals:
+				case BinaryOperator.LessThanOrEquals:
 				case BinaryOperator.Add:
 				case BinaryOperator.Subtract:
 				case BinaryOperator.Multiply:
 				case BinaryOperator.Divide:
-				case BinaryOperator.Modulus:
+				case BinaryOperator.Mod:
 					return EvaluateBinaryOperation(expression.Left, expression.Right, expression.Operator);
 				default:
 					throw new Exception($"EvaluateBinaryExpression: Non-supported comparison operator; TargetItemId: {_sources?.TargetItemId}.");
@@ -250,9 +250,9 @@ namespace Ixrerio.Busi.CustomForms
 			}
 
 			switch (op) {
-				case BinaryOperator.Equal:
+				case BinaryOperator.Equals:
 					return Value.CreateBoolValue(leftValue.Equals(rightValue));
-				case BinaryOperator.NotEqual:
+				case BinaryOperator.NotEquals:
 					return Value.CreateBoolValue(!leftValue.Equals(rightValue));
 				default:
 					switch (type) {
@@ -279,9 +279,9 @@ namespace Ixrerio.Busi.CustomForms
 					return Value.CreateBoolValue(left > right);
 				case BinaryOperator.LessThan:
 					return Value.CreateBoolValue(left < right);
-				case BinaryOperator.GreaterThanOrEq:
+				case BinaryOperator.GreaterThanOrEquals:
 					return Value.CreateBoolValue(left >= right);
-				case BinaryOperator.LessThanOrEq:
+				case BinaryOperator.LessThanOrEquals:
 					return Value.CreateBoolValue(left <= right);
 				case BinaryOperator.Add:
 					// Checked arithmetic throws OverflowException instead of wrapping, for example
@@ -289,7 +289,7 @@ namespace Ixrerio.Busi.CustomForms
 					return Value.CreateIntValue(checked(left + right));
 				case BinaryOperator.Subtract:
 					return Value.CreateIntValue(checked(left - right));
-				case BinaryOperator.Modulus:
+				case BinaryOperator.Mod:
 					// Dividing or taking the modulus by zero gives an empty Int instead of
 					// throwing DivideByZeroException.
 					if (right == 0) {
@@ -315,15 +315,15 @@ namespace Ixrerio.Busi.CustomForms
 					return Value.CreateBoolValue(SysMath.CompareDoubles(left, right) > 0);
 				case BinaryOperator.LessThan:
 					return Value.CreateBoolValue(SysMath.CompareDoubles(left, right) < 0);
-				case BinaryOperator.GreaterThanOrEq:
+				case BinaryOperator.GreaterThanOrEquals:
 					return Value.CreateBoolValue(SysMath.CompareDoubles(left, right) >= 0);
-				case BinaryOperator.LessThanOrEq:
+				case BinaryOperator.LessThanOrEquals:
 					return Value.CreateBoolValue(SysMath.CompareDoubles(left, right) <= 0);
 				case BinaryOperator.Add:
 					return Value.CreateDoubleValue(left + right);
 				case BinaryOperator.Subtract:
 					return Value.CreateDoubleValue(left - right);
-				case BinaryOperator.Modulus:
+				case BinaryOperator.Mod:
 					// Double modulus by zero is not guarded and yields NaN, unlike Divide below.
 					return Value.CreateDoubleValue(left % right);
 				case BinaryOperator.Multiply:
@@ -347,9 +347,9 @@ namespace Ixrerio.Busi.CustomForms
 					return Value.CreateBoolValue(left > right);
 				case BinaryOperator.LessThan:
 					return Value.CreateBoolValue(left < right);
-				case BinaryOperator.GreaterThanOrEq:
+				case BinaryOperator.GreaterThanOrEquals:
 					return Value.CreateBoolValue(left >= right);
-				case BinaryOperator.LessThanOrEq:
+				case BinaryOperator.LessThanOrEquals:
 					return Value.CreateBoolValue(left <= right);
 				default:
 					throw new ArgumentException($"EvaluateDateTimeBinaryOperation called with non-supported operator; TargetItemId: {_sources?.TargetItemId}.", nameof(op));
@@ -648,21 +648,21 @@ namespace Ixrerio.Busi.CustomForms
 			}
 			var responseAnswer = _sources.AnswerByControlId[expression.ControlId];
 			switch (responseAnswer.AnswerType) {
-				case AnswerType.Integer:
+				case AnswerType.Int:
 					return Value.CreateIntValue(responseAnswer.IntAnswer);
 				case AnswerType.Double:
 					return Value.CreateDoubleValue(responseAnswer.DoubleAnswer);
-				case AnswerType.DateAndTime:
+				case AnswerType.Date:
 					return Value.CreateDateTimeValue(responseAnswer.DateAnswer);
-				case AnswerType.Option:
+				case AnswerType.SingleSelection:
 					return Value.CreateOptionValue((Ixrerio.Data.CustomForms.Json.ResponseOption)responseAnswer.SelectedOption);
-				case AnswerType.OptionList:
+				case AnswerType.MultiSelection:
 					return Value.CreateListValue(responseAnswer.SelectedOptions?.Select(o => Value.CreateOptionValue((Ixrerio.Data.CustomForms.Json.ResponseOption)o)).ToList());
 				case AnswerType.Signature:
 					// A signature counts as answered only when one is stored; the answer becomes a
 					// Bool, never empty.
 					return Value.CreateBoolValue(responseAnswer.SignatureAnswer != null && true) ;
-				case AnswerType.Image:
+				case AnswerType.ImageAttachments:
 					// Images are counted, so a control without attachments gives 0 instead of an
 					// empty value.
 					return Value.CreateIntValue(responseAnswer.AttachedImageIds?.Count ?? 0);

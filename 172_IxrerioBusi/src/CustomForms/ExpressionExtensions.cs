@@ -312,11 +312,11 @@ namespace Ixrerio.Busi.CustomForms
         {
             switch(op)
             {
-                case BinaryOperator.Equal:
-                case BinaryOperator.Greater_Than:
-                case BinaryOperator.Greater_Than_Or_Equal:
-                case BinaryOperator.Less_Than:
-                case BinaryOperator.Less_Than_Or_Equal:
+                case BinaryOperator.Equals:
+                case BinaryOperator.GreaterThan:
+                case BinaryOperator.GreaterThanOrEquals:
+                case BinaryOperator.LessThan:
+                case BinaryOperator.LessThanOrEquals:
                 case BinaryOperator.Starts_With:
                     return true;
                 case BinaryOperator.Add:
@@ -325,7 +325,7 @@ namespace Ixrerio.Busi.CustomForms
                 case BinaryOperator.Multiply:
                 case BinaryOperator.Or:
                 case BinaryOperator.Subtract:
-                case BinaryOperator.Modulo:
+                case BinaryOperator.Mod:
                     return false;
                 default:
                     throw new Exception("IsComparisonOperator: Non-supported BinaryOperator operator, please add.");

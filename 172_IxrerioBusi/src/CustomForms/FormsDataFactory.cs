@@ -1,5 +1,4 @@
 using System;
-using Core.Sys.Xml;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using NodaTime;
@@ -11,6 +10,7 @@ using Jalterel.Core.Project.ProjDoc;
 using Ixrerio.Data.CustomForms;
 using Ixrerio.Data.CustomForms.Json;
 using Ixrerio.Busi.EstimateData;
+using TranslateEnum = Jalterel.Core.Project.TranslateEnum;
 
 namespace Ixrerio.Busi.CustomForms {
 	public class FormsDataFactory : IFormsDataFactory {

@@ -4,6 +4,7 @@ using Core.Sys.Windows;
 using Jalterel.Core.Project;
 using Ixrerio.Data.ClaimDoc;
 using Jalterel.MSOffice;
+using MailParams = Core.Sys.Windows.MailParams;
 
 namespace Ixrerio.Busi.Email
 {

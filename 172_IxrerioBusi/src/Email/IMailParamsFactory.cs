@@ -1,5 +1,6 @@
 using Core.Sys;
 using Core.Sys.Windows;
+using MailParams = Core.Sys.Windows.MailParams;
 
 namespace Ixrerio.Busi.Email
 {

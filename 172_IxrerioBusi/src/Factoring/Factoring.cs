@@ -1,10 +1,12 @@
-using Core.Busi.Time;
 using Core.Interface.IDatabase;
 using Ixrerio.Data.ProjDoc;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Busi.Transfer;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Transfer;
+using ErrorStatus = Ixrerio.Busi.Transfer.ErrorStatus;
+using ItemFlags = Ixrerio.Busi.Transfer.ItemFlags;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 namespace Ixrerio.Busi.Factoring {
 	public static class Factoring {

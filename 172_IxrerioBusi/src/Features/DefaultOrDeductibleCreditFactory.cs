@@ -1,6 +1,6 @@
 using System;
 using Jalterel.Core.Project;
-using Jalterel.Core.Project.PL;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 namespace Ixrerio.Busi.Features {
 	public class DefaultOrDeductibleCreditFactory : IDeductibleFeaturesFactory {

@@ -1,6 +1,7 @@
 using System;
 using Jalterel.Core.Project;
 using Ixrerio.Data;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 namespace Ixrerio.Busi.Features
 {

@@ -5,6 +5,7 @@ using Core.Sys.NoRes;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Project;
 using Ixrerio.Data.ProjDoc;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 namespace Ixrerio.Busi.Inspections
 {

@@ -17,11 +17,11 @@ namespace Ixrerio.Busi.Inspections
     public static bool CheckDepreciated(ItemSummaryRefDoc sumRefDoc)
     {
       // For these types the depreciation amount itself must be positive.
-      var depPercentOutsideXISelling = sumRefDoc.DepreciationType == DeprecType.Percentage || sumRefDoc.DepreciationType == DeprecType.Dollar || sumRefDoc.DepreciationType == DeprecType.Everdays || sumRefDoc.DepreciationType == DeprecType.BonaFideFlat;
+      var depPercentOutsideXISelling = sumRefDoc.DepreciationType == DeprecType.Percent || sumRefDoc.DepreciationType == DeprecType.Amount || sumRefDoc.DepreciationType == DeprecType.Everdays || sumRefDoc.DepreciationType == DeprecType.BonaFideFlat;
 
       if (depPercentOutsideXISelling)
       {
-        return sumRefDoc.Depreciation.CompareDoubles(0.0) > 0;
+        return Jalterel.Core.Calculations.SysMath.CompareDoubles(sumRefDoc.Depreciation, 0.0) > 0;
       }
 
       var depType = sumRefDoc.DepreciationType == DeprecType.Age;
@@ -29,7 +29,7 @@ namespace Ixrerio.Busi.Inspections
       {
         // For age-based depreciation, any positive age counts as depreciated. All other types
         // count as not depreciated.
-        return sumRefDoc.Age.CompareDoubles(0) > 0;
+        return Jalterel.Core.Calculations.SysMath.CompareDoubles(sumRefDoc.Age, 0) > 0;
       }
       return false;
     }

@@ -1,4 +1,3 @@
-using Ixrerio.Data.Inspections;
 
 namespace Ixrerio.Busi.Inspections
 {

@@ -6,7 +6,6 @@ using Core.Sys.NoRes;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project.ProjDoc;
-using Jalterel.Core.Project.ProjDoc.Enums;
 using Ixrerio.Data.ProjDoc;
 
 namespace Ixrerio.Busi.Inspections
@@ -57,7 +56,7 @@ namespace Ixrerio.Busi.Inspections
     {
       // The rule applies at a total of 2500 or more, including exactly 2500, and only if at least
       // one structural item is undepreciated.
-      return getRCVTotal.Invoke().CompareDoubles(2500.0) >= 0 && items.Any(ItemShouldBeFlagged);
+      return Jalterel.Core.Calculations.SysMath.CompareDoubles(getRCVTotal.Invoke(), 2500.0) >= 0 && items.Any(ItemShouldBeFlagged);
     }
 
     // Protected Methods (1)

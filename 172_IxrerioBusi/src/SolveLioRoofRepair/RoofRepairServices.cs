@@ -8,6 +8,8 @@ using Jalterel.Core.Project;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Pricelist;
 using Ixrerio.Busi.EDPL;
+using ErrorStatus = Ixrerio.Busi.Transfer.ErrorStatus;
+using ItemFlags = Ixrerio.Busi.Transfer.ItemFlags;
 
 namespace Ixrerio.Busi.SolveLioRoofRepair
 {

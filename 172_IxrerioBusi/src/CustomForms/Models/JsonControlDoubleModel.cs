@@ -20,7 +20,7 @@ namespace Ixrerio.Busi.CustomForms.Models
             {
                 // Compares through CompareDoubles instead of ==, so a value within its tolerance
                 // does not cause a save and refresh.
-                if (!_responseAnswer.DoubleAnswer.HasValue || _responseAnswer.DoubleAnswer.Value.CompareDoubles(value) != 0)
+                if (!_responseAnswer.DoubleAnswer.HasValue || Jalterel.Core.Calculations.SysMath.CompareDoubles(_responseAnswer.DoubleAnswer.Value, value) != 0)
                 {
                     _responseAnswer.SetAnswer_Double(value, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM());
                     // Entering any value clears the required alert, including zero.

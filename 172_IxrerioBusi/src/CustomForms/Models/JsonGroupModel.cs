@@ -112,13 +112,13 @@ namespace Ixrerio.Busi.CustomForms.Models
                 JsonControlBaseModel model;
                 switch (cntrl.Type)
                 {
-                    case ComponentType.Attachments:
+                    case ComponentType.AttachImage:
                         model = new JsonControlAttachmentsModel(cntrl, this, FormHelper, _estData);
                         break;
                     case ComponentType.MultiSelection:
                         model = new JsonControlMultiSelectionModel(cntrl, this, FormHelper, _estData);
                         break;
-                    case ComponentType.DatePicker:
+                    case ComponentType.Date:
                         model = new JsonControlDateModel(cntrl, this, FormHelper, _estData);
                         break;
                     case ComponentType.Dropdown:
@@ -133,7 +133,7 @@ namespace Ixrerio.Busi.CustomForms.Models
                     case ComponentType.Signature:
                         model = new JsonControlSignatureModel(cntrl, this, FormHelper, _estData);
                         break;
-                    case ComponentType.Text:
+                    case ComponentType.TextBox:
                     case ComponentType.TextArea:
                     // Any unknown control type falls back to a text control instead of failing.
                     default:
@@ -160,7 +160,7 @@ namespace Ixrerio.Busi.CustomForms.Models
                 return new JsonControlIntModel(control, this, FormHelper, _estData);
             }
 
-            if (control.NumberType.Value == NumberType.Distance)
+            if (control.NumberType.Value == NumberType.Measurement)
             {
                 return new JsonControlMeasurementModel(control, this, FormHelper, _estData);
             }

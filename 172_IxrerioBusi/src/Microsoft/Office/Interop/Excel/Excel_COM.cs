@@ -117,6 +117,29 @@ namespace Microsoft.Office.Interop.Excel
             [return: MarshalAs(UnmanagedType.IDispatch)]
             get;
         }
+
+        // Saved, BuiltinDocumentProperties and Close: AttachmentHelper reads a workbook's Title and closes it
+        // unsaved.
+        bool Saved
+        {
+            [DispId(298)]
+            get;
+            [DispId(298)]
+            set;
+        }
+
+        object BuiltinDocumentProperties
+        {
+            [DispId(1176)]
+            [return: MarshalAs(UnmanagedType.IDispatch)]
+            get;
+        }
+
+        [DispId(277)]
+        [LCIDConversion(3)]
+        void Close([Optional, In, MarshalAs(UnmanagedType.Struct)] object SaveChanges,
+                   [Optional, In, MarshalAs(UnmanagedType.Struct)] object Filename,
+                   [Optional, In, MarshalAs(UnmanagedType.Struct)] object RouteWorkbook);
     }
 
     [DefaultMember("_Default")]
@@ -136,6 +159,29 @@ namespace Microsoft.Office.Interop.Excel
         [Optional]
         [MarshalAs(UnmanagedType.Struct)]
         object Template);
+
+        /// <summary>
+        /// Opens a workbook file (AttachmentHelper reads its Title); LCIDConversion(15) passes the locale
+        /// id after the fifteen optional arguments.
+        /// </summary>
+        [DispId(1923)]
+        [LCIDConversion(15)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        Workbook Open([In, MarshalAs(UnmanagedType.BStr)] string Filename,
+                      [Optional, In, MarshalAs(UnmanagedType.Struct)] object UpdateLinks,
+                      [Optional, In, MarshalAs(UnmanagedType.Struct)] object ReadOnly,
+                      [Optional, In, MarshalAs(UnmanagedType.Struct)] object Format,
+                      [Optional, In, MarshalAs(UnmanagedType.Struct)] object Password,
+                      [Optional, In, MarshalAs(UnmanagedType.Struct)] object WriteResPassword,
+                      [Optional, In, MarshalAs(UnmanagedType.Struct)] object IgnoreReadOnlyRecommended,
+                      [Optional, In, MarshalAs(UnmanagedType.Struct)] object Origin,
+                      [Optional, In, MarshalAs(UnmanagedType.Struct)] object Delimiter,
+                      [Optional, In, MarshalAs(UnmanagedType.Struct)] object Editable,
+                      [Optional, In, MarshalAs(UnmanagedType.Struct)] object Notify,
+                      [Optional, In, MarshalAs(UnmanagedType.Struct)] object Converter,
+                      [Optional, In, MarshalAs(UnmanagedType.Struct)] object AddToMru,
+                      [Optional, In, MarshalAs(UnmanagedType.Struct)] object Local,
+                      [Optional, In, MarshalAs(UnmanagedType.Struct)] object CorruptLoad);
     }
 
     [ComImport]
