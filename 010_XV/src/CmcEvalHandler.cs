@@ -1,9 +1,8 @@
+using static Ixrerio.Data.XV.Enumerations;
 using System;
 using Core.Data;
 using Core.Sys;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.XV.Enumerations;
-using Ixrerio.Data.XV.Geom;
 
 namespace XV {
     ///<summary>Implements eval expressions for a CMC.</summary>
@@ -69,12 +68,12 @@ namespace XV {
                         // with "BC_BS", so testing size first would send staircase keys to the
                         // size feature.
                         if (key.StartsWith("BC_BM")) {
-                            return EvalBalconyFeature(ref key, ref retValue, BalconyFeatures.BalconyMaterial);
+                            return EvalBalconyFeature(ref key, ref retValue, BalconyFeatures.Material);
                         }
 
                         // <prefix>_BST_<section tag>_<parameter tag>_PER
                         if (key.StartsWith("BC_BST")) {
-                            return EvalBalconyFeature(ref key, ref retValue, BalconyFeatures.Staircase);
+                            return EvalBalconyFeature(ref key, ref retValue, BalconyFeatures.Staircases);
                         }
 
                         // Reached only after "BC_BST" failed, so a key here is a size key and
@@ -89,7 +88,7 @@ namespace XV {
                             return EvalBalconyFeature(ref key, ref retValue, BalconyFeatures.Other);
                         }
                         if (key.StartsWith("BC_BIB")) {
-                            return EvalBalconyFeature(ref key, ref retValue, BalconyFeatures.BuiltInBench);
+                            return EvalBalconyFeature(ref key, ref retValue, BalconyFeatures.BuiltInBenches);
                         }
                         // Catch-all for the three-token material/size/railing form; it has to stay
                         // after every specific "BC_B..." prefix or it would capture them all.
@@ -357,15 +356,15 @@ namespace XV {
         [NotNull]
         private static string GetBalconyFeatureTag(BalconyFeatures balconyFeature) {
             switch (balconyFeature) {
-                case BalconyFeatures.BalconyMaterial:
+                case BalconyFeatures.Material:
                     return BALCONY_FEATURE_MATERIAL;
-                case BalconyFeatures.Staircase:
+                case BalconyFeatures.Staircases:
                     return BALCONY_FEATURE_STAIRCASES;
                 case BalconyFeatures.Size:
                     return BALCONY_FEATURE_SIZE;
                 case BalconyFeatures.Railing:
                     return BALCONY_FEATURE_RAILING;
-                case BalconyFeatures.BuiltInBench:
+                case BalconyFeatures.BuiltInBenches:
                     return BALCONY_FEATURE_BENCHES;
                 case BalconyFeatures.Other:
                     return BALCONY_FEATURE_OTHER;
@@ -379,7 +378,7 @@ namespace XV {
             var expression = string.Empty;
 
             switch (balconyFeature) {
-                case BalconyFeatures.BalconyMaterial:
+                case BalconyFeatures.Material:
                     // Each minimum length is the length of the prefix plus its trailing
                     // underscore, e.g. "BC_BM_" is 6 and "BC_BST_" is 7. The expression is
                     // whatever follows, and it stays empty when nothing follows.
@@ -387,7 +386,7 @@ namespace XV {
                         expression = var.Substring(MIN_LEN_BALCONY_MATERIAL);
                     }
                     break;
-                case BalconyFeatures.Staircase:
+                case BalconyFeatures.Staircases:
                     if (var.Length > MIN_LEN_BALCONY_STAIRCASES) {
                         expression = var.Substring(MIN_LEN_BALCONY_STAIRCASES);
                     }
@@ -402,7 +401,7 @@ namespace XV {
                         expression = var.Substring(MIN_LEN_BALCONY_RAILING);
                     }
                     break;
-                case BalconyFeatures.BuiltInBench:
+                case BalconyFeatures.BuiltInBenches:
                     if (var.Length > MIN_LEN_BALCONY_BENCHES) {
                         expression = var.Substring(MIN_LEN_BALCONY_BENCHES);
                     }
@@ -421,15 +420,15 @@ namespace XV {
         /// </summary>
         private static double GetBalconiesValue([NotNull] XVBalconiesDoc balconies, BalconyFeatures balconyFeature, [NotNull] string tag) {
             switch (balconyFeature) {
-                case BalconyFeatures.BalconyMaterial:
+                case BalconyFeatures.Material:
                     return balconies.GetMaterialTotal(tag);
-                case BalconyFeatures.Staircase:
+                case BalconyFeatures.Staircases:
                     return balconies.GetStaircaseTotal(tag);
                 case BalconyFeatures.Size:
                     return balconies.GetSizeTotal(tag);
                 case BalconyFeatures.Railing:
                     return balconies.GetRailingTotal(tag);
-                case BalconyFeatures.BuiltInBench:
+                case BalconyFeatures.BuiltInBenches:
                     return balconies.GetBuiltInBenchTotal(tag);
                 case BalconyFeatures.Other:
                     return balconies.GetOtherTotal(tag);

@@ -209,7 +209,7 @@ namespace XV
                 {
                     // Clearing comes before filling so the defaults are not applied on top of
                     // stale inputs.
-                    this.ClearCommonFixturesForSecondaryOcc(secondaryOccupancy);
+                    ClearCommonFixturesForSecondaryOcc(secondaryOccupancy);
                     this.FillCommonFixturesInputsAndDefaultsForSecondaryOcc(secondaryOccupancy);
                     // The flag is cleared only after the fill, so the entry is not reprocessed on
                     // a later pass.
@@ -318,7 +318,7 @@ namespace XV
                         return false;
                     }
                 }
-                while (parent.GetNext(child, ref child));
+                while (parent.GetNext(child, out child));
 
             }
 
@@ -387,7 +387,7 @@ namespace XV
                 return false;
             }
 
-            double varValue = this.GetInputDataPoint(pInputData, var, expr);
+            double varValue = GetInputDataPoint(pInputData, var, expr);
 
             // Count sections only turn trueValue on, when a value is above zero, and never turn it
             // off. Other sections add into a running percentage across calls; for example, 30 and
@@ -408,7 +408,6 @@ namespace XV
         /// <summary>
         /// The single-argument overload never requests a reset.
         /// </summary>
-        public abstract void FillStructureDefaultInputData(bool doSecondaryOccupancies, bool reset);
         public virtual void FillStructureDefaultInputData(bool doSecondaryOccupancies) {
             this.FillStructureDefaultInputData(doSecondaryOccupancies, false);
         }

@@ -10,7 +10,6 @@ using Ixrerio.Data.XV;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.Contact;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.Transfer.Components;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.XVRes;
 
@@ -662,7 +661,7 @@ namespace XV
                 int insertAfterLin = 0;
 
                 TransferItemDoc item = default(TransferItemDoc);
-                if (roomItemsInfo.Container.Items.GetFirstItem(ref item))
+                if (roomItemsInfo.Container.Items.GetFirstItem(out item))
                 {
                     do
                     {
@@ -687,7 +686,7 @@ namespace XV
                         int nextLin = EstData.NextAvailLinID;
                         int insertedLin = 0;
                         EstData.LIN_InsertItem(insertSubtotal, insertAfterLin, nextLin,
-                            item, 0, 0, false, ref insertedLin);
+                            item, 0, 0, false, out insertedLin);
                         // The next item is chained after the line just inserted. The reported id
                         // is preferred, and the pre-reserved id is used if none was reported.
                         insertAfterLin = insertedLin > 0 ? insertedLin : nextLin;

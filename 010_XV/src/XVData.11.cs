@@ -440,7 +440,7 @@ namespace XV
 								}
 							}
 							break;
-						case IHDocTypes.i_data:
+						case IHDocTypes.Data:
 
 							IHDataDoc ihDataDoc = new IHDataDoc();
 
@@ -574,7 +574,7 @@ namespace XV
 
 					if (desc == SUBTOTALS_BRANCH)
 					{
-						if (child.Type != IHDocTypes.i_data)
+						if (child.Type != IHDocTypes.Data)
 						{
 							OnShowErrorBox(XVRS.INVALID_ITEM_HIERARCHY_ENTRY_0_UNDER_1(desc, path));
 							return;
@@ -648,7 +648,7 @@ namespace XV
 		bool FillQuestionArrayFromIH(PriceList pl, Questions array, string data, string path,
 			string name, bool useIncludeExcludes)
 		{
-			ItemDoc itemDoc = default(ItemDoc);
+			Ixrerio.Data.PLDoc.ItemDoc itemDoc = default(Ixrerio.Data.PLDoc.ItemDoc);
 
 			if (IsCommercial || IsAgricultural)
 			{
@@ -929,7 +929,7 @@ namespace XV
 							return false;
 						}
 
-						if (!pl.GetItem(category, selection, ref itemDoc))
+						if (!pl.GetItem(category, selection, out itemDoc))
 						{
 							OnShowErrorBox(XVRS.PL_DESC_0_SPECIFIES_PL_ITEM_IN_IH_1_2(val, path, name));
 							return false;

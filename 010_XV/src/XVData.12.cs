@@ -34,7 +34,7 @@ namespace XV
                     string section = string.Empty;
                     string tag = string.Empty;
                     bool processTag = true;
-                    while (ParseCommand(out lineType, out value, ref pos, out isComment, pInputDataBlocks[ii].Data))
+                    while (ParseCommand(out lineType, out value, ref pos, out isComment, pInputDataBlocks[ii].Data, pInputDataBlocks[ii].Path, ""))
                     {
                         if (lineType == "SECTION")
                         {
@@ -428,7 +428,7 @@ namespace XV
                     bool isComment;
                     string section = string.Empty;
                     string tag = string.Empty;
-                    while (ParseCommand(out lineType, out value, ref pos, out isComment, pInputDataBlocks[ii].Data))
+                    while (ParseCommand(out lineType, out value, ref pos, out isComment, pInputDataBlocks[ii].Data, pInputDataBlocks[ii].Path, ""))
                     {
                         if (lineType == "SECTION")
                         {
@@ -526,7 +526,7 @@ namespace XV
                     bool isComment;
                     string section = string.Empty;
                     string tag = string.Empty;
-                    while (ParseCommand(out lineType, out value, ref pos, out isComment, pInputDataBlocks[ii].Data))
+                    while (ParseCommand(out lineType, out value, ref pos, out isComment, pInputDataBlocks[ii].Data, pInputDataBlocks[ii].Path, ""))
                     {
                         if (lineType == "SECTION")
                         {

@@ -44,7 +44,7 @@ namespace XV
                 // keeps them from being added to a second matching group.
                 if (!IsAgricultural && pItemsInfo.Grouping == "ADDTL" || IsAgricultural && (pItemsInfo.Grouping == "STF" || pItemsInfo.Grouping == "FE"))
                 {
-                    CategoryDoc pCategoryDoc;
+                    Ixrerio.Data.PLDoc.CategoryDoc pCategoryDoc;
                     // The "SPE" category's labour, material and equipment split percentages are
                     // copied onto each transfer category, so that the feature amount is spread the
                     // same way.
@@ -1016,7 +1016,7 @@ namespace XV
                         td /= laborFactor;
                         pTrItemAssyDoc.DirectYield = td;
                     }
-                } while (itemAssemblyDoc.GetNext(pTrItemAssyDoc, ref pTrItemAssyDoc));
+                } while (itemAssemblyDoc.GetNext(pTrItemAssyDoc, out pTrItemAssyDoc));
             }
 
             // The item is repriced from its components after the yields change, and the labour
@@ -1031,8 +1031,8 @@ namespace XV
             _dynamicQuestions = new QuestionsArray();
 
             // Create a set of new ones for each section
-            _questions.ListInit(total, () => new Questions());
-            _dynamicQuestions.ListInit(total, () => new Questions());
+            ListMethods.ListInit(_questions, total, () => new Questions());
+            ListMethods.ListInit(_dynamicQuestions, total, () => new Questions());
         }
 
         public void ResetInputData(int qs, String dataBlock)
@@ -1096,7 +1096,7 @@ namespace XV
 
         public bool ValidateSection(
             ABSymbolTree3Doc pInputData, int section, string sectionTag,
-            bool allowPast100, bool allowUnder100)
+            bool allowPast100 = false, bool allowUnder100 = false)
         {
             var filter = new ABPairSet();
             CreateSectionFilter(filter, sectionTag);

@@ -1451,9 +1451,9 @@ namespace XV
 					valStatus = ValidProjData.CheckValidClaimNum(
 						claimNo, EstData.Xm8State, EstData.Info.IsAsgn);
 					if (valStatus ==
-						RequiredInputStatus.Empty
+						RequiredInputStatus.EMPTY
 						|| valStatus ==
-						RequiredInputStatus.NotValidValue)
+						RequiredInputStatus.INVALID)
 					{
 						missingControls
 							+= XVRS.CLAIM_NUMBER_IS_INVALID_NEWLINE;
@@ -1472,8 +1472,8 @@ namespace XV
 					EstData.Xm8State, EstData.Info.IsAsgn,
 					useCustomPhoneNumberAcceptance);
 
-				if (valStatus == RequiredInputStatus.Empty
-					|| valStatus == RequiredInputStatus.NotValidValue)
+				if (valStatus == RequiredInputStatus.EMPTY
+					|| valStatus == RequiredInputStatus.INVALID)
 				{
 					missingControls
 						+= XVRS.POLICY_NUMBER_IS_INVALID_NEWLINE;
@@ -1720,7 +1720,7 @@ namespace XV
 
 				// Rounded to cents, so 123.456 is stored as 123.46.
 				prams.PermitsAndFees.SetFirstAmount(
-					SysMath.Round(permitAmount, 2));
+					SysMath.Round(permitAmount, 2), null);
 			}
 
 			string errorStr;
@@ -1737,7 +1737,7 @@ namespace XV
 			// this call.
 			if (setAmount && this.IsAuxiliaryStructures)
 			{
-				prams.PermitsAndFees.SetFirstAmount(tempAmount);
+				prams.PermitsAndFees.SetFirstAmount(tempAmount, null);
 			}
 		} // private void SetPermitAmount()
 

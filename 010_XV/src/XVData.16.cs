@@ -1032,7 +1032,7 @@ namespace XV
 			int iGrade;
 			groundItemsList = new List<XVSqFtDetailDoc>();
 
-			iGrade = XVSqFtUtil.GradeTypeToInt(XVSqFtUtil.GradeType.GroundLevel);
+			iGrade = XVSqFtUtil.GradeTypeToInt(XVSqFtUtil.GradeType.Ground);
 
 			// Find the detail with Grade = GroundLevel.
 			foreach (XVSqFtDetailDoc doc in sfDetailsDoc)
@@ -1099,7 +1099,7 @@ namespace XV
 			int totalSF = 0;
 
 			int iGrade = XVSqFtUtil.GradeTypeToInt(gradeType);
-			int iGroundLevel = XVSqFtUtil.GradeTypeToInt(XVSqFtUtil.GradeType.GroundLevel);
+			int iGroundLevel = XVSqFtUtil.GradeTypeToInt(XVSqFtUtil.GradeType.Ground);
 			int currentGrade;
 			foreach (XVSqFtDetailDoc sfDetail in sfDetailsDoc)
 			{
@@ -1148,7 +1148,7 @@ namespace XV
 			}
 			int profile = 1;	// One for main floor.
 
-			sfDocs = GetSFDetailItems(sfDetails, XVSqFtUtil.GradeType.UpperLevel);
+			sfDocs = GetSFDetailItems(sfDetails, XVSqFtUtil.GradeType.Above);
 			profile += sfDocs.Count;
 
 			return profile;

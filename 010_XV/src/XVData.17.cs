@@ -133,7 +133,7 @@ namespace XV
         {
             public RoomSizeDef[] size;
 
-            public XVRoomSizes(RoomSizeDef[] array)
+            public XVRoomSizes(params RoomSizeDef[] array)
             {
                 size = array;
             }
@@ -612,7 +612,7 @@ namespace XV
 		public static void GetFoundationValuesFromSFDetail(XVSqFtDetailsDoc sfDetails,
 			out int basementPct, out int fullBasement, out int shallowBasement)
 		{
-			List<XVSqFtDetailDoc> items = GetSFDetailItems(sfDetails, XVSqFtUtil.GradeType.BelowGrade);
+			List<XVSqFtDetailDoc> items = GetSFDetailItems(sfDetails, XVSqFtUtil.GradeType.Below);
 			if (items.Count == 0)
 			{
 				basementPct = 0;
@@ -637,7 +637,7 @@ namespace XV
 		protected static int GetBelowGradeLevelsFromSFDetail(XVSqFtDetailsDoc sfDetails)
 		{
 			int levels = 0;
-			List<XVSqFtDetailDoc> items = GetSFDetailItems(sfDetails, XVSqFtUtil.GradeType.BelowGrade);
+			List<XVSqFtDetailDoc> items = GetSFDetailItems(sfDetails, XVSqFtUtil.GradeType.Below);
 			levels += items.Count;
 			return levels;
 		}

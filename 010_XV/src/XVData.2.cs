@@ -8,7 +8,6 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
-using Ixrerio.Data.ContactDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.PLDoc;

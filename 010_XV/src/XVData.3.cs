@@ -11,8 +11,8 @@ using Ixrerio.Data.XVRes;
 using Ixrerio.Data;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.Transfer;
-using IXVTables = Ixrerio.Interface.ITables.IXV;
 using PL = Ixrerio.Busi.PL;
+using ScaledXML = Core.Sys.ScaledXML;
 
 
 namespace XV
@@ -62,7 +62,7 @@ namespace XV
 				ABPairSet filter = new ABPairSet();
 				int qSize = qs.Count;
 				// create filter
-				this.CreateSectionFilter(filter, sectionTag);
+				CreateSectionFilter(filter, sectionTag);
 				for (int q = 0; q < qSize; q++)
 				{
 					string t = qs[q].Tag;
@@ -316,7 +316,7 @@ namespace XV
 					{
 						return false;
 					}
-				} while (additions.GetNext(addition, ref addition));
+				} while (additions.GetNext(addition, out addition));
 			}
 			if (mainYearBuilt > latestYear)
 			{ // Check main year built
@@ -348,7 +348,7 @@ namespace XV
 						percentage += percentFrom;
 					}
 					percentageFromChildren += percentFrom;
-				} while (additions.GetNext(addition, ref addition));
+				} while (additions.GetNext(addition, out addition));
 			}
 			if (mainYearBuilt >= beginningYear && mainYearBuilt <= endYear)
 			{ // Check main year built

@@ -17,7 +17,6 @@ namespace XV
 	using Ixrerio.Data.SystemDoc;
 	using Ixrerio.Data.Contact;
 	using Ixrerio.Busi.EDPL;
-    using Slab = Ixrerio.Data.ProjDoc.ProjectDoc.Slab;
 	
 	public abstract partial class XVData
 	{
@@ -106,7 +105,7 @@ namespace XV
                     // The manufactured-home permit is kept as the first amount of PermitsAndFees.
                     // It is set to a zero flat amount so the calculation adds no permit cost.
                     projSettings.ManHomePermits=prmDoc.PermitsAndFees.GetFirstAmount();
-                    prmDoc.PermitsAndFees.SetFirstAmount(0, PermitFeeCalcType.FlatDollarAmount);
+                    prmDoc.PermitsAndFees.SetFirstAmount(0, PermitFeeCalcType.Flat);
                 }
             }
         }
@@ -176,7 +175,7 @@ namespace XV
                 {
                     // The first permit amount goes back as a flat dollar amount, whatever
                     // calculation type it had before it was cleared.
-                    prmDoc.PermitsAndFees.SetFirstAmount(projSettings.ManHomePermits, PermitFeeCalcType.FlatDollarAmount);
+                    prmDoc.PermitsAndFees.SetFirstAmount(projSettings.ManHomePermits, PermitFeeCalcType.Flat);
                 }
             }
         }

@@ -263,7 +263,7 @@ namespace XV
                 var roomContainerInfo = roomItemsInfoArray[roomContainerIndex];
                 var breakdownTotal = 0.0;
                 TransferItemDoc transferItemDoc = null;
-                if (roomContainerInfo.Container.Items.GetFirstItem(ref transferItemDoc))
+                if (roomContainerInfo.Container.Items.GetFirstItem(out transferItemDoc))
                 {
                     do
                     {
@@ -400,7 +400,7 @@ namespace XV
                         }
                         else if (IsManHome)
                         {
-                            if (this.IncludeGrpInManHomeArchFees(roomContainerInfo.Grouping))
+                            if (IncludeGrpInManHomeArchFees(roomContainerInfo.Grouping))
                             {
                                 subTotals.ArchBaseEPD = subTotals.ArchBaseEPD + extendedPriceData;
                                 if (acvIsComponentBased)
@@ -412,7 +412,7 @@ namespace XV
                         }
 
                         #endregion
-                    } while (roomContainerInfo.Container.Items.GetNextItem(transferItemDoc, ref transferItemDoc));
+                    } while (roomContainerInfo.Container.Items.GetNextItem(transferItemDoc, out transferItemDoc));
                 }
 
                 // A breakdown row is skipped only when it has both a zero total and an empty
@@ -464,7 +464,7 @@ namespace XV
 
                 // Commercial and agricultural permits are always stored as a flat dollar amount,
                 // because the amount is computed here.
-                permitFeeDoc.CalculationType = PermitFeeCalcType.FlatDollar;
+                permitFeeDoc.CalculationType = PermitFeeCalcType.Flat;
                 var usePermits = Settings.CmcUsePermits;
                 var usePermitDefaults = Settings.CmcUsePermitDefaults;
                 if (this.IsAgricultural)
@@ -873,7 +873,7 @@ namespace XV
             if (sfDetailsDocsIsPopulated)
             {
                 // Only Commercial claims will trigger this
-                belowGradeArea = GetSquareFootageByGradeFromSFDetail(sfDetailDocs, XVSqFtUtil.GradeType.AG, false);
+                belowGradeArea = GetSquareFootageByGradeFromSFDetail(sfDetailDocs, XVSqFtUtil.GradeType.Above, false);
             }
             else if (this.IsCommercial && this.BelowGradeLevels > 1)
             {

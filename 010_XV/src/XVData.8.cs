@@ -113,7 +113,7 @@ namespace XV{
                     // was supplied. The item's Subtotal field picks which NADA pair applies.
                     bool isMHNADAItem = IsManHome && SysMath.CompareDoubles(NadaRCV_MH, 0) > 0 && tItem.Code == MH_NADA_ITEM_CODE;
                     TransferItemActivityDoc actDoc = null;
-                    if (isMHNADAItem && tItem.ItemActivities.Get("+", ref actDoc))
+                    if (isMHNADAItem && tItem.ItemActivities.Get("+", out actDoc))
                     {
                         switch (item.Subtotal)
                         {
@@ -137,7 +137,7 @@ namespace XV{
 
                     // Extended Price.
                     string PUnit = null;
-                    double itemExtended = tItem.GetExtendedPrice(act, item.Qty, ref PUnit, true, EstData.QuickLookup.UnitPriceDecPlaces);
+                    double itemExtended = tItem.GetExtendedPrice(act, item.Qty, out PUnit, true, EstData.QuickLookup.UnitPriceDecPlaces);
                     if (!acvIsComponentBased)
                     {
                        // Other Straight Line Depreciation.
@@ -356,7 +356,7 @@ namespace XV{
             LaborComponentDoc laborComponentDoc;
             if (!pl.GetLaborComponent(newComponentCode, out laborComponentDoc))
                 return;
-            TransferLaborComponentDoc newComponent = TransferLaborComponentDoc.CreateFromPL(laborComponentDoc, LaborEfficienciesType.Std, pl);
+            TransferLaborComponentDoc newComponent = TransferLaborComponentDoc.CreateFromPL(laborComponentDoc, LaborEfficienciesType.Standard, pl);
             if (newComponent == null)
                 return;
 
@@ -480,7 +480,7 @@ namespace XV{
             // than adding to them.
             _canZipCodeData.Clear();
             _usZipCodeData.Clear();
-            _canZipCodeData.CountryCode = XVCountryCode.CAN;
+            _canZipCodeData.CountryCode = XVCountryCode.Canada;
             _usZipCodeData.CountryCode = XVCountryCode.USA;
 
             Core.Data.XVZipCountryDoc zipCountryDoc;
@@ -498,7 +498,7 @@ namespace XV{
                     {
                         case "CAN":
                             _canZipCodeData.SetInitialCapacity(zipCountryDoc.Count);
-                            countryCode = XVCountryCode.CAN;
+                            countryCode = XVCountryCode.Canada;
                             break;
                         default:
                             _usZipCodeData.SetInitialCapacity(zipCountryDoc.Count);
@@ -506,7 +506,7 @@ namespace XV{
                             break;
                     }
 
-                    if (zipCountryDoc.GetFirst(ref zipCodeDoc))
+                    if (zipCountryDoc.GetFirst(out zipCodeDoc))
                     {
                         do
                         {
@@ -525,7 +525,7 @@ namespace XV{
 
                             switch (countryCode)
                             {
-                                case XVCountryCode.CAN:
+                                case XVCountryCode.Canada:
                                     // Records are keyed by their start zip and appended in table
                                     // order. FindZipCodeRecord may depend on that ordering.
                                     _canZipCodeData.AddToEnd(zipRec.StartZip, zipRec);

@@ -632,7 +632,7 @@ namespace XV
 					GroupingType type = pRoom.Type;
 					switch( type ) 
 					{
-						case GroupingType.Bedroom:
+						case GroupingType.Bed:
 						// For these four room types, BTH always matches before any table lookup.
 						case GroupingType.BonusRoom:
 						case GroupingType.WorkRoom:

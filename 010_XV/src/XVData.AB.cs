@@ -388,7 +388,7 @@ namespace XV
 				{
 					percentage += itemDoc.Percent;
 				}
-				while (itemsDoc.GetNext(itemDoc, ref itemDoc));
+				while (itemsDoc.GetNext(itemDoc, out itemDoc));
 			}
 			if (percentage > 100.0)
 				return false;
@@ -1544,7 +1544,7 @@ namespace XV
 		{
 			KitchensDoc kitchensDoc = asBuiltDoc.KitchensDoc;
 			KitchenItemDoc kitchenItemDoc = new KitchenItemDoc();
-			if (kitchensDoc.GetFirst(ref kitchenItemDoc))
+			if (kitchensDoc.GetFirst(out kitchenItemDoc))
 			{
 				// initialize question section ids
 				int refrigeratorID = -1;
@@ -1561,7 +1561,7 @@ namespace XV
 						ref rangeHoodID, ref dishwasherID, ref kitchenOtherItemsID, ref kitchenCountertopsID, ref kitchenCabinetsID,
 						ref kitchenNewCabinetFeaturesID);
 				}
-				while(kitchensDoc.GetNext(kitchenItemDoc, ref kitchenItemDoc));
+				while(kitchensDoc.GetNext(kitchenItemDoc, out kitchenItemDoc));
 			}
 		}
 
@@ -1993,7 +1993,7 @@ namespace XV
 						abIHList.Add(originalABIHBlockGC);
 						abIHList.Add(replacementABIHBlockGC);
 					}
-					while(replItemsDoc.GetNext(replItemDoc, ref replItemDoc));
+					while(replItemsDoc.GetNext(replItemDoc, out replItemDoc));
 				}
 				else // restore total
 				{
@@ -2011,7 +2011,7 @@ namespace XV
 						replItemDoc.OriginalCost = originalCost;
 						replItemDoc.ReplacementCost = replCost;
 					}
-					while (replItemsDoc.GetNext(replItemDoc, ref replItemDoc));
+					while (replItemsDoc.GetNext(replItemDoc, out replItemDoc));
 				}
 			}
 		}
@@ -2052,7 +2052,7 @@ namespace XV
 						List<AbIhBlockGC> abIHList = pABIHBlockArray[qs];
 						abIHList.Add(abIHBlockGC);
 					}
-					while(newFeatures.GetNext(aNewFeature, ref aNewFeature));
+					while(newFeatures.GetNext(aNewFeature, out aNewFeature));
 				}
 				else // restore total
 				{
@@ -2065,7 +2065,7 @@ namespace XV
 
 						aNewFeature.ReplacementCost = total;
 					}
-					while (newFeatures.GetNext(aNewFeature, ref aNewFeature));
+					while (newFeatures.GetNext(aNewFeature, out aNewFeature));
 				}
 			}
 		}
@@ -2893,7 +2893,7 @@ namespace XV
 						TransferItemDoc transferItemDoc = TransferItemDoc.Create();
 
 						ErrorStatus errorStatus = transferItemDoc.GetFromPLAsUsedInEstimate(EstData.Xm8State, EstData, pl, 0, plItemGc.Cat, plItemGc.Sel, act, XVData.XVITEMFLAGS);
-						if (errorStatus == ErrorStatus.OK)
+						if (errorStatus == ErrorStatus.Success)
 						{
 							// if labor factor > 0, factor lab by labor factor
 							if (!string.IsNullOrEmpty(plItemGc.AltLaborCode))
@@ -2916,7 +2916,7 @@ namespace XV
 							}
 
 							string estMult = null;
-							double extendedPrice = transferItemDoc.GetExtendedPrice(act, plItemGc.Qty, ref estMult, true, EstData.QuickLookup.UnitPriceDecPlaces);
+							double extendedPrice = transferItemDoc.GetExtendedPrice(act, plItemGc.Qty, out estMult, true, EstData.QuickLookup.UnitPriceDecPlaces);
 							localTotal += extendedPrice;
 						}
 					}
@@ -2970,7 +2970,7 @@ namespace XV
 
 						ErrorStatus errorStatus = transferItemDoc.GetFromPLAsUsedInEstimate(EstData.Xm8State, EstData, pl, 0, plItemGc.Cat, plItemGc.Sel, act, XVData.XVITEMFLAGS);
 
-						if (errorStatus != ErrorStatus.OK)
+						if (errorStatus != ErrorStatus.Success)
 						{
 							// add to missing item list
 							string missingItem = ((int)errorStatus == (int)ErrorStatus.END_OF_DATA) ? string.Format("{0} {1} {2}", plItemGc.Cat, plItemGc.Sel, act) : string.Format("{0} {1}", plItemGc.Cat, plItemGc.Sel);
@@ -3008,7 +3008,7 @@ namespace XV
 						}
 
 						string estMult = null;
-						double extendedPrice = transferItemDoc.GetExtendedPrice(act, plItemGc.Qty, ref estMult, true, EstData.QuickLookup.UnitPriceDecPlaces);
+						double extendedPrice = transferItemDoc.GetExtendedPrice(act, plItemGc.Qty, out estMult, true, EstData.QuickLookup.UnitPriceDecPlaces);
 
 						// Log the PL item before any of the downstream modifications are made to the Transfer item
 						LogPLItemGCString(plItemGc, extendedPrice);
@@ -3109,7 +3109,7 @@ namespace XV
 					if ((roomItemsInfo.Grouping != ORIGINAL_ITEMS_TAG) && (roomItemsInfo.Grouping != REPLACEMENT_ITEMS_TAG))
 						continue;
 
-					CategoryDoc categoryDoc;
+					Ixrerio.Data.PLDoc.CategoryDoc categoryDoc;
 					pl.PLDoc.Categories.Get("SPE", out categoryDoc);
 					TransferItemDoc aItem = TransferItemDoc.Create();
 					TransferCategoryDoc tcd = new TransferCategoryDoc();
@@ -3131,7 +3131,7 @@ namespace XV
 					aItem.Unit = "EA";
 
 					aItem.DeprecType = (DeprecType)this.DepreciationType;
-					if (aItem.DeprecType == DeprecType.AGE)
+					if (aItem.DeprecType == DeprecType.Age)
 						aItem.Age = this.DepreciationAmount;
 					aItem.Deprec = this.DepreciationAmount;
 					aItem.Qty = 1;
@@ -3186,7 +3186,7 @@ namespace XV
 					itemCounts[j]++;					
 				}
 			}
-			while (userDefined.GetNext(aUserDefined, ref aUserDefined));
+			while (userDefined.GetNext(aUserDefined, out aUserDefined));
 		}
 
 		/// <summary>
@@ -3198,7 +3198,7 @@ namespace XV
 		{
 			// get opts
 			PrmDoc projectOpts = EstData.Prm;
-			SalesTaxesDoc salesTaxesDoc = projectOpts.SalesTaxes;
+			Ixrerio.Data.ProjPLShared.SalesTaxesDoc salesTaxesDoc = projectOpts.SalesTaxes;
 
 			ExtendedPriceAddons Addons = new ExtendedPriceAddons();
 			// Margin or markup when that option is available; overhead and profit otherwise. Both
@@ -3235,7 +3235,7 @@ namespace XV
 				int itemCount = 0;			//for condos
 
 				TransferItemDoc transferItem = null;
-				if (roomItemsInfo.Container.Items.GetFirstItem(ref transferItem))
+				if (roomItemsInfo.Container.Items.GetFirstItem(out transferItem))
 				{
 					do
 					{
@@ -3249,7 +3249,7 @@ namespace XV
 							{
 								// set pricing state
 								string dum = null;
-								extendedPriceData.GetFromTransferItem(subTotalsForOriginalItems.EPC, transferItem, projectOpts.UsingTaxableDefaultsPricelist, null, true, true, true, true, laborEffType, ref dum);
+								extendedPriceData.GetFromTransferItem(subTotalsForOriginalItems.EPC, transferItem, projectOpts.UsingTaxableDefaultsPricelist, null, true, true, true, true, laborEffType, out dum);
 
 								subTotalsForOriginalItems.TotalEPD = subTotalsForOriginalItems.TotalEPD + extendedPriceData;
 								breakdownAmount += extendedPriceData.BasePrice;
@@ -3258,7 +3258,7 @@ namespace XV
 							{
 								// set pricing state
 								string dum = null;
-								extendedPriceData.GetFromTransferItem(subTotalsForReplacementItems.EPC, transferItem, projectOpts.UsingTaxableDefaultsPricelist, null, true, true, true, true, laborEffType, ref dum);
+								extendedPriceData.GetFromTransferItem(subTotalsForReplacementItems.EPC, transferItem, projectOpts.UsingTaxableDefaultsPricelist, null, true, true, true, true, laborEffType, out dum);
 
 								subTotalsForReplacementItems.TotalEPD = subTotalsForReplacementItems.TotalEPD + extendedPriceData;
 								breakdownAmount += extendedPriceData.BasePrice;
@@ -3266,7 +3266,7 @@ namespace XV
 						}
 						itemCount++;			//for condos
 					}
-					while (roomItemsInfo.Container.Items.GetNextItem(transferItem, ref transferItem));
+					while (roomItemsInfo.Container.Items.GetNextItem(transferItem, out transferItem));
 				}
 
 				// also need main book headers after the first two
@@ -4685,7 +4685,7 @@ namespace XV
 						TransferItemDoc aTransferItem = TransferItemDoc.Create();
 						ErrorStatus status = aTransferItem.GetFromPLAsUsedInEstimate(EstData.Xm8State, EstData, pl, 0, plItemGc.Cat, plItemGc.Sel,
 							act, XVData.XVITEMFLAGS);
-						if (status != ErrorStatus.OK)
+						if (status != ErrorStatus.Success)
 						{
 							msg1 = string.Format("*****Unable to find item {0} {1} {2} in price list", plItemGc.Cat, plItemGc.Sel, act);
 							LogCalcResult(msg1);
@@ -4823,6 +4823,14 @@ namespace XV
 		};
 
 		// UI section ids
+		// Slots of XVDataABCalc.FinishedSF (ten slots) that the condo square-foot split fills:
+		// the finished basement and the four floors. Written for the build from their uses here.
+		private const int AB_FBASEMENT = 0;
+		private const int AB_FLOOR_1 = 1;
+		private const int AB_FLOOR_2 = 2;
+		private const int AB_FLOOR_3 = 3;
+		private const int AB_FLOOR_4 = 4;
+
 		public enum AbUiSection
 		{
 			Owner = 0,

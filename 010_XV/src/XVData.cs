@@ -7,7 +7,6 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PL;
 
 using Core.Data;
-using Core.Data.Busi;
 using Core.Sys;
 
 using Ixrerio.Data;

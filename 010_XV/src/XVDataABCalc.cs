@@ -4,7 +4,6 @@
 using System;
 using Core.Data;
 using Core.Sys;
-using Core.Sys.Data;
 using Ixrerio.Data.XV;
 using Ixrerio.Data.XVRes;
 using Ixrerio.Interface.ITables;
@@ -80,7 +79,7 @@ public class XVDataABCalc {
 /// </summary>
 public class AbEvalHandlerS : EvalHandler {
    public AbEvalHandlerS([NotNull]XVDataAB xvData,
-                         [NotNull]XVDataABCalc calcData) : base(EvaluatorFlags.None) {
+                         [NotNull]XVDataABCalc calcData) : base(EvaluatorFlags.NoFlags) {
       _xvData = xvData;
       _dataCalc = calcData;
    }

@@ -1,5 +1,4 @@
 using Core.Sys;
-using Ixrerio.Transfer;
 
 namespace XV
 {

@@ -16,7 +16,7 @@ namespace XV
         [NotNull]
         private ABSymbolTree3Doc _pInputData;
 
-        public AgrEvalHandler([NotNull] XVDataAgr xvData, [NotNull] ABSymbolTree3Doc inputData) : base(EvaluatorFlags.None)
+        public AgrEvalHandler([NotNull] XVDataAgr xvData, [NotNull] ABSymbolTree3Doc inputData) : base(EvaluatorFlags.NoFlags)
         {
             _xvData = xvData;
 

@@ -2101,7 +2101,7 @@ namespace XV
                         // both TRUE and FALSE. It still reports the variable as handled.
                         if (sfDetails.Count > 0)
                         {
-                            List<XVSqFtDetailDoc> items = GetSFDetailItems(sfDetails, XVSqFtUtil.GradeType.BASEMENT);
+                            List<XVSqFtDetailDoc> items = GetSFDetailItems(sfDetails, XVSqFtUtil.GradeType.Below);
                             bool found = (items.Count > 0);
 
                             if (String.Equals(expr, "TRUE"))
@@ -2221,7 +2221,7 @@ namespace XV
                         XVSqFtDetailsDoc sfDetails = NewXVDoc.XVSqFtDetails;
                         if (sfDetails.Count > 0)
                         {
-                            List<XVSqFtDetailDoc> items = GetSFDetailItems(sfDetails, XVSqFtUtil.GradeType.BASEMENT);
+                            List<XVSqFtDetailDoc> items = GetSFDetailItems(sfDetails, XVSqFtUtil.GradeType.Below);
                             bool found = false;
 
                             if (items.Count > 0)
@@ -2318,7 +2318,7 @@ namespace XV
                         XVSqFtDetailsDoc sfDetails = NewXVDoc.XVSqFtDetails;
                         if (sfDetails.Count > 0)
                         {
-                            List<XVSqFtDetailDoc> items = GetSFDetailItems(sfDetails, XVSqFtUtil.GradeType.BASEMENT);
+                            List<XVSqFtDetailDoc> items = GetSFDetailItems(sfDetails, XVSqFtUtil.GradeType.Below);
                             bool found;
                             if (items.Count == 0)
                             {
@@ -4159,7 +4159,7 @@ namespace XV
                                 unknownVariableArray, noItemsInPathArray);
                         }
                     }
-                    else if (pCondDoc.Type == IHDocTypes.DATA)
+                    else if (pCondDoc.Type == IHDocTypes.Data)
                     {
                         IHBlock pBlock = new IHBlock();
                         IHDataDoc pDataDoc = (IHDataDoc)pCondDoc;
@@ -5028,7 +5028,7 @@ namespace XV
                                                                                      Ixrerio.Busi.Transfer.ItemFlags.ADJUST_NOWASTE_TOOBIG |
                                                                                      Ixrerio.Busi.Transfer.ItemFlags.MAKE_ITEM_NONDEDUCTIBLE);
 
-                if (status != Ixrerio.Busi.Transfer.ErrorStatus.SUCCESS)
+                if (status != Ixrerio.Busi.Transfer.ErrorStatus.Success)
                 {
                     string unableToFind = string.Format("Unable to find item {0} {1} {2} in price list",
                         currentPLItem.Cat, currentPLItem.Sel, chgAct);
@@ -5752,13 +5752,13 @@ namespace XV
             var toRemove = new List<XVSqFtDetailDoc>();
             // The first aboveGradeLimit above-grade records and the first belowGradeLimit basement
             // records are kept. Later ones, and records of any other grade type, are removed.
-            foreach (var docItem in sfDetailDocs)
+            foreach (XVSqFtDetailDoc docItem in sfDetailDocs)
             {
                 XVSqFtUtil.GradeType gradeType = XVSqFtUtil.IntToGradeType(docItem.GradeType);
                 switch (gradeType)
                 {
-                    case XVSqFtUtil.GradeType.MAIN_FLOOR:
-                    case XVSqFtUtil.GradeType.OVERHANG:
+                    case XVSqFtUtil.GradeType.Ground:
+                    case XVSqFtUtil.GradeType.Above:
                         {
                             aboveGradeCnt++;
                             if ((aboveGradeCnt > aboveGradeLimit))
@@ -5767,7 +5767,7 @@ namespace XV
                             }
                         }
                         break;
-                    case XVSqFtUtil.GradeType.BASEMENT:
+                    case XVSqFtUtil.GradeType.Below:
                         {
                             belowGradeCnt++;
                             if (belowGradeCnt > belowGradeLimit)

@@ -3,21 +3,10 @@ using System;
 using System.Collections.Generic;
 using Core.Data;
 using Core.Data.Estimation;
-using Core.Data.Resources;
 using Ixrerio.Data;
-using Ixrerio.Data.Discount;
-using Ixrerio.Data.Preload;
-using Ixrerio.Data.ProjDoc.PLDoc;
-using Ixrerio.Data.ProjDoc.PLDoc.Calculation;
-using Ixrerio.Data.Question;
-using Ixrerio.Data.SystemDoc.Company;
-using Ixrerio.Data.Xpert.Information;
 
 using Ixrerio.Data.XV;
-using Ixrerio.Utilities;
 using Ixrerio.Data.XVRes;
-using Core.Enums;
-using StringResources = Core.Resources.StringResources;
 
 namespace XV
 {

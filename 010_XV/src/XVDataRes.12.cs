@@ -7,36 +7,8 @@ using Ixrerio.Data.XV;
 
 namespace XV
 {
-    public class XVDataRes:XVData
+    public partial class XVDataRes:XVData
     {
-        private PropertyConfigurationCalculator _pcc;
-
-        // These are the foundation type tags for the basics.
-        public const string FOUNDATION_TYPE_TAG_CRAWLSPACE = "CR";
-        public const string FOUNDATION_TYPE_TAG_ELEVATED_POST_SWEEP_AWAY = "ES";
-        public const string FOUNDATION_TYPE_TAG_PILE = "PIL";
-        public const string FOUNDATION_TYPE_TAG_HALF_BASEMENT = "HB";
-
-        // Various tags for exterior doors.
-        public const string TAG_EXT_DOORS = "XDOR";
-        public const string TAG_DOUBLE_EXT_DOORS = "DX8";
-        public const string TAG_8_FT_DOUBLE_EXT_DOORS = "XD8";
-        public const string TAG_8_FT_EXT_DOORS = "8X";
-        public const string TAG_ARCHED_TOP_EXT_DOORS = "ARC";
-        public const string TAG_DOUBLE_ARCHED_TOP_EXT_DOORS = "DARC";
-        public const string TAG_DOUBLE_FRENCH_DOOR = "DFD";
-        public const string TAG_SLIDING_PATIO_DOOR = "PAT";
-
-        public double AffluenceFactor { get; }
-
-        //user-chosen answers for the structure/environment section
-        public int PercentHalfStoryFinished { get; set; }
-        public int PercentBasementFinished { get; set; }
-
-        public string StructStyle { get; set; }
-
-		public string StructPurpose { get; set; }
-
         private void GatherStructureInfo(XVDataResCalc dataCalc)
         {
             if (!ZipCodeProcessed)
@@ -185,23 +157,23 @@ namespace XV
                         dataCalc.NumSunRooms += count;
                     else if (szRoomName.StartsWith("STORAGE"))
                         dataCalc.NumStorageRooms += count;
-                    else if (RoomType == GroupingType.WALK_IN_CLOSET)
+                    else if (RoomType == GroupingType.WalkInCloset)
                         dataCalc.NumWalkinClosets += count;
                     else if (GroupingRoutines.IsBathType(pXVRoom.Type))
                     {
                         dataCalc.NumBathrooms += count;
-                        if (RoomType != GroupingType.HALF_BATH)
+                        if (RoomType != GroupingType.BathHalf)
                             dataCalc.NumFullBathrooms += count;
                     }
-                    else if (RoomType == GroupingType.KITCHEN)
+                    else if (RoomType == GroupingType.Kitchen)
                         dataCalc.NumKitchens += count;
-                    else if (RoomType == GroupingType.DECK)
+                    else if (RoomType == GroupingType.Deck)
                         dataCalc.NumDecks += count;
-                    else if (RoomType == GroupingType.DINING_ROOM)
+                    else if (RoomType == GroupingType.Dining)
                         dataCalc.NumDiningRooms += count;
-                    else if (RoomType == GroupingType.LAUNDRY)
+                    else if (RoomType == GroupingType.Laundry)
                         dataCalc.NumLaundrys += count;
-                    else if (RoomType == GroupingType.FOYER)
+                    else if (RoomType == GroupingType.Entry)
                     {
                         dataCalc.NumEntries += count;
                         // Every foyer adds a coat closet. Only foyers whose name starts with
@@ -212,21 +184,21 @@ namespace XV
                     }
                     else if (RoomType == GroupingType.LINEN_CLOSET)
                         dataCalc.CoatClosets += count;
-                    else if (RoomType == GroupingType.SPORT_COURT)
+                    else if (RoomType == GroupingType.SportCourt)
                         dataCalc.NumSportCourts += count;
-                    else if (RoomType == GroupingType.DEN)
+                    else if (RoomType == GroupingType.Den)
                         dataCalc.NumDens += count;
-                    else if (RoomType == GroupingType.LIBRARY)
+                    else if (RoomType == GroupingType.Library)
                         dataCalc.NumLibraries += count;
-                    else if (RoomType == GroupingType.PANTRY)
+                    else if (RoomType == GroupingType.Pantry)
                         dataCalc.NumPantries += count;
-                    else if (RoomType == GroupingType.POOL_SPA)
+                    else if (RoomType == GroupingType.PoolSpa)
                         dataCalc.NumPoolSpas += count;
-                    else if (RoomType == GroupingType.OUTDOOR_KITCHEN)
+                    else if (RoomType == GroupingType.OutdoorKitchen)
                         dataCalc.NumOutdoorKithens += count;
 
                     // These counts are not literal, some bedrooms are counted in other room types.
-                    if (RoomType == GroupingType.BEDROOM)
+                    if (RoomType == GroupingType.Bed)
                     {
                         dataCalc.NumBedrooms += count;
                         dataCalc.BedroomClosets += count; // every bedroom gets a closet
@@ -234,14 +206,14 @@ namespace XV
 
                     // Walk-in closets are left out of the considered room count even though they
                     // are not attached types.
-                    if (!GroupingRoutines.IsAttachedType(RoomType) && RoomType != GroupingType.WALK_IN_CLOSET)
+                    if (!GroupingRoutines.IsAttachedType(RoomType) && RoomType != GroupingType.WalkInCloset)
                         dataCalc.TotalNumConsRooms += count;
 
-                    if (RoomType == GroupingType.LIVING_AREA || RoomType == GroupingType.DINING_ROOM)
+                    if (RoomType == GroupingType.Living || RoomType == GroupingType.Dining)
                         dataCalc.TotalLivingSpacesRooms += count;
 
                     // Bedroom types include small rooms in the basement.
-                    if (RoomType == GroupingType.BEDROOM || RoomType == GroupingType.FOYER || RoomType == GroupingType.LINEN_CLOSET || RoomType == GroupingType.STORAGE)
+                    if (RoomType == GroupingType.Bed || RoomType == GroupingType.Entry || RoomType == GroupingType.LINEN_CLOSET || RoomType == GroupingType.STORAGE)
                         dataCalc.TotalBedroomAndMiscRooms += count;
 
                     if (GroupingRoutines.IsGarageType(RoomType)) // if attached or identified garage
@@ -251,7 +223,7 @@ namespace XV
                         int numcars = xvDataNumCars[pXVRoom.RoomSize];
                         dataCalc.NumAttachedCarSpaces += numcars;
                         // Garage subtype tag 1 is excluded from the not-part-of-basement count.
-                        if (pXVRoom.Type == GroupingType.ATTACHED_GARAGE && pXVRoom.GarageSubtype != GarageSubTypeValues.GetTag(1))
+                        if (pXVRoom.Type == GroupingType.Garage && pXVRoom.GarageSubtype != GarageSubTypeValues.GetTag(1))
                         {
                             dataCalc.NumACSNotPartOfBasement += numcars;
                             int LivingSpaceAbove = pXVRoom.GetVarS32(TAG_LIVING_SPACE_ABOVE);
@@ -491,7 +463,7 @@ namespace XV
         private static double GetRoomCalculatedSF(XVRoomDoc pXVRoom)
         {
             double sf = 0.0;
-            if (pXVRoom.Type == GroupingType.ATTACHED_GARAGE || pXVRoom.Type == GroupingType.DETACHED_GARAGE)
+            if (pXVRoom.Type == GroupingType.Garage || pXVRoom.Type == GroupingType.Garage)
             {
                 // Apparently detached garages with 0 garage stalls can still be specified with total SF.
                 if (pXVRoom.TotalSF > 0)

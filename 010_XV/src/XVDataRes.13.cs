@@ -375,8 +375,8 @@ namespace XV
                     totalFinishedSF += finishedSF;
                 }
             }
-            xvSFDetailItemDocs = GetSFDetailItems(xVSqFtDetails, XVSqFtUtil.GradeType.AboveGround);
-            int aboveGroundLevels = GetNumberOfLevelsByGrade(dataCalc, XVSqFtUtil.GradeType.AboveGround);
+            xvSFDetailItemDocs = GetSFDetailItems(xVSqFtDetails, XVSqFtUtil.GradeType.Above);
+            int aboveGroundLevels = GetNumberOfLevelsByGrade(dataCalc, XVSqFtUtil.GradeType.Above);
             // Zero to three above-ground levels are accepted, for second to fourth floors. When
             // there are zero, the block is still valid and adds nothing.
             if (((aboveGroundLevels == xvSFDetailItemDocs.Count) && (aboveGroundLevels >= 0)) && (aboveGroundLevels <= 3))
@@ -423,8 +423,8 @@ namespace XV
                     index++;
                 }
             }
-            xvSFDetailItemDocs = GetSFDetailItems(xVSqFtDetails, XVSqFtUtil.GradeType.Basement);
-            int basementLevels = GetNumberOfLevelsByGrade(dataCalc, XVSqFtUtil.GradeType.Basement);
+            xvSFDetailItemDocs = GetSFDetailItems(xVSqFtDetails, XVSqFtUtil.GradeType.Below);
+            int basementLevels = GetNumberOfLevelsByGrade(dataCalc, XVSqFtUtil.GradeType.Below);
             // Zero or one basement is accepted. With zero, the basement fields keep their earlier
             // values.
             if ((basementLevels == xvSFDetailItemDocs.Count) && ((basementLevels == 0) || (basementLevels == 1)))
@@ -443,8 +443,8 @@ namespace XV
                     totalFinishedSF += basementFinishedSF;
                 }
             }
-            xvSFDetailItemDocs = GetSFDetailItems(xVSqFtDetails, XVSqFtUtil.GradeType.AtticFloor);
-            int atticLevels = GetNumberOfLevelsByGrade(dataCalc, XVSqFtUtil.GradeType.AtticFloor);
+            xvSFDetailItemDocs = GetSFDetailItems(xVSqFtDetails, XVSqFtUtil.GradeType.Attic);
+            int atticLevels = GetNumberOfLevelsByGrade(dataCalc, XVSqFtUtil.GradeType.Attic);
             if ((atticLevels == xvSFDetailItemDocs.Count) && ((atticLevels == 0) || (atticLevels == 1)))
             {
                 atticValid = true;
@@ -496,7 +496,7 @@ namespace XV
 
                 // The checks run in priority order: bi-level gives no upper floors even if other
                 // fractions are present, then split level, then the tallest style found.
-                case XVSqFtUtil.GradeType.AboveGround:
+                case XVSqFtUtil.GradeType.Above:
                     if (hasBiLevel)
                     {
                         levels = 0;
@@ -504,7 +504,7 @@ namespace XV
                     else if (hasSplitLevel)
                     {
                         XVSqFtDetailsDoc sqFtDetails = NewXVDoc.XVSqFtDetails;
-                        List<XVSqFtDetailDoc> aboveGroundItems = GetSFDetailItems(sqFtDetails, XVSqFtUtil.GradeType.AboveGround);
+                        List<XVSqFtDetailDoc> aboveGroundItems = GetSFDetailItems(sqFtDetails, XVSqFtUtil.GradeType.Above);
                         // For a split level, the expected count is taken from the entries
                         // themselves, so the count check in GetSFForFloors always matches. Only
                         // the 0..3 range still applies.
@@ -524,7 +524,7 @@ namespace XV
                     }
                     break;
 
-                case XVSqFtUtil.GradeType.Basement:
+                case XVSqFtUtil.GradeType.Below:
                 {
                     int percentBasement = GetPercentFoundConstr("B");
                     int percentHalfBasement = GetPercentFoundConstr("HB");
@@ -536,7 +536,7 @@ namespace XV
                     }
                     break;
                 }
-                case XVSqFtUtil.GradeType.AtticFloor:
+                case XVSqFtUtil.GradeType.Attic:
                     // Bi-level and split level never have an attic floor, even when a half-story
                     // fraction is also set.
                     if (hasBiLevel || hasSplitLevel)
@@ -727,7 +727,7 @@ namespace XV
             GroupingType type = pRoom.Type;
             switch (type)
             {
-                case GroupingType.Stairs:
+                case GroupingType.Staircase:
                 case GroupingType.AtticStairs:
                 case GroupingType.Closet:
                 case GroupingType.WalkInCloset:

@@ -267,7 +267,7 @@ namespace XV {
 			}
 
 			// Now for below grade levels . . .
-			groundLevels = GetSFDetailItems(sqftDoc, XVSqFtUtil.GradeType.Basement);
+			groundLevels = GetSFDetailItems(sqftDoc, XVSqFtUtil.GradeType.Below);
 
 			if (groundLevels.Count == 1) {
 				belowGradeSf += groundLevels[0].FinishedSF;
@@ -398,7 +398,7 @@ namespace XV {
 
 			bool isBiLevel = detail.IsBiLevel;
 
-			groundLevels = GetSFDetailItems(sqftDoc, XVSqFtUtil.GradeType.Basement);
+			groundLevels = GetSFDetailItems(sqftDoc, XVSqFtUtil.GradeType.Below);
 			if (groundLevels.Count == 1) {
 				detail = groundLevels[0];
 				// A bi-level home takes only the basement finish percent and returns early, so the

@@ -200,7 +200,7 @@ namespace XV
 
         protected override bool DoesQuestionSectionApply(int qs, XVRoomDoc pRoom)
         {
-            GroupingType type = GroupingType.GrpNone;
+            GroupingType type = GroupingType.Unknown;
             if (pRoom != null)
                 type = pRoom.Type;
 
@@ -255,7 +255,7 @@ namespace XV
                     // Attached types use the Attached sections instead.
                     return pRoom != null && !GroupingRoutines.IsAttachedType(type);
                 case ResQuestSection.KitchenAppliances:
-                    return pRoom != null && type == GroupingType.GrpKitchen;
+                    return pRoom != null && type == GroupingType.Kitchen;
 
                 case ResQuestSection.BathroomFeatures:
                     return pRoom != null && GroupingRoutines.IsBathType(type);
@@ -263,13 +263,13 @@ namespace XV
                 case ResQuestSection.CounterVanityTops:
                 case ResQuestSection.CabinetVanityFeatures:
                     // Counter tops and cabinets apply to both kitchens and baths.
-                    return pRoom != null && (type == GroupingType.GrpKitchen || GroupingRoutines.IsBathType(type));
+                    return pRoom != null && (type == GroupingType.Kitchen || GroupingRoutines.IsBathType(type));
 
                 case ResQuestSection.RoomFeatures:
                     return pRoom != null && !GroupingRoutines.IsAttachedType(type);
 
                 case ResQuestSection.SportCourtRoomFeatures:
-                    return pRoom != null && type == GroupingType.GrpSportsCourts;
+                    return pRoom != null && type == GroupingType.SportCourt;
 
                 case ResQuestSection.AttachedWallMaterial:
                 case ResQuestSection.AttachedInteriorWallFinish:
@@ -287,7 +287,7 @@ namespace XV
                 case ResQuestSection.DeckRoofCovering:
                 case ResQuestSection.DeckRoomFeatures:
                 case ResQuestSection.DeckWallMaterials:
-                    return pRoom != null && type == GroupingType.GrpDeck;
+                    return pRoom != null && type == GroupingType.Deck;
 
                 case ResQuestSection.GarageCeilingFinish:
                 case ResQuestSection.GarageExteriorWallFinish:
@@ -295,7 +295,7 @@ namespace XV
                 case ResQuestSection.GarageInteriorWallFinish:
                 case ResQuestSection.GarageRoofCovering:
                 case ResQuestSection.GarageWallMaterial:
-                    return pRoom != null && type == GroupingType.GrpGarage;
+                    return pRoom != null && type == GroupingType.Garage;
 
                 case ResQuestSection.PorchCeilingFinish:
                 case ResQuestSection.PorchExteriorWallFinish:
@@ -303,7 +303,7 @@ namespace XV
                 case ResQuestSection.PorchInteriorWallFinish:
                 case ResQuestSection.PorchRoofCovering:
                 case ResQuestSection.PorchWallMaterial:
-                    return pRoom != null && type == GroupingType.GrpPorch;
+                    return pRoom != null && type == GroupingType.Porch;
 
                 case ResQuestSection.CarportCeilingFinish:
                 case ResQuestSection.CarportExteriorWallFinish:
@@ -312,7 +312,7 @@ namespace XV
                 case ResQuestSection.CarportRoofCovering:
                 case ResQuestSection.CarportWallMaterial:
                 case ResQuestSection.CarportStorage:
-                    return pRoom != null && type == GroupingType.GrpCarport;
+                    return pRoom != null && type == GroupingType.Carport;
 
                 case ResQuestSection.SunroomCeilingFinish:
                 case ResQuestSection.SunroomExeriorWallFinish:
@@ -320,7 +320,7 @@ namespace XV
                 case ResQuestSection.SunroomInteriorWallFinish:
                 case ResQuestSection.SunroomRoofCovering:
                 case ResQuestSection.SunroomWallMaterial:
-                    return pRoom != null && type == GroupingType.GrpSunRoom;
+                    return pRoom != null && type == GroupingType.Sunroom;
 
                 case ResQuestSection.GreenhouseCeilingFinish:
                 case ResQuestSection.GreenhouseExteriorWallFinish:
@@ -328,18 +328,18 @@ namespace XV
                 case ResQuestSection.GreenhouseInteriorWallFinish:
                 case ResQuestSection.GreenhouseRoofCovering:
                 case ResQuestSection.GreenhouseWallMaterial:
-                    return pRoom != null && type == GroupingType.GrpGreenHouse;
+                    return pRoom != null && type == GroupingType.Greenhouse;
 
                 case ResQuestSection.PoolMaterial:
-                    return pRoom != null && type == GroupingType.GrpPool;
+                    return pRoom != null && type == GroupingType.PoolSpa;
 
                 case ResQuestSection.OutdoorCountertopMaterial:
                 case ResQuestSection.OutdoorAppliances:
                 case ResQuestSection.OutdoorFloorCovering:
-                    return pRoom != null && type == GroupingType.GrpOutdoorCooking;
+                    return pRoom != null && type == GroupingType.OutdoorKitchen;
 
                 case ResQuestSection.LanaiQuality:
-                    return pRoom != null && type == GroupingType.GrpLanai;
+                    return pRoom != null && type == GroupingType.ScreenedLanai;
             }
 
             // Unlisted sections apply to the house and to every room type.
@@ -408,7 +408,7 @@ namespace XV
             }
 
             // New garages take the first garage subtype and zero living space above.
-            if (roomType == GroupingType.GrpGarage)
+            if (roomType == GroupingType.Garage)
             {
                 pRoom.GarageSubtype = xvDataGarageSubTypeTags[0];
 
@@ -418,15 +418,15 @@ namespace XV
             }
 
             // New decks start with the first shape, a height of 3 and a single level.
-            if (roomType == GroupingType.GrpDeck)
+            if (roomType == GroupingType.Deck)
             {
                 pRoom.DeckShape = xvDataDeckShapes[0];
                 pRoom.DeckHeight = 3;
                 pRoom.DeckLevels = 1;
             }
 
-            if (roomType == GroupingType.GrpSunRoom ||
-                roomType == GroupingType.GrpGreenHouse)
+            if (roomType == GroupingType.Sunroom ||
+                roomType == GroupingType.Greenhouse)
             {
                 // Sunrooms and greenhouses start unheated.
                 pRoom.Heated = false;
@@ -487,7 +487,7 @@ namespace XV
 
         private void CheckQualityWizardForKitchenCountertops(XVRoomDoc pRoom)
         {
-            if (pRoom.Type != GroupingType.GrpKitchen)
+            if (pRoom.Type != GroupingType.Kitchen)
                 return;
 
             // don't overwrite stuff user has manually changed
@@ -544,7 +544,7 @@ namespace XV
         {
             GroupingType type = pRoom.Type;
 
-            if (type == GroupingType.GrpFamilyRoom)
+            if (type == GroupingType.Living)
             {
                 String desc = pRoom.Desc;
                 // The description is upper-cased before the search, so the match ignores the case
@@ -580,7 +580,7 @@ namespace XV
 
             output += GetQuestionSectionTag((int)ResQuestSection.RoomFeatures);
 
-            if (type == GroupingType.GrpKitchen)
+            if (type == GroupingType.Kitchen)
             {
                 if (IsResidential)
                 {
@@ -620,7 +620,7 @@ namespace XV
                     }
                 }
             }
-            else if (type == GroupingType.GrpSportsCourts)
+            else if (type == GroupingType.SportCourt)
             {
                 output += "," + GetQuestionSectionTag((int)ResQuestSection.SportCourtRoomFeatures);
             }

@@ -2,7 +2,6 @@ using System;
 using Core.Data;
 using Core.Data.Estimation;
 using Core.Sys;
-using Core.Data.Debugger;
 using Ixrerio.Data;
 using Ixrerio.Data.XV;
 using Ixrerio.Data.XVRes;
@@ -13,7 +12,6 @@ using Ixrerio.Busi;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Interface.EstimateData.ICalc;
 
 namespace XV
 {
@@ -73,7 +71,7 @@ namespace XV
             
             // Each IncludeOnlyType call switches to a single grouping type. Mark and fill must be
             // repeated before its sections are read.
-            rooms.IncludeOnlyType(GroupingType.AttachedStructure);
+            rooms.IncludeOnlyType(GroupingType.AttachedStruct);
             rooms.MarkAll(marks);
             FillMRIArray(mriArray, rooms, marks);
 
@@ -152,14 +150,14 @@ namespace XV
             FillInputDataFromMRIArray(pInputData, mriArray, ResQuestSection.GreenhouseRoofCovering);
             FillInputDataFromMRIArray(pInputData, mriArray, ResQuestSection.GreenhouseWallMaterial);
 
-            rooms.IncludeOnlyType(GroupingType.Lanai);
+            rooms.IncludeOnlyType(GroupingType.ScreenedLanai);
             rooms.MarkAll(marks);
             FillMRIArray(mriArray, rooms, marks);
 
             // Lanai, sports court and pool groups each supply a single section.
             FillInputDataFromMRIArray(pInputData, mriArray, ResQuestSection.LanaiQuality);
 
-            rooms.IncludeOnlyType(GroupingType.SportsCourt);
+            rooms.IncludeOnlyType(GroupingType.SportCourt);
             rooms.MarkAll(marks);
             FillMRIArray(mriArray, rooms, marks);
 
@@ -824,7 +822,7 @@ namespace XV
                             t == GroupingType.Porch ||
                             t == GroupingType.Sunroom ||
                             t == GroupingType.Greenhouse ||
-                            t == GroupingType.Lanai ||
+                            t == GroupingType.ScreenedLanai ||
                             t == GroupingType.InGroundPool ||
                             t == GroupingType.AttachedKitchen)
                         {

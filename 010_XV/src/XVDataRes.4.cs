@@ -90,8 +90,8 @@ namespace XV
 					result = false;
 				}
 
-				if(!ValidateSection(vars, (int)XVDataRes.ResQuestSection.FoundationConstruction,
-					this.GetQuestionSectionTag((int)XVDataRes.ResQuestSection.FoundationConstruction)))
+				if(!ValidateSection(vars, (int)XVDataRes.ResQuestSection.Foundation,
+					this.GetQuestionSectionTag((int)XVDataRes.ResQuestSection.Foundation)))
 				{
 					infoStr += Ixrerio.Data.XVRes.XVRS.FOUNDATION_CONSTRUCTION_DO_NOT_ADD_TO_100PERCENTDOT;
 					infoStr += "\n";
@@ -104,8 +104,8 @@ namespace XV
 					this.GetPercentFoundConstr("E")>0 || this.GetPercentFoundConstr(FOUNDATION_TYPE_TAG_ELEVATED_POST_SWEEP_AWAY)>0 ||
 					this.GetPercentFoundConstr(FOUNDATION_TYPE_TAG_PILE)>0 || this.GetPercentFoundConstr(FOUNDATION_TYPE_TAG_HALF_BASEMENT)>0)
 				{
-					if(!ValidateSection(vars, (int)XVDataRes.ResQuestSection.FoundationWall,
-						this.GetQuestionSectionTag((int)XVDataRes.ResQuestSection.FoundationWall)))
+					if(!ValidateSection(vars, (int)XVDataRes.ResQuestSection.FoundationMaterial,
+						this.GetQuestionSectionTag((int)XVDataRes.ResQuestSection.FoundationMaterial)))
 					{
 						infoStr += Ixrerio.Data.XVRes.XVRS.FOUNDATION_WALL_DO_NOT_ADD_UP_TO_100PERCENTDOT;
 						infoStr += "\n";
@@ -262,8 +262,8 @@ namespace XV
 				}
 			}
 
-			if(!ValidateSection(vars, (int)XVDataRes.ResQuestSection.InteriorFloorMat,
-				this.GetQuestionSectionTag((int)XVDataRes.ResQuestSection.InteriorFloorMat)))
+			if(!ValidateSection(vars, (int)XVDataRes.ResQuestSection.FloorCovering,
+				this.GetQuestionSectionTag((int)XVDataRes.ResQuestSection.FloorCovering)))
 			{
 				infoStr += Ixrerio.Data.XVRes.XVRS.INTERIOR_FLOOR_MATERIAL_DOES_NOT_TOTAL_100PERCENTDOT;
 				infoStr += "\n";
@@ -279,8 +279,8 @@ namespace XV
 				result = false;
 			}
 
-			if(!ValidateSection(vars, (int)XVDataRes.ResQuestSection.InteriorCeilingFinish,
-				this.GetQuestionSectionTag((int)XVDataRes.ResQuestSection.InteriorCeilingFinish),
+			if(!ValidateSection(vars, (int)XVDataRes.ResQuestSection.CeilingFinish,
+				this.GetQuestionSectionTag((int)XVDataRes.ResQuestSection.CeilingFinish),
 				true, false))
 			{
 				infoStr += Ixrerio.Data.XVRes.XVRS.INTERIOR_CEILING_FINISH_DOES_NOT_TOTAL_100PERCENTDOT;

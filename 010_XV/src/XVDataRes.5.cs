@@ -3,11 +3,8 @@ using System;
 using Core.Data;
 using Core.Data.Estimation;
 using Core.Interface.ITables;
-using Core.Interface.ITables.Estimation;
 using Core.Sys;
-using Ixrerio.Busi.Contact;
 using Ixrerio.Busi.PL;
-using Ixrerio.Busi.Tables;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
@@ -130,31 +127,31 @@ namespace XV
 			string name = "";
 			switch (grpType)
 			{
-				case GroupingType.HalfBath:
+				case GroupingType.BathHalf:
 					name = "Bathroom (half)";
 					break;
 				case GroupingType.QtrBath:
 					name = "Bathroom (3/4)";
 					break;
-				case GroupingType.ThreeQtrBath:
+				case GroupingType.Bath3Q:
 					name = "Bathroom (1 1/2)";
 					break;
-				case GroupingType.Bedroom:
+				case GroupingType.Bed:
 					name = "Bedroom";
 					break;
-				case GroupingType.DiningRoom:
+				case GroupingType.Dining:
 					name = "Dining Room";
 					break;
 				case GroupingType.Laundry:
 					name = "Laundry Room";
 					break;
-				case GroupingType.Utility:
+				case GroupingType.Util:
 					name = "Utility Room";
 					break;
-				case GroupingType.Entranceway:
+				case GroupingType.Entry:
 					name = "Entry/Foyer";
 					break;
-				case GroupingType.Hallway:
+				case GroupingType.Hall:
 					name = "Hallway";
 					break;
 				case GroupingType.Nook:
@@ -251,7 +248,7 @@ namespace XV
 					if (grpType == GroupingType.Attached ||
 					    grpType == GroupingType.BaseMent ||
 					    grpType == GroupingType.Exterior ||
-					    grpType == GroupingType.GreenHouse ||
+					    grpType == GroupingType.Greenhouse ||
 					    grpType == GroupingType.Porch ||
 					    grpType == GroupingType.PoolArea ||
 					    grpType == GroupingType.Sunroom)
@@ -312,7 +309,7 @@ namespace XV
 				case GroupingType.Attached:
 				case GroupingType.BaseMent:
 				case GroupingType.Exterior:
-				case GroupingType.GreenHouse:
+				case GroupingType.Greenhouse:
 				case GroupingType.Porch:
 				case GroupingType.PoolArea:
 				case GroupingType.Sunroom:
@@ -500,7 +497,7 @@ namespace XV
 		/// </summary>
 		public int GetPercentStructType(string structType)
 		{
-			Questions questions = GetQuestions((int)ResQuestSection.STRUCT_TYPES);
+			Questions questions = GetQuestions((int)ResQuestSection.Profile);
 
 			// Get the vars
 			ABSymbolTree3Doc vars = ((ProjectDoc)EstData).Info.XpertVars;
@@ -512,7 +509,7 @@ namespace XV
 			int count = questions.Count;
 
 			// Create the filter
-			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.STRUCT_TYPES]);
+			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.Profile]);
 
 			for (int idx = 0; idx < count; ++idx)
 			{
@@ -533,7 +530,7 @@ namespace XV
 
 		public string GetStructTypeDesc(string structType)
 		{
-			Questions questions = GetQuestions((int)ResQuestSection.STRUCT_TYPES);
+			Questions questions = GetQuestions((int)ResQuestSection.Profile);
 
 			// Get the vars
 			ABSymbolTree3Doc vars = ((ProjectDoc)EstData).Info.XpertVars;
@@ -545,7 +542,7 @@ namespace XV
 			int count = questions.Count;
 
 			// Create the filter
-			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.STRUCT_TYPES]);
+			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.Profile]);
 
 			for (int idx = 0; idx < count; ++idx)
 			{
@@ -560,7 +557,7 @@ namespace XV
 
 		public string GetQualityDesc(string quality)
 		{
-			Questions questions = GetQuestions((int)ResQuestSection.QUALITES);
+			Questions questions = GetQuestions((int)ResQuestSection.Quality);
 
 			// Get the vars
 			ABSymbolTree3Doc vars = ((ProjectDoc)EstData).Info.XpertVars;
@@ -572,7 +569,7 @@ namespace XV
 			int count = questions.Count;
 
 			// Create the filter
-			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.QUALITES]);
+			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.Quality]);
 
 			for (int idx = 0; idx < count; ++idx)
 			{
@@ -587,7 +584,7 @@ namespace XV
 
 		public string GetStructPurposeDesc(string structPurpose)
 		{
-			Questions questions = GetQuestions((int)ResQuestSection.STRUCT_PURPOSES);
+			Questions questions = GetQuestions((int)ResQuestSection.Purpose);
 
 			// Get the vars
 			ABSymbolTree3Doc vars = ((ProjectDoc)EstData).Info.XpertVars;
@@ -599,7 +596,7 @@ namespace XV
 			int count = questions.Count;
 
 			// Create the filter
-			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.STRUCT_PURPOSES]);
+			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.Purpose]);
 
 			for (int idx = 0; idx < count; ++idx)
 			{
@@ -614,7 +611,7 @@ namespace XV
 
 		public int GetPercentFoundConstr(string foundConstr)
 		{
-			Questions questions = GetQuestions((int)ResQuestSection.FOUND_CONSTR_TYPES);
+			Questions questions = GetQuestions((int)ResQuestSection.Foundation);
 
 			// Get the vars
 			ABSymbolTree3Doc vars = ((ProjectDoc)EstData).Info.XpertVars;
@@ -626,7 +623,7 @@ namespace XV
 			int count = questions.Count;
 
 			// Create the filter
-			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.FOUND_CONSTR_TYPES]);
+			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.Foundation]);
 
 			for (int idx = 0; idx < count; ++idx)
 			{
@@ -647,7 +644,7 @@ namespace XV
 
 		public int GetPercentFoundWallMat(string foundMatl)
 		{
-			Questions questions = GetQuestions((int)ResQuestSection.FOUND_WALL_MATERIALS);
+			Questions questions = GetQuestions((int)ResQuestSection.FoundationMaterial);
 
 			// Get the vars
 			ABSymbolTree3Doc vars = ((ProjectDoc)EstData).Info.XpertVars;
@@ -659,7 +656,7 @@ namespace XV
 			int count = questions.Count;
 
 			// Create the filter
-			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.FOUND_WALL_MATERIALS]);
+			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.FoundationMaterial]);
 
 			for (int idx = 0; idx < count; ++idx)
 			{
@@ -684,7 +681,7 @@ namespace XV
 		/// </summary>
 		public int GetFoundationOptionValue(string tag)
 		{
-			Questions questions = GetQuestions((int)ResQuestSection.FOUN_OPTIONS);
+			Questions questions = GetQuestions((int)ResQuestSection.FoundationOptions);
 
 			// Get the vars
 			ABSymbolTree3Doc vars = ((ProjectDoc)EstData).Info.XpertVars;
@@ -693,7 +690,7 @@ namespace XV
 			ABPairSet filter2 = new ABPairSet();
 
 			// Create the filter
-			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.FOUN_OPTIONS]);
+			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.FoundationOptions]);
 
 			ABPair varAndAns = new ABPair(tag, 0);
 			vars.GetAnswer(filter2, varAndAns);
@@ -705,7 +702,7 @@ namespace XV
 
 		public int GetRoofFeatureValue(string tag)
 		{
-			Questions questions = GetQuestions((int)ResQuestSection.ROOF_FEATURES);
+			Questions questions = GetQuestions((int)ResQuestSection.RoofFeatures);
 
 			// Get the vars
 			ABSymbolTree3Doc vars = ((ProjectDoc)EstData).Info.XpertVars;
@@ -714,7 +711,7 @@ namespace XV
 			ABPairSet filter2 = new ABPairSet();
 
 			// Create the filter
-			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.ROOF_FEATURES]);
+			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.RoofFeatures]);
 
 			ABPair varAndAns = new ABPair(tag, 0);
 			vars.GetAnswer(filter2, varAndAns);
@@ -730,7 +727,7 @@ namespace XV
 		/// </summary>
 		public void PutRoofFeatureValue(string tag, int value)
 		{
-			Questions questions = GetQuestions((int)ResQuestSection.ROOF_FEATURES);
+			Questions questions = GetQuestions((int)ResQuestSection.RoofFeatures);
 
 			// Get the vars
 			ABSymbolTree3Doc vars = ((ProjectDoc)EstData).Info.XpertVars;
@@ -739,7 +736,7 @@ namespace XV
 			ABPairSet filter2 = new ABPairSet();
 
 			// Create the filter
-			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.ROOF_FEATURES]);
+			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.RoofFeatures]);
 
 			ABPair varAndAns = new ABPair(tag, 0);
 			vars.GetAnswer(filter2, varAndAns);
@@ -751,8 +748,8 @@ namespace XV
 
 			if (oldValue != value)
 			{
-				PutQuestionSectionEdited((int)ResQuestSection.ROOF_FEATURES, true);
-				PutTagEditedForQuestionSection((int)ResQuestSection.ROOF_FEATURES, tag, true);
+				PutQuestionSectionEdited((int)ResQuestSection.RoofFeatures, true);
+				PutTagEditedForQuestionSection((int)ResQuestSection.RoofFeatures, tag, true);
 
 				CommunicationInstance.Changed();
 				PutFinalNeedsRefresh();
@@ -761,7 +758,7 @@ namespace XV
 
 		public double GetInteriorOptionValue(string tag)
 		{
-			Questions questions = GetQuestions((int)ResQuestSection.INTER_OPTIONS);
+			Questions questions = GetQuestions((int)ResQuestSection.InteriorOptions);
 
 			// Get the vars
 			ABSymbolTree3Doc vars = ((ProjectDoc)EstData).Info.XpertVars;
@@ -770,7 +767,7 @@ namespace XV
 			ABPairSet filter2 = new ABPairSet();
 
 			// Create the filter
-			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.INTER_OPTIONS]);
+			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.InteriorOptions]);
 
 			ABPair varAndAns = new ABPair(tag, 0);
 			vars.GetAnswer(filter2, varAndAns);
@@ -808,7 +805,7 @@ namespace XV
 		/// </summary>
 		public void ClearFoundationConstructionPercentages()
 		{
-			Questions questions = GetQuestions((int)ResQuestSection.FOUND_CONSTR_TYPES);
+			Questions questions = GetQuestions((int)ResQuestSection.Foundation);
 
 			// Get the vars
 			ABSymbolTree3Doc vars = ((ProjectDoc)EstData).Info.XpertVars;
@@ -820,7 +817,7 @@ namespace XV
 			int count = questions.Count;
 
 			// Create the filter
-			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.FOUND_CONSTR_TYPES]);
+			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.Foundation]);
 
 			for (int idx = 0; idx < count; ++idx)
 			{
@@ -864,7 +861,7 @@ namespace XV
 		/// </summary>
 		public void PutPercentStructType(string structType, int value)
 		{
-			Questions questions = GetQuestions((int)ResQuestSection.STRUCT_TYPES);
+			Questions questions = GetQuestions((int)ResQuestSection.Profile);
 
 			// Get the vars
 			ABSymbolTree3Doc vars = ((ProjectDoc)EstData).Info.XpertVars;
@@ -876,7 +873,7 @@ namespace XV
 			int count = questions.Count;
 
 			// Create the filter
-			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.STRUCT_TYPES]);
+			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.Profile]);
 
 			for (int idx = 0; idx < count; ++idx)
 			{
@@ -896,7 +893,7 @@ namespace XV
 						break;
 
 					if (_profileEdited)
-						PutQuestionSectionEdited((int)ResQuestSection.STRUCT_TYPES, true);
+						PutQuestionSectionEdited((int)ResQuestSection.Profile, true);
 
 					CommunicationInstance.Changed();
 					PutFinalNeedsRefresh();
@@ -962,7 +959,7 @@ namespace XV
 		/// </summary>
 		public void PutPercentFoundConstr(string foundConstr, int value)
 		{
-			Questions questions = GetQuestions((int)ResQuestSection.FOUND_CONSTR_TYPES);
+			Questions questions = GetQuestions((int)ResQuestSection.Foundation);
 
 			// Get the vars
 			ABSymbolTree3Doc vars = ((ProjectDoc)EstData).Info.XpertVars;
@@ -974,7 +971,7 @@ namespace XV
 			int count = questions.Count;
 
 			// Create the filter
-			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.FOUND_CONSTR_TYPES]);
+			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.Foundation]);
 
 			for (int idx = 0; idx < count; ++idx)
 			{
@@ -993,7 +990,7 @@ namespace XV
 					if (oldValue == value)
 						break;
 
-					PutQuestionSectionEdited((int)ResQuestSection.FOUND_CONSTR_TYPES, true);
+					PutQuestionSectionEdited((int)ResQuestSection.Foundation, true);
 
 					CommunicationInstance.Changed();
 					PutFinalNeedsRefresh();
@@ -1004,7 +1001,7 @@ namespace XV
 
 		public void PutFoundationOptionValue(string tag, int value)
 		{
-			Questions questions = GetQuestions((int)ResQuestSection.FOUN_OPTIONS);
+			Questions questions = GetQuestions((int)ResQuestSection.FoundationOptions);
 
 			// Get the vars
 			ABSymbolTree3Doc vars = ((ProjectDoc)EstData).Info.XpertVars;
@@ -1013,7 +1010,7 @@ namespace XV
 			ABPairSet filter2 = new ABPairSet();
 
 			// Create the filter
-			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.FOUN_OPTIONS]);
+			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.FoundationOptions]);
 
 			ABPair varAndAns = new ABPair(tag, 0);
 			vars.GetAnswer(filter2, varAndAns);
@@ -1025,8 +1022,8 @@ namespace XV
 
 			if (oldValue != value)
 			{
-				PutQuestionSectionEdited((int)ResQuestSection.FOUN_OPTIONS, true);
-				PutTagEditedForQuestionSection((int)ResQuestSection.FOUN_OPTIONS, tag, true);
+				PutQuestionSectionEdited((int)ResQuestSection.FoundationOptions, true);
+				PutTagEditedForQuestionSection((int)ResQuestSection.FoundationOptions, tag, true);
 
 				CommunicationInstance.Changed();
 				PutFinalNeedsRefresh();
@@ -1039,7 +1036,7 @@ namespace XV
 		/// </summary>
 		public void PutInteriorOptionValue(string tag, double value)
 		{
-			Questions questions = GetQuestions((int)ResQuestSection.INTER_OPTIONS);
+			Questions questions = GetQuestions((int)ResQuestSection.InteriorOptions);
 
 			// Get the vars
 			ABSymbolTree3Doc vars = ((ProjectDoc)EstData).Info.XpertVars;
@@ -1048,7 +1045,7 @@ namespace XV
 			ABPairSet filter2 = new ABPairSet();
 
 			// Create the filter
-			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.INTER_OPTIONS]);
+			CreateSectionFilter(filter2, xvDataQuestSectTags[(int)ResQuestSection.InteriorOptions]);
 
 			ABPair varAndAns = new ABPair(tag, 0);
 			vars.GetAnswer(filter2, varAndAns);
@@ -1060,8 +1057,8 @@ namespace XV
 
 			if (SysMath.CompareDoubles(oldValue, value) != 0)
 			{
-				PutQuestionSectionEdited((int)ResQuestSection.INTER_OPTIONS, true);
-				PutTagEditedForQuestionSection((int)ResQuestSection.INTER_OPTIONS, tag, true);
+				PutQuestionSectionEdited((int)ResQuestSection.InteriorOptions, true);
+				PutTagEditedForQuestionSection((int)ResQuestSection.InteriorOptions, tag, true);
 
 				CommunicationInstance.Changed();
 				PutFinalNeedsRefresh();

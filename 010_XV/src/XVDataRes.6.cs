@@ -2,12 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using Core.Db.Server;
 using Core.Sys;
 using Core.Data;
-using Core.Db;
 using Core.Interface;
-using Core.Actions;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Data.XV;
 using Ixrerio.Data.Contact;
@@ -18,7 +15,6 @@ using Ixrerio.Data.Res;
 using pj = Ixrerio.Data.ProjDoc;
 
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.EstimateData.SF;
 
 namespace XV
 {
@@ -601,7 +597,7 @@ namespace XV
     public Questions GetQualities(bool includeBasement, bool includeUnknown, bool dynamic)
     {
       Questions qualities = GetQualities(includeBasement, includeUnknown,
-          (int)ResQuestSection.StructureQuality, dynamic);
+          (int)ResQuestSection.Quality, dynamic);
 
       return qualities;
     }
@@ -622,7 +618,7 @@ namespace XV
 
       int qualCount = pQualities.Count;
 
-      CreateSectionFilter(qualFilters, xvDataQuestSectTags[(int)ResQuestSection.StructureQuality]);
+      CreateSectionFilter(qualFilters, xvDataQuestSectTags[(int)ResQuestSection.Quality]);
 
       List<string> origValues = new List<string>(qualCount);
 
@@ -1256,8 +1252,8 @@ namespace XV
       // option section was edited, which protects existing user data.
       if ((BuildType.IsEldaVio == false)
           && (this.NewXVDoc.Fireplaces.Count <= 0)
-          && ((GetQuestionSectionEdited((int)ResQuestSection.FireplaceStyle) == false)
-          && (GetQuestionSectionEdited((int)ResQuestSection.AFPOptions) == false)))
+          && ((GetQuestionSectionEdited((int)ResQuestSection.Fireplaces) == false)
+          && (GetQuestionSectionEdited((int)ResQuestSection.AdditionalFireplaceOptions) == false)))
       {
         int fireplaceTotalCount;
         List<string> fireplaces;
@@ -1326,12 +1322,12 @@ namespace XV
 
       ABPairSet qualFilters = new ABPairSet();
 
-      Questions pQuestions = this.GetQuestions((int)ResQuestSection.FireplaceStyle);
+      Questions pQuestions = this.GetQuestions((int)ResQuestSection.Fireplaces);
       ABSymbolTree3Doc lXpertVars = ((ProjectDoc)this.EstData).Info.XpertVars;
 
       int qualCount = pQuestions.Count;
 
-      CreateSectionFilter(qualFilters, xvDataQuestSectTags[(int)ResQuestSection.FireplaceStyle]);
+      CreateSectionFilter(qualFilters, xvDataQuestSectTags[(int)ResQuestSection.Fireplaces]);
 
       availableFireplaceTypes = new DictionaryEntry[qualCount];
 
@@ -1360,12 +1356,12 @@ namespace XV
 
       ABPairSet qualFilters2 = new ABPairSet();
 
-      Questions pQuestions2 = this.GetQuestions((int)ResQuestSection.AFPOptions);
+      Questions pQuestions2 = this.GetQuestions((int)ResQuestSection.AdditionalFireplaceOptions);
       ABSymbolTree3Doc lXpertVars2 = ((ProjectDoc)EstData).Info.XpertVars;
 
       AFPQuestionCount = pQuestions2.Count;
 
-      CreateSectionFilter(qualFilters2, xvDataQuestSectTags[(int)ResQuestSection.AFPOptions]);
+      CreateSectionFilter(qualFilters2, xvDataQuestSectTags[(int)ResQuestSection.AdditionalFireplaceOptions]);
 
       optionGroups = new string[AFPQuestionCount];
       optionGroupsDisp = new string[AFPQuestionCount];

@@ -1,5 +1,6 @@
 #region
 
+using static Ixrerio.Data.XV.Enumerations;
 using System;
 using System.Collections.Generic;
 using Core.Data;
@@ -8,7 +9,6 @@ using Core.Sys;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.XV;
-using Ixrerio.Data.XV.Enumerations;
 using Ixrerio.Data.XVRes;
 
 #endregion
@@ -197,16 +197,16 @@ namespace XV
 			int iVaultedCeilings = NumVaultedCeilings;
 			int iTwoStoryCeilings = NumTwoStoryCeilings;
 
-			SetRoomByType(GroupingType.Kitchen, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.CrownMolding, ref iCrownMolding);
-			SetRoomByType(GroupingType.Kitchen, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.ExposedBeams, ref iExposedBeams);
-			SetRoomByType(GroupingType.BedroomFour, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.CrownMolding, ref iCrownMolding);
-			SetRoomByType(GroupingType.BedroomFour, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.ExposedBeams, ref iExposedBeams);
-			SetRoomByType(GroupingType.BedroomFive, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.CrownMolding, ref iCrownMolding);
-			SetRoomByType(GroupingType.BedroomFive, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.ExposedBeams, ref iExposedBeams);
-			SetRoomByType(GroupingType.BedroomTwo, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.CrownMolding, ref iCrownMolding);
-			SetRoomByType(GroupingType.BedroomTwo, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.ExposedBeams, ref iExposedBeams);
-			SetRoomByType(GroupingType.BedroomThree, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.CrownMolding, ref iCrownMolding);
-			SetRoomByType(GroupingType.BedroomThree, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.ExposedBeams, ref iExposedBeams);
+			SetRoomByType(GroupingType.Kitchen, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.CrownMoldings, ref iCrownMolding);
+			SetRoomByType(GroupingType.Kitchen, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.DecorativeBeams, ref iExposedBeams);
+			SetRoomByType(GroupingType.BedroomFour, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.CrownMoldings, ref iCrownMolding);
+			SetRoomByType(GroupingType.BedroomFour, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.DecorativeBeams, ref iExposedBeams);
+			SetRoomByType(GroupingType.BedroomFive, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.CrownMoldings, ref iCrownMolding);
+			SetRoomByType(GroupingType.BedroomFive, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.DecorativeBeams, ref iExposedBeams);
+			SetRoomByType(GroupingType.BedroomTwo, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.CrownMoldings, ref iCrownMolding);
+			SetRoomByType(GroupingType.BedroomTwo, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.DecorativeBeams, ref iExposedBeams);
+			SetRoomByType(GroupingType.BedroomThree, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.CrownMoldings, ref iCrownMolding);
+			SetRoomByType(GroupingType.BedroomThree, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.DecorativeBeams, ref iExposedBeams);
 
 			SetRoomByType(GroupingType.MasterBath, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.JettedTubs, ref iJettedTubs);
 			SetRoomByType(GroupingType.FullBath, Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.JettedTubs, ref iJettedTubs);
@@ -252,8 +252,8 @@ namespace XV
 		{
 			switch (featureType)
 			{
-				case Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.CrownMolding: return ROOM_FEATURE_CROWN_MOLDINGS;
-				case Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.ExposedBeams: return ROOM_FEATURE_DECORATIVE_BEAMS;
+				case Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.CrownMoldings: return ROOM_FEATURE_CROWN_MOLDINGS;
+				case Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.DecorativeBeams: return ROOM_FEATURE_DECORATIVE_BEAMS;
 				case Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.CofferedCeilings: return ROOM_FEATURE_COFFERED_CEILINGS;
 				case Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.VaultedCeilings: return ROOM_FEATURE_VAULTED_CEILINGS;
 				case Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.TwoStoryCeilings: return ROOM_FEATURE_2_STORY_CEILINGS;
@@ -267,7 +267,7 @@ namespace XV
 			ResQuestSection section = GetQuestionSectionByRoomFeature(featureType);
 			switch (featureType)
 			{
-				case Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.ExposedBeams:
+				case Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.DecorativeBeams:
 					// Beams go at most 4 per room. For example, 10 beams over three matching rooms
 					// give 4, 4 and 2.
 					if (featureCount >= 4)
@@ -281,7 +281,7 @@ namespace XV
 						featureCount = 0;
 					}
 					break;
-				case Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.CrownMolding:
+				case Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.CrownMoldings:
 				case Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.CofferedCeilings:
 				case Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.VaultedCeilings:
 				case Ixrerio.Data.XV.Enumerations.RoomFeatureTypes.TwoStoryCeilings:

@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 
-using Ixrerio.Interface.xmTables;
 using Core.Sys;
 using Core.Data.Estimation;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 
-using Data.Estimation;
 using Core.Data;
-using Core.Data.IH;
 
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Busi.EstimateData;
@@ -18,9 +15,6 @@ using Ixrerio.Busi.PL;
 using Ixrerio.Data.XVRes;
 using Ixrerio.Data.XV;
 
-using static Ixrerio.Busi.EstimateData.GroupBy;
-using static Ixrerio.Busi.EstimateData.InDispOrder;
-using static Ixrerio.Busi.EstimateData.SortType;
 
 using static Core.Data.Estimation.GroupingRoutines;
 
@@ -338,14 +332,14 @@ namespace XV
 			switch (tag)
 			{
 				case "COP":
-					return RoofCoveringsBeforeYearBuiltCutoff.Copper;
+					return RoofCoveringsBeforeYearBuiltCutoff.MetalCopperShingle;
 				case "W":
-					return RoofCoveringsBeforeYearBuiltCutoff.WoodShingle;
+					return RoofCoveringsBeforeYearBuiltCutoff.WoodShinglesOrShakes;
 				// Any tag other than the two matched above maps to the slate or tile row. Callers
 				// reach this only for tags found in the cutoff tag list, so the fallback covers
 				// the remaining listed tags.
 				default:
-					return RoofCoveringsBeforeYearBuiltCutoff.SlateTile;
+					return RoofCoveringsBeforeYearBuiltCutoff.Slate;
 			}
 		}
 
@@ -715,7 +709,7 @@ namespace XV
 			{
 				ABSymbolTree3Doc xpertVariable = ((ProjectDoc)EstData).Info.XpertVars;
 
-				int foundType = (int)ResQuestSection.FoundationType; //63
+				int foundType = (int)ResQuestSection.Foundation; //63
 				ClearQuestionSection(xpertVariable, foundType, xvDataQuestSectTags[foundType]);
 			}
 		}
@@ -750,7 +744,7 @@ namespace XV
 			{
 				ABSymbolTree3Doc xpertVariable = ((ProjectDoc)EstData).Info.XpertVars;
 
-				int material = (int)ResQuestSection.FoundationMaterials; //64
+				int material = (int)ResQuestSection.FoundationMaterial; //64
 				ClearQuestionSection(xpertVariable, material, xvDataQuestSectTags[material]);
 			}
 		}
@@ -761,7 +755,7 @@ namespace XV
 			{
 				ABSymbolTree3Doc xpertVariable = ((ProjectDoc)EstData).Info.XpertVars;
 
-				int type = (int)ResQuestSection.RoofType; //69
+				int type = (int)ResQuestSection.RoofTypes; //69
 				ClearQuestionSection(xpertVariable, type, xvDataQuestSectTags[type]);
 			}
 		}

@@ -6,15 +6,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
 using Core.Data.Estimation;
-using Core.Data.Settings;
-using Core.Data.UtilityManHome;
-using Core.Data.UtilityResCom;
-using Core.Data.UtilityXV;
 using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.EstimateData.Results.XV;
-using Ixrerio.Busi.EstimateData.Results.XV.Res;
 using Ixrerio.Data;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjDoc;
@@ -24,10 +18,8 @@ using Ixrerio.Data.XV;
 using Ixrerio.Data.XVRes;
 using Ixrerio.Interface.ITables;
 using XV;
-using XVTables = Ixrerio.Data.XVTables;
 using Ixrerio.Busi;
 using Ixrerio.Data.SystemDoc;
-using Ixrerio.Data.XVRes.Snap;
 
 #endregion
 
@@ -82,7 +74,7 @@ namespace XV
 	///		value is NA.
 	/// </summary>
 	#endregion
-	public class XVDataRes : XVData
+	public partial class XVDataRes : XVData
 	{
 
 		#region Tag constants
@@ -166,18 +158,6 @@ namespace XV
 		public const String TAG_PROMPT_FOR_POOL_LANAI_MISMATCH = "PROMPT_FOR_POOL_LANAI_MISMATCH";
 
 		#endregion
-
-		/// <summary>
-		/// This is the shared XVRS variable table. Edited-variable tags are turned into bit flags
-		/// through it, so the same tag list and order must be used when saving and reading.
-		/// </summary>
-		public static XVValues StructVars
-		{
-			get
-			{
-				return Ixrerio.Data.XVRes.XVRS.StructVars;
-			}
-		}
 
 		#region Data
 		// This is the average affluence factor across all PLdown/downs in the

@@ -14,11 +14,6 @@ using Ixrerio.Interface.ITables;
 using Ixrerio.Busi.EstimateData;
 
 using Evaluator = Core.Sys.Evaluator;
-using Item = Ixrerio.Data.SystemDoc.Item;
-using ItemCategories = Ixrerio.Data.XVRes.ItemCategories;
-using LogInterface = Ixrerio.Data.XVRes.LogInterface;
-using Questions = Ixrerio.Data.XV.Questions;
-using Uom = Ixrerio.Data.XVRes.Uom;
 
 namespace XV
 {
@@ -82,7 +77,7 @@ namespace XV
 			if (pIHDoc.GetFirst(out pIHDocChild))
 			do
 			{
-				if (pIHDocChild.Type == IHDocTypes.Heading)
+				if (pIHDocChild.Type == IHDocTypes.Header)
 				{
 					string name = pIHDocChild.Description;
 					// Quality pairing is checked on every heading, including those whose

@@ -31,7 +31,7 @@ namespace XV
         /// </summary>
         public ResEvalHandler([NotNull] XVDataRes xvData, [NotNull] XVDataResCalc calcData,
             [NotNull] ABSymbolTree3Doc pInputData, [NotNull] DimVars dimVars)
-            : base(EvaluatorFlags.None)
+            : base(EvaluatorFlags.NoFlags)
         {
             _xvData = xvData;
             _dataCalc = calcData;
@@ -293,7 +293,7 @@ namespace XV
         [NotNull]
         private XVDataResCalc _dataCalc;
         public ResEvalHandlerS([NotNull] XVDataRes xvData, [NotNull] XVDataResCalc calcData)
-            : base(EvaluatorFlags.None)
+            : base(EvaluatorFlags.NoFlags)
         {
             _xvData = xvData;
             _dataCalc = calcData;
@@ -816,7 +816,7 @@ namespace XV
 
             // When a subroom already exists, only the first one gets the new height and no second
             // subroom is made.
-            if (aDim.GetFirst(ref aDimSub))
+            if (aDim.GetFirst(out aDimSub))
             {
                 // Existing subroom
                 aDimSubVar = aDimSub.DimVarsIXVIVAN;

@@ -160,7 +160,7 @@ namespace XV
 			GroupingDoc pGrpDoc = new GroupingDoc();
 			// Walks leaves, skipping filtered-out rooms. On success pDoc references the first room
 			// passing the filter.
-			if (_pGrpRoot.GetFirstLeaf(ref pGrpDoc))
+			if (_pGrpRoot.GetFirstLeaf(out pGrpDoc))
 			{
 				do
 				{
