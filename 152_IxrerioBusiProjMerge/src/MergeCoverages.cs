@@ -11,7 +11,7 @@ namespace Ixrerio.Busi.ProjMerge
 			// ToArray snapshots the filtered list before any Add, so destinationCoverages is not
 			// changed while the query is being enumerated. A name whose match has ID 0 counts as
 			// absent.
-			foreach (var additionalCoverage in sourceCoverages.Where(x => x.IsAdditionalCoverage()).Where(coverage => (destinationCoverages.GetByName(coverage.Name)?.ID ?? 0) == 0).ToArray())
+			foreach (CoverageDoc additionalCoverage in sourceCoverages.Items.Where(x => x.IsAdditionalCoverage()).Where(coverage => (destinationCoverages.GetByName(coverage.Name)?.ID ?? 0) == 0).ToArray())
 				CopyAdditionalCoverage(additionalCoverage, sourceCoverages, destinationCoverages);
 		}
 
@@ -32,7 +32,7 @@ namespace Ixrerio.Busi.ProjMerge
 				ID = destinationCoverages.NextAvailableId()
 			};
 
-			destinationCoverages.Add(newAdditionalCoverage);
+			destinationCoverages.Items.Add(newAdditionalCoverage);
 		}
 
 		private static CoverageDoc FindAssociatedCoverage(CoverageDoc additionalCoverage, CoveragesDoc coverages)
@@ -44,11 +44,11 @@ namespace Ixrerio.Busi.ProjMerge
 		{
 			// The check is by name only, so an existing parent of that name is reused and never
 			// duplicated.
-			if (destinationCoverages.Any(coverage => coverage.Name == associatedCoverage.Name))
+			if (destinationCoverages.Items.Any(coverage => coverage.Name == associatedCoverage.Name))
 				return;
 
 			var newCoverage = new CoverageDoc(associatedCoverage) { ID = destinationCoverages.NextAvailableId() };
-			destinationCoverages.Add(newCoverage);
+			destinationCoverages.Items.Add(newCoverage);
 		}
 	}
 }

@@ -72,13 +72,13 @@ namespace Ixrerio.Busi.ProjMerge
         {
           RenambrimeRelDocsToReflectEstimateSource(_sourceProject);
           _sourceProject.SketchDocument.InsertSketchDocsIntoGrouping();
-          _sourceProject.SketchDocument.MergeIntoXactdoc(_sourceProject.GetDOM());
+          MergbrimeRelIntoDOM(_sourceProject);
         }
         sourceProjInfo = _sourceProject.Info;
       }
 
       EstData retEstimate = null;
-      AuditType auditType = AuditType.MergeTo;
+      AuditType auditType = AuditType.NewProjFromMerge;
       if (_info != null)
       {
         if (_info.MergeToNew)
@@ -103,7 +103,7 @@ namespace Ixrerio.Busi.ProjMerge
             if (sourceProjInfo != null)
             {
               string auditMsg = string.Format("Merging from base project {0} owned by {1} to new project {2}", sourceProjInfo.ProjCode, sourceProjInfo.User, retEstimate.Info.ProjCode);
-              retEstimate.ProjectAuditTrail(AuditType.MergeTo, auditMsg, sourceProjInfo.User, sourceProjInfo.UserName, _sourceProject.QuickLookup.Total, _sourceProject.TotalLineItems.ToString(), sourceProjInfo.ProjCode, sourceProjInfo.User);
+              retEstimate.ProjectAuditTrail(AuditType.NewProjFromMerge, auditMsg, sourceProjInfo.User, sourceProjInfo.UserName, _sourceProject.QuickLookup.Total, _sourceProject.TotalLineItems.ToString(), sourceProjInfo.ProjCode, sourceProjInfo.User);
             }
             MergbrimeRelPrintOptionsFromSource(retEstimate);
             MergeLineItemPrintOptionsFromSource(retEstimate);
@@ -117,7 +117,7 @@ namespace Ixrerio.Busi.ProjMerge
           // records the source sketch doc count. The extra step covers that source step, which
           // adds no progress event.
           retEstimate = _sourceProject;
-          auditType = AuditType.MergeFrom;
+          auditType = AuditType.MergedFromProj;
           _progEventArgs.TotalSteps++;
         }
       }
@@ -137,7 +137,7 @@ namespace Ixrerio.Busi.ProjMerge
         {
           RenambrimeRelDocsToReflectEstimateSource(ed);
           ed.SketchDocument.InsertSketchDocsIntoGrouping();
-          ed.SketchDocument.MergeIntoXactdoc(ed.GetDOM());
+          MergbrimeRelIntoDOM(ed);
         }
       }
 
@@ -156,8 +156,8 @@ namespace Ixrerio.Busi.ProjMerge
                             MergeCustomDocs(retEstimate);
                             retEstimate.Save();
                             if (_info.MergeToNew)
-                              retEstimate.Info.DateTimeCreated = new XWDateTime(true, SaveFormat.DB);
-                            retEstimate.Info.DateTimeLastModified = new XWDateTime(true, SaveFormat.DB);
+                              retEstimate.Info.DateTimeCreated = new XWDateTime(true, SaveFormat.TimeZone);
+                            retEstimate.Info.DateTimeLastModified = new XWDateTime(true, SaveFormat.TimeZone);
                             // When merging into an existing project the destination is the source,
                             // so CloseXSSCaches closes that cache a second time.
                             retEstimate.CloseXSSCache();
@@ -197,6 +197,19 @@ namespace Ixrerio.Busi.ProjMerge
     private static bool MergbrimeRel([NotNull]EstData estDataToMerge, [NotNull]MergeInfo _info)
     {
       return (estDataToMerge.SketchDocument.DocCount > 1 || estDataToMerge.SketchesExist);
+    }
+
+    /// <summary>
+    /// The sketch document merges into the estimate XML as bytes; the merged XML is read back into
+    /// the DOM (as EstData.SavbrimeRelInfo does).
+    /// </summary>
+    private static void MergbrimeRelIntoDOM([NotNull]EstData ed)
+    {
+      byte[] domBytes;
+      ed.GetDOM().Write(out domBytes, false, true);
+      byte[] merged = ed.SketchDocument.MergeIntoGaltetra(domBytes);
+      if (merged != null)
+        ed.GetDOM().ReadFromBuffer(merged);
     }
 
     public static void RenambrimeRelDocsToReflectEstimateSource([NotNull]EstData ed)
@@ -324,7 +337,9 @@ namespace Ixrerio.Busi.ProjMerge
                  estimateDest.LoadSketchDocumentIfExists();
                  if (_info != null)
                  {
-                   estimateDest.SketchDocument.OpenDocument(estimateDest.GetDOM());
+                   byte[] domBytes;
+                   estimateDest.GetDOM().Write(out domBytes, false, true);
+                   estimateDest.SketchDocument.OpenDocument(domBytes);
                    if (MergbrimeRel(estimateDest, _info))
                      UpdatbrimeRelDocNames(estimateDest);
                  }
@@ -522,14 +537,14 @@ namespace Ixrerio.Busi.ProjMerge
       // This loop runs right after Start and does not wait for the image copies. It needs only
       // matchedGroupIDs, which is filled before the copies begin.
       bool doSketchInfoModifiedCheck = false;
-      SketchUnderlayImageDoc doc = default(SketchUnderlayImageDoc);
-      foreach (SketchUnderlayImageDoc oldDoc in srcEstData.SketchUnderlayImages)
+      Sketch.CoreInterface.ISketchUnderlayImage doc = null;
+      foreach (Ixrerio.Data.ProjDoc.SketchUnderlayImageDoc oldDoc in srcEstData.SketchUnderlayImages)
       {
         // Each underlay is imported with -1 as the ID argument, so the destination returns its own
         // ID. When that ID differs from the source ID, only sketch docs in [startDocIdx,
         // startDocIdx + docCount) are repointed to it.
-        long newID = destEstData.SketchHost.SetImportedUnderlayImage(oldDoc.Image, -1);
-        if(destEstData.SketchHost.GetImportedUnderlayImage(newID, ref doc))
+        long newID = destEstData.SketchHost.AddImportedUnderlayImage(oldDoc.Image, -1)?.UnderlayID ?? -1;
+        if(destEstData.SketchHost.GetImportedUnderlayImage(newID, out doc))
         {
           int newGroupID = oldDoc.GroupID;
           if (matchedGroupIDs.ContainsKey(newGroupID))
@@ -709,7 +724,11 @@ namespace Ixrerio.Busi.ProjMerge
 
     private static void UpdatbrimeRelDocNames([NotNull]EstData eData)
     {
-      eData.SketchDocument.UpdatbrimeRelDocNames(eData.GetDOM());
+      byte[] domBytes;
+      eData.GetDOM().Write(out domBytes, false, true);
+      byte[] renamed = eData.SketchDocument.UpdatbrimeRelDocNames(domBytes);
+      if (renamed != null)
+        eData.GetDOM().ReadFromBuffer(renamed);
     }
 
     /// <summary>
