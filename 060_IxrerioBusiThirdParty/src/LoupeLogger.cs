@@ -1,5 +1,6 @@
 using Core.Data;
 using Gibraltar.Agent;
+using Log = Gibraltar.Agent.Log;
 using System;
 
 namespace Ixrerio.Busi.ThirdParty
@@ -43,7 +44,7 @@ namespace Ixrerio.Busi.ThirdParty
         {
             switch (logLevel)
             {
-                case LogLevel.Info:
+                case LogLevel.Message:
                     return LogMessageSeverity.Information;
 
                 case LogLevel.Warning:
@@ -52,7 +53,7 @@ namespace Ixrerio.Busi.ThirdParty
                 case LogLevel.Error:
                     return LogMessageSeverity.Error;
 
-                case LogLevel.Critical:
+                case LogLevel.Essential:
                     return LogMessageSeverity.Critical;
 
                 default:

@@ -35,7 +35,7 @@ namespace Ixrerio.Busi.ThirdParty
 		public MSProjectExport(EstData estData)
 			{
 			string errorMsg;
-			estData.Clone(ref _estDataCopy, out errorMsg);
+			estData.Clone(out _estDataCopy, out errorMsg);
 			}
 
 		public event ExportProgressEventHandler ExportProgressEvent;
@@ -52,7 +52,7 @@ namespace Ixrerio.Busi.ThirdParty
 				ExportProgressEvent(0, RS.TP_GATHER_INFO, 2);
 			// Phase labour hours are taken with the Labor efficiency type before the phase list is
 			// built.
-			_estDataCopy.SetLaborEfficienciesType(Ixrerio.Data.LaborEfficienciesType.Labor);
+			_estDataCopy.SetLaborEfficienciesType(Ixrerio.Data.LaborEfficienciesType.Standard);
 			PhaseLevelData phases = _estDataCopy.GetPhaseLevelList(null, _estDataCopy.Phases, false);
 			if (ExportProgressEvent != null)
 				ExportProgressEvent(1, null, -1);
@@ -78,7 +78,7 @@ namespace Ixrerio.Busi.ThirdParty
 					result = ExportItems(msExport, phases, groupSize, startDate, result, szProjDir);
 				}
 
-			Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.MSProject,
+			Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.MsProject,
 				_estDataCopy.Xm8State.ProfileCode);
 
 			return result;

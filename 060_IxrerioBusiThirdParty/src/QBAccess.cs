@@ -169,10 +169,10 @@ namespace Ixrerio.Busi.ThirdParty
 			Document retReq = new Document();
 			// QBD2004Plus files use TaxCodeQuery, others SalesTaxCodeQuery; the response tag is
 			// built from the same choice.
-			bResult = QBQuery(null, retReq, _version == VersionEnum.QBD2004Plus ? "TaxCodeQuery" : "SalesTaxCodeQuery");
+			bResult = QBQuery(null, retReq, _version == VersionEnum.VERSION_2_0 ? "TaxCodeQuery" : "SalesTaxCodeQuery");
 			if (bResult)
 				{
-				string qbRs = _version == VersionEnum.QBD2004Plus ? "TaxCodeQuery" : "SalesTaxCodeQuery";
+				string qbRs = _version == VersionEnum.VERSION_2_0 ? "TaxCodeQuery" : "SalesTaxCodeQuery";
 				qbRs += "Rs";
 				Element qbRsEle = retReq.FindXMLChildElement(XMLTagStrings.GetTag(qbRs), null);
 				retQueryEle = retReq.CopyElement(qbRsEle, true);
@@ -214,7 +214,7 @@ namespace Ixrerio.Busi.ThirdParty
 			Element myEle = _xmlDoc.CreateElement();
 			myEle.Name = "FullName";
 			myEle.Value = szTaxCode;
-			if (!QBQuery(myEle, retReq, _version == VersionEnum.QBD2004Plus ? "TaxCodeQuery" : "SalesTaxCodeQuery"))
+			if (!QBQuery(myEle, retReq, _version == VersionEnum.VERSION_2_0 ? "TaxCodeQuery" : "SalesTaxCodeQuery"))
 				return false;
 
 			// A query can succeed while QuickBooks reports a non-zero status, for example when
@@ -223,7 +223,7 @@ namespace Ixrerio.Busi.ThirdParty
 				return false;
 
 			// find the returned tax code
-			Element taxCodeRetEle = retReq.FindXMLChildElement(_version == VersionEnum.QBD2004Plus ?
+			Element taxCodeRetEle = retReq.FindXMLChildElement(_version == VersionEnum.VERSION_2_0 ?
 				XMLTagStrings.GetTag("TaxCodeRet") : XMLTagStrings.GetTag("SalesTaxCodeRet"), null);
 			Element listIDEle = taxCodeRetEle.FindChildElement(XMLTagStrings.GetTag("ListID"), null);
 			szTaxListID = listIDEle.Value;
@@ -508,7 +508,7 @@ namespace Ixrerio.Busi.ThirdParty
 			Document retReq = new Document();
 
 			Element qbAcctRs;
-			if (transferBy == QBCompanyDoc.TransferByEnum.Item)
+			if (transferBy == QBCompanyDoc.TransferByEnum.ITEM)
 				{
 				if (!QueryItems(out qbAcctRs))
 					{
@@ -538,7 +538,7 @@ namespace Ixrerio.Busi.ThirdParty
 				return false;
 				}
 
-			if (transferBy == QBCompanyDoc.TransferByEnum.Item)
+			if (transferBy == QBCompanyDoc.TransferByEnum.ITEM)
 				FillItemTable(pDataTable, acctEle);
 			else
 				FillAccountTable(pDataTable, acctEle);
@@ -630,7 +630,7 @@ namespace Ixrerio.Busi.ThirdParty
 					{
 					CatData cat = new CatData(cDoc.Code, cDoc.Desc);
 					cats.Add(cat);
-					} while (cDocs.GetNext(out cDoc));
+					} while (cDocs.GetNext(ref cDoc));
 			return cats;
 			}
 

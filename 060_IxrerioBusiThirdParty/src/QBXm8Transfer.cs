@@ -157,7 +157,7 @@ namespace Ixrerio.Busi.ThirdParty {
 			}
 
 			//Get Category Vector
-			if (_detailLevel != QBCompanyDoc.DetailLevelEnum.Phase) {
+			if (_detailLevel != QBCompanyDoc.DetailLevelEnum.PHASE) {
 				_catsDoc = estData.Categories;
 			}
 			
@@ -262,7 +262,7 @@ namespace Ixrerio.Busi.ThirdParty {
 			}
 			
 			//Add Inventory Items to Quick Books
-			if(qbCompanyDoc.TransferBy == QBCompanyDoc.TransferByEnum.ARItem) {
+			if(qbCompanyDoc.TransferBy == QBCompanyDoc.TransferByEnum.ITEM) {
 				string errParam;
 				if (!SetupItemListIDs(out errParam)) {
 					errorMsg = errParam;
@@ -351,10 +351,10 @@ namespace Ixrerio.Busi.ThirdParty {
 			AddressDoc retAddrDoc = null;
 			// The bill address prefers the "Billing" address and falls back to the primary one.
 			// With neither, no BillAddress is sent.
-			if (clientDoc.Addresses.Get("Billing", ref retAddrDoc)) {
+			if (clientDoc.Addresses.Get("Billing", out retAddrDoc)) {
 				foundAddress = true;
 			}
-			else if (clientDoc.Addresses.GetPrimary(ref retAddrDoc)) {
+			else if (clientDoc.Addresses.GetPrimary(out retAddrDoc)) {
 				foundAddress = true;
 			}
 			
@@ -394,7 +394,7 @@ namespace Ixrerio.Busi.ThirdParty {
 
 				prEle = _xmlDoc.CreateElement();
 				// Canadian company files expect Province where other versions expect State.
-				prEle.Name = (_version == QBCom.VersionEnum.Canada) ? "Province" : "State";
+				prEle.Name = (_version == QBCom.VersionEnum.VERSION_CA2_0) ? "Province" : "State";
 				prEle.Value = retAddrDoc.State;
 				addressEle.AppendChild(prEle);
 				
@@ -408,10 +408,10 @@ namespace Ixrerio.Busi.ThirdParty {
 			bool foundPropertyAddress = false;
 			// The ship address prefers "Property" and then "Home". It reuses retAddrDoc, which by
 			// this point may still hold the billing address.
-			if (clientDoc.Addresses.Get("Property", ref retAddrDoc)) {
+			if (clientDoc.Addresses.Get("Property", out retAddrDoc)) {
 				foundPropertyAddress = true;
 			}
-			else if (clientDoc.Addresses.Get("Home", ref retAddrDoc)) {
+			else if (clientDoc.Addresses.Get("Home", out retAddrDoc)) {
 				foundPropertyAddress = true;
 			}
 			
@@ -450,7 +450,7 @@ namespace Ixrerio.Busi.ThirdParty {
 				addressEle.AppendChild(zenlelixEle);
 
 				prEle = _xmlDoc.CreateElement();
-				prEle.Name = (_version == QBCom.VersionEnum.Canada) ? "Province" : "State";
+				prEle.Name = (_version == QBCom.VersionEnum.VERSION_CA2_0) ? "Province" : "State";
 				prEle.Value = retAddrDoc.State;
 				addressEle.AppendChild(prEle);
 				
@@ -461,7 +461,7 @@ namespace Ixrerio.Busi.ThirdParty {
 			}
 
 			PhoneDoc retPhone = null;
-			if (clientDoc.ContactMethods.GetPrimaryPhone(ref retPhone)) {
+			if (clientDoc.ContactMethods.GetPrimaryPhone(out retPhone)) {
 				phoneEle = _xmlDoc.CreateElement();
 				phoneEle.Name = "Phone";
 				phoneEle.Value = retPhone.Phone;
@@ -608,10 +608,10 @@ namespace Ixrerio.Busi.ThirdParty {
 				//Bill Address
 				bool foundAddress = false;
 				AddressDoc retAddrDoc = null;
-				if (clientDoc.Addresses.Get("Billing", ref retAddrDoc)) {
+				if (clientDoc.Addresses.Get("Billing", out retAddrDoc)) {
 					foundAddress = true;
 				}
-				else if (clientDoc.Addresses.GetPrimary(ref retAddrDoc)) {
+				else if (clientDoc.Addresses.GetPrimary(out retAddrDoc)) {
 					foundAddress = true;
 				}
 			
@@ -650,7 +650,7 @@ namespace Ixrerio.Busi.ThirdParty {
 					addressEle.AppendChild(zenlelixEle);
 
 					XmlElement prEle = _xmlDoc.CreateElement();
-					prEle.Name = (_version == QBCom.VersionEnum.Canada) ? "Province" : "State";
+					prEle.Name = (_version == QBCom.VersionEnum.VERSION_CA2_0) ? "Province" : "State";
 					prEle.Value = retAddrDoc.State;
 					addressEle.AppendChild(prEle);
 					
@@ -663,10 +663,10 @@ namespace Ixrerio.Busi.ThirdParty {
 				//Ship Address
 				bool foundPropertyAddress = false;
 				AddressDoc retAddrDoc1 = null;
-				if (clientDoc.Addresses.Get("Property", ref retAddrDoc1)) {
+				if (clientDoc.Addresses.Get("Property", out retAddrDoc1)) {
 					foundPropertyAddress = true;
 				}
-				else if (clientDoc.Addresses.Get("Home", ref retAddrDoc1)) {
+				else if (clientDoc.Addresses.Get("Home", out retAddrDoc1)) {
 					foundPropertyAddress = true;
 				}
 			
@@ -705,7 +705,7 @@ namespace Ixrerio.Busi.ThirdParty {
 					addressEle.AppendChild(zenlelixEle);
 
 					XmlElement prEle = _xmlDoc.CreateElement();
-					prEle.Name = (_version == QBCom.VersionEnum.Canada) ? "Province" : "State";
+					prEle.Name = (_version == QBCom.VersionEnum.VERSION_CA2_0) ? "Province" : "State";
 					prEle.Value = retAddrDoc1.State;
 					addressEle.AppendChild(prEle);
 					
@@ -716,7 +716,7 @@ namespace Ixrerio.Busi.ThirdParty {
 				}
 
 				PhoneDoc retPhone = null;
-				if (clientDoc.ContactMethods.GetPrimaryPhone(ref retPhone)) {
+				if (clientDoc.ContactMethods.GetPrimaryPhone(out retPhone)) {
 					XmlElement phoneEle = _xmlDoc.CreateElement();
 					phoneEle.Name = "Phone";
 					phoneEle.Value = retPhone.Phone;
@@ -733,13 +733,13 @@ namespace Ixrerio.Busi.ThirdParty {
 				XWDateTime jobStartDateTime;
 				// The start date comes from the first date that fits the project state: inspected,
 				// then entered, then assigned, and finally date of loss.
-				if (_xm8State.IsAvailable(AvailableEnum.Project_PrimaryPuid)) {
+				if (_xm8State.IsAvailable(AvailableEnum.Divisions)) {
 					jobStartDateTime = admDoc.DateInspected;
 				}
-				else if (!xm8State.IsAvailable(AvailableEnum.Project_Job)) {
+				else if (!xm8State.IsAvailable(AvailableEnum.DateJobBegan)) {
 					jobStartDateTime = admDoc.DateEntered;
 				}
-				else if (xm8State.IsAvailable(AvailableEnum.Project_FileAssigned)) {
+				else if (xm8State.IsAvailable(AvailableEnum.DateEstAssigned)) {
 					jobStartDateTime = admDoc.DateAssigned;
 				}
 				else {
@@ -760,10 +760,10 @@ namespace Ixrerio.Busi.ThirdParty {
 				XWDateTime jobEndDateTime;
 				// The end date prefers the project completion date, then the job completion date,
 				// then the entry date. Like the start date, it is only sent when later than today.
-				if (xm8State.IsAvailable(AvailableEnum.Project_DateProjectFinished)) {
+				if (xm8State.IsAvailable(AvailableEnum.DateProjectedComplete)) {
 					jobEndDateTime = admDoc.DateProjectCompleted;
 				}
-				else if (xm8State.IsAvailable(AvailableEnum.Project_DateJobFinished)) {
+				else if (xm8State.IsAvailable(AvailableEnum.DateJobCompleted)) {
 					jobEndDateTime = admDoc.DateJobCompleted;
 				}
 				else {
@@ -844,10 +844,10 @@ namespace Ixrerio.Busi.ThirdParty {
 			bool foundAddress = false;
 			AddressDoc retAddrDoc = null;
 			// The estimate's BillAddress uses the property or home address, not the billing one.
-			if (clientDoc.Addresses.Get("Property", ref retAddrDoc)) {
+			if (clientDoc.Addresses.Get("Property", out retAddrDoc)) {
 				foundAddress = true;
 			}
-			else if (clientDoc.Addresses.Get("Home", ref retAddrDoc)) {
+			else if (clientDoc.Addresses.Get("Home", out retAddrDoc)) {
 				foundAddress = true;
 			}
 			
@@ -896,7 +896,7 @@ namespace Ixrerio.Busi.ThirdParty {
 				addressEle.AppendChild(cityEle);
 
 				XmlElement stateEle = _xmlDoc.CreateElement();
-				stateEle.Name = (_version == QBCom.VersionEnum.Canada) ? "Province" : "State";
+				stateEle.Name = (_version == QBCom.VersionEnum.VERSION_CA2_0) ? "Province" : "State";
 				stateEle.Value = retAddrDoc.State;
 				addressEle.AppendChild(stateEle);
 				
@@ -944,7 +944,7 @@ namespace Ixrerio.Busi.ThirdParty {
 					XmlElement stRefEle = _xmlDoc.CreateElement();
 					// Canadian files use TaxCodeRef and others use SalesTaxCodeRef. Each line gets
 					// the taxable or non-taxable code from its mapping.
-					stRefEle.Name = (_version == QBCom.VersionEnum.Canada) ? "TaxCodeRef" : "SalesTaxCodeRef";
+					stRefEle.Name = (_version == QBCom.VersionEnum.VERSION_CA2_0) ? "TaxCodeRef" : "SalesTaxCodeRef";
 					lineEle.AppendChild(stRefEle);
 
 					if (estItem._isTaxable) {
@@ -1024,7 +1024,7 @@ namespace Ixrerio.Busi.ThirdParty {
 			string szXm8ID;
 			
 			ProjAmounts tPAInstance;
-			tPAInstance = new ProjAmounts(estData, ProjAmountsIgnore.None);
+			tPAInstance = new ProjAmounts(estData, ProjAmountsIgnore.IgnoreNone);
 			// MIL amounts are kept out of the category and phase lists because they are added
 			// separately below under GENERAL. If they were not excluded, they would be counted
 			// twice.
@@ -1033,11 +1033,11 @@ namespace Ixrerio.Busi.ThirdParty {
 			tPAInstance.Accumulate();
 
 			//Initialise activity breakdown calculator.
-			ActBDCalcSumValues sumValues = new ActBDCalcSumValues { vType = Busi.ProjAccum.ValueType.Adjusted };
+			ActBDCalcSumValues sumValues = new ActBDCalcSumValues { vType = Busi.ProjAccum.ValueType.RCV };
 
 			int iSize;
 			bool bByPhase = false;
-			if (_detailLevel == QBCompanyDoc.DetailLevelEnum.Phase) {
+			if (_detailLevel == QBCompanyDoc.DetailLevelEnum.PHASE) {
 				bByPhase = true;
 				iSize = tPAInstance.PhaseList.Count;
 			}
@@ -1094,7 +1094,7 @@ namespace Ixrerio.Busi.ThirdParty {
 			double dProfit = tPAInstance.BSC.CalculateSum(sumValues);
 			dEstTotal = dEstTotal + dProfit;
 
-			sumValues.epType = Busi.ProjAccum.ExtPriceType.Tax;
+			sumValues.epType = Busi.ProjAccum.ExtPriceType.Taxes;
 			double dTax = tPAInstance.BSC.CalculateSum(sumValues);
 			dEstTotal = dEstTotal + dTax;
 
@@ -1156,7 +1156,7 @@ namespace Ixrerio.Busi.ThirdParty {
 				}
 			}
 		
-			estPermitAndFeesItem._type = QBLineTypeEnum.DirectCost;
+			estPermitAndFeesItem._type = QBLineTypeEnum.DIRECT_COSTS;
 			estPermitAndFeesItem._szXm8ID = QB_FULL_PROJ_CATEGORY;
 			estPermitAndFeesItem._quantity = 1.0;
 			estPermitAndFeesItem._markup = SysMath.Round((pftotal + fpEOPtotal), 2);
@@ -1177,17 +1177,17 @@ namespace Ixrerio.Busi.ThirdParty {
 		/// </summary>
 		private void FillHashTable() {
 			_hashTable = new Dictionary<string, QBAccountStruct>();
-			if (_detailLevel == QBCompanyDoc.DetailLevelEnum.Phase) {
+			if (_detailLevel == QBCompanyDoc.DetailLevelEnum.PHASE) {
 				QBPhaseDoc qbPhaseDoc = null;
-				if (_pQbAccountsDoc.GetFirst(ref qbPhaseDoc)) {
+				if (_pQbAccountsDoc.GetFirst(out qbPhaseDoc)) {
 					do {
 						String szDesc;
 						// ARItem transfers map to item descriptions and account transfers map to
 						// account descriptions, so the same settings can serve either mode.
-						if (_transferBy == QBCompanyDoc.TransferByEnum.ARItem) {
+						if (_transferBy == QBCompanyDoc.TransferByEnum.ITEM) {
 							szDesc = qbPhaseDoc.QBItemDesc;
 						}
-						else {  // TransferByEnum.Account
+						else {  // TransferByEnum.ACCOUNT
 							szDesc = qbPhaseDoc.QBAccountDesc;
 						}
 						
@@ -1211,18 +1211,18 @@ namespace Ixrerio.Busi.ThirdParty {
 							_hashTable.Add(szHashKey, qbStruct);
 						}
 					}
-					while (_pQbAccountsDoc.GetNext(qbPhaseDoc, ref qbPhaseDoc));
+					while (_pQbAccountsDoc.GetNext(qbPhaseDoc, out qbPhaseDoc));
 				}
 			}
 			else {
 				QBAccountDoc qbAccountDoc = null;
-				if (_pQbAccountsDoc.GetFirst(ref qbAccountDoc)) {
+				if (_pQbAccountsDoc.GetFirst(out qbAccountDoc)) {
 					do {
 						String szDesc;
-						if (_transferBy == QBCompanyDoc.TransferByEnum.ARItem) {
+						if (_transferBy == QBCompanyDoc.TransferByEnum.ITEM) {
 							szDesc = qbAccountDoc.QBItemDesc;
 						}
-						else {  // TransferByEnum.Account
+						else {  // TransferByEnum.ACCOUNT
 							szDesc = qbAccountDoc.QBAccountDesc;
 						}
 						
@@ -1236,7 +1236,7 @@ namespace Ixrerio.Busi.ThirdParty {
 							_hashTable.Add(szHashKey, qbStruct);
 						}
 					}
-					while (_pQbAccountsDoc.GetNext(qbAccountDoc, ref qbAccountDoc));
+					while (_pQbAccountsDoc.GetNext(qbAccountDoc, out qbAccountDoc));
 				}
 			}
 		}
@@ -1288,15 +1288,15 @@ namespace Ixrerio.Busi.ThirdParty {
 			//Note ExtPriceType refers to tables in Columns dropdown box
 
 			//Get the Base Wages totals
-			values.epType = Busi.ProjAccum.ExtPriceType.LaborMinimum;
+			values.epType = Busi.ProjAccum.ExtPriceType.LabBase;
 			estBaseWagesItem._rate = totals.CalculateSum(values);
 
 			//Get the Labor Overhead totals
-			values.epType = Busi.ProjAccum.ExtPriceType.LaborOHProfit;
+			values.epType = Busi.ProjAccum.ExtPriceType.LabMarkup;
 			estLabrOverheadItem._rate = totals.CalculateSum(values);
 
 			//Get the Labor Burden totals
-			values.epType = Busi.ProjAccum.ExtPriceType.LaborBurden;
+			values.epType = Busi.ProjAccum.ExtPriceType.LabBurden;
 			estLaborBurdenItem._rate = totals.CalculateSum(values);
 
 			//Get the Material totals
@@ -1308,11 +1308,11 @@ namespace Ixrerio.Busi.ThirdParty {
 			estEquipmentItem._rate = totals.CalculateSum(values);
 
 			//Get the Market Conditions totals
-			values.epType = Busi.ProjAccum.ExtPriceType.MarketCondition;
+			values.epType = Busi.ProjAccum.ExtPriceType.MarketConditions;
 			estMarketConditionItem._rate = totals.CalculateSum(values);
 
 			//Get the Tax Amount
-			values.epType = Busi.ProjAccum.ExtPriceType.Tax;
+			values.epType = Busi.ProjAccum.ExtPriceType.Taxes;
 			dTax = totals.CalculateSum(values);
 			
 			//Get Profit amount
@@ -1377,7 +1377,7 @@ namespace Ixrerio.Busi.ThirdParty {
 			if(estMarketConditionItem._rate != 0.0)
 			{
 				lastAmtAdded = true;
-				estMarketConditionItem._type = (isMILItem) ? QBLineTypeEnum.MILItem : QBLineTypeEnum.MarketCondition;
+				estMarketConditionItem._type = (isMILItem) ? QBLineTypeEnum.XACT_CONTENTS_ITEMS : QBLineTypeEnum.MARKET_CONDITIONS;
 				
 				estMarketConditionItem._szXm8ID = szXm8ID;
 				
@@ -1398,7 +1398,7 @@ namespace Ixrerio.Busi.ThirdParty {
 			#endregion
 
 			if (estMaterialItem._rate != 0.0) {
-				estMaterialItem._type = (isMILItem) ? QBLineTypeEnum.MILItem : QBLineTypeEnum.Material;
+				estMaterialItem._type = (isMILItem) ? QBLineTypeEnum.XACT_CONTENTS_ITEMS : QBLineTypeEnum.MATERIAL;
 
 				estMaterialItem._szXm8ID = szXm8ID;
 
@@ -1426,7 +1426,7 @@ namespace Ixrerio.Busi.ThirdParty {
 			}
 			
 			if (estEquipmentItem._rate != 0.0) {
-				estEquipmentItem._type = (isMILItem) ? QBLineTypeEnum.MILItem : QBLineTypeEnum.Equipment;
+				estEquipmentItem._type = (isMILItem) ? QBLineTypeEnum.XACT_CONTENTS_ITEMS : QBLineTypeEnum.EQUIPMENT;
 				estEquipmentItem._szXm8ID = szXm8ID;
 				estEquipmentItem._quantity = 1.0;
 				if (!lastAmtAdded) {
@@ -1449,7 +1449,7 @@ namespace Ixrerio.Busi.ThirdParty {
 			}
 
 			if (estBaseWagesItem._rate != 0.0) {
-				estBaseWagesItem._type = (isMILItem) ? QBLineTypeEnum.MILItem : QBLineTypeEnum.BaseWages;
+				estBaseWagesItem._type = (isMILItem) ? QBLineTypeEnum.XACT_CONTENTS_ITEMS : QBLineTypeEnum.LABOR_BASE_WAGES;
 				estBaseWagesItem._szXm8ID = szXm8ID;
 				estBaseWagesItem._quantity = 1.0;
 				if (!lastAmtAdded) {
@@ -1472,7 +1472,7 @@ namespace Ixrerio.Busi.ThirdParty {
 			}
 
 			if (estLabrOverheadItem._rate != 0.0) {
-				estLabrOverheadItem._type = (isMILItem) ? QBLineTypeEnum.MILItem : QBLineTypeEnum.LaborOverhead;
+				estLabrOverheadItem._type = (isMILItem) ? QBLineTypeEnum.XACT_CONTENTS_ITEMS : QBLineTypeEnum.LABOR_OVERHEAD;
 				estLabrOverheadItem._szXm8ID = szXm8ID;
 				estLabrOverheadItem._quantity = 1.0;
 				if (!lastAmtAdded) {
@@ -1495,7 +1495,7 @@ namespace Ixrerio.Busi.ThirdParty {
 			}
 			
 			if (estLaborBurdenItem._rate != 0.0) {
-				estLaborBurdenItem._type = (isMILItem) ? QBLineTypeEnum.MILItem : QBLineTypeEnum.LaborBurden;
+				estLaborBurdenItem._type = (isMILItem) ? QBLineTypeEnum.XACT_CONTENTS_ITEMS : QBLineTypeEnum.LABOR_BURDEN;
 				estLaborBurdenItem._szXm8ID = szXm8ID;
 				estLaborBurdenItem._quantity = 1.0;
 				if (!lastAmtAdded) {
@@ -1542,53 +1542,53 @@ namespace Ixrerio.Busi.ThirdParty {
 				FillHashTable();
 			}
 			switch (estItem._type) {
-				case QBLineTypeEnum.Material:
+				case QBLineTypeEnum.MATERIAL:
 					//Try to set the activity item to a material type
-					if (SetEstItem(estItem, QBLineTypeEnum.Material)) {
+					if (SetEstItem(estItem, QBLineTypeEnum.MATERIAL)) {
 						bAccountSet = true;
 					}
 					//Try a general type if no material type fit
-					else if (SetEstItem(estItem, QBLineTypeEnum.General)) {
+					else if (SetEstItem(estItem, QBLineTypeEnum.FULL_CATEGORY)) {
 						bAccountSet = true;                
 					}
 					break;
-				case QBLineTypeEnum.Equipment:
+				case QBLineTypeEnum.EQUIPMENT:
 					//Try to set the activity item to an Equipment type
-					if (SetEstItem(estItem, QBLineTypeEnum.Equipment)) {
+					if (SetEstItem(estItem, QBLineTypeEnum.EQUIPMENT)) {
 						bAccountSet = true;
 					}
 					//Try a general type if no Equipment type fit
-					else if (SetEstItem(estItem, QBLineTypeEnum.General)) {
+					else if (SetEstItem(estItem, QBLineTypeEnum.FULL_CATEGORY)) {
 						bAccountSet = true;                
 					}
 					break;
-				case QBLineTypeEnum.MarketCondition:
+				case QBLineTypeEnum.MARKET_CONDITIONS:
 					//Try to set the activity item to a Market Condition type
-					if (SetEstItem(estItem, QBLineTypeEnum.MarketCondition)) {
+					if (SetEstItem(estItem, QBLineTypeEnum.MARKET_CONDITIONS)) {
 						bAccountSet = true;
 					}
 					//Try a general type if no Market Condition type fit
-					else if (SetEstItem(estItem, QBLineTypeEnum.General)) {
+					else if (SetEstItem(estItem, QBLineTypeEnum.FULL_CATEGORY)) {
 						bAccountSet = true;                
 					}
 					break;
-				case QBLineTypeEnum.DirectCost:
+				case QBLineTypeEnum.DIRECT_COSTS:
 					//Try to set the activity item to a Direct Cost type
-					if (SetEstItem(estItem, QBLineTypeEnum.DirectCost)) {
+					if (SetEstItem(estItem, QBLineTypeEnum.DIRECT_COSTS)) {
 						bAccountSet = true;
 					}
 					//Try a general type if no Direct Cost type fit
-					else if (SetEstItem(estItem, QBLineTypeEnum.General)) {
+					else if (SetEstItem(estItem, QBLineTypeEnum.FULL_CATEGORY)) {
 						bAccountSet = true;                
 					}
 					break;
-				case QBLineTypeEnum.Labor:
+				case QBLineTypeEnum.LABOR:
 					//Try to set the activity item to a Labor type
-					if (SetEstItem(estItem, QBLineTypeEnum.Labor)) {
+					if (SetEstItem(estItem, QBLineTypeEnum.LABOR)) {
 						bAccountSet = true;
 					}
 					//Try a general type if no Labor type fit
-					else if (SetEstItem(estItem, QBLineTypeEnum.General)) {
+					else if (SetEstItem(estItem, QBLineTypeEnum.FULL_CATEGORY)) {
 						bAccountSet = true;                
 					}
 					break;
@@ -1598,55 +1598,55 @@ namespace Ixrerio.Busi.ThirdParty {
 						bAccountSet = true;
 					}
 					//Try a general type if no BSC type fit
-					else if (SetEstItem(estItem, QBLineTypeEnum.General)) {
+					else if (SetEstItem(estItem, QBLineTypeEnum.FULL_CATEGORY)) {
 						bAccountSet = true;                
 					}
 					break;
-				case QBLineTypeEnum.BaseWages:
+				case QBLineTypeEnum.LABOR_BASE_WAGES:
 					//Try to set the activity item to a Base Wages type
-					if (SetEstItem(estItem, QBLineTypeEnum.BaseWages)) {
+					if (SetEstItem(estItem, QBLineTypeEnum.LABOR_BASE_WAGES)) {
 						bAccountSet = true;
 					}
 					//Try a Labor type if no Base Wages type fit
-					else if (SetEstItem(estItem, QBLineTypeEnum.Labor)) {
+					else if (SetEstItem(estItem, QBLineTypeEnum.LABOR)) {
 						bAccountSet = true;
 					}
 					//Try a General type if no Labor type fit
-					else if (SetEstItem(estItem, QBLineTypeEnum.General)) {
+					else if (SetEstItem(estItem, QBLineTypeEnum.FULL_CATEGORY)) {
 						bAccountSet = true;                
 					}
 					break;
-				case QBLineTypeEnum.LaborBurden:
+				case QBLineTypeEnum.LABOR_BURDEN:
 					//Try to set the activity item to a Labor Burden type
-					if (SetEstItem(estItem, QBLineTypeEnum.LaborBurden)) {
+					if (SetEstItem(estItem, QBLineTypeEnum.LABOR_BURDEN)) {
 						bAccountSet = true;
 					}
 					//Try a Labor type if no Labor Burden type fit
-					else if (SetEstItem(estItem, QBLineTypeEnum.Labor)) {
+					else if (SetEstItem(estItem, QBLineTypeEnum.LABOR)) {
 						bAccountSet = true;
 					}
 					//Try a General type if no Labor type fit
-					else if (SetEstItem(estItem, QBLineTypeEnum.General)) {
+					else if (SetEstItem(estItem, QBLineTypeEnum.FULL_CATEGORY)) {
 						bAccountSet = true;                
 					}
 					break;
-				case QBLineTypeEnum.LaborOverhead:
+				case QBLineTypeEnum.LABOR_OVERHEAD:
 					//Try to set the activity item to a Labor Overhead type
-					if (SetEstItem(estItem, QBLineTypeEnum.LaborOverhead)) {
+					if (SetEstItem(estItem, QBLineTypeEnum.LABOR_OVERHEAD)) {
 						bAccountSet = true;
 					}
 					//Try a Labor type if no Labor Overhead type fit
-					else if (SetEstItem(estItem, QBLineTypeEnum.Labor)) {
+					else if (SetEstItem(estItem, QBLineTypeEnum.LABOR)) {
 						bAccountSet = true;
 					}
 					//Try a general type if no Labor type fit
-					else if (SetEstItem(estItem, QBLineTypeEnum.General)) {
+					else if (SetEstItem(estItem, QBLineTypeEnum.FULL_CATEGORY)) {
 						bAccountSet = true;                
 					}
 					break;
-				case QBLineTypeEnum.MILItem:
+				case QBLineTypeEnum.XACT_CONTENTS_ITEMS:
 					//Try to set the activity item to a MIL Item type
-					if (SetEstItem(estItem, QBLineTypeEnum.MILItem)) {
+					if (SetEstItem(estItem, QBLineTypeEnum.XACT_CONTENTS_ITEMS)) {
 						bAccountSet = true;
 					}
 					break;
@@ -1665,8 +1665,8 @@ namespace Ixrerio.Busi.ThirdParty {
 				// Under CompanyDefined, lines merge by type alone. Otherwise they merge only when
 				// both the ID and the type match. The type compared is the one resolved by
 				// SetEstItem, which may be a fallback type.
-				if ((_detailLevel != QBCompanyDoc.DetailLevelEnum.CompanyDefined &&
-					tempEstItem._szXm8ID == estItem._szXm8ID) || _detailLevel == QBCompanyDoc.DetailLevelEnum.CompanyDefined) {
+				if ((_detailLevel != QBCompanyDoc.DetailLevelEnum.PROJECT &&
+					tempEstItem._szXm8ID == estItem._szXm8ID) || _detailLevel == QBCompanyDoc.DetailLevelEnum.PROJECT) {
 					if (tempEstItem._type == estItem._type) {
 						bFoundIt = true;
 						// Added amounts are rounded to cents before merging, so the merged line
@@ -1693,8 +1693,8 @@ namespace Ixrerio.Busi.ThirdParty {
 			bool bAccountSet = false;
 			
 			string szKeyID;
-			if (_detailLevel != QBCompanyDoc.DetailLevelEnum.CompanyDefined &&
-				(acctType != QBLineTypeEnum.BSC && acctType != QBLineTypeEnum.MILItem)) {
+			if (_detailLevel != QBCompanyDoc.DetailLevelEnum.PROJECT &&
+				(acctType != QBLineTypeEnum.BSC && acctType != QBLineTypeEnum.XACT_CONTENTS_ITEMS)) {
 				szKeyID = estItem._szXm8ID;
 			} else {
 				szKeyID = QB_FULL_PROJ_CATEGORY;
@@ -1709,44 +1709,44 @@ namespace Ixrerio.Busi.ThirdParty {
 				estItem._szQBAcctName = qbStruct._szDesc;
 				estItem._isTaxable = qbStruct._isTaxable;
 				switch (acctType) {
-					case QBLineTypeEnum.Material:
+					case QBLineTypeEnum.MATERIAL:
 						estItem._typeString = MATERIAL_STRING;
 						break;
-					case QBLineTypeEnum.Equipment:
+					case QBLineTypeEnum.EQUIPMENT:
 						estItem._typeString = EQUIPMENT_STRING;
 						break;
-					case QBLineTypeEnum.Labor:
+					case QBLineTypeEnum.LABOR:
 						estItem._typeString = LABOR_STRING;
 						break;
-					case QBLineTypeEnum.MarketCondition:
+					case QBLineTypeEnum.MARKET_CONDITIONS:
 						estItem._typeString = MARKET_CONDITIONS_STRING;
 						break;
-					case QBLineTypeEnum.DirectCost:
+					case QBLineTypeEnum.DIRECT_COSTS:
 						estItem._typeString = DIRECT_COSTS_STRING;
 						break;
 					case QBLineTypeEnum.BSC:
 						estItem._typeString = BSC_STRING;
 						break;
-					case QBLineTypeEnum.MILItem:
+					case QBLineTypeEnum.XACT_CONTENTS_ITEMS:
 						estItem._typeString = MIL_STRING;
 						break;
-					case QBLineTypeEnum.General:
-						if (_detailLevel == QBCompanyDoc.DetailLevelEnum.Phase) {
+					case QBLineTypeEnum.FULL_CATEGORY:
+						if (_detailLevel == QBCompanyDoc.DetailLevelEnum.PHASE) {
 							// The General label depends on the project state: division or phase in
 							// phase mode, category otherwise.
-							estItem._typeString = (_xm8State.IsAvailable(AvailableEnum.Project_PrimaryPuid)) ? GEN_DIVISION_STRING : GEN_PHASE_STRING;
+							estItem._typeString = (_xm8State.IsAvailable(AvailableEnum.Divisions)) ? GEN_DIVISION_STRING : GEN_PHASE_STRING;
 						}
 						else {
 							estItem._typeString = GEN_CATEGORY_STRING;
 						}
 						break;
-					case QBLineTypeEnum.BaseWages:
+					case QBLineTypeEnum.LABOR_BASE_WAGES:
 						estItem._typeString = BASE_WAGES_STRING;
 						break;
-					case QBLineTypeEnum.LaborBurden:
+					case QBLineTypeEnum.LABOR_BURDEN:
 						estItem._typeString = LABOR_BURDEN_STRING;
 						break;
-					case QBLineTypeEnum.LaborOverhead:
+					case QBLineTypeEnum.LABOR_OVERHEAD:
 						estItem._typeString = LABOR_OVERHEAD_STRING;
 						break;
 					// A type without a label is treated as not mapped, even when a key was found.
@@ -1835,7 +1835,7 @@ namespace Ixrerio.Busi.ThirdParty {
 		private bool AddInventoryItems(IXm8State xm8State, out string errorMsg) {
 			errorMsg = "";
 			int iSize = _estVector.Count;
-			string szGeneric = xm8State.IsAvailable(AvailableEnum.Project_PrimaryPuid) ? RS.TP_DIV : RS.TP_PHASE_SPC;
+			string szGeneric = xm8State.IsAvailable(AvailableEnum.Divisions) ? RS.TP_DIV : RS.TP_PHASE_SPC;
 
 			for (int i = 0; i < iSize; ++i) {
 				//update ProgressBar
@@ -1850,12 +1850,12 @@ namespace Ixrerio.Busi.ThirdParty {
 				if (estItem._szXm8ID != null && estItem._szXm8ID.Trim().Length > 0) {
 					// Category mode puts the category code in the name, except for GENERAL. Phase
 					// mode adds the division or phase word in front of the ID.
-					if (_detailLevel == QBCompanyDoc.DetailLevelEnum.Category
+					if (_detailLevel == QBCompanyDoc.DetailLevelEnum.CATEGORY
 						&& estItem._szXm8ID != QB_FULL_PROJ_CATEGORY) {
 						szItemDesc += estItem._szXm8ID;
 						szItemDesc += " - ";
 					}
-					else if (_detailLevel == QBCompanyDoc.DetailLevelEnum.Phase) {
+					else if (_detailLevel == QBCompanyDoc.DetailLevelEnum.PHASE) {
 						szItemDesc += szGeneric + " " + estItem._szXm8ID + " - ";
 					}
 				}
@@ -1869,25 +1869,25 @@ namespace Ixrerio.Busi.ThirdParty {
 				string szRetName = "";
 
 				switch (estItem._type) {
-					case QBLineTypeEnum.Material:
-					case QBLineTypeEnum.MILItem:
+					case QBLineTypeEnum.MATERIAL:
+					case QBLineTypeEnum.XACT_CONTENTS_ITEMS:
 						szQueryName = "ItemNonInventoryQuery";
 						szRetName = "ItemNonInventoryRet";
 						szItemDesc += estItem._typeString;
 						break;
-					case QBLineTypeEnum.Labor:
-					case QBLineTypeEnum.LaborBurden:
-					case QBLineTypeEnum.BaseWages:
-					case QBLineTypeEnum.LaborOverhead:
+					case QBLineTypeEnum.LABOR:
+					case QBLineTypeEnum.LABOR_BURDEN:
+					case QBLineTypeEnum.LABOR_BASE_WAGES:
+					case QBLineTypeEnum.LABOR_OVERHEAD:
 					case QBLineTypeEnum.BSC:
 						szQueryName = "ItemServiceQuery";
 						szRetName = "ItemServiceRet";
 						szItemDesc += estItem._typeString;
 						break;
-					case QBLineTypeEnum.General:
-					case QBLineTypeEnum.Equipment:
-					case QBLineTypeEnum.MarketCondition:
-					case QBLineTypeEnum.DirectCost:
+					case QBLineTypeEnum.FULL_CATEGORY:
+					case QBLineTypeEnum.EQUIPMENT:
+					case QBLineTypeEnum.MARKET_CONDITIONS:
+					case QBLineTypeEnum.DIRECT_COSTS:
 						szQueryName = "ItemOtherChargeQuery";
 						szRetName = "ItemOtherChargeRet";
 						szItemDesc += estItem._typeString;
@@ -1982,15 +1982,15 @@ namespace Ixrerio.Busi.ThirdParty {
 			
 			QBEstimateItem estItem = _estVector[iter];
 			string szItemDesc = "IXRERIO - ";
-			string szGeneric = xm8State.IsAvailable(AvailableEnum.Project_PrimaryPuid) ? RS.TP_DIV : RS.TP_PHASE_SPC;
+			string szGeneric = xm8State.IsAvailable(AvailableEnum.Divisions) ? RS.TP_DIV : RS.TP_PHASE_SPC;
 
 			if (estItem._szXm8ID != null && estItem._szXm8ID.Trim().Length > 0) {
 				// add ID to item name
-				if (_detailLevel == QBCompanyDoc.DetailLevelEnum.Category && estItem._szXm8ID != QB_FULL_PROJ_CATEGORY) {
+				if (_detailLevel == QBCompanyDoc.DetailLevelEnum.CATEGORY && estItem._szXm8ID != QB_FULL_PROJ_CATEGORY) {
 					szItemDesc += estItem._szXm8ID;
 					szItemDesc += " - ";
 				}
-				else if (_detailLevel == QBCompanyDoc.DetailLevelEnum.Phase) {
+				else if (_detailLevel == QBCompanyDoc.DetailLevelEnum.PHASE) {
 					szItemDesc += szGeneric + " " + estItem._szXm8ID + " - ";
 				}
 			}
@@ -2001,25 +2001,25 @@ namespace Ixrerio.Busi.ThirdParty {
 			//decide what type the item is so the appropriate elements are
 			//added to xml structure
 			switch (estItem._type) {
-				case QBLineTypeEnum.Material:
-				case QBLineTypeEnum.MILItem:
+				case QBLineTypeEnum.MATERIAL:
+				case QBLineTypeEnum.XACT_CONTENTS_ITEMS:
 					reqName = "ItemNonInventoryAdd";
 					szItemDesc += estItem._typeString;
 					szInvRetType = "ItemNonInventoryRet";
 					break;
-				case QBLineTypeEnum.Labor:
-				case QBLineTypeEnum.LaborBurden:
-				case QBLineTypeEnum.BaseWages:
-				case QBLineTypeEnum.LaborOverhead:
+				case QBLineTypeEnum.LABOR:
+				case QBLineTypeEnum.LABOR_BURDEN:
+				case QBLineTypeEnum.LABOR_BASE_WAGES:
+				case QBLineTypeEnum.LABOR_OVERHEAD:
 				case QBLineTypeEnum.BSC:
 					reqName = "ItemServiceAdd";
 					szItemDesc += estItem._typeString;
 					szInvRetType = "ItemServiceRet";
 					break;
-				case QBLineTypeEnum.General:
-				case QBLineTypeEnum.Equipment:
-				case QBLineTypeEnum.MarketCondition:
-				case QBLineTypeEnum.DirectCost:
+				case QBLineTypeEnum.FULL_CATEGORY:
+				case QBLineTypeEnum.EQUIPMENT:
+				case QBLineTypeEnum.MARKET_CONDITIONS:
+				case QBLineTypeEnum.DIRECT_COSTS:
 					reqName = "ItemOtherChargeAdd";
 					szItemDesc += estItem._typeString;
 					szInvRetType = "ItemOtherChargeRet";
@@ -2049,21 +2049,21 @@ namespace Ixrerio.Busi.ThirdParty {
 			string szDesc = "";
 			// Generic lines get only the type label as description. Category and phase lines get
 			// the category or phase description followed by the label.
-			if (_detailLevel == QBCompanyDoc.DetailLevelEnum.CompanyDefined ||
+			if (_detailLevel == QBCompanyDoc.DetailLevelEnum.PROJECT ||
 				estItem._type == QBLineTypeEnum.BSC ||
-				estItem._type == QBLineTypeEnum.DirectCost ||
-				estItem._type == QBLineTypeEnum.MILItem ) {
+				estItem._type == QBLineTypeEnum.DIRECT_COSTS ||
+				estItem._type == QBLineTypeEnum.XACT_CONTENTS_ITEMS ) {
 				szDesc = estItem._typeString;
 			}
 			else {
-				if (_detailLevel == QBCompanyDoc.DetailLevelEnum.Phase) {
+				if (_detailLevel == QBCompanyDoc.DetailLevelEnum.PHASE) {
 					// In phase mode the ID is a phase code, which is resolved to a valid phase
 					// before its description is read.
 					int iValidPhaseID = Core.Data.Phase.GetValidPhaseID(Convert.ToInt32(estItem._szXm8ID), xm8State.PhaseHash);
 					szDesc = xm8State.PhaseHash[iValidPhaseID].Desc;
-				} else 	if (_detailLevel == QBCompanyDoc.DetailLevelEnum.Category && _catsDoc != null ) {
+				} else 	if (_detailLevel == QBCompanyDoc.DetailLevelEnum.CATEGORY && _catsDoc != null ) {
 					CategoryDoc categoryDoc = null;
-					if (_catsDoc.Get(estItem._szXm8ID, ref categoryDoc)) {
+					if (_catsDoc.Get(estItem._szXm8ID, out categoryDoc)) {
 						szDesc = categoryDoc.Desc;
 					}
 

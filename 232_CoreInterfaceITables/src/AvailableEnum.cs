@@ -658,6 +658,8 @@ namespace Core.Interface.ITables
 		AgentRoofMeasurement,
 		RoofMsrSendToRes,
 		SePolDataInEst,
+		// Named by 057 (Ixrerio.MP.ProjPLShared), which no version of the enum held; added at the end.
+		SalesTaxWithZeroAddons,
 #pragma warning restore 1591
 	}
 }

@@ -43,7 +43,7 @@ namespace Ixrerio.MP.ProjPLShared.Model {
         /// price source.
         /// </summary>
         public AssemblyItemsModel(IXm8State xm8State, TransferItemActivityDoc trActDoc, TransferItemDoc trItem)
-            : base(SmartListIDEnum.Assemblies) {
+            : base(SmartListIDEnum.XM8AssemblyID) {
             _translator = xm8State.Translator;
             TransferItemAct = trActDoc;
             TransferItem = trItem;
@@ -52,7 +52,7 @@ namespace Ixrerio.MP.ProjPLShared.Model {
         }
 
         public AssemblyItemsModel(IXm8State xm8State, TransferItemActivityDoc trActDoc, TransferItemDoc trItem, EstData ed)
-            : base(SmartListIDEnum.Assemblies) {
+            : base(SmartListIDEnum.XM8AssemblyID) {
             _translator = xm8State.Translator;
             TransferItemAct = trActDoc;
             TransferItem = trItem;
@@ -66,7 +66,7 @@ namespace Ixrerio.MP.ProjPLShared.Model {
         /// enable it.
         /// </summary>
         public AssemblyItemsModel(IXm8State xm8State, TransferItemActivityDoc trActDoc, TransferItemDoc trItem, EstData ed, bool addEnabled)
-            : base(SmartListIDEnum.Assemblies) {
+            : base(SmartListIDEnum.XM8AssemblyID) {
             _translator = xm8State.Translator;
             TransferItemAct = trActDoc;
             TransferItem = trItem;
@@ -151,10 +151,10 @@ namespace Ixrerio.MP.ProjPLShared.Model {
         /// or Homeowner back to false does not remove ChangeColor or DisableEditing.
         /// </summary>
         private void ModifySmartListSettings() {
-            Flags |= SLFlags.IsEndUserContent | SLFlags.IsReadOnly;
+            Flags |= SLFlags.IsEndUserContent | SLFlags.SL_READ_ONLY;
 
             if (_readOnly || _isHomeowner) {
-                Flags |= SLFlags.ChangeColor | SLFlags.DisableEditing;
+                Flags |= SLFlags.ChangeColor | SLFlags.SL_NO_EDIT;
             }
 
             // Homeowner users also lose Edit; others keep Edit and Add.

@@ -1,6 +1,5 @@
 using System;
 using Core.Data;
-using Core.MP.Resources;
 
 namespace Ixrerio.MP.ProjPLShared.Model {
     /// <summary>

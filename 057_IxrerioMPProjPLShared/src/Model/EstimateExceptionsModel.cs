@@ -60,7 +60,7 @@ namespace Ixrerio.MP.ProjPLShared.Model {
                 do {
                     // The next entry is fetched before the current one may be removed, so the walk
                     // can go on after the removal.
-                    hasNext = this.Doc.GetNext(exceptionEdit, ref exceptionNext);
+                    hasNext = this.Doc.GetNext(exceptionEdit, out exceptionNext);
 
                     if (exceptionEdit.ExceptionName.Length == 0)
                         this.Doc.Remove(exceptionEdit);

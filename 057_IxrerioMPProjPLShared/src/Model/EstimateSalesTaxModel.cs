@@ -5,7 +5,6 @@ namespace Ixrerio.MP.ProjPLShared.Model {
     using Core.Data;
     using Core.Interface.ITables;
     using Core.MP.Model;
-    using Core.MP.Resources;
     using Core.Sys;
     using Ixrerio.Busi.EDPL;
     using Ixrerio.Busi.EstimateData;
@@ -51,7 +50,7 @@ namespace Ixrerio.MP.ProjPLShared.Model {
 
             // Read only when the estimate's status locks it or sales tax actions are not
             // available.
-            this.ReadOnly = EstData.IsReadOnlyStatus() || !_state.IsAvailable(AvailableEnum.SalesTaxActions);
+            this.ReadOnly = EstData.IsReadOnlyStatus() || !_state.IsAvailable(AvailableEnum.ModifyTaxes);
             // Overhead and profit stay offered when any add-on is nonzero or the state allows
             // sales tax with zero add-ons.
             this.UseOverheadAndProfit = !EstData.IsAddonsAllZero() || _state.IsAvailable(AvailableEnum.SalesTaxWithZeroAddons);
@@ -117,9 +116,9 @@ namespace Ixrerio.MP.ProjPLShared.Model {
             }
             if (!newTaxes.Equals(EstData.Prm.SalesTaxes)) {
                 this.EstData.Prm.SalesTaxes.Assign(newTaxes);
-                this.EstData.Prm.SalesTaxModified = new XWDateTime(true, SaveFormat.DateTimeNoTimeZone);
+                this.EstData.Prm.SalesTaxModified = new XWDateTime(true, SaveFormat.DateTime);
                 this.EstData.Prm.SalesTaxModifiedByUser = true;
-                this.EstData.ProjectAuditTrail(AuditType.SalesTaxes, null);
+                this.EstData.ProjectAuditTrail(AuditType.SalesTaxChanged, null);
             }
             return true;
         }
@@ -146,7 +145,7 @@ namespace Ixrerio.MP.ProjPLShared.Model {
 
         private void SetTaxTypes() {
             string[] taxTypesString;
-            if (_state.IsAvailable(AvailableEnum.SalesTaxMatMatrix))    // Legacy check must remain in place for compatibility reasons.
+            if (_state.IsAvailable(AvailableEnum.TaxMM))    // Legacy check must remain in place for compatibility reasons.
                  taxTypesString = SalesTaxDoc.GetTaxMMTypeStrs();
             else
                 taxTypesString = SalesTaxDoc.GetTaxOPTypeStrs();

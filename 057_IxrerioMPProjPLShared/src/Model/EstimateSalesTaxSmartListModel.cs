@@ -200,7 +200,7 @@ namespace Ixrerio.MP.ProjPLShared.Model
 
 		private void SetColumns()
 		{
-			ColumnsList.Add(new SmartListColumn("Name", Ixrerio.Data.Res.RS.CONTACT_TYPE, typeof(string), false, false, false, false, 
+			ColumnsList.Add(new SmartListColumn("Name", Ixrerio.Data.Res.RS.TYPE, typeof(string), false, false, false, false, 
 				true, true) {Width = 150});
 
 			ColumnsList.Add(new SmartListColumn("Base", Ixrerio.Data.Res.RS.PL_UI_BASE, typeof(string), false, false, false, false, 
@@ -211,7 +211,7 @@ namespace Ixrerio.MP.ProjPLShared.Model
 
 			// The overhead-and-profit column is shown when the estimate has a non-zero add-on or
 			// the availability flag is set.
-			if (!_estData.IsAddonsAllZero() || _state.IsAvailable(Core.Interface.ITables.AvailableEnum.CT_16154_PLWT_SLTCE_P))
+			if (!_estData.IsAddonsAllZero() || _state.IsAvailable(Core.Interface.ITables.AvailableEnum.SalesTaxWithZeroAddons))
 			{
 				ColumnsList.Add(new SmartListColumn("OverHeadAndProfit", Ixrerio.Data.Res.RS.REPRICE_ATTR_OP, typeof(string), false, false,
 					false, false, true, true) {Width = 75});

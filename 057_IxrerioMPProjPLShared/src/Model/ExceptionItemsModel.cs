@@ -72,7 +72,7 @@ namespace Ixrerio.MP.ProjPLShared.Model
 				bool HasSecondItem;
 				do 
 				{
-                    HasSecondItem = Doc.GetNext(firstItem, ref secondItem);
+                    HasSecondItem = Doc.GetNext(firstItem, out secondItem);
 					if (firstItem.Category.Length == 0)
 					{
                         Doc.Remove(firstItem);

@@ -78,11 +78,11 @@ namespace Ixrerio.MP.ProjPLShared.Presenter
         {
             var calcBoxModel = new CalcBoxModel
                 {
-                    Format = CalcBoxFormat.AlphaNum,
+                    Format = CalcBoxFormat.Text,
                     HideButtonWhenReadOnly = true,
                     Functions = _model.GetFunctionList(),
                     NoParensOnFunctions = true,
-                    EvaluationHandler = new EvalHandlerAllVarsLegalHandler(EvaluatorFlags.NoImplicitMulti),
+                    EvaluationHandler = new EvalHandlerAllVarsLegalHandler(EvaluatorFlags.NoImpliedMultiply),
                     Text = string.Empty
                 };
             // Formula text is copied into the row on every change; when no row is selected the

@@ -174,7 +174,7 @@ namespace Ixrerio.MP.ProjPLShared.Presenter
         {
             // The flags are combined by adding their integer values. This gives the same result as
             // a bitwise OR only while the two flags share no bits.
-            _edpl.GetValidCategoriesListAsync((LabelFilters) ((int) LabelFilters.Normal + (int) LabelFilters.Personal),
+            _edpl.GetValidCategoriesListAsync((LabelFilters) ((int) LabelFilters.Public + (int) LabelFilters.Own),
                                               categories =>
                                                   {
                                                       var model = new ExceptionItemsModel(Doc.ExceptionItems, categories,
@@ -208,7 +208,7 @@ namespace Ixrerio.MP.ProjPLShared.Presenter
 
             // An item set already used by another rule is excluded. The rule's own current set
             // stays available.
-            foreach (var exception in _exceptionsDoc)
+            foreach (ExceptionDoc exception in _exceptionsDoc)
             {
                 // This runs once per rule in the document, so the same item set may be added to
                 // the shared list several times.
@@ -219,7 +219,7 @@ namespace Ixrerio.MP.ProjPLShared.Presenter
                 }
             }
 
-            foreach (var exceptionItems in _exceptionItemsListDoc)
+            foreach (ExceptionItemsDoc exceptionItems in _exceptionItemsListDoc)
             {
                 if (!excluded.ContainsKey(exceptionItems.Name))
                 {

@@ -342,7 +342,7 @@ namespace Ixrerio.MP.ProjPLShared.Presenter
             get
             {
                 // IsReadOnly is checked twice here, because IsTypeEnabled already includes it.
-                return (!IsReadOnly && IsTypeEnabled && SelectedType != ET.Undefined);
+                return (!IsReadOnly && IsTypeEnabled && SelectedType != ET.All);
             }
         }
 
@@ -394,7 +394,7 @@ namespace Ixrerio.MP.ProjPLShared.Presenter
             // category is skipped too.
             var ignoreThisCategory = Doc.Category;
             var usedCategories = new List<string>();
-            foreach (var exceptionDoc in _exceptionItemsDoc)
+            foreach (ExceptionItemDoc exceptionDoc in _exceptionItemsDoc)
             {
                 // The stored Category values are internal codes, so the call below passes false.
                 if (exceptionDoc.Category != ignoreThisCategory )

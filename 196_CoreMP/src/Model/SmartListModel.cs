@@ -245,7 +245,11 @@ namespace Core.MP.Model
             /// <summary>
             /// Show Up and Down arrow buttons on the SmartList grid
             /// </summary>
-            SL_USE_UP_DOWN_BUTTONS = 0x8000000
+            SL_USE_UP_DOWN_BUTTONS = 0x8000000,
+
+            // Named by 057 (Ixrerio.MP.ProjPLShared), which no version of the enum held; added at the end, no value moved.
+            IsEndUserContent = 0x10000000,
+            ChangeColor = 0x20000000
         }
 
 

@@ -1,0 +1,42 @@
+// Stand-in for the Loupe (Gibraltar) agent's Log, for Ixrerio.Busi.ThirdParty's LoupeLogger. No Loupe
+// server or session store is here: each message and exception is written as one trace line
+// (severity, category, caption, description), which is where the program's trace listeners see it.
+using System;
+using System.Diagnostics;
+
+namespace Gibraltar.Agent
+{
+    public enum LogMessageSeverity
+    {
+        None = 0,
+        Critical = 1,
+        Error = 2,
+        Warning = 4,
+        Information = 8,
+        Verbose = 16
+    }
+
+    public enum LogWriteMode
+    {
+        Queued = 0,
+        WaitForCommit = 1
+    }
+
+    public static class Log
+    {
+        public static void Write(LogMessageSeverity severity, string logSystem, int skipFrames, Exception exception,
+            LogWriteMode writeMode, string detailsXml, string category, string caption, string description,
+            params object[] args)
+        {
+            var text = args != null && args.Length > 0 && description != null ? string.Format(description, args) : description;
+            Trace.WriteLine(string.Format("{0} [{1}] {2}: {3}{4}", severity, category, caption, text,
+                exception == null ? "" : " " + exception));
+        }
+
+        public static void RecordException(Exception exception, string category, bool canContinue)
+        {
+            Trace.WriteLine(string.Format("{0} [{1}] {2}", canContinue ? LogMessageSeverity.Error : LogMessageSeverity.Critical,
+                category, exception));
+        }
+    }
+}
