@@ -45,15 +45,14 @@ namespace Ixrerio.MP.PL.Model
             ShowComboBox = false;
             ShowButtonsPanel = true;
             OptionsButton.DropDownVisible = false;
-            // Each flag is cleared on its own, so any other flags the base sets stay as they are.
-            Flags &= ~SmartListModel.SLFlags.AllowAdd;
-            Flags &= ~SmartListModel.SLFlags.AllowDelete;
-            Flags &= ~SmartListModel.SLFlags.AllowEdit;
-            Flags &= ~SmartListModel.SLFlags.AllowView;
-            Flags &= ~SmartListModel.SLFlags.EnableSpecialOperations;
-            Flags &= ~SmartListModel.SLFlags.EnableXlsImportExport;
+            // Each flag is set on its own, so any other flags the base sets stay as they are.
+            // View, special operations and Excel import/export have no SLFlags member; the View
+            // button is removed below.
+            Flags |= SmartListModel.SLFlags.SL_NO_ADD;
+            Flags |= SmartListModel.SLFlags.SL_NO_DELETE;
+            Flags |= SmartListModel.SLFlags.SL_NO_EDIT;
             // Multiselect is needed so several codes can be appended to a tag at once.
-            Flags |= SmartListModel.SLFlags.AllowMultiselect;
+            Flags |= SmartListModel.SLFlags.SL_OK_MULTIPLE;
             // Starts with no keys preselected.
             SelectedKeys = null;
 
@@ -67,7 +66,7 @@ namespace Ixrerio.MP.PL.Model
             // Only the dialog's own buttons stay, docked horizontally below.
             RemoveButtons<ButtonController>(buttons);
 
-            ButtonListDockingSide = SmartListModel.ButtonListDockSide.DockHoriz;
+            ButtonListDockingSide = SmartListModel.ButtonListDockSide.Bottom;
 
             // find all the child records, and add them to the smartlist.
             RefreshData();

@@ -359,7 +359,7 @@ namespace Ixrerio.MP.PLCompareMerge.Presenter {
         private static CalcBoxModel CreateLaborComponentCalcBox() {
             return new CalcBoxModel {
                 ReadOnly = true,
-                Format = CalcBoxFormat.CustomDecimal,
+                Format = CalcBoxFormat.Number,
                 MinValue = 0.0,
                 NumDecimalPlaces = 2,
                 NumDigits = 10,

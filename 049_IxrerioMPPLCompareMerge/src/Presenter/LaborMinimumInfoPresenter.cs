@@ -208,7 +208,7 @@ namespace Ixrerio.MP.PLCompareMerge.Presenter {
             // cannot be zero.
             return new CalcBoxModel {
                 ReadOnly = true,
-                Format = CalcBoxFormat.Money,
+                Format = CalcBoxFormat.Currency,
                 MinValue = 0.01,
                 NumDecimalPlaces = 2,
                 NumDigits = 10,
