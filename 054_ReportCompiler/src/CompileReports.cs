@@ -49,7 +49,7 @@ namespace ReportCompiler
 
         public Compile(string basePath)
         {
-            BuildType.UtilityApplicationOverrideProduct(IniFile.GetBaseInstall(IniFile.GetBaseRegFilename()));
+            BuildType.UtilityApplicationOverrideProduct(BuildType.GetUncachedProduct());
             _templateRootPath = basePath;
         }
 
@@ -161,7 +161,7 @@ namespace ReportCompiler
                 // OrientationData is static. LoadDocFromPath overwrites it for every fragment, so
                 // after the loop it holds the orientation of the last document loaded.
                 OrientationData.orientationType = mainReport.Orientation;
-                mainDoc.GetSectionDeepCopy(mainReport, string.Empty);
+                mainDoc.GetSectionDeepCopy(mainReport, string.Empty, false, false);
 
                 float mainRight;
                 float mainLeft;
@@ -272,9 +272,9 @@ namespace ReportCompiler
                 }
 
                 mainDoc = new ReportDocExt(new ReportDoc());
-                // The letterhead is written as None here, whatever GetLetterHead returned for the
+                // The letterhead is written as Plain here, whatever GetLetterHead returned for the
                 // master.
-                mainDoc.CreateTemplateDoc(mainReport.ReportName, mainReport.ReportDesc.ToString(), mainReport.IncludeSkt, mainReport.IncludeImgs, mainReport.IncludeLandscape, mainReport.RightMargin, mainReport.LeftMargin, mainReport.TopMargin, mainReport.BottomMargin, mainReport.Orientation, LetterHeadEnum.None, mainReport.Version, lastModified);
+                mainDoc.CreateTemplateDoc(mainReport.ReportName, mainReport.ReportDesc.ToString(), mainReport.IncludeSkt, mainReport.IncludeImgs, mainReport.IncludeLandscape, mainReport.RightMargin, mainReport.LeftMargin, mainReport.TopMargin, mainReport.BottomMargin, mainReport.Orientation, LetterHeadEnum.Plain, mainReport.Version, lastModified);
                 mainDoc.LoadTemplateDoc(main.CopyReport());
                 mainDoc.Doc.IncludePriceListFilter = mainReport.IncludePriceListFilter;
                 mainDoc.Doc.IncludeSplitRR = mainReport.IncludeSplitRR;
@@ -285,7 +285,7 @@ namespace ReportCompiler
                 mainDoc.Doc.ExcludeFromParentSelectionList = mainReport.ExcludeFromParentSelectionList;
                 mainDoc.Doc.SetNotes(mainNotes);
                 byte[] report;
-                mainDoc.Doc.Write(out report, false);
+                mainDoc.Doc.Write(out report, false, true);
                 ds.Tables["rpttmpdocs"].Rows[0][4] = Encoding.UTF8.GetString(report);
                 ds.Tables["rpttmpdocs"].Rows[0][2] = id;
 
@@ -520,7 +520,7 @@ namespace ReportCompiler
 
                 bReport.Orientation = mainDoc.GetOrientation();
                 OrientationData.orientationType = bReport.Orientation;
-                mainDoc.GetSectionDeepCopy(bReport, string.Empty);
+                mainDoc.GetSectionDeepCopy(bReport, string.Empty, false, false);
 
                 float mainRight;
                 float mainLeft;
