@@ -308,7 +308,7 @@ namespace XV
             {
                 do
                 {
-                    if (child.Type != IHDocTypes.BRANCH)
+                    if (child.Type != IHDocTypes.Header)
                     {
                         this.OnShowErrorBox(XVRS.INVALID_ITEM_HIERARCHY_ENTRY_0_UNDER_1(child.Description, key));
                         return false;
@@ -348,7 +348,7 @@ namespace XV
                 do {
                     // A non-branch child is reported and skipped. In a do-while, continue jumps to
                     // the GetNext condition, so the loop still advances.
-                    if (child.Type != IHDocTypes.BRANCH) {
+                    if (child.Type != IHDocTypes.Header) {
                         this.OnShowErrorBox(XVRS.INVALID_ITEM_HIERARCHY_ENTRY_0_UNDER_1(child.Description, key));
                         continue;
                     }

@@ -422,7 +422,7 @@ namespace XV
 				{
 					switch (pChildIHDoc.Type)
 					{
-						case IHDocTypes.i_branch:
+						case IHDocTypes.Header:
 
 							bool valid = false;
 

@@ -324,7 +324,7 @@ namespace XV
 			{
 				pRoom.Code = code;
 				pRoom.Desc = desc;
-				pRoom.Type = GroupingType.COST;
+				pRoom.Type = GroupingType.NonRoom;
 				pRoom.ID = XVRooms.NextAvailID;
 				XVRooms.AddToEnd(pRoom);
 			}
@@ -354,7 +354,7 @@ namespace XV
 					// is done.
 					pNewGroup.Desc = grpCode;
 				}
-				pNewGroup.Type = GroupingType.COST;
+				pNewGroup.Type = GroupingType.NonRoom;
 				pNewGroup.ID = lowID;
 				pRoom.AddAfter(null, pNewGroup);
 				return lowID;
@@ -398,7 +398,7 @@ namespace XV
 				do
 				{
 					double percentage = 0.0;
-					if (pCurIHDoc.Type == IHDocTypes.BRANCH)
+					if (pCurIHDoc.Type == IHDocTypes.Header)
 					{
 						String addConditional = String.Empty;
 						// A branch whose description is a condition that fails prunes its whole
@@ -431,7 +431,7 @@ namespace XV
 							GetConditionalDataBlocks(newPath, pCurIHDoc, dataBlocks, pInputData, newConditional, newPercentage, inLatestYear);
 						}
 					}
-					else if (pCurIHDoc.Type == IHDocTypes.DATABLOCK)
+					else if (pCurIHDoc.Type == IHDocTypes.Data)
 					{
 						String newPath = path + pCurIHDoc.Description + "\\";
 						GetDataBlock(pCurIHDoc, percent, conditional, newPath, inLatestYear, dataBlocks);
@@ -442,7 +442,7 @@ namespace XV
 			}
 			// A node with no children is itself taken as a data block when its type is DATABLOCK,
 			// which lets a caller start directly at a data block.
-			if (pIHDoc.Type == IHDocTypes.DATABLOCK)
+			if (pIHDoc.Type == IHDocTypes.Data)
 			{
 				GetDataBlock(pIHDoc, percent, conditional, path, inLatestYear, dataBlocks);
 			}

@@ -868,7 +868,7 @@ namespace XV
                 if (name == DATA_ITEM_HIER_BRANCH)
                 {
                     // it is a data doc, parse it for raised config.
-                    if (hbdoc.Type != IHDocTypes.ABDataDocI)
+                    if (hbdoc.Type != IHDocTypes.Data)
                     {
                         OnShowErrorBox(XVRS.INVALID_IH_ENTRY_0_UNDER_1(name, index));
                         return false;

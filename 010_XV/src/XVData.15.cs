@@ -2038,7 +2038,7 @@ namespace XV
 							OnShowErrorBox(XVRS.MISMATCHED_PARENS_IN_0(subPath));
 						}
 					} // if (childDoc.Type == IHDocTypes.Data)
-					else if (childDoc.Type == IHDocTypes.Col)
+					else if (childDoc.Type == IHDocTypes.Header)
 					{
 						string temp1 = childDoc.Description;
 						string temp2 = path;

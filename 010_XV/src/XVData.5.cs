@@ -373,7 +373,7 @@ namespace XV
                 EstData,
                 pl,
                 Convert.ToInt32(0),
-                catCode, itemSelector, activity, ItemFlags.NotAnAltItem | ItemFlags.IsAnAddon | ItemFlags.IsTaxable | ItemFlags.IgnoreItemForEnergyCoustCalc | ItemFlags.NotAnAssignedItem) != ErrorStatus.Success)
+                catCode, itemSelector, activity, XVITEMFLAGS) != ErrorStatus.Success)
             {
                 TransferCategoryDoc trCatDoc = new TransferCategoryDoc();
                 trCatDoc.Code = (catCode);

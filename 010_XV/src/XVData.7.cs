@@ -48,7 +48,7 @@ namespace XV
 
             #region Add Addon
 
-            if (!Core.Data.BuildType.IsEldaVio && Xm8State.IsAvailable(AvailableEnum.EstBase__XV__UseMrgMrkUp))
+            if (!Core.Data.BuildType.IsEldaVio && Xm8State.IsAvailable(AvailableEnum.MarginAndMarkup))
             {
                 // Margin/markup mode replaces O&P entirely, and no overhead or profit percent is
                 // set on this path.
@@ -631,10 +631,10 @@ namespace XV
                 if (acvIsComponentBased)
                 {
                     double depreciationPercent;
-                    // With the up-charge method, DepreciationAmount is itself the depreciation
+                    // With the percent method, DepreciationAmount is itself the depreciation
                     // percent. Otherwise the percent is derived from the RCV/ACV gap relative to
                     // ACV, e.g. RCV 120,000 and ACV 100,000 give 0.20.
-                    if (DepreciationType == (int) ESTMN2DepMethods.MN2_Dep_Up_Chrg)
+                    if (DepreciationType == (int) Core.Data.Estimation.DeprecType.Percent)
                     {
                         depreciationPercent = DepreciationAmount / 100.0;
                     }

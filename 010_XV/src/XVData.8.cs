@@ -61,11 +61,11 @@ namespace XV{
                 // Treat a PriceList item as a TransferItemDoc.
                 string act = (item.Act.Length == 0) ? "+" : item.Act;
                 TransferItemDoc tItem = TransferItemDoc.Create();
-                ErrorStatus err = tItem.GetFromPLAsUsedInEstimate(EstData.Xm8State, EstData, pl, 0, item.Cat, item.Sel, act, ItemFlags.DefaultNN | ItemFlags.AutoGrow | ItemFlags.TradeDefOpenNoQuestion);
+                ErrorStatus err = tItem.GetFromPLAsUsedInEstimate(EstData.Xm8State, EstData, pl, 0, item.Cat, item.Sel, act, XVITEMFLAGS);
                 if (err != ErrorStatus.Success)
                 {
                     string info;
-                    if (err == ErrorStatus.NotFound)
+                    if (err == ErrorStatus.ItemNotFound)
                         info = string.Format("{0} {1} {2}", item.Cat, item.Sel, item.Act);
                     else
                         info = string.Format("{0} {1}", item.Cat, item.Sel);
@@ -466,7 +466,7 @@ namespace XV{
         {
             XactDoc xactDoc;
             // Need to abort if we can't get this table.
-            if (!Xm8Tables.Core.GlobalData.Get(GlobalDataType.XVZipCodeData, out xactDoc))
+            if (!Xm8Tables.Core.GlobalData.Get(GlobalDataType.ZipCodeSoldeFen, out xactDoc))
             {
                string msg = XVRS.UNABLE_TO_RETRIEVE_ZIP_CODE_TABLE;
                OnShowErrorBox(msg);

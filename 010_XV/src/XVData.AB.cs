@@ -255,7 +255,7 @@ namespace XV
 
 			// A new valuation starts as 100 percent one-story, with a year built five years before
 			// the current year.
-			string structType = QualityWizardPointSystem.GetProfileTag((int)ItemIHDocX.PType.ONE_STORY);
+			string structType = QualityWizardPointSystem.GetProfileTag(0);
 			string @var = structType;
 			PutPercentStructType(@var, 100);
 			PutYearBuilt(InitialDefaultYearBuilt);
@@ -532,7 +532,7 @@ namespace XV
 			if (wallHeight == 0.0)
 				wallHeight = 8;                      
 
-			if (EstData.GetVariableValueForGrp(grpID, (int)EstDataVarType.Struct, "HH", out heightObj, false)) 
+			if (EstData.GetVariableValueForGrp(grpID, 0, "HH", out heightObj, false)) 
 			{
 				wallHeight = Convert.ToDouble(heightObj);
 			}
@@ -817,18 +817,18 @@ namespace XV
 		/// </summary>
 		private void GatherStructureInfo(XVDataABCalc dataCalc)
 		{
-			dataCalc.OneStoryFrac = GetPercentStructType(Ixrerio.Data.XV.QualityWizardPointSystem.GetProfileTag((int)ItemIHDocX.PType.ONE_STORY)) / 100.0;
-			dataCalc.TwoStoryFrac = GetPercentStructType(Ixrerio.Data.XV.QualityWizardPointSystem.GetProfileTag((int)ItemIHDocX.PType.TWO_STORY)) / 100.0;
-			dataCalc.ThreeStoryFrac = GetPercentStructType(Ixrerio.Data.XV.QualityWizardPointSystem.GetProfileTag((int)ItemIHDocX.PType.THREE_STORY)) / 100.0;
-			dataCalc.FourStoryFrac = GetPercentStructType(Ixrerio.Data.XV.QualityWizardPointSystem.GetProfileTag((int)ItemIHDocX.PType.FOUR_STORY)) / 100.0;							
-			dataCalc.BiLevelFrac = GetPercentStructType(Ixrerio.Data.XV.QualityWizardPointSystem.GetProfileTag((int)ItemIHDocX.PType.BILEVEL)) / 100.0;
-			dataCalc.SplitLevelFrac = GetPercentStructType(Ixrerio.Data.XV.QualityWizardPointSystem.GetProfileTag((int)ItemIHDocX.PType.SPLITLEVEL)) / 100.0;
+			dataCalc.OneStoryFrac = GetPercentStructType(Ixrerio.Data.XV.QualityWizardPointSystem.GetProfileTag(0)) / 100.0;
+			dataCalc.TwoStoryFrac = GetPercentStructType(Ixrerio.Data.XV.QualityWizardPointSystem.GetProfileTag(2)) / 100.0;
+			dataCalc.ThreeStoryFrac = GetPercentStructType(Ixrerio.Data.XV.QualityWizardPointSystem.GetProfileTag(4)) / 100.0;
+			dataCalc.FourStoryFrac = GetPercentStructType(Ixrerio.Data.XV.QualityWizardPointSystem.GetProfileTag(9)) / 100.0;							
+			dataCalc.BiLevelFrac = GetPercentStructType(Ixrerio.Data.XV.QualityWizardPointSystem.GetProfileTag(5)) / 100.0;
+			dataCalc.SplitLevelFrac = GetPercentStructType(Ixrerio.Data.XV.QualityWizardPointSystem.GetProfileTag(6)) / 100.0;
 
 			// Handle 4 level splits
-			if (GetPercentStructType(Ixrerio.Data.XV.QualityWizardPointSystem.GetProfileTag((int)ItemIHDocX.PType.FOURLEVELSPLIT)) > 0)
+			if (GetPercentStructType(Ixrerio.Data.XV.QualityWizardPointSystem.GetProfileTag(7)) > 0)
 			{
 				// Break into 2 story and bi-level
-				double var = GetPercentStructType(Ixrerio.Data.XV.QualityWizardPointSystem.GetProfileTag((int)ItemIHDocX.PType.FOURLEVELSPLIT)) / 200.0;
+				double var = GetPercentStructType(Ixrerio.Data.XV.QualityWizardPointSystem.GetProfileTag(7)) / 200.0;
 				dataCalc.TwoStoryFrac += var;
 				dataCalc.BiLevelFrac += var;
 				LogCalcResult("(4 level split has been divided into 2 story and bi-level)");
@@ -2156,7 +2156,7 @@ namespace XV
 				do
 				{
 					// get type of subdoc
-					if (pCurrDoc.Type == IHDocTypes.CONDITIONAL)
+					if (pCurrDoc.Type == IHDocTypes.Header)
 					{
 						double resultPercentage;
 
@@ -2192,7 +2192,7 @@ namespace XV
 							GetConditionalDataBlocks(condPath, pCurrDoc, newABIHBlockArray, pInputData, fullConditional, resultPercentage * percent / 100, inLatestYear);
 						}
 					}
-					else if (pCurrDoc.Type == IHDocTypes.TEMPLATE)
+					else if (pCurrDoc.Type == IHDocTypes.Data)
 					{
 						// switch to temp path
 						string resultPath = path + pCurrDoc.Description + "\\";
@@ -2204,7 +2204,7 @@ namespace XV
 				}
 				while (pIHDoc.GetNext(ref pCurrDoc));
 			}
-			else if (pIHDoc.Type == IHDocTypes.TEMPLATE)
+			else if (pIHDoc.Type == IHDocTypes.Data)
 			{				
 				GetDataBlock(pIHDoc, percent, conditional, path, inLatestYear, pABIHBlockArray);
 			}
@@ -2973,7 +2973,7 @@ namespace XV
 						if (errorStatus != ErrorStatus.Success)
 						{
 							// add to missing item list
-							string missingItem = ((int)errorStatus == (int)ErrorStatus.END_OF_DATA) ? string.Format("{0} {1} {2}", plItemGc.Cat, plItemGc.Sel, act) : string.Format("{0} {1}", plItemGc.Cat, plItemGc.Sel);
+							string missingItem = ((int)errorStatus == (int)ErrorStatus.ItemNotFound) ? string.Format("{0} {1} {2}", plItemGc.Cat, plItemGc.Sel, act) : string.Format("{0} {1}", plItemGc.Cat, plItemGc.Sel);
 
 							missingItem += ",";
 							if (missingItems.IndexOf(missingItem) == -1)
@@ -3203,7 +3203,7 @@ namespace XV
 			ExtendedPriceAddons Addons = new ExtendedPriceAddons();
 			// Margin or markup when that option is available; overhead and profit otherwise. Both
 			// sides use the same add-on settings.
-			if (Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.OP_MARGIN_MARKUP))
+			if (Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.MarginAndMarkup))
 			{
 				Addons.Method = (projectOpts.IsMargin) ? Ixrerio.Data.AddonsMethod.Margin : Ixrerio.Data.AddonsMethod.Markup;
 				Addons.MarginPercent = projectOpts.Margin;
@@ -3946,7 +3946,7 @@ namespace XV
 			{
 				do
 				{
-					if (pCurrhDoc.Type == IHDocTypes.CONDITIONAL)
+					if (pCurrhDoc.Type == IHDocTypes.Header)
 					{
 						// locals
 						double resultPercentage;
@@ -3984,7 +3984,7 @@ namespace XV
 								unknownVariableArray, noItemsInPathArray);
 						}
 					}
-					else if (pCurrhDoc.Type == IHDocTypes.TEMPLATE)
+					else if (pCurrhDoc.Type == IHDocTypes.Data)
 					{
 						GetDataBlockForDebugWalkIH(pCurrhDoc, percent, conditional,	path, inLatestYear, pABIHBlockArray, noItemsInPathArray);
 					}
@@ -3992,7 +3992,7 @@ namespace XV
 				while (pIHDoc.GetNext(ref pCurrhDoc));
 
 			}
-			else if (pIHDoc.Type == IHDocTypes.TEMPLATE)
+			else if (pIHDoc.Type == IHDocTypes.Data)
 			{
 				GetDataBlockForDebugWalkIH(pIHDoc, percent, conditional, path, inLatestYear, pABIHBlockArray, noItemsInPathArray);
 			}

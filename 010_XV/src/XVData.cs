@@ -40,6 +40,19 @@ namespace XV {
    /// </summary>
    public const string NONE_SELECTED_TAG           = "NS";
    public const string QUALITY_TAG_MINIMAL_FINISH  = "MF";
+   /// <summary>
+   /// Room size of an item that is not sized by room (the -1 the room-size code writes).
+   /// </summary>
+   public const int    ROOMSIZE_NA                 = -1;
+   /// <summary>
+   /// The id the item hierarchy's GID test compares with: the garage's grouping type.
+   /// </summary>
+   public const int    AUX_STRUCTURE_GARAGE_ID     = (int)Core.Data.Estimation.GroupingType.Garage;
+   /// <summary>
+   /// What the valuation asks of a price-list item it adds to the estimate: the flags the
+   /// estimate's own line fill uses.
+   /// </summary>
+   public const Ixrerio.Busi.Transfer.ItemFlags XVITEMFLAGS = Ixrerio.Busi.Transfer.ItemFlags.LinFill;
 
    #region xvdata tags
    public const string TAG_ACV_ACTUAL_AGE              = "ACV_ACTUAL_AGE";

@@ -2228,9 +2228,9 @@ namespace XV
                             {
                                 foreach (XVSqFtDetailDoc docItem in items)
                                 {
-                                    // Only the first full-level basement record is considered. It
+                                    // Only the first record of level 1, the full level just below grade, is considered. It
                                     // counts as full only at 100% of ground or more.
-                                    if (docItem.Level == (int)XVSqFtUtil.BasementType.FULL_LEVEL)
+                                    if (docItem.Level == 1)
                                     {
                                         found = (docItem.PercentOfGround >= 100);
                                         break;
@@ -4148,7 +4148,7 @@ namespace XV
             {
                 do
                 {
-                    if (pCondDoc.Type == IHDocTypes.BRANCH)
+                    if (pCondDoc.Type == IHDocTypes.Header)
                     {
                         string relstr = pCondDoc.Description;
 
@@ -5022,11 +5022,7 @@ namespace XV
                 Ixrerio.Busi.Transfer.ErrorStatus status = ti.GetFromPLAsUsedInEstimate(EstData.Xm8State, EstData,
                                                                                      pl, 0, 
                                                                                      currentPLItem.Cat, currentPLItem.Sel, chgAct,
-                                                                                     Ixrerio.Busi.Transfer.ItemFlags.TRANSFER_TO_STRUCTURE |
-                                                                                     Ixrerio.Busi.Transfer.ItemFlags.NO_REMARK |
-                                                                                     Ixrerio.Busi.Transfer.ItemFlags.ADJUST_DIRECT_NONSENSE |
-                                                                                     Ixrerio.Busi.Transfer.ItemFlags.ADJUST_NOWASTE_TOOBIG |
-                                                                                     Ixrerio.Busi.Transfer.ItemFlags.MAKE_ITEM_NONDEDUCTIBLE);
+                                                                                     XVITEMFLAGS);
 
                 if (status != Ixrerio.Busi.Transfer.ErrorStatus.Success)
                 {

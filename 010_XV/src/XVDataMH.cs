@@ -1570,7 +1570,7 @@ namespace XV
                         dataCalc.NumAttachedCarSpaces += numCars;
                         if (type == GroupingType.Garage)
                         {
-                            if (pRoom.GarageSubtype == GarageSubTypeValues.GetTag((int)GarageSubType.AttachedInBasement))
+                            if (pRoom.GarageSubtype == GarageSubTypeValues.GetTag((int)GarageSubType.Basement))
                             {
                                 dataCalc.NumAcsNotPartOfBasement += numCars;
                                 var livingSpaceAboveInPercent = pRoom.GetVarS32(TAG_LIVING_SPACE_ABOVE);
@@ -1757,7 +1757,7 @@ namespace XV
                         {
                             dataCalc.GarageAttachedSF += garageSF;
                         }
-                        else if (pRoom.GarageSubtype == GarageSubTypeValues.GetTag((int)GarageSubType.AttachedInBasement))
+                        else if (pRoom.GarageSubtype == GarageSubTypeValues.GetTag((int)GarageSubType.Basement))
                         {
                             dataCalc.GarageBasementSF += garageSF;
                         }
@@ -1900,7 +1900,7 @@ namespace XV
 
             if (GroupingRoutines.IsManufacturedHomeSiteBuiltAdditionGrpType(pRoom.Type))
             {
-                var numOfStories = pRoom.GetDouble((int)AddlBldgInfoRecordFields.numStoriesAdjustment);
+                var numOfStories = pRoom.GetDouble((int)MhQuestSection.SiteBuiltProfile);
                 dimVars.NumberOfStories = numOfStories;
             }
 
@@ -3208,11 +3208,7 @@ namespace XV
                     pPLItem.Cat,
                     pPLItem.Sel,
                     act,
-                    ItemFlags.DefaultItemFromPL |
-                    ItemFlags.CatSelFmt |
-                    ItemFlags.DontSaveIHRecords |
-                    ItemFlags.CopyLabor |
-                    ItemFlags.CopyMaterial);
+                    XVITEMFLAGS);
 
                 if (result != 0)
                 {
@@ -3291,11 +3287,7 @@ namespace XV
                     pPLItem.Cat,
                     pPLItem.Sel,
                     act,
-                    ItemFlags.DefaultItemFromPL |
-                    ItemFlags.CatSelFmt |
-                    ItemFlags.DontSaveIHRecords |
-                    ItemFlags.CopyLabor |
-                    ItemFlags.CopyMaterial);
+                    XVITEMFLAGS);
                 if (result != 0)
                 {
                     String str = String.Format("*****Unable to find item {0} {1} {2} in price list", pPLItem.Cat, pPLItem.Sel, act);

@@ -39,7 +39,7 @@ namespace XV
 			{
 				// For a kitchen whose section 7 was edited, and with the quality wizard countertop
 				// material set, no default is written, so the wizard's choice is kept.
-				if ( questionSectionIndex == 7 && pRoom.Type == ID.RES_KITCHEN && pRoom.GetQuestionSectionEdited( 7 ) && !string.IsNullOrEmpty( QualityWizardKitchenCountertopMaterial ) )
+				if ( questionSectionIndex == 7 && pRoom.Type == GroupingType.Kitchen && pRoom.GetQuestionSectionEdited( 7 ) && !string.IsNullOrEmpty( QualityWizardKitchenCountertopMaterial ) )
 					return;
 
 				ABPairSet filterPair	= new ABPairSet() ;
@@ -124,7 +124,7 @@ namespace XV
 					var room = new XVRoomDoc() ;
 					if ( !XVRooms.GetFromID( curRoomId, room ) )
 					{
-						OnShowErrorBox( XVRes.XVRS.UNABLE_TO_FIND_ROOM_IN_CALCULATEQUANTITIES ) ;
+						OnShowErrorBox( XVRS.UNABLE_TO_FIND_ROOM_IN_CALCULATEQUANTITIES ) ;
 						return false ;
 					}
 
@@ -161,25 +161,25 @@ namespace XV
 						LogRoomQuestionSection( curRoom, ResQuestSection.AttachedRoofCovering, true ) ;
 					}
 
-					if ( roomType == ID.RES_GARAGE || roomType == ID.RES_CARPORT_STORAGE )
+					if ( roomType == GroupingType.Garage || roomType == GroupingType.Carport )
 					{
 						// Carports have no subtype of their own, so the first garage subtype tag
 						// is logged for them.
-						string garageSubtype	= ( roomType == ID.RES_GARAGE ) ? curRoom.GarageSubtype : xvDataGarageSubTypeTags[ 0 ] ;
+						string garageSubtype	= ( roomType == GroupingType.Garage ) ? curRoom.GarageSubtype : xvDataGarageSubTypeTags[ 0 ] ;
 						int livingSpaceAbove	= curRoom.GetVarS32( TAG_LIVING_SPACE_ABOVE ) ;
 
 						LogCalcResult( $"            Subtype = {garageSubtype}" ) ;
 						LogCalcResult( $"            Living Space Above = {livingSpaceAbove}" ) ;
 						LogCalcResult( "" ) ;
 
-						if ( roomType == ID.RES_CARPORT_STORAGE )
+						if ( roomType == GroupingType.Carport )
 						{
 							LogRoomQuestionSection( curRoom, ResQuestSection.CarportStorage, true ) ;
 							LogCalcResult( $"            Number of Carport Walls = {curRoom.CarportWalls}" ) ;
 							LogCalcResult( "" ) ;
 						}
 					}
-					else if ( roomType == ID.RES_DECK )
+					else if ( roomType == GroupingType.Deck )
 					{
 						ABPairSet secFilterPair = new ABPairSet();
 						ABPair builtInBenchesPair = new ABPair( "BIB", 0 );
@@ -204,7 +204,7 @@ namespace XV
 						LogCalcResult( $"            Built in Benches = {builtInBenches}" ) ;
 						LogCalcResult( "" ) ;
 					}
-					else if ( roomType == ID.RES_PORCH )
+					else if ( roomType == GroupingType.Porch )
 					{
 						LogCalcResult( $"            SF = {curRoom.TotalSF}" ) ;
 
@@ -214,11 +214,11 @@ namespace XV
 						LogCalcResult( $"            Percent Enclosed = {curRoom.Enclosed}" ) ;
 						LogCalcResult( "" ) ;
 					}
-					else if ( roomType == ID.RES_LANAI || roomType == ID.RES_SUN_ROOM || roomType == ID.RES_ATRIUM )
+					else if ( roomType == GroupingType.ScreenedLanai || roomType == GroupingType.Sunroom || roomType == GroupingType.Greenhouse )
 					{
 						LogCalcResult( $"            SF = {curRoom.TotalSF}" ) ;
 
-						if ( roomType == ID.RES_LANAI )
+						if ( roomType == GroupingType.ScreenedLanai )
 						{
 							LogCalcResult( $"            Lanai Height = {curRoom.LanaiHeight}" ) ;
 							LogCalcResult( $"            Built Over Pool = {curRoom.BuiltOverPool}" ) ;
@@ -239,7 +239,7 @@ namespace XV
 
 						LogCalcResult( "" ) ;
 					}
-					else if ( roomType == ID.RES_POOL )
+					else if ( roomType == GroupingType.PoolSpa )
 					{
 						LogCalcResult( $"            SF = {curRoom.TotalSF}" ) ;
 
@@ -249,7 +249,7 @@ namespace XV
 
 						LogCalcResult( "" ) ;
 					}
-					else if ( roomType == ID.RES_OUTDOOR_KITCHEN )
+					else if ( roomType == GroupingType.OutdoorKitchen )
 					{
 						LogRoomQuestionSection( curRoom, ResQuestSection.OutdoorCountertopMaterial, true ) ;
 						LogRoomQuestionSection( curRoom, ResQuestSection.OutdoorAppliances, false ) ;

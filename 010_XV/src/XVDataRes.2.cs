@@ -198,6 +198,15 @@ namespace XV
             return false;
         }
 
+        /// <summary>
+        /// True for a section answered for the whole house: one that applies with no room given.
+        /// </summary>
+        internal bool IsHouseQuestionSection([NotNull] string section)
+        {
+            int qs = GetQuestionSectionIndex(section);
+            return qs != -1 && DoesQuestionSectionApply(qs, null);
+        }
+
         protected override bool DoesQuestionSectionApply(int qs, XVRoomDoc pRoom)
         {
             GroupingType type = GroupingType.Unknown;

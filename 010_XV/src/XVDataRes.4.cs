@@ -302,15 +302,15 @@ namespace XV
 		private bool SurfaceItemPercentageIsValid(XVRoomDoc room)
 		{
 			ABPairSet pSet = new ABPairSet();
-			XVData.CreateSectionFilter(pSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.RmLiving]);
-			Questions questions = this.GetQuestions((int)XVDataRes.ResQuestSection.RmLiving);
+			XVData.CreateSectionFilter(pSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.CounterVanityTops]);
+			Questions questions = this.GetQuestions((int)XVDataRes.ResQuestSection.CounterVanityTops);
 			int totalPercentage = 0;
 			foreach(Question ques in questions)
 			{
 				totalPercentage += room.GetItemValue(pSet, ques.Tag);
 			}
 
-			// The RmLiving question values for the room must total exactly 100, so 60 + 40 passes
+			// The counter and vanity top question values for the room must total exactly 100, so 60 + 40 passes
 			// and 60 + 30 fails; a room with no values sums to 0 and also fails.
 			return totalPercentage == 100;
 		}

@@ -100,7 +100,7 @@ namespace XV
 
 		public override void PutUserDefinedFeaturesSectionSeen(bool value)
 		{
-			PutUISectionSeen((int)XDR_UI_SECTION.UDF, value);
+			PutUISectionSeen((int)XDR_UI_SECTION.XDR_UI_USER_FEATURES, value);
 		}
 
 		/// <summary>
@@ -355,7 +355,7 @@ namespace XV
 			// estimate.
 			bool hasRooms = XVRooms.Count() > 0;
 
-			if (!hasRooms && GetUISectionSeen((int)XDR_UI_SECTION.ROOMS))
+			if (!hasRooms && GetUISectionSeen((int)XDR_UI_SECTION.XDR_UI_ROOMS))
 			{
 				if ((IsResidential && Settings.ResUseDefaults) || IsCondoBWI)
 				{

@@ -1033,7 +1033,7 @@ namespace XV
         return false;
       // Any nonzero share of this structure type is enough on its own. Otherwise a basement or
       // half basement must exist and be partly finished.
-      if (GetPercentStructType(QualityWizardPointSystem.GetProfileTag(FhPointSystem.NONBASE)) > 0) 
+      if (GetPercentStructType(QualityWizardPointSystem.GetProfileTag(5)) > 0) 
       {
         return true;
       }
@@ -1061,9 +1061,9 @@ namespace XV
 
       // Defaults are applied only while none of these sections has been edited, so user entries
       // are not overwritten.
-      bool DefaultsOkay = (!GetQuestionSectionEdited((int)ResQuestSection.AtticSquareFeet)) &&
-                          (!GetQuestionSectionEdited((int)ResQuestSection.AuxStructFoundationType)) &&
-                          (!GetQuestionSectionEdited((int)ResQuestSection.FirstFloorSquareFeet));
+      bool DefaultsOkay = (!GetQuestionSectionEdited((int)ResQuestSection.WindowType)) &&
+                          (!GetQuestionSectionEdited((int)ResQuestSection.WindowMaterial)) &&
+                          (!GetQuestionSectionEdited((int)ResQuestSection.WindowSize));
 
       if (DefaultsOkay)
       {

@@ -364,7 +364,7 @@ namespace XV
 						pTmpRoom = new XVRoomDoc();
 						pTmpRoom.XVRooms = XVRooms;
 						pTmpRoom.Code = sValue;
-						pTmpRoom.Type = GroupingType.None;
+						pTmpRoom.Type = GroupingType.Unknown;
 						pTmpRoom.BelowGrade = false;
 						rmSeen = true;
 						for (int iRmSize = 0; iRmSize < 16; ++iRmSize)
@@ -541,7 +541,7 @@ namespace XV
 
 		void ResetCachedRoomInputData(XVRoomDoc pRoom)
 		{
-			_cachedRoomInputData = new RoomInputData(pRoom != null ? pRoom.Type : GroupingType.None);
+			_cachedRoomInputData = new RoomInputData(pRoom != null ? pRoom.Type : GroupingType.Unknown);
 			int blocksAvailable = _pInputDataBlocks.Count;
 			for (int iIBlock = 0; iIBlock < blocksAvailable; ++iIBlock)
 			{
@@ -772,6 +772,9 @@ namespace XV
 						// jobs.
 						int iPart = -1;
 						// I have to hard code this unfortunately
+						// The sections of this #if false (Roof to ExtraDetails, Driveway to PopupEZ) are named by another
+						// version of ResQuestSection; this version has no such sections nor tags, so no block can name them.
+#if false
 						if (currentSection == xvDataQuestSectTags[(int)ResQuestSection.Roof])
 						{
 							if (ProcessSection((int)ResQuestSection.Roof))
@@ -816,7 +819,8 @@ namespace XV
 								iPart = 4;
 							}
 						}
-						else if (currentSection == xvDataQuestSectTags[(int)ResQuestSection.CeilingFinish])
+#endif
+						if (currentSection == xvDataQuestSectTags[(int)ResQuestSection.CeilingFinish])
 						{
 							if (ProcessSection((int)ResQuestSection.CeilingFinish))
 							{
@@ -834,6 +838,7 @@ namespace XV
 							}
 						}
 
+#if false
 						else if (currentSection == xvDataQuestSectTags[(int)ResQuestSection.Driveway])
 						{
 							if (ProcessSection((int)ResQuestSection.Driveway))
@@ -1091,6 +1096,7 @@ namespace XV
 								iPart = 39;
 							}
 						}
+#endif
 						else if (currentSection == xvDataQuestSectTags[(int) ResQuestSection.BathroomFeatures])
 						{
 							if (ProcessSection((int) ResQuestSection.BathroomFeatures))

@@ -45,7 +45,7 @@ namespace XV
                     TotalSF = UserDefinedTotalSF
                 };
             }
-			var eh = new ResEvalHandlerS(this, _dataCalc){ Flags = EvaluatorFlags.EvalVar | EvaluatorFlags.EvalFunc | EvaluatorFlags.EvalFact };
+			var eh = new ResEvalHandlerS(this, _dataCalc){ Flags = EvaluatorFlags.NoFlags };
             var xvme = new XVMathEvaluator(eh);
             double? rv = xvme.GetValue(value);
             if(!rv.HasValue)

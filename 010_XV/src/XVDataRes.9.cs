@@ -82,7 +82,7 @@ namespace XV
 
 				// All rooms are read through the deck, patio and porch section filter, so the tag
 				// must belong to that section.
-				XVData.CreateSectionFilter( qSet, xvDataQuestSectTags[ (int) ResQuestSection.DeckPatioPorch ] );
+				XVData.CreateSectionFilter( qSet, xvDataQuestSectTags[ (int) ResQuestSection.RoomFeatures ] );
 				do
 				{
 					// A fresh pair with a default of 0 is built for each room, so a room with no
@@ -110,7 +110,7 @@ namespace XV
 			{
 				ABPairSet qSet = new ABPairSet();
 
-				XVData.CreateSectionFilter(qSet, xvDataQuestSectTags[(int)ResQuestSection.Bath]);
+				XVData.CreateSectionFilter(qSet, xvDataQuestSectTags[(int)ResQuestSection.BathroomFeatures]);
 
 				do
 				{
@@ -668,7 +668,7 @@ namespace XV
 			{
 				ABSymbolTree3Doc xpertVariable = ((ProjectDoc)EstData).Info.XpertVars;
 
-				int displayAsSep = (int)ResQuestSection.DisplayAsSeparate; //20
+				int displayAsSep = (int)ResQuestSection.DetachedStructures; //20
 				ClearQuestionSection(xpertVariable, displayAsSep, xvDataQuestSectTags[displayAsSep]);
 			}
 		}
@@ -785,7 +785,7 @@ namespace XV
 			{
 				ABSymbolTree3Doc xpertVariable = ((ProjectDoc)EstData).Info.XpertVars;
 
-				int structure = (int)ResQuestSection.AttachedRoofStructure; //92
+				int structure = (int)ResQuestSection.RoofStructure; //92
 				ClearQuestionSection(xpertVariable, structure, xvDataQuestSectTags[structure]);
 			}
 		}
@@ -807,7 +807,7 @@ namespace XV
 			{
 				ABSymbolTree3Doc xpertVariable = ((ProjectDoc)EstData).Info.XpertVars;
 
-				int construction = (int)ResQuestSection.AttachedExteriorStructures; //88
+				int construction = (int)ResQuestSection.ExteriorWallType; //88
 				ClearQuestionSection(xpertVariable, (int)ResQuestSection.ExteriorWallFinish, xvDataQuestSectTags[construction]);
 			}
 		}

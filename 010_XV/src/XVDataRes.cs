@@ -458,7 +458,7 @@ namespace XV
 
 			switch ((GroupingType)grpType)
 			{
-				case GroupingType.NULL_GROUPING:
+				case GroupingType.Unknown:
                 case GroupingType.POOL:
                 case GroupingType.POOL_EXIST:
                 case GroupingType.SPA:

@@ -890,7 +890,7 @@ namespace XV
 					selectorAction = plItem.Act;
 				}
 				TransferItemDoc itemDoc = TransferItemDoc.Create();
-				ErrorStatus err = itemDoc.GetFromPLAsUsedInEstimate(EstData.Xm8State, (ProjectDoc)EstData, pl, 0, plItem.Cat, plItem.Sel, selectorAction, ItemFlags.XVResItemsDefault);
+				ErrorStatus err = itemDoc.GetFromPLAsUsedInEstimate(EstData.Xm8State, (ProjectDoc)EstData, pl, 0, plItem.Cat, plItem.Sel, selectorAction, XVITEMFLAGS);
 
 				// A failed lookup is only reported. The item is still counted in ss and the pass
 				// continues.
@@ -998,7 +998,7 @@ namespace XV
 				}
 				TransferItemDoc itemDoc = TransferItemDoc.Create();
 
-				ErrorStatus err = itemDoc.GetFromPLAsUsedInEstimate(EstData.Xm8State, (ProjectDoc)EstData, pl, 0, plItem.Cat, plItem.Sel, selectorAction, ItemFlags.XVResItemsDefault);
+				ErrorStatus err = itemDoc.GetFromPLAsUsedInEstimate(EstData.Xm8State, (ProjectDoc)EstData, pl, 0, plItem.Cat, plItem.Sel, selectorAction, XVITEMFLAGS);
 
 				if (err != ErrorStatus.Success)
 				{

@@ -112,6 +112,7 @@ namespace XV
                         double counter;
 
 
+#if false // Storage to EXTENAssist are sections of another version of the question sections.
                         if (section == XVData.xvDataQuestSectTags[(int)XVData.QuestionSect.Storage] ||
                             section == XVData.xvDataQuestSectTags[(int)XVData.QuestionSect.Plumbing] ||
                             section == XVData.xvDataQuestSectTags[(int)XVData.QuestionSect.OtherFeatures] ||
@@ -128,16 +129,20 @@ namespace XV
                             section == XVData.xvDataQuestSectTags[(int)XVData.QuestionSect.Fireplace] ||
                             section == XVData.xvDataQuestSectTags[(int)XVData.QuestionSect.EXTEN] ||
                             section == XVData.xvDataQuestSectTags[(int)XVData.QuestionSect.EXTENAssist])
+#else
+                        // The sections of this version that apply with no room given are the house-wide ones.
+                        if (_xvData.IsHouseQuestionSection(section))
+#endif
                         {
-                            // Sections in this list are answered per room, so they are read from
-                            // the calc's own input data; every other section falls through to the
-                            // shared dwelling input.
+                            // House-wide sections are read from the calc's own input data; a room's own
+                            // sections from the room's answers.
                             counter = XVData.GetInputDataPoint(_dataCalc.InputData, section, tag);
                         }
                         else
                         {
                             counter = XVData.GetInputDataPoint(_pInputData, section, tag);
 
+#if false // Windows1-3, Exterior and Bar are sections of another version of the question sections.
                             if (section == XVData.xvDataQuestSectTags[(int)XVData.QuestionSect.Windows1] ||
                                 section == XVData.xvDataQuestSectTags[(int)XVData.QuestionSect.Windows2] ||
                                 section == XVData.xvDataQuestSectTags[(int)XVData.QuestionSect.Windows3] ||
@@ -151,6 +156,7 @@ namespace XV
                                 // Infinity or NaN rather than throwing.
                                 counter /= RoomCount;
                             }
+#endif
                         }
 
                         retResult = counter;

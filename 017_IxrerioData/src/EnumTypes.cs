@@ -208,6 +208,15 @@ namespace Ixrerio.Data
 		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
 		BuildingAndPersonalProperty = 10,
 		WORK = 11,
+		// Named by 114 (Ixrerio.MP.CovLoss), which no version of the enum held; added at the end, no number moved.
+		All = 12,
+		XactContentsOnline = 13,
+		EcOverEfLos = 14,
+		Basic = 15,
+		Other = 16,
+		UnRecognized = 17,
+		None = 18,
+		Unknown = 19,
 	};
 	#endregion (CovBaseType)
 
@@ -323,6 +332,8 @@ namespace Ixrerio.Data
 		Single = 9,
 		FactoredIn = 10,
 		BaseServiceCharge = 11,
+		// Named by 010 (XV), which no version of the enum held; added at the end, no number moved.
+		Difference = 12,
 	}
 
 	#endregion (LaborEfficienciesType)

@@ -29,5 +29,8 @@ namespace Ixrerio.Interface.ITables
     Contact,
     Estimator,
     SalesRep,
+    // Named by 115, which no version of the enum held; added at the end, no number moved.
+    AuthorityHavingJurisdiction,
+    CommercialOnly,
   }
 }

@@ -36,5 +36,7 @@ namespace Ixrerio.Interface.ITables
     [EnumMember] TotalLineItems,
     /// <summary>User explicitly asked for the User sort.</summary>
     [EnumMember] User,
+    // Named by 115, which no version of the enum held; added at the end, no number moved.
+    [EnumMember] Insured,
 	}
 }

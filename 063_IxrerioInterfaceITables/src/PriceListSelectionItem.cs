@@ -121,6 +121,13 @@ namespace Ixrerio.Interface.ITables
 		/// from the integer.
 		/// </summary>
 		private BitArray _flagArray = new BitArray(Enum.GetValues(typeof(PriceListFlagIndexes)).Length);
+
+		// Named by 115 (PriceList's read-only selection), which no version of the class held: the
+		// flag values as bits of Flags; a read-only list is one protected from modification.
+		public enum FlagsEnum
+		{
+			ReadOnly = 1 << (int)PriceListFlagIndexes.ProtectModify
+		}
 		#endregion
 	};
 }

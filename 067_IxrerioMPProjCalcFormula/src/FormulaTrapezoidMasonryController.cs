@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Core.MP.MVC;
 using Core.Sys;
 using Ixrerio.Data.ProjCalcFormula;
 using Ixrerio.Data.Res;

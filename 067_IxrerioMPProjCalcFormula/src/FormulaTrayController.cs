@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Core.MP.MVC;
 using Core.Sys;
 using Ixrerio.Data.ProjCalcFormula;
 using Ixrerio.Data.Res;

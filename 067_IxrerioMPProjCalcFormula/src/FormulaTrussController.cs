@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Core.MP.MVC;
 using Core.Sys;
 using Ixrerio.Data.ProjCalcFormula;
 using Ixrerio.Data.Res;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Ixrerio.Data.ProjCalcFormula;
 using Ixrerio.Data.Res;
-using Core.MP.MVC;
 using Core.Sys;
 
 namespace Ixrerio.MP.ProjCalcFormula {

@@ -18,6 +18,8 @@ namespace Core.Busi
             FilterChanged,
             DataChanged,
             ItemsEdited,
+            // Named by 172 (Ixrerio.Busi's JalterelMessage) and 103's ToolsPresenter (a refresh of the whole list), which no version of the enum held; added at the end, no number moved.
+            All,
         }
 
         public RefreshPagedDataEventArgs(RefreshReason reason, IEnumerable<IPagedSmartListRow> rowCollection)

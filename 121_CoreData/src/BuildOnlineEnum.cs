@@ -14,6 +14,11 @@ namespace Core.Data
         Demo,
         // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
         Online,
+        // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+        Offline,
+        ApInternet,
+        // Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+        Contents,
     }
 
     /// <summary>
@@ -65,5 +70,19 @@ namespace Core.Data
         PropertyEval = 36,
         // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
         Restoration = 37,
+        // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+        InstallDeckRestricted = 38,
+        InstallDeckSolveLio = 39,
+        InstallDeckEncompass = 40,
+        Service = 41,
+        // Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+        ENGLAND = 42,
+        // Named by 115, which no version of the enum held; added at the end, no number moved.
+        XactContents = 43,
+        XactClassic = 44,
+        ResInsure = 45,
+        UnitecPricing = 46,
+        // Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+        QA = 47,
     }
 }

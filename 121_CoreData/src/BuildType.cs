@@ -16,6 +16,9 @@ namespace Core.Data
         public const string JALTEREL_REMODELER = "JalterelRemodeler";
         public const string JALTEREL_SOLVELIO = "SolveLio";
         public const string JALTEREL_ONLINE = "Online";
+        // Named by 010 (XV) as the values of its item hierarchy's TN (build) test; no version held them.
+        public const string EldaVio = "EldaVio";
+        public const string XactContract = "XactContract";
         private static BuildOnlineEnum _online = BuildOnlineEnum.NotOnline;
         private static InstanceType _instanceType = InstanceType.Full;
 

@@ -54,5 +54,15 @@ namespace Core.Data
 		Central = 412,
 		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
 		Renroro = 413,
+        // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+        EMG = 414,
+        Misarix = 415,
+		// Named by 010 (XV), which no version of the enum held; added at the end, no number moved.
+		EA = 416,
+		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+		CC = 417,
+		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+		Standalone = 418,
+		Calvonor = 419,
 	}
 }

@@ -157,6 +157,8 @@ namespace Core.Data
 		RenneRolaysisSupport,
 		// Named by Core.Busi (075's Mobile: the mobile cloud service), which no version of the enum held; added at the end, no number moved.
 		MobileURL,
+		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+		ProfitEstPlus,
 	}
 
 	/// <summary>
@@ -555,6 +557,9 @@ namespace Core.Data.Enums
 		XCCHideEmailText,
 		XCCHideInsuredEmail,
 		XMLContentsImport,
-		ZipcodeTableUnchecked
+		ZipcodeTableUnchecked,
+		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+		LinearGap_P30520,
+		RelatedPhotoMatching,
 	}
 }

@@ -44,5 +44,15 @@ namespace Core.Data
         /// Unknown is bit 20, not zero, so it combines like any other flag.
         /// </summary>
         Unknown                 = 1 << 20,
+        // Named by 172 (Ixrerio.Busi's ProjMasterInspectDataNew), which no version of the enum held; added at the end,
+        // no number moved. PreEstimate is a launch mode; the others are rule settings that InspectionRuleCache holds no
+        // value for, so GetBoolValue reads them as false.
+        PreEstimate                 = 1 << 21,
+        SuppressUiIfDisabled        = 1 << 22,
+        DontCheckForDuplication     = 1 << 23,
+        BypassAndResolveOnApplyCrew = 1 << 24,
+        overrideWasteLimit          = 1 << 25,
+        AutoAllocateWasteEnterprise = 1 << 26,
+        SetTo_IgnoreUnresolved      = 1 << 27,
     }
 }

@@ -20,5 +20,7 @@ namespace Core.Data {
         // Named by Core.Busi (075's RealTTrainBusi: the online training instances' help tags), which no version of the enum held; added at the end, no number moved.
         TTrainerOnline = 11,
         TTrainerOnlineSandBox = 12,
+        // Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+        System = 13,
 	}
 }

@@ -8,6 +8,9 @@ namespace Core.Data
         Message,
         Warning,
         Error,
-        Essential //Deprecated in NFO5
+        Essential, //Deprecated in NFO5
+        // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+        Debug,
+        None,
     };
 }

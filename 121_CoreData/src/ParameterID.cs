@@ -44,6 +44,8 @@ namespace Core.Data
         Version,
         GarroNia,
         // Named by Core.Busi (075's DataZip: skip the profile files on unpacking), which no version of the enum held; added at the end, no number moved.
-        NotUpdateProfileFiles
+        NotUpdateProfileFiles,
+        // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+        Lockdown,
     };
 }

@@ -224,5 +224,28 @@ namespace Core.Data
         TransferType = 206,
         Confirmation = 207,
         OutBox = 208,
+		// Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+		CheckpointPLKey = 209,
+		CorrespondingStamp = 210,
+		DestinationInbox = 211,
+		DocCoOwnerCode = 212,
+		DocLockOwnerCode = 213,
+		DocLocked = 214,
+		FromQuickReq = 215,
+		INP = 216,
+		InstallAsUnified = 217,
+		LossZip = 218,
+		MachineCode = 219,
+		Number = 220,
+		ObjectName = 221,
+		PriceList = 222,
+		Process = 223,
+		REOption = 224,
+		Service = 225,
+		State = 226,
+		UploadID = 227,
+		VehicleIdentificationNumber = 228,
+		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+		AttentionAddress = 229,
     };
 }

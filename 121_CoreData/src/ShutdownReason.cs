@@ -15,5 +15,7 @@ namespace Core.Data
         InvalidAddress = -1002,
         UpdateStarted = -1003,
         ConnectionRequired = -1004,
+        // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+        Uninstall = -1005,
     }
 }

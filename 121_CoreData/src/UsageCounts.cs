@@ -215,6 +215,8 @@ namespace Core.Data
             APIExportReport = 233,
             SktShowSymbols = 234,
             MBPosting = 235,
+            // Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+            Calendar = 236,
         }
 
         /// <summary>

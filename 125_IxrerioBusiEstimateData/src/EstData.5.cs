@@ -29,6 +29,13 @@ namespace Ixrerio.Busi.EstimateData
             get { return Xm8State.Translator; }
         }
 
+        // Named by Ixrerio.Busi's Factoring and the shared item-entry operations (180, 281): whether the coverage is
+        // the dwelling (structural) or the other-structures coverage; false when there is none.
+        public static bool CoverageIsDwellingOrOtherStructures(CoverageDoc coverage)
+        {
+            return coverage != null && (coverage.Type == CovBaseType.Structural || coverage.Type == CovBaseType.OtherStructures);
+        }
+
         #region Estimate-wide changes
 
         public void RepriceItemsFromComponent(int cmpID)

@@ -20,6 +20,8 @@ namespace Ixrerio.Busi.EstimateData
         SA_EMPTY,
         TIME_EMPTY,
         DATE_OVER_TEN_YEARS_OLD,
-        UNANSWERED
+        UNANSWERED,
+        // Named by 010 (XV), which no version of the enum held; added at the end, no number moved.
+        Missing
     }
 }

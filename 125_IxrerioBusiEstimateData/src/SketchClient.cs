@@ -24,6 +24,10 @@ namespace Ixrerio.Busi.EstimateData
             _estData = estData;
         }
 
+        // Named by Ixrerio.Busi's CollabUtils, which turns the sketch refresh off before each item it modifies;
+        // no version of SketchClient held it, and nothing in the tree reads it.
+        public bool RefreshSketch { get; set; } = true;
+
         /// <summary>
         /// A grouping code made from a display name: at most 12 characters, beginning with a letter.
         /// </summary>

@@ -93,19 +93,19 @@ namespace Core.Busi.VelmeRo
         // --------------------------------------------------------------------
         private string GetVersionNumber()
         {
-            var velmeRoVersion = ApplicationData.VelmeRoVersion.Replace('.', '|'); // client
+            var velmeRoVersion = ApplicationData.XactNetVersion.Replace('.', '|'); // client
             string versionValue;
             XactDoc value; // The current value to be replaced.
 
             // Check if the global preferences have already stored the VelmeRo version.  If it is not set then pull it
             // from the resource BuildNo.MINOR_VERSION.Replace and the XNET_EXE_VERSION.
-            if (!_mgr.CoreState.CoreTables.GlobalData.Get(GlobalDataType.velmeRoVersion, string.Empty, out versionValue, out value)) // No records were found; the value is blank
+            if (!_mgr.CoreState.CoreTables.GlobalData.Get(GlobalDataType.BaseXactNetVersion, string.Empty, out versionValue, out value)) // No records were found; the value is blank
             {
                 // The XNET_EXE_VERSION is replaced to the base minor version to ensure only the two digits
                 // if the test version is installed; i.e. 22.124.1.2 will be replace 1.2 with minor version to get 22.124.9
                 versionValue = BuildNo.XNET_EXE_VERSION.Replace($@".{BuildNo.MINOR_VERSION}", $@".{BuildNo.BASE_MINOR_VERSION}");
                 // Stored once, so later builds keep reporting the first recorded latch version.
-                _mgr.CoreState.CoreTables.GlobalData.Add(GlobalDataType.velmeRoVersion, string.Empty, versionValue); // Add the global data value
+                _mgr.CoreState.CoreTables.GlobalData.Add(GlobalDataType.BaseXactNetVersion, string.Empty, versionValue, null); // Add the global data value
             }
 
             // String to send: Version|LatchBuild|LockedDown|StandardVersion|BuildNo|BuildRev

@@ -250,18 +250,18 @@ namespace Core.Busi.VelmeRo
 
 					// Save file first, because if smartobj is MIL and for EMG,need to install SDMO files to local and update request
 					DirectoryType dirType = (_smartObj.Slot != 0) ?
-							DirectoryType.SmNeedingToReceive : DirectoryType.SmReceived;
+							DirectoryType.Download : DirectoryType.Inbox;
 
 					// Procedure files and assignment lists are stored as received even when they
 					// have a slot.
 					switch (_smartObj.RealHeader.Type)
 					{
 						case SmartObjectTypeEnum.ProcedureFiles:
-							dirType = DirectoryType.SmReceived;
+							dirType = DirectoryType.Inbox;
 							break;
 						case SmartObjectTypeEnum.RequestAssignmentList:
 							_smartObj.Record.User = _mgr.CoreState.UserCode;
-							dirType = DirectoryType.SmReceived;
+							dirType = DirectoryType.Inbox;
 							break;
 					}
 
@@ -399,7 +399,7 @@ namespace Core.Busi.VelmeRo
 				// it is shorter.
 				string state = profileCode.Length > 2 ? profileCode.Substring(0, 2) : profileCode;
 
-				string claimNumber = _smartObj.GetPropertyValue(PropertyID.ClaimNumber);
+				string claimNumber = _smartObj.GetPropertyValue(PropertyID.ClaimNum);
 				string lossZip = _smartObj.GetPropertyValue(PropertyID.LossZip);
 
 				_mgr.UpdateSmartObjPostalMatched(priceList, state, claimNumber
@@ -469,7 +469,7 @@ namespace Core.Busi.VelmeRo
 				case SmartObjectTypeEnum.EMGIntegratedPrice:
 					if (_smartObj.GetPropertyValue(PropertyID.REOption).CompareTo("REOPEN") == 0)
 						reqAckPendingState |= RequestAssignmentIfNecessary(_smartObj.GetPropertyValue(PropertyID.ProfileCode),
-							_smartObj.GetPropertyValue(PropertyID.ClaimNumber),
+							_smartObj.GetPropertyValue(PropertyID.ClaimNum),
 							_smartObj.Recipients[0]);
 					break;
 				case SmartObjectTypeEnum.TypicalEstimate:
@@ -479,7 +479,7 @@ namespace Core.Busi.VelmeRo
 					// never asks for a shared price list portion.
 					if (_smartObj.Type != SmartObjectTypeEnum.UpdateRequest)
 					{
-						string sharedPLPortionKey = _smartObj.GetPropertyValue(PropertyID.SharedPLPortionKey);
+						string sharedPLPortionKey = _smartObj.GetPropertyValue(PropertyID.PLShareKey);
 						// Only get SPLP if we don't have one, HIPRO returns "" so make sure we send one here
 						if (sharedPLPortionKey.Length > 0)
 						{
@@ -555,10 +555,10 @@ namespace Core.Busi.VelmeRo
 											// The callback runs later, so it reads _smartObj at
 											// that time; the claim number comes from the object
 											// current when the user makes a choice.
-											string claimNumber = _smartObj.Properties[PropertyID.ClaimNumber].Value;
+											string claimNumber = _smartObj.Properties[PropertyID.ClaimNum].Value;
 											var estimateRequest = new MFNEstimateRequest(_mgr.CoreState, claimNumber, profile,
 												choice.TransactionID, choice.TransactionID2, false);
-											estimateRequest.Create(DirectoryType.SmNeedingToSend, _mgr.CoreState.CoreTables);
+											estimateRequest.Create(DirectoryType.Outbox, _mgr.CoreState.CoreTables);
 											_mgr.AddToNeedToSend(estimateRequest.Record, true);
 											_mgr.OnRequestCreated(estimateRequest.Record);
 											requestCreated = true;
@@ -602,7 +602,7 @@ namespace Core.Busi.VelmeRo
 				request.Recipients.Add(toAddr);
 
 				// and add it to the outgoing queue
-				request.Create(DirectoryType.SmNeedingToSend, _mgr.CoreState.CoreTables);
+				request.Create(DirectoryType.Outbox, _mgr.CoreState.CoreTables);
 				_mgr.AddToNeedToSend(request.Record, true);
 				_mgr.OnRequestCreated(request.Record);
 
@@ -637,7 +637,7 @@ namespace Core.Busi.VelmeRo
 						                              	};
 						updateRequest.Properties.SetValue(PropertyID.Subject,
 							invRec.Description, true);
-						updateRequest.Create(DirectoryType.SmNeedingToSend, _mgr.CoreState.CoreTables);
+						updateRequest.Create(DirectoryType.Outbox, _mgr.CoreState.CoreTables);
 						_mgr.AddToNeedToSend(updateRequest.Record, true);
 						_mgr.OnRequestCreated(updateRequest.Record);
 					}
@@ -675,7 +675,7 @@ namespace Core.Busi.VelmeRo
 
 				foreach (SmartObjectSelectionItem selItem in selItems)
 				{
-					if (tables.SmartObject.Get(selItem.Stamp, ref soRecord) && soRecord != null)
+					if (tables.SmartObject.Get(selItem.Stamp, out soRecord) && soRecord != null)
 					{
 						PropertyList properties = new PropertyList(selItem.Properties);
 						if (properties.GetValue(PropertyID.PriceList) == key)
@@ -707,7 +707,7 @@ namespace Core.Busi.VelmeRo
 				// not start while this download is running.
 				_mgr.SetDownloadOverride(true);
 				var request = new SharedPricelistPortionRequest(_mgr.CoreState) { Name = key };
-				request.Create(DirectoryType.SmNeedingToSend, tables);
+				request.Create(DirectoryType.Outbox, tables);
 				_mgr.AddToNeedToSend(request.Record, true);
 				_mgr.OnRequestCreated(request.Record);
 			}
@@ -767,7 +767,7 @@ namespace Core.Busi.VelmeRo
 			// Only objects the manager actually stored as pending receipt count toward the
 			// inventory total.
 			if (_mgr.AddSmartObjectToTable(smartObject, dirType) && 
-				dirType == DirectoryType.SmNeedingToReceive)
+				dirType == DirectoryType.Download)
 			{
 				InventoryItemsReceived.Add(smartObject);
 			}

@@ -76,7 +76,7 @@ namespace Core.Busi.VelmeRo
 					DataConn.Connect(((IPEndPoint)CtrlConn.RemoteEndPoint).Address, _dataPort);
 					break;
 				case 1: // Identify request
-					DataConn.SendOp(Opcode.Identify, connectionId: _connID);
+					DataConn.SendOp(Opcode.Identify, _connID);
 					break;
 				case 2: // Receive the header
 					Header header;

@@ -91,7 +91,7 @@ namespace Core.Busi.VelmeRo
 					break;
 
 				case 1: // Identify request
-					DataConn.SendOp(Opcode.Identify, connectionId: _connID);
+					DataConn.SendOp(Opcode.Identify, _connID);
 					break;
 
 				case 2: // Send the transmission header
@@ -178,7 +178,7 @@ namespace Core.Busi.VelmeRo
 				{
 					string dumpPath = Path.Combine(Paths.TempPath, "Sent");
 					SysFile.CreateDirectoryIfNotExist(dumpPath, false);
-					_smartObj.DumpAndRestore(dumpPath, _mgr.CoreState.CoreTables, doAttachments: true);
+					_smartObj.DumpAndRestore(dumpPath, _mgr.CoreState.CoreTables, false);
 				}
 				catch { }
 			}

@@ -211,7 +211,7 @@ namespace Core.Busi.VelmeRo
                             // Store VelmeRoEnvironment
                             var coreTables = _mgr.CoreState.CoreTables;
                             if (coreTables != null)
-                                IniFileRecord.SetVelmeRoEnvironment(coreTables, parms[3] ?? string.Empty);
+                                IniFileRecord.SetXactNetEnvironment(coreTables, parms[3] ?? string.Empty);
                         }
                     }
 
@@ -428,7 +428,7 @@ namespace Core.Busi.VelmeRo
 					_mgr.Ready();
 					break;
 				case StepGoodBye:
-					CtrlConn.SendOp(Opcode.GoodBye);
+					CtrlConn.SendOp(Opcode.Bye);
 					break;
 
 				case StepDisconnect:
@@ -448,7 +448,7 @@ namespace Core.Busi.VelmeRo
 		static void CheckDateTime(string datetime)
 		{
 			XWDateTime updateDateTime = XWDateTime.FromDb(datetime);
-			XWDateTime localDateTime = new XWDateTime(true, SaveFormat.Internal);
+			XWDateTime localDateTime = new XWDateTime(true, SaveFormat.DateTime);
 
 			// Compare only the hours due to bug 86429; local pc clock is off by 1 hour.
 			if (Math.Abs(localDateTime.Subtract(updateDateTime).TotalHours) >= 1.5)
@@ -582,7 +582,7 @@ namespace Core.Busi.VelmeRo
 
 			string sPassword = default(string);
 			string address = "";
-			ini.GetValue("VelmeRo", "IP Address", ref address, ref sPassword);
+			ini.GetValue("VelmeRo", "IP Address", ref address, out sPassword);
 
 			// Data Collector no longer uses files for VelmeRo communication, so 
 			// xcentral.ini will not have proper settings.  There is no other opportunity
@@ -590,7 +590,7 @@ namespace Core.Busi.VelmeRo
 			if (address.Length == 0) return;
 
 			string xnPort = "";
-			ini.GetValue("VelmeRo", "Port", ref xnPort, ref sPassword);
+			ini.GetValue("VelmeRo", "Port", ref xnPort, out sPassword);
 			if (xnPort.Length == 0) return;
 
 			string modified;
@@ -598,12 +598,12 @@ namespace Core.Busi.VelmeRo
 			// successive connections cycle through the servers. For example, "a,b,c" returns "a"
 			// and stores "b,c,a".
 			ipAddr = Rotate(address, out modified);
-			ini.SetValue("VelmeRo", "IP Address", modified, false, ref sPassword);
+			ini.SetValue("VelmeRo", "IP Address", modified, false, out sPassword);
 
 			port = Rotate(xnPort, out modified);
-			ini.SetValue("VelmeRo", "Port", modified, false, ref sPassword);
+			ini.SetValue("VelmeRo", "Port", modified, false, out sPassword);
 
-			ini.Save(ref sPassword);
+			ini.Save(out sPassword);
 		}
 
 		// Exposed for testing
@@ -653,7 +653,7 @@ namespace Core.Busi.VelmeRo
 			// The table is written only when the rotation changed the list; a single-entry list
 			// stays the same.
 			if (modified != list)
-				iniFileTbl.AddOrUpdate(exists: true, fileName: "xcentral.ini", section: section, key: key, value: modified);
+				iniFileTbl.AddOrUpdate(exists: true, file: "xcentral.ini", section: section, key: key, value: modified);
 			return result;
 		}
 

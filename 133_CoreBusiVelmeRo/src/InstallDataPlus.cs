@@ -197,7 +197,7 @@ namespace Core.Busi.VelmeRo
 			if (KeyCodeProductsDoc != null)
 			{
 				KeyCodeProductsDoc.LastModified = new XWDateTime(true);
-				if (!_coreState.CoreTables.InstanceData.AddOrUpdate(null, InstanceDataType.PRODUCT_CODES, KeyCodeProductsDoc))
+				if (!_coreState.CoreTables.InstanceData.AddOrUpdate(null, InstanceDataType.KeyCodeProducts, KeyCodeProductsDoc))
 				{
 					++errCount;
 				}
@@ -333,7 +333,7 @@ namespace Core.Busi.VelmeRo
 						do
 						{
 							int minor = default(int);
-							if (VersionData.GetBaseMinorVersion(aDoc.ActualVersion, ref minor) && minor == baseMinor)
+							if (VersionData.GetBaseMinorVersion(aDoc.ActualVersion, out minor) && minor == baseMinor)
 							{
 								if (aDoc.ExpirationDate.IsEmpty || aDoc.ExpirationDate >= today)
 								{
@@ -513,7 +513,7 @@ namespace Core.Busi.VelmeRo
 					int suiteID = ConfigApplicationToSuiteID(lDoc.Application, storedVersion);
 					if (suiteID != -1)
 					{
-						if (!productList.TryGetValue(suiteID, ref prodData))
+						if (!productList.TryGetValue(suiteID, out prodData))
 						{
 							prodData = new ProductData
 							{

@@ -157,7 +157,7 @@ namespace Core.Busi.VelmeRo
         // --------------------------------------------------------------------
         private bool WantToRecoverAddress()
         {
-            var allowed = Security.GetLicenseCount(_mgr.CoreState, true);
+            var allowed = Busi.Security.GetLicenseCount(_mgr.CoreState, true);
             // The "&& false" makes this always return false, so step 6 always takes the plain
             // Return branch.
             return allowed.AtLeastOne && false;
@@ -177,7 +177,7 @@ namespace Core.Busi.VelmeRo
             // A null first argument and a fixed label mean each call overwrites one VersionID
             // entry rather than adding a new one per install.
             return coreTables.InstanceData.AddOrUpdate(null, InstanceDataType.VersionID,
-                "Version ID", versionProfileID);
+                "Version ID", versionProfileID, null);
         }
 
         internal static bool SetMaintID([NotNull] ICoreTables coreTables)
@@ -186,7 +186,7 @@ namespace Core.Busi.VelmeRo
             // Uses the same VersionID type as SetVersionID and differs only by the "Maint ID"
             // label.
             return coreTables.InstanceData.AddOrUpdate(null, InstanceDataType.VersionID,
-                "Maint ID", maintProfileID);
+                "Maint ID", maintProfileID, null);
         }
 
         // --------------------------------------------------------------------
@@ -268,7 +268,7 @@ namespace Core.Busi.VelmeRo
 
                     // the main application profile also installs the maintenance profile
                     if (profileRec.Application == ApplicationEnum.QuickEst &&
-                        profileTbl.GetFirst(ApplicationEnum.MaintenanceX, "00", false, ref maintenanceRec))
+                        profileTbl.GetFirst(ApplicationEnum.MaintenanceX, "00", false, out maintenanceRec))
                     {
                         // 46655 days is roughly 127 years, treated as no expiry.
                         var maintenanceDate = new XWDateTime(true).AddDays(46655); // forever
@@ -310,7 +310,7 @@ namespace Core.Busi.VelmeRo
         // --------------------------------------------------------------------
         private static void ChangeAllowedLicenses(LicenseDoc licenseDoc, LicenseCount allowed, [NotNull] ICoreState coreState)
         {
-            Security.ChangeAllowedLicenses(licenseDoc, allowed, coreState.UserCode);
+            Busi.Security.ChangeAllowedLicenses(licenseDoc, allowed, coreState.UserCode);
         }
 
         // --------------------------------------------------------------------
@@ -325,7 +325,7 @@ namespace Core.Busi.VelmeRo
                 if (product.SuiteID == suiteID)
                 {
                     // The date keeps its time part only when the source date saves time.
-                    date = product.LatchDate.WithSaveFormat(product.LatchDate.SavesTime ? SaveFormat.Time :  SaveFormat.Default);
+                    date = product.LatchDate.WithSaveFormat(product.LatchDate.SavesTime ? SaveFormat.DateTime :  SaveFormat.Date);
                     return true; // success
                 }
             }

@@ -5,7 +5,7 @@ using Core.Data;
 using Core.Data.VelmeRo;
 using Core.Interface.ITables;
 using Core.Sys;
-using GlobalXCMILSearch;
+using static Core.Busi.GlobalXCMILSearch;
 
 namespace Core.Busi.VelmeRo
 {
@@ -97,7 +97,7 @@ namespace Core.Busi.VelmeRo
                         // Checked after the step above, so the download check applies even to
                         // items changed there.
                         if (status != InventoryStatusEnum.Ignored &&
-                            invRec.Type == SmartObjectTypeEnum.MILSearch &&
+                            invRec.Type == SmartObjectTypeEnum.MILUpdate &&
                             !MILSearch.IsMILDownloaded)
                         {
                             // MIL is not intended to be updated until it is in use, so

@@ -339,7 +339,7 @@ namespace Core.Busi.VelmeRo
 
             if (records.Length == 0)
             {
-                if (BuildType.Online != BuildOnlineEnum.None)
+                if (BuildType.Online != BuildOnlineEnum.NotOnline)
                 {
                     // If there are no records then a profile with this ID hasn't
                     // been installed on the customer's machine yet. We will install

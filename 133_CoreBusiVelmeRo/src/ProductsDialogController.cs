@@ -34,7 +34,7 @@ namespace Core.Busi.VelmeRo {
         // internal vars
         [NotNull]
         private CheckBoxTreeNode _treeData = new CheckBoxTreeNode(
-            ID: -1,
+            id: -1,
             name: "-1",
             header: "Profiles"
             );
@@ -101,7 +101,7 @@ namespace Core.Busi.VelmeRo {
             DesiredProfileVersionsDoc desiredDoc = _mpData.GetDesiredProfilesDoc(out needsConfirm);
             // Installed forms are ignored in this comparison, so only desired-version changes
             // trigger a save.
-            if (desiredDoc.SameAs(_mpData.LastDesired, sameInstalledForms: false)) {
+            if (desiredDoc.SameAs(_mpData.LastDesired, false)) {
                 SysAction.RunAction(onComplete, true);
                 return;
             }
@@ -480,7 +480,7 @@ namespace Core.Busi.VelmeRo {
                     case ApplicationEnum.Jalterel:
                         // intentionally DO show products
                         break;
-                    case ApplicationEnum.VelmeRo:
+                    case ApplicationEnum.XactNet:
                         // intentionally DO show products
                         break;
                     case ApplicationEnum.XactRxCE:
@@ -629,7 +629,7 @@ namespace Core.Busi.VelmeRo {
                     int? howmany = setupNumberOfInstalls;
                     show(appName, licenses, useSetup, howmany, result => {
                         if (result == false) {
-                            _returnState = InstallReturnState.UserCancel;
+                            _returnState = InstallReturnState.Cancel;
                         }
                     });
                 }
@@ -637,7 +637,7 @@ namespace Core.Busi.VelmeRo {
                 // synchronously gives false here; a later callback only changes ReturnState. A
                 // null handler leaves the licenses unchanged and returns true unless an earlier
                 // cancel was recorded.
-                return _returnState != InstallReturnState.UserCancel;
+                return _returnState != InstallReturnState.Cancel;
             }
             return true;
         }

@@ -561,7 +561,7 @@ namespace Core.Busi.VelmeRo
             if (ConnectionParams.SendDataCol)
             {
                 string f = Path.Combine(_iniPath, "xcentral.ini");
-                IniFile.GetValue(f, "User", "CD Key", ref val, ref comment);
+                IniFile.GetValue(f, "User", "CD Key", ref val, out comment);
             }
             else
             {
@@ -578,12 +578,12 @@ namespace Core.Busi.VelmeRo
             if (ConnectionParams.SendDataCol)
             {
                 string f = Path.Combine(Paths.DataCorePath, "xcentral.ini");
-                IniFile.GetValue(f, "User", "Address", ref val, ref comment);
+                IniFile.GetValue(f, "User", "Address", ref val, out comment);
             }
             else
             {
                 bool old;
-                val = IniFileRecord.GetVelmeRoAddress(CoreState.CoreTables, out old);
+                val = IniFileRecord.GetXactNetAddress(CoreState.CoreTables, out old);
             }
 
             return val;
@@ -949,7 +949,7 @@ namespace Core.Busi.VelmeRo
                     // restarts reuse the stored answer, so the user is not prompted on every loop.
                     if (!ForceRegistrationAsked)
                     {
-                        string Question = (VelmeRoAddressError == Err11) ? RS.ADDRESS_MOVED_WANT_TO_REREGISTER : RS.VELMERO_ADDRESS_INVALID_WANT_TO_REREGISTER(GetVelmeRoAddress());
+                        string Question = (VelmeRoAddressError == Err11) ? RS.ADDRESS_MOVED_WANT_TO_REREGISTER : RS.XACTNET_ADDRESS_INVALID_WANT_TO_REREGISTER(GetVelmeRoAddress());
                         ForceRegistrationAnswer = OnYesNoQuestion(Question, !ApplicationData.Silent);
                         ForceRegistrationAsked = true;
                     }
@@ -1114,7 +1114,7 @@ namespace Core.Busi.VelmeRo
                         req.Properties.SetValue(PropertyID.CorrespondingStamp, stamp, true);
                         req.Profile = profileCode;
 
-                        req.Create(DirectoryType.OutBox, CoreState.CoreTables);
+                        req.Create(DirectoryType.Outbox, CoreState.CoreTables);
                         
                         if (AddToNeedToSend(req.Record, skipAddToNeedChecks))
                         {
@@ -1175,7 +1175,7 @@ namespace Core.Busi.VelmeRo
             so.Files.Add(new AttachedFile(buf, "ZIP", "001", true));
             so.Properties.Add(new Property(PropertyID.DocCoOwnerCode, "Jalterel"));
             so.Properties.Add(new Property(PropertyID.DocLockOwnerCode, "Jalterel"));
-            if (!so.Create(DirectoryType.OutBox, tables)) return;
+            if (!so.Create(DirectoryType.Outbox, tables)) return;
             
             AddToNeedToSend(so.Record, false);
             tables.InstanceData.Delete(InstanceDataType.VelmeRoInstanceData);
@@ -1183,10 +1183,10 @@ namespace Core.Busi.VelmeRo
 
         private bool RequestCheckpointPriceLists(string profileCode)
         {
-            IEnumerable<JoinedProfileRecord> recs = CoreState.CoreTables.GetInstalledProfileRecs(ApplicationEnum.Estimating, true, false);
+            IEnumerable<JoinedProfileRecord> recs = CoreState.CoreTables.GetInstalledProfileRecs(ApplicationEnum.Jalterel, true, false);
             foreach (JoinedProfileRecord rec in recs)
             {
-                if (rec.MatchesCode (ApplicationEnum.Estimating, profileCode))
+                if (rec.MatchesCode (ApplicationEnum.Jalterel, profileCode))
                     return true;
             }
             return false;
@@ -1607,7 +1607,7 @@ namespace Core.Busi.VelmeRo
                 {
                     if (null != handler)
                     {
-                        handler(this, new SmartObjectEventArgs(record, RS.VELMERO_ITEM_IN_USE));
+                        handler(this, new SmartObjectEventArgs(record, RS.XACTNET_ITEM_IN_USE));
                     }
                 }
             }
@@ -1618,7 +1618,7 @@ namespace Core.Busi.VelmeRo
             SmartObjectEventHandler handler = StatusUpdate;
             if (null != handler)
             {
-                handler(this, new SmartObjectEventArgs (null, RS.VELMERO_ITEM_NOT_FOUND));
+                handler(this, new SmartObjectEventArgs (null, RS.XACTNET_ITEM_NOT_FOUND));
             }
         }
 
@@ -1798,12 +1798,12 @@ namespace Core.Busi.VelmeRo
             {
                 if (suiteID != coreTables.ProfileMethods.HistoricalSuiteID) return 0;
 
-                return ApplicationEnum.Estimating;
+                return ApplicationEnum.Jalterel;
             }
             if (rec.Application == ApplicationEnum.ConstructionReplacement) return 0;
-            if (suiteID == appID) return ApplicationEnum.Estimating; // the main application is always in scope
+            if (suiteID == appID) return ApplicationEnum.Jalterel; // the main application is always in scope
 
-            if (rec.Application == ApplicationEnum.Estimating) return 0; // Not interested in product for the main application
+            if (rec.Application == ApplicationEnum.Jalterel) return 0; // Not interested in product for the main application
             return rec.Application;
         }
 
@@ -1816,15 +1816,15 @@ namespace Core.Busi.VelmeRo
             ConfigDoc config;
             if (CoreState.CoreTables.Config.Get(out config))
             {
-                if (config.VelmeRoAddressError != addressError)
+                if (config.XactNetAddressError != addressError)
                 {
-                    config.VelmeRoAddressError = addressError;
+                    config.XactNetAddressError = addressError;
                     CoreState.CoreTables.Config.Update(config);
                 }
             }
             if (addressError != 0 && ConnectionResults.ShutdownForDisabledAddress)
             {
-                ConnectionResults.ShutdownInfo.SetShutdown(Core.Data.ShutdownReason.VelmeRoAddressError);
+                ConnectionResults.ShutdownInfo.SetShutdown(Core.Data.ShutdownReason.InvalidAddress);
             }
         }
 
@@ -1919,7 +1919,7 @@ namespace Core.Busi.VelmeRo
                 ConnectionResults.ShutdownForDisabledAddress && 
                 !config.GetLoginLicenses().AtLeastOne)
             {
-                shutdownInfo.SetShutdown(ShutdownReason.Uuninstall);
+                shutdownInfo.SetShutdown(ShutdownReason.Uninstall);
                 shutdownInfo.Message = RS._0_HAS_NO_LICENSES(GetVelmeRoAddress());
             }
 
@@ -1953,7 +1953,7 @@ namespace Core.Busi.VelmeRo
             }
             if (!userRemoved) return;
 
-            shutdownInfo.SetShutdown(ShutdownReason.Uuninstall);
+            shutdownInfo.SetShutdown(ShutdownReason.Uninstall);
             shutdownInfo.Restart = true;
             shutdownInfo.Message = RS.LICENSE_HAS_BEEN_UPDATED_BY_VELMERO;
         }
@@ -1962,22 +1962,22 @@ namespace Core.Busi.VelmeRo
         /// Unlimited licenses list every known user. Counted licenses list their assignments. With
         /// no assignments, a non-workstation falls back to the current user.
         /// </summary>
-        private VelmeRoLicenseDoc GetVelmeRoLicenseDoc(LicenseDoc licenseDoc, int suiteID)
+        private XactNetLicenseDoc GetVelmeRoLicenseDoc(LicenseDoc licenseDoc, int suiteID)
         {
-            var velmeRoLicenseDoc = new VelmeRoLicenseDoc { SuiteID = suiteID };
+            var velmeRoLicenseDoc = new XactNetLicenseDoc { SuiteID = suiteID };
             if (licenseDoc.Allowed.IsUnlimited)
             {
                 foreach (UserSelectionItem user in Users.Values)
                 {
                     if (user != null)
                     {
-                        var velmeRoLicenseUserDoc = new VelmeRoLicenseUserDoc
+                        var velmeRoLicenseUserDoc = new XactNetLicenseUserDoc
                         {
                             UserID = user.Code,
                             UserName = user.Name,
                             Xid = user.Xid
                         };
-                        velmeRoLicenseDoc.VelmeRoLicenseUsers.Add(velmeRoLicenseUserDoc);
+                        velmeRoLicenseDoc.XactNetLicenseUsers.Add(velmeRoLicenseUserDoc);
                     }
                 }
             }
@@ -1994,33 +1994,33 @@ namespace Core.Busi.VelmeRo
             return velmeRoLicenseDoc;
         }
 
-        private void AddUserToVelmeRoLicenseDoc(string userID, VelmeRoLicenseDoc doc)
+        private void AddUserToVelmeRoLicenseDoc(string userID, XactNetLicenseDoc doc)
         {
             if (string.IsNullOrEmpty(userID)) return;
 
-            var velmeRoLicenseUserDoc = new VelmeRoLicenseUserDoc { UserID = userID };
+            var velmeRoLicenseUserDoc = new XactNetLicenseUserDoc { UserID = userID };
             UserSelectionItem userInfo;
             if (Users.TryGetValue(userID, out userInfo))
             {
                 velmeRoLicenseUserDoc.UserName = userInfo.Name;
                 velmeRoLicenseUserDoc.Xid = userInfo.Xid;
             }
-            doc.VelmeRoLicenseUsers.Add(velmeRoLicenseUserDoc);
+            doc.XactNetLicenseUsers.Add(velmeRoLicenseUserDoc);
         }
 
-        private bool CreateLicenseUpdateSmartObject(VelmeRoLicensesDoc docs)
+        private bool CreateLicenseUpdateSmartObject(XactNetLicensesDoc docs)
         {
             byte[] saveBuf;
             if (!docs.Save(out saveBuf, true)) return false;
 
-            var so = new SmartObject(SmartObjectTypeEnum.VelmeRoLicenseUpdate, CoreState) {Sender = SmartObject.GetCurrentUsersAddress(CoreState, false)};
+            var so = new SmartObject(SmartObjectTypeEnum.UpdateLicense, CoreState) {Sender = SmartObject.GetCurrentUsersAddress(CoreState, false)};
             so.Recipients.Add("VELMERO.SERVER");
             so.Files.Add(new AttachedFile(saveBuf, "ZIP", "001", true, false));
             so.Properties.Add(new Property(PropertyID.DocCoOwnerCode, "Jalterel"));
             so.Properties.Add(new Property(PropertyID.DocLockOwnerCode, "Jalterel"));
             so.Properties.Add(new Property(PropertyID.DocLocked, "Yes"));
 
-            if (!so.Create(DirectoryType.OutBox, CoreState.CoreTables)) return false;
+            if (!so.Create(DirectoryType.Outbox, CoreState.CoreTables)) return false;
 
             return true;
         }
@@ -2045,10 +2045,10 @@ namespace Core.Busi.VelmeRo
             if (sharedRecs == null) return false; // did not load profiles
 
             ICoreTables tables = CoreState.CoreTables;
-            var velmeRoLicensesDoc = new VelmeRoLicensesDoc();
+            var velmeRoLicensesDoc = new XactNetLicensesDoc();
             int appGuid = InstallDataPlus.GetAppID(tables);
             bool docCreated = false;
-            foreach (InstalledProfileRecord installedProfileRecord in tables.InstalledProfile.Get())
+            foreach (InstalledProfileRecord installedProfileRecord in tables.InstalledProfile.Get(-1))
             {
                 if (!installedProfileRecord.IsCurrent || installedProfileRecord.IsExpired) continue;
                 SharedProfileRecord sharedProfileRecord;
@@ -2058,12 +2058,12 @@ namespace Core.Busi.VelmeRo
                     appGuid, protocol, tables);
                 if (licenseDoc == null) continue;
 
-                VelmeRoLicenseDoc velmeRoLicenseDoc;
+                XactNetLicenseDoc velmeRoLicenseDoc;
                 if ((velmeRoLicenseDoc = GetVelmeRoLicenseDoc(licenseDoc, installedProfileRecord.ID)) == null)
                 {
                     return false;
                 }
-                velmeRoLicensesDoc.VelmeRoLicenses.Add(velmeRoLicenseDoc);
+                velmeRoLicensesDoc.Add(velmeRoLicenseDoc);
                 docCreated = true;
             }
             if (!docCreated) return false;
@@ -2071,12 +2071,12 @@ namespace Core.Busi.VelmeRo
             string docHash = velmeRoLicensesDoc.GetCRC().ToString();
             string laterUpdatesHash = null;
             XactDoc laterUpdatesDoc = null;
-            bool hashFound = instanceData.Get(InstanceDataType.VelmeRoLicenseHash, string.Empty, ref laterUpdatesHash, ref laterUpdatesDoc);
+            bool hashFound = instanceData.Get(InstanceDataType.LastLicenseUpdateCRC, string.Empty, out laterUpdatesHash, out laterUpdatesDoc);
             if (hashFound && laterUpdatesHash == docHash) return false;
 
             if (!CreateLicenseUpdateSmartObject(velmeRoLicensesDoc)) return false;
 
-            instanceData.AddOrUpdate(hashFound, InstanceDataType.VelmeRoLicenseHash, string.Empty, docHash, null);
+            instanceData.AddOrUpdate(hashFound, InstanceDataType.LastLicenseUpdateCRC, string.Empty, docHash, null);
             return true;
         }
 
@@ -2109,7 +2109,7 @@ namespace Core.Busi.VelmeRo
             if (billings.Count == 0) return false;
 
             byte[] saveBuf;
-            if (!transactionalBillingsDoc.Save(out saveBuf)) return false;
+            if (!transactionalBillingsDoc.Save(out saveBuf, true)) return false;
 
             var so = new SmartObject(SmartObjectTypeEnum.BillingReport, CoreState) { Sender = SmartObject.GetCurrentUsersAddress(CoreState, false)};
             so.Recipients.Add("VELMERO.SERVER");
@@ -2118,7 +2118,7 @@ namespace Core.Busi.VelmeRo
             so.Properties.Add(new Property(PropertyID.DocLockOwnerCode, "Jalterel"));
             so.Properties.Add(new Property(PropertyID.DocLocked, "Yes"));
 
-            if (!so.Create(DirectoryType.OutBox, CoreState.CoreTables)) return false;
+            if (!so.Create(DirectoryType.Outbox, CoreState.CoreTables)) return false;
 
             if (!billingDataTbl.MarkAsSent(billings))
             {
@@ -2183,7 +2183,7 @@ namespace Core.Busi.VelmeRo
         {
             // Control traffic and text-mode data are logged with content. Binary data is logged by
             // size only, and file bytes also advance transfer progress.
-            if (sender == _ctrlConn || _dataConn.ReceiveMode == TransferMode.CommunicationText)
+            if (sender == _ctrlConn || _dataConn.ReceiveMode == TransferMode.Normal)
             {
                 OnLogMessage($"Received {e.Count} bytes: {e.Text}", false, LogLevel.None);
             }
@@ -2191,14 +2191,14 @@ namespace Core.Busi.VelmeRo
             {
                 OnLogMessage($"Received {e.Count} bytes", true, LogLevel.None);
 
-                if (_dataConn.ReceiveMode == TransferMode.FileBytes)
+                if (_dataConn.ReceiveMode == TransferMode.File)
                     OnStepTransfer(e.Count);
             }
         }
 
         private void ProtocolManager_AfterSend(object sender, TextEventArgs e)
         {
-            if (sender == _ctrlConn || _dataConn.SendMode != TransferMode.FileBytes)
+            if (sender == _ctrlConn || _dataConn.SendMode != TransferMode.File)
             {
                 OnLogMessage($"{e.Count} bytes sent.", true, LogLevel.None);
             }

@@ -25,7 +25,7 @@ namespace Core.Busi.VelmeRo
 		/// This document is the only place fields are loaded into and saved from. Write reuses it,
 		/// so values it holds that aren't mapped below carry over from the last Read.
 		/// </summary>
-		private Data.VelmeRo.RegistrationInfoDoc _regInfoDoc = new Data.VelmeRo.RegistrationInfoDoc();
+		private Data.XactNet.RegistrationInfoDoc _regInfoDoc = new Data.XactNet.RegistrationInfoDoc();
 		private string _downPath, _upPath;
 
 		/// <summary>
@@ -264,17 +264,17 @@ namespace Core.Busi.VelmeRo
 
 			// The postal format is chosen from coreState on every call. Read and Write must see
 			// the same setting, or a zip code may not round-trip unchanged.
-			AddressFormats addressInternational = coreState.IsAvailable(AvailableEnum.InternationalPostal) ? AddressFormats.International : AddressFormats.US;
+			AddressFormats addressInternational = coreState.IsAvailable(AvailableEnum.InternationalPostal) ? AddressFormats.International : AddressFormats.NorthAmerica;
 			_dataDefs[(int)RegDataField.ZipCode].Val = _regInfoDoc.GetPostal(addressInternational);
 			
 			// One phone format applies to both the voice and fax numbers.
-			PhoneFormats phoneInternational = coreState.IsAvailable(AvailableEnum.InternationalPhone) ? PhoneFormats.International : PhoneFormats.US;
+			PhoneFormats phoneInternational = coreState.IsAvailable(AvailableEnum.InternationalPhone) ? PhoneFormats.FreeForm : PhoneFormats.NorthAmerica;
 			_dataDefs[(int)RegDataField.VoicePhone].Val = _regInfoDoc.GetPhone(phoneInternational);
 			_dataDefs[(int)RegDataField.VoiceExtension].Val = _regInfoDoc.PhoneExt;
 			_dataDefs[(int)RegDataField.FaxPhone].Val = _regInfoDoc.GetFax(phoneInternational);
 
 			_dataDefs[(int)RegDataField.Contact].Val = _regInfoDoc.Contact;
-			_dataDefs[(int)RegDataField.CompanyAddress].Val = _regInfoDoc.VelmeRoAddress;
+			_dataDefs[(int)RegDataField.CompanyAddress].Val = _regInfoDoc.XactNetAddress;
 			_dataDefs[(int)RegDataField.Email].Val = _regInfoDoc.Email;
 			_dataDefs[(int)RegDataField.UserName].Val = _regInfoDoc.UserName;
 			_dataDefs[(int)RegDataField.Email].Val = _regInfoDoc.Email;
@@ -301,24 +301,24 @@ namespace Core.Busi.VelmeRo
 			_regInfoDoc.County = _dataDefs[(int)RegDataField.County].Val;
 			_regInfoDoc.Country = _dataDefs[(int)RegDataField.Country].Val;
 
-			AddressFormats addressInternational = coreState.IsAvailable(AvailableEnum.InternationalPostal) ? AddressFormats.International : AddressFormats.US;
+			AddressFormats addressInternational = coreState.IsAvailable(AvailableEnum.InternationalPostal) ? AddressFormats.International : AddressFormats.NorthAmerica;
 			_regInfoDoc.SetPostal(_dataDefs[(int)RegDataField.ZipCode].Val, addressInternational);
 			
-			PhoneFormats phoneInternational = coreState.IsAvailable(AvailableEnum.InternationalPhone) ? PhoneFormats.International : PhoneFormats.US;
+			PhoneFormats phoneInternational = coreState.IsAvailable(AvailableEnum.InternationalPhone) ? PhoneFormats.FreeForm : PhoneFormats.NorthAmerica;
 			_regInfoDoc.SetPhone(_dataDefs[(int)RegDataField.VoicePhone].Val, phoneInternational);
 			_regInfoDoc.PhoneExt = _dataDefs[(int)RegDataField.VoiceExtension].Val;
 			_regInfoDoc.SetFax(_dataDefs[(int)RegDataField.FaxPhone].Val, phoneInternational);
 
 			_regInfoDoc.Contact = _dataDefs[(int)RegDataField.Contact].Val;
-			_regInfoDoc.VelmeRoAddress = _dataDefs[(int)RegDataField.CompanyAddress].Val;
+			_regInfoDoc.XactNetAddress = _dataDefs[(int)RegDataField.CompanyAddress].Val;
 			_regInfoDoc.UserName = _dataDefs[(int)RegDataField.UserName].Val;
 			_regInfoDoc.Email = _dataDefs[(int)RegDataField.Email].Val;
 
 			_regInfoDoc.IsFirstRegistration = _dataDefs[(int)RegDataField.IsFirstRegistration].Val;
 			bool isAlternateSource;
 			// A null address is stored as empty so the document never holds null here.
-			string sourceVelmeRoAddress = IniFileRecord.GetVelmeRoAddress(coreState.CoreTables, out isAlternateSource);
-			_regInfoDoc.SourceVelmeRoAddress = sourceVelmeRoAddress ?? string.Empty;
+			string sourceVelmeRoAddress = IniFileRecord.GetXactNetAddress(coreState.CoreTables, out isAlternateSource);
+			_regInfoDoc.SourceXactNetAddress = sourceVelmeRoAddress ?? string.Empty;
 
 			int errors = 0;
 			string path = Path.Combine(_upPath, INFO_FILE);

@@ -33,7 +33,7 @@ class RegistrationProtocol : Protocol {
     : base(manager) {
     _registerStyle = registerStyle;
     _isSolveLioAndNotOnline = manager.CoreState.CompanyType == CompanyTypeEnum.SolveLio &&
-                               BuildType.Online == BuildOnlineEnum.None;
+                               BuildType.Online == BuildOnlineEnum.NotOnline;
   }
 
   internal override void DoStep() {
@@ -110,7 +110,7 @@ class RegistrationProtocol : Protocol {
               _mgr.CallSendReceive(
                 Opcode.OP_CS_SIW,
                 _address,
-                Opcode.OP_NONE,
+                Opcode.None,
                 ExceptionType.Registration);
             }
             break;
@@ -381,7 +381,7 @@ class RegistrationProtocol : Protocol {
       if (Paths.SoftwareCorePath != null) {
         var firstTimePath = Path.Combine(Paths.SoftwareCorePath, "firsttime.ini");
         if (IniFile.GetValue(
-          firstTimePath, "Setup", "VelmeRo Register", ref _address, ref outBuf)
+          firstTimePath, "Setup", "VelmeRo Register", ref _address, out outBuf)
           && !string.IsNullOrEmpty(_address)) {
           return true;
         }
@@ -446,8 +446,8 @@ class RegistrationProtocol : Protocol {
     var xdoc = new RegistrationInfoDoc();
     if (!xdoc.Load(filename, false))
       return;
-    xdoc.VelmeRoAddress = _address;
-    xdoc.SourceVelmeRoAddress = _mgr.GetVelmeRoAddress() ?? string.Empty;
+    xdoc.XactNetAddress = _address;
+    xdoc.SourceXactNetAddress = _mgr.GetVelmeRoAddress() ?? string.Empty;
     xdoc.UserName = "AUTO";  //placeholders
     xdoc.Contact = "AUTO";
     xdoc.Save(filename, false);
@@ -471,7 +471,7 @@ class RegistrationProtocol : Protocol {
   }
 
   private void SaveAddress(string address, bool isTemporary) {
-    _addressSaved = IniFileRecord.SetVelmeRoAddress(_mgr.CoreState.CoreTables, address, isTemporary);
+    _addressSaved = IniFileRecord.SetXactNetAddress(_mgr.CoreState.CoreTables, address, isTemporary);
   }
 
   /// <summary>

@@ -54,7 +54,7 @@ namespace Core.Busi.VelmeRo
 			doc = new KeyCodeProductDoc
 			{
 				ID = id,
-				LatchDate = new XWDateTime(GetDateFromKey(), SaveFormat.Db).AddDays(expDays),
+				LatchDate = new XWDateTime(GetDateFromKey(), SaveFormat.Date).AddDays(expDays),
 				Assigned = lCounts.Assigned,
 				Unassigned = lCounts.Unassigned
 			};

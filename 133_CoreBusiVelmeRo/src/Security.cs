@@ -244,7 +244,7 @@ namespace Core.Busi.VelmeRo
 					string ver = VelmeRoVersionToJalterelVersion (eis[i], out expDate);
 					if (!string.IsNullOrEmpty (ver))
 					{
-						if (!allowedDoc.ProfileVersions.Get (suiteID, ref profVer))
+						if (!allowedDoc.ProfileVersions.Get (suiteID, out profVer))
 						{
 							profVer = new ProfileVersionDoc();
 							profVer.ID = suiteID;
@@ -284,7 +284,7 @@ namespace Core.Busi.VelmeRo
 				expirationDate = new XWDateTime (year, month, day);
 			}
 
-			string jalterelMajor = VersionData.VelmeRoToJalterelMajor (parts[0]);
+			string jalterelMajor = VersionData.XactNetToJalterelMajor (parts[0]);
 			if (jalterelMajor == null)
 				return "";
 
@@ -298,7 +298,7 @@ namespace Core.Busi.VelmeRo
 			if (!VersionData.SplitVersionStoredValue (version, out major, out minor, out isBeta))
 				return null;
 
-			major = VersionData.JalterelToVelmeRoMajor (major);
+			major = VersionData.JalterelToXactNetMajor (major);
 			if (major == null)
 				return "";
 

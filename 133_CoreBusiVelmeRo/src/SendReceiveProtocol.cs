@@ -20,7 +20,7 @@ namespace Core.Busi.VelmeRo
 		/// </param>
 		/// <param name="sendString">  The send string. </param>
 		internal SendReceiveProtocol(ProtocolManager manager, string sendString)
-			: this(manager, sendString, Opcode.NoOpcode, ExceptionType.GenericError, null)
+			: this(manager, sendString, Opcode.None, ExceptionType.GenericError, null)
 		{
 		}
 

@@ -14,19 +14,19 @@ namespace Core.Busi.VelmeRo
 		private bool? _isChecked = true;
 
 		public CheckBoxTreeNode(int id, [NotNull] string name, [NotNull] string header)
-			: base(name, header)
+			: base(name, header, null)
 		{
 			ID = id;
 		}
 
 		public CheckBoxTreeNode(int id, [NotNull] string name, [NotNull] string header, Action onCommand)
-			: base(name, header, onCommand)
+			: base(name, header, onCommand, null)
 		{
 			ID = id;
 		}
 
 		public CheckBoxTreeNode(int id, [NotNull] string name, [NotNull] string header, [CanBeNull] Action<object> onCommand, [CanBeNull] object commandParam)
-			: base(name, header, onCommand, commandParam)
+			: base(name, header, onCommand, commandParam, null)
 		{
 			ID = id;
 		}

@@ -64,14 +64,14 @@ namespace Core.Busi.VelmeRo {
 					break;
 				case 1:
 					switch (CtrlConn.Opcode) {
-						case Opcode.ERROR:
+						case Opcode.Error:
 							_mgr.Return();
 							break;
 						case Opcode.REQUEST_UPLOAD_DATA:
 							CtrlConn.UseDataDelimiters();
 							CtrlConn.ReceiveString();
 							break;
-						case Opcode.READY:
+						case Opcode.Ready:
 							_mgr.Ready();
 							break;
 						default:
@@ -80,7 +80,7 @@ namespace Core.Busi.VelmeRo {
 					break;
 				case 2:
 					switch (CtrlConn.Opcode) {
-						case Opcode.READY:
+						case Opcode.Ready:
 							_mgr.OnBeforeSend(_smObjRec);
 							_mgr.CallFileSend(_smartObj, CtrlConn.Parameters[0], CtrlConn.Parameters[1]);
 							break;
@@ -200,7 +200,7 @@ namespace Core.Busi.VelmeRo {
 		/// null or empty.
 		/// </summary>
 		private static string GetProjectName(PropertyList properties) {
-			var name = properties.GetValue(PropertyID.EstimateName);
+			var name = properties.GetValue(PropertyID.EstName);
 			if (string.IsNullOrEmpty(name)) {
 				name = properties.GetValue(PropertyID.Number);
 				if (string.IsNullOrEmpty(name)) {
@@ -333,7 +333,7 @@ namespace Core.Busi.VelmeRo {
 							var profileCode = GetProfileCode(properties);
 							var service = properties.GetValue(PropertyID.Name);
 							_mgr.UpdateAdminPostalMatched(projectName, profileCode, service, _mgr.PostalMatchedPL, _mgr.PostalMatchedStamp, jurisString, mcode);
-							if (_mgr.PostalMatchedPL.Length > 0) { _mgr.RequestCheckpointPLIfNecessary(profileCode, _mgr.PostalMatchedPL, _mgr.PostalMatchedStamp, SmartObject.VelmeRoHome, false); }
+							if (_mgr.PostalMatchedPL.Length > 0) { _mgr.RequestCheckpointPLIfNecessary(profileCode, _mgr.PostalMatchedPL, _mgr.PostalMatchedStamp, SmartObject.XactNetHome, false); }
 						}
 					}
 					break;
@@ -402,7 +402,7 @@ namespace Core.Busi.VelmeRo {
 					break;
 			}
 			// Files are deleted here unless the record delete above succeeded.
-			if (!result) { coreTables.SmartObjectFile.Delete(_smObjRec.Stamp); }
+			if (!result) { coreTables.SmartObjectFile.Delete(_smObjRec.Stamp, null); }
 		}
 
 		private string GetObjectName() { return _smartObj.Filename + ".*"; }
@@ -423,7 +423,7 @@ namespace Core.Busi.VelmeRo {
 			var properties = new PropertyList(rec.Properties);
 			// The first of estimate name, number and claim number that is present gives the
 			// project name, even when its value is empty.
-			var name = properties[PropertyID.EstimateName] ?? properties[PropertyID.Number] ?? properties[PropertyID.ClaimNum];
+			var name = properties[PropertyID.EstName] ?? properties[PropertyID.Number] ?? properties[PropertyID.ClaimNum];
 			if (name == null) {
 				// With no name, estimates and postal items report success while other types fail.
 				return rec.Type == SmartObjectTypeEnum.Estimate || rec.Type == SmartObjectTypeEnum.Postal;
@@ -456,7 +456,7 @@ namespace Core.Busi.VelmeRo {
 		
 		private bool CanRequest(SmartObjectRecord rec) {
 			if (!_mgr.CoreState.CoreTables.ProfileMethods.IsMaintAllowed) {
-				var xnException = new VelmeRoException(RS.CANT_SEND_TYPE_TO_VELMERO(SmartObject.GetTypeDescription(rec.Type), ApplicationData.SalesPhoneNumber)) { Stamp = rec.Stamp };
+				var xnException = new VelmeRoException(RS.CANT_SEND_TYPE_TO_XACTNET(SmartObject.GetTypeDescription(rec.Type), ApplicationData.SalesPhoneNumber)) { Stamp = rec.Stamp };
 				_mgr.OnLogException(xnException);
 				_mgr.OnReportException(xnException, rec);
 				return false;
@@ -470,7 +470,7 @@ namespace Core.Busi.VelmeRo {
 			// Queue is refilled when empty so items added after the last fetch are still sent.
 			if (iMisarix && _mgr.SmartObjectLists.NeedToSend.Count == 0) { _mgr.GetSendObjects(); }
 			while (_mgr.SmartObjectLists.NeedToSend.Count > 0) {
-				_mgr.CoreState.CoreTables.SmartObject.Get(_mgr.SmartObjectLists.NeedToSend[0], ref _smObjRec);
+				_mgr.CoreState.CoreTables.SmartObject.Get(_mgr.SmartObjectLists.NeedToSend[0], out _smObjRec);
 				// Stops when everything left has already failed once, so failed items are not sent
 				// over and over.
 				if (iMisarix && _smObjRec != null && _mgr.SmartObjectLists.NeedToSend.Count == _errSendItems.Count && _errSendItems.Contains(_smObjRec.Stamp)) { return false; }
@@ -516,14 +516,14 @@ namespace Core.Busi.VelmeRo {
 			var doc = new SmartObjectDoc();
 			if (!doc.Load(_smObjRec.DocBytes, true)) { return false; }
 			if (exception == null) {
-				doc.VelmeRoExceptionType = (int) ExceptionType.None;
-				doc.VelmeRoExceptionID = 0;
-				doc.VelmeRoExceptionMessage = string.Empty;
+				doc.XactNetExceptionType = (int) ExceptionType.None;
+				doc.XactNetExceptionID = 0;
+				doc.XactNetExceptionMessage = string.Empty;
 			}
 			else {
-				doc.VelmeRoExceptionType = (int) exception.Type;
-				doc.VelmeRoExceptionID = exception.ErrorCode;
-				doc.VelmeRoExceptionMessage = exception.Message;
+				doc.XactNetExceptionType = (int) exception.Type;
+				doc.XactNetExceptionID = exception.ErrorCode;
+				doc.XactNetExceptionMessage = exception.Message;
 			}
 			byte[] docBytes;
 			if (!XactDoc.Save(doc, out docBytes)) { return false; }
@@ -556,7 +556,7 @@ namespace Core.Busi.VelmeRo {
 			if (result) {
 				if (deleteFile) {
 					if (isNetSend) {
-						coreTables.SmartObjectFile.Delete(_smObjRec.Stamp);
+						coreTables.SmartObjectFile.Delete(_smObjRec.Stamp, null);
 					}
 					// Error 39 also deletes the item's inventory slot.
 					if (exception != null && exception.ErrorCode == 39) { // Special case of not having a profile code for a rate name. 

@@ -227,7 +227,11 @@ namespace Core.Busi.VelmeRo
         /// <summary>
         /// Generic error.
         /// </summary>
-        GenericError = 44027
+        GenericError = 44027,
+
+        // Named by 133's UploadProtocol, which no version of the enum held; added at the end, no number moved.
+        None = 0,
+        Unknown = -2
     }
 
     /// <summary>
@@ -342,7 +346,9 @@ namespace Core.Busi.VelmeRo
         /// <summary>
         /// All users.
         /// </summary>
-        All = 3
+        All = 3,
+        // Named by 133's DownloadProtocol, which no version of the enum held; added at the end, no number moved.
+        NotSet = 4
     }
 
     /// <summary>

@@ -27,7 +27,7 @@ namespace Core.Busi.VelmeRo
                 // The out flag marks the stored address as unused, and a user then counts as
                 // unregistered even though an address is present.
                 bool unused;
-                var address = coreState.GetVelmeRoAddress(out unused);
+                var address = coreState.GetXactNetAddress(out unused);
                 return !unused && !string.IsNullOrEmpty(address);
             }
             return false;
@@ -53,7 +53,7 @@ namespace Core.Busi.VelmeRo
 		{
 		    string xnutaddress = String.Empty;
 		    bool unused;
-            var address = coreState.GetVelmeRoAddress(out unused);
+            var address = coreState.GetXactNetAddress(out unused);
 		    if (!String.IsNullOrEmpty(address))
 		    {
 		        // The prefix always uses the current user code, never the user passed in. The
@@ -212,7 +212,7 @@ namespace Core.Busi.VelmeRo
             {
                 // The record ID becomes the slot string of the request.
                 UpdateRequest updateRequest = new UpdateRequest(coreState) { Slot = invRec.ID.ToString() };
-                updateRequest.Properties.SetValue(PropertyID.Comments, invRec.Description, true);
+                updateRequest.Properties.SetValue(PropertyID.Comment, invRec.Description, true);
 
                 if (updateRequest.Create(DirectoryType.Outbox, coreState.CoreTables) == false)
                 {

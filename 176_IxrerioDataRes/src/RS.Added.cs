@@ -32,6 +32,13 @@ namespace Ixrerio.Data.Res
 		[NotNull]
 		public static string COULD_NOT_LOAD_XML_FROM_EMPTY_BYTES { get { return RC.GetStr("COULD_NOT_LOAD_XML_FROM_EMPTY_BYTES"); } }
 
+		// Named by Ixrerio.Db.Tables (115: ProfileDataPrevious's move of the old profile data and
+		// label colours), which no version of RS held; looked up like the others.
+		[NotNull]
+		public static string COULD_NOT_MOVE_PROFILE_DATA { get { return RC.GetStr("COULD_NOT_MOVE_PROFILE_DATA"); } }
+		[NotNull]
+		public static string COULD_NOT_MOVE_LABEL_COLOR { get { return RC.GetStr("COULD_NOT_MOVE_LABEL_COLOR"); } }
+
 		// The "display results in" label of a department that Ixrerio.Busi.Search's MILHierarchyRecAdapter
 		// shows (same form as the other members taking an argument).
 		[NotNull]
@@ -90,5 +97,18 @@ namespace Ixrerio.Data.Res
 		public static string ALL_USERS { get { return RC.GetStr("ALL_USERS"); } }
 		[NotNull]
 		public static string ALL_ROOMS { get { return RC.GetStr("ALL_ROOMS"); } }
+
+		// Named by Ixrerio.MP.CovLoss (114: the coverage and sublimit lists, the "in use" messages), which no
+		// version of RS held; looked up like the others.
+		[NotNull]
+		public static string COVERAGE { get { return RC.GetStr("COVERAGE"); } }
+		[NotNull]
+		public static string COVERAGE_COL { get { return RC.GetStr("COVERAGE_COL"); } }
+		[NotNull]
+		public static string COV_DWELLING { get { return RC.GetStr("COV_DWELLING"); } }
+		[NotNull]
+		public static string COV_SL_ALREADY_USED([NotNull] object arg0) { return RC.GetStr("COV_SL_ALREADY_USED", arg0); }
+		[NotNull]
+		public static string COV_IN_USE([NotNull] object arg0) { return RC.GetStr("COV_IN_USE", arg0); }
 	}
 }

@@ -13,6 +13,10 @@ namespace Core.Sys
         /// <summary>
         /// Right aligned
         /// </summary>
-        Right
+        Right,
+
+        // Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+        // Core.Busi's ExcelUtils centres any alignment other than Left and Right.
+        Center
     } // ColumnAlignment
 }

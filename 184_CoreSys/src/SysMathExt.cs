@@ -67,5 +67,12 @@ namespace Core.Sys
 		{
 			return SysMath.IsFlagOn(flags, tstFlag);
 		}
+
+		// Extension form of SysMath.KeepInRange, as Ixrerio.MP.ProjCalcFormula (067) calls it
+		// ((_formula.Roof1Length * 1524d).KeepInRange(min, max)).
+		public static double KeepInRange(this double val, double min, double max)
+		{
+			return SysMath.KeepInRange(val, min, max);
+		}
 	}
 }

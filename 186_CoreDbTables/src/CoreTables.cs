@@ -20,6 +20,9 @@ namespace Core.Db.Tables
     public class CoreTables : TableManager, ICoreTables
     {
         public static int dbLengthProfile = 2;
+        // Named by Ixrerio.Db.Tables (115, as 241's copy holds it): the profile column is of fixed
+        // width, as this version's own profile columns are.
+        public static bool dbFixedProfileLength = true;
         public const int dbLengthUser = 256;
 
         internal const int dbMILDefaultPrecision = 18;

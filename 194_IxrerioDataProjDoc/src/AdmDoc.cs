@@ -863,5 +863,35 @@ namespace Ixrerio.Data.ProjDoc
                 return AttributeExists(ATTR_500_PERSON_DAYS);
             }
         }  
+
+        // Named by Ixrerio.Busi's CollaborationPerformedParams and its inspection rule AdminDates (whether a
+        // collaboration was performed, how many estimates, through which channel), which no version of
+        // AdmDoc held.
+        private static readonly XMLTag ATTR_COLLABORATION_PERFORMED = XMLTagStrings.GetTag("collaborationPerformed");
+        private static readonly XMLTag ATTR_COLLABORATED_ESTIMATES = XMLTagStrings.GetTag("collaboratedEstimates");
+        private static readonly XMLTag ATTR_ESTIMATION_CHANNEL = XMLTagStrings.GetTag("estimationChannel");
+
+        public bool CollaborationPerformed
+        {
+            get { return ReadBool(ATTR_COLLABORATION_PERFORMED); }
+            set { Write(ATTR_COLLABORATION_PERFORMED, value); }
+        }
+
+        public uint CollaboratedEstimates
+        {
+            get { return ReadUInt(ATTR_COLLABORATED_ESTIMATES); }
+            set { Write(ATTR_COLLABORATED_ESTIMATES, value); }
+        }
+
+        public uint EstimationChannel
+        {
+            get { return ReadUInt(ATTR_ESTIMATION_CHANNEL); }
+            set { Write(ATTR_ESTIMATION_CHANNEL, value); }
+        }
+
+        public void RemoveCollaboratedEstimates()
+        {
+            RemoveAttribute(ATTR_COLLABORATED_ESTIMATES);
+        }
     }
 }

@@ -140,5 +140,14 @@ namespace Ixrerio.Data.ProjDoc
 		aeSetSalvage = 1020,
 		aeSpecificOrAcrossLineDeduction = 1021,
 		aeTaxDepreciationDefaultSet = 1022,
+		// Held by Jalterel.Core.Project's version of the enum under this number; named by 172 (Ixrerio.Busi).
+		GrandTotalAdjustment = 128,
+		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+		Sync = 1023,
+		Resync = 1024,
+		Settings = 1025,
+		VendorExchange = 1026,
+		NoneWithDate = 1027,
+		CONTENTS_SCOPE_IMPORT = 1028,
 	}
 }

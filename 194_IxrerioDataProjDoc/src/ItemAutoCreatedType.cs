@@ -47,5 +47,8 @@ namespace Ixrerio.Data.ProjDoc
         WallSelectRoom = 29,
         WallSelectWall = 30,
         Wallset = 31,
+        // Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+        WasteAdded = 32,
+        AutoCodeUpgrade = 33,
     }
 }

@@ -11,7 +11,11 @@ namespace Ixrerio.Data.ProjDoc
 		None = 0,
 		Cancel = 1,
 		Change = 2,
-		Ignore = 3
+		Ignore = 3,
+		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+		DoNotWaiveAnyOP = 4,
+		DoNotWaiveOPOnly = 5,
+		DoNotIncludeAnyOP = 6
 
 	}
 }

@@ -8,6 +8,9 @@ namespace Ixrerio.Data.ProjDoc
 		ByCategory = 0,
 		ByRoom = 1,
 		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
-		None = 2
+		None = 2,
+		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+		RealTime = 3,
+		MainScope = 4
     }
 }

@@ -75,6 +75,12 @@ namespace Ixrerio.Data.ProjDoc {
 		[NotNull]
 		public PrmDoc Prm { [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)] get { return _prm ?? (_prm = new PrmDoc(this)); } set { Prm.Assign(value); } }
 
+		// Named by Ixrerio.Busi's GrandTotalAdjustments (the grand total adjustment and its comparable
+		// estimates, the GT_ADJUSTMENT element GTAdjustmentDoc reads), which no version of ProjectDoc held.
+		[NotNull]
+		public GTAdjustmentDoc GTAdjustment { [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)] get { return _gtAdjustment ?? (_gtAdjustment = new GTAdjustmentDoc(this)); } set { GTAdjustment.Assign(value); } }
+		private GTAdjustmentDoc _gtAdjustment;
+
 		[NotNull]
 		public ContactsDoc Contacts { [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)] get { return _contacts ?? (_contacts = new ContactsDoc(this)); } set { Contacts.Assign(value); } }
 
@@ -144,6 +150,10 @@ namespace Ixrerio.Data.ProjDoc {
 
 		[NotNull]
 		public ProjImagesDoc Images { [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)] get { return _projImages ?? (_projImages = new ProjImagesDoc(this)); } set { Images.Assign(value); } }
+
+		// The vendor exchange requests of the estimate (VENDOR_REQUESTS), which 041 and 172 read and add to.
+		[NotNull]
+		public VendorRequestsDoc VendorRequests { get { return _vendorRequests ?? (_vendorRequests = new VendorRequestsDoc(this)); } }
 
 		/// <summary>
 		/// The setter builds the child itself rather than reading the property, but the result

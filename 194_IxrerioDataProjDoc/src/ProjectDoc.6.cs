@@ -71,7 +71,7 @@ namespace Ixrerio.Data.ProjDoc
         protected override void DestroySubElements()
         {
             _info = null; _adm = null; _prm = null; _contacts = null; _phasesLev = null;
-            _rootGroup = null; _jewelryQuote = null; _embPL = null; _projImages = null;
+            _rootGroup = null; _jewelryQuote = null; _embPL = null; _projImages = null; _vendorRequests = null;
             _sessionStats = null; _auditEntries = null; _attachments = null; _attachedDocs = null;
             _rootPersonalGroup = null; _XNetInfo = null; _rootPersonalGroup = null; _qbAccounts = null;
             _paymentTracker = null; _estChanges = null; _lmPayment = null; _inspectionAudit = null;
@@ -81,7 +81,7 @@ namespace Ixrerio.Data.ProjDoc
             _MSMImport = null; _qrData = null; _estFilter = null; _regionSettingsDoc = null; _roofs = null; _tagRpt = null;
             _sfPODoc = null; _48HrInsp = null; _xiDownloads = null;
             _sketchUnderlayImages = null; _appraisalFormDoc = null; _testingSnapShots = null; _customItems = null;
-            _collabProject = null; _projectSnapshots = null;
+            _collabProject = null; _projectSnapshots = null; _gtAdjustment = null;
 
             // This runs after all the child references are cleared, so the custom data is rebound
             // to this document.

@@ -121,6 +121,7 @@ namespace Ixrerio.Data.ProjDoc {
 		private JewelryQuoteDoc _jewelryQuote;
 		private EmbeddedPLDoc _embPL;
 		private ProjImagesDoc _projImages;
+		private VendorRequestsDoc _vendorRequests;
 		private SessionStatsDoc _sessionStats;
 		private AuditEntriesDoc _auditEntries;
 		private AttachmentsDoc _attachments;

@@ -21,5 +21,13 @@ namespace Ixrerio.Data.ProjDoc
 		AbCommunication = 10,
 		Auto = 11,
 		Reinspection = 12,
+		// Named by 010 (XV), which no version of the enum held; added at the end, no number moved.
+		VC = 13,
+		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+		Multifamily = 14,
+		Quote = 15,
+		Commercial = 16,
+		Mortgage = 17,
+		USDAFSAFederal = 18,
 	}
 }

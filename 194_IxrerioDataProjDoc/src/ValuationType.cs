@@ -11,6 +11,13 @@ namespace Ixrerio.Data.ProjDoc
 		Agricultural = 2,
 		CondoBareWallsIn = 3,
 		CondoAsBuilt	 = 4,
-		ManufacturedHome = 5 
+		ManufacturedHome = 5,
+		// Named by 010 (XV), which no version of the enum held; added at the end, no number moved.
+		UserFinalized = 6,
+		BareStructure = 7,
+		Appraisal = 8,
+		Substantiation = 9,
+		BYSF = 10,
+		MANUAL = 11,
 	}
 }

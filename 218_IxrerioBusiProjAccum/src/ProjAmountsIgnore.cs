@@ -24,5 +24,20 @@ namespace Ixrerio.Busi.ProjAccum
         IgnoreDimVars = 0x40,
         IgnoreAll = 0x7F,
         IgnoreAllExceptCompQty = 0x7E,
+        // Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+        // ProjAccumUtils reads none of these bits (it computes those sections whatever is asked), so the
+        // composites above keep their values.
+        SubClassTotals = 0x80,
+        Taxes = 0x100,
+        DepreciationTotals = 0x200,
+        NonRecoverableTotals = 0x400,
+        ADUPTotals = 0x800,
+        NoReplColChg = 0x1000,
+        // Named by 172 (Ixrerio.Busi's GrandTotalAdjustments and ProjectUtils), which no version of the enum held; added at the end, no number moved; read by no accumulation either.
+        IgnoreARP = 0x2000,
+        IgnoreMaxPropTax = 0x4000,
+        IgnoreSalesTaxFees = 0x8000,
+        IgnoreOverPriced = 0x10000,
+        NonReportable = 0x20000,
     }
 }

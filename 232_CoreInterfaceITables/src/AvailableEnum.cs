@@ -660,6 +660,20 @@ namespace Core.Interface.ITables
 		SePolDataInEst,
 		// Named by 057 (Ixrerio.MP.ProjPLShared), which no version of the enum held; added at the end.
 		SalesTaxWithZeroAddons,
+		// Named by 114 (Ixrerio.MP.CovLoss), which no version of the enum held; added at the end, no number moved.
+		CovLossMultVersion,
+		Ewd2Combined,
+		Ewd2Library,
+		ChangeLimitsToCoverages,
+		CoveragesGroupAddWindow,
+		CoveragesFunctionButtonEstimateOnly,
+		CoveragesFunctionButtonReportOnly,
+		// Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+		InternationalPostal,
+		InternationalPhone,
+		// Named by 010 (XV), which no version of the enum held; added at the end, no number moved.
+		Feat_XA,
+		Ckey_BIAddnlClaimNmbr,
 #pragma warning restore 1591
 	}
 }

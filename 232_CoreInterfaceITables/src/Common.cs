@@ -411,6 +411,71 @@ namespace Core.Interface.ITables
         MasterVendor = 340,
         EstimateExchange = 341,
         EnterpriseFieldAssignment = 342,
+        // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+        AdminAssignment = 343,
+        AdminConfig = 344,
+        AllApplications = 345,
+        AssignmentRequest = 346,
+        AssignmentUpdate = 347,
+        Bill = 348,
+        BillingReport = 349,
+        CreateVendor = 350,
+        EMGEstimate = 351,
+        EMGIntegratedPrice = 352,
+        EMGReinspection = 353,
+        EMGSupplement = 354,
+        EsMediaSync = 355,
+        EstimateReference = 356,
+        EstimateReverseSupplement = 357,
+        EstimateRevision = 358,
+        EstimateSummary = 359,
+        EstimateToBeSubmitted = 360,
+        Feedback = 361,
+        GenericFile = 362,
+        GenericReference = 363,
+        Hipro = 364,
+        IMatrixMessageBoard = 365,
+        InstallRequestAssignment = 366,
+        JobXchange = 367,
+        Journal = 368,
+        Mearscripts = 369,
+        MearscriptsRemove = 370,
+        MearscriptsUpdate = 371,
+        Moisture = 372,
+        NetSendControl = 373,
+        Postal = 374,
+        PostalEstimatorData = 375,
+        PriceListChanges = 376,
+        PriceListFullReplacement = 377,
+        PriceListText = 378,
+        ProcedureFiles = 379,
+        Profile = 380,
+        ProfileCodeRequest = 381,
+        ProfileMethods = 382,
+        ProfilePricelistPortionRequest = 383,
+        ProfileReplacement = 384,
+        ProjectExport = 385,
+        PropertyAndCasualty = 386,
+        QuickReq = 387,
+        QuickRequest = 388,
+        RegisterInfo = 389,
+        RemoteExport = 390,
+        RequestAssignment = 391,
+        RequestAssignmentList = 392,
+        Scope = 393,
+        SharingOutgoing = 394,
+        SmartTicket = 395,
+        Subscription = 396,
+        TypicalEstimate = 397,
+        UpdatePostal = 398,
+        VendorInvFilter = 399,
+        ViewFile = 400,
+        ViewModified = 401,
+        ViewWalkThrough = 402,
+        XRegisterInfo = 403,
+        XactMenu = 404,
+        XactNote = 405,
+        Xda = 406,
     }
     #endregion //ISmartObject related...
     #region ISmartUpdate related...
@@ -428,7 +493,9 @@ namespace Core.Interface.ITables
         Data = 3,
         SmallUpdate = 4,
         // Named by Core.Busi.SmartObjects (151), which no version of the enum held; added at the end, no number moved.
-        EnumUpdate = 5
+        EnumUpdate = 5,
+        // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+        ServicePack = 6,
     }
     #endregion //ISmartUpdate related...
     #region IInventory related...
@@ -442,7 +509,11 @@ namespace Core.Interface.ITables
         /// </summary>
         Unknown = -1,
         Data = 0,
-        Program = 1
+        Program = 1,
+        // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+        Us = 2,
+        Client = 3,
+        XML = 4,
     }
 
     /// <summary>
@@ -463,7 +534,16 @@ namespace Core.Interface.ITables
         // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
         InstallCompleted,
         VerifiedToInstall,
-        Any
+        Any,
+        // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+        Current,
+        Ignored,
+        Installed,
+        InstalledCheckedIn,
+        InstalledWithoutPL,
+        PartiallyInstalled,
+        Processing,
+        Queued,
     }
     #endregion //IInventory related...
     #region IUser related...
@@ -682,6 +762,12 @@ namespace Core.Interface.ITables
         // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
         RoofEmail = 57,
         RoofEmailProp = 58,
+        // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+        IMatrixMessageBoard = 59,
+        VelmeRoInstanceData = 60,
+        VersionID = 61,
+        // Named by 172 (Ixrerio.Busi: the help address template of the aerial image service), which no version of the enum held; added at the end, no number moved.
+        EstPlusHelpURL = 62,
     }
     #endregion //IInstanceData
 
@@ -739,6 +825,8 @@ namespace Core.Interface.ITables
         Export = 4,
         Normal = 5,
         SAVE = 6,
+        // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+        NonMFN_DB1 = 7,
     }
     #endregion //Locking
 

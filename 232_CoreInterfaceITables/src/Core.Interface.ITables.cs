@@ -356,6 +356,9 @@ namespace Core.Interface.ITables
 
                 case InstanceDataType.SlotMap:
                     return "SlotMap";
+
+                case InstanceDataType.EstPlusHelpURL:
+                    return "EstPlusHelpURL";
             }
             return null;
         }
@@ -583,6 +586,10 @@ namespace Core.Interface.ITables
                     if (str == "SlotMap")
                     {
                         return InstanceDataType.SlotMap;
+                    }
+                    if (str == "EstPlusHelpURL")
+                    {
+                        return InstanceDataType.EstPlusHelpURL;
                     }
                 }
                 else

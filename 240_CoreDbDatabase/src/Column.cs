@@ -41,8 +41,10 @@ namespace Core.Db.Database
 			[NotNull] string name,
 			DataTypeEnum type,
 			bool allowNull,
-			int maxLengthOrPrecision,
-			int decimals,
+			// Optional: Ixrerio.Db.Tables (115) gives columns by name, type and nullability alone, or
+			// with a length.
+			int maxLengthOrPrecision = 0,
+			int decimals = 0,
 			bool fixedWidth = false,
 			bool allowUnicode = true,
 			string defaultValue = null,

@@ -309,5 +309,32 @@ namespace Core.Db.Database
 			}
 			return result;
 		}
+    
+        // Joined from 055's Database.d.cs for Ixrerio.Db.Tables' PreviousDatabase: closing a
+        // previous database (for SQL Server every pool in the process is cleared; other drivers
+        // keep nothing open), and the remote database name a previous install kept in the registry.
+        private const string REGISTRY_SERVER = @"Software\SolveLio\Claims Systems\AdminDownload";
+
+        public void Disconnect()
+        {
+            if (Server.Driver == DriverEnum.SQLServer)
+            {
+                System.Data.SqlClient.SqlConnection.ClearAllPools();
+            }
+        }
+
+        /// <summary>
+        /// The previous value wins; the current value is only the fallback when it is absent.
+        /// </summary>
+        public static bool GetPreviousRemoteDatabaseName(out string databaseName)
+        {
+            databaseName = Core.Sys.Registry.GetValue(RegistryRootEnum.LocalMachine, REGISTRY_SERVER, "Previous Region Path");
+            if (databaseName != null)
+            {
+                return true;
+            }
+            databaseName = Core.Sys.Registry.GetValue(RegistryRootEnum.LocalMachine, REGISTRY_SERVER, "Region Path");
+            return databaseName != null;
+        }
     }
 }

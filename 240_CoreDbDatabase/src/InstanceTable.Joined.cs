@@ -10,6 +10,21 @@ namespace Core.Db.Database
 	/// </summary>
 	public abstract partial class InstanceTable
 	{
+		// Joined from 055's InstanceTable.cs (Ixrerio.Db.Tables' PriceList builds its update
+		// pre-write on it): stamps the row with this table's instance under an instance filter level,
+		// matching what GetFilterConditions reads back.
+		protected PreWriteResultEnum PreWriteChangeInstance(System.Data.DataRow row, out string reason)
+		{
+			reason = "";
+
+			if (FilterIncludesInstance(FilterLevel))
+			{
+				SetColumnValue(row, InstanceColumn, Instance);
+			}
+
+			return PreWriteResultEnum.Continue;
+		}
+
 		public bool DeleteInstanceRecords(int instance)
 		{
 			// Deletes rows of the given instance regardless of this table's own Instance, so one

@@ -68,5 +68,118 @@ namespace Core.Db.Database
 				return _driver != Core.Sys.DriverEnum.SQLite && !IsLocalInstance(_name, out isVariable);
 			}
 		}
+	
+		// Joined from 055's Server.cs for Ixrerio.Db.Tables' PreviousDatabase (the core step that
+		// sizes a previous SQL Server's memory): the server configuration read and written through
+		// sp_configure. Other drivers have no such setting: reading gives -1 values, writing does
+		// nothing, and both succeed.
+		private bool GetConfiguration(string name, out int min, out int max, out int config, out int current)
+		{
+			min = max = config = current = -1;
+			bool ret = false;
+
+			string s = "sp_configure '" + name.Replace("'", "''") + "'";
+			using (XConnection conn = ServerCommunication.NewConnection(DriverConnectionString))
+			using (XCommand command = this.CreateCommand(conn, s))
+			{
+				try
+				{
+					System.Data.DataSet dataSet = new System.Data.DataSet();
+					if (this.FillDataSet(command, dataSet) >= 0)
+					{
+						System.Data.DataTableCollection tables = dataSet.Tables;
+						if (tables.Count > 0)
+						{
+							System.Data.DataRowCollection rows = tables[0].Rows;
+							if (rows.Count > 0)
+							{
+								System.Data.DataRow row = rows[0];
+								min = Core.Interface.IDatabase.IDbUtils.ColumnAsInteger(row, "minimum");
+								max = Core.Interface.IDatabase.IDbUtils.ColumnAsInteger(row, "maximum");
+								config = Core.Interface.IDatabase.IDbUtils.ColumnAsInteger(row, "config_value");
+								current = Core.Interface.IDatabase.IDbUtils.ColumnAsInteger(row, "run_value");
+								ret = true;
+							}
+						}
+					}
+				}
+				catch
+				{
+				}
+				finally
+				{
+					conn.Close();
+				}
+			}
+
+			return ret;
+		}
+
+		private bool SetConfiguration(string name, string value)
+		{
+			try
+			{
+				string s = "sp_configure '" + name.Replace("'", "''") + "', '" + value.Replace("'", "''") + "'";
+				this.ServerCommunication.ExecuteNonQuery(this.DriverConnectionString, s, false);
+				this.ServerCommunication.ExecuteNonQuery(this.DriverConnectionString, "reconfigure", false);
+				return true;
+			}
+			catch
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Reads run_value, the value in effect, rather than config_value.
+		/// </summary>
+		private bool ShowingAdvancedOptions()
+		{
+			int min, max, config, current;
+			if (!this.GetConfiguration("show advanced options", out min, out max, out config, out current))
+				return false;
+			return current == 1;
+		}
+
+		/// <summary>
+		/// Advanced options must be shown before "max server memory" can be read. They are hidden
+		/// again only if this method turned them on.
+		/// </summary>
+		public bool GetMaxMemory(out int current, out int min, out int max)
+		{
+			current = min = max = -1;
+			if (this._driver == Core.Sys.DriverEnum.SQLServer)
+			{
+				bool already = this.ShowingAdvancedOptions();
+				if (!already && !this.SetConfiguration("show advanced options", "1"))
+					return false;
+				int config;
+				if (!GetConfiguration("max server memory", out min, out max, out config, out current))
+					return false;
+				if (!already && !this.SetConfiguration("show advanced options", "0"))
+					return false;
+			}
+
+			return true;
+		}
+
+		/// <summary>
+		/// The value is in megabytes; advanced options are shown and hidden as in GetMaxMemory.
+		/// </summary>
+		public bool SetMaxMemory(int maxMegabytes)
+		{
+			if (this._driver == Core.Sys.DriverEnum.SQLServer)
+			{
+				bool already = this.ShowingAdvancedOptions();
+				if (!already && !this.SetConfiguration("show advanced options", "1"))
+					return false;
+				if (!this.SetConfiguration("max server memory", maxMegabytes.ToString()))
+					return false;
+				if (!already && !this.SetConfiguration("show advanced options", "0"))
+					return false;
+			}
+
+			return true;
+		}
 	}
 }

@@ -1390,5 +1390,66 @@ namespace Core.Db.Database
 
             return true;
         }
+    
+        // Joined from 055's Table.2.cs for Ixrerio.Db.Tables (115): the insert and update forms
+        // that record the change in an XmlUpdate (with the last-updated stamp, as this version's
+        // plain forms set it), and the layout steps' column widening and index rebuild.
+        public bool Insert([NotNull] ColumnValue[] columnValues, [CanBeNull] XmlUpdate xmlUpdate)
+        {
+            bool alreadyExists = false;
+            string reason = string.Empty;
+            int ident;
+
+            return Insert(columnValues, ref alreadyExists, ref reason, false, out ident, xmlUpdate, true);
+        }
+
+        public bool Insert([NotNull] ColumnValue[] columnValues, ref bool alreadyExists, ref string reason, [CanBeNull] XmlUpdate xmlUpdate)
+        {
+            int ident;
+
+            return Insert(columnValues, ref alreadyExists, ref reason, false, out ident, xmlUpdate, true);
+        }
+
+        public int Update([NotNull] ColumnValue[] columnValues, WhereConditions whereConditions, [CanBeNull] XmlUpdate xmlUpdate)
+        {
+            return Update(columnValues, whereConditions, true, xmlUpdate);
+        }
+
+        /// <summary>
+        /// Brings the named column of the stored table to its width in the layout (the old width is
+        /// not needed: the column is altered to the layout's definition).
+        /// </summary>
+        public bool AlterColumnWidth(string name, int oldWidth, int newWidth, out string reason)
+        {
+            foreach (Column col in Layout.Columns)
+            {
+                if (string.Compare(col.GetName(Core.Interface.IDatabase.NameStyleEnum.Database), name, true) == 0)
+                    return AlterColumn(col, out reason);
+            }
+
+            reason = "Could not find column '" + name + "' in table layout for table '" + GetName(Core.Interface.IDatabase.NameStyleEnum.Display) + "'";
+            return false;
+        }
+
+        /// <summary>
+        /// Drops and recreates an index.
+        /// </summary>
+        public bool RecreateIndex([NotNull] Index index, [CanBeNull] out string reason)
+        {
+            if (!DropIndex(index))
+            {
+                reason = RS.COULD_NOT_DROP_INDEX;
+                return false;
+            }
+
+            if (!CreateIndex(index))
+            {
+                reason = RS.COULD_NOT_CREATE_INDEX;
+                return false;
+            }
+
+            reason = null;
+            return true;
+        }
     }
 }

@@ -195,5 +195,20 @@ public partial class TableManagerCollection : ITableManagerCollection {
 			}
 		}
 	}
+	// Joined from 055's TableManagerCollection.cs (Ixrerio.Db.Tables' Xm8Tables and XCMiniDatabase
+	// connect through them): with pooling and the registry check, and from the settings kept under
+	// a data path (a null path or unreadable settings fail as SettingsNotLoaded, the path as info).
+	public bool Connect([NotNull] Settings settings, out TableManager.ConnectFailureEnum reason, ref string additionalInfo) {
+		return Connect(settings, out reason, ref additionalInfo, null, true, true);
+	}
+	public bool Connect(string dataPath, bool remote, out TableManager.ConnectFailureEnum reason, ref string additionalInfo, bool usePooling, bool checkRegistry) {
+		Settings settings = dataPath == null ? null : new Settings(dataPath, remote);
+		if (settings == null || !settings.LoadFromXml()) {
+			reason = TableManager.ConnectFailureEnum.SettingsNotLoaded;
+			additionalInfo = dataPath;
+			return false;
+		}
+		return Connect(settings, out reason, ref additionalInfo, null, usePooling, checkRegistry);
+	}
 }
 }

@@ -95,5 +95,8 @@ namespace Core.Interface.ITables
         // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
         PriceListOrderDoc = 79,
         UnderwritingChecklistCustom = 80,
+        // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+        SharedPricelistPortion = 81,
+        TotalMobileAltaBexLicenses = 82,
     }
 }

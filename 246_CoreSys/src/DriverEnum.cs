@@ -18,6 +18,10 @@ namespace Core.Sys {
         // Named by Core.Db.Tables (186), which no version of the enum held; added at the end, no number moved.
         MySQL,
         Firebird,
-        SQLSERVERCE
+        SQLSERVERCE,
+        // Named by 115, which no version of the enum held; added at the end, no number moved.
+        SqlCe3,
+        SqlCe4,
+        Ef
     }
 }

@@ -62,7 +62,15 @@ namespace Sketch.CoreEnumerations
     NumRoofTypes,
     // Named by Sketch.Interface (287); no version of the enum held them.
     Shallow,
-    Flat
+    Flat,
+    // Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+    Open,
+    Gable_Gable,
+    Gable_Shed,
+    Hip_Cross,
+    Hip_Gable,
+    Shed_Hip,
+    Shed_Gable
     }
 
   /// <summary>

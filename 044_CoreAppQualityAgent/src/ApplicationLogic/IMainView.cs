@@ -1,4 +1,3 @@
-using MVCSharp.Core.Presentation;
 using Core.App.QualityAgent.Models;
 using MVCSharp.Winforms;
 

@@ -2,7 +2,6 @@ using System;
 
 using MVCSharp.Core;
 using MVCSharp.Core.Tasks;
-using MVCSharp.Core.Extensions.Tasks;
 using MVCSharp.Core.Configuration.Tasks;
 using MVCSharp.Core.Configuration.Views;
 

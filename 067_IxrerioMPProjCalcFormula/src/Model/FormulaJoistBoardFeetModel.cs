@@ -7,6 +7,7 @@ using System.Windows;
 using Ixrerio.Data.ProjCalcFormula;
 using Core.Data.Res;
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.MP.ProjCalcFormula.Model
 {

@@ -2,6 +2,7 @@ using Core.Sys;
 using System;
 using Core.MP.Model;
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 using Core.Data.Res;
 using Ixrerio.Data.ProjCalcFormula;
 

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using Ixrerio.Data.ProjCalcFormula;
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.MP.ProjCalcFormula.Model
 {

@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Core.Data.Misc;
 using Ixrerio.Data.ProjCalcFormula;
 using Core.Sys;
 using Core.MP.Model;
-using Core.MP.Sys;
-using Core.MP.UI;
-using Core.MP.Ctrls;
 using Ixrerio.Data.Res;
-using Core.MP.Specs;
 using System.Windows;
 
 namespace Ixrerio.MP.ProjCalcFormula.Model

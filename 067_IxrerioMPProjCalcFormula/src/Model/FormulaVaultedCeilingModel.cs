@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Core.Data.Misc;
 using Ixrerio.Data.ProjCalcFormula;
 using Core.Sys;
 using Core.MP.Model;
-using Core.MP.Sys;
 using Ixrerio.Data.Res;
 
 namespace Ixrerio.MP.ProjCalcFormula.Model

@@ -1,7 +1,6 @@
 namespace Ixrerio.MP.ProjCalcFormula.Presenter {
     using Core.MP.Presenter;
     using Core.Sys;
-    using Core.Sys.MP;
     using Model;
 
     /// <summary>Presentation logic, layer between view & model.</summary>

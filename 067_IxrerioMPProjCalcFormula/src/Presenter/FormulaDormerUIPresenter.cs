@@ -1,7 +1,6 @@
 namespace Ixrerio.MP.ProjCalcFormula.Presenter {
     using System.Collections.Generic;
     using Core.Sys;
-    using Core.Sys.MP;
     using Data.ProjCalcFormula;
     using Model;
 

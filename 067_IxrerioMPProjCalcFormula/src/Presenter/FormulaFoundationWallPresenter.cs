@@ -1,6 +1,5 @@
 namespace Ixrerio.MP.ProjCalcFormula.Presenter {
     using Core.Sys;
-    using Core.Sys.MP;
     using Model;
 
     /// <summary>Presentation logic, layer between view & model.</summary>

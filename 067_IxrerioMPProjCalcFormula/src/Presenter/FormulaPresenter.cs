@@ -58,6 +58,20 @@ namespace Ixrerio.MP.ProjCalcFormula.Presenter
 
     #endregion
 
+    #region ctor
+
+    /// <summary>
+    ///   Picks the calculator for the model's formula, then sets up OK, Cancel and (if asked) Info.
+    /// </summary>
+    public FormulaPresenter([NotNull] FormulaModel model)
+      : base(model)
+    {
+      Formula = GetFormula(model.Formula);
+      SetupButtons();
+    }
+
+    #endregion
+
     #region public methods
 
     public override void Initialized()
@@ -106,7 +120,7 @@ namespace Ixrerio.MP.ProjCalcFormula.Presenter
         case FormulaType.GableWithWaste:
           return new FormulaGableWithWasteController((FormulaGRFW)formula);
 
-        case FormulaType.Gamrel:
+        case FormulaType.Gambrel:
           return new FormulaGamrelController((FormulaGAMB)formula);
 
         case FormulaType.HandFramedRoof:

@@ -194,7 +194,7 @@ namespace Ixrerio.MP.ProjCalcFormula.Presenter
     private void FormulaVariableUpDownItemPropertyChanged([CanBeNull] Object sender, [NotNull] PropertyChangedEventArgs e)
     {
       var item = sender as FormulaVariableUpDownItem;
-      if (item != null && e.PropertyName == FormulaVariableUpDownItem.DOUBLE_VALUE_NAME)
+      if (item != null && e.PropertyName == FormulaVariableUpDownItem.DOUBLE_VALUE_PROPERTY)
       {
         if (item == _doubledRafters)
         {
@@ -223,7 +223,7 @@ namespace Ixrerio.MP.ProjCalcFormula.Presenter
     private void FormulaVariableComboBoxItemPropertyChanged([CanBeNull] Object sender, [NotNull] PropertyChangedEventArgs e)
     {
       var item = sender as FormulaVariableComboBoxItem;
-      if (item != null && e.PropertyName == FormulaVariableComboBoxItem.SELECTED_ITEM_NAME)
+      if (item != null && e.PropertyName == FormulaVariableComboBoxItem.SELECTED_ITEM_PROPERTY)
       {
         if (item == _rafterCenters)
         {
@@ -245,7 +245,7 @@ namespace Ixrerio.MP.ProjCalcFormula.Presenter
     {
       switch (name)
       {
-        case BaseFormulaControlModel.QUANTITY_NAME:
+        case BaseFormulaControlModel.QUANTITY_PROPERTY:
           _doubledRafters.DoubleValue = _myModel.Quantity;
           break;
         // These names are literal strings, so renaming the model property silently breaks this
@@ -256,13 +256,13 @@ namespace Ixrerio.MP.ProjCalcFormula.Presenter
         case "RafterWidthCBSelectedValue":
           _rafterWidth.SelectedItem = _myModel.RafterWidthCBSelectedValue;
           break;
-        case FormulaVaultedCeilingModel.RISE_NAME:
+        case FormulaVaultedCeilingModel.RISE_PROPERTY:
           _rise.DoubleValue = _myModel.Rise;
           break;
-        case FormulaVaultedCeilingModel.LENGTH_NAME:
+        case FormulaVaultedCeilingModel.LENGTH_PROPERTY:
           _roofLength.DoubleValue = _myModel.Length;
           break;
-        case FormulaVaultedCeilingModel.WIDTH_NAME:
+        case FormulaVaultedCeilingModel.WIDTH_PROPERTY:
           _roofWidth.DoubleValue = _myModel.Width;
           break;
         // Any other property goes to the base presenter.

@@ -208,7 +208,7 @@ namespace Ixrerio.MP.ProjCalcFormula.Presenter
     private void FormulaVariableUpDownItemPropertyChanged([CanBeNull] Object sender, [NotNull] PropertyChangedEventArgs e)
     {
       var item = sender as FormulaVariableUpDownItem;
-      if (item != null && e.PropertyName == FormulaVariableUpDownItem.DOUBLE_VALUE_NAME)
+      if (item != null && e.PropertyName == FormulaVariableUpDownItem.DOUBLE_VALUE_PROPERTY)
       {
         if (item == _doubledRafters)
         {
@@ -240,7 +240,7 @@ namespace Ixrerio.MP.ProjCalcFormula.Presenter
     private void FormulaVariableComboBoxItemPropertyChanged([CanBeNull] Object sender, [NotNull] PropertyChangedEventArgs e)
     {
       var item = sender as FormulaVariableComboBoxItem;
-      if (item != null && e.PropertyName == FormulaVariableComboBoxItem.SELECTED_ITEM_NAME)
+      if (item != null && e.PropertyName == FormulaVariableComboBoxItem.SELECTED_ITEM_PROPERTY)
       {
         if (item == _rafterCenters)
         {
@@ -261,7 +261,7 @@ namespace Ixrerio.MP.ProjCalcFormula.Presenter
     {
       switch (name)
       {
-        case BaseFormulaControlModel.QUANTITY_NAME:
+        case BaseFormulaControlModel.QUANTITY_PROPERTY:
           _doubledRafters.DoubleValue = _myModel.Quantity;
           break;
         // Literal property names must match the model's property names exactly.
@@ -271,16 +271,16 @@ namespace Ixrerio.MP.ProjCalcFormula.Presenter
         case "RafterWidthCBSelectedValue":
           _rafterWidth.SelectedItem = _myModel.RafterWidthCBSelectedValue;
           break;
-        case FormulaVaultedCeilingTieInModel.RISE_NAME:
+        case FormulaVaultedCeilingTieInModel.RISE_PROPERTY:
           _rise.DoubleValue = _myModel.Rise;
           break;
-        case FormulaVaultedCeilingTieInModel.FASCIA_LENGTH_NAME:
+        case FormulaVaultedCeilingTieInModel.FASCIA_LENGTH_PROPERTY:
           _fasciaLength.DoubleValue = _myModel.FasciaLength;
           break;
-        case FormulaVaultedCeilingTieInModel.WIDTH_NAME:
+        case FormulaVaultedCeilingTieInModel.WIDTH_PROPERTY:
           _roofWidth.DoubleValue = _myModel.Width;
           break;
-        case FormulaVaultedCeilingTieInModel.SLOPE_NAME:
+        case FormulaVaultedCeilingTieInModel.SLOPE_PROPERTY:
           _slope.DoubleValue = _myModel.Slope;
           break;
         default:

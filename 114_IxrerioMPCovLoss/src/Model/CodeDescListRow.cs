@@ -73,7 +73,7 @@ namespace Ixrerio.MP.CovLoss.Model
             }
         }
 
-        public override object GetColumnValue(string columnName)
+        public override object GetColVal(string columnName)
         {
             // Column names match case-sensitively; any other name, including null, throws rather
             // than returning null.

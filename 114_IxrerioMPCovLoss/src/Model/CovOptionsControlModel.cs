@@ -24,7 +24,7 @@ namespace Ixrerio.MP.CovLoss.Model
       CoverageID = covID;
       // Additional coverages need the optional-coverages feature, and are never offered for the
       // EcOverEfLos coverage type.
-      AdditionalCoveragesAreAvailable = EstimateData.Xm8State.IsAvailable(AvailableEnum.OptCoverages) &&
+      AdditionalCoveragesAreAvailable = EstimateData.Xm8State.IsAvailable(AvailableEnum.AdditionalCoverages) &&
         EstimateData.GetCoverageTypeFromID(covID) != CovBaseType.EcOverEfLos;
     }
     

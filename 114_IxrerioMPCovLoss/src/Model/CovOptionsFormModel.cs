@@ -15,7 +15,7 @@ namespace Ixrerio.MP.CovLoss.Model
       EstimateData = estData;
       CoverageID = covID;
       // Uses the same availability rule as CovOptionsControlModel.
-      AdditionalCoveragesAreAvailable = EstimateData.Xm8State.IsAvailable(AvailableEnum.OptCoverages) &&
+      AdditionalCoveragesAreAvailable = EstimateData.Xm8State.IsAvailable(AvailableEnum.AdditionalCoverages) &&
         EstimateData.GetCoverageTypeFromID(covID) != CovBaseType.EcOverEfLos;
     }
 

@@ -10,7 +10,6 @@ using Ixrerio.Data;
 using Core.Data;
 using Core.Interface.ITables;
 using Ixrerio.Data.Res;
-using Ixrerio.Data.Sys;
 
 namespace Ixrerio.MP.CovLoss.Model {
     /// <summary>
@@ -219,7 +218,7 @@ namespace Ixrerio.MP.CovLoss.Model {
             // counts if the callback has already run by then. A later "not found" answer adds
             // nothing.
             if (!_insertMode) {
-                _covList.ItemExistsAsync(_origDispCovName, ProfileListType.Coverages, (itemExisted => {
+                _covList.ItemExistsAsync(_origDispCovName, ProfileListType.Coverage, (itemExisted => {
                     if (itemExisted)
                         _covList.UpdateItemAsync(_origDispCovName, CoverageName, desc, _covList.Type, (wasUpdated => { }));
                     else
@@ -297,7 +296,7 @@ namespace Ixrerio.MP.CovLoss.Model {
                     // then either warns and leaves the dialog open, or saves and closes.
                     _waitCloseOnAsync = true;
 
-                    _covList.ItemExistsAsync(_coverageName, ProfileListType.Coverages, (itemExisted => {
+                    _covList.ItemExistsAsync(_coverageName, ProfileListType.Coverage, (itemExisted => {
                         if (itemExisted) {
                             _waitCloseOnAsync = false;
                             string displayName = RS.EWD2_COVERAGE;
@@ -310,7 +309,7 @@ namespace Ixrerio.MP.CovLoss.Model {
 
                             // The result is set before closing so that handlers of CloseWindow see
                             // Ok.
-                            _dialogResult = Result.Ok;
+                            _dialogResult = Result.OK;
                             _waitCloseOnAsync = false;
                             CloseWindowFunction();
                         }
@@ -318,7 +317,7 @@ namespace Ixrerio.MP.CovLoss.Model {
                     }));
                 }   else {
                     SaveData();
-                    _dialogResult = Result.Ok;
+                    _dialogResult = Result.OK;
                 }
             }   else {
                 // Nothing changed, so the dialog ends as Cancel even though OK was pressed.

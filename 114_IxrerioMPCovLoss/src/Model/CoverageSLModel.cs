@@ -65,12 +65,12 @@ namespace Ixrerio.MP.CovLoss.Model
     }
 
     /// <summary>
-    /// Fixed-list form. Type is Any, there is no profile list or original name, and the list is
+    /// Fixed-list form. Type is Unknown, there is no profile list or original name, and the list is
     /// read-only, so the add, edit and delete buttons and favourite editing are off.
     /// </summary>
     public CoverageSLModel(List<CoverageData> coverages, EstData estData, List<string> selectedCovs, bool multSelect, IXm8State xm8State, SLFlags flags)
     {
-      ConstructorInitialization(estData, xm8State, ProfileListType.Any, null, null, flags, coverages, selectedCovs, multSelect, true);
+      ConstructorInitialization(estData, xm8State, ProfileListType.Unknown, null, null, flags, coverages, selectedCovs, multSelect, true);
     }
 
     public CoverageSLModel([NotNull] EstData estData, [NotNull] IXm8State state, ProfileListType type, [NotNull] IProfileLists covList,
@@ -116,11 +116,11 @@ namespace Ixrerio.MP.CovLoss.Model
       ShowButtonsPanel = true;
       ShowSearchPanel = true;
       // Multiple row selection is always allowed here. Whether the dialog returns more than one
-      // coverage is decided by the MpDlgSelectMultiple flag.
+      // coverage is decided by the SL_OK_MULTIPLE flag.
       AllowMultipleSelection = true;
       if (multiSelect)
       {
-        Flags |= SLFlags.MpDlgSelectMultiple;
+        Flags |= SLFlags.SL_OK_MULTIPLE;
       }
       RemoveButtons(new List<ButtonController> { OpenButton, ViewButton });
       if (readOnly)
@@ -164,7 +164,7 @@ namespace Ixrerio.MP.CovLoss.Model
       // The selection is refreshed first so the check uses the rows selected now.
       MarkSelection();
 
-      if (SelectedCoverageRows.Count < 1 || (Flags & SLFlags.MpDlgSelectMultiple) == SLFlags.MpDlgSelectMultiple)
+      if (SelectedCoverageRows.Count < 1 || (Flags & SLFlags.SL_OK_MULTIPLE) == SLFlags.SL_OK_MULTIPLE)
       {
         return false;
       }
@@ -181,7 +181,7 @@ namespace Ixrerio.MP.CovLoss.Model
 
       var coverages = ((EstData) EstimateData).Adm.CoverageLossInfo.Coverages;
 
-      CoverageDoc covCheck;
+      Ixrerio.Data.ProjDoc.CoverageDoc covCheck;
       if (coverages.GetFirst(true, out covCheck))
       {
         do
@@ -306,7 +306,7 @@ namespace Ixrerio.MP.CovLoss.Model
 
     private void GetFavoritesList(IEnumerable<CoverageData> returnedCoverages, Action<IEnumerable<SmartListRow>> onGetDataComplete)
     {
-      EstimateData.Xm8Tables.UserProfileData.GetAsync(State.UserCode,UserProfileDataType.FavoriteCoverages, delegate(bool val, byte[] favoriteCoverages)
+      EstimateData.Xm8Tables.UserProfileData.GetAsync(State.UserCode,UserProfileDataType.Coverage, delegate(bool val, byte[] favoriteCoverages)
         {
           var result = new SimpleItemsDoc();
           // The favourites are loaded even if the fetch flag is false. Whether an empty or null
@@ -336,7 +336,7 @@ namespace Ixrerio.MP.CovLoss.Model
         }
       }
 
-      CovList.DeleteItemsIfExistAsync(codesToDelete, ProfileListType.EstCovloss, delegate(ObservableCollection<string> unDeletedCodes, bool anyDeleted)
+      CovList.DeleteItemsIfExistAsync(codesToDelete, ProfileListType.Coverage, delegate(ObservableCollection<string> unDeletedCodes, bool anyDeleted)
         {
           // Coverages the list refuses to delete (estimate-only ones) are taken out of deleteRows,
           // so only rows that were really deleted leave the grid.
@@ -375,7 +375,7 @@ namespace Ixrerio.MP.CovLoss.Model
         // Plain coverages have no options code, so for them the code is null.
         var coverageCode = ((CoverageSLRow) parentRow).CoverageOptionsCode;
 
-        EstimateData.Xm8Tables.UserProfileData.GetAsync(State.UserCode, UserProfileDataType.FavoriteCoverages,
+        EstimateData.Xm8Tables.UserProfileData.GetAsync(State.UserCode, UserProfileDataType.Coverage,
                                                           delegate(bool val, byte[] favoriteCoverages)
                                                             {
                                                               var favCoverages = new SimpleItemsDoc();
@@ -395,7 +395,7 @@ namespace Ixrerio.MP.CovLoss.Model
                                                               byte[] result;
                                                               if (favCoverages.Save(out result, true))
                                                               {
-                                                                EstimateData.Xm8Tables.UserProfileData.AddOrUpdateAsync(null, State.UserCode, UserProfileDataType.FavoriteCoverages, result, null);
+                                                                EstimateData.Xm8Tables.UserProfileData.AddOrUpdateAsync(null, State.UserCode, UserProfileDataType.Coverage, result, null);
                                                               }
                                                             });
 

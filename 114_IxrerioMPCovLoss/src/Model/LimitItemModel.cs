@@ -45,7 +45,7 @@ namespace Ixrerio.MP.CovLoss.Model
 			_coverages = estData.Adm.CoverageLossInfo.Coverages;
 			// If the ID is not found, _coverage stays null and the Coverage getter supplies an
 			// empty CoverageDoc.
-			_coverages.GetByID(covID, ref _coverage);
+			_coverages.GetByID(covID, out _coverage);
 			CoverageID = covID;
 			_isRemoveEnabled = true;
 		}

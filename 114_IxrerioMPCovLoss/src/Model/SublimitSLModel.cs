@@ -42,21 +42,18 @@ namespace Ixrerio.MP.CovLoss.Model
             // list with a totals line and no context menu; the result is OR-ed onto the flags
             // already set.
             Flags = Flags | (State.ProfileCode == "68" && covType == Ixrerio.Data.CovBaseType.Basic 
-                                ? SLFlags.ReadOnly | SLFlags.ShowRecordsTotal | SLFlags.DisableListContextMenu
+                                ? SLFlags.SL_READ_ONLY | SLFlags.ShowRecordsTotal | SLFlags.DisableListContextMenu
                                 : flags);
 
             TblSublimitList = EstData.Xm8Tables.Core.ProfileLists.ConstructFilteredCopy(ProfileLstType);
 
             // construct the coverage column
+            // Core.MP's SmartListColumn has no column picker; IsReadOnly and IsVisible are its read-only and visible.
             CodeColumn = new Core.MP.Model.SmartListColumn("Coverage", RS.COVERAGE, typeof(string))
                 {
-                    ReadOnly = true
+                    IsReadOnly = true
                     ,
-                    ShowInPicker = false
-                    ,
-                    PickerColumn = false
-                    ,
-                    Visible = true
+                    IsVisible = true
                 };
 
             // should be big enough to show full type of loss

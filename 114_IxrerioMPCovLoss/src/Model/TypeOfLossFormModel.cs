@@ -61,7 +61,7 @@ namespace Ixrerio.MP.CovLoss.Model
             if (_insertMode)
             {
                 windowTitle = RS.SYSINFO_ADD;
-                if (_xm8State.IsAvailable(Available.Drg))
+                if (_xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.TypeOfEst))
                     windowTitle += " " + RS.SYSINFO_TYPE_OF_EST_INFO;
                 else
                     windowTitle += " " + RS.SYSINFO_TYPE_OF_LOSS_INFO;
@@ -69,7 +69,7 @@ namespace Ixrerio.MP.CovLoss.Model
             else
             {
                 windowTitle = RS.SYSINFO_EDIT;
-                if (_xm8State.IsAvailable(Available.Drg))
+                if (_xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.TypeOfEst))
                     windowTitle += " " + RS.SYSINFO_TYPE_OF_EST_INFO + " " + RS.SYSINFO_FOR + " " + typeDispCode;
                 else
                     windowTitle += " " + RS.SYSINFO_TYPE_OF_LOSS_INFO + " " + RS.SYSINFO_FOR + " " + typeDispCode;                
@@ -82,7 +82,7 @@ namespace Ixrerio.MP.CovLoss.Model
 
             CbSaveToEstOnlyChecked = _estimateOnly;
 
-            if (_xm8State.IsAvailable(Available.Drg))
+            if (_xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.TypeOfEst))
                 LblTypeText = RS.SYSINFO_TYPE_OF_EST_LBL;
 
             if (_readOnly)
@@ -236,7 +236,7 @@ namespace Ixrerio.MP.CovLoss.Model
         private void Close(bool dialogAccepted)
         {
             DialogAccepted = dialogAccepted;
-            SysAction.RunVoidDelegate(CloseEvent);
+            CloseEvent?.Invoke();
         }
         
         private bool IsChangedFromOrig()
@@ -289,7 +289,7 @@ namespace Ixrerio.MP.CovLoss.Model
             if (string.IsNullOrEmpty(_tbTypeText))
             {
                 // if the user clears the Type field, display an error message.
-                string tolString = _xm8State.IsAvailable(Available.Drg) ? RS.SYSINFO_TYPE_OF_EST_COLUMN : RS.TOL_TOL;
+                string tolString = _xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.TypeOfEst) ? RS.SYSINFO_TYPE_OF_EST_COLUMN : RS.TOL_TOL;
                 string msg = tolString + " " + RS.TOL_EMPTY_FIELD;
 
                 VoidDelegate tbTypeFocus = TbTypeFocus;
@@ -316,7 +316,7 @@ namespace Ixrerio.MP.CovLoss.Model
                         {
                             if (existed)
                             {
-                                string typeText = _xm8State.IsAvailable(Available.Drg) ? (RS.SYSINFO_TYPE_OF_EST_COLUMN + " ") : (RS.TOL_TOL + " ");
+                                string typeText = _xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.TypeOfEst) ? (RS.SYSINFO_TYPE_OF_EST_COLUMN + " ") : (RS.TOL_TOL + " ");
                                 string msg = typeText + RS.TOL_CODE_EXISTS(dispCode);
 
                                 VoidDelegate tbTypeFocus = TbTypeFocus;

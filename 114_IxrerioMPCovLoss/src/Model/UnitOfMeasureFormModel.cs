@@ -129,11 +129,11 @@ namespace Ixrerio.MP.CovLoss.Model
                 return;
             }
             if (_state == State.Add)
-                _pEstDataListTable.AddItemIfNotExistAsync(ListsType.Measure, RealCode, RealDesc, AddResults =>
+                _pEstDataListTable.AddItemIfNotExistAsync(ListsType.Units, RealCode, RealDesc, AddResults =>
                 {
                     switch (AddResults)
                     {
-                        case ListsAddResults.Duplicate:
+                        case ListsAddResults.AlreadyExists:
                             invalidReason = RS.EWD2_UNIT_CODE_EXISTS(RealCode);
 
                             GiveCodeFocus?.Invoke();
@@ -143,12 +143,12 @@ namespace Ixrerio.MP.CovLoss.Model
                             wasValidOnComplete(false, invalidReason);
                             break;
                         // DialogAccepted keeps its prior value here, and no focus is moved.
-                        case ListsAddResults.DBError:
+                        case ListsAddResults.AddError:
                             invalidReason = "Database Error, shouldn't get here";
                             wasValidOnComplete(false, invalidReason);
                             break;
                         // Any result not handled here never calls wasValidOnComplete.
-                        case ListsAddResults.InsertSVH:
+                        case ListsAddResults.Success:
                             DialogAccepted = true;
                             wasValidOnComplete(true, string.Empty);
                             break;

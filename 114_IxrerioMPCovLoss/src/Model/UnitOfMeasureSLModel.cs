@@ -25,7 +25,7 @@ namespace Ixrerio.MP.CovLoss.Model
         /// <param name="defPos">position of the selected item, can be null</param>
         public UnitOfMeasureSLModel(
             ILists estDataList, [CanBeNull] string defPos, [CanBeNull] SLFlags? flags, [NotNull] IXm8State xm8State)
-            : base(SmartListIDEnum.Measure)
+            : base(SmartListIDEnum.XM8UnitOfMeasureID)
         {
             _oldCode = string.Empty;
             _oldDesc = string.Empty;
@@ -38,7 +38,7 @@ namespace Ixrerio.MP.CovLoss.Model
             Pos = xm8State.Translator.UnitCodeToDisplay(defPos);
             // Must run after Pos is set, because InitList builds SelectedKeys from Pos.
             InitList();
-            Flags = flags != null ? flags.Value : SLFlags.None;
+            Flags = flags != null ? flags.Value : SLFlags.SL_NONE;
             // Populates the list container - call to model function
             GetUnitOfMeasureData(RefreshList);
         }
@@ -149,7 +149,7 @@ namespace Ixrerio.MP.CovLoss.Model
         {
             // Rows arrive asynchronously. A null result still calls OnCreateRowsComplete with an
             // empty list, so the list is always refreshed.
-            ListTable.GetSelectionItemsAsync(ListsType.Measure,
+            ListTable.GetSelectionItemsAsync(ListsType.Units,
                 returnedList =>
                 {
                     var UnitOfMeasures = new List<SmartListRow>();
@@ -309,7 +309,7 @@ namespace Ixrerio.MP.CovLoss.Model
                 {
                     var codeForInterface = Xm8State.Translator.UnitCodeFromDisplay(selectedRow.Code);
 
-                    ListTable.DeleteItemAsync(ListsType.Measure, codeForInterface,
+                    ListTable.DeleteItemAsync(ListsType.Units, codeForInterface,
                         deleted =>
                         {
                             if (deleted)
@@ -342,7 +342,7 @@ namespace Ixrerio.MP.CovLoss.Model
             }
 
             // Update unit of measure regardless
-            ListTable.UpdateItemAsync(ListsType.Measure, originalCodeText, newCodeText, newDescText,
+            ListTable.UpdateItemAsync(ListsType.Units, originalCodeText, newCodeText, newDescText,
                 wasUpdated =>
                 {
                     // The match uses the original code, so for an add the row appended above is

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Core.Sys;
 using Core.Sys.ButtonControllers;
-using Core.Sys.MVP;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.MP.ViewModel;
@@ -892,7 +891,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
                 if( _model.GetCoverageOptionsDelimitedString() == _model.CoverageOptionsCodeForEdit && 
                     Coverage.GetDescriptionFromType( _model.CoverageTypeForEdit ) == SelectedCoverageType )
                 {
-                    _model.DialogResult = Core.MP.Model.Result.Ignored;
+                    _model.DialogResult = Core.MP.Model.Result.Ignore;
                     CloseWindow();
                     return;
                 }
@@ -904,7 +903,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
             string desc = ( (int)Coverage.GetTypeFromDescription( SelectedCoverageType ) ).ToString();
             // The duplicate check runs in both modes but is acted on only when adding. In edit
             // mode the option is updated even if the new string already exists.
-            CovList.ItemExistsAsync( coverageDelimitedString, ProfileListType.LossInfo,
+            CovList.ItemExistsAsync( coverageDelimitedString, ProfileListType.Coverage,
                 ( bool itemExisted ) =>
                 {
                     if( itemExisted && _model.InAddMode )
@@ -913,7 +912,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
                         // nothing is written. Callers must check DuplicateAdd to tell this apart
                         // from a real add.
                         _model.DuplicateAdd = true;
-                        _model.DialogResult = Core.MP.Model.Result.Ok;
+                        _model.DialogResult = Core.MP.Model.Result.OK;
                         CloseWindow();
                         return;
                     }
@@ -935,7 +934,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
                             return;
                         } );
                     }
-                    _model.DialogResult = Core.MP.Model.Result.Ok;
+                    _model.DialogResult = Core.MP.Model.Result.OK;
                     CloseWindow();
                     return;
                 } );
@@ -943,7 +942,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
 
         private void OnCancelClicked()
         {
-            _model.DialogResult = Core.MP.Model.Result.Ignored;
+            _model.DialogResult = Core.MP.Model.Result.Ignore;
             CloseWindow();
         }
 

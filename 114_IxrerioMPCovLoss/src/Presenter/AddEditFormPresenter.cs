@@ -1,6 +1,5 @@
 using System;
 using Core.Sys;
-using Core.Sys.MVP;
 using Core.Sys.ButtonControllers;
 using Ixrerio.MP.CovLoss.Model;
 

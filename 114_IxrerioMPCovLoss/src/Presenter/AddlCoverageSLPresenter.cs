@@ -144,7 +144,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
         private void AddButtonClick(object sender, System.EventArgs e)
         {
             var model = new AddCovFormModel(_model.State, _model.AddlCovList,
-                _model.Type);
+                _model.Type, string.Empty, Ixrerio.Data.AdditionalCovType.None, false, false);
 
             var presenter = new AddCovFormPresenter(model);
             presenter.WindowClosedEvent += AddlCoverageAddEditClosed;

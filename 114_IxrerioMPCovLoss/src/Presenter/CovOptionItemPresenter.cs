@@ -105,7 +105,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
 			var model = new SublimitSLModel(EstData,
 			                                EstData.GetSubLimitProfileListType(CoverageID),
 			                                sublimits,
-			                                Feature, SmartListModel.SLFlags.None, EstData.GetCoverageTypeFromID(CoverageID));
+			                                Feature, SmartListModel.SLFlags.SL_NONE, EstData.GetCoverageTypeFromID(CoverageID));
 
 			_sublimitSLPresenter = new SublimitSLPresenter(model);
 			_sublimitSLPresenter.WindowClosedEvent += SublimitClosedFunc;
@@ -146,7 +146,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
 			var model = new AddlCoverageSLModel(EstData.Xm8State,
 			                                    EstData.GetAdditionalCoverageType(CoverageID),
 			                                    coverages,
-			                                    Feature, SmartListModel.SLFlags.None);
+			                                    Feature, SmartListModel.SLFlags.SL_NONE);
 
 			_addlCoverageSLPresenter = new AddlCoverageSLPresenter(model);
 			_addlCoverageSLPresenter.WindowClosedEvent += AddlCovSLFunc;

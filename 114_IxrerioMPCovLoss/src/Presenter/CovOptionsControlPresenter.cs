@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
-using Core.MP.Controls;
 using Core.Sys;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
@@ -78,7 +77,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
 					var subLimit = default(SubLimitDoc);
 
 					// If this sublimit doesn't exist yet, always create it.
-					if ( !subLimitsDoc.GetByID( item.ID, ref subLimit ) ) {
+					if ( !subLimitsDoc.GetByID( item.ID, out subLimit ) ) {
 						var newSubLimitDoc = new SubLimitDoc(item);
 						subLimitsDoc.Add(newSubLimitDoc);
 					} else {

@@ -788,7 +788,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
             {
                 // Blank rows are skipped. GetByID also stops a second doc with an ID that is
                 // already present from being added.
-                if (sublimit.Feature.Length != 0 && !macroSubDoc.GetByID(sublimit.ID, ref macroSublimitDoc))
+                if (sublimit.Feature.Length != 0 && !macroSubDoc.GetByID(sublimit.ID, out macroSublimitDoc))
                 {
                     var macrosub = new SubLimitDoc(sublimit);
                     macroSubDoc.Add(macrosub);

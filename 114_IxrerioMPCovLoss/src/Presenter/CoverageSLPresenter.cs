@@ -89,7 +89,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
                 return;
             }
 
-            _model.DialogResult = Result.Ok;
+            _model.DialogResult = Result.OK;
             OkClicked.RunAction(_model, e);
             CloseWindow();
         }
@@ -206,7 +206,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
 
         private void CoverageAddEditClosed(CoverageModel model)
         {
-            if (model.DialogResult == Result.Ok)
+            if (model.DialogResult == Result.OK)
             {
                 CoverageSLRow? newRow = null;
                 // A confirmed result updates _rowEditing in place only for a plain edit. Duplicate
@@ -245,7 +245,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
 
         private void CoverageOptionsAddEditClosed(AddEditCoverageOptionsModel model)
         {
-            if (model.DialogResult == Result.Ok)
+            if (model.DialogResult == Result.OK)
             {
                 CoverageSLRow? newRow = null;
                 if (!OnDuplicate && _rowEditing is not null)

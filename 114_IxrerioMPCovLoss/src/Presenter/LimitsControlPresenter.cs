@@ -239,7 +239,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
             {
                 if (cov.Name.Length != 0)
                 {
-                    if (!covsDoc.GetByID(cov.ID, ref covDoc))
+                    if (!covsDoc.GetByID(cov.ID, out covDoc))
                     {
                         // A new coverage is added as a copy, so later edits to the working row do
                         // not reach the estimate.

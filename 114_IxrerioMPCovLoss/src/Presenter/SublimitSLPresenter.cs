@@ -70,7 +70,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
         {
         }
 
-        [CanBeNull]
+        [Core.Sys.NoRes.CanBeNull]
         public event Action<string> EventWarningMessage;
 
         public event Action<object, EventArgs> OkClicked;

@@ -113,7 +113,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
 
             // An empty code and description are passed when nothing is selected. Read-only mode
             // opens the list with the READONLY flag.
-            var slPresenter = new TypeOfLossSLPresenter(new TypeOfLossSLModel(selectedTypeOfLossCode, selectedTypeOfLossDesc, _state.Xm8Tables.ProfileData, IsReadOnly ? SmartListModel.SLFlags.READONLY : 0, true, _state));
+            var slPresenter = new TypeOfLossSLPresenter(new TypeOfLossSLModel(selectedTypeOfLossCode, selectedTypeOfLossDesc, _state.Xm8Tables.ProfileData, IsReadOnly ? SmartListModel.SLFlags.SL_READ_ONLY : 0, true, _state));
 
             // When the list closes, the loss types are reloaded, so codes added or edited there
             // show up.

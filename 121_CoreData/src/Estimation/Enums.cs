@@ -191,6 +191,121 @@ namespace Core.Data.Estimation
 		MOM,
 		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
 		Subroom = 38,
+		// Named by 010 (XV), which no version of the enum held; added at the end, no number moved.
+		[System.ComponentModel.Browsable(false)]
+		Attached,
+		[System.ComponentModel.Browsable(false)]
+		AttachedKitchen,
+		[System.ComponentModel.Browsable(false)]
+		AtticAccess,
+		[System.ComponentModel.Browsable(false)]
+		AtticStairs,
+		[System.ComponentModel.Browsable(false)]
+		BAT,
+		[System.ComponentModel.Browsable(false)]
+		BTW,
+		[System.ComponentModel.Browsable(false)]
+		BaseMent,
+		[System.ComponentModel.Browsable(false)]
+		Bath,
+		[System.ComponentModel.Browsable(false)]
+		BathTwo,
+		[System.ComponentModel.Browsable(false)]
+		Bathroom,
+		[System.ComponentModel.Browsable(false)]
+		BedroomFive,
+		[System.ComponentModel.Browsable(false)]
+		BedroomFour,
+		[System.ComponentModel.Browsable(false)]
+		BedroomThree,
+		[System.ComponentModel.Browsable(false)]
+		BedroomTwo,
+		[System.ComponentModel.Browsable(false)]
+		BonusRoom,
+		[System.ComponentModel.Browsable(false)]
+		Car,
+		[System.ComponentModel.Browsable(false)]
+		Closet,
+		[System.ComponentModel.Browsable(false)]
+		DeckAttached,
+		[System.ComponentModel.Browsable(false)]
+		Exterior,
+		[System.ComponentModel.Browsable(false)]
+		ExtraCarport,
+		[System.ComponentModel.Browsable(false)]
+		FamilyRoom,
+		[System.ComponentModel.Browsable(false)]
+		Final,
+		[System.ComponentModel.Browsable(false)]
+		FullBath,
+		[System.ComponentModel.Browsable(false)]
+		Green,
+		[System.ComponentModel.Browsable(false)]
+		InGroundPool,
+		[System.ComponentModel.Browsable(false)]
+		LINEN_CLOSET,
+		[System.ComponentModel.Browsable(false)]
+		Landing,
+		[System.ComponentModel.Browsable(false)]
+		LaundryTwo,
+		[System.ComponentModel.Browsable(false)]
+		LivingRm,
+		[System.ComponentModel.Browsable(false)]
+		LivingRoom,
+		[System.ComponentModel.Browsable(false)]
+		MHSANewKitchen,
+		[System.ComponentModel.Browsable(false)]
+		MasterBath,
+		[System.ComponentModel.Browsable(false)]
+		Mezzanine,
+		[System.ComponentModel.Browsable(false)]
+		MiscGrouping,
+		[System.ComponentModel.Browsable(false)]
+		Office,
+		[System.ComponentModel.Browsable(false)]
+		Other,
+		[System.ComponentModel.Browsable(false)]
+		POOL,
+		[System.ComponentModel.Browsable(false)]
+		POOL_EXIST,
+		[System.ComponentModel.Browsable(false)]
+		PTH,
+		[System.ComponentModel.Browsable(false)]
+		Patio,
+		[System.ComponentModel.Browsable(false)]
+		PoolArea,
+		[System.ComponentModel.Browsable(false)]
+		PorchAttached,
+		[System.ComponentModel.Browsable(false)]
+		QtrBath,
+		[System.ComponentModel.Browsable(false)]
+		Recreation,
+		[System.ComponentModel.Browsable(false)]
+		SPA,
+		[System.ComponentModel.Browsable(false)]
+		SPA_EXIST,
+		[System.ComponentModel.Browsable(false)]
+		STORAGE,
+		[System.ComponentModel.Browsable(false)]
+		Scr,
+		[System.ComponentModel.Browsable(false)]
+		SolariumLanai,
+		[System.ComponentModel.Browsable(false)]
+		Sun,
+		[System.ComponentModel.Browsable(false)]
+		SunroomAttached,
+		[System.ComponentModel.Browsable(false)]
+		SunroomIntegral,
+		[System.ComponentModel.Browsable(false)]
+		Veranda,
+		[System.ComponentModel.Browsable(false)]
+		WIC,
+		[System.ComponentModel.Browsable(false)]
+		WoodDeck,
+		[System.ComponentModel.Browsable(false)]
+		WorkRoom,
+		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+		Normal,
 	}
 
 	/// <summary>
@@ -213,7 +328,9 @@ namespace Core.Data.Estimation
 		/// </summary>
 		SketchNoDim,
 		// Named by 077 (Ixrerio.Busi.EDPL), which no version of the enum held; added at the end, no number moved.
-		Calculations
+		Calculations,
+		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+		User,
 	}
 
 	/// <summary>
@@ -269,6 +386,9 @@ namespace Core.Data.Estimation
 		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
 		CustomSchedule,
 		HOMESITE,
+		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
+		Everdays,
+		BonaFideFlat,
 	}
 
 	/// <summary>

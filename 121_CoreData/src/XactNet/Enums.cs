@@ -286,7 +286,54 @@ namespace Core.Data.XactNet
 		/// <summary>
 		/// This wasn't defined before this point.
 		/// </summary>
-		VersionInfo
+		VersionInfo,
+		// Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+		Abort,
+		BuildData,
+		ClientUninstall,
+		Continue,
+		Continuing,
+		CorrectedCDKey,
+		Done,
+		FileTransferGoodbye,
+		FileTransferSendNext,
+		FileTypeNext,
+		GetSerialNumber,
+		Identify,
+		Inventory,
+		Latch,
+		LatchUpdates,
+		NewKeyCode,
+		NewProducts,
+		OP_CSTA_REQUEST_ADDRESS,
+		OP_CSTA_VALIDATE_ADDRESS,
+		OP_CS_REGISTER,
+		OP_CS_SEND_CONFIRMATION,
+		OP_CS_SIW,
+		OP_EXCHANGE_FILE,
+		OP_EXIT,
+		OP_REQ_REGISTER,
+		OP_RSLT_CSTA_ADDRESS,
+		OP_RSLT_REGISTER,
+		OP_RSLT_SEND_CONFIRMATION,
+		PermGeneralInfo,
+		PostalMatchedPL,
+		ProductFile,
+		ProductList,
+		Punchcard2,
+		REQUEST_UPLOAD_DATA,
+		ReceiptNotification,
+		ReceiveTransmissionComplete,
+		ReceivedOK,
+		SEND_OBJECT,
+		SEND_WAITING_OBJECT,
+		SENT_NOTIFICATION,
+		SENT_NOTIFICATION_WITH_MFN,
+		SendAll,
+		TestAddress,
+		UninstallProduct,
+		Waiver,
+		rqInventory,
 	}
 
 	/// <summary>
@@ -376,7 +423,12 @@ namespace Core.Data.XactNet
 		/// Specifies that installation or upgrade has completed successfully.  There are no other actions that need to be performed
 		/// by the license manager.
 		/// </summary>
-		Finish = 0x0004
+		Finish = 0x0004,
+		// Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
+		Ok = 0x0005,
+		NoUpdate = 0x0006,
+		Failure = 0x0007,
+		InteractiveMode = 0x0008,
 	}
 
 	/// <summary>

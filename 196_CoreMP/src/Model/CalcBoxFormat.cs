@@ -8,6 +8,8 @@ namespace Core.MP.Model
         Text = 0,
         Currency,
         Rate,
-        Number
+        Number,
+        // Named by 067, which no version of the enum held; added at the end, no number moved.
+        F0104
     }
 }

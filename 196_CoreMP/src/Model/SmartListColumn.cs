@@ -57,6 +57,13 @@ namespace Core.MP.Model {
 
     #region Constructor
 
+    /// <summary>
+    /// A sortable, resizable, visible, read-only column, neither groupable nor filterable (what most lists pass).
+    /// </summary>
+    public SmartListColumn(string uniqueName, string displayName, Type type)
+      : this(uniqueName, displayName, type, true, false, false, true, true, true) {
+    }
+
     public SmartListColumn(string uniqueName, string displayName, Type type, bool isSortable, bool isGroupable,
       bool isFilterable, bool isResizable, bool isVisible, bool isReadOnly) {
       // AutoWidth is set first because the Width and FillWidthProportion setters clear it. An

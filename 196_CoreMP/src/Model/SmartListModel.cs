@@ -249,7 +249,12 @@ namespace Core.MP.Model
 
             // Named by 057 (Ixrerio.MP.ProjPLShared), which no version of the enum held; added at the end, no value moved.
             IsEndUserContent = 0x10000000,
-            ChangeColor = 0x20000000
+            ChangeColor = 0x20000000,
+
+            // Named by 114 (Ixrerio.MP.CovLoss), which no version of the enum held; added at the end, no value moved.
+            AllowSameItems = 0x40000000,
+            ShowRecordsTotal = 0x80000000,
+            DisableListContextMenu = 0x100000000
         }
 
 
@@ -269,6 +274,8 @@ namespace Core.MP.Model
             XM8CategoryAllID = 32,
             XM8MacroID = 36,
             XM8PriceNoteID = 37,
+            // The number the other version of the enum (182's Core.UI.WinForms.SmartListIDEnum) gives it.
+            XM8UnitOfMeasureID = 38,
             XM8PriceListFilterID = 40,
             XM8JurisdictionID = 42,
             XM8TypeOfLossID = 48,

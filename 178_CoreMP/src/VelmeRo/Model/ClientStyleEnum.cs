@@ -1,6 +1,5 @@
 using Core.Busi.VelmeRo;
 using Core.Data;
-using Core.Data.ReportData;
 using Core.Data.Res;
 using Core.MP.VelmeRo;
 using Core.Sys;

@@ -23,12 +23,12 @@ namespace Core.MP.VelmeRo.Presenter
             get
             {
                 if (NoVelmeRo)
-                    return ManualRegistrationTypeEnum.NoVelmeRo;
+                    return ManualRegistrationTypeEnum.New;
                 if (EnterCode)
-                    return ManualRegistrationTypeEnum.VelmeRoCode;
+                    return ManualRegistrationTypeEnum.SecurityCode;
                 if (SupportSwapped)
-                    return ManualRegistrationTypeEnum.SupportSwapped;
-                return ManualRegistrationTypeEnum.VelmeRoEmail;
+                    return ManualRegistrationTypeEnum.Swapped;
+                return ManualRegistrationTypeEnum.Existing;
             }
         }
         
@@ -169,29 +169,29 @@ namespace Core.MP.VelmeRo.Presenter
 
         public override void Initialized()
         {
-            // None is treated as the no-registration route.
+            // Unknown is treated as the no-registration route.
             var mrt = _model.ManualRegistrationType;
-            if ( mrt == ManualRegistrationTypeEnum.None )
-                mrt = ManualRegistrationTypeEnum.NoVelmeRo;
+            if ( mrt == ManualRegistrationTypeEnum.Unknown )
+                mrt = ManualRegistrationTypeEnum.New;
 
             switch (mrt)
             {
-                case ManualRegistrationTypeEnum.NoVelmeRo:
+                case ManualRegistrationTypeEnum.New:
                     NoVelmeRo = true;
                     SecurityCode = String.Empty;
                     FocusOnEmail();
                     break;
-                case ManualRegistrationTypeEnum.VelmeRoEmail:
+                case ManualRegistrationTypeEnum.Existing:
                     RecoverVelmeRo = true;
                     EnterEmail = true;
                     FocusOnEmail();
                     break;
-                case ManualRegistrationTypeEnum.VelmeRoCode:
+                case ManualRegistrationTypeEnum.SecurityCode:
                     RecoverVelmeRo = true;
                     EnterCode = true;
                     FocusOnSecurityCode();
                     break;
-                case ManualRegistrationTypeEnum.SupportSwapped:
+                case ManualRegistrationTypeEnum.Swapped:
                     SupportSwapped = true;
                     Email = String.Empty;
                     SecurityCode = String.Empty;

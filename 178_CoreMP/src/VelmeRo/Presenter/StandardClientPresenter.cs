@@ -350,7 +350,7 @@ namespace Core.MP.VelmeRo.Presenter
             }
 		}
 
-        [NotNull]
+        [field: NotNull]
         public event System.ComponentModel.CancelEventHandler QueryStopEvent;
 
 

@@ -21,7 +21,7 @@ namespace Core.MP.XactNet.Model
     private ObservableCollection<XnPlItem> gridItems;
 
     [NotNull]
-    private IXactnetClient xactNetClient; 
+    private IVelmeroClient xactNetClient; 
     #endregion -- Data Members --
 
     #region -- Construction --
@@ -29,7 +29,7 @@ namespace Core.MP.XactNet.Model
     /// RequestForUsers defaults to Both. The status, error log and grid fields stay null until a
     /// caller assigns them, even though they are marked NotNull.
     /// </summary>
-    public XAConnectModel([NotNull] IXactnetClient xactNetClient)
+    public XAConnectModel([NotNull] IVelmeroClient xactNetClient)
     {
       this.XactNetClient = xactNetClient;
       this.RequestForUsers = RequestForUsersEnum.Both;
@@ -94,7 +94,7 @@ namespace Core.MP.XactNet.Model
     public RequestForUsersEnum RequestForUsers { get; set; }
 
     [NotNull]
-    public IXactnetClient XactNetClient
+    public IVelmeroClient XactNetClient
     {
       get
       {

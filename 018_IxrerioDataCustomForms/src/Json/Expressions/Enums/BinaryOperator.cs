@@ -18,5 +18,7 @@ namespace Ixrerio.Data.CustomForms.Json.Expressions.Enums
         Multiply,
         Divide,
         Mod,
+        // Named by 172 (Ixrerio.Busi's ExpressionExtensions), which no version of the enum held; added at the end, no number moved.
+        Starts_With,
     }
 }

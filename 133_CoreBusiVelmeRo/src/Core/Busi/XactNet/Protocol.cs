@@ -3,6 +3,8 @@ using System.Collections.Generic;
 
 using Core.Data;
 using Core.Data.XactNet;
+using Core.Data.VelmeRo;
+using Core.Busi.VelmeRo;
 
 namespace Core.Busi.XactNet
 {
@@ -68,22 +70,22 @@ namespace Core.Busi.XactNet
         /// Logs the last opcode received and builds the exception that matches it. An Error opcode
         /// carries a server error code, and any other opcode counts as unexpected data.
         /// </summary>
-        protected XactNetException UnexpectedOpcodeError(Connection conn)
+        protected VelmeRoException UnexpectedOpcodeError(Connection conn)
         {
             this._mgr.OnLogMessage(string.Format("Unexpected Opcode: {0}", conn.LastOpcode), true, LogLevel.Error);
             if (conn.Opcode == Opcode.Error)
             {
                 // Address errors are saved on the manager before the exception is thrown, so they
                 // remain available after this exchange ends.
-                if (ProtocolManager.IsXactNetAddressError(conn.XactNetError))
+                if (ProtocolManager.IsVelmeRoAddressError(conn.VelmeRoError))
                 {
-                    this._mgr.XactNetAddressError = conn.XactNetError;
+                    this._mgr.VelmeRoAddressError = conn.VelmeRoError;
                 }
                 // The code is read from the control connection, even though the check above was
                 // made on the conn argument.
-                return new XactNetException(ExceptionType.GenericError, this.CtrlConn.XactNetError);
+                return new VelmeRoException(ExceptionType.GenericError, this.CtrlConn.VelmeRoError);
             }
-            return new XactNetException(ExceptionType.UnexpectedData);
+            return new VelmeRoException(ExceptionType.UnexpectedData);
         }
 
         /// <summary>
@@ -91,12 +93,12 @@ namespace Core.Busi.XactNet
         /// lets the step continue. Otherwise it returns an exception for the caller to throw. A
         /// null list allows no errors.
         /// </summary>
-        protected XactNetException TestForException(ExceptionType exceptionType, List<int> allowedErrors)
+        protected VelmeRoException TestForException(ExceptionType exceptionType, List<int> allowedErrors)
         {
             Opcode opcode = this._mgr.CtrlConn.Opcode;
             if (opcode == Opcode.Error)
             {
-                if (allowedErrors != null && allowedErrors.Contains(this._mgr.CtrlConn.XactNetError))
+                if (allowedErrors != null && allowedErrors.Contains(this._mgr.CtrlConn.VelmeRoError))
                 {
                     return null;
                 }
@@ -109,9 +111,9 @@ namespace Core.Busi.XactNet
                         case ExceptionType.Handshake:
                         case ExceptionType.Registration:
                         case ExceptionType.GenericError:
-                            return new XactNetException(exceptionType, this._mgr.CtrlConn.XactNetError);
+                            return new VelmeRoException(exceptionType, this._mgr.CtrlConn.VelmeRoError);
                     }
-                    return new XactNetException(exceptionType);
+                    return new VelmeRoException(exceptionType);
                 }
             }
             // Reached for any opcode other than Error, so the reply is logged and reported as

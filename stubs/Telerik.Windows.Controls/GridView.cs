@@ -1,0 +1,339 @@
+// Stand-ins for Telerik's grid (RadGridView and its columns, rows, cells and events) that Core.UI (109) and
+// Core.UI.WPF (014) name: RadGridView is a plain WPF MultiSelector (DataGrid's own base; DataGrid's Columns,
+// Items and SelectionChanged have other types than Telerik's, which the code names), with only the members
+// that code and XAML use.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using Telerik.Windows.Controls.GridView;
+using Telerik.Windows.Data;
+
+namespace Telerik.Windows.Data
+{
+    /// <summary>The grid's items: the items of its ItemsSource, with change notification.</summary>
+    public class DataItemCollection : ObservableCollection<object> { }
+
+    /// <summary>A sort descriptor.</summary>
+    public interface ISortDescriptor { }
+
+    /// <summary>The grid's sort descriptors.</summary>
+    public class SortDescriptorCollection : ObservableCollection<ISortDescriptor> { }
+
+    /// <summary>A group descriptor.</summary>
+    public interface IGroupDescriptor { }
+
+    /// <summary>The grid's group descriptors.</summary>
+    public class GroupDescriptorCollection : ObservableCollection<IGroupDescriptor> { }
+}
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>The sort state of a column.</summary>
+    public enum SortingState { None = 0, Ascending = 1, Descending = 2 }
+
+    /// <summary>The unit of a GridViewLength.</summary>
+    public enum GridViewLengthUnitType { Auto, Pixel, SizeToCells, SizeToHeader, Star }
+
+    /// <summary>A column width.</summary>
+    public struct GridViewLength
+    {
+        public GridViewLength(double value) : this(value, GridViewLengthUnitType.Pixel) { }
+        public GridViewLength(double value, GridViewLengthUnitType type) : this()
+        {
+            Value = value;
+            UnitType = type;
+            DesiredValue = DisplayValue = type == GridViewLengthUnitType.Pixel ? value : double.NaN;
+        }
+
+        public static GridViewLength Auto { get { return new GridViewLength(1.0, GridViewLengthUnitType.Auto); } }
+        public double Value { get; private set; }
+        public GridViewLengthUnitType UnitType { get; private set; }
+        public double DesiredValue { get; private set; }
+        public double DisplayValue { get; private set; }
+        public bool IsAuto { get { return UnitType == GridViewLengthUnitType.Auto; } }
+        public bool IsStar { get { return UnitType == GridViewLengthUnitType.Star; } }
+        public bool IsAbsolute { get { return UnitType == GridViewLengthUnitType.Pixel; } }
+    }
+
+    /// <summary>Sorts the grid by a column.</summary>
+    public class ColumnSortDescriptor : DependencyObject, ISortDescriptor
+    {
+        public GridViewColumn Column { get; set; }
+        public ListSortDirection SortDirection { get; set; }
+    }
+
+    /// <summary>The columns of a grid.</summary>
+    public class GridViewColumnCollection : ObservableCollection<GridViewColumn> { }
+
+    /// <summary>A grid column: a plain FrameworkContentElement holding the column's settings.</summary>
+    public class GridViewColumn : FrameworkContentElement, INotifyPropertyChanged
+    {
+        public static readonly DependencyProperty HeaderProperty =
+            DependencyProperty.Register("Header", typeof(object), typeof(GridViewColumn));
+        public static readonly DependencyProperty WidthProperty =
+            DependencyProperty.Register("Width", typeof(GridViewLength), typeof(GridViewColumn), new PropertyMetadata(GridViewLength.Auto));
+        public static readonly DependencyProperty IsVisibleProperty =
+            DependencyProperty.Register("IsVisible", typeof(bool), typeof(GridViewColumn), new PropertyMetadata(true));
+        public static readonly DependencyProperty IsReadOnlyProperty =
+            DependencyProperty.Register("IsReadOnly", typeof(bool), typeof(GridViewColumn));
+        public static readonly DependencyProperty SortingStateProperty =
+            DependencyProperty.Register("SortingState", typeof(SortingState), typeof(GridViewColumn));
+        public static readonly DependencyProperty DisplayIndexProperty =
+            DependencyProperty.Register("DisplayIndex", typeof(int), typeof(GridViewColumn), new PropertyMetadata(-1));
+        public static readonly DependencyProperty CellTemplateProperty =
+            DependencyProperty.Register("CellTemplate", typeof(DataTemplate), typeof(GridViewColumn));
+
+        private GridViewDataControl _dataControl;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public object Header { get { return GetValue(HeaderProperty); } set { SetValue(HeaderProperty, value); } }
+        public GridViewLength Width { get { return (GridViewLength)GetValue(WidthProperty); } set { SetValue(WidthProperty, value); } }
+        public bool IsVisible { get { return (bool)GetValue(IsVisibleProperty); } set { SetValue(IsVisibleProperty, value); } }
+        public bool IsReadOnly { get { return (bool)GetValue(IsReadOnlyProperty); } set { SetValue(IsReadOnlyProperty, value); } }
+        public SortingState SortingState { get { return (SortingState)GetValue(SortingStateProperty); } set { SetValue(SortingStateProperty, value); } }
+        public int DisplayIndex { get { return (int)GetValue(DisplayIndexProperty); } set { SetValue(DisplayIndexProperty, value); } }
+        public DataTemplate CellTemplate { get { return (DataTemplate)GetValue(CellTemplateProperty); } set { SetValue(CellTemplateProperty, value); } }
+        public double ActualWidth { get; internal set; }
+        public string UniqueName { get; set; }
+        public string SortMemberPath { get; set; }
+
+        public GridViewDataControl DataControl
+        {
+            get { return _dataControl; }
+            internal set { _dataControl = value; OnPropertyChanged(new PropertyChangedEventArgs("DataControl")); }
+        }
+
+        public virtual FrameworkElement CreateCellElement(GridViewCell cell, object dataItem)
+        {
+            return new ContentPresenter { Content = dataItem, ContentTemplate = CellTemplate };
+        }
+
+        public void Refresh() { }
+
+        protected virtual void OnPropertyChanged(PropertyChangedEventArgs args)
+        {
+            var handler = PropertyChanged;
+            if (handler != null) handler(this, args);
+        }
+    }
+
+    /// <summary>A column bound to a member of the row item.</summary>
+    public class GridViewBoundColumnBase : GridViewColumn
+    {
+        private System.Windows.Data.BindingBase _binding;
+
+        public System.Windows.Data.BindingBase DataMemberBinding
+        {
+            get { return _binding; }
+            set
+            {
+                _binding = value;
+                var b = value as System.Windows.Data.Binding;
+                if (b != null && b.Path != null && SortMemberPath == null) SortMemberPath = b.Path.Path;
+            }
+        }
+
+        public string DataFormatString { get; set; }
+    }
+
+    /// <summary>A bound data column.</summary>
+    public class GridViewDataColumn : GridViewBoundColumnBase { }
+
+    /// <summary>RadGridView: a GridViewDataControl.</summary>
+    public class RadGridView : GridViewDataControl
+    {
+        public static readonly DependencyProperty ShowGroupPanelProperty =
+            DependencyProperty.Register("ShowGroupPanel", typeof(bool), typeof(RadGridView), new PropertyMetadata(true));
+
+        public bool ShowGroupPanel { get { return (bool)GetValue(ShowGroupPanelProperty); } set { SetValue(ShowGroupPanelProperty, value); } }
+    }
+
+    /// <summary>Args of RowActivated.</summary>
+    public class RowEventArgs : RadRoutedEventArgs
+    {
+        public RowEventArgs(RoutedEvent routedEvent, object source, GridViewRowItem row) : base(routedEvent, source) { Row = row; }
+        public GridViewRowItem Row { get; private set; }
+    }
+
+    /// <summary>Args of SelectionChanged.</summary>
+    public class SelectionChangeEventArgs : RadRoutedEventArgs
+    {
+        public SelectionChangeEventArgs(RoutedEvent routedEvent, IList<object> removedItems, IList<object> addedItems) : base(routedEvent)
+        {
+            RemovedItems = removedItems;
+            AddedItems = addedItems;
+        }
+
+        public IList<object> AddedItems { get; private set; }
+        public IList<object> RemovedItems { get; private set; }
+    }
+
+    /// <summary>Args of SelectionChanging.</summary>
+    public class SelectionChangingEventArgs : CancelEventArgs
+    {
+        public SelectionChangingEventArgs(IList<object> removedItems, IList<object> addedItems)
+        {
+            RemovedItems = removedItems;
+            AddedItems = addedItems;
+        }
+
+        public IList<object> AddedItems { get; private set; }
+        public IList<object> RemovedItems { get; private set; }
+    }
+
+    /// <summary>Args of Sorting.</summary>
+    public class GridViewSortingEventArgs : CancelEventArgs
+    {
+        public GridViewSortingEventArgs(GridViewColumn column, SortingState oldSortingState, SortingState newSortingState)
+        {
+            Column = column;
+            OldSortingState = oldSortingState;
+            NewSortingState = newSortingState;
+        }
+
+        public GridViewColumn Column { get; private set; }
+        public SortingState OldSortingState { get; private set; }
+        public SortingState NewSortingState { get; set; }
+        public GridViewDataControl DataControl { get; set; }
+        public bool IsMultipleColumnSorting { get; set; }
+    }
+
+    /// <summary>Args of PreparedCellForEdit.</summary>
+    public class GridViewPreparingCellForEditEventArgs : EventArgs
+    {
+        public GridViewColumn Column { get; set; }
+        public GridViewRowItem Row { get; set; }
+        public FrameworkElement EditingElement { get; set; }
+    }
+
+    /// <summary>Args of CellEditEnded.</summary>
+    public class GridViewCellEditEndedEventArgs : EventArgs
+    {
+        public GridViewCell Cell { get; set; }
+        public FrameworkElement EditingElement { get; set; }
+        public object NewData { get; set; }
+        public object OldData { get; set; }
+    }
+}
+
+namespace Telerik.Windows.Controls.GridView
+{
+    /// <summary>The base of the grid: a plain MultiSelector with Telerik's columns, selection events and sorting.</summary>
+    public class GridViewDataControl : MultiSelector
+    {
+        public static readonly RoutedEvent RowActivatedEvent =
+            EventManager.RegisterRoutedEvent("RowActivated", RoutingStrategy.Bubble, typeof(EventHandler<RowEventArgs>), typeof(GridViewDataControl));
+
+        private readonly GridViewColumnCollection _columns = new GridViewColumnCollection();
+        private readonly DataItemCollection _items = new DataItemCollection();
+
+        public GridViewDataControl()
+        {
+            _columns.CollectionChanged += (s, e) =>
+            {
+                if (e.NewItems != null) foreach (GridViewColumn c in e.NewItems) c.DataControl = this;
+            };
+            base.SelectionChanged += (s, e) =>
+            {
+                var handler = SelectionChanged;
+                if (handler != null)
+                    handler(this, new SelectionChangeEventArgs(null, e.RemovedItems.Cast<object>().ToList(), e.AddedItems.Cast<object>().ToList()));
+            };
+            DependencyPropertyDescriptor.FromProperty(ItemsSourceProperty, typeof(GridViewDataControl))
+                .AddValueChanged(this, (s, e) => OnItemsSourceChanged(null, ItemsSource));
+        }
+
+        public new event EventHandler<SelectionChangeEventArgs> SelectionChanged;
+        public event EventHandler<SelectionChangingEventArgs> SelectionChanging;
+        public event EventHandler<GridViewSortingEventArgs> Sorting;
+        public event EventHandler<GridViewPreparingCellForEditEventArgs> PreparedCellForEdit;
+        public event EventHandler<GridViewCellEditEndedEventArgs> CellEditEnded;
+
+        public event EventHandler<RowEventArgs> RowActivated
+        {
+            add { AddHandler(RowActivatedEvent, value); }
+            remove { RemoveHandler(RowActivatedEvent, value); }
+        }
+
+        public GridViewColumnCollection Columns { get { return _columns; } }
+        public new DataItemCollection Items { get { return _items; } }
+        public SortDescriptorCollection SortDescriptors { get; } = new SortDescriptorCollection();
+        public GroupDescriptorCollection GroupDescriptors { get; } = new GroupDescriptorCollection();
+        public bool AutoGenerateColumns { get; set; }
+        public bool IsReadOnly { get; set; }
+        public IKeyboardCommandProvider KeyboardCommandProvider { get; set; }
+
+        public void Select(IEnumerable items)
+        {
+            foreach (var item in items) SelectedItems.Add(item);
+        }
+
+        protected virtual void OnItemsSourceChanged(object oldValue, object newValue)
+        {
+            _items.Clear();
+            var list = newValue as IEnumerable;
+            if (list != null) foreach (var item in list) _items.Add(item);
+        }
+
+        protected virtual void OnSelectionChanging(SelectionChangingEventArgs args)
+        {
+            var handler = SelectionChanging;
+            if (handler != null) handler(this, args);
+        }
+    }
+
+    /// <summary>Provides the commands that keys run in a grid.</summary>
+    public interface IKeyboardCommandProvider
+    {
+        IEnumerable<ICommand> ProvideCommandsForKey(Key key);
+    }
+
+    /// <summary>The grid's default key handling: no commands of its own.</summary>
+    public class DefaultKeyboardCommandProvider : IKeyboardCommandProvider
+    {
+        public DefaultKeyboardCommandProvider(GridViewDataControl dataControl) { }
+
+        public virtual IEnumerable<ICommand> ProvideCommandsForKey(Key key)
+        {
+            return new List<ICommand>();
+        }
+    }
+
+    /// <summary>A row or header row of the grid: a plain Control.</summary>
+    public class GridViewRowItem : Control
+    {
+        public object Item { get { return DataContext; } }
+    }
+
+    /// <summary>A data row of the grid.</summary>
+    public class GridViewRow : GridViewRowItem
+    {
+        public bool IsSelected { get; set; }
+    }
+
+    /// <summary>A cell of the grid: a plain ContentControl.</summary>
+    public class GridViewCellBase : ContentControl
+    {
+        public GridViewColumn Column { get; set; }
+    }
+
+    /// <summary>A data cell of the grid.</summary>
+    public class GridViewCell : GridViewCellBase
+    {
+        public GridViewRowItem ParentRow { get; set; }
+    }
+
+    /// <summary>A header cell of the grid.</summary>
+    public class GridViewHeaderCell : GridViewCellBase { }
+
+    /// <summary>The grid's scroll viewer: a plain ScrollViewer.</summary>
+    public class GridViewScrollViewer : ScrollViewer { }
+}

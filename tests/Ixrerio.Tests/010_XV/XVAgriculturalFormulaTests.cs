@@ -1,0 +1,48 @@
+using System;
+using Core.Sys;
+using Ixrerio.Busi.EstimateData;
+using XV;
+using Xunit;
+
+namespace Ixrerio.Tests
+{
+    /// <summary>
+    /// The agricultural valuation prices each item of the item hierarchy by evaluating its quantity
+    /// formula with AgrEvalHandler over the building's dimensions and the interview's answers.
+    /// </summary>
+    public class XVAgriculturalFormulaTests
+    {
+        static XVDataAgr Barn(string dimensionedBy)
+        {
+            var agr = new XVDataAgr(new EstData(EstimateBuilder.State()), true);
+            agr.PutLength(40);
+            agr.PutWidth(30);
+            agr.PutHeight(20);
+            agr.PutStoryHeight(12);
+            agr.PutDimensionedBy(dimensionedBy);
+            return agr;
+        }
+
+        [Fact]
+        public void QuantityFormulaReadsDimensionsAndAPercentAnswer()
+        {
+            var input = new ABSymbolTree3Doc();
+            var filter = new ABPairSet();
+            XVData.CreateSectionFilter(filter, "RC");
+            input.SaveAnswer(filter, new ABPair("MTL", 50));
+
+            object quantity = Evaluator.Calculate("L*W*EVH*IV_RC_MTL_PER", new AgrEvalHandler(Barn("LWP"), input));
+
+            // 40 x 30, eave height = story height 12 (dimensioned by LWP), half the roof in metal.
+            Assert.Equal(7200.0, Convert.ToDouble(quantity), 6);
+        }
+
+        [Fact]
+        public void EaveHeightIsTheOverallHeightUnlessDimensionedByLWP()
+        {
+            object eave = Evaluator.Calculate("EVH", new AgrEvalHandler(Barn("LW"), new ABSymbolTree3Doc()));
+
+            Assert.Equal(20.0, Convert.ToDouble(eave), 6);
+        }
+    }
+}
