@@ -68,10 +68,10 @@ namespace Ixrerio.Db.Tables
 				// indexes into this array.
 				Column[] cols = new Column[]
 				{
-					new Column("instance", Column.DataTypeEnum.Int, false, 0, 0),
-					new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Preserve),
-					new Column("name", Column.DataTypeEnum.String, false, dbLengthName, 0, false, true, null, StringCaseEnum.Preserve),
-					new Column("modified", Column.DataTypeEnum.DateTime2, true, 0, 0),
+					new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+					new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Fixed),
+					new Column("name", Column.DataTypeEnum.String, false, dbLengthName, 0, false, true, null, StringCaseEnum.Fixed),
+					new Column("modified", Column.DataTypeEnum.XDateTime, true, 0, 0),
 					Column.XactDocColumn("doc", true, 16777216)
 				};
 

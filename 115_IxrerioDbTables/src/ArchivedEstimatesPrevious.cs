@@ -18,10 +18,10 @@ namespace Ixrerio.Db.Tables
         {
             var columns = new[]
             {
-				new Column("instance", Column.DataTypeEnum.integer, false, 0, 0),
-				new Column("profile", Column.DataTypeEnum.varchar, false, 2, 0, true, true, null, StringCaseEnum.up),
-				new Column("name", Column.DataTypeEnum.varchar, false, 20, 0),
-				new Column("modified", Column.DataTypeEnum.datetime, true, 20, 0),
+				new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+				new Column("profile", Column.DataTypeEnum.String, false, 2, 0, true, true, null, StringCaseEnum.Upper),
+				new Column("name", Column.DataTypeEnum.String, false, 20, 0),
+				new Column("modified", Column.DataTypeEnum.XDateTime, true, 20, 0),
                 Column.BlobColumn("doc", true, 16777216, ".zip", true),
             };
             var uniqueColumns = new[]
@@ -57,12 +57,12 @@ namespace Ixrerio.Db.Tables
             {
                 // Get start and stop keys
                 if (rows.Count > start && start != 0)
-                    whereConditions.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.gt, GetColumnAsString(colName, rows[start])));
+                    whereConditions.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.GreaterThan, GetColumnAsString(colName, rows[start])));
 
                 // When there are no more than stop rows, no upper bound is added and every row
                 // after start is returned.
                 if (rows.Count > stop)
-                    whereConditions.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.lt, GetColumnAsString(colName, rows[stop])));
+                    whereConditions.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.LessThan, GetColumnAsString(colName, rows[stop])));
             }
 
             return GetDataRows(new[] { colName }, whereConditions, orderBy, out rows);

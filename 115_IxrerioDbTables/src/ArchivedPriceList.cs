@@ -47,8 +47,8 @@ namespace Ixrerio.Db.Tables
 			{
 				Column[] cols = new Column[]
 				{
-					new Column("instance", Column.DataTypeEnum.Int, false, 0, 0),
-					new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Preserve),
+					new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+					new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Fixed),
 					new Column("pl_name", Column.DataTypeEnum.String, false, dbLengthName, 0),
 					Column.XactDocColumn("doc", true, 8388608)
 				};
@@ -133,7 +133,7 @@ namespace Ixrerio.Db.Tables
 
 			// A null list means all profiles. An empty list is still passed to EqualsAnyOf.
 			if (profiles != null)
-				where.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.EqualsAnyOf, profiles.ToArray()));
+				where.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.InList, profiles.ToArray()));
 			if (name != null)
 				where.And(new WhereCondition(colName, name));
 
@@ -242,7 +242,7 @@ namespace Ixrerio.Db.Tables
 			{
 				// TooOld errors get their own message; all other errors pass the document's
 				// message through.
-				reason= doc.LastErrorType == XactDocErrorType.TooOld ? RS.IXRERIO_TBL_PL_EXT_MOD(name) : doc.LastErrorMsg;
+				reason= doc.LastErrorType == XactDocErrorType.UnsupportedVersion ? RS.IXRERIO_TBL_PL_EXT_MOD(name) : doc.LastErrorMsg;
 				return false;
 			}
 			// A stored null document gives doc null, even though the call may still succeed.

@@ -27,12 +27,12 @@ namespace Ixrerio.Db.Tables
         {
             var columns = new[]
             {
-                new Column("setup", Column.DataTypeEnum.boolean, false, 0, 0),
-                new Column("file", Column.DataTypeEnum.varchar, false, dbLengthFile, 0, false, true, null, StringCaseEnum.preserve),
-                new Column("priority", Column.DataTypeEnum.integer, false, 0, 0),
-                new Column("directory", Column.DataTypeEnum.varchar, true, dbLengthDirectory, 0),
-                new Column("current", Column.DataTypeEnum.boolean, true, 0, 0),
-                new Column("modified", Column.DataTypeEnum.datetime, true, 0, 0),
+                new Column("setup", Column.DataTypeEnum.Boolean, false, 0, 0),
+                new Column("file", Column.DataTypeEnum.String, false, dbLengthFile, 0, false, true, null, StringCaseEnum.Fixed),
+                new Column("priority", Column.DataTypeEnum.Integer, false, 0, 0),
+                new Column("directory", Column.DataTypeEnum.String, true, dbLengthDirectory, 0),
+                new Column("current", Column.DataTypeEnum.Boolean, true, 0, 0),
+                new Column("modified", Column.DataTypeEnum.XDateTime, true, 0, 0),
             };
             var uniqueColumns = new[]
             {
@@ -85,12 +85,12 @@ namespace Ixrerio.Db.Tables
                         orConditions.Or(new WhereCondition(colFile, file));
                         // SQLLikePhrase is applied to the text before '%' is added, so the
                         // wildcard itself stays active.
-                        orConditions.Or(new WhereCondition(colFile, WhereCondition.CompareTypeEnum.like, SQLLikePhrase(file + '.') + '%'));
+                        orConditions.Or(new WhereCondition(colFile, WhereCondition.CompareTypeEnum.Like, SQLLikePhrase(file + '.') + '%'));
                     }
                     whereConditions.And(orConditions);
                 }
                 else
-                    whereConditions.And(new WhereCondition(colFile, WhereCondition.CompareTypeEnum.inList, files.ToArray()));
+                    whereConditions.And(new WhereCondition(colFile, WhereCondition.CompareTypeEnum.InList, files.ToArray()));
             }
 
             if (priority != -1)
@@ -193,12 +193,12 @@ namespace Ixrerio.Db.Tables
             // and located in the current bm database directory
             var where = new WhereConditions(new WhereCondition(colCurrent, true));
             where.And(new WhereCondition(colSetup, false));
-            where.And(new WhereCondition(colModified, WhereCondition.CompareTypeEnum.lt, olderThan));
+            where.And(new WhereCondition(colModified, WhereCondition.CompareTypeEnum.LessThan, olderThan));
             // The directory must equal currentPath or lie beneath it with either separator, so a
             // sibling such as currentPath plus "2" does not match.
             var whereDir = new WhereConditions(new WhereCondition(colDirectory, currentPath));
-            whereDir.Or(new WhereCondition(colDirectory, WhereCondition.CompareTypeEnum.like, SQLLikePhrase(currentPath + '\\') + '%'));
-            whereDir.Or(new WhereCondition(colDirectory, WhereCondition.CompareTypeEnum.like, SQLLikePhrase(currentPath + '/') + '%'));
+            whereDir.Or(new WhereCondition(colDirectory, WhereCondition.CompareTypeEnum.Like, SQLLikePhrase(currentPath + '\\') + '%'));
+            whereDir.Or(new WhereCondition(colDirectory, WhereCondition.CompareTypeEnum.Like, SQLLikePhrase(currentPath + '/') + '%'));
             where.And(whereDir);
 
             // Do not order by priority because the records are sorted, alphabetically by filename, in the
@@ -216,7 +216,7 @@ namespace Ixrerio.Db.Tables
 
             // The subquery keeps out every file that has any non-setup, non-current record.
             var where = new WhereConditions(new WhereCondition(colSetup, false));
-            where.And(new WhereCondition(colFile, WhereCondition.CompareTypeEnum.notInQuery, this, colFile, setupWhere));
+            where.And(new WhereCondition(WhereCondition.CompareTypeEnum.NotInSubquery, this, setupWhere, new[] { colFile }, new[] { colFile }));
 
             var orderBy = new[]
             {
@@ -258,7 +258,7 @@ namespace Ixrerio.Db.Tables
 				new ColumnValue(colCurrent, false),
 			};
             var whereConditions = GetWhereConditions(false, file, -1);
-            whereConditions.And(new WhereCondition(colPriority, WhereCondition.CompareTypeEnum.ne, priorityToExclude));
+            whereConditions.And(new WhereCondition(colPriority, WhereCondition.CompareTypeEnum.NotEqual, priorityToExclude));
             return Update(columnValues, whereConditions) >= 0;
         }
 
@@ -290,12 +290,41 @@ namespace Ixrerio.Db.Tables
             whereConditions = GetWhereConditions(isSetup, file, -1);
 			// The moved row now has priority 0 and is included here, so it ends up with 1 after
 			// the shift.
-			whereConditions.And(new WhereCondition(colPriority, WhereCondition.CompareTypeEnum.lt, priority));
+			whereConditions.And(new WhereCondition(colPriority, WhereCondition.CompareTypeEnum.LessThan, priority));
 			columnValues = new[]
 			{
-				new ColumnValue(colPriority, new ModifiedColumn(colPriority, ModifiedColumn.ModifyFunctionEnum.add, "1", null)),
+				new ColumnValue(colPriority, new ModifiedColumn(colPriority, ModifiedColumn.ModifyFunctionEnum.Plus, "1", null)),
 			};
 			return Update(columnValues, whereConditions) >= 0;
+        }
+
+        // IBlobFilesBase: the forms without a priority (as 186's BlobFiles has them) match any
+        // priority (-1). The previous layout keeps no blob path table, so there is no stored
+        // current blob path.
+        public bool Exists(bool isSetup, [CanBeNull] string file)
+        {
+            return Exists(isSetup, file, -1);
+        }
+
+        public bool Get(bool isSetup, [NotNull] string file, [CanBeNull] out BlobFileRecord rec)
+        {
+            return Get(isSetup, file, -1, out rec);
+        }
+
+        public bool Update(bool isSetup, [NotNull] string file, [NotNull] BlobFileRecord rec)
+        {
+            return Update(isSetup, file, -1, rec);
+        }
+
+        public bool Delete(bool isSetup, [NotNull] string file)
+        {
+            return Delete(isSetup, file, -1);
+        }
+
+        public bool GetCurrentBlobPath(out string path)
+        {
+            path = null;
+            return false;
         }
     }
 }

@@ -13,11 +13,11 @@ namespace Ixrerio.Db.Tables
         {
 	        var columns = new[]
 		    {
-                new Column("instance", Column.DataTypeEnum.integer, false, 0, 0),
-                new Column("profile", Column.DataTypeEnum.varchar, false, 2, 0, true),
-                new Column("code", Column.DataTypeEnum.varchar, false, 5, 0),
-                new Column("est_only", Column.DataTypeEnum.varchar, false, 1, 0, true),
-                new Column("location", Column.DataTypeEnum.varchar, true, 30, 0),
+                new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+                new Column("profile", Column.DataTypeEnum.String, false, 2, 0, true),
+                new Column("code", Column.DataTypeEnum.String, false, 5, 0),
+                new Column("est_only", Column.DataTypeEnum.String, false, 1, 0, true),
+                new Column("location", Column.DataTypeEnum.String, true, 30, 0),
 		    };
 	        return new TableLayout("claim_units", columns, null);
         }

@@ -22,17 +22,17 @@ namespace Ixrerio.Db.Tables
         {
             var columns = new[]
             {
-                new Column("instance", Column.DataTypeEnum.integer, false, 0, 0),
-                new Column("type", Column.DataTypeEnum.varchar, false, 16, 0),
-                new Column("quickcode", Column.DataTypeEnum.varchar, false, 20, 0),
-                new Column("name", Column.DataTypeEnum.varchar, true, 60, 0),
-                new Column("phone", Column.DataTypeEnum.varchar, true, 26, 0),
-                new Column("street", Column.DataTypeEnum.varchar, true, 40, 0),
-                new Column("city", Column.DataTypeEnum.varchar, true, 30, 0),
-                new Column("state", Column.DataTypeEnum.varchar, true, 30, 0),
-                new Column("postal", Column.DataTypeEnum.varchar, true, 16, 0),
-                new Column("country", Column.DataTypeEnum.varchar, true, 30, 0),
-                new Column("xnetaddr", Column.DataTypeEnum.varchar, true, 40, 0),
+                new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+                new Column("type", Column.DataTypeEnum.String, false, 16, 0),
+                new Column("quickcode", Column.DataTypeEnum.String, false, 20, 0),
+                new Column("name", Column.DataTypeEnum.String, true, 60, 0),
+                new Column("phone", Column.DataTypeEnum.String, true, 26, 0),
+                new Column("street", Column.DataTypeEnum.String, true, 40, 0),
+                new Column("city", Column.DataTypeEnum.String, true, 30, 0),
+                new Column("state", Column.DataTypeEnum.String, true, 30, 0),
+                new Column("postal", Column.DataTypeEnum.String, true, 16, 0),
+                new Column("country", Column.DataTypeEnum.String, true, 30, 0),
+                new Column("xnetaddr", Column.DataTypeEnum.String, true, 40, 0),
                 Column.BlobColumn("doc", true, 1048576, ".zip", true),
             };
             var uniqueColumns = new[]

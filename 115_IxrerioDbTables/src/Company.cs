@@ -180,8 +180,8 @@ namespace Ixrerio.Db.Tables
 				// The query is escaped for LIKE and wrapped in wildcards, so a match anywhere in
 				// the code or name counts.
 				string likeQuery = "%" + SQLLikePhrase(query) + "%";
-				where.Or(new WhereCondition(colCode, WhereCondition.CompareTypeEnum.DataInLike, likeQuery));
-				where.Or(new WhereCondition(colName, WhereCondition.CompareTypeEnum.DataInLike, likeQuery));
+				where.Or(new WhereCondition(colCode, WhereCondition.CompareTypeEnum.Like, likeQuery));
+				where.Or(new WhereCondition(colName, WhereCondition.CompareTypeEnum.Like, likeQuery));
 			}
 			return where;
 		}
@@ -332,6 +332,18 @@ namespace Ixrerio.Db.Tables
 			return GetBlobBytes(colDoc, GetWhereConditions(code), out bytes);
 		}
 
+		/// <summary>
+		/// Reads the company's document into doc (a new one when doc is null); false when the row
+		/// cannot be read or holds no document.
+		/// </summary>
+		public bool SelectDoc<T>(string code, ref T doc) where T : CompanyDoc, new()
+		{
+			if (doc == null)
+				doc = new T();
+			bool isEmpty;
+			return GetDecompressedDoc(colDoc, GetWhereConditions(code), doc, out isEmpty) && !isEmpty;
+		}
+
 		public bool Get(string code, out CompanyRecord record)
 		{
 			record = new CompanyRecord();
@@ -427,10 +439,10 @@ namespace Ixrerio.Db.Tables
 		{
 			switch (orderBy)
 			{
-				case CompanyOrderByEnum.ByName:
+				case CompanyOrderByEnum.Name:
 					return colName;
 
-				case CompanyOrderByEnum.ByQuickcode:
+				case CompanyOrderByEnum.Code:
 					return colCode;
 			}
 			// Unknown sort orders fall back to sorting by code.
@@ -487,10 +499,10 @@ namespace Ixrerio.Db.Tables
 					where = new WhereConditions();
 				}
 				string likeQuery = "%" + SQLLikePhrase(queryParams.SearchString) + "%";
-				WhereConditions query = new WhereConditions(new WhereCondition(colCode, WhereCondition.CompareTypeEnum.DataInLike, likeQuery));
-				query.Or(new WhereCondition(colName, WhereCondition.CompareTypeEnum.DataInLike, likeQuery));
-				query.Or(new WhereCondition(colXactNetAddress, WhereCondition.CompareTypeEnum.DataInLike, likeQuery));
-				query.Or(new WhereCondition(colCity, WhereCondition.CompareTypeEnum.DataInLike, likeQuery));
+				WhereConditions query = new WhereConditions(new WhereCondition(colCode, WhereCondition.CompareTypeEnum.Like, likeQuery));
+				query.Or(new WhereCondition(colName, WhereCondition.CompareTypeEnum.Like, likeQuery));
+				query.Or(new WhereCondition(colXactNetAddress, WhereCondition.CompareTypeEnum.Like, likeQuery));
+				query.Or(new WhereCondition(colCity, WhereCondition.CompareTypeEnum.Like, likeQuery));
 				where.And(query);
 			}
 

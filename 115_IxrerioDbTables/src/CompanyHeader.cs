@@ -65,10 +65,10 @@ namespace Ixrerio.Db.Tables
 			// up to 1048576 bytes.
 			var columns = new[]
 				{
-				new Column("instance", Column.DataTypeEnum.tInt, false),
-				new Column("profile", Column.DataTypeEnum.tString, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Preserve),
-				new Column("code", Column.DataTypeEnum.tString, false, dbLengthCode),
-				new Column("name", Column.DataTypeEnum.tString, true, dbLengthName),
+				new Column("instance", Column.DataTypeEnum.Integer, false),
+				new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Fixed),
+				new Column("code", Column.DataTypeEnum.String, false, dbLengthCode),
+				new Column("name", Column.DataTypeEnum.String, true, dbLengthName),
 								Column.XactDocColumn("data", true, 1048576)
 				};
 			var indexes = new[]
@@ -156,7 +156,7 @@ namespace Ixrerio.Db.Tables
 			// through IN instead, and a null list means no profile restriction.
 			var where = GetFilterConditions(null);
 			if (profiles != null)
-				where.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.In, profiles.ToArray()));
+				where.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.InList, profiles.ToArray()));
 			if (code != null)
 				where.And(new WhereCondition(colCode, code));
 			return where;
@@ -172,7 +172,7 @@ namespace Ixrerio.Db.Tables
 			{
 			var where = GetFilterConditions(null);
 			if (profiles != null)
-				where.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.In, profiles.ToArray()));
+				where.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.InList, profiles.ToArray()));
 			if (!string.IsNullOrEmpty(query))
 				{
 				var search = new WhereConditions();
@@ -203,7 +203,7 @@ namespace Ixrerio.Db.Tables
 			{
 			var where = GetFilterConditions(null);
 			if (profiles != null)
-				where.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.In, profiles.ToArray()));
+				where.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.InList, profiles.ToArray()));
 			if (queryParams != null && !string.IsNullOrEmpty(queryParams.SearchString))
 				{
 				var search = new WhereConditions();
@@ -211,7 +211,7 @@ namespace Ixrerio.Db.Tables
 				// ORed with the text match. A row in one of those profiles then matches even when
 				// its code and name do not contain the text.
 				if (profiles == null && queryParams.ProfilesToSearch != null)
-					search.Or(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.In, queryParams.ProfilesToSearch));
+					search.Or(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.InList, queryParams.ProfilesToSearch));
 				if (!string.IsNullOrEmpty(queryParams.SearchString))
 					{
 					var searchString = "%" + SQLLikePhrase(queryParams.SearchString) + "%";
@@ -364,7 +364,7 @@ namespace Ixrerio.Db.Tables
 				// column.
 				var key = new CompanyHeaderKey(profile ?? "", data.Code);
 				Xm8Tables.CoreTables.InstanceDataTable.AddOrUpdateAsync(null,
-				 InstanceDataType.XMLUpdate_XM8CompanyHeaders, key.ToString(), XWDateTime.ToDb(now), xmlUpdate.Bytes,
+				 InstanceDataType.CompanyHeaderUpdate, key.ToString(), XWDateTime.ToDb(now), xmlUpdate.Bytes,
 				                                    result2 =>
 				                                    	{
 				                                    	});
@@ -415,7 +415,7 @@ namespace Ixrerio.Db.Tables
 				var now = new XWDateTime(true);
 				var key = new CompanyHeaderKey(profile ?? "", code); // profile cannot be <null>, but ...
 				Xm8Tables.CoreTables.InstanceDataTable.AddOrUpdateAsync(null,
-				 InstanceDataType.XMLUpdate_XM8CompanyHeaders, key.ToString(), XWDateTime.ToDb(now), xmlUpdate.Bytes,
+				 InstanceDataType.CompanyHeaderUpdate, key.ToString(), XWDateTime.ToDb(now), xmlUpdate.Bytes,
 				 result2 => {});
 				}
 			return success;
@@ -458,7 +458,7 @@ namespace Ixrerio.Db.Tables
 					var now = new XWDateTime(true);
 					var key = new CompanyHeaderKey(profile, code);
 					Xm8Tables.CoreTables.InstanceDataTable.AddOrUpdateAsync(null,
-							   InstanceDataType.XMLUpdate_XM8CompanyHeaders, key.ToString(), XWDateTime.ToDb(now), xmlUpdate.Bytes,
+							   InstanceDataType.CompanyHeaderUpdate, key.ToString(), XWDateTime.ToDb(now), xmlUpdate.Bytes,
 							   result2 =>
 								   {
 								   });
@@ -504,8 +504,8 @@ namespace Ixrerio.Db.Tables
 			{
 			switch (orderBy)
 				{
-				// Default sorts by profile; any value not listed here sorts by code.
-				case CompanyHeaderOrderByEnum.Default:
+				// Profile (the enum's first member, its default) sorts by profile; any value not listed here sorts by code.
+				case CompanyHeaderOrderByEnum.Profile:
 					return colProfile;
 				case CompanyHeaderOrderByEnum.Name:
 					return colName;
@@ -744,7 +744,7 @@ namespace Ixrerio.Db.Tables
 			{
 			// Check that this row can be changed to its Profile 
 			var preWriteResult = PreWriteChangeProfile(row, out reason);
-			if (preWriteResult != PreWriteResultEnum.Ok)
+			if (preWriteResult != PreWriteResultEnum.Continue)
 				return preWriteResult;
 
 			// Get the blob for this row, we will need it regardless
@@ -753,7 +753,7 @@ namespace Ixrerio.Db.Tables
 			// Check if this blob is partial function
 			var cr1 = new CompanyHeaderDoc();
 			if (!cr1.Load(blob, true))
-				return PreWriteResultEnum.Abort;
+				return PreWriteResultEnum.Fail;
 
 			if (cr1.UpdateImageOnly)
 				{
@@ -779,7 +779,7 @@ namespace Ixrerio.Db.Tables
 						}
 					}
 				}
-			return PreWriteResultEnum.Ok;
+			return PreWriteResultEnum.Continue;
 			}
 
 		#endregion

@@ -30,10 +30,10 @@ namespace Ixrerio.Db.Tables {
 		[NotNull]
 		internal static TableLayout GetLayout () {
 			Column[] columns = new Column[] {
-				new Column ("instance", Column.DataTypeEnum.UnsignedInteger, false, 0, 0),
-				new Column ("profile", Column.DataTypeEnum.AsciiString, false, 2, 0, true, true, null, StringCaseEnum.Lower),
-				new Column ("code", Column.DataTypeEnum.AsciiString, false, 32, 0),
-				new Column ("name", Column.DataTypeEnum.AsciiString, true, 80, 0),
+				new Column ("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+				new Column ("profile", Column.DataTypeEnum.String, false, 2, 0, true, true, null, StringCaseEnum.Unknown),
+				new Column ("code", Column.DataTypeEnum.String, false, 32, 0),
+				new Column ("name", Column.DataTypeEnum.String, true, 80, 0),
 				Column.BlobColumn ("data", true, 1048576, ".zip", true)
 			};
 			Index[] indexes = new Index[] {

@@ -30,8 +30,8 @@ namespace Ixrerio.Db.Tables {
 		internal static TableLayout GetLayout () {
 
 			Column[] columns = new Column[] {
-				new Column ("instance", Column.DataTypeEnum.UnsignedInteger, false, 0, 0),
-				new Column ("version", Column.DataTypeEnum.AsciiString, false, 16, 0, false, true, null, StringCaseEnum.Upper),
+				new Column ("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+				new Column ("version", Column.DataTypeEnum.String, false, 16, 0, false, true, null, StringCaseEnum.Upper),
 				Column.BlobColumn ("doc", true, 2048, ".zip", true)
 			};
 			Index[] indexes = new Index[] {

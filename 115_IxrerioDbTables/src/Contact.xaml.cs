@@ -54,14 +54,14 @@ namespace Ixrerio.Db.Tables
       const bool required = true;
       Column[] columns = {
         #region Column assignments
-        new Column("instance",   Column.DataTypeEnum.Integer),           // instance defined by XactNet company profile
-        new Column("type",       Column.DataTypeEnum.Text,!required,dbLengthType),
-        new Column("quickcode",  Column.DataTypeEnum.Text,!required,dbLengthCode),
-        new Column("name",       Column.DataTypeEnum.Text,required,dbLengthName),
-        new Column("position",   Column.DataTypeEnum.Text,required,dbLengthPosition),
-        new Column("phone",      Column.DataTypeEnum.Text,required,26),
-        new Column("company",    Column.DataTypeEnum.Text,required,dbLengthCode),
-        new Column("xnetaddr",   Column.DataTypeEnum.Text,required,40),
+        new Column("instance",   Column.DataTypeEnum.Integer, false),           // instance defined by XactNet company profile
+        new Column("type",       Column.DataTypeEnum.String,!required,dbLengthType),
+        new Column("quickcode",  Column.DataTypeEnum.String,!required,dbLengthCode),
+        new Column("name",       Column.DataTypeEnum.String,required,dbLengthName),
+        new Column("position",   Column.DataTypeEnum.String,required,dbLengthPosition),
+        new Column("phone",      Column.DataTypeEnum.String,required,26),
+        new Column("company",    Column.DataTypeEnum.String,required,dbLengthCode),
+        new Column("xnetaddr",   Column.DataTypeEnum.String,required,40),
         new Column("doc_type",   Column.DataTypeEnum.Integer,required,-1),
         Column.XactDocColumn("doc",required,1024 * 1024),
         #endregion
@@ -175,7 +175,7 @@ namespace Ixrerio.Db.Tables
     private WhereConditions GetWhereConditions([CanBeNull] ContactTypeEnum type,[CanBeNull] string code) {
       // None means no type filter, so the type clause is left off rather than matching rows whose
       // type is None.
-      var types = (type != ContactTypeEnum.None) ? new[] {type} : null;
+      var types = (type != ContactTypeEnum.Unknown) ? new[] {type} : null;
       return GetWhereConditions(types,code);
     } // GetWhereConditions
     [NotNull]
@@ -207,14 +207,14 @@ namespace Ixrerio.Db.Tables
       return where;
     } // GetSearchWhereConditions    
     private static bool IsFilterSet(ContactTypeEnum type) {
-      return type != ContactTypeEnum.None;
+      return type != ContactTypeEnum.Unknown;
     } // IsFilterSet
     private static int GetPageQueryColumn(ContactOrderByEnum orderBy) {
       switch (orderBy) {
         case ContactOrderByEnum.Name: return colName;
         case ContactOrderByEnum.Code: return colCode;
         // Ordering by Instance sorts on the address column, not on the instance column.
-        case ContactOrderByEnum.Instance: return colXactNetAddress;
+        case ContactOrderByEnum.XactNetAddress: return colXactNetAddress;
         case ContactOrderByEnum.Phone: return colPhone;
         case ContactOrderByEnum.Position: return colPosition;
         case ContactOrderByEnum.Company: return colCompany;
@@ -343,13 +343,13 @@ namespace Ixrerio.Db.Tables
         if (reason) {
           // Record insertion failed because the (instance,type,quickcode) already exists
           // Issue a warning rather than an error:
-          Log.Warning("failed to insert contact:");
-          Log.Warning("  Instance: \"" + Instance + "\"");
-          Log.Warning("      Code: \"" + code     + "\"");
+          Core.Data.Log.WriteLog(Core.Data.LogLevel.Warning, "failed to insert contact:");
+          Core.Data.Log.WriteLog(Core.Data.LogLevel.Warning, "  Instance: \"" + Instance + "\"");
+          Core.Data.Log.WriteLog(Core.Data.LogLevel.Warning, "      Code: \"" + code     + "\"");
         } else {
-          Log.Error("failed to insert contact:");
-          Log.Error("  Instance: \"" + Instance + "\"");
-          Log.Error("      Code: \"" + code     + "\"");
+          Core.Data.Log.WriteLog(Core.Data.LogLevel.Error, "failed to insert contact:");
+          Core.Data.Log.WriteLog(Core.Data.LogLevel.Error, "  Instance: \"" + Instance + "\"");
+          Core.Data.Log.WriteLog(Core.Data.LogLevel.Error, "      Code: \"" + code     + "\"");
         }
       }
       // A duplicate key counts as success, because the contact already exists. Only other failures
@@ -490,7 +490,7 @@ namespace Ixrerio.Db.Tables
       // filter and checks the code across all types.
       return (type == ContactTypeEnum.AuthorityHavingJurisdiction) ? ContactTypeEnum.CommercialOnly
         : (type == ContactTypeEnum.CommercialOnly) ? ContactTypeEnum.AuthorityHavingJurisdiction
-          : ContactTypeEnum.None;
+          : ContactTypeEnum.Unknown;
     } // GetOtherType
 
     [CanBeNull]

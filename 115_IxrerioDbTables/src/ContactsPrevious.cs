@@ -31,15 +31,15 @@ namespace Ixrerio.Db.Tables {
 			// Column order matters: colInstance, colType and colCode index into this array, so
 			// inserting a column before "quickcode" breaks the index.
 			Column[] columns = new Column[] {
-				new Column ("instance", Column.DataTypeEnum.UnsignedInteger, false, 0, 0),
-                new Column ("type", Column.DataTypeEnum.AsciiString, false, 16, 0),
-				new Column ("quickcode", Column.DataTypeEnum.AsciiString, false, 20, 0),
-				new Column ("name", Column.DataTypeEnum.AsciiString, true, 85, 0),
-				new Column ("position", Column.DataTypeEnum.AsciiString, true, 25, 0),
-				new Column ("phone", Column.DataTypeEnum.AsciiString, true, 26, 0),
-				new Column ("company", Column.DataTypeEnum.AsciiString, true, 20, 0),
-				new Column ("xnetaddr", Column.DataTypeEnum.AsciiString, true, 40, 0),
-                new Column ("doc_type", Column.DataTypeEnum.UnsignedInteger, true, -1, 0),
+				new Column ("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+                new Column ("type", Column.DataTypeEnum.String, false, 16, 0),
+				new Column ("quickcode", Column.DataTypeEnum.String, false, 20, 0),
+				new Column ("name", Column.DataTypeEnum.String, true, 85, 0),
+				new Column ("position", Column.DataTypeEnum.String, true, 25, 0),
+				new Column ("phone", Column.DataTypeEnum.String, true, 26, 0),
+				new Column ("company", Column.DataTypeEnum.String, true, 20, 0),
+				new Column ("xnetaddr", Column.DataTypeEnum.String, true, 40, 0),
+                new Column ("doc_type", Column.DataTypeEnum.Integer, true, -1, 0),
 				Column.BlobColumn ("doc", true, 1048576, ".zip", true)
 			};
 			Index[] indexes = new Index[] {

@@ -28,19 +28,19 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns = new Column[]
             {
-                new Column("instance", Column.DataTypeEnum.Int, false),
-                new Column("target", Column.DataTypeEnum.Int, false),
+                new Column("instance", Column.DataTypeEnum.Integer, false),
+                new Column("target", Column.DataTypeEnum.Integer, false),
                 new Column("workstation", Column.DataTypeEnum.String, false, 32),
-                new Column("id", Column.DataTypeEnum.Int, false),
+                new Column("id", Column.DataTypeEnum.Integer, false),
                 new Column("product", Column.DataTypeEnum.String, true, 32),
                 new Column("description", Column.DataTypeEnum.String, true, 80),
-                new Column("version", Column.DataTypeEnum.Int, false),
-                new Column("size", Column.DataTypeEnum.Int, false),
+                new Column("version", Column.DataTypeEnum.Integer, false),
+                new Column("size", Column.DataTypeEnum.Integer, false),
                 new Column("info", Column.DataTypeEnum.String, true, 1024),
-                new Column("status", Column.DataTypeEnum.Int, false),
+                new Column("status", Column.DataTypeEnum.Integer, false),
                 new Column("intended_profiles", Column.DataTypeEnum.String, true, 512),
                 new Column("completed_profiles", Column.DataTypeEnum.String, true, 512),
-                new Column("type", Column.DataTypeEnum.Int, true),
+                new Column("type", Column.DataTypeEnum.Integer, true),
                 Column.BlobColumn("ini_file", true, 4096, string.Empty, false)
             };
 
@@ -93,7 +93,7 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns = new Column[]
             {
-                new Column("instance", Column.DataTypeEnum.Int, false),
+                new Column("instance", Column.DataTypeEnum.Integer, false),
                 new Column("name", Column.DataTypeEnum.String, false, 32),
                 new Column("type", Column.DataTypeEnum.String, true, 1, 0, true),
                 new Column("description", Column.DataTypeEnum.String, true, 512)
@@ -182,7 +182,7 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns = new Column[]
 	        {
-                new Column("instance", Column.DataTypeEnum.Int, false),
+                new Column("instance", Column.DataTypeEnum.Integer, false),
                 new Column("type", Column.DataTypeEnum.String, false, 16, 0, false, true),
                 new Column("code", Column.DataTypeEnum.String, false, 64),
                 new Column("description", Column.DataTypeEnum.String, true, 256),
@@ -224,14 +224,14 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns = new Column[]
             {
-                new Column("instance", Column.DataTypeEnum.Int, false),
-                new Column("id", Column.DataTypeEnum.Int, false),
+                new Column("instance", Column.DataTypeEnum.Integer, false),
+                new Column("id", Column.DataTypeEnum.Integer, false),
                 new Column("obj_type", Column.DataTypeEnum.String, true, 3),
                 new Column("obj_name", Column.DataTypeEnum.String, true, 64),
-                new Column("lock_type", Column.DataTypeEnum.Int, false),
+                new Column("lock_type", Column.DataTypeEnum.Integer, false),
                 new Column("owner", Column.DataTypeEnum.String, true, 256, 0, false, true),
-                new Column("count", Column.DataTypeEnum.Int, false),
-                new Column("product", Column.DataTypeEnum.Int, false),
+                new Column("count", Column.DataTypeEnum.Integer, false),
+                new Column("product", Column.DataTypeEnum.Integer, false),
                 new Column("process", Column.DataTypeEnum.String, true, 40, 0, false, true),
                 new Column("comp_name", Column.DataTypeEnum.String, true, 256, 0, false, true),
                 new Column("last_access", Column.DataTypeEnum.DateTime, false, 20)
@@ -295,7 +295,7 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns = new Column[]
             {
-                new Column("instance", Column.DataTypeEnum.Int, false),
+                new Column("instance", Column.DataTypeEnum.Integer, false),
                 new Column("name", Column.DataTypeEnum.String, false, 30),
                 new Column("description", Column.DataTypeEnum.String, true, 60),
                 Column.BlobColumn("macro", true, 262144, ".zip", true),
@@ -324,7 +324,7 @@ namespace Ixrerio.Db.Tables
         /// Layout version 2 adds the "type" column to existing tables; the data pass has nothing to
         /// do for that version.
         /// </summary>
-        public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, [CanBeNull] out string reason)
+        public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, [CanBeNull] out string reason)
         {
             switch (layoutVersion)
             {
@@ -356,7 +356,7 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns = new Column[]
             {
-                new Column("instance", Column.DataTypeEnum.Int, false),
+                new Column("instance", Column.DataTypeEnum.Integer, false),
                 new Column("name", Column.DataTypeEnum.String, false, 60),
                 new Column("address", Column.DataTypeEnum.String, true, 110),
                 new Column("website", Column.DataTypeEnum.String, true, 60)
@@ -390,7 +390,7 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns = new Column[]
             {
-                new Column("instance", Column.DataTypeEnum.Int, false),
+                new Column("instance", Column.DataTypeEnum.Integer, false),
                 new Column("name", Column.DataTypeEnum.String, false, 12),
                 new Column("description", Column.DataTypeEnum.String, true, 58),
                 new Column("text", Column.DataTypeEnum.String, true, 2048)
@@ -426,7 +426,7 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns = new Column[]
             {
-                new Column("instance", Column.DataTypeEnum.Int, false),
+                new Column("instance", Column.DataTypeEnum.Integer, false),
                 new Column("userid", Column.DataTypeEnum.String, false, 256),
                 new Column("name", Column.DataTypeEnum.String, false, 12),
                 new Column("inbox", Column.DataTypeEnum.Boolean, false),
@@ -434,7 +434,7 @@ namespace Ixrerio.Db.Tables
                 new Column("to_", Column.DataTypeEnum.String, true, 40),
                 new Column("subject", Column.DataTypeEnum.String, true, 58),
                 new Column("date_", Column.DataTypeEnum.DateTime, false, 20),
-                new Column("status", Column.DataTypeEnum.Int, false, 1),
+                new Column("status", Column.DataTypeEnum.Integer, false, 1),
                 new Column("message", Column.DataTypeEnum.String, true, 2048),
                 Column.BlobColumn("data", true, 33554432, ".zip", false)
             };
@@ -481,7 +481,7 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns = new Column[]
             {
-                new Column("instance", Column.DataTypeEnum.Int, false),
+                new Column("instance", Column.DataTypeEnum.Integer, false),
                 new Column("profile", Column.DataTypeEnum.String, false, 2, 0, true, true, null, StringCaseEnum.Upper),
                 new Column("name", Column.DataTypeEnum.String, false, 32),
                 Column.BlobColumn("text", true, 32768, ".rtf", true)
@@ -517,8 +517,8 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns = new Column[]
             {
-                new Column("instance", Column.DataTypeEnum.Int, false),
-                new Column("order_", Column.DataTypeEnum.Int, false),
+                new Column("instance", Column.DataTypeEnum.Integer, false),
+                new Column("order_", Column.DataTypeEnum.Integer, false),
                 new Column("name", Column.DataTypeEnum.String, false, 32),
                 new Column("instructions", Column.DataTypeEnum.String, true, 660)
             };
@@ -575,7 +575,7 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns = new Column[]
             {
-                new Column("instance", Column.DataTypeEnum.Int, false),
+                new Column("instance", Column.DataTypeEnum.Integer, false),
                 new Column("profile", Column.DataTypeEnum.String, false, 2, 0, true, true, null, StringCaseEnum.Upper),
                 new Column("name", Column.DataTypeEnum.String, false, 12),
                 new Column("description", Column.DataTypeEnum.String, true, 40),
@@ -608,7 +608,7 @@ namespace Ixrerio.Db.Tables
         /// Nothing else changes before version 14, so every other version reports success with no
         /// reason.
         /// </summary>
-        public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, [CanBeNull] out string reason)
+        public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, [CanBeNull] out string reason)
         {
             reason = null;
             switch (layoutVersion)
@@ -751,11 +751,11 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns = new Column[]
             {
-                new Column("instance", Column.DataTypeEnum.Int, false),
+                new Column("instance", Column.DataTypeEnum.Integer, false),
                 new Column("profile", Column.DataTypeEnum.String, false, 2, 0, true, true, null, StringCaseEnum.Upper),
                 new Column("code", Column.DataTypeEnum.String, false, 25),
                 new Column("state", Column.DataTypeEnum.String, false, 2, 0, true),
-                new Column("country", Column.DataTypeEnum.Int, false, 3),
+                new Column("country", Column.DataTypeEnum.Integer, false, 3),
                 Column.BlobColumn("doc", true, 32768, ".zip", true),
                 new Column("link", Column.DataTypeEnum.Boolean, false, -1),
                 new Column("type", Column.DataTypeEnum.String, false, 32)
@@ -797,10 +797,10 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns = new Column[]
             {
-                new Column("phase_id", Column.DataTypeEnum.Int, false),
+                new Column("phase_id", Column.DataTypeEnum.Integer, false),
                 new Column("description", Column.DataTypeEnum.String, true, 40),
                 new Column("preds", Column.DataTypeEnum.String, true, 64),
-                new Column("base_instance", Column.DataTypeEnum.Int, false, 0, 0, false, false, "0")
+                new Column("base_instance", Column.DataTypeEnum.Integer, false, 0, 0, false, false, "0")
             };
 
             // Keyed by base_instance, not instance; base_instance defaults to "0".

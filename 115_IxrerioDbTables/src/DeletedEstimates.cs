@@ -56,18 +56,18 @@ namespace Ixrerio.Db.Tables
             var columns = new[]
             {
                 new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0, false, true),
-                new Column("project_id", Column.DataTypeEnum.Char, false, 40, 0, false, true),
+                new Column("project_id", Column.DataTypeEnum.String, false, 40, 0, false, true),
                 new Column("date_deleted", Column.DataTypeEnum.DateTime, false, 0, 0, false, true),
-                new Column("deleted_by", Column.DataTypeEnum.Char, true, 256, 0, false, true, null, StringCaseEnum.Upper, false),
-                new Column("profile", Column.DataTypeEnum.Char, false, CoreTables.dbLengthProfile, 0, CoreTables.dbFixedProfileLength, true, null, StringCaseEnum.Upper, false),
+                new Column("deleted_by", Column.DataTypeEnum.String, true, 256, 0, false, true, null, StringCaseEnum.Upper, false),
+                new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, CoreTables.dbFixedProfileLength, true, null, StringCaseEnum.Upper, false),
                 
-                new Column("project_name", Column.DataTypeEnum.Char, false, 20, 0, false, true, null, StringCaseEnum.Upper, false),
-                new Column("insured_name", Column.DataTypeEnum.Char, true, 160, 0, false, true),
-                new Column("claim_number", Column.DataTypeEnum.Char, true, 40, 0, false, true),
+                new Column("project_name", Column.DataTypeEnum.String, false, 20, 0, false, true, null, StringCaseEnum.Upper, false),
+                new Column("insured_name", Column.DataTypeEnum.String, true, 160, 0, false, true),
+                new Column("claim_number", Column.DataTypeEnum.String, true, 40, 0, false, true),
                 new Column("project_status", Column.DataTypeEnum.Integer, true, -1, 0, false, true),
                 new Column("total_line_items", Column.DataTypeEnum.Integer, true, -1, 0, false, true),
                 new Column("grand_total", Column.DataTypeEnum.Double, true, -1, 0, false, true),
-                new Column("owner", Column.DataTypeEnum.Char, true, 256, 0, false, true, null, StringCaseEnum.Upper, false),
+                new Column("owner", Column.DataTypeEnum.String, true, 256, 0, false, true, null, StringCaseEnum.Upper, false),
                 new Column("last_modified", Column.DataTypeEnum.DateTime, true, 0, 0, false, true)
             };
             // i0 is the record key (instance, project id, deletion time), so the same project can
@@ -179,7 +179,7 @@ namespace Ixrerio.Db.Tables
             item.ProjectName = GetColumnAsString(colProjectName, row);
             item.InsuredName = GetColumnAsString(colInsuredName, row);
             item.ClaimNumber = GetColumnAsString(colClaimNumber, row);
-            item.ProjectStatus = (ProjectStatus)GetColumnAsInteger(colProjectStatus, row);
+            item.ProjectStatus = (Jalterel.Core.Project.ProjectStatus)GetColumnAsInteger(colProjectStatus, row);
             item.TotalLineItems = GetColumnAsInteger(colTotalLineItems, row);
             item.GrandTotal = GetColumnAsDouble(colGrandTotal, row);
             item.Owner = GetColumnAsString(colOwner, row);
@@ -300,7 +300,7 @@ namespace Ixrerio.Db.Tables
 
             // The total count is taken with a second query after the page is read, and is written
             // back into the caller's parameters object.
-            queryParams.TotalRows = Count(where);
+            queryParams.TotalRows = Count(where, -1);
             return RowsToItems(rows);
         }
 
@@ -312,7 +312,7 @@ namespace Ixrerio.Db.Tables
             // Every order choice sorts by deletion time; only the direction comes from the caller.
             switch (queryParams.OrderBy)
             {
-                case DeletedEstimateOrderByEnum.DateDeleted:
+                case DeletedEstimateOrderByEnum.Timestamp:
                     orderBy = new[] { new OrderBy(DeletedEstimates.colTimestamp, queryParams.Descending) };
                     break;
                 default:

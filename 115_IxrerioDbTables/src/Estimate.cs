@@ -89,29 +89,29 @@ namespace Ixrerio.Db.Tables
             const string name = "estimates";
             var columns = new[]
                 {
-					new Column("instance", Column.DataTypeEnum.Int, false, 0, 0),
-					new Column("profile"                                                              , Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true , true     , null, StringCaseEnum.Lower),
-					new Column("user_code"                                                            , Column.DataTypeEnum.String, true , 256                       , 0, false, true     , null, StringCaseEnum.Lower),
-                    new Column("name", Column.DataTypeEnum.String, false, dbLengthName, 0, false, true, null, StringCaseEnum.Lower),
-					new Column("est_type"                                                             , Column.DataTypeEnum.Int   , true , -1                        , 0),
-					new Column("status"                                                               , Column.DataTypeEnum.Int   , true , -1                        , 0),
+					new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+					new Column("profile"                                                              , Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true , true     , null, StringCaseEnum.Unknown),
+					new Column("user_code"                                                            , Column.DataTypeEnum.String, true , 256                       , 0, false, true     , null, StringCaseEnum.Unknown),
+                    new Column("name", Column.DataTypeEnum.String, false, dbLengthName, 0, false, true, null, StringCaseEnum.Unknown),
+					new Column("est_type"                                                             , Column.DataTypeEnum.Integer   , true , -1                        , 0),
+					new Column("status"                                                               , Column.DataTypeEnum.Integer   , true , -1                        , 0),
                     new Column("asgn_name", Column.DataTypeEnum.String, true, dbLengthAsgnName, 0),
-					new Column("created"                                                              , Column.DataTypeEnum.Date  , true , 0                         , 0),
-					new Column("modified"                                                             , Column.DataTypeEnum.Date  , true , 0                         , 0),
+					new Column("created"                                                              , Column.DataTypeEnum.XDateTime  , true , 0                         , 0),
+					new Column("modified"                                                             , Column.DataTypeEnum.XDateTime  , true , 0                         , 0),
                     new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc, 0),
                     new Column("valuation_code", Column.DataTypeEnum.String, true, dbLengthName, 0),
                     new Column("xactinfo_code", Column.DataTypeEnum.String, true, dbLengthName, 0),
                     new Column("profile_company", Column.DataTypeEnum.String, true, dbLengthProfileCompany, 0),
                     new Column("extra", Column.DataTypeEnum.String, true, dbLengthExtra, 0),
                     new Column("extra2", Column.DataTypeEnum.String, true, dbLengthExtra, 0),
-                    new Column("rec_modified", Column.DataTypeEnum.Bool, true, -1, 0),
+                    new Column("rec_modified", Column.DataTypeEnum.Boolean, true, -1, 0),
 					Column.XactDocColumn("doc", true, 16777216),
                     new Column("xn_id", Column.DataTypeEnum.String, true, dbLengthXnID, 0),
-                    new Column("opened", Column.DataTypeEnum.Bool, true, -1, 0),
-                    new Column("grand_total", Column.DataTypeEnum.Money, true, -1, 0),
+                    new Column("opened", Column.DataTypeEnum.Boolean, true, -1, 0),
+                    new Column("grand_total", Column.DataTypeEnum.Decimal, true, -1, 0),
                     new Column("proj_id", Column.DataTypeEnum.String, true, dbLengthProjectID, 0),
                     new Column("orig_proj_id", Column.DataTypeEnum.String, true, dbLengthProjectID, 0),
-                    new Column("total_line_items", Column.DataTypeEnum.Int, true, -1, 0),
+                    new Column("total_line_items", Column.DataTypeEnum.Integer, true, -1, 0),
                     new Column("record", Column.DataTypeEnum.String, true, -1, 0),
                     new Column("other", Column.DataTypeEnum.String, true, -1, 0),
                     new Column("xn_id2", Column.DataTypeEnum.String, true, dbLengthXnID, 0),
@@ -152,7 +152,7 @@ namespace Ixrerio.Db.Tables
         {
             // Only Ixrerio builds on Sqlite and non-Ixrerio builds get a blob storage path and BlobFiles.
             // Ixrerio on any other driver leaves both unset.
-            if (BuildType.Product == BuildProductEnum.Ixrerio && _driver != Server.DriverEnum.Sqlite)
+            if (BuildType.Product == BuildProductEnum.Jalterel && _driver != DriverEnum.SQLite)
             {
                 return;
             }
@@ -349,24 +349,24 @@ namespace Ixrerio.Db.Tables
                 WhereConditions estimateWhere = null;
                 if (filterDoc.Estimates)
                 {
-                    estimateWhere = new WhereConditions(new WhereCondition(colEstType, (int)ProjectType.Estimate));
+                    estimateWhere = new WhereConditions(new WhereCondition(colEstType, (int)ProjectType.Standard));
                     // Estimates without assignments are the estimate rows whose assignment name is
                     // empty.
                     if (!filterDoc.Assignments)
                     {
-                        estimateWhere.And(new WhereCondition(colAsgnName, WhereCondition.CompareTypeEnum.Eq, ""));
+                        estimateWhere.And(new WhereCondition(colAsgnName, WhereCondition.CompareTypeEnum.Equal, ""));
                     }
                 }
                 else if (filterDoc.Assignments)
                 {
                     // Assignments alone means estimate rows that have a non-empty assignment name.
-                    estimateWhere = new WhereConditions(new WhereCondition(colEstType, (int)ProjectType.Estimate));
-                    estimateWhere.And(new WhereCondition(colAsgnName, WhereCondition.CompareTypeEnum.Ne, ""));
+                    estimateWhere = new WhereConditions(new WhereCondition(colEstType, (int)ProjectType.Standard));
+                    estimateWhere.And(new WhereCondition(colAsgnName, WhereCondition.CompareTypeEnum.NotEqual, ""));
                 }
 
                 if (typeList.Count > 0)
                 {
-                    var whereHelper = new WhereCondition(colEstType, WhereCondition.CompareTypeEnum.In, typeList.ToArray());
+                    var whereHelper = new WhereCondition(colEstType, WhereCondition.CompareTypeEnum.InList, typeList.ToArray());
                     if (estimateWhere != null)
                     {
                         // The selected estimate kinds or any other selected type. The OR is
@@ -398,22 +398,22 @@ namespace Ixrerio.Db.Tables
                 string fr = XWDateTime.ToDb(filterToDate);
                 string to = XWDateTime.ToDb(filterFromDate);
 
-                var condition1 = new WhereConditions(new WhereCondition(colCreated, WhereCondition.CompareTypeEnum.Le, fr));
-                condition1.And(new WhereCondition(colCreated, WhereCondition.CompareTypeEnum.Ge, to));
+                var condition1 = new WhereConditions(new WhereCondition(colCreated, WhereCondition.CompareTypeEnum.LessThanOrEqual, fr));
+                condition1.And(new WhereCondition(colCreated, WhereCondition.CompareTypeEnum.GreaterThanOrEqual, to));
                 where.And(condition1);
             }
             else if (!fromDate.IsEmpty)
             {
                 string fr = XWDateTime.ToDb(filterToDate);
 
-                var condition1 = new WhereConditions(new WhereCondition(colCreated, WhereCondition.CompareTypeEnum.Le, fr));
+                var condition1 = new WhereConditions(new WhereCondition(colCreated, WhereCondition.CompareTypeEnum.LessThanOrEqual, fr));
                 where.And(condition1);
             }
             else if (!toDate.IsEmpty)
             {
                 string to = XWDateTime.ToDb(filterFromDate);
 
-                var condition1 = new WhereConditions(new WhereCondition(colCreated, WhereCondition.CompareTypeEnum.Ge, to));
+                var condition1 = new WhereConditions(new WhereCondition(colCreated, WhereCondition.CompareTypeEnum.GreaterThanOrEqual, to));
                 where.And(condition1);
             }
 
@@ -427,9 +427,9 @@ namespace Ixrerio.Db.Tables
                 // 1 gives local midnight today, and NumDays 3 gives midnight two days ago. That
                 // instant is converted to UTC before it is compared with created.
                 date = date.Subtract(new TimeSpan(numDays - 1, date.Hour, date.Minute, date.Second, date.Millisecond));
-                var gmTime = new XWDateTime(TimeZoneInfo.ConvertTimeToUtc(date, tzi), SaveFormat.DbFormat);
+                var gmTime = new XWDateTime(TimeZoneInfo.ConvertTimeToUtc(date, tzi), SaveFormat.DateTime);
 
-                var condition1 = new WhereConditions(new WhereCondition(colCreated, WhereCondition.CompareTypeEnum.Ge, XWDateTime.ToDb(gmTime)));
+                var condition1 = new WhereConditions(new WhereCondition(colCreated, WhereCondition.CompareTypeEnum.GreaterThanOrEqual, XWDateTime.ToDb(gmTime)));
                 where.And(condition1);
             }
 
@@ -438,7 +438,7 @@ namespace Ixrerio.Db.Tables
                 var statuses = filterDoc.GetIncludedStatuses();
                 if (statuses.Length > 0)
                 {
-                    where.And(new WhereConditions(new WhereCondition(colStatus, WhereCondition.CompareTypeEnum.In, statuses)));
+                    where.And(new WhereConditions(new WhereCondition(colStatus, WhereCondition.CompareTypeEnum.InList, statuses)));
                 }
             }
 
@@ -446,33 +446,33 @@ namespace Ixrerio.Db.Tables
             // profile takes precedence over the profile list.
             if (filterDoc.IsCurrentUser && Xm8Tables != null)
             {
-                where.And(new WhereConditions(new WhereCondition(colUser, WhereCondition.CompareTypeEnum.In, new[] { Xm8Tables.CoreTables.Locks.DefaultOwner })));
+                where.And(new WhereConditions(new WhereCondition(colUser, WhereCondition.CompareTypeEnum.InList, new[] { Xm8Tables.CoreTables.Locks.DefaultOwner })));
             }
             else
             {
                 var users = filterDoc.GetUsers();
                 if ((filterDoc.AllUsers == false) && (users.Length > 0))
                 {
-                    where.And(new WhereConditions(new WhereCondition(colUser, WhereCondition.CompareTypeEnum.In, users)));
+                    where.And(new WhereConditions(new WhereCondition(colUser, WhereCondition.CompareTypeEnum.InList, users)));
                 }
             }
 
             if (filterDoc.CurrentProfile && _profile != null)
             {
-                where.And(new WhereConditions(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.In, new[] { _profile })));
+                where.And(new WhereConditions(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.InList, new[] { _profile })));
             }
             else
             {
                 var profiles = filterDoc.GetProfiles();
                 if (!filterDoc.AllProfiles && (profiles.Length > 0))
                 {
-                    where.And(new WhereConditions(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.In, profiles)));
+                    where.And(new WhereConditions(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.InList, profiles)));
                 }
             }
 
             if (filterDoc.ExcludeQRAssignments)
             {
-                where.And(new WhereCondition(colAsgnName, WhereCondition.CompareTypeEnum.Ne, "QR"));
+                where.And(new WhereCondition(colAsgnName, WhereCondition.CompareTypeEnum.NotEqual, "QR"));
             }
 
             // If the filtering has resulted in a nil where, you must replace it with a condition that is always
@@ -500,20 +500,20 @@ namespace Ixrerio.Db.Tables
 
             switch (filterDoc.FilterType)
             {
-                case ProjFilterTypeEnum.Project:
+                case ProjFilterTypeEnum.ProjectName:
                     where.And(GetSearchWhereForProject(text));
                     break;
-                case ProjFilterTypeEnum.Claim:
+                case ProjFilterTypeEnum.ClaimNumber:
                     where.And(GetSearchWhereForClaim(text));
                     break;
-                case ProjFilterTypeEnum.Insured:
+                case ProjFilterTypeEnum.InsuredName:
                     where.And(GetSearchWhereForInsured(text));
                     break;
-                case ProjFilterTypeEnum.Phone:
+                case ProjFilterTypeEnum.HomePhone:
                     where.And(GetSearchWhereForPhone(text));
                     break;
                 // All means a match on any one of project name, claim, insured or phone.
-                case ProjFilterTypeEnum.All:
+                case ProjFilterTypeEnum.AllProjects:
                     var searchWhere = new WhereConditions(GetSearchWhereForProject(text));
                     searchWhere.Or(GetSearchWhereForClaim(text));
                     searchWhere.Or(GetSearchWhereForInsured(text));
@@ -539,7 +539,7 @@ namespace Ixrerio.Db.Tables
             var text = "%" + SQLLikePhrase(searchText.Trim()) + "%";
             // In Ixrerio builds, dashes are stripped from the stored claim value before matching, so a
             // claim typed without dashes still matches.
-            ModifiedColumn claimColumn = BuildType.Product == BuildProductEnum.Ixrerio
+            ModifiedColumn claimColumn = BuildType.Product == BuildProductEnum.Jalterel
                 ? new ModifiedColumn(colExtra, ModifiedColumn.ModifyFunctionEnum.Replace, "-", "")
                 : new ModifiedColumn(colExtra);
             var searchWhere = new WhereCondition(claimColumn, WhereCondition.CompareTypeEnum.Like,
@@ -552,7 +552,7 @@ namespace Ixrerio.Db.Tables
         {
             // Both sides are upper-cased to make the insured search case-insensitive.
             var text = "%" + SQLLikePhrase(searchText.Trim().ToUpper()) + "%";
-            var insuredColumn = new ModifiedColumn(colDesc, ModifiedColumn.ModifyFunctionEnum.ToUpper, null, null);
+            var insuredColumn = new ModifiedColumn(colDesc, ModifiedColumn.ModifyFunctionEnum.Upper, null, null);
             var searchWhere = new WhereCondition(insuredColumn, WhereCondition.CompareTypeEnum.Like,
                                               text);
             return searchWhere;
@@ -578,7 +578,7 @@ namespace Ixrerio.Db.Tables
                 showNone = filterDoc.IsShowNone();  // otherwise search filter will slow us down
                 if (showNone)
                 {
-                    where.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.Ne, new ModifiedColumn(colName)));
+                    where.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.NotEqual, new ModifiedColumn(colName)));
                     return;
                 }
 
@@ -590,7 +590,7 @@ namespace Ixrerio.Db.Tables
             // valid.
             if (Xm8Tables != null)
             {
-                where.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.In, Xm8Tables.Core.GetValidProfiles()));
+                where.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.InList, Xm8Tables.Core.GetValidProfiles()));
             }
         }
 
@@ -622,7 +622,7 @@ namespace Ixrerio.Db.Tables
             if (filterFromDate.IsEmpty) return filterFromDate;
             var date = new DateTime(filterFromDate.Year, filterFromDate.Month, filterFromDate.Day);
 
-            return new XWDateTime(TimeZoneInfo.ConvertTimeToUtc(date, tzi), SaveFormat.DbFormat);
+            return new XWDateTime(TimeZoneInfo.ConvertTimeToUtc(date, tzi), SaveFormat.DateTime);
         }
 
         [NotNull]
@@ -637,7 +637,7 @@ namespace Ixrerio.Db.Tables
             // The upper bound is 23:59:59 local time on that day, converted to UTC.
             var date = new DateTime(filterToDate.Year, filterToDate.Month, filterToDate.Day, 23, 59, 59);
 
-            return new XWDateTime(TimeZoneInfo.ConvertTimeToUtc(date, tzi), SaveFormat.DbFormat);
+            return new XWDateTime(TimeZoneInfo.ConvertTimeToUtc(date, tzi), SaveFormat.DateTime);
         }
 
         private static WhereConditions GetRecentProjectsWhereConditions([CanBeNull] IEnumerable<EstimateKeyItem> estimateKeys)
@@ -673,7 +673,7 @@ namespace Ixrerio.Db.Tables
                     }
 
                     var subWhere = new WhereConditions(new WhereCondition(colProfile, kvp.Key));
-                    subWhere.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.In, kvp.Value.ToArray()));
+                    subWhere.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.InList, kvp.Value.ToArray()));
                     result.Or(subWhere);
                 }
             }
@@ -807,7 +807,7 @@ namespace Ixrerio.Db.Tables
 
             if (greaterThanName != null)
             {
-                where.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.Gt, greaterThanName));
+                where.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.GreaterThan, greaterThanName));
             }
             DataRowCollection rows;
             if (GetDataRows(columns, where, orderByArray, out rows))
@@ -940,7 +940,7 @@ namespace Ixrerio.Db.Tables
             {
                 // After a successful insert, the estimate's entry is removed from the profile list
                 // for estimates.
-                Xm8Tables.Core.ProfileLists.DeleteItem(rec.Profile, ProfileListType.Estimate, rec.Name);
+                Xm8Tables.Core.ProfileLists.DeleteItem(rec.Profile, ProfileListType.ReservedEstimateName, rec.Name);
             }
 
             return result;
@@ -968,7 +968,7 @@ namespace Ixrerio.Db.Tables
             var result = Insert(columns, ref alreadyExists, ref exec);
             if (result)
             {
-                Xm8Tables.Core.ProfileLists.DeleteItem(profile, ProfileListType.Estimate, name);
+                Xm8Tables.Core.ProfileLists.DeleteItem(profile, ProfileListType.ReservedEstimateName, name);
             }
 
             return alreadyExists || result;
@@ -1416,14 +1416,14 @@ namespace Ixrerio.Db.Tables
                 where.And(whereConditions);
             }
 
-            if (type != ProjectType.Empty)
+            if (type != ProjectType.Unknown)
             {
                 where.And(new WhereCondition(colEstType, type));
             }
 
             if (isQR != null)
             {
-                where.And(new WhereCondition(colAsgnName, (isQR.Value) ? WhereCondition.CompareTypeEnum.Eq : WhereCondition.CompareTypeEnum.Ne, "QR"));
+                where.And(new WhereCondition(colAsgnName, (isQR.Value) ? WhereCondition.CompareTypeEnum.Equal : WhereCondition.CompareTypeEnum.NotEqual, "QR"));
             }
 
             DataRowCollection rows;
@@ -1498,7 +1498,7 @@ namespace Ixrerio.Db.Tables
             where.Or(new WhereCondition(colXactInfoCode, name));
 
             var tblWhere = GetWhereConditions(profile, null);
-            tblWhere.And(new WhereCondition(colEstType, ProjectType.Estimate));
+            tblWhere.And(new WhereCondition(colEstType, ProjectType.Standard));
             tblWhere.And(where);
 
             DataRowCollection rows;
@@ -1650,7 +1650,7 @@ namespace Ixrerio.Db.Tables
                 var validProfiles = Xm8Tables.Core.GetValidProfiles();
                 if (validProfiles.Length > 0)
                 {
-                    where.And(new WhereConditions(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.In, validProfiles)));
+                    where.And(new WhereConditions(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.InList, validProfiles)));
                 }
             }
 
@@ -1723,9 +1723,9 @@ namespace Ixrerio.Db.Tables
                     return colProfile;
                 case EstimateOrderByEnum.ProfileCompany:
                     return colProfileCompany;
-                case EstimateOrderByEnum.ProjType:
+                case EstimateOrderByEnum.ProjectType:
                     return colEstType;
-                case EstimateOrderByEnum.ProjectStatus:
+                case EstimateOrderByEnum.Status:
                     return colStatus;
                 case EstimateOrderByEnum.TotalLineItems:
                     return colTotalLineItems;
@@ -1780,7 +1780,7 @@ namespace Ixrerio.Db.Tables
             // applies.
             if ( HideValuations)
             {
-                var cond1 = new WhereCondition(colEstType, WhereCondition.CompareTypeEnum.Ne, (int)ProjectType.Valuation);
+                var cond1 = new WhereCondition(colEstType, WhereCondition.CompareTypeEnum.NotEqual, (int)ProjectType.Valuation);
                 if (where == null)
                 {
                     where = new WhereConditions(cond1);
@@ -1828,7 +1828,7 @@ namespace Ixrerio.Db.Tables
                 return null;
             }
 
-            var ds = GetJoin(selectColumns, Xm8Tables.CoreTables.UserTable, localJoinColumns, outerJoinColumns, localColumns, where, null, GetName(NameStyleEnum.SQL_NameTranslate_C), true, JoinTypeEnum.Left);
+            var ds = GetJoin(selectColumns, Xm8Tables.CoreTables.UserTable, localJoinColumns, outerJoinColumns, localColumns, where, null, GetName(NameStyleEnum.Database), true, JoinTypeEnum.LeftOuter);
             if (ds == null)
             {
                 return null;
@@ -1865,7 +1865,7 @@ namespace Ixrerio.Db.Tables
                 // When the archive table lives in the same database and the record column is
                 // unchanged, the document blob is copied row-to-row inside the database. Otherwise
                 // the document is loaded and added through the archive table.
-                var usetblData = string.Compare(tbl.IDatabase.FullIdentity, IDatabase.FullIdentity, true) == 0;
+                var usetblData = string.Compare(((Table)tbl).Database.FullIdentity, Database.FullIdentity, true) == 0;
 
                 // A modified record must go through SelectDoc so the newer record values are
                 // merged into the archived document.
@@ -1878,14 +1878,14 @@ namespace Ixrerio.Db.Tables
 
                     if (!tbl.Delete(estData.Info.ProfileCode, estData.Info.ProjCode))
                     {
-                        reason = CoreRS.COULD_NOT_DELETE_TYPES_CODES(tbl.GetName(NameStyleEnum.SQL_Name_C) ?? "<null>",
+                        reason = CoreRS.COULD_NOT_DELETE_TYPES_CODES(tbl.GetName(NameStyleEnum.Database) ?? "<null>",
                                                                  estData.Info.ProjCode ?? "<null>");
                         return false;
                     }
 
                     if (!tbl.Add(estData))
                     {
-                        reason = CoreRS.COULD_NOT_ADD_TYPE_CODE(tbl.GetName(NameStyleEnum.SQL_Name_C) ?? "<null>", estData.Info.ProjCode ?? "<null>");
+                        reason = CoreRS.COULD_NOT_ADD_TYPE_CODE(tbl.GetName(NameStyleEnum.Database) ?? "<null>", estData.Info.ProjCode ?? "<null>");
                         return false;
                     }
                 }
@@ -1893,7 +1893,7 @@ namespace Ixrerio.Db.Tables
                 {
                     if (!tbl.Delete(profile, name))
                     {
-                        reason = CoreRS.COULD_NOT_DELETE_TYPES_CODES(tbl.GetName(NameStyleEnum.SQL_Name_C) ?? "<null>", name);
+                        reason = CoreRS.COULD_NOT_DELETE_TYPES_CODES(tbl.GetName(NameStyleEnum.Database) ?? "<null>", name);
                         return false;
                     }
 
@@ -1924,7 +1924,7 @@ namespace Ixrerio.Db.Tables
                     var multipleMatches = false;
                     reason = string.Empty;
                     var insertCount = 0;
-                    var affected = InsertColumnsFromTable(this, Xm8Tables.ArchivedEstimateTable, where, values, colMap, ref multipleMatches, ref reason, false, ref insertCount);
+                    var affected = InsertColumnsFromTable(this, Xm8Tables.ArchivedEstimateTable, where, values, colMap, ref multipleMatches, ref reason, false, out insertCount);
                     // Anything other than exactly one inserted row is treated as failure, and the
                     // live estimate is then kept.
                     if (affected != 1)
@@ -1938,7 +1938,7 @@ namespace Ixrerio.Db.Tables
                 var result = Delete(profile, name);
                 if (!result)
                 {
-                    reason = CoreRS.COULD_NOT_DELETE_TYPES_CODES(GetName(NameStyleEnum.SQL_Name_C), name);
+                    reason = CoreRS.COULD_NOT_DELETE_TYPES_CODES(GetName(NameStyleEnum.Database), name);
                     return false;
                 }
             }
@@ -2139,7 +2139,7 @@ namespace Ixrerio.Db.Tables
 
             var attachedDocs = doc.AttachedDocs;
             var items = new List<EstimateAttachedDocumentSelectionItem>(attachedDocs.Count);
-            foreach (var doc1 in attachedDocs)
+            foreach (AttachedDocument doc1 in attachedDocs)
             {
                 items.Add(new EstimateAttachedDocumentSelectionItem { FileName = doc1.Filename, FileSize = doc1.FileSize, ID = doc1.ID });
             }
@@ -2157,7 +2157,7 @@ namespace Ixrerio.Db.Tables
             }
 
             var attachedDocs = doc.AttachedDocs;
-            foreach (var attachedDoc in attachedDocs)
+            foreach (AttachedDocument attachedDoc in attachedDocs)
             {
                 if (attachedDoc.Filename == fileName)
                 {
@@ -2182,11 +2182,11 @@ namespace Ixrerio.Db.Tables
             var attachedDocs = doc.AttachedDocs;
             var newID = 0;
 
-            foreach (var attachedDocument in attachedDocuments)
+            foreach (AttachedDocument attachedDocument in attachedDocuments)
             {
                 // newID is passed by reference so the attached-document collection can assign IDs
                 // across the whole batch.
-                attachedDocs.Add(attachedDocument.Attachment, attachedDocument.Filename, ref newID);
+                attachedDocs.Add(attachedDocument.Attachment, attachedDocument.Filename, out newID);
             }
 
             UpdateDoc(xm8State, profile, estimateName, doc);
@@ -2209,9 +2209,9 @@ namespace Ixrerio.Db.Tables
             var newID = 0;
             string newFileName = null;
 
-            foreach (var attachedDocument in attachedDocuments)
+            foreach (AttachedDocument attachedDocument in attachedDocuments)
             {
-                attachedDocs.Add(attachedDocument.Attachment, attachedDocument.Filename, ref newID, ref newFileName);
+                attachedDocs.Add(attachedDocument.Attachment, attachedDocument.Filename, out newID, out newFileName);
                 addedDocuments.Add(new EstimateAttachedDocumentSelectionItem { FileName = newFileName, ID = newID, FileSize = attachedDocument.FileSize });
             }
 
@@ -2269,7 +2269,7 @@ namespace Ixrerio.Db.Tables
 
             var attachments = doc.Attachments;
             var items = new List<EstimateXactNetAttachmentDocumentSelectionItem>(attachments.Count);
-            foreach (var attachment in attachments)
+            foreach (AttachmentDoc attachment in attachments)
             {
                 items.Add(new EstimateXactNetAttachmentDocumentSelectionItem
                               {
@@ -2293,7 +2293,7 @@ namespace Ixrerio.Db.Tables
             }
 
             var attachments = doc.Attachments;
-            foreach (var attachment in attachments)
+            foreach (AttachmentDoc attachment in attachments)
             {
                 if (attachment.ID == id)
                 {
@@ -2711,7 +2711,7 @@ namespace Ixrerio.Db.Tables
             return true;
         }
 
-        public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+        public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
         {
             reason = null;
             switch (layoutVersion)

@@ -62,12 +62,12 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns = new Column[]
         			{
-        				new Column("instance", Column.DataTypeEnum.LongInteger, false, 0, 0),
+        				new Column("instance", Column.DataTypeEnum.Long, false, 0, 0),
         				new Column("profile", Column.DataTypeEnum.String, false, 2, 0, true, true, null, StringCaseEnum.Upper),
         				new Column("user_code", Column.DataTypeEnum.String, true, 256, 0, false, true, null, StringCaseEnum.Upper),
         				new Column("name", Column.DataTypeEnum.String, false, 20, 0, false, true, null, StringCaseEnum.Upper),
-        				new Column("est_type", Column.DataTypeEnum.LongInteger, true, -1, 0),
-        				new Column("status", Column.DataTypeEnum.LongInteger, true, -1, 0),
+        				new Column("est_type", Column.DataTypeEnum.Long, true, -1, 0),
+        				new Column("status", Column.DataTypeEnum.Long, true, -1, 0),
         				new Column("asgn_name", Column.DataTypeEnum.String, true, 20, 0),
         				new Column("created", Column.DataTypeEnum.DateTime, true, 20, 0),
         				new Column("modified", Column.DataTypeEnum.DateTime, true, 20, 0),
@@ -81,10 +81,10 @@ namespace Ixrerio.Db.Tables
         				Column.BlobColumn("doc", true, 16 * 1024 * 1024, ".zip", true),
         				new Column("xn_id", Column.DataTypeEnum.String, true, 20, 0),
         				new Column("opened", Column.DataTypeEnum.Boolean, true, -1, 0),
-        				new Column("grand_total", Column.DataTypeEnum.Currency, true, -1, 0),
+        				new Column("grand_total", Column.DataTypeEnum.Decimal, true, -1, 0),
         				new Column("proj_id", Column.DataTypeEnum.String, true, 40, 0),
         				new Column("orig_proj_id", Column.DataTypeEnum.String, true, 40, 0),
-        				new Column("total_line_items", Column.DataTypeEnum.LongInteger, true, -1, 0),
+        				new Column("total_line_items", Column.DataTypeEnum.Long, true, -1, 0),
         				new Column("record", Column.DataTypeEnum.String, true, -1, 0)
         			};
 
@@ -120,7 +120,7 @@ namespace Ixrerio.Db.Tables
 
             // Outside MSSQL the database's blob file store is shared, so document blobs are read
             // from the files already kept for the table.
-            if (base.Database.Server.Driver != Server.DriverEnum.Mssql)
+            if (base.Database.Server.Driver != DriverEnum.SQLServer)
                 base.BlobFiles = database.BlobFiles; // The old Estimates table had external blobs -- we need to reuse them.
         }
 
@@ -128,7 +128,7 @@ namespace Ixrerio.Db.Tables
 
         public bool GetKeys(int start, int stop, [CanBeNull] out DataRowCollection rows)
         {
-            OrderBy[] orderBy = new OrderBy[] { new OrderBy(colName) };
+            OrderBy[] orderBy = new OrderBy[] { new OrderBy(colName, false) };
             WhereConditions where = GetFilterConditions();
 
             if (GetDataRows(new int[] { colName }, where, orderBy, out rows))
@@ -138,7 +138,7 @@ namespace Ixrerio.Db.Tables
                 // count is dropped, so the range runs to that end.
                 if (rows.Count > start && start != 0)
                 {
-                    where.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.GreaterNoEqual, GetColumnAsString(colName, rows[start])));
+                    where.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.GreaterThan, GetColumnAsString(colName, rows[start])));
                 }
                 if (rows.Count > stop)
                 {
@@ -160,7 +160,7 @@ namespace Ixrerio.Db.Tables
             int[] columnsToGrab = GetAllColumns();
             // On MSSQL the last column in the list is left out of the select; this relies on the
             // record column staying last in the layout.
-            if (base.Database.Server.Driver == Server.DriverEnum.Mssql)
+            if (base.Database.Server.Driver == DriverEnum.SQLServer)
             {
                 // don't select the last column which is an empty inaccessible type (ntext in MSSQL)
                 int[] columns = new int[columnsToGrab.Length - 1];
@@ -302,8 +302,8 @@ namespace Ixrerio.Db.Tables
                 new ColumnValue(colEstType, rec.ProjectType),
                 new ColumnValue(colStatus, rec.ProjectStatus),
                 new ColumnValue(colAsgnName, rec.AssignmentName),
-                new ColumnValue(colCreated, rec.Created.ToDb()),
-                new ColumnValue(colModified, rec.Modified.ToDb()),
+                new ColumnValue(colCreated, XWDateTime.ToDb(rec.Created)),
+                new ColumnValue(colModified, XWDateTime.ToDb(rec.Modified)),
                 new ColumnValue(colDesc, rec.Description),
                 new ColumnValue(colValuationCode, rec.ValuationCode),
                 new ColumnValue(colXactInfoCode, rec.XactInfoCode),
@@ -364,7 +364,7 @@ namespace Ixrerio.Db.Tables
         }
 
 
-        public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, [CanBeNull] out string reason)
+        public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, [CanBeNull] out string reason)
         {
             reason = null;
 
@@ -377,9 +377,9 @@ namespace Ixrerio.Db.Tables
                     {
                         Column[] newColumns = new[]
                         {
-                            new Column("total_line_items", Column.DataTypeEnum.LongInteger, true, -1, 0)
+                            new Column("total_line_items", Column.DataTypeEnum.Long, true, -1, 0)
                         };
-                        if (!AddNewColumns(newColumns, ref reason))
+                        if (!AddNewColumns(newColumns, out reason))
                             return (false);
                     }
                     return (true);
@@ -400,7 +400,7 @@ namespace Ixrerio.Db.Tables
                         {
                             new Column("job_type", Column.DataTypeEnum.String, true, 20, 0)
                         };
-                        if (!AddNewColumns(newColumns, ref reason))
+                        if (!AddNewColumns(newColumns, out reason))
                             return (false);
                     }
                     return (true);
@@ -518,7 +518,7 @@ namespace Ixrerio.Db.Tables
         private bool UpperNameAndUser()
         {
             int failures = 0;
-            ModifiedColumn user = new ModifiedColumn(colUser, ModifiedColumn.ModifyFunctionEnum.Upper);
+            ModifiedColumn user = new ModifiedColumn(colUser, ModifiedColumn.ModifyFunctionEnum.Upper, null, null);
             ColumnValue[] values = new ColumnValue[] { new ColumnValue(colUser, user) };
             // Only rows whose user code differs from its upper-case form are updated, so rows
             // already upper-case are left alone and the step can be run again.
@@ -529,8 +529,8 @@ namespace Ixrerio.Db.Tables
                 ++failures;
             }
 
-            ModifiedColumn name = new ModifiedColumn(colName, ModifiedColumn.ModifyFunctionEnum.Upper);
-            values = new ColumnValue[] { new ColumnValue(colName, new ModifiedColumn(colName, ModifiedColumn.ModifyFunctionEnum.Upper)) };
+            ModifiedColumn name = new ModifiedColumn(colName, ModifiedColumn.ModifyFunctionEnum.Upper, null, null);
+            values = new ColumnValue[] { new ColumnValue(colName, new ModifiedColumn(colName, ModifiedColumn.ModifyFunctionEnum.Upper, null, null)) };
             where = new WhereConditions(new WhereCondition(colName, WhereCondition.CompareTypeEnum.NotEqual, name));
             if (Update(values, where) < 0)
             {
@@ -551,15 +551,15 @@ namespace Ixrerio.Db.Tables
             {
                 Column[] columns = new Column[]
         			{
-        				new Column("instance", Column.DataTypeEnum.LongInteger, false, 0, 0),
+        				new Column("instance", Column.DataTypeEnum.Long, false, 0, 0),
         				new Column("profile", Column.DataTypeEnum.String, false, 2, 0, true, true, null, StringCaseEnum.Upper),
         				new Column("user_code", Column.DataTypeEnum.String, true, 256, 0),
         				new Column("name", Column.DataTypeEnum.String, false, 20, 0),
-        				new Column("est_type", Column.DataTypeEnum.LongInteger, true, -1, 0),
-        				new Column("valuation_type", Column.DataTypeEnum.LongInteger, true, -1, 0),
+        				new Column("est_type", Column.DataTypeEnum.Long, true, -1, 0),
+        				new Column("valuation_type", Column.DataTypeEnum.Long, true, -1, 0),
         				new Column("xpert_code", Column.DataTypeEnum.String, true, 30, 0),
-        				new Column("status", Column.DataTypeEnum.LongInteger, true, -1, 0),
-        				new Column("corrected", Column.DataTypeEnum.LongInteger, true, -1, 0),
+        				new Column("status", Column.DataTypeEnum.Long, true, -1, 0),
+        				new Column("corrected", Column.DataTypeEnum.Long, true, -1, 0),
         				new Column("xnet_addr", Column.DataTypeEnum.String, true, 96, 0),
         				new Column("asgn_name", Column.DataTypeEnum.String, true, 20, 0),
         				new Column("stamp", Column.DataTypeEnum.String, true, 16, 0),
@@ -580,12 +580,12 @@ namespace Ixrerio.Db.Tables
         				new Column("test", Column.DataTypeEnum.Boolean, true, -1, 0),
         				new Column("extra", Column.DataTypeEnum.String, true, 40, 0),
         				new Column("extra2", Column.DataTypeEnum.String, true, 40, 0),
-        				new Column("flags", Column.DataTypeEnum.LongInteger, true, -1, 0),
+        				new Column("flags", Column.DataTypeEnum.Long, true, -1, 0),
         				new Column("xn_id", Column.DataTypeEnum.String, true, 20, 0),
         				new Column("opened", Column.DataTypeEnum.Boolean, true, -1, 0),
-        				new Column("grand_total", Column.DataTypeEnum.Currency, true, -1, 0),
-        				new Column("currency_id", Column.DataTypeEnum.LongInteger, true, -1, 0),
-        				new Column("total_line_items", Column.DataTypeEnum.LongInteger, true, -1, 0),
+        				new Column("grand_total", Column.DataTypeEnum.Decimal, true, -1, 0),
+        				new Column("currency_id", Column.DataTypeEnum.Long, true, -1, 0),
+        				new Column("total_line_items", Column.DataTypeEnum.Long, true, -1, 0),
         				new Column("job_type", Column.DataTypeEnum.String, true, 20, 0),
         				new Column("proj_id", Column.DataTypeEnum.String, true, 40, 0),
         				new Column("orig_proj_id", Column.DataTypeEnum.String, true, 40, 0),
@@ -614,7 +614,7 @@ namespace Ixrerio.Db.Tables
             {
                 // Only rows whose record column is still null are returned, so rows already moved
                 // are skipped and running the move again only picks up what is left.
-                WhereConditions where = new WhereConditions(new WhereCondition(_colRecord, (object)WhereCondition.CompareTypeEnum.IfNull));
+                WhereConditions where = new WhereConditions(new WhereCondition(_colRecord, (object)WhereCondition.CompareTypeEnum.Null));
                 return GetDataRows(GetAllColumns(), where, null, out rows);
             }
 
@@ -628,43 +628,43 @@ namespace Ixrerio.Db.Tables
 
                 // Columns are read by name here, not by index, because this layout's order differs
                 // from the outer class's column constants.
-                instance = row.ColumnAsInteger("instance");
-                rec.Profile = row.ColumnAsString("profile", false);
-                rec.User = row.ColumnAsString("user_code", false);
-                rec.Name = row.ColumnAsString("name", false);
-                rec.ProjectType = (ProjectType)row.ColumnAsInteger("est_type");
-                rec.ValuationType = (ValuationType)row.ColumnAsInteger("valuation_type");
-                rec.ProjectStatus = (ProjectStatus)row.ColumnAsInteger("status");
-                rec.CorrectedCount = row.ColumnAsInteger("corrected");
-                rec.XactNetAddresses = row.ColumnAsString("xnet_addr", false);
-                rec.AssignmentName = row.ColumnAsString("asgn_name", false);
-                rec.Stamp = (row.ColumnAsString("stamp", false));
-                rec.SmartObject = (row.ColumnAsString("smart_obj", false));
-                rec.Created = (row.ColumnAsXDateTime("created"));
-                rec.Modified = (row.ColumnAsXDateTime("modified"));
-                rec.Archived = (row.ColumnAsXDateTime("archived"));
-                rec.Download = (row.ColumnAsXDateTime("download"));
-                rec.Upload = (row.ColumnAsXDateTime("upload"));
-                rec.Reassigned = (row.ColumnAsXDateTime("reassigned"));
-                rec.Description = row.ColumnAsString("description", false);
-                rec.ValuationCode = row.ColumnAsString("valuation_code", false);
-                rec.XactInfoCode = row.ColumnAsString("xactinfo_code", false);
-                rec.BranchFile = (row.ColumnAsString("branch_file", false));
-                rec.ProfileCompany = row.ColumnAsString("profile_company", false);
-                rec.IsTest = (row.ColumnAsBoolean("test"));
-                rec.Extra = (row.ColumnAsString("extra", false));
-                rec.Extra2 = (row.ColumnAsString("extra2", false));
-                rec.Flags = row.ColumnAsInteger("flags");
-                rec.XnID = (row.ColumnAsString("xn_id"));
+                instance = IDbUtils.ColumnAsInteger(row, "instance");
+                rec.Profile = IDbUtils.ColumnAsString(row, "profile", false);
+                rec.User = IDbUtils.ColumnAsString(row, "user_code", false);
+                rec.Name = IDbUtils.ColumnAsString(row, "name", false);
+                rec.ProjectType = (ProjectType)IDbUtils.ColumnAsInteger(row, "est_type");
+                rec.ValuationType = (ValuationType)IDbUtils.ColumnAsInteger(row, "valuation_type");
+                rec.ProjectStatus = (ProjectStatus)IDbUtils.ColumnAsInteger(row, "status");
+                rec.CorrectedCount = IDbUtils.ColumnAsInteger(row, "corrected");
+                rec.XactNetAddresses = IDbUtils.ColumnAsString(row, "xnet_addr", false);
+                rec.AssignmentName = IDbUtils.ColumnAsString(row, "asgn_name", false);
+                rec.Stamp = (IDbUtils.ColumnAsString(row, "stamp", false));
+                rec.SmartObject = (IDbUtils.ColumnAsString(row, "smart_obj", false));
+                rec.Created = (IDbUtils.ObjectToXDateTime(row["created"]));
+                rec.Modified = (IDbUtils.ObjectToXDateTime(row["modified"]));
+                rec.Archived = (IDbUtils.ObjectToXDateTime(row["archived"]));
+                rec.Download = (IDbUtils.ObjectToXDateTime(row["download"]));
+                rec.Upload = (IDbUtils.ObjectToXDateTime(row["upload"]));
+                rec.Reassigned = (IDbUtils.ObjectToXDateTime(row["reassigned"]));
+                rec.Description = IDbUtils.ColumnAsString(row, "description", false);
+                rec.ValuationCode = IDbUtils.ColumnAsString(row, "valuation_code", false);
+                rec.XactInfoCode = IDbUtils.ColumnAsString(row, "xactinfo_code", false);
+                rec.BranchFile = (IDbUtils.ColumnAsString(row, "branch_file", false));
+                rec.ProfileCompany = IDbUtils.ColumnAsString(row, "profile_company", false);
+                rec.IsTest = (IDbUtils.ObjectToBoolean(row["test"]));
+                rec.Extra = (IDbUtils.ColumnAsString(row, "extra", false));
+                rec.Extra2 = (IDbUtils.ColumnAsString(row, "extra2", false));
+                rec.Flags = IDbUtils.ColumnAsInteger(row, "flags");
+                rec.XnID = (IDbUtils.ColumnAsString(row, "xn_id"));
                 // This runs after flags is read so the unopened bit from the opened column
                 // overrides whatever the flags column held; swapping the two lines would lose it.
-                rec.Flags = ProjInfoDoc.SetFlag(ProjectFlagIndexes.Unopened, !row.ColumnAsBoolean("opened"), rec.Flags);
-                rec.GrandTotal = (row.ColumnAsDouble("grand_total"));
-                rec.CurrencyID = (row.ColumnAsInteger("currency_id"));
-                rec.TotalLineItems = (row.ColumnAsInteger("total_line_items"));
-                rec.JobType = (row.ColumnAsString("job_type", false));
-                rec.ProjectID = (row.ColumnAsString("proj_id"));
-                rec.OrigProjectID = (row.ColumnAsString("orig_proj_id"));
+                rec.Flags = ProjInfoDoc.SetFlag(ProjectFlagIndexes.Unopened, !IDbUtils.ObjectToBoolean(row["opened"]), rec.Flags);
+                rec.GrandTotal = (IDbUtils.ObjectToDouble(row["grand_total"]));
+                rec.CurrencyID = (IDbUtils.ColumnAsInteger(row, "currency_id"));
+                rec.TotalLineItems = (IDbUtils.ColumnAsInteger(row, "total_line_items"));
+                rec.JobType = (IDbUtils.ColumnAsString(row, "job_type", false));
+                rec.ProjectID = (IDbUtils.ColumnAsString(row, "proj_id"));
+                rec.OrigProjectID = (IDbUtils.ColumnAsString(row, "orig_proj_id"));
             }
         }
     }

@@ -27,9 +27,9 @@ namespace Ixrerio.Db.Tables
       // 33554432 bytes (32 MiB).
       var c = new[]
         {
-          new Column("type", Column.DataTypeEnum.Text, false, 32, 0, false, true, null, StringCaseEnum.Upper), // 0
-          new Column("code", Column.DataTypeEnum.Text, false, 64, 0),                                          // 1
-          new Column("description", Column.DataTypeEnum.Text, true, 256, 0),                                   // 2
+          new Column("type", Column.DataTypeEnum.String, false, 32, 0, false, true, null, StringCaseEnum.Upper), // 0
+          new Column("code", Column.DataTypeEnum.String, false, 64, 0),                                          // 1
+          new Column("description", Column.DataTypeEnum.String, true, 256, 0),                                   // 2
           Column.BlobColumn("data", true, 33554432, ".zip", true),                                             // 3
           new Column("base_instance", Column.DataTypeEnum.Integer, false, 0, 0, false, false, "0"),            // 4
         };

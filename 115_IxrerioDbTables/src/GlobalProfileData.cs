@@ -53,11 +53,11 @@ namespace Ixrerio.Db.Tables
 		{
 			Column[] columns =
 			{
-				new Column("base_instance", Column.DataTypeEnum.Int, false, 0, 0),
-				new Column("profile", Column.DataTypeEnum.VarChar, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Preserve),
-				new Column("type", Column.DataTypeEnum.VarChar, false, dbLengthType, 0, false, true, null, StringCaseEnum.Upper),
-				new Column("code", Column.DataTypeEnum.VarChar, false, dbLengthCode, 0),
-				new Column("description", Column.DataTypeEnum.VarChar, true, dbLengthDesc, 0),
+				new Column("base_instance", Column.DataTypeEnum.Integer, false, 0, 0),
+				new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Fixed),
+				new Column("type", Column.DataTypeEnum.String, false, dbLengthType, 0, false, true, null, StringCaseEnum.Upper),
+				new Column("code", Column.DataTypeEnum.String, false, dbLengthCode, 0),
+				new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc, 0),
 				Column.XactDocColumn("data", true, 1048576)
 			};
 			Index[] indices = new Index[]
@@ -160,7 +160,7 @@ namespace Ixrerio.Db.Tables
 
 		public bool SetTypes([CanBeNull] IEnumerable<string> types)
 		{
-			var blank = new GlobalProfileDataType(GlobalProfileDataTypeEnum.None);
+			var blank = new GlobalProfileDataType(GlobalProfileDataTypeEnum.Unknown);
 			// On return _types holds the converted types; the blank None type is handed in as the
 			// value used for strings that do not map.
 			return IDbUtils.StringsToTypes(types, GlobalProfileDataStringToType, blank, out _types);
@@ -392,7 +392,7 @@ namespace Ixrerio.Db.Tables
 
 			// Only the base instance filter is applied here, because each key names its own
 			// profile.
-			var whereConditions = GetFilterConditions(FilterLevelEnum.BaseInstance);
+			var whereConditions = GetFilterConditions(FilterLevelEnum.Instance);
 			whereConditions.And(outerAndList);
 
 			DataRowCollection dataRows;
@@ -663,7 +663,7 @@ namespace Ixrerio.Db.Tables
 				outerAndList.Or(innerAndList);
 			}
 
-			var whereConditions = GetFilterConditions(FilterLevelEnum.BaseInstance);
+			var whereConditions = GetFilterConditions(FilterLevelEnum.Instance);
 			whereConditions.And(outerAndList);
 
 			DataRowCollection dataRows;
@@ -947,7 +947,7 @@ namespace Ixrerio.Db.Tables
 
 		#region Layout Updates
 
-		public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+		public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
 		{
 			reason = null;
 

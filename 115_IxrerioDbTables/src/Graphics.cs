@@ -44,32 +44,32 @@ namespace Ixrerio.Db.Tables {
 			if (_layout == null) {
 				Column[] columns = new Column[] {
 					new Column (
-						Name: "type",
-						DataType: Column.DataTypeEnum.Char,
-						IsNullable: false,
-						Size: dbLengthType,
-						Primary: true,
-						Unique: true,
-						StringCase: StringCaseEnum.Upper
+						name: "type",
+						type: Column.DataTypeEnum.String,
+						allowNull: false,
+						maxLengthOrPrecision: dbLengthType,
+						fixedWidth: true,
+						allowUnicode: true,
+						stringCase: StringCaseEnum.Upper
 					),
 					new Column (
-						Name: "name",
-						DataType: Column.DataTypeEnum.Char,
-						IsNullable: false,
-						Size: dbLengthName
+						name: "name",
+						type: Column.DataTypeEnum.String,
+						allowNull: false,
+						maxLengthOrPrecision: dbLengthName
 					),
 					Column.BlobColumn (
-						Name: "graphic",
-						IsNullable: true,
-						BlobSize: (int) (1024.0 * 1024.0),
-						FileExtension: "jpg",
-						IncludeFileExtension: false
+						name: "graphic",
+						allowNull: true,
+						maxLength: (int) (1024.0 * 1024.0),
+						exportExtension: "jpg",
+						exportUnzip: false
 					),
 					new Column (
-						Name: "base_instance",
-						DataType: Column.DataTypeEnum.Int,
-						IsNullable: false,
-						DefaultValue: "0"
+						name: "base_instance",
+						type: Column.DataTypeEnum.Integer,
+						allowNull: false,
+						defaultValue: "0"
 					)
 				};
 				// Unique primary key is base instance + type + name, so a second AddGraphic with
@@ -81,17 +81,17 @@ namespace Ixrerio.Db.Tables {
 				};
 				Index[] indexes = new Index[] {
 					new Index (
-						Name: "i0",
-						Columns: indexColumns,
-						IsUnique: true,
-						IsPrimary:
+						indexName: "i0",
+						columns: indexColumns,
+						isUnique: true,
+						isPrimary:
 						true
 					)
 				};
 				_layout = new TableLayout (
-					Name: "graphics",
-					Columns: columns,
-					Indexes: indexes
+					tableName: "graphics",
+					columns: columns,
+					indexes: indexes
 				);
 			}
 			return _layout;
@@ -123,10 +123,10 @@ namespace Ixrerio.Db.Tables {
 		public static string TypeDatabaseValue (GraphicsInfo.TypeEnum type) {
 			string result = null;
 			switch (type) {
-			case GraphicsInfo.TypeEnum.ItemGraphic:
+			case GraphicsInfo.TypeEnum.PriceListItem:
 				result = "0";
 				break;
-			case GraphicsInfo.TypeEnum.UserEntity:
+			case GraphicsInfo.TypeEnum.MIL:
 				result = "3";
 				break;
 			}
@@ -136,13 +136,13 @@ namespace Ixrerio.Db.Tables {
 		/// Reverse of TypeDatabaseValue; an unknown or null code falls back to ItemGraphic.
 		/// </summary>
 		public static GraphicsInfo.TypeEnum DatabaseToType (string type) {
-			GraphicsInfo.TypeEnum result = GraphicsInfo.TypeEnum.ItemGraphic;
+			GraphicsInfo.TypeEnum result = GraphicsInfo.TypeEnum.PriceListItem;
 			switch (type) {
 			case "0":
-				result = GraphicsInfo.TypeEnum.ItemGraphic;
+				result = GraphicsInfo.TypeEnum.PriceListItem;
 				break;
 			case "3":
-				result = GraphicsInfo.TypeEnum.UserEntity;
+				result = GraphicsInfo.TypeEnum.MIL;
 				break;
 			}
 			return result;
@@ -154,26 +154,26 @@ namespace Ixrerio.Db.Tables {
 		public bool AddGraphic (GraphicsInfo.TypeEnum type, string name,
 			MemoryStream graphic) {
 			ColumnValue[] values = new ColumnValue[] {
-				new ColumnValue (columnIndex: colBaseInstance, value: BaseInstance),
-				new ColumnValue (columnIndex: colType, value: TypeDatabaseValue (type)),
-				new ColumnValue (columnIndex: colName, value: name),
-				new ColumnValue (columnIndex: colGraphic, value: graphic.ToArray ())
+				new ColumnValue (columnIndex: colBaseInstance, val: BaseInstance),
+				new ColumnValue (columnIndex: colType, val: TypeDatabaseValue (type)),
+				new ColumnValue (columnIndex: colName, val: name),
+				new ColumnValue (columnIndex: colGraphic, val: graphic.ToArray ())
 			};
-			return base.Insert (values: values);
+			return base.Insert (columnValues: values);
 		}
 		public bool UpdateGraphic (GraphicsInfo.TypeEnum type, string name,
 			MemoryStream graphic) {
 			ColumnValue[] valuesForUpdate = new ColumnValue[] {
-				new ColumnValue (columnIndex: colType, value: TypeDatabaseValue (type)),
-				new ColumnValue (columnIndex: colName, value: name),
-				new ColumnValue (columnIndex: colGraphic, value: graphic.ToArray ())
+				new ColumnValue (columnIndex: colType, val: TypeDatabaseValue (type)),
+				new ColumnValue (columnIndex: colName, val: name),
+				new ColumnValue (columnIndex: colGraphic, val: graphic.ToArray ())
 			};
 			// The filter, type and name together match at most one row through the unique key, so
 			// success means exactly one row changed.
-			WhereConditions where = GetFilterConditions (level: FilterLevel);
-			where.And (new WhereCondition (columnIndex: colType, Value: TypeDatabaseValue (type)));
-			where.And (new WhereCondition (columnIndex: colName, Value: name));
-			return Update (values: valuesForUpdate, where: where) == 1;
+			WhereConditions where = GetFilterConditions (filterLevel: FilterLevel);
+			where.And (new WhereCondition (columnIndex: colType, val: TypeDatabaseValue (type)));
+			where.And (new WhereCondition (columnIndex: colName, val: name));
+			return Update (columnValues: valuesForUpdate, whereConditions: where) == 1;
 		}
 		/// <summary>
 		/// Returns false with a null stream when no row matches or the blob is null.
@@ -185,18 +185,18 @@ namespace Ixrerio.Db.Tables {
 			string _name = name;
 			// Every default PL item graphic name is redirected to one shared stored graphic, so a
 			// lookup by the item's own name would find nothing.
-			if (type == GraphicsInfo.TypeEnum.ItemGraphic && MiscStrings.IsPLDefaultItemGraphic (_name)) {
+			if (type == GraphicsInfo.TypeEnum.PriceListItem && MiscStrings.IsPLDefaultItemGraphic (_name)) {
 				_name = GraphicsInfo.DefaultPLGraphicName;
 			}
 
-			WhereConditions where = GetFilterConditions (level: FilterLevel);
-			where.And (new WhereCondition (columnIndex: colType, Value: TypeDatabaseValue (type)));
-			where.And (new WhereCondition (columnIndex: colName, Value: _name));
+			WhereConditions where = GetFilterConditions (filterLevel: FilterLevel);
+			where.And (new WhereCondition (columnIndex: colType, val: TypeDatabaseValue (type)));
+			where.And (new WhereCondition (columnIndex: colName, val: _name));
 			byte[] bytes;
 			GetBlobBytes (
-				columnIndex: colGraphic,
-				where: where,
-				bytes: out bytes
+				column: colGraphic,
+				whereConditions: where,
+				array: out bytes
 			);
 			if (bytes != null) {
 				graphic = new MemoryStream (bytes);
@@ -209,17 +209,17 @@ namespace Ixrerio.Db.Tables {
 		public byte[] SelectGraphic (GraphicsInfo.TypeEnum type, string name) {
 			// default PL item uses same default graphic to reduce graphic storage
 			string _name = name;
-			if (type == GraphicsInfo.TypeEnum.ItemGraphic && MiscStrings.IsPLDefaultItemGraphic (_name)) {
+			if (type == GraphicsInfo.TypeEnum.PriceListItem && MiscStrings.IsPLDefaultItemGraphic (_name)) {
 				_name = GraphicsInfo.DefaultPLGraphicName;
 			}
-			WhereConditions where = GetFilterConditions (level: FilterLevel);
-			where.And (new WhereCondition (columnIndex: colType, Value: TypeDatabaseValue (type)));
-			where.And (new WhereCondition (columnIndex: colName, Value: _name));
+			WhereConditions where = GetFilterConditions (filterLevel: FilterLevel);
+			where.And (new WhereCondition (columnIndex: colType, val: TypeDatabaseValue (type)));
+			where.And (new WhereCondition (columnIndex: colName, val: _name));
 			byte[] bytes;
 			GetBlobBytes (
-				columnIndex: colGraphic,
-				where: where,
-				bytes: out bytes
+				column: colGraphic,
+				whereConditions: where,
+				array: out bytes
 			);
 			return bytes;
 		}
@@ -232,15 +232,15 @@ namespace Ixrerio.Db.Tables {
 			int[] columns = new int[] {
 				colName
 			};
-			WhereConditions where = GetFilterConditions (level: FilterLevel);
-			where.And (new WhereCondition (columnIndex: colType, Value: TypeDatabaseValue (type)));
+			WhereConditions where = GetFilterConditions (filterLevel: FilterLevel);
+			where.And (new WhereCondition (columnIndex: colType, val: TypeDatabaseValue (type)));
 			OrderBy[] orderBy = new OrderBy[] {
-				new OrderBy (columnIndex: colName, desc: false)
+				new OrderBy (columnIndex: colName, descending: false)
 			};
 			DataRowCollection rows;
 			if (!GetDataRows (
-				columnIndexes: columns,
-				where: where,
+				columns: columns,
+				whereConditions: where,
 				orderBy: orderBy,
 				rows: out rows
 			)) {
@@ -267,17 +267,17 @@ namespace Ixrerio.Db.Tables {
 		public void SelectGraphicAsync (GraphicsInfo.TypeEnum type, string name, Action<byte[]> onComplete) {
 			// default PL item uses same default graphic to reduce graphic storage
 			string _name = name;
-			if (type == GraphicsInfo.TypeEnum.ItemGraphic && MiscStrings.IsPLDefaultItemGraphic (_name)) {
+			if (type == GraphicsInfo.TypeEnum.PriceListItem && MiscStrings.IsPLDefaultItemGraphic (_name)) {
 				_name = GraphicsInfo.DefaultPLGraphicName;
 			}
-			WhereConditions where = GetFilterConditions (level: FilterLevel);
-			where.And (new WhereCondition (columnIndex: colType, Value: TypeDatabaseValue (type)));
-			where.And (new WhereCondition (columnIndex: colName, Value: _name));
+			WhereConditions where = GetFilterConditions (filterLevel: FilterLevel);
+			where.And (new WhereCondition (columnIndex: colType, val: TypeDatabaseValue (type)));
+			where.And (new WhereCondition (columnIndex: colName, val: _name));
 			byte[] bytes;
 			GetBlobBytes (
-				columnIndex: colGraphic,
-				where: where,
-				bytes: out bytes
+				column: colGraphic,
+				whereConditions: where,
+				array: out bytes
 			);
 			onComplete (bytes);
 		}

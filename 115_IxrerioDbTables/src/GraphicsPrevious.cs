@@ -29,8 +29,8 @@ namespace Ixrerio.Db.Tables
       // are limited to 1048576 bytes (1 MiB).
       var columns = new[]
         {
-          new Column("type", Column.DataTypeEnum.Text, false, 1, 0, true, true, null, StringCaseEnum.Upper), // 0
-          new Column("name", Column.DataTypeEnum.Text, false, 10, 0),                                        // 1
+          new Column("type", Column.DataTypeEnum.String, false, 1, 0, true, true, null, StringCaseEnum.Upper), // 0
+          new Column("name", Column.DataTypeEnum.String, false, 10, 0),                                        // 1
           Column.BlobColumn("graphic", true, 1048576, ".jpg", false),                                        // 2
           new Column("base_instance", Column.DataTypeEnum.Integer, false, 0, 0, false, false, "0"),          // 3
         };

@@ -44,35 +44,35 @@ namespace Ixrerio.Db.Tables {
 			if (_layout == null) {
 				Column[] columns = new Column[] {
 					new Column (
-						Name: "instance",
-						DataType: Column.DataTypeEnum.Int,
-						IsNullable: false
+						name: "instance",
+						type: Column.DataTypeEnum.Integer,
+						allowNull: false
 					),
 					new Column (
-						Name: "profile",
-						DataType: Column.DataTypeEnum.Char,
-						IsNullable: false,
-						Size: CoreTables.dbLengthProfile,
-						Primary: true,
-						Unique: true,
-						StringCase: StringCaseEnum.Lower
+						name: "profile",
+						type: Column.DataTypeEnum.String,
+						allowNull: false,
+						maxLengthOrPrecision: CoreTables.dbLengthProfile,
+						fixedWidth: true,
+						allowUnicode: true,
+						stringCase: StringCaseEnum.Unknown
 					),
 					new Column (
-						Name: "code",
-						DataType: Column.DataTypeEnum.Char,
-						IsNullable: false,
-						Size: dbLengthCode
+						name: "code",
+						type: Column.DataTypeEnum.String,
+						allowNull: false,
+						maxLengthOrPrecision: dbLengthCode
 					),
 					new Column (
-						Name: "description",
-						DataType: Column.DataTypeEnum.Char,
-						IsNullable: true,
-						Size: dbLengthDescription
+						name: "description",
+						type: Column.DataTypeEnum.String,
+						allowNull: true,
+						maxLengthOrPrecision: dbLengthDescription
 					),
 					new Column (
-						Name: "type",
-						DataType: Column.DataTypeEnum.Int,
-						IsNullable: true
+						name: "type",
+						type: Column.DataTypeEnum.Integer,
+						allowNull: true
 					)
 				};
 				// Unique primary key is instance + profile + code, so a code may appear once per
@@ -84,16 +84,16 @@ namespace Ixrerio.Db.Tables {
 				};
 				Index[] indexes = new Index[] {
 					new Index (
-						Name: "i0",
-						Columns: indexColumns,
-						IsUnique: true,
-						IsPrimary: true
+						indexName: "i0",
+						columns: indexColumns,
+						isUnique: true,
+						isPrimary: true
 					)
 				};
 				_layout = new TableLayout (
-					Name: "group_codes",
-					Columns: columns,
-					Indexes: indexes
+					tableName: "group_codes",
+					columns: columns,
+					indexes: indexes
 				);
 			}
 			return _layout;
@@ -137,8 +137,8 @@ namespace Ixrerio.Db.Tables {
 			};
 			DataRowCollection rows;
 			if (GetDataRows (
-				columnIndexes: columns,
-				where: where,
+				columns: columns,
+				whereConditions: where,
 				orderBy: orderBy,
 				rows: out rows
 			) && rows.Count > 0) {
@@ -154,9 +154,9 @@ namespace Ixrerio.Db.Tables {
 		/// A null code leaves only the filter, matching every code for the current profile.
 		/// </summary>
 		private WhereConditions GetWhereConditions (string code) {
-			WhereConditions result = GetFilterConditions (level: FilterLevel);
+			WhereConditions result = GetFilterConditions (filterLevel: FilterLevel);
 			if (code != null) {
-				result.And (new WhereCondition (columnIndex: colCode, Value: code));
+				result.And (new WhereCondition (columnIndex: colCode, val: code));
 			}
 			return result;
 		}
@@ -169,7 +169,7 @@ namespace Ixrerio.Db.Tables {
 				return false;
 			}
 			try {
-				return Count (where: GetWhereConditions (desc), parameter: (int) BaseTable.CountParameterEnum.CountOnly) > 0;
+				return Count (where: GetWhereConditions (desc), atMost: 1) > 0;
 			} catch {
 				return false;
 			}
@@ -192,18 +192,18 @@ namespace Ixrerio.Db.Tables {
 						XmlUpdate xmlUpdate = new XmlUpdate ();
 						// Sync data is collected in xmlUpdate and recorded only when a row was
 						// actually deleted.
-						bool deleted = Delete (where: GetWhereConditions (desc), syncDataUpdates: xmlUpdate) > 0;
+						bool deleted = Delete (whereConditions: GetWhereConditions (desc), xmlUpdate: xmlUpdate) > 0;
 						if (deleted && xmlUpdate.Result) {
-							XWDateTime dt = new XWDateTime (timeOnly: true);
+							XWDateTime dt = new XWDateTime (getCurrentTime: true);
 							InstanceData tblInstanceData = Xm8Tables.CoreTables.InstanceDataTable;
 							// The sync key is "profile|description", with an empty profile part
 							// when _profile is null; the recording is fire-and-forget.
 							string parameter = string.Format ("{0}|{1}", _profile ?? "", desc);
 							tblInstanceData.AddOrUpdateAsync (
-								updatedForSync: null,
-								type: Core.Interface.ITables.InstanceDataType.GroupCode,
-								parameter: parameter,
-								updateDateTime: Core.Sys.XWDateTime.ToDb (dt),
+								exists: null,
+								type: Core.Interface.ITables.InstanceDataType.GroupCodeUpdate,
+								code: parameter,
+								desc: Core.Sys.XWDateTime.ToDb (dt),
 								bytes: xmlUpdate.Bytes,
 								onComplete: result2 => { }
 							);
@@ -224,23 +224,23 @@ namespace Ixrerio.Db.Tables {
 				return false;
 			}
 			ColumnValue[] values = new ColumnValue[] {
-				new ColumnValue (columnIndex: colInstance, value: Instance),
-				new ColumnValue (columnIndex: colProfile, value: _profile),
-				new ColumnValue (columnIndex: colCode, value: record.Description),
-				new ColumnValue (columnIndex: colDesc, value: string.Empty),
-				new ColumnValue (columnIndex: colType, value: Core.Data.Estimation.GroupingRoutines.TypeToID (record.Type))
+				new ColumnValue (columnIndex: colInstance, val: Instance),
+				new ColumnValue (columnIndex: colProfile, val: _profile),
+				new ColumnValue (columnIndex: colCode, val: record.Description),
+				new ColumnValue (columnIndex: colDesc, val: string.Empty),
+				new ColumnValue (columnIndex: colType, val: Core.Data.Estimation.GroupingRoutines.TypeToID (record.Type))
 			};
 			XmlUpdate xmlUpdate = new XmlUpdate ();
-			bool result = Insert (values: values, syncDataUpdates: xmlUpdate);
+			bool result = Insert (columnValues: values, xmlUpdate: xmlUpdate);
 			if (result && xmlUpdate.Result) {
-				XWDateTime dt = new XWDateTime (timeOnly: true);
+				XWDateTime dt = new XWDateTime (getCurrentTime: true);
 				InstanceData tblInstanceData = Xm8Tables.CoreTables.InstanceDataTable;
 				string parameter = string.Format ("{0}|{1}", _profile ?? "", record.Description);
 				tblInstanceData.AddOrUpdateAsync (
-					updatedForSync: null,
-					type: Core.Interface.ITables.InstanceDataType.GroupCode,
-					parameter: parameter,
-					updateDateTime: Core.Sys.XWDateTime.ToDb (dt),
+					exists: null,
+					type: Core.Interface.ITables.InstanceDataType.GroupCodeUpdate,
+					code: parameter,
+					desc: Core.Sys.XWDateTime.ToDb (dt),
 					bytes: xmlUpdate.Bytes,
 					onComplete: result2 => { }
 				);
@@ -256,21 +256,21 @@ namespace Ixrerio.Db.Tables {
 				return false;
 			}
 			ColumnValue[] values = new ColumnValue[] {
-				new ColumnValue (columnIndex: colCode, value: record.Description),
-				new ColumnValue (columnIndex: colDesc, value: string.Empty),
-				new ColumnValue (columnIndex: colType, value: Core.Data.Estimation.GroupingRoutines.TypeToID (record.Type))
+				new ColumnValue (columnIndex: colCode, val: record.Description),
+				new ColumnValue (columnIndex: colDesc, val: string.Empty),
+				new ColumnValue (columnIndex: colType, val: Core.Data.Estimation.GroupingRoutines.TypeToID (record.Type))
 			};
 			XmlUpdate xmlUpdate = new XmlUpdate ();
-			bool result = Update (values: values, where: GetWhereConditions (desc), syncDataUpdates: xmlUpdate) > 0;
+			bool result = Update (columnValues: values, whereConditions: GetWhereConditions (desc), xmlUpdate: xmlUpdate) > 0;
 			if (result && xmlUpdate.Result) {
-				XWDateTime dt = new XWDateTime (timeOnly: true);
+				XWDateTime dt = new XWDateTime (getCurrentTime: true);
 				InstanceData tblInstanceData = Xm8Tables.CoreTables.InstanceDataTable;
 				string parameter = string.Format ("{0}|{1}", _profile ?? "", desc);
 				tblInstanceData.AddOrUpdateAsync (
-					updatedForSync: null,
-					type: Core.Interface.ITables.InstanceDataType.GroupCode,
-					parameter: parameter,
-					updateDateTime: Core.Sys.XWDateTime.ToDb (dt),
+					exists: null,
+					type: Core.Interface.ITables.InstanceDataType.GroupCodeUpdate,
+					code: parameter,
+					desc: Core.Sys.XWDateTime.ToDb (dt),
 					bytes: xmlUpdate.Bytes,
 					onComplete: result2 => { }
 				);
@@ -307,7 +307,7 @@ namespace Ixrerio.Db.Tables {
 				colCode,
 				colType
 			};
-			WhereConditions where = profile != null ? GetFilterConditions (profile) : GetFilterConditions (level: FilterLevel);
+			WhereConditions where = profile != null ? GetFilterConditions (profile) : GetFilterConditions (filterLevel: FilterLevel);
 			if (types != null) {
 				List<int> ids = new List<int> ();
 				foreach (Core.Data.Estimation.GroupingType type in types) {
@@ -316,12 +316,12 @@ namespace Ixrerio.Db.Tables {
 				where.And (new WhereCondition (colType, WhereCondition.CompareTypeEnum.InList, ids.ToArray ()));
 			}
 			OrderBy[] orderBy = new OrderBy[] {
-				new OrderBy (columnIndex: colCode, desc: false)
+				new OrderBy (columnIndex: colCode, descending: false)
 			};
 			DataRowCollection rows;
 			if (!GetDataRows (
-				columnIndexes: columns,
-				where: where,
+				columns: columns,
+				whereConditions: where,
 				orderBy: orderBy,
 				rows: out rows
 			)) {
@@ -345,19 +345,19 @@ namespace Ixrerio.Db.Tables {
 		/// </summary>
 		private PreWriteResultEnum PreWriteCheckDescription (DataRow row, out string reason) {
 			PreWriteResultEnum result = PreWriteChangeProfile (row, out reason);
-			if (result != PreWriteResultEnum.Success) {
+			if (result != PreWriteResultEnum.Continue) {
 				return result;
 			}
 			string newCode = GetColumnAsString (colDesc, row);
 			if (!string.IsNullOrEmpty (newCode)) { // updating the description
 				if (Exists (newCode)) { // new description already exists
-					return PreWriteResultEnum.InvalidDataValue;
+					return PreWriteResultEnum.Fail;
 				}
 				SetColumnValue (row, colCode, newCode);
 				// Clearing the column stops the same rename being applied again on a later write.
 				SetColumnValue (row, colDesc, string.Empty);
 			}
-			return PreWriteResultEnum.Success;
+			return PreWriteResultEnum.Continue;
 		}
 		#endregion // Routines
 		#region Async Routines

@@ -38,9 +38,9 @@ namespace Ixrerio.Db.Tables
       var c = new[]
         {
           new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),                             // 0
-          new Column("profile", Column.DataTypeEnum.Text, false, 2, 0, true, true, null, StringCaseEnum.Lower), // 1
-          new Column("code", Column.DataTypeEnum.Text, false, dbLengthCode, 0),                         // 2
-          new Column("description", Column.DataTypeEnum.Text, true, dbLengthCode, 0),                   // 3
+          new Column("profile", Column.DataTypeEnum.String, false, 2, 0, true, true, null, StringCaseEnum.Unknown), // 1
+          new Column("code", Column.DataTypeEnum.String, false, dbLengthCode, 0),                         // 2
+          new Column("description", Column.DataTypeEnum.String, true, dbLengthCode, 0),                   // 3
           new Column("type", Column.DataTypeEnum.Integer, true, 0, 0),                                  // 4
         };
 
@@ -63,7 +63,7 @@ namespace Ixrerio.Db.Tables
     /// <param name="updateLayout">True if layout is to be updated</param>
     /// <param name="updateData">True if data is to be updated</param>
     /// <param name="reason">Reason for failure or null to indicate success</param>
-    public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string? reason)
+    public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string? reason)
     {
       reason = null;
 
@@ -85,7 +85,7 @@ namespace Ixrerio.Db.Tables
             // Selects rows whose description is non-null and matches Like with an empty pattern;
             // the same filter is used again in the second pass.
             var where = new WhereConditions(new WhereCondition(colDesc, WhereCondition.CompareTypeEnum.Like, string.Empty));
-            where.And(new WhereCondition(colDesc, WhereCondition.CompareTypeEnum.NotEqualTo));
+            where.And(new WhereCondition(colDesc, WhereCondition.CompareTypeEnum.NotEqual));
             // Distinct (code, desc) pairs are used so each pair is updated once, whatever instance
             // or profile it belongs to.
             if (GetDataRowsDistinct(cols, where, null, out DataRowCollection dataRows))

@@ -35,10 +35,10 @@ namespace Ixrerio.Db.Tables
       var columns = new[]
         {
           new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0), // 0
-          new Column("file", Column.DataTypeEnum.Text, false, 32, 0),       // 1
-          new Column("section", Column.DataTypeEnum.Text, false, 32, 0),    // 2
-          new Column("key", Column.DataTypeEnum.Text, true, 32, 0),         // 3
-          new Column("value", Column.DataTypeEnum.Text, true, 1024, 0),     // 4
+          new Column("file", Column.DataTypeEnum.String, false, 32, 0),       // 1
+          new Column("section", Column.DataTypeEnum.String, false, 32, 0),    // 2
+          new Column("key", Column.DataTypeEnum.String, true, 32, 0),         // 3
+          new Column("value", Column.DataTypeEnum.String, true, 1024, 0),     // 4
         };
 
       const int found0 = 0;
@@ -107,7 +107,7 @@ namespace Ixrerio.Db.Tables
     /// <param name="updateLayout">True if layout is to be updated</param>
     /// <param name="updateData">True if data is to be updated</param>
     /// <param name="reason">Reason for failure or null to indicate success</param>
-    public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string? reason)
+    public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string? reason)
     {
       reason = null;
 

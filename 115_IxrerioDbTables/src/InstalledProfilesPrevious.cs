@@ -24,10 +24,10 @@ namespace Ixrerio.Db.Tables
       var columns = new[]
         {
           new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),                            // 0
-          new Column("version", Column.DataTypeEnum.Text, false, 16, 0, false, true, null, StringCaseEnum.Upper), // 1
+          new Column("version", Column.DataTypeEnum.String, false, 16, 0, false, true, null, StringCaseEnum.Upper), // 1
           new Column("id", Column.DataTypeEnum.Integer, false, 0, 0),                                  // 2
           new Column("current", Column.DataTypeEnum.Boolean, false, 0, 0),                             // 3
-          new Column("expiration_date", Column.DataTypeEnum.Date, false, 20, 0),                       // 4
+          new Column("expiration_date", Column.DataTypeEnum.XDateTime, false, 20, 0),                       // 4
           new Column("crc", Column.DataTypeEnum.Integer, false, 0, 0),                                 // 5
         };
 

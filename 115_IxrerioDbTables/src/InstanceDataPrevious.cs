@@ -242,9 +242,9 @@ namespace Ixrerio.Db.Tables
       var c = new[]
         {
           new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),                             // 0
-          new Column("type", Column.DataTypeEnum.Text, false, 32, 0, false, true, null, StringCaseEnum.Upper), // 1
-          new Column("code", Column.DataTypeEnum.Text, false, 64, 0),                                   // 2
-          new Column("description", Column.DataTypeEnum.Text, true, 256, 0),                            // 3
+          new Column("type", Column.DataTypeEnum.String, false, 32, 0, false, true, null, StringCaseEnum.Upper), // 1
+          new Column("code", Column.DataTypeEnum.String, false, 64, 0),                                   // 2
+          new Column("description", Column.DataTypeEnum.String, true, 256, 0),                            // 3
           Column.BlobColumn("data", true, 2097152, ".zip", true),                                       // 4
         };
 

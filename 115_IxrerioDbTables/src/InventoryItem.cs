@@ -34,28 +34,28 @@ namespace Ixrerio.Db.Tables {
 			if (_layout == null) {
 				Column[] columns = new Column[] {
 					new Column (
-						Name: "instance",
-						DataType: Column.DataTypeEnum.Int,
-						IsNullable: false
+						name: "instance",
+						type: Column.DataTypeEnum.Integer,
+						allowNull: false
 					),
 					new Column (
-						Name: "name",
-						DataType: Column.DataTypeEnum.Char,
-						IsNullable: false,
-						Size: dbLengthName
+						name: "name",
+						type: Column.DataTypeEnum.String,
+						allowNull: false,
+						maxLengthOrPrecision: dbLengthName
 					),
 					new Column (
-						Name: "type",
-						DataType: Column.DataTypeEnum.Char,
-						IsNullable: true,
-						Size: dbLengthType,
-						Primary: true
+						name: "type",
+						type: Column.DataTypeEnum.String,
+						allowNull: true,
+						maxLengthOrPrecision: dbLengthType,
+						fixedWidth: true
 					),
 					new Column (
-						Name: "description",
-						DataType: Column.DataTypeEnum.Char,
-						IsNullable: true,
-						Size: dbLengthDescription
+						name: "description",
+						type: Column.DataTypeEnum.String,
+						allowNull: true,
+						maxLengthOrPrecision: dbLengthDescription
 					)
 				};
 				// Unique primary key is instance + name, so names are unique within an instance.
@@ -65,16 +65,16 @@ namespace Ixrerio.Db.Tables {
 				};
 				Index[] indexes = new Index[] {
 					new Index (
-						Name: "i0",
-						Columns: indexColumns,
-						IsUnique: true,
-						IsPrimary: true
+						indexName: "i0",
+						columns: indexColumns,
+						isUnique: true,
+						isPrimary: true
 					)
 				};
 				_layout = new TableLayout (
-					Name: "inventory_items",
-					Columns: columns,
-					Indexes: indexes
+					tableName: "inventory_items",
+					columns: columns,
+					indexes: indexes
 				);
 			}
 			return _layout;
@@ -107,9 +107,9 @@ namespace Ixrerio.Db.Tables {
 		/// </summary>
 		private WhereConditions GetWhereConditions (string name) {
 			WhereConditions result = new WhereConditions (
-				new WhereCondition (columnIndex: colInstance, Value: Instance)
+				new WhereCondition (columnIndex: colInstance, val: Instance)
 			);
-			result.And (new WhereCondition (columnIndex: colName, Value: name));
+			result.And (new WhereCondition (columnIndex: colName, val: name));
 			return result;
 		}
 		/// <summary>
@@ -126,8 +126,8 @@ namespace Ixrerio.Db.Tables {
 			try {
 				DataRowCollection rows;
 				if (GetDataRows (
-					columnIndexes: columns,
-					where: where,
+					columns: columns,
+					whereConditions: where,
 					orderBy: null,
 					rows: out rows
 				) && rows.Count > 0) {
@@ -145,17 +145,17 @@ namespace Ixrerio.Db.Tables {
 		public bool Exists (string name) {
 			return Count (
 				where: GetWhereConditions (name: name),
-				parameter: (int) BaseTable.CountParameterEnum.CountOnly
+				atMost: 1
 			) > 0;
 		}
 		public bool Add (InventoryItemRecord record) {
 			ColumnValue[] values = new ColumnValue[] {
-				new ColumnValue (columnIndex: colInstance, value: Instance),
-				new ColumnValue (columnIndex: colName, value: record.Name),
-				new ColumnValue (columnIndex: colType, value: record.TypeString),
-				new ColumnValue (columnIndex: colDescription, value: record.Description)
+				new ColumnValue (columnIndex: colInstance, val: Instance),
+				new ColumnValue (columnIndex: colName, val: record.Name),
+				new ColumnValue (columnIndex: colType, val: record.TypeString),
+				new ColumnValue (columnIndex: colDescription, val: record.Description)
 			};
-			return Insert (values: values);
+			return Insert (columnValues: values);
 		}
 		public bool Get (string name, out InventoryItemRecord record) {
 			return Get (where: GetWhereConditions (name), record: out record);
@@ -165,14 +165,14 @@ namespace Ixrerio.Db.Tables {
 		/// </summary>
 		public bool Update (string name, InventoryItemRecord record) {
 			ColumnValue[] values = new ColumnValue[] {
-				new ColumnValue (columnIndex: colName, value: record.Name),
-				new ColumnValue (columnIndex: colType, value: record.TypeString),
-				new ColumnValue (columnIndex: colDescription, value: record.Description)
+				new ColumnValue (columnIndex: colName, val: record.Name),
+				new ColumnValue (columnIndex: colType, val: record.TypeString),
+				new ColumnValue (columnIndex: colDescription, val: record.Description)
 			};
-			return Update (values: values, where: GetWhereConditions (name)) == 1;
+			return Update (columnValues: values, whereConditions: GetWhereConditions (name)) == 1;
 		}
 		public bool Delete (string name) {
-			return Delete (where: GetWhereConditions (name)) == 1;
+			return Delete (whereConditions: GetWhereConditions (name)) == 1;
 		}
 		private void FillRecordFromRow (InventoryItemRecord rec, DataRow row) {
 			FillItemFromRow (
@@ -195,12 +195,12 @@ namespace Ixrerio.Db.Tables {
 				colDescription
 			};
 			OrderBy[] orderBy = new OrderBy[] {
-				new OrderBy (columnIndex: colName, desc: false)
+				new OrderBy (columnIndex: colName, descending: false)
 			};
 			DataRowCollection rows;
 			if (!GetDataRows (
-				columnIndexes: columns,
-				where: GetFilterConditions (),
+				columns: columns,
+				whereConditions: GetFilterConditions (),
 				orderBy: orderBy,
 				rows: out rows
 			)) {

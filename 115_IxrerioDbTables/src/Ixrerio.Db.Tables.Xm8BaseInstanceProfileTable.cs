@@ -43,12 +43,18 @@ public abstract class Xm8BaseInstanceProfileTable : BaseInstanceProfileTable, IX
       return _xm8Tables;
     }
     internal set {
-      // The base's core tables follow the new collection so both stay in step; Manager is
-      // repointed as well.
+      // The base's core tables follow the new collection so both stay in step; Manager
+      // reports the collection as well.
       if(value != null) _coreTables = value.CoreTables;
       _xm8Tables = value;
-      Manager = value;
     }
+  }
+
+  /// <summary>
+  /// The collection; until one is set, the core tables the table was made with.
+  /// </summary>
+  [CanBeNull] public override TableManager Manager {
+    get { return _xm8Tables != null ? (TableManager)_xm8Tables : base.Manager; }
   }
 }
 

@@ -40,11 +40,11 @@ namespace Ixrerio.Db.Tables {
             if (_layout == null) {
                 Column[] cols = new Column[6];
                 cols[colInstance] = new Column("instance", Column.DataTypeEnum.Integer, false, 0);
-                cols[colName] = new Column("name", Column.DataTypeEnum.Text, false, dbLengthName);
-                cols[colDesc] = new Column("description", Column.DataTypeEnum.Text, true, dbLengthDesc);
+                cols[colName] = new Column("name", Column.DataTypeEnum.String, false, dbLengthName);
+                cols[colDesc] = new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc);
                 cols[colMacro] = Column.XactDocColumn("macro", true, dbLengthMacro);
-                cols[colCat] = new Column("category", Column.DataTypeEnum.Text, true, dbLengthCat);
-                cols[colType] = new Column("type", Column.DataTypeEnum.Text, true, dbLengthType);
+                cols[colCat] = new Column("category", Column.DataTypeEnum.String, true, dbLengthCat);
+                cols[colType] = new Column("type", Column.DataTypeEnum.String, true, dbLengthType);
 
                 // The single index over (instance, name) is passed true, true. Add relies on this
                 // index to report alreadyExists when a name is reused within an instance.
@@ -88,7 +88,7 @@ namespace Ixrerio.Db.Tables {
                 Desc = GetColumnAsString(colDesc, row),
                 Category = GetColumnAsString(colCat, row),
                 Type = GetColumnAsString(colType, row),
-                Categories = (doc == null ? LabelFilters.AllEquipment : doc.Categories),
+                Categories = (doc == null ? LabelFilters.All : doc.Categories),
             };
         }
 
@@ -106,7 +106,7 @@ namespace Ixrerio.Db.Tables {
                     // The macro blob is read here only to get each item's categories for
                     // filtering.
                     int[] cols = new int[] {colName, colDesc, colCat, colType, colMacro};
-                    OrderBy[] order = new[] {new OrderBy(colName)};
+                    OrderBy[] order = new[] {new OrderBy(colName, false)};
                     DataRowCollection rows;
                     if (!GetDataRows(cols, GetWhereConditions(null), order, out rows)) {
                         return null;
@@ -198,7 +198,7 @@ namespace Ixrerio.Db.Tables {
                 MacroKeyItem itemKey = new MacroKeyItem();
                 itemKey.Name = data.Code;
                 Core.Db.Tables.InstanceData idata = Xm8Tables.CoreTables.InstanceDataTable;
-                idata.AddOrUpdateAsync(null, InstanceDataType.Macro, itemKey.ToString(), XWDateTime.ToDb(now),
+                idata.AddOrUpdateAsync(null, InstanceDataType.MacroUpdate, itemKey.ToString(), XWDateTime.ToDb(now),
                     xmlUpdate.Bytes, result2 => {
                     });
             }
@@ -267,7 +267,7 @@ namespace Ixrerio.Db.Tables {
                 MacroKeyItem itemKey = new MacroKeyItem();
                 itemKey.Name = name;
                 Core.Db.Tables.InstanceData idata = Xm8Tables.CoreTables.InstanceDataTable;
-                idata.AddOrUpdateAsync(null, InstanceDataType.Macro, itemKey.ToString(), XWDateTime.ToDb(now),
+                idata.AddOrUpdateAsync(null, InstanceDataType.MacroUpdate, itemKey.ToString(), XWDateTime.ToDb(now),
                     xmlUpdate.Bytes, result2 => {
                     });
             }
@@ -301,7 +301,7 @@ namespace Ixrerio.Db.Tables {
                 MacroKeyItem itemKey = new MacroKeyItem();
                 itemKey.Name = name;
                 Core.Db.Tables.InstanceData idata = Xm8Tables.CoreTables.InstanceDataTable;
-                idata.AddOrUpdateAsync(null, InstanceDataType.Macro, itemKey.ToString(), XWDateTime.ToDb(now),
+                idata.AddOrUpdateAsync(null, InstanceDataType.MacroUpdate, itemKey.ToString(), XWDateTime.ToDb(now),
                     xmlUpdate.Bytes, result2 => {
                     });
             }
@@ -331,7 +331,7 @@ namespace Ixrerio.Db.Tables {
             // keys is never null, even when the read fails and false is returned.
             keys = new List<MacroKeyItem>();
             int[] cols = new int[] {colName};
-            OrderBy[] order = {new OrderBy(colName)};
+            OrderBy[] order = {new OrderBy(colName, false)};
             DataRowCollection rows;
             if (GetDataRows(cols, GetWhereConditions(null), order, out rows)) {
                 foreach (DataRow row in rows) {

@@ -28,9 +28,9 @@ namespace Ixrerio.Db.Tables {
             if (_layout == null) {
                 Column[] cols = new Column[4];
                 cols[0] = new Column("instance", Column.DataTypeEnum.Integer, false, 0);
-                cols[1] = new Column("name", Column.DataTypeEnum.Text, false, dbLengthName);
-                cols[2] = new Column("address", Column.DataTypeEnum.Text, true, dbLengthAddress);
-                cols[3] = new Column("website", Column.DataTypeEnum.Text, true, dbLengthWebsite);
+                cols[1] = new Column("name", Column.DataTypeEnum.String, false, dbLengthName);
+                cols[2] = new Column("address", Column.DataTypeEnum.String, true, dbLengthAddress);
+                cols[3] = new Column("website", Column.DataTypeEnum.String, true, dbLengthWebsite);
 
                 Column[] c0 = new Column[] {cols[0], cols[1]};
                 Index[] indices = new Index[] {
@@ -119,7 +119,7 @@ namespace Ixrerio.Db.Tables {
 
         public List<ManufacturerSelectionItem> GetSelectionItems() {
             int[] cols = new int[] {colName, colAddress, colWebsite};
-            OrderBy[] order = {new OrderBy(colName)};
+            OrderBy[] order = {new OrderBy(colName, false)};
             DataRowCollection rows;
             // Returns null on a read failure, but an empty list when nothing matches.
             if (!GetDataRows(cols, GetFilterConditions(), order, out rows)) {

@@ -67,18 +67,18 @@ namespace Ixrerio.Db.Tables
                 // the caller passes in.
                 Column[] colList = new Column[11]
                 {
-                    new Column("instance", Column.DataTypeEnum.Int, false, 0,   0), // IDataInstance
-                    new Column("userid",   Column.DataTypeEnum.Text, false, 
+                    new Column("instance", Column.DataTypeEnum.Integer, false, 0,   0), // IDataInstance
+                    new Column("userid",   Column.DataTypeEnum.String, false, 
                                            256, 0, false, true, null,
-                                           StringCaseEnum.ForceToUpper),    
-                    new Column("name",     Column.DataTypeEnum.Text, false,     dbLengthName,  0),
+                                           StringCaseEnum.Upper),    
+                    new Column("name",     Column.DataTypeEnum.String, false,     dbLengthName,  0),
                     new Column("inbox",    Column.DataTypeEnum.Boolean, false,  0,   0),
-                    new Column("from_",    Column.DataTypeEnum.Text, true,      dbLengthFrom, 0),
-                    new Column("to_",      Column.DataTypeEnum.Text, true,      dbLengthTo,    0),
-                    new Column("subject",  Column.DataTypeEnum.Text, true,      dbLengthSubject, 0),
+                    new Column("from_",    Column.DataTypeEnum.String, true,      dbLengthFrom, 0),
+                    new Column("to_",      Column.DataTypeEnum.String, true,      dbLengthTo,    0),
+                    new Column("subject",  Column.DataTypeEnum.String, true,      dbLengthSubject, 0),
                     new Column("date_",    Column.DataTypeEnum.DateTime, false, 0,    0),
-                    new Column("status",   Column.DataTypeEnum.Int, false,      1,    0),
-                    new Column("message",  Column.DataTypeEnum.Text, true,      dbLengthMessage, 0),
+                    new Column("status",   Column.DataTypeEnum.Integer, false,      1,    0),
+                    new Column("message",  Column.DataTypeEnum.String, true,      dbLengthMessage, 0),
                     Column.BlobColumn("data", true, 33554432, "zip", false),
                 };
 
@@ -379,7 +379,7 @@ namespace Ixrerio.Db.Tables
                 case MessageOrderByEnum.Name: return colName;
                 case MessageOrderByEnum.Subject: return colSubject;
                 case MessageOrderByEnum.To: return colTo;
-                case MessageOrderByEnum.UserID: return colUserID;
+                case MessageOrderByEnum.User: return colUserID;
                 // Unknown sort keys fall back to sorting by date.
                 default: return colDate;
             }
@@ -419,8 +419,8 @@ namespace Ixrerio.Db.Tables
             // Without paging, rows are sorted by inbox flag and then name.
             OrderBy[] orderBy = new OrderBy[]      
             {
-                new OrderBy(colInbox),
-                new OrderBy(colName),
+                new OrderBy(colInbox, false),
+                new OrderBy(colName, false),
             };
 
             DataRowCollection rows;
@@ -456,7 +456,7 @@ namespace Ixrerio.Db.Tables
                 return null;
 
             // TotalRows is written back into the caller's queryParams object.
-            queryParams.TotalRows = Count(where);
+            queryParams.TotalRows = Count(where, -1);
 
             return RowsToItems(rows);
         }
@@ -550,7 +550,7 @@ namespace Ixrerio.Db.Tables
 
         #region Update layout
 
-        public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+        public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
         {
             reason = null;
 
@@ -570,7 +570,7 @@ namespace Ixrerio.Db.Tables
                         Column c = _layout.Columns[1];
                         StringCaseEnum sce = c.StringCase;
 
-                        c.SetStringCase(StringCaseEnum.AsIs);
+                        c.SetStringCase(StringCaseEnum.Fixed);
 
                         try
                         {
@@ -594,17 +594,17 @@ namespace Ixrerio.Db.Tables
 
         bool UserToUpper([CanBeNull] out string reason)     
         {
-            ModifiedColumn userid = new ModifiedColumn(colUserID, ModifiedColumn.ModifyFunctionEnum.ToUpper);
+            ModifiedColumn userid = new ModifiedColumn(colUserID, ModifiedColumn.ModifyFunctionEnum.Upper, null, null);
 
             // Selects only rows whose user id differs from its upper-case form.
-            WhereConditions where = new WhereConditions(new WhereCondition(colUserID, WhereCondition.CompareTypeEnum.NotMatchStr, userid));
+            WhereConditions where = new WhereConditions(new WhereCondition(colUserID, WhereCondition.CompareTypeEnum.NotLike, userid));
 
             DataRowCollection rows;
 
             // Only the primary key columns are read, enough to address each row singly.
             if (!GetDataRows(_layout.PrimaryIndexColumns(), where, null, out rows) || rows == null)
             {
-                reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(Core.Interface.IDatabase.NameStyleEnum.DbIdentifier), "<all>");
+                reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(Core.Interface.IDatabase.NameStyleEnum.Database), "<all>");
                 return false;
             }
 
@@ -631,7 +631,7 @@ namespace Ixrerio.Db.Tables
 
                 if (Update(newValue, wc) != 1)
                 {
-                    failedConversions.Add(RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(Core.Interface.IDatabase.NameStyleEnum.DbIdentifier), string.Format("{0}|{1}|{2}", instance, userCode, name)));
+                    failedConversions.Add(RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(Core.Interface.IDatabase.NameStyleEnum.Database), string.Format("{0}|{1}|{2}", instance, userCode, name)));
                 }
             }
 

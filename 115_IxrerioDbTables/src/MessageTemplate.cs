@@ -52,10 +52,10 @@ namespace Ixrerio.Db.Tables
             {
                 Column[] colList = new Column[4]
                 {
-                    new Column("instance", Column.DataTypeEnum.Int, false, 0,   0), // IDataInstance
-                    new Column("name",        Column.DataTypeEnum.Text, false,     dbLengthName,  0),
-                    new Column("description", Column.DataTypeEnum.Text, true,      dbLengthDescription, 0),
-                    new Column("text",        Column.DataTypeEnum.Text, true,      dbLengthMessage, 0),
+                    new Column("instance", Column.DataTypeEnum.Integer, false, 0,   0), // IDataInstance
+                    new Column("name",        Column.DataTypeEnum.String, false,     dbLengthName,  0),
+                    new Column("description", Column.DataTypeEnum.String, true,      dbLengthDescription, 0),
+                    new Column("text",        Column.DataTypeEnum.String, true,      dbLengthMessage, 0),
                 };
 
                 Column[] key0Cols = new Column[2]
@@ -229,7 +229,7 @@ namespace Ixrerio.Db.Tables
             
             OrderBy[] orderBy = new OrderBy[1]
             {
-                new OrderBy(colName)
+                new OrderBy(colName, false)
             };
 
             DataRowCollection rows;

@@ -44,7 +44,7 @@ namespace Ixrerio.Db.Tables
 				// Columns
 				var cols = new[]
 				{
-					new Column("instance", Column.DataTypeEnum.Int32, false, 0, 0),
+					new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
 					new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Upper),
 					new Column("name", Column.DataTypeEnum.String, false, dbLengthName, 0),
 					Column.BlobColumn("text", true, 32768, "rtf", true)
@@ -120,7 +120,7 @@ namespace Ixrerio.Db.Tables
 				if (matchExact)
 					where.And(new WhereCondition(colName, name));
 				else
-					where.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.StringContainsNoCase, "%" + name + "%"));
+					where.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.Like, "%" + name + "%"));
 			}
 
 			return where;
@@ -134,7 +134,7 @@ namespace Ixrerio.Db.Tables
 
 			// A null list means no profile restriction, while an empty list matches no profile.
 			if (profiles != null)
-				where.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.StringIsInCaseSensitive, profiles.ToArray()));
+				where.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.InList, profiles.ToArray()));
 
 			if (name != null)
 			{
@@ -145,12 +145,12 @@ namespace Ixrerio.Db.Tables
 				// queryParams is only dereferenced when name is non-null, and every caller that
 				// passes a null queryParams also passes a null name.
 				if (queryParams.ProfilesToSearch != null)
-					nameQuery.Or(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.StringIsInCaseSensitive, queryParams.ProfilesToSearch));
+					nameQuery.Or(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.InList, queryParams.ProfilesToSearch));
 
 				if (matchExact)
 					nameQuery.Or(new WhereCondition(colName, name));
 				else
-					nameQuery.Or(new WhereCondition(colName, WhereCondition.CompareTypeEnum.StringContainsNoCase, "%" + name + "%"));
+					nameQuery.Or(new WhereCondition(colName, WhereCondition.CompareTypeEnum.Like, "%" + name + "%"));
 
 				where.And(nameQuery);
 			}
@@ -251,7 +251,7 @@ namespace Ixrerio.Db.Tables
 				var key = new ModelOpeningStatementKey(profile ?? "", name);
 
 				var instanceData = Xm8Tables.CoreTables.InstanceDataTable;
-				instanceData.AddOrUpdateAsync(null, InstanceDataType.ModelOpeningStatement, key.ToString(), XWDateTime.ToDb(dtb), update.Bytes, result2 => { });
+				instanceData.AddOrUpdateAsync(null, InstanceDataType.OpenStatementUpdate, key.ToString(), XWDateTime.ToDb(dtb), update.Bytes, result2 => { });
 			}
 
 			return result;
@@ -275,7 +275,7 @@ namespace Ixrerio.Db.Tables
 				var key = new ModelOpeningStatementKey(profile ?? "", name);
 
 				var instanceData = Xm8Tables.CoreTables.InstanceDataTable;
-				instanceData.AddOrUpdateAsync(null, InstanceDataType.ModelOpeningStatement, key.ToString(), XWDateTime.ToDb(dtb), update.Bytes, result2 => { });
+				instanceData.AddOrUpdateAsync(null, InstanceDataType.OpenStatementUpdate, key.ToString(), XWDateTime.ToDb(dtb), update.Bytes, result2 => { });
 			}
 
 			return result;
@@ -295,7 +295,7 @@ namespace Ixrerio.Db.Tables
 					var key = new ModelOpeningStatementKey(profile ?? "", name);
 
 					var instanceData = Xm8Tables.CoreTables.InstanceDataTable;
-					instanceData.AddOrUpdateAsync(null, InstanceDataType.ModelOpeningStatement, key.ToString(), XWDateTime.ToDb(dtb), update.Bytes, result2 => { });
+					instanceData.AddOrUpdateAsync(null, InstanceDataType.OpenStatementUpdate, key.ToString(), XWDateTime.ToDb(dtb), update.Bytes, result2 => { });
 				}
 
 				return result;
@@ -357,7 +357,7 @@ namespace Ixrerio.Db.Tables
 			{
 				case ModelOpeningStatementOrderByEnum.Profile:
 					return colProfile;
-				case ModelOpeningStatementOrderByEnum.StatementName:
+				case ModelOpeningStatementOrderByEnum.Name:
 					return colName;
 			}
 			// Unknown ordering values fall back to sorting by name.

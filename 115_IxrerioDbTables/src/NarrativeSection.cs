@@ -45,8 +45,8 @@ namespace Ixrerio.Db.Tables {
 		if (_layout == null) {
 			// columns
 			Column[] cols = new Column[] {
-				new Column("instance", Column.DataTypeEnum.Short, false, 0, 0), // colInstance
-				new Column("order_", Column.DataTypeEnum.Short, false, 0, 0), // colOrder
+				new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0), // colInstance
+				new Column("order_", Column.DataTypeEnum.Integer, false, 0, 0), // colOrder
 				new Column("name", Column.DataTypeEnum.String, false, dbLengthName, 0), // colName
 				new Column("instructions", Column.DataTypeEnum.String, true, dbLengthInstruct, 0) //colInstruct
 			};
@@ -214,7 +214,7 @@ namespace Ixrerio.Db.Tables {
 			new WhereCondition(colInstance, Instance));
 		// Only sections at or after beginningWith are considered. If the first row returned is
 		// already past beginningWith, that slot is free and nothing moves.
-		csKey.And(new WhereCondition(colOrder, WhereCondition.CompareTypeEnum.Ge, beginningWith));
+		csKey.And(new WhereCondition(colOrder, WhereCondition.CompareTypeEnum.GreaterThanOrEqual, beginningWith));
 
 		OrderBy[] orderBy = new OrderBy[] {
 			new OrderBy(colName, false)
@@ -483,7 +483,7 @@ namespace Ixrerio.Db.Tables {
 		
 		WhereConditions csKey = new WhereConditions(
 			new WhereCondition(colInstance, Instance));
-		csKey.And(new WhereCondition(colOrder, WhereCondition.CompareTypeEnum.Ge, beginningWith));
+		csKey.And(new WhereCondition(colOrder, WhereCondition.CompareTypeEnum.GreaterThanOrEqual, beginningWith));
 
 		// Rows are processed in ascending order, so each target slot has already been vacated by
 		// an earlier row. Example: starting at 0 with orders 0, 2, 5, the order 2 becomes 1 and

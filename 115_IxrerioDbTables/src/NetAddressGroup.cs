@@ -43,12 +43,12 @@ using Ixrerio.Data.SystemDoc;
 		if (_layout == null) {
 			// columns
 			Column[] cols = new Column[] {
-				new Column("instance", Core.Db.Database.Column.DataTypeEnum.Short, false, 0, 0), // colInstance
+				new Column("instance", Core.Db.Database.Column.DataTypeEnum.Integer, false, 0, 0), // colInstance
 				new Column("profile", Core.Db.Database.Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Upper), // colProfile
 				new Column("name", Column.DataTypeEnum.String, false, dbLengthName, 0), // colName
 				new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc, 0), // colDesc
 				new Column("user_code", Column.DataTypeEnum.String, true, 256, 0, false, true, null, StringCaseEnum.Upper), // colUser
-				new Column("public", Column.DataTypeEnum.Bool, true, 0, 0), // colPublic
+				new Column("public", Column.DataTypeEnum.Boolean, true, 0, 0), // colPublic
 				Column.XactDocColumn("data", true, 8192) // colDoc
 			};
 			
@@ -222,7 +222,7 @@ using Ixrerio.Data.SystemDoc;
 		}
 	}
 	
-	public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason) {
+	public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason) {
 		reason = null;
 		switch (layoutVersion) {
 			case 22:
@@ -230,7 +230,7 @@ using Ixrerio.Data.SystemDoc;
 					// user to upper case
 					Column col = _layout.Columns[colUser];
 					StringCaseEnum orig = col.StringCase;
-					col.SetStringCase(StringCaseEnum.Lower);
+					col.SetStringCase(StringCaseEnum.Unknown);
 					try {
 						if (!UserToUpper(out reason)) return false;
 					}
@@ -248,11 +248,11 @@ using Ixrerio.Data.SystemDoc;
 		// upper case are rewritten.
 		ModifiedColumn modify = new ModifiedColumn(colUser, ModifiedColumn.ModifyFunctionEnum.Upper, null, null);
 		ColumnValue[] cols = new ColumnValue[] { new ColumnValue(colUser, modify) };
-		WhereConditions csKey = new WhereConditions(new WhereCondition(colUser, WhereCondition.CompareTypeEnum.NotEq, modify));
+		WhereConditions csKey = new WhereConditions(new WhereCondition(colUser, WhereCondition.CompareTypeEnum.NotEqual, modify));
 		// A negative count means failure. Zero rows updated is success, because then every code
 		// was already upper case.
 		if (Update(cols, csKey) < 0) {
-			reason = RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Text), "<all>");
+			reason = RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Display), "<all>");
 			return false;
 		}
 		reason = null;

@@ -46,13 +46,13 @@ namespace Ixrerio.Db.Tables
             {
                 var columns = new[]
                                   {
-                                      /* 00 */new Column("instance", Column.DataTypeEnum.Long),
-                                      /* 01 */new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile,0, true, true,null,StringCaseEnum.Lower),
+                                      /* 00 */new Column("instance", Column.DataTypeEnum.Long, false),
+                                      /* 01 */new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile,0, true, true,null,StringCaseEnum.Unknown),
                                       /* 02 */new Column("code", Column.DataTypeEnum.String, false, dbLengthCode),
                                       /* 03 */new Column("state", Column.DataTypeEnum.String, false, dbLengthState,0, true),
                                       /* 04 */new Column("country", Column.DataTypeEnum.Long, false, dbLengthCountry),
                                       /* 05 */Column.XactDocColumn("doc", true, 32768),
-                                      /* 06 */new Column("link", Column.DataTypeEnum.Bool, false, -1),
+                                      /* 06 */new Column("link", Column.DataTypeEnum.Boolean, false, -1),
                                       /* 07 */new Column("type", Column.DataTypeEnum.String, false, dbLengthType),
                                   };
                 // The primary key leads with instance, profile and link, so a document and a link
@@ -62,7 +62,7 @@ namespace Ixrerio.Db.Tables
                                       new Index("i0",
                                                 new[]
                                                     {columns[colInstance], columns[colProfile], columns[colLink], columns[colCountry], columns[colState], columns[colType], columns[colCode]},
-                                                unique:true, primary:true)
+                                                isUnique:true, isPrimary:true)
                                   };
                 _layout = new TableLayout("pcas", columns, indices);
             }
@@ -83,7 +83,7 @@ namespace Ixrerio.Db.Tables
 
         #region Helper Routines
         /// <summary>
-        /// A null state or type, or CountryType.None_, leaves that column unfiltered, so the match
+        /// A null state or type, or CountryType.UNKNOWN, leaves that column unfiltered, so the match
         /// can widen to many links.
         /// </summary>
         private WhereConditions GetWhereConditions(CountryType country, string state, string type)
@@ -91,7 +91,7 @@ namespace Ixrerio.Db.Tables
             var conditions = GetFilterConditions(FilterLevel);
             // Only link rows; documents have link false and are never matched here.
             conditions.And(new WhereCondition(colLink, true));
-            if (country != CountryType.None_) conditions.And(new WhereCondition(colCountry, (int)country));
+            if (country != CountryType.UNKNOWN) conditions.And(new WhereCondition(colCountry, (int)country));
             if (state != null) conditions.And(new WhereCondition(colState, state));
             if (type != null) conditions.And(new WhereCondition(colType, type));
             return conditions;
@@ -248,7 +248,7 @@ namespace Ixrerio.Db.Tables
             {
                 if (row != null)
                 {
-                    var code = IDbUtils.ObjectToString(row[0]);
+                    var code = IDbUtils.ObjectToString(row[0], false);
                     var count = IDbUtils.ObjectToInteger(row[1]);
                     // The indexer overwrites, so a repeated code keeps the last count read.
                     dictionary[code] = count;

@@ -41,15 +41,15 @@ namespace Ixrerio.Db.Tables
             {
                 var columns = new[]
                                   {
-                                      /* 00 */new Column("instance", Column.DataTypeEnum.Long),
+                                      /* 00 */new Column("instance", Column.DataTypeEnum.Long, false),
                                       /* 01 */new Column("code", Column.DataTypeEnum.String, false, dbLengthCode),
                                       /* 02 */new Column("edition", Column.DataTypeEnum.String, false, dbLengthEdition),
-                                      /* 03 */new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile,0, true,true,string.Empty,StringCaseEnum.Lower),
+                                      /* 03 */new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile,0, true,true,string.Empty,StringCaseEnum.Unknown),
                                       /* 04 */new Column("description", Column.DataTypeEnum.String, true, dbLengthDescription, 0),
                                   };
                 var indices = new[]
                                   {
-                                      new Index("i0",new[]{columns[colInstance],columns[colProfile],columns[colCode],columns[colEdition]}, unique:true, primary:true)
+                                      new Index("i0",new[]{columns[colInstance],columns[colProfile],columns[colCode],columns[colEdition]}, isUnique:true, isPrimary:true)
                                   };
                 _layout = new TableLayout("policy_forms", columns, indices);
             }

@@ -29,11 +29,11 @@ namespace Ixrerio.Db.Tables
       Column[] columns = new[]
                            {
                              new Column("instance", Column.DataTypeEnum.Integer, false),
-                             new Column("code", Column.DataTypeEnum.Char, false, dbLengthCode),
-                             new Column("edition", Column.DataTypeEnum.Char, false, 7),
-                             new Column("profile", Column.DataTypeEnum.Char, false, 2,
-                               0, true, true, string.Empty, StringCaseEnum.UpperCase),
-                             new Column("description", Column.DataTypeEnum.Char, true, 64)
+                             new Column("code", Column.DataTypeEnum.String, false, dbLengthCode),
+                             new Column("edition", Column.DataTypeEnum.String, false, 7),
+                             new Column("profile", Column.DataTypeEnum.String, false, 2,
+                               0, true, true, string.Empty, StringCaseEnum.Upper),
+                             new Column("description", Column.DataTypeEnum.String, true, 64)
                            };
       // The unique index leads with instance and profile, so the same code and edition may appear
       // once per profile.
@@ -61,7 +61,7 @@ namespace Ixrerio.Db.Tables
     /// description columns, rebuilds i0 to take in profile, and then assigns existing forms to
     /// profiles.
     /// </summary>
-    public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+    public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
     {
       reason = null;
 
@@ -83,7 +83,7 @@ namespace Ixrerio.Db.Tables
             {
               return false;
             }
-            if (!RecreateIndex(_index0, ref reason))
+            if (!RecreateIndex(_index0, out reason))
             {
               return false;
             }
@@ -112,7 +112,7 @@ namespace Ixrerio.Db.Tables
       // This condition gives no value for profile, so it picks rows whose profile is not yet set.
       conds.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.Equal));
 
-      int policyFormsCount = Count(conds);
+      int policyFormsCount = Count(conds, -1);
 
       if (policyFormsCount == 0)
       {

@@ -1165,7 +1165,7 @@ namespace Ixrerio.Db.Tables
             // The settings are loaded as non-remote. If the config cannot be loaded, the path
             // counts as not SolveLio.
             Settings settings = new Settings(path, false);
-            return settings.LoadFromXml() && settings.Driver == Server.DriverEnum.SqlCe3;
+            return settings.LoadFromXml() && settings.Driver == DriverEnum.SqlCe3;
         }
 
         /// <summary>
@@ -1187,9 +1187,9 @@ namespace Ixrerio.Db.Tables
 
             appVersion = ApplicationData.NameToAppVersion(majorVersion);
             // XactWin data stored with the SqlCe3 driver is reported as XactWinSF.
-            if (appVersion == ApplicationVersionEnum.XactWin && IsSolveLio(path))
+            if (appVersion == ApplicationVersionEnum.Jalterel27 && IsSolveLio(path))
             {
-                appVersion = ApplicationVersionEnum.XactWinSF;
+                appVersion = ApplicationVersionEnum.SolveLio27;
             }
             return appVersion != ApplicationVersionEnum.Unknown;
         }
@@ -1204,11 +1204,11 @@ namespace Ixrerio.Db.Tables
             // no registry lookup is expected to find.
             switch (appVersion)
             {
-                case ApplicationVersionEnum.XactWinSF:
+                case ApplicationVersionEnum.SolveLio27:
                     return "JalterelSF27";
-                case ApplicationVersionEnum.XactWin:
+                case ApplicationVersionEnum.Jalterel27:
                     return "Jalterel27";
-                case ApplicationVersionEnum.XMRemodel:
+                case ApplicationVersionEnum.Remodeler27:
                     return "XactRemodel27";
                 default:
                     return "???";
@@ -1299,11 +1299,11 @@ namespace Ixrerio.Db.Tables
             switch (BuildType.Product)
             {
                 case BuildProductEnum.XactContents:
-                    return ApplicationVersionEnum.XMRemodel;
+                    return ApplicationVersionEnum.Remodeler27;
                 case BuildProductEnum.XactClassic:
-                    return ApplicationVersionEnum.XactWinSF;
+                    return ApplicationVersionEnum.SolveLio27;
                 default:
-                    return ApplicationVersionEnum.XactWin;
+                    return ApplicationVersionEnum.Jalterel27;
             }
         }
 
@@ -1323,7 +1323,7 @@ namespace Ixrerio.Db.Tables
 
             // Only XactWinSF falls back to the "software" value when "location" is missing or
             // empty. Every other version returns null.
-            if (appVersion == ApplicationVersionEnum.XactWinSF)
+            if (appVersion == ApplicationVersionEnum.SolveLio27)
             {
                 // Provide a fallback deep from the days of yore.
                 path = Core.Sys.Registry.GetValue(RegistryRootEnum.LocalMachine, key, "software");
@@ -1373,13 +1373,13 @@ namespace Ixrerio.Db.Tables
                     default:
                         reason = string.Format("Unknown Application Version '{0}'", GetRegistryKey(appVersion));
                         break;
-                    case ApplicationVersionEnum.XactWinSF:
+                    case ApplicationVersionEnum.SolveLio27:
                         success = this.ConnectSF(dataPath, remote, installedProfiles, out reason);
                         break;
-                    case ApplicationVersionEnum.XactWin:
+                    case ApplicationVersionEnum.Jalterel27:
                         success = this.ConnectXM(dataPath, remote, installedProfiles, out reason);
                         break;
-                    case ApplicationVersionEnum.XMRemodel:
+                    case ApplicationVersionEnum.Remodeler27:
                         success = this.ConnectXM(dataPath, remote, installedProfiles, out reason);
                         break;
                 }
@@ -1433,7 +1433,7 @@ namespace Ixrerio.Db.Tables
                 reason = "Could not load Server Name from config.xml";
                 return false;
             }
-            return Connect(Server.DriverEnum.SqlCe4, settings.Server, settings, installedProfiles, isShared, out database, out reason);
+            return Connect(DriverEnum.SqlCe4, settings.Server, settings, installedProfiles, isShared, out database, out reason);
         }
 
         /// <summary>
@@ -1494,7 +1494,7 @@ namespace Ixrerio.Db.Tables
                 }
                 settings.Database = name;
             }
-            return this.Connect(Server.DriverEnum.SqlCe3, string.Empty, settings, installedProfiles, isShared, out database, out reason);
+            return this.Connect(DriverEnum.SqlCe3, string.Empty, settings, installedProfiles, isShared, out database, out reason);
         }
 
         /// <summary>
@@ -1519,13 +1519,13 @@ namespace Ixrerio.Db.Tables
                     default:
                         reason = string.Format("Unknown Application Version '{0}'", GetRegistryKey(appVersion));
                         break;
-                    case ApplicationVersionEnum.XactWinSF:
+                    case ApplicationVersionEnum.SolveLio27:
                         success = this.ConnectSF(databaseSettings, installedProfiles, out reason);
                         break;
-                    case ApplicationVersionEnum.XactWin:
+                    case ApplicationVersionEnum.Jalterel27:
                         success = this.ConnectXM(databaseSettings, blobPath, installedProfiles, out reason);
                         break;
-                    case ApplicationVersionEnum.XMRemodel:
+                    case ApplicationVersionEnum.Remodeler27:
                         success = this.ConnectXM(databaseSettings, blobPath, installedProfiles, out reason);
                         break;
                 }
@@ -1560,11 +1560,11 @@ namespace Ixrerio.Db.Tables
             // path-based overload. Each database is updated only with the collections that match
             // its shared flag.
             this._blobPath = blobPath;
-            if (!this.Connect(Server.DriverEnum.SqlCe4, databaseSettings.Normal.Server, databaseSettings.Normal, installedProfiles, false, out this._database, out reason))
+            if (!this.Connect(DriverEnum.SqlCe4, databaseSettings.Normal.Server, databaseSettings.Normal, installedProfiles, false, out this._database, out reason))
             {
                 return false;
             }
-            if (!this.Connect(Server.DriverEnum.SqlCe4, databaseSettings.Common.Server, databaseSettings.Common, installedProfiles, true, out this._sharedDatabase, out reason))
+            if (!this.Connect(DriverEnum.SqlCe4, databaseSettings.Common.Server, databaseSettings.Common, installedProfiles, true, out this._sharedDatabase, out reason))
             {
                 return false;
             }
@@ -1582,11 +1582,11 @@ namespace Ixrerio.Db.Tables
         {
             // The SqlCe3 connection uses an empty server name, and this driver skips every
             // table-collection update.
-            if (!this.Connect(Server.DriverEnum.SqlCe3, string.Empty, databaseSettings.Normal, installedProfiles, false, out this._database, out reason))
+            if (!this.Connect(DriverEnum.SqlCe3, string.Empty, databaseSettings.Normal, installedProfiles, false, out this._database, out reason))
             {
                 return false;
             }
-            if (!this.Connect(Server.DriverEnum.SqlCe3, string.Empty, databaseSettings.Common, installedProfiles, true, out this._sharedDatabase, out reason))
+            if (!this.Connect(DriverEnum.SqlCe3, string.Empty, databaseSettings.Common, installedProfiles, true, out this._sharedDatabase, out reason))
             {
                 return false;
             }
@@ -1600,7 +1600,7 @@ namespace Ixrerio.Db.Tables
         /// collection list is skipped. The database is assigned before the updates run, so the out
         /// value is already set when an update fails.
         /// </summary>
-        private bool Connect(Server.DriverEnum driverEnum, string serverName, [CanBeNull] Settings settings, [NotNull] string[] installedProfiles, bool isShared, [CanBeNull] out Core.Db.Database.Database database, [CanBeNull] out string reason)
+        private bool Connect(DriverEnum driverEnum, string serverName, [CanBeNull] Settings settings, [NotNull] string[] installedProfiles, bool isShared, [CanBeNull] out Core.Db.Database.Database database, [CanBeNull] out string reason)
         {
             if (settings == null)
             {
@@ -1619,11 +1619,14 @@ namespace Ixrerio.Db.Tables
                 reason = RS.DATABASE_NAME_MAY_NOT_BE_EMPTY;
                 return false;
             }
-            Server server = new Server(driverEnum, serverName, settings.Remote, string.Empty, user, password);
-            database = new Core.Db.Database.Database(server, databaseName, owner);
-            if (driverEnum != Server.DriverEnum.SqlCe3)
+            // This Server takes no remote flag (a database server is remote by its name) and no pooling
+            // here; the Database takes the settings' UNC and blob bases as TableManager.Connect
+            // passes them.
+            Server server = new Server(driverEnum, serverName, string.Empty, user, password, false);
+            database = new Core.Db.Database.Database(server, databaseName, owner, settings.UncBase, settings.DataPath);
+            if (driverEnum != DriverEnum.SqlCe3)
             {
-                foreach (TableCollectionInfo tcInfo in settings.TableCollections)
+                foreach (TableCollectionInfo tcInfo in settings.TableCollectionInfoCollection.Values)
                 {
                     if (tcInfo != null)
                     {
@@ -2302,8 +2305,13 @@ namespace Ixrerio.Db.Tables
             if (tables.Count != 0)
             {
                 IBlobFilesBase blobFiles = tables[0].BlobFiles;
-                if (!blobFiles.Exists(true, "Converted", 0))
+                if (!blobFiles.Exists(true, "Converted"))
                 {
+                    // The per-table conversion of blobs kept in the database into blob storage
+                    // (055's Table.ConvertBlobStorage) is written against 055's BlobStorage; this
+                    // Core.Db.Database keeps blobs another way and has no such conversion, so a
+                    // previous database whose tables keep blobs is not converted.
+#if false
                     foreach (Table table in tables)
                     {
                         if (!table.ConvertBlobStorage(ref reason))
@@ -2311,13 +2319,17 @@ namespace Ixrerio.Db.Tables
                             return false;
                         }
                     }
+#else
+                    reason = "Converting the previous database's blob storage is not supported.";
+                    return false;
+#endif
                     BlobFileRecord blobFileRecord = new BlobFileRecord
                                                         {
                                                             IsSetup = true,
                                                             File = "Converted",
                                                             Priority = 0,
                                                             Directory = string.Empty,
-                                                            LastModified = new XWDateTime(true, SaveFormat.General),
+                                                            LastModified = new XWDateTime(true, SaveFormat.DateTime),
                                                         };
                     blobFiles.Add(blobFileRecord);
                 }

@@ -79,12 +79,12 @@ namespace Ixrerio.Db.Tables
 									   new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc, 0),
 									   new Column("version", Column.DataTypeEnum.String, true, dbLengthVersion, 0),
 									   new Column("note", Column.DataTypeEnum.String, true, dbLengthNotes, 0),
-                                       new Column("created", Column.DataTypeEnum.Date, true, -1, 0),
-									   new Column("modified", Column.DataTypeEnum.Date, true, -1, 0),
-									   new Column("stmod", Column.DataTypeEnum.Date, true, -1, 0),
-									   new Column("archived", Column.DataTypeEnum.Date, true, -1, 0),
-									   new Column("collected", Column.DataTypeEnum.Date, true, -1, 0),
-									   new Column("sent", Column.DataTypeEnum.Date, true, -1, 0),
+                                       new Column("created", Column.DataTypeEnum.XDateTime, true, -1, 0),
+									   new Column("modified", Column.DataTypeEnum.XDateTime, true, -1, 0),
+									   new Column("stmod", Column.DataTypeEnum.XDateTime, true, -1, 0),
+									   new Column("archived", Column.DataTypeEnum.XDateTime, true, -1, 0),
+									   new Column("collected", Column.DataTypeEnum.XDateTime, true, -1, 0),
+									   new Column("sent", Column.DataTypeEnum.XDateTime, true, -1, 0),
 									   new Column("smrtobj", Column.DataTypeEnum.String, true, dbLengthFilename, 0),
 									   Column.XactDocColumn("doc", true, 8388608),
 									   new Column("currency_id", Column.DataTypeEnum.Integer, true, -1, 0),
@@ -127,7 +127,7 @@ namespace Ixrerio.Db.Tables
 		{
 		    // Only SQL Server Compact gets a blob storage path and blob files. Other drivers keep
 		    // the document in the doc column.
-		    if (_driver == Server.DriverEnum.SQLCE)
+		    if (_driver == DriverEnum.SQLSERVERCE)
             {
                 // A UNC base takes priority. If there is none, a configured blob storage base is
                 // used with Ixrerio\Data appended. If neither is set, the default IXRERIO data path is
@@ -173,7 +173,7 @@ namespace Ixrerio.Db.Tables
 
         private string ProfileToDb(string profileCode)
         {
-            if (Database.Server.Driver == Server.DriverEnum.SQLCE)
+            if (Database.Server.Driver == DriverEnum.SQLSERVERCE)
             {
                 if (profileCode != null && profileCode.Length == 0)
                     return OracleEmptyString;
@@ -183,7 +183,7 @@ namespace Ixrerio.Db.Tables
 
         private string ProfileFromDb(string profileCode)
         {
-            if (Database.Server.Driver == Server.DriverEnum.SQLCE)
+            if (Database.Server.Driver == DriverEnum.SQLSERVERCE)
             {
                 if (profileCode == OracleEmptyString)
                     return String.Empty;
@@ -204,7 +204,7 @@ namespace Ixrerio.Db.Tables
                     // matches on SQL Server Compact.
                     oracleProfiles[i] = ProfileToDb(oracleProfiles[i]);
                 }
-                where.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.In, oracleProfiles));
+                where.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.InList, oracleProfiles));
             }
 
             if (code != null)
@@ -279,7 +279,7 @@ namespace Ixrerio.Db.Tables
 
         public string GetMostRecentlyModifiedPL(List<string> profiles)
         {
-            List<PriceListSelectionItem> items = GetSelectionItems(profiles, null, false, PLSelectionRestriction.NoRestriction);
+            List<PriceListSelectionItem> items = GetSelectionItems(profiles, null, false, PLSelectionRestriction.None);
             if (items == null || items.Count == 0)
                 return null;
             SortedList<string, PriceListSelectionItem> names = new SortedList<string, PriceListSelectionItem>();
@@ -542,17 +542,22 @@ namespace Ixrerio.Db.Tables
         /// </summary>
         private bool LoadItemDefs()
         {
+            // No version of Sketch.Interface.Convert.ItemDef holds the static item-definition loader
+            // (ClassInit, IsItemDefsLoaded) this calls, and PopulateTags.ProcessItemDefs's body stays
+            // out for the same reason: no item definitions are loaded.
+#if false
             if (ItemDef.IsItemDefsLoaded())
                 return true;
 
             if (_xm8Tables != null && _xm8Tables.CoreTables != null)
             {
                 XactDoc globalData;
-                if (!_xm8Tables.CoreTables.GlobalData.Get(Core.Interface.ITables.GlobalDataType.Xm8Tables, out globalData))
+                if (!_xm8Tables.CoreTables.GlobalData.Get(Core.Interface.ITables.GlobalDataType.SketchItemDefinitions, out globalData))
                     return false;
-                ItemDef.ClassInit(globalData.GetDOM(), _xm8Tables.Core.InstanceProduct == BuildProductEnum.Ixrerio);
+                ItemDef.ClassInit(globalData.GetDOM(), _xm8Tables.Core.InstanceProduct == BuildProductEnum.Jalterel);
                 return ItemDef.IsItemDefsLoaded();
             }
+#endif
             return false;
         }
 
@@ -606,10 +611,10 @@ namespace Ixrerio.Db.Tables
                 return false;
             }
 
-            if (!PLDoc.DocFromBytes(bytes, ref doc, ref reason))
+            if (!PLDoc.DocFromBytes(bytes, out doc, out reason))
             {
                 // Check if this is a CRC failure.
-                if (((XactDoc) doc).LastErrorType == XactDocErrorType.BadDocType)
+                if (((XactDoc) doc).LastErrorType == XactDocErrorType.CRCError)
                 {
                     // A bad document type is reported as an external change to the stored list,
                     // not as a not-found error.
@@ -636,7 +641,7 @@ namespace Ixrerio.Db.Tables
             PLDoc doc;
             // Note: updating the doc may have changed the CRC.
             return SelectDoc(code, out doc, out reason)
-                || (((XactDoc)doc).LastErrorType == XactDocErrorType.BadDocType && AddOrUpdateDoc(true, code, doc));
+                || (((XactDoc)doc).LastErrorType == XactDocErrorType.CRCError && AddOrUpdateDoc(true, code, doc));
         }
 
         /// <summary>
@@ -763,12 +768,12 @@ namespace Ixrerio.Db.Tables
         {
             switch (orderBy)
             {
-                case PriceListOrderByEnum.PriceListOrderByName:         return colName;
-                case PriceListOrderByEnum.PriceListOrderByDescription:  return colDesc;
-                case PriceListOrderByEnum.PriceListOrderByProfile:      return colProfile;
-                case PriceListOrderByEnum.PriceListOrderByStandard:     return colFendanexPricing;
-                case PriceListOrderByEnum.PriceListOrderByCreated:      return colCreate;
-                case PriceListOrderByEnum.PriceListOrderByModified:     return colModify;
+                case PriceListOrderByEnum.Name:         return colName;
+                case PriceListOrderByEnum.Description:  return colDesc;
+                case PriceListOrderByEnum.Profile:      return colProfile;
+                case PriceListOrderByEnum.FendanexPricing:     return colFendanexPricing;
+                case PriceListOrderByEnum.Created:      return colCreate;
+                case PriceListOrderByEnum.Modified:     return colModify;
             }
             // Any unmapped sort option falls back to sorting by name.
             return colName;
@@ -808,15 +813,15 @@ namespace Ixrerio.Db.Tables
             WhereConditions where = GetWhereConditions(profiles, name, matchExactName);
             switch (restriction)
             {
-                case PLSelectionRestriction.GetOnlyXWPriceLists:
+                case PLSelectionRestriction.Fendanex:
                     where.And(new WhereCondition(colFendanexPricing, true));
                     break;
-                case PLSelectionRestriction.GetOnlyPriceListsWithReadOnlyFlagSet:
+                case PLSelectionRestriction.ReadOnly:
                     // The read-only restriction matches Fendanex lists as well as lists whose flags
                     // value, ANDed with the ReadOnly bit, equals that bit.
-                    ModifiedColumn column = new ModifiedColumn(colFlags, ModifiedColumn.ModifyFunctionEnum.BitwiseAND, ((int)PriceListSelectionItem.FlagsEnum.ReadOnly).ToString());
+                    ModifiedColumn column = new ModifiedColumn(colFlags, ModifiedColumn.ModifyFunctionEnum.BitAnd, ((int)PriceListSelectionItem.FlagsEnum.ReadOnly).ToString(), null);
                     WhereConditions bitFlag = new WhereConditions(new WhereCondition(colFendanexPricing, true));
-                    bitFlag.Or(new WhereCondition(column, WhereCondition.CompareTypeEnum.EqualTo, ((int)PriceListSelectionItem.FlagsEnum.ReadOnly)));
+                    bitFlag.Or(new WhereCondition(column, WhereCondition.CompareTypeEnum.Equal, ((int)PriceListSelectionItem.FlagsEnum.ReadOnly)));
 
                     where.And(bitFlag);            
                     break;
@@ -869,7 +874,7 @@ namespace Ixrerio.Db.Tables
 
                 // A case-insensitive match on database identity means both tables share one
                 // database. In that case rows are copied directly without loading the doc.
-                bool copyBlob = (String.Compare(p.IDatabase.FullIdentity, base.IDatabase.FullIdentity, true) == 0);
+                bool copyBlob = (String.Compare(((Table)p).Database.FullIdentity, Database.FullIdentity, true) == 0);
                  
                 // If this is the same table, use special, fast routines.
                 if (copyBlob)
@@ -877,7 +882,7 @@ namespace Ixrerio.Db.Tables
                     // Delete existing one.
                     if (!p.Delete(name))
                     {
-                        reason = CoreRS.COULD_NOT_DELETE_TYPES_CODES(p.GetName(NameStyleEnum.FullName), name);
+                        reason = CoreRS.COULD_NOT_DELETE_TYPES_CODES(p.GetName(NameStyleEnum.Full), name);
                         return false;
                     }
 
@@ -888,7 +893,7 @@ namespace Ixrerio.Db.Tables
                     bool lockError = false;
                     int insertedCount = 0;
                     reason = string.Empty;
-                    if (InsertColumnsFromTable(this, Xm8Tables.ArchivedPriceListTable, newInstance, key, blobColumnMap, ref lockError, ref reason, false, ref insertedCount) != 1)
+                    if (InsertColumnsFromTable(this, Xm8Tables.ArchivedPriceListTable, newInstance, key, blobColumnMap, ref lockError, ref reason, false, out insertedCount) != 1)
                         return false;
                 }
                 else // Connection.
@@ -903,12 +908,12 @@ namespace Ixrerio.Db.Tables
                     // Delete existing one.
                     if (!p.Delete(doc.PLInfo.Name))
                     {
-                        reason = CoreRS.COULD_NOT_DELETE_TYPES_CODES(p.GetName(NameStyleEnum.FullName), doc.PLInfo.Name);
+                        reason = CoreRS.COULD_NOT_DELETE_TYPES_CODES(p.GetName(NameStyleEnum.Full), doc.PLInfo.Name);
                         return false;
                     }
                     if (!p.Add(doc))
                     {
-                        reason = CoreRS.COULD_NOT_ADD_TYPE_CODE(p.GetName(NameStyleEnum.FullName), doc.PLInfo.Name);
+                        reason = CoreRS.COULD_NOT_ADD_TYPE_CODE(p.GetName(NameStyleEnum.Full), doc.PLInfo.Name);
                         return false;
                     }
                 }
@@ -917,7 +922,7 @@ namespace Ixrerio.Db.Tables
                 // loses the price list.
                 if (deleteAfter && !Delete(name))
                 {
-                    reason = CoreRS.COULD_NOT_DELETE_TYPES_CODES(GetName(NameStyleEnum.FullName), name);
+                    reason = CoreRS.COULD_NOT_DELETE_TYPES_CODES(GetName(NameStyleEnum.Full), name);
                     return false;
                 }
             }
@@ -1011,7 +1016,7 @@ namespace Ixrerio.Db.Tables
         private PreWriteResultEnum PreWriteCheckName(DataRow row, out string reason)
         {
             var result = PreWriteChangeInstance(row, out reason);
-            if (result != PreWriteResultEnum.Success)
+            if (result != PreWriteResultEnum.Continue)
                 return result;
 
             // During import, a rename rewrites both the name column and the name stored inside the
@@ -1029,7 +1034,7 @@ namespace Ixrerio.Db.Tables
                         doc.PLInfo.Name = NewNameDuringImport;
                         byte[] bytes;
                         if (!CompressDoc(doc, colDoc, out bytes))
-                            return PreWriteResultEnum.TransactionFail;
+                            return PreWriteResultEnum.Fail;
                         
                         SetColumnValue(row, colDoc, bytes);
                     }
@@ -1039,10 +1044,17 @@ namespace Ixrerio.Db.Tables
                 {
                     // Any exception while rewriting the doc fails the write with an empty reason.
                     reason = string.Empty;
-                    return PreWriteResultEnum.TransactionFail;
+                    return PreWriteResultEnum.Fail;
                 }
             }
-            return PreWriteResultEnum.Success;
+            return PreWriteResultEnum.Continue;
+        }
+
+        // IPriceList names this, but no version of the table holds it and nothing calls it (the
+        // checkpoint rule lives in 227's EstimateManager, on the estimate's price list).
+        void IPriceList.AssignmentRequiresCheckpointPriceListAsync(string priceList, string stamp, Action<bool, bool, string> onComplete)
+        {
+            throw new NotSupportedException("AssignmentRequiresCheckpointPriceListAsync");
         }
 
         public void IsTaxableDefaultVersionAsync(string priceList, Action<bool> onComplete)
@@ -1140,9 +1152,9 @@ namespace Ixrerio.Db.Tables
             if (!AddOrUpdateDocOrBytes(false, null, doc, null, out newCode, out alreadyExists))
             {
                 if (alreadyExists)
-                    status = DBOperationStatus.AlreadyExists;
+                    status = DBOperationStatus.DuplicateKey;
                 else
-                    status = DBOperationStatus.Failure;
+                    status = DBOperationStatus.Error;
             }
             SysAction.RunAction(onComplete, status);
         }
@@ -1155,9 +1167,9 @@ namespace Ixrerio.Db.Tables
             if (!AddOrUpdateDocOrBytes(false, null, null, bytes, out newCode, out alreadyExists))
             {
                 if (alreadyExists)
-                    status = DBOperationStatus.AlreadyExists;
+                    status = DBOperationStatus.DuplicateKey;
                 else
-                    status = DBOperationStatus.Failure;
+                    status = DBOperationStatus.Error;
             }
             SysAction.RunAction(onComplete, status, newCode);
         }
@@ -1238,7 +1250,7 @@ namespace Ixrerio.Db.Tables
         /// <returns>
         /// True if successful; False otherwise
         /// </returns>
-        public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+        public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
         {
             reason = null;
             switch (layoutVersion)
@@ -1246,7 +1258,7 @@ namespace Ixrerio.Db.Tables
                 case 27:
                     // Layout version 27 widens the note column from 1536 to the current notes
                     // length of 1600.
-                    if (updateLayout && !AlterColumnWidth(_layout.Columns[colNote].GetName(NameStyleEnum.AbbreviatedName), 1536, dbLengthNotes, out reason))
+                    if (updateLayout && !AlterColumnWidth(_layout.Columns[colNote].GetName(NameStyleEnum.Database), 1536, dbLengthNotes, out reason))
                         return false;
                     break;
             }

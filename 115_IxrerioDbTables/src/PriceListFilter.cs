@@ -77,9 +77,9 @@ namespace Ixrerio.Db.Tables
       var columns = new[]
         {
           new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
-          new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.ConvertToUpper),
+          new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Upper),
           new Column("name", Column.DataTypeEnum.String, false, dbLengthName, 0),
-          new Column("system", Column.DataTypeEnum.Bool, true, 0, 0),
+          new Column("system", Column.DataTypeEnum.Boolean, true, 0, 0),
           Column.XactDocColumn("doc", true, 524288),
           new Column("type", Column.DataTypeEnum.Integer, false, 0, 0, false, true, "0")
         };
@@ -183,7 +183,7 @@ namespace Ixrerio.Db.Tables
           types2.Add((int)type);
 
         // An empty list still adds an EqualIn condition with no values.
-        conditions.And(new WhereCondition(colType, WhereCondition.CompareTypeEnum.EqualIn, types2.ToArray()));
+        conditions.And(new WhereCondition(colType, WhereCondition.CompareTypeEnum.InList, types2.ToArray()));
       }
 
       return conditions;
@@ -458,7 +458,7 @@ namespace Ixrerio.Db.Tables
     public List<PriceListFilterSelectionItem> GetSelectionItems(List<PLFilterTypeEnum> types)
     {
       var columns = new[] { colName, colSystem, colType };
-      var orderBy = new[] { new OrderBy(colName) };
+      var orderBy = new[] { new OrderBy(colName, false) };
       DataRowCollection rows;
       // Returns null on read failure, unlike AllKeys, which returns false with an empty list.
       if (!GetDataRows(columns, GetTypeWhereConditions(types), orderBy, out rows))
@@ -495,7 +495,7 @@ namespace Ixrerio.Db.Tables
       keys = new List<PriceListFilterKeyItem>();
 
       var columns = new[] { colName };
-      var orderBy = new[] { new OrderBy(colName) };
+      var orderBy = new[] { new OrderBy(colName, false) };
       DataRowCollection rows;
       if (GetDataRows(columns, GetWhereConditions(null), orderBy, out rows))
       {
@@ -670,7 +670,7 @@ namespace Ixrerio.Db.Tables
     }
     #endregion
 
-    public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+    public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
     {
       reason = null;
       switch (layoutVersion)
@@ -718,7 +718,7 @@ namespace Ixrerio.Db.Tables
       // profiles, not only this object's instance.
       if (!GetDataRowsDistinct(columns, null, null, out rows))
       {
-        reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Friendly), "Instances");
+        reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Display), "Instances");
         return false;
       }
 
@@ -759,7 +759,7 @@ namespace Ixrerio.Db.Tables
           // A profile that is not "--" or is null is matched, because a NotEqual comparison alone
           // would miss null values.
           var where0 = new WhereConditions(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.NotEqual, "--"));
-          where0.Or(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.IsNull));
+          where0.Or(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.Null));
           var where = new WhereConditions(new WhereCondition(colInstance, keyValue.Key));
           where.And(new WhereCondition(colName, keyValue2.Key));
           where.And(where0);
@@ -772,7 +772,7 @@ namespace Ixrerio.Db.Tables
             var columns2 = new[] { colProfile, colSystem, colDoc, colType };
             if (!GetDataRows(columns2, where, null, out profileMappings))
             {
-              reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Friendly), "Instance " + keyValue.Key);
+              reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Display), "Instance " + keyValue.Key);
               return false;
             }
 
@@ -866,7 +866,7 @@ namespace Ixrerio.Db.Tables
               // and the old rows for this name are not deleted.
               if (!Insert(values))
               {
-                reason = RS.COULD_NOT_ADD_TYPE_CODE(GetName(NameStyleEnum.Friendly), profile);
+                reason = RS.COULD_NOT_ADD_TYPE_CODE(GetName(NameStyleEnum.Display), profile);
                 return false;
               }
 

@@ -19,11 +19,11 @@ namespace Ixrerio.Db.Tables
       var columns = new[]
                       {
                         new Column("instance", Column.DataTypeEnum.Integer, false),
-                        new Column("profile", Column.DataTypeEnum.Char, false, 2, 0,
-                                   true, true, null, StringCaseEnum.UpperCase),
-                        new Column("name", Column.DataTypeEnum.Char, false, 32, 0),
+                        new Column("profile", Column.DataTypeEnum.String, false, 2, 0,
+                                   true, true, null, StringCaseEnum.Upper),
+                        new Column("name", Column.DataTypeEnum.String, false, 32, 0),
                         new Column("system", Column.DataTypeEnum.Boolean, true),
-                        Column.BlobColumn("doc", true, 524288)
+                        Column.BlobColumn("doc", true, 524288, "", false)
                       };
 
       // Unique on instance, profile and name.

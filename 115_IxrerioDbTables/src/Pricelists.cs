@@ -22,24 +22,24 @@ namespace Ixrerio.Db.Tables
         {
             var columns = new[]
             {
-                new Column("instance", Column.DataTypeEnum.integer, false, 0, 0),
-                new Column("profile", Column.DataTypeEnum.varchar, false, 2, 0, true, true, null, StringCaseEnum.up),
-                new Column("pl_name", Column.DataTypeEnum.varchar, false, 20, 0),
-                new Column("readonly", Column.DataTypeEnum.boolean, false, 1, 0),
-                new Column("asgnstmp", Column.DataTypeEnum.varchar, true, 16, 0),
-                new Column("description", Column.DataTypeEnum.varchar, true, 40, 0),
-                new Column("version", Column.DataTypeEnum.varchar, true, 16, 0),
-                new Column("note", Column.DataTypeEnum.varchar, true, 1536, 0),
-                new Column("created", Column.DataTypeEnum.datetime, true, 20, 0),
-                new Column("modified", Column.DataTypeEnum.datetime, true, 20, 0),
-                new Column("stmod", Column.DataTypeEnum.datetime, true, 20, 0),  // Pricelist (not price item) last modified
-                new Column("archived", Column.DataTypeEnum.datetime, true, 20, 0),
-                new Column("collected", Column.DataTypeEnum.datetime, true, 20, 0),
-                new Column("sent", Column.DataTypeEnum.datetime, true, 20, 0),
-                new Column("smrtobj", Column.DataTypeEnum.varchar, true, 12, 0),
+                new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+                new Column("profile", Column.DataTypeEnum.String, false, 2, 0, true, true, null, StringCaseEnum.Upper),
+                new Column("pl_name", Column.DataTypeEnum.String, false, 20, 0),
+                new Column("readonly", Column.DataTypeEnum.Boolean, false, 1, 0),
+                new Column("asgnstmp", Column.DataTypeEnum.String, true, 16, 0),
+                new Column("description", Column.DataTypeEnum.String, true, 40, 0),
+                new Column("version", Column.DataTypeEnum.String, true, 16, 0),
+                new Column("note", Column.DataTypeEnum.String, true, 1536, 0),
+                new Column("created", Column.DataTypeEnum.XDateTime, true, 20, 0),
+                new Column("modified", Column.DataTypeEnum.XDateTime, true, 20, 0),
+                new Column("stmod", Column.DataTypeEnum.XDateTime, true, 20, 0),  // Pricelist (not price item) last modified
+                new Column("archived", Column.DataTypeEnum.XDateTime, true, 20, 0),
+                new Column("collected", Column.DataTypeEnum.XDateTime, true, 20, 0),
+                new Column("sent", Column.DataTypeEnum.XDateTime, true, 20, 0),
+                new Column("smrtobj", Column.DataTypeEnum.String, true, 12, 0),
                 Column.BlobColumn("doc", true, 8388608, ".zip", true),
-                new Column("currency_id", Column.DataTypeEnum.integer, true, -1, 0),  // Do not set default = 0 here!
-                new Column("flags", Column.DataTypeEnum.integer, true, -1, 0),
+                new Column("currency_id", Column.DataTypeEnum.Integer, true, -1, 0),  // Do not set default = 0 here!
+                new Column("flags", Column.DataTypeEnum.Integer, true, -1, 0),
             };
             var uniqueColumns = new[]
             {
@@ -147,7 +147,7 @@ namespace Ixrerio.Db.Tables
         /// Each case handles one layout version; versions not listed need nothing and report
         /// success.
         /// </summary>
-        public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, [CanBeNull] out string reason)
+        public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, [CanBeNull] out string reason)
         {
             reason = null;
             switch (layoutVersion)
@@ -186,7 +186,7 @@ namespace Ixrerio.Db.Tables
         private bool UpdateProfileColumnForOracle([CanBeNull] out string reason)
         {
             var database = Database;
-            if (database.Server.Driver != Core.Db.Database.Server.DriverEnum.Oracle)
+            if (database.Server.Driver != DriverEnum.Oracle)
             {
                 reason = null;
                 return true;
@@ -227,9 +227,9 @@ namespace Ixrerio.Db.Tables
         {
             var columns = new[]
             {
-                new Column("instance", Column.DataTypeEnum.integer, false, 0, 0),
-                new Column("profile", Column.DataTypeEnum.varchar, false, 2, 0, true, true, null, StringCaseEnum.up),
-                new Column("pl_name", Column.DataTypeEnum.varchar, false, 20, 0),
+                new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+                new Column("profile", Column.DataTypeEnum.String, false, 2, 0, true, true, null, StringCaseEnum.Upper),
+                new Column("pl_name", Column.DataTypeEnum.String, false, 20, 0),
                 Column.BlobColumn("doc", true, 8388608, ".zip", true),
             };
             var uniqueColumns = new[]

@@ -228,7 +228,7 @@ namespace Ixrerio.Db.Tables
     public List<ProcessSelectionItem> GetSelectionItems()
     {
       var columns = new[] { colProcess, colDesc };
-      var orderBy = new[] { new OrderBy(colProcess) };
+      var orderBy = new[] { new OrderBy(colProcess, false) };
       DataRowCollection rows;
       if (!GetDataRows(columns, GetWhereConditions(null), orderBy, out rows))
         return null;

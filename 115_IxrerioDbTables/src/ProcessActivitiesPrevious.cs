@@ -21,10 +21,10 @@ namespace Ixrerio.Db.Tables
       Column[] columns = new[]
                          {
                            new Column("instance", Column.DataTypeEnum.Integer, false),
-                           new Column("process", Column.DataTypeEnum.Char, false, 30),
-                           new Column("activity", Column.DataTypeEnum.Char, false, 30),
-                           new Column("description", Column.DataTypeEnum.Char, true, 100),
-                           new Column("text", Column.DataTypeEnum.Char, true, dbLengthText)
+                           new Column("process", Column.DataTypeEnum.String, false, 30),
+                           new Column("activity", Column.DataTypeEnum.String, false, 30),
+                           new Column("description", Column.DataTypeEnum.String, true, 100),
+                           new Column("text", Column.DataTypeEnum.String, true, dbLengthText)
                          };
       var index0Columns = new[] { columns[colInstance], columns[colProcess], columns[colActivity] };
       // i1 puts the same key in activity-first order for lookups by activity. It is marked unique
@@ -48,7 +48,7 @@ namespace Ixrerio.Db.Tables
     /// <summary>
     /// Only layout version 13 has work to do: text is widened from 2048 to 3820 characters.
     /// </summary>
-    public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+    public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
     {
       switch (layoutVersion)
       {

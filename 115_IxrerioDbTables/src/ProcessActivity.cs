@@ -50,18 +50,18 @@ namespace Ixrerio.Db.Tables
             {
                 Column[] columns =
                     {
-                        new Column("instance", Column.DataTypeEnum.Integer),
-                        new Column("process", Column.DataTypeEnum.Text, false, dbLengthActivity),
-                        new Column("activity", Column.DataTypeEnum.Text, false, dbLengthActivity),
-                        new Column("description", Column.DataTypeEnum.Text, true, dbLengthDesc),
-                        new Column("text", Column.DataTypeEnum.Text, true, dbLengthText)
+                        new Column("instance", Column.DataTypeEnum.Integer, false),
+                        new Column("process", Column.DataTypeEnum.String, false, dbLengthActivity),
+                        new Column("activity", Column.DataTypeEnum.String, false, dbLengthActivity),
+                        new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc),
+                        new Column("text", Column.DataTypeEnum.String, true, dbLengthText)
                     };
                 // i0 orders instance, process, activity and i1 orders instance, activity, process;
                 // both cover the same three columns, so either one identifies a row.
                 Index[] indexes =
                     {
                         new Index("i0", new[] {columns[colInstance], columns[colProcess], columns[colActivity]}, true, true)
-                        , new Index("i1", new[] { columns[colInstance], columns[colActivity], columns[colProcess] }, true)
+                        , new Index("i1", new[] { columns[colInstance], columns[colActivity], columns[colProcess] }, true, false)
                     };
                 _layout = new TableLayout("process_activities", columns, indexes);
             }
@@ -144,7 +144,7 @@ namespace Ixrerio.Db.Tables
                 // instead of removing every row of the instance.
                 if (keys.Count == 0)
                 {
-                    keysCondition.And(new WhereCondition(colProcess, WhereCondition.CompareTypeEnum.Is, new String[0]));        // process IS EMPTY; (i.e. "process IN ()" which is never true)
+                    keysCondition.And(new WhereCondition(colProcess, WhereCondition.CompareTypeEnum.InList, new String[0]));        // process IS EMPTY; (i.e. "process IN ()" which is never true)
                 }
                 else
                 {
@@ -175,7 +175,7 @@ namespace Ixrerio.Db.Tables
                             {
                                 // Add last items and start with a new batch
                                 WhereConditions processCondition = new WhereConditions(new WhereCondition(colProcess, currProcess));
-                                processCondition.And(new WhereCondition(colActivity, WhereCondition.CompareTypeEnum.Is, currActivities.ToArray()));
+                                processCondition.And(new WhereCondition(colActivity, WhereCondition.CompareTypeEnum.InList, currActivities.ToArray()));
                                 // The array has already been copied out by ToArray, so clearing
                                 // the list leaves the previous condition unchanged.
                                 currActivities.Clear();
@@ -187,7 +187,7 @@ namespace Ixrerio.Db.Tables
                     }
                     // Add entry for last process
                     WhereConditions lastProcessCondition = new WhereConditions(new WhereCondition(colProcess, currProcess));
-                    lastProcessCondition.And(new WhereCondition(colActivity, WhereCondition.CompareTypeEnum.Is, currActivities.ToArray()));
+                    lastProcessCondition.And(new WhereCondition(colActivity, WhereCondition.CompareTypeEnum.InList, currActivities.ToArray()));
                     keysCondition.Or(lastProcessCondition);
                 }
                 filter.And(keysCondition);
@@ -244,7 +244,7 @@ namespace Ixrerio.Db.Tables
             {
                 // Any exception, including an unset filter, is reported as false, so false does
                 // not always mean the row is absent.
-                return Count(GetWhereConditions(process, activity)) > 0;
+                return Count(GetWhereConditions(process, activity), 1) > 0;
             }
             catch
             {
@@ -256,7 +256,7 @@ namespace Ixrerio.Db.Tables
         {
             try
             {
-                return Count(GetWhereConditions(activity)) > 0;
+                return Count(GetWhereConditions(activity), 1) > 0;
             }
             catch
             {
@@ -377,7 +377,7 @@ namespace Ixrerio.Db.Tables
                 };
             OrderBy[] orderBy =
                 {
-                    new OrderBy(colProcess), new OrderBy(colActivity)
+                    new OrderBy(colProcess, false), new OrderBy(colActivity, false)
                 };
             DataRowCollection rows;
             // A failed read returns null instead of an empty list.

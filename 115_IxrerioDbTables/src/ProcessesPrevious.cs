@@ -18,8 +18,8 @@ namespace Ixrerio.Db.Tables
       Column[] columns = new[]
                          {
                            new Column("instance", Column.DataTypeEnum.Integer, false),
-                           new Column("process", Column.DataTypeEnum.Char, false, 30),
-                           new Column("description", Column.DataTypeEnum.Char, true, 100)
+                           new Column("process", Column.DataTypeEnum.String, false, 30),
+                           new Column("description", Column.DataTypeEnum.String, true, 100)
                          };
       var index0Columns = new[] { columns[colInstance], columns[colProcess] };
       Index[] indexes = new[] { new Index("i0", index0Columns, true, true) };

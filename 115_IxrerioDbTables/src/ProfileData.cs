@@ -55,10 +55,10 @@ namespace Ixrerio.Db.Tables
             {
                 var columns = new[] {
                         new Column("instance",    Column.DataTypeEnum.Long, false, 0, 0),
-                        new Column("profile",     Column.DataTypeEnum.Varchar, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Upper),
-                        new Column("type",        Column.DataTypeEnum.Varchar, false, dbLengthType, 0, false, true, null, StringCaseEnum.Lower),
-                        new Column("code",        Column.DataTypeEnum.Varchar, false, dbLengthCode, 0),
-                        new Column("description", Column.DataTypeEnum.Varchar, true, dbLengthDesc, 0),
+                        new Column("profile",     Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Upper),
+                        new Column("type",        Column.DataTypeEnum.String, false, dbLengthType, 0, false, true, null, StringCaseEnum.Unknown),
+                        new Column("code",        Column.DataTypeEnum.String, false, dbLengthCode, 0),
+                        new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc, 0),
                         Column.XactDocColumn("data", true, 1024 * 1024)
                     };
                 // Layout of the profile_data table, built on first call and then reused. The
@@ -163,8 +163,8 @@ namespace Ixrerio.Db.Tables
 
         public bool SetTypes([CanBeNull] IEnumerable<string> types)
         {
-            var wildCard = new ProfileDataType(ProfileDataTypeEnum.WildCard);
-            return IDbUtils.StringsToTypes(types, ProfileDataStringToType, wildCard, ref _types);
+            var wildCard = new ProfileDataType(ProfileDataTypeEnum.Unknown);
+            return IDbUtils.StringsToTypes(types, ProfileDataStringToType, wildCard, out _types);
         }
 
         [NotNull]
@@ -184,7 +184,7 @@ namespace Ixrerio.Db.Tables
         private WhereConditions GetWhereConditions(string profile, ProfileDataType[] types, string code)
         {
             var where = base.GetFilterConditions(profile);
-            AddTypesToWhere(FilterLevelEnum.Max, colType, types, ProfileDataTypeToString, where);
+            AddTypesToWhere(FilterLevelEnum.All, colType, types, ProfileDataTypeToString, where);
             if (code != null)
                 where.And(new WhereCondition(colCode, code));
             return where;
@@ -362,7 +362,7 @@ namespace Ixrerio.Db.Tables
             if (count == 0)
                 return true;
 
-            var w = GetFilterConditions(FilterLevelEnum.Inst);
+            var w = GetFilterConditions(FilterLevelEnum.Instance);
             w.And(whereAnd);
             DataRowCollection rows;
             if (!GetDataRows(new[] { colData }, w, null, out rows))
@@ -595,7 +595,7 @@ namespace Ixrerio.Db.Tables
                     where.And(new WhereCondition(colCode, key.Code));
                 whereAnd.Or(where);
             }
-            var w = GetFilterConditions(FilterLevelEnum.Inst);
+            var w = GetFilterConditions(FilterLevelEnum.Instance);
             w.And(whereAnd);
             DataRowCollection rows;
             if (!GetDataRows(columns, w, null, out rows))
@@ -918,7 +918,7 @@ namespace Ixrerio.Db.Tables
         /// </summary>
         private bool ShouldKeepOldData([NotNull] DataRow newRow, [NotNull] ProfileDataRecord oldRec, [NotNull] XactDoc oldDoc, [NotNull] XactDoc newDoc, out bool keepOld)
         {
-            var newBytes = IDbUtils.ColumnAsBlob(newRow, GetColumnName(colData, NameStyleEnum.TableAndColName));
+            var newBytes = IDbUtils.ColumnAsBlob(newRow, GetColumnName(colData, NameStyleEnum.DataSet));
             if (oldRec.Data != null)
                 if (newBytes != null && newBytes.Length > 0)
                 {
@@ -989,7 +989,7 @@ namespace Ixrerio.Db.Tables
         private PreWriteResultEnum PreWriteCheck(DataRow row, out string reason)
         {
             var result = PreWriteChangeProfile(row, out reason);
-            if (result != PreWriteResultEnum.DoWrite)
+            if (result != PreWriteResultEnum.Continue)
                 return result;
 
             if (row != null)
@@ -1006,9 +1006,9 @@ namespace Ixrerio.Db.Tables
                             // empty.
                             if (ShouldKeepOldVersion(row, rec))
                                 if (WriteOldData(rec))
-                                    return PreWriteResultEnum.SkipWrite;
+                                    return PreWriteResultEnum.Skip;
                         }
-                        //else will fall through to return PreWriteResultEnum.DoWrite
+                        //else will fall through to return PreWriteResultEnum.Continue
                     }
                     else
                     {
@@ -1016,13 +1016,13 @@ namespace Ixrerio.Db.Tables
                         if (rec != null)
                         {
                             if (ShouldKeepOldVersion(row, rec))
-                                return PreWriteResultEnum.SkipWrite;
+                                return PreWriteResultEnum.Skip;
                         }
                     }
                 }
             }
 
-            return PreWriteResultEnum.DoWrite;
+            return PreWriteResultEnum.Continue;
         }
 
         /// <summary>
@@ -1052,7 +1052,7 @@ namespace Ixrerio.Db.Tables
         /// Upgrades the stored data for particular layout versions. Every other version needs no
         /// data change and succeeds.
         /// </summary>
-        public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+        public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
         {
             reason = null;
             const int moveCustomDocsVersion = 21;
@@ -1271,7 +1271,7 @@ namespace Ixrerio.Db.Tables
                     }
 
             BuildProductEnum build = default(BuildProductEnum);
-            InstanceType instType = default(InstanceType);
+            Core.Data.InstanceType instType = default(Core.Data.InstanceType);
 
             var saveInst = roundTable.BaseInstance;
             var saveProfile = Xm8Tables.Profile;
@@ -1359,7 +1359,7 @@ namespace Ixrerio.Db.Tables
                                 {
                                     // Looked up once for each old instance id and then cached in
                                     // idToInst.
-                                    Core.Db.Tables.CoreTables.GetInstanceInfo(instance, instanceTable, ref newInstance, ref build, ref instType);
+                                    Core.Db.Tables.CoreTables.GetInstanceInfo(instance, instanceTable, out newInstance, out build, out instType);
                                     idToInst.Add(instance, newInstance);
                                 }
                                 // Key in the same instance|profile|type|code form that oldList is

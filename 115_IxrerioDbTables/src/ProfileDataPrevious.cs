@@ -122,8 +122,8 @@ namespace Ixrerio.Db.Tables
             buildTypes.Add(GetCustomDocType(string.Empty));
             // Which country list is used depends on the build product.
             var format = BuildType.Product == BuildProductEnum.UnitecPricing
-                           ? CountryProductType.UltimateEstimating
-                           : CountryProductType.LordeVex;
+                           ? CountryProductType.Global
+                           : CountryProductType.USACAN;
             var countries = State.GetCountries(format);
             foreach (var countryType in countries.Keys)
             {
@@ -182,12 +182,12 @@ namespace Ixrerio.Db.Tables
       Column[] columns = new[]
                          {
                            new Column("instance", Column.DataTypeEnum.Integer, false),
-                           new Column("profile", Column.DataTypeEnum.Char, false,
-                             2, 0, true, true, null, StringCaseEnum.UpperCase),
-                           new Column("type", Column.DataTypeEnum.Char, false, 32, 0, false, true, null, StringCaseEnum.LowerCase),
-                           new Column("code", Column.DataTypeEnum.Char, false, 64),
-                           new Column("description", Column.DataTypeEnum.Char, true, 256),
-                           Column.BlobColumn("data", true, 1048576)
+                           new Column("profile", Column.DataTypeEnum.String, false,
+                             2, 0, true, true, null, StringCaseEnum.Upper),
+                           new Column("type", Column.DataTypeEnum.String, false, 32, 0, false, true, null, StringCaseEnum.Unknown),
+                           new Column("code", Column.DataTypeEnum.String, false, 64),
+                           new Column("description", Column.DataTypeEnum.String, true, 256),
+                           Column.BlobColumn("data", true, 1048576, "", false)
                          };
       // Unique on instance, profile, type and code.
       var index0Columns = new[] { columns[colInstance], columns[colProfile], columns[colType], columns[colCode] };
@@ -216,7 +216,7 @@ namespace Ixrerio.Db.Tables
     /// settings. Version 16 moves ECSDownload rows into instance data. All three are data-only
     /// steps.
     /// </summary>
-    public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+    public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
     {
       reason = null;
 
@@ -329,7 +329,7 @@ namespace Ixrerio.Db.Tables
       int[] cols = new[] { colInstance, colProfile, colData };
 
       var conds = new WhereConditions(new WhereCondition(colType,
-        ProfileDataTypes.Map.GetString(ProfileDataTypeEnum.SystemSettingsDoc)));
+        ProfileDataTypes.Map.GetString(ProfileDataTypeEnum.SystemSettings)));
 
       DataRowCollection rows;
       if (!GetDataRows(cols, conds, null, out rows))

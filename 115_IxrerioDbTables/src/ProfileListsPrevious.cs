@@ -90,11 +90,11 @@ namespace Ixrerio.Db.Tables
       Column[] columns = new[]
                          {
                            new Column("instance", Column.DataTypeEnum.Integer, false),
-                           new Column("profile", Column.DataTypeEnum.Char, false,
-                             2, 0, true, true, null, StringCaseEnum.UpperCase),
-                           new Column("type", Column.DataTypeEnum.Char, false, 16, 0, false, true, null, StringCaseEnum.LowerCase),
-                           new Column("code", Column.DataTypeEnum.Char, false, 64),
-                           new Column("description", Column.DataTypeEnum.Char, true, 256)
+                           new Column("profile", Column.DataTypeEnum.String, false,
+                             2, 0, true, true, null, StringCaseEnum.Upper),
+                           new Column("type", Column.DataTypeEnum.String, false, 16, 0, false, true, null, StringCaseEnum.Unknown),
+                           new Column("code", Column.DataTypeEnum.String, false, 64),
+                           new Column("description", Column.DataTypeEnum.String, true, 256)
                          };
       // Unique on instance, profile, type and code.
       var index0Columns = new[] { columns[colInstance], columns[colProfile], columns[colType], columns[colCode] };

@@ -24,7 +24,7 @@ namespace Ixrerio.Db.Tables
           new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),    // pk0
           new Column("id", Column.DataTypeEnum.Integer, false, 0, 0),    // pk1
           new Column("version", Column.DataTypeEnum.String, false, 16, 0, false, true, null, StringCaseEnum.Upper),    // pk2
-          new Column("expiration_date", Column.DataTypeEnum.Date, false, 20, 0),
+          new Column("expiration_date", Column.DataTypeEnum.XDateTime, false, 20, 0),
           new Column("crc", Column.DataTypeEnum.Integer, false, 0, 0),
         };
       // Unique primary index over instance, id and version, in that order.

@@ -76,24 +76,24 @@ namespace Ixrerio.Db.Tables
 
                 new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0,
                            false, true),
-                new Column("project_id", Column.DataTypeEnum.Varchar, false, 40, 0,
+                new Column("project_id", Column.DataTypeEnum.String, false, 40, 0,
                            false, true),
-                new Column("date_deleted", Column.DataTypeEnum.Varchar, false, dbLengthTimestamp, 0,
+                new Column("date_deleted", Column.DataTypeEnum.String, false, dbLengthTimestamp, 0,
                            false, false,
-                           colCase: StringCaseEnum.Exact),
-                new Column("deleted", Column.DataTypeEnum.Bool, true, -1, 0,
+                           stringCase: StringCaseEnum.Fixed),
+                new Column("deleted", Column.DataTypeEnum.Boolean, true, -1, 0,
                            false, true),
-                new Column("deleted_by", Column.DataTypeEnum.Varchar, true, 256, 0,
-                           colCase: StringCaseEnum.Standard),
+                new Column("deleted_by", Column.DataTypeEnum.String, true, 256, 0,
+                           stringCase: StringCaseEnum.Unknown),
 
-                new Column("profile", Column.DataTypeEnum.Varchar, false, CoreTables.dbLengthProfile, 0,
-                           fixedLength: CoreTables.dbFixedProfileLength,
-                           colCase: StringCaseEnum.Standard),
-                new Column("project_name", Column.DataTypeEnum.Varchar, false, 20, 0,
-                           colCase: StringCaseEnum.Standard),
-                new Column("insured_name", Column.DataTypeEnum.Varchar, true, 160, 0, 
+                new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0,
+                           fixedWidth: CoreTables.dbFixedProfileLength,
+                           stringCase: StringCaseEnum.Unknown),
+                new Column("project_name", Column.DataTypeEnum.String, false, 20, 0,
+                           stringCase: StringCaseEnum.Unknown),
+                new Column("insured_name", Column.DataTypeEnum.String, true, 160, 0, 
                            false, true),
-                new Column("claim_number", Column.DataTypeEnum.Varchar, true, 40, 0,
+                new Column("claim_number", Column.DataTypeEnum.String, true, 40, 0,
                            false, true),
                 new Column("project_status", Column.DataTypeEnum.Integer, true, -1, 0,
                            false, true),
@@ -102,16 +102,16 @@ namespace Ixrerio.Db.Tables
                            false, true),
                 new Column("grand_total", Column.DataTypeEnum.Double, true, -1, 0,
                            false, true),
-                new Column("owner", Column.DataTypeEnum.Varchar, true, 256, 0,
-                           colCase: StringCaseEnum.Standard),
+                new Column("owner", Column.DataTypeEnum.String, true, 256, 0,
+                           stringCase: StringCaseEnum.Unknown),
                 new Column("last_modified", Column.DataTypeEnum.DateTime, true, 0, 0,
                            false, true),
 
                 Column.XactDocColumn("doc", true, 16777216),
 
-                new Column("reservation_id", Column.DataTypeEnum.Varchar, true, dbLengthReserveID, 0,
+                new Column("reservation_id", Column.DataTypeEnum.String, true, dbLengthReserveID, 0,
                            false, true,
-                           colCase: StringCaseEnum.Exact),
+                           stringCase: StringCaseEnum.Fixed),
             };
 
             var indexes = new Index[]
@@ -218,9 +218,9 @@ namespace Ixrerio.Db.Tables
             // D.) If isDeletedEstimate, then deleted == <isDeletedEstimate>
             // E.) If before then date_deleted <= <before>
             var where = new WhereConditions(
-                new WhereCondition(colReservationID, WhereCondition.CompareTypeEnum.EQUAL));
+                new WhereCondition(colReservationID, WhereCondition.CompareTypeEnum.Equal));
             where.Or(
-                new WhereCondition(colReservationID, WhereCondition.CompareTypeEnum.LESS_EQUAL,
+                new WhereCondition(colReservationID, WhereCondition.CompareTypeEnum.LessThanOrEqual,
                                    ReservationID.Now().ToString()));
             var condition = new WhereConditions();
             if (instance != null)
@@ -228,7 +228,7 @@ namespace Ixrerio.Db.Tables
             if (isDeletedEstimate != null)
                 condition.And(new WhereCondition(colDeleted, isDeletedEstimate.Value));
             if (before != null)
-                condition.And(new WhereCondition(colTimestamp, WhereCondition.CompareTypeEnum.LESS_EQUAL, // <=
+                condition.And(new WhereCondition(colTimestamp, WhereCondition.CompareTypeEnum.LessThanOrEqual, // <=
                                                  RecycledEstimateKey.DateTimeToDB(before.Value)));
             if (instanceType != null) // Join to the instance data table
             {
@@ -243,7 +243,7 @@ namespace Ixrerio.Db.Tables
                 joinSub.And(new WhereCondition(2, string.Empty));
                 joinSub.And(new WhereCondition(3, ((int) instanceType.Value).ToString()));
                 condition.And(new WhereCondition(colInstance,
-                                                 WhereCondition.CompareTypeEnum.JOIN_IN_SET, idataTable,
+                                                 WhereCondition.CompareTypeEnum.InSubquery, idataTable,
                                                  0, joinSub));
             }
             if (!condition.IsEmpty())
@@ -652,11 +652,11 @@ namespace Ixrerio.Db.Tables
         private static ProjectStatus StringToProjectStatus(string text)
         {
             ProjectStatus status;
-            // A null or unknown status text maps to ProjectStatus.Unknown. The lookup is
+            // A null or unknown status text maps to ProjectStatus.NoStatus. The lookup is
             // case-sensitive.
             if (text != null && _projectStatuses.TryGetValue(text, out status))
                 return status;
-            return ProjectStatus.Unknown;
+            return ProjectStatus.NoStatus;
         }
 
         /// <summary>
@@ -843,8 +843,8 @@ namespace Ixrerio.Db.Tables
                                 }
                             }
                             if (!deletedEstimates.AddRecycledOrDeletedRecord(
-                                projDoc, threadParams.Instance, overrideDeletedBy, new XWDateTime(tempTs, SaveFormat.Xml)))
-                                reasons.Add(RS.COULD_NOT_ADD_TYPE_CODE(GetName(NameStyleEnum.ThisTableTable),
+                                projDoc, threadParams.Instance, overrideDeletedBy, new XWDateTime(tempTs, SaveFormat.DateTime)))
+                                reasons.Add(RS.COULD_NOT_ADD_TYPE_CODE(GetName(NameStyleEnum.Database),
                                                                        string.Format("{0}|{1}|{2}",
                                                                                      threadParams.Instance,
                                                                                      projDoc.Info.ProfileCode,
@@ -875,12 +875,12 @@ namespace Ixrerio.Db.Tables
                                 ProjectID = string.Format("{0}_{1}", metaData.ProjectName, metaData.Profile),
                                 ProjectName = metaData.ProjectName,
                                 ProjectStatus = StringToProjectStatus(metaData.Status),
-                                Timestamp = new XWDateTime(truncTs, SaveFormat.Xml),
+                                Timestamp = new XWDateTime(truncTs, SaveFormat.DateTime),
                                 DeletedBy = metaData.DeletedBy,
                                 Instance = threadParams.Instance
                             };
                             if (!table.Add(rec))
-                                reasons.Add(RS.COULD_NOT_ADD_TYPE_CODE(table.GetName(NameStyleEnum.ThisTableTable),
+                                reasons.Add(RS.COULD_NOT_ADD_TYPE_CODE(table.GetName(NameStyleEnum.Database),
                                                                        string.Format("{0}|{1}|{2}", threadParams.Instance, rec.ProfileCode, rec.ProjectName)));
                             else
                                 converted.Add(relative);

@@ -37,9 +37,9 @@ namespace Ixrerio.Db.Tables
                 // addressed by those positions.
                 Column[] columns = new Column[] {
                     new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),		// primary key - id number (int)
-					new Column("code", Column.DataTypeEnum.Text, false, 2, 0, true),	// usercode text
-					new Column("name", Column.DataTypeEnum.Text, false, 31, 0),	// name
-					new Column("server", Column.DataTypeEnum.Text, true, 18, 0)	// server
+					new Column("code", Column.DataTypeEnum.String, false, 2, 0, true),	// usercode text
+					new Column("name", Column.DataTypeEnum.String, false, 31, 0),	// name
+					new Column("server", Column.DataTypeEnum.String, true, 18, 0)	// server
                 };
 
                 // The unique i0 index covers instance, code and name, so the same code under

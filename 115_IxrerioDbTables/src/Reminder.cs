@@ -38,9 +38,9 @@ namespace Ixrerio.Db.Tables
                 // addressed by those positions.
                 Column[] columns = new Column[] {
                     new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),		    // primary key - instance id number (int)
-					new Column("key", Column.DataTypeEnum.DateTimeEx, false, 0, 0),		// reminder key-the DateTime value
-					new Column("description", Column.DataTypeEnum.Text, true, dbLengthDescription, 0),	// reminder description
-					new Column("start_", Column.DataTypeEnum.DateTimeEx, false, 0, 0),		// start date+time
+					new Column("key", Column.DataTypeEnum.XDateTime, false, 0, 0),		// reminder key-the DateTime value
+					new Column("description", Column.DataTypeEnum.String, true, dbLengthDescription, 0),	// reminder description
+					new Column("start_", Column.DataTypeEnum.XDateTime, false, 0, 0),		// start date+time
                 };
 
                 // The unique i0 index allows only one reminder per key time in each instance.
@@ -137,7 +137,7 @@ namespace Ixrerio.Db.Tables
             // Rows start on or after the given date, yet the list is ordered by key rather than by
             // start.
             WhereConditions where = GetFilterConditions(FilterLevel);
-            where.And(new WhereCondition(colStart, WhereCondition.CompareTypeEnum.GreaterOrEqual, date));
+            where.And(new WhereCondition(colStart, WhereCondition.CompareTypeEnum.GreaterThanOrEqual, date));
             OrderBy[] orderBy = new OrderBy[] { new OrderBy(colKey, false) };
             DataRowCollection rows;
             // Returns null on a read failure, so callers must tell that apart from an empty list.

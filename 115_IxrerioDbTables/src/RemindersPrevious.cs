@@ -20,9 +20,9 @@ namespace Ixrerio.Db.Tables
       // The key column is a date, so reminders are unique per instance and key timestamp.
       var columns = new[] {
         new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
-        new Column("key", Column.DataTypeEnum.Date, false, 20, 0),
+        new Column("key", Column.DataTypeEnum.XDateTime, false, 20, 0),
         new Column("description", Column.DataTypeEnum.String, true, 100, 0),
-        new Column("start_", Column.DataTypeEnum.Date, false, 20, 0),
+        new Column("start_", Column.DataTypeEnum.XDateTime, false, 20, 0),
       };
       // i0 is unique on (instance, key); i1 is non-unique and orders reminders by start within an
       // instance.

@@ -40,7 +40,7 @@ namespace Ixrerio.Db.Tables
       var columns = new[] {
         new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
         new Column("app", Column.DataTypeEnum.Integer, false, 0, 0),
-        new Column("profile", Column.DataTypeEnum.String, false, 2, 0, true, true, null, StringCaseEnum.Title),
+        new Column("profile", Column.DataTypeEnum.String, false, 2, 0, true, true, null, StringCaseEnum.Unknown),
         new Column("code", Column.DataTypeEnum.String, false, 20, 0),
         new Column("description", Column.DataTypeEnum.String, true, 40, 0),
         new Column("crc", Column.DataTypeEnum.Integer, true, 0, 0),
@@ -60,7 +60,7 @@ namespace Ixrerio.Db.Tables
     }
 
     //........................................................................
-    public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+    public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
     {
       reason = null;
       // Conversions run only for data updates (updateLayout false) at layout versions 2 and 6;
@@ -133,7 +133,7 @@ namespace Ixrerio.Db.Tables
       if (app != ApplicationEnum.None)
         conditions.And(new WhereCondition(colApp, (int)app));
       if (profiles != null)
-        conditions.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.Matches, profiles.ToArray()));
+        conditions.And(new WhereCondition(colProfile, WhereCondition.CompareTypeEnum.InList, profiles.ToArray()));
       if (code != null)
         conditions.And(new WhereCondition(colCode, code));
       return conditions;
@@ -329,7 +329,7 @@ namespace Ixrerio.Db.Tables
 
           SecurityMasterDoc securityMasterDoc;
           // Only the base application's "00" security master entry is used for each instance.
-          if (securityMaster.Get(ApplicationEnum.Base, "00", out securityMasterDoc))
+          if (securityMaster.Get(ApplicationEnum.Jalterel, "00", out securityMasterDoc))
           {
             var privs = new TestablePrivileges<PrivilegeEnum>(new Privileges());
             var fail = false;

@@ -21,7 +21,7 @@ namespace Ixrerio.Db.Tables
         {
           new Column("name", Column.DataTypeEnum.String, false, 31, 0),   // pk1
           new Column("exclude", Column.DataTypeEnum.Boolean, true, 1, 0),
-          new Column("profiles", Column.DataTypeEnum.String, true, 256, 0, false, true, null, StringCaseEnum.Title),
+          new Column("profiles", Column.DataTypeEnum.String, true, 256, 0, false, true, null, StringCaseEnum.Unknown),
           new Column("base_instance", Column.DataTypeEnum.Integer, false, 0, 0, false, false, "0"),   // pk0
         };
       // Unique primary index on (base_instance, name).

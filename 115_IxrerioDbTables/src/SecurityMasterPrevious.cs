@@ -34,10 +34,10 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns =
 			    {
-                    new Column("instance", Column.DataTypeEnum.Int, false, 0, 0),
-                    new Column("app", Column.DataTypeEnum.Int, false, 0, 0),
+                    new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+                    new Column("app", Column.DataTypeEnum.Integer, false, 0, 0),
                     new Column("profile", Column.DataTypeEnum.String, false, 2, 0, true, true, null, StringCaseEnum.Upper),
-                    new Column("crc", Column.DataTypeEnum.Int, true, 0, 0),
+                    new Column("crc", Column.DataTypeEnum.Integer, true, 0, 0),
                     Column.BlobColumn("doc", true, 4096, ".zip", true)
 			    };
 
@@ -86,7 +86,7 @@ namespace Ixrerio.Db.Tables
         #region Local Methods
 
         /// <summary>
-        /// Starts from the instance filter; ApplicationEnum.none and a null profile each leave that
+        /// Starts from the instance filter; ApplicationEnum.None and a null profile each leave that
         /// column unfiltered.
         /// </summary>
         [NotNull]
@@ -94,7 +94,7 @@ namespace Ixrerio.Db.Tables
         {
             var where = GetFilterConditions(FilterLevel);
 
-            if (app != ApplicationEnum.none)
+            if (app != ApplicationEnum.None)
             {
                 where.And(new WhereCondition(colApp, (int)app));
             }
@@ -265,7 +265,7 @@ namespace Ixrerio.Db.Tables
                 }
 
                 int role_instance = 0;
-                ApplicationEnum app = ApplicationEnum.none;
+                ApplicationEnum app = ApplicationEnum.None;
                 string systemId = null, companyCode = null;
 
                 foreach (var role_doc in role_docs)
@@ -276,7 +276,7 @@ namespace Ixrerio.Db.Tables
                         continue;
                     }
 
-                    if (!UserDoc.ParseRoleKey(role_doc.Key, ref role_instance, ref app, ref systemId, ref companyCode))
+                    if (!UserDoc.ParseRoleKey(role_doc.Key, out role_instance, out app, out systemId, out companyCode))
                     {
                         failed_keys.Add(role_doc.Key);
                         continue;
@@ -312,7 +312,7 @@ namespace Ixrerio.Db.Tables
 
                     // Only estimating roles feed defaultRoles, and only after their row has been
                     // stored.
-                    if (app == ApplicationEnum.estimating)
+                    if (app == ApplicationEnum.Jalterel)
                     {
                         foreach (RoleDoc role in sec_doc.Roles)
                         {

@@ -24,8 +24,8 @@ namespace Ixrerio.Db.Tables
 	    {
 		    Column[] columns =
 			    {
-				    new Column("instance", Column.DataTypeEnum.Int, false, 0, 0),
-				    new Column("type", Column.DataTypeEnum.String, false, 32, 0, false, true, null, StringCaseEnum.Lower),
+				    new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+				    new Column("type", Column.DataTypeEnum.String, false, 32, 0, false, true, null, StringCaseEnum.Unknown),
 				    new Column("code", Column.DataTypeEnum.String, false, 64, 0),
 				    new Column("description", Column.DataTypeEnum.String, true, 256, 0),
 				    Column.BlobColumn("data", true, 2097152, ".zip", true)

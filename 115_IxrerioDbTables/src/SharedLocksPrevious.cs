@@ -29,16 +29,16 @@ namespace Ixrerio.Db.Tables
 	    {
 		    Column[] columns =
 			    {
-                    new Column("instance", Column.DataTypeEnum.Int, false, 0, 0),
-                    new Column("id", Column.DataTypeEnum.Int, false, 0, 0),
+                    new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+                    new Column("id", Column.DataTypeEnum.Integer, false, 0, 0),
                     new Column("obj_type", Column.DataTypeEnum.String, true, 3, 0),
                     new Column("obj_name", Column.DataTypeEnum.String, true, 64, 0),
-				    new Column("lock_type", Column.DataTypeEnum.Int, false, 0, 0),
-                    new Column("owner", Column.DataTypeEnum.String, true, 256, 0, false, true, null, StringCaseEnum.Lower),
-				    new Column("count", Column.DataTypeEnum.Int, false, 0, 0),
-				    new Column("product", Column.DataTypeEnum.Int, false, 0, 0),
-                    new Column("process", Column.DataTypeEnum.String, true, 40, 0, false, true, null, StringCaseEnum.Lower),
-                    new Column("comp_name", Column.DataTypeEnum.String, true, 256, 0, false, true, null, StringCaseEnum.Lower),
+				    new Column("lock_type", Column.DataTypeEnum.Integer, false, 0, 0),
+                    new Column("owner", Column.DataTypeEnum.String, true, 256, 0, false, true, null, StringCaseEnum.Unknown),
+				    new Column("count", Column.DataTypeEnum.Integer, false, 0, 0),
+				    new Column("product", Column.DataTypeEnum.Integer, false, 0, 0),
+                    new Column("process", Column.DataTypeEnum.String, true, 40, 0, false, true, null, StringCaseEnum.Unknown),
+                    new Column("comp_name", Column.DataTypeEnum.String, true, 256, 0, false, true, null, StringCaseEnum.Unknown),
 					new Column("last_access", Column.DataTypeEnum.DateTime, false, 20, 0)
 			    };
 

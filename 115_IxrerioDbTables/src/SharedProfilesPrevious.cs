@@ -22,11 +22,11 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns =
 			    {
-                    new Column("id", Column.DataTypeEnum.Int, false, 0, 0),
-                    new Column("app", Column.DataTypeEnum.Int, true, 0, 0),
+                    new Column("id", Column.DataTypeEnum.Integer, false, 0, 0),
+                    new Column("app", Column.DataTypeEnum.Integer, true, 0, 0),
 				    new Column("code", Column.DataTypeEnum.String, true, 10, 0),
 				    new Column("folder", Column.DataTypeEnum.String, true, 24, 0),
-				    new Column("crc", Column.DataTypeEnum.Int, true, 0, 0)
+				    new Column("crc", Column.DataTypeEnum.Integer, true, 0, 0)
 			    };
 
             Column[] index_i0_columns =

@@ -54,7 +54,7 @@ namespace Ixrerio.Db.Tables
 
       // recreate all indexes
       foreach (var index in Layout.Indexes)
-        if (!RecreateIndex(index, ref reason))
+        if (!RecreateIndex(index, out reason))
           return false;
       // Stops at the first index that fails to rebuild, and any columns already added stay in
       // place.

@@ -5,12 +5,17 @@ namespace Ixrerio.Db.Tables
 {
     /// <summary>
     /// Base for the previous-layout tables: passes only a layout and a database to Table, leaving
-    /// the other two base arguments null.
+    /// the owner null; such a table has no manager.
     /// </summary>
     public class SimpleTable : Table   // Simplified version of the Table class used in pre-2.0 code
     {
-        public SimpleTable([NotNull] TableLayout layout, [CanBeNull] Database database) : base(layout, database, null, null)
+        public SimpleTable([NotNull] TableLayout layout, [CanBeNull] Database database) : base(layout, database, null)
         {
+        }
+
+        public override TableManager Manager
+        {
+            get { return null; }
         }
 
         [CanBeNull]  // Sub-classes may override this method, e.g. for testing purposes
@@ -28,7 +33,7 @@ namespace Ixrerio.Db.Tables
             var columns = Layout.Columns;
             for (var i = 0; i < columns.Length; i++)
             {
-                if (string.Compare(columns[i].GetName(Core.Interface.IDatabase.NameStyleEnum.oraNameShort), columnName, true) == 0)
+                if (string.Compare(columns[i].GetName(Core.Interface.IDatabase.NameStyleEnum.Database), columnName, true) == 0)
                     return i;
             }
 

@@ -52,7 +52,7 @@ namespace Ixrerio.Db.Tables
                 where.And(new WhereCondition(colType, types[0]));
             }
             else {  
-                where.And(new WhereCondition(colType, WhereCondition.CompareTypeEnum.In, types));
+                where.And(new WhereCondition(colType, WhereCondition.CompareTypeEnum.InList, types));
             }
         }
 

@@ -36,7 +36,7 @@ namespace Ixrerio.Db.Tables
             if (_layout == null) {
                 Column[] columns = new Column[] {
                     new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),		// primary key - instance id number (int)
-					new Column("name", Column.DataTypeEnum.Text, false, dbLengthName, 0),		// template name
+					new Column("name", Column.DataTypeEnum.String, false, dbLengthName, 0),		// template name
 					new Column("system", Column.DataTypeEnum.Boolean, true, 0, 0),		// true for system, else false
 					Column.BlobColumn("template", true, 65536, "xml", true),			// template XML blob
                 };

@@ -23,9 +23,9 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns =
                 {
-                    new Column("instance", Column.DataTypeEnum.Int, false, 0, 0),
+                    new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
                     new Column("name", Column.DataTypeEnum.String, false, 30, 0),
-                    new Column("system", Column.DataTypeEnum.Bool, true, 0, 0),
+                    new Column("system", Column.DataTypeEnum.Boolean, true, 0, 0),
                     Column.BlobColumn("template", true, 65536, ".xml", true)
                 };
 

@@ -43,18 +43,18 @@ namespace Ixrerio.Db.Tables
             {
                 var cols = new[]
                     {
-                        new Column("id", Column.DataTypeEnum.Integer),
-                        new Column("category", Column.DataTypeEnum.Integer),
-                        new Column("internal", Column.DataTypeEnum.Bool),
+                        new Column("id", Column.DataTypeEnum.Integer, false),
+                        new Column("category", Column.DataTypeEnum.Integer, false),
+                        new Column("internal", Column.DataTypeEnum.Boolean, false),
                         new Column("name", Column.DataTypeEnum.String, true, dbLengthName, 0),
-                        new Column("width", Column.DataTypeEnum.Integer),
-                        new Column("height", Column.DataTypeEnum.Integer),
-                        new Column("ambient", Column.DataTypeEnum.Integer),
-                        new Column("diffuse", Column.DataTypeEnum.Integer),
-                        new Column("specular", Column.DataTypeEnum.Integer),
-                        new Column("shininess", Column.DataTypeEnum.Float),
-                        new Column("emission", Column.DataTypeEnum.Integer),
-                        new Column("repeat", Column.DataTypeEnum.Integer),
+                        new Column("width", Column.DataTypeEnum.Integer, false),
+                        new Column("height", Column.DataTypeEnum.Integer, false),
+                        new Column("ambient", Column.DataTypeEnum.Integer, false),
+                        new Column("diffuse", Column.DataTypeEnum.Integer, false),
+                        new Column("specular", Column.DataTypeEnum.Integer, false),
+                        new Column("shininess", Column.DataTypeEnum.Double, false),
+                        new Column("emission", Column.DataTypeEnum.Integer, false),
+                        new Column("repeat", Column.DataTypeEnum.Integer, false),
                         Column.BlobColumn("texture", true, 32*1024, "jpg", false),
                         Column.BlobColumn("bump", true, 32*1024, "jpg", false),
                     };
@@ -66,14 +66,14 @@ namespace Ixrerio.Db.Tables
                         new Index(
                             "i0",
                             new[] { cols[colID], },
-                            unique: true,
-                            primaryKey: true
+                            isUnique: true,
+                            isPrimary: true
                             ),
                         new Index(
                             "i1",
                             new[] { cols[colCategory], cols[colName], },
-                            unique: false,
-                            primaryKey: false
+                            isUnique: false,
+                            isPrimary: false
                             ),
                     };
                 _layout = new TableLayout("sketch_textures", cols, indexes);

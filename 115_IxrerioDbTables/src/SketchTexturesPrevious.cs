@@ -23,18 +23,18 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns =
             {
-                new Column("id", Column.DataTypeEnum.Int, false, 0, 0),
-                new Column("category", Column.DataTypeEnum.Int, false, 0, 0),
-                new Column("internal", Column.DataTypeEnum.Bool, false, 0, 0),
+                new Column("id", Column.DataTypeEnum.Integer, false, 0, 0),
+                new Column("category", Column.DataTypeEnum.Integer, false, 0, 0),
+                new Column("internal", Column.DataTypeEnum.Boolean, false, 0, 0),
                 new Column("name", Column.DataTypeEnum.String, true, 25, 0),
-                new Column("width", Column.DataTypeEnum.Int, false, 0, 0),
-                new Column("height", Column.DataTypeEnum.Int, false, 0, 0),
-                new Column("ambient", Column.DataTypeEnum.Int, false, 0, 0),
-                new Column("diffuse", Column.DataTypeEnum.Int, false, 0, 0),
-                new Column("specular", Column.DataTypeEnum.Int, false, 0, 0),
-                new Column("shininess", Column.DataTypeEnum.Real, false, 0, 0),
-                new Column("emission", Column.DataTypeEnum.Int, false, 0, 0),
-                new Column("repeat", Column.DataTypeEnum.Int, false, 0, 0),
+                new Column("width", Column.DataTypeEnum.Integer, false, 0, 0),
+                new Column("height", Column.DataTypeEnum.Integer, false, 0, 0),
+                new Column("ambient", Column.DataTypeEnum.Integer, false, 0, 0),
+                new Column("diffuse", Column.DataTypeEnum.Integer, false, 0, 0),
+                new Column("specular", Column.DataTypeEnum.Integer, false, 0, 0),
+                new Column("shininess", Column.DataTypeEnum.Double, false, 0, 0),
+                new Column("emission", Column.DataTypeEnum.Integer, false, 0, 0),
+                new Column("repeat", Column.DataTypeEnum.Integer, false, 0, 0),
                 Column.BlobColumn("texture", true, 32768, ".jpg", false),
                 Column.BlobColumn("bump", true, 32768, ".jpg", false)
 			};

@@ -22,7 +22,7 @@ namespace Ixrerio.Db.Tables
             // A file may be up to 32 MB, and its blob column may not be null.
             Column[] columns =
                 {
-                    new Column("instance", Column.DataTypeEnum.Int, false, 0, 0),
+                    new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
                     new Column("stamp", Column.DataTypeEnum.String, false, 12, 0),
                     new Column("extension", Column.DataTypeEnum.String, false, 3, 0),
                     new Column("filename", Column.DataTypeEnum.String, true, 256, 0),
@@ -31,11 +31,11 @@ namespace Ixrerio.Db.Tables
 					new Column("accessed", Column.DataTypeEnum.DateTime, true, 20, 0),
 					new Column("modified", Column.DataTypeEnum.DateTime, true, 20, 0),
 
-                    new Column("size_", Column.DataTypeEnum.Int, false, 1, 0),
-                    new Column("encryption", Column.DataTypeEnum.Int, false, 1, 0),
+                    new Column("size_", Column.DataTypeEnum.Integer, false, 1, 0),
+                    new Column("encryption", Column.DataTypeEnum.Integer, false, 1, 0),
 
-                    new Column("zipped", Column.DataTypeEnum.Bool, false, 0, 0),
-                    new Column("compressed", Column.DataTypeEnum.Bool, false, 0, 0),
+                    new Column("zipped", Column.DataTypeEnum.Boolean, false, 0, 0),
+                    new Column("compressed", Column.DataTypeEnum.Boolean, false, 0, 0),
                     Column.BlobColumn("file_", false, 33554432, string.Empty, false)
                 };
 

@@ -33,22 +33,22 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns =
 			    {
-                    new Column("instance", Column.DataTypeEnum.Int, false, 0, 0),
+                    new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
                     new Column("stamp", Column.DataTypeEnum.String, false, 12, 0),
                     new Column("box", Column.DataTypeEnum.String, true, 1, 0, true),
-                    new Column("auto", Column.DataTypeEnum.Bool, false, 0, 0),
-                    new Column("send", Column.DataTypeEnum.Bool, false, 0, 0),
+                    new Column("auto", Column.DataTypeEnum.Boolean, false, 0, 0),
+                    new Column("send", Column.DataTypeEnum.Boolean, false, 0, 0),
                     new Column("directory", Column.DataTypeEnum.String, true, 8, 0),
                     new Column("from_", Column.DataTypeEnum.String, true, 40, 0),
                     new Column("to_", Column.DataTypeEnum.String, true, 512, 0),
-                    new Column("type", Column.DataTypeEnum.Int, false, 0, 0),
-                    new Column("options", Column.DataTypeEnum.Int, false, 0, 0),
+                    new Column("type", Column.DataTypeEnum.Integer, false, 0, 0),
+                    new Column("options", Column.DataTypeEnum.Integer, false, 0, 0),
                     new Column("srcapp", Column.DataTypeEnum.String, true, 30, 0),
                     new Column("destapp", Column.DataTypeEnum.String, true, 30, 0),
                     new Column("version", Column.DataTypeEnum.String, true, 50, 0),
                     new Column("properties", Column.DataTypeEnum.String, true, 2048, 0),
                     new Column("datetime", Column.DataTypeEnum.DateTime, false, 20, 0),
-                    new Column("size_", Column.DataTypeEnum.Int, false, 0, 0),
+                    new Column("size_", Column.DataTypeEnum.Integer, false, 0, 0),
                     new Column("user_code", Column.DataTypeEnum.String, false, 256, 0),
                     new Column("device_id", Column.DataTypeEnum.String, true, 64, 0)
     		    };
@@ -132,7 +132,7 @@ namespace Ixrerio.Db.Tables
 
             if (FilterIncludesAll(filterLevel))
             {
-                where.And(new WhereCondition(colBox, WhereCondition.CompareTypeEnum.Contains, new[] { "I", "O" }));
+                where.And(new WhereCondition(colBox, WhereCondition.CompareTypeEnum.InList, new[] { "I", "O" }));
             }
 
             return where;
@@ -146,7 +146,7 @@ namespace Ixrerio.Db.Tables
         /// Applies the layout change for one version step; versions with no case need no change and
         /// succeed.
         /// </summary>
-        public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, [CanBeNull] out string reason)
+        public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, [CanBeNull] out string reason)
         {
             reason = null;
 
@@ -155,8 +155,8 @@ namespace Ixrerio.Db.Tables
                 default:
                     break;
 
-                //Added DeviceID column in B2016007
-                case (int)LayoutVersionCode.B2016007:
+                //Added DeviceID column in B2016007 (the shared layout step 4, the one PreviousDatabase calls this with)
+                case 4:
                     // The column must exist before i5 is created, since the index covers it.
                     if (updateLayout)
                     {

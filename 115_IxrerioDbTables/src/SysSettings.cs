@@ -31,8 +31,8 @@ namespace Ixrerio.Db.Tables
             {
                 var cols = new[]
                     {
-                        new Column("instance", Column.DataTypeEnum.Integer),
-                        new Column("requestupdates", Column.DataTypeEnum.Bool),
+                        new Column("instance", Column.DataTypeEnum.Integer, false),
+                        new Column("requestupdates", Column.DataTypeEnum.Boolean, false),
                         Column.XactDocColumn("activities", true, 1024*1024),
                         new Column("nextremind", Column.DataTypeEnum.DateTime, true),
                     };
@@ -42,8 +42,8 @@ namespace Ixrerio.Db.Tables
                         new Index(
                             "i0",
                             new[] { cols[colInstance], },
-                            unique: true,
-                            primaryKey: true
+                            isUnique: true,
+                            isPrimary: true
                             ),
                     };
                 _layout = new TableLayout("system", cols, indexes);

@@ -18,8 +18,8 @@ namespace Ixrerio.Db.Tables
         {
             Column[] columns =
 			    {
-                    new Column("instance", Column.DataTypeEnum.Int, false, 0, 0),
-                    new Column("requestupdates", Column.DataTypeEnum.Bool, false, 0, 0),
+                    new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+                    new Column("requestupdates", Column.DataTypeEnum.Boolean, false, 0, 0),
                     Column.BlobColumn("activities", true, 1048576, ".zip", true),
                     new Column("nextremind", Column.DataTypeEnum.DateTime, true, 20, 0)
 			    };

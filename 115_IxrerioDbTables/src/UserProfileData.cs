@@ -54,9 +54,9 @@ namespace Ixrerio.Db.Tables
 
         //  standard profile table columns
         columns[colInstance] = new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0);
-        columns[colProfile] = new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Insensitive);
+        columns[colProfile] = new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, true, true, null, StringCaseEnum.Unknown);
         //  table specific columns
-        columns[colUser] = new Column("user_code", Column.DataTypeEnum.String, false, dbLengthDesc, 0, false, true, null, StringCaseEnum.Insensitive);
+        columns[colUser] = new Column("user_code", Column.DataTypeEnum.String, false, dbLengthDesc, 0, false, true, null, StringCaseEnum.Unknown);
         columns[colType] = new Column("type", Column.DataTypeEnum.String, false, dbLengthType, 0, false, true, null, StringCaseEnum.Upper);
         columns[colCode] = new Column("code", Column.DataTypeEnum.String, false, dbLengthCode, 0);
         columns[colDesc] = new Column("description", Column.DataTypeEnum.String, true, dbLengthDesc, 0);
@@ -126,10 +126,24 @@ namespace Ixrerio.Db.Tables
       _user = user;
     }
 
+    // IUserTable (as 186's UserData has it): the list form of SetUser, callers pass one user or
+    // null for no user filter.
+    public void SetUsers(List<string> users)
+    {
+      SetUser(users == null || users.Count == 0 ? null : users[0]);
+    }
+
+    public List<string> GetUsers()
+    {
+      return _user == null ? null : new List<string> { _user };
+    }
+
+    public bool FilterToUserDuringImport { get; set; }
+
     public bool SetTypes([CanBeNull] IEnumerable<string> types)
     {
       return IDbUtils.StringsToTypes(types, ITables.UserProfileDataTypes.StringToEnum,
-        ITables.UserProfileDataType.None, ref _types);
+        ITables.UserProfileDataType.Unknown, out _types);
     }
 
 
@@ -167,7 +181,7 @@ namespace Ixrerio.Db.Tables
     private WhereConditions GetWhereConditions(string user, ITables.UserProfileDataType type, string code)
     {
       // None means no single type, so the current _types filter is used instead.
-      ITables.UserProfileDataType[] types = type == ITables.UserProfileDataType.None ? _types :
+      ITables.UserProfileDataType[] types = type == ITables.UserProfileDataType.Unknown ? _types :
         new[] { type };
       return GetWhereConditions(_profile, user, types, code);
     }
@@ -379,7 +393,7 @@ namespace Ixrerio.Db.Tables
 
       // Unlike the single-row methods, None returns nothing here rather than falling back to the
       // _types filter.
-      if (type == ITables.UserProfileDataType.None)
+      if (type == ITables.UserProfileDataType.Unknown)
         return users;
 
       int[] columns = { colUser };
@@ -400,7 +414,7 @@ namespace Ixrerio.Db.Tables
       if (!IsFilterSet())
         return docs;
 
-      if (type == ITables.UserProfileDataType.None)
+      if (type == ITables.UserProfileDataType.Unknown)
         return docs;
 
       int[] columns = { colUser, colData };
@@ -428,7 +442,7 @@ namespace Ixrerio.Db.Tables
       DataRowCollection rows;
       // The empty code restricts results to rows whose code is empty. None here means any type,
       // not the _types filter. The profile comes from the caller and IsFilterSet is not checked.
-      if (!GetDataRows(columns, GetWhereConditions(profile, user, type == ITables.UserProfileDataType.None ? null : new[] { type }, ""), orders, out rows))
+      if (!GetDataRows(columns, GetWhereConditions(profile, user, type == ITables.UserProfileDataType.Unknown ? null : new[] { type }, ""), orders, out rows))
         return null;
 
       List<ITables.UserProfileDataSelectionItem> items = new List<ITables.UserProfileDataSelectionItem>();
@@ -523,7 +537,7 @@ namespace Ixrerio.Db.Tables
 
 
     //  --------  UpdateLayout  --------
-    public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
+    public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, out string reason)
     {
       reason = null;
 
@@ -557,14 +571,14 @@ namespace Ixrerio.Db.Tables
     private bool UserToUpper([CanBeNull] out string reason)
     {
       //  read all rows
-      ModifiedColumn mc = new ModifiedColumn(colUser, ModifiedColumn.ModifyFunctionEnum.ToUpper, null, null);
+      ModifiedColumn mc = new ModifiedColumn(colUser, ModifiedColumn.ModifyFunctionEnum.Upper, null, null);
       // Selects only rows whose user differs from its upper-cased value, that is, users that
       // contain lower-case letters.
       WhereConditions conds = new WhereConditions(new WhereCondition(colUser, WhereCondition.CompareTypeEnum.NotEqual, mc));
       DataRowCollection rows;
       if (!GetDataRows(_layout.PrimaryIndexColumns(), conds, null, out rows) || rows == null)
       {
-        reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Table), "<all>");
+        reason = RS.COULD_NOT_GET_TYPE_CODE(GetName(NameStyleEnum.Database), "<all>");
         return false;
       }
 
@@ -598,7 +612,7 @@ namespace Ixrerio.Db.Tables
 
           //  update
           if (Update(values, conditions) != 1)
-            errors.Add(RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Table), string.Format("{0}|{1}|{2}|{3}|{4}", instance, profile, user, type, code)));
+            errors.Add(RS.COULD_NOT_MODIFY_TYPE_CODE(GetName(NameStyleEnum.Database), string.Format("{0}|{1}|{2}|{3}|{4}", instance, profile, user, type, code)));
         }
 
       //  result

@@ -87,12 +87,12 @@ namespace Ixrerio.Db.Tables
         {
             var columns = new[] 
             {
-                new Column("instance", Column.DataTypeEnum.Int, false, 0, 0),
-                new Column("profile", Column.DataTypeEnum.Char, false, 2, 0, true, true, null, StringCaseEnum.Upper),
-                new Column("user_code", Column.DataTypeEnum.Char, false, 256, 0),
-                new Column("type", Column.DataTypeEnum.Char, false, 32, 0, false, true, null, StringCaseEnum.None),  // Keep old case
-                new Column("code", Column.DataTypeEnum.Char, false, 64, 0),
-                new Column("description", Column.DataTypeEnum.Char, true, 256, 0),
+                new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+                new Column("profile", Column.DataTypeEnum.String, false, 2, 0, true, true, null, StringCaseEnum.Upper),
+                new Column("user_code", Column.DataTypeEnum.String, false, 256, 0),
+                new Column("type", Column.DataTypeEnum.String, false, 32, 0, false, true, null, StringCaseEnum.Fixed),  // Keep old case
+                new Column("code", Column.DataTypeEnum.String, false, 64, 0),
+                new Column("description", Column.DataTypeEnum.String, true, 256, 0),
                 Column.BlobColumn("data", true, 1024*1024, ".zip", true)
             };
 
@@ -121,7 +121,7 @@ namespace Ixrerio.Db.Tables
 
         #region Override Core.Db.Tables.SimpleProfileTypeTable
 
-        public override bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, [CanBeNull] out string reason)
+        public virtual bool UpdateLayout(int layoutVersion, bool updateLayout, bool updateData, [CanBeNull] out string reason)
         {
             reason = null;
             switch (layoutVersion)

@@ -31,10 +31,10 @@ namespace Ixrerio.Db.Tables
         {
             var columns = new[] 
             {
-                new Column("user_code", Column.DataTypeEnum.Char, false, 256, 0),
-                new Column("last_modified", Column.DataTypeEnum.Timestamp, true, 20, 0),
+                new Column("user_code", Column.DataTypeEnum.String, false, 256, 0),
+                new Column("last_modified", Column.DataTypeEnum.XDateTime, true, 20, 0),
                 Column.BlobColumn("doc", true, 1024*1024, ".zip", true),
-                new Column("base_instance", Column.DataTypeEnum.Int, false, 0, 0, false, false, "0")
+                new Column("base_instance", Column.DataTypeEnum.Integer, false, 0, 0, false, false, "0")
             };
 
             var indices = new[] 

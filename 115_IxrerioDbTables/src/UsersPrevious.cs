@@ -7,7 +7,6 @@ using Core.Db.Tables;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Core.Sys.Secure;
 using Ixrerio.Data;
 using Ixrerio.Data.Contact;
 
@@ -39,13 +38,13 @@ namespace Ixrerio.Db.Tables
             // The column order here must match the col* constants above.
             var columns = new[] 
             {
-                new Column("instance", Column.DataTypeEnum.Int, false, 0, 0),
-                new Column("code", Column.DataTypeEnum.Char, false, 256, 0),
-                new Column("description", Column.DataTypeEnum.Char, true, 256, 0),
-                new Column("is_admin", Column.DataTypeEnum.Bool, true, 0, 0),
-                new Column("crc", Column.DataTypeEnum.Int, true, 0, 0),
+                new Column("instance", Column.DataTypeEnum.Integer, false, 0, 0),
+                new Column("code", Column.DataTypeEnum.String, false, 256, 0),
+                new Column("description", Column.DataTypeEnum.String, true, 256, 0),
+                new Column("is_admin", Column.DataTypeEnum.Boolean, true, 0, 0),
+                new Column("crc", Column.DataTypeEnum.Integer, true, 0, 0),
                 Column.BlobColumn("doc", true, 4096, ".zip", true),
-                new Column("last_login", Column.DataTypeEnum.Timestamp, true, 20, 0),
+                new Column("last_login", Column.DataTypeEnum.XDateTime, true, 20, 0),
             };
 
             var indices = new[] 

@@ -94,13 +94,13 @@ namespace Ixrerio.Db.Tables
       if (Paths.GetCommonPath(dataPath, out error, out reason))
       {
         SharedTableManagers sharedTMs = new SharedTableManagers(new SharedTables());
-        if (sharedTMs.Connect(error, false, ref failReason, ref snapShot, false, true))
+        if (sharedTMs.Connect(error, false, out failReason, ref snapShot, false, true))
         {
           //  good, connect to database
           xmTMs = new Xm8TableManagers(new Xm8Tables(new CoreTables(sharedTMs.Shared)));
           // The same failReason and snapShot go into the main connect, so a failure message
           // reflects the state after both calls.
-          if (xmTMs.Connect(dataPath, false, ref failReason, ref snapShot, false, true))
+          if (xmTMs.Connect(dataPath, false, out failReason, ref snapShot, false, true))
           {
             //  good, done
             result = true;

@@ -18,7 +18,7 @@ namespace Ixrerio.Db.Tables {
 		#region Constructors
 		protected Xm8BaseInstanceTable ([NotNull] Core.Db.Database.TableLayout layout, [CanBeNull] Core.Db.Database.Database database,
 			[CanBeNull] string tableOwner, [CanBeNull] Xm8Tables xm8Tables) :
-			base (layout, database, tableOwner, xm8Tables, xm8Tables == null ? 0 : xm8Tables.BaseInstance) {
+			base (layout, database, tableOwner, xm8Tables == null ? 0 : xm8Tables.BaseInstance) {
 			_xm8Tables = xm8Tables;
 		}
 		/// <summary>
@@ -35,11 +35,15 @@ namespace Ixrerio.Db.Tables {
 			get {
 				return _xm8Tables;
 			}
-			// Keeps the base Manager in step with the local field so both always refer to the same
-			// Xm8Tables.
+			// Manager reports the local field, so both always refer to the same Xm8Tables.
 			internal set {
 				_xm8Tables = value;
-				base.Manager = value;
+			}
+		}
+		[CanBeNull]
+		public override TableManager Manager {
+			get {
+				return _xm8Tables;
 			}
 		}
 		#endregion // Properties

@@ -15,7 +15,7 @@ namespace Ixrerio.Db.Tables
 
     protected Xm8BaseInstanceWithOverrideTable([NotNull] TableLayout layout, [CanBeNull] Database database,
       [CanBeNull] string tableOwner, [CanBeNull] Xm8Tables xm8Tables)
-      : base(layout, database, tableOwner, xm8Tables, xm8Tables.BaseInstance, xm8Tables.Instance)
+      : base(layout, database, tableOwner, xm8Tables.BaseInstance, xm8Tables.Instance)
     {
       _xm8Tables = xm8Tables;
     }
@@ -32,11 +32,15 @@ namespace Ixrerio.Db.Tables
       get { return _xm8Tables; }
       internal set
       {
+        // Manager reports the field, so both always refer to the same tables.
         _xm8Tables = value;
-        // The base Manager is kept in step with the field, so both always refer to the same
-        // tables.
-        base.Manager = value;
       }
+    }
+
+    [CanBeNull]
+    public override TableManager Manager
+    {
+      get { return _xm8Tables; }
     }
   }
 }

@@ -41,7 +41,7 @@ namespace Ixrerio.Db.Tables
         //-------------------------------------------------------------
         protected Xm8InstanceTable([NotNull] TableLayout layout, [CanBeNull] Database database, [CanBeNull] string tableOwner,
                                    [CanBeNull] Xm8Tables xm8Tables):
-            base(layout, database, tableOwner, xm8Tables, xm8Tables==null ? 0: xm8Tables.Instance)
+            base(layout, database, tableOwner, xm8Tables==null ? 0: xm8Tables.Instance)
         {
             // A null manager gives the base an instance of 0, so rows written through such a table
             // carry instance 0.
@@ -77,10 +77,20 @@ namespace Ixrerio.Db.Tables
             internal set
             {
                 // Unlike the profile table, this setter does not refresh any core tables
-                // reference; only the field and the base Manager are updated.
+                // reference; only the field (which Manager reports) is updated.
                 _xm8Tables= value;
-                Manager= value;
             }
+        }
+
+        //-------------------------------------------------------------
+        /// <summary>
+        /// The table's manager: the associated tables manager. Maybe null.
+        /// </summary>
+        //-------------------------------------------------------------
+        [CanBeNull]
+        public override TableManager Manager
+        {
+            get { return _xm8Tables; }
         }
         #endregion
     }

@@ -78,11 +78,21 @@ namespace Ixrerio.Db.Tables
                 // does not clear the core tables reference.
                 if (value != null)
                     _coreTables = value.CoreTables;
+                // Manager reports the field once it is set, so the base table and this class
+                // always point at the same manager.
                 _xm8Tables= value;
-                // Manager is set along with the field so the base table and this class always
-                // point at the same manager.
-                Manager= value;
             }
+        }
+
+        //-------------------------------------------------------------
+        /// <summary>
+        /// The associated tables manager; until one is set, the core tables the table was made with.
+        /// </summary>
+        //-------------------------------------------------------------
+        [CanBeNull]
+        public override TableManager Manager
+        {
+            get { return _xm8Tables != null ? (TableManager)_xm8Tables : base.Manager; }
         }
         #endregion
     }

@@ -17,7 +17,7 @@ namespace Ixrerio.Db.Tables
         protected Xm8Tables _xm8Tables;
 
         protected Xm8Table([NotNull] TableLayout layout, [CanBeNull] Database database, [CanBeNull] string tableOwner, [CanBeNull] Xm8Tables xm8Tables)
-            : base(layout, database, tableOwner, xm8Tables)
+            : base(layout, database, tableOwner)
         {
             _xm8Tables = xm8Tables;
         }
@@ -35,9 +35,17 @@ namespace Ixrerio.Db.Tables
         public Xm8Tables Xm8Tables
         {
             get { return _xm8Tables; }
-            // The setter keeps the base Manager pointing at the same set, so the two never drift
-            // apart.
-            internal set { _xm8Tables = value; Manager = value; }     // may be null for tables that aren't tied to a Tables set
+            // Manager reports the same set (below), so the two never drift apart.
+            internal set { _xm8Tables = value; }     // may be null for tables that aren't tied to a Tables set
+        }
+
+        /// <summary>
+        /// The table's manager is its tables set (null when the table is not tied to one).
+        /// </summary>
+        [CanBeNull]
+        public override TableManager Manager
+        {
+            get { return _xm8Tables; }
         }
     }
 }

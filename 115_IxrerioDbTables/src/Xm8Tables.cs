@@ -211,7 +211,8 @@ namespace Ixrerio.Db.Tables
 			// none is skipped.
 			foreach( Table t in InitTableArray( null, false ) )
 			{
-				var rec= t as IInstanceTable;
+				// Taken as InstanceTable, which holds DeleteInstanceRecords (this IInstanceTable lacks it).
+				var rec= t as InstanceTable;
 
 				if( null != rec )
 				{
@@ -243,6 +244,9 @@ namespace Ixrerio.Db.Tables
 
 			return o;
 		}
+		// IXm8Tables names the profile's custom form templates table; no version of this part
+		// holds a custom forms table, so there is none to hand out.
+		ICustomForms IXm8Tables.CustomForms												{ get { throw new NotSupportedException( "CustomForms" ); } }
 		bool IXm8Tables.CopyInstance( int fromInstance, int toInstance )				{ return base.CopyInstance( fromInstance, toInstance ); }
 		#endregion
 		#region Miscellaneous
@@ -354,7 +358,7 @@ namespace Ixrerio.Db.Tables
 			
 			return tableList;
 		}
-		public override string[] AllTableNames()
+		public virtual string[] AllTableNames()
 		{
 			var list= new List<string>
 			{
@@ -400,17 +404,17 @@ namespace Ixrerio.Db.Tables
 			// RESERVED_YES allows only profile tables and never consults the base rules.
 			switch( _updateProfileTables )
 			{
-			case UpdateProfileTables.NO:
+			case UpdateProfileTables.No:
 				if( isProfileTable )
 					return false;
 				break;
 			
-			case UpdateProfileTables.YES:
+			case UpdateProfileTables.Yes:
 				if( isProfileTable )
 					return true;
 				break;
 			
-			case UpdateProfileTables.RESERVED_YES:
+			case UpdateProfileTables.Only:
 				return isProfileTable;
 			}
 			
@@ -423,8 +427,8 @@ namespace Ixrerio.Db.Tables
 		/// Must equal the version reached after the last step in UpdateLayout; raising it without
 		/// adding a step makes every update return false.
 		/// </summary>
-		public override int CurrentLayoutVersion { get { return 31; } }
-		public override bool UpdateLayout( ref int layoutVersion, bool updateLayout, bool updateData, out string reason )
+		public virtual int CurrentLayoutVersion { get { return 31; } }
+		public virtual bool UpdateLayout( ref int layoutVersion, bool updateLayout, bool updateData, out string reason )
 		{
 			int coreLayoutVersion;
 
@@ -526,7 +530,7 @@ namespace Ixrerio.Db.Tables
 			//Layout 27: Pricing update in WrkUp was not updating the ItemLines
 			if( 26 == layoutVersion )
 			{
-				if( !Estimate.UpdateLayout( layoutVersion, updateLayout, updateData, out reason ) )
+				if( !EstimateTable.UpdateLayout( layoutVersion, updateLayout, updateData, out reason ) )
 					return false;
 
 				++layoutVersion;
@@ -535,7 +539,7 @@ namespace Ixrerio.Db.Tables
 			//Layout 28: #1, PCA now create txn using the ItemLines, Need to recalc these columns again
 			if( 27 == layoutVersion )
 			{
-				if( !PriceList.UpdateLayout( layoutVersion, updateLayout, updateData, out reason ) )
+				if( !PriceListTable.UpdateLayout( layoutVersion, updateLayout, updateData, out reason ) )
 					return false;
 				
 				++layoutVersion;
@@ -544,7 +548,7 @@ namespace Ixrerio.Db.Tables
 			//Layout 29: #2, Unable to create levels past 7
 			if( 28 == layoutVersion )
 			{
-				if( !Estimate.UpdateLayout( layoutVersion, updateLayout, updateData, out reason ) )
+				if( !EstimateTable.UpdateLayout( layoutVersion, updateLayout, updateData, out reason ) )
 					return false;
 				
 				++layoutVersion;
@@ -561,7 +565,7 @@ namespace Ixrerio.Db.Tables
 			//Layout 31: Added HashedPassword, FullUserName to ProfileTable
 			if( 30 == layoutVersion )
 			{
-				if( !ProfileData.UpdateLayout( layoutVersion, updateLayout, updateData, out reason ) )
+				if( !ProfileDataTable.UpdateLayout( layoutVersion, updateLayout, updateData, out reason ) )
 					return false;
 
 				++layoutVersion;
@@ -841,7 +845,7 @@ namespace Ixrerio.Db.Tables
             // this manager's connection and caches.
             var manager = new Xm8TableManagers(new Xm8Tables(new CoreTables(new SharedTables())));
 
-            if(!manager.Connect(newSettings, out failReason, out uid))
+            if(!manager.Connect(newSettings, out failReason, ref uid))
             {
                 reason = RS.COULD_NOT_AUTHENTICATE;
                 return false;

@@ -4,7 +4,6 @@ using Core.Db.Database;
 using Core.Db.Tables;
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Core.Sys.Secure;
 
 namespace Ixrerio.Db.Tables
 {
@@ -27,9 +26,9 @@ namespace Ixrerio.Db.Tables
         {
             var columns = new[] 
             {
-                new Column("name", Column.DataTypeEnum.Char, false, 60, 0),
-                new Column("description", Column.DataTypeEnum.Char, true, 128, 0),
-                new Column("base_instance", Column.DataTypeEnum.Int, false, 0, 0, false, false, "0")
+                new Column("name", Column.DataTypeEnum.String, false, 60, 0),
+                new Column("description", Column.DataTypeEnum.String, true, 128, 0),
+                new Column("base_instance", Column.DataTypeEnum.Integer, false, 0, 0, false, false, "0")
             };
 
             var indices = new[] 

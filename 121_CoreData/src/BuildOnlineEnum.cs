@@ -84,5 +84,7 @@ namespace Core.Data
         UnitecPricing = 46,
         // Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
         QA = 47,
+        // Named by 044 (Core.App.QualityAgent), which no version of the enum held; added at the end, no number moved.
+        PANELLOGIC = 48,
     }
 }

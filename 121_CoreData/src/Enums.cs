@@ -159,6 +159,8 @@ namespace Core.Data
 		MobileURL,
 		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
 		ProfitEstPlus,
+		// Named by 044 (Core.App.QualityAgent: the QA report receiver), which no version of the enum held; added at the end, no number moved.
+		SPIDER,
 	}
 
 	/// <summary>

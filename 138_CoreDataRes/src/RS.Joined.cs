@@ -16,5 +16,9 @@ namespace Core.Data.Res
     [Core.Sys.NotNull] public static string TMPLT_TYPE_WM_SD { get { return RC.GetStr("TMPLT_TYPE_WM_SD"); } }
     // Named by Core.Interface.ITables' Translator (the display text of the FLOOR COVERING category); no copy declares it.
     [Core.Sys.NotNull] public static string FLOOR_COVERING { get { return RC.GetStr("FLOOR_COVERING"); } }
+    // Named by Core.MP's ClientPresenter (178; the update-available question), written there as VELMERO_ like the other
+    // XACTNET_ strings it names; no copy declares them.
+    [Core.Sys.NotNull] public static string XACTNET_SCHEDULE_NOW_QUESTION { get { return RC.GetStr("XACTNET_SCHEDULE_NOW_QUESTION"); } }
+    [Core.Sys.NotNull] public static string XACTNET_SCHEDULE_NOW_OR_LATER_QUESTION { get { return RC.GetStr("XACTNET_SCHEDULE_NOW_OR_LATER_QUESTION"); } }
   }
 }

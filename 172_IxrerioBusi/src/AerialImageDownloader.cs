@@ -187,7 +187,7 @@ namespace Ixrerio.Busi
             // Several IP addresses are joined with '|' into one field.
             sb.AppendFormat("ip={0}&", HttpUtility.UrlEncode(_ipAddresses));
             sb.AppendFormat("culture={0}", HttpUtility.UrlEncode(_cultureCode));
-            var url = Urls.GetUrlHelper(UrlEnum.ProfitEstPlus,BuildProductEnum.Undefined);
+            var url = Urls.GetUrlHelper(UrlEnum.ProfitEstPlus,BuildProductEnum.Unknown);
             url.Path = AUTH_URL;
             baseUrl = url.ToString();
             postData = sb.ToString();
@@ -218,7 +218,7 @@ namespace Ixrerio.Busi
             }
 
             sb.AppendFormat("culture={0}", HttpUtility.UrlEncode(_cultureCode));
-            var url = Urls.GetUrlHelper(UrlEnum.ProfitEstPlus,BuildProductEnum.Undefined);
+            var url = Urls.GetUrlHelper(UrlEnum.ProfitEstPlus,BuildProductEnum.Unknown);
             url.Path = PREVIEW_LAT_LON_URL;
             baseUrl = url.ToString();
             postData = sb.ToString();
@@ -246,7 +246,7 @@ namespace Ixrerio.Busi
             }
 
             sb.AppendFormat("culture={0}", HttpUtility.UrlEncode(_cultureCode));
-            var url = Urls.GetUrlHelper(UrlEnum.ProfitEstPlus,BuildProductEnum.Undefined);
+            var url = Urls.GetUrlHelper(UrlEnum.ProfitEstPlus,BuildProductEnum.Unknown);
             url.Path = PREVIEW_ADDRESS_URL;
             baseUrl = url.ToString();
             postData = sb.ToString();
@@ -269,7 +269,7 @@ namespace Ixrerio.Busi
             sb.AppendFormat("estname={0}&", HttpUtility.UrlEncode(estname));
             sb.AppendFormat("profcode={0}&", HttpUtility.UrlEncode(_profileCode));
             sb.AppendFormat("culture={0}", HttpUtility.UrlEncode(_cultureCode));
-            var url = Urls.GetUrlHelper(UrlEnum.ProfitEstPlus,BuildProductEnum.Undefined);
+            var url = Urls.GetUrlHelper(UrlEnum.ProfitEstPlus,BuildProductEnum.Unknown);
             url.Path = CREATE_PURCHASE_URL;
             baseUrl = url.ToString();
             postData = sb.ToString();
@@ -492,12 +492,12 @@ namespace Ixrerio.Busi
                     }
                     catch (Exception)
                     {
-                        url = Urls.GetURL(UrlEnum.Helps, UrlPrefixEnum.HTTPS, BuildProductEnum.Undefined);
+                        url = Urls.GetURL(UrlEnum.Helps, UrlPrefixEnum.HTTPS, BuildProductEnum.Unknown);
                     }
                 }
                 else
                 {
-                    url = Urls.GetURL(UrlEnum.Helps, UrlPrefixEnum.HTTPS, BuildProductEnum.Undefined);
+                    url = Urls.GetURL(UrlEnum.Helps, UrlPrefixEnum.HTTPS, BuildProductEnum.Unknown);
                 }
                 onComplete(url);
             });        

@@ -146,9 +146,9 @@ namespace Ixrerio.Busi
 		#region method of settlement
 		public static MethodOfSettlementEnum MethodOfSettlementDisplayToEnum([NotNull] string value)
 		{
-			// The Cash display text maps to NoRepairs, not to a value named after cash.
+			// The Cash display text maps to CASH.
 			if (value.Equals(RS.CASH))
-				return MethodOfSettlementEnum.NoRepairs;
+				return MethodOfSettlementEnum.CASH;
 
 			if (value.Equals(RS.DIY))
 				return MethodOfSettlementEnum.DIY;

@@ -274,7 +274,7 @@ namespace Ixrerio.Busi
 			title = title.Length > 20 ? title.Substring(0, 20) : title;
 
 			var newID = (uint)ED.EstimateDoc.Images.NextAvailableId();
-			PhotoObject photoObj = new PhotoObject(title, "", takenBy, null, newID) { FileName = fileName, IsLoadFromFile = true };
+			PhotoObject photoObj = new PhotoObject(title, "", takenBy, (XWDateTime)null, newID, 0) { FileName = fileName, IsLoadFromFile = true };
 
 			string filename = photoObj.FileName;
 			// Nothing is added to the estimate unless Initialize succeeds. On failure, reason
@@ -300,7 +300,7 @@ namespace Ixrerio.Busi
 
 				// The image bytes are stored under the file derived from the new record before the
 				// record joins the image list.
-				ED.SetAttachment(imageDoc.GetImageFile(new CreateAttachmentOptions(ED.Estimate.Info.ProjectGUID)), photoObj.ImageBytes);
+				ED.SetAttachment(imageDoc.GetImageFile(true), photoObj.ImageBytes);
 				ED.EstimateDoc.Images.Items.Add(imageDoc);
 				success = true;
 			}
@@ -310,6 +310,23 @@ namespace Ixrerio.Busi
 			return success;
 		}
 
+
+		/// <summary>
+		/// Adds the file to the estimate's attached documents under its own file name, titled with the title
+		/// the document carries (Word, Excel, PDF) when it has one. Written from AttachFile, its only caller.
+		/// </summary>
+		private bool AttachDocument(string fileName, out string reason)
+		{
+			int newDocID;
+			if (!ED.EstimateDoc.AttachedDocs.Add(fileName, Path.GetFileName(fileName), false, out newDocID, out reason))
+				return false;
+
+			string title;
+			AttachedDocument doc;
+			if (GetDocumentTitle(fileName, out title) && !string.IsNullOrEmpty(title) && ED.EstimateDoc.AttachedDocs.Get(newDocID, out doc))
+				doc.Title = title;
+			return true;
+		}
 
 		/// <summary>
 		/// The photo must already carry FileName, because Initialize loads from it.
@@ -338,7 +355,7 @@ namespace Ixrerio.Busi
 				imageDoc.Yscale = photoObject.YScale;
 				imageDoc.ExcludeFromReports = false;
 
-				ED.SetAttachment(imageDoc.GetImageFile(new CreateAttachmentOptions(ED.Estimate.Info.ProjectGUID)),
+				ED.SetAttachment(imageDoc.GetImageFile(true),
 					photoObject.ImageBytes);
 				ED.EstimateDoc.Images.Items.Add(imageDoc);
 				success = true;

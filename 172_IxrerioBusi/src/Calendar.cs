@@ -84,7 +84,7 @@ namespace Ixrerio.Busi
 				// caller that already holds the lock passes false and keeps it.
 				if (lockIt)
 				{
-					if (!Lock(xm8State, profile, estimate, LockTypeEnum.ModifyOrDelete, out reason))
+					if (!Lock(xm8State, profile, estimate, LockTypeEnum.Modify, out reason))
 						return false;
 				}
 				try
@@ -123,7 +123,7 @@ namespace Ixrerio.Busi
 			var sysActs = sysRec.Activities;
 			if (sysActs != null)
 			{
-				foreach (var activity in sysActs)
+				foreach (ActivityDoc activity in sysActs)
 				{
 					// System activities are shown with blank estimate and insured fields, so the
 					// returned objects themselves are changed, not copies.
@@ -144,7 +144,7 @@ namespace Ixrerio.Busi
 				var items = tbl.GetFilteredSelectionItems();
 				foreach (var item in items)
 				{
-					if (item.ProjectType == ProjectType.Estimate || item.ProjectType == ProjectType.WorkOrder)
+					if (item.ProjectType == ProjectType.Standard || item.ProjectType == ProjectType.WorkOrder)
 					{
 						if (xm8State.ChangeProfile(item.Profile, out reason))
 						{
@@ -190,7 +190,7 @@ namespace Ixrerio.Busi
 			Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.Calendar);
 			// The updated time is the activity's previous LastUpdated value, and it is used as the
 			// key to find the stored copy to replace.
-			var xupdated = new XWDateTime(updated, SaveFormat.Local);
+			var xupdated = new XWDateTime(updated, SaveFormat.DateTime);
 			if (activity.EstCode.Length == 0)
 			{
 				ISysSettings tbl = xm8State.Xm8Tables.SysSettings;
@@ -366,7 +366,7 @@ namespace Ixrerio.Busi
 						var sysActs = sysRec.Activities;
 						if (sysActs != null)
 						{
-							foreach (var activity in sysActs)
+							foreach (ActivityDoc activity in sysActs)
 							{
 								activity.EstCode = string.Empty;
 								activity.Insured = string.Empty;
@@ -420,7 +420,7 @@ namespace Ixrerio.Busi
 		public static void PutActivityAsync([NotNull] ActivityDoc activity, [NotNull] DateTime updated, [NotNull] IXm8State xm8State, [NotNull] Action<bool> onComplete)
 		{
 			Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.Calendar);
-			var xupdated = new XWDateTime(updated, SaveFormat.Local);
+			var xupdated = new XWDateTime(updated, SaveFormat.DateTime);
 			if (activity.EstCode.Length == 0)
 			{
 				var sysSettings = xm8State.Xm8Tables.SysSettings;
@@ -473,7 +473,7 @@ namespace Ixrerio.Busi
 		{
 			// The modified time is taken before the search, so the claim is marked modified even
 			// when no activity matched.
-			var dateModified = new XWDateTime(true, SaveFormat.Utc);
+			var dateModified = new XWDateTime(true, SaveFormat.TimeZone);
 			foreach (ActivityDoc activityDoc in estData.ClaimInfo.Activities)
 			{
 				// Activities are identified only by their LastUpdated time; only the first match
@@ -580,11 +580,11 @@ namespace Ixrerio.Busi
 				while (activity.LastUpdated.CompareTo(lastAct.LastUpdated) == 0)
 				{
 					System.Threading.Thread.Sleep(100);
-					activity.LastUpdated = new XWDateTime(true, SaveFormat.Utc);
+					activity.LastUpdated = new XWDateTime(true, SaveFormat.TimeZone);
 				}
 			}
 			estData.ClaimInfo.Activities.Add(activity);
-			estData.ClaimInfo.DateClaimModified = new XWDateTime(true, SaveFormat.Utc);
+			estData.ClaimInfo.DateClaimModified = new XWDateTime(true, SaveFormat.TimeZone);
 		}
 
 		private static void AddActivityToSysSettingsRecord([NotNull] SysSettingsRecord rec, [NotNull] ActivityDoc activity)

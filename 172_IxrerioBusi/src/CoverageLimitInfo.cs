@@ -137,10 +137,10 @@ namespace Ixrerio.Busi
                 covInfo.ACV = li.GetACVAmount(true);
                 covInfo.RCV = li.GetRCAmount(true);
 
-                // The flag passed in is true unless the coverage applies only to the policy limit.
+                // The flag passed in (RC overage) is true unless the coverage applies to ACV.
                 // The same rule, taken from the parent coverage, is used for sublimits and
                 // additional coverages below.
-                double overage = li.GetOverageAmount(cov.GetApplyTo() != CovApplyTo.OnlyApplyToPolicyLimit);
+                double overage = li.GetOverageAmount(cov.GetApplyTo() != CovApplyTo.ACV, true, null);
                 // IsZeroOrNegative is used so that small negative results count as no overage.
                 // Only positive overages raise a warning and set Overage, which otherwise stays 0.
                 if (!Jalterel.Core.Calculations.SysMath.IsZeroOrNegative(overage))
@@ -185,7 +185,7 @@ namespace Ixrerio.Busi
                             subInfo.ACV = sublimInfo.ACV;
                             subInfo.RCV = sublimInfo.RCV;
 
-                            double overage = sublimInfo.GetOverageAmount(cov.GetApplyTo() != CovApplyTo.OnlyApplyToPolicyLimit);
+                            double overage = sublimInfo.GetOverageAmount(cov.GetApplyTo() != CovApplyTo.ACV);
                             if (!Jalterel.Core.Calculations.SysMath.IsZeroOrNegative(overage))
                             {
                                 // The sublimit key is made unique per coverage; a sublimit ID
@@ -239,7 +239,7 @@ namespace Ixrerio.Busi
                         addlCovInfo.ACV = li.GetACVAmount(false);
                         addlCovInfo.RCV = li.GetRCAmount(false);
 
-                        double overage = li.GetOverageAmount(cov.GetApplyTo() != CovApplyTo.OnlyApplyToPolicyLimit);
+                        double overage = li.GetOverageAmount(cov.GetApplyTo() != CovApplyTo.ACV, false, null);
                         if (!Jalterel.Core.Calculations.SysMath.IsZeroOrNegative(overage))
                         {
                             // An additional coverage's ID is used as a plain warning key, the same

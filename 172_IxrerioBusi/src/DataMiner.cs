@@ -150,7 +150,7 @@ namespace Ixrerio.Busi
                 SenderXNA = IniFileRecord.GetXactNetAddress(_estData.Xm8State.CoreTables, out warn),
                 VendorName = VendorDoc.Name,
                 JalterelVersion = ApplicationData.Version,
-                Date = new XWDateTime(true, SaveFormat.E1YMDHMSZUtc)
+                Date = new XWDateTime(true, SaveFormat.TimeZone)
             };
 
             return generalInfoDoc;
@@ -185,9 +185,9 @@ namespace Ixrerio.Busi
                 ClaimNum = EstData.EstimateDoc.Adm.CoverageLossInfo.Claim,
                 FileNum = EstData.EstimateDoc.Adm.FileNumber,
                 TypeOfLoss = EstData.EstimateDoc.Adm.CoverageLossInfo.TOLDesc,
-                DateOfLoss = new XWDateTime(EstData.EstimateDoc.Adm.DateOfLoss.DateTime, SaveFormat.E1YMDHMSZNoPunct),
-                DateCreated = new XWDateTime(EstData.EstimateDoc.Adm.DateEntered.DateTime, SaveFormat.E1YMDHMSZNoPunct),
-                DateCompleted = new XWDateTime(EstData.EstimateDoc.Adm.DateProjectCompleted.DateTime, SaveFormat.E1YMDHMSZNoPunct),
+                DateOfLoss = new XWDateTime(EstData.EstimateDoc.Adm.DateOfLoss.DateTime, SaveFormat.TimeZone),
+                DateCreated = new XWDateTime(EstData.EstimateDoc.Adm.DateEntered.DateTime, SaveFormat.TimeZone),
+                DateCompleted = new XWDateTime(EstData.EstimateDoc.Adm.DateProjectCompleted.DateTime, SaveFormat.TimeZone),
                 CumulativeOAndP = EstData.EstimateDoc.Prm.CumulativeOP,
             };
             
@@ -288,7 +288,7 @@ namespace Ixrerio.Busi
             DateTime dateTime;
             if (DateTime.TryParse(dateStr, out dateTime))
             {
-                var newDate = new XWDateTime(dateTime, SaveFormat.E1YMDHMSZNoPunct);
+                var newDate = new XWDateTime(dateTime, SaveFormat.TimeZone);
                 setValue(newDate);
                 return true;
             }

@@ -55,11 +55,11 @@ namespace Ixrerio.Busi
 			return obj.ToString();
 		}
 
-		private static void AddComponents(EstData estData, JArray comps, IList<IComponentDoc> items)
+		private static void AddComponents(EstData estData, JArray comps, IEnumerable<IComponentDoc> items)
 		{
 			// The cache is shared by all items in a single call, so materials and equipment each
 			// get their own.
-			Dictionary<int, ITransferContainerWithItem> transferContainerDic = new Dictionary<int, ITransferContainerWithItem>();
+			Dictionary<int, Ixrerio.Busi.Transfer.TransferItemDoc> transferContainerDic = new Dictionary<int, Ixrerio.Busi.Transfer.TransferItemDoc>();
 			foreach (IComponentDoc matComponentDoc in items)
 			{
 				double quantity = estData.GetTotalComponentQtyAsUsedInProjAccum(matComponentDoc.ID, null, transferContainerDic);

@@ -156,8 +156,8 @@ namespace Ixrerio.Busi
     private void AddNotes( [NotNull] DataTable table, [NotNull] DataRow row, [NotNull] ItemDoc item ) {
       CoverageIDList coverages = new CoverageIDList();
       coverages.SetAllCoverages(_ed);
-      var notes = _ed.GetNotesForItem( item.ID, exclusionsOnly : true, includeEstimateNotes : false, 
-        getTranslatedNote : true, getAddItemCode : false, coverageIDs: coverages );
+      var notes = _ed.GetNotesForItem( item.ID, true, false, 
+        true, false, coverages );
       if ( notes == null ) return;
       for ( int i = 0; i < notes.Count; i++ ) {
         // Note columns are created on demand as "Note 1", "Note 2" and so on, across all rows.
@@ -217,7 +217,7 @@ namespace Ixrerio.Busi
         row[Col_DeprType] = RS.DEPRECIATE_BY_PERCENT;
         break;
 
-      case DeprecType.AS_IS:
+      case DeprecType.Unknown:
         row[Col_DeprType] = RS.GLOBAL_UNKNOWN;
         break;
       }
@@ -287,14 +287,14 @@ namespace Ixrerio.Busi
       if ( !_ed.UI.ShowExcluded && item.Availability == ItemAvailabilityType.Excluded ) {
         return false;
       }
-      var status = trItem.GetFromLinObj( _ed, item, null, ItemFlags.CopyAll );
+      var status = trItem.GetFromLinObj( _ed, item, null, ItemFlags.LinFill );
       if ( status != ErrorStatus.Success || ( _ed.Ewd2Communicate != null && !_ed.Ewd2Communicate.IsItemInViewFilter( trItem ))) {
         return false;
       }
 
-      // Only items whose transfer type is Unknown are exported. Excluded items are dropped unless
+      // Only line items (transfer type Item) are exported. Excluded items are dropped unless
       // the UI shows them, and so are items outside the view filter when one is present.
-      return trItem.Type == ItemType.Unknown;
+      return trItem.Type == Jalterel.Core.Project.TransferItemType.Item;
     }
 
     private ProjExtendedPriceData _extData;
@@ -358,11 +358,11 @@ namespace Ixrerio.Busi
             cell.Format = CellFormatType.String;
             cell.Alignment = ColumnAlignment.Center;
             if ( isExcluded ) {
-              cell.TextStyle = ExcelCellTextStyle.Excluded;
-              // In excluded rows the ACV and RCV cells are additionally marked Credited, matching
+              cell.TextStyle = ExcelCellTextStyle.Grey;
+              // In excluded rows the ACV and RCV cells are additionally struck through, matching
               // the strikethrough used in the interop path.
               if ( table.Columns[j].Caption == Col_ACV || table.Columns[j].Caption == Col_RCV ) {
-                cell.TextStyle |= ExcelCellTextStyle.Credited;
+                cell.TextStyle |= ExcelCellTextStyle.StrikeThrough;
               }
             }
             row.Cells.Add( cell );

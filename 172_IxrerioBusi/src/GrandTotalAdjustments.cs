@@ -15,6 +15,9 @@ using Ixrerio.Busi.EstimateData;
 using System.Collections.Generic;
 using System.Linq;
 using AuditType = Ixrerio.Data.ProjDoc.AuditType;
+using ProjAmounts = Ixrerio.Busi.ProjAccum.ProjAmounts;
+using ProjAmountsIgnore = Ixrerio.Busi.ProjAccum.ProjAmountsIgnore;
+using RepairedBy = Ixrerio.Data.RepairedBy;
 
 namespace Ixrerio.Busi
 {
@@ -322,7 +325,7 @@ namespace Ixrerio.Busi
             SetAdjustmentFeeInEstimate();
 
             // The audit value is the adjusted grand total, base plus adjustment, rounded to cents.
-            _estData.ProjectAuditTrail(AuditType.GrandTotalAdjust, string.Empty, SysMath.Round(BaseGrandTotal + Adjustment, 2), Adjustment.ToString("N2"));
+            _estData.ProjectAuditTrail(AuditType.GrandTotalAdjustment, string.Empty, SysMath.Round(BaseGrandTotal + Adjustment, 2), Adjustment.ToString("N2"));
             _estData.Changed = true;
         }
 
@@ -357,18 +360,20 @@ namespace Ixrerio.Busi
         /// <returns>Grand Total amount.</returns>
         public static double CalculateGrandTotal([NotNull] EstData estData, bool isHomeowner)
         {
-            bool existed;
+            bool existed = false;
             // Items are reassigned on tempEstData below, not on the estData passed in.
-            var tempEstData = ReportUtils.GetTempEstData<EstData>(estData, out existed);
+            var tempEstData = ReportUtils.GetTempEstData(estData, ref existed);
 
             // remove adjustment fee from fees list so it does not contribute to total
-            CopyFromProjData.RemoveAdjustmentFeeFromEstimate(tempEstData);
+            IPermitFeeDoc adjustmentFee;
+            if (tempEstData.EstimateDoc.Prm.PermitsAndFees.GetGrandTotalAdjustment(true, out adjustmentFee))
+                tempEstData.EstimateDoc.Prm.PermitsAndFees.Items.Remove(adjustmentFee);
 
             // Every item is moved to one RepairedBy value, so the total shows what the estimate
             // costs if that party repairs everything.
             tempEstData.ChangeItemsToMatchRepairedBy(isHomeowner ? RepairedBy.Homeowner : RepairedBy.Contractor, true);
 
-            ProjAmounts projAmounts = new ProjAmounts(tempEstData, tempEstData.GetGeneralDataProvider(), tempEstData.GetGeneralDataProvider().GetCompanyType(), ProjAmountsIgnore.IgnoreNone, null);
+            ProjAmounts projAmounts = new ProjAmounts(tempEstData, ProjAmountsIgnore.IgnoreNone);
             projAmounts.Accumulate();
 
             return projAmounts.ReportTots.GrandTotal;
@@ -384,7 +389,7 @@ namespace Ixrerio.Busi
         {
             // These parts are left out of the totals that feed the setup figures.
             const ProjAmountsIgnore ProjAmtIgnoreFlags = ProjAmountsIgnore.IgnoreARP | ProjAmountsIgnore.IgnoreMaxPropTax | ProjAmountsIgnore.IgnoreSalesTaxFees | ProjAmountsIgnore.IgnoreOverPriced;
-            _projAmounts = new ProjAmounts(_estData, _estData.GetGeneralDataProvider(), _estData.Xm8State.CompanyType, ProjAmtIgnoreFlags, null);
+            _projAmounts = new ProjAmounts(_estData, ProjAmtIgnoreFlags);
             _projAmounts.Accumulate();
 
             InitValues();
@@ -411,7 +416,7 @@ namespace Ixrerio.Busi
             Excess = SysMath.Round(_projAmounts.ReportTots.DeductAdjustedTotal, 2);
 
             double grandTotal = SysMath.Round(_projAmounts.ReportTots.GrandTotal, 2);
-            Adjustment = _estData.Estimate.GetEstimateAdjustmentFee();
+            Adjustment = _estData.EstimateDoc.Prm.PermitsAndFees.GetAdjustmentDoc()?.Amount ?? 0.0;
             // The existing adjustment fee is taken out to get the base. E.g. grand total 1100 with
             // a 100 fee gives base 1000.
             BaseGrandTotal = SysMath.Round(grandTotal - Adjustment, 2);
@@ -438,7 +443,7 @@ namespace Ixrerio.Busi
         {
             _comparableEstimates.Clear();
 
-            foreach (var comparableEst in _estData.EstimateDoc.GTAdjustment.ComparableEstimates)
+            foreach (ComparableEstimateDoc comparableEst in _estData.EstimateDoc.GTAdjustment.ComparableEstimates)
             {
                 _comparableEstimates.Add(new KeyValuePair<string, double>(comparableEst.Name, comparableEst.Amount));
             }

@@ -156,7 +156,7 @@ namespace Ixrerio.Busi
 
             if (itemsImported > 0)
             {
-                ed.ProjectAuditTrail(AuditType.CONTENTS_SCOPE_IMPORT_COUNT,
+                ed.ProjectAuditTrail(AuditType.ContentsScopeInventoryImport,
                                      itemsImported.ToString(),
                                      ed.QuickLookup.Total,
                                      "",

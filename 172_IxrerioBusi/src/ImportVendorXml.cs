@@ -210,7 +210,7 @@ namespace Ixrerio.Busi
             status.PhotosImported += photoObjs.Count;
         }
 
-        private void ImportNotes(NotesDoc notesDoc, IGroupingDoc grouping, TransferItemDoc newItem, int prevId, bool detachedNote, ImportVendorStatus status)
+        private void ImportNotes(NotesDoc notesDoc, GroupingDoc grouping, TransferItemDoc newItem, int prevId, bool detachedNote, ImportVendorStatus status)
         {
             var ed = this._edpl.ED;
             int addedId = 0;
@@ -220,7 +220,7 @@ namespace Ixrerio.Busi
                 {
                     // A fresh line id is taken for every note, because each note is appended or
                     // inserted as a separate line.
-                    var newId = ed.EstimateDoc.GetNextAvailLinID();
+                    var newId = ed.EstimateDoc.GetNextAvailLinID(true);
                     // if we're importing notes that aren't associated to an item, make sure we make a new item ID so duplicate notes aren't applied to existing items
                     if (detachedNote && grouping == null)
                         grouping = this.GetGrouping(ed, note);
@@ -235,7 +235,7 @@ namespace Ixrerio.Busi
                         newItem = TransferItemDoc.Create();
                         newItem.Type = Jalterel.Core.Project.TransferItemType.Item;
                         importNote.SaveNoteToTransferItem(newItem);
-                        ed.LIN_AppendItem(grouping.ID, newId, newItem.ToContainer(), 0);
+                        ed.LIN_AppendItem(grouping.ID, newId, newItem, 0);
                     }
                     else
                     {
@@ -244,24 +244,41 @@ namespace Ixrerio.Busi
                         importNote.SaveNoteToTransferItem(newItem);
                         // Inserts the note right after the item with id prevId, so it sits under
                         // the line item it describes.
-                        var lresult = this._edpl.LIN_InsertItemWithKnownID(newItem.ToContainer(), prevId, newId, grouping.ID, 0, LinInsertSource.AddItemAutocreatedNote, false, ref addedId);
+                        var lresult = this._edpl.LIN_InsertItemWithKnownID(newItem, prevId, newId, grouping.ID, 0, LinInsertSource.Standard, false, out addedId);
                     }
                     status.NotesImported++;
                 }
             }
         }
         
+        /// <summary>
+        /// Fills the item's description, calculation and unit (through the translator, as the codes
+        /// are) and its paid-when-incurred flag from the imported item; an empty optional attribute
+        /// keeps what the price list gave.
+        /// </summary>
+        private void AddItemDataToItem(TransferItemDoc newItem, ImportItemDoc itemDoc)
+        {
+            if (!string.IsNullOrEmpty(itemDoc.Desc))
+                newItem.Desc = this.GetTranslatedItemDesc(newItem.Cat, newItem.Sel, itemDoc.Desc);
+            if (!string.IsNullOrEmpty(itemDoc.Calc))
+                newItem.Calc = this.GetTranslatedCalc(itemDoc.Calc);
+            if (!string.IsNullOrEmpty(itemDoc.Unit))
+                newItem.Unit = this.GetTranslatedUnit(itemDoc.Unit);
+            newItem.PaidIfIncurred = itemDoc.PaidWhenIncurred;
+        }
+
         private void AddDepreciationDataToItem(TransferItemDoc newItem, ImportItemDoc itemDoc)
         {
-            newItem.DeprecType = this.DepTypeify(itemDoc.DepType);
+            ITransferItemDoc jItem = newItem;
+            jItem.DeprecType = this.DepTypeify(itemDoc.DepType);
 
             double depValue;
             if (double.TryParse(itemDoc.Dep, out depValue))
             {
-                // Only no-depreciation and custom types are capped at the estimate's
-                // MaxDepPercent; area depreciation ignores the parsed value, and text that fails
+                // Only percent and custom-schedule types are capped at the estimate's
+                // MaxDepPercent; age depreciation ignores the parsed value, and text that fails
                 // to parse leaves Deprec unchanged.
-                if (newItem.DeprecType == DeprecType.NoDepreciation || newItem.DeprecType == DeprecType.CustomDepreciation)
+                if (jItem.DeprecType == DeprecType.Percent || jItem.DeprecType == DeprecType.CustomSchedule)
                 {
                     if (depValue > this.MaxDepPercent)
                     {
@@ -269,10 +286,10 @@ namespace Ixrerio.Busi
                     }
                     newItem.Deprec = depValue;
                 }
-                else if (newItem.DeprecType == DeprecType.LinearFt)
+                else if (jItem.DeprecType == DeprecType.Amount)
                     newItem.Deprec = depValue;
             }
-            newItem.DeprecCondition = this.DepConditionify(itemDoc.DepCondition);
+            jItem.DeprecCondition = this.DepConditionify(itemDoc.DepCondition);
             newItem.Age = itemDoc.Age;
             newItem.Recoverable = itemDoc.Recoverable;
         }
@@ -306,16 +323,16 @@ namespace Ixrerio.Busi
             this.AddItemDataToItem(newItem, item);
             this.AddDepreciationDataToItem(newItem, item);
             
-            var id = ed.EstimateDoc.GetNextAvailLinID();
-            ed.LIN_AppendItem(groupingDoc.ID, id, newItem.ToContainer(), 0);
+            var id = ed.EstimateDoc.GetNextAvailLinID(true);
+            ed.LIN_AppendItem(groupingDoc.ID, id, newItem, 0);
             
             // how the vendor dde uses roof squares is to import a EA unit with a custom depreciation equal to the number of squares
-            if (newItem.DeprecType == DeprecType.LinearFt)
+            if (((ITransferItemDoc)newItem).DeprecType == DeprecType.Amount)
             {
                 var newItemDeprec = TransferItemDoc.Create();
                 // The item is read back from the estimate by id so that GetMaxDeprec sees the
                 // stored item rather than the transfer copy.
-                if (newItemDeprec.GetFromLinObj(newItemDeprec.Container, ed.Translator, ed.EstimateDoc, id, newItem.Act, ItemFlags.DefaultAll) == ErrorStatus.Success)
+                if (newItemDeprec.GetFromLinObj(ed.EstimateDoc, id, newItem.Act, ItemFlags.LinFill) == ErrorStatus.Success)
                 {
                     var maxDep = ed.GetMaxDeprec(newItemDeprec);
                     if (newItemDeprec.Deprec > maxDep)
@@ -323,7 +340,7 @@ namespace Ixrerio.Busi
                         newItemDeprec.Deprec = maxDep;
                         // The modify runs only when the value is over the maximum, so items within
                         // range are never rewritten.
-                        ed.LIN_ModifyItemNoPLCheck(id, newItemDeprec.ToContainer(), false, true);
+                        ed.LIN_ModifyItemNoPLCheck(id, newItemDeprec, false, true);
                     }
                 }
             }
@@ -339,7 +356,7 @@ namespace Ixrerio.Busi
                 // taken out again right after.
                 var upgradeItem = new ItemDoc();
                 groupingDoc.Items.Items.Add(upgradeItem);
-                ed.AttachNote(upgradeItem, groupingDoc, id, ItemAutoCreatedType.AutoCodeUpgrade, Jalterel.Core.ResourceStrings.Data.RS.CODE_UPGRADE_NOTE_NO_ASSOCIATIONS);
+                ed.AttachNote(upgradeItem, id, ItemAutoCreatedType.AutoCodeUpgrade, Jalterel.Core.ResourceStrings.Data.RS.CODE_UPGRADE_NOTE_NO_ASSOCIATIONS);
                 groupingDoc.Items.Items.Remove(upgradeItem);
             }
         }
@@ -350,13 +367,13 @@ namespace Ixrerio.Busi
         /// <param name="grouping"></param>
         /// <param name="itemDoc">The document that contains all the parsed line item data.</param>
         /// <param name="status"></param>
-        protected virtual TransferItemDoc CreateNewLineItem(IGroupingDoc grouping, ImportItemDoc itemDoc, ImportVendorStatus status)
+        protected virtual TransferItemDoc CreateNewLineItem(GroupingDoc grouping, ImportItemDoc itemDoc, ImportVendorStatus status)
         {
             var newItem = TransferItemDoc.Create();
             var translatedCat = this.GetTranslatedCat(itemDoc.Cat);
             var translatedSel = this.GetTranslatedSel(itemDoc.Cat, itemDoc.Sel);
             var translatedAct = this.GetTranslatedAct(itemDoc.Act);
-            var result = this._edpl.ED.GetFromPLAsUsedInEstimate(newItem, this._edpl.PL, grouping.ID, translatedCat, translatedSel, translatedAct, ItemFlags.DefaultAll);
+            var result = this._edpl.ED.GetFromPLAsUsedInEstimate(newItem, this._edpl.PL, grouping.ID, translatedCat, translatedSel, translatedAct, ItemFlags.LinFill);
             if (result != ErrorStatus.Success)
             {
                 // A failed price-list lookup is only a warning; the item stays blank but is still
@@ -397,7 +414,7 @@ namespace Ixrerio.Busi
                         // NextAvailableId is called on every loop pass but no image has been added
                         // yet, so every photo in this batch may get the same pid.
                         var pid = (uint)((ProjectDoc)ed.EstimateDoc).Images.NextAvailableId();
-                        var photo = new PhotoObject(id, item.Desc, item.TakenBy, item.DateTaken, pid)
+                        var photo = new PhotoObject(id, item.Desc, item.TakenBy, item.DateTaken, pid, 0)
                                     {
                                         FileName = fullPath,
                                         Latitude = item.Latitude,
@@ -421,23 +438,23 @@ namespace Ixrerio.Busi
         private DeprecType DepTypeify(string s)
         {
             // Codes are accepted as digits or letters and are not case sensitive, so "d" and "1"
-            // both mean linear; anything else gives NotSelected.
+            // both mean an amount; anything else gives Unknown.
             switch (s.ToUpper().Trim())
             {
                 case "0":
                 case "P":
-                    return DeprecType.NoDepreciation;
+                    return DeprecType.Percent;
                 case "1":
                 case "D":
-                    return DeprecType.LinearFt ;
+                    return DeprecType.Amount ;
                 case "2":
                 case "A":
-                    return DeprecType.AreaDepreciation;
+                    return DeprecType.Age;
                 case "3":
                 case "C":
-                    return DeprecType.CustomDepreciation;
+                    return DeprecType.CustomSchedule;
                 default:
-                    return DeprecType.NotSelected;
+                    return DeprecType.Unknown;
             }
         }
 
@@ -449,10 +466,10 @@ namespace Ixrerio.Busi
         private DeprecCondition DepConditionify(int depCondition)
         {
             // Only values 1 to 4 are cast to the enum; zero, negative or larger values become
-            // None.
+            // Average (0).
             if (depCondition > 0 && depCondition < 5)
                 return (DeprecCondition)depCondition;
-            return DeprecCondition.None;
+            return DeprecCondition.Average;
         }
 
         /// <summary>
@@ -509,17 +526,17 @@ namespace Ixrerio.Busi
         /// <param name="ed"></param>
         /// <param name="item">The document that contains all the parsed line item data.</param>
         /// <returns></returns>
-        private IGroupingDoc GetGrouping(EstData ed, ImportItemDoc item)
+        private GroupingDoc GetGrouping(EstData ed, ImportItemDoc item)
         {
             return this.GetGrouping(ed, item.Structure, item.Level, item.Room);
         }
 
-        private IGroupingDoc GetGrouping(EstData ed, NoteDoc note)
+        private GroupingDoc GetGrouping(EstData ed, NoteDoc note)
         {
             return GetGrouping(ed, note.Structure, note.Level, note.Room);
         }
 
-        private IGroupingDoc GetGrouping(EstData ed, string structure, string level, string room, bool firstAttempt = true)
+        private GroupingDoc GetGrouping(EstData ed, string structure, string level, string room, bool firstAttempt = true)
         {
             var grouping = ((ProjectDoc)ed.EstimateDoc).RootGroup;
             bool needsRetry = false; 
@@ -556,7 +573,7 @@ namespace Ixrerio.Busi
         /// the root's code or was newly added; with addIfNotFound false and no match, targetDoc is
         /// left as the out value from GetFromCode.
         /// </summary>
-        private bool GetGroupingDoc(EstData ed, string targetGroup, IGroupingDoc rootGroup, bool addIfNotFound, out IGroupingDoc targetDoc)
+        private bool GetGroupingDoc(EstData ed, string targetGroup, GroupingDoc rootGroup, bool addIfNotFound, out GroupingDoc targetDoc)
         {
             bool stupidTranslationCausedNewGrouping = false;
             if (rootGroup == null)
@@ -579,7 +596,7 @@ namespace Ixrerio.Busi
                 {
                     Code = this.GroupCodify(targetGroup),
                     Desc = targetGroup,
-                    ID = ed.EstimateDoc.GetNextAvailGrpID()
+                    ID = ed.EstimateDoc.GetNextAvailGrpID(true)
                 };
                 ed.AttachGroup(rootGroup, targetDoc);
             }
@@ -686,10 +703,16 @@ namespace Ixrerio.Busi
         /// <returns></returns>
         private bool BackupEstimateToRcycleBin(IXm8State xm8State, string profile, string projCode)
         {
+            // No version of the estimate table (IEstimate) in the tree has the TryAndRecycle this calls,
+            // and nothing writes recycled estimate records; no backup is made.
+#if false
             var backup = xm8State.Xm8Tables.Estimate;
             // Runs before any sketch or item change, so the recycled copy holds the estimate as it
             // was before the import.
             return backup.TryAndRecycle(xm8State, profile, projCode);
+#else
+            return false;
+#endif
         }
 
         private string GetTranslatedRoom(string room)
@@ -699,12 +722,12 @@ namespace Ixrerio.Busi
 
         private string GetTranslatedCat(string cat)
         {
-            return this.Translator != null ? this.Translator.CatCodeFromDisplay(cat, this._edpl.NonEnglishBasedPL()) : cat;
+            return this.Translator != null ? this.Translator.CatCodeFromDisplay(cat) : cat;
         }
 
         private string GetTranslatedSel(string cat, string sel)
         {
-            return this.Translator != null ? this.Translator.SelCodeFromDisplay(cat, sel, this._edpl.NonEnglishBasedPL()) : sel;
+            return this.Translator != null ? this.Translator.SelCodeFromDisplay(cat, sel) : sel;
         }
 
         private string GetTranslatedAct(string act)
@@ -714,7 +737,7 @@ namespace Ixrerio.Busi
 
         private string GetTranslatedItemDesc(string cat, string sel, string desc)
         {
-            return this.Translator != null ? this.Translator.ItemDescFromDisplay(cat, sel, desc, this._edpl.NonEnglishBasedPL()) : desc;
+            return this.Translator != null ? this.Translator.ItemDescFromDisplay(cat, sel, desc) : desc;
         }
 
         private string GetTranslatedCalc(string calc)
@@ -724,7 +747,7 @@ namespace Ixrerio.Busi
 
         private string GetTranslatedUnit(string unit)
         {
-            return this.Translator != null ? this.Translator.UnitCodeFromDisplay(unit, this._edpl.NonEnglishBasedPL()) : unit;
+            return this.Translator != null ? this.Translator.UnitCodeFromDisplay(unit) : unit;
         }
 
         private double MaxDepPercent { get; set; }

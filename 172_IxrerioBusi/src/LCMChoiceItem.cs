@@ -39,11 +39,11 @@ namespace Ixrerio.Busi
         {
             string description;
 
-            // Only DLT, BSC and NNE have a label; any other value throws
+            // Only LaborMinimums, BSC and None have a label; any other value throws
             // ArgumentOutOfRangeException.
             switch (type)
             {
-                case LCMChoice.DLT:
+                case LCMChoice.LaborMinimums:
                     description = RS.LABOR_MINIMUMS;
                     break;
                 case LCMChoice.BSC:

@@ -36,7 +36,7 @@ namespace Ixrerio.Busi
                 case LaborEfficienciesParamType.RSR:
                     description = RS.LBR_EFF_RSR_PRM_TXT;
                     break;
-                case LaborEfficienciesParamType.NC:
+                case LaborEfficienciesParamType.New:
                     description = RS.LBR_EFF_NC_PRM_TXT;
                     break;
                 default:

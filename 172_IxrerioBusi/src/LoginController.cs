@@ -277,7 +277,7 @@ namespace Ixrerio.Busi
          }
          
          var privs = new Privileges();
-         var priv = privs.PrivilegeToDisplayName(PrivilegeEnum.Configuration);
+         var priv = privs.PrivilegeToDisplayName(PrivilegeEnum.ModifySystemSetup);
          reason = noLicenseReason + "\n\n" + RS.LOGIN_AS_USER_WITH_THE_0_PRIVILEGE_TO_MAKE_CHANGES((priv ?? "<null>"));
          return false;
       }
@@ -347,7 +347,7 @@ namespace Ixrerio.Busi
          var xidUser = new UserDoc();
          if (Xm8State.CompanyType != CompanyTypeEnum.Standalone)
          {
-            var xidBaseURL = Urls.Combine(Urls.GetURL(UrlEnum.Xid), "/xid/external/doExtRequest");
+            var xidBaseURL = Urls.Combine(Urls.GetURL(UrlEnum.Xid_WebServices), "/xid/external/doExtRequest");
 
             var xidClient = new XidClient(xidBaseURL, Cultures.Current, false, false);
             _xidResponse = xidClient.AuthorizeUser(loginCredential, password);
@@ -384,7 +384,7 @@ namespace Ixrerio.Busi
             //Check if XID is added in the Ixrerio table
             //If so, user must match all login credentials as well including alternate login.
             var xid = _xidResponse.User.Xid;
-            if (!userTable.GetByXid(InstanceType.System, xid, ref userRecs) || userRecs.Count == 0)
+            if (!userTable.GetByXid(InstanceType.System, xid, out userRecs) || userRecs.Count == 0)
             {
                //Set a preference for a user with an xid that matches the instance type
                if(!userTable.GetByXid(instanceType, xid, out userRecs) || userRecs.Count == 0)

@@ -160,7 +160,7 @@ namespace Ixrerio.Busi
             if (BuildType.IsEldaVio)
                 throw new InvalidOperationException("");
 
-            ProtocolManager.BeforeAddSmartObjToTable = BeforeAddSmartObjToTable;
+            Core.Busi.VelmeRo.ProtocolManager.BeforeAddSmartObjToTable = BeforeAddSmartObjToTable;
         }
 
         /// <summary>
@@ -181,11 +181,12 @@ namespace Ixrerio.Busi
                     var bytes = file.GetContent(true);
                     switch (smObj.Type)
                     {
-                        case SmartObjectTypeEnum.EstData:
-                        case SmartObjectTypeEnum.HoPData:
+                        // The price-list smart objects: their attachment is loaded as a price list below.
+                        case SmartObjectTypeEnum.PriceList:
+                        case SmartObjectTypeEnum.ReadOnlyPriceList:
                             if (XactZip.IsValidZip(bytes))
                             {
-                                string ver = smObj.Properties.GetValue(PropertyID.SaveVersion);
+                                string ver = smObj.Properties.GetValue(PropertyID.Version);
                                 // Only files with no recorded save version are repaired, and only
                                 // when they load as a version "5" price-list document; the content
                                 // is replaced only if the re-save succeeds.
@@ -206,7 +207,7 @@ namespace Ixrerio.Busi
                         default:
                             // For other types, the client name is filled in from the estimate when
                             // it is blank.
-                            if (string.IsNullOrWhiteSpace(smObj.GetPropertyValue(PropertyID.ClientName)))
+                            if (string.IsNullOrWhiteSpace(smObj.GetPropertyValue(PropertyID.InsuredName)))
                             {
                                 string[] profiles = smObj.GetProfiles();
                                 string currentProfile = _xm8State.ProfileCode;
@@ -222,8 +223,8 @@ namespace Ixrerio.Busi
                                         changedProfile = _xm8State.ChangeProfile(profiles[0], out msg);
                                     }
                                     EstData estData;
-                                    if ((estData = new EstData(_xm8State){ DoubleZip = false }).Load(bytes))
-                                        smObj.SetProperty(PropertyID.ClientName, estData.Client.Name);
+                                    if ((estData = new EstData(_xm8State){ DoubleZip = false }).Load(bytes, null))
+                                        smObj.SetProperty(PropertyID.InsuredName, estData.Client.Name);
                                     
                                 } finally
                                 {

@@ -33,7 +33,7 @@ namespace Ixrerio.Busi
     /// Static, so every instance shares it, and the Url setter or a URL change event affects all of
     /// them.
     /// </summary>
-    private static UrlHelper _url = Urls.GetUrlHelper(UrlEnum.MobileCloud);
+    private static UrlHelper _url = Urls.GetUrlHelper(UrlEnum.MobileURL);
 
     /// <summary>
     /// This string is part of the language for the public cloud and should not be
@@ -176,7 +176,7 @@ namespace Ixrerio.Busi
     {
       var mobileProject = new MobileProject
         {
-          Assignment = project.Assignment,
+          Assignment = bool.TryParse(project.Assignment, out var assignment) && assignment, // the service sends the flag as text
           ClaimNumber = project.ClaimNumber,
           Code = project.ProjectCode,
           Insured = project.ClientName,
@@ -411,7 +411,7 @@ namespace Ixrerio.Busi
 
     void ApplicationData_AppUrlChanged(object sender, Urls.AppUrlChangedEventArgs e)
     {
-      _url = Urls.GetUrlHelper(UrlEnum.MobileCloud);
+      _url = Urls.GetUrlHelper(UrlEnum.MobileURL);
       // The stub gets the full web service URL here, while SetStubUrl builds it from _url plus the
       // service path.
       _stub.Url = Mobile.GetWebServiceUrl();

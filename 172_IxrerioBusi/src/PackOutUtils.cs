@@ -40,7 +40,7 @@ namespace Ixrerio.Busi
             var profileCode = estData.Info.ProfileCode;
             XssCacheBase.GetXssKey(profileCode, key =>
             {
-                MILUtils.GetXssQueryHostAsync(uri =>
+                MILUtils.GetXssQueryHostAsync(estData.Xm8State, uri =>
                 {
                     var credentials = new XssCredentials
                     {
@@ -60,7 +60,7 @@ namespace Ixrerio.Busi
             var parameters = new PackOutExportParamters(edpl, includeCleaning, includeNonSalvageable, cleaningAsSingleSummaryItem);
             XssCacheBase.GetXssKey(parameters.EstData.Info.ProfileCode, key =>
             {
-                MILUtils.GetXssQueryHostAsync(uri =>
+                MILUtils.GetXssQueryHostAsync(parameters.EstData.Xm8State, uri =>
                     {
                         parameters.InitializeXSS(key, uri);
                         var packOutDoc = new PackOutDoc();
@@ -72,7 +72,7 @@ namespace Ixrerio.Busi
                             packOutDoc.IsFromXC = true;
                             packOutDoc.InsuredInfo.InsuredName = parameters.EstData.Client.Name;
                             packOutDoc.InsuredInfo.ClaimNumber = parameters.EstData.Adm.CoverageLossInfo.Claim;
-                            packOutDoc.XssConfig = new XssConfig { XssBucket = parameters.ExportBucket };
+                            packOutDoc.XssConfig = new Data.XssConfig { XssBucket = parameters.ExportBucket };
                             success = ExportGroupingsToPackOut(parameters, packOutDoc.Inventory);
                             // The cleaning summary is added only after the whole tree has exported
                             // successfully, because the totals are collected during that export.
@@ -86,7 +86,7 @@ namespace Ixrerio.Busi
             });
         }
 
-        public static bool ExportGroupingsToPackOut(PackOutExportParamters parameters, [NotNull] Inventory root)
+        public static bool ExportGroupingsToPackOut(PackOutExportParamters parameters, [NotNull] Data.Inventory root)
         {
 
             GroupingDoc longWinded;
@@ -94,7 +94,7 @@ namespace Ixrerio.Busi
             // nothing is added and the export still counts as successful.
             if (parameters.EstData.Get(1, out longWinded))
             {
-                Group group;
+                Data.Group group;
                 if (!ExportGroupingToPackOut(parameters, longWinded, out group))
                     return false;
                 root.Groups.Add(group);
@@ -234,7 +234,7 @@ namespace Ixrerio.Busi
             // The level-1 grouping is named after the project code. Deeper groupings keep their
             // own description.
             packOut.Name = current.Level == 1 ? parameters.EstData.Info.ProjCode : current.Desc;
-            foreach (var item in current.Items)
+            foreach (ItemDoc item in current.Items)
             {
                 // An attached line (note, sound or image) is added to the most recently exported
                 // item. If no item has been produced yet in this group (pkItem is null), the
@@ -251,7 +251,7 @@ namespace Ixrerio.Busi
                         case ItemType.Sound:
                             attachment.Type = PackOutAttachmentTypeEnum.Sound;
                             ItemSoundDoc soundDoc = null;
-                            item.GetSound(ref soundDoc);
+                            item.GetSound(out soundDoc);
                             parameters.EstData.GetAttachment(soundDoc.GetSoundFile(false), (b) =>
                             {
                                 // The upload runs asynchronously, and its result is folded into
@@ -273,7 +273,7 @@ namespace Ixrerio.Busi
                         case ItemType.Image:
                             attachment.Type = PackOutAttachmentTypeEnum.Image;
                             ItemImageDoc imageDoc = null;
-                            item.GetImage(ref imageDoc);
+                            item.GetImage(out imageDoc);
                             parameters.EstData.GetAttachment(imageDoc.GetImageFile(false), (b) =>
                             {
                                 parameters.XSSClient.PutFileAsync(parameters.ExportBucket, parameters.GetPackOutAttachemntPath(imageDoc.GetImageFile(false)), new MemoryStream(b), result => parameters.EverythingFine = parameters.EverythingFine && result.Success);
@@ -288,7 +288,7 @@ namespace Ixrerio.Busi
                             break;
                     }
                     ItemNoteDoc noteDoc = null;
-                    if (item.GetNote(ref noteDoc))
+                    if (item.GetNote(out noteDoc))
                     {
                         attachment.IsInternal = noteDoc.InternalNote;
                         attachment.Note = noteDoc.Text;
@@ -299,10 +299,8 @@ namespace Ixrerio.Busi
                 else
                 {
                     TransferItemDoc transferItem = null;
-                    parameters.EstData.GetTransferItem(item, ItemFlags.Cost |
-                                                               ItemFlags.ReportedCost |
-                                                               ItemFlags.Tags |
-                                                               ItemFlags.Marked, ref transferItem);
+                    parameters.EstData.GetTransferItem(item, ItemFlags.LinFill |
+                                                               ItemFlags.Tags, out transferItem);
 
                     // A false result aborts this group. A true result with a null item means the
                     // line was skipped or folded into the cleaning summary.
@@ -333,9 +331,9 @@ namespace Ixrerio.Busi
         public static bool ExportItemToPackOutItem(PackOutExportParamters paramters, TransferItemDoc item, out PackOutItem packOutItem)
         {
             packOutItem = null;
-            // Only lines with Item coverage and a non-blank activity are exported. Everything else
+            // Only lines with Contents coverage and a non-blank activity are exported. Everything else
             // returns true with no item.
-            if (item.CoverageBaseType == CovBaseType.Item && !String.IsNullOrWhiteSpace(item.Act))
+            if (item.CoverageBaseType == CovBaseType.Contents && !String.IsNullOrWhiteSpace(item.Act))
             {
                 if (IsCleaningItem(item) && paramters.IncludeCleaning)
                 {
@@ -353,7 +351,7 @@ namespace Ixrerio.Busi
                 }
                 // Cleaning lines are dropped here when cleaning is excluded. Non-cleaning lines
                 // are always copied.
-                if (!IsCleaningItem(item) && item.CoverageBaseType == CovBaseType.Item)
+                if (!IsCleaningItem(item) && item.CoverageBaseType == CovBaseType.Contents)
                 {
                     CopyItemToDoc(item, out packOutItem);
                     return true;
@@ -394,7 +392,7 @@ namespace Ixrerio.Busi
 
         private static bool IsCleaningItem(TransferItemDoc item)
         {
-            if (item.CoverageBaseType != CovBaseType.Item)
+            if (item.CoverageBaseType != CovBaseType.Contents)
                 return false;
             TransferItemActivitiesDoc activitiesDoc = item.ItemActivities;
             TransferItemActivityDoc activityDoc;
@@ -440,7 +438,7 @@ namespace Ixrerio.Busi
             // yields a default pair, so the coverage ID is 0.
             int coverageId =
                 edpl.ED.GetCoverageIDsAndTypes().FirstOrDefault(
-                    coveragePair => coveragePair.Value == CovBaseType.Item).Key;
+                    coveragePair => coveragePair.Value == CovBaseType.Contents).Key;
 
         
 
@@ -460,10 +458,10 @@ namespace Ixrerio.Busi
                 Desc = importRootName,
                 Code = SketchClient.GetValidCodeFromName(importRootName),
                 ID = edpl.ED.NextAvailGrpID,
-                Type = GroupingType.Grouping,
+                Type = GroupingType.Normal,
                 CoverageID = coverageId,
                 SubcoverageID = 0,
-                Source = GroupingSource.Other,
+                Source = GroupingSource.List,
             };
             edpl.ED.AttachGroup(edpl.ED.RootGroup,root);
 
@@ -473,12 +471,12 @@ namespace Ixrerio.Busi
             int lineInsertLoc;
             edpl.ED.GetLastItemInGrp(root.ID, out lineInsertLoc);
 
-            foreach (var image in packOutDoc.Attachments)
+            foreach (PackOutAttachment image in packOutDoc.Attachments)
             {
                 success &= ImportImageFromDocGroupLevel(edpl.ED, image,
                                              importRootName, root.ID);
             }
-            foreach (var child in packOutDoc.Inventory.Groups)
+            foreach (Data.Group child in packOutDoc.Inventory.Groups)
             {
                 // A document exported from this estimate passes attach = false. Its top-level
                 // groups then reuse the new import root instead of getting their own child group.
@@ -522,7 +520,7 @@ namespace Ixrerio.Busi
                 GroupingDoc existingChild;
                 edpl.ED.Get(existingChildID, out existingChild);
                 //now we should insert a list of items for the group
-                foreach (var child in group.Groups)
+                foreach (Data.Group child in group.Groups)
                 {
                     // Nested groups are always imported with attach left at true. Only the top
                     // level can skip creating a group.
@@ -534,12 +532,12 @@ namespace Ixrerio.Busi
                 // are appended in document order.
                 edpl.ED.GetLastItemInGrp(existingChildID, out lineInsertLoc);
 
-                foreach (var attachment in group.Attachments)
+                foreach (PackOutAttachment attachment in group.Attachments)
                 {
                     success &= ImportImageFromDocGroupLevel(edpl.ED, attachment, group.Name, existingChildID);
                 }
 
-                foreach (var item in group.Items)
+                foreach (PackOutItem item in group.Items)
                 {
                     var newInsertLoc = ImportItemFromDoc(edpl, item, existingChildID, lineInsertLoc, isFromXC);
                     // ImportItemFromDoc returns the location it was given when the line insert
@@ -558,9 +556,9 @@ namespace Ixrerio.Busi
             var transferItem = TransferItemDoc.Create();
             //stanard justification is correct if it is from XSS
             transferItem.GetFromPriceList(edpl.PL, item.Cat, item.Sel, "+",
-                                                               ItemFlags.Cost | ItemFlags.Labor | ItemFlags.Description |
-                                                               ItemFlags.Size,
-                                                               LaborEfficienciesType.StandardJustification);
+                                                               ItemFlags.UnitPrice | ItemFlags.LaborBurden | ItemFlags.CatData |
+                                                               ItemFlags.Calculation,
+                                                               LaborEfficienciesType.Standard);
             edpl.ED.SetVariationDefaults(transferItem);
             transferItem.Taxable = item.IsTaxable;
             transferItem.TaxableIsDefault = true;
@@ -631,7 +629,7 @@ namespace Ixrerio.Busi
             var newInsertLoc = 0;
             if (edpl.ED.LIN_InsertItem(groupId, lastItemId,
                                         edpl.ED.NextAvailLinID, transferItem,
-                                        0, LinInsertSource.Other,
+                                        0, LinInsertSource.Standard,
                                         false, false, false, out newInsertLoc))
             {
                 lastItemId = transferItem.RefItemID;
@@ -643,7 +641,7 @@ namespace Ixrerio.Busi
                 return lastItemId;
             }
 
-            foreach (var attachment in item.Attachments)
+            foreach (PackOutAttachment attachment in item.Attachments)
             {
                 // Each attachment is inserted after the line before it, so the item's notes,
                 // images and sounds follow it in order. A failed attachment leaves the location
@@ -722,7 +720,7 @@ namespace Ixrerio.Busi
                 // The image line is inserted only after its file has downloaded and been stored,
                 // so a failed download adds no line.
                 case PackOutAttachmentTypeEnum.Image:
-                    attachmentTrItem.Type = EstimationItemType.Image;
+                    attachmentTrItem.Type = Jalterel.Core.Project.TransferItemType.Image;
                     // An empty or null note keeps the description that came from the price list.
                     if (attachment.Note != null && !String.IsNullOrEmpty(attachment.Note))
                         attachmentTrItem.ItemImage.Desc = attachment.Note;
@@ -748,7 +746,7 @@ namespace Ixrerio.Busi
                                                                                       estData.NextAvailLinID,
                                                                                       attachmentTrItem,
                                                                                       0,
-                                                                                      LinInsertSource.Other,
+                                                                                      LinInsertSource.Standard,
                                                                                           false))
                                                                                   {
                                                                                       lastItemId =
@@ -761,7 +759,7 @@ namespace Ixrerio.Busi
                     break;
 
                 case PackOutAttachmentTypeEnum.Text:
-                    attachmentTrItem.Type = EstimationItemType.Note;
+                    attachmentTrItem.Type = Jalterel.Core.Project.TransferItemType.Note;
                     attachmentTrItem.ItemNote.Text = attachment.Note;
                     // Imported notes are always marked internal, whatever the source note said.
                     attachmentTrItem.ItemNote.InternalNote = true;
@@ -772,7 +770,7 @@ namespace Ixrerio.Busi
                         estData.NextAvailLinID,
                         attachmentTrItem,
                         0,
-                        LinInsertSource.Other,
+                        LinInsertSource.Standard,
                             false))
                     {
                         lastItemId =
@@ -782,7 +780,7 @@ namespace Ixrerio.Busi
                     break;
 
                 case PackOutAttachmentTypeEnum.Sound:
-                    attachmentTrItem.Type = EstimationItemType.Sound;
+                    attachmentTrItem.Type = Jalterel.Core.Project.TransferItemType.Sound;
                     if (attachment.Note != null && !String.IsNullOrEmpty(attachment.Note))
                         attachmentTrItem.ItemSound.Desc = attachment.Note;
                     attachmentTrItem.Attached = attached;
@@ -805,7 +803,7 @@ namespace Ixrerio.Busi
                                                                                       estData.NextAvailLinID,
                                                                                       attachmentTrItem,
                                                                                       0,
-                                                                                      LinInsertSource.Other,
+                                                                                      LinInsertSource.Standard,
                                                                                       false))
                                                                                   {
                                                                                       lastItemId =

@@ -136,6 +136,12 @@ namespace Ixrerio.Busi
         public bool WasAnnotated { get; set; }
         public int GroupID { get; set; }
         public int Rotation { get; set; } // Only used to rotate back Aerial Photos
+        // Where and at what scale the photo was taken; ImportVendorXml fills them from a vendor's image
+        // and AttachmentHelper writes them to the estimate's image document.
+        public double Latitude { get; set; }
+        public double Longitude { get; set; }
+        public double XScale { get; set; }
+        public double YScale { get; set; }
 
         /// <summary>
         /// Both branches return the same bytes.

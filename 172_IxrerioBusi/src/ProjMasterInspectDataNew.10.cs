@@ -78,7 +78,7 @@ namespace Ixrerio.Busi
                 CovLossInfoDoc.WaterLossClass waterLossClass = _estData.Adm.CoverageLossInfo.WaterLossClassType;
                 if (waterLossClass == CovLossInfoDoc.WaterLossClass.Unknown)
                 {
-                    status = RequiredInputStatus.Error;
+                    status = RequiredInputStatus.EMPTY;
                 }
             }
 
@@ -99,7 +99,7 @@ namespace Ixrerio.Busi
                 bool hasRoofing = _estData.HasRoofingItems();
                 if (hasRoofing && _estData.Adm.CoverageLossInfo.RoofDamageType == CovLossInfoDoc.RoofReplacementType.Unknown)
                 {
-                    status = RequiredInputStatus.Error;
+                    status = RequiredInputStatus.EMPTY;
                     return false;
                 }
             }
@@ -124,7 +124,7 @@ namespace Ixrerio.Busi
             // An empty type of loss code, or one starting with '?', counts as unset.
             if (typeOfLossCode.Length == 0 || typeOfLossCode[0] == '?')
             {
-                status = RequiredInputStatus.Error;
+                status = RequiredInputStatus.EMPTY;
                 return false;
             }
             status = RequiredInputStatus.OK;
@@ -142,7 +142,7 @@ namespace Ixrerio.Busi
                 && TypeOfLoss.CodeIsWaterType(_estData.Adm.CoverageLossInfo.TOLCode)
                 && _estData.Adm.CoverageLossInfo.WaterLossCatType == CovLossInfoDoc.WaterLossCategory.Unknown)
             {
-                status = RequiredInputStatus.Error;
+                status = RequiredInputStatus.EMPTY;
                 return false;
             }
             status = RequiredInputStatus.OK;
@@ -151,8 +151,8 @@ namespace Ixrerio.Busi
 
 
         /// <summary>
-        /// Every appraisal check depends on the XC_APP_REFERENCE_NUMBER availability and yields at
-        /// most a warning, never an error. Fields not listed here are OK.
+        /// Every appraisal check depends on the XC_APP_REFERENCE_NUMBER availability and reports a
+        /// missing field as EMPTY. Fields not listed here are OK.
         /// </summary>
         public static RequiredInputStatus IsAppraisalValid([NotNull] AppraisalFormDoc doc, RequiredField reqField, Func<AvailableEnum, bool> isAvailable)
         {
@@ -163,7 +163,7 @@ namespace Ixrerio.Busi
                     {
                         if (isAvailable(AvailableEnum.XC_APP_REFERENCE_NUMBER) && doc.Reference.Length == 0)
                         {
-                            status = RequiredInputStatus.Warning;
+                            status = RequiredInputStatus.EMPTY;
                         }
                         break;
                     }
@@ -180,7 +180,7 @@ namespace Ixrerio.Busi
                              doc.ClaimValidityValidOptions == AppraisalFormDoc.ClaimValidityValidOptionsEnum.EMPTY)
                         )
                         {
-                            status = RequiredInputStatus.Warning;
+                            status = RequiredInputStatus.EMPTY;
                         }
                         break;
                     }
@@ -188,7 +188,7 @@ namespace Ixrerio.Busi
                     {
                         if (isAvailable(AvailableEnum.XC_APP_REFERENCE_NUMBER) && doc.MethodOfSettlement == AppraisalFormDoc.MethodOfSettlementEnum.EMPTY)
                         {
-                            status = RequiredInputStatus.Warning;
+                            status = RequiredInputStatus.EMPTY;
                         }
                         break;
                     }
@@ -196,7 +196,7 @@ namespace Ixrerio.Busi
                     {
                         if (isAvailable(AvailableEnum.XC_APP_REFERENCE_NUMBER) && doc.TestForAsbestosRequired == AppraisalFormDoc.YesNoEnum.EMPTY)
                         {
-                            status = RequiredInputStatus.Warning;
+                            status = RequiredInputStatus.EMPTY;
                         }
                         break;
                     }
@@ -204,7 +204,7 @@ namespace Ixrerio.Busi
                     {
                         if (isAvailable(AvailableEnum.XC_APP_REFERENCE_NUMBER) && doc.InspectionType == AppraisalFormDoc.InspectionTypeEnum.EMPTY)
                         {
-                            status = RequiredInputStatus.Warning;
+                            status = RequiredInputStatus.EMPTY;
                         }
                         break;
                     }
@@ -351,7 +351,7 @@ namespace Ixrerio.Busi
                     continue;
                 }
                 TransferItemDoc ti = TransferItemDoc.Create();
-                ti.GetFromLinObj(_estData, item, null, ItemFlags.AllFlags);
+                ti.GetFromLinObj(_estData, item, null, ItemFlags.LinFill);
 
                 InspectBeforeDoc beftor = violation.InspectBefore;
                 // The ref out-parameter receives the matching item if it is found. Otherwise a new
@@ -909,7 +909,7 @@ namespace Ixrerio.Busi
         private void LogItemInResolution([NotNull]InspectViolationDoc violationDoc, [NotNull]ItemDoc itemDoc)
         {
             TransferItemDoc ti = TransferItemDoc.Create();
-            ti.GetFromLinObj(_estData, itemDoc, null, ItemFlags.AllFlags);
+            ti.GetFromLinObj(_estData, itemDoc, null, ItemFlags.LinFill);
             InspectItemDoc inspItemDoc = GetNewInspectItemDoc(ti.RefItemID, ti);
 
             SetActivities(inspItemDoc, ti);

@@ -266,7 +266,7 @@ namespace Ixrerio.Busi
             {
                 bool ownerState = sumItemDoc.IsHomeowner;
                 double price = 0;
-                foreach (var act in sumItemDoc.SumActivities)
+                foreach (X.SumActivityDoc act in sumItemDoc.SumActivities)
                 {
                     double matSum = act.MatCS + act.MatNCS;
                     // Homeowner lines use base labor plus the homeowner adjustment. Other lines
@@ -359,16 +359,15 @@ namespace Ixrerio.Busi
 
             switch (sumItemDoc.Source)
             {
-                case CoreData.SearchResultItem.SourceEnum.Standard:
-                case CoreData.SearchResultItem.SourceEnum.Modified:
+                case CoreData.SearchResultItem.SourceEnum.Undefined:
+                case CoreData.SearchResultItem.SourceEnum.GeneralQuoteItems:
                     X.CategoryDoc cd;
                     if (estData.Categories.Get(sumItemDoc.Cat, out cd))
                         isContents = cd.IsContents;
 
                     break;
-                // Custom and unrecognized sources are always treated as contents. Standard and
-                // modified items follow their category, and a missing category means not contents.
-                case CoreData.SearchResultItem.SourceEnum.Custom:
+                // Every other source is treated as contents. Undefined (price-list) and general quote
+                // items follow their category, and a missing category means not contents.
                 default:
                     isContents = true;
                     break;

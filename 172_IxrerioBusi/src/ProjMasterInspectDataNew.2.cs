@@ -26,7 +26,7 @@ namespace Ixrerio.Busi
 
           // Estimates of this project type are never inspected; the caller gets an empty list and
           // no shared state is touched.
-          if (edpl.ED.Info.ProjType == ProjectType.XACT_ESTIMATE)
+          if (edpl.ED.Info.ProjType == ProjectType.Sketch)
           {
              return violations;
           }
@@ -64,7 +64,7 @@ namespace Ixrerio.Busi
                 LogViolations(violations);
                 // Only an accumulated inspection resolves earlier violations that this run no
                 // longer reports, and only when logging is on.
-                if (inspLaunchMode.HasFlag(InspSettingsEnum.AccumulatedInspect))
+                if (inspLaunchMode.HasFlag(InspSettingsEnum.PreEstimate))
                 {
                    MarkAllViolationsNotInThisListResolved(violations);
                 }
@@ -145,8 +145,7 @@ namespace Ixrerio.Busi
        /// </summary>
        internal bool UseUpgradeOrUpgradedItemForInspection(ItemAvailabilityType availability, int ID)
        {
-          if (availability == ItemAvailabilityType.Replaced ||
-              availability == ItemAvailabilityType.Replacement)
+          if (availability == ItemAvailabilityType.ItemReplacesAnother)
           {
              return false;
           }
@@ -155,7 +154,10 @@ namespace Ixrerio.Busi
           ItemReplacedByType replacedByType = default(ItemReplacedByType);
           if (_estData.QuickLookup.GetReplacedBy(ID, out refList, out replacedByType))
           {
-             if (replacedByType == ItemReplacedByType.Upgrade)
+             // Being replaced is held in ItemReplacedByType, not in the availability.
+             if (replacedByType == ItemReplacedByType.ItemReplacedByAnother ||
+                 replacedByType == ItemReplacedByType.UpgradedUseForSettlement ||
+                 replacedByType == ItemReplacedByType.UpgradedDoNotUseForSettlement)
              {
                 return false;
              }
@@ -192,7 +194,7 @@ namespace Ixrerio.Busi
                             {
                                // Items tied to a task project are skipped, except in the project
                                // type that returns early in InspectNonAsync.
-                               if (string.IsNullOrEmpty(itemDoc.TaskProjectGUID) || _estData.Info.ProjType == ProjectType.XACT_ESTIMATE)
+                               if (string.IsNullOrEmpty(itemDoc.TaskProjectGUID) || _estData.Info.ProjType == ProjectType.Sketch)
                                {
                                   if (UseUpgradeOrUpgradedItemForInspection(itemDoc.Availability, itemId))
                                   {
@@ -208,7 +210,7 @@ namespace Ixrerio.Busi
                                         }
                                         
                                      }
-                                     est.IsSketchFlooringItem = sumDoc.SketchAlgorithmType == (int) SketchAlgorithmType.Flooring;
+                                     est.IsSketchFlooringItem = sumDoc.SketchAlgorithmType == (int) Sketch.Interface.AlgorithmType.Flooring;
 
                                      // A group gets a list only once it has at least one
                                      // qualifying item.
@@ -269,8 +271,8 @@ namespace Ixrerio.Busi
              suppressUi = true;
           }
 
-          helpStringOverride = InspectionSettings.GetStringValue(rule, InspSettingsEnum.CustomHelpString);
-          descStringOverride = InspectionSettings.GetStringValue(rule, InspSettingsEnum.CustomDescString);
+          helpStringOverride = InspectionSettings.GetStringValue(rule, InspSettingsEnum.HelpStringOverride);
+          descStringOverride = InspectionSettings.GetStringValue(rule, InspSettingsEnum.DescStringOverride);
           hideBypassField = InspectionSettings.GetBoolValue(rule, InspSettingsEnum.HideBypassField);
           return shouldRun;
        }
@@ -375,7 +377,7 @@ namespace Ixrerio.Busi
                    continue;
                 }
 
-                if (item.InspExclusionSetting != InspectionExclusionSetting.ExcludeAdjuster)
+                if (item.InspExclusionSetting != InspectionExclusionSetting.ExcludeFromRules)
                 {
                    // This is a substring test, so an item tag holding more text than the rule tag
                    // still matches.
@@ -585,7 +587,7 @@ namespace Ixrerio.Busi
              if (_estData.Get(itemId, out item))
              {
                 TransferItemDoc transferItem = TransferItemDoc.Create();
-                ErrorStatus err = transferItem.GetFromLinObj(_estData, item, null, ItemFlags.Segments | ItemFlags.BaseItemAssemblies | ItemFlags.Assemblies);
+                ErrorStatus err = transferItem.GetFromLinObj(_estData, item, null, ItemFlags.Item | ItemFlags.Components | ItemFlags.Assemblies);
                 if (err == ErrorStatus.Success && transferItem.FromComponent == false)
                 {
                    string laborCode = GetLaborCode(transferItem);
@@ -680,7 +682,7 @@ namespace Ixrerio.Busi
        {
           // Every variable token is checked in order until a match is found or a WC token is
           // reached.
-          var calcItemTokens = Evaluator.Parse(itemCalc, new EvalHandlerAllVarsLegalHandler(EvaluatorFlags.AsFloat));
+          var calcItemTokens = Evaluator.Parse(itemCalc, new EvalHandlerAllVarsLegalHandler(EvaluatorFlags.StrictImpliedMultiply));
 
           foreach (Evaluator.Token calcItemToken in calcItemTokens)
           {

@@ -14,6 +14,28 @@ namespace Ixrerio.Busi
 {
 	public partial class ProjMasterInspectDataNew
 	{
+		// The XactNet rule numbers these rules pass to SetViolation are held by no part of the tree (the other
+		// rules write theirs as literals); 0 is the number of a violation that has none.
+		private const int Check_Contents = 0;
+		private const int Check_Diagram_Num = 0;
+		private const int Check_Drywall_Plaster = 0;
+		private const int Check_Drywall_Wallpaper = 0;
+		private const int Check_Duplicate_Minimums = 0;
+		private const int Check_Ext_Lockset_And_Db = 0;
+		private const int Check_Flooring = 0;
+		private const int Check_Hardware_Hinges = 0;
+		private const int Check_Hardware_Removal = 0;
+		private const int Check_PocketDoorLockset = 0;
+		private const int Check_Remove_Sink_And_Hdware = 0;
+		private const int Check_Remove_Toilet_And_Seat = 0;
+		private const int Check_Reset_Doors_And_Hardware = 0;
+		private const int Check_Reset_Sink_And_Hw = 0;
+		private const int Check_Reset_Toilet_And_Seat = 0;
+		private const int Check_Roofing_ACV_Depreciation = 0;
+		private const int Check_Roofing_Felt_Overlap = 0;
+		private const int Check_Wall_Cover = 0;
+		private const int Check_Wall_Cover2 = 0;
+
 		#region inspectResetInteriorTrim
 		private void InspectResetInteriorTrim(
 			[NotNull] Dictionary<string, double> grpVars, [NotNull] GroupingDoc grp, [NotNull] List<EstItem> itemList,
@@ -393,7 +415,7 @@ namespace Ixrerio.Busi
 					// The recoverable flag, depreciation type, amount and age below are all read
 					// from this transfer doc, with every flag loaded, and not from the stored
 					// item.
-					ifDoc.GetFromLinObj(_estData, item, null, ItemFlags.AllFlags);
+					ifDoc.GetFromLinObj(_estData, item, null, ItemFlags.LinFill);
 
 					if (itemListItem.Cat == "RFG")
 					{
@@ -418,14 +440,12 @@ namespace Ixrerio.Busi
 
 								switch (ifDoc.DeprecType)
 								{
-									case DeprecType.PrcntBldgCstDeprcTblPrcnt:
-									case DeprecType.PrcntBldgCstDeprcTblPrcntPrmHO04162_PERCPrmHO_04_16_2:
+									case DeprecType.Percent:
 										// Percentage-table types count as depreciated only when
 										// the depreciation amount is greater than zero.
 										failed = ifDoc.Deprec.CompareDoubles(0) > 0;
 										break;
-									case DeprecType.AgeLifeDeprecTbl:
-									case DeprecType.PercntPerYearNSqFtDeprcTbl:
+									case DeprecType.Age:
 										// Age-based table types count as depreciated only when an
 										// age greater than zero is entered, whatever the computed
 										// amount.
@@ -759,11 +779,11 @@ namespace Ixrerio.Busi
 			if (_estData.SketchDocument != null && _estData.SketchDocument.IsSketchStaircaseType(Convert.ToUInt32(grp.ID)))
 			{
 				//Now pull the value of the variable
-				var groupingElement = new GroupingElement(grp.ID);
+				var groupingElement = new Sketch.CoreInterface.GroupingElement(grp.ID);
 				bool ret = _estData.SketchDocument.GetAllVariables(groupingElement);
 				if (ret)
 				{
-					SketchVars sv = groupingElement.Dimensions.Variables;
+					Sketch.CoreInterface.SketchVars sv = groupingElement.Dimensions.Variables;
 
 					int loc = sv.FindIndexOfVar("FBS");
 					if (loc >= 0)

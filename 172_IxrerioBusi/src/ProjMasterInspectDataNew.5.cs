@@ -135,7 +135,7 @@ namespace Ixrerio.Busi
                     {
                         if (!item.Sel.StartsWith("FELT"))
                         {
-                            if (item.InspExclusionSetting != InspectionExclusionSetting.NoInspection)
+                            if (item.InspExclusionSetting != InspectionExclusionSetting.ExcludeFromRules)
                             {
                                 double num2 = 1.0;
                                 string text3;
@@ -202,7 +202,7 @@ namespace Ixrerio.Busi
             {
                 return;
             }
-            double doubleValue = this.InspectionSettings.GetDoubleValue(ProjMasterInspectDataNew.Inspect_Sketch_Roof_Gable_Waste, InspSettingsEnum.PercentageRelated);
+            double doubleValue = this.InspectionSettings.GetDoubleValue(ProjMasterInspectDataNew.Inspect_Sketch_Roof_Gable_Waste, InspSettingsEnum.Maximum);
             this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Sketch_Roof_Gable_Waste, 502, doubleValue, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
             bool flag = false;
             // Converts the percentage setting to a multiplier, e.g. 10 becomes 1.10. The item's
@@ -218,7 +218,7 @@ namespace Ixrerio.Busi
                     {
                         if (!item.Sel.StartsWith("FELT"))
                         {
-                            if (item.InspExclusionSetting != InspectionExclusionSetting.NoInspection)
+                            if (item.InspExclusionSetting != InspectionExclusionSetting.ExcludeFromRules)
                             {
                                 // The list is reused across items and refilled by reference for
                                 // each item's sketch group. It starts null, which is why the null
@@ -281,7 +281,7 @@ namespace Ixrerio.Busi
             {
                 return;
             }
-            double doubleValue = this.InspectionSettings.GetDoubleValue(ProjMasterInspectDataNew.Inspect_Sketch_Roof_Hip_Waste, InspSettingsEnum.PercentageRelated);
+            double doubleValue = this.InspectionSettings.GetDoubleValue(ProjMasterInspectDataNew.Inspect_Sketch_Roof_Hip_Waste, InspSettingsEnum.Maximum);
             this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Sketch_Roof_Hip_Waste, 503, doubleValue, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
             // Converts the percentage setting to a multiplier, e.g. 15 becomes 1.15. Any item
             // whose waste is not equal to it is flagged.
@@ -296,7 +296,7 @@ namespace Ixrerio.Busi
                     {
                         if (!item.Sel.StartsWith("FELT"))
                         {
-                            if (item.InspExclusionSetting != InspectionExclusionSetting.NoInspection)
+                            if (item.InspExclusionSetting != InspectionExclusionSetting.ExcludeFromRules)
                             {
                                 this._estData.SketchDocument.GetSketchObjectRoofTypes((uint)item.RefGrpId, out list);
                                 if (list != null)
@@ -391,7 +391,7 @@ namespace Ixrerio.Busi
             {
                 return;
             }
-            double doubleValue = this.InspectionSettings.GetDoubleValue(ProjMasterInspectDataNew.Inspect_Excess_Min_Charges, InspSettingsEnum.PercentageRelated);
+            double doubleValue = this.InspectionSettings.GetDoubleValue(ProjMasterInspectDataNew.Inspect_Excess_Min_Charges, InspSettingsEnum.Maximum);
             this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Excess_Min_Charges, 504, doubleValue, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
             double num = 0.0;
             // Counts minimum charges across the whole estimate, not just this group's items. Every
@@ -447,13 +447,13 @@ namespace Ixrerio.Busi
             {
                 return;
             }
-            double maxDollars = this.InspectionSettings.GetDoubleValue(ProjMasterInspectDataNew.Inspect_Lump_Sum, InspSettingsEnum.PercentageRelated);
+            double maxDollars = this.InspectionSettings.GetDoubleValue(ProjMasterInspectDataNew.Inspect_Lump_Sum, InspSettingsEnum.Maximum);
             this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Lump_Sum, 506, maxDollars, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
             // Where() is lazy. The filter, and the rounding save inside it, run only while the
             // foreach below enumerates.
             IEnumerable<EstItem> enumerable = System.Linq.Enumerable.Where(itemList, delegate (EstItem item)
             {
-                if (item.IsExcludedItem)
+                if (item.InspExclusionSetting == InspectionExclusionSetting.ExcludeFromRules)
                 {
                     return false;
                 }
@@ -480,13 +480,16 @@ namespace Ixrerio.Busi
                 // Side effect of the filter: the quantity of a flagged item is rounded to 5
                 // decimals and saved if rounding changed it. The rounding therefore applies only
                 // to items that pass every earlier test.
-                SumItemDoc sumItemDoc = item;
-                XWDecimal xwdecimal;
-                double num = SysMath.XWRounding(sumItemDoc.Qty, 5, out xwdecimal);
-                if (!SysMath.DoubleEQ(xwdecimal.dvalue, sumItemDoc.Qty))
+                // The quantity is the line's summary reference quantity (EstItem.Qty is read from it).
+                Ixrerio.Data.ProjDoc.ItemDoc itemDoc;
+                ItemSummaryRefDoc summaryRef;
+                if (this._estData.Get(item.Id, out itemDoc) && itemDoc.GetSummaryRef(out summaryRef))
                 {
-                    sumItemDoc.Qty = xwdecimal.dvalue;
-                    sumItemDoc.Save();
+                    double rounded = SysMath.Round(summaryRef.Qty, 5);
+                    if (!SysMath.DoubleEQ(rounded, summaryRef.Qty))
+                    {
+                        summaryRef.Qty = rounded;
+                    }
                 }
                 return true;
             });
@@ -590,7 +593,7 @@ namespace Ixrerio.Busi
             {
                 return;
             }
-            string stringValue = this.InspectionSettings.GetStringValue(ProjMasterInspectDataNew.Inspect_Min_Charge_Cat_Code, InspSettingsEnum.CategoryLookupRelated);
+            string stringValue = this.InspectionSettings.GetStringValue(ProjMasterInspectDataNew.Inspect_Min_Charge_Cat_Code, InspSettingsEnum.RuleRelatedString);
             if (string.IsNullOrEmpty(stringValue))
             {
                 return;
@@ -656,7 +659,7 @@ namespace Ixrerio.Busi
             {
                 return;
             }
-            string stringValue = this.InspectionSettings.GetStringValue(ProjMasterInspectDataNew.Inspect_Overhead_And_Profit_Per_Cat_Code, InspSettingsEnum.CategoryLookupRelated);
+            string stringValue = this.InspectionSettings.GetStringValue(ProjMasterInspectDataNew.Inspect_Overhead_And_Profit_Per_Cat_Code, InspSettingsEnum.RuleRelatedString);
             if (string.IsNullOrEmpty(stringValue))
             {
                 return;
@@ -689,7 +692,7 @@ namespace Ixrerio.Busi
         {
             // Labour trade best practices apply only to editable estimates priced with the
             // line-item labour cost model.
-            if (this._estData.IsReadOnlyStatus() || this._estData.Prm.LaborCostModel != LCMChoice.LItem)
+            if (this._estData.IsReadOnlyStatus() || this._estData.Prm.LaborCostModel != LCMChoice.LaborMinimums)
             {
                 return;
             }
@@ -772,8 +775,8 @@ namespace Ixrerio.Busi
 
         private void RunBestPracticeLabComp([NotNull] GroupingDoc grp, string ruleName, int ruleId, List<string> rules, string helpStringOverride, string descStringOverride, bool dontShow, bool needOp, List<Violation> violations, bool hideBypassField)
         {
-            double doubleValue = this.InspectionSettings.GetDoubleValue(ruleName, InspSettingsEnum.PercentageRelated);
-            string stringValue = this.InspectionSettings.GetStringValue(ruleName, InspSettingsEnum.CategoryLookupRelated);
+            double doubleValue = this.InspectionSettings.GetDoubleValue(ruleName, InspSettingsEnum.Maximum);
+            string stringValue = this.InspectionSettings.GetStringValue(ruleName, InspSettingsEnum.RuleRelatedString);
             if (string.IsNullOrEmpty(stringValue))
             {
                 return;
@@ -818,7 +821,7 @@ namespace Ixrerio.Busi
             // labour cost model.
             if (!this._estData.Prm.BscPageVisited)
             {
-                if (this._estData.Prm.LaborCostModel != LCMChoice.BItem)
+                if (this._estData.Prm.LaborCostModel != LCMChoice.BSC)
                 {
                     return;
                 }

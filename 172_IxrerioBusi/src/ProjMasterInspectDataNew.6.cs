@@ -322,7 +322,7 @@ namespace Ixrerio.Busi
             // means the item belongs to that coverage directly, or its coverage shares a
             // deductible or limit with it. The loop stops as soon as every coverage that still
             // matters has been found in use.
-            foreach (var sumItem in sumItems)
+            foreach (SumItemDoc sumItem in sumItems)
             {
                 var sumItemCoverageId = sumItem.CoverageID;
                 if (sumItemCoverageId == structCoverageId)
@@ -432,7 +432,7 @@ namespace Ixrerio.Busi
 
             // Without a configured basement classification string there is no lookup table, so the
             // rule cannot run.
-            var femaBasementCategory = InspectionSettings.GetStringValue(Inspect_Fema_Flood_Basement_Items, InspSettingsEnum.femaBasementClassificatioString);
+            var femaBasementCategory = InspectionSettings.GetStringValue(Inspect_Fema_Flood_Basement_Items, InspSettingsEnum.RuleRelatedString);
             if (string.IsNullOrEmpty(femaBasementCategory))
             {
                 return;
@@ -444,7 +444,7 @@ namespace Ixrerio.Busi
             TempViolation = SetViolation(grp, Inspect_Fema_Flood_Basement_Items, 530, 0.0, "", ViolationEditor.LinPad,
                             helpOverrideString, descOverrideString, doNotShow, hideBypassField);
 
-            foreach (var estItem in EstimateItemList.Where(item => GTables.GetFemaBasementValue(lookupTable, item.EchoLine) == Constants.Yes))
+            foreach (var estItem in EstimateItemList.Where(item => lookupTable.ItemIsAllowedInBasement(item.Cat, item.Sel)))
             {
                 TempViolation.AddOffendingItem(estItem.Id);
             }
@@ -550,7 +550,7 @@ namespace Ixrerio.Busi
             var coverages = cLossInfo.Coverages.AllCoveragesIDLIst.Where(id => id != 0).Select(id =>
             {
                 CoverageDoc doc;
-                return cLossInfo.Coverages.Get(id, out doc) ? doc : null;
+                return cLossInfo.Coverages.GetByID(id, out doc) ? doc : null;
             }).ToArray();
 
             // When one deductible applies across all coverages, the first coverage's deductible is
@@ -618,7 +618,7 @@ namespace Ixrerio.Busi
 
             // This dollar limit is handed to ProcessSummaryItems and is also compared against each
             // item's waste below.
-            double overrideWaste = InspectionSettings.GetDoubleValue(Inspect_Master_Waste, InspSettingsEnum.MasterWasteDollarLimit);
+            double overrideWaste = InspectionSettings.GetDoubleValue(Inspect_Master_Waste, InspSettingsEnum.Maximum);
 
             WasteMasterData wasteMasterData = new WasteMasterData(_estData);
             ObservableCollection<WasteXpertItem> items = wasteMasterData.ProcessSummaryItems(overrideWaste);
@@ -825,7 +825,7 @@ namespace Ixrerio.Busi
             }
 
             // The rule is not applied when no reference date and time is configured.
-            XWDateTime timeInspectedAfterWhichViolationIsRaised = InspectionSettings.GetDateTimeValue(Inspect_TimeInspected_TimeContacted, InspSettingsEnum.ContactInspectTimeOnDate);
+            XWDateTime timeInspectedAfterWhichViolationIsRaised = InspectionSettings.GetDateTimeValue(Inspect_TimeInspected_TimeContacted, InspSettingsEnum.DateTime);
 
             if (timeInspectedAfterWhichViolationIsRaised == null)
             {

@@ -27,6 +27,27 @@ namespace Ixrerio.Busi
 {
     public partial class ProjMasterInspectDataNew
     {
+        /// <summary>
+        /// The XactNet numbers these rules pass to SetViolation; no part of the tree holds them. The contents
+        /// rules take 1001 to 1007, the range LogContentsSublimit (sublimits: 1003 to 1007) and LogResolution
+        /// (contents: 1001 to 1007) test, the sublimits in the order ContentsCodes lists them and the quantity
+        /// rule first (its editor is ContentsQtyUnitCost). The others are 0, the number of a violation that has none.
+        /// </summary>
+        private enum PhraseId
+        {
+            InsMsgContentsLargeQuantityDescrFmt = 1001,
+            InsMsgContentsSublimitFirearmsDescrFmt = 1003,
+            InsMsgContentsSublimitJewelryDescrFmt = 1004,
+            InsMsgContentsSublimitMoneyDescrFmt = 1005,
+            InsMsgContentsSublimitDocumentsDescrFmt = 1006,
+            InsMsgContentsSublimitPropertyDescrFmt = 1007,
+            InsMsgAdjusterSignatureMissing = 0,
+            InsMsgCheckPointPriceListDescr = 0,
+            InsMsgChecklistTextDescrFmt = 0,
+            InsMsgFactorAndTypeOfLossDescrFmt = 0,
+            InsMsgPriceListDescrFmt = 0,
+        }
+
         #region Public Methods
 
         #region Specific Inspectors Methods
@@ -59,7 +80,7 @@ namespace Ixrerio.Busi
 
             var projTypeOfLoss = _estData.Adm.CoverageLossInfo.TOLCode;
             
-            var inspectTypeOfLossString = InspectionSettings.GetStringValue(Inspect_Factor_And_Type_Of_Loss, InspSettingsEnum.Int);
+            var inspectTypeOfLossString = InspectionSettings.GetStringValue(Inspect_Factor_And_Type_Of_Loss, InspSettingsEnum.RuleRelatedString);
             // An empty or missing setting means no type of loss is exempt from the check, so the
             // rule does nothing.
             if (string.IsNullOrEmpty(inspectTypeOfLossString))
@@ -282,7 +303,7 @@ namespace Ixrerio.Busi
         private void InspectRequiredField([NotNull] GroupingDoc grp, List<string> rules, [NotNull] List<Violation> violations, 
             bool femaFloodOnly, string ruleName, int ruleId, RequiredField field, ViolationEditor violationEditor, int selectedTabIndex = 0)
         {
-            if (femaFloodOnly && _estData.Info.ProjType != ProjectType.FemaWindStorm)
+            if (femaFloodOnly && _estData.Info.ProjType != ProjectType.FemaFlood)
             {
                 return;
             }
@@ -295,7 +316,7 @@ namespace Ixrerio.Busi
             }
             
             RequiredInputStatus fieldStatus = GetRequiredInputStatus(field);
-            // None means the field passed, so no violation is added.
+            // OK means the field passed, so no violation is added.
             if (fieldStatus == RequiredInputStatus.OK)
             {
                 return;
@@ -304,6 +325,94 @@ namespace Ixrerio.Busi
             var violation = SetViolation(grp, ruleName, ruleId, 0.0, "", violationEditor, helpStringOverride, descStringOverride, doNotShow, hideBypassField, new RequiredFieldStatus(field, fieldStatus));
             violation.SelectedTabIndexOnEditorControl = selectedTabIndex;
             violations.Add(violation);
+        }
+
+        /// <summary>
+        /// The status of one required field, from the check written for it. The date checks also give the date's
+        /// name, which SetViolation sets again through SetRequiredFieldStatusName. Fields the tree has no check
+        /// for (the other flood form fields, rooms affected, printed on-site, overhead and profit, reserve to
+        /// advance) and the fields inspected by their own asynchronous rules (price lists, checklist, signature)
+        /// are OK here.
+        /// </summary>
+        private RequiredInputStatus GetRequiredInputStatus(RequiredField field)
+        {
+            AdmDoc adm = _estData.Adm;
+            switch (field)
+            {
+                case RequiredField.ADM_FIRST_NAME: return CheckAdminFirstName();
+                case RequiredField.ADM_ADDRESS: return CheckAdminAddress();
+                case RequiredField.ADM_PHONE: return CheckAdminPhone();
+                case RequiredField.ADM_EMAIL: return CheckAdminEmail();
+                case RequiredField.ADM_DATE_CONTENTS_COMPLETED: return CheckAdminDateContentsCompleted(field, out _);
+                case RequiredField.ADM_DATE_CONTACTED: return CheckAdminDateContacted(field, out _);
+                case RequiredField.ADM_DATE_OF_LOSS: return CheckAdminDateOfLoss(field, out _);
+                case RequiredField.ADM_DATE_RECEIVED: return CheckAdminDateRecieved(field, out _);
+                case RequiredField.ADM_DATE_ASSIGNED: return CheckAdminDateAssigned(field, out _);
+                case RequiredField.ADM_DATE_INSPECTED: return CheckAdminDateInspected(field, out _);
+                case RequiredField.ADM_DATE_ENTERED: return CheckAdminDateEntered(field, out _);
+                case RequiredField.ADM_DATE_PROJECTED_START: return CheckAdminProjectRanges(field, adm.DateProjectedStart, adm.DateProjectedComplete, true, out _);
+                case RequiredField.ADM_DATE_PROJECTED_COMPLETE: return CheckAdminProjectRanges(field, adm.DateProjectedComplete, adm.DateProjectedStart, false, out _);
+                case RequiredField.ADM_ONSITE: return OnsiteCheck(AvailableEnum.OnsiteCheckbox, adm.OnsiteAnswered);
+                case RequiredField.ADM_ESTIMATED_ONSITE: return OnsiteCheck(AvailableEnum.EstimatedOnsiteCheckbox, adm.EstimatedOnsiteAnswered);
+                case RequiredField.ADM_ONSITE_PAYMENT: return OnsiteCheck(AvailableEnum.RecommendedPaymentAmount, adm.OnsitePaymentAnswered);
+                case RequiredField.ADM_CLAIM_REP: return CheckAdminClaimRep();
+                case RequiredField.ADM_ESTIMATOR: return CheckAdminEstimator();
+                case RequiredField.ADM_REFERENCE: return CheckAdminReference();
+                case RequiredField.ADM_CONTRACTOR: return CheckAdminContractor();
+                case RequiredField.ADM_AGENCY: return CheckAdminAgency();
+                case RequiredField.LOSS_INFO_CLAIM_NUM: return CheckLossInfoClaimNum();
+                case RequiredField.LOSS_INFO_POLICY_NUM: return CheckLossInfoPolicyNum();
+                case RequiredField.LOSS_INFO_POLICY_DATES: return CheckPolicyDates();
+                case RequiredField.LOSS_INFO_TOL: return CheckLossInfoTol();
+                case RequiredField.LOSS_INFO_COL: return CheckLossInfoCol();
+                case RequiredField.LOSS_INFO_CATASTROPHE: return CheckLossInfoCatastrophe();
+                case RequiredField.LOSS_INFO_AFO: return CheckLossInfoAFO();
+                case RequiredField.LOSS_INFO_ADJ_FILE_NO: return CheckAdjusterFileNumber();
+                case RequiredField.ADM_WATER_LOSS_CAT: return CheckAdminWaterLossCat();
+                case RequiredField.LOSS_INFO_WATER_CLASS: return CheckWaterClass();
+                case RequiredField.ADM_DENIAL_NOTES: return CheckAdminDenialNotes();
+                case RequiredField.ADM_DENIAL_OPTION: return CheckAdminDenialOption();
+                case RequiredField.PRM_ACT_SELECT: return CheckPRMActSelect();
+                case RequiredField.ADM_TYPE_OF_EST: return CheckAdminTypeOfEstimate();
+                case RequiredField.PRM_LIMIT: return CheckCoverageAndLimits();
+                case RequiredField.MANAGEMENT_INFORMATION_REVIEW: return CheckManagementInformationReview();
+                // The two construction questions are required to be answered (see RequiredField).
+                case RequiredField.ADM_30_WORKING_DAYS: return CheckWorkingDays(!adm.GreaterThan30WorkingDaysAnswered);
+                case RequiredField.ADM_500_PERSON_DAYS: return CheckWorkingDays(!adm.GreaterThan500PersonDaysAnswered);
+                case RequiredField.APP_REFERENCE:
+                case RequiredField.APP_CLAIM_VALIDITY:
+                case RequiredField.APP_METHOD_OF_SETTLEMENT:
+                case RequiredField.APP_TEST_FOR_ASBESTOS_REQUIRED:
+                case RequiredField.APP_INSPECTION_TYPE:
+                    return IsAppraisalValid(_estData.AppraisalFormDoc, field, _estData.Xm8State.IsAvailable);
+                case RequiredField.ADM_ROOF_REPLACEMENT: return CheckAdminRoofReplacement();
+                case RequiredField.FLD_RISK_PILES_PIERS_WALLS: return CheckFoundation(_estData.ClaimInfo.PreliminaryRpt.Foundation);
+                case RequiredField.FLD_RISK_EXTERIOR_WALL_STRUCTURE: return CheckExteriorStructure(_estData.ClaimInfo.PreliminaryRpt.ExteriorStructure);
+                case RequiredField.FLD_RISK_EXTERIOR_WALL_SURFACE_TREATMENT: return CheckWallSurface(_estData.ClaimInfo.PreliminaryRpt.ExteriorWalls);
+                case RequiredField.FLD_ORIGIN_GENERAL_AND_TEMP_CONDITION_OF_FLOODING: return CheckGeneralAndTempConditionOfFlooding(_estData.ClaimInfo.PreliminaryRpt);
+                case RequiredField.FLD_ORIGIN_DATE_TIME_WATER_ENTERED_BUILDING: return CheckWaterInfoDates(_estData.ClaimInfo.PreliminaryRpt.Origin);
+                case RequiredField.FLD_ORIGIN_WATER_HEIGHT_OR_WAVE_ACTION: return CheckWaterHeightOrWaveAction(_estData.ClaimInfo.PreliminaryRpt.Origin);
+                case RequiredField.FLD_PARTIAL_AMOUNT_CLAIMED: return CheckPartialAmountClaimed();
+                case RequiredField.FLD_AMOUNT_OF_BUILDING_AND_CONTENTS_COVERAGE: return CheckBuildingAndContentsCoverage();
+                case RequiredField.ADJUSTING_COMPANY:
+                case RequiredField.ADJUSTER_ADDRESS:
+                case RequiredField.ADJUSTER_PHONE_NUMBER:
+                case RequiredField.ADJUSTER_FCN_NUMBER:
+                    return CheckAdjusterInfo(field);
+                case RequiredField.PRELIM_RPT_DATE_OF_REPORT: return CheckDateOfReport(_estData.ClaimInfo.PreliminaryRpt.ReportDate);
+                case RequiredField.FINAL_RPT_DATE_OF_REPORT: return CheckDateOfReport(_estData.ClaimInfo.FinalRpt.ReportDate);
+                case RequiredField.ADM_MORTGAGEE: return CheckMortgagee();
+                case RequiredField.ADM_LOSS_PAYEE: return CheckLossPayee();
+                case RequiredField.LOSS_RECAP_BLDG_OR_PERSONAL_PROP: return CheckLossRecapBldgOrPersonalProp();
+                case RequiredField.FLD_HOME_ADDRESS: return CheckHomeAddressAdvancePaymentReport();
+                case RequiredField.FLD_PROPERTY_ADDRESS: return CheckPropertyAddressAdvancePaymentReport();
+                case RequiredField.FLD_TYPE_OF_PROPERTY_INVOLVED: return CheckTypeOfPropertyInvolved();
+                case RequiredField.RCV_ACV_DETACHED: return CheckRcvAcvDetached();
+                case RequiredField.RCV_ACV_BUILDING: return CheckRcvAcvBuilding();
+                case RequiredField.RCV_ACV_PERSONAL_PROPERTY: return CheckRcvAcvPersonalProperty();
+                case RequiredField.ADVANCE_TO_RESERVE: return CheckAdvanceToReserve();
+                default: return RequiredInputStatus.OK;
+            }
         }
 
         /// <summary>
@@ -410,7 +519,7 @@ namespace Ixrerio.Busi
             [NotNull] List<Violation> violations, Action oncomplete)
         {
             // Don't run this rule for estimates, unless it's being explicitly to validate, as in ValidateFloodEstimate()
-            if (_estData.Info.ProjType != ProjectType.FemaWindStorm) 
+            if (_estData.Info.ProjType != ProjectType.FemaFlood) 
             {
                 SysAction.RunAction(oncomplete);
                 return;
@@ -504,7 +613,7 @@ namespace Ixrerio.Busi
         {
             //If dates are empty fill with noDate
             if (dt.IsEmpty)
-                return RequiredInputStatus.NoDate;
+                return RequiredInputStatus.EMPTY;
 
             //Current time
             DateTime computerTime = DateTime.Now;
@@ -531,12 +640,12 @@ namespace Ixrerio.Busi
         {
             //If the time is exactly midnight then return that as an invalid time
             if (dt.Hour == 0 && dt.Minute == 0 && dt.Second == 0 && !dt.SavesTime)
-                return RequiredInputStatus.InvalidTime;
+                return RequiredInputStatus.TIME_EMPTY;
 
             //Current time on the computer
             DateTime dtCurComputer = DateTime.Now;
             //Create a time XWDateTime with the current time on the computer
-            XWDateTime XWdtCurComputer = new XWDateTime(dtCurComputer.Year, dtCurComputer.Month, dtCurComputer.Day, dtCurComputer.Hour, dtCurComputer.Minute, dtCurComputer.Second, SaveFormat.Time);
+            XWDateTime XWdtCurComputer = new XWDateTime(dtCurComputer.Year, dtCurComputer.Month, dtCurComputer.Day, dtCurComputer.Hour, dtCurComputer.Minute, dtCurComputer.Second, SaveFormat.DateTime);
             //This is the timezone that the computer is currently in.
             // Ex: (UTC - 5:00) Eastern Time (US & Canada) 
             TimeSpan timeZone = TimeZone.CurrentTimeZone.GetUtcOffset(dtCurComputer);
@@ -550,9 +659,9 @@ namespace Ixrerio.Busi
             {
                 // Online builds decide the one-hour daylight-saving shift from the computer's
                 // current DST state. Other builds use the useDayLightSavings argument.
-                if (BuildType.Online == BuildOnlineEnum.Yes)
+                if (BuildType.Online == BuildOnlineEnum.Online)
                 {
-                    if (XWdtCurComputer.IsDayLightSavingTime)
+                    if (TimeZoneInfo.Local.IsDaylightSavingTime(dtCurComputer))
                     {
                         diffUTCTime = diffUTCTime.Add(new TimeSpan(hours: 1, minutes: 0, seconds: 0));
                     }
@@ -570,7 +679,7 @@ namespace Ixrerio.Busi
             // A strictly later entered time is future. An entered time equal to the adjusted
             // current time passes.
             if (dt > XWdtCurComputer)
-                return RequiredInputStatus.FutureTime;
+                return RequiredInputStatus.FUTURE_DATE;
 
             return RequiredInputStatus.OK;
         }
@@ -582,7 +691,7 @@ namespace Ixrerio.Busi
         internal string GetDateName(RequiredField field)
         {
             // Bug 445675 - specify unique message for estimate programs - this is difference for validation support
-            if (field == RequiredField.ADM_DATE_ASSIGNED && _estData.Info.ProjType == ProjectType.FemaWindStorm)
+            if (field == RequiredField.ADM_DATE_ASSIGNED && _estData.Info.ProjType == ProjectType.FemaFlood)
             {
                 return RS.INS_ADM_DATE_EST_ASSIGNED;
             }
@@ -602,14 +711,14 @@ namespace Ixrerio.Busi
         }
 
         /// <summary>
-        /// Maps the address check onto a status: AddressNotValid when neither the property nor the
+        /// Maps the address check onto a status: INCOMPLETE_ADDRESS when neither the property nor the
         /// home address passes CheckAddress.
         /// </summary>
         RequiredInputStatus CheckAdminAddress()
         {
             bool addressDataGood = CheckAddresses();
             if (!addressDataGood)
-                return RequiredInputStatus.AddressNotValid;
+                return RequiredInputStatus.INCOMPLETE_ADDRESS;
             return RequiredInputStatus.OK;
          
         }
@@ -654,7 +763,7 @@ namespace Ixrerio.Busi
         }
 
         /// <summary>
-        /// When the estimate or address collection is null, this returns None, so nothing is
+        /// When the estimate or address collection is null, this returns OK, so nothing is
         /// flagged.
         /// </summary>
         RequiredInputStatus CheckPropertyAddressAdvancePaymentReport()
@@ -665,9 +774,9 @@ namespace Ixrerio.Busi
                 AddressDoc propertyAddress;
                 _estData.Client.Addresses.Get("Property", out propertyAddress);
                 if (propertyAddress == null)
-                    return RequiredInputStatus.NoPropertyAddress;
+                    return RequiredInputStatus.EMPTY;
                 if (!CheckAddress(propertyAddress))
-                    return RequiredInputStatus.AddressNotValid;
+                    return RequiredInputStatus.INCOMPLETE_ADDRESS;
             }
 
             return RequiredInputStatus.OK;
@@ -680,9 +789,9 @@ namespace Ixrerio.Busi
                 AddressDoc homeAddress;
                 _estData.Client.Addresses.Get("Home", out homeAddress);
                 if (homeAddress == null)
-                    return RequiredInputStatus.NoPropertyAddress;
+                    return RequiredInputStatus.EMPTY;
                 if (!CheckAddress(homeAddress))
-                    return RequiredInputStatus.AddressNotValid;
+                    return RequiredInputStatus.INCOMPLETE_ADDRESS;
             }
 
             return RequiredInputStatus.OK;
@@ -695,7 +804,7 @@ namespace Ixrerio.Busi
             var type = _estData.ClaimInfo.ReplacementCostRpt.PropertyType;
             if (!string.IsNullOrEmpty(type))
                 return RequiredInputStatus.OK;
-            return RequiredInputStatus.NoPropertyId;
+            return RequiredInputStatus.EMPTY;
         }
 
         /// <summary>
@@ -706,7 +815,7 @@ namespace Ixrerio.Busi
         RequiredInputStatus CheckRcvAcvDetached()
         {
             // non-estimate programs do not have RCV/ACV values
-            if (_estData.Info.ProjType != ProjectType.FemaWindStorm)
+            if (_estData.Info.ProjType != ProjectType.FemaFlood)
             {
                 return RequiredInputStatus.OK;
             }
@@ -725,7 +834,7 @@ namespace Ixrerio.Busi
                 return RequiredInputStatus.OK;
             }
 
-            return RequiredInputStatus.OptionalAcvRcv;
+            return RequiredInputStatus.INCOMPLETE;
         }
 
         /// <summary>
@@ -735,7 +844,7 @@ namespace Ixrerio.Busi
         RequiredInputStatus CheckRcvAcvBuilding()
         {
             // non-estimate programs do not have RCV/ACV values
-            if (_estData.Info.ProjType != ProjectType.FemaWindStorm)
+            if (_estData.Info.ProjType != ProjectType.FemaFlood)
             {
                 return RequiredInputStatus.OK;
             }
@@ -751,7 +860,7 @@ namespace Ixrerio.Busi
                 return RequiredInputStatus.OK;
             }
 
-            return RequiredInputStatus.OptionalAcvRcv;
+            return RequiredInputStatus.INCOMPLETE;
         }
 
         /// <summary>
@@ -760,7 +869,7 @@ namespace Ixrerio.Busi
         RequiredInputStatus CheckRcvAcvPersonalProperty()
         {
             // non-estimate programs do not have RCV/ACV values
-            if (_estData.Info.ProjType != ProjectType.FemaWindStorm)
+            if (_estData.Info.ProjType != ProjectType.FemaFlood)
             {
                 return RequiredInputStatus.OK;
             }
@@ -777,7 +886,7 @@ namespace Ixrerio.Busi
                 return RequiredInputStatus.OK;
             }
 
-            return RequiredInputStatus.OptionalAcvRcv;
+            return RequiredInputStatus.INCOMPLETE;
         }
 
         #endregion

@@ -36,7 +36,7 @@ namespace Ixrerio.Busi
             // 4000 fails even if contents are within reserve.
             if ((advanceBuilding > reserveBuilding || advanceContents > reserveContents) && prelimData.AdvancePayment.Requested)
             {
-                return RequiredInputStatus.Advance_Reserve_Mismatch;   
+                return RequiredInputStatus.INVALID;   
             }
 
             return RequiredInputStatus.OK;
@@ -187,7 +187,7 @@ namespace Ixrerio.Busi
 
             if (_estData.Xm8State.IsAvailable(AvailableEnum.lossInfoPolicyCheckValid))
             {
-                bool federal = _estData.Info.ProjType == ProjectType.NFIP;
+                bool federal = _estData.Info.ProjType == ProjectType.FemaFlood;
                 // The policy number is read without formatting, and the agency option decides
                 // which form is returned. NFIP projects are checked as federal.
                 return ValidProjData.CheckValidPolicyNum(_estData.Adm.CoverageLossInfo.GetPolicyUnformatted(_estData.Xm8State.IsAvailable(AvailableEnum.LossInfo_Agency)), _estData.Xm8State, _estData.Info.IsAsgn, federal);
@@ -211,12 +211,12 @@ namespace Ixrerio.Busi
 
             if (string.IsNullOrEmpty(fileNum))
             {
-                return RequiredInputStatus.CheckEmpty;
+                return RequiredInputStatus.EMPTY;
             }
 
             if (fileNum.Length > 20)
             {
-                return RequiredInputStatus.Adj_File_Number_Not_Longer_Than_20;
+                return RequiredInputStatus.INVALID;
             }
 
             return RequiredInputStatus.OK;
@@ -351,7 +351,7 @@ namespace Ixrerio.Busi
                     // empty loss date never makes the assigned date fail.
                     if (dateAssigned.CompareToIgnoreTimeIfNotEntered(dol) < 0 && !dol.IsEmpty)
                     {
-                        requiredInputStatus = RequiredInputStatus.Date_Must_Be_After_WL_Date;
+                        requiredInputStatus = RequiredInputStatus.OUT_OF_SEQ;
                     }
                 }
             }
@@ -402,7 +402,7 @@ namespace Ixrerio.Busi
 
                         if (dateContacted.CompareToIgnoreTimeIfNotEntered(dol) < 0 && !dol.IsEmpty && _estData.Xm8State.IsAvailable(AvailableEnum.AdmDContacted_WithinWL))
                         {
-                            requiredInputStatus = RequiredInputStatus.Date_Must_Be_After_WL_Date;
+                            requiredInputStatus = RequiredInputStatus.OUT_OF_SEQ;
                         }
                     }
                 }
@@ -429,7 +429,7 @@ namespace Ixrerio.Busi
                 requiredInputStatus = CheckValidDate(dateContentsCompleted, _estData.Adm.ZipUTCDiff);
 
                 // A missing date is fine when no contents were estimated
-                if (requiredInputStatus == RequiredInputStatus.CheckEmpty && !_estData.CoverageTypeInUseByItems(
+                if (requiredInputStatus == RequiredInputStatus.EMPTY && !_estData.CoverageTypeInUseByItems(
                     CovBaseType.Contents, false, false, false, false))
                 {
                     name = string.Empty;
@@ -458,7 +458,7 @@ namespace Ixrerio.Busi
                     // empty loss date is therefore not excluded by this condition.
                     if (dateContentsCompleted.CompareToIgnoreTimeIfNotEntered(dol) < 0 && !dateContentsCompleted.IsEmpty && _estData.Xm8State.IsAvailable(AvailableEnum.AdmDContacted_WithinWL))
                     {
-                        requiredInputStatus = RequiredInputStatus.Date_Must_Be_After_WL_Date;
+                        requiredInputStatus = RequiredInputStatus.OUT_OF_SEQ;
                     }
                 }
             }
@@ -500,7 +500,7 @@ namespace Ixrerio.Busi
 
                     if (dateEntered.CompareToIgnoreTimeIfNotEntered(dol) < 0 && !dol.IsEmpty && _estData.Xm8State.IsAvailable(AvailableEnum.AdmDContacted_WithinWL))
                     {
-                        requiredInputStatus = RequiredInputStatus.Date_Must_Be_After_WL_Date;
+                        requiredInputStatus = RequiredInputStatus.OUT_OF_SEQ;
                     }
                 }
             }
@@ -557,7 +557,7 @@ namespace Ixrerio.Busi
 
                             if (dateInspected.CompareToIgnoreTimeIfNotEntered(dol) < 0 && !dol.IsEmpty && _estData.Xm8State.IsAvailable(AvailableEnum.AdmDContacted_WithinWL))
                             {
-                                requiredInputStatus = RequiredInputStatus.Date_Must_Be_After_WL_Date;
+                                requiredInputStatus = RequiredInputStatus.OUT_OF_SEQ;
                             }
                         }
                     }
@@ -636,7 +636,7 @@ namespace Ixrerio.Busi
 
                     if (dateReceived.CompareToIgnoreTimeIfNotEntered(dol) < 0 && !dol.IsEmpty && _estData.Xm8State.IsAvailable(AvailableEnum.AdmDContacted_WithinWL))
                     {
-                        requiredInputStatus = RequiredInputStatus.Date_Must_Be_After_WL_Date;
+                        requiredInputStatus = RequiredInputStatus.OUT_OF_SEQ;
                     }
                 }
 
@@ -649,7 +649,7 @@ namespace Ixrerio.Busi
         {
             if (_estData.Xm8State.IsAvailable(AvailableEnum.AdmDenialReason_Show) && _estData.Adm.Denial == DenialEnum.Unknown)
             {
-                return RequiredInputStatus.CheckEmpty;
+                return RequiredInputStatus.EMPTY;
             }
 
             return RequiredInputStatus.OK;
@@ -663,7 +663,7 @@ namespace Ixrerio.Busi
                 _estData.Adm.Denial != DenialEnum.CoveredLoss &&
                 _estData.Adm.DenialExplanation.Length == 0)
             {
-                return RequiredInputStatus.CheckEmpty;
+                return RequiredInputStatus.EMPTY;
             }
 
             return RequiredInputStatus.OK;
@@ -680,7 +680,7 @@ namespace Ixrerio.Busi
             string email = ((ContactBaseDoc) _estData.Client).ContactMethods.Email.Address ?? string.Empty;
             if (EmailFormatting.ValidateEmail(email) == false)
             {
-                return RequiredInputStatus.Bad_Email;
+                return RequiredInputStatus.INVALID;
             }
 
             return RequiredInputStatus.OK;
@@ -698,7 +698,7 @@ namespace Ixrerio.Busi
                 ((ContactBaseDoc) _estData.Contacts.ClaimRep).QuickCode.Length == 0 &&
                 _estData.Xm8State.IsAvailable(AvailableEnum.AdmClaimRep_EmptyValid) == false)
             {
-                return RequiredInputStatus.CheckEmpty;
+                return RequiredInputStatus.EMPTY;
             }
 
             return RequiredInputStatus.OK;
@@ -712,7 +712,7 @@ namespace Ixrerio.Busi
         {
             if (IsContactShowing(RequiredField.ADM_ESTIMATOR) && ((ContactBaseDoc) _estData.Contacts.Estimator).QuickCode.Length == 0)
             {
-                return RequiredInputStatus.CheckEmpty;
+                return RequiredInputStatus.EMPTY;
             }
 
             return RequiredInputStatus.OK;
@@ -743,19 +743,19 @@ namespace Ixrerio.Busi
             {
                 if (((ContactBaseDoc) _estData.Contacts.Agency).QuickCode.Length == 0)
                 {
-                    return RequiredInputStatus.CheckEmpty;
+                    return RequiredInputStatus.EMPTY;
                 }
 
                 // A missing primary address and an address that fails CheckAddress report the same
                 // status.
                 if (((ContactBaseDoc) _estData.Contacts.Agency).Addresses.GetPrimary(out AddressDoc primaryAddress) == false)
                 {
-                    return RequiredInputStatus.Missing_Agency_Address;
+                    return RequiredInputStatus.INCOMPLETE_ADDRESS;
                 }
 
                 if (CheckAddress(primaryAddress) == false)
                 {
-                    return RequiredInputStatus.Missing_Agency_Address;
+                    return RequiredInputStatus.INCOMPLETE_ADDRESS;
                 }
             }
 
@@ -769,13 +769,13 @@ namespace Ixrerio.Busi
         /// <returns>The required input status</returns>
         private RequiredInputStatus CheckAdminEmergency(PhoneDoc[] phones)
         {
-            // An empty phone list returns None. The first invalid phone stops the loop and returns
-            // Bad_Phone.
+            // An empty phone list returns OK. The first invalid phone stops the loop and returns
+            // INVALID.
             RequiredInputStatus val = RequiredInputStatus.OK;
 
             foreach (PhoneDoc phone in phones)
             {
-                val = Core.Data.PhoneFormatting.ValidateAnyPhone(phone.Format, phone.PhoneUnformatted) ? RequiredInputStatus.OK : RequiredInputStatus.Bad_Phone;
+                val = Core.Data.PhoneFormatting.ValidatePhone(phone.Format, phone.PhoneUnformatted) ? RequiredInputStatus.OK : RequiredInputStatus.INVALID;
                 if (val != RequiredInputStatus.OK)
                 {
                     break;
@@ -793,7 +793,7 @@ namespace Ixrerio.Busi
         {
             if (((ContactBaseDoc) _estData.Contacts.Reference).QuickCode.Length == 0 && _estData.Info.ProjType == ProjectType.USDAFSAFederal)
             {
-                return RequiredInputStatus.CheckEmpty;
+                return RequiredInputStatus.EMPTY;
             }
 
             return RequiredInputStatus.OK;
@@ -817,7 +817,7 @@ namespace Ixrerio.Busi
                 return RequiredInputStatus.OK;
             }
 
-            return RequiredInputStatus.CheckEmpty;
+            return RequiredInputStatus.EMPTY;
         }
 
         /// <summary>
@@ -840,14 +840,14 @@ namespace Ixrerio.Busi
                 // Request f-6995 asked to check this
                 if (_estData.Info.ProjType == ProjectType.USDAFSAFederal)
                 {
-                    return RequiredInputStatus.CheckEmpty;
+                    return RequiredInputStatus.EMPTY;
                 }
 
                 return RequiredInputStatus.OK;
             }
 
             // The length test can never be true here, because empty values already returned above.
-            return (val.Length == 0 || Core.Data.PhoneFormatting.ValidatePhone(primaryPhone.Format, val)) ? RequiredInputStatus.OK : RequiredInputStatus.Bad_Phone;
+            return (val.Length == 0 || Core.Data.PhoneFormatting.ValidatePhone(primaryPhone.Format, val)) ? RequiredInputStatus.OK : RequiredInputStatus.INVALID;
         }
 
         /// <summary>
@@ -884,13 +884,13 @@ namespace Ixrerio.Busi
                     // Check that the dates are in chronilogical order
                     if (checked(dateInQuestion.CompareToIgnoreTimeIfNotEntered(dateToCompare) * (isStart ? 1 : -1)) > 0 && !dateToCompare.IsEmpty)
                     {
-                        requiredInputStatus = RequiredInputStatus.Date_Must_Be_After_WL_Date;
+                        requiredInputStatus = RequiredInputStatus.OUT_OF_SEQ;
                     }
                 }
 
                 // An empty date is accepted for project ranges, but other invalid date results
                 // still fail.
-                if (requiredInputStatus == RequiredInputStatus.InValid_Date_Empty_Not_ok)
+                if (requiredInputStatus == RequiredInputStatus.EMPTY)
                 {
                     requiredInputStatus = RequiredInputStatus.OK; // Empty is fine for project ranges
                 }

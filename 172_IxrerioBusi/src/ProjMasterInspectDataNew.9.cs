@@ -40,7 +40,7 @@ namespace Ixrerio.Busi {
     }
     
     private RequiredInputStatus CheckAdminWaterLossCat() {
-      RequiredInputStatus requiredEnum = RequiredInputStatus.COMPLETED;
+      RequiredInputStatus requiredEnum = RequiredInputStatus.OK;
       if (_estData.Xm8State.IsAvailable(AvailableEnum.WaterLossCategory)) {
         CheckValidWaterLoss(out requiredEnum);
       }
@@ -49,18 +49,18 @@ namespace Ixrerio.Busi {
 
 
     private void CheckCheckListAsync(Action<RequiredInputStatus> onComplete) {
-      var requiredEnum = RequiredInputStatus.COMPLETED;
+      var requiredEnum = RequiredInputStatus.OK;
       // The checklist is skipped entirely when the feature is unavailable or the inspection was
-      // not performed. In that case onComplete runs synchronously with COMPLETED.
+      // not performed. In that case onComplete runs synchronously with OK.
       if(_estData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.UnderwritingChecklist)
         && !_edpl.ED.Adm.InspectionNotPerformed) {
         // The status is captured and changed inside the callback, and onComplete runs only after
-        // the checklist document arrives. A failed load and an inside rep both leave it COMPLETED.
+        // the checklist document arrives. A failed load and an inside rep both leave it OK.
         _estData.GetUnderwritingChecklistDocAsync((success, uwChklstDoc) => {
           if (success) {
             if (!_estData.Xm8State.ProjDefaults.InsideRep) {
               if (!_estData.Checklist.AllQuestionsAnswered(uwChklstDoc)) { 
-                requiredEnum = RequiredInputStatus.COVERAGE_CHECKLIST;
+                requiredEnum = RequiredInputStatus.UNANSWERED;
               }
             }
           }
@@ -79,18 +79,18 @@ namespace Ixrerio.Busi {
           // Only the first coverage is checked, and it must have a name. No coverage at all
           // passes.
           if (doc.Name.Length == 0) {
-            return RequiredInputStatus.ONSITE;
+            return RequiredInputStatus.EMPTY;
           }
         }
       }
-      return RequiredInputStatus.COMPLETED;
+      return RequiredInputStatus.OK;
     }
 
     private RequiredInputStatus CheckLossInfoAFO() {
       if (_estData.Xm8State.IsAvailable(AvailableEnum.AdjustingFieldOffice)) {
         return ValidProjData.CheckValidAFO(_estData.Adm.CoverageLossInfo.AdjustingFieldOffice, _estData.Xm8State);
       }
-      return RequiredInputStatus.COMPLETED;
+      return RequiredInputStatus.OK;
     }
 
     private RequiredInputStatus CheckLossInfoCatastrophe() {
@@ -99,25 +99,25 @@ namespace Ixrerio.Busi {
       if (_estData.Xm8State.IsAvailable(AvailableEnum.Catastrophe) || _estData.Info.ProjType == ProjectType.Mortgage) {
         return ValidProjData.CheckValidCatastrophe(_estData.Adm.CoverageLossInfo.Catastrophe, _estData.Xm8State, _estData.Info.ProjType);
       }
-      return RequiredInputStatus.COMPLETED;
+      return RequiredInputStatus.OK;
     }
 
     private RequiredInputStatus CheckLossInfoClaimNum() {
       // For an assignment, the claim number is required only once the ClaimNumberEntered option is
       // available.
       if (_estData.Info.IsAsgn && !_estData.Xm8State.IsAvailable(AvailableEnum.ClaimNumberEntered)) {
-        return RequiredInputStatus.COMPLETED;
+        return RequiredInputStatus.OK;
       }
       if (_estData.Xm8State.IsAvailable(AvailableEnum.ClaimNumber)) {
         // The number is read unformatted. Whether auto-generation is available is passed through
         // so the same value that would be saved is validated.
         return ValidProjData.CheckValidClaimNum(_estData.Adm.CoverageLossInfo.GetClaimUnformatted(_estData.Xm8State.IsAvailable(AvailableEnum.ClaimNumberAutoGenerate)), _estData.Xm8State, _estData.Info.IsAsgn);
       }
-      return RequiredInputStatus.COMPLETED;
+      return RequiredInputStatus.OK;
     }
 
     private RequiredInputStatus CheckLossInfoCol() {
-      var status = RequiredInputStatus.COMPLETED;
+      var status = RequiredInputStatus.OK;
       if (_estData.Xm8State.IsAvailable(AvailableEnum.CauseOfLoss) || _estData.Info.ProjType == ProjectType.Mortgage) {
         CheckValidCOL(ref status);
       }
@@ -127,13 +127,13 @@ namespace Ixrerio.Busi {
     public bool CheckValidCOL(ref RequiredInputStatus status) {
       string causeOfLoss = _estData.Adm.CoverageLossInfo.CauseOfLoss;
       if (causeOfLoss.Length == 0) {
-        status = RequiredInputStatus.FONDTYPE;
+        status = RequiredInputStatus.EMPTY;
         return false;
       }
       // Choosing the OTHER cause of loss requires the free-text OtherCause to be filled in.
       if (causeOfLoss == RS.OTHER) {
         if (_estData.Adm.CoverageLossInfo.OtherCause.Length == 0) {
-          status = RequiredInputStatus.COVERAGE_CHECKLIST;
+          status = RequiredInputStatus.INCOMPLETE;
           return false;
         }
       }
@@ -141,7 +141,7 @@ namespace Ixrerio.Busi {
     }
 
     private RequiredInputStatus CheckPolicyDates() {
-      var status = RequiredInputStatus.COMPLETED;
+      var status = RequiredInputStatus.OK;
       var doc = _estData.Adm.CoverageLossInfo;
       var polStart = doc.PolicyStart;
       var polEnd = doc.PolicyEnd;
@@ -149,20 +149,20 @@ namespace Ixrerio.Busi {
       // mortgage projects.
       if (polStart.IsEmpty || polEnd.IsEmpty) {
         if (_estData.Info.ProjType == ProjectType.Mortgage) {
-          return RequiredInputStatus.COVERAGE_CHECKLIST;
+          return RequiredInputStatus.INCOMPLETE;
         }
         return status;
       }
       // Dates compare without their time part when no time was entered. An end date equal to the
       // start date passes, and only an end date before the start fails.
       if (polEnd.CompareToIgnoreTimeIfNotEntered(polStart) < 0) {
-        status = RequiredInputStatus.POLICY_DATES_NOT_VALID;
+        status = RequiredInputStatus.OUT_OF_SEQ;
       }
       return status;
     }
 
     private RequiredInputStatus CheckLossInfoTol() {
-      var status = RequiredInputStatus.COMPLETED;
+      var status = RequiredInputStatus.OK;
       if (_estData.Xm8State.IsAvailable(AvailableEnum.TOLLookup) || _estData.Info.ProjType == ProjectType.Mortgage) {
         CheckValidTOL(ref status);
       }
@@ -174,12 +174,12 @@ namespace Ixrerio.Busi {
       // An empty code fails, and so does a code starting with '?'. For example, "?ABC" is
       // rejected.
       if (tolCode.Length == 0 || tolCode[0] == '?') {
-        status = RequiredInputStatus.COVERAGE_CHECKLIST;
+        status = RequiredInputStatus.INCOMPLETE;
         return false;
       }
       // "NO TOL" is accepted only for assignments.
       if (!_estData.Info.IsAsgn && tolCode == "NO TOL") {
-        status = RequiredInputStatus.COVERAGE_CHECKLIST;
+        status = RequiredInputStatus.INCOMPLETE;
         return false;
       }
       return true;
@@ -192,18 +192,18 @@ namespace Ixrerio.Busi {
     }
     private void CheckManagementInformationReview(out RequiredInputStatus status) {
       // The check applies only when _checkManagementReview is set and the review option is
-      // available. Otherwise the status is COMPLETED.
+      // available. Otherwise the status is OK.
       if (!_checkManagementReview || !_estData.Xm8State.IsAvailable(AvailableEnum.ManagementInformationReview)) {
-        status = RequiredInputStatus.COMPLETED;
+        status = RequiredInputStatus.OK;
         return;
       }
 
       if (!_estData.ManagementInformationReviewIsComplete()) {
-        status = RequiredInputStatus.COVERAGE_CHECKLIST;
+        status = RequiredInputStatus.INCOMPLETE;
         return;
       }
 
-      status = RequiredInputStatus.COMPLETED;
+      status = RequiredInputStatus.OK;
     }
 
     private void CheckPriceListAsync([CanBeNull] string pricelistText, [CanBeNull] PriceList priceList, [NotNull] Action<RequiredInputStatus> onComplete) {
@@ -211,9 +211,9 @@ namespace Ixrerio.Busi {
       //Then Goto ERROR_PRICELIST_MISSING();
 
       if (String.IsNullOrEmpty(pricelistText)) {
-        // No price list name is set, so ONSITE is reported at once without any lookup. onComplete
+        // No price list name is set, so EMPTY is reported at once without any lookup. onComplete
         // still runs exactly once.
-        SysAction.RunAction(onComplete, RequiredInputStatus.ONSITE);
+        SysAction.RunAction(onComplete, RequiredInputStatus.EMPTY);
         return;
       }
 
@@ -225,14 +225,14 @@ namespace Ixrerio.Busi {
       if (priceList == null || priceList.PLDoc == null || priceList.PLDoc.PLInfo.Name != pricelistText) {
         // The named price list differs from the loaded one, or none is loaded, so the name is
         // looked up among the price list profiles. A null profile set becomes an empty list, and
-        // ExistsAsync then searches nothing and normally reports PRICELIST.
+        // ExistsAsync then searches nothing and normally reports NOT_FOUND.
         _edpl.ED.Xm8State.GetPriceListProfilesAsync(true, profiles=>
           _edpl.ED.Xm8Tables.PriceList.ExistsAsync(profiles == null ? new List<string>() : profiles.ToList(), pricelistText, exists=>
-          SysAction.RunAction(onComplete, exists ? RequiredInputStatus.COMPLETED : RequiredInputStatus.PRICELIST)));
+          SysAction.RunAction(onComplete, exists ? RequiredInputStatus.OK : RequiredInputStatus.NOT_FOUND)));
       }
       else {
         // The loaded price list already has the requested name, so no database lookup is needed.
-        SysAction.RunAction(onComplete, RequiredInputStatus.COMPLETED);
+        SysAction.RunAction(onComplete, RequiredInputStatus.OK);
       }
     }
     private void CheckAdjusterSignatureAsync(Action<RequiredInputStatus> onComplete) {
@@ -249,24 +249,24 @@ namespace Ixrerio.Busi {
             // A signature counts only when UseByDefault is on and Signature is non-null. A stored
             // signature that is not the default gives the same status as no signature at all.
             SysAction.RunAction(onComplete, signatureDoc.UseByDefault && signatureDoc.Signature != null
-                        ? RequiredInputStatus.COMPLETED
-                        : RequiredInputStatus.DEFAULT_PAYMENT_AMT);
+                        ? RequiredInputStatus.OK
+                        : RequiredInputStatus.INVALID);
             return;
           }
         }
         // This path covers a failed lookup and a lookup that returns no data. Both report
-        // DEFAULT_PAYMENT_AMT, and only here is _validatingSignature reset to false.
-        SysAction.RunAction(onComplete, RequiredInputStatus.DEFAULT_PAYMENT_AMT);
+        // INVALID, and only here is _validatingSignature reset to false.
+        SysAction.RunAction(onComplete, RequiredInputStatus.INVALID);
         _validatingSignature = false;
       });
     }
 
     private RequiredInputStatus CheckPRMActSelect() {
-      RequiredInputStatus statusEnum = RequiredInputStatus.COMPLETED;
+      RequiredInputStatus statusEnum = RequiredInputStatus.OK;
       string act = _estData.Prm.DefaultActivity;
       // An empty default activity is allowed. Only a non-empty activity that is not legal fails.
       if (act.Length != 0 && !Act.IsLegal(act)) {
-        statusEnum = RequiredInputStatus.DEFAULT_PAYMENT_AMT;
+        statusEnum = RequiredInputStatus.INVALID;
       }
       return statusEnum;
     }
@@ -278,9 +278,9 @@ namespace Ixrerio.Busi {
       // A working-days value reported as too large fails only when the option is available and CDM
       // applies.
       if (_estData.Xm8State.IsAvailable(AvailableEnum.WorkingDays) && notGreaterThan && cdmAvail) {
-        return RequiredInputStatus.FONDTYPE;
+        return RequiredInputStatus.EMPTY;
       }
-      return RequiredInputStatus.COMPLETED;
+      return RequiredInputStatus.OK;
     }
 
     private RequiredInputStatus OnsiteCheck(AvailableEnum availableEnum, bool check) {
@@ -288,8 +288,8 @@ namespace Ixrerio.Busi {
       // other field is waived in that case.
       if (_estData.Xm8State.IsAvailable(availableEnum) && !check
         && (availableEnum == AvailableEnum.RecommendedPaymentAmount || !_edpl.ED.Adm.InspectionNotPerformed))
-        return RequiredInputStatus.ONSITE;
-      return RequiredInputStatus.COMPLETED;
+        return RequiredInputStatus.EMPTY;
+      return RequiredInputStatus.OK;
     }
 
    
@@ -326,7 +326,7 @@ namespace Ixrerio.Busi {
       if (pilesAndOtherNotFilledIn
         && bearingPiersNotFilledIn
         && foundationWallsNotFilledIn) {
-        return RequiredInputStatus.FONDTYPE;
+        return RequiredInputStatus.EMPTY;
       }
 
       //If (@Claim.Foundation.Piles.Other <> 0) 
@@ -342,9 +342,9 @@ namespace Ixrerio.Busi {
       if ((piles.Other && String.IsNullOrEmpty(piles.OtherDesc))
         || (piers.Other && string.IsNullOrEmpty(piers.OtherDesc))
         || (walls.Other && string.IsNullOrEmpty(walls.OtherDesc))) {
-        return RequiredInputStatus.COVERAGE_CHECKLIST;
+        return RequiredInputStatus.INCOMPLETE;
       }
-      return RequiredInputStatus.COMPLETED;
+      return RequiredInputStatus.OK;
     }
 
 
@@ -358,7 +358,7 @@ namespace Ixrerio.Busi {
       //Then Let #Status = CHOOSE TYPE();
 
       if (!doc.ReinforcedConcrete && !doc.SteelAndGlass && !doc.ConcreteBlock && !doc.BrickOrStone && !doc.WoodStud && !doc.Other) {
-        return RequiredInputStatus.FONDTYPE;
+        return RequiredInputStatus.EMPTY;
       }
 
       //If @Claim.ExteriorStructure.Other <> 0 
@@ -366,9 +366,9 @@ namespace Ixrerio.Busi {
       //Then Let #Status = STILL REQUIRED();
 
       if (doc.Other && String.IsNullOrEmpty(doc.Description)) {
-        return RequiredInputStatus.COVERAGE_CHECKLIST;
+        return RequiredInputStatus.INCOMPLETE;
       }
-      return RequiredInputStatus.COMPLETED;
+      return RequiredInputStatus.OK;
     }
 
     private RequiredInputStatus CheckWallSurface(ExtWallsDoc doc) {
@@ -382,7 +382,7 @@ namespace Ixrerio.Busi {
       //Then Let #Status = CHOOSE TYPE();
 
       if (!doc.Unfinished && !doc.MetalSiding && !doc.StoneBrickVeneer && !doc.VinylSiding && !doc.Stucco && !doc.WoodSiding && !doc.Other) {
-        return RequiredInputStatus.FONDTYPE;
+        return RequiredInputStatus.EMPTY;
       }
 
       //If @Claim.WallSurface.Other <> 0 
@@ -390,30 +390,30 @@ namespace Ixrerio.Busi {
       //Then Let #Status = STILL REQUIRED();
 
       if (doc.Other && String.IsNullOrEmpty(doc.Description)) {
-        return RequiredInputStatus.COVERAGE_CHECKLIST;
+        return RequiredInputStatus.INCOMPLETE;
       }
-      return RequiredInputStatus.COMPLETED;
+      return RequiredInputStatus.OK;
     }
 
     private RequiredInputStatus CheckGeneralAndTempConditionOfFlooding(PreliminaryRptDoc doc) {
       FloodingEnum floodingEnum = doc.Origin.Flooding;
       switch (floodingEnum) {
-        // With no flooding type chosen, the check fails. Shallow flooding also needs both a cause
+        // With no flooding answer chosen, the check fails. Flooding (Yes) also needs both a cause
         // and characteristics, and every other type passes.
         case FloodingEnum.Unknown:
-          return RequiredInputStatus.FONDTYPE;
-        case FloodingEnum.ShallowFlooding:
+          return RequiredInputStatus.EMPTY;
+        case FloodingEnum.Yes:
           //Set #Status = STILL REQUIRED() 
           //If @Claim.Origin.Cause <> 0 
           //And @Claim.Origin.Characteristics <> 0
 
           //Let #Status = GOOD()
           if (doc.Origin.Cause == CauseEnum.Unknown || doc.Origin.Characteristics == CharacteristicEnum.Unknown) {
-            return RequiredInputStatus.COVERAGE_CHECKLIST;
+            return RequiredInputStatus.INCOMPLETE;
           }
           break;
       }
-      return RequiredInputStatus.COMPLETED;
+      return RequiredInputStatus.OK;
     }
 
     private RequiredInputStatus CheckWaterInfoDates(OriginDoc doc) {
@@ -424,17 +424,17 @@ namespace Ixrerio.Busi {
       //(@Claim.Origin.Receeded.Year * 1000) + @Claim.Origin.Receeded.DayOfYear) 
       //Set #endvalue2 = #endvalue * 1000 + @Claim.Origin.Receeded.Hour 
       //Set #subtraction_value = GetNumber(#endvalue2 - #startvalue2)
-      var startDate = new XWDateTime(doc.Entered.DateTime, SaveFormat.AMORTIZATION);
-      var endDate = new XWDateTime(doc.Receeded.DateTime, SaveFormat.AMORTIZATION);
-      // The two times are compared after both are converted to the AMORTIZATION save format.
+      var startDate = new XWDateTime(doc.Entered.DateTime, SaveFormat.DateTime);
+      var endDate = new XWDateTime(doc.Receeded.DateTime, SaveFormat.DateTime);
+      // The two times are compared after both are converted to the DateTime save format.
       // Recession must come strictly after entry. Equal times, or recession before entry, fail, so
-      // a span of 0 hours gives DEFAULT_PAYMENT_AMT.
+      // a span of 0 hours gives INVALID.
       TimeSpan timeDiff = endDate.Subtract(startDate);
 
       if (SysMath.CompareDoubles(timeDiff.TotalHours, 0) > 0) {
-          return RequiredInputStatus.COMPLETED;
+          return RequiredInputStatus.OK;
       }
-      return RequiredInputStatus.DEFAULT_PAYMENT_AMT;
+      return RequiredInputStatus.INVALID;
     }
 
     private RequiredInputStatus CheckWaterHeightOrWaveAction(OriginDoc doc) {
@@ -446,9 +446,9 @@ namespace Ixrerio.Busi {
       // At least one of the four water heights must be non-zero. Negative values are non-zero, so
       // they pass this check.
       if (mainExterior == 0 && mainInterior == 0 && apptExterior == 0 && apptInterior == 0) {
-        return RequiredInputStatus.FONDTYPE;
+        return RequiredInputStatus.EMPTY;
       }
-      return RequiredInputStatus.COMPLETED;
+      return RequiredInputStatus.OK;
     }
 
     private RequiredInputStatus CheckPartialAmountClaimed() {
@@ -461,21 +461,21 @@ namespace Ixrerio.Busi {
         if (isWEST) {
           var acvPol = _estData.ClaimInfo.EvvezoACVProofOfLoss;
           if (acvPol.PartialProof && SysMath.CompareDoubles(acvPol.PartialAmount, 0) <= 0) {
-            return RequiredInputStatus.DEFAULT_PAYMENT_AMT;
+            return RequiredInputStatus.INVALID;
           }
         } else {
           var acvPol = _estData.ClaimInfo.GenACVProofOfLoss;
           if (acvPol.PartialProof && SysMath.CompareDoubles(acvPol.PartialAmount, 0) <= 0) {
-            return RequiredInputStatus.DEFAULT_PAYMENT_AMT;
+            return RequiredInputStatus.INVALID;
           }
         }
       } else {
         var acvPol = claimInfo.ProofOfLoss.ACVProofOfLoss;
         if (acvPol.PartialProof && SysMath.CompareDoubles(acvPol.PartialProofAmount, 0) <= 0) {
-          return RequiredInputStatus.DEFAULT_PAYMENT_AMT;
+          return RequiredInputStatus.INVALID;
         }
       }
-      return RequiredInputStatus.COMPLETED;
+      return RequiredInputStatus.OK;
     }
 
     private RequiredInputStatus CheckBuildingAndContentsCoverage() {
@@ -490,9 +490,9 @@ namespace Ixrerio.Busi {
       // counts as 0. For example, 0 + 25000 passes, while 0 + 0 fails. A negative limit can cancel
       // out a positive one.
       if (SysMath.CompareDoubles(structPolicyLimit + contPolicyLimit, 0) > 0) {
-        return RequiredInputStatus.COMPLETED;
+        return RequiredInputStatus.OK;
       }
-      return RequiredInputStatus.DEFAULT_PAYMENT_AMT;
+      return RequiredInputStatus.INVALID;
     }
 
     private RequiredInputStatus CheckAdjusterInfo(RequiredField field) {
@@ -500,7 +500,7 @@ namespace Ixrerio.Busi {
       // With no claim rep quick code, every adjuster field fails before the field-specific check
       // runs. A field not handled in the switch passes.
       if (string.IsNullOrEmpty(quickCode)) {
-        return RequiredInputStatus.COVERAGE_CHECKLIST;
+        return RequiredInputStatus.INCOMPLETE;
       }
 
       ClaimRepDoc claimRep = _estData.Contacts.ClaimRep;
@@ -514,7 +514,7 @@ namespace Ixrerio.Busi {
         case RequiredField.ADJUSTER_FCN_NUMBER:
           return CheckAdjusterFcnNumber(claimRep);
       }
-      return RequiredInputStatus.COMPLETED;
+      return RequiredInputStatus.OK;
     }
 
     private RequiredInputStatus CheckAdjustingCompany(ClaimRepDoc claimRep) {
@@ -523,9 +523,9 @@ namespace Ixrerio.Busi {
       var companyDoc = claimRep.Company;
       // A missing company document is treated like an empty name.
       if (companyDoc == null || string.IsNullOrEmpty(companyDoc.Name)) {
-        return RequiredInputStatus.COVERAGE_CHECKLIST;
+        return RequiredInputStatus.INCOMPLETE;
       }
-      return RequiredInputStatus.COMPLETED;
+      return RequiredInputStatus.OK;
     }
 
     private RequiredInputStatus CheckAdjusterAddress(ClaimRepDoc claimRep) {
@@ -534,14 +534,14 @@ namespace Ixrerio.Busi {
       // Only a failed primary lookup is checked. If the lookup succeeds, a null addressDoc is
       // passed on to CheckAddress.
       if (!success) {
-        return RequiredInputStatus.COVERAGE_CHECKLIST;
+        return RequiredInputStatus.INCOMPLETE;
       }
 
       var validAddress = CheckAddress(addressDoc);
       if (!validAddress) {
-        return RequiredInputStatus.COVERAGE_CHECKLIST;
+        return RequiredInputStatus.INCOMPLETE;
       }
-      return RequiredInputStatus.COMPLETED;
+      return RequiredInputStatus.OK;
     }
 
     private RequiredInputStatus CheckAdjusterPhoneNumber(ClaimRepDoc claimRep) {
@@ -555,30 +555,30 @@ namespace Ixrerio.Busi {
       // valid for its format.
       if (string.IsNullOrEmpty(phoneUnformatted)) {
         if (_estData.Info.ProjType == ProjectType.Mortgage) {
-          return RequiredInputStatus.ONSITE;
+          return RequiredInputStatus.EMPTY;
         }
-        return RequiredInputStatus.COMPLETED;
+        return RequiredInputStatus.OK;
       }
       
       var valid = PhoneFormatting.ValidatePhone(phoneDoc.Format, phoneUnformatted);
       if (!valid) {
-        return RequiredInputStatus.DEFAULT_PAYMENT_AMT;
+        return RequiredInputStatus.INVALID;
       }
-      return RequiredInputStatus.COMPLETED;
+      return RequiredInputStatus.OK;
     }
 
     private RequiredInputStatus CheckAdjusterFcnNumber(ClaimRepDoc claimRep) {
       // Any non-empty FCN passes, with no format check.
       if (!string.IsNullOrEmpty(claimRep.AdjusterFCN)) {
-        return RequiredInputStatus.COMPLETED;
+        return RequiredInputStatus.OK;
       }
       //Else Goto ASK TO PERFORM(1)
-      return RequiredInputStatus.ONSITE;
+      return RequiredInputStatus.EMPTY;
     }
 
     private RequiredInputStatus CheckDateOfReport(XWDateTime date) {
       RequiredInputStatus mRequiredEnum = CheckValidDate(date, _estData.Adm.ZipUTCDiff);
-      if (mRequiredEnum != RequiredInputStatus.COMPLETED) {
+      if (mRequiredEnum != RequiredInputStatus.OK) {
         return mRequiredEnum;
       }
       var now = new XWDateTime(true);
@@ -587,17 +587,15 @@ namespace Ixrerio.Busi {
       // instead of wrapping.
       var tenYrsAgo = new XWDateTime(checked(now.Year - 10), now.Month, now.Day);
       if (tenYrsAgo > date) {
-        // A date older than the cutoff is reported with this status even though its name says
-        // "future". Any status from CheckValidDate other than COMPLETED is returned before this
-        // check runs.
-        mRequiredEnum = RequiredInputStatus.INVALID_REPORT_DATE_FUTURE;
+        // Any status from CheckValidDate other than OK is returned before this check runs.
+        mRequiredEnum = RequiredInputStatus.DATE_OVER_TEN_YEARS_OLD;
       }
       return mRequiredEnum;
     }
 
     private RequiredInputStatus CheckMortgagee() {
       if (_estData.Info.ProjType != ProjectType.Mortgage) {
-        return RequiredInputStatus.COMPLETED;
+        return RequiredInputStatus.OK;
       }
 
       //Let #MortgageeList = GetMortgageeList()
@@ -605,34 +603,34 @@ namespace Ixrerio.Busi {
       // For mortgage projects, an empty mortgagee list fails. The loss payee check uses the same
       // rule.
       if (!string.IsNullOrEmpty(mortgageeList)) {
-        return RequiredInputStatus.COMPLETED;
+        return RequiredInputStatus.OK;
       }
 
       //Goto ERROR_MORTGAGEE_MISSING()
-      return RequiredInputStatus.FONDTYPE;
+      return RequiredInputStatus.EMPTY;
     }
 
     private RequiredInputStatus CheckLossPayee() {
       if (_estData.Info.ProjType != ProjectType.Mortgage) {
-        return RequiredInputStatus.COMPLETED;
+        return RequiredInputStatus.OK;
       }
 
 
       //Let #LossPayeeList = GetLossPayeeList()
       string lossPayeeList = _estData.Client.LossPayees.GetLossPayeeList();
       if (!string.IsNullOrEmpty(lossPayeeList)) {
-        return RequiredInputStatus.COMPLETED;
+        return RequiredInputStatus.OK;
       }
 
       //Goto ERROR_LOSSPAYEE_MISSING()
-      return RequiredInputStatus.FONDTYPE;
+      return RequiredInputStatus.EMPTY;
     }
 
     private RequiredInputStatus CheckLossRecapBldgOrPersonalProp() {
       //ANALYZE ADM.PROJECTTYPE(PROJTYPE_MTG)
       //IS NOT CHANGED THEN PERFORM COMPLETE(0)
       if (_estData.Info.ProjType != ProjectType.Mortgage) {
-        return RequiredInputStatus.COMPLETED;
+        return RequiredInputStatus.OK;
       }
 
       double structRCV = _estData.Adm.CoverageLossInfo.Coverages.GetFirstStructuralRCVValuation();
@@ -651,9 +649,9 @@ namespace Ixrerio.Busi {
       //AND @ADM.COVERAGELOSSINFO.COVERAGES.CONTENTS.RCVVALUATION(0)
       //AND @ADM.COVERAGELOSSINFO.COVERAGES.CONTENTS.ACVVALUATION(0)
       if (noStructureValues && noContentsValues) {
-        return RequiredInputStatus.DEFAULT_PAYMENT_AMT;
+        return RequiredInputStatus.INVALID;
       }
-      return RequiredInputStatus.COMPLETED;
+      return RequiredInputStatus.OK;
     }
 
     private static AdminContactType FieldToContact(RequiredField field) {

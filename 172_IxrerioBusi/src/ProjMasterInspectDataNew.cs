@@ -391,10 +391,10 @@ namespace Ixrerio.Busi
         {
             var violations = new List<Violation>();
 
-            // CatSketch projects are never inspected. The callback still fires, with an empty
+            // Sketch projects are never inspected. The callback still fires, with an empty
             // list, so callers waiting on oncomplete are always released. This check runs before
             // the lock and before _estData is replaced.
-            if (edpl.ED.Info.ProjType == ProjectType.CatSketch)
+            if (edpl.ED.Info.ProjType == ProjectType.Sketch)
             {
                 SysAction.RunAction(oncomplete, violations);
                 return;

@@ -31,11 +31,11 @@ namespace Ixrerio.Busi
         public static ProjectTypeItem FromProjectType(ProjectType type)
         {
             var description =
-                type == ProjectType.E ? Ixrerio.Data.Res.RS.GLOBAL_ESTIMATE :
-                type == ProjectType.V ? Ixrerio.Data.Res.RS.GLOBAL_VALUATION :
-                type == ProjectType.VF ? Ixrerio.Data.Res.RS.GLOBAL_VALUATION360 :
-                type == ProjectType.PT ? Ixrerio.Data.Res.RS.PRICING_TASK :
-                type == ProjectType.R7 ? Ixrerio.Data.Res.RS.GLOBAL_FEMA_FLOOD :
+                type == ProjectType.Standard ? Ixrerio.Data.Res.RS.GLOBAL_ESTIMATE :
+                type == ProjectType.Valuation ? Ixrerio.Data.Res.RS.GLOBAL_VALUATION :
+                type == ProjectType.Valuation360 ? Ixrerio.Data.Res.RS.GLOBAL_VALUATION360 :
+                type == ProjectType.PricingTask ? Ixrerio.Data.Res.RS.PRICING_TASK :
+                type == ProjectType.FemaFlood ? Ixrerio.Data.Res.RS.GLOBAL_FEMA_FLOOD :
                 throw new ArgumentOutOfRangeException("type");
             
             return new ProjectTypeItem(type, description);

@@ -82,7 +82,7 @@ namespace Ixrerio.Busi
       // Estimate, Multifamily Estimate, and Loss Recap projects all require this update
       if (updateRecapAndSOL && !ProjectUtils.LockedByLossRecap)
       {
-        if (estData.Info.ProjType == ProjectType.Estimate || estData.Info.ProjType == ProjectType.Multifamily)
+        if (estData.Info.ProjType == ProjectType.Standard || estData.Info.ProjType == ProjectType.Multifamily)
         {
           StatementOfLossCalc.UpdateLossRecapAndSOL(estData, projAmts);
         }

@@ -183,7 +183,7 @@ namespace Ixrerio.Busi
             {
                 byte[] bytes;
                 // A save failure is reported as false and nothing is written.
-                if (!filterDoc.Save(out bytes))
+                if (!filterDoc.Save(out bytes, true))
                 {
                     if (onComplete != null)
                         onComplete(false);
@@ -201,7 +201,7 @@ namespace Ixrerio.Busi
             {
                 // The delete is started but not awaited; onComplete(true) is reported at once,
                 // whatever the delete's outcome.
-                xm8Tables.ProfileData.DeleteAsync(ProfileDataTypes.ReferralFilter);
+                xm8Tables.ProfileData.DeleteAsync(ProfileDataTypes.ReferralFilter, string.Empty, null);
                 if (onComplete != null)
                     onComplete(true);
             }
@@ -260,7 +260,7 @@ namespace Ixrerio.Busi
         /// </summary>
         public static bool IsProviderAvailable(IXm8State state, string code)
         {
-            var items = state.Xm8Tables.Core.InstanceData.GetSelectionItems(Core.Interface.ITables.InstanceDataType.XmInternetAddress);
+            var items = state.Xm8Tables.Core.InstanceData.GetSelectionItems(Core.Interface.ITables.InstanceDataType.RoofMeasurementXNAddr);
             if (items.Count == 0)
                 return false;
 
@@ -435,7 +435,7 @@ namespace Ixrerio.Busi
             if (referrals == null || referrals.Count == 0)
                 return result;
 
-            var items = state.Xm8Tables.Core.InstanceData.GetSelectionItems(Core.Interface.ITables.InstanceDataType.XmInternetAddress);
+            var items = state.Xm8Tables.Core.InstanceData.GetSelectionItems(Core.Interface.ITables.InstanceDataType.RoofMeasurementXNAddr);
             foreach (Core.Interface.ITables.InstanceDataSelectionItem item in items)
             {
                 if (item.Code == code)

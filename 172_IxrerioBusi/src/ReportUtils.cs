@@ -17,7 +17,7 @@ namespace Ixrerio.Busi
             if (!newED)
             {
                 estData.SavbrimeRelInfo(); // for direct sending of drawing image.
-                estData.Clone(ref TempEstData);
+                estData.Clone(out TempEstData, out _);
                 TempEstData.Adm.ZipUTCDiff = estData.Adm.ZipUTCDiff; // formally set in ClaimEstDataProxy.Clone()
                 newED = true;
             }

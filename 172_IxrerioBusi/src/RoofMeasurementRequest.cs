@@ -48,7 +48,7 @@ namespace Ixrerio.Busi
                 // rejected unless non-assignment requests are allowed, and any other project type
                 // is always rejected.
                 if (!allowNonAsgn && itemInfo.XnID.Length <= 0 ||
-                    itemInfo.ProjectType != ProjectType.Estimate && itemInfo.ProjectType != ProjectType.Quote)
+                    itemInfo.ProjectType != ProjectType.Standard && itemInfo.ProjectType != ProjectType.Quote)
                 {
                     resultList.Add(name + " : " + RS.IXRERIO_NOT_AN_ASSIGNMENT);
                 }
@@ -117,7 +117,7 @@ namespace Ixrerio.Busi
                 // same rule as the batch path.
                 allowNonAsgn = allowNonAsgn && state.IsAvailable(AvailableEnum.RoofMsrNonAssign);
                 if (!allowNonAsgn && estData.EstimateDoc.Info.AsgnCode.Length <= 0 ||
-                    estData.EstimateDoc.Info.ProjType != ProjectType.Estimate &&
+                    estData.EstimateDoc.Info.ProjType != ProjectType.Standard &&
                     estData.EstimateDoc.Info.ProjType != ProjectType.Quote)
                 {
                     resultStr = estData.EstimateDoc.Info.ProjCode + " : " + RS.IXRERIO_NOT_AN_ASSIGNMENT;

@@ -179,10 +179,10 @@ namespace Ixrerio.Busi
 
 			// MIL coverage applies if the category is MIL by its code, by its CatDoc, or by the
 			// MIL category cache; otherwise coverage is regular.
-			if (trItem.Cat == MiscStrings.MILCategoryCode || trItem.CatDoc?.FromMIL == true || (trItem.CatDoc?.MiscCovTypeEmpty == false && trItem.CatDoc.MiscCovType == CovBaseType.MIL) || MILCatCache.CatIsMIL(edPl.ED.Xm8State, trItem.Cat))
-				trItem.CoverageBaseType = CovBaseType.MIL;
+			if (trItem.Cat == MiscStrings.MILCategoryCode || trItem.CatDoc?.FromMIL == true || (trItem.CatDoc?.MiscCovTypeEmpty == false && trItem.CatDoc.MiscCovType == CovBaseType.Contents) || MILCatCache.CatIsMIL(edPl.ED.Xm8State, trItem.Cat))
+				trItem.CoverageBaseType = CovBaseType.Contents;
 			else
-				trItem.CoverageBaseType = CovBaseType.Reg;
+				trItem.CoverageBaseType = CovBaseType.Structural;
 			}
 
 		/// <summary>This method take the <see cref="PeriodDoc"/> of an imported project and
@@ -294,8 +294,8 @@ namespace Ixrerio.Busi
 				addDoc.ID = newID;
 				addDoc.Code = newLevelName;
 				addDoc.Desc = newLevelName;
-				addDoc.Type = GroupingType.LevelGroupUI;
-				addDoc.Source = GroupingSource.UserDefined;
+				addDoc.Type = GroupingType.Normal;
+				addDoc.Source = GroupingSource.User;
 				// gets the depth and source to ensure proper attachment...
 				while (!estData.AttachGroup(ref parent, ref addDoc))
 					{
@@ -482,7 +482,7 @@ namespace Ixrerio.Busi
 						// MISC; e.g. Sel "DRYWL" with Density "2" and SoilLevel "3" tries
 						// "DRYWL23", then "DRYWL", then "MISC". Only when all three fail is the
 						// item treated as not found.
-						if (!edPl.GetDefaultVariation(saveItem, addToID, item.Cat, item.Sel + item.Density + item.SoilLevel) && !edPl.GetDefaultVariation(saveItem, addToID, item.Cat, item.Sel) && !edPl.GetDefaultVariation(saveItem, addToID, item.Cat, "MISC"))
+						if (!edPl.GetDefaultVariation(saveItem, addToID, item.Cat, item.Sel + item.Density + item.SoilLevel, 0) && !edPl.GetDefaultVariation(saveItem, addToID, item.Cat, item.Sel, 0) && !edPl.GetDefaultVariation(saveItem, addToID, item.Cat, "MISC", 0))
 							foundCatSel = false;
 						}
 					else
@@ -537,7 +537,7 @@ namespace Ixrerio.Busi
 					if (unitList.ItemExists(item.Unit))
 						saveItem.Unit = item.Unit;
 					
-					edPl.LIN_InsertItemIgnoreSplit(saveItem, prevItemID, ref curItemID, addToID, 0, LinInsertSource.Web);
+					edPl.LIN_InsertItemIgnoreSplit(saveItem, prevItemID, out curItemID, addToID, 0, LinInsertSource.Standard);
 					
 					// this must be done after construction because the insert doesn't store tags.
 					// the item must materialize and then we can modify it to add tags to it.
@@ -592,12 +592,12 @@ namespace Ixrerio.Busi
 						{
 						var noteTx = TransferItemDoc.Create();
 						
-						noteTx.Type = ItemType.Note;
+						noteTx.Type = Jalterel.Core.Project.TransferItemType.Note;
 						noteTx.ItemNote.Text = noteDoc.NoteText;
 						noteTx.Attached = true;
 						noteTx.ItemNote.InternalNote = noteDoc.InternalNote;
 						
-						edPl.LIN_InsertItemIgnoreSplit(noteTx, prevItemID, ref curItemID, addToID, 0, LinInsertSource.Web);
+						edPl.LIN_InsertItemIgnoreSplit(noteTx, prevItemID, out curItemID, addToID, 0, LinInsertSource.Standard);
 						
 						prevItemID = curItemID;
 
@@ -633,12 +633,12 @@ namespace Ixrerio.Busi
 
 					var noteTx = TransferItemDoc.Create();
 
-					noteTx.Type = ItemType.Note;
+					noteTx.Type = Jalterel.Core.Project.TransferItemType.Note;
 					noteTx.ItemNote.Text = note.NoteText;
 					noteTx.Attached = false;
 					noteTx.ItemNote.InternalNote = note.InternalNote;
 					
-					edPl.LIN_InsertItemIgnoreSplit(noteTx, prevItemID, ref curItemID, addToID, 0, LinInsertSource.Web);
+					edPl.LIN_InsertItemIgnoreSplit(noteTx, prevItemID, out curItemID, addToID, 0, LinInsertSource.Standard);
 
 					return ImportStatus.Ok;
 					}

@@ -18,7 +18,7 @@ namespace Ixrerio.Busi
     {
         /// <summary>
         /// The coverage label shows the coinsurance percent and the value bases it applies to.
-        /// RCVandACV appends both suffixes, RCV then ACV. A percent of zero or less gives the "not
+        /// BOTH appends both suffixes, RCV then ACV. A percent of zero or less gives the "not
         /// applicable" text instead.
         /// </summary>
         private static void SetCoverageCoinsuranceLabel(CoverageDoc cDoc, [NotNull] EstData estData)
@@ -28,11 +28,11 @@ namespace Ixrerio.Busi
             {
                 coinsLabel = RS.XC_CM_SOL_COINS_LABEL(cDoc.CoInsurancePercent);
                 CovApplyTo applyTo = cDoc.GetApplyTo();
-                if (applyTo == CovApplyTo.RCV || applyTo == CovApplyTo.RCVandACV)
+                if (applyTo == CovApplyTo.RCV || applyTo == CovApplyTo.BOTH)
                 {
                     coinsLabel += RS.XC_CM_SOL_RCV;
                 }
-                if (applyTo == CovApplyTo.ACV || applyTo == CovApplyTo.RCVandACV)
+                if (applyTo == CovApplyTo.ACV || applyTo == CovApplyTo.BOTH)
                 {
                     coinsLabel += RS.XC_CM_SOL_ACV;
                 }
@@ -111,7 +111,7 @@ namespace Ixrerio.Busi
                 {
                     var rcvComplyRequirementsItem = new SOLItemDoc();
                     double rcvInsuranceRequired =
-                        cDoc.CoInsurancePercent.InsRequiredAmt(lossRecapInfo.ValRCV);
+                        Ixrerio.Busi.Monetary.Calculate.InsRequiredAmt(cDoc.CoInsurancePercent, lossRecapInfo.ValRCV);
                     rcvComplyRequirementsItem.Description = RS.XC_CM_SOL_REQUIRED(cDoc.CoInsurancePercent, lossRecapInfo.ValRCV.ToString("C"), rcvInsuranceRequired.ToString("C"));
                     // The coverage complies when the required insurance does not exceed the policy
                     // limit. Non-compliance here later adds the coinsurance penalty rows.
@@ -140,7 +140,7 @@ namespace Ixrerio.Busi
 
                 var acvComplyRequirementsItem = new SOLItemDoc();
                 double acvInsuranceRequired =
-                    cDoc.CoInsurancePercent.InsRequiredAmt( lossRecapInfo.ValACV);
+                    Ixrerio.Busi.Monetary.Calculate.InsRequiredAmt(cDoc.CoInsurancePercent, lossRecapInfo.ValACV);
                 acvComplyRequirementsItem.Description = RS.XC_CM_SOL_REQUIRED(cDoc.CoInsurancePercent, lossRecapInfo.ValACV.ToString("C"), acvInsuranceRequired.ToString("C"));
                 if (acvInsuranceRequired > policyLimit)
                 {

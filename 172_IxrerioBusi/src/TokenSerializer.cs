@@ -40,7 +40,7 @@ namespace Ixrerio.Busi {
 
          // Taken once at construction. A coverage added later does not change which coverage the
          // salvage-retention tokens use.
-         _firstCovID = _estData.Adm.CoverageLossInfo.Coverages.GetFirstID();
+         _firstCovID = _estData.Adm.CoverageLossInfo.Coverages.GetFirstID(null, true);
       }
 
       /// <summary>
@@ -50,10 +50,10 @@ namespace Ixrerio.Busi {
       private PhoneFormats PhoneFormat {
          get {
             if (!_estData.Xm8State.IsAvailable(AvailableEnum.MODIFIED_PHONE_FORMATTING)) {
-               return PhoneFormats.Original;
+               return PhoneFormats.NorthAmerica;
             }
 
-            return PhoneFormats.Modified;
+            return PhoneFormats.FreeForm;
          }
       }
 
@@ -219,7 +219,7 @@ namespace Ixrerio.Busi {
 
          // The input is normalised to RTF first, and tokens are matched in that converted text. A
          // token split by formatting codes is then not matched by \[\w+\].
-         string str = SysConvert.MleAndHtmlToRtf(rtf);
+         string str = Jalterel.Core.Calculations.RtfConvert.MleAndHtmlToRtf(rtf);
 
          mc = _tokenRegEx.Matches(str);
          for (i = mc.Count - 1; i >= 0; i--) {
@@ -1109,14 +1109,14 @@ namespace Ixrerio.Busi {
             case "LR_IDV_LOSS":
             case "TOTAAL_IDV_SCHADE":
             case "TOTAL_PERTE_VJS": {
-               var total = _estData.Adm.CoverageLossInfo.Total_LossRecapACVLoss();
+               var total = _estData.Adm.CoverageLossInfo.Total_LossRecapACVLoss(null);
                return total.ToString("N2");
             }
             case "LR_DEDUCT_APPLIED":
             case "LR_EXCESS_APPLIED":
             case "TOTAAL_EIGEN_RISICO":
             case "TOTAL_FRANCHISE_APPLIQUÉE": {
-               var total = _estData.Adm.CoverageLossInfo.Total_LossRecapDeductible();
+               var total = _estData.Adm.CoverageLossInfo.Total_LossRecapDeductible(null);
                return total.ToString("N2");
             }
             case "LR_NR_DEPR":
@@ -1128,7 +1128,7 @@ namespace Ixrerio.Busi {
             case "LR_POTENTIAL_SUPP_CLAIM":
             case "TOTAAL_POTENTIELE_AANVULL_SCHADE":
             case "TOTAL_POTENTIEL_SUPP_RECLAM": {
-               var total = _estData.Adm.CoverageLossInfo.Total_LossRecapPotSuppClaim();
+               var total = _estData.Adm.CoverageLossInfo.Total_LossRecapPotSuppClaim(null);
                return total.ToString("N2");
             }
             case "LR_RC_CLAIM":
@@ -1148,7 +1148,7 @@ namespace Ixrerio.Busi {
             case "LR_RV_LOSS":
             case "TOTAAL_VERVANGINGSW_SCHADE":
             case "TOTAL_PERTE": {
-               var total = _estData.Adm.CoverageLossInfo.Total_LossRecapRCL();
+               var total = _estData.Adm.CoverageLossInfo.Total_LossRecapRCL(null);
                return total.ToString("N2");
             }
 

@@ -56,7 +56,7 @@ namespace Ixrerio.Busi {
             ItemReplacedByType replacedByType;
             _estData.QuickLookup.GetReplacedBy(_trItem.RefItemID, out replacedByIDs, out replacedByType);
 
-            if (_trItem.Availability == ItemAvailabilityType.UpgradeChoice || _trItem.Availability == ItemAvailabilityType.UpgradeIncluded || ItemDoc.IsUpgradedItem(replacedByType)) {
+            if (_trItem.Availability == ItemAvailabilityType.Upgrade || _trItem.Availability == ItemAvailabilityType.UpgradePwiWithAssociations || ItemDoc.IsUpgradedItem(replacedByType)) {
                 // An upgrade that replaces items: its originals go in the original list. With
                 // exactly one original, every item that replaces that original goes in the upgrade
                 // list, so sibling upgrades are shown together.
@@ -64,7 +64,7 @@ namespace Ixrerio.Busi {
                     AddItemsToListData(_trItem.Replaces, _originals, false);
                     if (_trItem.Replaces.Count == 1) {
                         TransferItemDoc trTemp = TransferItemDoc.Create();
-                        if (trTemp.GetFromLinObj(_estData, _trItem.Replaces[0]) == ErrorStatus.NONE) {
+                        if (trTemp.GetFromLinObj(_estData, _trItem.Replaces[0]) == ErrorStatus.Success) {
                             IDRefList replaces;
                             ItemReplacedByType replacedBy;
                             if (_estData.QuickLookup.GetReplacedBy(trTemp.RefItemID, out replaces, out replacedBy)) {
@@ -80,7 +80,7 @@ namespace Ixrerio.Busi {
                     AddItemsToListData(replacedByIDs, _upgrades, true);
                     if (replacedByIDs.Count == 1) {
                         TransferItemDoc trTemp = TransferItemDoc.Create();
-                        if (trTemp.GetFromLinObj(_estData, replacedByIDs[0]) == ErrorStatus.NONE) {
+                        if (trTemp.GetFromLinObj(_estData, replacedByIDs[0]) == ErrorStatus.Success) {
                             AddItemsToListData(trTemp.Replaces, _originals, false);
                         }
                     } else {
@@ -97,9 +97,9 @@ namespace Ixrerio.Busi {
             }
 
             TransferItemDoc trItem;
-            foreach (var id in idRefList) {
+            foreach (int id in idRefList) {
                 trItem = TransferItemDoc.Create();
-                if (trItem.GetFromLinObj(_estData, id) == ErrorStatus.NONE) {
+                if (trItem.GetFromLinObj(_estData, id) == ErrorStatus.Success) {
                     AddItemToListData(trItem, listData, isUpgradeList);
                 }
             }

@@ -62,7 +62,7 @@ namespace Ixrerio.Busi {
         }
 
         private static void LoadScheduleInfoDone(byte[] doc) {
-            _scheduleInfo.Load(doc);
+            _scheduleInfo.Load(doc, null);
         }
 
         /// <summary>

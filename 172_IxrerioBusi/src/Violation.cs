@@ -733,5 +733,25 @@ namespace Ixrerio.Busi
             }
         }
 
+        // The same for the Inspections rules' items (IEstItem) and for bare item IDs (UnfactoredRoofingItems and
+        // the rules engine's BaseRulesEngineInspector), which call it in these forms.
+        internal void AddOffendingItems([NotNull] IEnumerable<IEstItem> applicableItems)
+        {
+            foreach (var item in applicableItems)
+            {
+                AddOffendingItem(item.Id);
+                DebugOffendingItemCount++;
+            }
+        }
+
+        public void AddOffendingItems([NotNull] IEnumerable<int> ids)
+        {
+            foreach (var id in ids)
+            {
+                AddOffendingItem(id);
+                DebugOffendingItemCount++;
+            }
+        }
+
     }
 }

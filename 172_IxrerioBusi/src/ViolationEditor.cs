@@ -57,5 +57,11 @@ namespace Ixrerio.Busi {
         FloodProofOfLossReport,
         FloodLossRecap,
         SignatureCapture,
+        // Named by ViolationCreatorBase (a violation with no editor of its own), which no version of the
+        // enum held; added at the end, no number moved.
+        None,
+        // Named by ProjMasterInspectDataNew (the date-assigned rule of Commercial projects), which no version of
+        // the enum held; added at the end, no number moved.
+        AdminDatesCommercial,
     }
 }

@@ -23,7 +23,7 @@ namespace Ixrerio.Busi {
         public WasteMasterData(EstData estData) {
             _estData = estData;
             _sumItems = _estData.SumItems;
-            _percentWaste = _estData.Xm8State.InspectionSettings.GetDoubleValue("Inspect_Master_Waste", Core.Data.InspSettingsEnum.MASTER_WASTE);
+            _percentWaste = _estData.Xm8State.InspectionSettings.GetDoubleValue("Inspect_Master_Waste", Core.Data.InspSettingsEnum.Maximum);
         }
 
         public ObservableCollection<WasteXpertItem> ProcessSummaryItems(double percentWaste) {
@@ -140,7 +140,7 @@ namespace Ixrerio.Busi {
                     trItemToSplit.ItemActivities.Remove("+");
 
                     int newLinID = _estData.NextAvailLinID;
-                    _estData.LIN_InsertItemIgnoreSplit(trItemToSplit.RefGrpID, prevItemLinID, newLinID, trItemToSplit, 0);
+                    _estData.LIN_InsertItemIgnoreSplit(trItemToSplit.RefGrpID, prevItemLinID, newLinID, trItemToSplit, 0, LinInsertSource.Standard, false);
                     // The old waste note is removed here. AddWasteNote then finds none and creates
                     // a new one.
                     _estData.LIN_DeleteAttachedNote(itemDoc, ItemAutoCreatedType.WasteAdded);
@@ -175,7 +175,7 @@ namespace Ixrerio.Busi {
             // A waste of zero removes an existing waste note. When no note exists, a new note is
             // still created, even at zero.
             if (waste == 0 && itemNote != null) {
-                _estData.LIN_ObjectDel(itemNote.ID, false, true);
+                _estData.LIN_ObjectDel(itemNote.ID, false, true, false);
                 return;
             }
             if (itemNote != null) {
@@ -187,7 +187,7 @@ namespace Ixrerio.Busi {
                 ModifyItemIgnoreSplit(itemNote.ID, trItemNote);
             } else {
                 TransferItemDoc trItemNote = TransferItemDoc.Create();
-                trItemNote.Type = Core.Data.Estimation.ItemType.Note;
+                trItemNote.Type = Jalterel.Core.Project.TransferItemType.Note;
                 var itemNoteDoc = new ItemNoteDoc();
                 trItemNote.ItemNote = itemNoteDoc;
                 trItemNote.ItemNote.AddedByWaste = true;
@@ -197,7 +197,7 @@ namespace Ixrerio.Busi {
                 int newLinkID = _estData.NextAvailLinID;
                 //Don't send in trItem, we want to ensure we don't inherit any flags.
                 int lastAttachedItem = _estData.GetLastItemInAttachmentSet(wi.ItemID);
-                _estData.LIN_InsertItemIgnoreSplit(wi.GrpID, lastAttachedItem, newLinkID, trItemNote, 0);
+                _estData.LIN_InsertItemIgnoreSplit(wi.GrpID, lastAttachedItem, newLinkID, trItemNote, 0, LinInsertSource.Standard, false);
             }
         }
 

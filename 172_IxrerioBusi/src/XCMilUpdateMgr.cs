@@ -87,7 +87,7 @@ namespace Ixrerio.Busi
 				var result = new Core.Data.XCOptionsDoc(); // create a non-null default
 
 				Core.Sys.XactDoc instanceDataDoc;
-				if ((_coreTables.InstanceData.Get(Core.Interface.ITables.InstanceDataType.XCOptions, out instanceDataDoc)) && (instanceDataDoc != null))
+				if ((_coreTables.InstanceData.Get(Core.Interface.ITables.InstanceDataType.XactContentsOptions, out instanceDataDoc)) && (instanceDataDoc != null))
 				{
 					((Core.Sys.XactDoc)result).CloneReferenceFrom(instanceDataDoc);
 				}
@@ -155,13 +155,14 @@ namespace Ixrerio.Busi
 					case Core.Data.DepartmentsUpdateState.Complete:
 						result = UpdateResult.Complete;
 						break;
-					case Core.Data.DepartmentsUpdateState.Idle:
+					case Core.Data.DepartmentsUpdateState.Uninitialized:
 						result = UpdateResult.NotAvailable;
 						break;
-					case Core.Data.DepartmentsUpdateState.InProgress:
-						result = this.AllCountryUpdateControl.UpdateType == DepartmentUpdateTypes.Download
-							? UpdateResult.DownloadInProgress
-							: UpdateResult.ImportInProgress;
+					case Core.Data.DepartmentsUpdateState.Downloading:
+						result = UpdateResult.DownloadInProgress;
+						break;
+					case Core.Data.DepartmentsUpdateState.Importing:
+						result = UpdateResult.ImportInProgress;
 						break;
 					default:
 						result = UpdateResult.Failed;
@@ -198,7 +199,7 @@ namespace Ixrerio.Busi
 			{
 				// Resets the state to Idle before reinitializing; the following
 				// SaveUpdateControlRecord calls depend on it, per the note.
-				AllCountryUpdateControl.State = DepartmentsUpdateState.Idle; // so SaveUpdateControl won't fail
+				AllCountryUpdateControl.State = DepartmentsUpdateState.Uninitialized; // so SaveUpdateControl won't fail
 				result = UpdateResult.Failed;
 				reason = RS.XCMIL_DEPARTMENT_COUNTRY_NOT_FOUND;
 
@@ -236,7 +237,7 @@ namespace Ixrerio.Busi
 				// DownloadLocalXCMIL.
 				if (currentStatus != UpdateResult.DownloadInProgress)
 				{
-					AllCountryUpdateControl.State = DepartmentsUpdateState.Idle; // so SaveUpdateControl won't fail
+					AllCountryUpdateControl.State = DepartmentsUpdateState.Uninitialized; // so SaveUpdateControl won't fail
 
 					result = this.InitializeImport(milImportPath, out reason);
 					if (result == UpdateResult.Success)
@@ -318,13 +319,13 @@ namespace Ixrerio.Busi
 		{
 			string[] existingLockRecords;
 			var machineName = System.Environment.MachineName;
-			var instanceName = _coreTables.User.FullIdentity;
+			var instanceName = System.Environment.UserName;
 			// The record format is machine\identity\UTC ticks. The check below splits it on
 			// backslash and expects exactly three parts, so an identity that contains a backslash
 			// is never recognised as this process.
 			var lockRecord = string.Format("{0}\\{1}\\{2}", machineName, instanceName, System.DateTime.UtcNow.Ticks);
 
-			bool lockSucceeded = _coreTables.SmartObject.Lock(LOCK_NAME, Core.Interface.ITables.LockTypeEnum.UserId, lockRecord, out existingLockRecords);
+			bool lockSucceeded = _coreTables.SmartObject.Lock(LOCK_NAME, Core.Interface.ITables.LockTypeEnum.Exclusive, lockRecord, out existingLockRecords);
 			if (lockSucceeded == false)
 			{
 				int count = existingLockRecords.Length;
@@ -459,7 +460,7 @@ namespace Ixrerio.Busi
 				// including the countries after it.
 				if ((theSame == true) && (redownloadExisting == false))
 				{
-					if (_countryUpdateControl.State == Core.Data.DepartmentsUpdateState.InProgress)
+					if (_countryUpdateControl.State == Core.Data.DepartmentsUpdateState.Downloading || _countryUpdateControl.State == Core.Data.DepartmentsUpdateState.Importing)
 						continue; // nothing to do for this country
 					else
 					{
@@ -477,7 +478,7 @@ namespace Ixrerio.Busi
 					this.AllCountryUpdateControl.LastDownloadCheckDate = DateTime.Now;
 					this.SaveUpdateControlRecord();
 					Core.Data.XCMILUIDepartmentsDoc updatedDepartments;
-					if (GetUIDepartments(Core.Data.DepartmentRequestType.UILinksOnly, out updatedDepartments) == false)
+					if (GetUIDepartments(Core.Data.DepartmentRequestType.Downloadable, out updatedDepartments) == false)
 					{
 						reason = RS.XCMIL_UI_DEPARTMENT_LIST_FAILURE;
 						return false;
@@ -496,8 +497,7 @@ namespace Ixrerio.Busi
 				}
 			}
 
-			this.AllCountryUpdateControl.State = Core.Data.DepartmentsUpdateState.InProgress;
-			this.AllCountryUpdateControl.UpdateType = Core.Data.DepartmentUpdateTypes.Download;
+			this.AllCountryUpdateControl.State = Core.Data.DepartmentsUpdateState.Downloading;
 			reason = string.Empty;
 			return true;
 		}
@@ -519,6 +519,7 @@ namespace Ixrerio.Busi
 			};
 
 			string localFilePath = null;
+			string folderReason;
 			foreach (var country in countryDownloadOrder)
 			{
 				// determine state at last app exit
@@ -554,7 +555,7 @@ namespace Ixrerio.Busi
 							cbArgs.Department = dept;
 							cbArgs.DeptsStillQueued = this._countryUpdateControl.GetDownloadQueue().Count;
 							cbArgs.TotalDepts = this._countryUpdateControl.UpdateCount;
-							paths.CreateNewLuceneIndexSearchFolder(ref localFilePath);
+							Core.Busi.XCMil.XCMilFolderManager.CreateNewDownloadLuceneIndexSearchFolder(paths, out localFilePath, out folderReason);
 							try
 							{
 								// Download department zip file
@@ -575,7 +576,7 @@ namespace Ixrerio.Busi
 									// filled index folder is still finalized, and the result stays
 									// Complete.
 									this._countryUpdateControl.ResetState();  // to avoid resume after shutdown, destroy state here
-									paths.FinalizeNewLuceneIndexSearchFolder(localFilePath);
+									Core.Busi.XCMil.XCMilFolderManager.FinalizeNewDownloadLuceneIndexSearchFolder(paths, 1, out folderReason);
 									break; // loop
 								}
 
@@ -636,7 +637,7 @@ namespace Ixrerio.Busi
 								}
 							} while (attempts > 0);
 
-							paths.FinalizeNewLuceneIndexSearchFolder(localFilePath);
+							Core.Busi.XCMil.XCMilFolderManager.FinalizeNewDownloadLuceneIndexSearchFolder(paths, 1, out folderReason);
 						}
 
 						// State is saved after each department so a restart resumes at the next
@@ -864,7 +865,7 @@ namespace Ixrerio.Busi
 			Core.Sys.XactDoc instanceDataDoc;
 			// All users share the same empty key, so there is a single update record per
 			// installation.
-			if ((_coreTables.InstanceData.Get(Core.Interface.ITables.InstanceDataType.MILUpdateStatus, "", out keyX, out instanceDataDoc)) && (instanceDataDoc != null))
+			if ((_coreTables.InstanceData.Get(Core.Interface.ITables.InstanceDataType.XCMilUpdateControl, "", out keyX, out instanceDataDoc)) && (instanceDataDoc != null))
 			{
 				((Core.Sys.XactDoc)this.AllCountryUpdateControl).CloneReferenceFrom(instanceDataDoc);
 			}
@@ -873,7 +874,7 @@ namespace Ixrerio.Busi
 		private bool SaveUpdateControlRecord()
 		{
 			// We assume that all users are working with the same directory of MIL
-			return _coreTables.InstanceData.AddOrUpdate(null, InstanceDataType.MILUpdateStatus, "", "", this.AllCountryUpdateControl);
+			return _coreTables.InstanceData.AddOrUpdate(null, InstanceDataType.XCMilUpdateControl, "", "", this.AllCountryUpdateControl);
 		}
 
 		private static bool GetFileNameFromURL([CanBeNull] string url, [NotNull] out string fileName)
@@ -939,7 +940,7 @@ namespace Ixrerio.Busi
 			// This also runs when the request fails but the cached list is empty. In that case
 			// GetCountryDepartments is expected to return null, and every non-Hierarchy folder is
 			// then deleted.
-			if ((GetUIDepartments(DepartmentRequestType.UILinksOnly, out xcSearchDepartments, xcOptions)) || (xcSearchDepartments.Count == 0))
+			if ((GetUIDepartments(DepartmentRequestType.Downloadable, out xcSearchDepartments, xcOptions)) || (xcSearchDepartments.Count == 0))
 			{
 				var country = xcSearchDepartments.GetCountryDepartments(xcMilPaths.Country);
 				
@@ -956,7 +957,7 @@ namespace Ixrerio.Busi
 					{
 						if (country != null)
 						{
-							foreach (var dept in country)
+							foreach (Core.Data.XCMILDepartmentDoc dept in country)
 							{
 								if (dept.ID == deptID)
 								{
@@ -1058,7 +1059,7 @@ namespace Ixrerio.Busi
 							// When the department list cannot be refreshed, an empty cached list
 							// still lets the import go on to the lookup below, which may fail with
 							// CountryMismatch.
-							if (this.GetUIDepartments(Core.Data.DepartmentRequestType.UILinksOnly, out countryDepartments) || (countryDepartments.Count == 0))
+							if (this.GetUIDepartments(Core.Data.DepartmentRequestType.Downloadable, out countryDepartments) || (countryDepartments.Count == 0))
 							{
 								var xccd = countryDepartments.GetCountryDepartments(country);
 								if (xccd != null)
@@ -1068,8 +1069,7 @@ namespace Ixrerio.Busi
 									this._countryUpdateControl = this.AllCountryUpdateControl.GetCurrentCountryDepartmentsOrDefault();
 									this._countryUpdateControl.Synchronize(this._milImportSmartObject.DepartmentsDoc);
 									this._countryUpdateControl.PrepareForImport(xccd);
-									this.AllCountryUpdateControl.State = Core.Data.DepartmentsUpdateState.InProgress;
-									this.AllCountryUpdateControl.UpdateType = Core.Data.DepartmentUpdateTypes.Import;
+									this.AllCountryUpdateControl.State = Core.Data.DepartmentsUpdateState.Importing;
 									this.SaveUpdateControlRecord();
 
 									reason = String.Empty;
@@ -1099,6 +1099,7 @@ namespace Ixrerio.Busi
 			var result = UpdateResult.Failed;
 			reason = RS.XCMIL_DOWNLOAD_DEPARTMENT_LIST_FAILURE;
 			string localFilePath = null;
+			string folderReason;
 
 			if (this._countryUpdateControl.GetActiveDepartment(out dept))
 			{
@@ -1113,7 +1114,7 @@ namespace Ixrerio.Busi
 					dept.FilePosition = dept.FileLength;
 					dept.NextState();  // Complete -> Processing
 					dept.UnzipPosition = 0;
-					xcMilPaths.CreateNewLuceneIndexSearchFolder(ref localFilePath);
+					Core.Busi.XCMil.XCMilFolderManager.CreateNewDownloadLuceneIndexSearchFolder(xcMilPaths, out localFilePath, out folderReason);
 					this.AllCountryUpdateControl.CurrentThroughput = 0.0;
 					this.AllCountryUpdateControl.MaxThroughput = 0.0;
 					this.SaveUpdateControlRecord();
@@ -1148,7 +1149,7 @@ namespace Ixrerio.Busi
 						}
 					}
 
-					xcMilPaths.FinalizeNewLuceneIndexSearchFolder(localFilePath);
+					Core.Busi.XCMil.XCMilFolderManager.FinalizeNewDownloadLuceneIndexSearchFolder(xcMilPaths, 1, out folderReason);
 
 					moreToProcess = this._countryUpdateControl.MoveToNextDepartment(out dept);
 					this.SaveUpdateControlRecord();

@@ -39,7 +39,7 @@ namespace Ixrerio.Busi
         public int GetItemCount()
         {
             var numberOfItems = 0;
-            foreach (var group in this.Inventory.Groups)
+            foreach (Group group in this.Inventory.Groups)
             {
                 numberOfItems += CountItemsInGroup(group);
             }
@@ -56,7 +56,7 @@ namespace Ixrerio.Busi
             if (group != null)
             {
                 numberOfItems = group.Items.Count;
-                foreach (var nestedGroup in group.Groups)
+                foreach (Group nestedGroup in group.Groups)
                 {
                     numberOfItems += CountItemsInGroup(nestedGroup);
                 }

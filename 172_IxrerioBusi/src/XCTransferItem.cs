@@ -195,6 +195,9 @@ namespace Ixrerio.Busi
 		}
 		private static readonly XMLTag ATTR_SEL = XMLTagStrings.GetTag("sel");
 
+		// Condition and DeprecType name members (DeprecCondition.Good, DeprecType None/Max/Repl/Book) no version
+		// of the enums holds; only XCTransferImport and XCTransferExport read them, and both stay out of the build.
+#if false
 		/// <summary>
 		/// (ATTR: use) Represents the actual use of a material category
 		/// </summary>
@@ -264,6 +267,7 @@ namespace Ixrerio.Busi
 			}
 		}
 		private static readonly XMLTag ATTR_DEPR_TYPE = XMLTagStrings.GetTag("deprType");
+#endif
 
 		/// <summary>
 		/// (ATTR: deprAmount) The amount of depreciation for the item

@@ -41,10 +41,10 @@ namespace Ixrerio.Busi
                 return cat;
             }
 
-            var cats = edpl.ED.GetCategories();
+            var cats = Ixrerio.Busi.Transfer.MILCatCache.GetCategories(edpl.ED.Xm8State);
             // Without the US contents group there is nothing to match against, so no category is
             // created.
-            if (!cats.TryGetValue(SearchResultItem.GetContentsGroupId(CountryType.USA), out CatCodeAndDescs countsCatCodeAndDesc))
+            if (!cats.TryGetValue(SearchResultItem.GetContentsGroupId(Core.Sys.CountryType.USA), out CatCodeAndDescs countsCatCodeAndDesc))
             {
                 return null;
             }

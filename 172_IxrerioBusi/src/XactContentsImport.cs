@@ -706,8 +706,8 @@ namespace Ixrerio.Busi {
 
             searchData = null;
             EstData ed = EDPL.ED;
-            // A placeholder audit entry is written first. The finally block replaces it with a
-            // source-change entry, or removes it if nothing was imported.
+            // A placeholder audit entry is written first. The finally block follows it with an
+            // Excel-import entry holding the count, or removes it if nothing was imported.
             ed.ProjectAuditTrail(AuditType.NoneWithDate, string.Empty, string.Empty, string.Empty, string.Empty);
             int importError = 0;
             int importSuccess = 0;
@@ -728,7 +728,7 @@ namespace Ixrerio.Busi {
                         ID = newId,
                         Code = SysString.GetValidCodeFromName(projectName, 12, RS.DEFAULT_START_GROUP_CODE),
                         Desc = GetValidatedString(projectName, 50),
-                        Type = GroupingType.EstUserRoom,
+                        Type = GroupingType.Normal,
                         Source = GroupingSource.User,
                         CoverageID = -1,
                         SubcoverageID = 0
@@ -826,7 +826,7 @@ namespace Ixrerio.Busi {
                     // plain number.
                     trItem.Calc = qty.ToString();
                     trItem.Source = SearchResultItem.SourceEnum.ExcelImport;
-                    Tag tag = new Tag {Name = "Source Name", TagStringValue = RS.EXCEL_IMPORT, Type = TagTypeEnum.Source};
+                    Tag tag = new Tag {Name = "Source Name", TagStringValue = RS.EXCEL_IMPORT, Type = TagTypeEnum.Text};
                     trItem.Tags.Add(tag);
 
                     // Depreciation
@@ -835,17 +835,17 @@ namespace Ixrerio.Busi {
                     double depApprox = excelRowMil.DeprecPercent;
                     // If depreciation is not set globally, then we'll either set by-value or verbatim by %.  Otherwise if globally
                     // set, then we want to set that globally set way as it as prio and if conflict, gives banner warning about values.
-                    if (ed.Prm.DefaultDepreciateByValue == DeprecType.Normal || ed.Prm.DefaultDepreciateByValue == DeprecType.Percent || (excelRowMil.HasDepr && !excelRowMil.HasAge) || (excelRowMil.HasDepr && excelRowMil.HasAge && Math.Abs(age - depApprox) > EPSILON)) {
+                    if (ed.Prm.DefaultDepreciateByValue == DeprecType.Amount || ed.Prm.DefaultDepreciateByValue == DeprecType.Percent || (excelRowMil.HasDepr && !excelRowMil.HasAge) || (excelRowMil.HasDepr && excelRowMil.HasAge && Math.Abs(age - depApprox) > EPSILON)) {
                         // if both age and depreciation approx. are given, checking whether depApprox ~= age (within rounding error).
                         // If so, calculate using value, else use depApprox% as value
-                        trItem.DeprecType = DeprecType.Normal; // Used Normal type to display amount.
+                        trItem.DeprecType = DeprecType.Amount; // Used Amount type to display amount.
                         // A zero percentage leaves the item's default depreciation as it is.
                         if (SysMath.CompareDoubles(depApprox, 0.0) != 0) {
                             trItem.Deprec = depApprox;
                         }
                     }
                     else {
-                        trItem.DeprecType = DeprecType.ByUseAndAge;
+                        trItem.DeprecType = DeprecType.Age;
                     }
                     trItem.AddDefaultTags(ed.Prm.Tags);
                     // Cost
@@ -886,9 +886,9 @@ namespace Ixrerio.Busi {
                         string notesText = notes.ToString();
                         if (notesText.Length > 0) {
                             var trItemNote = TransferItemDoc.Create();
-                            trItemNote.Type = ItemType.Note;
+                            trItemNote.Type = Jalterel.Core.Project.TransferItemType.Note;
                             trItemNote.ItemNote.Text = notesText;
-                            trItemNote.ItemAutoCreated = ItemAutoCreatedType.ExcelImport;
+                            trItemNote.ItemAutoCreated = ItemAutoCreatedType.ExcelMILItemNote;
                             // Cost source, original cost, value at loss and purchase method go
                             // into an internal note attached to the item, not into the
                             // description.
@@ -930,7 +930,7 @@ namespace Ixrerio.Busi {
             }
             finally {
                 if (importSuccess > 0) {
-                    ed.ProjectAuditTrail(AuditType.SourceChange, importSuccess.ToString(), ed.QuickLookup.Total, 
+                    ed.ProjectAuditTrail(AuditType.XactContentsExcelImport, importSuccess.ToString(), ed.QuickLookup.Total, 
                         string.Empty, string.Empty, string.Empty);
                     ed.Changed = true;
                 }
@@ -960,7 +960,7 @@ namespace Ixrerio.Busi {
                     ID = ed.NextAvailGrpID,
                     Code = newGrpCode,
                     Desc = newGrpName,
-                    Type = GroupingType.EstRoom,
+                    Type = GroupingType.Normal,
                     Source = GroupingSource.User
                 };
                 // If attaching fails, the parent's id is returned and the items go there.
@@ -988,11 +988,11 @@ namespace Ixrerio.Busi {
         }
 
         private static DeprecUse GetDeprecUse([CanBeNull] string useStr) {
-            DeprecUse use = DeprecUse.None;
+            DeprecUse use = DeprecUse.Normal;
             // The use text is compared exactly with the resource strings. Any other value gives
-            // None.
+            // Normal.
             if (useStr == RS.DEPREC_USE_INS_REPLACED) {
-                use = DeprecUse.Finishes;
+                use = DeprecUse.InsReplaced;
             }
             else if (useStr == RS.DEPREC_USE_NEW) {
                 use = DeprecUse.New;

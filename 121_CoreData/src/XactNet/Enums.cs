@@ -429,6 +429,9 @@ namespace Core.Data.XactNet
 		NoUpdate = 0x0006,
 		Failure = 0x0007,
 		InteractiveMode = 0x0008,
+		// Named by 178 (Core.MP's LicensesDialogPresenter), which no version of the enum held; added at the end, no number moved.
+		CheckAssignedUnassigned = 0x0009,
+		UpdateBoth = 0x000A,
 	}
 
 	/// <summary>

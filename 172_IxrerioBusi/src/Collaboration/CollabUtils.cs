@@ -34,7 +34,7 @@ using ImageDoc = Core.Data.SollaTro.ImageDoc;
 using ClaimRepDoc = Core.Data.SollaTro.ClaimRepDoc;
 using CompanyHeaderDoc = Core.Data.SollaTro.CompanyHeaderDoc;
 using SearchData = Ixrerio.Busi.Search.SearchData;
-using ItemType = Ixrerio.Data.ProjDoc.ItemType;
+using TransferItemType = Jalterel.Core.Project.TransferItemType;
 
 namespace Ixrerio.Busi.Collaboration
 {
@@ -162,7 +162,7 @@ namespace Ixrerio.Busi.Collaboration
             Action<bool, string> OnComplete
         )
         {
-            TokenSerializer tokens = new TokenSerializer(ed, new ProjAmounts(ed));
+            TokenSerializer tokens = new TokenSerializer(ed, new ProjAmounts(ed, ProjAmountsIgnore.IgnoreNone));
             XWDateTime dateTime = ed.CollabProject.ProjectInfo.CreationDate;
             ProjectInfoDoc infoDoc = new ProjectInfoDoc
                                      {
@@ -186,7 +186,7 @@ namespace Ixrerio.Busi.Collaboration
             {
                 SmartObjectTypeEnum smartType = SmartObjectTypeEnum.XCCReceipts;
                 if (isInitiatingCollaboration)
-                    smartType = SmartObjectTypeEnum.ClaimInitiate;
+                    smartType = SmartObjectTypeEnum.XCCCreate;
 
                 SendDocAsSmartObjectAsync(smartObjectHelper, ed, infoDoc, smartType, result =>
                 {
@@ -224,7 +224,7 @@ namespace Ixrerio.Busi.Collaboration
                                                         {
                                                             if (itemPair == null)
                                                                 return false;
-                                                            return (itemPair.TransferItem.Type == ItemType.LineItem && !itemPair.TransferItem.MarkedForReplacement
+                                                            return (itemPair.TransferItem.Type == TransferItemType.Item && !itemPair.TransferItem.MarkedForReplacement
                                                                     && itemPair.TransferItem.CoverageBaseType == CovBaseType.Contents);
                                                         }).
                 GroupBy(itemPair => itemPair == null ? string.Empty : GetLongGroupName(string.Empty, itemPair.Grouping));
@@ -278,7 +278,7 @@ namespace Ixrerio.Busi.Collaboration
         )
         {
             EstData ed = edpl.ED;
-            TokenSerializer tokens = new TokenSerializer(ed, new ProjAmounts(ed));
+            TokenSerializer tokens = new TokenSerializer(ed, new ProjAmounts(ed, ProjAmountsIgnore.IgnoreNone));
             ProjectInfoDoc infoDoc = new ProjectInfoDoc
                                      {
                                          CreationDate = new XWDateTime(DateTime.UtcNow),
@@ -380,9 +380,9 @@ namespace Ixrerio.Busi.Collaboration
             }
             else
             {
-                // smartType is always ClaimInitiate here, so infoDoc is what gets sent, with the
+                // smartType is always XCCCreate here, so infoDoc is what gets sent, with the
                 // additional-info project nested inside it only when there are notes.
-                SmartObjectTypeEnum smartType = SmartObjectTypeEnum.ClaimInitiate;
+                SmartObjectTypeEnum smartType = SmartObjectTypeEnum.XCCCreate;
                 if (hasAdditionalInfoToSend)
                 {
                     infoDoc.ProjectDoc = projDoc;
@@ -393,7 +393,7 @@ namespace Ixrerio.Busi.Collaboration
                     infoDoc.RemoveProjectDoc();
                 }
 
-                SendDocAsSmartObjectAsync(smartObjectHelper, ed, smartType == SmartObjectTypeEnum.ClaimInitiate ? (XactDoc)infoDoc : projDoc, smartType, result =>
+                SendDocAsSmartObjectAsync(smartObjectHelper, ed, smartType == SmartObjectTypeEnum.XCCCreate ? (XactDoc)infoDoc : projDoc, smartType, result =>
                 {
                     SaveAsync(ed, () => OnComplete.RunAction(result));
                 });
@@ -430,7 +430,7 @@ namespace Ixrerio.Busi.Collaboration
         private static string GetBestPhone([NotNull] ContactMethodsDoc contactMethods)
         {
             PhoneDoc tempPhoneDoc;
-            return !contactMethods.GetPrimaryPhone(out tempPhoneDoc) ? string.Empty : tempPhoneDoc.GetFullPhoneNumber();
+            return !contactMethods.GetPrimaryPhone(out tempPhoneDoc) ? string.Empty : tempPhoneDoc.GetFullPhoneNumber(false);
         }
 
         /// <summary> Completes the project info doc since values could be changed on either side</summary>
@@ -492,7 +492,7 @@ namespace Ixrerio.Busi.Collaboration
 
                 PhoneDoc tempPhoneDoc;
                 if (rep.ContactMethods.GetPrimaryPhone(out tempPhoneDoc))
-                    claimRepDoc.Phone = tempPhoneDoc.GetFullPhoneNumber();
+                    claimRepDoc.Phone = tempPhoneDoc.GetFullPhoneNumber(false);
             }
 
             claimRepDoc.Email = adjusterEmail;
@@ -1314,7 +1314,7 @@ namespace Ixrerio.Busi.Collaboration
                                 newItem.Desc = CreateDesc(item);
                                 newItem.Qty = item.QuantityLost;
                                 newItem.Calc = item.QuantityLost.ToString();
-                                newItem.Source = SearchResultItem.SourceEnum.Collaboration;
+                                newItem.Source = SearchResultItem.SourceEnum.ContentsCollaboration;
                                 newItem.DeprecUse = item.Use;
                                 newItem.Tags.Add(new Tag {Name = "Source Name", TagStringValue = RS.XACTCONTENTS_COLLABORATION});
                                 newItem.AddDefaultTags(ed.Prm.Tags);
@@ -1338,7 +1338,7 @@ namespace Ixrerio.Busi.Collaboration
                                 // Once one insert fails, success stays false and every later
                                 // insert is short-circuited. The loops still run, and entries are
                                 // still marked Imported.
-                                success = success && ed.LIN_InsertItemIgnoreSplit(leafGroup.ID, seqItemID, ed.NextAvailLinID, newItem);
+                                success = success && ed.LIN_InsertItemIgnoreSplit(leafGroup.ID, seqItemID, ed.NextAvailLinID, newItem, 0, LinInsertSource.Standard, false);
 
                                 if (success)
                                 {
@@ -1362,7 +1362,7 @@ namespace Ixrerio.Busi.Collaboration
                                 if (note.Length > 0)
                                 {
                                     TransferItemDoc noteItem = GetSollaTroMILItemNoteItem(note);
-                                    success = success && ed.LIN_InsertItemIgnoreSplit(leafGroup.ID, seqItemID, ed.NextAvailLinID, noteItem);
+                                    success = success && ed.LIN_InsertItemIgnoreSplit(leafGroup.ID, seqItemID, ed.NextAvailLinID, noteItem, 0, LinInsertSource.Standard, false);
                                     seqItemID = noteItem.RefItemID;
                                 }
 
@@ -1370,7 +1370,7 @@ namespace Ixrerio.Busi.Collaboration
                                 {
                                     TransferItemDoc imageItem = TransferItemDoc.Create();
 
-                                    imageItem.Type = ItemType.Image;
+                                    imageItem.Type = TransferItemType.Image;
                                     imageItem.ItemImage.Desc = image.Description;
                                     imageItem.ItemImage.Type = image.Name;
                                     imageItem.ItemImage.TakenBy = image.TakenBy;
@@ -1392,7 +1392,7 @@ namespace Ixrerio.Busi.Collaboration
                                     // Item images are attached to the new item's group and follow
                                     // its note, keeping the attachment run contiguous after the
                                     // item.
-                                    success = success && ed.LIN_InsertItemIgnoreSplit(newItem.RefGrpID, seqItemID, ed.NextAvailLinID, imageItem);
+                                    success = success && ed.LIN_InsertItemIgnoreSplit(newItem.RefGrpID, seqItemID, ed.NextAvailLinID, imageItem, 0, LinInsertSource.Standard, false);
                                     seqItemID = imageItem.RefItemID;
                                 }
                             }
@@ -1610,7 +1610,7 @@ namespace Ixrerio.Busi.Collaboration
                             // attachment set, which now includes the notes added above.
                             int lastItemInAttachmentSet = ed.GetLastItemInAttachmentSet(trItem.RefItemID);
 
-                            ed.LIN_InsertItemIgnoreSplit(trItem.RefGrpID, lastItemInAttachmentSet, ed.NextAvailLinID, imageItem);
+                            ed.LIN_InsertItemIgnoreSplit(trItem.RefGrpID, lastItemInAttachmentSet, ed.NextAvailLinID, imageItem, 0, LinInsertSource.Standard, false);
                         }
                     }
                 }
@@ -1623,7 +1623,7 @@ namespace Ixrerio.Busi.Collaboration
         private static void AttachNoteToItem([NotNull]TransferItemDoc trItem, [NotNull]EstData ed, string noteText)
         {
             TransferItemDoc noteItem = GetSollaTroMILItemNoteItem(noteText);
-            ed.LIN_InsertItemIgnoreSplit(trItem.RefGrpID, trItem.RefItemID, ed.NextAvailLinID, noteItem);
+            ed.LIN_InsertItemIgnoreSplit(trItem.RefGrpID, trItem.RefItemID, ed.NextAvailLinID, noteItem, 0, LinInsertSource.Standard, false);
         }
 
         /// <summary>
@@ -1634,9 +1634,9 @@ namespace Ixrerio.Busi.Collaboration
         private static TransferItemDoc GetSollaTroMILItemNoteItem(string noteText)
         {
             TransferItemDoc noteItem = TransferItemDoc.Create();
-            noteItem.Type = ItemType.Note;
+            noteItem.Type = TransferItemType.Note;
             noteItem.ItemNote.Text = noteText ?? string.Empty;
-            noteItem.ItemAutoCreated = ItemAutoCreatedType.CollaborationImport;
+            noteItem.ItemAutoCreated = ItemAutoCreatedType.SollaTroMILItemNote;
             noteItem.ItemNote.InternalNote = true;
             noteItem.Attached = true;
             return noteItem;
@@ -1679,7 +1679,7 @@ namespace Ixrerio.Busi.Collaboration
 
             // The original exchange is restored only if nothing set a new one during the import.
             ed.UIExchange = ed.UIExchange ?? tempUIExchange;
-            ed.UIExchange?.Refresh(CommunicateMessage.Editor_EstimatingGrid_RefreshAll);
+            ed.UIExchange?.Refresh(CommunicateMessage.RefreshAll);
 
             return true;
         }
@@ -1748,7 +1748,7 @@ namespace Ixrerio.Busi.Collaboration
             CleanUpOldImports(ed);
 
             ed.UIExchange = ed.UIExchange ?? tempUIExchange;
-            ed.UIExchange?.Refresh(CommunicateMessage.Editor_EstimatingGrid_RefreshAll);
+            ed.UIExchange?.Refresh(CommunicateMessage.RefreshAll);
             SaveAsync(ed, () => OnComplete.RunAction(true));
         }
 
@@ -1822,7 +1822,7 @@ namespace Ixrerio.Busi.Collaboration
             CompanyHeaderDoc companyHeaderDoc = new CompanyHeaderDoc();
             FillCompanyHeaderDoc(ed, companyHeaderDoc);
 
-            TokenSerializer tokens = new TokenSerializer(ed, new ProjAmounts(ed));
+            TokenSerializer tokens = new TokenSerializer(ed, new ProjAmounts(ed, ProjAmountsIgnore.IgnoreNone));
             NotificationRequestDocument doc = new NotificationRequestDocument
                                               (
                                                   companyHeaderDoc,

@@ -34,7 +34,7 @@ namespace Ixrerio.Busi.Collaboration
         {
             StringTranslationDoc result = null;
             // The first entry whose LCID matches wins, and any later duplicates are ignored.
-            foreach (var trans in doc)
+            foreach (StringTranslationDoc trans in doc)
             {
                 if (string.Equals(LCID, trans.LCID))
                 {

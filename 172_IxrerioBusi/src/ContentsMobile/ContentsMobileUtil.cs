@@ -68,7 +68,7 @@ namespace Ixrerio.Busi.ContentsMobile
 
         public static bool SendAssignmentToMobile(IXm8State state, string xactNetAddress, string transactionId, string projCode, string claimNumber, string profileCode)
         {
-            var soNewProject = new SmartObject(SmartObjectTypeEnum.NewProject, state)
+            var soNewProject = new SmartObject(SmartObjectTypeEnum.Assignment, state)
             {
                 DestinationApplication = @"XactContents Mobile",
                 Sender = xactNetAddress
@@ -82,11 +82,11 @@ namespace Ixrerio.Busi.ContentsMobile
             soNewProject.SetProperty(PropertyID.AttentionAddress, CONTENTS_MOBILE_XNET_ADDR, true);
             soNewProject.SetProperty(PropertyID.PROJECT_CODE, projCode, true);
             soNewProject.SetProperty(PropertyID.ClaimNum, claimNumber, true);
-            soNewProject.Profile = profileCode;
+            soNewProject.SetProfiles(new[] { profileCode });
 
             soNewProject.Recipients.Add(CONTENTS_MOBILE_XNET_ADDR);
 
-            bool success = soNewProject.Create(DirectoryType.Quote, state.CoreTables);
+            bool success = soNewProject.Create(DirectoryType.Outbox, state.CoreTables);
             return success;
         }
 

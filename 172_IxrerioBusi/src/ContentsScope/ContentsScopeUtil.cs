@@ -38,7 +38,7 @@ namespace Ixrerio.Busi.ContentsScope
         public static bool IsContentsScopeAvailable(IXm8State state)
         {
             return state != null
-                && state.CompanyType == CompanyTypeEnum.Contractor // available for profiles belonging to the contractors only
+                && state.CompanyType == CompanyTypeEnum.GeneralContractor // available for profiles belonging to the contractors only
                 && state.IsAvailable(AvailableEnum.ContentsScope);
         }
 

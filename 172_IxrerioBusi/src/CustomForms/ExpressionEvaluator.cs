@@ -141,7 +141,7 @@ namespace Ixrerio.Busi.CustomForms
 				return EvaluateFunctionExpression((FunctionExpression)expression);
 			}
 			if (expression == null) {
-				return Value.CreateIntValue();
+				return Value.CreateIntValue(null);
 			}
 			throw new Exception($"EvaluateExpression: Non-supported expression type; TargetItemId: {_sources?.TargetItemId}.");
 		}
@@ -232,7 +232,7 @@ namespace Ixrerio.Busi.CustomForms
 				// Comparisons against an empty operand yield an empty Bool, while arithmetic keeps
 				// the left operand's type in its empty result.
 				if (op.IsComparisonOperator()) {
-					return Value.CreateBoolValue();
+					return Value.CreateBoolValue(null);
 				}
 				return left.AsNull();
 			}
@@ -293,14 +293,14 @@ namespace Ixrerio.Busi.CustomForms
 					// Dividing or taking the modulus by zero gives an empty Int instead of
 					// throwing DivideByZeroException.
 					if (right == 0) {
-						return Value.CreateIntValue();
+						return Value.CreateIntValue(null);
 					}
 					return Value.CreateIntValue(left % right);
 				case BinaryOperator.Multiply:
 					return Value.CreateIntValue(checked(left * right));
 				case BinaryOperator.Divide:
 					if (right == 0) {
-						return Value.CreateIntValue();
+						return Value.CreateIntValue(null);
 					}
 					return Value.CreateIntValue(left/right);
 				default:
@@ -332,7 +332,7 @@ namespace Ixrerio.Busi.CustomForms
 					// The zero check uses the tolerant comparison, so a divisor only close to zero
 					// also gives an empty result.
 					if (SysMath.CompareDoubles(right, 0) == 0) {
-						return Value.CreateDoubleValue();
+						return Value.CreateDoubleValue(null);
 					}
 					return Value.CreateDoubleValue(left/right);
 				default:
@@ -410,7 +410,7 @@ namespace Ixrerio.Busi.CustomForms
 				}
 				var str = arguments[1].CastTo(JsonResponse.Expressions.Enums.ValueType.String);
 				if (str.IsNull()) {
-					return Value.CreateBoolValue();
+					return Value.CreateBoolValue(null);
 				}
 				// Substring match that ignores case; "Roof" is found in "metal roofing".
 				return Value.CreateBoolValue(str.StringValue.IndexOf(lookupValue.StringValue, StringComparison.InvariantCultureIgnoreCase) != -1);
@@ -514,7 +514,7 @@ namespace Ixrerio.Busi.CustomForms
 			if (result.Item2) {
 				return result.Item1;
 			}
-			return Value.CreateIntValue();
+			return Value.CreateIntValue(null);
 		}
 
 		private static Value EvaluateQuotient(List<Value> arguments)
@@ -542,7 +542,7 @@ namespace Ixrerio.Busi.CustomForms
 			if (numerator.IsNull() || denominator.IsNull() || (denominator.Type == JsonResponse.Expressions.Enums.ValueType.Int && denominator.IntValue == 0)
 			    || (denominator.Type == JsonResponse.Expressions.Enums.ValueType.Double && denominator.DoubleValue.HasValue && SysMath.CompareDoubles(denominator.DoubleValue.Value, 0) == 0)) {
 				// Missing operands or a divide by zero give an empty result
-				return Value.CreateIntValue();
+				return Value.CreateIntValue(null);
 			}
 
 			var type = ValueHelper.ElevateTypePair(numerator.Type, denominator.Type);
@@ -556,7 +556,7 @@ namespace Ixrerio.Busi.CustomForms
 				// result outside the int range throws OverflowException.
 				return Value.CreateIntValue(checked((int)(left.DoubleValue.Value / right.DoubleValue.Value)));
 			}
-			return Value.CreateIntValue();
+			return Value.CreateIntValue(null);
 		}
 
 		private static Value EvaluateSum(List<Value> arguments)
@@ -571,7 +571,7 @@ namespace Ixrerio.Busi.CustomForms
 			if (result.Item2) {
 				return result.Item1;
 			}
-			return Value.CreateIntValue();
+			return Value.CreateIntValue(null);
 		}
 
 		/// <summary>

@@ -15,8 +15,9 @@ using TranslateEnum = Jalterel.Core.Project.TranslateEnum;
 namespace Ixrerio.Busi.CustomForms {
 	public class FormsDataFactory : IFormsDataFactory {
 		public IFormsData CreateXmlFormsData(string xmlString, object doc, IGeneralDataProvider coreState, Func<TranslateEnum, string, string> translationHelper = null) {
-			// Throws InvalidCastException unless doc is a XactDoc.
-			return new FormsData(xmlString, ((Core.Sys.XactDocs.XactDoc)doc).GetDOM(), coreState, translationHelper);
+			// Throws InvalidCastException unless doc is a XactDoc and coreState an IHasCoreState.
+			return new FormsData(xmlString, ((Core.Sys.XactDocs.XactDoc)doc).GetDOM(), ((Core.Interface.ITables.IHasCoreState)coreState).GetCoreState(),
+				translationHelper == null ? null : new Func<Ixrerio.Data.CustomForms.TranslateEnum, string, string>((type, text) => translationHelper((TranslateEnum)type, text)));
 		}
 
 		public IJsonFormsData CreateJsonFormsData(string jsonString) {

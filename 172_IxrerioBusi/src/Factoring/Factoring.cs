@@ -49,10 +49,9 @@ namespace Ixrerio.Busi.Factoring {
 
 		public static bool CanBeFactored(this SumItemDoc sumItem, EstData estData) {
 			var transferItem = TransferItemDoc.Create();
-			// The item is loaded without parent or child items; any load failure means it cannot
-			// be factored.
-			var err = transferItem.GetFromSum(transferItem.Container, estData.Translator, estData.EstimateDoc,
-				sumItem.ID, null, ItemFlags.NoChildItems | ItemFlags.NoParentItem);
+			// The item is loaded with the summary fill (no grouping); any load failure means it
+			// cannot be factored.
+			var err = transferItem.GetFromSum(estData.EstimateDoc, sumItem.ID, null, ItemFlags.SumFill);
 			if (err != ErrorStatus.Success) {
 				return false;
 			}

@@ -4,7 +4,7 @@ using Core.Sys.NoRes;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Project.ProjDoc;
 using Ixrerio.Data.ProjDoc;
-using DeprecType = Jalterel.Core.Pricelist.DeprecType;
+using DeprecType = Core.Data.Estimation.DeprecType;
 
 namespace Ixrerio.Busi.Inspections
 {

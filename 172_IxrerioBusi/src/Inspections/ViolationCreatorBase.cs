@@ -39,7 +39,8 @@ namespace Ixrerio.Busi.Inspections {
 				false,
 				cachedRule.HideBypassField,
 				cachedRule.TreatAsWarning,
-				cachedRule.DoNotSaveViolationInXml
+				cachedRule.DoNotSaveViolationInXml,
+				null
 			);
 		}
 

@@ -182,9 +182,9 @@ namespace Ixrerio.Busi.SolveLioRoofRepair
             var item = TransferItemDoc.Create();
 
             const string laminate = @"RFG";
-            var code = item.GetFromPriceList(item.Container, pl, laminate, roofingSel, act, ItemFlags.Default, laborEfficiencyType, translator).Result;
+            var code = item.GetFromPriceList(pl, laminate, roofingSel, act, ItemFlags.PLItem, (Ixrerio.Data.LaborEfficienciesType)laborEfficiencyType);
 
-            return code == ErrorStatus.None 
+            return code == ErrorStatus.Success 
                 ? Result<double>.OK(item.GetUnitPrice(act, 2)) 
                 : Result<double>.Fail("could not find item in price list");
         }

@@ -18,7 +18,7 @@ namespace Ixrerio.Busi.VendorExchange
 
         public void ApplyDiscount(double discountDecimal)
         {
-            foreach (var transferItemActivityDoc in TransferItem.ItemActivities.Items)
+            foreach (TransferItemActivityDoc transferItemActivityDoc in TransferItem.ItemActivities)
             {
                 // Example: discount 0.15 on 20.00 gives 17.00, rounded to two decimals per
                 // activity.

@@ -17,7 +17,7 @@ namespace Ixrerio.Busi.VendorExchange
             ConvertToDiscountable = convertToDiscountable;
         }
 
-        protected override TransferItemDoc CreateNewLineItem(IGroupingDoc grouping, ImportItemDoc itemDoc, ImportVendorStatus status)
+        protected override TransferItemDoc CreateNewLineItem(Ixrerio.Data.ProjDoc.GroupingDoc grouping, ImportItemDoc itemDoc, ImportVendorStatus status)
         {
             var newItem = base.CreateNewLineItem(grouping, itemDoc, status);
 

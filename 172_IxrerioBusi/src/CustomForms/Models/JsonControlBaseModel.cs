@@ -39,7 +39,7 @@ namespace Ixrerio.Busi.CustomForms.Models
 
         public bool CanControlCanBeEdited()
         {
-            return _control.Expression == null && !_control.BindingToAnswer.IsOneWayBindingToEstimate();
+            return _control.Expression == null && !JsonAnswerUtils.IsOneWayBindingToEstimate(_control.BindingToAnswer);
         }
 
         public virtual void ValidateAnswer()
@@ -101,7 +101,7 @@ namespace Ixrerio.Busi.CustomForms.Models
 
         public bool HasLookupAnswer => HasExpression || HasBinding;
 
-        public virtual bool HasBinding => _control.BindingToAnswer.IsValidBindingToEstimate();
+        public virtual bool HasBinding => JsonAnswerUtils.IsValidBindingToEstimate(_control.BindingToAnswer);
 
         public string Label => _control.Label?.ToString(FormHelper.CultureCode);
 

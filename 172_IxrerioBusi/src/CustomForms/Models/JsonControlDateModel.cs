@@ -16,6 +16,11 @@ namespace Ixrerio.Busi.CustomForms.Models
             AutoFillDate();
         }
 
+        // The general data provider that finds the property's time zone from its postal code. This program builds no
+        // IGeneralDataProvider yet (063's Xm8GeneralDataProvider stays out of the build), so none is given and the
+        // answers are shown and stored in the machine's zone, NodaTimeHelper's fallback.
+        private static Jalterel.Core.Project.Busi.IGeneralDataProvider GeneralDataProvider => null;
+
         /// <summary>
         /// Fills in the current time only when there is no answer yet, so reopening a form keeps
         /// the date already stored.
@@ -24,17 +29,17 @@ namespace Ixrerio.Busi.CustomForms.Models
         {
             if (_control.AutoFill == true)
             {
-                var existingAnswer = _responseAnswer.GetAnswer_DateTime(_control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM(), _estData.GetGeneralDataProvider());
+                var existingAnswer = JsonAnswerUtils.GetAnswer_DateTime(_responseAnswer, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM(), GeneralDataProvider);
                 if (existingAnswer == null)
                 {
-                    _responseAnswer.SetAnswer_DateTime(DateTime.Now, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM(), _estData.GetGeneralDataProvider(), isDateNull: false, isTimeNull: false);
+                    JsonAnswerUtils.SetAnswer_DateTime(DateTime.Now, _responseAnswer, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM(), GeneralDataProvider, hasDateNull: false, hasTimeNull: false);
                 }
             }
         }
 
         public void SetAnswer_DateTime(DateTime dateTime, bool isDateNull, bool isTimeNull)
         {
-            _responseAnswer.SetAnswer_DateTime(dateTime, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM(), _estData.GetGeneralDataProvider(), isDateNull, isTimeNull);
+            JsonAnswerUtils.SetAnswer_DateTime(dateTime, _responseAnswer, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM(), GeneralDataProvider, isDateNull, isTimeNull);
             // Runs before the refresh so the alert state is current when the form redraws.
             SetRequired(isDateNull, isTimeNull);
             FormHelper.RefreshFormAndSaveAfterAnswerChange(_parentGroup.GroupId, _parentGroup.InstanceId, Id);
@@ -52,17 +57,17 @@ namespace Ixrerio.Busi.CustomForms.Models
             }
         }
 
-        public DateType? DateType => _control.DateType;
+        public Jalterel.Core.Project.CustomForms.Json.Enums.DateType? DateType => _control.DateType;
 
         public bool ShowTimeEntry => DateType.HasValue && DateType.Value == Jalterel.Core.Project.CustomForms.Json.Enums.DateType.DateTime;
 
-        public DateTime? Answer => _responseAnswer.GetAnswer_DateTime(_control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM(), _estData.GetGeneralDataProvider());
+        public DateTime? Answer => JsonAnswerUtils.GetAnswer_DateTime(_responseAnswer, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM(), GeneralDataProvider);
 
         internal override void UpdateCalculatedResponse()
         {
             var result = ExpressionEvaluator.GetResultOfDateTimeExpression(_control.Expression, _expressionSources, FormHelper.LogicCultureInfo);
             // A null result clears both the date and the time.
-            _responseAnswer.SetAnswer_DateTime(result, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM(), _estData.GetGeneralDataProvider(), isDateNull: result == null, isTimeNull:result == null);
+            JsonAnswerUtils.SetAnswer_DateTime(result, _responseAnswer, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM(), GeneralDataProvider, hasDateNull: result == null, hasTimeNull:result == null);
         }
     }
 }

@@ -15,14 +15,14 @@ namespace Ixrerio.Busi.CustomForms.Models
 
         public double Answer
         {
-            get { return _responseAnswer.GetAnswer_Double(_control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM()); }
+            get { return JsonAnswerUtils.GetAnswer_Double(_responseAnswer, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM()); }
             set
             {
                 // Compares through CompareDoubles instead of ==, so a value within its tolerance
                 // does not cause a save and refresh.
                 if (!_responseAnswer.DoubleAnswer.HasValue || Jalterel.Core.Calculations.SysMath.CompareDoubles(_responseAnswer.DoubleAnswer.Value, value) != 0)
                 {
-                    _responseAnswer.SetAnswer_Double(value, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM());
+                    JsonAnswerUtils.SetAnswer_Double(value, _responseAnswer, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM());
                     // Entering any value clears the required alert, including zero.
                     RequiredAlertApplies = false;
                     FormHelper.RefreshFormAndSaveAfterAnswerChange(_parentGroup.GroupId, _parentGroup.InstanceId, Id);
@@ -32,7 +32,7 @@ namespace Ixrerio.Busi.CustomForms.Models
 
         internal override void UpdateCalculatedResponse()
         {
-            _responseAnswer.SetAnswer_Double(ExpressionEvaluator.GetResultOfDoubleExpression(_control.Expression, _expressionSources, FormHelper.LogicCultureInfo), _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM());
+            JsonAnswerUtils.SetAnswer_Double(ExpressionEvaluator.GetResultOfDoubleExpression(_control.Expression, _expressionSources, FormHelper.LogicCultureInfo), _responseAnswer, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM());
         }
     }
 }

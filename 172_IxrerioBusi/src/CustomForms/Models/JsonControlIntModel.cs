@@ -14,7 +14,7 @@ namespace Ixrerio.Busi.CustomForms.Models
 
         public int Answer
         {
-            get { return _responseAnswer.GetAnswer_Int(_control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM()); }
+            get { return JsonAnswerUtils.GetAnswer_Int(_responseAnswer, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM()); }
             set
             {
                 var x = _responseAnswer.IntAnswer;
@@ -22,7 +22,7 @@ namespace Ixrerio.Busi.CustomForms.Models
                 // still counts as a change and gets saved.
                 if (x != value)
                 {
-                    _responseAnswer.SetAnswer_Int(value, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM());
+                    JsonAnswerUtils.SetAnswer_Int(value, _responseAnswer, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM());
                     RequiredAlertApplies = false;
                     FormHelper.RefreshFormAndSaveAfterAnswerChange(_parentGroup.GroupId, _parentGroup.InstanceId, Id);
                 }
@@ -31,7 +31,7 @@ namespace Ixrerio.Busi.CustomForms.Models
 
         internal override void UpdateCalculatedResponse()
         {
-            _responseAnswer.SetAnswer_Int(ExpressionEvaluator.GetResultOfIntExpression(_control.Expression, _expressionSources, FormHelper.LogicCultureInfo), _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM());
+            JsonAnswerUtils.SetAnswer_Int(ExpressionEvaluator.GetResultOfIntExpression(_control.Expression, _expressionSources, FormHelper.LogicCultureInfo), _responseAnswer, _control, FormHelper.FormEstData, _estData.EstimateDoc.GetDOM());
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Ixrerio.Busi.CustomForms.Models
         /// <summary>
         /// For the system spinner
         /// </summary>
-        public SketchDimensionUnit SpinnerUnit => _isMetric ? SketchDimensionUnit.Centimeters : SketchDimensionUnit.imperialEighths;
+        public SketchDimensionUnit SpinnerUnit => _isMetric ? SketchDimensionUnit.Centimeters : SketchDimensionUnit.Inch;
         /// <summary>
         /// For the system spinner - the increment for pressing the increment/decrement buttons
         /// </summary>

@@ -115,7 +115,7 @@ namespace Ixrerio.Busi.CustomForms.Models
                     case ComponentType.AttachImage:
                         model = new JsonControlAttachmentsModel(cntrl, this, FormHelper, _estData);
                         break;
-                    case ComponentType.MultiSelection:
+                    case ComponentType.Checkbox:
                         model = new JsonControlMultiSelectionModel(cntrl, this, FormHelper, _estData);
                         break;
                     case ComponentType.Date:
