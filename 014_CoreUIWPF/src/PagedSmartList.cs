@@ -18,9 +18,7 @@ using System.Windows.Media;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.TreeView;
 using Telerik.Windows.DragDrop;
-using Telerik.Windows.DragDrop.Behaviors;
 using GridViewColumn = Telerik.Windows.Controls.GridViewColumn;
 using DragEventArgs = Telerik.Windows.DragDrop.DragEventArgs;
 

@@ -34,7 +34,7 @@ namespace Core.App.QualityAgent
 			BuildType.UtilityApplicationOverrideProduct(IniFile.GetBaseInstall(IniFile.GetBaseRegFilename()));
 			string errorMessage;
 			// Without valid application info the agent exits quietly; errorMessage is not shown.
-			if (!ApplicationData.SetApplicationInfo(ApplicationEnum.QUALITY_AGENT, ApplicationData.ComputerName, out errorMessage))
+			if (!ApplicationData.SetApplicationInfo(ApplicationEnum.QualityAgent, ApplicationData.ComputerName, out errorMessage))
 			{
 				return;
 			}

@@ -32,5 +32,12 @@ namespace Ixrerio.Interface.ITables
     // Named by 115, which no version of the enum held; added at the end, no number moved.
     AuthorityHavingJurisdiction,
     CommercialOnly,
+    // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+    Adjuster = 7,
+    ClaimRepManager = 8,
+    ContactInfo = 9,
+    Home = 10,
+    Ra = 11,
+    Xfr = 12
   }
 }

@@ -20,6 +20,15 @@ namespace Core.Busi
             ItemsEdited,
             // Named by 172 (Ixrerio.Busi's JalterelMessage) and 103's ToolsPresenter (a refresh of the whole list), which no version of the enum held; added at the end, no number moved.
             All,
+            // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+            Incremental = 7,
+            ProjectStatusChanged = 8,
+            UpdatedSelectionItem = 9,
+            // Named by 014 (Core.UI.WPF's PagedSmartList), which no version of the enum held; added at the end, no number moved.
+            TriggerAdd = 10,
+            TriggerUpdate = 11,
+            TriggerManual = 12,
+            TriggerRebindOnly = 13,
         }
 
         public RefreshPagedDataEventArgs(RefreshReason reason, IEnumerable<IPagedSmartListRow> rowCollection)

@@ -470,6 +470,15 @@ namespace Ixrerio.Busi.EDPL
         }
 
         /// <summary>
+        /// Used by the reprice (113): true when the estimate item is built the same way as the price
+        /// list item, that is its activities' assemblies and components match.
+        /// </summary>
+        public bool RepriceIsGenItemStructuralMatch([NotNull] TransferItemDoc estimateItem, TransferItemDoc priceListItem)
+        {
+            return estimateItem.Match(priceListItem, ItemFlags.Assemblies | ItemFlags.Components) == ItemFlags.MatchOK;
+        }
+
+        /// <summary>
         /// Returns false if any key field differs, or if the exception list (taxable-default price
         /// lists) or item list (others) differs from what the project holds.
         /// </summary>

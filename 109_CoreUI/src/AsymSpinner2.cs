@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Core.Sys.NumberFormats;
+using static Core.Sys.NumberFormats;
 
 namespace Core.UI
 {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Xceed.UI;
 using Core.Win32;
 using System.Runtime.InteropServices;
-using Core.Win32.Structures;
+using static Core.Win32.Structures;
 using Core.Data;
 using System.Drawing;
 using System.Drawing.Drawing2D;

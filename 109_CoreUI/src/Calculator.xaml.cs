@@ -184,7 +184,7 @@ namespace Core.UI
                    var text = varButtons[i].Name;
                    // A result that is not a double counts as 1, so that button stays enabled; only
                    // a double of zero or less, or an evaluation that throws, disables it.
-                   var result = Calculator_Operator.Calculate(text, _presenter.Handler);
+                   var result = Evaluator.Calculate(text, _presenter.Handler);
                     double value = 0;
                     if (result is double)
                     {

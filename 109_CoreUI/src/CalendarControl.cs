@@ -647,6 +647,8 @@ namespace Core.UI
 			this.SetDate(d);
 		}
 
+#if false // Needs Core.UI.Extended.Popup, a class of 028 (above this part) that the tree lacks; without it the
+		// calendar leaves resizing to its popup.
 		/// <summary>
 		/// 
 		/// </summary>
@@ -661,6 +663,7 @@ namespace Core.UI
 			}
 			base.WndProc (ref m);
 		}
+#endif
 
 		#endregion
 

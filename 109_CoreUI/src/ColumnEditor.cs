@@ -11,7 +11,7 @@ using Core.Data;
 using Core.Data.Res;
 using Core.Sys;
 using Core.Win32;
-using Core.Win32.Structures;
+using static Core.Win32.Structures;
 using static Core.Win32.User32;
 using static Core.Win32.Gdi32;
 

@@ -1,3 +1,4 @@
+#if false // No caller; its .xaml and the ComparisonType it switches on (SmartList, Text, Currency, ...) are not in the tree.
 using System;
 using System.Windows.Controls;
 using Core.Sys;
@@ -207,3 +208,4 @@ namespace Core.UI
 		}
 	}
 }
+#endif

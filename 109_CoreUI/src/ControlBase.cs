@@ -21,8 +21,26 @@ namespace Core.UI
     /// inside the panel, shows validation errors as tooltips and offers message box and dialog
     /// helpers.
     /// </summary>
-    public class ControlBase : UserControl
+    public class ControlBase : UserControl, INotifyPropertyChangedHandler
     {
+        /// <summary>
+        /// Raised by OnChange for the plain (non-dependency) properties of a panel that its own XAML
+        /// binds to (SmartFieldSearch, MaterialFolderBrowser).
+        /// </summary>
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public void OnChange([CanBeNull] string propertyName)
+        {
+            var handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+
+        public void OnChange<T>([CanBeNull] System.Linq.Expressions.Expression<Func<T>> propertyExpression)
+        {
+            INotifyPropertyChangedExtensions.OnChange(this, propertyExpression);
+        }
+
         private System.Windows.Forms.IWin32Window _win32Window;
 
         public ControlBase()
@@ -42,7 +60,7 @@ namespace Core.UI
 
             // Validation errors bubble up from child bindings, so one handler here covers every
             // input in the panel.
-            Validation.AddErrorHandler(this, ValidationEventHandler);
+            System.Windows.Controls.Validation.AddErrorHandler(this, ValidationEventHandler);
         }
 
         protected override AutomationPeer OnCreateAutomationPeer()

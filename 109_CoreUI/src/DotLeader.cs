@@ -50,7 +50,7 @@ namespace Core.UI
                 return lastSize;
             }
 
-            var line = new Line
+            var line = new System.Windows.Shapes.Line
             {
                 X1 = Math.Truncate(arrangeSize.Width),
                 X2 = 0,

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Core.Win32;
 using System.ComponentModel;
 using System.Drawing.Text;
-using Core.Win32.Structures;
+using static Core.Win32.Structures;
 
 namespace Core.UI
 {

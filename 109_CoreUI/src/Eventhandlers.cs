@@ -62,6 +62,7 @@ namespace Core.UI
 
 	#endregion
 
+#if false // A repeat of the delegate in NonOpeningComboBox.cs, which builds.
 	#region MouseDownOnComboBox Handler
 	/// <summary>
 	/// Takes no sender or arguments, so a subscriber cannot tell from the call which combo box was
@@ -69,6 +70,7 @@ namespace Core.UI
 	/// </summary>
 	public delegate void MouseDownOnComboBox();
 	#endregion
+#endif
 
 	#region Picklist Management Delegates
 
@@ -81,6 +83,11 @@ namespace Core.UI
 	public delegate void PicklistFinishResizeEventHandler(object visibleObject, EventArgs e);
 
 	public delegate void PicklistStartResizeEventHandler(object initiatingObject, EventArgs e);
+
+	// Raised by PicklistItem for its add/remove button, check box and combo box; Picklist handles them.
+	public delegate void AddRemoveClickedEventHandler(object sender, EventArgs e);
+	public delegate void CheckBoxCheckedChangedEventHandler(object sender, EventArgs e);
+	public delegate void ComboBoxSelectedIndexChangedEventHandler(object sender, EventArgs e);
 	#endregion
 	#endregion
 

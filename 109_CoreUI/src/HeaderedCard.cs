@@ -83,7 +83,7 @@ namespace Core.UI
             // Binds to this instance rather than the DataContext, so the header follows the Header
             // property whatever the data context is.
             header.SetBinding(Label.ContentProperty, new Binding(nameof(Header)) { Source = this});
-            var card = new Card()
+            var card = new MaterialDesignThemes.Wpf.Card()
                            {
                                Background = new SolidColorBrush(Colors.White),
                                HorizontalAlignment = HorizontalAlignment.Stretch,

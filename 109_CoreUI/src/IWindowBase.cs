@@ -2,7 +2,6 @@ using System;
 using Core.Sys;
 using System.Windows;
 using System.Windows.Controls;
-using Core.Sys.Windows;
 using Core.Sys.MVVM;
 
 namespace Core.UI

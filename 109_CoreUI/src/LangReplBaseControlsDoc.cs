@@ -1,4 +1,5 @@
 using Core.Sys;
+using Core.UI;
 using System.Collections;
 
 /// <summary>

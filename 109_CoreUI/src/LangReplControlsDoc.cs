@@ -1,5 +1,6 @@
 using System;
 using Core.Sys;
+using Core.UI;
 
 /// <summary>
 /// CONTROLS section. Entries are matched by name, and an unnamed entry is given a name built from

@@ -1,4 +1,5 @@
 using Core.Sys;
+using Core.UI;
 
 /// <summary>
 /// Root translation document, with lazily created Dialogs and Menus child sections.

@@ -7,12 +7,10 @@ using System.IO;
 using System.Windows.Forms;
 using ContentControl = System.Windows.Controls.ContentControl;
 using ItemsControl = System.Windows.Controls.ItemsControl;
-using DevExpress.XtraBars;
 using Core.Sys;
 using System.Windows;
 using System.Reflection;
 using Telerik.Windows.Controls;
-using Core.UI.TelerikExtensions;
 using System.Linq;
 using Telerik.Windows.Controls.GridView;
 using Core.Data;
@@ -448,7 +446,7 @@ namespace Core.UI {
         /// and which are walked during export. The two stay symmetric only if both use this method.
         /// </summary>
         private static bool IsRecursiveSystemControl(Control control) {
-            if (control is GroupBox || 
+            if (control is System.Windows.Forms.GroupBox || 
                 control is Panel || 
                 control is TabControl ||
                 control is SplitContainer ||
@@ -1037,7 +1035,7 @@ namespace Core.UI {
                     FillTabControlInfo(tabControlDoc, tabControl);
                 }
             }
-            else if (control is Label || control is GroupBox || control is Button || control is CheckBox || control is RadioButton) {
+            else if (control is Label || control is System.Windows.Forms.GroupBox || control is Button || control is CheckBox || control is RadioButton) {
                 AddControl(dialogDoc, control.Name, control.Text); 
             }
             else { 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Core.Win32;
-using Core.UI.Win32;
 using Core.Data.Res;
 using Core.Data;
 

@@ -269,7 +269,7 @@ namespace Core.UI
 			// finished.
 			_setFocusTimer.Start();	// NOTE: this is needed to set focus on right button
 
-			SetLocation(_presenter.HorizontalPosition, _presenter.VerticalPosition);
+			SetLocation((WindowHorizontalPositionEnum)_presenter.HorizontalPosition, (WindowVerticalPositionEnum)_presenter.VerticalPosition);
 		}
 
 		void _setFocusTimer_Tick(object sender, EventArgs e)

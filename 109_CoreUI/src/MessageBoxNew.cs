@@ -184,8 +184,8 @@ namespace Core.UI
             if( ApplicationData.Uninstalling == true)
             {
                 mbp.ShowInTaskBar = true;
-                mbp.HorizontalPosition = WindowHorizontalPositionEnum.Center;
-                mbp.VerticalPosition = WindowVerticalPositionEnum.Middle;
+                mbp.HorizontalPosition = Core.MP.Model.WindowHorizontalPositionEnum.Center;
+                mbp.VerticalPosition = Core.MP.Model.WindowVerticalPositionEnum.Middle;
             }
             // ShowDialog blocks until the window closes, so mbx.Result already holds the user's
             // choice on the next line.
@@ -229,8 +229,8 @@ namespace Core.UI
             if (ApplicationData.Uninstalling == true)
             {
                 mbp.ShowInTaskBar = true;
-                mbp.HorizontalPosition = WindowHorizontalPositionEnum.Center;
-                mbp.VerticalPosition = WindowVerticalPositionEnum.Middle;
+                mbp.HorizontalPosition = Core.MP.Model.WindowHorizontalPositionEnum.Center;
+                mbp.VerticalPosition = Core.MP.Model.WindowVerticalPositionEnum.Middle;
             }
             mbd.ShowDialog();
         }
@@ -343,6 +343,14 @@ namespace Core.UI
         {
             // Info boxes default to Button3.
             ShowMessage(closedEvent, owner, MessageType.Info, text, detail, caption, DefaultButton.Button3, showAgainText);
+        }
+
+        /// <summary>
+        /// Shows an info message box with a parent window and waits for it.
+        /// </summary>
+        public static Result Info(UIElement owner, string text)
+        {
+            return ShowMessage(owner, MessageType.Info, text, null, ApplicationData.GetApplicationForDisplay(), DefaultButton.Button3, null);
         }
 
         /// <summary>
@@ -476,6 +484,14 @@ namespace Core.UI
         }
 
         /// <summary>
+        /// Shows a warning message box with a parent window and waits for it.
+        /// </summary>
+        public static Result Warning(UIElement owner, string text)
+        {
+            return ShowMessage(owner, MessageType.Warning, text, null, RS.FENDANEX_WARNING(ApplicationData.GetApplicationForDisplay()), DefaultButton.Button3, null);
+        }
+
+        /// <summary>
         /// Shows a warning message box without a parent window
         /// </summary>
         /// <param name="text"> MB-message</param>
@@ -580,6 +596,16 @@ namespace Core.UI
             Log.WriteLog(LogLevel.Error, LogText);
             // Errors reuse the warning caption resource, not the plain application name.
             ShowMessage(closedEvent, owner, MessageType.Error, text, detail, RS.FENDANEX_WARNING(ApplicationData.GetApplicationForDisplay()), DefaultButton.Button3, showAgainText);
+        }
+
+        /// <summary>
+        /// Shows a serious error message box with a parent window and waits for it; logged like the other
+        /// SeriousError forms.
+        /// </summary>
+        public static Result SeriousError(UIElement owner, string text)
+        {
+            Log.WriteLog(LogLevel.Error, text ?? String.Empty);
+            return ShowMessage(owner, MessageType.Error, text, null, RS.FENDANEX_WARNING(ApplicationData.GetApplicationForDisplay()), DefaultButton.Button3, null);
         }
 
         /// <summary>

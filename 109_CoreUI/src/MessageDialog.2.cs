@@ -5,9 +5,7 @@ using System.Windows.Forms;
 using Telerik.Windows.Controls;
 using System.Windows.Controls;
 using Core.Sys;
-using Core.Sys.Constants;
-using Core.Sys.Text;
-using Core.Sys.Local;
+using static Core.Sys.Constants;
 
 namespace Core.UI {
 	internal delegate IntPtr IntPtrDelegate();

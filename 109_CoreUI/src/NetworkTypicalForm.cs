@@ -857,7 +857,7 @@ namespace Core.UI
 				// validation. An empty box becomes "" and is left for SimpleNetworkPathValidation
 				// to judge.
 				string dataPath = FormattedPath(_textBoxPath.Text);
-				if (!Paths.SimpleNetworkPathValidation(dataPath, ref reason))
+				if (!Paths.SimpleNetworkPathValidation(dataPath, out reason))
 					return false;
 
 				if (_radioButtonBoth.Checked)
@@ -1022,7 +1022,7 @@ namespace Core.UI
 					// Returns the first other version whose shared path resolves. The reason holds
 					// the last failure and is left set even when a later version succeeds.
 					if (Paths.GetConfigurationPaths(info.BaseRegistryKey,
-						ref corePath, ref xm8DataUnifiedPath, ref dataPath))
+						out corePath, out xm8DataUnifiedPath, out dataPath))
 					{
 						string commonPath;
 						string error;

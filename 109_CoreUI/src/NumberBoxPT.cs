@@ -68,7 +68,7 @@ namespace Core.UI
     /// </summary>
     protected override bool InValidRange(ref double val, bool rateIsInDecimalForm, bool allowedToModifyVal = false)
     {
-      if ( NumberBoxFormat.NONE == this.Format )
+      if ( Core.Sys.NumberBoxFormat.NONE == this.Format )
       {
         return base.InValidRange(ref val, rateIsInDecimalForm, allowedToModifyVal); // use system validation in NumberBoxWPF
       }

@@ -328,7 +328,7 @@ namespace Core.UI
 
 		public NumberFormatInfo NumFmt => Culture.NumberFormat;
 		// ReSharper disable once InconsistentNaming
-		public bool IsNeg => GetCurrentUIValue().IsNegative(); 
+		public bool IsNeg => SysMath.IsNegative(GetCurrentUIValue()); 
 
 		public bool IsReadOnly
         {

@@ -377,7 +377,7 @@ namespace Core.UI
                         {
                             double num = 0;
                             // Text that fails to parse is treated as 0.
-                            if (!SysConvert.StringToDouble(str, ref num))
+                            if (!SysConvert.StringToDouble(str, out num))
                                 num = 0;
                             // -1 means no measurement is set. GetHash skips a Default of -1, so an
                             // unset value stays unset after a round trip.

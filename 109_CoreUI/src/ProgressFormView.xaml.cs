@@ -3,10 +3,7 @@ using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using Core.MP.Presenter.Service;
 using Core.MP.Presenter.UI;
-using Core.MP.Presenter.UI.ProgressBaseModel;
-using Core.MP.UBA.UIModel.Results;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 

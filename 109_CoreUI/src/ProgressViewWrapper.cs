@@ -1,5 +1,4 @@
 using Core.MP.Presenter.UI;
-using Core.MP.UBA.UIModel.Results;
 using Core.Sys.MVVM;
 
 namespace Core.UI

@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using Core.MP.Presenter.UI;
-using DevExpress.Xpf.Core;
-using Jalterel.Core.ResourceStrings;
 using Core.Sys.Windows;
 using System.Windows.Threading;
 
@@ -46,7 +44,9 @@ namespace Core.UI
         {
             if (viewModel != null)
             {
+#if false // No IProgressFormViewModel has ValuesChanged, and nothing in the tree opens this view.
                 viewModel.ValuesChanged += this.ForceUIToUpdate;
+#endif
             }
             base.OnInitialize(viewModel);
         }
@@ -79,7 +79,9 @@ namespace Core.UI
         {
             if (_viewModel != null)
             {
+#if false // No IProgressFormViewModel has ValuesChanged, and nothing in the tree opens this view.
                 _viewModel.ValuesChanged -= this.ForceUIToUpdate;
+#endif
             }
 
             this.Close();

@@ -1,7 +1,6 @@
 using System.Windows;
 using Core.MP.Presenter.UI;
-using Core.Sys.Windows.MVVM;
-using DevExpress.Xpf.Core;
+using Core.Sys.MVVM;
 
 namespace Core.UI
 {

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Core.Sys;
 using Core.Win32;
-using Core.Win32.Structures;
+using static Core.Win32.Structures;
 
 namespace Core.UI
 {

@@ -52,7 +52,7 @@ namespace Core.UI
         private static UrlHelper GetApiUrl(ICoreState state, string command)
         {
             string key = GetKey(state);
-            string url = Urls.GetURL(UrlEnum.LTG, UrlPrefixEnum.Normal, state.InstanceProduct);
+            string url = Core.Data.Urls.GetURL(UrlEnum.LTG, UrlPrefixEnum.Normal, state.InstanceProduct);
             // Every API call carries a fresh key built from the current time and user code.
             UrlHelper urlHandler = new UrlHelper(UrlScheme.Https, url, "/api", new { k = key, v = 1, c = command });
             return urlHandler;
@@ -126,7 +126,7 @@ namespace Core.UI
 
         private static void ContinueLaunch()
         {
-            string baseUrl = Urls.GetURL(UrlEnum.LTG, UrlPrefixEnum.Normal, _coreState.InstanceProduct);
+            string baseUrl = Core.Data.Urls.GetURL(UrlEnum.LTG, UrlPrefixEnum.Normal, _coreState.InstanceProduct);
             UrlHelper urlHelper = new UrlHelper(UrlScheme.Https, baseUrl);
 
             if (_coreState.CompanyType == CompanyTypeEnum.Education)

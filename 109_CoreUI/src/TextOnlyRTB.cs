@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using Control = System.Windows.Forms.Control;
 using RichTextBox = System.Windows.Forms.RichTextBox;
 using Core.Win32;
-using Core.Win32.Structures;
+using static Core.Win32.Structures;
 using Core.Sys;
 
 namespace Core.UI

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 using System.Web;
-using DevExpress.XtraBars;
-using DevExpress.XtraBars.Alerter;
 using Core.Sys;
 using Core.Data;
 using Core.Data.Res;
@@ -487,7 +485,7 @@ namespace Core.UI
 			string error;
 
 			if( ini.Load( out error ) &&
-				ini.GetValue( "System Settings", "Web Services URL", ref url, ref error ) )
+				ini.GetValue( "System Settings", "Web Services URL", ref url, out error ) )
 			{
 				return true;
 			}
@@ -634,7 +632,7 @@ namespace Core.UI
 			if( !string.IsNullOrEmpty( error ) )
 			{
 				error = Regex.Replace(error, @"\\n", "\n");
-				MessageBox.Show( this, error );
+				System.Windows.Forms.MessageBox.Show( this, error );
 			}
 			else
 			{
@@ -792,7 +790,7 @@ namespace Core.UI
 	/// </summary>
 	/// <remarks>This is necessary because the Web Browser control allows default actions
 	/// to occur when the mouse is clicked, such as navigating between pages.</remarks>
-	public class WebBrowserEx : WebBrowser
+	public class WebBrowserEx : System.Windows.Forms.WebBrowser
 	{
 		private const int WM_MOUSEACTIVATE = 0x0021;
 		private const int WM_LBUTTONDOWN = 0x0201;
@@ -834,6 +832,7 @@ namespace Core.UI
 			_control = control;
 		}
 
+#if false // Xceed.Grid is not in the build and these have no caller.
 		public void AddToDataCells( Xceed.Grid.DataRow dataRow )
 		{
 			Xceed.Grid.Collections.CellList cellList = dataRow.Cells;
@@ -859,6 +858,7 @@ namespace Core.UI
 			}
 		}
 
+#endif
 		public void MouseLeave( object sender, EventArgs e )
 		{
 			// Clears every tooltip on the control, so leaving any cell removes the text set by the

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Core.Data.Res;
 using Core.Sys;
-using Telerik.Windows.Controls.Primitives;
 
 namespace Core.UI {
     /// <summary>

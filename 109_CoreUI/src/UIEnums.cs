@@ -37,6 +37,9 @@ namespace Core.UI {
 		Center,
 		RightOfCenter,
 		Right,
+		// Named by MessageBoxDialog for the members next to the centre.
+		LeftCenter = LeftOfCenter,
+		RightCenter = RightOfCenter,
 	}
 
 	public enum WindowVerticalPositionEnum {
@@ -45,6 +48,9 @@ namespace Core.UI {
 		Center,
 		BelowCenter,
 		Bottom,
+		// Named by MessageBoxDialog for the members next to the centre.
+		TopCenter = AboveCenter,
+		BottomCenter = BelowCenter,
 	}
 
 	/// <summary>

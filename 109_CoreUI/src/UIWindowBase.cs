@@ -16,7 +16,7 @@ using Core.Data;
 using Core.Sys;
 using Core.Sys.Drawing;
 using Core.Win32;
-using Core.Win32.Structures;
+using static Core.Win32.Structures;
 using WindowsPresentationCursors = System.Windows.Input.Cursors;
 using WindowsPresentationPoint = System.Windows.Point;
 using WindowsPresentationRect = System.Windows.Rect;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using Core.Common.CollectionUtils;
 using Core.Sys;
 
 namespace Core.UI

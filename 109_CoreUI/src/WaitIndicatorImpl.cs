@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Core.Data;
 using Core.Win32;
-using Core.Sys.WaitIndicator;
+using static Core.Sys.WaitIndicator;
 
 namespace Core.UI
 {

@@ -7,7 +7,7 @@ using System.Windows.Threading;
 using Core.MP.Model;
 using Core.Sys;
 using Core.Sys.MVVM;
-using Core.Win32.Structures;
+using static Core.Win32.Structures;
 
 namespace Core.UI
 {
@@ -178,6 +178,29 @@ namespace Core.UI
         protected virtual void OnInitialize(P presenter)
         {
 
+        }
+
+        /// <summary>
+        /// Binds the window to its presenter: hooks every presenter event that OnClosed unhooks,
+        /// then lets the subclass set itself up in OnInitialize.
+        /// </summary>
+        public void Initialize(P presenter)
+        {
+            _presenter = presenter;
+            _presenter.EventShowHelp += RunShowHelp;
+            _presenter.EventCloseWindow += Close;
+
+            _presenter.Warning += Alert;
+            _presenter.YesNoQuestion += ShowYesNo;
+            _presenter.YesNoQuestionWithDefaultButtonSelected += ShowYesNoWithDefaultButtonSelected;
+            _presenter.YesNoQuestionWithShowAgainText += ShowYesNoWithShowAgain;
+            _presenter.ShowErrorEvent += ShowError;
+            _presenter.ShowInfoWithNoParentEvent += ShowInfoWithNoParent;
+            _presenter.YesNoQuestionEvent += AskYesNoQuestion;
+            _presenter.ShowSaveAsDialogEvent += ShowSaveAsDialog;
+
+            PresenterInitialized = true;
+            OnInitialize(presenter);
         }
 
         /// <summary>

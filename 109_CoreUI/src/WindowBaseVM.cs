@@ -127,7 +127,7 @@ namespace Core.UI
 
 		private void SendWarning([NotNull] string obj, [NotNull] Action onComplete)
 		{
-			MessageBoxNew.Warning(this, obj, string.Empty);
+			MessageBoxNew.Warning(this, obj, string.Empty, (r, m) => onComplete());
 		}
 
 		private void AskYesNoQuestion([NotNull] string message, [NotNull] Action<bool> onquestionanswered)

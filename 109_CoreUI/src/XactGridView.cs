@@ -2,12 +2,9 @@ using Core.Data;
 using Core.MP.ViewModel;
 using Core.Sys;
 using Core.Sys.Drawing;
-using Core.UI.ViewModels;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.TreeView;
 using Telerik.Windows.DragDrop;
-using Telerik.Windows.DragDrop.Behaviors;
 using Core.Data.Res;
 
 using System;
@@ -346,7 +343,7 @@ namespace Core.UI
 
         public void LoadLayout(ColumnsDoc columns)
         {
-            foreach (var parameter in columns)
+            foreach (ColumnDoc parameter in columns)
             {
                 // This decodes GetLayout's encoding: IsAutoWidth with Width 0 is Auto, IsAutoWidth
                 // with any other width is Star, and otherwise the width is in pixels. ColNum

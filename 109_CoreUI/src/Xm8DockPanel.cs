@@ -25,7 +25,17 @@ namespace Core.UI
             skin.AutoHideStripSkin = GetAutoHideStripSkin();
             skin.DockPaneStripSkin = GetDockPaneStripSkin();
 
-            this.Skin = skin;
+            // DockPanelSuite 3 reads the skin from the panel's theme (DockPanel.Skin is read-only there).
+            this.Theme = new SkinTheme(skin);
+        }
+
+        /// <summary>A theme that only carries the skin built by SetSkin.</summary>
+        private sealed class SkinTheme : ThemeBase
+        {
+            public SkinTheme(DockPanelSkin skin)
+            {
+                Skin = skin;
+            }
         }
 
         /// <summary>

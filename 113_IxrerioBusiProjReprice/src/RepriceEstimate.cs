@@ -229,11 +229,11 @@ namespace Ixrerio.Busi.ProjReprice
         CurrentEDPL.GetTransferCatDoc(sumItem.Cat, transferCatDoc);
 
         if (transferCatDoc.IsContents
-            || (!transferCatDoc.MiscCovTypeEmpty && transferCatDoc.MiscCovType == CovBaseType.Building))
+            || (!transferCatDoc.MiscCovTypeEmpty && transferCatDoc.MiscCovType == CovBaseType.Contents))
         {
-          // For contents items, or miscellaneous items with building coverage, a differing
-          // description is only acted on for Regular or MIL sources; other sources are left alone.
-          if (sumItem.Source != SearchResultItem.SourceEnum.Regular 
+          // For contents items, or miscellaneous items with contents coverage, a differing
+          // description is only acted on for regular (Undefined) or MIL sources; other sources are left alone.
+          if (sumItem.Source != SearchResultItem.SourceEnum.Undefined 
             && !sumItem.IsFromMIL)
 
             return true;
@@ -298,7 +298,7 @@ namespace Ixrerio.Busi.ProjReprice
       pricelistTransferItem = TransferItemDoc.Create();
       // The estimate transfer item is always filled, even when the price list lookup fails,
       // because callers still read its category.
-      estimateTransferItem.GetFromSum(CurrentEstData, sumItem.ID, null, SumItem.UseDataFlags);
+      estimateTransferItem.GetFromSum(CurrentEstData, sumItem.ID, null, ItemFlags.SumFill);
       
       ItemDoc itemDoc;
       // The item must exist on the price list and also carry the summary item's activity;
@@ -318,11 +318,7 @@ namespace Ixrerio.Busi.ProjReprice
         // DontUsePLUPW = false, in priceList the uploadwt would overide those of components
       pricelistTransferItem.GetFromPLAsUsedInEstimate(CurrentEstData.Xm8State, CurrentEstData, _priceList,
                                                       0, sumItem.Cat, sumItem.Sel,
-                                                      sumItem.Act, ItemFlags.UseLabor |
-                                                                   ItemFlags.UseInstallation |
-                                                                   ItemFlags.UseSubcontractor |
-                                                                   ItemFlags.UseMaterial |
-                                                                   ItemFlags.JobFactorMode);
+                                                      sumItem.Act, ItemFlags.PLItem);
       // The estimate item takes its definition graphic from the price list item.
       estimateTransferItem.DefinitionGraphic = pricelistTransferItem.DefinitionGraphic;
       return true;
@@ -336,7 +332,7 @@ namespace Ixrerio.Busi.ProjReprice
     )
     {
       estimateTransferItem = TransferItemDoc.Create();
-      estimateTransferItem.GetFromSum(CurrentEstData, sumItem, null, SumItem.UseDataFlags);
+      estimateTransferItem.GetFromSum(CurrentEstData, sumItem, null, ItemFlags.SumFill);
       // A MIL item whose vendor ID is -1 has no price list counterpart.
       if (estimateTransferItem.IsFromMIL &&
         estimateTransferItem.SearchResultItem.VendorID == new decimal(-1))
@@ -349,7 +345,7 @@ namespace Ixrerio.Busi.ProjReprice
       if (
         pricelistTransferItem.GetFromMIL(CurrentEstData.Xm8State, CurrentEstData, 0,
                                          estimateTransferItem.SearchResultItem) !=
-        ErrorStatus.NoError
+        ErrorStatus.Success
         || !ItemContainsActivityMIL(estimateTransferItem, sumItem.Act)
         ) // no item with such an activity will be found
       {
@@ -365,7 +361,7 @@ namespace Ixrerio.Busi.ProjReprice
                                                       out TransferItemDoc pricelistTransferItem)
     {
       estimateTransferItem = TransferItemDoc.Create();
-      estimateTransferItem.GetFromSum(CurrentEstData, sumItem, null, SumItem.UseDataFlags);
+      estimateTransferItem.GetFromSum(CurrentEstData, sumItem, null, ItemFlags.SumFill);
 
       Ixrerio.Data.PLDoc.ComponentDoc componentDoc;
       try
@@ -387,9 +383,9 @@ namespace Ixrerio.Busi.ProjReprice
       }
       pricelistTransferItem = TransferItemDoc.Create();
       if (pricelistTransferItem.GetFromComponent(CurrentEstData.Xm8State, CurrentEstData, _priceList, 0, componentDoc,
-                                             ItemFlags.ShowResults | ItemFlags.LeaveActivityZero,
+                                             ItemFlags.LinFill,
                                              CurrentEstData.IsTAM)
-            != ErrorStatus.NoError)
+            != ErrorStatus.Success)
       {
         pricelistTransferItem = null;
         return false;
@@ -446,7 +442,7 @@ namespace Ixrerio.Busi.ProjReprice
     /// </summary>
     public static void GetBscHours(EstData estData, RepriceBscsDoc bscs, bool repriced, out double hours, out double total)
     {
-      if (estData.Prm.LaborCostModel != LCMChoice.Bsc)
+      if (estData.Prm.LaborCostModel != LCMChoice.BSC)
       {
         hours = 0;
         total = 0;
@@ -487,7 +483,7 @@ namespace Ixrerio.Busi.ProjReprice
           RepriceBscDoc bscDoc = null;
           // Components are matched by code to record their rate after the reprice; codes not
           // recorded before are ignored.
-          if (bscs.Get(bsc.Code, ref bscDoc))
+          if (bscs.Get(bsc.Code, out bscDoc))
           {
             bscDoc.RateAfter = rate;
           }
@@ -605,7 +601,7 @@ namespace Ixrerio.Busi.ProjReprice
       ProjectUtils.CalculateAndSetGrandTotalAmounts(CurrentEstData, true);
 
       // The audit entry records how many items were actually repriced.
-      CurrentEDPL.ED.ProjectAuditTrail(AuditType.PricelistRepriced, _repriceProj.Items.Count.ToString(), "", "", "");
+      CurrentEDPL.ED.ProjectAuditTrail(AuditType.Reprice, _repriceProj.Items.Count.ToString(), "", "", "");
     }
 
     /// <summary>
@@ -626,7 +622,7 @@ namespace Ixrerio.Busi.ProjReprice
       // Update prm so the projecent equals new pl member variable
       PrmDoc prmDoc = estData.Prm;
       prmDoc.PriceList = plCode;
-      prmDoc.PriceListModified = new XWDateTime(true, SaveFormat.PersistenceFile);
+      prmDoc.PriceListModified = new XWDateTime(true, SaveFormat.DateTime);
 
       // ReSharper disable SuggestUseVarKeywordEvident
       JurisdictionsDoc jurisdictions = _priceList.PLDoc.Jurisdictions;
@@ -666,7 +662,7 @@ namespace Ixrerio.Busi.ProjReprice
       edpl.SetTaxesFromPL(edpl.PL, true);
 
       // We only give an audit trail if the pricelists aren't the same and we are actually doing a reprice
-      estData.ProjectAuditTrailFromTo(AuditType.PricelistCodeChanged, prevPLCode, plCode, "", "", "");
+      estData.ProjectAuditTrailFromTo(AuditType.Pl, prevPLCode, plCode, "", "", "");
 
         // Check if the checkpoint pricelist also needs to be switched
         // ReSharper disable AssignNullToNotNullAttribute
@@ -689,8 +685,8 @@ namespace Ixrerio.Busi.ProjReprice
         TransferItemDoc estimateTransferItem = record.sTr;
 
         // No reason to reprice Bldg or Allow items
-        if (estimateTransferItem.CoverageBaseType != CovBaseType.Building
-            || estimateTransferItem.Source == SearchResultItem.SourceEnum.Regular
+        if (estimateTransferItem.CoverageBaseType != CovBaseType.Contents
+            || estimateTransferItem.Source == SearchResultItem.SourceEnum.Undefined
             || estimateTransferItem.Source == SearchResultItem.SourceEnum.ItemContents
             || estimateTransferItem.Source == SearchResultItem.SourceEnum.Manual
             || estimateTransferItem.Source == SearchResultItem.SourceEnum.ItemShop)

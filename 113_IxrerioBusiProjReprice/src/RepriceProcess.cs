@@ -95,7 +95,7 @@ namespace Ixrerio.Busi.ProjReprice
 			else
 			{
 				Ixrerio.Data.PLDoc.PLDoc plDoc = null;
-				if (!EstData.Xm8Tables.PriceList.SelectDoc(plCode, ref plDoc, ref reason)) return false;
+				if (!EstData.Xm8Tables.PriceList.SelectDoc(plCode, out plDoc, out reason)) return false;
 
 				_priceList = new PriceList(plDoc);
 			}
@@ -192,7 +192,7 @@ namespace Ixrerio.Busi.ProjReprice
 			// NO REPRICE OF OTHER PROJECTS WE HAVE NO ACCESS TO
 			if (sumItemDoc.Source == SearchResultItem.SourceEnum.VCDProject) return true;
 			// NO REPRICE OF GQUOTE ITEMS
-			if(sumItemDoc.Source == SearchResultItem.SourceEnum.GQuote) return true;
+			if(sumItemDoc.Source == SearchResultItem.SourceEnum.GeneralQuoteItems) return true;
 
 			// BASED ON ASL THERE BETTER BE A TARGET PRICE LIST RECORD
 			if (sumItemDoc.IsFromMIL)
@@ -260,10 +260,10 @@ namespace Ixrerio.Busi.ProjReprice
 			{
 				TransferCategoryDoc cat = new TransferCategoryDoc();
 				EdPL.GetTransferCatDoc(sumItemDoc.Cat, cat);
-				// A contents item, or one with a misc coverage type of Ctype, whose description
+				// A contents item, or one with a misc coverage type of Contents, whose description
 				// differs is skipped unless it came from a favorite or from MIL.
 				if (cat.IsContents || (
-					!cat.MiscCovTypeEmpty && cat.MiscCovType == CovBaseType.Ctype))
+					!cat.MiscCovTypeEmpty && cat.MiscCovType == CovBaseType.Contents))
 				{
 					if (sumItemDoc.Source != SearchResultItem.SourceEnum.Favorite && !sumItemDoc.IsFromMIL)
 						return true;
@@ -497,9 +497,9 @@ namespace Ixrerio.Busi.ProjReprice
 
 			// LOCK NEW PL CODE
 			string[] lockPathS;
-			EstData.Xm8Tables.PriceList.Lock(plCode, LockTypeEnum.Share, null, out lockPathS);
+			EstData.Xm8Tables.PriceList.Lock(plCode, LockTypeEnum.Shared, null, out lockPathS);
 			prm.PriceList = plCode;
-			prm.PriceListModified = new XWDateTime(true, SaveFormat.Xml);
+			prm.PriceListModified = new XWDateTime(true, SaveFormat.DateTime);
 
 			JurisdictionsDoc jurisdictionsDoc = _priceList.PLDoc.Jurisdictions;
 
@@ -545,7 +545,7 @@ namespace Ixrerio.Busi.ProjReprice
 			EdPL.SetTaxesFromPL(EdPL.PL,true);
 			
 			// AUDIT THIS CHANGE...
-			EstData.ProjectAuditTrailFromTo(AuditType.PriceListChnaged,oldPlCode,plCode,"","","");
+			EstData.ProjectAuditTrailFromTo(AuditType.Pl,oldPlCode,plCode,"","","");
 
 			// SET CHECK POINT PL
 			if (EDPL.EDPL.SetCheckpointPLtoPL(EstData.Xm8State, EstData, _priceList.PLDoc.PLInfo.FendanexPricing))
@@ -575,7 +575,7 @@ namespace Ixrerio.Busi.ProjReprice
 				TransferItemDoc sTr = rec.sTr;
 
 				// INCLUDE ON REPORTING ANY MISC COVERAGE TYPE ITEMS
-				if (sTr.CoverageBaseType != CovBaseType.Ctype || //  MISC COV TYPE ITEMS ALWAYS GET REPORTED...
+				if (sTr.CoverageBaseType != CovBaseType.Contents || //  MISC COV TYPE ITEMS ALWAYS GET REPORTED...
 					sTr.Source == SearchResultItem.SourceEnum.Favorite || // UNLESS IS A FAV (USER FORGOT TO PUT PL ASL	
 					sTr.Source == SearchResultItem.SourceEnum.Desc ||     // SAME
 					sTr.Source == SearchResultItem.SourceEnum.UPC || // or UPC
@@ -647,7 +647,7 @@ namespace Ixrerio.Busi.ProjReprice
 			plTr = TransferItemDoc.Create();
 
 			// BUILD THE ESTIMATE ITEM FROM THE SUMMARY
-			sTr.GetFromSum(EstData, sumItem.ID, null, ItemFlags.GetItemFromPLUseMin | ItemFlags.FromES | ItemFlags.IncludeUPC);
+			sTr.GetFromSum(EstData, sumItem.ID, null, ItemFlags.SumFill);
 
 
 			// BUILD THE PRICELIST ITEM FROM THE SUMMARY
@@ -663,13 +663,7 @@ namespace Ixrerio.Busi.ProjReprice
 	
 				plTr.GetFromPLAsUsedInEstimate(EstData.Xm8State, EstData, _priceList, 
 					0,sumItem.Cat,sumItem.Sel,sumItem.Act,               
-					ItemFlags.AugmentAndOverridePLPricingWithEstPricing | 
-					ItemFlags.IncludeUPC | 
-					ItemFlags.SumInfo |
-					ItemFlags.LocationGroupInfo | 
-					ItemFlags.MSNInfo | 
-					ItemFlags.PricedOnCategory |
-					ItemFlags.GetItemParts);
+					ItemFlags.PLItem);
 
 			// USE ESIMATE GRAPHIC VIA SUMMARY OVER WHAT WAS IN THE PRICELIST
 			// WE MUST USE THE SUMMARY'S GRAPHIC
@@ -680,7 +674,7 @@ namespace Ixrerio.Busi.ProjReprice
         private bool SetupTrItemFromSummaryRecordMIL(SumItemDoc sumItem, out TransferItemDoc sTr, out TransferItemDoc mlTr)
         {
             sTr = TransferItemDoc.Create();
-            sTr.GetFromSum(EstData, sumItem, null, ItemFlags.GetItemFromPLUseMin | ItemFlags.FromES | ItemFlags.IncludeUPC);
+            sTr.GetFromSum(EstData, sumItem, null, ItemFlags.SumFill);
 
             //Don't do anthing if the item is already priced to a BUILD.
             if (sTr.IsFromMIL && sTr.SearchResultItem.VendorID == -1)
@@ -702,7 +696,7 @@ namespace Ixrerio.Busi.ProjReprice
         private bool SetupTrItemFromSummaryRecordComponent(SumItemDoc sumItem, out TransferItemDoc sTr, out TransferItemDoc compTr)
         {
             sTr = TransferItemDoc.Create();
-            sTr.GetFromSum(_rprParams.EdPL.ED, sumItem, null, ItemFlags.GetItemFromPLUseMin | ItemFlags.FromES | ItemFlags.IncludeUPC);
+            sTr.GetFromSum(_rprParams.EdPL.ED, sumItem, null, ItemFlags.SumFill);
 
 			ComponentDoc compDoc;
 			// Any failure while reaching the first activity's first assembly component, such as an
@@ -725,9 +719,7 @@ namespace Ixrerio.Busi.ProjReprice
 
 			compTr = TransferItemDoc.Create();
 			if(compTr.GetFromComponent(_rprParams.EdPL.ED.Xm8State,
-				EstData,_priceList,0,compDoc,ItemFlags.AugmentAndOverridePLPricingWithEstPricing | 
-						ItemFlags.LocationGroupInfo |  ItemFlags.SumInfo | ItemFlags.IncludeUPC | 
-						ItemFlags.MSNInfo,EstData.IsTAM) != ErrorStatus.Success)
+				EstData,_priceList,0,compDoc,ItemFlags.LinFill,EstData.IsTAM) != ErrorStatus.Success)
 			{
 				compTr = null;
 				return false;

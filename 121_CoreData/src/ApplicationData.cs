@@ -20,6 +20,12 @@ namespace Core.Data
     /// </summary>
     public class ApplicationData
     {
+        /// <summary>
+        /// True when UI automation peers are switched off (Core.Sys.Registry's DisableUIAutomation setting);
+        /// Core.UI's controls and windows then create none.
+        /// </summary>
+        public static bool DisableUIAutomation { get { return Core.Sys.Registry.DisableUIAutomation; } }
+
         #region Fields
 
         private static string _osUser;
@@ -70,7 +76,9 @@ namespace Core.Data
         {
             Unknown = 0,
             Yes = 1,
-            No = 2
+            No = 2,
+            // Named by 109 (Core.UI) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+            None = Unknown,
         }
 
         public static PatcherUISubStepEnum ServicePackingSubStep

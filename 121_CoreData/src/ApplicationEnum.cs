@@ -102,5 +102,14 @@ namespace Core.Data
         XMEplus,
         XMEstimatePlus,
         Jalterel_R1,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        All = 456,
+        EagleClaims = 457,
+        Estimating = 458,
+        Ixrerio = 459,
+        PC = 460,
+        PCVoice = 461,
+        Scope = 462,
+        XACTCONTACT = 463
     }
 }

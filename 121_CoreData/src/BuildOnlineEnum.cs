@@ -19,6 +19,9 @@ namespace Core.Data
         ApInternet,
         // Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
         Contents,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        Connect = 9,
+        Fendanex = 10
     }
 
     /// <summary>
@@ -86,5 +89,20 @@ namespace Core.Data
         QA = 47,
         // Named by 044 (Core.App.QualityAgent), which no version of the enum held; added at the end, no number moved.
         PANELLOGIC = 48,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        AnyProduct = 49,
+        ProductionBuildsVariant = 50,
+        QuarovelEagleClaims = 51,
+        QuarovelWorkSheet = 52,
+        Utility = 53,
+        // Named by 109 (Core.UI), which no version of the enum held; added at the end, no number moved.
+        Rx = 54,
+        xr1 = 55,
+        ixrerio = 56,
+        RMD = 57,
+        XtractRebate = 58,
+        XE = 59,
+        XA = 60,
+        IXRERIO_UK = 61,
     }
 }

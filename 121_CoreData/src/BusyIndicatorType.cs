@@ -13,6 +13,10 @@ namespace Core.Data
         Adding,
         Deleting,
         GeneratingReport,
-        Empty
+        Empty,
+        // Named by 109 (Core.UI) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+        None = Empty,
+        // Named by 014 (Core.UI.WPF) for a member this enum holds under another name (the busy indicator's default, loading text); added at the end as the same number, no number moved.
+        Standard = Loading,
     }
 }

@@ -20,7 +20,13 @@ namespace Core.Data
             Level,
             Roof,
             Floor,
-            Stair
+            Stair,
+            // Named by 109 (Core.UI) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+            ROOM = Room,
+            LEVEL = Level,
+            ROOFING = Roof,
+            FLOORING = Floor,
+            STAIR = Stair,
         };
 
         public class VarButton

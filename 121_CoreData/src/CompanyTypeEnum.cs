@@ -64,5 +64,14 @@ namespace Core.Data
 		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
 		Standalone = 418,
 		Calvonor = 419,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        ClaimVision = 420,
+        EC = 421,
+        GaltavexTx = 422,
+        Home = 423,
+        Investigator = 424,
+        Office = 425,
+        // Named by 109 (Core.UI), which no version of the enum held; added at the end, no number moved.
+        Education = 426,
 	}
 }

@@ -14,5 +14,8 @@ namespace Core.Data
         LessThan,
         // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
         Ignore,
+        // Named by 109 (Core.UI), which no version of the enum held; added at the end, no number moved.
+        NotEqualTo = 8,
+        EqualTo = Equals,
     }
 }

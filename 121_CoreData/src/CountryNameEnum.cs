@@ -23,6 +23,11 @@ namespace Core.Data
     public enum CountryProductType
     {
         USACAN,
-        Global
+        Global,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        DLPro = 2,
+        ENGLISH = 3,
+        Jalterel = 4,
+        LordeVex = 5
     }
 }

@@ -10,6 +10,8 @@ namespace Core.Data
         /// </summary>
         InProgress,
         Succeeded,
-        Failed
+        Failed,
+        // Named by 109 (Core.UI) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+        Running = InProgress,
     }
 }

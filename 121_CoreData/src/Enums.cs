@@ -161,6 +161,11 @@ namespace Core.Data
 		ProfitEstPlus,
 		// Named by 044 (Core.App.QualityAgent: the QA report receiver), which no version of the enum held; added at the end, no number moved.
 		SPIDER,
+		// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+		Onlineservices = 58,
+		// Named by 109 (Core.UI), which no version of the enum held; added at the end, no number moved.
+		LTG = 59,
+		Collector = 60,
 	}
 
 	/// <summary>
@@ -168,7 +173,9 @@ namespace Core.Data
 	/// value has to carry one already if the caller needs it. The trailing comma is legal C# and
 	/// changes no value: None is 0, HTTP is 1 and HTTPS is 2.
 	/// </summary>
-	public enum UrlPrefixEnum { None, HTTP, HTTPS, };
+	public enum UrlPrefixEnum { None, HTTP, HTTPS,
+		// Named by 109 (Core.UI) for a member this enum holds under another name; added at the end as the same number, no number moved.
+		Normal = None, };
 
 	/// <summary>
 	/// The delegate is called when a web item is selected in the main menu page or the login

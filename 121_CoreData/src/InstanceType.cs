@@ -22,5 +22,7 @@ namespace Core.Data {
         TTrainerOnlineSandBox = 12,
         // Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
         System = 13,
+        // Named by 109 (Core.UI), which no version of the enum held; added at the end, no number moved.
+        DLL = 14,
 	}
 }

@@ -493,7 +493,10 @@ namespace Core.Data
 			Yellow,
 			Purple,
 			Brown,
-			Red
+			Red,
+			// Named by 109 (Core.UI) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+			Violet = Purple,
+			NoColor = None,
 		};
 
 		// XCEL-5914 and FC#5575 - This class is used in all products to get the

@@ -46,5 +46,8 @@ namespace Core.Data
         OtherDev                  = 1 << 27,
         CommercialEasyDesignerCos = 1 << 28,
         CommercialPast            = 1 << 29,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        CompanyCore               = 1 << 30,
+        System                    = 1 << 31
     }
 }

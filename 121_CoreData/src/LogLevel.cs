@@ -12,5 +12,8 @@ namespace Core.Data
         // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
         Debug,
         None,
+        // Named by 109 (Core.UI) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+        Msg = Message,
+        Info = Message,
     };
 }

@@ -99,5 +99,20 @@ namespace Core.Data
         /// Count equals the number of layouts above it (21), so new layouts go before it.
         /// </summary>
         Count,
+        // Named by 109 (Core.UI: ColumnEditor's older mask table), which no version of the enum held; added at the end, no number moved (Literal marks a literal position).
+        Literal = -1,
+        PositiveNumericOnly = 22,
+        VisibleDecimalSeparator = 23,
+        NumericOptionalSign = 24,
+        PositiveNumericOnlyOptionalSign = 25,
+        AlphaUpCase = 26,
+        AlphaLowCase = 27,
+        NumericOptionalSignAndDecimal = 28,
+        PositiveNumericOnlyOptionalDecimal = 29,
+        HexUpCase = 30,
+        HexLowCase = 31,
+        Octal = 32,
+        Phone = 33,
+        IPAddress = 34,
     }
 }

@@ -41,6 +41,11 @@ namespace Core.Data
     public const String MASK_CHARS = "naAtTuUxXcCsShHoWmfg";
 
     /// <summary>
+    /// MASK_CHARS under the name Core.UI (109)'s ColumnEditor reads it by.
+    /// </summary>
+    public const String NormalMaskCharacters = MASK_CHARS;
+
+    /// <summary>
     /// A mask character after this escape is taken literally, as "\\x" in the phone mask with
     /// extension shows.
     /// </summary>

@@ -38,5 +38,7 @@ namespace Core.Data
         
         // Custom mask specified by user via preferences
         Custom,
+        // Named by 109 (Core.UI) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+        None = Default,
     }
 }

@@ -47,5 +47,9 @@ namespace Core.Data
         NotUpdateProfileFiles,
         // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
         Lockdown,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        FORCE_UI = 36,
+        Overwrite = 37,
+        X = 38
     };
 }

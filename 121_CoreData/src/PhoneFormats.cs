@@ -9,6 +9,10 @@ namespace Core.Data
         /// These values are stored, so renumbering them would break saved data.
         /// </summary>
         NorthAmerica = 0,
-        FreeForm = 1
+        FreeForm = 1,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        unknown = 2,
+        // Named by 109 (Core.UI), which no version of the enum held; added at the end, no number moved.
+        Null = 3,
     };
 }

@@ -19,5 +19,13 @@ namespace Core.Data
         CompletedQREstimateRequest,
         MFNEstimateRequest,
         PropertyMeasurements,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        AddLowPitchedRoof = 9,
+        CurrentEstimateRequest = 10,
+        CurrentValuationRequest = 11,
+        FlexAnalysis = 12,
+        LanneraItemsUpdate = 13,
+        PrivateEstimateRequest = 14,
+        ReplaceLowPitchedRoof = 15
     }
 }

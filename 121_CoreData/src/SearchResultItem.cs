@@ -122,6 +122,19 @@ namespace Core.Data
             PCAReorderedGenericItems,
             PCA_ModifiedItemsFromAutomatchPage,
             WEB,
+            // Named by 113 (Ixrerio.Busi.ProjReprice), which no version of the enum held; added at the end, no number moved.
+            ItemBscApplies,
+            ItemBsc,
+            ItemNBN,
+            ItemContents,
+            Manual,
+            ItemShop,
+            Permit,
+            VCDProject,
+            Favorite,
+            Desc,
+            UPC,
+            ManualLabor,
         }
 
         /// <summary>

@@ -17,5 +17,8 @@ namespace Core.Data
         ConnectionRequired = -1004,
         // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
         Uninstall = -1005,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        Automatic = -1006,
+        RunningDataUpdate = -1007
     }
 }

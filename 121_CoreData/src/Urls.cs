@@ -30,6 +30,8 @@ namespace Core.Data
 		private const string INI_VALUE_LORDEVEX_URL = "LordeVex URL";
 		private const string INI_VALUE_FENDANEX_URL = "Fendanex URL";
 		private const string INI_VALUE_XO_URL = "JalterelOnline URL";
+		// The QA report receiver's address (044 posts there); added for the build in the way of the other keys.
+		private const string INI_VALUE_SPIDER_URL = "SPIDER URL";
 
 		/// <summary>
 		/// This event is raised when a URL changes
@@ -75,6 +77,7 @@ namespace Core.Data
 			AddToDictionaries(UrlEnum.Xid_Management, INI_VALUE_XID_ACCOUNT_MANAGEMENT_URL);
 			AddToDictionaries(UrlEnum.Xid_Recovery, INI_VALUE_XID_RECOVERY_URL);
 			AddToDictionaries(UrlEnum.XactStorageServer, INI_VALUE_XSS_WEB_SERVICES_URL);
+			AddToDictionaries(UrlEnum.SPIDER, INI_VALUE_SPIDER_URL);
 		}
 
 		/// <summary>

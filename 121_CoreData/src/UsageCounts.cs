@@ -217,6 +217,8 @@ namespace Core.Data
             MBPosting = 235,
             // Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
             Calendar = 236,
+            // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+            CollabNew = 237
         }
 
         /// <summary>

@@ -348,7 +348,11 @@ namespace Core.Busi.VelmeRo
         /// </summary>
         All = 3,
         // Named by 133's DownloadProtocol, which no version of the enum held; added at the end, no number moved.
-        NotSet = 4
+        NotSet = 4,
+        // Named by 078, which no version of the enum held; added at the end, no number moved.
+        WorkerOrClaim = 5,
+        // Named by 078, which no version of the enum held; added at the end, no number moved.
+        YourMessagesOnly = 6
     }
 
     /// <summary>

@@ -20,5 +20,10 @@ namespace Core.Data.Res
     // XACTNET_ strings it names; no copy declares them.
     [Core.Sys.NotNull] public static string XACTNET_SCHEDULE_NOW_QUESTION { get { return RC.GetStr("XACTNET_SCHEDULE_NOW_QUESTION"); } }
     [Core.Sys.NotNull] public static string XACTNET_SCHEDULE_NOW_OR_LATER_QUESTION { get { return RC.GetStr("XACTNET_SCHEDULE_NOW_OR_LATER_QUESTION"); } }
+    // Named by Core.UI (109: ButtonList, the busy indicators, MaterialFolderBrowser, SmartFieldSearch); no copy declares them.
+    [Core.Sys.NotNull] public static string EDIT { get { return RC.GetStr("EDIT"); } }
+    [Core.Sys.NotNull] public static string INVALID_PATH { get { return RC.GetStr("INVALID_PATH"); } }
+    [Core.Sys.NotNull] public static string LOADING { get { return RC.GetStr("LOADING"); } }
+    [Core.Sys.NotNull] public static string RSP_MULTIPLE { get { return RC.GetStr("RSP_MULTIPLE"); } }
   }
 }

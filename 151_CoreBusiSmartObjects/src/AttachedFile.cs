@@ -137,6 +137,13 @@ namespace Core.Busi.SmartObjects
          return _smObjFileRec.File == null || _smObjFileRec.File.Length == 0;
       }
 
+      // Named by 078 (Ixrerio.Busi.DataTransfer) and other callers without an argument; they load the bytes as
+      // documents, so the contents come decrypted.
+      public byte[] GetContent()
+      {
+         return GetContent(true);
+      }
+
       /// <summary>
       /// Gets the contents of the current file.
       /// </summary>

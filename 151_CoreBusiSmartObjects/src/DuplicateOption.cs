@@ -28,6 +28,8 @@ namespace Core.Busi.SmartObjects
 		/// <summary>
 		/// The mask.
 		/// </summary>
-		Mask = 0x300
+		Mask = 0x300,
+		// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+		None = 0x1
 	}
 }

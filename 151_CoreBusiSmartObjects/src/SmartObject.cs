@@ -13,7 +13,9 @@ namespace Core.Busi.SmartObjects
 {
     public enum DirectoryType { Download, Inbox, Pending, AltaBex, Outbox, Auto, Feedback, Collect, Admin, QuickReq,
         // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
-        ServerOnly, WorkTransfer }
+        ServerOnly, WorkTransfer,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        Unknown }
     public class SmartObject
     {
         public SmartObject() { _smObjRec.Type = SmartObjectTypeEnum.Unknown; }

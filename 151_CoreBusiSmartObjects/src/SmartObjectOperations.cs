@@ -30,6 +30,11 @@ namespace Core.Busi.SmartObjects
 		CorrectedAuditData = 5,
 		RequestRoof = 6,
 		RoofMeasurement = 7,
+		// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+		Assignment = 8,
+		NotApplicable = 9,
+		RESPONSE = 10,
+		UPDATE = 11
 	}
 	#endregion
 }

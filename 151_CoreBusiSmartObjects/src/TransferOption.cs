@@ -20,6 +20,11 @@ namespace Core.Busi.SmartObjects
 		/// <summary>
 		/// The mask.
 		/// </summary>
-		Mask = 0x30
+		Mask = 0x30,
+		// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+		DataSmartObject = 0x1,
+		OutboxZipTransactionKeepFilter = 0x2,
+		StampTransaction = 0x4,
+		Version4to5UpdatePacks = 0x8
 	}
 }

@@ -27,5 +27,25 @@ namespace Core.Win32
 		[return: MarshalAs(UnmanagedType.Bool)]
 		public static extern bool GetDiskFreeSpaceEx(string lpDirectoryName, out ulong lpFreeBytesAvailableToCaller,
 			out ulong lpTotalNumberOfBytes, out ulong lpTotalNumberOfFreeBytes);
+
+		// Written for the build from its caller (044's ErrorReport: total and available physical memory).
+		/// <summary>The MEMORYSTATUSEX structure GlobalMemoryStatusEx fills (a class, so it is passed by reference).</summary>
+		[StructLayout(LayoutKind.Sequential)]
+		public class MEMORYSTATUSEX
+		{
+			public uint Length = (uint)Marshal.SizeOf(typeof(MEMORYSTATUSEX));
+			public uint MemoryLoad;
+			public ulong TotalPhys;
+			public ulong AvailPhys;
+			public ulong TotalPageFile;
+			public ulong AvailPageFile;
+			public ulong TotalVirtual;
+			public ulong AvailVirtual;
+			public ulong AvailExtendedVirtual;
+		}
+
+		[DllImport("kernel32.dll", SetLastError = true)]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		public static extern bool GlobalMemoryStatusEx([In, Out] MEMORYSTATUSEX lpBuffer);
 	}
 }

@@ -5,13 +5,13 @@ namespace Core.Win32
 	/// <summary>
 	/// Structures passed to the Win32 PInvokes.
 	/// </summary>
-	public class Structures 
+	public partial class Structures 
 	{
 		/// <summary>
 		/// The Win32 RECT layout: four ints, left, top, right, bottom.
 		/// </summary>
 		[StructLayout(LayoutKind.Sequential)]
-		public struct RECT
+		public partial struct RECT
 		{
 			public int left;
 			public int top;

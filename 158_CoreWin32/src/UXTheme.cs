@@ -6,7 +6,7 @@ namespace Core.Win32
 	/// <summary>
 	/// List of PInvokes relating to UXTheme DLL.
 	/// </summary>
-	public static class UXTheme 
+	public static partial class UXTheme 
 	{    
 		/// <summary>
 		/// Determines if the underlying operating system contains uxTheme.dll
@@ -120,6 +120,11 @@ namespace Core.Win32
 			DNS_HOT					= 2,
 			DNS_PRESSED				= 3,
 			DNS_DISABLED			= 4,
+			// Named by 109_CoreUI, which no version of the enum held; added at the end, no number moved.
+			DOWNNORMAL = DNS_NORMAL,
+			DOWNHOT = DNS_HOT,
+			DOWNPRESSED = DNS_PRESSED,
+			DOWNDISABLED = DNS_DISABLED,
 		}; 
 
 		public enum DropDownButtonStates
@@ -154,6 +159,12 @@ namespace Core.Win32
 			PBS_PRESSED				= 3,
 			PBS_DISABLED			= 4,
 			PBS_DEFAULTED			= 5,
+			// Named by 109_CoreUI, which no version of the enum held; added at the end, no number moved.
+			Normal = PBS_NORMAL,
+			Hot = PBS_HOT,
+			Pressed = PBS_PRESSED,
+			Disabled = PBS_DISABLED,
+			Defaulted = PBS_DEFAULTED,
 		}; 
 
 		public enum ScrollbarParts
@@ -175,6 +186,11 @@ namespace Core.Win32
 			UPS_HOT					= 2,
 			UPS_PRESSED				= 3,
 			UPS_DISABLED			= 4,
+			// Named by 109_CoreUI, which no version of the enum held; added at the end, no number moved.
+			UPNORMAL = UPS_NORMAL,
+			UPHOT = UPS_HOT,
+			UPPRESSED = UPS_PRESSED,
+			UPDISABLED = UPS_DISABLED,
 		}; 
 	} // class UXTheme
 } // namespace

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace Core.Win32
 {
-	public static class User32
+	public static partial class User32
 	{
 		[DllImport("user32.dll", CharSet = CharSet.Unicode, EntryPoint = "FindWindowW")]
 		public static extern IntPtr FindWindow(string lpClassName, string lpWindowName);

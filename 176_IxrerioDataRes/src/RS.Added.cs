@@ -110,5 +110,34 @@ namespace Ixrerio.Data.Res
 		public static string COV_SL_ALREADY_USED([NotNull] object arg0) { return RC.GetStr("COV_SL_ALREADY_USED", arg0); }
 		[NotNull]
 		public static string COV_IN_USE([NotNull] object arg0) { return RC.GetStr("COV_IN_USE", arg0); }
+
+		// Named by Ixrerio.Busi.DataTransfer (078: smart-object handling, ECS import coverage notes, contact lists),
+		// which no version of RS held; looked up like the others (those taking arguments in the form of the others).
+		[NotNull]
+		public static string CONTACT_SL_AGENCIES { get { return RC.GetStr("CONTACT_SL_AGENCIES"); } }
+		[NotNull]
+		public static string COULD_NOT_ADD_TO_MESSAGE_TABLE { get { return RC.GetStr("COULD_NOT_ADD_TO_MESSAGE_TABLE"); } }
+		[NotNull]
+		public static string COULD_NOT_CLOSE_PROJECT([NotNull] object arg0) { return RC.GetStr("COULD_NOT_CLOSE_PROJECT", arg0); }
+		[NotNull]
+		public static string COULD_NOT_FIND_PROJECT_XACTNET([NotNull] object arg0) { return RC.GetStr("COULD_NOT_FIND_PROJECT_XACTNET", arg0); }
+		[NotNull]
+		public static string COULD_NOT_FIND_PROJECT_XACTNET_OPR([NotNull] object arg0, [NotNull] object arg1) { return RC.GetStr("COULD_NOT_FIND_PROJECT_XACTNET_OPR", arg0, arg1); }
+		[NotNull]
+		public static string COULD_NOT_GET_FROM_SMART_OBJECT_TABLE { get { return RC.GetStr("COULD_NOT_GET_FROM_SMART_OBJECT_TABLE"); } }
+		[NotNull]
+		public static string COULD_NOT_LOCK_COLLABORATE_PROJECT([NotNull] object arg0) { return RC.GetStr("COULD_NOT_LOCK_COLLABORATE_PROJECT", arg0); }
+		[NotNull]
+		public static string COV_INFO_BEGIN_COVERAGE_INFO { get { return RC.GetStr("COV_INFO_BEGIN_COVERAGE_INFO"); } }
+		[NotNull]
+		public static string COV_INFO_COVERAGE([NotNull] object arg0, [NotNull] object arg1, [NotNull] object arg2, [NotNull] object arg3) { return RC.GetStr("COV_INFO_COVERAGE", arg0, arg1, arg2, arg3); }
+		[NotNull]
+		public static string COV_INFO_DEDUCTIBLE([NotNull] object arg0, [NotNull] object arg1) { return RC.GetStr("COV_INFO_DEDUCTIBLE", arg0, arg1); }
+		[NotNull]
+		public static string COV_INFO_END_COVERAGE_INFO { get { return RC.GetStr("COV_INFO_END_COVERAGE_INFO"); } }
+		[NotNull]
+		public static string COV_INFO_LIMIT([NotNull] object arg0, [NotNull] object arg1) { return RC.GetStr("COV_INFO_LIMIT", arg0, arg1); }
+		[NotNull]
+		public static string ESTIMATE_PROFILE_NOT_INSTALLED([NotNull] object arg0) { return RC.GetStr("ESTIMATE_PROFILE_NOT_INSTALLED", arg0); }
 	}
 }

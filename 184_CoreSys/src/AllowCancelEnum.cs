@@ -16,6 +16,12 @@ namespace Core.Sys
 		/// <summary>
 		/// Inherite the status from theparent
 		/// </summary>
-		Inherited
+		Inherited,
+		// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+		AllowCancelAfterXSeconds = 3,
+		Indeterminate = 4,
+		// Named by 109 (Core.UI) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+		True = Yes,
+		NoDecision = Inherited,
 	} // AllowCancelEnum
 }

@@ -57,6 +57,13 @@ namespace Core.Sys
 		}
 
 		/// <summary>
+		/// A menu item with an action and the parameter passed to it, with no automation ID (Core.UI.WPF's PagedSmartList).
+		/// </summary>
+		public ContextMenuController(string name, string header, System.Action<object> onCommand, object menuCommandParameter) : this(name, header, onCommand, menuCommandParameter, null)
+		{
+		}
+
+		/// <summary>
 		/// Defines a general menu item with an action and parameter to execute when onClicked.
 		/// </summary>
 		/// <param name="name">Identifier for the menu.</param>

@@ -38,5 +38,7 @@ namespace Core.Sys
         Italy = 25,
         Japan = 26,
         Russia = 27,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        CN = 28
     }
 }

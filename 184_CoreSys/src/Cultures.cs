@@ -11,6 +11,18 @@ namespace Core.Sys
 	/// </summary>
 	public static class Cultures
 	{
+		// The culture names that Core.UI (109)'s LanguageReplacer picks the LANG_UI files by.
+		public const string en_US = "en-US";
+		public const string en_GB = "en-GB";
+		public const string en_IE = "en-IE";
+		public const string en_NZ = "en-NZ";
+		public const string en_AU = "en-AU";
+		public const string es_ES = "es-ES";
+		public const string fr_FR = "fr-FR";
+		public const string nl_NL = "nl-NL";
+		public const string de_DE = "de-DE";
+		public const string pt_BR = "pt-BR";
+
 		private static CultureInfo _startUpCulture;
 		public static bool IsEnglishUS { get { return SysLang.IsEnglishUS(Current); } }
 		private static Jalterel.Core.Pricelist.Busi.ICurrentCultureInfo _info;

@@ -20,5 +20,7 @@ namespace Core.Sys
         /// The Advanced Encryption Standard.  
         /// </summary>
         AES,
+        // Named by 109 (Core.UI: TemplateGallery's login key) for the encryption the code uses by default (AES); added at the end as the same number, no number moved.
+        Default = AES,
     }
 }

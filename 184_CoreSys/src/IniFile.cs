@@ -4,7 +4,7 @@ using System.IO;
 
 namespace Core.Sys
 {
-	public class IniFile
+	public partial class IniFile
 	{
 		/// <summary>
 		/// Name of the implicit section that holds keys appearing before any header. Input is split

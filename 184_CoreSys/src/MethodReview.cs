@@ -43,6 +43,8 @@ namespace Core.Sys
 		SPResp = 0x00010000,
 		AlgorithmOK = 0x00020000,
 		TR2332 = 0x00040000,
+		// Named by 192, which no version of the enum held; added at the end, no number moved.
+		Attention = 0x00080000,
 	}
 	// ReSharper restore InconsistentNaming
 }

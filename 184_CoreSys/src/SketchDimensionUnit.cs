@@ -76,6 +76,11 @@ namespace Core.Sys
 		/// <summary>
 		/// Feet and fractional inches
 		/// </summary>
-		ArchitecturalTrueFeetFractionalInches
+		ArchitecturalTrueFeetFractionalInches,
+		// Named by 109 (Core.UI), which no version of the enum held; added at the end, no number moved.
+		HundredFeet = 14,
+		Document = 15,
+		Custom = 16,
+		Centimeter = Centimeters,
 	}
 }

@@ -19,7 +19,12 @@ namespace Core.Sys
 			Messages,
 			InnerItems,
 			Valid,
-			Invalid
+			Invalid,
+			// Named by 109 (Core.UI), which no version of the enum held; added at the end, no number moved.
+			Group = 8,
+			Class = 9,
+			IsValid = Valid,
+			InValid = Invalid,
 		}
 
 		public const int BASE_TEXT_BOX_HEIGHT = 15;

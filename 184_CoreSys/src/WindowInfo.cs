@@ -10,7 +10,11 @@ namespace Core.Sys {
 		public enum WindowInfoState {
 			Maximized,
 			Minimized,
-			Normal
+			Normal,
+			// Named by 109 (Core.UI) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+			WindowMaximized = Maximized,
+			WindowMinimized = Minimized,
+			WindowNormal = Normal,
 		}
 		/// <summary>
 		/// Stays null with the (rect, state) constructor when rect is null, and SetWindowInfo would

@@ -29,5 +29,9 @@ namespace Ixrerio.Data.ProjDoc
 	{
 		Generic		= 0,
 		Remodeler	= 1,
+		// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+		External = 2,
+		Project = 3,
+		XACTNET = 4
 	}
 }

@@ -149,5 +149,9 @@ namespace Ixrerio.Data.ProjDoc
 		VendorExchange = 1026,
 		NoneWithDate = 1027,
 		CONTENTS_SCOPE_IMPORT = 1028,
+		// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+		ExportContents = 1029,
+		ExportContentsCancel = 1030,
+		ExportContentsReturned = 1031
 	}
 }

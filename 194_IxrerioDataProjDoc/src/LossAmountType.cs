@@ -8,6 +8,8 @@ namespace Ixrerio.Data.ProjDoc
 		Policy = 0,
 		Reserved = 1,
 		Loss = 2,
-		ProbableIncurred = 3
+		ProbableIncurred = 3,
+		// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+		LossPayment = 4
     }
 }

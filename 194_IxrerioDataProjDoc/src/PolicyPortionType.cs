@@ -12,6 +12,8 @@ namespace Ixrerio.Data.ProjDoc
 		Contents,
 		Use,
 		Stock,
-		Other
+		Other,
+		// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+		OtherP = 5
     }
 }

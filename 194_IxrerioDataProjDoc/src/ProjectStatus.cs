@@ -50,5 +50,17 @@ namespace Ixrerio.Data.ProjDoc
 		XactTouchPaymentApproved = 44,
 		XactTouchPaymentDenied = 45,
 		waitingAssignment = 46,
+		// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+		Archived = 47,
+		ClosedWork = 48,
+		Historical = 49,
+		JobCompletedPendingRecon = 50,
+		LabelsPrinted = 51,
+		NeedInventorySheet = 52,
+		Open = 53,
+		Received = 54,
+		Worksheet = 55,
+		XACTNET_READY = 56,
+		d_AssignmentCenter_Transmitted = 57
     }
 }

@@ -29,5 +29,10 @@ namespace Ixrerio.Data.ProjDoc
 		Commercial = 16,
 		Mortgage = 17,
 		USDAFSAFederal = 18,
+		// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+		EventLog = 19,
+		ProjEstimate = 20,
+		ProjXmate = 21,
+		Summary = 22
 	}
 }

@@ -8,6 +8,8 @@ namespace Jalterel.Core.Pricelist
         Structural = 0,
         OtherStructures = 1,            
         Contents = 2,
-        PlaceHolder = 3
+        PlaceHolder = 3,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        Coverage = 4
     }
 }

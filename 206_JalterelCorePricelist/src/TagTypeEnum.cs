@@ -14,6 +14,8 @@ namespace Jalterel.Core.Pricelist
         Contact,
         Number,
         Resource,
-        PickList
+        PickList,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        BOOLEAN = 8
     }
 }

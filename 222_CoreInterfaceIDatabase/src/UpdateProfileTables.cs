@@ -8,5 +8,9 @@ namespace Core.Interface.IDatabase
 		Yes,
 		No,
 		Only,
+		// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+		Global = 3,
+		Normal = 4,
+		Profile = 5
     }
 }

@@ -54,7 +54,9 @@ namespace Core.Interface.ITables
         DisplayName = 9,
         ClaimNumber = 10,
         InsuredName = 11,
-        FileNumber = 12
+        FileNumber = 12,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        ComplexColumn = 13
     }
 
     /// <summary>
@@ -476,6 +478,8 @@ namespace Core.Interface.ITables
         XactMenu = 404,
         XactNote = 405,
         Xda = 406,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        Note = 407
     }
     #endregion //ISmartObject related...
     #region ISmartUpdate related...
@@ -496,6 +500,11 @@ namespace Core.Interface.ITables
         EnumUpdate = 5,
         // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
         ServicePack = 6,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        Available = 7,
+        CrApPack = 8,
+        CurrentVersionPack = 9,
+        RevisionUpdate = 10
     }
     #endregion //ISmartUpdate related...
     #region IInventory related...
@@ -514,6 +523,8 @@ namespace Core.Interface.ITables
         Us = 2,
         Client = 3,
         XML = 4,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        ProgramExchange = 5
     }
 
     /// <summary>
@@ -544,6 +555,12 @@ namespace Core.Interface.ITables
         PartiallyInstalled,
         Processing,
         Queued,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        InInbox = 17,
+        InOutbox = 18,
+        InUse = 19,
+        NotInUse = 20,
+        Processed = 21
     }
     #endregion //IInventory related...
     #region IUser related...
@@ -656,7 +673,9 @@ namespace Core.Interface.ITables
         RelationshipType = 8,
         Units = 9,
         InitializedProfiles = 10,
-        ResourceClass = 11
+        ResourceClass = 11,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        UnitDescriptions = 12
     }
     /// <summary>
     /// ListsAddResults - List status when you attempt to add a value.
@@ -768,6 +787,17 @@ namespace Core.Interface.ITables
         VersionID = 61,
         // Named by 172 (Ixrerio.Busi: the help address template of the aerial image service), which no version of the enum held; added at the end, no number moved.
         EstPlusHelpURL = 62,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        ECSUrl = 63,
+        ECSUrlItems = 64,
+        ICSCarrierDiscounts = 65,
+        MSR_OLD_COM_PROVIDERS = 66,
+        MSR_PROVIDERS = 67,
+        ProcedureTemplate = 68,
+        ProjectMgmtProjectDurationTypeList = 69,
+        TaskList = 70,
+        TimelineInstanceSchedule = 71,
+        WS_HOME = 72
     }
     #endregion //IInstanceData
 
@@ -804,6 +834,9 @@ namespace Core.Interface.ITables
         // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
         AgreedSubLimit = 19,
         EQSubLimit = 20,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        ImportList = 21,
+        PriceNoteReplaceCodes = 22
     }
     #endregion //ISpecialtyLists specific...
 
@@ -827,6 +860,26 @@ namespace Core.Interface.ITables
         SAVE = 6,
         // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
         NonMFN_DB1 = 7,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        Any = 8,
+        DeleteLock = 9,
+        Editing = 10,
+        ExcludeProject = 11,
+        ExportWriteToDb = 12,
+        ForCurrentUser = 13,
+        IgnoreExclusive = 14,
+        IihImport = 15,
+        LockInUse = 16,
+        Locked = 17,
+        LookForUsersWhoHaveItOpen = 18,
+        PL = 19,
+        ProtectedRead = 20,
+        Reg = 21,
+        ThisSessionEdit = 22,
+        Unknown = 23,
+        Url = 24,
+        User = 25,
+        Write = 26
     }
     #endregion //Locking
 

@@ -25,7 +25,9 @@ Type = 8 /* using a type filter */,
 /// <summary>
 /// All is 255, not just the sum of the defined flags (15), so it also covers bits not defined here.
 /// </summary>
-All = 255 /* all filters there */
+All = 255 /* all filters there */,
+// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+External = 0x100
 }
 
 
@@ -49,6 +51,12 @@ public interface
 /// </summary>
 string
    Identity
+{get ;}
+
+// Named by 078 (Ixrerio.Busi.DataTransfer: XfrUtils compares two estimate tables' FullIdentity), as the other
+// version of this interface (222) has it; Core.Db.Database's Table has it (database identity and table name).
+string
+   FullIdentity
 {get ;}
 
 /// <summary>

@@ -98,5 +98,10 @@ namespace Core.Interface.ITables
         // Named by 133 (Core.Busi.VelmeRo), which no version of the enum held; added at the end, no number moved.
         SharedPricelistPortion = 81,
         TotalMobileAltaBexLicenses = 82,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        CollairePriceLists = 83,
+        MobileSyncGlobalData = 84,
+        RequestIni = 85,
+        SharedPricelist = 86
     }
 }

@@ -9,6 +9,13 @@ namespace Core.Sys {
         Date,
         DateTime,
         TimeZone,
-        English
+        English,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        ExportExternal = 4,
+        ISO8601_NoMsec = 5,
+        LongWithMilliSeconds = 6,
+        PathAndProfileOnly = 7,
+        Utc = 8,
+        Xm8Interface = 9
     }
 }

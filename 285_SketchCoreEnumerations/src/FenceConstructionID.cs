@@ -15,6 +15,11 @@ namespace Sketch.CoreEnumerations
     [SketchResID("YES_CHAINLINK")]
 		WC_CHAINLINK,
     // Named by Sketch.Interface (287); no version of the enum held it.
-    VinylFence
+    VinylFence,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    [SketchResID("NONE")]
+    SingleLine,
+    [SketchResID("NONE")]
+    SimpleDimensions
     };
   }

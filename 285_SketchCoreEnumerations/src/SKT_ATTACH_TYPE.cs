@@ -12,6 +12,11 @@ namespace Sketch.CoreEnumerations
       APTYPE_AREA,
       APTYPE_BLOCK,
       APTYPE_SHAPE,
-      APTYPE_SQUARES
+      APTYPE_SQUARES,
+      // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+      // AutoPlacementBase places items of these kinds as sectors on the ceiling, a wall surface or the floor.
+      SKT_CEILINGATTCH,
+      SKT_WALLSURFATTCH,
+      SKT_FLOORATTCH
     };
   }

@@ -64,7 +64,13 @@ namespace Sketch.CoreEnumerations
     Parallel,
     Room,
     First,
-    AllRooms
+    AllRooms,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    ftPATIO,
+    ftBALCONY,
+    Sector,
+    Chute,
+    Tray
   }
 
   public enum SktBalusterOptions
@@ -85,7 +91,9 @@ namespace Sketch.CoreEnumerations
     /// </summary>
     Proposed, 
     Existing,
-    None
+    None,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    Structural
   };
 
   public enum TakeOff

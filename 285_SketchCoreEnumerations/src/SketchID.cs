@@ -28,6 +28,9 @@ namespace Sketch.CoreEnumerations
     /// <summary>
     /// Only None is named; other face IDs are cast from integers.
     /// </summary>
-    None = 0
+    None = 0,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    // All faces (View.VarObject's shared face when none is named); -1, so no face ID counted up from 1 meets it.
+    All = -1
     }
   }

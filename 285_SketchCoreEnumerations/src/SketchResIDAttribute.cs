@@ -59,4 +59,14 @@ namespace Sketch.CoreEnumerations
 
     }
 
+  /// <summary>
+  /// The extension form Sketch.Busi calls (value.GetSketchResID()); it reads the same attribute.
+  /// </summary>
+  public static class SketchResIDExtensions
+    {
+    public static string GetSketchResID(this Enum e)
+      {
+      return SketchResIDAttribute.GetSketchResID(e);
+      }
+    }
   }

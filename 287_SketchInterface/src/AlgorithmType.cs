@@ -35,6 +35,22 @@ namespace Sketch.Interface
         /// </summary>
         All,
         // Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
-        PLPerimeter
+        PLPerimeter,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        // ItemDepr turns the old item algorithm numbers (2..10) and calc-only numbers (1..5) into these.
+        PER_AREA,
+        PER_CEILING_SKIN,
+        PER_WALL_SKIN,
+        PER_100SF_FLOORING,
+        PER_1000SF_FLOORING,
+        PER_LENGTH,
+        COUNT,
+        SQUARES,
+        PER_FACE_AREA,
+        CALC_ONLY_POINT,
+        CALC_ONLY_LINE,
+        CALC_ONLY_AREA,
+        CALC_ONLY_SHAPE,
+        FROM_PLOPPING_SHAPE
     }
 }

@@ -14,6 +14,11 @@ namespace Sketch.Interface
         public const string FRAMING_MID_2x4_CODE = "2x4";
         public const string FRAMING_MID_2x6_CODE = "2x6";
 
+        // The persist names of the none and auto entries of the SKDD option lists (as the price
+        // list writes them); named by Sketch.Busi.
+        public const string NONE_OPTION = "NONE_OPTION";
+        public const string AUTO_OPTION = "AUTO_OPTION";
+
         public const double OC_SPACING_INCHES_12 = 12;
         public const double OC_SPACING_INCHES_16 = 16;
 		public const double OC_SPACING_INCHES_19_2 = 19.2d;

@@ -818,5 +818,9 @@ namespace Sketch.Interface
         /// reach 60535 would give two names the same value with no compiler error.
         /// </summary>
         SKE_MAX = 60535,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        DEFAULT_OBJECTS_FLOOR_DRAIN,
+        DEFAULT_OBJECTS_PORTO_POT,
+        DEFAULT_OBJECTS_BATHTUB,
     }
 }

@@ -9,6 +9,15 @@ namespace Sketch.Interface
     /// </summary>
     public static class RoofFramingEnums
     {
+        // The roof joist type flags FrameRoof sets and tests (one bit each, tested in the order
+        // subfascia, ridge, rake, common, else jack). Named by Sketch.Busi; their values are
+        // assigned here, the tree holds them nowhere.
+        public const int ROOF_JOISTTYPEFLAG_COMMON = 0x01;
+        public const int ROOF_JOISTTYPEFLAG_JACK = 0x02;
+        public const int ROOF_JOISTTYPEFLAG_RAKE = 0x04;
+        public const int ROOF_JOISTTYPEFLAG_RIDGE = 0x08;
+        public const int ROOF_JOISTTYPEFLAG_SUBFACIA = 0x10;
+
         /// <summary>
         /// A new array is built on every call. The non-global list includes FRAMINGID_BEAM_6 but
         /// the global list does not, so entries from BEAM_6 onward sit one index apart between the

@@ -13,6 +13,9 @@ namespace Sketch.Interface
         Dropdown,
         Numeric,
         Age,
-        Text
+        Text,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        UnlimitedNumeric,
+        Title
     }
 }

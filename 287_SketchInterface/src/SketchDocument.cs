@@ -45,7 +45,14 @@ namespace Sketch.Interface
         [UiName("SKT_DS_HALF_LOUVER")]
         SKT_DS_HALF_LOUVER = 4,
         [System.ComponentModel.Browsable(false)]
-        Count = 5
+        Count = 5,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [System.ComponentModel.Browsable(false)]
+        STANDARD,
+        [System.ComponentModel.Browsable(false)]
+        COTTAGE,
+        [System.ComponentModel.Browsable(false)]
+        QUEEN_ANNE
     };
 
     /// <summary>

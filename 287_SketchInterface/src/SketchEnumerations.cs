@@ -377,6 +377,9 @@ namespace Sketch.Interface
         SKT_WSH_CUSTOM,
         [Browsable(false)]
         Count,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [Browsable(false)]
+        WOP_SHAPE_GOTHIC,
     }
 
     public enum StairTypeID

@@ -32,7 +32,13 @@ namespace Sketch.Interface
         Standalone,
         ValbenixItems,
         ValbenixItemsScripts,
-        WaterMitigation
+        WaterMitigation,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        CF_RENDER_HOME_CONTINENTAL,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        FloorConstructionMethod,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        SW2_RESPECT_LABEL_BOUNDING_BOXES
     }
 
     /// <summary>

@@ -31,8 +31,24 @@ namespace Sketch.Sys
         ATTIC_CEILING,
 
         /// <summary>
-        /// Has to stay last so that it equals the number of ceiling types.
+        /// Follows the ceiling types above so that it equals their number; the members after it
+        /// are hidden from browsing like it.
         /// </summary>
-        [Browsable(false)] MAX_CEILING_TYPE
+        [Browsable(false)] MAX_CEILING_TYPE,
+
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [Browsable(false)] None,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [Browsable(false)] MATCH_ROOM_ABOVE,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [Browsable(false)] CT_VAULTED,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [Browsable(false)] CT_TRAY_CURVE,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [Browsable(false)] TRAY_RECESSED,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [Browsable(false)] STAIR_SLANTED,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [Browsable(false)] STAIR_CUSTOM
     }
 }

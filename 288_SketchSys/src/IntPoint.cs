@@ -15,6 +15,13 @@ namespace Sketch.Sys
             Y = y;
         }
 
+        // Two pixel positions are the same when both coordinates are (the aerial sketch's line
+        // segments compare their ends so).
+        public static bool operator ==(IntPoint a, IntPoint b) => a.X == b.X && a.Y == b.Y;
+        public static bool operator !=(IntPoint a, IntPoint b) => !(a == b);
+        public override bool Equals(object obj) => obj is IntPoint other && this == other;
+        public override int GetHashCode() => (X * 397) ^ Y;
+
         public override string ToString()
         {
             return X + ", " + Y;

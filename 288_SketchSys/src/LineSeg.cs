@@ -16,6 +16,17 @@ namespace Sketch.Sys {
             End1 = 2
         }
 
+        // The parts of a broken line, as the ids of Break's edge handles (1 from P0 to the
+        // break, 3 the broken-out middle, 4 from the break to P1), and the ids RoofWireLine's
+        // BreakLine takes to turn the middle part into a ridge, valley or flash line. Named by
+        // Sketch.Busi; the last three are assigned here, clear of Break's handle ids 0..5.
+        public const int PartIndexLeft = 1;
+        public const int PartIndexMiddle = 3;
+        public const int PartIndexRight = 4;
+        public const int SameLineRidge = 6;
+        public const int SameLineValley = 7;
+        public const int SameLineFlash = 8;
+
         public PointD P0 { get; }
         public PointD P1 { get; }
 

@@ -16,8 +16,8 @@ namespace Sketch.Sys
         /// Creates a result with the given code and description.
         /// </summary>
         /// <param name="rc"></param>
-        /// <param name="str"></param>
-        public Result(ResultCodes rc, string str)
+        /// <param name="str">The description; left out, Set gives the code's generic one.</param>
+        public Result(ResultCodes rc, string str = null)
         {
             // Goes through Set so that a null or empty str still yields a generic description for
             // error codes.

@@ -18,7 +18,11 @@ using Telerik.Windows.Data;
 namespace Telerik.Windows.Data
 {
     /// <summary>The grid's items: the items of its ItemsSource, with change notification.</summary>
-    public class DataItemCollection : ObservableCollection<object> { }
+    public class DataItemCollection : ObservableCollection<object>
+    {
+        /// <summary>The groups of the items (the stand-in does not group).</summary>
+        public ReadOnlyObservableCollection<object> Groups { get; } = new ReadOnlyObservableCollection<object>(new ObservableCollection<object>());
+    }
 
     /// <summary>A sort descriptor.</summary>
     public interface ISortDescriptor { }
@@ -70,7 +74,11 @@ namespace Telerik.Windows.Controls
     }
 
     /// <summary>The columns of a grid.</summary>
-    public class GridViewColumnCollection : ObservableCollection<GridViewColumn> { }
+    public class GridViewColumnCollection : ObservableCollection<GridViewColumn>
+    {
+        /// <summary>The column with the given UniqueName, or null.</summary>
+        public GridViewColumn this[string uniqueName] { get { return this.FirstOrDefault(c => c.UniqueName == uniqueName); } }
+    }
 
     /// <summary>A grid column: a plain FrameworkContentElement holding the column's settings.</summary>
     public class GridViewColumn : FrameworkContentElement, INotifyPropertyChanged
@@ -102,6 +110,13 @@ namespace Telerik.Windows.Controls
         public int DisplayIndex { get { return (int)GetValue(DisplayIndexProperty); } set { SetValue(DisplayIndexProperty, value); } }
         public DataTemplate CellTemplate { get { return (DataTemplate)GetValue(CellTemplateProperty); } set { SetValue(CellTemplateProperty, value); } }
         public double ActualWidth { get; internal set; }
+        public double MinWidth { get; set; }
+        public double MaxWidth { get; set; } = double.PositiveInfinity;
+        public bool IsResizable { get; set; } = true;
+        public bool IsGroupable { get; set; } = true;
+        public bool IsFilterable { get; set; } = true;
+        public bool IsSortable { get; set; } = true;
+        public TextAlignment TextAlignment { get; set; }
         public string UniqueName { get; set; }
         public string SortMemberPath { get; set; }
 
@@ -142,6 +157,22 @@ namespace Telerik.Windows.Controls
         }
 
         public string DataFormatString { get; set; }
+
+        /// <summary>The value the column shows for an item: its DataMemberBinding's path read from the item.</summary>
+        public object GetValueForItem(object item)
+        {
+            var b = DataMemberBinding as System.Windows.Data.Binding;
+            if (b == null || b.Path == null || string.IsNullOrEmpty(b.Path.Path)) return item;
+            object value = item;
+            foreach (var name in b.Path.Path.Split('.'))
+            {
+                if (value == null) return null;
+                var property = value.GetType().GetProperty(name);
+                if (property == null) return null;
+                value = property.GetValue(value, null);
+            }
+            return value;
+        }
     }
 
     /// <summary>A bound data column.</summary>
@@ -179,6 +210,8 @@ namespace Telerik.Windows.Controls
     /// <summary>Args of SelectionChanging.</summary>
     public class SelectionChangingEventArgs : CancelEventArgs
     {
+        public bool Handled { get; set; }
+
         public SelectionChangingEventArgs(IList<object> removedItems, IList<object> addedItems)
         {
             RemovedItems = removedItems;
@@ -204,6 +237,78 @@ namespace Telerik.Windows.Controls
         public SortingState NewSortingState { get; set; }
         public GridViewDataControl DataControl { get; set; }
         public bool IsMultipleColumnSorting { get; set; }
+        public bool Handled { get; set; }
+    }
+
+    /// <summary>What starts editing a cell.</summary>
+    [Flags]
+    public enum GridViewEditTriggers { None = 0, CurrentCellClick = 1, F2 = 2, TextInput = 4 }
+
+    /// <summary>A cell of the grid by its item and column.</summary>
+    public class GridViewCellInfo
+    {
+        public GridViewCellInfo(object item, GridViewColumn column) { Item = item; Column = column; }
+        public object Item { get; private set; }
+        public GridViewColumn Column { get; private set; }
+    }
+
+    /// <summary>Args of the column events (ColumnReordered).</summary>
+    public class GridViewColumnEventArgs : EventArgs
+    {
+        public GridViewColumnEventArgs(GridViewColumn column) { Column = column; }
+        public GridViewColumn Column { get; private set; }
+    }
+
+    /// <summary>Args of ColumnWidthChanged.</summary>
+    public class ColumnWidthChangedEventArgs : GridViewColumnEventArgs
+    {
+        public ColumnWidthChangedEventArgs(GridViewColumn column) : base(column) { }
+    }
+
+    /// <summary>Args of ColumnDisplayIndexChanged.</summary>
+    public class ColumnDisplayIndexChangedEventArgs : GridViewColumnEventArgs
+    {
+        public ColumnDisplayIndexChangedEventArgs(GridViewColumn column) : base(column) { }
+    }
+
+    /// <summary>Args of Deleting: the items the Delete key would remove.</summary>
+    public class GridViewDeletingEventArgs : CancelEventArgs
+    {
+        public GridViewDeletingEventArgs(IEnumerable<object> items) { Items = items; }
+        public IEnumerable<object> Items { get; private set; }
+    }
+
+    /// <summary>The modifier keys held down.</summary>
+    public static class KeyboardModifiers
+    {
+        public static bool IsControlDown { get { return (Keyboard.Modifiers & ModifierKeys.Control) != 0; } }
+        public static bool IsShiftDown { get { return (Keyboard.Modifiers & ModifierKeys.Shift) != 0; } }
+    }
+
+    /// <summary>Args of PageIndexChanged.</summary>
+    public class PageIndexChangedEventArgs : EventArgs
+    {
+        public PageIndexChangedEventArgs(int oldPageIndex, int newPageIndex) { OldPageIndex = oldPageIndex; NewPageIndex = newPageIndex; }
+        public int OldPageIndex { get; private set; }
+        public int NewPageIndex { get; private set; }
+    }
+
+    /// <summary>A pager: a plain Control holding the page index, the page size and the item count.</summary>
+    public class RadDataPager : Control
+    {
+        public static readonly DependencyProperty PageIndexProperty = DependencyProperty.Register("PageIndex", typeof(int), typeof(RadDataPager),
+            new PropertyMetadata(0, (d, e) =>
+            {
+                var pager = (RadDataPager)d;
+                var handler = pager.PageIndexChanged;
+                if (handler != null) handler(pager, new PageIndexChangedEventArgs((int)e.OldValue, (int)e.NewValue));
+            }));
+
+        public event EventHandler<PageIndexChangedEventArgs> PageIndexChanged;
+
+        public int PageIndex { get { return (int)GetValue(PageIndexProperty); } set { SetValue(PageIndexProperty, value); } }
+        public int PageSize { get; set; }
+        public int ItemCount { get; set; }
     }
 
     /// <summary>Args of PreparedCellForEdit.</summary>
@@ -256,6 +361,44 @@ namespace Telerik.Windows.Controls.GridView
         public event EventHandler<GridViewSortingEventArgs> Sorting;
         public event EventHandler<GridViewPreparingCellForEditEventArgs> PreparedCellForEdit;
         public event EventHandler<GridViewCellEditEndedEventArgs> CellEditEnded;
+        public event EventHandler<GridViewDeletingEventArgs> Deleting;
+        public event EventHandler<GridViewColumnEventArgs> ColumnReordered;
+        public event EventHandler<ColumnWidthChangedEventArgs> ColumnWidthChanged;
+        public event EventHandler<ColumnDisplayIndexChangedEventArgs> ColumnDisplayIndexChanged;
+
+        public static readonly DependencyProperty SelectionModeProperty =
+            DependencyProperty.Register("SelectionMode", typeof(SelectionMode), typeof(GridViewDataControl), new PropertyMetadata(SelectionMode.Single,
+                (d, e) => ((GridViewDataControl)d).CanSelectMultipleItems = (SelectionMode)e.NewValue != SelectionMode.Single));
+
+        public SelectionMode SelectionMode { get { return (SelectionMode)GetValue(SelectionModeProperty); } set { SetValue(SelectionModeProperty, value); } }
+        public GridViewEditTriggers EditTriggers { get; set; } = GridViewEditTriggers.CurrentCellClick | GridViewEditTriggers.F2 | GridViewEditTriggers.TextInput;
+        public StyleSelector RowStyleSelector { get { return ItemContainerStyleSelector; } set { ItemContainerStyleSelector = value; } }
+        public GridViewCellInfo CurrentCellInfo { get; set; }
+
+        public Style RowStyle { get { return ItemContainerStyle; } set { ItemContainerStyle = value; } }
+
+        /// <summary>Holds the view's refreshes until the returned object is disposed.</summary>
+        public IDisposable DeferRefresh() { return base.Items.DeferRefresh(); }
+
+        /// <summary>Refreshes the rows from ItemsSource.</summary>
+        public void Rebind()
+        {
+            OnItemsSourceChanged(ItemsSource, ItemsSource);
+            base.Items.Refresh();
+        }
+
+        /// <summary>Sets the item that range selection (Shift) starts from.</summary>
+        public void SetSelectionAnchor(object item) { SelectionAnchor = item; }
+
+        public object SelectionAnchor { get; private set; }
+
+        /// <summary>Scrolls the item at the index into view.</summary>
+        public void ScrollIndexIntoView(int index)
+        {
+            if (index < 0 || index >= base.Items.Count) return;
+            var container = ItemContainerGenerator.ContainerFromIndex(index) as FrameworkElement;
+            if (container != null) container.BringIntoView();
+        }
 
         public event EventHandler<RowEventArgs> RowActivated
         {
@@ -268,6 +411,7 @@ namespace Telerik.Windows.Controls.GridView
         public SortDescriptorCollection SortDescriptors { get; } = new SortDescriptorCollection();
         public GroupDescriptorCollection GroupDescriptors { get; } = new GroupDescriptorCollection();
         public bool AutoGenerateColumns { get; set; }
+        public bool ShowColumnHeaders { get; set; } = true;
         public bool IsReadOnly { get; set; }
         public IKeyboardCommandProvider KeyboardCommandProvider { get; set; }
 
@@ -311,12 +455,13 @@ namespace Telerik.Windows.Controls.GridView
     public class GridViewRowItem : Control
     {
         public object Item { get { return DataContext; } }
+        public bool IsSelected { get; set; }
     }
 
     /// <summary>A data row of the grid.</summary>
     public class GridViewRow : GridViewRowItem
     {
-        public bool IsSelected { get; set; }
+        public bool IsCurrent { get; set; }
     }
 
     /// <summary>A cell of the grid: a plain ContentControl.</summary>
@@ -329,10 +474,14 @@ namespace Telerik.Windows.Controls.GridView
     public class GridViewCell : GridViewCellBase
     {
         public GridViewRowItem ParentRow { get; set; }
+        public bool IsCurrent { get; set; }
     }
 
     /// <summary>A header cell of the grid.</summary>
-    public class GridViewHeaderCell : GridViewCellBase { }
+    public class GridViewHeaderCell : GridViewCellBase
+    {
+        public GridViewColumn DataColumn { get { return Column; } }
+    }
 
     /// <summary>The grid's scroll viewer: a plain ScrollViewer.</summary>
     public class GridViewScrollViewer : ScrollViewer { }

@@ -34,6 +34,7 @@ namespace Telerik.Windows.Controls
         public string Mask { get; set; }
         public string FormatString { get; set; }
         public SelectionOnFocus SelectionOnFocus { get; set; }
+        public bool AutoFillNumberGroupSeparators { get; set; }
 
         protected abstract object ParseValue(string text);
         protected abstract string FormatValue(object value);

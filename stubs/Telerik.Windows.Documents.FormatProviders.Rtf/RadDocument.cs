@@ -8,7 +8,7 @@ using System.Runtime.CompilerServices;
 
 namespace Telerik.Windows.Documents.Model
 {
-    public class RadDocument
+    public partial class RadDocument
     {
         internal RadDocument(List<string> paragraphs)
         {

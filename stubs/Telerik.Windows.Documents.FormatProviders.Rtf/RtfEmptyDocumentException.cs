@@ -4,7 +4,7 @@ using System;
 
 namespace Telerik.Windows.Documents.FormatProviders.Rtf.Exceptions
 {
-    public class RtfEmptyDocumentException : Exception
+    public class RtfEmptyDocumentException : RtfException
     {
         public RtfEmptyDocumentException()
             : base("The text holds no RTF document.")

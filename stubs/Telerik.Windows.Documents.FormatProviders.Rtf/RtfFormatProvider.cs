@@ -12,7 +12,7 @@ using Telerik.Windows.Documents.Model;
 
 namespace Telerik.Windows.Documents.FormatProviders.Rtf
 {
-    public class RtfFormatProvider
+    public partial class RtfFormatProvider
     {
         private static readonly HashSet<string> SkippedDestinations = new HashSet<string>
         {

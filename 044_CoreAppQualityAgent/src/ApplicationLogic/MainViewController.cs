@@ -113,18 +113,18 @@ namespace Core.App.QualityAgent.ApplicationLogic
 				}
 
 				HttpUtils http = new HttpUtils();
-				Core.Sys.UrlHelper url = Core.Data.Urls.GetUrlHelper(UrlEnum.SPIDER, BuildProductEnum.NONE);
+				Core.Sys.UrlHelper url = Core.Data.Urls.GetUrlHelper(UrlEnum.SPIDER, BuildProductEnum.None);
 				// The culture goes in the query string so the server can answer in the user's
 				// language.
 				url.Path = "/collector/quality.aspx?culture=" + Cultures.Current;
 				string content = null;
 				if (model.AttachEstimate)
 				{
-					http.MultiPartPost(url.ToString(), postContent, boundary, ref content);
+					http.MultiPartPost(url.ToString(), postContent, boundary, out content);
 				}
 				else
 				{
-					http.Post(url.ToString(), postContent, ref content);
+					http.Post(url.ToString(), postContent, out content);
 				}
 				httpStatusCode = http.StatusCode;
 				rc.Message = content;

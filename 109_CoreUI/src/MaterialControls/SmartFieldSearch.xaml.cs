@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using Core.Sys;
 using Core.Sys.Windows;
 using MaterialDesignThemes.Wpf;
 

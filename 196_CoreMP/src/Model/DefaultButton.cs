@@ -7,6 +7,11 @@ namespace Core.MP.Model
     {
         Button1 = 0,
         Button2 = 1,
-        Button3 = 2
+        Button3 = 2,
+        // Named by 109 (Core.UI) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+        Btn1 = Button1,
+        Btn2 = Button2,
+        Btn3 = Button3,
+        No = Button2,
     }
 }

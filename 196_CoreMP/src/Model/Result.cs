@@ -14,6 +14,8 @@ namespace Core.MP.Model
         Abort,
         Button1Clicked,
         Button2Clicked,
-        Button3Clicked
+        Button3Clicked,
+        // Named by 178 (ProductsPresenter: no view to show the message), which no version of the enum held; added at the end, no number moved.
+        NA
     }
 }

@@ -254,7 +254,12 @@ namespace Core.MP.Model
             // Named by 114 (Ixrerio.MP.CovLoss), which no version of the enum held; added at the end, no value moved.
             AllowSameItems = 0x40000000,
             ShowRecordsTotal = 0x80000000,
-            DisableListContextMenu = 0x100000000
+            DisableListContextMenu = 0x100000000,
+
+            // Named by 178 (IPAddressSLModel), which no version of the enum held; added at the end, no value moved.
+            UseColChooser = 0x200000000,
+            UseFindMenu = 0x400000000,
+            UseAutoFit = 0x800000000
         }
 
 
@@ -353,7 +358,10 @@ namespace Core.MP.Model
             ScheduleTemplates = 237,
             UserResourceSL = 238,
             Xm8LaborMinItemInclusion = 240,
-            XCNotification = 241
+            XCNotification = 241,
+            // Named by 014 (Core.UI.WPF's PagedSmartList), which no version of the enum held (SL_NONE as the list whose state is not saved); added at the end, no number moved.
+            SL_NONE = StateNotSavedID,
+            SL_ARB = 242,
 
         }
 

@@ -9,6 +9,8 @@ namespace Core.MP.Model
         AboveCenter,
         Center,
         BelowCenter,
-        Bottom
+        Bottom,
+        // Named by 109 (Core.UI) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+        Middle = Center,
     }
 }

@@ -8,6 +8,9 @@ namespace Core.MP.Presenter
         Left = 0,
         Right,
         Center,
-        Full
+        Full,
+        // Named by 109 (Core.UI), which no version of the enum held; added at the end, no number moved.
+        Default = 4,
+        Stretch = Full,
     }
 }

@@ -5,7 +5,8 @@ using System;
 namespace RulesEngine.Shared.AntiCorruption
 {
     /// <summary>
-    /// Maps run-mode flags to settings flags one by one; several flags may combine in one result.
+    /// Maps run-mode flags to settings flags one by one (each to the settings flag of the same name);
+    /// several flags may combine in one result.
     /// </summary>
     public class InspectionSettingsEnumConvert
     {
@@ -13,37 +14,37 @@ namespace RulesEngine.Shared.AntiCorruption
         {
             // Starts with no flags set, so a run mode with none of the mapped flags yields zero.
             InspSettingsEnum result = (InspSettingsEnum)0;
-            if (runMode.HasFlag(InspectionRunMode.RunAndSaveViolations))
+            if (runMode.HasFlag(InspectionRunMode.RunOnPrint))
             {
-                result = result | InspSettingsEnum.AsReadyOn;
+                result = result | InspSettingsEnum.RunOnPrint;
             }
-            if (runMode.HasFlag(InspectionRunMode.Export))
+            if (runMode.HasFlag(InspectionRunMode.RunOnComplete))
             {
-                result = result | InspSettingsEnum.InspectOnExport;
+                result = result | InspSettingsEnum.RunOnComplete;
             }
-            if (runMode.HasFlag(InspectionRunMode.ValidateRuleShell))
+            if (runMode.HasFlag(InspectionRunMode.RunOnAdvancePayment))
             {
-                result = result | InspSettingsEnum.SaveRouting;
+                result = result | InspSettingsEnum.RunOnAdvancePayment;
             }
-            if (runMode.HasFlag(InspectionRunMode.CheckForFailingRules))
+            if (runMode.HasFlag(InspectionRunMode.RunRealTime))
             {
-                result = result | InspSettingsEnum.FontCheck;
+                result = result | InspSettingsEnum.RunRealTime;
             }
-            if (runMode.HasFlag(InspectionRunMode.SendToHover))
+            if (runMode.HasFlag(InspectionRunMode.RunOnFemaFinal))
             {
-                result = result | InspSettingsEnum.InspectOnSendToHover;
+                result = result | InspSettingsEnum.RunOnFemaFinal;
             }
-            if (runMode.HasFlag(InspectionRunMode.InspectOnMobileUpload))
+            if (runMode.HasFlag(InspectionRunMode.RunOnFemaPreliminary))
             {
-                result = result | InspSettingsEnum.InspectOnMobileUpload;
+                result = result | InspSettingsEnum.RunOnFemaPreliminary;
             }
-            if (runMode.HasFlag(InspectionRunMode.InspectOnRouting))
+            if (runMode.HasFlag(InspectionRunMode.RunOnFemaProofOfLoss))
             {
-                result = result | InspSettingsEnum.InspectOnRouting;
+                result = result | InspSettingsEnum.RunOnFemaProofOfLoss;
             }
-            if (runMode.HasFlag(InspectionRunMode.InspectOnUploadPhotosToSeldatra))
+            if (runMode.HasFlag(InspectionRunMode.RunOnFemaAdvancePayment))
             {
-                result = result | InspSettingsEnum.InspectOnUploadPhotosToSeldatra;
+                result = result | InspSettingsEnum.RunOnFemaAdvancePayment;
             }
             // Checked last, so RunOnSave throws even when combined with other flags; callers must
             // filter it out beforehand, as InspectEstimateAsync does.

@@ -38,7 +38,7 @@ namespace RulesEngine.Shared.AntiCorruption
         /// </summary>
         public Task<RulesEngine.Interfaces.InspectionResults> InspectEstimateAsync(EDPL edpl, InspectionRunMode runMode, CancellationToken? cancellationToken)
         {
-            if (runMode == InspectionRunMode.OnSave)
+            if (runMode == InspectionRunMode.RunOnSave)
             {
                 return RunOnSaveAsync(edpl);
             }
@@ -66,7 +66,8 @@ namespace RulesEngine.Shared.AntiCorruption
                 _projMasterInspectDataNew.InspectAsync(
                     edpl,
                     rules,
-                    Core.Data.InspSettingsEnum.RUN_ON_SAVE,
+                    // The settings hold no on-save flag; the save check runs as the silent inspection.
+                    Core.Data.InspSettingsEnum.RunSilent,
                     DoLog,
                     (results) =>
                     {
@@ -79,7 +80,7 @@ namespace RulesEngine.Shared.AntiCorruption
             var violations = await inspectionCompletionSource.Task;
             // The first argument is always true here, whatever the violations found; pass or fail
             // is worked out later by GetInspectionStatus.
-            return new RulesEngine.Interfaces.InspectionResults(true, violations, InspectionRunMode.OnSave, (RulesEngine.Shared.Evaluation.IInspector)this, _projMasterInspectDataNew.RequiredFieldsForProfile);
+            return new RulesEngine.Interfaces.InspectionResults(true, violations, InspectionRunMode.RunOnSave, (RulesEngine.Shared.Evaluation.IInspector)this, _projMasterInspectDataNew.RequiredFieldsForProfile);
         }
 
         public virtual async Task<RulesEngine.Interfaces.InspectionResults> RunStandardInspectionAsync(EDPL edpl, InspectionRunMode runMode)
@@ -113,16 +114,16 @@ namespace RulesEngine.Shared.AntiCorruption
             var runMode = InspectionSettingsEnumConvert.Convert(inspectionResults.InspectionRunMode);
             var legacyStatus = _projMasterInspectDataNew.InspectionStatus(inspectionResults.Violations, runMode, ignoreBypassedViolations);
 
-            // Recon status maps to AllOkay and inspect-only maps to ViolationsFound. Any other
-            // legacy value throws rather than being guessed.
+            // Each legacy status maps to the status of the same meaning. Any other legacy value
+            // throws rather than being guessed.
             switch (legacyStatus)
             {
-                case Ixrerio.Busi.ProjMasterInspectDataNew.InspStatus.NO_INSPECTION:
-                    return RulesEngine.Interfaces.InspectionStatus.NotRun;
-                case Ixrerio.Busi.ProjMasterInspectDataNew.InspStatus.INSPECTION_AND_RECON:
-                    return RulesEngine.Interfaces.InspectionStatus.AllOkay;
-                case Ixrerio.Busi.ProjMasterInspectDataNew.InspStatus.INSPECTION_ONLY:
-                    return RulesEngine.Interfaces.InspectionStatus.ViolationsFound;
+                case Ixrerio.Busi.ProjMasterInspectDataNew.InspStatus.Valid:
+                    return RulesEngine.Interfaces.InspectionStatus.Passed;
+                case Ixrerio.Busi.ProjMasterInspectDataNew.InspStatus.Invalid:
+                    return RulesEngine.Interfaces.InspectionStatus.Failed;
+                case Ixrerio.Busi.ProjMasterInspectDataNew.InspStatus.WarningOrByPassed:
+                    return RulesEngine.Interfaces.InspectionStatus.PassedWithWarningsOrBypassedFailures;
                 default:
                     throw new Exception(string.Format("Unexpected legacy inspection status {0}", legacyStatus));
             }
@@ -156,14 +157,13 @@ namespace RulesEngine.Shared.AntiCorruption
 
         /// <summary>
         /// Returns true for the general contractor rule regardless of settings, and for any rule
-        /// whose ALLOW_BYPASS setting is false. The result is the inverse of that setting, so
-        /// callers must read it with that meaning.
+        /// whose bypass field is not hidden.
         /// </summary>
         public bool IsViolationIgnorable(Violation violation)
         {
             //MUCH LIKE BACK IN THE DAYS IN THE MS-DOS BUILD WE ARE HARD CODING ALLOWABLE RULES THAT ARE BYPASSED...ARGH and... 
             if (violation.RuleName == "Inspect_General_Contractor_OP" || 
-                !_projMasterInspectDataNew.InspectionSettings.GetBoolValue(violation.RuleName, Core.Data.InspSettingsEnum.ALLOW_BYPASS))
+                !_projMasterInspectDataNew.InspectionSettings.GetBoolValue(violation.RuleName, Core.Data.InspSettingsEnum.HideBypassField))
             {
                 return true;
             }
@@ -180,7 +180,7 @@ namespace RulesEngine.Shared.AntiCorruption
         {
             //Another nasty hack needed to set the bypass note at the time of bypassing the violation, at that time the note is being passed
             //in using our ViewModel which updates the violation. Later when the actual bypass logic is being executed the bypass note is not stored.
-            violation.BypassNote = explanation;
+            violation.IgnoredExplanationForViolation = explanation;
 
             //Yuck, another hack, this only effects the violation we're tracking not the inspection that's being run
             ((IProjectDoc)estimateDoc).InspectionAudit.InspectEstimate.SetExplanationInViolation(violation.GrpId, violation.RuleName, explanation);

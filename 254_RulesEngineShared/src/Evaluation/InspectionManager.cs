@@ -23,6 +23,8 @@ namespace RulesEngine.Shared.Evaluation
             _inspector = inspector;
         }
 
+#if false // Its only caller, 253's InspectionManagerFactory, is out of the build; no version of the availability
+          // enum holds RulesEngineIsAvailable or RulesEngineIsOn, and EstData has no IsAvailable.
         /// <summary>
         /// Both the availability and the on switch must be set for the rules engine to be used.
         /// </summary>
@@ -30,6 +32,7 @@ namespace RulesEngine.Shared.Evaluation
         {
             return edpl.ED.IsAvailable(AvailableEnum.RulesEngineIsAvailable) && edpl.ED.IsAvailable(AvailableEnum.RulesEngineIsOn);
         }
+#endif
 
         public async Task<InspectionResults> InspectEstimateAsync(EDPL edpl, InspectionRunMode inspectionRunMode, CancellationToken? cancellationToken = null)
         {

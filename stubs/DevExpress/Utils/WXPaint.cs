@@ -10,6 +10,7 @@ namespace DevExpress.Utils.WXPaint {
 	public static class Painter {
 		public static bool ThemesEnabled { get { return false; } }
 		public static void ThemeChanged() { }
+		public static void ClearThemes() { }
 		public static Brush ButtonText { get { return SystemBrushes.ControlText; } }
 
 		static ButtonState StateOf(NativeControlPaintArgs e) {

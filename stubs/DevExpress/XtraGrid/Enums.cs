@@ -43,11 +43,13 @@ namespace DevExpress.XtraGrid.Columns {
 
 namespace DevExpress.XtraGrid.Views.Base {
 	public enum ScrollVisibility { Never, Always, Auto }
+
+	public enum ShowButtonModeEnum { ShowAlways }
 }
 
 namespace DevExpress.XtraGrid.Views.Grid {
 	[Flags]
-	public enum BehaviorOptionsFlags {
+	public enum BehaviorOptionsFlags : long {
 		None = 0,
 		AllowZoomDetail = 0x1,
 		UseTabKey = 0x2,
@@ -71,7 +73,19 @@ namespace DevExpress.XtraGrid.Views.Grid {
 		RowAutoHeight = 0x80000,
 		ShowAllTableValuesInFilterPopup = 0x100000,
 		SmartDetailHeight = 0x200000,
-		UseNewCustomFilterDialog = 0x400000
+		UseNewCustomFilterDialog = 0x400000,
+		// Named by Core.UI (109).
+		AllowEditorShowMode = 0x800000,
+		PartialGroupEditorShowMode = 0x1000000,
+		MultiColumnDragDrop = 0x2000000,
+		HandleMouseWheelIfRowsVisibleCountEqualsZero = 0x4000000,
+		FocusLeaveOnTab = 0x8000000,
+		DragUsingLeftButton = 0x10000000,
+		ColumnNameInHint = 0x20000000,
+		AutoDataSource = 0x40000000,
+		AllowRowExpanding = 0x80000000,
+		AllowRowExpandAnimation = 0x100000000,
+		AllowChangeColumnCaption = 0x200000000,
 	}
 
 	[Flags]
@@ -91,7 +105,15 @@ namespace DevExpress.XtraGrid.Views.Grid {
 		ShowFooter = 0x800,
 		ShowGroupedColumns = 0x1000,
 		ShowNewItemRow = 0x2000,
-		ShowPreview = 0x4000
+		ShowPreview = 0x4000,
+		// Named by Core.UI (109).
+		UseFixedDataSourceOnExpand = 0x8000,
+		EnableGroupRowEvents = 0x10000,
+		DisplayEditorInDesignMode = 0x20000,
+		ColumnHeaderAutoHeight = 0x40000,
+		ColumnAutoWidth = 0x80000,
+		AnimationAllowResizeGrid = 0x100000,
+		AllowCellMerge = 0x200000,
 	}
 
 	[Flags]
@@ -121,7 +143,7 @@ namespace DevExpress.XtraGrid.Views.Grid {
 		LiveVertScroll = 0x2
 	}
 
-	public enum ViewBorderStyle { ThinFlat, NoBorder, Style3D }
+	public enum ViewBorderStyle { ThinFlat, NoBorder, Style3D, HotFlat }
 
 	public enum DrawFocusRectStyle { None, CellFocus, RowFocus }
 

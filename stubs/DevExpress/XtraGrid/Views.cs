@@ -511,6 +511,9 @@ namespace DevExpress.XtraGrid.Views.Base {
 
 	[ToolboxItem(false), DesignTimeVisible(false)]
 	public abstract class ColumnView : BaseView {
+		// When the cells' editor buttons show (set by Core.UI (109)'s OptionEditor and SkPropItemList; the stand-in draws none).
+		public ShowButtonModeEnum ShowButtonMode { get; set; }
+
 		static readonly object focusedColumnChanged = new object(), cellValueChanged = new object(), showingEditor = new object(),
 			shownEditor = new object(), hiddenEditor = new object(), validatingEditor = new object(), customDrawEmptyForeground = new object();
 

@@ -21,6 +21,8 @@ namespace Core.MP.VelmeRo.Model{
 		/// </summary>
 		protected ClientModel() { }
 
+#if false // No caller; its defaults name LicenseStyleEnum, RegisterStyleEnum, UploadDownloadStyleEnum,
+		// OutboxFlagEnum and RequestForUsersEnum members that no version of Core.Busi.VelmeRo's enums holds.
 		public ClientModel(
 			[NotNull]
 			ICoreState coreState,
@@ -44,6 +46,7 @@ namespace Core.MP.VelmeRo.Model{
 
 			this.Init(connectionParams, coreState, connectionResults);
 		}
+#endif
 
 		protected ClientModel(
 			[NotNull]

@@ -34,8 +34,8 @@ namespace Core.MP.VelmeRo.Model {
 			bool useSetup)
 		{
 			this.CoreState = coreState;
-			// Stays RegisterCancel unless a closing button sets another value.
-			this.ReturnState = InstallReturnState.RegisterCancel;
+			// Stays Cancel unless a closing button sets another value.
+			this.ReturnState = InstallReturnState.Cancel;
 			this.UseSetup = useSetup;
 			this.InstallData = installData;
 			// Key entry starts enabled with empty text, so CDKeyText is never null at first.

@@ -65,7 +65,7 @@ namespace Core.MP.VelmeRo.Presenter
                 ListOrientation = Orientation.Horizontal
             };
 
-            _btnOK = _buttonList.CreateButton(new ButtonController(true, RS.OK, OKClick) {IsDefault = true});
+            _buttonList.CreateButton(_btnOK = new ButtonController(true, RS.OK, OKClick) {IsDefault = true});
             _buttonList.CreateButton(new ButtonController(true, RS.CANCEL, CancelClick) {IsCancel = true});
             OnChange("ButtonList");
            
@@ -99,10 +99,10 @@ namespace Core.MP.VelmeRo.Presenter
             {
                 // Update the cd key in the ini table
                 bool changed = State.CoreTables.IniFile.AddOrUpdate(
-                    compressed: null,
-                    recordKey: "xcentral.ini",
+                    exists: null,
+                    file: "xcentral.ini",
                     section: "User",
-                    valueName: "CD Key",
+                    key: "CD Key",
                     value: cdKey);
 
                 // Clearing comes before AssignCompanyType so the callback receives the type

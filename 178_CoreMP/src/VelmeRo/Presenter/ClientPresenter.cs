@@ -217,14 +217,14 @@ namespace Core.MP.VelmeRo.Presenter
                 // fails, users is expected to list the current holders, and the first holder is
                 // named in the message.
                 this.Locked = ((ILocks)this.State.CoreTables.Shared.SharedLocks).Lock(
-                    "XNT", this.GetLockUser(isAdmin), LockTypeEnum.ltSession, null, out users);
+                    "XNT", this.GetLockUser(isAdmin), LockTypeEnum.Exclusive, null, out users);
                 if (!this.Locked)
                 {
                     string user=String.Empty ;
                     // If no holder name comes back, the message is built with an empty user name.
                     if ((users != null) && (users.Length > 0))
                         user = users[0];
-                    reason = RS.VELMERO_ALREADY_CONNECTED(user);
+                    reason = RS.XACTNET_ALREADY_CONNECTED(user);
                     return false;
                 }
                 reason = null;
@@ -391,7 +391,7 @@ namespace Core.MP.VelmeRo.Presenter
             {
                 // Say we're done
                 FinishedEvent.Set();
-                XnLog.WriteLog(LogLevel.Normal, string.Empty);
+                XnLog.WriteLog(LogLevel.Message, string.Empty);
                 base.CloseWindow();
             }
             #endregion
@@ -618,19 +618,19 @@ namespace Core.MP.VelmeRo.Presenter
                 {
                     return String.Format("{0} {1}",
                         Math.Max(2, Math.Round(seconds / 3600, 0)),
-                        RS.VELMERO_HOURS);
+                        RS.XACTNET_HOURS);
                 }
                 else if (seconds > 60)
                 {
                     return String.Format("{0} {1}",
                         Math.Max(2, Math.Round(seconds / 60, 0)),
-                        RS.VELMERO_MINUTES);
+                        RS.XACTNET_MINUTES);
                 }
                 else
                 {
                     return String.Format("{0} {1}",
                         Math.Max(2, Math.Round(seconds, 0)),
-                        RS.VELMERO_SECONDS);
+                        RS.XACTNET_SECONDS);
                 }
             }
             [NotNull]
@@ -680,13 +680,13 @@ namespace Core.MP.VelmeRo.Presenter
                         // When a data path override is set, the question offers only "now" instead
                         // of "now or later".
                         bool load = Paths.DataPathOverride.Length != 0;
-                        string msg = RS.VELMERO_MIL_UPDATE(State.GenericMILText,
+                        string msg = RS.XACTNET_MIL_UPDATE(State.GenericMILText,
                             GetSizeString(e.ByteCount, out units),
                             GetTimeEstimate(e.ByteCount, e.BytesPerSecond),
                             GetTimeEstimate(e.ByteCount, e.DSLBytesPerSecond));
                         msg += load ?
-                            RS.VELMERO_SCHEDULE_NOW_QUESTION :
-                            RS.VELMERO_SCHEDULE_NOW_OR_LATER_QUESTION;
+                            RS.XACTNET_SCHEDULE_NOW_QUESTION :
+                            RS.XACTNET_SCHEDULE_NOW_OR_LATER_QUESTION;
 
                         UpdateAvailablePresenter updateAvailablePresenter =
                                 new UpdateAvailablePresenter(new UpdateAvailableModel(msg, load));
@@ -834,7 +834,7 @@ namespace Core.MP.VelmeRo.Presenter
                                               ccNum = items[1];
                                               managingCode = items[2];
                                               vers = items[3];
-                                              actualVers = VersionData.FormatVersionStoredValue(VersionData.VelmeRoToJalterelMajor(fileType), ccNum);
+                                              actualVers = VersionData.FormatVersionStoredValue(VersionData.XactNetToJalterelMajor(fileType), ccNum, false);
                                               // A stored version mapped from the computed value
                                               // takes its place when one exists.
                                               if( profileVersionData.ActualToStoredVersions.TryGetValue(actualVers, out fileVers))
@@ -852,7 +852,7 @@ namespace Core.MP.VelmeRo.Presenter
                                               // for that profile.
                                               foreach(SharedProfileRecord sharedProfileRecord in profileVersionData.SharedRecs.Values)
                                               {
-                                                  if(sharedProfileRecord.Code== managingCode && sharedProfileRecord.Application == ApplicationEnum.MP )
+                                                  if(sharedProfileRecord.Code== managingCode && sharedProfileRecord.Application == ApplicationEnum.Jalterel )
                                                   {
                                                       missingFromSharedData = true ;
                                                       if(this.State.CoreTables.InstalledProfile.Exists(actualVers, sharedProfileRecord.ID ) )
@@ -988,29 +988,29 @@ namespace Core.MP.VelmeRo.Presenter
             {
                 // If ShowYesNoMessage is not set, invoking it throws, so this initial value is
                 // always replaced or never used.
-                Result result = Result.YES;
+                Result result = Result.Yes;
                 VoidDelegate vd = () =>
                                       {
-                                          result = ShowYesNoMessage(question, defaultButtonIsYes?DefaultButton.Yes:DefaultButton.No);
+                                          result = ShowYesNoMessage(question, defaultButtonIsYes?DefaultButton.Button2:DefaultButton.Button3);
                                       };
                 InvokeIfNeeded(vd);
                 
-                return result == Result.YES;
+                return result == Result.Yes;
             }
             private bool Client_CoreMessageRetryCancelQuestionEqualRetry( 
                 [NotNull]string question) 
             {
 
-                Result result = Result.RETRY;
+                Result result = Result.Retry;
                 VoidDelegate vd = () =>
                 {
                     // In silent mode Cancel is the default button, so an unattended run leans
                     // toward stopping rather than retrying.
-                    result = ShowRetryMessage(question, ApplicationData.Silent ? DefaultButton.Cancel : DefaultButton.Retry);
+                    result = ShowRetryMessage(question, ApplicationData.Silent ? DefaultButton.Button3 : DefaultButton.Button2);
                 };
                 InvokeIfNeeded(vd);
                 
-                return result == Result.RETRY ;
+                return result == Result.Retry ;
             }
             #endregion
 

@@ -349,21 +349,21 @@ namespace Core.MP.VelmeRo.Presenter
         }
 
         private void CancelClick(){
-            ReturnState = InstallReturnState.Undefined;
+            ReturnState = InstallReturnState.Cancel;
             _userClosing = true;
             CloseWindow();
         }
 
         private void BackClick()
         {
-            ReturnState = InstallReturnState.RollBack;
+            ReturnState = InstallReturnState.Back;
             _userClosing = true;
             CloseWindow();
         }
 
         private void ContinueClick()
         {
-            ReturnState = InstallReturnState.AgreementCompleted;
+            ReturnState = InstallReturnState.Continue;
             FormExit();
         }
 
@@ -372,13 +372,13 @@ namespace Core.MP.VelmeRo.Presenter
         }
 
         /// <summary>
-        /// A close that no button started leaves the install return state at Undefined.
+        /// A close that no button started leaves the install return state at Cancel.
         /// </summary>
         public void FormClosing()
         {
             if (!_userClosing)
             {
-                ReturnState = InstallReturnState.Undefined;
+                ReturnState = InstallReturnState.Cancel;
             }
         }
     }

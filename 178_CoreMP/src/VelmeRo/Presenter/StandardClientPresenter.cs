@@ -284,7 +284,7 @@ namespace Core.MP.VelmeRo.Presenter
             ProtocolMgr.AfterSend += StandardClient_AfterSend;
             ProtocolMgr.BeforeSend += StandardClient_BeforeSend;
             ProtocolMgr.StatusUpdate += StandardClient_StatusUpdate;
-            AbortText = RS.VELMERO_ABORT;
+            AbortText = RS.XACTNET_ABORT;
             Abort = new RelayCommand(AbortClick);
             IsAbortVisible = true;
 
@@ -303,7 +303,7 @@ namespace Core.MP.VelmeRo.Presenter
             switch (Style)
             {
                 case ClientStyleEnum.Normal:
-                    CloseOnComplete = State.InstanceSettings.CloseVelmeRoCommunicate;
+                    CloseOnComplete = State.InstanceSettings.CloseXactNetCommunicate;
                     ShowErrorLog = false;
                     ShowCloseOnComplete = true;
                     break;
@@ -360,7 +360,7 @@ namespace Core.MP.VelmeRo.Presenter
         /// </summary>
         private void AbortClick()
         {
-            if (AbortText == RS.VELMERO_ABORT && ProtocolMgr != null )
+            if (AbortText == RS.XACTNET_ABORT && ProtocolMgr != null )
             {
 				ProtocolMgr.Cancel ();
             }
@@ -372,7 +372,7 @@ namespace Core.MP.VelmeRo.Presenter
 
         private void SetLnkErrorLogText()
         {
-            ErrorLinkText = RS.VELMERO_VIEW_LOG;
+            ErrorLinkText = RS.XACTNET_VIEW_LOG;
             ShowErrorLog = true;
             ShowCloseOnComplete = false;
 			
@@ -391,30 +391,30 @@ namespace Core.MP.VelmeRo.Presenter
             switch (status)
             {
                 case ConnectionStatus.Connected:
-                    CurStatus = RS.VELMERO_CONNECTED;
+                    CurStatus = RS.XACTNET_CONNECTED;
                     break;
                 case ConnectionStatus.Disconnected:
-                    CurStatus = RS.VELMERO_DISCONNECTED;
+                    CurStatus = RS.XACTNET_DISCONNECTED;
                     break;
                 case ConnectionStatus.Handshaking:
-                    CurStatus = RS.VELMERO_HANDSHAKING;
+                    CurStatus = RS.XACTNET_HANDSHAKING;
                     break;
-                case ConnectionStatus.VerifyingLicense:
-                    CurStatus = RS.VELMERO_VERIFYING_LICENSES;
+                case ConnectionStatus.VerifyingLicenses:
+                    CurStatus = RS.XACTNET_VERIFYING_LICENSES;
 
                     break;
                 case ConnectionStatus.VerifyingRegistration:
-                    CurStatus = RS.VELMERO_VERIFYING_REGISTRATION;
+                    CurStatus = RS.XACTNET_VERIFYING_REGISTRATION;
 
                     break;
                 case ConnectionStatus.CheckingInventory:
-                    CurStatus = RS.VELMERO_CHECKING_INVENTORY;
+                    CurStatus = RS.XACTNET_CHECKING_INVENTORY;
                     break;
                 case ConnectionStatus.NotConnected:
-                    CurStatus = RS.VELMERO_NOT_CONNECTED;
+                    CurStatus = RS.XACTNET_NOT_CONNECTED;
                     break;
                 case ConnectionStatus.Connecting:
-                    CurStatus = RS.VELMERO_CONNECTING;
+                    CurStatus = RS.XACTNET_CONNECTING;
                     break;
             }
             SetDynamicProgressStatus(CurStatus);
@@ -431,13 +431,13 @@ namespace Core.MP.VelmeRo.Presenter
             switch (Style)
             {
                 case ClientStyleEnum.Normal:
-                    AbortText = RS.VELMERO_DONE;
+                    AbortText = RS.XACTNET_DONE;
                     IsAbortVisible = true;
-                    CurStatus = RS.VELMERO_NOT_CONNECTED_SEND_RECEIVE_COMPLETE;
+                    CurStatus = RS.XACTNET_NOT_CONNECTED_SEND_RECEIVE_COMPLETE;
                     string error;
-                    if ( State.InstanceSettings.CloseVelmeRoCommunicate != CloseOnComplete )
+                    if ( State.InstanceSettings.CloseXactNetCommunicate != CloseOnComplete )
                     {
-                        State.InstanceSettings.CloseVelmeRoCommunicate = CloseOnComplete;
+                        State.InstanceSettings.CloseXactNetCommunicate = CloseOnComplete;
                         State.Save(out error);
                     }
                     // && binds tighter than ||, so in silent mode the window closes even when
@@ -455,9 +455,9 @@ namespace Core.MP.VelmeRo.Presenter
                     }
                     break;
                 case ClientStyleEnum.NormalAutoClose:
-                    AbortText = RS.VELMERO_DONE;
+                    AbortText = RS.XACTNET_DONE;
                     IsAbortVisible = true;
-                    CurStatus = RS.VELMERO_NOT_CONNECTED_SEND_RECEIVE_COMPLETE;
+                    CurStatus = RS.XACTNET_NOT_CONNECTED_SEND_RECEIVE_COMPLETE;
                     _normalClose = true;
                     CloseWindow();
                     break;
@@ -517,7 +517,7 @@ namespace Core.MP.VelmeRo.Presenter
             ProgressPercentage = (int)(100 * ((double)value / (double)_maxPercentage));
             string x, y;
             GetXofYSizes(ProgressValue, _maxPercentage, out x, out y);
-            CurProgress = _sending ? RS.VELMERO_SENT_0_OF_1(x, y) : RS.VELMERO_RECEIVED_0_OF_1(x, y);
+            CurProgress = _sending ? RS.XACTNET_SENT_0_OF_1(x, y) : RS.XACTNET_RECEIVED_0_OF_1(x, y);
             SetDynamicProgressStatus(CurStatus + ": " + CurProgress);
 
 
@@ -540,11 +540,11 @@ namespace Core.MP.VelmeRo.Presenter
             // the error log.
             if (e.ErrorCode == 231)
             {
-                UpdateStatus(e.Stamp, RS.VELMERO_REQUESTED);
+                UpdateStatus(e.Stamp, RS.XACTNET_REQUESTED);
             }
             else
             {
-                UpdateStatus(e.Stamp, RS.VELMERO_UP_FAILED);
+                UpdateStatus(e.Stamp, RS.XACTNET_UP_FAILED);
             }
             if (Style == ClientStyleEnum.Normal)
             {
@@ -562,7 +562,7 @@ namespace Core.MP.VelmeRo.Presenter
             InvokeIfNeeded(() =>
             {
                 if ( !e.Skipping )
-                    AddItem(e.Record, RS.VELMERO_RECEIVED);
+                    AddItem(e.Record, RS.XACTNET_RECEIVED);
             });
         }
 
@@ -570,7 +570,7 @@ namespace Core.MP.VelmeRo.Presenter
         {
             InvokeIfNeeded(() =>
             {
-                UpdateStatus(e.Record.Stamp, RS.VELMERO_SENT);
+                UpdateStatus(e.Record.Stamp, RS.XACTNET_SENT);
             });
 
             // Copied to a local so a handler removed on another thread cannot make the call null.
@@ -594,7 +594,7 @@ namespace Core.MP.VelmeRo.Presenter
             InvokeIfNeeded(() => AddItem(e.Record, string.Empty));
             InvokeIfNeeded(() =>
             {
-                UpdateStatus(e.Record.Stamp, RS.VELMERO_SENDING);
+                UpdateStatus(e.Record.Stamp, RS.XACTNET_SENDING);
             });
         }
 
@@ -638,7 +638,7 @@ namespace Core.MP.VelmeRo.Presenter
         {
             // Only an abnormal close while still transferring cuts the connections and cancels;
             // closes via Done, completion or AbortClick set _normalClose and skip this.
-            if (!_normalClose && AbortText == RS.VELMERO_ABORT)
+            if (!_normalClose && AbortText == RS.XACTNET_ABORT)
             {
                 ProtocolMgr.DataConn.Disconnect();
                 ProtocolMgr.CtrlConn.Disconnect();

@@ -30,11 +30,11 @@ namespace Core.MP.VelmeRo.Presenter
 			ViewLogCommand = new RelayCommand(OpenLogAction);
 			DoneCommand = new RelayCommand(DoneBtnAction); 
 			
-			if (_model.VelmeRoClient != null)
+			if (_model.XactNetClient != null)
 			{
 				// The handler added here is removed only in CloseWindow, so the dialog must be
 				// closed through it to detach.
-				_model.VelmeRoClient.SendWarning += SendWarning;
+				_model.XactNetClient.SendWarning += SendWarning;
 			}
 		}
 
@@ -148,13 +148,13 @@ namespace Core.MP.VelmeRo.Presenter
 			// mode.
 			if (_model.InstallNewProfiles)
 			{
-				_model.VelmeRoClient.InstallNewProfiles(_model.SerializedSelectionList,
+				_model.XactNetClient.InstallNewProfiles(_model.SerializedSelectionList,
 				                                        (status, errorLog, complete) =>
 				                                        UpdateConnectionStatus(status, errorLog, null, complete, onComplete));
 			}
 			else
 			{
-				_model.VelmeRoClient.ConnectToXN(_model.IncludeInventory, _model.RequestForUsers, culture,
+				_model.XactNetClient.ConnectToXN(_model.IncludeInventory, _model.RequestForUsers, culture,
 				                                 (status, errorLog, messages, complete) =>
 				                                 UpdateConnectionStatus(status, errorLog, messages, complete, onComplete));
 			}
@@ -177,14 +177,14 @@ namespace Core.MP.VelmeRo.Presenter
 
 		public override void Initialized()
 		{
-			DownloadStatus = RS.VELMERO_CONNECTING;
+			DownloadStatus = RS.XACTNET_CONNECTING;
 		}
 
 		public override void CloseWindow()
 		{
-			if (_model != null && _model.VelmeRoClient != null)
+			if (_model != null && _model.XactNetClient != null)
 			{
-				_model.VelmeRoClient.SendWarning -= SendWarning;
+				_model.XactNetClient.SendWarning -= SendWarning;
 			}
 			base.CloseWindow();
 		}

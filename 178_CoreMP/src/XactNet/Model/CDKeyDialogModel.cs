@@ -45,7 +45,7 @@ namespace Core.MP.XactNet.Model
             {
                 string iniPath = Path.Combine(Paths.DataCorePath, "xcentral.ini");
                 IniFile.GetValue(iniPath, "User", "CD Key",
-                    ref key, ref dummyString);
+                    ref key, out dummyString);
             }
             else
             {

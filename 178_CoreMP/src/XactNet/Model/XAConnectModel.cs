@@ -26,13 +26,13 @@ namespace Core.MP.XactNet.Model
 
     #region -- Construction --
     /// <summary>
-    /// RequestForUsers defaults to Both. The status, error log and grid fields stay null until a
+    /// RequestForUsers defaults to CurrentAndEmpty. The status, error log and grid fields stay null until a
     /// caller assigns them, even though they are marked NotNull.
     /// </summary>
     public XAConnectModel([NotNull] IVelmeroClient xactNetClient)
     {
       this.XactNetClient = xactNetClient;
-      this.RequestForUsers = RequestForUsersEnum.Both;
+      this.RequestForUsers = RequestForUsersEnum.CurrentAndEmpty;
     } 
     #endregion -- Construction --
 

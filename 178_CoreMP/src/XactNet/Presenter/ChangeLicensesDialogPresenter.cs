@@ -114,7 +114,7 @@ namespace Core.MP.XactNet.Presenter {
 				var msg = RS.THERE_ARE_CURRENTLY_0_USERS_ASSIGNED_LICENSES_IN_1(dt.Count, ApplicationData.GetApplicationForDisplay());
 				// When the Up service is unavailable, user licenses cannot be changed here, so the
 				// request fails with the largest count that can still be returned.
-				if (!CoreState.IsAvailable(AvailableEnum.Up)) {
+				if (!CoreState.IsAvailable(AvailableEnum.ModifyUserLicenses)) {
 					reason = msg + "\n" + RS.MAY_NOT_RETURN_MORE_THAN_X_LICENSES(current.Remove(new LicenseCount(dt.Count)).Value);
 					return false;
 				}

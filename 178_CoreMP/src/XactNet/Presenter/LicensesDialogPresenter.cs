@@ -83,7 +83,7 @@ namespace Core.MP.XactNet.Presenter
 
         private bool Adding => _model.Adding;
 
-        private bool XactNet => _model.XactNet;
+        private bool XactNet => _model.VelmeRo;
 
         [NotNull]
         public InstallReturnState ReturnState
@@ -180,7 +180,7 @@ namespace Core.MP.XactNet.Presenter
 
             //If there is an application profile record in the db and we're not adding then we may 
             //have an id change. We use the application id to retrieve the profile record with the old id.
-            if (!Adding && profile.Application == ApplicationEnum.Application)
+            if (!Adding && profile.Application == ApplicationEnum.Jalterel)
             {
                 if (!tables.Profile.Get(InstallData.AppID, out profile))
                 {

@@ -216,7 +216,7 @@ namespace Core.MP.XactNet.Presenter
                 {
                     if (!string.IsNullOrEmpty(reason))
                     {
-                        ShowMessageSafeCall(false, reason, null, DefaultButton.First,
+                        ShowMessageSafeCall(false, reason, null, DefaultButton.Button2,
                             delegate(Result m, MessageBoxModel r) { });                        
                     }
                     return;
@@ -271,7 +271,7 @@ namespace Core.MP.XactNet.Presenter
             {
                 // The default value picks which button is focused: true focuses the first (yes),
                 // false the second.
-                ShowMessage(true, message, detail, defaultValue ? DefaultButton.First : DefaultButton.Second, delegate(Result result, MessageBoxModel _)
+                ShowMessage(true, message, detail, defaultValue ? DefaultButton.Button2 : DefaultButton.Button3, delegate(Result result, MessageBoxModel _)
                 {
                     SysAction.RunAction(onComplete, result == Result.Yes);
                 });

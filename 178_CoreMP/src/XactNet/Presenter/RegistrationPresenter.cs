@@ -53,18 +53,18 @@ namespace Core.MP.XactNet.Presenter
 
             // The address and phone formats are chosen before UpdateAddressControl and LoadData,
             // since both branch on them.
-            if (CoreState.IsAvailable(AvailableEnum.InternationalMPA))
+            if (CoreState.IsAvailable(AvailableEnum.InternationalPostal))
             {
                 AddressFormat = AddressFormats.International;
             }
 
-            if (CoreState.IsAvailable(AvailableEnum.InternationalPhoneFormat))
+            if (CoreState.IsAvailable(AvailableEnum.InternationalPhone))
             {
-                PhoneFormat = PhoneFormats.International;
+                PhoneFormat = PhoneFormats.FreeForm;
             }
 
             XactDoc productRegData;
-            CoreState.CoreTables.GlobalData.Get(GlobalDataType.ProductName, out productRegData);
+            CoreState.CoreTables.GlobalData.Get(GlobalDataType.PriceListCatalog, out productRegData);
 
             if (productRegData != null)
             {
@@ -258,15 +258,15 @@ namespace Core.MP.XactNet.Presenter
                 string stateString = value;
                 if (!string.IsNullOrEmpty(stateString))
                 {
-                    var productType = AddressFormat == AddressFormats.Domestic
-                                          ? CountryProductType.MPA
-                                          : CountryProductType.WPA;
+                    var productType = AddressFormat == AddressFormats.NorthAmerica
+                                          ? CountryProductType.USACAN
+                                          : CountryProductType.Global;
 
                     CountryType countryType = Core.Data.Country.GetFromName(Country);
                     var correctCountry = Core.Data.State.GuessCountryFromStateAbbrev(
                         productType, countryType, stateString);
 
-                    if (correctCountry != CountryType.None && countryType != correctCountry)
+                    if (correctCountry != CountryType.UNKNOWN && countryType != correctCountry)
                     {
                         Country = Core.Data.Country.GetName(correctCountry);
                     }
@@ -363,7 +363,7 @@ namespace Core.MP.XactNet.Presenter
                 // lists or layout.
                 _model.Country = value;
 
-                if (Core.Data.Country.GetFromName(value) != CountryType.None)
+                if (Core.Data.Country.GetFromName(value) != CountryType.UNKNOWN)
                 {
                     // CountryChanged clears State and Zip, so any value set for the old country is
                     // lost on a country switch.
@@ -711,7 +711,7 @@ namespace Core.MP.XactNet.Presenter
                 // stored state is always cleared.
                 State = string.Empty;
                 StateVisible = false;
-                if (GetCountryCode() == CountryType.NLD)
+                if (GetCountryCode() == CountryType.NETHERLANDS)
                 {
                    NLAddressFormat();
                 }
@@ -751,14 +751,14 @@ namespace Core.MP.XactNet.Presenter
 
                 // International installs default to GBR when the stored country is empty or North
                 // American; domestic installs fall back to US for anything but US or Canada.
-                if ((country == CountryType.US || country == CountryType.CAN || country == CountryType.None))
+                if ((country == CountryType.USA || country == CountryType.CANADA || country == CountryType.UNKNOWN))
                 {
-                    country = CountryType.GBR;
+                    country = CountryType.UK;
                 }
             }
-            else if ((country != CountryType.US && country != CountryType.CAN) || country == CountryType.None)
+            else if ((country != CountryType.USA && country != CountryType.CANADA) || country == CountryType.UNKNOWN)
             {
-                country = CountryType.US;
+                country = CountryType.USA;
             }
             // Setting Country here runs CountryChanged, which clears State and Zip, so the stored
             // values are assigned after this call.
@@ -767,7 +767,7 @@ namespace Core.MP.XactNet.Presenter
             Focus(RegistrationField.CompanyName);
             CountryInfo countryInfo = Core.Data.State.GetCountryInfo(country);
 
-            if (AddressFormat == AddressFormats.Domestic || AddressFormat == AddressFormats.International)
+            if (AddressFormat == AddressFormats.NorthAmerica || AddressFormat == AddressFormats.International)
             {
                 // County is restored only when the stored value is a known county of the country;
                 // a domestic State only when its abbreviation is a key of the country.
@@ -775,7 +775,7 @@ namespace Core.MP.XactNet.Presenter
 				{
                     County = RegInfo.County;
                 }
-                else if (AddressFormat == AddressFormats.Domestic && countryInfo.ContainsKey(RegInfo.State.TrimEnd()))
+                else if (AddressFormat == AddressFormats.NorthAmerica && countryInfo.ContainsKey(RegInfo.State.TrimEnd()))
                 {
                     State = RegInfo.State.Trim();
                 }
@@ -783,7 +783,7 @@ namespace Core.MP.XactNet.Presenter
                 if (AddressFormat == AddressFormats.International)
                 {
                     Address2 = RegInfo.Address2.Trim();
-                    if (countryInfo.CountryType == CountryType.NLD)
+                    if (countryInfo.CountryType == CountryType.NETHERLANDS)
                     {
                         NLAddressFormat();
                     }
@@ -801,11 +801,11 @@ namespace Core.MP.XactNet.Presenter
                 City = RegInfo.City.Trim();
                 // International postal codes go through the UK formatter whatever the selected
                 // country.
-                Zip = AddressFormat == AddressFormats.Domestic
+                Zip = AddressFormat == AddressFormats.NorthAmerica
                       ? RegInfo.Zip.Trim()
-                      : ZipCodeFormatting.FormatUKPostalCode(RegInfo.Zip);
+                      : ZipCodeFormatting.FormatGlobalPostalCode(RegInfo.Zip);
                 CompanyName = RegInfo.CompanyName.Trim();
-                if (PhoneFormat == PhoneFormats.Domestic)
+                if (PhoneFormat == PhoneFormats.NorthAmerica)
                 {
                     // Domestic numbers keep only the first 10 characters, for example
                     // "5551234567x9" loads as "5551234567"; shorter values are padded first so
@@ -861,33 +861,33 @@ namespace Core.MP.XactNet.Presenter
         private void CountryChanged(CountryType countryType)
         {
             State = string.Empty;
-            if (countryType == CountryType.US)
+            if (countryType == CountryType.USA)
             {
-                ZipMaskType = MaskType.ZipCode;
+                ZipMaskType = MaskType.ZipCode9;
                 PhoneMaskType = MaskType.PhoneNumber;
                 FaxMaskType = MaskType.PhoneNumber;
                 Zip = string.Empty;
             }
-            else if (countryType == CountryType.CAN)
+            else if (countryType == CountryType.CANADA)
             {
-                ZipMaskType = MaskType.CanadianPostalCode;
+                ZipMaskType = MaskType.ZipCodeCanadian;
                 PhoneMaskType = MaskType.PhoneNumber;
                 FaxMaskType = MaskType.PhoneNumber;
                 Zip = string.Empty;
             }
-            else if (countryType == CountryType.NLD)
+            else if (countryType == CountryType.NETHERLANDS)
             {
                 // Phone and fax masks are left as they were for the Netherlands.
-                ZipMaskType = MaskType.DutchPostalCode;
+                ZipMaskType = MaskType.ZipCodeNetherlands;
                 Zip = string.Empty;
                 SetupCountyField(Core.Data.State.GetCountryInfo(countryType));
                 return;
             }
             else
             {
-                ZipMaskType = MaskType.UKPostalCode;
-                PhoneMaskType = MaskType.InternationalPhoneNumber;
-                FaxMaskType = MaskType.InternationalPhoneNumber;
+                ZipMaskType = MaskType.ZipCodeUnitedKingdom;
+                PhoneMaskType = MaskType.PhoneNumberFreeForm;
+                FaxMaskType = MaskType.PhoneNumberFreeForm;
                 Zip = string.Empty;
                 SetupCountyField(Core.Data.State.GetCountryInfo (countryType));
                 return;
@@ -923,18 +923,18 @@ namespace Core.MP.XactNet.Presenter
         private void LoadCountryComboBox(CountryType country)
         {
             CountryList.Clear();
-            if (CoreState.IsAvailable(AvailableEnum.InternationalMPA))
+            if (CoreState.IsAvailable(AvailableEnum.InternationalPostal))
             {
-                CountryList.Add(Core.Data.Country.GetName(CountryType.GBR));
-                CountryList.Add(Core.Data.Country.GetName(CountryType.DEU));
-                CountryList.Add(Core.Data.Country.GetName(CountryType.NLD));
+                CountryList.Add(Core.Data.Country.GetName(CountryType.UK));
+                CountryList.Add(Core.Data.Country.GetName(CountryType.GERMANY));
+                CountryList.Add(Core.Data.Country.GetName(CountryType.NETHERLANDS));
                 
                 Country = Core.Data.Country.GetName(country);
             }
             else
             {
-                CountryList.Add(Core.Data.Country.GetName(CountryType.US));
-                CountryList.Add(Core.Data.Country.GetName(CountryType.CAN));
+                CountryList.Add(Core.Data.Country.GetName(CountryType.USA));
+                CountryList.Add(Core.Data.Country.GetName(CountryType.CANADA));
 
                 Country = Core.Data.Country.GetName(country);
             }
@@ -1043,7 +1043,7 @@ namespace Core.MP.XactNet.Presenter
                 return false;
             }
 
-            if (AddressFormat == AddressFormats.Domestic)
+            if (AddressFormat == AddressFormats.NorthAmerica)
             {
                 if (string.IsNullOrEmpty(State))
                 {
@@ -1055,7 +1055,7 @@ namespace Core.MP.XactNet.Presenter
             else
             {
                 // Netherlands addresses need no county.
-                if (string.IsNullOrEmpty(County) && (GetCountryCode() != CountryType.NLD))
+                if (string.IsNullOrEmpty(County) && (GetCountryCode() != CountryType.NETHERLANDS))
                 {
                     ShowMessage(RS.THE_COUNTY_FIELD_CANNOT_BE_BLANK);
                     Focus(RegistrationField.County);
@@ -1089,7 +1089,7 @@ namespace Core.MP.XactNet.Presenter
             if (string.IsNullOrEmpty(XactNet))
             {
                 ShowMessage(RS.THE_XACTNET_ADDRESS_FIELD_CANNOT_BE_BLANK);
-                Focus(RegistrationField.XactNet);
+                Focus(RegistrationField.VelmeRo);
                 return false;
             }
 
@@ -1114,7 +1114,7 @@ namespace Core.MP.XactNet.Presenter
             XactNet = XactNet.ToUpperInvariant();
             if (!ValidateAddress(XactNet))
             {
-                Focus(RegistrationField.XactNet);
+                Focus(RegistrationField.VelmeRo);
                 return false;
             }
 

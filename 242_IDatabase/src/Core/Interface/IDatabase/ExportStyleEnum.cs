@@ -14,6 +14,11 @@ public enum
     /// <summary>
     /// Blobs are written as separate files next to the XML.
     /// </summary>
-    XmlBlobsInFiles // write as XML data plus blob files 
+    XmlBlobsInFiles, // write as XML data plus blob files
+    // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+    Auto = 3,
+    OnlyOne = 4,
+    SaveRaw = 5,
+    WriteAlways = 6 
     } // ExportStyleEnum
 }

@@ -12,6 +12,11 @@ namespace Core.Interface.IDatabase
         Comparison,
         Filename,
         // Named by Core.Busi.SmartObjects (151), 078 and 055, which no version of the enum held; added at the end.
-        Full
+        Full,
+        // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        Long = 7,
+        Query = 8,
+        Short = 9,
+        Token = 10
     }
 }

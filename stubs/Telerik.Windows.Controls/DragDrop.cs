@@ -1,0 +1,167 @@
+// Stand-in for Telerik's drag-and-drop manager, for Core.UI (109) and Core.UI.WPF (014): it runs on WPF's own
+// DragDrop. An element with AllowDrag raises DragInitialize when the left button moves it, then WPF carries
+// the data that the handlers put in DragInitializeEventArgs.Data, and DragDropCompleted follows; DragOver,
+// PreviewDragOver, DragLeave and Drop reach the handlers with Telerik's argument type.
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace Telerik.Windows.DragDrop
+{
+    /// <summary>Args of DragOver, PreviewDragOver, DragLeave and Drop.</summary>
+    public class DragEventArgs : RadRoutedEventArgs
+    {
+        internal DragEventArgs(System.Windows.DragEventArgs e) : base(e.RoutedEvent, e.Source)
+        {
+            Inner = e;
+        }
+
+        internal System.Windows.DragEventArgs Inner { get; private set; }
+        public IDataObject Data { get { return Inner.Data; } }
+        public DragDropEffects Effects { get { return Inner.Effects; } set { Inner.Effects = value; } }
+        public DragDropEffects AllowedEffects { get { return Inner.AllowedEffects; } }
+        public Point GetPosition(IInputElement relativeTo) { return Inner.GetPosition(relativeTo); }
+    }
+
+    /// <summary>Args of DragInitialize: the handler sets what is dragged.</summary>
+    public class DragInitializeEventArgs : RadRoutedEventArgs
+    {
+        public DragInitializeEventArgs(RoutedEvent routedEvent, object source) : base(routedEvent, source) { }
+        public object Data { get; set; }
+        public DragDropEffects AllowedEffects { get; set; }
+        public object DragVisual { get; set; }
+        public Point DragVisualOffset { get; set; }
+        public Point RelativeStartPoint { get; set; }
+        public bool Cancel { get; set; }
+    }
+
+    /// <summary>Args of DragDropCompleted.</summary>
+    public class DragDropCompletedEventArgs : RadRoutedEventArgs
+    {
+        public DragDropCompletedEventArgs(RoutedEvent routedEvent, object source) : base(routedEvent, source) { }
+        public object Data { get; set; }
+        public DragDropEffects Effects { get; set; }
+    }
+
+    public delegate void DragEventHandler(object sender, DragEventArgs e);
+
+    /// <summary>Telerik's drag-and-drop entry points, over WPF's DragDrop.</summary>
+    public static class DragDropManager
+    {
+        public static readonly RoutedEvent DragInitializeEvent = EventManager.RegisterRoutedEvent(
+            "DragInitialize", RoutingStrategy.Bubble, typeof(EventHandler<DragInitializeEventArgs>), typeof(DragDropManager));
+        public static readonly RoutedEvent DragDropCompletedEvent = EventManager.RegisterRoutedEvent(
+            "DragDropCompleted", RoutingStrategy.Bubble, typeof(EventHandler<DragDropCompletedEventArgs>), typeof(DragDropManager));
+
+        public static readonly DependencyProperty AllowDragProperty = DependencyProperty.RegisterAttached(
+            "AllowDrag", typeof(bool), typeof(DragDropManager), new PropertyMetadata(false, OnAllowDragChanged));
+
+        private static readonly DependencyProperty StartPointProperty = DependencyProperty.RegisterAttached(
+            "StartPoint", typeof(Point?), typeof(DragDropManager));
+
+        private static readonly Dictionary<Delegate, System.Windows.DragEventHandler> Wrapped = new Dictionary<Delegate, System.Windows.DragEventHandler>();
+
+        public static void SetAllowDrag(DependencyObject element, bool value) { element.SetValue(AllowDragProperty, value); }
+        public static bool GetAllowDrag(DependencyObject element) { return (bool)element.GetValue(AllowDragProperty); }
+
+        public static void AddDragInitializeHandler(DependencyObject element, EventHandler<DragInitializeEventArgs> handler) { ((UIElement)element).AddHandler(DragInitializeEvent, handler); }
+        public static void RemoveDragInitializeHandler(DependencyObject element, EventHandler<DragInitializeEventArgs> handler) { ((UIElement)element).RemoveHandler(DragInitializeEvent, handler); }
+        public static void AddDragDropCompletedHandler(DependencyObject element, EventHandler<DragDropCompletedEventArgs> handler) { ((UIElement)element).AddHandler(DragDropCompletedEvent, handler); }
+        public static void RemoveDragDropCompletedHandler(DependencyObject element, EventHandler<DragDropCompletedEventArgs> handler) { ((UIElement)element).RemoveHandler(DragDropCompletedEvent, handler); }
+
+        public static void AddDragOverHandler(DependencyObject element, DragEventHandler handler, bool handledEventsToo = false) { Add(element, System.Windows.DragDrop.DragOverEvent, handler, handledEventsToo); }
+        public static void RemoveDragOverHandler(DependencyObject element, DragEventHandler handler) { Remove(element, System.Windows.DragDrop.DragOverEvent, handler); }
+        public static void AddPreviewDragOverHandler(DependencyObject element, DragEventHandler handler, bool handledEventsToo = false) { Add(element, System.Windows.DragDrop.PreviewDragOverEvent, handler, handledEventsToo); }
+        public static void RemovePreviewDragOverHandler(DependencyObject element, DragEventHandler handler) { Remove(element, System.Windows.DragDrop.PreviewDragOverEvent, handler); }
+        public static void AddDragLeaveHandler(DependencyObject element, DragEventHandler handler, bool handledEventsToo = false) { Add(element, System.Windows.DragDrop.DragLeaveEvent, handler, handledEventsToo); }
+        public static void RemoveDragLeaveHandler(DependencyObject element, DragEventHandler handler) { Remove(element, System.Windows.DragDrop.DragLeaveEvent, handler); }
+        public static void AddDropHandler(DependencyObject element, DragEventHandler handler, bool handledEventsToo = false) { Add(element, System.Windows.DragDrop.DropEvent, handler, handledEventsToo); }
+        public static void RemoveDropHandler(DependencyObject element, DragEventHandler handler) { Remove(element, System.Windows.DragDrop.DropEvent, handler); }
+
+        private static void Add(DependencyObject element, RoutedEvent routedEvent, DragEventHandler handler, bool handledEventsToo)
+        {
+            System.Windows.DragEventHandler wrapper;
+            if (!Wrapped.TryGetValue(handler, out wrapper))
+            {
+                wrapper = (s, e) =>
+                {
+                    var args = new DragEventArgs(e);
+                    handler(s, args);
+                    if (args.Handled) e.Handled = true;
+                };
+                Wrapped[handler] = wrapper;
+            }
+            var ui = (UIElement)element;
+            ui.AllowDrop = true;
+            ui.AddHandler(routedEvent, wrapper, handledEventsToo);
+        }
+
+        private static void Remove(DependencyObject element, RoutedEvent routedEvent, DragEventHandler handler)
+        {
+            System.Windows.DragEventHandler wrapper;
+            if (Wrapped.TryGetValue(handler, out wrapper))
+                ((UIElement)element).RemoveHandler(routedEvent, wrapper);
+        }
+
+        private static void OnAllowDragChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var ui = d as UIElement;
+            if (ui == null) return;
+            ui.PreviewMouseLeftButtonDown -= OnMouseDown;
+            ui.PreviewMouseMove -= OnMouseMove;
+            if ((bool)e.NewValue)
+            {
+                ui.PreviewMouseLeftButtonDown += OnMouseDown;
+                ui.PreviewMouseMove += OnMouseMove;
+            }
+        }
+
+        private static void OnMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            var ui = (UIElement)sender;
+            ui.SetValue(StartPointProperty, e.GetPosition(ui));
+        }
+
+        private static void OnMouseMove(object sender, MouseEventArgs e)
+        {
+            var ui = (UIElement)sender;
+            var start = (Point?)ui.GetValue(StartPointProperty);
+            if (start == null || e.LeftButton != MouseButtonState.Pressed) return;
+            var delta = e.GetPosition(ui) - start.Value;
+            if (Math.Abs(delta.X) < SystemParameters.MinimumHorizontalDragDistance &&
+                Math.Abs(delta.Y) < SystemParameters.MinimumVerticalDragDistance) return;
+            ui.SetValue(StartPointProperty, null);
+
+            var init = new DragInitializeEventArgs(DragInitializeEvent, e.OriginalSource) { RelativeStartPoint = start.Value };
+            ui.RaiseEvent(init);
+            if (init.Cancel || init.Data == null) return;
+            var effects = System.Windows.DragDrop.DoDragDrop(ui, init.Data, init.AllowedEffects);
+            ui.RaiseEvent(new DragDropCompletedEventArgs(DragDropCompletedEvent, ui) { Data = init.Data, Effects = effects });
+        }
+    }
+}
+
+namespace Telerik.Windows.DragDrop.Behaviors { }
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>The visual shown while dragging: a plain ItemsControl with the cue's tooltip settings.</summary>
+    public class TreeViewDragCue : ItemsControl
+    {
+        public static readonly DependencyProperty IsDropPossibleProperty =
+            DependencyProperty.Register("IsDropPossible", typeof(bool), typeof(TreeViewDragCue));
+        public static readonly DependencyProperty DragTooltipVisibilityProperty =
+            DependencyProperty.Register("DragTooltipVisibility", typeof(Visibility), typeof(TreeViewDragCue));
+        public static readonly DependencyProperty DragTooltipContentProperty =
+            DependencyProperty.Register("DragTooltipContent", typeof(object), typeof(TreeViewDragCue));
+        public static readonly DependencyProperty DropImpossibleIconTemplateProperty =
+            DependencyProperty.Register("DropImpossibleIconTemplate", typeof(DataTemplate), typeof(TreeViewDragCue));
+
+        public bool IsDropPossible { get { return (bool)GetValue(IsDropPossibleProperty); } set { SetValue(IsDropPossibleProperty, value); } }
+        public Visibility DragTooltipVisibility { get { return (Visibility)GetValue(DragTooltipVisibilityProperty); } set { SetValue(DragTooltipVisibilityProperty, value); } }
+        public object DragTooltipContent { get { return GetValue(DragTooltipContentProperty); } set { SetValue(DragTooltipContentProperty, value); } }
+        public DataTemplate DropImpossibleIconTemplate { get { return (DataTemplate)GetValue(DropImpossibleIconTemplateProperty); } set { SetValue(DropImpossibleIconTemplateProperty, value); } }
+    }
+}
