@@ -47,7 +47,7 @@ namespace Ixrerio.Busi.DataTransfer
                 var res = MultipleAdminDownloadImport.ImportClaimNumbersFromExcel(file.FullName, claimNumbers, excelProjects);
                 // When the import fails, onComplete gets an empty claim list but keeps whatever
                 // project names were collected.
-                if (res != ImportStatus.Success)
+                if (res != ImportStatus.Ok)
                     claimNumbers.Clear();
                 complete(claimNumbers, excelProjects);
             }
@@ -212,7 +212,7 @@ namespace Ixrerio.Busi.DataTransfer
             ChangeProfile(profileCode);
             switch (result)
             {
-                case ProjectResult.Found:
+                case ProjectResult.ExistingProject:
                     // Opening is asynchronous. The profile is switched back and onComplete reports
                     // true right away, without waiting for the open result. Open errors arrive
                     // only through the Warning event.
@@ -227,7 +227,7 @@ namespace Ixrerio.Busi.DataTransfer
                     ChangeProfile(origProfileCode);
                     SysAction.RunAction(onComplete, true, reason, string.Empty);
                     return;
-                case ProjectResult.Created:
+                case ProjectResult.NewProject:
                     {
                         // Without the right privilege, onComplete still gets true, with the reason
                         // text, and the profile is not restored.
@@ -243,7 +243,7 @@ namespace Ixrerio.Busi.DataTransfer
                         SysAction.RunAction(onComplete, res, reason, string.Empty);
                         return;
                     }
-                case ProjectResult.SL:
+                case ProjectResult.PartialNameFilterSL:
                     {
                         //display sl page
                         var state = (IXm8State)_xm8State.ConstructICopy();
@@ -504,7 +504,7 @@ namespace Ixrerio.Busi.DataTransfer
                 lastUsed.ValuationType = (int)ValuationType.ManufacturedHome;
         }
 
-        public static void PostalMatchUpdate([NotNull] IXm8State state, [NotNull] Core.Busi.XactNet.PostalMatchEventArgs e)
+        public static void PostalMatchUpdate([NotNull] IXm8State state, [NotNull] PostalMatchEventArgs e)
         {
             if (state == null || e == null || (e.Estimate.Length == 0 && e.ClaimNum.Length == 0) || e.Profile.Length == 0 || e.PL.Length == 0 || e.Stamp.Length == 0)
                 return;
@@ -552,7 +552,7 @@ namespace Ixrerio.Busi.DataTransfer
             selTable.UpdateDoc(estData.Xm8State, profile, project, estData);
         }
 
-        public static void DoPostalMatch([NotNull]EstData estData, [NotNull]Core.Busi.XactNet.PostalMatchEventArgs e, bool isSmartObject)
+        public static void DoPostalMatch([NotNull]EstData estData, [NotNull]PostalMatchEventArgs e, bool isSmartObject)
         {
             var info = estData.Prm;
             if (!isSmartObject)
@@ -610,7 +610,7 @@ namespace Ixrerio.Busi.DataTransfer
             }
         }
         
-        public static void AdminAssignmentUploaded([NotNull] IXm8State state, [NotNull] Core.Busi.XactNet.AdminAssignmentUploadEventArgs e)
+        public static void AdminAssignmentUploaded([NotNull] IXm8State state, [NotNull] AdminAssignmentUploadEventArgs e)
         {
             if (state == null || e == null || (e.Estimate.Length == 0 && e.ClaimNum.Length == 0) || e.Profile.Length == 0 || e.XNID.Length == 0)
                 return;

@@ -41,6 +41,9 @@ using RS = Ixrerio.Data.Res.RS;
 using Core.Sys.NoRes;
 
 
+// Out of the build (#if false): nothing in the tree calls ContentsImportExportManager, and its body names
+// transfer-item calls, flags and networking models that no version of Ixrerio.Busi.EstimateData or Ixrerio.Data holds.
+#if false
 namespace Ixrerio.Busi.DataTransfer
 {
     using EDPL = Ixrerio.Busi.EDPL.EDPL;
@@ -1018,3 +1021,4 @@ namespace Ixrerio.Busi.DataTransfer
 
     }
 }
+#endif

@@ -457,7 +457,7 @@ namespace Ixrerio.Busi.DataTransfer
 
                 var files = new List<string>();
 
-                if (!tblCompanyHeader.Export(baseTempPath, true, ExportStyleEnum.Auto, true, overwrite, out files, out reason))
+                if (!tblCompanyHeader.Export(baseTempPath, true, ExportStyleEnum.Auto, true, overwrite, ref files, out reason))
                     return false;
 
                 string profileName = xm8State.CoreTables.ProfileMethods.GetProfileName(tblCompanyHeader.Profile);
@@ -509,7 +509,7 @@ namespace Ixrerio.Busi.DataTransfer
 
                 var files = new List<string>();
 
-                if (!tblModelStatement.Export(baseTempPath, true, ExportStyleEnum.Auto, true, overwrite, out files, out reason))
+                if (!tblModelStatement.Export(baseTempPath, true, ExportStyleEnum.Auto, true, overwrite, ref files, out reason))
                     return false;
 
                 string profileName = xm8State.CoreTables.ProfileMethods.GetProfileName(tblModelStatement.Profile);
@@ -557,7 +557,7 @@ namespace Ixrerio.Busi.DataTransfer
 
                 var files = new List<string>();
 
-                if (!tblPCA.Export(baseTempPath, true, ExportStyleEnum.Auto, true, overwrite, out files, out reason))
+                if (!tblPCA.Export(baseTempPath, true, ExportStyleEnum.Auto, true, overwrite, ref files, out reason))
                     return false;
 
                 string profileName = xm8State.CoreTables.ProfileMethods.GetProfileName(tblPCA.Profile);
@@ -604,7 +604,7 @@ namespace Ixrerio.Busi.DataTransfer
 
                 var files = new List<string>();
 
-                if (!tblUserRole.Export(baseTempPath, true, ExportStyleEnum.Auto, true, overwrite,out files, out reason))
+                if (!tblUserRole.Export(baseTempPath, true, ExportStyleEnum.Auto, true, overwrite,ref files, out reason))
                     return false;
 
                 if (!CreateProfileSmartObject(tblUserRole, files,baseTempPath.Length, null, null, out smartObj, out reason))

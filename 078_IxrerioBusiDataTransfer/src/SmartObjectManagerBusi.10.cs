@@ -206,7 +206,7 @@ namespace Ixrerio.Busi.DataTransfer
 		{
 			string investigatedEmailAddr = oneAddr.Trim();
 			string xnAddrs = xnetAddr.Trim();
-			char delimiter = SmartObject.VelmeRoAddressDelimiter;
+			char delimiter = SmartObject.XactNetAddressDelimiter;
 			int ix = investigatedEmailAddr.IndexOf('@');
 			// An address without '@' is compared whole.
 			if (ix >= 0)
@@ -492,14 +492,14 @@ namespace Ixrerio.Busi.DataTransfer
 					embeds.Client.Name = String.Empty;
 			}
 
-			string address = embedsInfo.VelmeroAddr;
+			string address = embedsInfo.XactnetAddr;
 			if (address.Length == 0)
 				address = smartObj.Sender;
 			else if (!fromOldAssignment || address.Contains(smartObj.Sender))
 				if (!DuplicateAddressFound(smartObj.Sender, address))
-					address = smartObj.Sender + SmartObject.VelmeRoAddressDelimiter + address;
+					address = smartObj.Sender + SmartObject.XactNetAddressDelimiter + address;
 			
-			embedsInfo.VelmeroAddr = address;
+			embedsInfo.XactnetAddr = address;
 
 			if (infoBytes != null)
 			{ //Info was included in transmit so replace the notes field

@@ -404,7 +404,7 @@ namespace Ixrerio.Busi.DataTransfer {
               bool skip;
               // When the name already exists and the duplicate setting is not Overwrite, a new
               // free name is picked and the user is told about the rename.
-              if (estrec.Exists (profile, destName) && smartObj.Duplicate != ArchiveDuplicate.Overwrite) {
+              if (estrec.Exists (profile, destName) && smartObj.Duplicate != DuplicateOption.Overwrite) {
                 // resolve conflicts
                 if (!EstData.FindEstName (profile, destName, _xm8State, false, out destName, out skip)) {
                   reason =

@@ -876,7 +876,7 @@ namespace Ixrerio.Busi.DataTransfer
 
         private ApplicationData.BoolEnum AskQuestion(string question, bool isDefaultToYes)
         {
-            var yesno = this.BeginYesNoEvent;
+            var yesno = this.BeginningYesNoQuestion;
             var asyncEventArgs = new BeginYesNoEventArgs(question);
             if (yesno != null)
             {

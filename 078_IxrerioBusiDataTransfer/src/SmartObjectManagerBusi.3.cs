@@ -529,7 +529,7 @@ namespace Ixrerio.Busi.DataTransfer
 				// Hey, if it isn't in the "in" directory, we need to delete it...
 				if(isTempDir)
 				{
-					SysFile.SafeDeleteDirectory(unzipDir);
+					SysFile.SafeDeleteDirectory(unzipDir, true);
 				}
 			}
 		}
@@ -555,7 +555,7 @@ namespace Ixrerio.Busi.DataTransfer
 			if(!ok && !string.IsNullOrEmpty(spVersion))
 			{
 				// Isn't it odd that the program update tables use ... CrApPacks instead of ServicePacks? For ... historical reasons.  Yes, we should merge them.
-				string spVersionActualData = VersionData.XactNetVersionToJalterelVersion(spVersion) ?? spVersion;
+				string spVersionActualData = VersionData.XactNetVersionToJalterelVersion(spVersion, '.') ?? spVersion;
 				if(_soResults.ServicePacks.ContainsKey(spVersionActualData))
 				{
 					_soResults.ServicePacks[spVersionActualData] = ApplicationData.BoolEnum.Yes;
@@ -722,7 +722,7 @@ namespace Ixrerio.Busi.DataTransfer
 								bool canIssueUpdate = !IsOnlineNewBuild || _xm8State.BaseInstance == _xm8State.Instance;
 
 								updated = xm8TableMgr.UpdateAll(new RealDirectory(workingPath), _prog, UpdateProfileTables.Normal, canIssueUpdate,
-								                                          ref errorMessage);
+								                                          out errorMessage);
 
 								if (!string.IsNullOrEmpty(errorMessage))
 								{
@@ -746,7 +746,7 @@ namespace Ixrerio.Busi.DataTransfer
 					if (isTempDir)
 					{
 						// We don't need any of these files anymore.
-						SysFile.SafeDeleteDirectory(tempPath);
+						SysFile.SafeDeleteDirectory(tempPath, true);
 					}
 				}
 

@@ -243,7 +243,7 @@ namespace Ixrerio.Busi.DataTransfer {
                 ISharedTables sharedTbl = tables.Shared;
                 ISharedInstanceData sharedInstanceDataTbl = sharedTbl.SharedInstanceData;
 
-                if (!sharedTbl.InstalledProfile.Export(backupPath, false, ExportStyleEnum.WriteAlways, true, false, ref tableNamesUsed, ref err)) {
+                if (!sharedTbl.InstalledProfile.Export(backupPath, false, ExportStyleEnum.WriteAlways, true, false, ref tableNamesUsed, out err)) {
                     ok = false;
                 }
                 AllowedProfileVersionsDoc allowedDoc = CoreState.GetAllowedProfileVersionsDoc(sharedInstanceDataTbl);
@@ -308,7 +308,7 @@ namespace Ixrerio.Busi.DataTransfer {
             // Import old dictionary
             string err;
             PreWriteResultEnum[] resultsArray_noNeed;
-            tables.Shared.InstalledProfile.Import(new RealDirectory(backupPath), true, true, false, null, out resultsArray_noNeed, null, out err);
+            tables.Shared.InstalledProfile.Import(new RealDirectory(backupPath), new ImportOptions(true, false, true), null, out resultsArray_noNeed, null, out err);
 
             // Import old InstanceSettings
             InstanceSettingsDoc iSettings = new InstanceSettingsDoc();

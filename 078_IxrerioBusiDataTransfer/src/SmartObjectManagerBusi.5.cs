@@ -775,7 +775,7 @@ namespace Ixrerio.Busi.DataTransfer
 				{
 					InventoryRecord			rec;
 					// Updates already in inventory for the new-build target are not written again.
-					if(!_xm8State.CoreTables.Inventory.Get(item.Id, out rec) || rec.Target != StdTarget.NEW_BUILD)
+					if(!_xm8State.CoreTables.Inventory.Get(item.Id, out rec) || rec.Target != InventoryTargetEnum.Program)
 					{
 						if(pu.Get(ProgramUpdateTypeEnum.Program, item.Id, out doc))
 						{

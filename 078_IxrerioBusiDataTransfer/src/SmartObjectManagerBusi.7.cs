@@ -192,7 +192,7 @@ namespace Ixrerio.Busi.DataTransfer
       }
       byte[] xmlArray = attachedFile.GetContent();
       XVZipCodesDoc zipCodesDoc = new XVZipCodesDoc();
-      if (!zipCodesDoc.Load(xmlArray))
+      if (!zipCodesDoc.Load(xmlArray, true))
       {
         reason = AppendReason(reason, string.Format("Could not load SoldeFen Zip Codes doc from file '{0}'", smartObj.Filename + "." + attachedFile.Extension));
         return false;
@@ -246,7 +246,7 @@ namespace Ixrerio.Busi.DataTransfer
       }
       byte[] xmlArray = attachedFile.GetContent();
       XEZipCodesDoc zipCodesDoc = new XEZipCodesDoc();
-      if (!zipCodesDoc.Load(xmlArray))
+      if (!zipCodesDoc.Load(xmlArray, true))
       {
         reason = AppendReason(reason, string.Format("Could not load Jalterel Zip Codes doc from file '{0}'", smartObj.Filename + "." + attachedFile.Extension));
         return false;
@@ -299,7 +299,7 @@ namespace Ixrerio.Busi.DataTransfer
       }
       byte[] xmlArray = attachedFile.GetContent();
       QrRulesDoc qrRulesDoc = new QrRulesDoc();
-      if (!qrRulesDoc.Load(xmlArray))
+      if (!qrRulesDoc.Load(xmlArray, true))
       {
         reason = AppendReason(reason, string.Format("Could not load QR Rules doc from file '{0}'", smartObj.Filename + "." + attachedFile.Extension));
         return false;
@@ -504,7 +504,7 @@ namespace Ixrerio.Busi.DataTransfer
           reason = AppendReason(reason, String.Format("Could not update add images to XSS"));
           return false;
         }
-        foreach (var img in srcImgs)
+        foreach (ProjImageDoc img in srcImgs)
         {
           // Images are renumbered from the destination's next free ID so they cannot collide with
           // existing image IDs.

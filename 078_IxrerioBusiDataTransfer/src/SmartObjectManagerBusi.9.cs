@@ -219,7 +219,7 @@ namespace Ixrerio.Busi.DataTransfer
 
 			// The files are dumped to disk so ImportXml can read them by path. The dump is cleaned
 			// up only at the end of this method, so an exception in the loop leaves it behind.
-			string targetDir = smartObj.DumpAndRestore(_import.BaseDir, _xm8State.CoreTables);
+			string targetDir = smartObj.DumpAndRestore(_import.BaseDir, _xm8State.CoreTables, true);
 			foreach (AttachedFile af in smartObj.Files)
 			{
 				string originalFilename = af.OriginalName;
@@ -289,7 +289,7 @@ namespace Ixrerio.Busi.DataTransfer
 
 					// The last argument is true only when the active instance is the base
 					// instance.
-					_import.Result = tblToUpdate.UpdateAll(new RealDirectory(curDir), prog, IDatabase.UpdateProfileTables.Global, _xm8State.BaseInstance == _xm8State.Instance, ref response);
+					_import.Result = tblToUpdate.UpdateAll(new RealDirectory(curDir), prog, IDatabase.UpdateProfileTables.Global, _xm8State.BaseInstance == _xm8State.Instance, out response);
 					if (!_import.Result)
 					{
 						reason = AppendReason(reason, string.Format("Update failed. (reason: '{0}')", response));
@@ -313,7 +313,7 @@ namespace Ixrerio.Busi.DataTransfer
 								SetAllowEmptyProfile(true, string.Empty);
 								try
 								{
-									_import.Result = tblToUpdate.UpdateAll(new RealDirectory(curDir), prog, IDatabase.UpdateProfileTables.Profile, false, ref response);
+									_import.Result = tblToUpdate.UpdateAll(new RealDirectory(curDir), prog, IDatabase.UpdateProfileTables.Profile, false, out response);
 									if (!_import.Result)
 									{
 										reason = AppendReason(reason, string.Format("Update failed for profile {0}. (reason: '{1}')", _xm8State.ProfileCode, response));
@@ -335,7 +335,7 @@ namespace Ixrerio.Busi.DataTransfer
 			{
 				foreach (string curDir in unzippedDirs)
 				{
-					_import.Result = tblToUpdate.UpdateAll(new RealDirectory(curDir), prog, IDatabase.UpdateProfileTables.Profile, false, ref response);
+					_import.Result = tblToUpdate.UpdateAll(new RealDirectory(curDir), prog, IDatabase.UpdateProfileTables.Profile, false, out response);
 					if (!_import.Result)
 					{
 						reason = AppendReason(reason, string.Format("Update failed for profile {0}. (reason: '{1}')", _xm8State.ProfileCode, response));
@@ -688,7 +688,7 @@ namespace Ixrerio.Busi.DataTransfer
                                 // reason.
                                 if (BuildType.Online == BuildOnlineEnum.Connect)
                                 { // MessageBox not possible: send message
-                                    CollaborationReceivedForCompletedAssignmentMessage msg = Messenger<CollaborationReceivedForCompletedAssignmentMessage>.Get();
+                                    Messenger<CollaborationReceivedForCompletedAssignmentMessage> msg = Messenger<CollaborationReceivedForCompletedAssignmentMessage>.Get();
                                     msg.SendMessage(new CollaborationReceivedForCompletedAssignmentMessage(smartObj.Record.Stamp));
                                     reason = Ixrerio.Data.Res.RS.SMOBJ_ACCEPT_WILL_CHANGE_STATUS(sType, er.Name ?? "<null>");
                                     return false;

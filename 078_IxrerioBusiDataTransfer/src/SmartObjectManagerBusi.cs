@@ -144,7 +144,7 @@ namespace Ixrerio.Busi.DataTransfer
       if (isTempBaseDir)
       {
         baseDir = Paths.GetTempFilename(_xm8State.Instance);
-        SysFile.CreateDirectoryIfNotExist(baseDir);
+        SysFile.CreateDirectoryIfNotExist(baseDir, false);
       }
       _import = new ImportParams(baseDir, isTempBaseDir);
     }
@@ -161,7 +161,7 @@ namespace Ixrerio.Busi.DataTransfer
       // Only a temp directory created in BeginImport is deleted. An online new build's source path
       // is left in place.
       if (_import.IsTempDir) 
-        SysFile.SafeDeleteDirectory(_import.BaseDir); //the initial dataTransfer directory won't be there if previous failed
+        SysFile.SafeDeleteDirectory(_import.BaseDir, true); //the initial dataTransfer directory won't be there if previous failed
       _import = null;
     }
     #endregion
@@ -783,7 +783,7 @@ namespace Ixrerio.Busi.DataTransfer
       // An object with no profiles applies everywhere. Otherwise one installed profile is enough.
       if (profiles.Length == 0) return true;
       foreach (string profile in profiles)
-        if (ProfileUtils.IsProfileInstalled(_xm8State, profile))
+        if (ProfileUtils.IsProfileInstalled(_xm8State, profile, false, false))
           return true;
       reason = AppendReason(reason, "None of the installed profiles need this update");
       return false;

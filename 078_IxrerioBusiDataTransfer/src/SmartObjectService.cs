@@ -1040,7 +1040,7 @@ namespace Ixrerio.Busi.DataTransfer
                 {
                     // Check to make sure service pack version is 
                     // blank, for one-at-a-time updates
-                    if (string.IsNullOrEmpty(XactNetUtils.GetServicePackVersionFromInventoryRecord(r)))
+                    if (string.IsNullOrEmpty(VelmeRoUtils.GetServicePackVersionFromInventoryRecord(r)))
                     {
                         list.Add(r);    
                     }
@@ -1082,12 +1082,12 @@ namespace Ixrerio.Busi.DataTransfer
                 }
             }
 
-            if (!XactNetUtils.CreateRequests(recs, this._xm8State.CoreTables.Inventory, this._xm8State, ref reason))
+            if (!VelmeRoUtils.CreateRequests(recs, this._xm8State.CoreTables.Inventory, this._xm8State, out reason))
             {
                 return false;
             }
 
-            this.XnetCommunication.DoConnect(Core.Busi.XactNet.RequestForUsersEnum.YourMessagesOnly, null);
+            this.XnetCommunication.DoConnect(RequestForUsersEnum.YourMessagesOnly, null);
 
             return true;
         }

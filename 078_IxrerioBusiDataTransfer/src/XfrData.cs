@@ -3319,7 +3319,7 @@ namespace Ixrerio.Busi.DataTransfer {
             }
             ISmartObject tgt = ((ICoreState)xm8State).CoreTables.SmartObject;
             List<SmartObjectSelectionItem> recs = tgt.GetSelectionItems(new[] { "I", "O" } /*All IN & OUT (regardless of pricelist directionality)*/, null, null, null,
-                                                                        new[] { SmartObjectTypeEnum.PRICELIST, SmartObjectTypeEnum.TW_PRICELIST });
+                                                                        new[] { SmartObjectTypeEnum.PRICELIST, SmartObjectTypeEnum.TW_PRICELIST }, null, null);
             if (recs != null)
                 foreach (SmartObjectSelectionItem soRec in recs) {
                     SmartObjectRecord so;

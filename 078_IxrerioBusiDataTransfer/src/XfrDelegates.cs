@@ -17,7 +17,7 @@ namespace Ixrerio.Busi.DataTransfer
         /// <summary>
         /// While this is unset, XactNetClient returns null.
         /// </summary>
-        public GetXactNetClientHandler GetXactNetClientFunction;
+        public GetVelmeRoClientHandler GetXactNetClientFunction;
 
         public DynamicProgressDelegates DynamicProgressDelegates
         {
@@ -44,8 +44,8 @@ namespace Ixrerio.Busi.DataTransfer
             get { return SOResults.ShuttingDown; }
         }
 
-        IXactnetClient _xactNetClient;
-        public IXactnetClient XactNetClient
+        IVelmeroClient _xactNetClient;
+        public IVelmeroClient XactNetClient
         {
             get
             {
@@ -68,7 +68,7 @@ namespace Ixrerio.Busi.DataTransfer
         /// <summary>
         /// Returns null when either the argument or the client is null.
         /// </summary>
-        public static IXactnetClient GetXactNetClient([CanBeNull]XfrDelegates xfrDelegates)
+        public static IVelmeroClient GetXactNetClient([CanBeNull]XfrDelegates xfrDelegates)
         {
             return xfrDelegates == null ? null : xfrDelegates.XactNetClient;
         }

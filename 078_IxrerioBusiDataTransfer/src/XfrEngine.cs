@@ -2635,7 +2635,7 @@ namespace Ixrerio.Busi.DataTransfer
                 string reason = default(string);
                 for (int i = 0; i < xfrData.SourceSysTbls.Length; i++)
                 {
-                    if (!xfrData.SourceSysTbls[i].Export(tmpPath, true, ExportStyleEnum.OnlyOne, false, false, ref files, ref reason))
+                    if (!xfrData.SourceSysTbls[i].Export(tmpPath, true, ExportStyleEnum.OnlyOne, false, false, ref files, out reason))
                     {
                         DeleteDirectory(tmpPath);
                         return item.Failed(reason);
@@ -2749,7 +2749,7 @@ namespace Ixrerio.Busi.DataTransfer
                 var files = new List<string>();
                 for (int i = 0; i < xfrData.SourceSysTbls.Length; i++)
                 {
-                    if (!xfrData.SourceSysTbls[i].Export(tmpPath, true, ExportStyleEnum.OnlyOne, false, false, ref files, ref reason))
+                    if (!xfrData.SourceSysTbls[i].Export(tmpPath, true, ExportStyleEnum.OnlyOne, false, false, ref files, out reason))
                         return item.Failed(reason);
                 }
 
@@ -2779,7 +2779,7 @@ namespace Ixrerio.Busi.DataTransfer
         private static bool WriteOneSystemInfoToTableHelper(ITable table, IXm8State xm8State, string tmpPath, out string reason)
         {
             PreWriteResultEnum[] results;
-            if (!table.Import(new RealDirectory(tmpPath), false, false, false, table.GetPreWriteFunctionForUpdate(), out results, null, out reason))
+            if (!table.Import(new RealDirectory(tmpPath), new ImportOptions(false, false, false), table.GetPreWriteFunctionForUpdate(), out results, null, out reason))
                 return false;
 
             // make sure the modify table always contains at least one policy type

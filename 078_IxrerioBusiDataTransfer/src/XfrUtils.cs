@@ -1886,7 +1886,7 @@ namespace Ixrerio.Busi.DataTransfer
 
                 //Export all selected types (and tables that don't have types)
                 table.FilterLevel = FilterLevelEnum.All;
-                if (!table.Export(exportTableTempDir, true, ExportStyleEnum.SaveRaw, true, false, ref exportedChildFileNames, ref reason))
+                if (!table.Export(exportTableTempDir, true, ExportStyleEnum.SaveRaw, true, false, ref exportedChildFileNames, out reason))
                 {
                     return false;
                 }

@@ -43,7 +43,7 @@ namespace Ixrerio.Busi.DataTransfer
 						   // The project list is refreshed only when errorCount is not zero.
 						   if (errorCount != 0)
 						   {
-							   JalterelMessage.Instance().RefreshProjectSL(RefreshPagedDataEventArgs.RefreshReason.Incremental);
+							   JalterelMessage.Instance().RefreshProjectSL(RefreshPagedDataEventArgs.RefreshReason.Incremental, null);
 						   }
 						});
 

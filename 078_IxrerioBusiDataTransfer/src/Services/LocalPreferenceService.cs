@@ -44,7 +44,7 @@ namespace Ixrerio.Busi.DataTransfer.Services
 
       // add ECS Url and Url items.
       if (urlChanges)
-        instanceData.AddOrUpdate(null, InstanceDataType.ECSUrl, "", data.ECSUrl);
+        instanceData.AddOrUpdate(null, InstanceDataType.ECSUrl, "", data.ECSUrl, null);
 
       if (urlItemChanges)
       {
@@ -98,7 +98,7 @@ namespace Ixrerio.Busi.DataTransfer.Services
 #endregion
     public LocalPreferenceService(IXm8State xm8state)
     {
-      state = xm8state.ConstructICopy();
+      state = (IXm8State)xm8state.ConstructICopy();
     }
 
     public void LoadAllPreferences(bool isSystem, string profileCode, Action<PreferenceData> PreferencesLoaded)
@@ -131,7 +131,7 @@ namespace Ixrerio.Busi.DataTransfer.Services
         byte[] docBytes;
         item.Doc.Save(out docBytes, true);
         TagDoc tagDoc = new TagDoc();
-        tagDoc.Load(docBytes);
+        tagDoc.Load(docBytes, true);
         tags.Add(tagDoc.Tag);
       }
       data.AllTags = tags;
@@ -154,7 +154,7 @@ namespace Ixrerio.Busi.DataTransfer.Services
             {
               projDoc.CloneReferenceFrom(doc);
               byte[] docBytes;
-              projDoc.Save(out docBytes);
+              projDoc.Save(out docBytes, false);
               data.PermitsFees = docBytes;
             }
 
