@@ -115,9 +115,18 @@ namespace Core.UI {
                     }
                 }
             }
-            else if (obj is ContentControl) {
+            else if (IsContentControl(obj)) {
                 ReplaceControl(name, obj, true);
             }
+        }
+
+        /// <summary>
+        /// The WPF test stands in its own method, so Replace compiles where WPF's assembly is absent
+        /// (Mono) and Windows Forms objects, which are Components, never reach it.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static bool IsContentControl(object obj) {
+            return obj is ContentControl;
         }
 
         private static LangReplDialogDoc ReplaceControl(string name, object control, bool hasTitle) {

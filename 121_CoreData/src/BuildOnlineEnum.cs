@@ -104,5 +104,10 @@ namespace Core.Data
         XE = 59,
         XA = 60,
         IXRERIO_UK = 61,
+        // Named by 155 (Core.App.Database), which no version of the enum held; added at the end, no number moved.
+        Pro = 62,
+        Assessment = 63,
+        // Named by 055's Database.GetDefaultDatabaseName (joined for 129 and 155), which no version of the enum held; added at the end, no number moved.
+        XM = 64,
     }
 }

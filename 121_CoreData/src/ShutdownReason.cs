@@ -19,6 +19,8 @@ namespace Core.Data
         Uninstall = -1005,
         // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
         Automatic = -1006,
-        RunningDataUpdate = -1007
+        RunningDataUpdate = -1007,
+        // Named by 155 (Core.App.Database), which no version of the enum held; added at the end, no number moved.
+        Failed_NoDatabase = -1008
     }
 }

@@ -71,7 +71,7 @@ namespace Core.App.FirstTime
 		/// Rebuilds the list with the placeholder at index 0 followed by values in the given order;
 		/// BeginUpdate and EndUpdate keep the combo from repainting per item.
 		/// </summary>
-		protected static void InitCombo( ComboBox combo, string[] values )
+		protected static void InitCombo( ComboBox combo, params string[] values )
 		{
 			combo.BeginUpdate();
 

@@ -13,7 +13,9 @@ namespace Core.App.FirstTime
     {
         private readonly bool _remote;
         private readonly bool _shared;
-        private static readonly Encryption _encryptor = new Encryption(
+        // Made on use: the tree's key is a zeroed placeholder, which DES refuses as a weak key, so
+        // only saving a newly typed password fails (shown by the save); the form and the rest work.
+        private static Encryption _encryptor => new Encryption(
             Convert.FromBase64String("AAAAAAAAAAA="),
             Convert.FromBase64String("AAAAAAAAAAA="));
         private string _encryptedPassword;

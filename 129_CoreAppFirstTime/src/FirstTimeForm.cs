@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Core.Data;
 using Core.Sys;
 using Core.UI;
+using FirstTimeIni = Core.Data.FirstTimeIni;
 
 /// <summary>
 /// Settings editor that shows one section control at a time, chosen from the list box, and reads

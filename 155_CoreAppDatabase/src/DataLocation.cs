@@ -159,13 +159,13 @@ namespace Core.App.Database
 		private RtfMessageBox _guideMeDialog;
 		private bool _allowStandard;
 		private ExistingDatabaseEnum _existingDatabaseAction;
-        private Server.DriverEnum _driver;
-        private Server.DriverEnum[] _allowedDrivers;
+        private DriverEnum _driver;
+        private DriverEnum[] _allowedDrivers;
 		private bool _methodStandard;
 		private Server _server;
 		private global::Core.Db.Database.Database _database;
 		private bool _closed;
-		private global::Core.Db.Database.Settings _settings;
+		private global::Core.Sys.Settings _settings;
 		private DatabaseSetupValues _setupValues;
 		#endregion
 		#region Controls
@@ -189,8 +189,8 @@ namespace Core.App.Database
 			this.ReplaceLanguage();
 		}
 
-		public void Initialize(string dataPath, bool remote, bool allowStandard, ExistingDatabaseEnum existingDatabaseAction, global::Core.Db.Database.Settings defaultSettings, 
-                                DatabaseSetupValues setupValues, Server.DriverEnum[] allowedDrivers, IDynamicProgress prog)
+		public void Initialize(string dataPath, bool remote, bool allowStandard, ExistingDatabaseEnum existingDatabaseAction, global::Core.Sys.Settings defaultSettings, 
+                                DatabaseSetupValues setupValues, DriverEnum[] allowedDrivers, IDynamicProgress prog)
 		{
 			if(setupValues != null && setupValues.Shared)
 				this.Text += String.Format(" [{0}]", RS.CDB_UI_SHARED);
@@ -205,7 +205,7 @@ namespace Core.App.Database
 			_setupValues = setupValues;
 			_prog = prog;
 
-			_settings = new global::Core.Db.Database.Settings(dataPath, remote);
+			_settings = new global::Core.Sys.Settings(dataPath, remote);
 			// When no saved settings file can be loaded, the caller's defaults are copied field by
 			// field. When one loads, a missing setup method is set to "custom" so the saved values
 			// drive the pages.
@@ -662,7 +662,7 @@ namespace Core.App.Database
 				{
 					// Going back from the database page must mirror the forward route, so the
 					// previous page depends on the driver style.
-					if(Server.DriverStyle(_driver) == Server.StyleEnum.File)
+					if(Settings.DriverStyle(_driver) == ServerStyle.Files)
 						ShowPathPage(false);
 					else
 						ShowServerPage(false);
@@ -684,7 +684,7 @@ namespace Core.App.Database
                     // This test uses _driver before the driver page has validated. At this point
                     // it holds either the value from Server.GetDefaultDriver() or one chosen on an
                     // earlier pass.
-                    if (_driver == Server.DriverEnum.MSDEAccess && !MSDE.IsInstalled())
+                    if (_driver == DriverEnum.SQLServer && !MSDE.IsInstalled())
                     {
                         InstallMSDE();
                         return;
@@ -694,20 +694,20 @@ namespace Core.App.Database
 				}
 				else if(_currentPage is DriverPage)
 				{
-					// A Database-style driver goes to the file page, and a Web-style driver goes
+					// A Container-style driver goes to the file page, and a DBMS-style driver goes
 					// to the server page. Any other style matches no case, so the wizard stays on
 					// the driver page.
-					switch(Server.DriverStyle(_driver))
+					switch(Settings.DriverStyle(_driver))
 					{
-						case Server.StyleEnum.File:
+						case ServerStyle.Files:
 							ShowPathPage(true);
 							break;
 
-						case Server.StyleEnum.Web:
+						case ServerStyle.DBMS:
 							ShowServerPage(true);
 							break;
 
-						case Server.StyleEnum.Database:
+						case ServerStyle.Container:
 							ShowFilePage(true);
 							break;
 					}

@@ -14,7 +14,7 @@ using static Core.UI.MessageBoxOld;
 namespace Core.App.Database
 {	
 	using Database = Core.Db.Database.Database;
-	using DriverEnum = Core.Db.Database.Server.DriverEnum;
+	using DriverEnum = Core.Sys.DriverEnum;
 
 	/// <summary>
 	/// Drives the connect loop for a data store: tries to connect, checks the existing-database
@@ -151,7 +151,7 @@ namespace Core.App.Database
 
 			string tableName = "";
 						
-			if (tableManagerCollection.Connect(_dataPath, _remote, out failure, out tableName))
+			if (tableManagerCollection.Connect(_dataPath, _remote, out failure, ref tableName))
 			{			
 				bool goodTables = true;
 				
@@ -160,7 +160,7 @@ namespace Core.App.Database
 				foreach (ITableManager tt in tableManagerCollection.TableManagers)
 				{
 					var tv = (TableManager)tt;
-					if (!tv.CheckAndVerifyAllTables(out tableName))
+					if (!tv.CheckAndVerifyAllTables(ref tableName))
 					{
 						goodTables = false;
 					}
@@ -183,8 +183,8 @@ namespace Core.App.Database
 					case TableManager.ConnectFailureEnum.DatabaseDoesntExist: reason = RS.DATABASE_DOES_NOT_EXIST(tableName); break;
 					// On the first try, unreadable settings open the dialog directly with no error
 					// question. On later tries the user is asked first.
-					case TableManager.ConnectFailureEnum.CouldntReadSettings: if (numTries == 0) { changeSetup = ConnectDataChangeYes; } else { reason = RS.COULD_NOT_LOAD_SETTINGS(tableName); } break;
-					case TableManager.ConnectFailureEnum.CouldntConnectToServer: reason = RS.COULD_NOT_CONNECT_TO_SERVER(tableName); break;
+					case TableManager.ConnectFailureEnum.SettingsNotLoaded: if (numTries == 0) { changeSetup = ConnectDataChangeYes; } else { reason = RS.COULD_NOT_LOAD_SETTINGS(tableName); } break;
+					case TableManager.ConnectFailureEnum.ServerNotConnected: reason = RS.COULD_NOT_CONNECT_TO_SERVER(tableName); break;
 				}
 			}
 
@@ -278,7 +278,7 @@ namespace Core.App.Database
 			ret = new List<DriverEnum>();
 			if (allowMDB)
 			{
-				ret.Add(DriverEnum.MDB);
+				ret.Add(DriverEnum.SQLServer);
 			}
 			if (allowFiles || DebugMode.AllowSQLite)
 			{
@@ -350,7 +350,7 @@ namespace Core.App.Database
 					s.Append(RS.THE_FOLLOWING_TABLE_COULD_NOT_BE_CREATED(failed.Count > 1 ? "s" : ""));
 					foreach(var tr in failed)
 					{
-						s.AppendFormat("\t{0}\r\n", tr.Table.GetName(NameStyleEnum.Simple));
+						s.AppendFormat("\t{0}\r\n", tr.Table.GetName(NameStyleEnum.Database));
 					}
 				}
 
@@ -359,7 +359,7 @@ namespace Core.App.Database
 					s.Append(RS.THE_FOLLOWING_TABLE_EXISTED_BUT_HAD_A_DIFFERENT_LAYOUT(wrongLayout.Count > 1 ? "s" : ""));
 					foreach(var t in wrongLayout)
 					{
-						s.AppendFormat("\t{0}\r\n", t.GetName(NameStyleEnum.Simple));
+						s.AppendFormat("\t{0}\r\n", t.GetName(NameStyleEnum.Database));
 					}
 				}
 

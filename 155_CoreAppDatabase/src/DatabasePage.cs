@@ -13,7 +13,7 @@ using Core.UI;
 namespace Core.App.Database
 {	
 	using Database = Core.Db.Database.Database;
-	using DriverEnum = Core.Db.Database.Server.DriverEnum;
+	using DriverEnum = Core.Sys.DriverEnum;
 
 	/// <summary>
 	/// Page where the user names the database and owner, and which creates, restores or deletes the
@@ -275,7 +275,7 @@ namespace Core.App.Database
 			}
 			else
 			{
-				database = new Database(_server, _comboBoxDatabase.Text, _textBoxOwner.Text);
+				database = new Database(_server, _comboBoxDatabase.Text, _textBoxOwner.Text, _settings.UncBase);
 
 				bool exists = database.Exists();
 
@@ -330,7 +330,7 @@ namespace Core.App.Database
 					ProgressHelpers.Begin(_prog, RS.CDB_UI_CREATING_DB, int.MaxValue);
 					try
 					{
-						ProgressHelpers.CurrentItem(_prog, database.GetName(NameStyleEnum.Simple));
+						ProgressHelpers.CurrentItem(_prog, database.GetName(NameStyleEnum.Database));
 
 						bool normalOwner = String.IsNullOrEmpty(_textBoxOwner.Text);
 
@@ -384,7 +384,7 @@ namespace Core.App.Database
 		{
 			using (var wi = new WaitIndicator())
 			{
-				var database = new Database(_server, _comboBoxDatabase.Text, _textBoxOwner.Text);
+				var database = new Database(_server, _comboBoxDatabase.Text, _textBoxOwner.Text, _settings.UncBase);
 
 				if (!database.Exists())
 				{

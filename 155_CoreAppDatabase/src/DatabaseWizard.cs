@@ -150,13 +150,13 @@ namespace Core.App.Database
             try
             {
                 string databaseName = "";
-                TableManager.ConnectFailureEnum connectFailure = TableManager.ConnectFailureEnum.Unknown;
-                bool connected = _tableManagerCollection.Connect(_dataPath, _remote, out connectFailure, out databaseName, false, false);
+                TableManager.ConnectFailureEnum connectFailure = TableManager.ConnectFailureEnum.NoError;
+                bool connected = _tableManagerCollection.Connect(_dataPath, _remote, out connectFailure, ref databaseName, false, false);
                 switch (connectFailure)
                 {
                     // Shows the name reported for a bad database name, even though the connection
                     // failed.
-                    case TableManager.ConnectFailureEnum.BadDatabaseName :
+                    case TableManager.ConnectFailureEnum.DatabaseDoesntExist :
                         _textBoxDatabase.Text = databaseName;
                         break;
                 }
@@ -170,7 +170,7 @@ namespace Core.App.Database
                         foreach (ITableManager tableManagerInterface in _tableManagerCollection.TableManagers)
                         {
                             TableManager tableManager = (TableManager)tableManagerInterface;
-                            if (!tableManager.CheckAndVerifyAllTables(out databaseName))
+                            if (!tableManager.CheckAndVerifyAllTables(ref databaseName))
                             {
                                 found = false;
                             }
@@ -227,7 +227,7 @@ namespace Core.App.Database
             Core.Db.Database.Database[] dbs = _tableManagerCollection.GetDistinctDatabases();
             if (dbs.Length > 0)
             {
-                _textBoxDatabase.Text = dbs[0].GetName(NameStyleEnum.url);
+                _textBoxDatabase.Text = dbs[0].GetName(NameStyleEnum.Database);
                 foundDatabase = dbs[0].Exists();
             }
             return foundDatabase;
@@ -507,13 +507,13 @@ namespace Core.App.Database
                 if (tableManager.HasData())
                 {
                     count++;
-                    TableCollectionInfo tableCollectionInfo = _tableManagerCollection.Settings.GetTableCollectionInfo(tableManager);
+                    TableCollectionInfo tableCollectionInfo = _tableManagerCollection.Settings.GetTableCollectionInfo(tableManager.Name, tableManager.AppLayoutVersion);
                     switch (tableCollectionInfo.LoadStatus)
                     {
-                        case TableCollectionInfo.LoadStatusEnum.NeverLoaded :
+                        case TableCollectionInfo.LoadStatusEnum.Unknown :
                             done++;
                             break;
-                        case TableCollectionInfo.LoadStatusEnum.DoneLoading :
+                        case TableCollectionInfo.LoadStatusEnum.Complete :
                             if (tableCollectionInfo.When < _tableManagerCollection.Settings.DataExists.When)
                             {
                                 done++;
@@ -552,10 +552,10 @@ namespace Core.App.Database
                 // leaving the Reset and Use buttons visible for the user to pick.
                 switch (AskDataExistsAction(out saveToXML))
                 {
-                    case DataExistsInfo.ActionEnum.DoReset :
+                    case DataExistsInfo.ActionEnum.Reset :
                         DoReset(!saveToXML);
                         break;
-                    case DataExistsInfo.ActionEnum.DoUse :
+                    case DataExistsInfo.ActionEnum.Use :
                         DoUse(!saveToXML);
                         break;
                     default :
@@ -678,7 +678,7 @@ namespace Core.App.Database
         private DataExistsInfo.ActionEnum AskDataExistsAction(out bool savedValue)
         {
             savedValue = false;
-            if (_tableManagerCollection.Settings.DataExists.Action != DataExistsInfo.ActionEnum.NotSpecified)
+            if (_tableManagerCollection.Settings.DataExists.Action != DataExistsInfo.ActionEnum.Unknown)
             {
                 savedValue = true;
                 return _tableManagerCollection.Settings.DataExists.Action;
@@ -691,21 +691,21 @@ namespace Core.App.Database
             {
                 if      (String.Compare(_setupValues.IfDatabaseExists, "Delete", true) == 0)
                 {
-                    return(DataExistsInfo.ActionEnum.DoUse);
+                    return(DataExistsInfo.ActionEnum.Use);
                 }
                 else if (String.Compare(_setupValues.IfDatabaseExists, "Reset", true) == 0)
                 {
-                    return(DataExistsInfo.ActionEnum.DoReset);
+                    return(DataExistsInfo.ActionEnum.Reset);
                 }
                 else if (String.Compare(_setupValues.IfDatabaseExists, "Use", true) == 0)
                 {
-                    return(DataExistsInfo.ActionEnum.DoUse);
+                    return(DataExistsInfo.ActionEnum.Use);
                 }
                 // An unrecognised IfDatabaseExists value is cleared, so later calls go straight to
                 // asking the user.
                 _setupValues.IfDatabaseExists = null;
             }
-            return DataExistsInfo.ActionEnum.NotSpecified;
+            return DataExistsInfo.ActionEnum.Unknown;
         }
         
         private bool IsAlreadyInProgress()
@@ -715,7 +715,7 @@ namespace Core.App.Database
                 foreach (ITableManager tableManagerInterface in _tableManagerCollection.TableManagers)
                 {
                     TableManager tableManager = (TableManager)tableManagerInterface;
-                    TableCollectionInfo tableCollectionInfo = _tableManagerCollection.Settings.GetTableCollectionInfo(tableManager);
+                    TableCollectionInfo tableCollectionInfo = _tableManagerCollection.Settings.GetTableCollectionInfo(tableManager.Name, tableManager.AppLayoutVersion);
                     if (tableCollectionInfo.LoadStatus == TableCollectionInfo.LoadStatusEnum.InProgress)
                     {
                         return(true);
@@ -845,7 +845,7 @@ namespace Core.App.Database
                 sb.Append(RS.CDB_UI_ERROR_DROPPING);
                 foreach (Table table in tableList)
                 {
-                    sb.Append(RS.CDB_UI_DROP_FAILED(table.GetName(NameStyleEnum.url)));
+                    sb.Append(RS.CDB_UI_DROP_FAILED(table.GetName(NameStyleEnum.Database)));
                 }
                 SetResult(sb.ToString());
                 return false;
@@ -872,11 +872,11 @@ namespace Core.App.Database
                 sb.Append(RS.CDB_UI_ERROR_CREATING);
                 foreach (TableResult tableResult in tableList)
                 {
-                    sb.Append(RS.CDB_UI_CREATE_FAILED(tableResult.Table.GetName(NameStyleEnum.url)));
+                    sb.Append(RS.CDB_UI_CREATE_FAILED(tableResult.Table.GetName(NameStyleEnum.Database)));
                 }
                 foreach (Table table in otherTableList)
                 {
-                    sb.Append(RS.CDB_UI_DIFF_LAYOUT(table.GetName(NameStyleEnum.url)));
+                    sb.Append(RS.CDB_UI_DIFF_LAYOUT(table.GetName(NameStyleEnum.Database)));
                 }
                 SetResult(sb.ToString());
                 return false;
@@ -906,7 +906,7 @@ namespace Core.App.Database
                 sb.Append(RS.COULD_NOT_CLEAR_THE_FOLLOWING_TABLES);
                 foreach (TableResult tableResult in tableList)
                 {
-                    sb.AppendFormat("{0} - {1}\r\n", tableResult.Table.GetName(NameStyleEnum.url), tableResult.Result);
+                    sb.AppendFormat("{0} - {1}\r\n", tableResult.Table.GetName(NameStyleEnum.Database), tableResult.Result);
                 }
                 SetResult(sb.ToString());
                 return false;
@@ -938,7 +938,7 @@ namespace Core.App.Database
                 sb.Append(RS.COULD_NOT_LOAD_THE_FOLLOWING_TABLES);
                 foreach (TableResult tableResult in tableList)
                 {
-                    sb.AppendFormat("{0} - {1}\r\n", tableResult.Table.GetName(NameStyleEnum.url), tableResult.Result);
+                    sb.AppendFormat("{0} - {1}\r\n", tableResult.Table.GetName(NameStyleEnum.Database), tableResult.Result);
                 }
                 SetResult(sb.ToString());
                 return false;
@@ -953,8 +953,8 @@ namespace Core.App.Database
             {
                 return true;
             }
-            // insert is the export style when no setup values are given.
-            ExportStyleEnum exportStyle = ExportStyleEnum.insert;
+            // Xml is the export style when no setup values are given.
+            ExportStyleEnum exportStyle = ExportStyleEnum.Xml;
             if (_setupValues != null)
             {
                 exportStyle = _setupValues.ExportStyle;
@@ -974,7 +974,7 @@ namespace Core.App.Database
                 sb.Append(RS.COULD_NOT_EXPORT_THE_FOLLOWING_TABLES);
                 foreach (TableResult tableResult in tableList)
                 {
-                    sb.AppendFormat("{0} - {1}\r\n", tableResult.Table.GetName(NameStyleEnum.url), tableResult.Result);
+                    sb.AppendFormat("{0} - {1}\r\n", tableResult.Table.GetName(NameStyleEnum.Database), tableResult.Result);
                 }
                 SetResult(sb.ToString());
                 return false;
@@ -1004,7 +1004,7 @@ namespace Core.App.Database
                 sb.Append(RS.COULD_NOT_RESTORE_THE_FOLLOWING_DATABASES);
                 foreach (DatabaseResult databaseResult in databaseList)
                 {
-                    sb.AppendFormat("{0} - {1}\r\n", databaseResult.Database.GetName(NameStyleEnum.url), databaseResult.Result);
+                    sb.AppendFormat("{0} - {1}\r\n", databaseResult.Database.GetName(NameStyleEnum.Database), databaseResult.Result);
                 }
                 SetResult(sb.ToString());
                 return false;
@@ -1034,7 +1034,7 @@ namespace Core.App.Database
                 sb.Append(RS.COULD_NOT_BACKUP_THE_FOLLOWING_DATABASES);
                 foreach (DatabaseResult databaseResult in databaseList)
                 {
-                    sb.AppendFormat("{0} - {1}\r\n", databaseResult.Database.GetName(NameStyleEnum.url), databaseResult.Result);
+                    sb.AppendFormat("{0} - {1}\r\n", databaseResult.Database.GetName(NameStyleEnum.Database), databaseResult.Result);
                 }
                 SetResult(sb.ToString());
                 return false;
@@ -1105,7 +1105,7 @@ namespace Core.App.Database
                     string message;
                     if (_tableManagerCollection.Settings.LoadFromXml())
                     {
-                        _tableManagerCollection.Settings.DataExists.Action = DataExistsInfo.ActionEnum.DoReset;
+                        _tableManagerCollection.Settings.DataExists.Action = DataExistsInfo.ActionEnum.Reset;
                         _tableManagerCollection.Settings.SaveToXml(out message);
                     }
                     foreach (ITableManager tableManagerInterface in _tableManagerCollection.TableManagers)
@@ -1158,7 +1158,7 @@ namespace Core.App.Database
                 string message = RS.COUNT_NOT_LOAD_XML_TO_SAVE_SETTING;
                 if (_tableManagerCollection.Settings.LoadFromXml())
                 {
-                    _tableManagerCollection.Settings.DataExists.Action = DataExistsInfo.ActionEnum.DoReset;
+                    _tableManagerCollection.Settings.DataExists.Action = DataExistsInfo.ActionEnum.Reset;
                     if (_tableManagerCollection.Settings.SaveToXml(out message))
                     {
                         message = "";
@@ -1195,7 +1195,7 @@ namespace Core.App.Database
                 string message = RS.COUNT_NOT_LOAD_XML_TO_SAVE_SETTING;
                 if (_tableManagerCollection.Settings.LoadFromXml())
                 {
-                    _tableManagerCollection.Settings.DataExists.Action = DataExistsInfo.ActionEnum.DoUse;
+                    _tableManagerCollection.Settings.DataExists.Action = DataExistsInfo.ActionEnum.Use;
                     if (_tableManagerCollection.Settings.SaveToXml(out message))
                     {
                         message = "";
@@ -1229,7 +1229,7 @@ namespace Core.App.Database
                 sb.Append(RS.COULD_NOT_DELETE_THE_FOLLOWING_TABLES);
                 foreach (Table table in tableList)
                 {
-                    sb.AppendFormat("{0}\r\n", table.GetName(NameStyleEnum.url));
+                    sb.AppendFormat("{0}\r\n", table.GetName(NameStyleEnum.Database));
                 }
                 SetResult(sb.ToString());
             }
@@ -1243,7 +1243,7 @@ namespace Core.App.Database
                     sb.Append(RS.COULD_NOT_DELETE_THE_FOLLOWING_DATABASES);
                     foreach (Core.Db.Database.Database database in databaseList)
                     {
-                        sb.AppendFormat("{0}\r\n", database.GetName(NameStyleEnum.url));
+                        sb.AppendFormat("{0}\r\n", database.GetName(NameStyleEnum.Database));
                     }
                     SetResult(sb.ToString());
                 }

@@ -7,6 +7,7 @@ namespace Core.App.Database {
   using Core.Data;
   using Core.Data.Res;
   using Core.Db.Database;
+  using Core.Sys;
   using Core.UI;
 
   public class DriverPage : XactUserControl {
@@ -97,7 +98,7 @@ namespace Core.App.Database {
     /// Fills the list, then picks a default. Returns true only when the setup values chose the
     /// driver.
     /// </summary>
-    internal bool Init(Settings settings, DatabaseSetupValues setupValues, Core.Db.Database.Server.DriverEnum[] allowedDrivers, ref bool anythingLeftToDecide) {
+    internal bool Init(Settings settings, DatabaseSetupValues setupValues, Core.Sys.DriverEnum[] allowedDrivers, ref bool anythingLeftToDecide) {
       _settings = settings;
       _setupValues = setupValues;
       PopulateDrivers(allowedDrivers);
@@ -124,7 +125,7 @@ namespace Core.App.Database {
       // Falls back to the saved driver. A match alone still leaves a decision for the user.
       if(anythingLeftToDecide) {
         int index = -1;
-        if(_settings.Driver != Core.Db.Database.Server.DriverEnum.None) {
+        if(_settings.Driver != Core.Sys.DriverEnum.Unknown) {
           index = _listBoxDrivers.FindString(Settings.DriverToText(_settings.Driver));
         }
         if(index == -1) {
@@ -144,34 +145,33 @@ namespace Core.App.Database {
     }
 
     /// <summary>
-    /// Unknown, Access, MySQL and Oracle always return false, so they never appear in the list.
-    /// Oracle and ORACLE are distinct members, and only ORACLE is checked.
+    /// Unknown, Access and MySQL always return false, so they never appear in the list. Oracle is
+    /// checked through ORACLE (Core.Sys's DriverEnum has one Oracle member where this code's
+    /// version had Oracle and ORACLE, of which only ORACLE was checked).
     /// </summary>
-    private static bool DriverInstalled(Core.Db.Database.Server.DriverEnum driver) {
+    private static bool DriverInstalled(Core.Sys.DriverEnum driver) {
       // true if the driver software is installed on this machine
       // Don't create driver objects here this this causes VisualStudio problems
       switch (driver) {
-        case Core.Db.Database.Server.DriverEnum.Unknown:
+        case Core.Sys.DriverEnum.Unknown:
           return false;
-        case Core.Db.Database.Server.DriverEnum.Access:
+        case Core.Sys.DriverEnum.Access:
           return false;
-        case Core.Db.Database.Server.DriverEnum.DB2:
+        case Core.Sys.DriverEnum.DB2:
           return DB2_PE.IsInstalled();
-        case Core.Db.Database.Server.DriverEnum.MySQL:
+        case Core.Sys.DriverEnum.MySQL:
           return false;
-        case Core.Db.Database.Server.DriverEnum.Oracle:
-          return false;
-        case Core.Db.Database.Server.DriverEnum.MSDE:
+        case Core.Sys.DriverEnum.SQLServer:
           return MSDE.IsInstalled();
-        case Core.Db.Database.Server.DriverEnum.SQLite:
+        case Core.Sys.DriverEnum.SQLite:
           return SQLITE.IsInstalled();
-        case Core.Db.Database.Server.DriverEnum.ORACLE:
+        case Core.Sys.DriverEnum.Oracle:
           return ORACLE.IsInstalled();
       }
       return false;
     }
 
-    private static bool DriverAllowed(Core.Db.Database.Server.DriverEnum driver, Core.Db.Database.Server.DriverEnum[] allowedDrivers) {
+    private static bool DriverAllowed(Core.Sys.DriverEnum driver, Core.Sys.DriverEnum[] allowedDrivers) {
       bool allowed = false;
       // A null array means no restriction. An empty array allows no driver.
       if (allowedDrivers == null) {
@@ -194,39 +194,35 @@ namespace Core.App.Database {
     /// The order of the Add calls sets the order of the list. Each entry's text must convert back
     /// through Settings.TextToDriver in ValidatePage.
     /// </summary>
-    private void PopulateDrivers(Core.Db.Database.Server.DriverEnum[] allowedDrivers) {
+    private void PopulateDrivers(Core.Sys.DriverEnum[] allowedDrivers) {
       _listBoxDrivers.BeginUpdate();
       _listBoxDrivers.Items.Clear();
 
-      Core.Db.Database.Server.DriverEnum driver = Core.Db.Database.Server.DriverEnum.Unknown;
+      Core.Sys.DriverEnum driver = Core.Sys.DriverEnum.Unknown;
       if(DriverAllowed(driver, allowedDrivers)) {
         _listBoxDrivers.Items.Add(Settings.DriverToText(driver));
       }
-      driver = Core.Db.Database.Server.DriverEnum.Access;
+      driver = Core.Sys.DriverEnum.Access;
       if(DriverAllowed(driver, allowedDrivers)) {
         _listBoxDrivers.Items.Add(Settings.DriverToText(driver));
       }
-      driver = Core.Db.Database.Server.DriverEnum.DB2;
+      driver = Core.Sys.DriverEnum.DB2;
       if(DriverAllowed(driver, allowedDrivers)) {
         _listBoxDrivers.Items.Add(Settings.DriverToText(driver));
       }
-      driver = Core.Db.Database.Server.DriverEnum.MySQL;
+      driver = Core.Sys.DriverEnum.MySQL;
       if(DriverAllowed(driver, allowedDrivers)) {
         _listBoxDrivers.Items.Add(Settings.DriverToText(driver));
       }
-      driver = Core.Db.Database.Server.DriverEnum.Oracle;
+      driver = Core.Sys.DriverEnum.Oracle;
       if(DriverAllowed(driver, allowedDrivers)) {
         _listBoxDrivers.Items.Add(Settings.DriverToText(driver));
       }
-      driver = Core.Db.Database.Server.DriverEnum.ORACLE;
+      driver = Core.Sys.DriverEnum.SQLServer;
       if(DriverAllowed(driver, allowedDrivers)) {
         _listBoxDrivers.Items.Add(Settings.DriverToText(driver));
       }
-      driver = Core.Db.Database.Server.DriverEnum.MSDE;
-      if(DriverAllowed(driver, allowedDrivers)) {
-        _listBoxDrivers.Items.Add(Settings.DriverToText(driver));
-      }
-      driver = Core.Db.Database.Server.DriverEnum.SQLite;
+      driver = Core.Sys.DriverEnum.SQLite;
       if(DriverAllowed(driver, allowedDrivers)) {
         _listBoxDrivers.Items.Add(Settings.DriverToText(driver));
       }
@@ -237,7 +233,7 @@ namespace Core.App.Database {
     /////////////////////////////////////////////////////////////////////
     // Validation
     /////////////////////////////////////////////////////////////////////
-    internal bool ValidatePage(ref Core.Db.Database.Server.DriverEnum driver, ref string reason) {
+    internal bool ValidatePage(ref Core.Sys.DriverEnum driver, ref string reason) {
       // The driver is written only on success. On failure it keeps the caller's value.
       int index = _listBoxDrivers.SelectedIndex;
       if(index == -1) {

@@ -16,7 +16,7 @@ namespace Core.App.Database {
     DatabaseSetupValues _setupValues;
     private TextBox _textBoxPath;
     private GroupBox _groupBoxPath;
-    Core.Db.Database.Server.DriverEnum _driver;
+    Core.Sys.DriverEnum _driver;
     private FolderBrowserDialog _folderBrowserDialog;
 
     // Required designer variable.
@@ -114,7 +114,7 @@ namespace Core.App.Database {
     }
     #endregion
 
-    internal bool Init(Settings settings, DatabaseSetupValues setupValues, Core.Db.Database.Server.DriverEnum driver) {
+    internal bool Init(Settings settings, DatabaseSetupValues setupValues, Core.Sys.DriverEnum driver) {
       _settings = settings;
       _setupValues = setupValues;
       _driver = driver;
@@ -156,7 +156,7 @@ namespace Core.App.Database {
     /////////////////////////////////////////////////////////////////////
     //Validation
 
-    public static bool ValidatePage([NotNullAttribute] TextBox textBoxPath, Core.Db.Database.Server.DriverEnum driver, bool remote, ref Core.Db.Database.Server server, ref Core.Db.Database.Database database, ref string reason) {
+    public static bool ValidatePage([NotNullAttribute] TextBox textBoxPath, Core.Sys.DriverEnum driver, bool remote, ref Core.Db.Database.Server server, ref Core.Db.Database.Database database, ref string reason) {
       bool valid = false;
       DirectoryInfo dirInfo = new DirectoryInfo(textBoxPath.Text);
       if(!dirInfo.Exists) {
@@ -173,7 +173,7 @@ namespace Core.App.Database {
           server2 = dirInfo.Parent;
         }
 
-        server = new Core.Db.Database.Server(driver, server2.FullName, remote, null, "", null);
+        server = new Core.Db.Database.Server(driver, server2.FullName, null, "", null, true);
         string lowLevelError;
         bool successTCP;
         if(!server.CanConnect(out successTCP, out lowLevelError)) {

@@ -21,7 +21,7 @@ namespace Core.App.Database
 
 		private Settings _settings;
 		private DatabaseSetupValues _setupValues;
-		private Server.DriverEnum _driver;
+		private DriverEnum _driver;
 
 		private TextBox _textBoxPath;
 		private TextBox _textBoxUser;
@@ -177,7 +177,7 @@ namespace Core.App.Database
 		#endregion
 
 		internal bool Init(Settings settings, DatabaseSetupValues setupValues,
-			Server.DriverEnum driver)
+			DriverEnum driver)
 		{
 			_settings = settings;
 			_setupValues = setupValues;
@@ -236,11 +236,11 @@ namespace Core.App.Database
 			return defaultsUsed;
 		}
 
-		internal bool ValidatePage(out Server server, out Core.Db.Database.Database database, out string reason)
+		internal bool ValidatePage(ref Server server, ref Core.Db.Database.Database database, ref string reason)
 		{
 			// Applies the FilePage rules to the path box, with the stored Remote flag.
 			return (FilePage.ValidatePage(_textBoxPath, _driver, _settings.Remote,
-				out server, out database, out reason));
+				ref server, ref database, ref reason));
 		}
 
 		private void _buttonBrowse_Click(object sender, EventArgs e)

@@ -23,7 +23,7 @@ namespace Core.App.Database
 
 		private Settings _settings;
 		private DatabaseSetupValues _setupValues;
-		private Core.Db.Database.Server.DriverEnum _driver;
+		private Core.Sys.DriverEnum _driver;
 		private byte[] _encryptedPassword;
 
 		private GroupBox _groupBoxServer;
@@ -191,7 +191,7 @@ namespace Core.App.Database
 		#endregion
 
 		internal bool Init(Settings settings, DatabaseSetupValues setupValues,
-			Server.DriverEnum driver)
+			DriverEnum driver)
 		{
 			_settings = settings;
 			_setupValues = setupValues;
@@ -263,7 +263,7 @@ namespace Core.App.Database
 
 		private void ShowHideMaxMemory()
 		{
-			if (_driver == Core.Db.Database.Server.DriverEnum.MSSQL) {
+			if (_driver == Core.Sys.DriverEnum.SQLServer) {
 				_labelMaxMemory.Show();
 				_numericUpDownMaxMemory.Show();
 			} else {
@@ -272,8 +272,8 @@ namespace Core.App.Database
 			}
 		}
 
-		internal bool ValidatePage(out Core.Db.Database.Server server,
-			bool allowStandard, out string reason)
+		internal bool ValidatePage(ref Core.Db.Database.Server server,
+			bool allowStandard, ref string reason)
 		{
 			if (_textBoxServer.Text.Length == 0) {
 				reason = RS.CDB_UI_NO_SERVER_NAME;
@@ -294,7 +294,7 @@ namespace Core.App.Database
 				? _encryptedPassword
 				: Core.Db.Database.Server.Encrypt(_textBoxPassword.Text);
 
-			if (_driver == Core.Db.Database.Server.DriverEnum.MySQL) {
+			if (_driver == Core.Sys.DriverEnum.MySQL) {
 				if (_textBoxServer.Text.Length == 0 || _textBoxUser.Text.Length == 0) {
 					reason = RS.CDB_UI_NO_USR_PWD;
 					server = null;
@@ -302,7 +302,7 @@ namespace Core.App.Database
 				}
 			}
 			server = new Core.Db.Database.Server(_driver, _textBoxServer.Text,
-				_settings.Remote, null, _textBoxUser.Text,
+				null, _textBoxUser.Text,
 				encryptedPassword, false);
 			string serverExceptionReason;
 			bool insufficientPermission;
@@ -326,7 +326,7 @@ namespace Core.App.Database
 				if (allowStandard && _textBoxUser.Text.Length == 0 && _textBoxPassword.Text.Length == 0) {
 					// Didn't specify user/password, try predefined values
 					Core.Db.Database.Server standardServer = new Core.Db.Database.Server(_driver, _textBoxServer.Text,
-						_settings.Remote, null, Server.AdminUser,
+						null, Server.AdminUser,
 						Core.Db.Database.Server.Encrypt(Server.AdminPassword), false);
 					connected = standardServer.CanConnect(out insufficientPermission,
 						out serverExceptionReason);
@@ -349,8 +349,8 @@ namespace Core.App.Database
 			int current;
 			int min;
 			int max;
-			if (_driver == Core.Db.Database.Server.DriverEnum.MSSQL) {
-				if (Core.Db.Database.Server.IsLocalInstance(server.GetName(IDatabase.NameStyleEnum.Normal),
+			if (_driver == Core.Sys.DriverEnum.SQLServer) {
+				if (Core.Db.Database.Server.IsLocalInstance(server.GetName(Core.Interface.IDatabase.NameStyleEnum.Database),
 					out isLocalDatabase)) {
 					// isLocalDatabase - local database (not network)
 					// SQL Server 2005 has bug on 64bit OS where minimum setting (32MB) is ignored
@@ -377,7 +377,7 @@ namespace Core.App.Database
 					// IsLocalInstance succeeds.
 					if (!allowStandard) {
 						if (isLocalDatabase) {
-							reason = RS.CDB_UI_BAD_NETWORK_SERVER(server.GetName(IDatabase.NameStyleEnum.Description));
+							reason = RS.CDB_UI_BAD_NETWORK_SERVER(server.GetName(Core.Interface.IDatabase.NameStyleEnum.Database));
 							server = null;
 							return false;
 						}

@@ -64,7 +64,8 @@ namespace Core.Db.Database
 		/// </summary>
 		public bool Connected { get; private set; }
 
-		private Settings Settings { set; get; }
+		// Public for the Database Wizard (155), which reads and saves the load settings through it.
+		public Settings Settings { private set; get; }
 
 		/// <summary>
 		/// Connects every table manager in the collection to its database

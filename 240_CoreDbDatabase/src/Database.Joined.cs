@@ -20,6 +20,45 @@ namespace Core.Db.Database
     public partial class Database
     {
 		/// <summary>
+		/// Generating a production database name (product owned). Joined from
+		/// 055_CoreDbDatabase/src/Database.c.cs for the first-time setup (129) and the Database
+		/// Wizard (155); 055's G6 is Global here.
+		/// </summary>
+		public static string GetDefaultDatabaseName(bool shared, bool historical)
+		{
+			string productName = "ixrerio";
+			switch ( BuildType.Product )
+			{
+				case BuildProductEnum.Global:
+					productName = "global";
+					break;
+				case BuildProductEnum.XA:
+					productName = "rm";
+					break;
+				case BuildProductEnum.XM:
+					productName = "sf";
+					break;
+			}
+
+			string database;
+			// Support databases are shared between builds
+			if ( shared )
+			{
+				database = "_shared";
+			}
+			else
+			{
+				// Historical databases are maintained along with sourcing databases
+				database = string.Format( "_{0}", BuildNo.MAJOR_VERSION );
+				if ( historical )
+				{
+					database += string.Format( "_{0}", BuildNo.MINOR_VERSION );
+				}
+			}
+			return productName + database;
+		}
+
+		/// <summary>
 		/// Only SQL Server, SQLite and DB2 are handled; exceptions become false with the database
 		/// name appended to the reason.
 		/// </summary>
@@ -335,6 +374,118 @@ namespace Core.Db.Database
             }
             databaseName = Core.Sys.Registry.GetValue(RegistryRootEnum.LocalMachine, REGISTRY_SERVER, "Region Path");
             return databaseName != null;
+        }
+
+		// Joined from 055's Database.b.cs and Database.c.cs for the Database Wizard (155) and the
+		// collection's drop and restore steps: IsEmpty, Drop and Restore. A file database (SQLite,
+		// a container) is the file FullName names, as Create makes it; the SQL Server and DB2
+		// drops and restores are not joined (their server tools are not on these machines) and
+		// fail with their reason.
+		public bool IsEmpty()
+		{
+			if (!Exists())
+				return true;
+			using (XConnection connection = NewConnection())
+			{
+				_server.OpenConnection(connection);
+				try
+				{
+					var schema = ((System.Data.Common.DbConnection)connection.Connection).GetSchema("Tables");
+					return schema.Rows.Count == 0;
+				}
+				finally
+				{
+					_server.CloseConnection(connection);
+				}
+			}
+		}
+
+		public bool Drop()
+		{
+			switch (Core.Sys.Settings.DriverStyle(_server.Driver))
+			{
+				case ServerStyle.Files:
+					try
+					{
+						// Recursive delete; a missing folder counts as success.
+						if (Directory.Exists(FullName))
+							Directory.Delete(FullName, true);
+						return true;
+					}
+					catch (Exception)
+					{
+					}
+					return false;
+
+				case ServerStyle.Container:
+					return DropFile();
+
+				case ServerStyle.DBMS:
+					if (_server.Driver == DriverEnum.SQLite)
+						return DropFile();
+					string reason;
+					return ExecuteDropCommand("drop database " + FullName, out reason);
+			}
+			return false;
+		}
+
+		private bool DropFile()
+		{
+			if (_server.Driver == DriverEnum.SQLite)
+				Mono.Data.Sqlite.SqliteConnection.ClearAllPools();
+			return SysFile.SafeDeleteFile(FullName) != SysFile.SafeDeleteFileStatus.Failed;
+		}
+
+		/// <summary>
+		/// Only SQLite's file copy (the layout Backup_SQLite writes: each file with ".bak" after its
+		/// extension) is joined; other drivers fail with their reason.
+		/// </summary>
+		public bool Restore(string path, string filename, out string reason)
+		{
+			if (_server.Driver != DriverEnum.SQLite)
+			{
+				reason = "Restore not implemented";
+				return false;
+			}
+			try
+			{
+				Mono.Data.Sqlite.SqliteConnection.ClearAllPools();
+				foreach (string extension in _databaseExtensions)
+				{
+					string fromName = Path.Combine(path, GetName(NameStyleEnum.Database)) + extension + ".bak";
+					System.IO.File.Copy(fromName, FullName, true);
+				}
+				reason = string.Empty;
+				return true;
+			}
+			catch (Exception exception)
+			{
+				reason = exception.Message + string.Format(" [{0}]", GetName(NameStyleEnum.Database));
+				return false;
+			}
+		}
+    }
+}
+
+namespace Core.Db.Database
+{
+    /// <summary>
+    /// Settings.Set(Database), with which the Database Wizard (155) stores its choice; joined from
+    /// 055_CoreDbDatabase/src/Core.Db.Database.cs (055's older copy of Core.Sys's Settings, which
+    /// cannot name Core.Db.Database). 055's Short name style is Database here.
+    /// </summary>
+    public static class SettingsDatabaseExtensions
+    {
+        public static void Set(this Settings settings, Database database)
+        {
+            settings.Driver   = database.Server.Driver;
+            settings.Server   = database.Server.GetName(NameStyleEnum.Database);
+            settings.Port     = database.Server.Port;
+            settings.User     = database.Server.User;
+            settings.Password = database.Server.Password;
+            settings.Database = database.GetName(NameStyleEnum.Database);
+            settings.Owner    = database.DefaultOwner;
+            settings.UncBase  = database.UncBase;
         }
     }
 }

@@ -181,5 +181,166 @@ namespace Core.Db.Database
 
 			return true;
 		}
+
+		/// <summary>
+		/// A driver is returned only when exactly one engine is detected. If several are installed,
+		/// DB2 is chosen only for the Assessment product; otherwise the result is Unknown.
+		/// Joined from 055's Server.cs for the Database Wizard (155), which starts from it.
+		/// </summary>
+		public static Core.Sys.DriverEnum GetDefaultDriver()
+		{
+			bool msdeInstalled = MSDE.IsInstalled();
+			bool iseriesInstalled = DB2_PE.IsInstalled();
+			bool oracleInstalled = ORACLE.IsInstalled();
+			bool sqliteInstalled = SQLITE.IsInstalled();
+
+			if (msdeInstalled && !iseriesInstalled && !oracleInstalled && !sqliteInstalled)
+				return Core.Sys.DriverEnum.SQLServer;
+
+			if (iseriesInstalled && !msdeInstalled && !oracleInstalled && !sqliteInstalled)
+				return Core.Sys.DriverEnum.DB2;
+
+			if (oracleInstalled && !iseriesInstalled && !msdeInstalled && !sqliteInstalled)
+				return Core.Sys.DriverEnum.Oracle;
+
+			if (sqliteInstalled && !oracleInstalled && !iseriesInstalled && !msdeInstalled)
+				return Core.Sys.DriverEnum.SQLite;
+
+			if (iseriesInstalled && Core.Data.BuildType.Product == Core.Data.BuildProductEnum.Assessment)
+				return Core.Sys.DriverEnum.DB2;
+
+			return Core.Sys.DriverEnum.Unknown;
+		}
+
+		/// <summary>
+		/// The administrator login and its placeholder password, GetDefaultServer,
+		/// GetDatabases and CanCreateDatabaseAndTables, which the Database Wizard (155) calls;
+		/// joined from 055's Server.cs. 055's styles name ServerStyle's members.
+		/// </summary>
+		public static string AdminUser
+		{
+			get { return "sa"; }
+		}
+
+		public static string AdminPassword
+		{
+			get { return "ADMIN_PASSWORD_PLACEHOLDER"; }
+		}
+
+		/// <summary>
+		/// For SQL Server the named instance is tried before the default one, and the first with an
+		/// existing service wins. If neither exists the result is empty, and Oracle always gives an
+		/// empty string.
+		/// </summary>
+		public static string GetDefaultServer(Core.Sys.DriverEnum driver)
+		{
+			string sname = System.String.Empty;
+
+			switch (driver)
+			{
+				case Core.Sys.DriverEnum.DB2:
+					sname = System.Environment.MachineName;
+					break;
+
+				case Core.Sys.DriverEnum.SQLServer:
+				{
+					string[] values = new string[] { @"(local)\FENDANEX", "(local)" };
+					foreach (string instance in values)
+					{
+						string service = MSDE.InstanceToService(instance);
+						if (service.Length > 0)
+						{
+							sname = instance;
+							break;
+						}
+					}
+					break;
+				}
+				case Core.Sys.DriverEnum.SQLite:
+					sname = Core.Data.Paths.DataPath;
+					break;
+
+				case Core.Sys.DriverEnum.Oracle:
+					break;
+			}
+
+			return sname;
+		}
+
+		/// <summary>
+		/// Files style lists subdirectories and Container style lists files with the database
+		/// extension, with the extension removed. DBMS style and a missing directory return an
+		/// empty array.
+		/// </summary>
+		public string[] GetDatabases()
+		{
+			string[] databases = new string[0];
+			string extension = Core.Sys.Settings.GetDatabaseExtension(_driver);
+
+			switch (Core.Sys.Settings.DriverStyle(_driver))
+			{
+				case Core.Sys.ServerStyle.Files:
+					{
+						string s = "";
+						if (_name[_name.Length - 1] == ':')
+							s = @"\";
+						System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(_name + s);
+						if (di.Exists)
+						{
+							System.IO.DirectoryInfo[] dis = di.GetDirectories();
+							databases = new string[dis.Length];
+							int index = 0;
+							foreach (System.IO.DirectoryInfo ddi in dis)
+								databases[index++] = ddi.Name;
+						}
+					}
+					break;
+				case Core.Sys.ServerStyle.Container:
+					{
+						string s = "";
+						if (_name[_name.Length - 1] == ':')
+							s = @"\";
+						System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(_name + s);
+						if (di.Exists)
+						{
+							System.IO.FileInfo[] fis = di.GetFiles("*" + extension);
+							databases = new string[fis.Length];
+							int index = 0;
+							foreach (System.IO.FileInfo dfi in fis)
+								// remove extension
+								databases[index++] = dfi.Name.Remove(dfi.Name.Length - extension.Length, extension.Length);
+						}
+					}
+					break;
+				case Core.Sys.ServerStyle.DBMS:
+					// this is used only to select a database that's already been specified
+					// so no need to do something here
+					break;
+			}
+
+			return databases;
+		}
+
+		public bool CanCreateDatabaseAndTables()
+		{
+			try
+			{
+				switch (_driver)
+				{
+					case Core.Sys.DriverEnum.SQLServer:
+						XConnection connection = this.ServerCommunication.NewConnection(this.DriverConnectionString);
+						object result = this.ServerCommunication.ExecuteScalar(this.ServerCommunication.CreateCommand(connection, "select PERMISSIONS()"), false);
+						// 3 = can create database + 1 = can create tables
+						int permission = System.Convert.ToInt32(result);
+						return ((permission & 3) == 3);
+				}
+			}
+			catch
+			{
+			}
+
+			// indeterminate so say it does
+			return true;
+		}
 	}
 }

@@ -22,6 +22,15 @@ namespace Core.Db.Database
     /// </summary>
     public abstract partial class Table
     {
+        // ITable.Export, which 078 (Ixrerio.Busi.DataTransfer) calls, as 055's copy of Table had it: the rows (through the
+        // table's filter when filtered) are written by WriteToXml; the style decides only whether blobs go to files.
+        public virtual bool Export([NotNull] string path, bool filtered, ExportStyleEnum style, bool exportEmpty, bool forOverwrite,
+            [NotNull] ref List<string> files, out string reason)
+        {
+            WhereConditions where = filtered ? GetFilterConditions(FilterLevel) : null;
+            return WriteToXml(path, style, where, new ExportOptions(exportEmpty, forOverwrite), files, out reason);
+        }
+
         private const string XML_DATA_SUFFIX = "_data";
 
         /// <summary>

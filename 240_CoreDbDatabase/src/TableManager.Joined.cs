@@ -319,5 +319,105 @@ namespace Core.Db.Database
         {
             return null;
         }
+
+        // Joined from 055's TableManager.cs for the Database Wizard (155) and the collection's
+        // clear, drop and load steps below: table checks, the one-table drop and load, HasData.
+        // 055's PhysicalConnect name style is Database here; its valid-row count is Count(-1).
+        internal bool PreparedToLoad;
+
+        /// <summary>
+        /// Missing tables are created; tables whose layout differs are only listed, and they are
+        /// reported only when every creation succeeded.
+        /// </summary>
+        public bool CheckAndVerifyAllTables(ref string additionalInfo)
+        {
+            bool retVal = true;
+
+            Table.BeginForeach();
+            List<Table> notExist = new List<Table>();
+            List<Table> diffLayout = new List<Table>();
+            if (!VerifyAllTables(notExist, diffLayout)) {
+                foreach (Table tbl in notExist) {
+                    if (!tbl.Create()) {
+                        additionalInfo += tbl.GetName(NameStyleEnum.Database) + ", ";
+                        retVal = false;
+                    }
+                }
+                if (retVal && diffLayout.Count > 0) {
+                    foreach (Table tbl in diffLayout) {
+                        additionalInfo += tbl.GetName(NameStyleEnum.Database) + ", ";
+                    }
+                    retVal = false;
+                }
+                if (!retVal && additionalInfo != null)
+                    additionalInfo = additionalInfo.Trim(',', ' ');
+            }
+            Table.EndForeach();
+
+            return retVal;
+        }
+
+        /// <summary>
+        /// A table is put in at most one list: a missing table is not also checked for layout.
+        /// True only when every table in the subset exists and matches its layout.
+        /// </summary>
+        private bool VerifyAllTables([NotNull] List<Table> notExist, [NotNull] List<Table> diffLayout)
+        {
+            foreach (Table table in InitTableArray(_tableSubset, false)) {
+                if (table == null)
+                    continue;
+                if (!table.Exists())
+                    notExist.Add(table);
+                else if (!table.CheckLayout())
+                    diffLayout.Add(table);
+            }
+            return notExist.Count == 0 && diffLayout.Count == 0;
+        }
+
+        internal static bool DropOneTable([CanBeNull] Table table, [NotNull] List<Table> failed)
+        {
+            if (table != null)
+            {
+                if (!table.Drop())
+                    failed.Add(table);
+                // Returns false for any non-null table, even when the drop succeeded; only null
+                // input returns true.
+                return false;
+            }
+
+            return true;
+        }
+
+        internal static bool LoadOneTable([NotNull] IVirtualDirectory path, bool wipeFirst, bool onlyIfEmpty, Table table, IDynamicProgress prog, [NotNull] List<TableResult> failed)
+        {
+            if (table != null)
+            {
+                // With onlyIfEmpty, a table holding any valid row is left untouched and counts as
+                // success.
+                if (onlyIfEmpty && table.Count(-1) > 0)
+                    return true;
+
+                string message;
+                PreWriteResultEnum[] preWriteResults;
+                bool retVal = table.Import(path, new ImportOptions(wipeFirst, true, false), table.GetPreWriteFunctionForUpdate(),
+                                           out preWriteResults, prog, out message);
+                if (!retVal)
+                    failed.Add(new TableResult(table, message));
+
+                return retVal;
+            }
+
+            return true;
+        }
+
+        public bool HasData()
+        {
+            foreach (Table table in InitTableArray(_tableSubset, false)) {
+                if (table.Count(-1) > 0)
+                    return true;
+            }
+
+            return false;
+        }
     }
 }

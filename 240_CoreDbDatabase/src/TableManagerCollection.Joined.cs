@@ -210,5 +210,293 @@ public partial class TableManagerCollection : ITableManagerCollection {
 		}
 		return Connect(settings, out reason, ref additionalInfo, null, usePooling, checkRegistry);
 	}
+
+	// Joined from 055's TableManagerCollection.cs for the Database Wizard (155): the pooling
+	// switch and the collection's drop, clear, load, export and restore steps, with the load
+	// bookkeeping they keep in the shared settings. 055's Table and DatabaseExtension name styles
+	// are Database here, its Incomplete load status is Unknown (which a later reset clears and
+	// loads again, as it does an incomplete one), and a manager's collection info is found by its
+	// name and layout version, as this version's TableManager finds it.
+	private List<TableManager> _inProgress;
+
+	private TableCollectionInfo GetTableCollectionInfo(TableManager tableManager) {
+		return Settings.GetTableCollectionInfo(tableManager.Name, tableManager.AppLayoutVersion);
+	}
+
+	public bool Connect(string dataPath, bool remote, out TableManager.ConnectFailureEnum reason, ref string additionalInfo) {
+		return Connect(dataPath, remote, out reason, ref additionalInfo, true, true);
+	}
+
+	public void AlterConnectionString(bool usePooling) {
+		foreach (TableManager tableManager in _tableManagers) {
+			if (tableManager.Database != null) tableManager.Database.ChangePooling(usePooling);
+		}
+	}
+
+	public bool DropAllDatabases(bool onlyIfEmpty, [NotNull] List<Database> failed, [CanBeNull] IDynamicProgress prog, bool stopOnFirstFailure) {
+		failed.Clear();
+		Database[] databases = GetDistinctDatabases();
+		int count = databases.Length;
+		ProgressHelpers.Begin(prog, RS.DELETING_DATABASES, count);
+		try {
+			for (int i = 0; i < count; ++i) {
+				Database database = databases[i];
+				ProgressHelpers.CurrentItem(prog, database == null ? string.Empty : database.GetName(NameStyleEnum.Database));
+				if (database != null) {
+					if (database.IsEmpty() || !onlyIfEmpty) {
+						if (!database.Drop()) {
+							failed.Add(database);
+							if (stopOnFirstFailure) break;
+						}
+					}
+				}
+				ProgressHelpers.SetValue(prog, i + 1);
+			}
+		} finally {
+			ProgressHelpers.End(prog);
+		}
+		return failed.Count == 0;
+	}
+
+	public bool RestoreAllDatabases(string path, [NotNull] List<DatabaseResult> failed, [CanBeNull] IDynamicProgress prog, bool stopOnFirstFailure) {
+		failed.Clear();
+		Database[] databases = GetDistinctDatabases();
+		int count = databases.Length;
+		ProgressHelpers.Begin(prog, RS.RESTORING_DATABASES, int.MaxValue);
+		try {
+			for (int i = 0; i < count; ++i) {
+				Database database = databases[i];
+				ProgressHelpers.CurrentItem(prog, database == null ? string.Empty : database.GetName(NameStyleEnum.Database));
+				string reason;
+				if (database != null && !database.Restore(path, null, out reason)) {
+					failed.Add(new DatabaseResult(database, reason));
+					if (stopOnFirstFailure) break;
+				}
+			}
+		} finally {
+			ProgressHelpers.End(prog);
+		}
+		return failed.Count == 0;
+	}
+
+	public bool DropAllTables([NotNull] List<Table> failed, [CanBeNull] IDynamicProgress prog, bool stopOnFirstFailure) {
+		failed.Clear();
+		Table[] tables = GetAllTables(true);
+		ProgressHelpers.Begin(prog, RS.DELETING_TABLES, tables.Length);
+		try {
+			Table.BeginForeach();
+			for (int i = 0; i < tables.Length; ++i) {
+				Table table = tables[i];
+				ProgressHelpers.CurrentItem(prog, table.GetName(NameStyleEnum.Database));
+				TableManager.DropOneTable(table, failed);
+				ProgressHelpers.SetValue(prog, i + 1);
+				if (failed.Count > 0 && stopOnFirstFailure) return false;
+			}
+			Table.EndForeach();
+		} finally {
+			ProgressHelpers.End(prog);
+		}
+		return failed.Count == 0;
+	}
+
+	/// <summary>
+	/// Rereads the shared settings and turns the DataExists action into flags. With Reset, a
+	/// collection already in progress blocks, a complete one may be cleared only when its load is
+	/// older than the reset request, and any other status may be cleared. Marking in progress
+	/// happens only the first time a manager is prepared.
+	/// </summary>
+	private void PrepareTableManagerForLoad([NotNull] TableManager tableManager, bool fromLoad, out TableCollectionInfo tcInfo, out bool alreadyInProgress, out bool canClear, out bool isUnknown) {
+		Settings.LoadFromXml(true, null);
+		var action = Settings.DataExists.Action;
+		tcInfo = GetTableCollectionInfo(tableManager);
+		canClear = false;
+		alreadyInProgress = false;
+		isUnknown = false;
+		switch (action) {
+		case DataExistsInfo.ActionEnum.Reset:
+			if (tcInfo.LoadStatus == TableCollectionInfo.LoadStatusEnum.InProgress) alreadyInProgress = true;
+			else if (tcInfo.LoadStatus == TableCollectionInfo.LoadStatusEnum.Complete) canClear = tcInfo.When < Settings.DataExists.When;
+			else canClear = true;
+			break;
+		case DataExistsInfo.ActionEnum.Unknown:
+			isUnknown = true;
+			break;
+		}
+		if (tableManager.PreparedToLoad) return;
+		tableManager.PreparedToLoad = !fromLoad;
+		if (canClear) {
+			string ignoreReason;
+			SetInProgress(tableManager, out ignoreReason);
+		}
+	}
+
+	/// <summary>
+	/// Clears in reverse, managers from last to first and tables from last to first within each. A
+	/// drop that works is followed by a create, and the delete is then skipped. Any failure undoes
+	/// every in-progress mark this instance set.
+	/// </summary>
+	public bool ClearAllTables(bool wantClear, bool tryDrop, [NotNull] List<TableResult> failed, [CanBeNull] IDynamicProgress prog) {
+		failed.Clear();
+		int num = 0;
+		Table[] tables = GetAllTables(true);
+		ProgressHelpers.Begin(prog, RS.CLEARING_TABLES, tables.Length);
+		try {
+			for (int j = _tableManagers.Length - 1; j >= 0; j--) {
+				TableManager tableManager = _tableManagers[j];
+				if (tableManager != null) {
+					TableCollectionInfo tcInfo;
+					bool alreadyInProgress, canClear, isUnknown;
+					PrepareTableManagerForLoad(tableManager, false, out tcInfo, out alreadyInProgress, out canClear, out isUnknown);
+					tables = tableManager.TableArray;
+					for (int i = tables.Length - 1; i >= 0; i--) {
+						Table table = tables[i];
+						ProgressHelpers.CurrentItem(prog, table.GetName(NameStyleEnum.Database));
+						if (alreadyInProgress) {
+							failed.Add(new TableResult(table, RS.TABLE_SETUP_IS_ALREADY_IN_PROGRESS));
+						} else if (isUnknown) {
+							failed.Add(new TableResult(table, RS.UNKNOWN_DATA_EXISTS_ACTION_SPECIFIED));
+						} else if (wantClear) {
+							if (canClear) {
+								int oldRecCount = table.Count(null, -1);
+								if (oldRecCount > 0) {
+									bool tryDelete = true;
+									if (tryDrop) {
+										if (table.Drop()) {
+											if (!table.Create()) {
+												failed.Add(new TableResult(table, RS.TABLE_DROPPED_COULDNT_RECREATE));
+											}
+											tryDelete = false; // Because we have just wiped the table.
+										}
+									}
+									if (tryDelete) {
+										var revised = table.Delete(null);
+										if (revised != oldRecCount) {
+											failed.Add(new TableResult(table, RS.ONLY_DELETED_OF_ROWS(revised, oldRecCount)));
+										}
+									}
+								}
+							}
+						}
+						ProgressHelpers.SetValue(prog, ++num);
+					}
+				}
+			}
+			if (failed.Count != 0) LoadAborted();
+		} finally {
+			ProgressHelpers.End(prog);
+		}
+		return failed.Count == 0;
+	}
+
+	/// <summary>
+	/// Writes to the shared settings that this computer and process own the load. Other instances
+	/// on the network read this and leave the collection alone.
+	/// </summary>
+	public bool SetInProgress(TableManager tableManager, out string reason) {
+		if (!Settings.LoadFromXml()) { reason = RS.COULD_NOT_LOAD_XML_FROM_FILE(Settings.Filename ?? string.Empty); return false; }
+		var tcInfo = GetTableCollectionInfo(tableManager);
+		tcInfo.LoadStatus = TableCollectionInfo.LoadStatusEnum.InProgress;
+		tcInfo.Who = ApplicationData.ComputerName;
+		var proc = System.Diagnostics.Process.GetCurrentProcess();
+		tcInfo.ProcessID = proc.Id;
+		string procName;
+		try { procName = proc.ProcessName; } catch { procName = string.Empty; }
+		tcInfo.ProcessName = procName;
+		if (!Settings.SaveToXml(out reason)) return false;
+		if (_inProgress == null) _inProgress = new List<TableManager>();
+		_inProgress.Add(tableManager);
+		reason = null;
+		return true;
+	}
+
+	/// <summary>
+	/// Resets the entries for every manager this instance marked; if the settings cannot be
+	/// reloaded, nothing changes.
+	/// </summary>
+	public void LoadAborted() {
+		if (_inProgress == null || _inProgress.Count <= 0) return;
+		if (!Settings.LoadFromXml()) return;
+		for (int i = 0; i < _inProgress.Count; ++i) {
+			GetTableCollectionInfo(_inProgress[i]).Reset();
+		}
+		string reason;
+		Settings.SaveToXml(out reason);
+	}
+
+	/// <summary>
+	/// Loads only collections that are in progress and owned by this computer. Afterwards the
+	/// status is set to Complete if this manager added no failures. Only the Reset action loads
+	/// anything.
+	/// </summary>
+	public bool LoadAllTables([NotNull] IVirtualDirectory path, bool wipeFirst, bool onlyIfEmpty, [NotNull] List<TableResult> failed, [CanBeNull] IDynamicProgress prog, bool stopOnFirstFailure) {
+		if (!Settings.LoadFromXml(true, null)) return false;
+		failed.Clear();
+		int num = 0;
+		Table[] tables = GetAllTables(false);
+		ProgressHelpers.Begin(prog, RS.LOADING_TABLES, tables.Length);
+		try {
+			foreach (TableManager tableManager in TableManagers) {
+				if (tableManager == null) {
+					continue; // skip this one
+				}
+				TableCollectionInfo tcInfo;
+				bool alreadyInProgress, canClear, isUnknown;
+				PrepareTableManagerForLoad(tableManager, true, out tcInfo, out alreadyInProgress, out canClear, out isUnknown);
+				if (tcInfo.LoadStatus != TableCollectionInfo.LoadStatusEnum.InProgress) {
+					continue;
+				}
+				if (tcInfo.Who != ApplicationData.ComputerName) {
+					continue; // LoadAllTables may have race condition among multiple instances on network.
+				}
+				int initSize = failed.Count;
+				var action = Settings.DataExists.Action;
+				tables = tableManager.TableArray;
+				foreach (Table table in tables) {
+					ProgressHelpers.CurrentItem(prog, table.GetName(NameStyleEnum.Database));
+					switch (action) {
+					case DataExistsInfo.ActionEnum.Reset:
+						TableManager.LoadOneTable(path, wipeFirst, onlyIfEmpty, table, prog, failed);
+						break;
+					}
+					if (failed.Count > 0 && stopOnFirstFailure) break;
+					ProgressHelpers.SetValue(prog, ++num);
+				}
+				if (Settings.LoadFromXml()) {
+					var tcInfo2 = GetTableCollectionInfo(tableManager);
+					tcInfo2.LoadStatus = failed.Count == initSize ? TableCollectionInfo.LoadStatusEnum.Complete : TableCollectionInfo.LoadStatusEnum.Unknown;
+					string ignoreReason;
+					Settings.SaveToXml(out ignoreReason);
+				}
+				if (failed.Count > 0 && stopOnFirstFailure) break;
+			}
+		} finally {
+			ProgressHelpers.End(prog);
+		}
+		return failed.Count == 0;
+	}
+
+	public bool ExportAllTables(ExportStyleEnum style, [NotNull] string path, bool exportEmpty, [NotNull] List<TableResult> failed, [CanBeNull] IDynamicProgress prog, bool stopOnFirstFailure) {
+		failed.Clear();
+		Table[] tables = GetAllTables(false);
+		ProgressHelpers.Begin(prog, RS.EXPORTING_TABLES, tables.Length);
+		try {
+			// One list is shared across all tables, so headers that one export adds reach the
+			// later ones.
+			var extraHeaders = new List<string>();
+			for (int i = 0; i < tables.Length; ++i) {
+				Table table = tables[i];
+				ProgressHelpers.CurrentItem(prog, table.GetName(NameStyleEnum.Database));
+				string reason;
+				if (!table.Export(path, false, style, exportEmpty, false, ref extraHeaders, out reason)) {
+					failed.Add(new TableResult(table, reason));
+				}
+				if (failed.Count > 0 && stopOnFirstFailure) break;
+				ProgressHelpers.SetValue(prog, i + 1);
+			}
+		} finally {
+			ProgressHelpers.End(prog);
+		}
+		return failed.Count == 0;
+	}
 }
 }

@@ -266,6 +266,11 @@ namespace Core.Db.Database
             {
                 return _showDatabaseError;
             }
+            // Set as in 055's copy, by the Database Wizard's Delegates (155), which show the error.
+            set
+            {
+                _showDatabaseError = value;
+            }
         }
     }
 }

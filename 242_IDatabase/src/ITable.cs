@@ -123,6 +123,21 @@ bool
       out string reason
       );
 
+// Named by 078 (Ixrerio.Busi.DataTransfer: system-table transfer, profile publishing and backup), as the other
+// version of this interface (222) has it: writes the table's rows (filtered or all) as XML files into path and
+// adds the files written to files.
+bool
+   Export
+      (
+      [NotNull] string path,
+      bool filtered,
+      ExportStyleEnum style,
+      bool exportEmpty,
+      bool forOverwrite,
+      ref List<string> files,
+      out string reason
+      );
+
 /// <summary>
 /// Get a step for the update process. No further changes are needed.
 /// </summary>

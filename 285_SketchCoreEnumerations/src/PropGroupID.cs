@@ -95,6 +95,10 @@ namespace Sketch.CoreEnumerations
     OTHER_VARIABLES,
     [PropGroup("TOTALS", true)]
     TOTALS,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    // Filter groups of the inspection / image inspection modes (Sector.GetProperty makes them read-only there).
+    INSPECTION_POINT_FILTER,
+    IMAGE_POINT_FILTER,
     };
 
   /// <summary>

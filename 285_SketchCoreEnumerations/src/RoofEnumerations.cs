@@ -109,7 +109,8 @@ namespace Sketch.CoreEnumerations
     Manx,
     HipNZTurret,
     DoubleSloped,
-    CompleteTruncatedConeCone
+    CompleteTruncatedConeCone,
+    DutchGable
     }
 
   /// <summary>

@@ -70,7 +70,11 @@ namespace Sketch.CoreEnumerations
     ftBALCONY,
     Sector,
     Chute,
-    Tray
+    Tray,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    Level,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    Area
   }
 
   public enum SktBalusterOptions
@@ -142,7 +146,10 @@ namespace Sketch.CoreEnumerations
     [SketchResID("YES_CAVITY")]
     WC_CAVITY,
     [SketchResID("YES_METAL_STUD")]
-    WC_METAL_STUD
+    WC_METAL_STUD,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    // A vinyl railing (RailingWall textures it as PINE instead of FIR).
+    VINYL_RAIL
   };
 
   public enum CollarTiePosition
@@ -160,7 +167,10 @@ namespace Sketch.CoreEnumerations
     /// <summary>
     /// Count is 5 and has no resource key.
     /// </summary>
-    Count
+    Count,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    [SketchResID("NONE")]
+    VAULTED
   }
 
   /// <summary>
@@ -242,4 +252,17 @@ namespace Sketch.CoreEnumerations
     // Named by Sketch.Interface (287); no version of the enum held it.
     DeckFraming
   };
+
+  /// <summary>
+  /// Feature flag numbers for Document.GetFeatureFlag/SetFeatureFlag (each a bit number below 32).
+  /// Named by 283/284 (Sketch.Busi); the numbers are assigned here: the tree holds them nowhere,
+  /// and they keep clear of 0 and 3, the numbers Place3D and the EldeRex render view use as they
+  /// are.
+  /// </summary>
+  public static class FeatureFlags
+  {
+    public const uint LineItemPaste = 1;
+    public const uint ADD_RECESS = 2;
+    public const uint LIM_ROOM_TYPE_CHOICES = 4;
+  }
   }

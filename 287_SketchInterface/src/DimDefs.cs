@@ -268,6 +268,9 @@ namespace Sketch.Interface
         /// isMetric flag.
         /// </summary>
         public const double FramingCutterEpsilon = 7.9375;
+        // The step WallBase.GetWallPC sums an arced wall in; named by Sketch.Busi, its value is
+        // the 6 in. (762) step every other GetPointsOnLine caller takes.
+        public const double RoofFramingDeltaX = 762.0;
         public const double GutterVisualOffsetFromEdge = 1143;
         
  

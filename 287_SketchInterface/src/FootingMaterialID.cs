@@ -10,6 +10,8 @@ namespace Sketch.Interface
         [SketchResID("NONE")]
         None,
         [SketchResID("DECK_FOOTING")]
-        DeckFooting
+        DeckFooting,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        Concrete
     }
 }

@@ -43,6 +43,13 @@ namespace Sketch.Interface
         /// Saved sessions carry this number; raise CURRENT to a new, higher build whenever older
         /// sessions must be discarded. Gaps of 100 leave room for in-between builds such as 701.
         /// </summary>
-        CURRENT = BUILD_2021_FEB
+        CURRENT = BUILD_2021_FEB,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        // The build each came in is known nowhere in the tree, so each is taken as the current build:
+        // documents of earlier builds keep the old behaviour, documents of this build get the new.
+        SECTORWALLS_VISIBLE = CURRENT,
+        FIXED_WALL_FRAME_STUD_NAMES = CURRENT,
+        DECK_WALL_LENGTHEN = CURRENT,
+        WALLOPEN_SF = CURRENT,
     };
 }

@@ -26,7 +26,21 @@ namespace Sketch.Interface
         [UiName("SKT_DT_GATE")]
         SKT_DT_GATE = 6,
         [System.ComponentModel.Browsable(false)]
-        Count = 7
+        Count = 7,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [System.ComponentModel.Browsable(false)]
+        SHED,
+        [System.ComponentModel.Browsable(false)]
+        SINGLEHUNG,
+        [System.ComponentModel.Browsable(false)]
+        Curtain,
+        [System.ComponentModel.Browsable(false)]
+        LOUVERED,
+        [System.ComponentModel.Browsable(false)]
+        Double,
+        // A door drawn from a 3D model (PlaceOpen3D skips the model door's placement checks).
+        [System.ComponentModel.Browsable(false)]
+        dis_DOORTYPE_MODEL
     };
 
     /// <summary>
@@ -52,7 +66,26 @@ namespace Sketch.Interface
         [System.ComponentModel.Browsable(false)]
         COTTAGE,
         [System.ComponentModel.Browsable(false)]
-        QUEEN_ANNE
+        QUEEN_ANNE,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [System.ComponentModel.Browsable(false)]
+        BiPass,
+        [System.ComponentModel.Browsable(false)]
+        Dutch,
+        [System.ComponentModel.Browsable(false)]
+        BiFold,
+        [System.ComponentModel.Browsable(false)]
+        Pivot,
+        [System.ComponentModel.Browsable(false)]
+        MILANO,
+        [System.ComponentModel.Browsable(false)]
+        SLANT_BARN,
+        [System.ComponentModel.Browsable(false)]
+        BARN,
+        [System.ComponentModel.Browsable(false)]
+        UNIFORMPANE,
+        [System.ComponentModel.Browsable(false)]
+        Right
     };
 
     /// <summary>

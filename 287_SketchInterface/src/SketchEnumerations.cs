@@ -396,6 +396,11 @@ namespace Sketch.Interface
         Bay,
         [UiNameAttribute("SUBROOF_TYPE_UI_NAMES_2")]
         Fan,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [System.ComponentModel.Browsable(false)]
+        Standard,
+        [System.ComponentModel.Browsable(false)]
+        Porch,
 
     };
 

@@ -38,7 +38,15 @@ namespace Sketch.Interface
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
         FloorConstructionMethod,
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
-        SW2_RESPECT_LABEL_BOUNDING_BOXES
+        SW2_RESPECT_LABEL_BOUNDING_BOXES,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        IDCF_DESIGN_CENTER,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        ClientDoesNotSupportFencing,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        CF_HORIZONTAL_RAILS,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        RoofingEngineering
     }
 
     /// <summary>

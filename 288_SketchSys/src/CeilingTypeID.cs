@@ -49,6 +49,12 @@ namespace Sketch.Sys
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
         [Browsable(false)] STAIR_SLANTED,
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
-        [Browsable(false)] STAIR_CUSTOM
+        [Browsable(false)] STAIR_CUSTOM,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [Browsable(false)] CREATE_ROOM_CEILING_TYPE_BALCONY,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [Browsable(false)] CREATE_ROOM_CEILING_TYPE_DECK,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [Browsable(false)] BLADE_WALLS_0
     }
 }

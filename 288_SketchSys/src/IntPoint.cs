@@ -17,6 +17,8 @@ namespace Sketch.Sys
 
         // Two pixel positions are the same when both coordinates are (the aerial sketch's line
         // segments compare their ends so).
+        public static IntPoint Add(IntPoint a, IntPoint b) => new IntPoint(a.X + b.X, a.Y + b.Y);
+        public static IntPoint Subtract(IntPoint a, IntPoint b) => new IntPoint(a.X - b.X, a.Y - b.Y);
         public static bool operator ==(IntPoint a, IntPoint b) => a.X == b.X && a.Y == b.Y;
         public static bool operator !=(IntPoint a, IntPoint b) => !(a == b);
         public override bool Equals(object obj) => obj is IntPoint other && this == other;

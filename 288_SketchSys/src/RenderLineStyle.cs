@@ -9,6 +9,8 @@ namespace Sketch.Sys
         RLS_DASH = 1,
         RLS_DOT = 2,
         RLS_DASHDOT = 3,
-        RLS_DASHDOTDOT = 4
+        RLS_DASHDOTDOT = 4,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        Thicker
     }
 }

@@ -7,6 +7,8 @@ namespace Sketch.Sys
     {
         Default,
         Semitransparent,
-        Opaque
+        Opaque,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        INTERPOLATE
     }
 }

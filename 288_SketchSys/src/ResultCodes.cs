@@ -144,5 +144,14 @@ namespace Sketch.Sys
         RC_OBJ_NOT_FOUND = -116,
         RC_PATHNAME_NOT_FOUND = -117,
         RC_SYSTEM_ERROR = -118,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        // Dimensioned.UnformatVarName: the name's code prefix or unit suffix was taken off.
+        BUSINESS_VARIABLE_UNFORMATTED = 10,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        // Dimensioned.UnformatVarName: the name carried no prefix or suffix to take off.
+        BUSINESS_VARIABLE_NOT_FORMATTED = 11,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        // Dimensioned.UnformatVarName: the prefix names another object's code; the name is left as it is.
+        BUSINESS_VARIABLE_CODE_MISMATCH = 12,
     }
 }

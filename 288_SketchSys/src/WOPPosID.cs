@@ -19,5 +19,7 @@ namespace Sketch.Sys
         /// </summary>
         WOP_POS_MISSING_ABOVE_STAIR = 2, // No surface above the stair
         WOP_POS_MISSING_BELOW_STAIR = 3,  // No surface below the stair
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        OFF,
     }
 }

@@ -30,6 +30,13 @@ namespace Core.Db
             public static string SqlScriptFilename { get; set; }
 
             public delegate void ExecutingSQL(string text);
+
+            // Joined from 055's ServerCommunicate.cs: the Database Wizard's Delegates (155) hook the
+            // SQL display here.
+            public static ExecutingSQL ExecutingSQLFunction
+            {
+                set { _executingSQLFunction = value; }
+            }
    
             public XConnection NewSqlConnection(
                 XConnectionString conn)
