@@ -38,6 +38,7 @@ namespace Ixrerio.Interface.ITables
     ContactInfo = 9,
     Home = 10,
     Ra = 11,
-    Xfr = 12
+    Xfr = 12,
+    Referral = 13
   }
 }

@@ -311,7 +311,7 @@ namespace Ixrerio.Busi.DataTransfer
                     // Claim reps and referrals share one list request, so both contact types come
                     // back in a single page.
                     invoke = (xidNumCredentials, estParams) => client.GetContactListDataAsync(instance, xidNumCredentials, new ObservableCollection<int>
-                                    {(int) ContactType.ClaimRep, (int) ContactType.Referral},
+                                    {(int) ContactTypeEnum.ClaimRep, (int) ContactTypeEnum.Referral},
                                                                                               estParams as ContactPagedQueryParams);
                     break;
 
@@ -331,7 +331,7 @@ namespace Ixrerio.Busi.DataTransfer
                         }));
                     // Same service call as the ClaimRep case, limited here to personal contacts.
                     invoke = (xidNumCredentials, estParams) => client.GetContactListDataAsync(instance, xidNumCredentials, new ObservableCollection<int>
-                                    {(int) ContactType.Personal},
+                                    {(int) ContactTypeEnum.Contact},
                                                                                               estParams as ContactPagedQueryParams);
                     break;
 

@@ -938,7 +938,7 @@ namespace Ixrerio.Busi.DataTransfer
 				return false;
 			}
 			// Make sure we actually have this policy type loaded.
-			return xm8State.Xm8Tables.PCA.Count("Policy Type", policyType, (int)TablesZone.PROJECT) > 0;
+			return xm8State.Xm8Tables.PCA.Count("Policy Type", policyType, 1) > 0;
 		}
 
 		/// <summary>Pull in coverage, type, and line item data for appending to estimate's notes</summary>

@@ -679,9 +679,9 @@ namespace Ixrerio.Busi.DataTransfer
 			}
 
 			string			soVersion			= smartObj.Properties.GetValue(PropertyID.SOURCE_APP) ?? string.Empty;
-			// Only packages whose source app does not start with this application's ID change the
-			// data version here. The others are left to the installer.
-			bool			isPreDownload		= !soVersion.ToUpper().StartsWith(ApplicationData.ApplicationIDString);
+			// Only packages whose source app does not start with this application's name (the data name that
+			// SOURCE_APP holds, e.g. "XactCentral", upper-cased) change the data version here. The others are left to the installer.
+			bool			isPreDownload		= !soVersion.ToUpper().StartsWith(ApplicationData.ApplicationToDataName(ApplicationData.Application).ToUpper());
 			if(!isPreDownload)
 			{
 				// only process SPs via SPInstaller

@@ -63,4 +63,19 @@ namespace Ixrerio.Busi.DataTransfer
     /// XactNet is the only destination for which CreateXnetSendFiles builds a smart object.
     /// </summary>
     public enum XfrDestinationType { None, Path, XactNet, Table, Online, File, Stream, OtherXfrFile, OpenProfile }
+
+    // Named by DataTransferService.GetSystemXfrItems (the data types it asks the transfer service for); no version of
+    // the enum is in the tree, so it holds only that member.
+    public enum IdentificationType
+    {
+        Project
+    }
+
+    // Named by XfrData.EstimateUploaded; no version of the enum is in the tree. Bit 1 is the flag that Core.Busi.VelmeRo's
+    // UploadProtocol sets for an estimate to be marked uploaded (or removed) after its upload.
+    [System.Flags]
+    public enum EstimateRemoveFlags
+    {
+        DeleteEstimate = 1
+    }
 }

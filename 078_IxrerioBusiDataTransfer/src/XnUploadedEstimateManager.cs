@@ -1,3 +1,6 @@
+// Under #if false: nothing in the tree creates XnUploadedEstimateManager, and the pass it runs,
+// XfrData.ProcessUploadedEstimates (the queue of uploaded estimates it reads), is held by no version of XfrData.
+#if false
 namespace Ixrerio.Busi.DataTransfer
 {
 	using System;
@@ -74,3 +77,4 @@ namespace Ixrerio.Busi.DataTransfer
 		}
 	}
 }
+#endif

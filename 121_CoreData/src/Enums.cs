@@ -166,6 +166,8 @@ namespace Core.Data
 		// Named by 109 (Core.UI), which no version of the enum held; added at the end, no number moved.
 		LTG = 59,
 		Collector = 60,
+		// Named by 108 (the XactNet license agreement view), which no version of the enum held; added at the end, no number moved.
+		GarroNiaLicenseAgreement = 61,
 	}
 
 	/// <summary>

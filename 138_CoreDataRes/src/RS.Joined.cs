@@ -25,5 +25,7 @@ namespace Core.Data.Res
     [Core.Sys.NotNull] public static string INVALID_PATH { get { return RC.GetStr("INVALID_PATH"); } }
     [Core.Sys.NotNull] public static string LOADING { get { return RC.GetStr("LOADING"); } }
     [Core.Sys.NotNull] public static string RSP_MULTIPLE { get { return RC.GetStr("RSP_MULTIPLE"); } }
+    // Named by the menu items' title status (175 MenuItemBase, set by 136's EstimateWriterMenuCreator); no copy declares it.
+    [Core.Sys.NotNull] public static string SAVED { get { return RC.GetStr("SAVED"); } }
   }
 }

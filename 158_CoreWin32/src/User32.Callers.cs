@@ -135,5 +135,10 @@ namespace Core.Win32
 
 		[DllImport("user32.dll", CharSet = CharSet.Unicode, EntryPoint = "FindWindowExW")]
 		public static extern uint FindWindowEx(uint hwndParent, uint hwndChildAfter, string lpszClass, string lpszWindow);
+
+		// Named by 108 (the XactNet client: lets the launched timer process take the foreground).
+		[DllImport("user32.dll")]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		public static extern bool AllowSetForegroundWindow(int dwProcessId);
 	}
 }

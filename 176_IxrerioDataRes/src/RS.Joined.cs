@@ -28,5 +28,8 @@ namespace Ixrerio.Data.Res
         {
             return RC.GetStr("EWD2_CANT_MATCH_COMPONENT2", arg0);
         }
+
+        // Asked for by Ixrerio.MP.Low (175): the message a menu that is not finished yet shows.
+        [NotNull] public static string ADDITIONAL_FEATURES_WILL { get { return RC.GetStr("ADDITIONAL_FEATURES_WILL"); } }
     }
 }

@@ -44,7 +44,7 @@ namespace Ixrerio.App.ECS
                 // This starts empty so HandleWarning can append to it.
                 _warning = string.Empty;
                 // initialize the global registry, if necessary.
-                Registry.InitGlobalRegistryKey(ref globalRegKey);
+                Registry.InitGlobalRegistryKey(out globalRegKey);
 
                 // reregister the installation key overriding
                 string regFilename = IniFile.GetBaseRegFilename();
@@ -60,7 +60,7 @@ namespace Ixrerio.App.ECS
                 {
                     // A non-empty key is logged, and its exit code is set, but the run still
                     // continues.
-                    WriteError(globalRegKey, EcsExeError.InvalidRegKeyLocation);
+                    WriteError(globalRegKey, EcsExeError.UnableToInitializeRegistry);
                 }
              
                 CommandLine parser = new CommandLine("ECS");
@@ -73,7 +73,7 @@ namespace Ixrerio.App.ECS
                 Dictionary<string, object> parsedArgs = parser.Parse(args);
                 if (parsedArgs == null)
                 {
-                    WriteError(parser.ErrorMessage, EcsExeError.InvalidCommandLine);
+                    WriteError(parser.ErrorMessage, EcsExeError.InvalidParameters);
                     return;
                 }
 
@@ -88,16 +88,16 @@ namespace Ixrerio.App.ECS
                 }
 
                 // The request file must already exist; the output path is only checked for being
-                // non-empty, and a failed save is reported as UnableToWriteOutDoc.
+                // non-empty, and a failed save is reported as UnableToSaveResult.
                 if (string.IsNullOrEmpty(reqdocPath) || !System.IO.File.Exists(reqdocPath))
                 {
-                    WriteError("reqdocPath is invalid", EcsExeError.NoRequestDocument);
+                    WriteError("reqdocPath is invalid", EcsExeError.InvalidAdminReqDoc);
                     return;
                 }
 
                 if (string.IsNullOrEmpty(outdocPath))
                 {
-                    WriteError("outdocPath is invalid", EcsExeError.NoOutDocPath);
+                    WriteError("outdocPath is invalid", EcsExeError.InvalidOutputPath);
                     return;
                 }
 
@@ -107,7 +107,7 @@ namespace Ixrerio.App.ECS
                 // of the same name.
                 if (!((XactDoc)reqdoc).Load(reqdocPath, false))
                 {
-                    WriteError("reqdoc is invalid", EcsExeError.InvalidRequestDocument);
+                    WriteError("reqdoc is invalid", EcsExeError.UnableToLoadReqDoc);
                     return;
                 }
 
@@ -119,7 +119,7 @@ namespace Ixrerio.App.ECS
                 {
                     // _warning holds every message raised through HandleWarning during Download,
                     // so the log shows why the download failed.
-                    WriteError(_warning, EcsExeError.DownloadFailString);
+                    WriteError(_warning, EcsExeError.UnableToDownload);
                     return;
                 }
 
@@ -130,13 +130,13 @@ namespace Ixrerio.App.ECS
                 XactDoc responseDoc = new XactDoc();
                 if (!downloader.GetResultDocument(ref responseDoc))
                 {
-                    WriteError("no result document", EcsExeError.NoResultDocument);
+                    WriteError("no result document", EcsExeError.EmptyResultReturned);
                     return;
                 }
 
                 if (!responseDoc.Save(outdocPath, false))
                 {
-                    WriteError("unable to write outdoc", EcsExeError.UnableToWriteOutDoc);
+                    WriteError("unable to write outdoc", EcsExeError.UnableToSaveResult);
                     return;
                 }
             }

@@ -711,6 +711,9 @@ ProfileState = 670,
 ShowPreInspectionProjects = 671,
 XA_to_XMP = 672,
 // Named by 113 (Ixrerio.Busi.ProjReprice), which no version of the enum held; added at the end, no number moved.
-RepriceCheckDetails = 673
+RepriceCheckDetails = 673,
+// Named by 175 (Ixrerio.MP.Low: the save-as dialog), which no version of the enum held; added at the end, no number moved.
+ValSaveCheckbox = 674,
+TownCode = 675
 	}
 }

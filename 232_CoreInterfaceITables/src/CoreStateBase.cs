@@ -263,6 +263,36 @@ namespace Core.Interface.ITables
 			}
 		}
 
+		private static bool? _solveLioIsCanadianView;
+
+		private static bool? _solveLioIsAdminView;
+
+		/// <summary>
+		/// Written after 243's CoreStateBase. Only the SolveLio company type is restricted: its view file
+		/// shows all countries, its Canada file Canada, and without either it sees the US; every other company
+		/// type sees all countries (None, no filter). The file checks run once per process.
+		/// </summary>
+		public Jalterel.Core.Pricelist.Busi.CountryFilterTypeEnum CountryFilterType
+		{
+			get
+			{
+				if (CompanyType == CompanyTypeEnum.SolveLio)
+				{
+					if (!_solveLioIsCanadianView.HasValue)
+						_solveLioIsCanadianView = System.IO.File.Exists(@"C:\program files\quanedor_XW\Quanedor.txt");
+					if (!_solveLioIsAdminView.HasValue)
+						_solveLioIsAdminView = System.IO.File.Exists(@"C:\program files\quanedor_XW\viewall.txt");
+
+					if (_solveLioIsAdminView.Value)
+						return Jalterel.Core.Pricelist.Busi.CountryFilterTypeEnum.None;
+					if (_solveLioIsCanadianView.Value)
+						return Jalterel.Core.Pricelist.Busi.CountryFilterTypeEnum.Canada;
+					return Jalterel.Core.Pricelist.Busi.CountryFilterTypeEnum.US;
+				}
+				return Jalterel.Core.Pricelist.Busi.CountryFilterTypeEnum.None;
+			}
+		}
+
 		#endregion
 
 		public string GenericMILText { get { return _userState.GenericMILText; } }

@@ -152,6 +152,10 @@ namespace Core.Interface.ITables
 		/// format.
 		/// </summary>
 		string          		CultureCode         { get; set; }
+		/// <summary>
+		/// Which countries' projects the user sees (written after 243's ICoreState, which names it).
+		/// </summary>
+		Jalterel.Core.Pricelist.Busi.CountryFilterTypeEnum CountryFilterType { get; }
 		LanguageMethods			LanguageMethods		{ get; }
 		TestablePrivileges<PrivilegeEnum> TestablePrivileges { get; }
 		/// <summary>

@@ -157,6 +157,8 @@ namespace Core.Interface.ITables
 
     public CurrencyInfoDoc CurrencyInfo { get { return CoreStateBase.CurrencyInfo; } }
 
+    public Jalterel.Core.Pricelist.Busi.CountryFilterTypeEnum CountryFilterType { get { return CoreStateBase.CountryFilterType; } }
+
     public TestablePrivileges<PrivilegeEnum> TestablePrivileges { get { return CoreStateBase.TestablePrivileges; } }
 
     #endregion

@@ -41,7 +41,14 @@ namespace Sketch.CoreEnumerations
     TwelveCVFour,
     TwentyFourCVOne,
     TwentyFourCVTwo,
-    TwentyFourCVThree
+    TwentyFourCVThree,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    // Truss spacings of TrussRoof.gblTRC.
+    SINGLE_EOA_TRUSS_FACE_READY,
+    SINGLE_TRUSS_FACE_READY,
+    SINGLE_EOA_TRUSS,
+    SINGLE_TRUSS,
+    DOUBLE_TRUSS
     };
 
   public enum FramingCenterBeamID 

@@ -19,6 +19,8 @@ namespace Sketch.CoreEnumerations
     REF_WIN_BUTTON,
     CUSTOM_ROOF_BUTTON,
     GROUP_NAME,
-    RENDER_MATERIAL
+    RENDER_MATERIAL,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    SUBGROUP
     };
   }

@@ -128,6 +128,9 @@ namespace Sketch.CoreEnumerations
     /// <summary>
     /// NUM_ROOF_FRAMING_TYPES is 3 and counts the members above it.
     /// </summary>
-    NUM_ROOF_FRAMING_TYPES
+    NUM_ROOF_FRAMING_TYPES,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    // After NUM_ROOF_FRAMING_TYPES, so the count is unchanged; TrussRoof makes sheathing only for it.
+    SHEAR_ASSEMBLY
   }
   }

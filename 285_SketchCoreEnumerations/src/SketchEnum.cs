@@ -15,5 +15,7 @@ namespace Sketch.CoreEnumerations
       None = 0,
     [SketchResID("FRAMED")]
       Framed=1,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    ConcreteLanding
   }
   }

@@ -97,7 +97,9 @@ namespace Sketch.CoreEnumerations
     Existing,
     None,
     // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
-    Structural
+    Structural,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    Set
   };
 
   public enum TakeOff
@@ -116,7 +118,9 @@ namespace Sketch.CoreEnumerations
     /// <summary>
     /// Unit codes are implicit from 0 in the order shown.
     /// </summary>
-    EA, LF, SF, SY, CF, CY, CM, Sheets
+    EA, LF, SF, SY, CF, CY, CM, Sheets,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    Hours
   };
 
   public enum UnderlayImageFileType
@@ -264,5 +268,7 @@ namespace Sketch.CoreEnumerations
     public const uint LineItemPaste = 1;
     public const uint ADD_RECESS = 2;
     public const uint LIM_ROOM_TYPE_CHOICES = 4;
+    // Named by 283/284 (Sketch.Busi), which no version held; the next free bit.
+    public const uint MULTI_CEILING = 8;
   }
   }

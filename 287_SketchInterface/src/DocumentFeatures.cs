@@ -12,6 +12,9 @@ namespace Sketch.Interface
         AddLineItems = 0,
         EditFeaturesFinishes,
         HostSideDimensioning,
-        HostSideStrictRoomNaming
+        HostSideStrictRoomNaming,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        CheckMediaAssocations,
+        EnableRestrictedDiagramming
     }
 }

@@ -579,6 +579,24 @@ namespace Sketch.Interface
         /// upward. It can size arrays indexed by material id or bound range checks. It must stay
         /// last, or that count no longer holds.
         /// </summary>
-        [Browsable(false)]                                        FRAMING_ID_MAX
+        [Browsable(false)]                                        FRAMING_ID_MAX,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        // Lumber sizes of old documents' index tables (DocumentPrefsOld.ConvertFramingIndicesToEnums); they
+        // stand after FRAMING_ID_MAX, so counts and range checks below it are unchanged, and have no
+        // material-table entry (FramingMaterial.GetFM gives null).
+        [Browsable(false)]                                        FMID_DF_NO_2_1x4,
+        [Browsable(false)]                                        FMID_DF_NO_2_1x6,
+        [Browsable(false)]                                        FMID_DF_NO_2_2x14,
+        [Browsable(false)]                                        FMID_DF_NO_2_2x16,
+        [Browsable(false)]                                        FMID_DF_NO_2_3x4,
+        [Browsable(false)]                                        FMID_DF_NO_2_3x6,
+        [Browsable(false)]                                        FMID_DF_NO_2_3x8,
+        [Browsable(false)]                                        FMID_DF_NO_2_3x10,
+        [Browsable(false)]                                        FMID_DF_NO_2_3x12,
+        [Browsable(false)]                                        FMID_DF_NO_2_4x10,
+        [Browsable(false)]                                        FMID_DF_NO_2_4x12,
+        [Browsable(false)]                                        FMID_DF_NO_2_4x14,
+        [Browsable(false)]                                        FMID_DF_NO_2_4x16,
+        [Browsable(false)]                                        FMID_DONT_USE_STEEL_Cee3005_14gauge
     }
 }

@@ -842,5 +842,12 @@ namespace Sketch.Interface
         CMD_REFPT_RESULT,
         CMD_HEXAGON,
         CMD_OCTAGON,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        // Select the roof faces facing east, north, south, west (kept contiguous: WorkspaceController.10 tests the range).
+        SELEAVESEASTOBJS,
+        SELEAVESNORTHOBJS,
+        SELEAVESSOUTHOBJS,
+        SELEAVESWESTOBJS,
+        MASS_SELECTION
     }
 }

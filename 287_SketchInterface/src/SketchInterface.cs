@@ -46,7 +46,20 @@ namespace Sketch.Interface
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
         CF_HORIZONTAL_RAILS,
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
-        RoofingEngineering
+        RoofingEngineering,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        API,
+        CF_HIDE_ROOF_UI,
+        Concrete,
+        FRAMING_AND_ESTIMATING,
+        ROLL_ZOOM,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        RAILINGS_ON_STAIRS,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        STAIR_FRAMING,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        CF_SHOW_PER_LEVEL_MEASUREMENTS,
+        CpPrintSingleLevel
     }
 
     /// <summary>

@@ -10,5 +10,7 @@ namespace Sketch.Interface
         StandAlone,
         PIMode,
         SketchOnly,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        OnSiteMode
     }
 }

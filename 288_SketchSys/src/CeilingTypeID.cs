@@ -55,6 +55,8 @@ namespace Sketch.Sys
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
         [Browsable(false)] CREATE_ROOM_CEILING_TYPE_DECK,
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
-        [Browsable(false)] BLADE_WALLS_0
+        [Browsable(false)] BLADE_WALLS_0,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [Browsable(false)] WC_ON_FRAMING
     }
 }

@@ -33,5 +33,8 @@ namespace Sketch.Sys
         PLAYBACK_LOADED = (1u << 21),
         DEBUG_QUADTREE = (1u << 22),
         DEBUG_RESEQUENCE_IDS = (1u << 23),
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        // RoofWireFace draws its debug overlay with it.
+        DFLAG_DISPLAY_MISCELLANEOUS7 = (1u << 24)
     }
 }

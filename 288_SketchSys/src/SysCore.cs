@@ -19,6 +19,12 @@ namespace Sketch.Sys
     /// </summary>
     public static class SysCore
     {
+        /// <summary>
+        /// The render engines' default z-order (RenderBase2d starts at 0); callers draw one step above it.
+        /// Named by 283/284 (Sketch.Busi), which no version of SysCore held.
+        /// </summary>
+        public const int ZORDER_NORM = 0;
+
         private static Boolean _isPortalMode = false;
         public static Boolean IsPortalMode
         {

@@ -21,5 +21,6 @@ namespace Sketch.Sys
         WOP_POS_MISSING_BELOW_STAIR = 3,  // No surface below the stair
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
         OFF,
+        WOP_POS_SHAPE_CENTERED_IN_YZ,
     }
 }

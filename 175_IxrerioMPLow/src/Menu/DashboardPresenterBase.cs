@@ -1,9 +1,5 @@
-using Ixrerio.Busi.Calcs.EstimateDependency;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Busi.StructureBase;
-using Core.Sys.Enums;
 using Core.Sys.Windows;
-using Ixrerio.Interface.ITables.Environment;
 
 namespace Ixrerio.MP.Low.Menu
 {

@@ -1,6 +1,5 @@
 using Core.Data.Res;
 using Ixrerio.MP.Low.Menu.MenuItemBases;
-using Core.Sys.Logs;
 using Ixrerio.MP.Low.Data;
 using Ixrerio.MP.Low.Model;
 

@@ -7,7 +7,6 @@ using Core.Sys.Windows;
 using Ixrerio.Busi;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.MP.Low.Menu.Keyboard;
 using Ixrerio.MP.Low.Menu.MenuItemBases;
 using Ixrerio.MP.Low.Data;
 using Ixrerio.MP.Low.Menu.Performance;
@@ -47,8 +46,8 @@ namespace Ixrerio.MP.Low.Menu
 		protected MainMenu(MenuItemData data, bool canCollapse = true)
 			: base(data)
 		{
-			MenuCommand = new RelayCommand<MenuItem>(MenuCommandHandler);
-			CollapseCommand = new RelayCommand(CollapseCommandHandler);
+			MenuCommand = new Core.Sys.Windows.RelayCommand<MenuItem>(MenuCommandHandler);
+			CollapseCommand = new Core.Sys.Windows.RelayCommand(CollapseCommandHandler);
 
 			CanCollapse = canCollapse;
 		}

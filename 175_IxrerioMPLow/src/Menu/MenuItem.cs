@@ -161,8 +161,8 @@ namespace Ixrerio.MP.Low.Menu
                 if (_selectedMenu != null)
                 {
                     var menu = _selectedMenu as MenuItem;
-                    menu?.ExecuteLeave(menu);
-                    menu?.SelectedMenu?.ExecuteLeave(menu);
+                    menu?.ExecuteLeave(menu, EventArgs.Empty);
+                    menu?.SelectedMenu?.ExecuteLeave(menu, EventArgs.Empty);
                 }
 
                 _selectedMenu = value;

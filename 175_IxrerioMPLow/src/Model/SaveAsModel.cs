@@ -80,38 +80,38 @@ namespace Ixrerio.MP.Low.Model
             Core.Interface.ITables.ProfileMethods profileMethods = Xm8State.CoreTables.ProfileMethods;
             if (profileMethods.HasAgriculturalValuations)
             {
-                ValuationItems.Add(new Tuple<string, ValuationType>(RS.XV_VAL_AGR, ValuationType.AgriculturalValuation));
+                ValuationItems.Add(new Tuple<string, ValuationType>(RS.XV_VAL_AGR, ValuationType.Agricultural));
             }
 
             if (profileMethods.HasCondoBWIValuations)
             {
-                ValuationItems.Add(new Tuple<string, ValuationType>(RS.XV_VAL_CBWI, ValuationType.CondoBWIValuation));
+                ValuationItems.Add(new Tuple<string, ValuationType>(RS.XV_VAL_CBWI, ValuationType.CondoBareWallsIn));
             }
 
             if (profileMethods.HasCondoABValuations)
             {
-                ValuationItems.Add(new Tuple<string, ValuationType>(RS.XV_VAL_CAB, ValuationType.CondoABValuation));
+                ValuationItems.Add(new Tuple<string, ValuationType>(RS.XV_VAL_CAB, ValuationType.CondoAsBuilt));
             }
 
             if (profileMethods.HasManHomeValuations)
             {
-                ValuationItems.Add(new Tuple<string, ValuationType>(RS.XV_VAL_MH, ValuationType.ManHomeValuation));
+                ValuationItems.Add(new Tuple<string, ValuationType>(RS.XV_VAL_MH, ValuationType.ManufacturedHome));
             }
 
             if (profileMethods.HasCommercialValuations)
             {
-                ValuationItems.Add(new Tuple<string, ValuationType>(RS.XV_VAL_COM, ValuationType.CommercialValuation));
+                ValuationItems.Add(new Tuple<string, ValuationType>(RS.XV_VAL_COM, ValuationType.Commercial));
             }
 
             if (profileMethods.HasResidentialValuations)
             {
-                ValuationItems.Add(new Tuple<string, ValuationType>(RS.XV_VAL_RES, ValuationType.ResidentialValuation));
+                ValuationItems.Add(new Tuple<string, ValuationType>(RS.XV_VAL_RES, ValuationType.Residential));
             }
 
             // With every type allowed, Residential is added last and so is selected. With only
             // Agricultural and Commercial allowed, Commercial is selected. With none allowed, the
             // default falls back to Residential even though the list is empty.
-            SelectedValuation = ValuationItems.Count > 0 ? ValuationItems.Last().Item2 : ValuationType.ResidentialValuation;
+            SelectedValuation = ValuationItems.Count > 0 ? ValuationItems.Last().Item2 : ValuationType.Residential;
             // Both flags come from the same ValSaveCheckbox availability, so the checkbox and the
             // radio buttons always show or hide together.
             IsValuationVisible = Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.ValSaveCheckbox);

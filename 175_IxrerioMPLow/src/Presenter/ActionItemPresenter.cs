@@ -2,7 +2,6 @@ using System;
 using System.Windows.Input;
 using Ixrerio.MP.Low.Model;
 using Core.Sys.Windows;
-using Core.Sys.Enums;
 
 namespace Ixrerio.MP.Low.Presenter
 {

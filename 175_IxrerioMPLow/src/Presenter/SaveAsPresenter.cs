@@ -52,9 +52,9 @@ namespace Ixrerio.MP.Low.Presenter
                 ProjectNameValidation.ValidateProjectNameAsync(isValuation, name, profileCode, xm8State, delegate(ProjectNameStatusEnum status, string projCode, string reason)
                 {
                     _model.ProjectCode = projCode;
-                    // Only a Unique status closes the dialog. Any other status shows the reason
+                    // Only an Ok status closes the dialog. Any other status shows the reason
                     // and clears IsSaving so the user can edit the name and try again.
-                    if (status == ProjectNameStatusEnum.Unique)
+                    if (status == ProjectNameStatusEnum.Ok)
                     {
                         DialogResult = true;
                         CloseWindow();

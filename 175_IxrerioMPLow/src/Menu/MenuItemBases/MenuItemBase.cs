@@ -18,6 +18,10 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Low.Model;
+// The menu titles are Ixrerio's strings (Ixrerio.Data.Res); the saved/unsaved status strings are Core.Data.Res's, as the
+// estimate menu creator (136) sets them.
+using RC = Ixrerio.Data.Res.RC;
+using RS = Core.Data.Res.RS;
 
 namespace Ixrerio.MP.Low.Menu.MenuItemBases
 {

@@ -1,5 +1,5 @@
 using Core.Sys.Windows.Performance;
-using Core.Sys.Windows.Performance.Data;
+using static Core.Sys.Windows.Performance.Data;
 using System.Windows.Threading;
 
 namespace Ixrerio.MP.Low.Menu.Performance
@@ -20,76 +20,73 @@ namespace Ixrerio.MP.Low.Menu.Performance
 
             switch (menuItemType)
             {
-                // Some TestType names differ from the menu type. InsuredInfo maps to
-                // PropertyInfoNav, SketchTools to SketchInteriorNav, AerialSketch to
-                // SketchExteriorNav and CopyFromProject to EstimatePiecemealNav.
                 case MenuItemType.ClaimInfo:
-                    StopWatch.Start(TestType.ClaimInfoNav);
+                    StopWatch.Start(TestType.NavToClaimInfo);
                     break;
                 case MenuItemType.InsuredInfo:
-                    StopWatch.Start(TestType.PropertyInfoNav);
+                    StopWatch.Start(TestType.NavToInsuredInfo);
                     break;
                 case MenuItemType.CovLoss:
-                    StopWatch.Start(TestType.CovLossNav);
+                    StopWatch.Start(TestType.NavToCoverageLoss);
                     break;
                 case MenuItemType.Documents:
-                    StopWatch.Start(TestType.DocumentsNav);
+                    StopWatch.Start(TestType.NavToDocuments);
                     break;
                 case MenuItemType.Tools:
-                    StopWatch.Start(TestType.ToolsNav);
+                    StopWatch.Start(TestType.NavToTools);
                     break;
                 case MenuItemType.Parameters:
-                    StopWatch.Start(TestType.ParametersNav);
+                    StopWatch.Start(TestType.NavToParameters);
                     break;
                 case MenuItemType.Sketch:
-                    StopWatch.Start(TestType.SketchNav);
+                    StopWatch.Start(TestType.NavToSketch);
                     break;
                 case MenuItemType.SketchTools:
-                    StopWatch.Start(TestType.SketchInteriorNav);
+                    StopWatch.Start(TestType.NavToSketchTools);
                     break;
                 case MenuItemType.SketchOptions:
-                    StopWatch.Start(TestType.SketchOptionsNav);
+                    StopWatch.Start(TestType.NavToSketchOptions);
                     break;
                 case MenuItemType.AerialSketch:
-                    StopWatch.Start(TestType.SketchExteriorNav);
+                    StopWatch.Start(TestType.NavToAerialSketch);
                     break;
                 case MenuItemType.SketchAnnotation:
-                    StopWatch.Start(TestType.SketchAnnotationNav);
+                    StopWatch.Start(TestType.NavToSketchAnnotation);
                     break;
                 case MenuItemType.Estimate:
-                    StopWatch.Start(TestType.EstimateNav);
+                    StopWatch.Start(TestType.NavToEstimate);
                     break;
                 // Both estimate-item entries share one timer.
                 case MenuItemType.EstimateItems:
                 case MenuItemType.EstItemsSub:
-                    StopWatch.Start(TestType.EstimateItemsNav);
+                    StopWatch.Start(TestType.NavToEstimateItems);
                     break;
                 case MenuItemType.XactContents:
-                    StopWatch.Start(TestType.XactContentsNav);
+                    StopWatch.Start(TestType.NavToZaldeRix);
                     break;
                 case MenuItemType.Photos:
-                    StopWatch.Start(TestType.PhotosNav);
+                    StopWatch.Start(TestType.NavToPhotos);
                     break;
                 case MenuItemType.Reports:
-                    StopWatch.Start(TestType.ReportsNav);
+                    StopWatch.Start(TestType.NavToReports);
                     break;
                 case MenuItemType.ReportManagement:
-                    StopWatch.Start(TestType.ReportManagementNav);
+                    StopWatch.Start(TestType.NavToReportManagement);
                     break;
                 case MenuItemType.Forms:
-                    StopWatch.Start(TestType.FormsNav);
+                    StopWatch.Start(TestType.NavToForms);
                     break;
                 case MenuItemType.Required:
-                    StopWatch.Start(TestType.RequiredNav);
+                    StopWatch.Start(TestType.NavToRequired);
                     break;
                 case MenuItemType.VendorExchange:
-                    StopWatch.Start(TestType.VendorExchangeNav);
+                    StopWatch.Start(TestType.NavToVendorExchange);
                     break;
                 case MenuItemType.PaymentTracker:
-                    StopWatch.Start(TestType.PaymentTrackerNav);
+                    StopWatch.Start(TestType.NavToPaymentTracker);
                     break;
                 case MenuItemType.CopyFromProject:
-                    StopWatch.Start(TestType.EstimatePiecemealNav);
+                    StopWatch.Start(TestType.NavToCopyFromProject);
                     break;
             }
         }
@@ -109,71 +106,71 @@ namespace Ixrerio.MP.Low.Menu.Performance
                 switch (menuItemType)
                 {
                     case MenuItemType.ClaimInfo:
-                        StopWatch.Stop(TestType.ClaimInfoNav);
+                        StopWatch.Stop(TestType.NavToClaimInfo);
                         break;
                     case MenuItemType.InsuredInfo:
-                        StopWatch.Stop(TestType.PropertyInfoNav);
+                        StopWatch.Stop(TestType.NavToInsuredInfo);
                         break;
                     case MenuItemType.CovLoss:
-                        StopWatch.Stop(TestType.CovLossNav);
+                        StopWatch.Stop(TestType.NavToCoverageLoss);
                         break;
                     case MenuItemType.Documents:
-                        StopWatch.Stop(TestType.DocumentsNav);
+                        StopWatch.Stop(TestType.NavToDocuments);
                         break;
                     case MenuItemType.Tools:
-                        StopWatch.Stop(TestType.ToolsNav);
+                        StopWatch.Stop(TestType.NavToTools);
                         break;
                     case MenuItemType.Parameters:
-                        StopWatch.Stop(TestType.ParametersNav);
+                        StopWatch.Stop(TestType.NavToParameters);
                         break;
                     case MenuItemType.Sketch:
-                        StopWatch.Stop(TestType.SketchNav);
+                        StopWatch.Stop(TestType.NavToSketch);
                         break;
                     case MenuItemType.SketchTools:
-                        StopWatch.Stop(TestType.SketchInteriorNav);
+                        StopWatch.Stop(TestType.NavToSketchTools);
                         break;
                     case MenuItemType.SketchOptions:
-                        StopWatch.Stop(TestType.SketchOptionsNav);
+                        StopWatch.Stop(TestType.NavToSketchOptions);
                         break;
                     case MenuItemType.AerialSketch:
-                        StopWatch.Stop(TestType.SketchExteriorNav);
+                        StopWatch.Stop(TestType.NavToAerialSketch);
                         break;
                     case MenuItemType.SketchAnnotation:
-                        StopWatch.Stop(TestType.SketchAnnotationNav);
+                        StopWatch.Stop(TestType.NavToSketchAnnotation);
                         break;
                     case MenuItemType.Estimate:
-                        StopWatch.Stop(TestType.EstimateNav);
+                        StopWatch.Stop(TestType.NavToEstimate);
                         break;
                     case MenuItemType.EstimateItems:
                     case MenuItemType.EstItemsSub:
-                        StopWatch.Stop(TestType.EstimateItemsNav);
+                        StopWatch.Stop(TestType.NavToEstimateItems);
                         break;
                     case MenuItemType.XactContents:
-                        StopWatch.Stop(TestType.XactContentsNav);
+                        StopWatch.Stop(TestType.NavToZaldeRix);
                         break;
                     case MenuItemType.Photos:
-                        StopWatch.Stop(TestType.PhotosNav);
+                        StopWatch.Stop(TestType.NavToPhotos);
                         break;
                     case MenuItemType.Reports:
-                        StopWatch.Stop(TestType.ReportsNav);
+                        StopWatch.Stop(TestType.NavToReports);
                         break;
                     case MenuItemType.ReportManagement:
-                        StopWatch.Stop(TestType.ReportManagementNav);
+                        StopWatch.Stop(TestType.NavToReportManagement);
                         break;
                     case MenuItemType.Forms:
-                        StopWatch.Stop(TestType.FormsNav);
+                        StopWatch.Stop(TestType.NavToForms);
                         break;
                     case MenuItemType.Required:
-                        StopWatch.Stop(TestType.RequiredNav);
+                        StopWatch.Stop(TestType.NavToRequired);
                         break;
                     case MenuItemType.VendorExchange:
-                        StopWatch.Stop(TestType.VendorExchangeNav);
+                        StopWatch.Stop(TestType.NavToVendorExchange);
                         break;
                     case MenuItemType.PaymentTracker:
-                        StopWatch.Stop(TestType.PaymentTrackerNav);
+                        StopWatch.Stop(TestType.NavToPaymentTracker);
                         break;
                     case MenuItemType.CopyFromProject:
-                        StopWatch.Stop(TestType.EstimatePiecemealNav);
+                        StopWatch.Stop(TestType.NavToCopyFromProject);
                         break;
                 }
 
