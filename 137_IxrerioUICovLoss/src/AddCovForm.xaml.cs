@@ -59,9 +59,9 @@ namespace Ixrerio.UI.CovLoss
 		{
 			switch(fieldEnum)
 			{
-				case AddCovFormModel.AddlCovFormFieldEnum.Description:
+				case AddCovFormModel.AddlCovFormFieldEnum.AddlCovName:
 					return _lblCov.Content.ToString();
-				case AddCovFormModel.AddlCovFormFieldEnum.CovType:
+				case AddCovFormModel.AddlCovFormFieldEnum.AddlCovType:
 					return _lblType.Content.ToString();
 				default:
 					return string.Empty;
@@ -75,8 +75,8 @@ namespace Ixrerio.UI.CovLoss
 
 			foreach (AdditionalCovType covType in SysEnum<AdditionalCovType>.GetValues(typeof(AdditionalCovType)))
 			{
-				// NotASubCov is left out of the choices.
-				if (covType != AdditionalCovType.NotASubCov)
+				// None (not a sub-coverage) is left out of the choices.
+				if (covType != AdditionalCovType.None)
 				{
 					_covType.Items.Add(Coverage.GetDescriptionFromType(covType));
 				}

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Core.Sys;
 using Core.UI;
-using Ixrerio.MP.CovLoss.Enum;
 using Ixrerio.MP.CovLoss.Model;
 using Ixrerio.MP.CovLoss.Presenter;
 

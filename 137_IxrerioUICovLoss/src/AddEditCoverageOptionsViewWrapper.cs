@@ -1,7 +1,6 @@
 using System.Windows;
 using Core.Sys;
 using Core.UI;
-using Ixrerio.MP.CovLoss.Enum;
 using Ixrerio.MP.CovLoss.Model;
 using Ixrerio.MP.CovLoss.Presenter;
 

@@ -1,3 +1,4 @@
+using Core.Sys;
 using Core.UI;
 using Ixrerio.MP.CovLoss.Presenter;
 

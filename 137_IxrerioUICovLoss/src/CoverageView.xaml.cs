@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Core.Sys;
 using Core.UI;
-using Ixrerio.MP.CovLoss.Enum;
 using Ixrerio.MP.CovLoss.Model;
 using Ixrerio.MP.CovLoss.Presenter;
 using Ixrerio.Data;
@@ -62,7 +61,7 @@ namespace Ixrerio.UI.CovLoss
 		/// </summary>
 		private string GetUIFieldName(CoverageModel.CovFieldEnum fieldEnum)
 		{
-			if (fieldEnum == CoverageModel.CovFieldEnum.Coverage)
+			if (fieldEnum == CoverageModel.CovFieldEnum.CovName)
 				return _lblCov.Content.ToString();
 			return string.Empty;
 		}

@@ -62,7 +62,7 @@ namespace Ixrerio.UI.CovLoss
         {
             // Builds the filtered coverage-name list before binding, so the name box has its
             // entries when DataContext is set.
-            _presenter.EstData.Xm8Tables.Core.ProfileLists.ConstructFilteredCopy(Core.Interface.ITables.ProfileListType.CoverageName);
+            _presenter.EstData.Xm8Tables.Core.ProfileLists.ConstructFilteredCopy(Core.Interface.ITables.ProfileListType.Coverage);
             DataContext = _presenter;
         }
 

@@ -79,7 +79,7 @@ namespace Ixrerio.UI.CovLoss
             int intoCovID = -1;
 			
             //Check if any items use this coverage and display the UI
-            if ( estData.CoverageInUseByItems(itemPresenter.CoverageID,false,true,true) || estData.CoverageInUseByPermitsOrFees(itemPresenter.CoverageID))
+            if ( estData.CoverageInUseByItems(itemPresenter.CoverageID,false,true,true,false) || estData.CoverageInUseByPermitsOrFees(itemPresenter.CoverageID))
             {
 				UpdateCoverageFormView formView=null;
 				if (estData.NumberOfCoverages > 1) // There exists at least two coverages
@@ -102,7 +102,7 @@ namespace Ixrerio.UI.CovLoss
 				{
                     	// Takes the first coverage ID from the estimate as the target when fewer
                     	// than two coverages exist.
-                    	intoCovID = Presenter.EstimateData.Adm.CoverageLossInfo.Coverages.GetFirstID();
+                    	intoCovID = Presenter.EstimateData.Adm.CoverageLossInfo.Coverages.GetFirstID(null, false);
 						InternalRemoveLimitItem(itemPresenter, intoCovID, name);
                    
 				}

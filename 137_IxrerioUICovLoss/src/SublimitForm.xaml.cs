@@ -61,7 +61,7 @@ namespace Ixrerio.UI.CovLoss
         {
             switch (fieldEnum)
             {
-                case SublimitFormModel.SublimitFormFieldEnum.LossTypeSublimit:
+                case SublimitFormModel.SublimitFormFieldEnum.SublimitName:
                     // Uses the label text as shown, after LanguageReplacer has run, so messages
                     // name the field as the user sees it.
                     return _lblSublimit.Content.ToString();

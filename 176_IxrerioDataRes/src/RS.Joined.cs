@@ -31,5 +31,42 @@ namespace Ixrerio.Data.Res
 
         // Asked for by Ixrerio.MP.Low (175): the message a menu that is not finished yet shows.
         [NotNull] public static string ADDITIONAL_FEATURES_WILL { get { return RC.GetStr("ADDITIONAL_FEATURES_WILL"); } }
+
+        // Asked for by Ixrerio.UI.CovLoss (137): the coverage list window's title, as ADDL_COVERAGE_SL is the additional one's.
+        [NotNull] public static string COVERAGE_SL { get { return RC.GetStr("COVERAGE_SL"); } }
+
+        // Asked for by Ixrerio.MP.Contact (209): the contact smart lists' titles and column headers.
+        [NotNull] public static string CONTACT_SL_ADDRESS { get { return RC.GetStr("CONTACT_SL_ADDRESS"); } }
+        [NotNull] public static string CONTACT_SL_COMPANY { get { return RC.GetStr("CONTACT_SL_COMPANY"); } }
+        [NotNull] public static string CONTACT_SL_CONTACTS { get { return RC.GetStr("CONTACT_SL_CONTACTS"); } }
+        [NotNull] public static string CONTACT_SL_CR { get { return RC.GetStr("CONTACT_SL_CR"); } }
+        [NotNull] public static string CONTACT_SL_CR_EST { get { return RC.GetStr("CONTACT_SL_CR_EST"); } }
+        [NotNull] public static string CONTACT_SL_DATA_TYPE { get { return RC.GetStr("CONTACT_SL_DATA_TYPE"); } }
+        [NotNull] public static string CONTACT_SL_GROUP { get { return RC.GetStr("CONTACT_SL_GROUP"); } }
+        [NotNull] public static string CONTACT_SL_PHONE { get { return RC.GetStr("CONTACT_SL_PHONE"); } }
+        [NotNull] public static string CONTACT_SL_PHOTO { get { return RC.GetStr("CONTACT_SL_PHOTO"); } }
+        [NotNull] public static string CONTACT_SL_REL { get { return RC.GetStr("CONTACT_SL_REL"); } }
+        [NotNull] public static string CONTACT_SL_SOURCE { get { return RC.GetStr("CONTACT_SL_SOURCE"); } }
+        [NotNull] public static string CONTACT_SL_STATUS { get { return RC.GetStr("CONTACT_SL_STATUS"); } }
+        [NotNull] public static string CONTACT_SL_TYPE { get { return RC.GetStr("CONTACT_SL_TYPE"); } }
+        [NotNull] public static string CONTACT_STATE { get { return RC.GetStr("CONTACT_STATE"); } }
+        [NotNull] public static string CONTACT_STREET { get { return RC.GetStr("CONTACT_STREET"); } }
+        [NotNull] public static string CONTACT_TYPE { get { return RC.GetStr("CONTACT_TYPE"); } }
+        [NotNull] public static string CONTACT_TYPE_CUSTOM { get { return RC.GetStr("CONTACT_TYPE_CUSTOM"); } }
+        [NotNull] public static string CONTACT_XNET_ADDR { get { return RC.GetStr("CONTACT_XNET_ADDR"); } }
+        [NotNull] public static string CONTACT_ZIP { get { return RC.GetStr("CONTACT_ZIP"); } }
+
+        [NotNull]
+        public static string CONTACT_SELECT_NEW([NotNull] object arg0)
+        {
+            return RC.GetStr("CONTACT_SELECT_NEW", arg0);
+        }
+
+        // Asked for by Ixrerio.Busi.Windows (221): the installed .NET Framework is newer than the newest one it knows.
+        [NotNull]
+        public static string FRAMEWORK_OR_LATER([NotNull] object arg0)
+        {
+            return RC.GetStr("FRAMEWORK_OR_LATER", arg0);
+        }
     }
 }

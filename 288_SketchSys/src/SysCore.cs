@@ -25,6 +25,15 @@ namespace Sketch.Sys
         /// </summary>
         public const int ZORDER_NORM = 0;
 
+        /// <summary>
+        /// Z-orders WallSurface draws with. Named by 283/284 (Sketch.Busi), which no version of SysCore
+        /// held; values assigned here from the literal z-orders of the other objects: room fills draw
+        /// at 2 (Level, Deck), surfaces one step above them, a suppressed fill at the default.
+        /// </summary>
+        public const int Z_ORDER_ROOM_FILL = 2;
+        public const int Z_ORDER_SURFACES_IN_PLAN_VIEW = 3;
+        public const int Z_ORDER_FILL_SUPPRESSED = ZORDER_NORM;
+
         private static Boolean _isPortalMode = false;
         public static Boolean IsPortalMode
         {
