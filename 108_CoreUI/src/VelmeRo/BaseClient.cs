@@ -48,6 +48,7 @@ namespace Core.UI.VelmeRo
 
         #region Methods
 
+#if false // No caller; its defaults name members no version of the protocol style enums holds.
         public virtual void Initialize(ICoreState coreState, ConnectionResults connectionResults)
         {
             // Default parameters for a file-based connection with no requested users and no smart
@@ -56,6 +57,7 @@ namespace Core.UI.VelmeRo
                 OutboxFlagEnum.Both | OutboxFlagEnum.Messages, RequestForUsersEnum.NotRequired, SmartObjectTypeEnum.NotAnObject, string.Empty);
             Initialize(connectionParams, coreState, connectionResults);
         }
+#endif
 
         protected void Initialize(ConnectionParams connectionParams, ICoreState coreState, ConnectionResults connectionResults)
         {
@@ -131,7 +133,7 @@ namespace Core.UI.VelmeRo
         {
             string[] args;
             _locked = CoreState.CoreTables.Shared.SharedLocks.Lock(
-                "XNT", GetLockUser(isAdmin), LockTypeEnum.Force, null, out args);
+                "XNT", GetLockUser(isAdmin), LockTypeEnum.Exclusive, null, out args);
             if (!_locked)
             {
                 string user = string.Empty;
@@ -142,7 +144,7 @@ namespace Core.UI.VelmeRo
                     user = args[0];
                 }
 
-                reason = RS.VELMERO_ALREADY_CONNECTED(user);
+                reason = RS.XACTNET_ALREADY_CONNECTED(user);
                 return false;
             }
 
@@ -512,7 +514,7 @@ namespace Core.UI.VelmeRo
 
         private void Client_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            XnLog.WriteLog(LogLevel.Trace, string.Empty);
+            XnLog.WriteLog(LogLevel.Debug, string.Empty);
             // Handlers are detached only when the close is not cancelled, so a cancelled close
             // keeps the protocol events connected.
             if (!e.Cancel && _pclMgr != null)
@@ -609,15 +611,15 @@ namespace Core.UI.VelmeRo
             // 60 seconds.
             if (seconds > 3600) // seconds in an hour
             {
-                return string.Format("{0} {1}", Math.Max(2, Math.Round(seconds / 3600, 0)), RS.VELMERO_HOURS);
+                return string.Format("{0} {1}", Math.Max(2, Math.Round(seconds / 3600, 0)), RS.XACTNET_HOURS);
             }
             else if (seconds > 60) // seconds in a minute
             {
-                return string.Format("{0} {1}", Math.Max(2, Math.Round(seconds / 60, 0)), RS.VELMERO_MINUTES);
+                return string.Format("{0} {1}", Math.Max(2, Math.Round(seconds / 60, 0)), RS.XACTNET_MINUTES);
             }
             else
             {
-                return string.Format("{0} {1}", Math.Max(2, Math.Round(seconds, 0)), RS.VELMERO_SECONDS);
+                return string.Format("{0} {1}", Math.Max(2, Math.Round(seconds, 0)), RS.XACTNET_SECONDS);
             }
         }
 
@@ -691,9 +693,9 @@ namespace Core.UI.VelmeRo
                 bool yesButtonReturn = true;
                 string units;
                 bool datapathOverride = Paths.DataPathOverride.Length != 0;
-                string question = RS.VELMERO_MIL_UPDATE(CoreState.GenericMILText, GetSizeString(e.ByteCount, out units),
+                string question = RS.XACTNET_MIL_UPDATE(CoreState.GenericMILText, GetSizeString(e.ByteCount, out units),
                     GetTimeEstimate(e.ByteCount, e.BytesPerSecond), GetTimeEstimate(e.ByteCount, e.DSLBytesPerSecond));
-                question += (datapathOverride) ? RS.VELMERO_SCHEDULE_NOW_QUESTION : RS.VELMERO_SCHEDULE_NOW_OR_LATER_QUESTION;
+                question += (datapathOverride) ? RS.XACTNET_SCHEDULE_NOW_QUESTION : RS.XACTNET_SCHEDULE_NOW_OR_LATER_QUESTION;
 
                 UpdateAvailablePresenter presenter = new UpdateAvailablePresenter(new UpdateAvailableModel(question, datapathOverride));
                 UpdateAvailableView view = new UpdateAvailableView();
@@ -847,7 +849,7 @@ namespace Core.UI.VelmeRo
                             string minor = objectParts[2];
                             string buildNumber = objectParts[3];
 
-                            string mmrr = VersionData.FormatVersionStoredValue(VersionData.VelmeRoToJalterelMajor(application), major, false);
+                            string mmrr = VersionData.FormatVersionStoredValue(VersionData.XactNetToJalterelMajor(application), major, false);
 
                             bool isProfile = false;
                             bool isProfileInstalled = false;
@@ -869,7 +871,7 @@ namespace Core.UI.VelmeRo
                                     // The loop stops at the first XA profile with a matching code,
                                     // installed or not, so later records with the same code are
                                     // never checked.
-                                    if (sharedProfileRecord.Code == minor && sharedProfileRecord.Application == ApplicationEnum.XA)
+                                    if (sharedProfileRecord.Code == minor && sharedProfileRecord.Application == ApplicationEnum.Jalterel)
                                     {
                                         isProfile = true;
                                         if (CoreState.CoreTables.InstalledProfile.Exists(mmrr, sharedProfileRecord.ID))
@@ -888,13 +890,13 @@ namespace Core.UI.VelmeRo
                             {
                                 string profileType = RS.OBJECTS_WAITING_PROFILE(Language.GetTranslatedProfileName(
                                     CoreState.CoreTables.ProfileMethods.GetProfileName(minor)));
-                                sb.Append(RS.OBJECTS_WAITING_VERSION(profileVersionData.StoredOrActualToDisplay(mmrr), 
+                                sb.Append(RS.OBJECTS_WAITING_VERSION(profileVersionData.StoredOrActualToDisplay(mmrr, null), 
                                     (isProfileInstalled == false) ? notInstalled : "", profileType, buildNumber));
                             }
                             else
                             {
                                 // Non-profile objects are always reported as not installed.
-                                string display = (profileVersionData != null) ? profileVersionData.StoredOrActualToDisplay(mmrr) : mmrr;
+                                string display = (profileVersionData != null) ? profileVersionData.StoredOrActualToDisplay(mmrr, null) : mmrr;
                                 sb.Append(RS.OBJECTS_WAITING_VERSION(display, notInstalled, "", buildNumber));
                             }
                             sb.Append("\n");

@@ -402,7 +402,7 @@ namespace Core.UI.VelmeRo
                 // If invoked from Setup (silent flag), display message about why we can't use setup info
                 if (ApplicationData.Silent)
                 {
-                    Core.Data.Log.WriteLog(LogLevel.Important, reason);
+                    Core.Data.Log.WriteLog(LogLevel.Essential, reason);
                 }
             }
 
@@ -499,32 +499,32 @@ namespace Core.UI.VelmeRo
             IniFileRecord[] iniFileRecs = iniTable.GetRecords("xcentral.ini", null, null);
 
             InstallReturnState ret;
-            // Repeats the key code dialog while the result is ConnectOnly. An Uninstall answer is
-            // turned into ConnectOnly so the dialog is shown again; a ConnectOnly answer from the
+            // Repeats the key code dialog while the result is XactNet (connect only). A Back answer is
+            // turned into XactNet so the dialog is shown again; an XactNet answer from the
             // dialog itself restores the ini records and returns 1 at once.
             do
             {
                 ret = StartKeyCodeThread(connectionResults.UseSetup, _coreState, installDataPlus);
                 switch (ret)
                 {
-                    case InstallReturnState.Uninstall:
-                        ret = InstallReturnState.ConnectOnly;
+                    case InstallReturnState.Back:
+                        ret = InstallReturnState.XactNet;
                         break;
-                    case InstallReturnState.Ixrerio:
+                    case InstallReturnState.Continue:
                         // Ixrerio - still install but no keycode needed;
                         ret = VelmeRoInstall(parent, connectionResults, installDataPlus);
                         break;
-                    case InstallReturnState.ConnectOnly:
+                    case InstallReturnState.XactNet:
                         RestoreIniFileRecs(iniTable, iniFileRecs);
                         // A return of 1 means connect only. Run treats any nonzero result as
                         // failure and restores the backed-up config.
                         return 1;
                 }
-            } while (ret == InstallReturnState.ConnectOnly);
+            } while (ret == InstallReturnState.XactNet);
 
-            // Only InstallComplete counts as success; Cancel and every other state restore the ini
+            // Only Finish counts as success; Cancel and every other state restore the ini
             // records and give -1.
-            if (ret == InstallReturnState.InstallComplete)
+            if (ret == InstallReturnState.Finish)
             {
                 return 0;
             }
@@ -551,7 +551,7 @@ namespace Core.UI.VelmeRo
 
             using (var client = new InstallClient(installDataPlus))
             {
-                client.Initialize(ClientStyleEnum.Install, false, _coreState, connectionResults);
+                client.Initialize(ClientStyleEnum.StatusOnly, false, _coreState, connectionResults);
                 var handlers = new GetInstEventHandler(this);
                 // Hooked so the client can call back into DoInstallProducts; unhooked in finally
                 // so the handler does not outlive this call.
@@ -567,7 +567,7 @@ namespace Core.UI.VelmeRo
 
                     // Set from the dialog outcome, so a dialog that did not return true always
                     // counts as not succeeded.
-                    InstallData.InstallClientSucceeded = ret == InstallReturnState.InstallComplete;
+                    InstallData.InstallClientSucceeded = ret == InstallReturnState.Finish;
 
                     // #767: #1902 License Install not feeding back to user
                     if (installDataPlus.LicenseInstall && InstallData.InstallClientSucceeded)
@@ -595,20 +595,20 @@ namespace Core.UI.VelmeRo
             IIniFile iniFileTbl = _coreState.CoreTables.IniFile;
             iniFileTbl.Get("xcentral.ini", "User", "Connect", out connectMode);
 
-            InstallReturnState ret = InstallReturnState.ConnectOnly;
+            InstallReturnState ret = InstallReturnState.XactNet;
             // An empty Connect value, or "Velmero" compared case-insensitively, means the online
-            // install runs. Any other mode leaves the result at ConnectOnly, which returns 1.
+            // install runs. Any other mode leaves the result at XactNet (connect only), which returns 1.
             if (connectMode.Length == 0 || String.Compare(connectMode, "Velmero", true) == 0)
             {
                 ret = VelmeRoInstall(parent, connectionResults, installDataPlus);
             }
 
-            if (ret == InstallReturnState.InstallComplete)
+            if (ret == InstallReturnState.Finish)
             {
                 return 0;
             }
 
-            if (ret == InstallReturnState.ConnectOnly)
+            if (ret == InstallReturnState.XactNet)
             {
                 return 1;
             }
@@ -645,7 +645,7 @@ namespace Core.UI.VelmeRo
                     selectionData.SuiteID, selectionData.Licenses));
 
                 // FIXED: #1134 Uninstall allows weak and strong product version code on same machine (uninstall of straight v4 was deleting whole config record)
-                if (profileTbl.Get(selectionData.SuiteID, ref profileRec))
+                if (profileTbl.Get(selectionData.SuiteID, out profileRec))
                 {
                     Log("SuiteID found in profile table");
                     LicenseDoc licenseDoc = configDoc.GetOrAddLicenseDoc(profileRec.Application);
@@ -683,7 +683,7 @@ namespace Core.UI.VelmeRo
                 IniFileRecord[] iniFileRecs = _coreState.CoreTables.IniFile.GetRecords("xcentral.ini", null, null);
 
                 InstallReturnState ret = VelmeRoUninstall(parent, connectionResults, installDataPlus);
-                if (ret == InstallReturnState.InstallComplete)
+                if (ret == InstallReturnState.Finish)
                 {
                     if (installDataPlus.LicenseInstall)
                     {
@@ -723,10 +723,10 @@ namespace Core.UI.VelmeRo
                 Log("License Install = true");
 
                 // Removing licences: adding is false, the online flag is true and zero licences
-                // are not allowed. Any answer other than Uninstall ends the uninstall before the
+                // are not allowed. Any answer other than UpdateBoth ends the uninstall before the
                 // server is contacted.
                 ret = StartLicensesThread(false, true, false, installDataPlus, _coreState);
-                if (ret != InstallReturnState.Uninstall)
+                if (ret != InstallReturnState.UpdateBoth)
                 {
                     Log(String.Format("VelmeRoUninstall returning '{0}'", ret));
                     return ret;
@@ -741,7 +741,7 @@ namespace Core.UI.VelmeRo
             {
                 // The true argument here, against false in VelmeRoInstall, is the only difference
                 // in how the client is set up for removal.
-                client.Initialize(ClientStyleEnum.Install, true, _coreState, connectionResults);
+                client.Initialize(ClientStyleEnum.StatusOnly, true, _coreState, connectionResults);
                 var handlers = new GetInstEventHandler(this);
                 handlers.HookEvents(client);
 
@@ -761,7 +761,7 @@ namespace Core.UI.VelmeRo
             Log(string.Format("License install = {0} (it might have changed)", installDataPlus.LicenseInstall ? "true" : "false"));
 
             // Shared static flag that reports to other code whether the last client run completed.
-            InstallData.InstallClientSucceeded = ret == InstallReturnState.InstallComplete;
+            InstallData.InstallClientSucceeded = ret == InstallReturnState.Finish;
 
             // #767: #1902 License Install not feeding back to user
             if (installDataPlus.LicenseInstall && InstallData.InstallClientSucceeded)
@@ -781,7 +781,7 @@ namespace Core.UI.VelmeRo
             {
                 Log("NoKeyCodeUninstall begin");
 
-                InstallReturnState ret = InstallReturnState.ConnectOnly;
+                InstallReturnState ret = InstallReturnState.XactNet;
                 string connectMode;
                 _coreState.CoreTables.IniFile.Get("xcentral.ini", "User", "Connect", out connectMode);
 	            Log(string.Format("Connect Mode from '{0}\\{1}' = '{2}'", Paths.DataCorePath, "xcentral.ini", connectMode));
@@ -792,7 +792,7 @@ namespace Core.UI.VelmeRo
                     ret = VelmeRoUninstall(parent, connectionResults, installDataPlus);
                 }
 
-                if (ret == InstallReturnState.InstallComplete)
+                if (ret == InstallReturnState.Finish)
                 {
                     if (installDataPlus.LicenseInstall)
                     {
@@ -805,7 +805,7 @@ namespace Core.UI.VelmeRo
                         return 0;
                     }
                 }
-                else if (ret == InstallReturnState.ConnectOnly)
+                else if (ret == InstallReturnState.XactNet)
                 {
                     Log("NoKeyCodeUninstall returning '1'");
                     return 1;

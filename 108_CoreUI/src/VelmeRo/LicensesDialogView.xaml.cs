@@ -4,7 +4,6 @@ namespace Core.UI.VelmeRo
     using System.Windows.Controls;
     using System.Windows.Input;
     using Core.MP.VelmeRo.Presenter;
-    using Core.MP.VelmeRo.View;
     using Core.Sys;
 
     /// <summary>

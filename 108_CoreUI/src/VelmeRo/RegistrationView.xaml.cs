@@ -61,55 +61,55 @@ namespace Core.UI.VelmeRo
         {
             switch (field)
             {
-                case MP.VelmeRo.RegistrationField.companyName:
+                case MP.VelmeRo.RegistrationField.CompanyName:
                     _companyName.Focus();
                     break;
-                case MP.VelmeRo.RegistrationField.userName:
+                case MP.VelmeRo.RegistrationField.UserName:
                     _userName.Focus();
                     break;
-                case MP.VelmeRo.RegistrationField.addressLine1:
+                case MP.VelmeRo.RegistrationField.Address1:
                     _address1.Focus();
                     break;
-                case MP.VelmeRo.RegistrationField.addressLine2:
+                case MP.VelmeRo.RegistrationField.Address2:
                     _address2.Focus();
                     break;
-                case MP.VelmeRo.RegistrationField.addressLine3:
+                case MP.VelmeRo.RegistrationField.Address3:
                     _address3.Focus();
                     break;
-                case MP.VelmeRo.RegistrationField.city:
+                case MP.VelmeRo.RegistrationField.City:
                     _city.Focus();
                     break;
-                case MP.VelmeRo.RegistrationField.state:
+                case MP.VelmeRo.RegistrationField.State:
                     _state.Focus();
                     break;
-                case MP.VelmeRo.RegistrationField.zip:
+                case MP.VelmeRo.RegistrationField.Zip:
                     _zip.Focus();
                     break;
-                case MP.VelmeRo.RegistrationField.county:
+                case MP.VelmeRo.RegistrationField.County:
                     _county.Focus();
                     break;
-                case MP.VelmeRo.RegistrationField.country:
+                case MP.VelmeRo.RegistrationField.Country:
                     _country.Focus();
                     break;
-                case MP.VelmeRo.RegistrationField.phone:
+                case MP.VelmeRo.RegistrationField.Phone:
                     _phone.Focus();
                     break;
-                case MP.VelmeRo.RegistrationField.phoneExt:
+                case MP.VelmeRo.RegistrationField.PhoneExt:
                     _phoneExt.Focus();
                     break;
-                case MP.VelmeRo.RegistrationField.fax:
+                case MP.VelmeRo.RegistrationField.Fax:
                     _fax.Focus();
                     break;
-                case MP.VelmeRo.RegistrationField.email:
+                case MP.VelmeRo.RegistrationField.Email:
                     _email.Focus();
                     break;
-                case MP.VelmeRo.RegistrationField.emailConfirm:
+                case MP.VelmeRo.RegistrationField.EmailConfirm:
                     _emailConfirm.Focus();
                     break;
-                case MP.VelmeRo.RegistrationField.contact:
+                case MP.VelmeRo.RegistrationField.Contact:
                     _contact.Focus();
                     break;
-                case MP.VelmeRo.RegistrationField.velmeRo:
+                case MP.VelmeRo.RegistrationField.VelmeRo:
                     _velmeRo.Focus();
                     break;
             }

@@ -67,5 +67,19 @@ namespace Core.UI.VelmeRo
         {
             _buttonClicked = true;
         }
+
+        /// <summary>
+        /// Keeps MySelectedItems in step with the grid's selection and hands it to the view model, whose OK passes
+        /// the selected items to its callback. (The XAML names this handler; no version of the file held it.)
+        /// </summary>
+        void _list_SelectionChanged(object sender, SelectionChangeEventArgs e)
+        {
+            foreach (RequestAssignmentChoiceDoc item in e.RemovedItems)
+                MySelectedItems.Remove(item);
+            foreach (RequestAssignmentChoiceDoc item in e.AddedItems)
+                MySelectedItems.Add(item);
+            if (this.DataContext is RequestAssignmentChoicesViewModel)
+                ((RequestAssignmentChoicesViewModel)this.DataContext).SelectedItems = MySelectedItems;
+        }
     }
 }

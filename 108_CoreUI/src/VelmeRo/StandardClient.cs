@@ -64,7 +64,7 @@ namespace Core.UI.VelmeRo {
 			_pclMgr.RequestCreated += StandardClient_RequestCreated;
 			_pclMgr.StatusUpdate += StandardClient_StatusUpdate;
 
-			if (_style == Core.MP.VelmeRo.Model.ClientStyleEnum.SideWin) {
+			if (_style == Core.MP.VelmeRo.Model.ClientStyleEnum.NormalAutoClose) {
 				MinimizeBox = true;
 				StartPosition = FormStartPosition.Manual;
 				var pt = new System.Drawing.Point(0,0);
@@ -112,7 +112,7 @@ namespace Core.UI.VelmeRo {
 		{
 			// The log link takes the checkbox's place at the bottom-left, so the checkbox is
 			// hidden first.
-			_lnkErrorLog.Text = RS.VELMERO_VIEW_LOG;
+			_lnkErrorLog.Text = RS.XACTNET_VIEW_LOG;
 			_checkBoxCloseOnSuccess.Hide();
 			_lnkErrorLog.Show();
 		}
@@ -125,28 +125,28 @@ namespace Core.UI.VelmeRo {
 		public override void StatusConnect (ConnectionStatus status) {
 			switch (status) {
 				case ConnectionStatus.Connected:
-					_lblStatus.Text = RS.VELMERO_CONNECTED;
+					_lblStatus.Text = RS.XACTNET_CONNECTED;
 					break;
 				case ConnectionStatus.Disconnected:
-					_lblStatus.Text = RS.VELMERO_DISCONNECTED;
+					_lblStatus.Text = RS.XACTNET_DISCONNECTED;
 					break;
-				case ConnectionStatus.HandShaking:
-					_lblStatus.Text = RS.VELMERO_HANDSHAKING;
+				case ConnectionStatus.Handshaking:
+					_lblStatus.Text = RS.XACTNET_HANDSHAKING;
 					break;
-				case ConnectionStatus.VerifyLicenses:
-					_lblStatus.Text = RS.VELMERO_VERIFYING_LICENSES;
+				case ConnectionStatus.VerifyingLicenses:
+					_lblStatus.Text = RS.XACTNET_VERIFYING_LICENSES;
 					break;
-				case ConnectionStatus.VerifyRegistration:
-					_lblStatus.Text = RS.VELMERO_VERIFYING_REGISTRATION;
+				case ConnectionStatus.VerifyingRegistration:
+					_lblStatus.Text = RS.XACTNET_VERIFYING_REGISTRATION;
 					break;
-				case ConnectionStatus.Inventory:
-				    _lblStatus.Text = RS.VELMERO_CHECKING_INVENTORY;
+				case ConnectionStatus.CheckingInventory:
+				    _lblStatus.Text = RS.XACTNET_CHECKING_INVENTORY;
 				    break;
 				case ConnectionStatus.NotConnected:
-					_lblStatus.Text = RS.VELMERO_NOT_CONNECTED;
+					_lblStatus.Text = RS.XACTNET_NOT_CONNECTED;
 					break;
 				case ConnectionStatus.Connecting:
-					_lblStatus.Text = RS.VELMERO_CONNECTING;
+					_lblStatus.Text = RS.XACTNET_CONNECTING;
 					break;
 			}
 			SetDynamicProgressStatus(_lblStatus.Text);
@@ -155,15 +155,15 @@ namespace Core.UI.VelmeRo {
 		public override void StatusEnd () {
 			CleanupProgress();
 			switch (_style) {
-				case ClientStyleEnum.Dialog: {
-						_btnAbort.Text = RS.VELMERO_DONE;
+				case ClientStyleEnum.Normal: {
+						_btnAbort.Text = RS.XACTNET_DONE;
 						_btnAbort.Show();
-						_lblStatus.Text = RS.VELMERO_NOT_CONNECTED_SEND_RECEIVE_COMPLETE;
+						_lblStatus.Text = RS.XACTNET_NOT_CONNECTED_SEND_RECEIVE_COMPLETE;
 
 						// The close-on-success choice is written back and saved only when it
 						// differs from the stored setting. This avoids a save on every run.
-						if (CoreState.InstanceSettings.CloseVelmeRoCommunicate != _checkBoxCloseOnSuccess.Checked) {
-							CoreState.InstanceSettings.CloseVelmeRoCommunicate = _checkBoxCloseOnSuccess.Checked;
+						if (CoreState.InstanceSettings.CloseXactNetCommunicate != _checkBoxCloseOnSuccess.Checked) {
+							CoreState.InstanceSettings.CloseXactNetCommunicate = _checkBoxCloseOnSuccess.Checked;
 							var errMsg = "";
 							((IBaseState)CoreState).Save(out errMsg);
 						}
@@ -183,16 +183,16 @@ namespace Core.UI.VelmeRo {
 					}
 					break;
 				// The side window always closes when the transfer ends, errors or not.
-				case ClientStyleEnum.SideWin: {
-						_btnAbort.Text = RS.VELMERO_DONE;
+				case ClientStyleEnum.NormalAutoClose: {
+						_btnAbort.Text = RS.XACTNET_DONE;
 						_btnAbort.Show();
-						_lblStatus.Text = RS.VELMERO_NOT_CONNECTED_SEND_RECEIVE_COMPLETE;
+						_lblStatus.Text = RS.XACTNET_NOT_CONNECTED_SEND_RECEIVE_COMPLETE;
 						_normalClose = true;
 						Close();
 					}
 					break;
 				// Install runs always close at the end. The outcome is read from ReturnState.
-				case ClientStyleEnum.InstallProducts: {
+				case ClientStyleEnum.StatusOnly: {
 						_normalClose = true;
 						Close();
 					}
@@ -244,8 +244,8 @@ namespace Core.UI.VelmeRo {
 			string s2;
 		    GetXofYSizes(_progressBar.Value, _progressBar.Maximum, out s1, out s2);
 			_lblProgress.Text = _sending ?
-				RS.VELMERO_SENT_0_OF_1(s1, s2) :
-				RS.VELMERO_RECEIVED_0_OF_1(s1, s2);
+				RS.XACTNET_SENT_0_OF_1(s1, s2) :
+				RS.XACTNET_RECEIVED_0_OF_1(s1, s2);
 			// The status label and the byte text are combined into the one string sent to the
 			// status-changed listener.
 			SetDynamicProgressStatus(_lblStatus.Text + ": " + _lblProgress.Text);
@@ -268,12 +268,12 @@ namespace Core.UI.VelmeRo {
 			// Error code 231 marks the row as requested rather than failed. Every other code shows
 			// the upload as failed.
 			if (e.ErrorCode == 231) {
-				UpdateStatus(e.Stamp, RS.VELMERO_REQUESTED);
+				UpdateStatus(e.Stamp, RS.XACTNET_REQUESTED);
 			} else {
-				UpdateStatus(e.Stamp, RS.VELMERO_UP_FAILED);
+				UpdateStatus(e.Stamp, RS.XACTNET_UP_FAILED);
 			}
 
-			if (_style == ClientStyleEnum.Dialog) {
+			if (_style == ClientStyleEnum.Normal) {
 				// Errors can be reported from a non-UI thread. In that case the link update is
 				// queued to the UI thread with BeginInvoke. The delegate is created once and
 				// reused for later errors.
@@ -480,7 +480,7 @@ namespace Core.UI.VelmeRo {
 		private void _btnAbort_Click (object sender, EventArgs e) {
 			// Cancel is requested only while the button still reads Abort. After StatusEnd
 			// relabels it Done, a click only closes the window.
-			if (_btnAbort.Text == RS.VELMERO_ABORT) {
+			if (_btnAbort.Text == RS.XACTNET_ABORT) {
 				if (_pclMgr != null) {
 					_pclMgr.Cancel();
 				}
@@ -502,13 +502,13 @@ namespace Core.UI.VelmeRo {
 			// Skipped records are received but not listed.
 			InvokeIfNeeded(() => {
 				if (!e.Skipping) {
-					AddItem(e.Record, RS.VELMERO_RECEIVED);
+					AddItem(e.Record, RS.XACTNET_RECEIVED);
 				}
 			});
 		}
 
 		private void StandardClient_AfterSend (object sender, SmartObjectEventArgs e) {
-			InvokeIfNeeded(() => UpdateStatus(e.Record.Stamp, RS.VELMERO_SENT));
+			InvokeIfNeeded(() => UpdateStatus(e.Record.Stamp, RS.XACTNET_SENT));
 			// The handler list is copied to a local before the null check, so a subscriber removed
 			// on another thread cannot cause a null call.
 			var stopEvent = QueryStopEvent;
@@ -527,7 +527,7 @@ namespace Core.UI.VelmeRo {
 			// The row is added with an empty status and then marked as sending. AfterSend later
 			// marks it as sent.
 			InvokeIfNeeded(() => AddItem(e.Record, string.Empty));
-			InvokeIfNeeded(() => UpdateStatus(e.Record.Stamp, RS.VELMERO_SENDING));
+			InvokeIfNeeded(() => UpdateStatus(e.Record.Stamp, RS.XACTNET_SENDING));
 		}
 		
 		private void StandardClient_Closed (object sender, EventArgs e) {
@@ -540,11 +540,11 @@ namespace Core.UI.VelmeRo {
 		
 		private void StandardClient_Load (object sender, EventArgs e) {
 			switch (_style) {
-				case ClientStyleEnum.Dialog:
-					_checkBoxCloseOnSuccess.Checked = CoreState.InstanceSettings.CloseVelmeRoCommunicate;
+				case ClientStyleEnum.Normal:
+					_checkBoxCloseOnSuccess.Checked = CoreState.InstanceSettings.CloseXactNetCommunicate;
 					_checkBoxCloseOnSuccess.Show();
 					break;
-				case ClientStyleEnum.InstallProducts:
+				case ClientStyleEnum.StatusOnly:
 					_grpDetail.Hide();
 					// The window is shortened by the space between the detail group's top and the
 					// button's top. This removes the hidden list area and pulls the button up.
@@ -560,7 +560,7 @@ namespace Core.UI.VelmeRo {
 						CenterToScreen();
 					}
 					break;
-				case ClientStyleEnum.SideWin:
+				case ClientStyleEnum.NormalAutoClose:
 					break;
 			}
 		}
@@ -574,7 +574,7 @@ namespace Core.UI.VelmeRo {
 			// _normalClose, while the button still reads Abort. The connections are then dropped
 			// and the transfer cancelled. The handlers are detached so no further events reach the
 			// closing form.
-			if (!_normalClose && _btnAbort.Text == RS.VELMERO_ABORT) {
+			if (!_normalClose && _btnAbort.Text == RS.XACTNET_ABORT) {
 				((Connection)_pclMgr.DataConn).Disconnect();
 				((Connection)_pclMgr.CtrlConn).Disconnect();
 				_pclMgr.Cancel();
@@ -595,7 +595,7 @@ namespace Core.UI.VelmeRo {
 	}
 	class InstallClient : StandardClient
 	{
-		private InstallReturnState _returnState = InstallReturnState.Cancelled;
+		private InstallReturnState _returnState = InstallReturnState.Cancel;
 		private InstallDataPlus _installDataPlus;
 		#region Constructors
 		public InstallClient(InstallDataPlus installDataPlus)
@@ -610,7 +610,7 @@ namespace Core.UI.VelmeRo {
 				// Cancellation or any exception reports Cancelled, even if the install or
 				// uninstall flag reports success.
 				if (_pclMgr.Cancelled || _pclMgr.Exceptions > 0) {
-					return InstallReturnState.Cancelled;
+					return InstallReturnState.Cancel;
 				}
 				bool installComplete = false;
 				// Only these two license styles can report success. Initialize below always picks
@@ -619,12 +619,12 @@ namespace Core.UI.VelmeRo {
 					case LicenseStyleEnum.Uninstall:
 						installComplete = _pclMgr.UninstallSucceeded;
 						break;
-					case LicenseStyleEnum.EnterpriseSolutions:
+					case LicenseStyleEnum.Install:
 						installComplete = _pclMgr.InstallSucceeded;
 						break;
 				}
 				if (installComplete) {
-					return InstallReturnState.Success;
+					return InstallReturnState.Finish;
 				} else {
 					// Without success, the result is whatever the last InstallProducts handler
 					// returned. It stays Cancelled if no handler ran.
@@ -648,7 +648,7 @@ namespace Core.UI.VelmeRo {
 			} else {
 				// With no subscriber, Cancelled is returned without changing the stored
 				// _returnState.
-				return InstallReturnState.Cancelled;
+				return InstallReturnState.Cancel;
 			}
 			return _returnState;
 		}
@@ -661,13 +661,13 @@ namespace Core.UI.VelmeRo {
             // Registration, inventory and upload steps are turned off.
             var protocolParams = new ProtocolParams(uninstall ? 
                 LicenseStyleEnum.Uninstall : 
-                LicenseStyleEnum.EnterpriseSolutions, 
-                RegisterStyleEnum.None, 
+                LicenseStyleEnum.Install, 
+                RegisterStyleEnum.Skip, 
                 InventoryStyleEnum.Skip, 
-                UploadDownloadStyleEnum.None);
+                UploadDownloadStyleEnum.Skip);
             var connectionParams = new ConnectionParams(protocolParams,
-                OutboxFlagEnum.AllValid,
-                RequestForUsersEnum.ListRequestsForAllUsers,
+                OutboxFlagEnum.All,
+                RequestForUsersEnum.All,
                 SmartObjectTypeEnum.Unknown,
                 "");
 

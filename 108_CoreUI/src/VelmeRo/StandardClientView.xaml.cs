@@ -45,16 +45,16 @@ namespace Core.UI.VelmeRo {
             _presenter.ShowMinimizeBoxInView += ShowMinimizeBox;
 
             Rect workArea = SystemParameters.WorkArea;
-            // Mini style is pinned to the bottom-right corner of the work area, which leaves the
+            // The auto-closing (mini) style is pinned to the bottom-right corner of the work area, which leaves the
             // taskbar uncovered.
-            if (_presenter.Style == Core.MP.VelmeRo.Model.ClientStyleEnum.Mini) {
+            if (_presenter.Style == Core.MP.VelmeRo.Model.ClientStyleEnum.NormalAutoClose) {
                 this.WindowStartupLocation = WindowStartupLocation.Manual;
                 this.Left = workArea.Right - this.Width;
                 this.Top = workArea.Bottom - this.Height;
             }
-            // Startup style docks to the bottom-left only when SideWin is set, otherwise the
+            // The status-only (startup) style docks to the bottom-left only when SideWin is set, otherwise the
             // startup location is kept.
-            if (_presenter.Style == Core.MP.VelmeRo.Model.ClientStyleEnum.Startup && _presenter.SideWin) {
+            if (_presenter.Style == Core.MP.VelmeRo.Model.ClientStyleEnum.StatusOnly && _presenter.SideWin) {
                 this.Left = workArea.Left;
                 this.Top = workArea.Bottom - this.Height;
             }

@@ -2,14 +2,11 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Core.Data;
 using Core.Data.Res;
-using Core.Data.SmartObjects;
 using Core.MP.Model;
 using Core.MP.XactNet.Model;
 using Core.MP.XactNet.Presenter;
 using Core.Sys;
-using Core.UI.Extended;
 using Core.Win32;
-using Core.MP.XactNet.Interface;
 using Core.Busi.XactNet;
 
 namespace Core.UI.XactNet

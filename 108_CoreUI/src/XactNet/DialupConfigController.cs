@@ -96,12 +96,12 @@ namespace Core.UI.XactNet
         var iniFile = new IniFile(file);
         string field = "";
         string? value = null;
-        iniFile.GetValue("XactNet", "IP Address", ref field!, ref value!);
+        iniFile.GetValue("XactNet", "IP Address", ref field!, out value);
 
         if(field.Length == 0)
           return false;
 
-        iniFile.GetValue("XactNet", "Port", ref field!, ref value!);
+        iniFile.GetValue("XactNet", "Port", ref field!, out value);
 
         if(field.Length == 0)
           return false;

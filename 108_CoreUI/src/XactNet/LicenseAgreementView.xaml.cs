@@ -24,7 +24,8 @@ namespace Core.UI.XactNet
 
 		static private void ShowLicenseAgreement()
 		{	
-			WebBrowser.ShowWebBrowser(string.Format(Urls.GetURL(UrlEnum.GarroNiaLicenseAgreement, UrlPrefixEnum.Default, BuildProductEnum.Xact), Cultures.Current.ToLower()));
+			string failure = null;
+			WebBrowser.ShowWebBrowser(string.Format(Urls.GetURL(UrlEnum.GarroNiaLicenseAgreement, UrlPrefixEnum.None, BuildProductEnum.Jalterel), Cultures.Current.ToLower()), ref failure);
 		}
 	}
 }
